@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia;
+
+public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
+{
+    /// <summary>
+    /// Opens a popup for url, replacing any already open for it, and waits until it completes or
+    /// cts is cancelled. On cancel or error AeJYqK is not assigned, so whatever it held before is
+    /// returned.
+    /// </summary>
+    public async Task<List<string>> AeK3dz(string url, double Ae8bQj8y, double AeJWbw, CancellationTokenSource cts, List<string> Ae8kg5g5y = null)
+    {
+        if (!raldaDex.Ae8xbQZ)
+        {
+            await raldaDex.Ae6k6q7zK;
+        }
+        PopupWindow popup = null;
+        string previousStatus = Ae7k8xgY;
+        double height = AeJWbw;
+        try
+        {
+            Ae7k8xgY = raldaDex.g[103];
+            Ae5vj1jK.AeJ3y3jJ(raldaDex.g[104] + url);
+            raldaDex.Ae3qwV7k(raldaDex.g[105] + url);
+
+            // Splits at the first colon only, so "a:b:c" gives "a" and "b:c".
+            if (url.Contains(':'))
+            {
+                raldaDex.Ae9jy0zz = url.Substring(0, url.IndexOf(':'));
+                raldaDex.Aex1qBj = url.Substring(url.IndexOf(':') + 1);
+            }
+            else
+            {
+                raldaDex.Ae9jy0zz = null;
+                raldaDex.Aex1qBj = url;
+            }
+
+            // The existing popup for this url is cancelled and closed before the new one takes its
+            // key.
+            if (raldaDex.Ae8v7jXq.ContainsKey(url))
+            {
+                if (!raldaDex.Ae8v7jXq[url].AebQxk.IsCancellationRequested)
+                {
+                    raldaDex.Ae8v7jXq[url].AebQxk.Cancel();
+                }
+                raldaDex.Ae8v7jXq[url].Close();
+                if (raldaDex.Ae8v7jXq.Count == 1)
+                {
+                    raldaDex.Ae8v7jXq.Clear();
+                }
+                else
+                {
+                    raldaDex.Ae8v7jXq.TryRemove(url, out PopupWindow ignore);
+                }
+            }
+
+            if (Ae8kg5g5y is null)
+            {
+                popup = new PopupWindow(this, url, new List<string>(), cts);
+            }
+            else
+            {
+                popup = new PopupWindow(this, url, Ae8kg5g5y, cts);
+            }
+
+            raldaDex.Ae8v7jXq.TryAdd(url, popup);
+            if (popup != null)
+            {
+                popup.Show();
+                var scaleWidth = popup.AutoScaleDimensions.Width;
+                var scaleHeight = popup.AutoScaleDimensions.Height;
+
+                // Caller units are scaled by AutoScaleDimensions; with a width of 7, 80 becomes 80
+                // pixels. The cast truncates.
+                popup.Width = (int)(Ae8bQj8y * scaleWidth / 7);
+                popup.Height = (int)(height * scaleHeight / 15);
+
+                await Ae5vj1jK.Ae5kk0g();
+                await popup.AeJGJK.WaitAsync(cts.Token);
+
+                if (!raldaDex.Ae8xbQZ)
+                {
+                    await raldaDex.Ae6k6q7zK;
+                }
+                AeJYqK = popup.AeJjWY;
+            }
+        }
+        catch (Exception ex)
+        {
+            // Cancellation is judged by cts, not by the exception type.
+            if (cts.IsCancellationRequested)
+            {
+                if (AeJ1bGK != null)
+                {
+                    AeJ1bGK.Aev8gb4w = raldaDex.g[48];
+                }
+                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
+            }
+            else
+            {
+                if (AeJ1bGK != null)
+                {
+                    AeJ1bGK.Aev8gb4w = "!Exception " + raldaDex.g[106] + raldaDex.AeKYKV + ex.Message;
+                }
+                raldaDex.Ae1qBky(raldaDex.g[106], ex);
+                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[106] + raldaDex.AeKYKV + ex.Message);
+            }
+        }
+        finally
+        {
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+
+            if (popup != null)
+            {
+                // Close errors are ignored so the map entry and status are still reset.
+                try
+                {
+                    popup.Close();
+                    popup = null;
+                }
+                catch { }
+            }
+
+            if (raldaDex.Ae8v7jXq.ContainsKey(url))
+            {
+                raldaDex.Ae8v7jXq.TryRemove(url, out PopupWindow ignore);
+            }
+            Ae7k8xgY = previousStatus;
+        }
+        return AeJYqK;
+    }
+}

@@ -1,0 +1,1289 @@
+namespace PririTia
+{
+    using Microsoft.AspNetCore.Components;
+    using Microsoft.Extensions.DependencyInjection;
+    using Microsoft.Win32;
+    using Syncfusion.Blazor.Popups;
+    using System;
+    using System.Collections;
+    using System.Collections.Concurrent;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Linq.Expressions;
+    using System.Management;
+    using System.Net.Mail;
+    using System.Net.NetworkInformation;
+    using System.Net.Security;
+    using System.Net.Sockets;
+    using System.Security.Claims;
+    using System.Security.Cryptography;
+    using System.Text.Encodings.Web;
+    using System.Text.Json;
+    using System.Threading;
+    using System.Threading.Tasks;
+    using System.ComponentModel;
+
+
+    public partial class Ae4kwVq: INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Selects columns for the operation named under g[671] and applies it to the current
+        /// table. Returns null when there is nothing to report, otherwise a message.
+        /// </summary>
+        private async Task<string> Aejvvv(string command,CancellationTokenSource cts)
+        {
+            // Ae5kkXx keeps the current table under this key. Adding an empty one first lets the
+            // indexer below run without KeyNotFoundException, and every step in this file does the
+            // same.
+            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            {
+                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            }
+
+            aeTable table = Ae5kkXx["ᴁ Current Table"];
+
+            // When Ae8kk0kq is zero the step returns null, so nothing is selected or changed.
+            if (table.Ae8kk0kq == 0) { return null; }
+
+            string err = null;
+            SortedDictionary<int, int> columnTypes = table.AexKkX;
+
+            // The g[644] flag switches the column lists below from header names to column letters.
+            bool IsZeroCol = AeQQ3by(raldaDex.g[644]);
+
+            List<int> selectedCols = new List<int>();
+
+            int numCols = table.Ae6j8b7wY.Count;
+            bool extendToEnd = false;
+
+            string operation = Ae4xgzk(raldaDex.g[671]);
+            
+            // After the return above, this is false only for a negative Ae8kk0kq. Then no columns
+            // are selected, and the operation below gets an empty list.
+            if (table.Ae8kk0kq > 0)
+            {
+                // The four format operations read their column lists from their own keys, g[677]
+                // to g[680]. Every other operation uses g[591] for letters or g[590] for names.
+                if (!operation.Equals(raldaDex.g[672])
+                && !operation.Equals(raldaDex.g[673])
+                && !operation.Equals(raldaDex.g[674])
+                && !operation.Equals(raldaDex.g[675]))
+                {
+                    if (IsZeroCol)
+                    {
+                        List<string> colLetters = Ae8q0bxz(raldaDex.g[591]);
+                        if (colLetters.Contains("ZZZ"))
+                        {
+                            extendToEnd = true;
+                        }
+                        foreach (string COL in colLetters)
+                        {
+                            if (COL != "ZZZ")
+                            {
+                                int colIndex = raldaDex.Aexz2vB(COL);
+                                // Letters past the last column are dropped here without an error,
+                                // while the other letter lists in this method return one. ZZZ is
+                                // only a marker and is never turned into an index.
+                                if (colIndex < numCols) { selectedCols.Add(colIndex); }
+                            }
+                        }
+
+                    }
+                    else
+                    {
+                        List<string> colNames = Ae8q0bxz(raldaDex.g[590]);
+                        foreach (string colName in colNames)
+                        {
+                            bool DidFind = false;
+                            int MaxCol = table.Ae6j8b7wY.Count;
+                            for (int i = 0; i < MaxCol; i++)
+                            {
+                                // Name matching is case-insensitive through ToLower and takes the
+                                // first matching header. The other name loops in this method match
+                                // the same way.
+                                if (colName.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                {
+                                    DidFind = true;
+                                    selectedCols.Add(i);
+                                    break;
+                                }
+                            }
+                            if (!DidFind)
+                            {
+                                // The test is on the whole list, not on colName. Once LastColumn
+                                // appears anywhere in the list and an earlier name has matched,
+                                // any name that matches no header is passed over and extendToEnd
+                                // is set. If the unmatched name comes first, selectedCols is still
+                                // empty and the error is returned.
+                                if (colNames.Contains("LastColumn")
+                                && selectedCols.Count > 0)
+                                {
+                                    extendToEnd = true;
+                                }
+                                else
+                                {
+                                    return (raldaDex.g[676] + raldaDex.AeKYKV + colName);
+                                }
+                            }
+                        }
+                    }
+
+                    if (extendToEnd)
+                    {
+                        // Example: six columns typed {0:2, 1:1, 2:2, 3:1, 4:1, 5:0}, with columns
+                        // 3 and 1 picked. After sorting, iFirst is 1. Column 2 is added for type 2
+                        // and column 5 for type 0, giving [1, 2, 3, 5]. Column 0 lies before
+                        // iFirst, and column 4 has type 1.
+                        selectedCols.Sort();
+                        int iFirst = selectedCols[0];
+                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        {
+                            if (i >= iFirst)
+                            {
+                                // AexKkX must hold a key for every header index, or this lookup
+                                // throws KeyNotFoundException.
+                                if (table.AexKkX[i] == 2 || table.AexKkX[i] == 0)
+                                {
+                                    if (!selectedCols.Contains(i))
+                                    {
+                                        selectedCols.Add(i);
+                                    }
+                                }
+                            }
+                        }
+                        selectedCols.Sort();
+                    }
+                }
+                else if (operation.Equals(raldaDex.g[672]))
+                {
+                    if (IsZeroCol)
+                    {
+                        List<string> letters = Ae8q0bxz(raldaDex.g[677]);
+                        foreach(string letter in letters)
+                        {
+                            int index = raldaDex.Aexz2vB(letter);
+                            if (index < numCols)
+                            {
+                                selectedCols.Add(index);
+                            }
+                            else
+                            {
+                                return (raldaDex.g[676] + raldaDex.AeKYKV + letter);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        //Regular Select
+                        List<string> names = Ae8q0bxz(raldaDex.g[678]);
+                        foreach (string name in names)
+                        {
+                            bool DidFind = false;
+                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            {
+                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                {
+                                    DidFind = true;
+                                    selectedCols.Add(i);
+                                    break;
+                                }
+                            }
+                            if (!DidFind)
+                            {
+                                return (raldaDex.g[676] + raldaDex.AeKYKV + name);
+                            }
+                        }
+                    }
+                }
+                else if (operation.Equals(raldaDex.g[673]))
+                {
+                    if (IsZeroCol)
+                    {
+                        List<string> letters = Ae8q0bxz(raldaDex.g[677]);
+                        foreach (string letter in letters)
+                        {
+                            int index = raldaDex.Aexz2vB(letter);
+                            if (index < numCols)
+                            {
+                                selectedCols.Add(index);
+                            }
+                            else
+                            {
+                                return (raldaDex.g[676] + raldaDex.AeKYKV + letter);
+                            }
+                        }
+
+                    }
+                    else
+                    {
+                        //Regular Select
+                        List<string> names = Ae8q0bxz(raldaDex.g[678]);
+                        foreach (string name in names)
+                        {
+                            bool DidFind = false;
+                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            {
+                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                {
+                                    DidFind = true;
+                                    selectedCols.Add(i);
+                                    break;
+                                }
+                            }
+                            if (!DidFind)
+                            {
+                                return (raldaDex.g[676] + raldaDex.AeKYKV + name);
+                            }
+                        }
+                    }
+                }
+                else if (operation.Equals(raldaDex.g[674]))
+                {
+                    if (IsZeroCol)
+                    {
+                        // Only the first letter of each list counts: the loop stops after adding
+                        // it, or returns an error for it. Start and end are added as two separate
+                        // columns, and the columns between them are not selected.
+                        List<string> startLetters = Ae8q0bxz(raldaDex.g[677]);
+                        foreach (string letter in startLetters)
+                        {
+                            int index = raldaDex.Aexz2vB(letter);
+                            if (index < numCols)
+                            {
+                                selectedCols.Add(index);
+                                break;
+                            }
+                            else
+                            {
+                                return (raldaDex.g[676] + raldaDex.AeKYKV + letter);
+                            }
+                        }
+                        List<string> endLetters = Ae8q0bxz(raldaDex.g[679]);
+                        foreach (string letter in endLetters)
+                        {
+                            if (letter == "ZZZ")
+                            {
+                                // ZZZ as the end letter stands for the last column,
+                                // columnTypes.Count - 1.
+                                selectedCols.Add(columnTypes.Count - 1);
+                                break;
+                            }
+                            
+                            int index = raldaDex.Aexz2vB(letter);
+                            if (index < numCols)
+                            {
+                                selectedCols.Add(index);
+                                break;
+                            }
+                            else
+                            {
+                                return (raldaDex.g[676] + raldaDex.AeKYKV + letter);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        //Regular Select
+                        List<string> startNames = Ae8q0bxz(raldaDex.g[678]);
+                        // In name mode every start name is added, not just the first, and the same
+                        // holds for every end name below. An unmatched start name always fails.
+                        foreach (string name in startNames)
+                        {
+                            bool DidFind = false;
+                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            {
+                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                {
+                                    DidFind = true;
+                                    selectedCols.Add(i);
+                                    break;
+                                }
+                            }
+                            if (!DidFind)
+                            {
+                                return (raldaDex.g[676] + raldaDex.AeKYKV + name);
+                            }
+                        }
+
+                        List<string> endNames = Ae8q0bxz(raldaDex.g[680]);
+                        foreach (string name in endNames)
+                        {
+                            bool DidFind = false;
+                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            {
+                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                {
+                                    DidFind = true;
+                                    selectedCols.Add(i);
+                                    break;
+                                }
+                            }
+                            if (!DidFind)
+                            {
+                                // After the loop, lastIndex is columnTypes.Count - 1, or 0 when
+                                // columnTypes is empty.
+                                if (name == "LastColumn")
+                                {
+                                    int lastIndex = 0;
+                                    for (int i = 0; i < columnTypes.Count; i++)
+                                    {
+                                        lastIndex = i;
+                                    }
+                                    selectedCols.Add(lastIndex);
+                                }
+                                else
+                                {
+                                    return (raldaDex.g[676] + raldaDex.AeKYKV + name);
+                                }
+                            }
+                        }
+                    }
+
+                }
+                else if (operation.Equals(raldaDex.g[675]))
+                {
+                    // Selects the inclusive range from the start column to the end column. Example
+                    // with 8 columns: start 2 and end 5 give [2, 3, 4, 5]. An end of 7 or more
+                    // stops at 7, and an end before the start leaves only the start.
+                    if (IsZeroCol)
+                    {
+                        //GetBtw
+                        string startLetter = Ae4xgzk(raldaDex.g[677]);
+                        int startIndex = raldaDex.Aexz2vB(startLetter);
+                        if (startIndex < numCols)
+                        {
+                            selectedCols.Add(startIndex);
+                        }
+                        else
+                        {
+                            return (raldaDex.g[676] + raldaDex.AeKYKV + startLetter);
+                        }
+
+                        // selectedCols was empty before this branch, so its last entry is the
+                        // start column.
+                        int MaxCol = selectedCols[selectedCols.Count - 1];
+
+                        // The end letter is not checked against numCols. A value past the last
+                        // column only makes the range run to the end.
+                        int endIndex = raldaDex.Aexz2vB(Ae4xgzk(raldaDex.g[679]));
+                        if (MaxCol + 1< columnTypes.Count)
+                        {
+                            for (int i = MaxCol + 1; i < columnTypes.Count; i++)
+                            {
+                                if (i <= endIndex)
+                                {
+                                    selectedCols.Add(i);
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        //GetBtwNoZ
+                        string ColS = Ae4xgzk(raldaDex.g[678]);
+                        bool Found1 = false;
+
+                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        {
+                            if (ColS.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                            {
+                                Found1 = true;
+                                selectedCols.Add(i);
+                                break;
+                            }
+                        }
+                        if (!Found1)
+                        {
+                            return (raldaDex.g[676] + raldaDex.AeKYKV + ColS);
+                        }
+
+                        int Col1Idx = selectedCols[selectedCols.Count - 1];
+
+                        int Col2Idx = Col1Idx;
+
+                        string ColE = Ae4xgzk(raldaDex.g[680]);
+                        
+                        bool Found2 = false;
+                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        {
+                            if (ColE.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                            {
+                                Found2 = true;
+                                Col2Idx = i;
+                                break;
+                            }
+                        }
+                        if (!Found2)
+                        {
+                            if (ColE == "LastColumn")
+                            {
+                                // Count is one past the last index, but the loop below stops at
+                                // columnTypes.Count - 1, so LastColumn selects up to the final
+                                // column.
+                                Col2Idx = table.Ae6j8b7wY.Count;
+                            }
+                            else
+                            {
+                                return (raldaDex.g[676] + raldaDex.AeKYKV + ColE);
+                            }
+                        }
+
+
+                        if (Col1Idx + 1 < columnTypes.Count)
+                        {
+                            for (int i = Col1Idx + 1; i < columnTypes.Count; i++)
+                            {
+                                if (i <= Col2Idx)
+                                {
+                                    selectedCols.Add(i);
+                                }
+                            }
+                        }
+                    }
+
+                }
+            }
+
+            string columnName;
+
+            if (operation == raldaDex.g[681])
+            {
+                //SetValue
+                if (table.Ae8kk0kq == 0) { return null; }
+                columnName = Ae4xgzk(raldaDex.g[682]);
+                
+                string newValue = await Aeq1k7jJ(Ae4xgzk(raldaDex.g[683]), cts);
+
+                // err is overwritten on every pass, so only the last column's result is returned.
+                foreach(int colIdx in selectedCols)
+                {
+                    err = table.Ae0jxxJ(colIdx, columnName, newValue);
+                }
+            }
+            else if (operation == raldaDex.g[684])
+            {
+                //UpdateWhere
+                if (table.Ae8kk0kq == 0) { return null; }
+                string setExpr = Ae4xgzk(raldaDex.g[685]);
+                string whereExpr = Ae4xgzk(raldaDex.g[686]);
+                err = table.AeQ2j8v9k(selectedCols, setExpr, whereExpr);
+
+            }
+            else if (operation == raldaDex.g[687])
+            {
+                //UpdateRaw
+                if (table.Ae8kk0kq == 0) { return null; }
+                string rawText = Ae4xgzk(raldaDex.g[688]);
+                string refText = Ae4xgzk(raldaDex.g[689]);
+                err = table.AeQKxk(selectedCols, rawText, refText);
+            }
+            else if (operation == raldaDex.g[690])
+            {
+                //FillDown
+                if (table.Ae8kk0kq == 0) { return null; }
+                string countText = Ae4xgzk(raldaDex.g[691]);
+                string rowText = Ae4xgzk(raldaDex.g[692]);
+                string seqText = Ae4xgzk(raldaDex.g[693]);
+                int count = 0;
+                // A count that does not parse and a count of zero give the same message. Negative
+                // counts pass on to AeQ6yy2q.
+                if (!int.TryParse(countText, out count))
+                {
+                    return raldaDex.g[694];
+                }
+                else if (count == 0)
+                {
+                    return raldaDex.g[694];
+                }
+                else
+                {
+                    err = table.AeQ6yy2q(selectedCols, count, rowText, seqText);
+                }
+            }
+            else if (operation == raldaDex.g[695])
+            {
+                //Replace
+                if (table.Ae8kk0kq == 0) { return null; }
+                string findText = Ae4xgzk(raldaDex.g[696]);
+                string replaceText = Ae4xgzk(raldaDex.g[697]);
+                string optionText = Ae4xgzk(raldaDex.g[698]);
+                err = table.Ae1q8vy3b(selectedCols, findText, replaceText, optionText);
+            }
+            else if (operation == raldaDex.g[672])
+            {
+                //FormatPercentile
+
+                columnName = Ae4xgzk(raldaDex.g[699]);
+
+                string percentValue = await Aeq1k7jJ(Ae4xgzk(raldaDex.g[206]), cts);
+
+                Ae4kwVq.AevZKV formatOption = AexWGw(Ae4xgzk(raldaDex.g[700]));
+
+                err = table.AeqYb8g(selectedCols, columnName, formatOption, percentValue);
+
+            }
+            else if (operation == raldaDex.g[673])
+            {
+                //FormatCurrency
+                string currencyCol = Ae4xgzk(raldaDex.g[699]);
+                if (table.Ae8kk0kq == 0)
+                {
+                    table.Ae0x3qyy(currencyCol);
+                    return null;
+                }
+
+                Ae4kwVq.AevZKV currencyFormat = AexWGw(Ae4xgzk(raldaDex.g[700]));
+                string currencySymbol = Ae4xgzk(raldaDex.g[701]);
+
+                err = table.Ae0bk3j(selectedCols, currencyCol, currencyFormat, currencySymbol);
+
+            }
+            else if (operation == raldaDex.g[674])
+            {
+                //FormatDecimal
+                string decimalCol = Ae4xgzk(raldaDex.g[699]);
+                if (table.Ae8kk0kq == 0)
+                {
+                    table.Ae0x3qyy(decimalCol);
+                    return null;
+                }
+
+                Ae4kwVq.AevZKV decimalFormat = AexWGw(Ae4xgzk(raldaDex.g[702]));
+
+                err = table.AeQYYz(selectedCols, decimalCol, decimalFormat);
+
+
+            }
+            else if (operation == raldaDex.g[675])
+            {
+                //FormatInt
+
+                string intCol = Ae4xgzk(raldaDex.g[699]);
+                if (table.Ae8kk0kq == 0)
+                {
+                    table.Ae0x3qyy(intCol);
+                    return null;
+                }
+
+                Ae4kwVq.AevZKV intFormat = AexWGw(Ae4xgzk(raldaDex.g[703]));
+
+                err = table.Aeqqzg(selectedCols, intCol, intFormat);
+            }
+            return err;
+        }
+        /// <summary>
+        /// Joins the current table with a second table and makes the joined table current.
+        /// </summary>
+        private async Task<string> Ae3j2ggv(string p, CancellationTokenSource cts)
+        {
+            //JOIN
+            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            {
+                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            }
+
+            string tableName = Ae4xgzk(raldaDex.g[636]);
+            tableName = await AevWk(tableName, cts);
+            string sourceRef = Ae4xgzk(raldaDex.g[637]);
+            sourceRef = await AevWk(sourceRef, cts);
+            aeTable RightTable = null;
+
+            // A source reference takes precedence over a table name. A table name is looked up in
+            // Ae5kkXx, and one not found there returns g[704]. With neither, or when Ae0q1zxx
+            // yields null, the step returns g[705]. A tableName of ᴁ Current Table resolves to the
+            // current table itself.
+            if (!string.IsNullOrEmpty(sourceRef))
+            {
+                RightTable = await Ae7jb3gq.Ae0q1zxx(sourceRef, cts);
+            }
+            else
+            {
+                if (!string.IsNullOrEmpty(tableName))
+                {
+                    if(!Ae5kkXx.TryGetValue(tableName, out RightTable))
+                    {
+                        return (raldaDex.g[704]);
+                    }
+                }
+            }
+
+
+            if (RightTable == null) { return raldaDex.g[705]; }
+
+            aeTable LeftTable = Ae5kkXx["ᴁ Current Table"];
+            aeTable joined = new aeTable();
+
+
+            List<string> keyColumns = Ae8q0bxz(raldaDex.g[590]);
+            bool IZL = AeQQ3by(raldaDex.g[706]);
+            bool KW = AeQQ3by(raldaDex.g[707]);
+            bool ignoreCase = AeQQ3by("ignorecase");
+            bool matchOption = AeQQ3by(raldaDex.g[708]);
+            Ae4kwVq.Aejy8j1v firstMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[709]));
+            Ae4kwVq.Aejy8j1v secondMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[710]));
+            Ae4kwVq.Aejy8j1v thirdMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[711]));
+            string err = await LeftTable.Ae4qkYX(RightTable, joined, keyColumns, IZL, KW,ignoreCase,matchOption,firstMode,secondMode,thirdMode,cts);
+
+            // The current table is replaced with joined whatever err holds.
+            Ae5kkXx["ᴁ Current Table"] = joined;
+
+            return err;
+        }
+        /// <summary>
+        /// Appends or merges a second table into the current one.
+        /// </summary>
+        private async Task<string> Aej7ggB(string command, CancellationTokenSource cts)
+        {
+            //Concatenate
+            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            {
+                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            }
+            string result = null;
+            string tableName = Ae4xgzk(raldaDex.g[636]);
+            tableName = await AevWk(tableName, cts);
+            string sourceRef = Ae4xgzk(raldaDex.g[637]);
+            sourceRef = await AevWk(sourceRef, cts);
+            aeTable RightTable = null;
+
+            if (!string.IsNullOrEmpty(sourceRef))
+            {
+                RightTable = await Ae7jb3gq.Ae0q1zxx(sourceRef, cts);
+            }
+            else
+            {
+                if (!string.IsNullOrEmpty(tableName))
+                {
+                    if (!Ae5kkXx.TryGetValue(tableName, out RightTable))
+                    {
+                        return (raldaDex.g[704]);
+                    }
+                }
+            }
+
+
+            if (RightTable == null) { return raldaDex.g[705]; }
+
+            aeTable current = Ae5kkXx["ᴁ Current Table"];
+            aeTable combined = new aeTable();
+
+
+            List<string> keyColumns = Ae8q0bxz(raldaDex.g[590]);
+            bool ignoreCase = AeQQ3by("ignorecase");
+            bool matchOption = AeQQ3by(raldaDex.g[708]);
+            string mode = Ae4xgzk(raldaDex.g[712]);
+            // leftLabel and rightLabel use g[711] and g[710], the same keys the join reads as its
+            // third and second mode.
+            string leftLabel = Ae4xgzk(raldaDex.g[711]);
+            string rightLabel = Ae4xgzk(raldaDex.g[710]);
+            List<string> extraColumns = Ae8q0bxz(raldaDex.g[713]);
+            string setting1 = Ae4xgzk(raldaDex.g[714]);
+            string setting2 = Ae4xgzk(raldaDex.g[715]);
+            string setting3 = Ae4xgzk(raldaDex.g[716]);
+            string setting4 = Ae4xgzk(raldaDex.g[717]);
+
+            // In mode g[718], AeQx6z5j receives no output table and works on current itself, so
+            // the assignment puts back the same object. Any other mode builds combined, which
+            // replaces the current table.
+            if (mode == raldaDex.g[718])
+            {
+                result = await current.AeQx6z5j(RightTable, keyColumns, ignoreCase, matchOption, setting1, setting2, setting3,setting4, cts);
+                Ae5kkXx["ᴁ Current Table"] = current;
+            }
+            else
+            {
+                result = await current.AeqkYk(RightTable, combined, keyColumns,leftLabel,rightLabel, ignoreCase, matchOption, cts);
+                Ae5kkXx["ᴁ Current Table"] = combined;
+            }
+
+            return result;
+        }
+        /// <summary>
+        /// Changes column types from a list of entries, converting one column per entry in place on
+        /// the current table.
+        /// </summary>
+        private async Task<string> AeJggY(string p, CancellationTokenSource cts)
+        {
+
+            //EditColumns
+            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            {
+                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            }
+
+            aeTable table = Ae5kkXx["ᴁ Current Table"];
+
+            if (table.Ae8kk0kq == 0) { return null; }
+
+            string err = null;
+
+            bool IsZeroCol = AeQQ3by(raldaDex.g[644]);
+            List<string> edits = Ae8q0bxz(raldaDex.g[719]);
+            foreach (string edit in edits)
+            {
+                string entry = edit;
+                if(entry != null)
+                {
+                    // An entry ending in a space and ♦ gets one more space, so a final ♦ is
+                    // followed by a space like the tokens the Substring calls below split on.
+                    if(entry.EndsWith(Char.ToString(' ') + "♦")) { entry += " "; }
+                }
+                // Entries without AeKYKV are skipped without an error.
+                if (entry.Contains(raldaDex.AeKYKV))
+                {
+                    int colIndex;
+                    if (IsZeroCol)
+                    {
+                        // In letter mode the column reference is the text before the first space.
+                        colIndex = raldaDex.Aexz2vB(entry.Substring(0, entry.IndexOf(' ')));
+                    }
+                    else
+                    {
+                        colIndex = -1;
+                        // The name is the text between the first space and AeKYKV. It is compared
+                        // exactly with AekJvb(i), case included, unlike the ToLower matching in
+                        // the other steps.
+                        string colName = entry.Substring(entry.IndexOf(' ') + 1, entry.IndexOf(raldaDex.AeKYKV) - entry.IndexOf(' ') - 1);
+                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        {
+                            if (table.AekJvb(i) == colName)
+                            {
+                                colIndex = i;
+                                break;
+                            }
+                        }
+                    }
+                    // An unknown name stops the loop. Edits before it stay applied, and err
+                    // carries the message.
+                    if (colIndex == -1)
+                    {
+                        err = raldaDex.g[720];
+                        break;
+                    }
+                    // The spec starts three characters past the start of AeKYKV, so the separator
+                    // is taken to be three characters long. The first space in spec divides the
+                    // type token from the format, and the format keeps any further spaces.
+                    string spec = entry.Substring(entry.IndexOf(raldaDex.AeKYKV) + 3);
+                    // currentType is read once, before any conversion, and every later test in
+                    // this edit compares against that stored value. A column converted by the
+                    // first step of a branch is therefore not converted again by the second, so at
+                    // most one table call runs per edit. An original type that a branch does not
+                    // list leaves the column as it was.
+                    int currentType = table.Ae0x2jyK(colIndex);
+                    Ae4kwVq.AeJVkb newType = Ae3jzQ3j(spec.Substring(0, spec.IndexOf(' ')));
+                    string format = spec.Substring(spec.IndexOf(' ') + 1);
+                    // In each branch the format string reaches the table only for the original
+                    // type tested last. The other original types are converted with an empty
+                    // format.
+                    if (newType == Ae4kwVq.AeJVkb.Ae9k7jX3k)
+                    {
+                        if (currentType == 2)
+                        {
+                            table.Aej6qbY(colIndex, string.Empty);
+                        }
+                        else if (currentType == 3)
+                        {
+                            table.Ae4jv3kJ(colIndex, string.Empty);
+                        }
+                        if (currentType == 1)
+                        {
+                            table.Ae5jvk7k(colIndex, format);
+                        }
+                    }
+                    else if (newType == Ae4kwVq.AeJVkb.AeXVVX)
+                    {
+                        if (currentType == 3)
+                        {
+                            table.Ae4jv3kJ(colIndex, string.Empty);
+                        }
+                        if (currentType == 1)
+                        {
+                            table.AeJ2qBw(colIndex, format);
+                        }
+                    }
+                    else if (newType == Ae4kwVq.AeJVkb.Ae9kJx7x)
+                    {
+                        if (currentType == 2)
+                        {
+                            table.Aej6qbY(colIndex, string.Empty);
+                        }
+                        if (currentType == 1)
+                        {
+                            table.Ae3j2vkx(colIndex, format);
+                        }
+                    }
+                    else if (newType == Ae4kwVq.AeJVkb.AeX4v5v1q)
+                    {
+                        if (currentType == 3)
+                        {
+                            table.AeJqBV(colIndex, string.Empty);
+                        }
+                        if (currentType == 2)
+                        {
+                            table.Aej6qbY(colIndex, format);
+                        }
+                    }
+                    else if (newType == Ae4kwVq.AeJVkb.Aex8zQV)
+                    {
+                        if (currentType == 1)
+                        {
+                            table.AeJ2qBw(colIndex, string.Empty);
+                        }
+                        else if (currentType == 3)
+                        {
+                            table.AeJqBV(colIndex, string.Empty);
+                        }
+                        if (currentType == 2)
+                        {
+                            table.Aeq0yG3y(colIndex, format);
+                        }
+                    }
+                    else if (newType == Ae4kwVq.AeJVkb.Ae8xV5vZ)
+                    {
+                        if (currentType == 1)
+                        {
+                            table.AeJ2qBw(colIndex, string.Empty);
+                        }
+                        if (currentType == 2)
+                        {
+                            table.Aej7qbB(colIndex, format);
+
+                        }
+                    }
+                    else if (newType == Ae4kwVq.AeJVkb.Ae5kJJK)
+                    {
+                        if (currentType == 2)
+                        {
+                            table.Aej7qbB(colIndex, string.Empty);
+                        }
+                        if (currentType == 3)
+                        {
+                            table.Ae4jv3kJ(colIndex, format);
+                        }
+                    }
+                    else if (newType == Ae4kwVq.AeJVkb.Aex1v9k7q)
+                    {
+                        if (currentType == 1)
+                        {
+                            table.Ae3j2vkx(colIndex, string.Empty);
+                        }
+                        if (currentType == 3)
+                        {
+                            table.AeJqBV(colIndex, format);
+                        }
+                    }
+                    else if (newType == Ae4kwVq.AeJVkb.Aek7jj2x)
+                    {
+                        if (currentType == 1)
+                        {
+                            table.Ae3j2vkx(colIndex, string.Empty);
+                        }
+                        else if (currentType == 2)
+                        {
+                            table.Aej7qbB(colIndex, string.Empty);
+                        }
+                        if (currentType == 3)
+                        {
+                            table.AeJvKq(colIndex, format);
+                        }
+                    }
+                }
+                // Cancellation is checked after every entry, and edits already made stay in the
+                // table.
+                if (cts.IsCancellationRequested)
+                {
+                    await Task.Yield();
+                    return (raldaDex.g[48]);
+                }
+            }
+
+            return err;
+        }
+        /// <summary>
+        /// Groups rows by the selected columns and rebuilds the current table column by column from
+        /// those groups. The new table replaces the current one only after every column is built.
+        /// </summary>
+        private async Task<string> Aejxv0y(string p, CancellationTokenSource cts)
+        {
+            //EditValues
+            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            {
+                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            }
+
+            bool UUL = AeQQ3by(raldaDex.g[721]);
+            bool Zzb = AeQQ3by(raldaDex.g[722]);
+            bool Zzschcno = AeQQ3by(raldaDex.g[723]);
+            bool ignoreCase = AeQQ3by("ignorecase");
+            bool matchOption = AeQQ3by(raldaDex.g[708]);
+            bool addCount = AeQQ3by(raldaDex.g[724]);
+            string mode1Text = Ae4xgzk(raldaDex.g[725]);
+            Ae4kwVq.Aejy8j1v mode1 = Ae4j3qWY(mode1Text);
+            string mode2Text = Ae4xgzk(raldaDex.g[726]);
+            Ae4kwVq.Aejy8j1v mode2 = Ae4j3qWY(mode2Text);
+            string mode3Text = Ae4xgzk(raldaDex.g[727]);
+            Ae4kwVq.Aejy8j1v mode3 = Ae4j3qWY(mode3Text);
+
+            aeTable current = Ae5kkXx["ᴁ Current Table"];
+
+            if (current.Ae8kk0kq == 0)
+            {
+                // On an empty table, the count column header g[446] is still added before
+                // returning.
+                if(addCount){ current.Ae0x3qyy(raldaDex.g[446]); }
+                return null;
+            }
+
+            int numCols = current.Ae6j8b7wY.Count;
+            SortedDictionary<int, string> headers = current.Ae6j8b7wY;
+
+            bool isZeroCol = AeQQ3by(raldaDex.g[644]);
+
+            List<int> selectedCols = new List<int>();
+            if (isZeroCol)
+            {
+                List<string> letters = Ae8q0bxz(raldaDex.g[591]);
+                foreach (string letter in letters)
+                {
+                    int index = raldaDex.Aexz2vB(letter);
+                    if (index < numCols) { selectedCols.Add(index); }
+                    else
+                    {
+                        // Letters past the last column fail here with g[728], not g[676].
+                        return (raldaDex.g[728] + raldaDex.AeKYKV + letter);
+                    }
+                }
+            }
+            else
+            {
+                List<string> names = Ae8q0bxz(raldaDex.g[590]);
+                foreach (string name in names)
+                {
+                    bool found = false;
+                    for (int i = 0; i < numCols; i++)
+                    {
+                        if (name.ToLower() == headers[i].ToLower())
+                        {
+                            found = true;
+                            selectedCols.Add(i);
+                            break;
+                        }
+                    }
+                    if(!found)
+                    {
+                        return (raldaDex.g[728] + raldaDex.AeKYKV + name);
+                    }
+                }
+            }
+
+            // UUL reaches the grouping inverted, but reaches Aejx8qK and AeJGXk unchanged.
+            bool distinctOnly = !UUL;
+            SortedList<int, List<int>> groups = current.Ae8qBJx(selectedCols, ignoreCase, matchOption, distinctOnly);
+
+            if (cts.IsCancellationRequested)
+            {
+                await Task.Yield();
+                return (raldaDex.g[48]);
+            }
+            aeTable result = new aeTable();
+
+            string err = null;
+            // err is overwritten per column, so only the last column's result is returned.
+            for (int col = 0; col < numCols; col++)
+            {
+                // With Zzschcno, the key columns are copied from the groups by AeX3kYq and the
+                // others go through AeQz3gG with the three modes. Without it, every column goes
+                // through Aejx8qK.
+                if (Zzschcno)
+                {
+                    if (selectedCols.Contains(col))
+                    {
+                        err = result.AeX3kYq(current, col, groups);
+                    }
+                    else
+                    {
+                        err = await result.AeQz3gG(current, col, groups, mode1, mode2, mode3, cts);
+                    }
+                }
+                else
+                {
+                    err = result.Aejx8qK(current, col, groups, UUL, Zzb);
+                }
+
+                // Cancelling here returns before the swap below, so the current table stays as it
+                // was.
+                if (cts.IsCancellationRequested)
+                {
+                    return (raldaDex.g[48]);
+                }
+            }
+
+            // The count column is appended after all data columns.
+            if (addCount)
+            {
+                result.AeJGXk(current, groups, Zzschcno, UUL, Zzb);
+            }
+
+            Ae5kkXx["ᴁ Current Table"] = result;
+            return err;
+        }
+        /// <summary>
+        /// Adds computed columns through AeQbQB and makes the result current when it reports no
+        /// message.
+        /// </summary>
+        private async Task<string> AeXjkq(string p, bool isExtended,CancellationTokenSource cts)
+        {
+            //AddColumns
+            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            {
+                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            }
+
+            bool positionFlag = Ae4xgzk(raldaDex.g[729]).Equals(raldaDex.g[730], StringComparison.OrdinalIgnoreCase);
+
+            bool extraOption = false;
+            // The extended options are read only when isExtended; otherwise all three stay false.
+            if(isExtended) { extraOption = AeQQ3by(raldaDex.g[731]); }
+
+            bool Bool1 = false;
+            if (isExtended) { Bool1 = AeQQ3by(raldaDex.g[732]); }
+
+            bool failIfEmpty = false;
+            if (isExtended) { failIfEmpty = AeQQ3by(raldaDex.g[733]); }
+
+            List<string> columnSpecs = Ae8q0bxz(raldaDex.g[734]);
+
+            aeTable current = Ae5kkXx["ᴁ Current Table"];
+
+            // With failIfEmpty an empty table is an error; without it the step returns null.
+            if(failIfEmpty && current.Ae8kk0kq == 0)
+            {
+                return (raldaDex.g[735]);
+            }
+
+            if (current.Ae8kk0kq == 0) { return null; }
+
+            aeTable result = await current.AeQbQB(positionFlag, extraOption, Bool1, columnSpecs, cts);
+
+            // A non-empty Aevvyy on the result is returned as the message, and the current table
+            // is left as it was.
+            if (string.IsNullOrEmpty(result.Aevvyy))
+            {
+                Ae5kkXx["ᴁ Current Table"] = result;
+            }
+            else
+            {
+                return (result.Aevvyy);
+            }
+
+            // This check runs after the swap, so the empty result is already the current table
+            // when the message is returned.
+            if (failIfEmpty && result.Ae8kk0kq == 0)
+            {
+                return (raldaDex.g[735]);
+            }
+
+            return null;
+        }
+        /// <summary>
+        /// Rebuilds the current table with a formula column placed before or after anchor columns,
+        /// or at the end when no anchor is given.
+        /// </summary>
+        private async Task<string> AejGg6w(string p,CancellationTokenSource cts)
+        {
+            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            {
+                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            }
+
+            aeTable current = Ae5kkXx["ᴁ Current Table"];
+
+            if (current.Ae8kk0kq == 0) { return null; }
+
+            string formulaCell = Ae4xgzk(raldaDex.g[736]);
+            // With no value under g[736], the formula comes from g[737] with braces turned into
+            // square brackets, so ={Qty}*2 becomes =[Qty]*2.
+            if (string.IsNullOrEmpty(formulaCell))
+            {
+                var tmpS = Ae4xgzk(raldaDex.g[737]) ?? string.Empty;
+                tmpS = tmpS.Replace('{', '[')
+                        .Replace('}', ']');
+                formulaCell = tmpS;
+            }
+            // The formula must start with =. It is checked before the column name.
+            if (string.IsNullOrEmpty(formulaCell) || !formulaCell.StartsWith(char.ToString('=')))
+            {
+                return (raldaDex.g[738]);
+            }
+
+
+            string columnName = Ae4xgzk(raldaDex.g[699]);
+            List<string> anchorNames = Ae8q0bxz(raldaDex.g[658]);
+            List<string> anchorLetters = Ae8q0bxz(raldaDex.g[659]);
+            bool Zcup = AeQQ3by(raldaDex.g[663]);
+
+            if (string.IsNullOrEmpty(columnName))
+            {
+                return (raldaDex.g[739]);
+            }
+
+            aeTable result = new aeTable();
+
+            SortedDictionary<int, string> headers = current.Ae6j8b7wY;
+            SortedDictionary<int, int> columnTypes = current.AexKkX;
+
+
+            if (cts.IsCancellationRequested)
+            {
+                await Task.Yield();
+                return (raldaDex.g[48]);
+            }
+
+            // Anchor names take precedence; letters are used only when no names are given.
+            if (anchorNames.Count > 0)
+            {
+                for (int col = 0, cols = headers.Count; col < cols; col++)
+                {
+                    // Without Zcup the formula column goes in front of each matching anchor, and
+                    // with Zcup right after it. Example with headers Id, Qty, Price and anchor
+                    // Qty: without Zcup the order is Id, New, Qty, Price, and with it Id, Qty,
+                    // New, Price. Every matching header gets its own copy. When no header matches,
+                    // no formula column is added and the step still returns null.
+                    if (!Zcup)
+                    {
+                        // Matching is exact List.Contains on the header text, case included.
+                        if (anchorNames.Contains(headers[col]))
+                        {
+                            result.AeJVzW(formulaCell, columnName);
+                        }
+                    }
+
+                    // Types 3, 2 and 1 are copied through their typed getters, type 10 through
+                    // AeJVzW like the new formula column, and any other type gets only its header.
+                    // headers and columnTypes need a key for every index from 0 to Count - 1.
+                    if (columnTypes[col] == 3)
+                    {
+                        result.addColumn(current.Aex4jYb(col), headers[col]);
+                    }
+                    else if (columnTypes[col] == 2)
+                    {
+                        result.addColumn(current.Aej6vW0j(col), headers[col]);
+                    }
+                    else if (columnTypes[col] == 1)
+                    {
+                        result.addColumn(current.Aex6jWQ(col), headers[col]);
+                    }
+                    else if(columnTypes[col] == 10)
+                    {
+                        result.AeJVzW(current.Ae1jBg8j[col], headers[col]);
+                    }
+                    else
+                    {
+                        result.Ae0x3qyy(headers[col]);
+                    }
+
+                    if (Zcup)
+                    {
+                        if (anchorNames.Contains(headers[col]))
+                        {
+                            result.AeJVzW(formulaCell, columnName);
+                        }
+                    }
+
+                    // Cancelling returns before the swap at the end, so the current table is
+                    // unchanged.
+                    if (cts.IsCancellationRequested)
+                    {
+                        return (raldaDex.g[48]);
+                    }
+                }
+            }
+            else if (anchorLetters.Count > 0)
+            {
+                for (int col = 0, cols = headers.Count; col < cols; col++)
+                {
+                    // Letters are compared exactly with what IndexToLetters returns for this
+                    // column.
+                    string letter = raldaDex.IndexToLetters(col);
+                    if (!Zcup)
+                    {
+                        if (anchorLetters.Contains(letter))
+                        {
+                            result.AeJVzW(formulaCell, columnName);
+                        }
+                    }
+
+                    if (columnTypes[col] == 3)
+                    {
+                        result.addColumn(current.Aex4jYb(col), headers[col]);
+                    }
+                    else if (columnTypes[col] == 2)
+                    {
+                        result.addColumn(current.Aej6vW0j(col), headers[col]);
+                    }
+                    else if (columnTypes[col] == 1)
+                    {
+                        result.addColumn(current.Aex6jWQ(col), headers[col]);
+                    }
+                    else if (columnTypes[col] == 10)
+                    {
+                        result.AeJVzW(current.Ae1jBg8j[col], headers[col]);
+                    }
+                    else
+                    {
+                        result.Ae0x3qyy(headers[col]);
+                    }
+
+                    if (Zcup)
+                    {
+                        if (anchorLetters.Contains(letter))
+                        {
+                            result.AeJVzW(formulaCell, columnName);
+                        }
+                    }
+
+                    if (cts.IsCancellationRequested)
+                    {
+                        return (raldaDex.g[48]);
+                    }
+                }
+            }
+            else
+            {
+                for (int col = 0, cols = headers.Count; col < cols; col++)
+                {
+                    if (columnTypes[col] == 3)
+                    {
+                        result.addColumn(current.Aex4jYb(col), headers[col]);
+                    }
+                    else if (columnTypes[col] == 2)
+                    {
+                        result.addColumn(current.Aej6vW0j(col), headers[col]);
+                    }
+                    else if (columnTypes[col] == 1)
+                    {
+                        result.addColumn(current.Aex6jWQ(col), headers[col]);
+                    }
+                    else if (columnTypes[col] == 10)
+                    {
+                        result.AeJVzW(current.Ae1jBg8j[col], headers[col]);
+                    }
+                    else
+                    {
+                        result.Ae0x3qyy(headers[col]);
+                    }
+
+                    if (cts.IsCancellationRequested)
+                    {
+                        return (raldaDex.g[48]);
+                    }
+                }
+                // With no anchors, the formula column is appended after all copied columns.
+                result.AeJVzW(formulaCell, columnName);
+            }
+
+            Ae5kkXx["ᴁ Current Table"] = result;
+            return null;
+        }
+    }
+}

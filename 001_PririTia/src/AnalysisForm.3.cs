@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace PririTia
+{
+
+internal partial class AnalysisForm : Form
+{
+}
+}

@@ -1,0 +1,194 @@
+using PririTia.App.Controller;
+using PririTia.Constant;
+using PririTia.Enum;
+using PririTia.Helper;
+using PririTia.Law;
+using PririTia.Logic;
+using PririTia.UI;
+using PririTia.Util.Helpers;
+using Microsoft.AspNetCore.Components;
+using Syncfusion.Blazor.DropDowns;
+using Table = PririTia.Util.Data.Models.Table;
+
+namespace PririTia.Function;
+
+public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentBase {
+    /// <summary>
+    /// Handles a change of column-list mode: empties the dropdown, refills it with names,
+    /// letter-and-name pairs, or those plus a trailing "ZZZ (LastColumn)" entry, then mirrors the
+    /// dropdown data into the local list.
+    /// </summary>
+    protected async System.Threading.Tasks.Task Ae5yG6i(Microsoft.AspNetCore.Components.ChangeEventArgs args) {
+
+        // IsBusy drops re-entrant calls, so a second change while one is running is ignored rather
+        // than queued.
+        if (IsBusy || args == null) return;
+        Ae1j1bbW = description;
+        IsBusy = true;
+        // Renders the busy state first; the short delay gives the UI time to paint it before the
+        // work below starts.
+        await InvokeAsync(StateHasChanged);
+        await System.Threading.Tasks.Task.Delay(50);
+        try {
+            Ae2xQb3k = (string?)args?.Value;
+            using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk)) {
+                if (Ae8jqZ9w != null) {
+                    IEnumerable<string>? items = Ae8jqZ9w.GetDataList();
+                    if (items is not null) {
+                        List<string> itemList = items.ToList();
+                        // All existing items are removed before new ones are added, so switching
+                        // modes never mixes entries from two modes.
+                        await Ae8jqZ9w.RemoveItemAsync(itemList);
+                        Ae8jqZ9w.GetDataList();
+                    }
+                    List<string> columns = new List<string>();
+                    if (Ae2xQb3k == raldaDex.g[5987]) {
+                        AeVJv1x.Clear();
+                    } else if (Ae2xQb3k == raldaDex.g[7237]) {
+                        for (int index = 0; index < AeqxwV.Count; index++) { columns.Add(AeqxwV[index]); }
+                    } else if (Ae2xQb3k == raldaDex.g[7236]) {
+                        // Entries take the form "letters (name)", and the selection handler later
+                        // cuts everything from the separator onward to recover the letters.
+                        for (int index = 0; index < AeqxwV.Count; index++) { columns.Add(raldaDex.IndexToLetters(index) + " (" + AeqxwV[index] + ")"); }
+                    } else if (Ae2xQb3k == raldaDex.g[7238]) {
+                        for (int index = 0; index < AeqxwV.Count; index++) { columns.Add(raldaDex.IndexToLetters(index) + " (" + AeqxwV[index] + ")"); }
+                        // This extra entry comes after every real column, so with three columns
+                        // the list ends "A (..)", "B (..)", "C (..)", "ZZZ (LastColumn)".
+                        columns.Add(@"ZZZ (LastColumn)");
+                    }
+                    await Ae8jqZ9w.AddItemsAsync(columns);
+                    List<string>? dataList = await Aeq7zqJ();
+                    if (dataList is not null) {
+                        Ae7jKZQ.Clear();
+                        foreach (var item in dataList) {
+                            Ae7jKZQ.Add(item);
+                        }
+                    }
+                }
+                await AegY2x();
+                await Aeq7zQG(session.AebQxk);
+                await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(session.AebQxk);
+            }
+        } catch (Exception altevel) {
+            // Errors are surfaced as a message prefixed "!Exception " and only when a message text
+            // is already set.
+            if (Ae1j1bbW is not null) Ae1j1bbW = "!Exception " + altevel.Message;
+        }
+        finally {
+            // Waits for the pending shared task before clearing IsBusy, so the page is not
+            // released while that work is still running.
+            if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+            IsBusy = false;
+            StateHasChanged();
+        }
+    }
+
+    /// <summary>
+    /// Writes the chosen dropdown entry into the parameters, either by matching the whole entry
+    /// against the list or by converting its letter prefix back to an index.
+    /// </summary>
+    protected async System.Threading.Tasks.Task Aek5k2I(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args) {
+        if (IsBusy || args == null) return;
+        Ae1j1bbW = description;
+        IsBusy = true;
+        await InvokeAsync(StateHasChanged);
+        await System.Threading.Tasks.Task.Delay(50);
+        try {
+            AeXQy = args?.ItemData;
+            using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk)) {
+                string param = AexkV;
+                if (AeY5vv) {
+                    for (int index = 0; index < AeQqxJ.Count; index++) {
+                        // Every matching position is written, so duplicate names each receive the
+                        // parameter.
+                        if (AekJ1x == AeQqxJ[index]) { Ae9yG8g(index, param); }
+                    }
+                } else {
+                    string? selected = @AekJ1x;
+                    // Entries without the separator are skipped and write nothing.
+                    if (selected != null && selected.Contains(raldaDex.g[287])) {
+                        selected = selected.Substring(0, selected.IndexOf(raldaDex.g[287]));
+                        Ae9yG8g(raldaDex.Aexz2vB(selected), param);
+                    }
+                }
+            }
+        } catch (Exception altevel) {
+            if (Ae1j1bbW is not null) Ae1j1bbW = "!Exception " + altevel.Message;
+
+        }
+        finally {
+            if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+            IsBusy = false;
+            StateHasChanged();
+        }
+    }
+
+    /// <summary>
+    /// Reloads the settings of the current table from the back end.
+    /// </summary>
+    protected async System.Threading.Tasks.Task Aegilp(bool reload) {
+        // A false argument does nothing, not even setting the busy flag.
+        if (!reload) return;
+        IsBusy = true;
+        try {
+            Ae4kZGv = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Name;
+            Aex5kvQ = new aeTable();
+            // Reads the current table's settings into a fresh object before the fields below are
+            // copied from the back end.
+            Ae6v8vW0z.Ae0xkV4z.AeJw5bJ(Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"], Aex5kvQ);
+            AebZB9q = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeB0zbJ;
+            AeVJv1x = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeV3jv9k;
+            Ae2v4bw5v = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Filter;
+            Ae0bX4vV = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Sort;
+            top = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Top;
+            Ae9jgZ0v = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeJGzB;
+            AeJ1b8w1q = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeJ3b2wJ;
+            Ae5vgBY = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w;
+            await Aeq7zQG(Ae6v8vW0z.AebQxk);
+            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(Ae6v8vW0z.AebQxk);
+            AeXy9jg = true;
+        } catch (Exception altevel) {
+            if (Ae1j1bbW is not null) Ae1j1bbW = "!Exception " + altevel.Message;
+        } finally {
+            if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+            IsBusy = false;
+            StateHasChanged();
+        }
+    }
+    async System.Threading.Tasks.Task<List<string>?> AeY8wg() {
+        if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+        List<string> values = AeQ6bXG.ToList();
+        if (Ae3q3k4zq is not null) {
+            IEnumerable<string>? dataList = Ae3q3k4zq.GetDataList();
+            // A dropdown with no data yields an empty list rather than null, replacing the default
+            // values.
+            if (dataList is null)
+                values = new List<string>();
+            else
+                values = dataList.ToList();
+        }
+        return values;
+    }
+
+    protected async System.Threading.Tasks.Task Ae0vOT3Y() {
+        if (AeYgj is null) return;
+        if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+        // Copies the selection before removal, so the removal does not run over the collection it
+        // changes.
+        List<string> removed = AeYgj.ToList();
+        await Ae0qyxq.RemoveItemAsync(removed);
+        List<string>? values = await AeY8wg();
+        if (values is not null) {
+            AeJzXY.Clear();
+            foreach (string item in values) {
+                AeJzXY.Add(item);
+            }
+        }
+        using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk)) {
+            await Ae8qk6xZ();
+            await Aeq7zQG(session.AebQxk);
+            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(session.AebQxk);
+        }
+    }
+
+}

@@ -1,0 +1,654 @@
+using static PririTia.Ae4kwVq;
+
+namespace PririTia
+{
+  public partial class aeTable
+  {
+    #region aeTable
+
+    public aeTable AeJjQk(string AevbX0g, string AeJWJ9q, string Ae0kXQY, List<string> AejW6jj)
+    {
+      int sourceIndex = -1;
+      int sourceKind = 0;
+      for (int col = 0; col < Ae6j8b7wY.Count; col++)
+      {
+        if (Ae6j8b7wY[col] == AevbX0g)
+        {
+          sourceIndex = col;
+          sourceKind = AexKkX[col];
+          break;
+        }
+      }
+      // If no column has this name, the table is returned unchanged and no target column is added.
+      if (sourceIndex == -1)
+      {
+        return this;
+      }
+
+      string[] newValues = new string[Ae8kk0kq];
+      // The target column is created before any rule is parsed. Its index is taken as the last
+      // column below, so this relies on addColumn appending at the end.
+      addColumn(newValues, AeJWJ9q);
+
+      // This index stays valid only while nothing inserts or removes columns during the fill
+      // loops.
+      int targetIndex = Ae6j8b7wY.Count - 1;
+      int ruleCount = AejW6jj.Count;
+
+      switch (sourceKind)
+      {
+        // TEXT
+        case 1:
+          var textOperators = new AeJV4yk[ruleCount];
+          var matchTexts = new string[ruleCount];
+          var textResults = new string[ruleCount];
+          for (int rule = 0; rule < ruleCount; rule++)
+          {
+            string ruleText = AejW6jj[rule] ?? "";
+            // The " ♦" check appends a space before splitting, so the last segment of such a rule
+            // is never empty. Empty results count as no match further down, so an empty segment
+            // would never be written.
+            if (ruleText.EndsWith(' ' + "♦"))
+            {
+              ruleText += " ";
+            }
+
+            string[] parts = ruleText.Split(new[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+            if (parts.Length > 0)
+            {
+              textOperators[rule] = Ae4kwVq.Ae0jZq9y(parts[0]);
+            }
+            if (parts.Length > 1)
+            {
+              matchTexts[rule] = parts[1];
+            }
+            if (parts.Length > 2)
+            {
+              textResults[rule] = parts[2];
+            }
+          }
+
+          var sourceTexts = Aex8y4w1k[sourceIndex];
+          for (int x = 0; x < Ae8kk0kq; x++)
+          {
+            string value = sourceTexts[x];
+            string result = null;
+
+            for (int rule = 0; rule < ruleCount; rule++)
+            {
+              string matchText = matchTexts[rule];
+              AeJV4yk op = textOperators[rule];
+
+              // Blank source cells can match only the blank-style operators. Any other operator on
+              // a blank cell is skipped, and the next rule is tried.
+              if (string.IsNullOrEmpty(value))
+              {
+                if (op == AeJV4yk.AevXjB || op == AeJV4yk.AeXvkj)
+                {
+                  // For either equality operator, a blank cell matches only a rule whose match
+                  // text is also blank. A rule with non-empty match text is skipped.
+                  if (!string.IsNullOrEmpty(matchText))
+                  {
+                    continue;
+                  }
+                  result = textResults[rule];
+                  break;
+                }
+                else if (op == AeJV4yk.Ae7k5vBv || op == AeJV4yk.Aex0zzG)
+                {
+                  result = textResults[rule];
+                  break;
+                }
+              }
+              else
+              {
+                if (op == AeJV4yk.Ae5xJvZ || op == AeJV4yk.AeJ4q6yG)
+                {
+                  result = textResults[rule];
+                  break;
+                }
+                else if (op == AeJV4yk.AejYyG || op == AeJV4yk.Ae0q8w3z2w)
+                {
+                  // This break leaves the whole rule loop, not just this rule. When the test
+                  // fails, no later rule is tried for this row, and only the default can still
+                  // apply.
+                  if (!raldaDex.AeXbQJ(value))
+                  {
+                    break;
+                  }
+
+                  result = textResults[rule];
+                  break;
+                }
+                else if (op == AeJV4yk.Ae1j0zZk || op == AeJV4yk.AeQq2vJ)
+                {
+                  if (raldaDex.AeXbQJ(value))
+                  {
+                    break;
+                  }
+
+                  result = textResults[rule];
+                  break;
+                }
+
+                // Rules with empty match text never match a non-blank cell through the comparisons
+                // below.
+                if (!string.IsNullOrEmpty(matchText))
+                {
+                  switch (op)
+                  {
+                    case AeJV4yk.AejxBZ: if (value.StartsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case AeJV4yk.Ae1x9vXg: if (value.StartsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    // Contains without a comparison argument is ordinal and case-sensitive, like
+                    // the Ordinal variants around it.
+                    case AeJV4yk.Ae7xZ9z7b: if (value.Contains(matchText)) result = textResults[rule]; break;
+                    case AeJV4yk.Ae9kvBX: if (value.Contains(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case AeJV4yk.Ae2j4yy3w: if (value.EndsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case AeJV4yk.Ae9kJ1j8b: if (value.EndsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case AeJV4yk.AeXvkj: if (value.Equals(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case AeJV4yk.AevXjB: if (value.Equals(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case AeJV4yk.Ae6qBZ4g: if (!value.StartsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case AeJV4yk.Ae1jVB8q: if (!value.StartsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case AeJV4yk.AeJQyW: if (!value.Contains(matchText)) result = textResults[rule]; break;
+                    case AeJV4yk.AeX3jKG: if (!value.Contains(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case AeJV4yk.Ae2jz3z7x: if (!value.EndsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case AeJV4yk.Aex4zQk: if (!value.EndsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case AeJV4yk.AeJvBJ: if (!value.Equals(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case AeJV4yk.Aexw7y2w: if (!value.Equals(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case AeJV4yk.AeXzq5q:
+                    case AeJV4yk.Ae9jZ6zj:
+                      // The pattern is applied to every row. An invalid pattern makes Regex.Match
+                      // throw ArgumentException, which aborts the whole column fill after the
+                      // target column has already been added.
+                      if (System.Text.RegularExpressions.Regex.Match(value, matchText).Success) result = textResults[rule];
+                      break;
+                    case AeJV4yk.Aej5qW0z:
+                    case AeJV4yk.Ae3qJGj:
+                      if (!System.Text.RegularExpressions.Regex.Match(value, matchText).Success) result = textResults[rule];
+                      break;
+                  }
+                  // An empty result string cannot be told apart from "no match". A rule whose
+                  // result is empty falls through to later rules and then to the default, so it
+                  // can never write a blank.
+                  if (!string.IsNullOrEmpty(result)) break;
+                }
+              }
+            }
+
+            // The default applies only when no rule produced a non-empty result. If the default is
+            // also empty, the cell is left null.
+            if (string.IsNullOrEmpty(result) && !string.IsNullOrEmpty(Ae0kXQY))
+            {
+              result = Ae0kXQY;
+            }
+            // Cells are written only when a result exists, so unmatched rows keep the null that
+            // addColumn received.
+            if (!string.IsNullOrEmpty(result)) Aex8y4w1k[targetIndex][x] = result;
+          }
+          return this;
+
+        // NUMBER
+        case 2:
+          string[] numberResults = new string[ruleCount];
+          var numberOperators = new AejVY3x[ruleCount];
+          double?[] numberBounds = new double?[ruleCount];
+          for (int rule = 0; rule < ruleCount; rule++)
+          {
+            string ruleText = AejW6jj[rule] ?? "";
+            if (ruleText.EndsWith(' ' + "♦"))
+            {
+              ruleText += " ";
+            }
+
+            string[] parts = ruleText.Split(new[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+            string opText = parts[0];
+            numberOperators[rule] = Ae4kwVq.Aej2zQ8b(opText);
+            // A bound that fails to parse stays null, and the check at 195 then makes that rule
+            // never match any row.
+            if (double.TryParse(parts[1], out double parsed))
+            { numberBounds[rule] = parsed; }
+            numberResults[rule] = parts[2];
+          }
+
+          var sourceNumbers = AeJ5g4qK[sourceIndex];
+          for (int x = 0; x < Ae8kk0kq; x++)
+          {
+            double? value = sourceNumbers[x];
+            string result = null;
+            for (int rule = 0; rule < ruleCount; rule++)
+            {
+              double? bound = numberBounds[rule];
+              AejVY3x op = numberOperators[rule];
+              // Rows whose source number is null never match any rule and can get only the
+              // default.
+              if (value != null && bound != null)
+              {
+                switch (op)
+                {
+                  // This is an exact double comparison, so a computed 0.1+0.2 does not equal a
+                  // bound parsed from "0.3".
+                  case AejVY3x.AevXjB: if (value == bound) result = numberResults[rule]; break;
+                  case AejVY3x.AexJk3b: if (value > bound) result = numberResults[rule]; break;
+                  case AejVY3x.AeQ5j0gZ: if (value >= bound) result = numberResults[rule]; break;
+                  case AejVY3x.Ae6k3jJ7g: if (value < bound) result = numberResults[rule]; break;
+                  case AejVY3x.Aeq1w4zg: if (value <= bound) result = numberResults[rule]; break;
+                  case AejVY3x.Aexw7y2w: if (value != bound) result = numberResults[rule]; break;
+                }
+
+                if (!string.IsNullOrEmpty(result))
+                {
+                  break;
+                }
+              }
+            }
+            if (string.IsNullOrEmpty(result) && !string.IsNullOrEmpty(Ae0kXQY))
+            {
+              result = Ae0kXQY;
+            }
+            if (!string.IsNullOrEmpty(result)) Aex8y4w1k[targetIndex][x] = result;
+          }
+          return this;
+
+        // DATE
+        case 3:
+          string[] dateResults = new string[ruleCount];
+          var dateOperators = new AexZJ9q[ruleCount];
+          DateTime?[] dateBounds = new DateTime?[ruleCount];
+          for (int rule = 0; rule < ruleCount; rule++)
+          {
+            string ruleText = AejW6jj[rule] ?? "";
+            if (ruleText.EndsWith(' ' + "♦"))
+            {
+              ruleText += " ";
+            }
+
+            string[] parts = ruleText.Split(new[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+            string opText = parts[0];
+            dateOperators[rule] = Ae4kwVq.AeJxyx(opText);
+            // DateTime.TryParse uses the current culture. The same rule text can therefore give a
+            // different bound, or none, on another machine.
+            if (DateTime.TryParse(parts[1], out DateTime parsedDate))
+            {
+              dateBounds[rule] = parsedDate;
+            }
+            dateResults[rule] = parts[2];
+          }
+          var sourceDates = AeX9yBV[sourceIndex];
+          for (int x = 0; x < Ae8kk0kq; x++)
+          {
+            DateTime? value = sourceDates[x];
+            string result = null;
+            for (int rule = 0; rule < ruleCount; rule++)
+            {
+              DateTime? bound = dateBounds[rule];
+              AexZJ9q op = dateOperators[rule];
+              if (value != null)
+              {
+                switch (op)
+                {
+                  case AexZJ9q.AevXjB:
+                    // Date comparisons include the time of day. A bound parsed from a date alone
+                    // is midnight, so a value later that day is not equal to it.
+                    if (bound != null && value == bound)
+                    {
+                      result = dateResults[rule];
+                    }
+
+                    break;
+                  case AexZJ9q.Aexw7y2w:
+                    if (bound != null && value != bound)
+                    {
+                      result = dateResults[rule];
+                    }
+
+                    break;
+                  case AexZJ9q.Ae8vBBq:
+                    if (bound != null && value > bound)
+                    {
+                      result = dateResults[rule];
+                    }
+
+                    break;
+                  case AexZJ9q.AeJvVG:
+                    if (bound != null && value >= bound)
+                    {
+                      result = dateResults[rule];
+                    }
+
+                    break;
+                  case AexZJ9q.AeVX9jk:
+                    if (bound != null && value < bound)
+                    {
+                      result = dateResults[rule];
+                    }
+
+                    break;
+                  case AexZJ9q.AeJXVg:
+                    if (bound != null && value <= bound)
+                    {
+                      result = dateResults[rule];
+                    }
+
+                    break;
+                  // These two operators ignore the bound and derive the result from the cell's own
+                  // date. Once reached on a non-null date, they end the search unless the derived
+                  // text is empty.
+                  case AexZJ9q.Ae5j1y9wz:
+                    result = raldaDex.AeJ1xyB(value.Value).ToString();
+                    break;
+                  case AexZJ9q.AeKg1v8q:
+                    result = raldaDex.AekJ8bz(value.Value).ToString(raldaDex.g[1110]);
+                    break;
+                }
+
+                if (!string.IsNullOrEmpty(result))
+                {
+                  break;
+                }
+              }
+            }
+            if (string.IsNullOrEmpty(result) && !string.IsNullOrEmpty(Ae0kXQY))
+            {
+              result = Ae0kXQY;
+            }
+            if (!string.IsNullOrEmpty(result))
+            {
+              Aex8y4w1k[targetIndex][x] = result;
+            }
+          }
+          return this;
+      }
+      return this;
+    }
+
+    /// <summary>
+    /// Builds a new column from rules that may each test a different column. Each rule has four
+    /// fields: column name, operator, bound and result. The first matching rule, in list order,
+    /// wins.
+    /// </summary>
+    public async Task<aeTable> Ae6qWjK(string AeJWJ9q, string Ae0kXQY, List<string> Ae3j1v9wy, CancellationTokenSource cts)
+    {
+      string[] newValues = new string[Ae8kk0kq];
+      addColumn(newValues, AeJWJ9q);
+
+      int targetIndex = Ae6j8b7wY.Count - 1;
+      int ruleCount = Ae3j1v9wy.Count;
+
+      int[] ruleColumns = new int[ruleCount];
+      int[] ruleKinds = new int[ruleCount];
+      AeJV4yk[] textOperators = new AeJV4yk[ruleCount];
+      AejVY3x[] numberOperators = new AejVY3x[ruleCount];
+      AexZJ9q[] dateOperators = new AexZJ9q[ruleCount];
+      string[] textBounds = new string[ruleCount];
+      double?[] numberBounds = new double?[ruleCount];
+      DateTime?[] dateBounds = new DateTime?[ruleCount];
+      string[] results = new string[ruleCount];
+
+      for (int rule = 0; rule < Ae3j1v9wy.Count; rule++)
+      {
+        string[] parts = Ae3j1v9wy[rule].Split(new[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+        // Rules without exactly four fields, or naming no existing column, keep kind 0. The row
+        // loop never evaluates them.
+        if (parts.Length == 4)
+        {
+          string columnName = parts[0];
+          for (int col = 0; col < Ae6j8b7wY.Count; col++)
+          {
+            if (Ae6j8b7wY[col] == columnName)
+            {
+              ruleColumns[rule] = col;
+              int kind = AexKkX[col];
+              ruleKinds[rule] = kind;
+              switch (kind)
+              {
+                case 1: // TEXT
+                  textOperators[rule] = Ae4kwVq.Ae0jZq9y(parts[1]);
+                  textBounds[rule] = parts[2];
+                  results[rule] = parts[3];
+                  break;
+                case 2: // NUMBER
+                  numberOperators[rule] = Ae4kwVq.Aej2zQ8b(parts[1]);
+                  if (double.TryParse(parts[2], out double parsedNumber))
+                  { numberBounds[rule] = parsedNumber; }
+                  results[rule] = parts[3];
+                  break;
+                case 3: // DATE
+                  dateOperators[rule] = Ae4kwVq.AeJxyx(parts[1]);
+                  if (DateTime.TryParse(parts[2], out DateTime parsedDate))
+                  { dateBounds[rule] = parsedDate; }
+                  results[rule] = parts[3];
+                  break;
+              }
+              break;
+            }
+          }
+        }
+      }
+
+      // The target column already exists at this point, so a cancelled run leaves an empty column
+      // in the table. Task.Yield makes the method yield before returning on this path.
+      if (cts.IsCancellationRequested) { await Task.Yield(); return raldaDex.AeJWzb(raldaDex.g[48]); }
+
+      for (int x = 0; x < Ae8kk0kq; x++)
+      {
+        string result = null;
+        for (int rule = 0; rule < Ae3j1v9wy.Count; rule++)
+        {
+          if (ruleKinds[rule] == 1)
+          {
+            var textColData = Aex8y4w1k[ruleColumns[rule]];
+            string bound = textBounds[rule];
+            AeJV4yk op = textOperators[rule];
+            string value = textColData[x];
+
+            if (string.IsNullOrEmpty(value))
+            {
+              if (op == AeJV4yk.AevXjB || op == AeJV4yk.AeXvkj)
+              {
+                if (!string.IsNullOrEmpty(bound))
+                {
+                  // Only this rule is skipped here. The next rule, possibly on another column, is
+                  // still tried.
+                  continue;
+                }
+                result = results[rule]; break;
+              }
+              else if (op == AeJV4yk.Ae7k5vBv || op == AeJV4yk.Aex0zzG)
+              {
+                result = results[rule]; break;
+              }
+            }
+            else
+            {
+              if (op == AeJV4yk.Ae5xJvZ || op == AeJV4yk.AeJ4q6yG)
+              {
+                result = results[rule]; break;
+              }
+              else if (op == AeJV4yk.AejYyG || op == AeJV4yk.Ae0q8w3z2w)
+              {
+                if (!raldaDex.AeXbQJ(value))
+                {
+                  // This break ends rule evaluation for the row, so later rules on other columns
+                  // are not tried.
+                  break;
+                }
+
+                result = results[rule]; break;
+              }
+              else if (op == AeJV4yk.Ae1j0zZk || op == AeJV4yk.AeQq2vJ)
+              {
+                if (raldaDex.AeXbQJ(value))
+                {
+                  break;
+                }
+
+                result = results[rule]; break;
+              }
+
+              if (!string.IsNullOrEmpty(bound))
+              {
+                switch (op)
+                {
+                  case AeJV4yk.AejxBZ: if (value.StartsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case AeJV4yk.Ae1x9vXg: if (value.StartsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case AeJV4yk.Ae7xZ9z7b: if (value.Contains(bound)) result = results[rule]; break;
+                  case AeJV4yk.Ae9kvBX: if (value.Contains(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case AeJV4yk.Ae2j4yy3w: if (value.EndsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case AeJV4yk.Ae9kJ1j8b: if (value.EndsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case AeJV4yk.AeXvkj: if (value.Equals(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case AeJV4yk.AevXjB: if (value.Equals(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case AeJV4yk.Ae6qBZ4g: if (!value.StartsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case AeJV4yk.Ae1jVB8q: if (!value.StartsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case AeJV4yk.AeJQyW: if (!value.Contains(bound)) result = results[rule]; break;
+                  case AeJV4yk.AeX3jKG: if (!value.Contains(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case AeJV4yk.Ae2jz3z7x: if (!value.EndsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case AeJV4yk.Aex4zQk: if (!value.EndsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case AeJV4yk.AeJvBJ: if (!value.Equals(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case AeJV4yk.Aexw7y2w: if (!value.Equals(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case AeJV4yk.AeXzq5q:
+                  case AeJV4yk.Ae9jZ6zj:
+                    if (System.Text.RegularExpressions.Regex.Match(value, bound).Success) result = results[rule]; break;
+                  case AeJV4yk.Aej5qW0z:
+                  case AeJV4yk.Ae3qJGj:
+                    if (!System.Text.RegularExpressions.Regex.Match(value, bound).Success) result = results[rule]; break;
+                }
+
+                if (!string.IsNullOrEmpty(result))
+                {
+                  break;
+                }
+              }
+            }
+          }
+          else if (ruleKinds[rule] == 2)
+          {
+            var numColData = AeJ5g4qK[ruleColumns[rule]];
+            double? bound = numberBounds[rule];
+            AejVY3x op = numberOperators[rule];
+            double? value = numColData[x];
+            // A rule on a numeric column is skipped for rows where either the cell or the parsed
+            // bound is null.
+            if (value != null && bound != null)
+            {
+              switch (op)
+              {
+                case AejVY3x.AevXjB: if (value == bound) result = results[rule]; break;
+                case AejVY3x.AexJk3b: if (value > bound) result = results[rule]; break;
+                case AejVY3x.AeQ5j0gZ: if (value >= bound) result = results[rule]; break;
+                case AejVY3x.Ae6k3jJ7g: if (value < bound) result = results[rule]; break;
+                case AejVY3x.Aeq1w4zg: if (value <= bound) result = results[rule]; break;
+                case AejVY3x.Aexw7y2w: if (value != bound) result = results[rule]; break;
+              }
+
+              if (!string.IsNullOrEmpty(result))
+              {
+                break;
+              }
+            }
+          }
+          else if (ruleKinds[rule] == 3)
+          {
+            var dateColData = AeX9yBV[ruleColumns[rule]];
+            DateTime? bound = dateBounds[rule];
+            AexZJ9q op = dateOperators[rule];
+            DateTime? value = dateColData[x];
+            if (value != null)
+            {
+              switch (op)
+              {
+                case AexZJ9q.AevXjB: if (bound != null && value == bound) result = results[rule]; break;
+                case AexZJ9q.Aexw7y2w: if (bound != null && value != bound) result = results[rule]; break;
+                case AexZJ9q.Ae8vBBq: if (bound != null && value > bound) result = results[rule]; break;
+                case AexZJ9q.AeJvVG: if (bound != null && value >= bound) result = results[rule]; break;
+                case AexZJ9q.AeVX9jk: if (bound != null && value < bound) result = results[rule]; break;
+                case AexZJ9q.AeJXVg: if (bound != null && value <= bound) result = results[rule]; break;
+                case AexZJ9q.Ae5j1y9wz: result = raldaDex.AeJ1xyB(value.Value).ToString(); break;
+                case AexZJ9q.AeKg1v8q: result = raldaDex.AekJ8bz(value.Value).ToString(raldaDex.g[1110]); break;
+              }
+              if (!string.IsNullOrEmpty(result))
+              {
+                break;
+              }
+            }
+          }
+        }
+
+        if (string.IsNullOrEmpty(result) && !string.IsNullOrEmpty(Ae0kXQY))
+        {
+          result = Ae0kXQY;
+        }
+
+        if (!string.IsNullOrEmpty(result)) Aex8y4w1k[targetIndex][x] = result;
+        // Cancellation is checked once per finished row, so the rows already filled stay written
+        // in the target column.
+        if (cts.IsCancellationRequested) { return raldaDex.AeJWzb(raldaDex.g[48]); }
+      }
+      return this;
+    }
+
+    /// <summary>
+    /// Joins the given columns row by row with the separator into a new column, optionally skipping
+    /// blank cells. The source columns can be removed afterwards.
+    /// </summary>
+    public async Task<aeTable> Ae1qb3qG(List<int> Aev3xY1k, string AeK2vv1z, bool Ae7x9qZV, bool Ae4xj4gq, string name, CancellationTokenSource cts)
+    {
+      string[] joined = new string[Ae8kk0kq];
+      var builders = new System.Text.StringBuilder[Ae8kk0kq];
+
+      for (int col = 0; col < Aev3xY1k.Count; col++)
+      {
+        var columnTexts = AejWzX(Aev3xY1k[col]);
+        for (int x = 0; x < Ae8kk0kq; x++)
+        {
+          string value = columnTexts[x];
+          // With skipping on, blank cells add neither text nor separator. For "a", "" and "b" with
+          // "-", skipping gives "a-b"; without skipping it gives "a--b".
+          if (!Ae4xj4gq || !string.IsNullOrEmpty(value))
+          {
+            // The builder is created on the first included value, so the separator goes only
+            // between values and never leads.
+            if (builders[x] == null)
+            {
+              builders[x] = new System.Text.StringBuilder(value);
+            }
+            else
+            {
+              builders[x].Append(AeK2vv1z).Append(value);
+            }
+          }
+        }
+      }
+
+      // Cancelling here adds no column and removes nothing, so the table keeps its earlier shape.
+      if (cts.IsCancellationRequested) { await Task.Yield(); return raldaDex.AeJWzb(raldaDex.g[48]); }
+
+      for (int x = 0; x < Ae8kk0kq; x++)
+      {
+        // Rows where every value was skipped keep a null cell, not an empty string.
+        if (builders[x] != null)
+        {
+          joined[x] = builders[x].ToString();
+        }
+      }
+
+      // The joined column is appended before any removal, so the given indexes still refer to the
+      // original columns.
+      addColumn(joined, name);
+
+      if (Ae7x9qZV)
+      {
+        // Removing the highest index first keeps the lower indexes valid while columns shift left.
+        // This sorts and reverses the caller's own list in place.
+        Aev3xY1k.Sort();
+        Aev3xY1k.Reverse();
+        foreach (var columnIndex in Aev3xY1k)
+        {
+          Ae2xB9gZ(columnIndex);
+        }
+      }
+      return this;
+    }
+
+    #endregion aeTable
+  }
+}

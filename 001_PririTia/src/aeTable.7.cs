@@ -1,0 +1,643 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using static PririTia.aeCore;
+
+namespace PririTia
+{
+    /// <summary>
+    /// Represents a data structure organized in a columnar format, enabling efficient 
+    /// storage and retrieval of data across multiple columns. Each column can hold values 
+    /// of different data types (string, double, or DateTime), allowing for flexible 
+    /// representation of heterogeneous data within a single structure.
+    /// </summary>
+    public partial class aeTable
+    {
+        /// <summary>
+        /// Groups the rows of the table by the values in the given columns. Each group is keyed by its
+        /// first row and holds all rows with the same values. Text can be compared ignoring case and
+        /// white space. When AexZz8x is set, only groups with more than one row are returned.
+        /// Returns null if a column is out of range or the table has no rows.
+        /// </summary>
+        public SortedList<int, List<int>> Ae8qBJx(List<int> AeKjw1k, bool AekJBG, bool AeXv0g8v, bool AexZz8x)
+        {
+            // One hash per row and key column. A cell that is null or has no value keeps the
+            // default 0, so a blank cell groups with any value whose hash is also 0.
+            int[,] cellHashes = new int[Ae8kk0kq, AeKjw1k.Count];
+
+            for (int keyIndex = 0; keyIndex < AeKjw1k.Count; ++keyIndex)
+            {
+                int column = AeKjw1k[keyIndex];
+
+                // Null is returned as soon as any key column index is past the column count or the
+                // table has no rows, before any grouping is done. A negative index is not caught
+                // by this test.
+                if (column >= Ae6j8b7wY.Count || Ae8kk0kq == 0)
+                    return null;
+
+                int columnType = AexKkX[column];
+
+                if (columnType == 1) // string
+                {
+                    if (Aex8y4w1k.TryGetValue(column, out string[] texts))
+                    {
+                        for (int row = 0; row < texts.Length; row++)
+                        {
+                            string text = texts[row];
+
+                            // The text is normalised before hashing, so with both flags set "Ab C"
+                            // and "abc" get the same hash and group together.
+                            if (text != null) cellHashes[row, keyIndex] = Aejz3jX(text, AekJBG, AeXv0g8v).GetHashCode();
+
+                        }
+                    }
+                }
+                else if (columnType == 2) // double
+                {
+                    if (AeJ5g4qK.TryGetValue(column, out double?[] numbers))
+                    {
+                        for (int row = 0; row < numbers.Length; row++)
+                        {
+                            if (numbers[row].HasValue) cellHashes[row, keyIndex] = numbers[row].GetHashCode();
+                        }
+                    }
+                }
+                else if (columnType == 3) // date
+                {
+                    if (AeX9yBV.TryGetValue(column, out DateTime?[] dates))
+                    {
+                        for (int row = 0; row < dates.Length; row++)
+                        {
+                            if (dates[row].HasValue) cellHashes[row, keyIndex] = dates[row].GetHashCode();
+                        }
+                    }
+                }
+            }
+
+            Dictionary<int, int> firstRowByHash = new();
+            SortedList<int, List<int>> groups = new SortedList<int, List<int>>();
+            SortedList<int, List<int>> duplicateGroups = new SortedList<int, List<int>>();
+
+            for (int row = 0; row < cellHashes.GetLength(0); row++) // GetLength(0) is the number of rows, which is Ae8kk0kq
+            {
+                var rowHash = new HashCode();
+                for (int keyIndex = 0; keyIndex < cellHashes.GetLength(1); keyIndex++) rowHash.Add(cellHashes[row, keyIndex]);
+
+                int hash = rowHash.ToHashCode();
+                // Rows are grouped by the hash of their per-key hashes, so two rows with different
+                // values whose hashes collide land in the same group, and values are never
+                // compared directly.
+                if (firstRowByHash.TryGetValue(hash, out int groupRow))
+                {
+                    // groups is keyed by the first row of each group, and firstRowByHash maps the
+                    // hash to that same row, so this lookup always finds the list that was created
+                    // when the hash first appeared.
+                    List<int> groupRows = groups[groupRow];
+                    groupRows.Add(row);
+                    int firstRow = groupRows[0];
+                    // This write puts back the same list under its existing key. duplicateGroups
+                    // shares that list object, so rows added later to the group also show up
+                    // there.
+                    groups[firstRow] = groupRows;
+                    // A group is added to duplicateGroups only when its second row is found, so
+                    // single-row groups never appear in it.
+                    duplicateGroups[firstRow] = groupRows;
+                }
+                else
+                {
+                    List<int> newGroup = new List<int>();
+                    newGroup.Add(row);
+                    groups.Add(row, newGroup);
+                    firstRowByHash.Add(hash, row);
+                }            
+            }
+
+            // Both results are sorted by first row, which keeps the groups in the order their
+            // first rows appear in the table.
+            if (AexZz8x) return duplicateGroups;
+            return groups;
+        }
+
+        private string Aejz3jX(string s, bool AekJBG, bool AeXv0g8v)
+        {
+            if (AekJBG)
+            {
+                if (AeXv0g8v)
+                {
+                    // ToLower uses the current culture, so how case is matched depends on the
+                    // culture the add-in runs under.
+                    char[] chars = s.ToLower().ToCharArray();
+                    int length = chars.Length;
+                    int kept = 0;
+                    for (int index = 0; index < length; index++)
+                    {
+                        // Non-whitespace characters are compacted in place toward the front of the
+                        // array. For example, "a b\tc" keeps 3 characters and becomes "abc".
+                        if (!Char.IsWhiteSpace(chars[index])) chars[kept++] = chars[index];
+                    }
+                    return new string(chars, 0, kept);
+                }
+                return s.ToLower();
+            }
+            if (AeXv0g8v)
+            {
+                char[] chars = s.ToCharArray();
+                int length = chars.Length;
+                int kept = 0;
+                for (int index = 0; index < length; index++)
+                {
+                    if (!Char.IsWhiteSpace(chars[index])) chars[kept++] = chars[index];
+                }
+                return new string(chars, 0, kept);
+            }
+            return s;
+        }
+
+        // get the seriesData (one list per column) into the Event Table...
+        internal void Ae3q9xJW(List<List<string>> AeVG3qb, bool Ae1k4b6qw, string Ae6k9jz4k, Dictionary<int, string> AekqGW, string Aex2w2bQ, string Ae9xk4qB)
+        {
+            // A fresh culture is built from the current name so that changing the separators does
+            // not touch the shared current-culture format.
+            NumberFormatInfo numberFormat = new CultureInfo(CultureInfo.CurrentCulture.Name).NumberFormat;
+            if (!String.IsNullOrEmpty(Ae9xk4qB)) numberFormat.NumberGroupSeparator = Ae9xk4qB;
+            if (!String.IsNullOrEmpty(Aex2w2bQ)) numberFormat.NumberDecimalSeparator = Aex2w2bQ;
+            Clear();
+
+            int columnIndex = 0;     // used to generate default column names, increased only on added columns...
+            int firstRow = 0;
+            // The row range is taken from the first column, and every column is read up to this
+            // row. A column shorter than the first one will throw when it is copied below.
+            int lastRow = AeVG3qb[0].Count - 1;
+
+            for (int column = 0; column <= AeVG3qb.Count - 1; column++)
+            {
+                int columnType = 0; // unknown (no entries) or empty (all blank)
+
+                // preset the field types based on values in the AekqGW...
+                if (AekqGW.TryGetValue(column, out string setting))
+                {
+                    if (setting == "Text") columnType = 1;
+                    else if (setting == "Number") columnType = 2;
+                    else if ((setting ?? String.Empty).StartsWith(g[1012])) columnType = 3;
+                    else if (setting == "Skip") continue;
+                }
+
+                if (columnType == 0) // no user setting in the AekqGW, sample the values
+                {
+                    int sampleStart = firstRow; if (Ae1k4b6qw) sampleStart++;
+                    int sampleEnd = lastRow;
+
+                    // Only the first rows, up to Aek4kX, are sampled to choose the type. A later
+                    // cell that does not parse is stored as null in a number or date column.
+                    if (sampleEnd > Aek4kX) sampleEnd = Aek4kX; // sample the first 200 rows...
+
+                    // deal with end of data for short columns...
+                    if (sampleEnd > AeVG3qb[column].Count) sampleEnd = AeVG3qb[column].Count - 1; // short columns...
+
+                    for (int row = sampleStart; row <= sampleEnd; row++)
+                    {
+                        // ElementAtOrDefault returns null past the end of a short column, and such
+                        // rows count as blank.
+                        string s1 = AeVG3qb[column].ElementAtOrDefault(row);
+                        int newType = 0; // no value or NA for a given row/cell within the column (record level value). 
+
+                        if (!String.IsNullOrEmpty(s1)) // we have a string in this record
+                        {
+                            newType = 1;
+                            // Dates are tried before numbers, so a value that parses as both is
+                            // counted as a date.
+                            if (aeCore.Aevw9b8k(s1, Ae6k9jz4k) != null) newType = 3;
+                            else if (aeCore.AeKYgJ(s1, numberFormat) != null)
+                                if (s1.Length == 1 || s1.Substring(0, 1) == "0")
+                                    newType = 2;
+
+                            if (newType != 0)
+                            {
+                                // The column type only moves toward text. A number or date column
+                                // falls back to text on the first cell of another kind, and blank
+                                // cells never change the type.
+                                switch (columnType)
+                                {
+                                    case 0:
+                                        if (newType == 2) { columnType = 2; break; }
+                                        if (newType == 3) { columnType = 3; break; }
+                                        columnType = 1;
+                                        break;
+                                    case 2:
+                                        if (newType == 2) break;
+                                        columnType = 1; // to handle double's with a lead zero...
+                                        break;
+                                    case 3:
+                                        if (newType != 3) columnType = 1;
+                                        break;
+                                }
+                            }
+                        }
+
+                        // Text is the final type, so sampling stops early once it is reached.
+                        if (columnType == 1) break; // the field is a string, stop investigating...
+                    }
+                }
+
+                // The first cell is used as the header only when Ae1k4b6qw is set and the cell is
+                // not empty. Otherwise the column gets a generated letter name.
+                string columnName = AeVG3qb[column][0];
+
+                if (Ae1k4b6qw && !String.IsNullOrEmpty(columnName))
+                    columnName = columnName.Trim();
+                else
+                    columnName = g[993] + aeCore.IndexToLetters(columnIndex);
+
+                int dataStart = firstRow; 
+                if (Ae1k4b6qw) dataStart++;
+                // For example, with 11 rows and a header row, dataStart is 1 and rowCount is 10.
+                int rowCount = 1 + lastRow - dataStart;
+                if (columnType == 1)
+                {
+                    string[] colData = new string[rowCount];
+                    for (int row = dataStart; row <= lastRow; row++)
+                    {
+                        colData[row - dataStart] = AeVG3qb[column][row];
+                    }
+                    addColumn(colData, columnName);
+                    columnIndex++;
+                }
+                else if (columnType == 2)
+                {
+                    double?[] colData = new double?[rowCount];
+                    for (int row = dataStart; row <= lastRow; row++)
+                    {
+                        string s1 = AeVG3qb[column][row];
+                        colData[row - dataStart] = aeCore.AeKYgJ(s1, numberFormat);
+                    }
+                    addColumn(colData, columnName);
+                    columnIndex++;
+                }
+                else if (columnType == 3)
+                {
+                    DateTime?[] colData = new DateTime?[rowCount];
+                    string dateFormat = Ae6k9jz4k;
+                    if (AekqGW.TryGetValue(column, out string dateSetting)) if (dateSetting?.StartsWith(g[1012]) == true) dateFormat = dateSetting.Substring(5);
+                    for (int row = dataStart; row <= lastRow; row++)
+                    {
+                        string s1 = AeVG3qb[column][row];
+                        colData[row - dataStart] = aeCore.Aevw9b8k(s1, dateFormat);
+                    }
+                    addColumn(colData, columnName);
+                    columnIndex++;
+                }
+                else if (Ae1k4b6qw && !String.IsNullOrEmpty(columnName))
+                {
+                    Ae0x3qyy(columnName);
+                    columnIndex++;
+                }
+            }
+        }
+
+        // get the seriesData (one list per row) into the Event Table...
+        private void Ae9jgk(List<List<string>> AeVG3qb, bool Ae1k4b6qw, string Ae6k9jz4k, Dictionary<int, string> AekqGW, string Aex2w2bQ, string Ae9xk4qB)
+        {
+            NumberFormatInfo numberFormat = new CultureInfo(CultureInfo.CurrentCulture.Name).NumberFormat;
+            if (!String.IsNullOrEmpty(Ae9xk4qB)) numberFormat.NumberGroupSeparator = Ae9xk4qB;
+            if (!String.IsNullOrEmpty(Aex2w2bQ)) numberFormat.NumberDecimalSeparator = Aex2w2bQ;
+            Clear();
+
+            int columnIndex = 0;     // used to generate default column names...
+            int firstRow = 0;
+            int lastRow = AeVG3qb.Count - 1;
+
+            // The column count is taken from the first row. A longer row's extra cells are
+            // ignored, and a shorter row throws when it is copied.
+            for (int column = 0; column <= AeVG3qb[0].Count - 1; column++)
+            {
+                int columnType = 0; // unknown (no entries) or empty (all blank)
+
+                // preset the field types based on values in the AekqGW...
+                if (AekqGW.TryGetValue(column, out string setting))
+                {
+                    if (setting == "Text") columnType = 1;
+                    else if (setting == "Number") columnType = 2;
+                    else if (setting?.StartsWith(g[1012]) == true) columnType = 3;
+                    else if (setting == "Skip") columnType = -1;
+                }
+
+                if (columnType == 0) // no user setting in the AekqGW, sample the values
+                {
+                    int sampleStart = firstRow; if (Ae1k4b6qw) sampleStart++;
+                    int sampleEnd = lastRow;
+
+                    if (sampleEnd > Aek4kX) sampleEnd = Aek4kX; // sample the first 200 rows...
+
+                    // deal with end of data for short columns...
+                    if (sampleEnd > AeVG3qb.Count) sampleEnd = AeVG3qb.Count - 1; // short columns...
+
+                    for (int row = sampleStart; row <= sampleEnd; row++)
+                    {
+                        string s1 = AeVG3qb[row].ElementAtOrDefault(column); // easy exit...
+                        int newType = 0; // no value or NA 
+
+                        if (!String.IsNullOrEmpty(s1))
+                        {
+                            newType = 1;
+                            if (aeCore.Aevw9b8k(s1, Ae6k9jz4k) != null) newType = 3;
+                            else if (aeCore.AeKYgJ(s1, numberFormat) != null)
+                                if (s1.Length == 1 || s1.Substring(0, 1) == "0")
+                                    newType = 2;
+
+                            if (newType != 0)
+                            {
+                                switch (columnType)
+                                {
+                                    case 0:
+                                        if (newType == 2) { columnType = 2; break; }
+                                        if (newType == 3) { columnType = 3; break; }
+                                        columnType = 1;
+                                        break;
+                                    case 2:
+                                        if (newType == 2) break;
+                                        columnType = 1; // to handle double's with a lead zero...
+                                        break;
+                                    case 3:
+                                        if (newType != 3) columnType = 1;
+                                        break;
+                                }
+                            }
+                        }
+
+                        if (columnType == 1) break; // the field is a string, stop investigating...
+                    }
+                }
+
+                string columnName = AeVG3qb[0][column];
+                if (Ae1k4b6qw && !String.IsNullOrEmpty(columnName))
+                    columnName = columnName.Trim();
+                else
+                    columnName = g[993] + aeCore.IndexToLetters(columnIndex);
+                // Unlike the column-based loader, the index advances for every column, so
+                // generated names follow the source position.
+                columnIndex++;
+
+                int dataStart = firstRow;
+
+                if (Ae1k4b6qw) dataStart++;
+                int rowCount = 1 + lastRow - dataStart;
+                if (columnType == 1)
+                {
+                    string[] colData = new string[rowCount];
+                    for (int row = dataStart; row <= lastRow; row++)
+                    {
+                        colData[row - dataStart] = AeVG3qb[row][column];
+                    }
+                    addColumn(colData, columnName);
+                }
+                else if (columnType == 2)
+                {
+                    double?[] colData = new double?[rowCount];
+                    for (int row = dataStart; row <= lastRow; row++)
+                    {
+                        string s1 = AeVG3qb[row][column];
+                        colData[row - dataStart] = aeCore.AeKYgJ(s1, numberFormat);
+                    }
+
+                    addColumn(colData, columnName);
+                }
+                else if (columnType == 3)
+                {
+                    DateTime?[] colData = new DateTime?[rowCount];
+
+                    string dateFormat = Ae6k9jz4k;
+                    if (AekqGW.TryGetValue(column, out string dateSetting)) if (dateSetting?.StartsWith(g[1012]) == true) dateFormat = dateSetting.Substring(5);
+                    for (int row = dataStart; row <= lastRow; row++)
+                    {
+                        string s1 = AeVG3qb[row][column];
+                        colData[row - dataStart] = aeCore.Aevw9b8k(s1, dateFormat);
+                    }
+
+                    addColumn(colData, columnName);
+                }
+                else
+                {
+                    // Both type 0 and skipped columns are added empty here, whether or not they
+                    // have a header.
+                    Ae0x3qyy(columnName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds a numeric column built from the row groups. When AexzKy is set, the column holds the
+        /// number of rows in each group. Otherwise it holds a 1 for each row of the groups that are kept:
+        /// single-row groups when AeXGJ4v is set and multi-row groups when AexZk5w is set.
+        /// </summary>
+        public string AeJGXk(aeTable Aekz4vz, SortedList<int, List<int>> Ae9j5jX2w, bool AexzKy, bool AeXGJ4v, bool AexZk5w)
+        {
+            string error = null;
+
+            if (AexzKy)
+            {
+                // There is one value per group, in the sorted order of the groups' first rows.
+                double?[] colData = new double?[Ae9j5jX2w.Count];
+                int i = 0;
+                foreach (KeyValuePair<int, List<int>> group in Ae9j5jX2w)
+                {
+                    List<int> rows = group.Value; // row indexes into the original table being considered in this bin
+                    double count = 0;
+                    // Each count is the group size. For example, rows {2,5,9} give 3.
+                    foreach (int row in rows) count += 1;
+                    colData[i] = count;
+                    i++;
+                }
+                string columnName = g[446];
+                addColumn(colData, columnName);
+            }
+            else
+            {
+                // This column has one entry for each row of each kept group, not one per group, so
+                // its length can differ from the group count.
+                List<double?> colData = new List<double?>();
+                foreach (KeyValuePair<int, List<int>> group in Ae9j5jX2w)
+                {
+                    List<int> rows = group.Value;
+                    bool onlyOne = rows.Count == 1;
+                    if (onlyOne && AeXGJ4v || !onlyOne && AexZk5w)
+                        foreach (int row in rows)
+                        {
+                            colData.Add(1);
+                        }
+                }
+                addColumn(colData.ToArray(), g[446]);
+            }
+            return error;
+        }
+
+        /// <summary>
+        /// Reduces one column of the source aeTable over the row groups and adds the result as a column 
+        /// of this table. The reduce method used depends on the column's type: Aeqzz1b for text, 
+        /// AeB7bG for numbers and AeQ0zz4v for dates. A column of unknown type is added empty under 
+        /// its name. Returns an error message, or null.
+        /// </summary>
+        public async Task<string> AeQz3gG(aeTable Aekz4vz, int AexY7j1j, SortedList<int, List<int>> Ae9j5jX2w, Ae4kwVq.Aejy8j1v Aeqzz1b, Ae4kwVq.Aejy8j1v AeB7bG, Ae4kwVq.Aejy8j1v AeQ0zz4v, CancellationTokenSource cts)
+        {
+            string result = null;
+
+            int columnType = Aekz4vz.Ae0x2jyK(AexY7j1j); // the type of the column. 1 = text, 2 = number, 3 = DateTime
+
+            if (columnType == 1) // text
+            {
+                // These three reductions go through the async shared path. Every other text
+                // reduction is done synchronously below.
+                if (Aeqzz1b == Ae4kwVq.Aejy8j1v.AevB8b3j || Aeqzz1b == Ae4kwVq.Aejy8j1v.AexzzY || Aeqzz1b == Ae4kwVq.Aejy8j1v.AexvkZ)
+                    result = await AeKzQ(Aekz4vz, AexY7j1j, Ae9j5jX2w, Aeqzz1b, cts);
+                else
+                    result = Ae7q2jKK(Aekz4vz, AexY7j1j, Ae9j5jX2w, Aeqzz1b);
+            }
+            else if (columnType == 2) // double
+            {
+                // All numeric reductions use the async path, whatever the selected method.
+                result = await AeKzQ(Aekz4vz, AexY7j1j, Ae9j5jX2w, AeB7bG, cts);
+            }
+            else if (columnType == 3) // DateTime?
+            {
+                if (AeQ0zz4v == Ae4kwVq.Aejy8j1v.AevB8b3j || AeQ0zz4v == Ae4kwVq.Aejy8j1v.AexzzY || AeQ0zz4v == Ae4kwVq.Aejy8j1v.AexvkZ)
+                    result = await AeKzQ(Aekz4vz, AexY7j1j, Ae9j5jX2w, AeQ0zz4v, cts);                
+                else
+                    result = AeQjKX(Aekz4vz, AexY7j1j, Ae9j5jX2w, AeQ0zz4v);
+            }
+            else
+            {
+                // A column of unknown type is added with no data under its source name, which
+                // keeps the columns in this table lined up with the source.
+                string columnName = Aekz4vz.AekJvb(AexY7j1j);
+                Ae0x3qyy(columnName);
+            }
+            return result;
+        }
+
+
+        private string Ae7q2jKK(aeTable Aekz4vz, int AexY7j1j, SortedList<int, List<int>> Ae9j5jX2w, Ae4kwVq.Aejy8j1v AexwZJ)
+        {
+            // reduce the text column of the source table over each group, 
+            // and add the results as a column of this table
+
+            string error = null;
+
+            int groupCount = Ae9j5jX2w.Count;
+            // This assumes the source column is a text column. A missing key throws
+            // KeyNotFoundException.
+            string[] seriesData = Aekz4vz.Aex8y4w1k[AexY7j1j];
+            string[] colData = new string[groupCount]; // size of array known, use it to set the inital size (performance increase)... 
+            int i = 0;
+            foreach (KeyValuePair<int, List<int>> group in Ae9j5jX2w)
+            {
+                List<int> rows = group.Value; // indexes into the original table being considered in this bin
+
+                // get the appropriate value from the source table based on AexwZJ
+                string value = null;
+                switch (AexwZJ)
+                {
+                    case Ae4kwVq.Aejy8j1v.AeB2jzk:
+                        List<string> distinctValues = new List<string>();
+                        foreach (int row in rows)
+                        {
+                            string text = seriesData[row];
+                            // Empty strings and nulls are left out of the join, and duplicates are
+                            // matched exactly, so "a" and "A" are both kept.
+                            if (!String.IsNullOrEmpty(text))
+                                if (!distinctValues.Contains(text)) distinctValues.Add(text);
+                        }
+                        StringBuilder joined = new StringBuilder();
+                        foreach (string distinctValue in distinctValues)
+                        {
+                            if (joined.Length > 0) joined.Append(',');
+                            joined.Append(distinctValue);
+                        }
+                        value = joined.ToString();
+                        break;
+                    case Ae4kwVq.Aejy8j1v.Aex8z5z6w:
+                        string firstValue = null;
+                        foreach (int row in rows)
+                        {
+                            firstValue = seriesData[row];
+                            // This returns the first non-null value. An empty string counts as a
+                            // value.
+                            if (firstValue != null) break;
+                        }
+                        value = firstValue;
+                        break;
+                    case Ae4kwVq.Aejy8j1v.Aexj8k7y:
+                        string lastValue = null;
+                        foreach (int row in rows)
+                        {
+                            lastValue = seriesData[row];
+                            if (lastValue != null)
+                                value = lastValue;
+                        }
+                        break;
+                    case Ae4kwVq.Aejy8j1v.Ae1vb6bK:
+                        // The first row is taken as is, even when its value is null.
+                        value = seriesData[rows[0]];
+                        break;
+                    case Ae4kwVq.Aejy8j1v.Ae4v7gvb:
+                        value = seriesData[rows[rows.Count - 1]];
+                        break;
+                    case Ae4kwVq.Aejy8j1v.Ae9k9vy8w:
+                        string shortestCandidate = null;
+                        int shortestLength = int.MaxValue;
+                        foreach (int row in rows)
+                        {
+                            shortestCandidate = seriesData[row];
+                            if (shortestCandidate != null)
+                            {
+                                if (shortestCandidate.Length < shortestLength)
+                                {
+                                    value = shortestCandidate;
+                                    shortestLength = shortestCandidate.Length;
+                                }
+                            }
+                            else
+                            {
+                                // A null in the group makes the shortest result null and ends the
+                                // search at once.
+                                value = null;
+                                shortestLength = -1;
+                                break;
+                            }
+                        }
+                        break;
+                    case Ae4kwVq.Aejy8j1v.AekGv3x:
+                        string longestCandidate = null;
+                        int longestLength = -1;
+                        foreach (int row in rows)
+                        {
+                            longestCandidate = seriesData[row];
+                            // Nulls are skipped. When lengths tie, the earliest row wins because
+                            // the test is strictly greater.
+                            if (longestCandidate != null && longestCandidate.Length > longestLength)
+                            {
+                                value = longestCandidate;
+                                longestLength = longestCandidate.Length;
+                            }
+                        }
+                        break;
+                    default:
+                        // Any other method sets the error but still adds a null for this group, so
+                        // the column keeps one entry per group.
+                        error = g[1013];
+                        break;
+                }
+
+                // add it to the column
+                colData[i] = value;
+                i++;
+            }
+
+            string columnName = Aekz4vz.AekJvb(AexY7j1j);
+            addColumn(colData, columnName);
+            return error;
+        }
+    }
+}

@@ -1,0 +1,1210 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Loader;
+using System.Text.Json;
+using System.Security.Cryptography;
+using System.Text;
+using System.Globalization;
+using System.Text.Json.Serialization;
+
+namespace PririTia
+{
+    public partial class aeTable
+    {
+        private const int Aek4kX = 200;
+        public SortedDictionary<int, int> AexKkX;
+        public SortedDictionary<int, string> Ae6j8b7wY;
+        public Dictionary<int, string[]> Aex8y4w1k;
+        public Dictionary<int, double?[]> AeJ5g4qK;
+        public Dictionary<int, DateTime?[]> AeX9yBV;
+        public Dictionary<int, string> Ae1jBg8j;
+        public List<string> Ae4kk3xY;
+        public string Aevvyy;
+        public int Ae8kk0kq;
+
+        public aeTable()
+        {
+            Clear();
+        }
+
+        /// <summary>
+        /// The flag decides which loader reads the two-dimensional cell array.
+        /// </summary>
+        public aeTable(object[,] AeVG3qb, bool Ae1k4b6qw)
+        {
+            Clear();
+            AeqQwB(AeVG3qb, Ae1k4b6qw);
+        }
+
+        public aeTable(object[,] AeVG3qb, bool Ae1k4b6qw, bool AekYgV)
+        {
+            Clear();
+
+            if (AekYgV)
+                Ae1j3x0q(AeVG3qb, Ae1k4b6qw);
+            else
+                AeqQwB(AeVG3qb, Ae1k4b6qw);
+        }
+
+        /// <summary>
+        /// Resets every store to empty and the row count to 0. Aevvyy is not reset.
+        /// </summary>
+        public void Clear()
+        {
+            AexKkX = new SortedDictionary<int, int>();
+            Ae6j8b7wY = new SortedDictionary<int, string>();
+            Aex8y4w1k = new Dictionary<int, string[]>();
+            AeJ5g4qK = new Dictionary<int, double?[]>();
+            AeX9yBV = new Dictionary<int, DateTime?[]>();
+            Ae1jBg8j = new Dictionary<int, string>();
+            Ae4kk3xY = new List<string>();
+            Ae8kk0kq = 0;
+        }
+
+        /// <summary>
+        /// The slot order here must match the indexes read by the aeTable(object) constructor. The
+        /// row count is left out because that constructor works it out again.
+        /// </summary>
+        public object[] objects()
+        {
+            return new object [8]{
+                AexKkX,
+                Ae6j8b7wY,
+                Aex8y4w1k,
+                AeJ5g4qK,
+                AeX9yBV,
+                Ae1jBg8j,
+                Ae4kk3xY,
+                Aevvyy
+            };
+        }
+
+        public aeTable(object o)
+        {
+            Clear();
+
+            // Only an exact object[] is unpacked. Any other type, including a derived array type,
+            // leaves the table as empty as Clear() made it.
+            if (o.GetType() == typeof(object[]))
+            {
+                object[] items = (object[])o;
+
+                // The first five slots are required. A shorter array is ignored as a whole, not
+                // partly loaded.
+                if (items.Length > 4)
+                {
+                    AexKkX = (SortedDictionary<int, int>)items[0];
+                    Ae6j8b7wY = (SortedDictionary<int, string>)items[1];
+                    Aex8y4w1k = (Dictionary<int, string[]>)items[2];
+                    AeJ5g4qK = (Dictionary<int, double?[]>)items[3];
+                    AeX9yBV = (Dictionary<int, DateTime?[]>)items[4];
+                    // Slots five to seven are optional. When one is missing or null, the empty
+                    // value set by Clear() stays.
+                    if (items.Length > 5 && items[5] != null)
+                    {
+                        Ae1jBg8j = (Dictionary<int, string>)items[5];
+                    }
+                    if (items.Length > 6 && items[6] != null)
+                    {
+                        Ae4kk3xY = (List<string>)items[6];
+                    }
+                    if (items.Length > 7 && items[7] != null)
+                    {
+                        Aevvyy = (string)items[7];
+                    }
+
+
+                    // The row count is not stored in the array from objects(), so it is rebuilt
+                    // here as the longest column of any kind. For example, text columns of 3 and 5
+                    // rows with a number column of 4 rows give 5.
+                    Ae8kk0kq = 0;
+
+
+                    List<int> textKeys = Aex8y4w1k.Keys.ToList();
+
+                    foreach (int z in textKeys)
+                    {
+                        if (Ae8kk0kq < ((string[])Aex8y4w1k[z]).Length)
+                        {
+                            Ae8kk0kq = ((string[])Aex8y4w1k[z]).Length;
+                        }
+                    }
+
+                    List<int> numberKeys = AeJ5g4qK.Keys.ToList();
+
+                    foreach (int a in numberKeys)
+                    {
+                        if (Ae8kk0kq < ((double?[])AeJ5g4qK[a]).Length)
+                        {
+                            Ae8kk0kq = ((double?[])AeJ5g4qK[a]).Length;
+                        }
+                    }
+
+                    List<int> dateKeys = AeX9yBV.Keys.ToList();
+
+                    foreach (int b in dateKeys)
+                    {
+                        if (Ae8kk0kq < ((DateTime?[])AeX9yBV[b]).Length)
+                        {
+                            Ae8kk0kq = ((DateTime?[])AeX9yBV[b]).Length;
+                        }
+                    }
+
+                    //Resize to match 
+
+                    foreach (int z in textKeys)
+                    {
+                        // Shorter columns are padded with nulls up to the row count, so every
+                        // text, number and date column ends up the same length.
+                        if (Ae8kk0kq > ((string[])Aex8y4w1k[z]).Length)
+                        {
+                            string[] column = Aex8y4w1k[z];
+                            Array.Resize(ref column, Ae8kk0kq);
+                            Aex8y4w1k[z] = column;
+                        }
+                    }
+
+                    foreach (int a in numberKeys)
+                    {
+                        if (Ae8kk0kq > ((double?[])AeJ5g4qK[a]).Length)
+                        {
+                            double?[] column = AeJ5g4qK[a];
+                            Array.Resize(ref column, Ae8kk0kq);
+                            AeJ5g4qK[a] = column;
+                        }
+                    }
+
+                    foreach (int b in dateKeys)
+                    {
+                        if (Ae8kk0kq > ((DateTime?[])AeX9yBV[b]).Length)
+                        {
+                            DateTime?[] column = AeX9yBV[b];
+                            Array.Resize(ref column, Ae8kk0kq);
+                            AeX9yBV[b] = column;
+                        }
+                    }
+                }
+            }
+        }
+
+        private static string ToString(object o)
+        {
+            if (o == null)
+            {
+                return null;
+            }
+            return o.ToString();
+        }
+
+        /// <summary>
+        /// A boxed DateTime is returned unchanged. Anything else goes through its string form with
+        /// current-culture parsing, and failure gives null.
+        /// </summary>
+        private static DateTime? Aevw9b8k(object o)
+        {
+            if (o == null)
+            {
+                return null;
+            }
+
+            if (o.GetType() == typeof(DateTime))
+            {
+                return (DateTime?)o;
+            }
+
+            if (DateTime.TryParse(o.ToString(), out DateTime result))
+            {
+                return result;
+            }
+
+            return null;
+        }
+
+        private static DateTime? Aevw9b8k(string s, string AeVbW6w)
+        {
+            if (s == null)
+            {
+                return null;
+            }
+
+            // Only the exact pattern given, read with the invariant culture, is accepted.
+            if (DateTime.TryParseExact(s, AeVbW6w, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime result))
+            {
+                return result;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Doubles and decimals are converted directly. Other values are parsed from text with the
+        /// current culture.
+        /// </summary>
+        private static double? AeKYgJ(object o)
+        {
+            if (o == null)
+            {
+                return null;
+            }
+
+            if (o.GetType() == typeof(double))
+            {
+                return (double?)o;
+            }
+
+            if (o.GetType() == typeof(decimal))
+            {
+                return Convert.ToDouble(o);
+            }
+
+            if (double.TryParse(o.ToString(), out double result))
+            {
+                return result;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Like AeKYgJ, but text is parsed with the invariant culture, so a dot is always the
+        /// decimal separator.
+        /// </summary>
+        private static double? Ae4jJ7vW(object o)
+        {
+            if (o == null)
+            {
+                return null;
+            }
+
+            if (o.GetType() == typeof(double))
+            {
+                return (double?)o;
+            }
+
+            if (o.GetType() == typeof(decimal))
+            {
+                return Convert.ToDouble(o);
+            }
+
+            if (double.TryParse(o.ToString(), NumberStyles.Number, CultureInfo.InvariantCulture, out double result))
+            {
+                return result;
+            }
+
+            return null;
+        }
+
+        private static double? AeKYgJ(string s)
+        {
+            if (s == null)
+            {
+                return null;
+            }
+            if (double.TryParse(s, out double result))
+            {
+                return result;
+            }
+
+            return null;
+        }
+
+        private static double? Ae4jJ7vW(string s)
+        {
+            if (s == null)
+            {
+                return null;
+            }
+
+            if (double.TryParse(s, NumberStyles.Number, CultureInfo.InvariantCulture, out double result))
+            {
+                return result;
+            }
+
+            return null;
+        }
+
+        private static double? AeKYgJ(string s, NumberFormatInfo Ae3x2bvK)
+        {
+            if (s == null)
+            {
+                return null;
+            }
+
+            // NumberStyles.Any with the caller's format info allows currency symbols, grouping and
+            // exponents.
+            if (double.TryParse(s, NumberStyles.Any, Ae3x2bvK, out double result))
+            {
+                return result;
+            }
+
+            return null;
+        }
+
+        private static bool Ae7k1b8xq(string s, NumberFormatInfo Ae3x2bvK)
+        {
+
+            if (string.IsNullOrEmpty(s))
+            {
+                return false;
+            }
+
+            bool parsed;
+            parsed = double.TryParse(s, NumberStyles.Any, Ae3x2bvK, out double result);
+
+            // A value with a leading zero and a size of one or more counts as not numeric, so
+            // codes such as "0123" stay text. "0" and "0.5" still pass, because their parsed value
+            // is below 1. When parsing fails, result is 0, so this check cannot turn a failure
+            // into a success.
+            if (s[0] == '0' && result >= 1)
+                return false;
+
+            return parsed;
+        }
+
+        /// <summary>
+        /// Returns a type code: 0 for null, 2 for number, 3 for date, 1 for text. These are the
+        /// same codes AexKkX uses for column kinds.
+        /// </summary>
+        private static int Ae0kqXZ(object o)
+        {
+            if (o == null)
+            {
+                return 0;
+            }
+
+            //lets parse this object and return the position based on the order: 2 - Number 3 - DateTime 1 - Text
+
+            if (double.TryParse(o.ToString(), out double n))
+            {
+                return 2;
+            }
+
+            if (DateTime.TryParse(o.ToString(), out DateTime d))
+            {
+                return 3;
+            }
+
+            return 1;
+        }
+
+        public void addColumn(string[] AeVG3qb, string Ae9v2jYY)
+        {
+            // The new column takes the next position after the current count. This assumes
+            // positions run 0..n-1 with no gaps. Add throws if that position is already used.
+            int pos = Ae6j8b7wY.Count;
+
+            AexKkX.Add(pos, 1);
+            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            Aex8y4w1k.Add(pos, AeVG3qb);
+
+            // A length that differs from the current row count hands over to AeY3gY. Equal lengths
+            // skip it.
+            if (AeVG3qb.Length != Ae8kk0kq)
+            {
+                AeY3gY();
+            }
+        }
+
+        public void addColumn(double?[] AeVG3qb, string Ae9v2jYY)
+        {
+            int pos = Ae6j8b7wY.Count;
+
+            AexKkX.Add(pos, 2);
+            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            AeJ5g4qK.Add(pos, AeVG3qb);
+
+            if (AeVG3qb.Length != Ae8kk0kq)
+            {
+                AeY3gY();
+            }
+        }
+
+        public void addColumn(DateTime?[] AeVG3qb, string Ae9v2jYY)
+        {
+            int pos = Ae6j8b7wY.Count;
+
+            AexKkX.Add(pos, 3);
+            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            AeX9yBV.Add(pos, AeVG3qb);
+
+            if (AeVG3qb.Length != Ae8kk0kq)
+            {
+                AeY3gY();
+            }
+        }
+
+        /// <summary>
+        /// Type 10 columns keep only a string in Ae1jBg8j. No row array is stored for them.
+        /// </summary>
+        public void AeJVzW(string AeVxVY, string name)
+        {
+            int pos = Ae6j8b7wY.Count;
+            Ae1jBg8j.Add(pos, AeVxVY);
+            AexKkX.Add(pos, 10);
+            Ae6j8b7wY.Add(pos, name?.Trim());
+        }
+
+        /// <summary>
+        /// Type 0 registers a name and a position with no data behind it. Readers return a
+        /// null-filled array of the row count for it.
+        /// </summary>
+        public void Ae0x3qyy(string Ae9v2jYY)
+        {
+            int pos = Ae6j8b7wY.Count;
+            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            AexKkX.Add(pos, 0);
+        }
+
+        /// <summary>
+        /// The indexer throws KeyNotFoundException when the position was never added. Old storage
+        /// is removed only for types 1 to 3 before the column is re-added as text.
+        /// </summary>
+        public void AexkgX(int AevG6gx, string[] AeVG3qb)
+        {
+            if (AexKkX[AevG6gx] == 1)
+            {
+                Aex8y4w1k.Remove(AevG6gx);
+            }
+            else
+            if (AexKkX[AevG6gx] == 2)
+            {
+                AeJ5g4qK.Remove(AevG6gx);
+            }
+            else
+            if (AexKkX[AevG6gx] == 3)
+            {
+                AeX9yBV.Remove(AevG6gx);
+            }
+
+            // Add would throw if the position were still in the text store, so the removal above
+            // must come first.
+            Aex8y4w1k.Add(AevG6gx, AeVG3qb);
+            AexKkX[AevG6gx] = 1;
+        }
+
+        public void AexkgX(int AevG6gx, double?[] AeVG3qb)
+        {
+            if (AexKkX[AevG6gx] == 1)
+            {
+                Aex8y4w1k.Remove(AevG6gx);
+            }
+            else
+            if (AexKkX[AevG6gx] == 2)
+            {
+                AeJ5g4qK.Remove(AevG6gx);
+            }
+            else
+            if (AexKkX[AevG6gx] == 3)
+            {
+                AeX9yBV.Remove(AevG6gx);
+            }
+
+            AeJ5g4qK.Add(AevG6gx, AeVG3qb);
+            AexKkX[AevG6gx] = 2;
+        }
+
+        public void AexkgX(int AevG6gx, DateTime?[] AeVG3qb)
+        {
+            if (AexKkX[AevG6gx] == 1)
+            {
+                Aex8y4w1k.Remove(AevG6gx);
+            }
+            else
+            if (AexKkX[AevG6gx] == 2)
+            {
+                AeJ5g4qK.Remove(AevG6gx);
+            }
+            else
+            if (AexKkX[AevG6gx] == 3)
+            {
+                AeX9yBV.Remove(AevG6gx);
+            }
+
+            AeX9yBV.Add(AevG6gx, AeVG3qb);
+            AexKkX[AevG6gx] = 3;
+        }
+
+        public string AekJvb(int AevG6gx)
+        {
+            if (Ae6j8b7wY.TryGetValue(AevG6gx, out string name))
+            {
+                return name;
+            }
+
+            return null;
+        }
+
+        public int Ae0x2jyK(int AevG6gx)
+        {
+            if (AexKkX.TryGetValue(AevG6gx, out int columnType))
+            {
+                return columnType;
+            }
+
+            return 0;
+        }
+
+        public string[] Aex6jWQ(int AevG6gx)
+        {
+            if (Aex8y4w1k.TryGetValue(AevG6gx, out string[] values))
+            {
+                return values;
+            }
+
+            // The fallback is a new null-filled array sized to the row count. It is not stored, so
+            // writing into it does not change the table.
+            return new string[Ae8kk0kq];
+        }
+
+        /// <summary>
+        /// Unknown positions give nulls instead of throwing. Numbers and dates are turned into
+        /// strings, while text columns return the stored array itself.
+        /// </summary>
+        public string[] AejWzX(int AevG6gx)
+        {
+            string[] result;
+            if (AexKkX.TryGetValue(AevG6gx, out int columnType) == false)
+            {
+                return new string[Ae8kk0kq];
+            }
+
+            if (columnType == 1)
+            {
+                if (Aex8y4w1k.TryGetValue(AevG6gx, out result))
+                {
+                    return result;
+                }
+                return new string[Ae8kk0kq];
+            }
+            else if (columnType == 2)
+            {
+                double?[] numbers = AeJ5g4qK[AevG6gx];
+                int count = numbers.Length;
+                result = new string[count];
+
+                for (int z = 0; z < count; z++)
+                {
+                    if (numbers[z] != null)
+                    {
+                        // Uses the current culture, so the decimal separator depends on the
+                        // machine, for example "1,5" instead of "1.5".
+                        result[z] = numbers[z].ToString();
+                    }
+                }
+            }
+            else if (columnType == 3)
+            {
+                DateTime?[] dates = AeX9yBV[AevG6gx];
+                result = new string[dates.Length];
+                for (int z = 0; z < dates.Length; z++)
+                {
+                    if (dates[z] != null)
+                    {
+                        // Dates use a fixed year-month-day pattern, so they sort correctly as
+                        // plain strings.
+                        result[z] = ((DateTime)dates[z]).ToString("yyyy-MM-dd");
+                    }
+                }
+            }
+            else
+            {
+                result = new string[Ae8kk0kq];
+            }
+
+            return result;
+        }
+
+        public string[] AejWzX(int AevG6gx, string Ae6k9jz4k)
+        {
+            string[] result;
+            if (AexKkX.TryGetValue(AevG6gx, out int columnType) == false)
+            {
+                return new string[Ae8kk0kq];
+            }
+
+            if (columnType == 1)
+            {
+                if (Aex8y4w1k.TryGetValue(AevG6gx, out result))
+                {
+                    return result;
+                }
+                return new string[Ae8kk0kq];
+            }
+            else if (columnType == 2)
+            {
+                double?[] numbers = AeJ5g4qK[AevG6gx];
+                result = new string[numbers.Length];
+
+                for (int z = 0; z < numbers.Length; z++)
+                {
+                    if (numbers[z] != null)
+                    {
+                        result[z] = numbers[z].ToString();
+                    }
+                }
+            }
+            else if (columnType == 3)
+            {
+                DateTime?[] dates = AeX9yBV[AevG6gx];
+                result = new string[dates.Length];
+                for (int z = 0; z < dates.Length; z++)
+                {
+                    if (dates[z] != null)
+                    {
+                        // The caller's format string is used as is. An invalid format throws
+                        // FormatException.
+                        result[z] = ((DateTime)dates[z]).ToString(Ae6k9jz4k);
+                    }
+                }
+            }
+            else
+            {
+                result = new string[Ae8kk0kq];
+            }
+
+            return result;
+        }
+
+        public double?[] Aej6vW0j(int AevG6gx)
+        {
+            if (AeJ5g4qK.TryGetValue(AevG6gx, out double?[] values))
+            {
+                return values;
+            }
+
+            return new double?[Ae8kk0kq];
+        }
+
+        /// <summary>
+        /// Here the indexer throws for an unknown position, unlike AejWzX. Type 2 returns the
+        /// stored array itself, so changes to it reach the table.
+        /// </summary>
+        public double?[] AeJQ2ww(int AevG6gx)
+        {
+            double?[] result;
+            if (AexKkX[AevG6gx] == 1)
+            {
+                //try conversions
+                //first, straight double conversion
+                string[] values = Aex8y4w1k[AevG6gx];
+
+                int c = values.Length;
+                result = new double?[c];
+
+                for (int z = 0; z < c; z++)
+                {
+                    string s = values[z];
+                    if (s != null)
+                    {
+                        // A current-culture parse is tried first. Only when it fails is the
+                        // digit-only fallback below used.
+                        if (double.TryParse(s, out double parsed))
+                        {
+                            result[z] = parsed;
+                        }
+                        else
+                        {
+                            //remove everything but digits
+
+                            int digits = s.Length;
+                            StringBuilder sb = new StringBuilder(digits);
+
+                            for (int i = 0; i < digits; i++)
+                            {
+
+                                // Every character that is not a digit is dropped, including sign
+                                // and decimal point. For example "12 kg" becomes 12, but "-3,5 x"
+                                // becomes 35. A cell with no digits stays null.
+                                if (char.IsDigit(s, i))
+                                    sb.Append(s[i]);
+                            }
+
+                            s = sb.ToString();
+
+                            if (double.TryParse(s, out parsed))
+                            {
+                                result[z] = parsed;
+                            }
+                        }
+                    }
+                }
+            }
+            else if (AexKkX[AevG6gx] == 2)
+            {
+                if (AeJ5g4qK.TryGetValue(AevG6gx, out result))
+                {
+                    return result;
+                }
+                return Array.Empty<double?>();
+            }
+            else if (AexKkX[AevG6gx] == 3)
+            {
+                //dates to double
+                DateTime?[] dates = AeX9yBV[AevG6gx];
+                int count = dates.Length;
+                result = new double?[count];
+
+                for (int z = 0; z < count; z++)
+                {
+                    var date = dates[z];
+                    if (date != null)
+                    {
+                        // Dates become spreadsheet serial numbers, with whole days plus the time
+                        // as a fraction.
+                        result[z] = ((DateTime)date).ToOADate();
+                    }
+                }
+            }
+            else
+            {
+                result = new double?[Ae8kk0kq];
+                return result;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Same conversion as AeJQ2ww, but parses with the invariant culture, so "1,234.5" reads as
+        /// 1234.5 on every machine.
+        /// </summary>
+        public double?[] Ae0ywW(int AevG6gx)
+        {
+            double?[] result;
+            if (AexKkX[AevG6gx] == 1)
+            {
+                //try conversions
+                //first, straight double conversion
+
+                string[] values = Aex8y4w1k[AevG6gx];
+
+                int c = values.Length;
+                result = new double?[c];
+
+                for (int z = 0; z < c; z++)
+                {
+                    string s = values[z];
+                    if (s != null)
+                    {
+                        // NumberStyles.Any also allows thousands separators, parentheses and
+                        // leading or trailing signs.
+                        if (double.TryParse(s, NumberStyles.Any, CultureInfo.InvariantCulture, out double parsed))
+                        {
+                            result[z] = parsed;
+                        }
+                        else
+                        {
+                            //remove everything but digits
+
+                            int digits = s.Length;
+                            StringBuilder sb = new StringBuilder(digits);
+
+                            for (int i = 0; i < digits; i++)
+                            {
+
+                                if (char.IsDigit(s, i))
+                                    sb.Append(s[i]);
+                            }
+
+                            s = sb.ToString();
+
+                            if (double.TryParse(s, NumberStyles.Any, CultureInfo.InvariantCulture, out parsed))
+                            {
+                                result[z] = parsed;
+                            }
+                        }
+                    }
+                }
+            }
+            else if (AexKkX[AevG6gx] == 2)
+            {
+                if (AeJ5g4qK.TryGetValue(AevG6gx, out result))
+                {
+                    return result;
+                }
+                return Array.Empty<double?>();
+            }
+            else if (AexKkX[AevG6gx] == 3)
+            {
+                //dates to double
+                DateTime?[] dates = AeX9yBV[AevG6gx];
+                int count = dates.Length;
+                result = new double?[count];
+
+                for (int z = 0; z < count; z++)
+                {
+                    var date = dates[z];
+                    if (date != null)
+                    {
+                        result[z] = ((DateTime)date).ToOADate();
+                    }
+                }
+            }
+            else
+            {
+                result = new double?[Ae8kk0kq];
+                return result;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Returns values in millions. Number and text columns are divided by 1e6, so 2500000 gives
+        /// 2.5. Date serials are not scaled.
+        /// </summary>
+        public double?[] AeQX8z2q(int AevG6gx)
+        {
+            double?[] result;
+            if (AexKkX[AevG6gx] == 1)
+            {
+                //try conversions
+                //first, straight double conversion
+
+                string[] values = Aex8y4w1k[AevG6gx];
+
+                int c = values.Length;
+                result = new double?[c];
+
+                for (int z = 0; z < c; z++)
+                {
+                    string s = values[z];
+                    if (s != null)
+                    {
+                        if (double.TryParse(values[z], out double parsed))
+                        {
+                            // Division by 1e6 is only applied to values that parsed, so nulls stay
+                            // null.
+                            result[z] = parsed / 1e6;
+                        }
+                        else
+                        {
+                            //remove everything but digits
+
+                            int digits = s.Length;
+                            StringBuilder sb = new StringBuilder(digits);
+
+                            for (int i = 0; i < digits; i++)
+                            {
+                                if (char.IsDigit(s, i))
+                                    sb.Append(s[i]);
+                            }
+
+                            s = sb.ToString();
+
+                            if (double.TryParse(s, out parsed))
+                            {
+                                result[z] = parsed / 1e6;
+                            }
+                        }
+                    }
+                }
+            }
+            else if (AexKkX[AevG6gx] == 2)
+            {
+                // For type 2 the stored array is divided in place and returned. The table's column
+                // itself is then in millions, and each further call divides it again.
+                if (AeJ5g4qK.TryGetValue(AevG6gx, out result))
+                {
+                    int count = result.Length;
+                    for (int z = 0; z < count; z++)
+                    {
+                        result[z] = result[z] / 1e6;
+                    }
+                    return result;
+                }
+                // The fallback here is sized to the row count, while AeJQ2ww and Ae0ywW return an
+                // empty array in the same case.
+                return new double?[Ae8kk0kq];
+            }
+            else if (AexKkX[AevG6gx] == 3)
+            {
+                //dates to double
+                DateTime?[] dates = AeX9yBV[AevG6gx];
+                int count = dates.Length;
+                result = new double?[count];
+
+                for (int z = 0; z < count; z++)
+                {
+                    var date = dates[z];
+                    if (date != null)
+                    {
+                        result[z] = ((DateTime)date).ToOADate();
+                    }
+                }
+            }
+            else
+            {
+                result = new double?[Ae8kk0kq];
+                return result;
+            }
+
+            return result;
+        }
+
+        public DateTime?[] Aex4jYb(int AevG6gx)
+        {
+            if (AeX9yBV.TryGetValue(AevG6gx, out DateTime?[] dates))
+            {
+                return dates;
+            }
+
+            return new DateTime?[Ae8kk0kq];
+        }
+
+        /// <summary>
+        /// Converts any column to dates. Text is parsed with the current culture, numbers are read
+        /// as spreadsheet serials, and date columns return the stored array.
+        /// </summary>
+        public DateTime?[] Ae3j1w4z8j(int AevG6gx)
+        {
+            DateTime?[] result;
+            if (AexKkX[AevG6gx] == 1)
+            {
+                string[] values = Aex8y4w1k[AevG6gx];
+                int c = values.Length;
+                result = new DateTime?[c];
+
+                for (int z = 0; z < c; z++)
+                {
+                    string s = values[z];
+
+                    // Empty strings are skipped the same way as nulls and stay null.
+                    if (!string.IsNullOrEmpty(s))
+                    {
+                        DateTime x = DateTime.MinValue;
+
+                        if (DateTime.TryParse(s, out x))
+                        {
+                            // Only the Kind flag is set to Local. The clock value is not shifted.
+                            DateTime newDateTime = DateTime.SpecifyKind(x, DateTimeKind.Local);
+                            result[z] = newDateTime;
+                        }
+                    }
+                }
+            }
+            else if (AexKkX[AevG6gx] == 2)
+            {
+                double?[] numbers = AeJ5g4qK[AevG6gx];
+                int c = numbers.Length;
+                result = new DateTime?[c];
+                for (int z = 0; z < c; z++)
+                {
+                    var value = numbers[z];
+                    if (value != null)
+                    {
+                        // FromOADate throws ArgumentException for serials outside the range it
+                        // supports, so one bad number stops the whole conversion.
+                        result[z] = DateTime.FromOADate((double)value);
+                    }
+                }
+            }
+            else
+            {
+                if (AexKkX[AevG6gx] == 3)
+                {
+                    if (AeX9yBV.TryGetValue(AevG6gx, out result))
+                    {
+                        return result;
+                    }
+                    return new DateTime?[Ae8kk0kq];
+                }
+                else
+                {
+                    result = new DateTime?[Ae8kk0kq];
+                    return result;
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Inserts a text column at the given position and moves every column at or after it up by
+        /// one.
+        /// </summary>
+        public void AexBzK(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
+        {
+            //make  way for our new column
+            for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
+            {
+                if (AexKkX[z - 1] == 1)
+                {
+                    Aex8y4w1k.Add(z, Aex8y4w1k[z - 1]);
+                    Aex8y4w1k.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 1);
+                }
+                else
+                if (AexKkX[z - 1] == 2)
+                {
+                    AeJ5g4qK.Add(z, AeJ5g4qK[z - 1]);
+                    AeJ5g4qK.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 2);
+                }
+                else
+                if (AexKkX[z - 1] == 3)
+                {
+                    AeX9yBV.Add(z, AeX9yBV[z - 1]);
+                    AeX9yBV.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 3);
+                }
+                else
+                if (AexKkX[z - 1] == 10)
+                {
+                    Ae1jBg8j.Add(z, Ae1jBg8j[z - 1]);
+                    Ae1jBg8j.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 10);
+                }
+                else
+                {
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 0);
+                }
+            }
+
+
+            // The row count is not checked or changed here, unlike addColumn.
+            Aex8y4w1k.Add(AevG6gx, AeVG3qb);
+            // The name is stored as given. It is not trimmed the way addColumn trims it.
+            Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
+            AexKkX.Add(AevG6gx, 1);
+        }
+
+        /// <summary>
+        /// Same shifting as the text overload. Only the store for the new column differs.
+        /// </summary>
+        public void AexBzK(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
+        {
+            //make  way for our new column
+            for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
+            {
+                if (AexKkX[z - 1] == 1)
+                {
+                    Aex8y4w1k.Add(z, Aex8y4w1k[z - 1]);
+                    Aex8y4w1k.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 1);
+                }
+                else
+                if (AexKkX[z - 1] == 2)
+                {
+                    AeJ5g4qK.Add(z, AeJ5g4qK[z - 1]);
+                    AeJ5g4qK.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 2);
+                }
+                else
+                if (AexKkX[z - 1] == 3)
+                {
+                    AeX9yBV.Add(z, AeX9yBV[z - 1]);
+                    AeX9yBV.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 3);
+                }
+                else
+                if (AexKkX[z - 1] == 10)
+                {
+                    Ae1jBg8j.Add(z, Ae1jBg8j[z - 1]);
+                    Ae1jBg8j.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 10);
+                }
+                else
+                {
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 0);
+                }
+            }
+
+            AeJ5g4qK.Add(AevG6gx, AeVG3qb);
+            Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
+            AexKkX.Add(AevG6gx, 2);
+        }
+
+        /// <summary>
+        /// Same shifting as the text overload. Only the store for the new column differs.
+        /// </summary>
+        public void AexBzK(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
+        {
+            //make  way for our new column
+            for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
+            {
+                if (AexKkX[z - 1] == 1)
+                {
+                    Aex8y4w1k.Add(z, Aex8y4w1k[z - 1]);
+                    Aex8y4w1k.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 1);
+                }
+                else
+                if (AexKkX[z - 1] == 2)
+                {
+                    AeJ5g4qK.Add(z, AeJ5g4qK[z - 1]);
+                    AeJ5g4qK.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 2);
+                }
+                else
+                if (AexKkX[z - 1] == 3)
+                {
+                    AeX9yBV.Add(z, AeX9yBV[z - 1]);
+                    AeX9yBV.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 3);
+                }
+                else
+                if (AexKkX[z - 1] == 10)
+                {
+                    Ae1jBg8j.Add(z, Ae1jBg8j[z - 1]);
+                    Ae1jBg8j.Remove(z - 1);
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 10);
+                }
+                else
+                {
+                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
+                    Ae6j8b7wY.Remove(z - 1);
+                    AexKkX.Remove(z - 1);
+                    AexKkX.Add(z, 0);
+                }
+            }
+
+            AeX9yBV.Add(AevG6gx, AeVG3qb);
+            Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
+            AexKkX.Add(AevG6gx, 3);
+        }
+    }
+}

@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Syncfusion.Blazor.DropDowns;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.AspNetCore.Components;
+using static aeCore.aeExcel;
+using static aeCore.aeCore;
+using static aeCore.aeMisc;
+using static aeCore.aeGlobalValues;
+using static aeCore.aeMessenger;
+using static aeWinformsBlazorRazorcomponents.Razor_components;
+using aeConnectorWebmasterTools.Properties;
+
+namespace PririTia.alleLix
+{
+    public partial class SearchAnalytics
+    {
+        /// <summary>
+        /// Dispatches one button press by its tag. Cancel runs at any time; every other tag is
+        /// ignored while a previous action is still busy, so only one action runs at once.
+        /// </summary>
+        async Task _AeK0mF(object tag)
+        {
+            if (tag.Equals("Cancel"))
+            {
+                // While a run is active, Cancel records the g[48] text under the g[47] key and
+                // signals the run's token instead of closing the screen.
+                if (AeQKqY)
+                {
+                    if(Ae3qzG2y.ContainsKey(g[47]))
+                        Ae3qzG2y[g[47]] = g[48];
+                    else
+                        Ae3qzG2y.Add(g[47], g[48]);
+                    if (AekzWv is not null && !AekzWv.IsCancellationRequested)
+                        AekzWv.Cancel();
+                }
+                else
+                {
+                    // With nothing running, Cancel cancels the host's token and then hands control
+                    // back through AeJJX0q.
+                    if (Ae6v8vW0z.AebQxk is not null && !Ae6v8vW0z.AebQxk.IsCancellationRequested)
+                        Ae6v8vW0z.AebQxk.Cancel();
+                    await Ae6v8vW0z.AeJJX0q();
+                }
+            }
+            else
+            {
+                if (IsBusy)
+                    return;
+                // Resets the status text to the description before each action, so a message from
+                // an earlier action does not carry over.
+                Ae1j1bbW = description;
+                IsBusy = true;
+                // The busy flag must be rendered before the long work starts, and the short delay
+                // gives the UI time to draw the spinner.
+                await InvokeAsync(StateHasChanged); // Make sure spinner gets active
+                await Task.Delay(50);
+                // Waits on Ae6k6q7zK only while Ae8xbQZ is false. The same wait runs again after
+                // the action, so both ends of the action honour that flag.
+                if (!Ae8xbQZ)
+                    await Ae6k6q7zK;
+
+                try
+                {
+                    using AeKkv6k cancellationSource = new(Ae6v8vW0z.AebQxk);
+                    // Publishes this action's token so that a Cancel press can reach it. It is set
+                    // back to null once the action ends, whether it succeeded or threw.
+                    AekzWv = cancellationSource.AebQxk;
+                    if (tag.Equals("Help"))
+                    {
+                        string func_id = g[6252];
+                        Aex9g6y3x($"https://help.example/function/{func_id}{Aevjqx}");
+                    }
+                    else if (tag.Equals("OK"))
+                    {
+                        // Hands control back through AeJJX0q only when AeJQ7k3j reports success.
+                        // On failure the screen stays open.
+                        if (await AeJQ7k3j())
+                        {
+                            Ae6v8vW0z.AeJjWY = Aek1kXb;
+                            await Ae6v8vW0z.AeJJX0q();
+                        }
+                    }
+                    else if ((string)tag == g[5151])  // Save - Download report folder
+                    {
+                        Ae5vj1jK.AeJ3y3jJ(g[4851]);  // Download report folder
+
+                        // Create folder in downloads folder and save relevant files in it:
+                        Ae5k6wX0q = null;
+                        // Both the folder and the path are null here, which starts a new report
+                        // folder. Ae5k6wX0q is cleared first so that a failed call cannot leave
+                        // the previous folder in place.
+                        Dictionary<string, string> result = await Aeqk4q0w(null, null, cancellationSource.AebQxk);
+                        if (result.ContainsKey(g[580]))  // file_folder
+                            Ae5k6wX0q = result[g[580]];
+                        // An error entry takes priority over the folder result. Only a result with
+                        // no error and a non-empty folder gets replayed and becomes the current
+                        // report folder.
+                        if (result.ContainsKey(g[47]))  // error
+                            Ae1j1bbW = result[g[47]];
+                        else if (string.IsNullOrEmpty(Ae5k6wX0q))
+                            Ae1j1bbW = g[4852];  // Folder name not available
+                        else
+                        {
+                            AeKQ7qY.AeJKyk(Ae5k6wX0q, result);  // Replay saved http
+
+                            // Append extended info to report
+                            AeJZvz();
+
+                            AeQV7vv = Ae5k6wX0q;
+                            await Ae4q0vZK(cancellationSource.AebQxk);
+                        }
+                    }
+                    else if ((string)tag == g[5583])  // tri_AppendDesignToReport
+                    {
+                        Ae5vj1jK.AeJ3y3jJ(g[4854]);  // Append design to report
+                        // Extending the report requires an existing report folder. A null folder
+                        // only sets the status message and fetches nothing.
+                        if (AeQV7vv is null)  // report_folder
+                            Ae1j1bbW = g[4855];  // Invalid required report folder
+                        else
+                        {
+                            string reportFolder = AeQV7vv;
+                            // The report path is built from the folder plus g[22] and passed
+                            // through Ae2qXBJ and AeX7v1b1b before the call that appends to it.
+                            string reportPath = AeX7v1b1b(AeKQ7qY.Ae2qXBJ($"{reportFolder}{g[22]}"));
+                            Dictionary<string, string> result = await Aeqk4q0w(reportFolder, reportPath, cancellationSource.AebQxk);
+                            if (result.ContainsKey(g[47]))  // error
+                                Ae1j1bbW = result[g[47]];
+                            else if (string.IsNullOrEmpty(reportFolder))
+                                Ae1j1bbW = g[4852];  // Folder name not available
+                            else
+                            {
+                                AeKQ7qY.AeJKyk(reportFolder, result);  // Replay saved http
+
+                                // Append extended info to report
+                                AeJZvz();
+
+                                AeQV7vv = reportFolder;
+                                await Ae4q0vZK(cancellationSource.AebQxk);
+                            }
+                        }
+                    }
+                    else if ((string)tag == g[5584])  // tri_DownloadReportXlsm
+                    {
+                        Ae5vj1jK.AeJ3y3jJ(g[4857]);  // Download report
+                        if (AeQV7vv is null)  // report_folder
+                            Ae1j1bbW = g[4855];  // Invalid required report folder
+                        else
+                        {
+                            // The download is made from the current folder. AeJZvz returns the
+                            // folder that becomes the new report folder.
+                            AeKQ7qY.AeJzwG(AeQV7vv);  // aeShared folder
+                            Ae5k6wX0q = AeJZvz();
+                            AeQV7vv = Ae5k6wX0q;
+                            await Ae4q0vZK(cancellationSource.AebQxk);
+                        }
+                    }
+                    else if ((string)tag == g[5037])  // ValueFor_account_name
+                    {
+                        // After the account value is chosen, Aejq1jg receives it, presumably
+                        // because fields that depend on the account need updating.
+                        Ae7xQYK = await AexXw1v(cancellationSource.AebQxk);
+                        await Aejq1jg(Ae7xQYK, cancellationSource.AebQxk);
+                    }
+                    else if ((string)tag == g[6253])  // ValueFor_search_type
+                        Aej4qJW = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6254])  // ValueFor_start_date
+                        AeQzv2q = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6255])  // ValueFor_end_date
+                        AeqX7kG = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6101])  // ValueFor_days_back
+                        AeXy5v = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6102])  // ValueFor_include_search_appearances
+                        Ae4vj1b = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6256])  // ValueFor_dimension_1
+                        AeQ5vJQ = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6257])  // ValueFor_dimension_2
+                        AeqB4w4k = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6258])  // ValueFor_dimension_3
+                        AeqJZV = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6259])  // ValueFor_dimension_operator_1
+                        Aeqjzb = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6260])  // ValueFor_dimension_operator_2
+                        AeQb5w7v = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6261])  // ValueFor_dimension_operator_3
+                        AeWj5x = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6262])  // ValueFor_query
+                        Ae4qxvx = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6263])  // ValueFor_row_source
+                        Ae1qV8j1j = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6264])  // ValueFor_sheet_name
+                        AeQZ3v5x = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6265])  // ValueFor_start_row
+                        Ae3qZ2v8k = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6266])  // ValueFor_top_cell
+                        AeQ6vj6x = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6267])  // ValueFor_webproperty
+                        AeyqQ = await AexXw1v(cancellationSource.AebQxk);
+                    else if ((string)tag == g[6268])  // HowTo_youtube
+                    {
+                        string func_id = g[6269];
+                        Aex9g6y3x($"https://help.example/function/{func_id}{Aevjqx}");
+                    }
+                    else if (tag.Equals(g[6270]))  // HowTo_website
+                        Aex9g6y3x(g[6271]);
+
+                }
+                catch (Exception x)
+                {
+                    // The exception text replaces the status message only when the status is
+                    // non-null.
+                    if (Ae1j1bbW is not null)
+                        Ae1j1bbW = "!Exception " + x?.Message;
+                }
+                AekzWv = null;
+                if (!Ae8xbQZ)
+                    await Ae6k6q7zK;
+                IsBusy = false;
+                // Called directly rather than through InvokeAsync, unlike the call at the start of
+                // the action.
+                StateHasChanged();
+            }
+        }
+    }
+}

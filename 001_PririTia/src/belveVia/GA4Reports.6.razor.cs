@@ -1,0 +1,241 @@
+using PririTia;
+using PririTia.Connector.Google;
+using PririTia.Connector.Google.Objects;
+using Microsoft.AspNetCore.Components;
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading.Tasks;
+
+
+namespace PririTia.belveVia
+{
+    [Route("/googleanalytics/ga4reports")]
+    public partial class GA4Reports : ComponentBase
+    {
+        #region aM = event handling
+        /// <summary>
+        /// Click handler for the page buttons; the string tag picks the action. A click that
+        /// arrives while IsBusy is set is dropped, so only one action runs at a time.
+        /// </summary>
+        protected async Task Ai(object tag)
+        {
+            if (IsBusy) return;
+            Ae1j1bbW = description;
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            // The short delay gives the busy state a chance to render before the action starts.
+            await Task.Delay(50);
+
+            try
+            {
+                using (AeKkv6k ctx = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                {
+                    AekzWv = ctx.AebQxk;
+
+                    // Sign-in starts with no current value, so Aeqk4q0w runs with both leading
+                    // arguments null.
+                    if ((string)tag == raldaDex.g[5151])
+                    {
+                        raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
+                        Ae5k6wX0q = null;
+                        Dictionary<string, string> x = await Aeqk4q0w(null, null, ctx.AebQxk);
+                        // A result can carry the lg[580] key and an lg[47] key together. The
+                        // lg[47] text is shown and nothing is stored, even when Ae5k6wX0q was set.
+                        if(x.ContainsKey(raldaDex.g[580]))
+                        {
+                            Ae5k6wX0q = x[raldaDex.g[580]];
+                        }
+                        if(x.ContainsKey(raldaDex.g[47]))
+                        {
+                            Ae1j1bbW = x[raldaDex.g[47]];
+                        }
+                        else
+                        {
+                            // A result with neither key leaves Ae5k6wX0q null and shows the
+                            // lg[4852] text.
+                            if(string.IsNullOrEmpty(Ae5k6wX0q))
+                            {
+                                Ae1j1bbW = raldaDex.g[4852];
+                            }
+                            else
+                            {
+                                AekQ1qk.AeJKyk(Ae5k6wX0q, x);
+                                AeJZvz();
+                                AeQV7vv = Ae5k6wX0q;
+                                await AegQw(ctx.AebQxk);
+                            }
+                        }
+                        // Each sign-in branch returns from inside the using block, so ctx is
+                        // disposed and the finally block still clears AekzWv and the busy state.
+                        return;
+                    }
+                    else if ((string)tag == raldaDex.g[5583])
+                    {
+                        raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
+                        // Refresh and revoke both need an earlier sign-in in AeQV7vv. Without it
+                        // they show the lg[4855] text and call nothing.
+                        if (AeQV7vv == null)
+                        {
+                            Ae1j1bbW = raldaDex.g[4855];
+                            return;
+                        }
+                        Ae5k6wX0q = AeQV7vv;
+                        // Ar is derived from the stored value joined with lg[22], and it is passed
+                        // together with that value to Aeqk4q0w.
+                        string Ar = raldaDex.AeX7v1b1b(AekQ1qk.Ae2qXBJ(Ae5k6wX0q + raldaDex.g[22]));
+                        Dictionary<string, string> x = await Aeqk4q0w(Ae5k6wX0q, Ar, ctx.AebQxk);
+                        if (x.ContainsKey(raldaDex.g[47]))
+                        {
+                            Ae1j1bbW = x[raldaDex.g[47]];
+                        }
+                        else
+                        {
+                            if (string.IsNullOrEmpty(Ae5k6wX0q))
+                            {
+                                Ae1j1bbW = raldaDex.g[4852];
+                            }
+                            else
+                            {
+                                AekQ1qk.AeJKyk(Ae5k6wX0q, x);
+                                AeJZvz();
+                                AeQV7vv = Ae5k6wX0q;
+                                await AegQw(ctx.AebQxk);
+                            }
+                        }
+                        return;
+                    }
+                    else if ((string)tag == raldaDex.g[5584])
+                    {
+                        raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
+                        if (AeQV7vv == null)
+                        {
+                            Ae1j1bbW = raldaDex.g[4855];
+                            return;
+                        }
+                        AekQ1qk.AeJzwG(AeQV7vv);
+                        // AeJZvz's return value replaces both Ae5k6wX0q and AeQV7vv after AeJzwG
+                        // runs on the old value.
+                        Ae5k6wX0q = AeJZvz();
+                        AeQV7vv = Ae5k6wX0q;
+                        await AegQw(ctx.AebQxk);
+                        return;
+                    }
+                    else if ((string)tag == raldaDex.g[5037])
+                    {
+                        Ae7xQYK = await AexXw1v(ctx.AebQxk);
+                        await Aejq1jg(Ae7xQYK, ctx.AebQxk);
+                    }
+                    else if ((string)tag == raldaDex.g[5939])
+                    {
+                        AeJwZ0z = await AexXw1v(ctx.AebQxk);
+                    }
+                    else if ((string)tag == raldaDex.g[6078])
+                    {
+                        // Builds the export as a header row plus one row per property, prefixed
+                        // with its account's two fields, with lg[219] between columns. An account
+                        // with no properties adds no row.
+                        StringBuilder msg = new StringBuilder();
+                        msg.Append(raldaDex.g[6079]);
+                        msg.Append(raldaDex.g[219]); //delimiter
+                        msg.Append(raldaDex.g[5728]);
+                        msg.Append(raldaDex.g[219]); //delimiter
+                        msg.Append(raldaDex.g[3851]);
+                        msg.Append(raldaDex.g[219]); //delimiter
+                        msg.AppendLine(raldaDex.g[3852]);
+                        foreach(AeXKyy account in Connector.AeV1wGg.AeJZgy)
+                        {
+                            foreach(AeXqWX property in account.Ae7jKXq)
+                            {
+                                msg.Append(account.Aev5jxY);
+                                msg.Append(raldaDex.g[219]); //delimiter
+                                msg.Append(account.AeXw8by);
+                                msg.Append(raldaDex.g[219]); //delimiter
+                                msg.Append(property.Ae2v6qZZ);
+                                msg.Append(raldaDex.g[219]); //delimiter
+                                msg.AppendLine(property.AeXw8by);
+                            }
+                        }
+                        await raldaDex.AeQ6k7k4x(msg.ToString(), ctx.AebQxk);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // The exception text replaces the status only when a status is already present. A
+                // null Ae1j1bbW stays null.
+                if (Ae1j1bbW != null)
+                {
+                    Ae1j1bbW = "!Exception " + ex?.Message;
+                }
+            }
+            finally
+            {
+                AekzWv = null;
+                // When Ae8xbQZ is false, the handler waits on Ae6k6q7zK before clearing the busy
+                // state.
+                if (!raldaDex.Ae8xbQZ)
+                {
+                    await raldaDex.Ae6k6q7zK;
+                }
+                IsBusy = false;
+                StateHasChanged();
+            }
+            return;
+        }
+
+        /// <summary>
+        /// Handles the second group of buttons, each of which stores the result of AexXw1v in its
+        /// own field. It uses the same busy guard as Ai, but it never sets or clears AekzWv.
+        /// </summary>
+        protected async Task AiiI(object tag)
+        {
+            if (IsBusy) return;
+            Ae1j1bbW = description;
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            await Task.Delay(50);
+
+            try
+            {
+                using (AeKkv6k ctx = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                {
+                    if ((string)tag == raldaDex.g[5047])
+                    {
+                        Ae2qbz5v = await AexXw1v(ctx.AebQxk);
+                    }
+                    else if ((string)tag == raldaDex.g[5048])
+                    {
+                        Ae0qGW4y = await AexXw1v(ctx.AebQxk);
+                    }
+                    else if ((string)tag == raldaDex.g[6101])
+                    {
+                        AeXy5v = await AexXw1v(ctx.AebQxk);
+                    }
+                    else if ((string)tag == raldaDex.g[6102])
+                    {
+                        Ae4vj1b = await AexXw1v(ctx.AebQxk);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                if (Ae1j1bbW != null)
+                {
+                    Ae1j1bbW = "!Exception " + ex?.Message;
+                }
+            }
+            finally
+            {
+                if (!raldaDex.Ae8xbQZ)
+                {
+                    await raldaDex.Ae6k6q7zK;
+                }
+                IsBusy = false;
+                StateHasChanged();
+            }
+            return;
+        }
+        #endregion
+    }
+}

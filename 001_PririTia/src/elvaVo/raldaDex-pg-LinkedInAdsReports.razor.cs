@@ -1,0 +1,229 @@
+using Microsoft.AspNetCore.Components;
+using System;
+using System.Threading.Tasks;
+
+namespace PririTia.elvaVo
+{
+	public partial class Reports : ComponentBase
+	{
+		/// <summary>
+		/// Handles a drop-down selection: stores the chosen item's key while the page shows the
+		/// busy state. A null args is ignored without touching the busy flag.
+		/// </summary>
+		private async Task Ae5wYw(Syncfusion.Blazor.DropDowns.SelectEventArgs<Item> args)
+		{
+			if (args == null) return;
+
+			Ae1j1bbW = description;
+			// Set busy and re-render before the work starts, then yield 50 ms so the busy state is
+			// painted before any blocking call.
+			IsBusy = true;
+			await InvokeAsync(StateHasChanged);
+			await Task.Delay(50);
+
+			try
+			{
+				using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk))
+				{
+					Item item = args.ItemData;
+					Ae0qv3k = item.Key;
+				}
+			}
+			catch (Exception ex)
+			{
+				// An exception text replaces the message only while a message is set; a null
+				// message stays null.
+				if (Ae1j1bbW != null)
+					Ae1j1bbW = "!Exception " + ex?.Message;
+			}
+			finally
+			{
+				// When the flag is false, the page waits for that task before clearing busy, so
+				// busy never ends before it completes.
+				if (raldaDex.Ae8xbQZ == false)
+					await raldaDex.Ae6k6q7zK;
+				IsBusy = false;
+				StateHasChanged();
+			}
+		}
+
+		/// <summary>
+		/// Same flow as the selection handler above, but it also awaits a reload with the session's
+		/// value while the page is busy.
+		/// </summary>
+		private async Task Ae3wZz(Syncfusion.Blazor.DropDowns.SelectEventArgs<Item> args)
+		{
+			if (args == null) return;
+
+			Ae1j1bbW = description;
+			IsBusy = true;
+			await InvokeAsync(StateHasChanged);
+			await Task.Delay(50);
+
+			try
+			{
+				using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk))
+				{
+					Item item = args.ItemData;
+					AeQ9vX = item.Key;
+					await Aebk(session.AebQxk);
+				}
+			}
+			catch (Exception ex)
+			{
+				if (Ae1j1bbW != null)
+					Ae1j1bbW = "!Exception " + ex?.Message;
+			}
+			finally
+			{
+				if (raldaDex.Ae8xbQZ == false)
+					await raldaDex.Ae6k6q7zK;
+				IsBusy = false;
+				StateHasChanged();
+			}
+		}
+
+		/// <summary>
+		/// Button handler chosen by the tag string. A click while busy is dropped, so only one
+		/// action runs at a time.
+		/// </summary>
+		private async Task Aeqw3b(object tag)
+		{
+			if (IsBusy) return;
+
+			Ae1j1bbW = description;
+			IsBusy = true;
+			await InvokeAsync(StateHasChanged);
+			await Task.Delay(50);
+
+			using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk))
+			{
+				AekzWv = session.AebQxk;
+				try
+				{
+					try
+					{
+						if ((string)tag == raldaDex.g[5151])
+						{
+							raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
+							Ae5k6wX0q = null;
+							var values = await Aeqk4q0w(null, null, session.AebQxk);
+							if (values.ContainsKey(raldaDex.g[580])) Ae5k6wX0q = values[raldaDex.g[580]];
+							if (values.ContainsKey(raldaDex.g[47])) Ae1j1bbW = values[raldaDex.g[47]];
+							else if (string.IsNullOrEmpty(Ae5k6wX0q)) Ae1j1bbW = raldaDex.g[4852];
+							else
+							{
+								AeKqqB.AeJKyk(Ae5k6wX0q, values);
+								AeJZvz();
+								AeQV7vv = Ae5k6wX0q;
+								await Ae3wZz(session.AebQxk);
+							}
+						}
+						else if ((string)tag == raldaDex.g[5583])
+						{
+							raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
+							// This return still passes through the finally, so busy is cleared and
+							// the page re-renders.
+							if (AeQV7vv == null) { Ae1j1bbW = raldaDex.g[4855]; return; }
+
+							Ae5k6wX0q = AeQV7vv;
+							// The value sent here is derived from the stored key plus a fixed
+							// suffix, then passed through the two helpers before the call.
+							var encryptClientSecret = raldaDex.AeX7v1b1b( AeKqqB.Ae2qXBJ(Ae5k6wX0q + raldaDex.g[22]) );
+							var values = await Aeqk4q0w(Ae5k6wX0q, encryptClientSecret, session.AebQxk);
+							if (values.ContainsKey(raldaDex.g[47])) Ae1j1bbW = values[raldaDex.g[47]];
+							else if (string.IsNullOrEmpty(Ae5k6wX0q)) Ae1j1bbW = raldaDex.g[4852];
+							else
+							{
+								AeKqqB.AeJKyk(Ae5k6wX0q, values);
+								AeJZvz();
+								AeQV7vv = Ae5k6wX0q;
+								await Ae3wZz(session.AebQxk);
+							}
+						}
+						else if ((string)tag == raldaDex.g[5584])
+						{
+							raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
+							if (AeQV7vv == null) { Ae1j1bbW = raldaDex.g[4855]; return; }
+
+							AeKqqB.AeJzwG(AeQV7vv);
+							Ae5k6wX0q = AeJZvz();
+							AeQV7vv = Ae5k6wX0q;
+							await Ae3wZz(session.AebQxk);
+						}
+						else if ((string)tag == raldaDex.g[5037])
+						{
+							var accessCode = await AexXw1v(session.AebQxk);
+							Ae7xQYK = accessCode;
+							await Aejq1jg(Ae7xQYK, session.AebQxk);
+						}
+						else if ((string)tag == raldaDex.g[6141])
+						{
+							var accessCode = await AexXw1v(session.AebQxk);
+							AeJg3xj = accessCode;
+						}
+					}
+					catch (Exception ex)
+					{
+						if (Ae1j1bbW != null)
+							Ae1j1bbW = "!Exception " + ex?.Message;
+					}
+				}
+				finally
+				{
+					if (raldaDex.Ae8xbQZ == false)
+						await raldaDex.Ae6k6q7zK;
+
+					IsBusy = false;
+					StateHasChanged();
+				}
+			}
+			// Cleared only after the session is disposed. If an exception escapes the finally,
+			// this line is skipped.
+			AekzWv = null;
+		}
+
+		/// <summary>
+		/// Lookup picker: the tag decides which of two fields receives the chosen value; any other
+		/// tag changes nothing.
+		/// </summary>
+		private async Task Ae6bw0b(object tag)
+		{
+			if (IsBusy) return;
+
+			Ae1j1bbW = description;
+			IsBusy = true;
+			await InvokeAsync(StateHasChanged);
+			await Task.Delay(50);
+
+			try
+			{
+				using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk))
+				{
+					if ((string)tag == raldaDex.g[5047])
+					{
+						var s = await AexXw1v(session.AebQxk);
+						Ae2qbz5v = s;
+					}
+					else if ((string)tag == raldaDex.g[5048])
+					{
+						var s = await AexXw1v(session.AebQxk);
+						Ae0qGW4y = s;
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				if (Ae1j1bbW != null)
+					Ae1j1bbW = "!Exception " + ex?.Message;
+			}
+			finally
+			{
+				if (raldaDex.Ae8xbQZ == false)
+					await raldaDex.Ae6k6q7zK;
+				IsBusy = false;
+				StateHasChanged();
+			}
+		}
+    }
+}

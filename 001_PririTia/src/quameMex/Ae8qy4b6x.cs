@@ -1,0 +1,17 @@
+namespace PririTia.quameMex
+{
+	/// <summary>
+	/// Ordered dictionary that allows both keyed access and positional access.
+	/// </summary>
+	public interface Ae8qy4b6x<TKey, TValue> :
+		System.Collections.Specialized.IOrderedDictionary,
+		System.Collections.Generic.IDictionary<TKey, TValue>
+	{
+		/// <summary>
+		/// Returns an int, unlike the dictionary Add it sits beside.
+		/// </summary>
+		int Add(TKey key, TValue value);
+		void Insert(int index, TKey key, TValue value);
+		new TValue this[int index] { get; set; }
+	}
+}

@@ -1,0 +1,232 @@
+using Microsoft.AspNetCore.Components;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Syncfusion.Blazor.DropDowns;
+
+namespace PririTia.quameMex
+{
+    public partial class PageInsights : ComponentBase
+    {
+        /// <summary>
+        /// Returns the dropdown's own list once it exists, and the backing field list before that.
+        /// A null data list gives an empty list rather than null.
+        /// </summary>
+        private async Task<List<Item>> GetItemsAsync()
+        {
+            // Startup has to finish before the item lists are read.
+            if (!raldaDex.Ae8xbQZ)
+                await raldaDex.Ae6k6q7zK;
+
+            List<Item> items = this.AeQx3q1y.ToList();
+            if (this.AeQZw4q != null)
+            {
+                IEnumerable<Item> data = this.AeQZw4q.GetDataList();
+                items = (data == null) ? new List<Item>() : data.ToList();
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// Handles a pick in the item dropdown. The status text is reset, the busy state is shown,
+        /// and any exception becomes status text instead of escaping to the component.
+        /// </summary>
+        private async Task OnItemSelected(SelectEventArgs<string> args)
+        {
+            this.Ae1j1bbW = description;
+            this.Ae8qYxX = args?.ItemData;
+            this.IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            // The short delay lets the renderer paint the busy state before the work below starts.
+            await Task.Delay(50);
+            try
+            {
+                using (AeKkv6k access = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                {
+                }
+            }
+            catch (Exception ex)
+            {
+                // The error text is written only when a status text is already set, so a null
+                // status stays null.
+                if (this.Ae1j1bbW != null)
+                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+            }
+            finally
+            {
+                // Waits for the shared startup task before clearing the busy state, so the busy
+                // state stays visible until that task has finished.
+                if (!raldaDex.Ae8xbQZ)
+                    await raldaDex.Ae6k6q7zK;
+                this.IsBusy = false;
+                StateHasChanged();
+            }
+        }
+
+        /// <summary>
+        /// Adds the chosen item to the dropdown only when no item with the same key is there, so
+        /// keys stay unique. The input is cleared afterwards even when nothing was added.
+        /// </summary>
+        private async Task AddSelectedItemAsync()
+        {
+            this.IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            await Task.Delay(50);
+            if (!raldaDex.Ae8xbQZ)
+                await raldaDex.Ae6k6q7zK;
+            try
+            {
+                // With nothing chosen this returns early, and the finally block still clears the
+                // busy state.
+                if (this.AeqjK == null)
+                    return;
+
+                if (this.AeqjK is Item selected)
+                {
+                    List<Item> items = await GetItemsAsync();
+                    if (!items.Any(x => x.Key == selected.Key))
+                    {
+                        // Adds a new item built from the chosen key and value rather than the
+                        // selected object itself.
+                        Item newItem = new Item(selected.Key, selected.Value);
+                        await this.AeQZw4q.AddItemsAsync(new Item[] { newItem });
+                        this.AeQZw4q.GetDataList();
+                    }
+                    await this.AeB9jK.ClearAsync();
+                }
+            }
+            catch (Exception ex)
+            {
+                if (this.Ae1j1bbW != null)
+                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+            }
+            finally
+            {
+                if (!raldaDex.Ae8xbQZ)
+                    await raldaDex.Ae6k6q7zK;
+                this.IsBusy = false;
+                StateHasChanged();
+            }
+        }
+
+        /// <summary>
+        /// A leading '*' on the chosen query is dropped before it is stored and used. For example,
+        /// "*abc" becomes "abc".
+        /// </summary>
+        private async Task OnQuerySelected(SelectEventArgs<string> args)
+        {
+            this.Ae1j1bbW = description;
+            this.IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            await Task.Delay(50);
+            try
+            {
+                this.Aeqxyv = args?.ItemData;
+                using (AeKkv6k access = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                {
+                    Ae5k6wX0q = this.Aeqxyv;
+                    if (this.Ae5k6wX0q.StartsWith('*'))
+                    {
+                        this.Ae5k6wX0q = this.Ae5k6wX0q.Substring(1);
+                    }
+                    this.AeXXk4j();
+                }
+            }
+            catch (Exception ex)
+            {
+                if (this.Ae1j1bbW != null)
+                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+            }
+            finally
+            {
+                if (!raldaDex.Ae8xbQZ)
+                    await raldaDex.Ae6k6q7zK;
+                this.IsBusy = false;
+                StateHasChanged();
+            }
+        }
+
+        private async Task OnTokenChanged(string value)
+        {
+            this.IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            await Task.Delay(50);
+            try
+            {
+                // The new token is stored before the lookup, so it is kept even when the lookup
+                // throws.
+                this.AejGZW = value;
+                using (AeKkv6k access = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                {
+                    this.Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, access.AebQxk);
+                    this.AeXXk4j();
+                }
+            }
+            catch (Exception ex)
+            {
+                if (this.Ae1j1bbW != null)
+                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+            }
+            finally
+            {
+                if (!raldaDex.Ae8xbQZ)
+                    await raldaDex.Ae6k6q7zK;
+                this.IsBusy = false;
+                StateHasChanged();
+            }
+        }
+
+        /// <summary>
+        /// A false argument returns at once, without showing the busy state.
+        /// </summary>
+        private async Task ReloadAsync(bool reload)
+        {
+            if (!reload)
+                return;
+
+            this.IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            await Task.Delay(50);
+            try
+            {
+                using (AeKkv6k access = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                {
+                    this.AeJZvz();
+                    this.Ae9k9kx9w = Connector.AeV1wGg.AeX4w7g9g();
+                    this.AeJwbz(null);
+
+                    // A stored setup in the connector comes first. Only without one does the first
+                    // query in the list become the current one, with the same '*' stripping as a
+                    // manual choice.
+                    if (Connector.Ae3j2qZZ.Count > 0)
+                    {
+                        await this.Ae7qWKb(Connector.Ae3j2qZZ, access.AebQxk);
+                    }
+                    else if (this.Ae4jG9jB.Count > 0)
+                    {
+                        this.AeQV7vv = this.Ae4jG9jB[0];
+                        this.Ae5k6wX0q = this.AeQV7vv;
+                        if (this.Ae5k6wX0q.StartsWith('*'))
+                        {
+                            this.Ae5k6wX0q = this.Ae5k6wX0q.Substring(1);
+                        }
+                        this.AeXXk4j();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                if (this.Ae1j1bbW != null)
+                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+            }
+            finally
+            {
+                if (!raldaDex.Ae8xbQZ)
+                    await raldaDex.Ae6k6q7zK;
+                this.IsBusy = false;
+                StateHasChanged();
+            }
+        }
+    }
+}

@@ -1,0 +1,234 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.IdentityModel.JsonWebTokens;
+using Microsoft.JSInterop;
+using Syncfusion.Blazor.Grids;
+using System.Dynamic;
+using System.Text.Json;
+
+namespace PririTia.talnoTra
+{
+    public partial class Reports : ComponentBase
+    {
+        /// <summary>
+        /// Signs the user in, shows the linked account, then blocks until the user confirms; on
+        /// success the result map gets a user name entry, and on cancellation it gets an error
+        /// entry.
+        /// </summary>
+        private async Task UpdateAccountAsync(Dictionary<string, string> settings, CancellationTokenSource cts, string userName, string accountName)
+        {
+            // A null or already cancelled source means no sign-in is attempted and the result map
+            // stays unchanged.
+            if (cts == null || cts.IsCancellationRequested) return;
+
+            var account = settings[raldaDex.g[46]];
+            Ae4wQ = raldaDex.g[4860];
+            AeXJw = true;
+            Ae4j3x7qQ = account;
+            Aewj = raldaDex.g[4861];
+            AeXJg = false;
+            Ae1kz9z = !string.IsNullOrEmpty(userName) ? userName : null;
+
+            /* Set User */
+            raldaDex.Aex9g6y3x(account);
+            await InvokeAsync(StateHasChanged);
+
+            // The returned map replaces the previous result; an entry under the error key ends the
+            // flow with the sign-in display still shown.
+            Ae3qzG2y = await AeK1qQZ.AeJGj(settings, cts);
+            if (Ae3qzG2y.ContainsKey(raldaDex.g[47])) return;
+
+            Ae4wQ = raldaDex.g[4861];
+            AeXJw = false;
+            Ae4j3x7qQ = raldaDex.g[4865];
+            Aewj = raldaDex.g[4860];
+            AeXJg = true;
+
+            // A caller-supplied user name skips the account prompt entirely, so no wait on the
+            // semaphore happens.
+            if (!string.IsNullOrEmpty(userName))
+            {
+                Ae3qzG2y[raldaDex.g[580]] = userName;
+                if (!string.IsNullOrEmpty(accountName))
+                {
+                    Ae3qzG2y[raldaDex.g[33]] = accountName;
+                }
+                return;
+            }
+
+            // With no account name given, the name is read from a claim in the returned token; a
+            // token that fails to parse is ignored and the fallback name is used.
+            if (string.IsNullOrEmpty(accountName) && Ae3qzG2y.ContainsKey(raldaDex.g[4866]))
+            {
+                try
+                {
+                    foreach (var claim in new JsonWebTokenHandler().ReadJsonWebToken(Ae3qzG2y[raldaDex.g[4866]]).Claims)
+                    {
+                        if (claim.Type == raldaDex.g[4867])
+                        {
+                            accountName = claim.Value;
+                            break;
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+
+            if (!string.IsNullOrEmpty(accountName))
+            {
+                Ae3qzG2y[raldaDex.g[33]] = accountName;
+                Ae1kz9z = accountName;
+            }
+
+            if (string.IsNullOrEmpty(Ae1kz9z))
+            {
+                Ae1kz9z = raldaDex.g[181];
+            }
+
+            try
+            {
+                // A semaphore with a free slot would let the wait below pass at once, so it is
+                // replaced with one holding no slot until the user's choice releases it.
+                if (Aew2k9v != null && Aew2k9v.CurrentCount == 1)
+                {
+                    Aew2k9v = new SemaphoreSlim(0, 1);
+                }
+                if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+
+                // The busy flag is cleared only while waiting, so the user can act on the shown
+                // account; the finally block sets it again however the wait ends.
+                IsBusy = false;
+                StateHasChanged();
+
+                if (Aew2k9v != null)
+                {
+                    await Aew2k9v.WaitAsync(cts.Token);
+                }
+            }
+            catch
+            {
+            }
+            finally
+            {
+                IsBusy = true;
+                await InvokeAsync(StateHasChanged);
+            }
+
+            // Cancellation during the wait is recorded as an error entry so the caller does not
+            // treat the sign-in as complete.
+            if (cts == null || cts.IsCancellationRequested)
+            {
+                Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+            }
+            else if (!Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+            {
+                // A blank or whitespace-only name falls back to the same default used above.
+                userName = Ae1kz9z?.Trim();
+                if (string.IsNullOrWhiteSpace(userName))
+                {
+                    userName = raldaDex.g[181];
+                }
+                Ae3qzG2y[raldaDex.g[580]] = userName;
+            }
+        }
+
+        private async Task RunReportAsync(string args)
+        {
+            // Ignores calls while a run is in progress, so repeated clicks start only one report.
+            if (IsBusy || args == null) return;
+
+            Ae1j1bbW = description;
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+
+            // The short delay lets the busy state render before the report work starts.
+            await Task.Delay(50);
+
+            try
+            {
+                using (var client = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                {
+                    await Aejq1jg(args, client.AebQxk);
+                }
+            }
+            catch (Exception ex)
+            {
+                // The error text is only written when a status text is already set.
+                if (Ae1j1bbW != null)
+                {
+                    Ae1j1bbW = "!Exception " + ex?.Message;
+                }
+            }
+            finally
+            {
+                IsBusy = false;
+                await InvokeAsync(StateHasChanged);
+                if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+            }
+        }
+
+        private async Task<List<string>> GetDataListAsync()
+        {
+            if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+
+            var list = AeQ6bXG.ToList();
+            if (Ae3q3k4zq is not null)
+            {
+                var data = Ae3q3k4zq.GetDataList();
+                // A null data list gives an empty list rather than the default list.
+                list = data == null ? new List<string>() : data.ToList();
+            }
+            return list;
+        }
+
+        private async Task RefreshAsync(bool refresh)
+        {
+            if (!refresh) return;
+
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+
+            try
+            {
+                using (var client = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                {
+                    AeJ7b2v1z = new int[1];
+                    AeJZvz();
+
+                    if (Connector.Ae3j2qZZ.Count > 0)
+                    {
+                        await Aeq7zQG(Connector.Ae3j2qZZ, client.AebQxk);
+                    }
+                    else if (Ae4jG9jB.Count > 0)
+                    {
+                        AeQV7vv = Ae4jG9jB[0];
+                        Ae5k6wX0q = AeQV7vv;
+                        // A leading asterisk is stripped from the selected entry before it is
+                        // used; the stored selection keeps it.
+                        if (Ae5k6wX0q.StartsWith('*'))
+                        {
+                            Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+                        }
+                        await AeQZj1y(client.AebQxk);
+                        Ae5k5g1x = raldaDex.g[1464];
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                if (Ae1j1bbW != null)
+                {
+                    Ae1j1bbW = "!Exception " + ex?.Message;
+                }
+            }
+            finally
+            {
+                IsBusy = false;
+                await InvokeAsync(StateHasChanged);
+                if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+            }
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using Syncfusion.Blazor.Grids;
+using Microsoft.AspNetCore.Components;
+using System.Threading.Tasks;
+
+namespace PririTia.zaldeTix
+{
+    public partial class Reports : ComponentBase
+    {
+        /// <summary>
+        /// Runs its work only once, after the first render; later renders return at once so the
+        /// list and selection are not rebuilt.
+        /// </summary>
+        protected override async Task OnAfterRenderAsync(bool firstRender) 
+        {
+            if (!firstRender)
+                return;
+
+            using (var busy = new aeBusy(Aev7xg5y.Ae6vGJ3g))
+            {
+                IsBusy = true;
+                // Marshals the re-render onto the component's dispatcher so the busy state is
+                // drawn before the slower loading steps run.
+                await InvokeAsync(StateHasChanged);
+
+                try
+                {
+                    Aeq8gy0y();
+
+                    AejxVK.Clear();
+                    Ae7q6qkX = null;
+                    
+                    foreach (var key in Ae0kbBy.Keys)
+                        AejxVK.Add(new Option(key, Ae0kbBy[key].Name, Ae0kbBy[key].Category));
+
+                    if (Connector.AeJzXx.Count > 0)
+                        await Aeqy4yy(Connector.AeJzXx, busy.Ae6vGJ3g);
+                    else
+                    {
+                        if (AejW5z7y.Count > 0)
+                        {
+                            Aeq0k1g3z = AejW5z7y[0];
+
+                            Aek3b3vG = Aeq0k1g3z;
+                            if (Aek3b3vG.StartsWith('*'))
+                                Aek3b3vG = Aek3b3vG.Substring(1);
+
+                            Ae7qbzJ = 0;
+                        }
+                    }
+
+                    if (string.IsNullOrEmpty(Ae7q6qkX))
+                    {
+                        // Assumes the option list is not empty; with no entries in Ae0kbBy this
+                        // index throws.
+                        Ae7q6qkX = AejxVK[0].Id;
+                        await Ae8qWzZ();
+                    }
+                }
+                finally
+                {
+                    // Waits for the context inside finally, so even a failed load holds the busy
+                    // state until it is ready.
+                    if (!raldaDex.Aex1kY9v)
+                        await raldaDex.AeXgY3q;
+
+                    IsBusy = false;
+                    StateHasChanged();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,259 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
+using static raldaDex;
+
+namespace PririTia.zenvoLor;
+
+public partial class AdsReports
+{
+    /// <summary>
+    /// Handles page commands; the cancel command runs even while busy so a running import can be
+    /// stopped, all other commands are ignored while IsBusy is set.
+    /// </summary>
+    public async Task OnCommand(object tag)
+    {
+        Ae1j1bbW = description;
+        if (tag.Equals(raldaDex.g[4868]))
+        {
+            // Setting the entry whether or not the key exists keeps Add from throwing on a
+            // duplicate key.
+            if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+            {
+                Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+            }
+            else
+            {
+                Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+            }
+            // Cancel only a live token source that has not already been cancelled.
+            if (AekzWv != null && !AekzWv.IsCancellationRequested)
+            {
+                AekzWv.Cancel();
+            }
+            // Release only when the semaphore is held (count zero), so a cancel cannot push the
+            // count above its held value and let two imports run at once.
+            if (Aew2k9v != null && Aew2k9v.CurrentCount == 0)
+            {
+                Aew2k9v.Release();
+            }
+            Ae1j1bbW = raldaDex.g[48];
+            AeJZvz();
+            // IsBusy is cleared only after the cancellation and release above, so a new command
+            // cannot start before the running one is signalled to stop.
+            AeQKqY = false;
+            if (!raldaDex.Ae8xbQZ)
+            { await raldaDex.Ae6k6q7zK; }
+            IsBusy = false;
+            StateHasChanged();
+            return;
+        }
+        if (IsBusy) return;
+        if (tag.Equals(raldaDex.g[5625]))
+        {
+            // The wrapper is disposed when this branch ends, after the awaited call finishes with
+            // its token.
+            using var _Ae0v9v = new AeKkv6k(Ae6v8vW0z.AebQxk);
+            await Ae2qJX9g(AeQV7vv, _Ae0v9v.AebQxk);
+        }
+        else if (tag.Equals(raldaDex.g[4869]))
+        {
+            Aekq9qj.Ae2qX4bB(Ae1kz9z, raldaDex.Ae4xVB5y(Ae3qzG2y[raldaDex.g[1]]));
+            AeJZvz();
+            AeQKqY = false;
+        }
+        // InvokeAsync marshals the re-render onto the renderer's context, since this may resume on
+        // another thread after the awaits above.
+        await InvokeAsync(StateHasChanged);
+        if (!raldaDex.Ae8xbQZ)
+        { await raldaDex.Ae6k6q7zK; }
+    }
+
+    /// <summary>
+    /// Account selection: marks the page busy, reloads the account's layout, and rebuilds the
+    /// dependent lists.
+    /// </summary>
+    public async Task OnChanged(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args)
+    {
+        Ae1j1bbW = description;
+        IsBusy = true;
+        await InvokeAsync(StateHasChanged);
+        // The short delay gives the renderer a chance to paint the busy state before the long load
+        // starts.
+        await Task.Delay(50);
+        Exception? Ex = null;
+        try
+        {
+            try
+            {
+                Ae3qz4bb = args?.ItemData; // the selected item text
+                AeK5zwY = Ae3qz4bb;
+                using var _Ae0v9v = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                // Strips the order prefix: the text after the separator starts 3 characters past
+                // its index, so the separator is assumed to be 3 characters long.
+                if (AeK5zwY != null && AeK5zwY.Contains(raldaDex.AeKYKV)) //remove account order #
+                {
+                    AeK5zwY = AeK5zwY[(AeK5zwY.IndexOf(raldaDex.AeKYKV) + 3)..];
+                }
+                // Earlier selections are cleared before the load so stale values from the previous
+                // account are not used if it fails.
+                AeKk4xk = null;
+                AeVV6y2v = null;
+                _ad = null;
+
+
+                await Connector.AeV1wGg.AeJz8qQ(Ae5k6wX0q, AeK5zwY, true, _Ae0v9v.AebQxk); // load Ads Account Layout logic
+                List<string> ClassSortedList = new List<string>();
+                var ClassDictionary = Connector.AeqWgw[Ae5k6wX0q];
+                // An account missing from the dictionary yields an empty list rather than an
+                // error.
+                if (ClassDictionary.ContainsKey(AeK5zwY))
+                {
+                    foreach (var item in ClassDictionary[AeK5zwY].AekK2w9k)
+                    {
+                        // Entries are built as name, separator, id so sorting orders them by name.
+                        ClassSortedList.Add(item.name + raldaDex.AeKYKV + item.id);
+                    }
+                    ClassSortedList.Sort();
+                }
+                AeQwvb(ClassSortedList);
+                // The dependent lists are reset to empty because they belong to the previous
+                // choice.
+                AejkjX(new List<string>());
+                Ae2xZgQ(new List<string>());
+            }
+            catch (Exception _io4) { if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + _io4?.Message; }
+        }
+        catch (Exception _io4o) { Ex = _io4o; }
+        if (!raldaDex.Ae8xbQZ)
+        { await raldaDex.Ae6k6q7zK; }
+        IsBusy = false;
+        StateHasChanged();
+        // An exception from the outer layer is rethrown only after the busy flag is cleared, so
+        // the page never stays stuck busy; inner exceptions only set the message.
+        if (Ex is not null) { throw Ex; };
+    }
+
+    public async Task Ae0q8ty2(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args)
+    {
+        Ae1j1bbW = description;
+
+        AeQYjG = args?.ItemData; // the selected item text
+        Exception? Ex = null;
+        try
+        {
+            try
+            {
+                using var _Ae0v9v = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                await AeG7q2g(_Ae0v9v.AebQxk);
+            }
+            catch (Exception Ex2) { if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + Ex2?.Message; }
+        }
+        catch (Exception Ex3) { Ex = Ex3; }
+        if (!raldaDex.Ae8xbQZ)
+        { await raldaDex.Ae6k6q7zK; }
+        IsBusy = false; // busy with request
+        StateHasChanged();
+        if (Ex is not null) { throw Ex; };
+    }
+
+    public async Task Ae41igBRn(object? tag)
+    {
+        if (IsBusy) return;
+        Ae1j1bbW = description;
+        IsBusy = true;
+        await InvokeAsync(StateHasChanged);
+        await Task.Delay(50);
+        if (!raldaDex.Ae8xbQZ)
+        { await raldaDex.Ae6k6q7zK; }
+
+        Exception? Ex = null;
+        try
+        {
+            try
+            {
+                using var _Ae0v9v = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                // Adds a filter built as field, separator, operator, separator, value.
+                if ((string?)tag == raldaDex.g[5054])
+                {
+                    if (AekJ1x != null)
+                    {
+                        string filter = AekJ1x + raldaDex.AeKYKV + AexkV + raldaDex.AeKYKV;
+                        // The two operators excluded here take no value, so the filter ends right
+                        // after the operator's separator.
+                        if (!AexkV.Equals(raldaDex.g[5785]) && !AexkV.Equals(raldaDex.g[5786]))
+                        {
+                            if (AexkV.Equals(raldaDex.g[5774]) || AexkV.Equals(raldaDex.g[5775]))
+                            {
+                                filter = filter + "'" + AeQWwb + "'";
+                            }
+                            else if (AexkV.Equals(raldaDex.g[5772]) || AexkV.Equals(raldaDex.g[5773]))
+                            {
+                                // List operators get a bracketed, quoted, comma-separated list;
+                                // empty entries are skipped, so ['a','b'] results from "a", "",
+                                // "b", and an all-empty list gives [].
+                                var values = new System.Text.StringBuilder();
+                                values.Append('[');
+                                bool hasValue = false;
+                                foreach (string value in AeV1gQ)
+                                {
+                                    if (!string.IsNullOrEmpty(value))
+                                    {
+                                        if (hasValue)
+                                        {
+                                            values.Append(',');
+                                        }
+                                        values.Append('\'');
+                                        values.Append(value);
+                                        values.Append('\'');
+                                        hasValue = true;
+                                    }
+                                }
+                                values.Append(']');
+                                filter += values.ToString();
+                            }
+                            else
+                            {
+                                filter += AeQWwb;
+                            }
+                        }
+                        await ((Syncfusion.Blazor.DropDowns.SfDropDownBase<string>)Ae3q3k4zq).AddItemsAsync(new string[] { filter });
+                        var items = await AevWv();
+                        // The shown list is refilled in place only when the dropdown returned
+                        // items; a null result leaves it unchanged.
+                        if (items != null)
+                        {
+                            AeQ6bXG.Clear();
+                            foreach (var item in items)
+                            {
+                                AeQ6bXG.Add(item);
+                            }
+                        }
+                    }
+                }
+                else if ((string?)tag == raldaDex.g[5055])
+                {
+                    if (AeVGZ != null)
+                    {
+                        await Ae3q3k4zq.RemoveItemAsync(AeVGZ.ToList());
+                        var items = await AevWv();
+                        if (items != null)
+                        {
+                            AeQ6bXG.Clear();
+                            foreach (var item in items)
+                            {
+                                AeQ6bXG.Add(item);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception Ex2) { if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + Ex2?.Message; }
+        }
+        catch (Exception Ex3) { Ex = Ex3; }
+        if (!raldaDex.Ae8xbQZ)
+        { await raldaDex.Ae6k6q7zK; }
+        IsBusy = false; // busy with request
+        StateHasChanged();
+        if (Ex is not null) { throw Ex; };
+    }
+}

@@ -1,0 +1,211 @@
+#pragma warning disable BL0005
+using PririTia.aeConnectors;
+using PririTia.aeConnectors.zenvoLor;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Win32;
+using Syncfusion.Blazor.Calendars;
+using Syncfusion.Blazor.DropDowns;
+using Syncfusion.Blazor.Grids;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text.Json;
+using System.Threading.Tasks;
+
+namespace PririTia.zenvoLor
+{
+	public partial class AdsReports : ComponentBase
+	{
+		/// <summary>
+		/// Handles selection of an ad: stores the picked item and strips the display prefix so only
+		/// the part after the separator is kept.
+		/// </summary>
+		public async Task Ae6vo6f(SelectEventArgs<string> args)
+		{
+			Ae1j1bbW = description;
+			IsBusy = true;
+			await InvokeAsync(StateHasChanged);
+			// The short delay gives the renderer a chance to paint the busy state before the work
+			// starts.
+			await Task.Delay(50);
+			try
+			{
+				AeJj6wJ = args?.ItemData;
+				using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+				_ad = AeJj6wJ;
+				if (_ad != null)
+				{
+					if (_ad.Contains(aeCore.AeKYKV))
+					{
+						// Skips the separator plus two more characters, so the separator is taken
+						// to be three characters long; items are built as name, separator, id,
+						// leaving just the id.
+						_ad = _ad.Substring(_ad.IndexOf(aeCore.AeKYKV) + 3);
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				// An error is only reported while a status message exists; a null status stays
+				// null.
+				if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+			}
+			finally
+			{
+				// Waits for the shared initialisation task before clearing the busy state, so the
+				// page never leaves busy while that task is still running.
+				if (!aeCore.Ae8xbQZ)
+					await aeCore.Ae6k6q7zK;
+				IsBusy = false;
+				StateHasChanged();
+			}
+		}
+
+		public async Task Ae7wx3oi(string? value)
+		{
+			IsBusy = true;
+			await InvokeAsync(StateHasChanged);
+			await Task.Delay(50);
+			try
+			{
+				AejGZW = value;
+				using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+				Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, scope.AebQxk);
+				// Changing the account invalidates every dependent choice, so campaign, lower
+				// selections and the ad are cleared before campaigns reload.
+				AeK5zwY = null;
+				AeKk4xk = null;
+				AeVV6y2v = null;
+				_ad = null;
+				var campaigns = await Connector.AeV1wGg.Ae6j4wz4y(Ae5k6wX0q, scope.AebQxk);
+				AeQbv8b(campaigns);
+			}
+			catch (Exception ex)
+			{
+				if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+			}
+			finally
+			{
+				if (!aeCore.Ae8xbQZ)
+					await aeCore.Ae6k6q7zK;
+				IsBusy = false;
+				StateHasChanged();
+			}
+		}
+
+		public async Task<List<string>?> Ae2xl99()
+		{
+			if (!aeCore.Ae8xbQZ)
+				await aeCore.Ae6k6q7zK;
+			List<string> items = AeQ6bXG.ToList();
+			if (Ae3q3k4zq != null)
+			{
+				var dataList = Ae3q3k4zq.GetDataList();
+				if (dataList == null)
+				{
+					// A list component with no data yields an empty list rather than the default
+					// items.
+					items = new List<string>();
+				}
+				else
+				{
+					items = dataList.ToList();
+				}
+			}
+			return items;
+		}
+
+		public async Task Ae9x6ft(bool Aex5wgv = true)
+		{
+			// Passing false makes this a no-op, leaving busy state and status untouched.
+			if (!Aex5wgv)
+			{
+				return;
+			}
+			Ae1j1bbW = description;
+			IsBusy = true;
+			await InvokeAsync(StateHasChanged);
+			await Task.Delay(50);
+			try
+			{
+				using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+				AeJZvz();
+				if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
+				{
+					Ae9k9kx9w = Connector.AeV1wGg.AeX4w7g9g();
+					if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
+					{
+						Ae1j1bbW = aeCore.g[5668];
+					}
+				}
+				Aejj3jq(null);
+				AeJwbz(null);
+				if (Connector.Ae3j2qZZ.Count > 0)
+				{
+					await Ae7qWKb(Connector.Ae3j2qZZ, scope.AebQxk);
+				}
+				else if (Ae4jG9jB.Count > 0)
+				{
+					AeQV7vv = Ae4jG9jB[0];
+					Ae5k6wX0q = AeQV7vv;
+					// A leading asterisk is stripped before the value is used as the account key.
+					if (Ae5k6wX0q.StartsWith('*'))
+					{
+						Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+					}
+					var campaigns = await Connector.AeV1wGg.Ae7q3ky1q(Ae5k6wX0q, scope.AebQxk);
+					AeQbv8b(campaigns);
+					if (campaigns.Count > 0)
+					{
+						Ae2qjKJ = Ae8jv4zy[0];
+						AeK5zwY = Ae3qz4bb;
+						if (AeK5zwY != null && AeK5zwY.Contains(aeCore.AeKYKV))
+						{
+							AeK5zwY = AeK5zwY.Substring(AeK5zwY.IndexOf(aeCore.AeKYKV) + 3);
+							await Connector.AeV1wGg.AeJz8qQ(Ae5k6wX0q, AeK5zwY, true, scope.AebQxk);
+							var items = new List<string>();
+							if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
+							{
+								foreach (var entry in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].AekK2w9k)
+								{
+									items.Add(entry.name + aeCore.AeKYKV + entry.id);
+								}
+								// Entries are sorted by their display text, which begins with the
+								// name.
+								items.Sort();
+							}
+							AeQwvb(items);
+						}
+					}
+					else
+					{
+						AeQwvb(new List<string>());
+					}
+					AeKk4xk = null;
+					AeVV6y2v = null;
+					_ad = null;
+					AejkjX(new List<string>());
+					Ae2xZgQ(new List<string>());
+					await AeG7q2g(scope.AebQxk);
+					AeQx3q1y.Add(new Item(aeCore.g[4350], aeCore.g[4353]));
+					AeQx3q1y.Add(new Item(aeCore.g[5669], aeCore.g[5670]));
+					await Ae1qqwY();
+				}
+			}
+			catch (Exception ex)
+			{
+				if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+			}
+			finally
+			{
+				if (!aeCore.Ae8xbQZ)
+					await aeCore.Ae6k6q7zK;
+				IsBusy = false;
+				StateHasChanged();
+			}
+		}
+
+	}
+}

@@ -1,0 +1,305 @@
+using AeConn;
+using RaldaDex;
+using AeFunctions;
+using PririTia.ExcelDna;
+using ExcelDna.Integration;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.AspNetCore.Components.Web;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Web;
+
+namespace PririTia.zenvoLor
+{
+    public partial class AdsReports : ComponentBase
+    {
+        private async Task aeK3u(object tag)
+        {
+            if (tag.Equals("Cancel"))
+            {
+                // While AeQKqY is set, Cancel only records a flag and signals AekzWv, then returns
+                // without running the rest of the cancel path.
+                if (AeQKqY)
+                {
+                    // The flag is written whether or not the key is already present, so a second
+                    // Cancel does not throw on a duplicate key.
+                    if (this.Ae3qzG2y.ContainsKey(raldaDex.g[47])) this.Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                    else this.Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+
+                    if (this.AekzWv != null && !this.AekzWv.IsCancellationRequested) this.AekzWv.Cancel();
+                    return;
+                }
+                else
+                {
+                    if (this.Ae6v8vW0z.AebQxk != null && !this.Ae6v8vW0z.AebQxk.IsCancellationRequested) this.Ae6v8vW0z.AebQxk.Cancel();
+                    await this.Ae6v8vW0z.AeJJX0q();
+                }
+
+                if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
+                return;
+            }
+
+            // Re-entry guard: a second click while busy is ignored, and IsBusy is only cleared in
+            // the finally block.
+            if (this.IsBusy) return;
+            this.Ae1j1bbW = AdsReports.description;
+            this.IsBusy = true;
+            // The busy state and message are shown before the await, and the short delay lets the
+            // page render them before the work starts.
+            await InvokeAsync(StateHasChanged);
+            await Task.Delay(50); // Render before processing
+            if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
+
+            try
+            {
+                // The scoped token source is built from the shared one held by Ae6v8vW0z, so
+                // cancelling that shared source also stops this build of the parameters.
+                using var cts = new AeKkv6k(this.Ae6v8vW0z.AebQxk);
+
+                if (tag.Equals("Help"))
+                {
+                    raldaDex.Aex9g6y3x("https://help.vendor.example/function/" + this.AeBJxj + raldaDex.Aevjqx);
+                    // Help returns from inside the try, so the finally block still clears IsBusy.
+                    return;
+                }
+                
+                if (tag.Equals("OK"))
+                {                        
+                    if (!await AeJQ7k3j(cts.AebQxk)) return;
+                    // The list is handed over only after validation succeeds; on failure the
+                    // previous value stays with Ae6v8vW0z.
+                    this.Ae6v8vW0z.AeJjWY = this.Aek1kXb;
+                    await this.Ae6v8vW0z.AeJJX0q();
+                }
+            }
+            catch (Exception exc)
+            {
+                // The exception text replaces the status message only when a message is already
+                // set.
+                if (this.Ae1j1bbW != null) this.Ae1j1bbW = "!Exception " + exc?.Message;
+            }
+            finally
+            {
+                if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
+                this.IsBusy = false;
+                this.StateHasChanged();
+            }
+        }
+        /// <summary>
+        /// Builds the report parameter list from the form; returns false with a message set when
+        /// the account is missing or fewer than two date inputs are given, leaving the list partly
+        /// built.
+        /// </summary>
+        private async Task<bool> AeJQ7k3j(CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) return false;
+
+            if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
+
+            this.Aek1kXb = new List<string>();
+
+            // With no account value a placeholder entry is added instead, so the list always
+            // starts with an account entry.
+            if (!string.IsNullOrEmpty(this.Aexkq2j))
+            {
+                this.Aek1kXb.Add(raldaDex.g[5689] + this.Aexkq2j);
+                this.Aek1kXb.Add(raldaDex.g[4872] + this.Aexkq2j);
+
+            }
+            else this.Aek1kXb.Add(raldaDex.g[5690]);
+
+            // A campaign value takes precedence over Ae5k6wX0q; if neither is set the request is
+            // refused before any dates are checked.
+            if (!string.IsNullOrEmpty(this.Ae7xQYK))
+            {
+                this.Aek1kXb.Add(raldaDex.g[2823]);
+                this.Aek1kXb.Add(raldaDex.g[2824] + this.Ae7xQYK);
+            }
+            else if (!string.IsNullOrEmpty(this.Ae5k6wX0q)) this.Aek1kXb.Add(raldaDex.g[2824] + this.Ae5k6wX0q);
+            else
+            {
+                this.Ae1j1bbW = raldaDex.g[4855];
+                return false;
+            }
+
+            if (!string.IsNullOrEmpty(this.AejYJ3z))
+            {
+                this.Aek1kXb.Add(raldaDex.g[5654]);
+                this.Aek1kXb.Add(raldaDex.g[5655] + this.AejYJ3z);
+            }
+            else if (!string.IsNullOrEmpty(this.AeK5zwY)) this.Aek1kXb.Add(raldaDex.g[5655] + this.AeK5zwY);
+
+            // Only the first matching level is used, so the order of these tests decides which
+            // entry is added when the text contains more than one of them.
+            string agg = this.AeQg9gK;
+            if (agg.Contains(raldaDex.g[5671])) this.Aek1kXb.Add(raldaDex.g[5691]);
+            else if (agg.Contains(raldaDex.g[1807])) this.Aek1kXb.Add(raldaDex.g[5650]);
+            else if (agg.Contains(raldaDex.g[5672])) this.Aek1kXb.Add(raldaDex.g[5651]);
+            else if (agg.Contains(raldaDex.g[1805])) this.Aek1kXb.Add(raldaDex.g[5652]);
+
+            // The falls through candidates in a fixed order, and the last one is used even when it
+            // is empty, so a level entry is always present.
+            if (!string.IsNullOrEmpty(this.AeJg3bQ))
+            {
+                this.Aek1kXb.Add(raldaDex.g[5657]);
+                this.Aek1kXb.Add(raldaDex.g[5658] + this.AeJg3bQ);
+            }
+            else if (!string.IsNullOrEmpty(this.AejYJ3z))
+            {
+                this.Aek1kXb.Add(raldaDex.g[5657]);
+                this.Aek1kXb.Add(raldaDex.g[5658] + this.AejYJ3z);
+            }
+            else if (!string.IsNullOrEmpty(this._ad)) this.Aek1kXb.Add(raldaDex.g[5658] + this._ad);
+            else if (!string.IsNullOrEmpty(this.AeVV6y2v)) this.Aek1kXb.Add(raldaDex.g[5658] + this.AeVV6y2v);
+            else if (!string.IsNullOrEmpty(this.AeKk4xk)) this.Aek1kXb.Add(raldaDex.g[5658] + this.AeKk4xk);
+            else this.Aek1kXb.Add(raldaDex.g[5658] + this.AeK5zwY);
+
+            if (this.Aew6v3y) this.Aek1kXb.Add(raldaDex.g[5692]);
+            if (this.Ae9qjv2g) this.Aek1kXb.Add(raldaDex.g[5693]);
+
+            if (this.AeqJVJ != AdsReports.AevVYg) this.Aek1kXb.Add(raldaDex.g[5694] + this.AeqJVJ);
+            if (this.AeqV3yv != AdsReports.AevVYg) this.Aek1kXb.Add(raldaDex.g[5695] + this.AeqV3yv);
+            if (this.AeqGV5x != AdsReports.AevVYg) this.Aek1kXb.Add(raldaDex.g[5696] + this.AeqGV5x);
+
+            // Both lists go into a single entry joined by one separator, with ordinary breakdowns
+            // before action breakdowns; for example two and one items give three keys and two
+            // separators.
+            List<Item> _breakdowns = await this.Aejjj();
+            List<Item> _actionbreakdowns = await this.AeK5xV();
+            System.Text.StringBuilder break_breakdowns = new System.Text.StringBuilder();
+            foreach (var it in _breakdowns)
+            {
+                if (break_breakdowns.Length > 0) break_breakdowns.Append(raldaDex.g[219]);
+                break_breakdowns.Append(it?.Key);
+            }
+            foreach (var it in _actionbreakdowns)
+            {
+                if (break_breakdowns.Length > 0) break_breakdowns.Append(raldaDex.g[219]);
+                break_breakdowns.Append(it?.Key);
+            }
+            this.Aek1kXb.Add(raldaDex.g[3091] + break_breakdowns.ToString());
+
+            int _params = 0;
+            if (this.AeqBYz == 0)
+            {
+                string _level = this.Ae3kGQ;
+
+                // The chosen preset label is turned into the value sent in the request; a label
+                // not listed here passes through unchanged.
+                if (_level == raldaDex.g[423]) _level = raldaDex.g[667];
+                else if (_level == raldaDex.g[424]) _level = raldaDex.g[669];
+                else if (_level == raldaDex.g[2211]) _level = raldaDex.g[3430];
+                else if (_level == raldaDex.g[5677]) _level = raldaDex.g[3442];
+                else if (_level == raldaDex.g[5679]) _level = raldaDex.g[5678];
+                else if (_level == raldaDex.g[5680]) _level = raldaDex.g[3440];
+                else if (_level == raldaDex.g[5682]) _level = raldaDex.g[5681];
+                else if (_level == raldaDex.g[4879]) _level = raldaDex.g[3432];
+                else if (_level == raldaDex.g[4880]) _level = raldaDex.g[3436];
+                else if (_level == raldaDex.g[432]) _level = raldaDex.g[5683];
+
+                Aek1kXb.Add(raldaDex.g[3094] + _level);
+                // A preset range stands for both ends of the period at once, so it counts as the
+                // two required date inputs.
+                _params = 2;
+            }
+            else
+            {
+                if (this.AeW9v1v)
+                {
+                    // A date-type start is counted only when a date is actually set, so choosing
+                    // that type with no date adds nothing.
+                    if (this.AeJB6x1x == raldaDex.g[949] && this.AegQK is DateTime)
+                    {
+                        this.Aek1kXb.Add(raldaDex.g[4895] + this.AegQK.Value.ToString("yyyy-MM-dd"));
+                        _params++;
+                    }
+                    else if (this.AeJB6x1x == raldaDex.g[950])
+                    {
+                        this.Aek1kXb.Add(raldaDex.g[4896] + this.AekQG);
+                        _params++;
+                    }
+                    else if (this.AeJB6x1x == raldaDex.g[951])
+                    {
+                        this.Aek1kXb.Add(raldaDex.g[4897] + this.Ae2qbz5v);
+                        _params++;
+                    }
+                }
+
+                if (this.AeV5vw)
+                {
+                    this.Aek1kXb.Add(raldaDex.g[4898] + this.Aey3q0z);
+                    this.Aek1kXb.Add(raldaDex.g[4899] + this.Ae8xK4q);
+                    _params++;
+                }
+
+                if (this.Ae2qq8qy)
+                {
+                    if (this.AeXzGW == raldaDex.g[954] && this.AeQqWx is DateTime)
+                    {
+                        this.Aek1kXb.Add(raldaDex.g[4900] + this.AeQqWx.Value.ToString("yyyy-MM-dd"));
+                        _params++;
+                    }
+                    else if (this.AeXzGW == raldaDex.g[955])
+                    {
+                        this.Aek1kXb.Add(raldaDex.g[4901] + this.Aev6bg);
+                        _params++;
+                    }
+                    else if (this.AeXzGW == raldaDex.g[956])
+                    {
+                        this.Aek1kXb.Add(raldaDex.g[4902] + this.Ae0qGW4y);
+                        _params++;
+                    }
+                }
+            }
+
+            // Both the preset path and the custom path must yield two date inputs; for example a
+            // custom start plus a custom end gives 2, while only a start gives 1 and the request
+            // is refused.
+            if (_params < 2)
+            {
+                this.Ae1j1bbW = raldaDex.g[5637];
+                return false;
+            }
+
+            // A live value from Ae3q3k4zq replaces the stored selection; a null result there means
+            // no fields.
+            List<string> _fields = this.AeQ6bXG.ToList();
+            if (this.Ae3q3k4zq is not null) _fields = this.Ae3q3k4zq.GetDataList()?.ToList() ?? new List<string>();
+            foreach (string _field in _fields) this.Aek1kXb.Add(raldaDex.g[4907] + _field);
+
+            if (this.AeQvQy != AdsReports.AevVYg) this.Aek1kXb.Add(raldaDex.g[4908] + this.AeQvQy + raldaDex.g[180] + this.Aeg1x2q);
+
+            if (this.Ae9x2yq is not null) foreach (var _s in this.Ae9x2yq) this.Aek1kXb.Add(raldaDex.g[5697] + _s);
+
+            if (this.AeQ2b5bx == raldaDex.g[5687]) this.Aek1kXb.Add(raldaDex.g[5698]);
+            else if (this.AeQ2b5bx == raldaDex.g[5688]) this.Aek1kXb.Add(raldaDex.g[5699]);
+            // This entry is added after every other entry in every successful request.
+            this.Aek1kXb.Add(raldaDex.g[5700]);
+            
+            if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
+
+            return true;
+        }
+        /// <summary>
+        /// Returns the breakdowns from AeQZw4q when it exists and from the stored list otherwise,
+        /// with null treated as empty.
+        /// </summary>
+        private async Task<List<Item>> Aejjj()
+        {
+            List<Item> _ret;
+
+            if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
+
+            _ret = this.AeQx3q1y.ToList();
+            if (this.AeQZw4q is not null) _ret = this.AeQZw4q.GetDataList()?.ToList() ?? new List<Item>();
+
+            return _ret;
+        }
+    }
+}

@@ -1,0 +1,236 @@
+using PririTia.aePlugIns.zenvoLor.Models;
+using Microsoft.AspNetCore.Components;
+using Syncfusion.Blazor.DropDowns;
+
+namespace PririTia.zenvoLor
+{
+    public partial class AdsReports
+    {
+        /// <summary>
+        /// Finishes sign-in by exchanging the code for a token; async void, so exceptions here are
+        /// not observed by any caller.
+        /// </summary>
+        private async void HandleSuccessfulLogin()
+        {
+            // A missing or cancelled token source ends the attempt: stop the timer and free the
+            // waiter so it does not block forever.
+            if (AekzWv == null || AekzWv.IsCancellationRequested)
+            {
+                Ae8vW1bJ.Stop();
+                // Release only when the count is 0, so repeated calls never raise the semaphore
+                // above one.
+                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+                AeK6zb9g = false;
+                return;
+            }
+            // AeK6zb9g guards against overlapping runs while an exchange is in flight; every exit
+            // path resets it.
+            if (AeK6zb9g) { return; }
+            AeK6zb9g = true;
+
+            Ae3qzG2y = await Aekq9qj.AejZkw(this.code, AekzWv);
+
+            if (Ae3qzG2y.ContainsKey(aeCore.g[47]))
+            {
+                string token_error = Ae3qzG2y[aeCore.g[47]];
+
+                // These two errors count down instead of failing: AeBXVg is subtracted and the
+                // remaining value is shown; the timer keeps running, so the next tick retries.
+                if (token_error.Contains(aeCore.g[5639])) { Ae7v9x8kk -= AeBXVg; Aej9x4gV = aeCore.g[5628] + Ae7v9x8kk.ToString(); await InvokeAsync(StateHasChanged); AeK6zb9g = false; return; }
+                else if (token_error.Contains(aeCore.g[5640])) { Ae7v9x8kk -= AeBXVg; Aej9x4gV = aeCore.g[5628] + Ae7v9x8kk.ToString(); await InvokeAsync(StateHasChanged); AeK6zb9g = false; return; }
+                else if (token_error.Contains(aeCore.g[5641])) { Ae1j1bbW = aeCore.g[5632]; }
+                else if (token_error.Contains(aeCore.g[47])) { Ae1j1bbW = "!Error " + aeCore.Ae9kbgz(aeCore.g[47], token_error); }
+                else { Ae1j1bbW = "!Error " + token_error; }
+
+                // Any other error is final, so polling stops and the waiter is released.
+                Ae8vW1bJ.Stop(); if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+            }
+            else if (Ae3qzG2y.ContainsKey(aeCore.g[1]))
+            {
+                Ae1j1bbW = description; Aewj = aeCore.g[4860]; AeXJg = true;
+
+                // An already known value in AeQYVv wins over the one returned with the token.
+                if (!string.IsNullOrEmpty(AeQYVv)) { Ae1kz9z = AeQYVv; }
+                else if (Ae3qzG2y.ContainsKey(aeCore.g[580])) { Ae1kz9z = Ae3qzG2y[aeCore.g[580]]; }
+
+                Ae8vW1bJ.Stop(); if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+            }
+
+            await InvokeAsync(StateHasChanged);
+            AeK6zb9g = false;
+
+            if (!aeCore.Ae8xbQZ)
+            {
+                await aeCore.Ae6k6q7zK;
+            }
+        }
+        private async Task Ae34v(SelectEventArgs<Item> args)
+        {
+            Ae1j1bbW = description;
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+
+
+            // The short delay lets the busy state render before the work starts.
+            await Task.Delay(50);
+
+            try
+            {
+                Item item = args?.ItemData;
+
+                // A null args or ItemData throws here; the catch below turns it into the status
+                // message.
+                AeQYzx = item.Key;
+
+
+                using AeKkv6k fbParams = new(Ae6v8vW0z.AebQxk);
+
+                await AeG7q2g(fbParams.AebQxk);
+            }
+            catch (Exception ex)
+            {
+                // Errors are shown only while a status message exists; a null status stays null.
+                if (Ae1j1bbW != null) { Ae1j1bbW = "!Exception " + ex?.Message; }
+            }
+
+            if (!aeCore.Ae8xbQZ)
+            {
+                await aeCore.Ae6k6q7zK;
+            }
+
+            IsBusy = false;
+            StateHasChanged();
+        }
+        private async Task Aeq97xb(SelectEventArgs<string> args)
+        {
+            Ae1j1bbW = description;
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+
+
+            await Task.Delay(50);
+
+            try
+            {
+                Ae8qjQ2b = args?.ItemData;
+
+                using AeKkv6k fbParams = new(Ae6v8vW0z.AebQxk);
+
+                // Keep only the text after the separator plus three characters, matching how list
+                // entries are built as name + separator + id.
+                AeKk4xk = Ae8qjQ2b; if (AeKk4xk != null && AeKk4xk.Contains(aeCore.AeKYKV)) { AeKk4xk = AeKk4xk[(AeKk4xk.IndexOf(aeCore.AeKYKV) + 3)..]; }
+
+                // Clearing the dependent selections keeps them from pointing at items of the
+                // previous choice.
+                AeVV6y2v = null;
+                _ad = null;
+
+                List<string> itemSource = [];
+
+                if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
+                {
+                    foreach (Ae0kkB9j v in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].AeVV1g8b)
+                    {
+                        if (v.Ae0x9w5j8j == AeKk4xk)
+                        {
+                            // Entries are name + separator + id, so sorting orders by name and
+                            // duplicate names stay apart through the id.
+                            itemSource.Add(v.name + aeCore.AeKYKV + v.id);
+                        }
+                    }
+                    itemSource.Sort();
+                }
+
+                AejkjX(itemSource);
+                // The second list is emptied because its contents depended on the old selection.
+                Ae2xZgQ([]);
+            }
+            catch (Exception ex)
+            {
+                if (Ae1j1bbW != null) { Ae1j1bbW = "!Exception " + ex?.Message; }
+            }
+
+            if (!aeCore.Ae8xbQZ)
+            {
+                await aeCore.Ae6k6q7zK;
+            }
+
+            IsBusy = false;
+            StateHasChanged();
+        }
+        private async Task Aet6wGGt()
+        {
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+
+
+            await Task.Delay(50);
+
+
+            if (!aeCore.Ae8xbQZ)
+            {
+                await aeCore.Ae6k6q7zK;
+            }
+
+
+            try
+            {
+                if (AeqjK != null)
+                {
+                    AekX9v3y item = AeqjK;
+
+                    if (item != null)
+                    {
+
+                        // Add the selected item only if its id is not already in the list, then
+                        // rebuild AeQx3q1y from the refreshed list.
+                        bool Found = false;
+                        List<Item> ItemsList = await AeK5xV();
+                        foreach (var obj in ItemsList)
+                        {
+                            if (obj.Key == item.Id) { Found = true; break; }
+                        }
+
+                        if (!Found)
+                        {
+                            Item obj = new(item.Id, item.Name);
+                            await AeQZw4q.AddItemsAsync([obj]);
+
+                            var Items = await AeK5xV();
+                            if (Items != null)
+                            {
+                                AeQx3q1y.Clear();
+                                foreach (var listItem in Items)
+                                {
+                                    AeQx3q1y.Add(listItem);
+                                }
+                            }
+                        }
+                        await Ae1qqwY();
+                        await AeqxXJ();
+                        // The picker is cleared after the lists refresh so the same item can be
+                        // picked again.
+                        if (AeB9jK != null) { await AeB9jK.ClearAsync(); }
+
+                    }
+                    item = null;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                if (Ae1j1bbW != null) { Ae1j1bbW = "!Exception " + ex?.Message; }
+            }
+
+            if (!aeCore.Ae8xbQZ)
+            {
+                await aeCore.Ae6k6q7zK;
+            }
+
+
+            IsBusy = false;
+            StateHasChanged();
+        }
+        
+    }
+}
