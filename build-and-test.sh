@@ -16,7 +16,7 @@ for t in tests/*.Tests; do
   name=$(basename "$t")
   dotnet build "$t/$name.csproj" -c Release -nologo -v q
   if grep -q '<TargetFramework>net48<' "$t/$name.csproj"; then
-    mono "$runner" "$t/bin/Release/net48/$name.dll" -noshadow -xml "$results/$name.xml" || status=1
+    xvfb-run -a mono "$runner" "$t/bin/Release/net48/$name.dll" -noshadow -xml "$results/$name.xml" || status=1
   else
     dotnet test "$t/$name.csproj" -c Release --no-build -nologo --logger "trx;LogFileName=$results/$name.trx" || status=1
   fi

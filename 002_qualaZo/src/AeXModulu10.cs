@@ -20,7 +20,7 @@ namespace qualaZo
 
 
 
-    class ScheduleEntry
+    partial class ScheduleEntry
     {
         /// <summary>
         /// All five parameters are strings, so arguments passed in the wrong order still compile.
@@ -35,10 +35,6 @@ namespace qualaZo
             WorkingDirectory= workingDirectory;
 
         }
-        internal string Name { get; set; }
-        internal string Command { get; set; }
-        internal string Arguments { get; set; }
-        internal string Description { get; set; }
         internal string WorkingDirectory { get; set; }
 
 

@@ -2,20 +2,8 @@ using System.Windows.Forms;
 
 namespace qualaZo
 {
-    class ScheduleEntry
+    partial class ScheduleEntry
     {
-        /// <summary>
-        /// Stores all five values exactly as passed, with no checks, so null or empty strings are
-        /// kept.
-        /// </summary>
-        internal ScheduleEntry(string name, string command, string arguments, string description, string schedule)
-        {
-            Name = name;
-            Command = command;
-            Arguments = arguments;
-            Description = description;
-            Schedule = schedule;
-        }
         internal string Name
         {
             get;

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Win32.TaskScheduler;
 using System.Xml.Serialization;
+using Task = System.Threading.Tasks.Task;
 
 public static class ProcessExtensions
 {
@@ -74,16 +75,13 @@ public static class ProcessExtensions
 
 namespace qualaZo
 {
-    class ScheduleEntry
+    partial class ScheduleEntry
     {
         internal string name { get; set; }
         internal string Program { get; set; }
-        internal string Arguments { get; set; }
-        internal string WorkingDirectory { get; set; }
         internal string StartTime { get; set; }
         internal string Interval { get; set; }
         internal string User { get; set; }
-        internal string Description { get; set; }
         public ScheduleEntry() { }
     }
 
