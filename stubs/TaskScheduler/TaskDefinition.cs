@@ -18,7 +18,9 @@ namespace Microsoft.Win32.TaskScheduler
             new XElement("RegistrationInfo", new XElement("Author", RegistrationInfo.Author), new XElement("Description", RegistrationInfo.Description)),
             new XElement("Triggers", Triggers.Select(t => t.ToXml())),
             new XElement("Actions", Actions.Select(a => new XElement("Exec",
-                new XElement("Command", a.Path), new XElement("Arguments", a.Arguments), new XElement("WorkingDirectory", a.WorkingDirectory)))));
+                new XElement("Command", a.Path), new XElement("Arguments", a.Arguments), new XElement("WorkingDirectory", a.WorkingDirectory)))),
+            new XElement("Principal", new XElement("UserId", Principal.UserId), new XElement("LogonType", Principal.LogonType)),
+            new XElement("Settings", new XElement("ExecutionTimeLimit", System.Xml.XmlConvert.ToString(Settings.ExecutionTimeLimit))));
 
         internal static TaskDefinition FromXml(XElement task)
         {
@@ -30,6 +32,12 @@ namespace Microsoft.Win32.TaskScheduler
                 definition.Triggers.Add(Trigger.FromXml(trigger));
             foreach (XElement exec in task.Element("Actions")?.Elements("Exec") ?? Enumerable.Empty<XElement>())
                 definition.Actions.Add(new ExecAction(NullIfEmpty(exec.Element("Command")), NullIfEmpty(exec.Element("Arguments")), NullIfEmpty(exec.Element("WorkingDirectory"))));
+            XElement principal = task.Element("Principal"), settings = task.Element("Settings");
+            definition.Principal.UserId = NullIfEmpty(principal?.Element("UserId"));
+            if (principal?.Element("LogonType") != null)
+                definition.Principal.LogonType = (TaskLogonType)Enum.Parse(typeof(TaskLogonType), principal.Element("LogonType").Value);
+            if (settings?.Element("ExecutionTimeLimit") != null)
+                definition.Settings.ExecutionTimeLimit = System.Xml.XmlConvert.ToTimeSpan(settings.Element("ExecutionTimeLimit").Value);
             return definition;
         }
 
