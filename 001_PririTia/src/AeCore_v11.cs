@@ -1,6 +1,7 @@
 using ExcelDna.Integration;
 using ExcelDna.Integration.CustomUI;
 using Microsoft.Office.Interop.Excel;
+using Application = Microsoft.Office.Interop.Excel.Application;
 using Syncfusion.Licensing;
 using System;
 using System.Collections.Generic;

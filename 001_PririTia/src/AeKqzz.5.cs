@@ -1,4 +1,5 @@
 using Microsoft.Office.Interop.Excel;
+using Range = Microsoft.Office.Interop.Excel.Range;
 using System;
 using System.Linq;
 using System.Reflection;

@@ -78,7 +78,7 @@ namespace PririTia
 					{
 						if (aeCore.Ae8jJwb is null)
 						{
-							destination.Value[Type.Missing] = values;
+							destination.Value = values;
 						}
 						else
 						{

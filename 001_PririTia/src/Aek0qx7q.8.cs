@@ -4,6 +4,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using ExcelDna.Integration;
 using Microsoft.Office.Interop.Excel;
+using Range = Microsoft.Office.Interop.Excel.Range;
+using Application = Microsoft.Office.Interop.Excel.Application;
 
 namespace PririTia
 {

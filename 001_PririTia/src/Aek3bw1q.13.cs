@@ -1,5 +1,6 @@
 using ExcelDna.Integration;
 using Microsoft.Office.Interop.Excel;
+using Application = Microsoft.Office.Interop.Excel.Application;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

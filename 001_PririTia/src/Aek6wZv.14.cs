@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using ExcelDna.Integration;
 using Microsoft.Office.Interop.Excel;
+using Application = Microsoft.Office.Interop.Excel.Application;
 
 namespace PririTia
 {

@@ -67,7 +67,7 @@ namespace PririTia
       // This runs after InitializeComponent, so it overrides the height that ClientSize gives.
       Height = 449;
       workbookName = ((Excel._Application)app).ActiveWorkbook.Name;
-      sheetName = (string)((Excel._Application)app).ActiveSheet.@name;
+      sheetName = (string)((Excel._Application)app).ActiveSheet.Name;
       this.config = config;
       // Columns must be loaded before LoadFunction, because the prefill selects items by matching
       // their text.

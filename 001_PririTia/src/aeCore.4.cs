@@ -3,6 +3,7 @@ using PririTia.ExtraUtilities.Excel;
 using ExcelDna.Integration;
 using ExcelDna.Integration.CustomUI;
 using Microsoft.Office.Interop.Excel;
+using Application = Microsoft.Office.Interop.Excel.Application;
 using Microsoft.Win32;
 using System;
 using Clipboard = System.Windows.Forms.Clipboard;

@@ -7,6 +7,7 @@ using ExcelDna.Integration;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
+using Range = Microsoft.Office.Interop.Excel.Range;
 using static PririTia.aeCore;
 using static PririTia.aeSpreadsheetLocationUtils;
 using static PririTia.aeSpreadsheetRefreshUtils;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Globalization;
 using System.Linq;
-using Excel;
 using ExcelDna.Integration;
 using aex;
 using YdkdzcVlExp;
