@@ -44,6 +44,10 @@ namespace ExcelDna.Integration
                         host.functions[string.IsNullOrEmpty(function.Name) ? method.Name : function.Name] = method;
                 }
             }
+            // Excel runs registered functions and macros by name too (Application.Run).
+            if (application is Microsoft.Office.Interop.Excel.Application excel)
+                foreach (string name in host.functions.Keys)
+                    excel.RegisterMacro(name, arguments => host.Call(name, arguments));
             foreach (Type type in types)
             {
                 if (type.IsClass && !type.IsAbstract && typeof(IExcelAddIn).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
