@@ -1,4 +1,3 @@
-using PririTia.Connect;
 using MimeKit;
 using System;
 using System.Collections;
@@ -9,7 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
-using static aeCore.aeCore;
+using static PririTia.aeCore;
 namespace PririTia.alleLix
 {
     partial class Connector
@@ -39,7 +38,7 @@ namespace PririTia.alleLix
                 b.Append(g[3931]).Append(Uri.EscapeDataString(AeX8y3b7j.Aej2vqX));
             }
 
-            Connector.Ae9x5wz4q  o = await this.AeQ3kYw(g[4236], b , Aev5jxY, cts);
+            Ae9x5wz4q  o = await this.AeQ3kYw(g[4236], b , Aev5jxY, cts);
             // Column 0 is returned only when the first header matches one of two names. Any other
             // shape gives an empty list.
             if (o.Ae6j8b7wY.Count > 0)
@@ -55,7 +54,7 @@ namespace PririTia.alleLix
         /// constant columns, then sorts and trims the rows. The finished table is stored in Aex6ywX
         /// under Ae9b1zbV.
         /// </summary>
-        private async Task AeQGg3w(String AeJV7z3j, String Aekw4j5q, StringBuilder Aevqz5w, StringBuilder AebzvV, int Ae9b1zbV, Connector.Ae9x5wz4q AexX6kx, List<string> AekJq0v, List<string> Aevk0jy, bool AejKQb, List<string> AeVWkX, int Ae3vQXB, CancellationTokenSource cts)
+        private async Task AeQGg3w(String AeJV7z3j, String Aekw4j5q, StringBuilder Aevqz5w, StringBuilder AebzvV, int Ae9b1zbV, Ae9x5wz4q AexX6kx, List<string> AekJq0v, List<string> Aevk0jy, bool AejKQb, List<string> AeVWkX, int Ae3vQXB, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return;
             Ae9x5wz4q result = new Ae9x5wz4q();
@@ -68,7 +67,7 @@ namespace PririTia.alleLix
                 // An empty value here returns before anything is stored in Aex6ywX.
                 if (String.IsNullOrEmpty(AeJV7z3j)) return;
 
-                await this.Aek2y0qq();
+                await Aek2y0qq();
 
                 string response = await Ae8kBjz(
                         Aekw4j5q,

@@ -12,14 +12,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using PririTia;
 using ExcelDna.Integration;
-using static raldaDex.aeDataLibrary;
 using ListValueType = System.Collections.Generic.List<object>;
-using alleLix;
 using System.Windows;
 using System.Windows.Forms;
 using MimeKit;
-using raldaDexSetup;
-using aeJsonParser;
 namespace PririTia.alleLix {
     ///<summary>
     ///Connector that retrieves data from Google Webmaster Tools

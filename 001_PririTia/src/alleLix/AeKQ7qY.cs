@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia.alleLix
+{
+    /// <summary>
+    /// The Search Console account store as the connector, its pages and aeCore reach it: the
+    /// members of WebmasterAuth under the names of the other account stores (AeQ1k2q2b, cyraRa's
+    /// AexKBX), each forwarding to WebmasterAuth's own member.
+    /// </summary>
+    internal class AeKQ7qY : WebmasterAuth
+    {
+        internal static string AeK3qkZ { get => ApiKey; set => ApiKey = value; }
+
+        internal static bool Ae4qQW6z { get => UrlEncodeFlag; set => UrlEncodeFlag = value; }
+
+        internal static List<string> AeJKYX() => GetKnownUsers();
+
+        internal static string Ae2qXBJ(string key) => GetStoredValue(key);
+
+        internal static Task<string> AeYqk(string account, bool forceRefresh, CancellationTokenSource cts) => GetAccessToken(account, forceRefresh, cts);
+
+        internal static string AeJKyk(string account, Dictionary<string, string> tokens) => UpdateUserTokens(account, tokens);
+
+        internal static bool AeJzwG(string account) => RemoveUser(account);
+
+        internal static string Aeqxbq() => GetActiveUser();
+
+        internal static bool Ae3q5xbv(string account) => SetActiveUser(account);
+
+        internal static Dictionary<string, string> AeBw2w() => PrepareAuthorizationRequest();
+
+        internal static Task<Dictionary<string, string>> AeJGj(Dictionary<string, string> request, CancellationTokenSource cts) => ProcessAuthorizationResponse(request, cts);
+
+        internal static Task<string> AeqZJk(Dictionary<string, string> tokens, CancellationTokenSource cts) => GetUserEmail(tokens, cts);
+    }
+}
