@@ -401,5 +401,46 @@ namespace PririTia.alleLix
             {
             }
         }
+
+        /// <summary>
+        /// A parameter of the Ver4 form as text: a string as it is, a list's first item (empty for
+        /// an empty list), anything else by ToString; a missing key or null gives the empty string.
+        /// </summary>
+        internal static string Ae4xgzk(Dictionary<string, object> parameters, string name)
+        {
+            return Ae4xgzk(parameters, name, null);
+        }
+
+        /// <summary>As above; a date value is written with the given format.</summary>
+        internal static string Ae4xgzk(Dictionary<string, object> parameters, string name, string format)
+        {
+            if (parameters.ContainsKey(name) && parameters[name] != null)
+            {
+                object o = parameters[name];
+                if (o is string text)
+                {
+                    return text;
+                }
+                else if (o is List<string> list)
+                {
+                    return list.Count > 0 ? list[0] : string.Empty;
+                }
+                else if (o is DateTime date && format != null)
+                {
+                    return date.ToString(format);
+                }
+                else
+                {
+                    return o.ToString();
+                }
+            }
+            return string.Empty;
+        }
+
+        /// <summary>The page's "set name=value" lines as a parameter dictionary (ParseParameters).</summary>
+        internal static Dictionary<string, object> Aeq1b0q1w(List<string> arguments)
+        {
+            return ParseParameters(arguments ?? new List<string>());
+        }
     }
 }

@@ -4,13 +4,7 @@ using System.Threading.Tasks;
 using Syncfusion.Blazor.DropDowns;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components;
-using static aeCore.aeExcel;
-using static aeCore.aeCore;
-using static aeCore.aeMisc;
-using static aeCore.aeGlobalValues;
-using static aeCore.aeMessenger;
-using static aeWinformsBlazorRazorcomponents.Razor_components;
-using aeConnectorWebmasterTools.Properties;
+using static PririTia.aeCore;
 
 namespace PririTia.alleLix
 {

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using static raldaDex;
+using static PririTia.aeCore;
 
 namespace PririTia.alleLix;
 
