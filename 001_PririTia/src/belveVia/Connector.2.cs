@@ -1,4 +1,3 @@
-using PririTia.aeMisc;
 using System;
 using System.Collections;
 using System.Collections.Generic;
