@@ -4,6 +4,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.DropDowns;
+using SelectionMode = Syncfusion.Blazor.DropDowns.SelectionMode;
 using AccordionItem = Syncfusion.Blazor.Navigations.AccordionItem;
 using AccordionItems = Syncfusion.Blazor.Navigations.AccordionItems;
 using ExpandMode = Syncfusion.Blazor.Navigations.ExpandMode;

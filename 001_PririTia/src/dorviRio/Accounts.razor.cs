@@ -10,6 +10,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.DropDowns;
+using SelectionMode = Syncfusion.Blazor.DropDowns.SelectionMode;
 using Syncfusion.Blazor.Inputs;
 
 namespace PririTia.dorviRio

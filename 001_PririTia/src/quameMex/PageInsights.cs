@@ -6,6 +6,7 @@ using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.DropDowns;
+using SelectionMode = Syncfusion.Blazor.DropDowns.SelectionMode;
 using Syncfusion.Blazor.Inputs;
 using Navigations = Syncfusion.Blazor.Navigations;
 

@@ -12,6 +12,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Syncfusion.Blazor.DropDowns;
+using SelectionMode = Syncfusion.Blazor.DropDowns.SelectionMode;
 using Syncfusion.Blazor.Inputs;
 
 namespace PririTia.talnoTra
