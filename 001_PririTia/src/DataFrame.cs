@@ -11,7 +11,7 @@ namespace PririTia
     /// This class is central to the arquitecture of the application
     /// it encapsulates and works as our own mini dataframe
     /// </summary>
-    internal class DataFrame
+    internal partial class DataFrame
     {
         /// <summary>
         /// This caps the row bound that type detection looks at during loading and appending.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using PririTia.Ae4kwVq;
+using static PririTia.Ae4kwVq;
 namespace PririTia
 {
     public partial class aeTable

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using static PririTia.aeCore;
 
 namespace PririTia {
     public partial class aeTable {

@@ -1,4 +1,4 @@
-using Ae4kwVq;
+using static PririTia.Ae4kwVq;
 using System;
 using System.Collections.Generic;
 namespace PririTia;

@@ -9,6 +9,7 @@ using System.Windows;
 using System.Reflection.Metadata;
 using System.Threading;
 using System.Threading.Tasks;
+using static PririTia.aeCore;
 
 namespace PririTia
 {

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+
+namespace PririTia
+{
+    /// <summary>
+    /// Type codes of DataFrame columns (columnType): 0 a column without values, 1 text, 2 number,
+    /// 3 date.
+    /// </summary>
+    internal enum AeTypeOf
+    {
+        Nulo = 0,
+        String = 1,
+        Numero = 2,
+        DateTime = 3
+    }
+
+    /// <summary>
+    /// The program reaches DataFrame as Ae9x5wz4q (aeTable.Names.cs) with its members under the
+    /// names aeTable uses for the same jobs; each forwards to DataFrame's own member.
+    /// </summary>
+    internal partial class DataFrame
+    {
+        internal SortedDictionary<int, int> AexKkX { get => columnType; set => columnType = value; }
+        internal SortedDictionary<int, string> Ae6j8b7wY { get => columnLabels; set => columnLabels = value; }
+        internal Dictionary<int, List<string>> AekqZX { get => stringColumns; set => stringColumns = value; }
+        internal Dictionary<int, List<double?>> AeXqB5q { get => numberColumns; set => numberColumns = value; }
+        internal Dictionary<int, List<DateTime?>> AeKZgX { get => dateColumns; set => dateColumns = value; }
+        internal int Ae8kk0kq { get => totalRows; set => totalRows = value; }
+        internal string Aevvyy { get => name; set => name = value; }
+
+        internal static DateTime? Aevw9b8k(object o) => toDateTime(o);
+        internal static DateTime? Aevw9b8k(string s, string format) => toDateTime(s, format);
+        internal static double? AeKYgJ(object o) => toDouble(o);
+
+        internal void Ae0x3qyy(string newColumnName) => addColumnWithoutValues(newColumnName);
+        internal void AexkgX(int indexColumn, List<string> values) => setColumn(indexColumn, values);
+        internal void AexkgX(int indexColumn, List<double?> values) => setColumn(indexColumn, values);
+        internal void AexkgX(int indexColumn, List<DateTime?> values) => setColumn(indexColumn, values);
+        internal void AexBzK(int indexColumn, List<string> values, string newColumnName) => insertColumn(indexColumn, values, newColumnName);
+        internal bool Aex8xBX(int key, List<string> values, string newColumnName) => replaceColumnValues(key, values, newColumnName);
+        internal bool Aex8xBX(int key, List<double?> values, string newColumnName) => replaceColumnValues(key, values, newColumnName);
+        internal bool Aex8xBX(int key, List<DateTime?> values, string newColumnName) => replaceColumnValues(key, values, newColumnName);
+        internal void Ae2xB9gZ(int columnIndex) => drop(columnIndex);
+        internal int AeY3gY() => updateTotalRows();
+        internal void Aeqgv7z(DataFrame other) => mergeLaxed(other);
+        internal string AeXv0q8z(DataFrame other, List<string> columnsMergeKeep, string sourceSufix) => mergeSmarterMerge(other, columnsMergeKeep, sourceSufix);
+
+        internal string AekJvb(int indice) => getColumnName(indice);
+        internal int Ae0x2jyK(int indice) => getColumnType(indice);
+        internal int Ae7jq6g8z(string columnName) => getStringColumnIndex(columnName);
+        internal List<string> Aex6jWQ(int indice) => getStringColumn(indice);
+        internal List<string> AejWzX(int indice) => getColumnAsString(indice);
+        internal List<string> Ae0qbQK(int indice, string dateFormat) => getColumnAsString(indice, dateFormat);
+        internal string[] Aeqb9j6y(int indice, List<int> rowNumbers) => getColumnsAsStrings(indice, rowNumbers);
+        internal List<double?> Aej6vW0j(int indice) => getColumnAsNumbers(indice);
+        internal List<double?> AeJQ2ww(int indice) => getColumnAsNumber(indice);
+        internal List<double?> Ae0ywW(int indice) => getColumnAsNumbersL(indice);
+        internal double?[] AeqQ6b9v(int indice, List<int> columns) => getNumberColumnRows(indice, columns);
+        internal double?[] AeWG8x(int indice, List<int> columns) => getColumnAsNumbers(indice, columns);
+        internal List<DateTime?> Aex4jYb(int indice) => getDateColumn(indice);
+        internal List<DateTime?> Ae3j1w4z8j(int indice) => getColumnAsDates(indice);
+        internal List<DateTime?> AeQ1wjJ(int indice, string dateFormat) => getColumnAsDatesParseExact(indice, dateFormat);
+    }
+}

@@ -1,0 +1,330 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
+using System.Threading.Tasks;
+using static PririTia.Ae4kwVq;
+
+namespace PririTia
+{
+    /// <summary>
+    /// Members of aeTable that the pane and the table's own pieces call and that nothing declares.
+    /// Where the job is declared under another name (the readable pieces aeTable.16.cs and
+    /// aeTable.20.cs, or an obfuscated one), the missing name forwards to it.
+    /// </summary>
+    public partial class aeTable
+    {
+        #region other names of declared members
+
+        /// <summary>Reads a delimited text file into this table (the pane's g[826] file kind).</summary>
+        public Task<string> Aej8j2jw(string FilePath, List<int> Columns, string DateFormat, bool firstRowHasHeader, bool useTextFields, bool ReadWholeSheet, Dictionary<int, string> Formats, string DecimalSeparator, string ThousandsSeparator, CancellationTokenSource cts)
+            => ReadCSV(FilePath, Columns, DateFormat, firstRowHasHeader, useTextFields, ReadWholeSheet, Formats, DecimalSeparator, ThousandsSeparator, cts);
+
+        /// <summary>Reads a JSON file or web address into this table.</summary>
+        public Task<string> Ae6jK2xG(string dataSetStr, string arrayIdentifier, CancellationTokenSource cts) => ReadJSON(dataSetStr, arrayIdentifier, cts);
+
+        internal void readTable(object[,] data, bool hasHeaders) => AeqQwB(data, hasHeaders);
+
+        internal void InterpertColumnsByValues(List<List<string>> lines, bool hasHeaders, string dateFormat, Dictionary<int, string> formats, string decimalSeparator, string thousandsSeparator)
+            => Ae3q9xJW(lines, hasHeaders, dateFormat, formats ?? new Dictionary<int, string>(), decimalSeparator, thousandsSeparator);
+
+        internal void InterpertTextColumns(List<List<string>> lines, bool hasHeaders, string dateFormat, Dictionary<int, string> formats, string decimalSeparator, string thousandsSeparator)
+            => Ae9jgk(lines, hasHeaders, dateFormat, formats ?? new Dictionary<int, string>(), decimalSeparator, thousandsSeparator);
+
+        public void addOtherColumn(string name) => Ae0x3qyy(name);
+
+        /// <summary>Keeps the rows that are not blank (see aeCompareColumnsNeither).</summary>
+        public aeTable AeQ1z0xK(bool onlyBlank, bool checkAllColumnsForBlank) => aeCompareColumnsNeither(onlyBlank, checkAllColumnsForBlank);
+
+        public void aeCastStrToDt(int column, DateTime?[] values) => AexkgX(column, values);
+
+        public void aeCastDtToStr(int column, string[] values) => AexkgX(column, values);
+
+        public void aeCastDtToDbl(int column, double?[] values) => AexkgX(column, values);
+
+        /// <summary>Number column to dates (spreadsheet serials, or periods by the format key).</summary>
+        public void Aej7qbB(int column, string format) => aeCastStrToDbl(column, format);
+
+        /// <summary>Date column to text.</summary>
+        public void Ae4jv3kJ(int column, string format) => aeCastDtToStr(column, format);
+
+        /// <summary>Date column to numbers.</summary>
+        public void AeJqBV(int column, string format) => aeCastDtToDbl(column, format);
+
+        /// <summary>Date column adjusted in place.</summary>
+        public void AeJvKq(int column, string format) => aeAdjustDt(column, format);
+
+        #endregion
+
+        #region column conversions the pane's convert step calls (Ae4kwVq.5.cs)
+
+        /// <summary>
+        /// Text column kept as text; a non-empty format is applied to each value as a composite
+        /// format ("{0}" standing for the value).
+        /// </summary>
+        public void Ae5jvk7k(int column, string format)
+        {
+            string[] values = Aex8y4w1k[column];
+            string[] result = new string[Ae8kk0kq];
+            for (int row = 0; row < Ae8kk0kq; row++)
+            {
+                string value = row < values.Length ? values[row] : null;
+                result[row] = (value == null || string.IsNullOrEmpty(format)) ? value : string.Format(CultureInfo.CurrentCulture, format, value);
+            }
+            AexkgX(column, result);
+        }
+
+        /// <summary>
+        /// Text column to numbers, read in the current culture; a non-empty format gives the
+        /// decimal separator.
+        /// </summary>
+        public void AeJ2qBw(int column, string format)
+        {
+            NumberFormatInfo numberFormat = new CultureInfo(CultureInfo.CurrentCulture.Name).NumberFormat;
+            if (!string.IsNullOrEmpty(format))
+            {
+                numberFormat.NumberDecimalSeparator = format;
+            }
+            string[] values = Aex8y4w1k[column];
+            double?[] result = new double?[Ae8kk0kq];
+            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            {
+                result[row] = aeCore.AeKYgJ(values[row], numberFormat);
+            }
+            AexkgX(column, result);
+        }
+
+        /// <summary>
+        /// Text column to dates, read with the format when one is given, otherwise in the current
+        /// culture.
+        /// </summary>
+        public void Ae3j2vkx(int column, string format)
+        {
+            string[] values = Aex8y4w1k[column];
+            DateTime?[] result = new DateTime?[Ae8kk0kq];
+            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            {
+                result[row] = string.IsNullOrEmpty(format) ? aeCore.Aevw9b8k((object)values[row]) : aeCore.Aevw9b8k(values[row], format);
+            }
+            AexkgX(column, result);
+        }
+
+        /// <summary>Number column to text, written with the format (a .NET numeric format) when one is given.</summary>
+        public void Aej6qbY(int column, string format)
+        {
+            double?[] values = AeJ5g4qK[column];
+            string[] result = new string[Ae8kk0kq];
+            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            {
+                if (values[row].HasValue)
+                {
+                    result[row] = string.IsNullOrEmpty(format) ? values[row].Value.ToString(CultureInfo.CurrentCulture) : values[row].Value.ToString(format, CultureInfo.CurrentCulture);
+                }
+            }
+            AexkgX(column, result);
+        }
+
+        /// <summary>
+        /// Number column rounded to the number of decimals the format gives (a whole number);
+        /// without one the values stay as they are.
+        /// </summary>
+        public void Aeq0yG3y(int column, string format)
+        {
+            double?[] values = AeJ5g4qK[column];
+            if (!int.TryParse(format, out int decimals) || decimals < 0 || decimals > 15)
+            {
+                return;
+            }
+            for (int row = 0; row < values.Length; row++)
+            {
+                if (values[row].HasValue)
+                {
+                    values[row] = Math.Round(values[row].Value, decimals);
+                }
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Removes the first column of that name, if any, shifting the later columns down.
+        /// </summary>
+        public void aeRemoveColumn(string name)
+        {
+            foreach (KeyValuePair<int, string> header in Ae6j8b7wY)
+            {
+                if (header.Value == name)
+                {
+                    Ae2xB9gZ(header.Key);
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Earliest and latest date of a date column. Without any date the bounds stay
+        /// DateTime.MaxValue and DateTime.MinValue.
+        /// </summary>
+        public void Ae5xv9w5z(int column, out DateTime first, out DateTime last)
+        {
+            first = DateTime.MaxValue;
+            last = DateTime.MinValue;
+            if (!AeX9yBV.TryGetValue(column, out DateTime?[] dates))
+            {
+                return;
+            }
+            foreach (DateTime? date in dates)
+            {
+                if (date.HasValue)
+                {
+                    if (date.Value < first) first = date.Value;
+                    if (date.Value > last) last = date.Value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Keys of every period from start to end, each the period's first moment formatted as
+        /// AejWzX(column, format, period) formats a date, so the pivot's period columns match the
+        /// keys read from the date column.
+        /// </summary>
+        private List<string> AeqXZK(string format, Ae2qz5jV period, DateTime start, DateTime end)
+        {
+            List<string> keys = new List<string>();
+            DateTime current = AeqXZK(start, period);
+            DateTime last = AeqXZK(end, period);
+            while (current <= last)
+            {
+                keys.Add(current.ToString(format));
+                DateTime next = period switch
+                {
+                    Ae2qz5jV.AeKGV7w => current.AddMinutes(1),
+                    Ae2qz5jV.Ae0vbbv => current.AddHours(1),
+                    Ae2qz5jV.Ae5v0gVv => current.AddDays(1),
+                    Ae2qz5jV.AeVbyB or Ae2qz5jV.Ae8k9vBB => current.AddDays(7),
+                    Ae2qz5jV.Ae6vx4xx => current.AddMonths(1),
+                    Ae2qz5jV.AeKV8yy => current.AddMonths(3),
+                    Ae2qz5jV.Ae5vBwZ => current.AddYears(1),
+                    _ => DateTime.MaxValue
+                };
+                if (next <= current)
+                {
+                    break;
+                }
+                current = next;
+            }
+            return keys;
+        }
+
+        /// <summary>Start of the period holding the date (the truncation AejWzX applies).</summary>
+        private static DateTime AeqXZK(DateTime date, Ae2qz5jV period)
+        {
+            switch (period)
+            {
+                case Ae2qz5jV.AeKGV7w: return new DateTime(date.Year, date.Month, date.Day, date.Hour, date.Minute, 0);
+                case Ae2qz5jV.Ae0vbbv: return new DateTime(date.Year, date.Month, date.Day, date.Hour, 0, 0);
+                case Ae2qz5jV.Ae5v0gVv: return date.Date;
+                case Ae2qz5jV.AeVbyB: return date.Date.AddDays(-(int)date.DayOfWeek);
+                case Ae2qz5jV.Ae8k9vBB: return date.Date.AddDays(-(((int)date.DayOfWeek + 6) % 7));
+                case Ae2qz5jV.Ae6vx4xx: return new DateTime(date.Year, date.Month, 1);
+                case Ae2qz5jV.AeKV8yy: return new DateTime(date.Year, ((date.Month - 1) / 3) * 3 + 1, 1);
+                case Ae2qz5jV.Ae5vBwZ: return new DateTime(date.Year, 1, 1);
+                default: return date;
+            }
+        }
+
+        /// <summary>
+        /// Unpivots the chosen columns (all of one type): every row becomes one row per chosen
+        /// column, holding the other columns, a text column named nameColumn with the chosen
+        /// column's header and a column named valueColumn with its value. Cancellation gives a
+        /// table whose Aevvyy holds g[48].
+        /// </summary>
+        public async Task<aeTable> Ae8qKW2q(List<int> columns, string nameColumn, string valueColumn, CancellationTokenSource cts)
+        {
+            await Task.Yield();
+            List<int> kept = new List<int>();
+            foreach (int column in Ae6j8b7wY.Keys)
+            {
+                if (!columns.Contains(column))
+                {
+                    kept.Add(column);
+                }
+            }
+            int rows = Ae8kk0kq * columns.Count;
+            List<int> sourceRows = new List<int>(rows);
+            List<int> sourceColumns = new List<int>(rows);
+            for (int row = 0; row < Ae8kk0kq; row++)
+            {
+                if (cts.IsCancellationRequested)
+                {
+                    return aeCore.AeJWzb(aeCore.g[48]);
+                }
+                foreach (int column in columns)
+                {
+                    sourceRows.Add(row);
+                    sourceColumns.Add(column);
+                }
+            }
+
+            aeTable result = new aeTable();
+            foreach (int column in kept)
+            {
+                int type = AexKkX[column];
+                if (type == 1)
+                {
+                    string[] values = new string[rows];
+                    for (int i = 0; i < rows; i++) values[i] = Aex8y4w1k[column][sourceRows[i]];
+                    result.addColumn(values, Ae6j8b7wY[column]);
+                }
+                else if (type == 2)
+                {
+                    double?[] values = new double?[rows];
+                    for (int i = 0; i < rows; i++) values[i] = AeJ5g4qK[column][sourceRows[i]];
+                    result.addColumn(values, Ae6j8b7wY[column]);
+                }
+                else if (type == 3)
+                {
+                    DateTime?[] values = new DateTime?[rows];
+                    for (int i = 0; i < rows; i++) values[i] = AeX9yBV[column][sourceRows[i]];
+                    result.addColumn(values, Ae6j8b7wY[column]);
+                }
+                else
+                {
+                    result.Ae0x3qyy(Ae6j8b7wY[column]);
+                }
+            }
+
+            string[] names = new string[rows];
+            for (int i = 0; i < rows; i++) names[i] = Ae6j8b7wY[sourceColumns[i]];
+            result.addColumn(names, nameColumn);
+
+            int valueType = columns.Count > 0 ? AexKkX[columns[0]] : 0;
+            if (valueType == 1)
+            {
+                string[] values = new string[rows];
+                for (int i = 0; i < rows; i++) values[i] = Aex8y4w1k[sourceColumns[i]][sourceRows[i]];
+                result.addColumn(values, valueColumn);
+            }
+            else if (valueType == 3)
+            {
+                DateTime?[] values = new DateTime?[rows];
+                for (int i = 0; i < rows; i++) values[i] = AeX9yBV[sourceColumns[i]][sourceRows[i]];
+                result.addColumn(values, valueColumn);
+            }
+            else
+            {
+                double?[] values = new double?[rows];
+                for (int i = 0; i < rows; i++)
+                {
+                    if (AeJ5g4qK.TryGetValue(sourceColumns[i], out double?[] numbers))
+                    {
+                        values[i] = numbers[sourceRows[i]];
+                    }
+                }
+                result.addColumn(values, valueColumn);
+            }
+            result.Ae8kk0kq = rows;
+            return result;
+        }
+    }
+}
