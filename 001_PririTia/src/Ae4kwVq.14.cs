@@ -24,7 +24,6 @@ using System.Threading.Tasks;
 
 using MimeKit;
 
-using static PririTia.aeImage;
 
 // raldaDex
 namespace PririTia {

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using static PririTia.raldaDex;
-using static PririTia.aeHelpers;
-using static PririTia.aeHttpServer;
-using static PririTia.aeHistory;
+using static PririTia.aeCore;
 using Microsoft.AspNetCore.Components.WebView.WindowsForms;
 using System.Windows.Forms;
 using System.Threading.Tasks;

@@ -16,7 +16,7 @@ using System.Security.Claims;
 using System.Dynamic;
 using static System.Net.Mime.MediaTypeNames;
 using System.Windows;
-using static raldaDex.raldaDex;
+using static PririTia.aeCore;
 using System.Xml.Linq;
 using Syncfusion.Licensing;
 using Microsoft.Extensions.Primitives;

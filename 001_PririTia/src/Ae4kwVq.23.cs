@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Win32.TaskScheduler;
 using System.ComponentModel;
-using static PririTia.aeFormSheet;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Maps.Internal;
 using System.Text.Json;
@@ -13,7 +12,6 @@ using System.Runtime.InteropServices;
 using Syncfusion.Blazor.RichTextEditor.Internal;
 using static Syncfusion.Blazor.RichTextEditor.Internal.TableSettings;
 using Syncfusion.Blazor.Schedule.Internal;
-using static PririTia.aeTreeView;
 using System.Security.Cryptography;
 
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Threading;
 using System.Windows.Forms;
-using static PririTia.raldaDex;
+using static PririTia.aeCore;
 
 namespace PririTia
 {

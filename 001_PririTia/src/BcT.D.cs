@@ -2,17 +2,12 @@ namespace PririTia
 {
     using System.Collections.Generic;
     using System;
-    using raldaDex;
-    using PririTia.AeP0wAe;
     using System.Linq;
-    using PririTia.AeJjyDe;
     using System.Threading.Tasks;
     using System.Threading;
     using System.Text.RegularExpressions;
-    using PririTia.AeAQyR;
     using ExcelDna.Integration;
     using Microsoft.Win32.TaskScheduler;
-    using PririTia.AeQqky4;
     using System.Text.Json.Serialization;
     using MimeKit;
     using System.Text.Json;
@@ -21,7 +16,7 @@ namespace PririTia
     using System.Windows.Controls;
     using System.Windows.Interop;
     using System.ComponentModel;
-    using static RaldaDex.raldaDex;
+    using static PririTia.aeCore;
     #nullable enable
     /// <inheritdoc/>
     public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged

@@ -1,4 +1,3 @@
-using PririTia.Commons;
 using Microsoft.Office.Interop.Excel;
 using Syncfusion.Blazor;
 using Syncfusion.Blazor.PivotView;
@@ -16,9 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Brushes = System.Windows.Media.Brushes;
 using ExcelDna.Integration.CustomUI;
-using static PririTia.CommonControls;
 using System.Runtime;
-using PririTia.Models;
 using Syncfusion.Blazor.Grids;
 #pragma warning disable IDE0090
 #pragma warning restore AD0001
