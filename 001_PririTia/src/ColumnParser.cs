@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia
+{
+    /// <summary>
+    /// The table of the ConfigParser steps and the WinForms editors: aeTable as an earlier version
+    /// reaches it, under the names that version's callers use. Each member forwards to the aeTable
+    /// member that stands on the twin line of the pane's step (Ae4kwVq); the asynchronous ones are
+    /// waited for, since these callers are synchronous.
+    /// </summary>
+    internal class ColumnParser : aeTable
+    {
+        internal ColumnParser() : base()
+        {
+        }
+
+        internal ColumnParser(object[,] values, bool hasHeader) : base(values, hasHeader)
+        {
+        }
+
+        /// <summary>
+        /// Takes over the columns of a table an aeTable step returned (aeTable(object) reads the
+        /// slots of objects()).
+        /// </summary>
+        internal ColumnParser(aeTable table) : base(table.objects())
+        {
+        }
+
+        #region columns
+
+        /// <summary>The column names by position (Ae6j8b7wY).</summary>
+        internal Dictionary<int, string> _466() => new Dictionary<int, string>(Ae6j8b7wY);
+
+        internal Dictionary<int, string> GetColumnNames() => _466();
+
+        internal Dictionary<int, string> GetColumns() => _466();
+
+        internal Dictionary<int, string> GetHeaders() => _466();
+
+        internal Dictionary<int, string> Outputs() => _466();
+
+        /// <summary>The column kinds by position (AexKkX): 0 no values, 1 text, 2 number, 3 date.</summary>
+        internal Dictionary<int, int> _760() => new Dictionary<int, int>(AexKkX);
+
+        internal Dictionary<int, int> GetColumnTypes() => _760();
+
+        // The editors read the names and then call one of these where the other editors call _760
+        // or GetColumnTypes: each reads the kinds and leaves the table as it is.
+        internal Dictionary<int, int> Reset() => _760();
+
+        internal Dictionary<int, int> Reload() => _760();
+
+        internal Dictionary<int, int> Release() => _760();
+
+        internal Dictionary<int, string[]> _744 => Aex8y4w1k;
+
+        internal Dictionary<int, string[]> TextColumns => Aex8y4w1k;
+
+        internal Dictionary<int, double?[]> _455 => AeJ5g4qK;
+
+        internal Dictionary<int, double?[]> NumberColumns => AeJ5g4qK;
+
+        internal Dictionary<int, DateTime?[]> _741 => AeX9yBV;
+
+        internal Dictionary<int, DateTime?[]> DateColumns => AeX9yBV;
+
+        internal int GetCount() => Ae8kk0kq;
+
+        internal int _count_Columns() => Ae6j8b7wY.Count;
+
+        internal string _column_Name(int column) => AekJvb(column);
+
+        internal int GetColumnType(int column) => Ae0x2jyK(column);
+
+        internal int _column_DataType(int column) => Ae0x2jyK(column);
+
+        /// <summary>Any column's values as text (AejWzX).</summary>
+        internal string[] _575(int column) => AejWzX(column);
+
+        internal string[] _column(int column) => Aex6jWQ(column);
+
+        internal string[] _stringView_Column(int column, List<int> rows) => Aeqb9j6y(column, rows);
+
+        internal int[] _int_Column(int column) => Aeq0qBz(column);
+
+        internal int[] _intView_Column(int column, List<int> rows) => Aexb2z(column, rows);
+
+        internal double?[] _value_Column(int column) => Aej6vW0j(column);
+
+        internal double?[] _vValues_Column(int column, List<int> rows) => AeqQ6b9v(column, rows);
+
+        /// <summary>Any column's values as numbers (AeJQ2ww); dates count as numbers.</summary>
+        internal double?[] _double_Column(int column) => AeJQ2ww(column);
+
+        internal double?[] _fValues_Column(int column, List<int> rows) => AeWG8x(column, rows);
+
+        internal void GetDateBounds(int column, out DateTime first, out DateTime last) => Ae5xv9w5z(column, out first, out last);
+
+        #endregion
+
+        #region steps
+
+        /// <summary>Row indexes grouped by the values of the given columns (Ae8qBJx).</summary>
+        internal SortedList<int, List<int>> _145(List<int> columns, bool ignoreCase, bool matchOption, bool distinctOnly) => Ae8qBJx(columns, ignoreCase, matchOption, distinctOnly);
+
+        /// <summary>Adds the column of source aggregated over the groups (AeKzQ).</summary>
+        internal string _70(ColumnParser source, int column, SortedList<int, List<int>> groups, ConfigParser.ColumnKind metric)
+        {
+            return Wait(cts => AeKzQ(source, column, groups, (Ae4kwVq.Aejy8j1v)metric, cts));
+        }
+
+        /// <summary>Combines the chosen columns into a name and a value column (Ae8qKW2q).</summary>
+        internal ColumnParser _302(List<int> columns, string nameColumn, string valueColumn)
+        {
+            return new ColumnParser(Wait(cts => Ae8qKW2q(columns, nameColumn, valueColumn, cts)));
+        }
+
+        /// <summary>
+        /// Pivots the table on the key column with the value column combined by kind (Ae5qwx9z);
+        /// with a period filter and both dates, the key column's dates are grouped by period.
+        /// </summary>
+        internal ColumnParser Filter(List<int> columns, bool ignoreCase, bool matchOption, int keyColumn, int valueColumn, ConfigParser.ColumnKind kind, string dateFormat, ConfigParser.FilterOperator period, DateTime? start, DateTime? end, bool zeroBlanks)
+        {
+            return new ColumnParser(Wait(cts => Ae5qwx9z(columns, ignoreCase, matchOption, keyColumn, valueColumn, (Ae4kwVq.Aejy8j1v)kind, dateFormat, (Ae4kwVq.Ae2qz5jV)period, start, end, zeroBlanks, false, cts)));
+        }
+
+        /// <summary>Joins source to this table on the key columns into result (Ae4qkYX).</summary>
+        internal string Aggregate(ColumnParser source, ColumnParser result, List<string> keyColumns, bool addRightOnlyRows, bool addRightOnlyColumns, bool ignoreCase, bool matchOption, ConfigParser.ColumnKind textKind, ConfigParser.ColumnKind numberKind, ConfigParser.ColumnKind dateKind)
+        {
+            return Wait(cts => Ae4qkYX(source, result, keyColumns, addRightOnlyRows, addRightOnlyColumns, ignoreCase, matchOption, (Ae4kwVq.Aejy8j1v)textKind, (Ae4kwVq.Aejy8j1v)numberKind, (Ae4kwVq.Aejy8j1v)dateKind, cts));
+        }
+
+        /// <summary>Combines source with this table on the key columns into result (AeqkYk).</summary>
+        internal string Combine(ColumnParser source, ColumnParser result, List<string> keyColumns, string timeOperation, string arithmeticOperation, bool ignoreCase, bool ignoreSpaces)
+        {
+            return Wait(cts => AeqkYk(source, result, keyColumns, timeOperation, arithmeticOperation, ignoreCase, ignoreSpaces, cts));
+        }
+
+        internal string _111(List<int> columns, string setExpression, string whereExpression) => AeQ2j8v9k(columns, setExpression, whereExpression);
+
+        internal string _126(List<int> columns, string rawText, string referenceText) => AeQKxk(columns, rawText, referenceText);
+
+        internal string _163(List<int> columns, int count, string rowText, string sequenceText) => AeQ6yy2q(columns, count, rowText, sequenceText);
+
+        internal string _139(List<int> columns, string findText, string replaceText, string optionText) => Ae1q8vy3b(columns, findText, replaceText, optionText);
+
+        internal string _161(List<int> columns, string column, DimensionKind format, string percentValue) => AeqYb8g(columns, column, format, percentValue);
+
+        internal string _49(List<int> columns, string column, DimensionKind format, string currencySymbol) => Ae0bk3j(columns, column, format, currencySymbol);
+
+        internal string _162(List<int> columns, string column, DimensionKind format) => AeQYYz(columns, column, format);
+
+        internal string _91(List<int> columns, string column, DimensionKind format) => Aeqqzg(columns, column, format);
+
+        #endregion
+
+        /// <summary>
+        /// Runs an asynchronous aeTable step to its end off the calling thread, so that a caller on
+        /// a window's thread does not wait on its own message loop.
+        /// </summary>
+        private static T Wait<T>(Func<CancellationTokenSource, Task<T>> step)
+        {
+            using (CancellationTokenSource cts = new CancellationTokenSource())
+            {
+                return Task.Run(() => step(cts)).GetAwaiter().GetResult();
+            }
+        }
+    }
+}

@@ -1,0 +1,74 @@
+namespace PririTia
+{
+    /// <summary>
+    /// Members of the add-in class that the WinForms editors, ConfigParser and SheetIndexer reach
+    /// under their own names. Strings whose text is not in the source are declared like the hidden
+    /// tables (shared/DESIGN.md): empty.
+    /// </summary>
+    public partial class aeCore
+    {
+        #region names the editors use
+
+        /// <summary>The key of the current table (ConfigParser.CacheKey).</summary>
+        internal const string CacheKey = ConfigParser.CacheKey;
+
+        /// <summary>The key of the current table where the editors read it under this name, as their siblings read CacheKey.</summary>
+        internal static string _554 => CacheKey;
+
+        /// <summary>The key of the setting that lists the workbook's sheets (hidden text).</summary>
+        internal static string _452 => string.Empty;
+
+        internal static string SheetNamesKey => _452;
+
+        internal static string VariableKey => _452;
+
+        /// <summary>The name of SheetIndexer's data sheet (hidden text).</summary>
+        internal static string _792 => string.Empty;
+
+        /// <summary>A part of the companion workbook's password (hidden text).</summary>
+        internal static string _764 => string.Empty;
+
+        /// <summary>The prefix of SheetIndexer's group headers (hidden text).</summary>
+        internal static string _1667 => string.Empty;
+
+        /// <summary>The prefix of the add-in's own names, as the pane writes it before list and sheet names.</summary>
+        internal const string ae = "ᴁ";
+
+        /// <summary>The hidden string table under the name the workbook project reads it by.</summary>
+        internal static string[] UiStrings => g;
+
+        #endregion
+
+        #region column letters
+
+        /// <summary>The letters of a zero-based column position, as the editors label their column lists.</summary>
+        internal static string _487(int index) => IndexToLetters(index);
+
+        internal static string ColumnLetter(int index) => IndexToLetters(index);
+
+        internal static string ToColumnLabel(int index) => IndexToLetters(index);
+
+        internal static string GetCachedVariable(int index) => IndexToLetters(index);
+
+        internal static string GetColumnName(int index) => IndexToLetters(index);
+
+        /// <summary>The zero-based position of a column from its letters.</summary>
+        internal static int _492(string letters) => LettersToIndex(letters);
+
+        /// <summary>
+        /// The zero-based position named by the column letters a field name starts with: "B" and
+        /// "B: Sales" give 1.
+        /// </summary>
+        internal static int GetFieldPosition(string name)
+        {
+            int length = 0;
+            while (length < name.Length && char.IsLetter(name[length]))
+            {
+                length++;
+            }
+            return LettersToIndex(name.Substring(0, length));
+        }
+
+        #endregion
+    }
+}
