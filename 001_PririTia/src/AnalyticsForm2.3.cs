@@ -529,7 +529,7 @@ namespace PririTia
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DisposeForm(object form, bool disposing)
         {
-            ((Form)form).Dispose(disposing);
+            ((AnalyticsForm2)form).Dispose(disposing);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -735,7 +735,7 @@ namespace PririTia
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetUpIcon()
+        internal static System.Drawing.Image GetUpIcon()
         {
             // Each read of the resource property returns a new image object.
             return PririTia.Properties.Resources.ae_up_icon;

@@ -12,11 +12,11 @@ namespace PririTia {
     using Microsoft.CSharp.RuntimeBinder;
     internal partial class AnalyticsForm2 : System.Windows.Forms.Form {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetDownIcon() {
+        internal static System.Drawing.Image GetDownIcon() {
             return PririTia.Properties.Resources.ae_down_icon;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetDeleteIcon() {
+        internal static System.Drawing.Image GetDeleteIcon() {
             return PririTia.Properties.Resources.ae_delete;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -6,8 +6,6 @@ namespace PririTia
     using System.Management;
     using System.Security.Cryptography;
     using ExcelDna.Integration;
-    using ExcelDna.Integration.Extensibility;
-    using ExcelDna.Integration.Rtd;
     using Exce = Microsoft.Office.Interop.Excel;
 #if USE_BLAZOR_COMPONENT
     using Microsoft.AspNetCore.Components.WebView.WindowsForms;

@@ -70,5 +70,14 @@ namespace PririTia
         }
 
         #endregion
+
+        /// <summary>Lets go of a COM object the caller holds (nothing for null or a .NET object).</summary>
+        internal static void ReleaseComObject(object o)
+        {
+            if (o != null && System.Runtime.InteropServices.Marshal.IsComObject(o))
+            {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(o);
+            }
+        }
     }
 }
