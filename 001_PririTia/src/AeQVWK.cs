@@ -1,6 +1,4 @@
 using ExcelDna.Integration.CustomUI;
-using aeXL;
-using EPPlusCore;
 using System.IO;
 using System.Windows;
 using System.Windows.Forms;
