@@ -1,0 +1,15 @@
+using System.Threading;
+
+namespace PririTia
+{
+    /// <summary>
+    /// Scope for one action of a page (see LinkedScope): the source linked to the caller's, under
+    /// the name its callers use.
+    /// </summary>
+    internal class ActivityScope : LinkedScope
+    {
+        internal ActivityScope(CancellationTokenSource cts) : base(cts)
+        {
+        }
+    }
+}

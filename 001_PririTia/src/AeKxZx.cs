@@ -1,0 +1,17 @@
+using System.Threading;
+
+namespace PririTia
+{
+    /// <summary>
+    /// Scope for one action of a page (see LinkedScope): the source linked to the caller's, under
+    /// the name its callers use.
+    /// </summary>
+    internal class AeKxZx : LinkedScope
+    {
+        internal AeKxZx(CancellationTokenSource cts) : base(cts)
+        {
+        }
+
+        internal CancellationTokenSource Ae6vGJ3g => linked;
+    }
+}
