@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia.dorviRio
+{
+    /// <summary>
+    /// The Google Business Profile account store (not in the source), under the names its pages
+    /// call, on the store its sibling connectors keep (GoogleTokenStore). Its store name, client
+    /// and scopes are product strings that are not in the source, so they are empty here and a
+    /// login fails at the service.
+    /// </summary>
+    internal static class AeXbVB
+    {
+        private static readonly GoogleTokenStore store = new GoogleTokenStore(() => string.Empty, () => string.Empty, () => string.Empty, () => string.Empty);
+
+        internal static bool Ae0qqX6q { get => store.UrlEncodeFlag; set => store.UrlEncodeFlag = value; }
+
+        internal static List<string> AeJ3x4wJ() => store.GetAccounts();
+
+        internal static string Aeqx2zQ(string key) => store.GetValue(key);
+
+        internal static string Ae8jx5wX(string account, Dictionary<string, string> tokens) => store.SaveTokens(account, tokens);
+
+        internal static bool AejZ9jj(string account) => store.RemoveAccount(account);
+
+        internal static string Aeq6xZz() => store.GetDefault();
+
+        internal static bool Ae5qxZ8k(string account) => store.SetDefault(account);
+
+        internal static Dictionary<string, string> AeBv8v() => store.PrepareAuthorizationRequest();
+
+        internal static Task<Dictionary<string, string>> Ae4jY3w(Dictionary<string, string> request, CancellationTokenSource cts) => store.AuthorizeAsync(request, cts);
+
+        internal static Task<string> AegWV(Dictionary<string, string> tokens, CancellationTokenSource cts) => store.GetUserEmailAsync(tokens, cts);
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace PririTia.zaldeTix
+{
+    /// <summary>
+    /// The YouTube Analytics connector's account store and saved settings (not in the source),
+    /// under the names the report page calls, on the store its sibling connectors keep
+    /// (GoogleTokenStore). Its store name, client and scopes are product strings that are not in
+    /// the source, so they are empty here and a login fails at the service.
+    /// </summary>
+    internal static class Ae7xgWv
+    {
+        private static readonly GoogleTokenStore store = new GoogleTokenStore(() => string.Empty, () => string.Empty, () => string.Empty, () => string.Empty);
+
+        /// <summary>Settings lines the engine's list step handed to the page (as Connector.Ae3j2qZZ elsewhere).</summary>
+        internal static List<string> AekJw2g { get; set; } = new List<string>();
+
+        internal static bool Ae0qqX6q { get => store.UrlEncodeFlag; set => store.UrlEncodeFlag = value; }
+
+        internal static List<string> AeJ3x4wJ() => store.GetAccounts();
+
+        internal static string Aeq6xZz() => store.GetDefault();
+
+        internal static Dictionary<string, string> AeBv8v() => store.PrepareAuthorizationRequest();
+
+        /// <summary>Waits until the add-in's tables are ready, as the connectors do before reading their settings.</summary>
+        internal static async Task AeVJy5kx()
+        {
+            if (!raldaDex.Ae8xbQZ)
+                await raldaDex.Ae6k6q7zK;
+        }
+    }
+}
