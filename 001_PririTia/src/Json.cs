@@ -8,7 +8,7 @@ namespace PririTia
     /// ArrayList, a number a double, true/false a bool, null null and a string a string.
     /// Text that is not JSON gives null.
     /// </summary>
-    internal static class Json
+    internal static partial class Json
     {
         internal static object JsonDecode(string json)
         {
