@@ -1,0 +1,30 @@
+namespace PririTia
+{
+    /// <summary>
+    /// A list entry of the report pages' field pickers: the value (Id), the text shown (Name) and
+    /// the group it is listed under (Category).
+    /// </summary>
+    public class AekX9v3y
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public string Category { get; set; }
+
+        public AekX9v3y()
+        {
+        }
+
+        public AekX9v3y(string id, string name)
+        {
+            Id = id;
+            Name = name;
+        }
+
+        public AekX9v3y(string id, string name, string category)
+        {
+            Id = id;
+            Name = name;
+            Category = category;
+        }
+    }
+}
