@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
-using static PririTia.aeModule;
 
 namespace PririTia
 {

@@ -1,5 +1,3 @@
-using Ae;
-using PririTia.ExtraUtilities.Excel;
 using ExcelDna.Integration;
 using ExcelDna.Integration.CustomUI;
 using Microsoft.Office.Interop.Excel;

@@ -8,23 +8,24 @@ namespace PririTia
 
         /// <summary>
         /// The hidden string table, as long as the highest index read through any of its names (7249); every entry is empty.
+        /// A list, as the code reads it (its Count is read in AddListSettings).
         /// </summary>
-        internal static readonly string[] g = Enumerable.Repeat(string.Empty, 7250).ToArray();
+        internal static readonly List<string> g = Enumerable.Repeat(string.Empty, 7250).ToList();
 
         /// <summary>The hidden string table <see cref="g"/> under another name.</summary>
-        internal static string[] Strings => g;
+        internal static List<string> Strings => g;
 
         /// <summary>The hidden string table <see cref="g"/> under another name.</summary>
-        internal static string[] STRINGS => g;
+        internal static List<string> STRINGS => g;
 
         /// <summary>The hidden string table <see cref="g"/> under another name.</summary>
-        internal static string[] stringTable => g;
+        internal static List<string> stringTable => g;
 
         /// <summary>The hidden string table <see cref="g"/> under another name.</summary>
-        internal static string[] DPH => g;
+        internal static List<string> DPH => g;
 
         /// <summary>The hidden string table <see cref="g"/> under another name.</summary>
-        internal static string[] text => g;
+        internal static List<string> text => g;
 
         #endregion
     }

@@ -18,7 +18,7 @@ namespace Microsoft.Office.Interop.Excel
 			object Arg30 = null);
 	}
 
-	public class Application : _Application
+	public partial class Application : _Application
 	{
 		internal readonly Dictionary<string, Func<object[], object>> macros = new(StringComparer.OrdinalIgnoreCase);
 		internal Workbook activeWorkbook;

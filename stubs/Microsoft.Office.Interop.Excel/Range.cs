@@ -127,6 +127,7 @@ namespace Microsoft.Office.Interop.Excel
 		{
 			sheet.Activate();
 			sheet.selection = this;
+			sheet.book.application.OnSheetSelectionChange(sheet, this);
 		}
 
 		public void Select() => Activate();

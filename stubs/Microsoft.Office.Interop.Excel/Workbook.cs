@@ -45,11 +45,17 @@ namespace Microsoft.Office.Interop.Excel
 		public bool Excel8CompatibilityMode => FullName.EndsWith(".xls", StringComparison.OrdinalIgnoreCase);
 		public bool Saved { get; set; }
 
-		public void Activate() => application.activeWorkbook = this;
+		public void Activate()
+		{
+			if (application.activeWorkbook == this) { return; }
+			application.activeWorkbook = this;
+			application.OnWorkbookActivate(this);
+		}
 
 		/// <summary>Saves first when SaveChanges is True (to Filename when one is given); then the workbook is no longer open.</summary>
 		public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)
 		{
+			if (application.OnWorkbookBeforeClose(this)) { return; }
 			if (SaveChanges is true)
 			{
 				if (!Range.IsMissing(Filename)) { path = Path.GetFullPath(Filename.ToString()); Name = Path.GetFileName(path); }

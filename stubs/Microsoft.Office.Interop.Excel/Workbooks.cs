@@ -42,12 +42,13 @@ namespace Microsoft.Office.Interop.Excel
 			if (open != null) { open.Activate(); return open; }
 			var book = new Workbook(application, Path.GetFileName(path)) { path = path };
 			book.Load();
-			return Opened(book);
+			return Opened(book, true);
 		}
 
-		private Workbook Opened(Workbook book)
+		private Workbook Opened(Workbook book, bool fromFile = false)
 		{
 			list.Add(book);
+			if (fromFile) { application.OnWorkbookOpen(book); }
 			book.Activate();
 			book.Saved = true;
 			return book;

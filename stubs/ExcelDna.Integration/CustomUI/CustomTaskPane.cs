@@ -1,7 +1,15 @@
 // Stands in for Excel-DNA (ExcelDna.Integration.CustomUI): task panes. They hold their title, content, visibility and width; nothing is shown.
 namespace ExcelDna.Integration.CustomUI
 {
-    public class CustomTaskPane
+    /// <summary>The pane's members as Excel exposes them (the add-in casts a pane to it to hide it).</summary>
+    public interface ICustomTaskPane
+    {
+        string Title { get; }
+        bool Visible { get; set; }
+        int Width { get; set; }
+    }
+
+    public class CustomTaskPane : ICustomTaskPane
     {
         internal CustomTaskPane(object contentControl, string title)
         {

@@ -1,0 +1,11 @@
+namespace PririTia
+{
+    /// <summary>
+    /// Where the licence server answers. Its address is not in the source (hidden like the string tables,
+    /// shared/DESIGN.md), so it is empty and no licence request can be sent.
+    /// </summary>
+    internal static class XlsSettings
+    {
+        internal static string HubExecAddress = string.Empty;
+    }
+}
