@@ -1,8 +1,9 @@
 namespace PririTia
 {
     /// <summary>
-    /// Result of an HTTP request (SendRequestResultAsync): written from its sibling AeXzVV (_Objects.cs), a plain
-    /// holder. StatusCode stays 0 when no answer came.
+    /// The result of one HTTP request (aeCore.SendRequestAsync / SendRequestResultAsync): success
+    /// flag, status code, reason phrase, body text and the message of an exception caught while
+    /// sending. The same holder as AeXzVV of another version (_Objects.cs).
     /// </summary>
     internal class AeXQWK
     {
