@@ -178,6 +178,14 @@ namespace PririTia
         /// <summary>Source of the scope now running (AeKkv6k sets it).</summary>
         internal CancellationTokenSource Ae0kz1w1b;
 
+        private static ConcurrentDictionary<string, PopupWindow> popupWindows;
+
+        /// <summary>
+        /// The pages open in their own windows, by page (created on first use, so that the add-in's other members do
+        /// not load the window type).
+        /// </summary>
+        internal static ConcurrentDictionary<string, PopupWindow> Ae8v7jXq => popupWindows ??= new ConcurrentDictionary<string, PopupWindow>();
+
         /// <summary>Tasks started and not finished; CancelRunningTasks clears them.</summary>
         internal ConcurrentBag<Task> Aexq5vb = new ConcurrentBag<Task>();
 
@@ -372,38 +380,63 @@ namespace PririTia
         }
 
         /// <summary>
-        /// The licence check: the token issued by the licence server (Ae6kwXx) must read, once decoded, as this product's
-        /// licence (six fields split by 'ᴁ': product, -, licence key, state, -, -) for the licence key held (AeXYYQ),
-        /// in a state that has not expired. Ae2jBGV is emptied only then; otherwise it says why not.
+        /// The licence check: the token issued by the licence server (Ae6kwXx) must read as this product's licence for
+        /// the licence key held (AeXYYQ), in a state that has not expired (AeLicenceHolds). Ae2jBGV is emptied only
+        /// then; otherwise it says why not.
         /// </summary>
         internal void Aej3kXV()
         {
             if (string.IsNullOrEmpty(AeXYYQ))
             {
                 Ae2jBGV = "!Licence: no licence or trial key";
-                return;
             }
-
-            if (string.IsNullOrEmpty(Ae6kwXx))
+            else if (string.IsNullOrEmpty(Ae6kwXx))
             {
                 Ae2jBGV = "!Licence: not validated by the licence server";
-                return;
             }
-
-            string[] parts = (AeX7v1b1b(Ae6kwXx) ?? string.Empty).Split('ᴁ');
-            if (parts.Length != 6 || parts[0] != AeV8vY4k || parts[2] != AeXYYQ)
+            else if (!AeLicenceHolds(Ae6kwXx, AeV8vY4k, AeXYYQ))
             {
-                Ae2jBGV = "!Licence: the licence token does not match this licence";
-                return;
+                Ae2jBGV = "!Licence: the licence token does not hold for this licence";
             }
-
-            if (Aex6j8g5w(parts[3]))
+            else
             {
-                Ae2jBGV = "!Licence: expired";
-                return;
+                Ae2jBGV = null;
+            }
+        }
+
+        /// <summary>
+        /// Whether a product may be used: the add-in's own licence must hold (Aej3kXV), and a connector, in addition, its
+        /// own licence token (kept by AeQ4zZz) for its licence key.
+        /// </summary>
+        internal bool Ae3xzKq(string productId)
+        {
+            if (!string.IsNullOrEmpty(Ae2jBGV))
+            {
+                return false;
             }
 
-            Ae2jBGV = null;
+            if (productId == AeV8vY4k || productId == AexqG4j)
+            {
+                return true;
+            }
+
+            return ConnectorLicences.TryGetValue(productId ?? string.Empty, out string[] held)
+                && held.Length > 3 && AeLicenceHolds(held[3], productId, held[2]);
+        }
+
+        /// <summary>
+        /// Whether a licence token, once decoded, reads as the licence of the product for the key: six fields split by
+        /// 'ᴁ' (product, -, licence key, state, -, -), in a state that has not expired.
+        /// </summary>
+        private static bool AeLicenceHolds(string token, string productId, string licenseKey)
+        {
+            if (string.IsNullOrEmpty(token) || string.IsNullOrEmpty(licenseKey))
+            {
+                return false;
+            }
+
+            string[] parts = (AeX7v1b1b(token) ?? string.Empty).Split('ᴁ');
+            return parts.Length == 6 && parts[0] == productId && parts[2] == licenseKey && !Aex6j8g5w(parts[3]);
         }
 
         /// <summary>True when a licence state (its expiry date) has passed or reads as no date.</summary>
