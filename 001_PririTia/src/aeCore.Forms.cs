@@ -22,14 +22,20 @@ namespace PririTia
 
         internal static string VariableKey => _452;
 
-        /// <summary>The name of SheetIndexer's data sheet (hidden text).</summary>
-        internal static string _792 => string.Empty;
+        /// <summary>
+        /// The name of SheetIndexer's data sheet: the stored macros' sheet, as the workbook model
+        /// names it on the twin lines (Aek0qx7q).
+        /// </summary>
+        internal static string _792 => "ᴁ PririTia Macros";
 
         /// <summary>A part of the companion workbook's password (hidden text).</summary>
         internal static string _764 => string.Empty;
 
-        /// <summary>The prefix of SheetIndexer's group headers (hidden text).</summary>
-        internal static string _1667 => string.Empty;
+        /// <summary>
+        /// The prefix that hides a duplicate column of SheetIndexer's data sheet, as the workbook
+        /// model writes it on the twin lines (Aek0qx7q.Aeqz8jJ).
+        /// </summary>
+        internal static string _1667 => "ᴂ";
 
         /// <summary>The prefix of the add-in's own names, as the pane writes it before list and sheet names.</summary>
         internal const string ae = "ᴁ";
