@@ -40,9 +40,6 @@ namespace PririTia
         /// <summary>The prefix of the add-in's own names, as the pane writes it before list and sheet names.</summary>
         internal const string ae = "ᴁ";
 
-        /// <summary>The hidden string table under the name the workbook project reads it by.</summary>
-        internal static string[] UiStrings => g;
-
         #endregion
 
         #region column letters
