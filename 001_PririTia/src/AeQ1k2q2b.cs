@@ -1,3 +1,5 @@
+// The Google Sheets pages and GoogleSheetsApi reach this account store as Ae4qY0vK.
+global using Ae4qY0vK = PririTia.AeQ1k2q2b;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

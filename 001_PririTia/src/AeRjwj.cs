@@ -3,9 +3,6 @@ using System.Threading.Tasks;
 using System.Threading;
 using Microsoft.AspNetCore.Components.Forms;
 using Syncfusion.Blazor.Navigations;
-using Syncfusion.Blazor.Splitter;
-using Syncfusion.Blazor.Grids;
-using Syncfusion.Blazor.Diagram;
 using Syncfusion.Blazor;
 
 namespace PririTia
