@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using PririTia.ae408;
 
 namespace PririTia.quameMex {
     internal partial class Connector {

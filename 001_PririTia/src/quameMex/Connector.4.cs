@@ -1,7 +1,7 @@
 using ExcelDna.Integration;
 using Microsoft.Office.Interop.Excel;
 using System;
-using static PririTia.raldaDex;
+using static PririTia.aeCore;
 
 namespace PririTia.quameMex
 {

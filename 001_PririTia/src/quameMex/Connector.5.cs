@@ -1,8 +1,5 @@
-using AeTrace;
-using AeTform;
 using System.Windows.Forms;
 using Microsoft.CSharp.RuntimeBinder;
-using AeTable;
 namespace PririTia.quameMex
 {
     internal partial class Connector

@@ -11,7 +11,7 @@ using System.Linq;
 using System.Security.Cryptography;
 
 // Global Declare
-using static PririTia.raldaDex;
+using static PririTia.aeCore;
 
 namespace PririTia.quameMex
 {

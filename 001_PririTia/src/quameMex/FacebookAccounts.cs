@@ -2,7 +2,7 @@ using System.Collections.Specialized;
 using System.Reflection.PortableExecutable;
 using System.Text;
 using System.Text.Json;
-using static PririTia.raldaDex;
+using static PririTia.aeCore;
 
 namespace PririTia.quameMex
 {

@@ -1,4 +1,4 @@
-using static raldaDex;
+using static PririTia.aeCore;
 using System;
 using System.Text;
 using System.Text.Json;

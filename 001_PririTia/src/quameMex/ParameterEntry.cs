@@ -1,7 +1,4 @@
 using Microsoft.CSharp.RuntimeBinder;
-using AeTrace;
-using AeTform;
-using AeTable;
 namespace PririTia.quameMex
 {
     /// <summary>

@@ -1,8 +1,5 @@
 using Microsoft.CSharp.RuntimeBinder;
-using AeTrace;
 using System.Windows.Forms;
-using AeTform;
-using AeTable;
 namespace PririTia.quameMex
 {
     /// <summary>

@@ -13,7 +13,7 @@ using System.Runtime.CompilerServices;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
-using static raldaDex.raldaDex;
+using static PririTia.aeCore;
 using System.Collections.ObjectModel;
 
 namespace PririTia.zenvoLor

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
-using static raldaDex;
+using static PririTia.aeCore;
 
 namespace PririTia.zenvoLor;
 

@@ -4,9 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.DropDowns;
-using PririTia.GalneLor;
-using static PririTia.GalneLor.raldaDex;
-using static PririTia.quameMex.FacebookAdsConnector;
 
 namespace PririTia.zenvoLor;
 

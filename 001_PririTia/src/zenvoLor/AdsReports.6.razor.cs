@@ -1,6 +1,4 @@
 #pragma warning disable BL0005
-using PririTia.aeConnectors;
-using PririTia.aeConnectors.zenvoLor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Win32;
 using Syncfusion.Blazor.Calendars;

@@ -1,7 +1,3 @@
-using AeConn;
-using RaldaDex;
-using AeFunctions;
-using PririTia.ExcelDna;
 using ExcelDna.Integration;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;

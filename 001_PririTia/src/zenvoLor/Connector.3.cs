@@ -11,7 +11,6 @@ namespace PririTia.zenvoLor;
 internal partial class Connector
 {
     private Ae1k6qjw[] Ae9k9kx9w;
-    internal static Connector AeV1wGg;
 
     /// Calls the Facebook Marketing API and returns the data.
     public async Task<object> Aew6qV(string AeV9jgZ, CancellationTokenSource cts)

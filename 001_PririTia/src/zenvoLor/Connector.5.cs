@@ -4,8 +4,6 @@ using System.Collections;
 using System.Globalization;
 using System.Linq;
 using ExcelDna.Integration;
-using aex;
-using YdkdzcVlExp;
 using System.Web;
 
 namespace PririTia.zenvoLor

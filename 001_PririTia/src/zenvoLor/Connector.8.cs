@@ -7,7 +7,7 @@ using System.Threading;
 using ExcelDna.Integration;
 using System.Threading.Tasks;
 
-using static PririTia.raldaDex;
+using static PririTia.aeCore;
 
 
 namespace PririTia.zenvoLor

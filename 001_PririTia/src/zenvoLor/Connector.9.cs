@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Threading;
 using System.Threading.Tasks;
-using aeCore = PririTia.Core.Module;
 
 namespace PririTia.zenvoLor
 {

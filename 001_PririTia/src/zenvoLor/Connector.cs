@@ -1,7 +1,3 @@
-using PririTia.norvaLio;
-using PririTia.ExcelDna.Integration;
-using Facebook;
-using Facebook.JsonSerialization;
 using Microsoft.Office.Interop.Excel;
 using Newtonsoft.Json.Linq;
 using System;
@@ -16,11 +12,10 @@ using System.Windows.Forms;
 
 namespace PririTia.zenvoLor
 {
-    internal class Connector
+    internal partial class Connector
     {
         private bool isInlineScript;
         private Ae1k6qjw[] featureSet;
-        internal static Connector Instance;
         internal CancellationTokenSource CancellationSource;
 
         /// <summary>

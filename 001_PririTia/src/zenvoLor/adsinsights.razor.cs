@@ -1,9 +1,5 @@
 using System.Net.Http.Json;
 using System.Text.Json;
-using raldaDex.Shared.Components.Pages.FileUpload;
-using PririTia.zenvoLor.AModelsView;
-using PririTia.zenvoLor.ReportsView;
-using PririTia.zenvoLor.Shared.Components.Datebox;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Inputs;

@@ -2,10 +2,6 @@ using Microsoft.AspNetCore.Components;
 using System.Text.Json;
 
 using Syncfusion.Blazor.DropDowns;
-using static PririTia.raldaDex.Sys;
-using static PririTia.raldaDex.aeAd;
-using static PririTia.raldaDex.DBLib;
-using static PririTia.raldaDex.Sec;
 
 namespace PririTia.zenvoLor
 {

@@ -1,4 +1,3 @@
-using PririTia.aePlugIns.zenvoLor.Models;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.DropDowns;
 
