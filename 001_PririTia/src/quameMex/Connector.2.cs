@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using PririTia.zenvoLor;
 
 namespace PririTia.quameMex {
     internal partial class Connector {

@@ -28,7 +28,7 @@ namespace PririTia.quameMex
                     }
                     else
                     {
-                        return new aeTable(typeof(aeTable), values, true);
+                        return new aeTable((object[,])values, true);
                     }
                 }
             }

@@ -56,7 +56,7 @@ namespace PririTia.zenvoLor
         internal string buyingType { get; set; }
 
     }
-    internal class AdSet
+    internal partial class AdSet
 	{
         internal string id { get; set; }
 
@@ -70,7 +70,7 @@ namespace PririTia.zenvoLor
 
     }
 
-    internal class Ad
+    internal partial class Ad
 	{
         internal string id { get; set; }
 

@@ -65,6 +65,8 @@ namespace PririTia.zenvoLor
             // Publishes this instance through AeV1wGg before anything else in the constructor
             // runs.
             AeV1wGg = this;
+            // FlattenJson reads its skip lists and label cache through Instance.
+            Instance = this;
             AeX8y3b7j = AevGZ6w;
 
             string[] folders = [aeCore.NAMESPACE];

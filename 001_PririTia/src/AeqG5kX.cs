@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+namespace PririTia
+{
+    /// <summary>
+    /// A decoded JSON object (Aeq5bXY.JsonDecode): its members by name, kept in the order the
+    /// response gave them.
+    /// </summary>
+    public class AeqG5kX<TKey, TValue> : OrderedDictionary<TKey, TValue>
+    {
+        /// <summary>
+        /// The member names in the order they were read.
+        /// </summary>
+        public IList<TKey> KeysOrdered()
+        {
+            return Keys;
+        }
+    }
+}

@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia.quameMex
+{
+    /// <summary>
+    /// The connector's entry points for the engine and the names under which its pieces call each
+    /// other. The engine's connector step (Ae4kwVq) creates the connector with the pane and calls
+    /// AeqZ3k5q with the function the step names, as it does for the Facebook Ads connector
+    /// (zenvoLor/Connector.9.cs); the settings and date helpers of Connector.3/.4.cs are declared
+    /// under readable names and reached here under the names the report code uses.
+    /// </summary>
+    partial class Connector
+    {
+        /// <summary>The pane whose step runs the connector; its settings are the step's settings.</summary>
+        public static Ae4kwVq AeX8y3b7j { get; set; } = null;
+
+        /// <summary>The first character of the names of the step's settings.</summary>
+        private const string ae = "ᴁ";
+
+        /// <summary>The Graph API root the requests are built on (the Facebook Ads connector's).</summary>
+        internal static string AeXkw1v => zenvoLor.Connector.AeXkw1v;
+
+        /// <summary>
+        /// Page tokens already known, by page id; a page found here needs no token lookup. Nothing
+        /// fills it here, so every run looks the token up.
+        /// </summary>
+        internal List<Ae8kkbQ> Aej0bWx = new List<Ae8kkbQ>();
+
+        public Connector()
+        {
+        }
+
+        public Connector(Ae4kwVq AevGZ6w)
+        {
+            AeV1wGg = this;
+            AeX8y3b7j = AevGZ6w;
+        }
+
+        #region the engine's entry points
+
+        /// <summary>
+        /// Offers the pane's pick lists for the query types it knows; any other type, or a
+        /// cancelled token, gives the list back unchanged.
+        /// </summary>
+        public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) return Ae8kg5g5y;
+            if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;
+            Ae1xQv5v = cts;
+
+            if (AeVY0kJ == aeCore.NA)
+            {
+                return await AeX8y3b7j.Aeq4y6bj("Has_a__how_does_it_work?", Ae8kg5g5y, 700, 800, cts);
+            }
+            else if (AeVY0kJ == aeCore.NAI)
+            {
+                return await AeX8y3b7j.Aeq4y6bj("Has_Date_X-axis?", Ae8kg5g5y, 700, 800, cts);
+            }
+            else if (AeVY0kJ == aeCore.NAN)
+            {
+                return await AeX8y3b7j.Aeq4y6bj("Has_a_measure?", Ae8kg5g5y, 700, 800, cts);
+            }
+            return Ae8kg5g5y;
+        }
+
+        /// <summary>
+        /// Runs the connector function the step names (the account, the page posts or the
+        /// insights) and returns its table; an unknown function or a cancelled token gives null.
+        /// </summary>
+        public Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) return Task.FromResult<object>(null);
+            Ae1xQv5v = cts;
+
+            // The functions send their requests one after another and show their progress
+            // window on the caller's thread.
+            object result = null;
+            if (AeVY0kJ == aeCore.AeO3q)
+                result = RunFunctionAccounts(AeV9jgZ);
+            else if (AeVY0kJ == aeCore.AeO7q)
+                result = AeQxKJ(AeV9jgZ);
+            else if (AeVY0kJ == aeCore.AeO8q)
+                result = AejBkZ(AeV9jgZ);
+            return Task.FromResult(result);
+        }
+
+        #endregion
+
+        #region the step's settings (Connector.3.cs, Connector.4.cs)
+
+        /// <summary>The step setting as text (see GetSetting).</summary>
+        internal string Ae7xGz7x(string name) => GetSetting(name);
+
+        /// <summary>True when the step holds the setting (see HasSetting).</summary>
+        internal bool Ae1jX3w1x(string name) => HasSetting(name);
+
+        /// <summary>The report's start date in the format given (see GetStartDate).</summary>
+        private string AeXVwx(string dateFormat) => GetStartDate(dateFormat);
+
+        /// <summary>The report's end date in the format given (see GetEndDate).</summary>
+        private string AekJVw(string dateFormat) => GetEndDate(dateFormat);
+
+        /// <summary>Fills the open end of a date range from the period setting (see FillDateRange).</summary>
+        private void Aej2g5xb(ref string startDate, ref string endDate, string dateFormat) => FillDateRange(ref startDate, ref endDate, dateFormat);
+
+        /// <summary>The value of the cell a setting points to, as text (see GetCellReferenceValue).</summary>
+        internal string Aeq1bXX(string reference) => GetCellReferenceValue(reference);
+
+        /// <summary>Makes the account the store's current one.</summary>
+        private void AeVZ5zJ(string account) => Aekqq3x.Ae3q5xbv(account);
+
+        #endregion
+
+        #region reports
+
+        /// <summary>
+        /// The metric titles: a metric named Ae7vXK9y is shown as Ae8k3gWq. They are the Facebook
+        /// field titles the Facebook Ads connector reads from its settings file (LoadAutoNames);
+        /// none when that file is missing.
+        /// </summary>
+        private Ae1k6qjw[] AeX4w7g9g()
+        {
+            zenvoLor.Ae1k6qjw[] titles = new zenvoLor.Connector().LoadAutoNames();
+            if (titles == null) return [];
+            return titles.Select(t => new Ae1k6qjw { Ae7vXK9y = t.Ae4k6gyg, Ae8k3gWq = t.Ae7vXK9y }).ToArray();
+        }
+
+        /// <summary>
+        /// Keeps one response of a report for inspection while the add-in's debug output is on: the
+        /// request and the response, in the debug folder, one file per query and page.
+        /// </summary>
+        private void Ae8k6gKZ(string name, int queryIndex, int pageIndex, string response, string request)
+        {
+            if (!aeCore.Ae5k9jqZ) return;
+            string fileName = name + queryIndex.ToString() + "_" + pageIndex.ToString() + ".txt";
+            aeCore.WriteTextFile(aeCore.AeJY4wg(aeCore.AeJ2j8b9v, fileName), request + Environment.NewLine + response + Environment.NewLine);
+        }
+
+        /// <summary>Seconds from 1 January 1970 (UTC) to the date, as the API's time range takes them.</summary>
+        private double Ae6b2w4k(DateTime date)
+        {
+            return (DateTime.SpecifyKind(date, DateTimeKind.Utc) - DateTime.UnixEpoch).TotalSeconds;
+        }
+
+        #endregion
+    }
+}

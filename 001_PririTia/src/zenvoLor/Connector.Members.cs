@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia.zenvoLor
+{
+    /// <summary>
+    /// The names under which the connector's pieces call each other. Most of the connector's
+    /// members are declared under readable names (Connector.5/.6/.7/.8.cs) while the report code
+    /// calls them under the obfuscated names; each name here forwards to the member that does
+    /// the job.
+    /// </summary>
+    internal partial class Connector
+    {
+        #region the step's settings (Connector.8.cs)
+
+        /// <summary>The step setting as text (see GetParameter).</summary>
+        internal string Ae4xgzk(string name) => GetParameter(name);
+
+        /// <summary>True when the step setting holds the "true" value (see IsParameterTrue).</summary>
+        internal bool AeQQ3by(string name) => IsParameterTrue(name);
+
+        /// <summary>The step setting as a list (see GetParameterList).</summary>
+        internal List<string> AeJ2wq2b(string name) => GetParameterList(name);
+
+        /// <summary>A campaign filter setting ("operator~value") as the step holds it.</summary>
+        private string Get_Campaign_Filter(string name) => GetParameter(name);
+
+        /// <summary>The report's start date in the format given (see GetStartDate).</summary>
+        private Task<string> Aejxw5z(string format, CancellationTokenSource cts) => GetStartDate(format, cts);
+
+        /// <summary>The report's end date in the format given (see GetEndDate).</summary>
+        private Task<string> AejWz5k(string format, CancellationTokenSource cts) => GetEndDate(format, cts);
+
+        /// <summary>Fills the open end of a date range from the period setting (see ApplyPeriodLength).</summary>
+        private void Aej2g5xb(ref string startDate, ref string endDate, string format) => ApplyPeriodLength(ref startDate, ref endDate, format);
+
+        /// <summary>The field titles read from the settings file (see LoadAutoNames).</summary>
+        internal Ae1k6qjw[] AeX4w7g9g() => LoadAutoNames();
+
+        #endregion
+
+        #region field lists (Connector.8.cs)
+
+        /// <summary>Keys left out when a response row is flattened: none.</summary>
+        internal string[] Ae8xYbw => emptyFields;
+
+        /// <summary>Keys whose arrays hold typed actions (type, value, attribution windows).</summary>
+        internal string[] AeXk4xw => actionFields;
+
+        /// <summary>The action breakdowns; a column of an action is named after the action plus one of these.</summary>
+        internal string[] Ae8j0k1w7j => actionBreakdownFields;
+
+        /// <summary>The breakdowns: asked for as breakdowns, never as fields.</summary>
+        internal string[] Aex0yBZ => breakdownFields;
+
+        /// <summary>The fields that stay text in a report table (ids, names, states, times).</summary>
+        internal string[] Ae1xQ2b4w => adFields;
+
+        /// <summary>Titles of the derived fields (custom conversions), by field name.</summary>
+        internal Dictionary<string, string> AeJqZQ => nameMap;
+
+        /// <summary>The ad accounts of the last account listing (Connector.7.cs), by id.</summary>
+        internal Dictionary<string, Ad> Ae1jBW3v { get; } = new Dictionary<string, Ad>();
+
+        /// <summary>The token source of the last call through AeQxkV.</summary>
+        internal CancellationTokenSource Ae1xQv5v;
+
+        /// <summary>The Graph API root the login requests are built on.</summary>
+        internal static string aeMe => AeXkw1v;
+
+        #endregion
+
+        #region requests (Connector.2/.4/.6/.7/.8.cs)
+
+        /// <summary>Waits for the spacing between API calls (see ThrottleApiCall).</summary>
+        private static Task Aek2y0qq() => ThrottleApiCall();
+
+        /// <summary>Waits for the spacing between API calls before a download.</summary>
+        private static Task acquireConnectionSemaphore() => ThrottleApiCall();
+
+        /// <summary>False when the account's token is refused (see ValidateAccessTokenAsync).</summary>
+        private Task<bool> Aevg2w1x(string accountKey, CancellationTokenSource cts) => ValidateAccessTokenAsync(accountKey, cts);
+
+        /// <summary>The ad accounts of an account, as "name, separator, id" (see GetAdAccountsAsync).</summary>
+        internal Task<List<string>> Ae7q3ky1q(string accountKey, CancellationTokenSource cts) => GetAdAccountsAsync(accountKey, cts);
+
+        /// <summary>The ad accounts of an account, read anew (see getAdAccountData).</summary>
+        internal Task<List<string>> Ae6j4wz4y(string accountKey, CancellationTokenSource cts) => getAdAccountData(accountKey, cts);
+
+        /// <summary>Loads the campaigns, ad sets and ads of one ad account (see LoadAdAccountObjectsAsync).</summary>
+        internal Task<bool> AeJz8qQ(string accountKey, string adAccountId, bool refresh, CancellationTokenSource cts) => LoadAdAccountObjectsAsync(accountKey, adAccountId, refresh, cts);
+
+        /// <summary>The campaigns of an ad account (see GetCampaignsAsync).</summary>
+        private Task<List<AeX3k5y5v>> AeqJgg(string accountKey, string adAccountId, CancellationTokenSource cts) => GetCampaignsAsync(accountKey, adAccountId, cts);
+
+        /// <summary>The ad sets of an ad account (see GetAdSetsAsync).</summary>
+        private Task<List<Ae0kkB9j>> AeqW7jQ(string accountKey, string adAccountId, CancellationTokenSource cts) => GetAdSetsAsync(accountKey, adAccountId, cts);
+
+        /// <summary>Loads the titles of the derived fields into AeJqZQ (see getPageData).</summary>
+        internal Task Ae8q6w9j5x(string accountKey, string adAccountId, CancellationTokenSource cts) => getPageData(accountKey, adAccountId, cts);
+
+        /// <summary>The rows whose text column contains the text given (see FilterRows).</summary>
+        private Ae9x5wz4q AeqW6q7y(Ae9x5wz4q table, string columnName, string filterText) => FilterRows(table, columnName, filterText);
+
+        /// <summary>The text of a JSON value by its key (see GetJsonValue).</summary>
+        private static string Ae9kbgz(string key, string json) => GetJsonValue(key, json);
+
+        /// <summary>Flattens one decoded response object into table columns (see FlattenJson).</summary>
+        private static void Aej3bJW(object o, ref Dictionary<int, object> rowValues,
+                                    ref Dictionary<int, string> columnNames, ref bool hasRow,
+                                    ref Dictionary<int, List<string>> textColumns, ref Dictionary<int, List<double?>> numberColumns,
+                                    string prefix, bool nested, bool expandRows)
+            => FlattenJson(o, ref rowValues, ref columnNames, ref hasRow, ref textColumns, ref numberColumns, prefix, nested, expandRows);
+
+        /// <summary>Flattens one decoded response object into table columns (see FlattenJson).</summary>
+        private void getResourceForSubresource(object o, ref Dictionary<int, object> rowValues,
+                                    ref Dictionary<int, string> columnNames, ref bool hasRow,
+                                    ref Dictionary<int, List<string>> textColumns, ref Dictionary<int, List<double?>> numberColumns,
+                                    string prefix, bool nested, bool expandRows)
+            => FlattenJson(o, ref rowValues, ref columnNames, ref hasRow, ref textColumns, ref numberColumns, prefix, nested, expandRows);
+
+        #endregion
+
+        #region the engine's entry points (Connector.9.cs)
+
+        /// <summary>The account the step names, made the current one (see AeV9xzx).</summary>
+        private Task<object> AeQ0q5g5k(string AeV9jgZ, CancellationTokenSource cts) => AeV9xzx(cts);
+
+        /// <summary>Runs the report the step describes (see Execute).</summary>
+        private Task<object> Ae7g0jB(string AeV9jgZ, CancellationTokenSource cts) => Execute(AeV9jgZ, cts);
+
+        #endregion
+    }
+}
