@@ -90,6 +90,35 @@ namespace PririTia.quameMex
 
         #endregion
 
+        #region the editor chooser (Connector.5.cs)
+
+        /// <summary>The token source of the editor chooser's current call.</summary>
+        private CancellationTokenSource activeCancellation;
+
+        /// <summary>The function lines the editor chooser is working on.</summary>
+        private List<string> newLocation;
+
+        /// <summary>True while an account lookup runs, false while arguments are edited.</summary>
+        private bool isRunningFunction;
+
+        /// <summary>The pane's page popup under the name the editor chooser uses (Ae4kwVq.Aeq4y6bj).</summary>
+        internal static class QueryBuilder
+        {
+            internal static Task<List<string>> ChangeBatchInsightadset(string page, List<string> functionLines, double width, double height, CancellationTokenSource cts)
+                => AeX8y3b7j.Aeq4y6bj(page, functionLines, width, height, cts);
+        }
+
+        /// <summary>The account lookups of the other call types: the account the step names (see RunFunctionAccounts).</summary>
+        private object AccountsFunMapleads(string arguments) => RunFunctionAccounts(arguments);
+
+        private object AccountsfunFunadvance(string arguments) => RunFunctionAccounts(arguments);
+
+        private object AccountsfunFunRunReportedsearch(string arguments) => RunFunctionAccounts(arguments);
+
+        private object AccountsFunMaplead(string arguments) => RunFunctionAccounts(arguments);
+
+        #endregion
+
         #region the step's settings (Connector.3.cs, Connector.4.cs)
 
         /// <summary>The step setting as text (see GetSetting).</summary>
@@ -116,6 +145,9 @@ namespace PririTia.quameMex
         #endregion
 
         #region reports
+
+        /// <summary>Waits for the spacing between API calls (aeCore.Aek2y0qq).</summary>
+        private static Task Aek2y0qq() => aeCore.Aek2y0qq();
 
         /// <summary>
         /// The metric titles: a metric named Ae7vXK9y is shown as Ae8k3gWq. They are the Facebook
