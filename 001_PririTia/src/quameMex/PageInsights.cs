@@ -9,6 +9,7 @@ using Syncfusion.Blazor.DropDowns;
 using SelectionMode = Syncfusion.Blazor.DropDowns.SelectionMode;
 using Syncfusion.Blazor.Inputs;
 using Navigations = Syncfusion.Blazor.Navigations;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 namespace PririTia.quameMex
 {
