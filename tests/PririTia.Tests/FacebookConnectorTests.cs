@@ -1,0 +1,139 @@
+using System.Collections;
+using System.Reflection;
+using Xunit;
+using Pages = PririTia.quameMex;
+using Ads = PririTia.zenvoLor;
+
+namespace PririTia.Tests
+{
+    /// <summary>
+    /// The Facebook connectors (quameMex: Pages, zenvoLor: Ads) as the engine's connector step and
+    /// their accounts pages reach them. The account stores keep their file under a hidden name and
+    /// hide keys ending in a hidden suffix; the tests give both names of their own, and point the
+    /// add-in's settings folder at a temporary folder. The add-in's state is static, so these tests
+    /// run with the start tests, one at a time.
+    /// </summary>
+    [Collection("StartTests")]
+    public class FacebookConnectorTests : IDisposable
+    {
+        private readonly string userRoot = aeCore.UserRoot;
+        private readonly string[] entries = { aeCore.g[22], aeCore.g[2857], aeCore.g[3158] };
+
+        private static string WithStore(int storeNameEntry, string storeName)
+        {
+            string folder = Directory.CreateTempSubdirectory("priritia-fb").FullName;
+            aeCore.UserRoot = folder;
+            aeCore.g[storeNameEntry] = storeName;
+            aeCore.g[22] = "#type";
+            return folder;
+        }
+
+        public void Dispose()
+        {
+            aeCore.UserRoot = userRoot;
+            (aeCore.g[22], aeCore.g[2857], aeCore.g[3158]) = (entries[0], entries[1], entries[2]);
+        }
+
+        [Fact]
+        public void Pages_account_store_adds_lists_marks_and_removes_accounts_in_its_file()
+        {
+            string folder = WithStore(2857, "facebook.txt");
+
+            Pages.Aekqq3x.Ae2qX4bB("Beta", "token-b");
+            Pages.Aekqq3x.Ae2qX4bB("Acme", "token-a");
+            Assert.Equal(new[] { "Acme", "Beta" }, Pages.Aekqq3x.AeJKYX());
+
+            // With no account marked, the first one becomes the current account.
+            Assert.Equal("Acme", Pages.Aekqq3x.Aeqxbq());
+            Assert.Equal(new[] { "*Acme", "Beta" }, Pages.Aekqq3x.AeJKYX());
+
+            Assert.True(Pages.Aekqq3x.AeJzwG("Acme"));
+            Assert.False(Pages.Aekqq3x.AeJzwG("Acme"));
+            Assert.Equal(new[] { "Beta" }, Pages.Aekqq3x.AeJKYX());
+            Assert.Equal(new[] { "Beta=token-b" }, File.ReadAllLines(Path.Combine(folder, "facebook.txt")));
+        }
+
+        [Fact]
+        public void Ads_account_store_adds_lists_marks_and_removes_accounts_in_its_file()
+        {
+            string folder = WithStore(3158, "facebookads.txt");
+
+            Ads.Aekq9qj.Ae2qX4bB("Shop", "token-s");
+            Ads.Aekq9qj.Ae2qX4bB("Club", "token-c");
+            Assert.True(Ads.Aekq9qj.Ae3q5xbv("Shop"));
+            Assert.Equal("Shop", Ads.Aekq9qj.Aeqxbq());
+            Assert.Equal(new[] { "*Shop", "Club" }, Ads.Aekq9qj.AeJKYX().OrderBy(a => a, StringComparer.Ordinal));
+
+            Assert.True(Ads.Aekq9qj.AeJzwG("*Shop"));
+            Assert.Equal(new[] { "Club" }, Ads.Aekq9qj.AeJKYX());
+            Assert.Equal(new[] { "Club=token-c" }, File.ReadAllLines(Path.Combine(folder, "facebookads.txt")));
+        }
+
+        [Fact]
+        public async Task Device_code_login_sends_nothing_once_cancelled()
+        {
+            CancellationTokenSource cancelled = new CancellationTokenSource();
+            cancelled.Cancel();
+
+            Assert.Null(await Pages.Aekqq3x.AeXj7yY(cancelled));
+            Assert.Null(await Ads.Aekq9qj.AeXj7yY(cancelled));
+            // The poll answers with the cancelled entry (g[47] = g[48]) and no token.
+            Assert.Equal(new[] { new KeyValuePair<string, string>(aeCore.g[47], aeCore.g[48]) }, await Pages.Aekqq3x.AejZkw("code", cancelled));
+            Assert.Equal(new[] { new KeyValuePair<string, string>(aeCore.g[47], aeCore.g[48]) }, await Ads.Aekq9qj.AejZkw("code", cancelled));
+        }
+
+        [Fact]
+        public async Task A_cancelled_connector_step_runs_no_function()
+        {
+            CancellationTokenSource cancelled = new CancellationTokenSource();
+            cancelled.Cancel();
+            List<string> lines = new List<string> { "a" };
+
+            Assert.Null(await new Pages.Connector().AeqZ3k5q(aeCore.AeO3q, string.Empty, cancelled));
+            Assert.Null(await new Ads.Connector().AeqZ3k5q(aeCore.AeO3q, string.Empty, cancelled));
+            Assert.Same(lines, await new Pages.Connector().AeQxkV(aeCore.NA, lines, cancelled));
+            Assert.Same(lines, await new Ads.Connector().AeQxkV(aeCore.NA, lines, cancelled));
+        }
+
+        [Fact]
+        public void Ads_response_rows_flatten_into_text_and_number_columns()
+        {
+            object decoded = Ads.Aeq5bXY.JsonDecode("{\"data\":[{\"id\":\"1\",\"name\":\"Spring\",\"spend\":12.5},{\"id\":\"2\",\"name\":\"Fall\",\"spend\":-3e2}],\"paging\":{}}");
+            AeqG5kX<string, object> root = Assert.IsType<AeqG5kX<string, object>>(decoded);
+            Assert.Equal(new[] { "data", "paging" }, root.KeysOrdered());
+
+            // FlattenJson is the connector's private reader of every report page (Aej3bJW).
+            Ads.Connector.Instance = new Ads.Connector();
+            MethodInfo flatten = typeof(Ads.Connector).GetMethod("FlattenJson", BindingFlags.NonPublic | BindingFlags.Static);
+            var names = new Dictionary<int, string>();
+            var texts = new Dictionary<int, List<string>>();
+            var numbers = new Dictionary<int, List<double?>>();
+            foreach (object row in (ArrayList)root["data"])
+            {
+                object[] args = { row, new Dictionary<int, object>(), names, false, texts, numbers, string.Empty, false, false };
+                flatten.Invoke(null, args);
+                (names, texts, numbers) = ((Dictionary<int, string>)args[2], (Dictionary<int, List<string>>)args[4], (Dictionary<int, List<double?>>)args[5]);
+            }
+
+            Assert.Equal(new[] { "id", "name", "spend" }, names.Values);
+            Assert.Equal(new[] { "1", "2" }, texts[0]);
+            Assert.Equal(new[] { "Spring", "Fall" }, texts[1]);
+            Assert.Equal(new double?[] { 12.5, -300 }, numbers[2]);
+        }
+
+        [Fact]
+        public void Ads_action_filter_keeps_matching_rows_and_needs_a_text_column()
+        {
+            DataFrame table = new DataFrame();
+            table.addColumn(new List<string> { "link_click", "like", "post_click" }, "action");
+            table.addColumn(new List<double?> { 1, 2, 3 }, "value");
+
+            DataFrame kept = new Ads.Connector().FilterRows(table, "action", "click");
+            Assert.Equal(new[] { "link_click", "post_click" }, kept.AekqZX[0]);
+            Assert.Equal(new double?[] { 1, 3 }, kept.AeXqB5q[1]);
+
+            // A number column of that name does not count: the result is empty.
+            Assert.Equal(0, new Ads.Connector().FilterRows(table, "value", "1").Ae6j8b7wY.Count);
+        }
+    }
+}
