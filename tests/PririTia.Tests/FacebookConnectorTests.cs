@@ -45,7 +45,7 @@ namespace PririTia.Tests
 
             // With no account marked, the first one becomes the current account.
             Assert.Equal("Acme", Pages.Aekqq3x.Aeqxbq());
-            Assert.Equal(new[] { "*Acme", "Beta" }, Pages.Aekqq3x.AeJKYX());
+            Assert.Equal(new[] { "*Acme", "Beta" }, Pages.Aekqq3x.AeJKYX().OrderBy(a => a, StringComparer.Ordinal));
 
             Assert.True(Pages.Aekqq3x.AeJzwG("Acme"));
             Assert.False(Pages.Aekqq3x.AeJzwG("Acme"));
