@@ -12,6 +12,10 @@ namespace Microsoft.AspNetCore.Components.WebView.WindowsForms
         [DefaultValue(null)]
         public string HostPage { get; set; }
 
+        /// <summary>The path the components start at (the route the router shows first).</summary>
+        [DefaultValue("/")]
+        public string StartPath { get; set; } = "/";
+
         /// <summary>The services the components are given (injected properties, for one).</summary>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using ExcelDna.Integration;
+using Microsoft.AspNetCore.Components.WebView.WindowsForms;
+using Microsoft.Extensions.DependencyInjection;
+using Syncfusion.Blazor;
+
+namespace PririTia
+{
+    /// <summary>
+    /// The window that hosts one page (a route such as "/function/functiontop") in a BlazorWebView.
+    /// The pane registers it in raldaDex.Ae8v7jXq under the page key, shows it and waits on AeJGJK.
+    /// The page finds it under the same key, reads the script lines from Aek1kXb, writes its lines
+    /// to AeJjWY on OK and closes it with AeJJX0q. AeJjWY stays null when the page is cancelled or
+    /// the window is closed, so the pane keeps what it had.
+    /// </summary>
+    public class PopupWindow : System.Windows.Forms.Form
+    {
+        private System.ComponentModel.IContainer components = null;
+        private BlazorWebView blazorWebView;
+        private bool closed;
+
+        /// <summary>The pane that opened the window.</summary>
+        internal Ae4kwVq Ae0xkV4z;
+        /// <summary>The page key (route) the window was opened for.</summary>
+        internal string AeQk7jX;
+        /// <summary>The script lines the page starts from.</summary>
+        internal List<string> Aek1kXb;
+        /// <summary>The lines the page wrote back on OK; null until then.</summary>
+        internal List<string> AeJjWY;
+        /// <summary>Cancels the page's work: linked to the pane's token, cancelled when the window closes.</summary>
+        internal CancellationTokenSource AebQxk;
+        /// <summary>Released once when the page is done (AeJJX0q) or the window is closed.</summary>
+        internal SemaphoreSlim AeJGJK = new SemaphoreSlim(0, 1);
+        /// <summary>Held while the page runs a command (the busy scopes take it).</summary>
+        internal SemaphoreSlim busyState = new SemaphoreSlim(1, 1);
+
+        public PopupWindow() : this(null, null, new List<string>(), new CancellationTokenSource())
+        {
+        }
+
+        public PopupWindow(Ae4kwVq pane, string url, List<string> lines, CancellationTokenSource cts)
+        {
+            Ae0xkV4z = pane;
+            AeQk7jX = url;
+            Aek1kXb = lines ?? new List<string>();
+            AebQxk = CancellationTokenSource.CreateLinkedTokenSource(cts.Token);
+            this.InitializeComponent();
+        }
+
+        #region names the pages use for the same members
+
+        internal List<string> inputs => Aek1kXb;
+        internal List<string> codes => Aek1kXb;
+        internal List<string> addText => Aek1kXb;
+        internal List<string> _outputArguments => Aek1kXb;
+        internal List<string> selected => Aek1kXb;
+        internal List<string> ActuateFull => Aek1kXb;
+        internal List<string> AeNewCode => Aek1kXb;
+        internal List<string> primaryKeyList => Aek1kXb;
+        internal List<string> _aeArgs => Aek1kXb;
+        internal List<string> AekJw2g => Aek1kXb;
+        internal List<string> popArgs => Aek1kXb;
+
+        internal List<string> outputs { get => AeJjWY; set => AeJjWY = value; }
+        internal List<string> NewCodes { get => AeJjWY; set => AeJjWY = value; }
+        internal List<string> resultText { get => AeJjWY; set => AeJjWY = value; }
+        internal List<string> _Arguments { get => AeJjWY; set => AeJjWY = value; }
+        internal List<string> selectedItems { get => AeJjWY; set => AeJjWY = value; }
+        internal List<string> Result { get => AeJjWY; set => AeJjWY = value; }
+        internal List<string> CodeBlock { get => AeJjWY; set => AeJjWY = value; }
+        internal List<string> popResult { get => AeJjWY; set => AeJjWY = value; }
+
+        internal CancellationTokenSource cancellationTokenSource => AebQxk;
+        internal CancellationTokenSource oauthCancel => AebQxk;
+        internal CancellationTokenSource Ae6vGJ3g => AebQxk;
+        internal CancellationTokenSource cts => AebQxk;
+
+        internal SemaphoreSlim busyHandle => busyState;
+        internal SemaphoreSlim AeBusyIndicator => busyState;
+        internal SemaphoreSlim Screen => busyState;
+
+        internal Ae4kwVq Host => Ae0xkV4z;
+        internal Ae4kwVq workbookContext => Ae0xkV4z;
+        internal Ae4kwVq dataSource => Ae0xkV4z;
+        internal Ae4kwVq parent => Ae0xkV4z;
+        internal Ae4kwVq data => Ae0xkV4z;
+        internal Ae4kwVq aeKDBManager => Ae0xkV4z;
+        internal Aek0qx7q myWb => Ae0xkV4z?.Ae7jb3gq;
+
+        internal Task Back() => AeJJX0q();
+        internal Task ClosePopup() => AeJJX0q();
+        internal Task PopupWindow_CloseClick() => AeJJX0q();
+        internal Task CloseWindowAsync() => AeJJX0q();
+        internal Task ButtonResult() => AeJJX0q();
+        internal Task CloseAsync() => AeJJX0q();
+        internal Task AeJqv8b() => AeJJX0q();
+        internal Task Pop_Close() => AeJJX0q();
+        internal Task GetSelectedFunction() => AeJJX0q();
+
+        internal Task<string> Pop_ResolveCellRef(string value, CancellationTokenSource cts) => AeVWX(value, cts);
+        internal Task<string> Pop_SelectCell(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
+        internal Task<string> WaitForActionAsync(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
+
+        #endregion
+
+        /// <summary>
+        /// The page is done: the pane stops waiting and reads AeJjWY, and the window closes. A
+        /// second call does nothing.
+        /// </summary>
+        internal Task AeJJX0q()
+        {
+            if (!closed)
+            {
+                closed = true;
+                AeJGJK.Release();
+                this.Close();
+            }
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Resolves a value the user typed the way the pane resolves a step's values: a cell
+        /// reference gives the cell's text and […] tokens are filled.
+        /// </summary>
+        internal async Task<string> AeVWX(string value, CancellationTokenSource cts)
+        {
+            return await Ae0xkV4z.AevWk(value, cts);
+        }
+
+        /// <summary>
+        /// Lets the user pick a range in Excel (InputBox type 8) and returns its top-left cell as
+        /// "Sheet!B2", with "[Book]" in front when includeWorkbook is set. The window moves off the
+        /// screen meanwhile so the sheet can be clicked. Cancel or an error gives null.
+        /// </summary>
+        internal async Task<string> Ae3qW3xQ(bool includeWorkbook, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested)
+            {
+                return null;
+            }
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            string address = null;
+            Point location = Location;
+            Location = new Point(-20000, -20000);
+            try
+            {
+                Microsoft.Office.Interop.Excel.Application excel = (Microsoft.Office.Interop.Excel.Application)ExcelDnaUtil.Application;
+                Microsoft.Office.Interop.Excel.Range selection = excel.InputBox(raldaDex.g[1311], raldaDex.g[1312], Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, 8) as Microsoft.Office.Interop.Excel.Range;
+                if (selection != null)
+                {
+                    address = selection.get_Address(false, false, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
+
+                    // "B2:D9" becomes "B2".
+                    if (address.Contains(':'))
+                    {
+                        address = address.Substring(0, address.IndexOf(':'));
+                    }
+                    Microsoft.Office.Interop.Excel._Worksheet sheet = selection.Worksheet;
+                    address = sheet.Name + "!" + address;
+                    if (includeWorkbook)
+                    {
+                        Microsoft.Office.Interop.Excel._Workbook workbook = (Microsoft.Office.Interop.Excel._Workbook)sheet.Parent;
+                        address = "[" + workbook.Name + "]" + address;
+                    }
+                }
+            }
+            catch { }
+            finally
+            {
+                Location = location;
+            }
+            return address;
+        }
+
+        /// <summary>
+        /// Asks for a file to read; each filter is one "Text files|*.txt" pair. Cancel gives null.
+        /// </summary>
+        internal Task<string> Ae3xZ3wj(List<string> filters, CancellationTokenSource cts)
+        {
+            string path = null;
+            if (!cts.IsCancellationRequested)
+            {
+                using OpenFileDialog dialog = new OpenFileDialog();
+                dialog.Filter = string.Join("|", filters);
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    path = dialog.FileName;
+                }
+            }
+            return Task.FromResult(path);
+        }
+
+        /// <summary>Asks for a folder to write to. Cancel gives null.</summary>
+        internal Task<string> AejB6q6w(CancellationTokenSource cts)
+        {
+            string path = null;
+            if (!cts.IsCancellationRequested)
+            {
+                using FolderBrowserDialog dialog = new FolderBrowserDialog();
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    path = dialog.SelectedPath;
+                }
+            }
+            return Task.FromResult(path);
+        }
+
+        /// <summary>
+        /// Closing the window by its close box ends the page too: its work is cancelled and the
+        /// pane stops waiting, with AeJjWY as the page left it.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (!AebQxk.IsCancellationRequested)
+            {
+                AebQxk.Cancel();
+            }
+            if (!closed)
+            {
+                closed = true;
+                AeJGJK.Release();
+            }
+            base.OnFormClosed(e);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.components != null)
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            ServiceCollection services = new ServiceCollection();
+            services.AddSyncfusionBlazor();
+
+            blazorWebView = new BlazorWebView();
+            this.SuspendLayout();
+            // 
+            // blazorWebView
+            // 
+            this.blazorWebView.Dock = DockStyle.Fill;
+            this.blazorWebView.Name = "blazorWebView";
+            this.blazorWebView.HostPage = "wwwroot\\index.html";
+            this.blazorWebView.StartPath = AeQk7jX ?? "/";
+            this.blazorWebView.Services = services.BuildServiceProvider();
+            this.blazorWebView.RootComponents.Add<Shared.App>("#app");
+            // 
+            // PopupWindow
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 15F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(800, 600);
+            this.Controls.Add(this.blazorWebView);
+            this.Name = "PopupWindow";
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "PririTia | " + AeQk7jX;
+            this.ResumeLayout(false);
+        }
+    }
+}
