@@ -7,8 +7,9 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Inputs;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using static PririTia.raldaDex;
+using static PririTia.aeCore;
 using Microsoft.AspNetCore.Components.Web;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 namespace PririTia.Function;
 
 /// <summary>

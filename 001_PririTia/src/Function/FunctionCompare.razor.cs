@@ -8,8 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Syncfusion.Blazor.DropDowns;
-using aeTableProcessing;
-using aeMessaging;
 
 namespace PririTia.Function
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ExcelDna.Integration.Rtd;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using ExcelDna.Integration;

@@ -11,6 +11,7 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Navigations;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 
 namespace PririTia.Function

@@ -14,6 +14,7 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Text;
 using System.Text.Json.Nodes;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 namespace PririTia.Function
 {

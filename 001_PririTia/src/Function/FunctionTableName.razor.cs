@@ -8,7 +8,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
-using static raldaDex.raldaDex;
+using static PririTia.aeCore;
 
 namespace PririTia.Function
 {

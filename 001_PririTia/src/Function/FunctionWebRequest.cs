@@ -1,10 +1,4 @@
 using PririTia;
-using PririTiaChat;
-using PririTiaCody;
-using PririTiaCopilot;
-using PririTiaOpenAI;
-using PririTiaSearch;
-using PririTiaXLib;
 using ExcelDna.Integration;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -21,6 +15,7 @@ using System.Linq.Expressions;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 #pragma warning disable IDE1006 // Naming Styles
 #pragma warning disable IDE0044 // Make field readonly

@@ -11,6 +11,7 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Popups;
 using Inputs = Syncfusion.Blazor.Inputs;
 using Nav = Syncfusion.Blazor.Navigations;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 namespace PririTia.Function
 {

@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 using System.Linq;
 using Tasks = System.Threading.Tasks;
 using System.IO;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 namespace PririTia.Function
 {

@@ -4,7 +4,6 @@ using Microsoft.JSInterop;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Inputs;
-using Syncfusion.Blazor.Layouts;
 using Syncfusion.Blazor.Navigations;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -1,14 +1,5 @@
-using PririTia.App.Controller;
-using PririTia.Constant;
-using PririTia.Enum;
-using PririTia.Helper;
-using PririTia.Law;
-using PririTia.Logic;
-using PririTia.UI;
-using PririTia.Util.Helpers;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.DropDowns;
-using Table = PririTia.Util.Data.Models.Table;
 
 namespace PririTia.Function;
 

@@ -1,5 +1,4 @@
 using PririTia;
-using PririTia.Core;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -14,6 +13,7 @@ using System.Threading.Tasks;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.DropDowns;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 namespace PririTia.Function
 {

@@ -1,0 +1,111 @@
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace PririTia
+{
+    /// <summary>
+    /// What the pages (Function/*, Shared/*) use on aeCore: the popup registry, and the names other
+    /// generations of the pages give to the running instance, its token and status line, the main
+    /// thread's context and the help links.
+    /// </summary>
+    public partial class aeCore
+    {
+        #region popups
+
+        private static ConcurrentDictionary<string, PopupWindow> ae8v7jXq;
+
+        /// <summary>
+        /// The open PopupWindows by page key (the page's route). The pane adds one before showing
+        /// it and removes it when it is closed; the page looks itself up here. Made on first use,
+        /// so loading aeCore does not load the window type.
+        /// </summary>
+        internal static ConcurrentDictionary<string, PopupWindow> Ae8v7jXq => LazyInitializer.EnsureInitialized(ref ae8v7jXq);
+
+        internal static ConcurrentDictionary<string, PopupWindow> popupWindows => Ae8v7jXq;
+        internal static ConcurrentDictionary<string, PopupWindow> PopupCopies => Ae8v7jXq;
+        internal static ConcurrentDictionary<string, PopupWindow> AePopupWindows => Ae8v7jXq;
+        internal static ConcurrentDictionary<string, PopupWindow> pws => Ae8v7jXq;
+        internal static ConcurrentDictionary<string, PopupWindow> function_ok => Ae8v7jXq;
+        internal static ConcurrentDictionary<string, PopupWindow> Windows => Ae8v7jXq;
+
+        #endregion
+
+        #region the running instance under the pages' names
+
+        internal static aeCore userCT => Ae5vj1jK;
+        internal static aeCore status => Ae5vj1jK;
+        internal static aeCore jc => Ae5vj1jK;
+        internal static aeCore AeSession => Ae5vj1jK;
+        internal static aeCore AEVals => Ae5vj1jK;
+        internal static aeCore access => Ae5vj1jK;
+
+        /// <summary>The instance's cancellation (Ae0kz1w1b) under the pages' names.</summary>
+        internal CancellationTokenSource cts => Ae0kz1w1b;
+        internal CancellationTokenSource cancelSource => Ae0kz1w1b;
+        internal CancellationTokenSource cs => Ae0kz1w1b;
+        internal CancellationTokenSource aeCts => Ae0kz1w1b;
+
+        /// <summary>The status line (AeJ3y3jJ) under the pages' names.</summary>
+        internal void ThrowCancel(string message) => AeJ3y3jJ(message);
+        internal void SetMessage(string message) => AeJ3y3jJ(message);
+        internal void WriteException(string message) => AeJ3y3jJ(message);
+        internal void Log(string message) => AeJ3y3jJ(message);
+        internal void ShowMessage(string message) => AeJ3y3jJ(message);
+        internal void WarningMessage(string message) => AeJ3y3jJ(message);
+        internal void ReportInfo(string message) => AeJ3y3jJ(message);
+
+        /// <summary>The separator between a message and the exception text, under the pages' names.</summary>
+        internal static string t => AeKYKV;
+        internal static string separator => AeKYKV;
+        internal static string newline => AeKYKV;
+        internal static string newLine => AeKYKV;
+        internal static string NewLine => AeKYKV;
+        internal static string AeNewLine => AeKYKV;
+        internal static string MsgBox => AeKYKV;
+
+        /// <summary>The message the other pages take from g[6304].</summary>
+        internal static string AeOriginalMessage => g[6304];
+
+        #endregion
+
+        #region main thread
+
+        /// <summary>The main thread's context (Ae6k6q7zK) under the pages' names.</summary>
+        internal static SynchronizationContext uiContext => Ae6k6q7zK;
+        internal static SynchronizationContext MainContext => Ae6k6q7zK;
+        internal static SynchronizationContext mainContext => Ae6k6q7zK;
+        internal static SynchronizationContext UiContext => Ae6k6q7zK;
+        internal static SynchronizationContext AeMainSyncContext => Ae6k6q7zK;
+
+        /// <summary>Whether the code runs on the main thread (Ae8xbQZ), under the pages' names.</summary>
+        internal static bool IsOnMainThread => Ae8xbQZ;
+        internal static bool InUiContext => Ae8xbQZ;
+        internal static bool IsUiThread => Ae8xbQZ;
+        internal static bool IsOnUiThread => Ae8xbQZ;
+        internal static bool onUiThread => Ae8xbQZ;
+        internal static bool AeIsOnMainThread => Ae8xbQZ;
+        internal static bool calledFromAddInThread => Ae8xbQZ;
+        internal static bool iswasm => Ae8xbQZ;
+
+        #endregion
+
+        #region help links
+
+        /// <summary>Opens a help page in the browser (OpenUrl) under the pages' names.</summary>
+        internal static bool Aex9g6y3x(string url) => OpenUrl(url);
+        internal static bool OpenBrowserWithCustomUrl(string url) => OpenUrl(url);
+        internal static bool StartProcess(string url) => OpenUrl(url);
+        internal static bool OpenAeWizHelp(string url) => OpenUrl(url);
+
+        /// <summary>The add-in's version, as the help links and the page layout send it.</summary>
+        internal static string AppVersion => typeof(aeCore).Assembly.GetName().Version?.ToString();
+
+        /// <summary>The query string the help links end with: the version the help pages are for.</summary>
+        internal static string Aevjqx => "?v=" + AppVersion;
+        internal static string helpExtension => Aevjqx;
+        internal static string helpSuffix => Aevjqx;
+        internal static string AeUrlVersion => Aevjqx;
+
+        #endregion
+    }
+}
