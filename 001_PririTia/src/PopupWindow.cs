@@ -36,8 +36,6 @@ namespace PririTia
         internal CancellationTokenSource AebQxk;
         /// <summary>Released once when the page is done (AeJJX0q) or the window is closed.</summary>
         internal SemaphoreSlim AeJGJK = new SemaphoreSlim(0, 1);
-        /// <summary>Held while the page runs a command (the busy scopes take it).</summary>
-        internal SemaphoreSlim busyState = new SemaphoreSlim(1, 1);
 
         public PopupWindow() : this(null, null, new List<string>(), new CancellationTokenSource())
         {
@@ -80,9 +78,13 @@ namespace PririTia
         internal CancellationTokenSource Ae6vGJ3g => AebQxk;
         internal CancellationTokenSource cts => AebQxk;
 
-        internal SemaphoreSlim busyHandle => busyState;
-        internal SemaphoreSlim AeBusyIndicator => busyState;
-        internal SemaphoreSlim Screen => busyState;
+        /// <summary>The token the busy scopes of the pages link to while a command runs.</summary>
+        internal CancellationTokenSource busyState => AebQxk;
+        internal CancellationTokenSource busyHandle => AebQxk;
+        internal CancellationTokenSource AeBusyIndicator => AebQxk;
+        internal CancellationTokenSource Screen => AebQxk;
+        internal CancellationTokenSource myWb => AebQxk;
+        internal new CancellationTokenSource Owner => AebQxk;
 
         internal Ae4kwVq Host => Ae0xkV4z;
         internal Ae4kwVq workbookContext => Ae0xkV4z;
@@ -90,8 +92,8 @@ namespace PririTia
         internal Ae4kwVq parent => Ae0xkV4z;
         internal Ae4kwVq data => Ae0xkV4z;
         internal Ae4kwVq aeKDBManager => Ae0xkV4z;
-        internal Aek0qx7q myWb => Ae0xkV4z?.Ae7jb3gq;
 
+        internal new Task Close() => AeJJX0q();
         internal Task Back() => AeJJX0q();
         internal Task ClosePopup() => AeJJX0q();
         internal Task PopupWindow_CloseClick() => AeJJX0q();
@@ -118,7 +120,7 @@ namespace PririTia
             {
                 closed = true;
                 AeJGJK.Release();
-                this.Close();
+                base.Close();
             }
             return Task.CompletedTask;
         }

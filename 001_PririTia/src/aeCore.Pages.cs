@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Threading;
 
 namespace PririTia
@@ -44,6 +45,7 @@ namespace PririTia
         internal CancellationTokenSource cancelSource => Ae0kz1w1b;
         internal CancellationTokenSource cs => Ae0kz1w1b;
         internal CancellationTokenSource aeCts => Ae0kz1w1b;
+        internal CancellationTokenSource taskSource => Ae0kz1w1b;
 
         /// <summary>The status line (AeJ3y3jJ) under the pages' names.</summary>
         internal void ThrowCancel(string message) => AeJ3y3jJ(message);
@@ -65,6 +67,28 @@ namespace PririTia
 
         /// <summary>The message the other pages take from g[6304].</summary>
         internal static string AeOriginalMessage => g[6304];
+
+        /// <summary>What the other pages take from g[59] to cut the base address off the page's, by tag.</summary>
+        internal static Dictionary<string, string> AeObjectIdDic { get; } = new Dictionary<string, string>
+        {
+            { "TagPopupFunDataFormula", g[59] },
+        };
+
+        /// <summary>The status line's styles the other pages take from g[4806], g[4807] and g[4808].</summary>
+        internal static string AeStyleNormal => g[4806];
+        internal static string AeStyleWaiting => g[4807];
+        internal static string AeStyleError => g[4808];
+
+        /// <summary>
+        /// A column name put into a formula as [name]: the backtick escapes itself (first), the
+        /// brackets and the single quote.
+        /// </summary>
+        internal const string AeBacktick = "`";
+        internal const string AeEscapeBacktick = "``";
+        internal const string AeEscapeFormulaLeftBracket = "`[";
+        internal const string AeEscapeFormulaRightBracket = "`]";
+        internal const string AeSingleQuote = "'";
+        internal const string AeEscapeSingleQuote = "`'";
 
         #endregion
 
@@ -105,6 +129,15 @@ namespace PririTia
         internal static string helpExtension => Aevjqx;
         internal static string helpSuffix => Aevjqx;
         internal static string AeUrlVersion => Aevjqx;
+        internal static string HelpUrlSuffix => Aevjqx;
+        internal static string urlSuffix => Aevjqx;
+        internal static string qsEnd => Aevjqx;
+
+        /// <summary>The help page names by tag (the formula page's).</summary>
+        internal static Dictionary<string, string> AeHelpWebsiteTags { get; } = new Dictionary<string, string>
+        {
+            { "TagHelpFunctionFormula", "functionformula" },
+        };
 
         #endregion
     }
