@@ -13,7 +13,6 @@ using System.Windows.Forms;
 
 namespace PririTia.Function
 {
-    [Route("/function/quickfunctions")]
     public partial class QuickFunctions : ComponentBase
     {
         /// <summary>

@@ -16,7 +16,6 @@ using System.Threading.Tasks;
 
 namespace PririTia.Function
 {
-    [Route("/function/quickfunctions")]
     public partial class QuickFunctions: ComponentBase
     {
 
