@@ -10,6 +10,9 @@ namespace PririTia
     /// </summary>
     internal static partial class Json
     {
+        /// <summary>The value as JSON text (a string comes back quoted and escaped), as the add-in writes it into request bodies by hand.</summary>
+        internal static string JsonEncode(object value) => System.Text.Json.JsonSerializer.Serialize(value);
+
         internal static object JsonDecode(string json)
         {
             if (string.IsNullOrEmpty(json))
