@@ -16,6 +16,7 @@ using SfTextBox = Syncfusion.Blazor.Inputs.SfTextBox;
 using SfDateTimePicker = Syncfusion.Blazor.Calendars.SfDateTimePicker<System.Nullable<System.DateTime>>;
 using SfCheckBox = Syncfusion.Blazor.Buttons.SfCheckBox<bool>;
 using SfRadioButton = Syncfusion.Blazor.Buttons.SfRadioButton<string>;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 namespace PririTia.brabeBex
 {

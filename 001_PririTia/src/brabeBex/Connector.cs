@@ -413,7 +413,7 @@ namespace PririTia.brabeBex {
                 string cachedVersion = null;
                 string cacheFile = raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile);
                 if (raldaDex.Aek9jKg(cacheFile)) {
-                  string[] lines = raldaDex.AeJVbV(cacheFile);
+                  string[] lines = raldaDex.AeJVbV(cacheFile).ToArray();
                   foreach (string s in lines) {
                     if (s == null) { break; }
                     int comma = s.IndexOf(',');
@@ -453,7 +453,7 @@ namespace PririTia.brabeBex {
                 // resource prefix so they match the prefixed cells below.
                 cacheFile = raldaDex.AeJY4wg(raldaDex.AeqWGJ, raldaDex.g[3599]);
                 if (raldaDex.Aek9jKg(cacheFile)) {
-                  string[] lines = raldaDex.AeJVbV(cacheFile);
+                  string[] lines = raldaDex.AeJVbV(cacheFile).ToArray();
                   foreach (string s in lines) {
                     if (s == null) { break; }
                     int comma = s.IndexOf(',');

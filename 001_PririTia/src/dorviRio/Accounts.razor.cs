@@ -12,6 +12,7 @@ using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.DropDowns;
 using SelectionMode = Syncfusion.Blazor.DropDowns.SelectionMode;
 using Syncfusion.Blazor.Inputs;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 namespace PririTia.dorviRio
 {

@@ -12,6 +12,7 @@ using Syncfusion.Blazor.Navigations;
 using DropDownClosedEventArgs = Syncfusion.Blazor.DropDowns.ClosedEventArgs;
 using DropDownFilterType = Syncfusion.Blazor.DropDowns.FilterType;
 using ListBoxSelectionMode = Syncfusion.Blazor.DropDowns.SelectionMode;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 namespace PririTia.dorviRio
 {

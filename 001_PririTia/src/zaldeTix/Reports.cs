@@ -12,6 +12,7 @@ using Syncfusion.Blazor.Navigations;
 using ClosedEventArgs = Syncfusion.Blazor.DropDowns.ClosedEventArgs;
 using FilterType = Syncfusion.Blazor.DropDowns.FilterType;
 using SelectionMode = Syncfusion.Blazor.DropDowns.SelectionMode;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 namespace PririTia.zaldeTix;
 
