@@ -45,15 +45,6 @@ namespace PririTia
         internal static Task<string> fileDownload(string httpMethod, string url, string accessToken, NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)
             => SendRequestAsync(httpMethod, url, accessToken, headers, contentType, postContent, useGzip, timeoutSeconds, debugFileName, cts);
 
-        /// <summary>The add-in's error log as the editor chooser (quameMex) writes to it.</summary>
-        internal static ErrorLog Log { get; } = new ErrorLog();
-
-        /// <summary>Writes errors to the add-in's status messages (AeJ3y3jJ).</summary>
-        internal sealed class ErrorLog
-        {
-            internal void WriteError(string message) => Ae5vj1jK.AeJ3y3jJ(message);
-        }
-
         #endregion
 
         #region JSON and URLs
