@@ -134,6 +134,12 @@ namespace PririTia
             return await Ae0xkV4z.AevWk(value, cts);
         }
 
+        /// <summary>AeVWX for callers that hold only the token of their source (the GA4 report page).</summary>
+        internal Task<string> AeVWX(string value, CancellationToken token)
+        {
+            return AeVWX(value, CancellationTokenSource.CreateLinkedTokenSource(token));
+        }
+
         /// <summary>
         /// Lets the user pick a range in Excel (InputBox type 8) and returns its top-left cell as
         /// "Sheet!B2", with "[Book]" in front when includeWorkbook is set. The window moves off the

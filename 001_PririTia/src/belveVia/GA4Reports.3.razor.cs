@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using excel = ExcelDna.Integration;
-using static PririTia.ActionTag;
-using static PririTia.StaticMethods.Connector;
-using static PririTia.TaskPane.SlimLogWindow;
 
 #pragma warning disable IDE0060, IDE0051, SA1402, CS4014 // Remove unused parameter, SA1402 Single type per file
 namespace PririTia.belveVia
 {
-    using static StaticMethods.Start;
 
     using Microsoft.AspNetCore.Components;
 

@@ -1,9 +1,7 @@
 namespace PririTia.belveVia
 {
     using PririTia;
-    using aeAESCore;
     using Syncfusion.Blazor;
-    using Syncfusion.Blazor.Grids;
     using System;
     using System.Collections.Generic;
     using System.Linq;

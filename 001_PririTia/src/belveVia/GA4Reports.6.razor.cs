@@ -1,6 +1,4 @@
 using PririTia;
-using PririTia.Connector.Google;
-using PririTia.Connector.Google.Objects;
 using Microsoft.AspNetCore.Components;
 using System;
 using System.Collections.Generic;

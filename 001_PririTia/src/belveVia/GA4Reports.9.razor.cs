@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
-using static AeXqW0q;
+using static PririTia.belveVia.AeXqW0q;
 
 namespace PririTia.belveVia
 {

@@ -56,7 +56,7 @@ public partial class GA4Reports : ComponentBase
         }
     }
 
-    private async Task OnButtonClick(object? tag)
+    private async Task OnListButtonClick(object? tag)
     {
         // A click that comes while another action is running is ignored, so two actions never
         // change the list at the same time.
