@@ -270,7 +270,7 @@ public partial class QuickFunctions
 	}
 
 
-	private async Task<List<string>> AeJJ4x()
+	private async Task<List<string>> AeY8wg()
 	{
 		if (!raldaDex.Ae8xbQZ)
 		{

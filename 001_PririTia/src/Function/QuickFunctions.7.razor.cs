@@ -139,7 +139,7 @@ namespace PririTia.Function
             }
         }
 
-        async Task<List<string>> AeY8wg()
+        async Task<List<string>> Aeq7zqJ()
         {
             if (raldaDex.Ae8xbQZ == false)
                 await raldaDex.Ae6k6q7zK;

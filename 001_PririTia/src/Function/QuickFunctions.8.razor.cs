@@ -146,7 +146,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
             StateHasChanged();
         }
     }
-    async System.Threading.Tasks.Task<List<string>?> AeY8wg() {
+    async System.Threading.Tasks.Task<List<string>?> AevWv() {
         if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
         List<string> values = AeQ6bXG.ToList();
         if (Ae3q3k4zq is not null) {
