@@ -250,21 +250,13 @@ namespace PririTia.Function
                                 break;
                             case "OK":
                                 {
-                                    // The lists are rebuilt from what is on screen and run once
-                                    // more, so the current table and the query agree; the query
-                                    // keeps the run's error text (null on success).
+                                    // The lists (the query's own, taken by Aegilp) are rebuilt
+                                    // from what is on screen and run once more, so the current
+                                    // table and the query agree; the query keeps the run's error
+                                    // text, null on success, and the pane then writes it.
                                     await AeJQ7k3j();
                                     await Aeq7zQG(scope.AebQxk);
-                                    Aev7j1kb query = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK;
-                                    query.Name = Ae4kZGv;
-                                    query.AeB0zbJ = AebZB9q;
-                                    query.AeV3jv9k = AeVJv1x;
-                                    query.Filter = Ae2v4bw5v;
-                                    query.Sort = Ae0bX4vV;
-                                    query.Top = top;
-                                    query.AeJGzB = Ae9jgZ0v;
-                                    query.AeJ3b2wJ = AeJ1b8w1q;
-                                    query.Aev8gb4w = Ae5vgBY;
+                                    Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w = Ae5vgBY;
                                     await Ae6v8vW0z.AeJJX0q();
                                 }
                                 break;
