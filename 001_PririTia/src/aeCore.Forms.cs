@@ -9,8 +9,8 @@ namespace PririTia
     {
         #region names the editors use
 
-        /// <summary>The key of the current table (ConfigParser.CacheKey).</summary>
-        internal const string CacheKey = ConfigParser.CacheKey;
+        /// <summary>The key of the current table (ConfigParser.CacheKey, the pane's "ᴁ Current Table").</summary>
+        internal const string CacheKey = "ᴁ Current Table";
 
         /// <summary>The key of the current table where the editors read it under this name, as their siblings read CacheKey.</summary>
         internal static string _554 => CacheKey;
@@ -42,37 +42,6 @@ namespace PririTia
 
         #endregion
 
-        #region column letters
-
-        /// <summary>The letters of a zero-based column position, as the editors label their column lists.</summary>
-        internal static string _487(int index) => IndexToLetters(index);
-
-        internal static string ColumnLetter(int index) => IndexToLetters(index);
-
-        internal static string ToColumnLabel(int index) => IndexToLetters(index);
-
-        internal static string GetCachedVariable(int index) => IndexToLetters(index);
-
-        internal static string GetColumnName(int index) => IndexToLetters(index);
-
-        /// <summary>The zero-based position of a column from its letters.</summary>
-        internal static int _492(string letters) => LettersToIndex(letters);
-
-        /// <summary>
-        /// The zero-based position named by the column letters a field name starts with: "B" and
-        /// "B: Sales" give 1.
-        /// </summary>
-        internal static int GetFieldPosition(string name)
-        {
-            int length = 0;
-            while (length < name.Length && char.IsLetter(name[length]))
-            {
-                length++;
-            }
-            return LettersToIndex(name.Substring(0, length));
-        }
-
-        #endregion
 
         /// <summary>Lets go of a COM object the caller holds (nothing for null or a .NET object).</summary>
         internal static void ReleaseComObject(object o)
