@@ -1,0 +1,37 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+namespace PririTia
+{
+    /// <summary>
+    /// One entry of the pane's step list (Ae4kwVq.AeQZVz): the step's name and whether it is
+    /// selected, raising PropertyChanged so the list shows the change.
+    /// </summary>
+    public class AeXqKV : INotifyPropertyChanged
+    {
+        private bool isSelected;
+        private string name;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public AeXqKV(string name, bool isSelected)
+        {
+            this.name = name;
+            this.isSelected = isSelected;
+        }
+
+        public string Name
+        {
+            get => name;
+            set { name = value; OnPropertyChanged(); }
+        }
+
+        public bool IsSelected
+        {
+            get => isSelected;
+            set { isSelected = value; OnPropertyChanged(); }
+        }
+
+        private void OnPropertyChanged([CallerMemberName] string propertyName = null) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+}
