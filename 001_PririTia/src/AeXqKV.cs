@@ -11,13 +11,15 @@ namespace PririTia
     {
         private bool isSelected;
         private string name;
+        private string background;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public AeXqKV(string name, bool isSelected)
+        public AeXqKV(string name, bool isSelected, string background)
         {
             this.name = name;
             this.isSelected = isSelected;
+            this.background = background;
         }
 
         public string Name
@@ -30,6 +32,13 @@ namespace PririTia
         {
             get => isSelected;
             set { isSelected = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>The colour name the list shows behind the entry (set by the pane's AeZ).</summary>
+        public string Background
+        {
+            get => background;
+            set { background = value; OnPropertyChanged(); }
         }
 
         private void OnPropertyChanged([CallerMemberName] string propertyName = null) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

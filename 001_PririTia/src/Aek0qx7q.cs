@@ -12,7 +12,7 @@ namespace PririTia
     partial class Aek0qx7q
     {
         //these objects are used while rendering within the import/export pane
-        internal enum AeXY0vy { Reports, Queries }
+        internal enum AeXY0vy { Reports, Queries, None, Excel, GoogleSheets }
         internal AeXY0vy AevjX8b { get; set; }
         internal string AekQ4zB { get; set; }
         internal string Aevg2zz { get; set; }

@@ -116,12 +116,23 @@ namespace PririTia
         /// </summary>
         internal static async Task<List<List<string>>> Aeg0z(string filePath, string delimiter, string dateFormat, bool hasHeader, bool wholeFile, CancellationTokenSource cts)
         {
-            List<List<string>> columns = new List<List<string>>();
             if (string.IsNullOrEmpty(filePath) || !System.IO.File.Exists(filePath))
             {
-                return columns;
+                return new List<List<string>>();
             }
             string text = await System.IO.File.ReadAllTextAsync(filePath);
+            return AeParseDelimited(text, delimiter, wholeFile, cts);
+        }
+
+        /// <summary>The same reading as Aeg0z, from a reader (text fetched from the web).</summary>
+        internal static List<List<string>> Ae2kq(System.IO.TextReader reader, string delimiter, string dateFormat, bool hasHeader, bool wholeFile)
+        {
+            return AeParseDelimited(reader.ReadToEnd(), delimiter, wholeFile, null);
+        }
+
+        private static List<List<string>> AeParseDelimited(string text, string delimiter, bool wholeFile, CancellationTokenSource cts)
+        {
+            List<List<string>> columns = new List<List<string>>();
             if (string.IsNullOrEmpty(delimiter))
             {
                 delimiter = ",";
@@ -149,7 +160,7 @@ namespace PririTia
             }
             while (i < text.Length)
             {
-                if (cts.IsCancellationRequested)
+                if (cts != null && cts.IsCancellationRequested)
                 {
                     return columns;
                 }
@@ -171,9 +182,9 @@ namespace PririTia
                 if (ch == '\r' || ch == '\n')
                 {
                     int next = (ch == '\r' && i + 1 < text.Length && text[i + 1] == '\n') ? i + 2 : i + 1;
-                    if (!lineHasText && field.Length == 0 && row.Count == 0)
+                    if (!lineHasText && field.Length == 0 && row.Count == 0 && !wholeFile)
                     {
-                        if (!wholeFile) { return columns; }
+                        return columns;
                     }
                     EndRow();
                     lineHasText = false;
@@ -204,5 +215,399 @@ namespace PririTia
         }
 
         #endregion
+
+        #region cells, references and variables
+
+        /// <summary>Column number (1 for A) and row of an A1 address; "$" marks are ignored.</summary>
+        internal static void Ae3q4kXw(string cell, out int column, out int row)
+        {
+            string letters = string.Empty;
+            string digits = string.Empty;
+            foreach (char ch in cell ?? string.Empty)
+            {
+                if (char.IsLetter(ch)) letters += ch;
+                else if (char.IsDigit(ch)) digits += ch;
+            }
+            column = letters.Length > 0 ? LettersToNumber(letters) : 0;
+            int.TryParse(digits, out row);
+        }
+
+        /// <summary>Column number of a column's letters (1 for A).</summary>
+        internal static int AeJ5w2xv(string letters) => LettersToNumber(letters);
+
+        /// <summary>True for an A1 cell address: 1 to 3 letters then row digits, each optionally after "$".</summary>
+        internal static bool AeXGJz(string cell)
+        {
+            return !string.IsNullOrEmpty(cell) && System.Text.RegularExpressions.Regex.IsMatch(cell, @"^\$?[A-Za-z]{1,3}\$?[0-9]+$");
+        }
+
+        /// <summary>
+        /// True when a parameter value is written as a reference to be resolved (AewgK): a formula
+        /// ("="), a Sheet!Cell reference or a cell address.
+        /// </summary>
+        internal static bool Ae5jZ5j3w(string value)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                return false;
+            }
+            if (value.StartsWith('='))
+            {
+                return true;
+            }
+            int bang = value.LastIndexOf('!');
+            return bang > 0 ? AeXGJz(value.Substring(bang + 1).Replace(g[169], string.Empty)) : AeXGJz(value);
+        }
+
+        /// <summary>
+        /// The value a parameter name stands for in the parameter bag (the first value of a list),
+        /// or the name itself when the bag holds none.
+        /// </summary>
+        internal static object Ae3jx9y6w(Dictionary<string, object> parameters, string key)
+        {
+            if (parameters != null && key != null && parameters.TryGetValue(key, out object value) && value != null)
+            {
+                if (value is List<string> list)
+                {
+                    return list.Count > 0 ? list[0] : null;
+                }
+                return value;
+            }
+            return key;
+        }
+
+        /// <summary>
+        /// The first column of a new "ᴁ PririTia Queries" sheet: the parameter names, a fresh list
+        /// each time (the names of each query's settings are appended to it as they come).
+        /// </summary>
+        internal static List<string> Ae4vQbK => new List<string>();
+
+        /// <summary>
+        /// The culture values are written to a range with (through the property named g[634]);
+        /// null writes them directly.
+        /// </summary>
+        internal static CultureInfo Ae8jJwb;
+
+        internal static System.IO.Stream AeQ0qV3w(string text) => new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(text ?? string.Empty));
+
+        /// <summary>The JSON decoder under the name the pane's web step uses.</summary>
+        internal static JsonTableDecoder AeVJJv => JsonDecoder;
+
+        /// <summary>File name of a path.</summary>
+        internal static string AeJzZy(string path) => System.IO.Path.GetFileName(path);
+
+        /// <summary>Appends a line of text to a log file.</summary>
+        internal static bool AekVGY(string filePath, string text) => AppendTextFile(filePath, text + Environment.NewLine);
+
+        /// <summary>Deletes a file; a missing file or a failure leaves things as they are.</summary>
+        internal static void Aek2j1kW(string filePath)
+        {
+            try
+            {
+                if (System.IO.File.Exists(filePath))
+                {
+                    System.IO.File.Delete(filePath);
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        #endregion
+
+        #region services the pane's steps call
+
+        /// <summary>Writes a table to a Google Sheet (see WriteGoogleSheet).</summary>
+        internal static Task<string> Ae4v4wy(Ae4kwVq ae, aeTable table, string account, string reference, string dateFormat, CancellationTokenSource cts)
+            => WriteGoogleSheet(ae, table, account, reference, dateFormat, cts);
+
+        /// <summary>Copies text to the clipboard (see SetClipboardTextAsync).</summary>
+        internal static Task AeQ6k7k4x(string text, CancellationTokenSource cts) => SetClipboardTextAsync(text, cts);
+
+        /// <summary>
+        /// Fetches the text at a web address, decoded with the named encoding (UTF-8 when none is
+        /// named); replaceNAs empties "#N/A" and "N/A" entries. A failure gives "!" and the reason.
+        /// </summary>
+        internal static async Task<string> Ae4w5g2w(Ae4kwVq ae, string url, bool ignoreCache, string encoding, bool replaceNAs, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested)
+            {
+                return g[48];
+            }
+            try
+            {
+                using var client = new System.Net.Http.HttpClient();
+                if (ignoreCache)
+                {
+                    client.DefaultRequestHeaders.CacheControl = new System.Net.Http.Headers.CacheControlHeaderValue { NoCache = true };
+                }
+                byte[] bytes = await client.GetByteArrayAsync(url, cts.Token);
+                System.Text.Encoding textEncoding = System.Text.Encoding.UTF8;
+                if (!string.IsNullOrEmpty(encoding))
+                {
+                    try { textEncoding = System.Text.Encoding.GetEncoding(encoding); } catch (ArgumentException) { }
+                }
+                string text = textEncoding.GetString(bytes);
+                if (replaceNAs)
+                {
+                    text = text.Replace("#N/A", string.Empty).Replace("N/A", string.Empty);
+                }
+                return text;
+            }
+            catch (Exception ex)
+            {
+                return "!" + ex.Message;
+            }
+        }
+
+        /// <summary>A setting of the add-in's settings (Aek8b1bv), or null when it is not set.</summary>
+        internal string Aexgzq(string key) => key != null && Aek8b1bv.TryGetValue(key, out string value) ? value : null;
+
+        /// <summary>Stops the running job: cancels the add-in's job source and starts a fresh one.</summary>
+        internal void AeJy9k8b()
+        {
+            CancellationTokenSource running = AekzwG;
+            AekzwG = Ae1vJjy != null ? CancellationTokenSource.CreateLinkedTokenSource(Ae1vJjy.Token) : new CancellationTokenSource();
+            running?.Cancel();
+        }
+
+        /// <summary>After the pane's query definition changed: the paste controls are redrawn.</summary>
+        internal void Ae6vqY() => _ = Aebz0b();
+
+        /// <summary>
+        /// The product id of the edition that exports only (no query steps). Product ids are not
+        /// in the source; with none known, no edition counts as export-only.
+        /// </summary>
+        internal static string AeVJ9kv = null;
+
+        /// <summary>
+        /// A connector's package record from its licence values (AeQ4zZz): product, version and
+        /// licence key; null for a connector with none.
+        /// </summary>
+        internal AekkbX AeqQK9b(string connectorId)
+        {
+            if (string.IsNullOrEmpty(connectorId) || !ConnectorLicences.TryGetValue(connectorId, out string[] held))
+            {
+                return null;
+            }
+            return new AekkbX
+            {
+                Product = held.Length > 0 ? held[0] : null,
+                Version = held.Length > 1 ? held[1] : null,
+                License = held.Length > 2 ? held[2] : null
+            };
+        }
+
+        /// <summary>
+        /// Validates a connector's licence with the licence server (ValidateLicenseAsync) for the
+        /// licence key held for that product; the answer is the server's.
+        /// </summary>
+        internal async Task<string> Ae5wgQ(string product, string version, string clientId, string clientValue, string reserved, bool silent, CancellationTokenSource cts)
+        {
+            string licenseKey = null;
+            foreach (string[] held in ConnectorLicences.Values)
+            {
+                if (held.Length > 2 && held[0] == product && (held.Length < 2 || version == null || held[1] == version))
+                {
+                    licenseKey = held[2];
+                    break;
+                }
+            }
+            return await ValidateLicenseAsync(product, licenseKey, clientId, false, 100, cts);
+        }
+
+        #endregion
+
+        #region the pane's pivot and command state (raldaDex.paneWin.cs: Aeqbx, AejW7v9j, Ae5q2xJb)
+
+        /// <summary>
+        /// The pivot page the pane refreshes (Aeqbx): its view, grouping bars and result list. Set
+        /// by the page that shows a pivot; none is open until then.
+        /// </summary>
+        internal static AePivotPage Ae2kJWb = new AePivotPage();
+
+        /// <summary>Name of the data the open pivot shows; null while no pivot is open.</summary>
+        internal static string AeJWG8;
+
+        /// <summary>Field and value keys the pivot refresh stores with the pivot state.</summary>
+        internal static string AeJdf;
+        internal static string AeJgcZ;
+
+        /// <summary>States a command can end in (AeKqg1.AeG4bg).</summary>
+        internal enum e { Anon0 = 0, Anon9 = 9, Anon20 = 20 }
+
+        /// <summary>The pane's command state: the pivot state and the state each command ended in.</summary>
+        internal AeCommandState AeKqg1 { get; } = new AeCommandState();
+
+        /// <summary>The pivot's data source, null while no pivot is open.</summary>
+        internal AePivotSource Ae9xQ3x;
+
+        /// <summary>The pane of the active workbook, the one busy with a step.</summary>
+        internal static Ae4kwVq AeBsY => Ae5vj1jK?.AekK1x8j;
+
+        /// <summary>The key the pivot state is stored under: the data name and its fields.</summary>
+        internal string Ae2q6(List<string> fields) => AeJWG8 + "|" + string.Join("|", fields ?? new List<string>());
+
+        /// <summary>The fields of the open pivot's data source.</summary>
+        internal List<string> Ae6qWj() => Ae9xQ3x?.Fields ?? new List<string>();
+
+        /// <summary>The rows of the open pivot's data source.</summary>
+        internal List<string> Ae1jWV() => Ae9xQ3x?.Rows ?? new List<string>();
+
+        /// <summary>Stores the pivot state; false when there is none to store.</summary>
+        internal bool AeEze(AePivotState state, bool persist, CancellationTokenSource cts)
+        {
+            if (state == null || cts.IsCancellationRequested)
+            {
+                return false;
+            }
+            if (persist)
+            {
+                AeKqg1.Saved = state;
+            }
+            return true;
+        }
+
+        /// <summary>Clears the command states before a pivot rerun.</summary>
+        internal void AeqkKM(CancellationTokenSource cts) => AeKqg1.Clear();
+
+        /// <summary>Reloads the pivot page after a rerun; false while no pivot is open.</summary>
+        internal async Task<bool> Ae7YzBG5(bool reload, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested || Ae2kJWb.PivotView1 == null)
+            {
+                return false;
+            }
+            if (reload)
+            {
+                Ae9xQ3x?.RefreshData();
+            }
+            await Task.Yield();
+            return true;
+        }
+
+        /// <summary>
+        /// Runs a command through the active pane (its step handler) and returns "OK" when it
+        /// ran without a message, else the message.
+        /// </summary>
+        internal async Task<string> AeqwKw(string command, CancellationTokenSource cts)
+        {
+            Ae4kwVq pane = AekK1x8j;
+            if (pane == null)
+            {
+                return g[48];
+            }
+            string result = await pane.Aeq9qvk(new List<string> { command }, true, cts);
+            return string.IsNullOrEmpty(result) ? "OK" : result;
+        }
+
+        /// <summary>Runs a command as a step of the active pane, interactively or not; "OK" or the message.</summary>
+        internal Task<string> AyY(string command, bool interactive, bool silent, CancellationTokenSource cts) => AeqwKw(command, cts);
+
+        /// <summary>The same as AyY for the second command family of the NPD region.</summary>
+        internal Task<string> AeP6M(string command, bool interactive, bool silent, CancellationTokenSource cts) => AeqwKw(command, cts);
+
+        /// <summary>Forgets the command states (the NPD "clear" command).</summary>
+        internal void AeD5bVH() => AeKqg1.Clear();
+
+        /// <summary>The terms given, with the command's state appended as its own line.</summary>
+        internal List<string> AeTt(string command, List<string> terms)
+        {
+            List<string> result = new List<string>(terms ?? new List<string>());
+            result.Add(command + "=" + AeKqg1.AeG4bg(command).ToString(CultureInfo.InvariantCulture));
+            return result;
+        }
+
+        /// <summary>Sets whether a step is being run and whether it has finished (the ribbon's running state).</summary>
+        internal void AeC3(bool running, bool finished) => Ae1j1jky(running, finished);
+
+        /// <summary>A table name written as "Name[...]" (a structured reference).</summary>
+        internal static readonly System.Text.RegularExpressions.Regex Ae0kCq = new System.Text.RegularExpressions.Regex(@"^[^\[\]]+\[", System.Text.RegularExpressions.RegexOptions.Singleline);
+
+        #endregion
+    }
+}
+
+namespace PririTia
+{
+    /// <summary>The pivot page's controls the pane reads (aeCore.Ae2kJWb).</summary>
+    internal class AePivotPage
+    {
+        internal AePivotView PivotView1;
+        internal AeGroupingBar GroupingBar1 = new AeGroupingBar();
+        internal AeGroupingBar GroupingBar2 = new AeGroupingBar();
+        internal System.Windows.Controls.ListBox InterResultsList = new System.Windows.Controls.ListBox();
+    }
+
+    /// <summary>A pivot view: its data, columns and layout.</summary>
+    internal class AePivotView
+    {
+        internal object DataSource;
+        internal List<Syncfusion.Blazor.PivotView.PivotViewColumn> Columns = new List<Syncfusion.Blazor.PivotView.PivotViewColumn>();
+        internal string Layout;
+
+        /// <summary>The layout to keep across a reload.</summary>
+        internal PivotViewData GetPersistData() => new PivotViewData { PivotView = Layout };
+    }
+
+    internal class AeGroupingBar
+    {
+        internal AePivotView PivotView;
+    }
+
+    /// <summary>A pivot view's kept layout.</summary>
+    internal class PivotViewData
+    {
+        internal string PivotView;
+    }
+
+    /// <summary>The pivot's data: its fields and rows.</summary>
+    internal class AePivotSource
+    {
+        internal List<string> Fields = new List<string>();
+        internal List<string> Rows = new List<string>();
+        internal event Action Refreshed;
+
+        internal void RefreshData() => Refreshed?.Invoke();
+    }
+
+    /// <summary>The state the pivot refresh keeps (AeCommandState.Ae7x3xkxg).</summary>
+    internal class AePivotState
+    {
+        internal string Ae0VbY;
+        internal List<string> AexY0 = new List<string>();
+        internal string Ae6k3jByy;
+        internal string Ae2B_String_Key;
+        internal string Ae6BVc;
+    }
+
+    /// <summary>The pane's command state: the state each command ended in, the last command, the pivot state.</summary>
+    internal class AeCommandState
+    {
+        private readonly Dictionary<string, int> states = new Dictionary<string, int>();
+        private string last;
+
+        internal AePivotState Ae7x3xkxg { get; } = new AePivotState();
+        internal AePivotState Saved;
+
+        /// <summary>The state the command last ended in (0 when it has not run); the command becomes the last one.</summary>
+        internal int AeG4bg(string command)
+        {
+            last = command;
+            return command != null && states.TryGetValue(command, out int state) ? state : 0;
+        }
+
+        /// <summary>The last command asked about.</summary>
+        internal string Ae2y8V() => last;
+
+        /// <summary>The pivot state to store.</summary>
+        internal AePivotState Ae0Wb8gJg() => Ae7x3xkxg;
+
+        internal void Clear()
+        {
+            states.Clear();
+            last = null;
+        }
     }
 }
