@@ -6,11 +6,8 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Calendars;
-using Syncfusion.Blazor.Charts;
-using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Navigations;
-using Syncfusion.Blazor.SplitButtons;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -19,7 +16,6 @@ using System.Threading.Tasks;
 
 namespace PririTia.Function
 {
-    [Route("/function/quickfunctions")]
     public partial class QuickFunctions: ComponentBase
     {
 
