@@ -1,5 +1,4 @@
 using Microsoft.AspNetCore.Components;
-using Syncfusion.Blazor.Data;
 using System.ComponentModel;
 using System.Security.Cryptography;
 using System.Numerics;

@@ -2,7 +2,7 @@ using System.Net.Http.Json;
 using System.Net.Http.Headers;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Syncfusion.Blazor.Grids;
+
 using Syncfusion.Blazor;
 
 namespace PririTia

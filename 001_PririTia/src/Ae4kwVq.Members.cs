@@ -283,6 +283,12 @@ namespace PririTia
         /// <summary>Runs the loaded macro from its resume point to its last step (AeZzb).</summary>
         internal Task<string> Aey1gv(CancellationTokenSource cts) => AeZzb(Ae0j8g7qY.Count - 1, cts);
 
+        /// <summary>
+        /// A step whose verb is not in the current mode's list: a connector step ("Connector.function",
+        /// Ae5hzd6s), which also answers, with its message, for text that names no connector.
+        /// </summary>
+        private Task<string> AeqzxW(bool isTableMode, string command, CancellationTokenSource cts) => Ae5hzd6s(command, cts);
+
         /// <summary>Replays the loaded steps up to the given index (AeZzb).</summary>
         internal Task<string> AeJ1jy(int index, CancellationTokenSource cts) => AeZzb(index, cts);
 
@@ -382,6 +388,181 @@ namespace PririTia
         {
             Ae6vjv(detail);
             Ae5vj1jK?.AeJ3y3jJ(first);
+        }
+
+        #endregion
+
+        #region sorting rows (written from the twin Aek6wZv.13.cs: Ae9kXV9x, AeK6g6v9y)
+
+        /// <summary>
+        /// Orders the rows of a table by the sort criteria from level on, into result. A criterion
+        /// is "column ♦ type ♦ direction [♦ g[910]]" split by AeKYKV: the column by header name
+        /// (any case) or, with g[910] or a fifth part, by column letters (a fifth part also
+        /// compares text with case); a direction starting with g[907] sorts descending. Rows equal
+        /// on one criterion are ordered by the next. An unknown column ends with g[1129] and its
+        /// name.
+        /// </summary>
+        private string Ae8kx1wW(List<string> sortKeys, int level, List<int> subset, aeTable table, ref List<int> result)
+        {
+            if (level >= sortKeys.Count)
+            {
+                if (subset != null && subset.Count > 0)
+                {
+                    subset.Sort();
+                    result.AddRange(subset);
+                }
+                return null;
+            }
+            string key = sortKeys[level] ?? string.Empty;
+            if (key.EndsWith(" ♦"))
+            {
+                key = key + " ";
+            }
+            if (string.IsNullOrEmpty(key))
+            {
+                return null;
+            }
+            string[] parts = key.Split(new string[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+            bool byLetters = parts.Length > 4 || (parts.Length > 3 && parts[3] == raldaDex.g[910]);
+            bool caseSensitive = parts.Length > 4;
+            string columnName = parts[0];
+            string sortType = parts.Length > 1 ? parts[1] : string.Empty;
+            bool descending = parts.Length > 2 && parts[2].StartsWith(raldaDex.g[907], StringComparison.OrdinalIgnoreCase);
+
+            int column = -1;
+            if (byLetters)
+            {
+                column = raldaDex.Aexz2vB(columnName);
+            }
+            else
+            {
+                for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+                {
+                    if (string.Equals(table.AekJvb(i), columnName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        column = i;
+                        break;
+                    }
+                }
+            }
+            if (column < 0 || column >= table.Ae6j8b7wY.Count)
+            {
+                return raldaDex.g[1129] + raldaDex.AeKYKV + columnName;
+            }
+
+            int columnType = table.Ae0x2jyK(column);
+            List<int> order;
+            string[] texts = null;
+            double?[] numbers = null;
+            DateTime?[] dates = null;
+            if (columnType == 2 || (columnType == 1 && sortType == raldaDex.g[909]))
+            {
+                numbers = columnType == 2
+                    ? (subset == null ? (double?[])table.Aej6vW0j(column).Clone() : table.AeqQ6b9v(column, subset))
+                    : (subset == null ? (double?[])table.AeJQ2ww(column).Clone() : table.AeWG8x(column, subset));
+                order = Aev4z5zB(ref numbers, descending);
+            }
+            else if (columnType == 3)
+            {
+                dates = subset == null ? (DateTime?[])table.Aex4jYb(column).Clone() : table.AeQ1b6jb(column, subset);
+                order = Aev4z5zB(ref dates, descending);
+            }
+            else
+            {
+                texts = subset == null ? (string[])table.AejWzX(column).Clone() : table.Aeqb9j6y(column, subset);
+                if (!caseSensitive)
+                {
+                    for (int i = 0; i < texts.Length; i++)
+                    {
+                        texts[i] = texts[i]?.ToLowerInvariant();
+                    }
+                }
+                order = Aev4z5zB(ref texts, descending);
+            }
+
+            List<int> group = new List<int>();
+            for (int i = 0; i < order.Count; i++)
+            {
+                bool sameAsNext = i < order.Count - 1 && (texts != null ? texts[i] == texts[i + 1] : numbers != null ? numbers[i] == numbers[i + 1] : dates[i] == dates[i + 1]);
+                int row = subset == null ? order[i] : subset[order[i]];
+                if (sameAsNext)
+                {
+                    group.Add(row);
+                }
+                else if (group.Count > 0)
+                {
+                    group.Add(row);
+                    string error = Ae8kx1wW(sortKeys, level + 1, group, table, ref result);
+                    if (!string.IsNullOrEmpty(error))
+                    {
+                        return error;
+                    }
+                    group = new List<int>();
+                }
+                else
+                {
+                    result.Add(row);
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Sorts values in place (a heap sort; null comes first ascending, last descending) and
+        /// returns, for each sorted position, the original position of its value.
+        /// </summary>
+        private List<int> Aev4z5zB<T>(ref T[] values, bool descending)
+        {
+            int length = values.Length;
+            int[] indices = new int[length];
+            for (int i = 0; i < length; i++)
+            {
+                indices[i] = i;
+            }
+            for (int i = (length / 2) - 1; i >= 0; i--)
+            {
+                AeSiftDown(i, length, values, indices, descending);
+            }
+            for (int i = length - 1; i >= 1; i--)
+            {
+                (values[0], values[i]) = (values[i], values[0]);
+                (indices[0], indices[i]) = (indices[i], indices[0]);
+                AeSiftDown(0, i, values, indices, descending);
+            }
+            return new List<int>(indices);
+        }
+
+        private static void AeSiftDown<T>(int root, int end, T[] values, int[] indices, bool descending)
+        {
+            int left = (root * 2) + 1;
+            while (left < end)
+            {
+                int right = left + 1;
+                int child = right < end && AeComesAfter(values[right], values[left], descending) ? right : left;
+                if (!AeComesAfter(values[child], values[root], descending))
+                {
+                    break;
+                }
+                (values[root], values[child]) = (values[child], values[root]);
+                (indices[root], indices[child]) = (indices[child], indices[root]);
+                root = child;
+                left = (root * 2) + 1;
+            }
+        }
+
+        /// <summary>Heap order: whether first belongs nearer the end of the sorted run than second.</summary>
+        private static bool AeComesAfter<T>(T first, T second, bool descending)
+        {
+            if (first == null)
+            {
+                return descending && second != null;
+            }
+            if (second == null)
+            {
+                return !descending;
+            }
+            int comparison = Comparer<T>.Default.Compare(first, second);
+            return descending ? comparison < 0 : comparison > 0;
         }
 
         #endregion

@@ -31,9 +31,6 @@ namespace PririTia
         /// <summary>Reloads the stored macros and queries.</summary>
         internal Task Ae5j0zG3q(bool refreshFirst, CancellationTokenSource cts) => AeJYG0v(refreshFirst, cts);
 
-        /// <summary>Reads a named table (or sheet reference) into an aeTable.</summary>
-        internal Task<aeTable> Ae0q1zxx(string name, CancellationTokenSource cts) => AeL0Mmy6(name, cts);
-
         /// <summary>Reads a sheet of the workbook into a list-based table.</summary>
         internal Task<Ae9x5wz4q> Ae6qQ5gZ(string sheetName, CancellationTokenSource cts) => ResolveSheetReferenceAsync(sheetName, cts);
 

@@ -290,9 +290,6 @@ namespace PririTia
 
         internal static System.IO.Stream AeQ0qV3w(string text) => new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(text ?? string.Empty));
 
-        /// <summary>The JSON decoder under the name the pane's web step uses.</summary>
-        internal static JsonTableDecoder AeVJJv => JsonDecoder;
-
         /// <summary>File name of a path.</summary>
         internal static string AeJzZy(string path) => System.IO.Path.GetFileName(path);
 
@@ -419,6 +416,63 @@ namespace PririTia
 
         #endregion
 
+        #region running a stored macro (PririTia.RunMacro)
+
+        /// <summary>
+        /// Runs a stored macro of the active workbook through its pane (Ae4kwVq.LoadAndRunAsync), or
+        /// with "RefreshAll" every stored query (Ae4kwVq.Aeb0gj) and then every stored macro. The
+        /// workbook's macros and queries are loaded first when the pane holds none. ignoreErrors
+        /// goes on past a failing query or macro. Returns null on success, else the messages, one a
+        /// line. Without a pane for the active workbook it throws, which udfRunMacro reports.
+        /// </summary>
+        internal async Task<string> AeX5xy2j(string macroName, bool silent, bool ignoreErrors)
+        {
+            Ae4kwVq pane = AekK1x8j;
+            if (pane == null && ExcelDna.Integration.ExcelDnaUtil.Application is Microsoft.Office.Interop.Excel.Application application && application.ActiveWorkbook != null)
+            {
+                WorkbookPanes.TryGetValue(application.ActiveWorkbook.FullName, out pane);
+            }
+            if (pane == null)
+            {
+                throw new InvalidOperationException(nameof(AeX5xy2j) + ": no workbook pane to run " + macroName);
+            }
+            CancellationTokenSource cts = AekzwG ?? new CancellationTokenSource();
+            if (pane.Ae7jb3gq.Aej1qQz.Count == 0 && pane.Ae7jb3gq.Aeq0g0jQ.Count == 0)
+            {
+                await pane.AeKBJy(cts);
+            }
+
+            if (!string.Equals(macroName, "RefreshAll", StringComparison.OrdinalIgnoreCase))
+            {
+                return await pane.LoadAndRunAsync(macroName, cts);
+            }
+
+            string errors = await pane.Aeb0gj(ignoreErrors, cts);
+            if (!string.IsNullOrEmpty(errors) && !ignoreErrors)
+            {
+                return errors;
+            }
+            foreach (string name in pane.Ae7jb3gq.Aeqqyw())
+            {
+                if (cts.IsCancellationRequested)
+                {
+                    break;
+                }
+                string result = await pane.LoadAndRunAsync(name, cts);
+                if (!string.IsNullOrEmpty(result))
+                {
+                    errors = string.IsNullOrEmpty(errors) ? "!" + name + ": " + result : errors + Environment.NewLine + "!" + name + ": " + result;
+                    if (!ignoreErrors)
+                    {
+                        break;
+                    }
+                }
+            }
+            return errors;
+        }
+
+        #endregion
+
         #region the pane's pivot and command state (raldaDex.paneWin.cs: Aeqbx, AejW7v9j, Ae5q2xJb)
 
         /// <summary>
@@ -537,7 +591,7 @@ namespace PririTia
         internal AePivotView PivotView1;
         internal AeGroupingBar GroupingBar1 = new AeGroupingBar();
         internal AeGroupingBar GroupingBar2 = new AeGroupingBar();
-        internal System.Windows.Controls.ListBox InterResultsList = new System.Windows.Controls.ListBox();
+        internal AeResultsList InterResultsList = new AeResultsList();
     }
 
     /// <summary>A pivot view: its data, columns and layout.</summary>
@@ -549,6 +603,16 @@ namespace PririTia
 
         /// <summary>The layout to keep across a reload.</summary>
         internal PivotViewData GetPersistData() => new PivotViewData { PivotView = Layout };
+    }
+
+    /// <summary>The pivot page's list of interim results, on its dispatcher.</summary>
+    internal class AeResultsList
+    {
+        internal List<object> Items = new List<object>();
+        internal System.Windows.Threading.Dispatcher Dispatcher => System.Windows.Threading.Dispatcher.CurrentDispatcher;
+
+        /// <summary>Takes the input focus; true when there are results to focus.</summary>
+        internal bool Focus() => Items.Count > 0;
     }
 
     internal class AeGroupingBar

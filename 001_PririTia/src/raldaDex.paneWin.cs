@@ -16,7 +16,6 @@ using System.Windows.Media;
 using Brushes = System.Windows.Media.Brushes;
 using ExcelDna.Integration.CustomUI;
 using System.Runtime;
-using Syncfusion.Blazor.Grids;
 #pragma warning disable IDE0090
 #pragma warning restore AD0001
 
@@ -1277,7 +1276,7 @@ namespace PririTia
             {
                 // The cut length comes from the first of g[634] to g[637] that also prefixes the
                 // command. If none does, the cut is 0 and the whole command follows g[140].
-                return [raldaDex.g[140] + command[command.StartsWith(raldaDex.g[634], StringComparison.OrdinalIgnoreCase) ? raldaDex.g[140].Length : (command.StartsWith(raldaDex.g[635], StringComparison.OrdinalIgnoreCase)) ? raldaDex.g[175].Length : (command.StartsWith(raldaDex.g[636], StringComparison.OrdinalIgnoreCase)) ? raldaDex.g[177].Length : (command.StartsWith(raldaDex.g[637], StringComparison.OrdinalIgnoreCase)) ? raldaDex.g[171].Length : 0..]];
+                return [raldaDex.g[140] + command[(command.StartsWith(raldaDex.g[634], StringComparison.OrdinalIgnoreCase) ? raldaDex.g[140].Length : (command.StartsWith(raldaDex.g[635], StringComparison.OrdinalIgnoreCase)) ? raldaDex.g[175].Length : (command.StartsWith(raldaDex.g[636], StringComparison.OrdinalIgnoreCase)) ? raldaDex.g[177].Length : (command.StartsWith(raldaDex.g[637], StringComparison.OrdinalIgnoreCase)) ? raldaDex.g[171].Length : 0)..]];
             }
             else if (command.StartsWith(raldaDex.g[638], StringComparison.OrdinalIgnoreCase))
             {
