@@ -289,6 +289,27 @@ namespace PririTia
         /// </summary>
         private Task<string> AeqzxW(bool isTableMode, string command, CancellationTokenSource cts) => Ae5hzd6s(command, cts);
 
+        /// <summary>Runs a stored macro by name in this (child) pane (LoadAndRunAsync).</summary>
+        internal Task<string> AeJzkz(string macroName, CancellationTokenSource cts) => LoadAndRunAsync(macroName, cts);
+
+        /// <summary>
+        /// The exec step's target: a file or address opened with the program the system has for
+        /// it. Returns null, or "!" and the reason it could not be opened.
+        /// </summary>
+        private async Task<string> AeJB1kq(string target)
+        {
+            try
+            {
+                using System.Diagnostics.Process process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(target) { UseShellExecute = true });
+                await Task.Delay(50);
+                return null;
+            }
+            catch (Exception ex)
+            {
+                return "!" + ex.Message;
+            }
+        }
+
         /// <summary>Replays the loaded steps up to the given index (AeZzb).</summary>
         internal Task<string> AeJ1jy(int index, CancellationTokenSource cts) => AeZzb(index, cts);
 
