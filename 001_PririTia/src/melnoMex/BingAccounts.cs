@@ -1,4 +1,3 @@
-using aeConnector;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
