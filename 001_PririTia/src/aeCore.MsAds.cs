@@ -189,5 +189,112 @@ namespace PririTia
         internal static bool aeOpenURL(string url) => OpenUrl(url);
 
         #endregion
+
+        #region tables and names
+
+        /// <summary>Table (list-based) holding an error or status message (ErrorFrame).</summary>
+        internal static Ae9x5wz4q AeJz2q8k(string err) => ErrorFrame(err);
+
+        /// <summary>
+        /// Display name from snake case, for example "ad_group.name" becomes "Ad Group/Name".
+        /// </summary>
+        internal static string AeqBYX(string text)
+        {
+            if (text == null) { return null; }
+            if (text.Length < 2) { return text.ToUpper(); }
+            var result = new System.Text.StringBuilder();
+            result.Append(char.ToUpperInvariant(text[0]));
+            bool upperNext = false;
+            for (int i = 1; i < text.Length; ++i)
+            {
+                char ch = text[i];
+                if (ch == '_')
+                {
+                    result.Append(' ');
+                    upperNext = true;
+                }
+                else if (ch == '.')
+                {
+                    result.Append('/');
+                    upperNext = true;
+                }
+                else if (upperNext)
+                {
+                    upperNext = false;
+                    result.Append(char.ToUpperInvariant(ch));
+                }
+                else
+                {
+                    result.Append(ch);
+                }
+            }
+            return result.ToString();
+        }
+
+        /// <summary>Separator between a report name and a filter name.</summary>
+        internal const string _cColon = ":";
+
+        #endregion
+
+        #region other names of the add-in's own members
+
+        /// <summary>Separator the messages put before an exception text (AeKYKV).</summary>
+        internal static string Separator => AeKYKV;
+
+        internal static string newLine => AeKYKV;
+
+        internal static string DecryptString(string text) => AeX7v1b1b(text);
+
+        /// <summary>The page windows open now, by page address (Ae8v7jXq).</summary>
+        internal static Dictionary<string, PopupWindow> popups => Ae8v7jXq;
+
+        internal static Dictionary<string, PopupWindow> Wizards => Ae8v7jXq;
+
+        /// <summary>True on the add-in's main (Excel) context; else the code awaits the context below.</summary>
+        internal static bool IsOnMainThread => Ae8xbQZ;
+
+        internal static bool IsExcelThread => Ae8xbQZ;
+
+        internal static bool IsOnUiContext => Ae8xbQZ;
+
+        internal static bool IsOnUiThread => Ae8xbQZ;
+
+        internal static bool IsStandalone => Ae8xbQZ;
+
+        internal static bool IsWinForms => Ae8xbQZ;
+
+        internal static bool isMultithreaded => !Ae8xbQZ;
+
+        internal static bool TokenBusy => !Ae8xbQZ;
+
+        internal static SynchronizationContext MainContext => Ae6k6q7zK;
+
+        internal static SynchronizationContext MainThreadContext => Ae6k6q7zK;
+
+        internal static SynchronizationContext ExcelContext => Ae6k6q7zK;
+
+        internal static SynchronizationContext UiContext => Ae6k6q7zK;
+
+        internal static SynchronizationContext SyncContext => Ae6k6q7zK;
+
+        internal static SynchronizationContext mainSyncContext => Ae6k6q7zK;
+
+        internal static SynchronizationContext Token => Ae6k6q7zK;
+
+        /// <summary>The activity log (Ae5vj1jK.AeJ3y3jJ) under the names the connectors use.</summary>
+        internal static ActivityLog Logger { get; } = new ActivityLog();
+
+        internal static ActivityLog LogProvider => Logger;
+
+        internal static ActivityLog usage => Logger;
+
+        internal sealed class ActivityLog
+        {
+            internal void Log(string message) => Ae5vj1jK.AeJ3y3jJ(message);
+
+            internal void EventLog(string message) => Ae5vj1jK.AeJ3y3jJ(message);
+        }
+
+        #endregion
     }
 }

@@ -48,7 +48,7 @@ namespace PririTia.cyraRa
 				{
 					connection = AexKBX.Aeqxbq();
 				}
-				string accessToken = await AexKBX.AeYqk(connection, allowErrors: false, cts);
+				string accessToken = await AexKBX.AeYqk(connection, false, cts);
 				// Without a token no request is attempted, and the error names the connection that
 				// failed.
 				if (string.IsNullOrEmpty(accessToken))
@@ -389,7 +389,7 @@ namespace PririTia.cyraRa
 								// replies are appended through AejyxV.
 								if (table.Ae8kk0kq == 0)
 								{
-									table = new aeTable(obj, headers: true);
+									table = new aeTable(obj, true);
 								}
 								else
 								{

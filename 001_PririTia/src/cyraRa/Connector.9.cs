@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using raldaDex;
+
 using System.Windows.Forms;
 using ExcelDna.Integration;
 using System.Threading;

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+
+namespace PririTia.quameMex
+{
+    /// <summary>
+    /// Argument editor the Facebook editor chooser (Connector.ChangeOperationFunction) opens; OK
+    /// returns the edited lines.
+    /// </summary>
+    internal class LeadGenForm : FunctionArgumentsForm
+    {
+        internal LeadGenForm(Connector ae, List<string> arguments) : base(arguments)
+        {
+            Text = "Lead Gen Forms";
+        }
+    }
+
+    /// <summary>
+    /// Argument editor the Facebook editor chooser (Connector.ChangeOperationFunction) opens; OK
+    /// returns the edited lines.
+    /// </summary>
+    internal class LeadSearch : FunctionArgumentsForm
+    {
+        internal LeadSearch(Connector ae, List<string> arguments) : base(arguments)
+        {
+            Text = "Leads";
+        }
+    }
+
+    /// <summary>
+    /// Argument editor the Facebook editor chooser (Connector.ChangeOperationFunction) opens; OK
+    /// returns the edited lines.
+    /// </summary>
+    internal class RunReportSearch : FunctionArgumentsForm
+    {
+        internal RunReportSearch(Connector ae, List<string> arguments) : base(arguments)
+        {
+            Text = "Run Report";
+        }
+    }
+}
