@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web.Virtualization;
 using Microsoft.AspNetCore.Components.Web;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.AspNetCore.Components;
@@ -8,7 +9,6 @@ using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Buttons;
 using System.Collections.ObjectModel;
-using Syncfusion.Blazor.Grids;
 using System.ComponentModel;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using System.Collections.Generic;
-using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.DropDowns;
-using Syncfusion.Blazor.Data;
 
 namespace PririTia.melnoMex
 {

@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Syncfusion.Blazor.DropDowns;
 using SelectionMode = Syncfusion.Blazor.DropDowns.SelectionMode;

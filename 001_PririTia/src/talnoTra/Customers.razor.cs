@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
+using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Inputs;

@@ -1,4 +1,3 @@
-using raldaDex;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.Inputs;
 using System;

@@ -1,5 +1,4 @@
 using PririTia.talnoTra;
-using PririTia.zendeLix;
 using Syncfusion.Blazor.DropDowns;
 using System.Security.Cryptography;
 using System.Text;

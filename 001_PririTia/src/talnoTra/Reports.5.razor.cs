@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.DropDowns;
-using Syncfusion.Blazor.Grids;
 using System.Runtime.ExceptionServices;
 
 namespace PririTia.talnoTra;

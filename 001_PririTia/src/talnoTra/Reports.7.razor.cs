@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Microsoft.JSInterop;
-using Syncfusion.Blazor.Grids;
 using System.Dynamic;
 using System.Text.Json;
 

@@ -1,11 +1,6 @@
-    using PririTia.briroDex;
-    using PririTia.raldaDex;
-    using PririTia.priteRo;
     using Microsoft.AspNetCore.Components;
     using Microsoft.AspNetCore.Components.Web;
-    using Syncfusion.Blazor.Data;
     using Syncfusion.Blazor.DropDowns;
-    using Syncfusion.Blazor.Grids;
     using System.Runtime.ExceptionServices;
     using System.Text.Json;
 

@@ -1,5 +1,3 @@
-using PririTia.aeCSdkLicense.aeConnector;
-using PririTia.aeCSdkMarketo.ae0Rest;
 using ExcelDna.Integration;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.WebView;

@@ -1,4 +1,3 @@
-using PririTia.raldaDex;
 
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
@@ -9,8 +8,6 @@ using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.Navigations;
-using Syncfusion.Blazor.Grids;
-using Syncfusion.Blazor.Lists;
 
 using System;
 using System.Linq;
@@ -20,11 +17,10 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Collections.Generic;
 
-using static PririTia.talnoTra.aePack;
 
 namespace PririTia.talnoTra;
 
-using static raldaDex;
+using static PririTia.aeCore;
 
 [Route("/bingads/reports")]
 public partial class Reports : ComponentBase

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia.talnoTra
+{
+    /// <summary>
+    /// The Microsoft Advertising connector as its pages and the engine's connector step reach it:
+    /// the editor entry (AeQxkV), the argument lines handed to the report page, the customer,
+    /// account, campaign and ad-group lists of a signed-in account and the column catalogue of a
+    /// report type. Requests go to the API address of the token store (BingAdsOAuth.ApiUrl, a
+    /// hidden string) with the service's operation paths and field names.
+    /// </summary>
+    internal partial class Connector
+    {
+        /// <summary>The most recently constructed connector.</summary>
+        internal static Connector AeV1wGg;
+
+        /// <summary>The pane whose step the connector serves.</summary>
+        internal static Ae4kwVq AeX8y3b7j { get; set; }
+
+        /// <summary>Argument lines of the step being edited, read by the report page when it opens.</summary>
+        internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
+
+        internal static List<string> popParams => Ae3j2qZZ;
+
+        public Connector()
+        {
+            AeV1wGg = this;
+        }
+
+        public Connector(Ae4kwVq AevGZ6w)
+        {
+            AeV1wGg = this;
+            AeX8y3b7j = AevGZ6w;
+        }
+
+        /// <summary>
+        /// Editor entry of the engine's connector step: keeps the arguments for the page and opens
+        /// the page the selector names; the page's lines come back (the arguments unchanged when
+        /// cancelled).
+        /// </summary>
+        public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
+            Ae3j2qZZ = Ae8kg5g5y ?? new List<string>();
+            return await AeX8y3b7j.Aeq4y6bj(AeVY0kJ, Ae3j2qZZ, cts);
+        }
+
+        #region lists of the signed-in account
+
+        /// <summary>Customers the account can reach: id to name.</summary>
+        internal static Task<Dictionary<string, string>> Ae6k5zx(string account, CancellationTokenSource cts)
+            => AeQueryList(account, null, null, "CustomerManagement/v13/CustomersInfo/Query", "{\"CustomerNameFilter\":\"\",\"TopN\":1000}", "CustomersInfo", cts);
+
+        /// <summary>Ad accounts of a customer: id to name.</summary>
+        internal static Task<Dictionary<string, string>> AexXZ(string account, string customerId, CancellationTokenSource cts)
+            => AeQueryList(account, customerId, null, "CustomerManagement/v13/AccountsInfo/Query", "{\"CustomerId\":" + JsonSerializer.Serialize(customerId) + ",\"OnlyParentAccounts\":false}", "AccountsInfo", cts);
+
+        /// <summary>Campaigns of an ad account: id to name.</summary>
+        internal static Task<Dictionary<string, string>> Ae2wk(string account, string customerId, string accountId, CancellationTokenSource cts)
+            => AeQueryList(account, customerId, accountId, "CampaignManagement/v13/Campaigns/QueryByAccountId", "{\"AccountId\":" + JsonSerializer.Serialize(accountId) + "}", "Campaigns", cts);
+
+        /// <summary>Ad groups of a campaign: id to name.</summary>
+        internal static Task<Dictionary<string, string>> AeWx(string account, string customerId, string accountId, string campaignId, CancellationTokenSource cts)
+            => AeQueryList(account, customerId, accountId, "CampaignManagement/v13/AdGroups/QueryByCampaignId", "{\"CampaignId\":" + JsonSerializer.Serialize(campaignId) + "}", "AdGroups", cts);
+
+        /// <summary>
+        /// Posts one query with the account's token and reads the Id and Name of each entry of the
+        /// reply's list. An account without a token, an error reply or a cancelled call gives an
+        /// empty list.
+        /// </summary>
+        private static async Task<Dictionary<string, string>> AeQueryList(string account, string customerId, string accountId, string operation, string body, string listName, CancellationTokenSource cts)
+        {
+            Dictionary<string, string> result = new Dictionary<string, string>();
+            if (cts.IsCancellationRequested || string.IsNullOrEmpty(account)) { return result; }
+            if (account.StartsWith('*')) { account = account.Substring(1); }
+            string token = await BingAdsOAuth.GetTokenAsync(account, false, cts);
+            if (string.IsNullOrEmpty(token)) { return result; }
+            NameValueCollection headers = new NameValueCollection();
+            if (!string.IsNullOrEmpty(customerId)) { headers.Add("CustomerId", customerId); }
+            if (!string.IsNullOrEmpty(accountId)) { headers.Add("CustomerAccountId", accountId); }
+            string response = await raldaDex.Ae8kBjz("POST", BingAdsOAuth.ApiUrl + operation, token, headers, "application/json", body, false, 100, cts);
+            if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return result; }
+            try
+            {
+                using (JsonDocument document = JsonDocument.Parse(response))
+                {
+                    if (document.RootElement.ValueKind == JsonValueKind.Object && document.RootElement.TryGetProperty(listName, out JsonElement list) && list.ValueKind == JsonValueKind.Array)
+                    {
+                        foreach (JsonElement entry in list.EnumerateArray())
+                        {
+                            if (entry.ValueKind == JsonValueKind.Object && entry.TryGetProperty("Id", out JsonElement id))
+                            {
+                                string key = id.ToString();
+                                string name = entry.TryGetProperty("Name", out JsonElement n) ? n.ToString() : key;
+                                if (!result.ContainsKey(key)) { result.Add(key, name); }
+                            }
+                        }
+                    }
+                }
+            }
+            catch (JsonException) { }
+            return result;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Column catalogue of a report type, read from the file of that name in the settings
+        /// folder: one column per line (row 0 is the header) with its name, label and kind.
+        /// Null when the type has no catalogue.
+        /// </summary>
+        internal List<Aex9kyk> AeXjyQ(string reportType)
+        {
+            if (string.IsNullOrEmpty(reportType)) { return null; }
+            List<List<string>> lists = raldaDex.AeYwb(raldaDex.AeJY4wg(raldaDex.AeqWGJ, reportType));
+            if (lists.Count < 3) { return null; }
+            List<Aex9kyk> columns = new List<Aex9kyk>();
+            for (int i = 1; i < lists[0].Count; i++)
+            {
+                if (!string.IsNullOrEmpty(lists[0][i]))
+                {
+                    columns.Add(new Aex9kyk { name = lists[0][i], Ae8x3vxQ = lists[1][i] ?? lists[0][i], Ae6kW4yV = lists[2][i] });
+                }
+            }
+            return columns;
+        }
+    }
+}

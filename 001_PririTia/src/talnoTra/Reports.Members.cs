@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components;
+using Syncfusion.Blazor.DropDowns;
+
+namespace PririTia.talnoTra
+{
+    /// <summary>
+    /// State and helpers of the Microsoft Advertising report page that its pieces use and that the
+    /// page's markup (not in the source) declared. Several pieces reach the same job under the
+    /// name of their own version; those names forward to the page's member here.
+    /// </summary>
+    public partial class Reports
+    {
+        #region page and popup
+
+        [Inject]
+        private NavigationManager nm { get; set; }
+
+        /// <summary>Address of this page, the key of its popup window.</summary>
+        private string Ae2bQx9w;
+
+        /// <summary>The popup window hosting this page: its cancellation source, argument lines and close.</summary>
+        private PopupWindow Ae6v8vW0z;
+
+        /// <summary>The argument lines of the step being edited; rebuilt by AeJQ7k3j on OK.</summary>
+        private List<string> Aek1kXb = new List<string>();
+
+        /// <summary>The page's idle description; the status line returns to it after each action.</summary>
+        private string description = string.Empty;
+
+        /// <summary>Status line.</summary>
+        private string Ae1j1bbW;
+
+        /// <summary>Entry of the campaign and ad-group lists that stands for "no filter".</summary>
+        private readonly string AeVwG1k = string.Empty;
+
+        #endregion
+
+        #region backing fields of the page's properties
+
+        private bool AeV6jx2z;
+        private bool Ae1yQb;
+        private bool AekVy;
+        private bool Ae9g3kJ;
+        private string Aeqxyv;
+        private string AejGZW;
+        private string AeQxGb;
+        private string AeQJ9qj;
+        private string AejGQJ;
+        private string AeQV8kj;
+        private string AeJbGz;
+        private string AeXWw;
+        private string AeY8g;
+        private string AeQ1x9wq;
+        private string AeXW2b;
+        private string Aej8jgJ;
+        private DateTime? Aey8xK;
+        private string AeXQK;
+        private string Aeq4x9gY;
+        private string Ae9vKW;
+        private string Ae8jVQ;
+        private string Ae5jYZJ;
+        private DateTime? Ae2gvY;
+        private string Ae8k5b5k;
+        private string AeqyJy;
+
+        #endregion
+
+        #region selections
+
+        /// <summary>Account (token) the report is read with.</summary>
+        private string Ae5k6wX0q;
+        /// <summary>Customer id, ad account id, campaign id and ad group id.</summary>
+        private string Ae2x0yBX;
+        private string Aexk5xG;
+        private string AexyBq;
+        private string Ae5k3zW5w;
+        /// <summary>Reference text of the cell the campaign/ad group filter is read from.</summary>
+        private string AeX6jzX;
+        private string AeqYBZ;
+        private string AeQ3vXq;
+        private string AejG6zg;
+        /// <summary>Output option line (g[4887]) and the sheet it names (g[4870]).</summary>
+        private string AeBbZ;
+        private string Aexkq2j;
+        /// <summary>Report option switches set per report type by LoadReportColumns.</summary>
+        private bool Ae5q1vB4x = true;
+        private bool AeJvBY = true;
+        private bool AejYBy = true;
+        /// <summary>0 for a preset time period, else custom ranges.</summary>
+        private int AeqBYz { get => TimePeriodMode; set => TimePeriodMode = value; }
+
+        /// <summary>Selected sort field (by label) and its direction for a new header line.</summary>
+        private string Ae2v3yY;
+        private string Ae3k8xZ;
+
+        private Item AeB8z;
+        private Item AeqjK;
+        private string[] AeYgj;
+
+        /// <summary>Account names of the token store, customers, ad accounts, campaigns and ad groups.</summary>
+        private List<string> Ae4jG9jB = new List<string>();
+        private ObservableCollection<Item> AeJgw2x = new ObservableCollection<Item>();
+        private ObservableCollection<Item> Aejy5qg = new ObservableCollection<Item>();
+        private ObservableCollection<Item> Ae5jgvG = new ObservableCollection<Item>();
+        private ObservableCollection<Item> Aex3q1yW = new ObservableCollection<Item>();
+
+        /// <summary>Columns of the report type (Connector.AeXjyQ), the available segment and metric
+        /// columns, the chosen segments and metrics, the query parameter and header lines.</summary>
+        private List<Aex9kyk> Ae9k9kx9w = new List<Aex9kyk>();
+        private ObservableCollection<Item> AeKGJ = new ObservableCollection<Item>();
+        private ObservableCollection<Item> AeYbY = new ObservableCollection<Item>();
+        private ObservableCollection<Item> AeGzJ = new ObservableCollection<Item>();
+        private ObservableCollection<Item> AeQx3q1y = new ObservableCollection<Item>();
+        private List<string> AeQ6bXG = new List<string>();
+        private List<string> AeJzXY = new List<string>();
+
+        /// <summary>The list boxes and the drop-down of the markup (@ref).</summary>
+        private SfListBox<string[], Item> Ae0yXq;
+        private SfListBox<string[], Item> AeQZw4q;
+        private SfListBox<string[], string> Ae0qyxq;
+        private SfListBox<string[], string> Ae3q3k4zq;
+        private SfDropDownList<string, Item> AeB9jK;
+
+        /// <summary>The report types the page offers (Aeqj2bY), as the code names them.</summary>
+        private ObservableCollection<Item> Ae0qzyk = new ObservableCollection<Item>();
+        private List<ReportType> Ae8xxb1v => new List<string> { raldaDex.g[1464], raldaDex.g[1510], raldaDex.g[1519], raldaDex.g[4939], raldaDex.g[4946], raldaDex.g[4950] }
+            .Select(id => new ReportType { Id = id, Name = raldaDex.AeqBYX(id) }).ToList();
+
+        private class ReportType
+        {
+            internal string Id { get; set; }
+            internal string Name { get; set; }
+        }
+
+        /// <summary>The preset time periods (the primary date ranges of AeJQ7k3j) the three period
+        /// selectors accept when a saved step is restored.</summary>
+        private List<string> Ae0q2q0jG => new List<string> { raldaDex.g[423], raldaDex.g[424], raldaDex.g[2211], raldaDex.g[4879], raldaDex.g[4880], raldaDex.g[2217] };
+        private List<string> Ae9g3g8z => Ae0q2q0jG;
+        private List<string> AeQk7kW => Ae0q2q0jG;
+
+        #endregion
+
+        #region sign-in panel
+
+        /// <summary>Colours and texts of the two sign-in steps, the sign-in address and the name box.</summary>
+        private string Ae4wQ;
+        private bool AeXJw;
+        private string Ae4j3x7qQ;
+        private string Aewj;
+        private bool AeXJg;
+        private string Ae1kz9z;
+        private bool AeQKqY;
+        private Dictionary<string, string> Ae3qzG2y = new Dictionary<string, string>();
+        private CancellationTokenSource AekzWv;
+        private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
+        private int[] AeJ7b2v1z = new int[1];
+
+        #endregion
+
+        #region the step's argument lines ("set name=value")
+
+        internal bool Ae3jx8y3v(string name)
+        {
+            foreach (string line in Aek1kXb)
+            {
+                if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>The first matching line decides: true only when it ends with g[175].</summary>
+        internal bool AeJw0q1j(string name)
+        {
+            foreach (string line in Aek1kXb)
+            {
+                if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
+                    return line.EndsWith(raldaDex.g[175]);
+            }
+            return false;
+        }
+
+        /// <summary>Value after the first '=' of the first matching line, or null.</summary>
+        internal string Ae6j2v3wq(string name)
+        {
+            foreach (string line in Aek1kXb)
+            {
+                if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
+                    return line.Substring(line.IndexOf(EqualsSign) + 1);
+            }
+            return null;
+        }
+
+        /// <summary>Values of every matching line, in order.</summary>
+        internal List<string> Aej1w4qq(string name)
+        {
+            List<string> values = new List<string>();
+            foreach (string line in Aek1kXb)
+            {
+                if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
+                    values.Add(line.Substring(line.IndexOf(EqualsSign) + 1));
+            }
+            return values;
+        }
+
+        /// <summary>A date value of the step (written yyyy-MM-dd by AeJQ7k3j), or null.</summary>
+        private DateTime? AeJW4qZ(string name)
+        {
+            string value = Ae6j2v3wq(name);
+            if (!string.IsNullOrEmpty(value) && DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date))
+                return date;
+            if (!string.IsNullOrEmpty(value) && DateTime.TryParse(value, out date))
+                return date;
+            return null;
+        }
+
+        /// <summary>Empties the query parameter and header lines before a saved step refills them.</summary>
+        private void Aeqw3vY()
+        {
+            AeQ6bXG.Clear();
+            AeJzXY.Clear();
+        }
+
+        #endregion
+
+        #region other names of the page's own members
+
+        private Task AeQZj1y(CancellationTokenSource cts) => LoadCustomersAsync(cts);
+
+        private Task AeGqv(CancellationTokenSource cts) => LoadAccountsAsync(cts);
+
+        private Task AeQZj8b(CancellationTokenSource cts) => LoadCampaignsAsync(cts);
+
+        private Task Ae5qGxG(string value, CancellationTokenSource cts) => ChangeTokenTaskAsync(value, cts);
+
+        private Task Aejq1jg(string value, CancellationTokenSource cts) => ChangeTokenTaskAsync(value, cts);
+
+        private Task AeJX9q1g(string value, CancellationTokenSource cts) => ChangeAccountTaskAsync(value, cts);
+
+        private Task Aeq7zQG(List<string> parameters, CancellationTokenSource cts) => LoadSelectionsAsync(parameters, cts);
+
+        private string AeJZvz() => LoadTokenTasks();
+
+        private Task<string> AexXw1v(CancellationTokenSource cts) => WaitForMainWindowAsync(cts);
+
+        private Task<List<Item>> AeK5xV() => AeQVZ8v();
+
+        private Task<List<string>> AeY8wg() => Ae2yG5atluKD();
+
+        private Task<List<string>> AevWv() => GetDataListAsync();
+
+        /// <summary>A campaign chosen in the list loads its ad groups.</summary>
+        private async void AeqqGj(string value)
+        {
+            try
+            {
+                AexyBq = value;
+                await LoadAdGroupsAsync(Ae6v8vW0z.AebQxk);
+            }
+            catch (Exception ex)
+            {
+                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            }
+        }
+
+        #endregion
+    }
+
+    /// <summary>A report column as the Microsoft Advertising page lists it: name, label and kind.</summary>
+    internal class Aex9kyk : ReportField
+    {
+        internal string Ae8x3vxQ { get => DisplayName; set => DisplayName = value; }
+
+        internal string Ae6kW4yV { get => Type; set => Type = value; }
+    }
+}
