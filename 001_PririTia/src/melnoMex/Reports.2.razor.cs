@@ -1,8 +1,6 @@
-using PririTia.Macro;
 using Microsoft.AspNetCore.Components;
 using System;
 using System.Threading.Tasks;
-using PririTia.Macro.Utilities;
 using Syncfusion.Blazor.DropDowns;
 
 namespace PririTia.melnoMex

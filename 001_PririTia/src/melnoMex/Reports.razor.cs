@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Web;
 using ExcelDna.Integration;
 using Microsoft.AspNetCore.Components;
-using static PririTia.Connector.XlCommon;
 
 namespace PririTia.melnoMex {
     public partial class Reports {

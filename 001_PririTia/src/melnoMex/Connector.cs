@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia.melnoMex
+{
+    /// <summary>
+    /// The Bing Webmaster connector as its report page and the engine's connector step reach it:
+    /// the editor entry (AeQxkV), the argument lines handed to the page, and the sites of an
+    /// account key.
+    /// </summary>
+    internal partial class Connector
+    {
+        /// <summary>The most recently constructed connector.</summary>
+        internal static Connector AeV1wGg = new Connector();
+
+        /// <summary>The pane whose step the connector serves.</summary>
+        internal static Ae4kwVq AeX8y3b7j { get; set; }
+
+        /// <summary>Argument lines of the step being edited, read by the report page when it opens.</summary>
+        internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
+
+        internal static List<string> FunctionArguments => Ae3j2qZZ;
+
+        /// <summary>Service address of the Bing Webmaster API (JSON endpoint).</summary>
+        internal static string AeXkw1v = "https://ssl.bing.com/webmaster/api.svc/json/";
+
+        public Connector()
+        {
+        }
+
+        public Connector(Ae4kwVq AevGZ6w)
+        {
+            AeV1wGg = this;
+            AeX8y3b7j = AevGZ6w;
+        }
+
+        /// <summary>
+        /// Editor entry of the engine's connector step: keeps the arguments for the page and opens
+        /// the page the selector names; the page's lines come back.
+        /// </summary>
+        public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
+            Ae3j2qZZ = Ae8kg5g5y ?? new List<string>();
+            return await AeX8y3b7j.Aeq4y6bj(AeVY0kJ, Ae3j2qZZ, cts);
+        }
+
+        /// <summary>
+        /// Sites registered for the account key (GetUserSites); an unknown key, an error reply or a
+        /// cancelled call gives an empty list.
+        /// </summary>
+        internal async Task<List<string>> Aej4x4wj(string account, CancellationTokenSource cts)
+        {
+            List<string> sites = new List<string>();
+            if (cts.IsCancellationRequested || string.IsNullOrEmpty(account)) { return sites; }
+            string key = await BingAccounts.GetTokenAsync(account, false, cts);
+            if (string.IsNullOrEmpty(key)) { return sites; }
+            string response = await raldaDex.Ae8kBjz("GET", AeXkw1v + "GetUserSites?apikey=" + raldaDex.AeX7v1b1b(key), null, null, "application/json", null, false, 100, cts);
+            if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return sites; }
+            try
+            {
+                using (JsonDocument document = JsonDocument.Parse(response))
+                {
+                    if (document.RootElement.ValueKind == JsonValueKind.Object && document.RootElement.TryGetProperty("d", out JsonElement list) && list.ValueKind == JsonValueKind.Array)
+                    {
+                        foreach (JsonElement site in list.EnumerateArray())
+                        {
+                            if (site.ValueKind == JsonValueKind.Object && site.TryGetProperty("Url", out JsonElement url) && !sites.Contains(url.ToString()))
+                            {
+                                sites.Add(url.ToString());
+                            }
+                        }
+                    }
+                }
+            }
+            catch (JsonException) { }
+            return sites;
+        }
+    }
+}
