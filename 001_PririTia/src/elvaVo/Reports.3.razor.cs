@@ -1,7 +1,3 @@
-using elvaVo.Service;
-using raldaDex;
-using raldaDex.Connector;
-using raldaDex.Helper;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.DropDowns;
 using System;

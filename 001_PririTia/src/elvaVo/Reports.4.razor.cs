@@ -1,6 +1,4 @@
-using PririTia.aeConnectorDigitalReporting;
 using PririTia.elvaVo;
-using PririTia.aeConnectorPlugin;
 using System;
 using System.Collections.Generic;
 using System.Threading;

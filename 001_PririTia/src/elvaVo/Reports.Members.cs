@@ -1,0 +1,404 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components;
+using Syncfusion.Blazor.DropDowns;
+
+namespace PririTia.elvaVo
+{
+    /// <summary>
+    /// State and helpers of the LinkedIn Ads report page that its pieces use and that the page's
+    /// markup (not in the source) declared. Reports.razor.cs (the OK handler and line builder)
+    /// reaches the page under the names of another version (Params, JsonData, AccountId, …);
+    /// those names join the page's own members here.
+    /// </summary>
+    public partial class Reports
+    {
+        #region page, popup and busy state
+
+        [Inject]
+        private NavigationManager nm { get; set; }
+
+        private string Ae2bQx9w;
+
+        /// <summary>The popup window hosting this page.</summary>
+        private PopupWindow Ae6v8vW0z;
+
+        /// <summary>The argument lines of the step being edited.</summary>
+        private List<string> Aek1kXb = new List<string>();
+
+        /// <summary>The page's idle description; the status line returns to it after each action.</summary>
+        private static readonly string description = string.Empty;
+
+        /// <summary>Status line.</summary>
+        private string Ae1j1bbW;
+
+        private bool isBusy;
+
+        internal bool IsBusy
+        {
+            get => isBusy;
+            set
+            {
+                isBusy = value;
+                OnPropertyChanged(nameof(IsBusy));
+            }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged([CallerMemberName] string name = null)
+        {
+            if (name != null)
+            {
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+            }
+        }
+
+        protected override void OnInitialized()
+        {
+            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            {
+                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
+                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+            }
+        }
+
+        #endregion
+
+        #region selections
+
+        /// <summary>Output sheet (g[4872]) and the reference / account of the report.</summary>
+        private string Aexkq2j;
+        private string Ae7xQYK;
+        private string Ae5k6wX0q;
+        private string AeQV7vv;
+        /// <summary>Ad account chosen in the list, its reference, and the campaign (group) filters.</summary>
+        private string Ae5q5kQG;
+        private string Aexk5xG;
+        private string AeXJx4k;
+        private string Aeqb4z0k = string.Empty;
+        private string AeQ9vX;
+        private string Ae0qv3k;
+        private string AeJg3xj;
+        /// <summary>Actions the chosen template sets for the custom and filter steps.</summary>
+        private string Aejqb;
+        private string Ae4x1vZ;
+
+        /// <summary>Date rules: preset mode (0) or start / duration / end rules.</summary>
+        private int AeqBYz;
+        private string Ae3kGQ;
+        private bool AeW9v1v;
+        private string AeJB6x1x;
+        private DateTime? AegQK;
+        private string AekQG;
+        private string Ae2qbz5v;
+        private bool AeV5vw;
+        private string Aey3q0z;
+        private string Ae8xK4q;
+        private bool Ae2qq8qy;
+        private string AeXzGW;
+        private DateTime? AeQqWx;
+        private string Aev6bg;
+        private string Ae0qGW4y;
+
+        private Item AeB8z;
+        private int[] AeJ7b2v1z = new int[1];
+
+        /// <summary>Account names of the token store, ad accounts, campaign groups, campaigns, creatives.</summary>
+        private List<string> Ae4jG9jB = new List<string>();
+        private ObservableCollection<Item> Aejy5qg = new ObservableCollection<Item>();
+        private ObservableCollection<Item> Ae5jgvG = new ObservableCollection<Item>();
+        private ObservableCollection<Item> Aex3q1yW = new ObservableCollection<Item>();
+        private ObservableCollection<Item> AeJgw2x = new ObservableCollection<Item>();
+
+        /// <summary>Available dimension and metric fields, chosen dimensions and metrics.</summary>
+        private ObservableCollection<Item> AeYbY = new ObservableCollection<Item>();
+        private ObservableCollection<Item> AeKGJ = new ObservableCollection<Item>();
+        private ObservableCollection<Item> AeGzJ = new ObservableCollection<Item>();
+        private ObservableCollection<Item> AeQx3q1y = new ObservableCollection<Item>();
+
+        /// <summary>The list boxes and the drop-down of the markup (@ref).</summary>
+        private SfListBox<string[], Item> Ae0yXq;
+        private SfListBox<string[], Item> AeQZw4q;
+        private SfDropDownList<string, Item> Ae3x1wy;
+
+        #endregion
+
+        #region sign-in panel
+
+        private string Ae4wQ;
+        private bool AeXJw;
+        private string Ae4j3x7qQ;
+        private string Aewj;
+        private bool AeXJg;
+        private string Ae1kz9z;
+        private bool AeQKqY;
+        private Dictionary<string, string> Ae3qzG2y = new Dictionary<string, string>();
+        private CancellationTokenSource AekzWv;
+        private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
+
+        /// <summary>
+        /// Signs an account in (or again, with its stored secret) through the sign-in panel and
+        /// returns the result map: the account under g[580], or an error under g[47].
+        /// </summary>
+        private async Task<Dictionary<string, string>> Aeqk4q0w(string accountName, string secret, CancellationTokenSource cts)
+        {
+            Dictionary<string, string> settings = AeKqqB.AeBw2w();
+            if (!settings.ContainsKey(raldaDex.g[46]))
+            {
+                return new Dictionary<string, string> { { raldaDex.g[47], raldaDex.g[4862] } };
+            }
+            AeQKqY = true;
+            try
+            {
+                await Ae5wbkeh(cts, settings, accountName, null);
+            }
+            finally
+            {
+                AeQKqY = false;
+            }
+            return Ae3qzG2y;
+        }
+
+        #endregion
+
+        #region lists
+
+        /// <summary>Reloads the account names of the store; the first one comes back without its '*'.</summary>
+        private string AeJZvz()
+        {
+            Ae4jG9jB.Clear();
+            List<string> names = AeKqqB.AeJKYX();
+            foreach (string name in names)
+            {
+                Ae4jG9jB.Add(name);
+            }
+            if (names.Count > 0)
+            {
+                return names[0].StartsWith('*') ? names[0].Substring(1) : names[0];
+            }
+            return null;
+        }
+
+        private static async Task AeFill(ObservableCollection<Item> list, Task<Dictionary<string, string>> query)
+        {
+            list.Clear();
+            Dictionary<string, string> result = await query;
+            foreach (string key in result.Keys)
+            {
+                list.Add(new Item(key, result[key]));
+            }
+        }
+
+        /// <summary>Ad accounts of the signed-in account.</summary>
+        private Task Ae3wZz(CancellationTokenSource cts)
+            => AeFill(Aejy5qg, Connector.AeQueryList(Ae5k6wX0q, "adAccounts?q=search", cts));
+
+        /// <summary>Campaign groups of the chosen ad account.</summary>
+        private Task AekY7x(CancellationTokenSource cts)
+            => AeFill(Ae5jgvG, Connector.AeQueryList(Ae5k6wX0q, "adAccounts/" + Ae5q5kQG + "/adCampaignGroups?q=search", cts));
+
+        /// <summary>Campaigns of the chosen ad account.</summary>
+        private Task Ae8qB(CancellationTokenSource cts)
+            => AeFill(Aex3q1yW, Connector.AeQueryList(Ae5k6wX0q, "adAccounts/" + Ae5q5kQG + "/adCampaigns?q=search", cts));
+
+        /// <summary>Creatives of the ad account chosen in the list (AeQ9vX, else the current one).</summary>
+        private Task Aebk(CancellationTokenSource cts)
+            => AeFill(AeJgw2x, Connector.AeQueryList(Ae5k6wX0q, "adAccounts/" + (AeQ9vX ?? Ae5q5kQG) + "/creatives?q=criteria", cts));
+
+        /// <summary>A typed ad account value: a reference is read from the workbook first.</summary>
+        private async Task<string> Ae5qGxG(string value, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested || string.IsNullOrEmpty(value)) return value;
+            AeXJx4k = value;
+            return await Ae6v8vW0z.AeVWX(value, cts);
+        }
+
+        /// <summary>A chosen or typed account: '*' is the default one, else the value is resolved; its ad accounts load.</summary>
+        private async Task Aejq1jg(string value, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested || string.IsNullOrEmpty(value)) return;
+            AeQV7vv = null;
+            if (value.StartsWith('*'))
+            {
+                Ae5k6wX0q = OAuthTokenManager.GetDefaultUser();
+            }
+            else
+            {
+                Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, cts);
+            }
+            await Ae3wZz(cts);
+        }
+
+        /// <summary>Asks the main window for a cell reference; an error text comes back, else null.</summary>
+        private async Task<string> AexXw1v(CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) return null;
+            string saved = Ae1j1bbW;
+            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            string response = await Ae6v8vW0z.Ae3qW3xQ(false, cts);
+            Ae1j1bbW = saved;
+            return !string.IsNullOrEmpty(response) && response.Contains('!') ? response : null;
+        }
+
+        /// <summary>Chosen metrics: the list box's items, else the kept list.</summary>
+        private async Task<List<Item>> Aejjj()
+        {
+            if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+            List<Item> items = AeQx3q1y.ToList();
+            if (AeQZw4q != null)
+            {
+                IEnumerable<Item> list = AeQZw4q.GetDataList();
+                items = list != null ? list.ToList() : new List<Item>();
+            }
+            return items;
+        }
+
+        /// <summary>Chosen dimensions: the list box's items, else the kept list.</summary>
+        private async Task<List<Item>> AeQVZ8v()
+        {
+            if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+            List<Item> items = AeGzJ.ToList();
+            if (Ae0yXq != null)
+            {
+                IEnumerable<Item> list = Ae0yXq.GetDataList();
+                items = list != null ? list.ToList() : new List<Item>();
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// Restores the page from a saved step's lines (in the form AeJQ7k3j/Validate writes them):
+        /// the account, the ad account and the chosen fields.
+        /// </summary>
+        private async Task Ae7qWKb(List<string> arguments, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) return;
+            Aek1kXb = arguments ?? new List<string>();
+            foreach (string line in Aek1kXb)
+            {
+                if (string.IsNullOrEmpty(line)) continue;
+                if (line.StartsWith(raldaDex.g[2824]))
+                {
+                    await Aejq1jg(line.Substring(raldaDex.g[2824].Length), cts);
+                }
+                else if (line.StartsWith(raldaDex.g[4872]))
+                {
+                    Aexkq2j = line.Substring(raldaDex.g[4872].Length);
+                }
+                else if (line.StartsWith(raldaDex.g[4884]))
+                {
+                    Aeqb4z0k = line.Substring(raldaDex.g[4884].Length);
+                    Ae5q5kQG = Aeqb4z0k;
+                }
+                else if (line.StartsWith(raldaDex.g[5611]))
+                {
+                    string field = line.Substring(raldaDex.g[5611].Length);
+                    Item item = new Item(field, Connector.Ae2qkGg(field));
+                    if (Connector.Ae9k9kx9w.TryGetValue(field, out string kind) && kind == raldaDex.g[6108]) AeQx3q1y.Add(item);
+                    else AeGzJ.Add(item);
+                }
+            }
+            if (!string.IsNullOrEmpty(Ae5q5kQG))
+            {
+                await AekY7x(cts);
+                await Ae8qB(cts);
+            }
+        }
+
+        #endregion
+
+        #region the other version's names (Reports.razor.cs)
+
+        /// <summary>The popup window as the other version's handlers use it.</summary>
+        private PopupParams Params => new PopupParams(this);
+
+        private sealed class PopupParams
+        {
+            private readonly Reports page;
+
+            internal PopupParams(Reports page)
+            {
+                this.page = page;
+            }
+
+            internal CancellationTokenSource TokenSource => page.Ae6v8vW0z.AebQxk;
+
+            internal List<string> JsonData
+            {
+                get => page.Ae6v8vW0z.AeJjWY;
+                set => page.Ae6v8vW0z.AeJjWY = value;
+            }
+
+            /// <summary>Hands the lines back and closes the popup.</summary>
+            internal Task GetMetaData() => page.Ae6v8vW0z.AeJJX0q();
+        }
+
+        /// <summary>Cancellable scope over the popup's source (AeKkv6k) under the other version's name.</summary>
+        private sealed class TokenScope : IDisposable
+        {
+            private readonly AeKkv6k scope;
+
+            internal TokenScope(CancellationTokenSource cts)
+            {
+                scope = new AeKkv6k(cts);
+            }
+
+            internal CancellationTokenSource TokenSource => scope.AebQxk;
+
+            public void Dispose() => scope.Dispose();
+        }
+
+        private string Description { get => Ae1j1bbW; set => Ae1j1bbW = value; }
+        private List<string> JsonData { get => Aek1kXb; set => Aek1kXb = value; }
+        private bool IsCustomReport => AeQKqY;
+        private Dictionary<string, string> ExportProgress => Ae3qzG2y;
+        private CancellationTokenSource HttpCancelTokenSource => AekzWv;
+
+        private string AccountId => Aexkq2j;
+        private string CampaignGroupId => Ae7xQYK;
+        private string CampaignGroupIds => Ae5k6wX0q;
+        private string CampaignId => AeXJx4k;
+        private string CampaignIds => Aeqb4z0k;
+        private ObservableCollection<Item> DataSource => AeGzJ;
+        private SfListBox<string[], Item> DataSourceBox => Ae0yXq;
+        private Task<List<Item>> GetMetricDataSource() => Aejjj();
+
+        private int DateRangeMode => AeqBYz;
+        private string SelectedDateRange => Ae3kGQ;
+        private bool UseStartDate => AeW9v1v;
+        private string StartDateType => AeJB6x1x;
+        private DateTime? StartDate => AegQK;
+        private string StartDateDaysAgo => AekQG;
+        private string StartDateExpression => Ae2qbz5v;
+        private bool UseDuration => AeV5vw;
+        private string DurationCount => Aey3q0z;
+        private string DurationUnit => Ae8xK4q;
+        private bool UseEndDate => Ae2qq8qy;
+        private string EndDateType => AeXzGW;
+        private DateTime? EndDate => AeQqWx;
+        private string EndDateDaysAgo => Aev6bg;
+        private string EndDateExpression => Ae0qGW4y;
+
+        /// <summary>Output locations of the account, campaign and creative ids, and of the report.</summary>
+        private string DefaultLoc = string.Empty;
+        private string AccountLoc = string.Empty;
+        private string CampaignIdLoc = string.Empty;
+        private string CreativeIdLoc = string.Empty;
+        private string OutputLoc;
+        private string SelectedTypeLoc;
+
+        private string SelectedDimension { get => AeQ9vX; set => AeQ9vX = value; }
+
+        private Task GetAccountRows(CancellationTokenSource cts) => Aebk(cts);
+
+        #endregion
+    }
+}
