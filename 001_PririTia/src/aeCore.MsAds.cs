@@ -168,19 +168,11 @@ namespace PririTia
 
         #endregion
 
-        #region help pages
-
-        /// <summary>Text added after a help page address; none unless set.</summary>
-        internal static string Aevjqx { get; set; } = string.Empty;
-
-        internal static string HelpUrlSuffix => Aevjqx;
+        #region help pages (Aevjqx and the other names in aeCore.Pages.cs)
 
         internal static string helpUrlSuffix => Aevjqx;
 
         internal static string aeqt => Aevjqx;
-
-        /// <summary>Opens a help page in the browser (OpenUrl).</summary>
-        internal static bool Aex9g6y3x(string url) => OpenUrl(url);
 
         internal static bool Goto(string url) => OpenUrl(url);
 
@@ -241,23 +233,17 @@ namespace PririTia
         /// <summary>Separator the messages put before an exception text (AeKYKV).</summary>
         internal static string Separator => AeKYKV;
 
-        internal static string newLine => AeKYKV;
-
         internal static string DecryptString(string text) => AeX7v1b1b(text);
 
         /// <summary>The page windows open now, by page address (Ae8v7jXq).</summary>
-        internal static Dictionary<string, PopupWindow> popups => Ae8v7jXq;
+        internal static System.Collections.Concurrent.ConcurrentDictionary<string, PopupWindow> popups => Ae8v7jXq;
 
-        internal static Dictionary<string, PopupWindow> Wizards => Ae8v7jXq;
+        internal static System.Collections.Concurrent.ConcurrentDictionary<string, PopupWindow> Wizards => Ae8v7jXq;
 
-        /// <summary>True on the add-in's main (Excel) context; else the code awaits the context below.</summary>
-        internal static bool IsOnMainThread => Ae8xbQZ;
-
+        /// <summary>True on the add-in's main (Excel) context; else the code awaits the context below (more names in aeCore.Pages.cs).</summary>
         internal static bool IsExcelThread => Ae8xbQZ;
 
         internal static bool IsOnUiContext => Ae8xbQZ;
-
-        internal static bool IsOnUiThread => Ae8xbQZ;
 
         internal static bool IsStandalone => Ae8xbQZ;
 
@@ -267,13 +253,9 @@ namespace PririTia
 
         internal static bool TokenBusy => !Ae8xbQZ;
 
-        internal static SynchronizationContext MainContext => Ae6k6q7zK;
-
         internal static SynchronizationContext MainThreadContext => Ae6k6q7zK;
 
         internal static SynchronizationContext ExcelContext => Ae6k6q7zK;
-
-        internal static SynchronizationContext UiContext => Ae6k6q7zK;
 
         internal static SynchronizationContext SyncContext => Ae6k6q7zK;
 

@@ -438,5 +438,39 @@ namespace PririTia.cyraRa
         }
 
         #endregion
+
+        #region the date settings under the other version's names (Connector.6.cs)
+
+        /// <summary>
+        /// Names of the step's date settings as Connector.6.cs reads them; each is the setting its
+        /// twin (Connector.7.cs GetStartDate, the pane's date readers) reads.
+        /// </summary>
+        private static class Parameters
+        {
+            internal static string DateStaticValue => raldaDex.g[949];
+            internal static string DateRelativeRange => raldaDex.g[950];
+            internal static string DateString => raldaDex.g[951];
+            internal static string ReturnedDateString => raldaDex.g[952];
+            internal static string EndDateStaticValue => raldaDex.g[954];
+            internal static string EndDateRelativeRange => raldaDex.g[955];
+            internal static string EndDateString => raldaDex.g[956];
+            internal static string EndDateReturnedDateString => raldaDex.g[957];
+            internal static string AdjustmentCount => raldaDex.g[789];
+            internal static string AdjustmentPeriod => raldaDex.g[961];
+        }
+
+        private string GetParameterValue(string name) => AeX8y3b7j.Ae4xgzk(name);
+
+        private string GetParameterValue(string name, string format) => AeX8y3b7j.Ae4xgzk(name, format);
+
+        /// <summary>Format a date read from a cell is written in (g[953]).</summary>
+        private string DateReferenceFormat() => raldaDex.g[953];
+
+        private string ResolveNamedReference(string reference) => AeJXyY(reference);
+
+        /// <summary>A cell reference read as text, a date cell written in the given format.</summary>
+        internal string ResolveCellReference(string cellReference, string format) => Aeq1bXX(cellReference, format);
+
+        #endregion
     }
 }

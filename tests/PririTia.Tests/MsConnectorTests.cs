@@ -1,0 +1,181 @@
+using System.Collections.Specialized;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using Xunit;
+using Bing = PririTia.melnoMex;
+using MsAds = PririTia.talnoTra;
+using LinkedIn = PririTia.elvaVo;
+using CC = PririTia.cyraRa;
+
+namespace PririTia.Tests
+{
+    /// <summary>
+    /// The Microsoft Advertising (talnoTra), Bing Webmaster (melnoMex), LinkedIn Ads (elvaVo) and
+    /// Constant Contact (cyraRa) connectors under the names their pages and the engine reach them
+    /// by. The account stores keep their file under a hidden name and hide keys ending in hidden
+    /// suffixes: the tests give those entries names of their own and point the add-in's settings
+    /// folder at a temporary folder. The add-in's state is static, so these run one at a time.
+    /// </summary>
+    [Collection("StartTests")]
+    public class MsConnectorTests : IDisposable
+    {
+        private static readonly int[] Entries = { 1, 20, 21, 22, 32, 33, 1390, 2185, 2186, 2312, 3519, 4011 };
+        private readonly string userRoot = aeCore.UserRoot;
+        private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
+        private readonly string folder = Directory.CreateTempSubdirectory("priritia-ms").FullName;
+
+        public MsConnectorTests()
+        {
+            aeCore.UserRoot = folder;
+            (aeCore.g[1], aeCore.g[20], aeCore.g[21], aeCore.g[22]) = ("#token", "#expires", "#refresh", "#name");
+            (aeCore.g[32], aeCore.g[33]) = ("#expiry", "#email");
+            (aeCore.g[3519], aeCore.g[2186]) = ("#scope", "#label");
+            (aeCore.g[1390], aeCore.g[2185], aeCore.g[2312], aeCore.g[4011]) = ("msads.txt", "bingwebmaster.txt", "constantcontact.txt", "linkedin.txt");
+        }
+
+        public void Dispose()
+        {
+            aeCore.UserRoot = userRoot;
+            for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Makes a store read its file again (it loads once, on first use).</summary>
+        private static void Reload(Type store, string loadedFlag)
+        {
+            store.GetProperty(loadedFlag, BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
+            store.GetField(loadedFlag, BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
+        }
+
+        [Fact]
+        public void MsAds_token_store_adds_lists_marks_and_removes_profiles()
+        {
+            Reload(typeof(MsAds.BingAdsOAuth), "StoreName");
+
+            MsAds.AeK1qQZ.AeJKyk("Shop", new Dictionary<string, string> { { "#token", "t-shop" }, { "#email", "shop@example.com" } });
+            MsAds.AeK1qQZ.AeJKyk("*Club", new Dictionary<string, string> { { "#token", "t-club" } });
+
+            Assert.Equal(new[] { "*Club", "Shop" }, MsAds.AeK1qQZ.AeJKYX().OrderBy(a => a, StringComparer.Ordinal));
+            Assert.Equal("Club", MsAds.AeK1qQZ.Aeqxbq());
+            // Values are kept protected; the page reads the e-mail back through AeX7v1b1b.
+            Assert.Equal("shop@example.com", aeCore.AeX7v1b1b(MsAds.AeK1qQZ.Ae2qXBJ("Shop#name")));
+            Assert.DoesNotContain("t-shop", File.ReadAllText(Path.Combine(folder, "msads.txt")));
+
+            Assert.True(MsAds.AeK1qQZ.Ae3q5xbv("Shop"));
+            Assert.Equal("Shop", MsAds.AeK1qQZ.Aeqxbq());
+            Assert.True(MsAds.AeK1qQZ.AeJzwG("Shop"));
+            Reload(typeof(MsAds.BingAdsOAuth), "StoreName");
+            Assert.Equal(new[] { "Club" }, MsAds.AeK1qQZ.AeJKYX());
+        }
+
+        [Fact]
+        public void BingWebmaster_store_lists_without_label_entries_and_promotes_a_default()
+        {
+            Reload(typeof(Bing.BingAccounts), "StoreName");
+
+            Bing.BingAccounts.SaveToken("site-b", new Dictionary<string, string> { { "#token", "key-b" } });
+            Bing.BingAccounts.SaveToken("site-a", new Dictionary<string, string> { { "#token", "key-a" } });
+            Bing.BingAccounts.SetValue("site-a#label", "Site A");
+
+            Assert.Equal(new[] { "site-a", "site-b" }, Bing.BingAccounts.GetAccountNames());
+            // No account is marked, so the first name becomes the default and is written back.
+            Assert.Equal("site-a", Bing.AeKqQ6q.Aeqxbq());
+            Assert.Contains("*site-a=", File.ReadAllText(Path.Combine(folder, "bingwebmaster.txt")));
+            Assert.Equal("Site A", Bing.AeKqQ6q.Ae2qXBJ("site-a#label"));
+
+            Assert.True(Bing.BingAccounts.RemoveAccount("*site-a"));
+            Assert.Equal(new[] { "site-b" }, Bing.BingAccounts.GetAccountNames());
+            Assert.Null(Bing.BingAccounts.GetValue("site-a#label"));
+        }
+
+        [Fact]
+        public void LinkedIn_and_ConstantContact_stores_add_list_and_remove()
+        {
+            Reload(typeof(LinkedIn.OAuthTokenManager), "TokenFilePath");
+            LinkedIn.AeKqqB.AeJKyk("Ann", new Dictionary<string, string> { { "#token", "t-ann" }, { "#expiry", "2999-01-01 00:00:00" } });
+            Assert.Equal(new[] { "Ann" }, LinkedIn.AeKqqB.AeJKYX());
+            Assert.True(LinkedIn.AeKqqB.AeJzwG("Ann"));
+            Assert.Empty(LinkedIn.AeKqqB.AeJKYX());
+
+            Reload(typeof(CC.AexKBX), "cacheName");
+            CC.Ae1x6kBk.AeJKyk("Bob", new Dictionary<string, string> { { "#token", "t-bob" } });
+            Assert.Equal(new[] { "Bob" }, CC.Ae1x6kBk.AeJKYX());
+            Assert.True(CC.Ae1x6kBk.AeJzwG("Bob"));
+            Assert.Empty(CC.Ae1x6kBk.AeJKYX());
+        }
+
+        [Fact]
+        public async Task Lookups_send_nothing_without_an_account_or_once_cancelled()
+        {
+            CancellationTokenSource cancelled = new CancellationTokenSource();
+            cancelled.Cancel();
+            Reload(typeof(MsAds.BingAdsOAuth), "StoreName");
+
+            Assert.Empty(await MsAds.Connector.Ae6k5zx(null, new CancellationTokenSource()));
+            Assert.Empty(await MsAds.Connector.AexXZ("nobody", "1", new CancellationTokenSource()));
+            Assert.Empty(await Bing.Connector.AeV1wGg.Aej4x4wj("nobody", new CancellationTokenSource()));
+            Assert.Empty(await MsAds.AeK1qQZ.AeJGj(new Dictionary<string, string>(), cancelled));
+            Assert.Null(await CC.Ae1x6kBk.AeYqk("Bob", false, cancelled));
+        }
+
+        [Fact]
+        public async Task Site_list_of_a_refused_request_is_empty_and_the_key_was_sent()
+        {
+            Reload(typeof(Bing.BingAccounts), "StoreName");
+            Bing.BingAccounts.SaveToken("site", new Dictionary<string, string> { { "#token", "key-1" } });
+            string service = Bing.Connector.AeXkw1v;
+            using HttpListener server = new HttpListener();
+            string address = "http://localhost:" + FreePort() + "/";
+            server.Prefixes.Add(address);
+            server.Start();
+            Bing.Connector.AeXkw1v = address;
+            // The add-in makes its HTTP client when it starts; these tests do not start it.
+            aeCore.AeXyBG ??= new HttpClient();
+            try
+            {
+                Task<List<string>> sites = Bing.Connector.AeV1wGg.Aej4x4wj("site", new CancellationTokenSource());
+                HttpListenerContext request = await server.GetContextAsync();
+                Assert.Equal("key-1", request.Request.QueryString["apikey"]);
+                request.Response.StatusCode = 500;
+                request.Response.Close();
+                Assert.Empty(await sites);
+            }
+            finally
+            {
+                Bing.Connector.AeXkw1v = service;
+            }
+        }
+
+        [Fact]
+        public async Task Sign_in_redirect_listener_hands_back_the_query_the_browser_brings()
+        {
+            string redirectUri = aeCore.AeJ7qgB();
+            try
+            {
+                Task<NameValueCollection> answer = aeCore.Aeb6yY(new CancellationTokenSource());
+                using HttpClient browser = new HttpClient();
+                HttpResponseMessage page = await browser.GetAsync(redirectUri + "?code=abc&state=s1");
+
+                NameValueCollection query = await answer;
+                Assert.Equal("abc", query["code"]);
+                Assert.Equal("s1", query["state"]);
+                Assert.True(page.IsSuccessStatusCode);
+            }
+            finally
+            {
+                aeCore.Ae1j2q3gV();
+            }
+            Assert.Null(await aeCore.Aeb6yY(new CancellationTokenSource()));
+        }
+
+        private static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+    }
+}
