@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 namespace PririTia.elvaVo
 {
-    [Route("/linkedinads/reports")]
     public partial class Reports : ComponentBase
     {
         /// <summary>

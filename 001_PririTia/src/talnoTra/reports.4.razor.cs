@@ -22,7 +22,6 @@ namespace PririTia.talnoTra;
 
 using static PririTia.aeCore;
 
-[Route("/bingads/reports")]
 public partial class Reports : ComponentBase
 {
 
