@@ -1,0 +1,46 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+namespace PririTia
+{
+    /// <summary>
+    /// One entry of the pane's step list (Ae4kwVq.AeQZVz): the step's name and whether it is
+    /// selected, raising PropertyChanged so the list shows the change.
+    /// </summary>
+    public class AeXqKV : INotifyPropertyChanged
+    {
+        private bool isSelected;
+        private string name;
+        private string background;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public AeXqKV(string name, bool isSelected, string background)
+        {
+            this.name = name;
+            this.isSelected = isSelected;
+            this.background = background;
+        }
+
+        public string Name
+        {
+            get => name;
+            set { name = value; OnPropertyChanged(); }
+        }
+
+        public bool IsSelected
+        {
+            get => isSelected;
+            set { isSelected = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>The colour name the list shows behind the entry (set by the pane's AeZ).</summary>
+        public string Background
+        {
+            get => background;
+            set { background = value; OnPropertyChanged(); }
+        }
+
+        private void OnPropertyChanged([CallerMemberName] string propertyName = null) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+}
