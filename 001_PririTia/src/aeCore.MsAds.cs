@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
-using System.Threading.Tasks;
 
 namespace PririTia
 {
@@ -17,25 +13,7 @@ namespace PririTia
     /// </summary>
     public partial class aeCore
     {
-        #region token and settings files
-
-        /// <summary>Reads a key=value token store from the settings folder (ReadSettingsFile).</summary>
-        internal static Dictionary<string, string> Ae0q9jGV(string fileName) => ReadSettingsFile(fileName);
-
-        /// <summary>Writes a key=value token store to the settings folder (WriteSettingsFile).</summary>
-        internal static bool AeqqVB(string fileName, Dictionary<string, string> settings) => WriteSettingsFile(fileName, settings);
-
-        /// <summary>Folder the add-in is loaded from; it holds the files that are copied into the settings folder.</summary>
-        internal static string AejzBq => ExecutableFolder;
-
-        /// <summary>Last write time of a file.</summary>
-        internal static DateTime Ae7j9zzb(string filePath) => File.GetLastWriteTime(filePath);
-
-        /// <summary>Copies a file over its target.</summary>
-        internal static void Ae0kgWk(string sourcePath, string targetPath) => File.Copy(sourcePath, targetPath, true);
-
-        /// <summary>Stamps a file with the given write time.</summary>
-        internal static void AeJZ0zW(string filePath, DateTime time) => File.SetLastWriteTime(filePath, time);
+        #region settings files (the token store, PKCE, sign-in listener and file helpers are in aeCore.Google.cs)
 
         /// <summary>
         /// Reads a comma-delimited file into one list per column (row 0 is the header row).
@@ -65,107 +43,6 @@ namespace PririTia
             return columns;
         }
 
-        /// <summary>
-        /// True when a stored expiry time (written with the format g[64]) has passed. A time that
-        /// cannot be read counts as passed, so the token is renewed.
-        /// </summary>
-        internal static bool Ae4jxgj(string expiresAt)
-        {
-            DateTime expires;
-            if (!string.IsNullOrEmpty(g[64]) && DateTime.TryParseExact(expiresAt, g[64], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out expires))
-            {
-                return DateTime.Now >= expires;
-            }
-            if (DateTime.TryParse(expiresAt, out expires))
-            {
-                return DateTime.Now >= expires;
-            }
-            return true;
-        }
-
-        /// <summary>JSON object to a dictionary (DeserializeDictionary).</summary>
-        internal static Dictionary<string, object> AeXwb1k(string json) => DeserializeDictionary(json);
-
-        #endregion
-
-        #region OAuth: PKCE values and the local redirect listener
-
-        /// <summary>Random URL-safe text from the given number of random bytes.</summary>
-        internal static string Ae6j0zv4g(uint length) => cyraRa.AexKBX.Ae6j0zv4g(length);
-
-        /// <summary>SHA-256 of the ASCII text.</summary>
-        internal static byte[] Aev1w6xx(string text) => cyraRa.AexKBX.Aev1w6xx(text);
-
-        /// <summary>Base64url text (no padding) of the bytes.</summary>
-        internal static string Ae0qq7zv(byte[] bytes) => cyraRa.AexKBX.Ae0qq7zv(bytes);
-
-        private static HttpListener redirectListener;
-
-        /// <summary>
-        /// Starts the local web server the sign-in page redirects to, on a free port of this
-        /// machine, and returns its address (the redirect URI). Null when no server can be started.
-        /// </summary>
-        internal static string AeJ7qgB()
-        {
-            Ae1j2q3gV();
-            try
-            {
-                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                string redirectUri = "http://localhost:" + port + "/";
-                HttpListener listener = new HttpListener();
-                listener.Prefixes.Add(redirectUri);
-                listener.Start();
-                redirectListener = listener;
-                return redirectUri;
-            }
-            catch
-            {
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Waits for the browser to come back to the local web server and returns the query of that
-        /// request (code, state or error). Null when no server runs or the wait is cancelled.
-        /// </summary>
-        internal static async Task<NameValueCollection> Aeb6yY(CancellationTokenSource cts)
-        {
-            HttpListener listener = redirectListener;
-            if (listener == null || !listener.IsListening || cts.IsCancellationRequested)
-            {
-                return null;
-            }
-            Task<HttpListenerContext> request = listener.GetContextAsync();
-            Task cancelled = Task.Delay(Timeout.Infinite, cts.Token);
-            if (await Task.WhenAny(request, cancelled).ConfigureAwait(false) != request)
-            {
-                return null;
-            }
-            HttpListenerContext context = await request.ConfigureAwait(false);
-            NameValueCollection query = context.Request.QueryString;
-            context.Response.StatusCode = 200;
-            context.Response.Close();
-            return query;
-        }
-
-        /// <summary>Stops the local web server.</summary>
-        internal static void Ae1j2q3gV()
-        {
-            HttpListener listener = redirectListener;
-            redirectListener = null;
-            if (listener != null)
-            {
-                try
-                {
-                    listener.Close();
-                }
-                catch { }
-            }
-        }
-
         #endregion
 
         #region help pages (Aevjqx and the other names in aeCore.Pages.cs)
@@ -183,9 +60,6 @@ namespace PririTia
         #endregion
 
         #region tables and names
-
-        /// <summary>Table (list-based) holding an error or status message (ErrorFrame).</summary>
-        internal static Ae9x5wz4q AeJz2q8k(string err) => ErrorFrame(err);
 
         /// <summary>
         /// Display name from snake case, for example "ad_group.name" becomes "Ad Group/Name".
