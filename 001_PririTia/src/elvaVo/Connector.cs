@@ -27,7 +27,7 @@ namespace PririTia.elvaVo
         internal static Dictionary<string, string> Ae9k9kx9w { get; set; } = new Dictionary<string, string>();
 
         /// <summary>Service address of the LinkedIn Marketing API.</summary>
-        internal static string AeXkw1v = "https://api.linkedin.com/rest/";
+        internal static string AeXkw1v = string.Empty; // the service address is not in the source (hidden): requests fail here
 
         public Connector()
         {

@@ -23,8 +23,8 @@ namespace PririTia.melnoMex
 
         internal static List<string> FunctionArguments => Ae3j2qZZ;
 
-        /// <summary>Service address of the Bing Webmaster API (JSON endpoint).</summary>
-        internal static string AeXkw1v = "https://ssl.bing.com/webmaster/api.svc/json/";
+        /// <summary>Service address of the Bing Webmaster API.</summary>
+        internal static string AeXkw1v = string.Empty; // the service address is not in the source (hidden): requests fail here
 
         public Connector()
         {
