@@ -178,14 +178,6 @@ namespace PririTia
         /// <summary>Source of the scope now running (AeKkv6k sets it).</summary>
         internal CancellationTokenSource Ae0kz1w1b;
 
-        private static ConcurrentDictionary<string, PopupWindow> popupWindows;
-
-        /// <summary>
-        /// The pages open in their own windows, by page (created on first use, so that the add-in's other members do
-        /// not load the window type).
-        /// </summary>
-        internal static ConcurrentDictionary<string, PopupWindow> Ae8v7jXq => popupWindows ??= new ConcurrentDictionary<string, PopupWindow>();
-
         /// <summary>Tasks started and not finished; CancelRunningTasks clears them.</summary>
         internal ConcurrentBag<Task> Aexq5vb = new ConcurrentBag<Task>();
 
