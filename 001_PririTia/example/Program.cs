@@ -22,7 +22,7 @@ Console.WriteLine("opened " + workbook.FullName);
 Dictionary<string, Dictionary<string, string>> before = Snapshot(workbook);
 
 AddInHost host = AddInHost.Load(Path.Combine(AppContext.BaseDirectory, "PririTia.dll"), excel);
-Console.WriteLine("loaded: " + string.Join(", ", host.AddIns.Select(a => a.GetType().FullName)) + " (AutoOpen called)");
+Console.WriteLine("add-in classes opened (AutoOpen called): " + (host.AddIns.Count == 0 ? "none" : string.Join(", ", host.AddIns.Select(a => a.GetType().FullName))));
 
 object returned;
 try
