@@ -1,7 +1,3 @@
-using elvaVo.Service;
-using raldaDex;
-using raldaDex.Connector;
-using raldaDex.Helper;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.DropDowns;
 using System;
@@ -9,7 +5,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 namespace PririTia.elvaVo
 {
-    [Route("/linkedinads/reports")]
     public partial class Reports : ComponentBase
     {
         /// <summary>

@@ -1,0 +1,591 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia
+{
+    /// <summary>
+    /// Members of the pane that its pieces call and that nothing declares. Most are the pane's own
+    /// view state and list upkeep, written from the twin pane Aek6wZv (Aek6wZv.13.cs) with this
+    /// pane's names; where the body stands in another piece under another name, the called name
+    /// forwards to it.
+    /// </summary>
+    public partial class Ae4kwVq
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private void OnPropertyChanged([CallerMemberName] string propertyName = null) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+
+        #region view state
+
+        private string aex9yK;
+        private string statusBackground = "Gainsboro";
+        private bool aeJy;
+        private bool anySelected;
+        private string selectedTable;
+
+        /// <summary>The pane's status text: the outcome of the last step (null or empty: none).</summary>
+        internal string Aex9yK
+        {
+            get => aex9yK;
+            set { aex9yK = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>The colour the status is shown on (set by Ae6vjv).</summary>
+        internal string AeStatusBackground
+        {
+            get => statusBackground;
+            private set { statusBackground = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>True while the shown query has function lines (Ae6jXW).</summary>
+        internal bool AeJy
+        {
+            get => aeJy;
+            set { aeJy = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>True while any step of the list is selected (AeZ).</summary>
+        internal bool AeAnySelected
+        {
+            get => anySelected;
+            private set { anySelected = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>The table chosen in the pane's table list (Ae0qK5v), null when none.</summary>
+        internal string AeSelectedTable
+        {
+            get => selectedTable;
+            set { selectedTable = value; OnPropertyChanged(); }
+        }
+
+        #endregion
+
+        #region step list
+
+        /// <summary>
+        /// Shows a status: an error ("!") or a message (g[107]) is also reported to the add-in,
+        /// and the colour follows the kind of text.
+        /// </summary>
+        internal void Ae6vjv(string value)
+        {
+            Aex9yK = value;
+            if (string.IsNullOrEmpty(value))
+            {
+                AeStatusBackground = "Gainsboro";
+            }
+            else if (value.StartsWith('!'))
+            {
+                AeStatusBackground = "OrangeRed";
+                Ae5vj1jK?.AeJ3y3jJ(value);
+            }
+            else if (value.StartsWith(raldaDex.g[107]))
+            {
+                AeStatusBackground = "LightBlue";
+                Ae5vj1jK?.AeJ3y3jJ(value);
+            }
+            else if (value.Equals(AevvZq))
+            {
+                AeStatusBackground = "Gold";
+            }
+            else
+            {
+                AeStatusBackground = "Gainsboro";
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the step list from the command history: one entry per step, named by its
+        /// first line without the "FUNCTION " prefix, none selected.
+        /// </summary>
+        internal void Aey7x()
+        {
+            try
+            {
+                AeQZVz.Clear();
+                for (int i = 0; i < Ae0j8g7qY.Count; i++)
+                {
+                    string name = Ae0j8g7qY[i].Count > 0 ? Ae0j8g7qY[i][0] ?? string.Empty : string.Empty;
+                    if (name.StartsWith("FUNCTION ", StringComparison.OrdinalIgnoreCase))
+                    {
+                        name = name.Substring("FUNCTION ".Length);
+                    }
+                    AeQZVz.Add(new AeXqKV(name, false, raldaDex.g[111]));
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>Aey7x on the add-in's context.</summary>
+        internal async Task AehrPh()
+        {
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            Aey7x();
+        }
+
+        /// <summary>
+        /// Fills the table list: the formula entry first, then every stored macro, and selects the
+        /// given table when it is one of them.
+        /// </summary>
+        internal void Ae0qK5v(string selected)
+        {
+            Ae6q7g4y.Clear();
+            Ae6q7g4y.Add(Ae6x1zYy);
+            List<string> names = Ae7jb3gq.Aeqqyw();
+            foreach (string name in names)
+            {
+                Ae6q7g4y.Add(name);
+            }
+            AeSelectedTable = names.Contains(selected) ? selected : null;
+        }
+
+        /// <summary>Ae0qK5v on the add-in's context (directly when already on it).</summary>
+        internal void AewJZ(string tableName)
+        {
+            if (raldaDex.Ae8xbQZ)
+            {
+                Ae0qK5v(tableName);
+                return;
+            }
+            _ = Task.Run(async () =>
+            {
+                await raldaDex.Ae6k6q7zK;
+                Ae0qK5v(tableName);
+            });
+        }
+
+        /// <summary>Clears every selection of the step list, then recolours it.</summary>
+        internal void AeQ3z()
+        {
+            try
+            {
+                foreach (AeXqKV step in AeQZVz)
+                {
+                    if (step.IsSelected)
+                    {
+                        step.IsSelected = false;
+                    }
+                }
+            }
+            catch
+            {
+            }
+            AeZ();
+        }
+
+        /// <summary>
+        /// Colours the step list: selected steps, steps already run (before AeY5x7v), and the step
+        /// at AeY5x7v by the status it ended with.
+        /// </summary>
+        internal void AeZ()
+        {
+            try
+            {
+                bool selected = false;
+                for (int i = 0; i < AeQZVz.Count; i++)
+                {
+                    string background = raldaDex.g[111];
+                    if (AeQZVz[i].IsSelected)
+                    {
+                        background = raldaDex.g[153];
+                        selected = true;
+                    }
+                    else if (i < AeY5x7v)
+                    {
+                        background = raldaDex.g[154];
+                    }
+                    else if (i == AeY5x7v)
+                    {
+                        if (string.IsNullOrEmpty(Aex9yK))
+                        {
+                            background = raldaDex.g[155];
+                        }
+                        else if (Aex9yK.StartsWith('!'))
+                        {
+                            background = raldaDex.g[156];
+                        }
+                        else if (Aex9yK.StartsWith(raldaDex.g[107]))
+                        {
+                            background = raldaDex.g[157];
+                        }
+                        else
+                        {
+                            background = raldaDex.g[155];
+                        }
+                    }
+                    if (AeQZVz[i].Background != background)
+                    {
+                        AeQZVz[i].Background = background;
+                    }
+                }
+                AeAnySelected = selected;
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>Index of the first selected step, -1 when none.</summary>
+        internal int Aeb()
+        {
+            for (int i = 0; i < AeQZVz.Count; i++)
+            {
+                if (AeQZVz[i].IsSelected)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>The refresh AeG starts: after 500 ms the list is recoloured and AeG may run again.</summary>
+        private async Task RyKYqw()
+        {
+            await Task.Delay(500);
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            AeZ();
+            Ae1j9qkw = false;
+        }
+
+        /// <summary>
+        /// Lists in the pane the stored macros (macros) or queries (otherwise), on the add-in's
+        /// context.
+        /// </summary>
+        internal async Task Aeb7qQ(bool macros = false)
+        {
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            Ae6q7g4y.Clear();
+            Ae6q7g4y.Add(Ae6x1zYy);
+            foreach (string name in macros ? Ae7jb3gq.Aeqqyw() : Ae7jb3gq.AejzV1x())
+            {
+                Ae6q7g4y.Add(name);
+            }
+        }
+
+        #endregion
+
+        #region running
+
+        /// <summary>Runs the loaded macro from its resume point to its last step (AeZzb).</summary>
+        internal Task<string> Aey1gv(CancellationTokenSource cts) => AeZzb(Ae0j8g7qY.Count - 1, cts);
+
+        /// <summary>
+        /// A step whose verb is not in the current mode's list: a connector step ("Connector.function",
+        /// Ae5hzd6s), which also answers, with its message, for text that names no connector.
+        /// </summary>
+        private Task<string> AeqzxW(bool isTableMode, string command, CancellationTokenSource cts) => Ae5hzd6s(command, cts);
+
+        /// <summary>Runs a stored macro by name in this (child) pane (LoadAndRunAsync).</summary>
+        internal Task<string> AeJzkz(string macroName, CancellationTokenSource cts) => LoadAndRunAsync(macroName, cts);
+
+        /// <summary>
+        /// The exec step's target: a file or address opened with the program the system has for
+        /// it. Returns null, or "!" and the reason it could not be opened.
+        /// </summary>
+        private async Task<string> AeJB1kq(string target)
+        {
+            try
+            {
+                using System.Diagnostics.Process process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(target) { UseShellExecute = true });
+                await Task.Delay(50);
+                return null;
+            }
+            catch (Exception ex)
+            {
+                return "!" + ex.Message;
+            }
+        }
+
+        /// <summary>Replays the loaded steps up to the given index (AeZzb).</summary>
+        internal Task<string> AeJ1jy(int index, CancellationTokenSource cts) => AeZzb(index, cts);
+
+        #endregion
+
+        #region step results and references
+
+        /// <summary>Refreshes the step result (AeWQ6zzx1).</summary>
+        internal Task<bool> AeqbbK(CancellationTokenSource cts) => AeWQ6zzx1(cts);
+
+        /// <summary>The value of a Sheet!Cell reference or name (the workbook model's AewgK).</summary>
+        internal Task<string> Aeq1k7jJ(string reference, CancellationTokenSource cts) => Ae7jb3gq.AewgK(reference, cts);
+
+        /// <summary>The value of a reference, dates written with the format.</summary>
+        internal Task<string> Aeq1k7jJ(string reference, string dateFormat, CancellationTokenSource cts) => Ae7jb3gq.AewgK(reference, dateFormat, cts);
+
+        /// <summary>
+        /// Reloads the workbook's macros and queries (reload) or shows the table of the current
+        /// step; false when that fails.
+        /// </summary>
+        internal Task<bool> Ae8Yz(bool reload, CancellationTokenSource cts) => reload ? AeKBJy(cts) : ShowStepTable();
+
+        /// <summary>Index of the step to insert at: the first selected one, -1 when none (on the add-in's context).</summary>
+        internal async Task<int> AeX4b()
+        {
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            return Aeb();
+        }
+
+        /// <summary>The pivot view's columns, into the list given.</summary>
+        internal void forToAeY9zgg(AePivotView view, List<Syncfusion.Blazor.PivotView.PivotViewColumn> columns, CancellationTokenSource cts)
+        {
+            if (view == null)
+            {
+                return;
+            }
+            foreach (Syncfusion.Blazor.PivotView.PivotViewColumn column in view.Columns)
+            {
+                if (cts.IsCancellationRequested)
+                {
+                    return;
+                }
+                columns.Add(column);
+            }
+        }
+
+        #endregion
+
+        #region the selection recorded with a step (AejW7v9j)
+
+        /// <summary>A sheet name as a step refers to it: quoted when it holds anything but letters, digits and "_".</summary>
+        internal string GoRP(string sheetName)
+        {
+            if (string.IsNullOrEmpty(sheetName))
+            {
+                return sheetName;
+            }
+            foreach (char ch in sheetName)
+            {
+                if (!char.IsLetterOrDigit(ch) && ch != '_')
+                {
+                    return "'" + sheetName.Replace("'", "''") + "'";
+                }
+            }
+            return sheetName;
+        }
+
+        /// <summary>Whether the selection lies on one of the add-in's own sheets ("ᴁ").</summary>
+        internal bool Ae2K3N() => !string.IsNullOrEmpty(Ae7j0bk) && Ae7j0bk.TrimStart('\'').StartsWith("ᴁ", StringComparison.Ordinal);
+
+        /// <summary>Ae2K3N on the add-in's context.</summary>
+        internal async Task<bool> Ae9YktN()
+        {
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            return Ae2K3N();
+        }
+
+        /// <summary>After a failed step: the status shows the failure and the list is recoloured.</summary>
+        internal async Task AezFw0()
+        {
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            Ae6vjv(raldaDex.g[48]);
+            AeZ();
+        }
+
+        /// <summary>Shows the outcome of a step: its detail line as the status, its first line reported.</summary>
+        internal void AePrfm(string detail, string first)
+        {
+            Ae6vjv(detail);
+            Ae5vj1jK?.AeJ3y3jJ(first);
+        }
+
+        #endregion
+
+        #region sorting rows (written from the twin Aek6wZv.13.cs: Ae9kXV9x, AeK6g6v9y)
+
+        /// <summary>
+        /// Orders the rows of a table by the sort criteria from level on, into result. A criterion
+        /// is "column ♦ type ♦ direction [♦ g[910]]" split by AeKYKV: the column by header name
+        /// (any case) or, with g[910] or a fifth part, by column letters (a fifth part also
+        /// compares text with case); a direction starting with g[907] sorts descending. Rows equal
+        /// on one criterion are ordered by the next. An unknown column ends with g[1129] and its
+        /// name.
+        /// </summary>
+        private string Ae8kx1wW(List<string> sortKeys, int level, List<int> subset, aeTable table, ref List<int> result)
+        {
+            if (level >= sortKeys.Count)
+            {
+                if (subset != null && subset.Count > 0)
+                {
+                    subset.Sort();
+                    result.AddRange(subset);
+                }
+                return null;
+            }
+            string key = sortKeys[level] ?? string.Empty;
+            if (key.EndsWith(" ♦"))
+            {
+                key = key + " ";
+            }
+            if (string.IsNullOrEmpty(key))
+            {
+                return null;
+            }
+            string[] parts = key.Split(new string[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+            bool byLetters = parts.Length > 4 || (parts.Length > 3 && parts[3] == raldaDex.g[910]);
+            bool caseSensitive = parts.Length > 4;
+            string columnName = parts[0];
+            string sortType = parts.Length > 1 ? parts[1] : string.Empty;
+            bool descending = parts.Length > 2 && parts[2].StartsWith(raldaDex.g[907], StringComparison.OrdinalIgnoreCase);
+
+            int column = -1;
+            if (byLetters)
+            {
+                column = raldaDex.Aexz2vB(columnName);
+            }
+            else
+            {
+                for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+                {
+                    if (string.Equals(table.AekJvb(i), columnName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        column = i;
+                        break;
+                    }
+                }
+            }
+            if (column < 0 || column >= table.Ae6j8b7wY.Count)
+            {
+                return raldaDex.g[1129] + raldaDex.AeKYKV + columnName;
+            }
+
+            int columnType = table.Ae0x2jyK(column);
+            List<int> order;
+            string[] texts = null;
+            double?[] numbers = null;
+            DateTime?[] dates = null;
+            if (columnType == 2 || (columnType == 1 && sortType == raldaDex.g[909]))
+            {
+                numbers = columnType == 2
+                    ? (subset == null ? (double?[])table.Aej6vW0j(column).Clone() : table.AeqQ6b9v(column, subset))
+                    : (subset == null ? (double?[])table.AeJQ2ww(column).Clone() : table.AeWG8x(column, subset));
+                order = Aev4z5zB(ref numbers, descending);
+            }
+            else if (columnType == 3)
+            {
+                dates = subset == null ? (DateTime?[])table.Aex4jYb(column).Clone() : table.AeQ1b6jb(column, subset);
+                order = Aev4z5zB(ref dates, descending);
+            }
+            else
+            {
+                texts = subset == null ? (string[])table.AejWzX(column).Clone() : table.Aeqb9j6y(column, subset);
+                if (!caseSensitive)
+                {
+                    for (int i = 0; i < texts.Length; i++)
+                    {
+                        texts[i] = texts[i]?.ToLowerInvariant();
+                    }
+                }
+                order = Aev4z5zB(ref texts, descending);
+            }
+
+            List<int> group = new List<int>();
+            for (int i = 0; i < order.Count; i++)
+            {
+                bool sameAsNext = i < order.Count - 1 && (texts != null ? texts[i] == texts[i + 1] : numbers != null ? numbers[i] == numbers[i + 1] : dates[i] == dates[i + 1]);
+                int row = subset == null ? order[i] : subset[order[i]];
+                if (sameAsNext)
+                {
+                    group.Add(row);
+                }
+                else if (group.Count > 0)
+                {
+                    group.Add(row);
+                    string error = Ae8kx1wW(sortKeys, level + 1, group, table, ref result);
+                    if (!string.IsNullOrEmpty(error))
+                    {
+                        return error;
+                    }
+                    group = new List<int>();
+                }
+                else
+                {
+                    result.Add(row);
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Sorts values in place (a heap sort; null comes first ascending, last descending) and
+        /// returns, for each sorted position, the original position of its value.
+        /// </summary>
+        private List<int> Aev4z5zB<T>(ref T[] values, bool descending)
+        {
+            int length = values.Length;
+            int[] indices = new int[length];
+            for (int i = 0; i < length; i++)
+            {
+                indices[i] = i;
+            }
+            for (int i = (length / 2) - 1; i >= 0; i--)
+            {
+                AeSiftDown(i, length, values, indices, descending);
+            }
+            for (int i = length - 1; i >= 1; i--)
+            {
+                (values[0], values[i]) = (values[i], values[0]);
+                (indices[0], indices[i]) = (indices[i], indices[0]);
+                AeSiftDown(0, i, values, indices, descending);
+            }
+            return new List<int>(indices);
+        }
+
+        private static void AeSiftDown<T>(int root, int end, T[] values, int[] indices, bool descending)
+        {
+            int left = (root * 2) + 1;
+            while (left < end)
+            {
+                int right = left + 1;
+                int child = right < end && AeComesAfter(values[right], values[left], descending) ? right : left;
+                if (!AeComesAfter(values[child], values[root], descending))
+                {
+                    break;
+                }
+                (values[root], values[child]) = (values[child], values[root]);
+                (indices[root], indices[child]) = (indices[child], indices[root]);
+                root = child;
+                left = (root * 2) + 1;
+            }
+        }
+
+        /// <summary>Heap order: whether first belongs nearer the end of the sorted run than second.</summary>
+        private static bool AeComesAfter<T>(T first, T second, bool descending)
+        {
+            if (first == null)
+            {
+                return descending && second != null;
+            }
+            if (second == null)
+            {
+                return !descending;
+            }
+            int comparison = Comparer<T>.Default.Compare(first, second);
+            return descending ? comparison < 0 : comparison > 0;
+        }
+
+        #endregion
+    }
+}
