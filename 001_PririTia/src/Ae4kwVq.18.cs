@@ -19,6 +19,9 @@ namespace PririTia
 {
     public partial class Ae4kwVq : INotifyPropertyChanged // ViewModel class
     {
+        // A second AejW7v9j (duplicates.md C7): raldaDex.paneWin.cs declares the one built, with the
+        // same parameters; the call below (Aej4g3g9v) reaches that one. These lines stay out of the build.
+#if AE4KWVQ_18_FUNCTION_BATCH
         /// <summary>
         /// Builds the command batch for a function name. A cancelled request gets back the list it
         /// was given, which may be null. Any exception is swallowed and gives an empty list.
@@ -103,6 +106,7 @@ namespace PririTia
             }
             return new List<string>();
         }
+#endif
 
         /// <summary>
         /// Runs up to three batches in order: an opening one on the current address, the function's

@@ -5,13 +5,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Win32.TaskScheduler;
 using System.ComponentModel;
-using Syncfusion.Blazor.Data;
-using Syncfusion.Blazor.Maps.Internal;
 using System.Text.Json;
 using System.Runtime.InteropServices;
-using Syncfusion.Blazor.RichTextEditor.Internal;
-using static Syncfusion.Blazor.RichTextEditor.Internal.TableSettings;
-using Syncfusion.Blazor.Schedule.Internal;
 using System.Security.Cryptography;
 
 

@@ -25,7 +25,7 @@ namespace PririTia
         private string statusBackground = "Gainsboro";
         private bool aeJy;
         private bool anySelected;
-        private string selectedTable;
+        private string aeg4j;
 
         /// <summary>The pane's status text: the outcome of the last step (null or empty: none).</summary>
         internal string Aex9yK
@@ -55,12 +55,22 @@ namespace PririTia
             private set { anySelected = value; OnPropertyChanged(); }
         }
 
-        /// <summary>The table chosen in the pane's table list (Ae0qK5v), null when none.</summary>
-        internal string AeSelectedTable
+        /// <summary>
+        /// The macro or query chosen in the pane's table list (Ae0qK5v), null when none; the
+        /// toolbar's actions work on it (twin: Aek6wZv.AeGQ).
+        /// </summary>
+        internal string Aeg4j
         {
-            get => selectedTable;
-            set { selectedTable = value; OnPropertyChanged(); }
+            get => aeg4j;
+            set { aeg4j = value; OnPropertyChanged(); }
         }
+
+        /// <summary>
+        /// Text the Google connectors add, as one more query parameter (g[3931]), to their account
+        /// list requests (alleLix Connector.3.cs, belveVia Connector.6.cs); nothing in the source
+        /// sets it, so the parameter is left out.
+        /// </summary>
+        internal string Aej2vqX { get; set; }
 
         #endregion
 
@@ -144,7 +154,7 @@ namespace PririTia
             {
                 Ae6q7g4y.Add(name);
             }
-            AeSelectedTable = names.Contains(selected) ? selected : null;
+            Aeg4j = names.Contains(selected) ? selected : null;
         }
 
         /// <summary>Ae0qK5v on the add-in's context (directly when already on it).</summary>
@@ -246,6 +256,117 @@ namespace PririTia
             return -1;
         }
 
+        /// <summary>Indexes of every selected step, in list order (written from the twin Aek6wZv.Aeqq).</summary>
+        private List<int> Ae0qQ()
+        {
+            List<int> selected = new List<int>();
+            for (int i = 0; i < AeQZVz.Count; i++)
+            {
+                if (AeQZVz[i].IsSelected)
+                {
+                    selected.Add(i);
+                }
+            }
+            return selected;
+        }
+
+        /// <summary>
+        /// The first selected step after the run position AeY5x7v, -1 when none (written from the
+        /// twin AeKwJb.Ae2y).
+        /// </summary>
+        internal int Ae2y()
+        {
+            int result = -1;
+            try
+            {
+                for (int i = AeY5x7v + 1; i < AeQZVz.Count; i++)
+                {
+                    if (AeQZVz[i].IsSelected)
+                    {
+                        result = i;
+                        break;
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return result;
+        }
+
+        /// <summary>Unselects the steps before the run position AeY5x7v (written from the twin Aek6wZv.Aej).</summary>
+        private void Aej()
+        {
+            try
+            {
+                for (int i = 0; i < AeQZVz.Count; i++)
+                {
+                    if (AeQZVz[i].IsSelected && i < AeY5x7v)
+                    {
+                        AeQZVz[i].IsSelected = false;
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Replaces the lines of one step of the loaded macro and stores the macro; an index past
+        /// the end replaces the last step. Null (written from the twin Aek6wZv.ReplaceRequestAsync).
+        /// </summary>
+        private async Task<string> AeKk0q(int index, List<string> lines, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested)
+            {
+                return null;
+            }
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            List<List<string>> steps = new List<List<string>>();
+            if (Ae0j8g7qY.Count > 0)
+            {
+                if (index >= Ae0j8g7qY.Count)
+                {
+                    index = Ae0j8g7qY.Count - 1;
+                }
+                for (int i = 0; i < Ae0j8g7qY.Count; i++)
+                {
+                    steps.Add(i == index ? lines : raldaDex.Clone(Ae0j8g7qY[i]));
+                }
+            }
+            await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, steps, cts);
+            await Ae7jb3gq.AegZy(cts);
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            Ae8qx5jJ(Aej7q2qK);
+            return null;
+        }
+
+        /// <summary>Moves the selected steps one place up (MoveItemsUp, the mirror of AeB5w); the indexes to reselect.</summary>
+        private Task<List<int>> Ae7k4j(List<int> selected, CancellationTokenSource cts) => MoveItemsUp(selected, cts);
+
+        /// <summary>Copies the selected steps to the clipboard as text (ExportRows); null, or the message why not.</summary>
+        private Task<string> AeqQb(List<int> selected, CancellationTokenSource cts) => ExportRows(selected, cts);
+
+        /// <summary>
+        /// Pastes the steps copied to the clipboard after the selection (PasteRowsAsync; the twin
+        /// AeKy5gY pastes through Ae1xV, whose body PasteRowsAsync is).
+        /// </summary>
+        private Task<string> AeX9v(List<int> selected, CancellationTokenSource cts) => PasteRowsAsync(selected, cts);
+
+        /// <summary>
+        /// Pastes the steps copied to the clipboard after the selection. The twin AeKy5gY pastes
+        /// here a second clipboard format (Ae5b4v); this version writes one format only (ExportRows),
+        /// so its paste (PasteRowsAsync) reads it.
+        /// </summary>
+        private Task<string> Ae5bB(List<int> selected, CancellationTokenSource cts) => PasteRowsAsync(selected, cts);
+
         /// <summary>The refresh AeG starts: after 500 ms the list is recoloured and AeG may run again.</summary>
         private async Task RyKYqw()
         {
@@ -312,6 +433,70 @@ namespace PririTia
 
         /// <summary>Replays the loaded steps up to the given index (AeZzb).</summary>
         internal Task<string> AeJ1jy(int index, CancellationTokenSource cts) => AeZzb(index, cts);
+
+        /// <summary>
+        /// Opens a page in its own window with the lines given and waits for the lines it writes
+        /// back (AeK3dz); width and height in the window's scale units.
+        /// </summary>
+        public Task<List<string>> Aeq4y6bj(string url, List<string> lines, double width, double height, CancellationTokenSource cts) => AeK3dz(url, width, height, cts, lines);
+
+        /// <summary>
+        /// The table step of the verb g[540] (Ae4kwVq.2.cs). Its body is not in the source and no
+        /// copy has a twin of it, so the step ends with an error naming it, and the macro stops
+        /// there.
+        /// </summary>
+        private Task<string> Ae6jV2v1k(string command, CancellationTokenSource cts)
+            => Task.FromResult(cts.IsCancellationRequested ? raldaDex.g[48] : "!Error " + nameof(Ae6jV2v1k));
+
+        /// <summary>The DELETE and SUGGEST commands: runs a function on the current address and places its output (Aej4g3g9v).</summary>
+        private Task<string> Aebg2z(string functionName, CancellationTokenSource cts) => Aej4g3g9v(functionName, cts);
+
+        #endregion
+
+        #region toolbar actions (AeQ65a)
+
+        // The toolbar handler AeQ65a (Ae4kwVq.24.cs) awaits these twelve actions; nothing declares
+        // them and their tags are hidden strings (g[120]..g[143]). The action bodies are the pane's
+        // uncalled ones of the same shape. Nothing in the source tells which tag is which action,
+        // so each name is paired with the bodies in their declaration order (Ae4kwVq.15, .17, .19,
+        // .22, .23); for the last name no uncalled body is left and it shows the step results.
+
+        // declaration order: Ae4kwVq.15.cs ApplyMenuAction (stores the selected macro)
+        private Task AeQ4k7b(CancellationTokenSource cts) => ApplyMenuAction(cts);
+
+        // declaration order: Ae4kwVq.15.cs Ae6o (copies the macro to another)
+        private Task Aeq1jz(CancellationTokenSource cts) => Ae6o(cts);
+
+        // declaration order: Ae4kwVq.15.cs Ae4khd (moves the selected steps down)
+        private Task AeQ2j2q(CancellationTokenSource cts) => Ae4khd(cts);
+
+        // declaration order: Ae4kwVq.17.cs Ae2nmecK (edits the selected step in its page)
+        private Task Ae9q5q9g(CancellationTokenSource cts) => Ae2nmecK(cts);
+
+        // declaration order: Ae4kwVq.17.cs DebugCommand (removes the macro after confirmation)
+        private Task Ae7yv(CancellationTokenSource cts) => DebugCommand(cts);
+
+        // declaration order: Ae4kwVq.19.cs Ae8b (pastes steps)
+        private Task AeY5k(CancellationTokenSource cts) => Ae8b(cts);
+
+        // declaration order: Ae4kwVq.19.cs AexbN83 (runs up to the selected step)
+        private Task AeGQ(CancellationTokenSource cts) => AexbN83(cts);
+
+        // declaration order: Ae4kwVq.22.cs (moves the selected steps up)
+        private Task Aev4b(CancellationTokenSource cts) => APSA3JJFKckb1OG42TuiNg23xt7imU5BuJVmhyy26hY95CPitsFTXMNWPfS7(cts);
+
+        // declaration order: Ae4kwVq.22.cs (copies the selected steps)
+        private Task AeVy(CancellationTokenSource cts) => APSAkmheCZcb1OG42TuiNg23xt7imU5BuJVmhyy26hY95CPitsFTXMNWPfS7(cts);
+
+        // declaration order: Ae4kwVq.22.cs (pastes steps)
+        private Task Aex7w(CancellationTokenSource cts) => APSAp0oh8cb1OG42TuiNg23xt7imU5BuJVmhyy26hY95CPitsFTXMNWPfS7(cts);
+
+        // declaration order: Ae4kwVq.23.cs Ae1qBqeC (runs the macro from the run position); its
+        // outcome is shown as the pane's status, as the other actions show theirs
+        private async Task Aevv(CancellationTokenSource cts) => Ae6vjv(await Ae1qBqeC(cts));
+
+        // no uncalled body left: the pane's other toolbar-shaped action, showing the step results (Aeqj1k4q)
+        private Task AekB(CancellationTokenSource cts) => Aeqj1k4q(cts);
 
         #endregion
 

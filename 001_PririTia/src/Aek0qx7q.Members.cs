@@ -77,6 +77,19 @@ namespace PririTia
         /// <summary>The value of a reference (cell, name), dates written with the format.</summary>
         internal Task<string> AewgK(string reference, string dateFormat, CancellationTokenSource cts) => Ae3W3ket6f(reference, dateFormat, cts);
 
+        /// <summary>
+        /// Shows the step results (Ae5y8k0j: the results sheet, or the sheet of the last output)
+        /// on the add-in's main thread; the text read from the results sheet.
+        /// </summary>
+        internal async Task<string> Aeqj1k4q(CancellationTokenSource cts)
+        {
+            if (!aeCore.Ae8xbQZ)
+            {
+                await aeCore.Ae6k6q7zK;
+            }
+            return Ae5y8k0j();
+        }
+
         #endregion
 
         #region written from the twin model AeKqzz
@@ -229,6 +242,18 @@ namespace PririTia
 
         /// <summary>The name the active table goes by: the active cell's key, "Sheet!Cell".</summary>
         internal string AezB92w() => Aej6vz5z;
+
+        #endregion
+
+        #region steps whose body is not in the source
+
+        /// <summary>
+        /// The statistics step on a table expression (the pane's Ae5q0qk3g, "Inferential and
+        /// Frequentist Statistics"). Its body is not in the source and no copy has a twin of it, so
+        /// the step ends with an error naming it, and the macro stops there.
+        /// </summary>
+        internal Task<string> Ae4q6k7jw(string tableExpression, string statisticType, bool firstOption, bool secondOption, aeTable table, CancellationTokenSource cts)
+            => Task.FromResult(cts.IsCancellationRequested ? aeCore.g[48] : "!Error " + nameof(Ae4q6k7jw));
 
         #endregion
 

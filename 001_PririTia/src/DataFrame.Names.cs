@@ -51,6 +51,7 @@ namespace PririTia
         internal int Ae7jq6g8z(string columnName) => getStringColumnIndex(columnName);
         internal List<string> Aex6jWQ(int indice) => getStringColumn(indice);
         internal List<string> AejWzX(int indice) => getColumnAsString(indice);
+        internal List<string> AejWzX(int indice, string dateFormat) => getColumnAsString(indice, dateFormat);
         internal List<string> Ae0qbQK(int indice, string dateFormat) => getColumnAsString(indice, dateFormat);
         internal string[] Aeqb9j6y(int indice, List<int> rowNumbers) => getColumnsAsStrings(indice, rowNumbers);
         internal List<double?> Aej6vW0j(int indice) => getColumnAsNumbers(indice);

@@ -314,6 +314,54 @@ namespace PririTia
             return result;
         }
 
+        /// <summary>
+        /// The account's access token, refreshed first when it has expired, when its expiry is
+        /// unknown and a refresh token is kept, or when forceRefresh is set (written from the
+        /// sibling WebmasterAuth.GetAccessToken). Null when cancelled, when there is no account, or
+        /// when the refresh gave no token.
+        /// </summary>
+        internal async Task<string> GetAccessTokenAsync(string user, bool forceRefresh, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested || string.IsNullOrEmpty(user))
+                return null;
+            Load();
+            string account = Bare(user);
+            string accessToken = GetValue(account);
+            string expiry = storedTokens.ContainsKey(account + raldaDex.g[20]) ? raldaDex.AeX7v1b1b(storedTokens[account + raldaDex.g[20]]) : null;
+            string storedRefreshToken = storedTokens.ContainsKey(account + raldaDex.g[21]) ? storedTokens[account + raldaDex.g[21]] : null;
+            if (string.IsNullOrEmpty(expiry) ? !string.IsNullOrEmpty(storedRefreshToken) : raldaDex.Ae4jxgj(expiry))
+                accessToken = null;
+            if (forceRefresh)
+                accessToken = null;
+            if (!string.IsNullOrEmpty(accessToken) || string.IsNullOrEmpty(storedRefreshToken))
+                return accessToken;
+
+            StringBuilder body = new StringBuilder();
+            body.Append(raldaDex.g[28]).Append('=').Append(raldaDex.g[29]);
+            body.Append('&').Append(raldaDex.g[29]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(storedRefreshToken), UrlEncodeFlag));
+            body.Append('&').Append(raldaDex.g[30]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientId()), UrlEncodeFlag));
+            if (!string.IsNullOrEmpty(clientSecret()))
+                body.Append('&').Append(raldaDex.g[31]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientSecret()), UrlEncodeFlag));
+            string response = await raldaDex.Ae8kBjz("POST", raldaDex.g[26], null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+            if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!'))
+                return null;
+            Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+            if (values.ContainsKey(raldaDex.g[1]) && values[raldaDex.g[1]] != null)
+            {
+                accessToken = raldaDex.Ae4xVB5y(values[raldaDex.g[1]].ToString());
+                storedTokens[storedTokens.ContainsKey("*" + account) ? "*" + account : account] = accessToken;
+            }
+            if (values.ContainsKey(raldaDex.g[63]) && int.TryParse(values[raldaDex.g[63]]?.ToString(), out int seconds))
+            {
+                // Five minutes early, as the sibling stores do.
+                if (seconds > 300)
+                    seconds -= 300;
+                storedTokens[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(DateTime.Now.AddSeconds(seconds).ToString(raldaDex.g[64]));
+            }
+            Save();
+            return accessToken;
+        }
+
         private async Task<Dictionary<string, string>> ExchangeCodeAsync(string code, string redirectUri, string codeVerifier, CancellationTokenSource cts)
         {
             Dictionary<string, string> result = new Dictionary<string, string>();

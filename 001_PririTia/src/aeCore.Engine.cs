@@ -322,6 +322,58 @@ namespace PririTia
         /// <summary>Copies text to the clipboard (see SetClipboardTextAsync).</summary>
         internal static Task AeQ6k7k4x(string text, CancellationTokenSource cts) => SetClipboardTextAsync(text, cts);
 
+        /// <summary>Whether the clipboard holds text (the pane's paste checks it first).</summary>
+        internal static bool AeqKkQ() => System.Windows.Forms.Clipboard.ContainsText();
+
+        /// <summary>
+        /// The clipboard's text, read on the add-in's main thread (the clipboard needs it); null
+        /// when cancelled.
+        /// </summary>
+        internal static async Task<string> AeqkKJ(CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested)
+            {
+                return null;
+            }
+            if (!Ae8xbQZ)
+            {
+                await Ae6k6q7zK;
+            }
+            return System.Windows.Forms.Clipboard.GetText();
+        }
+
+        /// <summary>Empties the clipboard after a paste (see ClearClipboardAsync).</summary>
+        internal static Task Ae9qYYY(CancellationTokenSource cts) => ClearClipboardAsync(cts);
+
+        /// <summary>Returns to the add-in's main thread (the pane's steps end there).</summary>
+        internal static async Task Ae0qYBb()
+        {
+            if (!Ae8xbQZ)
+            {
+                await Ae6k6q7zK;
+            }
+        }
+
+        /// <summary>
+        /// Shows a message box with a caption and text (OK and Cancel); the button chosen, as text
+        /// ("OK", "Cancel").
+        /// </summary>
+        internal string Ae6jWK6x(string caption, string text)
+            => System.Windows.Forms.MessageBox.Show(text, caption, System.Windows.Forms.MessageBoxButtons.OKCancel).ToString();
+
+        /// <summary>
+        /// Lets the window just shown paint before the pane waits on it (processes the pending
+        /// window messages).
+        /// </summary>
+        internal Task Ae5kk0g()
+        {
+            System.Windows.Forms.Application.DoEvents();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>The progress caption of a long run (the presentation's page count), set while it runs.</summary>
+        internal string AeqYxg { get; set; }
+
         /// <summary>
         /// Fetches the text at a web address, decoded with the named encoding (UTF-8 when none is
         /// named); replaceNAs empties "#N/A" and "N/A" entries. A failure gives "!" and the reason.

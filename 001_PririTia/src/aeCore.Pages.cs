@@ -124,6 +124,27 @@ namespace PririTia
         /// <summary>The add-in's version, as the help links and the page layout send it.</summary>
         internal static string AppVersion => typeof(aeCore).Assembly.GetName().Version?.ToString();
 
+        /// <summary>The add-in's name, as the page layout (Shared/MainLayout) sends it with its usage tags.</summary>
+        internal static string AppName => typeof(aeCore).Assembly.GetName().Name;
+
+        /// <summary>The licence key held (AeXYYQ), as the page layout sends it with its usage tags.</summary>
+        internal static string LicenseKey => AeXYYQ;
+
+        /// <summary>This run of the add-in, as the page layout sends it with its usage tags (one per load).</summary>
+        internal static string SessionId { get; } = Guid.NewGuid().ToString("N");
+
+        /// <summary>
+        /// Whether the page layout sends its usage tags even when the user's setting turned them
+        /// off; nothing in the source sets it.
+        /// </summary>
+        internal static bool AlwaysTrack;
+
+        /// <summary>The add-in's settings as the page layout reads them (Settings.Read(key): Aexgzq).</summary>
+        internal static class Settings
+        {
+            internal static string Read(string key) => Ae5vj1jK?.Aexgzq(key);
+        }
+
         /// <summary>The query string the help links end with: the version the help pages are for.</summary>
         internal static string Aevjqx => "?v=" + AppVersion;
         internal static string helpExtension => Aevjqx;

@@ -27,6 +27,9 @@ namespace PririTia
         /// <summary>The hidden string table <see cref="g"/> under another name.</summary>
         internal static List<string> text => g;
 
+        /// <summary>The hidden string table <see cref="g"/> under another name.</summary>
+        internal static List<string> Ae6vvZj => g;
+
         #endregion
     }
 }

@@ -326,5 +326,40 @@ namespace PririTia
             result.Ae8kk0kq = rows;
             return result;
         }
+    
+        /// <summary>
+        /// The table handed to the called macro (the pane's AeJVvw; the twin Aek6wZv names the step
+        /// "CallDataMacro"). Its body is not in the source and no copy has a twin of it, so the
+        /// result carries an error naming it in Aevvyy and the current table stays as it is.
+        /// </summary>
+        internal Task<aeTable> AeQX1zy(CancellationTokenSource cts)
+            => Task.FromResult(new aeTable { Aevvyy = cts.IsCancellationRequested ? aeCore.g[48] : "!Error " + nameof(AeQX1zy) });
+
+        /// <summary>
+        /// The resource strings the table's compare step reads as Strings.Tables.* and
+        /// Strings.AnalyticsOperation.* (aeTableArray.cs). Their text is hidden like aeCore.g's and
+        /// is not in the source (shared/DESIGN.md, "Hidden strings"): every entry is empty.
+        /// </summary>
+        internal static class Strings
+        {
+            internal static class Tables
+            {
+                internal static string None => string.Empty;
+                internal static string Rows1028 => string.Empty;
+                internal static string ArithmeticSubtract => string.Empty;
+                internal static string ArithmeticPercentChange => string.Empty;
+                internal static string ArithmeticPercentDifference => string.Empty;
+                internal static string ArithmeticDivide => string.Empty;
+                internal static string AtimeSeconds => string.Empty;
+                internal static string AtimeMinutes => string.Empty;
+                internal static string AtimeHours => string.Empty;
+                internal static string AtimeDays => string.Empty;
+            }
+
+            internal static class AnalyticsOperation
+            {
+                internal static string EqualWasInterrupted => string.Empty;
+            }
+        }
     }
 }
