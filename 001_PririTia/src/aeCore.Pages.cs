@@ -69,10 +69,14 @@ namespace PririTia
         internal static string AeOriginalMessage => g[6304];
 
         /// <summary>What the other pages take from g[59] to cut the base address off the page's, by tag.</summary>
-        internal static Dictionary<string, string> AeObjectIdDic { get; } = new Dictionary<string, string>
+        internal static Dictionary<string, string> AeObjectIdDic => aeObjectIdDic ??= new Dictionary<string, string>
         {
             { "TagPopupFunDataFormula", g[59] },
         };
+
+        // Made on first use: static initializers of aeCore's files run in no set order, and g (aeCore.Tables.cs) may
+        // not be made yet when this file's would run.
+        private static Dictionary<string, string> aeObjectIdDic;
 
         /// <summary>The status line's styles the other pages take from g[4806], g[4807] and g[4808].</summary>
         internal static string AeStyleNormal => g[4806];
