@@ -1,0 +1,147 @@
+using ExcelDna.Integration;
+using Microsoft.Office.Interop.Excel;
+using Xunit;
+using ePriority = PririTia.Ae4kwVq.Aejy8j1v;
+
+namespace PririTia.Tests
+{
+    /// <summary>
+    /// The engine's table jobs as the pane's steps run them on an aeTable read from a worksheet range (the Excel
+    /// stand-in's Range.Value2), with the add-in loaded through the Excel-DNA stand-in (its status line is used by the
+    /// pivot). Jobs whose options are hidden strings (the filter's operators, the steps' keywords) are called with the
+    /// values the steps pass after reading them.
+    /// </summary>
+    [Collection(nameof(StartTests))]
+    public class EngineTests
+    {
+        private static readonly AddInHost Host = AddInHost.Load(Path.Combine(AppContext.BaseDirectory, "PririTia.dll"), new Application());
+
+        /// <summary>Writes the cells into a new sheet and reads the range back into a table, headers in the first row (or column).</summary>
+        private static aeTable Read(object[,] cells, bool transposed = false)
+        {
+            Assert.NotNull(Host);
+            var excel = new Application();
+            Worksheet sheet = (Worksheet)excel.Workbooks.Add().Worksheets[1];
+            Microsoft.Office.Interop.Excel.Range range = sheet.Range[sheet.Cells[1, 1], sheet.Cells[cells.GetLength(0), cells.GetLength(1)]];
+            range.Value2 = cells;
+            object[,] values = range.Value2;
+            return transposed ? new aeTable(values, true, true) : new aeTable(values, true);
+        }
+
+        private static aeTable Sales() => Read(new object[,]
+        {
+            { "Region", "Product", "Sales" },
+            { "North", "Tea", 10.0 },
+            { "South", "Tea", 5.0 },
+            { "North", "Coffee", 7.0 },
+            { "North", "Tea", 3.0 },
+        });
+
+        private static aeTable Prices() => Read(new object[,] { { "Product", "Price" }, { "Tea", 2.5 }, { "Coffee", 4.0 }, { "Cocoa", 3.0 } });
+
+        private static string[] Column(aeTable table, string name) => table.AejWzX(table.Ae6j8b7wY.First(c => c.Value == name).Key);
+
+        [Fact]
+        public void Top_rows_are_the_first_rows_of_every_column()
+        {
+            aeTable top = Sales().AexZ1xZ(0, 2);
+
+            Assert.Equal(2, top.Ae8kk0kq);
+            Assert.Equal(new[] { "North", "South" }, Column(top, "Region"));
+            Assert.Equal(new[] { "10", "5" }, Column(top, "Sales"));
+        }
+
+        [Fact]
+        public void Transposed_read_takes_each_sheet_row_as_a_typed_column()
+        {
+            aeTable table = Read(new object[,] { { "Name", "Ann", "Bob" }, { "Age", 30.0, 40.0 } }, transposed: true);
+
+            Assert.Equal(new[] { "Name", "Age" }, table.Ae6j8b7wY.Values);
+            Assert.Equal(1, table.Ae0x2jyK(0));
+            Assert.Equal(2, table.Ae0x2jyK(1));
+            Assert.Equal(new double?[] { 30, 40 }, table.AeJQ2ww(1));
+        }
+
+        [Fact]
+        public async Task Join_on_a_key_adds_the_other_tables_columns_to_each_matching_row()
+        {
+            aeTable joined = new aeTable();
+            string error = await Sales().Ae4qkYX(Prices(), joined, new List<string> { "Product" }, false, true, false, false,
+                ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.Aex8z5z6w, new CancellationTokenSource());
+
+            Assert.Null(error);
+            Assert.Equal(new[] { "Region", "Product", "Sales", "Price" }, joined.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "2.5", "2.5", "4", "2.5" }, Column(joined, "Price"));
+            Assert.Equal(4, joined.Ae8kk0kq);
+        }
+
+        [Fact]
+        public async Task Key_filter_keeps_or_drops_the_rows_whose_key_the_reference_table_holds()
+        {
+            aeTable reference = Read(new object[,] { { "Product" }, { "Coffee" } });
+            aeTable kept = new aeTable();
+            aeTable dropped = new aeTable();
+
+            Assert.Null(await Sales().Ae3qbjz(reference, kept, new List<string> { "Product" }, false, false, false, true, new CancellationTokenSource()));
+            Assert.Null(await Sales().Ae3qbjz(reference, dropped, new List<string> { "Product" }, false, false, false, false, new CancellationTokenSource()));
+
+            Assert.Equal(new[] { "Coffee" }, Column(kept, "Product"));
+            Assert.Equal(new[] { "10", "5", "3" }, Column(dropped, "Sales"));
+        }
+
+        [Fact]
+        public async Task Pivot_sums_the_value_column_by_key_row_and_index_column()
+        {
+            aeTable pivot = await Sales().Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AebJQv, "yyyy-MM-dd",
+                Ae4kwVq.Ae2qz5jV.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
+
+            Assert.True(string.IsNullOrEmpty(pivot.Aevvyy));
+            Assert.Equal(new[] { "Region", "Tea", "Coffee" }, pivot.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "North", "South" }, Column(pivot, "Region"));
+            Assert.Equal(new double?[] { 13, 5 }, pivot.AeJQ2ww(1));
+            Assert.Equal(new double?[] { 7, null }, pivot.AeJQ2ww(2));
+        }
+
+        [Fact]
+        public async Task Subtotal_groups_rows_by_the_key_column_and_sums_the_others()
+        {
+            aeTable sales = Sales();
+            SortedList<int, List<int>> groups = sales.Ae8qBJx(new List<int> { 0 }, false, false, false);
+            aeTable result = new aeTable();
+
+            Assert.Null(result.AeX3kYq(sales, 0, groups));
+            Assert.Null(await result.AeQz3gG(sales, 2, groups, ePriority.Aevg1bJ, ePriority.AebJQv, ePriority.Aevg1bJ, new CancellationTokenSource()));
+
+            Assert.Equal(new[] { "North", "South" }, Column(result, "Region"));
+            Assert.Equal(new double?[] { 20, 5 }, result.AeJQ2ww(1));
+        }
+
+        [Fact]
+        public void Empty_table_or_missing_column_gives_no_rows_and_no_groups()
+        {
+            Assert.Equal(0, new aeTable().AexZ1xZ(0, 3).Ae8kk0kq);
+            Assert.Null(new aeTable().Ae8qBJx(new List<int> { 0 }, false, false, false));
+            Assert.Null(Sales().Ae8qBJx(new List<int> { 7 }, false, false, false));
+        }
+
+        [Fact]
+        public async Task Cancelled_jobs_stop_with_the_cancel_message_and_write_no_result()
+        {
+            var cancelled = new CancellationTokenSource();
+            cancelled.Cancel();
+            aeTable joined = new aeTable();
+            aeTable kept = new aeTable();
+
+            Assert.Equal(aeCore.g[48], await Sales().Ae4qkYX(Prices(), joined, new List<string> { "Product" }, false, true, false, false,
+                ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.Aex8z5z6w, cancelled));
+            Assert.Equal(aeCore.g[48], await Sales().Ae3qbjz(Prices(), kept, new List<string> { "Product" }, false, false, false, true, cancelled));
+            aeTable pivot = await Sales().Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AebJQv, "yyyy-MM-dd",
+                Ae4kwVq.Ae2qz5jV.Aevg1bJ, null, null, false, false, cancelled);
+
+            Assert.Equal(0, joined.Ae6j8b7wY.Count);
+            Assert.Equal(0, kept.Ae6j8b7wY.Count);
+            Assert.Equal(1, pivot.Ae8kk0kq);
+            Assert.Single(pivot.Ae6j8b7wY);
+        }
+    }
+}
