@@ -69,10 +69,14 @@ namespace PririTia
         internal static string AeOriginalMessage => g[6304];
 
         /// <summary>What the other pages take from g[59] to cut the base address off the page's, by tag.</summary>
-        internal static Dictionary<string, string> AeObjectIdDic { get; } = new Dictionary<string, string>
+        internal static Dictionary<string, string> AeObjectIdDic => aeObjectIdDic ??= new Dictionary<string, string>
         {
             { "TagPopupFunDataFormula", g[59] },
         };
+
+        // Made on first use: static initializers of aeCore's files run in no set order, and g (aeCore.Tables.cs) may
+        // not be made yet when this file's would run.
+        private static Dictionary<string, string> aeObjectIdDic;
 
         /// <summary>The status line's styles the other pages take from g[4806], g[4807] and g[4808].</summary>
         internal static string AeStyleNormal => g[4806];
@@ -123,6 +127,27 @@ namespace PririTia
 
         /// <summary>The add-in's version, as the help links and the page layout send it.</summary>
         internal static string AppVersion => typeof(aeCore).Assembly.GetName().Version?.ToString();
+
+        /// <summary>The add-in's name, as the page layout (Shared/MainLayout) sends it with its usage tags.</summary>
+        internal static string AppName => typeof(aeCore).Assembly.GetName().Name;
+
+        /// <summary>The licence key held (AeXYYQ), as the page layout sends it with its usage tags.</summary>
+        internal static string LicenseKey => AeXYYQ;
+
+        /// <summary>This run of the add-in, as the page layout sends it with its usage tags (one per load).</summary>
+        internal static string SessionId { get; } = Guid.NewGuid().ToString("N");
+
+        /// <summary>
+        /// Whether the page layout sends its usage tags even when the user's setting turned them
+        /// off; nothing in the source sets it.
+        /// </summary>
+        internal static bool AlwaysTrack;
+
+        /// <summary>The add-in's settings as the page layout reads them (Settings.Read(key): Aexgzq).</summary>
+        internal static class Settings
+        {
+            internal static string Read(string key) => Ae5vj1jK?.Aexgzq(key);
+        }
 
         /// <summary>The query string the help links end with: the version the help pages are for.</summary>
         internal static string Aevjqx => "?v=" + AppVersion;
