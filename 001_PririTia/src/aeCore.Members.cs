@@ -259,14 +259,29 @@ namespace PririTia
             Instance?.OutputDebugString(eventName + values);
         }
 
-        /// <summary>Records an exception caught in the named method in the run's messages.</summary>
+        /// <summary>
+        /// Records an exception caught in the named method in the run's messages and in the trace (which Excel-DNA shows
+        /// in its log window).
+        /// </summary>
         internal static void Ae1qBky(string source, Exception ex)
         {
-            Instance?.OutputDebugString("!Exception " + source + AeKYKV + ex?.GetType().Name + ": " + ex?.Message);
+            string message = "!Exception " + source + AeKYKV + ex?.GetType().Name + ": " + ex?.Message;
+            Instance?.OutputDebugString(message);
+            System.Diagnostics.Trace.WriteLine(message);
         }
 
-        /// <summary>A status message of the add-in (OutputDebugString under the name the program mostly uses).</summary>
-        internal void AeJ3y3jJ(string msg) => OutputDebugString(msg);
+        /// <summary>
+        /// A status message of the add-in (OutputDebugString under the name the program mostly uses), also written to the
+        /// trace.
+        /// </summary>
+        internal void AeJ3y3jJ(string msg)
+        {
+            OutputDebugString(msg);
+            if (!string.IsNullOrEmpty(msg))
+            {
+                System.Diagnostics.Trace.WriteLine(msg);
+            }
+        }
 
         /// <summary>A run starts (true) or ends (false): UpdateApplicationDebugExecution under the name AeKkv6k uses.</summary>
         internal void Ae8j4kV0y(bool value) => UpdateApplicationDebugExecution(value);
