@@ -265,7 +265,7 @@ namespace PririTia
         /// </summary>
         internal static void Ae1qBky(string source, Exception ex)
         {
-            string message = "!Exception " + source + AeKYKV + ex?.GetType().Name + ": " + ex?.Message;
+            string message = "!Exception " + source + ": " + ex?.GetType().Name + ": " + ex?.Message;
             Instance?.OutputDebugString(message);
             System.Diagnostics.Trace.WriteLine(message);
         }

@@ -50,6 +50,48 @@ namespace PririTia.Tests
                 Directory.Delete(root, true);
             }
         }
+
+        /// <summary>
+        /// AutoOpen reads the configuration and checks the licence (no key here: refused), then makes a pane for the
+        /// workbook open and for one opened later; AutoClose lets the panes go and stops listening. Here a pane stops at
+        /// its WPF members (no WPF on this system), which the open handler records: such a record counts as the try.
+        /// </summary>
+        [Fact]
+        public void AutoOpen_checks_the_licence_and_makes_a_pane_for_each_open_and_later_opened_workbook()
+        {
+            string folder = Directory.CreateTempSubdirectory("priritia-start").FullName;
+            string Copy(string name)
+            {
+                string path = Path.Combine(folder, name);
+                File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "sample.xlsx"), path);
+                return path;
+            }
+
+            var excel = new Application();
+            excel.Workbooks.Open(Copy("first.xlsx"));
+            AddInHost host = AddInHost.Load(AddIn, excel);
+            var core = (aeCore)host.AddIns.Single();
+            int Stopped() => core.Aeq7xX2k.Count(m => m.StartsWith("!Exception " + "workbookOpenAsyncVoid"));
+            try
+            {
+                Assert.StartsWith("!Licence", core.Ae2jBGV);
+                Assert.False(string.IsNullOrEmpty(aeCore.AeJv1v8j));
+                Assert.Equal(1, core.WorkbookPanes.Count + Stopped());
+
+                excel.Workbooks.Open(Copy("later.xlsx"));
+                Assert.Equal(2, core.WorkbookPanes.Count + Stopped());
+            }
+            finally
+            {
+                host.Unload();
+            }
+
+            int stopped = Stopped();
+            excel.Workbooks.Open(Copy("after-close.xlsx"));
+            Assert.Empty(core.WorkbookPanes);
+            Assert.Equal(stopped, Stopped());
+            Directory.Delete(folder, true);
+        }
     }
 
     [CollectionDefinition(nameof(StartTests), DisableParallelization = true)]
