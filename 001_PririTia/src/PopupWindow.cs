@@ -107,6 +107,8 @@ namespace PririTia
         internal Task<string> Pop_ResolveCellRef(string value, CancellationTokenSource cts) => AeVWX(value, cts);
         internal Task<string> Pop_SelectCell(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
         internal Task<string> WaitForActionAsync(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
+        internal Task<string> AeVV8x(string value, CancellationTokenSource cts) => AeVWX(value, cts);
+        internal Task<string> Ae1q9yB2x(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
 
         #endregion
 

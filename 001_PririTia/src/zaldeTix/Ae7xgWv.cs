@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace PririTia.zaldeTix
@@ -23,6 +24,16 @@ namespace PririTia.zaldeTix
         internal static string Aeq6xZz() => store.GetDefault();
 
         internal static Dictionary<string, string> AeBv8v() => store.PrepareAuthorizationRequest();
+
+        internal static string Aeqx2zQ(string key) => store.GetValue(key);
+
+        internal static string Ae8jx5wX(string account, Dictionary<string, string> tokens) => store.SaveTokens(account, tokens);
+
+        internal static bool AejZ9jj(string account) => store.RemoveAccount(account);
+
+        internal static Task<Dictionary<string, string>> Ae4jY3w(Dictionary<string, string> request, CancellationTokenSource cts) => store.AuthorizeAsync(request, cts);
+
+        internal static Task<string> AegWV(Dictionary<string, string> tokens, CancellationTokenSource cts) => store.GetUserEmailAsync(tokens, cts);
 
         /// <summary>Waits until the add-in's tables are ready, as the connectors do before reading their settings.</summary>
         internal static async Task AeVJy5kx()

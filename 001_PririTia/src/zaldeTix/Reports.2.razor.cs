@@ -48,20 +48,6 @@ public partial class Reports : ComponentBase
         }
     }
 
-    protected override async Task OnAfterRenderAsync(bool firstRender)
-    {
-        if(firstRender)
-        {
-            // This runs only on the first render. It loads settings from Ae7xgWv only when the
-            // stored entry gave none or an empty list, so a non-empty stored list always wins.
-            if(AekJw2g is null || AekJw2g.Count == 0)
-            {
-                await Ae7xgWv.AeVJy5kx();
-                AekJw2g = Ae7xgWv.AekJw2g;
-            }
-        }
-    }
-
     #endregion Initialization
 
 

@@ -1,4 +1,3 @@
-using Syncfusion.Blazor.Grids;
 using Microsoft.AspNetCore.Components;
 using System.Threading.Tasks;
 
