@@ -72,7 +72,7 @@ namespace PririTia.dorviRio
 
         /// <summary>Saved accounts (the default one marked with '*').</summary>
         private ObservableCollection<string> AejW5z7y = new ObservableCollection<string>();
-    
+
         #region Status
 
         /// <summary>

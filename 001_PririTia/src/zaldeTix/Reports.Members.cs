@@ -79,7 +79,7 @@ namespace PririTia.zaldeTix
 
         /// <summary>Saved accounts (the default one marked with '*').</summary>
         private ObservableCollection<string> AejW5z7y = new ObservableCollection<string>();
-    
+
         #region Status
 
         /// <summary>
