@@ -130,8 +130,8 @@ namespace PririTia.Tests
             server.Prefixes.Add(address);
             server.Start();
             Bing.Connector.AeXkw1v = address;
-            // The add-in makes its HTTP client when it starts; these tests do not start it.
-            aeCore.AeXyBG ??= new HttpClient();
+            // The add-in makes its HTTP client when it starts and disposes it when it closes; these tests do not start it.
+            aeCore.AeXyBG = new HttpClient();
             try
             {
                 Task<List<string>> sites = Bing.Connector.AeV1wGg.Aej4x4wj("site", new CancellationTokenSource());
