@@ -10,6 +10,10 @@ namespace PririTia
         public string Name { get; set; }
         public string Category { get; set; }
 
+        /// <summary>The Facebook Ads report page's pending text for the entry: written to the
+        /// workbook when its picker closes (AdsReports.AebvG), then cleared.</summary>
+        public string Ae72q0xy { get; set; }
+
         public AekX9v3y()
         {
         }

@@ -90,7 +90,7 @@ namespace PririTia
         internal Ae4kwVq workbookContext => Ae0xkV4z;
         internal Ae4kwVq dataSource => Ae0xkV4z;
         internal Ae4kwVq parent => Ae0xkV4z;
-        internal Ae4kwVq data => Ae0xkV4z;
+        internal PopupData data => Ae0xkV4z == null ? null : new PopupData(Ae0xkV4z);
         internal Ae4kwVq aeKDBManager => Ae0xkV4z;
 
         internal new Task Close() => AeJJX0q();

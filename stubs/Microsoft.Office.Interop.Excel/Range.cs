@@ -83,6 +83,12 @@ namespace Microsoft.Office.Interop.Excel
 			set { foreach (var (r, c) in Positions()) { sheet.Get(r, c).numberFormat = value?.ToString() ?? "General"; } }
 		}
 
+		/// <summary>Gives the range a workbook name; a name given again moves to this range.</summary>
+		public dynamic Name
+		{
+			set { sheet.book.names[value.ToString()] = this; sheet.book.Saved = false; }
+		}
+
 		public Interior Interior => new(this);
 		public FormatConditions FormatConditions => new(this);
 		public Comment Comment => sheet.Find(row1, col1)?.comment;

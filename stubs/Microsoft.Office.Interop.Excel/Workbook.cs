@@ -29,6 +29,7 @@ namespace Microsoft.Office.Interop.Excel
 		internal readonly Application application;
 		internal string path;
 		internal Worksheet activeSheet;
+		internal readonly Dictionary<string, Range> names = new(StringComparer.OrdinalIgnoreCase);
 
 		internal Workbook(Application application, string name)
 		{

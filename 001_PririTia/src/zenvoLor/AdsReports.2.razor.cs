@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using Syncfusion.Blazor.Popups;
-using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Navigations;
 

@@ -1,9 +1,7 @@
 using PririTia;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
-using Microsoft.AspNetCore.Components.Lifetime;
 using Microsoft.Win32;
-using Syncfusion.Blazor.Grids;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Win32;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.DropDowns;
-using Syncfusion.Blazor.Grids;
 using System;
 using System.Collections.Generic;
 using System.Linq;

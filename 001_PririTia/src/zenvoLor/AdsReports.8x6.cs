@@ -67,7 +67,7 @@ namespace PririTia.zenvoLor
                 
                 if (tag.Equals("OK"))
                 {                        
-                    if (!await AeJQ7k3j(cts.AebQxk)) return;
+                    if (!await BuildArgumentLines(cts.AebQxk)) return;
                     // The list is handed over only after validation succeeds; on failure the
                     // previous value stays with Ae6v8vW0z.
                     this.Ae6v8vW0z.AeJjWY = this.Aek1kXb;
@@ -92,7 +92,7 @@ namespace PririTia.zenvoLor
         /// the account is missing or fewer than two date inputs are given, leaving the list partly
         /// built.
         /// </summary>
-        private async Task<bool> AeJQ7k3j(CancellationTokenSource cts)
+        private async Task<bool> BuildArgumentLines(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return false;
 
@@ -166,7 +166,7 @@ namespace PririTia.zenvoLor
             // Both lists go into a single entry joined by one separator, with ordinary breakdowns
             // before action breakdowns; for example two and one items give three keys and two
             // separators.
-            List<Item> _breakdowns = await this.Aejjj();
+            List<Item> _breakdowns = await this.Ae1qqwY();
             List<Item> _actionbreakdowns = await this.AeK5xV();
             System.Text.StringBuilder break_breakdowns = new System.Text.StringBuilder();
             foreach (var it in _breakdowns)
@@ -286,7 +286,7 @@ namespace PririTia.zenvoLor
         /// Returns the breakdowns from AeQZw4q when it exists and from the stored list otherwise,
         /// with null treated as empty.
         /// </summary>
-        private async Task<List<Item>> Aejjj()
+        private async Task<List<Item>> Ae1qqwY()
         {
             List<Item> _ret;
 

@@ -123,6 +123,45 @@ namespace PririTia.zenvoLor
 
         #endregion
 
+        #region the report page's load (AdsReports.razor.cs)
+
+        /// <summary>
+        /// Loads what the report page needs before it restores a saved report: the campaigns, ad
+        /// sets and ads of the ad account the step names, and the titles of its derived fields
+        /// (AeJqZQ of the running connector). The account and ad account are read from the step's
+        /// settings as Execute reads them (a cell reference when flagged, the current account for
+        /// none or '*'). False when cancelled, when the step names no ad account, or when the load
+        /// fails.
+        /// </summary>
+        internal async Task<bool> AeKJ0Y9k(CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) return false;
+
+            string account = Ae4xgzk(aeCore.g[580]);
+            if (AeQQ3by(aeCore.g[581]) && account.Contains(aeCore.g[190]))
+            {
+                account = await AeX8y3b7j.Aeq1k7jJ(account, cts);
+            }
+            if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
+            {
+                account = Aekq9qj.Aeqxbq();
+            }
+
+            string adAccount = Ae4xgzk(aeCore.g[3363]);
+            if (AeQQ3by(aeCore.g[3364]) && adAccount.Contains(aeCore.g[190]))
+            {
+                adAccount = await AeX8y3b7j.Aeq1k7jJ(adAccount, cts);
+            }
+            if (string.IsNullOrEmpty(account) || string.IsNullOrEmpty(adAccount)) return false;
+
+            Connector running = AeV1wGg ?? this;
+            if (!await running.AeJz8qQ(account, adAccount, true, cts)) return false;
+            await running.Ae8q6w9j5x(account, adAccount, cts);
+            return !cts.IsCancellationRequested;
+        }
+
+        #endregion
+
         #region the engine's entry points (Connector.9.cs)
 
         /// <summary>The account the step names, made the current one (see AeV9xzx).</summary>
