@@ -17,5 +17,8 @@ namespace PririTia
 
         /// <summary>The text shown for the key.</summary>
         public string Value { get; set; }
+
+        /// <summary>The cells the Facebook Ads report page writes the entry to (AdsReports.AebvG).</summary>
+        internal zenvoLor.ReportRange ReportRange { get; set; }
     }
 }
