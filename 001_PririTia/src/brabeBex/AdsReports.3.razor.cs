@@ -1,5 +1,4 @@
 #pragma warning disable CS1998 // Remove warning since purpose of func is not about async directly
-using PririTia.aeConnectorGeneral;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.Popups;
 using System;
@@ -9,7 +8,6 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static PririTia.brabeBex.AdsCommon;
 
 namespace PririTia.brabeBex
 {
@@ -396,7 +394,7 @@ namespace PririTia.brabeBex
         public ObservableCollection<Item> ColumnsAcumatica { get; set; } = new ObservableCollection<Item>();
         public ObservableCollection<string> QueriesAvailable { get; set; } = new ObservableCollection<string>();
         public ObservableCollection<string> QueryFields { get; set; } = new ObservableCollection<string>();
-        public ObservableCollection<string> Customers { get; set; } = new ObservableCollection<string>();
+        public ObservableCollection<Item> Customers { get; set; } = new ObservableCollection<Item>();
 
         private string _final_url = aeCore.g[652];
 

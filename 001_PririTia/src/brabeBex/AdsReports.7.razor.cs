@@ -3,15 +3,10 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor;
 using Syncfusion.Blazor.DropDowns;
-using Syncfusion.Blazor.InPlaceEditor;
 using Syncfusion.Blazor.Inputs;
-using Syncfusion.Blazor.Lists;
 using System.Net.Http.Headers;
-using welreTec;
 using System.Numerics;
-using static raldaDex.aeM7wK7jEzK;
-using brabeRix;
-using static brabeBex.belreRen;
+using static PririTia.aeCore;
 
 namespace PririTia.brabeBex
 {

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Licensing;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor;
 using Syncfusion.Blazor.Buttons;
-using Syncfusion.Blazor.Layouts;
 namespace PririTia.brabeBex
 {
     public partial class AdsReports : ComponentBase
@@ -198,13 +196,13 @@ namespace PririTia.brabeBex
         private async Task<List<Item>> Aejjj()
         {
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
-            var items = this.AeQx3q1y.ToList();
+            var items = this.AeGzJ.ToList();
 
-            if(this.AeQZw4q != null)
+            if(this.Ae0yXq != null)
             {
-                // When the control exists its data list wins over AeQx3q1y; a null list becomes
+                // When the control exists its data list wins over AeGzJ; a null list becomes
                 // empty rather than falling back.
-                items = (this.AeQZw4q.GetDataList())?.ToList();
+                items = (this.Ae0yXq.GetDataList())?.ToList();
                 if(items == null)
                     items = new List<Item>();
             }
