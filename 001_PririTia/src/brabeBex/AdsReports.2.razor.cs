@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.DropDowns;
-using Item = raldaDex.Item;
 
 namespace PririTia.brabeBex
 
