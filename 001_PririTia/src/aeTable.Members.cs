@@ -147,6 +147,178 @@ namespace PririTia
         #endregion
 
         /// <summary>
+        /// Keeps the first maxRows rows in place and drops the rows above the limit (the
+        /// connectors' row limit, cyraRa/Connector.cs). A table with no more rows stays as it is.
+        /// </summary>
+        public void AeVJ6zk(int maxRows)
+        {
+            if (maxRows < 0 || Ae8kk0kq <= maxRows)
+            {
+                return;
+            }
+            foreach (int column in new List<int>(Aex8y4w1k.Keys))
+            {
+                if (Aex8y4w1k[column].Length > maxRows)
+                {
+                    string[] values = Aex8y4w1k[column];
+                    Array.Resize(ref values, maxRows);
+                    Aex8y4w1k[column] = values;
+                }
+            }
+            foreach (int column in new List<int>(AeJ5g4qK.Keys))
+            {
+                if (AeJ5g4qK[column].Length > maxRows)
+                {
+                    double?[] values = AeJ5g4qK[column];
+                    Array.Resize(ref values, maxRows);
+                    AeJ5g4qK[column] = values;
+                }
+            }
+            foreach (int column in new List<int>(AeX9yBV.Keys))
+            {
+                if (AeX9yBV[column].Length > maxRows)
+                {
+                    DateTime?[] values = AeX9yBV[column];
+                    Array.Resize(ref values, maxRows);
+                    AeX9yBV[column] = values;
+                }
+            }
+            Ae8kk0kq = maxRows;
+        }
+
+        /// <summary>
+        /// Adds the rows of a column-wise text list (one list per column, as the connectors' CSV
+        /// reader Connector.Ae3j8kv7v returns it; with headers the first cell of each list is the
+        /// column's name) below this table's rows. The lists are typed as Ae3q9xJW types them
+        /// (dateFormat, formats per column, decimal and thousands separators). Columns are matched
+        /// by name; a column the table lacks is added with blanks above, a column the lists lack
+        /// gets blanks below, and a column whose two parts have different types becomes text.
+        /// </summary>
+        public void Aegqb(List<List<string>> columns, bool headers, string dateFormat, Dictionary<int, string> formats, string decimalSeparator, string thousandsSeparator)
+        {
+            if (columns == null || columns.Count == 0 || columns[0] == null)
+            {
+                return;
+            }
+            aeTable added = new aeTable();
+            added.Ae3q9xJW(columns, headers, dateFormat, formats ?? new Dictionary<int, string>(), decimalSeparator, thousandsSeparator);
+            if (Ae6j8b7wY.Count == 0)
+            {
+                AexKkX = added.AexKkX;
+                Ae6j8b7wY = added.Ae6j8b7wY;
+                Aex8y4w1k = added.Aex8y4w1k;
+                AeJ5g4qK = added.AeJ5g4qK;
+                AeX9yBV = added.AeX9yBV;
+                Ae1jBg8j = added.Ae1jBg8j;
+                Ae8kk0kq = added.Ae8kk0kq;
+                return;
+            }
+
+            // Each column of this table takes the first unmatched column of the same name.
+            Dictionary<int, int> match = new Dictionary<int, int>();
+            HashSet<int> used = new HashSet<int>();
+            foreach (KeyValuePair<int, string> header in Ae6j8b7wY)
+            {
+                foreach (KeyValuePair<int, string> other in added.Ae6j8b7wY)
+                {
+                    if (!used.Contains(other.Key) && other.Value == header.Value)
+                    {
+                        match[header.Key] = other.Key;
+                        used.Add(other.Key);
+                        break;
+                    }
+                }
+            }
+
+            int firstRows = Ae8kk0kq;
+            int total = firstRows + added.Ae8kk0kq;
+            aeTable result = new aeTable();
+            foreach (KeyValuePair<int, string> header in Ae6j8b7wY)
+            {
+                if (AexKkX[header.Key] == 10)
+                {
+                    result.AeJVzW(Ae1jBg8j[header.Key], header.Value);
+                    continue;
+                }
+                AegqbColumn(result, header.Value, total, this, header.Key, 0, firstRows, added, match.TryGetValue(header.Key, out int other) ? other : -1, firstRows, added.Ae8kk0kq);
+            }
+            foreach (KeyValuePair<int, string> header in added.Ae6j8b7wY)
+            {
+                if (!used.Contains(header.Key))
+                {
+                    AegqbColumn(result, header.Value, total, added, header.Key, firstRows, added.Ae8kk0kq, this, -1, 0, firstRows);
+                }
+            }
+            AexKkX = result.AexKkX;
+            Ae6j8b7wY = result.Ae6j8b7wY;
+            Aex8y4w1k = result.Aex8y4w1k;
+            AeJ5g4qK = result.AeJ5g4qK;
+            AeX9yBV = result.AeX9yBV;
+            Ae1jBg8j = result.Ae1jBg8j;
+            Ae8kk0kq = total;
+        }
+
+        /// <summary>
+        /// Adds to result one column of total rows made of two parts: the first's column rows at
+        /// its offset, the second's (or blanks when secondColumn is -1) at theirs. Parts of one
+        /// data type keep it; otherwise the column is text.
+        /// </summary>
+        private static void AegqbColumn(aeTable result, string name, int total, aeTable first, int firstColumn, int firstOffset, int firstRows, aeTable second, int secondColumn, int secondOffset, int secondRows)
+        {
+            int firstType = first.AexKkX[firstColumn];
+            int secondType = secondColumn < 0 ? 0 : second.AexKkX[secondColumn];
+            if (firstType < 1 || firstType > 3) firstType = 0;
+            if (secondType < 1 || secondType > 3) secondType = 0;
+            int type = firstType == 0 ? secondType : (secondType == 0 || secondType == firstType ? firstType : 1);
+            if (type == 0)
+            {
+                result.Ae0x3qyy(name);
+                return;
+            }
+            if (type == 2)
+            {
+                double?[] values = new double?[total];
+                if (firstType == 2) Array.Copy(first.AeJ5g4qK[firstColumn], 0, values, firstOffset, Math.Min(firstRows, first.AeJ5g4qK[firstColumn].Length));
+                if (secondType == 2) Array.Copy(second.AeJ5g4qK[secondColumn], 0, values, secondOffset, Math.Min(secondRows, second.AeJ5g4qK[secondColumn].Length));
+                result.addColumn(values, name);
+            }
+            else if (type == 3)
+            {
+                DateTime?[] values = new DateTime?[total];
+                if (firstType == 3) Array.Copy(first.AeX9yBV[firstColumn], 0, values, firstOffset, Math.Min(firstRows, first.AeX9yBV[firstColumn].Length));
+                if (secondType == 3) Array.Copy(second.AeX9yBV[secondColumn], 0, values, secondOffset, Math.Min(secondRows, second.AeX9yBV[secondColumn].Length));
+                result.addColumn(values, name);
+            }
+            else
+            {
+                string[] values = new string[total];
+                AegqbText(values, first, firstColumn, firstType, firstOffset, firstRows);
+                AegqbText(values, second, secondColumn, secondType, secondOffset, secondRows);
+                result.addColumn(values, name);
+            }
+        }
+
+        /// <summary>Writes a column's rows as text into values from offset on.</summary>
+        private static void AegqbText(string[] values, aeTable table, int column, int type, int offset, int rows)
+        {
+            for (int row = 0; row < rows; row++)
+            {
+                if (type == 1 && row < table.Aex8y4w1k[column].Length)
+                {
+                    values[offset + row] = table.Aex8y4w1k[column][row];
+                }
+                else if (type == 2 && row < table.AeJ5g4qK[column].Length)
+                {
+                    values[offset + row] = table.AeJ5g4qK[column][row]?.ToString(CultureInfo.CurrentCulture);
+                }
+                else if (type == 3 && row < table.AeX9yBV[column].Length)
+                {
+                    values[offset + row] = table.AeX9yBV[column][row]?.ToString(CultureInfo.CurrentCulture);
+                }
+            }
+        }
+
+        /// <summary>
         /// Removes the first column of that name, if any, shifting the later columns down.
         /// </summary>
         public void aeRemoveColumn(string name)
