@@ -30,6 +30,12 @@ namespace PririTia.quameMex
         /// </summary>
         internal List<Ae8kkbQ> Aej0bWx = new List<Ae8kkbQ>();
 
+        /// <summary>
+        /// The step's lines the editor entry point (AeQxkV) was last given; the Pages report page
+        /// restores its choices from them when it opens (PageInsights.ReloadAsync).
+        /// </summary>
+        internal static List<string> Ae3j2qZZ { get; set; } = [];
+
         public Connector()
         {
         }
@@ -51,6 +57,7 @@ namespace PririTia.quameMex
             if (cts.IsCancellationRequested) return Ae8kg5g5y;
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;
             Ae1xQv5v = cts;
+            Ae3j2qZZ = Ae8kg5g5y;
 
             if (AeVY0kJ == aeCore.NA)
             {
@@ -154,7 +161,7 @@ namespace PririTia.quameMex
         /// field titles the Facebook Ads connector reads from its settings file (LoadAutoNames);
         /// none when that file is missing.
         /// </summary>
-        private Ae1k6qjw[] AeX4w7g9g()
+        internal Ae1k6qjw[] AeX4w7g9g()
         {
             zenvoLor.Ae1k6qjw[] titles = new zenvoLor.Connector().LoadAutoNames();
             if (titles == null) return [];

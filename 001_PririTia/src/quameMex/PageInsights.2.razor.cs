@@ -1,9 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
-using Syncfusion.Blazor.Charts;
 using System.Collections;
 using System.Collections.ObjectModel;
-using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor;
 using System.Timers;
 using System.Text.Json;

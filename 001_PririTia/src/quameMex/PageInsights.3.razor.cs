@@ -10,25 +10,16 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using System.Collections.Generic;
-using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.DropDowns;
-using Syncfusion.Blazor.Cards;
 using MimeKit;
 using ExcelDna.Integration;
 using Syncfusion.Blazor;
-using Syncfusion.Blazor.Notifications;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Navigations;
 using System.Drawing.Printing;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
-using Syncfusion.Blazor.Lists;
-using Syncfusion.Blazor.ProgressBar;
-using Syncfusion.Blazor.SplitButtons;
-using Syncfusion.Blazor.RichTextEditor;
-using Syncfusion.Blazor.Charts;
-using Syncfusion.Blazor.Diagram;
 using System.Text.Json.Nodes;
 
 namespace PririTia.quameMex

@@ -1,0 +1,802 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Timers;
+using Microsoft.AspNetCore.Components;
+using Syncfusion.Blazor.DropDowns;
+
+namespace PririTia.quameMex
+{
+    /// <summary>
+    /// State and helpers of the Facebook Pages report page that its pieces use and that nothing
+    /// declared: the popup, the busy state, the account, page, metric and date choices (the date
+    /// properties as the Google Ads page has them, brabeBex/AdsReports.2.razor.cs), the device-code
+    /// sign-in panel (as the Facebook Ads page has it, zenvoLor/AdsReports.Members.cs and
+    /// z.AdsReports.cs), the starting methods of the hand-written state machines of
+    /// PageInsights.2.razor.cs, and the restore of a step's lines (the inverse of
+    /// BuildArgumentsAsync, PageInsights.3.razor.cs).
+    /// </summary>
+    public partial class PageInsights
+    {
+        #region page, popup and busy state
+
+        [Inject]
+        private NavigationManager nm { get; set; }
+
+        /// <summary>Address of this page, the key of its popup window.</summary>
+        private string Ae2bQx9w;
+
+        /// <summary>The popup window hosting this page; OK hands it the step's lines (AeJjWY).</summary>
+        private PopupWindow Ae6v8vW0z;
+
+        internal bool IsBusy
+        {
+            get => AeV6jx2z;
+            set
+            {
+                AeV6jx2z = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged([CallerMemberName] string name = null)
+        {
+            if (name != null)
+            {
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+            }
+        }
+
+        /// <summary>The page finds the popup the pane opened for its address (Ae4kwVq.AeK3dz).</summary>
+        protected override void OnInitialized()
+        {
+            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            {
+                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
+                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+            }
+        }
+
+        /// <summary>The first render loads the accounts, the metrics and the step's saved choices.</summary>
+        protected override Task OnAfterRenderAsync(bool firstRender) => ReloadAsync(firstRender);
+
+        #endregion
+
+        #region account and page
+
+        /// <summary>The account picked in the list (AeQV7vv), the account the step uses, the text typed for it.</summary>
+        private string Aeqxyv;
+        private string Ae5k6wX0q;
+        private string AejGZW;
+
+        /// <summary>The cell reference the account is read from.</summary>
+        private string Ae7xQYK;
+
+        /// <summary>The text typed for the page (PageValueChanged), the page id it gives, the cell reference the page is read from.</summary>
+        private string AexY3yX;
+        private string Aevw1g1w;
+        private string Ae1kXJJ;
+
+        /// <summary>Output sheet of the report.</summary>
+        private string Aexkq2j;
+
+        public string AeQV7vv
+        {
+            get => Aeqxyv;
+            set
+            {
+                if (Aeqxyv != value)
+                {
+                    Aeqxyv = value;
+                    OnPropertyChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Every account name of the store is copied into Ae4jG9jB as it is. A leading '*' is
+        /// stripped only from the returned first name. An empty list returns null.
+        /// </summary>
+        private string AeJZvz()
+        {
+            Ae4jG9jB.Clear();
+            var names = Aekqq3x.AeJKYX();
+            foreach (var name in names)
+            {
+                Ae4jG9jB.Add(name);
+            }
+            if (names.Count > 0)
+            {
+                if (names[0].StartsWith('*'))
+                {
+                    return names[0].Substring(1);
+                }
+                return names[0];
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Another account was chosen: the page chosen for the previous account no longer holds,
+        /// so its text, id and cell reference and the page list are cleared.
+        /// </summary>
+        private void AeXXk4j()
+        {
+            AexY3yX = null;
+            Aevw1g1w = null;
+            Ae1kXJJ = null;
+            AeXgY3b.Clear();
+        }
+
+        /// <summary>
+        /// The status text is swapped for the waiting text while the main window is asked for a
+        /// range, then restored. Only an address holding '!' is taken; anything else gives null.
+        /// </summary>
+        private async Task<string> AexXw1v(CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested)
+            {
+                return null;
+            }
+            string address = null;
+            string previousText = Ae1j1bbW;
+            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            string response = await Ae6v8vW0z.Ae3qW3xQ(false, cts);
+            if (!string.IsNullOrEmpty(response) && response.Contains('!'))
+            {
+                address = response;
+            }
+            Ae1j1bbW = previousText;
+            return address;
+        }
+
+        #endregion
+
+        #region metrics
+
+        /// <summary>The metric titles of the connector (Connector.AeX4w7g9g).</summary>
+        private Ae1k6qjw[] Ae9k9kx9w = [];
+
+        /// <summary>The list box of the chosen metrics, the add-metric picker and its pick, the keys highlighted in the list box (@ref and bindings of the markup).</summary>
+        private SfListBox<string[], Item> AeQZw4q;
+        private SfDropDownList<string, Item> AeB9jK;
+        private Item AeqjK;
+        public string[] Ae8kx4y { get; set; }
+
+        /// <summary>
+        /// AeYbY (the metrics offered) is rebuilt from the connector's metric titles; an empty or
+        /// null filter keeps every metric, else the title must contain it (case-insensitive).
+        /// </summary>
+        private void AeJwbz(string filter)
+        {
+            AeYbY.Clear();
+            foreach (Ae1k6qjw a in Ae9k9kx9w)
+            {
+                string title = string.IsNullOrEmpty(a.Ae8k3gWq) ? a.Ae7vXK9y : a.Ae8k3gWq;
+                if (string.IsNullOrEmpty(filter) || (title != null && title.ToLower().Contains(filter.ToLower())))
+                {
+                    AeYbY.Add(new Item(a.Ae7vXK9y, title));
+                }
+            }
+        }
+
+        /// <summary>The chosen metrics (GetItemsAsync).</summary>
+        private Task<List<Item>> AeK5xV() => GetItemsAsync();
+
+        #endregion
+
+        #region dates
+
+        private int AeqBYz { get; set; }
+        private bool Ae1yQb;
+        private bool AekVy;
+        private bool Ae9g3kJ;
+        private string Aeq4x9gY;
+        private string AeqyJy;
+
+        /// <summary>The page's report grouping (AexB0b7y), written unless "Unspecified".</summary>
+        private string AeJ7z7kB
+        {
+            get => Ae8qYxX;
+            set => Ae8qYxX = value;
+        }
+
+        private bool Aej4zB5b;
+
+        public bool AeW9v1v
+        {
+            get => Ae1yQb;
+            set
+            {
+                if (Ae1yQb != value)
+                {
+                    Ae1yQb = value;
+                    OnPropertyChanged("AeW9v1v");
+                    // At most two of start, duration and end stay on at once.
+                    if ((value == true) && (AeV5vw && Ae2qq8qy)) AeV5vw = false;
+                }
+            }
+        }
+
+        public bool AeV5vw
+        {
+            get => AekVy;
+            set
+            {
+                if (AekVy != value)
+                {
+                    AekVy = value;
+                    OnPropertyChanged("AeV5vw");
+                    if ((value == true) && (AeW9v1v && Ae2qq8qy)) AeW9v1v = false;
+                }
+            }
+        }
+
+        public bool Ae2qq8qy
+        {
+            get => Ae9g3kJ;
+            set
+            {
+                if (Ae9g3kJ != value)
+                {
+                    Ae9g3kJ = value;
+                    OnPropertyChanged("Ae2qq8qy");
+                    if ((value == true) && (AeW9v1v && AeV5vw)) AeW9v1v = false;
+                }
+            }
+        }
+
+        public string Ae3kGQ
+        {
+            get => AeXW2b;
+            set
+            {
+                if (AeXW2b != value)
+                {
+                    AeXW2b = value;
+                    OnPropertyChanged("Ae3kGQ");
+                }
+            }
+        }
+
+        public string AeJB6x1x
+        {
+            get => Aej8jgJ;
+            set
+            {
+                if (Aej8jgJ != value)
+                {
+                    Aej8jgJ = value;
+                    OnPropertyChanged("AeJB6x1x");
+                    if (!IsBusy) AeW9v1v = true;
+                }
+            }
+        }
+
+        public DateTime? AegQK
+        {
+            get => Aey8xK;
+            set
+            {
+                if (Aey8xK != value)
+                {
+                    Aey8xK = value;
+                    OnPropertyChanged("AegQK");
+                    if (!IsBusy) AeJB6x1x = raldaDex.g[949];
+                }
+            }
+        }
+
+        public string AekQG
+        {
+            get => AeXQK;
+            set
+            {
+                AeXQK = value;
+                OnPropertyChanged("AekQG");
+                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeJB6x1x = raldaDex.g[950];
+            }
+        }
+
+        public string Ae2qbz5v
+        {
+            get => Aeq4x9gY;
+            set
+            {
+                Aeq4x9gY = value;
+                OnPropertyChanged("Ae2qbz5v");
+                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeJB6x1x = raldaDex.g[951];
+            }
+        }
+
+        public string Aey3q0z
+        {
+            get => Ae9vKW;
+            set
+            {
+                Ae9vKW = value;
+                OnPropertyChanged("Aey3q0z");
+                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeV5vw = true;
+            }
+        }
+
+        public string Ae8xK4q
+        {
+            get => Ae8jVQ;
+            set
+            {
+                Ae8jVQ = value;
+                OnPropertyChanged("Ae8xK4q");
+                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeV5vw = true;
+            }
+        }
+
+        public string AeXzGW
+        {
+            get => Ae5jYZJ;
+            set
+            {
+                Ae5jYZJ = value;
+                OnPropertyChanged("AeXzGW");
+                if (!IsBusy) Ae2qq8qy = true;
+            }
+        }
+
+        public DateTime? AeQqWx
+        {
+            get => Ae2gvY;
+            set
+            {
+                Ae2gvY = value;
+                OnPropertyChanged("AeQqWx");
+                if (!IsBusy) AeXzGW = raldaDex.g[954];
+            }
+        }
+
+        public string Aev6bg
+        {
+            get => Ae8k5b5k;
+            set
+            {
+                Ae8k5b5k = value;
+                OnPropertyChanged("Aev6bg");
+                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeXzGW = raldaDex.g[955];
+            }
+        }
+
+        public string Ae0qGW4y
+        {
+            get => AeqyJy;
+            set
+            {
+                AeqyJy = value;
+                OnPropertyChanged("Ae0qGW4y");
+                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeXzGW = raldaDex.g[956];
+            }
+        }
+
+        #endregion
+
+        #region sign-in panel (device code)
+
+        /// <summary>Colour of the code step (AeQ8w2j), colour of the name step (AeqWX).</summary>
+        private string Ae4wQ
+        {
+            get => AeQ8w2j;
+            set => AeQ8w2j = value;
+        }
+
+        private string Aewj
+        {
+            get => AeqWX;
+            set => AeqWX = value;
+        }
+
+        /// <summary>Copy enabled, the user code, name step enabled, the account name, signing in.</summary>
+        private bool AeXJw;
+        private string Ae4j3x7qQ;
+        private bool AeXJg;
+        private string Ae1kz9z;
+        private bool AeQKqY;
+
+        /// <summary>The device code, the verification address, the seconds left, the poll
+        /// interval (seconds), the countdown text, the account signed in again (null when adding one).</summary>
+        private string code;
+        private string Ae4j8byW;
+        private int Ae7v9x8kk;
+        private int AeBXVg = 5;
+        private string Aej9x4gV;
+        private string AeQYVv;
+
+        /// <summary>Token source of the running sign-in; the poll's re-entry guard.</summary>
+        private CancellationTokenSource AekzWv;
+        private bool AeK6zb9g;
+
+        /// <summary>
+        /// Asks for a device code (to add an account, or to sign an account in again) and fills the
+        /// sign-in panel with the user code, the verification address, the expiry and the poll
+        /// interval. Polling starts when the code is copied (Ae2qJX9g).
+        /// </summary>
+        private async Task Aeqk4q0w(string accountName, CancellationTokenSource cts)
+        {
+            Ae3qzG2y.Clear();
+            if (cts.IsCancellationRequested)
+            {
+                return;
+            }
+            Aej9x4gV = null;
+            AeQYVv = accountName;
+            try
+            {
+                AeQKqY = true;
+                string response = await Aekqq3x.AeXj7yY(cts);
+                Ae4j3x7qQ = raldaDex.Ae9kbgz(raldaDex.g[5622], response);
+                code = raldaDex.Ae9kbgz(raldaDex.g[51], response);
+                Ae4j8byW = raldaDex.Ae9kbgz(raldaDex.g[5623], response);
+                Ae7v9x8kk = 0;
+                int.TryParse(raldaDex.Ae9kbgz(raldaDex.g[63], response), out Ae7v9x8kk);
+                int.TryParse(raldaDex.Ae9kbgz(raldaDex.g[5624], response), out AeBXVg);
+                if (AeBXVg < 5)
+                {
+                    AeBXVg = 5;
+                }
+                Ae4wQ = raldaDex.g[4860];
+                AeXJw = true;
+                Aewj = raldaDex.g[4861];
+                AeXJg = false;
+            }
+            catch (Exception ex)
+            {
+                if (cts.IsCancellationRequested)
+                {
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
+                    Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                    return;
+                }
+                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5643] + raldaDex.AeKYKV + ex.Message);
+                Ae3qzG2y[raldaDex.g[47]] = "!Exception " + raldaDex.g[5643] + raldaDex.AeKYKV + ex.Message;
+            }
+        }
+
+        /// <summary>Copies the user code and waits for the sign-in (AeQ6k7k4x).</summary>
+        private Task<Dictionary<string, string>> Ae2qJX9g(string accountName, CancellationTokenSource cts) => AeQ6k7k4x(cts);
+
+        /// <summary>Each tick of the poll timer polls the sign-in once.</summary>
+        private void AeKzbw(object sender, ElapsedEventArgs e) => HandleSuccessfulLogin();
+
+        /// <summary>
+        /// Polls the sign-in once: a pending answer counts down and polls again on the next tick;
+        /// a token ends the wait with the name step enabled; any other error ends it with the
+        /// error shown. The end of the wait releases AeQ6k7k4x.
+        /// </summary>
+        private async void HandleSuccessfulLogin()
+        {
+            if (AekzWv == null || AekzWv.IsCancellationRequested)
+            {
+                Ae8vW1bJ.Stop();
+                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+                AeK6zb9g = false;
+                return;
+            }
+            if (AeK6zb9g) { return; }
+            AeK6zb9g = true;
+
+            Ae3qzG2y = await Aekqq3x.AejZkw(code, AekzWv);
+
+            if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+            {
+                string token_error = Ae3qzG2y[raldaDex.g[47]];
+                if (token_error.Contains(raldaDex.g[5639]) || token_error.Contains(raldaDex.g[5640]))
+                {
+                    Ae7v9x8kk -= AeBXVg;
+                    Aej9x4gV = raldaDex.g[5628] + Ae7v9x8kk.ToString();
+                    await InvokeAsync(StateHasChanged);
+                    AeK6zb9g = false;
+                    return;
+                }
+                else if (token_error.Contains(raldaDex.g[5641])) { Ae1j1bbW = raldaDex.g[5632]; }
+                else if (token_error.Contains(raldaDex.g[47])) { Ae1j1bbW = "!Error " + raldaDex.Ae9kbgz(raldaDex.g[47], token_error); }
+                else { Ae1j1bbW = "!Error " + token_error; }
+
+                Ae8vW1bJ.Stop();
+                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+            }
+            else if (Ae3qzG2y.ContainsKey(raldaDex.g[1]))
+            {
+                Ae1j1bbW = description;
+                Aewj = raldaDex.g[4860];
+                AeXJg = true;
+                // The account signed in again keeps its name; a new one takes the name the answer gives.
+                if (!string.IsNullOrEmpty(AeQYVv)) { Ae1kz9z = AeQYVv; }
+                else if (Ae3qzG2y.ContainsKey(raldaDex.g[580])) { Ae1kz9z = Ae3qzG2y[raldaDex.g[580]]; }
+
+                Ae8vW1bJ.Stop();
+                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+            }
+
+            await InvokeAsync(StateHasChanged);
+            AeK6zb9g = false;
+
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+        }
+
+        #endregion
+
+        #region restoring the step's lines
+
+        /// <summary>
+        /// Restores the page's choices from a step's lines, as BuildArgumentsAsync writes them:
+        /// the output sheet, the account and the page (read from their cell when the line before
+        /// flags a cell reference), the grouping, the metrics (titled from the metrics offered)
+        /// and the preset or the start, duration and end of the date range. Lines it does not
+        /// know are left alone.
+        /// </summary>
+        private async Task Ae7qWKb(List<string> lines, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested || lines == null)
+            {
+                return;
+            }
+            if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+
+            bool accountFromCell = lines.Contains("--time-start");
+            bool pageFromCell = lines.Contains("--time-end");
+            // Without a preset line the range is a custom one.
+            AeqBYz = 1;
+            for (int i = 0; i < lines.Count; i++)
+            {
+                string line = lines[i];
+                if (string.IsNullOrEmpty(line) || !line.Contains('='))
+                {
+                    if (line == "--question-none") Aexkq2j = null;
+                    continue;
+                }
+                string value = line.Substring(line.IndexOf('=') + 1);
+                if (line.StartsWith("--before="))
+                {
+                    Aexkq2j = value;
+                }
+                else if (line.StartsWith("--time-start="))
+                {
+                    if (accountFromCell)
+                    {
+                        Aeqxyv = null;
+                        Ae7xQYK = value;
+                        Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, cts);
+                    }
+                    else
+                    {
+                        // The account is picked in the list as stored, or as the current ('*') one.
+                        Ae5k6wX0q = value;
+                        if (Ae4jG9jB.Contains(value)) AeQV7vv = value;
+                        else if (Ae4jG9jB.Contains("*" + value)) AeQV7vv = "*" + value;
+                        else
+                        {
+                            Aeqxyv = null;
+                            AejGZW = value;
+                        }
+                    }
+                }
+                else if (line.StartsWith("--time-end="))
+                {
+                    if (pageFromCell)
+                    {
+                        Ae1kXJJ = value;
+                        Aevw1g1w = await Ae6v8vW0z.AeVWX(value, cts);
+                    }
+                    else
+                    {
+                        AexY3yX = value;
+                        Aevw1g1w = value;
+                    }
+                }
+                else if (line.StartsWith("--time-zone="))
+                {
+                    AeJ7z7kB = value;
+                }
+                else if (line.StartsWith("--metrics="))
+                {
+                    AeQx3q1y.Clear();
+                    foreach (string key in value.Split(';'))
+                    {
+                        if (string.IsNullOrEmpty(key)) continue;
+                        Item offered = AeYbY.FirstOrDefault(x => x.Key == key);
+                        AeQx3q1y.Add(new Item(key, offered != null ? offered.Value : key));
+                    }
+                }
+                else if (line.StartsWith("--time-end-offset="))
+                {
+                    AeqBYz = 0;
+                    Ae3kGQ = value;
+                }
+                else if (line.StartsWith("--date="))
+                {
+                    if (DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date))
+                    {
+                        AegQK = date;
+                    }
+                    AeJB6x1x = "--date";
+                    AeW9v1v = true;
+                }
+                else if (line.StartsWith("--start-offset="))
+                {
+                    AekQG = value;
+                    AeJB6x1x = "--start-offset";
+                    AeW9v1v = true;
+                }
+                else if (line.StartsWith("--start-none="))
+                {
+                    Ae2qbz5v = value;
+                    AeJB6x1x = "--none";
+                    AeW9v1v = true;
+                }
+                else if (line.StartsWith("--end-offset="))
+                {
+                    // The duration is an offset line followed by its unit; a lone offset line is the end's.
+                    if (i + 1 < lines.Count && lines[i + 1] != null && lines[i + 1].StartsWith("--end-custom="))
+                    {
+                        Aey3q0z = value;
+                        Ae8xK4q = lines[i + 1].Substring(lines[i + 1].IndexOf('=') + 1);
+                        AeV5vw = true;
+                        i++;
+                    }
+                    else
+                    {
+                        Aev6bg = value;
+                        AeXzGW = "--end-offset";
+                        Ae2qq8qy = true;
+                    }
+                }
+                else if (line.StartsWith("--end-date="))
+                {
+                    if (DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date))
+                    {
+                        AeQqWx = date;
+                    }
+                    AeXzGW = "--end-date";
+                    Ae2qq8qy = true;
+                }
+                else if (line.StartsWith("--end-none="))
+                {
+                    Ae0qGW4y = value;
+                    AeXzGW = "--end-none";
+                    Ae2qq8qy = true;
+                }
+            }
+            Aej4zB5b = lines.Contains("--time-utc");
+        }
+
+        #endregion
+
+        #region starting methods of the state machines (PageInsights.2.razor.cs)
+
+        /// <summary>Copies the user code, opens the verification address and waits for the sign-in (aqz).</summary>
+        [DebuggerStepThrough]
+        private Task<Dictionary<string, string>> AeQ6k7k4x(CancellationTokenSource cts)
+        {
+            aqz stateMachine = default;
+            stateMachine.ppd = AsyncTaskMethodBuilder<Dictionary<string, string>>.Create();
+            stateMachine.ppe = this;
+            stateMachine.cts = cts;
+            stateMachine.ppc = -1;
+            stateMachine.ppd.Start(ref stateMachine);
+            return stateMachine.ppd.Task;
+        }
+
+        /// <summary>The metric list's buttons: the delete button removes the highlighted metrics (ara).</summary>
+        [DebuggerStepThrough]
+        private Task OnFieldsButtonClick(object tag)
+        {
+            ara stateMachine = default;
+            stateMachine.ppk = AsyncTaskMethodBuilder.Create();
+            stateMachine.ppl = this;
+            stateMachine.tag = tag;
+            stateMachine.ppj = -1;
+            stateMachine.ppk.Start(ref stateMachine);
+            return stateMachine.ppk.Task;
+        }
+
+        /// <summary>The sign-in panel's buttons: cancel, copy the code and wait, keep the signed-in account (arb).</summary>
+        [DebuggerStepThrough]
+        private Task OnAccountLoginButtonClick(object tag)
+        {
+            arb stateMachine = default;
+            stateMachine.pps = AsyncTaskMethodBuilder.Create();
+            stateMachine.ppt = this;
+            stateMachine.tag = tag;
+            stateMachine.ppr = -1;
+            stateMachine.pps.Start(ref stateMachine);
+            return stateMachine.pps.Task;
+        }
+
+        /// <summary>The text typed for the page: the page id it gives (a cell reference is read) (arc).</summary>
+        [DebuggerStepThrough]
+        private Task PageValueChanged(string value)
+        {
+            arc stateMachine = default;
+            stateMachine.ppz = AsyncTaskMethodBuilder.Create();
+            stateMachine.pqa = this;
+            stateMachine.value = value;
+            stateMachine.ppy = -1;
+            stateMachine.ppz.Start(ref stateMachine);
+            return stateMachine.ppz.Task;
+        }
+
+        /// <summary>The date cell-reference buttons (are, which runs HandleResolutionAsync).</summary>
+        [DebuggerStepThrough]
+        private Task OnDatesButtonClick(object tag)
+        {
+            are stateMachine = default;
+            stateMachine.pqm = AsyncTaskMethodBuilder.Create();
+            stateMachine.pqn = this;
+            stateMachine.tag = tag;
+            stateMachine.pql = -1;
+            stateMachine.pqm.Start(ref stateMachine);
+            return stateMachine.pqm.Task;
+        }
+
+        /// <summary>
+        /// The rest of the state machine are, whose MoveNext is not in the source: its fields
+        /// (the tag, a scope, a string await, the busy-state and context awaits) are those of the
+        /// date cell-reference handler HandleResolutionAsync (PageInsights.3.razor.cs), which it
+        /// runs and whose end it reports.
+        /// </summary>
+        private partial struct are
+        {
+            void IAsyncStateMachine.MoveNext()
+            {
+                int num = pql;
+                try
+                {
+                    TaskAwaiter awaiter;
+                    if (num != 0)
+                    {
+                        awaiter = pqn.HandleResolutionAsync(tag).GetAwaiter();
+                        if (!awaiter.IsCompleted)
+                        {
+                            num = (pql = 0);
+                            pqo = awaiter;
+                            pqm.AwaitUnsafeOnCompleted(ref awaiter, ref this);
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        awaiter = pqo;
+                        pqo = default(TaskAwaiter);
+                        num = (pql = -1);
+                    }
+                    awaiter.GetResult();
+                }
+                catch (Exception exception)
+                {
+                    pql = -2;
+                    pqm.SetException(exception);
+                    return;
+                }
+                pql = -2;
+                pqm.SetResult();
+            }
+
+            [DebuggerHidden]
+            void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine)
+            {
+                pqm.SetStateMachine(stateMachine);
+            }
+        }
+
+        #endregion
+    }
+}
