@@ -96,6 +96,30 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public async Task Pages_report_step_lines_restore_and_write_back_unchanged()
+        {
+            // The lines OK writes (BuildArgumentsAsync) for a custom range: a start offset and a
+            // duration, whose offset line is told from an end offset by the unit line after it.
+            var lines = new List<string> { "--before=Report", "--after=Report", "--time-start=Shop", "--time-end=1234", "--time-zone=day",
+                "--time-utc", "--metrics=page_impressions;page_fans", "--start-offset=-7", "--end-offset=7", "--end-custom=days", "--metrics" };
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            async Task<(bool, List<string>)> RestoreAndWrite(List<string> step)
+            {
+                var page = new Pages.PageInsights();
+                var cts = new CancellationTokenSource();
+                await (Task)typeof(Pages.PageInsights).GetMethod("Ae7qWKb", flags).Invoke(page, new object[] { step, cts });
+                bool ok = await (Task<bool>)typeof(Pages.PageInsights).GetMethod("BuildArgumentsAsync", flags).Invoke(page, new object[] { cts });
+                return (ok, (List<string>)typeof(Pages.PageInsights).GetField("Aek1kXb", flags).GetValue(page));
+            }
+
+            (bool written, List<string> writtenLines) = await RestoreAndWrite(new List<string>(lines));
+            Assert.True(written);
+            Assert.Equal(lines, writtenLines);
+            // Without a page no lines are handed over.
+            Assert.False((await RestoreAndWrite(lines.Where(l => !l.StartsWith("--time-end=")).ToList())).Item1);
+        }
+
+        [Fact]
         public void Ads_response_rows_flatten_into_text_and_number_columns()
         {
             object decoded = Ads.Aeq5bXY.JsonDecode("{\"data\":[{\"id\":\"1\",\"name\":\"Spring\",\"spend\":12.5},{\"id\":\"2\",\"name\":\"Fall\",\"spend\":-3e2}],\"paging\":{}}");

@@ -551,6 +551,9 @@ namespace PririTia.quameMex
             }
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
 
+            // The value of the cell a line refers to, read in the workbook through the popup.
+            Task<string> ReadCell(string reference) => Ae6v8vW0z.AeVWX(reference, cts);
+
             bool accountFromCell = lines.Contains("--time-start");
             bool pageFromCell = lines.Contains("--time-end");
             // Without a preset line the range is a custom one.
@@ -574,7 +577,7 @@ namespace PririTia.quameMex
                     {
                         Aeqxyv = null;
                         Ae7xQYK = value;
-                        Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, cts);
+                        Ae5k6wX0q = await ReadCell(value);
                     }
                     else
                     {
@@ -594,7 +597,7 @@ namespace PririTia.quameMex
                     if (pageFromCell)
                     {
                         Ae1kXJJ = value;
-                        Aevw1g1w = await Ae6v8vW0z.AeVWX(value, cts);
+                        Aevw1g1w = await ReadCell(value);
                     }
                     else
                     {
