@@ -33,5 +33,8 @@ namespace PririTia.dorviRio
         internal static Task<Dictionary<string, string>> Ae4jY3w(Dictionary<string, string> request, CancellationTokenSource cts) => store.AuthorizeAsync(request, cts);
 
         internal static Task<string> AegWV(Dictionary<string, string> tokens, CancellationTokenSource cts) => store.GetUserEmailAsync(tokens, cts);
+
+        /// <summary>The account's access token, refreshed when needed (as the sibling stores' AeYqk).</summary>
+        internal static Task<string> AeYqk(string account, bool forceRefresh, CancellationTokenSource cts) => store.GetAccessTokenAsync(account, forceRefresh, cts);
     }
 }
