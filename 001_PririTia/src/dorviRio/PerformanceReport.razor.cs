@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 namespace PririTia.dorviRio;
 
-[Route("/googlebusinessprofile/performancereport")]
 public partial class PerformanceReport : ComponentBase
 {
     const char AssignmentChar = '=';
