@@ -3,7 +3,6 @@ namespace PririTia.brabeBex
     using Microsoft.AspNetCore.Components;
     using Syncfusion.Blazor.DropDowns;
 
-    [Route("/googleadwords/adsreports")]
     public partial class AdsReports : ComponentBase
     {
         private string headerText;
