@@ -486,12 +486,12 @@ namespace PririTia
                             string title = null;
                             for (int j = 0; j < results.GetLength(1); j++)
                             {
-                                if (results[0, j]?.ToString() == $"properties/sheetId")
+                                if (results[0, j]?.ToString() == $"properties.sheetId")
                                 {
                                     id = results[i, j]?.ToString();
                                 }
 
-                                if ((results[0, j]?.ToString() == $"properties/title"))
+                                if ((results[0, j]?.ToString() == $"properties.title"))
                                 {
                                     title = results[i, j]?.ToString();
                                 }
