@@ -1,0 +1,112 @@
+using System.Net;
+using System.Reflection;
+using Xunit;
+using Ads = PririTia.brabeBex;
+using SearchConsole = PririTia.alleLix;
+
+namespace PririTia.Tests
+{
+    /// <summary>
+    /// The Google account stores under the names the connectors, pages and steps reach them by: Search Console's
+    /// (alleLix.AeKQ7qY over WebmasterAuth) and Google Ads' (brabeBex.Ae8kQzw over AdWordsAuth), each kept in its
+    /// key=value token file in the user's folder. The files' names, the entries' suffixes and the OAuth field names
+    /// are hidden strings: the tests give them names of their own and answer the token service in the test process
+    /// (FakeWeb). The add-in's state is static, so these run one at a time.
+    /// </summary>
+    [Collection(nameof(StartTests))]
+    public class GoogleStoreTests : IDisposable
+    {
+        private static readonly int[] Entries = { 1, 20, 21, 22, 26, 28, 29, 30, 32, 33, 63, 3518, 3519, 4218, 4219 };
+        private readonly string userRoot = aeCore.UserRoot;
+        private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
+        private readonly string folder = Directory.CreateTempSubdirectory("priritia-google").FullName;
+
+        public GoogleStoreTests()
+        {
+            aeCore.UserRoot = folder;
+            (aeCore.g[1], aeCore.g[20], aeCore.g[21], aeCore.g[22]) = ("access_token", "#expires", "#refresh", "#email");
+            (aeCore.g[26], aeCore.g[28], aeCore.g[29], aeCore.g[30]) = ("https://oauth.test/token", "grant_type", "refresh_token", "client_id");
+            (aeCore.g[32], aeCore.g[33], aeCore.g[63]) = ("expiry", "email", "expires_in");
+            (aeCore.g[3518], aeCore.g[3519], aeCore.g[4218], aeCore.g[4219]) = ("ads.txt", "#scope", "searchconsole.txt", "#scope");
+            Reload();
+        }
+
+        public void Dispose()
+        {
+            aeCore.UserRoot = userRoot;
+            for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
+            Reload();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Makes both stores read their file again (each loads once, on first use).</summary>
+        private static void Reload()
+        {
+            typeof(SearchConsole.WebmasterAuth).GetProperty("storageName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(Ads.AdWordsAuth).GetProperty("StoreName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        [Fact]
+        public async Task SearchConsole_store_refreshes_an_expired_token_once_and_keeps_the_new_one()
+        {
+            SearchConsole.AeKQ7qY.AeJKyk("ann", new Dictionary<string, string>
+            {
+                { "access_token", "old" }, { "expiry", DateTime.Now.AddHours(-1).ToString() }, { "refresh_token", "r-ann" },
+            });
+            bool refuse = false;
+            using FakeWeb google = new FakeWeb((request, body) => refuse
+                ? (HttpStatusCode.BadRequest, "{\"error\":\"invalid_grant\"}")
+                : (HttpStatusCode.OK, "{\"access_token\":\"new\",\"expires_in\":3600}"));
+
+            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.AeKQ7qY.AeYqk("ann", false, new CancellationTokenSource())));
+            (HttpRequestMessage request, string body) = Assert.Single(google.Requests);
+            Assert.Equal("https://oauth.test/token", request.RequestUri.ToString());
+            Assert.StartsWith("grant_type=refresh_token&refresh_token=r-ann&client_id=", body);
+
+            // The new token and its expiry are kept (in the file too): the next call sends nothing.
+            Reload();
+            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.AeKQ7qY.AeYqk("*ann", false, new CancellationTokenSource())));
+            Assert.Single(google.Requests);
+
+            // A refused forced refresh gives no token and leaves the kept one.
+            refuse = true;
+            Assert.Null(await SearchConsole.AeKQ7qY.AeYqk("ann", true, new CancellationTokenSource()));
+            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.AeKQ7qY.AeYqk("ann", false, new CancellationTokenSource())));
+            Assert.Null(await SearchConsole.AeKQ7qY.AeYqk("nobody", false, new CancellationTokenSource()));
+        }
+
+        [Fact]
+        public void Ads_store_lists_marks_and_removes_accounts_with_their_entries()
+        {
+            Ads.Ae8kQzw.AeJKyk("zed", new Dictionary<string, string> { { "access_token", "t-zed" }, { "email", "zed@example.com" } });
+            Ads.Ae8kQzw.AeJKyk("*amy", new Dictionary<string, string> { { "access_token", "t-amy" }, { "refresh_token", "r-amy" } });
+
+            Assert.Equal(new[] { "*amy", "zed" }, Ads.Ae8kQzw.AeJKYX());
+            Assert.Equal("amy", Ads.Ae8kQzw.Aeqxbq());
+            Assert.Equal("zed@example.com", aeCore.AeX7v1b1b(Ads.AdsConnector.ComputeHash("zed#email")));
+
+            Assert.True(Ads.Ae8kQzw.Ae3q5xbv("zed"));
+            Assert.False(Ads.Ae8kQzw.Ae3q5xbv("nobody"));
+            Assert.Equal("amy", Ads.Ae8kQzw.Aeqxbq());
+            Assert.True(Ads.Ae8kQzw.AeJzwG("*amy"));
+            Reload();
+            Assert.Equal(new[] { "zed" }, Ads.Ae8kQzw.AeJKYX());
+            Assert.Null(Ads.Ae8kQzw.Ae2qXBJ("amy#refresh"));
+        }
+
+        [Fact]
+        public void Token_file_edited_by_hand_is_read_and_written_back_in_order()
+        {
+            string file = Path.Combine(folder, "searchconsole.txt");
+            File.WriteAllLines(file, new[] { "#note=kept", "ann=t1", "", "no separator", "ann=t2", "bob=a=b" });
+
+            Assert.Equal("t1", SearchConsole.AeKQ7qY.Ae2qXBJ("ann"));
+            Assert.Equal("t2", SearchConsole.AeKQ7qY.Ae2qXBJ("ann_"));
+            Assert.Equal("a=b", SearchConsole.AeKQ7qY.Ae2qXBJ("bob"));
+            string[] lines = File.ReadAllLines(file);
+            Assert.Equal(4, lines.Length);
+            Assert.Matches("^[0-9a-f-]{36}#note=kept$", lines[0]);
+            Assert.Equal(new[] { "ann=t1", "ann_=t2", "bob=a=b" }, lines.Skip(1));
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System.Net;
+using System.Web;
+using Xunit;
+
+namespace PririTia.Tests
+{
+    /// <summary>
+    /// The connector licence check the connector step runs before a connector whose licence is not validated
+    /// (aeCore.Ae5wgQ → ValidateLicenseAsync), against a licence server answered in the test process (FakeWeb). The
+    /// server's address and the request's field names are hidden; the test names them. Whatever the server answers,
+    /// no licence is taken: the answers the add-in would accept are not in the source, and none is made here.
+    /// </summary>
+    [Collection(nameof(StartTests))]
+    public class LicenceTests : IDisposable
+    {
+        private static readonly int[] Entries = { 33, 253, 255 };
+        private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
+        private readonly string server = XlsSettings.HubExecAddress;
+
+        public LicenceTests()
+        {
+            (aeCore.g[33], aeCore.g[253], aeCore.g[255]) = ("key", "product", "client");
+            XlsSettings.HubExecAddress = "https://licence.test/exec/";
+            aeCore.ConnectorLicences["aeConnectorTest"] = new[] { "prod-test", "2", "KEY-1" };
+        }
+
+        public void Dispose()
+        {
+            for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
+            XlsSettings.HubExecAddress = server;
+            aeCore.ConnectorLicences.Remove("aeConnectorTest");
+        }
+
+        [Fact]
+        public async Task Connector_licence_check_sends_the_held_key_and_takes_no_licence_from_the_answer()
+        {
+            (HttpStatusCode, string) answer = (HttpStatusCode.OK, "ValidateLicenseAsync=not-a-licence-token");
+            using FakeWeb licences = new FakeWeb((request, body) => answer);
+            aeCore core = new aeCore();
+            (string key, string token) = (aeCore.AeXYYQ, aeCore.Ae6kwXx);
+
+            string refused = await core.Ae5wgQ("prod-test", "2", "client-1", null, null, true, new CancellationTokenSource());
+
+            HttpRequestMessage sent = Assert.Single(licences.Requests).Request;
+            var query = HttpUtility.ParseQueryString(sent.RequestUri.Query);
+            Assert.Equal(("prod-test", "KEY-1", "client-1"), (query["product"], query["key"], query["client"]));
+            Assert.True(string.IsNullOrEmpty(refused));
+            Assert.Equal((key, token), (aeCore.AeXYYQ, aeCore.Ae6kwXx));
+            Assert.False(core.Ae3xzKq("aeConnectorTest"));
+
+            // A refusal comes back with its status; a cancelled check sends nothing.
+            answer = (HttpStatusCode.Forbidden, "denied");
+            Assert.Equal("!403 denied", await core.Ae5wgQ("prod-test", "2", "client-1", null, null, true, new CancellationTokenSource()));
+            CancellationTokenSource cancelled = new CancellationTokenSource();
+            cancelled.Cancel();
+            Assert.Null(await core.Ae5wgQ("prod-test", "2", "client-1", null, null, true, cancelled));
+            Assert.Equal(2, licences.Requests.Count);
+        }
+    }
+}
