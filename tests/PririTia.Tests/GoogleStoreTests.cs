@@ -16,7 +16,7 @@ namespace PririTia.Tests
     [Collection(nameof(StartTests))]
     public class GoogleStoreTests : IDisposable
     {
-        private static readonly int[] Entries = { 1, 20, 21, 22, 26, 28, 29, 30, 32, 33, 63, 3518, 3519, 4218, 4219 };
+        private static readonly int[] Entries = { 1, 20, 21, 22, 26, 28, 29, 30, 32, 33, 63, 3518, 3519, 4218, 4219, 25, 31, 34, 35, 36, 37, 38, 39, 40, 41, 42, 43, 44, 45, 46, 47, 51, 57, 65, 66, 67 };
         private readonly string userRoot = aeCore.UserRoot;
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
         private readonly string folder = Directory.CreateTempSubdirectory("priritia-google").FullName;
@@ -28,6 +28,11 @@ namespace PririTia.Tests
             (aeCore.g[26], aeCore.g[28], aeCore.g[29], aeCore.g[30]) = ("https://oauth.test/token", "grant_type", "refresh_token", "client_id");
             (aeCore.g[32], aeCore.g[33], aeCore.g[63]) = ("expiry", "email", "expires_in");
             (aeCore.g[3518], aeCore.g[3519], aeCore.g[4218], aeCore.g[4219]) = ("ads.txt", "#scope", "searchconsole.txt", "#scope");
+            // The sign-in's fields: the browser address's parts, the request's keys, the code exchange's body parts.
+            (aeCore.g[31], aeCore.g[34], aeCore.g[35], aeCore.g[36], aeCore.g[37], aeCore.g[38]) = ("client_secret", "scope", "response_type", "code", "access_type", "offline");
+            (aeCore.g[39], aeCore.g[40], aeCore.g[41], aeCore.g[42], aeCore.g[43]) = ("#redirect", "?", "redirect_uri=", "&state=", "state");
+            (aeCore.g[44], aeCore.g[45], aeCore.g[46], aeCore.g[47], aeCore.g[51]) = ("&code_challenge_method=S256&code_challenge=", "#verifier", "#url", "error", "code");
+            (aeCore.g[25], aeCore.g[57], aeCore.g[65], aeCore.g[66], aeCore.g[67]) = ("https://accounts.test/auth", "https://oauth.test/tokeninfo?access_token=", "code=", "&grant_type=authorization_code", "&code_verifier=");
             Reload();
         }
 
@@ -107,6 +112,54 @@ namespace PririTia.Tests
             Assert.Equal(4, lines.Length);
             Assert.Matches("^[0-9a-f-]{36}#note=kept$", lines[0]);
             Assert.Equal(new[] { "ann=t1", "ann_=t2", "bob=a=b" }, lines.Skip(1));
+        }
+
+        [Fact]
+        public async Task Ads_sign_in_sends_the_verifier_of_its_challenge_and_drops_a_redirect_of_another_state()
+        {
+            using FakeWeb google = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"access_token\":\"t-new\",\"expires_in\":3600,\"refresh_token\":\"r-new\"}"));
+            using HttpClient browser = new HttpClient();
+
+            Dictionary<string, string> signIn = Ads.Ae8kQzw.AeBw2w();
+            var url = System.Web.HttpUtility.ParseQueryString(new Uri(signIn["#url"]).Query);
+            string verifier = signIn["#verifier"];
+            string challenge = Convert.ToBase64String(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.ASCII.GetBytes(verifier)))
+                .Replace('+', '-').Replace('/', '_').TrimEnd('=');
+            Assert.Equal((challenge, "S256", signIn["#redirect"]), (url["code_challenge"], url["code_challenge_method"], url["redirect_uri"]));
+
+            Task<Dictionary<string, string>> answer = Ads.Ae8kQzw.AeJGj(signIn, new CancellationTokenSource());
+            await browser.GetAsync(signIn["#redirect"] + "?code=c-1&state=" + url["state"]);
+            Dictionary<string, string> tokens = await answer;
+
+            Assert.Equal("t-new", tokens["access_token"]);
+            Assert.True(DateTime.Parse(tokens["expiry"]) > DateTime.Now.AddMinutes(50));
+            string exchange = google.Requests[0].Body;
+            Assert.StartsWith("code=c-1&grant_type=authorization_code&", exchange);
+            Assert.EndsWith("&code_verifier=" + verifier, exchange);
+            Assert.Contains("redirect_uri=" + Uri.EscapeDataString(signIn["#redirect"]), exchange);
+
+            // A redirect that does not carry this sign-in's state is not exchanged.
+            signIn = Ads.Ae8kQzw.AeBw2w();
+            answer = Ads.Ae8kQzw.AeJGj(signIn, new CancellationTokenSource());
+            await browser.GetAsync(signIn["#redirect"] + "?code=c-2&state=other");
+            Assert.True((await answer).ContainsKey("error"));
+            Assert.DoesNotContain(google.Requests, r => r.Body?.StartsWith("code=c-2") == true);
+        }
+
+        [Fact]
+        public void BusinessProfile_store_lists_marks_and_removes_logins()
+        {
+            // Its store file's name is not in the source, so its logins last for the session only.
+            PririTia.dorviRio.AeXbVB.Ae8jx5wX("gbp-b", new Dictionary<string, string> { { "access_token", "t-b" } });
+            PririTia.dorviRio.AeXbVB.Ae8jx5wX("gbp-a", new Dictionary<string, string> { { "access_token", "t-a" }, { "email", "a@example.com" } });
+
+            Assert.Equal("gbp-a", PririTia.dorviRio.AeXbVB.Aeq6xZz());
+            Assert.Equal(new[] { "*gbp-a", "gbp-b" }, PririTia.dorviRio.AeXbVB.AeJ3x4wJ());
+            Assert.Equal("a@example.com", aeCore.AeX7v1b1b(PririTia.dorviRio.AeXbVB.Aeqx2zQ("gbp-a#email")));
+            Assert.True(PririTia.dorviRio.AeXbVB.AejZ9jj("gbp-a"));
+            Assert.False(PririTia.dorviRio.AeXbVB.AejZ9jj("gbp-a"));
+            Assert.Null(PririTia.dorviRio.AeXbVB.Aeqx2zQ("gbp-a#email"));
+            Assert.True(PririTia.dorviRio.AeXbVB.AejZ9jj("gbp-b"));
         }
     }
 }
