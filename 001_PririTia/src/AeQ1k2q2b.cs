@@ -613,6 +613,23 @@ namespace PririTia
             return result;
         }
         /// <summary>
+        /// The address of the online Google Drive file picker for an account (Aeq2zJx), with the
+        /// account's hint and the local listener's address (started by AeJ7qgB) as its query, in
+        /// the form AeBw2w gives the sign-in page. The picker sends the chosen file id back to
+        /// that listener (Aeb6yY).
+        /// </summary>
+        internal static string AejwQ6w(string account)
+        {
+            if (storeName == null)
+            {
+                Initialize();
+            }
+            System.Text.StringBuilder sb = new System.Text.StringBuilder(Aeq2zJx);
+            sb.Append('?').Append(raldaDex.g[33]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(Ae2qXBJ(account + raldaDex.g[22])), Ae4qQW6z));
+            sb.Append(raldaDex.g[41]).Append(raldaDex.UrlEncode(raldaDex.AeXQ7b4z?.Prefixes.FirstOrDefault(), Ae4qQW6z));
+            return sb.ToString();
+        }
+        /// <summary>
         /// Waits for the browser reply and checks its state against the expected one. If they
         /// match, the code is exchanged for tokens. Every failure is reported as an error entry in
         /// the result, not as an exception.

@@ -32,7 +32,7 @@ namespace PririTia
                 return items;
 
             // Get a valid token.
-            string accessToken = await Aeq2yKj.AeyzG(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return items;  // No access token.
 
@@ -40,13 +40,13 @@ namespace PririTia
             StringBuilder query = new StringBuilder();
             query.Append(raldaDex.g[1253]); // API query string for all files.
             query.Append(raldaDex.UrlEncode(raldaDex.g[1254]));   // Request the fields for each entity.
-            query.Append(raldaDex.g[1255] + raldaDex.Aek6k9zg);  // Generate an error message on failure.
+            query.Append(raldaDex.g[1255] + raldaDex.Aek8kK5y);  // Generate an error message on failure.
             string url = query.ToString();    // Also gives the initial URL.
 
             // Query Drive.
             while (!string.IsNullOrEmpty(url))
             {
-                string response = await raldaDex.Ae6kVYw("GET", url, accessToken, null,
+                string response = await raldaDex.Ae8kBjz("GET", url, accessToken, null,
                     "application/json", null, true, 100, raldaDex.g[1256], cts).ConfigureAwait(false);
                 // A response starting with '!' is treated as an error throughout this class.
                 // Returning here ends the listing with whatever earlier pages already added, so a
@@ -200,12 +200,12 @@ namespace PririTia
                 folderId = raldaDex.g[1264];
 
             // Get a valid token.
-            string accessToken = await Aeq2yKj.AeyzG(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
             {
                 // On a token failure the single entry is keyed by the folder id and holds a
                 // message in place of a name. Callers must tell it apart from a real listing.
-                items.Add(folderId, $"{raldaDex.g[1265]}{raldaDex.AeK0yz4z}{accountAlias}");
+                items.Add(folderId, $"{raldaDex.g[1265]}{raldaDex.AeKYKV}{accountAlias}");
                 return items;  // No access token.
             }
 
@@ -214,15 +214,15 @@ namespace PririTia
             query.Append(raldaDex.g[1266]);   // API query statement.
             query.Append(raldaDex.g[1267]);
             query.Append(folderId).Append(raldaDex.g[1268]);   // Folder whose items we want.
-            query.Append(raldaDex.g[1255] + raldaDex.Aek6k9zg);  // Generate an error message on failure.
+            query.Append(raldaDex.g[1255] + raldaDex.Aek8kK5y);  // Generate an error message on failure.
 
             // Query Drive.
-            string? response = await raldaDex.Ae6kVYw("GET", query.ToString(), accessToken, null,
+            string? response = await raldaDex.Ae8kBjz("GET", query.ToString(), accessToken, null,
                 "application/json", null, true, 100, raldaDex.g[1269], cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(response) && !response.StartsWith('!'))
             {
                 // Otherwise, process the result. This is resilient to a change in the order of the data items.
-                object[,] table = raldaDex.AeV1qYv.JsonDecode(response, raldaDex.g[1259], raldaDex.g[1270]);
+                object[,] table = raldaDex.AeVJJv.JsonDecode(response, raldaDex.g[1259], raldaDex.g[1270]);
                 // Row 0 of the table holds the property names and the later rows hold one item
                 // each. At least two columns are needed to get both an id and a name.
                 if (table.GetLength(0) > 0 && table.GetLength(1) > 1)
@@ -270,7 +270,7 @@ namespace PririTia
                 return folders;
 
             // Get a valid token.
-            string accessToken = await Aeq2yKj.AeyzG(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return folders;  // No access token.
 
@@ -280,15 +280,15 @@ namespace PririTia
             query.Append(raldaDex.UrlEncode("mimeType=\"application/vnd.google-apps.folder\"" 
                 + " and trashed=false"));   // Used to ensure that all items have a parent in the returned list.
             query.Append(raldaDex.UrlEncode(raldaDex.g[1272]));   // Request a few fields for each folder.
-            query.Append(raldaDex.g[1255] + raldaDex.Aek6k9zg);  // Generate an error message on failure.
+            query.Append(raldaDex.g[1255] + raldaDex.Aek8kK5y);  // Generate an error message on failure.
 
             // Query Drive.
-            string? response = await raldaDex.Ae6kVYw("GET", query.ToString(), accessToken, null,
+            string? response = await raldaDex.Ae8kBjz("GET", query.ToString(), accessToken, null,
                 "application/json", null, true, 100, raldaDex.g[1273], cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(response) && !response.StartsWith('!'))
             {
                 // Otherwise, process the result. This is resilient to a change in the order of the data items.
-                object[,] table = raldaDex.AeV1qYv.JsonDecode(response, raldaDex.g[1259], raldaDex.g[1274]);
+                object[,] table = raldaDex.AeVJJv.JsonDecode(response, raldaDex.g[1259], raldaDex.g[1274]);
                 if (table.GetLength(0) > 0 && table.GetLength(1) > 1)
                 {
                     // If a header is not found, its index stays 0, so that value is read from the
@@ -396,9 +396,9 @@ namespace PririTia
             Dictionary<string, string> folders = new Dictionary<string, string>();
 
             // Get a valid token.
-            string accessToken = await Aeq2yKj.AeyzG(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
-                return raldaDex.g[1265] + raldaDex.AeK0yz4z + accountAlias;  // No access token.
+                return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 
             // Build the query parameter. The parent property is an array of folder IDs, but only one folder ID is required.
             string? body = "{\"name\":\"" + folderName + "\"";
@@ -413,13 +413,13 @@ namespace PririTia
             query.Append(raldaDex.g[1277]);    // API query string for creating a file or folder.
 
             // Query Drive.
-            result = await raldaDex.Ae6kVYw("POST", query.ToString(), accessToken, null,
+            result = await raldaDex.Ae8kBjz("POST", query.ToString(), accessToken, null,
                 "application/json", body, true, 100, raldaDex.g[1278], cts).ConfigureAwait(false);
             // A non-empty response that does not start with '!' counts as success.
             if (!string.IsNullOrEmpty(result) && !result.StartsWith('!'))
             {
                 // Otherwise, process the result. This is resilient to a change in the order of the data items.
-                object[,] table = raldaDex.AeV1qYv.JsonDecode(result, raldaDex.g[1259], raldaDex.g[1270]);
+                object[,] table = raldaDex.AeVJJv.JsonDecode(result, raldaDex.g[1259], raldaDex.g[1270]);
 
                 // The returned value is supposed to include the file ID.
                 if (table.GetLength(0) > 0 && table.GetLength(1) > 1)
@@ -473,15 +473,15 @@ namespace PririTia
                 parentId = raldaDex.g[1264];  // Root file ID.
 
             // Get a valid token.
-            string accessToken = await Aeq2yKj.AeyzG(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
-                return raldaDex.g[1265] + raldaDex.AeK0yz4z + accountAlias;  // No access token.
+                return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 
             // Build the query string.
             StringBuilder query = new StringBuilder();
             query.Append(raldaDex.g[1279]);   // API query string for copying a file.
             query.Append(sourceFileId).Append(raldaDex.g[1280]); // Create a new file from the original.
-            query.Append(raldaDex.g[1255] + raldaDex.Aek6k9zg);  // Generate an error message on failure.
+            query.Append(raldaDex.g[1255] + raldaDex.Aek8kK5y);  // Generate an error message on failure.
 
             // Build the parameter string.
             StringBuilder parameters = new StringBuilder();
@@ -492,7 +492,7 @@ namespace PririTia
             parameters.Append(raldaDex.g[219]);
 
             // Query Drive.
-            string? response = await raldaDex.Ae6kVYw("POST", query.ToString(), accessToken, null,
+            string? response = await raldaDex.Ae8kBjz("POST", query.ToString(), accessToken, null,
                 "application/json", parameters.ToString(), true, 100, raldaDex.g[1281], cts).ConfigureAwait(false);
             // An empty response gets a fixed message, a non-error response is returned whole, and
             // an error response becomes null. A null result therefore means Drive reported an
@@ -527,9 +527,9 @@ namespace PririTia
             string? result = null;
 
             // Get a valid token.
-            string accessToken = await Aeq2yKj.AeyzG(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
-                return raldaDex.g[1265] + raldaDex.AeK0yz4z + accountAlias;  // No access token.
+                return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 
             // Build the query parameter. The parent property is an array of folder IDs, but only one folder ID is required.
             string body = "{\"name\":\"" + spreadsheetName + "\"";
@@ -544,12 +544,12 @@ namespace PririTia
             query.Append(raldaDex.g[1277]); // API query string for creating a file or folder.
 
             // Query Drive.
-            result = await raldaDex.Ae6kVYw("POST", query.ToString(), accessToken, null, "application/json", 
+            result = await raldaDex.Ae8kBjz("POST", query.ToString(), accessToken, null, "application/json", 
                 body, true, 100, raldaDex.g[1283], cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(result) && !result.StartsWith('!'))
             {
                 // Otherwise, process the result. This is resilient to a change in the order of the data items.
-                object[,] table = raldaDex.AeV1qYv.JsonDecode(result, raldaDex.g[324], raldaDex.g[1270]);
+                object[,] table = raldaDex.AeVJJv.JsonDecode(result, raldaDex.g[324], raldaDex.g[1270]);
 
                 // The returned value is supposed to include the file ID.
                 if (table.GetLength(0) > 0 && table.GetLength(1) > 1)

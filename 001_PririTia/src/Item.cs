@@ -12,6 +12,11 @@ namespace PririTia
             Value = value;
         }
 
+        /// <summary>An entry whose key is its text (the Google Sheets editors' loading line).</summary>
+        public Item(string text) : this(text, text)
+        {
+        }
+
         /// <summary>The key the program works with.</summary>
         public string Key { get; set; }
 

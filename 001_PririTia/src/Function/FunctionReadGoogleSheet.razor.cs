@@ -15,7 +15,7 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Popups;
-using Item = PririTia.Function.Item;
+using Item = PririTia.Item;
 using MouseEventArgs = Microsoft.AspNetCore.Components.Web.MouseEventArgs;
 
 namespace PririTia.Function
@@ -66,7 +66,7 @@ namespace PririTia.Function
 
         private string loadingText = raldaDex.g[6772];
 
-        private Dictionary<string, Ae0jwqy> driveFiles = new Dictionary<string, Ae0jwqy>();
+        private Dictionary<string, AeJy7gY> driveFiles = new Dictionary<string, AeJy7gY>();
 
         string LoginBackground { get; set; } = raldaDex.g[4860];
 
@@ -1359,11 +1359,11 @@ namespace PririTia.Function
             DriveItems.Add(new Item(loadingText));
             await InvokeAsync(StateHasChanged);
 
-            driveFiles = await AejgVq.AeqX8z6x(accountRef, cts);
+            driveFiles = await GoogleDrive.ListAllFiles(accountRef, cts);
 
             // Every account load returns the view to the root folder with the separator as its
             // label.
-            driveFolderId = AejgVq.AexQB4y;
+            driveFolderId = GoogleDrive.RootFolderId;
             DriveFolder = Path.DirectorySeparatorChar.ToString();
             FillDriveItems();
             await InvokeAsync(StateHasChanged);
@@ -1490,7 +1490,7 @@ namespace PririTia.Function
                             FillDriveItems();
                         }
                     }
-                    else if (!string.IsNullOrEmpty(driveFiles[value[0]].Aev0zV1v) && driveFiles[value[0]].Aev0zV1v.Contains(raldaDex.g[849]))
+                    else if (!string.IsNullOrEmpty(driveFiles[value[0]].Aev3zZy) && driveFiles[value[0]].Aev3zZy.Contains(raldaDex.g[849]))
                     {
                         // Into a folder
                         GoogleSheetsFileId = null;
@@ -1519,7 +1519,7 @@ namespace PririTia.Function
             DriveItems.Clear();
             // The parent entry is added only below the root folder id. It always comes first, then
             // folders shown in brackets, then files.
-            if (driveFolderId != AejgVq.AexQB4y)
+            if (driveFolderId != GoogleDrive.RootFolderId)
             {
                 string parent = driveFiles[driveFolderId].Parent;
                 DriveItems.Add(new Item(raldaDex.g[652] + "." + parent, raldaDex.g[6790]));
@@ -1529,15 +1529,15 @@ namespace PririTia.Function
             foreach (string key in driveFiles.Keys)
             {
                 // Only entries directly inside the current folder are listed. Entries whose
-                // Aev0zV1v matches neither test never appear.
-                if (!string.IsNullOrEmpty(driveFiles[key].Aev0zV1v) && driveFiles[key].Aev0zV1v.Contains(raldaDex.g[849]) && driveFiles[key].Parent == driveFolderId)
+                // Aev3zZy matches neither test never appear.
+                if (!string.IsNullOrEmpty(driveFiles[key].Aev3zZy) && driveFiles[key].Aev3zZy.Contains(raldaDex.g[849]) && driveFiles[key].Parent == driveFolderId)
                     DriveItems.Add(new Item(driveFiles[key].Id, "[" + driveFiles[key].Name + "]"));
             }
 
             // Files
             foreach (string key in driveFiles.Keys)
             {
-                if (!string.IsNullOrEmpty(driveFiles[key].Aev0zV1v) && driveFiles[key].Aev0zV1v.Contains(raldaDex.g[6791]) && driveFiles[key].Parent == driveFolderId)
+                if (!string.IsNullOrEmpty(driveFiles[key].Aev3zZy) && driveFiles[key].Aev3zZy.Contains(raldaDex.g[6791]) && driveFiles[key].Parent == driveFolderId)
                     DriveItems.Add(new Item(driveFiles[key].Id, driveFiles[key].Name));
             }
         }
@@ -1624,7 +1624,7 @@ namespace PririTia.Function
                     using (AeKkv6k token = new AeKkv6k(popup.AebQxk))
                     {
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6792]);
-                        Dictionary<string, string> res = await Ae9jyXJ.Ae3wG1y(GsAccount, GoogleSheetsFileId, token.AebQxk);
+                        Dictionary<string, string> res = await GoogleSheetsApi.GetSheetIdsAsync(GsAccount, GoogleSheetsFileId, token.AebQxk);
                         // The list is cleared again to drop the placeholder. The values are
                         // listed, not the keys, and values starting with "ᴁ" are skipped. An
                         // exception skips this step and leaves the placeholder as the only entry.

@@ -85,7 +85,7 @@ namespace PririTia.Function
 
         private static string description = "Write to a Google Sheets worksheet";
         private string loadingText = raldaDex.g[6772];
-        private Dictionary<string, Ae0jwqy> driveItems = new Dictionary<string, Ae0jwqy>();
+        private Dictionary<string, AeJy7gY> driveItems = new Dictionary<string, AeJy7gY>();
         private string LoginStepColor { get; set; } = raldaDex.g[4860];
 
         private bool LoginUrlEnabled { get; set; } = true;
@@ -1382,11 +1382,11 @@ namespace PririTia.Function
             AeQxQ8q.Add(new Item(loadingText));
             await InvokeAsync(StateHasChanged);
 
-            driveItems = await AejgVq.AeqX8z6x(accountKey, cts);
+            driveItems = await GoogleDrive.ListAllFiles(accountKey, cts);
 
             // Browsing starts at the root folder. The root's display name is the directory
             // separator, for example "\" on Windows.
-            currentFolderId = AejgVq.AexQB4y;
+            currentFolderId = GoogleDrive.RootFolderId;
             FolderName = Path.DirectorySeparatorChar.ToString();
 
             ShowFolder();
@@ -1496,7 +1496,7 @@ namespace PririTia.Function
                             ShowFolder();
                         }
                     }
-                    else if (!string.IsNullOrEmpty(driveItems[value[0]].Aev0zV1v) && driveItems[value[0]].Aev0zV1v.Contains(raldaDex.g[849]))
+                    else if (!string.IsNullOrEmpty(driveItems[value[0]].Aev3zZy) && driveItems[value[0]].Aev3zZy.Contains(raldaDex.g[849]))
                     {
                         Aeq1xqz = null;
                         currentFolderId = driveItems[value[0]]?.Id;
@@ -1520,7 +1520,7 @@ namespace PririTia.Function
             AeQxQ8q.Clear();
 
             // The root folder gets no "up" entry.
-            if (currentFolderId != AejgVq.AexQB4y)
+            if (currentFolderId != GoogleDrive.RootFolderId)
             {
                 string parentId = driveItems[currentFolderId].Parent;
                 // The "up" entry's key is the marker prefix, a '.', and the parent id.
@@ -1530,14 +1530,14 @@ namespace PririTia.Function
             //add folders
             foreach (string key in driveItems.Keys)
             {
-                if (!string.IsNullOrEmpty(driveItems[key].Aev0zV1v) && driveItems[key].Aev0zV1v.Contains(raldaDex.g[849]) && driveItems[key].Parent == currentFolderId)
+                if (!string.IsNullOrEmpty(driveItems[key].Aev3zZy) && driveItems[key].Aev3zZy.Contains(raldaDex.g[849]) && driveItems[key].Parent == currentFolderId)
                     AeQxQ8q.Add(new Item(driveItems[key].Id, "[" + driveItems[key].Name + "]"));
             }
 
             //add files
             foreach (string key in driveItems.Keys)
             {
-                if (!string.IsNullOrEmpty(driveItems[key].Aev0zV1v) && driveItems[key].Aev0zV1v.Contains(raldaDex.g[6791]) && driveItems[key].Parent == currentFolderId)
+                if (!string.IsNullOrEmpty(driveItems[key].Aev3zZy) && driveItems[key].Aev3zZy.Contains(raldaDex.g[6791]) && driveItems[key].Parent == currentFolderId)
                     AeQxQ8q.Add(new Item(driveItems[key].Id, driveItems[key].Name));
             }
         }
@@ -1606,7 +1606,7 @@ namespace PririTia.Function
                 using (AeKkv6k linked = new AeKkv6k(popup.AebQxk))
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6792]);
-                    Dictionary<string, string> sheets = await Ae9jyXJ.Ae3wG1y(Account, Aeq1xqz, linked.AebQxk);
+                    Dictionary<string, string> sheets = await GoogleSheetsApi.GetSheetIdsAsync(Account, Aeq1xqz, linked.AebQxk);
                     Aej6bzK.Clear();
                     foreach (string key in sheets.Keys)
                     {
