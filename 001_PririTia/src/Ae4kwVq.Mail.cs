@@ -94,8 +94,8 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Sends a message with the file attached as MIME text (the twin's AeYZQ); the same
-        /// results as AeQ2qw.
+        /// Sends a message, with the file attached when one is given, as MIME text (the twin's
+        /// AeYZQ); the same results as AeQ2qw.
         /// </summary>
         internal static async Task<string> AeYZy(string accessToken, string from, List<string> recipients, string bcc, string subject, string body, string attachmentPath, bool isHtml, CancellationTokenSource cts)
         {
@@ -121,7 +121,11 @@ namespace PririTia
                 message.Subject = subject;
                 message.Body = body;
                 message.IsBodyHtml = isHtml;
-                message.Attachments.Add(AeMailAttachment(attachmentPath));
+                // The pane's mail step (AeJvv7b) sends without a file.
+                if (attachmentPath != null)
+                {
+                    message.Attachments.Add(AeMailAttachment(attachmentPath));
+                }
 
                 MimeMessage mime = MimeMessage.CreateFromMailMessage(message);
                 string content = raldaDex.g[946] + mime.ToString();

@@ -54,6 +54,10 @@ namespace PririTia.Tests
             using MemoryStream content = new MemoryStream();
             attachment.Content.DecodeTo(content);
             Assert.Equal(File.ReadAllBytes(report), content.ToArray());
+
+            // The pane's mail step sends without a file.
+            Assert.Null(await Ae4kwVq.AeYZy("t-ann", "ann@example.com", new List<string> { "bob@example.com" }, null, "s", "b", null, false, new CancellationTokenSource()));
+            Assert.Empty(MimeMessage.Load(new MemoryStream(Encoding.UTF8.GetBytes(mail.Requests[1].Item2))).Attachments);
         }
 
         [Fact]
