@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia.belveVia
+{
+    /// <summary>
+    /// The Google Analytics account store as the connector and its pages reach it: the members
+    /// of GoogleAuthenticator under the names of the other account stores (AeQ1k2q2b, cyraRa's
+    /// AexKBX), each forwarding to GoogleAuthenticator's own member.
+    /// </summary>
+    internal class AekQ1qk : GoogleAuthenticator
+    {
+        internal static bool Ae4qQW6z { get => UrlEncodeOption; set => UrlEncodeOption = value; }
+
+        internal static List<string> AeJKYX() => GetConnections();
+
+        internal static bool Ae8q6z4b4j(string connectionName) => HasAccessToken(connectionName);
+
+        internal static string Ae2qXBJ(string key) => GetParameter(key);
+
+        internal static Task<string> AeYqk(string connectionName, bool forceRefresh, CancellationTokenSource cts) => GetAccessTokenAsync(connectionName, forceRefresh, cts);
+
+        internal static string AeJKyk(string connectionName, Dictionary<string, string> parameters) => AddConnection(connectionName, parameters);
+
+        internal static bool AeJzwG(string connectionName) => DeleteConnection(connectionName);
+
+        internal static string Aeqxbq() => GetDefaultConnection();
+
+        internal static bool Ae3q5xbv(string connectionName) => SetDefaultConnection(connectionName);
+
+        internal static Dictionary<string, string> AeBw2w() => GetAuthorizationParameters();
+
+        internal static Task<Dictionary<string, string>> AeJGj(Dictionary<string, string> parameters, CancellationTokenSource cts) => AuthorizeAsync(parameters, cts);
+
+        internal static Task<string> AeqZJk(Dictionary<string, string> tokens, CancellationTokenSource cts) => GetTokenInfoAsync(tokens, cts);
+    }
+}

@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia.belveVia
+{
+    internal partial class Connector
+    {
+        internal static Connector AeV1wGg;
+
+        public static Ae4kwVq AeX8y3b7j { get; set; } = null;
+
+        internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
+
+        public static string AeQ0v8xv { get; } = "Google Analytics";
+
+        /// <summary>
+        /// Base addresses of the Admin and Data services. They are product strings that are not
+        /// in the source, so requests built on them fail until they are given.
+        /// </summary>
+        internal static string AeQQ9z1j = string.Empty;
+        internal static string Ae1g7yz = string.Empty;
+        internal static string Ae0qj8kY = string.Empty;
+
+        /// <summary>Rows per page that the request builders cap at (maxResults, the page-size limit).</summary>
+        private int Ae6q9gw1v => maxResults;
+
+        /// <summary>Account summaries by connection name, kept for the session.</summary>
+        internal static Dictionary<string, List<AeXKyy>> AeQBGg = new Dictionary<string, List<AeXKyy>>();
+
+        /// <summary>Metadata of the property loaded last: items by API name, and deprecated names to new names.</summary>
+        internal static Dictionary<string, AeXqW0q> Aex1kK0b = new Dictionary<string, AeXqW0q>();
+        internal static Dictionary<string, string> Ae5qX2gw = new Dictionary<string, string>();
+        internal static string AeQX3gG;
+
+        /// <summary>Finished request tables by group index.</summary>
+        internal ConcurrentDictionary<int, Ae9x5wz4q> Aex6ywX => requestStates;
+
+        /// <summary>Metric-expression operators and the names they take in a metric's name (headerLabels).</summary>
+        private Dictionary<string, string> AeX4jzJ => headerLabels;
+
+        /// <summary>
+        /// Connector options (name to value), kept in the options file of the data folder; the
+        /// report page reads it as Connector.Ae2xQ1vY (custom metric names).
+        /// </summary>
+        internal static Dictionary<string, string> Ae2xQ1vY = new Dictionary<string, string>();
+
+        /// <summary>Name of the options file; a product string that is not in the source.</summary>
+        private string AeX7x2jV = string.Empty;
+
+        /// <summary>True while a flattened JSON row has cells not yet committed.</summary>
+        private bool AexKV6g;
+
+        /// <summary>Last request time (UTC ticks) of the Data API throttle.</summary>
+        private static long Ae4jbG3w = 0;
+
+        /// <summary>Id of the property whose quota was read last (the runs pass the property as the query id).</summary>
+        internal string Aejb3yQ;
+
+        /// <summary>Property quota left after the last report: tokens per day, per hour, concurrent requests, server errors.</summary>
+        internal double AeQvJB;
+        internal double AeQX8bx;
+        internal double Aex5zJ;
+        internal double AeyJ;
+
+        /// <summary>
+        /// The engine's connector step (Ae4kwVq.Ae5hzd6s) builds the connector with the pane and
+        /// calls AeqZ3k5q, as for the other connectors; this version's dispatcher is
+        /// Get_Specific_Data_From_Family.
+        /// </summary>
+        public Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts) => Get_Specific_Data_From_Family(AeVY0kJ, AeV9jgZ, cts);
+
+        /// <summary>The account summaries of the connection loaded last (Load_Account_Summaries).</summary>
+        internal List<AeXKyy> AeJZgy => accountSummaries;
+
+        /// <summary>The dimension and metric catalogue of a property (Load_Metadata).</summary>
+        internal Task<string> AejzqW(string connectionName, string propertyId, CancellationTokenSource cts) => Load_Metadata(connectionName, propertyId, cts);
+
+        /// <summary>The compatibility check of the chosen fields (CheckCompatibilityAsync).</summary>
+        internal Task<string> Aejq1kb(string connectionName, string propertyId, List<string> dimensions, List<string> metrics, string dimensionFilter, string metricFilter, CancellationTokenSource cts)
+            => CheckCompatibilityAsync(connectionName, propertyId, dimensions, metrics, dimensionFilter, metricFilter, cts);
+
+        /// <summary>Expiry check of a stored token, as aeCore makes it for every account store.</summary>
+        internal static bool Ae4jxgj(string expiry) => raldaDex.Ae4jxgj(expiry);
+
+        /// <summary>A field of a JSON text (GetJsonValue).</summary>
+        private static string Ae9kbgz(string key, string json) => GetJsonValue(key, json);
+
+        /// <summary>The cell of a decoded table by column name (GetCellValue).</summary>
+        private static string AeJq4gj(Dictionary<string, int> columns, object[,] table, string key, int row) => GetCellValue(columns, table, key, row);
+
+        /// <summary>The Admin service throttle (ThrottleAsync).</summary>
+        private static Task Aek2y0qq() => ThrottleAsync();
+
+        /// <summary>Swaps two heap entries, and their original positions with them.</summary>
+        private static void Aex7vwy<T>(int i, int j, ref T[] values, ref int[] index)
+        {
+            T value = values[i];
+            values[i] = values[j];
+            values[j] = value;
+            int position = index[i];
+            index[i] = index[j];
+            index[j] = position;
+        }
+
+        /// <summary>
+        /// Makes the connection named in the step (or the default one, for an empty name or one
+        /// starting with '*') the default connection.
+        /// </summary>
+        public async Task<object> AeQ0q5g5k(string connectionName, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) { return null; }
+            string profile = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+            if (string.IsNullOrEmpty(profile) || profile.StartsWith('*'))
+            {
+                profile = AekQ1qk.Aeqxbq();
+            }
+            AekQ1qk.Ae3q5xbv(profile);
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            return raldaDex.AeJWzb($"{raldaDex.g[3529]}{raldaDex.AeKYKV}{profile}");
+        }
+    }
+}

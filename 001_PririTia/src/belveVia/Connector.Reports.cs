@@ -1,0 +1,430 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia.belveVia
+{
+    internal partial class Connector
+    {
+        #region Data functions of the step dispatcher
+
+        /// <summary>
+        /// The GA4 report run of a step (Get_Specific_Data_From_Family): the step's settings, read
+        /// as the Universal Analytics function of the other version reads them (Connector.3.cs),
+        /// become one Data API report request per property (BuildReportRequest), paged by
+        /// FetchReportAsync. Returns the table, or an error table.
+        /// </summary>
+        public Task<object> Aew1qk(string connectionName, CancellationTokenSource cts)
+        {
+            return RunDataRequestAsync(DataRequestKind.Report, cts);
+        }
+
+        /// <summary>The funnel run of a step: the same settings, sent as a funnel request (BuildFunnelRequest).</summary>
+        public Task<object> Ae8gxZ(string connectionName, CancellationTokenSource cts)
+        {
+            return RunDataRequestAsync(DataRequestKind.Funnel, cts);
+        }
+
+        /// <summary>The user-activity run of a step: the same settings, sent as a user-activity request (BuildUserActivityRequest).</summary>
+        public Task<object> AeWq0y(string connectionName, CancellationTokenSource cts)
+        {
+            return RunDataRequestAsync(DataRequestKind.UserActivity, cts);
+        }
+
+        #endregion
+
+        #region Shared run
+
+        private enum DataRequestKind { Report, Funnel, UserActivity }
+
+        /// <summary>
+        /// Values of the breakdown dimension a funnel request asks for. The step has no setting
+        /// for it; the Data API's runFunnelReport uses 5 when none is given.
+        /// </summary>
+        private const int funnelBreakdownLimit = 5;
+
+        private async Task<object> RunDataRequestAsync(DataRequestKind kind, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) return null;
+
+            #region Account
+
+            // The account may be a formula when the step says so; an empty account, or one
+            // starting with '*', is the default account.
+            string account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+            if (AeX8y3b7j.AeQQ3by(raldaDex.g[581]) && !String.IsNullOrEmpty(account) && account.Contains(raldaDex.g[190]))
+            {
+                account = await AeX8y3b7j.Aeq1k7jJ(account, cts) ?? String.Empty;
+            }
+            if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = AekQ1qk.Aeqxbq();
+            if (!AekQ1qk.Ae8q6z4b4j(account)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + account);
+
+            #endregion
+
+            #region Properties
+
+            // A copy, so resolving names does not change the step's own list.
+            List<string> propertyIds = AeX8y3b7j.Ae8q0bxz(raldaDex.g[3783]).Where(p => !String.IsNullOrEmpty(p)).ToList();
+            bool summariesLoaded = false;
+            if (AeX8y3b7j.AeQQ3by(raldaDex.g[3784]) && propertyIds.Count > 0)
+            {
+                // Properties may be given by formula, by "account.property" or by name; each
+                // becomes the property id found in the account summaries, or stays as written.
+                string summaryError = await Load_Account_Summaries(account, cts);
+                if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+                if (!String.IsNullOrEmpty(summaryError)) return raldaDex.AeJWzb(raldaDex.g[3785] + summaryError);
+                summariesLoaded = true;
+                for (int i = 0; i < propertyIds.Count; i++)
+                {
+                    string property = propertyIds[i];
+                    if (property.Contains(raldaDex.g[190]))
+                    {
+                        property = await AeX8y3b7j.Aeq1k7jJ(property, cts) ?? String.Empty;
+                    }
+                    if (property.Contains('.')) property = property.Substring(property.IndexOf('.') + 1);
+                    propertyIds[i] = FindProperty(property)?.Ae2v6qZZ ?? property;
+                }
+            }
+            if (propertyIds.Count == 0) return raldaDex.AeJWzb(raldaDex.g[3787]);
+            if (String.IsNullOrEmpty(propertyIds[0].Trim())) return raldaDex.AeJWzb(raldaDex.g[3786]);
+
+            // Several properties get their id and name columns, so the names are needed.
+            if (propertyIds.Count > 1 && !summariesLoaded)
+            {
+                string summaryError = await Load_Account_Summaries(account, cts);
+                if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+                if (!String.IsNullOrEmpty(summaryError)) return raldaDex.AeJWzb(raldaDex.g[3785] + summaryError);
+            }
+
+            #endregion
+
+            #region Fields, filters, sort and options
+
+            List<string> metrics = SplitList(AeX8y3b7j.Ae4xgzk(raldaDex.g[2227]));
+            List<string> dimensions = SplitList(AeX8y3b7j.Ae4xgzk(raldaDex.g[3789]));
+            if (metrics.Count == 0) return raldaDex.AeJWzb(raldaDex.g[3802]);
+
+            // The text filter is evaluated as an expression; filter lists, when given, take its place.
+            string filters = AeX8y3b7j.Ae4xgzk(raldaDex.g[734]);
+            if (!String.IsNullOrEmpty(filters))
+            {
+                filters = await AeX8y3b7j.Aeq1k7jJ(filters, cts);
+            }
+
+            List<string> dimensionFilters = AeX8y3b7j.Ae8q0bxz(raldaDex.g[3794]);
+            if (dimensionFilters.Count > 0)
+            {
+                filters = BuildFilterJson(dimensionFilters, false);
+                if (filters == null) return raldaDex.AeJWzb(raldaDex.g[3808]);
+            }
+
+            List<string> metricFilters = AeX8y3b7j.Ae8q0bxz(raldaDex.g[3795]);
+            if (metricFilters.Count > 0)
+            {
+                string metricFilter = BuildFilterJson(metricFilters, true);
+                if (metricFilter == null) return raldaDex.AeJWzb(raldaDex.g[3809]);
+                filters = String.IsNullOrEmpty(filters) ? metricFilter : filters + raldaDex.g[219] + metricFilter;
+            }
+
+            List<string> sortOrders = AeX8y3b7j.Ae8q0bxz(raldaDex.g[3796]).ToList();
+
+            // The row limit: zero (or no number) asks for every row.
+            if (!Int32.TryParse(AeX8y3b7j.Ae4xgzk(raldaDex.g[3798]), out int maxResults)) maxResults = 0;
+
+            // The two options the other version passes to its pager in these places.
+            bool convertDurationToDays = AeX8y3b7j.AeQQ3by(raldaDex.g[3800]);
+            bool datesAsText = AeX8y3b7j.AeQQ3by(raldaDex.g[3799]);
+
+            #endregion
+
+            #region Dates
+
+            // The step's start and end settings (as the other connectors read them), then the
+            // period length settings for a missing end.
+            string startText = await AeX8y3b7j.Ae6j4x3wq("yyyy-MM-dd", cts);
+            string endText = await AeX8y3b7j.Aejwz3v("yyyy-MM-dd", cts);
+            AeX8y3b7j.AeJg2xY(ref startText, ref endText, "yyyy-MM-dd");
+            if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+
+            bool startParsed = DateTime.TryParseExact(startText, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime startDate);
+            bool endParsed = DateTime.TryParseExact(endText, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime endDate);
+            if (!startParsed && !endParsed)
+            {
+                if (String.IsNullOrEmpty(startText) || String.IsNullOrEmpty(endText))
+                {
+                    return raldaDex.AeJWzb(raldaDex.g[3810] + startText + raldaDex.g[491] + endText);
+                }
+                return raldaDex.AeJWzb(raldaDex.g[3812] + startText + raldaDex.g[491] + endText);
+            }
+            else if (!startParsed)
+            {
+                return raldaDex.AeJWzb(raldaDex.g[3813] + startText);
+            }
+            else if (!endParsed)
+            {
+                return raldaDex.AeJWzb(raldaDex.g[3814] + endText);
+            }
+
+            // Reversed dates are swapped, an end in the future becomes today, a start in the
+            // future is an error.
+            if (startDate > endDate)
+            {
+                DateTime swap = endDate;
+                endDate = startDate;
+                startDate = swap;
+            }
+            if (endDate > DateTime.Today) endDate = DateTime.Today;
+            if (startDate > DateTime.Today)
+            {
+                return raldaDex.AeJWzb(raldaDex.g[3825] + startDate.ToString("yyyy-MM-dd") + raldaDex.g[491] + endDate.ToString("yyyy-MM-dd"));
+            }
+            string dateRange = "\"startDate\":\"" + startDate.ToString("yyyy-MM-dd") + "\",\"endDate\":\"" + endDate.ToString("yyyy-MM-dd") + "\"";
+
+            #endregion
+
+            #region Requests
+
+            Ae9x5wz4q result = new Ae9x5wz4q();
+            try
+            {
+                foreach (string propertyId in propertyIds)
+                {
+                    if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+
+                    // The catalogue tells dimensions from metrics (sort entries) and names the
+                    // deprecated fields.
+                    string metadataError = await Load_Metadata(account, propertyId, cts);
+                    if (!String.IsNullOrEmpty(metadataError) && metadataError.StartsWith('!')) return raldaDex.AeJWzb(metadataError);
+                    foreach (string metric in metrics)
+                    {
+                        if (Ae5qX2gw.ContainsKey(metric)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3791] + metric);
+                    }
+                    foreach (string dimension in dimensions)
+                    {
+                        if (Ae5qX2gw.ContainsKey(dimension)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3792] + dimension);
+                    }
+
+                    StringBuilder url = new StringBuilder();
+                    StringBuilder body = new StringBuilder();
+                    if (kind == DataRequestKind.Funnel)
+                    {
+                        BuildFunnelRequest(propertyId, dimensions, funnelBreakdownLimit, metrics, dateRange, maxResults, filters, sortOrders, ref url, ref body);
+                    }
+                    else if (kind == DataRequestKind.UserActivity)
+                    {
+                        BuildUserActivityRequest(propertyId, dimensions, metrics, dateRange, maxResults, filters, sortOrders, ref url, ref body);
+                    }
+                    else
+                    {
+                        BuildReportRequest(propertyId, dimensions, metrics, dateRange, maxResults, filters, sortOrders, ref url, ref body);
+                    }
+
+                    // The finished table (or the error page) is left under group index 0.
+                    Aex6ywX.Clear();
+                    await FetchReportAsync(account, kind.ToString(), propertyId, url, body, 0, convertDurationToDays, datesAsText, null, maxResults, cts);
+                    if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+                    if (!Aex6ywX.TryGetValue(0, out Ae9x5wz4q propertyResult))
+                    {
+                        // No token, or no reply at all.
+                        return raldaDex.AeJWzb("!Error " + raldaDex.g[2098]);
+                    }
+                    if (propertyResult.Aevvyy != null && propertyResult.Aevvyy.StartsWith('!')) return raldaDex.AeJWzb(propertyResult.Aevvyy);
+
+                    if (propertyIds.Count > 1)
+                    {
+                        // Rows of several properties are told apart by the property's id and name.
+                        string propertyName = FindProperty(propertyId)?.AeXw8by ?? raldaDex.g[325];
+                        List<string> idColumn = new List<string>();
+                        List<string> nameColumn = new List<string>();
+                        for (int row = propertyResult.Ae8kk0kq; row-- > 0;)
+                        {
+                            idColumn.Add(propertyId);
+                            nameColumn.Add(propertyName);
+                        }
+                        propertyResult.AexBzK(0, idColumn, raldaDex.g[3851]);
+                        propertyResult.AexBzK(1, nameColumn, raldaDex.g[3852]);
+                    }
+
+                    if (result.Ae8kk0kq == 0) result = propertyResult;
+                    else result.Aeqgv7z(propertyResult);
+                }
+            }
+            catch (Exception ex)
+            {
+                return raldaDex.AeJWzb(raldaDex.g[3853] + raldaDex.AeKYKV + ex?.Message);
+            }
+
+            #endregion
+
+            return result.objects();
+        }
+
+        /// <summary>The property of the loaded account summaries with this id or name, or null.</summary>
+        private AeXqWX FindProperty(string idOrName)
+        {
+            foreach (AeXKyy summary in accountSummaries)
+            {
+                foreach (AeXqWX property in summary.Ae7jKXq)
+                {
+                    if (idOrName == property.Ae2v6qZZ || idOrName == property.AeXw8by) return property;
+                }
+            }
+            return null;
+        }
+
+        private static List<string> SplitList(string text)
+        {
+            if (String.IsNullOrEmpty(text)) return new List<string>();
+            return text.Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+        }
+
+        /// <summary>
+        /// The Data API filter member ("dimensionFilter" or "metricFilter") of the step's filter
+        /// lines, as the other version builds it: each line is "field operation value", an OR
+        /// prefix starts a new group and any other line is ANDed onto the current one; the
+        /// operation may carry the NOT prefix and (dimensions) the case-sensitive suffix. A line
+        /// that cannot be read gives null.
+        /// </summary>
+        private string BuildFilterJson(List<string> lines, bool isMetric)
+        {
+            string andPrefix = raldaDex.g[1126];
+            string orPrefix = raldaDex.g[3803];
+            string orPrefixAlt = raldaDex.g[1127];
+            string notPrefix = raldaDex.g[3804];
+            string caseSensitiveSuffix = raldaDex.g[3805];
+            StringBuilder filterBuilder = new StringBuilder();
+            try
+            {
+                List<string> andGroups = new List<string>();
+                List<string> singleExpressions = new List<string>();
+                string currentGroup = null;
+                bool groupHasAnd = false;
+                foreach (string line in lines)
+                {
+                    bool newGroup = false;
+                    bool caseSensitive = false;
+                    bool negate = false;
+                    string condition = line;
+                    if (condition.StartsWith(orPrefix))
+                    {
+                        newGroup = true;
+                        condition = condition.Substring(orPrefix.Length);
+                    }
+                    else if (condition.StartsWith(orPrefixAlt))
+                    {
+                        newGroup = true;
+                        condition = condition.Substring(orPrefixAlt.Length);
+                    }
+                    else if (condition.StartsWith(andPrefix))
+                    {
+                        condition = condition.Substring(andPrefix.Length);
+                    }
+
+                    // A line with no space throws here, and the catch gives null.
+                    string fieldName = condition.Substring(0, condition.IndexOf(' '));
+                    if (Ae5qX2gw.ContainsKey(fieldName)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3793] + fieldName);
+                    string remainder = condition.Substring(condition.IndexOf(' ') + 1);
+                    string operation = remainder.Contains(' ') ? remainder.Substring(0, remainder.IndexOf(' ')) : remainder;
+                    if (!isMetric && operation.EndsWith(caseSensitiveSuffix))
+                    {
+                        caseSensitive = true;
+                        operation = operation.Replace(caseSensitiveSuffix, string.Empty);
+                    }
+                    if (operation.StartsWith(notPrefix))
+                    {
+                        negate = true;
+                        operation = operation.Replace(notPrefix, string.Empty);
+                    }
+                    string filterValue = remainder.Contains(' ') ? remainder.Substring(remainder.IndexOf(' ') + 1) : null;
+
+                    StringBuilder expression = new StringBuilder();
+                    expression.Append("{\"filter\":{\"fieldName\":\"").Append(fieldName);
+                    if (isMetric)
+                    {
+                        // The value goes in unquoted, as a number.
+                        expression.Append("\",\"numericFilter\":{\"operation\":\"").Append(operation);
+                        expression.Append("\",\"value\":{\"doubleValue\":").Append(filterValue);
+                        expression.Append(raldaDex.g[220]).Append(raldaDex.g[1312]);
+                    }
+                    else if (operation == raldaDex.g[3806])
+                    {
+                        expression.Append("\",\"emptyFilter\":{}}}");
+                    }
+                    else
+                    {
+                        expression.Append("\",\"stringFilter\":{\"matchType\":\"").Append(operation);
+                        expression.Append("\",\"value\":\"").Append(filterValue);
+                        expression.Append("\",\"caseSensitive\":").Append(caseSensitive.ToString().ToLower());
+                        expression.Append(raldaDex.g[1312]);
+                    }
+                    if (negate)
+                    {
+                        expression.Append(raldaDex.g[220]);
+                        expression.Insert(0, "{\"notExpression\":");
+                    }
+
+                    if (String.IsNullOrEmpty(currentGroup))
+                    {
+                        currentGroup = expression.ToString();
+                    }
+                    else if (newGroup)
+                    {
+                        if (groupHasAnd) andGroups.Add(currentGroup);
+                        else singleExpressions.Add(currentGroup);
+                        currentGroup = expression.ToString();
+                        groupHasAnd = false;
+                    }
+                    else
+                    {
+                        groupHasAnd = true;
+                        currentGroup = currentGroup + raldaDex.g[219] + expression.ToString();
+                    }
+                }
+                if (!String.IsNullOrEmpty(currentGroup))
+                {
+                    if (groupHasAnd) andGroups.Add(currentGroup);
+                    else singleExpressions.Add(currentGroup);
+                }
+
+                string member = isMetric ? "\"metricFilter\":" : "\"dimensionFilter\":";
+                if (andGroups.Count + singleExpressions.Count > 1)
+                {
+                    // Several groups are ORed.
+                    filterBuilder.Append(member).Append("{\"orGroup\":{\"expressions\":[");
+                    bool separatorNeeded = false;
+                    foreach (string andGroup in andGroups)
+                    {
+                        if (separatorNeeded) filterBuilder.Append(raldaDex.g[219]);
+                        separatorNeeded = true;
+                        filterBuilder.Append("{\"andGroup\":{\"expressions\":[").Append(andGroup).Append(raldaDex.g[3807]);
+                    }
+                    foreach (string singleExpression in singleExpressions)
+                    {
+                        if (separatorNeeded) filterBuilder.Append(raldaDex.g[219]);
+                        separatorNeeded = true;
+                        filterBuilder.Append(singleExpression);
+                    }
+                    filterBuilder.Append(raldaDex.g[3807]);
+                }
+                else if (andGroups.Count == 1)
+                {
+                    filterBuilder.Append(member).Append("{\"andGroup\":{\"expressions\":[").Append(andGroups[0]).Append(raldaDex.g[3807]);
+                }
+                else if (singleExpressions.Count == 1)
+                {
+                    filterBuilder.Append(member).Append(singleExpressions[0]);
+                }
+            }
+            catch
+            {
+                return null;
+            }
+            return filterBuilder.ToString();
+        }
+
+        #endregion
+    }
+}
