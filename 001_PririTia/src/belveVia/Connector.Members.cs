@@ -78,6 +78,19 @@ namespace PririTia.belveVia
         /// <summary>The dimension and metric catalogue of a property (Load_Metadata).</summary>
         internal Task<string> AejzqW(string connectionName, string propertyId, CancellationTokenSource cts) => Load_Metadata(connectionName, propertyId, cts);
 
+        /// <summary>As above, on a token (the report page's settings loader has one).</summary>
+        internal Task<string> AejzqW(string connectionName, string propertyId, CancellationToken token) => Load_Metadata(connectionName, propertyId, CancellationTokenSource.CreateLinkedTokenSource(token));
+
+        /// <summary>
+        /// The chosen dimensions and metrics as the step's setting lines ("set name=value", the
+        /// form the report page writes), dimensions first; the page copies them to the clipboard.
+        /// </summary>
+        internal static string AeywX(List<string> dimensions, List<string> metrics)
+        {
+            return "set " + raldaDex.g[3789] + "=" + string.Join(",", dimensions) + Environment.NewLine
+                + "set " + raldaDex.g[2227] + "=" + string.Join(",", metrics);
+        }
+
         /// <summary>The compatibility check of the chosen fields (CheckCompatibilityAsync).</summary>
         internal Task<string> Aejq1kb(string connectionName, string propertyId, List<string> dimensions, List<string> metrics, string dimensionFilter, string metricFilter, CancellationTokenSource cts)
             => CheckCompatibilityAsync(connectionName, propertyId, dimensions, metrics, dimensionFilter, metricFilter, cts);

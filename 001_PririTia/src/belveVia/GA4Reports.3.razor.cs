@@ -11,7 +11,6 @@ namespace PririTia.belveVia
     using Microsoft.AspNetCore.Components;
 
     using Syncfusion.Blazor.DropDowns;
-    using Syncfusion.Blazor.SplitButtons;
 
     // ───────────────────────────────────────────────────────────────────────
     #pragma warning disable CS1591

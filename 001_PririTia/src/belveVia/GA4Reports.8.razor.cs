@@ -1,12 +1,9 @@
-using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Navigations;
 using Microsoft.AspNetCore.Components;
-using Syncfusion.Blazor.Spinner;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 
-using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.DropDowns;
 using System.Threading.Tasks;
 using Syncfusion.Blazor.Popups;
