@@ -142,30 +142,44 @@ namespace PririTia.belveVia
 
             #region Dates
 
-            // The step's start and end settings (as the other connectors read them), then the
-            // period length settings for a missing end.
-            string startText = await AeX8y3b7j.Ae6j4x3wq("yyyy-MM-dd", cts);
-            string endText = await AeX8y3b7j.Aejwz3v("yyyy-MM-dd", cts);
-            AeX8y3b7j.AeJg2xY(ref startText, ref endText, "yyyy-MM-dd");
-            if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+            // An automatic period (as the other version names it) takes the place of the step's
+            // start and end settings.
+            string autoDates = AeX8y3b7j.Ae4xgzk(raldaDex.g[1414]);
+            if (!String.IsNullOrEmpty(autoDates)) autoDates = autoDates.ToUpper().Replace(' ', '_');
+            bool lastYear = AeX8y3b7j.AeQQ3by(raldaDex.g[2890]);
+            DateTime startDate;
+            DateTime endDate;
+            if (!String.IsNullOrEmpty(autoDates))
+            {
+                AutomaticDates(autoDates, lastYear, out startDate, out endDate);
+            }
+            else
+            {
+                // The step's start and end settings (as the other connectors read them), then the
+                // period length settings for a missing end.
+                string startText = await AeX8y3b7j.Ae6j4x3wq("yyyy-MM-dd", cts);
+                string endText = await AeX8y3b7j.Aejwz3v("yyyy-MM-dd", cts);
+                AeX8y3b7j.AeJg2xY(ref startText, ref endText, "yyyy-MM-dd");
+                if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
 
-            bool startParsed = DateTime.TryParseExact(startText, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime startDate);
-            bool endParsed = DateTime.TryParseExact(endText, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime endDate);
-            if (!startParsed && !endParsed)
-            {
-                if (String.IsNullOrEmpty(startText) || String.IsNullOrEmpty(endText))
+                bool startParsed = DateTime.TryParseExact(startText, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out startDate);
+                bool endParsed = DateTime.TryParseExact(endText, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out endDate);
+                if (!startParsed && !endParsed)
                 {
-                    return raldaDex.AeJWzb(raldaDex.g[3810] + startText + raldaDex.g[491] + endText);
+                    if (String.IsNullOrEmpty(startText) || String.IsNullOrEmpty(endText))
+                    {
+                        return raldaDex.AeJWzb(raldaDex.g[3810] + startText + raldaDex.g[491] + endText);
+                    }
+                    return raldaDex.AeJWzb(raldaDex.g[3812] + startText + raldaDex.g[491] + endText);
                 }
-                return raldaDex.AeJWzb(raldaDex.g[3812] + startText + raldaDex.g[491] + endText);
-            }
-            else if (!startParsed)
-            {
-                return raldaDex.AeJWzb(raldaDex.g[3813] + startText);
-            }
-            else if (!endParsed)
-            {
-                return raldaDex.AeJWzb(raldaDex.g[3814] + endText);
+                else if (!startParsed)
+                {
+                    return raldaDex.AeJWzb(raldaDex.g[3813] + startText);
+                }
+                else if (!endParsed)
+                {
+                    return raldaDex.AeJWzb(raldaDex.g[3814] + endText);
+                }
             }
 
             // Reversed dates are swapped, an end in the future becomes today, a start in the
@@ -260,6 +274,96 @@ namespace PririTia.belveVia
             #endregion
 
             return result.objects();
+        }
+
+        /// <summary>
+        /// The range of an automatic period, counted from today (a year back with lastYear), as
+        /// the other version's data function counts them; an unknown period is today.
+        /// </summary>
+        private static void AutomaticDates(string autoDates, bool lastYear, out DateTime startDate, out DateTime endDate)
+        {
+            endDate = lastYear ? DateTime.Today.AddYears(-1) : DateTime.Today;
+            startDate = endDate;
+            if (autoDates == raldaDex.g[2892])
+            {
+                // Yesterday
+                startDate = endDate.AddDays(-1);
+                endDate = endDate.AddDays(-1);
+            }
+            else if (autoDates == raldaDex.g[2894])
+            {
+                // Last seven days
+                startDate = endDate.AddDays(-7);
+                endDate = endDate.AddDays(-1);
+            }
+            else if (autoDates == raldaDex.g[3815])
+            {
+                // Week to date (Monday-based)
+                int daysSinceWeekStart = (int)DateTime.Now.DayOfWeek - 1;
+                if (daysSinceWeekStart < 0) daysSinceWeekStart += 7;
+                startDate = endDate.AddDays(-daysSinceWeekStart);
+            }
+            else if (autoDates == raldaDex.g[3816])
+            {
+                // Week to yesterday (Sunday-based)
+                startDate = endDate.AddDays(-(int)DateTime.Now.DayOfWeek);
+            }
+            else if (autoDates == raldaDex.g[3817])
+            {
+                // Last week, Monday to Sunday
+                int daysSinceWeekStart = (int)DateTime.Now.DayOfWeek - 1;
+                if (daysSinceWeekStart < 0) daysSinceWeekStart += 7;
+                startDate = endDate.AddDays(-daysSinceWeekStart - 7);
+                endDate = startDate.AddDays(6);
+            }
+            else if (autoDates == raldaDex.g[3818])
+            {
+                // Last full week, Sunday to Saturday
+                startDate = endDate.AddDays(-(int)DateTime.Now.DayOfWeek - 7);
+                endDate = startDate.AddDays(6);
+            }
+            else if (autoDates == raldaDex.g[2896])
+            {
+                // Last 28 days
+                startDate = endDate.AddDays(-28);
+                endDate = endDate.AddDays(-1);
+            }
+            else if (autoDates == raldaDex.g[3819])
+            {
+                // Last 30 days
+                startDate = endDate.AddDays(-30);
+                endDate = endDate.AddDays(-1);
+            }
+            else if (autoDates == raldaDex.g[3820])
+            {
+                // Last 90 days
+                startDate = endDate.AddDays(-90);
+                endDate = endDate.AddDays(-1);
+            }
+            else if (autoDates == raldaDex.g[3821])
+            {
+                // Last full month
+                DateTime monthStart = new DateTime(endDate.Year, endDate.Month, 1);
+                startDate = monthStart.AddMonths(-1);
+                endDate = monthStart.AddDays(-1);
+            }
+            else if (autoDates == raldaDex.g[3822])
+            {
+                // Last 12 months
+                startDate = endDate.AddMonths(-12);
+                endDate = endDate.AddDays(-1);
+            }
+            else if (autoDates == raldaDex.g[3823])
+            {
+                // Last full year
+                startDate = new DateTime(endDate.Year - 1, 1, 1);
+                endDate = new DateTime(endDate.Year, 1, 1).AddDays(-1);
+            }
+            else if (autoDates == raldaDex.g[3824])
+            {
+                // Year to date
+                startDate = new DateTime(endDate.Year, 1, 1);
+            }
         }
 
         /// <summary>The property of the loaded account summaries with this id or name, or null.</summary>
