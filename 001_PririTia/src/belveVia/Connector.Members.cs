@@ -12,8 +12,6 @@ namespace PririTia.belveVia
 
         public static Ae4kwVq AeX8y3b7j { get; set; } = null;
 
-        internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
-
         public static string AeQ0v8xv { get; } = "Google Analytics";
 
         /// <summary>
@@ -71,6 +69,23 @@ namespace PririTia.belveVia
         /// Get_Specific_Data_From_Family.
         /// </summary>
         public Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts) => Get_Specific_Data_From_Family(AeVY0kJ, AeV9jgZ, cts);
+
+        /// <summary>
+        /// The editor entry of the engine's connector step (Ae4kwVq.13 calls it on every connector
+        /// by its type name): the step's lines go to the report page's settings loader
+        /// (GA4Reports.Ae8kg5g5y, read by GA4Reports.5.razor.cs) and the page the selector names
+        /// opens with them; the page's lines come back.
+        /// </summary>
+        public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
+            if (!raldaDex.Ae8xbQZ)
+            {
+                await raldaDex.Ae6k6q7zK;
+            }
+            GA4Reports.Ae8kg5g5y = Ae8kg5g5y;
+            return await AeX8y3b7j.Aeq4y6bj(AeVY0kJ, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
+        }
 
         /// <summary>The account summaries of the connection loaded last (Load_Account_Summaries).</summary>
         internal List<AeXKyy> AeJZgy => accountSummaries;

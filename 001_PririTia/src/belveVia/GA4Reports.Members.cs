@@ -90,10 +90,10 @@ namespace PririTia.belveVia
         private List<string> Aek1kXb = new List<string>();
 
         /// <summary>
-        /// Settings lines handed to a page opened with no host window (none in the source sets
-        /// them: the page then starts from an empty list).
+        /// The step's lines the connector's editor entry (Connector.AeQxkV) hands to the page; the
+        /// settings loader (GA4Reports.5.razor.cs) reads them.
         /// </summary>
-        private static List<string> Ae8kg5g5y;
+        internal static List<string> Ae8kg5g5y;
 
         /// <summary>Status text shown in the header.</summary>
         private string Ae1j1bbW = description;
