@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 
 namespace PririTia.belveVia
 {
-    [Route("/googleanalytics/ga4reports")]
     public partial class GA4Reports : ComponentBase
     {
         #region aM = event handling
