@@ -1,0 +1,129 @@
+using System.Collections;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using ExcelDna.Integration;
+using Microsoft.Office.Interop.Excel;
+using Range = Microsoft.Office.Interop.Excel.Range;
+using Xunit;
+
+namespace PririTia.Tests
+{
+    /// <summary>
+    /// The pane's script engine (Ae4kwVq: the line runner Aeq9qvk, its dispatch AeQW8qj, the macro runs) on a
+    /// workbook of the Excel stand-in, with the add-in loaded through the Excel-DNA stand-in. The pane's constructor
+    /// sets a WPF brush (raldaDex.paneWin.cs: Ae8bJ), so the pane is made without it and given the collections its
+    /// initializers make. Its add-in is one whose licence check has not run (the loaded one's is refused, see the
+    /// last test). The line prefixes and command names are hidden strings: the tests give the entries they use
+    /// names of their own and put them back afterwards.
+    /// </summary>
+    [Collection(nameof(StartTests))]
+    public class ScriptTests : IDisposable
+    {
+        private static readonly Application Excel = new Application();
+        private static readonly AddInHost Host = AddInHost.Load(Path.Combine(AppContext.BaseDirectory, "PririTia.dll"), Excel);
+
+        // Set and command prefixes, the write command, its settings (sheet, top-left cell), the unknown-line message;
+        // a stored step's closing line (taken as the command prefix), the reference quote marks; a macro's header: its marker, edit file,
+        // bottom-right cell, rows per batch, source file.
+        private static readonly int[] Entries = { 173, 151, 532, 637, 346, 531, 162, 168, 169, 352, 479, 480, 481, 482 };
+        private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
+
+        public ScriptTests()
+        {
+            (aeCore.g[173], aeCore.g[151], aeCore.g[532]) = ("tset ", "tdo ", "twrite");
+            (aeCore.g[637], aeCore.g[346], aeCore.g[531]) = ("tsheet", "tcell", "!test unknown line");
+            (aeCore.g[162], aeCore.g[168], aeCore.g[169]) = ("tdo ", "tq'", "tq$");
+            (aeCore.g[352], aeCore.g[479], aeCore.g[480], aeCore.g[481], aeCore.g[482]) = ("tdriver", "tfile=", "trange=", "trows=", "tsource=");
+        }
+
+        public void Dispose()
+        {
+            for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
+        }
+
+        /// <summary>A pane on the workbook as its constructor makes it, less the WPF brush; macro mode knows the given commands.</summary>
+        private static Ae4kwVq Pane(Workbook workbook, aeCore core, params string[] commands)
+        {
+            Assert.NotNull(Host);
+            Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
+            foreach (FieldInfo field in typeof(Ae4kwVq).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                Type type;
+                try { type = field.FieldType; } catch (FileNotFoundException) { continue; } // the brush
+                if (typeof(IEnumerable).IsAssignableFrom(type) && type != typeof(string) && !type.IsInterface)
+                    field.SetValue(pane, Activator.CreateInstance(type));
+            }
+            typeof(Ae4kwVq).GetField("AeqkWb", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
+            pane.Ae5vj1jK = core;
+            pane.Ae7jb3gq = new Aek0qx7q(pane, workbook);
+            pane.AeJjWv = pane.Ae7jb3gq.Aevg2zz;
+            pane.AeY5x7v = -1;
+            return pane;
+        }
+
+        private static aeTable Table(object[,] cells)
+        {
+            Worksheet sheet = (Worksheet)Excel.Workbooks.Add().Worksheets[1];
+            Range range = sheet.Range[sheet.Cells[1, 1], sheet.Cells[cells.GetLength(0), cells.GetLength(1)]];
+            range.Value2 = cells;
+            return new aeTable((object[,])range.Value2, true);
+        }
+
+        private static object[,] Cells(Workbook workbook, string sheet, string from, string to) =>
+            (object[,])workbook.Worksheets.Cast<Worksheet>().Single(s => s.Name == sheet).Range[from + ":" + to].Value2;
+
+        [Fact]
+        public async Task Script_sets_its_settings_and_writes_the_current_table_to_a_sheet()
+        {
+            Workbook workbook = Excel.Workbooks.Add();
+            Ae4kwVq pane = Pane(workbook, new aeCore(), "twrite");
+            pane.Ae5kkXx["ᴁ Current Table"] = Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 } });
+
+            string result = await pane.Aeq9qvk(new List<string> { "FUNCTION Output", "tset tsheet=Out", "tset tcell=B2", "tdo twrite" }, true, new CancellationTokenSource());
+
+            Assert.Null(result);
+            Assert.Equal(new object[] { "Region", "Sales", "North", 10.0, "South", 5.0 }, Cells(workbook, "Out", "B2", "C4").Cast<object>());
+        }
+    
+        /// <summary>A workbook whose sheet Data holds the driver rows and whose macros sheet holds the macro.</summary>
+        private static async Task<Workbook> WithMacro(string name, List<List<string>> steps)
+        {
+            Workbook workbook = Excel.Workbooks.Add();
+            Worksheet data = (Worksheet)workbook.Worksheets[1];
+            data.Name = "Data";
+            data.Range["A1:B3"].Value2 = new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 } };
+            Assert.Null(await new Aek0qx7q(null, workbook).AeQ5jK8g(name, steps, new CancellationTokenSource()));
+            return workbook;
+        }
+
+        private static List<string> Header(int rows) =>
+            new() { "tdriver", "set worksheet=Data", "set topleftcell=A1", "trange=A1:B3", "trows=" + rows, "tdo tdriver" };
+
+        [Fact]
+        public async Task RunMacro_loads_the_stored_macro_reads_its_driver_rows_and_runs_its_steps()
+        {
+            Workbook workbook = await WithMacro("Weekly", new() { Header(2), new() { "tset tsheet=Out", "tdo twrite" } });
+            aeCore core = new aeCore();
+            core.AekK1x8j = Pane(workbook, core, "twrite");
+
+            Assert.Null(await core.AeX5xy2j("Weekly", true, false));
+
+            Assert.Equal(new object[] { "Region", "Sales", "North", 10.0, "South", 5.0 }, Cells(workbook, "Out", "A1", "B3").Cast<object>());
+            Assert.Equal(new List<string> { "North", "South" }, core.AekK1x8j.AeJG8xG["ᴁRegion"]);
+        }
+
+        [Fact]
+        public async Task Macro_in_batches_runs_its_steps_once_per_driver_row_with_the_row_as_variables()
+        {
+            Workbook workbook = await WithMacro("Loop", new() { Header(1), new() { "tset tsheet={Region}", "tdo twrite" } });
+            Ae4kwVq pane = Pane(workbook, new aeCore(), "twrite");
+            await pane.AeKBJy(new CancellationTokenSource());
+            pane.Ae8qx5jJ("Loop");
+
+            Assert.Null(await pane.Ae1qBqeC(new CancellationTokenSource()));
+
+            Assert.Equal(new object[] { "Region", "Sales", "North", 10.0 }, Cells(workbook, "North", "A1", "B2").Cast<object>());
+            Assert.Equal(new object[] { "Region", "Sales", "South", 5.0 }, Cells(workbook, "South", "A1", "B2").Cast<object>());
+        }
+    }
+}
