@@ -152,7 +152,7 @@ namespace PririTia
           }
 
           string connectorId = "aeConnector" + connStr;
-          // The message set in this block is kept only if no later branch assigns retString.
+          // A connector whose licence is not confirmed ends the step here with its message.
           if (Ae5vj1jK.Ae3xzKq(connectorId) == false)
           {
             AekkbX? connectorConfig = Ae5vj1jK.AeqQK9b(connectorId);
@@ -166,7 +166,7 @@ namespace PririTia
               if (string.IsNullOrEmpty(isValid) == true
                   || isValid.StartsWith(aeCore.g[247]) == false)
               {
-                retString = aeCore.g[364] + connStr;
+                return aeCore.g[364] + connStr;
               }
               else
               {

@@ -23,15 +23,17 @@ namespace PririTia.Tests
         private static readonly AddInHost Host = AddInHost.Load(Path.Combine(AppContext.BaseDirectory, "PririTia.dll"), Excel);
 
         // Set and command prefixes, the write command, its settings (sheet, top-left cell), the unknown-line message;
+        // the connector step's messages (not a step, licence refused, not installed);
         // a stored step's closing line (taken as the command prefix), the reference quote marks; a macro's header: its marker, edit file,
         // bottom-right cell, rows per batch, source file.
-        private static readonly int[] Entries = { 173, 151, 532, 637, 346, 531, 162, 168, 169, 352, 479, 480, 481, 482 };
+        private static readonly int[] Entries = { 173, 151, 532, 637, 346, 531, 360, 364, 365, 162, 168, 169, 352, 479, 480, 481, 482 };
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
 
         public ScriptTests()
         {
             (aeCore.g[173], aeCore.g[151], aeCore.g[532]) = ("tset ", "tdo ", "twrite");
             (aeCore.g[637], aeCore.g[346], aeCore.g[531]) = ("tsheet", "tcell", "!test unknown line");
+            (aeCore.g[360], aeCore.g[364], aeCore.g[365]) = ("!test not a step: ", "!test not licensed: ", "!test not installed: ");
             (aeCore.g[162], aeCore.g[168], aeCore.g[169]) = ("tdo ", "tq'", "tq$");
             (aeCore.g[352], aeCore.g[479], aeCore.g[480], aeCore.g[481], aeCore.g[482]) = ("tdriver", "tfile=", "trange=", "trows=", "tsource=");
         }
@@ -124,6 +126,50 @@ namespace PririTia.Tests
 
             Assert.Equal(new object[] { "Region", "Sales", "North", 10.0 }, Cells(workbook, "North", "A1", "B2").Cast<object>());
             Assert.Equal(new object[] { "Region", "Sales", "South", 5.0 }, Cells(workbook, "South", "A1", "B2").Cast<object>());
+        }
+    
+        [Fact]
+        public async Task Script_stops_at_an_unknown_line_and_runs_nothing_while_the_licence_is_refused()
+        {
+            Workbook workbook = Excel.Workbooks.Add();
+            List<string> script = new() { "tset tsheet=Out", "not a script line", "tdo twrite" };
+
+            Assert.Equal("!test unknown line", await Pane(workbook, new aeCore(), "twrite").Aeq9qvk(script, true, new CancellationTokenSource()));
+
+            aeCore loaded = (aeCore)Host.AddIns.Single();
+            Assert.StartsWith("!Licence", await Pane(workbook, loaded, "twrite").Aeq9qvk(new() { "tset tsheet=Out", "tdo twrite" }, true, new CancellationTokenSource()));
+            Assert.DoesNotContain(workbook.Worksheets.Cast<Worksheet>(), s => s.Name == "Out");
+        }
+
+        /// <summary>
+        /// A command the mode does not list goes to the connector step (Ae5hzd6s), which refuses text naming no
+        /// connector, a connector not installed, and an installed one whose licence the licence server (answered in
+        /// the test process) does not confirm.
+        /// </summary>
+        [Fact]
+        public async Task Unlisted_command_goes_to_the_connector_step_which_refuses_what_it_may_not_run()
+        {
+            Ae4kwVq pane = Pane(Excel.Workbooks.Add(), new aeCore(), "twrite");
+            async Task<string> Run(string command) => await pane.Aeq9qvk(new() { "tdo " + command }, true, new CancellationTokenSource());
+            string server = XlsSettings.HubExecAddress;
+            using FakeWeb licences = new FakeWeb((request, body) => (System.Net.HttpStatusCode.OK, "ValidateLicenseAsync=not-a-licence-token"));
+            try
+            {
+                XlsSettings.HubExecAddress = "https://licence.test/exec/";
+                aeCore.ConnectorLicences["aeConnectorTest"] = new[] { "prod-test", "2", "KEY-1" };
+                aeCore.Ae5jb4w2w.Add("aeConnectorTest");
+
+                Assert.Equal("!test not a step: tpivot", await Run("tpivot"));
+                Assert.Equal("!test not installed: Nowhere", await Run("Nowhere.report"));
+                Assert.Equal("!test not licensed: Test", await Run("Test.report"));
+                Assert.Single(licences.Requests);
+            }
+            finally
+            {
+                XlsSettings.HubExecAddress = server;
+                aeCore.ConnectorLicences.Remove("aeConnectorTest");
+                aeCore.Ae5jb4w2w.Remove("aeConnectorTest");
+            }
         }
     }
 }
