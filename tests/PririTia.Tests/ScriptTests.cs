@@ -12,9 +12,9 @@ namespace PririTia.Tests
     /// The pane's script engine (Ae4kwVq: the line runner Aeq9qvk, its dispatch AeQW8qj, the macro runs) on a
     /// workbook of the Excel stand-in, with the add-in loaded through the Excel-DNA stand-in. The pane's constructor
     /// sets a WPF brush (raldaDex.paneWin.cs: Ae8bJ), so the pane is made without it and given the collections its
-    /// initializers make. Its add-in is one whose licence check has not run (the loaded one's is refused, see the
-    /// last test). The line prefixes and command names are hidden strings: the tests give the entries they use
-    /// names of their own and put them back afterwards.
+    /// initializers make. Its add-in is one whose licence check has not run (the loaded one's is refused: see
+    /// Script_stops_at_an_unknown_line_and_runs_nothing_while_the_licence_is_refused). The line prefixes and command
+    /// names are hidden strings: the tests give the entries they use names of their own and put them back afterwards.
     /// </summary>
     [Collection(nameof(StartTests))]
     public class ScriptTests : IDisposable
@@ -23,10 +23,10 @@ namespace PririTia.Tests
         private static readonly AddInHost Host = AddInHost.Load(Path.Combine(AppContext.BaseDirectory, "PririTia.dll"), Excel);
 
         // Set and command prefixes, the write command, its settings (sheet, top-left cell), the unknown-line message;
-        // the connector step's messages (not a step, licence refused, not installed);
-        // a stored step's closing line (taken as the command prefix), the reference quote marks; a macro's header: its marker, edit file,
-        // bottom-right cell, rows per batch, source file.
-        private static readonly int[] Entries = { 173, 151, 532, 637, 346, 531, 360, 364, 365, 162, 168, 169, 352, 479, 480, 481, 482 };
+        // the connector step's messages (not a step, not licensed, not installed); a stored query's function-name
+        // setting, the text between a failed query's name and its message; a stored step's closing line (taken as the
+        // command prefix), the reference quote marks; a macro header's marker, edit file, range, rows per batch, source.
+        private static readonly int[] Entries = { 173, 151, 532, 637, 346, 531, 360, 364, 365, 1237, 474, 162, 168, 169, 352, 479, 480, 481, 482 };
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
 
         public ScriptTests()
@@ -34,6 +34,7 @@ namespace PririTia.Tests
             (aeCore.g[173], aeCore.g[151], aeCore.g[532]) = ("tset ", "tdo ", "twrite");
             (aeCore.g[637], aeCore.g[346], aeCore.g[531]) = ("tsheet", "tcell", "!test unknown line");
             (aeCore.g[360], aeCore.g[364], aeCore.g[365]) = ("!test not a step: ", "!test not licensed: ", "!test not installed: ");
+            (aeCore.g[1237], aeCore.g[474]) = ("tfunction", " failed: ");
             (aeCore.g[162], aeCore.g[168], aeCore.g[169]) = ("tdo ", "tq'", "tq$");
             (aeCore.g[352], aeCore.g[479], aeCore.g[480], aeCore.g[481], aeCore.g[482]) = ("tdriver", "tfile=", "trange=", "trows=", "tsource=");
         }
@@ -43,7 +44,7 @@ namespace PririTia.Tests
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
         }
 
-        /// <summary>A pane on the workbook as its constructor makes it, less the WPF brush; macro mode knows the given commands.</summary>
+        /// <summary>A pane on the workbook as its constructor makes it, less the WPF brush; both modes know the given commands.</summary>
         private static Ae4kwVq Pane(Workbook workbook, aeCore core, params string[] commands)
         {
             Assert.NotNull(Host);
@@ -55,7 +56,8 @@ namespace PririTia.Tests
                 if (typeof(IEnumerable).IsAssignableFrom(type) && type != typeof(string) && !type.IsInterface)
                     field.SetValue(pane, Activator.CreateInstance(type));
             }
-            typeof(Ae4kwVq).GetField("AeqkWb", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
+            foreach (string list in new[] { "AeqkWb", "AeQK7wY" }) // the macro mode's and the query mode's commands
+                typeof(Ae4kwVq).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
             pane.Ae5vj1jK = core;
             pane.Ae7jb3gq = new Aek0qx7q(pane, workbook);
             pane.AeJjWv = pane.Ae7jb3gq.Aevg2zz;
@@ -170,6 +172,30 @@ namespace PririTia.Tests
                 aeCore.ConnectorLicences.Remove("aeConnectorTest");
                 aeCore.Ae5jb4w2w.Remove("aeConnectorTest");
             }
+        }
+    
+        /// <summary>
+        /// Refreshing all queries (Aeb0gj) reads each query from the queries sheet (a column: its function name and
+        /// its connector call, the closing setting g[162]) and runs it (AeJZv9k). A query's data comes from its
+        /// connector; here none is installed, so each query fails at the connector step: the failures are listed one
+        /// a line under the query's name, or the refresh stops at the first unless told to go on.
+        /// </summary>
+        [Fact]
+        public async Task Refreshing_all_queries_runs_each_stored_query_and_stops_at_the_first_failure_unless_told_to_go_on()
+        {
+            Workbook workbook = Excel.Workbooks.Add();
+            Worksheet queries = (Worksheet)workbook.Worksheets.Add();
+            queries.Name = "ᴁ PririTia Queries";
+            queries.Range["A1:C6"].Value2 = new object[,]
+            {
+                { "ᴁParameters", "First", "Second" }, { "tfunction", "Sales", "Stock" }, { "tdo ", "Nowhere.report", "Elsewhere.report" },
+                { "tnote1", null, null }, { "tnote2", null, null }, { "tnote3", null, null },
+            };
+            Ae4kwVq pane = Pane(workbook, new aeCore(), "twrite");
+
+            Assert.Equal("!First failed: !test not installed: Nowhere" + Environment.NewLine + "!Second failed: !test not installed: Elsewhere",
+                await pane.Aeb0gj(true, new CancellationTokenSource()));
+            Assert.Equal("!First failed: !test not installed: Nowhere", await pane.Aeb0gj(false, new CancellationTokenSource()));
         }
     }
 }
