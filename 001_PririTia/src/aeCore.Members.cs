@@ -348,8 +348,8 @@ namespace PririTia
         /// <summary>Sent to the licence server beside the machine hashes; nothing in the source sets it.</summary>
         internal static string Ae7jVj7z;
 
-        /// <summary>Why the add-in is not licensed (Aej3kXV); empty when it is.</summary>
-        internal string Ae2jBGV;
+        /// <summary>Why the add-in is not licensed (Aej3kXV); empty when it is. Until the check has run, it is not.</summary>
+        internal string Ae2jBGV = "!Licence: not checked";
 
         /// <summary>The connectors installed, by id ("aeConnector" + name).</summary>
         internal static List<string> Ae5jb4w2w = new List<string>();

@@ -12,8 +12,8 @@ namespace PririTia.Tests
     /// The pane's script engine (Ae4kwVq: the line runner Aeq9qvk, its dispatch AeQW8qj, the macro runs) on a
     /// workbook of the Excel stand-in, with the add-in loaded through the Excel-DNA stand-in. The pane's constructor
     /// sets a WPF brush (raldaDex.paneWin.cs: Ae8bJ), so the pane is made without it and given the collections its
-    /// initializers make. Its add-in is one whose licence check has not run (the loaded one's is refused: see
-    /// Script_stops_at_an_unknown_line_and_runs_nothing_while_the_licence_is_refused). The line prefixes and command
+    /// initializers make. Its add-in is the one Excel-DNA loaded, whose licence check refuses: the runs stop there. The
+    /// line prefixes and command
     /// names are hidden strings: the tests give the entries they use names of their own and put them back afterwards.
     /// </summary>
     [Collection(nameof(StartTests))]
@@ -76,19 +76,6 @@ namespace PririTia.Tests
         private static object[,] Cells(Workbook workbook, string sheet, string from, string to) =>
             (object[,])workbook.Worksheets.Cast<Worksheet>().Single(s => s.Name == sheet).Range[from + ":" + to].Value2;
 
-        [Fact]
-        public async Task Script_sets_its_settings_and_writes_the_current_table_to_a_sheet()
-        {
-            Workbook workbook = Excel.Workbooks.Add();
-            Ae4kwVq pane = Pane(workbook, new aeCore(), "twrite");
-            pane.Ae5kkXx["ᴁ Current Table"] = Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 } });
-
-            string result = await pane.Aeq9qvk(new List<string> { "FUNCTION Output", "tset tsheet=Out", "tset tcell=B2", "tdo twrite" }, true, new CancellationTokenSource());
-
-            Assert.Null(result);
-            Assert.Equal(new object[] { "Region", "Sales", "North", 10.0, "South", 5.0 }, Cells(workbook, "Out", "B2", "C4").Cast<object>());
-        }
-    
         /// <summary>A workbook whose sheet Data holds the driver rows and whose macros sheet holds the macro.</summary>
         private static async Task<Workbook> WithMacro(string name, List<List<string>> steps)
         {
@@ -103,56 +90,44 @@ namespace PririTia.Tests
         private static List<string> Header(int rows) =>
             new() { "tdriver", "set worksheet=Data", "set topleftcell=A1", "trange=A1:B3", "trows=" + rows, "tdo tdriver" };
 
+        /// <summary>
+        /// The add-in as Excel-DNA loads it: its licence check refuses (no key, no licence server), and every run stops
+        /// there: a script (Aeq9qvk), RunMacro's backend (aeCore.AeX5xy2j), a macro in batches (Ae1qBqeC) and the
+        /// refresh of all queries (Aeb0gj) write nothing.
+        /// </summary>
         [Fact]
-        public async Task RunMacro_loads_the_stored_macro_reads_its_driver_rows_and_runs_its_steps()
+        public async Task Scripts_macros_and_query_refreshes_stop_at_the_refused_licence_and_write_nothing()
         {
-            Workbook workbook = await WithMacro("Weekly", new() { Header(2), new() { "tset tsheet=Out", "tdo twrite" } });
-            aeCore core = new aeCore();
-            core.AekK1x8j = Pane(workbook, core, "twrite");
+            Workbook workbook = await WithMacro("Weekly", new() { Header(1), new() { "tset tsheet={Region}", "tdo twrite" } });
+            Worksheet queries = (Worksheet)workbook.Worksheets.Add();
+            queries.Name = "ᴁ PririTia Queries";
+            queries.Range["A1:B3"].Value2 = new object[,] { { "ᴁParameters", "First" }, { "tfunction", "Sales" }, { "tdo ", "Nowhere.report" } };
+            aeCore core = (aeCore)Host.AddIns.Single();
+            Ae4kwVq pane = Pane(workbook, core, "twrite");
+            core.AekK1x8j = pane;
+            pane.Ae5kkXx["ᴁ Current Table"] = Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 } });
 
-            Assert.Null(await core.AeX5xy2j("Weekly", true, false));
-
-            Assert.Equal(new object[] { "Region", "Sales", "North", 10.0, "South", 5.0 }, Cells(workbook, "Out", "A1", "B3").Cast<object>());
-            Assert.Equal(new List<string> { "North", "South" }, core.AekK1x8j.AeJG8xG["ᴁRegion"]);
-        }
-
-        [Fact]
-        public async Task Macro_in_batches_runs_its_steps_once_per_driver_row_with_the_row_as_variables()
-        {
-            Workbook workbook = await WithMacro("Loop", new() { Header(1), new() { "tset tsheet={Region}", "tdo twrite" } });
-            Ae4kwVq pane = Pane(workbook, new aeCore(), "twrite");
+            Assert.StartsWith("!Licence", await pane.Aeq9qvk(new() { "tset tsheet=Out", "tdo twrite" }, true, new CancellationTokenSource()));
+            Assert.NotNull(await core.AeX5xy2j("Weekly", true, false));
             await pane.AeKBJy(new CancellationTokenSource());
-            pane.Ae8qx5jJ("Loop");
+            pane.Ae8qx5jJ("Weekly");
+            Assert.StartsWith("!", await pane.Ae1qBqeC(new CancellationTokenSource()));
+            await pane.Aeb0gj(true, new CancellationTokenSource());
 
-            Assert.Null(await pane.Ae1qBqeC(new CancellationTokenSource()));
-
-            Assert.Equal(new object[] { "Region", "Sales", "North", 10.0 }, Cells(workbook, "North", "A1", "B2").Cast<object>());
-            Assert.Equal(new object[] { "Region", "Sales", "South", 5.0 }, Cells(workbook, "South", "A1", "B2").Cast<object>());
-        }
-    
-        [Fact]
-        public async Task Script_stops_at_an_unknown_line_and_runs_nothing_while_the_licence_is_refused()
-        {
-            Workbook workbook = Excel.Workbooks.Add();
-            List<string> script = new() { "tset tsheet=Out", "not a script line", "tdo twrite" };
-
-            Assert.Equal("!test unknown line", await Pane(workbook, new aeCore(), "twrite").Aeq9qvk(script, true, new CancellationTokenSource()));
-
-            aeCore loaded = (aeCore)Host.AddIns.Single();
-            Assert.StartsWith("!Licence", await Pane(workbook, loaded, "twrite").Aeq9qvk(new() { "tset tsheet=Out", "tdo twrite" }, true, new CancellationTokenSource()));
-            Assert.DoesNotContain(workbook.Worksheets.Cast<Worksheet>(), s => s.Name == "Out");
+            Assert.Equal(new[] { "Data", "ᴁ PririTia Queries", "ᴁ PririTia Macros" }, workbook.Worksheets.Cast<Worksheet>().Select(w => w.Name));
+            Assert.Equal(new object[] { "Region", "Sales", "North", 10.0, "South", 5.0 }, Cells(workbook, "Data", "A1", "B3").Cast<object>());
         }
 
         /// <summary>
-        /// A command the mode does not list goes to the connector step (Ae5hzd6s), which refuses text naming no
+        /// The connector step (Ae5hzd6s, where the pane sends a command its mode does not list) refuses text naming no
         /// connector, a connector not installed, and an installed one whose licence the licence server (answered in
         /// the test process) does not confirm.
         /// </summary>
         [Fact]
-        public async Task Unlisted_command_goes_to_the_connector_step_which_refuses_what_it_may_not_run()
+        public async Task Connector_step_refuses_text_naming_no_connector_and_a_connector_not_installed_or_not_licensed()
         {
-            Ae4kwVq pane = Pane(Excel.Workbooks.Add(), new aeCore(), "twrite");
-            async Task<string> Run(string command) => await pane.Aeq9qvk(new() { "tdo " + command }, true, new CancellationTokenSource());
+            Ae4kwVq pane = Pane(Excel.Workbooks.Add(), (aeCore)Host.AddIns.Single(), "twrite");
+            async Task<string> Run(string step) => await pane.Ae5hzd6s(step, new CancellationTokenSource());
             string server = XlsSettings.HubExecAddress;
             using FakeWeb licences = new FakeWeb((request, body) => (System.Net.HttpStatusCode.OK, "ValidateLicenseAsync=not-a-licence-token"));
             try
@@ -172,30 +147,6 @@ namespace PririTia.Tests
                 aeCore.ConnectorLicences.Remove("aeConnectorTest");
                 aeCore.Ae5jb4w2w.Remove("aeConnectorTest");
             }
-        }
-    
-        /// <summary>
-        /// Refreshing all queries (Aeb0gj) reads each query from the queries sheet (a column: its function name and
-        /// its connector call, the closing setting g[162]) and runs it (AeJZv9k). A query's data comes from its
-        /// connector; here none is installed, so each query fails at the connector step: the failures are listed one
-        /// a line under the query's name, or the refresh stops at the first unless told to go on.
-        /// </summary>
-        [Fact]
-        public async Task Refreshing_all_queries_runs_each_stored_query_and_stops_at_the_first_failure_unless_told_to_go_on()
-        {
-            Workbook workbook = Excel.Workbooks.Add();
-            Worksheet queries = (Worksheet)workbook.Worksheets.Add();
-            queries.Name = "ᴁ PririTia Queries";
-            queries.Range["A1:C6"].Value2 = new object[,]
-            {
-                { "ᴁParameters", "First", "Second" }, { "tfunction", "Sales", "Stock" }, { "tdo ", "Nowhere.report", "Elsewhere.report" },
-                { "tnote1", null, null }, { "tnote2", null, null }, { "tnote3", null, null },
-            };
-            Ae4kwVq pane = Pane(workbook, new aeCore(), "twrite");
-
-            Assert.Equal("!First failed: !test not installed: Nowhere" + Environment.NewLine + "!Second failed: !test not installed: Elsewhere",
-                await pane.Aeb0gj(true, new CancellationTokenSource()));
-            Assert.Equal("!First failed: !test not installed: Nowhere", await pane.Aeb0gj(false, new CancellationTokenSource()));
         }
     }
 }
