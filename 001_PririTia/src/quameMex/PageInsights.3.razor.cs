@@ -235,7 +235,7 @@ namespace PririTia.quameMex
                 }
                 else if ((string)tag == "Yesterday")
                 {
-                    AexY3yX = await AexXw1v(tokenScope.AebQxk);
+                    Ae1kXJJ = await AexXw1v(tokenScope.AebQxk);
                 }
             }
             catch (Exception ex)
