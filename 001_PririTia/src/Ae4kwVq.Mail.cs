@@ -21,7 +21,8 @@ namespace PririTia
     public partial class Ae4kwVq
     {
         /// <summary>
-        /// Sends a message with the file attached as a JSON mail request (the twin's Ae3qQ6y).
+        /// Sends a message, with the file attached when one is given, as a JSON mail request (the
+        /// twin's Ae3qQ6y).
         /// Null when sent or cancelled before; a message starting with "!" (at most 200
         /// characters) when the service refused it; g[48] when cancelled during the request.
         /// </summary>
@@ -33,11 +34,11 @@ namespace PririTia
             }
             try
             {
-                if (!File.Exists(attachmentPath))
+                // The pane's mail step (AeJvv7b) sends without a file.
+                if (attachmentPath != null && !File.Exists(attachmentPath))
                 {
                     return raldaDex.g[950];
                 }
-                string contentBytes = Convert.ToBase64String(File.ReadAllBytes(attachmentPath));
                 StringBuilder json = new StringBuilder();
                 json.Append("{\"message\": {");
                 json.Append("\"subject\": \"").Append(JsonEncodedText.Encode(subject ?? string.Empty).ToString());
@@ -68,21 +69,24 @@ namespace PririTia
                     json.Append('}');
                     json.Append(raldaDex.g[605]);
                 }
-                json.Append("\"attachments\": [{");
-                json.Append("\"@odata.type\": \"#microsoft.graph.fileAttachment\",");
-                json.Append("\"name\": \"").Append(Path.GetFileName(attachmentPath));
-                json.Append("\",");
-                if (attachmentPath.ToLower().EndsWith(raldaDex.g[952]))
+                if (attachmentPath != null)
                 {
-                    json.Append("\"contentType\": \"application/pdf\",");
+                    json.Append("\"attachments\": [{");
+                    json.Append("\"@odata.type\": \"#microsoft.graph.fileAttachment\",");
+                    json.Append("\"name\": \"").Append(Path.GetFileName(attachmentPath));
+                    json.Append("\",");
+                    if (attachmentPath.ToLower().EndsWith(raldaDex.g[952]))
+                    {
+                        json.Append("\"contentType\": \"application/pdf\",");
+                    }
+                    else
+                    {
+                        json.Append("\"contentType\": \"application/vnd.ms-excel\",");
+                    }
+                    json.Append("\"contentBytes\": \"").Append(Convert.ToBase64String(File.ReadAllBytes(attachmentPath)));
+                    json.Append('"');
+                    json.Append(raldaDex.g[220]);
                 }
-                else
-                {
-                    json.Append("\"contentType\": \"application/vnd.ms-excel\",");
-                }
-                json.Append("\"contentBytes\": \"").Append(contentBytes);
-                json.Append('"');
-                json.Append(raldaDex.g[220]);
                 json.Append(raldaDex.g[223]);
                 string response = await raldaDex.Ae8kBjz("POST", raldaDex.g[953], accessToken, null, "application/json", json.ToString(), true, 100, cts).ConfigureAwait(false);
                 return AeMailReply(response, cts);
