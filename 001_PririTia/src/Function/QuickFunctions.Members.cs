@@ -214,6 +214,44 @@ namespace PririTia.Function
         }
 
         /// <summary>
+        /// A handler's work as the page runs every handler: dropped while another runs, the busy
+        /// state shown first, in a scope linked to the popup's token; an error replaces the status
+        /// text when one is shown.
+        /// </summary>
+        private async Task RunBusy(Func<CancellationTokenSource, Task> work)
+        {
+            if (IsBusy)
+            {
+                return;
+            }
+            Ae1j1bbW = description;
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            await Task.Delay(50);
+            try
+            {
+                using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
+                await work(scope.AebQxk);
+            }
+            catch (Exception ex)
+            {
+                if (Ae1j1bbW != null)
+                {
+                    Ae1j1bbW = "!Exception " + ex?.Message;
+                }
+            }
+            finally
+            {
+                if (!raldaDex.Ae8xbQZ)
+                {
+                    await raldaDex.Ae6k6q7zK;
+                }
+                IsBusy = false;
+                StateHasChanged();
+            }
+        }
+
+        /// <summary>
         /// Every button of the page. Cancel is not blocked by IsBusy and leaves the query with the
         /// cancel text, so the pane does not write it. The other actions run one at a time, in one
         /// scope linked to the popup's token.
@@ -226,312 +264,133 @@ namespace PririTia.Function
                 await Ae6v8vW0z.AeJJX0q();
                 return;
             }
-            if (IsBusy)
+            await RunBusy(async cts =>
             {
-                return;
-            }
-            Ae1j1bbW = description;
-            IsBusy = true;
-            await InvokeAsync(StateHasChanged);
-            await Task.Delay(50);
-            try
-            {
-                try
+                switch (action)
                 {
-                    using (AeKkv6k scope = new AeKkv6k(Ae6v8vW0z.AebQxk))
-                    {
-                        switch (action)
+                    case "Help":
+                        raldaDex.OpenUrl("https://help.vendor.example/function/" + raldaDex.g[7222] + raldaDex.HelpUrlSuffix);
+                        break;
+                    case "WriteToFileDateCodes":
+                        raldaDex.OpenUrl("https://help.vendor.example/function/" + raldaDex.g[6269] + raldaDex.HelpUrlSuffix);
+                        break;
+                    case "OK":
                         {
-                            case "Help":
-                                raldaDex.OpenUrl("https://help.vendor.example/function/" + raldaDex.g[7222] + raldaDex.HelpUrlSuffix);
-                                break;
-                            case "WriteToFileDateCodes":
-                                raldaDex.OpenUrl("https://help.vendor.example/function/" + raldaDex.g[6269] + raldaDex.HelpUrlSuffix);
-                                break;
-                            case "OK":
-                                {
-                                    // The lists (the query's own, taken by Aegilp) are rebuilt
-                                    // from what is on screen and run once more, so the current
-                                    // table and the query agree; the query keeps the run's error
-                                    // text, null on success, and the pane then writes it.
-                                    await AeJQ7k3j();
-                                    await Aeq7zQG(scope.AebQxk);
-                                    Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w = Ae5vgBY;
-                                    await Ae6v8vW0z.AeJJX0q();
-                                }
-                                break;
-                            case "ButtonRefresh_Click":
-                                await AeJQ7k3j();
-                                await Aeq7zQG(scope.AebQxk);
-                                await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(scope.AebQxk);
-                                break;
-                            case "ListPivotKeepColumnsDelete_Click":
-                                await ListPivotKeepColumnsDelete_Click(scope.AebQxk);
-                                break;
-                            case "AeQ9j6vQ":
-                                await AeQ9j6vQ(scope.AebQxk);
-                                break;
-                            case "ButtonArrangeDelete_Click":
-                                await ButtonArrangeDelete_Click(scope.AebQxk);
-                                break;
-                            case "ButtonFilterAdd_Click":
-                                await Ae2wvq(scope.AebQxk);
-                                break;
-                            case "ButtonFilterDelete_Click":
-                                await ButtonFilterDelete_Click(scope.AebQxk);
-                                break;
-                            case "ButtonSortAscending_Click":
-                                await AddCondition(scope.AebQxk, true);
-                                break;
-                            case "ButtonSortDescending_Click":
-                                await AddCondition(scope.AebQxk, false);
-                                break;
-                            case "ButtonSortDelete_Click":
-                                await Ae0vOT3Y();
-                                break;
-                            case "WriteToFileBrowse":
-                                {
-                                    string folder = await Ae6v8vW0z.AejB6q6w(scope.AebQxk);
-                                    if (!string.IsNullOrEmpty(folder))
-                                    {
-                                        FolderPath = folder;
-                                    }
-                                }
-                                break;
+                            // The lists (the query's own, taken by Aegilp) are rebuilt
+                            // from what is on screen and run once more, so the current
+                            // table and the query agree; the query keeps the run's error
+                            // text, null on success, and the pane then writes it.
+                            await AeJQ7k3j();
+                            await Aeq7zQG(cts);
+                            Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w = Ae5vgBY;
+                            await Ae6v8vW0z.AeJJX0q();
                         }
-                    }
+                        break;
+                    case "ButtonRefresh_Click":
+                        await AeJQ7k3j();
+                        await Aeq7zQG(cts);
+                        await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+                        break;
+                    case "ListPivotKeepColumnsDelete_Click":
+                        await ListPivotKeepColumnsDelete_Click(cts);
+                        break;
+                    case "AeQ9j6vQ":
+                        await AeQ9j6vQ(cts);
+                        break;
+                    case "ButtonArrangeDelete_Click":
+                        await ButtonArrangeDelete_Click(cts);
+                        break;
+                    case "ButtonFilterAdd_Click":
+                        await Ae2wvq(cts);
+                        break;
+                    case "ButtonFilterDelete_Click":
+                        await ButtonFilterDelete_Click(cts);
+                        break;
+                    case "ButtonSortAscending_Click":
+                        await AddCondition(cts, true);
+                        break;
+                    case "ButtonSortDescending_Click":
+                        await AddCondition(cts, false);
+                        break;
+                    case "ButtonSortDelete_Click":
+                        await Ae0vOT3Y();
+                        break;
+                    case "WriteToFileBrowse":
+                        {
+                            string folder = await Ae6v8vW0z.AejB6q6w(cts);
+                            if (!string.IsNullOrEmpty(folder))
+                            {
+                                FolderPath = folder;
+                            }
+                        }
+                        break;
                 }
-                catch (Exception ex)
-                {
-                    if (Ae1j1bbW != null)
-                    {
-                        Ae1j1bbW = "!Exception " + ex?.Message;
-                    }
-                }
-            }
-            finally
-            {
-                if (!raldaDex.Ae8xbQZ)
-                {
-                    await raldaDex.Ae6k6q7zK;
-                }
-                IsBusy = false;
-                StateHasChanged();
-            }
+            });
         }
 
         /// <summary>
         /// Pivot column chosen: the kept columns are listed again without it (AeWZ3q, which also
         /// shows the options once a column is chosen), and the pivot is rebuilt and run.
         /// </summary>
-        private async Task PivotColumn_Selected(SelectEventArgs<string> args)
+        private Task PivotColumn_Selected(SelectEventArgs<string> args) => args == null ? Task.CompletedTask : RunBusy(async cts =>
         {
-            if (IsBusy || args == null)
-            {
-                return;
-            }
-            Ae1j1bbW = description;
-            IsBusy = true;
-            await InvokeAsync(StateHasChanged);
-            await Task.Delay(50);
-            try
-            {
-                try
-                {
-                    AeJvB = args?.ItemData;
-                    using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
-                    await AeWZ3q(scope.AebQxk);
-                    await Ae2q6j9vz();
-                    await Aeq7zQG(scope.AebQxk);
-                    await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(scope.AebQxk);
-                }
-                catch (Exception exception)
-                {
-                    if (Ae1j1bbW != null)
-                    {
-                        Ae1j1bbW = $"!Exception {exception?.Message}";
-                    }
-                }
-            }
-            finally
-            {
-                if (!raldaDex.Ae8xbQZ)
-                {
-                    await raldaDex.Ae6k6q7zK;
-                }
-                IsBusy = false;
-                StateHasChanged();
-            }
-        }
+            AeJvB = args.ItemData;
+            await AeWZ3q(cts);
+            await Ae2q6j9vz();
+            await Aeq7zQG(cts);
+            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+        });
 
         /// <summary>
         /// Sort order chosen for arranging by sort (the twin of Ae4ww, which takes the sort type).
         /// </summary>
-        private async Task ArrangeTo_Selected(SelectEventArgs<string> args)
+        private Task ArrangeTo_Selected(SelectEventArgs<string> args) => args == null ? Task.CompletedTask : RunBusy(async cts =>
         {
-            if (IsBusy || args == null)
-            {
-                return;
-            }
-            Ae1j1bbW = description;
-            IsBusy = true;
-            await InvokeAsync(StateHasChanged);
-            await Task.Delay(50);
-            try
-            {
-                try
-                {
-                    AeqV8z = args?.ItemData;
-                    using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
-                    await AegY2x();
-                    await Aeq7zQG(scope.AebQxk);
-                    await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(scope.AebQxk);
-                }
-                catch (Exception exception)
-                {
-                    if (Ae1j1bbW != null)
-                    {
-                        Ae1j1bbW = $"!Exception {exception?.Message}";
-                    }
-                }
-            }
-            finally
-            {
-                if (!raldaDex.Ae8xbQZ)
-                {
-                    await raldaDex.Ae6k6q7zK;
-                }
-                IsBusy = false;
-                StateHasChanged();
-            }
-        }
+            AeqV8z = args.ItemData;
+            await AegY2x();
+            await Aeq7zQG(cts);
+            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+        });
 
         /// <summary>
         /// Filter columns by name or by letter (the twin of AeKgX for the sort columns): the list is
         /// rebuilt in the other form and the chosen column converted to match.
         /// </summary>
-        private async Task FilterByName_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args)
+        private Task FilterByName_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => args == null ? Task.CompletedTask : RunBusy(cts =>
         {
-            if (IsBusy || args == null) return;
-            Ae1j1bbW = description;
-            IsBusy = true;
-            await InvokeAsync(StateHasChanged);
-            await Task.Delay(50);
-            try
+            Ae3bqv = (bool)args.Value;
+            var newShowData = new List<string>();
+            var currentSelection = AekJ1x;
+            for (int i = 0; i < AeQVXx.Count; i++)
             {
-                Ae3bqv = (bool)args.Value;
-                using (var api = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                string lettered = raldaDex.IndexToLetters(i) + " (" + AeQVXx[i] + ")";
+                newShowData.Add(AeY5vv ? AeQVXx[i] : lettered);
+                if (currentSelection == (AeY5vv ? lettered : AeQVXx[i]))
                 {
-                    var newShowData = new List<string>();
-                    var currentSelection = AekJ1x;
-                    if (AeY5vv)
-                    {
-                        for (int i = 0; i < AeQVXx.Count; i++)
-                        {
-                            newShowData.Add(AeQVXx[i]);
-                            if (currentSelection == raldaDex.IndexToLetters(i) + " (" + AeQVXx[i] + ")")
-                            {
-                                currentSelection = AeQVXx[i];
-                            }
-                        }
-                    }
-                    else
-                    {
-                        for (int i = 0; i < AeQVXx.Count; i++)
-                        {
-                            newShowData.Add(raldaDex.IndexToLetters(i) + " (" + AeQVXx[i] + ")");
-                            if (currentSelection == AeQVXx[i])
-                            {
-                                currentSelection = raldaDex.IndexToLetters(i) + " (" + AeQVXx[i] + ")";
-                            }
-                        }
-                    }
-                    AeQqxJ.Clear();
-                    foreach (var i in newShowData) AeQqxJ.Add(i);
-                    AekJ1x = currentSelection;
+                    currentSelection = AeY5vv ? AeQVXx[i] : lettered;
                 }
             }
-            catch (Exception error)
-            {
-                if (Ae1j1bbW != null)
-                {
-                    Ae1j1bbW = "!Exception " + error?.Message;
-                }
-            }
-            finally
-            {
-                if (raldaDex.Ae8xbQZ == false)
-                    await raldaDex.Ae6k6q7zK;
-                IsBusy = false;
-                StateHasChanged();
-            }
-        }
+            AeQqxJ.Clear();
+            foreach (var i in newShowData) AeQqxJ.Add(i);
+            AekJ1x = currentSelection;
+            return Task.CompletedTask;
+        });
 
         /// <summary>A filter rule chosen: its column becomes the filter column.</summary>
-        private async Task FilterRules_ValueChange(ListBoxChangeEventArgs<string[], string> args)
+        private Task FilterRules_ValueChange(ListBoxChangeEventArgs<string[], string> args) => args == null ? Task.CompletedTask : RunBusy(cts =>
         {
-            if (IsBusy || args == null) return;
-            Ae1j1bbW = description;
-            IsBusy = true;
-            await InvokeAsync(StateHasChanged);
-            await Task.Delay(50);
-            try
-            {
-                try
-                {
-                    AeVGZ = args.Value;
-                    string column = RuleColumn(AeVGZ, AeQqxJ);
-                    if (column != null)
-                    {
-                        AekJ1x = column;
-                    }
-                }
-                catch (Exception ex)
-                {
-                    if (Ae1j1bbW != null)
-                        Ae1j1bbW = "!Exception " + ex?.Message;
-                }
-            }
-            finally
-            {
-                if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
-                IsBusy = false;
-                StateHasChanged();
-            }
-        }
+            AeVGZ = args.Value;
+            AekJ1x = RuleColumn(AeVGZ, AeQqxJ) ?? AekJ1x;
+            return Task.CompletedTask;
+        });
 
         /// <summary>A sort rule chosen: its column becomes the sort column.</summary>
-        private async Task SortRules_ValueChange(ListBoxChangeEventArgs<string[], string> args)
+        private Task SortRules_ValueChange(ListBoxChangeEventArgs<string[], string> args) => args == null ? Task.CompletedTask : RunBusy(cts =>
         {
-            if (IsBusy || args == null) return;
-            Ae1j1bbW = description;
-            IsBusy = true;
-            await InvokeAsync(StateHasChanged);
-            await Task.Delay(50);
-            try
-            {
-                try
-                {
-                    AeYgj = args.Value;
-                    string column = RuleColumn(AeYgj, Aeq6kV5k);
-                    if (column != null)
-                    {
-                        Ae2v3yY = column;
-                    }
-                }
-                catch (Exception ex)
-                {
-                    if (Ae1j1bbW != null)
-                        Ae1j1bbW = "!Exception " + ex?.Message;
-                }
-            }
-            finally
-            {
-                if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
-                IsBusy = false;
-                StateHasChanged();
-            }
-        }
+            AeYgj = args.Value;
+            Ae2v3yY = RuleColumn(AeYgj, Aeq6kV5k) ?? Ae2v3yY;
+            return Task.CompletedTask;
+        });
 
         /// <summary>
         /// The column of the first selected rule ("column♦…♦…", with a last ♦g[910] field when the
