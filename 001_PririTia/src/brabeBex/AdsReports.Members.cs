@@ -476,6 +476,29 @@ namespace PririTia.brabeBex
 
         #region Handlers of the markup's buttons
         /// <summary>
+        /// A sign-in's answer (Add or Re-authorize in OnAccountsAction): its error is shown, or the
+        /// account is stored, selected and its customers listed.
+        /// </summary>
+        private async Task OnSignedIn(Dictionary<string, string> result, CancellationTokenSource cts)
+        {
+            if (result.ContainsKey(raldaDex.g[47]))
+                Ae1j1bbW = result[raldaDex.g[47]];
+            else if (string.IsNullOrEmpty(Ae5k6wX0q))
+                Ae1j1bbW = raldaDex.g[4852];
+            else
+            {
+                Ae8kQzw.AeJKyk(Ae5k6wX0q, result);
+                AeJZvz();
+                AeQV7vv = Ae5k6wX0q;
+                Aeqb4z0k = await AeQZj1y(cts);
+                if (Aeqb4z0k == raldaDex.g[47])
+                    Ae2x0yBX = null;
+                else
+                    Ae2x0yBX = Aeqb4z0k;
+            }
+        }
+
+        /// <summary>
         /// The account buttons (add, renew and remove an account; the account's and the customer's
         /// cell reference), from AdsReports.6's Ok. A click while an action runs is dropped.
         /// </summary>
@@ -502,21 +525,7 @@ namespace PririTia.brabeBex
                             Dictionary<string, string> result = await QuerySubmit(null, null, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[580]))
                                 Ae5k6wX0q = result[raldaDex.g[580]];
-                            if (result.ContainsKey(raldaDex.g[47]))
-                                Ae1j1bbW = result[raldaDex.g[47]];
-                            else if (string.IsNullOrEmpty(Ae5k6wX0q))
-                                Ae1j1bbW = raldaDex.g[4852];
-                            else
-                            {
-                                Ae8kQzw.AeJKyk(Ae5k6wX0q, result);
-                                AeJZvz();
-                                AeQV7vv = Ae5k6wX0q;
-                                Aeqb4z0k = await AeQZj1y(scope.AebQxk);
-                                if (Aeqb4z0k == raldaDex.g[47])
-                                    Ae2x0yBX = null;
-                                else
-                                    Ae2x0yBX = Aeqb4z0k;
-                            }
+                            await OnSignedIn(result, scope.AebQxk);
                         }
                         else if (tag == raldaDex.g[5583])
                         {
@@ -529,21 +538,7 @@ namespace PririTia.brabeBex
                             Ae5k6wX0q = AeQV7vv;
                             string hint = raldaDex.AeX7v1b1b(Ae8kQzw.Ae2qXBJ(Ae5k6wX0q + raldaDex.g[22]));
                             Dictionary<string, string> result = await QuerySubmit(Ae5k6wX0q, hint, scope.AebQxk);
-                            if (result.ContainsKey(raldaDex.g[47]))
-                                Ae1j1bbW = result[raldaDex.g[47]];
-                            else if (string.IsNullOrEmpty(Ae5k6wX0q))
-                                Ae1j1bbW = raldaDex.g[4852];
-                            else
-                            {
-                                Ae8kQzw.AeJKyk(Ae5k6wX0q, result);
-                                AeJZvz();
-                                AeQV7vv = Ae5k6wX0q;
-                                Aeqb4z0k = await AeQZj1y(scope.AebQxk);
-                                if (Aeqb4z0k == raldaDex.g[47])
-                                    Ae2x0yBX = null;
-                                else
-                                    Ae2x0yBX = Aeqb4z0k;
-                            }
+                            await OnSignedIn(result, scope.AebQxk);
                         }
                         else if (tag == raldaDex.g[5584])
                         {
