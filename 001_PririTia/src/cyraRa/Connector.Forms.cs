@@ -10,7 +10,6 @@ namespace PririTia.cyraRa
     {
         internal Form_Targeting(Connector ae, List<string> arguments) : base(arguments)
         {
-            Text = "Targeting";
         }
     }
 
@@ -22,7 +21,6 @@ namespace PririTia.cyraRa
     {
         internal Form_Unsubscribed(Connector ae, List<string> arguments) : base(arguments)
         {
-            Text = "Unsubscribed";
         }
     }
 
@@ -34,7 +32,6 @@ namespace PririTia.cyraRa
     {
         internal Form_ContactsList(Connector ae, List<string> arguments) : base(arguments)
         {
-            Text = "Contacts List";
         }
     }
 
@@ -46,7 +43,6 @@ namespace PririTia.cyraRa
     {
         internal OpportunitiesList(Connector ae, List<string> arguments) : base(arguments)
         {
-            Text = "Opportunities";
         }
     }
 
@@ -58,7 +54,6 @@ namespace PririTia.cyraRa
     {
         internal contacts_get_Test(Connector ae, List<string> arguments) : base(arguments)
         {
-            Text = "Contacts";
         }
     }
 
@@ -70,7 +65,6 @@ namespace PririTia.cyraRa
     {
         internal UpdateContact(Connector ae, List<string> arguments) : base(arguments)
         {
-            Text = "Update Contact";
         }
     }
 }

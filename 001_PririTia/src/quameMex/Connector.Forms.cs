@@ -10,7 +10,6 @@ namespace PririTia.quameMex
     {
         internal LeadGenForm(Connector ae, List<string> arguments) : base(arguments)
         {
-            Text = "Lead Gen Forms";
         }
     }
 
@@ -22,7 +21,6 @@ namespace PririTia.quameMex
     {
         internal LeadSearch(Connector ae, List<string> arguments) : base(arguments)
         {
-            Text = "Leads";
         }
     }
 
@@ -34,7 +32,6 @@ namespace PririTia.quameMex
     {
         internal RunReportSearch(Connector ae, List<string> arguments) : base(arguments)
         {
-            Text = "Run Report";
         }
     }
 }
