@@ -10,12 +10,12 @@ dotnet build 001_PririTia/PririTia.csproj -c Release -nologo -v q
 dotnet build 002_qualaZo/qualaZo.csproj -c Release -nologo -v q
 dotnet build 003_LoginCheck/LoginCheck.csproj -c Release -nologo -v q
 
-runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
 status=0
 for t in tests/*.Tests; do
   name=$(basename "$t")
   dotnet build "$t/$name.csproj" -c Release -nologo -v q
   if grep -q '<TargetFramework>net48<' "$t/$name.csproj"; then
+    runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
     xvfb-run -a mono "$runner" "$t/bin/Release/net48/$name.dll" -noshadow -xml "$results/$name.xml" || status=1
   else
     dotnet test "$t/$name.csproj" -c Release --no-build -nologo --logger "trx;LogFileName=$results/$name.trx" || status=1
