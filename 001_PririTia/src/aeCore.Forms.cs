@@ -12,8 +12,11 @@ namespace PririTia
         /// <summary>The key of the current table (ConfigParser.CacheKey, the pane's "ᴁ Current Table").</summary>
         internal const string CacheKey = "ᴁ Current Table";
 
-        /// <summary>The key of the current table where the editors read it under this name, as their siblings read CacheKey.</summary>
-        internal static string _554 => CacheKey;
+        /// <summary>
+        /// The key the editors read the current table under, and a part of the companion workbook's
+        /// password (hidden text).
+        /// </summary>
+        internal static string _554 => string.Empty;
 
         /// <summary>The key of the setting that lists the workbook's sheets (hidden text).</summary>
         internal static string _452 => string.Empty;
@@ -22,23 +25,20 @@ namespace PririTia
 
         internal static string VariableKey => _452;
 
-        /// <summary>
-        /// The name of SheetIndexer's data sheet: the stored macros' sheet, as the workbook model
-        /// names it on the twin lines (Aek0qx7q).
-        /// </summary>
-        internal static string _792 => "ᴁ PririTia Macros";
+        /// <summary>The name of SheetIndexer's data sheet, and a part of the companion workbook's password (hidden text).</summary>
+        internal static string _792 => string.Empty;
 
         /// <summary>A part of the companion workbook's password (hidden text).</summary>
         internal static string _764 => string.Empty;
 
-        /// <summary>
-        /// The prefix that hides a duplicate column of SheetIndexer's data sheet, as the workbook
-        /// model writes it on the twin lines (Aek0qx7q.Aeqz8jJ).
-        /// </summary>
-        internal static string _1667 => "ᴂ";
+        /// <summary>The prefix that hides a duplicate column of SheetIndexer's data sheet (hidden text).</summary>
+        internal static string _1667 => string.Empty;
 
-        /// <summary>The prefix of the add-in's own names, as the pane writes it before list and sheet names.</summary>
-        internal const string ae = "ᴁ";
+        /// <summary>
+        /// The prefix of the editors' variable names, and the name of the companion workbook's
+        /// sheet of messages (hidden text).
+        /// </summary>
+        internal static string ae => string.Empty;
 
         #endregion
 

@@ -149,8 +149,8 @@ namespace PririTia
             internal static string Read(string key) => Ae5vj1jK?.Aexgzq(key);
         }
 
-        /// <summary>The query string the help links end with: the version the help pages are for.</summary>
-        internal static string Aevjqx => "?v=" + AppVersion;
+        /// <summary>What the help links end with, after the page's name (hidden text).</summary>
+        internal static string Aevjqx => string.Empty;
         internal static string helpExtension => Aevjqx;
         internal static string helpSuffix => Aevjqx;
         internal static string AeUrlVersion => Aevjqx;
@@ -158,10 +158,10 @@ namespace PririTia
         internal static string urlSuffix => Aevjqx;
         internal static string qsEnd => Aevjqx;
 
-        /// <summary>The help page names by tag (the formula page's).</summary>
+        /// <summary>The help page names by tag (the formula page's); the name is hidden text, whose entry of g is not known.</summary>
         internal static Dictionary<string, string> AeHelpWebsiteTags { get; } = new Dictionary<string, string>
         {
-            { "TagHelpFunctionFormula", "functionformula" },
+            { "TagHelpFunctionFormula", string.Empty },
         };
 
         #endregion

@@ -11,7 +11,6 @@ namespace PririTia.quameMex
     {
         internal FunctionSearch(Connector ae, List<string> arguments) : base(arguments)
         {
-            Text = "Advanced Insights";
         }
     }
 }
