@@ -9,8 +9,9 @@ namespace PririTia.Tests
     /// <summary>
     /// The Business Profile connector (dorviRio) as its report page reaches it: the accounts and
     /// locations lists, answered by a local listener the connector's service addresses point at.
-    /// The token store's key names and the entries' separator are hidden: the test gives them
-    /// names of its own and keeps the store in memory (no settings folder).
+    /// The token store's key names, the entries' separator and the service's addresses and paths are
+    /// hidden: the test gives them values of its own, puts them back and keeps the store in memory
+    /// (no settings folder).
     /// </summary>
     [Collection("StartTests")]
     public class BusinessProfileTests : IDisposable
@@ -20,12 +21,14 @@ namespace PririTia.Tests
         private readonly string userRoot = aeCore.UserRoot;
         private readonly string separator = aeCore.AeKYKV;
         private readonly string[] addresses = { Gbp.Connector.AccountsAddress, Gbp.Connector.LocationsAddress };
+        private readonly string[] paths = { Gbp.Connector.AccountsPath, Gbp.Connector.LocationsPath, Gbp.Connector.LocationsQuery };
 
         public BusinessProfileTests()
         {
             aeCore.UserRoot = null;
             (aeCore.g[1], aeCore.g[20], aeCore.g[21], aeCore.g[22]) = ("#token", "#expires", "#refresh", "#name");
             aeCore.AeKYKV = " | ";
+            (Gbp.Connector.AccountsPath, Gbp.Connector.LocationsPath, Gbp.Connector.LocationsQuery) = ("accounts?size=20", "accounts/", "/locations?size=100");
         }
 
         public void Dispose()
@@ -34,6 +37,7 @@ namespace PririTia.Tests
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
             aeCore.AeKYKV = separator;
             (Gbp.Connector.AccountsAddress, Gbp.Connector.LocationsAddress) = (addresses[0], addresses[1]);
+            (Gbp.Connector.AccountsPath, Gbp.Connector.LocationsPath, Gbp.Connector.LocationsQuery) = (paths[0], paths[1], paths[2]);
         }
 
         [Fact]

@@ -124,12 +124,12 @@ namespace PririTia.Tests
         {
             Reload(typeof(Bing.BingAccounts), "StoreName");
             Bing.BingAccounts.SaveToken("site", new Dictionary<string, string> { { "#token", "key-1" } });
-            string service = Bing.Connector.AeXkw1v;
+            (string service, string path) = (Bing.Connector.AeXkw1v, Bing.Connector.AeSitesPath);
             using HttpListener server = new HttpListener();
             string address = "http://localhost:" + FreePort() + "/";
             server.Prefixes.Add(address);
             server.Start();
-            Bing.Connector.AeXkw1v = address;
+            (Bing.Connector.AeXkw1v, Bing.Connector.AeSitesPath) = (address, "sites?apikey=");
             // The add-in makes its HTTP client when it starts and disposes it when it closes; these tests do not start it.
             aeCore.AeXyBG = new HttpClient();
             try
@@ -143,7 +143,7 @@ namespace PririTia.Tests
             }
             finally
             {
-                Bing.Connector.AeXkw1v = service;
+                (Bing.Connector.AeXkw1v, Bing.Connector.AeSitesPath) = (service, path);
             }
         }
 

@@ -35,6 +35,12 @@ namespace PririTia.cyraRa
 
         public static string AeQ0v8xv { get; } = "Constant Contact";
 
+        /// <summary>
+        /// The operation path of the account's custom contact fields (under AejyjG); a product string
+        /// that is not in the source, so the list reaches no service until it is given.
+        /// </summary>
+        internal static string AeCustomFieldsPath = string.Empty;
+
         /// <summary>The JSON reader of this connector (JsonParser) under the name its pieces use.</summary>
         internal class Ae6k6wv4x : JsonParser
         {
@@ -353,7 +359,7 @@ namespace PririTia.cyraRa
             string token = await AexKBX.AeYqk(connection, false, cts);
             if (string.IsNullOrEmpty(token))
                 return fields;
-            Ae9x5wz4q table = await AeReadPages(token, AejyjG + "/contact_custom_fields", true, cts);
+            Ae9x5wz4q table = await AeReadPages(token, AejyjG + AeCustomFieldsPath, true, cts);
             int nameColumn = -1, labelColumn = -1;
             for (int c = 0; c < table.Ae6j8b7wY.Count; c++)
             {

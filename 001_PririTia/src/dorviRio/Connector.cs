@@ -25,10 +25,22 @@ namespace PririTia.dorviRio
         /// <summary>The pane whose step the connector serves.</summary>
         internal static Ae4kwVq AeX8y3b7j { get; set; }
 
-        /// <summary>Service addresses of the account management, business information and performance APIs.</summary>
-        internal static string AccountsAddress = "https://mybusinessaccountmanagement.googleapis.com/v1/";
-        internal static string LocationsAddress = "https://mybusinessbusinessinformation.googleapis.com/v1/";
-        internal static string PerformanceAddress = "https://businessprofileperformance.googleapis.com/v1/";
+        /// <summary>
+        /// Service addresses of the account management, business information and performance APIs,
+        /// the operation paths under them (the accounts list; before and after an account's id for
+        /// its locations; before and after a location's id for its daily metrics) and the header of
+        /// the report's date column. They are product strings that are not in the source, so the
+        /// lists and the run reach no service until they are given.
+        /// </summary>
+        internal static string AccountsAddress = string.Empty;
+        internal static string LocationsAddress = string.Empty;
+        internal static string PerformanceAddress = string.Empty;
+        internal static string AccountsPath = string.Empty;
+        internal static string LocationsPath = string.Empty;
+        internal static string LocationsQuery = string.Empty;
+        internal static string PerformancePath = string.Empty;
+        internal static string PerformanceQuery = string.Empty;
+        internal static string DateHeader = string.Empty;
 
         public Connector()
         {
@@ -76,7 +88,7 @@ namespace PririTia.dorviRio
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account)) { return entries; }
             string token = await AeXbVB.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return entries; }
-            await AeReadListAsync(AccountsAddress + "accounts?pageSize=20", token, "accounts", "accountName", entries, cts);
+            await AeReadListAsync(AccountsAddress + AccountsPath, token, "accounts", "accountName", entries, cts);
             return entries;
         }
 
@@ -90,7 +102,7 @@ namespace PririTia.dorviRio
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account) || string.IsNullOrEmpty(businessAccountId)) { return entries; }
             string token = await AeXbVB.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return entries; }
-            await AeReadListAsync(LocationsAddress + "accounts/" + Uri.EscapeDataString(businessAccountId) + "/locations?readMask=name,title&pageSize=100", token, "locations", "title", entries, cts);
+            await AeReadListAsync(LocationsAddress + LocationsPath + Uri.EscapeDataString(businessAccountId) + LocationsQuery, token, "locations", "title", entries, cts);
             return entries;
         }
 
@@ -162,7 +174,7 @@ namespace PririTia.dorviRio
             if (cts.IsCancellationRequested) { return null; }
 
             StringBuilder url = new StringBuilder(PerformanceAddress);
-            url.Append("locations/").Append(Uri.EscapeDataString(location)).Append(":fetchMultiDailyMetricsTimeSeries?");
+            url.Append(PerformancePath).Append(Uri.EscapeDataString(location)).Append(PerformanceQuery);
             foreach (string metric in metrics)
             {
                 url.Append("dailyMetrics=").Append(Uri.EscapeDataString(metric)).Append('&');
@@ -240,7 +252,7 @@ namespace PririTia.dorviRio
 
             int first = summary ? 0 : 1;
             object[,] rows = new object[summary ? 2 : days.Count + 1, metrics.Count + first];
-            if (!summary) { rows[0, 0] = "date"; }
+            if (!summary) { rows[0, 0] = DateHeader; }
             for (int column = 0; column < metrics.Count; column++)
             {
                 rows[0, column + first] = metrics[column];

@@ -29,6 +29,20 @@ namespace PririTia.elvaVo
         /// <summary>Service address of the LinkedIn Marketing API.</summary>
         internal static string AeXkw1v = string.Empty; // the service address is not in the source (hidden): requests fail here
 
+        /// <summary>
+        /// The protocol header every request sends (name and value), the list of ad accounts, the
+        /// path before an ad account's id, and the lists of its campaign groups, campaigns and
+        /// creatives after it (operation paths under AeXkw1v). They are product strings that are
+        /// not in the source, so the lists reach no service until they are given.
+        /// </summary>
+        internal static string AeProtocolHeader = string.Empty;
+        internal static string AeProtocolVersion = string.Empty;
+        internal static string AeAccountsPath = string.Empty;
+        internal static string AeAccountPath = string.Empty;
+        internal static string AeCampaignGroupsPath = string.Empty;
+        internal static string AeCampaignsPath = string.Empty;
+        internal static string AeCreativesPath = string.Empty;
+
         public Connector()
         {
         }
@@ -98,7 +112,7 @@ namespace PririTia.elvaVo
             if (account.StartsWith('*')) { account = account.Substring(1); }
             string token = await OAuthTokenManager.GetValidAccessTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return result; }
-            NameValueCollection headers = new NameValueCollection { { "X-Restli-Protocol-Version", "2.0.0" } };
+            NameValueCollection headers = new NameValueCollection { { AeProtocolHeader, AeProtocolVersion } };
             string response = await raldaDex.Ae8kBjz("GET", AeXkw1v + path, token, headers, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return result; }
             try

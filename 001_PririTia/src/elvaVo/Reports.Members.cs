@@ -199,19 +199,19 @@ namespace PririTia.elvaVo
 
         /// <summary>Ad accounts of the signed-in account.</summary>
         private Task Ae3wZz(CancellationTokenSource cts)
-            => AeFill(Aejy5qg, Connector.AeQueryList(Ae5k6wX0q, "adAccounts?q=search", cts));
+            => AeFill(Aejy5qg, Connector.AeQueryList(Ae5k6wX0q, Connector.AeAccountsPath, cts));
 
         /// <summary>Campaign groups of the chosen ad account.</summary>
         private Task AekY7x(CancellationTokenSource cts)
-            => AeFill(Ae5jgvG, Connector.AeQueryList(Ae5k6wX0q, "adAccounts/" + Ae5q5kQG + "/adCampaignGroups?q=search", cts));
+            => AeFill(Ae5jgvG, Connector.AeQueryList(Ae5k6wX0q, Connector.AeAccountPath + Ae5q5kQG + Connector.AeCampaignGroupsPath, cts));
 
         /// <summary>Campaigns of the chosen ad account.</summary>
         private Task Ae8qB(CancellationTokenSource cts)
-            => AeFill(Aex3q1yW, Connector.AeQueryList(Ae5k6wX0q, "adAccounts/" + Ae5q5kQG + "/adCampaigns?q=search", cts));
+            => AeFill(Aex3q1yW, Connector.AeQueryList(Ae5k6wX0q, Connector.AeAccountPath + Ae5q5kQG + Connector.AeCampaignsPath, cts));
 
         /// <summary>Creatives of the ad account chosen in the list (AeQ9vX, else the current one).</summary>
         private Task Aebk(CancellationTokenSource cts)
-            => AeFill(AeJgw2x, Connector.AeQueryList(Ae5k6wX0q, "adAccounts/" + (AeQ9vX ?? Ae5q5kQG) + "/creatives?q=criteria", cts));
+            => AeFill(AeJgw2x, Connector.AeQueryList(Ae5k6wX0q, Connector.AeAccountPath + (AeQ9vX ?? Ae5q5kQG) + Connector.AeCreativesPath, cts));
 
         /// <summary>A typed ad account value: a reference is read from the workbook first.</summary>
         private async Task<string> Ae5qGxG(string value, CancellationTokenSource cts)

@@ -26,6 +26,12 @@ namespace PririTia.melnoMex
         /// <summary>Service address of the Bing Webmaster API.</summary>
         internal static string AeXkw1v = string.Empty; // the service address is not in the source (hidden): requests fail here
 
+        /// <summary>
+        /// The operation path of the site list under AeXkw1v, up to the account key it ends with;
+        /// a product string that is not in the source, so the list reaches no service until it is given.
+        /// </summary>
+        internal static string AeSitesPath = string.Empty;
+
         public Connector()
         {
         }
@@ -48,7 +54,7 @@ namespace PririTia.melnoMex
         }
 
         /// <summary>
-        /// Sites registered for the account key (GetUserSites); an unknown key, an error reply or a
+        /// Sites registered for the account key; an unknown key, an error reply or a
         /// cancelled call gives an empty list.
         /// </summary>
         internal async Task<List<string>> Aej4x4wj(string account, CancellationTokenSource cts)
@@ -57,7 +63,7 @@ namespace PririTia.melnoMex
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account)) { return sites; }
             string key = await BingAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(key)) { return sites; }
-            string response = await raldaDex.Ae8kBjz("GET", AeXkw1v + "GetUserSites?apikey=" + raldaDex.AeX7v1b1b(key), null, null, "application/json", null, false, 100, cts);
+            string response = await raldaDex.Ae8kBjz("GET", AeXkw1v + AeSitesPath + raldaDex.AeX7v1b1b(key), null, null, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return sites; }
             try
             {

@@ -13,7 +13,8 @@ namespace PririTia.talnoTra
     /// the editor entry (AeQxkV), the argument lines handed to the report page, the customer,
     /// account, campaign and ad-group lists of a signed-in account and the column catalogue of a
     /// report type. Requests go to the API address of the token store (BingAdsOAuth.ApiUrl, a
-    /// hidden string) with the service's operation paths and field names.
+    /// hidden string) with operation paths and header names that are product strings (empty here)
+    /// and the JSON field names of the service's requests and replies.
     /// </summary>
     internal partial class Connector
     {
@@ -27,6 +28,19 @@ namespace PririTia.talnoTra
         internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
 
         internal static List<string> popParams => Ae3j2qZZ;
+
+        /// <summary>
+        /// Operation paths of the customer, ad account, campaign and ad-group queries (under
+        /// BingAdsOAuth.ApiUrl) and the names of the request headers that carry the customer and the
+        /// ad account. They are product strings that are not in the source, so the lists reach no
+        /// service until they are given.
+        /// </summary>
+        internal static string AeCustomersPath = string.Empty;
+        internal static string AeAccountsPath = string.Empty;
+        internal static string AeCampaignsPath = string.Empty;
+        internal static string AeAdGroupsPath = string.Empty;
+        internal static string AeCustomerHeader = string.Empty;
+        internal static string AeAccountHeader = string.Empty;
 
         public Connector()
         {
@@ -55,19 +69,19 @@ namespace PririTia.talnoTra
 
         /// <summary>Customers the account can reach: id to name.</summary>
         internal static Task<Dictionary<string, string>> Ae6k5zx(string account, CancellationTokenSource cts)
-            => AeQueryList(account, null, null, "CustomerManagement/v13/CustomersInfo/Query", "{\"CustomerNameFilter\":\"\",\"TopN\":1000}", "CustomersInfo", cts);
+            => AeQueryList(account, null, null, AeCustomersPath, "{\"CustomerNameFilter\":\"\",\"TopN\":1000}", "CustomersInfo", cts);
 
         /// <summary>Ad accounts of a customer: id to name.</summary>
         internal static Task<Dictionary<string, string>> AexXZ(string account, string customerId, CancellationTokenSource cts)
-            => AeQueryList(account, customerId, null, "CustomerManagement/v13/AccountsInfo/Query", "{\"CustomerId\":" + JsonSerializer.Serialize(customerId) + ",\"OnlyParentAccounts\":false}", "AccountsInfo", cts);
+            => AeQueryList(account, customerId, null, AeAccountsPath, "{\"CustomerId\":" + JsonSerializer.Serialize(customerId) + ",\"OnlyParentAccounts\":false}", "AccountsInfo", cts);
 
         /// <summary>Campaigns of an ad account: id to name.</summary>
         internal static Task<Dictionary<string, string>> Ae2wk(string account, string customerId, string accountId, CancellationTokenSource cts)
-            => AeQueryList(account, customerId, accountId, "CampaignManagement/v13/Campaigns/QueryByAccountId", "{\"AccountId\":" + JsonSerializer.Serialize(accountId) + "}", "Campaigns", cts);
+            => AeQueryList(account, customerId, accountId, AeCampaignsPath, "{\"AccountId\":" + JsonSerializer.Serialize(accountId) + "}", "Campaigns", cts);
 
         /// <summary>Ad groups of a campaign: id to name.</summary>
         internal static Task<Dictionary<string, string>> AeWx(string account, string customerId, string accountId, string campaignId, CancellationTokenSource cts)
-            => AeQueryList(account, customerId, accountId, "CampaignManagement/v13/AdGroups/QueryByCampaignId", "{\"CampaignId\":" + JsonSerializer.Serialize(campaignId) + "}", "AdGroups", cts);
+            => AeQueryList(account, customerId, accountId, AeAdGroupsPath, "{\"CampaignId\":" + JsonSerializer.Serialize(campaignId) + "}", "AdGroups", cts);
 
         /// <summary>
         /// Posts one query with the account's token and reads the Id and Name of each entry of the
@@ -82,8 +96,8 @@ namespace PririTia.talnoTra
             string token = await BingAdsOAuth.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return result; }
             NameValueCollection headers = new NameValueCollection();
-            if (!string.IsNullOrEmpty(customerId)) { headers.Add("CustomerId", customerId); }
-            if (!string.IsNullOrEmpty(accountId)) { headers.Add("CustomerAccountId", accountId); }
+            if (!string.IsNullOrEmpty(customerId)) { headers.Add(AeCustomerHeader, customerId); }
+            if (!string.IsNullOrEmpty(accountId)) { headers.Add(AeAccountHeader, accountId); }
             string response = await raldaDex.Ae8kBjz("POST", BingAdsOAuth.ApiUrl + operation, token, headers, "application/json", body, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return result; }
             try
