@@ -24,9 +24,9 @@ namespace PririTia
         /// <summary>Stores one macro's steps and writes them as a column of "ᴁ PririTia Macros".</summary>
         internal Task<string> AeQ5jK8g(string name, List<List<string>> steps, CancellationTokenSource cts) => AezCdM(name, steps, cts);
 
-        /// <summary>Writes a table to a worksheet, the sheet given by its short name.</summary>
-        internal Task<string> AeQ9bg3y(string sheetName, string topLeftCell, bool addTime, bool append, bool optDate, bool recalc, aeTable table, bool textColumns, bool ifExists, bool insertColumns, string format, bool useConverters, CancellationTokenSource cts)
-            => AezH4X(sheetName, topLeftCell, addTime, append, optDate, recalc, table, textColumns, ifExists, insertColumns, format, useConverters, cts);
+        /// <summary>Writes a table to a worksheet, the sheet given by its short name (the options as Aew1w6y takes them).</summary>
+        internal Task<string> AeQ9bg3y(string sheetName, string topLeftCell, bool noHeader, bool append, bool optDate, bool wholeSheet, aeTable table, bool textColumns, bool transpose, bool insertColumns, string format, bool useConverters, CancellationTokenSource cts)
+            => AezH4X(sheetName, topLeftCell, noHeader, append, optDate, wholeSheet, table, textColumns, transpose, insertColumns, format, useConverters, cts);
 
         /// <summary>Reloads the stored macros and queries.</summary>
         internal Task Ae5j0zG3q(bool refreshFirst, CancellationTokenSource cts) => AeJYG0v(refreshFirst, cts);
@@ -144,8 +144,9 @@ namespace PririTia
 
         /// <summary>
         /// Reads a range of a sheet into an aeTable: from topLeftCell (or the range given) over the
-        /// used area, without headers when noHeaders, transposed when transpose. An unknown sheet,
-        /// a cancelled call or a failed read give an empty table.
+        /// used area, without headers when noHeaders, transposed when transpose. A sheet the
+        /// workbook does not have gives null (its callers report g[487] then, Ae4kwVq.16.cs and
+        /// .23.cs); a cancelled call or a failed read give an empty table.
         /// </summary>
         internal async Task<aeTable> AeqXXy(string sheetReference, string topLeftCell, string rangeAddress, bool noHeaders, bool transpose, CancellationTokenSource cts)
         {
@@ -157,7 +158,7 @@ namespace PririTia
             string sheetName = await AeqxY(sheetReference, cts);
             if (string.IsNullOrEmpty(sheetName))
             {
-                return table;
+                return null;
             }
             try
             {
@@ -245,15 +246,18 @@ namespace PririTia
 
         #endregion
 
-        #region steps whose body is not in the source
+        #region the new-worksheet report step
 
         /// <summary>
-        /// The statistics step on a table expression (the pane's Ae5q0qk3g, "Inferential and
-        /// Frequentist Statistics"). Its body is not in the source and no copy has a twin of it, so
-        /// the step ends with an error naming it, and the macro stops there.
+        /// The new-worksheet report step (the pane's Ae5q0qk3g, verb g[539]), written from its twin
+        /// AeKqzz.Ae6q5kjk (Aek6wZv.3.cs calls it at the same place): the table goes to the sheet
+        /// (under the case the workbook uses, added when missing) at the output range through the
+        /// model's writer, after clearing the sheet when either option is set (the twin's
+        /// clearWorkbookSheet and clearSheet; how the two differ lies in the twin's AeyWQ, which is
+        /// not in the source). Returns null, or the error text.
         /// </summary>
-        internal Task<string> Ae4q6k7jw(string tableExpression, string statisticType, bool firstOption, bool secondOption, aeTable table, CancellationTokenSource cts)
-            => Task.FromResult(cts.IsCancellationRequested ? aeCore.g[48] : "!Error " + nameof(Ae4q6k7jw));
+        internal Task<string> Ae4q6k7jw(string sheetName, string outputRange, bool clearWorkbookSheet, bool clearSheet, aeTable table, CancellationTokenSource cts)
+            => AezH4X(sheetName, outputRange, false, false, false, clearWorkbookSheet || clearSheet, table, false, false, false, null, false, cts);
 
         #endregion
 
@@ -337,12 +341,19 @@ namespace PririTia
             => AeQ3kb7j(ws, startCell, useCurrentRegion, useUsedRange, out startColumn, out startRow, out endColumn, out endRow, 16384);
 
         /// <summary>
-        /// Writes a table to a sheet at topLeftCell ("A1" when none): with its header row, or below
-        /// the sheet's used area without it (append). ifExists writes only to a sheet that is
-        /// there (otherwise the sheet is added); textColumns writes text columns as text. Returns
-        /// null, or the error text.
+        /// Writes a table to a sheet (added when missing) at topLeftCell (g[345] when none), with
+        /// the options in the order the write step passes them (Ae4kwVq.11.cs, through AezH4X):
+        /// Ae0vZyk leaves the header row out and AekYgV writes one sheet row per column, the header
+        /// first, as the file writer Aeq1wGY and the readers (aeTable.AeqVq4q, the aeTable
+        /// constructor, Aeq5w5jV, Aeqj4gX) take the two. AeKb9yY appends below the used area (to
+        /// its right when transposed) without the header; AexqvQ, which the write step sets when no
+        /// top-left cell is given and the macros rewrite AebwV always sets, clears the sheet first
+        /// (values and formats, as AeX6k7Z clears the queries sheet), so nothing of an earlier,
+        /// larger table stays; not with AeKb9yY. AeKj2bw formats the text columns as text. The
+        /// options Aex0zgx, Ae8x7jb8y, Aex1qXj and Ae4kq2k1y are taken and not acted on (README).
+        /// Returns null, or the error text.
         /// </summary>
-        internal async Task<string> Aew1w6y(string sheetName, string topLeftCell, bool bAddTime, bool bAppend, bool bOptDate, bool bRecalc, aeTable table, bool bTextCol, bool bIfExists, bool bInsertCol, string dateFormat, bool bUseConverters, CancellationTokenSource cts)
+        internal async Task<string> Aew1w6y(string sheetName, string topLeftCell, bool Ae0vZyk, bool AeKb9yY, bool Aex0zgx, bool AexqvQ, aeTable table, bool AeKj2bw, bool AekYgV, bool Ae8x7jb8y, string Aex1qXj, bool Ae4kq2k1y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested || table == null)
             {
@@ -354,24 +365,46 @@ namespace PririTia
             }
             try
             {
-                _Worksheet sheet = bIfExists ? Ae0qKBx(sheetName) : Ae4v7zK(sheetName);
+                _Worksheet sheet = Ae4v7zK(sheetName);
                 if (sheet == null)
                 {
                     return null;
                 }
-                aeCore.Ae3q4kXw(string.IsNullOrEmpty(topLeftCell) ? "A1" : topLeftCell, out int column, out int row);
+                if (AexqvQ && !AeKb9yY)
+                {
+                    sheet.Cells.Clear();
+                }
+                aeCore.Ae3q4kXw(string.IsNullOrEmpty(topLeftCell) ? aeCore.g[345] : topLeftCell, out int column, out int row);
                 if (column < 1) column = 1;
                 if (row < 1) row = 1;
-                if (bAppend)
+                if (AeKb9yY)
                 {
                     Range used = sheet.UsedRange;
                     int lastRow = used.Row + used.Rows.Count - 1;
-                    if (lastRow >= row)
+                    int lastColumn = used.Column + used.Columns.Count - 1;
+                    if (!AekYgV && lastRow >= row)
                     {
                         row = lastRow + 1;
                     }
+                    else if (AekYgV && lastColumn >= column)
+                    {
+                        column = lastColumn + 1;
+                    }
                 }
-                object[,] values = table.Aeqkyy(!bAppend, true);
+                // Formula columns (kind 10) number their rows from the cell the table starts at.
+                object[,] values = table.Aeqkyy(!Ae0vZyk && !AeKb9yY, true, aeCore.Ae6jwK2w(column) + row.ToString(), new List<int>());
+                if (AekYgV)
+                {
+                    object[,] byColumn = new object[values.GetLength(1), values.GetLength(0)];
+                    for (int r = 0; r < values.GetLength(0); r++)
+                    {
+                        for (int c = 0; c < values.GetLength(1); c++)
+                        {
+                            byColumn[c, r] = values[r, c];
+                        }
+                    }
+                    values = byColumn;
+                }
                 int rows = values.GetLength(0);
                 int columns = values.GetLength(1);
                 if (rows == 0 || columns == 0)
@@ -379,13 +412,15 @@ namespace PririTia
                     return null;
                 }
                 Range target = sheet.Range[sheet.Cells[row, column], sheet.Cells[row + rows - 1, column + columns - 1]];
-                if (bTextCol)
+                if (AeKj2bw)
                 {
-                    for (int c = 0; c < columns; c++)
+                    for (int c = 0; c < table.Ae6j8b7wY.Count; c++)
                     {
                         if (table.Ae0x2jyK(c) == 1)
                         {
-                            sheet.Range[sheet.Cells[row, column + c], sheet.Cells[row + rows - 1, column + c]].NumberFormat = "@";
+                            Range textCells = AekYgV ? sheet.Range[sheet.Cells[row + c, column], sheet.Cells[row + c, column + columns - 1]]
+                                : sheet.Range[sheet.Cells[row, column + c], sheet.Cells[row + rows - 1, column + c]];
+                            textCells.NumberFormat = "@";
                         }
                     }
                 }
