@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using static PririTia.Ae4kwVq;
@@ -58,89 +59,218 @@ namespace PririTia
 
         #region column conversions the pane's convert step calls (Ae4kwVq.5.cs)
 
+        // The format each of these gets is what the convert step's editor writes for a column
+        // (Function/FunctionConvert.razor.cs, SetOptionsAsync) after its type word: keyed tokens,
+        // read here with the keys its LoadSelectedOptions reads them back with, the value of a key
+        // after the first ':' as the first-commit conversions (aeTable.16.cs) take it. An empty
+        // format gives the plain conversion.
+
         /// <summary>
-        /// Text column kept as text; a non-empty format is applied to each value as a composite
-        /// format ("{0}" standing for the value).
+        /// Text column kept as text, each value trimmed (g[1069]), without new lines (g[1070]) or
+        /// non-printable characters (g[1071]), in upper (g[1072]) or lower case (g[1073]), URL
+        /// encoded (g[1074]) or decoded (g[1075]), in that order, then cut to the length after the
+        /// first ':' (g[1076]).
         /// </summary>
         public void Ae5jvk7k(int column, string format)
         {
+            if (string.IsNullOrEmpty(format))
+            {
+                return;
+            }
+            int length = -1;
+            if (format.Contains(aeCore.g[1076]) && !int.TryParse(format.Substring(format.IndexOf(':') + 1).Trim(), out length))
+            {
+                length = -1;
+            }
             string[] values = Aex8y4w1k[column];
             string[] result = new string[Ae8kk0kq];
-            for (int row = 0; row < Ae8kk0kq; row++)
+            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
             {
-                string value = row < values.Length ? values[row] : null;
-                result[row] = (value == null || string.IsNullOrEmpty(format)) ? value : string.Format(CultureInfo.CurrentCulture, format, value);
+                string value = values[row];
+                if (value != null)
+                {
+                    if (format.Contains(aeCore.g[1069])) value = value.Trim();
+                    if (format.Contains(aeCore.g[1070])) value = value.Replace("\r", string.Empty).Replace("\n", string.Empty);
+                    if (format.Contains(aeCore.g[1071])) value = new string(value.Where(ch => !char.IsControl(ch)).ToArray());
+                    if (format.Contains(aeCore.g[1072])) value = value.ToUpper(CultureInfo.CurrentCulture);
+                    if (format.Contains(aeCore.g[1073])) value = value.ToLower(CultureInfo.CurrentCulture);
+                    if (format.Contains(aeCore.g[1074])) value = aeCore.UrlEncode(value);
+                    if (format.Contains(aeCore.g[1075])) value = aeCore.UrlDecode(value);
+                    if (length >= 0 && value.Length > length) value = value.Substring(0, length);
+                }
+                result[row] = value;
             }
             AexkgX(column, result);
         }
 
         /// <summary>
-        /// Text column to numbers, read in the current culture; a non-empty format gives the
-        /// decimal separator.
+        /// Text column to numbers, read in the culture after the first ':' (g[1078]), or from the
+        /// first run of digits and separators in each text (g[1077]), otherwise in the current
+        /// culture.
         /// </summary>
         public void AeJ2qBw(int column, string format)
         {
-            NumberFormatInfo numberFormat = new CultureInfo(CultureInfo.CurrentCulture.Name).NumberFormat;
+            NumberFormatInfo numberFormat = CultureInfo.CurrentCulture.NumberFormat;
+            bool numericPart = false;
             if (!string.IsNullOrEmpty(format))
             {
-                numberFormat.NumberDecimalSeparator = format;
+                if (format.Contains(aeCore.g[1078]))
+                {
+                    numberFormat = CultureOf(format.Substring(format.IndexOf(':') + 1)).NumberFormat;
+                }
+                else if (format.Contains(aeCore.g[1077]))
+                {
+                    numericPart = true;
+                }
             }
             string[] values = Aex8y4w1k[column];
             double?[] result = new double?[Ae8kk0kq];
             for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
             {
-                result[row] = aeCore.AeKYgJ(values[row], numberFormat);
+                string value = values[row];
+                if (numericPart && value != null)
+                {
+                    Match number = Regex.Match(value, "[-+]?[0-9][0-9" + Regex.Escape(numberFormat.NumberGroupSeparator + numberFormat.NumberDecimalSeparator) + "]*");
+                    value = number.Success ? number.Value : null;
+                }
+                result[row] = aeCore.AeKYgJ(value, numberFormat);
             }
             AexkgX(column, result);
         }
 
         /// <summary>
-        /// Text column to dates, read with the format when one is given, otherwise in the current
-        /// culture.
+        /// Text column to dates, read with the format after the first ':' (g[1083]), otherwise (the
+        /// editor's other choice) as Unix times, seconds since 1970 UTC; then moved from GMT to
+        /// local time (g[1079]) or from local time to GMT (g[1080]), the last word, as aeAdjustDt
+        /// moves them. Without a format the text is read in the current culture.
         /// </summary>
         public void Ae3j2vkx(int column, string format)
         {
+            string pattern = null;
+            bool toLocal = false;
+            bool toUniversal = false;
+            if (!string.IsNullOrEmpty(format))
+            {
+                string formatPart = format;
+                if (format.Contains(aeCore.g[1079]) || format.Contains(aeCore.g[1080]))
+                {
+                    toLocal = format.Contains(aeCore.g[1079]);
+                    toUniversal = !toLocal;
+                    formatPart = format.Substring(0, Math.Max(0, format.LastIndexOf(' ')));
+                }
+                pattern = formatPart.Contains(aeCore.g[1083]) ? formatPart.Substring(formatPart.IndexOf(':') + 1) : string.Empty;
+            }
             string[] values = Aex8y4w1k[column];
             DateTime?[] result = new DateTime?[Ae8kk0kq];
             for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
             {
-                result[row] = string.IsNullOrEmpty(format) ? aeCore.Aevw9b8k((object)values[row]) : aeCore.Aevw9b8k(values[row], format);
+                DateTime? date;
+                if (pattern == null)
+                {
+                    date = aeCore.Aevw9b8k((object)values[row]);
+                }
+                else if (pattern.Length > 0)
+                {
+                    date = aeCore.Aevw9b8k(values[row], pattern);
+                }
+                else
+                {
+                    double? seconds = aeCore.AeKYgJ(values[row], NumberFormatInfo.InvariantInfo);
+                    date = seconds.HasValue ? DateTime.UnixEpoch.AddSeconds(seconds.Value) : null;
+                }
+                if (date.HasValue && toLocal) date = date.Value.ToLocalTime();
+                if (date.HasValue && toUniversal) date = date.Value.ToUniversalTime();
+                result[row] = date;
             }
             AexkgX(column, result);
         }
 
-        /// <summary>Number column to text, written with the format (a .NET numeric format) when one is given.</summary>
+        /// <summary>
+        /// Number column to text, each number written with the .NET format after g[1085] in the
+        /// culture between g[1078] and g[1085]; without them in the current culture.
+        /// </summary>
         public void Aej6qbY(int column, string format)
         {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            string pattern = null;
+            if (!string.IsNullOrEmpty(format) && format.Contains(aeCore.g[1078]) && format.Contains(aeCore.g[1085]))
+            {
+                string rest = format.Substring(format.IndexOf(aeCore.g[1078]) + aeCore.g[1078].Length);
+                int formatKey = rest.IndexOf(aeCore.g[1085]);
+                if (formatKey >= 0)
+                {
+                    culture = CultureOf(rest.Substring(0, formatKey));
+                    pattern = rest.Substring(formatKey + aeCore.g[1085].Length);
+                }
+            }
             double?[] values = AeJ5g4qK[column];
             string[] result = new string[Ae8kk0kq];
             for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
             {
                 if (values[row].HasValue)
                 {
-                    result[row] = string.IsNullOrEmpty(format) ? values[row].Value.ToString(CultureInfo.CurrentCulture) : values[row].Value.ToString(format, CultureInfo.CurrentCulture);
+                    result[row] = string.IsNullOrEmpty(pattern) ? values[row].Value.ToString(culture) : values[row].Value.ToString(pattern, culture);
                 }
             }
             AexkgX(column, result);
         }
 
         /// <summary>
-        /// Number column rounded to the number of decimals the format gives (a whole number);
-        /// without one the values stay as they are.
+        /// Number column rounded to the decimals after the first ':' (g[1086]), or to the nearest
+        /// ten (g[1087]), hundred (g[1088]), thousand (g[1089]) or million (g[1090]); otherwise the
+        /// values stay as they are.
         /// </summary>
         public void Aeq0yG3y(int column, string format)
         {
-            double?[] values = AeJ5g4qK[column];
-            if (!int.TryParse(format, out int decimals) || decimals < 0 || decimals > 15)
+            if (string.IsNullOrEmpty(format))
             {
                 return;
             }
+            int decimals = -1;
+            double unit = 0;
+            if (format.Contains(aeCore.g[1086]))
+            {
+                if (!int.TryParse(format.Substring(format.IndexOf(':') + 1).Trim(), out decimals) || decimals > 15)
+                {
+                    return;
+                }
+            }
+            else if (format.Contains(aeCore.g[1087])) unit = 10;
+            else if (format.Contains(aeCore.g[1088])) unit = 100;
+            else if (format.Contains(aeCore.g[1089])) unit = 1000;
+            else if (format.Contains(aeCore.g[1090])) unit = 1000000;
+            if (decimals < 0 && unit == 0)
+            {
+                return;
+            }
+            double?[] values = AeJ5g4qK[column];
             for (int row = 0; row < values.Length; row++)
             {
                 if (values[row].HasValue)
                 {
-                    values[row] = Math.Round(values[row].Value, decimals);
+                    values[row] = unit > 0 ? Math.Round(values[row].Value / unit) * unit : Math.Round(values[row].Value, decimals);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The culture of an entry of the convert editor's culture lists (its name, g[230], its
+        /// display name, g[332]); the current culture when the name is none.
+        /// </summary>
+        private static CultureInfo CultureOf(string entry)
+        {
+            string name = entry ?? string.Empty;
+            if (!string.IsNullOrEmpty(aeCore.g[230]) && name.Contains(aeCore.g[230]))
+            {
+                name = name.Substring(0, name.IndexOf(aeCore.g[230]));
+            }
+            try
+            {
+                return name.Trim().Length > 0 ? CultureInfo.GetCultureInfo(name.Trim()) : CultureInfo.CurrentCulture;
+            }
+            catch (CultureNotFoundException)
+            {
+                return CultureInfo.CurrentCulture;
             }
         }
 
