@@ -570,10 +570,11 @@ public partial class Ae4kwVq : INotifyPropertyChanged
     }
 
 
-    #region Inferential and Frequentist Statistics
+    #region New Worksheet Report
     /// <summary>
-    /// Runs a statistic on the table expression against the current table. The command text is not
-    /// used; parameters are read through Ae4xgzk and AeQQ3by.
+    /// Writes the current table to a worksheet at an output range (the new-worksheet report, the
+    /// model's Ae4q6k7jw). The command text is not used; parameters are read through Ae4xgzk and
+    /// AeQQ3by.
     /// </summary>
     private async Task<string?> Ae5q0qk3g(bool isTableMode, CancellationTokenSource cts)
     {
@@ -586,12 +587,12 @@ public partial class Ae4kwVq : INotifyPropertyChanged
         aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
         string tableExpression = Ae4xgzk(raldaDex.g[637]);
         tableExpression = await AevWk(tableExpression, cts);
-        // Without a table expression, no statistic runs and this message is returned.
+        // Without a sheet name, nothing is written and this message is returned.
         if (string.IsNullOrEmpty(tableExpression)) return raldaDex.g[638];
         string statisticType = Ae4xgzk(raldaDex.g[346]);
         if (string.IsNullOrEmpty(statisticType))
         {
-            // A missing statistic type falls back to this default.
+            // A missing output range falls back to this default cell.
             statisticType = raldaDex.g[345];
         }
         bool firstOption = AeQQ3by(raldaDex.g[639]);

@@ -441,12 +441,30 @@ namespace PririTia
         public Task<List<string>> Aeq4y6bj(string url, List<string> lines, double width, double height, CancellationTokenSource cts) => AeK3dz(url, width, height, cts, lines);
 
         /// <summary>
-        /// The table step of the verb g[540] (Ae4kwVq.2.cs). Its body is not in the source and no
-        /// copy has a twin of it, so the step ends with an error naming it, and the macro stops
-        /// there.
+        /// The table step of the verb g[540] (Ae4kwVq.2.cs), written from its twin
+        /// AeKy5gY.Ae6jV5x0x (the same place in that copy's dispatcher, before the append step
+        /// Ae9x2jzb, here Ae4x2jkz). Its settings g[573]-g[576] there are g[579]-g[582] here (that
+        /// copy's entries stand six lower from there on: its mail step's g[574] is g[580] here). A
+        /// table name alone, or with a second command, goes on to the workbook model's Aex9kvv or
+        /// Aex87xqw (the latter with the keys of the specification "[outer]:[inner])"); neither is
+        /// in the source nor has a twin, so the step stops there with an error naming it. Any other
+        /// mix gives g[582].
         /// </summary>
-        private Task<string> Ae6jV2v1k(string command, CancellationTokenSource cts)
-            => Task.FromResult(cts.IsCancellationRequested ? raldaDex.g[48] : "!Error " + nameof(Ae6jV2v1k));
+        private async Task<string> Ae6jV2v1k(string command, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested)
+            {
+                return raldaDex.g[48];
+            }
+            string tableName = await AevWk(Ae4xgzk(raldaDex.g[579]), cts);
+            string keySpec = Ae4xgzk(raldaDex.g[580]);
+            string secondCommand = Ae4xgzk(raldaDex.g[581]);
+            if (!string.IsNullOrEmpty(tableName) && (!string.IsNullOrEmpty(secondCommand) || string.IsNullOrEmpty(keySpec)))
+            {
+                return "!Error " + nameof(Ae6jV2v1k);
+            }
+            return raldaDex.g[582];
+        }
 
         /// <summary>The DELETE and SUGGEST commands: runs a function on the current address and places its output (Aej4g3g9v).</summary>
         private Task<string> Aebg2z(string functionName, CancellationTokenSource cts) => Aej4g3g9v(functionName, cts);
