@@ -1,0 +1,184 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using ExcelDna.Integration;
+using Microsoft.Office.Interop.Excel;
+using Range = Microsoft.Office.Interop.Excel.Range;
+using Xunit;
+
+namespace PririTia.Tests
+{
+    /// <summary>
+    /// Rules of the engine's stored steps on a workbook of the Excel stand-in, with the add-in loaded as Excel-DNA loads
+    /// it (its licence check refuses, so each job is called as the step behind the check calls it): the macros sheet
+    /// rewrite, the first query saved, the write step's options, the convert step's editor tokens, a missing sheet
+    /// read, and the new-worksheet report and g[540] steps. The setting names and editor tokens are hidden strings: the
+    /// tests give the entries they use names of their own and put them back afterwards.
+    /// </summary>
+    [Collection(nameof(StartTests))]
+    public class EngineRuleTests : IDisposable
+    {
+        private static readonly Application Excel = new Application();
+        private static readonly AddInHost Host = AddInHost.Load(Path.Combine(AppContext.BaseDirectory, "PririTia.dll"), Excel);
+        private static readonly CancellationTokenSource Cts = new CancellationTokenSource();
+
+        // The queries sheet: the function and connector rows (saver's and loader's names), the connector prefix, the set
+        // prefix (four characters, as the saver cuts it), the connector-name separator, the quote marks, the row-name
+        // prefixes of the seven groups and of the new-worksheet group, the new-worksheet verb. The convert editor's
+        // tokens: text options, text to number, culture and format keys, the culture list's separator. The g[540] step's
+        // settings and its message.
+        private static readonly int[] Entries =
+        {
+            1257, 1237, 162, 151, 173, 180, 168, 169, 1238, 1239, 1240, 1241, 1242, 1243, 1244, 1247, 539,
+            1069, 1070, 1071, 1072, 1073, 1074, 1075, 1076, 1077, 1078, 1085, 230, 579, 580, 581, 582,
+        };
+        private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
+
+        public EngineRuleTests()
+        {
+            string[] values =
+            {
+                "tfn", "tfn", "tcall", "tdo ", "tst ", "~", "tq'", "tq$", "tA_", "tB_", "tC_", "tD_", "tE_", "tF_", "tG_", "tH_", "tnew",
+                "ttrim", "tnl", "tnp", "tup", "tlow", "tenc", "tdec", "tcut", "tnum", "tcul:", " tfmt:", " ~ ", "ttable", "tkeys", "tthen", "!test keys alone",
+            };
+            for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = values[i];
+        }
+
+        public void Dispose()
+        {
+            for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
+        }
+
+        private static Aek0qx7q Model(Workbook workbook)
+        {
+            Assert.NotNull(Host);
+            return new Aek0qx7q(null, workbook);
+        }
+
+        /// <summary>A pane made without its WPF brush, with the link tracking on (as its initializer sets it) and no settings.</summary>
+        private static Ae4kwVq Pane()
+        {
+            Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
+            pane.AejjGV = true;
+            pane.AeJG8xG = new Dictionary<string, object>();
+            return pane;
+        }
+
+        private static aeTable Table(object[,] cells)
+        {
+            Worksheet sheet = (Worksheet)Excel.Workbooks.Add().Worksheets[1];
+            Range range = sheet.Range[sheet.Cells[1, 1], sheet.Cells[cells.GetLength(0), cells.GetLength(1)]];
+            range.Value2 = cells;
+            return new aeTable((object[,])range.Value2, true);
+        }
+
+        private static aeTable Sales() => Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 } });
+
+        private static object[] Cells(Workbook workbook, string sheet, string range) =>
+            ((object[,])workbook.Worksheets.Cast<Worksheet>().Single(s => s.Name == sheet).Range[range].Value2).Cast<object>().ToArray();
+
+        /// <summary>Issue 22.1: the rewrite (AebwV → AeQ9bg3y → Aew1w6y) leaves no column of the old sheet behind.</summary>
+        [Fact]
+        public async Task Macros_sheet_rewrite_drops_the_hidden_column_and_leaves_nothing_stale()
+        {
+            Workbook workbook = Excel.Workbooks.Add();
+            Worksheet macros = (Worksheet)workbook.Worksheets.Add();
+            macros.Name = "ᴁ PririTia Macros";
+            macros.Range["A1:C2"].Value2 = new object[,] { { "m1", "ᴂm1", "m2" }, { "set a=1", "set a=0", "set b=2" } };
+            Aek0qx7q model = Model(workbook);
+
+            await model.AebwV(Cts);
+
+            Assert.Equal(new object[] { "m1", "m2", null, "set a=1", "set b=2", null }, Cells(workbook, "ᴁ PririTia Macros", "A1:C2"));
+            Assert.False(await model.AegZy(Cts));
+        }
+
+        /// <summary>Issue 22.2: the first query saved (AeqzxQ) makes a queries sheet the loader (AeWZk) takes.</summary>
+        [Fact]
+        public async Task First_query_saved_keeps_its_function_and_connector_call_and_loads_back()
+        {
+            Workbook workbook = Excel.Workbooks.Add();
+            Assert.NotNull(Host);
+            Aek0qx7q model = new Aek0qx7q(Pane(), workbook);
+            Aev7j1kb query = new Aev7j1kb();
+            query.Function.AddRange(new[] { "FUNCTION Sales", "tst rows=10", "tst from=2024", "tdo Nowhere.report" });
+            query.AeJ3b2wJ.AddRange(new[] { "FUNCTION twrite", "set worksheet=Data", "set topleftcell=b2", "tst tsheet=Data" });
+
+            await model.AeqzxQ("Data!B2", query, Cts);
+
+            Assert.Equal(new object[] { "ᴁParameters", "Data!B2", "tfn", "Sales", "tcall", "Nowhere.report" }, Cells(workbook, "ᴁ PririTia Queries", "A1:B3"));
+            Assert.Equal(query.Function, model.Aeq0g0jQ["Data!B2"].Function);
+        }
+
+        /// <summary>Issue 22.3: the write step's 3rd option leaves the header out, its 9th transposes (a new sheet is made).</summary>
+        [Fact]
+        public async Task Write_step_leaves_the_header_out_or_writes_each_column_as_a_row_of_a_new_sheet()
+        {
+            Workbook workbook = Excel.Workbooks.Add();
+            Aek0qx7q model = Model(workbook);
+
+            Assert.Null(await model.AeQ9bg3y("Plain", "B2", true, false, false, false, Sales(), false, false, false, null, false, Cts));
+            Assert.Null(await model.AeQ9bg3y("Across", "A1", false, false, false, false, Sales(), false, true, false, null, false, Cts));
+
+            Assert.Equal(new object[] { null, null, "North", 10.0, "South", 5.0, null, null }, Cells(workbook, "Plain", "B1:C4"));
+            Assert.Equal(new object[] { "Region", "North", "South", "Sales", 10.0, 5.0 }, Cells(workbook, "Across", "A1:C2"));
+        }
+
+        /// <summary>Issue 22.4: the conversions read the convert editor's keyed tokens.</summary>
+        [Fact]
+        public void Conversions_read_the_convert_editors_text_culture_and_format_tokens()
+        {
+            aeTable table = Table(new object[,] { { "Name", "Price", "Weight" }, { " ab ", 1234.5, "about 12.5 kg" }, { "cd\nx", 2.0, "n/a" } });
+
+            table.Ae5jvk7k(0, "tnl ttrim tup tcut:2");
+            table.Aej6qbY(1, "tcul:de-DE ~ German (Germany)~ tfmt:N1");
+            table.AeJ2qBw(2, "tnum");
+
+            Assert.Equal(new[] { "AB", "CD" }, table.AejWzX(0));
+            Assert.Equal(new[] { "1.234,5", "2,0" }, table.AejWzX(1));
+            Assert.Equal(new double?[] { 12.5, null }, table.AeJQ2ww(2));
+        }
+
+        /// <summary>Issue 22.5: a sheet the workbook does not have reads as null, which the callers report.</summary>
+        [Fact]
+        public async Task Reading_a_missing_sheet_gives_null_and_an_existing_one_its_table()
+        {
+            Workbook workbook = Excel.Workbooks.Add();
+            Worksheet data = (Worksheet)workbook.Worksheets[1];
+            data.Name = "Data";
+            data.Range["A1:B3"].Value2 = new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 } };
+            Aek0qx7q model = Model(workbook);
+
+            Assert.Null(await model.AeqXXy("Dtaa", null, null, false, false, Cts));
+            Assert.Equal(2, (await model.AeqXXy("data", "A1", null, false, false, Cts)).Ae8kk0kq);
+        }
+
+        /// <summary>
+        /// Issue 22.6: the new-worksheet report (Ae4q6k7jw) writes the table over a cleared sheet, under the sheet's own
+        /// case; the g[540] step (Ae6jV2v1k) refuses a key specification without a second command and stops at the
+        /// model's missing call otherwise.
+        /// </summary>
+        [Fact]
+        public async Task New_worksheet_report_clears_the_sheet_and_the_g540_step_checks_its_settings()
+        {
+            Workbook workbook = Excel.Workbooks.Add();
+            Worksheet report = (Worksheet)workbook.Worksheets[1];
+            report.Name = "Report";
+            report.Range["A1:D5"].Value2 = "old";
+
+            Assert.Null(await Model(workbook).Ae4q6k7jw("report", "B2", false, true, Sales(), Cts));
+            Assert.Equal(new object[] { null, null, null, null, "Region", "Sales", null, "North", 10.0, null, "South", 5.0 }, Cells(workbook, "Report", "A1:C4"));
+            Assert.Single(workbook.Worksheets.Cast<Worksheet>());
+
+            Ae4kwVq pane = Pane();
+            MethodInfo step = typeof(Ae4kwVq).GetMethod("Ae6jV2v1k", BindingFlags.Instance | BindingFlags.NonPublic);
+            async Task<string> Run(params (string, object)[] settings)
+            {
+                pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
+                return await (Task<string>)step.Invoke(pane, new object[] { "tjoin", Cts });
+            }
+
+            Assert.Equal("!test keys alone", await Run(("ttable", "Sales"), ("tkeys", "[a]:[b])")));
+            Assert.StartsWith("!Error", await Run(("ttable", "Sales")));
+        }
+    }
+}
