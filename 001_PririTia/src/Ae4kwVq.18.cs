@@ -380,7 +380,7 @@ namespace PririTia
         /// <summary>
         /// Shows or hides the side pane once readiness is reached.
         /// </summary>
-        async Task AeJ9y9(bool visible)
+        internal async Task AeJ9y9(bool visible)
         {
             if (!raldaDex.Ae8xbQZ)
             {

@@ -44,6 +44,8 @@ namespace PririTia
             // rather than the previous one.
             AekK1x8j = addin;
             await Ae3gJx();
+            // The current workbook's task pane is made the first time and shown (AeJ9y9 sets AeJzgg).
+            await addin.AeJ9y9(true);
             if (addin.AeJzgg)
             {
                 // Only when AeJzgg is set is the mode forced to Macro before Aeb7qQ and Aebz3v
