@@ -355,6 +355,18 @@ namespace PririTia
         }
 
         /// <summary>
+        /// Starts a pane command's run (BcT.D.cs) on the add-in's main thread, where its first
+        /// steps (the mode, the pane's lists, the pickers) work and where Ae0qYBb ends it.
+        /// </summary>
+        internal static async Task Ae0jx2j0y()
+        {
+            if (!Ae8xbQZ)
+            {
+                await Ae6k6q7zK;
+            }
+        }
+
+        /// <summary>
         /// Shows a message box with a caption and text (OK and Cancel); the button chosen, as text
         /// ("OK", "Cancel").
         /// </summary>

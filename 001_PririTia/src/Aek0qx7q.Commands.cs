@@ -1,0 +1,18 @@
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PririTia
+{
+    /// <summary>
+    /// The model's member the pane's command handler (BcT.D.cs) calls and that nothing declares.
+    /// </summary>
+    internal partial class Aek0qx7q
+    {
+        /// <summary>
+        /// Shows the add-in's sheets when the queries or macros sheet is hidden, else hides them
+        /// (ToggleAddInSheets; its twin is AeKqzz.AegJw, which the twin handler Aek6wZv.20.cs calls
+        /// at this place).
+        /// </summary>
+        internal Task AeGxB(CancellationTokenSource cts) => ToggleAddInSheets(cts);
+    }
+}
