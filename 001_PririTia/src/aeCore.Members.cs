@@ -542,11 +542,6 @@ namespace PririTia
         internal static string Ae6kv8wk = string.Empty;
         internal static string AeKYKV = string.Empty;
 
-        /// <summary>Prefix of a cell comment naming a query's cell, and of a query's column and cell links (aeCore.3.cs).</summary>
-        internal static string Ae6jgY9j = string.Empty;
-        internal static string Ae1qW9yV = string.Empty;
-        internal static string Ae5qV5qv = string.Empty;
-
         /// <summary>Default date format of a Google Sheet written (WriteGoogleSheet).</summary>
         internal static string Ae3xJgG = string.Empty;
 
@@ -556,6 +551,18 @@ namespace PririTia
 
         /// <summary>Label of a failed HTTP request (SendRequestAsync).</summary>
         internal static string AeV7gb1g = string.Empty;
+
+        #endregion
+
+        #region texts the workbook model writes
+
+        /// <summary>
+        /// Prefix of a query cell's comment (the cell it was stored for follows), and the query's sheet and top-left cell
+        /// links (aeCore.3.cs): the model's own plain texts where it writes them (Aek0qx7q.9.cs, Aek0qx7q.2.cs).
+        /// </summary>
+        internal const string Ae6jgY9j = "PririTiaReference=";
+        internal const string Ae1qW9yV = "set worksheet=";
+        internal const string Ae5qV5qv = "set topleftcell=";
 
         #endregion
 
