@@ -230,6 +230,7 @@ namespace PririTia
                             AeXYYQ = licenseData;
                             Ae6kwXx = token;
                             AeV9jjG = licenseState;
+                            AeServerConfirmed(token);
 
                             if (!Ae8xbQZ)
                                 await Ae6k6q7zK;
@@ -378,6 +379,7 @@ namespace PririTia
                             AeXYYQ = licenseData;
                             Ae6kwXx = token;
                             AeV9jjG = licenseState;
+                            AeServerConfirmed(token);
                             Aeq5x5qv(AevKZv, token);
                             Aeq5x5qv(Aevb7yW, licenseState);
 

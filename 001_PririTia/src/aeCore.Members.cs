@@ -387,9 +387,9 @@ namespace PririTia
         }
 
         /// <summary>
-        /// The licence check: the token issued by the licence server (Ae6kwXx) must read as this product's licence for
-        /// the licence key held (AeXYYQ), in a state that has not expired (AeLicenceHolds). Ae2jBGV is emptied only
-        /// then; otherwise it says why not.
+        /// The licence check: the token held (Ae6kwXx) must be one the licence server confirmed in this run and read as
+        /// this product's licence for the licence key held (AeXYYQ), in a state that has not expired (AeLicenceHolds).
+        /// Ae2jBGV is emptied only then; otherwise it says why not.
         /// </summary>
         internal void Aej3kXV()
         {
@@ -432,14 +432,38 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Whether a licence token, once decoded, reads as the licence of the product for the key: six fields split by
-        /// 'ᴁ' (product, -, licence key, state, -, -), in a state that has not expired.
+        /// Licence tokens the licence server confirmed in this run (ValidateLicenseAsync, RevalidateLicenseAsync add
+        /// them). A token read from the configuration file is none of them until the server confirms it again.
+        /// </summary>
+        private static readonly HashSet<string> AeServerTokens = new HashSet<string>();
+
+        /// <summary>The licence server confirmed this token (ValidateLicenseAsync, RevalidateLicenseAsync).</summary>
+        internal static void AeServerConfirmed(string token)
+        {
+            lock (AeServerTokens)
+            {
+                AeServerTokens.Add(token);
+            }
+        }
+
+        /// <summary>
+        /// Whether a licence token is one the licence server confirmed in this run and, once decoded, reads as the
+        /// licence of the product for the key: six fields split by 'ᴁ' (product, -, licence key, state, -, -), in a
+        /// state that has not expired.
         /// </summary>
         private static bool AeLicenceHolds(string token, string productId, string licenseKey)
         {
             if (string.IsNullOrEmpty(token) || string.IsNullOrEmpty(licenseKey))
             {
                 return false;
+            }
+
+            lock (AeServerTokens)
+            {
+                if (!AeServerTokens.Contains(token))
+                {
+                    return false;
+                }
             }
 
             string[] parts = (AeX7v1b1b(token) ?? string.Empty).Split('ᴁ');

@@ -56,5 +56,37 @@ namespace PririTia.Tests
             Assert.Null(await core.Ae5wgQ("prod-test", "2", "client-1", null, null, true, cancelled));
             Assert.Equal(2, licences.Requests.Count);
         }
+
+        /// <summary>
+        /// The licence check at the start (Initialize → Aej3kXV) with a licence key and a token written into the
+        /// configuration file by hand (this product, that key, a far expiry date): refused, as only the licence server's
+        /// confirmation lets a token pass. The file's and the keys' names are hidden; the test names them.
+        /// </summary>
+        [Fact]
+        public void Licence_check_refuses_a_token_written_into_the_configuration_file()
+        {
+            string folder = Directory.CreateTempSubdirectory("priritia-licence").FullName;
+            var names = (aeCore.AeXz5vY, aeCore.AeKjGz, aeCore.AevKZv, aeCore.ExecutableFolder);
+            var held = (aeCore.AeXYYQ, aeCore.Ae6kwXx, aeCore.AeV9jjG);
+            const string token = "prodᴁ-ᴁKEY-1ᴁ2999-12-31ᴁ-ᴁ-";
+            try
+            {
+                (aeCore.AeXz5vY, aeCore.AeKjGz, aeCore.AevKZv, aeCore.ExecutableFolder) = ("test.cfg", "LicenceKey", "LicenceToken", folder);
+                File.WriteAllLines(Path.Combine(folder, "test.cfg"), new[] { "LicenceKey=KEY-1", "LicenceToken=" + token });
+                aeCore core = new aeCore { AeV8vY4k = "prod" };
+
+                core.Initialize();
+
+                Assert.Equal(("KEY-1", token), (aeCore.AeXYYQ, aeCore.Ae6kwXx));
+                Assert.StartsWith("!Licence", core.Ae2jBGV);
+                Assert.False(core.Ae3xzKq("prod"));
+            }
+            finally
+            {
+                (aeCore.AeXz5vY, aeCore.AeKjGz, aeCore.AevKZv, aeCore.ExecutableFolder) = names;
+                (aeCore.AeXYYQ, aeCore.Ae6kwXx, aeCore.AeV9jjG) = held;
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
