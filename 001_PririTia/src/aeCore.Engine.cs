@@ -425,12 +425,18 @@ namespace PririTia
         /// <summary>A setting of the add-in's settings (Aek8b1bv), or null when it is not set.</summary>
         internal string Aexgzq(string key) => key != null && Aek8b1bv.TryGetValue(key, out string value) ? value : null;
 
-        /// <summary>Stops the running job: cancels the add-in's job source and starts a fresh one.</summary>
+        /// <summary>
+        /// Stops the running job: cancels the add-in's job source. The running job's scope
+        /// (AeKkv6k.Dispose) finds it cancelled, clears the busy flag and replaces it; with no job
+        /// running (the busy flag clear) nothing else would, so it is replaced here.
+        /// </summary>
         internal void AeJy9k8b()
         {
-            CancellationTokenSource running = AekzwG;
-            AekzwG = Ae1vJjy != null ? CancellationTokenSource.CreateLinkedTokenSource(Ae1vJjy.Token) : new CancellationTokenSource();
-            running?.Cancel();
+            AekzwG?.Cancel();
+            if (!Aexgq6y)
+            {
+                AekzwG = Ae1vJjy != null ? CancellationTokenSource.CreateLinkedTokenSource(Ae1vJjy.Token) : new CancellationTokenSource();
+            }
         }
 
         /// <summary>After the pane's query definition changed: the paste controls are redrawn.</summary>
