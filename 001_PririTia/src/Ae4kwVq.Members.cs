@@ -123,7 +123,7 @@ namespace PririTia
                     {
                         name = name.Substring("FUNCTION ".Length);
                     }
-                    AeQZVz.Add(new AeXqKV(name, false, raldaDex.g[111]));
+                    AeQZVz.Add(new AeXqKV(name, false, null));
                 }
             }
             catch
@@ -192,49 +192,19 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Colours the step list: selected steps, steps already run (before AeY5x7v), and the step
-        /// at AeY5x7v by the status it ended with.
+        /// Notes whether any step of the list is selected (AeAnySelected). The twins also colour the
+        /// steps here with colour names from their string tables (g[111], g[153]..g[157]); in this
+        /// version's table those entries are the stop tag and command prefixes, and where its
+        /// colour names stand is not known, so no colour is set.
         /// </summary>
         internal void AeZ()
         {
             try
             {
                 bool selected = false;
-                for (int i = 0; i < AeQZVz.Count; i++)
+                foreach (AeXqKV step in AeQZVz)
                 {
-                    string background = raldaDex.g[111];
-                    if (AeQZVz[i].IsSelected)
-                    {
-                        background = raldaDex.g[153];
-                        selected = true;
-                    }
-                    else if (i < AeY5x7v)
-                    {
-                        background = raldaDex.g[154];
-                    }
-                    else if (i == AeY5x7v)
-                    {
-                        if (string.IsNullOrEmpty(Aex9yK))
-                        {
-                            background = raldaDex.g[155];
-                        }
-                        else if (Aex9yK.StartsWith('!'))
-                        {
-                            background = raldaDex.g[156];
-                        }
-                        else if (Aex9yK.StartsWith(raldaDex.g[107]))
-                        {
-                            background = raldaDex.g[157];
-                        }
-                        else
-                        {
-                            background = raldaDex.g[155];
-                        }
-                    }
-                    if (AeQZVz[i].Background != background)
-                    {
-                        AeQZVz[i].Background = background;
-                    }
+                    selected |= step.IsSelected;
                 }
                 AeAnySelected = selected;
             }
@@ -456,47 +426,41 @@ namespace PririTia
         #region toolbar actions (AeQ65a)
 
         // The toolbar handler AeQ65a (Ae4kwVq.24.cs) awaits these twelve actions; nothing declares
-        // them and their tags are hidden strings (g[120]..g[143]). The action bodies are the pane's
-        // uncalled ones of the same shape. Nothing in the source tells which tag is which action,
-        // so each name is paired with the bodies in their declaration order (Ae4kwVq.15, .17, .19,
-        // .22, .23); for the last name no uncalled body is left and it shows the step results.
+        // them and their tags are hidden strings (g[120]..g[143]). The one copy that declares its
+        // toolbar's actions (AeKyQV.12.cs) is another product's (a mail sender and a call-tree
+        // viewer over members this pane has not), and nothing else tells what each does, so each
+        // ends its step as Ae6jV2v1k does: with an error naming it, shown as the pane's status.
 
-        // declaration order: Ae4kwVq.15.cs ApplyMenuAction (stores the selected macro)
-        private Task AeQ4k7b(CancellationTokenSource cts) => ApplyMenuAction(cts);
+        private Task AeQ4k7b(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(AeQ4k7b), cts);
 
-        // declaration order: Ae4kwVq.15.cs Ae6o (copies the macro to another)
-        private Task Aeq1jz(CancellationTokenSource cts) => Ae6o(cts);
+        private Task Aeq1jz(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(Aeq1jz), cts);
 
-        // declaration order: Ae4kwVq.15.cs Ae4khd (moves the selected steps down)
-        private Task AeQ2j2q(CancellationTokenSource cts) => Ae4khd(cts);
+        private Task AeQ2j2q(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(AeQ2j2q), cts);
 
-        // declaration order: Ae4kwVq.17.cs Ae2nmecK (edits the selected step in its page)
-        private Task Ae9q5q9g(CancellationTokenSource cts) => Ae2nmecK(cts);
+        private Task Ae9q5q9g(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(Ae9q5q9g), cts);
 
-        // declaration order: Ae4kwVq.17.cs DebugCommand (removes the macro after confirmation)
-        private Task Ae7yv(CancellationTokenSource cts) => DebugCommand(cts);
+        private Task Ae7yv(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(Ae7yv), cts);
 
-        // declaration order: Ae4kwVq.19.cs Ae8b (pastes steps)
-        private Task AeY5k(CancellationTokenSource cts) => Ae8b(cts);
+        private Task AeY5k(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(AeY5k), cts);
 
-        // declaration order: Ae4kwVq.19.cs AexbN83 (runs up to the selected step)
-        private Task AeGQ(CancellationTokenSource cts) => AexbN83(cts);
+        private Task AeGQ(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(AeGQ), cts);
 
-        // declaration order: Ae4kwVq.22.cs (moves the selected steps up)
-        private Task Aev4b(CancellationTokenSource cts) => APSA3JJFKckb1OG42TuiNg23xt7imU5BuJVmhyy26hY95CPitsFTXMNWPfS7(cts);
+        private Task Aev4b(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(Aev4b), cts);
 
-        // declaration order: Ae4kwVq.22.cs (copies the selected steps)
-        private Task AeVy(CancellationTokenSource cts) => APSAkmheCZcb1OG42TuiNg23xt7imU5BuJVmhyy26hY95CPitsFTXMNWPfS7(cts);
+        private Task AeVy(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(AeVy), cts);
 
-        // declaration order: Ae4kwVq.22.cs (pastes steps)
-        private Task Aex7w(CancellationTokenSource cts) => APSAp0oh8cb1OG42TuiNg23xt7imU5BuJVmhyy26hY95CPitsFTXMNWPfS7(cts);
+        private Task Aex7w(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(Aex7w), cts);
 
-        // declaration order: Ae4kwVq.23.cs Ae1qBqeC (runs the macro from the run position); its
-        // outcome is shown as the pane's status, as the other actions show theirs
-        private async Task Aevv(CancellationTokenSource cts) => Ae6vjv(await Ae1qBqeC(cts));
+        private Task Aevv(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(Aevv), cts);
 
-        // no uncalled body left: the pane's other toolbar-shaped action, showing the step results (Aeqj1k4q)
-        private Task AekB(CancellationTokenSource cts) => Aeqj1k4q(cts);
+        private Task AekB(CancellationTokenSource cts) => AeToolbarActionMissing(nameof(AekB), cts);
+
+        /// <summary>A toolbar action whose body is not in the source: "!Error" and its name as the pane's status (g[48] when cancelled).</summary>
+        private Task AeToolbarActionMissing(string name, CancellationTokenSource cts)
+        {
+            Ae6vjv(cts.IsCancellationRequested ? raldaDex.g[48] : "!Error " + name);
+            return Task.CompletedTask;
+        }
 
         #endregion
 

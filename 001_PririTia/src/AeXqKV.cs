@@ -34,7 +34,7 @@ namespace PririTia
             set { isSelected = value; OnPropertyChanged(); }
         }
 
-        /// <summary>The colour name the list shows behind the entry (set by the pane's AeZ).</summary>
+        /// <summary>The colour name behind the entry; the pane sets none (see its AeZ).</summary>
         public string Background
         {
             get => background;
