@@ -358,6 +358,18 @@ namespace PririTia
         }
 
         /// <summary>
+        /// Starts a pane command's run (BcT.D.cs) on the add-in's main thread, where its first
+        /// steps (the mode, the pane's lists, the pickers) work and where Ae0qYBb ends it.
+        /// </summary>
+        internal static async Task Ae0jx2j0y()
+        {
+            if (!Ae8xbQZ)
+            {
+                await Ae6k6q7zK;
+            }
+        }
+
+        /// <summary>
         /// Shows a message box with a caption and text (OK and Cancel); the button chosen, as text
         /// ("OK", "Cancel").
         /// </summary>
@@ -416,12 +428,18 @@ namespace PririTia
         /// <summary>A setting of the add-in's settings (Aek8b1bv), or null when it is not set.</summary>
         internal string Aexgzq(string key) => key != null && Aek8b1bv.TryGetValue(key, out string value) ? value : null;
 
-        /// <summary>Stops the running job: cancels the add-in's job source and starts a fresh one.</summary>
+        /// <summary>
+        /// Stops the running job: cancels the add-in's job source. The running job's scope
+        /// (AeKkv6k.Dispose) finds it cancelled, clears the busy flag and replaces it; with no job
+        /// running (the busy flag clear) nothing else would, so it is replaced here.
+        /// </summary>
         internal void AeJy9k8b()
         {
-            CancellationTokenSource running = AekzwG;
-            AekzwG = Ae1vJjy != null ? CancellationTokenSource.CreateLinkedTokenSource(Ae1vJjy.Token) : new CancellationTokenSource();
-            running?.Cancel();
+            AekzwG?.Cancel();
+            if (!Aexgq6y)
+            {
+                AekzwG = Ae1vJjy != null ? CancellationTokenSource.CreateLinkedTokenSource(Ae1vJjy.Token) : new CancellationTokenSource();
+            }
         }
 
         /// <summary>After the pane's query definition changed: the paste controls are redrawn.</summary>

@@ -387,9 +387,9 @@ namespace PririTia
         }
 
         /// <summary>
-        /// The licence check: the token issued by the licence server (Ae6kwXx) must read as this product's licence for
-        /// the licence key held (AeXYYQ), in a state that has not expired (AeLicenceHolds). Ae2jBGV is emptied only
-        /// then; otherwise it says why not.
+        /// The licence check: the token held (Ae6kwXx) must be one the licence server confirmed in this run and read as
+        /// this product's licence for the licence key held (AeXYYQ), in a state that has not expired (AeLicenceHolds).
+        /// Ae2jBGV is emptied only then; otherwise it says why not.
         /// </summary>
         internal void Aej3kXV()
         {
@@ -432,14 +432,38 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Whether a licence token, once decoded, reads as the licence of the product for the key: six fields split by
-        /// 'ᴁ' (product, -, licence key, state, -, -), in a state that has not expired.
+        /// Licence tokens the licence server confirmed in this run (ValidateLicenseAsync, RevalidateLicenseAsync add
+        /// them). A token read from the configuration file is none of them until the server confirms it again.
+        /// </summary>
+        private static readonly HashSet<string> AeServerTokens = new HashSet<string>();
+
+        /// <summary>The licence server confirmed this token (ValidateLicenseAsync, RevalidateLicenseAsync).</summary>
+        internal static void AeServerConfirmed(string token)
+        {
+            lock (AeServerTokens)
+            {
+                AeServerTokens.Add(token);
+            }
+        }
+
+        /// <summary>
+        /// Whether a licence token is one the licence server confirmed in this run and, once decoded, reads as the
+        /// licence of the product for the key: six fields split by 'ᴁ' (product, -, licence key, state, -, -), in a
+        /// state that has not expired.
         /// </summary>
         private static bool AeLicenceHolds(string token, string productId, string licenseKey)
         {
             if (string.IsNullOrEmpty(token) || string.IsNullOrEmpty(licenseKey))
             {
                 return false;
+            }
+
+            lock (AeServerTokens)
+            {
+                if (!AeServerTokens.Contains(token))
+                {
+                    return false;
+                }
             }
 
             string[] parts = (AeX7v1b1b(token) ?? string.Empty).Split('ᴁ');
@@ -542,11 +566,6 @@ namespace PririTia
         internal static string Ae6kv8wk = string.Empty;
         internal static string AeKYKV = string.Empty;
 
-        /// <summary>Prefix of a cell comment naming a query's cell, and of a query's column and cell links (aeCore.3.cs).</summary>
-        internal static string Ae6jgY9j = string.Empty;
-        internal static string Ae1qW9yV = string.Empty;
-        internal static string Ae5qV5qv = string.Empty;
-
         /// <summary>Default date format of a Google Sheet written (WriteGoogleSheet).</summary>
         internal static string Ae3xJgG = string.Empty;
 
@@ -556,6 +575,18 @@ namespace PririTia
 
         /// <summary>Label of a failed HTTP request (SendRequestAsync).</summary>
         internal static string AeV7gb1g = string.Empty;
+
+        #endregion
+
+        #region texts the workbook model writes
+
+        /// <summary>
+        /// Prefix of a query cell's comment (the cell it was stored for follows), and the query's sheet and top-left cell
+        /// links (aeCore.3.cs): the model's own plain texts where it writes them (Aek0qx7q.9.cs, Aek0qx7q.2.cs).
+        /// </summary>
+        internal const string Ae6jgY9j = "PririTiaReference=";
+        internal const string Ae1qW9yV = "set worksheet=";
+        internal const string Ae5qV5qv = "set topleftcell=";
 
         #endregion
 
