@@ -184,13 +184,14 @@ namespace PririTia
           {
             //dynamically create the Connector object
             string json = aeCore.g[574] + stepArray[1];
-            Type? connectorType = Type.GetType(aeCore.g[367] + connectorId + aeCore.g[368]);
+            Type? connectorType = Type.GetType(aeCore.g[367] + connectorId + aeCore.g[368]) ?? aeCore.AeConnectorType(connStr);
 
             try
             {
-              // The connector type is resolved by name from connectorId, and its constructor
-              // receives this step. If no type matches, CreateInstance throws, and the inner catch
-              // turns that into an "!Exception" message.
+              // The connector type is resolved by name from connectorId, else it is the add-in's
+              // Connector class of the namespace connStr names; its constructor receives this step.
+              // If no type matches, CreateInstance throws, and the inner catch turns that into an
+              // "!Exception" message.
               dynamic? connectorObj = Activator.CreateInstance(connectorType!, this);
               object? resJson = await connectorObj!.AeqZ3k5q(json, connectorId, cts);
 

@@ -20,9 +20,9 @@ namespace PririTia
         #region start and close (Excel-DNA calls these)
 
         /// <summary>
-        /// Called by Excel-DNA when the add-in is loaded: sets the folders, reads the configuration and the licence
-        /// (Initialize), registers the Syncfusion licence, subscribes to Excel's events and opens a pane for every
-        /// workbook already open.
+        /// Called by Excel-DNA when the add-in is loaded: sets the folders, installs the connectors the add-in holds
+        /// (AeInstallConnectors), reads the configuration and the licence (Initialize), registers the Syncfusion licence,
+        /// subscribes to Excel's events and opens a pane for every workbook already open.
         /// </summary>
         public void AutoOpen()
         {
@@ -31,6 +31,7 @@ namespace PririTia
             AeMainThread = Environment.CurrentManagedThreadId;
             ExecutableFolder = Path.GetDirectoryName(typeof(aeCore).Assembly.Location);
 
+            AeInstallConnectors();
             Initialize();
             RegisterSyncfusionLicense();
 

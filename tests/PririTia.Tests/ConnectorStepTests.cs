@@ -1,0 +1,113 @@
+using System.Collections;
+using System.Net;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using ExcelDna.Integration;
+using Microsoft.Office.Interop.Excel;
+using Xunit;
+
+namespace PririTia.Tests
+{
+    /// <summary>
+    /// The pane's connector step (Ae4kwVq.Ae5hzd6s) on the add-in as Excel-DNA starts it: AutoOpen installs the
+    /// connectors the add-in holds before Initialize reads the configuration, which keeps a licence key only for a
+    /// connector installed. The add-in's own licence refuses (no key), and so does the licence server answered in the
+    /// test process, so a step stops at the connector's licence check. The configuration's file name and its licence
+    /// key suffix, and the step's messages, are hidden strings: the tests give them values of their own and put them
+    /// back. The pane is made without its WPF brush, as in ScriptTests.
+    /// </summary>
+    [Collection(nameof(StartTests))]
+    public class ConnectorStepTests : IDisposable
+    {
+        private static readonly string AddIn = Path.Combine(AppContext.BaseDirectory, "PririTia.dll");
+        private readonly (string, string, string, string, string, HttpClient) saved = (aeCore.AeXz5vY, aeCore.AeKjGz, aeCore.g[364], aeCore.g[365], XlsSettings.HubExecAddress, aeCore.AeXyBG);
+
+        public ConnectorStepTests()
+        {
+            (aeCore.AeXz5vY, aeCore.AeKjGz) = ("connector-step-test.cfg", "LicenceKey");
+            (aeCore.g[364], aeCore.g[365]) = ("!test not licensed: ", "!test not installed: ");
+            XlsSettings.HubExecAddress = "https://licence.test/exec/";
+        }
+
+        public void Dispose()
+        {
+            // The add-in's HTTP client too: the start makes one and the close disposes it.
+            (aeCore.AeXz5vY, aeCore.AeKjGz, aeCore.g[364], aeCore.g[365], XlsSettings.HubExecAddress, aeCore.AeXyBG) = saved;
+        }
+
+        /// <summary>
+        /// Starts the add-in with a configuration beside it giving each name a licence key, gives each name's licence
+        /// record the product and version that nothing in the source sets, and runs the step "name.treport" for each;
+        /// the step answers and the licence server's requests come back.
+        /// </summary>
+        private static async Task<(string[] Answers, string[] Requests)> Steps(params string[] names)
+        {
+            string config = Path.Combine(AppContext.BaseDirectory, aeCore.AeXz5vY);
+            File.WriteAllLines(config, names.Select(name => name + "LicenceKey=KEY-" + name));
+            AddInHost host;
+            try
+            {
+                host = AddInHost.Load(AddIn, new Application());
+            }
+            finally
+            {
+                File.Delete(config);
+            }
+
+            using FakeWeb licences = new FakeWeb((request, body) => (HttpStatusCode.OK, "ValidateLicenseAsync=not-a-licence-token"));
+            try
+            {
+                Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
+                foreach (FieldInfo field in typeof(Ae4kwVq).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    Type type;
+                    try { type = field.FieldType; } catch (FileNotFoundException) { continue; } // the brush
+                    if (typeof(IEnumerable).IsAssignableFrom(type) && type != typeof(string) && !type.IsInterface)
+                        field.SetValue(pane, Activator.CreateInstance(type));
+                }
+                pane.Ae5vj1jK = (aeCore)host.AddIns.Single();
+                List<string> answers = new();
+                foreach (string name in names)
+                {
+                    aeCore.AeQ4zZz("aeConnector" + name, "prod-" + name, "1");
+                    answers.Add(await pane.Ae5hzd6s(name + ".treport", new CancellationTokenSource()));
+                }
+                return (answers.ToArray(), licences.Requests.Select(r => r.Request.RequestUri.Query).ToArray());
+            }
+            finally
+            {
+                host.Unload();
+                foreach (string name in names) aeCore.ConnectorLicences.Remove("aeConnector" + name);
+            }
+        }
+
+        /// <summary>
+        /// A step naming each connector with a run entry stops at that connector's licence check, asked with the key
+        /// the configuration gives it: before, the connector was not installed and Initialize dropped its key.
+        /// </summary>
+        [Fact]
+        public async Task A_step_naming_a_connector_stops_at_its_licence_check_with_the_configured_key()
+        {
+            string[] connectors = { "brabeBex", "belveVia", "dorviRio", "cyraRa", "quameMex", "zenvoLor", "alleLix" };
+
+            (string[] answers, string[] requests) = await Steps(connectors);
+
+            Assert.Equal(connectors.Select(name => "!test not licensed: " + name), answers);
+            Assert.Equal(connectors.Length, requests.Length);
+            Assert.All(connectors.Zip(requests), pair => Assert.Contains("KEY-" + pair.First, pair.Second));
+        }
+
+        /// <summary>
+        /// A name that names no connector the step can make (none at all, or zaldeTix, whose Connector is a static
+        /// class holding its page's lines) is not installed: its configured key is dropped and no licence is asked.
+        /// </summary>
+        [Fact]
+        public async Task A_name_naming_no_connector_is_not_installed_though_the_configuration_names_it()
+        {
+            (string[] answers, string[] requests) = await Steps("Nowhere", "zaldeTix");
+
+            Assert.Equal(new[] { "!test not installed: Nowhere", "!test not installed: zaldeTix" }, answers);
+            Assert.Empty(requests);
+        }
+    }
+}
