@@ -37,6 +37,34 @@ namespace PririTia.alleLix
             return Af(Ae8kg5g5y, AeVY0kJ, cts);
         }
 
+        /// <summary>
+        /// Runs the connector function the step names (Ae4kwVq.Ae5hzd6s): the search analytics
+        /// report (AekvJ), the URL inspection of the step's urls on its account and site (Ae9jVwk),
+        /// or the PageSpeed lookup of its urls with the PageSpeed page's settings (AeQwjG). An
+        /// unknown function or a cancelled token gives null.
+        /// </summary>
+        public async Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) { return null; }
+            AeXk8v8y = true;
+            object result = null;
+            if (AeVY0kJ == raldaDex.AeO8q)
+            {
+                result = await AekvJ(AeV9jgZ, cts);
+            }
+            else if (AeVY0kJ == raldaDex.AeO3q)
+            {
+                string account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+                if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = AeKQ7qY.Aeqxbq(); }
+                result = (await Ae9jVwk(account, AeX8y3b7j.Ae4xgzk(raldaDex.g[2230]), AeX8y3b7j.Ae8q0bxz(raldaDex.g[902]), AeX8y3b7j.Ae4xgzk(raldaDex.g[4233]), cts)).objects();
+            }
+            else if (AeVY0kJ == raldaDex.AeO7q)
+            {
+                result = (await AeQwjG(AeX8y3b7j.Ae8q0bxz(raldaDex.g[902]), AeX8y3b7j.Ae4xgzk(raldaDex.g[3505]), AeX8y3b7j.Ae4xgzk(raldaDex.g[4233]), AeX8y3b7j.Ae4xgzk(raldaDex.g[4234]), AeX8y3b7j.AeQQ3by(raldaDex.g[4235]), cts)).objects();
+            }
+            return result;
+        }
+
         /// <summary>Finished request tables by request index.</summary>
         private ConcurrentDictionary<int, Ae9x5wz4q> Aex6ywX = new ConcurrentDictionary<int, Ae9x5wz4q>();
 
