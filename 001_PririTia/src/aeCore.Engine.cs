@@ -374,41 +374,9 @@ namespace PririTia
         /// <summary>The progress caption of a long run (the presentation's page count), set while it runs.</summary>
         internal string AeqYxg { get; set; }
 
-        /// <summary>
-        /// Fetches the text at a web address, decoded with the named encoding (UTF-8 when none is
-        /// named); replaceNAs empties "#N/A" and "N/A" entries. A failure gives "!" and the reason.
-        /// </summary>
-        internal static async Task<string> Ae4w5g2w(Ae4kwVq ae, string url, bool ignoreCache, string encoding, bool replaceNAs, CancellationTokenSource cts)
-        {
-            if (cts.IsCancellationRequested)
-            {
-                return g[48];
-            }
-            try
-            {
-                using var client = new System.Net.Http.HttpClient();
-                if (ignoreCache)
-                {
-                    client.DefaultRequestHeaders.CacheControl = new System.Net.Http.Headers.CacheControlHeaderValue { NoCache = true };
-                }
-                byte[] bytes = await client.GetByteArrayAsync(url, cts.Token);
-                System.Text.Encoding textEncoding = System.Text.Encoding.UTF8;
-                if (!string.IsNullOrEmpty(encoding))
-                {
-                    try { textEncoding = System.Text.Encoding.GetEncoding(encoding); } catch (ArgumentException) { }
-                }
-                string text = textEncoding.GetString(bytes);
-                if (replaceNAs)
-                {
-                    text = text.Replace("#N/A", string.Empty).Replace("N/A", string.Empty);
-                }
-                return text;
-            }
-            catch (Exception ex)
-            {
-                return "!" + ex.Message;
-            }
-        }
+        /// <summary>Reads a range of a Google Sheet as its JSON values (see ReadGoogleSpreadsheet).</summary>
+        internal static Task<string> Ae4w5g2w(Ae4kwVq ae, string account, bool persistent, string reference, bool isBaseUrl, CancellationTokenSource cts)
+            => ReadGoogleSpreadsheet(ae, account, persistent, reference, isBaseUrl, cts);
 
         /// <summary>A setting of the add-in's settings (Aek8b1bv), or null when it is not set.</summary>
         internal string Aexgzq(string key) => key != null && Aek8b1bv.TryGetValue(key, out string value) ? value : null;
