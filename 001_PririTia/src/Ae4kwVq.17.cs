@@ -112,7 +112,7 @@ namespace PririTia
 
                 AeZ();
                 string url = headerField.Substring(raldaDex.Ae6vvZj[151].Length);
-                reqMessage = await AeK3dz(url, 700d, 800d, cts, reqMessage);
+                reqMessage = await Ae7vK2wq(url, reqMessage, cts);
 
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;

@@ -19,14 +19,14 @@ namespace PririTia
 {
     public partial class Ae4kwVq : INotifyPropertyChanged // ViewModel class
     {
-        // A second AejW7v9j (duplicates.md C7): raldaDex.paneWin.cs declares the one built, with the
-        // same parameters; the call below (Aej4g3g9v) reaches that one. These lines stay out of the build.
-#if AE4KWVQ_18_FUNCTION_BATCH
         /// <summary>
         /// Builds the command batch for a function name. A cancelled request gets back the list it
         /// was given, which may be null. Any exception is swallowed and gives an empty list.
+        /// (The second AejW7v9j of the source, duplicates.md C7: raldaDex.paneWin.cs declares the
+        /// other with the same parameters, so this one is named Ae7vK2wq; the editor step Ae2nmecK
+        /// and Aej4g3g9v call it.)
         /// </summary>
-        private async Task<List<string>> AejW7v9j(string functionName, List<string> commands, System.Threading.CancellationTokenSource cts)
+        private async Task<List<string>> Ae7vK2wq(string functionName, List<string> commands, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {
@@ -88,10 +88,11 @@ namespace PririTia
                         return rangeCommands;
                     }
                     
-                    // Names with a known prefix skip the readiness wait below.
+                    // Names with a known prefix skip the readiness wait below; their page is
+                    // opened by the name (Aeq4y6bj).
                     if (AeqkWb.Contains(prefix))
                     {
-                        return await Aekkk(functionName, commands, cts);
+                        return await Aeq4y6bj(functionName, commands, cts);
                     }
                     // Waits for the shared readiness task before running the batch.
                     if (!raldaDex.Ae8xbQZ)
@@ -106,7 +107,6 @@ namespace PririTia
             }
             return new List<string>();
         }
-#endif
 
         /// <summary>
         /// Runs up to three batches in order: an opening one on the current address, the function's
@@ -158,7 +158,7 @@ namespace PririTia
 
                     // Null is passed as the command list. A cancelled token returns that null,
                     // which is handled as "no commands" below.
-                    secondCommands = await AejW7v9j(functionName, null, cts);
+                    secondCommands = await Ae7vK2wq(functionName, null, cts);
 
                     if (secondCommands != null && secondCommands.Count > 0)
                     {

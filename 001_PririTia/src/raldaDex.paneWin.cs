@@ -1300,8 +1300,9 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Checks that a command has a dotted form before passing it to Ae5q2xJb. On cancellation
-        /// it returns terms as given, possibly null, rather than [g[48]].
+        /// Checks that a command has a dotted form before passing it to its connector's editor
+        /// entry (RunConnectorMethod). On cancellation it returns terms as given, possibly null,
+        /// rather than [g[48]].
         /// </summary>
         private async Task<List<string>> Ae2xY6z(string command, List<string> terms, CancellationTokenSource cts)
         {
@@ -1331,12 +1332,13 @@ namespace PririTia
             catch
             {
             }
-            // Ae5q2xJb adds to the list it is given, so it must not be null.
+            // The connector's editor is given the lines to start from, an empty list when there
+            // are none.
             if (terms == null)
             {
                 terms = [];
             }
-            return await Ae5q2xJb(command, terms, cts);
+            return await RunConnectorMethod(terms, command, cts);
         }
 
         private async Task<List<string>> Ae5q2xJb(string command, List<string> terms, CancellationTokenSource cts)

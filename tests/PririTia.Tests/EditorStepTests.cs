@@ -1,0 +1,132 @@
+using System.Collections;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using ExcelDna.Integration;
+using Microsoft.Office.Interop.Excel;
+using Xunit;
+
+namespace PririTia.Tests
+{
+    /// <summary>
+    /// The pane's editor step (Ae2nmecK: the selected step's lines go to the editor its last line names, the lines
+    /// that come back are stored on the step) through the step's function batch Ae7vK2wq, on a macro of a workbook
+    /// of the Excel stand-in, with the add-in Excel-DNA loaded (its licence check refuses). The pane is made without
+    /// its WPF brush, as in ScriptTests. The pages and the popup need WinForms, so a page is followed up to the popup
+    /// (which cannot be made here). The line prefixes and names are hidden strings: the tests give the entries they
+    /// use values of their own and put them back afterwards.
+    /// </summary>
+    [Collection(nameof(StartTests))]
+    public class EditorStepTests : IDisposable
+    {
+        private static readonly Application Excel = new Application();
+        private static readonly AddInHost Host = AddInHost.Load(Path.Combine(AppContext.BaseDirectory, "PririTia.dll"), Excel);
+
+        // The command prefix (and a stored step's closing line); the range function, its label and closing lines; the
+        // function page's error text; the connector step's messages (not a step, not licensed).
+        private static readonly int[] Entries = { 151, 162, 354, 356, 342, 343, 359, 360, 364 };
+        private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
+
+        public EditorStepTests()
+        {
+            (aeCore.g[151], aeCore.g[162]) = ("tdo ", "tdo ");
+            (aeCore.g[354], aeCore.g[356], aeCore.g[342], aeCore.g[343]) = ("trange", "tpasted ", "tset file=", "tget table");
+            (aeCore.g[359], aeCore.g[360], aeCore.g[364]) = ("page: ", "!test not a step: ", "!test not licensed: ");
+        }
+
+        public void Dispose()
+        {
+            for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
+        }
+
+        /// <summary>
+        /// A pane on a workbook whose macro Weekly has one step ending in the given command line, loaded and selected
+        /// as the toolbar's actions find it; the pane knows the command twrite (AeqkWb).
+        /// </summary>
+        private static async Task<Ae4kwVq> PaneOnStep(string command)
+        {
+            Assert.NotNull(Host);
+            Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
+            foreach (FieldInfo field in typeof(Ae4kwVq).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                Type type;
+                try { type = field.FieldType; } catch (FileNotFoundException) { continue; } // the brush
+                if (typeof(IEnumerable).IsAssignableFrom(type) && type != typeof(string) && !type.IsInterface)
+                    field.SetValue(pane, Activator.CreateInstance(type));
+            }
+            foreach (string list in new[] { "AeqkWb", "AeQK7wY" })
+                typeof(Ae4kwVq).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, new List<string> { "twrite" });
+            pane.Ae5vj1jK = (aeCore)Host.AddIns.Single();
+            pane.Ae7jb3gq = new Aek0qx7q(pane, Excel.Workbooks.Add());
+            pane.AeY5x7v = -1;
+            CancellationTokenSource cts = new CancellationTokenSource();
+            Assert.Null(await pane.Ae7jb3gq.AeQ5jK8g("Weekly", new() { new() { "tset tsheet=Out", command } }, cts));
+            await pane.Ae7jb3gq.AegZy(cts);
+            pane.Ae8qx5jJ("Weekly");
+            pane.Aey7x();
+            pane.AeQZVz[0].IsSelected = true;
+            pane.Aeg4j = "Weekly";
+            return pane;
+        }
+
+        private static Task Edit(Ae4kwVq pane) =>
+            (Task)typeof(Ae4kwVq).GetMethod("Ae2nmecK", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pane, new object[] { new CancellationTokenSource() });
+
+        /// <summary>
+        /// The range function's step gets the batch built from the current address in place of its lines, and the
+        /// macro stores it (then the step is replayed, which the licence check stops).
+        /// </summary>
+        [Fact]
+        public async Task Editor_step_stores_the_lines_the_range_function_gives_back_on_the_step()
+        {
+            Ae4kwVq pane = await PaneOnStep("tdo trange");
+            pane.Ae7jb3gq.Aej6vz5z = "Data!$B$3";
+
+            await Edit(pane);
+
+            List<string> batch = new() { "FUNCTION tpasted Data", "set worksheet=Data", "set topleftcell=B3", "tset file=", "tget table" };
+            Assert.Equal(batch, pane.Ae0j8g7qY.Single());
+            Assert.Equal(batch, pane.Ae7jb3gq.Aej1qQz["Weekly"].Single());
+        }
+
+        /// <summary>
+        /// A function step (a name the pane knows) goes to its page by its name (Aeq4y6bj), whose window is a WinForms
+        /// form: here it cannot be made, the error is shown and the step keeps its lines.
+        /// </summary>
+        [Fact]
+        public async Task Editor_step_opens_a_function_steps_page_in_the_popup()
+        {
+            Ae4kwVq pane = await PaneOnStep("tdo twrite");
+
+            await Edit(pane);
+
+            Assert.StartsWith("!Error page: ", pane.Aex9yK);
+            Assert.Contains("System.Windows.Forms", pane.Aex9yK);
+            Assert.Equal(new[] { "tset tsheet=Out", "tdo twrite" }, pane.Ae0j8g7qY.Single());
+        }
+
+        /// <summary>
+        /// A Connector.function step passes the dotted check (Ae2xY6z) to the connector's editor entry
+        /// (RunConnectorMethod), which the connector's licence refuses; a name that is neither a function nor
+        /// Connector.function is no step. Either message is shown and the step keeps its lines.
+        /// </summary>
+        [Fact]
+        public async Task Editor_step_sends_a_connector_step_to_its_connector_and_refuses_a_name_that_is_no_step()
+        {
+            aeCore.ConnectorLicences["aeConnectorTest"] = new[] { "prod-test", "2", "KEY-1" };
+            try
+            {
+                foreach ((string command, string message) in new[] { ("tdo Test.report", "!test not licensed: Test"), ("tdo tpivot", "!test not a step: tpivot") })
+                {
+                    Ae4kwVq pane = await PaneOnStep(command);
+                    await Edit(pane);
+                    Assert.Equal(message, pane.Aex9yK);
+                    Assert.Equal(new[] { "tset tsheet=Out", command }, pane.Ae0j8g7qY.Single());
+                }
+            }
+            finally
+            {
+                aeCore.ConnectorLicences.Remove("aeConnectorTest");
+            }
+        }
+    }
+}
