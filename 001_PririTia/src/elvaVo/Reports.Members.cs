@@ -70,6 +70,9 @@ namespace PririTia.elvaVo
             }
         }
 
+        /// <summary>The first render loads the fields, the accounts and the step's saved choices (Ae5wbkRP).</summary>
+        protected override Task OnAfterRenderAsync(bool firstRender) => Ae5wbkRP(firstRender);
+
         #endregion
 
         #region selections

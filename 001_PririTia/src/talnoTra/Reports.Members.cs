@@ -40,6 +40,9 @@ namespace PririTia.talnoTra
         /// <summary>Entry of the campaign and ad-group lists that stands for "no filter".</summary>
         private readonly string AeVwG1k = string.Empty;
 
+        /// <summary>The first render loads the lists and the step's saved choices (RefreshAsync).</summary>
+        protected override Task OnAfterRenderAsync(bool firstRender) => RefreshAsync(firstRender);
+
         #endregion
 
         #region backing fields of the page's properties

@@ -14,9 +14,6 @@ namespace PririTia.zaldeTix
     {
         private static readonly GoogleTokenStore store = new GoogleTokenStore(() => string.Empty, () => string.Empty, () => string.Empty, () => string.Empty);
 
-        /// <summary>Settings lines the engine's list step handed to the page (as Connector.Ae3j2qZZ elsewhere).</summary>
-        internal static List<string> AekJw2g { get; set; } = new List<string>();
-
         internal static bool Ae0qqX6q { get => store.UrlEncodeFlag; set => store.UrlEncodeFlag = value; }
 
         internal static List<string> AeJ3x4wJ() => store.GetAccounts();

@@ -31,8 +31,8 @@ namespace PririTia.zaldeTix
                     foreach (var key in Ae0kbBy.Keys)
                         AejxVK.Add(new Option(key, Ae0kbBy[key].Name, Ae0kbBy[key].Category));
 
-                    if (Connector.AeJzXx.Count > 0)
-                        await Aeqy4yy(Connector.AeJzXx, busy.Ae6vGJ3g);
+                    if (AekJw2g.Count > 0)
+                        await Aeqy4yy(AekJw2g, busy.Ae6vGJ3g);
                     else
                     {
                         if (AejW5z7y.Count > 0)
