@@ -123,9 +123,9 @@ namespace PririTia
 
         internal static bool IsWinForms => Ae8xbQZ;
 
-        internal static bool isMultithreaded => !Ae8xbQZ;
+        internal static bool isMultithreaded => Ae8xbQZ;
 
-        internal static bool TokenBusy => !Ae8xbQZ;
+        internal static bool TokenBusy => Ae8xbQZ;
 
         internal static SynchronizationContext MainThreadContext => Ae6k6q7zK;
 
