@@ -253,6 +253,7 @@ namespace PririTia
         private void InitializeComponent()
         {
             ServiceCollection services = new ServiceCollection();
+            services.AddWindowsFormsBlazorWebView();
             services.AddSyncfusionBlazor();
 
             blazorWebView = new BlazorWebView();
