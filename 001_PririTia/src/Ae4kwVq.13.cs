@@ -63,7 +63,7 @@ namespace PririTia
                 {
                     // The type is found by name and built with this instance as its only
                     // constructor argument.
-                    Type method = Type.GetType(raldaDex.g[367] + connectorName + raldaDex.g[368]);
+                    Type method = Type.GetType(raldaDex.g[367] + connectorName + raldaDex.g[368]) ?? aeCore.AeConnectorType(container);
                     if (method != null)
                     {
                         dynamic obj = Activator.CreateInstance(method, new object[] { this });

@@ -1300,9 +1300,8 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Checks that a command has a dotted form before passing it to its connector's editor
-        /// entry (RunConnectorMethod). On cancellation it returns terms as given, possibly null,
-        /// rather than [g[48]].
+        /// Checks that a command has a dotted form before passing it to Ae5q2xJb. On cancellation
+        /// it returns terms as given, possibly null, rather than [g[48]].
         /// </summary>
         private async Task<List<string>> Ae2xY6z(string command, List<string> terms, CancellationTokenSource cts)
         {
@@ -1332,13 +1331,12 @@ namespace PririTia
             catch
             {
             }
-            // The connector's editor is given the lines to start from, an empty list when there
-            // are none.
+            // Ae5q2xJb adds to the list it is given, so it must not be null.
             if (terms == null)
             {
                 terms = [];
             }
-            return await RunConnectorMethod(terms, command, cts);
+            return await Ae5q2xJb(command, terms, cts);
         }
 
         private async Task<List<string>> Ae5q2xJb(string command, List<string> terms, CancellationTokenSource cts)
@@ -1417,6 +1415,11 @@ namespace PririTia
                     raldaDex.AeBsY.IsBusy = false;
                 }
                 results.Add(raldaDex.g[2]);
+            }
+            else
+            {
+                // Any other dotted command names a connector's function: its editor entry is run.
+                results = await RunConnectorMethod(terms, command, cts);
             }
             #endregion NPD
             return results;

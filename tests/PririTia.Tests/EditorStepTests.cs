@@ -22,8 +22,9 @@ namespace PririTia.Tests
         private static readonly AddInHost Host = AddInHost.Load(Path.Combine(AppContext.BaseDirectory, "PririTia.dll"), Excel);
 
         // The command prefix (and a stored step's closing line); the range function, its label and closing lines; the
-        // function page's error text; the connector step's messages (not a step, not licensed).
-        private static readonly int[] Entries = { 151, 162, 354, 356, 342, 343, 359, 360, 364 };
+        // function page's error text; the connector step's messages (not a step, not licensed); the command region's
+        // prefixes (Ae5q2xJb).
+        private static readonly int[] Entries = { 151, 162, 354, 356, 342, 343, 359, 360, 364, 644, 645, 646, 647, 648, 649, 650 };
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
 
         public EditorStepTests()
@@ -31,6 +32,7 @@ namespace PririTia.Tests
             (aeCore.g[151], aeCore.g[162]) = ("tdo ", "tdo ");
             (aeCore.g[354], aeCore.g[356], aeCore.g[342], aeCore.g[343]) = ("trange", "tpasted ", "tset file=", "tget table");
             (aeCore.g[359], aeCore.g[360], aeCore.g[364]) = ("page: ", "!test not a step: ", "!test not licensed: ");
+            for (int i = 644; i <= 650; i++) aeCore.g[i] = "tregion" + i;
         }
 
         public void Dispose()
@@ -105,8 +107,8 @@ namespace PririTia.Tests
         }
 
         /// <summary>
-        /// A Connector.function step passes the dotted check (Ae2xY6z) to the connector's editor entry
-        /// (RunConnectorMethod), which the connector's licence refuses; a name that is neither a function nor
+        /// A Connector.function step passes the dotted check (Ae2xY6z) and the command region (Ae5q2xJb) to the
+        /// connector's editor entry (RunConnectorMethod), which the connector's licence refuses; a name that is neither a function nor
         /// Connector.function is no step. Either message is shown and the step keeps its lines.
         /// </summary>
         [Fact]
