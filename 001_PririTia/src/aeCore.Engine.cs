@@ -439,7 +439,9 @@ namespace PririTia
 
         /// <summary>
         /// Validates a connector's licence with the licence server (ValidateLicenseAsync) for the
-        /// licence key held for that product; the answer is the server's.
+        /// licence key held for that product; the answer is the server's when it confirmed that
+        /// licence (the token it gave holds for the product and key), else null, as the callers'
+        /// test of the answer's prefix (g[247], hidden) cannot tell a refusal from it here.
         /// </summary>
         internal async Task<string> Ae5wgQ(string product, string version, string clientId, string clientValue, string reserved, bool silent, CancellationTokenSource cts)
         {
@@ -452,7 +454,8 @@ namespace PririTia
                     break;
                 }
             }
-            return await ValidateLicenseAsync(product, licenseKey, clientId, false, 100, cts);
+            string answer = await ValidateLicenseAsync(product, licenseKey, clientId, false, 100, cts);
+            return AeLicenceHolds(Ae6kwXx, product, licenseKey) ? answer : null;
         }
 
         #endregion

@@ -54,7 +54,7 @@ namespace PririTia.Tests
                 File.Delete(config);
             }
 
-            using FakeWeb licences = new FakeWeb((request, body) => (HttpStatusCode.OK, "ValidateLicenseAsync=not-a-licence-token"));
+            using FakeWeb licences = new FakeWeb((request, body) => (HttpStatusCode.Forbidden, "refused"));
             try
             {
                 Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
@@ -83,7 +83,8 @@ namespace PririTia.Tests
 
         /// <summary>
         /// A step naming each connector with a run entry stops at that connector's licence check, asked with the key
-        /// the configuration gives it: before, the connector was not installed and Initialize dropped its key.
+        /// the configuration gives it, which the licence server refuses: before, the connector was not installed and
+        /// Initialize dropped its key, and a refusal (any answer but an empty one, the prefix g[247] being hidden) passed.
         /// </summary>
         [Fact]
         public async Task A_step_naming_a_connector_stops_at_its_licence_check_with_the_configured_key()

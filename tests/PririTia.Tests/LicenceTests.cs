@@ -48,9 +48,9 @@ namespace PririTia.Tests
             Assert.Equal((key, token), (aeCore.AeXYYQ, aeCore.Ae6kwXx));
             Assert.False(core.Ae3xzKq("aeConnectorTest"));
 
-            // A refusal comes back with its status; a cancelled check sends nothing.
+            // A refusal with its status is no answer (the callers take any non-empty one); a cancelled check sends nothing.
             answer = (HttpStatusCode.Forbidden, "denied");
-            Assert.Equal("!403 denied", await core.Ae5wgQ("prod-test", "2", "client-1", null, null, true, new CancellationTokenSource()));
+            Assert.Null(await core.Ae5wgQ("prod-test", "2", "client-1", null, null, true, new CancellationTokenSource()));
             CancellationTokenSource cancelled = new CancellationTokenSource();
             cancelled.Cancel();
             Assert.Null(await core.Ae5wgQ("prod-test", "2", "client-1", null, null, true, cancelled));
