@@ -174,7 +174,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 	/// Dispatches a toolbar tag. The stop tag is handled even while Ae5vj1jK.Aexgq6y is set, and
 	/// every other tag is ignored while it is set. Exceptions from any action are swallowed.
 	/// </summary>
-	private async Task AeQ65a(object tag)
+	internal async Task AeQ65a(object tag)
 	{
 		string text = tag as string;
 		if (text.Equals(raldaDex.g[111]))

@@ -5,7 +5,8 @@ namespace PririTia
     /// <summary>
     /// The task pane control of the main version's pane (Ae4kwVq.AeqkY0v creates it and hands it
     /// to CustomTaskPaneFactory, as the other versions do with Aexxxj/AeXXJv). Content is the pane
-    /// it shows; its step list (AeQZVz) is listed in the control.
+    /// it shows; its step list (AeQZVz) is listed in the control, under a toolbar whose buttons
+    /// hand their tags to the pane's toolbar dispatcher (AeQ65a).
     /// </summary>
     [ComVisible(true)]
     public class Aex5k6yZ : System.Windows.Forms.UserControl
@@ -34,6 +35,14 @@ namespace PririTia
                 }
             };
             Controls.Add(steps);
+            // The pane's toolbar: a button for each tag its dispatcher (AeQ65a) knows, Stop first.
+            var toolbar = new System.Windows.Forms.ToolStrip { Dock = System.Windows.Forms.DockStyle.Top };
+            foreach (int entry in new[] { 111, 120, 122, 124, 126, 128, 130, 132, 134, 136, 138, 140, 142 })
+            {
+                string tag = raldaDex.g[entry];
+                toolbar.Items.Add(new System.Windows.Forms.ToolStripButton(tag, null, async (sender, e) => await ae.AeQ65a(tag)) { Tag = tag });
+            }
+            Controls.Add(toolbar);
         }
     }
 }
