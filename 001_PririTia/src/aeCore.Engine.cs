@@ -464,7 +464,7 @@ namespace PririTia
 
         /// <summary>
         /// Runs a stored macro of the active workbook through its pane (Ae4kwVq.LoadAndRunAsync), or
-        /// with "RefreshAll" every stored query (Ae4kwVq.Aeb0gj) and then every stored macro. The
+        /// with "RefreshAll" every stored query (Ae4kwVq.Aeb0gj) and then every stored macro (Ae1yg5k). The
         /// workbook's macros and queries are loaded first when the pane holds none. ignoreErrors
         /// goes on past a failing query or macro. Returns null on success, else the messages, one a
         /// line. Without a pane for the active workbook it throws, which udfRunMacro reports.
@@ -496,23 +496,8 @@ namespace PririTia
             {
                 return errors;
             }
-            foreach (string name in pane.Ae7jb3gq.Aeqqyw())
-            {
-                if (cts.IsCancellationRequested)
-                {
-                    break;
-                }
-                string result = await pane.LoadAndRunAsync(name, cts);
-                if (!string.IsNullOrEmpty(result))
-                {
-                    errors = string.IsNullOrEmpty(errors) ? "!" + name + ": " + result : errors + Environment.NewLine + "!" + name + ": " + result;
-                    if (!ignoreErrors)
-                    {
-                        break;
-                    }
-                }
-            }
-            return errors;
+            string macroErrors = await pane.Ae1yg5k(ignoreErrors, cts);
+            return string.IsNullOrEmpty(errors) ? macroErrors : string.IsNullOrEmpty(macroErrors) ? errors : errors + Environment.NewLine + macroErrors;
         }
 
         #endregion

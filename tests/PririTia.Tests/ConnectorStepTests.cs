@@ -1,7 +1,4 @@
-using System.Collections;
 using System.Net;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using ExcelDna.Integration;
 using Microsoft.Office.Interop.Excel;
 using Xunit;
@@ -57,14 +54,7 @@ namespace PririTia.Tests
             using FakeWeb licences = new FakeWeb((request, body) => (HttpStatusCode.Forbidden, "refused"));
             try
             {
-                Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
-                foreach (FieldInfo field in typeof(Ae4kwVq).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                {
-                    Type type;
-                    try { type = field.FieldType; } catch (FileNotFoundException) { continue; } // the brush
-                    if (typeof(IEnumerable).IsAssignableFrom(type) && type != typeof(string) && !type.IsInterface)
-                        field.SetValue(pane, Activator.CreateInstance(type));
-                }
+                Ae4kwVq pane = ScriptTests.BarePane();
                 pane.Ae5vj1jK = (aeCore)host.AddIns.Single();
                 List<string> answers = new();
                 foreach (string name in names)

@@ -1,6 +1,4 @@
-using System.Collections;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using ExcelDna.Integration;
 using Microsoft.Office.Interop.Excel;
 using Xunit;
@@ -47,14 +45,7 @@ namespace PririTia.Tests
         private static async Task<Ae4kwVq> PaneOnStep(string command)
         {
             Assert.NotNull(Host);
-            Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
-            foreach (FieldInfo field in typeof(Ae4kwVq).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                Type type;
-                try { type = field.FieldType; } catch (FileNotFoundException) { continue; } // the brush
-                if (typeof(IEnumerable).IsAssignableFrom(type) && type != typeof(string) && !type.IsInterface)
-                    field.SetValue(pane, Activator.CreateInstance(type));
-            }
+            Ae4kwVq pane = ScriptTests.BarePane();
             foreach (string list in new[] { "AeqkWb", "AeQK7wY" })
                 typeof(Ae4kwVq).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, new List<string> { "twrite" });
             pane.Ae5vj1jK = (aeCore)Host.AddIns.Single();

@@ -1,6 +1,3 @@
-using System.Collections;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using ExcelDna.Integration;
 using Microsoft.Office.Interop.Excel;
 using Xunit;
@@ -44,14 +41,7 @@ namespace PririTia.Tests
         private static Ae4kwVq Pane(Workbook workbook)
         {
             aeCore core = (aeCore)Host.AddIns.Single();
-            Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
-            foreach (FieldInfo field in typeof(Ae4kwVq).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                Type type;
-                try { type = field.FieldType; } catch (FileNotFoundException) { continue; } // the brush
-                if (typeof(IEnumerable).IsAssignableFrom(type) && type != typeof(string) && !type.IsInterface)
-                    field.SetValue(pane, Activator.CreateInstance(type));
-            }
+            Ae4kwVq pane = ScriptTests.BarePane();
             (pane.Ae5vj1jK, pane.AejjGV, pane.AeY5x7v) = (core, true, -1);
             pane.Ae7jb3gq = new Aek0qx7q(pane, workbook);
             pane.AeJjWv = pane.Ae7jb3gq.Aevg2zz;

@@ -44,10 +44,9 @@ namespace PririTia.Tests
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
         }
 
-        /// <summary>A pane on the workbook as its constructor makes it, less the WPF brush; both modes know the given commands.</summary>
-        private static Ae4kwVq Pane(Workbook workbook, aeCore core, params string[] commands)
+        /// <summary>A pane with the collections its initializers make, less the WPF brush (its field type cannot load here).</summary>
+        internal static Ae4kwVq BarePane()
         {
-            Assert.NotNull(Host);
             Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
             foreach (FieldInfo field in typeof(Ae4kwVq).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
@@ -56,6 +55,14 @@ namespace PririTia.Tests
                 if (typeof(IEnumerable).IsAssignableFrom(type) && type != typeof(string) && !type.IsInterface)
                     field.SetValue(pane, Activator.CreateInstance(type));
             }
+            return pane;
+        }
+
+        /// <summary>A pane on the workbook as its constructor makes it, less the WPF brush; both modes know the given commands.</summary>
+        private static Ae4kwVq Pane(Workbook workbook, aeCore core, params string[] commands)
+        {
+            Assert.NotNull(Host);
+            Ae4kwVq pane = ScriptTests.BarePane();
             foreach (string list in new[] { "AeqkWb", "AeQK7wY" }) // the macro mode's and the query mode's commands
                 typeof(Ae4kwVq).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
             pane.Ae5vj1jK = core;
