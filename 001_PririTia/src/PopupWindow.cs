@@ -131,9 +131,9 @@ namespace PririTia
         /// Resolves a value the user typed the way the pane resolves a step's values: a cell
         /// reference gives the cell's text and […] tokens are filled.
         /// </summary>
-        internal async Task<string> AeVWX(string value, CancellationTokenSource cts)
+        internal async Task<string> AeVWX(string id, CancellationTokenSource cts)
         {
-            return await Ae0xkV4z.AevWk(value, cts);
+            return await Ae0xkV4z.AevWk(id, cts);
         }
 
         /// <summary>AeVWX for callers that hold only the token of their source (the GA4 report page).</summary>
@@ -144,10 +144,10 @@ namespace PririTia
 
         /// <summary>
         /// Lets the user pick a range in Excel (InputBox type 8) and returns its top-left cell as
-        /// "Sheet!B2", with "[Book]" in front when includeWorkbook is set. The window moves off the
+        /// "Sheet!B2", with "[Book]" in front when bypassActiveTab is set. The window moves off the
         /// screen meanwhile so the sheet can be clicked. Cancel or an error gives null.
         /// </summary>
-        internal async Task<string> Ae3qW3xQ(bool includeWorkbook, CancellationTokenSource cts)
+        internal async Task<string> Ae3qW3xQ(bool bypassActiveTab, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {
@@ -175,7 +175,7 @@ namespace PririTia
                     }
                     Microsoft.Office.Interop.Excel._Worksheet sheet = selection.Worksheet;
                     address = sheet.Name + "!" + address;
-                    if (includeWorkbook)
+                    if (bypassActiveTab)
                     {
                         Microsoft.Office.Interop.Excel._Workbook workbook = (Microsoft.Office.Interop.Excel._Workbook)sheet.Parent;
                         address = "[" + workbook.Name + "]" + address;

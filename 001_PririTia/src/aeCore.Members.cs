@@ -707,8 +707,8 @@ namespace PririTia
             => SendRequestAsync(httpMethod, url, accessToken, headers, contentType, postContent, useGzip, timeoutSeconds, cts);
 
         /// <summary>HTTP request returning the body or an error text, logged to a debug file (SendRequestAsync).</summary>
-        internal static Task<string> Ae8kBjz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)
-            => SendRequestAsync(httpMethod, url, accessToken, headers, contentType, postContent, useGzip, timeoutSeconds, debugFileName, cts);
+        internal static Task<string> Ae8kBjz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool allowErrors, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)
+            => SendRequestAsync(httpMethod, url, accessToken, headers, contentType, postContent, allowErrors, timeoutSeconds, debugFileName, cts);
 
         /// <summary>HTTP request returning status, body and error (SendRequestResultAsync).</summary>
         internal static Task<AeXQWK> AeXv4gz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)

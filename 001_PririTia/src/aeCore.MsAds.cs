@@ -144,11 +144,15 @@ namespace PririTia
 
         internal static ActivityLog usage => Logger;
 
+        internal static ActivityLog Log => Logger;
+
         internal sealed class ActivityLog
         {
             internal void Log(string message) => Ae5vj1jK.AeJ3y3jJ(message);
 
             internal void EventLog(string message) => Ae5vj1jK.AeJ3y3jJ(message);
+
+            internal void WriteError(string message) => Ae5vj1jK.AeJ3y3jJ(message);
         }
 
         #endregion

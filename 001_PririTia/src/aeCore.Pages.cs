@@ -36,7 +36,6 @@ namespace PririTia
         internal static aeCore userCT => Ae5vj1jK;
         internal static aeCore status => Ae5vj1jK;
         internal static aeCore jc => Ae5vj1jK;
-        internal static aeCore AeSession => Ae5vj1jK;
         internal static aeCore AEVals => Ae5vj1jK;
         internal static aeCore access => Ae5vj1jK;
 
@@ -44,14 +43,12 @@ namespace PririTia
         internal CancellationTokenSource cts => Ae0kz1w1b;
         internal CancellationTokenSource cancelSource => Ae0kz1w1b;
         internal CancellationTokenSource cs => Ae0kz1w1b;
-        internal CancellationTokenSource aeCts => Ae0kz1w1b;
         internal CancellationTokenSource taskSource => Ae0kz1w1b;
 
         /// <summary>The status line (AeJ3y3jJ) under the pages' names.</summary>
         internal void ThrowCancel(string message) => AeJ3y3jJ(message);
         internal void SetMessage(string message) => AeJ3y3jJ(message);
         internal void WriteException(string message) => AeJ3y3jJ(message);
-        internal void Log(string message) => AeJ3y3jJ(message);
         internal void ShowMessage(string message) => AeJ3y3jJ(message);
         internal void WarningMessage(string message) => AeJ3y3jJ(message);
         internal void ReportInfo(string message) => AeJ3y3jJ(message);
@@ -64,6 +61,14 @@ namespace PririTia
         internal static string NewLine => AeKYKV;
         internal static string AeNewLine => AeKYKV;
         internal static string MsgBox => AeKYKV;
+
+        /// <summary>The instance's cancellation and status line under the names the formula page gives its session.</summary>
+        internal static class AeSession
+        {
+            internal static CancellationTokenSource aeCts => Ae5vj1jK.Ae0kz1w1b;
+
+            internal static void Log(string message) => Ae5vj1jK.AeJ3y3jJ(message);
+        }
 
         /// <summary>The message the other pages take from g[6304].</summary>
         internal static string AeOriginalMessage => g[6304];

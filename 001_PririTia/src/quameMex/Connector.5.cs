@@ -58,7 +58,7 @@ namespace PririTia.quameMex
                 }
                 catch (Exception ex)
                 {
-                    raldaDex.Ae5vj1jK.Log("Error opening to function wizard form: " + ex.Message);
+                    raldaDex.Log.WriteError("Error opening to function wizard form: " + ex.Message);
                 }
 
                 result = currentLocation;
@@ -76,7 +76,7 @@ namespace PririTia.quameMex
                 }
                 catch (Exception ex)
                 {
-                    raldaDex.Ae5vj1jK.Log("Error opening to function wizard form: " + ex.Message);
+                    raldaDex.Log.WriteError("Error opening to function wizard form: " + ex.Message);
                 }
 
                 result = currentLocation;
@@ -94,7 +94,7 @@ namespace PririTia.quameMex
                 }
                 catch (Exception ex)
                 {
-                    raldaDex.Ae5vj1jK.Log("Error opening to function wizard form: " + ex.Message);
+                    raldaDex.Log.WriteError("Error opening to function wizard form: " + ex.Message);
                 }
 
                 result = currentLocation;
@@ -112,7 +112,7 @@ namespace PririTia.quameMex
                 }
                 catch (Exception ex)
                 {
-                    raldaDex.Ae5vj1jK.Log("Error opening to function wizard form: " + ex.Message);
+                    raldaDex.Log.WriteError("Error opening to function wizard form: " + ex.Message);
                 }
 
                 result = currentLocation;

@@ -1,3 +1,7 @@
+using PririTia.norvaLio;
+using PririTia.ExcelDna.Integration;
+using Facebook;
+using Facebook.JsonSerialization;
 using Microsoft.Office.Interop.Excel;
 using Newtonsoft.Json.Linq;
 using System;
@@ -12,10 +16,11 @@ using System.Windows.Forms;
 
 namespace PririTia.zenvoLor
 {
-    internal partial class Connector
+    internal class Connector
     {
         private bool isInlineScript;
         private Ae1k6qjw[] featureSet;
+        internal static Connector Instance;
         internal CancellationTokenSource CancellationSource;
 
         /// <summary>
