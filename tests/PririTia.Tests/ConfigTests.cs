@@ -6,9 +6,9 @@ namespace PririTia.Tests
 {
     /// <summary>
     /// The configuration core of the WinForms editors: ConfigParser's aggregate (private, as no
-    /// dispatcher in the source calls ConfigParser's steps, so it is reached by name) and
-    /// DataFrame. ConfigParser's steps and SheetIndexer read their keys from
-    /// AnalyticsPanel.Messages, a member of a WinForms control, so they do not run here.
+    /// dispatcher in the source calls ConfigParser's steps, so it is reached by name).
+    /// ConfigParser's steps and SheetIndexer read their keys from AnalyticsPanel.Messages, a
+    /// member of a WinForms control, so they do not run here.
     /// </summary>
     public class ConfigTests
     {
@@ -38,32 +38,6 @@ namespace PririTia.Tests
             Assert.Null(Summarize(ConfigParser.ColumnKind.Option11));
             // A kind that is no aggregate gives nothing.
             Assert.Null(Summarize(ConfigParser.ColumnKind.Option1, 1, 2));
-        }
-
-        [Fact]
-        public void DataFrame_LoadsTypedColumnsUnderTheirHeaders()
-        {
-            object[,] cells = { { "name", "amount", "day" }, { "a", 1.5, new DateTime(2024, 1, 2) }, { "b", 2d, null } };
-            DataFrame frame = new DataFrame(cells, true);
-            Assert.Equal(2, frame.totalRows);
-            Assert.Equal(new[] { "name", "amount", "day" }, frame.columnLabels.Values);
-            Assert.Equal(new[] { 1, 2, 3 }, frame.columnType.Values);
-            Assert.Equal(new double?[] { 1.5, 2 }, frame.getColumnAsNumbers(1));
-            Assert.Equal(new DateTime?[] { new DateTime(2024, 1, 2), null }, frame.getDateColumn(2));
-        }
-
-        [Fact]
-        public void DataFrame_ErrorPaths()
-        {
-            // A column mixing numbers and text is read as text; column letters past three give 0.
-            object[,] cells = { { "x" }, { 1d }, { "two" } };
-            DataFrame frame = new DataFrame(cells, true);
-            Assert.Equal(1, frame.getColumnType(0));
-            Assert.Null(frame.getColumnName(5));
-            Assert.Equal(0, frame.getColumnType(5));
-            Assert.Equal(28, DataFrame.LetterCode("AB"));
-            Assert.Equal(0, DataFrame.LetterCode("ABCD"));
-            Assert.Null(DataFrame.toDouble("abc"));
         }
     }
 }

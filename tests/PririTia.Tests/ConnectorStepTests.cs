@@ -73,8 +73,7 @@ namespace PririTia.Tests
 
         /// <summary>
         /// A step naming each connector with a run entry stops at that connector's licence check, asked with the key
-        /// the configuration gives it, which the licence server refuses: before, the connector was not installed and
-        /// Initialize dropped its key, and a refusal (any answer but an empty one, the prefix g[247] being hidden) passed.
+        /// the configuration gives it, which the licence server refuses.
         /// </summary>
         [Fact]
         public async Task A_step_naming_a_connector_stops_at_its_licence_check_with_the_configured_key()

@@ -76,7 +76,7 @@ namespace PririTia.Tests
         private static object[] Cells(Workbook workbook, string sheet, string range) =>
             ((object[,])workbook.Worksheets.Cast<Worksheet>().Single(s => s.Name == sheet).Range[range].Value2).Cast<object>().ToArray();
 
-        /// <summary>Issue 22.1: the rewrite (AebwV → AeQ9bg3y → Aew1w6y) leaves no column of the old sheet behind.</summary>
+        /// <summary>The rewrite (AebwV → AeQ9bg3y → Aew1w6y) leaves no column of the old sheet behind.</summary>
         [Fact]
         public async Task Macros_sheet_rewrite_drops_the_hidden_column_and_leaves_nothing_stale()
         {
@@ -92,7 +92,7 @@ namespace PririTia.Tests
             Assert.False(await model.AegZy(Cts));
         }
 
-        /// <summary>Issue 22.2: the first query saved (AeqzxQ) makes a queries sheet the loader (AeWZk) takes.</summary>
+        /// <summary>The first query saved (AeqzxQ) makes a queries sheet the loader (AeWZk) takes.</summary>
         [Fact]
         public async Task First_query_saved_keeps_its_function_and_connector_call_and_loads_back()
         {
@@ -109,7 +109,7 @@ namespace PririTia.Tests
             Assert.Equal(query.Function, model.Aeq0g0jQ["Data!B2"].Function);
         }
 
-        /// <summary>Issue 22.3: the write step's 3rd option leaves the header out, its 9th transposes (a new sheet is made).</summary>
+        /// <summary>The write step's 3rd option leaves the header out, its 9th transposes (a new sheet is made).</summary>
         [Fact]
         public async Task Write_step_leaves_the_header_out_or_writes_each_column_as_a_row_of_a_new_sheet()
         {
@@ -123,7 +123,7 @@ namespace PririTia.Tests
             Assert.Equal(new object[] { "Region", "North", "South", "Sales", 10.0, 5.0 }, Cells(workbook, "Across", "A1:C2"));
         }
 
-        /// <summary>Issue 22.4: the conversions read the convert editor's keyed tokens.</summary>
+        /// <summary>The conversions read the convert editor's keyed tokens.</summary>
         [Fact]
         public void Conversions_read_the_convert_editors_text_culture_and_format_tokens()
         {
@@ -138,7 +138,7 @@ namespace PririTia.Tests
             Assert.Equal(new double?[] { 12.5, null }, table.AeJQ2ww(2));
         }
 
-        /// <summary>Issue 22.5: a sheet the workbook does not have reads as null, which the callers report.</summary>
+        /// <summary>A sheet the workbook does not have reads as null, which the callers report.</summary>
         [Fact]
         public async Task Reading_a_missing_sheet_gives_null_and_an_existing_one_its_table()
         {
@@ -153,7 +153,7 @@ namespace PririTia.Tests
         }
 
         /// <summary>
-        /// Issue 22.6: the new-worksheet report (Ae4q6k7jw) writes the table over a cleared sheet, under the sheet's own
+        /// The new-worksheet report (Ae4q6k7jw) writes the table over a cleared sheet, under the sheet's own
         /// case; the g[540] step (Ae6jV2v1k) refuses a key specification without a second command and stops at the
         /// model's missing call otherwise.
         /// </summary>

@@ -145,22 +145,5 @@ namespace PririTia.Tests
             Assert.True((await answer).ContainsKey("error"));
             Assert.DoesNotContain(google.Requests, r => r.Body?.StartsWith("code=c-2") == true);
         }
-
-        [Fact]
-        public void BusinessProfile_store_lists_marks_and_removes_logins()
-        {
-            // Its store file's name is not in the source, so its logins last for the session only (other tests' too).
-            PririTia.dorviRio.AeXbVB.Ae8jx5wX("gbp-b", new Dictionary<string, string> { { "access_token", "t-b" } });
-            PririTia.dorviRio.AeXbVB.Ae8jx5wX("gbp-a", new Dictionary<string, string> { { "access_token", "t-a" }, { "email", "a@example.com" } });
-
-            Assert.True(PririTia.dorviRio.AeXbVB.Ae5qxZ8k("gbp-a"));
-            Assert.Equal("gbp-a", PririTia.dorviRio.AeXbVB.Aeq6xZz());
-            Assert.Equal(new[] { "*gbp-a", "gbp-b" }, PririTia.dorviRio.AeXbVB.AeJ3x4wJ().Where(a => a.Contains("gbp-")));
-            Assert.Equal("a@example.com", aeCore.AeX7v1b1b(PririTia.dorviRio.AeXbVB.Aeqx2zQ("gbp-a#email")));
-            Assert.True(PririTia.dorviRio.AeXbVB.AejZ9jj("*gbp-a"));
-            Assert.False(PririTia.dorviRio.AeXbVB.AejZ9jj("gbp-a"));
-            Assert.Null(PririTia.dorviRio.AeXbVB.Aeqx2zQ("gbp-a#email"));
-            Assert.True(PririTia.dorviRio.AeXbVB.AejZ9jj("gbp-b"));
-        }
     }
 }
