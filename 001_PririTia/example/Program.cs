@@ -1,4 +1,4 @@
-// Does Excel's part for the add-in and no more (shared/DESIGN.md, "The add-in's start"): opens the workbook given on the
+// Does Excel's part for the add-in and no more: opens the workbook given on the
 // command line in the Excel stand-in, loads PririTia.dll through the Excel-DNA stand-in's host (which calls AutoOpen),
 // calls the worksheet function PririTia.RunMacro with the macro name given (or RefreshAll) as a cell formula would,
 // removes the add-in (AutoClose), saves the workbook and prints the sheets that changed and what RunMacro returned.

@@ -22,7 +22,7 @@ namespace PririTia
         /// <summary>
         /// Builds the command batch for a function name. A cancelled request gets back the list it
         /// was given, which may be null. Any exception is swallowed and gives an empty list.
-        /// (The second AejW7v9j of the source, duplicates.md C7: raldaDex.paneWin.cs declares the
+        /// (The second AejW7v9j of the source: raldaDex.paneWin.cs declares the
         /// other with the same parameters, so this one is named Ae7vK2wq; the editor step Ae2nmecK
         /// and Aej4g3g9v call it.)
         /// </summary>

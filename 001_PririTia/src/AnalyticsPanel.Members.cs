@@ -7,7 +7,7 @@ namespace PririTia
     {
         /// <summary>
         /// The captions and messages of the WinForms editors. ExportWorkbook fills it from the
-        /// companion workbook, which is not in the source (shared/DESIGN.md): until then it holds
+        /// companion workbook, which is not in the source: until then it holds
         /// as many entries as the highest index read (1921), every entry empty.
         /// </summary>
         internal static List<string> Messages = Enumerable.Repeat(string.Empty, 1922).ToList();

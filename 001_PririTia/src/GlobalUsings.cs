@@ -1,2 +1,2 @@
-// raldaDex is the add-in class aeCore under its other name (shared/DESIGN.md, "raldaDex is aeCore").
+// raldaDex is the add-in class aeCore under its other name.
 global using raldaDex = PririTia.aeCore;

@@ -95,7 +95,7 @@ namespace PririTia
 
         // The connector reads these table entries under names of their own; each is the entry its
         // twin line in the Google Ads connector (brabeBex/Connector.cs) reads, and like every entry
-        // it is empty here (DESIGN.md, "Hidden strings and resources").
+        // it is empty here (its text is not in the source).
 
         /// <summary>The prefix taken off a connector's namespace to give its name.</summary>
         internal static string _AE => g[367];

@@ -3,7 +3,7 @@ namespace PririTia
     /// <summary>
     /// Members of the add-in class that the WinForms editors, ConfigParser and SheetIndexer reach
     /// under their own names. Strings whose text is not in the source are declared like the hidden
-    /// tables (shared/DESIGN.md): empty.
+    /// tables: empty.
     /// </summary>
     public partial class aeCore
     {

@@ -530,8 +530,8 @@ namespace PririTia
 
         #region values not in the source
 
-        // The add-in's own names and texts below are hidden like the string tables (shared/DESIGN.md, "Hidden strings
-        // and resources"): their text is not in the source, so each is empty and nothing decodes them.
+        // The add-in's own names and texts below are hidden like the string tables: their text is not in the source,
+        // so each is empty and nothing decodes them.
 
         /// <summary>Name of the configuration file and of its folder under the common and documents folders (Initialize).</summary>
         internal static string AeXz5vY = string.Empty;

@@ -1,5 +1,5 @@
-// The add-in's hidden string tables (shared/DESIGN.md, "Hidden strings and resources"). Their text is not in the
-// source: the tables are declared so the code compiles, every entry empty, and nothing decodes them.
+// The add-in's hidden string tables. Their text is not in the source: the tables are declared so the code compiles,
+// every entry empty, and nothing decodes them.
 namespace PririTia
 {
     public partial class aeCore

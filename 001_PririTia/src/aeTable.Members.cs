@@ -640,7 +640,7 @@ namespace PririTia
         /// <summary>
         /// The resource strings the table's compare step reads as Strings.Tables.* and
         /// Strings.AnalyticsOperation.* (aeTableArray.cs). Their text is hidden like aeCore.g's and
-        /// is not in the source (shared/DESIGN.md, "Hidden strings"): every entry is empty.
+        /// is not in the source: every entry is empty.
         /// </summary>
         internal static class Strings
         {

@@ -1,4 +1,4 @@
-// The hidden member names (shared/DESIGN.md, "Hidden strings and resources"): the names are not in the source and
+// The hidden member names: the names are not in the source and
 // nothing decodes them; every lookup gives an empty name.
 namespace PririTia.Runtime2
 {
