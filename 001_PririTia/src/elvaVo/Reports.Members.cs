@@ -77,15 +77,14 @@ namespace PririTia.elvaVo
 
         #region selections
 
-        /// <summary>Output sheet (g[4872]) and the reference / account of the report.</summary>
+        /// <summary>The step's notes (g[4872]), the login account's typed value or cell reference, its key and list entry.</summary>
         private string Aexkq2j;
         private string Ae7xQYK;
         private string Ae5k6wX0q;
         private string AeQV7vv;
-        /// <summary>Ad account chosen in the list, its reference, and the campaign (group) filters.</summary>
+        /// <summary>Ad account: the key the filter lists are read for, the resolved and chosen values, its typed value or cell reference (AeJg3xj).</summary>
         private string Ae5q5kQG;
         private string Aexk5xG;
-        private string AeXJx4k;
         private string Aeqb4z0k = string.Empty;
         private string AeQ9vX;
         private string Ae0qv3k;
@@ -126,6 +125,9 @@ namespace PririTia.elvaVo
         private ObservableCollection<Item> AeKGJ = new ObservableCollection<Item>();
         private ObservableCollection<Item> AeGzJ = new ObservableCollection<Item>();
         private ObservableCollection<Item> AeQx3q1y = new ObservableCollection<Item>();
+
+        /// <summary>The sort column list: the chosen dimensions and metrics (AeQVZ8v).</summary>
+        private ObservableCollection<Item> Ae6yY5y = new ObservableCollection<Item>();
 
         /// <summary>The list boxes and the drop-down of the markup (@ref).</summary>
         private SfListBox<string[], Item> Ae0yXq;
@@ -220,15 +222,20 @@ namespace PririTia.elvaVo
         private async Task<string> Ae5qGxG(string value, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(value)) return value;
-            AeXJx4k = value;
+            AeJg3xj = value;
             return await Ae6v8vW0z.AeVWX(value, cts);
         }
 
-        /// <summary>A chosen or typed account: '*' is the default one, else the value is resolved; its ad accounts load.</summary>
+        /// <summary>
+        /// A chosen or typed account: '*' is the default one, else the value is resolved; its ad
+        /// accounts load. An entry of the store's list stays the list's choice (and the typed value
+        /// is cleared); any other value (a typed name or a cell reference) leaves the list unchosen.
+        /// </summary>
         private async Task Aejq1jg(string value, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(value)) return;
-            AeQV7vv = null;
+            AeQV7vv = Ae4jG9jB.Contains(value) ? value : null;
+            if (AeQV7vv != null) Ae7xQYK = null;
             if (value.StartsWith('*'))
             {
                 Ae5k6wX0q = OAuthTokenManager.GetDefaultUser();
@@ -251,27 +258,60 @@ namespace PririTia.elvaVo
             return !string.IsNullOrEmpty(response) && response.Contains('!') ? response : null;
         }
 
-        /// <summary>Chosen metrics: the list box's items, else the kept list.</summary>
+        /// <summary>
+        /// Chosen dimensions: the list box's items, else the kept list (AddSelectedItem checks a new
+        /// field against them and copies them back into AeGzJ).
+        /// </summary>
         private async Task<List<Item>> Aejjj()
-        {
-            if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
-            List<Item> items = AeQx3q1y.ToList();
-            if (AeQZw4q != null)
-            {
-                IEnumerable<Item> list = AeQZw4q.GetDataList();
-                items = list != null ? list.ToList() : new List<Item>();
-            }
-            return items;
-        }
-
-        /// <summary>Chosen dimensions: the list box's items, else the kept list.</summary>
-        private async Task<List<Item>> AeQVZ8v()
         {
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
             List<Item> items = AeGzJ.ToList();
             if (Ae0yXq != null)
             {
                 IEnumerable<Item> list = Ae0yXq.GetDataList();
+                items = list != null ? list.ToList() : new List<Item>();
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The chosen fields changed: the sort column list (Ae6yY5y) is rebuilt from the chosen
+        /// dimensions, then the chosen metrics, as the sibling report pages rebuild theirs.
+        /// </summary>
+        private async Task AeQVZ8v()
+        {
+            List<Item> dimensions = await Aejjj();
+            List<Item> metrics = await AeK5xV();
+            Ae6yY5y.Clear();
+            foreach (Item item in dimensions)
+                Ae6yY5y.Add(item);
+            foreach (Item item in metrics)
+                Ae6yY5y.Add(item);
+        }
+
+        /// <summary>
+        /// A metric picked in the metrics list joins the chosen metrics unless one with the same key
+        /// is there; the sort column list follows (as AddSelectedItem does for a dimension).
+        /// </summary>
+        private async Task OnMetricSelected(SelectEventArgs<Item> args)
+        {
+            if (args?.ItemData == null) return;
+            List<Item> chosen = await AeK5xV();
+            if (!chosen.Any(item => item.Key == args.ItemData.Key))
+            {
+                AeQx3q1y.Add(args.ItemData);
+            }
+            await AeQVZ8v();
+        }
+
+        /// <summary>Chosen metrics: the list box's items, else the kept list.</summary>
+        private async Task<List<Item>> AeK5xV()
+        {
+            if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+            List<Item> items = AeQx3q1y.ToList();
+            if (AeQZw4q != null)
+            {
+                IEnumerable<Item> list = AeQZw4q.GetDataList();
                 items = list != null ? list.ToList() : new List<Item>();
             }
             return items;
@@ -314,6 +354,7 @@ namespace PririTia.elvaVo
                 await AekY7x(cts);
                 await Ae8qB(cts);
             }
+            await AeQVZ8v();
         }
 
         #endregion
@@ -368,11 +409,11 @@ namespace PririTia.elvaVo
         private string AccountId => Aexkq2j;
         private string CampaignGroupId => Ae7xQYK;
         private string CampaignGroupIds => Ae5k6wX0q;
-        private string CampaignId => AeXJx4k;
+        private string CampaignId => AeJg3xj;
         private string CampaignIds => Aeqb4z0k;
         private ObservableCollection<Item> DataSource => AeGzJ;
         private SfListBox<string[], Item> DataSourceBox => Ae0yXq;
-        private Task<List<Item>> GetMetricDataSource() => Aejjj();
+        private Task<List<Item>> GetMetricDataSource() => AeK5xV();
 
         private int DateRangeMode => AeqBYz;
         private string SelectedDateRange => Ae3kGQ;
@@ -390,7 +431,10 @@ namespace PririTia.elvaVo
         private string EndDateDaysAgo => Aev6bg;
         private string EndDateExpression => Ae0qGW4y;
 
-        /// <summary>Output locations of the account, campaign and creative ids, and of the report.</summary>
+        /// <summary>
+        /// The filters of the report (the chosen campaign group, campaign and creative ids, empty
+        /// for none), the sort column and its direction (g[906] ascending, g[907] descending).
+        /// </summary>
         private string DefaultLoc = string.Empty;
         private string AccountLoc = string.Empty;
         private string CampaignIdLoc = string.Empty;
@@ -398,9 +442,19 @@ namespace PririTia.elvaVo
         private string OutputLoc;
         private string SelectedTypeLoc;
 
-        private string SelectedDimension { get => AeQ9vX; set => AeQ9vX = value; }
+        /// <summary>The ad account picked in its list (OnSelected): the key its filter lists are read for.</summary>
+        private string SelectedDimension { get => Ae5q5kQG; set => Ae5q5kQG = value; }
 
-        private Task GetAccountRows(CancellationTokenSource cts) => Aebk(cts);
+        /// <summary>The filter lists of the chosen ad account: its campaign groups, campaigns and creatives.</summary>
+        private async Task GetAccountRows(CancellationTokenSource cts)
+        {
+            await AekY7x(cts);
+            await Ae8qB(cts);
+            await Aebk(cts);
+        }
+
+        /// <summary>The preset ranges the line builder knows (Validate), offered by the preset list.</summary>
+        private List<string> DatePresets => new List<string> { raldaDex.g[423], raldaDex.g[424], raldaDex.g[2211], raldaDex.g[4879], raldaDex.g[4880], raldaDex.g[2217], raldaDex.g[427], raldaDex.g[5677], raldaDex.g[5679], raldaDex.g[5680], raldaDex.g[6111] };
 
         #endregion
     }
