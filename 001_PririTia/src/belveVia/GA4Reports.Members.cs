@@ -220,6 +220,9 @@ namespace PririTia.belveVia
                 Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
                 Aek1kXb = Ae6v8vW0z.Aek1kXb;
             }
+            // The saved accounts the view offers and the settings loader matches the step's
+            // account against, as the template's first render loads them.
+            AeJZvz();
         }
 
         /// <summary>
@@ -355,6 +358,41 @@ namespace PririTia.belveVia
             {
                 if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
             }
+        }
+
+        /// <summary>
+        /// The sign-in panel's buttons (the twin of the Ads page's CancelAsync): g[4868] stops the
+        /// sign-in that runs; g[4869] goes on with the reference name entered, releasing the
+        /// sign-in's wait (Aeqv4v1x). An empty name never releases it.
+        /// </summary>
+        private async Task CancelAsync(object tag)
+        {
+            Ae1j1bbW = description;
+            if (tag.Equals(raldaDex.g[4868]))
+            {
+                if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+                    Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                else
+                    Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+                if (AekzWv != null && !AekzWv.IsCancellationRequested)
+                    AekzWv.Cancel();
+            }
+            if (IsBusy)
+                return;
+            if (tag.Equals(raldaDex.g[4869]) && !string.IsNullOrEmpty(Ae1kz9z))
+            {
+                if (Ae3qzG2y.ContainsKey(raldaDex.g[580]))
+                    Ae3qzG2y[raldaDex.g[580]] = Ae1kz9z;
+                else
+                    Ae3qzG2y.Add(raldaDex.g[580], Ae1kz9z);
+                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0)
+                    Aew2k9v.Release();
+                AeQKqY = false;
+            }
+            if (!raldaDex.Ae8xbQZ)
+                await raldaDex.Ae6k6q7zK;
+            IsBusy = false;
+            StateHasChanged();
         }
 
         /// <summary>
