@@ -565,9 +565,17 @@ namespace PririTia.belveVia
         /// <summary>
         /// Loads the step's saved settings into the page (OnInitializedAsync of
         /// GA4Reports.5.razor.cs, which takes the token): run when the page's lists are filled and
-        /// after a field or filter change.
+        /// after a field or filter change. The loader takes the step's lines and empties them when
+        /// done, and it sets the account, property, dimensions and metrics from them, so it runs
+        /// while there are lines to take: a field or filter change after that keeps the choices
+        /// made on the page.
         /// </summary>
-        private Task AeJKy8b(CancellationTokenSource cts) => OnInitializedAsync(cts.Token);
+        private Task AeJKy8b(CancellationTokenSource cts)
+        {
+            if (Ae8kg5g5y == null || Ae8kg5g5y.Count == 0)
+                return Task.CompletedTask;
+            return OnInitializedAsync(cts.Token);
+        }
 
         /// <summary>
         /// The chosen dimensions, then the chosen metrics, as the combined list (Ae6yY5y) the sort
