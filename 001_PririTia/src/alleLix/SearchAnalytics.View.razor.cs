@@ -107,6 +107,8 @@ namespace PririTia.alleLix
                 builder.AddMarkupContent(55, "<div style=\"align-self:center;\">Account</div>");
                 builder.OpenElement(56, "div");
                 builder.OpenComponent<SfDropDownList<string, string>>(57);
+                // The saved accounts; a pick loads the account's entries (Aejq1jg) and is the account
+                // the refresh and delete buttons work on (AeQV7vv).
                 builder.AddComponentParameter(58, "DataSource", Ae4jG9jB);
                 builder.AddComponentParameter(59, "AllowFiltering", true);
                 builder.AddComponentParameter(60, "FilterType", FilterType.Contains);
@@ -210,6 +212,7 @@ namespace PririTia.alleLix
                 builder.AddMarkupContent(132, "<div style=\"align-self:center;\">Dimension</div>");
                 builder.OpenElement(133, "div");
                 builder.OpenComponent<SfDropDownList<string, string>>(134);
+                // A value the builder tests against a set of hidden strings picks one of them.
                 builder.AddComponentParameter(135, "DataSource", new[] { raldaDex.g[5787], raldaDex.g[6166], raldaDex.g[6167], raldaDex.g[6168], raldaDex.g[6169], raldaDex.g[6170], raldaDex.g[6171], raldaDex.g[420], raldaDex.g[4334], raldaDex.g[1845], raldaDex.g[6172], raldaDex.g[6173], raldaDex.g[6174], raldaDex.g[6175] });
                 builder.AddComponentParameter(136, "Value", AeKXG);
                 builder.AddComponentParameter(137, "ValueChanged", EventCallback.Factory.Create<string>(this, value => AeKXG = value));
@@ -217,6 +220,8 @@ namespace PririTia.alleLix
                 builder.CloseComponent();
                 builder.CloseElement();
                 builder.OpenElement(139, "div");
+                // A value the builder compares with one hidden string is a check box: checked sets
+                // that string, unchecked clears the value.
                 builder.OpenComponent<SfCheckBox<bool>>(140);
                 builder.AddComponentParameter(141, "Label", "Option");
                 builder.AddComponentParameter(142, "Checked", Ae9g2zk == raldaDex.g[6176]);

@@ -108,6 +108,8 @@ namespace PririTia.belveVia
                 builder.AddMarkupContent(55, "<div style=\"align-self:center;\">Account</div>");
                 builder.OpenElement(56, "div");
                 builder.OpenComponent<SfDropDownList<string, string>>(57);
+                // The saved accounts; a pick loads the account's entries (Aejq1jg) and is the account
+                // the refresh and delete buttons work on (AeQV7vv).
                 builder.AddComponentParameter(58, "DataSource", Ae4jG9jB);
                 builder.AddComponentParameter(59, "AllowFiltering", true);
                 builder.AddComponentParameter(60, "FilterType", FilterType.Contains);
@@ -164,6 +166,8 @@ namespace PririTia.belveVia
                 builder.AddMarkupContent(97, "<div style=\"align-self:center;\">Analytics account</div>");
                 builder.OpenElement(98, "div");
                 builder.OpenComponent<SfDropDownList<string, Item>>(99);
+                // The Analytics accounts of the connection (Connector.AeJZgy, loaded with the account);
+                // a pick goes to OnItemSelected, which offers that account's properties (AeQbXq).
                 builder.AddComponentParameter(100, "DataSource", Connector.AeV1wGg?.AeJZgy.Select(account => new Item(account.Aev5jxY, account.AeXw8by)));
                 builder.AddComponentParameter(101, "AllowFiltering", true);
                 builder.AddComponentParameter(102, "FilterType", FilterType.Contains);
@@ -251,6 +255,7 @@ namespace PririTia.belveVia
                 builder.AddMarkupContent(161, "<div style=\"align-self:center;\">Dimension</div>");
                 builder.OpenElement(162, "div");
                 builder.OpenComponent<SfDropDownList<string, AekX9v3y>>(163);
+                // A dimension picked (AeB8z) is added when the list closes (GA4ReportsRefresh).
                 builder.AddComponentParameter(164, "DataSource", AeKGJ);
                 builder.AddComponentParameter(165, "Placeholder", "add dimension");
                 builder.AddComponentParameter(166, "AllowFiltering", true);
@@ -590,6 +595,7 @@ namespace PririTia.belveVia
                 builder.AddMarkupContent(409, "<div style=\"align-self:center;\">Report</div>");
                 builder.OpenElement(410, "div");
                 builder.OpenComponent<SfDropDownList<string, string>>(411);
+                // A value the builder tests against a set of hidden strings picks one of them.
                 builder.AddComponentParameter(412, "DataSource", new[] { raldaDex.g[2889], raldaDex.g[2890], raldaDex.g[5980] });
                 builder.AddComponentParameter(413, "Value", Ae6j7k2xb);
                 builder.AddComponentParameter(414, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Ae6j7k2xb = value));
@@ -725,6 +731,8 @@ namespace PririTia.belveVia
                 builder.AddMarkupContent(511, "<div style=\"align-self:center;\">Criteria</div>");
                 builder.OpenElement(512, "div");
                 builder.OpenComponent<SfDropDownList<string, string>>(513);
+                // The operators of dimension and of metric filters (OnActionAsync shows the one of the
+                // field's kind).
                 builder.AddComponentParameter(514, "DataSource", Ae3jXv4b.Keys.Union(AeXzYQ.Keys));
                 builder.AddComponentParameter(515, "Value", AexkV);
                 builder.AddComponentParameter(516, "ValueChanged", EventCallback.Factory.Create<string>(this, value => AexkV = value));
@@ -933,6 +941,8 @@ namespace PririTia.belveVia
                 builder.AddAttribute(667, "class", "ae-grid0");
                 builder.AddAttribute(668, "style", "grid-template-columns:auto 1fr auto auto;");
                 builder.OpenElement(669, "div");
+                // A value the builder compares with one hidden string is a check box: checked sets
+                // that string, unchecked clears the value.
                 builder.OpenComponent<SfCheckBox<bool>>(670);
                 builder.AddComponentParameter(671, "Label", "Option 1");
                 builder.AddComponentParameter(672, "Checked", Aej7k1xW == raldaDex.g[5983]);
