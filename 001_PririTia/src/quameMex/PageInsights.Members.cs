@@ -55,6 +55,26 @@ namespace PririTia.quameMex
             }
         }
 
+        /// <summary>
+        /// Style of the status line: one for the page's description, one while the main window is
+        /// asked for a range (AexXw1v), one for any other message.
+        /// </summary>
+        public string AeKkQj
+        {
+            get
+            {
+                if (Ae1j1bbW == description)
+                {
+                    return raldaDex.g[4806];
+                }
+                if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...")
+                {
+                    return raldaDex.g[4807];
+                }
+                return raldaDex.g[4808];
+            }
+        }
+
         /// <summary>The page finds the popup the pane opened for its address (Ae4kwVq.AeK3dz).</summary>
         protected override void OnInitialized()
         {
@@ -196,6 +216,10 @@ namespace PririTia.quameMex
 
         #region dates
 
+        // A date, period or value entered turns its part of the range on with the mode the
+        // builder (BuildArgumentsAsync) tests for it: --date, --start-offset, --none for the
+        // start, --end-date, --end-offset, --end-none for the end.
+
         private int AeqBYz { get; set; }
         private bool Ae1yQb;
         private bool AekVy;
@@ -291,7 +315,7 @@ namespace PririTia.quameMex
                 {
                     Aey8xK = value;
                     OnPropertyChanged("AegQK");
-                    if (!IsBusy) AeJB6x1x = raldaDex.g[949];
+                    if (!IsBusy) AeJB6x1x = "--date";
                 }
             }
         }
@@ -303,7 +327,7 @@ namespace PririTia.quameMex
             {
                 AeXQK = value;
                 OnPropertyChanged("AekQG");
-                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeJB6x1x = raldaDex.g[950];
+                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeJB6x1x = "--start-offset";
             }
         }
 
@@ -314,7 +338,7 @@ namespace PririTia.quameMex
             {
                 Aeq4x9gY = value;
                 OnPropertyChanged("Ae2qbz5v");
-                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeJB6x1x = raldaDex.g[951];
+                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeJB6x1x = "--none";
             }
         }
 
@@ -358,7 +382,7 @@ namespace PririTia.quameMex
             {
                 Ae2gvY = value;
                 OnPropertyChanged("AeQqWx");
-                if (!IsBusy) AeXzGW = raldaDex.g[954];
+                if (!IsBusy) AeXzGW = "--end-date";
             }
         }
 
@@ -369,7 +393,7 @@ namespace PririTia.quameMex
             {
                 Ae8k5b5k = value;
                 OnPropertyChanged("Aev6bg");
-                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeXzGW = raldaDex.g[955];
+                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeXzGW = "--end-offset";
             }
         }
 
@@ -380,7 +404,7 @@ namespace PririTia.quameMex
             {
                 AeqyJy = value;
                 OnPropertyChanged("Ae0qGW4y");
-                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeXzGW = raldaDex.g[956];
+                if ((!IsBusy && !string.IsNullOrEmpty(value))) AeXzGW = "--end-none";
             }
         }
 

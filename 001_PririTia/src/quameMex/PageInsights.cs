@@ -32,10 +32,10 @@ namespace PririTia.quameMex
             builder.AddAttribute(3, "class", "aewiz-header");
             builder.AddMarkupContent(4, "<div style=\"align-self:center;\"><b>Facebook Insights Report</b></div>");
             builder.OpenElement(5, "div");
-            // MessageStyle is appended after a fixed rule, so it must be a complete CSS
+            // AeKkQj is appended after a fixed rule, so it must be a complete CSS
             // declaration list, such as one ending in a semicolon, or empty.
-            builder.AddAttribute(6, "style", "align-self:center;" + MessageStyle);
-            builder.AddContent(7, MessageText);
+            builder.AddAttribute(6, "style", "align-self:center;" + AeKkQj);
+            builder.AddContent(7, Ae1j1bbW);
             builder.CloseElement();
             builder.CloseElement();
 
@@ -52,7 +52,7 @@ namespace PririTia.quameMex
             // While device-code login is active, the accordion is replaced by the login steps. The
             // OK and Cancel buttons in the footer are also hidden below, so the wizard cannot be
             // confirmed until login ends through its own OK or Cancel Login buttons.
-            if (IsInDeviceCodeLogin)
+            if (AeQKqY)
             {
                 // BuildDeviceCodeLogin writes into this same builder, so its sequence numbers 12
                 // to 67 sit between 11 and 68. That keeps the numbers rising within this render
@@ -69,8 +69,8 @@ namespace PririTia.quameMex
                 // Two-way binding on the expanded panels. ExpandedIndicesChanged writes the user's
                 // choice back, so a re-render keeps the panel the user opened instead of resetting
                 // to the initial state.
-                builder.AddComponentParameter(70, "ExpandedIndices", ExpandedIndices);
-                builder.AddComponentParameter(71, "ExpandedIndicesChanged", EventCallback.Factory.Create<int[]>(this, value => ExpandedIndices = value));
+                builder.AddComponentParameter(70, "ExpandedIndices", AeJ7b2v1z);
+                builder.AddComponentParameter(71, "ExpandedIndicesChanged", EventCallback.Factory.Create<int[]>(this, value => AeJ7b2v1z = value));
                 // Each RenderFragment lambda gets its own builder when it runs. Its numbers only
                 // need to be unique and ordered inside that fragment, but they continue the outer
                 // numbering so every number in the file stays distinct.
@@ -112,30 +112,30 @@ namespace PririTia.quameMex
             builder.AddAttribute(454, "class", "btn btn-secondary");
             // All footer and panel buttons send a string key to a shared handler, so the keys
             // written here must match the cases the handler expects.
-            builder.AddAttribute(455, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ButtonActionAsync("Help")));
+            builder.AddAttribute(455, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => HandleDialogButtonAsync("Help")));
             builder.AddContent(456, "Help");
             builder.CloseElement();
             builder.OpenComponent<SfTextBox>(458);
             builder.AddComponentParameter(459, "Placeholder", "notes");
-            builder.AddComponentParameter(460, "Value", Notes);
-            builder.AddComponentParameter(461, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Notes = value));
+            builder.AddComponentParameter(460, "Value", Aexkq2j);
+            builder.AddComponentParameter(461, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Aexkq2j = value));
             // ValueExpression gives the Syncfusion input the bound member for validation and field
             // identification, alongside the Value/ValueChanged pair.
-            builder.AddComponentParameter(462, "ValueExpression", (Expression<Func<string>>)(() => Notes));
+            builder.AddComponentParameter(462, "ValueExpression", (Expression<Func<string>>)(() => Aexkq2j));
             builder.CloseComponent();
             builder.AddMarkupContent(464, "<div style>* required</div>");
             // Mirrors the check at the top. Confirming or cancelling the wizard is only offered
             // outside device-code login. Help and the notes box stay visible in both states.
-            if (!IsInDeviceCodeLogin)
+            if (!AeQKqY)
             {
                 builder.OpenElement(465, "button");
                 builder.AddAttribute(466, "class", "btn btn-success");
-                builder.AddAttribute(467, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ButtonActionAsync("OK")));
+                builder.AddAttribute(467, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => HandleDialogButtonAsync("OK")));
                 builder.AddContent(468, "OK");
                 builder.CloseElement();
                 builder.OpenElement(470, "button");
                 builder.AddAttribute(471, "class", "btn btn-secondary");
-                builder.AddAttribute(472, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ButtonActionAsync("Cancel")));
+                builder.AddAttribute(472, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => HandleDialogButtonAsync("Cancel")));
                 builder.AddContent(473, "Cancel");
                 builder.CloseElement();
             }
@@ -155,9 +155,9 @@ namespace PririTia.quameMex
             builder.AddMarkupContent(15, "<div style=\"grid-row:1;\">Click the Copy button. A browser window will open -- login and Paste the code when requested.</div>");
 
             builder.OpenElement(16, "fieldset");
-            // UserCodeCopyColor is placed straight into a CSS background-color, so it must be a
+            // Ae4wQ is placed straight into a CSS background-color, so it must be a
             // valid CSS color value.
-            builder.AddAttribute(17, "style", "grid-row:2;grid-column:1;background-color:" + UserCodeCopyColor);
+            builder.AddAttribute(17, "style", "grid-row:2;grid-column:1;background-color:" + Ae4wQ);
             builder.AddMarkupContent(18, "<legend>Device Code Login</legend>");
             builder.OpenElement(19, "div");
             builder.AddAttribute(20, "class", "ae-grid");
@@ -165,32 +165,32 @@ namespace PririTia.quameMex
             builder.OpenElement(22, "div");
             builder.AddAttribute(23, "style", "grid-column:1;");
             builder.OpenComponent<SfTextBox>(24);
-            builder.AddComponentParameter(25, "Enabled", Busy);
-            builder.AddComponentParameter(26, "Value", UserCode);
-            builder.AddComponentParameter(27, "ValueChanged", EventCallback.Factory.Create<string>(this, value => UserCode = value));
-            builder.AddComponentParameter(28, "ValueExpression", (Expression<Func<string>>)(() => UserCode));
+            builder.AddComponentParameter(25, "Enabled", AeXJw);
+            builder.AddComponentParameter(26, "Value", Ae4j3x7qQ);
+            builder.AddComponentParameter(27, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Ae4j3x7qQ = value));
+            builder.AddComponentParameter(28, "ValueExpression", (Expression<Func<string>>)(() => Ae4j3x7qQ));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(30, "button");
             builder.AddAttribute(31, "class", "btn btn-secondary ae-green");
             builder.AddAttribute(32, "style", "grid-column:2;");
             // The Copy step passes its own key to the login handler. The code in the textbox is
-            // used from UserCode, which ValueChanged keeps in step with any edits.
-            builder.AddAttribute(33, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountLoginButtonClick("AccountLogin_CodeCopy")));
-            builder.AddAttribute(34, "Enabled", Busy);
+            // used from Ae4j3x7qQ, which ValueChanged keeps in step with any edits.
+            builder.AddAttribute(33, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountLoginButtonClick(raldaDex.g[5625])));
+            builder.AddAttribute(34, "Enabled", AeXJw);
             builder.AddContent(35, "Copy");
             builder.CloseElement();
             builder.OpenElement(37, "div");
             builder.AddAttribute(38, "style", "grid-row:3;grid-column:1/span 2;");
-            builder.AddContent(39, Instructions);
+            builder.AddContent(39, Aej9x4gV);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
 
             builder.OpenElement(41, "fieldset");
-            // ReferenceNameColor is appended as a CSS color, the same way as the copy fieldset's
+            // Aewj is appended as a CSS color, the same way as the copy fieldset's
             // color.
-            builder.AddAttribute(42, "style", "grid-row:3;grid-column:1;background-color:" + ReferenceNameColor);
+            builder.AddAttribute(42, "style", "grid-row:3;grid-column:1;background-color:" + Aewj);
             builder.AddMarkupContent(43, "<legend>2. Assigning a Reference Name</legend>");
             builder.OpenElement(44, "div");
             builder.AddAttribute(45, "class", "ae-grid");
@@ -202,10 +202,10 @@ namespace PririTia.quameMex
             builder.OpenComponent<SfTextBox>(51);
             // This box has its own enable flag, separate from the user-code box, so the reference
             // name can be locked under a different condition.
-            builder.AddComponentParameter(52, "Enabled", BusyorSuperAdmin);
-            builder.AddComponentParameter(53, "Value", ReferenceName);
-            builder.AddComponentParameter(54, "ValueChanged", EventCallback.Factory.Create<string>(this, value => ReferenceName = value));
-            builder.AddComponentParameter(55, "ValueExpression", (Expression<Func<string>>)(() => ReferenceName));
+            builder.AddComponentParameter(52, "Enabled", AeXJg);
+            builder.AddComponentParameter(53, "Value", Ae1kz9z);
+            builder.AddComponentParameter(54, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Ae1kz9z = value));
+            builder.AddComponentParameter(55, "ValueExpression", (Expression<Func<string>>)(() => Ae1kz9z));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(57, "button");
@@ -213,7 +213,7 @@ namespace PririTia.quameMex
             builder.AddAttribute(59, "style", "grid-column:3; grid-row:2;");
             // OK on the reference name finishes login through the login handler. It is not the
             // footer OK, which is hidden during login.
-            builder.AddAttribute(60, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountLoginButtonClick("AccountLogin_LoginOK")));
+            builder.AddAttribute(60, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountLoginButtonClick(raldaDex.g[4869])));
             builder.AddContent(61, "OK");
             builder.CloseElement();
             builder.CloseElement();
@@ -224,7 +224,7 @@ namespace PririTia.quameMex
             // Placed in row 5 and left-aligned, away from the OK buttons, so the user does not
             // cancel login by accident.
             builder.AddAttribute(65, "style", "grid-column:1; grid-row:5;justify-self:start;");
-            builder.AddAttribute(66, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountLoginButtonClick("AccountLogin_LoginCancel")));
+            builder.AddAttribute(66, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountLoginButtonClick(raldaDex.g[4868])));
             builder.AddContent(67, "Cancel Login");
             builder.CloseElement();
 
@@ -250,7 +250,7 @@ namespace PririTia.quameMex
             builder.AddAttribute(92, "title", "add");
             // The add button has no text content. Its look comes entirely from the CSS class, and
             // the title supplies the tooltip.
-            builder.AddAttribute(93, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountsButtonClick("Accounts_AddAccount")));
+            builder.AddAttribute(93, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => HandleParameterSetAsync("Load")));
             builder.CloseElement();
 
             builder.AddMarkupContent(95, "<div style=\"grid-row:2;grid-column:1;align-self:center;\">Account</div>");
@@ -259,20 +259,20 @@ namespace PririTia.quameMex
             // The account list is a plain list of strings, so the selected value and the displayed
             // text are the same string.
             builder.OpenComponent<SfDropDownList<string, string>>(98);
-            builder.AddComponentParameter(99, "DataSource", AccountNames);
+            builder.AddComponentParameter(99, "DataSource", Ae4jG9jB);
             builder.AddComponentParameter(100, "AllowFiltering", true);
             builder.AddComponentParameter(101, "FilterType", FilterType.Contains);
             builder.AddComponentParameter(102, "PopupHeight", "250px");
-            builder.AddComponentParameter(103, "Value", AccountValue);
-            builder.AddComponentParameter(104, "ValueChanged", EventCallback.Factory.Create<string>(this, value => AccountValue = value));
-            builder.AddComponentParameter(105, "ValueExpression", (Expression<Func<string>>)(() => AccountValue));
+            builder.AddComponentParameter(103, "Value", AeQV7vv);
+            builder.AddComponentParameter(104, "ValueChanged", EventCallback.Factory.Create<string>(this, value => AeQV7vv = value));
+            builder.AddComponentParameter(105, "ValueExpression", (Expression<Func<string>>)(() => AeQV7vv));
             builder.AddAttribute(106, "ChildContent", (RenderFragment)(events =>
             {
                 events.OpenComponent<DropDownListEvents<string, string>>(107);
                 // OnValueSelect fires when the user picks an item, before ValueChanged.
-                // OnAccountValueSelect can react to a new account here, for example by reloading
-                // that account's pages.
-                events.AddComponentParameter(108, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<string>>(this, OnAccountValueSelect));
+                // OnQuerySelected takes the new account and clears the page chosen for the
+                // previous one.
+                events.AddComponentParameter(108, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<string>>(this, OnQuerySelected));
                 events.CloseComponent();
             }));
             builder.CloseComponent();
@@ -282,26 +282,26 @@ namespace PririTia.quameMex
             builder.AddAttribute(111, "style", "grid-row:2;grid-column:4;align-self: center;");
             builder.AddAttribute(112, "class", "ae-button-refresh");
             builder.AddAttribute(113, "title", "refresh");
-            builder.AddAttribute(114, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountsButtonClick("Accounts_RefreshAccount")));
+            builder.AddAttribute(114, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => HandleParameterSetAsync("Save")));
             builder.CloseElement();
             builder.OpenElement(116, "button");
             builder.AddAttribute(117, "style", "grid-row:2;grid-column:5; align-self: center;");
             builder.AddAttribute(118, "class", "ae-button-delete");
             builder.AddAttribute(119, "title", "delete");
-            builder.AddAttribute(120, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountsButtonClick("Accounts_DeleteAccount")));
+            builder.AddAttribute(120, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => HandleParameterSetAsync("Delete")));
             builder.CloseElement();
 
             // An account can also be given as free text. This box binds only Value and a custom
-            // ValueChanged handler, with no ValueExpression, so AccountValueChanged decides how
+            // ValueChanged handler, with no ValueExpression, so OnTokenChanged decides how
             // the typed text and the drop-down value relate.
             builder.AddMarkupContent(122, "<div style=\"grid-row:3; grid-column: 2; align-self:center;\">or value</div>");
             builder.OpenElement(123, "div");
             builder.AddAttribute(124, "style", "grid-row:3; grid-column: 3/span 2;");
             builder.OpenComponent<SfTextBox>(125);
-            // AccountValueText is separate from AccountValue. Typing here does not write into the
+            // AejGZW is separate from AeQV7vv. Typing here does not write into the
             // drop-down's bound value unless the handler does so.
-            builder.AddComponentParameter(126, "Value", AccountValueText);
-            builder.AddComponentParameter(127, "ValueChanged", EventCallback.Factory.Create<string>(this, AccountValueChanged));
+            builder.AddComponentParameter(126, "Value", AejGZW);
+            builder.AddComponentParameter(127, "ValueChanged", EventCallback.Factory.Create<string>(this, OnTokenChanged));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(129, "button");
@@ -310,7 +310,7 @@ namespace PririTia.quameMex
             builder.AddAttribute(132, "title", "cell reference");
             // Cell-reference buttons send keys that name the target field, so the handler knows
             // which input receives the reference.
-            builder.AddAttribute(133, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountsButtonClick("Accounts_CellRef")));
+            builder.AddAttribute(133, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => HandleParameterSetAsync("Today")));
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
@@ -326,14 +326,14 @@ namespace PririTia.quameMex
             builder.AddAttribute(143, "style", "grid-row:1; grid-column: 2/span 3;");
             builder.OpenComponent<SfDropDownList<string, string>>(144);
             // The page list depends on the chosen account. Unlike the account list, it has no
-            // select event, so picking a page only updates PageValue.
-            builder.AddComponentParameter(145, "DataSource", PageNames);
+            // select event, so picking a page only updates Aevw1g1w.
+            builder.AddComponentParameter(145, "DataSource", AeXgY3b);
             builder.AddComponentParameter(146, "AllowFiltering", true);
             builder.AddComponentParameter(147, "FilterType", FilterType.Contains);
             builder.AddComponentParameter(148, "PopupHeight", "250px");
-            builder.AddComponentParameter(149, "Value", PageValue);
-            builder.AddComponentParameter(150, "ValueChanged", EventCallback.Factory.Create<string>(this, value => PageValue = value));
-            builder.AddComponentParameter(151, "ValueExpression", (Expression<Func<string>>)(() => PageValue));
+            builder.AddComponentParameter(149, "Value", Aevw1g1w);
+            builder.AddComponentParameter(150, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Aevw1g1w = value));
+            builder.AddComponentParameter(151, "ValueExpression", (Expression<Func<string>>)(() => Aevw1g1w));
             builder.CloseComponent();
             builder.CloseElement();
 
@@ -341,9 +341,9 @@ namespace PririTia.quameMex
             builder.OpenElement(154, "div");
             builder.AddAttribute(155, "style", "grid-row:2; grid-column: 3;");
             builder.OpenComponent<SfTextBox>(156);
-            builder.AddComponentParameter(157, "Value", PageValueText);
+            builder.AddComponentParameter(157, "Value", AexY3yX);
             // Free-text page entry goes through PageValueChanged, like the account text box, and
-            // stays separate from PageValue.
+            // stays separate from Aevw1g1w.
             builder.AddComponentParameter(158, "ValueChanged", EventCallback.Factory.Create<string>(this, PageValueChanged));
             builder.AddComponentParameter(159, "Placeholder", "e.g. page_id");
             builder.CloseComponent();
@@ -352,7 +352,7 @@ namespace PririTia.quameMex
             builder.AddAttribute(162, "style", "grid-row:2; grid-column:4;");
             builder.AddAttribute(163, "class", "ae-button-cellreference");
             builder.AddAttribute(164, "title", "cell reference");
-            builder.AddAttribute(165, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountsButtonClick("Pages_CellRef")));
+            builder.AddAttribute(165, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => HandleParameterSetAsync("Yesterday")));
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
@@ -373,17 +373,17 @@ namespace PririTia.quameMex
             builder.OpenElement(175, "div");
             builder.AddAttribute(176, "style", "grid-row:3;grid-column:1;");
             builder.OpenComponent<SfDropDownList<string, string>>(177);
-            builder.AddComponentParameter(178, "DataSource", AvailableGroups);
+            builder.AddComponentParameter(178, "DataSource", AexB0b7y);
             builder.AddComponentParameter(179, "PopupHeight", "250px");
-            builder.AddComponentParameter(180, "Value", GroupField);
-            builder.AddComponentParameter(181, "ValueChanged", EventCallback.Factory.Create<string>(this, value => GroupField = value));
-            builder.AddComponentParameter(182, "ValueExpression", (Expression<Func<string>>)(() => GroupField));
+            builder.AddComponentParameter(180, "Value", AeJ7z7kB);
+            builder.AddComponentParameter(181, "ValueChanged", EventCallback.Factory.Create<string>(this, value => AeJ7z7kB = value));
+            builder.AddComponentParameter(182, "ValueExpression", (Expression<Func<string>>)(() => AeJ7z7kB));
             builder.AddAttribute(183, "ChildContent", (RenderFragment)(events =>
             {
                 events.OpenComponent<DropDownListEvents<string, string>>(184);
                 // Changing the grouping runs the metrics handler, because the metrics offered can
                 // depend on the group chosen.
-                events.AddComponentParameter(185, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<string>>(this, SelectionChangeHandlerMetrics));
+                events.AddComponentParameter(185, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<string>>(this, OnItemSelected));
                 events.CloseComponent();
             }));
             builder.CloseComponent();
@@ -393,9 +393,9 @@ namespace PririTia.quameMex
             builder.AddAttribute(188, "style", "grid-row:4; grid-column:1;");
             builder.OpenComponent<SfCheckBox<bool>>(189);
             builder.AddComponentParameter(190, "Label", "Segmented Metrics");
-            builder.AddComponentParameter(191, "Checked", SegmentedMetrics);
-            builder.AddComponentParameter(192, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => SegmentedMetrics = value));
-            builder.AddComponentParameter(193, "CheckedExpression", (Expression<Func<bool>>)(() => SegmentedMetrics));
+            builder.AddComponentParameter(191, "Checked", Aej4zB5b);
+            builder.AddComponentParameter(192, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => Aej4zB5b = value));
+            builder.AddComponentParameter(193, "CheckedExpression", (Expression<Func<bool>>)(() => Aej4zB5b));
             builder.CloseComponent();
             builder.CloseElement();
             // This note is the only statement on screen of the one-segmented-metric rule. Any
@@ -407,7 +407,7 @@ namespace PririTia.quameMex
             // Metrics are Item objects. The field settings below show Item.Value as text and use
             // Item.Key as the value, so the drop-down's string value is a key.
             builder.OpenComponent<SfDropDownList<string, Item>>(198);
-            builder.AddComponentParameter(199, "DataSource", AvailableMetrics);
+            builder.AddComponentParameter(199, "DataSource", AeYbY);
             builder.AddComponentParameter(200, "AllowFiltering", true);
             builder.AddComponentParameter(201, "PopupHeight", "300px");
             builder.AddComponentParameter(202, "Placeholder", "add metric");
@@ -421,18 +421,18 @@ namespace PririTia.quameMex
                 settings.AddComponentParameter(207, "Value", "Key");
                 settings.CloseComponent();
                 settings.OpenComponent<DropDownListEvents<string, Item>>(209);
-                // Picking a metric runs AvailableMetricSelected, which is expected to move it into
-                // SelectedMetrics. The drop-down itself acts as an add picker with a placeholder,
+                // Picking a metric keeps it in AeqjK; AddSelectedItemAsync then moves it into
+                // AeQx3q1y. The drop-down itself acts as an add picker with a placeholder,
                 // not as a stored value.
-                settings.AddComponentParameter(210, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<Item>>(this, AvailableMetricSelected));
-                // The Closed event runs when the popup shuts, so the picker can be reset after
-                // each pick.
-                settings.AddComponentParameter(211, "Closed", EventCallback.Factory.Create<ClosedEventArgs>(this, ClosedEvent));
+                settings.AddComponentParameter(210, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<Item>>(this, args => AeqjK = args.ItemData));
+                // The Closed event runs when the popup shuts, so the pick is added and the picker
+                // reset after each pick.
+                settings.AddComponentParameter(211, "Closed", EventCallback.Factory.Create<ClosedEventArgs>(this, () => AddSelectedItemAsync()));
                 settings.CloseComponent();
             }));
-            // The component reference is captured after the first render. AvailableMetricsSDDL is
+            // The component reference is captured after the first render. AeB9jK is
             // null until then, so code that uses it must not run before the first render.
-            builder.AddComponentReferenceCapture(212, value => AvailableMetricsSDDL = (SfDropDownList<string, Item>)value);
+            builder.AddComponentReferenceCapture(212, value => AeB9jK = (SfDropDownList<string, Item>)value);
             builder.CloseComponent();
             builder.CloseElement();
 
@@ -445,25 +445,25 @@ namespace PririTia.quameMex
             builder.AddAttribute(220, "style", "grid-column:3;align-self:center;");
             builder.AddAttribute(221, "class", "ae-button-delete");
             builder.AddAttribute(222, "title", "delete");
-            // Delete removes the list-box items whose keys are in SelectedMetricsSB.
-            builder.AddAttribute(223, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnFieldsButtonClick("FieldsMetrics_Delete")));
+            // Delete removes the list-box items whose keys are in Ae8kx4y.
+            builder.AddAttribute(223, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnFieldsButtonClick(raldaDex.g[5046])));
             builder.CloseElement();
             builder.CloseElement();
 
             builder.OpenElement(225, "div");
             builder.AddAttribute(226, "style", "grid-row:3/span 4;grid-column:2;");
-            // TValue is string[] because multiple selection is enabled. SelectedMetricsSB holds
+            // TValue is string[] because multiple selection is enabled. Ae8kx4y holds
             // the keys of the highlighted rows, not the list of chosen metrics. That list is
-            // SelectedMetrics.
+            // AeQx3q1y.
             builder.OpenComponent<SfListBox<string[], Item>>(227);
-            builder.AddComponentParameter(228, "DataSource", SelectedMetrics);
+            builder.AddComponentParameter(228, "DataSource", AeQx3q1y);
             builder.AddComponentParameter(229, "Height", "300px");
-            // Drag and drop reorders SelectedMetrics on screen, and the "drag and drop" hint above
+            // Drag and drop reorders AeQx3q1y on screen, and the "drag and drop" hint above
             // refers to this. The order shown is the order the list holds.
             builder.AddComponentParameter(230, "AllowDragAndDrop", true);
-            builder.AddComponentParameter(231, "Value", SelectedMetricsSB);
-            builder.AddComponentParameter(232, "ValueChanged", EventCallback.Factory.Create<string[]>(this, value => SelectedMetricsSB = value));
-            builder.AddComponentParameter(233, "ValueExpression", (Expression<Func<string[]>>)(() => SelectedMetricsSB));
+            builder.AddComponentParameter(231, "Value", Ae8kx4y);
+            builder.AddComponentParameter(232, "ValueChanged", EventCallback.Factory.Create<string[]>(this, value => Ae8kx4y = value));
+            builder.AddComponentParameter(233, "ValueExpression", (Expression<Func<string[]>>)(() => Ae8kx4y));
             builder.AddAttribute(234, "ChildContent", (RenderFragment)(settings =>
             {
                 settings.OpenComponent<ListBoxFieldSettings>(235);
@@ -474,9 +474,9 @@ namespace PririTia.quameMex
                 settings.AddComponentParameter(240, "Mode", SelectionMode.Multiple);
                 settings.CloseComponent();
             }));
-            // AvailableMetricsSLB is set by reference capture and stays null until the list box
+            // AeQZw4q is set by reference capture and stays null until the list box
             // has rendered once.
-            builder.AddComponentReferenceCapture(241, value => AvailableMetricsSLB = (SfListBox<string[], Item>)value);
+            builder.AddComponentReferenceCapture(241, value => AeQZw4q = (SfListBox<string[], Item>)value);
             builder.CloseComponent();
             builder.CloseElement();
 
@@ -487,13 +487,13 @@ namespace PririTia.quameMex
         {
             // Date tabs render only when the resource supports date selection. Otherwise a note
             // replaces them, and no date inputs exist to bind.
-            if (SupportsDateOptions)
+            if (AeQGjV)
             {
                 builder.OpenComponent<Navigations.SfTab>(247);
-                // SelectedTab is bound both ways, so the active tab (0 for preset, 1 for custom
+                // AeqBYz is bound both ways, so the active tab (0 for preset, 1 for custom
                 // range) survives re-renders and can be read when the user confirms.
-                builder.AddComponentParameter(248, "SelectedItem", SelectedTab);
-                builder.AddComponentParameter(249, "SelectedItemChanged", EventCallback.Factory.Create<int>(this, value => SelectedTab = value));
+                builder.AddComponentParameter(248, "SelectedItem", AeqBYz);
+                builder.AddComponentParameter(249, "SelectedItemChanged", EventCallback.Factory.Create<int>(this, value => AeqBYz = value));
                 builder.AddAttribute(250, "ChildContent", (RenderFragment)(tabs =>
                 {
                     tabs.OpenComponent<Navigations.TabItems>(251);
@@ -534,11 +534,11 @@ namespace PririTia.quameMex
             builder.AddAttribute(265, "style", "grid-column:2;align-self:center;");
             builder.OpenComponent<SfDropDownList<string, string>>(266);
             builder.AddComponentParameter(267, "PopupHeight", "300px");
-            // Presets are plain strings. InsightsDatePresetValue holds the preset text itself.
-            builder.AddComponentParameter(268, "DataSource", AvailableInsightsDatePresets);
-            builder.AddComponentParameter(269, "Value", InsightsDatePresetValue);
-            builder.AddComponentParameter(270, "ValueChanged", EventCallback.Factory.Create<string>(this, value => InsightsDatePresetValue = value));
-            builder.AddComponentParameter(271, "ValueExpression", (Expression<Func<string>>)(() => InsightsDatePresetValue));
+            // Presets are plain strings. Ae3kGQ holds the preset text itself.
+            builder.AddComponentParameter(268, "DataSource", Ae5qJbb);
+            builder.AddComponentParameter(269, "Value", Ae3kGQ);
+            builder.AddComponentParameter(270, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Ae3kGQ = value));
+            builder.AddComponentParameter(271, "ValueExpression", (Expression<Func<string>>)(() => Ae3kGQ));
             builder.CloseComponent();
             builder.CloseElement();
             builder.CloseElement();
@@ -560,9 +560,9 @@ namespace PririTia.quameMex
             builder.AddAttribute(284, "style", "grid-row:1; grid-column:1;");
             builder.OpenComponent<SfCheckBox<bool>>(285);
             builder.AddComponentParameter(286, "Label", "Start");
-            builder.AddComponentParameter(287, "Checked", UseStartDate);
-            builder.AddComponentParameter(288, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => UseStartDate = value));
-            builder.AddComponentParameter(289, "CheckedExpression", (Expression<Func<bool>>)(() => UseStartDate));
+            builder.AddComponentParameter(287, "Checked", AeW9v1v);
+            builder.AddComponentParameter(288, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => AeW9v1v = value));
+            builder.AddComponentParameter(289, "CheckedExpression", (Expression<Func<bool>>)(() => AeW9v1v));
             builder.CloseComponent();
             builder.CloseElement();
 
@@ -576,27 +576,27 @@ namespace PririTia.quameMex
             builder.AddAttribute(297, "style", "grid-row:1; grid-column: 1; align-self:center;");
             builder.OpenComponent<SfRadioButton<string>>(298);
             builder.AddComponentParameter(299, "Label", "Start on");
-            // All three start radios share the group name "rbDateStart" and bind to StartStringRb.
-            // The string holds "startdate", "startat" or "startvalue", whichever is chosen.
+            // All three start radios share the group name "rbDateStart" and bind to AeJB6x1x.
+            // The string holds "--date", "--start-offset" or "--none", whichever is chosen.
             builder.AddComponentParameter(300, "Name", "rbDateStart");
-            builder.AddComponentParameter(301, "Value", "startdate");
+            builder.AddComponentParameter(301, "Value", "--date");
             // SfRadioButton's Checked is the group's current value, not a bool. A radio shows as
-            // checked when StartStringRb equals its own Value.
-            builder.AddComponentParameter(302, "Checked", StartStringRb);
-            builder.AddComponentParameter(303, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => StartStringRb = value));
-            builder.AddComponentParameter(304, "CheckedExpression", (Expression<Func<string>>)(() => StartStringRb));
+            // checked when AeJB6x1x equals its own Value.
+            builder.AddComponentParameter(302, "Checked", AeJB6x1x);
+            builder.AddComponentParameter(303, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => AeJB6x1x = value));
+            builder.AddComponentParameter(304, "CheckedExpression", (Expression<Func<string>>)(() => AeJB6x1x));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(306, "div");
             builder.AddAttribute(307, "style", "grid-row:1; grid-column: 2/span 2;");
             builder.OpenComponent<SfDateTimePicker<DateTime?>>(308);
-            // Both pickers use DateTimeFormat, so start and end are shown and parsed the same way.
-            builder.AddComponentParameter(309, "Format", DateTimeFormat);
-            // StartDate is nullable. Nothing is chosen until the user picks a date, and the value
-            // matters only when UseStartDate is checked with "startdate" selected.
-            builder.AddComponentParameter(310, "Value", StartDate);
-            builder.AddComponentParameter(311, "ValueChanged", EventCallback.Factory.Create<DateTime?>(this, value => StartDate = value));
-            builder.AddComponentParameter(312, "ValueExpression", (Expression<Func<DateTime?>>)(() => StartDate));
+            // Both pickers use AeQgWW, so start and end are shown and parsed the same way.
+            builder.AddComponentParameter(309, "Format", AeQgWW);
+            // AegQK is nullable. Nothing is chosen until the user picks a date, and the value
+            // matters only when AeW9v1v is checked with "--date" selected.
+            builder.AddComponentParameter(310, "Value", AegQK);
+            builder.AddComponentParameter(311, "ValueChanged", EventCallback.Factory.Create<DateTime?>(this, value => AegQK = value));
+            builder.AddComponentParameter(312, "ValueExpression", (Expression<Func<DateTime?>>)(() => AegQK));
             builder.CloseComponent();
             builder.CloseElement();
 
@@ -605,19 +605,19 @@ namespace PririTia.quameMex
             builder.OpenComponent<SfRadioButton<string>>(316);
             builder.AddComponentParameter(317, "Label", "Start of");
             builder.AddComponentParameter(318, "Name", "rbDateStart");
-            builder.AddComponentParameter(319, "Value", "startat");
-            builder.AddComponentParameter(320, "Checked", StartStringRb);
-            builder.AddComponentParameter(321, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => StartStringRb = value));
-            builder.AddComponentParameter(322, "CheckedExpression", (Expression<Func<string>>)(() => StartStringRb));
+            builder.AddComponentParameter(319, "Value", "--start-offset");
+            builder.AddComponentParameter(320, "Checked", AeJB6x1x);
+            builder.AddComponentParameter(321, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => AeJB6x1x = value));
+            builder.AddComponentParameter(322, "CheckedExpression", (Expression<Func<string>>)(() => AeJB6x1x));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(324, "div");
             builder.AddAttribute(325, "style", "grid-row:2; grid-column: 2/span 2;");
             builder.OpenComponent<SfDropDownList<string, string>>(326);
-            builder.AddComponentParameter(327, "DataSource", AvailableDateStartPeriods);
-            builder.AddComponentParameter(328, "Value", DateStartPeriod);
-            builder.AddComponentParameter(329, "ValueChanged", EventCallback.Factory.Create<string>(this, value => DateStartPeriod = value));
-            builder.AddComponentParameter(330, "ValueExpression", (Expression<Func<string>>)(() => DateStartPeriod));
+            builder.AddComponentParameter(327, "DataSource", Ae0q2q0jG);
+            builder.AddComponentParameter(328, "Value", AekQG);
+            builder.AddComponentParameter(329, "ValueChanged", EventCallback.Factory.Create<string>(this, value => AekQG = value));
+            builder.AddComponentParameter(330, "ValueExpression", (Expression<Func<string>>)(() => AekQG));
             builder.CloseComponent();
             builder.CloseElement();
 
@@ -626,10 +626,10 @@ namespace PririTia.quameMex
             builder.OpenComponent<SfRadioButton<string>>(334);
             builder.AddComponentParameter(335, "Label", "Value");
             builder.AddComponentParameter(336, "Name", "rbDateStart");
-            builder.AddComponentParameter(337, "Value", "startvalue");
-            builder.AddComponentParameter(338, "Checked", StartStringRb);
-            builder.AddComponentParameter(339, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => StartStringRb = value));
-            builder.AddComponentParameter(340, "CheckedExpression", (Expression<Func<string>>)(() => StartStringRb));
+            builder.AddComponentParameter(337, "Value", "--none");
+            builder.AddComponentParameter(338, "Checked", AeJB6x1x);
+            builder.AddComponentParameter(339, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => AeJB6x1x = value));
+            builder.AddComponentParameter(340, "CheckedExpression", (Expression<Func<string>>)(() => AeJB6x1x));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(342, "div");
@@ -637,16 +637,16 @@ namespace PririTia.quameMex
             builder.OpenComponent<SfTextBox>(344);
             // A free-text start value, which can also be filled from a cell reference through the
             // button beside it.
-            builder.AddComponentParameter(345, "Value", DateStartValueText);
-            builder.AddComponentParameter(346, "ValueChanged", EventCallback.Factory.Create<string>(this, value => DateStartValueText = value));
-            builder.AddComponentParameter(347, "ValueExpression", (Expression<Func<string>>)(() => DateStartValueText));
+            builder.AddComponentParameter(345, "Value", Ae2qbz5v);
+            builder.AddComponentParameter(346, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Ae2qbz5v = value));
+            builder.AddComponentParameter(347, "ValueExpression", (Expression<Func<string>>)(() => Ae2qbz5v));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(349, "button");
             builder.AddAttribute(350, "style", "grid-row:3; grid-column:3;");
             builder.AddAttribute(351, "class", "ae-button-cellreference");
             builder.AddAttribute(352, "title", "cell reference");
-            builder.AddAttribute(353, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnDatesButtonClick("Dates_StartValue_CellRef")));
+            builder.AddAttribute(353, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnDatesButtonClick("Resolution1")));
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
@@ -655,28 +655,28 @@ namespace PririTia.quameMex
             builder.AddAttribute(356, "style", "grid-row:2; grid-column:1;align-self:center;");
             builder.OpenComponent<SfCheckBox<bool>>(357);
             builder.AddComponentParameter(358, "Label", "Duration");
-            builder.AddComponentParameter(359, "Checked", UseDuration);
-            builder.AddComponentParameter(360, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => UseDuration = value));
-            builder.AddComponentParameter(361, "CheckedExpression", (Expression<Func<bool>>)(() => UseDuration));
+            builder.AddComponentParameter(359, "Checked", AeV5vw);
+            builder.AddComponentParameter(360, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => AeV5vw = value));
+            builder.AddComponentParameter(361, "CheckedExpression", (Expression<Func<bool>>)(() => AeV5vw));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(363, "div");
             builder.AddAttribute(364, "style", "grid-row:2; grid-column: 2;");
             builder.OpenComponent<SfTextBox>(365);
             // The duration is kept as text. Any parsing into a number, and pairing it with
-            // DatesDurationUnit, happens outside this markup.
-            builder.AddComponentParameter(366, "Value", DurationValueText);
-            builder.AddComponentParameter(367, "ValueChanged", EventCallback.Factory.Create<string>(this, value => DurationValueText = value));
-            builder.AddComponentParameter(368, "ValueExpression", (Expression<Func<string>>)(() => DurationValueText));
+            // Ae8xK4q, happens outside this markup.
+            builder.AddComponentParameter(366, "Value", Aey3q0z);
+            builder.AddComponentParameter(367, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Aey3q0z = value));
+            builder.AddComponentParameter(368, "ValueExpression", (Expression<Func<string>>)(() => Aey3q0z));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(370, "div");
             builder.AddAttribute(371, "style", "grid-row:2; grid-column: 3;");
             builder.OpenComponent<SfDropDownList<string, string>>(372);
-            builder.AddComponentParameter(373, "DataSource", AvailableDatesDurationUnits);
-            builder.AddComponentParameter(374, "Value", DatesDurationUnit);
-            builder.AddComponentParameter(375, "ValueChanged", EventCallback.Factory.Create<string>(this, value => DatesDurationUnit = value));
-            builder.AddComponentParameter(376, "ValueExpression", (Expression<Func<string>>)(() => DatesDurationUnit));
+            builder.AddComponentParameter(373, "DataSource", Ae9g3g8z);
+            builder.AddComponentParameter(374, "Value", Ae8xK4q);
+            builder.AddComponentParameter(375, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Ae8xK4q = value));
+            builder.AddComponentParameter(376, "ValueExpression", (Expression<Func<string>>)(() => Ae8xK4q));
             builder.CloseComponent();
             builder.CloseElement();
 
@@ -684,9 +684,9 @@ namespace PririTia.quameMex
             builder.AddAttribute(379, "style", "grid-row:3; grid-column:1;");
             builder.OpenComponent<SfCheckBox<bool>>(380);
             builder.AddComponentParameter(381, "Label", "End");
-            builder.AddComponentParameter(382, "Checked", UseEndDate);
-            builder.AddComponentParameter(383, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => UseEndDate = value));
-            builder.AddComponentParameter(384, "CheckedExpression", (Expression<Func<bool>>)(() => UseEndDate));
+            builder.AddComponentParameter(382, "Checked", Ae2qq8qy);
+            builder.AddComponentParameter(383, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => Ae2qq8qy = value));
+            builder.AddComponentParameter(384, "CheckedExpression", (Expression<Func<bool>>)(() => Ae2qq8qy));
             builder.CloseComponent();
             builder.CloseElement();
 
@@ -701,22 +701,22 @@ namespace PririTia.quameMex
             builder.OpenComponent<SfRadioButton<string>>(393);
             builder.AddComponentParameter(394, "Label", "End on");
             // The end radios use their own group "rbDateEnd" so they never clear the start choice.
-            // EndStringRb holds "enddate", "endat" or "endvalue".
+            // AeXzGW holds "--end-date", "--end-offset" or "--end-none".
             builder.AddComponentParameter(395, "Name", "rbDateEnd");
-            builder.AddComponentParameter(396, "Value", "enddate");
-            builder.AddComponentParameter(397, "Checked", EndStringRb);
-            builder.AddComponentParameter(398, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => EndStringRb = value));
-            builder.AddComponentParameter(399, "CheckedExpression", (Expression<Func<string>>)(() => EndStringRb));
+            builder.AddComponentParameter(396, "Value", "--end-date");
+            builder.AddComponentParameter(397, "Checked", AeXzGW);
+            builder.AddComponentParameter(398, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => AeXzGW = value));
+            builder.AddComponentParameter(399, "CheckedExpression", (Expression<Func<string>>)(() => AeXzGW));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(401, "div");
             builder.AddAttribute(402, "style", "grid-row:1; grid-column: 2/span 2;");
             builder.OpenComponent<SfDateTimePicker<DateTime?>>(403);
-            builder.AddComponentParameter(404, "Format", DateTimeFormat);
-            // EndDate is nullable, like StartDate, and is used only with UseEndDate and "enddate".
-            builder.AddComponentParameter(405, "Value", EndDate);
-            builder.AddComponentParameter(406, "ValueChanged", EventCallback.Factory.Create<DateTime?>(this, value => EndDate = value));
-            builder.AddComponentParameter(407, "ValueExpression", (Expression<Func<DateTime?>>)(() => EndDate));
+            builder.AddComponentParameter(404, "Format", AeQgWW);
+            // AeQqWx is nullable, like AegQK, and is used only with Ae2qq8qy and "--end-date".
+            builder.AddComponentParameter(405, "Value", AeQqWx);
+            builder.AddComponentParameter(406, "ValueChanged", EventCallback.Factory.Create<DateTime?>(this, value => AeQqWx = value));
+            builder.AddComponentParameter(407, "ValueExpression", (Expression<Func<DateTime?>>)(() => AeQqWx));
             builder.CloseComponent();
             builder.CloseElement();
 
@@ -725,19 +725,19 @@ namespace PririTia.quameMex
             builder.OpenComponent<SfRadioButton<string>>(411);
             builder.AddComponentParameter(412, "Label", "End of");
             builder.AddComponentParameter(413, "Name", "rbDateEnd");
-            builder.AddComponentParameter(414, "Value", "endat");
-            builder.AddComponentParameter(415, "Checked", EndStringRb);
-            builder.AddComponentParameter(416, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => EndStringRb = value));
-            builder.AddComponentParameter(417, "CheckedExpression", (Expression<Func<string>>)(() => EndStringRb));
+            builder.AddComponentParameter(414, "Value", "--end-offset");
+            builder.AddComponentParameter(415, "Checked", AeXzGW);
+            builder.AddComponentParameter(416, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => AeXzGW = value));
+            builder.AddComponentParameter(417, "CheckedExpression", (Expression<Func<string>>)(() => AeXzGW));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(419, "div");
             builder.AddAttribute(420, "style", "grid-row:2; grid-column: 2/span 2;");
             builder.OpenComponent<SfDropDownList<string, string>>(421);
-            builder.AddComponentParameter(422, "DataSource", AvailableDateEndPeriods);
-            builder.AddComponentParameter(423, "Value", DateEndPeriod);
-            builder.AddComponentParameter(424, "ValueChanged", EventCallback.Factory.Create<string>(this, value => DateEndPeriod = value));
-            builder.AddComponentParameter(425, "ValueExpression", (Expression<Func<string>>)(() => DateEndPeriod));
+            builder.AddComponentParameter(422, "DataSource", AeQk7kW);
+            builder.AddComponentParameter(423, "Value", Aev6bg);
+            builder.AddComponentParameter(424, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Aev6bg = value));
+            builder.AddComponentParameter(425, "ValueExpression", (Expression<Func<string>>)(() => Aev6bg));
             builder.CloseComponent();
             builder.CloseElement();
 
@@ -746,18 +746,18 @@ namespace PririTia.quameMex
             builder.OpenComponent<SfRadioButton<string>>(429);
             builder.AddComponentParameter(430, "Label", "Value");
             builder.AddComponentParameter(431, "Name", "rbDateEnd");
-            builder.AddComponentParameter(432, "Value", "endvalue");
-            builder.AddComponentParameter(433, "Checked", EndStringRb);
-            builder.AddComponentParameter(434, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => EndStringRb = value));
-            builder.AddComponentParameter(435, "CheckedExpression", (Expression<Func<string>>)(() => EndStringRb));
+            builder.AddComponentParameter(432, "Value", "--end-none");
+            builder.AddComponentParameter(433, "Checked", AeXzGW);
+            builder.AddComponentParameter(434, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => AeXzGW = value));
+            builder.AddComponentParameter(435, "CheckedExpression", (Expression<Func<string>>)(() => AeXzGW));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(437, "div");
             builder.AddAttribute(438, "style", "grid-row:3; grid-column: 2;");
             builder.OpenComponent<SfTextBox>(439);
-            builder.AddComponentParameter(440, "Value", DateEndValueText);
-            builder.AddComponentParameter(441, "ValueChanged", EventCallback.Factory.Create<string>(this, value => DateEndValueText = value));
-            builder.AddComponentParameter(442, "ValueExpression", (Expression<Func<string>>)(() => DateEndValueText));
+            builder.AddComponentParameter(440, "Value", Ae0qGW4y);
+            builder.AddComponentParameter(441, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Ae0qGW4y = value));
+            builder.AddComponentParameter(442, "ValueExpression", (Expression<Func<string>>)(() => Ae0qGW4y));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(444, "button");
@@ -766,7 +766,7 @@ namespace PririTia.quameMex
             builder.AddAttribute(447, "title", "cell reference");
             // Mirrors the start cell-reference key, so the handler can tell which date value box
             // receives the reference.
-            builder.AddAttribute(448, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnDatesButtonClick("Dates_EndValue_CellRef")));
+            builder.AddAttribute(448, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnDatesButtonClick("Resolution3")));
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();

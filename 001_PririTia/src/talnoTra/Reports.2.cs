@@ -168,7 +168,7 @@ namespace PririTia.talnoTra
                             if (clrn.Count > 0)
                             {
                                 await Ae0yXq.RemoveItemAsync(clrn);
-                                var dimensions = await Aejjj();
+                                var dimensions = await AeQVZ8v();
                                 if (dimensions != null)
                                 {
                                     AeGzJ.Clear();
@@ -205,7 +205,7 @@ namespace PririTia.talnoTra
                             if (clrn.Count > 0)
                             {
                                 await AeQZw4q.RemoveItemAsync(clrn);
-                                var dimensions = await AeK5xV();
+                                var dimensions = await Aejjj();
                                 if (dimensions != null)
                                 {
                                     AeQx3q1y.Clear();

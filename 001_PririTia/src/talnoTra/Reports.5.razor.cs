@@ -64,7 +64,7 @@ public partial class Reports : ComponentBase
             var targetItem = AeB8z;
             if (targetItem != null)
             {
-                var targetReportItem = await Aejjj();
+                var targetReportItem = await AeQVZ8v();
 
                 bool found = false;
                 // The match is on Key only, so an entry with the same key but different text
@@ -82,7 +82,7 @@ public partial class Reports : ComponentBase
                 {
                     // If the target item is not in the list, add it
                     await Ae0yXq.AddItemsAsync([targetItem]);
-                    var reportList = await Aejjj();
+                    var reportList = await AeQVZ8v();
 
                     if (reportList != null)
                     {

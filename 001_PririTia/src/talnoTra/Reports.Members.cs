@@ -274,6 +274,161 @@ namespace PririTia.talnoTra
         }
 
         #endregion
+
+        #region the markup's account buttons
+
+        /// <summary>The e-mail address to sign in with (optional), typed beside the add button.</summary>
+        private string accountNew;
+
+        /// <summary>
+        /// The markup's account buttons: add, renew and remove a login account, and read the
+        /// account, the customer/ad account and the campaign/ad group from a cell. The tags are the
+        /// ones this page's other version tests for its account and cell buttons
+        /// (Reports.2.razor.cs), the steps those of the connector's account page
+        /// (Accounts.razor.cs, OnAccountButtonClick). A click while an action runs is dropped.
+        /// </summary>
+        private async Task TriggerAccountsEvent(object tag)
+        {
+            if (IsBusy) return;
+            Ae1j1bbW = description;
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            await Task.Delay(50);
+            try
+            {
+                try
+                {
+                    using (var scope = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                    {
+                        // Published so that Cancel Login (XwEmptyHandler) can stop a sign-in.
+                        AekzWv = scope.AebQxk;
+                        if (tag.Equals(raldaDex.g[4850]))
+                        {
+                            raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
+                            string account = null;
+                            Dictionary<string, string> result = await LoginAsync(null, accountNew, scope.AebQxk);
+                            if (result.ContainsKey(raldaDex.g[580]))
+                                account = result[raldaDex.g[580]];
+                            if (result.ContainsKey(raldaDex.g[47]))
+                                Ae1j1bbW = result[raldaDex.g[47]];
+                            else if (string.IsNullOrEmpty(account))
+                                Ae1j1bbW = raldaDex.g[4852];
+                            else
+                            {
+                                // The new account is stored, picked and its customers listed.
+                                AeK1qQZ.AeJKyk(account, result);
+                                AeJZvz();
+                                AeQV7vv = account;
+                                Ae7xQYK = null;
+                                Ae5k6wX0q = account;
+                                accountNew = null;
+                                await AeQZj1y(scope.AebQxk);
+                            }
+                        }
+                        else if (tag.Equals(raldaDex.g[4853]))
+                        {
+                            raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
+                            if (string.IsNullOrEmpty(AeQV7vv))
+                            {
+                                Ae1j1bbW = raldaDex.g[4855];
+                                return;
+                            }
+                            // A leading '*' marks the default account in the list.
+                            string account = AeQV7vv.StartsWith('*') ? AeQV7vv.Substring(1) : AeQV7vv;
+                            string email = raldaDex.AeX7v1b1b(AeK1qQZ.Ae2qXBJ(account + raldaDex.g[22]));
+                            Dictionary<string, string> result = await LoginAsync(account, email, scope.AebQxk);
+                            if (result.ContainsKey(raldaDex.g[47]))
+                                Ae1j1bbW = result[raldaDex.g[47]];
+                            else
+                            {
+                                AeK1qQZ.AeJKyk(account, result);
+                                AeJZvz();
+                                Ae5k6wX0q = account;
+                                await AeQZj1y(scope.AebQxk);
+                            }
+                        }
+                        else if (tag.Equals(raldaDex.g[4856]))
+                        {
+                            raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
+                            if (string.IsNullOrEmpty(AeQV7vv))
+                            {
+                                Ae1j1bbW = raldaDex.g[4855];
+                                return;
+                            }
+                            AeK1qQZ.AeJzwG(AeQV7vv);
+                            AeJZvz();
+                            // The removed account's customers go with it.
+                            AeQV7vv = null;
+                            Ae5k6wX0q = null;
+                            await AeQZj1y(scope.AebQxk);
+                        }
+                        else if (tag.Equals(raldaDex.g[5037]))
+                        {
+                            // The account's cell: its value is the account the customers are listed for.
+                            Ae7xQYK = await AexXw1v(scope.AebQxk);
+                            await Aejq1jg(Ae7xQYK, scope.AebQxk);
+                        }
+                        else if (tag.Equals(raldaDex.g[5038]))
+                        {
+                            AeXJx4k = await AexXw1v(scope.AebQxk);
+                        }
+                        else if (tag.Equals(raldaDex.g[5039]))
+                        {
+                            AeX6jzX = await AexXw1v(scope.AebQxk);
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                }
+            }
+            finally
+            {
+                AekzWv = null;
+                if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+                IsBusy = false;
+                StateHasChanged();
+            }
+        }
+
+        /// <summary>
+        /// Signs an account in (account null: a new one) through the sign-in panel
+        /// (UpdateAccountAsync), as the connector's account page does (Accounts.razor.cs,
+        /// LoginAsync): the sign-in address of the token store, with the e-mail address when one is
+        /// given. The answer holds the account name (g[580]) or an error (g[47]); an empty answer is
+        /// taken as cancelled.
+        /// </summary>
+        private async Task<Dictionary<string, string>> LoginAsync(string account, string email, CancellationTokenSource cts)
+        {
+            Ae3qzG2y.Clear();
+            if (cts == null || cts.IsCancellationRequested)
+                return Ae3qzG2y;
+            Dictionary<string, string> request = AeK1qQZ.AeBw2w();
+            if (!request.ContainsKey(raldaDex.g[46]) || !request.ContainsKey(raldaDex.g[39]))
+            {
+                Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[4862]);
+                return Ae3qzG2y;
+            }
+            if (!string.IsNullOrEmpty(email))
+                request[raldaDex.g[46]] = request[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(email, AeK1qQZ.Ae4qQW6z);
+            try
+            {
+                AeQKqY = true;
+                await UpdateAccountAsync(request, cts, account, null);
+            }
+            catch (Exception ex)
+            {
+                Ae3qzG2y.Clear();
+                Ae3qzG2y.Add(raldaDex.g[47], "!Exception " + raldaDex.g[4864] + raldaDex.AeKYKV + ex?.Message);
+            }
+            if (Ae3qzG2y.Count == 0)
+                Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+            AeQKqY = false;
+            return Ae3qzG2y;
+        }
+
+        #endregion
     }
 
     /// <summary>A report column as the Microsoft Advertising page lists it: name, label and kind.</summary>

@@ -6,7 +6,6 @@
 
     namespace PririTia.talnoTra
     {
-        [Route("/bingads/reports")]
         public partial class Reports : ComponentBase
         {
             /// <summary>

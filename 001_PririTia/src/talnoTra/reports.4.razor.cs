@@ -141,7 +141,7 @@ public partial class Reports : ComponentBase
 
       if (account != null)
       {
-        var accounts = await AeK5xV();
+        var accounts = await Aejjj();
 
         bool found = false;
 
@@ -160,7 +160,7 @@ public partial class Reports : ComponentBase
         {
           await AeQZw4q.AddItemsAsync(new Item[] { account });
 
-          var refreshed = await AeK5xV();
+          var refreshed = await Aejjj();
 
           if (refreshed != null)
           {
