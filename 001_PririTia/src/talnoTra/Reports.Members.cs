@@ -283,8 +283,8 @@ namespace PririTia.talnoTra
         /// <summary>
         /// The markup's account buttons: add, renew and remove a login account, and read the
         /// account, the customer/ad account and the campaign/ad group from a cell. The tags are the
-        /// ones this page's other version tests for its account and cell buttons
-        /// (Reports.2.razor.cs), the steps those of the connector's account page
+        /// ones this page's other version tests for its six buttons of that shape
+        /// (Reports.2.razor.cs, OnFileSelected), the steps those of the connector's account page
         /// (Accounts.razor.cs, OnAccountButtonClick). A click while an action runs is dropped.
         /// </summary>
         private async Task TriggerAccountsEvent(object tag)
