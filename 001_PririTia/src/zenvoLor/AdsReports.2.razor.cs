@@ -205,7 +205,7 @@ namespace PririTia.zenvoLor
                             // below still run.
                             await this.Ae0yXq.RemoveItemAsync(RemoveItems);
 
-                            var fl = await this.Aejjj();
+                            var fl = await this.AeqxXJ();
                             if (fl != null)
                             {
                                 AeGzJ.Clear();
@@ -255,7 +255,7 @@ namespace PririTia.zenvoLor
                         {
                             await this.AeQZw4q.RemoveItemAsync(RemoveItems);
 
-                            var fl = await this.AeK5xV();
+                            var fl = await this.GetReportItemsAsync();
                             if (fl != null)
                             {
                                 AeQx3q1y.Clear();

@@ -166,7 +166,7 @@ namespace PririTia.zenvoLor
             // Both lists go into a single entry joined by one separator, with ordinary breakdowns
             // before action breakdowns; for example two and one items give three keys and two
             // separators.
-            List<Item> _breakdowns = await this.Ae1qqwY();
+            List<Item> _breakdowns = await this.GetReportItemsAsync();
             List<Item> _actionbreakdowns = await this.AeK5xV();
             System.Text.StringBuilder break_breakdowns = new System.Text.StringBuilder();
             foreach (var it in _breakdowns)
@@ -286,7 +286,7 @@ namespace PririTia.zenvoLor
         /// Returns the breakdowns from AeQZw4q when it exists and from the stored list otherwise,
         /// with null treated as empty.
         /// </summary>
-        private async Task<List<Item>> Ae1qqwY()
+        private async Task<List<Item>> GetReportItemsAsync()
         {
             List<Item> _ret;
 

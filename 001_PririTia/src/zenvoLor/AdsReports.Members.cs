@@ -158,7 +158,7 @@ namespace PririTia.zenvoLor
         private SfDropDownList<string, AekX9v3y> AeB9jK;
 
         /// <summary>The period names the start, duration and end selectors accept when a saved step is
-        /// restored: the page's presets, as AeJQ7k3j (AdsReports.8x6) turns them into request values.</summary>
+        /// restored: the page's presets, as BuildArgumentLines (AdsReports.8x6) turns them into request values.</summary>
         private List<string> Ae0q2q0jG => new List<string> { raldaDex.g[423], raldaDex.g[424], raldaDex.g[2211], raldaDex.g[5677], raldaDex.g[5679], raldaDex.g[5680], raldaDex.g[5682], raldaDex.g[4879], raldaDex.g[4880], raldaDex.g[432] };
         private List<string> Ae9g3g8z => Ae0q2q0jG;
         private List<string> AeQk7kW => Ae0q2q0jG;
@@ -306,7 +306,7 @@ namespace PririTia.zenvoLor
             return values;
         }
 
-        /// <summary>A date value of the step (written yyyy-MM-dd by AeJQ7k3j), or null.</summary>
+        /// <summary>A date value of the step (written yyyy-MM-dd by BuildArgumentLines), or null.</summary>
         private DateTime? AeJW4qZ(string name)
         {
             string value = Ae6j2v3wq(name);
@@ -338,6 +338,116 @@ namespace PririTia.zenvoLor
                 items = list != null ? list.ToList() : new List<Item>();
             }
             return items;
+        }
+
+        /// <summary>
+        /// The chosen breakdowns changed: the breakdown list box (which GetReportItemsAsync, and so
+        /// the argument lines, read first) is brought to hold the kept list AeQx3q1y, in its order.
+        /// Its callers run this once they have changed the chosen lists: after a field is added or
+        /// removed (the list box and the kept list already agree, so nothing moves), and after the
+        /// kept list is filled directly while the list box may still hold the earlier entries (a
+        /// restored step, AdsReports.4; the first load's fixed breakdowns, AdsReports.6).
+        /// </summary>
+        private async Task Ae1qqwY()
+        {
+            if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+            if (AeQZw4q == null) return;
+            List<Item> shown = AeQZw4q.GetDataList()?.ToList() ?? new List<Item>();
+            if (shown.Select(x => x?.Key).SequenceEqual(AeQx3q1y.Select(x => x?.Key))) return;
+            if (shown.Count > 0) await AeQZw4q.RemoveItemAsync(shown);
+            if (AeQx3q1y.Count > 0) await AeQZw4q.AddItemsAsync(AeQx3q1y.ToList());
+        }
+
+        #endregion
+
+        #region the account and ad set lists of the view (AdsReports.View.razor.cs)
+
+        /// <summary>
+        /// An account of the token store was picked: it becomes the account the ad accounts are
+        /// listed for (a leading '*', the default account's mark, is not part of its name), and the
+        /// ad account, campaign, ad set and ad chosen for the previous one are dropped with their
+        /// lists. The same steps as the other version's account handler (OnUserSelectedAsync,
+        /// AdsReports.5.razor.cs), with this version's names.
+        /// </summary>
+        private async Task OnAccountSelected(SelectEventArgs<string> args)
+        {
+            Ae1j1bbW = description;
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            await Task.Delay(50);
+            try
+            {
+                AeQV7vv = args?.ItemData;
+                using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                Ae5k6wX0q = AeQV7vv;
+                if (Ae5k6wX0q.StartsWith('*')) Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+                AeK5zwY = null;
+                AeKk4xk = null;
+                AeVV6y2v = null;
+                _ad = null;
+                AeQbv8b(await Connector.AeV1wGg.Ae7q3ky1q(Ae5k6wX0q, scope.AebQxk));
+                AeQwvb(new List<string>());
+                AejkjX(new List<string>());
+                Ae2xZgQ(new List<string>());
+            }
+            catch (Exception ex)
+            {
+                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            }
+            finally
+            {
+                if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+                IsBusy = false;
+                StateHasChanged();
+            }
+        }
+
+        /// <summary>
+        /// An ad set was picked (entries read "name, separator, id"): its id is kept and the ads
+        /// of that ad set in the chosen ad account are listed; the ad chosen before is dropped. The
+        /// same steps as the other version's ad set handler (OnAdSetSelectedAsync,
+        /// AdsReports.5.razor.cs), with this version's names (Aeq97xb does the same for a campaign).
+        /// </summary>
+        private async Task OnAdSetSelected(SelectEventArgs<string> args)
+        {
+            Ae1j1bbW = description;
+            IsBusy = true;
+            await InvokeAsync(StateHasChanged);
+            await Task.Delay(50);
+            try
+            {
+                AeQ4gkQ = args?.ItemData;
+                using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                AeVV6y2v = AeQ4gkQ;
+                if (AeVV6y2v != null && AeVV6y2v.Contains(raldaDex.AeKYKV))
+                {
+                    AeVV6y2v = AeVV6y2v[(AeVV6y2v.IndexOf(raldaDex.AeKYKV) + 3)..];
+                }
+                _ad = null;
+                List<string> ads = new List<string>();
+                if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
+                {
+                    foreach (AevV2gw ad in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].ads)
+                    {
+                        if (ad.AekWk1y == AeVV6y2v)
+                        {
+                            ads.Add(ad.name + raldaDex.AeKYKV + ad.id);
+                        }
+                    }
+                    ads.Sort();
+                }
+                Ae2xZgQ(ads);
+            }
+            catch (Exception ex)
+            {
+                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            }
+            finally
+            {
+                if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
+                IsBusy = false;
+                StateHasChanged();
+            }
         }
 
         #endregion

@@ -43,6 +43,9 @@ namespace PririTia.zenvoLor
         }
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
+            // The first render loads the accounts, the field titles and the step's lines (Ae9x6ft
+            // does nothing on later renders).
+            await Ae9x6ft(firstRender);
             // The token cancels itself after 10,000 ms. It bounds every connector call made from
             // this render pass, so a stalled load gives up instead of holding the page.
             var cts = new CancellationTokenSource(10000);

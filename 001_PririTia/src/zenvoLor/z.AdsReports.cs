@@ -184,7 +184,7 @@ namespace PririTia.zenvoLor
                         // Add the selected item only if its id is not already in the list, then
                         // rebuild AeQx3q1y from the refreshed list.
                         bool Found = false;
-                        List<Item> ItemsList = await AeK5xV();
+                        List<Item> ItemsList = await GetReportItemsAsync();
                         foreach (var obj in ItemsList)
                         {
                             if (obj.Key == item.Id) { Found = true; break; }
@@ -195,7 +195,7 @@ namespace PririTia.zenvoLor
                             Item obj = new(item.Id, item.Name);
                             await AeQZw4q.AddItemsAsync([obj]);
 
-                            var Items = await AeK5xV();
+                            var Items = await GetReportItemsAsync();
                             if (Items != null)
                             {
                                 AeQx3q1y.Clear();
