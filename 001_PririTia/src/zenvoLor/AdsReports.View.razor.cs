@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Linq.Expressions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.DropDowns;
 using SelectionMode = Syncfusion.Blazor.DropDowns.SelectionMode;
 using SfTab = Syncfusion.Blazor.Navigations.SfTab;
