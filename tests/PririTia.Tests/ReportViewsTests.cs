@@ -6,20 +6,24 @@ using Pages = PririTia.quameMex;
 namespace PririTia.Tests
 {
     /// <summary>
-    /// The views of the Microsoft Advertising and Facebook Pages report pages. Neither page can be
-    /// rendered here: its first step (OnInitialized) looks its popup up in the pane's windows, whose
-    /// type is a WinForms form.
+    /// The report pages' views. A routed page without its own BuildRenderTree opens on an empty
+    /// window, and a route declared twice makes the router refuse the whole route table. The pages
+    /// themselves cannot be rendered here: their first step (OnInitialized) looks their popup up in
+    /// the pane's windows, whose type is a WinForms form.
     /// </summary>
-    public class ReportViewsTalnoQuameTests
+    public class ReportViewsTests
     {
         [Fact]
-        public void Both_report_pages_draw_a_view_under_one_route()
+        public void Every_routed_page_draws_a_view_under_a_route_of_its_own()
         {
-            foreach (Type page in new[] { typeof(Pages.PageInsights), typeof(PririTia.talnoTra.Reports) })
-            {
-                Assert.NotNull(page.GetMethod("BuildRenderTree", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly));
-                Assert.Single(page.GetCustomAttributes<RouteAttribute>());
-            }
+            Type[] types;
+            try { types = typeof(Pages.PageInsights).Assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types.Where(type => type != null).ToArray(); } // the WinForms and WPF types
+            Type[] pages = types.Where(type => type.GetCustomAttributes<RouteAttribute>().Any()).ToArray();
+
+            Assert.Contains(typeof(PririTia.talnoTra.Reports), pages);
+            Assert.Empty(pages.Where(page => page.GetMethod("BuildRenderTree", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly) == null));
+            Assert.Empty(pages.SelectMany(page => page.GetCustomAttributes<RouteAttribute>()).GroupBy(route => route.Template).Where(group => group.Count() > 1));
         }
 
         [Fact]
