@@ -441,10 +441,16 @@ namespace PririTia
         /// Validates a connector's licence with the licence server (ValidateLicenseAsync) for the
         /// licence key held for that product; the answer is the server's when it confirmed that
         /// licence (the token it gave holds for the product and key), else null, as the callers'
-        /// test of the answer's prefix (g[247], hidden) cannot tell a refusal from it here.
+        /// test of the answer's prefix (g[247], hidden) cannot tell a refusal from it here. With no
+        /// product nothing is asked and there is no answer: no held key can be told to be that
+        /// connector's.
         /// </summary>
         internal async Task<string> Ae5wgQ(string product, string version, string clientId, string clientValue, string reserved, bool silent, CancellationTokenSource cts)
         {
+            if (string.IsNullOrEmpty(product))
+            {
+                return null;
+            }
             string licenseKey = null;
             foreach (string[] held in ConnectorLicences.Values)
             {

@@ -119,6 +119,12 @@ namespace PririTia
         internal static string AeO3q => g[2693];
         internal static string AeO7q => g[2082];
         internal static string AeO8q => g[3620];
+        /// <summary>
+        /// The URL inspection and PageSpeed functions the Search Console connector's AeqZ3k5q runs
+        /// (alleLix): hidden names no table entry is known for, so empty.
+        /// </summary>
+        internal static string AeO5q = string.Empty;
+        internal static string AeO6q = string.Empty;
         /// <summary>The step setting naming the account.</summary>
         internal static string _AccessToken => g[580];
 

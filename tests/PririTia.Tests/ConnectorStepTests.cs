@@ -100,5 +100,48 @@ namespace PririTia.Tests
             Assert.Equal(new[] { "!test not installed: Nowhere", "!test not installed: zaldeTix" }, answers);
             Assert.Empty(requests);
         }
+
+        /// <summary>
+        /// A connector with no licence key configured is not asked about (only a key held is), so the step makes the
+        /// connector its name names (alleLix, found by its namespace, its type name being hidden) and runs the function
+        /// named: the PageSpeed lookup of the step's url with its category, locale and strategy goes to the service
+        /// (answered in the test process), whose reply (all its fields) becomes the current table. The function's name,
+        /// the settings' names and their true value, the request's address parts and the retry mark are hidden: the test
+        /// gives them values.
+        /// </summary>
+        [Fact]
+        public async Task A_step_naming_a_connector_without_a_licence_key_runs_its_function_with_the_step_settings()
+        {
+            int[] entries = { 902, 3505, 4233, 4234, 4235, 175, 4767, 2233, 4777, 4778, 4779, 4760 };
+            string[] held = entries.Select(i => aeCore.g[i]).ToArray();
+            string function = aeCore.AeO6q;
+            (aeCore.g[902], aeCore.g[3505], aeCore.g[4233], aeCore.g[4234], aeCore.g[4235], aeCore.g[175]) = ("urls", "category", "locale", "strategy", "all", "true");
+            (aeCore.g[4767], aeCore.g[2233], aeCore.g[4777], aeCore.g[4778], aeCore.g[4779]) = ("https://pagespeed.test/run?key=", "&url=", "&category=", "&locale=", "&strategy=");
+            (aeCore.g[4760], aeCore.AeO6q) = ("!retry", "pagespeed");
+            AddInHost host = AddInHost.Load(AddIn, new Application());
+            try
+            {
+                using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"id\":\"https://site.test/\"}"));
+                Ae4kwVq pane = ScriptTests.BarePane();
+                pane.Ae5vj1jK = (aeCore)host.AddIns.Single();
+                pane.AeJG8xG = new Dictionary<string, object>
+                {
+                    { "urls", "https://site.test/" }, { "category", "SEO" }, { "locale", "fr" }, { "strategy", "MOBILE" }, { "all", "true" },
+                };
+
+                Assert.Null(await pane.Ae5hzd6s("alleLix.pagespeed", new CancellationTokenSource()));
+
+                Assert.Equal("https://pagespeed.test/run?key=&url=https://site.test/&category=SEO&locale=fr&strategy=MOBILE", Assert.Single(service.Requests).Request.RequestUri.OriginalString);
+                aeTable table = pane.Ae5kkXx["ᴁ Current Table"];
+                Assert.Equal(new[] { "urls", "id" }, table.Ae6j8b7wY.Values);
+                Assert.Equal(new[] { "https://site.test/" }, table.AejWzX(0));
+            }
+            finally
+            {
+                host.Unload();
+                for (int i = 0; i < entries.Length; i++) aeCore.g[entries[i]] = held[i];
+                aeCore.AeO6q = function;
+            }
+        }
     }
 }

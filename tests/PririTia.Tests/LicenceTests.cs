@@ -29,6 +29,7 @@ namespace PririTia.Tests
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
             XlsSettings.HubExecAddress = server;
             aeCore.ConnectorLicences.Remove("aeConnectorTest");
+            aeCore.ConnectorLicences.Remove("aeConnectorOther");
         }
 
         [Fact]
@@ -54,6 +55,12 @@ namespace PririTia.Tests
             CancellationTokenSource cancelled = new CancellationTokenSource();
             cancelled.Cancel();
             Assert.Null(await core.Ae5wgQ("prod-test", "2", "client-1", null, null, true, cancelled));
+            Assert.Equal(2, licences.Requests.Count);
+
+            // A connector with no product (nothing in the source sets one) asks nothing, though another connector's
+            // record holds a key and no product either.
+            aeCore.ConnectorLicences["aeConnectorOther"] = new[] { null, null, "KEY-OTHER" };
+            Assert.Null(await core.Ae5wgQ(null, null, "client-1", null, null, true, new CancellationTokenSource()));
             Assert.Equal(2, licences.Requests.Count);
         }
 

@@ -40,8 +40,9 @@ namespace PririTia.alleLix
         /// <summary>
         /// Runs the connector function the step names (Ae4kwVq.Ae5hzd6s): the search analytics
         /// report (AekvJ), the URL inspection of the step's urls on its account and site (Ae9jVwk),
-        /// or the PageSpeed lookup of its urls with the PageSpeed page's settings (AeQwjG). An
-        /// unknown function or a cancelled token gives null.
+        /// or the PageSpeed lookup of its urls with the PageSpeed page's settings (AeQwjG). The
+        /// report's name is taken as the sibling connectors' (AeO8q), the other two have their own
+        /// (AeO5q, AeO6q). An unknown function or a cancelled token gives null.
         /// </summary>
         public async Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
         {
@@ -52,13 +53,13 @@ namespace PririTia.alleLix
             {
                 result = await AekvJ(AeV9jgZ, cts);
             }
-            else if (AeVY0kJ == raldaDex.AeO3q)
+            else if (AeVY0kJ == raldaDex.AeO5q)
             {
                 string account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
                 if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = AeKQ7qY.Aeqxbq(); }
                 result = (await Ae9jVwk(account, AeX8y3b7j.Ae4xgzk(raldaDex.g[2230]), AeX8y3b7j.Ae8q0bxz(raldaDex.g[902]), AeX8y3b7j.Ae4xgzk(raldaDex.g[4233]), cts)).objects();
             }
-            else if (AeVY0kJ == raldaDex.AeO7q)
+            else if (AeVY0kJ == raldaDex.AeO6q)
             {
                 result = (await AeQwjG(AeX8y3b7j.Ae8q0bxz(raldaDex.g[902]), AeX8y3b7j.Ae4xgzk(raldaDex.g[3505]), AeX8y3b7j.Ae4xgzk(raldaDex.g[4233]), AeX8y3b7j.Ae4xgzk(raldaDex.g[4234]), AeX8y3b7j.AeQQ3by(raldaDex.g[4235]), cts)).objects();
             }

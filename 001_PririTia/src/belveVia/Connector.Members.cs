@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components;
 
 namespace PririTia.belveVia
 {
@@ -73,8 +75,10 @@ namespace PririTia.belveVia
         /// <summary>
         /// The editor entry of the engine's connector step (Ae4kwVq.13 calls it on every connector
         /// by its type name): the step's lines go to the report page's settings loader
-        /// (GA4Reports.Ae8kg5g5y, read by GA4Reports.5.razor.cs) and the page the selector names
-        /// opens with them; the page's lines come back.
+        /// (GA4Reports.Ae8kg5g5y, read by GA4Reports.5.razor.cs) and the report page opens with
+        /// them at the route it declares; the page's lines come back. The names the editor step
+        /// gives this connector's functions are not in the source (those Get_Specific_Data_From_Family
+        /// compares are the run's), so every selector opens the page.
         /// </summary>
         public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
@@ -84,7 +88,7 @@ namespace PririTia.belveVia
                 await raldaDex.Ae6k6q7zK;
             }
             GA4Reports.Ae8kg5g5y = Ae8kg5g5y;
-            return await AeX8y3b7j.Aeq4y6bj(AeVY0kJ, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
+            return await AeX8y3b7j.Aeq4y6bj(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
         }
 
         /// <summary>The account summaries of the connection loaded last (Load_Account_Summaries).</summary>

@@ -115,7 +115,7 @@ namespace PririTia.dorviRio
         /// </summary>
         protected override void OnInitialized()
         {
-            pagePath = Navigation.Uri.Replace(Navigation.BaseUri, raldaDex.g[57]);
+            pagePath = Navigation.Uri.Replace(Navigation.BaseUri, raldaDex.g[59]);
             if (raldaDex.AeVz2kg.ContainsKey(pagePath))
             {
                 popupWindow = raldaDex.AeVz2kg[pagePath];

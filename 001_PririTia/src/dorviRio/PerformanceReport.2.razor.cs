@@ -28,7 +28,7 @@ namespace PririTia.dorviRio
         {
             // The panel is keyed by its URI with the base part replaced, so reopening the same
             // route finds the state stored in aeCore.AeVz2kg.
-            AevgX1x = nm.Uri.Replace(nm.BaseUri, aeCore.g[57]);
+            AevgX1x = nm.Uri.Replace(nm.BaseUri, aeCore.g[59]);
 
             // If configuration panel is already open for this connector, retrieve it
             if (aeCore.AeVz2kg.ContainsKey(AevgX1x))

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Reflection;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components;
 
 namespace PririTia.melnoMex
 {
@@ -44,13 +46,14 @@ namespace PririTia.melnoMex
 
         /// <summary>
         /// Editor entry of the engine's connector step: keeps the arguments for the page and opens
-        /// the page the selector names; the page's lines come back.
+        /// the report page at the route it declares (the connector has no function names, so every
+        /// selector opens it); the page's lines come back.
         /// </summary>
         public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
             Ae3j2qZZ = Ae8kg5g5y ?? new List<string>();
-            return await AeX8y3b7j.Aeq4y6bj(AeVY0kJ, Ae3j2qZZ, cts);
+            return await AeX8y3b7j.Aeq4y6bj(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, Ae3j2qZZ, 700d, 800d, cts);
         }
 
         /// <summary>

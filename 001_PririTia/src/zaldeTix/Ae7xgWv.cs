@@ -14,6 +14,13 @@ namespace PririTia.zaldeTix
     {
         private static readonly GoogleTokenStore store = new GoogleTokenStore(() => string.Empty, () => string.Empty, () => string.Empty, () => string.Empty);
 
+        /// <summary>
+        /// Saved settings lines of the report (as Connector.Ae3j2qZZ elsewhere), which the page takes
+        /// on its first render when its window gave none. The YouTube connector that would keep them
+        /// is not in the source, so here they stay empty.
+        /// </summary>
+        internal static List<string> AekJw2g { get; set; } = new List<string>();
+
         internal static bool Ae0qqX6q { get => store.UrlEncodeFlag; set => store.UrlEncodeFlag = value; }
 
         internal static List<string> AeJ3x4wJ() => store.GetAccounts();

@@ -40,7 +40,7 @@ public partial class Reports : ComponentBase
     {
         // The lookup key is the page's path relative to the base URI, with the base replaced by a
         // fixed prefix. Two pages with the same relative path share one entry in aeCore.AeVz2kg.
-        AevgX1x = nm.Uri.Replace(nm.BaseUri, aeCore.g[57]);
+        AevgX1x = nm.Uri.Replace(nm.BaseUri, aeCore.g[59]);
         if(aeCore.AeVz2kg.ContainsKey(AevgX1x))
         {
             Aev7xg5y = aeCore.AeVz2kg[AevgX1x];
