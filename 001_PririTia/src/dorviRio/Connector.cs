@@ -55,20 +55,14 @@ namespace PririTia.dorviRio
         }
 
         /// <summary>
-        /// Editor entry of the engine's connector step: for the report function it opens the report
-        /// page at the route the page declares with the step's lines, and the page's lines come
-        /// back; any other selector gives the lines unchanged. The editor's name of the report is
-        /// hidden, as the run's is: taken as aeCore.NAN, the one the sibling Google connector opens
-        /// its report page for.
+        /// Editor entry of the engine's connector step: opens the report page at the route the page
+        /// declares with the step's lines (the names the editor step gives this connector's
+        /// functions are not in the source, so every selector opens it); the page's lines come back.
         /// </summary>
         public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
-            if (AeVY0kJ == aeCore.NAN)
-            {
-                return await AeX8y3b7j.Aeq4y6bj(typeof(PerformanceReport).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
-            }
-            return Ae8kg5g5y;
+            return await AeX8y3b7j.Aeq4y6bj(typeof(PerformanceReport).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
         }
 
         /// <summary>
