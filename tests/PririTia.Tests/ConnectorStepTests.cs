@@ -9,7 +9,8 @@ namespace PririTia.Tests
     /// The pane's connector step (Ae4kwVq.Ae5hzd6s) on the add-in as Excel-DNA starts it: AutoOpen installs the
     /// connectors the add-in holds before Initialize reads the configuration, which keeps a licence key only for a
     /// connector installed. The add-in's own licence refuses (no key), and so does the licence server answered in the
-    /// test process, so a step stops at the connector's licence check. The configuration's file name and its licence
+    /// test process, so a step naming a connector with a key stops at the connector's licence check; a connector with
+    /// no key configured runs its function. The configuration's file name and its licence
     /// key suffix, and the step's messages, are hidden strings: the tests give them values of their own and put them
     /// back. The pane is made without its WPF brush, as in ScriptTests.
     /// </summary>
@@ -88,8 +89,8 @@ namespace PririTia.Tests
         }
 
         /// <summary>
-        /// A name that names no connector the step can make (none at all, or zaldeTix, whose Connector is a static
-        /// class holding its page's lines) is not installed: its configured key is dropped and no licence is asked.
+        /// A name that names no connector the step can make (none at all, or zaldeTix, whose folder holds a report page
+        /// and its store but no Connector) is not installed: its configured key is dropped and no licence is asked.
         /// </summary>
         [Fact]
         public async Task A_name_naming_no_connector_is_not_installed_though_the_configuration_names_it()

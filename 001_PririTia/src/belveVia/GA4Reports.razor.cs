@@ -114,7 +114,7 @@ public partial class GA4Reports : ComponentBase
                         // After adding, the cached list is rebuilt from what the control now
                         // holds, so it matches the control's order and contents rather than only
                         // having the new entry appended.
-                        var items = await this.GetFirstListItemsAsync();
+                        var items = await this.AeY8wg();
                         if (items is not null)
                         {
                             this.AeJzXY.Clear();
@@ -154,7 +154,7 @@ public partial class GA4Reports : ComponentBase
                             prefix.Append(raldaDex.g[3967]);
                         }
                         await ((SfDropDownBase<string>)this.Ae0qyxq).AddItemsAsync([prefix.ToString() + " " + connection.Ae5vj7v6q]);
-                        var items = await this.GetFirstListItemsAsync();
+                        var items = await this.AeY8wg();
                         if (items is not null)
                         {
                             this.AeJzXY.Clear();
@@ -179,7 +179,7 @@ public partial class GA4Reports : ComponentBase
                     // changes while the call is awaited.
                     var selected = this.AeYgj.ToList();
                     await this.Ae0qyxq.RemoveItemAsync(selected);
-                    var items = await this.GetFirstListItemsAsync();
+                    var items = await this.AeY8wg();
                     if (items is not null)
                     {
                         this.AeJzXY.Clear();

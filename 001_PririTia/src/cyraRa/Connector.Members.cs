@@ -346,8 +346,7 @@ namespace PririTia.cyraRa
 
         /// <summary>
         /// Activity summaries: every page of the summary reports. The start and end modes the
-        /// step sets (g[2565] or g[2502]) are not part of the request the code shows; see the
-        /// issue note.
+        /// step sets (g[2565] or g[2502]) are not part of the request the code shows.
         /// </summary>
         private Task<Ae9x5wz4q> AeJY4x0z(string token, string endMode, string startMode, CancellationTokenSource cts)
             => AeReadPages(token, AeQG1kB, true, cts);

@@ -100,7 +100,7 @@ namespace PririTia.zenvoLor
         private string AeKk4xk;
         private string AeVV6y2v;
 
-        /// <summary>Output sheet of the report (g[4870] / g[4872]).</summary>
+        /// <summary>The step's notes (read as g[4870], written as g[4872]).</summary>
         private string Aexkq2j;
 
         /// <summary>Sort field and its direction; the chosen output mode; extra lines of g[3417].</summary>

@@ -65,15 +65,23 @@ namespace PririTia.zenvoLor
             builder.AddAttribute(904, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => aeK3u("Help")));
             builder.AddContent(905, "Help");
             builder.CloseElement();
-            builder.OpenElement(906, "button");
-            builder.AddAttribute(907, "class", "btn btn-success");
-            builder.AddAttribute(908, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => aeK3u("OK")));
-            builder.AddContent(909, "OK");
+            builder.OpenElement(906, "div");
+            builder.OpenComponent<SfTextBox>(907);
+            builder.AddComponentParameter(908, "Placeholder", "notes");
+            builder.AddComponentParameter(909, "Value", Aexkq2j);
+            builder.AddComponentParameter(910, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Aexkq2j = value));
+            builder.AddComponentParameter(911, "ValueExpression", (Expression<Func<string>>)(() => Aexkq2j));
+            builder.CloseComponent();
             builder.CloseElement();
-            builder.OpenElement(910, "button");
-            builder.AddAttribute(911, "class", "btn btn-secondary");
-            builder.AddAttribute(912, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => aeK3u("Cancel")));
-            builder.AddContent(913, "Cancel");
+            builder.OpenElement(912, "button");
+            builder.AddAttribute(913, "class", "btn btn-success");
+            builder.AddAttribute(914, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => aeK3u("OK")));
+            builder.AddContent(915, "OK");
+            builder.CloseElement();
+            builder.OpenElement(916, "button");
+            builder.AddAttribute(917, "class", "btn btn-secondary");
+            builder.AddAttribute(918, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => aeK3u("Cancel")));
+            builder.AddContent(919, "Cancel");
             builder.CloseElement();
             builder.CloseElement();
 
@@ -650,7 +658,7 @@ namespace PririTia.zenvoLor
 
         /// <summary>
         /// The sort field and its direction (g[4109], as a restored step sets it), the extra lines
-        /// (Ae9x2yq, one a line), the output mode (g[5687] or g[5688]) and the output sheet.
+        /// (Ae9x2yq, one a line) and the output mode (g[5687] or g[5688]).
         /// </summary>
         private void RenderOutput(RenderTreeBuilder builder)
         {
@@ -686,12 +694,6 @@ namespace PririTia.zenvoLor
             builder.AddComponentParameter(625, "Checked", AeQ2b5bx);
             builder.AddComponentParameter(626, "CheckedChanged", EventCallback.Factory.Create<string>(this, value => AeQ2b5bx = value));
             builder.AddComponentParameter(627, "CheckedExpression", (Expression<Func<string>>)(() => AeQ2b5bx));
-            builder.CloseComponent();
-            builder.AddMarkupContent(628, "<div>Output sheet</div>");
-            builder.OpenComponent<SfTextBox>(629);
-            builder.AddComponentParameter(630, "Value", Aexkq2j);
-            builder.AddComponentParameter(631, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Aexkq2j = value));
-            builder.AddComponentParameter(632, "ValueExpression", (Expression<Func<string>>)(() => Aexkq2j));
             builder.CloseComponent();
             builder.CloseElement();
             builder.CloseElement();
