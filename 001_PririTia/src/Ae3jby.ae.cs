@@ -345,7 +345,7 @@ namespace PririTia
                             for (int m = 0; m < AeTZtW2.Count; m++)
                             {
                                 Grid cellGrid = new Grid { VerticalAlignment = VerticalAlignment.Center, Width = !(this.Ae2q1z4kX[Ae8v5g1x3g].AeJ6Xbn is Grid) ? 0 : Convert.ToInt32(this.Ae2q1z4kX[Ae8v5g1x3g].AeJ6Xbn.Width) };
-                                if (!string.IsNullOrEmpty(AeTZtW2[m][AeJZ]))
+                                if (AeTZtW2[m].Length > AeJZ && !string.IsNullOrEmpty(AeTZtW2[m][AeJZ]))
                                 {
                                     // The last row takes its whole width. Every other row is split
                                     // into width - 1 plus a 1-pixel column for the separator
@@ -486,7 +486,8 @@ namespace PririTia
                                             // 25 over 10 gives 3.
                                             string zNewlineString = new((char)10, Convert.ToInt32(Math.Ceiling(rowHeight / joinHeights[0])));
                                             AexJM[0] = AeTZtW2[j][p - AeJZ][0] == AeJA5W[0] && joinHeights[0] > 0 ? AeTZtW2[j][p - AeJZ][0] : AeTZtW2[j][p - AeJZ][0] == ' ' ? AeTZtW2[j][p - AeJZ][0] : AeSV;
-                                            for (int i = 1; i < Math.Max(AexJM.Length, 1); i++) { AexJM.Insert(i * 2 - 1, zNewlineString); }
+                                            int zOriginalLength = AexJM.Length;
+                                            for (int i = 1; i < Math.Max(zOriginalLength, 1); i++) { AexJM.Insert(i * 2 - 1, zNewlineString); }
                                             // Takes back the joinHeights[1] added earlier and adds
                                             // the base height AeFh: 18 + 30 - 10 = 38.
                                             rowHeight = this.Ae2q1z4kX[Ae8v5g1x3g].AeFh + rowHeight - joinHeights[1];
@@ -779,9 +780,9 @@ namespace PririTia
                                         // goes on to the next block. Any other error, and any
                                         // error after cancellation, ends the whole run.
                                         if (!cts.IsCancellationRequested && (continueOnError || result.StartsWith(aeCore.g[107]))) { break; }
-                                        // With rowsPerPass 1, firstRow 2 and passStart 4 this
-                                        // reports row 7.
-                                        result = string.Concat(aeCore.g[487], (firstRow + passStart * rowsPerPass + 1).ToString(), " ", result);
+                                        // passStart already counts rows: with firstRow 2 and
+                                        // passStart 4 this reports row 7.
+                                        result = string.Concat(aeCore.g[487], (firstRow + passStart + 1).ToString(), " ", result);
                                         return result;
                                     }
                                     AeG(false);
