@@ -177,7 +177,7 @@ namespace PririTia
                             double?[] colData = table.AeJ5g4qK[i];
                             // Start reads the cell at the first row of the range as it is. Unlike
                             // First, null and zero are returned unchanged.
-                            summary[i] = colData[start];
+                            summary[i] = start < end ? colData[start] : null;
                             if (cts.IsCancellationRequested)
                             {
                                 return raldaDex.g[48];
@@ -192,7 +192,7 @@ namespace PririTia
                             double?[] colData = table.AeJ5g4qK[i];
                             // End reads the cell at end - 1, the last row of the range, as it is.
                             // Null and zero are not skipped.
-                            summary[i] = colData[end - 1];
+                            summary[i] = start < end ? colData[end - 1] : null;
                             if (cts.IsCancellationRequested)
                             {
                                 return raldaDex.g[48];
@@ -364,13 +364,14 @@ namespace PririTia
                             values.Sort();
                             if (values.Count > 2)
                             {
-                                // The Q3 lower index is (3n + 2) / 4 - 1 by integer division, with
-                                // the same quarter-step adjustment as Q1. Example with n = 6 and
-                                // values 1..6: index 4, adjustment 0, result 5. For every n above
-                                // 2 the index stays at most n - 2, so formerIndex + 1 is in range.
+                                // The Q3 lower index is (3n + 2) / 4 - 1 by integer division, and
+                                // the remainder of (3n + 2) % 4, in quarters, is the share of the
+                                // gap added. Example with n = 5 and values 1..5: index 3,
+                                // adjustment 0.25, result 4.25. For every n above 2 the index
+                                // stays at most n - 2, so formerIndex + 1 is in range.
                                 int formerIndex = (3*values.Count + 2) / 4 - 1;
                                 double spacing = values[formerIndex + 1] - values[formerIndex];
-                                double adjustment = Convert.ToDouble((values.Count + 2) % 4) / 4;
+                                double adjustment = Convert.ToDouble((3*values.Count + 2) % 4) / 4;
                                 summary[i] = values[formerIndex] + (adjustment * spacing);
                             }
                             else if (values.Count > 1)
@@ -766,7 +767,7 @@ namespace PririTia
                     }
                     else if (function == Aejy8j1v.Ae1vb6bK) //Start 
                     {
-                        for (int j = 0; j < rowCount; j++)
+                        for (int j = 0; j < rowCount && start < end; j++)
                         {
                             int columnIndex = start;
                             int i = numericColumns[columnIndex];
@@ -780,7 +781,7 @@ namespace PririTia
                     }
                     else if (function == Aejy8j1v.Ae4v7gvb) //End 
                     {
-                        for (int j = 0; j < rowCount; j++)
+                        for (int j = 0; j < rowCount && start < end; j++)
                         {
                             int columnIndex = end - 1;
                             int i = numericColumns[columnIndex];
@@ -950,7 +951,7 @@ namespace PririTia
                             {
                                 int formerIndex = (3 * values.Count + 2) / 4 - 1;
                                 double spacing = values[formerIndex + 1] - values[formerIndex];
-                                double adjustment = Convert.ToDouble((values.Count + 2) % 4) / 4;
+                                double adjustment = Convert.ToDouble((3 * values.Count + 2) % 4) / 4;
                                 summary[j] = values[formerIndex] + (adjustment * spacing);
                             }
                             else if (values.Count > 1)
@@ -1131,7 +1132,7 @@ namespace PririTia
                         }
                         if (keepEnd < numericCount + 1)
                         {
-                            lastKept = numericColumns[keepEnd - 1];
+                            lastKept = keepEnd > 0 ? numericColumns[keepEnd - 1] : -1;
                         }
                         bool first = true;
                         foreach (int i in table.AexKkX.Keys)
