@@ -361,6 +361,7 @@ namespace PririTia {
 					}
 				}
 				if (!found) {
+					AeJG8xG.Remove(name); //overwrite an existing setting
 					AeJG8xG.Add(name, value);
 				}
 				return null;
