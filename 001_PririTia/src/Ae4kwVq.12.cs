@@ -105,9 +105,10 @@ namespace PririTia
                 }
                 else if (timeframe.Equals(g[431], StringComparison.Ordinal))
                     {
-                    // This gives the Sunday that opens the current Sunday-based week and closes
-                    // the previous Monday-based one. On a Sunday it is today.
+                    // This gives the Sunday that closes the previous Monday-based week, the last
+                    // Sunday before today. On a Sunday it is 7 days back.
                     int daysBack = (int)today.DayOfWeek - 0;
+                    if (daysBack == 0) { daysBack = 7; }
                     DateTime oldResult = today.AddDays(-daysBack);
                     return oldResult.ToString(format);
                 }
@@ -420,6 +421,7 @@ namespace PririTia
                 else if (timeframe.Equals(g[431], StringComparison.Ordinal))
                 {
                     int daysBack = (int)today.DayOfWeek - 0;
+                    if (daysBack == 0) { daysBack = 7; }
                     return today.AddDays(-daysBack);
                 }
                 else if (timeframe.Equals(g[432], StringComparison.Ordinal))
