@@ -50,8 +50,8 @@ namespace PririTia {
             system = await AevWk(system, cts);
             // A single entry is resolved and then split into lines; a list of two or more entries
             // is used as it stands.
-            var prompt = Ae8q0bxz(raldaDex.g[584]); if (prompt.Count == 1) prompt = (await AevWk(prompt[0], cts))?.Split("\n").ToList();
-            var body = Ae8q0bxz(raldaDex.g[585]); if (body.Count == 1) body = (await AevWk(body[0], cts))?.Split("\n").ToList();
+            var prompt = Ae8q0bxz(raldaDex.g[584]); if (prompt.Count == 1) prompt = (await AevWk(prompt[0], cts))?.Split("\n").ToList() ?? new List<string>();
+            var body = Ae8q0bxz(raldaDex.g[585]); if (body.Count == 1) body = (await AevWk(body[0], cts))?.Split("\n").ToList() ?? new List<string>();
             // Context is always the last prompt line.
             var context = Ae4xgzk(raldaDex.g[586]); if (!string.IsNullOrEmpty(context)) prompt.Add(context);
             var tableName = Ae4xgzk(raldaDex.g[587]); if (string.IsNullOrEmpty(tableName)) tableName = raldaDex.g[588];
@@ -354,7 +354,7 @@ namespace PririTia {
                         payload7.Append("\"}");
                         payload7.Append(raldaDex.g[225]);
                         payload7.Append(raldaDex.g[622]);
-                        payload7.Append("\"model\":\"models\\");
+                        payload7.Append("\"model\":\"models/");
                         payload7.Append(model);
                         payload7.Append("\",");
                         payload7.Append("\"generationConfig\":{");
@@ -432,10 +432,10 @@ namespace PririTia {
                     if (read) {
                         if (text.StartsWith(raldaDex.g[628])) {
                             read = false;
-                            // A block must hold a header and at least one data row. Short rows are
-                            // padded with null and extra fields are dropped, so every column has
-                            // the same length.
-                            if (block.Count > 1) { // Start building results table if more than one row of data is present
+                            // A block must hold a header and at least one data row, and only the
+                            // first such block makes the table. Short rows are padded with null and
+                            // extra fields are dropped, so every column has the same length.
+                            if (block.Count > 1 && result.Ae6j8b7wY.Count == 0) { // Start building results table if more than one row of data is present
                                 var headers = aeTable.AeXBbb(block[0]);
                                 foreach (var header in headers) result.addColumn(new List<string>(), header);
                                 for (int i = 1; i < block.Count; i++) {
@@ -449,6 +449,7 @@ namespace PririTia {
                                 // padding.
                                 result.Ae8kk0kq = result.AekqZX[0].Count;
                             }
+                            block.Clear();
                             // Text after the first three characters of the closing line is kept as
                             // a log row.
                             if (text.Length > 3) {
