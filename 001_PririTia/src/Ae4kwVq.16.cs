@@ -55,9 +55,10 @@ namespace PririTia
                 }
 
                 // Example with 5 steps and a resume index of 2: a request of 4 runs steps 2 to 4,
-                // while a request of 9 or of 1 falls back to running only step 2.
+                // a request of 9 falls back to running only step 2, and a request of 1 starts over
+                // and runs steps 0 to 1.
                 int lastIndex = Ae0j8g7qY.Count;
-                if (Ae3v4q6kY >= AeY5x7v && Ae3v4q6kY < lastIndex)
+                if (Ae3v4q6kY >= 0 && Ae3v4q6kY < lastIndex)
                     lastIndex = Ae3v4q6kY;
                 if (lastIndex >= Ae0j8g7qY.Count)
                     lastIndex = AeY5x7v;
@@ -151,8 +152,8 @@ namespace PririTia
                         string result = null;
                         aeTable table = new aeTable();
 
-                        // Exceptions inside this block are swallowed, and the replay goes on with
-                        // the table last assigned, at first the empty one created above.
+                        // Exceptions inside this block are passed on to the outer handler, which
+                        // ends the replay with a message.
                         try
                         {
                             var source = Ae7jb3gq;
@@ -184,6 +185,7 @@ namespace PririTia
                         }
                         catch
                         {
+                            throw;
                         }
                         int rowCount = table.Ae8kk0kq;
                         int rowOffset = 0;
