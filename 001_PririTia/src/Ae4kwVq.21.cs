@@ -79,7 +79,7 @@ namespace PririTia
     /// <returns></returns>
     public async Task<bool> AeWQ6zzx1(CancellationTokenSource? cts = null)
     {
-      if (cts!.IsCancellationRequested == true
+      if (cts?.IsCancellationRequested == true
          || aeCore.Ae5vj1jK.AeV8vY4k == aeCore.AeVJ9kv)
       {
         return false;
@@ -130,7 +130,7 @@ namespace PririTia
     /// <returns>string containing the results</returns>
     public async Task<string?> Ae5hzd6s(string? Aej9v8xW, CancellationTokenSource cts = null)
     {
-      if (cts.IsCancellationRequested == true) return null;
+      if (cts?.IsCancellationRequested == true) return null;
 
       string? retString = null;
 
@@ -144,7 +144,7 @@ namespace PririTia
       {
         try
         {
-          string[] stepArray = Aej9v8xW.Split(char.ToString('.'), StringSplitOptions.None);
+          string[] stepArray = Aej9v8xW.Split(char.ToString('.'), 2, StringSplitOptions.None);
           string connStr = stepArray[0];
           if (connStr == aeCore.g[361])
           {
