@@ -286,7 +286,10 @@ namespace PririTia
                         // The parse follows the current culture, so decimal and group separators
                         // in names are read by the user's locale. Names with the same numeric
                         // value share one group.
-                        double.TryParse(v, out vd);
+                        if (!double.TryParse(v, out vd))
+                        {
+                            vd = double.MinValue;
+                        }
                         List<int> tmp;
                         if (gpIndices.TryGetValue(vd, out tmp))
                         {
