@@ -42,8 +42,11 @@ namespace PririTia
 
             aeTable table = Ae5kkXx["ᴁ Current Table"];
 
-            // When Ae8kk0kq is zero the step returns null, so nothing is selected or changed.
-            if (table.Ae8kk0kq == 0) { return null; }
+            string operation = Ae4xgzk(raldaDex.g[671]);
+
+            // When Ae8kk0kq is zero the step returns null, so nothing is selected or changed,
+            // except for the g[673], g[674] and g[675] operations, which still add their new column.
+            if (table.Ae8kk0kq == 0 && operation != raldaDex.g[673] && operation != raldaDex.g[674] && operation != raldaDex.g[675]) { return null; }
 
             string err = null;
             SortedDictionary<int, int> columnTypes = table.AexKkX;
@@ -55,11 +58,10 @@ namespace PririTia
 
             int numCols = table.Ae6j8b7wY.Count;
             bool extendToEnd = false;
-
-            string operation = Ae4xgzk(raldaDex.g[671]);
             
-            // After the return above, this is false only for a negative Ae8kk0kq. Then no columns
-            // are selected, and the operation below gets an empty list.
+            // After the return above, this is false only for those three operations on an empty
+            // table or a negative Ae8kk0kq. Then no columns are selected, and the operation below
+            // gets an empty list.
             if (table.Ae8kk0kq > 0)
             {
                 // The four format operations read their column lists from their own keys, g[677]
@@ -128,7 +130,7 @@ namespace PririTia
                         }
                     }
 
-                    if (extendToEnd)
+                    if (extendToEnd && selectedCols.Count > 0)
                     {
                         // Example: six columns typed {0:2, 1:1, 2:2, 3:1, 4:1, 5:0}, with columns
                         // 3 and 1 picked. After sorting, iFirst is 1. Column 2 is added for type 2
@@ -764,17 +766,15 @@ namespace PririTia
                     // is taken to be three characters long. The first space in spec divides the
                     // type token from the format, and the format keeps any further spaces.
                     string spec = entry.Substring(entry.IndexOf(raldaDex.AeKYKV) + 3);
-                    // currentType is read once, before any conversion, and every later test in
-                    // this edit compares against that stored value. A column converted by the
-                    // first step of a branch is therefore not converted again by the second, so at
-                    // most one table call runs per edit. An original type that a branch does not
-                    // list leaves the column as it was.
+                    // currentType is read before any conversion and chooses the first step. The
+                    // last test in each branch reads the type again, so a column converted by the
+                    // first step of a branch is converted again by the second. An original type
+                    // that a branch does not list leaves the column as it was.
                     int currentType = table.Ae0x2jyK(colIndex);
                     Ae4kwVq.AeJVkb newType = Ae3jzQ3j(spec.Substring(0, spec.IndexOf(' ')));
                     string format = spec.Substring(spec.IndexOf(' ') + 1);
-                    // In each branch the format string reaches the table only for the original
-                    // type tested last. The other original types are converted with an empty
-                    // format.
+                    // In each branch the format string reaches the table only in the last step.
+                    // Earlier steps convert with an empty format.
                     if (newType == Ae4kwVq.AeJVkb.Ae9k7jX3k)
                     {
                         if (currentType == 2)
@@ -785,7 +785,7 @@ namespace PririTia
                         {
                             table.Ae4jv3kJ(colIndex, string.Empty);
                         }
-                        if (currentType == 1)
+                        if (table.Ae0x2jyK(colIndex) == 1)
                         {
                             table.Ae5jvk7k(colIndex, format);
                         }
@@ -796,7 +796,7 @@ namespace PririTia
                         {
                             table.Ae4jv3kJ(colIndex, string.Empty);
                         }
-                        if (currentType == 1)
+                        if (table.Ae0x2jyK(colIndex) == 1)
                         {
                             table.AeJ2qBw(colIndex, format);
                         }
@@ -807,7 +807,7 @@ namespace PririTia
                         {
                             table.Aej6qbY(colIndex, string.Empty);
                         }
-                        if (currentType == 1)
+                        if (table.Ae0x2jyK(colIndex) == 1)
                         {
                             table.Ae3j2vkx(colIndex, format);
                         }
@@ -818,7 +818,7 @@ namespace PririTia
                         {
                             table.AeJqBV(colIndex, string.Empty);
                         }
-                        if (currentType == 2)
+                        if (table.Ae0x2jyK(colIndex) == 2)
                         {
                             table.Aej6qbY(colIndex, format);
                         }
@@ -833,7 +833,7 @@ namespace PririTia
                         {
                             table.AeJqBV(colIndex, string.Empty);
                         }
-                        if (currentType == 2)
+                        if (table.Ae0x2jyK(colIndex) == 2)
                         {
                             table.Aeq0yG3y(colIndex, format);
                         }
@@ -844,7 +844,7 @@ namespace PririTia
                         {
                             table.AeJ2qBw(colIndex, string.Empty);
                         }
-                        if (currentType == 2)
+                        if (table.Ae0x2jyK(colIndex) == 2)
                         {
                             table.Aej7qbB(colIndex, format);
 
@@ -856,7 +856,7 @@ namespace PririTia
                         {
                             table.Aej7qbB(colIndex, string.Empty);
                         }
-                        if (currentType == 3)
+                        if (table.Ae0x2jyK(colIndex) == 3)
                         {
                             table.Ae4jv3kJ(colIndex, format);
                         }
@@ -867,7 +867,7 @@ namespace PririTia
                         {
                             table.Ae3j2vkx(colIndex, string.Empty);
                         }
-                        if (currentType == 3)
+                        if (table.Ae0x2jyK(colIndex) == 3)
                         {
                             table.AeJqBV(colIndex, format);
                         }
@@ -882,7 +882,7 @@ namespace PririTia
                         {
                             table.Aej7qbB(colIndex, string.Empty);
                         }
-                        if (currentType == 3)
+                        if (table.Ae0x2jyK(colIndex) == 3)
                         {
                             table.AeJvKq(colIndex, format);
                         }
