@@ -489,7 +489,7 @@ namespace PririTia
                         }
                         else if (anchor == AejJK2k.AeKvBY)
                         {
-                            int offset = (int)todayDT.DayOfWeek - 0;
+                            int offset = 6 - (int)todayDT.DayOfWeek;
                             if (offset > 0) offset -= 7;
                             bDT = todayDT.AddDays(offset);
                         }
@@ -541,6 +541,10 @@ namespace PririTia
                             bDT = tmp.AddDays(-1);
                         }
                     }
+
+                    // With no end found (still MinValue) the step returns null and the current
+                    // table stays as it was.
+                    if (bDT == DateTime.MinValue) return null;
 
                     // The start defaults to the first date in the key column. Start text wins,
                     // then a rolling window, then whole periods, each counted back from bDT.
@@ -638,8 +642,9 @@ namespace PririTia
                     }
 
                     // Keeps the start from passing the end, as with periods 0 for days, where the
-                    // start would fall one day after bDT.
-                    if (dDT > bDT) dDT = bDT;
+                    // start would fall one day after bDT. A start still at MaxValue is left for the
+                    // check below.
+                    if (dDT > bDT && dDT != DateTime.MaxValue) dDT = bDT;
 
                     // If the start is still MaxValue or the end still MinValue, the step returns
                     // null and the current table stays as it was.
