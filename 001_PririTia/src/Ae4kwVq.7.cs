@@ -150,7 +150,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                         // Integer division maps sorted position j to a bucket from 1 to buckets.
                         // With 10 rows and 4 buckets, j=5 gives 5*4/10+1 = 3 and j=9 gives 36/10+1
                         // = 4. When buckets equals the row count this is simply j+1.
-                        int rank = j * buckets / rowCount + 1;
+                        int rank = (int)((long)j * buckets / rowCount) + 1;
                         ranks[sortOrder[j]] = Convert.ToDouble(rank);
                     }
                     previous = current;
@@ -182,7 +182,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                     }
                     else
                     {
-                        int rank = k * buckets / rowCount + 1;
+                        int rank = (int)((long)k * buckets / rowCount) + 1;
                         ranks[sortOrder[k]] = Convert.ToDouble(rank);
                     }
                     previous = current;
@@ -214,7 +214,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                     }
                     else
                     {
-                        int rank = l * buckets / rowCount + 1;
+                        int rank = (int)((long)l * buckets / rowCount) + 1;
                         ranks[sortOrder[l]] = Convert.ToDouble(rank);
                     }
                     previous = current;
@@ -589,7 +589,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                 int index = raldaDex.Aexz2vB(column);
                 // Out-of-range indexes are skipped silently here, whereas the ranking step stops
                 // with an error.
-                if (index >= columnCount)
+                if (index < 0 || index >= columnCount)
                 {
                     continue;
                 }
@@ -670,6 +670,10 @@ public partial class Ae4kwVq : INotifyPropertyChanged
         // accepts the list. Otherwise it ends quietly with no error.
         if (list.Count > 0)
         {
+            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            {
+                return null;
+            }
             aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
             if (currentTable.Ae8kk0kq == 0)
             {
