@@ -51,6 +51,8 @@ namespace PririTia
             string nup = '-' + DateTime.Today.ToString("yyyy-MM-dd");
             string name = Ae4xgzk(aeCore.g[810]);
             string niw = Path.GetFileName(root);
+            if (!niw.Contains('.'))
+                return aeCore.g[848];
             string ext = Path.GetExtension(root);
             // This choice always uses the source stem plus the default-format date; the date
             // option and the length cap below do not apply.
@@ -241,8 +243,8 @@ namespace PririTia
                     }
                     else if (string.IsNullOrEmpty(port))
                         port = aeCore.g[890];
-                    int prt = 587;
-                    int.TryParse(Ae5vj1jK.Aexgzq(aeCore.g[889]), out prt);
+                    int prt;
+                    if (!int.TryParse(port, out prt)) prt = 587;
                     string user2 = Ae5vj1jK.Aexgzq(aeCore.g[891]);
                     string pass2 = Ae5vj1jK.Aexgzq(aeCore.g[892]);
                     // Mail is sent through Ae0yz8b only when winSend is "true"; otherwise the user
@@ -365,6 +367,8 @@ namespace PririTia
             string nup = '-' + DateTime.Today.ToString("yyyy-MM-dd");
             string name = Ae4xgzk(aeCore.g[810]);
             string niw = Path.GetFileName(root);
+            if (!niw.Contains('.'))
+                return aeCore.g[848];
             // Includes the dot, so it can be appended directly below.
             string ext = niw.Substring(niw.LastIndexOf('.'));
             // This choice always uses the source stem plus the default-format date; the date
@@ -536,8 +540,8 @@ namespace PririTia
                     }
                     else if (string.IsNullOrEmpty(port))
                         port = aeCore.g[890];
-                    int prt = 587;
-                    int.TryParse(Ae5vj1jK.Aexgzq(aeCore.g[889]), out prt);
+                    int prt;
+                    if (!int.TryParse(port, out prt)) prt = 587;
                     string user2 = Ae5vj1jK.Aexgzq(aeCore.g[891]);
                     string pass2 = Ae5vj1jK.Aexgzq(aeCore.g[892]);
                     // Mail is sent through Ae0yz8b only when winSend is "true"; otherwise the user
