@@ -441,6 +441,7 @@ namespace PririTia
                 foreach (String colname in Ae8q0bxz(raldaDex.g[591]))
                 {
                     int n = raldaDex.Aexz2vB(colname);
+                    if (n == -1) return raldaDex.g[900] + raldaDex.AeKYKV + colname;
                     if (n < columnCount)
                         groupColumns.Add(n);
                 }
@@ -579,6 +580,10 @@ namespace PririTia
             foreach (int col in valueColumns)
             {
                 await output.AeKzQ(table, col, groups, aggregate, cts);
+                if (cts.IsCancellationRequested)
+                {
+                    return raldaDex.g[48];
+                }
             }
 
             // The output holds the group columns first, then one aggregated column per value
