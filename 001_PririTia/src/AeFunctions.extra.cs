@@ -271,7 +271,7 @@ namespace PririTia
                                 // the result is 3.5. With 2 values the larger one is used.
                                 int c = ((3*nontempcolumn.Count + 2) / 4) - 1;
                                 double del = nontempcolumn[c + 1] - nontempcolumn[c];
-                                double perc = Convert.ToDouble((nontempcolumn.Count + 2) % 4) / 4;
+                                double perc = Convert.ToDouble((3*nontempcolumn.Count + 2) % 4) / 4;
                                 results[s] = nontempcolumn[c] + (perc * del);
                             }
                             else if(nontempcolumn.Count > 1) { results[s] = nontempcolumn[1]; }
@@ -687,7 +687,7 @@ namespace PririTia
                             {
                                 int c = ((3*nontempcolumn.Count + 2) / 4) - 1;
                                 double del = nontempcolumn[c + 1] - nontempcolumn[c];
-                                double perc = Convert.ToDouble((nontempcolumn.Count + 2) % 4)/4;
+                                double perc = Convert.ToDouble((3*nontempcolumn.Count + 2) % 4)/4;
                                 results[j] = nontempcolumn[c] + (perc * del);
                             }
                             else if(nontempcolumn.Count > 1) { results[j] = nontempcolumn[1]; }
@@ -804,7 +804,7 @@ namespace PririTia
                         if(fk < nc) { firstrow = summaryidxes[fk]; }
                         // lastrow is the key at the last kept position. Summary columns are kept
                         // when their key lies between firstrow and lastrow.
-                        if(fj < nc + 1) { lastrow = summaryidxes[fj - 1]; }
+                        if(fj > 0) { lastrow = summaryidxes[fj - 1]; } else { lastrow = -1; }
                         // Stays true until the stat column has been added, so it is inserted only
                         // once.
                         bool statcolumnallocated = true;
