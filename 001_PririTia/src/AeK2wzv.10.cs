@@ -105,7 +105,7 @@ namespace PririTia
                     foreach (var item in listx)
                     {
                         // Update macro comments - handle worksheet and topleftcell values
-                        if (item.Contains("set worksheet="))
+                        if (item.Contains("set worksheet=") && eval.Contains('!'))
                         {
                             // The evaluation is split at its first '!': for "Sheet1!B3" the
                             // worksheet line becomes "set worksheet=Sheet1" and the top-left line
