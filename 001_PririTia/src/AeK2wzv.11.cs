@@ -180,7 +180,7 @@ namespace PririTia {
                 return result;
             }
             try {
-                string[] parts = scriptCommand.Split('.'); //Look for connector.command
+                string[] parts = scriptCommand.Split('.', 2); //Look for connector.command
                 var connection = parts[0];
                 if (connection == aeCore.g[361]) { //Quick work around, as not authoring conn, tho we're given the alias
                     connection = aeCore.g[363];
@@ -215,7 +215,7 @@ namespace PririTia {
                         try {
                             // A new connector object is built for every command, with this passed
                             // to its constructor. If the type lookup returns null, CreateInstance
-                            // throws, and the catch below leaves result as it was.
+                            // throws, and the catch below reports it as an error.
                             dynamic connector = Activator.CreateInstance(connectorType, new object[] { this });
                             object response = await connector.Aeq3zXX(command, connectorName, cts); //wait for response
                             if (response is aeTable) {
@@ -255,8 +255,9 @@ namespace PririTia {
                             } else {
                                 result = null;
                             }
-                        } catch (Exception) {
-                            //A failing connector call leaves the result as it was.
+                        } catch (Exception ex) {
+                            //A failing connector call is reported as an error.
+                            result = "!Exception " + aeCore.g[577] + aeCore.AeK0yz4z + ex?.Message;
                         }
                     }
                 }
