@@ -42,11 +42,11 @@ namespace PririTia
                 }
 
                 int i = AeJ7wgb.Count;
-                if (lastBatch >= Ae7yxZ && lastBatch < i)
+                if (lastBatch >= 0 && lastBatch < i)
                     i = lastBatch;
 
                 // For example, with 3 batches, position 1 and lastBatch 7, i becomes 3 and then 1,
-                // so only batch 1 runs.
+                // so only batch 1 runs. A lastBatch before the position starts over from batch 0.
                 if (i >= AeJ7wgb.Count) i = Ae7yxZ;
                 if (i < Ae7yxZ)
                 {
@@ -126,7 +126,7 @@ namespace PririTia
                             }
                             cWorkingConn = null;
                         }
-                        catch { }
+                        catch { throw; }
 
                         // xCurRow stays 0, so each column exposes only its first xRows rows.
                         // Asking for 5 rows when 3 exist gives 3.
