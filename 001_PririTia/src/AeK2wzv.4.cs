@@ -187,12 +187,12 @@ namespace PririTia {
             string separator = AeX9wYZ(aeCore.g[745]);
             // The separator value g[746] means the actual separator is read from g[818], and is
             // then mapped like any other name.
-            if (separator.Equals(aeCore.g[746], StringComparison.OrdinalIgnoreCase)) separator = AeX9wYZ(aeCore.g[818]);
-            if (separator.Equals(aeCore.g[749], StringComparison.OrdinalIgnoreCase)) separator = char.ToString(' ');
-            else if (separator.Equals(aeCore.g[750], StringComparison.OrdinalIgnoreCase)) separator = char.ToString(',');
-            else if (separator.Equals(aeCore.g[751], StringComparison.OrdinalIgnoreCase)) separator = "\t";
-            else if (separator.Equals(aeCore.g[752], StringComparison.OrdinalIgnoreCase)) separator = aeCore.g[753];
-            else if (separator.Equals(aeCore.g[754], StringComparison.OrdinalIgnoreCase)) separator = Environment.NewLine;
+            if (string.Equals(separator, aeCore.g[746], StringComparison.OrdinalIgnoreCase)) separator = AeX9wYZ(aeCore.g[818]);
+            if (string.Equals(separator, aeCore.g[749], StringComparison.OrdinalIgnoreCase)) separator = char.ToString(' ');
+            else if (string.Equals(separator, aeCore.g[750], StringComparison.OrdinalIgnoreCase)) separator = char.ToString(',');
+            else if (string.Equals(separator, aeCore.g[751], StringComparison.OrdinalIgnoreCase)) separator = "\t";
+            else if (string.Equals(separator, aeCore.g[752], StringComparison.OrdinalIgnoreCase)) separator = aeCore.g[753];
+            else if (string.Equals(separator, aeCore.g[754], StringComparison.OrdinalIgnoreCase)) separator = Environment.NewLine;
             // Entries look like "2♦Price", which renames column 2 to Price. A non-numeric index is
             // ignored, and the first entry for an index wins.
             foreach (string i in AeQ2bQW(aeCore.g[819])) {
@@ -239,7 +239,7 @@ namespace PririTia {
             }
 
             // Fetch table
-            if (fileType.Equals(aeCore.g[745], StringComparison.Ordinal)) {
+            if (string.Equals(fileType, aeCore.g[745], StringComparison.Ordinal)) {
                 aeTable outTable = new aeTable(this);
                 err = await outTable.Aeq3k3gg(source, separator, range, firstSwitch, secondSwitch, thirdSwitch, newColNames, firstExtra, secondExtra, cts);
                 Ae9k1x9g8b["ᴁ Current Table"] = outTable; //Put it back in
@@ -253,7 +253,7 @@ namespace PririTia {
                 aeTable outTable = new aeTable(this);
                 err = await outTable.Aeqw2kw(source, range, cts);
                 Ae9k1x9g8b["ᴁ Current Table"] = outTable;
-            } else if (fileType.Equals(aeCore.g[825], StringComparison.Ordinal)) {
+            } else if (string.Equals(fileType, aeCore.g[825], StringComparison.Ordinal)) {
                 aeTable outTable = new aeTable();
                 err = await outTable.AeJ9j3q9b(source, indices, range, firstSwitch, secondSwitch, thirdSwitch, newColNames, firstExtra, secondExtra, cts);
                 Ae9k1x9g8b["ᴁ Current Table"] = outTable;
@@ -374,7 +374,7 @@ namespace PririTia {
                 foreach (string column in AeQ2bQW(aeCore.g[589])) {
                     int index = aeCore.AeXZ3x3v(column);
                     // Unlike the ranking step, an index past the end is skipped without an error.
-                    if (index < columnCount) {
+                    if (index >= 0 && index < columnCount) {
                         // A type-0 column is replaced with an all-null string column of the same
                         // row count before the type-1 check below reads its type.
                         if (columnTypes[index] == 0) table.AeX0kb0j(index, new string[table.Ae4kk8zX]);
