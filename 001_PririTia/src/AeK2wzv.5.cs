@@ -400,15 +400,15 @@ namespace PririTia
                             vec.Sort();
 
                             // With three or more values the base index is (3 * count + 2) / 4 - 1,
-                            // and the fraction is ((count + 2) % 4) / 4. Example with 5 values:
-                            // index 3 and fraction 0.75, so v3 + 0.75 * (v4 - v3). With two values
+                            // and the fraction is ((3 * count + 2) % 4) / 4. Example with 5 values:
+                            // index 3 and fraction 0.25, so v3 + 0.25 * (v4 - v3). With two values
                             // the larger is returned; with one, that value.
                             if (vec.Count > 2)
                             //if found
                             {
                                 crsp = (3 * vec.Count + 2) / 4 - 1;
                                 double spc = vec[crsp + 1] - vec[crsp];
-                                double str = Convert.ToDouble((vec.Count + 2) % 4) / 4;
+                                double str = Convert.ToDouble((3 * vec.Count + 2) % 4) / 4;
                                 ans[I] = vec[crsp] + str * spc;
                             }
                             else if (vec.Count > 1)
@@ -1082,7 +1082,7 @@ namespace PririTia
                             {
                                 rtq1ndx = (3 * vec.Count + 2) / 4 - 1;
                                 double spc = vec[rtq1ndx + 1] - vec[rtq1ndx];
-                                double str = Convert.ToDouble((vec.Count + 2) % 4) / 4;
+                                double str = Convert.ToDouble((3 * vec.Count + 2) % 4) / 4;
                                 ans[i] = vec[rtq1ndx] + str * spc;
                             }
                             else if (vec.Count > 1)
@@ -1273,10 +1273,14 @@ namespace PririTia
                         {
                             lind = ind[Sto];
                         }
-                        // Sfrom never exceeds ccnt, so this test always passes.
-                        if (Sfrom < (ccnt + 1))
+                        // When Sfrom is 0 nothing is kept, so rind falls below every key.
+                        if (Sfrom > 0)
                         {
                             rind = ind[Sfrom - 1];
+                        }
+                        else
+                        {
+                            rind = -1;
                         }
 
                         Boolean nfound = true;
