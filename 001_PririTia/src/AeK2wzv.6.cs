@@ -596,6 +596,7 @@ namespace PririTia
                     // With no match the braced text is stored as a plain string.
                     if (!added)
                     {
+                        Ae4j2gQw.Remove(key);
                         Ae4j2gQw.Add(key, value);
                     }
                 }
