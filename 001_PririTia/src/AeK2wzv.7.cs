@@ -130,7 +130,7 @@ namespace PririTia {
             // any exception is swallowed below and leaves both strings as they were.
             try
             {
-                if (format.Contains("YYYY") && format.Contains("MM") && format.Contains("DD")) {
+                if (format.Contains("yyyy") && format.Contains("MM") && format.Contains("dd")) {
                     // Each end must be empty or exactly as long as the format. When both are
                     // filled, the start branch runs and endDate is overwritten.
                     if ((startDate.Length == 0 || format.Length == startDate.Length) && (endDate.Length == 0 || format.Length == endDate.Length))
@@ -454,9 +454,9 @@ namespace PririTia {
         {
             try
             {
-                // Nothing is computed unless format contains "YYYY", "MM" and "DD", even though
+                // Nothing is computed unless format contains "yyyy", "MM" and "dd", even though
                 // the dates are already values.
-                if (format.Contains("YYYY") && format.Contains("MM") && format.Contains("DD"))
+                if (format.Contains("yyyy") && format.Contains("MM") && format.Contains("dd"))
                 {
                     // Only a missing end is filled. When both are null, neither branch below runs.
                     if (startDate == null || endDate == null) {
