@@ -17,6 +17,7 @@ namespace PririTia
         /// </summary>
         public async Task<string> Run(string Ae8kQ3v2k, CancellationTokenSource cts = null)
         {
+            cts = cts ?? new CancellationTokenSource();
             if (cts.IsCancellationRequested)
             {
                 return null;
@@ -283,6 +284,7 @@ namespace PririTia
 
         private async Task RunQuery(CancellationTokenSource cts = null)
         {
+            cts = cts ?? new CancellationTokenSource();
             // do nothing if the query is blank
             if (cts.IsCancellationRequested) { return; }
             // A blank query sets the message and leaves AeK1kzB and the sheet untouched.
