@@ -65,7 +65,8 @@ namespace PririTia
                 return false;
             }
             raldaDex.Ae1v2qYk.AeJY4zk(raldaDex.g[101]);
-            Microsoft.Office.Interop.Excel._Workbook _wb = await this.AeJ4byK.Aek1vWv(true, cts);
+            // The load gives its error text, or null when it succeeded.
+            string _wb = await this.AeJ4byK.Aek1vWv(true, cts);
             if (_wb != null)
             {
                 return false;
@@ -173,10 +174,10 @@ namespace PririTia
                             }
 
                         });
-                        // This wait ends only when the queued macro sets isReunited, and that
+                        // This wait ends when the queued macro sets isReunited, and that
                         // happens only after AeJ4byK has been replaced without an exception.
-                        // Cancelling cts does not end the wait.
-                        while (!isReunited)
+                        // Cancelling cts also ends the wait.
+                        while (!isReunited && !cts.IsCancellationRequested)
                         {
                             System.Threading.Thread.Sleep(500);
                         }
