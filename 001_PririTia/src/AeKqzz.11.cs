@@ -78,7 +78,7 @@ namespace PririTia
                         String code = String.Empty;
 
                         // Skip rows outside range and off the column.
-                        if (dimension.Ae00zx0q == 1)
+                        if (dimension.Ae00zx0q == 1 && table != null)
                         {
                             // Qualifiers and date.
                             if (aeCore.AewwzXe == true && dimension.AexWkFe == 2)
