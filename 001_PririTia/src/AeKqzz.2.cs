@@ -27,29 +27,35 @@ internal partial class AeKqzz
             try { sheet = (Worksheet)Ae1jW0gg.Worksheets["ᴁ PririTia Macros"]; }
             catch { sheet = null; }
 
-            if (sheet != null)
+            try
             {
-                var used = sheet.UsedRange;
-                // The scan runs one column past the used range's right edge: a used range starting
-                // at column 3 that is 4 wide gives 3 - 1 + 4 + 1 = 7 iterations, covering sheet
-                // columns 1 to 7.
-                var columnCount = used.Column - 1 + used.Columns.Count + 1;
-                for (var column = 0; column < columnCount; column++)
+                if (sheet != null)
                 {
-                    var cell = (Range)sheet.Cells[1, column + 1];
-                    // Text is the displayed text, so a header that shows as #### or is formatted
-                    // differently will not match.
-                    if ((string)cell.Text == header || (string)cell.Text == "ᴂ" + header)
+                    var used = sheet.UsedRange;
+                    // The scan runs one column past the used range's right edge: a used range starting
+                    // at column 3 that is 4 wide gives 3 - 1 + 4 + 1 = 7 iterations, covering sheet
+                    // columns 1 to 7.
+                    var columnCount = used.Column - 1 + used.Columns.Count + 1;
+                    for (var column = 0; column < columnCount; column++)
                     {
-                        // Indices are zero-based, so a match in sheet column B is reported as 1;
-                        // callers must add 1 before passing them back to Cells.
-                        columns.Add(column);
+                        var cell = (Range)sheet.Cells[1, column + 1];
+                        // Text is the displayed text, so a header that shows as #### or is formatted
+                        // differently will not match.
+                        if ((string)cell.Text == header || (string)cell.Text == "ᴂ" + header)
+                        {
+                            // Indices are zero-based, so a match in sheet column B is reported as 1;
+                            // callers must add 1 before passing them back to Cells.
+                            columns.Add(column);
+                        }
                     }
                 }
             }
-            // The event is set on every path, otherwise the awaiting caller would wait until
-            // cancellation.
-            are.Set();
+            finally
+            {
+                // The event is set on every path, otherwise the awaiting caller would wait until
+                // cancellation.
+                are.Set();
+            }
         });
 
         await are.WaitAsync(cts.Token);
@@ -472,9 +478,10 @@ internal partial class AeKqzz
                 Ae8j0vZ3j = Ae1jW0gg.FullName;
             }
             // Cuts at the last separator, so the stored value is the parent of Path, or the folder
-            // of FullName when the workbook has no path; a name without the separator makes
-            // Substring throw.
-            Ae8j0vZ3j = Ae8j0vZ3j.Substring(0, Ae8j0vZ3j.LastIndexOf(AeKK7qZ.Ae8jzj, StringComparison.Ordinal));
+            // of FullName when the workbook has no path; a name without the separator gives an
+            // empty value.
+            var cut = Ae8j0vZ3j.LastIndexOf(AeKK7qZ.Ae8jzj, StringComparison.Ordinal);
+            Ae8j0vZ3j = cut >= 0 ? Ae8j0vZ3j.Substring(0, cut) : string.Empty;
             are.Set();
         });
         await are.WaitAsync(cts.Token);
