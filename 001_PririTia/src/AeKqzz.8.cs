@@ -153,23 +153,29 @@ namespace PririTia
                 {
                     wsMacros = null;
                 }
-                if (wsMacros != null)
+                try
                 {
-                    Excel.Range macroRange = wsMacros.UsedRange;
-                    // This is one past the last used column. For example, a used range that starts
-                    // at column 3 and is 4 columns wide ends at column 6, so lastCol is 3 - 1 + 4
-                    // + 1 = 7, and the loop reads header cells 1 to 7.
-                    var lastCol = macroRange.Column -1 + macroRange.Columns.Count + 1;
-                    for (var iCol = 0; iCol < lastCol; iCol++)
+                    if (wsMacros != null)
                     {
-                        var cellValue = wsMacros.Cells[1, iCol + 1].Text;
-                        // Matches the header either exactly or with the ᴂ prefix. Indexes are
-                        // zero-based, and every matching column is added, so duplicate headers
-                        // give several entries.
-                        if (cellValue == Aek2bqJ || cellValue == "ᴂ" + Aek2bqJ) AejyK2v.Add(iCol);
+                        Excel.Range macroRange = wsMacros.UsedRange;
+                        // This is one past the last used column. For example, a used range that starts
+                        // at column 3 and is 4 columns wide ends at column 6, so lastCol is 3 - 1 + 4
+                        // + 1 = 7, and the loop reads header cells 1 to 7.
+                        var lastCol = macroRange.Column -1 + macroRange.Columns.Count + 1;
+                        for (var iCol = 0; iCol < lastCol; iCol++)
+                        {
+                            var cellValue = wsMacros.Cells[1, iCol + 1].Text;
+                            // Matches the header either exactly or with the ᴂ prefix. Indexes are
+                            // zero-based, and every matching column is added, so duplicate headers
+                            // give several entries.
+                            if (cellValue == Aek2bqJ || cellValue == "ᴂ" + Aek2bqJ) AejyK2v.Add(iCol);
+                        }
                     }
                 }
-                are.Set();
+                finally
+                {
+                    are.Set();
+                }
             }
         }
 ///////////////////////////////////////////////////////////////////////////////
@@ -289,9 +295,11 @@ namespace PririTia
                                     var pIn1 = Ae0x0zkx[iCol];
                                     // Excel takes a two-dimensional array for a range, here shaped
                                     // n by 1 for a single column.
-                                    var pOut = new object[pIn1.Count, 1];
-                                    for (var jRow = 0; jRow < pIn1.Count; jRow++)  pOut[jRow, 0] = pIn1[jRow];
-                                    Excel.Range outputRange = wsOutput.Range[wsOutput.Cells[1, iCol + 1], wsOutput.Cells[pIn1.Count, iCol + 1]];
+                                    var colRows = Math.Min(pIn1.Count, maxRows);
+                                    if (pIn1.Count > maxRows) exceed = true;
+                                    var pOut = new object[colRows, 1];
+                                    for (var jRow = 0; jRow < colRows; jRow++)  pOut[jRow, 0] = pIn1[jRow];
+                                    Excel.Range outputRange = wsOutput.Range[wsOutput.Cells[1, iCol + 1], wsOutput.Cells[colRows, iCol + 1]];
                                     // The text format is set before the values, so strings are
                                     // kept as typed and are not converted to numbers or dates.
                                     outputRange.NumberFormat = @"@";
