@@ -217,11 +217,12 @@ namespace PririTia
                         string oldRange = oldName.Substring(oldName.IndexOf(char.ToString('!')) + 1);
                         for (int row = 0; row < rowCount; row++)
                         {
-                            // This only changes the local copy of the key; the stored column key
-                            // is not rewritten. It does set update, so a save still follows.
+                            // Both the local copy of the key and the stored column key are
+                            // rewritten. It also sets update, so a save follows.
                             if (columnKey == oldName)
                             {
                                 columnKey = newName;
+                                Ae6q5yxk.Ae5jBY2g[column] = newName;
                                 update = true;
                             }
                             string cell = Ae6q5yxk.AekZBg[column][row];
