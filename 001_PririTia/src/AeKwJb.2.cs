@@ -37,8 +37,9 @@ namespace PririTia
                     {
                         AeK5k4q4b.Add("ᴁ Current Table", new aeTable(this));
                     }
-                    // Each line overwrites output. The counter and the AeQ4wVy call at the end
-                    // therefore depend only on the result of the last line that set it.
+                    // Each line sets output, except that a command line that succeeds keeps the
+                    // message of an earlier one. The counter and the AeQ4wVy call at the end
+                    // depend on output as the last line left it.
                     foreach (string line in f)
                     {
                         // Cancellation is checked before every line. Lines already run keep their
@@ -61,10 +62,12 @@ namespace PririTia
                             else if (line.StartsWith(raldaDex.g[151], StringComparison.OrdinalIgnoreCase))
                             {
                                 string command = line.Substring(raldaDex.g[151].Length);
+                                string previous = output;
                                 // The command runs on the thread pool. Any exception it throws
                                 // becomes a result of "!" plus its message, so one failing command
                                 // never escapes this method as an exception.
                                 try { output = await Task.Run(async () => { return await AeqWz7b(command, extended, cts); }); } catch (Exception ex) { output = "!" + ex?.Message; }
+                                if (string.IsNullOrEmpty(output)) { output = previous; }
                                 // A cancellation that happens during the command replaces whatever
                                 // the command returned.
                                 if (cts.IsCancellationRequested) { output = raldaDex.g[48]; }
@@ -459,6 +462,10 @@ namespace PririTia
                                 merged.addColumn(p2, key);
                             }
                         }
+                    }
+                    if (!modelRight.Ae1jb8y1g.Keys.Any(p3 => key == modelRight.AeKjxG(p3) && modelRight.AeX1j2b3x(p3) >= 1 && modelRight.AeX1j2b3x(p3) <= 3))
+                    {
+                        merged.Ae5x3qby(key);
                     }
                 }
             }
