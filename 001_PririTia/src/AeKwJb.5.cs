@@ -700,7 +700,7 @@ namespace PririTia
 					body.Append(raldaDex.g[621]);
 
 					// Model
-					body.Append("\"model\":\"models\\");
+					body.Append("\"model\":\"models/");
 					body.Append(model);
 					body.Append("\",");
 
@@ -768,7 +768,7 @@ namespace PririTia
 					List<Aekwx0w.Ae8jV7yG> supports = grounding.Aej7x0wJ;
 					if (chunks != null)
 					{
-						foreach (Aekwx0w.Ae8jV7yG support in supports)
+						foreach (Aekwx0w.Ae8jV7yG support in supports ?? new List<Aekwx0w.Ae8jV7yG>())
 						{
 							// Newlines are removed so each support becomes a single result line.
 							string supportText = support.AevkWz.Text?.Replace("\n", "");
@@ -837,8 +837,8 @@ namespace PririTia
 						// End the table
 						inTable = false;
 
-						// Collect the headers. They're in the first row.
-						if (tableLines.Count > 1)
+						// Collect the headers. They're in the first row. Only the first table is kept.
+						if (tableLines.Count > 1 && parsedTable.Ae1jb8y1g.Count == 0)
 						{
 							// Create the headers of our table based on the
 							// first row.
@@ -906,6 +906,7 @@ namespace PririTia
 							values.Add(trimmed.Substring(0, trimmed.IndexOf(raldaDex.g[629])));
 						};
 					};
+					tableLines.Clear();
 					inTable = true;
 				}
 				else
