@@ -652,9 +652,9 @@ namespace PririTia
 			int i;
 			for (i = 0; i < AevZ1gZ.Count; i++)
 			{
-				if (i < AeJW1ww.Count)
+				if (AevZ1gZ[i] < AeJW1ww.Count)
 				{
-					list.Add(raldaDex.Clone(AeJW1ww[i]));
+					list.Add(raldaDex.Clone(AeJW1ww[AevZ1gZ[i]]));
 				}
 			}
 			string result = await Ae0j7bb4y.Aeqj0xB(Aej7z6gw, list, cts);
