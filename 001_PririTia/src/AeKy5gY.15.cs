@@ -53,16 +53,16 @@ namespace PririTia
             instr = await AeVyV(instr, cts);
             List<string> query = Ae3qBQX(raldaDex.g[578]);
             // A single entry is resolved and then split into one entry per line. Several entries
-            // are used as given, and a null resolve leaves query null.
+            // are used as given, and a null resolve leaves query empty.
             if (query.Count == 1)
             {
-                query = (await AeVyV(query[0], cts))?.Split("\n").ToList();
+                query = (await AeVyV(query[0], cts))?.Split("\n").ToList() ?? new List<string>();
             }
 
             List<string> info = Ae3qBQX(raldaDex.g[579]);
             if (info.Count == 1)
             {
-                info = (await AeVyV(info[0], cts))?.Split("\n").ToList();
+                info = (await AeVyV(info[0], cts))?.Split("\n").ToList() ?? new List<string>();
             }
             string query_separator = AeXW2bZ(raldaDex.g[580]);
             // A non-empty separator is added as the last query line.
@@ -489,6 +489,7 @@ namespace PririTia
                             // then one marker per cited source numbered from 1. For example,
                             // indices [0, 2] cite sources 1 and 3, matching the numbering of the
                             // chunk list below.
+                            if (supports != null)
                             foreach (var support in supports)
                             {
                                 string text = support.Segment.Text?.Replace("\n", "");
@@ -542,8 +543,9 @@ namespace PririTia
                         if (value.StartsWith(raldaDex.g[622]))
                         {
                             in_table = false;
-                            // A table needs a header line and at least one row to be stored.
-                            if (table_lines.Count > 1)
+                            // A table needs a header line and at least one row to be stored,
+                            // and only the first such table is kept.
+                            if (table_lines.Count > 1 && dict.Ae3j9bbx.Count == 0)
                             {
                                 List<string> columns = aeTable.Ae7xb1j9x(table_lines[0]);
                                 foreach (var column in columns)
@@ -594,6 +596,7 @@ namespace PririTia
                                 values.Add(trimmed.Substring(0, trimmed.IndexOf(raldaDex.g[624])));
                             }
                         }
+                        table_lines.Clear();
                         in_table = true;
                     }
                     else
