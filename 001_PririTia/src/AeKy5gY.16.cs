@@ -108,14 +108,14 @@ namespace PririTia {
                 if (Ae2q6x5w5w.Ae3j4bV0w.Count > 0) {
                     List<string> settings = new List<string>();
                     foreach (string line in Ae2q6x5w5w.Ae3j4bV0w) {
-                        // The selection must contain '!'. Text before it becomes the worksheet and
+                        // When the selection contains '!', text before it becomes the worksheet and
                         // text after it becomes the top-left cell, e.g. "Sheet1!B3" gives "set
                         // worksheet=Sheet1" and "set topleftcell=B3". Other lines are kept as they
                         // are, in order.
-                        if (line.Contains("set worksheet="))
+                        if (line.Contains("set worksheet=") && selection.Contains('!'))
                             settings.Add("set worksheet=" + selection.Substring(0, selection.IndexOf(char.ToString('!'))));
                         else
-                        if (line.Contains("set topleftcell="))
+                        if (line.Contains("set topleftcell=") && selection.Contains('!'))
                             settings.Add("set topleftcell=" + selection.Substring(selection.IndexOf(char.ToString('!')) + 1));
                         else settings.Add(line);
                     }
