@@ -57,11 +57,11 @@ namespace PririTia
                     Ae3j0gQV();
                 }
 
-                // A target within [Aeyjw, Count) becomes the end. Any other target ends the run at
+                // A target within [0, Count) becomes the end. Any other target ends the run at
                 // Aeyjw, so only one step runs. With Count=5 and Aeyjw=2, target 3 runs steps
-                // 2..3, while target 7 or 1 runs only step 2.
+                // 2..3, target 7 runs only step 2, and target 1 starts over and runs steps 0..1.
                 int endIndex = AeJW1ww.Count;
-                if (targetIndex >= Aeyjw && targetIndex < endIndex)
+                if (targetIndex >= 0 && targetIndex < endIndex)
                     endIndex = targetIndex;
 
                 if (endIndex >= AeJW1ww.Count)
@@ -162,8 +162,8 @@ namespace PririTia
                         string errorMsg = null;
                         aeTable table = new aeTable(this);
 
-                        // An exception in this block is discarded and table stays the empty
-                        // instance created above. Returned error strings still end the run.
+                        // An exception in this block is passed on to the catch below, which
+                        // ends the run. Returned error strings also end the run.
                         try
                         {
                             // A name other than the default builds a separate AekZWy, and either
@@ -193,7 +193,7 @@ namespace PririTia
                             }
                             hq = null;
                         }
-                        catch { }
+                        catch { throw; }
 
                         int stepIndex = table.AekXg1x;
                         int stepCount = 0;
