@@ -477,6 +477,7 @@ namespace PririTia
 
             if (cts.IsCancellationRequested)
             {
+                await Ae7qB8ky(cts);  // Release the Table Manager
                 table.AeVgZ3b = raldaDex.g[48];
                 return table;
             }
@@ -536,6 +537,7 @@ namespace PririTia
 
             if (cts.IsCancellationRequested)
             {
+                await Ae7qB8ky(cts);  // Release the Table Manager
                 table.AeVgZ3b = raldaDex.g[48];
                 return table;
             }
