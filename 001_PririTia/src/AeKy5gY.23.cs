@@ -258,7 +258,7 @@ namespace PririTia
                                         // with aeCore.g[107]. Otherwise only this batch's
                                         // remaining steps are skipped and the next batch runs.
                                         if (cts.IsCancellationRequested || (!testMode && !stateMessage.StartsWith(aeCore.g[107])))
-                                            return aeCore.g[491] + (vr + topRow * r + 1).ToString() + " " + stateMessage;
+                                            return aeCore.g[491] + (vr + topRow + 1).ToString() + " " + stateMessage;
                                         break;
                                     }
                                     Ae9g(false);
