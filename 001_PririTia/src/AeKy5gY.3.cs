@@ -29,8 +29,9 @@ namespace PririTia
                         if (false == AeKXw1b.ContainsKey("ᴁ Current Table")) AeKXw1b.Add("ᴁ Current Table", new aeTable(this));
                         
 
-                        // Each handled command replaces X, so the returned value and the check
-                        // after the loop see only the last command run.
+                        // Each handled command replaces X; the first exception is kept aside and
+                        // restored after the loop if the last command run succeeded.
+                        string? commandFailure = null;
                         foreach (string ᴁCommand in ᴁCommands)
                             {
                             // Cancellation is checked before every command; the remaining commands
@@ -74,6 +75,7 @@ namespace PririTia
                                     catch (Exception ex)
                                         {
                                         X = "!" + ex?.Message;
+                                        if (null == commandFailure) commandFailure = X;
                                         }
 
                                     // AeQygV returns null when it sees cancellation on entry. This
@@ -112,6 +114,9 @@ namespace PririTia
                                 }
                             }
                         
+
+                        if (String.IsNullOrEmpty (X) && null != commandFailure)
+                            X = commandFailure;
 
                         // An empty X counts as success, and only then is Aeyjw incremented;
                         // otherwise Aeq3w7k9b runs once more.
@@ -536,9 +541,10 @@ namespace PririTia
                         
                     // A type-0 current column takes the type of each same-named other column of
                     // type 1, 2 or 3, with its first currentRows slots null. With no such column
-                    // it is left out of the result; with several, one column is added per match.
+                    // it is added without values; with several, one column is added per match.
                     if (columnType == 0)
                         {
+                            int columnsBefore = frame.Ae3j9bbx.Count;
                             foreach (int otherColumn in other.Ae3j9bbx.Keys)
                             {
                             if (columnName == other.Ae7kjqQ(otherColumn))
@@ -569,6 +575,8 @@ namespace PririTia
                                     }
                                 }
                             }
+                            if (frame.Ae3j9bbx.Count == columnsBefore)
+                                frame.AeXQK6k(columnName);
                         continue;
                         }
                     }
