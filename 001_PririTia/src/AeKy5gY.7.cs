@@ -421,7 +421,7 @@ public partial class AeKy5gY : INotifyPropertyChanged {
                             endDate = anchor.AddDays(-1);
                             break;
                         case AejJJW.AeKV2q2v:
-                            diff = (int)today.DayOfWeek - 0;
+                            diff = 6 - (int)today.DayOfWeek;
                             if(diff > 0)
                                 diff -= 7;
                             endDate = today.AddDays(diff);
@@ -462,6 +462,9 @@ public partial class AeKy5gY : INotifyPropertyChanged {
                             break;
                     }
                 }
+                // With no end found the step ends and leaves the table unchanged.
+                if(endDate == DateTime.MinValue)
+                    return null;
                 var startDate = firstDate;
                 // An explicit start text wins over the relative and whole-period settings. With
                 // none of them, the first date in the column is used.
@@ -550,8 +553,8 @@ public partial class AeKy5gY : INotifyPropertyChanged {
                     }
                 }
                 // Keeps the range from being reversed, for example when the start text lies after
-                // the end.
-                if(startDate > endDate) startDate = endDate;
+                // the end. A start still at MaxValue is left for the check below.
+                if(startDate > endDate && startDate != DateTime.MaxValue) startDate = endDate;
                 // No start or end could be found from the data, the texts or the anchor, so the
                 // step ends and leaves the table unchanged.
                 if(startDate == DateTime.MaxValue || endDate == DateTime.MinValue)
@@ -629,13 +632,13 @@ public partial class AeKy5gY : INotifyPropertyChanged {
                 }
             }
         }
-        // From the lowest chosen index onward, every type 2 column is added, plus type 0 columns
-        // not yet chosen. Sorting keeps the result in column order.
-        if(toLastColumn) {
+        // From the lowest chosen index onward, every type 2 or type 0 column not yet chosen is
+        // added. Sorting keeps the result in column order.
+        if(toLastColumn && indexes.Count > 0) {
             indexes.Sort();
             int firstIndex = indexes[0];
             for(int count = columnNames.Count, index = firstIndex; index < count; index++) {
-                if(columnTypes[index] == 2 || ((columnTypes[index] == 0) && !indexes.Contains(index))) {
+                if((columnTypes[index] == 2 || columnTypes[index] == 0) && !indexes.Contains(index)) {
                     indexes.Add(index);
                 }
             }
