@@ -88,6 +88,7 @@ namespace PririTia
             dateSuffix = "-" + System.DateTime.Today.ToString("yyyy-MM-dd");
             fileName = AeXW2bZ(raldaDex.g[805]);
             sourceName = System.IO.Path.GetFileName(sourcePath);
+            if (!sourceName.Contains('.')) return raldaDex.g[843];
             extension = System.IO.Path.GetExtension(sourcePath);
 
             // For this marker the name is the source name without its extension plus the default
@@ -328,9 +329,10 @@ namespace PririTia
                         {
                             if (string.IsNullOrEmpty(server)) server = raldaDex.g[883];
                         }
-                        // The port defaults to 587 when the setting does not parse as an integer.
+                        // The port is the value chosen above and defaults to 587 when it does not parse as an
+                        // integer.
                         int port = 587;
-                        if (int.TryParse(AevQbV.AeXwVY(raldaDex.g[882]), out int parsedPort)) port = parsedPort;
+                        if (int.TryParse(server, out int parsedPort)) port = parsedPort;
                         string mailOption = AevQbV.AeXwVY(raldaDex.g[884]);
                         _ = AevQbV.AeXwVY(raldaDex.g[885]);
                         #endregion --------------------------------------------------------------------------------
@@ -501,6 +503,7 @@ namespace PririTia
             dateSuffix = "-" + System.DateTime.Today.ToString("yyyy-MM-dd");
             fileName = AeXW2bZ(raldaDex.g[805]);
             sourceName = System.IO.Path.GetFileName(sourcePath);
+            if (!sourceName.Contains('.')) return raldaDex.g[843];
             // The extension includes the dot, so "Book.xlsm" gives ".xlsm".
             extension = sourceName.Substring(sourceName.LastIndexOf('.'));
 
@@ -697,7 +700,7 @@ namespace PririTia
                             if (string.IsNullOrEmpty(server)) server = raldaDex.g[883];
                         }
                         int port = 587;
-                        if (int.TryParse(AevQbV.AeXwVY(raldaDex.g[882]), out int parsedPort)) port = parsedPort;
+                        if (int.TryParse(server, out int parsedPort)) port = parsedPort;
                         string mailOption = AevQbV.AeXwVY(raldaDex.g[884]);
                         _ = AevQbV.AeXwVY(raldaDex.g[885]);
                         #endregion --------------------------------------------------------------------------------
