@@ -341,13 +341,19 @@ namespace PririTia
                 Ae9jQx4j = true;
             }
 
-            ExcelAsyncUtil.QueueAsMacro(
-                async () =>
-                {
-                    await Task.Delay(500);
-                    Aez();
-                    Ae9jQx4j = false;
-                });
+            Task.Delay(500).ContinueWith(_ =>
+                ExcelAsyncUtil.QueueAsMacro(
+                    () =>
+                    {
+                        try
+                        {
+                            Aez();
+                        }
+                        finally
+                        {
+                            Ae9jQx4j = false;
+                        }
+                    }));
         }
 
         #region Ribbon Buttons
