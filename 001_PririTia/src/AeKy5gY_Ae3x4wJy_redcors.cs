@@ -51,7 +51,7 @@ namespace PririTia {
             // AekxkJ fills rowIndices. An error returns before the current table is touched.
             string error = AekxkJ(ruleList, 0, null, table, ref rowIndices); if (!string.IsNullOrEmpty(error)) { return error; }
             aeTable result = new aeTable(this);
-            int rowCount = table.AekXg1x;
+            int rowCount = rowIndices.Count;
             int columnCount = table.Ae3j9bbx.Count;
             for (int i = 0; i < columnCount; i++) {
                 int columnType = table.Aex4jKZ(i);
