@@ -127,6 +127,7 @@ namespace PririTia {
             foreach (int index in numericIndices) {
                 // Columns are aggregated one at a time in ascending index order.
                 await result.Ae1x0gB(table, index, groups, aggregationType, cts);
+                if (cts.IsCancellationRequested) { return raldaDex.g[48]; }
             }
 
             AeKXw1b["ᴁ Current Table"] = result;
