@@ -318,21 +318,22 @@ namespace PririTia
             {
                 if (moving.Count == 0)
                 {
-                    if (iii == 0) //put the item at 0 pos
+                    if (AevZ8zX.Contains(iii) && Enumerable.Range(iii + 1, this.Ae0j4wxg.Count - iii - 1).Any(k => !AevZ8zX.Contains(k))) //selected with a free row below, so it is placed after that row
                     {
-                        var firstRow = aeCore.Clone(this.Ae0j4wxg[iii]);
-                        var secondRow = aeCore.Clone(this.Ae0j4wxg[iii + 1]);
-                        rows.Add(secondRow);
-                        changed = true;
-                        shifted.Add(iii); //iii index was shifted right .. so add it to the shifted items
                         
 
                     }
-                    else if (AevZ8zX.Contains(iii - 1)) // iii is not in the list.. but prev index is
+                    else if (AevZ8zX.Contains(iii - 1) && !AevZ8zX.Contains(iii)) // iii is not in the list.. but prev index is
                     {
-                        moving = aeCore.Clone(this.Ae0j4wxg[iii]);
-                        var previousRow = aeCore.Clone(this.Ae0j4wxg[iii - 1]);
-                        rows.Add(previousRow);
+                        var currentRow = aeCore.Clone(this.Ae0j4wxg[iii]);
+                        rows.Add(currentRow);
+                        var runStart = iii - 1;
+                        while (runStart > 0 && AevZ8zX.Contains(runStart - 1)) runStart--;
+                        for (int kkk = runStart; kkk < iii; kkk++)
+                        {
+                            rows.Add(aeCore.Clone(this.Ae0j4wxg[kkk]));
+                            shifted.Add(kkk + 1);
+                        }
                         changed = true;
                     }
                     else // add iii item as-is
