@@ -188,6 +188,10 @@ namespace PririTia
                             {
                                 groups.Insert(0, aeCore.Clone(Ae0j4wxg[i]));
                             }
+                            else
+                            {
+                                groups.Insert(0, aeCore.Clone(Ae0j4wxg[i]));
+                            }
                         }
                         else
                         {
