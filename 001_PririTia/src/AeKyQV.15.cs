@@ -18,6 +18,8 @@ namespace PririTia
 		/// </summary>
 		private async Task<string> Aε0gE0(CancellationTokenSource cts = default)
 		{
+			if (cts == null)
+				cts = new CancellationTokenSource();
 			if (cts.IsCancellationRequested)
 				return null;
 			if (aeCore.Aevz9y3g.Ae0v6k1jG != aeCore.Ae0x0qzx)
@@ -215,10 +217,10 @@ namespace PririTia
 										// and the loop moves on to the next page.
 										if (cts.IsCancellationRequested || !yieldRead && !result.StartsWith(aeCore.g[107]))
 										{
-											// The record number is col + row * rowsPerPage + 1,
+											// The record number is col + row + 1,
 											// where col comes from topLeftCell. For example, col
 											// 2, row 3 and rowsPerPage 1 give 6.
-											result = aeCore.g[486] + (col + row * rowsPerPage + 1) + " " + result;
+											result = aeCore.g[486] + (col + row + 1) + " " + result;
 											return result;
 										}
 										break;
