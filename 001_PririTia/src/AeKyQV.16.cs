@@ -71,16 +71,16 @@ namespace PririTia
                     AeJ1wb5v();
                 }
                 int lastRow = Ae0j4wxg.Count;
-                // AevZ8zX is used as the last step to run only when it lies between the current
-                // position and the last index.
-                if (AevZ8zX >= Ae6y1z8y && AevZ8zX < lastRow)
+                // AevZ8zX is used as the last step to run only when it lies between step 0 and the
+                // last index.
+                if (AevZ8zX >= 0 && AevZ8zX < lastRow)
                 {
                     lastRow = AevZ8zX;
                 }
                 // With the defaults above, an out-of-range AevZ8zX leaves lastRow at Count, and
                 // this turns it into Ae6y1z8y so that only the current step runs. Example: with 5
-                // steps and position 2, an AevZ8zX of 1 or 9 gives lastRow 2, and an AevZ8zX of 4
-                // runs steps 2 to 4.
+                // steps and position 2, an AevZ8zX of 9 gives lastRow 2, an AevZ8zX of 4 runs steps
+                // 2 to 4, and an AevZ8zX of 1 starts over and runs steps 0 to 1.
                 if (lastRow >= Ae0j4wxg.Count)
                 {
                     lastRow = Ae6y1z8y;
@@ -217,6 +217,7 @@ namespace PririTia
                         }
                         catch
                         {
+                            throw;
                         }
                         int columnCount = table.Aek3xqV;
                         int columnOffset = 0;
