@@ -30,9 +30,9 @@ namespace PririTia
 
             var table = this.Aekxz5w["ᴁ Current Table"];
 
-            // While Aek3xqV is 0 the step returns null and leaves the table as it is, so every
-            // branch below runs only with a non-zero Aek3xqV.
-            if (table.Aek3xqV == 0)
+            // While Aek3xqV is 0 the step returns null and leaves the table as it is, except for
+            // the g[648], g[649] and g[650] operations, which still add their new column name.
+            if (table.Aek3xqV == 0 && Ae7xY5gk(raldaDex.g[646]) != raldaDex.g[648] && Ae7xY5gk(raldaDex.g[646]) != raldaDex.g[649] && Ae7xY5gk(raldaDex.g[646]) != raldaDex.g[650])
             {
                 return null;
             }
@@ -118,7 +118,7 @@ namespace PririTia
 
                 // This step needs at least one resolved index, because it reads the last element
                 // after sorting.
-                if (includeTrailing)
+                if (includeTrailing && columns.Count > 0)
                 {
                   // Sorting first makes the highest selected index the starting point. The
                   // appended indexes are all larger, so the list stays ascending. For example, {3,
@@ -751,8 +751,9 @@ namespace PririTia
                     var formatValue = format.Substring(format.IndexOf(' ') + 1);
 
                     // Each format type applies formatValue only to the one column type it handles.
-                    // For some other types it calls a setter with string.Empty, and for the
-                    // remaining types it does nothing.
+                    // For some other types it first calls a setter with string.Empty; the type is
+                    // read again after that, so the converted column gets formatValue too. The
+                    // remaining types are left as they are.
                     if (formatType == Aej2k3w4y.AekQqG)
                     {
                         if (columnType == 2)
@@ -764,7 +765,7 @@ namespace PririTia
                             table.Aej7kW2x(columnIndex, string.Empty);
                         }
 
-                        if (columnType == 1)
+                        if (table.AeXQ1wk(columnIndex) == 1)
                         {
                             table.Ae0jkwV(columnIndex, formatValue);
                         }
@@ -776,7 +777,7 @@ namespace PririTia
                             table.Aej7kW2x(columnIndex, string.Empty);
                         }
 
-                        if (columnType == 1)
+                        if (table.AeXQ1wk(columnIndex) == 1)
                         {
                             table.AeJQJX(columnIndex, formatValue);
                         }
@@ -788,7 +789,7 @@ namespace PririTia
                             table.AejQJ5j(columnIndex, string.Empty);
                         }
 
-                        if (columnType == 1)
+                        if (table.AeXQ1wk(columnIndex) == 1)
                         {
                             table.Ae7jkW1k(columnIndex, formatValue);
                         }
@@ -799,7 +800,7 @@ namespace PririTia
                         {
                             table.AejqjZ(columnIndex, string.Empty);
                         }
-                        if (columnType == 2)
+                        if (table.AeXQ1wk(columnIndex) == 2)
                         {
                             table.AejQJ5j(columnIndex, formatValue);
                         }
@@ -815,7 +816,7 @@ namespace PririTia
                             table.AejqjZ(columnIndex, string.Empty);
                         }
 
-                        if (columnType == 2)
+                        if (table.AeXQ1wk(columnIndex) == 2)
                         {
                             table.AeQyvX(columnIndex, formatValue);
                         }
@@ -827,7 +828,7 @@ namespace PririTia
                             table.AeJQJX(columnIndex, string.Empty);
                         }
 
-                        if (columnType == 2)
+                        if (table.AeXQ1wk(columnIndex) == 2)
                         {
                             table.AeJ8qJQ(columnIndex, formatValue);
                         }
@@ -839,7 +840,7 @@ namespace PririTia
                             table.AeJ8qJQ(columnIndex, string.Empty);
                         }
 
-                        if (columnType == 3)
+                        if (table.AeXQ1wk(columnIndex) == 3)
                         {
                             table.Aej7kW2x(columnIndex, formatValue);
                         }
@@ -850,7 +851,7 @@ namespace PririTia
                         {
                             table.Ae7jkW1k(columnIndex, string.Empty);
                         }
-                        if (columnType == 3)
+                        if (table.AeXQ1wk(columnIndex) == 3)
                         {
                             table.AejqjZ(columnIndex, formatValue);
                         }
@@ -866,7 +867,7 @@ namespace PririTia
                             table.AeJ8qJQ(columnIndex, string.Empty);
                         }
 
-                        if (columnType == 3)
+                        if (table.AeXQ1wk(columnIndex) == 3)
                         {
                             table.AeJ2kWj(columnIndex, formatValue);
                         }
