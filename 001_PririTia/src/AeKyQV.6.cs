@@ -739,7 +739,7 @@ public partial class AeKyQV
                     }
                     else if (endType == AeKyQV.Ae6jqGY.AekKxq)
                     {
-                        int days = (int)today.DayOfWeek - (int)DayOfWeek.Sunday;
+                        int days = (int)DayOfWeek.Saturday - (int)today.DayOfWeek;
                         if (days > 0) { days -= 7; }
                         endDate = today.AddDays(days);
                     }
@@ -788,6 +788,12 @@ public partial class AeKyQV
                         endDate = new DateTime(today.Year, 1, 1);
                         endDate = endDate.AddDays(-1);
                     }
+                }
+
+                // With no end found the step returns null and leaves the table unchanged.
+                if (endDate == DateTime.MinValue)
+                {
+                    return null;
                 }
 
                 // With no start text, no range and no period, the start is the column's own
@@ -901,8 +907,8 @@ public partial class AeKyQV
                 }
 
                 // Keeps the interval non-inverted, whatever the period count or the explicit texts
-                // produced.
-                if (startDate > endDate)
+                // produced. A start still at MaxValue is left for the check below.
+                if (startDate > endDate && startDate != DateTime.MaxValue)
                 {
                     startDate = endDate;
                 }
