@@ -134,7 +134,7 @@ namespace PririTia
                 // example, decile with n = 10 and i = 3 gives 3*10/10+1 = 4, and percentile (4
                 // buckets) with n = 10 and i = 3 gives 12/10+1 = 2. With count, buckets equals n,
                 // so this reduces to i + 1, the plain rank.
-                int Alaa1A3 = ((TboD158kH6lF0s9k7TL * Aey4sBT) / AeKp3Hr0) + 1;
+                int Alaa1A3 = (int)(((long)TboD158kH6lF0s9k7TL * Aey4sBT) / AeKp3Hr0) + 1;
                 Aeg1KKpT[Aeqz5A54[TboD158kH6lF0s9k7TL]] = System.Convert.ToDouble(Alaa1A3);
               }
               AeMUIChQkf5 = Alvs71;
@@ -163,7 +163,7 @@ namespace PririTia
               }
               else
               {
-                int Alaa1A3 = ((TboD158kH6lF0s9k7TL * Aey4sBT) / AevZ9y3agRZ) + 1;
+                int Alaa1A3 = (int)(((long)TboD158kH6lF0s9k7TL * Aey4sBT) / AevZ9y3agRZ) + 1;
                 Aeg1KKpT[Aeqz5A54[TboD158kH6lF0s9k7TL]] = System.Convert.ToDouble(Alaa1A3);
               }
               AeMUIChQkf5 = Alvs71;
@@ -191,7 +191,7 @@ namespace PririTia
               }
               else
               {
-                int Alaa1A3 = ((TboD158kH6lF0s9k7TL * Aey4sBT) / AevZ9y3agRZ) + 1;
+                int Alaa1A3 = (int)(((long)TboD158kH6lF0s9k7TL * Aey4sBT) / AevZ9y3agRZ) + 1;
                 Aeg1KKpT[Aeqz5A54[TboD158kH6lF0s9k7TL]] = System.Convert.ToDouble(Alaa1A3);
               }
               AeMUIChQkf5 = Alvs71;
@@ -542,7 +542,7 @@ namespace PririTia
         {
           int SCno = aeCore.AejgYV(SwNI9v);
           // Column numbers past the end are skipped silently here, unlike in ranking.
-          if(SCno < Aess2vdhw)
+          if(SCno >= 0 && SCno < Aess2vdhw)
           {
             // A type 0 column first gets an empty string array of row length. The type is then
             // checked again, and only type 1 columns are collected.
@@ -611,6 +611,7 @@ namespace PririTia
       System.Collections.Generic.List<string> Aest4zNlaY = AeQV8wv(aeCore.g[709]);
       if (Aest4zNlaY.Count > 0)
       {// columns were specified. That means previous table must have been built. But if not return with no error
+        if (!Aekxz5w.ContainsKey("ᴁ Current Table")) return null;
         aeTable AexGQq = Aekxz5w["ᴁ Current Table"];
         if (AexGQq.Aek3xqV == 0) return null;// no rows in the table
 
