@@ -86,6 +86,10 @@ namespace PririTia
             string anfn, f, fn, fe;
             anfn = Ae7xY5gk(aeCore.g[785]);
             f = Path.GetFileName(destFN);
+            if (!f.Contains('.'))
+            {
+                return aeCore.g[824];
+            }
             fe = Path.GetExtension(destFN);
             if (anfn == aeCore.g[826])
             {
@@ -359,7 +363,7 @@ namespace PririTia
                     int port;
                     // 587 is the standard SMTP submission port, used when the setting is missing
                     // or not a whole number.
-                    if (!int.TryParse(Aevz9y3g.Ae9xyg4q(aeCore.g[863]), out port))
+                    if (!int.TryParse(altResult, out port))
                     {
                         port = 587;
                     }
@@ -559,6 +563,10 @@ namespace PririTia
             string anfn, f, fn, fe;
             anfn = Ae7xY5gk(aeCore.g[785]);
             f = Path.GetFileName(destFN);
+            if (!f.Contains('.'))
+            {
+                return aeCore.g[824];
+            }
             // The extension is kept with its dot and taken from the source name, so the saved copy
             // keeps the source's file type.
             fe = f.Substring(f.LastIndexOf('.'));
@@ -816,7 +824,7 @@ namespace PririTia
                     }
 
                     int port;
-                    if (!int.TryParse(Aevz9y3g.Ae9xyg4q(aeCore.g[863]), out port))
+                    if (!int.TryParse(altResult, out port))
                     {
                         port = 587;
                     }
