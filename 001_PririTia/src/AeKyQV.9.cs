@@ -175,7 +175,7 @@ namespace PririTia
                         {
                             int column = numericColumns[i];
                             double?[] values = table.Ae2jw3x0b[column];
-                            results[column] = values[startRow];
+                            results[column] = startRow < endRow ? values[startRow] : null;
                             if (cts.IsCancellationRequested)
                             {
                                 return raldaDex.g[48];
@@ -190,7 +190,7 @@ namespace PririTia
                         {
                             int column = numericColumns[i];
                             double?[] values = table.Ae2jw3x0b[column];
-                            results[column] = values[endRow - 1];
+                            results[column] = startRow < endRow ? values[endRow - 1] : null;
                             if (cts.IsCancellationRequested)
                             {
                                 return raldaDex.g[48];
@@ -361,14 +361,14 @@ namespace PririTia
                             sorted.Sort();
                             if (sorted.Count > 2)
                             {
-                                // Upper quartile: index = (3n + 2) / 4 - 1, while the weight comes
-                                // from (n + 2) % 4, the same as for the lower quartile. For n = 5
-                                // this gives index 3 and weight 0.75, so the result is s[3] + 0.75
-                                // * (s[4] - s[3]). For n = 3 it gives index 1 and weight 0.25.
+                                // Upper quartile: index = (3n + 2) / 4 - 1, and the weight comes
+                                // from (3n + 2) % 4, mirroring the lower quartile. For n = 5
+                                // this gives index 3 and weight 0.25, so the result is s[3] + 0.25
+                                // * (s[4] - s[3]). For n = 3 it gives index 1 and weight 0.75.
                                 // index + 1 stays inside the list for every n above 2.
                                 int index = (3 * sorted.Count + 2) / 4 - 1;
                                 double gap = sorted[index + 1] - sorted[index];
-                                double weight = Convert.ToDouble((sorted.Count + 2) % 4) / 4;
+                                double weight = Convert.ToDouble((3 * sorted.Count + 2) % 4) / 4;
                                 results[column] = sorted[index] + weight * gap;
                             }
                             else if (sorted.Count > 1)
@@ -747,7 +747,7 @@ namespace PririTia
                     }
                     else if (function == AeJ8bvk.AeVv8qW)
                     {
-                        for (int row = 0; row < rowCount; row++)
+                        for (int row = 0; row < rowCount && startColumn < endColumn; row++)
                         {
                             int index = startColumn;
                             int column = numericColumns[index];
@@ -761,7 +761,7 @@ namespace PririTia
                     }
                     else if (function == AeJ8bvk.Aev0wz8b)
                     {
-                        for (int row = 0; row < rowCount; row++)
+                        for (int row = 0; row < rowCount && startColumn < endColumn; row++)
                         {
                             int index = endColumn - 1;
                             int column = numericColumns[index];
@@ -926,11 +926,11 @@ namespace PririTia
                             if (sorted.Count > 2)
                             {
                                 // Same index and weight as the row-mode upper quartile, taken over
-                                // the non-null cells of this row. For 5 values: s[3] + 0.75 *
+                                // the non-null cells of this row. For 5 values: s[3] + 0.25 *
                                 // (s[4] - s[3]).
                                 int index = (3 * sorted.Count + 2) / 4 - 1;
                                 double gap = sorted[index + 1] - sorted[index];
-                                double weight = Convert.ToDouble((sorted.Count + 2) % 4) / 4;
+                                double weight = Convert.ToDouble((3 * sorted.Count + 2) % 4) / 4;
                                 results[row] = sorted[index] + weight * gap;
                             }
                             else if (sorted.Count > 1)
@@ -1093,11 +1093,11 @@ namespace PririTia
                         // kept.
                         int firstKept = table.AeJBQ6w.Count;
                         int lastKept = table.AeJBQ6w.Count;
-                        if (keepStart < numericCount)
+                        if (keepStart < keepEnd)
                         {
                             firstKept = numericColumns[keepStart];
                         }
-                        if (keepEnd < numericCount + 1)
+                        if (keepStart < keepEnd)
                         {
                             lastKept = numericColumns[keepEnd - 1];
                         }
