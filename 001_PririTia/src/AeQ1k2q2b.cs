@@ -252,12 +252,12 @@ namespace PririTia
                 {                    
                     Dictionary<string, string> parameters = new Dictionary<string, string>();
                     parameters.Add(raldaDex.g[28], raldaDex.g[29]);
-                    parameters.Add(raldaDex.g[29], raldaDex.AeX7v1b1b(refreshToken));
-                    parameters.Add(raldaDex.g[30], raldaDex.AeX7v1b1b(AeJZKx));
-                    parameters.Add(raldaDex.g[34], AexgYQ);
+                    parameters.Add(raldaDex.g[29], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(refreshToken), Ae4qQW6z));
+                    parameters.Add(raldaDex.g[30], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(AeJZKx), Ae4qQW6z));
+                    parameters.Add(raldaDex.g[34], raldaDex.UrlEncode(AexgYQ, Ae4qQW6z));
                     if(!string.IsNullOrEmpty(Aeqxj3k))
                     {
-                        parameters.Add(raldaDex.g[31], raldaDex.AeX7v1b1b(Aeqxj3k));
+                        parameters.Add(raldaDex.g[31], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(Aeqxj3k), Ae4qQW6z));
                     }
                     Dictionary<string, string> response = await AeBWg(Ae6qKgb, parameters, cts).ConfigureAwait(false);
                     
