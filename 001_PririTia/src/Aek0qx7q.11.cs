@@ -81,13 +81,15 @@ namespace PririTia
                                 for (int i = 0; i < TotalCellRows; i++)
                                 {
                                     var rslt = columns[i];
-                                    var data = new object[rslt.Count, 1];
-                                    for (int j = 0; j < rslt.Count; j++) { data[j, 0] = (rslt)[j]; }
+                                    int cellCount = Math.Min(rslt.Count, BatchThresholdColumns);
+                                    if (rslt.Count > BatchThresholdColumns) BatchWarning = true;
+                                    var data = new object[cellCount, 1];
+                                    for (int j = 0; j < cellCount; j++) { data[j, 0] = (rslt)[j]; }
 
                                     // Each entry of columns is written as one sheet column, rows
                                     // 1..Count of that entry, so entry i becomes column i+1;
                                     // entries may differ in length.
-                                    dynamic dataRange = WriteBackSheet.Range[WriteBackSheet.Cells[1, i + 1], WriteBackSheet.Cells[rslt.Count, i + 1]];
+                                    dynamic dataRange = WriteBackSheet.Range[WriteBackSheet.Cells[1, i + 1], WriteBackSheet.Cells[cellCount, i + 1]];
                                     // Text format is set before the value so strings that look
                                     // like numbers or dates are stored as typed.
                                     dataRange.NumberFormat = "@";
