@@ -203,6 +203,7 @@ namespace PririTia
                             if (header == oldAddress)
                             {
                                 header = newAddress;
+                                Ae9qyxv.Ae6j8b7wY[column] = newAddress;
                                 changed = true;
                             }
 
