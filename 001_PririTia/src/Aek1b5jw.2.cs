@@ -764,11 +764,9 @@ namespace PririTia
                         }
                         else if (relativeEnd == AeJq5kX.Aekx1v2v)
                         {
-                            // For every weekday except Sunday, this subtracts 7 minus the day
-                            // number. For example, Wednesday gives 3 - 7 = -4, landing on the
-                            // previous Saturday. On Sunday the day number is 0, so it stays on
-                            // today.
-                            int days = ((int)today.DayOfWeek) - 0;
+                            // Goes back to the latest Saturday, or stays on today if it is
+                            // Saturday. For example, Wednesday gives 3 - 7 = -4 and Sunday -1.
+                            int days = 6 - ((int)today.DayOfWeek);
                             if (days > 0)
                             {
                                 days -= 7;
@@ -824,6 +822,12 @@ namespace PririTia
                             var anchor = new DateTime(today.Year, 1, 1);
                             endDate = anchor.AddDays(-1);
                         }
+                    }
+
+                    // With no end found the step returns null and leaves the table unchanged.
+                    if (endDate == DateTime.MinValue)
+                    {
+                        return null;
                     }
 
                     // start date is the end date minus (this or past) periods
@@ -935,8 +939,9 @@ namespace PririTia
                         }
                     }
                     // A start date after the end date is clamped to the end date, so the range
-                    // holds at least that single day.
-                    if (startDate > endDate)
+                    // holds at least that single day. A start still at its sentinel is left for
+                    // the check below.
+                    if (startDate > endDate && startDate != DateTime.MaxValue)
                     {
                         startDate = endDate;
                     }
@@ -1075,11 +1080,11 @@ namespace PririTia
                 }
             }
 
-            if (toLast)
+            if (toLast && tojoin.Count > 0)
             {
                 // After sorting, the first entry is the lowest index, and the range runs from it
                 // through the last column. With columns 2 and 5 and 8 columns in total, the result
-                // is 2 through 7. An empty list makes tojoin[0] throw here.
+                // is 2 through 7. An empty list skips this block and reaches the no-columns message.
                 tojoin.Sort();
                 int ivmax = tojoin[0];
                 if (ivmax < ncol)
