@@ -32,7 +32,7 @@ namespace PririTia
                 if (relativeEnd.Equals("Today", StringComparison.Ordinal)) { return dt.ToString(format); }
                 else if (relativeEnd.Equals("Yesterday", StringComparison.Ordinal)) { DateTime dt2 = dt.AddDays(-1); return dt2.ToString(format); }
                 else if (relativeEnd.Equals("This Week", StringComparison.Ordinal)) { int dif = 6 - (int)dt.DayOfWeek; if (dif < 0) { dif += 7; } DateTime dt2 = dt.AddDays(dif); return dt2.ToString(format); }
-                else if (relativeEnd.Equals("Last Week", StringComparison.Ordinal)) { int dif = 0 - (int)dt.DayOfWeek; if (dif < 0) { dif += 7; } DateTime dt2 = dt.AddDays(dif); return dt2.ToString(format); }
+                else if (relativeEnd.Equals("Last Week", StringComparison.Ordinal)) { int dif = -1 - (int)dt.DayOfWeek; DateTime dt2 = dt.AddDays(dif); return dt2.ToString(format); }
                 else if (relativeEnd.StartsWith("This Month", StringComparison.Ordinal)) { DateTime dt0 = new DateTime(dt.Year, dt.Month, 1); DateTime dt1 = dt0.AddMonths(1); DateTime dt2 = dt1.AddDays(-1); return dt2.ToString(format); }
                 else if (relativeEnd.StartsWith("This Quarter", StringComparison.Ordinal))
                 {
@@ -185,7 +185,7 @@ namespace PririTia
             }
 
             string rulewithorder = indexRules[level] ?? string.Empty;
-            if (string.IsNullOrEmpty(rulewithorder)) { return null; }
+            if (string.IsNullOrEmpty(rulewithorder)) { return SortByIndexRules(indexRules, level + 1, rowPositions ?? Enumerable.Range(0, table.AeK3jk7k).ToList(), table, ref sortedRows); }
 
             if (rulewithorder.EndsWith(char.ToString(' ') + "♦")) { rulewithorder += ' '; } //if the field name ends with blank + ♦, it will get trimmed later, add an extra blank to resolve the problem
 
@@ -438,7 +438,7 @@ namespace PririTia
 
             try
             {
-                var message = new System.Net.Mail.MailMessage();
+                using var message = new System.Net.Mail.MailMessage();
                 message.From = new System.Net.Mail.MailAddress(fromAddress);
 
                 foreach (string to in toAddresses)
@@ -515,7 +515,7 @@ namespace PririTia
 
                 StringBuilder emailContentBuilder = new StringBuilder();
                 emailContentBuilder.Append("{\"message\": {");
-                emailContentBuilder.Append("\"subject\": \"").Append(subject);
+                emailContentBuilder.Append("\"subject\": \"").Append(JsonEncodedText.Encode(subject ?? string.Empty).ToString());
                 emailContentBuilder.Append("\", ");
                 emailContentBuilder.Append("\"body\": {");
                 if (isHtml == true)
@@ -536,11 +536,12 @@ namespace PririTia
                     if (!string.IsNullOrEmpty(to))
                     {
                         emailContentBuilder.Append("{\"emailAddress\": {");
-                        emailContentBuilder.Append("\"address\": \"").Append(to);
+                        emailContentBuilder.Append("\"address\": \"").Append(JsonEncodedText.Encode(to).ToString());
                         emailContentBuilder.Append("\"}");
                         emailContentBuilder.Append("},");
                     }
                 }
+                if (emailContentBuilder[emailContentBuilder.Length - 1] == ',') { emailContentBuilder.Length--; }
                 emailContentBuilder.Append("],");
 
                 if (!string.IsNullOrEmpty(bccAddress))
@@ -548,7 +549,7 @@ namespace PririTia
                     emailContentBuilder.Append("\"bccRecipients\": [");
 
                     emailContentBuilder.Append("{\"emailAddress\": {");
-                    emailContentBuilder.Append("\"address\": \"").Append(bccAddress);
+                    emailContentBuilder.Append("\"address\": \"").Append(JsonEncodedText.Encode(bccAddress).ToString());
                     emailContentBuilder.Append("\"}");
                     emailContentBuilder.Append('}');
 
@@ -577,6 +578,7 @@ namespace PririTia
                     emailContentBuilder.Append("}],");
                 }
 
+                if (emailContentBuilder[emailContentBuilder.Length - 1] == ',') { emailContentBuilder.Length--; }
                 emailContentBuilder.Append("}}");
 
                 string url = "0E0pzQahGpqMZccp6SbSVw6ckVeRg2ZDp7mspo138fSPPq79+GirmT00dKPUVJUP";
