@@ -257,7 +257,7 @@ namespace PririTia
                                                 break;
                                             }
                                         }
-                                        result = raldaDex.g[481] + (startRow + rowIndex * rowStep + 1).ToString() + " " + result;
+                                        result = raldaDex.g[481] + (startRow + rowIndex + 1).ToString() + " " + result;
                                         return result;
                                     }
                                     Ae3g();
