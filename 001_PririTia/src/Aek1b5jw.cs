@@ -340,12 +340,19 @@ namespace PririTia
 
                 ExcelAsyncUtil.QueueAsMacro(delegate
                 {
-                    Application AesWx0 = (Application)ExcelDnaUtil.Application;
-                    // Application.Run returns object; the cast throws if the macro returns
-                    // anything other than a string, and the catch below turns that into the error
-                    // text.
-                    aeTable table = raldaDex.Aejbb9k((string)AesWx0.Run(Ae1xVyy));
-                    Ae1k2jx6y["ᴁ Current Table"] = table;
+                    try
+                    {
+                        Application AesWx0 = (Application)ExcelDnaUtil.Application;
+                        // Application.Run returns object; the cast throws if the macro returns
+                        // anything other than a string, and the catch here turns that into the error
+                        // text.
+                        aeTable table = raldaDex.Aejbb9k((string)AesWx0.Run(Ae1xVyy));
+                        Ae1k2jx6y["ᴁ Current Table"] = table;
+                    }
+                    catch (Exception ex)
+                    {
+                        err = "!Exception " + ex?.Message;
+                    }
 
                     are.Set();
                 });
@@ -444,16 +451,19 @@ namespace PririTia
             ExcelAsyncUtil.QueueAsMacro(delegate
             {
                 Application AesWx0 = (Application)ExcelDnaUtil.Application;
-                // If the selection is not a range, such as a chart or shape, this is null and the
-                // foreach throws inside the macro. The set call below is then skipped.
+                // If the selection is not a range, such as a chart or shape, this is null and no
+                // cell is scanned.
                 Range range = AesWx0.Selection as Range;
-                foreach (Range cell in range)
+                if (range != null)
                 {
-                    string CellReference = cell.Address;
-                    if (Ae1k2jx6y.ContainsKey(CellReference))
+                    foreach (Range cell in range)
                     {
-                        v = Ae5y1zZ = AeJYb8y.FindIndex(a => a[0] == raldaDex.g[341] && a[1] == CellReference);
-                        break;
+                        string CellReference = cell.Address;
+                        if (Ae1k2jx6y.ContainsKey(CellReference))
+                        {
+                            v = Ae5y1zZ = AeJYb8y.FindIndex(a => a[0] == raldaDex.g[341] && a[1] == CellReference);
+                            break;
+                        }
                     }
                 }
 
@@ -641,10 +651,9 @@ namespace PririTia
                         string lastCommand = commands[commands.Count - 1];
                         if (!string.IsNullOrEmpty(lastCommand))
                         {
-                            // This strips a fixed prefix by its length without checking that the
-                            // prefix is there, so a last command shorter than the prefix throws
-                            // and goes to the catch.
-                            Aek4lastFn = lastCommand.Substring(raldaDex.g[147].Length);
+                            // This strips the fixed prefix when it is there; otherwise the whole
+                            // last command is compared.
+                            Aek4lastFn = lastCommand.StartsWith(raldaDex.g[147]) ? lastCommand.Substring(raldaDex.g[147].Length) : lastCommand;
                         }
 
                         if (Aek4lastFn == Aek9zzx)
