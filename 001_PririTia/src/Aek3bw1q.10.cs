@@ -416,7 +416,7 @@ namespace PririTia
             // send: alt 2025.04.07
             try
             {
-                var message = new System.Net.Mail.MailMessage();
+                using var message = new System.Net.Mail.MailMessage();
                 message.From = new System.Net.Mail.MailAddress(fromAddress);
                 foreach (string address in recipients)
                 {
@@ -502,7 +502,7 @@ namespace PririTia
                 // new message
                 System.Text.StringBuilder json = new System.Text.StringBuilder();
                 json.Append("{\"message\": {");
-                json.Append("\"subject\": \"").Append(subject);
+                json.Append("\"subject\": \"").Append(System.Text.Json.JsonEncodedText.Encode(subject ?? string.Empty).ToString());
                 json.Append("\", ");
                 json.Append("\"body\": {");
                 if (isHtml)
@@ -514,7 +514,7 @@ namespace PririTia
                     json.Append("\"contentType\": \"text\",");
                 }
                 json.Append("\"content\": \"");
-                json.Append(body.Replace("\"", "\\\""));
+                json.Append(System.Text.Json.JsonEncodedText.Encode(body).ToString());
                 json.Append("\"},");
 
                 // to:
@@ -524,7 +524,7 @@ namespace PririTia
                     if (!string.IsNullOrEmpty(address))
                     {
                         json.Append("{\"emailAddress\": {");
-                        json.Append("\"address\": \"").Append(address);
+                        json.Append("\"address\": \"").Append(System.Text.Json.JsonEncodedText.Encode(address).ToString());
                         json.Append("\"}");
                         json.Append(raldaDex.g[898]);
                     }
@@ -536,7 +536,7 @@ namespace PririTia
                 {
                     json.Append("\"bccRecipients\": [");
                     json.Append("{\"emailAddress\": {");
-                    json.Append("\"address\": \"").Append(bcc);
+                    json.Append("\"address\": \"").Append(System.Text.Json.JsonEncodedText.Encode(bcc).ToString());
                     json.Append("\"}");
                     json.Append('}');
                     json.Append(raldaDex.g[899]);
@@ -1072,11 +1072,11 @@ namespace PririTia
             // write
             else if (chart.AeHHey.AeJjvs == AeKc.g[197] && key != null)
             {
-                await RouteData.AesyB3(AeKc.g[777], chart.Ae7qyv5k(cts), key, "");
+                await RouteData.AesyB3(AeKc.g[777], content, key, "");
             }
             else
             {
-                await RouteData.AesyB3(AeKc.g[777], chart.Ae7qyv5k(cts), "");
+                await RouteData.AesyB3(AeKc.g[777], content, "");
             }
         }
 
