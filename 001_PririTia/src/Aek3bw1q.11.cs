@@ -215,8 +215,8 @@ public partial class Aek3bw1q : INotifyPropertyChanged
 									{
 										// The reported row is one-based, derived from the top-left
 										// cell: with rowStart 4, grouping 2 and counter 6 the
-										// message names row 17.
-										return raldaDex.g[481] + ((rowStart + counter * rowGrouping) + 1) + " " + err;
+										// message names row 11.
+										return raldaDex.g[481] + ((rowStart + counter) + 1) + " " + err;
 									}
 									break;
 								}
