@@ -64,8 +64,8 @@ namespace PririTia
                 try
                 {
                     // Connectors are built with this instance as the sole constructor argument and
-                    // called through dynamic binding; any failure in this inner block is swallowed
-                    // and leaves result as set so far.
+                    // called through dynamic binding; any failure in this inner block is returned
+                    // as an exception message.
                     dynamic obj = Activator.CreateInstance(thisType, new object[] { this });
                     object res = await obj.Ae6qzzK(mCode, typeShortName, cts);
                     if (res is aeTable aeTab)
@@ -112,7 +112,7 @@ namespace PririTia
                     else if (res is not null) { result = aeCore.g[560]; } // Return general message for unexpected things.
                     else { result = null; }
                 }
-                catch (Exception) { } // Do nothing
+                catch (Exception ex) { result = "!Exception " + aeCore.g[561] + aeCore.Ae3kVy0b + ex?.Message; }
             }
             catch (Exception ex) { result = "!Exception " + aeCore.g[561] + aeCore.Ae3kVy0b + ex?.Message; return result; }
             return result;
