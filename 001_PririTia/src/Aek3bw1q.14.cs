@@ -32,11 +32,11 @@ namespace PririTia {
                     AeJwJ6z.Clear();
                     AeJW5j4v();
                 }
-                // An index outside [Ae3y1zK, Count) leaves lastIndex at Count, and the next check
+                // An index outside [0, Count) leaves lastIndex at Count, and the next check
                 // then sets it to the resume position. For example, with 5 commands, Ae3y1zK = 2
                 // and commandIndex = 9, only command 2 runs.
                 int lastIndex = Ae2jWzz.Count;
-                if (commandIndex >= Ae3y1zK && commandIndex < lastIndex) {
+                if (commandIndex >= 0 && commandIndex < lastIndex) {
                     lastIndex = commandIndex;
                 }
                 if (lastIndex >= Ae2jWzz.Count) {
@@ -136,9 +136,8 @@ namespace PririTia {
                                 result = string.Concat(raldaDex.g[475], sourceFile);
                                 return result;
                             }
-                            // The read is awaited before the row count is used. The empty catch
-                            // below swallows read errors, so table may still be the blank aeTable
-                            // created above.
+                            // The read is awaited before the row count is used. Read errors are
+                            // passed on to the outer handler, which ends the run with a message.
                             table = await tableSource.Aeqj0wz(worksheetName, topLeftCell, rangeOption, false, reloadTableData, cts);
                             if (table == null) {
                                 return raldaDex.g[476];
@@ -151,6 +150,7 @@ namespace PririTia {
                             }
                             tableSource = null;
                         } catch {
+                            throw;
                         }
                         int totalRows = table.Aekjgx;
                         int rowOffset = 0;
