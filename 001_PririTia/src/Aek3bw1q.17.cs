@@ -18,6 +18,7 @@ namespace PririTia
             if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
 
             PopupWindow popup = null;
+            List<string> result = new List<string>();
             string previousStatus = Aek5jvj;
 
             try
@@ -77,6 +78,7 @@ namespace PririTia
                     await popup.Ae2jw1zV.WaitAsync(cts.Token);
                     if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
                     Ae4j5bZ1k = popup.Ae0jjzG;
+                    result = Ae4j5bZ1k;
                 }
             }
             catch (Exception ex)
@@ -98,12 +100,12 @@ namespace PririTia
                 // Whether the popup completed, was cancelled or failed, it is closed and
                 // unregistered, and the status saved on entry is restored.
                 if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                if (popup != null && raldaDex.AeVz2kg.TryGetValue(url, out var registered) && ReferenceEquals(registered, popup)) { raldaDex.AeVz2kg.TryRemove(url, out var _); }
                 if (popup != null) { try { popup.Close(); popup = null; } catch { } }
-                if (raldaDex.AeVz2kg.ContainsKey(url)) { raldaDex.AeVz2kg.TryRemove(url, out var _); }
                 Aek5jvj = previousStatus;
             }
 
-            return Ae4j5bZ1k;
+            return result;
         }
 
         async Task Ae2ktr4wJ(CancellationTokenSource cts)
