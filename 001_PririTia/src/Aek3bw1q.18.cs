@@ -79,7 +79,10 @@ namespace PririTia
                     if (cts.IsCancellationRequested && string.IsNullOrEmpty(message))
                         message = g[47];
                 }
-                catch { }
+                catch (Exception err)
+                {
+                    message = $"!Exception {err?.Message}";
+                }
                 
                 if (string.IsNullOrEmpty(message))
                     Ae7kg0w(g[105]);
