@@ -55,13 +55,13 @@ namespace PririTia {
             }
 
             var functionLines = new List<string>();
-            // A source that starts with "ᴁ" is parsed without the definition's function lines. The
-            // result then returns with only Name set.
+            // A source that starts with "ᴁ" is parsed without the definition's function lines.
             if (source.StartsWith("ᴁ", StringComparison.Ordinal)) {
                 functionLines = await AeXVQ(source, null, cts);
-                return result;
             }
-            functionLines = await AeXVQ(source, definition.Function, cts);
+            else {
+                functionLines = await AeXVQ(source, definition.Function, cts);
+            }
 
             if (cts.IsCancellationRequested) {
                 result.Ae6vyBJ = "Cancelled";
@@ -222,8 +222,8 @@ namespace PririTia {
                         Ae9kjWb.Add("ᴁ Current Table", new aeTable((object)this));
                     }
 
-                    // The loop breaks only on cancellation or an unrecognised instruction. Each DB
-                    // instruction overwrites result.
+                    // The loop breaks only on cancellation or an unrecognised instruction. A DB
+                    // instruction that succeeds keeps the message of an earlier one.
                     foreach (string instruction in instructions) {
                         if (cts.IsCancellationRequested) {
                             Ae5q3y2gW();
@@ -236,6 +236,7 @@ namespace PririTia {
                             }
                             else if (instruction.StartsWith("DB ", StringComparison.OrdinalIgnoreCase)) {
                                 string command = instruction.Substring("DB ".Length);
+                                string previous = result;
                                 try {
                                     // The DB command runs on the thread pool, and any exception it
                                     // throws is turned into a '!' message.
@@ -245,6 +246,9 @@ namespace PririTia {
                                 }
                                 catch (Exception ex) {
                                     result = "!" + ex?.Message;
+                                }
+                                if (string.IsNullOrEmpty(result)) {
+                                    result = previous;
                                 }
                                 // A real error message takes precedence over the generic
                                 // "Cancelled".
@@ -586,6 +590,7 @@ namespace PririTia {
                 }
                 else if (columnType == 0) {
                     // Column has no data in current, but might have it in other
+                    int columnsBefore = combined.Aej0v9y5g.Count;
                     foreach (int otherColumn in other.Aej0v9y5g.Keys) {
                         if (columnName == other.AekQ3qy(otherColumn)) {
                             if (other.Aex6qK1x(otherColumn) == 1) {
@@ -613,6 +618,9 @@ namespace PririTia {
                                 combined.addColumn(values, columnName);
                             }
                         }
+                    }
+                    if (combined.Aej0v9y5g.Count == columnsBefore) {
+                        combined.AeXzKW(columnName);
                     }
                 }
             }
