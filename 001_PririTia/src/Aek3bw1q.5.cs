@@ -290,11 +290,13 @@ namespace PririTia
                     foreach (int columnIndex in sortColumns)
                     {
                         string headerText = headers[columnIndex];
-                        // A header that does not parse becomes 0, because TryParse overwrites the
-                        // double.MinValue start value on failure. Such columns therefore sort
-                        // together with a header of "0". Parsing uses the current culture.
+                        // A header that does not parse becomes double.MinValue, so such columns
+                        // sort before every number. Parsing uses the current culture.
                         double number = double.MinValue;
-                        double.TryParse(headerText, out number);
+                        if (!double.TryParse(headerText, out number))
+                        {
+                            number = double.MinValue;
+                        }
 
                         if (indexesByNumber.TryGetValue(number, out indexes))
                         {
@@ -1233,6 +1235,10 @@ namespace PririTia
                                             resultTable.addColumn(dates, newHeader);
                                         }
                                     }
+                                    else
+                                    {
+                                        resultTable.AeXzKW(newHeader);
+                                    }
                                 }
                             }
                         }
@@ -1289,6 +1295,10 @@ namespace PririTia
                                             }
                                             resultTable.addColumn(dates, newHeader);
                                         }
+                                    }
+                                    else
+                                    {
+                                        resultTable.AeXzKW(newHeader);
                                     }
                                 }
                             }
@@ -1350,6 +1360,10 @@ namespace PririTia
                                             }
                                             resultTable.addColumn(dates, newHeader);
                                         }
+                                    }
+                                    else
+                                    {
+                                        resultTable.AeXzKW(newHeader);
                                     }
                                 }
                             }
