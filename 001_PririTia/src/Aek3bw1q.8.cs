@@ -420,16 +420,16 @@ namespace PririTia
 								}
 							}
 							values.Sort();
-							// Upper quartile: index=(3n+2)/4-1, using the same fraction as the
-							// lower quartile. For n=5, index is 3 and fraction is 0.75, giving
-							// v3+0.75*(v4-v3). Two values give the larger one and one value gives
+							// Upper quartile: index=(3n+2)/4-1 and fraction=((3n+2)%4)/4.
+							// For n=5, index is 3 and fraction is 0.25, giving
+							// v3+0.25*(v4-v3). Two values give the larger one and one value gives
 							// itself.
 							if(values.Count>2)
 							{
 								
 								index = (3*values.Count+2)/4-1;
 								double spread = values[index+1]-values[index];
-								double fraction = Convert.ToDouble((values.Count+2)%4)/4;
+								double fraction = Convert.ToDouble((3*values.Count+2)%4)/4;
 								results[m] = values[index]+fraction*spread;
 							}
 							else if(values.Count>1)
@@ -1077,7 +1077,7 @@ namespace PririTia
 							{
 								index = (3*values.Count+2)/4-1;
 								double spread = values[index+1]-values[index];
-								double fraction = Convert.ToDouble((values.Count+2)%4)/4;
+								double fraction = Convert.ToDouble((3*values.Count+2)%4)/4;
 								results[j] = values[index]+fraction*spread;
 							}
 							else if(values.Count>1)
@@ -1261,13 +1261,13 @@ namespace PririTia
 						// the buffer holds columns.
 						var firstColumn = table.Aej0v9y5g.Count;
 						var lastColumn = table.Aej0v9y5g.Count;
-						if(bufferStart<numericCount)
+						if(bufferStart<bufferEnd)
 						{
 							firstColumn = numericColumns[bufferStart];
 						}
 						// bufferEnd is at most numericCount, so bufferEnd-1 picks the last kept
 						// position. When no prefix matched, bufferEnd equals bufferStart.
-						if(bufferEnd<numericCount+1)
+						if(bufferStart<bufferEnd)
 						{
 							lastColumn = numericColumns[bufferEnd-1];
 						}
