@@ -337,8 +337,8 @@ public partial class Aek3bw1q : INotifyPropertyChanged
                 }
             }
 
-            // This uses Add, not replace, so it expects the name to be new at this point.
-            if (!found) AeJwJ6z.Add(name, value); // no matching data found, keep literal {value}
+            // This replaces any earlier value of the name with the literal text.
+            if (!found) { AeJwJ6z.Remove(name); AeJwJ6z.Add(name, value); } // no matching data found, keep literal {value}
         }
         else //not a {}, check for args first
         {
