@@ -647,12 +647,12 @@ namespace PririTia
             if (!string.IsNullOrEmpty(functionText))
             {
                 string stepSheet = Aej7vwX.AejYbZk();
-                Aej7vwX.AeQqGB(stepSheet, AeV3zk2j.Ae8cVq2, cts);
+                await Aej7vwX.AeQqGB(stepSheet, AeV3zk2j.Ae8cVq2, cts);
                 await Aej7vwX.Ae4wYq(cts);
                 List<string> querys = Aej7vwX.Aeqqjg();
                 {
                     string resultSheet = Aej7vwX.AejYbZk();
-                    Aej7vwX.AeQqGB(resultSheet, AeV3zk2j.Ae4w40Whh, cts);
+                    await Aej7vwX.AeQqGB(resultSheet, AeV3zk2j.Ae4w40Whh, cts);
                     await Aej7vwX.Ae4wYq(cts);
                     try
                     {
@@ -683,9 +683,9 @@ namespace PririTia
                             raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[349]);
                             built = await AeQwj(cts);
                             if (!string.IsNullOrEmpty(built.Ae6vyBJ)) { return (new List<string>() { built.Ae6vyBJ }); }
-                            if (emptySteps != null)
+                            if (built.Function != null)
                             {
-                                return (emptySteps);
+                                return (built.Function);
                             }
                         }
                     }
