@@ -186,7 +186,7 @@ namespace PririTia
                                 Double?[] v_col_arr = pg_old.Ae0j2g9zz[v_col_idx];
                                 // First and last take the cell at the window edge as it is. Nulls
                                 // are not skipped, so a null there gives a null summary.
-                                varSummaries[v_col_idx] = v_col_arr[summary_start_row];
+                                varSummaries[v_col_idx] = (summary_start_row < summary_end_row) ? v_col_arr[summary_start_row] : null;
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -199,7 +199,7 @@ namespace PririTia
                             {
                                 int v_col_idx = var_cols[v];
                                 Double?[] v_col_arr = pg_old.Ae0j2g9zz[v_col_idx];
-                                varSummaries[v_col_idx] = v_col_arr[summary_end_row - 1];
+                                varSummaries[v_col_idx] = (summary_start_row < summary_end_row) ? v_col_arr[summary_end_row - 1] : null;
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -378,13 +378,13 @@ namespace PririTia
                                 if (col_nums.Count > 2)
                                 {
                                     // Upper quartile on the same scheme. For 5 values, p75Raw = 17
-                                    // / 4 - 1 = 3 and the fraction is 0.75, giving x3 + 0.75 * (x4
+                                    // / 4 - 1 = 3 and the fraction is 0.25, giving x3 + 0.25 * (x4
                                     // - x3). For 4 values the index is 2 and the fraction 0.5. The
                                     // Count > 2 guard keeps p75Raw + 1 at most Count - 1. With 2
                                     // values the larger is used, with 1 that value.
                                     int p75Raw = ((3 * col_nums.Count + 2) / 4) - 1;
                                     double p75SpacingNext = col_nums[p75Raw + 1] - col_nums[p75Raw];
-                                    double p75Spacing = Convert.ToDouble((col_nums.Count + 2) % 4) / 4;
+                                    double p75Spacing = Convert.ToDouble((3 * col_nums.Count + 2) % 4) / 4;
                                     varSummaries[v_col_idx] = (col_nums[p75Raw]) + (p75Spacing * p75SpacingNext);
                                 }
                                 else if (col_nums.Count > 1)
@@ -976,7 +976,7 @@ namespace PririTia
                                 {
                                     int p75Raw = ((3 * col_nums.Count + 2) / 4) - 1;
                                     double p75SpacingNext = col_nums[p75Raw + 1] - col_nums[p75Raw];
-                                    double p75Spacing = Convert.ToDouble((col_nums.Count + 2) % 4) / 4;
+                                    double p75Spacing = Convert.ToDouble((3 * col_nums.Count + 2) % 4) / 4;
                                     varSummaries[l] = (col_nums[p75Raw]) + (p75Spacing * p75SpacingNext);
                                 }
                                 else if (col_nums.Count > 1)
@@ -1143,11 +1143,11 @@ namespace PririTia
                             // keeps no value column.
                             int modify_col_start_col_idx = pg_old.Ae5jBY2g.Count;
                             int modify_col_end_col_idx = pg_old.Ae5jBY2g.Count;
-                            if (modify_col_start_col < n_var_cols)
+                            if (modify_col_start_col < modify_col_end_col)
                             {
                                 modify_col_start_col_idx = var_cols[modify_col_start_col];
                             }
-                            if (modify_col_end_col < (n_var_cols + 1))
+                            if (modify_col_start_col < modify_col_end_col)
                             {
                                 modify_col_end_col_idx = var_cols[modify_col_end_col - 1];
                             }
