@@ -618,7 +618,7 @@ namespace PririTia
 
                 if (!found)
                 {
-                    AeJGJ2k.Add(argumentName, argumentValue);
+                    AeJGJ2k[argumentName] = argumentValue;
                 }
             }
             else
