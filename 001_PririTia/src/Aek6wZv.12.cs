@@ -119,9 +119,13 @@ namespace PririTia
                 }
                 else if (periodType.Equals(raldaDex.g[426], StringComparison.Ordinal)) // Last week - Monday
                 {
-                    // Steps back dow days to the most recent Sunday. For example, Wednesday (3)
-                    // goes 3 days back.
+                    // Steps back dow days to the most recent Sunday, or 7 days on a Sunday. For
+                    // example, Wednesday (3) goes 3 days back.
                     int offset = (int)today.DayOfWeek - 0;
+                    if (offset == 0)
+                    {
+                        offset = 7;
+                    }
 
                     return today.AddDays(-offset).ToString(dateFormat);
                 }
@@ -672,6 +676,10 @@ namespace PririTia
                 else if (periodType.Equals(raldaDex.g[426], StringComparison.Ordinal)) // Last week - Monday
                 {
                     int offset = (int)today.DayOfWeek - 0;
+                    if (offset == 0)
+                    {
+                        offset = 7;
+                    }
 
                     return today.AddDays(-offset);
                 }
