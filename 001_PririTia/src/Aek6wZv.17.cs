@@ -37,9 +37,10 @@ namespace PririTia
                 int count = Ae8jGZX.Count;
 
                 // Example with 5 blocks and the current index at 2: stopIndex 4 runs blocks 2 to
-                // 4. A stopIndex of 7 or 1 runs only block 2.
+                // 4. A stopIndex of 7 runs only block 2, and a stopIndex of 1 starts over and runs
+                // blocks 0 to 1.
                 int lastIndex = count;
-                if (stopIndex >= AeyX3z && stopIndex < lastIndex) lastIndex = stopIndex;
+                if (stopIndex >= 0 && stopIndex < lastIndex) lastIndex = stopIndex;
                 if (lastIndex >= Ae8jGZX.Count) lastIndex = AeyX3z;
 
                 if (lastIndex < AeyX3z)
@@ -170,10 +171,11 @@ namespace PririTia
                         }
                         catch
                         {
+                            throw;
                         }
 
-                        // If reading the sheet threw, the exception was swallowed and tb1 is still
-                        // the table built above.
+                        // If reading the sheet threw, the exception is passed on to the handler
+                        // below.
                         int totalLength = tb1.AeKk5zj;
                         int startIndex = 0;
 
@@ -364,6 +366,7 @@ namespace PririTia
                     // '$' signs are skipped, and letters are collected only until the first digit.
                     foreach (char c in addressRange)
                     {
+                        if (c == ':') break;
                         if (c == '$') continue;
                         if (char.IsLetter(c) && row.Length == 0) col += c;
                         else if (char.IsDigit(c) && col.Length > 0 && col.Length < 4) row += c;
