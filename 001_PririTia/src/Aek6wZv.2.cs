@@ -752,7 +752,11 @@ namespace PririTia
             if (input.StartsWith("ᴁ", StringComparison.Ordinal))
             {
                 functionLines = await Aex3by(input, null, cts);
-                return result;
+                if (cts.IsCancellationRequested)
+                {
+                    result.AevGqv = aeCore.g[48];
+                    return result;
+                }
             }
             else
             {
