@@ -231,10 +231,12 @@ namespace PririTia
                     {
                         string colName = namesDic[index];
                         double meanValue = double.MinValue;
-                        // TryParse overwrites the out value with 0 on failure, so a name that does
-                        // not parse sorts as 0, not as double.MinValue. Parsing uses the current
-                        // culture.
-                        double.TryParse(colName, out meanValue);
+                        // A name that does not parse sorts as double.MinValue. Parsing uses the
+                        // current culture.
+                        if (!double.TryParse(colName, out meanValue))
+                        {
+                            meanValue = double.MinValue;
+                        }
                         if (sortNumericValueIndexDic.TryGetValue(meanValue, out List<int> ind))
                         {
                             ind.Add(index);
@@ -1025,6 +1027,10 @@ namespace PririTia
                                         dropResultTable.addColumn(dtValues, addNewColName);
                                     }
                                 }
+                                else
+                                {
+                                    dropResultTable.Ae0x5qvx(addNewColName);
+                                }
                             }
                         }
                     }
@@ -1081,6 +1087,10 @@ namespace PririTia
                                                 }
                                                 dropResultTable.addColumn(dtValues, addNewColName);
                                             }
+                                        }
+                                        else
+                                        {
+                                            dropResultTable.Ae0x5qvx(addNewColName);
                                         }
                                     }
                                 }
@@ -1143,6 +1153,10 @@ namespace PririTia
                                             }
                                             dropResultTable.addColumn(dtValues, addNewColName);
                                         }
+                                    }
+                                    else
+                                    {
+                                        dropResultTable.Ae0x5qvx(addNewColName);
                                     }
                                 }
                             }
