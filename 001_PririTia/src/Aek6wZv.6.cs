@@ -700,7 +700,7 @@ namespace PririTia
                             }
                             else if ((endAnchor == AeJ6jKw.AeKV2jz))
                             {
-                                int offset = (int)today.DayOfWeek - 0;
+                                int offset = 6 - (int)today.DayOfWeek;
                                 if ((offset > 0))
                                 {
                                     offset = (offset - 7);
@@ -758,6 +758,12 @@ namespace PririTia
                                 endDate = anchor.AddDays(-1);
                             }
                         }
+                    }
+
+                    // With no end found the step returns null and leaves the table unchanged.
+                    if (endDate == DateTime.MinValue)
+                    {
+                        return null;
                     }
 
                     // The start date is chosen in this order: typed start text, then the period
@@ -888,15 +894,13 @@ namespace PririTia
                         }
                     }
                     // Stops the range from inverting: a start after the end collapses to the
-                    // single end date.
-                    if ((startDate > endDate))
+                    // single end date. A start still at MaxValue is left for the check below.
+                    if ((startDate > endDate && startDate != DateTime.MaxValue))
                     {
                         startDate = endDate;
                     }
                     // When no dates were found and none were given, this returns null and leaves
-                    // the current table as it was. After the clamp above, startDate can only be
-                    // MaxValue if endDate is too, so in practice it is endDate still at MinValue
-                    // that ends the method here.
+                    // the current table as it was.
                     if ((startDate == DateTime.MaxValue || endDate == DateTime.MinValue))
                     {
                         return null;
