@@ -123,7 +123,7 @@ namespace PririTia
                             }
                             else
                             {
-                                int newValueInt = ((i * nMaxSize) / count) + 1;
+                                int newValueInt = (int)(((long)i * nMaxSize) / count) + 1;
                                 newValue = Convert.ToDouble(newValueInt);
                             }
                             newCol[colIndex2[i]] = newValue;
@@ -158,7 +158,7 @@ namespace PririTia
                             }
                             else
                             {
-                                int newValueInt = ((i * nMaxSize) / count) + 1;
+                                int newValueInt = (int)(((long)i * nMaxSize) / count) + 1;
                                 newValue = Convert.ToDouble(newValueInt);
                             }
                             newCol[colIndex2[i]] = newValue;
@@ -193,7 +193,7 @@ namespace PririTia
                             }
                             else
                             {
-                                int newValueInt = ((i * nMaxSize) / count) + 1;
+                                int newValueInt = (int)(((long)i * nMaxSize) / count) + 1;
                                 newValue = Convert.ToDouble(newValueInt);
                             }
                             newCol[colIndex2[i]] = newValue;
@@ -557,7 +557,7 @@ namespace PririTia
                 foreach (string sItem in Aeq0b6jw(aeCore.g[578]))
                 {
                     Int32 iItem = aeCore.Ae2xZxg(sItem);
-                    if (iItem < colCount)
+                    if (iItem >= 0 && iItem < colCount)
                     {
                         if (colTypes[iItem] == 0)
                         {
