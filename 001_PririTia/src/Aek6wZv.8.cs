@@ -37,6 +37,7 @@ namespace PririTia {
             // The default suffix is a dash plus a ten-character date, 11 characters in all.
             string extraStr = '-' + DateTime.Today.ToString("yyyy-MM-dd");
             string fileName = Path.GetFileName(sourcePath); string fileNameExtensionVal = Path.GetExtension(sourcePath);
+            if (!fileName.Contains('.')) { return raldaDex.g[825]; }
             // With the g[827] name setting, the file name comes from the source with the default
             // suffix and is not truncated.
             if (exportName == raldaDex.g[827]) { exportName= fileName.Substring(0,fileName.LastIndexOf('.'))+ extraStr; }
@@ -128,7 +129,7 @@ namespace PririTia {
                     else if (emailTlsMode == "true") { if (!string.IsNullOrEmpty(emailTlsModeName2)) { emailTlsModeName = emailTlsModeName2; }
                         else if (!string.IsNullOrEmpty(emailTlsModeName3)) { emailTlsModeName = emailTlsModeName3;} }
                     else if (string.IsNullOrEmpty(emailTlsModeName)) { emailTlsModeName = raldaDex.g[865]; }
-                    int port= 587; int.TryParse(Ae1v5qyK.AexW9bK(raldaDex.g[864]), out port); string emailHost= Ae1v5qyK.AexW9bK(raldaDex.g[866]);
+                    int port= 587; if (!int.TryParse(emailTlsModeName, out port)) { port= 587; } string emailHost= Ae1v5qyK.AexW9bK(raldaDex.g[866]);
                     Ae1v5qyK.AexW9bK(raldaDex.g[867]);
                     // Mail goes out only when the g[853] setting is exactly "true". Otherwise a
                     // notice is shown and null is returned.
@@ -191,7 +192,9 @@ namespace PririTia {
             string exportName = Aex5w1b7y(raldaDex.g[786]);
             string extraStr = '-'+ DateTime.Today.ToString("yyyy-MM-dd");
             // The extension includes its dot, e.g. "Book1.xlsm" gives ".xlsm".
-            string fileName = Path.GetFileName(sourcePath); string fileNameExtensionVal= fileName.Substring(fileName.LastIndexOf('.'));
+            string fileName = Path.GetFileName(sourcePath);
+            if (!fileName.Contains('.')) { return raldaDex.g[825]; }
+            string fileNameExtensionVal= fileName.Substring(fileName.LastIndexOf('.'));
             if (exportName==raldaDex.g[827]) { exportName= fileName.Substring(0,fileName.LastIndexOf('.'))+ extraStr; } 
             else { if (string.IsNullOrEmpty(exportName)) { exportName= fileName.Substring(0,fileName.LastIndexOf('.'))+ extraStr; }
                 // Only the name is lowered, so the match succeeds only when the source extension
@@ -265,7 +268,7 @@ namespace PririTia {
                         if (!string.IsNullOrEmpty(emailTlsModeName2)) { emailTlsModeName = emailTlsModeName2; }
                         else if (!string.IsNullOrEmpty(emailTlsModeName3)) { emailTlsModeName = emailTlsModeName3; }
                     } else if (string.IsNullOrEmpty(emailTlsModeName)) { emailTlsModeName = raldaDex.g[865]; }
-                    int port = 587; int.TryParse(Ae1v5qyK.AexW9bK(raldaDex.g[864]), out port);
+                    int port = 587; if (!int.TryParse(emailTlsModeName, out port)) { port = 587; }
                     string emailHost = Ae1v5qyK.AexW9bK(raldaDex.g[866]);
                     Ae1v5qyK.AexW9bK(raldaDex.g[867]);
                     if (smtpEnabled == "true") {
