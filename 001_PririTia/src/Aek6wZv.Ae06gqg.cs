@@ -43,8 +43,9 @@ namespace PririTia
             }
 
             aeTable table = Aek3x1gV["ᴁ Current Table"];
-            // A table where AeKk5zj is 0 needs no work. Null means no message.
-            if (table.AeKk5zj == 0)
+            // A table where AeKk5zj is 0 needs no work, except for the operations that add a titled
+            // column. Null means no message.
+            if (table.AeKk5zj == 0 && !new[] { raldaDex.g[649], raldaDex.g[650], raldaDex.g[651] }.Contains(Aex5w1b7y(raldaDex.g[647])))
             {
                 return null;
             }
@@ -135,7 +136,7 @@ namespace PririTia
                     // Every column after the highest selected index whose type is 2 or 0 is added.
                     // For example, selected {4, 1} in a 7-column table becomes {1, 4}, and then 5
                     // and 6 are added if their types qualify.
-                    if (includeFollowing)
+                    if (includeFollowing && columnIndexes.Count > 0)
                     {
                         // The list is sorted first so that its last element is the highest
                         // selected index. This also reorders the indexes passed on below.
@@ -750,10 +751,10 @@ namespace PririTia
                     Aek6wZv.Aejv8kW conversion = AejzQq(rest.Substring(0, rest.IndexOf(' ')));
                     string format = rest.Substring(rest.IndexOf(' ') + 1);
 
-                    // Each conversion branch does the same kind of work. For some current types it
-                    // makes a call with string.Empty, and for exactly one type it makes a call
-                    // with the parsed format. A column whose type is not named in the branch is
-                    // left unchanged.
+                    // Each conversion branch does the same kind of work. currentType chooses a
+                    // first call with string.Empty; the last test reads the type again, so a column
+                    // converted by that first call is converted again with the parsed format. A
+                    // column whose type is not named in the branch is left unchanged.
                     if (conversion == Aek6wZv.Aejv8kW.AekJz9j)
                     {
                         if (currentType == 2)
@@ -765,7 +766,7 @@ namespace PririTia
                             table.Aej1vkK(columnIndex, string.Empty);
                         }
 
-                        if (currentType == 1)
+                        if (table.Ae1x1jv0x(columnIndex) == 1)
                         {
                             table.Aej5vk3b(columnIndex, format);
                         }
@@ -777,7 +778,7 @@ namespace PririTia
                             table.Aej1vkK(columnIndex, string.Empty);
                         }
 
-                        if (currentType == 1)
+                        if (table.Ae1x1jv0x(columnIndex) == 1)
                         {
                             table.Ae6j6q0y6x(columnIndex, format);
                         }
@@ -789,7 +790,7 @@ namespace PririTia
                             table.AeJQY1j(columnIndex, string.Empty);
                         }
 
-                        if (currentType == 1)
+                        if (table.Ae1x1jv0x(columnIndex) == 1)
                         {
                             table.Aej9vKV(columnIndex, format);
                         }
@@ -801,7 +802,7 @@ namespace PririTia
                             table.AejqY0z(columnIndex, string.Empty);
                         }
 
-                        if (currentType == 2)
+                        if (table.Ae1x1jv0x(columnIndex) == 2)
                         {
                             table.AeJQY1j(columnIndex, format);
                         }
@@ -817,7 +818,7 @@ namespace PririTia
                             table.AejqY0z(columnIndex, string.Empty);
                         }
 
-                        if (currentType == 2)
+                        if (table.Ae1x1jv0x(columnIndex) == 2)
                         {
                             table.Ae2qY6gy(columnIndex, format);
                         }
@@ -829,7 +830,7 @@ namespace PririTia
                             table.Ae6j6q0y6x(columnIndex, string.Empty);
                         }
 
-                        if (currentType == 2)
+                        if (table.Ae1x1jv0x(columnIndex) == 2)
                         {
                             table.AeJQ3yq(columnIndex, format);
                         }
@@ -841,7 +842,7 @@ namespace PririTia
                             table.AeJQ3yq(columnIndex, string.Empty);
                         }
 
-                        if (currentType == 3)
+                        if (table.Ae1x1jv0x(columnIndex) == 3)
                         {
                             table.Aej1vkK(columnIndex, format);
                         }
@@ -853,7 +854,7 @@ namespace PririTia
                             table.Aej9vKV(columnIndex, string.Empty);
                         }
 
-                        if (currentType == 3)
+                        if (table.Ae1x1jv0x(columnIndex) == 3)
                         {
                             table.AejqY0z(columnIndex, format);
                         }
@@ -869,7 +870,7 @@ namespace PririTia
                             table.AeJQ3yq(columnIndex, string.Empty);
                         }
 
-                        if (currentType == 3)
+                        if (table.Ae1x1jv0x(columnIndex) == 3)
                         {
                             table.AeJ7vkX(columnIndex, format);
                         }
