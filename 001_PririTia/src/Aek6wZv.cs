@@ -325,14 +325,20 @@ namespace PririTia
                 Ae5jQV1x = true;
             }
 
-            ExcelAsyncUtil.QueueAsMacro(
-                async delegate ()
+            // The 500 ms delay groups rapid changes into a single refresh.
+            Task.Delay(500).ContinueWith(t =>
+                ExcelAsyncUtil.QueueAsMacro(
+                delegate ()
                 {
-                    // The 500 ms delay groups rapid changes into a single refresh.
-                    await Task.Delay(500);
-                    Ae8z();
-                    Ae5jQV1x = false;
-                });
+                    try
+                    {
+                        Ae8z();
+                    }
+                    finally
+                    {
+                        Ae5jQV1x = false;
+                    }
+                }));
         }
 
         internal void Ae4xQZb(AevqgB value)
