@@ -361,12 +361,12 @@ public partial class AekBvg : INotifyPropertyChanged
                     raw.Sort();
                     if (raw.Count > 2)
                     {
-                        // Q3 takes its position from 3 * Count + 2 but its fraction from (Count +
-                        // 2) % 4, the same as Q1. With 7 values, qPos = 23 / 4 - 1 = 4 and a =
-                        // 0.25, giving raw[4] + 0.25 * (raw[5] - raw[4]).
+                        // Q3 takes its position and its fraction from 3 * Count + 2. With 7
+                        // values, qPos = 23 / 4 - 1 = 4 and a = 23 % 4 / 4 = 0.75, giving raw[4] +
+                        // 0.75 * (raw[5] - raw[4]).
                         int qPos = ((3 * raw.Count + 2) / 4) - 1;
                         double q3Gap = (raw[qPos + 1] - raw[qPos]);
-                        double ab = (raw.Count + 2) % 4;
+                        double ab = (3 * raw.Count + 2) % 4;
                         double a = (double)ab / 4;
                         result[z] = raw[qPos] + (a * q3Gap);
                     }
@@ -966,11 +966,11 @@ public partial class AekBvg : INotifyPropertyChanged
 
                     if (x.Count > 2)
                     {
-                        // Uses the same arithmetic as the row-wise Q3, with the position from 3 *
-                        // Count + 2 and the fraction from (Count + 2) % 4.
+                        // Uses the same arithmetic as the row-wise Q3, with the position and the
+                        // fraction from 3 * Count + 2.
                         int qPos = ((3 * x.Count + 2) / 4) - 1;
                         double q3Gap = (x[qPos + 1] - x[qPos]);
-                        double ab = (double)(x.Count + 2) % 4;
+                        double ab = (double)(3 * x.Count + 2) % 4;
                         double a = ab / 4;
 
                         resultRow[row] = x[qPos] + (a * q3Gap);
@@ -1134,7 +1134,7 @@ public partial class AekBvg : INotifyPropertyChanged
                 int toI3QgC = ch1.AeJVy7y.Count;
                 int lxalkZR = ch1.AeJVy7y.Count;
                 if (kctoJ < numCols) { toI3QgC = whvDW[kctoJ]; }
-                if (gbMPg < numCols + 1) { lxalkZR = whvDW[gbMPg - 1]; }
+                if (gbMPg > 0) { lxalkZR = whvDW[gbMPg - 1]; } else { lxalkZR = -1; }
                 bool gytt = true;
 
                 foreach (int i in ch1.AexJGg.Keys)
