@@ -345,7 +345,10 @@ namespace PririTia
             sheetName = await this.Ae8vV6k(sheetName, cts);
             // The sheet name is sanitised before the empty check, so a name made only of invalid
             // characters still passes as underscores.
-            sheetName = this.AeqVv5b(sheetName);
+            if (sheetName != null)
+            {
+                sheetName = this.AeqVv5b(sheetName);
+            }
             if (string.IsNullOrEmpty(sheetName))
             {
                 return raldaDex.g[613];
@@ -504,6 +507,7 @@ namespace PririTia
                 }
                 if (!found)
                 {
+                    this.Ae9jW4qV.Remove(name);
                     this.Ae9jW4qV.Add(name, value);
                 }
             }
