@@ -161,7 +161,7 @@ namespace PririTia
             // skipped without advancing i1, so the next selected item reads the same line. With
             // selections at 3, 6 and 8, if the first line has no match for item 3, item 6 also
             // reads the first line.
-            for (int i = Aey(); i < AeQ6zz3y.Count; i++)
+            for (int i = Aey(); i >= 0 && i < AeQ6zz3y.Count; i++)
             {
                 if (AeQ6zz3y[i].IsSelected)
                 {
@@ -211,7 +211,7 @@ namespace PririTia
             int i1 = 0;
             // Same pairing as in Ae7qQj: i1 advances only when a part starting with g[259] is
             // found, so an unmatched line is offered to the next selected item.
-            for (int i = Aey(); i < AeQ6zz3y.Count; i++)
+            for (int i = Aey(); i >= 0 && i < AeQ6zz3y.Count; i++)
             {
                 if (AeQ6zz3y[i].IsSelected)
                 {
@@ -299,8 +299,8 @@ namespace PririTia
                     }
                     else if (mode == VaeaekO[301])
                     {
-                        string sheet = result.Substring(VaeaekO[168][0]);
-                        var cell = result.Substring(0, AeNxzzw.AeEWtX.AeYSImH.IndexOf(VaeaekO[168][0]));
+                        string sheet = result.Substring(result.IndexOf(VaeaekO[168][0]) + 1);
+                        var cell = result.Substring(0, result.IndexOf(VaeaekO[168][0]));
                         commands.Add(new List<string>() { VaeaekO[299], VaeaekO[160] + cell });
                         commands.Add(new List<string>() { VaeaekO[247] + cell, "set rangeaddress=" + sheet });
                         commands.Add(new List<string>() { VaeaekO[302] });
@@ -417,8 +417,8 @@ namespace PririTia
                 }
                 else if (mode == VaeaekO[307])
                 {
-                    var sheet = result.Substring(0, Ae6DZJ.IndexOf(VaeaekO[168][0]));
-                    var cell = result.Substring(Ae6DZJ.IndexOf(VaeaekO[168][0]) + 1);
+                    var sheet = result.Substring(0, result.IndexOf(VaeaekO[168][0]));
+                    var cell = result.Substring(result.IndexOf(VaeaekO[168][0]) + 1);
                     if (AeNxzzw.AeEWtX.Ae36N5omV.Contains(sheet))
                     {
                         commands.Add(new List<string>() { VaeaekO[297] + sheet });
@@ -449,7 +449,7 @@ namespace PririTia
                     await AejV9w9q.AeW22(true, cts);
                 }
                 var finished = await AejV9w9q.AeMa4Q9h(cts);
-                mode = null; result = null;
+                mode = null;
             }
             catch (Exception ex) { result = VaeaekO[304] + VaeaekO[272] + ex.Message; }
             // This runs on every path after the try, so AeGt3 is cleared even when an exception
