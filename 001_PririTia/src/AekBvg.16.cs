@@ -36,6 +36,7 @@ namespace PririTia
         /// </summary>
         public async Task<string> AecXbW(string AekZjJ, CancellationTokenSource? cts = null)
         {
+            cts ??= new CancellationTokenSource();
             if (cts.IsCancellationRequested)
             {
                 // Returns before any work when cancellation was already requested, so nothing is
