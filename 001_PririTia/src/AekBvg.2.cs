@@ -567,14 +567,9 @@ namespace PririTia {
 				return definition;
 			}
 			List<string> functionLines = new List<string>();
-			// For a formula starting with "ᴁ", Ae9x6v7q runs without the template lines, and only
-			// the name is returned.
-			if (formula.StartsWith("ᴁ", StringComparison.Ordinal)) {
-				functionLines = await Ae9x6v7q(formula, null, cts);
-				return definition;
-			}
-			else {
-				functionLines = await Ae9x6v7q(formula, template.Function, cts);
+			// For a formula starting with "ᴁ", Ae9x6v7q runs without the template lines.
+			{
+				functionLines = await Ae9x6v7q(formula, formula.StartsWith("ᴁ", StringComparison.Ordinal) ? null : template.Function, cts);
 				if (cts.IsCancellationRequested) {
 					definition.Ae7v9yvY = g[48];
 					return definition;
@@ -752,6 +747,9 @@ namespace PririTia {
 								// Any line that is not INPUT, QUERY or FUNCTION stops the block
 								// with g[518].
 								result = g[518];
+								break;
+							}
+							if (!string.IsNullOrEmpty(result)) {
 								break;
 							}
 						}
