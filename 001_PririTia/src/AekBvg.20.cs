@@ -145,8 +145,9 @@ namespace PririTia
                                     result = null;
                                 }
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                result = "!Exception " + aeCore.g[564] + aeCore.AekvV7k + ex?.Message;
                             }
                         }
                     }
