@@ -65,7 +65,7 @@ public partial class AekBvg : INotifyPropertyChanged
     // A single entry is evaluated and then split on newlines into several messages. Several
     // entries are used as given.
     if (userMessages.Count == 1)
-      userMessages = (await Ae8vV6k(userMessages[0], cancellationToken))?.Split("\n").ToList(); // evaluate dynamic string
+      userMessages = (await Ae8vV6k(userMessages[0], cancellationToken))?.Split("\n").ToList() ?? new List<string>(); // evaluate dynamic string
     // This message is added last, so it ends the user part of the prompt.
     string userMessage = Aex0yKK(aeCore.g[570]);
     if (!string.IsNullOrEmpty(userMessage))
@@ -422,9 +422,6 @@ public partial class AekBvg : INotifyPropertyChanged
 					if (usage.TryGetProperty(aeCore.g[594], out var tokens4))
 					{
 						int inpTokens = 0;
-						inpTokens += tokens1.GetInt32();
-						inpTokens += tokens2.GetInt32();
-						inpTokens += tokens3.GetInt32();
 						inpTokens += tokens4.GetInt32();
 						llmOutput.Add(aeCore.g[586] + inpTokens.ToString());
 					}
@@ -536,7 +533,7 @@ public partial class AekBvg : INotifyPropertyChanged
 			content.Append("\"}");
 			content.Append(aeCore.g[221]);
 			content.Append(aeCore.g[601]);
-			content.Append("\"model\":\"models\\");
+			content.Append("\"model\":\"models/");
 			content.Append(model);
 			content.Append("\",");
 			content.Append("\"generationConfig\":{");
