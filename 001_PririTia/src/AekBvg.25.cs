@@ -45,8 +45,8 @@ public partial class AekBvg : INotifyPropertyChanged
 
             // This picks the last row of the batch. With 10 rows, the cursor AeYzK at 3 and
             // AeK6gkK at 5, rows 3 to 5 run. With AeK6gkK at 12, which is out of range, only row 3
-            // runs.
-            if (AeK6gkK >= AeYzK && AeK6gkK < lastRow)
+            // runs. With AeK6gkK at 1, the run starts over and rows 0 to 1 run.
+            if (AeK6gkK >= 0 && AeK6gkK < lastRow)
             {
                 lastRow = AeK6gkK;
             }
@@ -218,7 +218,7 @@ public partial class AekBvg : INotifyPropertyChanged
 
                         source = null;
                     }
-                    catch { }
+                    catch { throw; }
 
                     int itemCount = table.AekJbq;
                     int startIndex = 0;
