@@ -111,6 +111,7 @@ namespace PririTia
                 // Cleanup runs on success, cancellation and error. The popup is closed, its url
                 // deregistered and previousStatus restored. Errors from Close are ignored so the
                 // rest still runs.
+                PopupWindow ownWindow = popupWindow;
                 if (popupWindow != null)
                 {
                     try
@@ -122,7 +123,7 @@ namespace PririTia
                     {
                     }
                 }
-                if (raldaDex.Ae8v8zj6y.ContainsKey(url))
+                if (ownWindow != null && raldaDex.Ae8v8zj6y.TryGetValue(url, out PopupWindow registeredWindow) && registeredWindow == ownWindow)
                 {
                     raldaDex.Ae8v8zj6y.TryRemove(url, out PopupWindow removedWindow);
                 }
