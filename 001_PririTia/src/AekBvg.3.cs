@@ -116,8 +116,9 @@ namespace PririTia
             // "120/5" after the g[559] text.
             if (string.IsNullOrEmpty(result))
             {
-                // This lookup needs the current-table entry to exist. AeX1qZ5q and AeqZgB create
-                // it when it is missing.
+                // This lookup needs the current-table entry to exist. As in AeX1qZ5q and AeqZgB,
+                // it is created when it is missing.
+                if (!Ae3kJ6vk.ContainsKey("ᴁ Current Table")) { Ae3kJ6vk.Add("ᴁ Current Table", new aeTable(this)); }
                 aeTable currentTable = Ae3kJ6vk["ᴁ Current Table"];
                 aeCore.Ae3v9zjZ.AeJb2qz(aeCore.g[559] + currentTable.AekJbq.ToString() + "/" + currentTable.AeJVy7y.Count.ToString());
             }
@@ -201,8 +202,9 @@ namespace PririTia
                 else if (columnType == 0)
                 {
                     // A type 0 column takes its type from each same-named source column and holds
-                    // only source rows. With no such source column it is left out of the merged
-                    // table. With several, it yields several columns.
+                    // only source rows. With no such source column it is added without values.
+                    // With several, it yields several columns.
+                    int columnsBefore = merged.AeJVy7y.Count;
                     foreach (int sourceColumn in source.AeJVy7y.Keys)
                     {
                         if (columnName == source.AeKz7w7y(sourceColumn))
@@ -230,6 +232,7 @@ namespace PririTia
                             }
                         }
                     }
+                    if (merged.AeJVy7y.Count == columnsBefore) { merged.AeXZ3k0q(columnName); }
                 }
             }
 
