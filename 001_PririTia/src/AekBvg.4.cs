@@ -33,9 +33,8 @@ namespace PririTia {
                     // identify drops
                     List<string> drop = Aeqv5vY("drop");
                     bool newCol = false;    // do we throw an exception if drop doesn't exist
-                    // The new table holds only the listed columns, in list order. A name matching
-                    // several headers adds each of them, and unlisted columns are not carried
-                    // over.
+                    // The new table holds every column whose header is not listed, in the
+                    // current order. A name matching several headers drops each of them.
                     foreach (string toDrop in drop)
                     {
                         bool dropped = false;
@@ -44,25 +43,27 @@ namespace PririTia {
                             if (cols[i] == toDrop)
                             {
                                 dropped = true;
-                                if (types[i] == (int)aeType.Int)
-                                newTable.addColumn(current.AeX2qXg(i), toDrop);
-                                else if (types[i] == (int)aeType.Double)
-                                newTable.addColumn(current.Aejkwj(i), toDrop);
-                                else if (types[i] == (int)aeType.Text)
-                                newTable.addColumn(current.Aexqkk(i), toDrop);
-                                else newTable.AeXZ3k0q(toDrop);
                             }
                         }
-                        // A name that matches no header still gets an entry under that name
-                        // through AeXZ3k0q unless newCol is set.
+                        // A name that matches no header is ignored unless newCol is set.
                         if (!dropped)
                         {
                             if (newCol)
                             {
                                 return "Drop: Unable to drop non-existing column " + toDrop;
                             }
-                            else newTable.AeXZ3k0q(toDrop);
                         }
+                    }
+                    for (int i = 0; i < colsCnt; i++)
+                    {
+                        if (drop.Contains(cols[i])) continue;
+                        if (types[i] == (int)aeType.Int)
+                        newTable.addColumn(current.AeX2qXg(i), cols[i]);
+                        else if (types[i] == (int)aeType.Double)
+                        newTable.addColumn(current.Aejkwj(i), cols[i]);
+                        else if (types[i] == (int)aeType.Text)
+                        newTable.addColumn(current.Aexqkk(i), cols[i]);
+                        else newTable.AeXZ3k0q(cols[i]);
                     }
                     Ae3kJ6vk["ᴁ Current Table"] = newTable;
                 }
@@ -228,10 +229,9 @@ namespace PririTia {
                         {
                             string toSortTemp = cols[collapseCol];
                             double toSortTempVal = double.MinValue;
-                            // Parsing follows the current culture. A failed TryParse sets the
-                            // value to 0, overwriting the initial value, so an unparsable header
-                            // sorts as 0 and shares a group with a header of "0".
-                            double.TryParse(toSortTemp, out toSortTempVal);
+                            // Parsing follows the current culture. An unparsable header takes
+                            // double.MinValue and sorts before every number.
+                            if (!double.TryParse(toSortTemp, out toSortTempVal)) toSortTempVal = double.MinValue;
                             if (toSort.ContainsKey(toSortTempVal))
                             {
                                 List<int> dupListTemp = toSort[toSortTempVal];
