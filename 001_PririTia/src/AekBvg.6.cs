@@ -107,7 +107,7 @@ namespace PririTia
                         }
                     }
 
-                    if (addTrailing)
+                    if (addTrailing && columns.Count > 0)
                     { // add last column
                         // Sorting makes the last element the highest selected index, so trailing
                         // columns are taken from after the rightmost selected column.
@@ -731,9 +731,9 @@ namespace PririTia
                     Ae1jK7kw kind = Ae7q6g3xJ(rest.Substring(0, rest.IndexOf(' ')));
                     string caseText = rest.Substring(rest.IndexOf(' ') + 1);
 
-                    // Each kind first clears certain other-typed columns with an empty value, then
-                    // writes caseText only when the column has the type that kind targets. A
-                    // column of any other type is left unchanged.
+                    // Each kind first converts certain other-typed columns with an empty value, then
+                    // writes caseText when the column (its type read again) has the type that kind
+                    // targets. A column of any other type is left unchanged.
                     if (kind == Ae1jK7kw.AeKZ4b5b)
                     {
                         if (columnType == 2)
@@ -745,7 +745,7 @@ namespace PririTia
                             table.Ae9jkKk(col, string.Empty);
                         }
 
-                        if (columnType == 1)
+                        if (table.AeX9qxY(col) == 1)
                         {
                             table.AeJK0k1b(col, caseText);
                         }
@@ -757,7 +757,7 @@ namespace PririTia
                             table.Ae9jkKk(col, string.Empty);
                         }
 
-                        if (columnType == 1)
+                        if (table.AeX9qxY(col) == 1)
                         {
                             table.Ae7j3z2wW(col, caseText);
                         }
@@ -769,7 +769,7 @@ namespace PririTia
                             table.Aej3zWY(col, string.Empty);
                         }
 
-                        if (columnType == 1)
+                        if (table.AeX9qxY(col) == 1)
                         {
                             table.AeJ8kKv(col, caseText);
                         }
@@ -781,7 +781,7 @@ namespace PririTia
                             table.AeJZ1w1v(col, string.Empty);
                         }
 
-                        if (columnType == 2)
+                        if (table.AeX9qxY(col) == 2)
                         {
                             table.Aej3zWY(col, caseText);
                         }
@@ -797,7 +797,7 @@ namespace PririTia
                             table.AeJZ1w1v(col, string.Empty);
                         }
 
-                        if (columnType == 2)
+                        if (table.AeX9qxY(col) == 2)
                         {
                             table.Ae3qyjx(col, caseText);
                         }
@@ -809,7 +809,7 @@ namespace PririTia
                             table.Ae7j3z2wW(col, string.Empty);
                         }
 
-                        if (columnType == 2)
+                        if (table.AeX9qxY(col) == 2)
                         {
                             table.AeJZw7b(col, caseText);
                         }
@@ -821,7 +821,7 @@ namespace PririTia
                             table.AeJZw7b(col, string.Empty);
                         }
 
-                        if (columnType == 3)
+                        if (table.AeX9qxY(col) == 3)
                         {
                             table.Ae9jkKk(col, caseText);
                         }
@@ -833,7 +833,7 @@ namespace PririTia
                             table.AeJ8kKv(col, string.Empty);
                         }
 
-                        if (columnType == 3)
+                        if (table.AeX9qxY(col) == 3)
                         {
                             table.AeJZ1w1v(col, caseText);
                         }
@@ -849,7 +849,7 @@ namespace PririTia
                             table.AeJZw7b(col, string.Empty);
                         }
 
-                        if (columnType == 3)
+                        if (table.AeX9qxY(col) == 3)
                         {
                             table.AeJ9kkX(col, caseText);
                         }
