@@ -707,7 +707,7 @@ namespace PririTia
                         }
                         else if (endType == AekBvg.AeJqB1j.AeKx0yy)
                         {
-                            int days = (int)today.DayOfWeek - (int)System.DayOfWeek.Sunday;
+                            int days = (int)System.DayOfWeek.Saturday - (int)today.DayOfWeek;
                             if (days > 0)
                             {
                                 days -= 7;
@@ -768,6 +768,11 @@ namespace PririTia
                     // tested before conserveEnd, so it wins when both are set. If neither is set,
                     // the first date in the data is used.
                     DateTime start = firstDate;
+
+                    if (end == DateTime.MinValue)
+                    {
+                        return null;
+                    }
 
                     if (!string.IsNullOrEmpty(startText))
                     {
@@ -880,8 +885,9 @@ namespace PririTia
                     }
 
                     // A start later than end, such as from a zero or negative offset, is clamped
-                    // so the range is one day at least.
-                    if (start > end)
+                    // so the range is one day at least. A start still at MaxValue is left for the
+                    // check below.
+                    if (start > end && start != DateTime.MaxValue)
                     {
                         start = end;
                     }
