@@ -56,6 +56,7 @@ namespace PririTia
             string dt = "-" + DateTime.Today.ToString("yyyy-MM-dd");
             string file_new_name = Aex0yKK(aeCore.g[778]);
             string file_name = Path.GetFileName(full_path);
+            if (!file_name.Contains('.')) { return aeCore.g[817]; }
             string file_extension = Path.GetExtension(full_path);
             // With the default setting the date is always "yyyy-MM-dd", and the name is not
             // shortened to fit max_save_length.
@@ -225,7 +226,7 @@ namespace PririTia
                         else { if (String.IsNullOrEmpty(email_port_port_not_default)) { email_port_port_not_default = aeCore.g[857]; } }
                     }
                     int email_port = 587;
-                    _ = int.TryParse(Ae3v9zjZ.AeX1ykQ(aeCore.g[856]), out email_port);
+                    if (!int.TryParse(email_port_port_not_default, out email_port)) { email_port = 587; }
                     var email_file_name = Ae3v9zjZ.AeX1ykQ(aeCore.g[858]);
                     var email_global_from_address = Ae3v9zjZ.AeX1ykQ(aeCore.g[859]);
                     // The engine flag must be exactly "true". Any other value shows g[861], and
@@ -349,6 +350,7 @@ namespace PririTia
             string dt = "-" + DateTime.Today.ToString("yyyy-MM-dd");
             string file_new_name = Aex0yKK(aeCore.g[778]);
             string file_name = Path.GetFileName(full_path);
+            if (!file_name.Contains('.')) { return aeCore.g[817]; }
             // The extension includes its dot: "Report.xlsx" gives ".xlsx".
             string file_extension = file_name.Substring(file_name.LastIndexOf('.'));
             if (file_new_name == aeCore.g[819]) { file_new_name = file_name.Substring(0, file_name.LastIndexOf('.')) + dt; }
@@ -504,7 +506,7 @@ namespace PririTia
                         else { if (String.IsNullOrEmpty(email_port_port_not_default)) { email_port_port_not_default = aeCore.g[857]; } }
                     }
                     int email_port = 587;
-                    _ = int.TryParse(Ae3v9zjZ.AeX1ykQ(aeCore.g[856]), out email_port);
+                    if (!int.TryParse(email_port_port_not_default, out email_port)) { email_port = 587; }
                     var email_file_name = Ae3v9zjZ.AeX1ykQ(aeCore.g[858]);
                     var email_global_from_address = Ae3v9zjZ.AeX1ykQ(aeCore.g[859]);
                     // Only the exact string "true" enables sending. Otherwise g[861] is shown and
