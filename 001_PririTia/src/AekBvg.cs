@@ -438,7 +438,7 @@ namespace PririTia
                 {
                     var lastFunction = previousFunctions[previousFunctions.Count - 1];
                     if (!string.IsNullOrEmpty(lastFunction))
-                        groupName = lastFunction.Substring(raldaDex.g[148].Length);
+                        groupName = lastFunction.StartsWith(raldaDex.g[148]) ? lastFunction.Substring(raldaDex.g[148].Length) : lastFunction;
                     // The same group as the last function extends the existing list after
                     // confirmation. A different group needs its own confirmation and starts from
                     // an empty AeVzKj, so the earlier functions are not carried over.
@@ -638,14 +638,13 @@ namespace PririTia
                 AeJZY0z = true;
             }
 
-            ExcelAsyncUtil.QueueAsMacro(async () =>
+            Task.Delay(500).ContinueWith(t => ExcelAsyncUtil.QueueAsMacro(() =>
             {
                 // The 500 ms delay lets several changes settle into a single AeZ call before the
                 // flag is released.
-                await Task.Delay(500);
                 AeZ();
                 AeJZY0z = false;
-            });
+            }));
         }
 
         internal AeX2yq5w AeJJQ8x
