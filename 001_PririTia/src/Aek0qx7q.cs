@@ -480,11 +480,11 @@ namespace PririTia
                         {
                             if (range.Contains(':'))
                             {
-                                WKST += range.Substring(0, range.IndexOf(':')).ToUpper() ; 
+                                WKST += range.Substring(0, range.IndexOf(':')).Replace(g[169], string.Empty).ToUpper() ; 
                             }
                             else
                             {
-                                WKST += range.ToUpper();
+                                WKST += range.Replace(g[169], string.Empty).ToUpper();
                             }
                         }
                         else

@@ -551,11 +551,11 @@ namespace PririTia
                         {
                             if (range.Contains(char.ToString(':')))
                             {
-                                location = location + range.Substring(0, range.IndexOf(':')).ToUpper();
+                                location = location + range.Substring(0, range.IndexOf(':')).Replace(aeCore.g[165], string.Empty).ToUpper();
                             }
                             else
                             {
-                                location = location + range.ToUpper();
+                                location = location + range.Replace(aeCore.g[165], string.Empty).ToUpper();
                             }
                         }
                         else
