@@ -214,9 +214,9 @@ namespace PririTia {
             this.OutputLines = new global::System.Collections.Generic.List<string>();
             string title = ((string)(GetControlText(this.TitleText)));
             if (StringContains(title, AnalyticsPanel.Messages[0])) {
-                // The title line keeps the text from the first separator onward, separator
-                // included. The line at 226 writes the text unedited.
-                title = ((string)(SubstringFrom(title, StringIndexOf(title, AnalyticsPanel.Messages[0]))));
+                // The title line keeps only the part before the first separator. The line at 226
+                // writes the text unedited.
+                title = ((string)(SubstringRange(title, 0, StringIndexOf(title, AnalyticsPanel.Messages[0]))));
             }
             this.OutputLines.Add(((string)(ConcatStrings(AnalyticsPanel.Messages[1319], title))));
             global::System.Text.StringBuilder functions = new global::System.Text.StringBuilder();
