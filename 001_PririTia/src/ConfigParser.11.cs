@@ -62,6 +62,7 @@ namespace PririTia
             int last = total;
             int keepFrom = total;
             int keepTo = total;
+            count = Math.Max(0, Math.Min(count, total));
             if (IsSameText(range, AnalyticsPanel.Messages[267]))
             {
                 // With total 10 and count 3, rows 0 to 2 are summarised and 3 to 9 kept.
@@ -211,11 +212,11 @@ namespace PririTia
             // are kept, so columns 4 to 6 stay. Text and date columns are kept regardless.
             int firstKept = columnCount;
             int lastKept = columnCount;
-            if (keepFrom < numericCount)
+            if (keepFrom < keepTo && keepFrom < numericCount)
             {
                 firstKept = numericColumns[keepFrom];
             }
-            if (keepTo < numericCount + 1)
+            if (keepTo > 0 && keepTo < numericCount + 1)
             {
                 lastKept = numericColumns[keepTo - 1];
             }
