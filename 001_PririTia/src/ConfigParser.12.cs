@@ -346,7 +346,7 @@ namespace PririTia
                             // in place and sort last.
                             if (v.Contains(AnalyticsPanel.Messages[60]))
                             {
-                                if (ignoreCase)
+                                if (!ignoreCase)
                                 {
                                     sValues[m] = v.Substring(v.IndexOf(AnalyticsPanel.Messages[60]));
                                 }
@@ -357,7 +357,7 @@ namespace PririTia
                             }
                             else
                             {
-                                if (ignoreCase)
+                                if (!ignoreCase)
                                 {
                                     sValues[m] = v;
                                 }
