@@ -352,7 +352,7 @@ namespace PririTia
                         }
                     }
 
-                    if (lbExtend)
+                    if (lbExtend && GetIntListCount(loIndexes) > 0)
                     {
                         // Sorting makes the last element the highest selected column. Extended
                         // selections therefore reach the action in ascending order, while others
