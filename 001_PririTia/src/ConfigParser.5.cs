@@ -76,7 +76,7 @@ namespace PririTia
             PeriodType periodType = ParseSegmentKind(periodText);
 
             // MaxValue and MinValue mark an unknown bound. They stay only when the key column
-            // check below fails, and the checks near the end catch them.
+            // check below fails, and the checks further down catch them.
             DateTime firstDate = DateTime.MaxValue;
             DateTime lastDate = DateTime.MinValue;
             if (GetIntCell(parser, keyColumn) == 3)
@@ -154,9 +154,9 @@ namespace PririTia
                         endDate = new DateTime(today.Year + 1, 1, 1).AddDays(-1d);
                         break;
                     case PeriodType.Option8:
-                        // Wednesday: 3-7 = -4, the Saturday before. On Sunday days is 0 and today
-                        // is kept.
-                        days = (int)today.DayOfWeek;
+                        // Goes back to the latest Saturday, or keeps today if it is Saturday.
+                        // Wednesday: 3-7 = -4, the Saturday before; Sunday gives -1.
+                        days = 6 - (int)today.DayOfWeek;
                         if (days > 0)
                         {
                             days -= 7;
@@ -201,6 +201,11 @@ namespace PririTia
                         endDate = new DateTime(today.Year, 1, 1).AddDays(-1d);
                         break;
                 }
+            }
+
+            if (AreDatesEqual(endDate, DateTime.MinValue))
+            {
+                return null;
             }
 
             // Start date precedence: explicit start text first, then a relative range, then an
@@ -304,7 +309,7 @@ namespace PririTia
             }
 
             // A start past the end shrinks the range to the single end day.
-            if (IsDateAfter(startDate, endDate))
+            if (IsDateAfter(startDate, endDate) && !AreDatesEqual(startDate, DateTime.MaxValue))
             {
                 startDate = endDate;
             }
