@@ -83,7 +83,7 @@ namespace PririTia
                 }
             }
 
-            if (extendToEnd)
+            if (extendToEnd && GetIntListCount(selected) > 0)
             {
                 // Extension starts after the last selected column and adds only columns of kind 2.
                 int last = selected[GetIntListCount(selected) - 1];
