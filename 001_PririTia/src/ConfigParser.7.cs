@@ -24,8 +24,8 @@ namespace PririTia
                 foreach (String item in GetStringListVariable(AnalyticsPanel.Messages[92]))
                 {
                     int column = GetCoreValue(item);
-                    // Only the upper bound is checked at this point.
-                    if (column >= columnCount)
+                    // Both bounds are checked at this point.
+                    if (column < 0 || column >= columnCount)
                     {
                         return AnalyticsPanel.Messages[104];
                     }
@@ -82,8 +82,7 @@ namespace PririTia
 
             foreach (int column in columns)
             {
-                // Negative indexes are caught only here, after the earlier columns in the list
-                // have already been rewritten.
+                // Indexes outside the column type map are caught here.
                 if (column < 0 || column >= GetIntIntMapCount(columnTypes))
                 {
                     return AnalyticsPanel.Messages[208];
@@ -133,7 +132,7 @@ namespace PririTia
                             // numbered from 1. Example: 8 rows in quartile mode gives 5 * 4 / 8 +
                             // 1 = 3 at i = 5. In rank mode buckets equals the row count, so the
                             // result is i + 1.
-                            ranks[sorted[i]] = ConvertToDouble(i * buckets / count + 1);
+                            ranks[sorted[i]] = ConvertToDouble((int)((long)i * buckets / count) + 1);
                         }
                         previous = current;
                     }
@@ -167,7 +166,7 @@ namespace PririTia
                         }
                         else
                         {
-                            ranks[sorted[i]] = ConvertToDouble(i * buckets / count + 1);
+                            ranks[sorted[i]] = ConvertToDouble((int)((long)i * buckets / count) + 1);
                         }
                         previous = current;
                     }
@@ -214,7 +213,7 @@ namespace PririTia
                         }
                         else
                         {
-                            ranks[sorted[i]] = ConvertToDouble(i * buckets / count + 1);
+                            ranks[sorted[i]] = ConvertToDouble((int)((long)i * buckets / count) + 1);
                         }
                         previous = current;
                     }
