@@ -74,6 +74,7 @@ namespace PririTia
             bool transpose = HasVariable(AnalyticsPanel.Messages[213]);
             string outputName = GetVariableAsString(AnalyticsPanel.Messages[228]);
             bool storeAsVariables = HasVariable(AnalyticsPanel.Messages[229]);
+            bool loaded = false;
 
             foreach (Worksheet sheet in sourceWorkbook.Worksheets)
             {
@@ -330,7 +331,14 @@ namespace PririTia
                 }
                 // Only the first sheet with a matching name is read. The loop also ends there if
                 // the range address has no separator, leaving the cache entry untouched.
+                loaded = !IsNullOrEmptyText(anchorAddress) || IsNullOrEmptyText(rangeAddress) || ContainsText(rangeAddress, AnalyticsPanel.Messages[230]);
                 break;
+            }
+
+            if (!loaded)
+            {
+                ActivateWorksheet(activeSheet);
+                return "The sheet or range could not be read.";
             }
 
             if (!IsNullOrEmptyText(outputName))
