@@ -81,7 +81,7 @@ namespace PririTia
             // The filtered table is built apart from the cache and replaces it only after every
             // column is copied.
             ColumnParser filtered = new ColumnParser();
-            int rowCount = GetRowCount(table);
+            int rowCount = GetIntListCount(rows);
             for (int column = 0; column < GetColumnCount(table); column++)
             {
                 // Kinds 1, 2 and 3 hold string, double? and DateTime? arrays. Each is copied in
