@@ -1360,7 +1360,8 @@ namespace PririTia
                 }
 
                 // A header that matches an existing label reuses that column. When the types
-                // differ and the existing column has a type, both sides fall back to string and
+                // differ, the block column has values and the existing column has a type, both
+                // sides fall back to string and
                 // the old values are turned into text. When the existing column has no type, it is
                 // given empty values of the new type and length newR.
                 var columnExiste = -1;
@@ -1371,6 +1372,11 @@ namespace PririTia
                         continue;
                     }
                     if (type == columnType[i2])
+                    {
+                        columnExiste = i2;
+                        break;
+                    }
+                    if (type == (int)AeTypeOf.Nulo)
                     {
                         columnExiste = i2;
                         break;
@@ -1576,16 +1582,15 @@ namespace PririTia
                     if (valorAtValue != null && !valorAtValue.StartsWith("DEVNE") && valorAtValue.StartsWith("/Date(") && valorAtValue.EndsWith(")/"))
                     {
                         bool isSubtract = true;
-                        // The last '-' or '+' is taken as the start of the offset. A negative
-                        // millisecond value with no offset would be split at its own sign, leaving
-                        // an empty millisecond part that parses as 0.
+                        // The last '-' or '+' after "/Date(" is taken as the start of the offset.
+                        // A sign right after "/Date(" belongs to the millisecond value.
                         var index = valorAtValue.LastIndexOf('-');
-                        if (index < 0)
+                        if (index <= 6)
                         {
                             isSubtract = false;
                             index = valorAtValue.LastIndexOf('+');
                         }
-                        if (index > 0)
+                        if (index > 6)
                         {
                             var ticksWithOffset = 0.0;
                             double.TryParse(valorAtValue.AsSpan(6, index - 6), out ticksWithOffset);
@@ -2989,7 +2994,7 @@ namespace PririTia
 
         internal void removeRow(int r)
         {
-            // The row is removed from every value list, but totalRows is not decreased.
+            // The row is removed from every value list, and totalRows is recomputed.
             foreach (var key in stringColumns.Keys)
             {
                 stringColumns[key].RemoveAt(r);
@@ -3002,6 +3007,7 @@ namespace PririTia
             {
                 dateColumns[key].RemoveAt(r);
             }
+            updateTotalRows();
         }
 
 
