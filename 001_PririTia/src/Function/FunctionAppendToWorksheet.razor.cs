@@ -251,7 +251,7 @@ public class FunctionAppendToWorksheet : ComponentBase
         if (!firstRender) { return; }
         try
         {
-            await Initialize(popup.AebQxk);
+            await Initialize(popup?.AebQxk);
         }
         catch (Exception e)
         {
@@ -263,7 +263,10 @@ public class FunctionAppendToWorksheet : ComponentBase
             {
                 Ae5vj1jK.AeJ3y3jJ("!Exception " + g[ 6304 ] + AeKYKV + e?.Message);
             }
-            await popup.AeJJX0q();
+            if (popup != null)
+            {
+                await popup.AeJJX0q();
+            }
             return;
         }
         return;
@@ -391,7 +394,10 @@ public class FunctionAppendToWorksheet : ComponentBase
     {
         if (tag.Equals("Cancel"))
         {
-            await popup.AeJJX0q();
+            if (popup != null)
+            {
+                await popup.AeJJX0q();
+            }
             return;
         }
         if (IsBusy) { return; }
