@@ -441,7 +441,7 @@ namespace PririTia.Function
             }
             if (markEnabled)
             {
-                builder.AddComponentParameter(2, "IsEnabled", "{Aeq1z2vw}");
+                builder.AddComponentParameter(2, "Enabled", Aeq1z2vw);
             }
             builder.AddComponentParameter(3, "Value", value);
             builder.AddComponentParameter(4, "ValueChanged", EventCallback.Factory.Create<string>(this, setValue));
@@ -1492,14 +1492,13 @@ namespace PririTia.Function
         }
 
         /// <summary>
-        /// Reverses the order held in AeqKkk: A, B, C becomes C, B, A.
+        /// Reverses the order shown in the name list box: A, B, C becomes C, B, A.
         /// </summary>
         private async Task ReverseNamesAsync()
         {
             if (raldaDex.Ae8xbQZ == false) { await raldaDex.Ae6k6q7zK; }
 
-            string[] items = new string[AeqKkk.Count];
-            AeqKkk.CopyTo(items, 0);
+            string[] items = (await GetNameListAsync()).ToArray();
             AeqKkk.Clear();
             for (int i = items.Length - 1; i >= 0; i--)
             {
