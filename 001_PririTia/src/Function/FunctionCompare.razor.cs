@@ -83,7 +83,7 @@ namespace PririTia.Function
 
             try
             {
-                await Initialize(popup.AebQxk);
+                await Initialize(popup?.AebQxk);
             }
             catch (Exception e)
             {
@@ -94,7 +94,8 @@ namespace PririTia.Function
                 else
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e.Message);
 
-                await popup.AeJJX0q();
+                if (popup != null)
+                    await popup.AeJJX0q();
             }
             
         }
@@ -123,6 +124,7 @@ namespace PririTia.Function
                 {
                     ModeTab = 0;
                     NewAlignTab = 0;
+                    UpdateNewComparisons();
                     if (NewTables.Count > 0)
                     {
                         NewTable = NewTables[0];
@@ -558,7 +560,8 @@ namespace PririTia.Function
             // mid-load.
             if (tag.Equals("Cancel"))
             {
-                await popup.AeJJX0q();
+                if (popup != null)
+                    await popup.AeJJX0q();
                 return;
             }
 
