@@ -132,9 +132,9 @@ namespace PririTia.Function
         /// </summary>
         async Task ApplyCommandsAsync()
         {
-            // Matching starts in letter mode; each column entry is then resolved either by name or
-            // by its column letters.
-            Ae0y9vx = false;
+            // Matching starts in name mode until the letter-mode flag line is read; each column
+            // entry is then resolved either by name or by its column letters.
+            Ae0y9vx = true;
 
             var columnNames = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
 
@@ -353,7 +353,7 @@ namespace PririTia.Function
                             {
                                 // A cleared unmatched entry is removed for good and is not written
                                 // on the next save.
-                                if (unmatchedColumns.Contains(listItems[i])) unmatchedColumns.Remove(listItems[i]);
+                                if (selected.Contains(listItems[i]) && unmatchedColumns.Contains(listItems[i])) unmatchedColumns.Remove(listItems[i]);
                             }
                         }
 
