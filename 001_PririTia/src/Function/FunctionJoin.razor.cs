@@ -644,6 +644,7 @@ namespace PririTia.Function
             try
             {
                 Item item = selectedItem;
+                selectedItem = null;
                 if (item != null)
                 {
                     using (new BusyScope(pwWindow.busyState))
