@@ -148,6 +148,7 @@ namespace PririTia.Function
             // Rebuilds the choice lists for the chosen mode before any column code is matched
             // against them.
             SetPivotChoice(PivotColByName);
+            Truncate = false;
 
 
             foreach (var code in codes)
@@ -1273,8 +1274,8 @@ namespace PririTia.Function
             }
         }
         /// <summary>
-        /// Truncation starts on, unlike the other options; UpdateCode only ever sets it true, so
-        /// loading codes without the truncate code leaves it on.
+        /// Truncation starts on, unlike the other options; UpdateCode turns it off first and sets
+        /// it true only when the truncate code is present.
         /// </summary>
         private bool _truncate = true;
         public bool Truncate
