@@ -624,6 +624,7 @@ namespace PririTia.Function
                         {
                             AccountValue = refname;
                             refname = await popup.Ae0xkV4z.Aeq1k7jJ(refname, cts);
+                            GsAccount = refname;
                         }
 
                         if (!String.IsNullOrEmpty(refname))
@@ -647,11 +648,10 @@ namespace PririTia.Function
                         {
                             if (slshInd2 > slshInd1)
                             {
-                                // With two or more slashes the id is the text between the first
-                                // and last slash, and the range is everything after the first
-                                // slash. Example: "x/abc/Sheet1" gives id "abc" and range
-                                // "abc/Sheet1".
-                                GoogleSheetsFileId = idrange.Substring(slshInd1 + 1, slshInd2 - slshInd1 - 1);
+                                // With two or more slashes the id is the text before the first
+                                // slash, and the range is everything after the first slash.
+                                // Example: "abc/Sheet/1" gives id "abc" and range "Sheet/1".
+                                GoogleSheetsFileId = idrange.Substring(0, slshInd1);
                                 await LoadWorksheets();
                                 string range = idrange.Substring(slshInd1 + 1);
                                 // The saved range is added when the loaded list lacks it, so the
@@ -1229,7 +1229,7 @@ namespace PririTia.Function
                     // LoginButtonClick ignores OK while busy. The finally block below sets it back
                     // to true once the wait ends.
                     IsBusy = false;
-                    StateHasChanged();
+                    await InvokeAsync(StateHasChanged);
 
                     // Wait for the reference name to be confirmed
                     if (semaForAccountAdded != null)
@@ -1627,7 +1627,7 @@ namespace PririTia.Function
                         Dictionary<string, string> res = await GoogleSheetsApi.GetSheetIdsAsync(GsAccount, GoogleSheetsFileId, token.AebQxk);
                         // The list is cleared again to drop the placeholder. The values are
                         // listed, not the keys, and values starting with "ᴁ" are skipped. An
-                        // exception skips this step and leaves the placeholder as the only entry.
+                        // exception empties the list and shows its message.
                         Worksheets.Clear();
                         foreach (string refname in res.Keys)
                         {
@@ -1636,8 +1636,11 @@ namespace PririTia.Function
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Worksheets.Clear();
+                    if (Message != null)
+                        Message = "!Exception " + ex?.Message;
                 }
             }
             finally
