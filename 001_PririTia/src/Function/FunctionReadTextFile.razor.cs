@@ -358,10 +358,9 @@ namespace PririTia.Function
                     else if (popupSource.StartsWith(raldaDex.g[6800], StringComparison.OrdinalIgnoreCase))
                     {
                         // The value is read as comma-separated integers, for example "25,3,10"
-                        // becomes [3, 10, 25] after sorting. Convert.ToInt32 throws on any
-                        // non-numeric part, including the empty string produced by a trailing
-                        // comma.
-                        var breakValues = popupSource.Substring(popupSource.IndexOf('=') + 1).Split(',');
+                        // becomes [3, 10, 25] after sorting. Empty parts are skipped, and
+                        // Convert.ToInt32 throws on any other non-numeric part.
+                        var breakValues = popupSource.Substring(popupSource.IndexOf('=') + 1).Split(',', StringSplitOptions.RemoveEmptyEntries);
                         ColumnBreaks = new List<int>();
                         foreach (string breakValue in breakValues)
                             ColumnBreaks.Add(Convert.ToInt32(breakValue));
@@ -420,7 +419,8 @@ namespace PririTia.Function
         {
             if (tag.Equals("Cancel"))
             {
-                await popup.AeJJX0q();
+                if (popup != null)
+                    await popup.AeJJX0q();
                 return;
             }
             // Ignoring clicks while busy prevents a second action from starting before the first
@@ -456,11 +456,13 @@ namespace PririTia.Function
                     else if (tag.Equals(raldaDex.g[6814]))
                     {
                         List<string> filters = new List<string> { raldaDex.g[182] };
-                        // The chosen path goes through the FilePath setter; since IsBusy is true
-                        // at this point, the path-change side effects such as clearing column
-                        // settings do not run.
+                        // The chosen path goes through the FilePath setter with IsBusy briefly
+                        // cleared, so the path-change side effects such as clearing column
+                        // settings run as they do for a typed path.
                         string chosenPath = await popup.Ae3xZ3wj(filters, session.AebQxk);
+                        IsBusy = false;
                         FilePath = chosenPath;
+                        IsBusy = true;
                         await InvokeAsync(StateHasChanged);
                     }
                     else if (tag.Equals(raldaDex.g[6268]))
