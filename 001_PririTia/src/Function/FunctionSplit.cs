@@ -194,7 +194,7 @@ namespace PririTia.Function
                 builder.OpenElement(96, "div");
                 builder.AddAttribute(97, "style", "grid-column:3;align-self:center;");
                 builder.OpenComponent<SfTextBox>(98);
-                builder.AddComponentParameter(99, "IsEnabled", "{OtherDelimiterEnabled}");
+                builder.AddComponentParameter(99, "Enabled", OtherDelimiterEnabled);
                 builder.AddComponentParameter(100, "Value", OtherDelimiter);
                 builder.AddComponentParameter(101, "ValueChanged", EventCallback.Factory.Create<string>(this, value => OtherDelimiter = value));
                 builder.AddComponentParameter(102, "ValueExpression", (Expression<Func<string>>)(() => OtherDelimiter));
