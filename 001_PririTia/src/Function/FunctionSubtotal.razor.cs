@@ -215,7 +215,7 @@ namespace PririTia.Function
         void BuildTag()
         {
             // With no key column the status shows a message and tagLines keeps its prior value,
-            // which OK still writes back.
+            // and OK leaves the popup open.
             if (SelectedKeys == null || SelectedKeys.Length == 0)
             {
                 Status = raldaDex.g[6937];
@@ -285,6 +285,7 @@ namespace PririTia.Function
                         else if (todo.Equals("OK"))//OK
                         {
                             BuildTag();
+                            if (SelectedKeys == null || SelectedKeys.Length == 0) return;
                             // Tag lines are handed to the popup before it closes so the caller can
                             // read them.
                             popup.AeJjWY=tagLines;
