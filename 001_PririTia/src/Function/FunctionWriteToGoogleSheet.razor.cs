@@ -634,6 +634,7 @@ namespace PririTia.Function
                             {
                                 Ae7xQYK = account;
                                 account = await popup.Ae0xkV4z.Aeq1k7jJ(account, cts);
+                                Account = account;
                             }
                             // Drive files load only when an account key came back. An unresolved
                             // value leaves the file list empty.
@@ -654,7 +655,7 @@ namespace PririTia.Function
                             {
                                 if (lastSlash > firstSlash)
                                 {
-                                    Aeq1xqz = sheetRef.Substring(firstSlash + 1, lastSlash - firstSlash - 1);
+                                    Aeq1xqz = sheetRef.Substring(0, firstSlash);
                                     await LoadSheets();
                                     string sheet = sheetRef.Substring(firstSlash + 1);
                                     // The saved sheet is added to the list if it is missing, so it
@@ -1259,7 +1260,7 @@ namespace PririTia.Function
                 // IsBusy is cleared before the wait because OnLoginAction ignores OK while busy.
                 // Without this the user could never confirm the reference name.
                 IsBusy = false;
-                StateHasChanged();
+                await InvokeAsync(StateHasChanged);
                 // The wait ends on the OK release or on cancellation of cts. A cancellation
                 // surfaces as an exception, which the empty catch swallows.
                 if (loginSignal != null)
@@ -1617,8 +1618,11 @@ namespace PririTia.Function
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Aej6bzK.Clear();
+                if (Ae1j1bbW != null)
+                    Ae1j1bbW = "!Exception " + ex?.Message;
             }
             finally
             {
