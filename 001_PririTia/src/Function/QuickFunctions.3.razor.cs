@@ -106,17 +106,29 @@ namespace PririTia.Function
                                                                     err = null;
                                                             }
                                                         }
+                                                        else
+                                                            err = Ae1j1bbW;
                                                     }
                                                 }
+                                                else
+                                                    err = Ae1j1bbW;
                                             }
                                         }
+                                        else
+                                            err = Ae1j1bbW;
 
                                     }
                                 }
+                                else
+                                    err = Ae1j1bbW;
                             }
                         }
+                        else
+                            err = Ae1j1bbW;
                     }
                 }
+                else
+                    err = Ae1j1bbW;
             }
             catch (Exception ex)
             {
@@ -369,8 +381,9 @@ namespace PririTia.Function
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Ae1j1bbW = "!Exception " + ex.Message;
                     return false;
                 }
             }
@@ -451,7 +464,7 @@ namespace PririTia.Function
                 ok = false;
             else
                 for (int i = 0; i < allVariables.Count; i++)
-                    if (AeGZ5v[i] != d1[i])
+                    if (allVariables[i] != d1[i])
                     {
                         ok = false;
                         break;
@@ -770,8 +783,9 @@ namespace PririTia.Function
                 else
                     Ae0qz8q1w = null;
             }
-            catch
+            catch (Exception ex)
             {
+                Ae1j1bbW = "!Exception " + ex.Message;
                 return false;
             }
             return true;
@@ -887,6 +901,7 @@ namespace PririTia.Function
             {
                 AeQVXx = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
                 string previous = AekJ1x;
+                AekJ1x = null;
                 AeQqxJ.Clear();
                 bool firstMode;
                 // AeY5vv selects the list format: plain header names when true, and letter plus "
@@ -907,10 +922,12 @@ namespace PririTia.Function
                 {
                     for (int i = 0; i < AeQVXx.Count; i++)
                     {
-                        AeQqxJ.Add(raldaDex.IndexToLetters(i) + " (" + AeQVXx[i] + ")");
-                        if (AeQVXx[i] == previous)
+                        // The earlier choice is held in this lettered form, as the list shows it.
+                        string label = raldaDex.IndexToLetters(i) + " (" + AeQVXx[i] + ")";
+                        AeQqxJ.Add(label);
+                        if (label == previous)
                         {
-                            AekJ1x = AeQVXx[i];
+                            AekJ1x = label;
                             Ae9yG8g(i, null);
                         }
                     }
