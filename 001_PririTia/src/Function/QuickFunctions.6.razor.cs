@@ -213,7 +213,7 @@ public partial class QuickFunctions
 					{
 						for (int i = 0; i < headers.Count; i++)
 						{
-							if (row.StartsWith($"{raldaDex.IndexToLetters(i)} "))
+							if (row == headers[i])
 							{
 								var selectedLabel = $"{raldaDex.IndexToLetters(i)} ({headers[i]})";
 								selectedItems.Add(selectedLabel);
