@@ -100,6 +100,7 @@ namespace PririTia.Function
 			{
 				AeQg8zX = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
 				string previous = Ae2v3yY;
+				Ae2v3yY = null;
 				Aeq6kV5k.Clear();
 				if (AeG8wy)
 				{
@@ -117,18 +118,18 @@ namespace PririTia.Function
 					for (int fi = 0; fi < AeQg8zX.Count; fi++)
 					{
 						// Without this flag each entry becomes the column letters followed by the
-						// name in brackets, so the earlier choice, compared against the bare name,
-						// is matched only in the flag-set branch.
-						Aeq6kV5k.Add(raldaDex.IndexToLetters(fi) + " (" + AeQg8zX[fi] + ")");
-						if (AeQg8zX[fi] == previous)
+						// name in brackets, and the earlier choice is held and matched in that form.
+						string label = raldaDex.IndexToLetters(fi) + " (" + AeQg8zX[fi] + ")";
+						Aeq6kV5k.Add(label);
+						if (label == previous)
 						{
-							Ae2v3yY = AeQg8zX[fi];
+							Ae2v3yY = label;
 						}
 					}
 				}
 
-				// This is only a fallback, because the earlier choice is still set when it is no
-				// longer in the list.
+				// This is only a fallback, used when the earlier choice is no longer in the
+				// list.
 				if (Ae2v3yY == null && Aeq6kV5k.Count > 0)
 				{
 					Ae2v3yY = Aeq6kV5k[0];
@@ -153,8 +154,9 @@ namespace PririTia.Function
 				}
 				return true;
 			}
-			catch
+			catch (Exception ex)
 			{
+				Ae1j1bbW = "!Exception " + ex.Message;
 				return false;
 			}
 		}
@@ -223,8 +225,9 @@ namespace PririTia.Function
 				}
 				return true;
 			}
-			catch
+			catch (Exception ex)
 			{
+				Ae1j1bbW = "!Exception " + ex.Message;
 				return false;
 			}
 		}
