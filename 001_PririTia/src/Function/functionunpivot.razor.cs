@@ -431,7 +431,7 @@ namespace PririTia.Function
             if (!ByName)
                 newCommands.Add(raldaDex.g[6377]);
 
-            foreach (string name in Options)
+            foreach (string name in Options ?? new string[0])
             {
                 if (!ByName)
                     newCommands.Add(raldaDex.g[6313] + name.Split(' ')[0]);
