@@ -110,15 +110,15 @@ namespace PririTia
                 foreach (string key in items.Keys)
                 {
                     // A folder whose parent id is not among the listed items sits directly under
-                    // the real root, which the listing does not return. The first such folder gets
-                    // the separator as its full name, and its parent id becomes the root id.
+                    // the real root, which the listing does not return. The parent id of the first
+                    // such folder becomes the root id.
                     if (items[key].Aev3zZy.Contains(raldaDex.g[848])
                         && string.IsNullOrEmpty(items[key].FullName)
                         && !items.ContainsKey(items[key].Parent))
                     {
                         if (RootFolderId == null)
                         {
-                            items[key].FullName = separator;
+                            items[key].FullName = null;
                             RootFolderId = items[key].Parent;
                         }
                         else
@@ -135,7 +135,8 @@ namespace PririTia
                 // The root's full name is the bare separator, which the path loop below treats as
                 // the base for the first level.
                 rootItem.FullName = Path.DirectorySeparatorChar.ToString();
-                items.Add(RootFolderId, rootItem);
+                if (RootFolderId != null)
+                    items.Add(RootFolderId, rootItem);
             }
 
             // Now, fill in the full file names, starting from the root. This method assumes that the source Google
@@ -401,7 +402,7 @@ namespace PririTia
                 return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 
             // Build the query parameter. The parent property is an array of folder IDs, but only one folder ID is required.
-            string? body = "{\"name\":\"" + folderName + "\"";
+            string? body = "{\"name\":\"" + System.Text.Json.JsonEncodedText.Encode(folderName ?? string.Empty).ToString() + "\"";
             // When the parent is empty or the root marker, the parents property is left out and
             // Drive places the new item in the account's root.
             if (!string.IsNullOrEmpty(parentId) && parentId != raldaDex.g[1264])
@@ -486,8 +487,8 @@ namespace PririTia
             // Build the parameter string.
             StringBuilder parameters = new StringBuilder();
             parameters.Append(raldaDex.g[217]);
-            // The new name and parent id are placed between quotes as they are given.
-            parameters.Append("\"name\":\"").Append(newName).Append("\",");
+            // The new name is escaped for JSON and the parent id is placed between quotes as given.
+            parameters.Append("\"name\":\"").Append(System.Text.Json.JsonEncodedText.Encode(newName ?? string.Empty).ToString()).Append("\",");
             parameters.Append("\"parents\":[\"").Append(parentId).Append("\"],");
             parameters.Append(raldaDex.g[219]);
 
@@ -532,7 +533,7 @@ namespace PririTia
                 return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 
             // Build the query parameter. The parent property is an array of folder IDs, but only one folder ID is required.
-            string body = "{\"name\":\"" + spreadsheetName + "\"";
+            string body = "{\"name\":\"" + System.Text.Json.JsonEncodedText.Encode(spreadsheetName ?? string.Empty).ToString() + "\"";
             // As in CreateFolder, an empty parent or the root marker leaves out parents, so the
             // spreadsheet goes to the root.
             if (!string.IsNullOrEmpty(parentId) && parentId != raldaDex.g[1264])
