@@ -212,9 +212,8 @@ internal static async Task<string> AddSheetAsync(String tokenId, string id, stri
 		StringBuilder body = new StringBuilder();
 		body.Append("{\"requests\":[");
 		body.Append("{\"addSheet\":{\"properties\":{\"title\":\"");
-		// The title is appended without JSON escaping, so a quote or backslash in the name
-		// produces an invalid body.
-		body.Append(sheetName);
+		// The title is escaped for JSON, so a quote or backslash in the name stays part of it.
+		body.Append(JsonEncodedText.Encode(sheetName).ToString());
 		if (hidden)    
 			body.Append("\",\"hidden\":\"true\"}}}");
 		else
@@ -500,10 +499,12 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 			return clearResult;
 	} else {
 		cellOrSheetId = raldaDex.Ae6jwK2w(lastColumn) + lastRow;
+		int sheetWidth = columnar ? rowCount + headerRows : columnCount;
+		int sheetHeight = columnar ? columnCount : rowCount + headerRows;
 		// This clears from the last new column through the old bottom-right cell, so any old
 		// columns beyond the new width are emptied.
-		if((startColumn + columnCount - 1) < lastColumn) {
-			String fromCell = raldaDex.Ae6jwK2w(startColumn+columnCount-1) + startRow;
+		if((startColumn + sheetWidth - 1) < lastColumn) {
+			String fromCell = raldaDex.Ae6jwK2w(startColumn+sheetWidth-1) + startRow;
 			String clearRange = sheetName + '!' + fromCell + ':' + cellOrSheetId;
 			// Clear the columns right of the new data
 			String clearResult = await ClearValuesAsync(tokenId, id, clearRange, cts);
@@ -512,8 +513,8 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 		}
 		// This clears from the row after the new data through the old bottom-right corner. For
 		// example, startRow 1, 10 rows and a header give row 11.
-		if((startRow + rowCount + headerRows - 1) < lastRow) {
-			String fromCell = raldaDex.Ae6jwK2w(startColumn) + (startRow + rowCount + headerRows - 1);
+		if((startRow + sheetHeight - 1) < lastRow) {
+			String fromCell = raldaDex.Ae6jwK2w(startColumn) + (startRow + sheetHeight - 1);
 			String clearRange = sheetName + '!' + fromCell + ':' + cellOrSheetId;
 			// Clear the rows below the new data
 			String clearResult = await ClearValuesAsync(tokenId, id, clearRange, cts);
