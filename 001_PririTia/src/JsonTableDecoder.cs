@@ -821,7 +821,7 @@ namespace PririTia
 
                             try
                             {
-                                string text = Char.ConvertFromUtf32((Int32)codePoint);
+                                string text = ((char)codePoint).ToString();
                                 result.Append(text);
                                 index += 4;
                             }
