@@ -43,9 +43,10 @@ namespace PririTia
             }
             else
             {
-                // Needs at least one item; setting index 0 on an empty list throws
-                // ArgumentOutOfRangeException.
-                sheetComboBox.SelectedIndex = 0;
+                // Index 0 is chosen only when the list holds an item; an empty list stays
+                // without a selection.
+                if (sheetComboBox.Items.Count > 0)
+                    sheetComboBox.SelectedIndex = 0;
             }
         }
 
