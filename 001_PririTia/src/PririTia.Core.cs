@@ -68,7 +68,7 @@ namespace PririTia
             {
                 // Queries are loaded only while the dictionary is null. Later calls reuse whatever
                 // is already in it.
-                if (Aeq0g0jQ == null) { await LoadQueriesAsync(cts); }
+                if (Aeq0g0jQ == null) { Aeq0g0jQ = new(); await LoadQueriesAsync(cts); }
             }
             catch { }
         }
