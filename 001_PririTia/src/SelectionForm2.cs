@@ -105,7 +105,7 @@ namespace PririTia
 
 		private void PreviewList_Scroll(object sender, ScrollEventArgs e)
 		{
-			// Kept so that the click mapping can add the horizontal scroll to the mouse X.
+			// Kept so that the click mapping and the drawn markers follow the horizontal scroll.
 			scrollOffset = e.NewValue;
 			previewList.Refresh();
 		}
@@ -266,11 +266,12 @@ namespace PririTia
 				else if (line.StartsWith(AnalyticsPanel.Messages[1428], StringComparison.OrdinalIgnoreCase))
 				{
 					string value = line.Substring(line.IndexOf(AnalyticsPanel.Messages[157]) + 1);
-					string[] parts = value.Split(new char[] { ',' });
+					string[] parts = value.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 					splitColumns = new List<int>();
 					foreach (string part in parts)
 					{
-						// Convert.ToInt32 throws on an empty or non-numeric part.
+						// Empty parts were dropped by the split; Convert.ToInt32 throws on a
+						// non-numeric part.
 						splitColumns.Add(Convert.ToInt32(part));
 					}
 					splitColumns.Sort();
@@ -533,7 +534,7 @@ namespace PririTia
 			for (int i = 0; i < splitColumns.Count; i++)
 			{
 				// Inverse of the click mapping: position 8 gives 7*520/70 = 52 px.
-				int x = (splitColumns[i] - 1) * 520 / 70;
+				int x = (splitColumns[i] - 1) * 520 / 70 - scrollOffset;
 				e.Graphics.DrawLine(pen, x, 0, x, 100);
 			}
 		}
