@@ -174,6 +174,8 @@ namespace PririTia
             AsyncAutoResetEvent are = new AsyncAutoResetEvent(false);
             ExcelAsyncUtil.QueueAsMacro(delegate
             {
+                try
+                {
                 foreach (_Worksheet sheet in Ae1jW0gg.Worksheets)
                 {
                     if (sheet != null)
@@ -188,6 +190,8 @@ namespace PririTia
                         { if (sheetName == "ᴁ PririTia Macros") { sheet.Visible = XlSheetVisibility.xlSheetVeryHidden; if (!Aej6yzX.Contains(sheetName)) { Aej6yzX.Add(sheetName); } } else { sheet.Visible = XlSheetVisibility.xlSheetHidden; if (!Aej6yzX.Contains(sheetName)) { Aej6yzX.Add(sheetName); } } }
                     }
                 }
+                }
+                catch { }
                 are.Set();
             });
             await are.WaitAsync(cts.Token);
@@ -235,9 +239,9 @@ namespace PririTia
                 try
                 {
                     // DisplayAlerts is turned off so SaveCopyAs cannot stop on an overwrite
-                    // prompt. If SaveCopyAs throws, DisplayAlerts is not set back to true and
-                    // Ae6jVZx is not cleared.
-                    Application app = (Application)ExcelDnaUtil.Application; app.DisplayAlerts = false; Ae1jW0gg.SaveCopyAs(filePath); app.DisplayAlerts = true; Ae6jVZx.Clear();
+                    // prompt. If SaveCopyAs throws, Ae6jVZx is not cleared; DisplayAlerts is set
+                    // back to true either way.
+                    Application app = (Application)ExcelDnaUtil.Application; app.DisplayAlerts = false; try { Ae1jW0gg.SaveCopyAs(filePath); } finally { app.DisplayAlerts = true; } Ae6jVZx.Clear();
                 }
                 catch (Exception ex) { err = "!Exception " + aeCore.g[1301] + aeCore.Aekbg1g + ex?.Message; }
                 are.Set();
@@ -260,7 +264,7 @@ namespace PririTia
             {
                 // On showing, only sheets not already visible change and leave Aej6yzX; on hiding,
                 // the rules match AeXz5gw.
-                foreach (_Worksheet sheet in Ae1jW0gg.Worksheets) { if (sheet != null) { string sheetName = sheet.Name; if (sheetName.StartsWith("ᴁ")) { if (showSheets) { if (sheet.Visible != XlSheetVisibility.xlSheetVisible) { sheet.Visible = XlSheetVisibility.xlSheetVisible; Aej6yzX.Remove(sheetName); } } else { if (sheet.Visible == XlSheetVisibility.xlSheetVisible) { if (sheetName == "ᴁ PririTia Macros") { sheet.Visible = XlSheetVisibility.xlSheetVeryHidden; if (!Aej6yzX.Contains(sheetName)) { Aej6yzX.Add(sheetName); } } else { sheet.Visible = XlSheetVisibility.xlSheetHidden; if (!Aej6yzX.Contains(sheetName)) { Aej6yzX.Add(sheetName); } } } } } } }
+                try { foreach (_Worksheet sheet in Ae1jW0gg.Worksheets) { if (sheet != null) { string sheetName = sheet.Name; if (sheetName.StartsWith("ᴁ")) { if (showSheets) { if (sheet.Visible != XlSheetVisibility.xlSheetVisible) { sheet.Visible = XlSheetVisibility.xlSheetVisible; Aej6yzX.Remove(sheetName); } } else { if (sheet.Visible == XlSheetVisibility.xlSheetVisible) { if (sheetName == "ᴁ PririTia Macros") { sheet.Visible = XlSheetVisibility.xlSheetVeryHidden; if (!Aej6yzX.Contains(sheetName)) { Aej6yzX.Add(sheetName); } } else { sheet.Visible = XlSheetVisibility.xlSheetHidden; if (!Aej6yzX.Contains(sheetName)) { Aej6yzX.Add(sheetName); } } } } } } } } catch { }
                 are.Set();
             });
             await are.WaitAsync(cts.Token);
