@@ -45,11 +45,11 @@ namespace PririTia
 
             List<string> promptLines = AeQ2bQW(aeCore.g[582]);
             // A single entry is passed through Ae9vY5b and its result is split into lines. A null
-            // result leaves the list null.
-            if (promptLines.Count == 1) { string resolved = await Ae9vY5b(promptLines[0], cts); if (resolved != null) { promptLines = resolved.Split("\n").ToList(); } else { promptLines = null; } }
+            // result leaves the list empty.
+            if (promptLines.Count == 1) { string resolved = await Ae9vY5b(promptLines[0], cts); if (resolved != null) { promptLines = resolved.Split("\n").ToList(); } else { promptLines = new(); } }
 
             List<string> requestLines = AeQ2bQW(aeCore.g[583]);
-            if (requestLines.Count == 1) { string resolved = await Ae9vY5b(requestLines[0], cts); if (resolved != null) { requestLines = resolved.Split("\n").ToList(); } else { requestLines = null; } }
+            if (requestLines.Count == 1) { string resolved = await Ae9vY5b(requestLines[0], cts); if (resolved != null) { requestLines = resolved.Split("\n").ToList(); } else { requestLines = new(); } }
 
             string extraPrompt = AeX9wYZ(aeCore.g[584]);
             if (!string.IsNullOrEmpty(extraPrompt)) { promptLines.Add(extraPrompt); }
@@ -390,7 +390,7 @@ namespace PririTia
                     body.Append("\"}");
                     body.Append(aeCore.g[224]);
                     body.Append(aeCore.g[620]);
-                    body.Append("\"model\":\"models\\");
+                    body.Append("\"model\":\"models/");
                     body.Append(model);
                     body.Append("\",");
                     body.Append("\"generationConfig\":{");
@@ -423,7 +423,7 @@ namespace PririTia
                     if (grounding.AeJ3bB7x != null) { foreach (string query in grounding.AeJ3bB7x) { entries.Add((aeCore.g[594], null, query)); } }
                     if (grounding.AejWZZ != null)
                     {
-                        foreach (AekWQY.Ae3jVY4q support in grounding.Ae4j5xYk)
+                        foreach (AekWQY.Ae3jVY4q support in grounding.Ae4j5xYk ?? Enumerable.Empty<AekWQY.Ae3jVY4q>())
                         {
                             // Newlines are removed so each support stays a single entry.
                             string supportText = support.Aevk2vW.Text?.Replace("\n", "");
@@ -474,7 +474,7 @@ namespace PririTia
                         inTable = false;
                         // A table needs a heading line plus at least one data line. A heading line
                         // alone yields no columns.
-                        if (tableLines.Count > 1)
+                        if (tableLines.Count > 1 && extracted.AeJ1bY3z.Count == 0)
                         {
                             List<string> headings = aeTable.AeXB8xx(tableLines[0]);
                             foreach (string heading in headings) { extracted.addColumn(new List<string>(), heading); }
@@ -503,6 +503,7 @@ namespace PririTia
                     // Text before the marker on the opening line is kept, cut at g[628]. Anything
                     // after the marker on that line is not collected.
                     if (text.Length > 6) { string trimmed = text.Trim(); if (trimmed.IndexOf(aeCore.g[627]) > 0) { labels.Add(label); numbers.Add(entryNumber); values.Add(trimmed[..trimmed.IndexOf(aeCore.g[628])]); } }
+                    tableLines.Clear();
                     inTable = true;
                 }
                 else { labels.Add(label); numbers.Add(entryNumber); values.Add(text); }
