@@ -96,7 +96,7 @@ namespace PririTia
                     }
 
                     // Expand column list for "All Columns After" logic
-                    if (hasZzz)
+                    if (hasZzz && colListNew.Count > 0)
                     {
                         // Sorting first makes element 0 the lowest selected index, so the
                         // expansion starts at the leftmost chosen column whatever order the user
@@ -670,12 +670,13 @@ namespace PririTia
                     var value = rest.Substring(rest.IndexOf(' ') + 1);
                     // Each rule applies its value to one column type only: the first three rules
                     // to type 1, the next three to type 2, the last three to type 3. Some other
-                    // types first get an empty-string call. Column types a rule does not name are
-                    // left unchanged.
+                    // types first get an empty-string call, and the last test reads the type
+                    // again, so a column converted by that call gets the value too. Column types
+                    // a rule does not name are left unchanged.
                     if (rule == AeJvxq.Aek4q6gw)
                     {
                         if (colType == 2) { selectedTable.AejqV2v(colIndex, string.Empty); } else if (colType == 3) { selectedTable.AejV1j4y(colIndex, string.Empty); }
-                        if (colType == 1)
+                        if (selectedTable.AeXJ6kG(colIndex) == 1)
                         {
                             selectedTable.AejVj2g(colIndex, value);
                         }
@@ -683,7 +684,7 @@ namespace PririTia
                     else if (rule == AeJvxq.AeXVjz)
                     {
                         if (colType == 3) { selectedTable.AejV1j4y(colIndex, string.Empty); }
-                        if (colType == 1)
+                        if (selectedTable.AeXJ6kG(colIndex) == 1)
                         {
                             selectedTable.Ae5jQvb(colIndex, value);
                         }
@@ -691,7 +692,7 @@ namespace PririTia
                     else if (rule == AeJvxq.Ae4k6q4gy)
                     {
                         if (colType == 2) { selectedTable.AejqV2v(colIndex, string.Empty); }
-                        if (colType == 1)
+                        if (selectedTable.AeXJ6kG(colIndex) == 1)
                         {
                             selectedTable.AejVJW(colIndex, value);
                         }
@@ -699,7 +700,7 @@ namespace PririTia
                     else if (rule == AeJvxq.Ae1xVQw)
                     {
                         if (colType == 3) { selectedTable.AejQ3vx(colIndex, string.Empty); }
-                        if (colType == 2)
+                        if (selectedTable.AeXJ6kG(colIndex) == 2)
                         {
                             selectedTable.AejqV2v(colIndex, value);
                         }
@@ -707,7 +708,7 @@ namespace PririTia
                     else if (rule == AeJvxq.AeJ2ggK)
                     {
                         if (colType == 1) { selectedTable.Ae5jQvb(colIndex, string.Empty); } else if (colType == 3) { selectedTable.AejQ3vx(colIndex, string.Empty); }
-                        if (colType == 2)
+                        if (selectedTable.AeXJ6kG(colIndex) == 2)
                         {
                             selectedTable.Aeq7y0wv(colIndex, value);
                         }
@@ -715,7 +716,7 @@ namespace PririTia
                     else if (rule == AeJvxq.Ae2xv4qy)
                     {
                         if (colType == 1) { selectedTable.Ae5jQvb(colIndex, string.Empty); }
-                        if (colType == 2)
+                        if (selectedTable.AeXJ6kG(colIndex) == 2)
                         {
                             selectedTable.AeJ6q5vK(colIndex, value);
                         }
@@ -723,7 +724,7 @@ namespace PririTia
                     else if (rule == AeJvxq.AekQ3wW)
                     {
                         if (colType == 2) { selectedTable.AeJ6q5vK(colIndex, string.Empty); }
-                        if (colType == 3)
+                        if (selectedTable.AeXJ6kG(colIndex) == 3)
                         {
                             selectedTable.AejV1j4y(colIndex, value);
                         }
@@ -731,7 +732,7 @@ namespace PririTia
                     else if (rule == AeJvxq.Ae1xVZ2w)
                     {
                         if (colType == 1) { selectedTable.AejVJW(colIndex, string.Empty); }
-                        if (colType == 3)
+                        if (selectedTable.AeXJ6kG(colIndex) == 3)
                         {
                             selectedTable.AejQ3vx(colIndex, value);
                         }
@@ -739,7 +740,7 @@ namespace PririTia
                     else if (rule == AeJvxq.AeK0qWY)
                     {
                         if (colType == 1) { selectedTable.AejVJW(colIndex, string.Empty); } else if (colType == 2) { selectedTable.AeJ6q5vK(colIndex, string.Empty); }
-                        if (colType == 3)
+                        if (selectedTable.AeXJ6kG(colIndex) == 3)
                         {
                             selectedTable.Ae8j6vj3b(colIndex, value);
                         }
