@@ -98,6 +98,7 @@ namespace PririTia
                 {
                     // End of the previous Monday–Sunday week, three days back on a Wednesday.
                     int u = (int)t.DayOfWeek - 0;
+                    if (u == 0) u = 7;
                     return t.AddDays(-u).ToString(dateFormat);
                 }
                 else if (lrPreselectedOnLoadAdHocStart.Equals(aeCore.g[431], StringComparison.Ordinal))
@@ -508,6 +509,7 @@ namespace PririTia
                 else if (lrPreselectedOnLoadAdHocStart.Equals(aeCore.g[430], StringComparison.Ordinal))
                 {
                     int u = (int)t.DayOfWeek - 0;
+                    if (u == 0) u = 7;
                     return t.AddDays(-u);
                 }
                 else if (lrPreselectedOnLoadAdHocStart.Equals(aeCore.g[431], StringComparison.Ordinal))
