@@ -140,7 +140,10 @@ namespace PririTia
                                     // The merged table is written back at the same address under
                                     // the sheet's actual name, which may differ from the requested
                                     // one.
-                                    result = await Aew5wq(false, actualSheetName, address, false, false, true, false, mergedTable, false, false, false, null, false, cts);
+                                    if (global::System.String.IsNullOrEmpty(result))
+                                    {
+                                        result = await Aew5wq(false, actualSheetName, address, false, false, true, false, mergedTable, false, false, false, null, false, cts);
+                                    }
 
                                     mergedTable = null;
                                 }
