@@ -99,10 +99,10 @@ namespace PririTia
                     // grows or both reach the array bounds.
                     while (growRows || growColumns)
                     {
-                        if (growRows)
+                        if (growRows && rows < rowCount)
                         {
                             growRows = false;
-                            for (int j = 1; j < columnCount; j++)
+                            for (int j = 1; j <= columnCount; j++)
                             {
                                 if (values[rows + 1, j] != null)
                                 {
@@ -121,10 +121,10 @@ namespace PririTia
                             growRows = false;
                         }
 
-                        if (growColumns)
+                        if (growColumns && columns < columnCount)
                         {
                             growColumns = false;
-                            for (int i = 1; i < rowCount; i++)
+                            for (int i = 1; i <= rowCount; i++)
                             {
                                 if (values[i, columns + 1] != null)
                                 {
