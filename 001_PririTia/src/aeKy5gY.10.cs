@@ -278,7 +278,7 @@ namespace PririTia
             string worksheetName = AeXW2bZ(raldaDex.g[632]);
             worksheetName = await AeVyV(worksheetName, cts);
             // A name that resolves to empty still fails the check below.
-            worksheetName = Ae8qbQJ(worksheetName);
+            worksheetName = Ae8qbQJ(worksheetName ?? string.Empty);
             if (string.IsNullOrEmpty(worksheetName))
                 return raldaDex.g[633];
 
@@ -423,7 +423,7 @@ namespace PririTia
                 }
                 // The braced text is stored as is when neither a variable nor a column matched.
                 if (!found)
-                    AejGqZ.Add(key, value);
+                    AejGqZ[key] = value;
             }
             else
             {
@@ -633,7 +633,7 @@ namespace PririTia
         internal bool AeQq8v2x(string name)
         {
             if (AejGqZ.TryGetValue(name, out object value) && 
-                (value as string).Equals(raldaDex.g[175], StringComparison.InvariantCultureIgnoreCase))
+                string.Equals(value as string, raldaDex.g[175], StringComparison.InvariantCultureIgnoreCase))
                 return true;
             return false;
         }
