@@ -339,11 +339,11 @@ namespace PririTia
             string inputType = AeXW2bZ(raldaDex.g[811]);
             string fileType = AeXW2bZ(raldaDex.g[812]);
             string statusCodesText = AeQ8wQW(raldaDex.g[813]);
-            string delimiter = AeXW2bZ(raldaDex.g[741]);
+            string delimiter = AeXW2bZ(raldaDex.g[741]) ?? string.Empty;
             // The value g[742] means the delimiter comes from the separate g[814] setting. That
             // value then goes through the same name mapping below.
             if (delimiter.Equals(raldaDex.g[742], StringComparison.OrdinalIgnoreCase))
-                delimiter = AeXW2bZ(raldaDex.g[814]);
+                delimiter = AeXW2bZ(raldaDex.g[814]) ?? string.Empty;
 
             // Named delimiters become their characters, and any other value is used literally.
             if (delimiter.Equals(raldaDex.g[745], StringComparison.OrdinalIgnoreCase))
@@ -662,7 +662,7 @@ namespace PririTia
                     int colNdx = raldaDex.AeXzj0y(columnName);
                     // Unlike ranking, names that map past the last column are skipped without
                     // error.
-                    if (colNdx < prevColCnt)
+                    if (colNdx >= 0 && colNdx < prevColCnt)
                     {
                         // A type-0 column is given an all-null string array, one entry per row,
                         // before the type-1 check below.
