@@ -57,7 +57,7 @@ public partial class AeKyQV : INotifyPropertyChanged
         if (sSystemInput.Count == 1)
         {
             string? sSystemMessage = await Ae5vvV(sSystemInput[0], cts);
-            sSystemInput = (sSystemMessage == null) ? null : sSystemMessage.Split("\n").ToList();
+            sSystemInput = (sSystemMessage == null) ? new List<string>() : sSystemMessage.Split("\n").ToList();
         }
 
         // SystemCell is appended after the SystemPrompt lines, so it ends up last in the system
@@ -394,7 +394,7 @@ public partial class AeKyQV : INotifyPropertyChanged
                     sbPosty.Append(@"""}");
                     sbPosty.Append(@"]}");
                     sbPosty.Append(@"],");
-                    sbPosty.Append(@"""model"":""models\");
+                    sbPosty.Append(@"""model"":""models/");
                     sbPosty.Append(sLLMModel);
                     sbPosty.Append(@""",");
                     sbPosty.Append(@"""generationConfig"":{");
