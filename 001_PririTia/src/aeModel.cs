@@ -96,10 +96,10 @@ namespace PririTia
                         // extension starts after the rightmost chosen column. Duplicate indices
                         // are kept.
                         cols.Sort();
-                        // The list is not empty here: a "ZZZ" list with no valid letters would
-                        // throw. For example, selected {4, 1} sorts to {1, 4}, so max is 4 and
-                        // columns from 5 on are considered.
-                        int max = cols[cols.Count - 1];
+                        // An empty list gives max -1, so every column is considered. For example,
+                        // selected {4, 1} sorts to {1, 4}, so max is 4 and columns from 5 on are
+                        // considered.
+                        int max = cols.Count > 0 ? cols[cols.Count - 1] : -1;
                         if (max + 1 < cLabels.Count)
                         {
                             int clc = cLabels.Count;
@@ -478,12 +478,11 @@ namespace PririTia
             TableColumnOperation secondOp = ParseColumnOperation(GetTrimmedText(raldaDex.DPH[638]));
             TableColumnOperation thirdOp = ParseColumnOperation(GetTrimmedText(raldaDex.DPH[639]));
 
-            // ExtractAsync fills tNew. The working table is then swapped even if g holds an error
+            // ExtractAsync fills tNew. The working table is swapped only when g holds no error
             // message.
             g = await tTmp.ExtractAsync(tSource, tNew, c, rh, rc, u, uo, firstOp, secondOp, thirdOp, cts);
-            // The swap happens after the await, so a cancelled or failed extract still installs
-            // whatever tNew contains.
-            tables["ᴁ Current Table"] = tNew;
+            // A cancelled or failed extract leaves the previous working table in place.
+            if (string.IsNullOrEmpty(g) && !cts.IsCancellationRequested) { tables["ᴁ Current Table"] = tNew; }
             return g;
         }
 
@@ -593,7 +592,8 @@ namespace PririTia
                     TableFillFunc Vfunc = ParseFillFunction(func.Substring(0, func.IndexOf(' ')));
                     string Args = func.Substring(func.IndexOf(' ') + 1);
                     // Each function acts only on matching column types. Other types get a call
-                    // with an empty argument or no call at all, as written per branch.
+                    // with an empty argument or no call at all, as written per branch. The last
+                    // test reads the type again, so a column changed by that call is acted on too.
                     if (Vfunc == TableFillFunc.EqualToConstant)
                     {
                         if (cType == 2)
@@ -604,7 +604,7 @@ namespace PririTia
                         {
                             tCrnt.SetDateConstant(ci, String.Empty);
                         }
-                        if (cType == 1)
+                        if (tCrnt.GetColumnType(ci) == 1)
                         {
                             tCrnt.SetNumberConstant(ci, Args);
                         }
@@ -615,7 +615,7 @@ namespace PririTia
                         {
                             tCrnt.SetDateConstant(ci, String.Empty);
                         }
-                        if (cType == 1)
+                        if (tCrnt.GetColumnType(ci) == 1)
                         {
                             tCrnt.IncrementNumbers(ci, Args);
                         }
@@ -626,7 +626,7 @@ namespace PririTia
                         {
                             tCrnt.SetTextConstant(ci, String.Empty);
                         }
-                        if (cType == 1)
+                        if (tCrnt.GetColumnType(ci) == 1)
                         {
                             tCrnt.DecrementNumbers(ci, Args);
                         }
@@ -637,7 +637,7 @@ namespace PririTia
                         {
                             tCrnt.IncrementDates(ci, String.Empty);
                         }
-                        if (cType == 2)
+                        if (tCrnt.GetColumnType(ci) == 2)
                         {
                             tCrnt.SetTextConstant(ci, Args);
                         }
@@ -652,7 +652,7 @@ namespace PririTia
                         {
                             tCrnt.IncrementDates(ci, String.Empty);
                         }
-                        if (cType == 2)
+                        if (tCrnt.GetColumnType(ci) == 2)
                         {
                             tCrnt.PrefixText(ci, Args);
                         }
@@ -663,7 +663,7 @@ namespace PririTia
                         {
                             tCrnt.IncrementNumbers(ci, String.Empty);
                         }
-                        if (cType == 2)
+                        if (tCrnt.GetColumnType(ci) == 2)
                         {
                             tCrnt.SuffixText(ci, Args);
                         }
@@ -674,7 +674,7 @@ namespace PririTia
                         {
                             tCrnt.SuffixText(ci, String.Empty);
                         }
-                        if (cType == 3)
+                        if (tCrnt.GetColumnType(ci) == 3)
                         {
                             tCrnt.SetDateConstant(ci, Args);
                         }
@@ -685,7 +685,7 @@ namespace PririTia
                         {
                             tCrnt.DecrementNumbers(ci, String.Empty);
                         }
-                        if (cType == 3)
+                        if (tCrnt.GetColumnType(ci) == 3)
                         {
                             tCrnt.IncrementDates(ci, Args);
                         }
@@ -700,7 +700,7 @@ namespace PririTia
                         {
                             tCrnt.SuffixText(ci, String.Empty);
                         }
-                        if (cType == 3)
+                        if (tCrnt.GetColumnType(ci) == 3)
                         {
                             tCrnt.DecrementDates(ci, Args);
                         }
