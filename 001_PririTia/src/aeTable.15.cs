@@ -70,6 +70,7 @@ namespace PririTia
 
             //aggregation keys
             Dictionary<int, string> keyIndex = new Dictionary<int, string>();
+            foreach (KeyValuePair<string, int> entry in indexList) { keyIndex.Add(entry.Value, entry.Key); }
 
             //process each row of the chosen table, determining both the key and index for each row
             for (int index = 0; index < Ae8kk0kq; index++)
@@ -615,7 +616,7 @@ namespace PririTia
                             }
                             // Only non-null values count. For example, 2, null and 4 give 6 / 2 =
                             // 3.
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = sumSoFar / count;
+                            if (count > 0) { aeClone.AeJ5g4qK[keyCol][keyRow] = sumSoFar / count; }
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -723,15 +724,15 @@ namespace PririTia
                             }
                             valueList.Sort();
                             // Upper counterpart of the lower quartile, at position (3n+2)/4.
-                            // Example n=5: the index is 17/4-1 = 3 and the weight is 0.75, giving
-                            // v[3]+0.75*(v[4]-v[3]). Example n=3: the index is 1 and the weight is
-                            // 0.25. With two values the larger is used, and with one that single
+                            // Example n=5: the index is 17/4-1 = 3 and the weight is 0.25, giving
+                            // v[3]+0.25*(v[4]-v[3]). Example n=3: the index is 1 and the weight is
+                            // 0.75. With two values the larger is used, and with one that single
                             // value.
                             if (valueList.Count > 2)
                             {
                                 int valueIndex = (3*valueList.Count + 2) / 4 - 1;
                                 double valueDifference = valueList[valueIndex + 1] - valueList[valueIndex];
-                                double weightToBigger = Convert.ToDouble((valueList.Count + 2) % 4) / 4;
+                                double weightToBigger = Convert.ToDouble((3*valueList.Count + 2) % 4) / 4;
                                 aeClone.AeJ5g4qK[keyCol][keyRow] = valueList[valueIndex] + weightToBigger * valueDifference;
                             }
                             else if (valueList.Count > 1)
