@@ -58,14 +58,13 @@ namespace PririTia {
                     // DayOfWeek: Sun = 0, Mon = 1, Tue = 2, Weds = 3, Thurs = 4, Fri = 5, Sat = 6
                     int aeWeekDay = (int)aeTodayDate.DayOfWeek;
                     // Sunday counts as 7, so on a Sunday the start is the Monday six days earlier
-                    // and never tomorrow. On a Wednesday the offset is 3-1... is 3, so the start
-                    // is the Monday two days back after the shift by one in the day numbers.
+                    // and never tomorrow. On a Wednesday (3) the start is the Monday two days back.
                     if (aeWeekDay == 0) {
                         aeWeekDay = 7;
                     }
-                    // The day number is used whole, so Monday (1) gives yesterday's date on
-                    // Tuesday and today's date on Monday.
-                    DateTime aeStartDate = aeTodayDate.AddDays(-aeWeekDay);
+                    // One less than the day number is taken off, so Monday (1) gives yesterday's
+                    // date on Tuesday and today's date on Monday.
+                    DateTime aeStartDate = aeTodayDate.AddDays(-aeWeekDay + 1);
                     for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
@@ -93,7 +92,7 @@ namespace PririTia {
                     }
                     // As above, but one week earlier, so on a Sunday this gives the Monday
                     // thirteen days back.
-                    DateTime aeStartDate = aeTodayDate.AddDays(-aeWeekDay - 7);
+                    DateTime aeStartDate = aeTodayDate.AddDays(-aeWeekDay + 1 - 7);
                     for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
