@@ -904,6 +904,19 @@ namespace PririTia
                 return this;
             }
 
+            // In regex mode the pattern is checked before any cell is changed.
+            if (useRegex && !plainText && !useWildcards)
+            {
+                try
+                {
+                    new Regex(find);
+                }
+                catch (Exception ex)
+                {
+                    return AeJWzb(g[1130] + AeKYKV + ex?.Message);
+                }
+            }
+
             // Replaces values in place in the listed columns and returns this same table, not a
             // copy. Only text columns are changed. Plain text takes precedence over wildcards, and
             // wildcards take precedence over regular expressions; with none of the three set,
@@ -997,10 +1010,11 @@ namespace PririTia
                             string s = values[k];
                             if (!string.IsNullOrEmpty(s))
                             {
-                                // Regex mode uses the pattern as written, so ignoreCase has no
-                                // effect here. An invalid pattern throws from this call because it
-                                // is not caught.
-                                values[k] = Regex.Replace(s, find, replacement);
+                                // Regex mode uses the pattern as written, and ignoreCase selects
+                                // case-insensitive matching. The pattern was checked before any
+                                // cell was changed.
+                                values[k] = Regex.Replace(s, find, replacement,
+                                                ignoreCase ? RegexOptions.IgnoreCase : RegexOptions.None);
                             }
                         }
                     }
