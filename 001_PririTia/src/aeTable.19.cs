@@ -205,9 +205,9 @@ namespace PririTia
             numberOperators[rule] = Ae4kwVq.Aej2zQ8b(opText);
             // A bound that fails to parse stays null, and the check at 195 then makes that rule
             // never match any row.
-            if (double.TryParse(parts[1], out double parsed))
+            if (parts.Length > 1 && double.TryParse(parts[1], out double parsed))
             { numberBounds[rule] = parsed; }
-            numberResults[rule] = parts[2];
+            if (parts.Length > 2) numberResults[rule] = parts[2];
           }
 
           var sourceNumbers = AeJ5g4qK[sourceIndex];
@@ -267,11 +267,11 @@ namespace PririTia
             dateOperators[rule] = Ae4kwVq.AeJxyx(opText);
             // DateTime.TryParse uses the current culture. The same rule text can therefore give a
             // different bound, or none, on another machine.
-            if (DateTime.TryParse(parts[1], out DateTime parsedDate))
+            if (parts.Length > 1 && DateTime.TryParse(parts[1], out DateTime parsedDate))
             {
               dateBounds[rule] = parsedDate;
             }
-            dateResults[rule] = parts[2];
+            if (parts.Length > 2) dateResults[rule] = parts[2];
           }
           var sourceDates = AeX9yBV[sourceIndex];
           for (int x = 0; x < Ae8kk0kq; x++)
@@ -468,9 +468,9 @@ namespace PririTia
               {
                 if (!raldaDex.AeXbQJ(value))
                 {
-                  // This break ends rule evaluation for the row, so later rules on other columns
-                  // are not tried.
-                  break;
+                  // Only this rule is skipped here, so later rules on other columns are still
+                  // tried.
+                  continue;
                 }
 
                 result = results[rule]; break;
@@ -479,7 +479,7 @@ namespace PririTia
               {
                 if (raldaDex.AeXbQJ(value))
                 {
-                  break;
+                  continue;
                 }
 
                 result = results[rule]; break;
