@@ -116,17 +116,17 @@ namespace PririTia {
                     // g[1228] and do not start with g[1226] are converted; every other row stays
                     // null, so results[i] is null rather than today's date for text that does not
                     // match.
-                    if (!str.StartsWith(raldaDex.g[1226]) && str.StartsWith(raldaDex.g[1227]) && str.EndsWith(raldaDex.g[1228])) {
+                    if (str != null && !str.StartsWith(raldaDex.g[1226]) && str.StartsWith(raldaDex.g[1227]) && str.EndsWith(raldaDex.g[1228])) {
                         bool Negative = true;
                         int signIndex = str.LastIndexOf('-');
-                        if (signIndex < 0) {
+                        if (signIndex <= 6) {
                             Negative = false;
                             signIndex = str.LastIndexOf('+');
                         }
-                        // A sign at index 0 counts as "no offset" and falls to the branch below.
-                        // That branch drops the last two characters and keeps only the calendar
-                        // date.
-                        if (signIndex > 0) {
+                        // A sign right after the six leading characters belongs to the millisecond
+                        // value and counts as "no offset", falling to the branch below. That
+                        // branch drops the last two characters and keeps only the calendar date.
+                        if (signIndex > 6) {
                             double milliseconds = 0;
                             // The millisecond count is taken from index 6 up to the sign, so the
                             // six leading characters are treated as a prefix. A failed parse
@@ -213,7 +213,7 @@ namespace PririTia {
                 Aex8y4w1k.Remove(c);
                 AexKkX[c] = 3;
             }
-            else {
+            else if (AexKkX[c] != 3) {
                 DateTime?[] Result = new DateTime?[Ae8kk0kq];
                 AeX9yBV.Add(c, Result);
                 AexKkX[c] = 3;
@@ -233,8 +233,8 @@ namespace PririTia {
             this.Ae8kk0kq = 0;
             int k = 0;
             int firstDataRowIdx = 0;
-            // The row count comes from the first column only. Every other column is indexed up to
-            // this bound with CSVLines[j][i], so a shorter column throws.
+            // The row count comes from the first column only. Every other column is read up to
+            // this bound, and a shorter column yields empty cells past its end.
             int lastDataRowIdx = CSVLines[0].Count - 1;
             int startRow = firstDataRowIdx;
             // Here CSVLines is column-major. Each inner list is one column and element 0 may be
@@ -295,15 +295,15 @@ namespace PririTia {
                     int n = 1 + lastDataRowIdx - sampleStartRow;
                     if (tempType == 1) {
                         string[] temp = new string[n];
-                        for (int i = sampleStartRow; i <= lastDataRowIdx; i++) { temp[i - sampleStartRow] = CSVLines[j][i]; }
+                        for (int i = sampleStartRow; i <= lastDataRowIdx; i++) { temp[i - sampleStartRow] = CSVLines[j].ElementAtOrDefault(i); }
                         Aex8y4w1k.Add(k, temp);
                         if (temp.Length > Ae8kk0kq) { Ae8kk0kq = temp.Length; }
                     }
                     else if (tempType == 2) {
                         double?[] tempD = new double?[n];
                         for (int i = sampleStartRow; i <= lastDataRowIdx; i++) {
-                            var val_str = CSVLines[j][i];
-                            tempD[i - sampleStartRow] = ToDouble(val_str, NF);
+                            var val_str = CSVLines[j].ElementAtOrDefault(i);
+                            tempD[i - sampleStartRow] = val_str == null ? (double?)null : ToDouble(val_str, NF);
                         }
                         AeJ5g4qK.Add(k, tempD);
                         if (tempD.Length > Ae8kk0kq) { Ae8kk0kq = tempD.Length; }
@@ -318,13 +318,13 @@ namespace PririTia {
                             temp_DateFormat = colFormat1.Substring(5);
                         }
                         for (int i = sampleStartRow; i <= lastDataRowIdx; i++) {
-                            var val_str = CSVLines[j][i];
-                            tempD[i - sampleStartRow] = StringToDateTime(val_str, temp_DateFormat);
+                            var val_str = CSVLines[j].ElementAtOrDefault(i);
+                            tempD[i - sampleStartRow] = val_str == null ? (DateTime?)null : StringToDateTime(val_str, temp_DateFormat);
                         }
                         AeX9yBV.Add(k, tempD);
                         if (tempD.Length > Ae8kk0kq) { Ae8kk0kq = tempD.Length; }
                     }
-                    var ColumName = CSVLines[j][0];
+                    var ColumName = CSVLines[j].ElementAtOrDefault(0);
                     if (firstRowHasHeader && ColumName != null && !string.IsNullOrEmpty(ColumName)) {
                         Ae6j8b7wY.Add(k, ColumName.ToString().Trim());
                     }
