@@ -203,9 +203,10 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                 {
                     string header = headers[index];
                     double number = double.MinValue;
-                    // On a failed parse TryParse writes 0 over double.MinValue, so non-numeric
-                    // headers sort together with a header of 0. Parsing uses the current culture.
-                    _ = double.TryParse(header, out number);
+                    // Non-numeric headers take double.MinValue, below every number. Parsing
+                    // uses the current culture.
+                    if (!double.TryParse(header, out number))
+                    { number = double.MinValue; }
                     if (groups.TryGetValue(number, out List<int>? group))
                     {
                         group.Add(index);
@@ -1038,6 +1039,8 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                                     }
                                 }
                             }
+                            else
+                            { result.Ae0x3qyy(newName); }
                         }
 
                         if (types[i] == 3)
@@ -1106,6 +1109,8 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                                     }
                                 }
                             }
+                            else
+                            { result.Ae0x3qyy(newName); }
                         }
                     }
                 }
