@@ -435,9 +435,11 @@ namespace PririTia {
                     foreach (int col in sortColumns) {
                         string header = headers[col];
                         double number = double.MinValue;
-                        // On failure, double.TryParse sets the value to 0, not MinValue, so every
-                        // unparsable header sorts as 0. Parsing follows the current culture.
-                        double.TryParse(header, out number);
+                        // An unparsable header takes MinValue, below every number. Parsing
+                        // follows the current culture.
+                        if (!double.TryParse(header, out number)) {
+                            number = double.MinValue;
+                        }
                         if (byNumber.ContainsKey(number)) {
                             byNumber[number].Add(col);
                         }
