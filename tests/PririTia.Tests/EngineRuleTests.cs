@@ -10,9 +10,10 @@ namespace PririTia.Tests
     /// <summary>
     /// Rules of the engine's stored steps on a workbook of the Excel stand-in, with the add-in loaded as Excel-DNA loads
     /// it (its licence check refuses, so each job is called as the step behind the check calls it): the macros sheet
-    /// rewrite, the first query saved, the write step's options, the convert step's editor tokens, a missing sheet
-    /// read, and the new-worksheet report and g[540] steps. The setting names and editor tokens are hidden strings: the
-    /// tests give the entries they use names of their own and put them back afterwards.
+    /// rewrite, the first query saved, the write step's options, the convert step's editor tokens and its conversions,
+    /// a missing sheet read, the new-worksheet report and g[540] steps, the summary step and the numeric column order.
+    /// The setting names and editor tokens are hidden strings: the tests give the entries they use names of their own
+    /// and put them back afterwards.
     /// </summary>
     [Collection(nameof(StartTests))]
     public class EngineRuleTests : IDisposable
@@ -25,13 +26,19 @@ namespace PririTia.Tests
         // prefix (four characters, as the saver cuts it), the connector-name separator, the quote marks, the row-name
         // prefixes of the seven groups and of the new-worksheet group, the new-worksheet verb. The convert editor's
         // tokens: text options, text to number, culture and format keys, the culture list's separator. The g[540] step's
-        // settings and its message.
+        // settings and its message. The convert step's type words up to the rounded number and its decimals key, its
+        // list setting. The summary step's settings (amount, axis, position, placement, keep-all, label, function), the
+        // row axis, the left and right positions, the functions Start (also the top position), End (also the bottom
+        // position), percentile and Q3. The column order step, its numeric kind and its column letters.
         private static readonly int[] Entries =
         {
             1257, 1237, 162, 151, 173, 180, 168, 169, 1238, 1239, 1240, 1241, 1242, 1243, 1244, 1247, 539,
             1069, 1070, 1071, 1072, 1073, 1074, 1075, 1076, 1077, 1078, 1085, 230, 579, 580, 581, 582,
+            408, 409, 410, 411, 412, 1086, 719,
+            919, 920, 921, 922, 923, 699, 701, 924, 925, 926, 435, 438, 441, 451, 646, 649, 591,
         };
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
+        private readonly string separator = aeCore.AeKYKV;
 
         public EngineRuleTests()
         {
@@ -39,13 +46,18 @@ namespace PririTia.Tests
             {
                 "tfn", "tfn", "tcall", "tdo ", "tst ", "~", "tq'", "tq$", "tA_", "tB_", "tC_", "tD_", "tE_", "tF_", "tG_", "tH_", "tnew",
                 "ttrim", "tnl", "tnp", "tup", "tlow", "tenc", "tdec", "tcut", "tnum", "tcul:", " tfmt:", " ~ ", "ttable", "tkeys", "tthen", "!test keys alone",
+                "ttext", "tclean", "tdate", "tnumtext", "tround", "tdp", "tedits",
+                "tamount", "taxis", "tpos", "tplace", "tkeepall", "tlabel", "tfunction", "trow", "tleft", "tright", "ttop", "tbottom", "tpct", "tq3",
+                "tcolsort", "tnumeric", "tcols",
             };
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = values[i];
+            aeCore.AeKYKV = " =>";
         }
 
         public void Dispose()
         {
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
+            aeCore.AeKYKV = separator;
         }
 
         private static Aek0qx7q Model(Workbook workbook)
@@ -179,6 +191,57 @@ namespace PririTia.Tests
 
             Assert.Equal("!test keys alone", await Run(("ttable", "Sales"), ("tkeys", "[a]:[b])")));
             Assert.StartsWith("!Error", await Run(("ttable", "Sales")));
+        }
+
+        /// <summary>Runs a private step of the pane on the table as the current table, with the given settings.</summary>
+        private static async Task<aeTable> RunStep(string name, aeTable table, params (string, object)[] settings)
+        {
+            Ae4kwVq pane = ScriptTests.BarePane();
+            pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
+            pane.Ae5kkXx["ᴁ Current Table"] = table;
+            MethodInfo step = typeof(Ae4kwVq).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).Single(m => m.Name == name);
+            object[] arguments = step.GetParameters().Length == 3 ? new object[] { "", true, Cts } : new object[] { "", Cts };
+            Assert.Null(await (Task<string>)step.Invoke(pane, arguments));
+            return pane.Ae5kkXx["ᴁ Current Table"];
+        }
+
+        /// <summary>The convert step (AeJggY) takes a text column through numbers to the rounded number it asks for.</summary>
+        [Fact]
+        public async Task Convert_step_runs_both_conversions_of_a_two_step_type_change()
+        {
+            aeTable text = new aeTable();
+            text.addColumn(new[] { "12.34", "5.06" }, "Weight");
+
+            aeTable table = await RunStep("AeJggY", text, ("tedits", "x Weight =>tround tdp:1"));
+
+            Assert.Equal(2, table.Ae0x2jyK(0));
+            Assert.Equal(new double?[] { 12.3, 5.1 }, table.AeJQ2ww(0));
+        }
+
+        /// <summary>
+        /// The summary step (AexvXy) over rows: Q3 of five values lies a quarter of the gap above the fourth, and
+        /// Start over the empty range left of all rows gives an empty summary cell.
+        /// </summary>
+        [Fact]
+        public async Task Summary_row_takes_the_upper_quartile_and_start_of_an_empty_range()
+        {
+            aeTable Numbers() => Table(new object[,] { { "Sales" }, { 5.0 }, { 1.0 }, { 4.0 }, { 2.0 }, { 3.0 } });
+
+            aeTable q3 = await RunStep("AexvXy", Numbers(), ("taxis", "trow"), ("tfunction", "tq3"));
+            aeTable start = await RunStep("AexvXy", Numbers(), ("taxis", "trow"), ("tpos", "tleft"), ("tamount", "5"), ("tfunction", "ttop"));
+
+            Assert.Equal(new double?[] { 4.25 }, q3.AeJQ2ww(0));
+            Assert.Equal(new double?[] { null, 5, 1, 4, 2, 3 }, start.AeJQ2ww(0));
+        }
+
+        /// <summary>The numeric column order (AejGGx) puts a header that is not a number before every number.</summary>
+        [Fact]
+        public async Task Numeric_column_order_puts_headers_that_are_no_number_first()
+        {
+            aeTable table = await RunStep("AejGGx", Table(new object[,] { { "5", "x", "-1" }, { 1.0, 2.0, 3.0 } }),
+                ("tcolsort", ""), ("tnumeric", ""), ("tcols", new List<string> { "A", "ZZZ" }));
+
+            Assert.Equal(new[] { "x", "-1", "5" }, table.Ae6j8b7wY.Values);
         }
     }
 }
