@@ -620,12 +620,12 @@ public partial class aeTable
 						sorted.Sort();
 						if (sorted.Count > 2)
 						{
-							// Same scheme at three quarters: n=5 gives index 3 and fact 3/4, so
-							// 1,2,3,4,5 yields 4+0.75*1 = 4.75. With two values the upper one is
+							// Same scheme at three quarters: n=5 gives index 3 and fact 1/4, so
+							// 1,2,3,4,5 yields 4+0.25*1 = 4.25. With two values the upper one is
 							// returned.
 							var index = (3 * sorted.Count + 2) / 4 - 1;
 							var delta = sorted[index + 1] - sorted[index];
-							var fact = Convert.ToDouble((sorted.Count + 2) % 4) / 4;
+							var fact = Convert.ToDouble((3 * sorted.Count + 2) % 4) / 4;
 							results[r1] = sorted[index] + fact * delta;
 						}
 						else if (sorted.Count > 1)
