@@ -1311,13 +1311,13 @@ namespace PririTia
                             // give the larger one, c1, and one value gives itself.
                             if (chpz.Count > 2)
                             {
-                                // Worked values: n=3 gives mid 1 and fraction 0.25, so c1 +
-                                // 0.25·(c2−c1). n=5 gives mid 3 and fraction 0.75, so c3 +
-                                // 0.75·(c4−c3). The fraction reuses (n+2)%4, the same one the
-                                // lower quartile uses.
+                                // Worked values: n=3 gives mid 1 and fraction 0.75, so c1 +
+                                // 0.75·(c2−c1). n=5 gives mid 3 and fraction 0.25, so c3 +
+                                // 0.25·(c4−c3). The fraction is (3n+2)%4, from the same
+                                // position (3n+2)/4 as mid.
                                 mid = (chpz.Count * 3 + 2) / 4 - 1;
                                 double gap = chpz[mid + 1] - chpz[mid];
-                                double frac = (Convert.ToDouble((chpz.Count + 2) % 4)) / 4;
+                                double frac = (Convert.ToDouble((chpz.Count * 3 + 2) % 4)) / 4;
                                 merged[new1int] = chpz[mid] + frac * gap;
                             }
                             else if (chpz.Count > 1)
@@ -1349,7 +1349,7 @@ namespace PririTia
                                 {
                                     mid = (chpz.Count * 3 + 2) / 4 - 1;
                                     double gap = chpz[mid + 1] - chpz[mid];
-                                    double frac = (Convert.ToDouble((chpz.Count + 2) % 4)) / 4;
+                                    double frac = (Convert.ToDouble((chpz.Count * 3 + 2) % 4)) / 4;
                                     merged[new1int] = chpz[mid] + frac * gap;
                                 }
                                 else if (chpz.Count > 1)
@@ -2911,7 +2911,7 @@ namespace PririTia
                                 {
                                     mid = (chpz.Count * 3 + 2) / 4 - 1;
                                     double gap = chpz[mid + 1] - chpz[mid];
-                                    double frac = (Convert.ToDouble((chpz.Count + 2) % 4)) / 4;
+                                    double frac = (Convert.ToDouble((chpz.Count * 3 + 2) % 4)) / 4;
                                     objdr1[new1int] = chpz[mid] + frac * gap;
                                 }
                                 else if (chpz.Count > 1)
@@ -2943,7 +2943,7 @@ namespace PririTia
                                     {
                                         mid = (chpz.Count * 3 + 2) / 4 - 1;
                                         double gap = chpz[mid + 1] - chpz[mid];
-                                        double frac = (Convert.ToDouble((chpz.Count + 2) % 4)) / 4;
+                                        double frac = (Convert.ToDouble((chpz.Count * 3 + 2) % 4)) / 4;
                                         objdr1[new1int] = chpz[mid] + frac * gap;
                                     }
                                     else if (chpz.Count > 1)
