@@ -434,7 +434,7 @@ namespace PririTia.zenvoLor
                             return aeCore._empty;
                         try
                         {
-                            string convertedUTF32Char = Char.ConvertFromUtf32((int)codePoint);
+                            string convertedUTF32Char = ((char)codePoint).ToString();
                             builder.Append(convertedUTF32Char);
                             AevG6gx += 4;
                         }
