@@ -279,7 +279,7 @@ namespace PririTia.zenvoLor
 						}
                         try
                         {
-                            string text = char.ConvertFromUtf32((int)codePoint);
+                            string text = ((char)codePoint).ToString();
                             builder.Append(text);
                             index += 4;
                         }
