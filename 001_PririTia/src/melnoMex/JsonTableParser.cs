@@ -792,7 +792,7 @@ namespace PririTia.melnoMex
                         if (!(success = uint.TryParse(new string(json, index, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out uint codePoint))) return raldaDex.g[325];
                         try
                         {
-                            string convertedChar = char.ConvertFromUtf32((int)codePoint);
+                            string convertedChar = ((char)codePoint).ToString();
                             s.Append(convertedChar);
                             index += 4;
                         }
