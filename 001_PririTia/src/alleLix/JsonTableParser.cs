@@ -797,7 +797,7 @@ namespace PririTia.alleLix
 
                             try
                             {
-                                string unicodeText = char.ConvertFromUtf32((Int32)codePoint);
+                                string unicodeText = ((char)codePoint).ToString();
                                 builder.Append(unicodeText);
                                 index += 4;
                             }
