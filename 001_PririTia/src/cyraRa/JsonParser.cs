@@ -813,7 +813,7 @@ namespace PririTia.cyraRa
 
                         try
                         {
-                            string text = char.ConvertFromUtf32((int)codePoint);
+                            string text = ((char)codePoint).ToString();
                             sb.Append(text);
                             position = position + 4;
                         }
