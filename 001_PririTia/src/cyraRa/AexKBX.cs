@@ -181,10 +181,10 @@ namespace PririTia.cyraRa {
                 if (!string.IsNullOrEmpty(refreshToken)) {
                     Dictionary<string, string> parameters = new Dictionary<string, string>();
                     parameters.Add(raldaDex.g[28], raldaDex.g[29]);
-                    parameters.Add(raldaDex.g[29], raldaDex.AeX7v1b1b(refreshToken));
-                    parameters.Add(raldaDex.g[30], raldaDex.AeX7v1b1b(clientId));
+                    parameters.Add(raldaDex.g[29], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(refreshToken), Ae4qQW6z));
+                    parameters.Add(raldaDex.g[30], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientId), Ae4qQW6z));
                     if (!string.IsNullOrEmpty(clientSecret)) {
-                        parameters.Add(raldaDex.g[31], raldaDex.AeX7v1b1b(clientSecret));
+                        parameters.Add(raldaDex.g[31], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientSecret), Ae4qQW6z));
                     }
                     Dictionary<string, string> result = await AeBWg(tokenUri, parameters, cts).ConfigureAwait(false);
                     if (result.ContainsKey(raldaDex.g[1])) {
@@ -631,7 +631,7 @@ namespace PririTia.cyraRa {
                         _ = body.Append('&');
                     }
                     // Names and values go into the body as given, with no URL encoding here. The
-                    // caller passes values already decoded through AeX7v1b1b.
+                    // caller passes values already URL-encoded.
                     _ = body.Append(name + "=" + parameters[name]);
                 }
                 string response = await raldaDex.Ae8kBjz("POST", endpoint, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
