@@ -103,6 +103,36 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public async Task Pivot_upper_quartile_and_average_of_a_cell_with_three_values_or_none()
+        {
+            aeTable sales = Read(new object[,]
+            {
+                { "Region", "Product", "Sales" }, { "North", "Tea", 1.0 }, { "North", "Tea", 2.0 }, { "North", "Tea", 3.0 }, { "South", "Tea", null },
+            });
+
+            aeTable upper = await sales.Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AeB9j1qQ, "yyyy-MM-dd",
+                Ae4kwVq.Ae2qz5jV.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
+            aeTable average = await sales.Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AekG9k0g, "yyyy-MM-dd",
+                Ae4kwVq.Ae2qz5jV.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
+
+            Assert.Equal(new double?[] { 2.75, null }, upper.AeJQ2ww(1));
+            Assert.Equal(new double?[] { 2, null }, average.AeJQ2ww(1));
+        }
+
+        [Fact]
+        public async Task Regex_replace_refuses_a_bad_pattern_before_any_cell_and_follows_ignore_case()
+        {
+            aeTable sales = Sales();
+
+            aeTable bad = await sales.Aeq5bJj(new List<int> { 0, 1 }, false, false, false, true, "(", "x", new CancellationTokenSource());
+            aeTable replaced = await sales.Aeq5bJj(new List<int> { 1 }, true, false, false, true, "^tea$", "Chai", new CancellationTokenSource());
+
+            Assert.False(string.IsNullOrEmpty(bad.Aevvyy));
+            Assert.Equal(new[] { "North", "South", "North", "North" }, Column(sales, "Region"));
+            Assert.Equal(new[] { "Chai", "Chai", "Coffee", "Chai" }, Column(replaced, "Product"));
+        }
+
+        [Fact]
         public async Task Subtotal_groups_rows_by_the_key_column_and_sums_the_others()
         {
             aeTable sales = Sales();

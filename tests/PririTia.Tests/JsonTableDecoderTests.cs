@@ -29,6 +29,14 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public void JsonTableDecoder_joins_an_escaped_surrogate_pair_into_one_character()
+        {
+            object[,] t = new JsonTableDecoder().JsonDecode("{\"files\":[{\"name\":\"a\\ud83d\\ude00\"}]}", "files");
+
+            Assert.Equal("a\U0001F600", t[1, 0]);
+        }
+
+        [Fact]
         public void JsonTableDecoder_include_and_exclude_lists_and_broken_json()
         {
             string json = "[{\"id\":\"1\",\"name\":\"a\",\"parents\":[\"r\"]},{\"id\":\"2\",\"name\":\"b\",\"parents\":[\"r\"]}]";
