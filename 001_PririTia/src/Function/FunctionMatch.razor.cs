@@ -337,7 +337,7 @@ namespace PririTia.Function
 
             try
             {
-                await Initialize(_popup.AebQxk);
+                await Initialize(_popup?.AebQxk);
             }
             catch (Exception e)
             {
@@ -348,7 +348,8 @@ namespace PririTia.Function
                 else
                     aeCore.Ae5vj1jK.AeJ3y3jJ("!Exception " + aeCore.g[6304] + aeCore.AeKYKV + e?.Message);
 
-                await _popup.AeJJX0q();
+                if (_popup != null)
+                    await _popup.AeJJX0q();
             }
         }
 
@@ -611,7 +612,8 @@ namespace PririTia.Function
             var st = tag as string;
             if (st.Equals("Cancel"))
             {
-                await _popup.AeJJX0q();
+                if (_popup != null)
+                    await _popup.AeJJX0q();
             }
             else
             {
