@@ -31,6 +31,7 @@ namespace PririTia.elvaVo
                     return;
                 }
                 Item selectedItem = AeB8z;
+                AeB8z = null;
                 if (selectedItem != null)
                 {
                     var selectedList = await Aejjj();
