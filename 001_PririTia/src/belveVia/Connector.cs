@@ -530,8 +530,12 @@ namespace PririTia.belveVia
                 if ( relative.Equals( "Last Complete Week (Mon-Sun)" , StringComparison.Ordinal ) )
                 {
                     // Goes back DayOfWeek days to the most recent Sunday; on a Sunday this is
-                    // today.
+                    // a week back.
                     int d1 = (int)today.DayOfWeek - 0;
+                    if ( d1 == 0 )
+                    {
+                        d1 = 7;
+                    }
                     dt = today.AddDays( ((double)(d1 * -1)) );
                     return dt.ToString( dateFormat );
                 }
