@@ -68,6 +68,7 @@ namespace PririTia
                         // letter, and only while the column has fewer than four letters.
                         foreach (char c in range)
                         {
+                            if (c == ':') break;
                             if (c != '$' && char.IsLetter(c) && rowPart.Length == 0)
                             {
                                 columnPart += c;
