@@ -970,6 +970,8 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                                     }
                                 }
                             }
+                            else
+                            { result.Ae0x3qyy(newName); }
                         }
                     }
                 }
