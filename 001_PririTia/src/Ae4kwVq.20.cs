@@ -118,6 +118,7 @@ public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
                 await raldaDex.Ae6k6q7zK;
             }
 
+            PopupWindow ownPopup = popup;
             if (popup != null)
             {
                 // Close errors are ignored so the map entry and status are still reset.
@@ -129,7 +130,7 @@ public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
                 catch { }
             }
 
-            if (raldaDex.Ae8v7jXq.ContainsKey(url))
+            if (ownPopup != null && raldaDex.Ae8v7jXq.TryGetValue(url, out PopupWindow registered) && registered == ownPopup)
             {
                 raldaDex.Ae8v7jXq.TryRemove(url, out PopupWindow ignore);
             }
