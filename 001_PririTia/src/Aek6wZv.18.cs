@@ -230,6 +230,7 @@ namespace PririTia
             {
                 if (!AexVY1g) await Aek3zyz;
 
+                PopupWindow ownPopup = popup;
                 if (popup != null)
                 {
 
@@ -244,7 +245,7 @@ namespace PririTia
                     }
                 }
 
-                if (raldaDex.Ae7vQwQ.ContainsKey(url))
+                if (ownPopup != null && raldaDex.Ae7vQwQ.TryGetValue(url, out PopupWindow registered) && registered == ownPopup)
                 {
                     raldaDex.Ae7vQwQ.TryRemove(url, out var _);
                 }
