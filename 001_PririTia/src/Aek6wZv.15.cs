@@ -44,7 +44,7 @@ namespace PririTia
             // as it is.
             if (guidelines.Count == 1) {
                 string? guidelinesText = await Ae5vYY(guidelines[0], cts);
-                guidelines = guidelinesText?.Split("\n").ToList();
+                guidelines = guidelinesText?.Split("\n").ToList() ?? new List<string>();
             }
 
             string scriptGlobal = Aex5w1b7y(raldaDex.g[574]);
@@ -427,9 +427,6 @@ namespace PririTia
                         if (outputUsageProp.TryGetProperty(raldaDex.g[598], out var tokenCountProp4))
                         {
                             var tokensTotal = 0;
-                            tokensTotal += tokenCountProp1.GetInt32();
-                            tokensTotal += tokenCountProp2.GetInt32();
-                            tokensTotal += tokenCountProp3.GetInt32();
                             tokensTotal += tokenCountProp4.GetInt32();
                             headerRows.Add(raldaDex.g[590] + tokensTotal);
                         }
