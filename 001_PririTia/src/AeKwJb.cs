@@ -178,14 +178,13 @@ namespace PririTia
                 Aejqk6x = true;
             }
 
-            ExcelAsyncUtil.QueueAsMacro(async () =>
+            // The 500 ms wait lets further non-forced calls within that time collapse into this
+            // single run.
+            Task.Delay(500).ContinueWith(t => ExcelAsyncUtil.QueueAsMacro(() =>
             {
-                // The 500 ms wait lets further non-forced calls within that time collapse into
-                // this single run.
-                await Task.Delay(500);
                 Aez();
                 Aejqk6x = false;
-            });
+            }));
         }
 
         internal bool IsBusy { get; set; } = false;
