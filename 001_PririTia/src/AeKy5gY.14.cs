@@ -83,6 +83,7 @@ namespace PririTia {
                     // gathered, and digits only while the column part holds one to three
                     // characters.
                     foreach(char c in sef) {
+                        if (c==':') break;
                         if (c!='$' && char.IsLetter(c) && rw.Length==0)
                             cell+=c;
                         else if(char.IsDigit(c) && cell.Length>0 && cell.Length<4)
