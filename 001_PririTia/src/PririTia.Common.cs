@@ -85,6 +85,10 @@ namespace PririTia
 
             fileName = AeX9wYZ(aeCore.g[809]);
             sourceName = Path.GetFileName(filePath);
+            if (!sourceName.Contains('.'))
+            {
+                return aeCore.g[847];
+            }
             extension = Path.GetExtension(filePath);
 
             if (fileName == aeCore.g[849])
@@ -397,7 +401,7 @@ namespace PririTia
                     }
                     //
                     int port = 587;
-                    int.TryParse(portText, out port);
+                    if (!int.TryParse(portText, out port)) port = 587;
                     string smtpSecurity = Ae1v2qYk.AeX4wb6y(aeCore.g[890]);
                     Ae1v2qYk.AeX4wb6y(aeCore.g[891]);
 
@@ -586,6 +590,10 @@ namespace PririTia
 
             fileName = AeX9wYZ(aeCore.g[809]);
             sourceName = Path.GetFileName(filePath);
+            if (!sourceName.Contains('.'))
+            {
+                return aeCore.g[847];
+            }
             // The extension keeps its leading dot and comes from the source name. The saved file
             // gets it too, unlike in Ae3q7y2gk.
             extension = sourceName.Substring(sourceName.LastIndexOf('.'));
@@ -852,7 +860,7 @@ namespace PririTia
                     }
                     //
                     int port = 587;
-                    int.TryParse(portText, out port);
+                    if (!int.TryParse(portText, out port)) port = 587;
                     string smtpSecurity = Ae1v2qYk.AeX4wb6y(aeCore.g[890]);
                     Ae1v2qYk.AeX4wb6y(aeCore.g[891]);
 
