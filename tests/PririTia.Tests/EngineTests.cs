@@ -76,6 +76,22 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public async Task Upper_quartile_of_the_matched_values_interpolates_at_three_quarters()
+        {
+            aeTable prices = Read(new object[,] { { "Product", "Price" }, { "Tea", 1.0 }, { "Tea", 2.0 }, { "Tea", 3.0 } });
+            aeTable joined = new aeTable();
+            aeTable lookedUp = Sales();
+
+            Assert.Null(await Sales().Ae4qkYX(prices, joined, new List<string> { "Product" }, false, true, false, false,
+                ePriority.Aex8z5z6w, ePriority.AeB9j1qQ, ePriority.Aex8z5z6w, new CancellationTokenSource()));
+            Assert.Null(await lookedUp.Ae0qwj4y(prices, 1, 0, new List<string> { "Price" }, false, false,
+                ePriority.Aex8z5z6w, ePriority.AeB9j1qQ, ePriority.Aex8z5z6w, new CancellationTokenSource()));
+
+            Assert.Equal("2.75", Column(joined, "Price")[0]);
+            Assert.Equal("2.75", Column(lookedUp, "Price")[0]);
+        }
+
+        [Fact]
         public async Task Key_filter_keeps_or_drops_the_rows_whose_key_the_reference_table_holds()
         {
             aeTable reference = Read(new object[,] { { "Product" }, { "Coffee" } });
