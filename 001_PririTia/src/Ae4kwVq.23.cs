@@ -305,10 +305,10 @@ namespace PririTia
                                     }
                                     else
                                     {
-                                        // The reported row is firstRow + pageStart *
-                                        // columnsPerPage + 1. With firstRow 2, pageStart 3 and
-                                        // columnsPerPage 3, that gives 2 + 9 + 1 = 12.
-                                        return $"{aeCore.g[494]}{firstRow + pageStart * columnsPerPage + 1} {result}";
+                                        // The reported row is firstRow + pageStart + 1, as
+                                        // pageStart already counts rows. With firstRow 2 and
+                                        // pageStart 3, that gives 2 + 3 + 1 = 6.
+                                        return $"{aeCore.g[494]}{firstRow + pageStart + 1} {result}";
                                     }
                                 }
                                 this.AeG(false);
