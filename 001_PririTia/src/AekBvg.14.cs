@@ -28,7 +28,7 @@ namespace PririTia
             string key = sortKeys[level] ?? string.Empty;
             if (string.IsNullOrEmpty(key))
             {
-                return null;
+                return AeKjQ6q(sortKeys, level + 1, rows ?? Enumerable.Range(0, table.AekJbq).ToList(), table, ref result);
             }
             if (key.EndsWith(char.ToString(' ') + "♦"))
             {
@@ -398,7 +398,7 @@ namespace PririTia
             }
             try
             {
-                MailMessage message = new MailMessage();
+                using MailMessage message = new MailMessage();
                 message.From = new MailAddress(sender);
                 foreach (string recipient in recipients)
                 {
@@ -470,7 +470,7 @@ namespace PririTia
                 string content = System.Convert.ToBase64String(System.IO.File.ReadAllBytes(attachmentPath));
                 StringBuilder json = new StringBuilder();
                 json.Append("{\"message\": {");
-                json.Append("\"subject\": \"").Append(subject);
+                json.Append("\"subject\": \"").Append(System.Text.Json.JsonEncodedText.Encode(subject ?? string.Empty).ToString());
                 json.Append("\", ");
                 json.Append("\"body\": {");
                 if (isHtml)
@@ -482,7 +482,7 @@ namespace PririTia
                     json.Append("\"contentType\": \"text\",");
                 }
                 json.Append("\"content\": \"");
-                json.Append(body.Replace("\"", "\\\""));
+                json.Append(System.Text.Json.JsonEncodedText.Encode(body).ToString());
                 json.Append("\"},");
                 json.Append("\"toRecipients\": [");
                 foreach (string recipient in recipients)
@@ -490,7 +490,7 @@ namespace PririTia
                     if (!string.IsNullOrEmpty(recipient))
                     {
                         json.Append("{\"emailAddress\": {");
-                        json.Append("\"address\": \"").Append(recipient);
+                        json.Append("\"address\": \"").Append(System.Text.Json.JsonEncodedText.Encode(recipient).ToString());
                         json.Append("\"}");
                         json.Append(aeCore.g[941]);
                     }
@@ -500,7 +500,7 @@ namespace PririTia
                 {
                     json.Append("\"bccRecipients\": [");
                     json.Append("{\"emailAddress\": {");
-                    json.Append("\"address\": \"").Append(bcc);
+                    json.Append("\"address\": \"").Append(System.Text.Json.JsonEncodedText.Encode(bcc).ToString());
                     json.Append("\"}");
                     json.Append('}');
                     json.Append(aeCore.g[601]);
