@@ -308,7 +308,7 @@ namespace PririTia
             }
             if (String.IsNullOrEmpty(key))
             {
-                return null;
+                return Ae9kXV9x(sortKeys, level + 1, subset ?? Enumerable.Range(0, table.AeKk5zj).ToList(), table, ref result);
             }
             bool byGlobalIndex = false;
             bool caseSensitive = false;
@@ -699,7 +699,7 @@ namespace PririTia
             }
             try
             {
-                MailMessage message = new MailMessage();
+                using MailMessage message = new MailMessage();
                 message.From = new MailAddress(from);
                 foreach (string recipient in recipients)
                 {
@@ -790,7 +790,7 @@ namespace PririTia
                     if (!string.IsNullOrEmpty(recipient))
                     {
                         json.Append("{\"emailAddress\": {");
-                        json.Append("\"address\": \"").Append(recipient);
+                        json.Append("\"address\": \"").Append(JsonEncodedText.Encode(recipient).ToString());
                         json.Append("\"}");
                         json.Append(aeCore.g[951]);
                     }
@@ -800,7 +800,7 @@ namespace PririTia
                 {
                     json.Append("\"bccRecipients\": [");
                     json.Append("{\"emailAddress\": {");
-                    json.Append("\"address\": \"").Append(bcc);
+                    json.Append("\"address\": \"").Append(JsonEncodedText.Encode(bcc).ToString());
                     json.Append("\"}");
                     json.Append('}');
                     json.Append(aeCore.g[605]);
