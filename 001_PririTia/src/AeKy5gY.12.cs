@@ -460,7 +460,7 @@ namespace PririTia
 
             try
             {
-                MailMessage message = new MailMessage();
+                using MailMessage message = new MailMessage();
                 message.From = new MailAddress(fromAddress);
 
                 // Recipients.
@@ -538,7 +538,7 @@ namespace PririTia
                 var base64Attachment = Convert.ToBase64String(File.ReadAllBytes(attachmentPath));
                 var json = new StringBuilder();
                 json.Append("{\"message\": {");
-                json.Append("\"subject\": \"" + subject);
+                json.Append("\"subject\": \"" + JsonEncodedText.Encode(subject ?? string.Empty).ToString());
                 json.Append("\", ");
                 json.Append("\"body\": {");
                 if (isHtml)
@@ -551,8 +551,8 @@ namespace PririTia
                 }
 
                 json.Append("\"content\": \"");
-                // Escape any quotes in body content
-                json.Append(body.Replace("\"", "\\\""));
+                // Escape the body content
+                json.Append(JsonEncodedText.Encode(body).ToString());
                 json.Append("\"},");
                 json.Append("\"toRecipients\": [");
                 foreach (string recipient in recipients)
@@ -560,7 +560,7 @@ namespace PririTia
                     if (!string.IsNullOrEmpty(recipient))
                     {
                         json.Append("{\"emailAddress\": {");
-                        json.Append("\"address\": \"" + recipient);
+                        json.Append("\"address\": \"" + JsonEncodedText.Encode(recipient).ToString());
                         json.Append("\"}");
                         json.Append(aeCore.g[617]);
                     }
@@ -571,7 +571,7 @@ namespace PririTia
                 {
                     json.Append("\"bccRecipients\": [");
                     json.Append("{\"emailAddress\": {");
-                    json.Append("\"address\": \"" + bccAddress);
+                    json.Append("\"address\": \"" + JsonEncodedText.Encode(bccAddress).ToString());
                     json.Append("\"}");
                     json.Append('}');
                     json.Append(aeCore.g[616]);
