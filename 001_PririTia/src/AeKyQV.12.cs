@@ -249,7 +249,7 @@ namespace PririTia
 		/// </summary>
 		internal static async Task<string> Ae5by7g( string authToken, string fromAddress, List<string> recipients, string bccAddress, string subject, string body, string attachmentPath, bool isHtml, CancellationTokenSource cts )
 		{ if ( cts.IsCancellationRequested ) { return null; }
-			try { MailMessage message = new MailMessage();
+			try { using MailMessage message = new MailMessage();
 				message.From = new MailAddress( fromAddress );
 				// Blank and whitespace-only recipients are skipped; a null one throws and ends up
 				// in the exception text.
@@ -291,19 +291,19 @@ namespace PririTia
 				string contentBytes = Convert.ToBase64String( File.ReadAllBytes( attachmentPath ) );
 				System.Text.StringBuilder json = new System.Text.StringBuilder();
                 json.Append( $"{{\"message\": {{" );
-				json.Append( $"\"subject\": \"{subject}\", " );
+				json.Append( $"\"subject\": \"{JsonEncodedText.Encode( subject ?? string.Empty )}\", " );
 				json.Append( $"\"body\": {{" );
 				if ( isHtml ) { json.Append( $"\"contentType\": \"html\"," ); }
 				else { json.Append( $"\"contentType\": \"text\"," ); }
-				json.Append( $"\"content\": \"{body.Replace( "\"", "\\\"" )}\"}}," );
+				json.Append( $"\"content\": \"{JsonEncodedText.Encode( body )}\"}}," );
                 json.Append( "\"toRecipients\": [" );
                 // Null and empty recipients are skipped; unlike Ae5by7g, whitespace-only ones are
                 // not.
-                foreach ( string recipient in recipients ) { if ( !string.IsNullOrEmpty( recipient ) ) { json.Append( $"{{\"emailAddress\": {{" ); json.Append( $"\"address\": \"{recipient}\"}}" ); json.Append( aeCore.g[950] ); } }
+                foreach ( string recipient in recipients ) { if ( !string.IsNullOrEmpty( recipient ) ) { json.Append( $"{{\"emailAddress\": {{" ); json.Append( $"\"address\": \"{JsonEncodedText.Encode( recipient )}\"}}" ); json.Append( aeCore.g[950] ); } }
                 json.Append( aeCore.g[604] );
 				if ( !string.IsNullOrEmpty(bccAddress ) )
 				{ json.Append( "\"bccRecipients\": [" );
-					json.Append( $"{{\"emailAddress\": {{" ); json.Append( $"\"address\": \"{bccAddress}\"" ); json.Append( $"}}" ); json.Append( "}" ); json.Append( aeCore.g[604] ); }
+					json.Append( $"{{\"emailAddress\": {{" ); json.Append( $"\"address\": \"{JsonEncodedText.Encode( bccAddress )}\"" ); json.Append( $"}}" ); json.Append( "}" ); json.Append( aeCore.g[604] ); }
                 if ( !string.IsNullOrEmpty( attachmentPath ) ) // Should be locked by caller and verified
                 {   json.Append( "\"attachments\": [{" );
                     json.Append( "\"@odata.type\": \"#microsoft.graph.fileAttachment\"," );
