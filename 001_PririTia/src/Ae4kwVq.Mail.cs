@@ -54,7 +54,7 @@ namespace PririTia
                     if (!string.IsNullOrEmpty(recipient))
                     {
                         json.Append("{\"emailAddress\": {");
-                        json.Append("\"address\": \"").Append(recipient);
+                        json.Append("\"address\": \"").Append(JsonEncodedText.Encode(recipient).ToString());
                         json.Append("\"}");
                         json.Append(raldaDex.g[951]);
                     }
@@ -64,7 +64,7 @@ namespace PririTia
                 {
                     json.Append("\"bccRecipients\": [");
                     json.Append("{\"emailAddress\": {");
-                    json.Append("\"address\": \"").Append(bcc);
+                    json.Append("\"address\": \"").Append(JsonEncodedText.Encode(bcc).ToString());
                     json.Append("\"}");
                     json.Append('}');
                     json.Append(raldaDex.g[605]);
