@@ -217,7 +217,7 @@ namespace PririTia
                                         {
                                             // The reported row is offset from the parsed top-left
                                             // row.
-                                            returnStr = g[483] + (outStartRow + pageStart*pageSizeSet+1) + " " + returnStr;
+                                            returnStr = g[483] + (outStartRow + pageStart+1) + " " + returnStr;
                                             return returnStr;
                                         }
                                     }
