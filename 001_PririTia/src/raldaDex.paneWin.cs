@@ -534,12 +534,10 @@ namespace PririTia
                         string lastFunction = functions[^1];
                         if (!string.IsNullOrEmpty(lastFunction))
                         {
-                            // The first g[151].Length characters of the last function are dropped
+                            // The g[151] prefix of the last function is dropped, when it is there,
                             // before it is compared with command. An empty last function leaves
-                            // lastCommand equal to command, so it counts as a repeat. A function
-                            // shorter than g[151] throws here and ends in the "!Error " result
-                            // below.
-                            lastCommand = lastFunction[raldaDex.g[151].Length..];
+                            // lastCommand equal to command, so it counts as a repeat.
+                            lastCommand = lastFunction.StartsWith(raldaDex.g[151]) ? lastFunction[raldaDex.g[151].Length..] : lastFunction;
                         }
                         // Repeating the last command asks g[348]. A different command asks g[349]
                         // and then starts from an empty step. Only an exact "OK" goes on; any
