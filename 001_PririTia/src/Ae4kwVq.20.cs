@@ -10,8 +10,7 @@ public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
 {
     /// <summary>
     /// Opens a popup for url, replacing any already open for it, and waits until it completes or
-    /// cts is cancelled. On cancel or error AeJYqK is not assigned, so whatever it held before is
-    /// returned.
+    /// cts is cancelled. On cancel or error an empty list is returned.
     /// </summary>
     public async Task<List<string>> AeK3dz(string url, double Ae8bQj8y, double AeJWbw, CancellationTokenSource cts, List<string> Ae8kg5g5y = null)
     {
@@ -20,6 +19,7 @@ public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
             await raldaDex.Ae6k6q7zK;
         }
         PopupWindow popup = null;
+        List<string> result = new List<string>();
         string previousStatus = Ae7k8xgY;
         double height = AeJWbw;
         try
@@ -88,6 +88,7 @@ public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
                     await raldaDex.Ae6k6q7zK;
                 }
                 AeJYqK = popup.AeJjWY;
+                result = AeJYqK;
             }
         }
         catch (Exception ex)
@@ -136,6 +137,6 @@ public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
             }
             Ae7k8xgY = previousStatus;
         }
-        return AeJYqK;
+        return result;
     }
 }
