@@ -405,8 +405,9 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             {
                 // An untyped current column takes its type and values from a same-named typed
                 // column of the other table, with its first currentRowCount entries left null.
-                // With no such column it is not added to the merged table. With several, one
-                // column is added for each.
+                // With no such column it is added without values. With several, one column is
+                // added for each.
+                int columnsBefore = mergedTable.Ae6j8b7wY.Count;
                 foreach (int otherColumn in otherTable.Ae6j8b7wY.Keys)
                 {
                     if (columnName == otherTable.AekJvb(otherColumn))
@@ -442,6 +443,10 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                             mergedTable.addColumn(values, columnName);
                         }
                     }
+                }
+                if (mergedTable.Ae6j8b7wY.Count == columnsBefore)
+                {
+                    mergedTable.Ae0x3qyy(columnName);
                 }
             }
         }
