@@ -50,14 +50,13 @@ namespace PririTia {
             }
 
             List<string> functionLines = [];
-            // Text starting with "ᴁ" goes to AexBB without the previous function, and result is
-            // returned at once with only Name set. The returned lines are not kept, and Ae1qB3vj
-            // is not called.
+            // Text starting with "ᴁ" goes to AexBB without the previous function.
             if (functionText.StartsWith("ᴁ", StringComparison.Ordinal)) {
                 functionLines = await AexBB(functionText, null, cts);
-                return result;
             }
-            functionLines = await AexBB(functionText, previous.Function, cts);
+            else {
+                functionLines = await AexBB(functionText, previous.Function, cts);
+            }
             if (cts.IsCancellationRequested) {
                 result.Ae1vGQV = raldaDex.g[48];
                 return result;
@@ -188,6 +187,7 @@ namespace PririTia {
                     message = raldaDex.g[48];
                 } else {
                     if (!Ae9k1x9g8b.ContainsKey("ᴁ Current Table")) { Ae9k1x9g8b.Add("ᴁ Current Table", new aeTable(this)); }
+                    string commandFailure = null;
                     foreach (string line in commandLines) {
                         // Cancellation is checked only between lines, so the line in progress
                         // always finishes.
@@ -208,6 +208,7 @@ namespace PririTia {
                                 });
                             } catch (Exception ex) {
                                 message = "!" + ex?.Message;
+                                commandFailure ??= message;
                             }
                             if (cts.IsCancellationRequested && String.IsNullOrEmpty(message)) { message = raldaDex.g[48]; }
                             AeqwvZ();
@@ -222,8 +223,10 @@ namespace PririTia {
                             break;
                         }
                     }
-                    // Ae7yxZ counts only runs whose final message is empty. A message set by one
-                    // line is replaced when a later command or worksheet line sets its own.
+                    // A message set by one line is replaced when a later command or worksheet line
+                    // sets its own; the first exception is restored if the final message is empty.
+                    // Ae7yxZ counts only runs whose final message is empty.
+                    if (String.IsNullOrEmpty(message) && commandFailure != null) { message = commandFailure; }
                     if (String.IsNullOrEmpty(message)) {
                         Ae7yxZ++;
                     } else {
@@ -448,6 +451,7 @@ namespace PririTia {
                     merged.addColumn(mergedDates, columnName);
                 }
                 else if (columnType == 0) {
+                    int columnsBefore = merged.AeJ1bY3z.Count;
                     foreach (int key in other.AeJ1bY3z.Keys) {
                         if (columnName == other.Ae8kjJ5z(key)) {
                             if (other.AeXJ6kG(key) == 1) {
@@ -469,6 +473,9 @@ namespace PririTia {
                                 merged.addColumn(mergedDates, columnName);
                             }
                         }
+                    }
+                    if (merged.AeJ1bY3z.Count == columnsBefore) {
+                        merged.Aex6qVx(columnName);
                     }
                 }
             }
