@@ -53,7 +53,9 @@ namespace PririTia
 
                     // Only cancellation and an unrecognised line stop the loop. A message from one
                     // command is replaced by the next command's result, and a FUNCTION line keeps
-                    // the previous result.
+                    // the previous result; the first exception is kept aside and restored after
+                    // the loop if the last result is empty.
+                    string commandFailure = null;
                     foreach (var line in lines)
                     {
                         if (cts.IsCancellationRequested)
@@ -75,7 +77,7 @@ namespace PririTia
                                 // The command runs on a thread-pool thread. An exception becomes a
                                 // message starting with "!", so the loop goes on to the next line.
                                 try { result = await Task.Run(async () => await AeQ7yb5b(command, columnMode, cts)); }
-                                catch (Exception ex) { result = "!" + ex.Message; }
+                                catch (Exception ex) { result = "!" + ex.Message; commandFailure ??= result; }
 
                                 // Under cancellation, a command that returned nothing still
                                 // reports g[48], so a cut-short run is not counted as success.
@@ -99,6 +101,8 @@ namespace PririTia
                                 break;
                             }
                     }
+                    if (String.IsNullOrEmpty(result) && commandFailure != null)
+                        result = commandFailure;
                     // Ae6y1z8y grows only when the whole script ends with an empty result.
                     if (String.IsNullOrEmpty(result))
                         Ae6y1z8y++;
@@ -341,14 +345,15 @@ namespace PririTia
                         merged.addColumn(values, name);
                     }
                     else if (type == 0)
+                    {
+                        var columnsBefore = merged.AeJBQ6w.Count;
                         foreach (var l in other.AeJBQ6w.Keys)
                             if (name == other.AekqkZ(l))
                                 if (other.AeXQ1wk(l) == 1)
                                 {
                                     // A type 0 column of the current table takes its type from a
                                     // same-named typed column of the other table, and its own rows
-                                    // stay null. With no such match, it is not carried into the
-                                    // merged table.
+                                    // stay null. With no such match, it is added without values.
                                     var values = new string[totalRows];
                                     var otherValues = other.Ae5xQ2g9q(l);
                                     for (int m = 0; m < otherRows; m++) values[m + currentRows] = otherValues[m];
@@ -368,6 +373,8 @@ namespace PririTia
                                     for (int m = 0; m < otherRows; m++) values[m + currentRows] = otherValues[m];
                                     merged.addColumn(values, name);
                                 }
+                        if (merged.AeJBQ6w.Count == columnsBefore) merged.Ae2xZ3wW(name);
+                    }
                 }
             // Columns of the other table go after the current table's columns, unless the first
             // pass already covered their name and type. A name that has different types in the two
