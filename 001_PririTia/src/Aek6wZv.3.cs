@@ -29,6 +29,9 @@ namespace PririTia
 				    if (!Aek3x1gV.ContainsKey("ᴁ Current Table"))
 				    	Aek3x1gV.Add("ᴁ Current Table", new aeTable(this));
 
+				    // The first exception is kept aside and restored after the loop if the last
+				    // result is empty.
+				    string commandFailure = null;
 				    foreach (var line in commands)
 				    {
 				        // Cancellation is checked between lines, so a command that is already
@@ -54,7 +57,7 @@ namespace PririTia
 				                // A handler exception becomes a result of "!" followed by its
 				                // message, so the loop keeps going instead of throwing.
 				                try { result = await Task.Run(async () => await ExecuteCommandAsync(command, fullMode, cts)); }
-				                catch (Exception ex) { result = "!" + ex?.Message; }
+				                catch (Exception ex) { result = "!" + ex?.Message; commandFailure ??= result; }
 				                if (cts.IsCancellationRequested && string.IsNullOrEmpty(result)) 
 				                    result = aeCore.g[48]; 
 				                AeQWB5k();
@@ -74,6 +77,8 @@ namespace PririTia
 				            }
 				        }
 				    }
+				    if (string.IsNullOrEmpty(result) && commandFailure != null)
+				        result = commandFailure;
 
 				    // AeyX3z is incremented only when the run ends with an empty result. Any other
 				    // result calls AeQWB5k.
@@ -353,6 +358,7 @@ namespace PririTia
 		        }
 		        else if (columnType == 0) 
 		        {
+		            int columnsBefore = combined.Ae5jBY2g.Count;
 		            foreach (int k in other.Ae5jBY2g!.Keys) 
 		            {
 		                if (columnName == other.AeKJ2jk(k))
@@ -384,6 +390,8 @@ namespace PririTia
 		                    }
 		                }
 		            }
+		            if (combined.Ae5jBY2g.Count == columnsBefore)
+		                combined.Ae0x5qvx(columnName);
 		        }
 		    }
 
