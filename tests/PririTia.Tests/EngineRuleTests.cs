@@ -11,9 +11,9 @@ namespace PririTia.Tests
     /// Rules of the engine's stored steps on a workbook of the Excel stand-in, with the add-in loaded as Excel-DNA loads
     /// it (its licence check refuses, so each job is called as the step behind the check calls it): the macros sheet
     /// rewrite, the first query saved, the write step's options, the convert step's editor tokens and its conversions,
-    /// a missing sheet read, the new-worksheet report and g[540] steps, the summary step and the numeric column order.
-    /// The setting names and editor tokens are hidden strings: the tests give the entries they use names of their own
-    /// and put them back afterwards.
+    /// a missing sheet read, the new-worksheet report and g[540] steps, the summary step, the numeric column order, and
+    /// the sort and append steps. The setting names and editor tokens are hidden strings: the tests give the entries
+    /// they use names of their own and put them back afterwards.
     /// </summary>
     [Collection(nameof(StartTests))]
     public class EngineRuleTests : IDisposable
@@ -29,13 +29,15 @@ namespace PririTia.Tests
         // settings and its message. The convert step's type words up to the rounded number and its decimals key, its
         // list setting. The summary step's settings (amount, axis, position, placement, keep-all, label, function), the
         // row axis, the left and right positions, the functions Start (also the top position), End (also the bottom
-        // position), percentile and Q3. The column order step, its numeric kind and its column letters.
+        // position), percentile and Q3. The column order step, its numeric kind and its column letters. The sort step's
+        // mode, numeric mode and criteria settings and its by-number type; the append step's table.
         private static readonly int[] Entries =
         {
             1257, 1237, 162, 151, 173, 180, 168, 169, 1238, 1239, 1240, 1241, 1242, 1243, 1244, 1247, 539,
             1069, 1070, 1071, 1072, 1073, 1074, 1075, 1076, 1077, 1078, 1085, 230, 579, 580, 581, 582,
             408, 409, 410, 411, 412, 1086, 719,
             919, 920, 921, 922, 923, 699, 701, 924, 925, 926, 435, 438, 441, 451, 646, 649, 591,
+            712, 908, 903, 909, 636,
         };
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
         private readonly string separator = aeCore.AeKYKV;
@@ -49,6 +51,7 @@ namespace PririTia.Tests
                 "ttext", "tclean", "tdate", "tnumtext", "tround", "tdp", "tedits",
                 "tamount", "taxis", "tpos", "tplace", "tkeepall", "tlabel", "tfunction", "trow", "tleft", "tright", "ttop", "tbottom", "tpct", "tq3",
                 "tcolsort", "tnumeric", "tcols",
+                "tmode", "tnummode", "tsort", "tbynumber", "tappend",
             };
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = values[i];
             aeCore.AeKYKV = " =>";
@@ -242,6 +245,36 @@ namespace PririTia.Tests
                 ("tcolsort", ""), ("tnumeric", ""), ("tcols", new List<string> { "A", "ZZZ" }));
 
             Assert.Equal(new[] { "x", "-1", "5" }, table.Ae6j8b7wY.Values);
+        }
+
+        /// <summary>
+        /// The sort step (Ae1x2wy3q) keeps the rows an empty criterion meets, in their order; the append step
+        /// (Ae4x2jkz) keeps an empty column of the current table that the other table lacks.
+        /// </summary>
+        [Fact]
+        public async Task Sort_and_append_steps_keep_the_rows_of_an_empty_criterion_and_an_empty_column()
+        {
+            Ae4kwVq pane = ScriptTests.BarePane();
+            async Task<aeTable> Step(string name, aeTable current, params (string, object)[] settings)
+            {
+                pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
+                pane.Ae5kkXx["ᴁ Current Table"] = current;
+                Assert.Null(await (Task<string>)typeof(Ae4kwVq).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(pane, name == "Ae1x2wy3q" ? new object[] { "tsort", false, Cts } : new object[] { "tappend", Cts }));
+                return pane.Ae5kkXx["ᴁ Current Table"];
+            }
+            aeTable Regions() => Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 }, { "North", 7.0 } });
+
+            aeTable byRegion = await Step("Ae1x2wy3q", Regions(), ("tsort", new List<string> { "Region", "" }));
+            aeTable unsorted = await Step("Ae1x2wy3q", Regions(), ("tsort", new List<string> { "" }));
+            pane.Ae5kkXx["More"] = Table(new object[,] { { "Region" }, { "West" } });
+            aeTable appended = await Step("Ae4x2jkz", Table(new object[,] { { "Region", "Notes" }, { "North", null } }), ("tappend", "More"));
+
+            Assert.Equal(new[] { "North", "North", "South" }, byRegion.AejWzX(0));
+            Assert.Equal(new double?[] { 10, 7, 5 }, byRegion.AeJQ2ww(1));
+            Assert.Equal(new[] { "North", "South", "North" }, unsorted.AejWzX(0));
+            Assert.Equal(new[] { "Region", "Notes" }, appended.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "North", "West" }, appended.AejWzX(0));
         }
     }
 }
