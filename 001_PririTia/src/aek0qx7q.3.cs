@@ -99,13 +99,12 @@ internal void AeQ3kb7j(Microsoft.Office.Interop.Excel._Worksheet ws, string star
                     // ends once neither side finds a filled cell.
                     while (growRows || growColumns)
                     {
-                        if (growRows)
+                        if (growRows && lastRow < rowCount)
                         {
                             growRows = false;
-                            // The scan starts at column 1 and stops before columnCount, so the
-                            // last column of the array never triggers row growth, and the next row
-                            // is always probed one past lastRow.
-                            for (int column = 1; column < columnCount; column++)
+                            // The scan runs over every column of the array, and the next row is
+                            // probed only while one lies past lastRow.
+                            for (int column = 1; column <= columnCount; column++)
                             {
                                 if (BaseArray[lastRow + 1, column] != null)
                                 {
@@ -122,11 +121,11 @@ internal void AeQ3kb7j(Microsoft.Office.Interop.Excel._Worksheet ws, string star
                             lastRow = rowCount;
                             growRows = false;
                         }
-                        if (growColumns)
+                        if (growColumns && lastColumn < columnCount)
                         {
                             growColumns = false;
-                            // As with rows, the last array row never counts toward column growth.
-                            for (int row = 1; row < rowCount; row++)
+                            // As with rows, every array row counts toward column growth.
+                            for (int row = 1; row <= rowCount; row++)
                             {
                                 if (BaseArray[row, lastColumn + 1] != null)
                                 {
