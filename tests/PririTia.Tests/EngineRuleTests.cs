@@ -167,6 +167,23 @@ namespace PririTia.Tests
             Assert.Equal(2, (await model.AeqXXy("data", "A1", null, false, false, Cts)).Ae8kk0kq);
         }
 
+        /// <summary>A read without headers (AeQ3kb7j's current region) counts a row filled only in its last column, and stops at a start cell's own block in the last used row.</summary>
+        [Fact]
+        public async Task Reading_without_headers_takes_the_current_region_up_to_the_last_used_row_and_column()
+        {
+            Workbook workbook = Excel.Workbooks.Add();
+            Worksheet data = (Worksheet)workbook.Worksheets[1];
+            data.Name = "Data";
+            data.Range["A1:C2"].Value2 = new object[,] { { "Region", "Sales", "Note" }, { "North", null, "x" } };
+            Aek0qx7q model = Model(workbook);
+
+            aeTable block = await model.AeqXXy("Data", "B1", null, true, false, Cts);
+            aeTable lastRow = await model.AeqXXy("Data", "A2", null, true, false, Cts);
+
+            Assert.Equal(2, block.Ae8kk0kq);
+            Assert.Single(lastRow.Ae6j8b7wY);
+        }
+
         /// <summary>
         /// The new-worksheet report (Ae4q6k7jw) writes the table over a cleared sheet, under the sheet's own
         /// case; the g[540] step (Ae6jV2v1k) refuses a key specification without a second command and stops at the
