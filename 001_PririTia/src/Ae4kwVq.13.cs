@@ -19,7 +19,7 @@ namespace PririTia
             List<string> messages = new List<string>();
             try
             {
-                string[] ay_n = connectorMethod.Split('.');
+                string[] ay_n = connectorMethod.Split('.', 2);
                 string container = ay_n[0];
                 if (container == raldaDex.g[361])
                 {
