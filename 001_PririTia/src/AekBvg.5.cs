@@ -224,8 +224,9 @@ namespace PririTia {
                         string header = headers[column];
                         double number = double.MinValue;
                         // Headers are parsed in the current culture. Columns whose headers give
-                        // the same value share one key and keep their source order.
-                        double.TryParse(header, out number);
+                        // the same value share one key and keep their source order. Headers that
+                        // are no number take MinValue.
+                        if (!double.TryParse(header, out number)) { number = double.MinValue; }
 
                         if (byNumber.TryGetValue(number, out System.Collections.Generic.List<int> columns)) {
                             columns.Add(column);
