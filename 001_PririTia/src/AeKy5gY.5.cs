@@ -173,8 +173,9 @@ namespace PririTia
                         string text = names[i];
                         double value = double.MinValue;
                         // Headers are parsed in the current culture, and headers with equal
-                        // values, such as "1" and "01", share a group.
-                        double.TryParse(text, out value);
+                        // values, such as "1" and "01", share a group. Headers that are no number
+                        // take MinValue.
+                        if (!double.TryParse(text, out value)) { value = double.MinValue; }
                         List<int> indexes;
                         if (byValue.TryGetValue(value, out indexes)) {
                             indexes.Add(i);
