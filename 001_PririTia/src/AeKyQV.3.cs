@@ -202,10 +202,11 @@ public partial class AeKyQV : INotifyPropertyChanged{
 					string header = headers[column];
 
 					double value = double.MinValue;
-					// A header that fails to parse ends up as 0, because TryParse overwrites the
-					// MinValue start value, so it sorts together with a header of "0". Parsing
-					// follows the current culture.
-					double.TryParse(header, out value);
+					// A header that fails to parse takes MinValue, so it sorts before every number.
+					// Parsing follows the current culture.
+					if (!double.TryParse(header, out value)) {
+						value = double.MinValue;
+					}
 					if (columnsByKey.TryGetValue(value, out List<int> existing)) {
 						existing.Add(column);
 						columnsByKey[value] = existing;
