@@ -191,10 +191,11 @@ namespace PririTia
                     foreach (int column in sortColumns) {
                         string text = names[column];
                         double value = double.MinValue;
-                        // double.TryParse sets the out value to 0 on failure, so a header that is
-                        // not a number is keyed 0 and sorts together with a header that reads 0.
-                        // Parsing follows the current culture.
-                        double.TryParse(text, out value);
+                        // A header that is not a number is keyed MinValue and sorts before every
+                        // number. Parsing follows the current culture.
+                        if (!double.TryParse(text, out value)) {
+                            value = double.MinValue;
+                        }
                         List<int> group;
                         if (groups.TryGetValue(value, out group)) {
                             group.Add(column);
