@@ -313,8 +313,11 @@ namespace PririTia
                         string thisValue = colNames[col];
                         double value = double.MinValue;
                         // Parsing follows the current culture, so separators in headers are read
-                        // by its rules.
-                        double.TryParse(thisValue, out value);
+                        // by its rules. Headers that are no number take MinValue.
+                        if (!double.TryParse(thisValue, out value))
+                        {
+                            value = double.MinValue;
+                        }
                         List<int> arr;
                         if (temp.TryGetValue(value, out arr))
                         {
