@@ -254,10 +254,12 @@ namespace PririTia
                     {
                         String text = names[index];
                         double value = double.MinValue;
-                        // On a failed parse TryParse stores 0, replacing the MinValue set above.
-                        // Non-numeric headers therefore sort and group together with a header of
-                        // "0", and parsing follows the current culture.
-                        double.TryParse(text, out value);
+                        // A failed parse keeps MinValue, so non-numeric headers sort and group
+                        // before every number. Parsing follows the current culture.
+                        if (!double.TryParse(text, out value))
+                        {
+                            value = double.MinValue;
+                        }
                         List<int> group;
 
                         if (groups.TryGetValue(value, out group))
