@@ -249,10 +249,12 @@ namespace PririTia
                     {
                         string text = labels[index];
                         double value = double.MinValue;
-                        // double.TryParse writes 0 when it fails, which overrides the MinValue set
-                        // above. Unparsable labels therefore group under 0. Parsing follows the
-                        // current culture.
-                        double.TryParse(text, out value);
+                        // Unparsable labels keep MinValue and group before every number. Parsing
+                        // follows the current culture.
+                        if (!double.TryParse(text, out value))
+                        {
+                            value = double.MinValue;
+                        }
 
                         if (groups.TryGetValue(value, out List<int> list))
                         {
