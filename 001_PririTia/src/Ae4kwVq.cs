@@ -627,14 +627,15 @@ namespace PririTia
                 return table;
             }
             System.Collections.Generic.List<string> functionLines = new System.Collections.Generic.List<string>();
-            // Source starting with this marker is processed without template function lines, and
-            // the returned table carries only its name.
+            // Source starting with this marker is processed without template function lines.
             if (source.StartsWith("ᴁ", System.StringComparison.Ordinal))
             {
                 functionLines = await Ae2xY6z(source, null, cts);
-                return table;
             }
-            functionLines = await Ae2xY6z(source, template.Function, cts);
+            else
+            {
+                functionLines = await Ae2xY6z(source, template.Function, cts);
+            }
             if (cts.IsCancellationRequested)
             {
                 table.Aev8gb4w = aeCore.g[48];
@@ -798,9 +799,10 @@ namespace PririTia
                     {
                         Ae5kkXx.Add("ᴁ Current Table", new aeTable());
                     }
-                    // Each handled line overwrites result, so the method returns only the last
-                    // outcome. An earlier failure is lost if later lines run, and only an unknown
+                    // Each handled line overwrites result; the first exception is kept aside and
+                    // restored after the loop if the last outcome is a success. Only an unknown
                     // line stops the loop.
+                    string commandFailure = null;
                     foreach (var s in commands)
                     {
                         if (cts.IsCancellationRequested)
@@ -836,6 +838,7 @@ namespace PririTia
                                 catch (System.Exception ex)
                                 {
                                     result = "!" + ex?.Message;
+                                    if (commandFailure == null) commandFailure = result;
                                 }
                                 if (cts.IsCancellationRequested)
                                 {
@@ -866,6 +869,10 @@ namespace PririTia
                             result = aeCore.g[531];
                             break;
                         }
+                    }
+                    if (string.IsNullOrEmpty(result) && commandFailure != null)
+                    {
+                        result = commandFailure;
                     }
                     
                     // AeY5x7v counts only successful runs. It goes back to -1 when Ae8qx5jJ
