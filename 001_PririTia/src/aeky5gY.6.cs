@@ -683,7 +683,8 @@ namespace PririTia
                     string code = nArgs.Substring(nArgs.IndexOf(' ') + 1);
 
                     // Each operand applies the code only for one type code. For some other types
-                    // it calls a method with an empty string, and for unlisted types nothing
+                    // it first calls a method with an empty string; the type is read again after
+                    // that, so the converted column gets the code too. For unlisted types nothing
                     // happens.
                     if (operand == AeJVJB.Ae1k1q0wg)
                     {
@@ -695,7 +696,7 @@ namespace PririTia
                         {
                             table.Ae9j2vJj(thisPos, string.Empty);
                         }
-                        if (tipo == 1)
+                        if (table.Aex4jKZ(thisPos) == 1)
                         {
                             table.AejVJ5k(thisPos, code);
                         }
@@ -706,7 +707,7 @@ namespace PririTia
                         {
                             table.Ae9j2vJj(thisPos, string.Empty);
                         }
-                        if (tipo == 1)
+                        if (table.Aex4jKZ(thisPos) == 1)
                         {
                             table.Ae9jQ0vJ(thisPos, code);
                         }
@@ -717,7 +718,7 @@ namespace PririTia
                         {
                             table.Ae7j8qVQ(thisPos, string.Empty);
                         }
-                        if (tipo == 1)
+                        if (table.Aex4jKZ(thisPos) == 1)
                         {
                             table.Aejv9jx(thisPos, code);
                         }
@@ -728,7 +729,7 @@ namespace PririTia
                         {
                             table.Ae5jqK7g(thisPos, string.Empty);
                         }
-                        if (tipo == 2)
+                        if (table.Aex4jKZ(thisPos) == 2)
                         {
                             table.Ae7j8qVQ(thisPos, code);
                         }
@@ -743,7 +744,7 @@ namespace PririTia
                         {
                             table.Ae5jqK7g(thisPos, string.Empty);
                         }
-                        if (tipo == 2)
+                        if (table.Aex4jKZ(thisPos) == 2)
                         {
                             table.AeQyw2z(thisPos, code);
                         }
@@ -754,7 +755,7 @@ namespace PririTia
                         {
                             table.Ae9jQ0vJ(thisPos, string.Empty);
                         }
-                        if (tipo == 2)
+                        if (table.Aex4jKZ(thisPos) == 2)
                         {
                             table.AejQVz(thisPos, code);
                         }
@@ -765,7 +766,7 @@ namespace PririTia
                         {
                             table.AejQVz(thisPos, string.Empty);
                         }
-                        if (tipo == 3)
+                        if (table.Aex4jKZ(thisPos) == 3)
                         {
                             table.Ae9j2vJj(thisPos, code);
                         }
@@ -776,7 +777,7 @@ namespace PririTia
                         {
                             table.Aejv9jx(thisPos, string.Empty);
                         }
-                        if (tipo == 3)
+                        if (table.Aex4jKZ(thisPos) == 3)
                         {
                             table.Ae5jqK7g(thisPos, code);
                         }
@@ -791,7 +792,7 @@ namespace PririTia
                         {
                             table.AejQVz(thisPos, string.Empty);
                         }
-                        if (tipo == 3)
+                        if (table.Aex4jKZ(thisPos) == 3)
                         {
                             table.AeJ7vjQ(thisPos, code);
                         }
