@@ -771,7 +771,7 @@ namespace PririTia
                     int index = raldaDex.AeJgX2v(item);
                     // Here an out-of-range index is skipped, not reported, unlike in the ordinal
                     // step.
-                    if (index < columnCount)
+                    if (index >= 0 && index < columnCount)
                     {
                         // To create the column when the column is empty.
                         if (columnTypes[index] == 0)
