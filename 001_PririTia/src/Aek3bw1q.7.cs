@@ -74,6 +74,10 @@ namespace PririTia
             // It is used when the name comes from the source file.
             string dtStamp = '-' + DateTime.Today.ToString("yyyy-MM-dd");
             string aeInfoFileName = Path.GetFileName(fileName);
+            if (!aeInfoFileName.Contains('.'))
+            {
+                return aeCore.g[774];
+            }
             string aeInfoFileExt = Path.GetExtension(fileName);
 
             // In this branch, and when no name is set, the new name is the source file's base name
@@ -580,6 +584,10 @@ namespace PririTia
             string aeInfoFileNewName = AexyyQ(aeCore.g[734]);
             string dtStamp = '-' + DateTime.Today.ToString("yyyy-MM-dd");
             string aeInfoFileName = Path.GetFileName(fileName);
+            if (!aeInfoFileName.Contains('.'))
+            {
+                return aeCore.g[774];
+            }
             // The extension includes the dot, taken from the last '.' in the file name. The output
             // keeps this extension instead of a fixed suffix.
             string aeInfoFileExt = aeInfoFileName.Substring(aeInfoFileName.LastIndexOf('.'));
