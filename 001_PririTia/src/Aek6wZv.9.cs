@@ -251,6 +251,10 @@ public partial class Aek6wZv : INotifyPropertyChanged
         foreach (int column in otherColumns)
         {
             await result.Ae7xg5w(table, column, groups, function, cts);
+            if (cts.IsCancellationRequested)
+            {
+                return aeCore.g[48];
+            }
         }
         Aek3x1gV["ᴁ Current Table"] = result;
         return null;
