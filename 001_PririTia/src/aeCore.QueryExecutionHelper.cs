@@ -307,6 +307,10 @@ namespace PririTia
             foreach (int key in valueColumns)
             {
                 await resultTable.AeX3wZ(tb, key, groups, aggregateMethod, cts);
+                if (cts.IsCancellationRequested)
+                {
+                    return aeCore.g[47];
+                }
             }
             // The current table is replaced only after all value columns are aggregated.
             Ae9kjWb["ᴁ Current Table"] = resultTable;
