@@ -268,6 +268,8 @@ namespace PririTia
                 // Each remaining number column is aggregated over the same groups, so its rows
                 // line up with the key columns.
                 await result.AeXw0z(table, column, groups, aggregate, cts);
+                if (cts.IsCancellationRequested)
+                    return raldaDex.g[48];
             }
             Ae3kJ6vk["ᴁ Current Table"] = result;
             return null;
