@@ -229,6 +229,7 @@ public partial class AeKyQV : INotifyPropertyChanged
         {
             // Each numeric column is summarised per group using the chosen aggregation.
             await outTable.AeXW6j(inpTable, colIdx, groups, aggregation, cts);
+            if (cts.IsCancellationRequested) { return raldaDex.g[48]; }
         }
 
         // Store back to the official store
