@@ -30,7 +30,9 @@ namespace PririTia.Tests
         // list setting. The summary step's settings (amount, axis, position, placement, keep-all, label, function), the
         // row axis, the left and right positions, the functions Start (also the top position), End (also the bottom
         // position), percentile and Q3. The column order step, its numeric kind and its column letters. The sort step's
-        // mode, numeric mode and criteria settings and its by-number type; the append step's table.
+        // mode, numeric mode and criteria settings and its by-number type; the append step's table. The column format
+        // step's operation setting and its currency operation; the rank step's column names, scale, one-bucket-per-row
+        // scale and descending order.
         private static readonly int[] Entries =
         {
             1257, 1237, 162, 151, 173, 180, 168, 169, 1238, 1239, 1240, 1241, 1242, 1243, 1244, 1247, 539,
@@ -38,6 +40,7 @@ namespace PririTia.Tests
             408, 409, 410, 411, 412, 1086, 719,
             919, 920, 921, 922, 923, 699, 701, 924, 925, 926, 435, 438, 441, 451, 646, 649, 591,
             712, 908, 903, 909, 636,
+            671, 673, 590, 800, 802, 801,
         };
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
         private readonly string separator = aeCore.AeKYKV;
@@ -52,6 +55,7 @@ namespace PririTia.Tests
                 "tamount", "taxis", "tpos", "tplace", "tkeepall", "tlabel", "tfunction", "trow", "tleft", "tright", "ttop", "tbottom", "tpct", "tq3",
                 "tcolsort", "tnumeric", "tcols",
                 "tmode", "tnummode", "tsort", "tbynumber", "tappend",
+                "toperation", "tcurrency", "tnames", "tscale", "trank", "tdown",
             };
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = values[i];
             aeCore.AeKYKV = " =>";
@@ -292,6 +296,25 @@ namespace PririTia.Tests
             Assert.Equal(new[] { "North", "South", "North" }, unsorted.AejWzX(0));
             Assert.Equal(new[] { "Region", "Notes" }, appended.Ae6j8b7wY.Values);
             Assert.Equal(new[] { "North", "West" }, appended.AejWzX(0));
+        }
+
+        /// <summary>
+        /// The column format step (Aejvvv) adds the new column of a currency format to a table without rows; the rank
+        /// step (Ae6xwyZ) with one bucket per row ranks a column of 50,000 rows from 1 to 50,000.
+        /// </summary>
+        [Fact]
+        public async Task Format_step_adds_its_column_to_a_table_without_rows_and_rank_step_ranks_a_long_column()
+        {
+            aeTable empty = new aeTable();
+            empty.addColumn(new string[0], "Price");
+            aeTable numbers = new aeTable();
+            numbers.addColumn(Enumerable.Range(0, 50000).Select(i => (double?)i).ToArray(), "Sales");
+
+            aeTable formatted = await RunStep("Aejvvv", empty, ("toperation", "tcurrency"), ("tlabel", "Cost"));
+            aeTable ranked = await RunStep("Ae6xwyZ", numbers, ("tnames", new List<string> { "Sales" }), ("tscale", "trank"));
+
+            Assert.Equal(new[] { "Price", "Cost" }, formatted.Ae6j8b7wY.Values);
+            Assert.Equal(Enumerable.Range(1, 50000).Select(i => (double?)i), ranked.AeJQ2ww(0));
         }
     }
 }
