@@ -32,7 +32,8 @@ namespace PririTia.Tests
         // position), percentile and Q3. The column order step, its numeric kind and its column letters. The sort step's
         // mode, numeric mode and criteria settings and its by-number type; the append step's table. The column format
         // step's operation setting and its currency operation; the rank step's column names, scale, one-bucket-per-row
-        // scale and descending order.
+        // scale and descending order. The pivot step's column list, key and target columns, dated-path flag, period
+        // setting and its day period, and end date.
         private static readonly int[] Entries =
         {
             1257, 1237, 162, 151, 173, 180, 168, 169, 1238, 1239, 1240, 1241, 1242, 1243, 1244, 1247, 539,
@@ -41,6 +42,7 @@ namespace PririTia.Tests
             919, 920, 921, 922, 923, 699, 701, 924, 925, 926, 435, 438, 441, 451, 646, 649, 591,
             712, 908, 903, 909, 636,
             671, 673, 590, 800, 802, 801,
+            771, 772, 776, 783, 784, 467, 792,
         };
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
         private readonly string separator = aeCore.AeKYKV;
@@ -56,6 +58,7 @@ namespace PririTia.Tests
                 "tcolsort", "tnumeric", "tcols",
                 "tmode", "tnummode", "tsort", "tbynumber", "tappend",
                 "toperation", "tcurrency", "tnames", "tscale", "trank", "tdown",
+                "trows", "tkey", "ttarget", "tdated", "tperiod", "tday", "tend",
             };
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = values[i];
             aeCore.AeKYKV = " =>";
@@ -315,6 +318,20 @@ namespace PririTia.Tests
 
             Assert.Equal(new[] { "Price", "Cost" }, formatted.Ae6j8b7wY.Values);
             Assert.Equal(Enumerable.Range(1, 50000).Select(i => (double?)i), ranked.AeJQ2ww(0));
+        }
+
+        /// <summary>
+        /// The pivot step (Ae8x9vx2v) on its dated path, given an end date but no start, leaves the table unchanged when
+        /// its key column holds no dates.
+        /// </summary>
+        [Fact]
+        public async Task Dated_pivot_step_leaves_the_table_when_the_key_column_holds_no_dates_and_no_start_is_given()
+        {
+            aeTable table = await RunStep("Ae8x9vx2v", Table(new object[,] { { "Region", "Month", "Sales" }, { "North", "May", 10.0 }, { "South", "June", 5.0 } }),
+                ("trows", new List<string> { "A" }), ("tkey", "B"), ("ttarget", "C"), ("tdated", ""), ("tperiod", "tday"), ("tend", "2024-05-31"));
+
+            Assert.Equal(new[] { "Region", "Month", "Sales" }, table.Ae6j8b7wY.Values);
+            Assert.Equal(new double?[] { 10, 5 }, table.AeJQ2ww(2));
         }
     }
 }
