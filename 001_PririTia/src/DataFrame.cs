@@ -1361,9 +1361,9 @@ namespace PririTia
 
                 // A header that matches an existing label reuses that column. When the types
                 // differ, the block column has values and the existing column has a type, both
-                // sides fall back to string and
-                // the old values are turned into text. When the existing column has no type, it is
-                // given empty values of the new type and length newR.
+                // sides fall back to string and the old values are turned into text. When the
+                // existing column has no type, it is given empty values of the new type and length
+                // newR.
                 var columnExiste = -1;
                 for (var i2 = 0; i2 < columns; i2++)
                 {

@@ -562,7 +562,7 @@ namespace PririTia
       // Group boundaries are not written; the next read rebuilds them from the markers, so a
       // multi-value group keeps its shape only if it starts with the opening marker. Example:
       // title T with [x] and [O1, y, C1] gives T, x, O1, y, C1 in rows 1 to 5.
-      EnsureDataSheet();
+      if (_sh == null) PrepareDataSheet();
       List<string> values = new List<string>();
       values.Add(title);
       foreach (List<string> group in groups)
@@ -593,19 +593,6 @@ namespace PririTia
       // refreshes only when prefixed columns exist, so the refresh after it is still needed.
       ClearGroupRows(title);
       RefreshIndex();
-    }
-    // Create the hidden data sheet as the last sheet when none is held, without reading it
-    private void EnsureDataSheet()
-    {
-      if (_sh != null)
-      {
-        return;
-      }
-      Worksheet sh0 = (Worksheet)_wb.Worksheets.Add(Type.Missing, Type.Missing, Type.Missing, Type.Missing);
-      sh0.Name = raldaDex._792;
-      sh0.Move(Type.Missing, _wb.Worksheets[_wb.Worksheets.Count]);
-      sh0.Visible = XlSheetVisibility.xlSheetVeryHidden;
-      _sh = sh0;
     }
     // Remove every column that belongs to the group
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -303,7 +303,7 @@ namespace PririTia {
                         double?[] tempD = new double?[n];
                         for (int i = sampleStartRow; i <= lastDataRowIdx; i++) {
                             var val_str = CSVLines[j].ElementAtOrDefault(i);
-                            tempD[i - sampleStartRow] = val_str == null ? (double?)null : ToDouble(val_str, NF);
+                            tempD[i - sampleStartRow] = ToDouble(val_str, NF);
                         }
                         AeJ5g4qK.Add(k, tempD);
                         if (tempD.Length > Ae8kk0kq) { Ae8kk0kq = tempD.Length; }
@@ -319,7 +319,7 @@ namespace PririTia {
                         }
                         for (int i = sampleStartRow; i <= lastDataRowIdx; i++) {
                             var val_str = CSVLines[j].ElementAtOrDefault(i);
-                            tempD[i - sampleStartRow] = val_str == null ? (DateTime?)null : StringToDateTime(val_str, temp_DateFormat);
+                            tempD[i - sampleStartRow] = StringToDateTime(val_str, temp_DateFormat);
                         }
                         AeX9yBV.Add(k, tempD);
                         if (tempD.Length > Ae8kk0kq) { Ae8kk0kq = tempD.Length; }

@@ -221,9 +221,12 @@ namespace PririTia.Tests
         }
 
         /// <summary>Runs a private step of the pane on the table as the current table, with the given settings.</summary>
-        private static async Task<aeTable> RunStep(string name, aeTable table, params (string, object)[] settings)
+        private static Task<aeTable> RunStep(string name, aeTable table, params (string, object)[] settings) =>
+            RunStep(ScriptTests.BarePane(), name, table, settings);
+
+        /// <summary>Runs the step on the given pane, whose other tables stay as they are.</summary>
+        private static async Task<aeTable> RunStep(Ae4kwVq pane, string name, aeTable table, params (string, object)[] settings)
         {
-            Ae4kwVq pane = ScriptTests.BarePane();
             pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
             pane.Ae5kkXx["ᴁ Current Table"] = table;
             MethodInfo step = typeof(Ae4kwVq).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).Single(m => m.Name == name);
@@ -278,21 +281,13 @@ namespace PririTia.Tests
         [Fact]
         public async Task Sort_and_append_steps_keep_the_rows_of_an_empty_criterion_and_an_empty_column()
         {
-            Ae4kwVq pane = ScriptTests.BarePane();
-            async Task<aeTable> Step(string name, aeTable current, params (string, object)[] settings)
-            {
-                pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
-                pane.Ae5kkXx["ᴁ Current Table"] = current;
-                Assert.Null(await (Task<string>)typeof(Ae4kwVq).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(pane, name == "Ae1x2wy3q" ? new object[] { "tsort", false, Cts } : new object[] { "tappend", Cts }));
-                return pane.Ae5kkXx["ᴁ Current Table"];
-            }
             aeTable Regions() => Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 }, { "North", 7.0 } });
-
-            aeTable byRegion = await Step("Ae1x2wy3q", Regions(), ("tsort", new List<string> { "Region", "" }));
-            aeTable unsorted = await Step("Ae1x2wy3q", Regions(), ("tsort", new List<string> { "" }));
+            Ae4kwVq pane = ScriptTests.BarePane();
             pane.Ae5kkXx["More"] = Table(new object[,] { { "Region" }, { "West" } });
-            aeTable appended = await Step("Ae4x2jkz", Table(new object[,] { { "Region", "Notes" }, { "North", null } }), ("tappend", "More"));
+
+            aeTable byRegion = await RunStep("Ae1x2wy3q", Regions(), ("tsort", new List<string> { "Region", "" }));
+            aeTable unsorted = await RunStep("Ae1x2wy3q", Regions(), ("tsort", new List<string> { "" }));
+            aeTable appended = await RunStep(pane, "Ae4x2jkz", Table(new object[,] { { "Region", "Notes" }, { "North", null } }), ("tappend", "More"));
 
             Assert.Equal(new[] { "North", "North", "South" }, byRegion.AejWzX(0));
             Assert.Equal(new double?[] { 10, 7, 5 }, byRegion.AeJQ2ww(1));
