@@ -26,7 +26,7 @@ namespace PririTia
         public SortedList<int, List<int>> Ae8qBJx(List<int> AeKjw1k, bool AekJBG, bool AeXv0g8v, bool AexZz8x)
         {
             // One hash per row and key column. A cell that is null or has no value keeps the
-            // default 0, so a blank cell groups with any value whose hash is also 0.
+            // default 0. Rows whose hashes match are compared by value before they are grouped.
             int[,] cellHashes = new int[Ae8kk0kq, AeKjw1k.Count];
 
             for (int keyIndex = 0; keyIndex < AeKjw1k.Count; ++keyIndex)
@@ -78,7 +78,7 @@ namespace PririTia
                 }
             }
 
-            Dictionary<int, int> firstRowByHash = new();
+            Dictionary<int, List<int>> firstRowByHash = new();
             SortedList<int, List<int>> groups = new SortedList<int, List<int>>();
             SortedList<int, List<int>> duplicateGroups = new SortedList<int, List<int>>();
 
@@ -88,14 +88,21 @@ namespace PririTia
                 for (int keyIndex = 0; keyIndex < cellHashes.GetLength(1); keyIndex++) rowHash.Add(cellHashes[row, keyIndex]);
 
                 int hash = rowHash.ToHashCode();
-                // Rows are grouped by the hash of their per-key hashes, so two rows with different
-                // values whose hashes collide land in the same group, and values are never
-                // compared directly.
-                if (firstRowByHash.TryGetValue(hash, out int groupRow))
+                // Rows are looked up by the hash of their per-key hashes, and a row joins a group
+                // only when its key values match that group's first row.
+                int groupRow = -1;
+                if (firstRowByHash.TryGetValue(hash, out List<int> candidates))
                 {
-                    // groups is keyed by the first row of each group, and firstRowByHash maps the
-                    // hash to that same row, so this lookup always finds the list that was created
-                    // when the hash first appeared.
+                    foreach (int candidate in candidates)
+                    {
+                        if (AeSameKeys(AeKjw1k, row, candidate, AekJBG, AeXv0g8v)) { groupRow = candidate; break; }
+                    }
+                }
+                if (groupRow >= 0)
+                {
+                    // groups is keyed by the first row of each group, and firstRowByHash holds
+                    // that same row under the hash, so this lookup always finds the list that was
+                    // created for the group.
                     List<int> groupRows = groups[groupRow];
                     groupRows.Add(row);
                     int firstRow = groupRows[0];
@@ -112,7 +119,8 @@ namespace PririTia
                     List<int> newGroup = new List<int>();
                     newGroup.Add(row);
                     groups.Add(row, newGroup);
-                    firstRowByHash.Add(hash, row);
+                    if (candidates == null) { candidates = new List<int>(); firstRowByHash.Add(hash, candidates); }
+                    candidates.Add(row);
                 }            
             }
 
@@ -120,6 +128,44 @@ namespace PririTia
             // first rows appear in the table.
             if (AexZz8x) return duplicateGroups;
             return groups;
+        }
+
+        private bool AeSameKeys(List<int> AeKjw1k, int rowA, int rowB, bool AekJBG, bool AeXv0g8v)
+        {
+            foreach (int column in AeKjw1k)
+            {
+                int columnType = AexKkX[column];
+                if (columnType == 1)
+                {
+                    if (Aex8y4w1k.TryGetValue(column, out string[] texts))
+                    {
+                        string a = rowA < texts.Length ? texts[rowA] : null;
+                        string b = rowB < texts.Length ? texts[rowB] : null;
+                        if (a != null) a = Aejz3jX(a, AekJBG, AeXv0g8v);
+                        if (b != null) b = Aejz3jX(b, AekJBG, AeXv0g8v);
+                        if (!String.Equals(a, b)) return false;
+                    }
+                }
+                else if (columnType == 2)
+                {
+                    if (AeJ5g4qK.TryGetValue(column, out double?[] numbers))
+                    {
+                        double? a = rowA < numbers.Length ? numbers[rowA] : null;
+                        double? b = rowB < numbers.Length ? numbers[rowB] : null;
+                        if (!object.Equals(a, b)) return false;
+                    }
+                }
+                else if (columnType == 3)
+                {
+                    if (AeX9yBV.TryGetValue(column, out DateTime?[] dates))
+                    {
+                        DateTime? a = rowA < dates.Length ? dates[rowA] : null;
+                        DateTime? b = rowB < dates.Length ? dates[rowB] : null;
+                        if (!object.Equals(a, b)) return false;
+                    }
+                }
+            }
+            return true;
         }
 
         private string Aejz3jX(string s, bool AekJBG, bool AeXv0g8v)
@@ -212,7 +258,7 @@ namespace PririTia
                             // counted as a date.
                             if (aeCore.Aevw9b8k(s1, Ae6k9jz4k) != null) newType = 3;
                             else if (aeCore.AeKYgJ(s1, numberFormat) != null)
-                                if (s1.Length == 1 || s1.Substring(0, 1) == "0")
+                                if (s1.Length == 1 || s1.Substring(0, 1) != "0" || aeCore.AeKYgJ(s1, numberFormat) < 1)
                                     newType = 2;
 
                             if (newType != 0)
@@ -345,7 +391,7 @@ namespace PririTia
                             newType = 1;
                             if (aeCore.Aevw9b8k(s1, Ae6k9jz4k) != null) newType = 3;
                             else if (aeCore.AeKYgJ(s1, numberFormat) != null)
-                                if (s1.Length == 1 || s1.Substring(0, 1) == "0")
+                                if (s1.Length == 1 || s1.Substring(0, 1) != "0" || aeCore.AeKYgJ(s1, numberFormat) < 1)
                                     newType = 2;
 
                             if (newType != 0)
