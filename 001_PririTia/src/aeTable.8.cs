@@ -172,7 +172,7 @@ public partial class aeTable
 						if (limit > dates[i]) limited[i] = limit; // max of series value
 						else limited[i] = dates[i];
 					}
-					else limited[i] = limit; // use the parsed date as default value
+					else if (limit > DateTime.MinValue) limited[i] = limit; // use the parsed date as default value
 				}
 				addColumn(limited, name);
 			}
