@@ -903,10 +903,11 @@ namespace PririTia
             }
             else if (AexKkX[AevG6gx] == 2)
             {
-                // For type 2 the stored array is divided in place and returned. The table's column
-                // itself is then in millions, and each further call divides it again.
+                // For type 2 a copy of the stored array is divided and returned. The table's column
+                // itself keeps its original values.
                 if (AeJ5g4qK.TryGetValue(AevG6gx, out result))
                 {
+                    result = (double?[])result.Clone();
                     int count = result.Length;
                     for (int z = 0; z < count; z++)
                     {
