@@ -122,6 +122,7 @@ namespace PririTia
                 // Each cell holds one key value's hash. Null key values and key columns without
                 // data stay 0, so they hash the same as each other.
                 int[,] keyHashes = new int[Ae8kk0kq, keyCount];
+                object[,] keyValues = new object[Ae8kk0kq, keyCount];
                 for (int i = 0; i < keyCount; i++)
                 {
                     int columnIndex = -1;
@@ -154,7 +155,8 @@ namespace PririTia
                                     // Text keys are normalised by Aejz3jX with the case and space
                                     // options before hashing, so both sides must go through the
                                     // same call for matches to line up.
-                                    keyHashes[j, i] = Aejz3jX(text, ignoreCase, ignoreSpaces).GetHashCode();
+                                    keyValues[j, i] = Aejz3jX(text, ignoreCase, ignoreSpaces);
+                                    keyHashes[j, i] = keyValues[j, i].GetHashCode();
                                 }
                                 j++;
                             }
@@ -170,6 +172,7 @@ namespace PririTia
                             {
                                 if (number != null)
                                 {
+                                    keyValues[j, i] = number;
                                     keyHashes[j, i] = number.GetHashCode();
                                 }
                                 j++;
@@ -186,6 +189,7 @@ namespace PririTia
                             {
                                 if (date != null)
                                 {
+                                    keyValues[j, i] = date;
                                     keyHashes[j, i] = date.GetHashCode();
                                 }
                                 j++;
@@ -195,7 +199,7 @@ namespace PririTia
                 }
                 // Rows are grouped by a combined hash of all their key hashes, taken in keyColumns
                 // order. Rows whose keys collide on this hash fall into the same group, and key
-                // values are not compared again.
+                // values are compared again when source rows are paired.
                 for (int i = 0; i < Ae8kk0kq; i++)
                 {
                     HashCode rowHash = new();
@@ -224,6 +228,7 @@ namespace PririTia
                 // Source key hashes are built the same way, with the same column order and
                 // normalisation, so equal keys give equal combined hashes.
                 int[,] sourceKeyHashes = new int[sourceRowCount, sourceKeyCount];
+                object[,] sourceKeyValues = new object[sourceRowCount, sourceKeyCount];
                 for (int i = 0; i < sourceKeyCount; i++)
                 {
                     int sourceColumn = -1;
@@ -248,7 +253,8 @@ namespace PririTia
                             string text = texts[j];
                             if (text != null)
                             {
-                                sourceKeyHashes[j, i] = Aejz3jX(text, ignoreCase, ignoreSpaces).GetHashCode();
+                                sourceKeyValues[j, i] = Aejz3jX(text, ignoreCase, ignoreSpaces);
+                                sourceKeyHashes[j, i] = sourceKeyValues[j, i].GetHashCode();
                             }
                         }
                     }
@@ -260,6 +266,7 @@ namespace PririTia
                             double? number = numbers[j];
                             if (number != null)
                             {
+                                sourceKeyValues[j, i] = number;
                                 sourceKeyHashes[j, i] = number.GetHashCode();
                             }
                         }
@@ -272,6 +279,7 @@ namespace PririTia
                             DateTime? date = dates[j];
                             if (date != null)
                             {
+                                sourceKeyValues[j, i] = date;
                                 sourceKeyHashes[j, i] = date.GetHashCode();
                             }
                         }
@@ -286,12 +294,13 @@ namespace PririTia
                     }
                     int hash = sourceRowHash.ToHashCode();
                     List<int> ownRows;
-                    // Each row here collects every source row that shares its hash. Source rows
+                    // Each row here collects every source row with equal key values. Source rows
                     // are added in ascending order, and only the first is used below.
                     if (rowsByKeyHash.TryGetValue(hash, out ownRows))
                     {
                         foreach (int ownRow in ownRows)
                         {
+                            if (!AeKeysEqual(keyValues, ownRow, sourceKeyValues, i, keyCount)) continue;
                             List<int> matches;
                             if (matchedRows.TryGetValue(ownRow, out matches))
                             {
@@ -574,6 +583,15 @@ namespace PririTia
             }
             return null;
 
+        }
+
+        private static bool AeKeysEqual(object[,] left, int leftRow, object[,] right, int rightRow, int count)
+        {
+            for (int k = 0; k < count; k++)
+            {
+                if (!object.Equals(left[leftRow, k], right[rightRow, k])) return false;
+            }
+            return true;
         }
 
 
