@@ -65,7 +65,11 @@ namespace PririTia
                                 Range xlLastRange = xlWorkSheet.Cells[LastWsRow, LastWsCol];
                                 _Excel.Range xlItemRange = xlWorkSheet.Range[xlFirstRange, xlLastRange];
 
-                                if (RemoveWsContents)
+                                if (LastWsRow < 2)
+                                {
+                                    // Only the header row is in use, so there is nothing below it to clear.
+                                }
+                                else if (RemoveWsContents)
                                 {
                                     // ClearContents keeps formatting and comments, while Clear
                                     // also drops formats.
