@@ -408,16 +408,16 @@ namespace PririTia
             bool firstFlag = AeQ1qQW(raldaDex.g[736]);
             bool secondFlag = AeQ1qQW(raldaDex.g[737]);
             bool thirdFlag = AeQ1qQW(raldaDex.g[738]);
-            string form = AexyyQ(raldaDex.g[739]);
-            string subForm = AexyyQ(raldaDex.g[740]);
+            string form = AexyyQ(raldaDex.g[739]) ?? string.Empty;
+            string subForm = AexyyQ(raldaDex.g[740]) ?? string.Empty;
             string formOption = AexyyQ(raldaDex.g[741]);
             string indexList = Aeqybb(raldaDex.g[742]);
-            string delimiter = AexyyQ(raldaDex.g[673]);
+            string delimiter = AexyyQ(raldaDex.g[673]) ?? string.Empty;
             // One keyword means the delimiter is read from a second parameter, and that value may
             // itself be one of the keywords mapped below.
             if (delimiter.Equals(raldaDex.g[674], StringComparison.OrdinalIgnoreCase))
             {
-                delimiter = AexyyQ(raldaDex.g[743]);
+                delimiter = AexyyQ(raldaDex.g[743]) ?? string.Empty;
             }
 
             // to assign a value corresponding to the special string.
