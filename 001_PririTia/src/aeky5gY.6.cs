@@ -112,7 +112,7 @@ namespace PririTia
                     // selected, so an index can appear twice. It adds a type-0 column only if it
                     // is not yet selected. Example: selection {3} with types 2,0,1,2 at indexes
                     // 3..6 becomes [3,3,4,6].
-                    if (toEnd)
+                    if (toEnd && colIdx.Count > 0)
                     {
                         colIdx.Sort();
                         // colIdx[0] needs at least one resolved column. The name branch ensures
