@@ -949,11 +949,11 @@ namespace PririTia
                 string aejHd = Ae6j8b7wY[j];
 
                 int aeiType = 1;
-                // Known header names override the per-column types passed in. The type codes
-                // chosen here are kept exactly as written.
-                if (doubleHeaders.Contains(aejHd)) { aeiType = 3; }
+                // Known header names override the per-column types passed in. Each known list
+                // maps to its matching type code.
+                if (doubleHeaders.Contains(aejHd)) { aeiType = 2; }
                 else if (dateTimeHeaders.Contains(aejHd)) { aeiType = 3; }
-                else if (stringHeaders.Contains(aejHd)) { aeiType = 2; }
+                else if (stringHeaders.Contains(aejHd)) { aeiType = 1; }
                 else
                 {
                     // Columns without a supplied type default to 1, which is text.
