@@ -565,7 +565,7 @@ namespace PririTia.alleLix
                 }
                 if (startDate.Contains("!"))
                 {
-                    startDate = await AeX8y3b7j.Aeq1k7jJ(startDate, cts);
+                    startDate = await AeX8y3b7j.Aeq1k7jJ(startDate, cts) ?? string.Empty;
                 }
             }
             Ae9x5wz4q returnObject = new Ae9x5wz4q();
@@ -800,7 +800,7 @@ namespace PririTia.alleLix
                 queryBuilder.Append(Ae5jqxB).Append("EmailCTR?startDate=")
                     .Append(System.Uri.EscapeDataString(startDate))
                     .Append("&endDate=")
-                    .Append("?p=" + "PRODUCT_ID");
+                    .Append("&p=" + "PRODUCT_ID");
 
                 if (!string.IsNullOrEmpty(AeX8y3b7j.authenticationToken))
                 {
