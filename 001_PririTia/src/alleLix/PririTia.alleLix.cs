@@ -103,6 +103,8 @@ namespace PririTia.alleLix
                     else if (datePreset == raldaDex.g[2217]) { previousStart = previousStart.AddMonths(-1); }
                     else if (datePreset == raldaDex.g[2220]) { previousStart = previousStart.AddMonths(-3); }
                     else if (datePreset == raldaDex.g[2222]) { previousStart = previousStart.AddMonths(-6); }
+                    else if (datePreset == raldaDex.g[2224]) { previousStart = previousStart.AddMonths(-12); }
+                    else if (datePreset == raldaDex.g[2225]) { previousStart = previousStart.AddMonths(-16); }
                     startDates.Add(previousStart); endDates.Add(previousEnd);
                 }
                 else if (string.IsNullOrEmpty(AeX8y3b7j.Ae4xgzk(raldaDex.g[961])) == false)
@@ -308,7 +310,7 @@ namespace PririTia.alleLix
             {
                 // When the filter groups match the search types one to one, each body takes the
                 // group with the same index. Otherwise the first group is shared.
-                for (int i = 0; i < searchTypes.Count; i++) { StringBuilder request = new StringBuilder(); request.Append("{\"startDate\":\"").Append(startDates[0].ToString("yyyy-MM-dd")).Append("\",\"endDate\":\"").Append(endDates[0].ToString("yyyy-MM-dd")).Append("\""); request.Append(",\"searchType\":\"").Append(searchTypes[i]).Append("\""); if (string.IsNullOrEmpty(dimensionList) == false) { request.Append(",\"dimensions\":["); request.Append(dimensionList); request.Append(raldaDex.g[171]); }; if (filterGroups.Count > 1) { request.Append(filterGroups[i]); } else if (filterGroups.Count > 0) { request.Append(filterGroups[0]); }; if (dimensions.Contains(raldaDex.g[4324]) == true) { request.Append(",\"dataState\":\"hourly_all\""); } else if (freshData == true) { request.Append(",\"dataState\":\"all\""); } else { request.Append(",\"dataState\":\"final\""); } request.Append(",\"rowLimit\":25000}"); bodies.Add(request.ToString()); }
+                for (int i = 0; i < searchTypes.Count; i++) { StringBuilder request = new StringBuilder(); request.Append("{\"startDate\":\"").Append(startDates[0].ToString("yyyy-MM-dd")).Append("\",\"endDate\":\"").Append(endDates[0].ToString("yyyy-MM-dd")).Append("\""); request.Append(",\"searchType\":\"").Append(searchTypes[i]).Append("\""); if (string.IsNullOrEmpty(dimensionList) == false) { request.Append(",\"dimensions\":["); request.Append(dimensionList); request.Append(raldaDex.g[171]); }; if (filterGroups.Count == searchTypes.Count) { request.Append(filterGroups[i]); } else if (filterGroups.Count > 0) { request.Append(filterGroups[0]); }; if (dimensions.Contains(raldaDex.g[4324]) == true) { request.Append(",\"dataState\":\"hourly_all\""); } else if (freshData == true) { request.Append(",\"dataState\":\"all\""); } else { request.Append(",\"dataState\":\"final\""); } request.Append(",\"rowLimit\":25000}"); bodies.Add(request.ToString()); }
             }
             else if (filterGroups.Count > 1)
             {
@@ -399,9 +401,9 @@ namespace PririTia.alleLix
                             {
                                 Ae9x5wz4q partResult = Aex6ywX[i];
                                 string message = partResult.Aevvyy;
-                                // Any non-empty status replaces the overall one, so the last
-                                // part's status is what remains.
-                                if (string.IsNullOrEmpty(message) == false) { result.Aevvyy = message; }
+                                // A non-empty status replaces the overall one unless an earlier
+                                // part already reported something other than "OK".
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
                                 for (int column = 0; column < partResult.Ae6j8b7wY.Count; column++)
                                 {
                                     try
