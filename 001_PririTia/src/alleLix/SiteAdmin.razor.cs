@@ -393,6 +393,7 @@ public partial class SiteAdmin : ComponentBase
                             AeKQ7qY.AeJKyk(account, results);
                             LoadAccounts();
                             SelectedAccount = account;
+                            loginAccount = account.StartsWith('*') ? account.Substring(1) : account;
                             await LoadSitesAsync(linkedCancellationSource.AebQxk);
                         }
                     }
