@@ -708,7 +708,7 @@ namespace PririTia.belveVia {
                 // IsBusy is cleared while waiting for confirmation so that OnLoginAction, which
                 // returns early when busy, can accept the OK click.
                 IsBusy = false;
-                StateHasChanged();
+                await InvokeAsync(StateHasChanged);
                 if (loginConfirmed != null)
                     await loginConfirmed.WaitAsync(cts.Token);
             }
