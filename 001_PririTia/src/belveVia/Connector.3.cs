@@ -1011,40 +1011,43 @@ namespace PririTia.belveVia
                = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.Ae4xgzk(raldaDex.g[3833]), "yyyy-MM-dd", cts);
             if (!String.IsNullOrEmpty(compareStartText))
             {
-               // The parse results are ignored here. If the text does not parse, compareStart
-               // becomes DateTime.MinValue rather than giving an error.
-               DateTime.TryParseExact(compareStartText,
+               // If the text does not parse, an error is returned.
+               if (!DateTime.TryParseExact(compareStartText,
                                 "yyyy-MM-dd",
                                 System.Globalization.CultureInfo.InvariantCulture,
                                 System.Globalization.DateTimeStyles.None,
-                                out compareStart);
+                                out compareStart))
+                  return raldaDex.AeJWzb(raldaDex.g[3813] + compareStartText);
             }
             else if (!String.IsNullOrEmpty(evaluatedCompareStart))
             {
-               DateTime.TryParseExact(evaluatedCompareStart,
+               if (!DateTime.TryParseExact(evaluatedCompareStart,
                                  "yyyy-MM-dd",
                                  System.Globalization.CultureInfo.InvariantCulture,
                                  System.Globalization.DateTimeStyles.None,
-                                 out compareStart);
+                                 out compareStart))
+                  return raldaDex.AeJWzb(raldaDex.g[3813] + evaluatedCompareStart);
             }
 
             var compareEndText = AeX8y3b7j.Ae4xgzk(raldaDex.g[3834], "yyyy-MM-dd");
             var evaluatedCompareEnd = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.Ae4xgzk(raldaDex.g[3835]), "yyyy-MM-dd", cts);
             if (!String.IsNullOrEmpty(compareEndText))
             {
-               DateTime.TryParseExact(compareEndText,
+               if (!DateTime.TryParseExact(compareEndText,
                                 "yyyy-MM-dd",
                                 System.Globalization.CultureInfo.InvariantCulture,
                                 System.Globalization.DateTimeStyles.None,
-                                out compareEnd);
+                                out compareEnd))
+                  return raldaDex.AeJWzb(raldaDex.g[3814] + compareEndText);
             }
             else if (!String.IsNullOrEmpty(evaluatedCompareEnd))
             {
-               DateTime.TryParseExact(evaluatedCompareEnd,
+               if (!DateTime.TryParseExact(evaluatedCompareEnd,
                                  "yyyy-MM-dd",
                                  System.Globalization.CultureInfo.InvariantCulture,
                                  System.Globalization.DateTimeStyles.None,
-                                 out compareEnd);
+                                 out compareEnd))
+                  return raldaDex.AeJWzb(raldaDex.g[3814] + evaluatedCompareEnd);
             }
          }
          else if (shiftToPreviousPeriod)
@@ -1054,8 +1057,8 @@ namespace PririTia.belveVia
             if (!String.IsNullOrEmpty(autoDates))
             {
                // Unlike the comparison options, shiftToPreviousPeriod replaces the main dates
-               // themselves. No second period is requested, because compareStart still holds the
-               // old start.
+               // themselves. No second period is requested, because compareStart is then set to
+               // the new start.
                endDate = startDate.AddDays(-1);
                if (autoDates == raldaDex.g[2892])
                {
@@ -1116,6 +1119,8 @@ namespace PririTia.belveVia
                endDate = startDate.AddDays(-1);
                startDate = endDate.AddDays(-periodLength.TotalDays);
             }
+            compareStart = startDate;
+            compareEnd = endDate;
          }
 
          #endregion
@@ -1414,19 +1419,16 @@ namespace PririTia.belveVia
                               if (annotation.annotationDateRange != null)
                               {
                                  // Find with possible annotation range.
-                                 if (annotation.annotationDateRange.startDate.year != 0)
-                                    if (annotation.annotationDateRange.startDate.year > rowDate.Value.Year) continue;
-                                 if (annotation.annotationDateRange.startDate.month != 0)
-                                    if (annotation.annotationDateRange.startDate.month > rowDate.Value.Month) continue;
-                                 if (annotation.annotationDateRange.startDate.day != 0)
-                                    if (annotation.annotationDateRange.startDate.day > rowDate.Value.Day) continue;
+                                 var rowKey = rowDate.Value.Year * 10000 + rowDate.Value.Month * 100 + rowDate.Value.Day;
+                                 var annotationStartKey = (annotation.annotationDateRange.startDate.year != 0 ? annotation.annotationDateRange.startDate.year : rowDate.Value.Year) * 10000
+                                    + (annotation.annotationDateRange.startDate.month != 0 ? annotation.annotationDateRange.startDate.month : rowDate.Value.Month) * 100
+                                    + (annotation.annotationDateRange.startDate.day != 0 ? annotation.annotationDateRange.startDate.day : rowDate.Value.Day);
+                                 if (annotationStartKey > rowKey) continue;
 
-                                 if (annotation.annotationDateRange.endDate.year != 0)
-                                    if (annotation.annotationDateRange.endDate.year < rowDate.Value.Year) continue;
-                                 if (annotation.annotationDateRange.endDate.month != 0)
-                                    if (annotation.annotationDateRange.endDate.month < rowDate.Value.Month) continue;
-                                 if (annotation.annotationDateRange.endDate.day != 0)
-                                    if (annotation.annotationDateRange.endDate.day < rowDate.Value.Day) continue;
+                                 var annotationEndKey = (annotation.annotationDateRange.endDate.year != 0 ? annotation.annotationDateRange.endDate.year : rowDate.Value.Year) * 10000
+                                    + (annotation.annotationDateRange.endDate.month != 0 ? annotation.annotationDateRange.endDate.month : rowDate.Value.Month) * 100
+                                    + (annotation.annotationDateRange.endDate.day != 0 ? annotation.annotationDateRange.endDate.day : rowDate.Value.Day);
+                                 if (annotationEndKey < rowKey) continue;
 
 
                                  // Several annotations on the same row are joined with line breaks
@@ -1693,19 +1695,16 @@ namespace PririTia.belveVia
                                  if (annotation.annotationDateRange != null)
                                  {
                                     // Find with possible annotation range.
-                                    if (annotation.annotationDateRange.startDate.year != 0)
-                                       if (annotation.annotationDateRange.startDate.year > rowDate.Value.Year) continue;
-                                    if (annotation.annotationDateRange.startDate.month != 0)
-                                       if (annotation.annotationDateRange.startDate.month > rowDate.Value.Month) continue;
-                                    if (annotation.annotationDateRange.startDate.day != 0)
-                                       if (annotation.annotationDateRange.startDate.day > rowDate.Value.Day) continue;
+                                    var rowKey = rowDate.Value.Year * 10000 + rowDate.Value.Month * 100 + rowDate.Value.Day;
+                                    var annotationStartKey = (annotation.annotationDateRange.startDate.year != 0 ? annotation.annotationDateRange.startDate.year : rowDate.Value.Year) * 10000
+                                       + (annotation.annotationDateRange.startDate.month != 0 ? annotation.annotationDateRange.startDate.month : rowDate.Value.Month) * 100
+                                       + (annotation.annotationDateRange.startDate.day != 0 ? annotation.annotationDateRange.startDate.day : rowDate.Value.Day);
+                                    if (annotationStartKey > rowKey) continue;
 
-                                    if (annotation.annotationDateRange.endDate.year != 0)
-                                       if (annotation.annotationDateRange.endDate.year < rowDate.Value.Year) continue;
-                                    if (annotation.annotationDateRange.endDate.month != 0)
-                                       if (annotation.annotationDateRange.endDate.month < rowDate.Value.Month) continue;
-                                    if (annotation.annotationDateRange.endDate.day != 0)
-                                       if (annotation.annotationDateRange.endDate.day < rowDate.Value.Day) continue;
+                                    var annotationEndKey = (annotation.annotationDateRange.endDate.year != 0 ? annotation.annotationDateRange.endDate.year : rowDate.Value.Year) * 10000
+                                       + (annotation.annotationDateRange.endDate.month != 0 ? annotation.annotationDateRange.endDate.month : rowDate.Value.Month) * 100
+                                       + (annotation.annotationDateRange.endDate.day != 0 ? annotation.annotationDateRange.endDate.day : rowDate.Value.Day);
+                                    if (annotationEndKey < rowKey) continue;
 
 
                                     if (titles[row] == null)
