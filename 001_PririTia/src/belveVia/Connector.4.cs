@@ -287,7 +287,7 @@ namespace PririTia.belveVia
                             buf.Append("\",\"stringFilter\":{\"matchType\":\"");
                             buf.Append(matchType);
                             buf.Append("\",\"value\":\"");
-                            buf.Append(value);
+                            buf.Append(value?.Replace("\\", "\\\\").Replace("\"", "\\\""));
                             buf.Append("\",\"caseSensitive\":");
                             // bool.ToString gives a capitalised word, and JSON needs lowercase
                             // true or false.
@@ -618,7 +618,7 @@ namespace PririTia.belveVia
                 else if (DATE_RANGE_TYPE == raldaDex.STRINGS[3815])
                 {
                     // this week from monday
-                    int DIFF = ((int)DateTime.Now.DayOfWeek) - 1;
+                    int DIFF = ((int)END_DATE.DayOfWeek) - 1;
                     if (DIFF < 0)
                         DIFF = DIFF + 7;
                     START_DATE = END_DATE.AddDays(-1 * DIFF);
@@ -626,7 +626,7 @@ namespace PririTia.belveVia
                 else if (DATE_RANGE_TYPE == raldaDex.STRINGS[3816])
                 {
                     // this week from sunday
-                    int DIFF = ((int)DateTime.Now.DayOfWeek);
+                    int DIFF = ((int)END_DATE.DayOfWeek);
                     if (DIFF < 0)
                         DIFF = DIFF + 7;
                     START_DATE = END_DATE.AddDays(-1 * DIFF);
@@ -634,7 +634,7 @@ namespace PririTia.belveVia
                 else if (DATE_RANGE_TYPE == raldaDex.STRINGS[3817])
                 {
                     // last week monday to sunday
-                    int DIFF = ((int)DateTime.Now.DayOfWeek) - 1;
+                    int DIFF = ((int)END_DATE.DayOfWeek) - 1;
                     if (DIFF < 0)
                         DIFF = DIFF + 7;
 
@@ -647,7 +647,7 @@ namespace PririTia.belveVia
                 else if (DATE_RANGE_TYPE == raldaDex.STRINGS[3818])
                 {
                     // last week sunday to saturday
-                    int DIFF = ((int)DateTime.Now.DayOfWeek);
+                    int DIFF = ((int)END_DATE.DayOfWeek);
                     if (DIFF < 0)
                         DIFF = DIFF + 7;
 
@@ -906,6 +906,8 @@ namespace PririTia.belveVia
                     END_DATE = START_DATE.AddDays(-1);
                     START_DATE = END_DATE.AddDays(-1 * RANGE.TotalDays);
                 }
+                COMP_START_DATE = START_DATE;
+                COMP_END_DATE = END_DATE;
             }
 
             // The same method tag is passed to every request.
@@ -1029,7 +1031,7 @@ namespace PririTia.belveVia
                         var WO_BUILD = START_DATE;
                         // On a Wednesday (3) this adds 4 days, up to Sunday, so later buckets run
                         // Monday to Sunday.
-                        var WO_END = WO_BUILD.AddDays(7 - (int)WO_BUILD.DayOfWeek).Date;
+                        var WO_END = WO_BUILD.AddDays((7 - (int)WO_BUILD.DayOfWeek) % 7).Date;
                         if (WO_END > END_DATE)
                             WO_END = END_DATE;
 
@@ -1176,30 +1178,34 @@ namespace PririTia.belveVia
 
                                     if (annotation.annotationDateRange != null)
                                     {
-                                        // Each date part is compared on its own and a zero part
-                                        // means unspecified. A row is skipped as soon as any
-                                        // specified part falls outside the start or end.
-                                        if (annotation.annotationDateRange.startDate.year != 0)
+                                        // The date parts are compared in order, year, month, then
+                                        // day, and a zero part means unspecified. A row is skipped
+                                        // when it falls before the start or after the end.
+                                        if (annotation.annotationDateRange.startDate.year != 0 && annotation.annotationDateRange.startDate.year != theDate.Value.Year)
+                                        {
                                             if (annotation.annotationDateRange.startDate.year > theDate.Value.Year)
                                                 continue;
-
-                                        if (annotation.annotationDateRange.startDate.month != 0)
+                                        }
+                                        else if (annotation.annotationDateRange.startDate.month != 0 && annotation.annotationDateRange.startDate.month != theDate.Value.Month)
+                                        {
                                             if (annotation.annotationDateRange.startDate.month > theDate.Value.Month)
                                                 continue;
-
-                                        if (annotation.annotationDateRange.startDate.day != 0)
+                                        }
+                                        else if (annotation.annotationDateRange.startDate.day != 0)
                                             if (annotation.annotationDateRange.startDate.day > theDate.Value.Day)
                                                 continue;
 
-                                        if (annotation.annotationDateRange.endDate.year != 0)
+                                        if (annotation.annotationDateRange.endDate.year != 0 && annotation.annotationDateRange.endDate.year != theDate.Value.Year)
+                                        {
                                             if (annotation.annotationDateRange.endDate.year < theDate.Value.Year)
                                                 continue;
-
-                                        if (annotation.annotationDateRange.endDate.month != 0)
+                                        }
+                                        else if (annotation.annotationDateRange.endDate.month != 0 && annotation.annotationDateRange.endDate.month != theDate.Value.Month)
+                                        {
                                             if (annotation.annotationDateRange.endDate.month < theDate.Value.Month)
                                                 continue;
-
-                                        if (annotation.annotationDateRange.endDate.day != 0)
+                                        }
+                                        else if (annotation.annotationDateRange.endDate.day != 0)
                                             if (annotation.annotationDateRange.endDate.day < theDate.Value.Day)
                                                 continue;
 
@@ -1318,7 +1324,7 @@ namespace PririTia.belveVia
                         {
                             // First Day of week = Monday
                             var WO_BUILD = COMP_START_DATE;
-                            var WO_END = WO_BUILD.AddDays(7 - (int)WO_BUILD.DayOfWeek).Date;
+                            var WO_END = WO_BUILD.AddDays((7 - (int)WO_BUILD.DayOfWeek) % 7).Date;
                             if (WO_END > COMP_END_DATE)
                                 WO_END = COMP_END_DATE;
 
@@ -1438,27 +1444,31 @@ namespace PririTia.belveVia
 
                                         if (annotation.annotationDateRange != null)
                                         {
-                                            if (annotation.annotationDateRange.startDate.year != 0)
+                                            if (annotation.annotationDateRange.startDate.year != 0 && annotation.annotationDateRange.startDate.year != theDate.Value.Year)
+                                            {
                                                 if (annotation.annotationDateRange.startDate.year > theDate.Value.Year)
                                                     continue;
-
-                                            if (annotation.annotationDateRange.startDate.month != 0)
+                                            }
+                                            else if (annotation.annotationDateRange.startDate.month != 0 && annotation.annotationDateRange.startDate.month != theDate.Value.Month)
+                                            {
                                                 if (annotation.annotationDateRange.startDate.month > theDate.Value.Month)
                                                     continue;
-
-                                            if (annotation.annotationDateRange.startDate.day != 0)
+                                            }
+                                            else if (annotation.annotationDateRange.startDate.day != 0)
                                                 if (annotation.annotationDateRange.startDate.day > theDate.Value.Day)
                                                     continue;
 
-                                            if (annotation.annotationDateRange.endDate.year != 0)
+                                            if (annotation.annotationDateRange.endDate.year != 0 && annotation.annotationDateRange.endDate.year != theDate.Value.Year)
+                                            {
                                                 if (annotation.annotationDateRange.endDate.year < theDate.Value.Year)
                                                     continue;
-
-                                            if (annotation.annotationDateRange.endDate.month != 0)
+                                            }
+                                            else if (annotation.annotationDateRange.endDate.month != 0 && annotation.annotationDateRange.endDate.month != theDate.Value.Month)
+                                            {
                                                 if (annotation.annotationDateRange.endDate.month < theDate.Value.Month)
                                                     continue;
-
-                                            if (annotation.annotationDateRange.endDate.day != 0)
+                                            }
+                                            else if (annotation.annotationDateRange.endDate.day != 0)
                                                 if (annotation.annotationDateRange.endDate.day < theDate.Value.Day)
                                                     continue;
 
