@@ -449,7 +449,7 @@ namespace PririTia.belveVia
                                 {
                                     if (AeDimension == AeSubItem.AeName)
                                     {
-                                        AeDesiredMetrics = AeSubItem.AeName;
+                                        AeDesiredMetrics = AeSubItem.AeValue;
                                         AeQA = true;
                                         break;
                                     }
