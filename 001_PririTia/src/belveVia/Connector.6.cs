@@ -183,18 +183,18 @@ namespace PririTia.belveVia
 			if (AexKV6g & isNested == false)
 			{
 
-				// The number of rows committed so far is taken from column 0, in the text table if
-				// present, else the number table. Shorter columns are padded with nulls up to this
+				// The number of rows committed so far is taken from the longest column in either
+				// table. Shorter columns are padded with nulls up to this
 				// count before the new value is appended, so every column's list index matches the
 				// row number.
 				int rowCount = 0;
-				if ((textColumns.ContainsKey(0)))
+				foreach (List<string> list in textColumns.Values)
 				{
-					rowCount = textColumns[0].Count;
+					rowCount = Math.Max(rowCount, list.Count);
 				}
-				else if ((numberColumns.ContainsKey(0)))
+				foreach (List<double?> list in numberColumns.Values)
 				{
-					rowCount = numberColumns[0].Count;
+					rowCount = Math.Max(rowCount, list.Count);
 				}
 
 				// this section matches Dimensions and Metrics up to the correct
@@ -653,6 +653,7 @@ namespace PririTia.belveVia
 			}
 			Aex1kK0b.Clear();
 			Ae5qX2gw.Clear();
+			AeQX3gG = null;
 
 			string url = Ae0qj8kY + aeCore.g[3938] + propertyId + aeCore.g[3951];
 			string token = await AekQ1qk.AeYqk(connectionName, false, cts);
@@ -852,7 +853,7 @@ namespace PririTia.belveVia
 						{
 							item.AeJvKW = table[i, j]?.ToString();
 						}
-						else if (table[0, j]?.ToString() == aeCore.g[3958])
+						else
 						{
 							string tGroup = table[0, j]?.ToString();
 							if (tGroup != null && tGroup.StartsWith(aeCore.g[3958]))
