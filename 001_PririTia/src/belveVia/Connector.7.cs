@@ -28,7 +28,7 @@ namespace PririTia.belveVia
                 {
                     if (hasDimension) { body.Append(raldaDex.g[219]); }
                     else { hasDimension = true; }
-                    body.Append("{\"name\":\""); body.Append(s).Append("\"}");
+                    body.Append("\"name\":\""); body.Append(s).Append("\"");
                 }
                 // The limit is written inside quotes as a string value.
                 body.Append("},\"limit\":\"");
