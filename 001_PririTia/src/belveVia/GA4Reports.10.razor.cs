@@ -232,7 +232,7 @@ public partial class GA4Reports : ComponentBase
             {
                 // Entries are stored as prefix + Separator + name; the loop below splits them
                 // back, and a name containing the separator would be cut at parts[1]. A prefix
-                // appearing twice in the list makes Add throw on a duplicate key.
+                // appearing twice in the list keeps its later entry in the map.
                 qryModels_Properties.Add(qryModelNamePrefix + raldaDex.Separator + qryModelNameSelected);
                 // The connector's map is rebuilt in full from the list, so it always mirrors
                 // qryModels_Properties before saving.
@@ -241,7 +241,7 @@ public partial class GA4Reports : ComponentBase
                 foreach (string pmn in qryModels_Properties)
                 {
                     var parts = pmn.Split(raldaDex.Separator);
-                    Connector.ga4PropertyProperties.Add(parts[0], parts[1]);
+                    Connector.ga4PropertyProperties[parts[0]] = parts[1];
                 }
 
                 Connector.Service.SaveProperties();
@@ -263,7 +263,7 @@ public partial class GA4Reports : ComponentBase
                     foreach (string pmn in qryModels_Properties)
                     {
                         var parts = pmn.Split(raldaDex.Separator);
-                        Connector.ga4PropertyProperties.Add(parts[0], parts[1]);
+                        Connector.ga4PropertyProperties[parts[0]] = parts[1];
                     }
 
                     Connector.Service.SaveProperties();
