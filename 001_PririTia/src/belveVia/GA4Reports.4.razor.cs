@@ -267,7 +267,7 @@ namespace PririTia.belveVia
             }
             finally
             {
-                await Task.Delay(10, cts.Token);
+                await Task.Delay(10);
             // Releases the kernel reference taken by the polling loop above.
             BaseExt.mpKernel.RemoveRefCount();
 
