@@ -56,7 +56,7 @@ namespace PririTia.belveVia
                     this.AejGZW = this.Ae5k6wX0q;
                     // The saved value is treated here as a name and resolved through AeVWX.
                     // Ae5k6wX0q and AeQV7vv both take whatever that call returns.
-                    this.Ae5k6wX0q = await this.Ae6v8vW0z.AeVWX(this.Ae7xQYK, cts);  // Resolve the Profile ID from it's name
+                    this.Ae5k6wX0q = await this.Ae6v8vW0z.AeVWX(this.AejGZW, cts);  // Resolve the Profile ID from it's name
                     this.AeQV7vv = this.Ae5k6wX0q;
                     await AegQw(cts);     // Update the Account Combo Box if required
                 }
