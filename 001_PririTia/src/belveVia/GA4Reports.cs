@@ -234,7 +234,7 @@ namespace PririTia.belveVia
                         fi.Append(type);
                         fi.Append("\",\"value\":\"");
 
-                        fi.Append(value);
+                        fi.Append(value.Replace("\\", "\\\\").Replace("\"", "\\\""));
                         fi.Append("\",\"caseSensitive\":");
 
                         fi.Append(caseSens.ToString().ToLower());
