@@ -47,7 +47,7 @@ namespace PririTia.belveVia
             CollectionChanged += OnItemsChanged;
             // The base constructor copies the items without raising CollectionChanged, so handlers
             // must be attached here by hand.
-            foreach (T item in items)
+            foreach (T item in Items)
             {
                 item.PropertyChanged += OnItemPropertyChanged;
             }
