@@ -570,8 +570,8 @@ namespace PririTia.brabeBex {
 				}
 			} catch {
 			}
-			// Checks the granted scopes against the requested ones. err is only assigned here and
-			// is not added to the result, so the returned dictionary is unaffected by this check.
+			// Checks the granted scopes against the requested ones. A missing scope is reported
+			// under the error key of the returned dictionary.
 			if (tokenInfo.ContainsKey(raldaDex.g[34])) {
 				string text6 = tokenInfo[raldaDex.g[34]];
 				if (string.IsNullOrEmpty(text6)) {
@@ -587,6 +587,9 @@ namespace PririTia.brabeBex {
 						}
 					}
 				}
+			}
+			if (!string.IsNullOrEmpty(err)) {
+				result.Add(raldaDex.g[47], err);
 			}
 			return result;
 		}
