@@ -757,7 +757,7 @@ namespace PririTia.brabeBex
 
             // loginResult is replaced by the returned dictionary. An error entry ends the login
             // while the page is still on step 1.
-            Dictionary<String, String> result = await Ae8kQzw.AeJGj(request, cts).ConfigureAwait(false);
+            Dictionary<String, String> result = await Ae8kQzw.AeJGj(request, cts);
             loginResult = result;
             if (loginResult.ContainsKey(raldaDex.g[47]))
                 return;
@@ -799,7 +799,7 @@ namespace PririTia.brabeBex
             }
             else
             {
-                loginHint = await Ae8kQzw.AeqZJk(loginResult, cts).ConfigureAwait(false);
+                loginHint = await Ae8kQzw.AeqZJk(loginResult, cts);
                 if (!String.IsNullOrEmpty(loginHint))
                 {
                     if (loginResult.ContainsKey(raldaDex.g[33]))
@@ -825,11 +825,11 @@ namespace PririTia.brabeBex
                 IsBusy = false;
                 StateHasChanged();
                 // Ends when OK releases the semaphore or when Cancel cancels the token. The
-                // cancellation exception is swallowed by the empty catch.
+                // cancellation exception is swallowed by the catch below.
                 if (loginSignal != null)
                     await loginSignal.WaitAsync(cts.Token);
             }
-            catch { }
+            catch (OperationCanceledException) { }
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
 
