@@ -164,12 +164,12 @@ namespace PririTia.brabeBex
         }
 
         /// <summary>
-        /// Restores saved settings into the page fields. The token source has no usable default:
-        /// passing null fails on the first line.
+        /// Restores saved settings into the page fields. The token source may be null, in which
+        /// case the initial cancellation check is skipped.
         /// </summary>
         public async Task StartAsyncTask(List<string> lstTables = null, CancellationTokenSource cts = null)
         {
-            if (cts.IsCancellationRequested) { return; }
+            if (cts != null && cts.IsCancellationRequested) { return; }
 
             if (!raldaDex.Ae8xbQZ)
             {
