@@ -641,7 +641,7 @@ namespace PririTia.brabeBex {
             texts = new string[table.Ae8kk0kq];
             for (int k = 0; k < table.Ae8kk0kq; k++) {
               string value = table.Aex8y4w1k[column][k];
-              if (replacements.ContainsKey(value)) {
+              if (value != null && replacements.ContainsKey(value)) {
                 texts[k] = replacements[value];
               } else {
                 texts[k] = value;
@@ -651,7 +651,7 @@ namespace PririTia.brabeBex {
             texts = table.Aeqb9j6y(column, rows);
             for (int k = 0; k < texts.Count(); k++) {
               string value = texts[k];
-              if (replacements.ContainsKey(value)) {
+              if (value != null && replacements.ContainsKey(value)) {
                 texts[k] = replacements[value];
               }
             }
