@@ -715,7 +715,7 @@ namespace PririTia.cyraRa
                 if (_loginSignal != null)
                     await _loginSignal.WaitAsync(cts.Token);
             }
-            catch
+            catch when (!cts.IsCancellationRequested)
             {
             }
             finally
