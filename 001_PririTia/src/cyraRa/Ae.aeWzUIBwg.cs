@@ -98,7 +98,7 @@ namespace PririTia.cyraRa
             }
             else if ( buttonName.Equals( "Finish" ) )
             {
-                selectedFunction = "";
+                makeFunction( buttonName );
             }
             else if ( buttonName.StartsWith( "Next" ) )
             {
