@@ -152,7 +152,7 @@ namespace PririTia.cyraRa
             {
                 selectedTab = Strings.PathSeparator;
             }
-            else if (tag.StartsWith("tabPage"))
+            else if (tag.StartsWith("tabPage") || tag.Equals("Finish"))
             {
                 BuildFunction(tag);
             }
