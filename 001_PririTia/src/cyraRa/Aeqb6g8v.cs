@@ -154,7 +154,7 @@ namespace PririTia.cyraRa
                 selectedReportType = "";
                 return;
             }
-            if (tag.StartsWith("Page"))
+            if (tag.StartsWith("Page") || tag.Equals("Finish"))
             {
                 Finish(tag);
             }
