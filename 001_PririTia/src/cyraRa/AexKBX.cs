@@ -207,6 +207,13 @@ namespace PririTia.cyraRa {
                             tokenCache.Add(key + raldaDex.g[20], raldaDex.Ae4xVB5y(result[raldaDex.g[32]]));
                         }
                     }
+                    if (result.ContainsKey(raldaDex.g[29])) {
+                        if (tokenCache.ContainsKey(key + raldaDex.g[21])) {
+                            tokenCache[key + raldaDex.g[21]] = raldaDex.Ae4xVB5y(result[raldaDex.g[29]]);
+                        } else {
+                            tokenCache.Add(key + raldaDex.g[21], raldaDex.Ae4xVB5y(result[raldaDex.g[29]]));
+                        }
+                    }
                     // The cache is saved even when the refresh failed and nothing changed.
                     raldaDex.AeqqVB(cacheName, tokenCache);
                 }
