@@ -55,17 +55,19 @@ namespace PririTia.cyraRa
             // the query starts; the rest then runs on the UI thread, so touching listBox1
             // afterwards is allowed.
             await System.Threading.Tasks.Task.Delay(1);
+            // The connector's parameter collection is shared, so its current contents are
+            // copied here and put back after the call.
+            Dictionary<string, object> savedParameters = new Dictionary<string, object>();
+            bool cleared = false;
             try
             {
-                // The connector's parameter collection is shared, so its current contents are
-                // copied here and put back after the call.
-                Dictionary<string, object> savedParameters = new Dictionary<string, object>();
                 foreach (string pn in Connector.AeXBxZ.AeJwJ6z.Keys)
                 {
                     savedParameters.Add(pn, Connector.AeXBxZ.AeJwJ6z[pn]);
                 }
                 // The query must see only the three parameters added below, so everything else is
                 // removed first.
+                cleared = true;
                 Connector.AeXBxZ.AeJwJ6z.Clear();
                 // Make the hard-wired function call
                 Connector.AeXBxZ.AeJwJ6z.Add(raldaDex.g[787], account);
@@ -120,13 +122,19 @@ namespace PririTia.cyraRa
 
                     }
                 }
-                Connector.AeXBxZ.AeJwJ6z.Clear();
-                foreach (string pn in savedParameters.Keys)
-                {
-                    Connector.AeXBxZ.AeJwJ6z.Add(pn, savedParameters[pn]);
-                }
             }
             catch { }
+            finally
+            {
+                if (cleared)
+                {
+                    Connector.AeXBxZ.AeJwJ6z.Clear();
+                    foreach (string pn in savedParameters.Keys)
+                    {
+                        Connector.AeXBxZ.AeJwJ6z.Add(pn, savedParameters[pn]);
+                    }
+                }
+            }
         }
         private void Cancel_Click(object sender, EventArgs e)
         {
