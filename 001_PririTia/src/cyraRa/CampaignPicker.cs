@@ -68,15 +68,15 @@ namespace PririTia.cyraRa
             // Yields first, so the constructor returns and the form can appear before the query
             // runs.
             await Task.Delay(1);
+            // The query settings are shared static state. They are copied here so this
+            // dialog's temporary settings can be put back after the load.
+            Dictionary<string, object> backup = new Dictionary<string, object>(); // backup
+            foreach (string paramName in Connector.AeX8y3b7j.AeJG8xG.Keys)
+            {
+                backup.Add(paramName, Connector.AeX8y3b7j.AeJG8xG[paramName]);
+            }
             try
             {
-                // The query settings are shared static state. They are copied here so this
-                // dialog's temporary settings can be put back after the load.
-                Dictionary<string, object> backup = new Dictionary<string, object>(); // backup
-                foreach (string paramName in Connector.AeX8y3b7j.AeJG8xG.Keys)
-                {
-                    backup.Add(paramName, Connector.AeX8y3b7j.AeJG8xG[paramName]);
-                }
                 Connector.AeX8y3b7j.AeJG8xG.Clear();
 
                 Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[580], Stats_Status); // Stats_Status
@@ -125,15 +125,17 @@ namespace PririTia.cyraRa
                     }
                 }
 
-                // The saved settings are put back only when the load reaches this point without an
-                // exception.
+            }
+            catch { }
+            finally
+            {
+                // The saved settings are put back whether or not the load completes.
                 Connector.AeX8y3b7j.AeJG8xG.Clear(); // restore
                 foreach (string paramName in backup.Keys)
                 {
                     Connector.AeX8y3b7j.AeJG8xG.Add(paramName, backup[paramName]);
                 }
             }
-            catch { }
         }
         private void CancelButtonClick(object sender, EventArgs e)
         {
