@@ -199,19 +199,24 @@ namespace PririTia.cyraRa
                                             aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
                                             if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
                                             // The 11 skipped is the length of "next_link" with its
-                                            // quotes; the next quote after that opens the value,
-                                            // so the link is the text between that quote and the
-                                            // following one.
+                                            // quotes; the value follows the colon after that and
+                                            // is used only when it is a quoted string, so the link
+                                            // is the text between its two quotes.
                                             int start = json.IndexOf("\"next_link\"") + 11;
-                                            start = json.IndexOf('"', start) + 1;
-                                            int length = json.IndexOf('"', start) - start;
-                                            // The link taken from the reply is wrapped with a
-                                            // fixed prefix and suffix before being requested, so
-                                            // the raw value is not used as it stands.
-                                            currentUrl = new StringBuilder(json, start, length, length);
-                                            currentUrl.Insert(0, aeCore.g[2379]);
-                                            currentUrl.Append(aeCore.g[2380]).Append(AexKBX.Ae4qwK4g);
-                                            nxt++;
+                                            start = json.IndexOf(':', start) + 1;
+                                            while (start > 0 && start < json.Length && char.IsWhiteSpace(json[start])) start++;
+                                            if (start > 0 && start < json.Length && json[start] == '"')
+                                            {
+                                                start++;
+                                                int length = json.IndexOf('"', start) - start;
+                                                // The link taken from the reply is wrapped with a
+                                                // fixed prefix and suffix before being requested, so
+                                                // the raw value is not used as it stands.
+                                                currentUrl = new StringBuilder(json, start, length, length);
+                                                currentUrl.Insert(0, aeCore.g[2379]);
+                                                currentUrl.Append(aeCore.g[2380]).Append(AexKBX.Ae4qwK4g);
+                                                nxt++;
+                                            }
                                         }
                                     }
                                 }
