@@ -238,11 +238,12 @@ namespace PririTia.cyraRa
 									}
 									if (text.Contains("\"status\":\""))
 									{
-										// The status is read as the 15 characters after the
+										// The status is read as up to 15 characters after the
 										// 10-character "status":" marker and cut at the closing
 										// quote. Longer status values arrive truncated to 15
 										// characters.
-										status = text.Substring(text.IndexOf("\"status\":\"") + 10, 15);
+										int statusStart = text.IndexOf("\"status\":\"") + 10;
+										status = text.Substring(statusStart, Math.Min(15, text.Length - statusStart));
 										if (status.Contains("\""))
 										{
 											status = status.Substring(0, status.IndexOf("\""));
@@ -251,11 +252,11 @@ namespace PririTia.cyraRa
 									// The status compared here ends polling and lets the results
 									// be fetched. The g[575] status below returns an error, and
 									// its text depends on whether g[2461] appears in the reply.
-									if (status.Equals(aeCore.g[2460], StringComparison.OrdinalIgnoreCase))
+									if (string.Equals(status, aeCore.g[2460], StringComparison.OrdinalIgnoreCase))
 									{
 										break;
 									}
-									if (status.Equals(aeCore.g[575], StringComparison.OrdinalIgnoreCase))
+									if (string.Equals(status, aeCore.g[575], StringComparison.OrdinalIgnoreCase))
 									{
 										if (text.Contains(aeCore.g[2461]))
 										{
@@ -270,13 +271,17 @@ namespace PririTia.cyraRa
 									poll++;
 								}
 								// Results are fetched only when polling stopped early. If all 180
-								// polls pass, this job adds no rows and no error is returned.
+								// polls pass, an error is returned.
 								if (poll < maxPolls)
 								{
 									request = new StringBuilder(aeCore.g[2464] + jobId + aeCore.g[2465]);
 									request.Append(aeCore.g[2375]).Append(AexKBX.Ae4qwK4g);
 									List<List<string>> rows = await Ae3j8kv7v(request, accessToken, cts);
 									table.Aegqb(rows, headers: true, aeCore.g[2466], null, aeCore.g[288], aeCore.g[219]);
+								}
+								else
+								{
+									return aeCore.AeJWzb("!Error Job " + jobId + " did not finish within the polling time.");
 								}
 								// Cleared so the next request's first poll shows the generic
 								// message again.
@@ -437,6 +442,27 @@ namespace PririTia.cyraRa
 			}
 		}
 
+		private static string JsonEscapeValue(string value)
+		{
+			StringBuilder escaped = new StringBuilder(value.Length);
+			foreach (char c in value)
+			{
+				if (c == '"' || c == '\\')
+				{
+					escaped.Append('\\').Append(c);
+				}
+				else if (c < ' ')
+				{
+					escaped.Append("\\u").Append(((int)c).ToString("x4"));
+				}
+				else
+				{
+					escaped.Append(c);
+				}
+			}
+			return escaped.ToString();
+		}
+
 		/// <summary>
 		/// Builds one JSON object body per row of the named table. It returns an empty list when
 		/// the table is not known. Rows that produce no fields are skipped, but ids still gets an
@@ -503,7 +529,7 @@ namespace PririTia.cyraRa
 							}
 							stringBuilder3.Append("\"").Append(text2).Append("\"");
 							stringBuilder3.Append(aeCore.g[936]);
-							stringBuilder3.Append("\"").Append(add2[k]).Append("\"");
+							stringBuilder3.Append("\"").Append(JsonEscapeValue(add2[k])).Append("\"");
 						}
 					}
 					// A group entry with no non-empty values is left out entirely, so no empty
