@@ -116,6 +116,7 @@ namespace PririTia.cyraRa
                             // length is refreshed so the for loop keeps scanning.
                             if (inQuotes)
                             {
+                                lineIndex += 1;
                                 while (lineIndex < lines.Length && string.IsNullOrEmpty(lines[lineIndex])) { lineIndex += 1; }
                                 if (lineIndex < lines.Length)
                                 {
@@ -145,6 +146,7 @@ namespace PririTia.cyraRa
                         columnIndex++;
                         columns[columnIndex].Add(null);
                     }
+                    lineIndex += 1;
                     while (lineIndex < lines.Length && string.IsNullOrEmpty(lines[lineIndex])) { lineIndex += 1; }
                     if (lineIndex < lines.Length)
                     {
@@ -160,10 +162,8 @@ namespace PririTia.cyraRa
                     }
                 }
             }
-            // The value returned is the whole response text as a single cell in a single column.
-            // The column lists built above are not part of what is returned.
-            List<string> result = new List<string>() { response };
-            return new List<List<string>> { result };
+            // The value returned is the column lists built above.
+            return columns;
         }
 
         public async Task<object> AeJX4y(string AeV9jgZ, CancellationTokenSource cts)
@@ -634,6 +634,7 @@ namespace PririTia.cyraRa
                         startDate = DateTime.Today; startDate = startDate.AddDays(-1);
                         endDate = DateTime.Today;
                         startDate = startDate.ToUniversalTime(); startText = startDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
+                        endDate = endDate.ToUniversalTime(); endText = endDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
                     }
                     else if (period == raldaDex.g[2549])
                     {
