@@ -389,9 +389,11 @@ namespace PririTia.cyraRa
             {
                 string sheetName = reference.Substring(0, separatorIndex);
 
-                // Only the leading quote is removed. The trailing quote stays, as shown.
+                // The leading and trailing quotes are removed.
                 if (sheetName.StartsWith("'"))
                     sheetName = sheetName.Substring(1);
+                if (sheetName.EndsWith("'"))
+                    sheetName = sheetName.Substring(0, sheetName.Length - 1);
 
                 if (sheetName.Contains("$"))
                     sheetName = sheetName.Replace("$", string.Empty);
