@@ -25,6 +25,10 @@ namespace PririTia.cyraRa
                 return String.Empty;
             }
             string value = ReplaceParameterPlaceholder(reference);
+            if (value == null)
+            {
+                return String.Empty;
+            }
             int separatorIndex = value.IndexOf(aeCore.g[190]);
             if (separatorIndex < 0)
             {
