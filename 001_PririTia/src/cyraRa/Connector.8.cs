@@ -276,9 +276,9 @@ namespace PririTia.cyraRa
                 StringBuilder items = new StringBuilder();
                 foreach (string s in k)  //create a list for the Json array
                 {
-                    if (items.Length > 0) { items.Append(','); }
-                    // Empty entries still get a separating comma, so ["a","","b"] produces
-                    // ["a",,"b"].
+                    if (items.Length > 0 && !string.IsNullOrEmpty(s)) { items.Append(','); }
+                    // Empty entries are skipped with no separating comma, so ["a","","b"] produces
+                    // ["a","b"].
                     if (!string.IsNullOrEmpty(s))
                     {
                         items.Append("\"").Append(s).Append("\"");
