@@ -78,15 +78,15 @@ namespace PririTia.cyraRa
         {
             await Task.Delay(1);
 
+            // Snapshot of the shared request parameters, restored after the call.
+            Dictionary<string, object> savedParameters = new Dictionary<string, object>();
+            foreach (string key in Connector.AexyJw.Ae4j2gQw.Keys)
+            {
+                savedParameters.Add(key, Connector.AexyJw.Ae4j2gQw[key]);
+            }
+
             try
             {
-                // Snapshot of the shared request parameters, restored after the call.
-                Dictionary<string, object> savedParameters = new Dictionary<string, object>();
-                foreach (string key in Connector.AexyJw.Ae4j2gQw.Keys)
-                {
-                    savedParameters.Add(key, Connector.AexyJw.Ae4j2gQw[key]);
-                }
-
                 Connector.AexyJw.Ae4j2gQw.Clear();
 
                 Connector.AexyJw.Ae4j2gQw.Add(raldaDex.g[578], lookupValue);
@@ -138,14 +138,23 @@ namespace PririTia.cyraRa
                         }
                     }
                 }
+            }
+            catch (OperationCanceledException)
+            {
+                listBox.Items.Clear();
+            }
+            catch (Exception ex)
+            {
+                listBox.Items.Clear();
+                MessageBox.Show(this, ex.Message, Text);
+            }
+            finally
+            {
                 Connector.AexyJw.Ae4j2gQw.Clear();
                 foreach (string key in savedParameters.Keys)
                 {
                     Connector.AexyJw.Ae4j2gQw.Add(key, savedParameters[key]);
                 }
-            }
-            catch
-            {
             }
         }
 
