@@ -84,15 +84,16 @@ namespace PririTia.cyraRa
         {
             await Task.Delay(1);
 
+            // The shared request parameters are saved, replaced for this call and restored
+            // afterwards.
+            Dictionary<string, object> savedParameters = new Dictionary<string, object>();
+            foreach (string key in Connector.AexyJw.Ae4j2gQw.Keys)
+            {
+                savedParameters.Add(key, Connector.AexyJw.Ae4j2gQw[key]);
+            }
+
             try
             {
-                // The shared request parameters are saved, replaced for this call and restored
-                // afterwards.
-                Dictionary<string, object> savedParameters = new Dictionary<string, object>();
-                foreach (string key in Connector.AexyJw.Ae4j2gQw.Keys)
-                {
-                    savedParameters.Add(key, Connector.AexyJw.Ae4j2gQw[key]);
-                }
 
                 Connector.AexyJw.Ae4j2gQw.Clear();
                 Connector.AexyJw.Ae4j2gQw.Add(raldaDex.g[578], lookupValue);
@@ -142,14 +143,21 @@ namespace PririTia.cyraRa
                         }
                     }
                 }
+            }
+            catch (Exception ex) when (!(ex is OperationCanceledException))
+            {
+                MessageBox.Show(ex.Message);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
                 Connector.AexyJw.Ae4j2gQw.Clear();
                 foreach (string key in savedParameters.Keys)
                 {
                     Connector.AexyJw.Ae4j2gQw.Add(key, savedParameters[key]);
                 }
-            }
-            catch
-            {
             }
 
         }
