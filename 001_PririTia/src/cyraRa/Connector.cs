@@ -305,12 +305,12 @@ namespace PririTia.cyraRa
 
 					string listIdsText = AeX8y3b7j.Ae4xgzk(aeCore.g[2409]);
 					List<string> listNames = new List<string>();
-					// Fills listNames alongside the returned IDs.
+					// listNames receives the id column of the named table: the list IDs.
 					listIds = AeQqB3j(listIdsText, ref listNames);
 
 					// Duplicate the url for each list ID
-					for (int i = 0; i < listIds.Count(); i++) {
-						urls.Add(url);
+					for (int i = 0; i < listNames.Count; i++) {
+						urls.Add(new StringBuilder(url.ToString()).Append(listNames[i]));
 					}
 				}
 				else if (method == aeCore.g[2398]) {
