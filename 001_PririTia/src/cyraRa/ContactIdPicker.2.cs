@@ -57,15 +57,15 @@ namespace PririTia.cyraRa
         {
             // The one-step delay lets the form appear with "Refreshing..." before the query runs.
             await System.Threading.Tasks.Task.Delay(1);
+            // The shared parameter collection is copied before it is cleared, so the caller's
+            // parameters can be restored after the query.
+            Dictionary<string, object> savedParameters = new Dictionary<string, object>();
+            foreach (string pn in Connector.AeXBxZ.AeJwJ6z.Keys)
+            {
+                savedParameters.Add(pn, Connector.AeXBxZ.AeJwJ6z[pn]);
+            }
             try
             {
-                // The shared parameter collection is copied before it is cleared, so the caller's
-                // parameters can be restored after the query.
-                Dictionary<string, object> savedParameters = new Dictionary<string, object>();
-                foreach (string pn in Connector.AeXBxZ.AeJwJ6z.Keys)
-                {
-                    savedParameters.Add(pn, Connector.AeXBxZ.AeJwJ6z[pn]);
-                }
                 Connector.AeXBxZ.AeJwJ6z.Clear();
                 // Make the hard-wired function call
                 Connector.AeXBxZ.AeJwJ6z.Add(raldaDex.g[787], account);
@@ -113,13 +113,16 @@ namespace PririTia.cyraRa
 
                     }
                 }
+            }
+            catch { }
+            finally
+            {
                 Connector.AeXBxZ.AeJwJ6z.Clear();
                 foreach (string pn in savedParameters.Keys)
                 {
                     Connector.AeXBxZ.AeJwJ6z.Add(pn, savedParameters[pn]);
                 }
             }
-            catch { }
         }
         private void Cancel_Click(object sender, EventArgs e)
         {
