@@ -50,18 +50,18 @@ namespace PririTia.cyraRa
 
             object decoded = JsonDecode(json, ref success, ref rootKeys, capturing);
 
-            if (decoded.GetType() == typeof(Hashtable))
+            if (decoded != null && decoded.GetType() == typeof(Hashtable))
             {
                 Hashtable table = (Hashtable)decoded;
 
                 foreach (string groupKey in table.Keys)
                 {
                     object groupValue = table[groupKey];
-                    if (groupValue.GetType() == typeof(ArrayList))
+                    if (groupValue != null && groupValue.GetType() == typeof(ArrayList))
                     {
                         foreach (object entry in (ArrayList)groupValue)
                         {
-                            if (entry.GetType() == typeof(Hashtable))
+                            if (entry != null && entry.GetType() == typeof(Hashtable))
                             {
                                 string[] item = new string[5];
                                 item[0] = groupKey;
