@@ -50,8 +50,9 @@ namespace PririTia.cyraRa
                 foreach (int i in listBox1.SelectedIndices)
                 {
                     // The separator goes only between ids, never before the first one.
-                    if (x.Length > 0) x += raldaDex.g[213];
+                    if (x.Length > 0 && listBox1.Items[i] is KeyValuePair<string, string>) x += raldaDex.g[213];
                     // Each item is the bound key/value pair, so Value is the list id.
+                    if (!(listBox1.Items[i] is KeyValuePair<string, string>)) continue;
                     x +=  ((KeyValuePair<string, string>)listBox1.Items[i]).Value;
                 }
             return x;
@@ -62,15 +63,15 @@ namespace PririTia.cyraRa
             // Awaiting once lets the form show "Refreshing..." before the query blocks on the
             // service.
             await System.Threading.Tasks.Task.Delay(1);
+            // The shared parameters are saved here and restored after the query, because this
+            // call replaces them.
+            Dictionary<string, object> savedParameters = new Dictionary<string, object>();
+            foreach (string pn in Connector.AeXBxZ.AeJwJ6z.Keys)
+            {
+                savedParameters.Add(pn, Connector.AeXBxZ.AeJwJ6z[pn]);
+            }
             try
             {
-                // The shared parameters are saved here and restored after the query, because this
-                // call replaces them.
-                Dictionary<string, object> savedParameters = new Dictionary<string, object>();
-                foreach (string pn in Connector.AeXBxZ.AeJwJ6z.Keys)
-                {
-                    savedParameters.Add(pn, Connector.AeXBxZ.AeJwJ6z[pn]);
-                }
                 Connector.AeXBxZ.AeJwJ6z.Clear();
                 // Make the hard-wired function call
                 Connector.AeXBxZ.AeJwJ6z.Add(raldaDex.g[787], account);
@@ -116,13 +117,16 @@ namespace PririTia.cyraRa
                         }
                     }
                 }
+            }
+            catch { }
+            finally
+            {
                 Connector.AeXBxZ.AeJwJ6z.Clear();
                 foreach (string pn in savedParameters.Keys)
                 {
                     Connector.AeXBxZ.AeJwJ6z.Add(pn, savedParameters[pn]);
                 }
             }
-            catch { }
         }
         private void Cancel_Click(object sender, EventArgs e)
         {
