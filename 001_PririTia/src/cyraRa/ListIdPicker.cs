@@ -59,8 +59,9 @@ namespace PririTia.cyraRa
                 {
                     // The separator goes only between ids, so there is never a leading or trailing
                     // newline.
+                    if (!(listBox.Items[i] is KeyValuePair<string, string> kv)) continue;
                     if (selected.Length > 0) selected += raldaDex.g[219]; // \n
-                    selected += ((KeyValuePair<string, string>)(listBox.Items[i])).Value;
+                    selected += kv.Value;
                 }
             return selected;
         }
@@ -69,11 +70,11 @@ namespace PririTia.cyraRa
         {
             // Yields so the constructor returns before the query runs.
             await Task.Delay(1);
+            // The shared static settings are saved so they can be restored after the temporary
+            // query.
+            Dictionary<string, object> backup = new Dictionary<string, object>(); // backup
             try
             {
-                // The shared static settings are saved so they can be restored after the temporary
-                // query.
-                Dictionary<string, object> backup = new Dictionary<string, object>(); // backup
                 foreach (string paramName in Connector.AeX8y3b7j.AeJG8xG.Keys)
                 {
                     backup.Add(paramName, Connector.AeX8y3b7j.AeJG8xG[paramName]);
@@ -118,15 +119,17 @@ namespace PririTia.cyraRa
                     }
                 }
 
-                // Restores the saved settings, but only when no exception occurred before this
-                // point.
+            }
+            catch { }
+            finally
+            {
+                // Restores the saved settings, whether or not an exception occurred.
                 Connector.AeX8y3b7j.AeJG8xG.Clear(); // restore
                 foreach (string paramName in backup.Keys)
                 {
                     Connector.AeX8y3b7j.AeJG8xG.Add(paramName, backup[paramName]);
                 }
             }
-            catch { }
         }
         private void CancelButtonClick(object sender, EventArgs e)
         {
