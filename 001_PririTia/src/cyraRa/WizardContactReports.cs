@@ -4,6 +4,7 @@ using ExcelDna.Integration;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -229,7 +230,7 @@ namespace PririTia.cyraRa
             }
 
             // set stuff first
-            if (connector.hasArg("account0"))
+            if (connector.hasArg("apikey0"))
             {
                 textBoxAccount.Text = connector.getStringArg("account0");
             }
@@ -244,28 +245,27 @@ namespace PririTia.cyraRa
             {
                 RadioButtonContactActivites.Checked = true;
                 connector.RestoreArg("contactId", textBoxContactId1);
-                // All four checks test the same argument, so when modified_since is present every
-                // branch runs. The last checked radio button, duration, is the one that stays
-                // selected.
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                // Each check tests the mode that modified_since was saved in, so only the
+                // matching branch runs and its radio button stays selected.
+                if (SavedStartMode() == "date")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartDate.Checked = true;
                     connector.RestoreArgAsDate("modified_since", dateTimePickerStart, "yyyy-MM-dd");
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "at")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartAt.Checked = true;
                     connector.RestoreArgComboBox("modified_since", comboBoxStart);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "value")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartValue.Checked = true;
                     connector.RestoreArg("modified_since", textBoxStartValue);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "duration")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonDuration.Checked = true;
@@ -294,25 +294,25 @@ namespace PririTia.cyraRa
             {
                 radioButtonBounces.Checked = true;
                 connector.RestoreArg("contactId", textBoxContactId1);
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "date")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartDate.Checked = true;
                     connector.RestoreArgAsDate("modified_since", dateTimePickerStart, "yyyy-MM-dd");
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "at")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartAt.Checked = true;
                     connector.RestoreArgComboBox("modified_since", comboBoxStart);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "value")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartValue.Checked = true;
                     connector.RestoreArg("modified_since", textBoxStartValue);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "duration")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonDuration.Checked = true;
@@ -327,25 +327,25 @@ namespace PririTia.cyraRa
             {
                 radioButtonClicks.Checked = true;
                 connector.RestoreArg("contactId", textBoxContactId1);
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "date")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartDate.Checked = true;
                     connector.RestoreArgAsDate("modified_since", dateTimePickerStart, "yyyy-MM-dd");
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "at")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartAt.Checked = true;
                     connector.RestoreArgComboBox("modified_since", comboBoxStart);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "value")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartValue.Checked = true;
                     connector.RestoreArg("modified_since", textBoxStartValue);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "duration")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonDuration.Checked = true;
@@ -360,25 +360,25 @@ namespace PririTia.cyraRa
             {
                 radioButtonForwards.Checked = true;
                 connector.RestoreArg("contactId", textBoxContactId1);
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "date")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartDate.Checked = true;
                     connector.RestoreArgAsDate("modified_since", dateTimePickerStart, "yyyy-MM-dd");
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "at")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartAt.Checked = true;
                     connector.RestoreArgComboBox("modified_since", comboBoxStart);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "value")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartValue.Checked = true;
                     connector.RestoreArg("modified_since", textBoxStartValue);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "duration")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonDuration.Checked = true;
@@ -393,25 +393,25 @@ namespace PririTia.cyraRa
             {
                 radioButtonOpens.Checked = true;
                 connector.RestoreArg("contactId", textBoxContactId1);
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "date")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartDate.Checked = true;
                     connector.RestoreArgAsDate("modified_since", dateTimePickerStart, "yyyy-MM-dd");
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "at")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartAt.Checked = true;
                     connector.RestoreArgComboBox("modified_since", comboBoxStart);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "value")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartValue.Checked = true;
                     connector.RestoreArg("modified_since", textBoxStartValue);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "duration")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonDuration.Checked = true;
@@ -426,25 +426,25 @@ namespace PririTia.cyraRa
             {
                 radioButtonSends.Checked = true;
                 connector.RestoreArg("contactId", textBoxContactId1);
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "date")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartDate.Checked = true;
                     connector.RestoreArgAsDate("modified_since", dateTimePickerStart, "yyyy-MM-dd");
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "at")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartAt.Checked = true;
                     connector.RestoreArgComboBox("modified_since", comboBoxStart);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "value")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartValue.Checked = true;
                     connector.RestoreArg("modified_since", textBoxStartValue);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "duration")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonDuration.Checked = true;
@@ -459,25 +459,25 @@ namespace PririTia.cyraRa
             {
                 radioButtonUnsubs.Checked = true;
                 connector.RestoreArg("contactId", textBoxContactId1);
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "date")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartDate.Checked = true;
                     connector.RestoreArgAsDate("modified_since", dateTimePickerStart, "yyyy-MM-dd");
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "at")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartAt.Checked = true;
                     connector.RestoreArgComboBox("modified_since", comboBoxStart);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "value")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartValue.Checked = true;
                     connector.RestoreArg("modified_since", textBoxStartValue);
                 }
-                if (!string.IsNullOrEmpty(connector.getStringArg("modified_since")))
+                if (SavedStartMode() == "duration")
                 {
                     checkBoxStart.Checked = true;
                     radioButtonDuration.Checked = true;
@@ -487,6 +487,32 @@ namespace PririTia.cyraRa
 
                 connector.RestoreArg("limit", textBoxLimit1);
             }
+        }
+
+        /// <summary>
+        /// Tells which start mode a saved modified_since came from, or "" when it is absent.
+        /// </summary>
+        private string SavedStartMode ()
+        {
+            string value = connector.getStringArg("modified_since");
+            if (string.IsNullOrEmpty(value))
+            {
+                return "";
+            }
+            if (connector.hasArg("duration"))
+            {
+                return "duration";
+            }
+            DateTime date;
+            if (DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+            {
+                return "date";
+            }
+            if (comboBoxStart.Items.Contains(value))
+            {
+                return "at";
+            }
+            return "value";
         }
 
         /// <summary>
