@@ -156,7 +156,7 @@ public partial class AccountsV3: ComponentBase
   /// </summary>
   public async Task ButtonClick(object tag)
   {
-    if (IsBusy)
+    if (IsBusy || IsLoggingIn)
       return;
 
     // Reset the label when any account-management or navigation button is clicked
