@@ -524,7 +524,7 @@ namespace PririTia.dorviRio
                 // IsBusy must be false while waiting here. OnLoginButton ignores OK while busy, so
                 // otherwise the reference-name step could never complete.
                 IsBusy = false;
-                StateHasChanged();
+                await InvokeAsync(StateHasChanged);
                 if (referenceNameSignal != null)
                 {
                     // Blocks until OnLoginButton releases the semaphore or the token is cancelled.
