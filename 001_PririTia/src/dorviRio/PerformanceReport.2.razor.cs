@@ -95,7 +95,7 @@ namespace PririTia.dorviRio
             {
                 // The first location whose name ends with the saved value is taken, so a short
                 // saved value can match an earlier entry.
-                if (location.EndsWith(Ae5xbjw))
+                if (Ae5xbjw != null && location.EndsWith(Ae5xbjw))
                 {
                     CurrentLocation = location;
                     break;
@@ -109,7 +109,7 @@ namespace PririTia.dorviRio
             Aexb2k9z = GetArg(aeCore.g[3844]);
             foreach (string m in AejyxZ)
             {
-                if (m.EndsWith(Aexb2k9z))
+                if (Aexb2k9z != null && m.EndsWith(Aexb2k9z))
                 {
                     CurrentOption = m;
                     break;
