@@ -341,6 +341,8 @@ namespace PririTia.elvaVo
                             return;
                         }
                         string accountName = SelectedAccount;
+                        if (accountName.StartsWith('*'))
+                            accountName = accountName.Substring(1);
                         // The stored user name for the selected account is looked up before
                         // re-authorising. It is passed on so the refreshed login keeps the same
                         // user entry.
@@ -643,7 +645,7 @@ namespace PririTia.elvaVo
             // The login result replaces LoginResult as a whole. Any g[47] entry in it means the
             // login failed or was cancelled, and the method returns early with the steps left as
             // they are.
-            LoginResult = await AeKqqB.AeJGj(settings, cts).ConfigureAwait(false);
+            LoginResult = await AeKqqB.AeJGj(settings, cts);
 
             if (LoginResult.ContainsKey(aeCore.g[47]))
                 return;
@@ -688,7 +690,7 @@ namespace PririTia.elvaVo
             {
                 // For a new account the user name is fetched after login and used to prefill the
                 // reference name. If nothing is returned, the fallback below applies.
-                userName = await AeKqqB.AeqZJk(LoginResult, cts).ConfigureAwait(false);
+                userName = await AeKqqB.AeqZJk(LoginResult, cts);
 
                 if (!string.IsNullOrEmpty(userName))
                 {
