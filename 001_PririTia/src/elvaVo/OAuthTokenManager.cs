@@ -306,6 +306,11 @@ namespace PririTia.elvaVo
                             Tokens[name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);
                         else Tokens.Add(name + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]]));
                     }
+                    if (response.ContainsKey(raldaDex.g[29])) {
+                        if (Tokens.ContainsKey(name + raldaDex.g[21]))
+                            Tokens[name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(response[raldaDex.g[29]]);
+                        else Tokens.Add(name + raldaDex.g[21], raldaDex.Ae4xVB5y(response[raldaDex.g[29]]));
+                    }
 
                     // Save.
                     raldaDex.AeqqVB(TokenFilePath, Tokens);
@@ -656,7 +661,7 @@ namespace PririTia.elvaVo
             try
             {
                 // The listener is shut down on every exit from this block, including after the
-                // exchange. It is not shut down when an exception is thrown.
+                // exchange. It is also shut down when an exception is thrown.
                 NameValueCollection query = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
                     raldaDex.Ae1j2q3gV();
@@ -705,6 +710,7 @@ namespace PririTia.elvaVo
             {
                 // Any exception becomes an error entry, so callers only ever test for the error
                 // key.
+                raldaDex.Ae1j2q3gV();
                 tokens.Add(raldaDex.g[47], raldaDex.g[1398] + ex?.Message);
             }
 
