@@ -122,7 +122,7 @@ namespace PririTia.elvaVo
                         await aeCore.Ae6k6q7zK;
                     }
                     IsBusy = false;
-                    StateHasChanged();
+                    await InvokeAsync(StateHasChanged);
 
                     // wait for lock
                     if (Aew2k9v != null)
