@@ -54,11 +54,11 @@ namespace PririTia.melnoMex
                 foreach (string s in ((Hashtable)jObj).Keys)
                 {
                     object o = ((Hashtable)jObj)[s];
-                    if (o.GetType() == typeof(ArrayList))
+                    if (o != null && o.GetType() == typeof(ArrayList))
                     {
                         foreach (object item in (ArrayList)o)
                         {
-                            if (item.GetType() == typeof(Hashtable))
+                            if (item != null && item.GetType() == typeof(Hashtable))
                             {
                                 string[] row = new string[5];
                                 row[0] = s;
