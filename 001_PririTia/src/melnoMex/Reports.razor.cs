@@ -135,10 +135,11 @@ namespace PririTia.melnoMex {
         public string? Aev6bg { get => Ae8k5b5k; set { Ae8k5b5k = value; OnPropertyChanged(nameof(Aev6bg)); if (!IsBusy && !string.IsNullOrEmpty(value)) { AeXzGW = raldaDex.g[955]; } } }
 
         /// <summary>
-        /// Any change to this string turns on the AeW9v1v report flag. That is why the date and
-        /// option setters below route through it instead of setting the flag directly.
+        /// Any setting of this string, even to its current value, turns on the AeW9v1v report flag.
+        /// That is why the date and option setters below route through it instead of setting the
+        /// flag directly.
         /// </summary>
-        public string? AeJB6x1x { get => Aej8jgJ; set { if (Aej8jgJ != value) { Aej8jgJ = value; OnPropertyChanged(nameof(AeJB6x1x)); if (!IsBusy) { AeW9v1v = true; } } } }
+        public string? AeJB6x1x { get => Aej8jgJ; set { if (Aej8jgJ != value) { Aej8jgJ = value; OnPropertyChanged(nameof(AeJB6x1x)); } if (!IsBusy) { AeW9v1v = true; } } }
 
         public DateTime? AegQK { get => Aey8xK; set { if (Aey8xK != value) { Aey8xK = value; OnPropertyChanged(nameof(AegQK)); if (!IsBusy) { AeJB6x1x = raldaDex.g[949]; } } } }
 
