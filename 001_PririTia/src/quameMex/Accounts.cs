@@ -124,7 +124,7 @@ namespace PririTia.quameMex
             builder.AddAttribute(14, "class", "btn btn-secondary ae-green");
             builder.AddAttribute(15, "style", "grid-column:2;");
             builder.AddAttribute(16, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnLoginButtonClick("AccountLogin_CodeCopy")));
-            builder.AddAttribute(17, "Enabled", IsCodeEnabled);
+            builder.AddAttribute(17, "disabled", !IsCodeEnabled);
             builder.AddContent(18, "Copy");
             builder.CloseElement();
             builder.OpenElement(19, "div");
@@ -593,7 +593,7 @@ namespace PririTia.quameMex
             }
             else if (tag.Equals(raldaDex.g[4869])) // LoginOK
             {
-                if (IsBusy)
+                if (IsBusy || !loginResult.ContainsKey(raldaDex.g[1]))
                     return;
 
                 string name = ReferenceName;
