@@ -111,10 +111,10 @@ namespace PririTia.quameMex {
                     } else if (periodUnits == aeCore.g[2895]) {
                         startDate = startDate.AddDays(-14);
                     } else if (periodUnits == aeCore.g[2896]) {
-                        // The 28-day relative range steps back 29 days here, so its prior period
-                        // covers one more day than the current one. For example, a current range
-                        // from today-28 to today-1 gives a prior range from today-57 to today-29.
-                        startDate = startDate.AddDays(-29);
+                        // The 28-day relative range steps back 28 days here, so its prior period
+                        // covers as many days as the current one. For example, a current range
+                        // from today-28 to today-1 gives a prior range from today-56 to today-29.
+                        startDate = startDate.AddDays(-28);
                     }
                 } else if (!string.IsNullOrEmpty(Ae7xGz7x(aeCore.g[961]))) {
                     // When the field checked above is set, the prior period starts from a fixed
