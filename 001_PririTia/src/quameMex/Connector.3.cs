@@ -665,6 +665,7 @@ namespace PririTia.quameMex
                     //Last week (from Monday)
                     int offset23 = (int)baseDate.DayOfWeek - 0;
                     // On Wednesday this steps back 3 days, to the Sunday before.
+                    if (offset23 == 0) offset23 = 7;
                     date = baseDate.AddDays(-offset23);
                     return date.ToString(dateFormat);
                 }
