@@ -203,7 +203,7 @@ namespace PririTia.quameMex
                     }
                     else if (relativeDate == g[2896])
                     {
-                        startDate = startDate.AddDays(-29);
+                        startDate = startDate.AddDays(-28);
                     }
                 }
                 else if (!string.IsNullOrEmpty(Ae7xGz7x(g[961])))
@@ -595,7 +595,7 @@ namespace PririTia.quameMex
                     {
                         // Get the datetime
                         DateTime? rowDate = merged.AeX9yBV[i][j];
-                        if (rowDate != null)
+                        if (rowDate != null && rowDate >= startDate)
                         {
                             // Write new types
                             rowIndexes.Add(j);
