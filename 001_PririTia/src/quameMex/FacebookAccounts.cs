@@ -24,7 +24,7 @@ namespace PririTia.quameMex
         static void Initialize()
         {
             StorageName = g[2857];
-            KeySuffixes = [g[22]];
+            KeySuffixes = [g[20], g[21], g[22]];
 
             ClientId = g[2858];
             ClientToken = g[2859];
@@ -53,8 +53,7 @@ namespace PririTia.quameMex
 
             List<string> LAccountIds = [];
 
-            // Keys ending in a suffix from KeySuffixes are hidden from the name list. Only g[22]
-            // is listed there, so keys ending in g[20] or g[21] still appear.
+            // Keys ending in a suffix from KeySuffixes are hidden from the name list.
             foreach (string LKey in Accounts.Keys)
             {
                 bool LMatch = false;
@@ -252,8 +251,7 @@ namespace PririTia.quameMex
             bool LAccountFound = false;
             Dictionary<string, string> L_AccountInfo = [];
             // Rebuilds the dictionary without the account's plain key, its '*' key and its
-            // KeySuffixes keys. The g[20] and g[21] entries are not in KeySuffixes and stay
-            // behind.
+            // KeySuffixes keys.
             foreach (string LKey in Accounts.Keys)
             {
                 if (string.IsNullOrWhiteSpace(LKey))
