@@ -30,7 +30,7 @@ namespace PririTia.quameMex
         static void Initialize()
         {
             StoreName = aeCore.g[2698];
-            AuxiliarySuffixes = new() { aeCore.g[20] };
+            AuxiliarySuffixes = new() { aeCore.g[18], aeCore.g[19], aeCore.g[20] };
             ClientId = aeCore.g[2699];
             ClientToken = aeCore.g[2700];
             Tokens = aeCore.Ae6q3jjb(StoreName);
