@@ -14,7 +14,7 @@ namespace PririTia.quameMex {
 		internal string Aeq1bXX(string reference, string format) {
 			if (string.IsNullOrEmpty(reference))
 				return string.Empty;
-			var resolved = AeJXyY(reference);
+			var resolved = AeJXyY(reference) ?? string.Empty;
 			int separator = resolved.IndexOf(aeCore.g[190]);
 			if (separator < 0)
 				return resolved;
