@@ -184,7 +184,7 @@ namespace PririTia
                                 result = raldaDex.g[48];
                             newSheetName = null;
                         }
-                        else if (sheetOption == raldaDex.g[340])
+                        else if (sheetOption == raldaDex.g[340] && targetAddress != null)
                         {
                             string wsName = targetAddress.Substring(0, targetAddress.IndexOf(char.ToString('!')));
                             string cnName = targetAddress.Substring(targetAddress.IndexOf(char.ToString('!')) + 1);
