@@ -79,6 +79,10 @@ namespace PririTia
                                 rowPieces.Add(tail);
                             }
                         }
+                        if (rowPieces.Count == 0)
+                        {
+                            rowPieces.Add(string.Empty);
+                        }
                     }
                     else
                     {
@@ -606,7 +610,7 @@ namespace PririTia
                             lastName = string.Concat(lastName, " ", words[rest]);
                         }
                     }
-                    else
+                    else if (firstWord < lastWord)
                     {
                         lastName = words[firstWord];
                     }
@@ -986,7 +990,7 @@ namespace PririTia
                                             string text = this.Aex8y4w1k[column][row];
                                             if (!string.IsNullOrEmpty(text))
                                             {
-                                                if (text.IndexOf('"') + text.IndexOf(AeK2vv1z) <= -2)
+                                                if (text.IndexOf('"') + text.IndexOf(AeK2vv1z) <= -2 && text.IndexOfAny(new char[] { '\r', '\n' }) < 0)
                                                 {
                                                     streamWriter.Write(text);
                                                 }
@@ -1087,7 +1091,7 @@ namespace PririTia
                                             string text = this.Aex8y4w1k[column][row];
                                             if (!string.IsNullOrEmpty(text))
                                             {
-                                                if (text.IndexOf('"') + text.IndexOf(AeK2vv1z) <= -2)
+                                                if (text.IndexOf('"') + text.IndexOf(AeK2vv1z) <= -2 && text.IndexOfAny(new char[] { '\r', '\n' }) < 0)
                                                 {
                                                     streamWriter.Write(text);
                                                 }
