@@ -187,14 +187,14 @@ namespace PririTia.talnoTra {
             if (String.IsNullOrEmpty(accessToken) && !String.IsNullOrEmpty(refreshToken)) {
                 Dictionary<string, string> parameters = new Dictionary<string, string>();
                 parameters.Add(raldaDex.g[28], raldaDex.g[29]);
-                parameters.Add(raldaDex.g[29], raldaDex.AeX7v1b1b(refreshToken));
-                parameters.Add(raldaDex.g[30], raldaDex.AeX7v1b1b(ClientId));
-                parameters.Add(raldaDex.g[34], Scope);
+                parameters.Add(raldaDex.g[29], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(refreshToken), TraceTraffic));
+                parameters.Add(raldaDex.g[30], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(ClientId), TraceTraffic));
+                parameters.Add(raldaDex.g[34], raldaDex.UrlEncode(Scope, TraceTraffic));
                 if(!String.IsNullOrEmpty(ClientSecret)) {
-                    parameters.Add(raldaDex.g[31], raldaDex.AeX7v1b1b(ClientSecret));
+                    parameters.Add(raldaDex.g[31], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(ClientSecret), TraceTraffic));
                 }
-                // PostFormAsync does not URL-encode the values, so they are sent exactly as placed
-                // in this map.
+                // PostFormAsync does not URL-encode the values, so they are encoded here before
+                // being placed in this map.
                 Dictionary<string, string> response = await PostFormAsync(TokenUrl, parameters, cts).ConfigureAwait(false);
                 if (response.ContainsKey(raldaDex.g[1])) {
                     accessToken = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);
