@@ -214,7 +214,7 @@ namespace PririTia.talnoTra
                 builder.AddComponentParameter(90, "FilterType", FilterType.Contains);
                 builder.AddComponentParameter(91, "PopupHeight", "250px");
                 builder.AddComponentParameter(92, "Value", Account);
-                builder.AddComponentParameter(93, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Account = value));
+                builder.AddComponentParameter(93, "ValueChanged", EventCallback.Factory.Create<string>(this, value => { Account = value; cLogin = value != null && value.StartsWith('*') ? value.Substring(1) : value; }));
                 builder.AddComponentParameter(94, "ValueExpression", (Expression<Func<string>>)(() => Account));
                 builder.CloseComponent();
                 builder.CloseElement();
