@@ -161,7 +161,7 @@ namespace PririTia.talnoTra
 			Ae5k5g1x = Ae6j2v3wq(raldaDex.g[1405]);
 			AeBbZ = Ae6j2v3wq(raldaDex.g[777]);
 			var columns = Ae6j2v3wq(raldaDex.g[1409]);
-			if (!string.IsNullOrEmpty(columns))
+			if (!string.IsNullOrEmpty(columns) && Ae9k9kx9w != null)
 			{
 				foreach (var columnName in columns.Split(',', StringSplitOptions.None))
 				{
