@@ -55,10 +55,9 @@ namespace PririTia.zaldeTix
                         }
                     }
 
-                    if (string.IsNullOrEmpty(Ae7q6qkX))
+                    if (string.IsNullOrEmpty(Ae7q6qkX) && AejxVK.Count > 0)
                     {
-                        // Assumes the option list is not empty; with no entries in Ae0kbBy this
-                        // index throws.
+                        // Selects the first option; skipped when Ae0kbBy has no entries.
                         Ae7q6qkX = AejxVK[0].Id;
                         await Ae8qWzZ();
                     }
