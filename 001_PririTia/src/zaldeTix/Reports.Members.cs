@@ -216,7 +216,7 @@ namespace PririTia.zaldeTix
         private bool ShowRequiredFilter { get => AeQ1jzb; set { AeQ1jzb = value; OnPropertyChanged(); } }
         private ObservableCollection<ReportDefinition> RequiredFilterList => Ae5k0vQ;
         private string SelectedRequiredFilter { get => AeVx4kq; set { AeVx4kq = value; OnPropertyChanged(); } }
-        private string RequiredFilterValue => AeKq8z0;
+        private string RequiredFilterValue { get => AeKq8z0; set => AeKq8z0 = value; }
 
         private ObservableCollection<Item> DimensionOptions => Aek0bB;
         private ObservableCollection<Item> DimensionList => AeW0bB;

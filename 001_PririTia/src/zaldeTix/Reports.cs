@@ -286,10 +286,12 @@ public partial class Reports : ComponentBase
                             __builder4.AddMarkupContent(166, "<div style=\"grid-row:2;grid-column:3;align-self:center;\">or value</div>\r\n                                        ");
                             __builder4.OpenElement(167, "div");
                             __builder4.AddAttribute(168, "style", "grid-row:2;grid-column:4;");
-                            // The text box receives only Value, with no ValueChanged callback, so
-                            // this line never writes typed text back to RequiredFilterValue.
+                            // The text box binds Value two ways, so typed text is written back to
+                            // RequiredFilterValue.
                             __builder4.OpenComponent<SfTextBox>(169);
                             __builder4.AddComponentParameter(170, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(RequiredFilterValue));
+                            __builder4.AddComponentParameter(717, "ValueChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<string>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, __value => RequiredFilterValue = __value, RequiredFilterValue))));
+                            __builder4.AddComponentParameter(718, "ValueExpression", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Expression<Func<string>>>((Expression<Func<string>>)(() => RequiredFilterValue)));
                             __builder4.CloseComponent();
                             __builder4.CloseElement();
                             __builder4.AddMarkupContent(171, "\r\n                                        ");
