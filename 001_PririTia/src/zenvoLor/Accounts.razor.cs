@@ -504,13 +504,15 @@ namespace PririTia.zenvoLor
             {
                 //save the account under its reference name
                 string _referenceName = ReferenceName;
+                // Reads g[1], so it relies on a successful poll. The OK button is reachable before
+                // that, and without a token there is nothing to save yet.
+                if (!Ae3qzG2y.TryGetValue(g[1], out string _rawToken))
+                    return;
                 // Removing the cached entry for this name first means the newly saved token is
                 // used instead of an older one.
                 if (Connector.AeqWgw.ContainsKey(_referenceName))
                     Connector.AeqWgw.Remove(_referenceName);
-                // Reads g[1], so it relies on a successful poll. The OK button is reachable before
-                // that, and without a token this lookup throws.
-                string _token = Ae4xVB5y(Ae3qzG2y[g[1]]);
+                string _token = Ae4xVB5y(_rawToken);
                 Aekq9qj.Ae2qX4bB(_referenceName, _token);
                 LoadSavedAccounts();
                 IsLoggingIn = false;
