@@ -43,8 +43,9 @@ namespace PririTia.zenvoLor
             // The polling interval is given in seconds while the timer expects milliseconds, so a
             // value of 5 becomes 5000.
             this.Ae8vW1bJ.Interval = AeBXVg * 1000;
-            // The handler is attached on every call, so repeated runs on the same timer add it
-            // again and it fires once per attachment.
+            // The handler is detached before it is attached, so repeated runs on the same timer
+            // keep a single attachment.
+            this.Ae8vW1bJ.Elapsed -= new System.Timers.ElapsedEventHandler(this.AeKzbw);
             this.Ae8vW1bJ.Elapsed += new System.Timers.ElapsedEventHandler(this.AeKzbw);
             this.Ae8vW1bJ.Start();
 
