@@ -130,6 +130,7 @@ namespace PririTia.zenvoLor
                             if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[5599]))
                             {
                                 var items = Ae6v8vW0z.data[raldaDex.g[5599]].AeJqZQ<List<string>>();
+                                AeQwvb(items);
                             }
                             if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[3298]))
                             {
@@ -237,6 +238,7 @@ namespace PririTia.zenvoLor
                             if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[5599]))
                             {
                                 var items = Ae6v8vW0z.data[raldaDex.g[5599]].AeJqZQ<List<string>>();
+                                AeQwvb(items);
                             }
                             if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[3298]))
                             {
@@ -494,10 +496,6 @@ namespace PririTia.zenvoLor
                 {
                     AeQx3q1y.Add(a);
                 }
-            }
-            foreach (var a in filteredAttributes)
-            {
-                AeGzJ.Add(a);
             }
             await AeqxXJ();
         }
