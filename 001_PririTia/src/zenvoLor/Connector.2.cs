@@ -291,7 +291,11 @@ namespace PririTia.zenvoLor
                     }
 
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
+                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                }
             }
             else if (sResponse == raldaDex.g[3366])
             {
@@ -436,7 +440,11 @@ namespace PririTia.zenvoLor
                     }
 
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
+                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                }
             }
             else if (sResponse == raldaDex.g[3386])
             {
@@ -723,7 +731,11 @@ namespace PririTia.zenvoLor
                     }
 
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
+                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                }
 
                 // Runs after all pages are merged, so it sees the full table. A failure here is
                 // swallowed, and the table is returned without the added column.
@@ -930,7 +942,11 @@ namespace PririTia.zenvoLor
                         }
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
+                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                }
             }
 
             // Change certain columns.
