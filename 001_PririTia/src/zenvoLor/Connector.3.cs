@@ -523,10 +523,10 @@ internal partial class Connector
             foreach (AeX3k5y5v account in accounts)
             {
                 // Accounts whose creation date cannot be parsed are always kept. Accounts created
-                // before the range start are left out.
+                // after the range end are left out.
                 if (DateTime.TryParse(account.Ae4k0y4bv, out DateTime created))
                 {
-                    if (created >= startDate)
+                    if (created.Date <= endDate)
                     {
                         recentAccountIds.Add(account.id);
                     }
@@ -645,7 +645,7 @@ internal partial class Connector
             {
                 if (DateTime.TryParse(account.Ae4k0y4bv, out DateTime created))
                 {
-                    if (created >= startDate)
+                    if (created.Date <= endDate)
                     {
                         accountIds.Add(account.id);
                     }
