@@ -182,8 +182,8 @@ namespace PririTia.zenvoLor
                                 {
                                     foreach (object ox in items)
                                     {
-                                        // Entries without an attribution field keep rowIndex 0, so
-                                        // their values land on the first breakdown row.
+                                        // In grouped mode, entries without an attribution field keep
+                                        // rowIndex 0, so their values land on the first breakdown row.
                                         int rowIndex = 0;
                                         if (ox != null)
                                         {
@@ -271,6 +271,18 @@ namespace PririTia.zenvoLor
                                                             rowIndex = 0;
                                                         }
                                                         hasRow = true;
+                                                    }
+                                                    else
+                                                    {
+                                                        // An entry without an attribution field takes the next
+                                                        // free row of the type column.
+                                                        foreach (int id in columnNames.Keys)
+                                                        {
+                                                            if (columnNames[id] == raldaDex.g[3332] && rowValues.ContainsKey(id) && rowValues[id] is List<object> typeList)
+                                                            {
+                                                                rowIndex = typeList.Count;
+                                                            }
+                                                        }
                                                     }
                                                     // The type and value are written only when both are
                                                     // present. An entry with just an attribution field
