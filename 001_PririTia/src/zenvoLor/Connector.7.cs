@@ -408,15 +408,14 @@ namespace PririTia.zenvoLor
 							sb = new StringBuilder(Connector.AeXkw1v);
 
 							// For these values the account id is used as the parent. Otherwise the
-							// campaigns request appends dataRequested whole, while ad sets and ads
-							// append the text after its first "_".
+							// campaigns request appends the id that follows "on_campaigns_".
 							if (dataRequested == raldaDex.stringTable[2502] || dataRequested == "on_campaigns_ad")
 							{
 								sb.Append(parentID);
 							}
 							else
 							{
-								sb.Append(dataRequested);
+								sb.Append(dataRequested.Substring("on_campaigns_".Length));
 							}
 							
 
