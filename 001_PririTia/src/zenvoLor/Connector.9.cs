@@ -440,7 +440,8 @@ namespace PririTia.zenvoLor
                         }
                         catch
                         {
-                            builder.Append("\\u");
+                            builder.Append((char)codePoint);
+                            AevG6gx += 4;
                         }
                     }
                     // Escaped characters other than the ones listed are dropped without appending
