@@ -37,6 +37,8 @@ namespace PririTia.zenvoLor
             StoreName = aeCore.g[2996];
             KeySuffixes = new List<string>
             {
+                aeCore.g[18],
+                aeCore.g[19],
                 aeCore.g[20]
             };
             ClientId = aeCore.g[2997];
@@ -527,8 +529,8 @@ namespace PririTia.zenvoLor
                     result.Add(aeCore.g[46], "!Error " + aeCore.g[3001]);
                     return result;
                 }
-                // The result gets a token only from this exchange. If it throws or lacks g[30],
-                // the result holds neither a token nor an error.
+                // The result gets a token only from this exchange. If it lacks g[30], the result
+                // holds neither a token nor an error. If it throws, the error is returned.
                 try
                 {
                     StringBuilder exchangeUrl = new StringBuilder();
@@ -549,9 +551,10 @@ namespace PririTia.zenvoLor
                         }
 					}
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    result.Add(aeCore.g[46], "!Error " + ex.Message);
+                    return result;
                 }
                 // Uses the exchanged token if there is one. Failures here are swallowed and never
                 // turn the login into an error.
