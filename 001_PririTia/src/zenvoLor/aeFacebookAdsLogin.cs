@@ -23,7 +23,7 @@ namespace PririTia.zenvoLor
         {
             ConnectorIdentity = g[3158];
 
-            DomainsToIgnore = new List<string> { g[22] };
+            DomainsToIgnore = new List<string> { g[20], g[21], g[22] };
             _aeAppId = g[3159];
             _aeClientSecret = g[3160];
 
