@@ -98,7 +98,7 @@ namespace LoginCheck {
                     string description = t.Definition.RegistrationInfo.Description;
                     if (name.StartsWith("PririTiaRefresh") == true) {
                         if (t.LastTaskResult != 0) {
-                            Process.Start(new ProcessStartInfo() { FileName = "qualaZo.exe" });
+                            Process.Start(new ProcessStartInfo() { FileName = Path.Combine(BaseDirectory, "qualaZo.exe") });
                             return;
                         }
                     }
