@@ -111,8 +111,8 @@ namespace PririTia {
             message = result.Ae1vGQV;
 
             // The stored setup lines run after the function lines, against the table those lines
-            // built, and only when they produced no message.
-            if (String.IsNullOrEmpty(message) && Ae9k1x9g8b.ContainsKey("ᴁ Current Table")) {
+            // built, and only when they produced no message and there are setup lines to run.
+            if (String.IsNullOrEmpty(message) && Ae9k1x9g8b.ContainsKey("ᴁ Current Table") && result.AeJBB8v is not null && result.AeJBB8v.Count > 0) {
                 try {
                     Ae1kx8bQ = raldaDex.g[323];
                     message = await Ae6qq6kK(result.AeJBB8v, false, cts);
