@@ -120,7 +120,7 @@ namespace PririTia {
             message = result.Ae6vyBJ;
 
             //execute working instructions
-            if (string.IsNullOrEmpty(message) && Ae9kjWb.ContainsKey("ᴁ Current Table")) {
+            if (string.IsNullOrEmpty(message) && Ae9kjWb.ContainsKey("ᴁ Current Table") && result.Ae4jvy4x != null && result.Ae4jvy4x.Count > 0) {
                 try {
                     Aek5jvj = "Executing instructions";
                     message = await Ae9qQZ9x( result.Ae4jvy4x, false, cts);
