@@ -617,7 +617,7 @@ namespace PririTia {
 				}
 				result = definition.Ae7v9yvY;
 				// If there is no output error, refresh the output table
-				if (string.IsNullOrEmpty(result) && Ae3kJ6vk.ContainsKey("ᴁ Current Table")) {
+				if (string.IsNullOrEmpty(result) && Ae3kJ6vk.ContainsKey("ᴁ Current Table") && definition.Ae9j8v8y5j != null && definition.Ae9j8v8y5j.Count > 0) {
 					try {
 						// Run the (OUTPUT) lines
 						AeK4jj0z = g[315];
