@@ -828,9 +828,9 @@ namespace PririTia
             }
             error = result.AevGqv;
 
-            // The AeJb7yk block runs only after AeVGY has returned the final table, and only if "ᴁ
-            // Current Table" still exists at that point.
-            if (string.IsNullOrEmpty(error) && Aek3x1gV.ContainsKey("ᴁ Current Table"))
+            // The AeJb7yk block runs only after AeVGY has returned the final table, only if "ᴁ
+            // Current Table" still exists at that point, and only when it holds lines.
+            if (string.IsNullOrEmpty(error) && Aek3x1gV.ContainsKey("ᴁ Current Table") && result.AeJb7yk != null && result.AeJb7yk.Count > 0)
             {
                 try
                 {
