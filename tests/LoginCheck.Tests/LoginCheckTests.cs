@@ -12,7 +12,7 @@ namespace LoginCheck.Tests
     /// <summary>
     /// Runs LoginCheck.exe as a user would, each time in a fresh process: Mono reads HOME (the Personal folder)
     /// once per process, and Program keeps its folders in static state. Each run has its own temporary
-    /// program folder (also its working directory, where Process.Start finds qualaZo.exe), HOME and task store.
+    /// program folder (holding qualaZo.exe; also its working directory unless a test names another), HOME and task store.
     /// </summary>
     public sealed class LoginCheckTests : IDisposable
     {
@@ -86,6 +86,17 @@ namespace LoginCheck.Tests
         }
 
         [Fact]
+        public void FailedRefreshTask_StartedFromAnotherFolder_StartsQualaZo()
+        {
+            StoreTask("PririTiaRefresh1", 1);
+            string elsewhere = Directory.CreateDirectory(Path.Combine(root, "elsewhere")).FullName;
+
+            RunLoginCheck(elsewhere);
+
+            Assert.True(QualaZoStarted(TimeSpan.FromSeconds(30), elsewhere));
+        }
+
+        [Fact]
         public void FailedTaskNotNamedPririTiaRefresh_StartsNothing()
         {
             StoreTask("NightlyBackup", 1);
@@ -129,10 +140,10 @@ namespace LoginCheck.Tests
             }
         }
 
-        /// <summary>Starts LoginCheck.exe from its folder under Xvfb (it sets up WinForms) and waits for it.</summary>
-        private void RunLoginCheck()
+        /// <summary>Starts LoginCheck.exe under Xvfb (it sets up WinForms) from its folder or <paramref name="workingDirectory"/>, and waits for it.</summary>
+        private void RunLoginCheck(string workingDirectory = null)
         {
-            var start = new ProcessStartInfo("xvfb-run", "-a mono LoginCheck.exe") { WorkingDirectory = app, UseShellExecute = false, RedirectStandardError = true };
+            var start = new ProcessStartInfo("xvfb-run", "-a mono \"" + Path.Combine(app, "LoginCheck.exe") + "\"") { WorkingDirectory = workingDirectory ?? app, UseShellExecute = false, RedirectStandardError = true };
             start.EnvironmentVariables["HOME"] = home;
             start.EnvironmentVariables["TASKSCHEDULER_STORE"] = store;
             using (Process process = Process.Start(start))
@@ -143,9 +154,9 @@ namespace LoginCheck.Tests
             }
         }
 
-        private bool QualaZoStarted(TimeSpan wait)
+        private bool QualaZoStarted(TimeSpan wait, string workingDirectory = null)
         {
-            string marker = Path.Combine(app, "qualaZo.started");
+            string marker = Path.Combine(workingDirectory ?? app, "qualaZo.started");
             for (DateTime end = DateTime.Now + wait; DateTime.Now < end; Thread.Sleep(100))
                 if (File.Exists(marker))
                     return true;
