@@ -560,7 +560,7 @@ namespace PririTia.alleLix
 
         protected string GetUniqueColumnName(string name)
         {
-            string columnName = name;
+            string columnName = name ?? string.Empty;
             int suffix = 0;
             // The suffix is unique only within the current row. Two "tag" keys in one object give
             // "tag" and "tag-1", and a later row reuses the same column names.
