@@ -539,7 +539,7 @@ namespace PririTia.alleLix
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
                                 string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false) { result.Aevvyy = message; }
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -605,7 +605,7 @@ namespace PririTia.alleLix
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
                                 string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false) { result.Aevvyy = message; }
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -690,7 +690,7 @@ namespace PririTia.alleLix
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
                                 string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false) { result.Aevvyy = message; }
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -773,7 +773,7 @@ namespace PririTia.alleLix
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
                                 string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false) { result.Aevvyy = message; }
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -853,7 +853,7 @@ namespace PririTia.alleLix
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
                                 string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false) { result.Aevvyy = message; }
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -931,7 +931,7 @@ namespace PririTia.alleLix
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
                                 string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false) { result.Aevvyy = message; }
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -1002,7 +1002,7 @@ namespace PririTia.alleLix
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
                                 string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false) { result.Aevvyy = message; }
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -1073,7 +1073,7 @@ namespace PririTia.alleLix
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
                                 string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false) { result.Aevvyy = message; }
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
