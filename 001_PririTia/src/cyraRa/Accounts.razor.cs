@@ -397,7 +397,7 @@ namespace PririTia.cyraRa
         {
             // Clicks are ignored while an action is running, so only one account operation uses
             // _cts at a time.
-            if (IsBusy) return;
+            if (IsBusy || IsLogin) return;
             Status = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
