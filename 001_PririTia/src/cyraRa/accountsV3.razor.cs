@@ -601,11 +601,10 @@ public partial class AccountsV3: ComponentBase
       IsBusy = false;
       StateHasChanged();
       // Completes only when the OK handler releases the semaphore or the token is cancelled; a
-      // cancellation throws here and the empty catch swallows it, so execution continues to the
-      // reference-name step.
+      // cancellation throws here and reaches LoginAsync, which reports it.
       if (referenceNameEntered != null) { await referenceNameEntered.WaitAsync(cts.Token); }
     }
-    catch { }
+    catch when (!cts.IsCancellationRequested) { }
     finally
     {
       // ButtonClick still owns the busy state until its finally block, so it is set back on after
