@@ -382,16 +382,20 @@ namespace PririTia.cyraRa
 											aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
 											if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
 
-											// find the beginning and end of the next_link...
+											// find the beginning and end of the next_link (a null value ends paging)...
 											int start = jsonret.IndexOf("\"next_link\"") + 11; // after the "next_link" key
-											start = jsonret.IndexOf('"', start) + 1; // beginning of the URL value
-											int length = jsonret.IndexOf('"', start) - start; // length of the URL value
+											start = jsonret.IndexOf(':', start) + 1; // after the colon
+											while (start > 0 && start < jsonret.Length && char.IsWhiteSpace(jsonret[start])) start++;
+											if (start > 0 && start < jsonret.Length && jsonret[start] == '"') {
+												start++; // beginning of the URL value
+												int length = jsonret.IndexOf('"', start) - start; // length of the URL value
 
-											requestUrl = new StringBuilder(jsonret, start, length, length);
-											requestUrl.Insert(0, aeCore.g[2379]);
-											requestUrl.Append(aeCore.g[2380]).Append(AexKBX.Ae4qwK4g);
-											// Counts pages for the request tag above.
-											nxt++;
+												requestUrl = new StringBuilder(jsonret, start, length, length);
+												requestUrl.Insert(0, aeCore.g[2379]);
+												requestUrl.Append(aeCore.g[2380]).Append(AexKBX.Ae4qwK4g);
+												// Counts pages for the request tag above.
+												nxt++;
+											}
 										}
 									}
 								}
