@@ -587,7 +587,7 @@ namespace PririTia.cyraRa
 							}
 							stringBuilder5.Append("\"").Append(text4).Append("\"");
 							stringBuilder5.Append(aeCore.g[936]);
-							stringBuilder5.Append("\"").Append(add4[k]).Append("\"");
+							stringBuilder5.Append("\"").Append(JsonEscapeValue(add4[k])).Append("\"");
 						}
 					}
 					if (stringBuilder5.Length == 0)
@@ -643,7 +643,7 @@ namespace PririTia.cyraRa
 							}
 							stringBuilder7.Append("\"").Append(text6).Append("\"");
 							stringBuilder7.Append(aeCore.g[936]);
-							stringBuilder7.Append("\"").Append(add6[k]).Append("\"");
+							stringBuilder7.Append("\"").Append(JsonEscapeValue(add6[k])).Append("\"");
 						}
 					}
 					if (stringBuilder7.Length > 0)
@@ -698,7 +698,7 @@ namespace PririTia.cyraRa
 							}
 							stringBuilder9.Append("\"").Append(text8).Append("\"");
 							stringBuilder9.Append(aeCore.g[936]);
-							stringBuilder9.Append("\"").Append(add8[k]).Append("\"");
+							stringBuilder9.Append("\"").Append(JsonEscapeValue(add8[k])).Append("\"");
 						}
 					}
 					if (stringBuilder9.Length == 0)
@@ -742,7 +742,7 @@ namespace PririTia.cyraRa
 						}
 						stringBuilder10.Append("\"").Append(text9).Append("\"");
 						stringBuilder10.Append(aeCore.g[936]);
-						stringBuilder10.Append("\"").Append(array7[k]).Append("\"");
+						stringBuilder10.Append("\"").Append(JsonEscapeValue(array7[k])).Append("\"");
 					}
 				}
 				if (stringBuilder10.Length > 0)
