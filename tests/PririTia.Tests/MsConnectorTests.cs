@@ -106,6 +106,40 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public async Task ConstantContact_refresh_keeps_the_refresh_token_the_service_rotates()
+        {
+            int[] entries = { 28, 29, 30, 2314, 2315, 2317 };
+            string[] held = entries.Select(i => aeCore.g[i]).ToArray();
+            (aeCore.g[28], aeCore.g[29], aeCore.g[30]) = ("grant_type", "refresh_token", "client_id");
+            (aeCore.g[2314], aeCore.g[2315], aeCore.g[2317]) = ("cid", "", "https://cc.test/token");
+            try
+            {
+                using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"#token\":\"t-2\",\"refresh_token\":\"r-2\"}"));
+                Reload(typeof(CC.AexKBX), "cacheName");
+                CC.Ae1x6kBk.AeJKyk("Bob", new Dictionary<string, string> { { "#token", "t-1" }, { "refresh_token", "r-1" } });
+
+                Assert.Equal("t-2", aeCore.AeX7v1b1b(await CC.Ae1x6kBk.AeYqk("Bob", true, new CancellationTokenSource())));
+                Assert.Contains("refresh_token=r-1", Assert.Single(service.Requests).Body);
+                Assert.Equal("r-2", aeCore.AeX7v1b1b(CC.AexKBX.Ae2qXBJ("Bob#refresh")));
+            }
+            finally
+            {
+                for (int i = 0; i < entries.Length; i++) aeCore.g[entries[i]] = held[i];
+            }
+        }
+
+        [Fact]
+        public async Task ConstantContact_job_csv_comes_back_as_its_columns()
+        {
+            using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK, "name,note\nAnn,\"one\ntwo\"\nBob,x"));
+
+            Task<List<List<string>>> read = Task.Run(() => CC.Connector.Ae3j8kv7v(new System.Text.StringBuilder("https://cc.test/job.csv"), null, new CancellationTokenSource()));
+
+            Assert.Same(read, await Task.WhenAny(read, Task.Delay(10000)));
+            Assert.Equal(new List<List<string>> { new() { "name", "Ann", "Bob" }, new() { "note", "one" + Environment.NewLine + "two", "x" } }, await read);
+        }
+
+        [Fact]
         public async Task Lookups_send_nothing_without_an_account_or_once_cancelled()
         {
             CancellationTokenSource cancelled = new CancellationTokenSource();
