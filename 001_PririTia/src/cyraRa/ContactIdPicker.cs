@@ -57,19 +57,19 @@ namespace PririTia.cyraRa
         /// </summary>
         internal string SelectedId()
         {
-            if (listBox.SelectedItem == null) return null;
-            return ((KeyValuePair<string, string>)listBox.SelectedItem).Value;
+            if (!(listBox.SelectedItem is KeyValuePair<string, string> kv)) return null;
+            return kv.Value;
         }
 
         private async void LoadItems()
         {
             // Yields so the form can show before the query starts.
             await Task.Delay(1);
+            // The shared static settings are saved so the temporary ones below do not remain
+            // after this load.
+            Dictionary<string, object> backup = new Dictionary<string, object>(); // backup
             try
             {
-                // The shared static settings are saved so the temporary ones below do not remain
-                // after this load.
-                Dictionary<string, object> backup = new Dictionary<string, object>(); // backup
                 foreach (string paramName in Connector.AeX8y3b7j.AeJG8xG.Keys)
                 {
                     backup.Add(paramName, Connector.AeX8y3b7j.AeJG8xG[paramName]);
@@ -117,14 +117,17 @@ namespace PririTia.cyraRa
                     }
                 }
 
-                // Restores the settings saved above, but only when no exception occurred first.
+            }
+            catch { }
+            finally
+            {
+                // Restores the settings saved above, whether or not an exception occurred.
                 Connector.AeX8y3b7j.AeJG8xG.Clear(); // restore
                 foreach (string paramName in backup.Keys)
                 {
                     Connector.AeX8y3b7j.AeJG8xG.Add(paramName, backup[paramName]);
                 }
             }
-            catch { }
         }
         private void CancelButtonClick(object sender, EventArgs e)
         {
