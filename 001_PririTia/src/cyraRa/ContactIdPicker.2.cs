@@ -46,11 +46,11 @@ namespace PririTia.cyraRa
 
         internal string SelectedId()
         {
-            if (listBox1.SelectedItem == null)
+            if (!(listBox1.SelectedItem is KeyValuePair<string, string> kv))
                 return null;
             // The selected item is the bound key/value pair; its Value is the contact id, not the
             // display text.
-            return ((KeyValuePair<string, string>)listBox1.SelectedItem).Value;
+            return kv.Value;
         }
 
         private async void LoadItems()
