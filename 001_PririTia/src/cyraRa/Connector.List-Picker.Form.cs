@@ -63,11 +63,15 @@ namespace PririTia.cyraRa
             {
                 foreach (int i in listBox.SelectedIndices)
                 {
+                    if (!(listBox.Items[i] is KeyValuePair<string, string> kv))
+                    {
+                        continue;
+                    }
                     if (thisId.Length > 0)
                     {
                         thisId += raldaDex.g[218];
                     }
-                    thisId += ((KeyValuePair<string, string>)listBox.Items[i]).Value;
+                    thisId += kv.Value;
                 }
             }
 
