@@ -9,7 +9,7 @@ namespace PririTia.Tests
     /// <summary>
     /// The Facebook connectors (quameMex: Pages, zenvoLor: Ads) as the engine's connector step and
     /// their accounts pages reach them. The account stores keep their file under a hidden name and
-    /// hide keys ending in a hidden suffix; the tests give both names of their own, and point the
+    /// hide keys ending in hidden suffixes; the tests give these names of their own, and point the
     /// add-in's settings folder at a temporary folder. The add-in's state is static, so these tests
     /// run with the start tests, one at a time.
     /// </summary>
@@ -17,21 +17,21 @@ namespace PririTia.Tests
     public class FacebookConnectorTests : IDisposable
     {
         private readonly string userRoot = aeCore.UserRoot;
-        private readonly string[] entries = { aeCore.g[22], aeCore.g[2857], aeCore.g[3158] };
+        private readonly string[] entries = { aeCore.g[20], aeCore.g[21], aeCore.g[22], aeCore.g[2857], aeCore.g[3158] };
 
         private static string WithStore(int storeNameEntry, string storeName)
         {
             string folder = Directory.CreateTempSubdirectory("priritia-fb").FullName;
             aeCore.UserRoot = folder;
             aeCore.g[storeNameEntry] = storeName;
-            aeCore.g[22] = "#type";
+            (aeCore.g[20], aeCore.g[21], aeCore.g[22]) = ("#expires", "#refresh", "#type");
             return folder;
         }
 
         public void Dispose()
         {
             aeCore.UserRoot = userRoot;
-            (aeCore.g[22], aeCore.g[2857], aeCore.g[3158]) = (entries[0], entries[1], entries[2]);
+            (aeCore.g[20], aeCore.g[21], aeCore.g[22], aeCore.g[2857], aeCore.g[3158]) = (entries[0], entries[1], entries[2], entries[3], entries[4]);
         }
 
         [Fact]
