@@ -70,6 +70,24 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public void Account_stores_hide_and_remove_an_accounts_expiry_and_refresh_keys()
+        {
+            void Check(int storeNameEntry, string storeName, Func<string, string, bool> set, Func<List<string>> names, Func<string, bool> remove)
+            {
+                string folder = WithStore(storeNameEntry, storeName);
+                set("Dune", "token-d");
+                set("Dune#expires", "expiry");
+                set("Dune#refresh", "refresh");
+                Assert.Equal(new[] { "Dune" }, names().Where(a => a.Contains("Dune")));
+                Assert.True(remove("Dune"));
+                Assert.DoesNotContain(File.ReadAllLines(Path.Combine(folder, storeName)), l => l.Contains("Dune"));
+            }
+
+            Check(2857, "facebook.txt", Pages.Aekqq3x.Ae2qX4bB, Pages.Aekqq3x.AeJKYX, Pages.Aekqq3x.AeJzwG);
+            Check(3158, "facebookads.txt", Ads.Aekq9qj.Ae2qX4bB, Ads.Aekq9qj.AeJKYX, Ads.Aekq9qj.AeJzwG);
+        }
+
+        [Fact]
         public async Task Device_code_login_sends_nothing_once_cancelled()
         {
             CancellationTokenSource cancelled = new CancellationTokenSource();
