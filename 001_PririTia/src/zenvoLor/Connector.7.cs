@@ -601,9 +601,8 @@ namespace PririTia.zenvoLor
 							}
 							else
 							{
-								// For example, "on_adsets_123" has its first "_" at index 2, so
-								// "adsets_123" is appended.
-								sb.Append(dataRequested.Substring(dataRequested.IndexOf("_") + 1));
+								// For example, "on_adsets_123" appends "123".
+								sb.Append(dataRequested.Substring("on_adsets_".Length));
 							}
 
 
@@ -764,7 +763,7 @@ namespace PririTia.zenvoLor
 							}
 							else
 							{
-								sb.Append(dataRequested.Substring(dataRequested.IndexOf("_") + 1));
+								sb.Append(dataRequested.Substring("on_ads_".Length));
 							}
 
 
