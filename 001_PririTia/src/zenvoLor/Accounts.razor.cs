@@ -152,7 +152,7 @@ namespace PririTia.zenvoLor
                 builder.AddAttribute(31, "class", "btn btn-secondary ae-green");
                 builder.AddAttribute(32, "style", "grid-column:2;");
                 builder.AddAttribute(33, "onclick", EventCallback.Factory.Create(this, () => OnLoginAction("AccountLogin_CodeCopy")));
-                builder.AddAttribute(34, "Enabled", IsCopyEnabled);
+                builder.AddAttribute(34, "disabled", !IsCopyEnabled);
                 builder.AddContent(35, "Copy");
                 builder.CloseElement();
                 builder.OpenElement(37, "div");
