@@ -177,7 +177,7 @@ namespace PririTia.quameMex
             // The Copy step passes its own key to the login handler. The code in the textbox is
             // used from Ae4j3x7qQ, which ValueChanged keeps in step with any edits.
             builder.AddAttribute(33, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAccountLoginButtonClick(raldaDex.g[5625])));
-            builder.AddAttribute(34, "Enabled", AeXJw);
+            builder.AddAttribute(34, "disabled", !AeXJw);
             builder.AddContent(35, "Copy");
             builder.CloseElement();
             builder.OpenElement(37, "div");
