@@ -140,7 +140,9 @@ namespace PririTia.quameMex
                     // The interval is in seconds, converted to milliseconds; for example, 30
                     // becomes 30000 ms.
                     NfacebookConnector.Ae8vW1bJ.Interval = NfacebookConnector.AeBXVg * 1000;
-                    // The handler is attached on every run that gets this far.
+                    // The handler is detached before it is attached, so repeated runs keep a
+                    // single attachment.
+                    NfacebookConnector.Ae8vW1bJ.Elapsed -= NfacebookConnector.AeKzbw;
                     NfacebookConnector.Ae8vW1bJ.Elapsed += NfacebookConnector.AeKzbw;
                     NfacebookConnector.Ae8vW1bJ.Start();
 
@@ -701,11 +703,10 @@ namespace PririTia.quameMex
                     ppv = null;
                     goto Refresh;
                 SaveCommand:
-                    if (tag.Equals(raldaDex.g[4869]))
+                    // Without a token from a successful poll there is nothing to save yet.
+                    if (tag.Equals(raldaDex.g[4869]) && NfacebookConnector.Ae3qzG2y.ContainsKey(raldaDex.g[1]))
                     {
                         string cfgPath = NfacebookConnector.Ae1kz9z;
-                        // The indexer throws when this key is absent from the map. The save then
-                        // fails, and the exception goes to the returned task.
                         string markdown = raldaDex.Ae4xVB5y(NfacebookConnector.Ae3qzG2y[raldaDex.g[1]]);
                         Aekqq3x.Ae2qX4bB(cfgPath, markdown);
                         NfacebookConnector.AeJZvz();
