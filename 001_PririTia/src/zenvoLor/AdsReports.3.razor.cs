@@ -55,7 +55,7 @@ public partial class AdsReports
             using var _Ae0v9v = new AeKkv6k(Ae6v8vW0z.AebQxk);
             await Ae2qJX9g(AeQV7vv, _Ae0v9v.AebQxk);
         }
-        else if (tag.Equals(raldaDex.g[4869]))
+        else if (tag.Equals(raldaDex.g[4869]) && Ae3qzG2y.ContainsKey(raldaDex.g[1]))
         {
             Aekq9qj.Ae2qX4bB(Ae1kz9z, raldaDex.Ae4xVB5y(Ae3qzG2y[raldaDex.g[1]]));
             AeJZvz();
