@@ -443,9 +443,9 @@ namespace PririTia.quameMex
                     return LResult;
                 }
 
-                // Failures of the exchange for a long-lived token are ignored. In that case the
-                // short-lived token is not added to LResult, though it is still used for the
-                // profile request below.
+                // If the exchange for a long-lived token gives no token, the short-lived token is
+                // not added to LResult, though it is still used for the profile request below. If
+                // it throws, the error is returned.
                 try
                 {
                     StringBuilder LTokenUrl = new StringBuilder();
@@ -461,7 +461,11 @@ namespace PririTia.quameMex
                         LResult.Add(g[1], LAccessToken);
                     }
                 }
-                catch {}
+                catch (Exception ex)
+                {
+                    LResult.Add(g[47], "!Error " + ex.Message);
+                    return LResult;
+                }
                 string LUserId = string.Empty;
 
                 try
