@@ -432,8 +432,8 @@ namespace PririTia.zenvoLor
                 }
 
                 // This swaps the short-lived token for a long-lived one. The token goes into the
-                // result only when this exchange succeeds. If it fails or throws, the result has
-                // no token even though sign-in passed.
+                // result only when this exchange succeeds. If it fails, the result has no token
+                // even though sign-in passed. If it throws, the error is returned.
                 try
                 {
                     StringBuilder sb = new StringBuilder();
@@ -450,7 +450,11 @@ namespace PririTia.zenvoLor
                         result.Add(g[1], AccessToken);
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    result.Add(g[47], "!Error " + ex.Message);
+                    return result;
+                }
 
                 // Looking up the user is best effort. Any failure, or a response starting with
                 // '!', leaves the result without the user id but still returns the token.
