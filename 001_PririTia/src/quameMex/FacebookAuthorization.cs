@@ -343,15 +343,19 @@ namespace PririTia.quameMex
                     exchangeUrl.Append(aeCore.g[2711]);
                     exchangeUrl.Append(accessToken);
                     string exchangeResponse = await aeCore.Ae6kKZ6v("GET", exchangeUrl.ToString(), null, null, null, null, false, 100, cts);
-                    // If the exchange fails or throws, the short-lived token is kept for the
-                    // identity call, but no token is added to the result.
+                    // If the exchange fails, the short-lived token is kept for the identity call,
+                    // but no token is added to the result. If it throws, the error is returned.
                     if (exchangeResponse != null && exchangeResponse.Contains(aeCore.g[30]))
                     {
                         accessToken = aeCore.AeKkyV(aeCore.g[30], exchangeResponse);
                         result.Add(aeCore.g[30], accessToken);
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    result.Add(aeCore.g[46], "!Error " + ex.Message);
+                    return result;
+                }
 
                 var userId = string.Empty;
                 try
