@@ -196,7 +196,7 @@ namespace PririTia.quameMex
         {
             if (string.IsNullOrEmpty(reference))
                 return (string.Empty);
-            string result = AeJXyY(reference);
+            string result = AeJXyY(reference) ?? string.Empty;
             int pos = result.IndexOf(g[190]);
             if (pos < 0)
                 return (result);
