@@ -98,7 +98,7 @@ namespace PririTia.cyraRa
         {
             if (string.IsNullOrEmpty(reference))
                 return string.Empty;
-            var resolved = AeJXyY(reference);
+            var resolved = AeJXyY(reference) ?? string.Empty;
             int separator = resolved.IndexOf(aeCore.g[190]);
             if (separator < 0)
                 return resolved;
