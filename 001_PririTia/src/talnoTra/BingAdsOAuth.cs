@@ -207,7 +207,7 @@ namespace PririTia.talnoTra {
                     }
                 }
                 // Any renewal response with an expiry value overwrites or adds the suffixed expiry
-                // entry. The refresh token entry is not changed by renewal.
+                // entry. A refresh token in the response replaces the stored one.
                 if (response.ContainsKey(raldaDex.g[32])) {
                     if (Tokens.ContainsKey(profile_name + raldaDex.g[20])) {
                         Tokens[profile_name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);
@@ -215,6 +215,9 @@ namespace PririTia.talnoTra {
                     else {
                         Tokens.Add(profile_name + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]]));
                     }
+                }
+                if (response.ContainsKey(raldaDex.g[29])) {
+                    Tokens[profile_name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(response[raldaDex.g[29]]);
                 }
                 // The store is saved after every renewal attempt, even when the response contained
                 // an error and nothing changed.
@@ -524,6 +527,7 @@ namespace PririTia.talnoTra {
                 }
                 raldaDex.Ae1j2q3gV();
             } catch (Exception e) {
+                raldaDex.Ae1j2q3gV();
                 result.Add(raldaDex.g[47], raldaDex.g[1398] + e?.Message);
             }
             // Cancellation overrides any result or error gathered so far.
