@@ -240,6 +240,9 @@ namespace PririTia.brabeBex {
 							Tokens.Add(acc + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
 						}
 					}
+					if (tokens.ContainsKey(raldaDex.g[29])) {
+						Tokens[acc + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
+					}
 					// Persisting after every refresh keeps the new expiry on disk. Skipping it
 					// would force another refresh on the next start.
 					raldaDex.AeqqVB(StoreName, Tokens);
@@ -537,6 +540,7 @@ namespace PririTia.brabeBex {
 				}
 				raldaDex.Ae1j2q3gV();
 			} catch (Exception ex) {
+				raldaDex.Ae1j2q3gV();
 				result.Add(raldaDex.g[47], raldaDex.g[1398] + (ex == null ? null : ex.Message));
 			}
 			// Cancellation overrides any partial result, including tokens already received.
