@@ -667,7 +667,7 @@ namespace PririTia.brabeBex
                     // The flag is cleared before waiting because LoginStep ignores the OK click
                     // while IsBusy is true; without this the confirmation could never arrive.
                     IsBusy = false;
-                    StateHasChanged();
+                    await InvokeAsync(StateHasChanged);
                     if (editConfirmationWait is not null)
                     {
                         // Completes when LoginStep releases the semaphore, or throws
