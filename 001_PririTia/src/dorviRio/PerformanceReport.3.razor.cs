@@ -303,7 +303,7 @@ namespace PririTia.dorviRio
             await raldaDex.AeXgY3q;
 
           IsBusy = false;
-          StateHasChanged();
+          await InvokeAsync(StateHasChanged);
 
           // The page goes idle while this wait lasts so the user can act on the suggested sheet
           // name. Cancelling the token ends the wait, and the empty catch below swallows that
