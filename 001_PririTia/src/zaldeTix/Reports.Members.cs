@@ -766,7 +766,7 @@ namespace PririTia.zaldeTix
                 if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
                 // Not busy while waiting: OK is ignored while the page is busy.
                 IsBusy = false;
-                StateHasChanged();
+                await InvokeAsync(StateHasChanged);
                 if (AeW7qJ != null) await AeW7qJ.WaitAsync(cts.Token);
             }
             catch { }
