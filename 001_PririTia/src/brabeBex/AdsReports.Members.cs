@@ -453,11 +453,11 @@ namespace PririTia.brabeBex
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;
                 IsBusy = false;
-                StateHasChanged();
+                await InvokeAsync(StateHasChanged);
                 if (ready != null)
                     await ready.WaitAsync(_cts.Token);
             }
-            catch { }
+            catch (OperationCanceledException) { }
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
 
@@ -536,7 +536,7 @@ namespace PririTia.brabeBex
                                 return;
                             }
                             Ae5k6wX0q = AeQV7vv;
-                            string hint = raldaDex.AeX7v1b1b(Ae8kQzw.Ae2qXBJ(Ae5k6wX0q + raldaDex.g[22]));
+                            string hint = raldaDex.AeX7v1b1b(Ae8kQzw.Ae2qXBJ(Ae5k6wX0q.TrimStart('*') + raldaDex.g[22]));
                             Dictionary<string, string> result = await QuerySubmit(Ae5k6wX0q, hint, scope.AebQxk);
                             await OnSignedIn(result, scope.AebQxk);
                         }
