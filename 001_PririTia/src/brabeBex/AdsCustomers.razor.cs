@@ -464,7 +464,7 @@ namespace PririTia.brabeBex
                                 accountName = AeQV7vv;
                             // A sign-in for the selected account. The hint is appended to the
                             // sign-in URL by LoginAsync.
-                            String loginHint = raldaDex.AeX7v1b1b(Ae8kQzw.Ae2qXBJ(accountName + raldaDex.g[22]));
+                            String loginHint = raldaDex.AeX7v1b1b(Ae8kQzw.Ae2qXBJ(accountName.TrimStart('*') + raldaDex.g[22]));
                             var result = await LoginAsync(accountName, loginHint, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[47]))
                                 Ae1j1bbW = result[raldaDex.g[47]];
