@@ -548,7 +548,7 @@ namespace PririTia.talnoTra
                             // and redraws.
                             return;
                         }
-                        string account = SelectedAccount;
+                        string account = SelectedAccount.StartsWith('*') ? SelectedAccount.Substring(1) : SelectedAccount;
                         string email = raldaDex.AeX7v1b1b(AeK1qQZ.Ae2qXBJ(account + raldaDex.g[22]));
                         Dictionary<string, string> dict = await LoginAsync(account, email, cancellation.AebQxk);
                         if (dict.ContainsKey(raldaDex.g[47]))
