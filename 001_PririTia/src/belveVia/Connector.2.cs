@@ -201,7 +201,7 @@ namespace PririTia.belveVia
                         for (int j = 0; j < table.Ae8kk0kq; j++)
                         {
                             string str = table.AekqZX[cindex][j];
-                            if (examples1.ContainsKey(str)) cvs[j] = examples1[str];
+                            if (str != null && examples1.ContainsKey(str)) cvs[j] = examples1[str];
                             else cvs[j] = str;
                         }
                     }
@@ -211,7 +211,7 @@ namespace PririTia.belveVia
                         for (int i = 0; i < cvs.Count(); i++)
                         {
                             string str = cvs[i];
-                            if (examples1.ContainsKey(str)) cvs[i] = examples1[str];
+                            if (str != null && examples1.ContainsKey(str)) cvs[i] = examples1[str];
                         }
                     }
                 }
