@@ -78,7 +78,7 @@ namespace PririTia.alleLix
                         for (int i = 0; i < dt.Ae8kk0kq; i++)
                         {
                             var v = dt.AekqZX[column][i];
-                            if (customSortOrders.ContainsKey(v))
+                            if (v != null && customSortOrders.ContainsKey(v))
                             {
                                 vv[i] = customSortOrders[v];
                             }
@@ -96,7 +96,7 @@ namespace PririTia.alleLix
                         for (int i = 0; i < vv.Count(); i++)
                         {
                             var v = vv[i];
-                            if (customSortOrders.ContainsKey(v))
+                            if (v != null && customSortOrders.ContainsKey(v))
                             {
                                 vv[i] = customSortOrders[v];
                             }
