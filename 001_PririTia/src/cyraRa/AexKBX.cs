@@ -563,8 +563,7 @@ namespace PririTia.cyraRa {
             } catch {
                 // Continue...
             }
-            // A scope error is set below but never added to the result, so the tokens are still
-            // returned.
+            // A scope error found below is added to the result under the error key.
             if (introspection.ContainsKey(raldaDex.g[34])) {
                 // Check server response (scope)
                 string grantedScope = introspection[raldaDex.g[34]];
@@ -584,6 +583,9 @@ namespace PririTia.cyraRa {
                         }
                     }
                 }
+            }
+            if (!string.IsNullOrEmpty(err)) {
+                result.Add(raldaDex.g[47], err);
             }
             return result;
         }
