@@ -615,8 +615,8 @@ namespace PririTia.cyraRa
                 }
             }
 
-            // The scope error is not added to the result, so a missing permission does not stop a
-            // successful authorization.
+            // A missing permission is reported under the error key.
+            if (!string.IsNullOrEmpty(error)) { result.Add(raldaDex.g[47], error); }
             return result;
         }
 
