@@ -20,7 +20,7 @@ namespace PririTia.Tests
     [Collection("StartTests")]
     public class MsConnectorTests : IDisposable
     {
-        private static readonly int[] Entries = { 1, 20, 21, 22, 32, 33, 1390, 2185, 2186, 2312, 3519, 4011 };
+        private static readonly int[] Entries = { 1, 20, 21, 22, 28, 29, 30, 32, 33, 34, 1390, 2185, 2186, 2312, 3519, 4011 };
         private readonly string userRoot = aeCore.UserRoot;
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
         private readonly string folder = Directory.CreateTempSubdirectory("priritia-ms").FullName;
@@ -179,6 +179,27 @@ namespace PririTia.Tests
             {
                 (Bing.Connector.AeXkw1v, Bing.Connector.AeSitesPath) = (service, path);
             }
+        }
+
+        [Fact]
+        public async Task Token_renewal_sends_an_encoded_form_and_keeps_the_refresh_token_the_service_rotates()
+        {
+            (aeCore.g[28], aeCore.g[29], aeCore.g[30], aeCore.g[34]) = ("grant_type", "refresh_token", "client_id", "scope");
+            using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"#token\":\"t-new\",\"refresh_token\":\"r-new\"}"));
+            Reload(typeof(MsAds.BingAdsOAuth), "StoreName");
+            MsAds.AeK1qQZ.AeJKyk("Shop", new Dictionary<string, string> { { "#token", "t-old" }, { "refresh_token", "r+old/=" } });
+            (MsAds.BingAdsOAuth.TokenUrl, MsAds.BingAdsOAuth.Scope) = ("https://login.test/token", "ads.manage offline_access");
+
+            Assert.Equal("t-new", aeCore.AeX7v1b1b(await MsAds.BingAdsOAuth.GetTokenAsync("Shop", true, new CancellationTokenSource())));
+            Assert.Contains("refresh_token=r%2Bold%2F%3D", service.Requests[0].Body);
+            Assert.Contains("scope=ads.manage%20offline_access", service.Requests[0].Body);
+            Assert.Equal("r-new", aeCore.AeX7v1b1b(MsAds.AeK1qQZ.Ae2qXBJ("Shop#refresh")));
+
+            Reload(typeof(LinkedIn.OAuthTokenManager), "TokenFilePath");
+            LinkedIn.AeKqqB.AeJKyk("Ann", new Dictionary<string, string> { { "#token", "t-old" }, { "refresh_token", "r-old" } });
+            typeof(LinkedIn.OAuthTokenManager).GetProperty("TokenUrl", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "https://login.test/token");
+            Assert.Equal("t-new", aeCore.AeX7v1b1b(await LinkedIn.OAuthTokenManager.GetValidAccessTokenAsync("Ann", true, new CancellationTokenSource())));
+            Assert.Equal("r-new", aeCore.AeX7v1b1b(LinkedIn.AeKqqB.Ae2qXBJ("Ann#refresh")));
         }
 
         [Fact]
