@@ -29,9 +29,9 @@ public partial class aeTable
 					// The new column's index is the current column count, read before addColumn or
 					// Ae0x3qyy runs; adding the column first would shift the mapping by one.
 					fieldMap.Add(Ae6j8b7wY.Count, s);
-					// Any of these three aggregation values on text or dates yields a number, so
-					// the column is numeric even when the source field holds text or dates.
-					if (textAggregation == Aggregation.AevB8b3j || textAggregation == Aggregation.AexzzY || textAggregation == Aggregation.AexvkZ || dateAggregation == Aggregation.AevB8b3j || dateAggregation == Aggregation.AexzzY || dateAggregation == Aggregation.AexvkZ || sourceTypes[s] == 2)      // Count
+					// Any of these three values as the text aggregation of a text field, or as the date
+					// aggregation of a date field, yields a number, so the column is numeric.
+					if ((sourceTypes[s] == 1 && (textAggregation == Aggregation.AevB8b3j || textAggregation == Aggregation.AexzzY || textAggregation == Aggregation.AexvkZ)) || (sourceTypes[s] == 3 && (dateAggregation == Aggregation.AevB8b3j || dateAggregation == Aggregation.AexzzY || dateAggregation == Aggregation.AexvkZ)) || sourceTypes[s] == 2)      // Count
 					{
 						addColumn(new double?[Ae8kk0kq], name);
 					}
