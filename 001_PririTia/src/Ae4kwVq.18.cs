@@ -312,7 +312,7 @@ namespace PririTia
 
                             newSheetName = null;
                         }
-                        else if (action == raldaDex.g[346])  // point
+                        else if (action == raldaDex.g[346] && topleftcell != null)  // point
                         {
                             worksheet = topleftcell.Substring(0, topleftcell.IndexOf(Char.ToString('!')));
                             TopLeft = topleftcell.Substring(topleftcell.IndexOf(Char.ToString('!')) + 1);
