@@ -213,7 +213,7 @@ namespace PririTia
                             }
                             NewSheetName = null;
                         }
-                        else if (mode == raldaDex.g[345])
+                        else if (mode == raldaDex.g[345] && ConditionCondition != null)
                         {
                             var conditionSheet = ConditionCondition.Substring(0, ConditionCondition.IndexOf(char.ToString('!')));
                             var conditionCell = ConditionCondition.Substring(ConditionCondition.IndexOf(char.ToString('!')) + 1);
