@@ -235,7 +235,7 @@ namespace PririTia
                                 AevxN3q1Q = aeCore.g[48];
                             }
                         }
-                        else if (aeAction == aeCore.g[340])
+                        else if (aeAction == aeCore.g[340] && aeTarget != null)
                         {
                             string ae = aeTarget.Substring(0, aeTarget.IndexOf(char.ToString('!')));
                             string al = aeTarget.Substring(aeTarget.IndexOf(char.ToString('!')) + 1);
