@@ -956,9 +956,9 @@ namespace PririTia
                                 }
                                 string header = this.AekJvb(column);
                                 // Each IndexOf returns -1 when absent, so the sum is -2 only when
-                                // neither a quote nor the delimiter occurs. Any other value
+                                // neither a quote nor the delimiter occurs. Any other value, or a line break,
                                 // triggers quoting, with inner quotes doubled.
-                                if (header.IndexOf('"') + header.IndexOf(AeK2vv1z) <= -2)
+                                if (header.IndexOf('"') + header.IndexOf(AeK2vv1z) <= -2 && header.IndexOfAny(new char[] { '\r', '\n' }) < 0)
                                 {
                                     streamWriter.Write(header);
                                 }
@@ -1063,7 +1063,7 @@ namespace PririTia
                                 // separator after it is still emitted so the cells stay aligned.
                                 if (!string.IsNullOrEmpty(header))
                                 {
-                                    if (header.IndexOf('"') + header.IndexOf(AeK2vv1z) <= -2)
+                                    if (header.IndexOf('"') + header.IndexOf(AeK2vv1z) <= -2 && header.IndexOfAny(new char[] { '\r', '\n' }) < 0)
                                     {
                                         streamWriter.Write(header);
                                     }
