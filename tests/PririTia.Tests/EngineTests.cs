@@ -92,6 +92,18 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public async Task Looked_up_text_field_keeps_its_text_when_only_the_date_aggregation_counts()
+        {
+            aeTable makers = Read(new object[,] { { "Product", "Maker" }, { "Tea", "Acme" }, { "Coffee", "Bean Co" } });
+            aeTable lookedUp = Sales();
+
+            Assert.Null(await lookedUp.Ae0qwj4y(makers, 1, 0, new List<string> { "Maker" }, false, false,
+                ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.AevB8b3j, new CancellationTokenSource()));
+
+            Assert.Equal(new[] { "Acme", "Acme", "Bean Co", "Acme" }, Column(lookedUp, "Maker"));
+        }
+
+        [Fact]
         public async Task Key_filter_keeps_or_drops_the_rows_whose_key_the_reference_table_holds()
         {
             aeTable reference = Read(new object[,] { { "Product" }, { "Coffee" } });
