@@ -175,6 +175,17 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public void Grouping_keeps_a_blank_key_apart_from_a_zero_key()
+        {
+            aeTable table = Read(new object[,] { { "Discount", "Sales" }, { 0.0, 10.0 }, { null, 5.0 }, { 0.0, 7.0 } });
+
+            SortedList<int, List<int>> groups = table.Ae8qBJx(new List<int> { 0 }, false, false, false);
+
+            Assert.Equal(new[] { 0, 1 }, groups.Keys);
+            Assert.Equal(new[] { 0, 2 }, groups[0]);
+        }
+
+        [Fact]
         public void Empty_table_or_missing_column_gives_no_rows_and_no_groups()
         {
             Assert.Equal(0, new aeTable().AexZ1xZ(0, 3).Ae8kk0kq);
