@@ -186,6 +186,19 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public void Loaded_columns_of_multi_digit_numbers_and_decimals_below_one_are_numbers()
+        {
+            var byColumn = new aeTable();
+            var byRow = new aeTable();
+            byColumn.InterpertColumnsByValues(new List<List<string>> { new() { "Clicks", "12", "0.5", "345" } }, true, "yyyy-MM-dd", null, ".", ",");
+            byRow.InterpertTextColumns(new List<List<string>> { new() { "Clicks" }, new() { "12" }, new() { "0.5" }, new() { "345" } }, true, "yyyy-MM-dd", null, ".", ",");
+
+            Assert.Equal(new double?[] { 12, 0.5, 345 }, byColumn.AeJQ2ww(0));
+            Assert.Equal(new double?[] { 12, 0.5, 345 }, byRow.AeJQ2ww(0));
+            Assert.Equal(2, byRow.Ae0x2jyK(0));
+        }
+
+        [Fact]
         public void Empty_table_or_missing_column_gives_no_rows_and_no_groups()
         {
             Assert.Equal(0, new aeTable().AexZ1xZ(0, 3).Ae8kk0kq);
