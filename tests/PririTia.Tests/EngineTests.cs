@@ -199,6 +199,17 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public void Millions_conversion_leaves_the_stored_number_column_as_it_was()
+        {
+            aeTable sales = Sales();
+
+            sales.AeQX8z2q(2);
+
+            Assert.Equal(new double?[] { 1e-5, 5e-6, 7e-6, 3e-6 }, sales.AeQX8z2q(2));
+            Assert.Equal(new double?[] { 10, 5, 7, 3 }, sales.AeJQ2ww(2));
+        }
+
+        [Fact]
         public void Empty_table_or_missing_column_gives_no_rows_and_no_groups()
         {
             Assert.Equal(0, new aeTable().AexZ1xZ(0, 3).Ae8kk0kq);
