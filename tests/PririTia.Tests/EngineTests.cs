@@ -210,6 +210,18 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public async Task Written_file_quotes_a_text_cell_with_a_line_break()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            aeTable notes = Read(new object[,] { { "Note", "Sales" }, { "first\nsecond", 10.0 } });
+
+            await notes.Aeq1wGY(path, ",", false, false, "yyyy-MM-dd", new CancellationTokenSource());
+
+            Assert.Equal("Note,Sales\n\"first\nsecond\",10", File.ReadAllText(path).Replace("\r\n", "\n").TrimEnd('\n'));
+            File.Delete(path);
+        }
+
+        [Fact]
         public void Empty_table_or_missing_column_gives_no_rows_and_no_groups()
         {
             Assert.Equal(0, new aeTable().AexZ1xZ(0, 3).Ae8kk0kq);
