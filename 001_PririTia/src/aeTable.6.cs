@@ -30,9 +30,9 @@ namespace PririTia
             // Combined key hash to every left row index that carries it. Left rows with equal keys
             // share one list, so each of them receives the same right matches later.
             Dictionary<int, List<int>> leftGroups = new Dictionary<int, List<int>>();  //mapping from unique token to unique group
-            // Combined key hash to the first right row of an unmatched group. That row's index is
-            // the group's key in rightOnlyRows, so later right rows with the same hash join the
-            // group instead of starting a new output row.
+            // Combined key hash to the first right row of each unmatched group. That row's index is
+            // the group's key in rightOnlyRows, so later right rows with the same key values join
+            // the group instead of starting a new output row.
             Dictionary<int, List<int>> rightOnlyGroups = new Dictionary<int, List<int>>(); //uniqueToken(right) to uniqueGroup
             // Left row index to the right row indexes matched to it, in ascending right order.
             // Keeping it sorted makes enumeration follow left row order.
@@ -163,6 +163,7 @@ namespace PririTia
                 // One hash per key cell, row by column. A null cell or a key column of unknown
                 // type stays 0, so all such cells compare equal to each other.
                 int[,] leftHashes = new int[Ae8kk0kq, r1tot];
+                int[] leftKeyIndex = new int[r1tot];
                 for (int i1 = 0; i1 < r1tot; i1++)
                 {
                     int col1index = -1;
@@ -174,6 +175,7 @@ namespace PririTia
                             break;
                         }
                     }
+                    leftKeyIndex[i1] = col1index;
 
                     int col1Type = 0;
                     if (col1index >= 0)
@@ -219,8 +221,9 @@ namespace PririTia
                 }
 
                 // All key-cell hashes of a row fold into one int with HashCode. Rows are grouped
-                // by that int alone. HashCode gives equal results for equal inputs within one
-                // process, so left and right hashes computed in this call are comparable.
+                // by that int, and key values are compared when right rows are matched. HashCode
+                // gives equal results for equal inputs within one process, so left and right
+                // hashes computed in this call are comparable.
                 for (int k1 = 0; k1 < Ae8kk0kq; k1++)
                 {
                     HashCode a2 = new HashCode();
@@ -246,6 +249,7 @@ namespace PririTia
                 // Sized by the right table's row count. A right column array shorter than that
                 // leaves the remaining rows at 0.
                 int[,] rightHashes = new int[r2tot, keyCount];
+                int[] rightKeyIndex = new int[keyCount];
                 for (int j1 = 0; j1 < keyCount; j1++)
                 {
                     int rightColIndex = -1;
@@ -257,6 +261,7 @@ namespace PririTia
                             break;
                         }
                     }
+                    rightKeyIndex[j1] = rightColIndex;
 
                     int cs2Type = 0;
                     if (rightColIndex >= 0)
@@ -306,9 +311,12 @@ namespace PririTia
                     for (int i3 = 0; i3 < keyCount; i3++)
                         a2.Add(rightHashes[k1, i3]);
                     int strcode = a2.ToHashCode();
-                    // A right row is added to every left row in its group, so a left key that
-                    // appears twice receives the same right values twice.
-                    if (leftGroups.TryGetValue(strcode, out List<int> k2)) //strhash already exist
+                    // A right row is added to every left row in its group whose key values equal its
+                    // own, so a left key that appears twice receives the same right values twice.
+                    List<int> k2 = null;
+                    if (leftGroups.TryGetValue(strcode, out List<int> hashRows))
+                        k2 = hashRows.FindAll(k3 => AeJoinKeysEqual(this, leftKeyIndex, k3, rightTable, rightKeyIndex, k1, matchOption1, matchOption2));
+                    if (k2 != null && k2.Count > 0) //strhash already exist
                     {
                         foreach (int k3 in k2)
                         {
@@ -327,10 +335,11 @@ namespace PririTia
                     }
                     else if (addRightOnlyRows)
                     {
-                        if (rightOnlyGroups.TryGetValue(strcode, out List<int> k4))
+                        if (rightOnlyGroups.TryGetValue(strcode, out List<int> k4) && k4.Exists(k5 => AeJoinKeysEqual(rightTable, rightKeyIndex, k5, rightTable, rightKeyIndex, k1, matchOption1, matchOption2)))
                         {
                             foreach (int k5 in k4)
                             {
+                                if (!AeJoinKeysEqual(rightTable, rightKeyIndex, k5, rightTable, rightKeyIndex, k1, matchOption1, matchOption2)) continue;
                                 if (rightOnlyRows.TryGetValue(k5, out List<int> k6))
                                 {
                                     k6.Add(k1);
@@ -352,7 +361,8 @@ namespace PririTia
                             List<int> i4 = new List<int>();
                             i3.Add(k1);
                             i4.Add(k1);
-                            rightOnlyGroups.Add(strcode, i3);
+                            if (k4 != null) k4.Add(k1);
+                            else rightOnlyGroups.Add(strcode, i3);
                             rightOnlyRows.Add(k1, i4);
                         }
                     }
@@ -3545,6 +3555,27 @@ namespace PririTia
             // Null signals a completed merge to the caller, while cancellation returns
             // aeCore.g[48].
             return null;
+        }
+
+        // One key cell as compared by the join: text after Aejz3jX, numbers and dates as they are,
+        // null for an empty cell (empty text included) or a key column the table does not have.
+        private static object AeJoinKeyValue(aeTable table, int column, int row, bool matchOption1, bool matchOption2)
+        {
+            if (column < 0) return null;
+            int type = table.Ae0x2jyK(column);
+            if (type == 1) { string[] texts = table.Aex6jWQ(column); return row < texts.Length && !string.IsNullOrEmpty(texts[row]) ? table.Aejz3jX(texts[row], matchOption1, matchOption2) : null; }
+            if (type == 2) { double?[] numbers = table.Aej6vW0j(column); return row < numbers.Length ? numbers[row] : null; }
+            if (type == 3) { DateTime?[] dates = table.Aex4jYb(column); return row < dates.Length ? dates[row] : null; }
+            return null;
+        }
+
+        private static bool AeJoinKeysEqual(aeTable left, int[] leftColumns, int leftRow, aeTable right, int[] rightColumns, int rightRow, bool matchOption1, bool matchOption2)
+        {
+            for (int k = 0; k < leftColumns.Length; k++)
+            {
+                if (!object.Equals(AeJoinKeyValue(left, leftColumns[k], leftRow, matchOption1, matchOption2), AeJoinKeyValue(right, rightColumns[k], rightRow, matchOption1, matchOption2))) return false;
+            }
+            return true;
         }
     }
 }
