@@ -76,6 +76,19 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public async Task Join_leaves_a_blank_key_unmatched_by_a_zero_key()
+        {
+            aeTable left = Read(new object[,] { { "Discount", "Sales" }, { null, 10.0 }, { 5.0, 7.0 } });
+            aeTable right = Read(new object[,] { { "Discount", "Rate" }, { 0.0, 0.9 }, { 5.0, 0.8 } });
+            aeTable joined = new aeTable();
+
+            Assert.Null(await left.Ae4qkYX(right, joined, new List<string> { "Discount" }, false, true, false, false,
+                ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.Aex8z5z6w, new CancellationTokenSource()));
+
+            Assert.Equal(new double?[] { null, 0.8 }, joined.AeJQ2ww(2));
+        }
+
+        [Fact]
         public async Task Upper_quartile_of_the_matched_values_interpolates_at_three_quarters()
         {
             aeTable prices = Read(new object[,] { { "Product", "Price" }, { "Tea", 1.0 }, { "Tea", 2.0 }, { "Tea", 3.0 } });
