@@ -125,6 +125,7 @@ namespace PririTia
             {
                 int keyCount = keyColumns.Count;
                 int[,] rowHashes = new int[Ae8kk0kq, keyCount];
+                int[] keyIndex = new int[keyCount];
                 for (int k = 0; k < keyCount; k++)
                 {
                     int column = -1;
@@ -136,6 +137,7 @@ namespace PririTia
                             break;
                         }
                     }
+                    keyIndex[k] = column;
 
                     // The key columns were all added above, so this only fires if a name cannot be
                     // found in this table.
@@ -192,8 +194,8 @@ namespace PririTia
                     }
                 }
 
-                // Rows whose combined key hashes are equal share one bucket; since only hashes are
-                // compared, two different keys that collide are treated as a match.
+                // Rows whose combined key hashes are equal share one bucket; key values are
+                // compared again when rows of the other table are matched.
                 for (int row = 0; row < Ae8kk0kq; row++)
                 {
                     HashCode hashCode = default(HashCode);
@@ -218,6 +220,7 @@ namespace PririTia
                 int otherRowCount = otherTable.Ae8kk0kq;
                 int otherKeyCount = keyColumns.Count;
                 int[,] otherRowHashes = new int[otherRowCount, otherKeyCount];
+                int[] otherKeyIndex = new int[otherKeyCount];
                 for (int k = 0; k < otherKeyCount; k++)
                 {
                     int otherColumn = -1;
@@ -229,6 +232,7 @@ namespace PririTia
                             break;
                         }
                     }
+                    otherKeyIndex[k] = otherColumn;
 
                     // A key column missing from the other table keeps type 0, its hashes stay 0
                     // and it matches only rows whose key is empty.
@@ -292,6 +296,7 @@ namespace PririTia
                     {
                         foreach (int row in rows)
                         {
+                            if (!AeJoinKeysEqual(this, keyIndex, row, otherTable, otherKeyIndex, otherRow, ignoreCase, ignoreSpaces)) continue;
                             if (matches.TryGetValue(row, out var matchedRows))
                             {
                                 matchedRows.Add(otherRow);
