@@ -10,8 +10,7 @@ namespace PririTia
         /// <summary>
         /// Merges source into this table and writes every output column to result. Returns null on
         /// success, otherwise a message taken from raldaDex.g. Rows are matched on a combined hash
-        /// of the key columns only, so two different keys whose hashes collide are treated as the
-        /// same key.
+        /// of the key columns, and then on the key values themselves.
         /// </summary>
         public async Task<string> AeQw8xX(aeTable source, aeTable result, List<string> keyColumns, bool fillBlanksOnly, bool ignoreBlankSource, bool keyOptionA, bool keyOptionB, bool appendUnmatched, bool addNewColumns, CancellationTokenSource cts)
         {
@@ -142,8 +141,9 @@ namespace PririTia
             int sourceColumnCount = source.Ae6j8b7wY.Count;
             int keyCount = keyColumns.Count;
             // One hash per row and key. A null key cell leaves the default 0, so blank keys on
-            // both sides match each other and also match any value whose own hash is 0.
+            // both sides match each other.
             int[,] targetKeyHashes = new int[Ae8kk0kq, keyCount];
+            int[] targetKeyColumns = new int[keyCount];
 
             for (int keyIndex = 0; keyIndex < keyCount; keyIndex++)
             {
@@ -157,6 +157,7 @@ namespace PririTia
                         break;
                     }
                 }
+                targetKeyColumns[keyIndex] = columnIndex;
 
                 if (columnIndex < 0)
                 {
@@ -251,6 +252,7 @@ namespace PririTia
             int sourceRowCount = source.Ae8kk0kq;
             int sourceKeyCount = keyColumns.Count;
             int[,] sourceKeyHashes = new int[sourceRowCount, sourceKeyCount];
+            int[] sourceKeyColumns = new int[sourceKeyCount];
 
             for (int keyIndex = 0; keyIndex < sourceKeyCount; keyIndex++)
             {
@@ -264,6 +266,7 @@ namespace PririTia
                         break;
                     }
                 }
+                sourceKeyColumns[keyIndex] = columnIndex;
 
                 // A key column missing from the source stays type 0. Its hashes stay 0, as if that
                 // key were blank in every source row.
@@ -331,7 +334,10 @@ namespace PririTia
                 // Each target row collects its matching source rows in source order. Later rows
                 // overwrite earlier ones when values are applied, so the last qualifying source
                 // row wins.
-                if (targetRowsByHash.TryGetValue(hash, out List<int> targetRows))
+                List<int> targetRows = null;
+                if (targetRowsByHash.TryGetValue(hash, out List<int> hashRows))
+                    targetRows = hashRows.FindAll(targetRow => AeJoinKeysEqual(this, targetKeyColumns, targetRow, source, sourceKeyColumns, sourceRow, keyOptionA, keyOptionB));
+                if (targetRows != null && targetRows.Count > 0)
                 {
                     foreach (int targetRow in targetRows)
                     {
@@ -356,10 +362,11 @@ namespace PririTia
                     // rows 3, 7 and 9 sharing a key give the group {3: [3, 7, 9]}.
                     if (appendUnmatched)
                     {
-                        if (unmatchedRowsByHash.TryGetValue(hash, out List<int> groupStarts))
+                        if (unmatchedRowsByHash.TryGetValue(hash, out List<int> groupStarts) && groupStarts.Exists(groupStart => AeJoinKeysEqual(source, sourceKeyColumns, groupStart, source, sourceKeyColumns, sourceRow, keyOptionA, keyOptionB)))
                         {
                             foreach (int groupStart in groupStarts)
                             {
+                                if (!AeJoinKeysEqual(source, sourceKeyColumns, groupStart, source, sourceKeyColumns, sourceRow, keyOptionA, keyOptionB)) continue;
                                 if (unmatchedGroups.TryGetValue(groupStart, out List<int> groupRows))
                                 {
                                     groupRows.Add(sourceRow);
@@ -381,7 +388,8 @@ namespace PririTia
 
                             newGroupStarts.Add(sourceRow);
                             newGroupRows.Add(sourceRow);
-                            unmatchedRowsByHash.Add(hash, newGroupStarts);
+                            if (groupStarts != null) groupStarts.Add(sourceRow);
+                            else unmatchedRowsByHash.Add(hash, newGroupStarts);
                             // unmatchedGroups is a SortedList, so appended rows come out in order
                             // of each key's first appearance in the source.
                             unmatchedGroups.Add(sourceRow, newGroupRows);
