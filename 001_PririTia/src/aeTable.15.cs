@@ -73,11 +73,11 @@ namespace PririTia
             foreach (KeyValuePair<string, int> entry in indexList) { keyIndex.Add(entry.Value, entry.Key); }
 
             //process each row of the chosen table, determining both the key and index for each row
+            int[] groupKeyColumns = AeKjw1k.ToArray();
             for (int index = 0; index < Ae8kk0kq; index++)
             {
-                // Each row is grouped by a hash built from its key column values, not by the
-                // values themselves. Rows whose combined hash matches fall into the same output
-                // row.
+                // Each row is looked up by a hash built from its key column values, and joins a
+                // group only when its key values equal those of the group's first row.
                 int keyRow = 0;
                 HashCode combinedKey = new HashCode();
                 
@@ -115,6 +115,8 @@ namespace PririTia
 
                 }
                 int actualkey = combinedKey.ToHashCode();
+                // A group with the same hash but other key values moves the row on to the next hash.
+                while (columnsList.TryGetValue(actualkey, out keyRow) && !AeJoinKeysEqual(this, groupKeyColumns, cloneRowList[keyRow], this, groupKeyColumns, index, AekJBG, false)) actualkey++;
                 // Group numbers are handed out in order of first appearance, 0, 1, 2 and so on,
                 // and they become the output row indexes.
                 if (!columnsList.TryGetValue(actualkey, out keyRow))
