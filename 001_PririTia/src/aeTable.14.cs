@@ -113,6 +113,7 @@ namespace PririTia
 			int refRowCount = refTable.Ae8kk0kq;
 			int keyCount = keyColumns.Count;
 			int[,] rowKeys = new int[Ae8kk0kq, keyCount];
+			int[] rowKeyColumns = new int[keyCount];
 			for (int keyIdx = 0; keyIdx < keyCount; keyIdx++)
 			{
 				int foundColIdx = -1;
@@ -124,6 +125,7 @@ namespace PririTia
 						break;
 					}
 				}
+				rowKeyColumns[keyIdx] = foundColIdx;
 				if (foundColIdx < 0)
 				{
 					// This is reached only if a key column is still missing after the adds above.
@@ -140,8 +142,7 @@ namespace PririTia
 							if (!string.IsNullOrEmpty(value))
 							{
 								// A blank or null key cell keeps the hash 0 from the array's
-								// default. This is why a blank cell cannot be told apart from a
-								// value whose hash is 0.
+								// default.
 								rowKeys[row, keyIdx] = Aejz3jX(value, ignoreCase, trimText).GetHashCode();
 							}
 						}
@@ -180,16 +181,15 @@ namespace PririTia
 			{
 				System.HashCode rowHash = new();
 				// With includeBlankKeys false, a row is used only if at least one key cell is
-				// non-zero. A row whose key cells are all blank never goes into rowsByHash, so it
+				// not blank. A row whose key cells are all blank never goes into rowsByHash, so it
 				// can never match.
 				bool useRow = includeBlankKeys;
 				for (int keyIdx = 0; keyIdx < keyCount; keyIdx++)
 				{
 					// Each row gets one combined hash of its key hashes, taken in keyColumns
-					// order. Two rows match when these hashes are equal, and the key values are
-					// never compared after that. So a hash collision counts as a match.
+					// order. Two rows match when these hashes and then their key values are equal.
 					rowHash.Add(rowKeys[row, keyIdx]);
-					if (!useRow && rowKeys[row, keyIdx] != 0)
+					if (!useRow && AeJoinKeyValue(this, rowKeyColumns[keyIdx], row, ignoreCase, trimText) != null)
 					{
 						useRow = true;
 					}
@@ -213,6 +213,7 @@ namespace PririTia
 				}
 			}
 			int[,] refKeys = new int[refRowCount, keyCount];
+			int[] refKeyColumns = new int[keyCount];
 			for (int keyIdx = 0; keyIdx < keyCount; keyIdx++)
 			{
 				int refColIdx = -1;
@@ -224,6 +225,7 @@ namespace PririTia
 						break;
 					}
 				}
+				refKeyColumns[keyIdx] = refColIdx;
 				// A key column that the reference table lacks keeps type 0. Its refKeys entries
 				// stay 0, so it behaves like a blank key on every reference row.
 				int refColType = 0;
@@ -279,7 +281,7 @@ namespace PririTia
 				for (int keyIdx = 0; keyIdx < keyCount; keyIdx++)
 				{
 					refHash.Add(refKeys[refRow, keyIdx]);
-					if (!useRefRow && refKeys[refRow, keyIdx] != 0)
+					if (!useRefRow && AeJoinKeyValue(refTable, refKeyColumns[keyIdx], refRow, ignoreCase, trimText) != null)
 					{
 						useRefRow = true;
 					}
@@ -297,6 +299,7 @@ namespace PririTia
 							{
 								return raldaDex.g[48];
 							}
+							if (!AeJoinKeysEqual(this, rowKeyColumns, row, refTable, refKeyColumns, refRow, ignoreCase, trimText)) continue;
 							if (matchesByRow.TryGetValue(row, out System.Collections.Generic.List<int> matches))
 							{
 								matches.Add(refRow);
