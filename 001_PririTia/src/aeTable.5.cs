@@ -66,7 +66,7 @@ public partial class aeTable
 		}
 
 		// Index of the source key column: not null value of cell -> list of rows
-		var textIndex = new Dictionary<int, List<int>>();
+		var textIndex = new Dictionary<string, List<int>>();
 		var numberIndex = new Dictionary<double, List<int>>();
 		var dateIndex = new Dictionary<DateTime, List<int>>();
 
@@ -80,10 +80,9 @@ public partial class aeTable
 			{
 				if (!string.IsNullOrEmpty(keys[i]))
 				{
-					// Text keys are indexed by the hash of the normalized string, not the string
-					// itself, so two different keys with equal hashes share one row list. Null and
-					// empty keys are left out.
-					var x = Aejz3jX(keys[i], ignoreCase, ignoreSpaces).GetHashCode();
+					// Text keys are indexed by the normalized string. Null and empty keys are left
+					// out.
+					var x = Aejz3jX(keys[i], ignoreCase, ignoreSpaces);
 					List<int> rows;
 					if (textIndex.TryGetValue(x, out rows))
 					{
@@ -845,7 +844,7 @@ public partial class aeTable
 	/// absent from the index, gives a new empty list, so callers can loop without a null check. The
 	/// returned list is the index's own list, so callers must not change it.
 	/// </summary>
-	private List<int> GetKeyRows(int keyType, int keyField, int r1, bool ignoreCase, bool ignoreSpaces, Dictionary<int, List<int>> textIndex, Dictionary<double, List<int>> numberIndex, Dictionary<DateTime, List<int>> dateIndex)
+	private List<int> GetKeyRows(int keyType, int keyField, int r1, bool ignoreCase, bool ignoreSpaces, Dictionary<string, List<int>> textIndex, Dictionary<double, List<int>> numberIndex, Dictionary<DateTime, List<int>> dateIndex)
 	{
 		if (keyType == 1)    // string
 		{
@@ -853,8 +852,8 @@ public partial class aeTable
 			if (!string.IsNullOrEmpty(key))
 			{
 				// The key must be normalized with the same flags used to build the text index, or
-				// matching keys hash differently.
-				var x1 = Aejz3jX(key, ignoreCase, ignoreSpaces).GetHashCode();
+				// matching keys differ.
+				var x1 = Aejz3jX(key, ignoreCase, ignoreSpaces);
 
 				List<int> lst0;
 				if (textIndex.TryGetValue(x1, out lst0))
