@@ -602,7 +602,7 @@ namespace PririTia.belveVia
         {
             string viewBy = Connector.ConvertToString( args, "ViewBy" );
             string viewByValue = Connector.ConvertToString( args, "ViewByValue" );
-            EvaluateViewBy( viewBy, viewByValue, ref strStartDate, ref strEndDate, dateFormat );
+            EvaluateViewBy( viewByValue, viewBy, ref strStartDate, ref strEndDate, dateFormat );
         }
 
         /// <summary>
