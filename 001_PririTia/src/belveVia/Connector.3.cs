@@ -380,7 +380,7 @@ namespace PririTia.belveVia
                      expression.Append("\",\"stringFilter\":{\"matchType\":\"");
                      expression.Append(operation);
                      expression.Append("\",\"value\":\"");
-                     expression.Append(filterValue);
+                     expression.Append(filterValue?.Replace("\\", "\\\\").Replace("\"", "\\\""));
                      expression.Append("\",\"caseSensitive\":");
                      expression.Append(caseSensitive.ToString().ToLower());
                      expression.Append(raldaDex.g[1312]);
@@ -778,21 +778,21 @@ namespace PririTia.belveVia
             else if (autoDates == raldaDex.g[3815])
             {
                // Week to date
-               int daysSinceWeekStart = (int)DateTime.Now.DayOfWeek - 1;
+               int daysSinceWeekStart = (int)endDate.DayOfWeek - 1;
                if (daysSinceWeekStart < 0) daysSinceWeekStart += 7;
                startDate = endDate.AddDays(-daysSinceWeekStart);
             }
             else if (autoDates == raldaDex.g[3816])
             {
                // Week to yesterday
-               int daysSinceWeekStart = (int)DateTime.Now.DayOfWeek;
+               int daysSinceWeekStart = (int)endDate.DayOfWeek;
                if (daysSinceWeekStart < 0) daysSinceWeekStart += 7;
                startDate = endDate.AddDays(-daysSinceWeekStart);
             }
             else if (autoDates == raldaDex.g[3817])
             {
                // Last week
-               int daysSinceWeekStart = (int)DateTime.Now.DayOfWeek - 1;
+               int daysSinceWeekStart = (int)endDate.DayOfWeek - 1;
                if (daysSinceWeekStart < 0) daysSinceWeekStart += 7;
                // Last week is the Monday-to-Sunday week before the current one. Example: on
                // Wednesday 2024-05-15, this week starts Monday 2024-05-13, so last week is
@@ -803,7 +803,7 @@ namespace PririTia.belveVia
             else if (autoDates == raldaDex.g[3818])
             {
                // Last full week
-               int daysSinceWeekStart = (int)DateTime.Now.DayOfWeek;
+               int daysSinceWeekStart = (int)endDate.DayOfWeek;
                if (daysSinceWeekStart < 0) daysSinceWeekStart += 7;
                // Last full week is the Sunday-to-Saturday week before the current one.
                startDate = endDate.AddDays(-daysSinceWeekStart - 7);
@@ -1262,9 +1262,8 @@ namespace PririTia.belveVia
                   var rangeStart = startDate;
                   // Monday-start week: the first range ends on the coming Sunday. Example: a
                   // Wednesday start gives 7 - 3 = 4 days, so the range runs Wednesday to Sunday. A
-                  // Sunday start gives 7 days, so its first range is eight days long, Sunday to
-                  // the following Sunday.
-                  var rangeEnd = rangeStart.AddDays(7 - (int)rangeStart.DayOfWeek).Date;
+                  // Sunday start gives 0 days, so its first range is that Sunday alone.
+                  var rangeEnd = rangeStart.AddDays((7 - (int)rangeStart.DayOfWeek) % 7).Date;
                   if (rangeEnd > endDate)
                   {
                      rangeEnd = endDate;
@@ -1564,7 +1563,7 @@ namespace PririTia.belveVia
                      // Monday as first day of week.
                      // Weekly requests
                      var rangeStart = compareStart;
-                     var rangeEnd = rangeStart.AddDays(7 - (int)rangeStart.DayOfWeek).Date;
+                     var rangeEnd = rangeStart.AddDays((7 - (int)rangeStart.DayOfWeek) % 7).Date;
                      if (rangeEnd > compareEnd)
                      {
                         rangeEnd = compareEnd;
