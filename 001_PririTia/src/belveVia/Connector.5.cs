@@ -222,18 +222,18 @@ namespace PririTia.belveVia
                         string AeMatchValue = null;
                         if (AeMatchExpression.Contains(' ')) { AeMatchValue = AeMatchExpression.Substring(AeMatchExpression.IndexOf(' ') + 1); }
                         // Surrounding double quotes are stripped from the value, so "\"abc\""
-                        // becomes abc. Quotes inside the value are written into the JSON
-                        // unchanged.
+                        // becomes abc. Quotes inside the value are escaped when written into the
+                        // JSON.
                         if (AeMatchValue != null && AeMatchValue.StartsWith('\"') && AeMatchValue.EndsWith('\"'))
                         {
                             AeMatchValue = AeMatchValue.Substring(1, AeMatchValue.Length - 2);
                         }
                         StringBuilder AeOut = new StringBuilder();
-                        // The name, match type and value are inserted into the JSON text as they
-                        // are, without escaping.
+                        // The name and match type are inserted into the JSON text as they are;
+                        // the value is escaped.
                         AeOut.Append("{\"filter\":{\"fieldName\":\"").Append(AeDimensionName).Append("\",\"stringFilter\":{\"matchType\":\"")
                         .Append(AeMatchType).Append("\",\"value\":\"")
-                        .Append(AeMatchValue).Append("\",\"caseSensitive\":")
+                        .Append(AeMatchValue?.Replace("\\", "\\\\").Replace("\"", "\\\"")).Append("\",\"caseSensitive\":")
                         .Append(AeCSx.ToString().ToLower()).Append(g[1312]);
                         if (AeNotx)
                         {
@@ -599,7 +599,7 @@ namespace PririTia.belveVia
                         StringBuilder AeOut = new StringBuilder();
                         AeOut.Append("{\"filter\":{\"fieldName\":\"").Append(AeDimensionName).Append("\",\"stringFilter\":{\"matchType\":\"")
                         .Append(AeMatchType).Append("\",\"value\":\"")
-                        .Append(AeMatchValue).Append("\",\"caseSensitive\":")
+                        .Append(AeMatchValue?.Replace("\\", "\\\\").Replace("\"", "\\\"")).Append("\",\"caseSensitive\":")
                         .Append(AeCSx.ToString().ToLower()).Append(g[1312]);
                         if (AeNotx)
                         {
