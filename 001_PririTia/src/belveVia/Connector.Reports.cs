@@ -299,19 +299,19 @@ namespace PririTia.belveVia
             else if (autoDates == raldaDex.g[3815])
             {
                 // Week to date (Monday-based)
-                int daysSinceWeekStart = (int)DateTime.Now.DayOfWeek - 1;
+                int daysSinceWeekStart = (int)endDate.DayOfWeek - 1;
                 if (daysSinceWeekStart < 0) daysSinceWeekStart += 7;
                 startDate = endDate.AddDays(-daysSinceWeekStart);
             }
             else if (autoDates == raldaDex.g[3816])
             {
                 // Week to yesterday (Sunday-based)
-                startDate = endDate.AddDays(-(int)DateTime.Now.DayOfWeek);
+                startDate = endDate.AddDays(-(int)endDate.DayOfWeek);
             }
             else if (autoDates == raldaDex.g[3817])
             {
                 // Last week, Monday to Sunday
-                int daysSinceWeekStart = (int)DateTime.Now.DayOfWeek - 1;
+                int daysSinceWeekStart = (int)endDate.DayOfWeek - 1;
                 if (daysSinceWeekStart < 0) daysSinceWeekStart += 7;
                 startDate = endDate.AddDays(-daysSinceWeekStart - 7);
                 endDate = startDate.AddDays(6);
@@ -319,7 +319,7 @@ namespace PririTia.belveVia
             else if (autoDates == raldaDex.g[3818])
             {
                 // Last full week, Sunday to Saturday
-                startDate = endDate.AddDays(-(int)DateTime.Now.DayOfWeek - 7);
+                startDate = endDate.AddDays(-(int)endDate.DayOfWeek - 7);
                 endDate = startDate.AddDays(6);
             }
             else if (autoDates == raldaDex.g[2896])
@@ -460,7 +460,7 @@ namespace PririTia.belveVia
                     else
                     {
                         expression.Append("\",\"stringFilter\":{\"matchType\":\"").Append(operation);
-                        expression.Append("\",\"value\":\"").Append(filterValue);
+                        expression.Append("\",\"value\":\"").Append(filterValue?.Replace("\\", "\\\\").Replace("\"", "\\\""));
                         expression.Append("\",\"caseSensitive\":").Append(caseSensitive.ToString().ToLower());
                         expression.Append(raldaDex.g[1312]);
                     }
