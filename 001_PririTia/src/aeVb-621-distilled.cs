@@ -84,7 +84,7 @@ namespace PririTia {
         /// The base constructor adds the items without raising CollectionChanged, so they are
         /// hooked here by hand.
         /// </summary>
-        public Ae1jQW(IEnumerable<T> items) : base(items) { CollectionChanged += OnItemsCollectionChanged; foreach (var item in items) item.PropertyChanged += OnItemPropertyChanged; }
+        public Ae1jQW(IEnumerable<T> items) : base(items) { CollectionChanged += OnItemsCollectionChanged; foreach (var item in Items) item.PropertyChanged += OnItemPropertyChanged; }
         private void OnItemsCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) { if (e != null) { if (e.OldItems != null) foreach (T item in e.OldItems) item.PropertyChanged -= OnItemPropertyChanged; if (e.NewItems != null) foreach (T item in e.NewItems) item.PropertyChanged += OnItemPropertyChanged; } }
         /// <summary>
         /// Every item change redraws the whole list. A single IsSelected change on Ae3xkjB raises
