@@ -115,13 +115,12 @@ namespace PririTia.alleLix
 
         /// <summary>
         /// The base constructor copies the items without raising CollectionChanged, so each
-        /// starting item is hooked up here by hand. The sequence is enumerated twice, once by the
-        /// base and once by the loop.
+        /// stored item is hooked up here by hand.
         /// </summary>
         public Aej1j0w(IEnumerable<T> items) : base(items)
         {
             CollectionChanged += OnItemsCollectionChanged;
-            foreach (var item in items)
+            foreach (var item in Items)
                 item.PropertyChanged += OnItemPropertyChanged;
         }
 
