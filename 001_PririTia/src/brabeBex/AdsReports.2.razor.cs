@@ -687,10 +687,10 @@ namespace PririTia.brabeBex
                 {
                     Aej8jgJ = value;
                     OnPropertyChanged("AeJB6x1x");
-                    // Any change to this value turns on the first flag, except while busy, so
-                    // loading saved settings does not flip the choice.
-                    if (!IsBusy) AeW9v1v = true;
                 }
+                // Any setting of this value turns on the first flag, except while busy, so
+                // loading saved settings does not flip the choice.
+                if (!IsBusy) AeW9v1v = true;
             }
         }
 
