@@ -795,10 +795,10 @@ namespace PririTia.talnoTra
 				{
 					Aej8jgJ = value;
 					OnPropertyChanged("AeJB6x1x");
-					// IsBusy guards the auto-enable, so that programmatic restores do not switch
-					// range flags. Only interactive edits turn the matching range on.
-					if (!IsBusy) { AeW9v1v = true; }
 				}
+				// IsBusy guards the auto-enable, so that programmatic restores do not switch
+				// range flags. Only interactive edits turn the matching range on.
+				if (!IsBusy) { AeW9v1v = true; }
 			}
 		}
 		public DateTime? AegQK
