@@ -1070,12 +1070,12 @@ namespace PririTia.zenvoLor
                 {
                     Aej8jgJ = value;
                     OnPropertyChanged();
-                    // This is guarded by IsBusy so that restoring saved values does not switch the
-                    // option on.
-                    if (!IsBusy)
-                    {
-                        AeW9v1v = true;
-                    }
+                }
+                // This is guarded by IsBusy so that restoring saved values does not switch the
+                // option on.
+                if (!IsBusy)
+                {
+                    AeW9v1v = true;
                 }
             }
         }
