@@ -301,8 +301,8 @@ namespace PririTia.quameMex
                 {
                     Aej8jgJ = value;
                     OnPropertyChanged("AeJB6x1x");
-                    if (!IsBusy) AeW9v1v = true;
                 }
+                if (!IsBusy) AeW9v1v = true;
             }
         }
 
