@@ -65,7 +65,7 @@ namespace PririTia.Tests
             1, 20, 21, 22, 29, 32, 33, 3750, 3751, 3752, 3753,
             580, 3783, 2227, 3789, 949, 954, 2693, 3922, 182, 59, 208, 1416, 2815, 332,
             3945, 3946, 3947, 3948, 3949, 3950, 3843, 3844, 3845, 3973, 3971, 3938, 3970, 3951,
-            3995, 699, 4001, 2437, 924, 4004, 4008, 206, 1425,
+            3995, 699, 4001, 2437, 924, 4004, 4008, 206, 1425, 3923, 3964,
         };
         private readonly string userRoot = aeCore.UserRoot;
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
@@ -175,6 +175,50 @@ namespace PririTia.Tests
                 Assert.Equal(new[] { "country", "sessions" }, table.Ae6j8b7wY.Values);
                 Assert.Equal(new[] { "France", "Spain" }, table.AejWzX(0));
                 Assert.Equal(new[] { "12", "3" }, table.AejWzX(1));
+            }
+            finally
+            {
+                Connector.Ae0qj8kY = service;
+            }
+        }
+
+        [Fact]
+        public async Task Funnel_step_names_its_breakdown_dimension_in_one_object()
+        {
+            WithStore();
+            AekQ1qk.AeJKyk("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
+            (aeCore.g[580], aeCore.g[3783], aeCore.g[2227], aeCore.g[3789], aeCore.g[949], aeCore.g[954]) = ("account", "property", "metrics", "dimensions", "start", "end");
+            (aeCore.g[2693], aeCore.g[3923]) = ("default", "funnel");
+            (aeCore.g[182], aeCore.g[59], aeCore.g[208], aeCore.g[1416], aeCore.g[2815], aeCore.g[332]) = ("+", "-", "*", "/", "(", ")");
+            (aeCore.g[3945], aeCore.g[3946], aeCore.g[3947], aeCore.g[3948], aeCore.g[3949], aeCore.g[3950]) = ("_p_", "_m_", "_t_", "_d_", "_o_", "_c_");
+            (aeCore.g[3843], aeCore.g[3844], aeCore.g[3845], aeCore.g[3973], aeCore.g[3971]) = ("today", "now", "todaynow", "[OFFSET]", "~");
+            (aeCore.g[3938], aeCore.g[3964], aeCore.g[3951]) = ("properties/", ":runFunnelReport", "/metadata");
+
+            Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
+            pane.AeJG8xG = new Dictionary<string, object>
+            {
+                { "account", "Acme" }, { "property", "123" }, { "metrics", "sessions" }, { "dimensions", "country" },
+                { "start", "2024-05-01" }, { "end", "2024-05-31" },
+            };
+
+            string service = Connector.Ae0qj8kY;
+            using HttpListener server = new HttpListener();
+            string address = "http://localhost:" + FreePort() + "/";
+            server.Prefixes.Add(address);
+            server.Start();
+            Connector.Ae0qj8kY = address;
+            aeCore.AeXyBG = new HttpClient();
+            try
+            {
+                Task<object> step = new Connector(pane).AeqZ3k5q("funnel", "aeConnectorbelveVia", new CancellationTokenSource());
+                await Answer(await server.GetContextAsync(), "{}");
+
+                HttpListenerContext funnel = await server.GetContextAsync();
+                Assert.Equal("/properties/123:runFunnelReport", funnel.Request.Url.AbsolutePath);
+                string body = new StreamReader(funnel.Request.InputStream).ReadToEnd();
+                Assert.Contains("\"funnelBreakdown\":{\"breakdownDimension\":{\"name\":\"country\"},", body);
+                await Answer(funnel, "{}");
+                await step;
             }
             finally
             {
