@@ -79,15 +79,16 @@ namespace PririTia.cyraRa
             // Yields first so the constructor returns before any request work begins.
             await Task.Delay(1);
 
+            // The request parameters live in a shared dictionary, so they are copied here and
+            // put back after the call, leaving other callers' values untouched.
+            Dictionary<string, object> savedParameters = new Dictionary<string, object>();
+            foreach (string key in Connector.AexyJw.Ae4j2gQw.Keys)
+            {
+                savedParameters.Add(key, Connector.AexyJw.Ae4j2gQw[key]);
+            }
+
             try
             {
-                // The request parameters live in a shared dictionary, so they are copied here and
-                // put back after the call, leaving other callers' values untouched.
-                Dictionary<string, object> savedParameters = new Dictionary<string, object>();
-                foreach (string key in Connector.AexyJw.Ae4j2gQw.Keys)
-                {
-                    savedParameters.Add(key, Connector.AexyJw.Ae4j2gQw[key]);
-                }
 
                 Connector.AexyJw.Ae4j2gQw.Clear();
                 Connector.AexyJw.Ae4j2gQw.Add(raldaDex.g[578], lookupValue);
@@ -146,14 +147,17 @@ namespace PririTia.cyraRa
                         }
                     }
                 }
+            }
+            catch
+            {
+            }
+            finally
+            {
                 Connector.AexyJw.Ae4j2gQw.Clear();
                 foreach (string key in savedParameters.Keys)
                 {
                     Connector.AexyJw.Ae4j2gQw.Add(key, savedParameters[key]);
                 }
-            }
-            catch
-            {
             }
         }
 
