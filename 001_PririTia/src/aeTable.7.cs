@@ -81,6 +81,7 @@ namespace PririTia
             Dictionary<int, List<int>> firstRowByHash = new();
             SortedList<int, List<int>> groups = new SortedList<int, List<int>>();
             SortedList<int, List<int>> duplicateGroups = new SortedList<int, List<int>>();
+            int[] keyColumns = AeKjw1k.ToArray();
 
             for (int row = 0; row < cellHashes.GetLength(0); row++) // GetLength(0) is the number of rows, which is Ae8kk0kq
             {
@@ -95,7 +96,7 @@ namespace PririTia
                 {
                     foreach (int candidate in candidates)
                     {
-                        if (AeSameKeys(AeKjw1k, row, candidate, AekJBG, AeXv0g8v)) { groupRow = candidate; break; }
+                        if (AeJoinKeysEqual(this, keyColumns, row, this, keyColumns, candidate, AekJBG, AeXv0g8v)) { groupRow = candidate; break; }
                     }
                 }
                 if (groupRow >= 0)
@@ -128,44 +129,6 @@ namespace PririTia
             // first rows appear in the table.
             if (AexZz8x) return duplicateGroups;
             return groups;
-        }
-
-        private bool AeSameKeys(List<int> AeKjw1k, int rowA, int rowB, bool AekJBG, bool AeXv0g8v)
-        {
-            foreach (int column in AeKjw1k)
-            {
-                int columnType = AexKkX[column];
-                if (columnType == 1)
-                {
-                    if (Aex8y4w1k.TryGetValue(column, out string[] texts))
-                    {
-                        string a = rowA < texts.Length ? texts[rowA] : null;
-                        string b = rowB < texts.Length ? texts[rowB] : null;
-                        if (a != null) a = Aejz3jX(a, AekJBG, AeXv0g8v);
-                        if (b != null) b = Aejz3jX(b, AekJBG, AeXv0g8v);
-                        if (!String.Equals(a, b)) return false;
-                    }
-                }
-                else if (columnType == 2)
-                {
-                    if (AeJ5g4qK.TryGetValue(column, out double?[] numbers))
-                    {
-                        double? a = rowA < numbers.Length ? numbers[rowA] : null;
-                        double? b = rowB < numbers.Length ? numbers[rowB] : null;
-                        if (!object.Equals(a, b)) return false;
-                    }
-                }
-                else if (columnType == 3)
-                {
-                    if (AeX9yBV.TryGetValue(column, out DateTime?[] dates))
-                    {
-                        DateTime? a = rowA < dates.Length ? dates[rowA] : null;
-                        DateTime? b = rowB < dates.Length ? dates[rowB] : null;
-                        if (!object.Equals(a, b)) return false;
-                    }
-                }
-            }
-            return true;
         }
 
         private string Aejz3jX(string s, bool AekJBG, bool AeXv0g8v)

@@ -122,7 +122,7 @@ namespace PririTia
                 // Each cell holds one key value's hash. Null key values and key columns without
                 // data stay 0, so they hash the same as each other.
                 int[,] keyHashes = new int[Ae8kk0kq, keyCount];
-                object[,] keyValues = new object[Ae8kk0kq, keyCount];
+                int[] keyIndex = new int[keyCount];
                 for (int i = 0; i < keyCount; i++)
                 {
                     int columnIndex = -1;
@@ -140,6 +140,7 @@ namespace PririTia
                     {
                         return Strings.Tables.Rows1028;
                     }
+                    keyIndex[i] = columnIndex;
 
                     int columnType = AexKkX[columnIndex];
                     if (columnType == 1)
@@ -155,8 +156,7 @@ namespace PririTia
                                     // Text keys are normalised by Aejz3jX with the case and space
                                     // options before hashing, so both sides must go through the
                                     // same call for matches to line up.
-                                    keyValues[j, i] = Aejz3jX(text, ignoreCase, ignoreSpaces);
-                                    keyHashes[j, i] = keyValues[j, i].GetHashCode();
+                                    keyHashes[j, i] = Aejz3jX(text, ignoreCase, ignoreSpaces).GetHashCode();
                                 }
                                 j++;
                             }
@@ -172,7 +172,6 @@ namespace PririTia
                             {
                                 if (number != null)
                                 {
-                                    keyValues[j, i] = number;
                                     keyHashes[j, i] = number.GetHashCode();
                                 }
                                 j++;
@@ -189,7 +188,6 @@ namespace PririTia
                             {
                                 if (date != null)
                                 {
-                                    keyValues[j, i] = date;
                                     keyHashes[j, i] = date.GetHashCode();
                                 }
                                 j++;
@@ -228,7 +226,7 @@ namespace PririTia
                 // Source key hashes are built the same way, with the same column order and
                 // normalisation, so equal keys give equal combined hashes.
                 int[,] sourceKeyHashes = new int[sourceRowCount, sourceKeyCount];
-                object[,] sourceKeyValues = new object[sourceRowCount, sourceKeyCount];
+                int[] sourceKeyIndex = new int[sourceKeyCount];
                 for (int i = 0; i < sourceKeyCount; i++)
                 {
                     int sourceColumn = -1;
@@ -244,6 +242,7 @@ namespace PririTia
                     // A key column missing from the source leaves its hashes at 0. Such source
                     // rows then match only rows here whose key is null or whose key column has no
                     // data.
+                    sourceKeyIndex[i] = sourceColumn;
                     if (sourceColumn >= 0) sourceType = sourceTable.Ae0x2jyK(sourceColumn);
                     if (sourceType == 1)
                     {
@@ -253,8 +252,7 @@ namespace PririTia
                             string text = texts[j];
                             if (text != null)
                             {
-                                sourceKeyValues[j, i] = Aejz3jX(text, ignoreCase, ignoreSpaces);
-                                sourceKeyHashes[j, i] = sourceKeyValues[j, i].GetHashCode();
+                                sourceKeyHashes[j, i] = Aejz3jX(text, ignoreCase, ignoreSpaces).GetHashCode();
                             }
                         }
                     }
@@ -266,7 +264,6 @@ namespace PririTia
                             double? number = numbers[j];
                             if (number != null)
                             {
-                                sourceKeyValues[j, i] = number;
                                 sourceKeyHashes[j, i] = number.GetHashCode();
                             }
                         }
@@ -279,7 +276,6 @@ namespace PririTia
                             DateTime? date = dates[j];
                             if (date != null)
                             {
-                                sourceKeyValues[j, i] = date;
                                 sourceKeyHashes[j, i] = date.GetHashCode();
                             }
                         }
@@ -300,7 +296,7 @@ namespace PririTia
                     {
                         foreach (int ownRow in ownRows)
                         {
-                            if (!AeKeysEqual(keyValues, ownRow, sourceKeyValues, i, keyCount)) continue;
+                            if (!AeJoinKeysEqual(this, keyIndex, ownRow, sourceTable, sourceKeyIndex, i, ignoreCase, ignoreSpaces)) continue;
                             List<int> matches;
                             if (matchedRows.TryGetValue(ownRow, out matches))
                             {
@@ -583,15 +579,6 @@ namespace PririTia
             }
             return null;
 
-        }
-
-        private static bool AeKeysEqual(object[,] left, int leftRow, object[,] right, int rightRow, int count)
-        {
-            for (int k = 0; k < count; k++)
-            {
-                if (!object.Equals(left[leftRow, k], right[rightRow, k])) return false;
-            }
-            return true;
         }
 
 

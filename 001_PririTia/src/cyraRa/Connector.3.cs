@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -442,27 +443,6 @@ namespace PririTia.cyraRa
 			}
 		}
 
-		private static string JsonEscapeValue(string value)
-		{
-			StringBuilder escaped = new StringBuilder(value.Length);
-			foreach (char c in value)
-			{
-				if (c == '"' || c == '\\')
-				{
-					escaped.Append('\\').Append(c);
-				}
-				else if (c < ' ')
-				{
-					escaped.Append("\\u").Append(((int)c).ToString("x4"));
-				}
-				else
-				{
-					escaped.Append(c);
-				}
-			}
-			return escaped.ToString();
-		}
-
 		/// <summary>
 		/// Builds one JSON object body per row of the named table. It returns an empty list when
 		/// the table is not known. Rows that produce no fields are skipped, but ids still gets an
@@ -529,7 +509,7 @@ namespace PririTia.cyraRa
 							}
 							stringBuilder3.Append("\"").Append(text2).Append("\"");
 							stringBuilder3.Append(aeCore.g[936]);
-							stringBuilder3.Append("\"").Append(JsonEscapeValue(add2[k])).Append("\"");
+							stringBuilder3.Append("\"").Append(JsonEncodedText.Encode(add2[k]).ToString()).Append("\"");
 						}
 					}
 					// A group entry with no non-empty values is left out entirely, so no empty
@@ -587,7 +567,7 @@ namespace PririTia.cyraRa
 							}
 							stringBuilder5.Append("\"").Append(text4).Append("\"");
 							stringBuilder5.Append(aeCore.g[936]);
-							stringBuilder5.Append("\"").Append(JsonEscapeValue(add4[k])).Append("\"");
+							stringBuilder5.Append("\"").Append(JsonEncodedText.Encode(add4[k]).ToString()).Append("\"");
 						}
 					}
 					if (stringBuilder5.Length == 0)
@@ -643,7 +623,7 @@ namespace PririTia.cyraRa
 							}
 							stringBuilder7.Append("\"").Append(text6).Append("\"");
 							stringBuilder7.Append(aeCore.g[936]);
-							stringBuilder7.Append("\"").Append(JsonEscapeValue(add6[k])).Append("\"");
+							stringBuilder7.Append("\"").Append(JsonEncodedText.Encode(add6[k]).ToString()).Append("\"");
 						}
 					}
 					if (stringBuilder7.Length > 0)
@@ -698,7 +678,7 @@ namespace PririTia.cyraRa
 							}
 							stringBuilder9.Append("\"").Append(text8).Append("\"");
 							stringBuilder9.Append(aeCore.g[936]);
-							stringBuilder9.Append("\"").Append(JsonEscapeValue(add8[k])).Append("\"");
+							stringBuilder9.Append("\"").Append(JsonEncodedText.Encode(add8[k]).ToString()).Append("\"");
 						}
 					}
 					if (stringBuilder9.Length == 0)
@@ -742,7 +722,7 @@ namespace PririTia.cyraRa
 						}
 						stringBuilder10.Append("\"").Append(text9).Append("\"");
 						stringBuilder10.Append(aeCore.g[936]);
-						stringBuilder10.Append("\"").Append(JsonEscapeValue(array7[k])).Append("\"");
+						stringBuilder10.Append("\"").Append(JsonEncodedText.Encode(array7[k]).ToString()).Append("\"");
 					}
 				}
 				if (stringBuilder10.Length > 0)
