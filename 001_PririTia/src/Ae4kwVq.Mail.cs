@@ -13,7 +13,7 @@ using MimeKit;
 namespace PririTia
 {
     /// <summary>
-    /// The senders of the pane's e-mail steps (Ae4kwVq.8.cs, Ae4kwVq.9.cs), written from the twin
+    /// The senders of the pane's e-mail steps (Ae4kwVq.ExportSteps.cs, Ae4kwVq.RowSteps.cs), written from the twin
     /// pane Aek6wZv (Aek6wZv.13.cs: Ae3qQ6y, AeYZQ, Aey0zZ) with this pane's names. Their service
     /// addresses and texts are hidden strings; they are read at the positions the twin reads
     /// them (this version's positions for these entries are not in the source).

@@ -57,7 +57,7 @@ namespace PririTia
 
         #endregion
 
-        #region column conversions the pane's convert step calls (Ae4kwVq.5.cs)
+        #region column conversions the pane's convert step calls (Ae4kwVq.TableSteps.cs)
 
         // The format each of these gets is what the convert step's editor writes for a column
         // (Function/FunctionConvert.razor.cs, SetOptionsAsync) after its type word: keyed tokens,
