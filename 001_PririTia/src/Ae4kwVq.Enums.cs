@@ -5,7 +5,7 @@ namespace PririTia;
 
 public partial class Ae4kwVq : INotifyPropertyChanged
 {
-	public enum Ae2qz5jV
+	public enum DatePeriod
 	{
 		Aevg1bJ = 0,
 		AeKGV7w = 1,
@@ -18,7 +18,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 		Ae5vBwZ = 8
 	}
 
-	public enum Ae7x7w3yy
+	public enum RunMode
 	{
 		None = 0,
 		Interactive = 1,
@@ -26,7 +26,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 		Macro = 3
 	}
 
-	public enum AeJV4yk
+	public enum TextMatchType
 	{
 		Aevg1bJ = 0,
 		AevXjB = 1,
@@ -59,7 +59,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 		AeQq2vJ = 28
 	}
 
-	public enum AeJVkb
+	public enum TargetColumnType
 	{
 		Aevg1bJ = 0,
 		Ae9k7jX3k = 1,
@@ -73,7 +73,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 		Aek7jj2x = 9
 	}
 
-	public enum AeKXJG
+	public enum DatePeriodUnit
 	{
 		Aevg1bJ = 0,
 		Ae7b6jZ7v = 1,
@@ -84,7 +84,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 		AeV2gyX = 6
 	}
 
-	public enum AejJK2k
+	public enum EndDateAnchor
 	{
 		Aevg1bJ = 0,
 		AevBYv = 1,
@@ -101,7 +101,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 		AeK1v0b5w = 12
 	}
 
-	public enum AejVY3x
+	public enum NumberMatchType
 	{
 		Aevg1bJ = 0,
 		AevXjB = 1,
@@ -112,7 +112,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 		Aeq1w4zg = 6
 	}
 
-	public enum Aejy8j1v
+	public enum AggregateFunction
 	{
 		Aevg1bJ = 0,
 		AeB2jzk = 1,
@@ -138,7 +138,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 		Ae7vXj3g = 21
 	}
 
-	public enum AevZKV
+	public enum NumberFormatKind
 	{
 		Aevg1bJ = 0,
 		Ae6b8jZX = 1,
@@ -157,7 +157,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 		Aek3v6bJ = 14
 	}
 
-	public enum AexZJ9q
+	public enum DateMatchType
 	{
 		Aevg1bJ = 0,
 		AevXjB = 1,

@@ -200,9 +200,9 @@ namespace PririTia
             bool ignoreCase = AeQQ3by("ignorecase");
             bool option = AeQQ3by(g[708]);
             //relation
-            Aejy8j1v relation1 = Ae4j3qWY(Ae4xgzk(g[709]));
-            Aejy8j1v relation2 = Ae4j3qWY(Ae4xgzk(g[710]));
-            Aejy8j1v relation3 = Ae4j3qWY(Ae4xgzk(g[711]));
+            AggregateFunction relation1 = Ae4j3qWY(Ae4xgzk(g[709]));
+            AggregateFunction relation2 = Ae4j3qWY(Ae4xgzk(g[710]));
+            AggregateFunction relation3 = Ae4j3qWY(Ae4xgzk(g[711]));
 
             string result = null;
             int leftType = table.Ae0x2jyK(leftIndex);
@@ -303,7 +303,7 @@ namespace PririTia
 
             string targetColumn = Ae4xgzk(g[776]);
 
-            Aejy8j1v relation = Ae4j3qWY(Ae4xgzk(g[777]));
+            AggregateFunction relation = Ae4j3qWY(Ae4xgzk(g[777]));
 
             string dateFormat = null;
             if (massive) dateFormat = Ae4xgzk(g[778]);
@@ -402,16 +402,16 @@ namespace PririTia
             {
                 if (massive) //MASSIVE
                 {
-                    Ae2qz5jV mode = AeQQBk(Ae4xgzk(g[784]));
+                    DatePeriod mode = AeQQBk(Ae4xgzk(g[784]));
                     AeQQ3by(g[785]);
                     string startText = Ae4xgzk(g[786]);
                     bool rolling = AeQQ3by(g[787]);
                     bool wholePeriods = AeQQ3by(g[788]);
                     int periods = Ae1xz1x4j(g[789]);
-                    AeKXJG periodUnit = Ae4x5jY3g(Ae4xgzk(g[790]));
+                    DatePeriodUnit periodUnit = Ae4x5jY3g(Ae4xgzk(g[790]));
                     AeQQ3by(g[791]);
                     string endText = Ae4xgzk(g[792]);
-                    AejJK2k anchor = Aeq0b5jK(Ae4xgzk(g[793]));
+                    EndDateAnchor anchor = Aeq0b5jK(Ae4xgzk(g[793]));
 
                     // MaxValue and MinValue mark "no date found". They are only replaced when the
                     // key column's type is 3.
@@ -423,14 +423,14 @@ namespace PririTia
                     // wins over the anchor, and Convert.ToDateTime throws on text it cannot parse.
                     DateTime bDT = fDT;
                     if (!string.IsNullOrEmpty(endText)) bDT = Convert.ToDateTime(endText);
-                    else if (anchor != default(AejJK2k))
+                    else if (anchor != default(EndDateAnchor))
                     {
                         DateTime todayDT = DateTime.Today;
-                        if(anchor == AejJK2k.AevBYv)
+                        if(anchor == EndDateAnchor.AevBYv)
                             bDT = todayDT;
-                        else if(anchor == AejJK2k.Ae0kj4k6x)
+                        else if(anchor == EndDateAnchor.Ae0kj4k6x)
                             bDT = todayDT.AddDays(-1);
-                        else if (anchor == AejJK2k.Aek2vwZ)
+                        else if (anchor == EndDateAnchor.Aek2vwZ)
                         {
                             // Counts the days to the Saturday on or after today. DayOfWeek runs
                             // from Sunday 0 to Saturday 6, so a Wednesday gives 3 and a Saturday
@@ -439,7 +439,7 @@ namespace PririTia
                             if (offset < 0) offset += 7;
                             bDT = todayDT.AddDays(offset);
                         }
-                        else if (anchor == AejJK2k.Aex9v8vK)
+                        else if (anchor == EndDateAnchor.Aex9v8vK)
                         {
                             // Counts the days to the Sunday on or after today. A Wednesday gives
                             // -3, raised by 7 to 4; a Sunday gives 0 and stays today.
@@ -447,7 +447,7 @@ namespace PririTia
                             if (offset < 0) offset += 7;
                             bDT = todayDT.AddDays(offset);
                         }
-                        else if (anchor == AejJK2k.Aek2j0x0v)
+                        else if (anchor == EndDateAnchor.Aek2j0x0v)
                         {
                             // The first of next month minus one day is the last day of the current
                             // month, whatever its length.
@@ -455,7 +455,7 @@ namespace PririTia
                             tmp = tmp.AddMonths(1);
                             bDT = tmp.AddDays(-1);
                         }
-                        else if (anchor == AejJK2k.AeX9vVv)
+                        else if (anchor == EndDateAnchor.AeX9vVv)
                         {
                             // The month picks the quarter, and the end is the day before the next
                             // quarter starts. The fourth quarter uses January 1 of the next year.
@@ -481,19 +481,19 @@ namespace PririTia
                                 bDT = tmp.AddDays(-1);
                             }
                         }
-                        else if (anchor == AejJK2k.Ae8kVW5q)
+                        else if (anchor == EndDateAnchor.Ae8kVW5q)
                         {
                             // Last day of the current year.
                             DateTime tmp = new DateTime(todayDT.Year + 1, 1, 1);
                             bDT = tmp.AddDays(-1);
                         }
-                        else if (anchor == AejJK2k.AeKvBY)
+                        else if (anchor == EndDateAnchor.AeKvBY)
                         {
                             int offset = 6 - (int)todayDT.DayOfWeek;
                             if (offset > 0) offset -= 7;
                             bDT = todayDT.AddDays(offset);
                         }
-                        else if (anchor == AejJK2k.Aex8vKX)
+                        else if (anchor == EndDateAnchor.Aex8vKX)
                         {
                             // Goes back to the most recent Sunday, or today itself on a Sunday; a
                             // Wednesday gives -3.
@@ -501,14 +501,14 @@ namespace PririTia
                             if (offset > 0) offset -= 7;
                             bDT = todayDT.AddDays(offset);
                         }
-                        else if (anchor == AejJK2k.AeKJJW)
+                        else if (anchor == EndDateAnchor.AeKJJW)
                         {
                             // The day before the first of this month is the last day of the
                             // previous month.
                             DateTime tmp = new DateTime(todayDT.Year, todayDT.Month, 1);
                             bDT = tmp.AddDays(-1);
                         }
-                        else if (anchor == AejJK2k.AeXV5kV)
+                        else if (anchor == EndDateAnchor.AeXV5kV)
                         {
                             // The end is the day before the current quarter starts, so the first
                             // quarter gives December 31 of the previous year.
@@ -534,7 +534,7 @@ namespace PririTia
                                 bDT = tmp.AddDays(-1);
                             }
                         }
-                        else if (anchor == AejJK2k.AeK1v0b5w)
+                        else if (anchor == EndDateAnchor.AeK1v0b5w)
                         {
                             // Last day of the previous year.
                             DateTime tmp = new DateTime(todayDT.Year, 1, 1);
@@ -554,24 +554,24 @@ namespace PririTia
                     {
                         // The +1 keeps the day window inclusive at both ends: periods 7 gives a
                         // start six days before bDT, seven days in all.
-                        if (periodUnit == AeKXJG.Ae7b6jZ7v)
+                        if (periodUnit == DatePeriodUnit.Ae7b6jZ7v)
                             dDT = bDT.AddDays(-1 * periods + 1); //Day(s)
-                        else if (periodUnit == AeKXJG.AeV5gyq)
+                        else if (periodUnit == DatePeriodUnit.AeV5gyq)
                             dDT = bDT.AddDays(-7 * periods); //Week/s
-                        else if (periodUnit == AeKXJG.AeK2g6vZ)
+                        else if (periodUnit == DatePeriodUnit.AeK2g6vZ)
                             dDT = bDT.AddDays(-7 * periods); //Fiscal Week/s
-                        else if (periodUnit == AeKXJG.Ae3vb7bb)
+                        else if (periodUnit == DatePeriodUnit.Ae3vb7bb)
                             dDT = bDT.AddMonths(-1 * periods); //Month/s
-                        else if (periodUnit == AeKXJG.AeK6g3bW)
+                        else if (periodUnit == DatePeriodUnit.AeK6g3bW)
                             dDT = bDT.AddMonths(-3 * periods); //Quarter/s
-                        else if (periodUnit == AeKXJG.AeV2gyX)
+                        else if (periodUnit == DatePeriodUnit.AeV2gyX)
                             dDT = bDT.AddYears(-1 * periods); //Year/s
                     }
                     else if (wholePeriods)
                     {
-                        if (periodUnit == AeKXJG.Ae7b6jZ7v)
+                        if (periodUnit == DatePeriodUnit.Ae7b6jZ7v)
                             dDT = bDT.AddDays(-1 * periods + 1); //Day(s)
-                        else if (periodUnit == AeKXJG.AeV5gyq)
+                        else if (periodUnit == DatePeriodUnit.AeV5gyq)
                         {
                             // Whole weeks end on Saturday. The offset reaches the Saturday on or
                             // after bDT, and the extra day lands on the Sunday after it. Stepping
@@ -583,7 +583,7 @@ namespace PririTia
                             DateTime tmp = bDT.AddDays(offset + 1);
                             dDT = tmp.AddDays(-7 * periods); //Week/s
                         }
-                        else if (periodUnit == AeKXJG.AeK2g6vZ)
+                        else if (periodUnit == DatePeriodUnit.AeK2g6vZ)
                         {
                             // Fiscal weeks run Monday to Sunday. The offset reaches the Sunday on
                             // or after bDT, and the extra day gives the next Monday. For a
@@ -594,7 +594,7 @@ namespace PririTia
                             DateTime tmp = bDT.AddDays(offset+1);
                             dDT = tmp.AddDays(-7 * periods); //Fiscal Week/s
                         }
-                        else if (periodUnit == AeKXJG.Ae3vb7bb)
+                        else if (periodUnit == DatePeriodUnit.Ae3vb7bb)
                         {
                             // This is the first day of the month after bDT, moved back periods
                             // months. Periods 1 starts on the first of bDT's own month, and
@@ -603,7 +603,7 @@ namespace PririTia
                             tmp = tmp.AddMonths(1);
                             dDT = tmp.AddMonths(-1 * periods); //Month/s
                         }
-                        else if (periodUnit == AeKXJG.AeK6g3bW)
+                        else if (periodUnit == DatePeriodUnit.AeK6g3bW)
                         {
                             // Each branch picks the first day of the quarter after bDT's. Stepping
                             // back 3 * periods months makes periods 1 start on the first day of
@@ -631,7 +631,7 @@ namespace PririTia
                             }
                         }
                         //Year/s
-                        else if (periodUnit == AeKXJG.AeV2gyX)
+                        else if (periodUnit == DatePeriodUnit.AeV2gyX)
                         {
 
                             // This is January 1 of the year after bDT, moved back periods years,
@@ -661,7 +661,7 @@ namespace PririTia
             {
                 // Pure replacement passes mode Aevg1bJ and null for both window dates.
                 aeTable copy = await table.Ae5qwx9z(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
-                    Ae2qz5jV.Aevg1bJ, null, null, option2, option3, cts);
+                    DatePeriod.Aevg1bJ, null, null, option2, option3, cts);
                 if (!string.IsNullOrEmpty(copy.Aevvyy)) return copy.Aevvyy;
                 Ae5kkXx["ᴁ Current Table"] = copy;
             }

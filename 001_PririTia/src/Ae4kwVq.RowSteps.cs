@@ -471,7 +471,7 @@ namespace PririTia
 
             // Get the Aggregation function.
             String summaryName = Ae4xgzk(raldaDex.g[777]);
-            Ae4kwVq.Aejy8j1v aggregate = Ae4j3qWY(summaryName);
+            Ae4kwVq.AggregateFunction aggregate = Ae4j3qWY(summaryName);
 
             AeQQ3by(raldaDex.g[911]);
             Ae4xgzk(raldaDex.g[912]);

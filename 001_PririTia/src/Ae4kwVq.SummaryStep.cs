@@ -118,7 +118,7 @@ namespace PririTia
                     // every key must be below Ae6j8b7wY.Count. Entries for non-numeric keys stay
                     // null.
                     double?[] summary = new double?[table.Ae6j8b7wY.Count];
-                    if (function == Aejy8j1v.Aexj6kv) //First 
+                    if (function == AggregateFunction.Aexj6kv) //First 
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -146,7 +146,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AexVkk) //Last 
+                    else if (function == AggregateFunction.AexVkk) //Last 
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -169,7 +169,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.Ae1vb6bK) //Start 
+                    else if (function == AggregateFunction.Ae1vb6bK) //Start 
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -184,7 +184,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.Ae4v7gvb) //End 
+                    else if (function == AggregateFunction.Ae4v7gvb) //End 
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -199,7 +199,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AebJQv) //Sum
+                    else if (function == AggregateFunction.AebJQv) //Sum
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -229,7 +229,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AekG9k0g) //Mean
+                    else if (function == AggregateFunction.AekG9k0g) //Mean
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -265,7 +265,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AevXXj) //Median
+                    else if (function == AggregateFunction.AevXXj) //Median
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -307,7 +307,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AeBJQZ) //Q1
+                    else if (function == AggregateFunction.AeBJQZ) //Q1
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -346,7 +346,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AeB9j1qQ) //Q3 
+                    else if (function == AggregateFunction.AeB9j1qQ) //Q3 
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -388,7 +388,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.Aek2gV4y)
+                    else if (function == AggregateFunction.Aek2gV4y)
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -421,7 +421,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.Aek1g9vB)
+                    else if (function == AggregateFunction.Aek1g9vB)
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -454,7 +454,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AevB8b3j) //Count
+                    else if (function == AggregateFunction.AevB8b3j) //Count
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -477,7 +477,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AexzzY)
+                    else if (function == AggregateFunction.AexzzY)
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -498,7 +498,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AexvkZ) //Distinct
+                    else if (function == AggregateFunction.AexvkZ) //Distinct
                     {
                         for (int id = 0; id < numericCount; id++)
                         {
@@ -724,7 +724,7 @@ namespace PririTia
                     // Holds one summary value per row, combining that row's cells across the
                     // numeric columns in the chosen position range.
                     double?[] summary = new double?[rowCount];
-                    if (function == Aejy8j1v.Aexj6kv) //First 
+                    if (function == AggregateFunction.Aexj6kv) //First 
                     {
                         for (int j = 0; j < rowCount; j++)
                         {
@@ -744,7 +744,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AexVkk) //Last 
+                    else if (function == AggregateFunction.AexVkk) //Last 
                     {
                         for (int j = 0; j < rowCount; j++)
                         {
@@ -765,7 +765,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.Ae1vb6bK) //Start 
+                    else if (function == AggregateFunction.Ae1vb6bK) //Start 
                     {
                         for (int j = 0; j < rowCount && start < end; j++)
                         {
@@ -779,7 +779,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.Ae4v7gvb) //End 
+                    else if (function == AggregateFunction.Ae4v7gvb) //End 
                     {
                         for (int j = 0; j < rowCount && start < end; j++)
                         {
@@ -793,7 +793,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AebJQv) //Sum 
+                    else if (function == AggregateFunction.AebJQv) //Sum 
                     {
                         for (int c = start; c < end; c++)
                         {
@@ -821,7 +821,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AekG9k0g) //Mean 
+                    else if (function == AggregateFunction.AekG9k0g) //Mean 
                     {
                         // entries[j] counts the non-null cells seen in row j, so each row's mean
                         // divides by that row's own count.
@@ -860,7 +860,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AevXXj) //Median 
+                    else if (function == AggregateFunction.AevXXj) //Median 
                     {
                         for (int j = 0; j < rowCount; j++)
                         {
@@ -900,7 +900,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AeBJQZ) //Q1 
+                    else if (function == AggregateFunction.AeBJQZ) //Q1 
                     {
                         for (int j = 0; j < rowCount; j++)
                         {
@@ -932,7 +932,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AeB9j1qQ) //Q3 
+                    else if (function == AggregateFunction.AeB9j1qQ) //Q3 
                     {
                         for (int j = 0; j < rowCount; j++)
                         {
@@ -968,7 +968,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.Aek2gV4y)
+                    else if (function == AggregateFunction.Aek2gV4y)
                     {
                         for (int c = start; c < end; c++)
                         {
@@ -999,7 +999,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.Aek1g9vB)
+                    else if (function == AggregateFunction.Aek1g9vB)
                     {
                         for (int c = start; c < end; c++)
                         {
@@ -1030,7 +1030,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AevB8b3j) //Count 
+                    else if (function == AggregateFunction.AevB8b3j) //Count 
                     {
                         for (int c = start; c < end; c++)
                         {
@@ -1053,7 +1053,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AexzzY)
+                    else if (function == AggregateFunction.AexzzY)
                     {
                         for (int c = start; c < end; c++)
                         {
@@ -1076,7 +1076,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (function == Aejy8j1v.AexvkZ) //Distinct 
+                    else if (function == AggregateFunction.AexvkZ) //Distinct 
                     {
                         for (int j = 0; j < rowCount; j++)
                         {

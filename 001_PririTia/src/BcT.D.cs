@@ -34,21 +34,21 @@ namespace PririTia
 
             if (AeKq8wg == "Interactive")
             {
-                Ae0jj1gb = Ae7x7w3yy.Interactive;
+                Ae0jj1gb = RunMode.Interactive;
                 await Aeb7qQ();
                 await raldaDex.Ae5vj1jK.Aebz3v();
                 return null;
             }
             else if (AeKq8wg == "Quick Query")
             {
-                Ae0jj1gb = Ae7x7w3yy.Query;
+                Ae0jj1gb = RunMode.Query;
                 await Aeb7qQ();
                 await raldaDex.Ae5vj1jK.Aebz3v();
                 return null;
             }
             else if (AeKq8wg == "AE Macro")
             {
-                Ae0jj1gb = Ae7x7w3yy.Macro;
+                Ae0jj1gb = RunMode.Macro;
                 await Aeb7qQ(true);
                 await raldaDex.Ae5vj1jK.Aebz3v();
                 return null;
@@ -85,7 +85,7 @@ namespace PririTia
 
             if (AeKq8wg == g[299])
             {
-                Ae0jj1gb = Ae7x7w3yy.Query;
+                Ae0jj1gb = RunMode.Query;
                 await Aeb7qQ();
                 await raldaDex.Ae5vj1jK.Aebz3v();
 
@@ -113,7 +113,7 @@ namespace PririTia
             }
             else if (AeKq8wg == g[300])
             {
-                Ae0jj1gb = Ae7x7w3yy.Query;
+                Ae0jj1gb = RunMode.Query;
                 await Aeb7qQ();
                 await raldaDex.Ae5vj1jK.Aebz3v();
 
@@ -130,7 +130,7 @@ namespace PririTia
             }
             else if (AeKq8wg == g[301])
             {
-                Ae0jj1gb = Ae7x7w3yy.Query;
+                Ae0jj1gb = RunMode.Query;
                 await Aeb7qQ();
                 await raldaDex.Ae5vj1jK.Aebz3v();
 
@@ -228,7 +228,7 @@ namespace PririTia
                     Ae5vj1jK.Aej8kw2w = false;
                     await Ae5vj1jK.Aebz0b();
 
-                    Ae0jj1gb = Ae7x7w3yy.Macro;
+                    Ae0jj1gb = RunMode.Macro;
                     await Aeb7qQ(true);
                     await raldaDex.Ae5vj1jK.Aebz3v();
 
@@ -302,7 +302,7 @@ namespace PririTia
                     else if (AeKq8wg == g[314])
                     {
                         await Ae0jx2j0y();
-                        Ae0jj1gb = Ae7x7w3yy.Macro;
+                        Ae0jj1gb = RunMode.Macro;
                         await Aeb7qQ(true);
                         await raldaDex.Ae5vj1jK.Aebz3v();
                         await System.Threading.Tasks.Task.Delay(50);
@@ -380,7 +380,7 @@ namespace PririTia
                     else if (AeKq8wg == g[319])
                     {
                         await Ae0jx2j0y();
-                        Ae0jj1gb = Ae7x7w3yy.Query;
+                        Ae0jj1gb = RunMode.Query;
                         await Aeb7qQ();
                         await raldaDex.Ae5vj1jK.Aebz3v();
                         await System.Threading.Tasks.Task.Delay(50);
@@ -447,7 +447,7 @@ namespace PririTia
                     else if (AeKq8wg == g[322])
                     {
                         await Ae0jx2j0y();
-                        Ae0jj1gb = Ae7x7w3yy.Query;
+                        Ae0jj1gb = RunMode.Query;
                         await Aeb7qQ();
                         await raldaDex.Ae5vj1jK.Aebz3v();
                         await System.Threading.Tasks.Task.Delay(50);
@@ -486,7 +486,7 @@ namespace PririTia
                     }
                     else if (AeKq8wg == g[323])
                     {
-                        Ae0jj1gb = Ae7x7w3yy.Query;
+                        Ae0jj1gb = RunMode.Query;
                         await Aeb7qQ();
                         await raldaDex.Ae5vj1jK.Aebz3v();
 
@@ -547,9 +547,9 @@ namespace PririTia
                         // In Query mode, a command listed in AeqkWb or AeQK7wY switches the pane
                         // to Interactive mode first. It is then handled by the Interactive branch
                         // below.
-                        if (Ae0jj1gb == Ae7x7w3yy.Query && (AeqkWb.Contains(AeKq8wg) || AeQK7wY.Contains(AeKq8wg)))
+                        if (Ae0jj1gb == RunMode.Query && (AeqkWb.Contains(AeKq8wg) || AeQK7wY.Contains(AeKq8wg)))
                         {
-                            Ae0jj1gb = Ae7x7w3yy.Interactive;
+                            Ae0jj1gb = RunMode.Interactive;
                             await Aeb7qQ();
                             await raldaDex.Ae5vj1jK.Aebz3v();
                         }
@@ -557,7 +557,7 @@ namespace PririTia
                         await Ae7jb3gq.Ae8j3z5xW(cts);
 
 
-                        if (Ae0jj1gb == Ae7x7w3yy.Interactive)
+                        if (Ae0jj1gb == RunMode.Interactive)
                         {
                             Ae7k8xgY = g[326];
 
@@ -567,7 +567,7 @@ namespace PririTia
 
                             Ae7k8xgY = null!;
                         }
-                        else if (Ae0jj1gb == Ae7x7w3yy.Query)
+                        else if (Ae0jj1gb == RunMode.Query)
                         {
                             Ae7k8xgY = g[328];
 
@@ -594,7 +594,7 @@ namespace PririTia
                             Ae5vj1jK.Aej8kw2w = true;
                             await Ae5vj1jK.Aebz0b();
                         }
-                        else if (Ae0jj1gb == Ae7x7w3yy.Macro)
+                        else if (Ae0jj1gb == RunMode.Macro)
                         {
                             Ae7k8xgY = g[330];
 

@@ -52,7 +52,7 @@ namespace PririTia
 
         #region enums
 
-        /// <summary>How values are combined (the pane's Aejy8j1v, by value).</summary>
+        /// <summary>How values are combined (the pane's AggregateFunction, by value).</summary>
         internal enum ColumnKind
         {
             Unspecified = 0,
@@ -60,28 +60,28 @@ namespace PririTia
             Option11, Option12, Option13, Option14, Option15, Option16, Option17, Option18, Option19, Option20, Option21
         }
 
-        /// <summary>Date periods a pivot groups its key dates by (the pane's Ae2qz5jV, by value).</summary>
+        /// <summary>Date periods a pivot groups its key dates by (the pane's DatePeriod, by value).</summary>
         internal enum FilterOperator
         {
             Unspecified = 0,
             Option1, Option2, Option3, Option4, Option5, Option6, Option7, Option8
         }
 
-        /// <summary>The day a date range ends on (the pane's AejJK2k, by value).</summary>
+        /// <summary>The day a date range ends on (the pane's EndDateAnchor, by value).</summary>
         internal enum PeriodType
         {
             Unspecified = 0,
             Option1, Option2, Option3, Option4, Option5, Option6, Option7, Option8, Option9, Option10, Option11, Option12
         }
 
-        /// <summary>The unit a date range counts back in (the pane's AeKXJG, by value).</summary>
+        /// <summary>The unit a date range counts back in (the pane's DatePeriodUnit, by value).</summary>
         internal enum DateRangeKind
         {
             Unspecified = 0,
             Option1, Option2, Option3, Option4, Option5, Option6
         }
 
-        /// <summary>The type a column is turned into (the pane's AeJVkb, by value).</summary>
+        /// <summary>The type a column is turned into (the pane's TargetColumnType, by value).</summary>
         internal enum ChartType
         {
             Unspecified = 0,

@@ -50,7 +50,7 @@ namespace PririTia
             {
                 // Only when AeJzgg is set is the mode forced to Macro before Aeb7qQ and Aebz3v
                 // run.
-                addin.Ae0jj1gb = Ae4kwVq.Ae7x7w3yy.Macro;
+                addin.Ae0jj1gb = Ae4kwVq.RunMode.Macro;
                 await addin.Aeb7qQ(true);
                 await Aebz3v();
             }

@@ -15,7 +15,7 @@ namespace PririTia
         /// returns early with a message result when cancelled or when the AejxYk check falls below
         /// 100.
         /// </summary>
-        public async Task<aeTable> Ae5qwx9z(List<int> AeKjw1k, bool AekJBG, bool Aex7vG1j, int Ae3xg6wK, int AekZ1wz, Ae4kwVq.Aejy8j1v AexwZJ, string Aejx4vz, Ae2qz5jV AeQB2v9k, DateTime? Ae3kyB8z, DateTime? AeV2xxy, bool Aej6x2bw, bool AeVJ6zk, CancellationTokenSource cts)
+        public async Task<aeTable> Ae5qwx9z(List<int> AeKjw1k, bool AekJBG, bool Aex7vG1j, int Ae3xg6wK, int AekZ1wz, Ae4kwVq.AggregateFunction AexwZJ, string Aejx4vz, DatePeriod AeQB2v9k, DateTime? Ae3kyB8z, DateTime? AeV2xxy, bool Aej6x2bw, bool AeVJ6zk, CancellationTokenSource cts)
         {
    
             aeTable aeClone = new aeTable();
@@ -34,9 +34,9 @@ namespace PririTia
             // Date periods are used only when a period type and both bounds are given. All periods
             // in the range are then added to indexList up front, in order, so the columns follow
             // period order rather than the order of first appearance.
-            if (AeQB2v9k != default(Ae2qz5jV) && Ae3kyB8z.HasValue  && AeV2xxy.HasValue)
+            if (AeQB2v9k != default(DatePeriod) && Ae3kyB8z.HasValue  && AeV2xxy.HasValue)
             {
-                List<string> dateKeys = AeqXZK(Aejx4vz, (Ae2qz5jV)AeQB2v9k, Ae3kyB8z.Value, AeV2xxy.Value);
+                List<string> dateKeys = AeqXZK(Aejx4vz, (DatePeriod)AeQB2v9k, Ae3kyB8z.Value, AeV2xxy.Value);
                 int index3 = 0;
                foreach (string key in dateKeys)
                 {
@@ -46,7 +46,7 @@ namespace PririTia
                     indexList.Add(key, columnOffset + index3);
                     index3++;
                 }
-                indexKeys = AejWzX(Ae3xg6wK, Aejx4vz, (Ae2qz5jV)AeQB2v9k);
+                indexKeys = AejWzX(Ae3xg6wK, Aejx4vz, (DatePeriod)AeQB2v9k);
             }
             else
             {
@@ -57,7 +57,7 @@ namespace PririTia
             var keyType = AexKkX[AekZ1wz];
             // Count, total and distinct always produce numbers, whatever the type of the value
             // column, so the new columns are made numeric for them.
-            if (AexwZJ == Aejy8j1v.AevB8b3j || AexwZJ == Aejy8j1v.AexzzY || AexwZJ == Aejy8j1v.AexvkZ) { keyType = 2; }
+            if (AexwZJ == AggregateFunction.AevB8b3j || AexwZJ == AggregateFunction.AexzzY || AexwZJ == AggregateFunction.AexvkZ) { keyType = 2; }
 
             // Limit on distinct index keys times distinct groups, which is checked only when
             // AeVJ6zk is set. Text output gets a lower limit of 400,000,000 cells because each
@@ -330,7 +330,7 @@ namespace PririTia
             {
                 // Text output is filled only by First, Last, Longest, Shortest and Join. Other
                 // methods leave the text cells empty.
-                if (AexwZJ == Aejy8j1v.Aex8z5z6w)//First
+                if (AexwZJ == AggregateFunction.Aex8z5z6w)//First
                 {
 
 
@@ -357,7 +357,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == Aejy8j1v.Aexj8k7y)//Last
+                else if (AexwZJ == AggregateFunction.Aexj8k7y)//Last
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -382,7 +382,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == Aejy8j1v.AekGv3x)//Longest
+                else if (AexwZJ == AggregateFunction.AekGv3x)//Longest
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -409,7 +409,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == Aejy8j1v.Ae9k9vy8w)//Shortest
+                else if (AexwZJ == AggregateFunction.Ae9k9vy8w)//Shortest
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -436,7 +436,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == Aejy8j1v.AeB2jzk)//Join
+                else if (AexwZJ == AggregateFunction.AeB2jzk)//Join
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -471,7 +471,7 @@ namespace PririTia
                 // and date value columns support only count, total and distinct.
                 if (AexKkX[AekZ1wz] == 2)
                 {
-                    if (AexwZJ == Aejy8j1v.Ae1vb6bK)//First
+                    if (AexwZJ == AggregateFunction.Ae1vb6bK)//First
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -494,7 +494,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.Ae4v7gvb)//Last
+                    else if (AexwZJ == AggregateFunction.Ae4v7gvb)//Last
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -517,7 +517,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.Aexj6kv)
+                    else if (AexwZJ == AggregateFunction.Aexj6kv)
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -542,7 +542,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AexVkk)
+                    else if (AexwZJ == AggregateFunction.AexVkk)
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -568,7 +568,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AebJQv)//Sum
+                    else if (AexwZJ == AggregateFunction.AebJQv)//Sum
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -596,7 +596,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AekG9k0g)//Average
+                    else if (AexwZJ == AggregateFunction.AekG9k0g)//Average
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -625,7 +625,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AevXXj)//Median
+                    else if (AexwZJ == AggregateFunction.AevXXj)//Median
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -669,7 +669,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AeBJQZ)//Lower Quartile
+                    else if (AexwZJ == AggregateFunction.AeBJQZ)//Lower Quartile
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -708,7 +708,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AeB9j1qQ)//Upper Quartile
+                    else if (AexwZJ == AggregateFunction.AeB9j1qQ)//Upper Quartile
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -751,7 +751,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.Aek2gV4y)//Earliest
+                    else if (AexwZJ == AggregateFunction.Aek2gV4y)//Earliest
                     {
                         foreach(Tuple<int, int> pair in keyList.Keys)
                         {
@@ -778,7 +778,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.Aek1g9vB)//Latest
+                    else if (AexwZJ == AggregateFunction.Aek1g9vB)//Latest
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -802,7 +802,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AevB8b3j)//Count
+                    else if (AexwZJ == AggregateFunction.AevB8b3j)//Count
                     {
                         // Counts non-null values, not rows. A group whose rows are all null gets
                         // 0.
@@ -829,7 +829,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AexzzY)//Total
+                    else if (AexwZJ == AggregateFunction.AexzzY)//Total
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -854,7 +854,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AexvkZ)//Distinct
+                    else if (AexwZJ == AggregateFunction.AexvkZ)//Distinct
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -884,7 +884,7 @@ namespace PririTia
                 }
                 else if (AexKkX[AekZ1wz] == 1)
                 {
-                    if (AexwZJ == Aejy8j1v.AevB8b3j)//Count
+                    if (AexwZJ == AggregateFunction.AevB8b3j)//Count
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -907,7 +907,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AexzzY)//Total
+                    else if (AexwZJ == AggregateFunction.AexzzY)//Total
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -930,7 +930,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AexvkZ)//Distinct
+                    else if (AexwZJ == AggregateFunction.AexvkZ)//Distinct
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -960,7 +960,7 @@ namespace PririTia
                 }
                 else if (AexKkX[AekZ1wz] == 3)
                 {
-                    if (AexwZJ == Aejy8j1v.AevB8b3j)//Count
+                    if (AexwZJ == AggregateFunction.AevB8b3j)//Count
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -985,7 +985,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AexzzY)//Total
+                    else if (AexwZJ == AggregateFunction.AexzzY)//Total
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -1010,7 +1010,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == Aejy8j1v.AexvkZ)//Distinct
+                    else if (AexwZJ == AggregateFunction.AexvkZ)//Distinct
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -1041,7 +1041,7 @@ namespace PririTia
             {
                 // Date output supports First, Last, Earliest and Latest. Null dates are skipped in
                 // each.
-                if (AexwZJ == Aejy8j1v.Aex8z5z6w)//First
+                if (AexwZJ == AggregateFunction.Aex8z5z6w)//First
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -1064,7 +1064,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == Aejy8j1v.Aexj8k7y)//Last
+                else if (AexwZJ == AggregateFunction.Aexj8k7y)//Last
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -1087,7 +1087,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == Aejy8j1v.AeK7vBK)//Earliest
+                else if (AexwZJ == AggregateFunction.AeK7vBK)//Earliest
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -1113,7 +1113,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == Aejy8j1v.Ae7vXj3g)//Latest
+                else if (AexwZJ == AggregateFunction.Ae7vXj3g)//Latest
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {

@@ -39,7 +39,7 @@ namespace PririTia
       {
         // TEXT
         case 1:
-          var textOperators = new AeJV4yk[ruleCount];
+          var textOperators = new TextMatchType[ruleCount];
           var matchTexts = new string[ruleCount];
           var textResults = new string[ruleCount];
           for (int rule = 0; rule < ruleCount; rule++)
@@ -77,13 +77,13 @@ namespace PririTia
             for (int rule = 0; rule < ruleCount; rule++)
             {
               string matchText = matchTexts[rule];
-              AeJV4yk op = textOperators[rule];
+              TextMatchType op = textOperators[rule];
 
               // Blank source cells can match only the blank-style operators. Any other operator on
               // a blank cell is skipped, and the next rule is tried.
               if (string.IsNullOrEmpty(value))
               {
-                if (op == AeJV4yk.AevXjB || op == AeJV4yk.AeXvkj)
+                if (op == TextMatchType.AevXjB || op == TextMatchType.AeXvkj)
                 {
                   // For either equality operator, a blank cell matches only a rule whose match
                   // text is also blank. A rule with non-empty match text is skipped.
@@ -94,7 +94,7 @@ namespace PririTia
                   result = textResults[rule];
                   break;
                 }
-                else if (op == AeJV4yk.Ae7k5vBv || op == AeJV4yk.Aex0zzG)
+                else if (op == TextMatchType.Ae7k5vBv || op == TextMatchType.Aex0zzG)
                 {
                   result = textResults[rule];
                   break;
@@ -102,12 +102,12 @@ namespace PririTia
               }
               else
               {
-                if (op == AeJV4yk.Ae5xJvZ || op == AeJV4yk.AeJ4q6yG)
+                if (op == TextMatchType.Ae5xJvZ || op == TextMatchType.AeJ4q6yG)
                 {
                   result = textResults[rule];
                   break;
                 }
-                else if (op == AeJV4yk.AejYyG || op == AeJV4yk.Ae0q8w3z2w)
+                else if (op == TextMatchType.AejYyG || op == TextMatchType.Ae0q8w3z2w)
                 {
                   // This break leaves the whole rule loop, not just this rule. When the test
                   // fails, no later rule is tried for this row, and only the default can still
@@ -120,7 +120,7 @@ namespace PririTia
                   result = textResults[rule];
                   break;
                 }
-                else if (op == AeJV4yk.Ae1j0zZk || op == AeJV4yk.AeQq2vJ)
+                else if (op == TextMatchType.Ae1j0zZk || op == TextMatchType.AeQq2vJ)
                 {
                   if (raldaDex.AeXbQJ(value))
                   {
@@ -137,33 +137,33 @@ namespace PririTia
                 {
                   switch (op)
                   {
-                    case AeJV4yk.AejxBZ: if (value.StartsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
-                    case AeJV4yk.Ae1x9vXg: if (value.StartsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case TextMatchType.AejxBZ: if (value.StartsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case TextMatchType.Ae1x9vXg: if (value.StartsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
                     // Contains without a comparison argument is ordinal and case-sensitive, like
                     // the Ordinal variants around it.
-                    case AeJV4yk.Ae7xZ9z7b: if (value.Contains(matchText)) result = textResults[rule]; break;
-                    case AeJV4yk.Ae9kvBX: if (value.Contains(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
-                    case AeJV4yk.Ae2j4yy3w: if (value.EndsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
-                    case AeJV4yk.Ae9kJ1j8b: if (value.EndsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
-                    case AeJV4yk.AeXvkj: if (value.Equals(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
-                    case AeJV4yk.AevXjB: if (value.Equals(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
-                    case AeJV4yk.Ae6qBZ4g: if (!value.StartsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
-                    case AeJV4yk.Ae1jVB8q: if (!value.StartsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
-                    case AeJV4yk.AeJQyW: if (!value.Contains(matchText)) result = textResults[rule]; break;
-                    case AeJV4yk.AeX3jKG: if (!value.Contains(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
-                    case AeJV4yk.Ae2jz3z7x: if (!value.EndsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
-                    case AeJV4yk.Aex4zQk: if (!value.EndsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
-                    case AeJV4yk.AeJvBJ: if (!value.Equals(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
-                    case AeJV4yk.Aexw7y2w: if (!value.Equals(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
-                    case AeJV4yk.AeXzq5q:
-                    case AeJV4yk.Ae9jZ6zj:
+                    case TextMatchType.Ae7xZ9z7b: if (value.Contains(matchText)) result = textResults[rule]; break;
+                    case TextMatchType.Ae9kvBX: if (value.Contains(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case TextMatchType.Ae2j4yy3w: if (value.EndsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case TextMatchType.Ae9kJ1j8b: if (value.EndsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case TextMatchType.AeXvkj: if (value.Equals(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case TextMatchType.AevXjB: if (value.Equals(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case TextMatchType.Ae6qBZ4g: if (!value.StartsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case TextMatchType.Ae1jVB8q: if (!value.StartsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case TextMatchType.AeJQyW: if (!value.Contains(matchText)) result = textResults[rule]; break;
+                    case TextMatchType.AeX3jKG: if (!value.Contains(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case TextMatchType.Ae2jz3z7x: if (!value.EndsWith(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case TextMatchType.Aex4zQk: if (!value.EndsWith(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case TextMatchType.AeJvBJ: if (!value.Equals(matchText, StringComparison.Ordinal)) result = textResults[rule]; break;
+                    case TextMatchType.Aexw7y2w: if (!value.Equals(matchText, StringComparison.OrdinalIgnoreCase)) result = textResults[rule]; break;
+                    case TextMatchType.AeXzq5q:
+                    case TextMatchType.Ae9jZ6zj:
                       // The pattern is applied to every row. An invalid pattern makes Regex.Match
                       // throw ArgumentException, which aborts the whole column fill after the
                       // target column has already been added.
                       if (System.Text.RegularExpressions.Regex.Match(value, matchText).Success) result = textResults[rule];
                       break;
-                    case AeJV4yk.Aej5qW0z:
-                    case AeJV4yk.Ae3qJGj:
+                    case TextMatchType.Aej5qW0z:
+                    case TextMatchType.Ae3qJGj:
                       if (!System.Text.RegularExpressions.Regex.Match(value, matchText).Success) result = textResults[rule];
                       break;
                   }
@@ -190,7 +190,7 @@ namespace PririTia
         // NUMBER
         case 2:
           string[] numberResults = new string[ruleCount];
-          var numberOperators = new AejVY3x[ruleCount];
+          var numberOperators = new NumberMatchType[ruleCount];
           double?[] numberBounds = new double?[ruleCount];
           for (int rule = 0; rule < ruleCount; rule++)
           {
@@ -218,7 +218,7 @@ namespace PririTia
             for (int rule = 0; rule < ruleCount; rule++)
             {
               double? bound = numberBounds[rule];
-              AejVY3x op = numberOperators[rule];
+              NumberMatchType op = numberOperators[rule];
               // Rows whose source number is null never match any rule and can get only the
               // default.
               if (value != null && bound != null)
@@ -227,12 +227,12 @@ namespace PririTia
                 {
                   // This is an exact double comparison, so a computed 0.1+0.2 does not equal a
                   // bound parsed from "0.3".
-                  case AejVY3x.AevXjB: if (value == bound) result = numberResults[rule]; break;
-                  case AejVY3x.AexJk3b: if (value > bound) result = numberResults[rule]; break;
-                  case AejVY3x.AeQ5j0gZ: if (value >= bound) result = numberResults[rule]; break;
-                  case AejVY3x.Ae6k3jJ7g: if (value < bound) result = numberResults[rule]; break;
-                  case AejVY3x.Aeq1w4zg: if (value <= bound) result = numberResults[rule]; break;
-                  case AejVY3x.Aexw7y2w: if (value != bound) result = numberResults[rule]; break;
+                  case NumberMatchType.AevXjB: if (value == bound) result = numberResults[rule]; break;
+                  case NumberMatchType.AexJk3b: if (value > bound) result = numberResults[rule]; break;
+                  case NumberMatchType.AeQ5j0gZ: if (value >= bound) result = numberResults[rule]; break;
+                  case NumberMatchType.Ae6k3jJ7g: if (value < bound) result = numberResults[rule]; break;
+                  case NumberMatchType.Aeq1w4zg: if (value <= bound) result = numberResults[rule]; break;
+                  case NumberMatchType.Aexw7y2w: if (value != bound) result = numberResults[rule]; break;
                 }
 
                 if (!string.IsNullOrEmpty(result))
@@ -252,7 +252,7 @@ namespace PririTia
         // DATE
         case 3:
           string[] dateResults = new string[ruleCount];
-          var dateOperators = new AexZJ9q[ruleCount];
+          var dateOperators = new DateMatchType[ruleCount];
           DateTime?[] dateBounds = new DateTime?[ruleCount];
           for (int rule = 0; rule < ruleCount; rule++)
           {
@@ -281,12 +281,12 @@ namespace PririTia
             for (int rule = 0; rule < ruleCount; rule++)
             {
               DateTime? bound = dateBounds[rule];
-              AexZJ9q op = dateOperators[rule];
+              DateMatchType op = dateOperators[rule];
               if (value != null)
               {
                 switch (op)
                 {
-                  case AexZJ9q.AevXjB:
+                  case DateMatchType.AevXjB:
                     // Date comparisons include the time of day. A bound parsed from a date alone
                     // is midnight, so a value later that day is not equal to it.
                     if (bound != null && value == bound)
@@ -295,35 +295,35 @@ namespace PririTia
                     }
 
                     break;
-                  case AexZJ9q.Aexw7y2w:
+                  case DateMatchType.Aexw7y2w:
                     if (bound != null && value != bound)
                     {
                       result = dateResults[rule];
                     }
 
                     break;
-                  case AexZJ9q.Ae8vBBq:
+                  case DateMatchType.Ae8vBBq:
                     if (bound != null && value > bound)
                     {
                       result = dateResults[rule];
                     }
 
                     break;
-                  case AexZJ9q.AeJvVG:
+                  case DateMatchType.AeJvVG:
                     if (bound != null && value >= bound)
                     {
                       result = dateResults[rule];
                     }
 
                     break;
-                  case AexZJ9q.AeVX9jk:
+                  case DateMatchType.AeVX9jk:
                     if (bound != null && value < bound)
                     {
                       result = dateResults[rule];
                     }
 
                     break;
-                  case AexZJ9q.AeJXVg:
+                  case DateMatchType.AeJXVg:
                     if (bound != null && value <= bound)
                     {
                       result = dateResults[rule];
@@ -333,10 +333,10 @@ namespace PririTia
                   // These two operators ignore the bound and derive the result from the cell's own
                   // date. Once reached on a non-null date, they end the search unless the derived
                   // text is empty.
-                  case AexZJ9q.Ae5j1y9wz:
+                  case DateMatchType.Ae5j1y9wz:
                     result = raldaDex.AeJ1xyB(value.Value).ToString();
                     break;
-                  case AexZJ9q.AeKg1v8q:
+                  case DateMatchType.AeKg1v8q:
                     result = raldaDex.AekJ8bz(value.Value).ToString(raldaDex.g[1110]);
                     break;
                 }
@@ -376,9 +376,9 @@ namespace PririTia
 
       int[] ruleColumns = new int[ruleCount];
       int[] ruleKinds = new int[ruleCount];
-      AeJV4yk[] textOperators = new AeJV4yk[ruleCount];
-      AejVY3x[] numberOperators = new AejVY3x[ruleCount];
-      AexZJ9q[] dateOperators = new AexZJ9q[ruleCount];
+      TextMatchType[] textOperators = new TextMatchType[ruleCount];
+      NumberMatchType[] numberOperators = new NumberMatchType[ruleCount];
+      DateMatchType[] dateOperators = new DateMatchType[ruleCount];
       string[] textBounds = new string[ruleCount];
       double?[] numberBounds = new double?[ruleCount];
       DateTime?[] dateBounds = new DateTime?[ruleCount];
@@ -438,12 +438,12 @@ namespace PririTia
           {
             var textColData = Aex8y4w1k[ruleColumns[rule]];
             string bound = textBounds[rule];
-            AeJV4yk op = textOperators[rule];
+            TextMatchType op = textOperators[rule];
             string value = textColData[x];
 
             if (string.IsNullOrEmpty(value))
             {
-              if (op == AeJV4yk.AevXjB || op == AeJV4yk.AeXvkj)
+              if (op == TextMatchType.AevXjB || op == TextMatchType.AeXvkj)
               {
                 if (!string.IsNullOrEmpty(bound))
                 {
@@ -453,18 +453,18 @@ namespace PririTia
                 }
                 result = results[rule]; break;
               }
-              else if (op == AeJV4yk.Ae7k5vBv || op == AeJV4yk.Aex0zzG)
+              else if (op == TextMatchType.Ae7k5vBv || op == TextMatchType.Aex0zzG)
               {
                 result = results[rule]; break;
               }
             }
             else
             {
-              if (op == AeJV4yk.Ae5xJvZ || op == AeJV4yk.AeJ4q6yG)
+              if (op == TextMatchType.Ae5xJvZ || op == TextMatchType.AeJ4q6yG)
               {
                 result = results[rule]; break;
               }
-              else if (op == AeJV4yk.AejYyG || op == AeJV4yk.Ae0q8w3z2w)
+              else if (op == TextMatchType.AejYyG || op == TextMatchType.Ae0q8w3z2w)
               {
                 if (!raldaDex.AeXbQJ(value))
                 {
@@ -475,7 +475,7 @@ namespace PririTia
 
                 result = results[rule]; break;
               }
-              else if (op == AeJV4yk.Ae1j0zZk || op == AeJV4yk.AeQq2vJ)
+              else if (op == TextMatchType.Ae1j0zZk || op == TextMatchType.AeQq2vJ)
               {
                 if (raldaDex.AeXbQJ(value))
                 {
@@ -489,27 +489,27 @@ namespace PririTia
               {
                 switch (op)
                 {
-                  case AeJV4yk.AejxBZ: if (value.StartsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
-                  case AeJV4yk.Ae1x9vXg: if (value.StartsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
-                  case AeJV4yk.Ae7xZ9z7b: if (value.Contains(bound)) result = results[rule]; break;
-                  case AeJV4yk.Ae9kvBX: if (value.Contains(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
-                  case AeJV4yk.Ae2j4yy3w: if (value.EndsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
-                  case AeJV4yk.Ae9kJ1j8b: if (value.EndsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
-                  case AeJV4yk.AeXvkj: if (value.Equals(bound, StringComparison.Ordinal)) result = results[rule]; break;
-                  case AeJV4yk.AevXjB: if (value.Equals(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
-                  case AeJV4yk.Ae6qBZ4g: if (!value.StartsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
-                  case AeJV4yk.Ae1jVB8q: if (!value.StartsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
-                  case AeJV4yk.AeJQyW: if (!value.Contains(bound)) result = results[rule]; break;
-                  case AeJV4yk.AeX3jKG: if (!value.Contains(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
-                  case AeJV4yk.Ae2jz3z7x: if (!value.EndsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
-                  case AeJV4yk.Aex4zQk: if (!value.EndsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
-                  case AeJV4yk.AeJvBJ: if (!value.Equals(bound, StringComparison.Ordinal)) result = results[rule]; break;
-                  case AeJV4yk.Aexw7y2w: if (!value.Equals(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
-                  case AeJV4yk.AeXzq5q:
-                  case AeJV4yk.Ae9jZ6zj:
+                  case TextMatchType.AejxBZ: if (value.StartsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case TextMatchType.Ae1x9vXg: if (value.StartsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case TextMatchType.Ae7xZ9z7b: if (value.Contains(bound)) result = results[rule]; break;
+                  case TextMatchType.Ae9kvBX: if (value.Contains(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case TextMatchType.Ae2j4yy3w: if (value.EndsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case TextMatchType.Ae9kJ1j8b: if (value.EndsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case TextMatchType.AeXvkj: if (value.Equals(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case TextMatchType.AevXjB: if (value.Equals(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case TextMatchType.Ae6qBZ4g: if (!value.StartsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case TextMatchType.Ae1jVB8q: if (!value.StartsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case TextMatchType.AeJQyW: if (!value.Contains(bound)) result = results[rule]; break;
+                  case TextMatchType.AeX3jKG: if (!value.Contains(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case TextMatchType.Ae2jz3z7x: if (!value.EndsWith(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case TextMatchType.Aex4zQk: if (!value.EndsWith(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case TextMatchType.AeJvBJ: if (!value.Equals(bound, StringComparison.Ordinal)) result = results[rule]; break;
+                  case TextMatchType.Aexw7y2w: if (!value.Equals(bound, StringComparison.OrdinalIgnoreCase)) result = results[rule]; break;
+                  case TextMatchType.AeXzq5q:
+                  case TextMatchType.Ae9jZ6zj:
                     if (System.Text.RegularExpressions.Regex.Match(value, bound).Success) result = results[rule]; break;
-                  case AeJV4yk.Aej5qW0z:
-                  case AeJV4yk.Ae3qJGj:
+                  case TextMatchType.Aej5qW0z:
+                  case TextMatchType.Ae3qJGj:
                     if (!System.Text.RegularExpressions.Regex.Match(value, bound).Success) result = results[rule]; break;
                 }
 
@@ -524,7 +524,7 @@ namespace PririTia
           {
             var numColData = AeJ5g4qK[ruleColumns[rule]];
             double? bound = numberBounds[rule];
-            AejVY3x op = numberOperators[rule];
+            NumberMatchType op = numberOperators[rule];
             double? value = numColData[x];
             // A rule on a numeric column is skipped for rows where either the cell or the parsed
             // bound is null.
@@ -532,12 +532,12 @@ namespace PririTia
             {
               switch (op)
               {
-                case AejVY3x.AevXjB: if (value == bound) result = results[rule]; break;
-                case AejVY3x.AexJk3b: if (value > bound) result = results[rule]; break;
-                case AejVY3x.AeQ5j0gZ: if (value >= bound) result = results[rule]; break;
-                case AejVY3x.Ae6k3jJ7g: if (value < bound) result = results[rule]; break;
-                case AejVY3x.Aeq1w4zg: if (value <= bound) result = results[rule]; break;
-                case AejVY3x.Aexw7y2w: if (value != bound) result = results[rule]; break;
+                case NumberMatchType.AevXjB: if (value == bound) result = results[rule]; break;
+                case NumberMatchType.AexJk3b: if (value > bound) result = results[rule]; break;
+                case NumberMatchType.AeQ5j0gZ: if (value >= bound) result = results[rule]; break;
+                case NumberMatchType.Ae6k3jJ7g: if (value < bound) result = results[rule]; break;
+                case NumberMatchType.Aeq1w4zg: if (value <= bound) result = results[rule]; break;
+                case NumberMatchType.Aexw7y2w: if (value != bound) result = results[rule]; break;
               }
 
               if (!string.IsNullOrEmpty(result))
@@ -550,20 +550,20 @@ namespace PririTia
           {
             var dateColData = AeX9yBV[ruleColumns[rule]];
             DateTime? bound = dateBounds[rule];
-            AexZJ9q op = dateOperators[rule];
+            DateMatchType op = dateOperators[rule];
             DateTime? value = dateColData[x];
             if (value != null)
             {
               switch (op)
               {
-                case AexZJ9q.AevXjB: if (bound != null && value == bound) result = results[rule]; break;
-                case AexZJ9q.Aexw7y2w: if (bound != null && value != bound) result = results[rule]; break;
-                case AexZJ9q.Ae8vBBq: if (bound != null && value > bound) result = results[rule]; break;
-                case AexZJ9q.AeJvVG: if (bound != null && value >= bound) result = results[rule]; break;
-                case AexZJ9q.AeVX9jk: if (bound != null && value < bound) result = results[rule]; break;
-                case AexZJ9q.AeJXVg: if (bound != null && value <= bound) result = results[rule]; break;
-                case AexZJ9q.Ae5j1y9wz: result = raldaDex.AeJ1xyB(value.Value).ToString(); break;
-                case AexZJ9q.AeKg1v8q: result = raldaDex.AekJ8bz(value.Value).ToString(raldaDex.g[1110]); break;
+                case DateMatchType.AevXjB: if (bound != null && value == bound) result = results[rule]; break;
+                case DateMatchType.Aexw7y2w: if (bound != null && value != bound) result = results[rule]; break;
+                case DateMatchType.Ae8vBBq: if (bound != null && value > bound) result = results[rule]; break;
+                case DateMatchType.AeJvVG: if (bound != null && value >= bound) result = results[rule]; break;
+                case DateMatchType.AeVX9jk: if (bound != null && value < bound) result = results[rule]; break;
+                case DateMatchType.AeJXVg: if (bound != null && value <= bound) result = results[rule]; break;
+                case DateMatchType.Ae5j1y9wz: result = raldaDex.AeJ1xyB(value.Value).ToString(); break;
+                case DateMatchType.AeKg1v8q: result = raldaDex.AekJ8bz(value.Value).ToString(raldaDex.g[1110]); break;
               }
               if (!string.IsNullOrEmpty(result))
               {

@@ -13,7 +13,7 @@ namespace PririTia
         /// Truncates each date in a type-3 column to the start of the chosen period and formats it
         /// as text. The result has one entry per row.
         /// </summary>
-        string[] AejWzX(int AevG6gx, string Aejx4vz, Ae2qz5jV AeQB2v9k)
+        string[] AejWzX(int AevG6gx, string Aejx4vz, DatePeriod AeQB2v9k)
         {
             var result = new string[Ae8kk0kq];
 
@@ -28,20 +28,20 @@ namespace PririTia
                     {
                         DateTime date = dates[i].Value;
 
-                        if (AeQB2v9k == Ae2qz5jV.AeKGV7w)
+                        if (AeQB2v9k == DatePeriod.AeKGV7w)
                         {
                             date = new DateTime(date.Year, date.Month, date.Day, date.Hour, date.Minute, 0);
                         }
-                        else if (AeQB2v9k == Ae2qz5jV.Ae0vbbv)
+                        else if (AeQB2v9k == DatePeriod.Ae0vbbv)
                         {
                             date = new DateTime(date.Year, date.Month, date.Day, date.Hour, 0, 0);
                         }
-                        else if (AeQB2v9k == Ae2qz5jV.Ae5v0gVv)
+                        else if (AeQB2v9k == DatePeriod.Ae5v0gVv)
                         {
                             date = date.Date;
                         }
 
-                        else if (AeQB2v9k == Ae2qz5jV.AeVbyB)
+                        else if (AeQB2v9k == DatePeriod.AeVbyB)
                         {
                             // Sunday-based weeks. DayOfWeek is 0 for Sunday, so a Wednesday (3)
                             // steps back 3 days to the previous Sunday, and the time of day is
@@ -53,7 +53,7 @@ namespace PririTia
                             }
                             date = new DateTime(date.Year, date.Month, date.Day).AddDays(-offset);
                         }
-                        else if (AeQB2v9k == Ae2qz5jV.Ae8k9vBB)
+                        else if (AeQB2v9k == DatePeriod.Ae8k9vBB)
                         {
                             // Monday-based weeks. A Sunday gives -1, which the next step turns
                             // into 6, so a Sunday belongs to the week that began six days earlier.
@@ -65,11 +65,11 @@ namespace PririTia
                             date = new DateTime(date.Year, date.Month, date.Day).AddDays(-offset);
                         }
 
-                        else if (AeQB2v9k == Ae2qz5jV.Ae6vx4xx)
+                        else if (AeQB2v9k == DatePeriod.Ae6vx4xx)
                         {
                             date = new DateTime(date.Year, date.Month, 1);
                         }
-                        else if (AeQB2v9k == Ae2qz5jV.AeKV8yy)
+                        else if (AeQB2v9k == DatePeriod.AeKV8yy)
                         {
                             // Snaps to the first day of the quarter. For example, 15 May becomes 1
                             // April and 30 November becomes 1 October.
@@ -90,7 +90,7 @@ namespace PririTia
                                 date = new DateTime(date.Year, 10, 1);
                             }
                         }
-                        else if (AeQB2v9k == Ae2qz5jV.Ae5vBwZ)
+                        else if (AeQB2v9k == DatePeriod.Ae5vBwZ)
                         {
                             date = new DateTime(date.Year, 1, 1);
                         }

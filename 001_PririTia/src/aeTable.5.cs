@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace PririTia
 {
-using Aggregation = Ae4kwVq.Aejy8j1v;
+using Aggregation = Ae4kwVq.AggregateFunction;
 
 public partial class aeTable
 {

@@ -10,7 +10,7 @@ public partial class aeTable
 	/// returns an error text for a wrong column list, otherwise null, including when the column
 	/// type is neither numeric nor date and nothing is added.
 	/// </summary>
-	public string AeqYb8g(List<int> Aev3xY1k, string name, Ae4kwVq.AevZKV Ae1kbVY, string Ae4v4j1qb)
+	public string AeqYb8g(List<int> Aev3xY1k, string name, Ae4kwVq.NumberFormatKind Ae1kbVY, string Ae4v4j1qb)
 	{
 		//  Performs an arithmetic-logical operation on columns/variables
 		//  input argument must be a single numeric or date column
@@ -32,35 +32,35 @@ public partial class aeTable
 		{
 			double?[] result = new double?[Ae8kk0kq];
 			double?[] values = AeJQ2ww(column);
-			if (Ae1kbVY == AevZKV.Ae6b8jZX) // '+'
+			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] + operand;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Aek7vYG) // '-'
+			else if (Ae1kbVY == NumberFormatKind.Aek7vYG) // '-'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] - operand;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Ae9xVV3j) // reverse '-'
+			else if (Ae1kbVY == NumberFormatKind.Ae9xVV3j) // reverse '-'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue) result[i] = operand - (double)values[i]; // subtraction is not commutative for doubles
 				}
 			}
-			else if (Ae1kbVY == AevZKV.AeK4vY0j) // '*'
+			else if (Ae1kbVY == NumberFormatKind.AeK4vY0j) // '*'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] * operand;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Ae6vxJv) // '/'
+			else if (Ae1kbVY == NumberFormatKind.Ae6vxJv) // '/'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
@@ -69,7 +69,7 @@ public partial class aeTable
 					if (values[i].HasValue && operand != 0.0) result[i] = values[i] / operand;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.AeK0jjV) // '\'
+			else if (Ae1kbVY == NumberFormatKind.AeK0jjV) // '\'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
@@ -77,7 +77,7 @@ public partial class aeTable
 					if (values[i].HasValue && values[i] != 0.0) result[i] = operand / (double)values[i];
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Ae9vx1jy) // '|-'
+			else if (Ae1kbVY == NumberFormatKind.Ae9vx1jy) // '|-'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
@@ -86,7 +86,7 @@ public partial class aeTable
 					if (values[i].HasValue && operand != 0.0) result[i] = ((double)values[i] - operand) / operand;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Ae7k1jj5y) // '-|'
+			else if (Ae1kbVY == NumberFormatKind.Ae7k1jj5y) // '-|'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
@@ -96,7 +96,7 @@ public partial class aeTable
 					if (value.HasValue && value != 0.0) result[i] = (operand - (double)value) / value;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.AekG9k0g) // '||'
+			else if (Ae1kbVY == NumberFormatKind.AekG9k0g) // '||'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
@@ -104,7 +104,7 @@ public partial class aeTable
 					if (values[i].HasValue) result[i] = (values[i] + operand) / 2;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Aek2gV4y) // '<'
+			else if (Ae1kbVY == NumberFormatKind.Aek2gV4y) // '<'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
@@ -115,7 +115,7 @@ public partial class aeTable
 					}
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Aek1g9vB) // '>'
+			else if (Ae1kbVY == NumberFormatKind.Aek1g9vB) // '>'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
@@ -126,7 +126,7 @@ public partial class aeTable
 					}
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Aek3v6bJ) // 'ABS'
+			else if (Ae1kbVY == NumberFormatKind.Aek3v6bJ) // 'ABS'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
@@ -138,7 +138,7 @@ public partial class aeTable
 		else if (column < Ae6j8b7wY.Count && AexKkX[column] == 3) // date
 		{
 			DateTime?[] dates = AeX9yBV[column];
-			if (Ae1kbVY == AevZKV.Ae6b8jZX) // '+'
+			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
 			{
 				DateTime?[] shifted = new DateTime?[Ae8kk0kq];
 				for (int i = 0; i < Ae8kk0kq; ++i)
@@ -149,7 +149,7 @@ public partial class aeTable
 				}
 				addColumn(shifted, name);
 			}
-			else if (Ae1kbVY == AevZKV.Aek7vYG) // '-'
+			else if (Ae1kbVY == NumberFormatKind.Aek7vYG) // '-'
 			{
 				DateTime?[] shifted = new DateTime?[Ae8kk0kq];
 				for (int i = 0; i < Ae8kk0kq; ++i)
@@ -158,7 +158,7 @@ public partial class aeTable
 				}
 				addColumn(shifted, name);
 			}
-			else if (Ae1kbVY == AevZKV.Aek1g9vB) // MAX
+			else if (Ae1kbVY == NumberFormatKind.Aek1g9vB) // MAX
 			{
 				DateTime?[] limited = new DateTime?[Ae8kk0kq];
 				DateTime limit = DateTime.MinValue;
@@ -176,7 +176,7 @@ public partial class aeTable
 				}
 				addColumn(limited, name);
 			}
-			else if (Ae1kbVY == AevZKV.Aek2gV4y) // MIN
+			else if (Ae1kbVY == NumberFormatKind.Aek2gV4y) // MIN
 			{
 				DateTime?[] limited = new DateTime?[Ae8kk0kq];
 				DateTime limit = DateTime.MaxValue;
@@ -202,7 +202,7 @@ public partial class aeTable
 	/// it using the same operations as the scalar form, except 'ABS'; an unknown statistic name
 	/// leaves the statistic at 0.
 	/// </summary>
-	public string Ae0bk3j(List<int> Aev3xY1k, string name, AevZKV Ae1kbVY, string AexwZJ)
+	public string Ae0bk3j(List<int> Aev3xY1k, string name, NumberFormatKind Ae1kbVY, string AexwZJ)
 	{
 		// this function performs a statistic operation on each single column.
 		if (Aev3xY1k == null || Aev3xY1k.Count != 1) return aeCore.g[1018];
@@ -290,56 +290,56 @@ public partial class aeTable
 					if (values[i].HasValue) statistic++;
 				}
 			}
-			if (Ae1kbVY == AevZKV.Ae6b8jZX) // '+'
+			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] + statistic;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Aek7vYG) // '-'
+			else if (Ae1kbVY == NumberFormatKind.Aek7vYG) // '-'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] - statistic;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Ae9xVV3j) // reverse '-'
+			else if (Ae1kbVY == NumberFormatKind.Ae9xVV3j) // reverse '-'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue) result[i] = statistic - (double)values[i]; // subtraction is not commutative for doubles
 				}
 			}
-			else if (Ae1kbVY == AevZKV.AeK4vY0j) // '*'
+			else if (Ae1kbVY == NumberFormatKind.AeK4vY0j) // '*'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] * statistic;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Ae6vxJv) // '/'
+			else if (Ae1kbVY == NumberFormatKind.Ae6vxJv) // '/'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue && statistic != 0.0) result[i] = values[i] / statistic;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.AeK0jjV) // '\'
+			else if (Ae1kbVY == NumberFormatKind.AeK0jjV) // '\'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue && values[i] != 0.0) result[i] = statistic / (double)values[i];
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Ae9vx1jy) // '|-'
+			else if (Ae1kbVY == NumberFormatKind.Ae9vx1jy) // '|-'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue && statistic != 0.0) result[i] = ((double)values[i] - statistic) / statistic;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Ae7k1jj5y) // '-|'
+			else if (Ae1kbVY == NumberFormatKind.Ae7k1jj5y) // '-|'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
@@ -347,14 +347,14 @@ public partial class aeTable
 					if (value.HasValue && value != 0.0) result[i] = (statistic - (double)value) / value;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.AekG9k0g) // '||'
+			else if (Ae1kbVY == NumberFormatKind.AekG9k0g) // '||'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{
 					if (values[i].HasValue) result[i] = (values[i] + statistic) / 2;
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Aek2gV4y) // '<'
+			else if (Ae1kbVY == NumberFormatKind.Aek2gV4y) // '<'
 			{
 				// A statistic of double.MaxValue, as left by an empty "Minimum", leaves the whole
 				// result column null.
@@ -370,7 +370,7 @@ public partial class aeTable
 					}
 				}
 			}
-			else if (Ae1kbVY == AevZKV.Aek1g9vB) // '>'
+			else if (Ae1kbVY == NumberFormatKind.Aek1g9vB) // '>'
 			{
 				for (int i = 0; i < Ae8kk0kq; ++i)
 				{

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AevZKV = PririTia.Ae4kwVq.AevZKV;
+using NumberFormatKind = PririTia.Ae4kwVq.NumberFormatKind;
 
 namespace PririTia
 {
@@ -13,7 +13,7 @@ namespace PririTia
         /// Returns a message from raldaDex.g when the index list is not usable, otherwise null,
         /// including when an index is out of range and nothing is added.
         /// </summary>
-        public String AeQYYz(List<int> Aev3xY1k, string name, AevZKV Ae8k0bVw)
+        public String AeQYYz(List<int> Aev3xY1k, string name, NumberFormatKind Ae8k0bVw)
         {
             // Anything other than exactly two indices is rejected before any column is read.
             if (Aev3xY1k == null || Aev3xY1k.Count != 2)
@@ -31,7 +31,7 @@ namespace PririTia
                 DateTime?[] second = AeX9yBV[secondIndex];
                 // For two date columns, only Aek7vYG, Aek2gV4y and Aek1g9vB produce a column; any
                 // other operation falls through and adds nothing.
-                if (Ae8k0bVw.Equals(AevZKV.Aek7vYG))
+                if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
                 {
                     double?[] result = new double?[Ae8kk0kq];
                     for (int i = 0; i < Ae8kk0kq; i++)
@@ -45,7 +45,7 @@ namespace PririTia
                     }
                     addColumn(result, name);
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.Aek2gV4y))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek2gV4y))
                 {
                     DateTime?[] result = new DateTime?[Ae8kk0kq];
                     for (int i = 0; i < Ae8kk0kq; i++)
@@ -73,7 +73,7 @@ namespace PririTia
                     }
                     addColumn(result, name);
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.Aek1g9vB))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek1g9vB))
                 {
                     DateTime?[] result = new DateTime?[Ae8kk0kq];
                     for (int i = 0; i < Ae8kk0kq; i++)
@@ -107,7 +107,7 @@ namespace PririTia
                 DateTime?[] result = new DateTime?[Ae8kk0kq];
                 // Ae6b8jZX adds days and Aek7vYG subtracts them. Other operations still add the
                 // column, but with every row null.
-                if (Ae8k0bVw.Equals(AevZKV.Ae6b8jZX))
+                if (Ae8k0bVw.Equals(NumberFormatKind.Ae6b8jZX))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -128,7 +128,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.Aek7vYG))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -152,7 +152,7 @@ namespace PririTia
                 double?[] first = AeJQ2ww(firstIndex);
                 double?[] second = AeJQ2ww(secondIndex);
                 double?[] result = new double?[Ae8kk0kq];
-                if (Ae8k0bVw.Equals(AevZKV.Ae6b8jZX))
+                if (Ae8k0bVw.Equals(NumberFormatKind.Ae6b8jZX))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -175,7 +175,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.Aek7vYG))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -194,7 +194,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.Ae9xVV3j))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.Ae9xVV3j))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -213,7 +213,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.AeK4vY0j))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.AeK4vY0j))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -225,7 +225,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.Ae6vxJv))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.Ae6vxJv))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -237,7 +237,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.AeK0jjV))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.AeK0jjV))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -249,7 +249,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.Ae9vx1jy))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.Ae9vx1jy))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -261,7 +261,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.Ae7k1jj5y))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.Ae7k1jj5y))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -273,7 +273,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.AekG9k0g))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.AekG9k0g))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -299,7 +299,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.Aek2gV4y))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek2gV4y))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -332,7 +332,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(AevZKV.Aek1g9vB))
+                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek1g9vB))
                 {
                     for (int i = 0; i < Ae8kk0kq; i++)
                     {
@@ -377,14 +377,14 @@ namespace PririTia
         /// Ae6j8b7wY.Count are skipped silently, and a duplicated index is counted twice. Returns a
         /// message only when the list is null or empty.
         /// </summary>
-        public String Aeqqzg(List<int> Aev3xY1k, string name, AevZKV AeKbV4g)
+        public String Aeqqzg(List<int> Aev3xY1k, string name, NumberFormatKind AeKbV4g)
         {
             if (Aev3xY1k == null || Aev3xY1k.Count == 0)
             {
                 return raldaDex.g[1025];
             }
             double?[] result = new double?[Ae8kk0kq];
-            if (AeKbV4g.Equals(AevZKV.AebJQv))
+            if (AeKbV4g.Equals(NumberFormatKind.AebJQv))
             {
                 // For a sum, a row stays null until some column has a value there, so a row with
                 // no values anywhere stays null rather than becoming 0.
@@ -410,7 +410,7 @@ namespace PririTia
                     }
                 }
             }
-            else if (AeKbV4g.Equals(AevZKV.AekG9k0g))
+            else if (AeKbV4g.Equals(NumberFormatKind.AekG9k0g))
             {
                 // For the average, the divisor per row is the number of non-null cells. Example:
                 // 2, null and 4 give (2+4)/2 = 3, not 6/3.
@@ -447,7 +447,7 @@ namespace PririTia
                     }
                 }
             }
-            else if (AeKbV4g.Equals(AevZKV.Aek2gV4y))
+            else if (AeKbV4g.Equals(NumberFormatKind.Aek2gV4y))
             {
                 foreach (int i in Aev3xY1k)
                 {
@@ -474,7 +474,7 @@ namespace PririTia
                     }
                 }
             }
-            else if (AeKbV4g.Equals(AevZKV.Aek1g9vB))
+            else if (AeKbV4g.Equals(NumberFormatKind.Aek1g9vB))
             {
                 foreach (int i in Aev3xY1k)
                 {
@@ -501,7 +501,7 @@ namespace PririTia
                     }
                 }
             }
-            else if (AeKbV4g.Equals(AevZKV.AevB8b3j))
+            else if (AeKbV4g.Equals(NumberFormatKind.AevB8b3j))
             {
                 // AevB8b3j counts non-null cells per row. A row with none stays null instead of 0.
                 foreach (int i in Aev3xY1k)

@@ -490,7 +490,7 @@ namespace PririTia
         /// AejWzX(column, format, period) formats a date, so the pivot's period columns match the
         /// keys read from the date column.
         /// </summary>
-        private List<string> AeqXZK(string format, Ae2qz5jV period, DateTime start, DateTime end)
+        private List<string> AeqXZK(string format, DatePeriod period, DateTime start, DateTime end)
         {
             List<string> keys = new List<string>();
             DateTime current = AeqXZK(start, period);
@@ -500,13 +500,13 @@ namespace PririTia
                 keys.Add(current.ToString(format));
                 DateTime next = period switch
                 {
-                    Ae2qz5jV.AeKGV7w => current.AddMinutes(1),
-                    Ae2qz5jV.Ae0vbbv => current.AddHours(1),
-                    Ae2qz5jV.Ae5v0gVv => current.AddDays(1),
-                    Ae2qz5jV.AeVbyB or Ae2qz5jV.Ae8k9vBB => current.AddDays(7),
-                    Ae2qz5jV.Ae6vx4xx => current.AddMonths(1),
-                    Ae2qz5jV.AeKV8yy => current.AddMonths(3),
-                    Ae2qz5jV.Ae5vBwZ => current.AddYears(1),
+                    DatePeriod.AeKGV7w => current.AddMinutes(1),
+                    DatePeriod.Ae0vbbv => current.AddHours(1),
+                    DatePeriod.Ae5v0gVv => current.AddDays(1),
+                    DatePeriod.AeVbyB or DatePeriod.Ae8k9vBB => current.AddDays(7),
+                    DatePeriod.Ae6vx4xx => current.AddMonths(1),
+                    DatePeriod.AeKV8yy => current.AddMonths(3),
+                    DatePeriod.Ae5vBwZ => current.AddYears(1),
                     _ => DateTime.MaxValue
                 };
                 if (next <= current)
@@ -519,18 +519,18 @@ namespace PririTia
         }
 
         /// <summary>Start of the period holding the date (the truncation AejWzX applies).</summary>
-        private static DateTime AeqXZK(DateTime date, Ae2qz5jV period)
+        private static DateTime AeqXZK(DateTime date, DatePeriod period)
         {
             switch (period)
             {
-                case Ae2qz5jV.AeKGV7w: return new DateTime(date.Year, date.Month, date.Day, date.Hour, date.Minute, 0);
-                case Ae2qz5jV.Ae0vbbv: return new DateTime(date.Year, date.Month, date.Day, date.Hour, 0, 0);
-                case Ae2qz5jV.Ae5v0gVv: return date.Date;
-                case Ae2qz5jV.AeVbyB: return date.Date.AddDays(-(int)date.DayOfWeek);
-                case Ae2qz5jV.Ae8k9vBB: return date.Date.AddDays(-(((int)date.DayOfWeek + 6) % 7));
-                case Ae2qz5jV.Ae6vx4xx: return new DateTime(date.Year, date.Month, 1);
-                case Ae2qz5jV.AeKV8yy: return new DateTime(date.Year, ((date.Month - 1) / 3) * 3 + 1, 1);
-                case Ae2qz5jV.Ae5vBwZ: return new DateTime(date.Year, 1, 1);
+                case DatePeriod.AeKGV7w: return new DateTime(date.Year, date.Month, date.Day, date.Hour, date.Minute, 0);
+                case DatePeriod.Ae0vbbv: return new DateTime(date.Year, date.Month, date.Day, date.Hour, 0, 0);
+                case DatePeriod.Ae5v0gVv: return date.Date;
+                case DatePeriod.AeVbyB: return date.Date.AddDays(-(int)date.DayOfWeek);
+                case DatePeriod.Ae8k9vBB: return date.Date.AddDays(-(((int)date.DayOfWeek + 6) % 7));
+                case DatePeriod.Ae6vx4xx: return new DateTime(date.Year, date.Month, 1);
+                case DatePeriod.AeKV8yy: return new DateTime(date.Year, ((date.Month - 1) / 3) * 3 + 1, 1);
+                case DatePeriod.Ae5vBwZ: return new DateTime(date.Year, 1, 1);
                 default: return date;
             }
         }

@@ -48,7 +48,7 @@ namespace PririTia
         internal Dictionary<string, aeTable> Ae5kkXx { get; set; } = [];
         internal Aev7j1kb AeQ0k1zK = new();
 
-        private Ae7x7w3yy Ae7xy4by = Ae7x7w3yy.Query;
+        private RunMode Ae7xy4by = RunMode.Query;
 
         internal List<string> Ae1jQzx = [];
 
@@ -392,7 +392,7 @@ namespace PririTia
         /// While Ae5vj1jK.AeV8vY4k equals raldaDex.AeVJ9kv, any assigned value is replaced by
         /// Query.
         /// </summary>
-        internal Ae7x7w3yy Ae0jj1gb
+        internal RunMode Ae0jj1gb
         {
             get
             {
@@ -402,7 +402,7 @@ namespace PririTia
             {
                 if (Ae5vj1jK.AeV8vY4k == raldaDex.AeVJ9kv)
                 {
-                    Ae7xy4by = Ae7x7w3yy.Query;
+                    Ae7xy4by = RunMode.Query;
                     return;
                 }
                 Ae7xy4by = value;
@@ -1425,210 +1425,210 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Maps a stored text to AeJV4yk by exact, case-sensitive match, with no trimming. Null,
+        /// Maps a stored text to TextMatchType by exact, case-sensitive match, with no trimming. Null,
         /// empty or unknown text gives Aevg1bJ, so a value with a stray leading space falls back to
         /// it. g[370] and g[382] map to same-named members in the two mappers below.
         /// </summary>
-        public static AeJV4yk Ae0jZq9y(string value)
+        public static TextMatchType Ae0jZq9y(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
-                return AeJV4yk.Aevg1bJ;
+                return TextMatchType.Aevg1bJ;
             }
             else if (value.Equals(raldaDex.g[370], StringComparison.Ordinal))
             {
-                return AeJV4yk.AevXjB;
+                return TextMatchType.AevXjB;
             }
             else if (value.Equals(raldaDex.g[371], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae1x9vXg;
+                return TextMatchType.Ae1x9vXg;
             }
             else if (value.Equals(raldaDex.g[372], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae9kJ1j8b;
+                return TextMatchType.Ae9kJ1j8b;
             }
             else if (value.Equals(raldaDex.g[373], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae9kvBX;
+                return TextMatchType.Ae9kvBX;
             }
             else if (value.Equals(raldaDex.g[374], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae7k5vBv;
+                return TextMatchType.Ae7k5vBv;
             }
             else if (value.Equals(raldaDex.g[375], StringComparison.Ordinal))
             {
-                return AeJV4yk.AejYyG;
+                return TextMatchType.AejYyG;
             }
             else if (value.Equals(raldaDex.g[376], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae0q8w3z2w;
+                return TextMatchType.Ae0q8w3z2w;
             }
             else if (value.Equals(raldaDex.g[377], StringComparison.Ordinal))
             {
-                return AeJV4yk.AeXvkj;
+                return TextMatchType.AeXvkj;
             }
             else if (value.Equals(raldaDex.g[378], StringComparison.Ordinal))
             {
-                return AeJV4yk.AejxBZ;
+                return TextMatchType.AejxBZ;
             }
             else if (value.Equals(raldaDex.g[379], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae2j4yy3w;
+                return TextMatchType.Ae2j4yy3w;
             }
             else if (value.Equals(raldaDex.g[380], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae7xZ9z7b;
+                return TextMatchType.Ae7xZ9z7b;
             }
             else if (value.Equals(raldaDex.g[381], StringComparison.Ordinal))
             {
-                return AeJV4yk.Aex0zzG;
+                return TextMatchType.Aex0zzG;
             }
             else if (value.Equals(raldaDex.g[382], StringComparison.Ordinal))
             {
-                return AeJV4yk.Aexw7y2w;
+                return TextMatchType.Aexw7y2w;
             }
             else if (value.Equals(raldaDex.g[383], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae1jVB8q;
+                return TextMatchType.Ae1jVB8q;
             }
             else if (value.Equals(raldaDex.g[384], StringComparison.Ordinal))
             {
-                return AeJV4yk.Aex4zQk;
+                return TextMatchType.Aex4zQk;
             }
             else if (value.Equals(raldaDex.g[385], StringComparison.Ordinal))
             {
-                return AeJV4yk.AeX3jKG;
+                return TextMatchType.AeX3jKG;
             }
             else if (value.Equals(raldaDex.g[386], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae5xJvZ;
+                return TextMatchType.Ae5xJvZ;
             }
             else if (value.Equals(raldaDex.g[387], StringComparison.Ordinal))
             {
-                return AeJV4yk.AeJvBJ;
+                return TextMatchType.AeJvBJ;
             }
             else if (value.Equals(raldaDex.g[388], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae6qBZ4g;
+                return TextMatchType.Ae6qBZ4g;
             }
             else if (value.Equals(raldaDex.g[389], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae2jz3z7x;
+                return TextMatchType.Ae2jz3z7x;
             }
             else if (value.Equals(raldaDex.g[390], StringComparison.Ordinal))
             {
-                return AeJV4yk.AeJQyW;
+                return TextMatchType.AeJQyW;
             }
             else if (value.Equals(raldaDex.g[391], StringComparison.Ordinal))
             {
-                return AeJV4yk.AeJ4q6yG;
+                return TextMatchType.AeJ4q6yG;
             }
             else if (value.Equals(raldaDex.g[392], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae1j0zZk;
+                return TextMatchType.Ae1j0zZk;
             }
             else if (value.Equals(raldaDex.g[393], StringComparison.Ordinal))
             {
-                return AeJV4yk.AeQq2vJ;
+                return TextMatchType.AeQq2vJ;
             }
             else if (value.Equals(raldaDex.g[394], StringComparison.Ordinal))
             {
-                return AeJV4yk.AeXzq5q;
+                return TextMatchType.AeXzq5q;
             }
             else if (value.Equals(raldaDex.g[395], StringComparison.Ordinal))
             {
-                return AeJV4yk.Aej5qW0z;
+                return TextMatchType.Aej5qW0z;
             }
             else if (value.Equals(raldaDex.g[396], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae9jZ6zj;
+                return TextMatchType.Ae9jZ6zj;
             }
             else if (value.Equals(raldaDex.g[397], StringComparison.Ordinal))
             {
-                return AeJV4yk.Ae3qJGj;
+                return TextMatchType.Ae3qJGj;
             }
-            return AeJV4yk.Aevg1bJ;
+            return TextMatchType.Aevg1bJ;
         }
 
         /// <summary>
-        /// Same rules as Ae0jZq9y, for AejVY3x: exact ordinal match, with Aevg1bJ for null, empty
+        /// Same rules as Ae0jZq9y, for NumberMatchType: exact ordinal match, with Aevg1bJ for null, empty
         /// or unknown text.
         /// </summary>
-        public static AejVY3x Aej2zQ8b(string value)
+        public static NumberMatchType Aej2zQ8b(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
-                return AejVY3x.Aevg1bJ;
+                return NumberMatchType.Aevg1bJ;
             }
             else if (value.Equals(raldaDex.g[370], StringComparison.Ordinal))
             {
-                return AejVY3x.AevXjB;
+                return NumberMatchType.AevXjB;
             }
             else if (value.Equals(raldaDex.g[382], StringComparison.Ordinal))
             {
-                return AejVY3x.Aexw7y2w;
+                return NumberMatchType.Aexw7y2w;
             }
             else if (value.Equals(raldaDex.g[398], StringComparison.Ordinal))
             {
-                return AejVY3x.AexJk3b;
+                return NumberMatchType.AexJk3b;
             }
             else if (value.Equals(raldaDex.g[399], StringComparison.Ordinal))
             {
-                return AejVY3x.AeQ5j0gZ;
+                return NumberMatchType.AeQ5j0gZ;
             }
             else if (value.Equals(raldaDex.g[400], StringComparison.Ordinal))
             {
-                return AejVY3x.Ae6k3jJ7g;
+                return NumberMatchType.Ae6k3jJ7g;
             }
             else if (value.Equals(raldaDex.g[401], StringComparison.Ordinal))
             {
-                return AejVY3x.Aeq1w4zg;
+                return NumberMatchType.Aeq1w4zg;
             }
-            return AejVY3x.Aevg1bJ;
+            return NumberMatchType.Aevg1bJ;
         }
 
         /// <summary>
-        /// Same rules, for AexZJ9q.
+        /// Same rules, for DateMatchType.
         /// </summary>
-        public static AexZJ9q AeJxyx(string value)
+        public static DateMatchType AeJxyx(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
-                return AexZJ9q.Aevg1bJ;
+                return DateMatchType.Aevg1bJ;
             }
             else if (value.Equals(raldaDex.g[370], StringComparison.Ordinal))
             {
-                return AexZJ9q.AevXjB;
+                return DateMatchType.AevXjB;
             }
             else if (value.Equals(raldaDex.g[382], StringComparison.Ordinal))
             {
-                return AexZJ9q.Aexw7y2w;
+                return DateMatchType.Aexw7y2w;
             }
             else if (value.Equals(raldaDex.g[402], StringComparison.Ordinal))
             {
-                return AexZJ9q.AeVX9jk;
+                return DateMatchType.AeVX9jk;
             }
             else if (value.Equals(raldaDex.g[403], StringComparison.Ordinal))
             {
-                return AexZJ9q.Ae8vBBq;
+                return DateMatchType.Ae8vBBq;
             }
             else if (value.Equals(raldaDex.g[404], StringComparison.Ordinal))
             {
-                return AexZJ9q.AeJXVg;
+                return DateMatchType.AeJXVg;
             }
             else if (value.Equals(raldaDex.g[405], StringComparison.Ordinal))
             {
-                return AexZJ9q.AeJvVG;
+                return DateMatchType.AeJvVG;
             }
             else if (value.Equals(raldaDex.g[406], StringComparison.Ordinal))
             {
-                return AexZJ9q.Ae5j1y9wz;
+                return DateMatchType.Ae5j1y9wz;
             }
             else if (value.Equals(raldaDex.g[407], StringComparison.Ordinal))
             {
-                return AexZJ9q.AeKg1v8q;
+                return DateMatchType.AeKg1v8q;
             }
-            return AexZJ9q.Aevg1bJ;
+            return DateMatchType.Aevg1bJ;
         }
     }
 }
