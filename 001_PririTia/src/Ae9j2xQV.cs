@@ -1,7 +1,7 @@
 namespace PririTia
 {
     /// <summary>
-    /// The pane's macro rename dialog (Ae4kwVq opens it with the macro's name, or null for a new
+    /// The pane's macro rename dialog (WorkbookPane opens it with the macro's name, or null for a new
     /// one, and reads the name back through Ae1jwqx after OK). It is the rename dialog Aej7jxb,
     /// which another version of the pane opens, under the names this pane uses.
     /// </summary>

@@ -512,7 +512,7 @@ namespace PririTia
         }
 
 
-        internal static async Task<string> ReadGoogleSpreadsheet(Ae4kwVq aeSC, string AccountFilter, bool persistent, string URL, bool IsBaseURL, System.Threading.CancellationTokenSource cts)
+        internal static async Task<string> ReadGoogleSpreadsheet(WorkbookPane aeSC, string AccountFilter, bool persistent, string URL, bool IsBaseURL, System.Threading.CancellationTokenSource cts)
         {
             string Licensekey = AeXYYQ;
 

@@ -4,8 +4,8 @@ using System.Threading.Tasks;
 namespace PririTia
 {
     /// <summary>
-    /// The mail account store the pane's e-mail steps send through with AeYZy (Ae4kwVq.ExportSteps.cs,
-    /// Ae4kwVq.RowSteps.cs; the twin pane Aek6wZv reaches its own as Ae1qGXV). Neither is in the source;
+    /// The mail account store the pane's e-mail steps send through with AeYZy (WorkbookPane.ExportSteps.cs,
+    /// WorkbookPane.RowSteps.cs; the twin pane Aek6wZv reaches its own as Ae1qGXV). Neither is in the source;
     /// it is kept on the OAuth store of the connectors whose store is not in the source
     /// (GoogleTokenStore). Its store name, client and scopes are product strings that are not in
     /// the source, so they are empty here and a sign-in fails at the service.

@@ -151,16 +151,16 @@ namespace PririTia
 												bool requestProp = true;
 												bool requestLength = false;
 												bool requestValue = false;
-												Ae4kwVq.AggregateFunction formula = Ae4kwVq.AggregateFunction.Aex8z5z6w;
-												Ae4kwVq.AggregateFunction extra = Ae4kwVq.AggregateFunction.Ae1vb6bK;
-												Ae4kwVq.AggregateFunction async = Ae4kwVq.AggregateFunction.Aex8z5z6w;
+												WorkbookPane.AggregateFunction formula = WorkbookPane.AggregateFunction.Aex8z5z6w;
+												WorkbookPane.AggregateFunction extra = WorkbookPane.AggregateFunction.Ae1vb6bK;
+												WorkbookPane.AggregateFunction async = WorkbookPane.AggregateFunction.Aex8z5z6w;
 												// When AevWYK is set, the three merge options switch
 												// together to their alternative values.
 												if (AevWYK)
 												{
-													formula = Ae4kwVq.AggregateFunction.Aexj8k7y;
-													extra = Ae4kwVq.AggregateFunction.Ae4v7gvb;
-													async = Ae4kwVq.AggregateFunction.Aexj8k7y;
+													formula = WorkbookPane.AggregateFunction.Aexj8k7y;
+													extra = WorkbookPane.AggregateFunction.Ae4v7gvb;
+													async = WorkbookPane.AggregateFunction.Aexj8k7y;
 												}
 												hkc = new aeTable();
 												// First await, resume state 0: merge the new data

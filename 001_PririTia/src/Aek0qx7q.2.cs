@@ -294,7 +294,7 @@ namespace PririTia
         /// <summary>
         /// With a null workbook, the path, name and workbook reference all stay null.
         /// </summary>
-        internal Aek0qx7q(Ae4kwVq owner, Excel._Workbook workbook)
+        internal Aek0qx7q(WorkbookPane owner, Excel._Workbook workbook)
         {
             Ae2k3k3k2g = owner;
             AevjX8b = AeXY0vy.Excel;
@@ -320,7 +320,7 @@ namespace PririTia
             await Ae2k3k3k2g.Ae5vj1jK.Aebz0b();
         }
 
-        internal Aek0qx7q(Ae4kwVq owner, AeXY0vy sourceType, string sourceName, string sourcePath)
+        internal Aek0qx7q(WorkbookPane owner, AeXY0vy sourceType, string sourceName, string sourcePath)
         {
             Ae2k3k3k2g = owner;
             AevjX8b = sourceType;

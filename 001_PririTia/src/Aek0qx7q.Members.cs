@@ -145,8 +145,8 @@ namespace PririTia
         /// <summary>
         /// Reads a range of a sheet into an aeTable: from topLeftCell (or the range given) over the
         /// used area, without headers when noHeaders, transposed when transpose. A sheet the
-        /// workbook does not have gives null (its callers report g[487] then, Ae4kwVq.Replay.cs and
-        /// Ae4kwVq.BatchRun.cs); a cancelled call or a failed read give an empty table.
+        /// workbook does not have gives null (its callers report g[487] then, WorkbookPane.Replay.cs and
+        /// WorkbookPane.BatchRun.cs); a cancelled call or a failed read give an empty table.
         /// </summary>
         internal async Task<aeTable> AeqXXy(string sheetReference, string topLeftCell, string rangeAddress, bool noHeaders, bool transpose, CancellationTokenSource cts)
         {
@@ -342,7 +342,7 @@ namespace PririTia
 
         /// <summary>
         /// Writes a table to a sheet (added when missing) at topLeftCell (g[345] when none), with
-        /// the options in the order the write step passes them (Ae4kwVq.Settings.cs, through AezH4X):
+        /// the options in the order the write step passes them (WorkbookPane.Settings.cs, through AezH4X):
         /// Ae0vZyk leaves the header row out and AekYgV writes one sheet row per column, the header
         /// first, as the file writer Aeq1wGY and the readers (aeTable.AeqVq4q, the aeTable
         /// constructor, Aeq5w5jV, Aeqj4gX) take the two. AeKb9yY appends below the used area (to

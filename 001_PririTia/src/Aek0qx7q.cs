@@ -25,7 +25,7 @@ namespace PririTia
         internal string AejQ7jB { get; set; }
 
         private Ae9x5wz4q Ae9qyxv;
-        private Ae4kwVq Ae2k3k3k2g;
+        private WorkbookPane Ae2k3k3k2g;
 
         internal Microsoft.Office.Interop.Excel._Workbook AeJ3g2q9x;
         internal Microsoft.Office.Interop.Excel._Worksheet Ae6q3g7qb;

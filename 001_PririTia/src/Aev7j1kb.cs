@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace PririTia
 {
     /// <summary>
-    /// A stored query of the pane Ae4kwVq (the main version's query definition; the copy Aek3bw1q
+    /// A stored query of the pane WorkbookPane (the main version's query definition; the copy Aek3bw1q
     /// holds the same as Ae3v6zBK). Each section is a list of script lines: Function (the source
     /// step), then Filter, Sort, Top and the pane's other sections AeV3jv9k, AeB0zbJ, AeJGzB and
     /// AeJ3b2wJ. Name is the query's key (its output Sheet!Cell); Aev8gb4w carries the text a run

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 namespace PririTia
 {
     /// <summary>
-    /// The task pane control of the main version's pane (Ae4kwVq.AeqkY0v creates it and hands it
+    /// The task pane control of the main version's pane (WorkbookPane.AeqkY0v creates it and hands it
     /// to CustomTaskPaneFactory, as the other versions do with Aexxxj/AeXXJv). Content is the pane
     /// it shows; its step list (AeQZVz) is listed in the control, under a toolbar whose buttons
     /// hand their tags to the pane's toolbar dispatcher (AeQ65a).
@@ -11,14 +11,14 @@ namespace PririTia
     [ComVisible(true)]
     public class Aex5k6yZ : System.Windows.Forms.UserControl
     {
-        internal Ae4kwVq Content { get; }
+        internal WorkbookPane Content { get; }
 
         /// <summary>COM needs this constructor. Built this way, Content stays null.</summary>
         public Aex5k6yZ()
         {
         }
 
-        internal Aex5k6yZ(Ae4kwVq ae)
+        internal Aex5k6yZ(WorkbookPane ae)
         {
             Content = ae;
             var steps = new System.Windows.Forms.ListBox { Dock = System.Windows.Forms.DockStyle.Fill };

@@ -19,7 +19,7 @@ namespace PririTia
     using static PririTia.aeCore;
     #nullable enable
     /// <inheritdoc/>
-    public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
+    public partial class WorkbookPane : System.ComponentModel.INotifyPropertyChanged
     {
         /// <summary>
         /// Dispatches one command from the pane. Mode switches and workbook commands return null;

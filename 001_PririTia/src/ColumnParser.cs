@@ -8,7 +8,7 @@ namespace PririTia
     /// <summary>
     /// The table of the ConfigParser steps and the WinForms editors: aeTable as an earlier version
     /// reaches it, under the names that version's callers use. Each member forwards to the aeTable
-    /// member that stands on the twin line of the pane's step (Ae4kwVq); the asynchronous ones are
+    /// member that stands on the twin line of the pane's step (WorkbookPane); the asynchronous ones are
     /// waited for, since these callers are synchronous.
     /// </summary>
     internal class ColumnParser : aeTable
@@ -109,7 +109,7 @@ namespace PririTia
         /// <summary>Adds the column of source aggregated over the groups (AeKzQ).</summary>
         internal string _70(ColumnParser source, int column, SortedList<int, List<int>> groups, ConfigParser.ColumnKind metric)
         {
-            return Wait(cts => AeKzQ(source, column, groups, (Ae4kwVq.AggregateFunction)metric, cts));
+            return Wait(cts => AeKzQ(source, column, groups, (WorkbookPane.AggregateFunction)metric, cts));
         }
 
         /// <summary>Combines the chosen columns into a name and a value column (Ae8qKW2q).</summary>
@@ -124,13 +124,13 @@ namespace PririTia
         /// </summary>
         internal ColumnParser Filter(List<int> columns, bool ignoreCase, bool matchOption, int keyColumn, int valueColumn, ConfigParser.ColumnKind kind, string dateFormat, ConfigParser.FilterOperator period, DateTime? start, DateTime? end, bool zeroBlanks)
         {
-            return new ColumnParser(Wait(cts => Ae5qwx9z(columns, ignoreCase, matchOption, keyColumn, valueColumn, (Ae4kwVq.AggregateFunction)kind, dateFormat, (Ae4kwVq.DatePeriod)period, start, end, zeroBlanks, false, cts)));
+            return new ColumnParser(Wait(cts => Ae5qwx9z(columns, ignoreCase, matchOption, keyColumn, valueColumn, (WorkbookPane.AggregateFunction)kind, dateFormat, (WorkbookPane.DatePeriod)period, start, end, zeroBlanks, false, cts)));
         }
 
         /// <summary>Joins source to this table on the key columns into result (Ae4qkYX).</summary>
         internal string Aggregate(ColumnParser source, ColumnParser result, List<string> keyColumns, bool addRightOnlyRows, bool addRightOnlyColumns, bool ignoreCase, bool matchOption, ConfigParser.ColumnKind textKind, ConfigParser.ColumnKind numberKind, ConfigParser.ColumnKind dateKind)
         {
-            return Wait(cts => Ae4qkYX(source, result, keyColumns, addRightOnlyRows, addRightOnlyColumns, ignoreCase, matchOption, (Ae4kwVq.AggregateFunction)textKind, (Ae4kwVq.AggregateFunction)numberKind, (Ae4kwVq.AggregateFunction)dateKind, cts));
+            return Wait(cts => Ae4qkYX(source, result, keyColumns, addRightOnlyRows, addRightOnlyColumns, ignoreCase, matchOption, (WorkbookPane.AggregateFunction)textKind, (WorkbookPane.AggregateFunction)numberKind, (WorkbookPane.AggregateFunction)dateKind, cts));
         }
 
         /// <summary>Combines source with this table on the key columns into result (AeqkYk).</summary>

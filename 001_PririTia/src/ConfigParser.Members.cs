@@ -10,7 +10,7 @@ namespace PririTia
 {
     /// <summary>
     /// The state and helpers the ConfigParser steps and the WinForms editors use. ConfigParser is
-    /// an earlier version of the pane's engine (Ae4kwVq): its tables and settings stand where the
+    /// an earlier version of the pane's engine (WorkbookPane): its tables and settings stand where the
     /// pane's Ae5kkXx and AeJG8xG stand, and each helper does what the twin line of the pane's step
     /// does.
     /// </summary>
@@ -106,15 +106,15 @@ namespace PririTia
             Option1, Option2, Option3, Option4, Option5
         }
 
-        private static ColumnKind ParseMetricKind(string text) => (ColumnKind)Ae4kwVq.Ae4j3qWY(text);
+        private static ColumnKind ParseMetricKind(string text) => (ColumnKind)WorkbookPane.Ae4j3qWY(text);
 
-        private static FilterOperator ParseFilterOperator(string text) => (FilterOperator)Ae4kwVq.AeQQBk(text);
+        private static FilterOperator ParseFilterOperator(string text) => (FilterOperator)WorkbookPane.AeQQBk(text);
 
-        private static PeriodType ParseSegmentKind(string text) => (PeriodType)Ae4kwVq.Aeq0b5jK(text);
+        private static PeriodType ParseSegmentKind(string text) => (PeriodType)WorkbookPane.Aeq0b5jK(text);
 
-        private static DateRangeKind ParseDateRange(string text) => (DateRangeKind)Ae4kwVq.Ae4x5jY3g(text);
+        private static DateRangeKind ParseDateRange(string text) => (DateRangeKind)WorkbookPane.Ae4x5jY3g(text);
 
-        private static DimensionKind ParseDimensionKind(string text) => Ae4kwVq.AexWGw(text);
+        private static DimensionKind ParseDimensionKind(string text) => WorkbookPane.AexWGw(text);
 
         #endregion
 

@@ -12,9 +12,9 @@ namespace PririTia
     /// </summary>
     internal sealed class PopupData : IEnumerable<KeyValuePair<string, string>>
     {
-        private readonly Ae4kwVq pane;
+        private readonly WorkbookPane pane;
 
-        internal PopupData(Ae4kwVq pane)
+        internal PopupData(WorkbookPane pane)
         {
             this.pane = pane;
         }

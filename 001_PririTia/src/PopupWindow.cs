@@ -25,7 +25,7 @@ namespace PririTia
         private bool closed;
 
         /// <summary>The pane that opened the window.</summary>
-        internal Ae4kwVq Ae0xkV4z;
+        internal WorkbookPane Ae0xkV4z;
         /// <summary>The page key (route) the window was opened for.</summary>
         internal string AeQk7jX;
         /// <summary>The script lines the page starts from.</summary>
@@ -41,7 +41,7 @@ namespace PririTia
         {
         }
 
-        public PopupWindow(Ae4kwVq pane, string url, List<string> lines, CancellationTokenSource cts)
+        public PopupWindow(WorkbookPane pane, string url, List<string> lines, CancellationTokenSource cts)
         {
             Ae0xkV4z = pane;
             AeQk7jX = url;
@@ -86,12 +86,12 @@ namespace PririTia
         internal CancellationTokenSource myWb => AebQxk;
         internal new CancellationTokenSource Owner => AebQxk;
 
-        internal Ae4kwVq Host => Ae0xkV4z;
-        internal Ae4kwVq workbookContext => Ae0xkV4z;
-        internal Ae4kwVq dataSource => Ae0xkV4z;
-        internal Ae4kwVq parent => Ae0xkV4z;
+        internal WorkbookPane Host => Ae0xkV4z;
+        internal WorkbookPane workbookContext => Ae0xkV4z;
+        internal WorkbookPane dataSource => Ae0xkV4z;
+        internal WorkbookPane parent => Ae0xkV4z;
         internal PopupData data => Ae0xkV4z == null ? null : new PopupData(Ae0xkV4z);
-        internal Ae4kwVq aeKDBManager => Ae0xkV4z;
+        internal WorkbookPane aeKDBManager => Ae0xkV4z;
 
         internal new Task Close() => AeJJX0q();
         internal Task Back() => AeJJX0q();

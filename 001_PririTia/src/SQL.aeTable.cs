@@ -6,7 +6,7 @@ namespace PririTia;
 
 public partial class aeTable {
 
-    public async Task<string?> AeKzQ(aeTable source, int columnIndex, SortedList<int, List<int>> groups, Ae4kwVq.AggregateFunction aggregation, CancellationTokenSource cts) {
+    public async Task<string?> AeKzQ(aeTable source, int columnIndex, SortedList<int, List<int>> groups, WorkbookPane.AggregateFunction aggregation, CancellationTokenSource cts) {
         string error = null;
         int groupCount = groups.Count;
         double?[] results = new double?[groupCount];
@@ -19,7 +19,7 @@ public partial class aeTable {
                 switch (aggregation) {
                     // First present value that is not zero; nulls and zeros are skipped, and a
                     // group with none leaves null.
-                    case Ae4kwVq.AggregateFunction.Aexj6kv: {
+                    case WorkbookPane.AggregateFunction.Aexj6kv: {
                         value = null;
                         foreach (int row in rows) {
                             double? number = numbers[row];
@@ -36,7 +36,7 @@ public partial class aeTable {
                     }
                     // Last present value that is not zero: the loop keeps overwriting instead of
                     // stopping at the first match.
-                    case Ae4kwVq.AggregateFunction.AexVkk: {
+                    case WorkbookPane.AggregateFunction.AexVkk: {
                         value = null;
                         foreach (int row in rows) {
                             double? number = numbers[row];
@@ -51,18 +51,18 @@ public partial class aeTable {
                         break;
                     }
                     // Takes the first row as it is, null included; an empty group throws here.
-                    case Ae4kwVq.AggregateFunction.Ae1vb6bK: {
+                    case WorkbookPane.AggregateFunction.Ae1vb6bK: {
                         value = numbers[rows[0]];
                         break;
                     }
                     // Takes the last row as it is, null included; an empty group throws here.
-                    case Ae4kwVq.AggregateFunction.Ae4v7gvb: {
+                    case WorkbookPane.AggregateFunction.Ae4v7gvb: {
                         value = numbers[rows[rows.Count - 1]];
                         break;
                     }
                     // The sum stays null until a present number arrives, so a group of only nulls
                     // sums to null instead of 0.
-                    case Ae4kwVq.AggregateFunction.AebJQv: {
+                    case WorkbookPane.AggregateFunction.AebJQv: {
                         double? sum = null;
                         foreach (int row in rows) {
                             double? number = numbers[row];
@@ -86,7 +86,7 @@ public partial class aeTable {
                     // Average over present values only; nulls count neither in the sum nor the
                     // divisor. Values 2, null, 4 give 6 / 2 = 3. With no present values the sum
                     // stays null, so the division by a zero count never yields a number.
-                    case Ae4kwVq.AggregateFunction.AekG9k0g: {
+                    case WorkbookPane.AggregateFunction.AekG9k0g: {
                         double? sum = null;
                         double count = 0;
                         foreach (int row in rows) {
@@ -116,7 +116,7 @@ public partial class aeTable {
                     }
                     // Median of present values. Values 1, 3, 5, 7 use positions 1 and 2 and give
                     // (3 + 5) / 2 = 4; values 1, 3, 5 give position 1, that is 3.
-                    case Ae4kwVq.AggregateFunction.AevXXj: {
+                    case WorkbookPane.AggregateFunction.AevXXj: {
                         List<double?> present = new List<double?>();
                         foreach (int row in rows) {
                             double? number = numbers[row];
@@ -156,7 +156,7 @@ public partial class aeTable {
 
                         break;
                     }
-                    case Ae4kwVq.AggregateFunction.AeBJQZ: {
+                    case WorkbookPane.AggregateFunction.AeBJQZ: {
                         List<double> sorted = new List<double>();
                         foreach (int row in rows) {
                             double? number = numbers[row];
@@ -187,7 +187,7 @@ public partial class aeTable {
 
                         break;
                     }
-                    case Ae4kwVq.AggregateFunction.AeB9j1qQ: {
+                    case WorkbookPane.AggregateFunction.AeB9j1qQ: {
                         List<double> sorted = new List<double>();
                         foreach (int row in rows) {
                             double? number = numbers[row];
@@ -216,7 +216,7 @@ public partial class aeTable {
 
                         break;
                     }
-                    case Ae4kwVq.AggregateFunction.Aek2gV4y: {
+                    case WorkbookPane.AggregateFunction.Aek2gV4y: {
                         // The search starts at double.MaxValue so any present number replaces it;
                         // if nothing replaced it, the check below turns the result into null. A
                         // group whose only values equal double.MaxValue therefore also yields
@@ -241,7 +241,7 @@ public partial class aeTable {
                         value = !(found.GetValueOrDefault() < limit & found.HasValue) ? null : smallest;
                         break;
                     }
-                    case Ae4kwVq.AggregateFunction.Aek1g9vB: {
+                    case WorkbookPane.AggregateFunction.Aek1g9vB: {
                         // The mirror of the minimum: starts at double.MinValue, and a result still
                         // equal to it becomes null, including a group whose values all equal
                         // double.MinValue.
@@ -265,7 +265,7 @@ public partial class aeTable {
                     }
                     // Counts present numbers; nulls are not counted, so a group of only nulls
                     // gives 0, never null.
-                    case Ae4kwVq.AggregateFunction.AevB8b3j: {
+                    case WorkbookPane.AggregateFunction.AevB8b3j: {
                         double count = 0;
                         foreach (int row in rows) {
                             double? number = numbers[row];
@@ -277,7 +277,7 @@ public partial class aeTable {
                         value = count;
                         break;
                     }
-                    case Ae4kwVq.AggregateFunction.AexzzY: {
+                    case WorkbookPane.AggregateFunction.AexzzY: {
                         double count = 0;
                         foreach (int row in rows) {
                             double? number = numbers[row];
@@ -292,7 +292,7 @@ public partial class aeTable {
                     }
                     // Distinct count through a list scan, so each row costs a pass over the values
                     // seen so far. Null is not counted as a value.
-                    case Ae4kwVq.AggregateFunction.AexvkZ: {
+                    case WorkbookPane.AggregateFunction.AexvkZ: {
                         double distinct = 0;
                         List<double?> seen = new List<double?>();
                         foreach (int row in rows) {
@@ -336,7 +336,7 @@ public partial class aeTable {
                 List<int> rows = group.Value;
                 double? value = null;
                 switch (aggregation) {
-                    case Ae4kwVq.AggregateFunction.AevB8b3j: {
+                    case WorkbookPane.AggregateFunction.AevB8b3j: {
                         double? count = 0.0;
                         foreach (int row in rows) {
                             if (texts[row] != null) {
@@ -352,7 +352,7 @@ public partial class aeTable {
                         value = count;
                         break;
                     }
-                    case Ae4kwVq.AggregateFunction.AexzzY: {
+                    case WorkbookPane.AggregateFunction.AexzzY: {
                         double? count = 0.0;
                         foreach (int row in rows) {
                             if (texts[row] != null) {
@@ -366,7 +366,7 @@ public partial class aeTable {
                         value = count;
                         break;
                     }
-                    case Ae4kwVq.AggregateFunction.AexvkZ: {
+                    case WorkbookPane.AggregateFunction.AexvkZ: {
                         double distinct = 0;
                         List<string> seen = new List<string>();
                         foreach (int row in rows) {
@@ -406,7 +406,7 @@ public partial class aeTable {
                 List<int> rows = group.Value;
                 double? value = null;
                 switch (aggregation) {
-                    case Ae4kwVq.AggregateFunction.AevB8b3j: {
+                    case WorkbookPane.AggregateFunction.AevB8b3j: {
                         double count = 0;
                         foreach (int row in rows) {
                             var date = dates[row];
@@ -418,7 +418,7 @@ public partial class aeTable {
                         value = count;
                         break;
                     }
-                    case Ae4kwVq.AggregateFunction.AexzzY: {
+                    case WorkbookPane.AggregateFunction.AexzzY: {
                         double count = 0;
                         foreach (int row in rows) {
                             var date = dates[row];
@@ -430,7 +430,7 @@ public partial class aeTable {
                         value = count;
                         break;
                     }
-                    case Ae4kwVq.AggregateFunction.AexvkZ: {
+                    case WorkbookPane.AggregateFunction.AexvkZ: {
                         double distinct = 0;
                         DateTime? date;
                         List<DateTime?> seen = new List<DateTime?>();
@@ -474,7 +474,7 @@ public partial class aeTable {
     /// <summary>
     /// Aggregations whose result is a date, with one result per group in sorted key order.
     /// </summary>
-    private string? AeQjKX(aeTable source, int columnIndex, SortedList<int, List<int>> groups, Ae4kwVq.AggregateFunction aggregation) {
+    private string? AeQjKX(aeTable source, int columnIndex, SortedList<int, List<int>> groups, WorkbookPane.AggregateFunction aggregation) {
         string error = null;
         int groupCount = groups.Count;
         DateTime?[] dates = source.AeX9yBV[columnIndex];
@@ -486,7 +486,7 @@ public partial class aeTable {
             switch (aggregation) {
                 // First present date; when the loop finds none, date holds the last row's value,
                 // which is null, so the result is null.
-                case Ae4kwVq.AggregateFunction.Aex8z5z6w: {
+                case WorkbookPane.AggregateFunction.Aex8z5z6w: {
                     DateTime? date = null;
                     foreach (int row in rows) {
                         date = dates[row];
@@ -500,7 +500,7 @@ public partial class aeTable {
                 }
                 // Last present date; value is only set on a present date, so all-null groups give
                 // null.
-                case Ae4kwVq.AggregateFunction.Aexj8k7y: {
+                case WorkbookPane.AggregateFunction.Aexj8k7y: {
                     DateTime? date = null;
                     foreach (int row in rows) {
                         date = dates[row];
@@ -512,15 +512,15 @@ public partial class aeTable {
                     break;
                 }
                 // First row's date as it is, null included; an empty group throws.
-                case Ae4kwVq.AggregateFunction.Ae1vb6bK: {
+                case WorkbookPane.AggregateFunction.Ae1vb6bK: {
                     value = dates[rows[0]];
                     break;
                 }
-                case Ae4kwVq.AggregateFunction.Ae4v7gvb: {
+                case WorkbookPane.AggregateFunction.Ae4v7gvb: {
                     value = dates[rows[rows.Count - 1]];
                     break;
                 }
-                case Ae4kwVq.AggregateFunction.AeK7vBK: {
+                case WorkbookPane.AggregateFunction.AeK7vBK: {
                     // The earliest date starts at DateTime.MaxValue and is reported as null if
                     // unchanged, so a group with no dates, or only DateTime.MaxValue, gives null.
                     DateTime? earliest = DateTime.MaxValue;
@@ -540,7 +540,7 @@ public partial class aeTable {
                     value = found.GetValueOrDefault() < DateTime.MaxValue & found.HasValue ? earliest : null;
                     break;
                 }
-                case Ae4kwVq.AggregateFunction.Ae7vXj3g: {
+                case WorkbookPane.AggregateFunction.Ae7vXj3g: {
                     // The latest date starts at DateTime.MinValue and is reported as null if
                     // unchanged, so a group with only DateTime.MinValue dates gives null.
                     DateTime? latest = DateTime.MinValue;

@@ -16,7 +16,7 @@ namespace PririTia
     {
         #region ────────────────  private helpers   ───────────────────────────────
         // Switch the active workbook context; hide the task pane when it is cleared
-        private async Task SetAddinContextAsync(Ae4kwVq addin)
+        private async Task SetAddinContextAsync(WorkbookPane addin)
         {
             // A null addin clears the context: the current pane is hidden before the reference is
             // dropped, so no pane stays visible for a workbook that is no longer active.
@@ -50,7 +50,7 @@ namespace PririTia
             {
                 // Only when AeJzgg is set is the mode forced to Macro before Aeb7qQ and Aebz3v
                 // run.
-                addin.Ae0jj1gb = Ae4kwVq.RunMode.Macro;
+                addin.Ae0jj1gb = WorkbookPane.RunMode.Macro;
                 await addin.Aeb7qQ(true);
                 await Aebz3v();
             }

@@ -82,7 +82,7 @@ namespace PririTia
                         {
                             var names = AekK1x8j.Ae7jb3gq.Aeqqyw();
                             AekK1x8j.Ae8qx5jJ(names[0]);
-                            AekK1x8j.Ae0jj1gb = Ae4kwVq.RunMode.Macro;
+                            AekK1x8j.Ae0jj1gb = WorkbookPane.RunMode.Macro;
                             await AekK1x8j.Aeb7qQ(true);
                         }
                     }

@@ -5,7 +5,7 @@ namespace PririTia
 {
     /// <summary>
     /// The connectors the add-in holds, as its start installs them and the pane's connector step
-    /// (Ae4kwVq.Ae5hzd6s) finds them: a connector is named by its namespace, as its own code names
+    /// (WorkbookPane.Ae5hzd6s) finds them: a connector is named by its namespace, as its own code names
     /// it (brabeBex/Connector.cs Aej3gq3q), so the step "brabeBex.function" runs
     /// PririTia.brabeBex.Connector.
     /// </summary>

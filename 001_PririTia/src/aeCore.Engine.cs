@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 namespace PririTia
 {
     /// <summary>
-    /// Members of the add-in class that the engine (the pane Ae4kwVq, its workbook model Aek0qx7q
+    /// Members of the add-in class that the engine (the pane WorkbookPane, its workbook model Aek0qx7q
     /// and aeTable) reaches as raldaDex.X and that nothing else declares. Where aeCore holds the
     /// member under its readable name, the engine's name forwards to it.
     /// </summary>
@@ -319,7 +319,7 @@ namespace PririTia
         #region services the pane's steps call
 
         /// <summary>Writes a table to a Google Sheet (see WriteGoogleSheet).</summary>
-        internal static Task<string> Ae4v4wy(Ae4kwVq ae, aeTable table, string account, string reference, string dateFormat, CancellationTokenSource cts)
+        internal static Task<string> Ae4v4wy(WorkbookPane ae, aeTable table, string account, string reference, string dateFormat, CancellationTokenSource cts)
             => WriteGoogleSheet(ae, table, account, reference, dateFormat, cts);
 
         /// <summary>Copies text to the clipboard (see SetClipboardTextAsync).</summary>
@@ -390,7 +390,7 @@ namespace PririTia
         internal string AeqYxg { get; set; }
 
         /// <summary>Reads a range of a Google Sheet as its JSON values (see ReadGoogleSpreadsheet).</summary>
-        internal static Task<string> Ae4w5g2w(Ae4kwVq ae, string account, bool persistent, string reference, bool isBaseUrl, CancellationTokenSource cts)
+        internal static Task<string> Ae4w5g2w(WorkbookPane ae, string account, bool persistent, string reference, bool isBaseUrl, CancellationTokenSource cts)
             => ReadGoogleSpreadsheet(ae, account, persistent, reference, isBaseUrl, cts);
 
         /// <summary>A setting of the add-in's settings (Aek8b1bv), or null when it is not set.</summary>
@@ -469,15 +469,15 @@ namespace PririTia
         #region running a stored macro (PririTia.RunMacro)
 
         /// <summary>
-        /// Runs a stored macro of the active workbook through its pane (Ae4kwVq.LoadAndRunAsync), or
-        /// with "RefreshAll" every stored query (Ae4kwVq.Aeb0gj) and then every stored macro (Ae1yg5k). The
+        /// Runs a stored macro of the active workbook through its pane (WorkbookPane.LoadAndRunAsync), or
+        /// with "RefreshAll" every stored query (WorkbookPane.Aeb0gj) and then every stored macro (Ae1yg5k). The
         /// workbook's macros and queries are loaded first when the pane holds none. ignoreErrors
         /// goes on past a failing query or macro. Returns null on success, else the messages, one a
         /// line. Without a pane for the active workbook it throws, which udfRunMacro reports.
         /// </summary>
         internal async Task<string> AeX5xy2j(string macroName, bool silent, bool ignoreErrors)
         {
-            Ae4kwVq pane = AekK1x8j;
+            WorkbookPane pane = AekK1x8j;
             if (pane == null && ExcelDna.Integration.ExcelDnaUtil.Application is Microsoft.Office.Interop.Excel.Application application && application.ActiveWorkbook != null)
             {
                 WorkbookPanes.TryGetValue(application.ActiveWorkbook.FullName, out pane);
@@ -533,7 +533,7 @@ namespace PririTia
         internal AePivotSource Ae9xQ3x;
 
         /// <summary>The pane of the active workbook, the one busy with a step.</summary>
-        internal static Ae4kwVq AeBsY => Ae5vj1jK?.AekK1x8j;
+        internal static WorkbookPane AeBsY => Ae5vj1jK?.AekK1x8j;
 
         /// <summary>The key the pivot state is stored under: the data name and its fields.</summary>
         internal string Ae2q6(List<string> fields) => AeJWG8 + "|" + string.Join("|", fields ?? new List<string>());
@@ -582,7 +582,7 @@ namespace PririTia
         /// </summary>
         internal async Task<string> AeqwKw(string command, CancellationTokenSource cts)
         {
-            Ae4kwVq pane = AekK1x8j;
+            WorkbookPane pane = AekK1x8j;
             if (pane == null)
             {
                 return g[48];

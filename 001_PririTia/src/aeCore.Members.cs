@@ -65,7 +65,7 @@ namespace PririTia
             CancelRunningTasks();
             Ae1vJjy?.Cancel();
 
-            foreach (Ae4kwVq pane in WorkbookPanes.Values)
+            foreach (WorkbookPane pane in WorkbookPanes.Values)
             {
                 if (pane.Ae2q3xy5g != null)
                 {
@@ -79,7 +79,7 @@ namespace PririTia
         }
 
         /// <summary>The pane of each open workbook, by the workbook's full name.</summary>
-        internal ConcurrentDictionary<string, Ae4kwVq> WorkbookPanes { get; } = new ConcurrentDictionary<string, Ae4kwVq>(StringComparer.OrdinalIgnoreCase);
+        internal ConcurrentDictionary<string, WorkbookPane> WorkbookPanes { get; } = new ConcurrentDictionary<string, WorkbookPane>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// Finds the pane of the workbook, creating it and loading the workbook into it the first time (or again when
@@ -98,9 +98,9 @@ namespace PririTia
                 return;
             }
 
-            if (!WorkbookPanes.TryGetValue(wb.FullName, out Ae4kwVq pane))
+            if (!WorkbookPanes.TryGetValue(wb.FullName, out WorkbookPane pane))
             {
-                pane = new Ae4kwVq(this, wb, false);
+                pane = new WorkbookPane(this, wb, false);
                 WorkbookPanes[wb.FullName] = pane;
                 reload = true;
             }
@@ -130,7 +130,7 @@ namespace PririTia
         /// <summary>Excel is closing a workbook: its pane is hidden and let go.</summary>
         private void ReleaseWorkbookPane(Workbook wb, ref bool cancel)
         {
-            if (wb == null || !WorkbookPanes.TryRemove(wb.FullName, out Ae4kwVq pane))
+            if (wb == null || !WorkbookPanes.TryRemove(wb.FullName, out WorkbookPane pane))
             {
                 return;
             }
@@ -157,7 +157,7 @@ namespace PririTia
         internal static aeCore Ae5vj1jK => Instance;
 
         /// <summary>The pane of the active workbook (null while none is current).</summary>
-        internal Ae4kwVq AekK1x8j;
+        internal WorkbookPane AekK1x8j;
 
         /// <summary>Excel's main thread context, captured at AutoOpen; code awaits it before touching Excel objects.</summary>
         internal static SynchronizationContext Ae6k6q7zK;

@@ -43,7 +43,7 @@ namespace PririTia
 {
     public partial class aeCore : ExcelDna.Integration.CustomUI.ExcelRibbon, ExcelDna.Integration.IExcelAddIn, System.ComponentModel.INotifyPropertyChanged
     {
-        internal static async Task<string> WriteGoogleSheet(Ae4kwVq ae, aeTable table, string account, string reference,
+        internal static async Task<string> WriteGoogleSheet(WorkbookPane ae, aeTable table, string account, string reference,
             string dateFormat, CancellationTokenSource cts)
         {
             if (string.IsNullOrEmpty(dateFormat))

@@ -17,11 +17,11 @@ namespace PririTia
             int criteriaCount = criteria.Count;
             int[] columnIndexes = new int[criteriaCount];
             int[] columnTypes = new int[criteriaCount];
-            Ae4kwVq.TextMatchType[] textMatchTypes = new Ae4kwVq.TextMatchType[criteriaCount];
+            WorkbookPane.TextMatchType[] textMatchTypes = new WorkbookPane.TextMatchType[criteriaCount];
             string[] textSearchValues = new string[criteriaCount];
-            Ae4kwVq.NumberMatchType[] numberMatchTypes = new Ae4kwVq.NumberMatchType[criteriaCount];
+            WorkbookPane.NumberMatchType[] numberMatchTypes = new WorkbookPane.NumberMatchType[criteriaCount];
             double?[] numberSearchValues = new double?[criteriaCount];
-            Ae4kwVq.DateMatchType[] dateMatchTypes = new Ae4kwVq.DateMatchType[criteriaCount];
+            WorkbookPane.DateMatchType[] dateMatchTypes = new WorkbookPane.DateMatchType[criteriaCount];
             DateTime?[] dateSearchValues = new DateTime?[criteriaCount];
 
             var currentGroup = new List<int>();
@@ -104,7 +104,7 @@ namespace PririTia
                         {
                             searchText += aeCore.g[1128];
                         }
-                        textMatchTypes[i] = Ae4kwVq.Ae0jZq9y(searchText);
+                        textMatchTypes[i] = WorkbookPane.Ae0jZq9y(searchText);
                         // The search value is optional. Without a third part it stays null, and
                         // only the empty/non-empty match types can still match.
                         if (splitParts.GetLength(0) > 2)
@@ -115,7 +115,7 @@ namespace PririTia
                     else if (columnType == 2)
                     {
                         string searchTextNumber = splitParts[1];
-                        numberMatchTypes[i] = Ae4kwVq.Aej2zQ8b(searchTextNumber);
+                        numberMatchTypes[i] = WorkbookPane.Aej2zQ8b(searchTextNumber);
                         double searchNumber;
                         if (splitParts.GetLength(0) > 2)
                         {
@@ -130,7 +130,7 @@ namespace PririTia
                     else if (columnType == 3)
                     {
                         string searchTextDate = splitParts[1];
-                        dateMatchTypes[i] = Ae4kwVq.AeJxyx(searchTextDate);
+                        dateMatchTypes[i] = WorkbookPane.AeJxyx(searchTextDate);
                         DateTime searchDate;
                         if (splitParts.GetLength(0) > 2)
                         {
@@ -176,20 +176,20 @@ namespace PririTia
                             {
                                 string cellValue = Aex8y4w1k[columnIndexes[i]][row];
                                 string searchString = textSearchValues[i];
-                                Ae4kwVq.TextMatchType matchType = textMatchTypes[i];
+                                WorkbookPane.TextMatchType matchType = textMatchTypes[i];
                                 //////////
                                 if (string.IsNullOrEmpty(cellValue) == true)
                                 {
-                                    if (matchType == Ae4kwVq.TextMatchType.AevXjB || matchType == Ae4kwVq.TextMatchType.AeXvkj)
+                                    if (matchType == WorkbookPane.TextMatchType.AevXjB || matchType == WorkbookPane.TextMatchType.AeXvkj)
                                     {
                                         // The equality types match an empty cell only when the
                                         // search value is empty or missing as well.
                                         if (string.IsNullOrEmpty(searchString) == true)
                                         { matched = true; }
                                     }
-                                    else if (matchType == Ae4kwVq.TextMatchType.Ae7k5vBv || matchType == Ae4kwVq.TextMatchType.Aex0zzG)
+                                    else if (matchType == WorkbookPane.TextMatchType.Ae7k5vBv || matchType == WorkbookPane.TextMatchType.Aex0zzG)
                                     { matched = true; }
-                                    else if (matchType == Ae4kwVq.TextMatchType.Ae1j0zZk || matchType == Ae4kwVq.TextMatchType.AeQq2vJ)
+                                    else if (matchType == WorkbookPane.TextMatchType.Ae1j0zZk || matchType == WorkbookPane.TextMatchType.AeQq2vJ)
                                     { matched = true; }
                                 }
                                 else
@@ -197,14 +197,14 @@ namespace PririTia
                                     // For a non-empty cell the first pair always matches, the next
                                     // two pairs depend only on the core cell check, and the search
                                     // value is not consulted for these.
-                                    if (matchType == Ae4kwVq.TextMatchType.Ae5xJvZ || matchType == Ae4kwVq.TextMatchType.AeJ4q6yG)
+                                    if (matchType == WorkbookPane.TextMatchType.Ae5xJvZ || matchType == WorkbookPane.TextMatchType.AeJ4q6yG)
                                     { matched = true; }
-                                    else if (matchType == Ae4kwVq.TextMatchType.AejYyG || matchType == Ae4kwVq.TextMatchType.Ae0q8w3z2w)
+                                    else if (matchType == WorkbookPane.TextMatchType.AejYyG || matchType == WorkbookPane.TextMatchType.Ae0q8w3z2w)
                                     {
                                         if (aeCore.AeXbQJ(cellValue))
                                         { matched = true; }
                                     }
-                                    else if (matchType == Ae4kwVq.TextMatchType.Ae1j0zZk || matchType == Ae4kwVq.TextMatchType.AeQq2vJ)
+                                    else if (matchType == WorkbookPane.TextMatchType.Ae1j0zZk || matchType == WorkbookPane.TextMatchType.AeQq2vJ)
                                     {
                                         if (aeCore.AeXbQJ(cellValue) == false)
                                         { matched = true; }
@@ -216,57 +216,57 @@ namespace PririTia
                                             // Each pair of cases differs only in ordinal versus
                                             // ordinal-ignore-case comparison. Contains without a
                                             // comparison argument is ordinal.
-                                            case Ae4kwVq.TextMatchType.AejxBZ:
+                                            case WorkbookPane.TextMatchType.AejxBZ:
                                                 if (cellValue.StartsWith(searchString, System.StringComparison.Ordinal)) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae1x9vXg:
+                                            case WorkbookPane.TextMatchType.Ae1x9vXg:
                                                 if (cellValue.StartsWith(searchString, System.StringComparison.OrdinalIgnoreCase)) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae7xZ9z7b:
+                                            case WorkbookPane.TextMatchType.Ae7xZ9z7b:
                                                 if (cellValue.Contains(searchString)) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae9kvBX:
+                                            case WorkbookPane.TextMatchType.Ae9kvBX:
                                                 if (cellValue.Contains(searchString, System.StringComparison.OrdinalIgnoreCase)) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae2j4yy3w:
+                                            case WorkbookPane.TextMatchType.Ae2j4yy3w:
                                                 if (cellValue.EndsWith(searchString, System.StringComparison.Ordinal)) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae9kJ1j8b:
+                                            case WorkbookPane.TextMatchType.Ae9kJ1j8b:
                                                 if (cellValue.EndsWith(searchString, System.StringComparison.OrdinalIgnoreCase)) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AeXvkj:
+                                            case WorkbookPane.TextMatchType.AeXvkj:
                                                 if (cellValue.Equals(searchString, System.StringComparison.Ordinal)) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AevXjB:
+                                            case WorkbookPane.TextMatchType.AevXjB:
                                                 if (cellValue.Equals(searchString, System.StringComparison.OrdinalIgnoreCase)) { matched = true; } else break;
                                                 break;
                                             ////////////  NOT OPERATOR
-                                            case Ae4kwVq.TextMatchType.Ae6qBZ4g:
+                                            case WorkbookPane.TextMatchType.Ae6qBZ4g:
                                                 if (cellValue.StartsWith(searchString, System.StringComparison.Ordinal) == false) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae1jVB8q:
+                                            case WorkbookPane.TextMatchType.Ae1jVB8q:
                                                 if (cellValue.StartsWith(searchString, System.StringComparison.OrdinalIgnoreCase) == false) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AeJQyW:
+                                            case WorkbookPane.TextMatchType.AeJQyW:
                                                 if (cellValue.Contains(searchString) == false) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AeX3jKG:
+                                            case WorkbookPane.TextMatchType.AeX3jKG:
                                                 if (cellValue.Contains(searchString, System.StringComparison.OrdinalIgnoreCase) == false) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae2jz3z7x:
+                                            case WorkbookPane.TextMatchType.Ae2jz3z7x:
                                                 if (cellValue.EndsWith(searchString, System.StringComparison.Ordinal) == false) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Aex4zQk:
+                                            case WorkbookPane.TextMatchType.Aex4zQk:
                                                 if (cellValue.EndsWith(searchString, System.StringComparison.OrdinalIgnoreCase) == false) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AeJvBJ:
+                                            case WorkbookPane.TextMatchType.AeJvBJ:
                                                 if (cellValue.Equals(searchString, System.StringComparison.Ordinal) == false) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Aexw7y2w:
+                                            case WorkbookPane.TextMatchType.Aexw7y2w:
                                                 if (cellValue.Equals(searchString, System.StringComparison.OrdinalIgnoreCase) == false) { matched = true; } else break;
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AeXzq5q:
-                                            case Ae4kwVq.TextMatchType.Ae9jZ6zj:
+                                            case WorkbookPane.TextMatchType.AeXzq5q:
+                                            case WorkbookPane.TextMatchType.Ae9jZ6zj:
                                                 {
                                                     // The search value is used as a regular expression
                                                     // pattern. An invalid pattern throws, which is
@@ -280,8 +280,8 @@ namespace PririTia
                                                     { }
                                                     break;
                                                 }
-                                            case Ae4kwVq.TextMatchType.Aej5qW0z:
-                                            case Ae4kwVq.TextMatchType.Ae3qJGj:
+                                            case WorkbookPane.TextMatchType.Aej5qW0z:
+                                            case WorkbookPane.TextMatchType.Ae3qJGj:
                                                 {
                                                     try
                                                     {
@@ -299,7 +299,7 @@ namespace PririTia
                             {
                                 double? cellNumber = AeJ5g4qK[columnIndexes[i]][row];
                                 double? searchNumber = numberSearchValues[i];
-                                Ae4kwVq.NumberMatchType matchType = numberMatchTypes[i];
+                                WorkbookPane.NumberMatchType matchType = numberMatchTypes[i];
                                 // A missing cell number or search number fails the condition, even
                                 // for the not-equal type.
                                 if (cellNumber != null && searchNumber != null)
@@ -307,7 +307,7 @@ namespace PririTia
                                     //////////
                                     switch (matchType)
                                     {
-                                        case Ae4kwVq.NumberMatchType.AevXjB:
+                                        case WorkbookPane.NumberMatchType.AevXjB:
                                             // These comparisons use lifted nullable operators, but
                                             // both sides are known to be non-null here, so they
                                             // behave like plain double comparisons. NaN compares
@@ -315,19 +315,19 @@ namespace PririTia
                                             // matches it.
                                             if (cellNumber == searchNumber) { matched = true; } else break;
                                             break;
-                                        case Ae4kwVq.NumberMatchType.Aexw7y2w:
+                                        case WorkbookPane.NumberMatchType.Aexw7y2w:
                                             if (searchNumber != cellNumber) { matched = true; } else break;
                                             break;
-                                        case Ae4kwVq.NumberMatchType.AexJk3b:
+                                        case WorkbookPane.NumberMatchType.AexJk3b:
                                             if (cellNumber > searchNumber) { matched = true; } else break;
                                             break;
-                                        case Ae4kwVq.NumberMatchType.AeQ5j0gZ:
+                                        case WorkbookPane.NumberMatchType.AeQ5j0gZ:
                                             if (cellNumber >= searchNumber) { matched = true; } else break;
                                             break;
-                                        case Ae4kwVq.NumberMatchType.Ae6k3jJ7g:
+                                        case WorkbookPane.NumberMatchType.Ae6k3jJ7g:
                                             if (cellNumber < searchNumber) { matched = true; } else break;
                                             break;
-                                        case Ae4kwVq.NumberMatchType.Aeq1w4zg:
+                                        case WorkbookPane.NumberMatchType.Aeq1w4zg:
                                             if (cellNumber <= searchNumber) { matched = true; } else break;
                                             break;
                                     }
@@ -337,7 +337,7 @@ namespace PririTia
                             {
                                 DateTime? cellDate = AeX9yBV[columnIndexes[i]][row];
                                 DateTime? searchDate = dateSearchValues[i];
-                                Ae4kwVq.DateMatchType matchType = dateMatchTypes[i];
+                                WorkbookPane.DateMatchType matchType = dateMatchTypes[i];
                                 // As with numbers, a missing cell date or search date fails the
                                 // condition for every date match type.
                                 if (cellDate != null && searchDate != null)
@@ -345,25 +345,25 @@ namespace PririTia
                                     //////////
                                     switch (matchType)
                                     {
-                                        case Ae4kwVq.DateMatchType.AevXjB:
+                                        case WorkbookPane.DateMatchType.AevXjB:
                                             // Dates compare by their full value including time of
                                             // day, so equality needs an exact match of date and
                                             // time.
                                             if (cellDate == searchDate) { matched = true; } else break;
                                             break;
-                                        case Ae4kwVq.DateMatchType.Aexw7y2w:
+                                        case WorkbookPane.DateMatchType.Aexw7y2w:
                                             if (searchDate != cellDate) { matched = true; } else break;
                                             break;
-                                        case Ae4kwVq.DateMatchType.AeJvVG:
+                                        case WorkbookPane.DateMatchType.AeJvVG:
                                             if (cellDate >= searchDate) { matched = true; } else break;
                                             break;
-                                        case Ae4kwVq.DateMatchType.AeJXVg:
+                                        case WorkbookPane.DateMatchType.AeJXVg:
                                             if (searchDate >= cellDate) { matched = true; } else break;
                                             break;
-                                        case Ae4kwVq.DateMatchType.Ae8vBBq:
+                                        case WorkbookPane.DateMatchType.Ae8vBBq:
                                             if (cellDate > searchDate) { matched = true; } else break;
                                             break;
-                                        case Ae4kwVq.DateMatchType.AeVX9jk:
+                                        case WorkbookPane.DateMatchType.AeVX9jk:
                                             if (cellDate < searchDate) { matched = true; } else break;
                                             break;
                                     }

@@ -38,13 +38,13 @@ namespace PririTia
             int[] columnIndexes = new int[criteriaCount];
             int[] columnTypes = new int[criteriaCount];
 
-            Ae4kwVq.TextMatchType[] textConstraints = new Ae4kwVq.TextMatchType[criteriaCount];
+            WorkbookPane.TextMatchType[] textConstraints = new WorkbookPane.TextMatchType[criteriaCount];
             string[] textValues = new string[criteriaCount];
 
-            Ae4kwVq.NumberMatchType[] numberConstraints = new Ae4kwVq.NumberMatchType[criteriaCount];
+            WorkbookPane.NumberMatchType[] numberConstraints = new WorkbookPane.NumberMatchType[criteriaCount];
             double?[] numberValues = new double?[criteriaCount];
 
-            Ae4kwVq.DateMatchType[] dateConstraints = new Ae4kwVq.DateMatchType[criteriaCount];
+            WorkbookPane.DateMatchType[] dateConstraints = new WorkbookPane.DateMatchType[criteriaCount];
             DateTime?[] dateValues = new DateTime?[criteriaCount];
 
             List<int> currentGroup = new List<int>();
@@ -146,7 +146,7 @@ namespace PririTia
                         {
                             constraintText = constraintText + g[1128];
                         }
-                        textConstraints[i] = Ae4kwVq.Ae0jZq9y(constraintText);
+                        textConstraints[i] = WorkbookPane.Ae0jZq9y(constraintText);
 
                         if (parts.GetLength(0) > 2)
                         {
@@ -156,7 +156,7 @@ namespace PririTia
                     else if (columnType == 2)
                     {
                         string evalText = parts[1];
-                        numberConstraints[i] = Ae4kwVq.Aej2zQ8b(evalText);
+                        numberConstraints[i] = WorkbookPane.Aej2zQ8b(evalText);
 
                         double number;
                         // A missing or unparsable number leaves numberValues[i] null, and a null
@@ -170,7 +170,7 @@ namespace PririTia
                     else if (columnType == 3) //type 3
                     {
                         string dateText = parts[1];
-                        dateConstraints[i] = Ae4kwVq.AeJxyx(dateText);
+                        dateConstraints[i] = WorkbookPane.AeJxyx(dateText);
 
                         DateTime date;
                         // DateTime.TryParse uses the current culture, so the same criterion text
@@ -224,7 +224,7 @@ namespace PririTia
                             {
                                 string s = Aex8y4w1k[columnIndexes[i]][r];
                                 string criterionValue = textValues[i];
-                                Ae4kwVq.TextMatchType constraint = textConstraints[i];
+                                WorkbookPane.TextMatchType constraint = textConstraints[i];
                                 // Blank cells are decided only by the blank-specific constraints.
                                 // Every other text comparison leaves an empty or null cell as not
                                 // met.
@@ -234,21 +234,21 @@ namespace PririTia
                                     // An equals constraint matches a blank cell only when the
                                     // criterion value is also blank, so "equals nothing" selects
                                     // the empty cells.
-                                    if (constraint == Ae4kwVq.TextMatchType.AevXjB ||
-                                        constraint == Ae4kwVq.TextMatchType.AeXvkj)
+                                    if (constraint == WorkbookPane.TextMatchType.AevXjB ||
+                                        constraint == WorkbookPane.TextMatchType.AeXvkj)
                                     {
                                         if (string.IsNullOrEmpty(criterionValue))
                                         {
                                             conditionMet = true;
                                         }
                                     }
-                                    else if (constraint == Ae4kwVq.TextMatchType.Ae7k5vBv ||
-                                        constraint == Ae4kwVq.TextMatchType.Aex0zzG)
+                                    else if (constraint == WorkbookPane.TextMatchType.Ae7k5vBv ||
+                                        constraint == WorkbookPane.TextMatchType.Aex0zzG)
                                     {
                                         conditionMet = true;
                                     }
-                                    else if (constraint == Ae4kwVq.TextMatchType.Ae1j0zZk ||
-                                        constraint == Ae4kwVq.TextMatchType.AeQq2vJ)
+                                    else if (constraint == WorkbookPane.TextMatchType.Ae1j0zZk ||
+                                        constraint == WorkbookPane.TextMatchType.AeQq2vJ)
                                     {
                                         conditionMet = true;
                                     }
@@ -257,13 +257,13 @@ namespace PririTia
                                 {
                                     // These two constraints are met by any non-blank cell, no
                                     // matter what the criterion value is.
-                                    if (constraint == Ae4kwVq.TextMatchType.Ae5xJvZ ||
-                                        constraint == Ae4kwVq.TextMatchType.AeJ4q6yG)
+                                    if (constraint == WorkbookPane.TextMatchType.Ae5xJvZ ||
+                                        constraint == WorkbookPane.TextMatchType.AeJ4q6yG)
                                     {
                                         conditionMet = true;
                                     }
-                                    else if (constraint == Ae4kwVq.TextMatchType.AejYyG ||
-                                        constraint == Ae4kwVq.TextMatchType.Ae0q8w3z2w)
+                                    else if (constraint == WorkbookPane.TextMatchType.AejYyG ||
+                                        constraint == WorkbookPane.TextMatchType.Ae0q8w3z2w)
                                     {
                                         // These branches test the cell with AeXbQJ instead of
                                         // comparing it to the criterion value.
@@ -272,8 +272,8 @@ namespace PririTia
                                             conditionMet = true;
                                         }
                                     }
-                                    else if (constraint == Ae4kwVq.TextMatchType.Ae1j0zZk ||
-                                     constraint == Ae4kwVq.TextMatchType.AeQq2vJ)
+                                    else if (constraint == WorkbookPane.TextMatchType.Ae1j0zZk ||
+                                     constraint == WorkbookPane.TextMatchType.AeQq2vJ)
                                     {
                                         if (!AeXbQJ(s))
                                         {
@@ -284,7 +284,7 @@ namespace PririTia
                                     {
                                         switch (constraint)
                                         {
-                                            case Ae4kwVq.TextMatchType.AejxBZ:
+                                            case WorkbookPane.TextMatchType.AejxBZ:
                                                 {
                                                     if (s.StartsWith(criterionValue,
                                                                 StringComparison.Ordinal))
@@ -293,7 +293,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae1x9vXg:
+                                            case WorkbookPane.TextMatchType.Ae1x9vXg:
                                                 {
                                                     if (s.StartsWith(criterionValue,
                                                                 StringComparison.OrdinalIgnoreCase))
@@ -302,7 +302,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae7xZ9z7b:
+                                            case WorkbookPane.TextMatchType.Ae7xZ9z7b:
                                                 {
                                                     // The case-sensitive Contains overload compares
                                                     // ordinally, the same as the explicit Ordinal
@@ -313,7 +313,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae9kvBX:
+                                            case WorkbookPane.TextMatchType.Ae9kvBX:
                                                 {
                                                     if (s.Contains(criterionValue,
                                                                 StringComparison.OrdinalIgnoreCase))
@@ -322,7 +322,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae2j4yy3w:
+                                            case WorkbookPane.TextMatchType.Ae2j4yy3w:
                                                 {
                                                     if (s.EndsWith(criterionValue,
                                                                 StringComparison.Ordinal))
@@ -331,7 +331,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae9kJ1j8b:
+                                            case WorkbookPane.TextMatchType.Ae9kJ1j8b:
                                                 {
                                                     if (s.EndsWith(criterionValue,
                                                                 StringComparison.OrdinalIgnoreCase))
@@ -340,7 +340,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AeXvkj:
+                                            case WorkbookPane.TextMatchType.AeXvkj:
                                                 {
                                                     if (s.Equals(criterionValue,
                                                                 StringComparison.Ordinal))
@@ -349,7 +349,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AevXjB:
+                                            case WorkbookPane.TextMatchType.AevXjB:
                                                 {
                                                     if (s.Equals(criterionValue,
                                                                 StringComparison.OrdinalIgnoreCase))
@@ -358,7 +358,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae6qBZ4g:
+                                            case WorkbookPane.TextMatchType.Ae6qBZ4g:
                                                 {
                                                     if (!s.StartsWith(criterionValue,
                                                                 StringComparison.Ordinal))
@@ -367,7 +367,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae1jVB8q:
+                                            case WorkbookPane.TextMatchType.Ae1jVB8q:
                                                 {
                                                     if (!s.StartsWith(criterionValue,
                                                                 StringComparison.OrdinalIgnoreCase))
@@ -376,7 +376,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AeJQyW:
+                                            case WorkbookPane.TextMatchType.AeJQyW:
                                                 {
                                                     if (!s.Contains(criterionValue))
                                                     {
@@ -384,7 +384,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AeX3jKG:
+                                            case WorkbookPane.TextMatchType.AeX3jKG:
                                                 {
                                                     if (!s.Contains(criterionValue,
                                                                 StringComparison.OrdinalIgnoreCase))
@@ -393,7 +393,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Ae2jz3z7x:
+                                            case WorkbookPane.TextMatchType.Ae2jz3z7x:
                                                 {
                                                     if (!s.EndsWith(criterionValue,
                                                                 StringComparison.Ordinal))
@@ -402,7 +402,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Aex4zQk:
+                                            case WorkbookPane.TextMatchType.Aex4zQk:
                                                 {
                                                     if (!s.EndsWith(criterionValue,
                                                                 StringComparison.OrdinalIgnoreCase))
@@ -411,7 +411,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AeJvBJ:
+                                            case WorkbookPane.TextMatchType.AeJvBJ:
                                                 {
                                                     if (!s.Equals(criterionValue,
                                                                 StringComparison.Ordinal))
@@ -420,7 +420,7 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Aexw7y2w:
+                                            case WorkbookPane.TextMatchType.Aexw7y2w:
                                                 {
                                                     if (!s.Equals(criterionValue,
                                                                 StringComparison.OrdinalIgnoreCase))
@@ -429,8 +429,8 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.AeXzq5q:
-                                            case Ae4kwVq.TextMatchType.Ae9jZ6zj:
+                                            case WorkbookPane.TextMatchType.AeXzq5q:
+                                            case WorkbookPane.TextMatchType.Ae9jZ6zj:
                                                 {
                                                     // The pattern is compiled again for every row. An
                                                     // invalid pattern aborts the whole filter on the
@@ -451,8 +451,8 @@ namespace PririTia
                                                     }
                                                 }
                                                 break;
-                                            case Ae4kwVq.TextMatchType.Aej5qW0z:
-                                            case Ae4kwVq.TextMatchType.Ae3qJGj:
+                                            case WorkbookPane.TextMatchType.Aej5qW0z:
+                                            case WorkbookPane.TextMatchType.Ae3qJGj:
                                                 {
                                                     try
                                                     {
@@ -479,14 +479,14 @@ namespace PririTia
                             {
                                 double? x = AeJ5g4qK[columnIndexes[i]][r];
                                 double? criterionValue = numberValues[i];
-                                Ae4kwVq.NumberMatchType constraint = numberConstraints[i];
+                                WorkbookPane.NumberMatchType constraint = numberConstraints[i];
                                 // A blank cell or a missing criterion value fails every numeric
                                 // comparison, including not-equal.
                                 if (x.HasValue && criterionValue.HasValue)
                                 {
                                     switch (constraint)
                                     {
-                                        case Ae4kwVq.NumberMatchType.AevXjB:
+                                        case WorkbookPane.NumberMatchType.AevXjB:
                                             {
                                                 // Comparing two double? values lifts the comparison
                                                 // to the underlying values. Equality is exact, so
@@ -497,7 +497,7 @@ namespace PririTia
                                                 }
                                             }
                                             break;
-                                        case Ae4kwVq.NumberMatchType.Aexw7y2w:
+                                        case WorkbookPane.NumberMatchType.Aexw7y2w:
                                             {
                                                 if (x != criterionValue)
                                                 {
@@ -505,7 +505,7 @@ namespace PririTia
                                                 }
                                             }
                                             break;
-                                        case Ae4kwVq.NumberMatchType.AexJk3b:
+                                        case WorkbookPane.NumberMatchType.AexJk3b:
                                             {
                                                 if (x > criterionValue)
                                                 {
@@ -513,7 +513,7 @@ namespace PririTia
                                                 }
                                             }
                                             break;
-                                        case Ae4kwVq.NumberMatchType.AeQ5j0gZ:
+                                        case WorkbookPane.NumberMatchType.AeQ5j0gZ:
                                             {
                                                 if (x >= criterionValue)
                                                 {
@@ -521,7 +521,7 @@ namespace PririTia
                                                 }
                                             }
                                             break;
-                                        case Ae4kwVq.NumberMatchType.Ae6k3jJ7g:
+                                        case WorkbookPane.NumberMatchType.Ae6k3jJ7g:
                                             {
                                                 if (x < criterionValue)
                                                 {
@@ -529,7 +529,7 @@ namespace PririTia
                                                 }
                                             }
                                             break;
-                                        case Ae4kwVq.NumberMatchType.Aeq1w4zg:
+                                        case WorkbookPane.NumberMatchType.Aeq1w4zg:
                                             {
                                                 if (x <= criterionValue)
                                                 {
@@ -546,7 +546,7 @@ namespace PririTia
                             {
                                 DateTime? x = AeX9yBV[columnIndexes[i]][r];
                                 DateTime? criterionValue = dateValues[i];
-                                Ae4kwVq.DateMatchType constraint = dateConstraints[i];
+                                WorkbookPane.DateMatchType constraint = dateConstraints[i];
                                 // Dates compare by full DateTime value including the time of day,
                                 // so equals fails when the cell carries a time part and the
                                 // criterion does not.
@@ -554,7 +554,7 @@ namespace PririTia
                                 {
                                     switch (constraint)
                                     {
-                                        case Ae4kwVq.DateMatchType.AevXjB:
+                                        case WorkbookPane.DateMatchType.AevXjB:
                                             {
                                                 if (x == criterionValue)
                                                 {
@@ -562,7 +562,7 @@ namespace PririTia
                                                 }
                                             }
                                             break;
-                                        case Ae4kwVq.DateMatchType.Aexw7y2w:
+                                        case WorkbookPane.DateMatchType.Aexw7y2w:
                                             {
                                                 if (x != criterionValue)
                                                 {
@@ -570,7 +570,7 @@ namespace PririTia
                                                 }
                                             }
                                             break;
-                                        case Ae4kwVq.DateMatchType.AeJvVG:
+                                        case WorkbookPane.DateMatchType.AeJvVG:
                                             {
                                                 if (x >= criterionValue)
                                                 {
@@ -578,7 +578,7 @@ namespace PririTia
                                                 }
                                             }
                                             break;
-                                        case Ae4kwVq.DateMatchType.AeJXVg:
+                                        case WorkbookPane.DateMatchType.AeJXVg:
                                             {
                                                 if (x <= criterionValue)
                                                 {
@@ -586,7 +586,7 @@ namespace PririTia
                                                 }
                                             }
                                             break;
-                                        case Ae4kwVq.DateMatchType.Ae8vBBq:
+                                        case WorkbookPane.DateMatchType.Ae8vBBq:
                                             {
                                                 if (x > criterionValue)
                                                 {
@@ -594,7 +594,7 @@ namespace PririTia
                                                 }
                                             }
                                             break;
-                                        case Ae4kwVq.DateMatchType.AeVX9jk:
+                                        case WorkbookPane.DateMatchType.AeVX9jk:
                                             {
                                                 if (x < criterionValue)
                                                 {

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Linq;
 using System.Collections.Generic;
-using static PririTia.Ae4kwVq;
+using static PririTia.WorkbookPane;
 using static PririTia.aeCore;
 
 namespace PririTia

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace PririTia
 {
-using Aggregation = Ae4kwVq.AggregateFunction;
+using Aggregation = WorkbookPane.AggregateFunction;
 
 public partial class aeTable
 {

@@ -489,7 +489,7 @@ namespace PririTia
         /// AeB7bG for numbers and AeQ0zz4v for dates. A column of unknown type is added empty under 
         /// its name. Returns an error message, or null.
         /// </summary>
-        public async Task<string> AeQz3gG(aeTable Aekz4vz, int AexY7j1j, SortedList<int, List<int>> Ae9j5jX2w, Ae4kwVq.AggregateFunction Aeqzz1b, Ae4kwVq.AggregateFunction AeB7bG, Ae4kwVq.AggregateFunction AeQ0zz4v, CancellationTokenSource cts)
+        public async Task<string> AeQz3gG(aeTable Aekz4vz, int AexY7j1j, SortedList<int, List<int>> Ae9j5jX2w, WorkbookPane.AggregateFunction Aeqzz1b, WorkbookPane.AggregateFunction AeB7bG, WorkbookPane.AggregateFunction AeQ0zz4v, CancellationTokenSource cts)
         {
             string result = null;
 
@@ -499,7 +499,7 @@ namespace PririTia
             {
                 // These three reductions go through the async shared path. Every other text
                 // reduction is done synchronously below.
-                if (Aeqzz1b == Ae4kwVq.AggregateFunction.AevB8b3j || Aeqzz1b == Ae4kwVq.AggregateFunction.AexzzY || Aeqzz1b == Ae4kwVq.AggregateFunction.AexvkZ)
+                if (Aeqzz1b == WorkbookPane.AggregateFunction.AevB8b3j || Aeqzz1b == WorkbookPane.AggregateFunction.AexzzY || Aeqzz1b == WorkbookPane.AggregateFunction.AexvkZ)
                     result = await AeKzQ(Aekz4vz, AexY7j1j, Ae9j5jX2w, Aeqzz1b, cts);
                 else
                     result = Ae7q2jKK(Aekz4vz, AexY7j1j, Ae9j5jX2w, Aeqzz1b);
@@ -511,7 +511,7 @@ namespace PririTia
             }
             else if (columnType == 3) // DateTime?
             {
-                if (AeQ0zz4v == Ae4kwVq.AggregateFunction.AevB8b3j || AeQ0zz4v == Ae4kwVq.AggregateFunction.AexzzY || AeQ0zz4v == Ae4kwVq.AggregateFunction.AexvkZ)
+                if (AeQ0zz4v == WorkbookPane.AggregateFunction.AevB8b3j || AeQ0zz4v == WorkbookPane.AggregateFunction.AexzzY || AeQ0zz4v == WorkbookPane.AggregateFunction.AexvkZ)
                     result = await AeKzQ(Aekz4vz, AexY7j1j, Ae9j5jX2w, AeQ0zz4v, cts);                
                 else
                     result = AeQjKX(Aekz4vz, AexY7j1j, Ae9j5jX2w, AeQ0zz4v);
@@ -527,7 +527,7 @@ namespace PririTia
         }
 
 
-        private string Ae7q2jKK(aeTable Aekz4vz, int AexY7j1j, SortedList<int, List<int>> Ae9j5jX2w, Ae4kwVq.AggregateFunction AexwZJ)
+        private string Ae7q2jKK(aeTable Aekz4vz, int AexY7j1j, SortedList<int, List<int>> Ae9j5jX2w, WorkbookPane.AggregateFunction AexwZJ)
         {
             // reduce the text column of the source table over each group, 
             // and add the results as a column of this table
@@ -548,7 +548,7 @@ namespace PririTia
                 string value = null;
                 switch (AexwZJ)
                 {
-                    case Ae4kwVq.AggregateFunction.AeB2jzk:
+                    case WorkbookPane.AggregateFunction.AeB2jzk:
                         List<string> distinctValues = new List<string>();
                         foreach (int row in rows)
                         {
@@ -566,7 +566,7 @@ namespace PririTia
                         }
                         value = joined.ToString();
                         break;
-                    case Ae4kwVq.AggregateFunction.Aex8z5z6w:
+                    case WorkbookPane.AggregateFunction.Aex8z5z6w:
                         string firstValue = null;
                         foreach (int row in rows)
                         {
@@ -577,7 +577,7 @@ namespace PririTia
                         }
                         value = firstValue;
                         break;
-                    case Ae4kwVq.AggregateFunction.Aexj8k7y:
+                    case WorkbookPane.AggregateFunction.Aexj8k7y:
                         string lastValue = null;
                         foreach (int row in rows)
                         {
@@ -586,14 +586,14 @@ namespace PririTia
                                 value = lastValue;
                         }
                         break;
-                    case Ae4kwVq.AggregateFunction.Ae1vb6bK:
+                    case WorkbookPane.AggregateFunction.Ae1vb6bK:
                         // The first row is taken as is, even when its value is null.
                         value = seriesData[rows[0]];
                         break;
-                    case Ae4kwVq.AggregateFunction.Ae4v7gvb:
+                    case WorkbookPane.AggregateFunction.Ae4v7gvb:
                         value = seriesData[rows[rows.Count - 1]];
                         break;
-                    case Ae4kwVq.AggregateFunction.Ae9k9vy8w:
+                    case WorkbookPane.AggregateFunction.Ae9k9vy8w:
                         string shortestCandidate = null;
                         int shortestLength = int.MaxValue;
                         foreach (int row in rows)
@@ -617,7 +617,7 @@ namespace PririTia
                             }
                         }
                         break;
-                    case Ae4kwVq.AggregateFunction.AekGv3x:
+                    case WorkbookPane.AggregateFunction.AekGv3x:
                         string longestCandidate = null;
                         int longestLength = -1;
                         foreach (int row in rows)

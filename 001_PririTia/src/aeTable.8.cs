@@ -1,4 +1,4 @@
-using static PririTia.Ae4kwVq;
+using static PririTia.WorkbookPane;
 using System;
 using System.Collections.Generic;
 namespace PririTia;
@@ -10,7 +10,7 @@ public partial class aeTable
 	/// returns an error text for a wrong column list, otherwise null, including when the column
 	/// type is neither numeric nor date and nothing is added.
 	/// </summary>
-	public string AeqYb8g(List<int> Aev3xY1k, string name, Ae4kwVq.NumberFormatKind Ae1kbVY, string Ae4v4j1qb)
+	public string AeqYb8g(List<int> Aev3xY1k, string name, WorkbookPane.NumberFormatKind Ae1kbVY, string Ae4v4j1qb)
 	{
 		//  Performs an arithmetic-logical operation on columns/variables
 		//  input argument must be a single numeric or date column

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NumberFormatKind = PririTia.Ae4kwVq.NumberFormatKind;
+using NumberFormatKind = PririTia.WorkbookPane.NumberFormatKind;
 
 namespace PririTia
 {

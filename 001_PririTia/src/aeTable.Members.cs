@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using static PririTia.Ae4kwVq;
+using static PririTia.WorkbookPane;
 
 namespace PririTia
 {
@@ -57,7 +57,7 @@ namespace PririTia
 
         #endregion
 
-        #region column conversions the pane's convert step calls (Ae4kwVq.TableSteps.cs)
+        #region column conversions the pane's convert step calls (WorkbookPane.TableSteps.cs)
 
         // The format each of these gets is what the convert step's editor writes for a column
         // (Function/FunctionConvert.razor.cs, SetOptionsAsync) after its type word: keyed tokens,

@@ -1,6 +1,6 @@
 // Other names under which the program reaches the engine's types.
-// ePriority is the aggregation enum declared in the pane, Ae4kwVq.AggregateFunction (aeTable.6.cs takes it under this name).
-global using ePriority = PririTia.Ae4kwVq.AggregateFunction;
+// ePriority is the aggregation enum declared in the pane, WorkbookPane.AggregateFunction (aeTable.6.cs takes it under this name).
+global using ePriority = PririTia.WorkbookPane.AggregateFunction;
 // Ae9x5wz4q is the list-based table DataFrame (columns as List<T>, read into aeTable by aeTable.Ae2jxX);
 // its members used under their obfuscated names forward to DataFrame's own in DataFrame.Names.cs.
 global using Ae9x5wz4q = PririTia.DataFrame;

@@ -21,7 +21,7 @@ using System.Runtime;
 
 namespace PririTia
 {
-    public partial class Ae4kwVq : INotifyPropertyChanged
+    public partial class WorkbookPane : INotifyPropertyChanged
     {
         internal CustomTaskPane Ae2q3xy5g;
         internal bool AeJzgg;
@@ -89,7 +89,7 @@ namespace PririTia
 
         private DateTime AeJJwW = DateTime.Now;
 
-        internal Ae4kwVq(raldaDex ae, _Workbook wb, bool option)
+        internal WorkbookPane(raldaDex ae, _Workbook wb, bool option)
         {
             Ae5vj1jK = ae;
 
@@ -98,7 +98,7 @@ namespace PririTia
             AeJjWv = Ae7jb3gq.Aevg2zz;
         }
 
-        internal Ae4kwVq(raldaDex ae, Aek0qx7q wb)
+        internal WorkbookPane(raldaDex ae, Aek0qx7q wb)
         {
             Ae5vj1jK = ae;
             Ae7jb3gq = wb;

@@ -6,7 +6,7 @@ using Xunit;
 namespace PririTia.Tests
 {
     /// <summary>
-    /// The pane's connector step (Ae4kwVq.Ae5hzd6s) on the add-in as Excel-DNA starts it: AutoOpen installs the
+    /// The pane's connector step (WorkbookPane.Ae5hzd6s) on the add-in as Excel-DNA starts it: AutoOpen installs the
     /// connectors the add-in holds before Initialize reads the configuration, which keeps a licence key only for a
     /// connector installed. The add-in's own licence refuses (no key), and so does the licence server answered in the
     /// test process, so a step naming a connector with a key stops at the connector's licence check; a connector with
@@ -55,7 +55,7 @@ namespace PririTia.Tests
             using FakeWeb licences = new FakeWeb((request, body) => (HttpStatusCode.Forbidden, "refused"));
             try
             {
-                Ae4kwVq pane = ScriptTests.BarePane();
+                WorkbookPane pane = ScriptTests.BarePane();
                 pane.Ae5vj1jK = (aeCore)host.AddIns.Single();
                 List<string> answers = new();
                 foreach (string name in names)
@@ -122,7 +122,7 @@ namespace PririTia.Tests
             try
             {
                 using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"id\":\"https://site.test/\"}"));
-                Ae4kwVq pane = ScriptTests.BarePane();
+                WorkbookPane pane = ScriptTests.BarePane();
                 pane.Ae5vj1jK = (aeCore)host.AddIns.Single();
                 pane.AeJG8xG = new Dictionary<string, object>
                 {

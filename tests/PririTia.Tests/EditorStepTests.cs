@@ -42,12 +42,12 @@ namespace PririTia.Tests
         /// A pane on a workbook whose macro Weekly has one step ending in the given command line, loaded and selected
         /// as the toolbar's actions find it; the pane knows the command twrite (AeqkWb).
         /// </summary>
-        private static async Task<Ae4kwVq> PaneOnStep(string command)
+        private static async Task<WorkbookPane> PaneOnStep(string command)
         {
             Assert.NotNull(Host);
-            Ae4kwVq pane = ScriptTests.BarePane();
+            WorkbookPane pane = ScriptTests.BarePane();
             foreach (string list in new[] { "AeqkWb", "AeQK7wY" })
-                typeof(Ae4kwVq).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, new List<string> { "twrite" });
+                typeof(WorkbookPane).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, new List<string> { "twrite" });
             pane.Ae5vj1jK = (aeCore)Host.AddIns.Single();
             pane.Ae7jb3gq = new Aek0qx7q(pane, Excel.Workbooks.Add());
             pane.AeY5x7v = -1;
@@ -61,8 +61,8 @@ namespace PririTia.Tests
             return pane;
         }
 
-        private static Task Edit(Ae4kwVq pane) =>
-            (Task)typeof(Ae4kwVq).GetMethod("Ae2nmecK", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pane, new object[] { new CancellationTokenSource() });
+        private static Task Edit(WorkbookPane pane) =>
+            (Task)typeof(WorkbookPane).GetMethod("Ae2nmecK", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pane, new object[] { new CancellationTokenSource() });
 
         /// <summary>
         /// The range function's step gets the batch built from the current address in place of its lines, and the
@@ -71,7 +71,7 @@ namespace PririTia.Tests
         [Fact]
         public async Task Editor_step_stores_the_lines_the_range_function_gives_back_on_the_step()
         {
-            Ae4kwVq pane = await PaneOnStep("tdo trange");
+            WorkbookPane pane = await PaneOnStep("tdo trange");
             pane.Ae7jb3gq.Aej6vz5z = "Data!$B$3";
 
             await Edit(pane);
@@ -88,7 +88,7 @@ namespace PririTia.Tests
         [Fact]
         public async Task Editor_step_opens_a_function_steps_page_in_the_popup()
         {
-            Ae4kwVq pane = await PaneOnStep("tdo twrite");
+            WorkbookPane pane = await PaneOnStep("tdo twrite");
 
             await Edit(pane);
 
@@ -110,7 +110,7 @@ namespace PririTia.Tests
             {
                 foreach ((string command, string message) in new[] { ("tdo Test.report", "!test not licensed: Test"), ("tdo tpivot", "!test not a step: tpivot") })
                 {
-                    Ae4kwVq pane = await PaneOnStep(command);
+                    WorkbookPane pane = await PaneOnStep(command);
                     await Edit(pane);
                     Assert.Equal(message, pane.Aex9yK);
                     Assert.Equal(new[] { "tset tsheet=Out", command }, pane.Ae0j8g7qY.Single());

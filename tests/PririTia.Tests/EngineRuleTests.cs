@@ -77,9 +77,9 @@ namespace PririTia.Tests
         }
 
         /// <summary>A pane made without its WPF brush, with the link tracking on (as its initializer sets it) and no settings.</summary>
-        private static Ae4kwVq Pane()
+        private static WorkbookPane Pane()
         {
-            Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
+            WorkbookPane pane = (WorkbookPane)RuntimeHelpers.GetUninitializedObject(typeof(WorkbookPane));
             pane.AejjGV = true;
             pane.AeJG8xG = new Dictionary<string, object>();
             return pane;
@@ -208,8 +208,8 @@ namespace PririTia.Tests
             Assert.Equal(new object[] { null, null, null, null, "Region", "Sales", null, "North", 10.0, null, "South", 5.0 }, Cells(workbook, "Report", "A1:C4"));
             Assert.Single(workbook.Worksheets.Cast<Worksheet>());
 
-            Ae4kwVq pane = Pane();
-            MethodInfo step = typeof(Ae4kwVq).GetMethod("Ae6jV2v1k", BindingFlags.Instance | BindingFlags.NonPublic);
+            WorkbookPane pane = Pane();
+            MethodInfo step = typeof(WorkbookPane).GetMethod("Ae6jV2v1k", BindingFlags.Instance | BindingFlags.NonPublic);
             async Task<string> Run(params (string, object)[] settings)
             {
                 pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
@@ -225,11 +225,11 @@ namespace PririTia.Tests
             RunStep(ScriptTests.BarePane(), name, table, settings);
 
         /// <summary>Runs the step on the given pane, whose other tables stay as they are.</summary>
-        private static async Task<aeTable> RunStep(Ae4kwVq pane, string name, aeTable table, params (string, object)[] settings)
+        private static async Task<aeTable> RunStep(WorkbookPane pane, string name, aeTable table, params (string, object)[] settings)
         {
             pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
             pane.Ae5kkXx["ᴁ Current Table"] = table;
-            MethodInfo step = typeof(Ae4kwVq).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).Single(m => m.Name == name);
+            MethodInfo step = typeof(WorkbookPane).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).Single(m => m.Name == name);
             object[] arguments = step.GetParameters().Length == 3 ? new object[] { "", true, Cts } : new object[] { "", Cts };
             Assert.Null(await (Task<string>)step.Invoke(pane, arguments));
             return pane.Ae5kkXx["ᴁ Current Table"];
@@ -282,7 +282,7 @@ namespace PririTia.Tests
         public async Task Sort_and_append_steps_keep_the_rows_of_an_empty_criterion_and_an_empty_column()
         {
             aeTable Regions() => Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 }, { "North", 7.0 } });
-            Ae4kwVq pane = ScriptTests.BarePane();
+            WorkbookPane pane = ScriptTests.BarePane();
             pane.Ae5kkXx["More"] = Table(new object[,] { { "Region" }, { "West" } });
 
             aeTable byRegion = await RunStep("Ae1x2wy3q", Regions(), ("tsort", new List<string> { "Region", "" }));

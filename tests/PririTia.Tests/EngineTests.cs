@@ -1,7 +1,7 @@
 using ExcelDna.Integration;
 using Microsoft.Office.Interop.Excel;
 using Xunit;
-using ePriority = PririTia.Ae4kwVq.AggregateFunction;
+using ePriority = PririTia.WorkbookPane.AggregateFunction;
 
 namespace PririTia.Tests
 {
@@ -134,7 +134,7 @@ namespace PririTia.Tests
         public async Task Pivot_sums_the_value_column_by_key_row_and_index_column()
         {
             aeTable pivot = await Sales().Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AebJQv, "yyyy-MM-dd",
-                Ae4kwVq.DatePeriod.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
+                WorkbookPane.DatePeriod.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
 
             Assert.True(string.IsNullOrEmpty(pivot.Aevvyy));
             Assert.Equal(new[] { "Region", "Tea", "Coffee" }, pivot.Ae6j8b7wY.Values);
@@ -152,9 +152,9 @@ namespace PririTia.Tests
             });
 
             aeTable upper = await sales.Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AeB9j1qQ, "yyyy-MM-dd",
-                Ae4kwVq.DatePeriod.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
+                WorkbookPane.DatePeriod.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
             aeTable average = await sales.Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AekG9k0g, "yyyy-MM-dd",
-                Ae4kwVq.DatePeriod.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
+                WorkbookPane.DatePeriod.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
 
             Assert.Equal(new double?[] { 2.75, null }, upper.AeJQ2ww(1));
             Assert.Equal(new double?[] { 2, null }, average.AeJQ2ww(1));
@@ -254,7 +254,7 @@ namespace PririTia.Tests
                 ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.Aex8z5z6w, cancelled));
             Assert.Equal(aeCore.g[48], await Sales().Ae3qbjz(Prices(), kept, new List<string> { "Product" }, false, false, false, true, cancelled));
             aeTable pivot = await Sales().Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AebJQv, "yyyy-MM-dd",
-                Ae4kwVq.DatePeriod.Aevg1bJ, null, null, false, false, cancelled);
+                WorkbookPane.DatePeriod.Aevg1bJ, null, null, false, false, cancelled);
 
             Assert.Equal(0, joined.Ae6j8b7wY.Count);
             Assert.Equal(0, kept.Ae6j8b7wY.Count);

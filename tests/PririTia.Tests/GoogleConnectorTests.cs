@@ -137,7 +137,7 @@ namespace PririTia.Tests
             (aeCore.g[4004], aeCore.g[4008], aeCore.g[206], aeCore.g[1425]) = ("dimensionValues", "metricValues", "value", "STRING");
 
             // The pane's WPF parts cannot load here; the step needs only its settings.
-            Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
+            WorkbookPane pane = (WorkbookPane)RuntimeHelpers.GetUninitializedObject(typeof(WorkbookPane));
             pane.AeJG8xG = new Dictionary<string, object>
             {
                 { "account", "Acme" }, { "property", "123" }, { "metrics", "sessions" }, { "dimensions", "country" },
@@ -170,7 +170,7 @@ namespace PririTia.Tests
                     "\"rows\":[{\"dimensionValues\":[{\"value\":\"France\"}],\"metricValues\":[{\"value\":\"12\"}]}," +
                     "{\"dimensionValues\":[{\"value\":\"Spain\"}],\"metricValues\":[{\"value\":\"3\"}]}],\"rowCount\":2}");
 
-                // The engine turns the connector's object[] into its table (Ae4kwVq.Ae5hzd6s).
+                // The engine turns the connector's object[] into its table (WorkbookPane.Ae5hzd6s).
                 aeTable table = new aeTable(Assert.IsType<object[]>(await step));
                 Assert.Equal(new[] { "country", "sessions" }, table.Ae6j8b7wY.Values);
                 Assert.Equal(new[] { "France", "Spain" }, table.AejWzX(0));
@@ -194,7 +194,7 @@ namespace PririTia.Tests
             (aeCore.g[3843], aeCore.g[3844], aeCore.g[3845], aeCore.g[3973], aeCore.g[3971]) = ("today", "now", "todaynow", "[OFFSET]", "~");
             (aeCore.g[3938], aeCore.g[3964], aeCore.g[3951]) = ("properties/", ":runFunnelReport", "/metadata");
 
-            Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
+            WorkbookPane pane = (WorkbookPane)RuntimeHelpers.GetUninitializedObject(typeof(WorkbookPane));
             pane.AeJG8xG = new Dictionary<string, object>
             {
                 { "account", "Acme" }, { "property", "123" }, { "metrics", "sessions" }, { "dimensions", "country" },

@@ -7,7 +7,7 @@ namespace PririTia.Tests
 {
     /// <summary>
     /// The pane's e-mail step as it sends through a Gmail-style service: the message built as raw MIME text and
-    /// posted with the account's token (Ae4kwVq.AeYZy). The service is answered in the test process (FakeWeb); its
+    /// posted with the account's token (WorkbookPane.AeYZy). The service is answered in the test process (FakeWeb); its
     /// address and content type are hidden strings, which the test names. The pane itself (WPF) is not made here.
     /// </summary>
     [Collection(nameof(StartTests))]
@@ -35,7 +35,7 @@ namespace PririTia.Tests
         {
             using FakeWeb mail = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"id\":\"m1\"}"));
 
-            string error = await Ae4kwVq.AeYZy("t-ann", "ann@example.com", new List<string> { "bob@example.com", " ", "cy@example.com" },
+            string error = await WorkbookPane.AeYZy("t-ann", "ann@example.com", new List<string> { "bob@example.com", " ", "cy@example.com" },
                 "boss@example.com", "Weekly", "Totals attached", report, false, new CancellationTokenSource());
 
             Assert.Null(error);
@@ -56,7 +56,7 @@ namespace PririTia.Tests
             Assert.Equal(File.ReadAllBytes(report), content.ToArray());
 
             // The pane's mail step sends without a file.
-            Assert.Null(await Ae4kwVq.AeYZy("t-ann", "ann@example.com", new List<string> { "bob@example.com" }, null, "s", "b", null, false, new CancellationTokenSource()));
+            Assert.Null(await WorkbookPane.AeYZy("t-ann", "ann@example.com", new List<string> { "bob@example.com" }, null, "s", "b", null, false, new CancellationTokenSource()));
             Assert.Empty(MimeMessage.Load(new MemoryStream(Encoding.UTF8.GetBytes(mail.Requests[1].Item2))).Attachments);
         }
 
@@ -67,13 +67,13 @@ namespace PririTia.Tests
             List<string> to = new List<string> { "bob@example.com" };
 
             // The service's refusal, cut to 200 characters.
-            string refused = await Ae4kwVq.AeYZy("t-ann", "ann@example.com", to, null, "s", "b", report, false, new CancellationTokenSource());
+            string refused = await WorkbookPane.AeYZy("t-ann", "ann@example.com", to, null, "s", "b", report, false, new CancellationTokenSource());
             Assert.StartsWith("!Error 400", refused);
             Assert.Equal(200, refused.Length);
 
             // A missing attachment or a bad sender address: nothing is sent.
-            Assert.StartsWith("!Exception", await Ae4kwVq.AeYZy("t-ann", "ann@example.com", to, null, "s", "b", Path.Combine(folder, "none.pdf"), false, new CancellationTokenSource()));
-            Assert.StartsWith("!Exception", await Ae4kwVq.AeYZy("t-ann", "not an address", to, null, "s", "b", report, false, new CancellationTokenSource()));
+            Assert.StartsWith("!Exception", await WorkbookPane.AeYZy("t-ann", "ann@example.com", to, null, "s", "b", Path.Combine(folder, "none.pdf"), false, new CancellationTokenSource()));
+            Assert.StartsWith("!Exception", await WorkbookPane.AeYZy("t-ann", "not an address", to, null, "s", "b", report, false, new CancellationTokenSource()));
             Assert.Single(mail.Requests);
         }
     }

@@ -38,10 +38,10 @@ namespace PririTia.Tests
         }
 
         /// <summary>A pane on the workbook as its constructor makes it, less the WPF brush, made the add-in's current one.</summary>
-        private static Ae4kwVq Pane(Workbook workbook)
+        private static WorkbookPane Pane(Workbook workbook)
         {
             aeCore core = (aeCore)Host.AddIns.Single();
-            Ae4kwVq pane = ScriptTests.BarePane();
+            WorkbookPane pane = ScriptTests.BarePane();
             (pane.Ae5vj1jK, pane.AejjGV, pane.AeY5x7v) = (core, true, -1);
             pane.Ae7jb3gq = new Aek0qx7q(pane, workbook);
             pane.AeJjWv = pane.Ae7jb3gq.Aevg2zz;
@@ -69,7 +69,7 @@ namespace PririTia.Tests
                 { "aeConnector.days", "7" }, { "report.worksheet", "Sheet1" }, { "report.topleftcell", "A1" },
             };
             sheet.Range["B2"].AddComment("PririTiaReference=Sheet1!A1");
-            Ae4kwVq pane = Pane(workbook);
+            WorkbookPane pane = Pane(workbook);
             await pane.Ae7jb3gq.AeWZk(new CancellationTokenSource());
             Assert.Equal(new[] { "Sheet1!A1" }, pane.Ae7jb3gq.Aeq0g0jQ.Keys);
 
@@ -96,7 +96,7 @@ namespace PririTia.Tests
             Aek0qx7q store = new Aek0qx7q(null, workbook);
             foreach (string name in new[] { "Daily", "Empty", "Weekly" })
                 Assert.Null(await store.AeQ5jK8g(name, name == "Empty" ? new() : new() { new() { "set worksheet=Sheet1" } }, cts));
-            Ae4kwVq pane = Pane(workbook);
+            WorkbookPane pane = Pane(workbook);
             await pane.Ae7jb3gq.AegZy(cts);
 
             string answer = await pane.AejqwUb("trefresh", cts);

@@ -9,7 +9,7 @@ using Xunit;
 namespace PririTia.Tests
 {
     /// <summary>
-    /// The pane's script engine (Ae4kwVq: the line runner Aeq9qvk, its dispatch AeQW8qj, the macro runs) on a
+    /// The pane's script engine (WorkbookPane: the line runner Aeq9qvk, its dispatch AeQW8qj, the macro runs) on a
     /// workbook of the Excel stand-in, with the add-in loaded through the Excel-DNA stand-in. The pane's constructor
     /// sets a WPF brush (raldaDex.paneWin.cs: Ae8bJ), so the pane is made without it and given the collections its
     /// initializers make. Its add-in is the one Excel-DNA loaded, whose licence check refuses: the runs stop there. The
@@ -45,10 +45,10 @@ namespace PririTia.Tests
         }
 
         /// <summary>A pane with the collections its initializers make, less the WPF brush (its field type cannot load here).</summary>
-        internal static Ae4kwVq BarePane()
+        internal static WorkbookPane BarePane()
         {
-            Ae4kwVq pane = (Ae4kwVq)RuntimeHelpers.GetUninitializedObject(typeof(Ae4kwVq));
-            foreach (FieldInfo field in typeof(Ae4kwVq).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            WorkbookPane pane = (WorkbookPane)RuntimeHelpers.GetUninitializedObject(typeof(WorkbookPane));
+            foreach (FieldInfo field in typeof(WorkbookPane).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 Type type;
                 try { type = field.FieldType; } catch (FileNotFoundException) { continue; } // the brush
@@ -59,12 +59,12 @@ namespace PririTia.Tests
         }
 
         /// <summary>A pane on the workbook as its constructor makes it, less the WPF brush; both modes know the given commands.</summary>
-        private static Ae4kwVq Pane(Workbook workbook, aeCore core, params string[] commands)
+        private static WorkbookPane Pane(Workbook workbook, aeCore core, params string[] commands)
         {
             Assert.NotNull(Host);
-            Ae4kwVq pane = ScriptTests.BarePane();
+            WorkbookPane pane = ScriptTests.BarePane();
             foreach (string list in new[] { "AeqkWb", "AeQK7wY" }) // the macro mode's and the query mode's commands
-                typeof(Ae4kwVq).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
+                typeof(WorkbookPane).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
             pane.Ae5vj1jK = core;
             pane.Ae7jb3gq = new Aek0qx7q(pane, workbook);
             pane.AeJjWv = pane.Ae7jb3gq.Aevg2zz;
@@ -110,7 +110,7 @@ namespace PririTia.Tests
             queries.Name = "ᴁ PririTia Queries";
             queries.Range["A1:B3"].Value2 = new object[,] { { "ᴁParameters", "First" }, { "tfunction", "Sales" }, { "tdo ", "Nowhere.report" } };
             aeCore core = (aeCore)Host.AddIns.Single();
-            Ae4kwVq pane = Pane(workbook, core, "twrite");
+            WorkbookPane pane = Pane(workbook, core, "twrite");
             core.AekK1x8j = pane;
             pane.Ae5kkXx["ᴁ Current Table"] = Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 } });
 
@@ -133,7 +133,7 @@ namespace PririTia.Tests
         [Fact]
         public async Task Connector_step_refuses_text_naming_no_connector_and_a_connector_not_installed_or_not_licensed()
         {
-            Ae4kwVq pane = Pane(Excel.Workbooks.Add(), (aeCore)Host.AddIns.Single(), "twrite");
+            WorkbookPane pane = Pane(Excel.Workbooks.Add(), (aeCore)Host.AddIns.Single(), "twrite");
             async Task<string> Run(string step) => await pane.Ae5hzd6s(step, new CancellationTokenSource());
             string server = XlsSettings.HubExecAddress;
             using FakeWeb licences = new FakeWeb((request, body) => (System.Net.HttpStatusCode.OK, "ValidateLicenseAsync=not-a-licence-token"));

@@ -19,7 +19,7 @@ namespace PririTia.alleLix
         /// The engine's connector step builds the connector with the pane running the step; the
         /// instance and the pane are kept for the pages and the static helpers.
         /// </summary>
-        public Connector(Ae4kwVq AevGZ6w)
+        public Connector(WorkbookPane AevGZ6w)
         {
             AeV1wGg = this;
             AeX8y3b7j = AevGZ6w;
@@ -29,7 +29,7 @@ namespace PririTia.alleLix
         bool AeXk8v8y { get; set; }
 
         /// <summary>
-        /// The list step of the engine (Ae4kwVq's connector method): the selector and list go to
+        /// The list step of the engine (WorkbookPane's connector method): the selector and list go to
         /// Af, which opens the picker for the selector.
         /// </summary>
         public Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
@@ -38,7 +38,7 @@ namespace PririTia.alleLix
         }
 
         /// <summary>
-        /// Runs the connector function the step names (Ae4kwVq.Ae5hzd6s): the search analytics
+        /// Runs the connector function the step names (WorkbookPane.Ae5hzd6s): the search analytics
         /// report (AekvJ), the URL inspection of the step's urls on its account and site (Ae9jVwk),
         /// or the PageSpeed lookup of its urls with the PageSpeed page's settings (AeQwjG). The
         /// report's name is taken as the sibling connectors' (AeO8q), the other two have their own

@@ -546,7 +546,7 @@ namespace PririTia.alleLix {
             new Item(raldaDex.g[4312], raldaDex.g[1795])
         };
 
-        public static Ae4kwVq AeX8y3b7j { get; set; } = null;
+        public static WorkbookPane AeX8y3b7j { get; set; } = null;
 
         internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
 

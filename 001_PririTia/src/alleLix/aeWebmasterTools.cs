@@ -3,7 +3,7 @@ namespace PririTia.alleLix
     /// <summary>
     /// The parameter names and relative-date keywords the Ver4 date helpers of the connector
     /// (Connector.cs) read. They are the entries of the string table the pane's own date steps
-    /// read for the same settings (Ae4kwVq.Ae6j4x3wq, Connector.ResolveDateAsync): start date
+    /// read for the same settings (WorkbookPane.Ae6j4x3wq, Connector.ResolveDateAsync): start date
     /// g[949] to g[952], end date g[954] to g[957], period length g[789] and unit g[961], and the
     /// keywords g[423] to g[434], compared the same way (Equals or StartsWith).
     /// </summary>

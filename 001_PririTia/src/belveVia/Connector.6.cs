@@ -318,7 +318,7 @@ namespace PririTia.belveVia
 
 		}
 
-		public Connector(Ae4kwVq settings)
+		public Connector(WorkbookPane settings)
 		{
 			AeV1wGg = this;
 			AeX8y3b7j = settings;

@@ -12,7 +12,7 @@ namespace PririTia.belveVia
     {
         internal static Connector AeV1wGg;
 
-        public static Ae4kwVq AeX8y3b7j { get; set; } = null;
+        public static WorkbookPane AeX8y3b7j { get; set; } = null;
 
         public static string AeQ0v8xv { get; } = "Google Analytics";
 
@@ -66,14 +66,14 @@ namespace PririTia.belveVia
         internal double AeyJ;
 
         /// <summary>
-        /// The engine's connector step (Ae4kwVq.Ae5hzd6s) builds the connector with the pane and
+        /// The engine's connector step (WorkbookPane.Ae5hzd6s) builds the connector with the pane and
         /// calls AeqZ3k5q, as for the other connectors; this version's dispatcher is
         /// Get_Specific_Data_From_Family.
         /// </summary>
         public Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts) => Get_Specific_Data_From_Family(AeVY0kJ, AeV9jgZ, cts);
 
         /// <summary>
-        /// The editor entry of the engine's connector step (Ae4kwVq.13 calls it on every connector
+        /// The editor entry of the engine's connector step (WorkbookPane.13 calls it on every connector
         /// by its type name): the step's lines go to the report page's settings loader
         /// (GA4Reports.Ae8kg5g5y, read by GA4Reports.5.razor.cs) and the report page opens with
         /// them at the route it declares; the page's lines come back. The names the editor step

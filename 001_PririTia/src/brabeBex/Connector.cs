@@ -35,7 +35,7 @@ namespace PririTia.brabeBex {
     public Connector() {
     }
 
-    public Connector(Ae4kwVq AevGZ6w) {
+    public Connector(WorkbookPane AevGZ6w) {
       AeV1wGg = this;
 
       AeX8y3b7j = AevGZ6w;
@@ -2014,7 +2014,7 @@ namespace PririTia.brabeBex {
     }
     #endregion Added for relationships
 
-    public static Ae4kwVq AeX8y3b7j {
+    public static WorkbookPane AeX8y3b7j {
       get;
       set;
     } = null;

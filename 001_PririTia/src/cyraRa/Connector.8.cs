@@ -328,7 +328,7 @@ namespace PririTia.cyraRa
         public Connector()
         {
         }
-        public Connector(Ae4kwVq AevGZ6w)
+        public Connector(WorkbookPane AevGZ6w)
         {  //here we created a new Connector object, this is the first function called
             // The most recently constructed instance becomes the shared static one used by other
             // classes.

@@ -9,7 +9,7 @@ namespace PririTia.cyraRa
         #region the engine's editor entry
 
         /// <summary>
-        /// Editor entry of the engine's connector step (Ae4kwVq.RunConnectorMethod calls AeQxkV on
+        /// Editor entry of the engine's connector step (WorkbookPane.RunConnectorMethod calls AeQxkV on
         /// every connector): this connector's editor chooser is DoWork, which finds the function
         /// in the step's lines, so the selector is not needed; the lines the chosen page or form
         /// gives back come back.

@@ -17,7 +17,7 @@ namespace PririTia.cyraRa
         #region shared state
 
         /// <summary>The pane whose step the connector runs; the settings of the step are its AeJG8xG.</summary>
-        internal static Ae4kwVq AeX8y3b7j { get; set; } = null;
+        internal static WorkbookPane AeX8y3b7j { get; set; } = null;
 
         /// <summary>Token source of the editor call now running (DoWork); the pickers link to it.</summary>
         internal CancellationTokenSource Ae1xQv5v { get; set; } = new CancellationTokenSource();

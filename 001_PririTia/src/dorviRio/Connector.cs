@@ -25,7 +25,7 @@ namespace PririTia.dorviRio
         internal static Connector Ae4vbg0k = new Connector();
 
         /// <summary>The pane whose step the connector serves.</summary>
-        internal static Ae4kwVq AeX8y3b7j { get; set; }
+        internal static WorkbookPane AeX8y3b7j { get; set; }
 
         /// <summary>
         /// Service addresses of the account management, business information and performance APIs,
@@ -48,7 +48,7 @@ namespace PririTia.dorviRio
         {
         }
 
-        public Connector(Ae4kwVq AevGZ6w)
+        public Connector(WorkbookPane AevGZ6w)
         {
             Ae4vbg0k = this;
             AeX8y3b7j = AevGZ6w;

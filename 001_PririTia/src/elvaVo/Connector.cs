@@ -20,7 +20,7 @@ namespace PririTia.elvaVo
         internal static Connector AeV1wGg = new Connector();
 
         /// <summary>The pane whose step the connector serves.</summary>
-        internal static Ae4kwVq AeX8y3b7j { get; set; }
+        internal static WorkbookPane AeX8y3b7j { get; set; }
 
         /// <summary>Argument lines of the step being edited, read by the report page when it opens.</summary>
         internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
@@ -49,7 +49,7 @@ namespace PririTia.elvaVo
         {
         }
 
-        public Connector(Ae4kwVq AevGZ6w)
+        public Connector(WorkbookPane AevGZ6w)
         {
             AeV1wGg = this;
             AeX8y3b7j = AevGZ6w;

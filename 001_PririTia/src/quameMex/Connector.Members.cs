@@ -8,7 +8,7 @@ namespace PririTia.quameMex
 {
     /// <summary>
     /// The connector's entry points for the engine and the names under which its pieces call each
-    /// other. The engine's connector step (Ae4kwVq) creates the connector with the pane and calls
+    /// other. The engine's connector step (WorkbookPane) creates the connector with the pane and calls
     /// AeqZ3k5q with the function the step names, as it does for the Facebook Ads connector
     /// (zenvoLor/Connector.9.cs); the settings and date helpers of Connector.3/.4.cs are declared
     /// under readable names and reached here under the names the report code uses.
@@ -16,7 +16,7 @@ namespace PririTia.quameMex
     partial class Connector
     {
         /// <summary>The pane whose step runs the connector; its settings are the step's settings.</summary>
-        public static Ae4kwVq AeX8y3b7j { get; set; } = null;
+        public static WorkbookPane AeX8y3b7j { get; set; } = null;
 
         /// <summary>The first character of the names of the step's settings.</summary>
         private const string ae = "ᴁ";
@@ -40,7 +40,7 @@ namespace PririTia.quameMex
         {
         }
 
-        public Connector(Ae4kwVq AevGZ6w)
+        public Connector(WorkbookPane AevGZ6w)
         {
             AeV1wGg = this;
             AeX8y3b7j = AevGZ6w;
@@ -108,7 +108,7 @@ namespace PririTia.quameMex
         /// <summary>True while an account lookup runs, false while arguments are edited.</summary>
         private bool isRunningFunction;
 
-        /// <summary>The pane's page popup under the name the editor chooser uses (Ae4kwVq.Aeq4y6bj).</summary>
+        /// <summary>The pane's page popup under the name the editor chooser uses (WorkbookPane.Aeq4y6bj).</summary>
         internal static class QueryBuilder
         {
             internal static Task<List<string>> ChangeBatchInsightadset(string page, List<string> functionLines, double width, double height, CancellationTokenSource cts)

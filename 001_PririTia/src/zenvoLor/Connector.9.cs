@@ -60,7 +60,7 @@ namespace PririTia.zenvoLor
     {
         internal static Connector AeV1wGg;
 
-        public Connector(Ae4kwVq AevGZ6w)
+        public Connector(WorkbookPane AevGZ6w)
         {
             // Publishes this instance through AeV1wGg before anything else in the constructor
             // runs.
@@ -113,7 +113,7 @@ namespace PririTia.zenvoLor
 
         public static string Aej3gq3q => typeof(Connector).Namespace.Replace(aeCore._AE, string.Empty);
 
-        public static Ae4kwVq AeX8y3b7j { get; set; } = null;
+        public static WorkbookPane AeX8y3b7j { get; set; } = null;
 
         internal static List<string> Ae3j2qZZ { get; set; } = [];
 

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace PririTia
 {
-    public partial class Ae4kwVq : INotifyPropertyChanged
+    public partial class WorkbookPane : INotifyPropertyChanged
     {
         private string Ae7kv2v9w(string p)
         {

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace PririTia;
 
-public partial class Ae4kwVq : INotifyPropertyChanged
+public partial class WorkbookPane : INotifyPropertyChanged
 {
     #region Table
 
@@ -690,7 +690,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
         {
             try
             {
-                Ae4kwVq child = new Ae4kwVq(Ae5vj1jK, Ae7jb3gq);
+                WorkbookPane child = new WorkbookPane(Ae5vj1jK, Ae7jb3gq);
                 err = await child.AeJzkz(script, cts);
                 // The child's messages, plus its error, are raised as an event. Any failure while
                 // reporting is swallowed, so it cannot change err.
@@ -701,7 +701,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                         child.Ae1jQzx.Add(err);
                     }
                     string eventName = raldaDex.g[845];
-                    Ae4kwVq finished = child;
+                    WorkbookPane finished = child;
                     string[] outputMessages = ((finished != null && finished.Ae1jQzx != null) ? finished.Ae1jQzx.ToArray() : null);
                     object[] parameters = outputMessages;
                     raldaDex.Ae3qwV7k(eventName, parameters);

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace PririTia
 {
-    public partial class Ae4kwVq : INotifyPropertyChanged
+    public partial class WorkbookPane : INotifyPropertyChanged
     {
         /// <summary>
         /// Saves the file under a name built from settings, exports it through Ae7x6q5qY with two

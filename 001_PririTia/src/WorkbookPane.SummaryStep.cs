@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace PririTia
 {
-    public partial class Ae4kwVq : INotifyPropertyChanged
+    public partial class WorkbookPane : INotifyPropertyChanged
     {
 
         private async Task<string> AexvXy(string p, CancellationTokenSource cts)

@@ -9,7 +9,7 @@ using System.Threading;
 using System.Collections.Concurrent;
 
 namespace PririTia;
-public partial class Ae4kwVq : INotifyPropertyChanged
+public partial class WorkbookPane : INotifyPropertyChanged
 {
     /// <summary>
     /// Moves every selected row one place down and returns the new indices to reselect. Rows

@@ -27,7 +27,7 @@ using MimeKit;
 
 // raldaDex
 namespace PririTia {
-    public partial class Ae4kwVq : INotifyPropertyChanged {
+    public partial class WorkbookPane : INotifyPropertyChanged {
         /// <summary>
         /// Builds CSV from the chosen columns of the current table and sends it with the prompt to
         /// the service named by the key prefix. It logs the reply as tagged rows and saves any CSV

@@ -12,7 +12,7 @@ using System.Security.Cryptography;
 
 namespace PririTia
 {
-    public partial class Ae4kwVq : INotifyPropertyChanged
+    public partial class WorkbookPane : INotifyPropertyChanged
     {
         /// <summary>
         /// Returns null on success, and also when the token is already cancelled on entry, so a

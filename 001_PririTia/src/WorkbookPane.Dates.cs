@@ -6,9 +6,9 @@ namespace PririTia
     /// <summary>
     /// The date settings of a connector step under the names the connectors call them
     /// (brabeBex, cyraRa: AeX8y3b7j.Aejwz3v, AeX8y3b7j.AeJg2xY), beside Ae6j4x3wq (the start
-    /// date): the end date and the date-range adjustment Ae4kwVq.DateRange.cs writes under readable names.
+    /// date): the end date and the date-range adjustment WorkbookPane.DateRange.cs writes under readable names.
     /// </summary>
-    public partial class Ae4kwVq
+    public partial class WorkbookPane
     {
         internal Task<string?> Aejwz3v(string format, CancellationTokenSource cts) => GetEndDateTextAsync(format, cts);
 

@@ -13,7 +13,7 @@ namespace PririTia
     /// pane's names; where the body stands in another piece under another name, the called name
     /// forwards to it.
     /// </summary>
-    public partial class Ae4kwVq
+    public partial class WorkbookPane
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -411,7 +411,7 @@ namespace PririTia
         public Task<List<string>> Aeq4y6bj(string url, List<string> lines, double width, double height, CancellationTokenSource cts) => AeK3dz(url, width, height, cts, lines);
 
         /// <summary>
-        /// The table step of the verb g[540] (Ae4kwVq.Dispatch.cs), written from its twin
+        /// The table step of the verb g[540] (WorkbookPane.Dispatch.cs), written from its twin
         /// AeKy5gY.Ae6jV5x0x (the same place in that copy's dispatcher, before the append step
         /// Ae9x2jzb, here Ae4x2jkz). Its settings g[573]-g[576] there are g[579]-g[582] here (that
         /// copy's entries stand six lower from there on: its mail step's g[574] is g[580] here). A
@@ -443,7 +443,7 @@ namespace PririTia
 
         #region toolbar actions (AeQ65a)
 
-        // The toolbar handler AeQ65a (Ae4kwVq.Enums.cs) awaits these twelve actions; nothing declares
+        // The toolbar handler AeQ65a (WorkbookPane.Enums.cs) awaits these twelve actions; nothing declares
         // them and their tags are hidden strings (g[120]..g[143]). The one copy that declares its
         // toolbar's actions (AeKyQV.12.cs) is another product's (a mail sender and a call-tree
         // viewer over members this pane has not), and nothing else tells what each does, so each

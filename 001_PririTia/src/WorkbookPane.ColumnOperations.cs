@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace PririTia;
 
-public partial class Ae4kwVq : INotifyPropertyChanged
+public partial class WorkbookPane : INotifyPropertyChanged
 {
     /// <summary>
     /// Runs one column operation on the current table and stores the result as the new current

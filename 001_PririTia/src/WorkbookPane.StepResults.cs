@@ -7,7 +7,7 @@ using Syncfusion.Blazor;
 
 namespace PririTia
 {
-  public partial class Ae4kwVq : INotifyPropertyChanged
+  public partial class WorkbookPane : INotifyPropertyChanged
   {
 
     #region "Functions/Procedures (K)"

@@ -6,7 +6,7 @@ namespace PririTia
     /// The pane's tables (Ae5kkXx) under the names the function pages read them by, through their
     /// PopupWindow.
     /// </summary>
-    public partial class Ae4kwVq
+    public partial class WorkbookPane
     {
         internal Dictionary<string, aeTable> Scripts => Ae5kkXx;
         internal Dictionary<string, aeTable> tables_ok => Ae5kkXx;

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 namespace PririTia;
 
-public partial class Ae4kwVq : INotifyPropertyChanged
+public partial class WorkbookPane : INotifyPropertyChanged
 {
 	public enum DatePeriod
 	{

@@ -14,7 +14,7 @@ using System.Windows.Forms;
 
 namespace PririTia
 {
-    public partial class Ae4kwVq : INotifyPropertyChanged
+    public partial class WorkbookPane : INotifyPropertyChanged
     {
         /// <summary>
         /// async void, so callers cannot await it; the outer catch discards every exception so none

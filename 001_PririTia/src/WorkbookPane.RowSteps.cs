@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace PririTia
 {
-    public partial class Ae4kwVq : INotifyPropertyChanged
+    public partial class WorkbookPane : INotifyPropertyChanged
     {
         /// <summary>
         /// Emails either the shared link or the file to the listed recipients. It returns null on
@@ -471,7 +471,7 @@ namespace PririTia
 
             // Get the Aggregation function.
             String summaryName = Ae4xgzk(raldaDex.g[777]);
-            Ae4kwVq.AggregateFunction aggregate = Ae4j3qWY(summaryName);
+            WorkbookPane.AggregateFunction aggregate = Ae4j3qWY(summaryName);
 
             AeQQ3by(raldaDex.g[911]);
             Ae4xgzk(raldaDex.g[912]);

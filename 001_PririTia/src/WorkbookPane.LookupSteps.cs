@@ -8,7 +8,7 @@ namespace PririTia
 {
     using static aeCore;
 
-    public partial class Ae4kwVq : INotifyPropertyChanged
+    public partial class WorkbookPane : INotifyPropertyChanged
     {
         /// <summary>
         /// Calls Ae6qWjK on the current table. With a frame name in g[740], each listed column is

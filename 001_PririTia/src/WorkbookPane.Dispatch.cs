@@ -18,7 +18,7 @@ namespace PririTia;
 /// <summary>
 /// Runs commands recognized by PririTia.
 /// </summary>
-public partial class Ae4kwVq : INotifyPropertyChanged
+public partial class WorkbookPane : INotifyPropertyChanged
 {
     /// <summary>
     /// Extracts the verb of a command and routes it to its handler. A null or empty result means

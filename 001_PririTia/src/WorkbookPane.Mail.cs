@@ -13,12 +13,12 @@ using MimeKit;
 namespace PririTia
 {
     /// <summary>
-    /// The senders of the pane's e-mail steps (Ae4kwVq.ExportSteps.cs, Ae4kwVq.RowSteps.cs), written from the twin
+    /// The senders of the pane's e-mail steps (WorkbookPane.ExportSteps.cs, WorkbookPane.RowSteps.cs), written from the twin
     /// pane Aek6wZv (Aek6wZv.13.cs: Ae3qQ6y, AeYZQ, Aey0zZ) with this pane's names. Their service
     /// addresses and texts are hidden strings; they are read at the positions the twin reads
     /// them (this version's positions for these entries are not in the source).
     /// </summary>
-    public partial class Ae4kwVq
+    public partial class WorkbookPane
     {
         /// <summary>
         /// Sends a message, with the file attached when one is given, as a JSON mail request (the

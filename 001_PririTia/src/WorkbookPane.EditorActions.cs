@@ -20,7 +20,7 @@ using System.Management;
 
 namespace PririTia
 {
-    public partial class Ae4kwVq  : INotifyPropertyChanged
+    public partial class WorkbookPane  : INotifyPropertyChanged
     {
 
         #region SettingsMethods

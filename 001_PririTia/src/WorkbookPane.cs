@@ -1,362 +1,362 @@
 namespace PririTia
 {
-    public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
+    public partial class WorkbookPane : System.ComponentModel.INotifyPropertyChanged
     {
         /// <summary>
         /// Maps option text to TargetColumnType by ordinal, case-sensitive prefix. The first matching prefix
         /// wins, so a shorter prefix listed earlier would capture text meant for a longer one.
         /// Null, empty or unmatched text gives Aevg1bJ.
         /// </summary>
-        public static Ae4kwVq.TargetColumnType Ae3jzQ3j(string value)
+        public static WorkbookPane.TargetColumnType Ae3jzQ3j(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
-                return Ae4kwVq.TargetColumnType.Aevg1bJ;
+                return WorkbookPane.TargetColumnType.Aevg1bJ;
             }
             if (value.StartsWith(aeCore.g[408], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.TargetColumnType.Ae9k7jX3k;
+                return WorkbookPane.TargetColumnType.Ae9k7jX3k;
             }
             if (value.StartsWith(aeCore.g[409], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.TargetColumnType.AeXVVX;
+                return WorkbookPane.TargetColumnType.AeXVVX;
             }
             if (value.StartsWith(aeCore.g[410], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.TargetColumnType.Ae9kJx7x;
+                return WorkbookPane.TargetColumnType.Ae9kJx7x;
             }
             if (value.StartsWith(aeCore.g[411], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.TargetColumnType.AeX4v5v1q;
+                return WorkbookPane.TargetColumnType.AeX4v5v1q;
             }
             if (value.StartsWith(aeCore.g[412], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.TargetColumnType.Aex8zQV;
+                return WorkbookPane.TargetColumnType.Aex8zQV;
             }
             if (value.StartsWith(aeCore.g[413], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.TargetColumnType.Ae8xV5vZ;
+                return WorkbookPane.TargetColumnType.Ae8xV5vZ;
             }
             if (value.StartsWith(aeCore.g[414], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.TargetColumnType.Ae5kJJK;
+                return WorkbookPane.TargetColumnType.Ae5kJJK;
             }
             if (value.StartsWith(aeCore.g[415], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.TargetColumnType.Aex1v9k7q;
+                return WorkbookPane.TargetColumnType.Aex1v9k7q;
             }
             if (value.StartsWith(aeCore.g[416], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.TargetColumnType.Aek7jj2x;
+                return WorkbookPane.TargetColumnType.Aek7jj2x;
             }
-            return Ae4kwVq.TargetColumnType.Aevg1bJ;
+            return WorkbookPane.TargetColumnType.Aevg1bJ;
         }
         
         /// <summary>
         /// Same rules as Ae3jzQ3j, for DatePeriodUnit: the first matching prefix wins, and no match gives
         /// Aevg1bJ.
         /// </summary>
-        public static Ae4kwVq.DatePeriodUnit Ae4x5jY3g(string value)
+        public static WorkbookPane.DatePeriodUnit Ae4x5jY3g(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
-                return Ae4kwVq.DatePeriodUnit.Aevg1bJ;
+                return WorkbookPane.DatePeriodUnit.Aevg1bJ;
             }
             if (value.StartsWith(aeCore.g[417], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriodUnit.Ae7b6jZ7v;
+                return WorkbookPane.DatePeriodUnit.Ae7b6jZ7v;
             }
             if (value.StartsWith(aeCore.g[418], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriodUnit.AeV5gyq;
+                return WorkbookPane.DatePeriodUnit.AeV5gyq;
             }
             if (value.StartsWith(aeCore.g[419], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriodUnit.AeK2g6vZ;
+                return WorkbookPane.DatePeriodUnit.AeK2g6vZ;
             }
             if (value.StartsWith(aeCore.g[420], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriodUnit.Ae3vb7bb;
+                return WorkbookPane.DatePeriodUnit.Ae3vb7bb;
             }
             if (value.StartsWith(aeCore.g[421], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriodUnit.AeK6g3bW;
+                return WorkbookPane.DatePeriodUnit.AeK6g3bW;
             }
             if (value.StartsWith(aeCore.g[422], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriodUnit.AeV2gyX;
+                return WorkbookPane.DatePeriodUnit.AeV2gyX;
             }
-            return Ae4kwVq.DatePeriodUnit.Aevg1bJ;
+            return WorkbookPane.DatePeriodUnit.Aevg1bJ;
         }
         
         /// <summary>
         /// Exact ordinal matches, except for one prefix test. Any later exact entry that begins
         /// with that prefix can never be reached.
         /// </summary>
-        public static Ae4kwVq.EndDateAnchor Aeq0b5jK(string value)
+        public static WorkbookPane.EndDateAnchor Aeq0b5jK(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
-                return Ae4kwVq.EndDateAnchor.Aevg1bJ;
+                return WorkbookPane.EndDateAnchor.Aevg1bJ;
             }
             if (value.Equals(aeCore.g[423], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.AevBYv;
+                return WorkbookPane.EndDateAnchor.AevBYv;
             }
             if (value.Equals(aeCore.g[424], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.Ae0kj4k6x;
+                return WorkbookPane.EndDateAnchor.Ae0kj4k6x;
             }
             if (value.Equals(aeCore.g[425], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.Aek2vwZ;
+                return WorkbookPane.EndDateAnchor.Aek2vwZ;
             }
             if (value.Equals(aeCore.g[426], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.Aex9v8vK;
+                return WorkbookPane.EndDateAnchor.Aex9v8vK;
             }
             if (value.StartsWith(aeCore.g[427], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.Aek2j0x0v;
+                return WorkbookPane.EndDateAnchor.Aek2j0x0v;
             }
             if (value.Equals(aeCore.g[428], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.AeX9vVv;
+                return WorkbookPane.EndDateAnchor.AeX9vVv;
             }
             if (value.Equals(aeCore.g[429], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.Ae8kVW5q;
+                return WorkbookPane.EndDateAnchor.Ae8kVW5q;
             }
             if (value.Equals(aeCore.g[430], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.AeKvBY;
+                return WorkbookPane.EndDateAnchor.AeKvBY;
             }
             if (value.Equals(aeCore.g[431], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.Aex8vKX;
+                return WorkbookPane.EndDateAnchor.Aex8vKX;
             }
             if (value.Equals(aeCore.g[432], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.AeKJJW;
+                return WorkbookPane.EndDateAnchor.AeKJJW;
             }
             if (value.Equals(aeCore.g[433], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.AeXV5kV;
+                return WorkbookPane.EndDateAnchor.AeXV5kV;
             }
             if (value.Equals(aeCore.g[434], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.EndDateAnchor.AeK1v0b5w;
+                return WorkbookPane.EndDateAnchor.AeK1v0b5w;
             }
-            return Ae4kwVq.EndDateAnchor.Aevg1bJ;
+            return WorkbookPane.EndDateAnchor.Aevg1bJ;
         }
         
         /// <summary>
         /// Same pattern, with aeCore.g[441] as the only prefix test.
         /// </summary>
-        public static Ae4kwVq.AggregateFunction Ae4j3qWY(string value)
+        public static WorkbookPane.AggregateFunction Ae4j3qWY(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
-                return Ae4kwVq.AggregateFunction.Aevg1bJ;
+                return WorkbookPane.AggregateFunction.Aevg1bJ;
             }
             if (value.Equals(aeCore.g[435], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.Ae1vb6bK;
+                return WorkbookPane.AggregateFunction.Ae1vb6bK;
             }
             if (value.Equals(aeCore.g[436], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.Aex8z5z6w;
+                return WorkbookPane.AggregateFunction.Aex8z5z6w;
             }
             if (value.Equals(aeCore.g[437], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.Aexj6kv;
+                return WorkbookPane.AggregateFunction.Aexj6kv;
             }
             if (value.Equals(aeCore.g[438], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.Ae4v7gvb;
+                return WorkbookPane.AggregateFunction.Ae4v7gvb;
             }
             if (value.Equals(aeCore.g[439], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.Aexj8k7y;
+                return WorkbookPane.AggregateFunction.Aexj8k7y;
             }
             if (value.Equals(aeCore.g[440], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AexVkk;
+                return WorkbookPane.AggregateFunction.AexVkk;
             }
             if (value.StartsWith(aeCore.g[441], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AeB2jzk;
+                return WorkbookPane.AggregateFunction.AeB2jzk;
             }
             if (value.Equals(aeCore.g[442], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AekGv3x;
+                return WorkbookPane.AggregateFunction.AekGv3x;
             }
             if (value.Equals(aeCore.g[443], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.Ae9k9vy8w;
+                return WorkbookPane.AggregateFunction.Ae9k9vy8w;
             }
             if (value.Equals(aeCore.g[444], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AebJQv;
+                return WorkbookPane.AggregateFunction.AebJQv;
             }
             if (value.Equals(aeCore.g[445], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AekG9k0g;
+                return WorkbookPane.AggregateFunction.AekG9k0g;
             }
             if (value.Equals(aeCore.g[446], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AevB8b3j;
+                return WorkbookPane.AggregateFunction.AevB8b3j;
             }
             if (value.Equals(aeCore.g[447], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AexzzY;
+                return WorkbookPane.AggregateFunction.AexzzY;
             }
             if (value.Equals(aeCore.g[448], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AexvkZ;
+                return WorkbookPane.AggregateFunction.AexvkZ;
             }
             if (value.Equals(aeCore.g[449], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AevXXj;
+                return WorkbookPane.AggregateFunction.AevXXj;
             }
             if (value.Equals(aeCore.g[450], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AeBJQZ;
+                return WorkbookPane.AggregateFunction.AeBJQZ;
             }
             if (value.Equals(aeCore.g[451], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AeB9j1qQ;
+                return WorkbookPane.AggregateFunction.AeB9j1qQ;
             }
             if (value.Equals(aeCore.g[452], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.Aek2gV4y;
+                return WorkbookPane.AggregateFunction.Aek2gV4y;
             }
             if (value.Equals(aeCore.g[453], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.Aek1g9vB;
+                return WorkbookPane.AggregateFunction.Aek1g9vB;
             }
             if (value.Equals(aeCore.g[454], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.AeK7vBK;
+                return WorkbookPane.AggregateFunction.AeK7vBK;
             }
             if (value.Equals(aeCore.g[455], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.AggregateFunction.Ae7vXj3g;
+                return WorkbookPane.AggregateFunction.Ae7vXj3g;
             }
-            return Ae4kwVq.AggregateFunction.Aevg1bJ;
+            return WorkbookPane.AggregateFunction.Aevg1bJ;
         }
 
         /// <summary>
         /// The aeCore.g[444], aeCore.g[445], aeCore.g[446], aeCore.g[452] and aeCore.g[453] entries
         /// are shared with Ae4j3qWY, so editing those texts changes both mappings.
         /// </summary>
-        public static Ae4kwVq.NumberFormatKind AexWGw(string value)
+        public static WorkbookPane.NumberFormatKind AexWGw(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
-                return Ae4kwVq.NumberFormatKind.Aevg1bJ;
+                return WorkbookPane.NumberFormatKind.Aevg1bJ;
             }
             if (value.Equals(aeCore.g[456], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.Ae6b8jZX;
+                return WorkbookPane.NumberFormatKind.Ae6b8jZX;
             }
             if (value.Equals(aeCore.g[457], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.Aek7vYG;
+                return WorkbookPane.NumberFormatKind.Aek7vYG;
             }
             if (value.Equals(aeCore.g[458], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.Ae9xVV3j;
+                return WorkbookPane.NumberFormatKind.Ae9xVV3j;
             }
             if (value.Equals(aeCore.g[459], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.AeK4vY0j;
+                return WorkbookPane.NumberFormatKind.AeK4vY0j;
             }
             if (value.Equals(aeCore.g[460], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.Ae6vxJv;
+                return WorkbookPane.NumberFormatKind.Ae6vxJv;
             }
             if (value.Equals(aeCore.g[461], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.AeK0jjV;
+                return WorkbookPane.NumberFormatKind.AeK0jjV;
             }
             if (value.StartsWith(aeCore.g[462], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.Ae9vx1jy;
+                return WorkbookPane.NumberFormatKind.Ae9vx1jy;
             }
             if (value.Equals(aeCore.g[463], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.Ae7k1jj5y;
+                return WorkbookPane.NumberFormatKind.Ae7k1jj5y;
             }
             if (value.Equals(aeCore.g[445], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.AekG9k0g;
+                return WorkbookPane.NumberFormatKind.AekG9k0g;
             }
             if (value.Equals(aeCore.g[446], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.AevB8b3j;
+                return WorkbookPane.NumberFormatKind.AevB8b3j;
             }
             if (value.Equals(aeCore.g[452], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.Aek2gV4y;
+                return WorkbookPane.NumberFormatKind.Aek2gV4y;
             }
             if (value.Equals(aeCore.g[453], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.Aek1g9vB;
+                return WorkbookPane.NumberFormatKind.Aek1g9vB;
             }
             if (value.Equals(aeCore.g[444], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.AebJQv;
+                return WorkbookPane.NumberFormatKind.AebJQv;
             }
             if (value.Equals(aeCore.g[464], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.NumberFormatKind.Aek3v6bJ;
+                return WorkbookPane.NumberFormatKind.Aek3v6bJ;
             }
-            return Ae4kwVq.NumberFormatKind.Aevg1bJ;
+            return WorkbookPane.NumberFormatKind.Aevg1bJ;
         }
 
         /// <summary>
         /// Exact, case-sensitive matches only, so trailing spaces or other casing give Aevg1bJ.
         /// </summary>
-        public static Ae4kwVq.DatePeriod AeQQBk(string value)
+        public static WorkbookPane.DatePeriod AeQQBk(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
-                return Ae4kwVq.DatePeriod.Aevg1bJ;
+                return WorkbookPane.DatePeriod.Aevg1bJ;
             }
             if (value.Equals(aeCore.g[465], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriod.AeKGV7w;
+                return WorkbookPane.DatePeriod.AeKGV7w;
             }
             if (value.Equals(aeCore.g[466], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriod.Ae0vbbv;
+                return WorkbookPane.DatePeriod.Ae0vbbv;
             }
             if (value.Equals(aeCore.g[467], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriod.Ae5v0gVv;
+                return WorkbookPane.DatePeriod.Ae5v0gVv;
             }
             if (value.Equals(aeCore.g[468], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriod.AeVbyB;
+                return WorkbookPane.DatePeriod.AeVbyB;
             }
             if (value.Equals(aeCore.g[469], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriod.Ae8k9vBB;
+                return WorkbookPane.DatePeriod.Ae8k9vBB;
             }
             if (value.Equals(aeCore.g[470], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriod.Ae6vx4xx;
+                return WorkbookPane.DatePeriod.Ae6vx4xx;
             }
             if (value.Equals(aeCore.g[471], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriod.AeKV8yy;
+                return WorkbookPane.DatePeriod.AeKV8yy;
             }
             if (value.Equals(aeCore.g[472], System.StringComparison.Ordinal))
             {
-                return Ae4kwVq.DatePeriod.Ae5vBwZ;
+                return WorkbookPane.DatePeriod.Ae5vBwZ;
             }
-            return Ae4kwVq.DatePeriod.Aevg1bJ;
+            return WorkbookPane.DatePeriod.Aevg1bJ;
         }
         
         /// <summary>

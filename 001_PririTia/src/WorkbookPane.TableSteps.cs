@@ -24,7 +24,7 @@ namespace PririTia
     using System.ComponentModel;
 
 
-    public partial class Ae4kwVq: INotifyPropertyChanged
+    public partial class WorkbookPane: INotifyPropertyChanged
     {
         /// <summary>
         /// Selects columns for the operation named under g[671] and applies it to the current
@@ -519,7 +519,7 @@ namespace PririTia
 
                 string percentValue = await Aeq1k7jJ(Ae4xgzk(raldaDex.g[206]), cts);
 
-                Ae4kwVq.NumberFormatKind formatOption = AexWGw(Ae4xgzk(raldaDex.g[700]));
+                WorkbookPane.NumberFormatKind formatOption = AexWGw(Ae4xgzk(raldaDex.g[700]));
 
                 err = table.AeqYb8g(selectedCols, columnName, formatOption, percentValue);
 
@@ -534,7 +534,7 @@ namespace PririTia
                     return null;
                 }
 
-                Ae4kwVq.NumberFormatKind currencyFormat = AexWGw(Ae4xgzk(raldaDex.g[700]));
+                WorkbookPane.NumberFormatKind currencyFormat = AexWGw(Ae4xgzk(raldaDex.g[700]));
                 string currencySymbol = Ae4xgzk(raldaDex.g[701]);
 
                 err = table.Ae0bk3j(selectedCols, currencyCol, currencyFormat, currencySymbol);
@@ -550,7 +550,7 @@ namespace PririTia
                     return null;
                 }
 
-                Ae4kwVq.NumberFormatKind decimalFormat = AexWGw(Ae4xgzk(raldaDex.g[702]));
+                WorkbookPane.NumberFormatKind decimalFormat = AexWGw(Ae4xgzk(raldaDex.g[702]));
 
                 err = table.AeQYYz(selectedCols, decimalCol, decimalFormat);
 
@@ -567,7 +567,7 @@ namespace PririTia
                     return null;
                 }
 
-                Ae4kwVq.NumberFormatKind intFormat = AexWGw(Ae4xgzk(raldaDex.g[703]));
+                WorkbookPane.NumberFormatKind intFormat = AexWGw(Ae4xgzk(raldaDex.g[703]));
 
                 err = table.Aeqqzg(selectedCols, intCol, intFormat);
             }
@@ -621,9 +621,9 @@ namespace PririTia
             bool KW = AeQQ3by(raldaDex.g[707]);
             bool ignoreCase = AeQQ3by("ignorecase");
             bool matchOption = AeQQ3by(raldaDex.g[708]);
-            Ae4kwVq.AggregateFunction firstMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[709]));
-            Ae4kwVq.AggregateFunction secondMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[710]));
-            Ae4kwVq.AggregateFunction thirdMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[711]));
+            WorkbookPane.AggregateFunction firstMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[709]));
+            WorkbookPane.AggregateFunction secondMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[710]));
+            WorkbookPane.AggregateFunction thirdMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[711]));
             string err = await LeftTable.Ae4qkYX(RightTable, joined, keyColumns, IZL, KW,ignoreCase,matchOption,firstMode,secondMode,thirdMode,cts);
 
             // The current table is replaced with joined whatever err holds.
@@ -771,11 +771,11 @@ namespace PririTia
                     // first step of a branch is converted again by the second. An original type
                     // that a branch does not list leaves the column as it was.
                     int currentType = table.Ae0x2jyK(colIndex);
-                    Ae4kwVq.TargetColumnType newType = Ae3jzQ3j(spec.Substring(0, spec.IndexOf(' ')));
+                    WorkbookPane.TargetColumnType newType = Ae3jzQ3j(spec.Substring(0, spec.IndexOf(' ')));
                     string format = spec.Substring(spec.IndexOf(' ') + 1);
                     // In each branch the format string reaches the table only in the last step.
                     // Earlier steps convert with an empty format.
-                    if (newType == Ae4kwVq.TargetColumnType.Ae9k7jX3k)
+                    if (newType == WorkbookPane.TargetColumnType.Ae9k7jX3k)
                     {
                         if (currentType == 2)
                         {
@@ -790,7 +790,7 @@ namespace PririTia
                             table.Ae5jvk7k(colIndex, format);
                         }
                     }
-                    else if (newType == Ae4kwVq.TargetColumnType.AeXVVX)
+                    else if (newType == WorkbookPane.TargetColumnType.AeXVVX)
                     {
                         if (currentType == 3)
                         {
@@ -801,7 +801,7 @@ namespace PririTia
                             table.AeJ2qBw(colIndex, format);
                         }
                     }
-                    else if (newType == Ae4kwVq.TargetColumnType.Ae9kJx7x)
+                    else if (newType == WorkbookPane.TargetColumnType.Ae9kJx7x)
                     {
                         if (currentType == 2)
                         {
@@ -812,7 +812,7 @@ namespace PririTia
                             table.Ae3j2vkx(colIndex, format);
                         }
                     }
-                    else if (newType == Ae4kwVq.TargetColumnType.AeX4v5v1q)
+                    else if (newType == WorkbookPane.TargetColumnType.AeX4v5v1q)
                     {
                         if (currentType == 3)
                         {
@@ -823,7 +823,7 @@ namespace PririTia
                             table.Aej6qbY(colIndex, format);
                         }
                     }
-                    else if (newType == Ae4kwVq.TargetColumnType.Aex8zQV)
+                    else if (newType == WorkbookPane.TargetColumnType.Aex8zQV)
                     {
                         if (currentType == 1)
                         {
@@ -838,7 +838,7 @@ namespace PririTia
                             table.Aeq0yG3y(colIndex, format);
                         }
                     }
-                    else if (newType == Ae4kwVq.TargetColumnType.Ae8xV5vZ)
+                    else if (newType == WorkbookPane.TargetColumnType.Ae8xV5vZ)
                     {
                         if (currentType == 1)
                         {
@@ -850,7 +850,7 @@ namespace PririTia
 
                         }
                     }
-                    else if (newType == Ae4kwVq.TargetColumnType.Ae5kJJK)
+                    else if (newType == WorkbookPane.TargetColumnType.Ae5kJJK)
                     {
                         if (currentType == 2)
                         {
@@ -861,7 +861,7 @@ namespace PririTia
                             table.Ae4jv3kJ(colIndex, format);
                         }
                     }
-                    else if (newType == Ae4kwVq.TargetColumnType.Aex1v9k7q)
+                    else if (newType == WorkbookPane.TargetColumnType.Aex1v9k7q)
                     {
                         if (currentType == 1)
                         {
@@ -872,7 +872,7 @@ namespace PririTia
                             table.AeJqBV(colIndex, format);
                         }
                     }
-                    else if (newType == Ae4kwVq.TargetColumnType.Aek7jj2x)
+                    else if (newType == WorkbookPane.TargetColumnType.Aek7jj2x)
                     {
                         if (currentType == 1)
                         {
@@ -918,11 +918,11 @@ namespace PririTia
             bool matchOption = AeQQ3by(raldaDex.g[708]);
             bool addCount = AeQQ3by(raldaDex.g[724]);
             string mode1Text = Ae4xgzk(raldaDex.g[725]);
-            Ae4kwVq.AggregateFunction mode1 = Ae4j3qWY(mode1Text);
+            WorkbookPane.AggregateFunction mode1 = Ae4j3qWY(mode1Text);
             string mode2Text = Ae4xgzk(raldaDex.g[726]);
-            Ae4kwVq.AggregateFunction mode2 = Ae4j3qWY(mode2Text);
+            WorkbookPane.AggregateFunction mode2 = Ae4j3qWY(mode2Text);
             string mode3Text = Ae4xgzk(raldaDex.g[727]);
-            Ae4kwVq.AggregateFunction mode3 = Ae4j3qWY(mode3Text);
+            WorkbookPane.AggregateFunction mode3 = Ae4j3qWY(mode3Text);
 
             aeTable current = Ae5kkXx["ᴁ Current Table"];
 

@@ -9,7 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 namespace PririTia {
-	public partial class Ae4kwVq : INotifyPropertyChanged {
+	public partial class WorkbookPane : INotifyPropertyChanged {
 
 		private async Task<string> AeJVvw(string parameter, CancellationTokenSource cts) {
 			if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) {

@@ -6,15 +6,15 @@ namespace PririTia
     /// <summary>
     /// Members the pane's command handler (BcT.D.cs, AejqwUb) uses and that nothing declares.
     /// </summary>
-    public partial class Ae4kwVq
+    public partial class WorkbookPane
     {
         /// <summary>
         /// The pane itself, under the names the handler clears it by before each run: where
         /// BcT.D.cs clears AeMh0i or AeAEYj, every other copy's handler clears the pane (Clear();
         /// AeKy5gY.16.cs, Aek6wZv.20.cs, AekBvg.16.cs: this.Clear()).
         /// </summary>
-        private Ae4kwVq AeMh0i => this;
-        private Ae4kwVq AeAEYj => this;
+        private WorkbookPane AeMh0i => this;
+        private WorkbookPane AeAEYj => this;
 
         /// <summary>
         /// Runs every stored macro of the workbook, as Aeb0gj refreshes every stored query (the

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace PririTia
 {
-	public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
+	public partial class WorkbookPane : System.ComponentModel.INotifyPropertyChanged
     {
         /// <summary>
         /// Runs the method after the first dot of connectorMethod on the connector named before it.

@@ -24,7 +24,7 @@ using Int = System.Int32;
 
 namespace PririTia
 {
-    public partial class Ae4kwVq : INotifyPropertyChanged
+    public partial class WorkbookPane : INotifyPropertyChanged
     {
         /// <summary>
         /// Replays stored steps from the resume index AeY5x7v up to Ae3v4q6kY. Returns null on

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace PririTia;
 
-public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
+public partial class WorkbookPane : System.ComponentModel.INotifyPropertyChanged
 {
     /// <summary>
     /// Opens a popup for url, replacing any already open for it, and waits until it completes or

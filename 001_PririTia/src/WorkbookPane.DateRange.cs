@@ -7,7 +7,7 @@ namespace PririTia
 {
     using static raldaDex;
 
-    public partial class Ae4kwVq
+    public partial class WorkbookPane
     {
         /// <summary>
         /// Sources are tried in order: fixed date, then timeframe, then cell value. A fixed date is

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace PririTia
 {
-	public partial class Ae4kwVq : INotifyPropertyChanged
+	public partial class WorkbookPane : INotifyPropertyChanged
 	{
 		public async Task APSA3JJFKckb1OG42TuiNg23xt7imU5BuJVmhyy26hY95CPitsFTXMNWPfS7(CancellationTokenSource cts)
 		{

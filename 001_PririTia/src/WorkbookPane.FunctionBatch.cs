@@ -17,7 +17,7 @@ using System.Windows.Forms;
 
 namespace PririTia
 {
-    public partial class Ae4kwVq : INotifyPropertyChanged // ViewModel class
+    public partial class WorkbookPane : INotifyPropertyChanged // ViewModel class
     {
         /// <summary>
         /// Builds the command batch for a function name. A cancelled request gets back the list it
