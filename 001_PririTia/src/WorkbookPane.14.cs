@@ -38,27 +38,27 @@ namespace PririTia {
             // Creates the entry first so the indexer below cannot throw on a first run.
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             var table = Ae5kkXx["ᴁ Current Table"]; var sw = System.Diagnostics.Stopwatch.StartNew(); string? error = null;
-            string? key = Ae4xgzk(raldaDex.g[580]);
+            string? key = GetSetting(raldaDex.g[580]);
             // The key goes through AevWk only when the flag at g[581] is set; model, system,
             // prompt and body always do.
             if (!string.IsNullOrEmpty(key) && Ae5jxW9k(raldaDex.g[581])) key = await AevWk(key, cts);
             // Only the text before the first space is kept as the model name, so "name extra
             // words" becomes "name".
-            var model = Ae4xgzk(raldaDex.g[582]); if (model != null && model.Contains(' ')) model = model.Substring(0, model.IndexOf(' '));
+            var model = GetSetting(raldaDex.g[582]); if (model != null && model.Contains(' ')) model = model.Substring(0, model.IndexOf(' '));
             model = await AevWk(model, cts);
-            var system = Ae4xgzk(raldaDex.g[583]);
+            var system = GetSetting(raldaDex.g[583]);
             system = await AevWk(system, cts);
             // A single entry is resolved and then split into lines; a list of two or more entries
             // is used as it stands.
-            var prompt = Ae8q0bxz(raldaDex.g[584]); if (prompt.Count == 1) prompt = (await AevWk(prompt[0], cts))?.Split("\n").ToList() ?? new List<string>();
-            var body = Ae8q0bxz(raldaDex.g[585]); if (body.Count == 1) body = (await AevWk(body[0], cts))?.Split("\n").ToList() ?? new List<string>();
+            var prompt = GetSettingList(raldaDex.g[584]); if (prompt.Count == 1) prompt = (await AevWk(prompt[0], cts))?.Split("\n").ToList() ?? new List<string>();
+            var body = GetSettingList(raldaDex.g[585]); if (body.Count == 1) body = (await AevWk(body[0], cts))?.Split("\n").ToList() ?? new List<string>();
             // Context is always the last prompt line.
-            var context = Ae4xgzk(raldaDex.g[586]); if (!string.IsNullOrEmpty(context)) prompt.Add(context);
-            var tableName = Ae4xgzk(raldaDex.g[587]); if (string.IsNullOrEmpty(tableName)) tableName = raldaDex.g[588];
-            var maxTokens = Ae4xgzk(raldaDex.g[589]);
+            var context = GetSetting(raldaDex.g[586]); if (!string.IsNullOrEmpty(context)) prompt.Add(context);
+            var tableName = GetSetting(raldaDex.g[587]); if (string.IsNullOrEmpty(tableName)) tableName = raldaDex.g[588];
+            var maxTokens = GetSetting(raldaDex.g[589]);
             var ch = new List<string>();
             // Selection by column title wins; letters are read only when no titles are given.
-            var cols = Ae8q0bxz(raldaDex.g[590]);
+            var cols = GetSettingList(raldaDex.g[590]);
             if (cols.Count > 0) {
                 StringBuilder header = new StringBuilder();
                 for (int k = 0; k < table.Ae6j8b7wY.Count; k++) {
@@ -106,7 +106,7 @@ namespace PririTia {
                     if (row.Length > 0) ch.Add(row.ToString());
                 }
             } else {
-                var letters = Ae8q0bxz(raldaDex.g[591]);
+                var letters = GetSettingList(raldaDex.g[591]);
                 if (letters.Count > 0) { // If no column names, select columns by letter
                     StringBuilder header = new StringBuilder();
                     for (int k = 0; k < table.Ae6j8b7wY.Count; k++) {

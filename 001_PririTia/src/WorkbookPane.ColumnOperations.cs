@@ -34,12 +34,12 @@ public partial class WorkbookPane : INotifyPropertyChanged
             SortedDictionary<int, string> headers = source.Ae6j8b7wY;
             SortedDictionary<int, int> types = source.AexKkX;
             int columnCount = source.Ae6j8b7wY.Count;
-            List<string> columnNames = Ae8q0bxz(raldaDex.g[642]);
+            List<string> columnNames = GetSettingList(raldaDex.g[642]);
             bool strict = false;
             // Strict mode is read only when applying. In a preview a missing name never fails and
             // is added through Ae0x3qyy.
             if (apply)
-            { strict = AeQQ3by(raldaDex.g[653]); }
+            { strict = IsSettingTrue(raldaDex.g[653]); }
             // Output order follows columnNames, not source order. Every source column whose header
             // equals the name exactly is copied, so duplicate headers give duplicate output
             // columns.
@@ -86,7 +86,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             SortedDictionary<int, string> headers = source.Ae6j8b7wY;
             SortedDictionary<int, int> types = source.AexKkX;
             List<int> sortColumns = new();
-            List<string> columnNames = Ae8q0bxz(raldaDex.g[591]);
+            List<string> columnNames = GetSettingList(raldaDex.g[591]);
             foreach (string name in columnNames)
             { // collect the sort columns
                 // ZZZ is a marker, not a header; it is skipped here and handled below.
@@ -118,7 +118,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             // When none of the three sort kinds is given, the table is left as it is.
             if (AeJG8xG.ContainsKey(raldaDex.g[647]))
             { // text
-                bool descending = AeQQ3by(raldaDex.g[648]);
+                bool descending = IsSettingTrue(raldaDex.g[648]);
                 // Columns with equal headers form one group and keep their sortColumns order.
                 // Descending reverses only the order of the groups, not the order inside a group.
                 Dictionary<string, List<int>> groups = new();
@@ -196,7 +196,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (AeJG8xG.ContainsKey(raldaDex.g[649]))
             { // numeric
-                bool descending = AeQQ3by(raldaDex.g[648]);
+                bool descending = IsSettingTrue(raldaDex.g[648]);
                 Dictionary<double, List<int>> groups = new();
                 List<double> keys = new();
                 foreach (int index in sortColumns)
@@ -272,7 +272,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (AeJG8xG.ContainsKey(raldaDex.g[650]))
             { // date/time
-                bool descending = AeQQ3by(raldaDex.g[648]);
+                bool descending = IsSettingTrue(raldaDex.g[648]);
                 Dictionary<DateTime, List<int>> groups = new();
                 List<DateTime> keys = new();
                 foreach (int index in sortColumns)
@@ -751,8 +751,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 aeTable result = new();
                 SortedDictionary<int, string> headers = source.Ae6j8b7wY;
                 SortedDictionary<int, int> types = source.AexKkX;
-                List<string> columnNames = Ae8q0bxz(raldaDex.g[655]);
-                List<string> columnLetters = Ae8q0bxz(raldaDex.g[656]);
+                List<string> columnNames = GetSettingList(raldaDex.g[655]);
+                List<string> columnLetters = GetSettingList(raldaDex.g[656]);
                 // Names take priority: when any are listed, the letters are ignored. When both
                 // lists are empty, no column is copied and the current table becomes an empty
                 // table.
@@ -811,22 +811,22 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 aeTable result = new();
                 SortedDictionary<int, string> headers = source.Ae6j8b7wY;
                 SortedDictionary<int, int> types = source.AexKkX;
-                List<string> columnNames = Ae8q0bxz(raldaDex.g[658]);
-                List<string> columnLetters = Ae8q0bxz(raldaDex.g[659]);
-                string newName = Ae4xgzk(raldaDex.g[660]);
+                List<string> columnNames = GetSettingList(raldaDex.g[658]);
+                List<string> columnLetters = GetSettingList(raldaDex.g[659]);
+                string newName = GetSetting(raldaDex.g[660]);
                 // A '!' in the name or in the value sends it through Aeq1k7jJ before use.
                 if (newName.Contains(char.ToString('!')))
                 { newName = await Aeq1k7jJ(newName, cts); }
-                string newValue = Ae4xgzk(raldaDex.g[661]);
+                string newValue = GetSetting(raldaDex.g[661]);
                 if (newValue.Contains(char.ToString('!')))
                 { newValue = await Aeq1k7jJ(newValue, cts); }
-                string valueType = Ae4xgzk(raldaDex.g[662]);
+                string valueType = GetSetting(raldaDex.g[662]);
                 // An empty value type falls back to g[597], the type that fills every row with the
                 // text value.
                 if (string.IsNullOrEmpty(valueType))
                 {
                     valueType = raldaDex.g[597]; }
-                bool insertAfter = AeQQ3by(raldaDex.g[663]);
+                bool insertAfter = IsSettingTrue(raldaDex.g[663]);
                 if (columnNames.Count > 0)
                 { 
                     for (int count = headers.Count, i = 0; i < count; i++)
@@ -1125,7 +1125,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             // after the renames.
             if (AeJG8xG.ContainsKey(raldaDex.g[670]))
             { // rename columns first
-                List<string> renames = Ae8q0bxz(raldaDex.g[670]);
+                List<string> renames = GetSettingList(raldaDex.g[670]);
                 foreach (string entry in renames)
                 {
                     // Entries take the form "letter name", split at the first space. An entry with

@@ -26,7 +26,7 @@ namespace PririTia
 
                 int cols = dt.Ae6j8b7wY.Count;
 
-                List<string> cols2Choose = Ae8q0bxz(aeCore.g[642]);
+                List<string> cols2Choose = GetSettingList(aeCore.g[642]);
 
                 // Output columns follow the order of the requested names, not the table order, and
                 // a repeated name gives a repeated column.
@@ -126,7 +126,7 @@ namespace PririTia
 
                 List<int> colDropIndices = new List<int>();
 
-                List<string> cols2Move = Ae8q0bxz(aeCore.g[591]);
+                List<string> cols2Move = GetSettingList(aeCore.g[591]);
 
                 foreach (string tp in cols2Move)
                 {
@@ -167,7 +167,7 @@ namespace PririTia
                 if (AeJG8xG.ContainsKey(aeCore.g[647]))
                 {
                     bool descend;
-                    descend = AeQQ3by(aeCore.g[648]);
+                    descend = IsSettingTrue(aeCore.g[648]);
                     Dictionary<string, List<int>> gpIndices = new Dictionary<string, List<int>>();
                     List<string> keyCols = new List<string>();
                     foreach (int tq in colDropIndices)
@@ -276,7 +276,7 @@ namespace PririTia
                 else if (AeJG8xG.ContainsKey(aeCore.g[649]))
                 {
                     bool descend;
-                    descend = AeQQ3by(aeCore.g[648]);
+                    descend = IsSettingTrue(aeCore.g[648]);
                     Dictionary<double, List<int>> gpIndices = new Dictionary<double, List<int>>();
                     List<double> keyCols = new List<double>();
                     foreach (int tr in colDropIndices)
@@ -386,7 +386,7 @@ namespace PririTia
                 else if (AeJG8xG.ContainsKey(aeCore.g[650]))
                 {
                     bool descend;
-                    descend = AeQQ3by(aeCore.g[648]);
+                    descend = IsSettingTrue(aeCore.g[648]);
                     Dictionary<DateTime, List<int>> gpIndices = new Dictionary<DateTime, List<int>>();
                     List<DateTime> keyCols = new List<DateTime>();
                     foreach (int ts in colDropIndices)

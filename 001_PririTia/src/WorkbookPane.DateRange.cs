@@ -17,13 +17,13 @@ namespace PririTia
         internal async Task<string?> GetEndDateTextAsync(string format, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
-            string fixedDate = Ae4xgzk(g[954]);
-            string timeframe = Ae4xgzk(g[955]);
-            string cellValue = Ae4xgzk(g[956], format);
+            string fixedDate = GetSetting(g[954]);
+            string timeframe = GetSetting(g[955]);
+            string cellValue = GetSetting(g[956], format);
             // The second cell key is read only when the first yields null or empty text.
             if (string.IsNullOrEmpty(cellValue))
             {
-                cellValue = Ae4xgzk(g[957], format);
+                cellValue = GetSetting(g[957], format);
             }
 
             if (!string.IsNullOrEmpty(fixedDate))
@@ -180,8 +180,8 @@ namespace PririTia
                     {
                         if (endText.Length == 0 || format.Length == endText.Length)
                         {
-                            string lengthText = Ae4xgzk(g[789]);
-                            string unit = Ae4xgzk(g[961]);
+                            string lengthText = GetSetting(g[789]);
+                            string unit = GetSetting(g[961]);
                             int YYYY = 0;
                             int MM = 0;
                             int DD = 0;
@@ -293,12 +293,12 @@ namespace PririTia
         internal async Task<DateTime?> GetStartDateAsync(string format, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
-            string fixedDate = Ae4xgzk(g[949]);
-            string timeframe = Ae4xgzk(g[950]);
-            string cellValue = Ae4xgzk(g[951], format);
+            string fixedDate = GetSetting(g[949]);
+            string timeframe = GetSetting(g[950]);
+            string cellValue = GetSetting(g[951], format);
             if (string.IsNullOrEmpty(cellValue))
             {
-                cellValue = Ae4xgzk(g[952], format);
+                cellValue = GetSetting(g[952], format);
             }
 
             if (!string.IsNullOrEmpty(fixedDate))
@@ -368,12 +368,12 @@ namespace PririTia
         internal async Task<DateTime?> GetEndDateAsync(string format, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
-            string fixedDate = Ae4xgzk(g[954]);
-            string timeframe = Ae4xgzk(g[955]);
-            string cellValue = Ae4xgzk(g[956], format);
+            string fixedDate = GetSetting(g[954]);
+            string timeframe = GetSetting(g[955]);
+            string cellValue = GetSetting(g[956], format);
             if (string.IsNullOrEmpty(cellValue))
             {
-                cellValue = Ae4xgzk(g[957], format);
+                cellValue = GetSetting(g[957], format);
             }
 
             if (!string.IsNullOrEmpty(fixedDate))
@@ -469,8 +469,8 @@ namespace PririTia
                 {
                     if (startDate == null || endDate == null)
                     {
-                        string lengthText = Ae4xgzk(g[789]);
-                        string unit = Ae4xgzk(g[961]);
+                        string lengthText = GetSetting(g[789]);
+                        string unit = GetSetting(g[961]);
                         if (int.TryParse(lengthText, out int key))
                         {
                             // Same arithmetic as the text overload. The length includes the start

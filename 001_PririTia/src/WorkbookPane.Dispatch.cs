@@ -102,7 +102,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         else if (verb.Equals(raldaDex.g[539], StringComparison.OrdinalIgnoreCase))
         {
             // Receives the mode flag rather than the command text; the handler reads its
-            // parameters through Ae4xgzk.
+            // parameters through GetSetting.
             result = await Ae5q0qk3g(isTableMode, cts);
         }
         else if (isTableMode)
@@ -273,10 +273,10 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
 
         //read the first parameter: the name of the other table
-        string tableName = Ae4xgzk(raldaDex.g[636]);
+        string tableName = GetSetting(raldaDex.g[636]);
         tableName = await AevWk(tableName, cts);
         //    2nd par: the table expression
-        string tableExpression = Ae4xgzk(raldaDex.g[637]);
+        string tableExpression = GetSetting(raldaDex.g[637]);
         tableExpression = await AevWk(tableExpression, cts);
         aeTable? otherTable = null;
         // A table expression takes precedence over a table name. The name is looked up only when
@@ -578,8 +578,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
     #region New Worksheet Report
     /// <summary>
     /// Writes the current table to a worksheet at an output range (the new-worksheet report, the
-    /// model's Ae4q6k7jw). The command text is not used; parameters are read through Ae4xgzk and
-    /// AeQQ3by.
+    /// model's Ae4q6k7jw). The command text is not used; parameters are read through GetSetting and
+    /// IsSettingTrue.
     /// </summary>
     private async Task<string?> Ae5q0qk3g(bool isTableMode, CancellationTokenSource cts)
     {
@@ -590,18 +590,18 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae5kkXx.Add("ᴁ Current Table", new aeTable()); //not strictly necessary, but I guess I want to be proper.
         }
         aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
-        string tableExpression = Ae4xgzk(raldaDex.g[637]);
+        string tableExpression = GetSetting(raldaDex.g[637]);
         tableExpression = await AevWk(tableExpression, cts);
         // Without a sheet name, nothing is written and this message is returned.
         if (string.IsNullOrEmpty(tableExpression)) return raldaDex.g[638];
-        string statisticType = Ae4xgzk(raldaDex.g[346]);
+        string statisticType = GetSetting(raldaDex.g[346]);
         if (string.IsNullOrEmpty(statisticType))
         {
             // A missing output range falls back to this default cell.
             statisticType = raldaDex.g[345];
         }
-        bool firstOption = AeQQ3by(raldaDex.g[639]);
-        bool secondOption = AeQQ3by(raldaDex.g[640]);
+        bool firstOption = IsSettingTrue(raldaDex.g[639]);
+        bool secondOption = IsSettingTrue(raldaDex.g[640]);
 
         // The result of Ae4q6k7jw is returned as the message. No cancellation check follows it
         // here or in the dispatcher.

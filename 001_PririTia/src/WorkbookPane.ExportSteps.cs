@@ -27,7 +27,7 @@ namespace PririTia
             // stem and extension below are cut at the last '.'.
             if (string.IsNullOrEmpty(root) || (!root.Contains('.')) || root.EndsWith('.'))
                 return aeCore.g[848];
-            string dir = Ae4xgzk(aeCore.g[849]);
+            string dir = GetSetting(aeCore.g[849]);
             if (dir == aeCore.g[850])
             {
                 // The folder keeps its trailing separator; '/' is checked before '\\', so a path
@@ -49,7 +49,7 @@ namespace PririTia
             // 218 check below covers the full path.
             int max = 213 - dir.Length;
             string nup = '-' + DateTime.Today.ToString("yyyy-MM-dd");
-            string name = Ae4xgzk(aeCore.g[810]);
+            string name = GetSetting(aeCore.g[810]);
             string niw = Path.GetFileName(root);
             if (!niw.Contains('.'))
                 return aeCore.g[848];
@@ -67,9 +67,9 @@ namespace PririTia
                 // too.
                 if (name.EndsWith(ext))
                     name = name.Substring(0, name.IndexOf(ext));
-                if (AeQQ3by(aeCore.g[856]))
+                if (IsSettingTrue(aeCore.g[856]))
                 {
-                    string nhv = Ae4xgzk(aeCore.g[857]);
+                    string nhv = GetSetting(aeCore.g[857]);
                     // An empty format falls back to the same yyyy-MM-dd pattern used as the
                     // default suffix.
                     if (string.IsNullOrEmpty(nhv)) nhv = "yyyy-MM-dd";
@@ -88,8 +88,8 @@ namespace PririTia
             string file = Path.Combine(dir, name + aeCore.g[858]);
             // Rejects the full path before anything is written.
             if (file.Length > 218) return aeCore.g[859];
-            bool firstOption = AeQQ3by(aeCore.g[860]);
-            bool secondOption = AeQQ3by(aeCore.g[861]);
+            bool firstOption = IsSettingTrue(aeCore.g[860]);
+            bool secondOption = IsSettingTrue(aeCore.g[861]);
             // Yields to the caller once before the export starts.
             await Task.Delay(50);
             string err;
@@ -119,8 +119,8 @@ namespace PririTia
             {
                 return "!Error " + aeCore.g[864] + ex?.Message;
             }
-            string sendType = Ae4xgzk(aeCore.g[580]);
-            string get = Ae4xgzk(aeCore.g[865]);
+            string sendType = GetSetting(aeCore.g[580]);
+            string get = GetSetting(aeCore.g[865]);
             string ids = Ae0qw5xK(aeCore.g[866]);
             // With no send type, the presence of recipient ids picks between g[868] and g[867].
             if (string.IsNullOrEmpty(sendType))
@@ -137,7 +137,7 @@ namespace PririTia
                 string dis = null;
                 // The sender display name starts as the account key and is replaced by the
                 // looked-up value only when one is found.
-                if (AeQQ3by(aeCore.g[869]))
+                if (IsSettingTrue(aeCore.g[869]))
                 {
                     dis = get;
                     string dnsp = AeQ1k2q2b.Ae2qXBJ(get + aeCore.g[22]);
@@ -152,13 +152,13 @@ namespace PririTia
                     if (!string.IsNullOrEmpty(v.Trim()) && v.Contains('@'))
                         csw.Add(v.Trim());
                 }
-                string aro1 = Ae4xgzk(aeCore.g[870]);
-                List<string> aro2 = Ae8q0bxz(aeCore.g[871]);
+                string aro1 = GetSetting(aeCore.g[870]);
+                List<string> aro2 = GetSettingList(aeCore.g[871]);
                 string aro3 = string.Empty;
                 // Each body line is followed by a newline, so a non-empty body ends with one.
                 foreach (string k in aro2)
                     aro3 += k + Environment.NewLine;
-                bool attachFile = AeQQ3by(aeCore.g[872]);
+                bool attachFile = IsSettingTrue(aeCore.g[872]);
                 // When AekK3kK is set, the recipients are only listed to the user and nothing is
                 // sent.
                 if (AekK3kK)
@@ -199,19 +199,19 @@ namespace PririTia
             else if (sendType == aeCore.g[868])
             {
                 string[] raw = ids.Split(',');
-                bool useDisplayName = AeQQ3by(aeCore.g[869]);
+                bool useDisplayName = IsSettingTrue(aeCore.g[869]);
                 List<string> addr = new List<string>();
                 foreach (string s in raw)
                 {
                     if (!string.IsNullOrEmpty(s.Trim()) && s.Contains('@'))
                         addr.Add(s.Trim());
                 }
-                string subject = Ae4xgzk(aeCore.g[870]);
-                List<string> lines2 = Ae8q0bxz(aeCore.g[871]);
+                string subject = GetSetting(aeCore.g[870]);
+                List<string> lines2 = GetSettingList(aeCore.g[871]);
                 string message = string.Empty;
                 foreach (string t in lines2)
                     message += t + Environment.NewLine;
-                string attach = Ae4xgzk(aeCore.g[872]);
+                string attach = GetSetting(aeCore.g[872]);
                 // With no valid address nothing is sent, and the export result is returned.
                 if (addr.Count > 0)
                 {
@@ -281,7 +281,7 @@ namespace PririTia
             {
                 string[] ids11 = ids.Split(',');
                 string outPath = null;
-                if (AeQQ3by(aeCore.g[869]))
+                if (IsSettingTrue(aeCore.g[869]))
                 {
                     outPath = sendType;
                     string text = AeQGXb.Ae2qXBJ(sendType + aeCore.g[22]);
@@ -294,12 +294,12 @@ namespace PririTia
                     if (!string.IsNullOrEmpty(col.Trim()) && col.Contains('@'))
                         id9.Add(col.Trim());
                 }
-                string sub2 = Ae4xgzk(aeCore.g[870]);
-                List<string> lines1 = Ae8q0bxz(aeCore.g[871]);
+                string sub2 = GetSetting(aeCore.g[870]);
+                List<string> lines1 = GetSettingList(aeCore.g[871]);
                 string bod2 = string.Empty;
                 foreach (string line1 in lines1)
                     bod2 += line1 + Environment.NewLine;
-                bool att2 = AeQQ3by(aeCore.g[872]);
+                bool att2 = IsSettingTrue(aeCore.g[872]);
                 if (AekK3kK)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
@@ -347,7 +347,7 @@ namespace PririTia
             // extension below is cut from the last '.'.
             if (string.IsNullOrEmpty(root) || (!root.Contains('.')) || root.EndsWith('.'))
                 return aeCore.g[848];
-            string dir = Ae4xgzk(aeCore.g[849]);
+            string dir = GetSetting(aeCore.g[849]);
             if (dir == aeCore.g[850])
             {
                 if (AeJjWv.Contains('/'))
@@ -365,7 +365,7 @@ namespace PririTia
             // 173, and a default 11-character suffix caps the name at 162.
             int max = 213 - dir.Length;
             string nup = '-' + DateTime.Today.ToString("yyyy-MM-dd");
-            string name = Ae4xgzk(aeCore.g[810]);
+            string name = GetSetting(aeCore.g[810]);
             string niw = Path.GetFileName(root);
             if (!niw.Contains('.'))
                 return aeCore.g[848];
@@ -384,9 +384,9 @@ namespace PririTia
                 int n = name.ToLower().IndexOf(ext);
                 if (n > 0)
                     name = name.Substring(0, n);
-                if (AeQQ3by(aeCore.g[856]))
+                if (IsSettingTrue(aeCore.g[856]))
                 {
-                    string nhv = Ae4xgzk(aeCore.g[857]);
+                    string nhv = GetSetting(aeCore.g[857]);
                     if (string.IsNullOrEmpty(nhv)) nhv = "yyyy-MM-dd";
                     nup = '-' + DateTime.Today.ToString(nhv);
                     // Shortens the name, not the suffix, so the date always survives the cap.
@@ -426,8 +426,8 @@ namespace PririTia
             {
                 return "!Error " + aeCore.g[864] + ex?.Message;
             }
-            string sendType = Ae4xgzk(aeCore.g[580]);
-            string get = Ae4xgzk(aeCore.g[865]);
+            string sendType = GetSetting(aeCore.g[580]);
+            string get = GetSetting(aeCore.g[865]);
             string ids = Ae0qw5xK(aeCore.g[866]);
             if (string.IsNullOrEmpty(sendType))
             {
@@ -441,7 +441,7 @@ namespace PririTia
             {
                 string[] raw1 = ids.Split(',');
                 string dis = null;
-                if (AeQQ3by(aeCore.g[869]))
+                if (IsSettingTrue(aeCore.g[869]))
                 {
                     dis = get;
                     string dnsp = AeQ1k2q2b.Ae2qXBJ(get + aeCore.g[22]);
@@ -454,12 +454,12 @@ namespace PririTia
                     if (!string.IsNullOrEmpty(v.Trim()) && v.Contains('@'))
                         csw.Add(v.Trim());
                 }
-                string aro1 = Ae4xgzk(aeCore.g[870]);
-                List<string> aro2 = Ae8q0bxz(aeCore.g[871]);
+                string aro1 = GetSetting(aeCore.g[870]);
+                List<string> aro2 = GetSettingList(aeCore.g[871]);
                 string aro3 = string.Empty;
                 foreach (string k in aro2)
                     aro3 += k + Environment.NewLine;
-                bool attachFile = AeQQ3by(aeCore.g[872]);
+                bool attachFile = IsSettingTrue(aeCore.g[872]);
                 // When AekK3kK is set, the recipients are only listed and nothing is sent.
                 if (AekK3kK)
                 {
@@ -497,19 +497,19 @@ namespace PririTia
             else if (sendType == aeCore.g[868])
             {
                 string[] raw = ids.Split(',');
-                bool useDisplayName = AeQQ3by(aeCore.g[869]);
+                bool useDisplayName = IsSettingTrue(aeCore.g[869]);
                 List<string> addr = new List<string>();
                 foreach (string s in raw)
                 {
                     if (!string.IsNullOrEmpty(s.Trim()) && s.Contains('@'))
                         addr.Add(s.Trim());
                 }
-                string subject = Ae4xgzk(aeCore.g[870]);
-                List<string> lines2 = Ae8q0bxz(aeCore.g[871]);
+                string subject = GetSetting(aeCore.g[870]);
+                List<string> lines2 = GetSettingList(aeCore.g[871]);
                 string message = string.Empty;
                 foreach (string t in lines2)
                     message += t + Environment.NewLine;
-                string attach = Ae4xgzk(aeCore.g[872]);
+                string attach = GetSetting(aeCore.g[872]);
                 if (addr.Count > 0)
                 {
                     string winSend = Ae5vj1jK.Aexgzq(aeCore.g[878]);
@@ -577,7 +577,7 @@ namespace PririTia
             {
                 string[] ids11 = ids.Split(',');
                 string outPath = null;
-                if (AeQQ3by(aeCore.g[869]))
+                if (IsSettingTrue(aeCore.g[869]))
                 {
                     outPath = sendType;
                     string text = AeQGXb.Ae2qXBJ(sendType + aeCore.g[22]);
@@ -590,12 +590,12 @@ namespace PririTia
                     if (!string.IsNullOrEmpty(col.Trim()) && col.Contains('@'))
                         id9.Add(col.Trim());
                 }
-                string sub2 = Ae4xgzk(aeCore.g[870]);
-                List<string> lines1 = Ae8q0bxz(aeCore.g[871]);
+                string sub2 = GetSetting(aeCore.g[870]);
+                List<string> lines1 = GetSettingList(aeCore.g[871]);
                 string bod2 = string.Empty;
                 foreach (string line1 in lines1)
                     bod2 += line1 + Environment.NewLine;
-                bool att2 = AeQQ3by(aeCore.g[872]);
+                bool att2 = IsSettingTrue(aeCore.g[872]);
                 if (AekK3kK)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();

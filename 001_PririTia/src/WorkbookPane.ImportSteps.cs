@@ -30,14 +30,14 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         SortedDictionary<int, string> headers = table.Ae6j8b7wY;
         SortedDictionary<int, int> columnTypes = table.AexKkX;
-        bool byIndex = AeQQ3by(raldaDex.g[644]);
+        bool byIndex = IsSettingTrue(raldaDex.g[644]);
         List<int> columns = new List<int>();
         int columnCount = table.Ae6j8b7wY.Count;
         // All names or indexes are checked before any column is ranked, so an unknown column
         // returns its error with the table unchanged.
         if (byIndex)
         {
-            foreach (string column in Ae8q0bxz(raldaDex.g[591]))
+            foreach (string column in GetSettingList(raldaDex.g[591]))
             {
                 int index = raldaDex.Aexz2vB(column);
                 if (index < columnCount)
@@ -50,7 +50,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         else
         {
-            foreach (string name in Ae8q0bxz(raldaDex.g[590]))
+            foreach (string name in GetSettingList(raldaDex.g[590]))
             {
                 bool found = false;
                 int headerCount = headers.Count;
@@ -71,8 +71,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 }
             }
         }
-        string scale = Ae4xgzk(raldaDex.g[800]) ?? string.Empty;
-        string order = Ae4xgzk(raldaDex.g[645]);
+        string scale = GetSetting(raldaDex.g[800]) ?? string.Empty;
+        string order = GetSetting(raldaDex.g[645]);
         if (order == null)
         {
             order = string.Empty;
@@ -244,9 +244,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae5kkXx.Add("ᴁ Current Table", new aeTable());
         }
         _ = Ae5kkXx["ᴁ Current Table"];
-        string url = Ae4xgzk(raldaDex.g[807]);
+        string url = GetSetting(raldaDex.g[807]);
         bool ignoreCache = false;
-        string encoding = Ae4xgzk(raldaDex.g[808]);
+        string encoding = GetSetting(raldaDex.g[808]);
         bool replaceNAs = false;
         // Both the address and the encoding are required.
         if (string.IsNullOrEmpty(url) || string.IsNullOrEmpty(encoding))
@@ -285,23 +285,23 @@ public partial class WorkbookPane : INotifyPropertyChanged
     {
         string err = null;
         Dictionary<int, string> numberedValues = new Dictionary<int, string>();
-        string path = Ae4xgzk(raldaDex.g[810]);
-        string fileOption = Ae4xgzk(raldaDex.g[811]);
-        bool firstFlag = AeQQ3by(raldaDex.g[812]);
-        bool secondFlag = AeQQ3by(raldaDex.g[813]);
-        bool thirdFlag = AeQQ3by(raldaDex.g[814]);
-        string fileType = Ae4xgzk(raldaDex.g[815]);
-        string fileKind = Ae4xgzk(raldaDex.g[816]);
-        string extraOption = Ae4xgzk(raldaDex.g[817]);
+        string path = GetSetting(raldaDex.g[810]);
+        string fileOption = GetSetting(raldaDex.g[811]);
+        bool firstFlag = IsSettingTrue(raldaDex.g[812]);
+        bool secondFlag = IsSettingTrue(raldaDex.g[813]);
+        bool thirdFlag = IsSettingTrue(raldaDex.g[814]);
+        string fileType = GetSetting(raldaDex.g[815]);
+        string fileKind = GetSetting(raldaDex.g[816]);
+        string extraOption = GetSetting(raldaDex.g[817]);
         string columnList = Ae0qw5xK(raldaDex.g[818]);
         #region SetupCSV        
 
-        string delimiter = Ae4xgzk(raldaDex.g[746]);
+        string delimiter = GetSetting(raldaDex.g[746]);
         // This keyword means the real delimiter comes from a separate parameter, and the name
         // mapping below then applies to that value too.
         if (delimiter.Equals(raldaDex.g[747], StringComparison.OrdinalIgnoreCase))
         {
-            delimiter = Ae4xgzk(raldaDex.g[819]);
+            delimiter = GetSetting(raldaDex.g[819]);
         }
         // Known names map to their characters, and any other text is used literally as the
         // delimiter.
@@ -325,7 +325,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             delimiter = Environment.NewLine;
         }
-        foreach (string entry in Ae8q0bxz(raldaDex.g[820]))
+        foreach (string entry in GetSettingList(raldaDex.g[820]))
         {
             if (entry.Contains('♦'))
             {
@@ -340,12 +340,12 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 }
             }
         }
-        string firstSetting = Ae4xgzk(raldaDex.g[821]);
-        string secondSetting = Ae4xgzk(raldaDex.g[822]);
+        string firstSetting = GetSetting(raldaDex.g[821]);
+        string secondSetting = GetSetting(raldaDex.g[822]);
         #endregion SetupCSV
 
         #region Throttling
-        string delayText = Ae4xgzk(raldaDex.g[823]);
+        string delayText = GetSetting(raldaDex.g[823]);
         int delay;
         if (!string.IsNullOrEmpty(delayText) && int.TryParse(delayText, out delay))
         {
@@ -440,20 +440,20 @@ public partial class WorkbookPane : INotifyPropertyChanged
     /// </summary>
     private async Task<string> AeQ3w2zV(string command, CancellationTokenSource cts)
     {
-        string tableName = Ae4xgzk(raldaDex.g[637]);
+        string tableName = GetSetting(raldaDex.g[637]);
         tableName = await AevWk(tableName, cts);
         if (string.IsNullOrEmpty(tableName))
         {
             return raldaDex.g[827];
         }
-        string firstText = Ae4xgzk(raldaDex.g[346]);
-        string secondText = Ae4xgzk(raldaDex.g[828]);
-        bool firstFlag = AeQQ3by(raldaDex.g[812]);
-        bool secondFlag = AeQQ3by(raldaDex.g[813]);
-        string saveAsName = Ae4xgzk(raldaDex.g[587]);
-        bool storeColumns = AeQQ3by(raldaDex.g[829]);
+        string firstText = GetSetting(raldaDex.g[346]);
+        string secondText = GetSetting(raldaDex.g[828]);
+        bool firstFlag = IsSettingTrue(raldaDex.g[812]);
+        bool secondFlag = IsSettingTrue(raldaDex.g[813]);
+        string saveAsName = GetSetting(raldaDex.g[587]);
+        bool storeColumns = IsSettingTrue(raldaDex.g[829]);
         string err = null;
-        string workbookPath = Ae4xgzk(raldaDex.g[830]);
+        string workbookPath = GetSetting(raldaDex.g[830]);
         // An empty path, or one equal to AeJjWv, reads the table through Ae7jb3gq without opening
         // another workbook.
         if (string.IsNullOrEmpty(workbookPath) || workbookPath == AeJjWv)
@@ -559,32 +559,32 @@ public partial class WorkbookPane : INotifyPropertyChanged
         string err = null;
         SortedDictionary<int, string> headers = table.Ae6j8b7wY;
         SortedDictionary<int, int> columnTypes = table.AexKkX;
-        bool byIndex = AeQQ3by(raldaDex.g[644]);
+        bool byIndex = IsSettingTrue(raldaDex.g[644]);
         // This option is looked up by a literal key, unlike the others.
-        bool ignoreCase = AeQQ3by("ignorecase");
-        bool substring = AeQQ3by(raldaDex.g[832]);
-        bool respectBlanks = AeQQ3by(raldaDex.g[833]);
-        bool multipleTo = AeQQ3by(raldaDex.g[834]);
-        string findValue = Ae4xgzk(raldaDex.g[835]);
-        string replaceValue = Ae4xgzk(raldaDex.g[836]);
+        bool ignoreCase = IsSettingTrue("ignorecase");
+        bool substring = IsSettingTrue(raldaDex.g[832]);
+        bool respectBlanks = IsSettingTrue(raldaDex.g[833]);
+        bool multipleTo = IsSettingTrue(raldaDex.g[834]);
+        string findValue = GetSetting(raldaDex.g[835]);
+        string replaceValue = GetSetting(raldaDex.g[836]);
         if (multipleTo)
         {
             // In multiple mode the alternate find and replace parameters override the plain ones
             // only where Ae5jxW9k reports them.
             if (Ae5jxW9k(raldaDex.g[837]))
             {
-                findValue = Ae4xgzk(raldaDex.g[837]);
+                findValue = GetSetting(raldaDex.g[837]);
             }
             if (Ae5jxW9k(raldaDex.g[838]))
             {
-                replaceValue = Ae4xgzk(raldaDex.g[838]);
+                replaceValue = GetSetting(raldaDex.g[838]);
             }
         }
         List<int> columns = new List<int>();
         int columnCount = table.Ae6j8b7wY.Count;
         if (byIndex)
         {
-            foreach (string column in Ae8q0bxz(raldaDex.g[591]))
+            foreach (string column in GetSettingList(raldaDex.g[591]))
             {
                 int index = raldaDex.Aexz2vB(column);
                 // Out-of-range indexes are skipped silently here, whereas the ranking step stops
@@ -607,7 +607,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         else
         {
-            foreach (string name in Ae8q0bxz(raldaDex.g[590]))
+            foreach (string name in GetSettingList(raldaDex.g[590]))
             {
                 int headerCount = headers.Count;
                 for (int i = 0; i < headerCount; i++)
@@ -652,20 +652,20 @@ public partial class WorkbookPane : INotifyPropertyChanged
     private async Task<string> Ae3qjWw(string command, CancellationTokenSource cts)
     {
         string err = null;
-        string script = Ae4xgzk(raldaDex.g[839]);
-        string target = Ae4xgzk(raldaDex.g[840]);
-        string program = Ae4xgzk(raldaDex.g[841]);
+        string script = GetSetting(raldaDex.g[839]);
+        string target = GetSetting(raldaDex.g[840]);
+        string program = GetSetting(raldaDex.g[841]);
         // Program and arguments each fall back to a second parameter when empty.
         if (string.IsNullOrEmpty(program))
         {
-            program = Ae4xgzk(raldaDex.g[842]);
+            program = GetSetting(raldaDex.g[842]);
         }
-        string arguments = Ae4xgzk(raldaDex.g[843]);
+        string arguments = GetSetting(raldaDex.g[843]);
         if (string.IsNullOrEmpty(arguments))
         {
-            arguments = Ae4xgzk(raldaDex.g[844]);
+            arguments = GetSetting(raldaDex.g[844]);
         }
-        List<string> list = Ae8q0bxz(raldaDex.g[734]);
+        List<string> list = GetSettingList(raldaDex.g[734]);
         // When a list is given, the step runs only if the current table has rows and AeX2yxx
         // accepts the list. Otherwise it ends quietly with no error.
         if (list.Count > 0)

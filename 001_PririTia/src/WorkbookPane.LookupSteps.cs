@@ -22,10 +22,10 @@ namespace PririTia
             aeTable t = Ae5kkXx["ᴁ Current Table"];
             if (t.Ae8kk0kq == 0) return null;
 
-            string keepremoveframe = Ae4xgzk(g[740]);
-            string dataframe = Ae4xgzk(g[741]);
-            string rowtype = Ae4xgzk(g[742]);
-            List<string> columndatarow = Ae8q0bxz(g[743]);
+            string keepremoveframe = GetSetting(g[740]);
+            string dataframe = GetSetting(g[741]);
+            string rowtype = GetSetting(g[742]);
+            List<string> columndatarow = GetSettingList(g[743]);
 
             // Cancellation is checked before the table is touched; Task.Yield keeps the return
             // asynchronous.
@@ -67,17 +67,17 @@ namespace PririTia
             int lc = t.Ae6j8b7wY.Count;
             SortedDictionary<int, string> colname = t.Ae6j8b7wY;
 
-            bool namefirst = AeQQ3by(g[644]);
-            bool dnl = AeQQ3by(g[744]); //delete not listed
-            bool caseInsensitive = AeQQ3by(g[745]);
-            string orderName = Ae4xgzk(g[699]);
+            bool namefirst = IsSettingTrue(g[644]);
+            bool dnl = IsSettingTrue(g[744]); //delete not listed
+            bool caseInsensitive = IsSettingTrue(g[745]);
+            string orderName = GetSetting(g[699]);
 
             //Get delimiter
-            string sep = Ae4xgzk(g[746]);
+            string sep = GetSetting(g[746]);
 
             // Named separator choices map to their characters. Custom reads g[748], and None gives
             // an empty separator.
-            if (sep.Equals(g[747], StringComparison.OrdinalIgnoreCase)) sep = Ae4xgzk(g[748]); //Custom
+            if (sep.Equals(g[747], StringComparison.OrdinalIgnoreCase)) sep = GetSetting(g[748]); //Custom
             else if (sep.Equals(g[749], StringComparison.OrdinalIgnoreCase)) sep = string.Empty; //None
             else if (sep.Equals(g[750], StringComparison.OrdinalIgnoreCase)) sep = " "; //Space
             else if (sep.Equals(g[751], StringComparison.OrdinalIgnoreCase)) sep = ","; //Comma
@@ -86,7 +86,7 @@ namespace PririTia
             else if (sep.Equals(g[755], StringComparison.OrdinalIgnoreCase)) sep = "\n"; //NewLine
             else if (sep.Equals(g[756], StringComparison.OrdinalIgnoreCase)) sep = g[757];
 
-            List<string> keepcols = Ae8q0bxz(g[758]);
+            List<string> keepcols = GetSettingList(g[758]);
             // An empty list is an error, so the table is never rebuilt from no columns.
             if (keepcols == null || keepcols.Count == 0) return g[759];
             List<int> koutput = new List<int>();
@@ -145,9 +145,9 @@ namespace PririTia
             aeTable table = Ae5kkXx["ᴁ Current Table"];
             if (table.Ae8kk0kq == 0) return null;
 
-            string leftFrame = Ae4xgzk(g[636]);
+            string leftFrame = GetSetting(g[636]);
             leftFrame = await AevWk(leftFrame, cts);
-            string rightFrame = Ae4xgzk(g[637]);
+            string rightFrame = GetSetting(g[637]);
             rightFrame = await AevWk(rightFrame, cts);
             aeTable other = null;
             // A right frame is loaded through Ae7jb3gq; otherwise a named left frame must already
@@ -160,14 +160,14 @@ namespace PririTia
 
             if(other == null) return g[705];
 
-            List<string> columns = Ae8q0bxz(g[642]);
+            List<string> columns = GetSettingList(g[642]);
 
-            string leftColumn = Ae4xgzk(g[761]);
+            string leftColumn = GetSetting(g[761]);
             int leftIndex = -1;
             // An explicit index in g[762] wins over the name. The name match is exact and
             // case-sensitive, and the first matching column is used.
             if(Ae5jxW9k(g[762]))
-                leftIndex = Ae1xz1x4j(g[762]);
+                leftIndex = GetSettingInt(g[762]);
             else if (!string.IsNullOrEmpty(leftColumn))
             {
                 int count = table.Ae6j8b7wY.Count;
@@ -180,10 +180,10 @@ namespace PririTia
             }
             if (leftIndex == -1) return g[763];
 
-            string rightColumn = Ae4xgzk(g[764]);
+            string rightColumn = GetSetting(g[764]);
             int rightIndex = -1;
             if (Ae5jxW9k(g[765]))
-                rightIndex = Ae1xz1x4j(g[765]);
+                rightIndex = GetSettingInt(g[765]);
             else if(!string.IsNullOrEmpty(rightColumn))
             {
                 int count = other.Ae6j8b7wY.Count;
@@ -196,13 +196,13 @@ namespace PririTia
             }
             if (rightIndex == -1) return g[766];
 
-            AeQQ3by(g[707]);
-            bool ignoreCase = AeQQ3by("ignorecase");
-            bool option = AeQQ3by(g[708]);
+            IsSettingTrue(g[707]);
+            bool ignoreCase = IsSettingTrue("ignorecase");
+            bool option = IsSettingTrue(g[708]);
             //relation
-            AggregateFunction relation1 = Ae4j3qWY(Ae4xgzk(g[709]));
-            AggregateFunction relation2 = Ae4j3qWY(Ae4xgzk(g[710]));
-            AggregateFunction relation3 = Ae4j3qWY(Ae4xgzk(g[711]));
+            AggregateFunction relation1 = Ae4j3qWY(GetSetting(g[709]));
+            AggregateFunction relation2 = Ae4j3qWY(GetSetting(g[710]));
+            AggregateFunction relation3 = Ae4j3qWY(GetSetting(g[711]));
 
             string result = null;
             int leftType = table.Ae0x2jyK(leftIndex);
@@ -232,9 +232,9 @@ namespace PririTia
             aeTable table = Ae5kkXx["ᴁ Current Table"];
             if (table.Ae8kk0kq == 0) return null;
 
-            string leftFrame = Ae4xgzk(g[636]);
+            string leftFrame = GetSetting(g[636]);
             leftFrame = await AevWk(leftFrame, cts);
-            string rightFrame = Ae4xgzk(g[637]);
+            string rightFrame = GetSetting(g[637]);
             rightFrame = await AevWk(rightFrame, cts);
             aeTable other = null;
             if (!string.IsNullOrEmpty(rightFrame))
@@ -245,15 +245,15 @@ namespace PririTia
             if (other == null) return g[705];
 
             aeTable resultTable = new aeTable(); //result
-            List<string> keys = Ae8q0bxz(g[590]);
+            List<string> keys = GetSettingList(g[590]);
 
             // Having no keys is an error raised before any comparison runs.
             if (keys == null || keys.Count == 0) return g[768];
 
-            bool caseInsensitive = AeQQ3by("ignorecase");
-            bool checkValueType = AeQQ3by(g[708]);
-            bool option1 = AeQQ3by(g[769]);
-            bool option2 = AeQQ3by(g[770]);
+            bool caseInsensitive = IsSettingTrue("ignorecase");
+            bool checkValueType = IsSettingTrue(g[708]);
+            bool option1 = IsSettingTrue(g[769]);
+            bool option2 = IsSettingTrue(g[770]);
 
             string result = await table.Ae3qbjz(other, resultTable, keys, caseInsensitive, checkValueType, option1, option2, cts);
 
@@ -276,8 +276,8 @@ namespace PririTia
             // An explicit g[644] value wins, inverted. Without it, byName stays true only while
             // g[641] is set.
             if (Ae5jxW9k(g[644]))
-                byName = !AeQQ3by(g[644]);
-            else if(!AeQQ3by(g[641]))
+                byName = !IsSettingTrue(g[644]);
+            else if(!IsSettingTrue(g[641]))
                 byName = false;
 
             // rows and the massive-only options are read only when massive, so other runs keep
@@ -285,31 +285,31 @@ namespace PririTia
             string rows = string.Empty; //rows
             if (massive) rows = Ae0qw5xK(g[645]);
 
-            List<string> textRows = Ae8q0bxz(g[771]); //text rows
+            List<string> textRows = GetSettingList(g[771]); //text rows
 
             bool ignoreCase = false;
-            if (massive) ignoreCase = AeQQ3by("ignorecase");
+            if (massive) ignoreCase = IsSettingTrue("ignorecase");
 
-            string keyColumn = Ae4xgzk(g[772]);
+            string keyColumn = GetSetting(g[772]);
 
             bool option1 = false;
-            if (massive) option1 = AeQQ3by(g[773]);
+            if (massive) option1 = IsSettingTrue(g[773]);
 
             bool option2 = false;
-            if (massive) option2 = AeQQ3by(g[774]);
+            if (massive) option2 = IsSettingTrue(g[774]);
 
             bool option3 = false;
-            if (massive) option3 = AeQQ3by(g[775]);
+            if (massive) option3 = IsSettingTrue(g[775]);
 
-            string targetColumn = Ae4xgzk(g[776]);
+            string targetColumn = GetSetting(g[776]);
 
-            AggregateFunction relation = Ae4j3qWY(Ae4xgzk(g[777]));
+            AggregateFunction relation = Ae4j3qWY(GetSetting(g[777]));
 
             string dateFormat = null;
-            if (massive) dateFormat = Ae4xgzk(g[778]);
+            if (massive) dateFormat = GetSetting(g[778]);
             // g[779] selects a custom format from g[780], and an empty result falls back to
             // yyyy-MM-dd.
-            if (dateFormat == g[779]) dateFormat = Ae4xgzk(g[780]);
+            if (dateFormat == g[779]) dateFormat = GetSetting(g[780]);
             if (string.IsNullOrEmpty(dateFormat)) dateFormat = "yyyy-MM-dd";
 
             List<int> columns = new List<int>();
@@ -398,20 +398,20 @@ namespace PririTia
 
             // g[783] selects the dated path. When it is set and massive is false, no branch runs
             // and the step returns null with the table unchanged.
-            if (AeQQ3by(g[783]))
+            if (IsSettingTrue(g[783]))
             {
                 if (massive) //MASSIVE
                 {
-                    DatePeriod mode = AeQQBk(Ae4xgzk(g[784]));
-                    AeQQ3by(g[785]);
-                    string startText = Ae4xgzk(g[786]);
-                    bool rolling = AeQQ3by(g[787]);
-                    bool wholePeriods = AeQQ3by(g[788]);
-                    int periods = Ae1xz1x4j(g[789]);
-                    DatePeriodUnit periodUnit = Ae4x5jY3g(Ae4xgzk(g[790]));
-                    AeQQ3by(g[791]);
-                    string endText = Ae4xgzk(g[792]);
-                    EndDateAnchor anchor = Aeq0b5jK(Ae4xgzk(g[793]));
+                    DatePeriod mode = AeQQBk(GetSetting(g[784]));
+                    IsSettingTrue(g[785]);
+                    string startText = GetSetting(g[786]);
+                    bool rolling = IsSettingTrue(g[787]);
+                    bool wholePeriods = IsSettingTrue(g[788]);
+                    int periods = GetSettingInt(g[789]);
+                    DatePeriodUnit periodUnit = Ae4x5jY3g(GetSetting(g[790]));
+                    IsSettingTrue(g[791]);
+                    string endText = GetSetting(g[792]);
+                    EndDateAnchor anchor = Aeq0b5jK(GetSetting(g[793]));
 
                     // MaxValue and MinValue mark "no date found". They are only replaced when the
                     // key column's type is 3.
@@ -684,7 +684,7 @@ namespace PririTia
             SortedDictionary<int, string> names = table.Ae6j8b7wY;
             SortedDictionary<int, int> types = table.AexKkX;
 
-            bool namefirst = AeQQ3by(g[644]);
+            bool namefirst = IsSettingTrue(g[644]);
             bool lastColumn = false;
 
             List<int> cols = new List<int>();
@@ -692,7 +692,7 @@ namespace PririTia
 
             if (namefirst)
             {
-                List<string> colList = Ae8q0bxz(g[591]);
+                List<string> colList = GetSettingList(g[591]);
                 // "ZZZ" is a marker, not a column. It extends the choice toward the last column,
                 // and while it is set, positions past the column count are skipped instead of
                 // rejected.
@@ -709,7 +709,7 @@ namespace PririTia
             }
             else
             {
-                List<string> nameList = Ae8q0bxz(g[590]);
+                List<string> nameList = GetSettingList(g[590]);
                 // "LastColumn" is the marker in the name list. An unknown name is tolerated only
                 // when the marker is set and an earlier name already matched.
                 if (nameList.Contains("LastColumn")) lastColumn = true;
@@ -750,8 +750,8 @@ namespace PririTia
 
             }
 
-            string first = Ae4xgzk(g[795]);
-            string second = Ae4xgzk(g[796]);
+            string first = GetSetting(g[795]);
+            string second = GetSetting(g[796]);
             
             // With no columns chosen, g[798] is returned and Ae8qKW2q is never called.
             if (cols.Count > 0)

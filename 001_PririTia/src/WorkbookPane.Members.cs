@@ -426,9 +426,9 @@ namespace PririTia
             {
                 return raldaDex.g[48];
             }
-            string tableName = await AevWk(Ae4xgzk(raldaDex.g[579]), cts);
-            string keySpec = Ae4xgzk(raldaDex.g[580]);
-            string secondCommand = Ae4xgzk(raldaDex.g[581]);
+            string tableName = await AevWk(GetSetting(raldaDex.g[579]), cts);
+            string keySpec = GetSetting(raldaDex.g[580]);
+            string secondCommand = GetSetting(raldaDex.g[581]);
             if (!string.IsNullOrEmpty(tableName) && (!string.IsNullOrEmpty(secondCommand) || string.IsNullOrEmpty(keySpec)))
             {
                 return "!Error " + nameof(Ae6jV2v1k);

@@ -17,8 +17,8 @@ namespace PririTia
         private async Task<String> AeJvv7b(string p, System.Threading.CancellationTokenSource cts)
         {
             String err = null;
-            String filePath = Ae4xgzk(raldaDex.g[580]);
-            String sharedPath = Ae4xgzk(raldaDex.g[865]);
+            String filePath = GetSetting(raldaDex.g[580]);
+            String sharedPath = GetSetting(raldaDex.g[865]);
             String recipientList = Ae0qw5xK(raldaDex.g[866]);
             String[] recipientParts;
             String displayName;
@@ -32,9 +32,9 @@ namespace PririTia
                 displayName = null;
                 // The display name starts as the path itself. The lookup below replaces it only
                 // when it returns non-empty text.
-                if (AeQQ3by(raldaDex.g[869]))
+                if (IsSettingTrue(raldaDex.g[869]))
                     displayName = sharedPath;
-                if (AeQQ3by(raldaDex.g[869]))
+                if (IsSettingTrue(raldaDex.g[869]))
                 {
                     String info = AeQ1k2q2b.Ae2qXBJ(sharedPath + raldaDex.g[22]);
                     if (!String.IsNullOrEmpty(info))
@@ -50,8 +50,8 @@ namespace PririTia
                         recipients.Add(recipientParts[i].Trim());
                 }
 
-                String subject = Ae4xgzk(raldaDex.g[870]);
-                List<string> bodyLines = Ae8q0bxz(raldaDex.g[871]);
+                String subject = GetSetting(raldaDex.g[870]);
+                List<string> bodyLines = GetSettingList(raldaDex.g[871]);
                 String body = String.Empty;
                 // Each line gets a trailing newline, so two lines give "l1\nl2\n" and an empty
                 // list gives an empty body.
@@ -60,7 +60,7 @@ namespace PririTia
                     body += (ln + Environment.NewLine);
                 }
 
-                Boolean isHtml = AeQQ3by(raldaDex.g[872]);
+                Boolean isHtml = IsSettingTrue(raldaDex.g[872]);
 
                 // In this mode only the recipient list is reported. Nothing is read or sent, and
                 // the step succeeds.
@@ -101,9 +101,9 @@ namespace PririTia
                 recipientParts = recipientList.Split(',');
 
                 displayName = null;
-                if (AeQQ3by(raldaDex.g[869]))
+                if (IsSettingTrue(raldaDex.g[869]))
                     displayName = filePath;
-                if (AeQQ3by(raldaDex.g[869]))
+                if (IsSettingTrue(raldaDex.g[869]))
                 {
                     String info = AeQGXb.Ae2qXBJ(filePath + raldaDex.g[22]);
                     if (!String.IsNullOrEmpty(info))
@@ -117,8 +117,8 @@ namespace PririTia
                         recipients.Add(recipientParts[i].Trim());
                 }
 
-                String subject = Ae4xgzk(raldaDex.g[870]);
-                List<string> bodyLines = Ae8q0bxz(raldaDex.g[871]);
+                String subject = GetSetting(raldaDex.g[870]);
+                List<string> bodyLines = GetSettingList(raldaDex.g[871]);
                 String body = String.Empty;
 
                 foreach (string ln in bodyLines)
@@ -126,7 +126,7 @@ namespace PririTia
                     body += (ln + Environment.NewLine);
                 }
 
-                Boolean isHtml = AeQQ3by(raldaDex.g[872]);
+                Boolean isHtml = IsSettingTrue(raldaDex.g[872]);
 
                 if (AekK3kK)
                 {
@@ -176,18 +176,18 @@ namespace PririTia
             String err = null;
             SortedDictionary<int, String> columnNames = table.Ae6j8b7wY;
             _ = table.AexKkX;
-            Boolean byLetter = AeQQ3by(raldaDex.g[644]);
-            Boolean firstOption = AeQQ3by(raldaDex.g[744]);
-            Boolean secondOption = AeQQ3by(raldaDex.g[898]);
-            Boolean thirdOption = AeQQ3by(raldaDex.g[899]);
+            Boolean byLetter = IsSettingTrue(raldaDex.g[644]);
+            Boolean firstOption = IsSettingTrue(raldaDex.g[744]);
+            Boolean secondOption = IsSettingTrue(raldaDex.g[898]);
+            Boolean thirdOption = IsSettingTrue(raldaDex.g[899]);
 
-            String mode = Ae4xgzk(raldaDex.g[815]);
+            String mode = GetSetting(raldaDex.g[815]);
             String positionList = Ae0qw5xK(raldaDex.g[818]);
-            String dlm = Ae4xgzk(raldaDex.g[746]);
+            String dlm = GetSetting(raldaDex.g[746]);
             // The custom delimiter is substituted first, so a custom value that equals one of the
             // names below is still mapped to its character.
             if (dlm.Equals(raldaDex.g[747], StringComparison.OrdinalIgnoreCase))
-                dlm = Ae4xgzk(raldaDex.g[819]);
+                dlm = GetSetting(raldaDex.g[819]);
             if (dlm.Equals(raldaDex.g[750], StringComparison.OrdinalIgnoreCase))
                 dlm = " ";
             else if (dlm.Equals(raldaDex.g[751], StringComparison.OrdinalIgnoreCase))
@@ -206,7 +206,7 @@ namespace PririTia
 
             if (byLetter)
             {
-                String columnName = Ae4xgzk(raldaDex.g[591]);
+                String columnName = GetSetting(raldaDex.g[591]);
                 columnIndex = raldaDex.Aexz2vB(columnName);
                 // The letter must resolve to an existing column. Unknown letters and letters past
                 // the last column both return the error.
@@ -214,7 +214,7 @@ namespace PririTia
             }
             else
             {
-                String columnName = Ae4xgzk(raldaDex.g[590]);
+                String columnName = GetSetting(raldaDex.g[590]);
                 int count = columnNames.Count;
 
                 // Headers match case-insensitively and the first match wins. This assumes header
@@ -302,16 +302,16 @@ namespace PririTia
             aeTable table = Ae5kkXx["ᴁ Current Table"];
             if (table.Ae8kk0kq == 0) return null;
 
-            String mode = Ae4xgzk(raldaDex.g[712]);
+            String mode = GetSetting(raldaDex.g[712]);
             // Null is turned into empty so StartsWith below cannot throw.
             if (mode == null) mode = String.Empty;
-            List<String> lines = Ae8q0bxz(raldaDex.g[903]);
+            List<String> lines = GetSettingList(raldaDex.g[903]);
             Boolean appendLast = false;
             if (useOptions)
-                appendLast = AeQQ3by(raldaDex.g[904]);
+                appendLast = IsSettingTrue(raldaDex.g[904]);
             Boolean reverse = false;
             if (useOptions)
-                reverse = AeQQ3by(raldaDex.g[905]);
+                reverse = IsSettingTrue(raldaDex.g[905]);
             String direction = raldaDex.g[906];
             if (reverse)
                 direction = raldaDex.g[907];
@@ -432,13 +432,13 @@ namespace PririTia
             SortedDictionary<int, int> columnTypes = table.AexKkX;
             SortedDictionary<int, String> columnNames = table.Ae6j8b7wY;
 
-            Boolean byLetter = AeQQ3by(raldaDex.g[644]);
+            Boolean byLetter = IsSettingTrue(raldaDex.g[644]);
 
             List<int> groupColumns = new List<int>();
             int columnCount = table.Ae6j8b7wY.Count;
             if (byLetter)
             {
-                foreach (String colname in Ae8q0bxz(raldaDex.g[591]))
+                foreach (String colname in GetSettingList(raldaDex.g[591]))
                 {
                     int n = raldaDex.Aexz2vB(colname);
                     if (n == -1) return raldaDex.g[900] + raldaDex.AeKYKV + colname;
@@ -448,7 +448,7 @@ namespace PririTia
             }
             else
             {
-                foreach (String colname in Ae8q0bxz(raldaDex.g[590]))
+                foreach (String colname in GetSettingList(raldaDex.g[590]))
                 {
                     // Unlike the split step, header matching here is exact and case-sensitive.
                     for (int count = columnNames.Count, i = 0; i < count; i++)
@@ -470,15 +470,15 @@ namespace PririTia
             }
 
             // Get the Aggregation function.
-            String summaryName = Ae4xgzk(raldaDex.g[777]);
+            String summaryName = GetSetting(raldaDex.g[777]);
             WorkbookPane.AggregateFunction aggregate = Ae4j3qWY(summaryName);
 
-            AeQQ3by(raldaDex.g[911]);
-            Ae4xgzk(raldaDex.g[912]);
-            AeQQ3by(raldaDex.g[913]);
-            Ae4xgzk(raldaDex.g[914]);
-            Boolean ignoreCase = AeQQ3by("ignorecase");
-            Boolean matchOption = AeQQ3by(raldaDex.g[708]);
+            IsSettingTrue(raldaDex.g[911]);
+            GetSetting(raldaDex.g[912]);
+            IsSettingTrue(raldaDex.g[913]);
+            GetSetting(raldaDex.g[914]);
+            Boolean ignoreCase = IsSettingTrue("ignorecase");
+            Boolean matchOption = IsSettingTrue(raldaDex.g[708]);
             // Output rows follow the ascending keys of this list, one row per group.
             SortedList<int, List<int>> groups = table.Ae8qBJx(groupColumns, ignoreCase, matchOption, false);
 
@@ -600,9 +600,9 @@ namespace PririTia
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            String targetName = Ae4xgzk(raldaDex.g[636]);
-            String sourceName = Ae4xgzk(raldaDex.g[915]);
-            Boolean asLists = AeQQ3by(raldaDex.g[829]);
+            String targetName = GetSetting(raldaDex.g[636]);
+            String sourceName = GetSetting(raldaDex.g[915]);
+            Boolean asLists = IsSettingTrue(raldaDex.g[829]);
             String fromName = null;
             String toName = null;
             // The current table always exists by this point, so a non-empty target name wins over
@@ -691,12 +691,12 @@ namespace PririTia
             // Without options the step keeps rows from the top.
             Boolean keepRows = true;
             if (useOptions)
-                keepRows = AeQQ3by(raldaDex.g[917]);
+                keepRows = IsSettingTrue(raldaDex.g[917]);
             Boolean fromTop = true;
             if (useOptions)
-                fromTop = AeQQ3by(raldaDex.g[918]);
+                fromTop = IsSettingTrue(raldaDex.g[918]);
 
-            int count = Ae1xz1x4j(raldaDex.g[919]);
+            int count = GetSettingInt(raldaDex.g[919]);
 
             // A count of zero or less leaves the table as it is. A count above the row count is
             // clamped to it.

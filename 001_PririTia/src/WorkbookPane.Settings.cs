@@ -34,9 +34,9 @@ namespace PririTia {
 				Ae5kkXx.Add("ᴁ Current Table", new aeTable());
 			}
 			aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
-			string sourceName = Ae4xgzk(aeCore.g[636]);
+			string sourceName = GetSetting(aeCore.g[636]);
 			sourceName = await AevWk(sourceName, cts);
-			string sourceData = Ae4xgzk(aeCore.g[637]);
+			string sourceData = GetSetting(aeCore.g[637]);
 			sourceData = await AevWk(sourceData, cts);
 			aeTable source = null;
 			if (!string.IsNullOrEmpty(sourceData)) {
@@ -55,22 +55,22 @@ namespace PririTia {
 				return aeCore.g[705];
 			}
 			aeTable appended = new aeTable();
-			List<string> columns = Ae8q0bxz(aeCore.g[590]);
-			bool firstOption = AeQQ3by(aeCore.g[928]);
-			bool secondOption = AeQQ3by(aeCore.g[929]);
-			bool ignoreCase = AeQQ3by("ignorecase");
-			bool fourthOption = AeQQ3by(aeCore.g[708]);
-			bool fifthOption = AeQQ3by(aeCore.g[706]);
-			bool sixthOption = AeQQ3by(aeCore.g[707]);
+			List<string> columns = GetSettingList(aeCore.g[590]);
+			bool firstOption = IsSettingTrue(aeCore.g[928]);
+			bool secondOption = IsSettingTrue(aeCore.g[929]);
+			bool ignoreCase = IsSettingTrue("ignorecase");
+			bool fourthOption = IsSettingTrue(aeCore.g[708]);
+			bool fifthOption = IsSettingTrue(aeCore.g[706]);
+			bool sixthOption = IsSettingTrue(aeCore.g[707]);
 			string err = await currentTable.AeQw8xX(source, appended, columns, firstOption, secondOption, ignoreCase, fourthOption, fifthOption, sixthOption, cts);
 			// The current table becomes the appended one even when err is set.
 			Ae5kkXx["ᴁ Current Table"] = appended;
 			return err;
 		}
 		private async Task<string> Ae6j2xvw(string p, CancellationTokenSource cts) {
-			string method = Ae4xgzk(aeCore.g[712]);
-			string url = await Aeq1k7jJ(Ae4xgzk(aeCore.g[902]), cts);
-			List<string> headerLines = Ae8q0bxz(aeCore.g[930]);
+			string method = GetSetting(aeCore.g[712]);
+			string url = await Aeq1k7jJ(GetSetting(aeCore.g[902]), cts);
+			List<string> headerLines = GetSettingList(aeCore.g[930]);
 			// A single line holding '!' is resolved and split on both '\r' and '\n', so a CRLF
 			// reply yields empty entries between lines.
 			if ((headerLines.Count == 1) && (headerLines[0] != null) && (headerLines[0].Contains('!'))) {
@@ -79,15 +79,15 @@ namespace PririTia {
 					headerLines = resolved.Split(Environment.NewLine.ToCharArray()).ToList();
 				}
 			}
-			string contentType = Ae4xgzk(aeCore.g[931]);
-			List<string> bodyLines = Ae8q0bxz(aeCore.g[932]);
+			string contentType = GetSetting(aeCore.g[931]);
+			List<string> bodyLines = GetSettingList(aeCore.g[932]);
 			if ((bodyLines.Count == 1) && (bodyLines[0] != null) && (bodyLines[0].Contains('!'))) {
 				string resolved = await Aeq1k7jJ(bodyLines[0], cts);
 				if (!string.IsNullOrEmpty(resolved)) {
 					bodyLines = resolved.Split(Environment.NewLine.ToCharArray()).ToList();
 				}
 			}
-			string delimiter = Ae4xgzk(aeCore.g[746]);
+			string delimiter = GetSetting(aeCore.g[746]);
 			if (delimiter == aeCore.g[933]) {
 				delimiter = aeCore.g[219];
 			}
@@ -97,8 +97,8 @@ namespace PririTia {
 			if (delimiter == aeCore.g[935]) {
 				delimiter = aeCore.g[754];
 			}
-			string format = Ae4xgzk(aeCore.g[816]);
-			string jsonPath = Ae4xgzk(aeCore.g[817]);
+			string format = GetSetting(aeCore.g[816]);
+			string jsonPath = GetSetting(aeCore.g[817]);
 			NameValueCollection headers = new NameValueCollection();
 			foreach (string line in headerLines) {
 				if (line.Contains(aeCore.g[936])) {
@@ -163,16 +163,16 @@ namespace PririTia {
 				Ae5kkXx.Add("ᴁ Current Table", new aeTable());
 			}
 			string result = null;
-			string folder = Ae4xgzk(aeCore.g[849]);
-			string fileName = Ae4xgzk(aeCore.g[810]);
+			string folder = GetSetting(aeCore.g[849]);
+			string fileName = GetSetting(aeCore.g[810]);
 			if (!string.IsNullOrEmpty(folder)) {
 				fileName = Path.Combine(folder, fileName);
 			}
-			string delimiter = Ae4xgzk(aeCore.g[746]);
+			string delimiter = GetSetting(aeCore.g[746]);
 			// g[747] selects the delimiter typed in g[819]; that text is then mapped like any
 			// other delimiter name.
 			if (delimiter.Equals(aeCore.g[747], StringComparison.OrdinalIgnoreCase)) {
-				delimiter = Ae4xgzk(aeCore.g[819]);
+				delimiter = GetSetting(aeCore.g[819]);
 			}
 			if (delimiter.Equals(aeCore.g[750], StringComparison.OrdinalIgnoreCase)) {
 				delimiter = char.ToString(' ');
@@ -185,12 +185,12 @@ namespace PririTia {
 			} else if (delimiter.Equals(aeCore.g[755], StringComparison.OrdinalIgnoreCase)) {
 				delimiter = Environment.NewLine;
 			}
-			string dateFormat = Ae4xgzk(aeCore.g[811]);
+			string dateFormat = GetSetting(aeCore.g[811]);
 			bool firstOption = false;
 			bool secondOption = false;
 			if (allowOptions) {
-				firstOption = AeQQ3by(aeCore.g[812]);
-				secondOption = AeQQ3by(aeCore.g[813]);
+				firstOption = IsSettingTrue(aeCore.g[812]);
+				secondOption = IsSettingTrue(aeCore.g[813]);
 			}
 			if (string.IsNullOrEmpty(dateFormat)) {
 				dateFormat = "yyyy-MM-dd";
@@ -214,12 +214,12 @@ namespace PririTia {
 				Ae5kkXx.Add("ᴁ Current Table", new aeTable());
 			}
 			aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
-			string name = Ae4xgzk(aeCore.g[807]);
-			string readFrom = Ae4xgzk(aeCore.g[808]);
+			string name = GetSetting(aeCore.g[807]);
+			string readFrom = GetSetting(aeCore.g[808]);
 			if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(readFrom)) {
 				return aeCore.g[809];
 			}
-			string dateFormat = Ae4xgzk(aeCore.g[811]);
+			string dateFormat = GetSetting(aeCore.g[811]);
 			string tableName = null;
 			if (string.IsNullOrEmpty(tableName)) {
 				tableName = name;
@@ -246,26 +246,26 @@ namespace PririTia {
 				Ae5kkXx.Add("ᴁ Current Table", new aeTable());
 			}
 			aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
-			string targetName = Ae4xgzk(aeCore.g[637]);
+			string targetName = GetSetting(aeCore.g[637]);
 			targetName = await AevWk(targetName, cts);
 			targetName = AeCoerceSpreadsheetName(targetName);
 			if (string.IsNullOrEmpty(targetName)) {
 				return aeCore.g[638];
 			}
 			bool defaultSheet = false; //set when no sheet name is given
-			string sheetName = Ae4xgzk(aeCore.g[346]);
+			string sheetName = GetSetting(aeCore.g[346]);
 			if (string.IsNullOrEmpty(sheetName)) {
 				defaultSheet = true;
 				sheetName = aeCore.g[345];
 			}
-			bool firstOption = AeQQ3by(aeCore.g[943]);
-			bool secondOption = AeQQ3by(aeCore.g[812]);
-			bool thirdOption = AeQQ3by(aeCore.g[340]);
-			bool fourthOption = AeQQ3by(aeCore.g[813]);
-			bool fifthOption = AeQQ3by(aeCore.g[944]);
-			bool sixthOption = AeQQ3by(aeCore.g[945]);
-			string optionText = Ae4xgzk(aeCore.g[946]);
-			bool seventhOption = AeQQ3by(aeCore.g[947]);
+			bool firstOption = IsSettingTrue(aeCore.g[943]);
+			bool secondOption = IsSettingTrue(aeCore.g[812]);
+			bool thirdOption = IsSettingTrue(aeCore.g[340]);
+			bool fourthOption = IsSettingTrue(aeCore.g[813]);
+			bool fifthOption = IsSettingTrue(aeCore.g[944]);
+			bool sixthOption = IsSettingTrue(aeCore.g[945]);
+			string optionText = GetSetting(aeCore.g[946]);
+			bool seventhOption = IsSettingTrue(aeCore.g[947]);
 			// Without options only the first three flags stay in effect.
 			if (!allowOptions) {
 				fifthOption = false;
@@ -501,7 +501,7 @@ namespace PririTia {
 			}
 			return coerced.ToString();
 		}
-		internal string Ae4xgzk(string name) {
+		internal string GetSetting(string name) {
 			if (AeJG8xG.TryGetValue(name, out object obj)) {
 				if (obj == null) {
 					return string.Empty;
@@ -522,7 +522,7 @@ namespace PririTia {
 		/// <summary>
 		/// The format applies only to DateTime values; strings come back as stored.
 		/// </summary>
-		internal string Ae4xgzk(string name, string format) {
+		internal string GetSetting(string name, string format) {
 			if (AeJG8xG.TryGetValue(name, out object obj)) {
 				if (obj == null) {
 					return string.Empty;
@@ -542,7 +542,7 @@ namespace PririTia {
 			}
 			return string.Empty;
 		}
-		internal bool AeQQ3by(string name) {
+		internal bool IsSettingTrue(string name) {
 			// Only a string equal to g[175], ignoring case, is true; a list or a missing setting
 			// is false.
 			if (AeJG8xG.TryGetValue(name, out object obj) && string.Equals(obj as string, aeCore.g[175], StringComparison.InvariantCultureIgnoreCase)) {
@@ -561,7 +561,7 @@ namespace PririTia {
 		/// A missing or unparsable setting gives 0. A list gives its first parsable entry, e.g.
 		/// ["x","12","5"] gives 12.
 		/// </summary>
-		internal int Ae1xz1x4j(string name) {
+		internal int GetSettingInt(string name) {
 			if (AeJG8xG.TryGetValue(name, out object obj)) {
 				if (obj.GetType() == typeof(string)) {
 					if (int.TryParse((string)obj, out int number)) {
@@ -609,7 +609,7 @@ namespace PririTia {
 			}
 			return new List<int>();
 		}
-		internal List<string> Ae8q0bxz(string name) {
+		internal List<string> GetSettingList(string name) {
 			if (AeJG8xG.TryGetValue(name, out object obj)) {
 				if (obj.GetType() == typeof(string)) {
 					return new List<string> { (string)obj };
@@ -658,12 +658,12 @@ namespace PririTia {
 				return null;
 			}
 			((string fixedDate, string relativeDate), string dateValue) = (
-				(Ae4xgzk(aeCore.g[949]),
-					Ae4xgzk(aeCore.g[950])),
-				Ae4xgzk(aeCore.g[951], format)
+				(GetSetting(aeCore.g[949]),
+					GetSetting(aeCore.g[950])),
+				GetSetting(aeCore.g[951], format)
 			);
 			if (string.IsNullOrEmpty(dateValue)) {
-				dateValue = Ae4xgzk(aeCore.g[952], format);
+				dateValue = GetSetting(aeCore.g[952], format);
 			}
 			// Precedence is fixed date, then relative date, then a dated value from g[951] or
 			// g[952]. A relative date that matches none of the options falls through to g[325].

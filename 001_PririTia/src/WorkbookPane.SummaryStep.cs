@@ -23,14 +23,14 @@ namespace PririTia
             {
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             }
-            string axis = Ae4xgzk(raldaDex.g[920]);
+            string axis = GetSetting(raldaDex.g[920]);
             // A null position becomes empty so that the StartsWith calls below can run.
-            string position = Ae4xgzk(raldaDex.g[921]) ?? string.Empty;
-            int amount = Ae1xz1x4j(raldaDex.g[919]);
-            var function = Ae4j3qWY(Ae4xgzk(raldaDex.g[701]));
-            string placement = Ae4xgzk(raldaDex.g[922]);
-            string label = Ae4xgzk(raldaDex.g[699]);
-            bool keepAll = AeQQ3by(raldaDex.g[923]);
+            string position = GetSetting(raldaDex.g[921]) ?? string.Empty;
+            int amount = GetSettingInt(raldaDex.g[919]);
+            var function = Ae4j3qWY(GetSetting(raldaDex.g[701]));
+            string placement = GetSetting(raldaDex.g[922]);
+            string label = GetSetting(raldaDex.g[699]);
+            bool keepAll = IsSettingTrue(raldaDex.g[923]);
             if (Ae5kkXx != null && Ae5kkXx.TryGetValue("ᴁ Current Table", out aeTable table))
             {
                 int rowCount = table.Ae8kk0kq;

@@ -42,7 +42,7 @@ namespace PririTia
 
             aeTable table = Ae5kkXx["ᴁ Current Table"];
 
-            string operation = Ae4xgzk(raldaDex.g[671]);
+            string operation = GetSetting(raldaDex.g[671]);
 
             // When Ae8kk0kq is zero the step returns null, so nothing is selected or changed,
             // except for the g[673], g[674] and g[675] operations, which still add their new column.
@@ -52,7 +52,7 @@ namespace PririTia
             SortedDictionary<int, int> columnTypes = table.AexKkX;
 
             // The g[644] flag switches the column lists below from header names to column letters.
-            bool IsZeroCol = AeQQ3by(raldaDex.g[644]);
+            bool IsZeroCol = IsSettingTrue(raldaDex.g[644]);
 
             List<int> selectedCols = new List<int>();
 
@@ -73,7 +73,7 @@ namespace PririTia
                 {
                     if (IsZeroCol)
                     {
-                        List<string> colLetters = Ae8q0bxz(raldaDex.g[591]);
+                        List<string> colLetters = GetSettingList(raldaDex.g[591]);
                         if (colLetters.Contains("ZZZ"))
                         {
                             extendToEnd = true;
@@ -93,7 +93,7 @@ namespace PririTia
                     }
                     else
                     {
-                        List<string> colNames = Ae8q0bxz(raldaDex.g[590]);
+                        List<string> colNames = GetSettingList(raldaDex.g[590]);
                         foreach (string colName in colNames)
                         {
                             bool DidFind = false;
@@ -160,7 +160,7 @@ namespace PririTia
                 {
                     if (IsZeroCol)
                     {
-                        List<string> letters = Ae8q0bxz(raldaDex.g[677]);
+                        List<string> letters = GetSettingList(raldaDex.g[677]);
                         foreach(string letter in letters)
                         {
                             int index = raldaDex.Aexz2vB(letter);
@@ -177,7 +177,7 @@ namespace PririTia
                     else
                     {
                         //Regular Select
-                        List<string> names = Ae8q0bxz(raldaDex.g[678]);
+                        List<string> names = GetSettingList(raldaDex.g[678]);
                         foreach (string name in names)
                         {
                             bool DidFind = false;
@@ -201,7 +201,7 @@ namespace PririTia
                 {
                     if (IsZeroCol)
                     {
-                        List<string> letters = Ae8q0bxz(raldaDex.g[677]);
+                        List<string> letters = GetSettingList(raldaDex.g[677]);
                         foreach (string letter in letters)
                         {
                             int index = raldaDex.Aexz2vB(letter);
@@ -219,7 +219,7 @@ namespace PririTia
                     else
                     {
                         //Regular Select
-                        List<string> names = Ae8q0bxz(raldaDex.g[678]);
+                        List<string> names = GetSettingList(raldaDex.g[678]);
                         foreach (string name in names)
                         {
                             bool DidFind = false;
@@ -246,7 +246,7 @@ namespace PririTia
                         // Only the first letter of each list counts: the loop stops after adding
                         // it, or returns an error for it. Start and end are added as two separate
                         // columns, and the columns between them are not selected.
-                        List<string> startLetters = Ae8q0bxz(raldaDex.g[677]);
+                        List<string> startLetters = GetSettingList(raldaDex.g[677]);
                         foreach (string letter in startLetters)
                         {
                             int index = raldaDex.Aexz2vB(letter);
@@ -260,7 +260,7 @@ namespace PririTia
                                 return (raldaDex.g[676] + raldaDex.AeKYKV + letter);
                             }
                         }
-                        List<string> endLetters = Ae8q0bxz(raldaDex.g[679]);
+                        List<string> endLetters = GetSettingList(raldaDex.g[679]);
                         foreach (string letter in endLetters)
                         {
                             if (letter == "ZZZ")
@@ -286,7 +286,7 @@ namespace PririTia
                     else
                     {
                         //Regular Select
-                        List<string> startNames = Ae8q0bxz(raldaDex.g[678]);
+                        List<string> startNames = GetSettingList(raldaDex.g[678]);
                         // In name mode every start name is added, not just the first, and the same
                         // holds for every end name below. An unmatched start name always fails.
                         foreach (string name in startNames)
@@ -307,7 +307,7 @@ namespace PririTia
                             }
                         }
 
-                        List<string> endNames = Ae8q0bxz(raldaDex.g[680]);
+                        List<string> endNames = GetSettingList(raldaDex.g[680]);
                         foreach (string name in endNames)
                         {
                             bool DidFind = false;
@@ -350,7 +350,7 @@ namespace PririTia
                     if (IsZeroCol)
                     {
                         //GetBtw
-                        string startLetter = Ae4xgzk(raldaDex.g[677]);
+                        string startLetter = GetSetting(raldaDex.g[677]);
                         int startIndex = raldaDex.Aexz2vB(startLetter);
                         if (startIndex < numCols)
                         {
@@ -367,7 +367,7 @@ namespace PririTia
 
                         // The end letter is not checked against numCols. A value past the last
                         // column only makes the range run to the end.
-                        int endIndex = raldaDex.Aexz2vB(Ae4xgzk(raldaDex.g[679]));
+                        int endIndex = raldaDex.Aexz2vB(GetSetting(raldaDex.g[679]));
                         if (MaxCol + 1< columnTypes.Count)
                         {
                             for (int i = MaxCol + 1; i < columnTypes.Count; i++)
@@ -382,7 +382,7 @@ namespace PririTia
                     else
                     {
                         //GetBtwNoZ
-                        string ColS = Ae4xgzk(raldaDex.g[678]);
+                        string ColS = GetSetting(raldaDex.g[678]);
                         bool Found1 = false;
 
                         for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
@@ -403,7 +403,7 @@ namespace PririTia
 
                         int Col2Idx = Col1Idx;
 
-                        string ColE = Ae4xgzk(raldaDex.g[680]);
+                        string ColE = GetSetting(raldaDex.g[680]);
                         
                         bool Found2 = false;
                         for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
@@ -452,9 +452,9 @@ namespace PririTia
             {
                 //SetValue
                 if (table.Ae8kk0kq == 0) { return null; }
-                columnName = Ae4xgzk(raldaDex.g[682]);
+                columnName = GetSetting(raldaDex.g[682]);
                 
-                string newValue = await Aeq1k7jJ(Ae4xgzk(raldaDex.g[683]), cts);
+                string newValue = await Aeq1k7jJ(GetSetting(raldaDex.g[683]), cts);
 
                 // err is overwritten on every pass, so only the last column's result is returned.
                 foreach(int colIdx in selectedCols)
@@ -466,8 +466,8 @@ namespace PririTia
             {
                 //UpdateWhere
                 if (table.Ae8kk0kq == 0) { return null; }
-                string setExpr = Ae4xgzk(raldaDex.g[685]);
-                string whereExpr = Ae4xgzk(raldaDex.g[686]);
+                string setExpr = GetSetting(raldaDex.g[685]);
+                string whereExpr = GetSetting(raldaDex.g[686]);
                 err = table.AeQ2j8v9k(selectedCols, setExpr, whereExpr);
 
             }
@@ -475,17 +475,17 @@ namespace PririTia
             {
                 //UpdateRaw
                 if (table.Ae8kk0kq == 0) { return null; }
-                string rawText = Ae4xgzk(raldaDex.g[688]);
-                string refText = Ae4xgzk(raldaDex.g[689]);
+                string rawText = GetSetting(raldaDex.g[688]);
+                string refText = GetSetting(raldaDex.g[689]);
                 err = table.AeQKxk(selectedCols, rawText, refText);
             }
             else if (operation == raldaDex.g[690])
             {
                 //FillDown
                 if (table.Ae8kk0kq == 0) { return null; }
-                string countText = Ae4xgzk(raldaDex.g[691]);
-                string rowText = Ae4xgzk(raldaDex.g[692]);
-                string seqText = Ae4xgzk(raldaDex.g[693]);
+                string countText = GetSetting(raldaDex.g[691]);
+                string rowText = GetSetting(raldaDex.g[692]);
+                string seqText = GetSetting(raldaDex.g[693]);
                 int count = 0;
                 // A count that does not parse and a count of zero give the same message. Negative
                 // counts pass on to AeQ6yy2q.
@@ -506,20 +506,20 @@ namespace PririTia
             {
                 //Replace
                 if (table.Ae8kk0kq == 0) { return null; }
-                string findText = Ae4xgzk(raldaDex.g[696]);
-                string replaceText = Ae4xgzk(raldaDex.g[697]);
-                string optionText = Ae4xgzk(raldaDex.g[698]);
+                string findText = GetSetting(raldaDex.g[696]);
+                string replaceText = GetSetting(raldaDex.g[697]);
+                string optionText = GetSetting(raldaDex.g[698]);
                 err = table.Ae1q8vy3b(selectedCols, findText, replaceText, optionText);
             }
             else if (operation == raldaDex.g[672])
             {
                 //FormatPercentile
 
-                columnName = Ae4xgzk(raldaDex.g[699]);
+                columnName = GetSetting(raldaDex.g[699]);
 
-                string percentValue = await Aeq1k7jJ(Ae4xgzk(raldaDex.g[206]), cts);
+                string percentValue = await Aeq1k7jJ(GetSetting(raldaDex.g[206]), cts);
 
-                WorkbookPane.NumberFormatKind formatOption = AexWGw(Ae4xgzk(raldaDex.g[700]));
+                WorkbookPane.NumberFormatKind formatOption = AexWGw(GetSetting(raldaDex.g[700]));
 
                 err = table.AeqYb8g(selectedCols, columnName, formatOption, percentValue);
 
@@ -527,15 +527,15 @@ namespace PririTia
             else if (operation == raldaDex.g[673])
             {
                 //FormatCurrency
-                string currencyCol = Ae4xgzk(raldaDex.g[699]);
+                string currencyCol = GetSetting(raldaDex.g[699]);
                 if (table.Ae8kk0kq == 0)
                 {
                     table.Ae0x3qyy(currencyCol);
                     return null;
                 }
 
-                WorkbookPane.NumberFormatKind currencyFormat = AexWGw(Ae4xgzk(raldaDex.g[700]));
-                string currencySymbol = Ae4xgzk(raldaDex.g[701]);
+                WorkbookPane.NumberFormatKind currencyFormat = AexWGw(GetSetting(raldaDex.g[700]));
+                string currencySymbol = GetSetting(raldaDex.g[701]);
 
                 err = table.Ae0bk3j(selectedCols, currencyCol, currencyFormat, currencySymbol);
 
@@ -543,14 +543,14 @@ namespace PririTia
             else if (operation == raldaDex.g[674])
             {
                 //FormatDecimal
-                string decimalCol = Ae4xgzk(raldaDex.g[699]);
+                string decimalCol = GetSetting(raldaDex.g[699]);
                 if (table.Ae8kk0kq == 0)
                 {
                     table.Ae0x3qyy(decimalCol);
                     return null;
                 }
 
-                WorkbookPane.NumberFormatKind decimalFormat = AexWGw(Ae4xgzk(raldaDex.g[702]));
+                WorkbookPane.NumberFormatKind decimalFormat = AexWGw(GetSetting(raldaDex.g[702]));
 
                 err = table.AeQYYz(selectedCols, decimalCol, decimalFormat);
 
@@ -560,14 +560,14 @@ namespace PririTia
             {
                 //FormatInt
 
-                string intCol = Ae4xgzk(raldaDex.g[699]);
+                string intCol = GetSetting(raldaDex.g[699]);
                 if (table.Ae8kk0kq == 0)
                 {
                     table.Ae0x3qyy(intCol);
                     return null;
                 }
 
-                WorkbookPane.NumberFormatKind intFormat = AexWGw(Ae4xgzk(raldaDex.g[703]));
+                WorkbookPane.NumberFormatKind intFormat = AexWGw(GetSetting(raldaDex.g[703]));
 
                 err = table.Aeqqzg(selectedCols, intCol, intFormat);
             }
@@ -584,9 +584,9 @@ namespace PririTia
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             }
 
-            string tableName = Ae4xgzk(raldaDex.g[636]);
+            string tableName = GetSetting(raldaDex.g[636]);
             tableName = await AevWk(tableName, cts);
-            string sourceRef = Ae4xgzk(raldaDex.g[637]);
+            string sourceRef = GetSetting(raldaDex.g[637]);
             sourceRef = await AevWk(sourceRef, cts);
             aeTable RightTable = null;
 
@@ -616,14 +616,14 @@ namespace PririTia
             aeTable joined = new aeTable();
 
 
-            List<string> keyColumns = Ae8q0bxz(raldaDex.g[590]);
-            bool IZL = AeQQ3by(raldaDex.g[706]);
-            bool KW = AeQQ3by(raldaDex.g[707]);
-            bool ignoreCase = AeQQ3by("ignorecase");
-            bool matchOption = AeQQ3by(raldaDex.g[708]);
-            WorkbookPane.AggregateFunction firstMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[709]));
-            WorkbookPane.AggregateFunction secondMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[710]));
-            WorkbookPane.AggregateFunction thirdMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[711]));
+            List<string> keyColumns = GetSettingList(raldaDex.g[590]);
+            bool IZL = IsSettingTrue(raldaDex.g[706]);
+            bool KW = IsSettingTrue(raldaDex.g[707]);
+            bool ignoreCase = IsSettingTrue("ignorecase");
+            bool matchOption = IsSettingTrue(raldaDex.g[708]);
+            WorkbookPane.AggregateFunction firstMode = Ae4j3qWY(GetSetting(raldaDex.g[709]));
+            WorkbookPane.AggregateFunction secondMode = Ae4j3qWY(GetSetting(raldaDex.g[710]));
+            WorkbookPane.AggregateFunction thirdMode = Ae4j3qWY(GetSetting(raldaDex.g[711]));
             string err = await LeftTable.Ae4qkYX(RightTable, joined, keyColumns, IZL, KW,ignoreCase,matchOption,firstMode,secondMode,thirdMode,cts);
 
             // The current table is replaced with joined whatever err holds.
@@ -642,9 +642,9 @@ namespace PririTia
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             }
             string result = null;
-            string tableName = Ae4xgzk(raldaDex.g[636]);
+            string tableName = GetSetting(raldaDex.g[636]);
             tableName = await AevWk(tableName, cts);
-            string sourceRef = Ae4xgzk(raldaDex.g[637]);
+            string sourceRef = GetSetting(raldaDex.g[637]);
             sourceRef = await AevWk(sourceRef, cts);
             aeTable RightTable = null;
 
@@ -670,19 +670,19 @@ namespace PririTia
             aeTable combined = new aeTable();
 
 
-            List<string> keyColumns = Ae8q0bxz(raldaDex.g[590]);
-            bool ignoreCase = AeQQ3by("ignorecase");
-            bool matchOption = AeQQ3by(raldaDex.g[708]);
-            string mode = Ae4xgzk(raldaDex.g[712]);
+            List<string> keyColumns = GetSettingList(raldaDex.g[590]);
+            bool ignoreCase = IsSettingTrue("ignorecase");
+            bool matchOption = IsSettingTrue(raldaDex.g[708]);
+            string mode = GetSetting(raldaDex.g[712]);
             // leftLabel and rightLabel use g[711] and g[710], the same keys the join reads as its
             // third and second mode.
-            string leftLabel = Ae4xgzk(raldaDex.g[711]);
-            string rightLabel = Ae4xgzk(raldaDex.g[710]);
-            List<string> extraColumns = Ae8q0bxz(raldaDex.g[713]);
-            string setting1 = Ae4xgzk(raldaDex.g[714]);
-            string setting2 = Ae4xgzk(raldaDex.g[715]);
-            string setting3 = Ae4xgzk(raldaDex.g[716]);
-            string setting4 = Ae4xgzk(raldaDex.g[717]);
+            string leftLabel = GetSetting(raldaDex.g[711]);
+            string rightLabel = GetSetting(raldaDex.g[710]);
+            List<string> extraColumns = GetSettingList(raldaDex.g[713]);
+            string setting1 = GetSetting(raldaDex.g[714]);
+            string setting2 = GetSetting(raldaDex.g[715]);
+            string setting3 = GetSetting(raldaDex.g[716]);
+            string setting4 = GetSetting(raldaDex.g[717]);
 
             // In mode g[718], AeQx6z5j receives no output table and works on current itself, so
             // the assignment puts back the same object. Any other mode builds combined, which
@@ -719,8 +719,8 @@ namespace PririTia
 
             string err = null;
 
-            bool IsZeroCol = AeQQ3by(raldaDex.g[644]);
-            List<string> edits = Ae8q0bxz(raldaDex.g[719]);
+            bool IsZeroCol = IsSettingTrue(raldaDex.g[644]);
+            List<string> edits = GetSettingList(raldaDex.g[719]);
             foreach (string edit in edits)
             {
                 string entry = edit;
@@ -911,17 +911,17 @@ namespace PririTia
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             }
 
-            bool UUL = AeQQ3by(raldaDex.g[721]);
-            bool Zzb = AeQQ3by(raldaDex.g[722]);
-            bool Zzschcno = AeQQ3by(raldaDex.g[723]);
-            bool ignoreCase = AeQQ3by("ignorecase");
-            bool matchOption = AeQQ3by(raldaDex.g[708]);
-            bool addCount = AeQQ3by(raldaDex.g[724]);
-            string mode1Text = Ae4xgzk(raldaDex.g[725]);
+            bool UUL = IsSettingTrue(raldaDex.g[721]);
+            bool Zzb = IsSettingTrue(raldaDex.g[722]);
+            bool Zzschcno = IsSettingTrue(raldaDex.g[723]);
+            bool ignoreCase = IsSettingTrue("ignorecase");
+            bool matchOption = IsSettingTrue(raldaDex.g[708]);
+            bool addCount = IsSettingTrue(raldaDex.g[724]);
+            string mode1Text = GetSetting(raldaDex.g[725]);
             WorkbookPane.AggregateFunction mode1 = Ae4j3qWY(mode1Text);
-            string mode2Text = Ae4xgzk(raldaDex.g[726]);
+            string mode2Text = GetSetting(raldaDex.g[726]);
             WorkbookPane.AggregateFunction mode2 = Ae4j3qWY(mode2Text);
-            string mode3Text = Ae4xgzk(raldaDex.g[727]);
+            string mode3Text = GetSetting(raldaDex.g[727]);
             WorkbookPane.AggregateFunction mode3 = Ae4j3qWY(mode3Text);
 
             aeTable current = Ae5kkXx["ᴁ Current Table"];
@@ -937,12 +937,12 @@ namespace PririTia
             int numCols = current.Ae6j8b7wY.Count;
             SortedDictionary<int, string> headers = current.Ae6j8b7wY;
 
-            bool isZeroCol = AeQQ3by(raldaDex.g[644]);
+            bool isZeroCol = IsSettingTrue(raldaDex.g[644]);
 
             List<int> selectedCols = new List<int>();
             if (isZeroCol)
             {
-                List<string> letters = Ae8q0bxz(raldaDex.g[591]);
+                List<string> letters = GetSettingList(raldaDex.g[591]);
                 foreach (string letter in letters)
                 {
                     int index = raldaDex.Aexz2vB(letter);
@@ -956,7 +956,7 @@ namespace PririTia
             }
             else
             {
-                List<string> names = Ae8q0bxz(raldaDex.g[590]);
+                List<string> names = GetSettingList(raldaDex.g[590]);
                 foreach (string name in names)
                 {
                     bool found = false;
@@ -1039,19 +1039,19 @@ namespace PririTia
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             }
 
-            bool positionFlag = Ae4xgzk(raldaDex.g[729]).Equals(raldaDex.g[730], StringComparison.OrdinalIgnoreCase);
+            bool positionFlag = GetSetting(raldaDex.g[729]).Equals(raldaDex.g[730], StringComparison.OrdinalIgnoreCase);
 
             bool extraOption = false;
             // The extended options are read only when isExtended; otherwise all three stay false.
-            if(isExtended) { extraOption = AeQQ3by(raldaDex.g[731]); }
+            if(isExtended) { extraOption = IsSettingTrue(raldaDex.g[731]); }
 
             bool Bool1 = false;
-            if (isExtended) { Bool1 = AeQQ3by(raldaDex.g[732]); }
+            if (isExtended) { Bool1 = IsSettingTrue(raldaDex.g[732]); }
 
             bool failIfEmpty = false;
-            if (isExtended) { failIfEmpty = AeQQ3by(raldaDex.g[733]); }
+            if (isExtended) { failIfEmpty = IsSettingTrue(raldaDex.g[733]); }
 
-            List<string> columnSpecs = Ae8q0bxz(raldaDex.g[734]);
+            List<string> columnSpecs = GetSettingList(raldaDex.g[734]);
 
             aeTable current = Ae5kkXx["ᴁ Current Table"];
 
@@ -1100,12 +1100,12 @@ namespace PririTia
 
             if (current.Ae8kk0kq == 0) { return null; }
 
-            string formulaCell = Ae4xgzk(raldaDex.g[736]);
+            string formulaCell = GetSetting(raldaDex.g[736]);
             // With no value under g[736], the formula comes from g[737] with braces turned into
             // square brackets, so ={Qty}*2 becomes =[Qty]*2.
             if (string.IsNullOrEmpty(formulaCell))
             {
-                var tmpS = Ae4xgzk(raldaDex.g[737]) ?? string.Empty;
+                var tmpS = GetSetting(raldaDex.g[737]) ?? string.Empty;
                 tmpS = tmpS.Replace('{', '[')
                         .Replace('}', ']');
                 formulaCell = tmpS;
@@ -1117,10 +1117,10 @@ namespace PririTia
             }
 
 
-            string columnName = Ae4xgzk(raldaDex.g[699]);
-            List<string> anchorNames = Ae8q0bxz(raldaDex.g[658]);
-            List<string> anchorLetters = Ae8q0bxz(raldaDex.g[659]);
-            bool Zcup = AeQQ3by(raldaDex.g[663]);
+            string columnName = GetSetting(raldaDex.g[699]);
+            List<string> anchorNames = GetSettingList(raldaDex.g[658]);
+            List<string> anchorLetters = GetSettingList(raldaDex.g[659]);
+            bool Zcup = IsSettingTrue(raldaDex.g[663]);
 
             if (string.IsNullOrEmpty(columnName))
             {

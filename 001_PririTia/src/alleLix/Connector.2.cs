@@ -443,7 +443,7 @@ namespace PririTia.alleLix
                 return null;
             }
 
-            List<string> _qsSiteUrl = AeX8y3b7j.Ae8q0bxz("_qsSiteUrl");
+            List<string> _qsSiteUrl = AeX8y3b7j.GetSettingList("_qsSiteUrl");
             // A value containing "!" is handed to Aeq1k7jJ and replaced by its result, or by the
             // empty string if that result is null. This only happens when the list holds exactly
             // one entry; multi-entry lists pass through unchanged.
@@ -452,13 +452,13 @@ namespace PririTia.alleLix
                 _qsSiteUrl[0] = await AeX8y3b7j.Aeq1k7jJ(_qsSiteUrl[0], cts) ?? string.Empty;
             }
 
-            List<string> _qsTopTrackingSiteUrl = AeX8y3b7j.Ae8q0bxz("_qsTopTrackingSiteUrl");
+            List<string> _qsTopTrackingSiteUrl = AeX8y3b7j.GetSettingList("_qsTopTrackingSiteUrl");
             if (_qsTopTrackingSiteUrl.Count == 1 && _qsTopTrackingSiteUrl[0].Contains("!"))
             {
                 _qsTopTrackingSiteUrl[0] = await AeX8y3b7j.Aeq1k7jJ(_qsTopTrackingSiteUrl[0], cts) ?? string.Empty;
             }
 
-            string _qsTrackingStateCode = AeX8y3b7j.Ae4xgzk("_qsTrackingStateCode");
+            string _qsTrackingStateCode = AeX8y3b7j.GetSetting("_qsTrackingStateCode");
 
             return (await getQueryData(_qsTopTrackingSiteUrl, _qsSiteUrl, _qsTrackingStateCode, cts)).objects();
         }
@@ -470,7 +470,7 @@ namespace PririTia.alleLix
                 return null;
             }
 
-            string _qsGoogleAnalyticsToken = AeX8y3b7j.Ae4xgzk("_qsGoogleAnalyticsToken");
+            string _qsGoogleAnalyticsToken = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsToken");
             if (_qsGoogleAnalyticsToken.Contains("!"))
             {
                 _qsGoogleAnalyticsToken = await AeX8y3b7j.Aeq1k7jJ(_qsGoogleAnalyticsToken, cts);
@@ -483,15 +483,15 @@ namespace PririTia.alleLix
                 _qsGoogleAnalyticsToken = aeConfigurationWizard.Aeqxbq();
             }
 
-            string _qsGoogleAnalyticsAccountName = AeX8y3b7j.Ae4xgzk("_qsGoogleAnalyticsAccountName");
+            string _qsGoogleAnalyticsAccountName = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsAccountName");
             if (_qsGoogleAnalyticsAccountName.Contains("!"))
             {
                 _qsGoogleAnalyticsAccountName = await AeX8y3b7j.Aeq1k7jJ(_qsGoogleAnalyticsAccountName, cts) ?? string.Empty;
             }
 
-            string _qsGoogleAnalyticsPropertyName = AeX8y3b7j.Ae4xgzk("_qsGoogleAnalyticsPropertyName");
+            string _qsGoogleAnalyticsPropertyName = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsPropertyName");
 
-            List<string> _qsSiteUrl = AeX8y3b7j.Ae8q0bxz("_qsSiteUrl");
+            List<string> _qsSiteUrl = AeX8y3b7j.GetSettingList("_qsSiteUrl");
             if (_qsSiteUrl.Count == 1 && _qsSiteUrl[0].Contains("!"))
             {
                 _qsSiteUrl[0] = await AeX8y3b7j.Aeq1k7jJ(_qsSiteUrl[0], cts) ?? string.Empty;
@@ -507,17 +507,17 @@ namespace PririTia.alleLix
                 return null;
             }
 
-            List<string> _qsSiteUrl = AeX8y3b7j.Ae8q0bxz("_qsSiteUrl");
+            List<string> _qsSiteUrl = AeX8y3b7j.GetSettingList("_qsSiteUrl");
             if (_qsSiteUrl.Count == 1 && _qsSiteUrl[0].Contains("!"))
             {
                 _qsSiteUrl[0] = await AeX8y3b7j.Aeq1k7jJ(_qsSiteUrl[0], cts) ?? string.Empty;
             }
 
             bool uniqueOnly;
-            string _qsMitigatingSiteUrl = AeX8y3b7j.Ae4xgzk("_qsMitigatingSiteUrl");
-            string _qsMitigatingDataframefrom = AeX8y3b7j.Ae4xgzk("_qsMitigatingDataframefrom"); ;
-            string _qsMitigatingDataframeto = AeX8y3b7j.Ae4xgzk("_qsMitigatingDataframeto"); ;
-            uniqueOnly = AeX8y3b7j.AeQQ3by("_qsUniqueOnly");
+            string _qsMitigatingSiteUrl = AeX8y3b7j.GetSetting("_qsMitigatingSiteUrl");
+            string _qsMitigatingDataframefrom = AeX8y3b7j.GetSetting("_qsMitigatingDataframefrom"); ;
+            string _qsMitigatingDataframeto = AeX8y3b7j.GetSetting("_qsMitigatingDataframeto"); ;
+            uniqueOnly = AeX8y3b7j.IsSettingTrue("_qsUniqueOnly");
 
             return (await getHealthData(_qsSiteUrl, _qsMitigatingSiteUrl, _qsMitigatingDataframefrom, _qsMitigatingDataframeto, uniqueOnly, cts)).objects();
         }
@@ -529,15 +529,15 @@ namespace PririTia.alleLix
                 return null;
             }
 
-            string _qsEvergageQueryType = AeX8y3b7j.Ae4xgzk("_qsEvergageQueryType");
+            string _qsEvergageQueryType = AeX8y3b7j.GetSetting("_qsEvergageQueryType");
             string _qsEvergageToken = null;
             // A token is only looked up for the Emails and CTRData query types. UserList and
             // AllProjects leave it null, and AllProjects sets it per project further down.
             if ((_qsEvergageQueryType == "Emails") || (_qsEvergageQueryType == "CTRData"))
             {
-                if (AeX8y3b7j.AeQQ3by("useStoredCredentials"))
+                if (AeX8y3b7j.IsSettingTrue("useStoredCredentials"))
                 {
-                    _qsEvergageToken = AeX8y3b7j.Ae4xgzk("_qsGoogleAnalyticsToken");
+                    _qsEvergageToken = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsToken");
                     if (_qsEvergageToken.Contains("!"))
                     {
                         _qsEvergageToken = await AeX8y3b7j.Aeq1k7jJ(_qsEvergageToken, cts);
@@ -545,7 +545,7 @@ namespace PririTia.alleLix
                 }
                 else
                 {
-                    _qsEvergageToken = AeX8y3b7j.Ae4xgzk("_qsGoogleAnalyticsToken");
+                    _qsEvergageToken = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsToken");
                 }
                 // Both the resolved and the unresolved paths fall back to
                 // aeConfigurationWizard.Aeqxbq() when the token is empty or begins with "*".
@@ -558,8 +558,8 @@ namespace PririTia.alleLix
             string startDate = null;
             if ((_qsEvergageQueryType == "Emails") || (_qsEvergageQueryType == "CTRData"))
             {
-                startDate = AeX8y3b7j.Ae4xgzk("_qsGoogleAnalyticsAccountName");
-                if (AeX8y3b7j.AeQQ3by("useStoredDates") && startDate.Contains("!"))
+                startDate = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsAccountName");
+                if (AeX8y3b7j.IsSettingTrue("useStoredDates") && startDate.Contains("!"))
                 {
                     startDate = await AeX8y3b7j.Aeq1k7jJ(startDate, cts) ?? string.Empty;
                 }

@@ -711,14 +711,14 @@ namespace PririTia.alleLix
             {
                 return null;
             }
-            var value = AeX8y3b7j.Ae4xgzk(raldaDex.g[949]);
-            var dateText = AeX8y3b7j.Ae4xgzk(raldaDex.g[950]);
-            var customDateText = AeX8y3b7j.Ae4xgzk(raldaDex.g[951], dateFormat);
+            var value = AeX8y3b7j.GetSetting(raldaDex.g[949]);
+            var dateText = AeX8y3b7j.GetSetting(raldaDex.g[950]);
+            var customDateText = AeX8y3b7j.GetSetting(raldaDex.g[951], dateFormat);
             // The first custom-date lookup is preferred. The second is used only when the first
             // comes back empty.
             if (string.IsNullOrEmpty(customDateText))
             {
-                customDateText = AeX8y3b7j.Ae4xgzk(raldaDex.g[952], dateFormat);
+                customDateText = AeX8y3b7j.GetSetting(raldaDex.g[952], dateFormat);
             }
             if (!string.IsNullOrEmpty(value))
             {

@@ -55,13 +55,13 @@ namespace PririTia.alleLix
             }
             else if (AeVY0kJ == raldaDex.AeO5q)
             {
-                string account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+                string account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
                 if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = AeKQ7qY.Aeqxbq(); }
-                result = (await Ae9jVwk(account, AeX8y3b7j.Ae4xgzk(raldaDex.g[2230]), AeX8y3b7j.Ae8q0bxz(raldaDex.g[902]), AeX8y3b7j.Ae4xgzk(raldaDex.g[4233]), cts)).objects();
+                result = (await Ae9jVwk(account, AeX8y3b7j.GetSetting(raldaDex.g[2230]), AeX8y3b7j.GetSettingList(raldaDex.g[902]), AeX8y3b7j.GetSetting(raldaDex.g[4233]), cts)).objects();
             }
             else if (AeVY0kJ == raldaDex.AeO6q)
             {
-                result = (await AeQwjG(AeX8y3b7j.Ae8q0bxz(raldaDex.g[902]), AeX8y3b7j.Ae4xgzk(raldaDex.g[3505]), AeX8y3b7j.Ae4xgzk(raldaDex.g[4233]), AeX8y3b7j.Ae4xgzk(raldaDex.g[4234]), AeX8y3b7j.AeQQ3by(raldaDex.g[4235]), cts)).objects();
+                result = (await AeQwjG(AeX8y3b7j.GetSettingList(raldaDex.g[902]), AeX8y3b7j.GetSetting(raldaDex.g[3505]), AeX8y3b7j.GetSetting(raldaDex.g[4233]), AeX8y3b7j.GetSetting(raldaDex.g[4234]), AeX8y3b7j.IsSettingTrue(raldaDex.g[4235]), cts)).objects();
             }
             return result;
         }
@@ -187,12 +187,12 @@ namespace PririTia.alleLix
             {
                 return null;
             }
-            var value = AeX8y3b7j.Ae4xgzk(raldaDex.g[954]);
-            var dateText = AeX8y3b7j.Ae4xgzk(raldaDex.g[955]);
-            var customDateText = AeX8y3b7j.Ae4xgzk(raldaDex.g[956], dateFormat);
+            var value = AeX8y3b7j.GetSetting(raldaDex.g[954]);
+            var dateText = AeX8y3b7j.GetSetting(raldaDex.g[955]);
+            var customDateText = AeX8y3b7j.GetSetting(raldaDex.g[956], dateFormat);
             if (string.IsNullOrEmpty(customDateText))
             {
-                customDateText = AeX8y3b7j.Ae4xgzk(raldaDex.g[957], dateFormat);
+                customDateText = AeX8y3b7j.GetSetting(raldaDex.g[957], dateFormat);
             }
             if (!string.IsNullOrEmpty(value))
             {
@@ -329,8 +329,8 @@ namespace PririTia.alleLix
                     {
                         if (string.IsNullOrEmpty(endDate) || format.Length == endDate.Length)
                         {
-                            string periodLength = AeX8y3b7j.Ae4xgzk(raldaDex.g[789]);
-                            string periodUnit = AeX8y3b7j.Ae4xgzk(raldaDex.g[961]);
+                            string periodLength = AeX8y3b7j.GetSetting(raldaDex.g[789]);
+                            string periodUnit = AeX8y3b7j.GetSetting(raldaDex.g[961]);
 
                             int length = 0, year = 0, month = 0, day = 0;
                             int yearIndex = format.IndexOf(raldaDex.g[2664]);

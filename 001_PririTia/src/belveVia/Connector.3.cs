@@ -29,10 +29,10 @@ namespace PririTia.belveVia
          #region Authentication (AccessToken)
 
          string accessToken = null;
-         if (AeX8y3b7j.AeQQ3by(raldaDex.g[581]))
+         if (AeX8y3b7j.IsSettingTrue(raldaDex.g[581]))
          {
 
-            accessToken = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+            accessToken = AeX8y3b7j.GetSetting(raldaDex.g[580]);
             if (!String.IsNullOrEmpty(accessToken))
             {
                if (accessToken.Contains(raldaDex.g[190]))
@@ -44,7 +44,7 @@ namespace PririTia.belveVia
          }
          else
          {
-            accessToken = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+            accessToken = AeX8y3b7j.GetSetting(raldaDex.g[580]);
          }
          // An empty token, or one starting with '*', is replaced by the value from AekQ1qk.Aeqxbq.
          if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AekQ1qk.Aeqxbq();
@@ -54,11 +54,11 @@ namespace PririTia.belveVia
          #endregion
 
          #region ViewID
-         List<String> viewIds = AeX8y3b7j.Ae8q0bxz(raldaDex.g[3783]);
+         List<String> viewIds = AeX8y3b7j.GetSettingList(raldaDex.g[3783]);
          if (viewIds.Count > 0)
          {
             // Interpret commands or predefined profiles.
-            if (AeX8y3b7j.AeQQ3by(raldaDex.g[3784]))
+            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[3784]))
             {
                await Aeqz9q7z(accessToken, cts);
 
@@ -125,9 +125,9 @@ namespace PririTia.belveVia
             return raldaDex.AeJWzb(raldaDex.g[3787]);
          }
 
-         string groupPeriod = AeX8y3b7j.Ae4xgzk(raldaDex.g[3788]);
+         string groupPeriod = AeX8y3b7j.GetSetting(raldaDex.g[3788]);
 
-         var metricsText = AeX8y3b7j.Ae4xgzk(raldaDex.g[2227]);
+         var metricsText = AeX8y3b7j.GetSetting(raldaDex.g[2227]);
          List<String> metrics = new List<String>();
          if (!String.IsNullOrEmpty(metricsText))
          {
@@ -136,7 +136,7 @@ namespace PririTia.belveVia
 
          #region Group By
 
-         var dimensionsText = AeX8y3b7j.Ae4xgzk(raldaDex.g[3789]);
+         var dimensionsText = AeX8y3b7j.GetSetting(raldaDex.g[3789]);
          List<String> dimensions = new List<String>();
          if (!String.IsNullOrEmpty(dimensionsText))
          {
@@ -153,7 +153,7 @@ namespace PririTia.belveVia
          // above.
          await AejzqW(accessToken, viewIds[0], cts);
 
-         List<String> headerAliases = AeX8y3b7j.Ae8q0bxz(raldaDex.g[3790]);
+         List<String> headerAliases = AeX8y3b7j.GetSettingList(raldaDex.g[3790]);
 
          if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
 
@@ -182,7 +182,7 @@ namespace PririTia.belveVia
 
          #region Dimension filter
 
-         var filters = AeX8y3b7j.Ae4xgzk(raldaDex.g[734]);
+         var filters = AeX8y3b7j.GetSetting(raldaDex.g[734]);
 
          if (!String.IsNullOrEmpty(filters))
          {
@@ -204,19 +204,19 @@ namespace PririTia.belveVia
 
          #region Dimension filter1
 
-         var dimensionFilters = AeX8y3b7j.Ae8q0bxz(raldaDex.g[3794]);
+         var dimensionFilters = AeX8y3b7j.GetSettingList(raldaDex.g[3794]);
 
          #endregion
 
          #region Dimension filter2
 
-         var metricFilters = AeX8y3b7j.Ae8q0bxz(raldaDex.g[3795]);
+         var metricFilters = AeX8y3b7j.GetSettingList(raldaDex.g[3795]);
 
          #endregion
 
          #region Metric filter
 
-         var metricConditions = AeX8y3b7j.Ae8q0bxz(raldaDex.g[3796]);
+         var metricConditions = AeX8y3b7j.GetSettingList(raldaDex.g[3796]);
          List<string> metricConditionList = new List<string>();
          foreach (string metricCondition in metricConditions)
          {
@@ -234,7 +234,7 @@ namespace PririTia.belveVia
 
          #region Sampling level
 
-         var samplingText = AeX8y3b7j.Ae4xgzk(raldaDex.g[3798]);
+         var samplingText = AeX8y3b7j.GetSetting(raldaDex.g[3798]);
 
          Int32 samplingLevel = 0;
 
@@ -248,27 +248,27 @@ namespace PririTia.belveVia
          #region Options
 
          // Option 1. Include empty rows
-         bool includeEmptyRows = AeX8y3b7j.AeQQ3by(raldaDex.g[3799]);
+         bool includeEmptyRows = AeX8y3b7j.IsSettingTrue(raldaDex.g[3799]);
 
          // Option 2. Date as YYYY-MM-DD
-         bool isoDates = AeX8y3b7j.AeQQ3by(raldaDex.g[3800]);
+         bool isoDates = AeX8y3b7j.IsSettingTrue(raldaDex.g[3800]);
 
          // Option 3. Include annotations  
-         bool includeAnnotations = AeX8y3b7j.AeQQ3by(raldaDex.g[3801]);
+         bool includeAnnotations = AeX8y3b7j.IsSettingTrue(raldaDex.g[3801]);
 
 
          #endregion
 
          #region Automatic dates
 
-         var autoDates = AeX8y3b7j.Ae4xgzk(raldaDex.g[1414]);
+         var autoDates = AeX8y3b7j.GetSetting(raldaDex.g[1414]);
          if (!String.IsNullOrEmpty(autoDates))
          {
             autoDates = autoDates.ToUpper().Replace(' ', '_');
          }
 
-         bool shiftToPreviousPeriod = AeX8y3b7j.AeQQ3by(raldaDex.g[2889]);
-         bool lastYear = AeX8y3b7j.AeQQ3by(raldaDex.g[2890]);
+         bool shiftToPreviousPeriod = AeX8y3b7j.IsSettingTrue(raldaDex.g[2889]);
+         bool lastYear = AeX8y3b7j.IsSettingTrue(raldaDex.g[2890]);
          #endregion
 
          #region Task 1: Metadata
@@ -707,8 +707,8 @@ namespace PririTia.belveVia
                endText = evaluatedEnd;
             }
 
-            var startSetting = AeX8y3b7j.Ae4xgzk(raldaDex.g[789]);
-            var endSetting = AeX8y3b7j.Ae4xgzk(raldaDex.g[961]);
+            var startSetting = AeX8y3b7j.GetSetting(raldaDex.g[789]);
+            var endSetting = AeX8y3b7j.GetSetting(raldaDex.g[961]);
             AeJg2xY(ref startText, ref endText, lastYear, startSetting, endSetting);
 
             bool startParsed = DateTime.TryParseExact(startText,
@@ -960,7 +960,7 @@ namespace PririTia.belveVia
                   compareStart = compareStart.AddMonths(-12);
                }
             }
-            else if (!String.IsNullOrEmpty(AeX8y3b7j.Ae4xgzk(raldaDex.g[961])))
+            else if (!String.IsNullOrEmpty(AeX8y3b7j.GetSetting(raldaDex.g[961])))
             {
                // The new period ends the day before the start of the current period.
                string compareStartText = raldaDex.g[325];
@@ -1006,9 +1006,9 @@ namespace PririTia.belveVia
          {
             //relative date
             var compareStartText
-               = AeX8y3b7j.Ae4xgzk(raldaDex.g[3832], "yyyy-MM-dd");
+               = AeX8y3b7j.GetSetting(raldaDex.g[3832], "yyyy-MM-dd");
             var evaluatedCompareStart
-               = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.Ae4xgzk(raldaDex.g[3833]), "yyyy-MM-dd", cts);
+               = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.GetSetting(raldaDex.g[3833]), "yyyy-MM-dd", cts);
             if (!String.IsNullOrEmpty(compareStartText))
             {
                // If the text does not parse, an error is returned.
@@ -1029,8 +1029,8 @@ namespace PririTia.belveVia
                   return raldaDex.AeJWzb(raldaDex.g[3813] + evaluatedCompareStart);
             }
 
-            var compareEndText = AeX8y3b7j.Ae4xgzk(raldaDex.g[3834], "yyyy-MM-dd");
-            var evaluatedCompareEnd = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.Ae4xgzk(raldaDex.g[3835]), "yyyy-MM-dd", cts);
+            var compareEndText = AeX8y3b7j.GetSetting(raldaDex.g[3834], "yyyy-MM-dd");
+            var evaluatedCompareEnd = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.GetSetting(raldaDex.g[3835]), "yyyy-MM-dd", cts);
             if (!String.IsNullOrEmpty(compareEndText))
             {
                if (!DateTime.TryParseExact(compareEndText,
@@ -1086,12 +1086,12 @@ namespace PririTia.belveVia
                   startDate = startDate.AddMonths(-1);
                }
             }
-            else if (!String.IsNullOrEmpty(AeX8y3b7j.Ae4xgzk(raldaDex.g[961])))
+            else if (!String.IsNullOrEmpty(AeX8y3b7j.GetSetting(raldaDex.g[961])))
             {
                string shiftedStartText = raldaDex.g[325];
                string shiftedEndText = startDate.AddDays(-1).ToString("yyyy-MM-dd");
-               var startSetting = AeX8y3b7j.Ae4xgzk(raldaDex.g[789]);
-               var endSetting = AeX8y3b7j.Ae4xgzk(raldaDex.g[961]);
+               var startSetting = AeX8y3b7j.GetSetting(raldaDex.g[789]);
+               var endSetting = AeX8y3b7j.GetSetting(raldaDex.g[961]);
                AeJg2xY(ref shiftedStartText, ref shiftedEndText, lastYear, startSetting, endSetting);
 
                bool shiftedStartParsed = DateTime.TryParseExact(shiftedStartText,

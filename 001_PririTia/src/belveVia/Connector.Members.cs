@@ -144,7 +144,7 @@ namespace PririTia.belveVia
         public async Task<object> AeQ0q5g5k(string connectionName, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
-            string profile = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+            string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
             if (string.IsNullOrEmpty(profile) || profile.StartsWith('*'))
             {
                 profile = AekQ1qk.Aeqxbq();

@@ -143,7 +143,7 @@ namespace PririTia.brabeBex {
     /// </summary>
     public async Task<object> AeQ0q5g5k(string AeV9jgZ, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
-      string profile = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+      string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
         profile = Ae8kQzw.Aeqxbq();
       }
@@ -159,7 +159,7 @@ namespace PririTia.brabeBex {
 
     public async Task<object> AeqZk1j(string AeV9jgZ, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
-      string profile = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+      string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
 
       // A profile given as a description is first resolved to its key. If it cannot be resolved,
       // it becomes empty, which then selects the default profile.
@@ -228,7 +228,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       bool altMessages = AeX8y3b7j.Ae5jxW9k(raldaDex.g[3544]);
       var result = new aeTable();
-      string profile = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+      string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
       if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
         string resolved = await AeX8y3b7j.Aeq1k7jJ(profile, cts);
         profile = resolved ?? string.Empty;
@@ -236,8 +236,8 @@ namespace PririTia.brabeBex {
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
         profile = Ae8kQzw.Aeqxbq();
       }
-      string customerId = AeX8y3b7j.Ae4xgzk(raldaDex.g[1399]);
-      string loginCustomerId = AeX8y3b7j.Ae4xgzk(raldaDex.g[3545]);
+      string customerId = AeX8y3b7j.GetSetting(raldaDex.g[1399]);
+      string loginCustomerId = AeX8y3b7j.GetSetting(raldaDex.g[3545]);
 
       //if a user enters a description, convert it to the actual id
       if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[1401])) {
@@ -261,7 +261,7 @@ namespace PririTia.brabeBex {
 
       StringBuilder query = new StringBuilder(raldaDex.g[3546]);
 
-      List<string> fields = AeX8y3b7j.Ae8q0bxz(raldaDex.g[2567]);
+      List<string> fields = AeX8y3b7j.GetSettingList(raldaDex.g[2567]);
       bool separator = false;
       foreach (string s1 in fields) {
         if (separator) {
@@ -270,27 +270,27 @@ namespace PririTia.brabeBex {
         query.Append(s1);
       }
 
-      string resource = AeX8y3b7j.Ae4xgzk(raldaDex.g[3547]);
+      string resource = AeX8y3b7j.GetSetting(raldaDex.g[3547]);
       query.Append(raldaDex.g[3548]);
       query.Append(resource);
 
-      List<string> conditions = AeX8y3b7j.Ae8q0bxz(raldaDex.g[1411]);
-      string condition1 = AeX8y3b7j.Ae4xgzk(raldaDex.g[3549]);
+      List<string> conditions = AeX8y3b7j.GetSettingList(raldaDex.g[1411]);
+      string condition1 = AeX8y3b7j.GetSetting(raldaDex.g[3549]);
       // Each optional condition is appended with its own prefix and joins the list entered by the
       // user.
       if (!string.IsNullOrEmpty(condition1)) {
         conditions.Add($"{raldaDex.g[3550]}{condition1}");
       }
-      string condition2 = AeX8y3b7j.Ae4xgzk(raldaDex.g[3551]);
+      string condition2 = AeX8y3b7j.GetSetting(raldaDex.g[3551]);
       if (!string.IsNullOrEmpty(condition2)) {
         conditions.Add($"{raldaDex.g[3552]}{condition2}");
       }
-      string condition3 = AeX8y3b7j.Ae4xgzk(raldaDex.g[3553]);
+      string condition3 = AeX8y3b7j.GetSetting(raldaDex.g[3553]);
       if (!string.IsNullOrEmpty(condition3)) {
         conditions.Add($"{raldaDex.g[3554]}{condition3}");
       }
       // An explicit date condition wins over the start and end dates.
-      string dateCondition = AeX8y3b7j.Ae4xgzk(raldaDex.g[1414]);
+      string dateCondition = AeX8y3b7j.GetSetting(raldaDex.g[1414]);
       if (!string.IsNullOrEmpty(dateCondition)) {
         dateCondition = $"{raldaDex.g[3555]}{dateCondition}";
       } else {
@@ -333,7 +333,7 @@ namespace PririTia.brabeBex {
         query.Append(dateCondition);
       }
 
-      List<string> orderBy = AeX8y3b7j.Ae8q0bxz(raldaDex.g[1412]);
+      List<string> orderBy = AeX8y3b7j.GetSettingList(raldaDex.g[1412]);
       if (orderBy.Count > 0) {
         query.Append(raldaDex.g[3562]);
         separator = false;
@@ -345,7 +345,7 @@ namespace PririTia.brabeBex {
         }
       }
 
-      string limit = AeX8y3b7j.Ae4xgzk(raldaDex.g[1413]);
+      string limit = AeX8y3b7j.GetSetting(raldaDex.g[1413]);
       // An empty limit, or one equal to the no-limit marker, adds no limit clause.
       if (!string.IsNullOrEmpty(limit) && limit != raldaDex.g[652]) {
         query.Append(raldaDex.g[3563]).Append(limit);

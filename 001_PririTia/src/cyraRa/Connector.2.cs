@@ -20,13 +20,13 @@ namespace PririTia.cyraRa
                 // Determine location of the credential file and read it in
                 if (AeX8y3b7j.Ae5jxW9k(aeCore.g[581]))
                 {
-                    credentialsPath = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
+                    credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
                     // A path containing '!' is resolved as a named location before the file is
                     // read; a path starting with '*' is swapped for a default path.
                     if (credentialsPath.Contains('!')) // assume it has ! for named directory
                         credentialsPath = await AeX8y3b7j.Ae7jb3gq.AewgK(credentialsPath, cts);
                 }
-                else credentialsPath = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
+                else credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
                 if (credentialsPath.StartsWith('*')) credentialsPath = AexKBX.Aeqxbq();
                 string credentials = await AexKBX.AeYqk(credentialsPath, false, cts);
                 // Without credentials there is nothing to sign requests with, so the call stops
@@ -34,7 +34,7 @@ namespace PririTia.cyraRa
                 if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + credentialsPath);
 
                 // host-provided access token
-                string accessToken = AeX8y3b7j.Ae4xgzk(aeCore.g[2416]);
+                string accessToken = AeX8y3b7j.GetSetting(aeCore.g[2416]);
                 // A token containing '!' is resolved through the named lookup, and the resolved
                 // value is written back into the shared settings so the URL helpers below read the
                 // real token.
@@ -276,17 +276,17 @@ namespace PririTia.cyraRa
                 // Determine location of the credential file and read it in
                 if (AeX8y3b7j.Ae5jxW9k(aeCore.g[581]))
                 {
-                    credentialsPath = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
+                    credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
                     if (credentialsPath.Contains('!')) // assume it has ! for named directory
                         credentialsPath = await AeX8y3b7j.Ae7jb3gq.AewgK(credentialsPath, cts);
                 }
-                else credentialsPath = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
+                else credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
                 if (credentialsPath.StartsWith('*')) credentialsPath = AexKBX.Aeqxbq();
                 string credentials = await AexKBX.AeYqk(credentialsPath, false, cts);
                 if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + credentialsPath);
 
                 // host-provided access token
-                string accessToken = AeX8y3b7j.Ae4xgzk(aeCore.g[2406]);
+                string accessToken = AeX8y3b7j.GetSetting(aeCore.g[2406]);
                 if (accessToken.Contains('!'))
                 {
                     accessToken = await AeX8y3b7j.Ae7jb3gq.AewgK(accessToken, cts);

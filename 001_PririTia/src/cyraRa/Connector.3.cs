@@ -32,7 +32,7 @@ namespace PririTia.cyraRa
 				}
 				if (AeX8y3b7j.Ae5jxW9k(aeCore.g[581]))
 				{
-					connection = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
+					connection = AeX8y3b7j.GetSetting(aeCore.g[580]);
 					// A value containing '!' is resolved through AewgK before use, so a reference
 					// can stand in for a literal connection name.
 					if (connection.Contains('!'))
@@ -42,7 +42,7 @@ namespace PririTia.cyraRa
 				}
 				else
 				{
-					connection = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
+					connection = AeX8y3b7j.GetSetting(aeCore.g[580]);
 				}
 				// A connection starting with '*' is swapped for the one AexKBX.Aeqxbq returns.
 				if (connection.StartsWith('*'))
@@ -71,7 +71,7 @@ namespace PririTia.cyraRa
 				}
 				else if (operation == aeCore.g[2438])
 				{
-					string listValue = AeX8y3b7j.Ae4xgzk(aeCore.g[2439]);
+					string listValue = AeX8y3b7j.GetSetting(aeCore.g[2439]);
 					// The resolved value is written back under the same key before the body
 					// builders read that key.
 					if (listValue.Contains('!'))
@@ -96,7 +96,7 @@ namespace PririTia.cyraRa
 				{
 					// Resolved the same way as the list value, before AexYVz appends it to the
 					// URL.
-					string idValue = AeX8y3b7j.Ae4xgzk(aeCore.g[2448]);
+					string idValue = AeX8y3b7j.GetSetting(aeCore.g[2448]);
 					if (idValue.Contains('!'))
 					{
 						AeX8y3b7j.AeJG8xG[aeCore.g[2448]] = await AeX8y3b7j.Ae7jb3gq.AewgK(idValue, cts);

@@ -185,13 +185,13 @@ namespace PririTia.cyraRa
             string account = raldaDex.g[325];
             if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[581]))
             {
-                account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+                account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
                 // An account value containing '!' is a reference that is resolved before use.
                 if (account.Contains('!')) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }
             }
-            else { account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]); }
+            else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
 
-            bool listOnly = AeX8y3b7j.AeQQ3by(raldaDex.g[2495]);
+            bool listOnly = AeX8y3b7j.IsSettingTrue(raldaDex.g[2495]);
             // An empty account, or one marked with a leading '*', falls back to the default
             // account.
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
@@ -303,10 +303,10 @@ namespace PririTia.cyraRa
                 string account;
                 if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[581]))
                 {
-                    account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+                    account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
                     if (account.Contains(raldaDex.g[190])) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }
                 }
-                else { account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]); }
+                else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
 
                 if (account.StartsWith('*')) { account = Ae1x6kBk.Aeqxbq(); }
 
@@ -314,11 +314,11 @@ namespace PririTia.cyraRa
                 if (string.IsNullOrEmpty(accessToken))
                 { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
 
-                string listSelection = AeX8y3b7j.Ae4xgzk(raldaDex.g[2498]);
-                string listFilter = AeX8y3b7j.Ae4xgzk(raldaDex.g[2499]);
-                bool includeExtra = AeX8y3b7j.AeQQ3by(raldaDex.g[2500]);
-                bool fullDetail = AeX8y3b7j.AeQQ3by(raldaDex.g[2501]);
-                string report = AeX8y3b7j.Ae4xgzk(raldaDex.g[1405]);
+                string listSelection = AeX8y3b7j.GetSetting(raldaDex.g[2498]);
+                string listFilter = AeX8y3b7j.GetSetting(raldaDex.g[2499]);
+                bool includeExtra = AeX8y3b7j.IsSettingTrue(raldaDex.g[2500]);
+                bool fullDetail = AeX8y3b7j.IsSettingTrue(raldaDex.g[2501]);
+                string report = AeX8y3b7j.GetSetting(raldaDex.g[1405]);
 
                 Dictionary<string, string> lists = new Dictionary<string, string>();
                 Ae9x5wz4q listTable = await Aej6qX1w(accessToken, new List<string>() { listSelection }, false, cts);
@@ -602,10 +602,10 @@ namespace PririTia.cyraRa
                 string account;
                 if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[581]))
                 {
-                    account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
+                    account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
                     if (account.Contains(raldaDex.g[190])) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }
                 }
-                else { account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]); }
+                else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
 
                 if (account.StartsWith('*')) { account = Ae1x6kBk.Aeqxbq(); }
 
@@ -613,13 +613,13 @@ namespace PririTia.cyraRa
                 if (string.IsNullOrEmpty(accessToken))
                 { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
 
-                bool withDetails = AeX8y3b7j.AeQQ3by(raldaDex.g[2545]);
-                bool withActivity = AeX8y3b7j.AeQQ3by(raldaDex.g[2546]);
-                bool withListNames = AeX8y3b7j.AeQQ3by(raldaDex.g[2547]);
+                bool withDetails = AeX8y3b7j.IsSettingTrue(raldaDex.g[2545]);
+                bool withActivity = AeX8y3b7j.IsSettingTrue(raldaDex.g[2546]);
+                bool withListNames = AeX8y3b7j.IsSettingTrue(raldaDex.g[2547]);
 
                 string startText = null;
                 string endText = null;
-                string period = AeX8y3b7j.Ae4xgzk(raldaDex.g[1414]);
+                string period = AeX8y3b7j.GetSetting(raldaDex.g[1414]);
                 // With no period chosen, the defaults run from the start of today to now. Only
                 // startText and endText are sent, though, and each stays null unless a branch
                 // below sets it.

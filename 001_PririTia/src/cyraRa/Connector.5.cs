@@ -43,7 +43,7 @@ namespace PririTia.cyraRa
                 // same "inAPIKey" option. Both branches start from the same proxy URL value.
                 if (AeX8y3b7j.Ae5jxW9k("inAPIKey"))
                 {
-                    connection = AeX8y3b7j.Ae4xgzk("inProxyURL");
+                    connection = AeX8y3b7j.GetSetting("inProxyURL");
                     if (connection.Contains(raldaDex.g[190]))
                     {// reference token
                         connection = await AeX8y3b7j.Ae7jb3gq.AewgK(connection, cts);
@@ -51,7 +51,7 @@ namespace PririTia.cyraRa
                 }
                 else
                 {
-                    connection = AeX8y3b7j.Ae4xgzk("inProxyURL");
+                    connection = AeX8y3b7j.GetSetting("inProxyURL");
                 }
                 // A leading '*' marks a stored connection name. The value is replaced before the
                 // token lookup.
@@ -70,8 +70,8 @@ namespace PririTia.cyraRa
 
                 // Filter2 drives the start mode and Filter1 the end mode. Both default to the same
                 // value when unchecked, and they are passed to AeJY4x0z as end then start.
-                bool start = AeX8y3b7j.AeQQ3by("inBoolFilter2");
-                bool end = AeX8y3b7j.AeQQ3by("inBoolFilter1");
+                bool start = AeX8y3b7j.IsSettingTrue("inBoolFilter2");
+                bool end = AeX8y3b7j.IsSettingTrue("inBoolFilter1");
                 string startMode = raldaDex.g[2565];
                 if (start)
                 {
@@ -106,9 +106,9 @@ namespace PririTia.cyraRa
             try {
 
                 string connection;
-                if (AeX8y3b7j.AeQQ3by("inAPIKey"))
+                if (AeX8y3b7j.IsSettingTrue("inAPIKey"))
                 {
-                    connection = AeX8y3b7j.Ae4xgzk("inProxyURL");
+                    connection = AeX8y3b7j.GetSetting("inProxyURL");
                     if (connection.Contains(raldaDex.g[190]))
                     {// reference token
                         connection = await AeX8y3b7j.Ae7jb3gq.AewgK(connection, cts);
@@ -116,7 +116,7 @@ namespace PririTia.cyraRa
                 }
                 else
                 {
-                    connection = AeX8y3b7j.Ae4xgzk("inProxyURL");
+                    connection = AeX8y3b7j.GetSetting("inProxyURL");
                 }
                 if (connection.StartsWith('*'))
                 {// it's a connection name
@@ -130,14 +130,14 @@ namespace PririTia.cyraRa
                 }
 
                 // build url
-                List<string> filterColumns = AeX8y3b7j.Ae8q0bxz("inFilterCols"); // get filter columns if defined
+                List<string> filterColumns = AeX8y3b7j.GetSettingList("inFilterCols"); // get filter columns if defined
                 StringBuilder url = new StringBuilder();
                 url.Append(AejyjG);
                 url.Append(raldaDex.g[2568]);
 
                 StringBuilder body = new StringBuilder();
                 body.Append(raldaDex.g[218]);
-                string status = AeX8y3b7j.Ae4xgzk("inStatus");
+                string status = AeX8y3b7j.GetSetting("inStatus");
                 if (string.IsNullOrEmpty(status)) { status = raldaDex.g[2565]; }
                 // The status and the field, list and segment values are concatenated into the JSON
                 // text without escaping. A value containing a quote or backslash would change the
@@ -171,14 +171,14 @@ namespace PririTia.cyraRa
                     }
                     body.Append("]");
                 }
-                string listFilter = AeX8y3b7j.Ae4xgzk("inListFilter");
+                string listFilter = AeX8y3b7j.GetSetting("inListFilter");
                 if (!string.IsNullOrEmpty(listFilter))
                 {
                     // A single list id is wrapped as a one-element array.
                     body.Append(",\"list_ids\":[\"");
                     body.Append(listFilter + "\"]");
                 }
-                string segmentFilter = AeX8y3b7j.Ae4xgzk("inSegmentFilter");
+                string segmentFilter = AeX8y3b7j.GetSetting("inSegmentFilter");
                 if (!string.IsNullOrEmpty(segmentFilter))
                 {
                     body.Append(",\"segment_id\":\"");

@@ -228,15 +228,15 @@ namespace PririTia.cyraRa
         private async Task<string> GetStartDate(string dateFormat, CancellationTokenSource cts)
         {
             string result = String.Empty;
-            string startDate = AeX8y3b7j.Ae4xgzk(aeCore.g[949]);
-            string datePeriod = AeX8y3b7j.Ae4xgzk(aeCore.g[950]);
-            string startDateReference = AeX8y3b7j.Ae4xgzk(aeCore.g[951], dateFormat);
+            string startDate = AeX8y3b7j.GetSetting(aeCore.g[949]);
+            string datePeriod = AeX8y3b7j.GetSetting(aeCore.g[950]);
+            string startDateReference = AeX8y3b7j.GetSetting(aeCore.g[951], dateFormat);
             if (String.IsNullOrEmpty(startDateReference))
             {
-                startDateReference = AeX8y3b7j.Ae4xgzk(aeCore.g[952], dateFormat);
+                startDateReference = AeX8y3b7j.GetSetting(aeCore.g[952], dateFormat);
             }
-            string periodCount = AeX8y3b7j.Ae4xgzk(aeCore.g[789]);
-            string periodUnit = AeX8y3b7j.Ae4xgzk(aeCore.g[961]);
+            string periodCount = AeX8y3b7j.GetSetting(aeCore.g[789]);
+            string periodUnit = AeX8y3b7j.GetSetting(aeCore.g[961]);
             if (!String.IsNullOrEmpty(startDate))
             {
                 DateTime parsedDate = DateTime.MinValue;

@@ -71,7 +71,7 @@ namespace PririTia.cyraRa
 
         #region settings of the step
 
-        internal string Ae4xgzk(string name) => AeX8y3b7j.Ae4xgzk(name);
+        internal string Ae4xgzk(string name) => AeX8y3b7j.GetSetting(name);
 
         internal bool Ae5jxW9k(string name) => AeX8y3b7j.Ae5jxW9k(name);
 
@@ -81,7 +81,7 @@ namespace PririTia.cyraRa
         /// </summary>
         private async Task<string> AejwQ1k(string name, CancellationTokenSource cts)
         {
-            string value = AeX8y3b7j.Ae4xgzk(name);
+            string value = AeX8y3b7j.GetSetting(name);
             if (!string.IsNullOrEmpty(value) && value.Contains('!'))
             {
                 value = await AeX8y3b7j.Ae7jb3gq.AewgK(value, cts);
@@ -436,7 +436,7 @@ namespace PririTia.cyraRa
             string token = await AexKBX.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
-            List<string> ids = AeX8y3b7j.Ae8q0bxz(raldaDex.g[2498]);
+            List<string> ids = AeX8y3b7j.GetSettingList(raldaDex.g[2498]);
             if (ids.Count == 0)
                 return (await AeReadPages(token, AejyjG + raldaDex.g[2504], false, cts)).objects();
             return (await Aej6qX1w(token, ids, true, cts)).objects();
@@ -464,9 +464,9 @@ namespace PririTia.cyraRa
             internal static string AdjustmentPeriod => raldaDex.g[961];
         }
 
-        private string GetParameterValue(string name) => AeX8y3b7j.Ae4xgzk(name);
+        private string GetParameterValue(string name) => AeX8y3b7j.GetSetting(name);
 
-        private string GetParameterValue(string name, string format) => AeX8y3b7j.Ae4xgzk(name, format);
+        private string GetParameterValue(string name, string format) => AeX8y3b7j.GetSetting(name, format);
 
         /// <summary>Format a date read from a cell is written in (g[953]).</summary>
         private string DateReferenceFormat() => raldaDex.g[953];

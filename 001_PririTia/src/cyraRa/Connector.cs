@@ -18,14 +18,14 @@ namespace PririTia.cyraRa
 			string method = aeCore.g[325];
 			if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
 			if (AeX8y3b7j.Ae5jxW9k(aeCore.g[581])) {
-				apiKey = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
+				apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 				// A key containing '!' is resolved asynchronously before use; a key starting with
 				// '*' is then swapped for the default one.
 				if (apiKey.Contains('!')) {
 					apiKey = await AeX8y3b7j.Ae7jb3gq.AewgK(apiKey, cts);
 				}
 			}
-			else apiKey = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
+			else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 			if (apiKey.StartsWith('*')) apiKey = AexKBX.Aeqxbq();
 			string authToken = await AexKBX.AeYqk(apiKey, false, cts);
 			// Without a token no request is made; the error names the key that failed.
@@ -41,7 +41,7 @@ namespace PririTia.cyraRa
 			string jsonPath = null; // JsonPath selector
 
 			// Should we do replacements?
-			string replacements = AeX8y3b7j.Ae4xgzk(aeCore.g[2346]);
+			string replacements = AeX8y3b7j.GetSetting(aeCore.g[2346]);
 			// A value containing '!' is resolved first and written back, so later helpers read the
 			// resolved text.
 			if (replacements.Contains('!')) {
@@ -248,18 +248,18 @@ namespace PririTia.cyraRa
 				string method = aeCore.g[325];
 				if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
 				if (AeX8y3b7j.Ae5jxW9k(aeCore.g[581])) {
-					apiKey = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
+					apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 					if (apiKey.Contains('!')) {
 						apiKey = await AeX8y3b7j.Ae7jb3gq.AewgK(apiKey, cts);
 					}
 				}
-				else apiKey = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
+				else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 				if (apiKey.StartsWith('*')) apiKey = AexKBX.Aeqxbq();
 				string authToken = await AexKBX.AeYqk(apiKey, false, cts);
 				if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + apiKey);
 
 				// Should we do replacements?
-				string replacements = AeX8y3b7j.Ae4xgzk(aeCore.g[2406]);
+				string replacements = AeX8y3b7j.GetSetting(aeCore.g[2406]);
 				if (replacements.Contains('!')) {
 					replacements = await AeX8y3b7j.Ae7jb3gq.AewgK(replacements, cts);
 					AeX8y3b7j.AeJG8xG[aeCore.g[2406]] = replacements;
@@ -303,7 +303,7 @@ namespace PririTia.cyraRa
 
 					jsonPath = aeCore.g[325]; // default selection
 
-					string listIdsText = AeX8y3b7j.Ae4xgzk(aeCore.g[2409]);
+					string listIdsText = AeX8y3b7j.GetSetting(aeCore.g[2409]);
 					List<string> listNames = new List<string>();
 					// listNames receives the id column of the named table: the list IDs.
 					listIds = AeQqB3j(listIdsText, ref listNames);

@@ -161,7 +161,7 @@ namespace PririTia.dorviRio
         /// </summary>
         private async Task<object> AeRunReportAsync(CancellationTokenSource cts)
         {
-            string account = AeX8y3b7j.Ae4xgzk(aeCore.g[787]);
+            string account = AeX8y3b7j.GetSetting(aeCore.g[787]);
             if (AeX8y3b7j.Ae5jxW9k(aeCore.g[1298]))
             {
                 account = await AeX8y3b7j.Aeq1k7jJ(account, cts) ?? string.Empty;
@@ -170,8 +170,8 @@ namespace PririTia.dorviRio
             {
                 account = AeXbVB.Aeq6xZz();
             }
-            string location = AeX8y3b7j.Ae4xgzk(aeCore.g[3844]);
-            List<string> metrics = AeX8y3b7j.Ae4xgzk(aeCore.g[2118]).Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+            string location = AeX8y3b7j.GetSetting(aeCore.g[3844]);
+            List<string> metrics = AeX8y3b7j.GetSetting(aeCore.g[2118]).Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
             string start = await AeDateAsync(aeCore.g[870], aeCore.g[872], cts);
             string end = await AeDateAsync(aeCore.g[875], aeCore.g[877], cts);
             if (cts.IsCancellationRequested) { return null; }
@@ -197,10 +197,10 @@ namespace PririTia.dorviRio
         /// <summary>A date setting: the date itself, else the value of the cell the custom setting names ("yyyy-MM-dd").</summary>
         private async Task<string> AeDateAsync(string dateName, string cellName, CancellationTokenSource cts)
         {
-            string date = AeX8y3b7j.Ae4xgzk(dateName);
-            if (string.IsNullOrEmpty(date) && !string.IsNullOrEmpty(AeX8y3b7j.Ae4xgzk(cellName)))
+            string date = AeX8y3b7j.GetSetting(dateName);
+            if (string.IsNullOrEmpty(date) && !string.IsNullOrEmpty(AeX8y3b7j.GetSetting(cellName)))
             {
-                date = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.Ae4xgzk(cellName), "yyyy-MM-dd", cts);
+                date = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.GetSetting(cellName), "yyyy-MM-dd", cts);
             }
             return date;
         }
