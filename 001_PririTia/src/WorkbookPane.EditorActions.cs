@@ -28,7 +28,7 @@ namespace PririTia
 
         /// <summary>
         /// Runs the selected function row as a web request and stores the returned rows only when
-        /// they differ from the stored ones. Each status result goes to Ae6vjv, and the method
+        /// they differ from the stored ones. Each status result goes to ShowStatus, and the method
         /// returns early after showing it.
         /// </summary>
         private async Task Ae2nmecK(CancellationTokenSource cts)
@@ -42,7 +42,7 @@ namespace PririTia
 
             if (string.IsNullOrEmpty(Aeg4j))
             {
-                Ae6vjv(raldaDex.Ae6vvZj[147]);
+                ShowStatus(raldaDex.Ae6vvZj[147]);
                 return;
             }
 
@@ -51,7 +51,7 @@ namespace PririTia
 
             try
             {
-                Ae6vjv(string.Empty);
+                ShowStatus(string.Empty);
                 List<string> reqMessage = new List<string>();
 
                 int ie = Aeb();
@@ -67,7 +67,7 @@ namespace PririTia
 
                 if (reqMessage.Count == 0)
                 {
-                    Ae6vjv(raldaDex.Ae6vvZj[150]);
+                    ShowStatus(raldaDex.Ae6vvZj[150]);
                     return;
                 }
 
@@ -76,7 +76,7 @@ namespace PririTia
                 string headerField = reqMessage[reqMessage.Count - 1] ?? string.Empty;
                 if (!headerField.StartsWith(raldaDex.Ae6vvZj[151]))
                 {
-                    Ae6vjv(raldaDex.Ae6vvZj[152]);
+                    ShowStatus(raldaDex.Ae6vvZj[152]);
                     return;
                 }
 
@@ -88,7 +88,7 @@ namespace PririTia
                 // result, or a cancellation (shown as entry 48), stops this run.
                 if (ie > 0 && ie > AeY5x7v)
                 {
-                    Ae6vjv(AevvZq);
+                    ShowStatus(AevvZq);
                     await Task.Delay(45);
                     try
                     {
@@ -100,7 +100,7 @@ namespace PririTia
 
                         if (!string.IsNullOrEmpty(showLastBytes))
                         {
-                            Ae6vjv(showLastBytes);
+                            ShowStatus(showLastBytes);
                             return;
                         }
                         showLastBytes = null;
@@ -119,14 +119,14 @@ namespace PririTia
                 // A null or empty response counts as a failure.
                 if (reqMessage == null || reqMessage.Count == 0)
                 {
-                    Ae6vjv(raldaDex.Ae6vvZj[48]);
+                    ShowStatus(raldaDex.Ae6vvZj[48]);
                     return;
                 }
 
                 // A single line starting with '!' is a message to show, not rows to store.
                 if (reqMessage != null && reqMessage.Count == 1 && reqMessage[0] != null && reqMessage[0].StartsWith(char.ToString('!')))
                 {
-                    Ae6vjv(reqMessage[0]);
+                    ShowStatus(reqMessage[0]);
                     return;
                 }
 
@@ -157,7 +157,7 @@ namespace PririTia
                 
 
                 AeQ3z();
-                Ae6vjv(AevvZq);
+                ShowStatus(AevvZq);
                 await Task.Delay(45);
                 try
                 {
@@ -169,11 +169,11 @@ namespace PririTia
 
                     if (!string.IsNullOrEmpty(showLastBytes))
                     {
-                        Ae6vjv(showLastBytes);
+                        ShowStatus(showLastBytes);
                     }
                     else
                     {
-                        Ae6vjv(string.Empty);
+                        ShowStatus(string.Empty);
                     }
                     showLastBytes = null;
                 }
@@ -340,13 +340,13 @@ namespace PririTia
 
             if (string.IsNullOrEmpty(Aeg4j))
             {
-                Ae6vjv(raldaDex.Ae6vvZj[147]);
+                ShowStatus(raldaDex.Ae6vvZj[147]);
                 return;
             }
 
             AekK3kK = false;
 
-            Ae6vjv(string.Empty);
+            ShowStatus(string.Empty);
 
             // The debug session starts only when the dialog answer is "OK". Resetting AeY5x7v
             // makes the next run check the previous row again.

@@ -188,15 +188,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
 				// AeY5x7v has been set since the last reset.
 				if (AeY5x7v > -1)
 				{
-					// Flips Ae6vjv between empty and raldaDex.g[48], depending on the current
+					// Flips ShowStatus between empty and raldaDex.g[48], depending on the current
 					// Aex9yK.
 					if (Aex9yK == raldaDex.g[48])
 					{
-						Ae6vjv(string.Empty);
+						ShowStatus(string.Empty);
 					}
 					else
 					{
-						Ae6vjv(raldaDex.g[48]);
+						ShowStatus(raldaDex.g[48]);
 					}
 				}
 				if (!raldaDex.Ae8xbQZ)

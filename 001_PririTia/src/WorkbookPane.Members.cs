@@ -34,7 +34,7 @@ namespace PririTia
             set { aex9yK = value; OnPropertyChanged(); }
         }
 
-        /// <summary>The colour the status is shown on (set by Ae6vjv).</summary>
+        /// <summary>The colour the status is shown on (set by ShowStatus).</summary>
         internal string AeStatusBackground
         {
             get => statusBackground;
@@ -80,7 +80,7 @@ namespace PririTia
         /// Shows a status: an error ("!") or a message (g[107]) is also reported to the add-in,
         /// and the colour follows the kind of text.
         /// </summary>
-        internal void Ae6vjv(string value)
+        internal void ShowStatus(string value)
         {
             Aex9yK = value;
             if (string.IsNullOrEmpty(value))
@@ -476,7 +476,7 @@ namespace PririTia
         /// <summary>A toolbar action whose body is not in the source: "!Error" and its name as the pane's status (g[48] when cancelled).</summary>
         private Task AeToolbarActionMissing(string name, CancellationTokenSource cts)
         {
-            Ae6vjv(cts.IsCancellationRequested ? raldaDex.g[48] : "!Error " + name);
+            ShowStatus(cts.IsCancellationRequested ? raldaDex.g[48] : "!Error " + name);
             return Task.CompletedTask;
         }
 
@@ -567,14 +567,14 @@ namespace PririTia
             {
                 await raldaDex.Ae6k6q7zK;
             }
-            Ae6vjv(raldaDex.g[48]);
+            ShowStatus(raldaDex.g[48]);
             AeZ();
         }
 
         /// <summary>Shows the outcome of a step: its detail line as the status, its first line reported.</summary>
         internal void AePrfm(string detail, string first)
         {
-            Ae6vjv(detail);
+            ShowStatus(detail);
             Ae5vj1jK?.AeJ3y3jJ(first);
         }
 

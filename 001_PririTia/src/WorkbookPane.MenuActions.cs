@@ -163,10 +163,10 @@ public partial class WorkbookPane : INotifyPropertyChanged
         // An empty Aeg4j means no menu is selected, so a message is shown and nothing runs.
         if (string.IsNullOrEmpty(this.Aeg4j))
         {
-            Ae6vjv(g[147]);
+            ShowStatus(g[147]);
             return;
         }
-        Ae6vjv(string.Empty);
+        ShowStatus(string.Empty);
 
         this.AekK3kK = false;
 
@@ -184,12 +184,12 @@ public partial class WorkbookPane : INotifyPropertyChanged
 
         if (string.IsNullOrEmpty(this.Aeg4j))
         {
-            Ae6vjv(g[147]);
+            ShowStatus(g[147]);
             return;
         }
 
         this.AekK3kK = false;
-        Ae6vjv(string.Empty);
+        ShowStatus(string.Empty);
 
         var w1k8 = new Ae9j2xQV(this.Aej7q2qK);
         w1k8.ShowDialog();
@@ -239,12 +239,12 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (cts.IsCancellationRequested) return;
         if (string.IsNullOrEmpty(this.Aeg4j))
         {
-            Ae6vjv(g[147]);
+            ShowStatus(g[147]);
             return;
         }
 
         this.AekK3kK = false;
-        Ae6vjv(string.Empty);
+        ShowStatus(string.Empty);
 
         List<int> Ae3v4q6kY = Ae0qQ();
         List<int> Ae1vo = await AeB5w(Ae3v4q6kY, cts);

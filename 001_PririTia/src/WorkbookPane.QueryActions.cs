@@ -28,7 +28,7 @@ namespace PririTia
                 while (Ae5vj1jK.Aexgq6y)
                     await Task.Delay(1);
 
-        		Ae6vjv(null);
+        		ShowStatus(null);
 
                 // Nothing to run when there is no selection or Aej7q2qK is selected.
                 if (Aeg4j == null || Aeg4j == Aej7q2qK)
@@ -183,13 +183,13 @@ namespace PririTia
 				string.IsNullOrEmpty(Aeg4j)
 			)
 			{
-				Ae6vjv(raldaDex.g[147]);
+				ShowStatus(raldaDex.g[147]);
 				return;
 			}
 					
 			// False here and true in AexbN83.
 			AekK3kK = false;
-			Ae6vjv(string.Empty);
+			ShowStatus(string.Empty);
 
             List<int>
                 AeB6rmc = Ae0qQ();
@@ -204,7 +204,7 @@ namespace PririTia
             AeY5x7v = -1;
 
             if (!string.IsNullOrEmpty(Ae7syClu))
-                Ae6vjv(Ae7syClu);
+                ShowStatus(Ae7syClu);
 
             await Task.Delay(45);
 
@@ -291,7 +291,7 @@ namespace PririTia
 
 		    if (string.IsNullOrEmpty(Aeg4j))
 		    {
-				Ae6vjv(raldaDex.g[147]);
+				ShowStatus(raldaDex.g[147]);
 			    return;
 		    }
 				
@@ -309,7 +309,7 @@ namespace PririTia
 			    Aex9yK.StartsWith(char.ToString('!')))
 				AeY5x7v = -1;
 
-			Ae6vjv(AevvZq);
+			ShowStatus(AevvZq);
 
 			if(raldaDex.Ae8xbQZ == false)
 				await raldaDex.Ae6k6q7zK;
@@ -342,9 +342,9 @@ namespace PririTia
 
 			// A throw or empty result shows g[109].
 			if (string.IsNullOrEmpty(Ae9k8))
-				Ae6vjv(raldaDex.g[109]);
+				ShowStatus(raldaDex.g[109]);
 			else
-				Ae6vjv(Ae9k8);
+				ShowStatus(Ae9k8);
 
 			if (raldaDex.Ae8xbQZ == false)
 				await raldaDex.Ae6k6q7zK;

@@ -16,7 +16,7 @@ namespace PririTia
 			// With Aeg4j empty nothing is loaded, and only the status is set.
 			if (string.IsNullOrEmpty(Aeg4j))
 			{
-				Ae6vjv(raldaDex.g[147]);
+				ShowStatus(raldaDex.g[147]);
 				return;
 			}
 
@@ -25,7 +25,7 @@ namespace PririTia
 				await raldaDex.Ae6k6q7zK;
 			}
 			AekK3kK = false;
-			Ae6vjv(string.Empty);
+			ShowStatus(string.Empty);
 			var aeSnapshotIndexList = Ae0qQ();
 			var aeSnapshotIndexListHasPrev = await Ae7k4j(aeSnapshotIndexList, cts);
 			AeY5x7v = -1;
@@ -61,11 +61,11 @@ namespace PririTia
 			}
 			if (string.IsNullOrEmpty(Aeg4j))
 			{
-				Ae6vjv(raldaDex.g[147]);
+				ShowStatus(raldaDex.g[147]);
 				return;
 			}
 			AekK3kK = false;
-			Ae6vjv(string.Empty);
+			ShowStatus(string.Empty);
 			var aeSnapshotIndexList = Ae0qQ();
 			var localMessage = await AeqQb(aeSnapshotIndexList, cts);
 			if(!raldaDex.Ae8xbQZ)
@@ -75,7 +75,7 @@ namespace PririTia
 			// An empty result leaves the status blank, as cleared above.
 			if (!string.IsNullOrEmpty(localMessage))
 			{
-				Ae6vjv(localMessage);
+				ShowStatus(localMessage);
 			}
 			AeJy = true;
 		}
@@ -90,12 +90,12 @@ namespace PririTia
 			}
 			if (string.IsNullOrEmpty(Aeg4j))
 			{
-				Ae6vjv(raldaDex.g[147]);
+				ShowStatus(raldaDex.g[147]);
 				return;
 			}
 
 			AekK3kK = false;
-			Ae6vjv(string.Empty);
+			ShowStatus(string.Empty);
 			var aeSnapshotIndexList = Ae0qQ();
 			var localMessage = await Ae5bB(aeSnapshotIndexList, cts);
 			if (!raldaDex.Ae8xbQZ)
@@ -105,7 +105,7 @@ namespace PririTia
 			AeY5x7v = -1;
 			if (!string.IsNullOrEmpty(localMessage))
 			{
-				Ae6vjv(localMessage);
+				ShowStatus(localMessage);
 			}
 			await AeqbbK(cts);
 			if(!raldaDex.Ae8xbQZ)

@@ -431,7 +431,7 @@ namespace PririTia
 
         internal void Ae9qxKY(string value)
         {
-            Ae6vjv(value);
+            ShowStatus(value);
         }
 
         internal async Task AeK1v()
