@@ -249,7 +249,7 @@ namespace PririTia
         #region the new-worksheet report step
 
         /// <summary>
-        /// The new-worksheet report step (the pane's Ae5q0qk3g, verb g[539]), written from its twin
+        /// The new-worksheet report step (the pane's NewWorksheetReportStepAsync, verb g[539]), written from its twin
         /// AeKqzz.Ae6q5kjk (Aek6wZv.3.cs calls it at the same place): the table goes to the sheet
         /// (under the case the workbook uses, added when missing) at the output range through the
         /// model's writer, after clearing the sheet when either option is set (the twin's

@@ -18,7 +18,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     /// table. Returns g[48] when cancelled, g[643] followed by the missing name when a strict copy
     /// fails, and null otherwise.
     /// </summary>
-    private async Task<string?> AejGGx(string p, bool apply, CancellationTokenSource cts)
+    private async Task<string?> ColumnOperationStepAsync(string p, bool apply, CancellationTokenSource cts)
     {
         if (cts.IsCancellationRequested)
         { return raldaDex.g[48]; }

@@ -25,7 +25,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     /// the command ran without a message, and a row/column status is reported instead. Any other
     /// string is returned as the message.
     /// </summary>
-    private async Task<string?> AeQW8qj(string command, bool isTableMode, CancellationTokenSource cts)
+    private async Task<string?> DispatchCommandAsync(string command, bool isTableMode, CancellationTokenSource cts)
     {
         // Returns before the command is recorded, so a command cancelled at this point is not
         // added to Ae1jQzx.
@@ -70,7 +70,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         else if (verb.Equals(raldaDex.g[532], StringComparison.OrdinalIgnoreCase))
         {
-            result = await Ae3q7jW7g(isTableMode, cts);
+            result = await WriteSheetStepAsync(isTableMode, cts);
             if (cts.IsCancellationRequested) result = raldaDex.g[48];
         }
         else if (verb.Equals(raldaDex.g[533], StringComparison.OrdinalIgnoreCase))
@@ -81,19 +81,19 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         else if (verb.Equals(raldaDex.g[534], StringComparison.OrdinalIgnoreCase))
         {
-            result = await AejGGx(command, true, cts);
+            result = await ColumnOperationStepAsync(command, true, cts);
         }
         else if (verb.Equals(raldaDex.g[535], StringComparison.OrdinalIgnoreCase))
         {
-            result = await AeXjkq(command, true, cts);
+            result = await ComputedColumnsStepAsync(command, true, cts);
         }
         else if (verb.Equals(raldaDex.g[536], StringComparison.OrdinalIgnoreCase))
         {
-            result = await Ae1x2wy3q(command, true, cts);
+            result = await SortStepAsync(command, true, cts);
         }
         else if (verb.Equals(raldaDex.g[537], StringComparison.OrdinalIgnoreCase))
         {
-            result = await Aekj1qG(command, true, cts);
+            result = await KeepRowsStepAsync(command, true, cts);
         }
         else if (verb.Equals(raldaDex.g[538], StringComparison.OrdinalIgnoreCase))
         {
@@ -103,7 +103,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             // Receives the mode flag rather than the command text; the handler reads its
             // parameters through GetSetting.
-            result = await Ae5q0qk3g(isTableMode, cts);
+            result = await NewWorksheetReportStepAsync(isTableMode, cts);
         }
         else if (isTableMode)
         {
@@ -115,7 +115,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[541], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Ae4x2jkz(command, cts);
+                result = await AppendRowsStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[542], StringComparison.OrdinalIgnoreCase))
             {
@@ -123,7 +123,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[543], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Ae3j2ggv(command, cts);
+                result = await JoinStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[544], StringComparison.OrdinalIgnoreCase))
             {
@@ -132,19 +132,19 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[545], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Aej7ggB(command, cts);
+                result = await AppendOrMergeStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[546], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AeJggY(command, cts);
+                result = await ChangeColumnTypesStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[547], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Aejxv0y(command, cts);
+                result = await GroupRowsStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[548], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AejGg6w(command, cts);
+                result = await FormulaColumnStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[549], StringComparison.OrdinalIgnoreCase))
             {
@@ -152,19 +152,19 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[550], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AeX0wB7g(command, cts);
+                result = await KeepColumnsStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[551], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Ae8xjK7j(command, cts);
+                result = await LookupStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[552], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AeX6vXk(command, cts);
+                result = await CompareTablesStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[553], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Ae6xwyZ(command, cts);
+                result = await RankStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[554], StringComparison.OrdinalIgnoreCase))
             {
@@ -172,11 +172,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[555], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Aeqg5g7y(command, cts);
+                result = await ImportFileStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[556], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AeQ3w2zV(command, cts);
+                result = await LoadTableStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[557], StringComparison.OrdinalIgnoreCase))
             {
@@ -184,7 +184,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[558], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Ae3qjWw(command, cts);
+                result = await RunProgramStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[559], StringComparison.OrdinalIgnoreCase))
             {
@@ -196,19 +196,19 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[561], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AeJvv7b(command, cts);
+                result = await MailStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[562], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Ae4x8v1xb(command, cts);
+                result = await SplitColumnStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[563], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AejY9yv(command, cts);
+                result = await AggregateStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[564], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AeJv2v7y(command, cts);
+                result = await CopyTableStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[565], StringComparison.OrdinalIgnoreCase))
             {
@@ -220,7 +220,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[567], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Aex2z7z7z(command, cts);
+                result = await CombineColumnsStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[568], StringComparison.OrdinalIgnoreCase))
             {
@@ -262,7 +262,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     /// built separately and replaces the current one only at the end, so any early return leaves
     /// the current table unchanged.
     /// </summary>
-    private async Task<string?> Ae4x2jkz(string command, CancellationTokenSource cts)
+    private async Task<string?> AppendRowsStepAsync(string command, CancellationTokenSource cts)
     {
         if (cts.IsCancellationRequested) return raldaDex.g[48];
 
@@ -581,7 +581,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     /// model's Ae4q6k7jw). The command text is not used; parameters are read through GetSetting and
     /// IsSettingTrue.
     /// </summary>
-    private async Task<string?> Ae5q0qk3g(bool isTableMode, CancellationTokenSource cts)
+    private async Task<string?> NewWorksheetReportStepAsync(bool isTableMode, CancellationTokenSource cts)
     {
         if (cts.IsCancellationRequested) return raldaDex.g[48];
 

@@ -17,7 +17,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     /// Ranks the chosen columns of the current table, writing bucket numbers from 1 to buckets over
     /// each column's values.
     /// </summary>
-    private async Task<string> Ae6xwyZ(string command, CancellationTokenSource cts)
+    private async Task<string> RankStepAsync(string command, CancellationTokenSource cts)
     {
         if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
         {
@@ -281,7 +281,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     /// Imports a file into a new current table, optionally spacing successive requests by a delay
     /// in milliseconds.
     /// </summary>
-    private async Task<string> Aeqg5g7y(string command, CancellationTokenSource cts)
+    private async Task<string> ImportFileStepAsync(string command, CancellationTokenSource cts)
     {
         string err = null;
         Dictionary<int, string> numberedValues = new Dictionary<int, string>();
@@ -438,7 +438,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     /// Loads a named table from this or another workbook into the current table, optionally saving
     /// a copy and storing each column as a list.
     /// </summary>
-    private async Task<string> AeQ3w2zV(string command, CancellationTokenSource cts)
+    private async Task<string> LoadTableStepAsync(string command, CancellationTokenSource cts)
     {
         string tableName = GetSetting(raldaDex.g[637]);
         tableName = await AevWk(tableName, cts);
@@ -649,7 +649,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         return err;
     }
 
-    private async Task<string> Ae3qjWw(string command, CancellationTokenSource cts)
+    private async Task<string> RunProgramStepAsync(string command, CancellationTokenSource cts)
     {
         string err = null;
         string script = GetSetting(raldaDex.g[839]);

@@ -58,7 +58,7 @@ namespace PririTia
         /// Keeps or reorders the columns listed in g[758] and replaces the current table only when
         /// Ae1qb3qG reports no error.
         /// </summary>
-        private async Task<string> AeX0wB7g(string p, CancellationTokenSource cts)
+        private async Task<string> KeepColumnsStepAsync(string p, CancellationTokenSource cts)
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable t = Ae5kkXx["ᴁ Current Table"];
@@ -139,7 +139,7 @@ namespace PririTia
         /// Looks up values for the listed columns from a second table, matching leftIndex in the
         /// current table against rightIndex in the other table.
         /// </summary>
-        private async Task<string> Ae8xjK7j(string p, CancellationTokenSource cts)
+        private async Task<string> LookupStepAsync(string p, CancellationTokenSource cts)
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
@@ -226,7 +226,7 @@ namespace PririTia
         /// Compares the current table with a second table on the keys in g[590], writing into a
         /// fresh resultTable.
         /// </summary>
-        private async Task<string> AeX6vXk(string p, CancellationTokenSource cts)
+        private async Task<string> CompareTablesStepAsync(string p, CancellationTokenSource cts)
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
@@ -675,7 +675,7 @@ namespace PririTia
         /// Combines the chosen columns through Ae8qKW2q. Every chosen column must have the same
         /// type as the first.
         /// </summary>
-        private async Task<string> Aex2z7z7z(string p, CancellationTokenSource cts)
+        private async Task<string> CombineColumnsStepAsync(string p, CancellationTokenSource cts)
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];

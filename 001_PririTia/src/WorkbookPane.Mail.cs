@@ -34,7 +34,7 @@ namespace PririTia
             }
             try
             {
-                // The pane's mail step (AeJvv7b) sends without a file.
+                // The pane's mail step (MailStepAsync) sends without a file.
                 if (attachmentPath != null && !File.Exists(attachmentPath))
                 {
                     return raldaDex.g[950];
@@ -125,7 +125,7 @@ namespace PririTia
                 message.Subject = subject;
                 message.Body = body;
                 message.IsBodyHtml = isHtml;
-                // The pane's mail step (AeJvv7b) sends without a file.
+                // The pane's mail step (MailStepAsync) sends without a file.
                 if (attachmentPath != null)
                 {
                     message.Attachments.Add(AeMailAttachment(attachmentPath));

@@ -413,7 +413,7 @@ namespace PririTia
         /// <summary>
         /// The table step of the verb g[540] (WorkbookPane.Dispatch.cs), written from its twin
         /// AeKy5gY.Ae6jV5x0x (the same place in that copy's dispatcher, before the append step
-        /// Ae9x2jzb, here Ae4x2jkz). Its settings g[573]-g[576] there are g[579]-g[582] here (that
+        /// Ae9x2jzb, here AppendRowsStepAsync). Its settings g[573]-g[576] there are g[579]-g[582] here (that
         /// copy's entries stand six lower from there on: its mail step's g[574] is g[580] here). A
         /// table name alone, or with a second command, goes on to the workbook model's Aex9kvv or
         /// Aex87xqw (the latter with the keys of the specification "[outer]:[inner])"); neither is

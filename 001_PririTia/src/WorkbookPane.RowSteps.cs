@@ -14,7 +14,7 @@ namespace PririTia
         /// Emails either the shared link or the file to the listed recipients. It returns null on
         /// success, in report mode or on a non-error result, and otherwise returns an error text.
         /// </summary>
-        private async Task<String> AeJvv7b(string p, System.Threading.CancellationTokenSource cts)
+        private async Task<String> MailStepAsync(string p, System.Threading.CancellationTokenSource cts)
         {
             String err = null;
             String filePath = GetSetting(raldaDex.g[580]);
@@ -164,7 +164,7 @@ namespace PririTia
         /// Splits one column of the current table, chosen by letter or by header, into a new table.
         /// The new table replaces the current one only when it carries no error text.
         /// </summary>
-        private async Task<String> Ae4x8v1xb(string p, System.Threading.CancellationTokenSource cts)
+        private async Task<String> SplitColumnStepAsync(string p, System.Threading.CancellationTokenSource cts)
         {
             // The current table is created if absent so the lookup below cannot throw. A table
             // with no rows makes the step a no-op.
@@ -295,7 +295,7 @@ namespace PririTia
         /// Sorts the current table by the given criteria lines. In the numeric mode it builds one
         /// criterion per numeric column instead.
         /// </summary>
-        private async Task<String> Ae1x2wy3q(string p, Boolean useOptions, System.Threading.CancellationTokenSource cts)
+        private async Task<String> SortStepAsync(string p, Boolean useOptions, System.Threading.CancellationTokenSource cts)
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
@@ -422,7 +422,7 @@ namespace PririTia
         /// Groups rows by the chosen columns and aggregates every other numeric column with the
         /// named function.
         /// </summary>
-        private async Task<String> AejY9yv(string p, System.Threading.CancellationTokenSource cts)
+        private async Task<String> AggregateStepAsync(string p, System.Threading.CancellationTokenSource cts)
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
@@ -596,7 +596,7 @@ namespace PririTia
         /// Copies the current table to a named table, copies a named table into the current one, or
         /// turns each current column into a named list.
         /// </summary>
-        private async Task<String> AeJv2v7y(string p, System.Threading.CancellationTokenSource cts)
+        private async Task<String> CopyTableStepAsync(string p, System.Threading.CancellationTokenSource cts)
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
@@ -681,7 +681,7 @@ namespace PririTia
         /// <summary>
         /// Keeps or drops a number of rows from the top or bottom of the current table.
         /// </summary>
-        private async Task<String> Aekj1qG(string p, Boolean useOptions, System.Threading.CancellationTokenSource cts)
+        private async Task<String> KeepRowsStepAsync(string p, Boolean useOptions, System.Threading.CancellationTokenSource cts)
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());

@@ -241,7 +241,7 @@ namespace PririTia {
 			}
 			return result;
 		}
-		private async Task<string> Ae3q7jW7g(bool allowOptions, CancellationTokenSource cts) {
+		private async Task<string> WriteSheetStepAsync(bool allowOptions, CancellationTokenSource cts) {
 			if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) {
 				Ae5kkXx.Add("ᴁ Current Table", new aeTable());
 			}

@@ -576,7 +576,7 @@ namespace PririTia
         /// <summary>
         /// Joins the current table with a second table and makes the joined table current.
         /// </summary>
-        private async Task<string> Ae3j2ggv(string p, CancellationTokenSource cts)
+        private async Task<string> JoinStepAsync(string p, CancellationTokenSource cts)
         {
             //JOIN
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
@@ -634,7 +634,7 @@ namespace PririTia
         /// <summary>
         /// Appends or merges a second table into the current one.
         /// </summary>
-        private async Task<string> Aej7ggB(string command, CancellationTokenSource cts)
+        private async Task<string> AppendOrMergeStepAsync(string command, CancellationTokenSource cts)
         {
             //Concatenate
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
@@ -704,7 +704,7 @@ namespace PririTia
         /// Changes column types from a list of entries, converting one column per entry in place on
         /// the current table.
         /// </summary>
-        private async Task<string> AeJggY(string p, CancellationTokenSource cts)
+        private async Task<string> ChangeColumnTypesStepAsync(string p, CancellationTokenSource cts)
         {
 
             //EditColumns
@@ -903,7 +903,7 @@ namespace PririTia
         /// Groups rows by the selected columns and rebuilds the current table column by column from
         /// those groups. The new table replaces the current one only after every column is built.
         /// </summary>
-        private async Task<string> Aejxv0y(string p, CancellationTokenSource cts)
+        private async Task<string> GroupRowsStepAsync(string p, CancellationTokenSource cts)
         {
             //EditValues
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
@@ -1031,7 +1031,7 @@ namespace PririTia
         /// Adds computed columns through AeQbQB and makes the result current when it reports no
         /// message.
         /// </summary>
-        private async Task<string> AeXjkq(string p, bool isExtended,CancellationTokenSource cts)
+        private async Task<string> ComputedColumnsStepAsync(string p, bool isExtended,CancellationTokenSource cts)
         {
             //AddColumns
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
@@ -1089,7 +1089,7 @@ namespace PririTia
         /// Rebuilds the current table with a formula column placed before or after anchor columns,
         /// or at the end when no anchor is given.
         /// </summary>
-        private async Task<string> AejGg6w(string p,CancellationTokenSource cts)
+        private async Task<string> FormulaColumnStepAsync(string p,CancellationTokenSource cts)
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
             {

@@ -832,7 +832,7 @@ namespace PririTia
                                     // messages below.
                                     result = await System.Threading.Tasks.Task.Run(async () => 
                                     {
-                                        return await AeQW8qj(command, flag, cts);
+                                        return await DispatchCommandAsync(command, flag, cts);
                                     });
                                 }
                                 catch (System.Exception ex)

@@ -235,14 +235,14 @@ namespace PririTia.Tests
             return pane.Ae5kkXx["ᴁ Current Table"];
         }
 
-        /// <summary>The convert step (AeJggY) takes a text column through numbers to the rounded number it asks for.</summary>
+        /// <summary>The convert step (ChangeColumnTypesStepAsync) takes a text column through numbers to the rounded number it asks for.</summary>
         [Fact]
         public async Task Convert_step_runs_both_conversions_of_a_two_step_type_change()
         {
             aeTable text = new aeTable();
             text.addColumn(new[] { "12.34", "5.06" }, "Weight");
 
-            aeTable table = await RunStep("AeJggY", text, ("tedits", "x Weight =>tround tdp:1"));
+            aeTable table = await RunStep("ChangeColumnTypesStepAsync", text, ("tedits", "x Weight =>tround tdp:1"));
 
             Assert.Equal(2, table.Ae0x2jyK(0));
             Assert.Equal(new double?[] { 12.3, 5.1 }, table.AeJQ2ww(0));
@@ -264,19 +264,19 @@ namespace PririTia.Tests
             Assert.Equal(new double?[] { null, 5, 1, 4, 2, 3 }, start.AeJQ2ww(0));
         }
 
-        /// <summary>The numeric column order (AejGGx) puts a header that is not a number before every number.</summary>
+        /// <summary>The numeric column order (ColumnOperationStepAsync) puts a header that is not a number before every number.</summary>
         [Fact]
         public async Task Numeric_column_order_puts_headers_that_are_no_number_first()
         {
-            aeTable table = await RunStep("AejGGx", Table(new object[,] { { "5", "x", "-1" }, { 1.0, 2.0, 3.0 } }),
+            aeTable table = await RunStep("ColumnOperationStepAsync", Table(new object[,] { { "5", "x", "-1" }, { 1.0, 2.0, 3.0 } }),
                 ("tcolsort", ""), ("tnumeric", ""), ("tcols", new List<string> { "A", "ZZZ" }));
 
             Assert.Equal(new[] { "x", "-1", "5" }, table.Ae6j8b7wY.Values);
         }
 
         /// <summary>
-        /// The sort step (Ae1x2wy3q) keeps the rows an empty criterion meets, in their order; the append step
-        /// (Ae4x2jkz) keeps an empty column of the current table that the other table lacks.
+        /// The sort step (SortStepAsync) keeps the rows an empty criterion meets, in their order; the append step
+        /// (AppendRowsStepAsync) keeps an empty column of the current table that the other table lacks.
         /// </summary>
         [Fact]
         public async Task Sort_and_append_steps_keep_the_rows_of_an_empty_criterion_and_an_empty_column()
@@ -285,9 +285,9 @@ namespace PririTia.Tests
             WorkbookPane pane = ScriptTests.BarePane();
             pane.Ae5kkXx["More"] = Table(new object[,] { { "Region" }, { "West" } });
 
-            aeTable byRegion = await RunStep("Ae1x2wy3q", Regions(), ("tsort", new List<string> { "Region", "" }));
-            aeTable unsorted = await RunStep("Ae1x2wy3q", Regions(), ("tsort", new List<string> { "" }));
-            aeTable appended = await RunStep(pane, "Ae4x2jkz", Table(new object[,] { { "Region", "Notes" }, { "North", null } }), ("tappend", "More"));
+            aeTable byRegion = await RunStep("SortStepAsync", Regions(), ("tsort", new List<string> { "Region", "" }));
+            aeTable unsorted = await RunStep("SortStepAsync", Regions(), ("tsort", new List<string> { "" }));
+            aeTable appended = await RunStep(pane, "AppendRowsStepAsync", Table(new object[,] { { "Region", "Notes" }, { "North", null } }), ("tappend", "More"));
 
             Assert.Equal(new[] { "North", "North", "South" }, byRegion.AejWzX(0));
             Assert.Equal(new double?[] { 10, 7, 5 }, byRegion.AeJQ2ww(1));
@@ -298,7 +298,7 @@ namespace PririTia.Tests
 
         /// <summary>
         /// The column format step (Aejvvv) adds the new column of a currency format to a table without rows; the rank
-        /// step (Ae6xwyZ) with one bucket per row ranks a column of 50,000 rows from 1 to 50,000.
+        /// step (RankStepAsync) with one bucket per row ranks a column of 50,000 rows from 1 to 50,000.
         /// </summary>
         [Fact]
         public async Task Format_step_adds_its_column_to_a_table_without_rows_and_rank_step_ranks_a_long_column()
@@ -309,7 +309,7 @@ namespace PririTia.Tests
             numbers.addColumn(Enumerable.Range(0, 50000).Select(i => (double?)i).ToArray(), "Sales");
 
             aeTable formatted = await RunStep("Aejvvv", empty, ("toperation", "tcurrency"), ("tlabel", "Cost"));
-            aeTable ranked = await RunStep("Ae6xwyZ", numbers, ("tnames", new List<string> { "Sales" }), ("tscale", "trank"));
+            aeTable ranked = await RunStep("RankStepAsync", numbers, ("tnames", new List<string> { "Sales" }), ("tscale", "trank"));
 
             Assert.Equal(new[] { "Price", "Cost" }, formatted.Ae6j8b7wY.Values);
             Assert.Equal(Enumerable.Range(1, 50000).Select(i => (double?)i), ranked.AeJQ2ww(0));

@@ -9,7 +9,7 @@ using Xunit;
 namespace PririTia.Tests
 {
     /// <summary>
-    /// The pane's script engine (WorkbookPane: the line runner Aeq9qvk, its dispatch AeQW8qj, the macro runs) on a
+    /// The pane's script engine (WorkbookPane: the line runner Aeq9qvk, its dispatch DispatchCommandAsync, the macro runs) on a
     /// workbook of the Excel stand-in, with the add-in loaded through the Excel-DNA stand-in. The pane's constructor
     /// sets a WPF brush (raldaDex.paneWin.cs: Ae8bJ), so the pane is made without it and given the collections its
     /// initializers make. Its add-in is the one Excel-DNA loaded, whose licence check refuses: the runs stop there. The
