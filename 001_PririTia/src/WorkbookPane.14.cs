@@ -41,7 +41,7 @@ namespace PririTia {
             string? key = GetSetting(raldaDex.g[580]);
             // The key goes through AevWk only when the flag at g[581] is set; model, system,
             // prompt and body always do.
-            if (!string.IsNullOrEmpty(key) && Ae5jxW9k(raldaDex.g[581])) key = await AevWk(key, cts);
+            if (!string.IsNullOrEmpty(key) && HasSetting(raldaDex.g[581])) key = await AevWk(key, cts);
             // Only the text before the first space is kept as the model name, so "name extra
             // words" becomes "name".
             var model = GetSetting(raldaDex.g[582]); if (model != null && model.Contains(' ')) model = model.Substring(0, model.IndexOf(' '));

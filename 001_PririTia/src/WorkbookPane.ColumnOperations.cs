@@ -814,12 +814,12 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 List<string> columnNames = GetSettingList(raldaDex.g[658]);
                 List<string> columnLetters = GetSettingList(raldaDex.g[659]);
                 string newName = GetSetting(raldaDex.g[660]);
-                // A '!' in the name or in the value sends it through Aeq1k7jJ before use.
+                // A '!' in the name or in the value sends it through GetReferenceValueAsync before use.
                 if (newName.Contains(char.ToString('!')))
-                { newName = await Aeq1k7jJ(newName, cts); }
+                { newName = await GetReferenceValueAsync(newName, cts); }
                 string newValue = GetSetting(raldaDex.g[661]);
                 if (newValue.Contains(char.ToString('!')))
-                { newValue = await Aeq1k7jJ(newValue, cts); }
+                { newValue = await GetReferenceValueAsync(newValue, cts); }
                 string valueType = GetSetting(raldaDex.g[662]);
                 // An empty value type falls back to g[597], the type that fills every row with the
                 // text value.

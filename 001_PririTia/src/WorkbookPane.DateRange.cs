@@ -154,9 +154,9 @@ namespace PririTia
             }
             else if (!string.IsNullOrEmpty(cellValue))
             {
-                // Text containing '!' is handed to Aeq1k7jJ to resolve. Any other text is returned
+                // Text containing '!' is handed to GetReferenceValueAsync to resolve. Any other text is returned
                 // as it stands, without being checked against format.
-                if (cellValue.Contains('!')) { return await Aeq1k7jJ(cellValue, g[953], cts); }
+                if (cellValue.Contains('!')) { return await GetReferenceValueAsync(cellValue, g[953], cts); }
                 else { return cellValue; }
             }
             else { return g[325]; }
@@ -349,7 +349,7 @@ namespace PririTia
                 // The resolved text must still match format exactly, or the result is null.
                 if (cellValue.Contains('!'))
                 {
-                    if (DateTime.TryParseExact(await Aeq1k7jJ(cellValue, g[953], cts), format, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedRef)) { return parsedRef; }
+                    if (DateTime.TryParseExact(await GetReferenceValueAsync(cellValue, g[953], cts), format, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedRef)) { return parsedRef; }
                     else { return null; }
                 }
                 else
@@ -444,7 +444,7 @@ namespace PririTia
             {
                 if (cellValue.Contains('!'))
                 {
-                    if (DateTime.TryParseExact(await Aeq1k7jJ(cellValue, g[953], cts), format, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedRef)) { return parsedRef; }
+                    if (DateTime.TryParseExact(await GetReferenceValueAsync(cellValue, g[953], cts), format, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedRef)) { return parsedRef; }
                     else { return null; }
                 }
                 else

@@ -570,12 +570,12 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (multipleTo)
         {
             // In multiple mode the alternate find and replace parameters override the plain ones
-            // only where Ae5jxW9k reports them.
-            if (Ae5jxW9k(raldaDex.g[837]))
+            // only where HasSetting reports them.
+            if (HasSetting(raldaDex.g[837]))
             {
                 findValue = GetSetting(raldaDex.g[837]);
             }
-            if (Ae5jxW9k(raldaDex.g[838]))
+            if (HasSetting(raldaDex.g[838]))
             {
                 replaceValue = GetSetting(raldaDex.g[838]);
             }

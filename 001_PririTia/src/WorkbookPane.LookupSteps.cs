@@ -166,7 +166,7 @@ namespace PririTia
             int leftIndex = -1;
             // An explicit index in g[762] wins over the name. The name match is exact and
             // case-sensitive, and the first matching column is used.
-            if(Ae5jxW9k(g[762]))
+            if(HasSetting(g[762]))
                 leftIndex = GetSettingInt(g[762]);
             else if (!string.IsNullOrEmpty(leftColumn))
             {
@@ -182,7 +182,7 @@ namespace PririTia
 
             string rightColumn = GetSetting(g[764]);
             int rightIndex = -1;
-            if (Ae5jxW9k(g[765]))
+            if (HasSetting(g[765]))
                 rightIndex = GetSettingInt(g[765]);
             else if(!string.IsNullOrEmpty(rightColumn))
             {
@@ -275,7 +275,7 @@ namespace PririTia
             bool byName = true;
             // An explicit g[644] value wins, inverted. Without it, byName stays true only while
             // g[641] is set.
-            if (Ae5jxW9k(g[644]))
+            if (HasSetting(g[644]))
                 byName = !IsSettingTrue(g[644]);
             else if(!IsSettingTrue(g[641]))
                 byName = false;

@@ -488,10 +488,10 @@ namespace PririTia
         internal Task<bool> AeqbbK(CancellationTokenSource cts) => AeWQ6zzx1(cts);
 
         /// <summary>The value of a Sheet!Cell reference or name (the workbook model's AewgK).</summary>
-        internal Task<string> Aeq1k7jJ(string reference, CancellationTokenSource cts) => Ae7jb3gq.AewgK(reference, cts);
+        internal Task<string> GetReferenceValueAsync(string reference, CancellationTokenSource cts) => Ae7jb3gq.AewgK(reference, cts);
 
         /// <summary>The value of a reference, dates written with the format.</summary>
-        internal Task<string> Aeq1k7jJ(string reference, string dateFormat, CancellationTokenSource cts) => Ae7jb3gq.AewgK(reference, dateFormat, cts);
+        internal Task<string> GetReferenceValueAsync(string reference, string dateFormat, CancellationTokenSource cts) => Ae7jb3gq.AewgK(reference, dateFormat, cts);
 
         /// <summary>
         /// Reloads the workbook's macros and queries (reload) or shows the table of the current

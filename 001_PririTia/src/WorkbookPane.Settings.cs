@@ -69,12 +69,12 @@ namespace PririTia {
 		}
 		private async Task<string> Ae6j2xvw(string p, CancellationTokenSource cts) {
 			string method = GetSetting(aeCore.g[712]);
-			string url = await Aeq1k7jJ(GetSetting(aeCore.g[902]), cts);
+			string url = await GetReferenceValueAsync(GetSetting(aeCore.g[902]), cts);
 			List<string> headerLines = GetSettingList(aeCore.g[930]);
 			// A single line holding '!' is resolved and split on both '\r' and '\n', so a CRLF
 			// reply yields empty entries between lines.
 			if ((headerLines.Count == 1) && (headerLines[0] != null) && (headerLines[0].Contains('!'))) {
-				string resolved = await Aeq1k7jJ(headerLines[0], cts);
+				string resolved = await GetReferenceValueAsync(headerLines[0], cts);
 				if (!string.IsNullOrEmpty(resolved)) {
 					headerLines = resolved.Split(Environment.NewLine.ToCharArray()).ToList();
 				}
@@ -82,7 +82,7 @@ namespace PririTia {
 			string contentType = GetSetting(aeCore.g[931]);
 			List<string> bodyLines = GetSettingList(aeCore.g[932]);
 			if ((bodyLines.Count == 1) && (bodyLines[0] != null) && (bodyLines[0].Contains('!'))) {
-				string resolved = await Aeq1k7jJ(bodyLines[0], cts);
+				string resolved = await GetReferenceValueAsync(bodyLines[0], cts);
 				if (!string.IsNullOrEmpty(resolved)) {
 					bodyLines = resolved.Split(Environment.NewLine.ToCharArray()).ToList();
 				}
@@ -550,7 +550,7 @@ namespace PririTia {
 			}
 			return false;
 		}
-		internal bool Ae5jxW9k(string name) {
+		internal bool HasSetting(string name) {
 			if (AeJG8xG.ContainsKey(name)) {
 				return true;
 			} else {
@@ -729,9 +729,9 @@ namespace PririTia {
 					return new DateTime(today.Year - 1, 1, 1).ToString(format); //Last year
 				}
 			} else if (!string.IsNullOrEmpty(dateValue)) {
-				// A value containing '!' is resolved through Aeq1k7jJ and not returned as text.
+				// A value containing '!' is resolved through GetReferenceValueAsync and not returned as text.
 				if (dateValue.Contains('!')) {
-					return await Aeq1k7jJ(dateValue, aeCore.g[953], cts);
+					return await GetReferenceValueAsync(dateValue, aeCore.g[953], cts);
 				} else {
 					return dateValue;
 				}

@@ -454,7 +454,7 @@ namespace PririTia
                 if (table.Ae8kk0kq == 0) { return null; }
                 columnName = GetSetting(raldaDex.g[682]);
                 
-                string newValue = await Aeq1k7jJ(GetSetting(raldaDex.g[683]), cts);
+                string newValue = await GetReferenceValueAsync(GetSetting(raldaDex.g[683]), cts);
 
                 // err is overwritten on every pass, so only the last column's result is returned.
                 foreach(int colIdx in selectedCols)
@@ -517,7 +517,7 @@ namespace PririTia
 
                 columnName = GetSetting(raldaDex.g[699]);
 
-                string percentValue = await Aeq1k7jJ(GetSetting(raldaDex.g[206]), cts);
+                string percentValue = await GetReferenceValueAsync(GetSetting(raldaDex.g[206]), cts);
 
                 WorkbookPane.NumberFormatKind formatOption = AexWGw(GetSetting(raldaDex.g[700]));
 

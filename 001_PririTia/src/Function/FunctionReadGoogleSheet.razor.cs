@@ -611,7 +611,7 @@ namespace PririTia.Function
                         string refname = s.Substring(s.IndexOf('=') + 1);
                         // The saved account is matched first as given and then with a '*' prefix.
                         // Anything else is treated as an account value and resolved through
-                        // Aeq1k7jJ. An empty result there loads no drive files.
+                        // GetReferenceValueAsync. An empty result there loads no drive files.
                         if (GoogleSheetsAccounts.Contains(refname))
                         {
                             GsAccount = refname;
@@ -623,7 +623,7 @@ namespace PririTia.Function
                         else
                         {
                             AccountValue = refname;
-                            refname = await popup.Ae0xkV4z.Aeq1k7jJ(refname, cts);
+                            refname = await popup.Ae0xkV4z.GetReferenceValueAsync(refname, cts);
                             GsAccount = refname;
                         }
 

@@ -633,7 +633,7 @@ namespace PririTia.Function
                             else
                             {
                                 Ae7xQYK = account;
-                                account = await popup.Ae0xkV4z.Aeq1k7jJ(account, cts);
+                                account = await popup.Ae0xkV4z.GetReferenceValueAsync(account, cts);
                                 Account = account;
                             }
                             // Drive files load only when an account key came back. An unresolved

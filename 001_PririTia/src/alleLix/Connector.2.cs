@@ -444,18 +444,18 @@ namespace PririTia.alleLix
             }
 
             List<string> _qsSiteUrl = AeX8y3b7j.GetSettingList("_qsSiteUrl");
-            // A value containing "!" is handed to Aeq1k7jJ and replaced by its result, or by the
+            // A value containing "!" is handed to GetReferenceValueAsync and replaced by its result, or by the
             // empty string if that result is null. This only happens when the list holds exactly
             // one entry; multi-entry lists pass through unchanged.
             if (_qsSiteUrl.Count == 1 && _qsSiteUrl[0].Contains("!"))
             {
-                _qsSiteUrl[0] = await AeX8y3b7j.Aeq1k7jJ(_qsSiteUrl[0], cts) ?? string.Empty;
+                _qsSiteUrl[0] = await AeX8y3b7j.GetReferenceValueAsync(_qsSiteUrl[0], cts) ?? string.Empty;
             }
 
             List<string> _qsTopTrackingSiteUrl = AeX8y3b7j.GetSettingList("_qsTopTrackingSiteUrl");
             if (_qsTopTrackingSiteUrl.Count == 1 && _qsTopTrackingSiteUrl[0].Contains("!"))
             {
-                _qsTopTrackingSiteUrl[0] = await AeX8y3b7j.Aeq1k7jJ(_qsTopTrackingSiteUrl[0], cts) ?? string.Empty;
+                _qsTopTrackingSiteUrl[0] = await AeX8y3b7j.GetReferenceValueAsync(_qsTopTrackingSiteUrl[0], cts) ?? string.Empty;
             }
 
             string _qsTrackingStateCode = AeX8y3b7j.GetSetting("_qsTrackingStateCode");
@@ -473,10 +473,10 @@ namespace PririTia.alleLix
             string _qsGoogleAnalyticsToken = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsToken");
             if (_qsGoogleAnalyticsToken.Contains("!"))
             {
-                _qsGoogleAnalyticsToken = await AeX8y3b7j.Aeq1k7jJ(_qsGoogleAnalyticsToken, cts);
+                _qsGoogleAnalyticsToken = await AeX8y3b7j.GetReferenceValueAsync(_qsGoogleAnalyticsToken, cts);
             }
             // An empty value or one starting with "*" is replaced by
-            // aeConfigurationWizard.Aeqxbq(). This also covers a null result from Aeq1k7jJ, which
+            // aeConfigurationWizard.Aeqxbq(). This also covers a null result from GetReferenceValueAsync, which
             // is not coalesced on this path.
             if (string.IsNullOrEmpty(_qsGoogleAnalyticsToken) || _qsGoogleAnalyticsToken.StartsWith("*"))
             {
@@ -486,7 +486,7 @@ namespace PririTia.alleLix
             string _qsGoogleAnalyticsAccountName = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsAccountName");
             if (_qsGoogleAnalyticsAccountName.Contains("!"))
             {
-                _qsGoogleAnalyticsAccountName = await AeX8y3b7j.Aeq1k7jJ(_qsGoogleAnalyticsAccountName, cts) ?? string.Empty;
+                _qsGoogleAnalyticsAccountName = await AeX8y3b7j.GetReferenceValueAsync(_qsGoogleAnalyticsAccountName, cts) ?? string.Empty;
             }
 
             string _qsGoogleAnalyticsPropertyName = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsPropertyName");
@@ -494,7 +494,7 @@ namespace PririTia.alleLix
             List<string> _qsSiteUrl = AeX8y3b7j.GetSettingList("_qsSiteUrl");
             if (_qsSiteUrl.Count == 1 && _qsSiteUrl[0].Contains("!"))
             {
-                _qsSiteUrl[0] = await AeX8y3b7j.Aeq1k7jJ(_qsSiteUrl[0], cts) ?? string.Empty;
+                _qsSiteUrl[0] = await AeX8y3b7j.GetReferenceValueAsync(_qsSiteUrl[0], cts) ?? string.Empty;
             }
 
             return (await getSiteData(_qsGoogleAnalyticsToken, _qsGoogleAnalyticsAccountName, _qsSiteUrl, _qsGoogleAnalyticsPropertyName, cts)).objects();
@@ -510,7 +510,7 @@ namespace PririTia.alleLix
             List<string> _qsSiteUrl = AeX8y3b7j.GetSettingList("_qsSiteUrl");
             if (_qsSiteUrl.Count == 1 && _qsSiteUrl[0].Contains("!"))
             {
-                _qsSiteUrl[0] = await AeX8y3b7j.Aeq1k7jJ(_qsSiteUrl[0], cts) ?? string.Empty;
+                _qsSiteUrl[0] = await AeX8y3b7j.GetReferenceValueAsync(_qsSiteUrl[0], cts) ?? string.Empty;
             }
 
             bool uniqueOnly;
@@ -540,7 +540,7 @@ namespace PririTia.alleLix
                     _qsEvergageToken = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsToken");
                     if (_qsEvergageToken.Contains("!"))
                     {
-                        _qsEvergageToken = await AeX8y3b7j.Aeq1k7jJ(_qsEvergageToken, cts);
+                        _qsEvergageToken = await AeX8y3b7j.GetReferenceValueAsync(_qsEvergageToken, cts);
                     }
                 }
                 else
@@ -561,11 +561,11 @@ namespace PririTia.alleLix
                 startDate = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsAccountName");
                 if (AeX8y3b7j.IsSettingTrue("useStoredDates") && startDate.Contains("!"))
                 {
-                    startDate = await AeX8y3b7j.Aeq1k7jJ(startDate, cts) ?? string.Empty;
+                    startDate = await AeX8y3b7j.GetReferenceValueAsync(startDate, cts) ?? string.Empty;
                 }
                 if (startDate.Contains("!"))
                 {
-                    startDate = await AeX8y3b7j.Aeq1k7jJ(startDate, cts) ?? string.Empty;
+                    startDate = await AeX8y3b7j.GetReferenceValueAsync(startDate, cts) ?? string.Empty;
                 }
             }
             Ae9x5wz4q returnObject = new Ae9x5wz4q();

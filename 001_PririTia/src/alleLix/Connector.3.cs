@@ -26,7 +26,7 @@ namespace PririTia.alleLix
             // build url
             if (AeJKYW && Aev5jxY.Contains(g[190]))
             {
-                Aev5jxY = await AeX8y3b7j.Aeq1k7jJ(Aev5jxY, cts);
+                Aev5jxY = await AeX8y3b7j.GetReferenceValueAsync(Aev5jxY, cts);
             }
             // An empty value, or one starting with '*', falls back to the default from AeKQ7qY.
             if (String.IsNullOrEmpty(Aev5jxY) || Aev5jxY.StartsWith('*')) Aev5jxY = AeKQ7qY.Aeqxbq();

@@ -863,7 +863,7 @@ namespace PririTia.alleLix
                 // uses the yyyy-MM-dd format. Other text is returned as it is.
                 if (customDateText.Contains(raldaDex.g[190]))
                 {
-                    return await AeX8y3b7j.Aeq1k7jJ(customDateText, "yyyy-MM-dd", cts);
+                    return await AeX8y3b7j.GetReferenceValueAsync(customDateText, "yyyy-MM-dd", cts);
                 }
                 else
                 {

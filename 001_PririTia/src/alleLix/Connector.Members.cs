@@ -304,7 +304,7 @@ namespace PririTia.alleLix
             {
                 if (customDateText.Contains(raldaDex.g[190]))
                 {
-                    return await AeX8y3b7j.Aeq1k7jJ(customDateText, "yyyy-MM-dd", cts);
+                    return await AeX8y3b7j.GetReferenceValueAsync(customDateText, "yyyy-MM-dd", cts);
                 }
                 else
                 {

@@ -24,14 +24,14 @@ namespace PririTia.alleLix
             string account = AeX8y3b7j.GetSetting(raldaDex.g[580]); if (string.IsNullOrEmpty(account)) { return raldaDex.AeJWzb(raldaDex.g[4251]); }
             // A value holding the g[190] marker is resolved asynchronously before use. This only
             // happens when the g[581] option is on.
-            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[581]) && account.Contains(raldaDex.g[190]) == true) { account = await AeX8y3b7j.Aeq1k7jJ(account, cts); }
+            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[581]) && account.Contains(raldaDex.g[190]) == true) { account = await AeX8y3b7j.GetReferenceValueAsync(account, cts); }
             // A blank result, or one starting with '*', falls back to the default account from
             // AeKQ7qY. If no token comes back for the account, the error text includes the account
             // name so the user can tell which sign-in failed.
             if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = AeKQ7qY.Aeqxbq(); }; if (string.IsNullOrEmpty(account)) { return raldaDex.AeJWzb(raldaDex.g[4251]); } string accessToken = null; accessToken = await AeKQ7qY.AeYqk(account, false, cts); if (string.IsNullOrEmpty(accessToken)) { return raldaDex.AeJWzb(raldaDex.g[4252] + raldaDex.AeKYKV + account); }
             // The site URL can also hold the g[190] marker, which is resolved the same way as the
             // account. The URL is escaped later, when the request URL is built.
-            string siteUrl = AeX8y3b7j.GetSetting(raldaDex.g[2230]); if (siteUrl.Contains(raldaDex.g[190]) == true) { siteUrl = await AeX8y3b7j.Aeq1k7jJ(siteUrl, cts); }
+            string siteUrl = AeX8y3b7j.GetSetting(raldaDex.g[2230]); if (siteUrl.Contains(raldaDex.g[190]) == true) { siteUrl = await AeX8y3b7j.GetReferenceValueAsync(siteUrl, cts); }
             List<string> dimensions = AeX8y3b7j.GetSettingList(raldaDex.g[3789]);
             string dimensionList = string.Empty;
             // Each dimension is lower-cased and quoted, then joined with the g[219] separator, so
@@ -126,7 +126,7 @@ namespace PririTia.alleLix
             }
             else if (compareWeek == true) { layout = raldaDex.g[4263]; if (endDate > latestDate) { endDate = latestDate; } DateTime previousStart = startDate; DateTime previousEnd = endDate; previousStart = previousStart.AddDays(-7); previousEnd = previousEnd.AddDays(-7); startDates.Add(previousStart); endDates.Add(previousEnd); startDates.Add(startDate); endDates.Add(endDate); }
             else if (compareYear == true) { layout = raldaDex.g[4263]; if (endDate > latestDate) { endDate = latestDate; } DateTime previousStart = startDate; DateTime previousEnd = endDate; previousStart = previousStart.AddYears(-1); previousEnd = previousEnd.AddYears(-1); startDates.Add(previousStart); endDates.Add(previousEnd); startDates.Add(startDate); endDates.Add(endDate); }
-            else if (compareCustom == true) { layout = raldaDex.g[4263]; if (endDate > latestDate) { endDate = latestDate; } DateTime compareStart = startDate; DateTime compareEnd = endDate; string compareStartText = AeX8y3b7j.GetSetting(raldaDex.g[3832], "yyyy-MM-dd"); string compareStartResolved = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.GetSetting(raldaDex.g[3833]), "yyyy-MM-dd", cts); if (string.IsNullOrEmpty(compareStartText) == false) { if (!DateTime.TryParseExact(compareStartText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareStart)) { return raldaDex.AeJWzb(raldaDex.g[4256] + compareStartText); } } else if (string.IsNullOrEmpty(compareStartResolved) == false) { if (!DateTime.TryParseExact(compareStartResolved, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareStart)) { return raldaDex.AeJWzb(raldaDex.g[4256] + compareStartResolved); } } string compareEndText = AeX8y3b7j.GetSetting(raldaDex.g[3834], "yyyy-MM-dd"); string compareEndResolved = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.GetSetting(raldaDex.g[3835]), "yyyy-MM-dd", cts); if (string.IsNullOrEmpty(compareEndText) == false) { if (!DateTime.TryParseExact(compareEndText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareEnd)) { return raldaDex.AeJWzb(raldaDex.g[4257] + compareEndText); } } else if (string.IsNullOrEmpty(compareEndResolved) == false) { if (!DateTime.TryParseExact(compareEndResolved, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareEnd)) { return raldaDex.AeJWzb(raldaDex.g[4257] + compareEndResolved); } } startDates.Add(compareStart); endDates.Add(compareEnd); startDates.Add(startDate); endDates.Add(endDate); }
+            else if (compareCustom == true) { layout = raldaDex.g[4263]; if (endDate > latestDate) { endDate = latestDate; } DateTime compareStart = startDate; DateTime compareEnd = endDate; string compareStartText = AeX8y3b7j.GetSetting(raldaDex.g[3832], "yyyy-MM-dd"); string compareStartResolved = await AeX8y3b7j.GetReferenceValueAsync(AeX8y3b7j.GetSetting(raldaDex.g[3833]), "yyyy-MM-dd", cts); if (string.IsNullOrEmpty(compareStartText) == false) { if (!DateTime.TryParseExact(compareStartText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareStart)) { return raldaDex.AeJWzb(raldaDex.g[4256] + compareStartText); } } else if (string.IsNullOrEmpty(compareStartResolved) == false) { if (!DateTime.TryParseExact(compareStartResolved, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareStart)) { return raldaDex.AeJWzb(raldaDex.g[4256] + compareStartResolved); } } string compareEndText = AeX8y3b7j.GetSetting(raldaDex.g[3834], "yyyy-MM-dd"); string compareEndResolved = await AeX8y3b7j.GetReferenceValueAsync(AeX8y3b7j.GetSetting(raldaDex.g[3835]), "yyyy-MM-dd", cts); if (string.IsNullOrEmpty(compareEndText) == false) { if (!DateTime.TryParseExact(compareEndText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareEnd)) { return raldaDex.AeJWzb(raldaDex.g[4257] + compareEndText); } } else if (string.IsNullOrEmpty(compareEndResolved) == false) { if (!DateTime.TryParseExact(compareEndResolved, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareEnd)) { return raldaDex.AeJWzb(raldaDex.g[4257] + compareEndResolved); } } startDates.Add(compareStart); endDates.Add(compareEnd); startDates.Add(startDate); endDates.Add(endDate); }
             else if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4265]) == true) { splitBy = raldaDex.g[4265]; reverseOrder = AeX8y3b7j.IsSettingTrue(raldaDex.g[4266]); while (endDate.DayOfWeek != DayOfWeek.Saturday) { endDate = endDate.AddDays(-1); } DateTime firstWeek = endDate.AddDays(-6); while (firstWeek.AddDays(-7) >= startDate) { firstWeek = firstWeek.AddDays(-7); } for (DateTime weekStart = firstWeek; weekStart.Date < endDate.Date; weekStart = weekStart.AddDays(7)) { startDates.Add(weekStart); if (weekStart.AddDays(6) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(weekStart.AddDays(6)); } } }
             else if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4267]) == true) { splitBy = raldaDex.g[4267]; reverseOrder = AeX8y3b7j.IsSettingTrue(raldaDex.g[4266]); while (endDate.DayOfWeek != DayOfWeek.Sunday) { endDate = endDate.AddDays(-1); } DateTime firstWeek = endDate.AddDays(-6); while (firstWeek.AddDays(-7) >= startDate) { firstWeek = firstWeek.AddDays(-7); } for (DateTime weekStart = firstWeek; weekStart.Date < endDate.Date; weekStart = weekStart.AddDays(7)) { startDates.Add(weekStart); if (weekStart.AddDays(6) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(weekStart.AddDays(6)); } } }
             else if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4268]) == true) { splitBy = raldaDex.g[4268]; reverseOrder = AeX8y3b7j.IsSettingTrue(raldaDex.g[4266]); for (DateTime day = startDate; day.Date <= endDate.Date; day = day.AddDays(1)) { startDates.Add(day); endDates.Add(day); } }
@@ -138,12 +138,12 @@ namespace PririTia.alleLix
             // Both lists are reversed together so each start keeps its matching end.
             if (reverseOrder == true) { startDates.Reverse(); endDates.Reverse(); }
             List<string> searchTypes = new List<string>();
-            string searchTypeSetting = AeX8y3b7j.GetSetting(raldaDex.g[4273]); if (searchTypeSetting.Contains(raldaDex.g[190]) == true) { searchTypeSetting = await AeX8y3b7j.Aeq1k7jJ(searchTypeSetting, cts); }
+            string searchTypeSetting = AeX8y3b7j.GetSetting(raldaDex.g[4273]); if (searchTypeSetting.Contains(raldaDex.g[190]) == true) { searchTypeSetting = await AeX8y3b7j.GetReferenceValueAsync(searchTypeSetting, cts); }
             // Splitting by search type queries each type separately. Some types are left out when
             // device or query is a dimension.
             if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4274]) == true) { splitBy = raldaDex.g[4274]; if (dimensions.Contains(raldaDex.g[4275]) == false && dimensions.Contains(raldaDex.g[1396]) == false) { searchTypes.Add(raldaDex.g[4276]); }; if (dimensions.Contains(raldaDex.g[1396]) == false) { searchTypes.Add(raldaDex.g[4277]); }; searchTypes.Add(raldaDex.g[4278]); searchTypes.Add(raldaDex.g[4279]); searchTypes.Add(raldaDex.g[4280]); searchTypes.Add(raldaDex.g[4281]); }
             else { if (string.IsNullOrEmpty(searchTypeSetting) == false) { if (searchTypeSetting == raldaDex.g[4276] || searchTypeSetting == raldaDex.g[4277] || searchTypeSetting == raldaDex.g[4278] || searchTypeSetting == raldaDex.g[4279] || searchTypeSetting == raldaDex.g[4280] || searchTypeSetting == raldaDex.g[4281]) { searchTypes.Add(searchTypeSetting); } } }; if (searchTypes.Count == 0) { searchTypes.Add(raldaDex.g[4281]); };
-            string extraSearchType = AeX8y3b7j.GetSetting(raldaDex.g[4282]); if (extraSearchType.Contains(raldaDex.g[190]) == true) { extraSearchType = await AeX8y3b7j.Aeq1k7jJ(extraSearchType, cts); }
+            string extraSearchType = AeX8y3b7j.GetSetting(raldaDex.g[4282]); if (extraSearchType.Contains(raldaDex.g[190]) == true) { extraSearchType = await AeX8y3b7j.GetReferenceValueAsync(extraSearchType, cts); }
             // A valid extra search type is appended. If the list still holds one entry, g[4281] is
             // added, so an extra setting always leads to at least two requests.
             if (string.IsNullOrEmpty(extraSearchType) == false) { if (extraSearchType == raldaDex.g[4276] || extraSearchType == raldaDex.g[4277] || extraSearchType == raldaDex.g[4278] || extraSearchType == raldaDex.g[4279] || extraSearchType == raldaDex.g[4280] || extraSearchType == raldaDex.g[4281]) { searchTypes.Add(extraSearchType); } if (searchTypes.Count == 1) { searchTypes.Add(raldaDex.g[4281]); } };
@@ -185,29 +185,29 @@ namespace PririTia.alleLix
             string rangeEnd = endDate.ToString("yyyy-MM-dd");
             List<string> queryValues = new List<string>();
             string queryOperator = AeX8y3b7j.GetSetting(raldaDex.g[1396]);
-            string queryExpression = AeX8y3b7j.GetSetting(raldaDex.g[4294]); if (queryExpression.Contains(raldaDex.g[190]) == true) { queryExpression = await AeX8y3b7j.Aeq1k7jJ(queryExpression, cts); }
+            string queryExpression = AeX8y3b7j.GetSetting(raldaDex.g[4294]); if (queryExpression.Contains(raldaDex.g[190]) == true) { queryExpression = await AeX8y3b7j.GetReferenceValueAsync(queryExpression, cts); }
             // Splitting by query replaces the single query filter. Otherwise an operator other
             // than g[4296] plus a non-empty expression adds a filter, and the first filter set
             // also supplies the default label. The expression is inserted into the JSON without
             // escaping.
-            if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[4295]) == true) { splitBy = raldaDex.g[4295]; } else if (queryOperator != raldaDex.g[4296] && string.IsNullOrEmpty(queryExpression) == false) { filters.Add("{\"dimension\":\"query\",\"operator\":\"" + queryOperator + "\",\"expression\":\"" + queryExpression + "\"}"); queryValues.Add(queryExpression); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[2947] + queryOperator + " " + queryExpression; } }
+            if (AeX8y3b7j.HasSetting(raldaDex.g[4295]) == true) { splitBy = raldaDex.g[4295]; } else if (queryOperator != raldaDex.g[4296] && string.IsNullOrEmpty(queryExpression) == false) { filters.Add("{\"dimension\":\"query\",\"operator\":\"" + queryOperator + "\",\"expression\":\"" + queryExpression + "\"}"); queryValues.Add(queryExpression); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[2947] + queryOperator + " " + queryExpression; } }
             List<string> pageValues = new List<string>();
             string pageOperator = AeX8y3b7j.GetSetting(raldaDex.g[2242]);
-            string pageExpression = AeX8y3b7j.GetSetting(raldaDex.g[4297]); if (pageExpression.Contains(raldaDex.g[190]) == true) { pageExpression = await AeX8y3b7j.Aeq1k7jJ(pageExpression, cts); }
-            if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[4298]) == true) { splitBy = raldaDex.g[4298]; } else if (pageOperator != raldaDex.g[4296] && string.IsNullOrEmpty(pageExpression) == false) { filters.Add("{\"dimension\":\"page\",\"operator\":\"" + pageOperator + "\",\"expression\":\"" + pageExpression + "\"}"); pageValues.Add(pageExpression); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4299] + pageOperator + " " + pageExpression; } }
+            string pageExpression = AeX8y3b7j.GetSetting(raldaDex.g[4297]); if (pageExpression.Contains(raldaDex.g[190]) == true) { pageExpression = await AeX8y3b7j.GetReferenceValueAsync(pageExpression, cts); }
+            if (AeX8y3b7j.HasSetting(raldaDex.g[4298]) == true) { splitBy = raldaDex.g[4298]; } else if (pageOperator != raldaDex.g[4296] && string.IsNullOrEmpty(pageExpression) == false) { filters.Add("{\"dimension\":\"page\",\"operator\":\"" + pageOperator + "\",\"expression\":\"" + pageExpression + "\"}"); pageValues.Add(pageExpression); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4299] + pageOperator + " " + pageExpression; } }
             List<string> countryValues = new List<string>();
             // The g[4300] and g[4296] settings both mean no country filter.
             string country = AeX8y3b7j.GetSetting(raldaDex.g[2273]); if (country == raldaDex.g[4300] || country == raldaDex.g[4296]) { country = string.Empty; }
-            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4301]) && country.Contains(raldaDex.g[190]) == true) { country = await AeX8y3b7j.Aeq1k7jJ(country, cts); }
+            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4301]) && country.Contains(raldaDex.g[190]) == true) { country = await AeX8y3b7j.GetReferenceValueAsync(country, cts); }
             // A country given by name or by code is reduced to its code, compared
             // case-insensitively. A value that matches nothing is passed through unchanged.
             if (string.IsNullOrEmpty(country) == false) { foreach (string countryCode in AeKzG4j.Keys) { if (country.Equals(AeKzG4j[countryCode], StringComparison.OrdinalIgnoreCase) == true || country.Equals(countryCode, StringComparison.OrdinalIgnoreCase) == true) { country = countryCode; break; } } }
-            if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[4302]) == true) { splitBy = raldaDex.g[4302]; } else if (string.IsNullOrEmpty(country) == false) { filters.Add("{\"dimension\":\"country\",\"expression\":\"" + country + "\"}"); countryValues.Add(country); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4303] + country; } }
+            if (AeX8y3b7j.HasSetting(raldaDex.g[4302]) == true) { splitBy = raldaDex.g[4302]; } else if (string.IsNullOrEmpty(country) == false) { filters.Add("{\"dimension\":\"country\",\"expression\":\"" + country + "\"}"); countryValues.Add(country); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4303] + country; } }
             List<string> deviceValues = new List<string>();
-            string device = AeX8y3b7j.GetSetting(raldaDex.g[4275]); if (device.Contains(raldaDex.g[190]) == true) { device = await AeX8y3b7j.Aeq1k7jJ(device, cts); }
+            string device = AeX8y3b7j.GetSetting(raldaDex.g[4275]); if (device.Contains(raldaDex.g[190]) == true) { device = await AeX8y3b7j.GetReferenceValueAsync(device, cts); }
             if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4304]) == true) { splitBy = raldaDex.g[4304]; } else if (string.IsNullOrEmpty(device) == false && device != raldaDex.g[4296]) { filters.Add("{\"dimension\":\"device\",\"expression\":\"" + device + "\"}"); deviceValues.Add(device); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4305] + device; } }
             List<string> appearanceValues = new List<string>();
-            string appearance = AeX8y3b7j.GetSetting(raldaDex.g[4306]); if (appearance == raldaDex.g[4296]) { appearance = string.Empty; }; if (appearance.Contains(raldaDex.g[190]) == true) { appearance = await AeX8y3b7j.Aeq1k7jJ(appearance, cts); }
+            string appearance = AeX8y3b7j.GetSetting(raldaDex.g[4306]); if (appearance == raldaDex.g[4296]) { appearance = string.Empty; }; if (appearance.Contains(raldaDex.g[190]) == true) { appearance = await AeX8y3b7j.GetReferenceValueAsync(appearance, cts); }
             // An appearance given by display name or by key is reduced to its key. An empty value
             // matches no entry and stays empty.
             foreach (string appearanceKey in AejQ4q6x.Keys) { if (appearance.Equals(AejQ4q6x[appearanceKey], StringComparison.OrdinalIgnoreCase) == true || appearance.Equals(appearanceKey, StringComparison.OrdinalIgnoreCase) == true) { appearance = appearanceKey; break; } }
@@ -264,15 +264,15 @@ namespace PririTia.alleLix
                 List<string> secondFilters = new List<string>();
                 string secondQueryOperator = AeX8y3b7j.GetSetting(raldaDex.g[4316]);
                 string secondQuery = AeX8y3b7j.GetSetting(raldaDex.g[4317]);
-                if (secondQuery.Contains(raldaDex.g[190]) == true) { secondQuery = await AeX8y3b7j.Aeq1k7jJ(secondQuery, cts); }
+                if (secondQuery.Contains(raldaDex.g[190]) == true) { secondQuery = await AeX8y3b7j.GetReferenceValueAsync(secondQuery, cts); }
                 if (secondQueryOperator != raldaDex.g[4296] && string.IsNullOrEmpty(secondQuery) == false) { secondFilters.Add("{\"dimension\":\"query\",\"operator\":\"" + secondQueryOperator + "\",\"expression\":\"" + secondQuery + "\"}"); if (string.IsNullOrEmpty(secondLabel) == true) { secondLabel = raldaDex.g[2947] + secondQueryOperator + " " + secondQuery; } }
                 string secondPageOperator = AeX8y3b7j.GetSetting(raldaDex.g[4318]);
                 string secondPage = AeX8y3b7j.GetSetting(raldaDex.g[4319]);
-                if (secondPage.Contains(raldaDex.g[190]) == true) { secondPage = await AeX8y3b7j.Aeq1k7jJ(secondPage, cts); }
+                if (secondPage.Contains(raldaDex.g[190]) == true) { secondPage = await AeX8y3b7j.GetReferenceValueAsync(secondPage, cts); }
                 if (secondPageOperator != raldaDex.g[4296] && string.IsNullOrEmpty(secondPage) == false) { secondFilters.Add("{\"dimension\":\"page\",\"operator\":\"" + secondPageOperator + "\",\"expression\":\"" + secondPage + "\"}"); if (string.IsNullOrEmpty(secondLabel) == true) { secondLabel = raldaDex.g[4299] + secondPageOperator + " " + secondPage; } }
                 string secondCountry = AeX8y3b7j.GetSetting(raldaDex.g[4320]);
                 if (secondCountry == raldaDex.g[4300] || secondCountry == raldaDex.g[4296]) { secondCountry = string.Empty; }
-                if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4321]) == true && secondCountry.Contains(raldaDex.g[190]) == true) { secondCountry = await AeX8y3b7j.Aeq1k7jJ(secondCountry, cts); };
+                if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4321]) == true && secondCountry.Contains(raldaDex.g[190]) == true) { secondCountry = await AeX8y3b7j.GetReferenceValueAsync(secondCountry, cts); };
                 if (string.IsNullOrEmpty(secondCountry) == false)
                 {
                     foreach (string countryCode in AeKzG4j.Keys) { if (secondCountry.Equals(AeKzG4j[countryCode], StringComparison.OrdinalIgnoreCase) == true || secondCountry.Equals(countryCode, StringComparison.OrdinalIgnoreCase) == true) { secondCountry = countryCode; break; } }
@@ -280,10 +280,10 @@ namespace PririTia.alleLix
                     if (string.IsNullOrEmpty(secondLabel) == true) { secondLabel = raldaDex.g[4303] + secondCountry; }
                 };
                 string secondDevice = AeX8y3b7j.GetSetting(raldaDex.g[4322]);
-                if (secondDevice.Contains(raldaDex.g[190]) == true) { secondDevice = await AeX8y3b7j.Aeq1k7jJ(secondDevice, cts); }
+                if (secondDevice.Contains(raldaDex.g[190]) == true) { secondDevice = await AeX8y3b7j.GetReferenceValueAsync(secondDevice, cts); }
                 if (string.IsNullOrEmpty(secondDevice) == false && secondDevice != raldaDex.g[4296]) { secondFilters.Add("{\"dimension\":\"device\",\"expression\":\"" + secondDevice + "\"}"); if (string.IsNullOrEmpty(secondLabel) == true) { secondLabel = raldaDex.g[4305] + secondDevice; } }
                 string secondAppearance = AeX8y3b7j.GetSetting(raldaDex.g[4323]);
-                if (secondAppearance == raldaDex.g[4296]) { secondAppearance = string.Empty; }; if (secondAppearance.Contains(raldaDex.g[190]) == true) { secondAppearance = await AeX8y3b7j.Aeq1k7jJ(secondAppearance, cts); }
+                if (secondAppearance == raldaDex.g[4296]) { secondAppearance = string.Empty; }; if (secondAppearance.Contains(raldaDex.g[190]) == true) { secondAppearance = await AeX8y3b7j.GetReferenceValueAsync(secondAppearance, cts); }
                 if (string.IsNullOrEmpty(secondAppearance) == false)
                 {
                     foreach (string appearanceKey in AejQ4q6x.Keys) { if (secondAppearance.Equals(AejQ4q6x[appearanceKey], StringComparison.OrdinalIgnoreCase) == true || secondAppearance.Equals(appearanceKey, StringComparison.OrdinalIgnoreCase) == true) { secondAppearance = appearanceKey; break; } }

@@ -37,7 +37,7 @@ namespace PririTia.belveVia
             {
                if (accessToken.Contains(raldaDex.g[190]))
                {
-                  var evaluatedToken = await AeX8y3b7j.Aeq1k7jJ(accessToken, cts);
+                  var evaluatedToken = await AeX8y3b7j.GetReferenceValueAsync(accessToken, cts);
                   accessToken = evaluatedToken ?? String.Empty;
                }
             }
@@ -67,7 +67,7 @@ namespace PririTia.belveVia
                {
                   if (firstViewId.Contains(raldaDex.g[190]))
                   {
-                     var evaluatedViewId = await AeX8y3b7j.Aeq1k7jJ(firstViewId, cts);
+                     var evaluatedViewId = await AeX8y3b7j.GetReferenceValueAsync(firstViewId, cts);
                      firstViewId = evaluatedViewId ?? string.Empty;
                   }
                }
@@ -196,7 +196,7 @@ namespace PririTia.belveVia
 
             // A string-form filter is evaluated as an expression. It may be replaced below by the
             // JSON built from the dimension filter list.
-            var evaluatedFilters = await AeX8y3b7j.Aeq1k7jJ(filters, cts);
+            var evaluatedFilters = await AeX8y3b7j.GetReferenceValueAsync(filters, cts);
             filters = evaluatedFilters;
          }
 
@@ -696,14 +696,14 @@ namespace PririTia.belveVia
             var startText = AeX4vwK(AeX8y3b7j.AeJG8xG, "yyyy-MM-dd");
             if (startText.Contains(raldaDex.g[190]))
             {
-               var evaluatedStart = await AeX8y3b7j.Aeq1k7jJ(startText, "yyyy-MM-dd", cts);
+               var evaluatedStart = await AeX8y3b7j.GetReferenceValueAsync(startText, "yyyy-MM-dd", cts);
                startText = evaluatedStart;
             }
 
             string endText = AeKj0vg(AeX8y3b7j.AeJG8xG, "yyyy-MM-dd");
             if (endText.Contains(raldaDex.g[190]))
             {
-               var evaluatedEnd = await AeX8y3b7j.Aeq1k7jJ(endText, "yyyy-MM-dd", cts);
+               var evaluatedEnd = await AeX8y3b7j.GetReferenceValueAsync(endText, "yyyy-MM-dd", cts);
                endText = evaluatedEnd;
             }
 
@@ -882,11 +882,11 @@ namespace PririTia.belveVia
 
          DateTime compareStart = startDate;
          DateTime compareEnd = endDate;
-         bool previousPeriod = AeX8y3b7j.Ae5jxW9k(raldaDex.g[3826]);
-         bool previousYear = AeX8y3b7j.Ae5jxW9k(raldaDex.g[3827]);
-         bool customPeriod = AeX8y3b7j.Ae5jxW9k(raldaDex.g[3828]);
-         bool showDifference = AeX8y3b7j.Ae5jxW9k(raldaDex.g[3829]);
-         bool showChange = AeX8y3b7j.Ae5jxW9k(raldaDex.g[3830]);
+         bool previousPeriod = AeX8y3b7j.HasSetting(raldaDex.g[3826]);
+         bool previousYear = AeX8y3b7j.HasSetting(raldaDex.g[3827]);
+         bool customPeriod = AeX8y3b7j.HasSetting(raldaDex.g[3828]);
+         bool showDifference = AeX8y3b7j.HasSetting(raldaDex.g[3829]);
+         bool showChange = AeX8y3b7j.HasSetting(raldaDex.g[3830]);
 
 
          // Previous period
@@ -1008,7 +1008,7 @@ namespace PririTia.belveVia
             var compareStartText
                = AeX8y3b7j.GetSetting(raldaDex.g[3832], "yyyy-MM-dd");
             var evaluatedCompareStart
-               = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.GetSetting(raldaDex.g[3833]), "yyyy-MM-dd", cts);
+               = await AeX8y3b7j.GetReferenceValueAsync(AeX8y3b7j.GetSetting(raldaDex.g[3833]), "yyyy-MM-dd", cts);
             if (!String.IsNullOrEmpty(compareStartText))
             {
                // If the text does not parse, an error is returned.
@@ -1030,7 +1030,7 @@ namespace PririTia.belveVia
             }
 
             var compareEndText = AeX8y3b7j.GetSetting(raldaDex.g[3834], "yyyy-MM-dd");
-            var evaluatedCompareEnd = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.GetSetting(raldaDex.g[3835]), "yyyy-MM-dd", cts);
+            var evaluatedCompareEnd = await AeX8y3b7j.GetReferenceValueAsync(AeX8y3b7j.GetSetting(raldaDex.g[3835]), "yyyy-MM-dd", cts);
             if (!String.IsNullOrEmpty(compareEndText))
             {
                if (!DateTime.TryParseExact(compareEndText,

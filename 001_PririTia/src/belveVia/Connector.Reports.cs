@@ -57,7 +57,7 @@ namespace PririTia.belveVia
             string account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
             if (AeX8y3b7j.IsSettingTrue(raldaDex.g[581]) && !String.IsNullOrEmpty(account) && account.Contains(raldaDex.g[190]))
             {
-                account = await AeX8y3b7j.Aeq1k7jJ(account, cts) ?? String.Empty;
+                account = await AeX8y3b7j.GetReferenceValueAsync(account, cts) ?? String.Empty;
             }
             if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = AekQ1qk.Aeqxbq();
             if (!AekQ1qk.Ae8q6z4b4j(account)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + account);
@@ -82,7 +82,7 @@ namespace PririTia.belveVia
                     string property = propertyIds[i];
                     if (property.Contains(raldaDex.g[190]))
                     {
-                        property = await AeX8y3b7j.Aeq1k7jJ(property, cts) ?? String.Empty;
+                        property = await AeX8y3b7j.GetReferenceValueAsync(property, cts) ?? String.Empty;
                     }
                     if (property.Contains('.')) property = property.Substring(property.IndexOf('.') + 1);
                     propertyIds[i] = FindProperty(property)?.Ae2v6qZZ ?? property;
@@ -111,7 +111,7 @@ namespace PririTia.belveVia
             string filters = AeX8y3b7j.GetSetting(raldaDex.g[734]);
             if (!String.IsNullOrEmpty(filters))
             {
-                filters = await AeX8y3b7j.Aeq1k7jJ(filters, cts);
+                filters = await AeX8y3b7j.GetReferenceValueAsync(filters, cts);
             }
 
             List<string> dimensionFilters = AeX8y3b7j.GetSettingList(raldaDex.g[3794]);

@@ -163,8 +163,8 @@ namespace PririTia.brabeBex {
 
       // A profile given as a description is first resolved to its key. If it cannot be resolved,
       // it becomes empty, which then selects the default profile.
-      if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
-        string resolved = await AeX8y3b7j.Aeq1k7jJ(profile, cts);
+      if (AeX8y3b7j.HasSetting(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
+        string resolved = await AeX8y3b7j.GetReferenceValueAsync(profile, cts);
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
@@ -226,11 +226,11 @@ namespace PririTia.brabeBex {
     /// </summary>
     public async Task<object> AegjY(string AeV9jgZ, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
-      bool altMessages = AeX8y3b7j.Ae5jxW9k(raldaDex.g[3544]);
+      bool altMessages = AeX8y3b7j.HasSetting(raldaDex.g[3544]);
       var result = new aeTable();
       string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
-      if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
-        string resolved = await AeX8y3b7j.Aeq1k7jJ(profile, cts);
+      if (AeX8y3b7j.HasSetting(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
+        string resolved = await AeX8y3b7j.GetReferenceValueAsync(profile, cts);
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
@@ -240,9 +240,9 @@ namespace PririTia.brabeBex {
       string loginCustomerId = AeX8y3b7j.GetSetting(raldaDex.g[3545]);
 
       //if a user enters a description, convert it to the actual id
-      if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[1401])) {
+      if (AeX8y3b7j.HasSetting(raldaDex.g[1401])) {
         if (customerId.Contains(raldaDex.g[190])) {
-          string resolved = await AeX8y3b7j.Aeq1k7jJ(customerId, cts);
+          string resolved = await AeX8y3b7j.GetReferenceValueAsync(customerId, cts);
           customerId = resolved ?? string.Empty;
         }
         Dictionary<string, Ae8xygY> customers = await Ae0jBy(profile, cts);

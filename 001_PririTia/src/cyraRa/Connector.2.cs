@@ -18,7 +18,7 @@ namespace PririTia.cyraRa
                 string endpoint = aeCore.g[325];
                 if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) endpoint = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
                 // Determine location of the credential file and read it in
-                if (AeX8y3b7j.Ae5jxW9k(aeCore.g[581]))
+                if (AeX8y3b7j.HasSetting(aeCore.g[581]))
                 {
                     credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
                     // A path containing '!' is resolved as a named location before the file is
@@ -274,7 +274,7 @@ namespace PririTia.cyraRa
                 string endpoint = aeCore.g[325];
                 if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) endpoint = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
                 // Determine location of the credential file and read it in
-                if (AeX8y3b7j.Ae5jxW9k(aeCore.g[581]))
+                if (AeX8y3b7j.HasSetting(aeCore.g[581]))
                 {
                     credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
                     if (credentialsPath.Contains('!')) // assume it has ! for named directory

@@ -30,7 +30,7 @@ namespace PririTia.cyraRa
 				{
 					operation = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
 				}
-				if (AeX8y3b7j.Ae5jxW9k(aeCore.g[581]))
+				if (AeX8y3b7j.HasSetting(aeCore.g[581]))
 				{
 					connection = AeX8y3b7j.GetSetting(aeCore.g[580]);
 					// A value containing '!' is resolved through AewgK before use, so a reference

@@ -183,7 +183,7 @@ namespace PririTia.cyraRa
             }
 
             string account = raldaDex.g[325];
-            if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[581]))
+            if (AeX8y3b7j.HasSetting(raldaDex.g[581]))
             {
                 account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
                 // An account value containing '!' is a reference that is resolved before use.
@@ -301,7 +301,7 @@ namespace PririTia.cyraRa
             try
             {
                 string account;
-                if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[581]))
+                if (AeX8y3b7j.HasSetting(raldaDex.g[581]))
                 {
                     account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
                     if (account.Contains(raldaDex.g[190])) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }
@@ -600,7 +600,7 @@ namespace PririTia.cyraRa
             try
             {
                 string account;
-                if (AeX8y3b7j.Ae5jxW9k(raldaDex.g[581]))
+                if (AeX8y3b7j.HasSetting(raldaDex.g[581]))
                 {
                     account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
                     if (account.Contains(raldaDex.g[190])) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }

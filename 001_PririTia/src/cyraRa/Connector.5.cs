@@ -41,7 +41,7 @@ namespace PririTia.cyraRa
                 string connection;
                 // The check here uses a different option reader than the one AeGjW uses for the
                 // same "inAPIKey" option. Both branches start from the same proxy URL value.
-                if (AeX8y3b7j.Ae5jxW9k("inAPIKey"))
+                if (AeX8y3b7j.HasSetting("inAPIKey"))
                 {
                     connection = AeX8y3b7j.GetSetting("inProxyURL");
                     if (connection.Contains(raldaDex.g[190]))

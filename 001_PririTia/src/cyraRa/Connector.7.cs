@@ -251,7 +251,7 @@ namespace PririTia.cyraRa
             {
                 if (startDateReference.Contains(aeCore.g[190]))
                 {
-                    startDateReference = await AeX8y3b7j.Aeq1k7jJ(startDateReference, aeCore.g[953], cts);
+                    startDateReference = await AeX8y3b7j.GetReferenceValueAsync(startDateReference, aeCore.g[953], cts);
                 }
                 DateTime referenceDate = DateTime.MinValue;
                 if (!DateTime.TryParse(startDateReference, out referenceDate))

@@ -73,7 +73,7 @@ namespace PririTia.cyraRa
 
         internal string Ae4xgzk(string name) => AeX8y3b7j.GetSetting(name);
 
-        internal bool Ae5jxW9k(string name) => AeX8y3b7j.Ae5jxW9k(name);
+        internal bool Ae5jxW9k(string name) => AeX8y3b7j.HasSetting(name);
 
         /// <summary>
         /// Value of a setting; a value that holds a reference ('!') is read from the workbook first.

@@ -17,7 +17,7 @@ namespace PririTia.cyraRa
 			string apiKey = aeCore.g[182];
 			string method = aeCore.g[325];
 			if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
-			if (AeX8y3b7j.Ae5jxW9k(aeCore.g[581])) {
+			if (AeX8y3b7j.HasSetting(aeCore.g[581])) {
 				apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 				// A key containing '!' is resolved asynchronously before use; a key starting with
 				// '*' is then swapped for the default one.
@@ -247,7 +247,7 @@ namespace PririTia.cyraRa
 				string apiKey = aeCore.g[182];
 				string method = aeCore.g[325];
 				if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
-				if (AeX8y3b7j.Ae5jxW9k(aeCore.g[581])) {
+				if (AeX8y3b7j.HasSetting(aeCore.g[581])) {
 					apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 					if (apiKey.Contains('!')) {
 						apiKey = await AeX8y3b7j.Ae7jb3gq.AewgK(apiKey, cts);

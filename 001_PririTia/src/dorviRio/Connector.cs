@@ -162,9 +162,9 @@ namespace PririTia.dorviRio
         private async Task<object> AeRunReportAsync(CancellationTokenSource cts)
         {
             string account = AeX8y3b7j.GetSetting(aeCore.g[787]);
-            if (AeX8y3b7j.Ae5jxW9k(aeCore.g[1298]))
+            if (AeX8y3b7j.HasSetting(aeCore.g[1298]))
             {
-                account = await AeX8y3b7j.Aeq1k7jJ(account, cts) ?? string.Empty;
+                account = await AeX8y3b7j.GetReferenceValueAsync(account, cts) ?? string.Empty;
             }
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
             {
@@ -191,7 +191,7 @@ namespace PririTia.dorviRio
             if (cts.IsCancellationRequested) { return null; }
             if (string.IsNullOrEmpty(response)) { return aeCore.AeJWzb("!Error " + aeCore.g[2098]); }
             if (response.StartsWith('!')) { return aeCore.AeJWzb(response); }
-            return new aeTable().AejyxV(AeReportRows(response, metrics, AeX8y3b7j.Ae5jxW9k(aeCore.g[3238])));
+            return new aeTable().AejyxV(AeReportRows(response, metrics, AeX8y3b7j.HasSetting(aeCore.g[3238])));
         }
 
         /// <summary>A date setting: the date itself, else the value of the cell the custom setting names ("yyyy-MM-dd").</summary>
@@ -200,7 +200,7 @@ namespace PririTia.dorviRio
             string date = AeX8y3b7j.GetSetting(dateName);
             if (string.IsNullOrEmpty(date) && !string.IsNullOrEmpty(AeX8y3b7j.GetSetting(cellName)))
             {
-                date = await AeX8y3b7j.Aeq1k7jJ(AeX8y3b7j.GetSetting(cellName), "yyyy-MM-dd", cts);
+                date = await AeX8y3b7j.GetReferenceValueAsync(AeX8y3b7j.GetSetting(cellName), "yyyy-MM-dd", cts);
             }
             return date;
         }

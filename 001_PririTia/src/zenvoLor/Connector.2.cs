@@ -38,7 +38,7 @@ namespace PririTia.zenvoLor
                 sUID = Ae4xgzk(raldaDex.g[580]);
                 if (sUID.Contains(raldaDex.g[190]))
                 {
-                    sUID = await AeX8y3b7j.Aeq1k7jJ(sUID, cts);
+                    sUID = await AeX8y3b7j.GetReferenceValueAsync(sUID, cts);
                 }
             }
             else
@@ -64,14 +64,14 @@ namespace PririTia.zenvoLor
             string sObjectIDs = Ae4xgzk(raldaDex.g[3363]);
             if (AeQQ3by(raldaDex.g[3364]) && sObjectIDs.Contains(raldaDex.g[190]))
             {
-                sObjectIDs = await AeX8y3b7j.Aeq1k7jJ(sObjectIDs, cts);
+                sObjectIDs = await AeX8y3b7j.GetReferenceValueAsync(sObjectIDs, cts);
             }
 
             string sResponse = Ae4xgzk(raldaDex.g[3365]);
             string sResponse1 = Ae4xgzk(raldaDex.g[3366]);
             if (AeQQ3by(raldaDex.g[3367]) && sResponse1.Contains(raldaDex.g[190]))
             {
-                sResponse1 = await AeX8y3b7j.Aeq1k7jJ(sResponse1, cts);
+                sResponse1 = await AeX8y3b7j.GetReferenceValueAsync(sResponse1, cts);
             }
             // Both trims below keep only the text after the last separator. The second one is
             // skipped when g[1433] is present, so that form of the value is sent as entered.
@@ -90,7 +90,7 @@ namespace PririTia.zenvoLor
             string actionList = Ae4xgzk(raldaDex.g[1411]);
             if (actionList.Contains(raldaDex.g[190]))
             {
-                actionList = await AeX8y3b7j.Aeq1k7jJ(actionList, cts);
+                actionList = await AeX8y3b7j.GetReferenceValueAsync(actionList, cts);
             }
 
             bool actionUsed = false;

@@ -28,7 +28,7 @@ internal partial class Connector
         string apiUrl = Ae4xgzk(raldaDex.g[580]);
         if (AeQQ3by(raldaDex.g[581]) && apiUrl.Contains(raldaDex.g[190]))
         {
-            apiUrl = await AeX8y3b7j.Aeq1k7jJ(apiUrl, cts);
+            apiUrl = await AeX8y3b7j.GetReferenceValueAsync(apiUrl, cts);
         }
 
         // If no API URL, use the default
@@ -45,13 +45,13 @@ internal partial class Connector
         string accessToken = Ae4xgzk(raldaDex.g[3363]);
         if (accessToken != null && accessToken.Contains(raldaDex.g[190]))
         {
-            accessToken = await AeX8y3b7j.Aeq1k7jJ(accessToken, cts);
+            accessToken = await AeX8y3b7j.GetReferenceValueAsync(accessToken, cts);
         }
 
         string accountId = Ae4xgzk(raldaDex.g[3366]);
         if (accountId != null && accountId.Contains(raldaDex.g[190]))
         {
-            accountId = await AeX8y3b7j.Aeq1k7jJ(accountId, cts);
+            accountId = await AeX8y3b7j.GetReferenceValueAsync(accountId, cts);
         }
 
         if (string.IsNullOrEmpty(accountId))

@@ -470,11 +470,11 @@ namespace PririTia.zenvoLor
             }
             else if (!string.IsNullOrEmpty(startDate))
             {
-                // Values containing g[190] are resolved asynchronously by Aeq1k7jJ instead of
+                // Values containing g[190] are resolved asynchronously by GetReferenceValueAsync instead of
                 // being returned as-is.
                 if (startDate.Contains(g[190]))
                 {
-                    return await AeX8y3b7j.Aeq1k7jJ(startDate, g[953], cts);
+                    return await AeX8y3b7j.GetReferenceValueAsync(startDate, g[953], cts);
                 }
                 else
                 {
@@ -633,7 +633,7 @@ namespace PririTia.zenvoLor
             {
                 if (endDate.Contains(g[190]))
                 {
-                    return await AeX8y3b7j.Aeq1k7jJ(endDate, g[953], cts);
+                    return await AeX8y3b7j.GetReferenceValueAsync(endDate, g[953], cts);
                 }
                 else
                 {
@@ -660,7 +660,7 @@ namespace PririTia.zenvoLor
                 if (format.Contains(g[958]) && format.Contains(g[959]) && format.Contains(g[960]))
                 {
                     // A non-empty date must be exactly as long as the format. Keyword results such
-                    // as a range string, or a value from Aeq1k7jJ of a different length, skip the
+                    // as a range string, or a value from GetReferenceValueAsync of a different length, skip the
                     // extension.
                     if (string.IsNullOrEmpty(startDate) || format.Length == startDate.Length)
                     {

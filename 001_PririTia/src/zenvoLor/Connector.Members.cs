@@ -140,7 +140,7 @@ namespace PririTia.zenvoLor
             string account = Ae4xgzk(aeCore.g[580]);
             if (AeQQ3by(aeCore.g[581]) && account.Contains(aeCore.g[190]))
             {
-                account = await AeX8y3b7j.Aeq1k7jJ(account, cts);
+                account = await AeX8y3b7j.GetReferenceValueAsync(account, cts);
             }
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
             {
@@ -150,7 +150,7 @@ namespace PririTia.zenvoLor
             string adAccount = Ae4xgzk(aeCore.g[3363]);
             if (AeQQ3by(aeCore.g[3364]) && adAccount.Contains(aeCore.g[190]))
             {
-                adAccount = await AeX8y3b7j.Aeq1k7jJ(adAccount, cts);
+                adAccount = await AeX8y3b7j.GetReferenceValueAsync(adAccount, cts);
             }
             if (string.IsNullOrEmpty(account) || string.IsNullOrEmpty(adAccount)) return false;
 
