@@ -40,7 +40,7 @@ namespace PririTia
             if (!raldaDex.Ae8xbQZ)
                 await raldaDex.Ae6k6q7zK;
 
-            if (string.IsNullOrEmpty(Aeg4j))
+            if (string.IsNullOrEmpty(SelectedName))
             {
                 ShowStatus(raldaDex.Ae6vvZj[147]);
                 return;
@@ -338,7 +338,7 @@ namespace PririTia
             if (cts.IsCancellationRequested)
                 return;
 
-            if (string.IsNullOrEmpty(Aeg4j))
+            if (string.IsNullOrEmpty(SelectedName))
             {
                 ShowStatus(raldaDex.Ae6vvZj[147]);
                 return;

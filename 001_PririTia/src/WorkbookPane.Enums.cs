@@ -189,8 +189,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
 				if (AeY5x7v > -1)
 				{
 					// Flips ShowStatus between empty and raldaDex.g[48], depending on the current
-					// Aex9yK.
-					if (Aex9yK == raldaDex.g[48])
+					// StatusText.
+					if (StatusText == raldaDex.g[48])
 					{
 						ShowStatus(string.Empty);
 					}

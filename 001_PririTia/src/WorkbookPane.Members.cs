@@ -21,17 +21,17 @@ namespace PririTia
 
         #region view state
 
-        private string aex9yK;
+        private string statusText;
         private string statusBackground = "Gainsboro";
         private bool aeJy;
         private bool anySelected;
-        private string aeg4j;
+        private string selectedName;
 
         /// <summary>The pane's status text: the outcome of the last step (null or empty: none).</summary>
-        internal string Aex9yK
+        internal string StatusText
         {
-            get => aex9yK;
-            set { aex9yK = value; OnPropertyChanged(); }
+            get => statusText;
+            set { statusText = value; OnPropertyChanged(); }
         }
 
         /// <summary>The colour the status is shown on (set by ShowStatus).</summary>
@@ -59,10 +59,10 @@ namespace PririTia
         /// The macro or query chosen in the pane's table list (Ae0qK5v), null when none; the
         /// toolbar's actions work on it (twin: Aek6wZv.AeGQ).
         /// </summary>
-        internal string Aeg4j
+        internal string SelectedName
         {
-            get => aeg4j;
-            set { aeg4j = value; OnPropertyChanged(); }
+            get => selectedName;
+            set { selectedName = value; OnPropertyChanged(); }
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace PririTia
         /// </summary>
         internal void ShowStatus(string value)
         {
-            Aex9yK = value;
+            StatusText = value;
             if (string.IsNullOrEmpty(value))
             {
                 AeStatusBackground = "Gainsboro";
@@ -154,7 +154,7 @@ namespace PririTia
             {
                 Ae6q7g4y.Add(name);
             }
-            Aeg4j = names.Contains(selected) ? selected : null;
+            SelectedName = names.Contains(selected) ? selected : null;
         }
 
         /// <summary>Ae0qK5v on the add-in's context (directly when already on it).</summary>

@@ -160,8 +160,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
     private async Task ApplyMenuAction(CancellationTokenSource cts)
     {
         if (cts.IsCancellationRequested) return;
-        // An empty Aeg4j means no menu is selected, so a message is shown and nothing runs.
-        if (string.IsNullOrEmpty(this.Aeg4j))
+        // An empty SelectedName means no menu is selected, so a message is shown and nothing runs.
+        if (string.IsNullOrEmpty(this.SelectedName))
         {
             ShowStatus(g[147]);
             return;
@@ -170,7 +170,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
 
         this.AekK3kK = false;
 
-        string Aeg4j = await Ae7jb3gq.AeQzjQ(this.Aej7q2qK, cts);
+        string SelectedName = await Ae7jb3gq.AeQzjQ(this.Aej7q2qK, cts);
         var qq4v = await AeqbbK(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
@@ -182,7 +182,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     {
         if (cts.IsCancellationRequested) return;
 
-        if (string.IsNullOrEmpty(this.Aeg4j))
+        if (string.IsNullOrEmpty(this.SelectedName))
         {
             ShowStatus(g[147]);
             return;
@@ -237,7 +237,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     private async Task Ae4khd(CancellationTokenSource cts)
     {
         if (cts.IsCancellationRequested) return;
-        if (string.IsNullOrEmpty(this.Aeg4j))
+        if (string.IsNullOrEmpty(this.SelectedName))
         {
             ShowStatus(g[147]);
             return;

@@ -31,13 +31,13 @@ namespace PririTia
         		ShowStatus(null);
 
                 // Nothing to run when there is no selection or Aej7q2qK is selected.
-                if (Aeg4j == null || Aeg4j == Aej7q2qK)
+                if (SelectedName == null || SelectedName == Aej7q2qK)
                     return;
 
                 // Kept in a local because the value finally passed to Ae8qx5jJ can differ from
-                // Aeg4j.
+                // SelectedName.
                 string Ae6qJB =
-                    Aeg4j;
+                    SelectedName;
 
                 AeJG8xG
                     .Clear();
@@ -180,7 +180,7 @@ namespace PririTia
 
 	        if
 	        (
-				string.IsNullOrEmpty(Aeg4j)
+				string.IsNullOrEmpty(SelectedName)
 			)
 			{
 				ShowStatus(raldaDex.g[147]);
@@ -289,7 +289,7 @@ namespace PririTia
 		    if(cts.IsCancellationRequested)
 			    return;
 
-		    if (string.IsNullOrEmpty(Aeg4j))
+		    if (string.IsNullOrEmpty(SelectedName))
 		    {
 				ShowStatus(raldaDex.g[147]);
 			    return;
@@ -304,9 +304,9 @@ namespace PririTia
 
 		    try
 		    {
-			// A leading '!' on Aex9yK resets AeY5x7v to -1.
-			if (!string.IsNullOrEmpty(Aex9yK) &&
-			    Aex9yK.StartsWith(char.ToString('!')))
+			// A leading '!' on StatusText resets AeY5x7v to -1.
+			if (!string.IsNullOrEmpty(StatusText) &&
+			    StatusText.StartsWith(char.ToString('!')))
 				AeY5x7v = -1;
 
 			ShowStatus(AevvZq);

@@ -13,8 +13,8 @@ namespace PririTia
 			// Cancellation is checked only here; the later stages receive cts themselves.
 			if (cts.IsCancellationRequested) return;
 
-			// With Aeg4j empty nothing is loaded, and only the status is set.
-			if (string.IsNullOrEmpty(Aeg4j))
+			// With SelectedName empty nothing is loaded, and only the status is set.
+			if (string.IsNullOrEmpty(SelectedName))
 			{
 				ShowStatus(raldaDex.g[147]);
 				return;
@@ -59,7 +59,7 @@ namespace PririTia
 			{
 				await raldaDex.Ae6k6q7zK;
 			}
-			if (string.IsNullOrEmpty(Aeg4j))
+			if (string.IsNullOrEmpty(SelectedName))
 			{
 				ShowStatus(raldaDex.g[147]);
 				return;
@@ -88,7 +88,7 @@ namespace PririTia
 			{
 				await raldaDex.Ae6k6q7zK;
 			}
-			if (string.IsNullOrEmpty(Aeg4j))
+			if (string.IsNullOrEmpty(SelectedName))
 			{
 				ShowStatus(raldaDex.g[147]);
 				return;

@@ -57,7 +57,7 @@ namespace PririTia.Tests
             pane.Ae8qx5jJ("Weekly");
             pane.Aey7x();
             pane.AeQZVz[0].IsSelected = true;
-            pane.Aeg4j = "Weekly";
+            pane.SelectedName = "Weekly";
             return pane;
         }
 
@@ -92,8 +92,8 @@ namespace PririTia.Tests
 
             await Edit(pane);
 
-            Assert.StartsWith("!Error page: ", pane.Aex9yK);
-            Assert.Contains("System.Windows.Forms", pane.Aex9yK);
+            Assert.StartsWith("!Error page: ", pane.StatusText);
+            Assert.Contains("System.Windows.Forms", pane.StatusText);
             Assert.Equal(new[] { "tset tsheet=Out", "tdo twrite" }, pane.Ae0j8g7qY.Single());
         }
 
@@ -112,7 +112,7 @@ namespace PririTia.Tests
                 {
                     WorkbookPane pane = await PaneOnStep(command);
                     await Edit(pane);
-                    Assert.Equal(message, pane.Aex9yK);
+                    Assert.Equal(message, pane.StatusText);
                     Assert.Equal(new[] { "tset tsheet=Out", command }, pane.Ae0j8g7qY.Single());
                 }
             }
