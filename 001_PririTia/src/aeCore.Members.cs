@@ -11,7 +11,7 @@ using Microsoft.Office.Interop.Excel;
 namespace PririTia
 {
     /// <summary>
-    /// Members of the add-in class that its own pieces (AeCore_v11.cs, aeCore.cs, aeCore.2.cs to aeCore.4.cs) and its
+    /// Members of the add-in class that its own pieces (AeCore_v11.cs, aeCore.cs, aeCore.Utility.cs, aeCore.Helpers.cs, aeCore.4.cs) and its
     /// start use and that nothing declares. Where aeCore holds the member under its readable name, the other name
     /// forwards to it.
     /// </summary>
@@ -583,7 +583,7 @@ namespace PririTia
 
         /// <summary>
         /// Prefix of a query cell's comment (the cell it was stored for follows), and the query's sheet and top-left cell
-        /// links (aeCore.3.cs): the model's own plain texts where it writes them (Aek0qx7q.9.cs, Aek0qx7q.2.cs).
+        /// links (aeCore.Helpers.cs): the model's own plain texts where it writes them (Aek0qx7q.9.cs, Aek0qx7q.2.cs).
         /// </summary>
         internal const string Ae6jgY9j = "PririTiaReference=";
         internal const string Ae1qW9yV = "set worksheet=";
