@@ -11,7 +11,7 @@ namespace PririTia
     /// <summary>
     /// Members of the workbook model that the pane and the model's own pieces call and that
     /// nothing declares. Most stand in the model's other pieces under other names
-    /// (Ae0qx7q.Quartus.cs, Aek0qx7q.8-.12.cs): the called name forwards to that body. The rest
+    /// (Aek0qx7q.Steps.cs, Aek0qx7q.SheetContent.cs, .SyncExport.cs, .Sheets.cs, .QueriesSheet.cs, .CellLookup.cs): the called name forwards to that body. The rest
     /// are written from the twin model AeKqzz with this model's names.
     /// </summary>
     internal partial class Aek0qx7q
