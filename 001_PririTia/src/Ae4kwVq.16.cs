@@ -157,11 +157,11 @@ namespace PririTia
                         try
                         {
                             var source = Ae7jb3gq;
-                            // A different edit table gets its own Aek0qx7q; if either of its two
+                            // A different edit table gets its own WorkbookModel; if either of its two
                             // preparation calls returns text, the replay ends with that text.
                             if (editTable != AeJjWv)
                             {
-                                source = new Aek0qx7q(this, Ae7jb3gq.AevjX8b, Ae7jb3gq.AekQ4zB, editTable);
+                                source = new WorkbookModel(this, Ae7jb3gq.AevjX8b, Ae7jb3gq.AekQ4zB, editTable);
                                 Ae5vj1jK.AeJ3y3jJ(raldaDex.g[101]);
                                 result = await source.AeKBJy(false, cts);
                                 if (result != null)

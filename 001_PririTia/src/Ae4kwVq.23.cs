@@ -138,14 +138,14 @@ namespace PririTia
                     aeTable table = new aeTable();
                     try
                     {
-                        Aek0qx7q presentation = Ae7jb3gq;
+                        WorkbookModel presentation = Ae7jb3gq;
                         // A separate presentation object is built only when the options named a
                         // file other than AeJjWv. Its open and load steps return non-null text on
                         // failure, and that text is returned as it is.
                         if (finalFileName != this.AeJjWv)
                         {
 
-                            presentation = new Aek0qx7q(this, Ae7jb3gq.AevjX8b, Ae7jb3gq.AekQ4zB, finalFileName);
+                            presentation = new WorkbookModel(this, Ae7jb3gq.AevjX8b, Ae7jb3gq.AekQ4zB, finalFileName);
                             aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[101]);
                             result = await presentation.AeKBJy(false, cts);
                             if (result is not null)

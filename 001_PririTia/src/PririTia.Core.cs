@@ -7,7 +7,7 @@ using System.Text.Json.Nodes;
 
 namespace PririTia
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         #region Methods
 

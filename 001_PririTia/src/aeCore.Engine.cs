@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 namespace PririTia
 {
     /// <summary>
-    /// Members of the add-in class that the engine (the pane Ae4kwVq, its workbook model Aek0qx7q
+    /// Members of the add-in class that the engine (the pane Ae4kwVq, its workbook model WorkbookModel
     /// and aeTable) reaches as raldaDex.X and that nothing else declares. Where aeCore holds the
     /// member under its readable name, the engine's name forwards to it.
     /// </summary>
@@ -278,7 +278,7 @@ namespace PririTia
 
         /// <summary>
         /// The first column of a new "ᴁ PririTia Queries" sheet: the parameter names, a fresh list
-        /// each time, seeded with the two rows the saver (Aek0qx7q.AeqzxQ) fills by name, the
+        /// each time, seeded with the two rows the saver (WorkbookModel.AeqzxQ) fills by name, the
         /// function name (g[1257]) and, from the second row on, the connector call (g[162]); the
         /// loader AeWZk reads them back (the function row as g[1237]). The names of each query's
         /// settings are appended to it as they come.

@@ -583,7 +583,7 @@ namespace PririTia
 
         /// <summary>
         /// Prefix of a query cell's comment (the cell it was stored for follows), and the query's sheet and top-left cell
-        /// links (aeCore.Helpers.cs): the model's own plain texts where it writes them (Aek0qx7q.SyncExport.cs, Aek0qx7q.Queries.cs).
+        /// links (aeCore.Helpers.cs): the model's own plain texts where it writes them (WorkbookModel.SyncExport.cs, WorkbookModel.Queries.cs).
         /// </summary>
         internal const string Ae6jgY9j = "PririTiaReference=";
         internal const string Ae1qW9yV = "set worksheet=";

@@ -29,7 +29,7 @@ namespace PririTia
 
         internal bool AejjGV = true;
         internal raldaDex Ae5vj1jK;
-        internal Aek0qx7q Ae7jb3gq;
+        internal WorkbookModel Ae7jb3gq;
         internal string AeJjWv;
         internal string Aej7q2qK;
         internal string Ae8j9qQv;
@@ -93,12 +93,12 @@ namespace PririTia
         {
             Ae5vj1jK = ae;
 
-            Ae7jb3gq =  new Aek0qx7q(this, wb);
+            Ae7jb3gq =  new WorkbookModel(this, wb);
             // AeJjWv takes the value Aevg2zz has now and does not follow later changes to it.
             AeJjWv = Ae7jb3gq.Aevg2zz;
         }
 
-        internal Ae4kwVq(raldaDex ae, Aek0qx7q wb)
+        internal Ae4kwVq(raldaDex ae, WorkbookModel wb)
         {
             Ae5vj1jK = ae;
             Ae7jb3gq = wb;
@@ -179,7 +179,7 @@ namespace PririTia
             }
         }
 
-        internal async Task<Dictionary<string, string>> Ae7vw1b(Aek0qx7q.AeXY0vy scope, string key, CancellationTokenSource cts)
+        internal async Task<Dictionary<string, string>> Ae7vw1b(WorkbookModel.AeXY0vy scope, string key, CancellationTokenSource cts)
         {
             // A call already cancelled returns an empty dictionary without reaching Ae7jb3gq.
             if (cts.IsCancellationRequested)

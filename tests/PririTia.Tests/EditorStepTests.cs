@@ -49,7 +49,7 @@ namespace PririTia.Tests
             foreach (string list in new[] { "AeqkWb", "AeQK7wY" })
                 typeof(Ae4kwVq).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, new List<string> { "twrite" });
             pane.Ae5vj1jK = (aeCore)Host.AddIns.Single();
-            pane.Ae7jb3gq = new Aek0qx7q(pane, Excel.Workbooks.Add());
+            pane.Ae7jb3gq = new WorkbookModel(pane, Excel.Workbooks.Add());
             pane.AeY5x7v = -1;
             CancellationTokenSource cts = new CancellationTokenSource();
             Assert.Null(await pane.Ae7jb3gq.AeQ5jK8g("Weekly", new() { new() { "tset tsheet=Out", command } }, cts));

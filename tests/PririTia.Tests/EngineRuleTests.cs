@@ -70,10 +70,10 @@ namespace PririTia.Tests
             aeCore.AeKYKV = separator;
         }
 
-        private static Aek0qx7q Model(Workbook workbook)
+        private static WorkbookModel Model(Workbook workbook)
         {
             Assert.NotNull(Host);
-            return new Aek0qx7q(null, workbook);
+            return new WorkbookModel(null, workbook);
         }
 
         /// <summary>A pane made without its WPF brush, with the link tracking on (as its initializer sets it) and no settings.</summary>
@@ -106,7 +106,7 @@ namespace PririTia.Tests
             Worksheet macros = (Worksheet)workbook.Worksheets.Add();
             macros.Name = "ᴁ PririTia Macros";
             macros.Range["A1:C2"].Value2 = new object[,] { { "m1", "ᴂm1", "m2" }, { "set a=1", "set a=0", "set b=2" } };
-            Aek0qx7q model = Model(workbook);
+            WorkbookModel model = Model(workbook);
 
             await model.AebwV(Cts);
 
@@ -120,7 +120,7 @@ namespace PririTia.Tests
         {
             Workbook workbook = Excel.Workbooks.Add();
             Assert.NotNull(Host);
-            Aek0qx7q model = new Aek0qx7q(Pane(), workbook);
+            WorkbookModel model = new WorkbookModel(Pane(), workbook);
             Aev7j1kb query = new Aev7j1kb();
             query.Function.AddRange(new[] { "FUNCTION Sales", "tst rows=10", "tst from=2024", "tdo Nowhere.report" });
             query.AeJ3b2wJ.AddRange(new[] { "FUNCTION twrite", "set worksheet=Data", "set topleftcell=b2", "tst tsheet=Data" });
@@ -136,7 +136,7 @@ namespace PririTia.Tests
         public async Task Write_step_leaves_the_header_out_or_writes_each_column_as_a_row_of_a_new_sheet()
         {
             Workbook workbook = Excel.Workbooks.Add();
-            Aek0qx7q model = Model(workbook);
+            WorkbookModel model = Model(workbook);
 
             Assert.Null(await model.AeQ9bg3y("Plain", "B2", true, false, false, false, Sales(), false, false, false, null, false, Cts));
             Assert.Null(await model.AeQ9bg3y("Across", "A1", false, false, false, false, Sales(), false, true, false, null, false, Cts));
@@ -168,7 +168,7 @@ namespace PririTia.Tests
             Worksheet data = (Worksheet)workbook.Worksheets[1];
             data.Name = "Data";
             data.Range["A1:B3"].Value2 = new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 } };
-            Aek0qx7q model = Model(workbook);
+            WorkbookModel model = Model(workbook);
 
             Assert.Null(await model.AeqXXy("Dtaa", null, null, false, false, Cts));
             Assert.Equal(2, (await model.AeqXXy("data", "A1", null, false, false, Cts)).Ae8kk0kq);
@@ -182,7 +182,7 @@ namespace PririTia.Tests
             Worksheet data = (Worksheet)workbook.Worksheets[1];
             data.Name = "Data";
             data.Range["A1:C2"].Value2 = new object[,] { { "Region", "Sales", "Note" }, { "North", null, "x" } };
-            Aek0qx7q model = Model(workbook);
+            WorkbookModel model = Model(workbook);
 
             aeTable block = await model.AeqXXy("Data", "B1", null, true, false, Cts);
             aeTable lastRow = await model.AeqXXy("Data", "A2", null, true, false, Cts);

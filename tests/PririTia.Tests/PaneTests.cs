@@ -43,7 +43,7 @@ namespace PririTia.Tests
             aeCore core = (aeCore)Host.AddIns.Single();
             Ae4kwVq pane = ScriptTests.BarePane();
             (pane.Ae5vj1jK, pane.AejjGV, pane.AeY5x7v) = (core, true, -1);
-            pane.Ae7jb3gq = new Aek0qx7q(pane, workbook);
+            pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
             pane.AeJjWv = pane.Ae7jb3gq.Aevg2zz;
             core.AekK1x8j = pane;
             return pane;
@@ -93,7 +93,7 @@ namespace PririTia.Tests
         {
             Workbook workbook = Excel.Workbooks.Add();
             CancellationTokenSource cts = new CancellationTokenSource();
-            Aek0qx7q store = new Aek0qx7q(null, workbook);
+            WorkbookModel store = new WorkbookModel(null, workbook);
             foreach (string name in new[] { "Daily", "Empty", "Weekly" })
                 Assert.Null(await store.AeQ5jK8g(name, name == "Empty" ? new() : new() { new() { "set worksheet=Sheet1" } }, cts));
             Ae4kwVq pane = Pane(workbook);

@@ -66,7 +66,7 @@ namespace PririTia.Tests
             foreach (string list in new[] { "AeqkWb", "AeQK7wY" }) // the macro mode's and the query mode's commands
                 typeof(Ae4kwVq).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
             pane.Ae5vj1jK = core;
-            pane.Ae7jb3gq = new Aek0qx7q(pane, workbook);
+            pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
             pane.AeJjWv = pane.Ae7jb3gq.Aevg2zz;
             pane.AeY5x7v = -1;
             return pane;
@@ -90,7 +90,7 @@ namespace PririTia.Tests
             Worksheet data = (Worksheet)workbook.Worksheets[1];
             data.Name = "Data";
             data.Range["A1:B3"].Value2 = new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 } };
-            Assert.Null(await new Aek0qx7q(null, workbook).AeQ5jK8g(name, steps, new CancellationTokenSource()));
+            Assert.Null(await new WorkbookModel(null, workbook).AeQ5jK8g(name, steps, new CancellationTokenSource()));
             return workbook;
         }
 

@@ -7,7 +7,7 @@ using Xunit;
 namespace PririTia.Tests
 {
     /// <summary>
-    /// The pane's workbook model (Aek0qx7q) on a workbook of the Excel stand-in, with the add-in loaded as Excel-DNA
+    /// The pane's workbook model (WorkbookModel) on a workbook of the Excel stand-in, with the add-in loaded as Excel-DNA
     /// loads it: macros kept as columns of the add-in's very hidden sheet, and the workbook exported as PDF. The model
     /// is made without its pane (WPF), which these jobs do not reach.
     /// </summary>
@@ -25,7 +25,7 @@ namespace PririTia.Tests
         {
             Assert.NotNull(Host);
             Workbook workbook = Excel.Workbooks.Add();
-            Aek0qx7q model = new Aek0qx7q(null, workbook);
+            WorkbookModel model = new WorkbookModel(null, workbook);
             CancellationTokenSource cts = new CancellationTokenSource();
             List<List<string>> weekly = new() { new() { "set worksheet=Sales", "FUNCTION Top" }, new() { "set rows=10" } };
 
@@ -59,7 +59,7 @@ namespace PririTia.Tests
             ((Worksheet)workbook.Worksheets[1]).Range["A1"].Value2 = "Totals";
             Worksheet helper = (Worksheet)workbook.Worksheets.Add(Type.Missing, workbook.Worksheets[1]);
             helper.Name = "ᴁ Scratch";
-            Aek0qx7q model = new Aek0qx7q(null, workbook);
+            WorkbookModel model = new WorkbookModel(null, workbook);
             string folder = Directory.CreateTempSubdirectory("priritia-pdf").FullName;
             string pdf = Path.Combine(folder, "report.pdf");
             try

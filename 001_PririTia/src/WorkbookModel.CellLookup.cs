@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace PririTia
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         /// <summary>
         /// Returns null when cancelled, when the key is null or empty, or when the looked-up value

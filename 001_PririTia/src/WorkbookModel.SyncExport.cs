@@ -9,7 +9,7 @@ using aex = PririTia.aeCore;
 
 namespace PririTia
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         internal async Task AeJYG0v(bool refreshFirst, CancellationTokenSource cts)
         {

@@ -6,7 +6,7 @@ namespace PririTia
     /// <summary>
     /// The model's member the pane's command handler (BcT.D.cs) calls and that nothing declares.
     /// </summary>
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         /// <summary>
         /// Shows the add-in's sheets when the queries or macros sheet is hidden, else hides them

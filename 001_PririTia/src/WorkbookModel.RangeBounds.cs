@@ -9,7 +9,7 @@ using System.Net.Http;
 
 namespace PririTia
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
 /// <summary>
 /// Returns the 1-based inclusive bounds of the block starting at startCell. Used-range mode takes

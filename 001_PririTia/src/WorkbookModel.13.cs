@@ -9,7 +9,7 @@ using ExcelDna.Integration;
 
 namespace PririTia
 {
-	internal partial class Aek0qx7q
+	internal partial class WorkbookModel
 	{
 		private partial struct lm : IAsyncStateMachine
 		{
@@ -30,7 +30,7 @@ namespace PririTia
 				string message = null;
 				_Worksheet sheet = null;
 				int state = hju;
-				Aek0qx7q owner = hjw;
+				WorkbookModel owner = hjw;
 				string result;
 				try
 				{
@@ -460,7 +460,7 @@ namespace PririTia
 
 			public AsyncTaskMethodBuilder hkf;
 
-			public Aek0qx7q hkg;
+			public WorkbookModel hkg;
 
 			private string hkh;
 
@@ -469,7 +469,7 @@ namespace PririTia
 			void IAsyncStateMachine.MoveNext()
 			{
 				int state = hke;
-				Aek0qx7q owner = hkg;
+				WorkbookModel owner = hkg;
 				try
 				{
 					// The pivot refresh runs only while Ae9qJq4x is on. It is switched off after

@@ -1,6 +1,6 @@
 namespace PririTia
 {
-    partial class Aek0qx7q
+    partial class WorkbookModel
     {
         internal enum SourceType
         {

@@ -3,7 +3,7 @@ using Microsoft.Office.Interop.Excel;
 
 namespace PririTia
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
 	{
         /// <summary>
         /// Reads a worksheet range into an aeTable, optionally transposed. Columns whose first data

@@ -6,7 +6,7 @@ using ExcelDna.Integration;
 
 namespace PririTia;
 
-internal partial class Aek0qx7q
+internal partial class WorkbookModel
 {
     public async Task<string> Ae8j3z5xW(CancellationTokenSource cts)
     {

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using Excel = Microsoft.Office.Interop.Excel;
 namespace PririTia
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         internal List<string> Ae1xQY5x { get; set; } = new List<string>();
         internal List<string> AejV5zq { get; set; } = new List<string>();
@@ -294,7 +294,7 @@ namespace PririTia
         /// <summary>
         /// With a null workbook, the path, name and workbook reference all stay null.
         /// </summary>
-        internal Aek0qx7q(Ae4kwVq owner, Excel._Workbook workbook)
+        internal WorkbookModel(Ae4kwVq owner, Excel._Workbook workbook)
         {
             Ae2k3k3k2g = owner;
             AevjX8b = AeXY0vy.Excel;
@@ -320,7 +320,7 @@ namespace PririTia
             await Ae2k3k3k2g.Ae5vj1jK.Aebz0b();
         }
 
-        internal Aek0qx7q(Ae4kwVq owner, AeXY0vy sourceType, string sourceName, string sourcePath)
+        internal WorkbookModel(Ae4kwVq owner, AeXY0vy sourceType, string sourceName, string sourcePath)
         {
             Ae2k3k3k2g = owner;
             AevjX8b = sourceType;

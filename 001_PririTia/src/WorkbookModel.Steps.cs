@@ -12,7 +12,7 @@ using Application = Microsoft.Office.Interop.Excel.Application;
 
 namespace PririTia
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         public async Task<string> AeVANs(bool AekjGk, CancellationTokenSource cts)
         {

@@ -5,7 +5,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace PririTia
 {
 	// CLASS TO PROCESS EXCEL DATA
-	internal partial class Aek0qx7q
+	internal partial class WorkbookModel
 	{
 		#region "AebG"
 		/// <summary>

@@ -45,7 +45,7 @@ using System.Windows.Forms;
 namespace PririTia
 
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
 
     {
 

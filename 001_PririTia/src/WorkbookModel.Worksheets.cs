@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace PririTia
 {
-	internal partial class Aek0qx7q
+	internal partial class WorkbookModel
 	{
 		/// <summary>
 		/// Returns the sheet whose name matches sheetName ignoring case under the current culture,

@@ -9,7 +9,7 @@ using static PririTia.aeCore;
 namespace PririTia
 {
     //data object to be used within a pane. it exposes as much as possible so that the pane can hold the power it needs
-    partial class Aek0qx7q
+    partial class WorkbookModel
     {
         //these objects are used while rendering within the import/export pane
         internal enum AeXY0vy { Reports, Queries, None, Excel, GoogleSheets }

@@ -11,10 +11,10 @@ namespace PririTia
     /// <summary>
     /// Members of the workbook model that the pane and the model's own pieces call and that
     /// nothing declares. Most stand in the model's other pieces under other names
-    /// (Aek0qx7q.Steps.cs, Aek0qx7q.SheetContent.cs, .SyncExport.cs, .Sheets.cs, .QueriesSheet.cs, .CellLookup.cs): the called name forwards to that body. The rest
+    /// (WorkbookModel.Steps.cs, WorkbookModel.SheetContent.cs, .SyncExport.cs, .Sheets.cs, .QueriesSheet.cs, .CellLookup.cs): the called name forwards to that body. The rest
     /// are written from the twin model AeKqzz with this model's names.
     /// </summary>
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         #region other names of declared members
 

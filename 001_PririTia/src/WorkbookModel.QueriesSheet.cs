@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace PririTia
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         /// <summary>
         /// Writes query results as text into the target sheet after clearing it, trimming to the

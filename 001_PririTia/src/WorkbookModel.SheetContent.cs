@@ -9,7 +9,7 @@ using Application = Microsoft.Office.Interop.Excel.Application;
 
 namespace PririTia
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         internal string Ae5y8k0j()
         {

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 namespace PririTia
 {
     /// <summary>What the function pages call on the workbook model under their own names.</summary>
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         /// <summary>Reads the worksheet a name resolves to into a table (AeL0Mmy6).</summary>
         internal Task<aeTable> Ae0q1zxx(string name, CancellationTokenSource cts) => AeL0Mmy6(name, cts);
