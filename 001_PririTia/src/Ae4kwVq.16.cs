@@ -161,7 +161,7 @@ namespace PririTia
                             // preparation calls returns text, the replay ends with that text.
                             if (editTable != AeJjWv)
                             {
-                                source = new WorkbookModel(this, Ae7jb3gq.AevjX8b, Ae7jb3gq.AekQ4zB, editTable);
+                                source = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, editTable);
                                 Ae5vj1jK.AeJ3y3jJ(raldaDex.g[101]);
                                 result = await source.AeKBJy(false, cts);
                                 if (result != null)

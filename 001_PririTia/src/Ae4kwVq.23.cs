@@ -145,7 +145,7 @@ namespace PririTia
                         if (finalFileName != this.AeJjWv)
                         {
 
-                            presentation = new WorkbookModel(this, Ae7jb3gq.AevjX8b, Ae7jb3gq.AekQ4zB, finalFileName);
+                            presentation = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, finalFileName);
                             aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[101]);
                             result = await presentation.AeKBJy(false, cts);
                             if (result is not null)

@@ -463,7 +463,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
         }
         else
         {
-            WorkbookModel workbook = new WorkbookModel(this, Ae7jb3gq.AevjX8b, Ae7jb3gq.AekQ4zB, workbookPath);
+            WorkbookModel workbook = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, workbookPath);
             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[101]);
             err = await workbook.AeKBJy(updatePath: false, cts);
             // On failure the same file name is retried in the folder of AeJjWv, and only the
@@ -472,7 +472,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             {
                 string fileName = raldaDex.AeJzZy(workbookPath);
                 string alternatePath = raldaDex.AeJY4wg(Path.GetDirectoryName(AeJjWv), fileName);
-                workbook = new WorkbookModel(this, Ae7jb3gq.AevjX8b, Ae7jb3gq.AekQ4zB, alternatePath);
+                workbook = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, alternatePath);
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[831]);
                 err = await workbook.AeKBJy(updatePath: false, cts);
                 if (err != null)

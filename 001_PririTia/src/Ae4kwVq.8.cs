@@ -21,7 +21,7 @@ namespace PririTia
         private async Task<string> Ae8qWZ9b(string p, CancellationTokenSource cts)
         {
             string root = AeJjWv;
-            if (Ae7jb3gq.AevjX8b == WorkbookModel.AeXY0vy.GoogleSheets)
+            if (Ae7jb3gq.Source == WorkbookModel.SourceKind.GoogleSheets)
                 root = Path.Combine(aeCore.Ae8qxy8j, Ae7jb3gq.AeVj2xV + aeCore.g[847]);
             // The source name must contain a dot with something after the last one, because the
             // stem and extension below are cut at the last '.'.
@@ -341,7 +341,7 @@ namespace PririTia
         private async Task<string> AeQBzY(string p, CancellationTokenSource cts)
         {
             string root = AeJjWv;
-            if (Ae7jb3gq.AevjX8b == WorkbookModel.AeXY0vy.GoogleSheets)
+            if (Ae7jb3gq.Source == WorkbookModel.SourceKind.GoogleSheets)
                 root = Path.Combine(aeCore.Ae8qxy8j, Ae7jb3gq.AeVj2xV + aeCore.g[847]);
             // The source name must contain a dot with something after the last one, because the
             // extension below is cut from the last '.'.

@@ -297,9 +297,9 @@ namespace PririTia
         internal WorkbookModel(Ae4kwVq owner, Excel._Workbook workbook)
         {
             Ae2k3k3k2g = owner;
-            AevjX8b = AeXY0vy.Excel;
-            AekQ4zB = null;
-            Aevg2zz = workbook != null ? workbook.FullName : null;
+            Source = SourceKind.Excel;
+            SourceName = null;
+            SourcePath = workbook != null ? workbook.FullName : null;
             AeVj2xV = workbook != null ? workbook.Name : null;
             AeJ3g2q9x = workbook;
         }
@@ -320,12 +320,12 @@ namespace PririTia
             await Ae2k3k3k2g.Ae5vj1jK.Aebz0b();
         }
 
-        internal WorkbookModel(Ae4kwVq owner, AeXY0vy sourceType, string sourceName, string sourcePath)
+        internal WorkbookModel(Ae4kwVq owner, SourceKind sourceType, string sourceName, string sourcePath)
         {
             Ae2k3k3k2g = owner;
-            AevjX8b = sourceType;
-            AekQ4zB = sourceName;
-            Aevg2zz = sourcePath;
+            Source = sourceType;
+            SourceName = sourceName;
+            SourcePath = sourcePath;
             AeVj2xV = null;
         }
 

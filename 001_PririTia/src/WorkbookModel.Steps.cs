@@ -34,7 +34,7 @@ namespace PririTia
                     // Excel COM interface returns object type, need explicit conversion
                     foreach (_Workbook workbook in excelApp.Workbooks)
                     {
-                        if (workbook.FullName.Equals(Aevg2zz, StringComparison.OrdinalIgnoreCase))
+                        if (workbook.FullName.Equals(SourcePath, StringComparison.OrdinalIgnoreCase))
                         {
                             AeJ3g2q9x = workbook;
                             AeVj2xV = AeJ3g2q9x.Name;
@@ -43,15 +43,15 @@ namespace PririTia
                     }
 
                     //If startup is from a workbook (and not a query) then the first call to *Ae3WfX* from the PQ side may attempt to use the code before Excel has opened the workbook so need to check "on file-system" just in case
-                    if (AeJ3g2q9x == null && File.Exists(Aevg2zz))
+                    if (AeJ3g2q9x == null && File.Exists(SourcePath))
                     {
                         // The same argument is passed for every optional Open parameter.
-                        excelApp.Workbooks.Open(Aevg2zz, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ);
+                        excelApp.Workbooks.Open(SourcePath, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ);
                         // Open's return value is not used; the workbook is found again by full
                         // path so the same match rule applies as above.
                         foreach (_Workbook workbook in excelApp.Workbooks)
                         {
-                            if (workbook.FullName.Equals(Aevg2zz, StringComparison.OrdinalIgnoreCase))
+                            if (workbook.FullName.Equals(SourcePath, StringComparison.OrdinalIgnoreCase))
                             {
                                 AeJ3g2q9x = workbook;
                                 AeVj2xV = AeJ3g2q9x.Name;
@@ -72,10 +72,10 @@ namespace PririTia
             // the linked path is cleared only after it is copied into the message.
             if (AeJ3g2q9x == null)
             {
-                result = aeCore.g[1332] + Aevg2zz;
-                AevjX8b = AeXY0vy.None;
-                AekQ4zB = null;
-                Aevg2zz = null;
+                result = aeCore.g[1332] + SourcePath;
+                Source = SourceKind.None;
+                SourceName = null;
+                SourcePath = null;
                 AeVj2xV = null;
             }
             if (string.IsNullOrEmpty(result))

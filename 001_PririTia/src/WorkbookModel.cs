@@ -12,10 +12,10 @@ namespace PririTia
     partial class WorkbookModel
     {
         //these objects are used while rendering within the import/export pane
-        internal enum AeXY0vy { Reports, Queries, None, Excel, GoogleSheets }
-        internal AeXY0vy AevjX8b { get; set; }
-        internal string AekQ4zB { get; set; }
-        internal string Aevg2zz { get; set; }
+        internal enum SourceKind { Reports, Queries, None, Excel, GoogleSheets }
+        internal SourceKind Source { get; set; }
+        internal string SourceName { get; set; }
+        internal string SourcePath { get; set; }
         internal string AeVj2xV { get; set; }
         internal string AeKkvz { get; set; }
         internal string Ae3x2yWb { get; set; }

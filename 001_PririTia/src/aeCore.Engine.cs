@@ -524,7 +524,7 @@ namespace PririTia
         internal static string AeJgcZ;
 
         /// <summary>States a command can end in (AeKqg1.AeG4bg).</summary>
-        internal enum e { Anon0 = 0, Anon9 = 9, Anon20 = 20 }
+        internal enum CommandEndState { Anon0 = 0, Anon9 = 9, Anon20 = 20 }
 
         /// <summary>The pane's command state: the pivot state and the state each command ended in.</summary>
         internal AeCommandState AeKqg1 { get; } = new AeCommandState();

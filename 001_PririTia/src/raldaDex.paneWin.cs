@@ -94,15 +94,15 @@ namespace PririTia
             Ae5vj1jK = ae;
 
             Ae7jb3gq =  new WorkbookModel(this, wb);
-            // AeJjWv takes the value Aevg2zz has now and does not follow later changes to it.
-            AeJjWv = Ae7jb3gq.Aevg2zz;
+            // AeJjWv takes the value SourcePath has now and does not follow later changes to it.
+            AeJjWv = Ae7jb3gq.SourcePath;
         }
 
         internal Ae4kwVq(raldaDex ae, WorkbookModel wb)
         {
             Ae5vj1jK = ae;
             Ae7jb3gq = wb;
-            AeJjWv = Ae7jb3gq.Aevg2zz;
+            AeJjWv = Ae7jb3gq.SourcePath;
         }
 
         internal async Task<bool> AeKBJy(CancellationTokenSource cts)
@@ -179,7 +179,7 @@ namespace PririTia
             }
         }
 
-        internal async Task<Dictionary<string, string>> Ae7vw1b(WorkbookModel.AeXY0vy scope, string key, CancellationTokenSource cts)
+        internal async Task<Dictionary<string, string>> Ae7vw1b(WorkbookModel.SourceKind scope, string key, CancellationTokenSource cts)
         {
             // A call already cancelled returns an empty dictionary without reaching Ae7jb3gq.
             if (cts.IsCancellationRequested)
@@ -280,7 +280,7 @@ namespace PririTia
                 return false;
             }
             // This state code ends the run with false and no message.
-            if (raldaDex.Ae5vj1jK.AeKqg1.AeG4bg(raldaDex.Ae5vj1jK.AeKqg1.Ae2y8V()) == (int)raldaDex.e.Anon20)
+            if (raldaDex.Ae5vj1jK.AeKqg1.AeG4bg(raldaDex.Ae5vj1jK.AeKqg1.Ae2y8V()) == (int)raldaDex.CommandEndState.Anon20)
             {
                 return false;
             }
@@ -761,7 +761,7 @@ namespace PririTia
                             // An empty or null result counts as failure and returns null, unless
                             // the command's state code is Anon9. In that case the method goes on
                             // with whatever result holds.
-                            if (raldaDex.Ae5vj1jK.AeKqg1.AeG4bg(command) != (int)raldaDex.e.Anon9)
+                            if (raldaDex.Ae5vj1jK.AeKqg1.AeG4bg(command) != (int)raldaDex.CommandEndState.Anon9)
                             {
                                 return null;
                             }

@@ -44,7 +44,7 @@ namespace PririTia.Tests
             Ae4kwVq pane = ScriptTests.BarePane();
             (pane.Ae5vj1jK, pane.AejjGV, pane.AeY5x7v) = (core, true, -1);
             pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
-            pane.AeJjWv = pane.Ae7jb3gq.Aevg2zz;
+            pane.AeJjWv = pane.Ae7jb3gq.SourcePath;
             core.AekK1x8j = pane;
             return pane;
         }

@@ -67,7 +67,7 @@ namespace PririTia.Tests
                 typeof(Ae4kwVq).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
             pane.Ae5vj1jK = core;
             pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
-            pane.AeJjWv = pane.Ae7jb3gq.Aevg2zz;
+            pane.AeJjWv = pane.Ae7jb3gq.SourcePath;
             pane.AeY5x7v = -1;
             return pane;
         }
