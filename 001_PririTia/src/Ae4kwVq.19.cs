@@ -57,7 +57,7 @@ namespace PririTia
                         {
                             using
                             (
-                                AeKkv6k
+                                CancelScope
                                     AezyjB = new
                                 (
                                     Ae5vj1jK

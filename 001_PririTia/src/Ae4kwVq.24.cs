@@ -223,7 +223,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 			{
 				// The scope is disposed when the chosen action finishes or throws. A tag that
 				// matches nothing still creates it and waits 50 ms, then runs nothing.
-				using (AeKkv6k operation = new AeKkv6k(Ae5vj1jK.AekzwG))
+				using (CancelScope operation = new CancelScope(Ae5vj1jK.AekzwG))
 				{
 					await Task.Delay(50);
 					if (text.Equals(raldaDex.g[120]))

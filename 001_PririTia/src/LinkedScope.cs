@@ -4,7 +4,7 @@ using System.Threading;
 namespace PririTia
 {
     /// <summary>
-    /// The scope the pages of the other versions open around one action, as AeKkv6k does for the
+    /// The scope the pages of the other versions open around one action, as CancelScope does for the
     /// main version's pages: a token source linked to the caller's, already cancelled when the
     /// caller's is, and cancelled and released when the scope ends. The scope types below
     /// (BusyScope, CancellationScope, …) hand it out under the names their callers use.
@@ -15,7 +15,7 @@ namespace PririTia
 
         protected LinkedScope(CancellationTokenSource cts)
         {
-            // The parent must not be null, since its Token is read right away (as in AeKkv6k).
+            // The parent must not be null, since its Token is read right away (as in CancelScope).
             linked = CancellationTokenSource.CreateLinkedTokenSource(cts.Token);
             if (cts.IsCancellationRequested)
             {

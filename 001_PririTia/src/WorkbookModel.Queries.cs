@@ -344,7 +344,7 @@ namespace PririTia
         {
             // All steps share the session's cancellation source, so cancelling the session stops
             // every remaining step.
-            using (AeKkv6k session = new AeKkv6k(raldaDex.Ae5vj1jK.AekzwG))
+            using (CancelScope session = new CancelScope(raldaDex.Ae5vj1jK.AekzwG))
             {
                 // With no name and no address changes, nothing runs, including the state change 13
                 // below.

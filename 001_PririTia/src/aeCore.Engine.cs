@@ -398,7 +398,7 @@ namespace PririTia
 
         /// <summary>
         /// Stops the running job: cancels the add-in's job source. The running job's scope
-        /// (AeKkv6k.Dispose) finds it cancelled, clears the busy flag and replaces it; with no job
+        /// (CancelScope.Dispose) finds it cancelled, clears the busy flag and replaces it; with no job
         /// running (the busy flag clear) nothing else would, so it is replaced here.
         /// </summary>
         internal void AeJy9k8b()

@@ -191,7 +191,7 @@ namespace PririTia
             bool completed = false;
             try
             {
-                using (var ts = new AeKkv6k(Ae4xKkQ))
+                using (var ts = new CancelScope(Ae4xKkQ))
                 {
                     await Aex0zJ8g(wb, false, ts.AebQxk);
                     if (AekK1x8j != null)

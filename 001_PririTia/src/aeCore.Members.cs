@@ -118,7 +118,7 @@ namespace PririTia
         {
             try
             {
-                using var scope = new AeKkv6k(Ae4xKkQ);
+                using var scope = new CancelScope(Ae4xKkQ);
                 await UpdateSelectedCellAsync(sheet as _Worksheet, target, scope.AebQxk);
             }
             catch (Exception ex)
@@ -176,7 +176,7 @@ namespace PririTia
         /// <summary>Source of the workbook and selection handlers (linked to Ae1vJjy).</summary>
         internal CancellationTokenSource Ae4xKkQ;
 
-        /// <summary>Source of the scope now running (AeKkv6k sets it).</summary>
+        /// <summary>Source of the scope now running (CancelScope sets it).</summary>
         internal CancellationTokenSource Ae0kz1w1b;
 
         /// <summary>Tasks started and not finished; CancelRunningTasks clears them.</summary>
@@ -284,10 +284,10 @@ namespace PririTia
             }
         }
 
-        /// <summary>A run starts (true) or ends (false): UpdateApplicationDebugExecution under the name AeKkv6k uses.</summary>
+        /// <summary>A run starts (true) or ends (false): UpdateApplicationDebugExecution under the name CancelScope uses.</summary>
         internal void Ae8j4kV0y(bool value) => UpdateApplicationDebugExecution(value);
 
-        /// <summary>Refresh of the views while a run goes on (UpdateUI under the name AeKkv6k uses).</summary>
+        /// <summary>Refresh of the views while a run goes on (UpdateUI under the name CancelScope uses).</summary>
         internal Task AejKQX() => UpdateUI();
 
         /// <summary>

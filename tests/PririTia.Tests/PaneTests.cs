@@ -114,7 +114,7 @@ namespace PririTia.Tests
         {
             Assert.NotNull(Host);
             aeCore core = aeCore.Ae5vj1jK;
-            using (AeKkv6k job = new AeKkv6k(core.AekzwG))
+            using (CancelScope job = new CancelScope(core.AekzwG))
             {
                 Assert.True(core.Aexgq6y);
                 core.AeJy9k8b();

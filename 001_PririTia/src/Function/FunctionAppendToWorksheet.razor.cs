@@ -414,7 +414,7 @@ public class FunctionAppendToWorksheet : ComponentBase
         {
             try
             {
-                using AeKkv6k session = new(popup.AebQxk);
+                using CancelScope session = new(popup.AebQxk);
                 string command = tag as string;
                 if (command.Equals("Help"))
                 {

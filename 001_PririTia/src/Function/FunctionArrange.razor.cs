@@ -1217,7 +1217,7 @@ namespace PririTia.Function
                 {
                     // scope lasts for one action and is disposed when it ends. Its AebQxk is the
                     // cancellation source handed to GetCellReferenceAsync.
-                    using (AeKkv6k scope = new AeKkv6k(popup!.AebQxk))
+                    using (CancelScope scope = new CancelScope(popup!.AebQxk))
                     {
                         string? action = tag as string;
                         if (action!.Equals("Help"))

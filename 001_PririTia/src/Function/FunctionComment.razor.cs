@@ -221,7 +221,7 @@ namespace PririTia.Function
             {
                 // The using block disposes the popup-bound object on every path, including when an
                 // exception leaves the block.
-                using (AeKkv6k counter = new AeKkv6k(popup.AebQxk))
+                using (CancelScope counter = new CancelScope(popup.AebQxk))
                 {
                     string btn = tag as string;
                     if (btn.Equals("Help"))

@@ -581,7 +581,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     String name = tag as String;
 
@@ -1036,7 +1036,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1081,7 +1081,7 @@ namespace PririTia.Function
             try
             {
                 newTableValue = args;
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1138,7 +1138,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1179,7 +1179,7 @@ namespace PririTia.Function
             try
             {
                 newWorksheetValue = args;
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1328,7 +1328,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1376,7 +1376,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     String resolved = await popup.AeVWX(value, scope.AebQxk);
                     await LoadAllKeyColumns(true, resolved, scope.AebQxk);
@@ -1420,7 +1420,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1467,7 +1467,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     String resolved = await popup.AeVWX(value, scope.AebQxk);
                     await LoadAllKeyColumns(false, resolved, scope.AebQxk);

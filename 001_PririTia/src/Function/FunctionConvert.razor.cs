@@ -307,7 +307,7 @@ namespace PririTia.Function
             {
                 // The disposable wraps every button action, so whatever it sets up on the popup is
                 // always released, including after an exception.
-                using (new AeKkv6k(popup.AebQxk))
+                using (new CancelScope(popup.AebQxk))
                 {
                     if (tag.Equals("Help"))
                     {

@@ -631,7 +631,7 @@ namespace PririTia.Function
                 {
                     // Each action runs with the token from the guard rather than from _popup
                     // directly.
-                    using (var guard = new AeKkv6k(_popup.AebQxk))
+                    using (var guard = new CancelScope(_popup.AebQxk))
                     {
                         if (st.Equals("Help"))
                         {
@@ -814,7 +814,7 @@ namespace PririTia.Function
             StatusText = description;
             try
             {
-                using (var guard = new AeKkv6k(_popup.AebQxk))
+                using (var guard = new CancelScope(_popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -856,7 +856,7 @@ namespace PririTia.Function
                 // The typed value is stored before loading, so it survives an exception thrown
                 // while resolving.
                 _tableReference = args;
-                using (var guard = new AeKkv6k(_popup.AebQxk))
+                using (var guard = new CancelScope(_popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -917,7 +917,7 @@ namespace PririTia.Function
             await Task.Delay(50);
             try
             {
-                using (var guard = new AeKkv6k(_popup.AebQxk))
+                using (var guard = new CancelScope(_popup.AebQxk))
                 {
                     var worksheet = args.ItemData;
 
@@ -952,7 +952,7 @@ namespace PririTia.Function
             try
             {
                 _worksheetReference = args;
-                using (var guard = new AeKkv6k(_popup.AebQxk))
+                using (var guard = new CancelScope(_popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);

@@ -773,7 +773,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k token = new AeKkv6k(raldaDex.Ae5vj1jK.AekzwG))
+                    using (CancelScope token = new CancelScope(raldaDex.Ae5vj1jK.AekzwG))
                     {
                         // The source is exposed so the login Cancel buttons can cancel this
                         // action. It is cleared in the outer finally block.
@@ -979,7 +979,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k token = new AeKkv6k(popup.AebQxk))
+                    using (CancelScope token = new CancelScope(popup.AebQxk))
                     {
                         string command = tag as string;
                         if (command.Equals("Help"))
@@ -1326,7 +1326,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k token = new AeKkv6k(popup.AebQxk))
+                    using (CancelScope token = new CancelScope(popup.AebQxk))
                     {
                         await LoadDriveFiles(result, token.AebQxk);
                         // The backing field is set only after the files load, and without raising
@@ -1392,7 +1392,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k token = new AeKkv6k(popup.AebQxk))
+                    using (CancelScope token = new CancelScope(popup.AebQxk))
                     {
                         string result = args;
                         await ApplyAccountValue(result, token.AebQxk);
@@ -1565,7 +1565,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (new AeKkv6k(popup.AebQxk))
+                    using (new CancelScope(popup.AebQxk))
                     {
                         await LoadWorksheets();
                     }
@@ -1621,7 +1621,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k token = new AeKkv6k(popup.AebQxk))
+                    using (CancelScope token = new CancelScope(popup.AebQxk))
                     {
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6792]);
                         Dictionary<string, string> res = await GoogleSheetsApi.GetSheetIdsAsync(GsAccount, GoogleSheetsFileId, token.AebQxk);

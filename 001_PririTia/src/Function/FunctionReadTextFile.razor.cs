@@ -435,7 +435,7 @@ namespace PririTia.Function
             await Task.Delay(50);
             try
             {
-                using (var session = new AeKkv6k(popup.AebQxk))
+                using (var session = new CancelScope(popup.AebQxk))
                 {
                     if (tag.Equals("Help")) // Help
                     {

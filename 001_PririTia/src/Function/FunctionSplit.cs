@@ -405,7 +405,7 @@ namespace PririTia.Function
 
             try
             {
-                using var myRequest = new AeKkv6k(popupWindow.AebQxk);
+                using var myRequest = new CancelScope(popupWindow.AebQxk);
                 string command = tag as string;
                 if (command.Equals("Help"))
                 {

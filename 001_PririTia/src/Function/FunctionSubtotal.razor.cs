@@ -274,7 +274,7 @@ namespace PririTia.Function
                     {
                         // The scope is disposed when the try block ends, after the popup has
                         // closed on OK.
-                        using var scope = new AeKkv6k(popup.AebQxk);
+                        using var scope = new CancelScope(popup.AebQxk);
 
                         string? todo = tag as string;
                         if (todo.Equals("Help"))//Help

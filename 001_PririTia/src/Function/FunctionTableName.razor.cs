@@ -257,7 +257,7 @@ namespace PririTia.Function
             // The short delay gives the spinner a chance to render before the work runs.
             try
             {
-                using (AeKkv6k aeWeb = new AeKkv6k(popup.AebQxk))
+                using (CancelScope aeWeb = new CancelScope(popup.AebQxk))
                 {
                     // Check message
                     string v = tag as string;

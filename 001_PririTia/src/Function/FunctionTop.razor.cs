@@ -287,7 +287,7 @@ namespace PririTia.Function
                     {
                         // The loader lives only for this block and is disposed when it ends,
                         // including when an exception is thrown.
-                        using var aeLoader = new AeKkv6k(popup.AebQxk);
+                        using var aeLoader = new CancelScope(popup.AebQxk);
                         if ((tag as string).Equals("Help"))
                         {
                             string Ntopic = raldaDex.g[6965]; // "{Top}";

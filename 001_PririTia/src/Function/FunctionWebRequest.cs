@@ -392,7 +392,7 @@ namespace PririTia.Function
                 {
                     // A new window is created and disposed on every click. Its token source is
                     // what GetCellReference checks for cancellation.
-                    using (AeKkv6k cellRefWindow = new AeKkv6k(mainWindow.AebQxk))
+                    using (CancelScope cellRefWindow = new CancelScope(mainWindow.AebQxk))
                     {
                         if ((tag as string).Equals("Help"))
                         {

@@ -774,7 +774,7 @@ namespace PririTia.Function
             {
                 // A linked source is created, and activeCts keeps its source, so Cancel or Cancel
                 // Login during a login can cancel it.
-                using (AeKkv6k linked = new AeKkv6k(raldaDex.Ae5vj1jK.AekzwG))
+                using (CancelScope linked = new CancelScope(raldaDex.Ae5vj1jK.AekzwG))
                 {
                     activeCts = linked.AebQxk;
 
@@ -978,7 +978,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k linked = new AeKkv6k(popup.AebQxk))
+                using (CancelScope linked = new CancelScope(popup.AebQxk))
                 {
                     string action = tag as string;
                     if (action.Equals("Help"))
@@ -1350,7 +1350,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k linked = new AeKkv6k(popup.AebQxk))
+                using (CancelScope linked = new CancelScope(popup.AebQxk))
                 {
                     await LoadDriveFiles(account, linked.AebQxk);
                     // The field is assigned directly, after the files have loaded, so no
@@ -1408,7 +1408,7 @@ namespace PririTia.Function
         {
             try
             {
-                using (AeKkv6k linked = new AeKkv6k(popup.AebQxk))
+                using (CancelScope linked = new CancelScope(popup.AebQxk))
                 {
                     await ApplyAccountValue(args, linked.AebQxk);
                 }
@@ -1556,7 +1556,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k linked = new AeKkv6k(popup.AebQxk))
+                using (CancelScope linked = new CancelScope(popup.AebQxk))
                 {
                     await LoadSheets();
                 }
@@ -1604,7 +1604,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k linked = new AeKkv6k(popup.AebQxk))
+                using (CancelScope linked = new CancelScope(popup.AebQxk))
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6792]);
                     Dictionary<string, string> sheets = await GoogleSheetsApi.GetSheetIdsAsync(Account, Aeq1xqz, linked.AebQxk);

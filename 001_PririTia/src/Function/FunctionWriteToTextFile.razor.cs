@@ -364,7 +364,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k dialog = new(popup.AebQxk))
+                    using (CancelScope dialog = new(popup.AebQxk))
                     {
                         // The tag is compared as a string, and every other action is ignored until
                         // busy is cleared again in the finally block.

@@ -1087,7 +1087,7 @@ namespace PririTia.Function
         private async Task AeY4kG()
         {
             Ae2v4bw5v.Clear();
-            using (AeKkv6k tokenSource = new AeKkv6k(Ae6v8vW0z.AebQxk))
+            using (CancelScope tokenSource = new CancelScope(Ae6v8vW0z.AebQxk))
             {
                 await AeQ6q7zB();
                 await Aeq7zQG(tokenSource.AebQxk);

@@ -24,7 +24,7 @@ public partial class QuickFunctions
 			try
 			{
 				Ae3xQx = args?.ItemData;
-				using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
 				await AegY2x();
 				await Aeq7zQG(scope.AebQxk);
 				await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(scope.AebQxk);
@@ -67,7 +67,7 @@ public partial class QuickFunctions
 			{
 				AeQv4y = args?.ItemData;
 
-				using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
 
 				await Ae2q6j9vz();
 				await Aeq7zQG(scope.AebQxk);
@@ -108,7 +108,7 @@ public partial class QuickFunctions
 			try
 			{
 				Ae4xkv7v = (string)args.Value;
-				using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
 				await AeQ6q7zB();
 			}
 			catch (Exception exception)
@@ -148,7 +148,7 @@ public partial class QuickFunctions
 				// Switching the label style converts each current selection into the other form,
 				// so the same columns stay selected after the lists are rebuilt.
 				Ae2yq5w = (bool)args.Value;
-				using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
 
 				List<string> selectedItems = [];
 				List<string> optionsWithNone = [];

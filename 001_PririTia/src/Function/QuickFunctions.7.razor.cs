@@ -27,7 +27,7 @@ namespace PririTia.Function
                 // The cast throws if the value is not a bool. The catch below then reports it in
                 // the status text.
                 AeWXK = (bool)args.Value;
-                using (var api = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                using (var api = new CancelScope(Ae6v8vW0z.AebQxk))
                 {
                     var newShowData = new List<string>();
                     var currentSelection = Ae2v3yY;
@@ -99,7 +99,7 @@ namespace PririTia.Function
             {
                 Aekbb = args?.ItemData;
 
-                using (var api = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                using (var api = new CancelScope(Ae6v8vW0z.AebQxk))
                 {
                     var names = Aex5kvQ.Ae6j8b7wY;
                     var indexes = Aex5kvQ.AexKkX;

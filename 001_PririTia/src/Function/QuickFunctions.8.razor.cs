@@ -22,7 +22,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         await System.Threading.Tasks.Task.Delay(50);
         try {
             Ae2xQb3k = (string?)args?.Value;
-            using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk)) {
+            using (var session = new CancelScope(Ae6v8vW0z.AebQxk)) {
                 if (Ae8jqZ9w != null) {
                     IEnumerable<string>? items = Ae8jqZ9w.GetDataList();
                     if (items is not null) {
@@ -86,7 +86,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         await System.Threading.Tasks.Task.Delay(50);
         try {
             AeXQy = args?.ItemData;
-            using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk)) {
+            using (var session = new CancelScope(Ae6v8vW0z.AebQxk)) {
                 string param = AexkV;
                 if (AeY5vv) {
                     for (int index = 0; index < AeQqxJ.Count; index++) {
@@ -175,7 +175,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
                 AeJzXY.Add(item);
             }
         }
-        using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk)) {
+        using (var session = new CancelScope(Ae6v8vW0z.AebQxk)) {
             await Ae8qk6xZ();
             await Aeq7zQG(session.AebQxk);
             await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(session.AebQxk);

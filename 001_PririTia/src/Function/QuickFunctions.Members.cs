@@ -230,7 +230,7 @@ namespace PririTia.Function
             await Task.Delay(50);
             try
             {
-                using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
+                using CancelScope scope = new(Ae6v8vW0z.AebQxk);
                 await work(scope.AebQxk);
             }
             catch (Exception ex)

@@ -200,7 +200,7 @@ namespace PririTia.Function
 			AeJzXY.Clear();
 			// The session is disposed after the commands run, including when one of the awaited
 			// calls throws.
-			using (AeKkv6k session = new AeKkv6k(Ae6v8vW0z.AebQxk))
+			using (CancelScope session = new CancelScope(Ae6v8vW0z.AebQxk))
 			{
 				await Ae8qk6xZ();
 				await Aeq7zQG(session.AebQxk);

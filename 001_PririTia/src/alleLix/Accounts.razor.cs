@@ -176,7 +176,7 @@ namespace PririTia.alleLix
                 {
                     // loginCancellation points at this scope's source so the Cancel buttons can
                     // cancel a running login. The finally block resets it to null.
-                    using (var cts = new AeKkv6k(popup.AebQxk))
+                    using (var cts = new CancelScope(popup.AebQxk))
                     {
                         loginCancellation = cts.AebQxk;
                         if (tag.Equals(raldaDex.g[4850]))

@@ -57,7 +57,7 @@ namespace PririTia.alleLix
 
                 try
                 {
-                    using AeKkv6k cancellationSource = new(Ae6v8vW0z.AebQxk);
+                    using CancelScope cancellationSource = new(Ae6v8vW0z.AebQxk);
                     // Publishes this action's token so that a Cancel press can reach it. It is set
                     // back to null once the action ends, whether it succeeded or threw.
                     AekzWv = cancellationSource.AebQxk;

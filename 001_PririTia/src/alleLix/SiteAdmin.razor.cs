@@ -94,7 +94,7 @@ public partial class SiteAdmin : ComponentBase
         // Runs only once, after the first render.
         if (!firstRender) return;
 
-        using (AeKkv6k linkedCancellationSource = new AeKkv6k(aeParent.AebQxk))
+        using (CancelScope linkedCancellationSource = new CancelScope(aeParent.AebQxk))
         {
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
@@ -322,7 +322,7 @@ public partial class SiteAdmin : ComponentBase
         // The short delay lets the spinner render before the work starts.
         await Task.Delay(50);
 
-        using (AeKkv6k linkedCancellationSource = new AeKkv6k(aeParent.AebQxk))
+        using (CancelScope linkedCancellationSource = new CancelScope(aeParent.AebQxk))
         {
             // Kept so that Cancel and Cancel Login can reach the operation in progress. It is
             // cleared after the linked source is disposed.
@@ -596,7 +596,7 @@ public partial class SiteAdmin : ComponentBase
         {
             try
             {
-                using (AeKkv6k linkedCancellationSource = new AeKkv6k(aeParent.AebQxk))
+                using (CancelScope linkedCancellationSource = new CancelScope(aeParent.AebQxk))
                 {
                     string account = args.ItemData;
                     loginAccount = account;
@@ -655,7 +655,7 @@ public partial class SiteAdmin : ComponentBase
         {
             try
             {
-                using (AeKkv6k linkedCancellationSource = new AeKkv6k(aeParent.AebQxk))
+                using (CancelScope linkedCancellationSource = new CancelScope(aeParent.AebQxk))
                 {
                     await SetAccountValueAsync(args, linkedCancellationSource.AebQxk);
                 }

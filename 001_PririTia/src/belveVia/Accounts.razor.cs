@@ -319,7 +319,7 @@ namespace PririTia.belveVia {
 
                 // The linked source ties this action to the window's token; loginCts exposes it so
                 // cancel buttons can stop a login in progress.
-                using var source = new AeKkv6k(popupWindow.AebQxk);
+                using var source = new CancelScope(popupWindow.AebQxk);
                 loginCts = source.AebQxk;
                 if (tag.Equals(raldaDex.g[4850])) {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);

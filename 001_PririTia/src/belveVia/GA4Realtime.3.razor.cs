@@ -183,7 +183,7 @@ namespace PririTia.belveVia
             {
                 try
                 {
-                    using (new AeKkv6k(Ae6v8vW0z.AebQxk))
+                    using (new CancelScope(Ae6v8vW0z.AebQxk))
                     {
                         // A null ItemData clears both Ae8qZyW and Ae5x6qvW.
                         string key = args.ItemData?.Key;
@@ -245,7 +245,7 @@ namespace PririTia.belveVia
                     Item newItem = AeqjK;
                     if (newItem != null)
                     {
-                        using (new AeKkv6k(Ae6v8vW0z.AebQxk))
+                        using (new CancelScope(Ae6v8vW0z.AebQxk))
                         {
                             List<Item> current = await AeK5xV();
                             bool exists = false;

@@ -30,7 +30,7 @@ public partial class GA4Realtime : ComponentBase
         await Task.Delay(50);
         try
         {
-            using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+            using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
             {
                 var itemData = args.ItemData;
                 Ae5k6wX0q = itemData;
@@ -92,7 +92,7 @@ public partial class GA4Realtime : ComponentBase
             var item = AeB8z;
             if (item != null)
             {
-                using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
                 //add new item 
                 var durdation = await Aejjj();
                 var isExists = false;
@@ -150,7 +150,7 @@ public partial class GA4Realtime : ComponentBase
     {
         try
         {
-            using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+            using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
             var value = args;
             AeJK6gZ = value;
             Ae8qZyW = null;

@@ -50,7 +50,7 @@ namespace PririTia.belveVia
                 {
                     // The scope is built from the dialog's shared cancellation source, and its
                     // source is kept in AekzWv so that Cancel can stop this run alone.
-                    using (AeKkv6k tca = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                    using (CancelScope tca = new CancelScope(Ae6v8vW0z.AebQxk))
                     {
                         AekzWv = tca.AebQxk;
 
@@ -251,7 +251,7 @@ namespace PririTia.belveVia
             {
                 try
                 {
-                    using (AeKkv6k tca = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                    using (CancelScope tca = new CancelScope(Ae6v8vW0z.AebQxk))
                     {
                         if (tag.Equals("Help"))
                         {

@@ -41,7 +41,7 @@ namespace PririTia.belveVia
 
             try
             {
-                using (AeKkv6k https_client = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                using (CancelScope https_client = new CancelScope(Ae6v8vW0z.AebQxk))
                 {
                     if (tag.Equals(raldaDex.g[5045]))
                     {

@@ -30,7 +30,7 @@ namespace PririTia.belveVia
 			// it is filled.
 			if (AeKGJ.Count == 0)
 			{
-				using var settings = new AeKkv6k(Ae6v8vW0z.AebQxk);
+				using var settings = new CancelScope(Ae6v8vW0z.AebQxk);
 
 				Connector.AeQX3gG = aeCore.g[652];
 				await Connector.AeV1wGg.AejzqW(Ae5k6wX0q, Ae5x6qvW, settings.AebQxk);
@@ -55,7 +55,7 @@ namespace PririTia.belveVia
 						// this prefix, and it is dropped again if the list already holds it.
 						addDefault = selected.Id.StartsWith(aeCore.g[3971]);
 
-						using (var settings = new AeKkv6k(Ae6v8vW0z.AebQxk))
+						using (var settings = new CancelScope(Ae6v8vW0z.AebQxk))
 						{
 							var items = await Aejjj();
 
@@ -137,7 +137,7 @@ namespace PririTia.belveVia
 			{
 				try
 				{
-					using var settings = new AeKkv6k(Ae6v8vW0z.AebQxk);
+					using var settings = new CancelScope(Ae6v8vW0z.AebQxk);
 					{
 						string accountId = args;
 						AeJK6gZ = accountId;

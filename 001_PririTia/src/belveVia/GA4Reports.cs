@@ -59,7 +59,7 @@ namespace PririTia.belveVia
             {
                 // Work in this block is scoped to the shared cancellation source, so a Cancel
                 // click can interrupt it.
-                using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
 
                 if (tag.Equals("Help"))
                 {

@@ -337,7 +337,7 @@ namespace PririTia.brabeBex
                 await InvokeAsync(StateHasChanged);
                 try
                 {
-                    using (var scope = new AeKkv6k(popupWindow.AebQxk))
+                    using (var scope = new CancelScope(popupWindow.AebQxk))
                     {
                         LoadAccounts();
                         // Saved commands take precedence. Only without them is the first listed
@@ -427,7 +427,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new AeKkv6k(popupWindow.AebQxk))
+                    using (var scope = new CancelScope(popupWindow.AebQxk))
                     {
                         // Exposed so the Cancel buttons can cancel a login in progress. It is
                         // reset in finally, which also runs on the early returns below.
@@ -645,7 +645,7 @@ namespace PririTia.brabeBex
                 await Task.Delay(50);
                 try
                 {
-                    using (var scope = new AeKkv6k(popupWindow.AebQxk))
+                    using (var scope = new CancelScope(popupWindow.AebQxk))
                     {
                         if (tag.Equals("Help"))
                         {

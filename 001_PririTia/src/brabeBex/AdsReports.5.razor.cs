@@ -42,7 +42,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                    using (var session = new CancelScope(Ae6v8vW0z.AebQxk))
                     {
                         if ((string)tag == raldaDex.g[5054])
                         {

@@ -514,7 +514,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
                     {
                         // Published so that Cancel Login can stop a sign-in.
                         AekzWv = scope.AebQxk;
@@ -601,7 +601,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
                     {
                         if (tag == raldaDex.g[5047])
                         {
@@ -668,7 +668,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
                     {
                         if (tag.Equals("Help"))
                         {
@@ -707,7 +707,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
                     {
                         Ae7xQYK = value;
                         await Aejq1jg(value, scope.AebQxk);

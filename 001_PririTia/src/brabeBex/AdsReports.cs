@@ -218,7 +218,7 @@ namespace PririTia.brabeBex
                 {
                     // The scope is disposed before the finally block runs, so the busy state
                     // clears only after it ends.
-                    using (var scope = new AeKkv6k(this.Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(this.Ae6v8vW0z.AebQxk))
                     {
                         this.AejGQJ=args;
                         await this.Ae9jQYQ(args,scope.AebQxk);

@@ -314,7 +314,7 @@ namespace PririTia.cyraRa
             {
                 try
                 {
-                    using AeKkv6k cts = new AeKkv6k(wiz.AebQxk);
+                    using CancelScope cts = new CancelScope(wiz.AebQxk);
                     // The field holds this source only while the action runs. The using scope ends
                     // before the finally clears the field.
                     cancellationTokenSource = cts.AebQxk;

@@ -168,7 +168,7 @@ public partial class AccountsV3: ComponentBase
 
     try
     {
-      using (var session = new AeKkv6k(popupWindow.AebQxk))
+      using (var session = new CancelScope(popupWindow.AebQxk))
       {
         // Exposing the session's token source lets the Cancel Login button cancel this login while
         // ButtonClick is still awaiting it.

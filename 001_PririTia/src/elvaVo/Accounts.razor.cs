@@ -300,7 +300,7 @@ namespace PririTia.elvaVo
 
             try
             {
-                using (AeKkv6k tokens = new AeKkv6k(pw.AebQxk))
+                using (CancelScope tokens = new CancelScope(pw.AebQxk))
                 {
                     // The token source is exposed so the Cancel buttons can stop a login in
                     // progress. It is cleared in the finally, and the using block disposes it when

@@ -385,14 +385,14 @@ namespace PririTia.elvaVo
             internal Task GetMetaData() => page.Ae6v8vW0z.AeJJX0q();
         }
 
-        /// <summary>Cancellable scope over the popup's source (AeKkv6k) under the other version's name.</summary>
+        /// <summary>Cancellable scope over the popup's source (CancelScope) under the other version's name.</summary>
         private sealed class TokenScope : IDisposable
         {
-            private readonly AeKkv6k scope;
+            private readonly CancelScope scope;
 
             internal TokenScope(CancellationTokenSource cts)
             {
-                scope = new AeKkv6k(cts);
+                scope = new CancelScope(cts);
             }
 
             internal CancellationTokenSource TokenSource => scope.AebQxk;

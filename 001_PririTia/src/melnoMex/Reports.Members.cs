@@ -164,14 +164,14 @@ namespace PririTia.melnoMex
             internal Task CloseAsync() => page.Ae6v8vW0z.AeJJX0q();
         }
 
-        /// <summary>Cancellable scope over the popup's source (AeKkv6k) under the other version's name.</summary>
+        /// <summary>Cancellable scope over the popup's source (CancelScope) under the other version's name.</summary>
         private sealed class aeDbContext : IDisposable
         {
-            private readonly AeKkv6k scope;
+            private readonly CancelScope scope;
 
             internal aeDbContext(CancellationTokenSource cts)
             {
-                scope = new AeKkv6k(cts);
+                scope = new CancelScope(cts);
             }
 
             internal CancellationTokenSource Connection => scope.AebQxk;

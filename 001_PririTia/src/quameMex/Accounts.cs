@@ -316,7 +316,7 @@ namespace PririTia.quameMex
             {
                 // loginCancellation points at the source created for this click only. The finally
                 // clears it, so nothing keeps using it after the block ends.
-                using (var cts = new AeKkv6k(popup.AebQxk)) // keep this here - breaks if moved to static vars
+                using (var cts = new CancelScope(popup.AebQxk)) // keep this here - breaks if moved to static vars
                 {
                     loginCancellation = cts.AebQxk;
 
@@ -585,7 +585,7 @@ namespace PririTia.quameMex
 
             if (tag.Equals(raldaDex.g[5625])) // Copy
             {
-                using (var cts = new AeKkv6k(popup.AebQxk))
+                using (var cts = new CancelScope(popup.AebQxk))
                 {
                     string accountName = SelectedAccount;
                     await WaitForLoginAsync(accountName, cts.AebQxk);

@@ -305,7 +305,7 @@ namespace PririTia.quameMex
             private SynchronizationContextAwaiter ppn;
             private object ppo;
             private int ppp;
-            private AeKkv6k ppq;
+            private CancelScope ppq;
 
             void IAsyncStateMachine.MoveNext()
             {
@@ -401,7 +401,7 @@ namespace PririTia.quameMex
                             // a second one.
                             if (num != 3)
                             {
-                                ppq = new AeKkv6k(Npage.Ae6v8vW0z.AebQxk);
+                                ppq = new CancelScope(Npage.Ae6v8vW0z.AebQxk);
                             }
                             try
                             {
@@ -568,7 +568,7 @@ namespace PririTia.quameMex
             public PageInsights ppt;
             public object tag;
             private SynchronizationContextAwaiter ppu;
-            private AeKkv6k ppv;
+            private CancelScope ppv;
             private TaskAwaiter<Dictionary<string, string>> ppw;
             private TaskAwaiter ppx;
 
@@ -663,7 +663,7 @@ namespace PririTia.quameMex
                     {
                         goto SaveCommand;
                     }
-                    ppv = new AeKkv6k(NfacebookConnector.Ae6v8vW0z.AebQxk);
+                    ppv = new CancelScope(NfacebookConnector.Ae6v8vW0z.AebQxk);
                 Query:
                     try
                     {
@@ -778,7 +778,7 @@ namespace PririTia.quameMex
             private TaskAwaiter pqb;
             private object pqc;
             private int pqd;
-            private AeKkv6k pqe;
+            private CancelScope pqe;
             private TaskAwaiter<string> pqf;
             private SynchronizationContextAwaiter pqg;
 
@@ -851,7 +851,7 @@ namespace PririTia.quameMex
                                 // The value is stored on the page before the lookup, so it stays
                                 // set even if the lookup fails.
                                 NfacebookConnector.AexY3yX = value;
-                                pqe = new AeKkv6k(NfacebookConnector.Ae6v8vW0z.AebQxk);
+                                pqe = new CancelScope(NfacebookConnector.Ae6v8vW0z.AebQxk);
                             }
                             try
                             {
@@ -961,7 +961,7 @@ namespace PririTia.quameMex
             private TaskAwaiter pqo;
             private object pqp;
             private int pqq;
-            private AeKkv6k pqr;
+            private CancelScope pqr;
             private TaskAwaiter<string> pqs;
             private SynchronizationContextAwaiter pqt;
         }

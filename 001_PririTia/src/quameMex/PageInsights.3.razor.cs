@@ -189,7 +189,7 @@ namespace PririTia.quameMex
             await Task.Delay(50);
             try
             {
-                using var tokenScope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                using var tokenScope = new CancelScope(Ae6v8vW0z.AebQxk);
 
                 // AekzWv holds the token only for the length of this call; it is cleared in
                 // finally.
@@ -266,7 +266,7 @@ namespace PririTia.quameMex
             await Task.Delay(50);
             try
             {
-                using var tokenScope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                using var tokenScope = new CancelScope(Ae6v8vW0z.AebQxk);
 
                 if ((string)tag == "Resolution1")
                 {
@@ -311,7 +311,7 @@ namespace PririTia.quameMex
             if (!Ae8xbQZ) await Ae6k6q7zK;
             try
             {
-                using var tokenScope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                using var tokenScope = new CancelScope(Ae6v8vW0z.AebQxk);
 
                 // The help address is built from AeBJxj followed by Aevjqx, with no separator
                 // added between them.

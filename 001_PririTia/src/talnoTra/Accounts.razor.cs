@@ -509,7 +509,7 @@ namespace PririTia.talnoTra
                 {
                     // The using scope ends with the try block. The finally then clears
                     // loginCancellation so the cancel handlers find null and skip it.
-                    using var cancellation = new AeKkv6k(popup.AebQxk);
+                    using var cancellation = new CancelScope(popup.AebQxk);
                     loginCancellation = cancellation.AebQxk;
                     if (tag.Equals(raldaDex.g[4850]))
                     {

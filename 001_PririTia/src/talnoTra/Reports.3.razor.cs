@@ -20,7 +20,7 @@ public partial class Reports
         await Task.Delay(50);
         try
         {
-            using (AeKkv6k cancellation = new AeKkv6k(Ae6v8vW0z.AebQxk))
+            using (CancelScope cancellation = new CancelScope(Ae6v8vW0z.AebQxk))
             {
                 // A tag that is not a string throws here and is caught below. A string matching
                 // neither key changes neither date.
@@ -308,7 +308,7 @@ public partial class Reports
             await raldaDex.Ae6k6q7zK;
         try
         {
-            using (AeKkv6k cancellation = new AeKkv6k(Ae6v8vW0z.AebQxk))
+            using (CancelScope cancellation = new CancelScope(Ae6v8vW0z.AebQxk))
             {
                 if (tag.Equals("Help"))
                 {

@@ -298,7 +298,7 @@ namespace PririTia.talnoTra
             {
                 try
                 {
-                    using (var scope = new AeKkv6k(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
                     {
                         // Published so that Cancel Login (XwEmptyHandler) can stop a sign-in.
                         AekzWv = scope.AebQxk;

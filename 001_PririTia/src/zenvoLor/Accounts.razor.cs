@@ -347,7 +347,7 @@ namespace PririTia.zenvoLor
                 {
                     // The token source for this action lives only until the action returns. The
                     // finally block then clears cts, which OnPollTimer treats as a stop signal.
-                    using var newcts = new AeKkv6k(popupWindow.AebQxk);
+                    using var newcts = new CancelScope(popupWindow.AebQxk);
                     cts = newcts.AebQxk;
                     // While a login is running, the footer Cancel cancels the login instead of
                     // closing the window.
@@ -495,7 +495,7 @@ namespace PririTia.zenvoLor
             if (tag.Equals(g[5625]))
             {
                 //copy code and wait for the login
-                using var newcts = new AeKkv6k(popupWindow.AebQxk);
+                using var newcts = new CancelScope(popupWindow.AebQxk);
                 // This call awaits until the poll finishes or is cancelled. The using disposes the
                 // token source only afterwards.
                 await WaitForLoginAsync(SelectedAccount, newcts.AebQxk);

@@ -52,7 +52,7 @@ public partial class AdsReports
         {
             // The wrapper is disposed when this branch ends, after the awaited call finishes with
             // its token.
-            using var _Ae0v9v = new AeKkv6k(Ae6v8vW0z.AebQxk);
+            using var _Ae0v9v = new CancelScope(Ae6v8vW0z.AebQxk);
             await Ae2qJX9g(AeQV7vv, _Ae0v9v.AebQxk);
         }
         else if (tag.Equals(raldaDex.g[4869]) && Ae3qzG2y.ContainsKey(raldaDex.g[1]))
@@ -87,7 +87,7 @@ public partial class AdsReports
             {
                 Ae3qz4bb = args?.ItemData; // the selected item text
                 AeK5zwY = Ae3qz4bb;
-                using var _Ae0v9v = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                using var _Ae0v9v = new CancelScope(Ae6v8vW0z.AebQxk);
                 // Strips the order prefix: the text after the separator starts 3 characters past
                 // its index, so the separator is assumed to be 3 characters long.
                 if (AeK5zwY != null && AeK5zwY.Contains(raldaDex.AeKYKV)) //remove account order #
@@ -143,7 +143,7 @@ public partial class AdsReports
         {
             try
             {
-                using var _Ae0v9v = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                using var _Ae0v9v = new CancelScope(Ae6v8vW0z.AebQxk);
                 await AeG7q2g(_Ae0v9v.AebQxk);
             }
             catch (Exception Ex2) { if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + Ex2?.Message; }
@@ -171,7 +171,7 @@ public partial class AdsReports
         {
             try
             {
-                using var _Ae0v9v = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                using var _Ae0v9v = new CancelScope(Ae6v8vW0z.AebQxk);
                 // Adds a filter built as field, separator, operator, separator, value.
                 if ((string?)tag == raldaDex.g[5054])
                 {

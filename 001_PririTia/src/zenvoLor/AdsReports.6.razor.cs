@@ -30,7 +30,7 @@ namespace PririTia.zenvoLor
 			try
 			{
 				AeJj6wJ = args?.ItemData;
-				using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+				using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
 				_ad = AeJj6wJ;
 				if (_ad != null)
 				{
@@ -68,7 +68,7 @@ namespace PririTia.zenvoLor
 			try
 			{
 				AejGZW = value;
-				using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+				using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
 				Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, scope.AebQxk);
 				// Changing the account invalidates every dependent choice, so campaign, lower
 				// selections and the ad are cleared before campaigns reload.
@@ -127,7 +127,7 @@ namespace PririTia.zenvoLor
 			await Task.Delay(50);
 			try
 			{
-				using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+				using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
 				AeJZvz();
 				if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
 				{

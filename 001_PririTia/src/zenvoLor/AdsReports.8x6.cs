@@ -56,7 +56,7 @@ namespace PririTia.zenvoLor
             {
                 // The scoped token source is built from the shared one held by Ae6v8vW0z, so
                 // cancelling that shared source also stops this build of the parameters.
-                using var cts = new AeKkv6k(this.Ae6v8vW0z.AebQxk);
+                using var cts = new CancelScope(this.Ae6v8vW0z.AebQxk);
 
                 if (tag.Equals("Help"))
                 {

@@ -378,7 +378,7 @@ namespace PririTia.zenvoLor
             try
             {
                 AeQV7vv = args?.ItemData;
-                using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
                 Ae5k6wX0q = AeQV7vv;
                 if (Ae5k6wX0q.StartsWith('*')) Ae5k6wX0q = Ae5k6wX0q.Substring(1);
                 AeK5zwY = null;
@@ -417,7 +417,7 @@ namespace PririTia.zenvoLor
             try
             {
                 AeQ4gkQ = args?.ItemData;
-                using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
+                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
                 AeVV6y2v = AeQ4gkQ;
                 if (AeVV6y2v != null && AeVV6y2v.Contains(raldaDex.AeKYKV))
                 {

@@ -23,7 +23,7 @@ public partial class AdsReports : ComponentBase
         try
         {
             Aej6kwQ = value;
-            using var adsReport = new AeKkv6k(Ae6v8vW0z.AebQxk);
+            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
             AeK5zwY = await Ae6v8vW0z.AeVWX(value, adsReport.AebQxk);
             // These are cleared before the lookup result is used, so a failed or empty lookup
             // still leaves no stale version or ad tied to the previous account.
@@ -88,7 +88,7 @@ public partial class AdsReports : ComponentBase
 
         try
         {
-            using var adsReport = new AeKkv6k(Ae6v8vW0z.AebQxk);
+            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
             AekzWv = adsReport.AebQxk;
             if ((string)tag == raldaDex.g[5151])
             {
@@ -179,7 +179,7 @@ public partial class AdsReports : ComponentBase
         await Task.Delay(50);
         try
         {
-            using var adsReport = new AeKkv6k(Ae6v8vW0z.AebQxk);
+            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
             if ((string)tag == raldaDex.g[5047])
             {
                 var vers = await AexXw1v(adsReport.AebQxk);
@@ -219,7 +219,7 @@ public partial class AdsReports : ComponentBase
         try
         {
             AejbW6b = value;
-            using var adsReport = new AeKkv6k(Ae6v8vW0z.AebQxk);
+            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
             AeKk4xk = await Ae6v8vW0z.AeVWX(value, adsReport.AebQxk);
             AeVV6y2v = null;
             _ad = null;

@@ -82,7 +82,7 @@ namespace PririTia.zenvoLor
                 AeQYzx = item.Key;
 
 
-                using AeKkv6k fbParams = new(Ae6v8vW0z.AebQxk);
+                using CancelScope fbParams = new(Ae6v8vW0z.AebQxk);
 
                 await AeG7q2g(fbParams.AebQxk);
             }
@@ -113,7 +113,7 @@ namespace PririTia.zenvoLor
             {
                 Ae8qjQ2b = args?.ItemData;
 
-                using AeKkv6k fbParams = new(Ae6v8vW0z.AebQxk);
+                using CancelScope fbParams = new(Ae6v8vW0z.AebQxk);
 
                 // Keep only the text after the separator plus three characters, matching how list
                 // entries are built as name + separator + id.

@@ -12,11 +12,11 @@ namespace PririTia
     /// and Dispose cancels it and restores the previous state. Use it in a using block so Dispose
     /// always runs.
     /// </summary>
-    internal class AeKkv6k : IDisposable
+    internal class CancelScope : IDisposable
     {
         private CancellationTokenSource? parentSource;
         internal CancellationTokenSource? AebQxk;
-        internal AeKkv6k(CancellationTokenSource? cts)
+        internal CancelScope(CancellationTokenSource? cts)
         {
             parentSource = cts;
             // The parent must not be null, since its Token is read right away.
