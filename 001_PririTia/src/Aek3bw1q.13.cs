@@ -126,7 +126,7 @@ namespace PririTia
                     {
                         try
                         {
-                            using (var AeFBXT = new AeKxZx(AeV3zk2j.AeXGVK))
+                            using (var AeFBXT = new PageActionScope(AeV3zk2j.AeXGVK))
                             {
                                 await Ae6q1v6g1b(AeFBXT.Ae6vGJ3g);
 

@@ -749,7 +749,7 @@ namespace PririTia.dorviRio
                 // The login scope takes the popup's token, so closing the popup also cancels a
                 // login. loginCancellation exposes the token to both Cancel buttons and is cleared
                 // in the finally block.
-                using (AeKxZx loginScope = new AeKxZx(popupWindow.Ae6vGJ3g))
+                using (PageActionScope loginScope = new PageActionScope(popupWindow.Ae6vGJ3g))
                 {
                     loginCancellation = loginScope.Ae6vGJ3g;
                     if (tag.Equals(raldaDex.g[4878]))

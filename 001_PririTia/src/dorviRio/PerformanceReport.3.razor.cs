@@ -29,7 +29,7 @@ namespace PririTia.dorviRio
       {
         try
         {
-          using var scope = new AeKxZx(Aev7xg5y.Ae6vGJ3g);
+          using var scope = new PageActionScope(Aev7xg5y.Ae6vGJ3g);
 
           switch ((string?)tag)
           {
@@ -78,7 +78,7 @@ namespace PririTia.dorviRio
       await InvokeAsync(StateHasChanged);
       await Task.Delay(50); // Дать UI время отрисоваться
 
-      using (var scope = new AeKxZx(Aev7xg5y.Ae6vGJ3g))
+      using (var scope = new PageActionScope(Aev7xg5y.Ae6vGJ3g))
       {
         // Exposes the scope's value only for the life of this action. It is cleared after the
         // using block, including after the early returns below.

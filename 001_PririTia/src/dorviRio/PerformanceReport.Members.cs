@@ -235,7 +235,7 @@ namespace PririTia.dorviRio
             if (!firstRender)
                 return;
 
-            using (AeKxZx scope = new AeKxZx(Aev7xg5y.Ae6vGJ3g))
+            using (PageActionScope scope = new PageActionScope(Aev7xg5y.Ae6vGJ3g))
             {
                 IsBusy = true;
                 await InvokeAsync(StateHasChanged);
@@ -281,7 +281,7 @@ namespace PririTia.dorviRio
             try
             {
                 AeJVBq = Ae0x6y4j6b;
-                var scope = new AeKxZx(Aev7xg5y.Ae6vGJ3g);
+                var scope = new PageActionScope(Aev7xg5y.Ae6vGJ3g);
                 try
                 {
                     IsBusy = true;
@@ -328,7 +328,7 @@ namespace PririTia.dorviRio
             await Task.Delay(50); // lets the busy state render before the work starts
             try
             {
-                using (AeKxZx scope = new AeKxZx(Aev7xg5y.Ae6vGJ3g))
+                using (PageActionScope scope = new PageActionScope(Aev7xg5y.Ae6vGJ3g))
                 {
                     Ae7xG9vZ = scope.Ae6vGJ3g;
                     await action(scope.Ae6vGJ3g);

@@ -25,7 +25,7 @@ namespace PririTia.dorviRio
             {
                 AeJVBq = Ae0x6y4j6b;
 
-                var scope = new AeKxZx(Aev7xg5y.Ae6vGJ3g);
+                var scope = new PageActionScope(Aev7xg5y.Ae6vGJ3g);
 
                 try
                 {
@@ -135,7 +135,7 @@ namespace PririTia.dorviRio
             {
                 AeJVBq = Ae0x6y4j6b;
 
-                var scope = new AeKxZx(Aev7xg5y.Ae6vGJ3g);
+                var scope = new PageActionScope(Aev7xg5y.Ae6vGJ3g);
 
                 try
                 {
@@ -185,7 +185,7 @@ namespace PririTia.dorviRio
         {
             try
             {
-                var scope = new AeKxZx(Aev7xg5y.Ae6vGJ3g);
+                var scope = new PageActionScope(Aev7xg5y.Ae6vGJ3g);
 
                 try
                 {

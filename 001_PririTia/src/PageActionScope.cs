@@ -6,9 +6,9 @@ namespace PririTia
     /// Scope for one action of a page (see LinkedScope): the source linked to the caller's, under
     /// the name its callers use.
     /// </summary>
-    internal class AeKxZx : LinkedScope
+    internal class PageActionScope : LinkedScope
     {
-        internal AeKxZx(CancellationTokenSource cts) : base(cts)
+        internal PageActionScope(CancellationTokenSource cts) : base(cts)
         {
         }
 
