@@ -711,7 +711,7 @@ namespace PririTia
             => SendRequestAsync(httpMethod, url, accessToken, headers, contentType, postContent, allowErrors, timeoutSeconds, debugFileName, cts);
 
         /// <summary>HTTP request returning status, body and error (SendRequestResultAsync).</summary>
-        internal static Task<AeXQWK> AeXv4gz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)
+        internal static Task<RequestResult> AeXv4gz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)
             => SendRequestResultAsync(httpMethod, url, accessToken, headers, contentType, postContent, useGzip, timeoutSeconds, debugFileName, cts);
 
         /// <summary>Sheet ids and titles of a Google spreadsheet (GetGoogleSheetsInFile).</summary>

@@ -241,7 +241,7 @@ namespace PririTia {
                 if(cts.IsCancellationRequested) { return null; }
 
                 // result class
-                AeXQWK result = new AeXQWK();
+                RequestResult result = new RequestResult();
 
                 // uri converter
                 Uri uri = new Uri(url, new UriCreationOptions { DangerousDisablePathAndQueryCanonicalization = true });
@@ -371,7 +371,7 @@ namespace PririTia {
                 if(cts.IsCancellationRequested) { return null; }
 
                 // result class
-                AeXQWK result = new AeXQWK();
+                RequestResult result = new RequestResult();
 
                 // uri converter
                 Uri uri = new Uri(url, new UriCreationOptions { DangerousDisablePathAndQueryCanonicalization = true });
@@ -524,10 +524,10 @@ namespace PririTia {
 
             }
             // http request
-            internal static async Task<AeXQWK> SendRequestResultAsync(string httpMethod, string url, string accessToken, NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts) {
+            internal static async Task<RequestResult> SendRequestResultAsync(string httpMethod, string url, string accessToken, NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts) {
 
                 // result
-                AeXQWK result = new AeXQWK();
+                RequestResult result = new RequestResult();
 
                 if(cts.IsCancellationRequested) { return result; }
 

@@ -5,7 +5,7 @@ namespace PririTia
     /// flag, status code, reason phrase, body text and the message of an exception caught while
     /// sending. The same holder as AeXzVV of another version (_Objects.cs).
     /// </summary>
-    internal class AeXQWK
+    internal class RequestResult
     {
         internal bool IsSuccessStatusCode { get; set; }
         internal string Content { get; set; }
