@@ -491,7 +491,7 @@ namespace PririTia
         /// Returns null on success or when cancelled before starting, otherwise a message.
         /// Exceptions are logged and returned as text, never rethrown.
         /// </summary>
-        internal async System.Threading.Tasks.Task<string> AeJZv9k(Aev7j1kb table, System.Threading.CancellationTokenSource cts)
+        internal async System.Threading.Tasks.Task<string> AeJZv9k(StoredQuery table, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {
@@ -587,9 +587,9 @@ namespace PririTia
         /// Always returns a table, never null. Errors and cancellation are reported through
         /// Aev8gb4w, and cancellation before the start gives an empty, unnamed table.
         /// </summary>
-        internal async System.Threading.Tasks.Task<Aev7j1kb> Ae4b3z9j(string source, Aev7j1kb template, string targetName, System.Threading.CancellationTokenSource cts)
+        internal async System.Threading.Tasks.Task<StoredQuery> Ae4b3z9j(string source, StoredQuery template, string targetName, System.Threading.CancellationTokenSource cts)
         {
-            var table = new Aev7j1kb();
+            var table = new StoredQuery();
             if (cts.IsCancellationRequested)
             {
                 return table;
@@ -710,11 +710,11 @@ namespace PririTia
             return table;
         }
         
-        internal Aev7j1kb AeJ1bGK { get; set; }
+        internal StoredQuery AeJ1bGK { get; set; }
         
         internal string AejB1gx { get; set; }
         
-        internal async System.Threading.Tasks.Task<Aev7j1kb> AebZX(string targetName, Aev7j1kb template, System.Collections.Generic.List<string> functionLines, System.Threading.CancellationTokenSource cts)
+        internal async System.Threading.Tasks.Task<StoredQuery> AebZX(string targetName, StoredQuery template, System.Collections.Generic.List<string> functionLines, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {

@@ -188,7 +188,7 @@ namespace PririTia
                 if (string.IsNullOrEmpty(Ae7jb3gq.Aej6vz5z))
                     return null;
 
-                Aev7j1kb definition = Ae7jb3gq.Ae4j1zvv(Ae7jb3gq.Aej6vz5z);
+                StoredQuery definition = Ae7jb3gq.Ae4j1zvv(Ae7jb3gq.Aej6vz5z);
 
                 List<List<string>> sections = [];
 
@@ -410,7 +410,7 @@ namespace PririTia
                                 {
                                     AeMh0i.Clear();
 
-                                    Aev7j1kb queryInfo = Ae7jb3gq.Ae4j1zvv(queryName);
+                                    StoredQuery queryInfo = Ae7jb3gq.Ae4j1zvv(queryName);
 
                                     if (queryInfo.Function.Count > 0)
                                     {
@@ -457,7 +457,7 @@ namespace PririTia
 
                             await Ae7jb3gq.AeWZk(cts);
 
-                            Aev7j1kb queryInfo = Ae7jb3gq.Ae4j1zvv(address);
+                            StoredQuery queryInfo = Ae7jb3gq.Ae4j1zvv(address);
 
                             if (queryInfo.Function.Count > 0)
                             {
@@ -497,7 +497,7 @@ namespace PririTia
 
                         await Ae7jb3gq.AeWZk(cts);
 
-                        Aev7j1kb definition = Ae7jb3gq.Ae4j1zvv(address);
+                        StoredQuery definition = Ae7jb3gq.Ae4j1zvv(address);
 
                         if (definition.Function is not null && definition.Function.Count > 0)
                         {
@@ -513,7 +513,7 @@ namespace PririTia
                                 {
                                     strLast = strLast.Replace(g[151], g[325]);
 
-                                    Aev7j1kb queryInfo = await Ae4b3z9j(strLast, definition, address, cts);
+                                    StoredQuery queryInfo = await Ae4b3z9j(strLast, definition, address, cts);
 
                                     result = queryInfo.Aev8gb4w;
 

@@ -110,7 +110,7 @@ namespace PririTia
 
                     bool refreshOnOpen = false;
 
-                    Aev7j1kb query = new Aev7j1kb();
+                    StoredQuery query = new StoredQuery();
 
                     JsonNode root = JsonNode.Parse(json);
 
@@ -241,11 +241,11 @@ namespace PririTia
             if (string.IsNullOrEmpty(sourceCell) || string.IsNullOrEmpty(targetCell)) { return; }
             // Only queries loaded by LoadQueriesAsync can be copied. An unknown source cell is
             // silently ignored.
-            if (!Aeq0g0jQ.TryGetValue(sourceCell, out Aev7j1kb source)) { return; }
+            if (!Aeq0g0jQ.TryGetValue(sourceCell, out StoredQuery source)) { return; }
 
             // The copy is named after the target cell, not after the source query. Its lists start
             // empty and are filled from the source below.
-            Aev7j1kb copy = new Aev7j1kb { Name = targetCell };
+            StoredQuery copy = new StoredQuery { Name = targetCell };
 
             copy.Function.AddRange(source.Function);
             copy.AeB0zbJ.AddRange(source.AeB0zbJ);

@@ -307,11 +307,11 @@ namespace PririTia
             {
                 return;
             }
-            if (!Aeq0g0jQ.TryGetValue(sourceCell, out Aev7j1kb source))
+            if (!Aeq0g0jQ.TryGetValue(sourceCell, out StoredQuery source))
             {
                 return;
             }
-            Aev7j1kb copy = new Aev7j1kb { Name = targetCell };
+            StoredQuery copy = new StoredQuery { Name = targetCell };
             copy.Function.AddRange(source.Function);
             copy.AeB0zbJ.AddRange(source.AeB0zbJ);
             copy.AeV3jv9k.AddRange(source.AeV3jv9k);

@@ -15,10 +15,10 @@ namespace PririTia
         internal List<string> Ae9qYx4j = new List<string>();
         internal Dictionary<string, List<List<string>>> Aej1qQz = new Dictionary<string, List<List<string>>>();
         internal List<string> AeQ0yXk = new List<string>();
-        internal Dictionary<string, Aev7j1kb> Aeq0g0jQ = new Dictionary<string, Aev7j1kb>();
+        internal Dictionary<string, StoredQuery> Aeq0g0jQ = new Dictionary<string, StoredQuery>();
         private object AeVK2xQ = Type.Missing;
 
-        internal async Task AeqzxQ(string targetAddress, Aev7j1kb query, CancellationTokenSource cts)
+        internal async Task AeqzxQ(string targetAddress, StoredQuery query, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return;
 

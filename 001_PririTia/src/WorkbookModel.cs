@@ -656,9 +656,9 @@ namespace PririTia
         /// Always returns an object; an unknown or empty name gives a new query that carries only
         /// that name.
         /// </summary>
-        internal Aev7j1kb Ae4j1zvv(string queryName)
+        internal StoredQuery Ae4j1zvv(string queryName)
         {
-            Aev7j1kb query = new Aev7j1kb();
+            StoredQuery query = new StoredQuery();
             query.Name = queryName;
             if (!string.IsNullOrEmpty(queryName) && Aeq0g0jQ.ContainsKey(queryName))
             {
@@ -755,7 +755,7 @@ namespace PririTia
                 {
                     if (Ae9qyxv.AekqZX.ContainsKey(col) && Ae9qyxv.Ae6j8b7wY.ContainsKey(col))
                     {
-                        Aev7j1kb query = new Aev7j1kb();
+                        StoredQuery query = new StoredQuery();
                         string header = Ae9qyxv.Ae6j8b7wY[col];
                         // The header is stripped of g[169] both here and in the cached header row,
                         // so later lookups see the stripped name.

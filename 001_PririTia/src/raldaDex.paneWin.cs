@@ -46,7 +46,7 @@ namespace PririTia
 
         private DateTime AeX0k8gG = DateTime.Now;
         internal Dictionary<string, aeTable> Ae5kkXx { get; set; } = [];
-        internal Aev7j1kb AeQ0k1zK = new();
+        internal StoredQuery AeQ0k1zK = new();
 
         private Ae7x7w3yy Ae7xy4by = Ae7x7w3yy.Query;
 
@@ -413,7 +413,7 @@ namespace PririTia
         /// value and its Function list must not be null. AeJy is true only when there is at least
         /// one function, and Ae6vqY runs after the new value is in place.
         /// </summary>
-        internal void Ae8xQ0jb(Aev7j1kb value)
+        internal void Ae8xQ0jb(StoredQuery value)
         {
             AeQ0k1zK = value;
             Ae6jXW(AeQ0k1zK.Function.Count > 0);
@@ -526,7 +526,7 @@ namespace PririTia
                     // Clear runs before the step is loaded, so tables and history are reset even
                     // if loading or the run fails afterwards.
                     Clear();
-                    Aev7j1kb lastStep = Ae7jb3gq.Ae4j1zvv(commandKey);
+                    StoredQuery lastStep = Ae7jb3gq.Ae4j1zvv(commandKey);
                     List<string> functions = raldaDex.Clone(lastStep.Function);
                     string lastCommand = command;
                     if (functions != null && functions.Count > 0)
@@ -555,11 +555,11 @@ namespace PririTia
                             {
                                 return null;
                             }
-                            lastStep = new Aev7j1kb();
+                            lastStep = new StoredQuery();
                         }
                     }
 
-                    Aev7j1kb outcome = await Ae4b3z9j(command, lastStep, commandKey, cts);
+                    StoredQuery outcome = await Ae4b3z9j(command, lastStep, commandKey, cts);
                     // An error from the run is returned, but the functions it produced are still
                     // saved below.
                     if (!string.IsNullOrEmpty(outcome.Aev8gb4w))

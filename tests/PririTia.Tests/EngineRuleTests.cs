@@ -121,7 +121,7 @@ namespace PririTia.Tests
             Workbook workbook = Excel.Workbooks.Add();
             Assert.NotNull(Host);
             WorkbookModel model = new WorkbookModel(Pane(), workbook);
-            Aev7j1kb query = new Aev7j1kb();
+            StoredQuery query = new StoredQuery();
             query.Function.AddRange(new[] { "FUNCTION Sales", "tst rows=10", "tst from=2024", "tdo Nowhere.report" });
             query.AeJ3b2wJ.AddRange(new[] { "FUNCTION twrite", "set worksheet=Data", "set topleftcell=b2", "tst tsheet=Data" });
 

@@ -76,7 +76,7 @@ namespace PririTia.Tests
             sheet.Range["B2"].Select();
 
             for (int i = 0; i < 100 && !pane.Ae7jb3gq.Aeq0g0jQ.ContainsKey("Sheet1!B2"); i++) await Task.Delay(50);
-            Aev7j1kb moved = pane.Ae7jb3gq.Ae4j1zvv("Sheet1!B2");
+            StoredQuery moved = pane.Ae7jb3gq.Ae4j1zvv("Sheet1!B2");
             Assert.Equal(new[] { "set worksheet=Sheet1", "set topleftcell=B2" }, moved.AeJ3b2wJ.Where(l => l.StartsWith("set ")));
             Assert.Contains("set account=42", moved.Function);
             for (int i = 0; i < 100 && sheet.Range["B2"].Comment.Text() != "PririTiaReference=Sheet1!B2"; i++) await Task.Delay(50);

@@ -9,7 +9,7 @@ namespace PririTia
     /// AeJ3b2wJ. Name is the query's key (its output Sheet!Cell); Aev8gb4w carries the text a run
     /// of the query ended with (null on success).
     /// </summary>
-    public class Aev7j1kb
+    public class StoredQuery
     {
         internal string Name;
         internal List<string> Function = new List<string>();
