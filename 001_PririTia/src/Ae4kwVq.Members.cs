@@ -123,7 +123,7 @@ namespace PririTia
                     {
                         name = name.Substring("FUNCTION ".Length);
                     }
-                    AeQZVz.Add(new AeXqKV(name, false, null));
+                    AeQZVz.Add(new StepListItem(name, false, null));
                 }
             }
             catch
@@ -177,7 +177,7 @@ namespace PririTia
         {
             try
             {
-                foreach (AeXqKV step in AeQZVz)
+                foreach (StepListItem step in AeQZVz)
                 {
                     if (step.IsSelected)
                     {
@@ -202,7 +202,7 @@ namespace PririTia
             try
             {
                 bool selected = false;
-                foreach (AeXqKV step in AeQZVz)
+                foreach (StepListItem step in AeQZVz)
                 {
                     selected |= step.IsSelected;
                 }

@@ -22,14 +22,14 @@ namespace PririTia
         {
             Content = ae;
             var steps = new System.Windows.Forms.ListBox { Dock = System.Windows.Forms.DockStyle.Fill };
-            foreach (AeXqKV step in ae.AeQZVz)
+            foreach (StepListItem step in ae.AeQZVz)
             {
                 steps.Items.Add(step.Name);
             }
             ae.AeQZVz.CollectionChanged += (sender, e) =>
             {
                 steps.Items.Clear();
-                foreach (AeXqKV step in ae.AeQZVz)
+                foreach (StepListItem step in ae.AeQZVz)
                 {
                     steps.Items.Add(step.Name);
                 }

@@ -85,7 +85,7 @@ namespace PririTia
         private string AevvZq = raldaDex.g[114];
         private System.Collections.ObjectModel.ObservableCollection<string> Ae6q7g4y = [];
         private System.Windows.Media.Brush Ae8bJ = Brushes.WhiteSmoke;
-        public System.Collections.ObjectModel.ObservableCollection<AeXqKV> AeQZVz { get; set; } = new System.Collections.ObjectModel.ObservableCollection<AeXqKV>();
+        public System.Collections.ObjectModel.ObservableCollection<StepListItem> AeQZVz { get; set; } = new System.Collections.ObjectModel.ObservableCollection<StepListItem>();
 
         private DateTime AeJJwW = DateTime.Now;
 

@@ -7,7 +7,7 @@ namespace PririTia
     /// One entry of the pane's step list (Ae4kwVq.AeQZVz): the step's name and whether it is
     /// selected, raising PropertyChanged so the list shows the change.
     /// </summary>
-    public class AeXqKV : INotifyPropertyChanged
+    public class StepListItem : INotifyPropertyChanged
     {
         private bool isSelected;
         private string name;
@@ -15,7 +15,7 @@ namespace PririTia
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public AeXqKV(string name, bool isSelected, string background)
+        public StepListItem(string name, bool isSelected, string background)
         {
             this.name = name;
             this.isSelected = isSelected;
