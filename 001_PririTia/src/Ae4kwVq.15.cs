@@ -191,7 +191,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
         this.AekK3kK = false;
         Ae6vjv(string.Empty);
 
-        var w1k8 = new Ae9j2xQV(this.Aej7q2qK);
+        var w1k8 = new MacroRenameDialog(this.Aej7q2qK);
         w1k8.ShowDialog();
         if (w1k8.DialogResult == DialogResult.OK)
         {

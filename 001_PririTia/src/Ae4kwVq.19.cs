@@ -74,7 +74,7 @@ namespace PririTia
                                 string
                                     AeVqKk8 = null;
 
-                                Ae9j2xQV
+                                MacroRenameDialog
                                     Ae4qNK = new
                                     (
                                         null

@@ -132,7 +132,7 @@ namespace PririTia
 
                                 string AeHGMT = null;
 
-                                var dialog = new Aej7jxb(null);
+                                var dialog = new RenameDialog(null);
                                 dialog.ShowDialog();
                                 if (dialog.DialogResult == DialogResult.OK)
                                 {

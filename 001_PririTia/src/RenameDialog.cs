@@ -7,7 +7,7 @@ namespace PririTia
     /// <summary>
     /// A modal rename dialog. The caller reads AeJy9zj after ShowDialog returns OK.
     /// </summary>
-    public class Aej7jxb : System.Windows.Forms.Form
+    public class RenameDialog : System.Windows.Forms.Form
     {
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Button okButton;
@@ -17,7 +17,7 @@ namespace PririTia
         private System.Windows.Forms.Label orderLabel;
         private System.Windows.Forms.Label underscoreLabel;
         //
-        public Aej7jxb(string macroName)
+        public RenameDialog(string macroName)
         {
             // This must run first, because it creates the text box the next line fills.
             this.InitializeComponent();
