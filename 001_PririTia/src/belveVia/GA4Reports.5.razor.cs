@@ -168,7 +168,7 @@ namespace PririTia.belveVia
                 // Empty entries are dropped, so "a,,b" yields two dimensions. Entries are not
                 // trimmed, so " b" keeps its leading space and misses exact key lookups.
                 var dimensions = this.Ae6j2v3wq(aeCore.g[3789]).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                List<AekX9v3y>? dimensionItems = new();   // Define the new collection for pickup into the the treeview temporarily
+                List<PickerItem>? dimensionItems = new();   // Define the new collection for pickup into the the treeview temporarily
 
                 foreach (var dimension in dimensions)
                 {
@@ -189,7 +189,7 @@ namespace PririTia.belveVia
 
                     // The key and name default to the raw or remapped name. Name and category are
                     // overwritten only on a lookup hit.
-                    var dimensionItem = new AekX9v3y(dimensionName, dimensionName, aeCore.g[1790]); // String?_primaryKeyValue, string?_name, string?_category, Syncfusion.BlazorIcon? _icon = null)
+                    var dimensionItem = new PickerItem(dimensionName, dimensionName, aeCore.g[1790]); // String?_primaryKeyValue, string?_name, string?_category, Syncfusion.BlazorIcon? _icon = null)
 
                     //  Google dimension names are not quite as friendly as Google UI in that they need to be looked up
 
@@ -240,7 +240,7 @@ namespace PririTia.belveVia
                 var customFound = false;
 
                 var metrics = this.Ae6j2v3wq(aeCore.g[2227]).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                List<AekX9v3y> metricItems = new();   // Define the new collection for pickup into the the treeview temporarily
+                List<PickerItem> metricItems = new();   // Define the new collection for pickup into the the treeview temporarily
 
                 foreach (var metric in metrics)
                 {
@@ -269,7 +269,7 @@ namespace PririTia.belveVia
                         this.StateHasChanged();
                     }
 
-                    var metricItem = new AekX9v3y(metricName, metricName, aeCore.g[1790]); // String?_primaryKeyValue, string?_name, string?_category, Syncfusion.BlazorIcon? _icon = null)
+                    var metricItem = new PickerItem(metricName, metricName, aeCore.g[1790]); // String?_primaryKeyValue, string?_name, string?_category, Syncfusion.BlazorIcon? _icon = null)
 
                     //  Google dimension names are not quite as friendly as Google UI in that they need to be looked up
 

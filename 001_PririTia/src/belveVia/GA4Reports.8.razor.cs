@@ -47,7 +47,7 @@ namespace PririTia.belveVia
 				// We will also update the ComboBox.
 				try
 				{
-					AekX9v3y selected = AeB8z;
+					PickerItem selected = AeB8z;
 					if (selected != null)
 					{
 						bool addDefault;
@@ -81,11 +81,11 @@ namespace PririTia.belveVia
 							{
 								if (addDefault == true)
 								{
-									await Ae0yXq.AddItemsAsync(new AekX9v3y[] { new AekX9v3y(aeCore.g[666], aeCore.g[1461], aeCore.g[6081]) });
+									await Ae0yXq.AddItemsAsync(new PickerItem[] { new PickerItem(aeCore.g[666], aeCore.g[1461], aeCore.g[6081]) });
 								}
 								// After adding, the list is read back so the model matches what
 								// the combo box now holds.
-								await Ae0yXq.AddItemsAsync(new AekX9v3y[] { selected });
+								await Ae0yXq.AddItemsAsync(new PickerItem[] { selected });
 								items = await Aejjj();
 
 								// Repopulate the value into the model.

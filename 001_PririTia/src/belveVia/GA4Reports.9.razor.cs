@@ -334,7 +334,7 @@ namespace PririTia.belveVia
                 this.Ae6yY5y.Clear();
                 // Dimension names are a comma-separated list with empty entries dropped, so "a,,b"
                 // gives two entries and an empty or null string gives none.
-                List<AekX9v3y> entries = new List<AekX9v3y>();
+                List<PickerItem> entries = new List<PickerItem>();
                 if (!string.IsNullOrEmpty(dimensions))
                 {
                     foreach (string item in dimensions.Split(',', StringSplitOptions.RemoveEmptyEntries))
@@ -361,7 +361,7 @@ namespace PririTia.belveVia
                 // The bound collection is rebuilt from scratch, so entries from a previous report
                 // type do not stay behind.
                 this.AeGzJ.Clear();
-                foreach (AekX9v3y entry in entries)
+                foreach (PickerItem entry in entries)
                 {
                     this.AeGzJ.Add(new(entry.Id, entry.Name, entry.Category));
                 }
@@ -371,7 +371,7 @@ namespace PririTia.belveVia
                 // empty list.
                 if (Ae0yXq is not null)
                 {
-                    IEnumerable<AekX9v3y>? existing = Ae0yXq.GetDataList();
+                    IEnumerable<PickerItem>? existing = Ae0yXq.GetDataList();
                     if (existing is not null)
                     {
                         await Ae0yXq.RemoveItemAsync(existing);
@@ -385,7 +385,7 @@ namespace PririTia.belveVia
 
                 // The dimension entries are also added to Ae6yY5y, which was cleared at the start
                 // of this section.
-                foreach (AekX9v3y entry in entries)
+                foreach (PickerItem entry in entries)
                 {
                     this.Ae6yY5y.Add(new(entry.Id, entry.Name, entry.Category));
                 }
@@ -422,7 +422,7 @@ namespace PririTia.belveVia
                     }
                 }
                 this.AeQx3q1y.Clear();
-                foreach (AekX9v3y entry in entries)
+                foreach (PickerItem entry in entries)
                 {
                     this.AeQx3q1y.Add(new(entry.Id, entry.Name, entry.Category));
                 }
@@ -431,7 +431,7 @@ namespace PririTia.belveVia
                 // metrics control ends up holding only the current preset.
                 if (AeQZw4q is not null)
                 {
-                    IEnumerable<AekX9v3y>? existing = AeQZw4q.GetDataList();
+                    IEnumerable<PickerItem>? existing = AeQZw4q.GetDataList();
                     if (existing is not null)
                     {
                         await AeQZw4q.RemoveItemAsync(existing);
@@ -445,7 +445,7 @@ namespace PririTia.belveVia
 
                 // Metric entries are appended to Ae6yY5y after the dimension entries, so that
                 // collection ends up holding both kinds.
-                foreach (AekX9v3y entry in entries)
+                foreach (PickerItem entry in entries)
                 {
                     this.Ae6yY5y.Add(new(entry.Id, entry.Name, entry.Category));
                 }

@@ -17,7 +17,7 @@ namespace PririTia.belveVia
     /// and the page steps its pieces call that nothing declares. The page is the Search Console
     /// report page's twin (alleLix/SearchAnalytics): the members both use under the same names are
     /// written from SearchAnalytics.razor.cs, SearchAnalytics.2.cs and SearchAnalytics.Members.cs,
-    /// with the Google Analytics account store (AekQ1qk) and field entries (AekX9v3y) in place of
+    /// with the Google Analytics account store (AekQ1qk) and field entries (PickerItem) in place of
     /// the Search Console ones.
     /// </summary>
     public partial class GA4Reports
@@ -160,16 +160,16 @@ namespace PririTia.belveVia
         private List<string> Ae5qJbb = new List<string>();
 
         /// <summary>Dimensions and metrics offered, loaded and chosen.</summary>
-        private ObservableCollection<AekX9v3y> AeGzJ = new ObservableCollection<AekX9v3y>();
-        private ObservableCollection<AekX9v3y> Ae6yY5y = new ObservableCollection<AekX9v3y>();
-        private ObservableCollection<AekX9v3y> AeKGJ = new ObservableCollection<AekX9v3y>();
-        private ObservableCollection<AekX9v3y> AeYbY = new ObservableCollection<AekX9v3y>();
-        private ObservableCollection<AekX9v3y> AeQx3q1y = new ObservableCollection<AekX9v3y>();
-        private SfListBox<string[], AekX9v3y> AeQZw4q;
-        private SfListBox<string[], AekX9v3y> Ae0yXq;
+        private ObservableCollection<PickerItem> AeGzJ = new ObservableCollection<PickerItem>();
+        private ObservableCollection<PickerItem> Ae6yY5y = new ObservableCollection<PickerItem>();
+        private ObservableCollection<PickerItem> AeKGJ = new ObservableCollection<PickerItem>();
+        private ObservableCollection<PickerItem> AeYbY = new ObservableCollection<PickerItem>();
+        private ObservableCollection<PickerItem> AeQx3q1y = new ObservableCollection<PickerItem>();
+        private SfListBox<string[], PickerItem> AeQZw4q;
+        private SfListBox<string[], PickerItem> Ae0yXq;
         /// <summary>The entry picked in the dimension drop-down, and that drop-down's list box.</summary>
-        private AekX9v3y AeB8z;
-        private SfDropDownList<string, AekX9v3y> Ae3x1wy;
+        private PickerItem AeB8z;
+        private SfDropDownList<string, PickerItem> Ae3x1wy;
 
         /// <summary>Column restrictions, and the dimension and metric filter rules with their list boxes and selections.</summary>
         private ObservableCollection<string> AeJzXY = new ObservableCollection<string>();
@@ -229,7 +229,7 @@ namespace PririTia.belveVia
         /// The chosen metrics: the metric list box's items when it exists (AeLM2Y, GA4Reports.cs,
         /// where .9 puts the metric presets), else the kept list.
         /// </summary>
-        private Task<List<AekX9v3y>> AeK5xV() => AeLM2Y();
+        private Task<List<PickerItem>> AeK5xV() => AeLM2Y();
 
         /// <summary>The dimension filter rules: the list box's data when it exists, else the stored list (as AeY8wg).</summary>
         private async Task<List<string>> Ae2x0vW()
@@ -315,7 +315,7 @@ namespace PririTia.belveVia
         }
 
         /// <summary>The properties of the chosen Analytics account (Ae2xkky), as entries for the property box.</summary>
-        private ObservableCollection<AekX9v3y> AeQbXq = new ObservableCollection<AekX9v3y>();
+        private ObservableCollection<PickerItem> AeQbXq = new ObservableCollection<PickerItem>();
 
         /// <summary>
         /// The chosen Analytics account changed: its property list is rebuilt from the
@@ -329,7 +329,7 @@ namespace PririTia.belveVia
                 if (account.Aev5jxY != Ae2xkky)
                     continue;
                 foreach (AeXqWX property in account.Ae7jKXq)
-                    AeQbXq.Add(new AekX9v3y(property.Ae2v6qZZ, property.AeXw8by, account.AeXw8by));
+                    AeQbXq.Add(new PickerItem(property.Ae2v6qZZ, property.AeXw8by, account.AeXw8by));
             }
         }
 
@@ -584,12 +584,12 @@ namespace PririTia.belveVia
         /// </summary>
         private async Task AeQVZ8v()
         {
-            List<AekX9v3y> dimensions = await Aejjj();
-            List<AekX9v3y> metrics = await AeK5xV();
+            List<PickerItem> dimensions = await Aejjj();
+            List<PickerItem> metrics = await AeK5xV();
             Ae6yY5y.Clear();
-            foreach (AekX9v3y item in dimensions)
+            foreach (PickerItem item in dimensions)
                 Ae6yY5y.Add(item);
-            foreach (AekX9v3y item in metrics)
+            foreach (PickerItem item in metrics)
                 Ae6yY5y.Add(item);
         }
 
@@ -971,7 +971,7 @@ namespace PririTia.belveVia
         /// Prefers the grid's current data over the stored list when the grid exists; a null data
         /// list from the grid yields an empty list rather than falling back to the stored one.
         /// </summary>
-        private async Task<List<AekX9v3y>> Aejjj()
+        private async Task<List<PickerItem>> Aejjj()
         {
             if (!aeCore.Ae8xbQZ)
             {
@@ -986,7 +986,7 @@ namespace PririTia.belveVia
                 var dataList = Ae0yXq.GetDataList();
                 if (dataList == null)
                 {
-                    items = new List<AekX9v3y>();
+                    items = new List<PickerItem>();
                 }
                 else
                 {

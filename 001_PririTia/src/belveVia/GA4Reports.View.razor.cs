@@ -190,7 +190,7 @@ namespace PririTia.belveVia
                 builder.AddAttribute(112, "style", "grid-template-columns:auto 1fr auto auto;");
                 builder.AddMarkupContent(113, "<div style=\"align-self:center;\">Property</div>");
                 builder.OpenElement(114, "div");
-                builder.OpenComponent<SfDropDownList<string, AekX9v3y>>(115);
+                builder.OpenComponent<SfDropDownList<string, PickerItem>>(115);
                 builder.AddComponentParameter(116, "DataSource", AeQbXq);
                 builder.AddComponentParameter(117, "AllowFiltering", true);
                 builder.AddComponentParameter(118, "FilterType", FilterType.Contains);
@@ -254,7 +254,7 @@ namespace PririTia.belveVia
                 builder.AddAttribute(160, "style", "grid-template-columns:auto 1fr auto auto;");
                 builder.AddMarkupContent(161, "<div style=\"align-self:center;\">Dimension</div>");
                 builder.OpenElement(162, "div");
-                builder.OpenComponent<SfDropDownList<string, AekX9v3y>>(163);
+                builder.OpenComponent<SfDropDownList<string, PickerItem>>(163);
                 // A dimension picked (AeB8z) is added when the list closes (GA4ReportsRefresh).
                 builder.AddComponentParameter(164, "DataSource", AeKGJ);
                 builder.AddComponentParameter(165, "Placeholder", "add dimension");
@@ -266,12 +266,12 @@ namespace PririTia.belveVia
                     content.AddComponentParameter(170, "Value", "Id");
                     content.AddComponentParameter(171, "Text", "Name");
                     content.CloseComponent();
-                    content.OpenComponent<DropDownListEvents<string, AekX9v3y>>(172);
-                    content.AddComponentParameter(173, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<AekX9v3y>>(this, args => AeB8z = args.ItemData));
+                    content.OpenComponent<DropDownListEvents<string, PickerItem>>(172);
+                    content.AddComponentParameter(173, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<PickerItem>>(this, args => AeB8z = args.ItemData));
                     content.AddComponentParameter(174, "Closed", EventCallback.Factory.Create<ClosedEventArgs>(this, () => GA4ReportsRefresh()));
                     content.CloseComponent();
                 }));
-                builder.AddComponentReferenceCapture(175, reference => Ae3x1wy = (SfDropDownList<string, AekX9v3y>)reference);
+                builder.AddComponentReferenceCapture(175, reference => Ae3x1wy = (SfDropDownList<string, PickerItem>)reference);
                 builder.CloseComponent();
                 builder.CloseElement();
                 builder.CloseElement();
@@ -280,7 +280,7 @@ namespace PririTia.belveVia
                 builder.AddAttribute(178, "style", "grid-template-columns:auto 1fr auto auto;");
                 builder.AddMarkupContent(179, "<div style=\"align-self:center;\">Dimensions</div>");
                 builder.OpenElement(180, "div");
-                builder.OpenComponent<SfListBox<string[], AekX9v3y>>(181);
+                builder.OpenComponent<SfListBox<string[], PickerItem>>(181);
                 builder.AddComponentParameter(182, "DataSource", AeGzJ);
                 builder.AddComponentParameter(183, "Height", "150px");
                 builder.AddComponentParameter(184, "AllowDragAndDrop", true);
@@ -294,7 +294,7 @@ namespace PririTia.belveVia
                     content.AddComponentParameter(190, "Mode", SelectionMode.Multiple);
                     content.CloseComponent();
                 }));
-                builder.AddComponentReferenceCapture(191, reference => Ae0yXq = (SfListBox<string[], AekX9v3y>)reference);
+                builder.AddComponentReferenceCapture(191, reference => Ae0yXq = (SfListBox<string[], PickerItem>)reference);
                 builder.CloseComponent();
                 builder.CloseElement();
                 builder.CloseElement();
@@ -303,7 +303,7 @@ namespace PririTia.belveVia
                 builder.AddAttribute(194, "style", "grid-template-columns:auto 1fr auto auto;");
                 builder.AddMarkupContent(195, "<div style=\"align-self:center;\">Metrics *</div>");
                 builder.OpenElement(196, "div");
-                builder.OpenComponent<SfListBox<string[], AekX9v3y>>(197);
+                builder.OpenComponent<SfListBox<string[], PickerItem>>(197);
                 builder.AddComponentParameter(198, "DataSource", AeQx3q1y);
                 builder.AddComponentParameter(199, "Height", "150px");
                 builder.AddComponentParameter(200, "AllowDragAndDrop", true);
@@ -317,7 +317,7 @@ namespace PririTia.belveVia
                     content.AddComponentParameter(206, "Mode", SelectionMode.Multiple);
                     content.CloseComponent();
                 }));
-                builder.AddComponentReferenceCapture(207, reference => AeQZw4q = (SfListBox<string[], AekX9v3y>)reference);
+                builder.AddComponentReferenceCapture(207, reference => AeQZw4q = (SfListBox<string[], PickerItem>)reference);
                 builder.CloseComponent();
                 builder.CloseElement();
                 builder.OpenElement(208, "button");
@@ -708,7 +708,7 @@ namespace PririTia.belveVia
                 builder.AddAttribute(494, "style", "grid-template-columns:auto 1fr auto auto;");
                 builder.AddMarkupContent(495, "<div style=\"align-self:center;\">Field</div>");
                 builder.OpenElement(496, "div");
-                builder.OpenComponent<SfDropDownList<string, AekX9v3y>>(497);
+                builder.OpenComponent<SfDropDownList<string, PickerItem>>(497);
                 builder.AddComponentParameter(498, "DataSource", Ae6yY5y);
                 builder.AddComponentParameter(499, "AllowFiltering", true);
                 builder.AddComponentParameter(500, "FilterType", FilterType.Contains);
@@ -846,7 +846,7 @@ namespace PririTia.belveVia
                 builder.AddAttribute(596, "style", "grid-template-columns:auto 1fr auto auto;");
                 builder.AddMarkupContent(597, "<div style=\"align-self:center;\">Field</div>");
                 builder.OpenElement(598, "div");
-                builder.OpenComponent<SfDropDownList<string, AekX9v3y>>(599);
+                builder.OpenComponent<SfDropDownList<string, PickerItem>>(599);
                 builder.AddComponentParameter(600, "DataSource", Ae6yY5y);
                 builder.AddComponentParameter(601, "AllowFiltering", true);
                 builder.AddComponentParameter(602, "FilterType", FilterType.Contains);

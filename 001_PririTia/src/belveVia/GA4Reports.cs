@@ -524,13 +524,13 @@ namespace PririTia.belveVia
             }
         }
 
-        public async Task<List<AekX9v3y>> AeLM2Y()
+        public async Task<List<PickerItem>> AeLM2Y()
         {
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
 
             // By default this returns a copy of AeQx3q1y. When AeQZw4q exists its data list
             // replaces that copy, and a null list yields an empty result.
-            List<AekX9v3y> result = AeQx3q1y.ToList();
+            List<PickerItem> result = AeQx3q1y.ToList();
 
             if (AeQZw4q is not null)
             {

@@ -46,16 +46,16 @@ namespace PririTia.brabeBex
         public ObservableCollection<Item> GalleryItems { get; set; } = new ObservableCollection<Item>();
         public ObservableCollection<Item> SelectedItems { get; set; } = new ObservableCollection<Item>();
 
-        private List<AekX9v3y> _FormelementsIndividual { get; set; } = new List<AekX9v3y>() {
-            new AekX9v3y(aeCore.g[5822], aeCore.g[4911]),
-            new AekX9v3y(aeCore.g[2159], aeCore.g[5823]),
-            new AekX9v3y(aeCore.g[5824], aeCore.g[5823]),
-            new AekX9v3y(aeCore.g[5645], aeCore.g[5823]),
-            new AekX9v3y(aeCore.g[5825], aeCore.g[5823]),
-            new AekX9v3y(aeCore.g[5826], aeCore.g[5823]),
-            new AekX9v3y(aeCore.g[5827], aeCore.g[5823]),
-            new AekX9v3y(aeCore.g[5828], aeCore.g[4949]),
-            new AekX9v3y(aeCore.g[5829], aeCore.g[4949]),
+        private List<PickerItem> _FormelementsIndividual { get; set; } = new List<PickerItem>() {
+            new PickerItem(aeCore.g[5822], aeCore.g[4911]),
+            new PickerItem(aeCore.g[2159], aeCore.g[5823]),
+            new PickerItem(aeCore.g[5824], aeCore.g[5823]),
+            new PickerItem(aeCore.g[5645], aeCore.g[5823]),
+            new PickerItem(aeCore.g[5825], aeCore.g[5823]),
+            new PickerItem(aeCore.g[5826], aeCore.g[5823]),
+            new PickerItem(aeCore.g[5827], aeCore.g[5823]),
+            new PickerItem(aeCore.g[5828], aeCore.g[4949]),
+            new PickerItem(aeCore.g[5829], aeCore.g[4949]),
         };
 
         /// <summary>

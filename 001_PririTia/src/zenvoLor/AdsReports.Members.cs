@@ -117,10 +117,10 @@ namespace PririTia.zenvoLor
         private string[] AeVGZ;
 
         /// <summary>Fields picked in the two field pickers and the add-field picker.</summary>
-        private AekX9v3y AeB8z;
-        private AekX9v3y AeqjK;
-        private AekX9v3y AeWe5G;
-        private List<AekX9v3y> AeQGxG2QV = new List<AekX9v3y>();
+        private PickerItem AeB8z;
+        private PickerItem AeqjK;
+        private PickerItem AeWe5G;
+        private List<PickerItem> AeQGxG2QV = new List<PickerItem>();
 
         /// <summary>The options of the three option selectors and the option chosen in each.</summary>
         private List<Item> Aej8vJV = new List<Item>();
@@ -143,8 +143,8 @@ namespace PririTia.zenvoLor
 
         /// <summary>Field titles of the connector (Connector.AeX4w7g9g) and the two pickers built from them.</summary>
         private Ae1k6qjw[] Ae9k9kx9w;
-        private ObservableCollection<AekX9v3y> AeKGJ = new ObservableCollection<AekX9v3y>();
-        private ObservableCollection<AekX9v3y> AeYbY = new ObservableCollection<AekX9v3y>();
+        private ObservableCollection<PickerItem> AeKGJ = new ObservableCollection<PickerItem>();
+        private ObservableCollection<PickerItem> AeYbY = new ObservableCollection<PickerItem>();
 
         /// <summary>Chosen attributes, chosen breakdowns and the filters of the report.</summary>
         private ObservableCollection<Item> AeGzJ = new ObservableCollection<Item>();
@@ -155,7 +155,7 @@ namespace PririTia.zenvoLor
         private SfListBox<string[], Item> Ae0yXq;
         private SfListBox<string[], Item> AeQZw4q;
         private SfListBox<string[], string> Ae3q3k4zq;
-        private SfDropDownList<string, AekX9v3y> AeB9jK;
+        private SfDropDownList<string, PickerItem> AeB9jK;
 
         /// <summary>The period names the start, duration and end selectors accept when a saved step is
         /// restored: the page's presets, as BuildArgumentLines (AdsReports.8x6) turns them into request values.</summary>

@@ -355,7 +355,7 @@ namespace PririTia.zenvoLor
             }));
             builder.CloseComponent();
 
-            builder.OpenComponent<SfDropDownList<string, AekX9v3y>>(201);
+            builder.OpenComponent<SfDropDownList<string, PickerItem>>(201);
             builder.AddComponentParameter(202, "DataSource", AeYbY);
             builder.AddComponentParameter(203, "Placeholder", "add field");
             builder.AddComponentParameter(204, "AllowFiltering", true);
@@ -366,11 +366,11 @@ namespace PririTia.zenvoLor
                 content.AddComponentParameter(208, "Text", "Name");
                 content.AddComponentParameter(209, "Value", "Id");
                 content.CloseComponent();
-                content.OpenComponent<DropDownListEvents<string, AekX9v3y>>(210);
-                content.AddComponentParameter(211, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<AekX9v3y>>(this, Ae6qYz));
+                content.OpenComponent<DropDownListEvents<string, PickerItem>>(210);
+                content.AddComponentParameter(211, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<PickerItem>>(this, Ae6qYz));
                 content.CloseComponent();
             }));
-            builder.AddComponentReferenceCapture(212, reference => AeB9jK = (SfDropDownList<string, AekX9v3y>)reference);
+            builder.AddComponentReferenceCapture(212, reference => AeB9jK = (SfDropDownList<string, PickerItem>)reference);
             builder.CloseComponent();
             builder.OpenElement(213, "button");
             builder.AddAttribute(214, "class", "btn btn-secondary");

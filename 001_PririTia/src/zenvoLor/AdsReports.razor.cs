@@ -511,12 +511,12 @@ namespace PririTia.zenvoLor
             {
                 if (a.AeXWw4j.StartsWith(raldaDex.g[5674]))
                 {
-                    AeKGJ.Add(new AekX9v3y(a.Ae4k6gyg, a.Ae7vXK9y, a.AeXWw4j));
+                    AeKGJ.Add(new PickerItem(a.Ae4k6gyg, a.Ae7vXK9y, a.AeXWw4j));
                 }
             }
         }
 
-        void AeWV(SelectEventArgs<AekX9v3y> args)
+        void AeWV(SelectEventArgs<PickerItem> args)
         {
             if (args == null) return;
             AeB8z = args.ItemData;
@@ -581,7 +581,7 @@ namespace PririTia.zenvoLor
                     // filter.
                     if (string.IsNullOrEmpty(filter) || (!string.IsNullOrEmpty(value) && value.ToLower().Contains(filter.ToLower())))
                     {
-                        AeYbY.Add(new AekX9v3y(key, Connector.AeV1wGg.AeJqZQ[key], raldaDex.g[5737]));
+                        AeYbY.Add(new PickerItem(key, Connector.AeV1wGg.AeJqZQ[key], raldaDex.g[5737]));
                     }
                 }
             }
@@ -591,13 +591,13 @@ namespace PririTia.zenvoLor
                 {
                     if (string.IsNullOrEmpty(filter) || a.Ae7vXK9y.ToLower().Contains(filter.ToLower()))
                     {
-                        AeYbY.Add(new AekX9v3y(a.Ae4k6gyg, a.Ae7vXK9y, a.AeXWw4j));
+                        AeYbY.Add(new PickerItem(a.Ae4k6gyg, a.Ae7vXK9y, a.AeXWw4j));
                     }
                 }
             }
         }
 
-        void Ae6qYz(SelectEventArgs<AekX9v3y> args)
+        void Ae6qYz(SelectEventArgs<PickerItem> args)
         {
             if (args == null) return;
             AeqjK = args.ItemData;
@@ -1225,7 +1225,7 @@ namespace PririTia.zenvoLor
         async Task AeqyvB(string value)
         {
             AeqxyvW.Ae6vZ9WQ(raldaDex.g[5633], value);
-            AeQGxG2QV = await AeqxyvW.Value2.AeWXeWjW<List<AekX9v3y>>(raldaDex.g[791]);
+            AeQGxG2QV = await AeqxyvW.Value2.AeWXeWjW<List<PickerItem>>(raldaDex.g[791]);
         }
         async Task Ae6qjWB(SelectEventArgs<string> args)
         {

@@ -40,11 +40,11 @@ namespace PririTia.zenvoLor
         /// Blazor assigns component references only after the first render, so these stay null
         /// until then and must be null-checked before use.
         /// </summary>
-        private SfDropDownList<string, AekX9v3y>? fieldsDropDown;
-        private AekX9v3y selectedField = new();
+        private SfDropDownList<string, PickerItem>? fieldsDropDown;
+        private PickerItem selectedField = new();
         private SfListBox<string[], Item>? fieldsListBox;
-        private SfDropDownList<string, AekX9v3y>? metricsDropDown;
-        private AekX9v3y selectedMetric = new();
+        private SfDropDownList<string, PickerItem>? metricsDropDown;
+        private PickerItem selectedMetric = new();
         private SfListBox<string[], Item>? metricsListBox;
         private bool isLoading = false;
         private bool isRunning = false;

@@ -176,7 +176,7 @@ namespace PririTia.zenvoLor
             {
                 if (AeqjK != null)
                 {
-                    AekX9v3y item = AeqjK;
+                    PickerItem item = AeqjK;
 
                     if (item != null)
                     {

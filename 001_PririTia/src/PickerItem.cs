@@ -4,7 +4,7 @@ namespace PririTia
     /// A list entry of the report pages' field pickers: the value (Id), the text shown (Name) and
     /// the group it is listed under (Category).
     /// </summary>
-    public class AekX9v3y
+    public class PickerItem
     {
         public string Id { get; set; }
         public string Name { get; set; }
@@ -14,17 +14,17 @@ namespace PririTia
         /// workbook when its picker closes (AdsReports.AebvG), then cleared.</summary>
         public string Ae72q0xy { get; set; }
 
-        public AekX9v3y()
+        public PickerItem()
         {
         }
 
-        public AekX9v3y(string id, string name)
+        public PickerItem(string id, string name)
         {
             Id = id;
             Name = name;
         }
 
-        public AekX9v3y(string id, string name, string category)
+        public PickerItem(string id, string name, string category)
         {
             Id = id;
             Name = name;
