@@ -141,7 +141,7 @@ namespace PririTia.Tests
         public void Ads_response_rows_flatten_into_text_and_number_columns()
         {
             object decoded = Ads.Aeq5bXY.JsonDecode("{\"data\":[{\"id\":\"1\",\"name\":\"Spring\",\"spend\":12.5},{\"id\":\"2\",\"name\":\"Fall\",\"spend\":-3e2}],\"paging\":{}}");
-            AeqG5kX<string, object> root = Assert.IsType<AeqG5kX<string, object>>(decoded);
+            JsonObjectMap<string, object> root = Assert.IsType<JsonObjectMap<string, object>>(decoded);
             Assert.Equal(new[] { "data", "paging" }, root.KeysOrdered());
 
             // FlattenJson is the connector's private reader of every report page (Aej3bJW).

@@ -77,14 +77,14 @@ namespace PririTia.belveVia
 				row.Add(columnIndex, value);
 				AexKV6g = true;
 			}
-			else if (value.GetType() == typeof(AeqG5kX<string, object>))
+			else if (value.GetType() == typeof(JsonObjectMap<string, object>))
 			{
 				if (!string.IsNullOrEmpty(path))
 				{
 					prefix = path + aeCore.g[59];
 				}
 
-				AeqG5kX<string, object> map = value as AeqG5kX<string, object>;
+				JsonObjectMap<string, object> map = value as JsonObjectMap<string, object>;
 				foreach (string key in map.Keys)
 				{
 					if (!ignoredKeys.Contains(key))
@@ -147,7 +147,7 @@ namespace PririTia.belveVia
 				// objects, before the array is flattened.
 				foreach (string key in map.Keys)
 				{
-					if ((!ignoredKeys.Contains(key)) && map[key] != null && (map[key].GetType() == typeof(AeqG5kX<string, object>)))
+					if ((!ignoredKeys.Contains(key)) && map[key] != null && (map[key].GetType() == typeof(JsonObjectMap<string, object>)))
 					{
 						FlattenJson(map[key], ref row, prefix + key, true);
 					}

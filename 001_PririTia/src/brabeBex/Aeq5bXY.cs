@@ -2,7 +2,7 @@ namespace PririTia.brabeBex
 {
     /// <summary>
     /// The JSON decoder the Google Ads connector reads the field metadata with: the add-in's
-    /// decoder of that name (zenvoLor.Aeq5bXY), which gives objects as AeqG5kX&lt;string, object&gt;.
+    /// decoder of that name (zenvoLor.Aeq5bXY), which gives objects as JsonObjectMap&lt;string, object&gt;.
     /// </summary>
     internal static class Aeq5bXY
     {

@@ -1126,16 +1126,16 @@ namespace PririTia.brabeBex {
       object parsed = Aeq5bXY.AexBq8b(response);
       // The type checks guard every cast, because an item of the wrong shape would otherwise throw
       // and abort the whole parse.
-      if (parsed.GetType() == typeof(AeqG5kX<string, object>)) {
-        AeqG5kX<string, object> root = (AeqG5kX<string, object>)parsed;
+      if (parsed.GetType() == typeof(JsonObjectMap<string, object>)) {
+        JsonObjectMap<string, object> root = (JsonObjectMap<string, object>)parsed;
         if (root.ContainsKey(raldaDex.g[2361]) && root[raldaDex.g[2361]].GetType() == typeof(ArrayList)) {
           ArrayList results = (ArrayList)root[raldaDex.g[2361]];
           int count = results.Count;
           for (int i = 0; i < count; i++) {
             Aex4jw9k field = new Aex4jw9k();
-            if (results[i] != null && results[i].GetType() == typeof(AeqG5kX<string, object>)) {
+            if (results[i] != null && results[i].GetType() == typeof(JsonObjectMap<string, object>)) {
               string category = null;
-              AeqG5kX<string, object> item = (AeqG5kX<string, object>)results[i];
+              JsonObjectMap<string, object> item = (JsonObjectMap<string, object>)results[i];
               if (item != null) {
                 if (item.ContainsKey(raldaDex.g[3651])) {
                   field.AexXBW = (string)item[raldaDex.g[3651]];

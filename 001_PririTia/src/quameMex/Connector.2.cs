@@ -359,9 +359,9 @@ namespace PririTia.quameMex {
                                 object decoded = Aeq5bXY.JsonDecode(idInsights);
 
                                 //Read the returned json and appropriately parse/store the information
-                                if (decoded.GetType() == typeof(AeqG5kX<string, object>)) {
+                                if (decoded.GetType() == typeof(JsonObjectMap<string, object>)) {
                                     try {
-                                        AeqG5kX<string, object> root = (AeqG5kX<string, object>)decoded;
+                                        JsonObjectMap<string, object> root = (JsonObjectMap<string, object>)decoded;
                                         if (root.ContainsKey(aeCore.g[2919]) && root[aeCore.g[2919]].GetType() == typeof(System.Collections.ArrayList)) {
                                             System.Collections.ArrayList dataItems = (System.Collections.ArrayList)root[aeCore.g[2919]];
                                             int itemCount = dataItems.Count;
@@ -374,8 +374,8 @@ namespace PririTia.quameMex {
                                                 // Iterate through each metric object in the data collection
                                                 for (int itemIndex = 0; itemIndex < itemCount; itemIndex++) {
 
-                                                    if (dataItems[itemIndex] != null && dataItems[itemIndex].GetType() == typeof(AeqG5kX<string, object>)) {
-                                                        AeqG5kX<string, object> metric = (AeqG5kX<string, object>)dataItems[itemIndex];
+                                                    if (dataItems[itemIndex] != null && dataItems[itemIndex].GetType() == typeof(JsonObjectMap<string, object>)) {
+                                                        JsonObjectMap<string, object> metric = (JsonObjectMap<string, object>)dataItems[itemIndex];
 
                                                         if (metric != null) {
                                                             string mName = string.Empty;
@@ -397,8 +397,8 @@ namespace PririTia.quameMex {
                                                                 for (int valueIndex = 0; valueIndex < valueCount; valueIndex++) {
                                                                     double? value;
                                                                     value = null;
-                                                                    if (values[valueIndex] != null && values[valueIndex].GetType() == typeof(AeqG5kX<string, object>)) {
-                                                                        AeqG5kX<string, object> valueItem = (AeqG5kX<string, object>)values[valueIndex];
+                                                                    if (values[valueIndex] != null && values[valueIndex].GetType() == typeof(JsonObjectMap<string, object>)) {
+                                                                        JsonObjectMap<string, object> valueItem = (JsonObjectMap<string, object>)values[valueIndex];
                                                                         if (valueItem != null && valueItem.ContainsKey(aeCore.g[206]) && valueItem[aeCore.g[206]] != null && valueItem[aeCore.g[206]].GetType() == typeof(double)) {
                                                                             value = (double)valueItem[aeCore.g[206]];
                                                                         }
@@ -415,8 +415,8 @@ namespace PririTia.quameMex {
                                                 if (itemCount > 0) {
 
                                                     int firstIndex = 0;
-                                                    if (dataItems[firstIndex] != null && dataItems[firstIndex].GetType() == typeof(AeqG5kX<string, object>)) {
-                                                        AeqG5kX<string, object> firstMetric = (AeqG5kX<string, object>)dataItems[firstIndex];
+                                                    if (dataItems[firstIndex] != null && dataItems[firstIndex].GetType() == typeof(JsonObjectMap<string, object>)) {
+                                                        JsonObjectMap<string, object> firstMetric = (JsonObjectMap<string, object>)dataItems[firstIndex];
                                                         // In single-metric mode the requested metrics string
                                                         // is the fallback column name. An object value is
                                                         // spread into one column per key, in key order.
@@ -429,12 +429,12 @@ namespace PririTia.quameMex {
                                                             System.Collections.ArrayList keyedValues = (System.Collections.ArrayList)firstMetric[aeCore.g[776]];
                                                             int keyedCount = keyedValues.Count;
                                                             for (int keyedIndex = 0; keyedIndex < keyedCount; keyedIndex++) {
-                                                                if (keyedValues[keyedIndex] != null && keyedValues[keyedIndex].GetType() == typeof(AeqG5kX<string, object>)) {
-                                                                    AeqG5kX<string, object> keyedItem = (AeqG5kX<string, object>)keyedValues[keyedIndex];
+                                                                if (keyedValues[keyedIndex] != null && keyedValues[keyedIndex].GetType() == typeof(JsonObjectMap<string, object>)) {
+                                                                    JsonObjectMap<string, object> keyedItem = (JsonObjectMap<string, object>)keyedValues[keyedIndex];
                                                                     if (keyedItem != null) {
                                                                         if (keyedItem.ContainsKey(aeCore.g[206]) && keyedItem[aeCore.g[206]] != null) {
-                                                                            if (keyedItem[aeCore.g[206]].GetType() == typeof(AeqG5kX<string, object>)) {
-                                                                                AeqG5kX<string, object> breakdown = (AeqG5kX<string, object>)keyedItem[aeCore.g[206]];
+                                                                            if (keyedItem[aeCore.g[206]].GetType() == typeof(JsonObjectMap<string, object>)) {
+                                                                                JsonObjectMap<string, object> breakdown = (JsonObjectMap<string, object>)keyedItem[aeCore.g[206]];
 
                                                                                 // The value of the metric is an object that has key/value pairs 
                                                                                 foreach (string key2 in breakdown.KeysOrdered()) {

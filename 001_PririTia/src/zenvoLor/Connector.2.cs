@@ -158,7 +158,7 @@ namespace PririTia.zenvoLor
                         // Only a top-level JSON object is read. Any other decoded shape leaves
                         // this page's table empty. Paging still continues because the next link is
                         // taken from the raw text.
-                        if (actPortObj.GetType() == typeof(AeqG5kX<string, object>))
+                        if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
                             // Any failure while building this page is swallowed. The page then
                             // contributes whatever columns were added before the failure, possibly
@@ -172,7 +172,7 @@ namespace PririTia.zenvoLor
                                 dictionaryColumnValuesDbl = new Dictionary<int, List<double?>>();
                                 dictionaryColumnTypes = new Dictionary<int, string>();
 
-                                AeqG5kX<string, object> jsonData = (AeqG5kX<string, object>)actPortObj;
+                                JsonObjectMap<string, object> jsonData = (JsonObjectMap<string, object>)actPortObj;
 
                                 ArrayList data = new ArrayList();
                                 if (jsonData.ContainsKey(raldaDex.g[2919]))
@@ -343,7 +343,7 @@ namespace PririTia.zenvoLor
                         // Converts JSON array into .NET object.
                         object actPortObj = Aeq5bXY.JsonDecode(s);
 
-                        if (actPortObj.GetType() == typeof(AeqG5kX<string, object>))
+                        if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
                             try
                             {
@@ -351,7 +351,7 @@ namespace PririTia.zenvoLor
                                 dictionaryColumnValuesDbl = new Dictionary<int, List<double?>>();
                                 dictionaryColumnTypes = new Dictionary<int, string>();
 
-                                AeqG5kX<string, object> jsonData = (AeqG5kX<string, object>)actPortObj;
+                                JsonObjectMap<string, object> jsonData = (JsonObjectMap<string, object>)actPortObj;
 
                                 ArrayList data = new ArrayList();
                                 if (jsonData.ContainsKey(raldaDex.g[2919]))
@@ -491,7 +491,7 @@ namespace PririTia.zenvoLor
                         // Converts JSON array into .NET object.
                         object actPortObj = Aeq5bXY.JsonDecode(s);
 
-                        if (actPortObj.GetType() == typeof(AeqG5kX<string, object>))
+                        if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
                             try
                             {
@@ -499,7 +499,7 @@ namespace PririTia.zenvoLor
                                 dictionaryColumnValuesDbl = new Dictionary<int, List<double?>>();
                                 dictionaryColumnTypes = new Dictionary<int, string>();
 
-                                AeqG5kX<string, object> jsonData = (AeqG5kX<string, object>)actPortObj;
+                                JsonObjectMap<string, object> jsonData = (JsonObjectMap<string, object>)actPortObj;
 
                                 ArrayList data = new ArrayList();
                                 if (jsonData.ContainsKey(raldaDex.g[2919]))
@@ -634,7 +634,7 @@ namespace PririTia.zenvoLor
                         // Converts JSON array into .NET object.
                         object actPortObj = Aeq5bXY.JsonDecode(s);
 
-                        if (actPortObj.GetType() == typeof(AeqG5kX<string, object>))
+                        if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
                             try
                             {
@@ -642,7 +642,7 @@ namespace PririTia.zenvoLor
                                 dictionaryColumnValuesDbl = new Dictionary<int, List<double?>>();
                                 dictionaryColumnTypes = new Dictionary<int, string>();
 
-                                AeqG5kX<string, object> jsonData = (AeqG5kX<string, object>)actPortObj;
+                                JsonObjectMap<string, object> jsonData = (JsonObjectMap<string, object>)actPortObj;
 
                                 ArrayList data = new ArrayList();
                                 if (jsonData.ContainsKey(raldaDex.g[2919]))
@@ -846,7 +846,7 @@ namespace PririTia.zenvoLor
                         // Converts JSON array into .NET object.
                         object actPortObj = Aeq5bXY.JsonDecode(s);
 
-                        if (actPortObj.GetType() == typeof(AeqG5kX<string, object>))
+                        if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
                             try
                             {
@@ -854,7 +854,7 @@ namespace PririTia.zenvoLor
                                 dictionaryColumnValuesDbl = new Dictionary<int, List<double?>>();
                                 dictionaryColumnTypes = new Dictionary<int, string>();
 
-                                AeqG5kX<string, object> jsonData = (AeqG5kX<string, object>)actPortObj;
+                                JsonObjectMap<string, object> jsonData = (JsonObjectMap<string, object>)actPortObj;
 
                                 ArrayList data = new ArrayList();
                                 if (jsonData.ContainsKey(raldaDex.g[2919]))

@@ -45,7 +45,7 @@ namespace PririTia.zenvoLor
                     }
 
                     var decoded = Aeq5bXY.JsonDecode(response);
-                    if (decoded.GetType() == typeof(AeqG5kX<string, object>))
+                    if (decoded.GetType() == typeof(JsonObjectMap<string, object>))
                     {
                         try
                         {
@@ -53,7 +53,7 @@ namespace PririTia.zenvoLor
                             Dictionary<int, List<double?>> numberColumns = new Dictionary<int, List<double?>>();
                             Dictionary<int, string> columnNames = new Dictionary<int, string>();
 
-                            AeqG5kX<string, object> root = (AeqG5kX<string, object>)decoded;
+                            JsonObjectMap<string, object> root = (JsonObjectMap<string, object>)decoded;
                             ArrayList rows = new ArrayList();
                             if (root.ContainsKey(aeCore.g[2919]))
                                 rows = (ArrayList)root[aeCore.g[2919]];

@@ -86,7 +86,7 @@ namespace PririTia.zenvoLor
                 rowValues.Add(columnIndex, o);
                 hasRow = true;
             }
-            else if (o.GetType() == typeof(AeqG5kX<string, object>))
+            else if (o.GetType() == typeof(JsonObjectMap<string, object>))
             {
                 // At the top level the prefix is empty, so root fields are named by their key
                 // alone, with no leading separator.
@@ -94,7 +94,7 @@ namespace PririTia.zenvoLor
                 {
                     path = prefix + raldaDex.g[59];
                 }
-                AeqG5kX<string, object> dict = o as AeqG5kX<string, object>;
+                JsonObjectMap<string, object> dict = o as JsonObjectMap<string, object>;
                 foreach (string key in dict.Keys)
                 {
                     // Keys in this set are skipped in all three passes, so they never produce
@@ -153,7 +153,7 @@ namespace PririTia.zenvoLor
                     {
                         if (dict[key] != null)
                         {
-                            if (dict[key].GetType() == typeof(AeqG5kX<string, object>))
+                            if (dict[key].GetType() == typeof(JsonObjectMap<string, object>))
                             {
                                 FlattenJson(dict[key], ref rowValues,
                                                 ref columnNames, ref hasRow,
@@ -187,9 +187,9 @@ namespace PririTia.zenvoLor
                                         int rowIndex = 0;
                                         if (ox != null)
                                         {
-                                            if (ox.GetType() == typeof(AeqG5kX<string, object>))
+                                            if (ox.GetType() == typeof(JsonObjectMap<string, object>))
                                             {
-                                                AeqG5kX<string, object> entry = (AeqG5kX<string, object>)ox;
+                                                JsonObjectMap<string, object> entry = (JsonObjectMap<string, object>)ox;
                                                 string actionType = null;
                                                 string attributionValue = null;
                                                 string attributionKey = null;
@@ -587,9 +587,9 @@ namespace PririTia.zenvoLor
                                         {
                                             if (ox != null)
                                             {
-                                                if (ox.GetType() == typeof(AeqG5kX<string, object>))
+                                                if (ox.GetType() == typeof(JsonObjectMap<string, object>))
                                                 {
-                                                    AeqG5kX<string, object> entry = (AeqG5kX<string, object>)ox;
+                                                    JsonObjectMap<string, object> entry = (JsonObjectMap<string, object>)ox;
                                                     object fieldValue = null;
                                                     foreach (string entryKey in entry.Keys)
                                                     {

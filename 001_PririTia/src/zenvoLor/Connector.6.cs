@@ -62,19 +62,19 @@ namespace PririTia.zenvoLor
                             return accountNames;
                         }
                         object parsed = Aeq5bXY.JsonDecode(response);
-                        if (parsed.GetType() == typeof(AeqG5kX<string, object>))
+                        if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                         {
                             try
                             {
-                                AeqG5kX<string, object> root = (AeqG5kX<string, object>)parsed;
+                                JsonObjectMap<string, object> root = (JsonObjectMap<string, object>)parsed;
                                 if (root.ContainsKey(raldaDex.g[2919]) && root[raldaDex.g[2919]].GetType() == typeof(ArrayList))
                                 {
                                     ArrayList items = (ArrayList)root[raldaDex.g[2919]];
                                     for (int count = items.Count, i = 0; i < count; i++)
                                     {
-                                        if (items[i] != null && items[i].GetType() == typeof(AeqG5kX<string, object>))
+                                        if (items[i] != null && items[i].GetType() == typeof(JsonObjectMap<string, object>))
                                         {
-                                            AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
+                                            JsonObjectMap<string, object> item = (JsonObjectMap<string, object>)items[i];
                                             // Entries without an id are skipped, since the id is
                                             // the dictionary key and the second half of each
                                             // display name.
@@ -193,19 +193,19 @@ namespace PririTia.zenvoLor
                                     return false;
                                 }
                                 object parsed = Aeq5bXY.JsonDecode(response);
-                                if (parsed.GetType() == typeof(AeqG5kX<string, object>))
+                                if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                                 {
                                     try
                                     {
-                                        AeqG5kX<string, object> root = (AeqG5kX<string, object>)parsed;
+                                        JsonObjectMap<string, object> root = (JsonObjectMap<string, object>)parsed;
                                         if (root.ContainsKey(raldaDex.g[2919]) && root[raldaDex.g[2919]].GetType() == typeof(ArrayList))
                                         {
                                             ArrayList items = (ArrayList)root[raldaDex.g[2919]];
                                             for (int count = items.Count, i = 0; i < count; i++)
                                             {
-                                                if (items[i] != null && items[i].GetType() == typeof(AeqG5kX<string, object>))
+                                                if (items[i] != null && items[i].GetType() == typeof(JsonObjectMap<string, object>))
                                                 {
-                                                    AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
+                                                    JsonObjectMap<string, object> item = (JsonObjectMap<string, object>)items[i];
                                                     if (item != null)
                                                     {
                                                         AeX3k5y5v campaign = new AeX3k5y5v();
@@ -280,19 +280,19 @@ namespace PririTia.zenvoLor
                                     return false;
                                 }
                                 object parsed = Aeq5bXY.JsonDecode(response);
-                                if (parsed.GetType() == typeof(AeqG5kX<string, object>))
+                                if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                                 {
                                     try
                                     {
-                                        AeqG5kX<string, object> root = (AeqG5kX<string, object>)parsed;
+                                        JsonObjectMap<string, object> root = (JsonObjectMap<string, object>)parsed;
                                         if (root.ContainsKey(raldaDex.g[2919]) && root[raldaDex.g[2919]].GetType() == typeof(ArrayList))
                                         {
                                             ArrayList items = (ArrayList)root[raldaDex.g[2919]];
                                             for (int count = items.Count, i = 0; i < count; i++)
                                             {
-                                                if (items[i] != null && items[i].GetType() == typeof(AeqG5kX<string, object>))
+                                                if (items[i] != null && items[i].GetType() == typeof(JsonObjectMap<string, object>))
                                                 {
-                                                    AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
+                                                    JsonObjectMap<string, object> item = (JsonObjectMap<string, object>)items[i];
                                                     if (item != null)
                                                     {
                                                         Ae0kkB9j adSet = new Ae0kkB9j();
@@ -359,19 +359,19 @@ namespace PririTia.zenvoLor
                                     return false;
                                 }
                                 object parsed = Aeq5bXY.JsonDecode(response);
-                                if (parsed.GetType() == typeof(AeqG5kX<string, object>))
+                                if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                                 {
                                     try
                                     {
-                                        AeqG5kX<string, object> root = (AeqG5kX<string, object>)parsed;
+                                        JsonObjectMap<string, object> root = (JsonObjectMap<string, object>)parsed;
                                         if (root.ContainsKey(raldaDex.g[2919]) && root[raldaDex.g[2919]].GetType() == typeof(ArrayList))
                                         {
                                             ArrayList items = (ArrayList)root[raldaDex.g[2919]];
                                             for (int count = items.Count, i = 0; i < count; i++)
                                             {
-                                                if (items[i] != null && items[i].GetType() == typeof(AeqG5kX<string, object>))
+                                                if (items[i] != null && items[i].GetType() == typeof(JsonObjectMap<string, object>))
                                                 {
-                                                    AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
+                                                    JsonObjectMap<string, object> item = (JsonObjectMap<string, object>)items[i];
                                                     if (item != null)
                                                     {
                                                         AevV2gw ad = new AevV2gw();
@@ -456,19 +456,19 @@ namespace PririTia.zenvoLor
                         return campaigns;
                     }
                     object parsed = Aeq5bXY.JsonDecode(response);
-                    if (parsed.GetType() == typeof(AeqG5kX<string, object>))
+                    if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                     {
                         try
                         {
-                            AeqG5kX<string, object> root = (AeqG5kX<string, object>)parsed;
+                            JsonObjectMap<string, object> root = (JsonObjectMap<string, object>)parsed;
                             if (root.ContainsKey(raldaDex.g[2919]) && root[raldaDex.g[2919]].GetType() == typeof(ArrayList))
                             {
                                 ArrayList items = (ArrayList)root[raldaDex.g[2919]];
                                 for (int count = items.Count, i = 0; i < count; i++)
                                 {
-                                    if (items[i] != null && items[i].GetType() == typeof(AeqG5kX<string, object>))
+                                    if (items[i] != null && items[i].GetType() == typeof(JsonObjectMap<string, object>))
                                     {
-                                        AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
+                                        JsonObjectMap<string, object> item = (JsonObjectMap<string, object>)items[i];
                                         if (item != null)
                                         {
                                             AeX3k5y5v campaign = new AeX3k5y5v();
@@ -543,19 +543,19 @@ namespace PririTia.zenvoLor
                         return adSets;
                     }
                     object parsed = Aeq5bXY.JsonDecode(response);
-                    if (parsed.GetType() == typeof(AeqG5kX<string, object>))
+                    if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                     {
                         try
                         {
-                            AeqG5kX<string, object> root = (AeqG5kX<string, object>)parsed;
+                            JsonObjectMap<string, object> root = (JsonObjectMap<string, object>)parsed;
                             if (root.ContainsKey(raldaDex.g[2919]) && root[raldaDex.g[2919]].GetType() == typeof(ArrayList))
                             {
                                 ArrayList items = (ArrayList)root[raldaDex.g[2919]];
                                 for (int count = items.Count, i = 0; i < count; i++)
                                 {
-                                    if (items[i] != null && items[i].GetType() == typeof(AeqG5kX<string, object>))
+                                    if (items[i] != null && items[i].GetType() == typeof(JsonObjectMap<string, object>))
                                     {
-                                        AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
+                                        JsonObjectMap<string, object> item = (JsonObjectMap<string, object>)items[i];
                                         if (item != null)
                                         {
                                             Ae0kkB9j adSet = new Ae0kkB9j();

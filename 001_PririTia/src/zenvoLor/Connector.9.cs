@@ -256,10 +256,10 @@ namespace PririTia.zenvoLor
             return null;
         }
 
-        protected static AeqG5kX<string, object> AeXGWq(char[] AebJvZ, ref int AevG6gx,
+        protected static JsonObjectMap<string, object> AeXGWq(char[] AebJvZ, ref int AevG6gx,
             ref bool Ae7vVjg)
         {
-            AeqG5kX<string, object> table = new AeqG5kX<string, object>();
+            JsonObjectMap<string, object> table = new JsonObjectMap<string, object>();
 
             // Consumes the opening brace that the caller only peeked.
             AeK6bbg(AebJvZ, ref AevG6gx);

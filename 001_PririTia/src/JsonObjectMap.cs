@@ -6,7 +6,7 @@ namespace PririTia
     /// A decoded JSON object (Aeq5bXY.JsonDecode): its members by name, kept in the order the
     /// response gave them.
     /// </summary>
-    public class AeqG5kX<TKey, TValue> : OrderedDictionary<TKey, TValue>
+    public class JsonObjectMap<TKey, TValue> : OrderedDictionary<TKey, TValue>
     {
         /// <summary>
         /// The member names in the order they were read.
