@@ -23,9 +23,9 @@ namespace PririTia
         /// <param name="accountAlias">An alias for the Google account.</param>
         /// <param name="cts">Cancellation token.</param>
         /// <returns>The items keyed by file id. The dictionary is empty if a cancel was requested or no access token was available.</returns>
-        internal static async System.Threading.Tasks.Task<Dictionary<string, AeJy7gY>> ListAllFiles(string accountAlias, System.Threading.CancellationTokenSource cts)
+        internal static async System.Threading.Tasks.Task<Dictionary<string, DriveItem>> ListAllFiles(string accountAlias, System.Threading.CancellationTokenSource cts)
         {
-            Dictionary<string, AeJy7gY> items = new Dictionary<string, AeJy7gY>();
+            Dictionary<string, DriveItem> items = new Dictionary<string, DriveItem>();
 
             // If a cancel was requested, exit.
             if (cts.IsCancellationRequested)
@@ -87,7 +87,7 @@ namespace PririTia
                                 string parent = parents[0].GetString()!;
                                 string mimeType = file.GetProperty(raldaDex.g[1262]).GetString()!;
                                 bool flag = file.GetProperty(raldaDex.g[1263]).GetBoolean();
-                                AeJy7gY item = new AeJy7gY(id, name, parent, mimeType, flag);
+                                DriveItem item = new DriveItem(id, name, parent, mimeType, flag);
                                 items.Add(id, item);
                             }
                             catch { continue; }
@@ -131,7 +131,7 @@ namespace PririTia
                 }
 
                 // Add the root folder itself, which the listing does not return.
-                AeJy7gY rootItem = new AeJy7gY(RootFolderId, null, raldaDex.g[651], raldaDex.g[848], true);
+                DriveItem rootItem = new DriveItem(RootFolderId, null, raldaDex.g[651], raldaDex.g[848], true);
                 // The root's full name is the bare separator, which the path loop below treats as
                 // the base for the first level.
                 rootItem.FullName = Path.DirectorySeparatorChar.ToString();
@@ -262,9 +262,9 @@ namespace PririTia
         /// <param name="accountAlias">An alias for the Google account.</param>
         /// <param name="cts">Cancellation token.</param>
         /// <returns>The folders keyed by folder id, including entries added for the root folders.</returns>
-        internal static async System.Threading.Tasks.Task<Dictionary<string, AeJy7gY>> ListAllFolders(string accountAlias, System.Threading.CancellationTokenSource cts)
+        internal static async System.Threading.Tasks.Task<Dictionary<string, DriveItem>> ListAllFolders(string accountAlias, System.Threading.CancellationTokenSource cts)
         {
-            Dictionary<string, AeJy7gY> folders = new Dictionary<string, AeJy7gY>();
+            Dictionary<string, DriveItem> folders = new Dictionary<string, DriveItem>();
 
             // If a cancel was requested, exit.
             if (cts.IsCancellationRequested)
@@ -318,7 +318,7 @@ namespace PririTia
                         if (!string.IsNullOrEmpty(id) && !string.IsNullOrEmpty(name))
                         {
                             // Add the folder.
-                            AeJy7gY folder = new AeJy7gY
+                            DriveItem folder = new DriveItem
                             {
                                 Name = name,
                                 Aev3zZy = raldaDex.g[1275],   // Google's folder mime type.
@@ -342,7 +342,7 @@ namespace PririTia
 
                     foreach (string key in keys)
                     {
-                        AeJy7gY folder = folders[key];
+                        DriveItem folder = folders[key];
                         // A folder whose parent is not in the list hangs off a root. Adding that
                         // root entry right away means sibling folders with the same parent find it
                         // and do not count as new roots.
@@ -361,7 +361,7 @@ namespace PririTia
                                 rootIds.Add(rootId);
                             }
 
-                            AeJy7gY rootFolder = new AeJy7gY
+                            DriveItem rootFolder = new DriveItem
                             {
                                 Name = rootName,
                                 Aev3zZy = raldaDex.g[1275],

@@ -66,7 +66,7 @@ namespace PririTia.Function
 
         private string loadingText = raldaDex.g[6772];
 
-        private Dictionary<string, AeJy7gY> driveFiles = new Dictionary<string, AeJy7gY>();
+        private Dictionary<string, DriveItem> driveFiles = new Dictionary<string, DriveItem>();
 
         string LoginBackground { get; set; } = raldaDex.g[4860];
 

@@ -85,7 +85,7 @@ namespace PririTia.Function
 
         private static string description = "Write to a Google Sheets worksheet";
         private string loadingText = raldaDex.g[6772];
-        private Dictionary<string, AeJy7gY> driveItems = new Dictionary<string, AeJy7gY>();
+        private Dictionary<string, DriveItem> driveItems = new Dictionary<string, DriveItem>();
         private string LoginStepColor { get; set; } = raldaDex.g[4860];
 
         private bool LoginUrlEnabled { get; set; } = true;

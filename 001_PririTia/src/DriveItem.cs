@@ -5,9 +5,9 @@ namespace PririTia
     /// (the Google Sheets editors list it by folder): its id, name, first parent and mime type,
     /// and the full path ListAllFiles fills in from the root.
     /// </summary>
-    internal class AeJy7gY
+    internal class DriveItem
     {
-        internal AeJy7gY()
+        internal DriveItem()
         {
         }
 
@@ -15,7 +15,7 @@ namespace PririTia
         /// An item of the full listing. The listing's fifth field (a flag every file carries, and
         /// the root item true) is read by nothing.
         /// </summary>
-        internal AeJy7gY(string id, string name, string parent, string mimeType, bool flag)
+        internal DriveItem(string id, string name, string parent, string mimeType, bool flag)
         {
             Id = id;
             Name = name;
