@@ -174,7 +174,7 @@ namespace PririTia.quameMex {
             // A page token already cached for this page takes precedence. The lookup request below
             // only runs on a cache miss. If that lookup returns no page token, the user token
             // stays in use.
-            foreach (Ae8kkbQ page in Aej0bWx) {
+            foreach (FacebookObjectToken page in Aej0bWx) {
                 if (pageId == page.id && !String.IsNullOrEmpty(page.AeJV7z3j)) {
                     token = page.AeJV7z3j;
                     tokenFound = true;

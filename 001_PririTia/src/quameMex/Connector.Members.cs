@@ -28,7 +28,7 @@ namespace PririTia.quameMex
         /// Page tokens already known, by page id; a page found here needs no token lookup. Nothing
         /// fills it here, so every run looks the token up.
         /// </summary>
-        internal List<Ae8kkbQ> Aej0bWx = new List<Ae8kkbQ>();
+        internal List<FacebookObjectToken> Aej0bWx = new List<FacebookObjectToken>();
 
         /// <summary>
         /// The step's lines the editor entry point (AeQxkV) was last given; the Pages report page

@@ -902,7 +902,7 @@ namespace PririTia.zenvoLor
         
         Ae9v3bZ4q helper = new Ae9v3bZ4q();
         List<string> defaultValues = new List<string>() { g[20], g[21] };
-        List<Ae8kkbQ> requestItems = new List<Ae8kkbQ>();
+        List<FacebookObjectToken> requestItems = new List<FacebookObjectToken>();
         internal Dictionary<string,AeXqw7z> packages = new Dictionary<string, AeXqw7z>();
         internal Dictionary<string,string> nameMap = new Dictionary<string, string>();
                 

@@ -3,7 +3,7 @@ namespace PririTia
     /// <summary>
     /// An object the Facebook connectors already hold a token for: its id and that token.
     /// </summary>
-    internal class Ae8kkbQ
+    internal class FacebookObjectToken
     {
         internal string id { get; set; }
 
