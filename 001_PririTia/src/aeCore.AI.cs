@@ -3,7 +3,7 @@ using System;
 namespace PririTia
 {
     /// <summary>
-    /// Members of the add-in class that the Google account store (AeQ1k2q2b) and the Sheets client
+    /// Members of the add-in class that the Google account store (GoogleAccountStore) and the Sheets client
     /// (GoogleSheetsApi) reach as raldaDex.X and that nothing else declares.
     /// </summary>
     public partial class aeCore

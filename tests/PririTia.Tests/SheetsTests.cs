@@ -8,7 +8,7 @@ namespace PririTia.Tests
 {
     /// <summary>
     /// The pane's "write Google Sheet" step as it reaches the service (aeCore.Ae4v4wy → WriteGoogleSheet), with the
-    /// account's token from the Google Sheets account store (AeQ1k2q2b, as Ae4qY0vK). The Sheets service is answered
+    /// account's token from the Google Sheets account store (GoogleAccountStore, as Ae4qY0vK). The Sheets service is answered
     /// in the test process (FakeWeb). The store's file name and its entries' suffixes are hidden strings: the test
     /// gives them names of its own. The add-in's state is static, so these run one at a time.
     /// </summary>
@@ -26,15 +26,15 @@ namespace PririTia.Tests
             Assert.NotNull(Host);
             aeCore.UserRoot = folder;
             (aeCore.g[1], aeCore.g[20], aeCore.g[21], aeCore.g[22], aeCore.g[87]) = ("#token", "#expires", "#refresh", "#name", "sheets.txt");
-            typeof(AeQ1k2q2b).GetProperty("storeName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            AeQ1k2q2b.AeJKyk("ann", new Dictionary<string, string> { { "#token", "t-ann" } });
+            typeof(GoogleAccountStore).GetProperty("storeName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            GoogleAccountStore.AeJKyk("ann", new Dictionary<string, string> { { "#token", "t-ann" } });
         }
 
         public void Dispose()
         {
             aeCore.UserRoot = userRoot;
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
-            typeof(AeQ1k2q2b).GetProperty("storeName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(GoogleAccountStore).GetProperty("storeName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Directory.Delete(folder, true);
         }
 

@@ -6,7 +6,7 @@ namespace PririTia.belveVia
 {
     /// <summary>
     /// The Google Analytics account store as the connector and its pages reach it: the members
-    /// of GoogleAuthenticator under the names of the other account stores (AeQ1k2q2b, cyraRa's
+    /// of GoogleAuthenticator under the names of the other account stores (GoogleAccountStore, cyraRa's
     /// AexKBX), each forwarding to GoogleAuthenticator's own member.
     /// </summary>
     internal class AekQ1qk : GoogleAuthenticator

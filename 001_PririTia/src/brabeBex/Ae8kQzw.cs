@@ -6,7 +6,7 @@ namespace PririTia.brabeBex
 {
     /// <summary>
     /// The Google Ads account store as the connector, its pages and aeCore reach it: the members
-    /// of AdWordsAuth under the names of the other account stores (AeQ1k2q2b, cyraRa's AexKBX),
+    /// of AdWordsAuth under the names of the other account stores (GoogleAccountStore, cyraRa's AexKBX),
     /// each forwarding to AdWordsAuth's own member.
     /// </summary>
     internal class Ae8kQzw : AdWordsAuth

@@ -6,7 +6,7 @@ namespace PririTia.quameMex
 {
     /// <summary>
     /// The Facebook Pages account store under the name the connector and its pages call it by,
-    /// with the member names every account store of the add-in uses (see AeQ1k2q2b). The store
+    /// with the member names every account store of the add-in uses (see GoogleAccountStore). The store
     /// itself is FacebookAccounts.
     /// </summary>
     internal static class Aekqq3x

@@ -6,7 +6,7 @@ namespace PririTia.zenvoLor
 {
     /// <summary>
     /// The Facebook Ads account store under the name the connector and its pages call it by, with
-    /// the member names every account store of the add-in uses (see AeQ1k2q2b). The store itself
+    /// the member names every account store of the add-in uses (see GoogleAccountStore). The store itself
     /// is aeFacebookAdsLogin.
     /// </summary>
     internal static class Aekq9qj

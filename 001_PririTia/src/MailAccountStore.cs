@@ -10,7 +10,7 @@ namespace PririTia
     /// (GoogleTokenStore). Its store name, client and scopes are product strings that are not in
     /// the source, so they are empty here and a sign-in fails at the service.
     /// </summary>
-    internal static class AeQGXb
+    internal static class MailAccountStore
     {
         private static readonly GoogleTokenStore store = new GoogleTokenStore(() => string.Empty, () => string.Empty, () => string.Empty, () => string.Empty);
 

@@ -1,5 +1,5 @@
 // The Google Sheets pages and GoogleSheetsApi reach this account store as Ae4qY0vK.
-global using Ae4qY0vK = PririTia.AeQ1k2q2b;
+global using Ae4qY0vK = PririTia.GoogleAccountStore;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -13,7 +13,7 @@ namespace PririTia
     /// Initialize lazily, so no setup call is needed. The "*" key prefix marks the selected
     /// account, and entries ending in one of the three tokenSuffixes hold per-account side values.
     /// </summary>
-    internal class AeQ1k2q2b
+    internal class GoogleAccountStore
     {
         private static Dictionary<string, string> tokenStore = new Dictionary<string, string>();
         private static List<string> tokenSuffixes { get; set; }        
