@@ -4,13 +4,13 @@ using Microsoft.Extensions.Primitives;
 
 namespace PririTia;
 
-public class AeqBv2x : IFileProvider
+public class FolderFileProvider : IFileProvider
 {
 	private string rootPath;
 
 	private PhysicalFileProvider provider;
 
-	public AeqBv2x(string rootPath)
+	public FolderFileProvider(string rootPath)
 	{
 		this.rootPath = rootPath;
 	}

@@ -12,11 +12,11 @@ namespace PririTia
     /// A file provider over a local folder for the web view. The folder is created and the inner
     /// provider built on first use, not in the constructor.
     /// </summary>
-    public class AeQVWK : Microsoft.Extensions.FileProviders.IFileProvider
+    public class WebViewFileProvider : Microsoft.Extensions.FileProviders.IFileProvider
     {
         string rootPath;
         Microsoft.Extensions.FileProviders.PhysicalFileProvider physicalProvider = null;
-        public AeQVWK(string rootPath)
+        public WebViewFileProvider(string rootPath)
         {
             this.rootPath = rootPath;
         }

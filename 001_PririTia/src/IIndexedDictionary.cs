@@ -3,7 +3,7 @@ namespace PririTia
 	/// <summary>
 	/// Adds index-based access and insertion to a keyed dictionary that keeps order.
 	/// </summary>
-	public interface Ae8qy4b6x<TKey, TValue> :
+	public interface IIndexedDictionary<TKey, TValue> :
 		System.Collections.Specialized.IOrderedDictionary,
 		System.Collections.Generic.IDictionary<TKey, TValue>
 	{
