@@ -199,8 +199,8 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 
             if (string.IsNullOrEmpty(ff))
             {
-                // An empty choice from the dialog falls back to Ae7jb3gq.Aej6vz5z.
-                ff = Ae7jb3gq.Aej6vz5z;
+                // An empty choice from the dialog falls back to Ae7jb3gq.CurrentCellKey.
+                ff = Ae7jb3gq.CurrentCellKey;
             }
 
             AeY5x7v = -1;

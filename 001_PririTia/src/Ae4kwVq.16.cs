@@ -85,7 +85,7 @@ namespace PririTia
                     try
                     {
                         #region get history results set
-                        _ = Ae7jb3gq.Aej6vz5z;
+                        _ = Ae7jb3gq.CurrentCellKey;
                         string sheetName = null;
                         string sourceTable = null;
                         string editTable = AeJjWv;

@@ -46,7 +46,7 @@ namespace PririTia
                         List<string> rangeCommands = new List<string>();
                         
                         // Extract worksheet and range from current file
-                        string currentFile = Ae7jb3gq.Aej6vz5z;
+                        string currentFile = Ae7jb3gq.CurrentCellKey;
                         // A missing address gives back a one-entry list instead of commands.
                         if (currentFile == null)
                         {
@@ -123,7 +123,7 @@ namespace PririTia
             }
 
             string result = null;
-            if (string.IsNullOrEmpty(Ae7jb3gq.Aej6vz5z) || !Ae7jb3gq.Aej6vz5z.Contains(Char.ToString('!')))
+            if (string.IsNullOrEmpty(Ae7jb3gq.CurrentCellKey) || !Ae7jb3gq.CurrentCellKey.Contains(Char.ToString('!')))
             {
                 return null;
             }
@@ -136,8 +136,8 @@ namespace PririTia
                 // Clears at the start so state from an earlier run cannot leak into this one.
                 Clear();
 
-                string worksheet = Ae7jb3gq.Aej6vz5z.Substring(0, Ae7jb3gq.Aej6vz5z.IndexOf(Char.ToString('!')));
-                string TopLeft = Ae7jb3gq.Aej6vz5z.Substring(Ae7jb3gq.Aej6vz5z.IndexOf(Char.ToString('!')) + 1);
+                string worksheet = Ae7jb3gq.CurrentCellKey.Substring(0, Ae7jb3gq.CurrentCellKey.IndexOf(Char.ToString('!')));
+                string TopLeft = Ae7jb3gq.CurrentCellKey.Substring(Ae7jb3gq.CurrentCellKey.IndexOf(Char.ToString('!')) + 1);
                 string RangeToTheRight = worksheet + raldaDex.g[190] + TopLeft;
                 firstCommands.Add($"{raldaDex.g[333]}{worksheet}");
                 firstCommands.Add($"set worksheet={worksheet}");
@@ -260,7 +260,7 @@ namespace PririTia
                             List<string> existingWksNames = new List<string>();
                             // Names are lowercased because sheet names in Excel are unique
                             // regardless of case.
-                            foreach (string wksName in Ae7jb3gq.Ae1xQY5x)
+                            foreach (string wksName in Ae7jb3gq.SheetNames)
                             {
                                 existingWksNames.Add(wksName.ToLower());
                             }
@@ -319,7 +319,7 @@ namespace PririTia
 
                             // This match is case-sensitive, so the chosen sheet name must match
                             // exactly.
-                            if (Ae7jb3gq.Ae1xQY5x.Contains(worksheet))  // worksheet should still exist
+                            if (Ae7jb3gq.SheetNames.Contains(worksheet))  // worksheet should still exist
                             {
                                 thirdCommands.Add($"{raldaDex.g[341]}{worksheet}");
                                 thirdCommands.Add($"set worksheet={worksheet}");

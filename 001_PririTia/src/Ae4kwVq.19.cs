@@ -95,7 +95,7 @@ namespace PririTia
                                     if (string.IsNullOrEmpty(AeVqKk8))
                                         AeVqKk8 =
                                             Ae7jb3gq
-                                                .Aej6vz5z;
+                                                .CurrentCellKey;
 
                                     // When AeQ3k2gj accepts the name, nothing is created and the
                                     // selection goes to Aej7q2qK.

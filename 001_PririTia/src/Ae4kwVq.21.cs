@@ -65,7 +65,7 @@ namespace PririTia
     {
       // Keeps the text before the first '!'; "Sheet1!A1" gives "Sheet1". An address without '!'
       // gives null.
-      SelectedSheet = Ae7jb3gq.Aej6vz5z?.Contains(char.ToString('!')) == true ? Ae7jb3gq.Aej6vz5z[..Ae7jb3gq.Aej6vz5z.IndexOf(char.ToString('!'))] : null;
+      SelectedSheet = Ae7jb3gq.CurrentCellKey?.Contains(char.ToString('!')) == true ? Ae7jb3gq.CurrentCellKey[..Ae7jb3gq.CurrentCellKey.IndexOf(char.ToString('!'))] : null;
 
       if (aeCore.Ae8xbQZ == false) await aeCore.Ae6k6q7zK; // Prevents deadlock
 
@@ -95,7 +95,7 @@ namespace PririTia
       {
         if (aeCore.Ae8xbQZ == false) await aeCore.Ae6k6q7zK; // Prevents deadlock
 
-        if (Ae7jb3gq?.Aej6vz5z != null)
+        if (Ae7jb3gq?.CurrentCellKey != null)
         {
           await Ae7jb3gq.Ae5j0zG3q(true, cts);
           object? refreshTask = await Ae7jb3gq.AebXV(null, cts);

@@ -68,7 +68,7 @@ namespace PririTia
                 {
                     // omit targeting worksheet and top left cell as there is just one table object in the 6v design
                     // get the size and shape of the presentation (usually executed in set_PP3V )
-                    _ = Ae7jb3gq.Aej6vz5z;                      // force sizes init
+                    _ = Ae7jb3gq.CurrentCellKey;                      // force sizes init
                     string worksheetName = null;                 // worksheet name
                     string generateFileName = null;              // presentation filename (generate version)
                     string finalFileName = this.AeJjWv;          // presentation filename (final version)

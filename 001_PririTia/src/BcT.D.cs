@@ -61,7 +61,7 @@ namespace PririTia
 
                 bool found = false;
 
-                foreach (string sheetName in Ae7jb3gq.Ae1xQY5x)
+                foreach (string sheetName in Ae7jb3gq.SheetNames)
                 {
                     // Sheets whose names start with "ᴁ", such as the macros sheet created below,
                     // are skipped. Only the first other sheet is activated. If there is none, the
@@ -80,8 +80,8 @@ namespace PririTia
                 return null;
             }
 
-            // Read once here. The branches below use this value, not a fresh read of Aej6vz5z.
-            string address = Ae7jb3gq.Aej6vz5z;
+            // Read once here. The branches below use this value, not a fresh read of CurrentCellKey.
+            string address = Ae7jb3gq.CurrentCellKey;
 
             if (AeKq8wg == g[299])
             {
@@ -185,10 +185,10 @@ namespace PririTia
             }
             else if (AeKq8wg == g[304])
             {
-                if (string.IsNullOrEmpty(Ae7jb3gq.Aej6vz5z))
+                if (string.IsNullOrEmpty(Ae7jb3gq.CurrentCellKey))
                     return null;
 
-                StoredQuery definition = Ae7jb3gq.Ae4j1zvv(Ae7jb3gq.Aej6vz5z);
+                StoredQuery definition = Ae7jb3gq.Ae4j1zvv(Ae7jb3gq.CurrentCellKey);
 
                 List<List<string>> sections = [];
 
@@ -600,7 +600,7 @@ namespace PririTia
 
                             // The macros sheet name starts with "ᴁ", which keeps it out of the
                             // sheet loop above.
-                            if (!Ae7jb3gq.Ae1xQY5x.Contains("ᴁ PririTia Macros"))
+                            if (!Ae7jb3gq.SheetNames.Contains("ᴁ PririTia Macros"))
                             {
                                 await Ae7jb3gq.AejXQw("ᴁ PririTia Macros", cts);
                             }

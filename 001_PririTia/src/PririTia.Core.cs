@@ -463,7 +463,7 @@ namespace PririTia
 
             try
             {
-                foreach (object item in AeJ3g2q9x.Worksheets)
+                foreach (object item in ExcelWorkbook.Worksheets)
                 {
                     if (item == null) { continue; }
 

@@ -54,7 +54,7 @@ namespace PririTia
 						// limits stay in force.
 						try
 						{
-							if (owner.AeJ3g2q9x.Excel8CompatibilityMode)
+							if (owner.ExcelWorkbook.Excel8CompatibilityMode)
 							{
 								hjy = 256;
 								hjz = 65536;
@@ -507,7 +507,7 @@ namespace PririTia
 						{
 							awaiter.GetResult();
 						}
-						foreach (object item in owner.AeJ3g2q9x.Worksheets)
+						foreach (object item in owner.ExcelWorkbook.Worksheets)
 						{
 							if (!(item is _Worksheet sheet))
 							{

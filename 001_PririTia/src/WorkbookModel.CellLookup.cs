@@ -18,7 +18,7 @@ namespace PririTia
             if (string.IsNullOrEmpty(Ae6vJYG)) return null;
 
             string Ae6k9kpz = null;
-            object Ae6k9krO = raldaDex.Ae3jx9y6w(Ae2k3k3k2g.AeJG8xG, Ae6vJYG);
+            object Ae6k9krO = raldaDex.Ae3jx9y6w(ownerPane.AeJG8xG, Ae6vJYG);
 
             if (Ae6k9krO is string && Ae6k9krO != null)
             {
@@ -61,7 +61,7 @@ namespace PririTia
                     Microsoft.Office.Interop.Excel.Worksheet Ae5AK3dK = null;
                     // A missing sheet makes the indexer throw; it is treated like no sheet, and
                     // the formula is kept.
-                    try { Ae5AK3dK = (Microsoft.Office.Interop.Excel.Worksheet)AeJ3g2q9x.Worksheets[AeNN9r2g]; }
+                    try { Ae5AK3dK = (Microsoft.Office.Interop.Excel.Worksheet)ExcelWorkbook.Worksheets[AeNN9r2g]; }
                     catch { Ae5AK3dK = null; }
 
                     if (Ae5AK3dK != null)

@@ -83,7 +83,7 @@ namespace PririTia
 
                 {
 
-                    worksheet = (Microsoft.Office.Interop.Excel.Worksheet)AeJ3g2q9x.Worksheets[sheetName];
+                    worksheet = (Microsoft.Office.Interop.Excel.Worksheet)ExcelWorkbook.Worksheets[sheetName];
 
                 }
 

@@ -100,7 +100,7 @@ namespace PririTia
         /// </summary>
         internal async Task<string> AeqxY(string sheetName, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested || string.IsNullOrEmpty(sheetName) || AeJ3g2q9x == null)
+            if (cts.IsCancellationRequested || string.IsNullOrEmpty(sheetName) || ExcelWorkbook == null)
             {
                 return null;
             }
@@ -111,7 +111,7 @@ namespace PririTia
             string name = sheetName.Trim('\'');
             try
             {
-                foreach (object item in AeJ3g2q9x.Worksheets)
+                foreach (object item in ExcelWorkbook.Worksheets)
                 {
                     if (item is _Worksheet sheet && sheet.Name.Equals(name, StringComparison.CurrentCultureIgnoreCase))
                     {
@@ -128,11 +128,11 @@ namespace PririTia
         /// <summary>The worksheet of that name (any case), or null.</summary>
         internal _Worksheet Ae0qKBx(string sheetName)
         {
-            if (AeJ3g2q9x == null || string.IsNullOrEmpty(sheetName))
+            if (ExcelWorkbook == null || string.IsNullOrEmpty(sheetName))
             {
                 return null;
             }
-            foreach (object item in AeJ3g2q9x.Worksheets)
+            foreach (object item in ExcelWorkbook.Worksheets)
             {
                 if (item is _Worksheet sheet && sheet.Name.Equals(sheetName.Trim('\''), StringComparison.CurrentCultureIgnoreCase))
                 {
@@ -162,7 +162,7 @@ namespace PririTia
             }
             try
             {
-                _Worksheet sheet = (_Worksheet)AeJ3g2q9x.Worksheets[sheetName];
+                _Worksheet sheet = (_Worksheet)ExcelWorkbook.Worksheets[sheetName];
                 table = Aeqj4gX(sheet, topLeftCell, rangeAddress, noHeaders, transpose);
             }
             catch
@@ -178,7 +178,7 @@ namespace PririTia
         /// </summary>
         internal async Task<bool> Aeq1gv8b(string sheetName, bool visible, bool veryHidden, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested || string.IsNullOrEmpty(sheetName) || AeJ3g2q9x == null)
+            if (cts.IsCancellationRequested || string.IsNullOrEmpty(sheetName) || ExcelWorkbook == null)
             {
                 return false;
             }
@@ -194,9 +194,9 @@ namespace PririTia
                     return false;
                 }
                 ((Worksheet)sheet).Visible = visible ? XlSheetVisibility.xlSheetVisible : veryHidden ? XlSheetVisibility.xlSheetVeryHidden : XlSheetVisibility.xlSheetHidden;
-                if (!Ae1xQY5x.Contains(sheet.Name))
+                if (!SheetNames.Contains(sheet.Name))
                 {
-                    Ae1xQY5x.Add(sheet.Name);
+                    SheetNames.Add(sheet.Name);
                 }
                 return true;
             }
@@ -232,17 +232,17 @@ namespace PririTia
 
         #region the selection the pane records with each step
 
-        /// <summary>Address of the selected cell (Aej6q6z6j), null when none.</summary>
-        internal string Aeb7k() => Aej6q6z6j?.Address;
+        /// <summary>Address of the selected cell (CurrentCell), null when none.</summary>
+        internal string Aeb7k() => CurrentCell?.Address;
 
-        /// <summary>Name of the active sheet (Ae6q3g7qb), null when none.</summary>
-        internal string Ae7j0bb() => Ae6q3g7qb?.Name;
+        /// <summary>Name of the active sheet (CurrentSheet), null when none.</summary>
+        internal string Ae7j0bb() => CurrentSheet?.Name;
 
-        /// <summary>The active cell's key, "Sheet!Cell" (Aej6vz5z).</summary>
-        internal string Ae5q5kk() => Aej6vz5z;
+        /// <summary>The active cell's key, "Sheet!Cell" (CurrentCellKey).</summary>
+        internal string Ae5q5kk() => CurrentCellKey;
 
         /// <summary>The name the active table goes by: the active cell's key, "Sheet!Cell".</summary>
-        internal string AezB92w() => Aej6vz5z;
+        internal string AezB92w() => CurrentCellKey;
 
         #endregion
 
@@ -425,9 +425,9 @@ namespace PririTia
                     }
                 }
                 target.Value2 = values;
-                if (!AejV5zq.Contains(sheet.Name))
+                if (!ChangedSheetNames.Contains(sheet.Name))
                 {
-                    AejV5zq.Add(sheet.Name);
+                    ChangedSheetNames.Add(sheet.Name);
                 }
                 return null;
             }

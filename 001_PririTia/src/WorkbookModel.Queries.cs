@@ -7,9 +7,9 @@ namespace PririTia
 {
     internal partial class WorkbookModel
     {
-        internal List<string> Ae1xQY5x { get; set; } = new List<string>();
-        internal List<string> AejV5zq { get; set; } = new List<string>();
-        internal List<string> AejyQx { get; set; } = new List<string>();
+        internal List<string> SheetNames { get; set; } = new List<string>();
+        internal List<string> ChangedSheetNames { get; set; } = new List<string>();
+        internal List<string> HiddenSheetNames { get; set; } = new List<string>();
         internal Dictionary<string, Dictionary<string, string>> AeQjxy { get; set; } = new Dictionary<string, Dictionary<string, string>>();
         private Dictionary<int, string> AeWxY = new Dictionary<int, string>();
         internal List<string> Ae9qYx4j = new List<string>();
@@ -296,33 +296,33 @@ namespace PririTia
         /// </summary>
         internal WorkbookModel(Ae4kwVq owner, Excel._Workbook workbook)
         {
-            Ae2k3k3k2g = owner;
+            ownerPane = owner;
             Source = SourceKind.Excel;
             SourceName = null;
             SourcePath = workbook != null ? workbook.FullName : null;
             AeVj2xV = workbook != null ? workbook.Name : null;
-            AeJ3g2q9x = workbook;
+            ExcelWorkbook = workbook;
         }
 
         internal async Task AeJb3vQ(bool value, CancellationTokenSource cts)
         {
             // Setting the current value again does nothing, so there is no reload and no refresh.
-            if (value == Ae2k3k3k2g.AejjGV) return;
+            if (value == ownerPane.AejjGV) return;
 
-            Ae2k3k3k2g.AejjGV = value;
+            ownerPane.AejjGV = value;
 
             // Switching on reloads through Ae5j0zG3q, and switching off goes through AeqG9gJ. Both
             // finish before Ae5vj1jK is refreshed.
             if (value) await Ae5j0zG3q(false, cts);
             else await AeqG9gJ(cts);
 
-            await Ae2k3k3k2g.Ae5vj1jK.Ae3gJx();
-            await Ae2k3k3k2g.Ae5vj1jK.Aebz0b();
+            await ownerPane.Ae5vj1jK.Ae3gJx();
+            await ownerPane.Ae5vj1jK.Aebz0b();
         }
 
         internal WorkbookModel(Ae4kwVq owner, SourceKind sourceType, string sourceName, string sourcePath)
         {
-            Ae2k3k3k2g = owner;
+            ownerPane = owner;
             Source = sourceType;
             SourceName = sourceName;
             SourcePath = sourcePath;
@@ -366,7 +366,7 @@ namespace PririTia
                             // same changes.
                             await AeQ7yg(addressChanges, session.AebQxk);
                             await Ae4qy0v(addressChanges, session.AebQxk);
-                            Ae2k3k3k2g.Ae8qx5jJ(Ae2k3k3k2g.Aej7q2qK);
+                            ownerPane.Ae8qx5jJ(ownerPane.Aej7q2qK);
                         }
 
                         // A reload runs last, after every rename and move has been applied.

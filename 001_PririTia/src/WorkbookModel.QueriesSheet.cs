@@ -42,7 +42,7 @@ namespace PririTia
                     int BatchThresholdRows = 16384,
                         BatchThresholdColumns = 1048576;
 
-                    try { if (AeJ3g2q9x.Excel8CompatibilityMode) { BatchThresholdRows = 256; BatchThresholdColumns = 65536;} }
+                    try { if (ExcelWorkbook.Excel8CompatibilityMode) { BatchThresholdRows = 256; BatchThresholdColumns = 65536;} }
 
                     catch (Exception e) { aeCore.Ae1qBky(aeCore.g[1343], e); }
 
@@ -64,7 +64,7 @@ namespace PririTia
                     dynamic WriteBackSheet = null;
                     // A missing sheet makes the indexer throw; treated as "no sheet" so the write
                     // is skipped without an error text.
-                    try { WriteBackSheet = (dynamic)AeJ3g2q9x.Worksheets[backup]; } catch { WriteBackSheet = null; }
+                    try { WriteBackSheet = (dynamic)ExcelWorkbook.Worksheets[backup]; } catch { WriteBackSheet = null; }
 
                     if (WriteBackSheet != null)
                     {
@@ -104,7 +104,7 @@ namespace PririTia
                             // exceeded.
                             if (BatchWarning && String.IsNullOrEmpty(text)) text = aeCore.g[1344] + BatchThresholdRows.ToString() + aeCore.g[1345] + BatchThresholdColumns.ToString();
 
-                            if (!AejV5zq.Contains(backup)) AejV5zq.Add(backup);
+                            if (!ChangedSheetNames.Contains(backup)) ChangedSheetNames.Add(backup);
                         }
                     }
 
@@ -156,7 +156,7 @@ namespace PririTia
                 // Address is "Sheet!Cell"; without a '!' n[1] is out of range, which only the
                 // catch below absorbs when the sheet name matches.
                 var n = address.Split('!');
-                foreach (var w in AeJ3g2q9x.Worksheets)
+                foreach (var w in ExcelWorkbook.Worksheets)
                 {
                     if (w != null)
                     {
@@ -167,7 +167,7 @@ namespace PririTia
                             {
                                 // Remembered so a later call with a null address can return to
                                 // this sheet.
-                                Ae6q3g7qb = sheet;
+                                CurrentSheet = sheet;
                                 sheet.Activate();
                                 // A cell is activated only when aeCore.AeXGJz accepts the cell
                                 // part.
@@ -175,13 +175,13 @@ namespace PririTia
                             }
                             catch
                             {
-                                Ae6q3g7qb = null;
+                                CurrentSheet = null;
                             }
                         }
                     }
                 }
             }
-            else if (Ae6q3g7qb != null) Ae6q3g7qb.Activate();
+            else if (CurrentSheet != null) CurrentSheet.Activate();
 
             return true;
         }
@@ -197,12 +197,12 @@ namespace PririTia
             try
             {
                 dynamic queriesSheet = null;
-                try { queriesSheet = (dynamic)AeJ3g2q9x.Worksheets[sheetName]; } catch { queriesSheet = null; }
+                try { queriesSheet = (dynamic)ExcelWorkbook.Worksheets[sheetName]; } catch { queriesSheet = null; }
 
                 if (queriesSheet != null)
                 {
                     ((dynamic)queriesSheet.Cells[1, column + 1]).Value2 = value;
-                    if (!AejV5zq.Contains(sheetName)) AejV5zq.Add(sheetName);
+                    if (!ChangedSheetNames.Contains(sheetName)) ChangedSheetNames.Add(sheetName);
                 }
             }
             catch (Exception e) { text = "!Exception " + aeCore.g[1342] + aeCore.AeKYKV + e?.Message; }
@@ -215,7 +215,7 @@ namespace PririTia
             if (cts.IsCancellationRequested) return null;
             // Each name is created at most once per set; a repeat call returns null without
             // touching Excel.
-            if (Ae1xQY5x.Contains(sheetName)) return null;
+            if (SheetNames.Contains(sheetName)) return null;
 
             string text = null;
 
@@ -224,25 +224,25 @@ namespace PririTia
             try
             {
                 // Added after the last existing sheet so existing sheet order is kept.
-                dynamic queriesSheet = (dynamic)AeJ3g2q9x.Worksheets.Add(System.Reflection.Missing.Value, AeJ3g2q9x.Worksheets[AeJ3g2q9x.Worksheets.Count]);
+                dynamic queriesSheet = (dynamic)ExcelWorkbook.Worksheets.Add(System.Reflection.Missing.Value, ExcelWorkbook.Worksheets[ExcelWorkbook.Worksheets.Count]);
                 queriesSheet.Name = sheetName;
 
-                Ae1xQY5x.Add(sheetName);
+                SheetNames.Add(sheetName);
 
                 if (sheetName == "ᴁ PririTia Queries")
                 {
                     queriesSheet.Visible = XlSheetVisibility.xlSheetHidden;
-                    if (!AejyQx.Contains(sheetName)) AejyQx.Add(sheetName);
+                    if (!HiddenSheetNames.Contains(sheetName)) HiddenSheetNames.Add(sheetName);
                 }
                 else if (sheetName == "ᴁ PririTia Macros")
                 {
                     // Very hidden cannot be unhidden from the Excel UI, unlike the queries sheet
                     // which is only hidden.
                     queriesSheet.Visible = XlSheetVisibility.xlSheetVeryHidden;
-                    if (!AejyQx.Contains(sheetName)) AejyQx.Add(sheetName);
+                    if (!HiddenSheetNames.Contains(sheetName)) HiddenSheetNames.Add(sheetName);
                 }
 
-                if (!AejV5zq.Contains(sheetName)) AejV5zq.Add(sheetName);
+                if (!ChangedSheetNames.Contains(sheetName)) ChangedSheetNames.Add(sheetName);
             }
             catch (Exception e) { text = "!Exception " + aeCore.g[1311] + aeCore.AeKYKV + e?.Message; }
 

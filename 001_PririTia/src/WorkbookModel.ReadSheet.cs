@@ -28,7 +28,7 @@ namespace PririTia
 				{
 					// The Worksheets indexer throws for an unknown name, so the catch turns that
 					// into null.
-					worksheet = AeJ3g2q9x.Worksheets[sheetName];
+					worksheet = ExcelWorkbook.Worksheets[sheetName];
 				}
 				catch
 				{

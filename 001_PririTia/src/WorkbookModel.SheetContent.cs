@@ -24,18 +24,18 @@ namespace PririTia
                     result = Aeb9y1j(stepsSheet);
                     // A failure while reading or activating clears only the local reference, and
                     // the text from Aeb9y1j is still returned.
-                    try { if (AeJ3g2q9x.ActiveSheet.Name != "ᴁ Step Results") stepsSheet.Activate(); } catch { stepsSheet = null; }
+                    try { if (ExcelWorkbook.ActiveSheet.Name != "ᴁ Step Results") stepsSheet.Activate(); } catch { stepsSheet = null; }
                 }
 
                 // Make the sheet with a single last output active
-                else if (Ae6q3g7qb != null)
+                else if (CurrentSheet != null)
                 {
                     try
                     {
-                        if (AeJ3g2q9x.ActiveSheet.Name != Ae6q3g7qb.Name)
-                            Ae6q3g7qb.Activate();
+                        if (ExcelWorkbook.ActiveSheet.Name != CurrentSheet.Name)
+                            CurrentSheet.Activate();
                     }
-                    catch { Ae6q3g7qb = null; }
+                    catch { CurrentSheet = null; }
                 }
             }
             catch
@@ -54,7 +54,7 @@ namespace PririTia
             {
                 // Indexing a missing sheet name throws rather than returning null, so a workbook
                 // without the results sheet ends in the catch and returns false.
-                _Worksheet resultsSheet = (_Worksheet)AeJ3g2q9x.Worksheets["ᴁ Step Results"];
+                _Worksheet resultsSheet = (_Worksheet)ExcelWorkbook.Worksheets["ᴁ Step Results"];
                 if (resultsSheet != null)
                 {
                     resultsSheet.Delete();
@@ -84,7 +84,7 @@ namespace PririTia
             Worksheet macrosSheet;
             try
             {
-                macrosSheet = (Worksheet)AeJ3g2q9x.Worksheets["ᴁ PririTia Macros"];
+                macrosSheet = (Worksheet)ExcelWorkbook.Worksheets["ᴁ PririTia Macros"];
             }
             catch
             {
@@ -135,7 +135,7 @@ namespace PririTia
             {
                 try
                 {
-                    _Worksheet sheet = (_Worksheet)AeJ3g2q9x.Worksheets[sheetName];
+                    _Worksheet sheet = (_Worksheet)ExcelWorkbook.Worksheets[sheetName];
                     AekK6w(table, sheetName);
                 }
                 catch { }
@@ -159,7 +159,7 @@ namespace PririTia
                 Worksheet sheet = null;
                 try
                 {
-                    sheet = (Worksheet)AeJ3g2q9x.Worksheets[sheetName];
+                    sheet = (Worksheet)ExcelWorkbook.Worksheets[sheetName];
                 }
                 catch
                 {
@@ -169,11 +169,11 @@ namespace PririTia
                 if (sheet != null)
                 {
                     ((Range)sheet.Cells[1, columnIndex + 1]).EntireColumn.Delete(Type.Missing);
-                    // Each sheet name is recorded in AejV5zq once, whether or not it was already
+                    // Each sheet name is recorded in ChangedSheetNames once, whether or not it was already
                     // listed.
-                    if (!this.AejV5zq.Contains(sheetName))
+                    if (!this.ChangedSheetNames.Contains(sheetName))
                     {
-                        this.AejV5zq.Add(sheetName);
+                        this.ChangedSheetNames.Add(sheetName);
                     }
                 }
             }            
@@ -202,7 +202,7 @@ namespace PririTia
                         // A case-insensitive match reuses the existing sheet's exact spelling, so
                         // "results" writes into "Results" rather than a second sheet; with no
                         // match the requested name is passed unchanged.
-                        foreach (Worksheet sheet in AeJ3g2q9x.Worksheets)
+                        foreach (Worksheet sheet in ExcelWorkbook.Worksheets)
                         {
                             if (sheet != null)
                             {
@@ -215,9 +215,9 @@ namespace PririTia
                             }
                         }
                         result = await AexvV(actualName, content, firstOption, secondOption, table, cts);
-                        if (!this.AejV5zq.Contains(actualName))
+                        if (!this.ChangedSheetNames.Contains(actualName))
                         {
-                            this.AejV5zq.Add(actualName);
+                            this.ChangedSheetNames.Add(actualName);
                         }
                         actualName = null;
             }

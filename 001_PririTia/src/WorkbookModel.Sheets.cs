@@ -23,31 +23,31 @@ internal partial class WorkbookModel
         // way, the lists stay partial and an error string is returned.
         AeKkvz = null;
         Ae3x2yWb = null;
-        Ae1xQY5x.Clear();
-        AejyQx.Clear();
+        SheetNames.Clear();
+        HiddenSheetNames.Clear();
 
         if (!raldaDex.Ae8xbQZ)
             await raldaDex.Ae6k6q7zK;
 
         try
         {
-            foreach (Microsoft.Office.Interop.Excel._Worksheet item in AeJ3g2q9x.Worksheets)
+            foreach (Microsoft.Office.Interop.Excel._Worksheet item in ExcelWorkbook.Worksheets)
             {
                 if (item != null)
                 {
                     string sheetName = item.Name;
                     if (!string.IsNullOrEmpty(sheetName))
                     {
-                        if (!Ae1xQY5x.Contains(sheetName))
+                        if (!SheetNames.Contains(sheetName))
                         {
-                            Ae1xQY5x.Add(sheetName);
+                            SheetNames.Add(sheetName);
                         }
 
                         // Any sheet not fully visible, whether hidden or very hidden, is listed as
                         // hidden. The Contains checks keep both lists free of duplicates.
-                        if (item.Visible != Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible && !AejyQx.Contains(sheetName))
+                        if (item.Visible != Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible && !HiddenSheetNames.Contains(sheetName))
                         {
-                            AejyQx.Add(sheetName);
+                            HiddenSheetNames.Add(sheetName);
                         }
                     }
                 }
@@ -69,17 +69,17 @@ internal partial class WorkbookModel
 
         try
         {
-            if (Ae6q3g7qb == null || string.IsNullOrEmpty(Ae6q3g7qb.Name))
+            if (CurrentSheet == null || string.IsNullOrEmpty(CurrentSheet.Name))
                 return;
 
-            if (Aej6q6z6j == null)
+            if (CurrentCell == null)
             {
-                Aej6q6z6j = (Microsoft.Office.Interop.Excel.Range) Ae6q3g7qb.Cells[1, 1];
+                CurrentCell = (Microsoft.Office.Interop.Excel.Range) CurrentSheet.Cells[1, 1];
             }
 
             // This builds a "Sheet!ColRow" address for the active cell, falling back to A1 when no
             // cell is held. A failure here ends the method before any link work starts.
-            Aej6vz5z = Ae6q3g7qb.Name + "!" + raldaDex.Ae6jwK2w(Aej6q6z6j.Column) + Aej6q6z6j.Row;
+            CurrentCellKey = CurrentSheet.Name + "!" + raldaDex.Ae6jwK2w(CurrentCell.Column) + CurrentCell.Row;
         }
         catch
         {
@@ -87,10 +87,10 @@ internal partial class WorkbookModel
         }
 
         // The sheet lists are rebuilt before link handling, because the cross-sheet check and the
-        // sheet loop both read Ae1xQY5x.
+        // sheet loop both read SheetNames.
         await Ae8j3z5xW(cts);
 
-        if (Ae2k3k3k2g.AejjGV)
+        if (ownerPane.AejjGV)
         {
             Dictionary<string, string> downstreamLinks = new Dictionary<string, string>();
             Dictionary<string, string> upstreamLinks = new Dictionary<string, string>();
@@ -98,7 +98,7 @@ internal partial class WorkbookModel
             if (!raldaDex.Ae8xbQZ)
                 await raldaDex.Ae6k6q7zK;
 
-            var links = Ae4wgZ(Ae6q3g7qb);
+            var links = Ae4wgZ(CurrentSheet);
             var refersToOtherSheets = false;
 
             foreach (var key in links.Keys)
@@ -112,7 +112,7 @@ internal partial class WorkbookModel
                     // and Substring throw.
                     var targetSheet = target.Substring(0, target.IndexOf(char.ToString('!')));
 
-                    if (targetSheet != Ae6q3g7qb.Name && Ae1xQY5x.Contains(targetSheet))
+                    if (targetSheet != CurrentSheet.Name && SheetNames.Contains(targetSheet))
                     {
                         refersToOtherSheets = true;
                         break;
@@ -123,15 +123,15 @@ internal partial class WorkbookModel
             // If there are references to other sheets. Check backward links.
             if (refersToOtherSheets)
             {
-                foreach (var sheetName in Ae1xQY5x)
+                foreach (var sheetName in SheetNames)
                 {
-                    if (sheetName != Ae6q3g7qb.Name)
+                    if (sheetName != CurrentSheet.Name)
                     {
                         Microsoft.Office.Interop.Excel._Worksheet sheet = null;
 
                         try
                         {
-                            sheet = (Microsoft.Office.Interop.Excel._Worksheet) AeJ3g2q9x.Worksheets[sheetName];
+                            sheet = (Microsoft.Office.Interop.Excel._Worksheet) ExcelWorkbook.Worksheets[sheetName];
                         }
                         catch
                         {
@@ -199,7 +199,7 @@ internal partial class WorkbookModel
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;
 
-                Ae2k3k3k2g.Ae8qx5jJ(Ae2k3k3k2g.Aej7q2qK);
+                ownerPane.Ae8qx5jJ(ownerPane.Aej7q2qK);
             }
 
             if (downstreamLinks.Count + upstreamLinks.Count > 0)
@@ -220,7 +220,7 @@ internal partial class WorkbookModel
         bool showSheets = false;
         // If either add-in sheet is currently hidden, the toggle shows all of them. Otherwise it
         // hides all of them.
-        foreach (var hiddenName in AejyQx)
+        foreach (var hiddenName in HiddenSheetNames)
         {
             if (hiddenName == "ᴁ PririTia Queries" || hiddenName == "ᴁ PririTia Macros")
             {
@@ -232,7 +232,7 @@ internal partial class WorkbookModel
         if (!raldaDex.Ae8xbQZ)
             await raldaDex.Ae6k6q7zK;
 
-        foreach (object item in AeJ3g2q9x.Worksheets)
+        foreach (object item in ExcelWorkbook.Worksheets)
         {
             if (item != null)
             {
@@ -247,7 +247,7 @@ internal partial class WorkbookModel
                         if (sheet.Visible != Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible)
                         {
                             sheet.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
-                            AejyQx.Remove(sheetName);
+                            HiddenSheetNames.Remove(sheetName);
                         }
                     }
                     else if (sheet.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible)
@@ -257,17 +257,17 @@ internal partial class WorkbookModel
                             // The macro sheet is made very hidden, so it cannot be unhidden from
                             // the normal sheet menu. The other add-in sheets are only hidden.
                             sheet.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden;
-                            if (!AejyQx.Contains(sheetName))
+                            if (!HiddenSheetNames.Contains(sheetName))
                             {
-                                AejyQx.Add(sheetName);
+                                HiddenSheetNames.Add(sheetName);
                             }
                         }
                         else
                         {
                             sheet.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetHidden;
-                            if (!AejyQx.Contains(sheetName))
+                            if (!HiddenSheetNames.Contains(sheetName))
                             {
-                                AejyQx.Add(sheetName);
+                                HiddenSheetNames.Add(sheetName);
                             }
                         }
                     }
@@ -293,10 +293,10 @@ internal partial class WorkbookModel
             // Alerts are switched off so that overwriting an existing file does not raise a
             // prompt. They are switched back on in both the success and error paths.
             application.DisplayAlerts = false;
-            AeJ3g2q9x.SaveCopyAs(filePath);
+            ExcelWorkbook.SaveCopyAs(filePath);
             application.DisplayAlerts = true;
 
-            AejV5zq.Clear();
+            ChangedSheetNames.Clear();
         }
         catch (Exception ex)
         {
@@ -316,8 +316,8 @@ internal partial class WorkbookModel
 
         try
         {
-            if (AeJ3g2q9x != null)
-                AeJ3g2q9x.Close(false);
+            if (ExcelWorkbook != null)
+                ExcelWorkbook.Close(false);
         }
         catch
         {

@@ -24,7 +24,7 @@ namespace PririTia
 
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK; // In case we are executing on a non-UI thread
 
-            if (AeJ3g2q9x == null)
+            if (ExcelWorkbook == null)
             {
                 try
                 {
@@ -36,14 +36,14 @@ namespace PririTia
                     {
                         if (workbook.FullName.Equals(SourcePath, StringComparison.OrdinalIgnoreCase))
                         {
-                            AeJ3g2q9x = workbook;
-                            AeVj2xV = AeJ3g2q9x.Name;
+                            ExcelWorkbook = workbook;
+                            AeVj2xV = ExcelWorkbook.Name;
                             break;
                         }
                     }
 
                     //If startup is from a workbook (and not a query) then the first call to *Ae3WfX* from the PQ side may attempt to use the code before Excel has opened the workbook so need to check "on file-system" just in case
-                    if (AeJ3g2q9x == null && File.Exists(SourcePath))
+                    if (ExcelWorkbook == null && File.Exists(SourcePath))
                     {
                         // The same argument is passed for every optional Open parameter.
                         excelApp.Workbooks.Open(SourcePath, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ);
@@ -53,8 +53,8 @@ namespace PririTia
                         {
                             if (workbook.FullName.Equals(SourcePath, StringComparison.OrdinalIgnoreCase))
                             {
-                                AeJ3g2q9x = workbook;
-                                AeVj2xV = AeJ3g2q9x.Name;
+                                ExcelWorkbook = workbook;
+                                AeVj2xV = ExcelWorkbook.Name;
                                 // Marks that this code opened the workbook rather than finding it
                                 // already open.
                                 AeQgx4v = true;
@@ -70,7 +70,7 @@ namespace PririTia
             }
             // Also reached when the lookup threw, since the catch above leaves the workbook unset;
             // the linked path is cleared only after it is copied into the message.
-            if (AeJ3g2q9x == null)
+            if (ExcelWorkbook == null)
             {
                 result = aeCore.g[1332] + SourcePath;
                 Source = SourceKind.None;
@@ -86,13 +86,13 @@ namespace PririTia
                 result = await Ae8j3z5xW(cts);                                                 //register the macros first
                 if (string.IsNullOrEmpty(result) && AekjGk)
                 {
-                    if (Ae1xQY5x.Contains("ᴁ PririTia Queries"))
+                    if (SheetNames.Contains("ᴁ PririTia Queries"))
                     {
                         aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1334]);
                         await AeWZk(cts);
                     }
 
-                    if (Ae1xQY5x.Contains("ᴁ PririTia Macros"))
+                    if (SheetNames.Contains("ᴁ PririTia Macros"))
                     {
                         aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1335]);
                         await AebwV(cts);
@@ -134,7 +134,7 @@ namespace PririTia
                 Worksheet sheet = null;
                 try
                 {
-                    sheet = (Worksheet)AeJ3g2q9x.Worksheets["ᴁ PririTia Macros"];
+                    sheet = (Worksheet)ExcelWorkbook.Worksheets["ᴁ PririTia Macros"];
                 }
                 catch { sheet = null; }
                 if (sheet != null)
@@ -173,7 +173,7 @@ namespace PririTia
                     target.Value2 = data;
 
                     // Records the macro sheet once, without duplicate entries, before AeGzb runs.
-                    if (!AejV5zq.Contains("ᴁ PririTia Macros")) AejV5zq.Add("ᴁ PririTia Macros");
+                    if (!ChangedSheetNames.Contains("ᴁ PririTia Macros")) ChangedSheetNames.Add("ᴁ PririTia Macros");
                     AeGzb();
                 }
             }

@@ -19,9 +19,9 @@ namespace PririTia
             if (refreshFirst)
                 await AeJb3vQ(true, cts);
 
-            // Comment sync runs only when Ae2k3k3k2g.AejjGV is set; otherwise the method does
+            // Comment sync runs only when ownerPane.AejjGV is set; otherwise the method does
             // nothing beyond the optional refresh.
-            if (Ae2k3k3k2g.AejjGV)
+            if (ownerPane.AejjGV)
             {
                 // Waits on aex.Ae6k6q7zK before any Excel object is used unless aex.Ae8xbQZ is
                 // already set; the other methods here do the same.
@@ -36,7 +36,7 @@ namespace PririTia
                     List<string> cmdsExcelSheets = new List<string>();             // Excel sheet names
                     List<string> nonExistentCellComments = new List<string>();     // non-existent cells to remove comments from if somehow they
                                                                                    // got comment cells added manually by user
-                    foreach (object objWorksheet in AeJ3g2q9x.Worksheets)
+                    foreach (object objWorksheet in ExcelWorkbook.Worksheets)
                     {
                         // Sheets whose name starts with "ᴁ" are internal and are skipped, so they
                         // never get reference comments and never count as targets in the passes
@@ -244,15 +244,15 @@ namespace PririTia
                     if (wsLookup != null && !string.IsNullOrEmpty(wsLookup.Name) &&
                         !wsLookup.Name.StartsWith("ᴁ", StringComparison.Ordinal))
                     {
-                        Ae6q3g7qb = wsLookup;
-                        Aej6q6z6j = excelApp.ActiveCell;
+                        CurrentSheet = wsLookup;
+                        CurrentCell = excelApp.ActiveCell;
                         // With no active cell, the address falls back to A1 of the active sheet.
-                        if (Aej6q6z6j == null)
+                        if (CurrentCell == null)
                         {
                             // may be invoking from an object on a worksheet, not an actual worksheet, so no ActiveCell
-                            Aej6q6z6j = (Excel.Range)Ae6q3g7qb.Cells[1, 1];
+                            CurrentCell = (Excel.Range)CurrentSheet.Cells[1, 1];
                         }
-                        Aej6vz5z = $"{Ae6q3g7qb.Name}!{aex.Ae6jwK2w(Aej6q6z6j.Column)}{Convert.ToString(Aej6q6z6j.Row)}";
+                        CurrentCellKey = $"{CurrentSheet.Name}!{aex.Ae6jwK2w(CurrentCell.Column)}{Convert.ToString(CurrentCell.Row)}";
                     }
                 }
             }
@@ -269,7 +269,7 @@ namespace PririTia
                 }
             }
 
-            return Aej6vz5z;
+            return CurrentCellKey;
         }
 
         internal async Task<Ae9x5wz4q> ResolveSheetReferenceAsync(string sheetName, CancellationTokenSource cts)
@@ -311,8 +311,8 @@ namespace PririTia
                 {
                     // The sheet is made visible first, since Excel does not delete a very hidden
                     // sheet; a missing name throws here and is dropped without a message.
-                    AeJ3g2q9x.Worksheets[sheetName].Visible = Excel.XlSheetVisibility.xlSheetVisible;
-                    AeJ3g2q9x.Worksheets[sheetName].Delete();
+                    ExcelWorkbook.Worksheets[sheetName].Visible = Excel.XlSheetVisibility.xlSheetVisible;
+                    ExcelWorkbook.Worksheets[sheetName].Delete();
                 }
                 catch (Exception exVeryHide)
                 {
@@ -333,9 +333,9 @@ namespace PririTia
 
             await Ae8j3z5xW(cts);
 
-            // The name is recorded in AejV5zq even when the delete failed or the sheet did not
+            // The name is recorded in ChangedSheetNames even when the delete failed or the sheet did not
             // exist.
-            if (!AejV5zq.Contains(sheetName)) AejV5zq.Add(sheetName);
+            if (!ChangedSheetNames.Contains(sheetName)) ChangedSheetNames.Add(sheetName);
 
             return strReturn;
         }
@@ -349,7 +349,7 @@ namespace PririTia
 
             //1. set the unplottables to visible so they'll print
             if (!aex.Ae8xbQZ) await aex.Ae6k6q7zK;
-            foreach (object objWorksheet in AeJ3g2q9x.Worksheets)
+            foreach (object objWorksheet in ExcelWorkbook.Worksheets)
             {
                 if (objWorksheet != null)
                 {
@@ -360,22 +360,22 @@ namespace PririTia
                         if (worksheet.Visible == Excel.XlSheetVisibility.xlSheetVisible)
                         {
                             // The macros sheet is set very hidden and the other internal sheets
-                            // plain hidden; both are recorded in AejyQx.
+                            // plain hidden; both are recorded in HiddenSheetNames.
                             if (wsName == "ᴁ PririTia Macros")
                             {
                                 // don't print, but still lookup
                                 worksheet.Visible = Excel.XlSheetVisibility.xlSheetVeryHidden;
-                                if (!AejyQx.Contains(wsName))
+                                if (!HiddenSheetNames.Contains(wsName))
                                 {
-                                    AejyQx.Add(wsName);
+                                    HiddenSheetNames.Add(wsName);
                                 }
                             }
                             else
                             {
                                 worksheet.Visible = Excel.XlSheetVisibility.xlSheetHidden;
-                                if (!AejyQx.Contains(wsName))
+                                if (!HiddenSheetNames.Contains(wsName))
                                 {
-                                    AejyQx.Add(wsName);
+                                    HiddenSheetNames.Add(wsName);
                                 }
                             }
                         }
@@ -384,7 +384,7 @@ namespace PririTia
             }
 
             //2. bring back anything we've un-hidden
-            if (AejV5zq.Count > 0)
+            if (ChangedSheetNames.Count > 0)
             {
                 // When AeJ8zB5k runs, the text it returns becomes the result, unless the export
                 // below fails and overwrites it.
@@ -397,7 +397,7 @@ namespace PririTia
             {
                 // IgnorePrintAreas gets !usePrintAreas, so true means only the print areas are
                 // exported, and false for OpenAfterPublish keeps the file from opening.
-                AeJ3g2q9x.ExportAsFixedFormat(
+                ExcelWorkbook.ExportAsFixedFormat(
                         Excel.XlFixedFormatType.xlTypePDF,
                         pdfPath,
                         Excel.XlFixedFormatQuality.xlQualityStandard,

@@ -15,7 +15,7 @@ namespace PririTia
 			Microsoft.Office.Interop.Excel._Worksheet result = null;
 			try
 			{
-				foreach (object item in AeJ3g2q9x.Worksheets)
+				foreach (object item in ExcelWorkbook.Worksheets)
 				{
 					if (!(item is null))
 					{
@@ -35,7 +35,7 @@ namespace PririTia
 				{
 					// Passing the last sheet as the After argument places the new sheet at the end
 					// of the workbook.
-					result = (Microsoft.Office.Interop.Excel.Worksheet)AeJ3g2q9x.Worksheets.Add(System.Reflection.Missing.Value, AeJ3g2q9x.Worksheets[AeJ3g2q9x.Worksheets.Count]);
+					result = (Microsoft.Office.Interop.Excel.Worksheet)ExcelWorkbook.Worksheets.Add(System.Reflection.Missing.Value, ExcelWorkbook.Worksheets[ExcelWorkbook.Worksheets.Count]);
 					result.Name = sheetName;
 				}
 			}
@@ -51,7 +51,7 @@ namespace PririTia
 		/// </summary>
 		internal string Aeb9y1j(Microsoft.Office.Interop.Excel._Worksheet sh)
 		{
-			aeTable table = Ae2k3k3k2g.Ae5kkXx["ᴁ Current Table"];
+			aeTable table = ownerPane.Ae5kkXx["ᴁ Current Table"];
 			if (table != null)
 			{
 				object[,] values = table.Aeqkyy(true, false);
@@ -112,7 +112,7 @@ namespace PririTia
 
 		internal Microsoft.Office.Interop.Excel._Worksheet Aeq2x5zz()
 		{
-			foreach (object item in AeJ3g2q9x.Worksheets)
+			foreach (object item in ExcelWorkbook.Worksheets)
 			{
 				if (!(item is null))
 				{
@@ -135,7 +135,7 @@ namespace PririTia
 			try
 			{
 				// Passing the first sheet as Before places the results sheet at the front.
-				Microsoft.Office.Interop.Excel.Worksheet newSheet = (Microsoft.Office.Interop.Excel.Worksheet)AeJ3g2q9x.Worksheets.Add(AeJ3g2q9x.Worksheets[1], System.Type.Missing);
+				Microsoft.Office.Interop.Excel.Worksheet newSheet = (Microsoft.Office.Interop.Excel.Worksheet)ExcelWorkbook.Worksheets.Add(ExcelWorkbook.Worksheets[1], System.Type.Missing);
 				newSheet.Name = "ᴁ Step Results";
 				return newSheet;
 			}

@@ -20,16 +20,16 @@ namespace PririTia
         internal string AeKkvz { get; set; }
         internal string Ae3x2yWb { get; set; }
         internal bool AeQgx4v { get; set; }
-        internal string Aej6vz5z { get; set; }
+        internal string CurrentCellKey { get; set; }
         internal string Ae2j9qj0v { get; set; }
         internal string AejQ7jB { get; set; }
 
         private Ae9x5wz4q Ae9qyxv;
-        private Ae4kwVq Ae2k3k3k2g;
+        private Ae4kwVq ownerPane;
 
-        internal Microsoft.Office.Interop.Excel._Workbook AeJ3g2q9x;
-        internal Microsoft.Office.Interop.Excel._Worksheet Ae6q3g7qb;
-        internal Microsoft.Office.Interop.Excel.Range Aej6q6z6j ;
+        internal Microsoft.Office.Interop.Excel._Workbook ExcelWorkbook;
+        internal Microsoft.Office.Interop.Excel._Worksheet CurrentSheet;
+        internal Microsoft.Office.Interop.Excel.Range CurrentCell ;
         internal bool Ae9qJq4x;
 
         internal bool Aeqw9kY()
@@ -444,10 +444,10 @@ namespace PririTia
                             if (line.StartsWith("set worksheet="))
                             {
                                 worksheet = line.Substring("set worksheet=".Length).Replace(g[168], string.Empty);
-                                // The worksheet name is swapped for the matching name in Ae1xQY5x,
+                                // The worksheet name is swapped for the matching name in SheetNames,
                                 // compared without case, so the lookup key uses the sheet's own
                                 // spelling.
-                                foreach (string existing in Ae1xQY5x)
+                                foreach (string existing in SheetNames)
                                 {
                                     if (existing.ToUpper().Equals(worksheet?.ToUpper()))
                                     {

@@ -70,11 +70,11 @@ namespace PririTia
                 if (!sheetName.StartsWith("ᴁ", StringComparison.Ordinal))
                 {
                     // Capture current sheet/cell before any await
-                    AekK1x8j.Ae7jb3gq.Ae6q3g7qb = _sht;
-                    // Sheet, cell and key are stored together so Aej6vz5z always matches the cell
+                    AekK1x8j.Ae7jb3gq.CurrentSheet = _sht;
+                    // Sheet, cell and key are stored together so CurrentCellKey always matches the cell
                     // held, e.g. "Sheet1!" + column letters + 5.
-                    AekK1x8j.Ae7jb3gq.Aej6q6z6j = _cellTarget;
-                    AekK1x8j.Ae7jb3gq.Aej6vz5z = AekK1x8j.Ae7jb3gq.Ae6q3g7qb.Name + "!" + Ae6jwK2w(AekK1x8j.Ae7jb3gq.Aej6q6z6j.Column) + AekK1x8j.Ae7jb3gq.Aej6q6z6j.Row;
+                    AekK1x8j.Ae7jb3gq.CurrentCell = _cellTarget;
+                    AekK1x8j.Ae7jb3gq.CurrentCellKey = AekK1x8j.Ae7jb3gq.CurrentSheet.Name + "!" + Ae6jwK2w(AekK1x8j.Ae7jb3gq.CurrentCell.Column) + AekK1x8j.Ae7jb3gq.CurrentCell.Row;
                     if (AekK1x8j.AejjGV)
                     {
                         try
@@ -143,7 +143,7 @@ namespace PririTia
                     }
                     // Aej8kw2w tracks whether the selected cell has a note; the ribbon is
                     // refreshed only when that state flips, not on every selection.
-                    if (AekK1x8j.Ae7jb3gq.Aeq0g0jQ.ContainsKey(AekK1x8j.Ae7jb3gq.Aej6vz5z))
+                    if (AekK1x8j.Ae7jb3gq.Aeq0g0jQ.ContainsKey(AekK1x8j.Ae7jb3gq.CurrentCellKey))
                     {
                         if (!Aej8kw2w)
                         {

@@ -72,7 +72,7 @@ namespace PririTia.Tests
         public async Task Editor_step_stores_the_lines_the_range_function_gives_back_on_the_step()
         {
             Ae4kwVq pane = await PaneOnStep("tdo trange");
-            pane.Ae7jb3gq.Aej6vz5z = "Data!$B$3";
+            pane.Ae7jb3gq.CurrentCellKey = "Data!$B$3";
 
             await Edit(pane);
 

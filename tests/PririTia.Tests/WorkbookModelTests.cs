@@ -67,7 +67,7 @@ namespace PririTia.Tests
                 Assert.Null(await model.Ae7x6q5qY(pdf, false, true, new CancellationTokenSource()));
 
                 Assert.Equal(XlSheetVisibility.xlSheetHidden, helper.Visible);
-                Assert.Contains("ᴁ Scratch", model.AejyQx);
+                Assert.Contains("ᴁ Scratch", model.HiddenSheetNames);
                 Assert.StartsWith("%PDF", Encoding.ASCII.GetString(File.ReadAllBytes(pdf), 0, 4));
                 Assert.StartsWith("!Exception", await model.Ae7x6q5qY(Path.Combine(folder, "missing", "report.pdf"), false, true, new CancellationTokenSource()));
             }

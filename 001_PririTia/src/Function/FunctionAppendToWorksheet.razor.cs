@@ -286,7 +286,7 @@ public class FunctionAppendToWorksheet : ComponentBase
                 {
                     await popup.Ae0xkV4z.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
                 }
-                foreach (string name in popup.Ae0xkV4z.Ae7jb3gq.Ae1xQY5x)
+                foreach (string name in popup.Ae0xkV4z.Ae7jb3gq.SheetNames)
                 {
                     // Names that start with "ᴁ" are left out of the list.
                     if (!name.StartsWith("ᴁ"))

@@ -110,7 +110,7 @@ namespace PririTia.Function
                 // Sheets named with the "ᴁ" prefix are left out, the same prefix used for the "ᴁ
                 // Current Table" key. The list must be filled before LoadSources, which copies it.
                 // The column loaders also accept only worksheet names found in it.
-                foreach (String sheet in popup.Ae0xkV4z.Ae7jb3gq.Ae1xQY5x)
+                foreach (String sheet in popup.Ae0xkV4z.Ae7jb3gq.SheetNames)
                     if (!sheet.StartsWith("ᴁ"))
                         worksheets.Add(sheet);
 

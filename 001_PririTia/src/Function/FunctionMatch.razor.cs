@@ -362,7 +362,7 @@ namespace PririTia.Function
             try
             {
                 // Sheets whose names start with "ᴁ" are never offered or loaded.
-                foreach (var name in _popup.Ae0xkV4z.Ae7jb3gq.Ae1xQY5x)
+                foreach (var name in _popup.Ae0xkV4z.Ae7jb3gq.SheetNames)
                 {
                     if (!name.StartsWith("ᴁ"))
                         _sheetNames.Add(name);
