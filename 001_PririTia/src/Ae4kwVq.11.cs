@@ -287,7 +287,7 @@ namespace PririTia {
 				}
 			}
 			// Runs whether or not the export failed.
-			await Ae7jb3gq.Ae8j3z5xW(cts);
+			await Ae7jb3gq.ReadSheetListsAsync(cts);
 			return err;
 		}
 		/// <summary>

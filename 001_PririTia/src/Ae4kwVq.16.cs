@@ -166,7 +166,7 @@ namespace PririTia
                                 result = await source.AeKBJy(false, cts);
                                 if (result != null)
                                     return result;
-                                result = await source.Ae8j3z5xW(cts);
+                                result = await source.ReadSheetListsAsync(cts);
                                 if (result != null)
                                     return result;
                             }

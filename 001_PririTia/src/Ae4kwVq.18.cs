@@ -355,7 +355,7 @@ namespace PririTia
                             await Ae7jb3gq.Ae5j0zG3q(true, cts);  // true indicates clear 
                         }
 
-                        await Ae7jb3gq.Ae8j3z5xW(cts);
+                        await Ae7jb3gq.ReadSheetListsAsync(cts);
                     }
                     action = null;
                     topleftcell = null;

@@ -69,7 +69,7 @@ namespace PririTia
 
       if (aeCore.Ae8xbQZ == false) await aeCore.Ae6k6q7zK; // Prevents deadlock
 
-      return Ae7jb3gq.AeqBBv();
+      return Ae7jb3gq.DeleteStepResultsSheet();
     }
 
     /// <summary>
@@ -116,7 +116,7 @@ namespace PririTia
       string? ret = null;
 
       if (aeCore.Ae8xbQZ == false) await aeCore.Ae6k6q7zK; // Prevents deadlock
-      ret = Ae7jb3gq.Ae5y8k0j();
+      ret = Ae7jb3gq.ShowStepResults();
 
       if (string.IsNullOrEmpty(ret) == false) Ae5vj1jK.AeJ3y3jJ(ret);
       return ret;

@@ -152,7 +152,7 @@ namespace PririTia
                             {
                                 return result;
                             }
-                            if ((result = await presentation.Ae8j3z5xW(cts)) is not null)
+                            if ((result = await presentation.ReadSheetListsAsync(cts)) is not null)
                             {
                                 return result;
                             }

@@ -480,7 +480,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                     return err;
                 }
             }
-            err = await workbook.Ae8j3z5xW(cts);
+            err = await workbook.ReadSheetListsAsync(cts);
             if (err != null)
             {
                 return err;

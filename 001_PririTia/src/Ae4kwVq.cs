@@ -620,7 +620,7 @@ namespace PririTia
             }
             Ae8j9qQv = table.Name;
             AekK3kK = true;
-            await Ae7jb3gq.Ae8j3z5xW(cts);
+            await Ae7jb3gq.ReadSheetListsAsync(cts);
             if (cts.IsCancellationRequested)
             {
                 table.Aev8gb4w = aeCore.g[48];

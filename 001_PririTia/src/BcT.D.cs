@@ -57,7 +57,7 @@ namespace PririTia
             {
                 await Ae7jb3gq.AeGxB(cts);
 
-                await Ae7jb3gq.Ae8j3z5xW(cts);
+                await Ae7jb3gq.ReadSheetListsAsync(cts);
 
                 bool found = false;
 
@@ -554,7 +554,7 @@ namespace PririTia
                             await raldaDex.Ae5vj1jK.Aebz3v();
                         }
 
-                        await Ae7jb3gq.Ae8j3z5xW(cts);
+                        await Ae7jb3gq.ReadSheetListsAsync(cts);
 
 
                         if (Ae0jj1gb == Ae7x7w3yy.Interactive)

@@ -108,7 +108,7 @@ namespace PririTia
 								if ((uint)state > 1u)
 								{
 									aeCore.Ae8xv9b(hka);
-									sheet = owner.Ae4v7zK(AeX0k6xV);
+									sheet = owner.GetOrAddSheet(AeX0k6xV);
 									hkb = sheet.Name;
 									// The table-logic path runs when either of these two flags is
 									// set. Otherwise the columns are written directly into cells.
@@ -135,7 +135,7 @@ namespace PririTia
 											}
 											else
 											{
-												aeTable sheetTable = owner.Aeqj4gX(sheet, AeK2zyK, null, false, false);
+												aeTable sheetTable = owner.ReadRangeTable(sheet, AeK2zyK, null, false, false);
 												List<string> keyColumns = new List<string>();
 												int count = AeVjky.Ae6j8b7wY.Count;
 												for (int n = 0; n < count; n++)
@@ -179,7 +179,7 @@ namespace PririTia
 											// Second await, resume state 1: write the merged hkc
 											// back at the same start cell, with append and insert
 											// disabled.
-											awaiter = owner.Aew1w6y(hkb, AeK2zyK, bAddTime: false, bAppend: false, bOptDate: true, bRecalc: false, hkc, bTextCol: false, bIfExists: false, bInsertCol: false, null, bUseConverters: false, cts).GetAwaiter();
+											awaiter = owner.WriteTableToWorksheetAsync(hkb, AeK2zyK, bAddTime: false, bAppend: false, bOptDate: true, bRecalc: false, hkc, bTextCol: false, bIfExists: false, bInsertCol: false, null, bUseConverters: false, cts).GetAwaiter();
 											if (!awaiter.IsCompleted)
 											{
 												state = hju = 1;
@@ -201,7 +201,7 @@ namespace PririTia
 								}
 								else
 								{
-									owner.AeQ3kb7j(sheet, AeK2zyK, bAddTime: false, bAppend: false, out firstColumn, out headerRow, out lastColumn, out lastRow);
+									owner.GetRangeBounds(sheet, AeK2zyK, bAddTime: false, bAppend: false, out firstColumn, out headerRow, out lastColumn, out lastRow);
 									int sampleEndRow = lastRow;
 									// Only the header plus at most 10 rows are read, which is
 									// enough to learn the existing column names and types. For

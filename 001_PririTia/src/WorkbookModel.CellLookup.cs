@@ -12,13 +12,13 @@ namespace PririTia
         /// is not a string; otherwise returns the cell text, or the formula itself when it cannot
         /// be resolved.
         /// </summary>
-        private async Task<string> Ae3W3ket6f(string Ae6vJYG, string Ae6k9jz4k, CancellationTokenSource cts)
+        private async Task<string> ReadReferenceValueAsync(string reference, string dateFormat, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
-            if (string.IsNullOrEmpty(Ae6vJYG)) return null;
+            if (string.IsNullOrEmpty(reference)) return null;
 
             string Ae6k9kpz = null;
-            object Ae6k9krO = raldaDex.Ae3jx9y6w(ownerPane.AeJG8xG, Ae6vJYG);
+            object Ae6k9krO = raldaDex.Ae3jx9y6w(ownerPane.AeJG8xG, reference);
 
             if (Ae6k9krO is string && Ae6k9krO != null)
             {
@@ -77,7 +77,7 @@ namespace PririTia
                         {
                             if (Ae6xzbaa.Value is DateTime)
                             {
-                                Ae6k9kpz = Ae6xzbaa.Value.ToString(Ae6k9jz4k);
+                                Ae6k9kpz = Ae6xzbaa.Value.ToString(dateFormat);
                             }
                             else if (Ae6xzbaa.Value is string)
                             {

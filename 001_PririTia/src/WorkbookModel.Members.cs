@@ -19,44 +19,44 @@ namespace PririTia
         #region other names of declared members
 
         /// <summary>Finds (or opens) the linked workbook, then registers its macros and queries.</summary>
-        internal Task<string> AeKBJy(bool updatePath, CancellationTokenSource cts) => AeVANs(updatePath, cts);
+        internal Task<string> AeKBJy(bool updatePath, CancellationTokenSource cts) => OpenLinkedWorkbookAsync(updatePath, cts);
 
         /// <summary>Stores one macro's steps and writes them as a column of "ᴁ PririTia Macros".</summary>
-        internal Task<string> AeQ5jK8g(string name, List<List<string>> steps, CancellationTokenSource cts) => AezCdM(name, steps, cts);
+        internal Task<string> AeQ5jK8g(string name, List<List<string>> steps, CancellationTokenSource cts) => StoreMacroAsync(name, steps, cts);
 
-        /// <summary>Writes a table to a worksheet, the sheet given by its short name (the options as Aew1w6y takes them).</summary>
+        /// <summary>Writes a table to a worksheet, the sheet given by its short name (the options as WriteTableToWorksheetAsync takes them).</summary>
         internal Task<string> AeQ9bg3y(string sheetName, string topLeftCell, bool noHeader, bool append, bool optDate, bool wholeSheet, aeTable table, bool textColumns, bool transpose, bool insertColumns, string format, bool useConverters, CancellationTokenSource cts)
-            => AezH4X(sheetName, topLeftCell, noHeader, append, optDate, wholeSheet, table, textColumns, transpose, insertColumns, format, useConverters, cts);
+            => WriteTableByNameAsync(sheetName, topLeftCell, noHeader, append, optDate, wholeSheet, table, textColumns, transpose, insertColumns, format, useConverters, cts);
 
         /// <summary>Reloads the stored macros and queries.</summary>
-        internal Task Ae5j0zG3q(bool refreshFirst, CancellationTokenSource cts) => AeJYG0v(refreshFirst, cts);
+        internal Task Ae5j0zG3q(bool refreshFirst, CancellationTokenSource cts) => ReloadMacrosAndQueriesAsync(refreshFirst, cts);
 
         /// <summary>Reads a sheet of the workbook into a list-based table.</summary>
         internal Task<Ae9x5wz4q> Ae6qQ5gZ(string sheetName, CancellationTokenSource cts) => ResolveSheetReferenceAsync(sheetName, cts);
 
         /// <summary>Writes a header cell (row 1) of a column.</summary>
-        internal Task<string> Aebwb(string sheetName, int column, string value, CancellationTokenSource cts) => AecYGdl(sheetName, column, value, cts);
+        internal Task<string> Aebwb(string sheetName, int column, string value, CancellationTokenSource cts) => WriteHeaderCellAsync(sheetName, column, value, cts);
 
         /// <summary>Writes the query table (one list per column) into the queries sheet.</summary>
-        internal Task<string> AeQV6jg(string sheetName, List<List<string>> columns, CancellationTokenSource cts) => AeX6k7Z(sheetName, columns, cts);
+        internal Task<string> AeQV6jg(string sheetName, List<List<string>> columns, CancellationTokenSource cts) => WriteQueriesSheetAsync(sheetName, columns, cts);
 
         /// <summary>Adds the sheet when the workbook does not have it yet.</summary>
-        internal Task<string> AejXQw(string sheetName, CancellationTokenSource cts) => AewcEAs(sheetName, cts);
+        internal Task<string> AejXQw(string sheetName, CancellationTokenSource cts) => AddSheetIfMissingAsync(sheetName, cts);
 
         /// <summary>Deletes one column of a sheet.</summary>
-        internal Task<string> Ae2qQ7y(string sheetName, int column, CancellationTokenSource cts) => AeFk0AD(sheetName, cts, column);
+        internal Task<string> Ae2qQ7y(string sheetName, int column, CancellationTokenSource cts) => DeleteSheetColumnAsync(sheetName, cts, column);
 
         /// <summary>Deletes a whole sheet.</summary>
-        internal Task<string> Ae7kkz(string sheetName, CancellationTokenSource cts) => Ae6kYKG(sheetName, cts);
+        internal Task<string> Ae7kkz(string sheetName, CancellationTokenSource cts) => DeleteWorksheetAsync(sheetName, cts);
 
         /// <summary>Column indexes of a macro on the macros sheet.</summary>
-        internal Task<List<int>> Ae0bY(string macroName, CancellationTokenSource cts) => AeqyNq(macroName);
+        internal Task<List<int>> Ae0bY(string macroName, CancellationTokenSource cts) => GetMacroColumnsAsync(macroName);
 
         /// <summary>Removes a macro, its columns or, for the last one, the macros sheet.</summary>
-        internal Task<string> AeY6gB(string macroName, CancellationTokenSource cts) => AeV9bXU(macroName, cts);
+        internal Task<string> AeY6gB(string macroName, CancellationTokenSource cts) => RemoveMacroAsync(macroName, cts);
 
         /// <summary>Activates the sheet and cell of an address, or the last active sheet for null.</summary>
-        internal Task<bool> AebXV(string address, CancellationTokenSource cts) => AevJ1(address, cts);
+        internal Task<bool> AebXV(string address, CancellationTokenSource cts) => ActivateAddressAsync(address, cts);
 
         /// <summary>Writes text content (or a table) into a sheet.</summary>
         internal Task<string> AexvV(string sheetName, string content, bool firstOption, bool secondOption, aeTable table, CancellationTokenSource cts)
@@ -66,19 +66,19 @@ namespace PririTia
         internal Task<string> Ae7x6q5qY(string pdfPath, bool includeDocProps, bool usePrintAreas, CancellationTokenSource cts) => ExportPdfAsync(pdfPath, includeDocProps, usePrintAreas, cts);
 
         /// <summary>Saves the workbook to the file path.</summary>
-        internal Task<string> AeJ8zB5k(string filePath, CancellationTokenSource cts) => Ae4wpf7s(filePath, cts);
+        internal Task<string> AeJ8zB5k(string filePath, CancellationTokenSource cts) => SaveCopyAsync(filePath, cts);
 
         /// <summary>Closes the workbook this model opened, without saving.</summary>
-        internal Task AeK4qq(CancellationTokenSource cts) => Ae4wH();
+        internal Task AeK4qq(CancellationTokenSource cts) => CloseWorkbookAsync();
 
         /// <summary>Refreshes the active cell's address (the link tracking is off).</summary>
         internal Task AeqG9gJ(CancellationTokenSource cts) => Ae3xdN(cts);
 
         /// <summary>The value of a reference (cell, name), dates written with the format.</summary>
-        internal Task<string> AewgK(string reference, string dateFormat, CancellationTokenSource cts) => Ae3W3ket6f(reference, dateFormat, cts);
+        internal Task<string> AewgK(string reference, string dateFormat, CancellationTokenSource cts) => ReadReferenceValueAsync(reference, dateFormat, cts);
 
         /// <summary>
-        /// Shows the step results (Ae5y8k0j: the results sheet, or the sheet of the last output)
+        /// Shows the step results (ShowStepResults: the results sheet, or the sheet of the last output)
         /// on the add-in's main thread; the text read from the results sheet.
         /// </summary>
         internal async Task<string> Aeqj1k4q(CancellationTokenSource cts)
@@ -87,7 +87,7 @@ namespace PririTia
             {
                 await aeCore.Ae6k6q7zK;
             }
-            return Ae5y8k0j();
+            return ShowStepResults();
         }
 
         #endregion
@@ -163,7 +163,7 @@ namespace PririTia
             try
             {
                 _Worksheet sheet = (_Worksheet)ExcelWorkbook.Worksheets[sheetName];
-                table = Aeqj4gX(sheet, topLeftCell, rangeAddress, noHeaders, transpose);
+                table = ReadRangeTable(sheet, topLeftCell, rangeAddress, noHeaders, transpose);
             }
             catch
             {
@@ -188,7 +188,7 @@ namespace PririTia
             }
             try
             {
-                _Worksheet sheet = Ae4v7zK(sheetName);
+                _Worksheet sheet = GetOrAddSheet(sheetName);
                 if (sheet == null)
                 {
                     return false;
@@ -257,7 +257,7 @@ namespace PririTia
         /// not in the source). Returns null, or the error text.
         /// </summary>
         internal Task<string> Ae4q6k7jw(string sheetName, string outputRange, bool clearWorkbookSheet, bool clearSheet, aeTable table, CancellationTokenSource cts)
-            => AezH4X(sheetName, outputRange, false, false, false, clearWorkbookSheet || clearSheet, table, false, false, false, null, false, cts);
+            => WriteTableByNameAsync(sheetName, outputRange, false, false, false, clearWorkbookSheet || clearSheet, table, false, false, false, null, false, cts);
 
         #endregion
 
@@ -337,23 +337,23 @@ namespace PririTia
         #endregion
 
         /// <summary>The used-area measure without a column limit (Excel's last column, 16384).</summary>
-        internal void AeQ3kb7j(_Worksheet ws, string startCell, bool useCurrentRegion, bool useUsedRange, out int startColumn, out int startRow, out int endColumn, out int endRow)
-            => AeQ3kb7j(ws, startCell, useCurrentRegion, useUsedRange, out startColumn, out startRow, out endColumn, out endRow, 16384);
+        internal void GetRangeBounds(_Worksheet ws, string startCell, bool useCurrentRegion, bool useUsedRange, out int startColumn, out int startRow, out int endColumn, out int endRow)
+            => GetRangeBounds(ws, startCell, useCurrentRegion, useUsedRange, out startColumn, out startRow, out endColumn, out endRow, 16384);
 
         /// <summary>
         /// Writes a table to a sheet (added when missing) at topLeftCell (g[345] when none), with
-        /// the options in the order the write step passes them (Ae4kwVq.11.cs, through AezH4X):
-        /// Ae0vZyk leaves the header row out and AekYgV writes one sheet row per column, the header
+        /// the options in the order the write step passes them (Ae4kwVq.11.cs, through WriteTableByNameAsync):
+        /// noHeader leaves the header row out and transpose writes one sheet row per column, the header
         /// first, as the file writer Aeq1wGY and the readers (aeTable.AeqVq4q, the aeTable
-        /// constructor, Aeq5w5jV, Aeqj4gX) take the two. AeKb9yY appends below the used area (to
-        /// its right when transposed) without the header; AexqvQ, which the write step sets when no
+        /// constructor, Aeq5w5jV, ReadRangeTable) take the two. append appends below the used area (to
+        /// its right when transposed) without the header; wholeSheet, which the write step sets when no
         /// top-left cell is given and the macros rewrite AebwV always sets, clears the sheet first
-        /// (values and formats, as AeX6k7Z clears the queries sheet), so nothing of an earlier,
-        /// larger table stays; not with AeKb9yY. AeKj2bw formats the text columns as text. The
-        /// options Aex0zgx, Ae8x7jb8y, Aex1qXj and Ae4kq2k1y are taken and not acted on (README).
+        /// (values and formats, as WriteQueriesSheetAsync clears the queries sheet), so nothing of an earlier,
+        /// larger table stays; not with append. textColumns formats the text columns as text. The
+        /// options optDate, insertColumns, format and useConverters are taken and not acted on (README).
         /// Returns null, or the error text.
         /// </summary>
-        internal async Task<string> Aew1w6y(string sheetName, string topLeftCell, bool Ae0vZyk, bool AeKb9yY, bool Aex0zgx, bool AexqvQ, aeTable table, bool AeKj2bw, bool AekYgV, bool Ae8x7jb8y, string Aex1qXj, bool Ae4kq2k1y, CancellationTokenSource cts)
+        internal async Task<string> WriteTableToWorksheetAsync(string sheetName, string topLeftCell, bool noHeader, bool append, bool optDate, bool wholeSheet, aeTable table, bool textColumns, bool transpose, bool insertColumns, string format, bool useConverters, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested || table == null)
             {
@@ -365,35 +365,35 @@ namespace PririTia
             }
             try
             {
-                _Worksheet sheet = Ae4v7zK(sheetName);
+                _Worksheet sheet = GetOrAddSheet(sheetName);
                 if (sheet == null)
                 {
                     return null;
                 }
-                if (AexqvQ && !AeKb9yY)
+                if (wholeSheet && !append)
                 {
                     sheet.Cells.Clear();
                 }
                 aeCore.Ae3q4kXw(string.IsNullOrEmpty(topLeftCell) ? aeCore.g[345] : topLeftCell, out int column, out int row);
                 if (column < 1) column = 1;
                 if (row < 1) row = 1;
-                if (AeKb9yY)
+                if (append)
                 {
                     Range used = sheet.UsedRange;
                     int lastRow = used.Row + used.Rows.Count - 1;
                     int lastColumn = used.Column + used.Columns.Count - 1;
-                    if (!AekYgV && lastRow >= row)
+                    if (!transpose && lastRow >= row)
                     {
                         row = lastRow + 1;
                     }
-                    else if (AekYgV && lastColumn >= column)
+                    else if (transpose && lastColumn >= column)
                     {
                         column = lastColumn + 1;
                     }
                 }
                 // Formula columns (kind 10) number their rows from the cell the table starts at.
-                object[,] values = table.Aeqkyy(!Ae0vZyk && !AeKb9yY, true, aeCore.Ae6jwK2w(column) + row.ToString(), new List<int>());
-                if (AekYgV)
+                object[,] values = table.Aeqkyy(!noHeader && !append, true, aeCore.Ae6jwK2w(column) + row.ToString(), new List<int>());
+                if (transpose)
                 {
                     object[,] byColumn = new object[values.GetLength(1), values.GetLength(0)];
                     for (int r = 0; r < values.GetLength(0); r++)
@@ -412,13 +412,13 @@ namespace PririTia
                     return null;
                 }
                 Range target = sheet.Range[sheet.Cells[row, column], sheet.Cells[row + rows - 1, column + columns - 1]];
-                if (AeKj2bw)
+                if (textColumns)
                 {
                     for (int c = 0; c < table.Ae6j8b7wY.Count; c++)
                     {
                         if (table.Ae0x2jyK(c) == 1)
                         {
-                            Range textCells = AekYgV ? sheet.Range[sheet.Cells[row + c, column], sheet.Cells[row + c, column + columns - 1]]
+                            Range textCells = transpose ? sheet.Range[sheet.Cells[row + c, column], sheet.Cells[row + c, column + columns - 1]]
                                 : sheet.Range[sheet.Cells[row, column + c], sheet.Cells[row + rows - 1, column + c]];
                             textCells.NumberFormat = "@";
                         }

@@ -15,7 +15,7 @@ namespace PririTia
         /// sheet size limits. Returns null on success or cancellation, otherwise a warning or
         /// "!Exception" text.
         /// </summary>
-        private async Task<string> AeX6k7Z(string sheetName, System.Collections.Generic.List<System.Collections.Generic.List<string>> columns, System.Threading.CancellationTokenSource cts)
+        private async Task<string> WriteQueriesSheetAsync(string sheetName, System.Collections.Generic.List<System.Collections.Generic.List<string>> columns, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
 
@@ -118,7 +118,7 @@ namespace PririTia
             return text;
         }
 
-        private async Task<string> AeV9bXU(string macroName, System.Threading.CancellationTokenSource cts)
+        private async Task<string> RemoveMacroAsync(string macroName, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
 
@@ -146,7 +146,7 @@ namespace PririTia
             return null;
         }
 
-        private async Task<bool> AevJ1(string address, System.Threading.CancellationTokenSource cts)
+        private async Task<bool> ActivateAddressAsync(string address, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return false;
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK; // Switch to the main thread
@@ -186,7 +186,7 @@ namespace PririTia
             return true;
         }
 
-        private async Task<string> AecYGdl(string sheetName, int column, string value, System.Threading.CancellationTokenSource cts)
+        private async Task<string> WriteHeaderCellAsync(string sheetName, int column, string value, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
             string text = null;
@@ -210,7 +210,7 @@ namespace PririTia
             return text;
         }
 
-        private async Task<string> AewcEAs(string sheetName, System.Threading.CancellationTokenSource cts)
+        private async Task<string> AddSheetIfMissingAsync(string sheetName, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
             // Each name is created at most once per set; a repeat call returns null without

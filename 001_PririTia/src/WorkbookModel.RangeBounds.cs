@@ -16,7 +16,7 @@ namespace PririTia
 /// the used area's last row and column. Current-region mode grows a contiguous block. Otherwise the
 /// width comes from the header row and the height from the last filled row.
 /// </summary>
-internal void AeQ3kb7j(Microsoft.Office.Interop.Excel._Worksheet ws, string startCell, bool useCurrentRegion, bool useUsedRange,out int startColumn, out int startRow, out int endColumn, out int endRow, int maxColumn)
+internal void GetRangeBounds(Microsoft.Office.Interop.Excel._Worksheet ws, string startCell, bool useCurrentRegion, bool useUsedRange,out int startColumn, out int startRow, out int endColumn, out int endRow, int maxColumn)
         {
             // Cell budget for a single Value2 read. It caps both the current-region scan and the
             // row-scan width.

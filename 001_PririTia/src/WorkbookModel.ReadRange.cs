@@ -10,7 +10,7 @@ namespace PririTia
         /// cell has text format "@" are rebuilt as text columns. Any exception yields an empty
         /// aeTable.
         /// </summary>
-        internal aeTable Aeqj4gX(_Worksheet ws, string startCell, string rangeAddress, bool noHeaders, bool transpose)
+        internal aeTable ReadRangeTable(_Worksheet ws, string startCell, string rangeAddress, bool noHeaders, bool transpose)
 		{
 			try
 			{
@@ -42,7 +42,7 @@ namespace PririTia
 				// Without an end cell, the used area is computed from the start cell; this also
 				// overwrites startCol and startRow.
 				if (string.IsNullOrEmpty(endCell)) {
-					AeQ3kb7j(ws, startCell, noHeaders, false, out startCol, out startRow, out endCol, out endRow);
+					GetRangeBounds(ws, startCell, noHeaders, false, out startCol, out startRow, out endCol, out endRow);
 					endCell = string.Concat(aeCore.Ae6jwK2w(endCol), endRow.ToString());
 				} else { endCell = endCell.ToUpper(); }
 

@@ -11,19 +11,19 @@ namespace PririTia
 {
     internal partial class WorkbookModel
     {
-        internal string Ae5y8k0j()
+        internal string ShowStepResults()
         {
             string result = null;
             // Make the steps sheet active in case the user interacted with the workbook. 
             try
             {
-                _Worksheet stepsSheet = Aeq2x5zz();
+                _Worksheet stepsSheet = PrepareStepResultsSheet();
 
                 if (stepsSheet != null)
                 {
-                    result = Aeb9y1j(stepsSheet);
+                    result = WriteCurrentTable(stepsSheet);
                     // A failure while reading or activating clears only the local reference, and
-                    // the text from Aeb9y1j is still returned.
+                    // the text from WriteCurrentTable is still returned.
                     try { if (ExcelWorkbook.ActiveSheet.Name != "ᴁ Step Results") stepsSheet.Activate(); } catch { stepsSheet = null; }
                 }
 
@@ -44,7 +44,7 @@ namespace PririTia
             return result;
         }
 
-        internal bool AeqBBv()
+        internal bool DeleteStepResultsSheet()
         {
             Application xlApp = (Application)ExcelDnaUtil.Application;
             // Alerts are turned off so Delete does not show a confirmation prompt; the finally
@@ -71,7 +71,7 @@ namespace PririTia
             }
             return false;
         }
-        internal async Task<List<int>> AeqyNq(string macroName)
+        internal async Task<List<int>> GetMacroColumnsAsync(string macroName)
         {
             List<int> columns = new List<int>();
 
@@ -118,7 +118,7 @@ namespace PririTia
 
             return columns;
         }
-        internal async Task<aeTable> AeL0Mmy6(string name, CancellationTokenSource cts)
+        internal async Task<aeTable> ReadNameTableAsync(string name, CancellationTokenSource cts)
         {
             aeTable table = new aeTable();
             // A cancelled token returns an empty table before the sheet name is resolved.
@@ -143,7 +143,7 @@ namespace PririTia
             }
             return table;
         }
-        internal async Task<string> AeFk0AD(string sheetName, CancellationTokenSource cts, int columnIndex = -1)
+        internal async Task<string> DeleteSheetColumnAsync(string sheetName, CancellationTokenSource cts, int columnIndex = -1)
         {
             if (cts.IsCancellationRequested)
             {

@@ -8,7 +8,7 @@ namespace PririTia;
 
 internal partial class WorkbookModel
 {
-    public async Task<string> Ae8j3z5xW(CancellationTokenSource cts)
+    public async Task<string> ReadSheetListsAsync(CancellationTokenSource cts)
     {
         if (cts.IsCancellationRequested)
             return null;
@@ -88,7 +88,7 @@ internal partial class WorkbookModel
 
         // The sheet lists are rebuilt before link handling, because the cross-sheet check and the
         // sheet loop both read SheetNames.
-        await Ae8j3z5xW(cts);
+        await ReadSheetListsAsync(cts);
 
         if (ownerPane.AejjGV)
         {
@@ -276,7 +276,7 @@ internal partial class WorkbookModel
         }
     }
 
-    public async Task<string> Ae4wpf7s(string filePath, CancellationTokenSource cts)
+    public async Task<string> SaveCopyAsync(string filePath, CancellationTokenSource cts)
     {
         if (cts.IsCancellationRequested)
             return null;
@@ -309,7 +309,7 @@ internal partial class WorkbookModel
         return error;
     }
 
-    public async Task Ae4wH()
+    public async Task CloseWorkbookAsync()
     {
         if (!raldaDex.Ae8xbQZ)
             await raldaDex.Ae6k6q7zK;

@@ -14,7 +14,7 @@ namespace PririTia
 {
     internal partial class WorkbookModel
     {
-        public async Task<string> AeVANs(bool AekjGk, CancellationTokenSource cts)
+        public async Task<string> OpenLinkedWorkbookAsync(bool updatePath, CancellationTokenSource cts)
         {
             // A cancelled token makes every method here return null, which callers cannot tell
             // apart from success without checking the token.
@@ -83,8 +83,8 @@ namespace PririTia
                 aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1333]);
                 // Queries and macros are registered only when macro registration returned no error
                 // and the caller asked for it.
-                result = await Ae8j3z5xW(cts);                                                 //register the macros first
-                if (string.IsNullOrEmpty(result) && AekjGk)
+                result = await ReadSheetListsAsync(cts);                                                 //register the macros first
+                if (string.IsNullOrEmpty(result) && updatePath)
                 {
                     if (SheetNames.Contains("ᴁ PririTia Queries"))
                     {
@@ -102,7 +102,7 @@ namespace PririTia
             return result;
         }
 
-        public async Task<string> AezCdM(string Ae3k3bvV, List<List<string>> AeB8zJb, CancellationTokenSource cts)
+        public async Task<string> StoreMacroAsync(string name, List<List<string>> steps, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
 
@@ -110,12 +110,12 @@ namespace PririTia
 
             //saved into a list at the start of the macro processing (in *Ae3WfX*) so that in batch mode the variables can be used for the correct *file*
             //Importantly if the list contains multiple lists - so use *AdbA* to get at the correct list
-            if (Aej1qQz.ContainsKey(Ae3k3bvV)) Aej1qQz[Ae3k3bvV] = AeB8zJb; else Aej1qQz.Add(Ae3k3bvV, AeB8zJb);
+            if (Aej1qQz.ContainsKey(name)) Aej1qQz[name] = steps; else Aej1qQz.Add(name, steps);
 
             // Row 1 holds the macro key, so the column header is what later searches and
             // blank-header checks read; the nested lists are flattened below it.
-            List<string> values = new List<string> { Ae3k3bvV };
-            foreach (List<string> valueList in AeB8zJb)
+            List<string> values = new List<string> { name };
+            foreach (List<string> valueList in steps)
             {
                 foreach (string value in valueList)
                 {
@@ -184,22 +184,22 @@ namespace PririTia
             return result;
         }
 
-        public async Task<string> AezH4X(string Aekxw1x, string AeK2zyK, bool Ae0vZyk, bool AeKb9yY, bool Aex0zgx, bool AexqvQ, aeTable AeVjky, bool AeKj2bw, bool AekYgV, bool Ae8x7jb8y, string Aex1qXj, bool Ae4kq2k1y, CancellationTokenSource cts)
+        public async Task<string> WriteTableByNameAsync(string sheetName, string topLeftCell, bool noHeader, bool append, bool optDate, bool wholeSheet, aeTable table, bool textColumns, bool transpose, bool insertColumns, string format, bool useConverters, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
 
             string result = null;
 
-            string shortName = await AeqxY(Aekxw1x, cts);          // Find the short name
+            string shortName = await AeqxY(sheetName, cts);          // Find the short name
 
             // Falls back to the name as given when no short name is found, so a null or empty
             // lookup still runs a query.
-            if (string.IsNullOrEmpty(shortName)) shortName = Aekxw1x;
+            if (string.IsNullOrEmpty(shortName)) shortName = sheetName;
 
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK; // In case we are executing on a non-UI thread
             try
             {
-                result = await Aew1w6y(shortName, AeK2zyK, Ae0vZyk, AeKb9yY, Aex0zgx, AexqvQ, AeVjky, AeKj2bw, AekYgV, Ae8x7jb8y, Aex1qXj, Ae4kq2k1y, cts);
+                result = await WriteTableToWorksheetAsync(shortName, topLeftCell, noHeader, append, optDate, wholeSheet, table, textColumns, transpose, insertColumns, format, useConverters, cts);
             }
             catch (Exception ex)
             {

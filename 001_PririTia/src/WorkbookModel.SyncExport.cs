@@ -11,7 +11,7 @@ namespace PririTia
 {
     internal partial class WorkbookModel
     {
-        internal async Task AeJYG0v(bool refreshFirst, CancellationTokenSource cts)
+        internal async Task ReloadMacrosAndQueriesAsync(bool refreshFirst, CancellationTokenSource cts)
         {
             // Cancellation is checked only on entry; once the sync has begun it runs to the end.
             if (cts.IsCancellationRequested) return;
@@ -228,7 +228,7 @@ namespace PririTia
         /// <summary>
         /// Current worksheet cell address captured on selection change.
         /// </summary>
-        internal async Task<string> AejA4MA()
+        internal async Task<string> ReadCurrentCellKeyAsync()
         {
             if (!aex.Ae8xbQZ) await aex.Ae6k6q7zK;
 
@@ -283,7 +283,7 @@ namespace PririTia
             if (!string.IsNullOrEmpty(returnedReference))
             {
                 if (!aex.Ae8xbQZ) await aex.Ae6k6q7zK;
-                AebG(blah, returnedReference);
+                ReadSheetInto(blah, returnedReference);
             }
             return blah;
         }
@@ -294,7 +294,7 @@ namespace PririTia
         /// <param name="sheetName">
         /// The name of the sheet to be deleted
         /// </param>
-        internal async Task<string> Ae6kYKG(string sheetName, CancellationTokenSource cts)
+        internal async Task<string> DeleteWorksheetAsync(string sheetName, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
 
@@ -331,7 +331,7 @@ namespace PririTia
                 strReturn = "!Exception " + aex.g[1340] + aex.AeKYKV + exHide?.Message;
             }
 
-            await Ae8j3z5xW(cts);
+            await ReadSheetListsAsync(cts);
 
             // The name is recorded in ChangedSheetNames even when the delete failed or the sheet did not
             // exist.

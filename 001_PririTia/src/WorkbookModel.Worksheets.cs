@@ -10,7 +10,7 @@ namespace PririTia
 		/// or adds one after the last sheet. Any failure, including a rejected name, yields null or
 		/// an added sheet left unnamed.
 		/// </summary>
-		internal Microsoft.Office.Interop.Excel._Worksheet Ae4v7zK(string sheetName)
+		internal Microsoft.Office.Interop.Excel._Worksheet GetOrAddSheet(string sheetName)
 		{
 			Microsoft.Office.Interop.Excel._Worksheet result = null;
 			try
@@ -49,7 +49,7 @@ namespace PririTia
 		/// Writes the current table starting at A1 and returns null on success or when there is no
 		/// table, otherwise a message string.
 		/// </summary>
-		internal string Aeb9y1j(Microsoft.Office.Interop.Excel._Worksheet sh)
+		internal string WriteCurrentTable(Microsoft.Office.Interop.Excel._Worksheet sh)
 		{
 			aeTable table = ownerPane.Ae5kkXx["ᴁ Current Table"];
 			if (table != null)
@@ -110,7 +110,7 @@ namespace PririTia
 			return null;
 		}
 
-		internal Microsoft.Office.Interop.Excel._Worksheet Aeq2x5zz()
+		internal Microsoft.Office.Interop.Excel._Worksheet PrepareStepResultsSheet()
 		{
 			foreach (object item in ExcelWorkbook.Worksheets)
 			{

@@ -98,7 +98,7 @@ namespace PririTia.Tests
         private static object[] Cells(Workbook workbook, string sheet, string range) =>
             ((object[,])workbook.Worksheets.Cast<Worksheet>().Single(s => s.Name == sheet).Range[range].Value2).Cast<object>().ToArray();
 
-        /// <summary>The rewrite (AebwV → AeQ9bg3y → Aew1w6y) leaves no column of the old sheet behind.</summary>
+        /// <summary>The rewrite (AebwV → AeQ9bg3y → WriteTableToWorksheetAsync) leaves no column of the old sheet behind.</summary>
         [Fact]
         public async Task Macros_sheet_rewrite_drops_the_hidden_column_and_leaves_nothing_stale()
         {
@@ -174,7 +174,7 @@ namespace PririTia.Tests
             Assert.Equal(2, (await model.AeqXXy("data", "A1", null, false, false, Cts)).Ae8kk0kq);
         }
 
-        /// <summary>A read without headers (AeQ3kb7j's current region) counts a row filled only in its last column, and stops at a start cell's own block in the last used row.</summary>
+        /// <summary>A read without headers (GetRangeBounds's current region) counts a row filled only in its last column, and stops at a start cell's own block in the last used row.</summary>
         [Fact]
         public async Task Reading_without_headers_takes_the_current_region_up_to_the_last_used_row_and_column()
         {

@@ -284,7 +284,7 @@ public class FunctionAppendToWorksheet : ComponentBase
             {
                 if (popup?.Ae0xkV4z?.Ae7jb3gq != null)
                 {
-                    await popup.Ae0xkV4z.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
+                    await popup.Ae0xkV4z.Ae7jb3gq.ReadSheetListsAsync(popup.AebQxk);
                 }
                 foreach (string name in popup.Ae0xkV4z.Ae7jb3gq.SheetNames)
                 {

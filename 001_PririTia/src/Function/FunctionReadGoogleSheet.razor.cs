@@ -552,7 +552,7 @@ namespace PririTia.Function
                 try
                 {
                     if (popup?.Ae0xkV4z?.Ae7jb3gq != null)
-                        await popup.Ae0xkV4z.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
+                        await popup.Ae0xkV4z.Ae7jb3gq.ReadSheetListsAsync(popup.AebQxk);
 
                     // Accounts must be loaded before the saved lines are parsed, because
                     // LoadExistingRefNames matches account names against GoogleSheetsAccounts.

@@ -564,7 +564,7 @@ namespace PririTia.Function
             {
                 // This is awaited before the accounts are loaded.
                 if (popup?.Ae0xkV4z?.Ae7jb3gq != null)
-                    await popup.Ae0xkV4z.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
+                    await popup.Ae0xkV4z.Ae7jb3gq.ReadSheetListsAsync(popup.AebQxk);
 
                 LoadAccounts();
 
