@@ -1,3 +1,5 @@
+// aeCore.4.cs, left as it is because it holds the licence check, opens this scope as AeKkv6k.
+global using AeKkv6k = PririTia.CancelScope;
 using System;
 using System.Threading.Tasks;
 using System.Threading;
@@ -21,7 +23,7 @@ namespace PririTia
             parentSource = cts;
             // The parent must not be null, since its Token is read right away.
             AebQxk = CancellationTokenSource.CreateLinkedTokenSource(parentSource.Token);
-            raldaDex.Ae5vj1jK.Ae0kz1w1b = AebQxk;
+            raldaDex.Ae5vj1jK.ScopeSource = AebQxk;
             
             if (parentSource == raldaDex.Ae5vj1jK.AekzwG)
             {
@@ -65,7 +67,7 @@ namespace PririTia
                         // fresh source linked to the root so the next scope can run.
                         raldaDex.Ae5vj1jK.AekzwG = CancellationTokenSource.CreateLinkedTokenSource(raldaDex.Ae1vJjy.Token);
                     }
-                    raldaDex.Ae5vj1jK.Ae0kz1w1b = null;
+                    raldaDex.Ae5vj1jK.ScopeSource = null;
                     raldaDex.Ae5vj1jK.Ae8j4kV0y(false);                    
                 }
                 else if (parentSource == raldaDex.Ae5vj1jK.Ae4xKkQ)
@@ -76,13 +78,13 @@ namespace PririTia
                         raldaDex.Ae5vj1jK.Ae4xKkQ.Dispose();
                         raldaDex.Ae5vj1jK.Ae4xKkQ = CancellationTokenSource.CreateLinkedTokenSource(raldaDex.Ae1vJjy.Token);
                     }                    
-                    raldaDex.Ae5vj1jK.Ae0kz1w1b = null;
+                    raldaDex.Ae5vj1jK.ScopeSource = null;
                     raldaDex.Ae5vj1jK.Ae8j4kV0y(false);                    
                 }
                 else
                 {
                     // A nested scope gives the current-source slot back to its parent.
-                    raldaDex.Ae5vj1jK.Ae0kz1w1b = parentSource;
+                    raldaDex.Ae5vj1jK.ScopeSource = parentSource;
                 }
             }
             catch

@@ -65,7 +65,7 @@ namespace PririTia
                     if (wb == null)
                         wb = ((Application)ExcelDnaUtil.Application).ActiveWorkbook;
 
-                    using var scope = new CancelScope(Ae4xKkQ);
+                    using var scope = new AeKkv6k(Ae4xKkQ);
                     await Aex0zJ8g(wb, false, scope.AebQxk);
                     if (AekK1x8j != null)
                     {

@@ -229,16 +229,16 @@ namespace PririTia
         {
             if (!Ae8xbQZ)
                 await Ae6k6q7zK;
-            // Aev2jXJ gates every use of _ribbonUi; before it is set, invalidation is skipped.
-            if (Aev2jXJ)
-                AeG4jV(_ribbonUi);
+            // IsRibbonLoaded gates every use of _ribbonUi; before it is set, invalidation is skipped.
+            if (IsRibbonLoaded)
+                InvalidateRibbon(_ribbonUi);
         }
 
         private async Task InvalidatePasteControlsAsync()
         {
             if (!Ae8xbQZ)
                 await Ae6k6q7zK;
-            if (Aev2jXJ)
+            if (IsRibbonLoaded)
             {
                 try
                 {
@@ -253,7 +253,7 @@ namespace PririTia
         {
             if (!Ae8xbQZ)
                 await Ae6k6q7zK;
-            if (Aev2jXJ)
+            if (IsRibbonLoaded)
             {
                 try
                 {

@@ -177,7 +177,7 @@ namespace PririTia
         internal CancellationTokenSource Ae4xKkQ;
 
         /// <summary>Source of the scope now running (CancelScope sets it).</summary>
-        internal CancellationTokenSource Ae0kz1w1b;
+        internal CancellationTokenSource ScopeSource;
 
         /// <summary>Tasks started and not finished; CancelRunningTasks clears them.</summary>
         internal ConcurrentBag<Task> Aexq5vb = new ConcurrentBag<Task>();
@@ -311,10 +311,10 @@ namespace PririTia
         private IRibbonUI _ribbonUi;
 
         /// <summary>True once the ribbon is loaded.</summary>
-        private bool Aev2jXJ => _ribbonUi != null;
+        private bool IsRibbonLoaded => _ribbonUi != null;
 
         /// <summary>Redraws the whole ribbon.</summary>
-        private static void AeG4jV(IRibbonUI ribbon) => ribbon?.Invalidate();
+        private static void InvalidateRibbon(IRibbonUI ribbon) => ribbon?.Invalidate();
 
         /// <summary>The current workbook changed: the ribbon is redrawn (RefreshRibbonAsync).</summary>
         internal Task Ae3gJx() => RefreshRibbonAsync();

@@ -39,11 +39,11 @@ namespace PririTia
         internal static aeCore AEVals => Ae5vj1jK;
         internal static aeCore access => Ae5vj1jK;
 
-        /// <summary>The instance's cancellation (Ae0kz1w1b) under the pages' names.</summary>
-        internal CancellationTokenSource cts => Ae0kz1w1b;
-        internal CancellationTokenSource cancelSource => Ae0kz1w1b;
-        internal CancellationTokenSource cs => Ae0kz1w1b;
-        internal CancellationTokenSource taskSource => Ae0kz1w1b;
+        /// <summary>The instance's cancellation (ScopeSource) under the pages' names.</summary>
+        internal CancellationTokenSource cts => ScopeSource;
+        internal CancellationTokenSource cancelSource => ScopeSource;
+        internal CancellationTokenSource cs => ScopeSource;
+        internal CancellationTokenSource taskSource => ScopeSource;
 
         /// <summary>The status line (AeJ3y3jJ) under the pages' names.</summary>
         internal void ThrowCancel(string message) => AeJ3y3jJ(message);
@@ -65,7 +65,7 @@ namespace PririTia
         /// <summary>The instance's cancellation and status line under the names the formula page gives its session.</summary>
         internal static class AeSession
         {
-            internal static CancellationTokenSource aeCts => Ae5vj1jK.Ae0kz1w1b;
+            internal static CancellationTokenSource aeCts => Ae5vj1jK.ScopeSource;
 
             internal static void Log(string message) => Ae5vj1jK.AeJ3y3jJ(message);
         }

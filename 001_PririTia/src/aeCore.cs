@@ -582,11 +582,11 @@ namespace PririTia
         internal void CancelRunningTasks()
         {
             // cancel tasks and dispose resources upon exiting or closing Excel.
-            if (Ae0kz1w1b != null && !Ae0kz1w1b.IsCancellationRequested)
+            if (ScopeSource != null && !ScopeSource.IsCancellationRequested)
             {
                 // Cancellation is signalled only once. Calling this again after cancellation has
                 // started does nothing more.
-                Ae0kz1w1b.Cancel();
+                ScopeSource.Cancel();
             }
 
             if (!Aexq5vb.IsEmpty)

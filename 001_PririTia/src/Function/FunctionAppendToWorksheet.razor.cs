@@ -255,7 +255,7 @@ public class FunctionAppendToWorksheet : ComponentBase
         }
         catch (Exception e)
         {
-            if (Ae5vj1jK.Ae0kz1w1b != null && Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+            if (Ae5vj1jK.ScopeSource != null && Ae5vj1jK.ScopeSource.IsCancellationRequested)
             {
                 Ae5vj1jK.AeJ3y3jJ(g[ 48 ]);
             }

@@ -568,7 +568,7 @@ namespace PririTia.Function
                 {
                     // Any exception escaping Initialize closes the window. A requested
                     // cancellation is reported with raldaDex.g[48] instead of the exception text.
-                    if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested == true)
+                    if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested == true)
                     {
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                     }

@@ -89,7 +89,7 @@ namespace PririTia.Function
             {
                 // A cancelled load and a failed one report differently. Both close the popup the
                 // same way Cancel does.
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e.Message);

@@ -70,7 +70,7 @@ namespace PririTia.Function
             {
                 // A requested cancellation is reported with its own message rather than as an
                 // exception, and in both cases the popup is closed.
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b is not null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (raldaDex.Ae5vj1jK.ScopeSource is not null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 }

@@ -343,7 +343,7 @@ namespace PririTia.Function
             {
                 // A cancelled run reports g[48] instead of the exception. In both cases the popup
                 // is then closed.
-                if (aeCore.Ae5vj1jK.Ae0kz1w1b!=null && aeCore.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (aeCore.Ae5vj1jK.ScopeSource!=null && aeCore.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[48]);
                 else
                     aeCore.Ae5vj1jK.AeJ3y3jJ("!Exception " + aeCore.g[6304] + aeCore.AeKYKV + e?.Message);

@@ -263,7 +263,7 @@ namespace PririTia.Function
                 // never stays open half-loaded.
                 if (popup.Ae0xkV4z != null)
                 {
-                    if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                    if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                     else
                         raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);

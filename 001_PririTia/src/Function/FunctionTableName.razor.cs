@@ -70,7 +70,7 @@ namespace PririTia.Function
             catch (Exception e)
             {
                 // Write error
-                if (Ae5vj1jK.Ae0kz1w1b != null && Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (Ae5vj1jK.ScopeSource != null && Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     Ae5vj1jK.AeJ3y3jJ(g[48]);
                 else
                     Ae5vj1jK.AeJ3y3jJ("!Exception " + g[6304] + AeKYKV + e?.Message);

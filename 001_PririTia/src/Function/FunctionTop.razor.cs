@@ -74,7 +74,7 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);

@@ -545,7 +545,7 @@ namespace PririTia.Function
             {
                 // A cancelled token is reported with a short message and any other failure with
                 // its text. The popup is closed in both cases.
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 }

@@ -227,7 +227,7 @@ namespace PririTia.Function
             }
             catch (Exception e)
             {
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 }
