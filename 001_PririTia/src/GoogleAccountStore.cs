@@ -1,5 +1,3 @@
-// The Google Sheets pages and GoogleSheetsApi reach this account store as Ae4qY0vK.
-global using Ae4qY0vK = PririTia.GoogleAccountStore;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

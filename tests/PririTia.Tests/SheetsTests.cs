@@ -8,7 +8,7 @@ namespace PririTia.Tests
 {
     /// <summary>
     /// The pane's "write Google Sheet" step as it reaches the service (aeCore.Ae4v4wy → WriteGoogleSheet), with the
-    /// account's token from the Google Sheets account store (GoogleAccountStore, as Ae4qY0vK). The Sheets service is answered
+    /// account's token from the Google Sheets account store (GoogleAccountStore). The Sheets service is answered
     /// in the test process (FakeWeb). The store's file name and its entries' suffixes are hidden strings: the test
     /// gives them names of its own. The add-in's state is static, so these run one at a time.
     /// </summary>

@@ -803,7 +803,7 @@ namespace PririTia.Function
                                 // The account is saved before the list is reloaded, and the list
                                 // is reloaded before the name is selected. This keeps the new name
                                 // present in the dropdown's data source.
-                                Ae4qY0vK.AeJKyk(refname, res);
+                                GoogleAccountStore.AeJKyk(refname, res);
                                 ReloadAccounts();
                                 GsAccount = refname;
                                 await LoadDriveFiles(refname, token.AebQxk);
@@ -823,7 +823,7 @@ namespace PririTia.Function
                             string refname = GsAccount;
                             // Refresh passes the existing name. RunLogin then keeps that name and
                             // skips the confirmation wait.
-                            string cellref = raldaDex.AeX7v1b1b(Ae4qY0vK.Ae2qXBJ(refname + raldaDex.g[22]));
+                            string cellref = raldaDex.AeX7v1b1b(GoogleAccountStore.Ae2qXBJ(refname + raldaDex.g[22]));
                             Dictionary<string, string> res = await AddAccount(refname, cellref, token.AebQxk);
                             if (res.ContainsKey(raldaDex.g[47]))
                             {
@@ -835,7 +835,7 @@ namespace PririTia.Function
                             }
                             else
                             {
-                                Ae4qY0vK.AeJKyk(refname, res);
+                                GoogleAccountStore.AeJKyk(refname, res);
                                 ReloadAccounts();
                             }
                         }
@@ -849,7 +849,7 @@ namespace PririTia.Function
                                 return;
                             }
 
-                            Ae4qY0vK.AeJzwG(GsAccount);
+                            GoogleAccountStore.AeJzwG(GsAccount);
                             ReloadAccounts();
                             // The selection is cleared because the deleted name is no longer in
                             // the list.
@@ -867,7 +867,7 @@ namespace PririTia.Function
 
                             string refname = GsAccount;
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6783]);
-                            Ae4qY0vK.Ae3q5xbv(refname);
+                            GoogleAccountStore.Ae3q5xbv(refname);
                             ReloadAccounts();
                         }
                         else if (addType.Equals(raldaDex.g[5037]))
@@ -892,7 +892,7 @@ namespace PririTia.Function
                                     if (string.IsNullOrEmpty(raldaDex.AeJ7qgB()))
                                         return;
 
-                                    raldaDex.Aex9g6y3x(Ae4qY0vK.AejwQ6w(refname));
+                                    raldaDex.Aex9g6y3x(GoogleAccountStore.AejwQ6w(refname));
                                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6785]);
 
                                     NameValueCollection qs = await raldaDex.Aeb6yY(token.AebQxk);
@@ -1105,7 +1105,7 @@ namespace PririTia.Function
 
             ctsButton = cts;
 
-            Dictionary<string, string> loginInfo = Ae4qY0vK.AeBw2w();
+            Dictionary<string, string> loginInfo = GoogleAccountStore.AeBw2w();
             // Both login entries are required. Without them an error entry is returned and the
             // login panel is never shown.
             if (!loginInfo.ContainsKey(raldaDex.g[46]) || !loginInfo.ContainsKey(raldaDex.g[39]))
@@ -1121,7 +1121,7 @@ namespace PririTia.Function
                 refName = refName.Substring(1);
 
             if (!string.IsNullOrEmpty(cellRef))
-                loginInfo[raldaDex.g[46]] = loginInfo[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(cellRef, Ae4qY0vK.Ae4qQW6z);
+                loginInfo[raldaDex.g[46]] = loginInfo[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(cellRef, GoogleAccountStore.Ae4qQW6z);
 
             try
             {
@@ -1164,7 +1164,7 @@ namespace PririTia.Function
             raldaDex.Aex9g6y3x(loginUrl.ToString());
             await InvokeAsync(StateHasChanged);
 
-            retValuesDictionary = await Ae4qY0vK.AeJGj(loginInfo, cts).ConfigureAwait(false);
+            retValuesDictionary = await GoogleAccountStore.AeJGj(loginInfo, cts).ConfigureAwait(false);
             // Any error entry from AeJGj ends the login here. AddAccount then returns that
             // dictionary unchanged.
             if (retValuesDictionary.ContainsKey(raldaDex.g[47]))
@@ -1198,7 +1198,7 @@ namespace PririTia.Function
 
             // Without a reference name, the value from AeqZJk is stored under the same key as a
             // given cellRef. It also becomes the proposed reference name shown in the text box.
-            cellRef = await Ae4qY0vK.AeqZJk(retValuesDictionary, cts).ConfigureAwait(false);
+            cellRef = await GoogleAccountStore.AeqZJk(retValuesDictionary, cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(cellRef))
             {
                 if (retValuesDictionary.ContainsKey(raldaDex.g[33]))
@@ -1292,7 +1292,7 @@ namespace PririTia.Function
         private string ReloadAccounts()
         {
             GoogleSheetsAccounts.Clear();
-            List<string> accounts = Ae4qY0vK.AeJKYX();
+            List<string> accounts = GoogleAccountStore.AeJKYX();
             foreach (string account in accounts)
                 GoogleSheetsAccounts.Add(account);
 
@@ -1433,7 +1433,7 @@ namespace PririTia.Function
                     if (value.StartsWith('*'))
                     {
                         accountValue = "* Default Account";
-                        accountRef = Ae4qY0vK.Aeqxbq();
+                        accountRef = GoogleAccountStore.Aeqxbq();
                         gsAccount = accountRef;
                     }
                     else

@@ -804,7 +804,7 @@ namespace PririTia.Function
                         {
                             // The saved account list is reloaded after storing, then the new
                             // account is selected and its files are loaded.
-                            Ae4qY0vK.AeJKyk(account, d);
+                            GoogleAccountStore.AeJKyk(account, d);
                             LoadAccounts();
                             Account = account;
                             await LoadDriveFiles(account, linked.AebQxk);
@@ -827,7 +827,7 @@ namespace PririTia.Function
 
                         // The login hint for a refresh is looked up from data stored for this
                         // account, so the browser can preselect it.
-                        string hint = raldaDex.AeX7v1b1b(Ae4qY0vK.Ae2qXBJ(account + raldaDex.g[22]));
+                        string hint = raldaDex.AeX7v1b1b(GoogleAccountStore.Ae2qXBJ(account + raldaDex.g[22]));
 
                         Dictionary<string, string> d = await LoginAccount(account, hint, linked.AebQxk);
 
@@ -841,7 +841,7 @@ namespace PririTia.Function
                         }
                         else
                         {
-                            Ae4qY0vK.AeJKyk(account, d);
+                            GoogleAccountStore.AeJKyk(account, d);
                             LoadAccounts();
                         }
                     }
@@ -855,7 +855,7 @@ namespace PririTia.Function
                             return;
                         }
 
-                        Ae4qY0vK.AeJzwG(Account);
+                        GoogleAccountStore.AeJzwG(Account);
                         LoadAccounts();
 
                         // The selection is cleared because the deleted account is no longer in the
@@ -874,7 +874,7 @@ namespace PririTia.Function
 
                         string account = Account;
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6783]);
-                        Ae4qY0vK.Ae3q5xbv(account);
+                        GoogleAccountStore.Ae3q5xbv(account);
                         LoadAccounts();
                     }
                     else if (tag.Equals(raldaDex.g[5037]))
@@ -896,7 +896,7 @@ namespace PririTia.Function
                                 if (string.IsNullOrEmpty(raldaDex.AeJ7qgB()))
                                     return;
 
-                                raldaDex.Aex9g6y3x(Ae4qY0vK.AejwQ6w(account));
+                                raldaDex.Aex9g6y3x(GoogleAccountStore.AejwQ6w(account));
                                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6785]);
                                 NameValueCollection result = await raldaDex.Aeb6yY(linked.AebQxk);
                                 // A picker result is used only if the operation was not cancelled
@@ -1116,7 +1116,7 @@ namespace PririTia.Function
 
             activeCts = cts;
 
-            Dictionary<string, string> authSettings = Ae4qY0vK.AeBw2w();
+            Dictionary<string, string> authSettings = GoogleAccountStore.AeBw2w();
             // Both auth settings entries must be present. The login URL is read from the first one
             // later, so a missing entry is reported as an error without opening a browser.
             if (!authSettings.ContainsKey(raldaDex.g[46]) || !authSettings.ContainsKey(raldaDex.g[39]))
@@ -1134,7 +1134,7 @@ namespace PririTia.Function
             // The hint is URL-encoded before being appended to the login URL, so characters such
             // as '@' or '&' cannot break the query.
             if (!string.IsNullOrEmpty(loginHint))
-                authSettings[raldaDex.g[46]] = authSettings[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, Ae4qY0vK.Ae4qQW6z);
+                authSettings[raldaDex.g[46]] = authSettings[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, GoogleAccountStore.Ae4qQW6z);
 
             try
             {
@@ -1186,7 +1186,7 @@ namespace PririTia.Function
 
             // This call replaces the dictionary with a new one. LoginAccount returns Aev6zw
             // afterwards, so it returns this new instance, not the one it cleared.
-            Aev6zw = await Ae4qY0vK.AeJGj(authSettings, cts).ConfigureAwait(false);
+            Aev6zw = await GoogleAccountStore.AeJGj(authSettings, cts).ConfigureAwait(false);
             // An entry under the error key ends the login here, and the panel keeps showing step
             // 1.
             if (Aev6zw.ContainsKey(raldaDex.g[47]))
@@ -1228,7 +1228,7 @@ namespace PririTia.Function
 
             // Otherwise a hint is fetched from the login result. It is stored and offered as the
             // default reference name.
-            loginHint = await Ae4qY0vK.AeqZJk(Aev6zw, cts).ConfigureAwait(false);
+            loginHint = await GoogleAccountStore.AeqZJk(Aev6zw, cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(loginHint))
             {
                 if (Aev6zw.ContainsKey(raldaDex.g[33]))
@@ -1314,7 +1314,7 @@ namespace PririTia.Function
         private string LoadAccounts()
         {
             Accounts.Clear();
-            List<string> accounts = Ae4qY0vK.AeJKYX();
+            List<string> accounts = GoogleAccountStore.AeJKYX();
             foreach (string item in accounts)
             {
                 Accounts.Add(item);
@@ -1447,7 +1447,7 @@ namespace PririTia.Function
                         // The backing field is set directly, so the text box is not notified
                         // through PropertyChanged.
                         accountValue = "* Default Account";
-                        accountKey = Ae4qY0vK.Aeqxbq();
+                        accountKey = GoogleAccountStore.Aeqxbq();
                         selectedAccount = accountKey;
                     }
                     else
