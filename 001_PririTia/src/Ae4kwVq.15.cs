@@ -195,7 +195,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
         w1k8.ShowDialog();
         if (w1k8.DialogResult == DialogResult.OK)
         {
-            var ff = w1k8.Ae1jwqx();
+            var ff = w1k8.MacroName();
 
             if (string.IsNullOrEmpty(ff))
             {

@@ -88,7 +88,7 @@ namespace PririTia
                                 {
                                     AeVqKk8 =
                                         Ae4qNK
-                                            .Ae1jwqx();
+                                            .MacroName();
 
                                     // Only null or empty falls back to the default name;
                                     // whitespace is kept.

@@ -98,7 +98,7 @@ public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
             {
                 if (AeJ1bGK != null)
                 {
-                    AeJ1bGK.Aev8gb4w = raldaDex.g[48];
+                    AeJ1bGK.ResultMessage = raldaDex.g[48];
                 }
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
             }
@@ -106,7 +106,7 @@ public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
             {
                 if (AeJ1bGK != null)
                 {
-                    AeJ1bGK.Aev8gb4w = "!Exception " + raldaDex.g[106] + raldaDex.AeKYKV + ex.Message;
+                    AeJ1bGK.ResultMessage = "!Exception " + raldaDex.g[106] + raldaDex.AeKYKV + ex.Message;
                 }
                 raldaDex.Ae1qBky(raldaDex.g[106], ex);
                 raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[106] + raldaDex.AeKYKV + ex.Message);

@@ -585,7 +585,7 @@ namespace PririTia
 
         /// <summary>
         /// Always returns a table, never null. Errors and cancellation are reported through
-        /// Aev8gb4w, and cancellation before the start gives an empty, unnamed table.
+        /// ResultMessage, and cancellation before the start gives an empty, unnamed table.
         /// </summary>
         internal async System.Threading.Tasks.Task<StoredQuery> Ae4b3z9j(string source, StoredQuery template, string targetName, System.Threading.CancellationTokenSource cts)
         {
@@ -623,7 +623,7 @@ namespace PririTia
             await Ae7jb3gq.ReadSheetListsAsync(cts);
             if (cts.IsCancellationRequested)
             {
-                table.Aev8gb4w = aeCore.g[48];
+                table.ResultMessage = aeCore.g[48];
                 return table;
             }
             System.Collections.Generic.List<string> functionLines = new System.Collections.Generic.List<string>();
@@ -638,7 +638,7 @@ namespace PririTia
             }
             if (cts.IsCancellationRequested)
             {
-                table.Aev8gb4w = aeCore.g[48];
+                table.ResultMessage = aeCore.g[48];
                 return table;
             }
             string result = null;
@@ -660,7 +660,7 @@ namespace PririTia
                     // AeqbbK is awaited on every exit after the script has run, including
                     // cancellation, but not on the earlier returns.
                     await AeqbbK(cts);
-                    table.Aev8gb4w = aeCore.g[48];
+                    table.ResultMessage = aeCore.g[48];
                     return table;
                 }
             }
@@ -677,7 +677,7 @@ namespace PririTia
                 table.Top = template.Top;
                 table.AeJGzB = template.AeJGzB;
                 table.AeJ3b2wJ = template.AeJ3b2wJ;
-                table.Aev8gb4w = result;
+                table.ResultMessage = result;
                 await AeqbbK(cts);
                 return table;
             }
@@ -687,10 +687,10 @@ namespace PririTia
             table = await AebZX(targetName, template, functionLines, cts);
             if (cts.IsCancellationRequested)
             {
-                table.Aev8gb4w = aeCore.g[48];
+                table.ResultMessage = aeCore.g[48];
                 return table;
             }
-            result = table.Aev8gb4w;
+            result = table.ResultMessage;
             // The output block runs only after a clean build and only while the current-table
             // entry exists. Its exception is stored as the result, not thrown.
             if (string.IsNullOrEmpty(result) && Ae5kkXx.ContainsKey("ᴁ Current Table"))
@@ -704,7 +704,7 @@ namespace PririTia
                 {
                     result = "!Exception " + aeCore.g[526] + aeCore.AeKYKV + ex?.Message;
                 }
-                table.Aev8gb4w = result;
+                table.ResultMessage = result;
             }
             await AeqbbK(cts);
             return table;

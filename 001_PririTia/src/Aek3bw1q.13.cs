@@ -136,7 +136,7 @@ namespace PririTia
                                 dialog.ShowDialog();
                                 if (dialog.DialogResult == DialogResult.OK)
                                 {
-                                    AeHGMT = dialog.AeJy9zj();
+                                    AeHGMT = dialog.EnteredName();
 
                                     // An empty name from the dialog falls back to Aej7vwX.AeJ3kzb.
                                     if (string.IsNullOrEmpty(AeHGMT))

@@ -515,7 +515,7 @@ namespace PririTia
 
                                     StoredQuery queryInfo = await Ae4b3z9j(strLast, definition, address, cts);
 
-                                    result = queryInfo.Aev8gb4w;
+                                    result = queryInfo.ResultMessage;
 
                                     // After cancellation the rewritten query is neither saved nor
                                     // refreshed, but the result text is still reported.

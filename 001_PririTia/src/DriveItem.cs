@@ -20,7 +20,7 @@ namespace PririTia
             Id = id;
             Name = name;
             Parent = parent;
-            Aev3zZy = mimeType;
+            MimeType = mimeType;
         }
 
         internal string Id { get; set; }
@@ -31,7 +31,7 @@ namespace PririTia
         internal string Parent { get; set; }
 
         /// <summary>The mime type (a folder's tells it apart from the spreadsheets).</summary>
-        internal string Aev3zZy { get; set; }
+        internal string MimeType { get; set; }
 
         /// <summary>The path from the root, null until ListAllFiles reaches the item.</summary>
         internal string FullName { get; set; }

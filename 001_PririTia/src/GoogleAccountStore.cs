@@ -616,7 +616,7 @@ namespace PririTia
         /// the form AeBw2w gives the sign-in page. The picker sends the chosen file id back to
         /// that listener (Aeb6yY).
         /// </summary>
-        internal static string AejwQ6w(string account)
+        internal static string DrivePickerUrl(string account)
         {
             if (storeName == null)
             {

@@ -112,7 +112,7 @@ namespace PririTia
                     // A folder whose parent id is not among the listed items sits directly under
                     // the real root, which the listing does not return. The parent id of the first
                     // such folder becomes the root id.
-                    if (items[key].Aev3zZy.Contains(raldaDex.g[848])
+                    if (items[key].MimeType.Contains(raldaDex.g[848])
                         && string.IsNullOrEmpty(items[key].FullName)
                         && !items.ContainsKey(items[key].Parent))
                     {
@@ -321,7 +321,7 @@ namespace PririTia
                             DriveItem folder = new DriveItem
                             {
                                 Name = name,
-                                Aev3zZy = raldaDex.g[1275],   // Google's folder mime type.
+                                MimeType = raldaDex.g[1275],   // Google's folder mime type.
                                 Parent = parent
                             };
                             folders.Add(id, folder);
@@ -364,7 +364,7 @@ namespace PririTia
                             DriveItem rootFolder = new DriveItem
                             {
                                 Name = rootName,
-                                Aev3zZy = raldaDex.g[1275],
+                                MimeType = raldaDex.g[1275],
                                 Parent = rootId
                             };
                             // Root entries are added only to the dictionary, not to the copied key

@@ -2,7 +2,7 @@ namespace PririTia
 {
     /// <summary>
     /// The pane's macro rename dialog (Ae4kwVq opens it with the macro's name, or null for a new
-    /// one, and reads the name back through Ae1jwqx after OK). It is the rename dialog RenameDialog,
+    /// one, and reads the name back through MacroName after OK). It is the rename dialog RenameDialog,
     /// which another version of the pane opens, under the names this pane uses.
     /// </summary>
     internal class MacroRenameDialog : RenameDialog
@@ -11,7 +11,7 @@ namespace PririTia
         {
         }
 
-        /// <summary>The name as typed (RenameDialog.AeJy9zj).</summary>
-        internal string Ae1jwqx() => AeJy9zj();
+        /// <summary>The name as typed (RenameDialog.EnteredName).</summary>
+        internal string MacroName() => EnteredName();
     }
 }

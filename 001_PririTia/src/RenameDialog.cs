@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace PririTia
 {
     /// <summary>
-    /// A modal rename dialog. The caller reads AeJy9zj after ShowDialog returns OK.
+    /// A modal rename dialog. The caller reads EnteredName after ShowDialog returns OK.
     /// </summary>
     public class RenameDialog : System.Windows.Forms.Form
     {
@@ -33,7 +33,7 @@ namespace PririTia
             this.DialogResult = DialogResult.Cancel;
             this.Close();
         }
-        internal string AeJy9zj()
+        internal string EnteredName()
         {
             // Returns the text exactly as typed. It may be empty and is not trimmed.
             return this.macroNameTextBox.Text;

@@ -6,7 +6,7 @@ namespace PririTia
     /// A stored query of the pane Ae4kwVq (the main version's query definition; the copy Aek3bw1q
     /// holds the same as Ae3v6zBK). Each section is a list of script lines: Function (the source
     /// step), then Filter, Sort, Top and the pane's other sections AeV3jv9k, AeB0zbJ, AeJGzB and
-    /// AeJ3b2wJ. Name is the query's key (its output Sheet!Cell); Aev8gb4w carries the text a run
+    /// AeJ3b2wJ. Name is the query's key (its output Sheet!Cell); ResultMessage carries the text a run
     /// of the query ended with (null on success).
     /// </summary>
     public class StoredQuery
@@ -20,6 +20,6 @@ namespace PririTia
         internal List<string> AeB0zbJ = new List<string>();
         internal List<string> AeJGzB = new List<string>();
         internal List<string> AeJ3b2wJ = new List<string>();
-        internal string Aev8gb4w;
+        internal string ResultMessage;
     }
 }

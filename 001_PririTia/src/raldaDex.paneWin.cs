@@ -562,9 +562,9 @@ namespace PririTia
                     StoredQuery outcome = await Ae4b3z9j(command, lastStep, commandKey, cts);
                     // An error from the run is returned, but the functions it produced are still
                     // saved below.
-                    if (!string.IsNullOrEmpty(outcome.Aev8gb4w))
+                    if (!string.IsNullOrEmpty(outcome.ResultMessage))
                     {
-                        error = outcome.Aev8gb4w;
+                        error = outcome.ResultMessage;
                     }
                     List<string> outcomeFunctions = outcome.Function;
                     if (null != outcomeFunctions && outcomeFunctions.Count > 0)

@@ -892,7 +892,7 @@ namespace PririTia.Function
                                     if (string.IsNullOrEmpty(raldaDex.AeJ7qgB()))
                                         return;
 
-                                    raldaDex.Aex9g6y3x(GoogleAccountStore.AejwQ6w(refname));
+                                    raldaDex.Aex9g6y3x(GoogleAccountStore.DrivePickerUrl(refname));
                                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6785]);
 
                                     NameValueCollection qs = await raldaDex.Aeb6yY(token.AebQxk);
@@ -1490,7 +1490,7 @@ namespace PririTia.Function
                             FillDriveItems();
                         }
                     }
-                    else if (!string.IsNullOrEmpty(driveFiles[value[0]].Aev3zZy) && driveFiles[value[0]].Aev3zZy.Contains(raldaDex.g[849]))
+                    else if (!string.IsNullOrEmpty(driveFiles[value[0]].MimeType) && driveFiles[value[0]].MimeType.Contains(raldaDex.g[849]))
                     {
                         // Into a folder
                         GoogleSheetsFileId = null;
@@ -1529,15 +1529,15 @@ namespace PririTia.Function
             foreach (string key in driveFiles.Keys)
             {
                 // Only entries directly inside the current folder are listed. Entries whose
-                // Aev3zZy matches neither test never appear.
-                if (!string.IsNullOrEmpty(driveFiles[key].Aev3zZy) && driveFiles[key].Aev3zZy.Contains(raldaDex.g[849]) && driveFiles[key].Parent == driveFolderId)
+                // MimeType matches neither test never appear.
+                if (!string.IsNullOrEmpty(driveFiles[key].MimeType) && driveFiles[key].MimeType.Contains(raldaDex.g[849]) && driveFiles[key].Parent == driveFolderId)
                     DriveItems.Add(new Item(driveFiles[key].Id, "[" + driveFiles[key].Name + "]"));
             }
 
             // Files
             foreach (string key in driveFiles.Keys)
             {
-                if (!string.IsNullOrEmpty(driveFiles[key].Aev3zZy) && driveFiles[key].Aev3zZy.Contains(raldaDex.g[6791]) && driveFiles[key].Parent == driveFolderId)
+                if (!string.IsNullOrEmpty(driveFiles[key].MimeType) && driveFiles[key].MimeType.Contains(raldaDex.g[6791]) && driveFiles[key].Parent == driveFolderId)
                     DriveItems.Add(new Item(driveFiles[key].Id, driveFiles[key].Name));
             }
         }

@@ -896,7 +896,7 @@ namespace PririTia.Function
                                 if (string.IsNullOrEmpty(raldaDex.AeJ7qgB()))
                                     return;
 
-                                raldaDex.Aex9g6y3x(GoogleAccountStore.AejwQ6w(account));
+                                raldaDex.Aex9g6y3x(GoogleAccountStore.DrivePickerUrl(account));
                                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6785]);
                                 NameValueCollection result = await raldaDex.Aeb6yY(linked.AebQxk);
                                 // A picker result is used only if the operation was not cancelled
@@ -1497,7 +1497,7 @@ namespace PririTia.Function
                             ShowFolder();
                         }
                     }
-                    else if (!string.IsNullOrEmpty(driveItems[value[0]].Aev3zZy) && driveItems[value[0]].Aev3zZy.Contains(raldaDex.g[849]))
+                    else if (!string.IsNullOrEmpty(driveItems[value[0]].MimeType) && driveItems[value[0]].MimeType.Contains(raldaDex.g[849]))
                     {
                         Aeq1xqz = null;
                         currentFolderId = driveItems[value[0]]?.Id;
@@ -1531,14 +1531,14 @@ namespace PririTia.Function
             //add folders
             foreach (string key in driveItems.Keys)
             {
-                if (!string.IsNullOrEmpty(driveItems[key].Aev3zZy) && driveItems[key].Aev3zZy.Contains(raldaDex.g[849]) && driveItems[key].Parent == currentFolderId)
+                if (!string.IsNullOrEmpty(driveItems[key].MimeType) && driveItems[key].MimeType.Contains(raldaDex.g[849]) && driveItems[key].Parent == currentFolderId)
                     AeQxQ8q.Add(new Item(driveItems[key].Id, "[" + driveItems[key].Name + "]"));
             }
 
             //add files
             foreach (string key in driveItems.Keys)
             {
-                if (!string.IsNullOrEmpty(driveItems[key].Aev3zZy) && driveItems[key].Aev3zZy.Contains(raldaDex.g[6791]) && driveItems[key].Parent == currentFolderId)
+                if (!string.IsNullOrEmpty(driveItems[key].MimeType) && driveItems[key].MimeType.Contains(raldaDex.g[6791]) && driveItems[key].Parent == currentFolderId)
                     AeQxQ8q.Add(new Item(driveItems[key].Id, driveItems[key].Name));
             }
         }

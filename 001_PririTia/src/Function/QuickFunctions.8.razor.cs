@@ -134,7 +134,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
             top = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Top;
             Ae9jgZ0v = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeJGzB;
             AeJ1b8w1q = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeJ3b2wJ;
-            Ae5vgBY = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w;
+            Ae5vgBY = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.ResultMessage;
             await Aeq7zQG(Ae6v8vW0z.AebQxk);
             await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(Ae6v8vW0z.AebQxk);
             AeXy9jg = true;

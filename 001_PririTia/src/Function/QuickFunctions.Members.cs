@@ -41,7 +41,7 @@ namespace PririTia.Function
         private aeTable Aex5kvQ = new aeTable();
         /// <summary>The query's output cell (Sheet!Cell), its Name.</summary>
         private string Ae4kZGv;
-        /// <summary>The text the last run ended with, null on success (the query's Aev8gb4w).</summary>
+        /// <summary>The text the last run ended with, null on success (the query's ResultMessage).</summary>
         private string Ae5vgBY;
 
         // The query's sections, one script each (Aegilp takes the query's own lists).
@@ -260,7 +260,7 @@ namespace PririTia.Function
         {
             if (action == "Cancel")
             {
-                Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w = raldaDex.g[48];
+                Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.ResultMessage = raldaDex.g[48];
                 await Ae6v8vW0z.AeJJX0q();
                 return;
             }
@@ -282,7 +282,7 @@ namespace PririTia.Function
                             // text, null on success, and the pane then writes it.
                             await AeJQ7k3j();
                             await Aeq7zQG(cts);
-                            Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w = Ae5vgBY;
+                            Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.ResultMessage = Ae5vgBY;
                             await Ae6v8vW0z.AeJJX0q();
                         }
                         break;
