@@ -79,7 +79,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             return Ae1vo;
         }
         var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.Aej7q2qK, qq, cts);
-        var qq4v = await Ae7jb3gq.AegZy(cts);
+        var qq4v = await Ae7jb3gq.ReloadMacrosAsync(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
         Ae8qx5jJ(this.Aej7q2qK);
@@ -149,7 +149,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             return Ae1vo;
         }
         var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.Aej7q2qK, qq, cts);
-        var qq4v = await Ae7jb3gq.AegZy(cts);
+        var qq4v = await Ae7jb3gq.ReloadMacrosAsync(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
         Ae8qx5jJ(this.Aej7q2qK);
@@ -207,7 +207,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             // Choosing the current menu copies nothing.
             if (ff != this.Aej7q2qK) //Copy to different menu
             {
-                if (Ae7jb3gq.AeQ3k2gj(ff))
+                if (Ae7jb3gq.HasMacroColumn(ff))
                 {
                     Ae5vj1jK.Ae6jWK6x(g[116], g[117]);
                 }
@@ -219,7 +219,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
 
                     var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(ff, qqA2u, cts);
                     var qq4v = await Ae7jb3gq.AeY6gB(this.Aej7q2qK, cts);
-                    var w5R1v = await Ae7jb3gq.AegZy(cts);
+                    var w5R1v = await Ae7jb3gq.ReloadMacrosAsync(cts);
                     var qq4v2 = await Aeqbx(cts);
 
                     if (!Ae8xbQZ) await Ae6k6q7zK;

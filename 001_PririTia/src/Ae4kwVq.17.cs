@@ -322,7 +322,7 @@ namespace PririTia
             if (rows.Count > Ae0j8g7qY.Count)
             {
                 await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, rows, cts);
-                await Ae7jb3gq.AegZy(cts);
+                await Ae7jb3gq.ReloadMacrosAsync(cts);
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;
                 Ae8qx5jJ(Aej7q2qK);

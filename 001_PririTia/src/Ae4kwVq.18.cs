@@ -343,7 +343,7 @@ namespace PririTia
                             all.Add(secondCommands);
                             all.Add(thirdCommands);
                             await Ae7jb3gq.AeQ5jK8g(RangeToTheRight, all, cts);
-                            await Ae7jb3gq.AegZy(cts);
+                            await Ae7jb3gq.ReloadMacrosAsync(cts);
 
                             Ae8qx5jJ(RangeToTheRight);
 

@@ -97,9 +97,9 @@ namespace PririTia
                                             Ae7jb3gq
                                                 .CurrentCellKey;
 
-                                    // When AeQ3k2gj accepts the name, nothing is created and the
+                                    // When HasMacroColumn accepts the name, nothing is created and the
                                     // selection goes to Aej7q2qK.
-                                    if (Ae7jb3gq.AeQ3k2gj(AeVqKk8))
+                                    if (Ae7jb3gq.HasMacroColumn(AeVqKk8))
                                     {
                                         Ae5vj1jK
                                             .Ae6jWK6x
@@ -114,7 +114,7 @@ namespace PririTia
 
                                     else
                                     {
-                                        // The new query is saved with no rows, and AegZy runs
+                                        // The new query is saved with no rows, and ReloadMacrosAsync runs
                                         // before it becomes the selection.
                                         await
                                             Ae7jb3gq
@@ -128,7 +128,7 @@ namespace PririTia
 
                                         await
                                             Ae7jb3gq
-                                            .AegZy
+                                            .ReloadMacrosAsync
                                             (
                                                 AezyjB
                                                     .AebQxk

@@ -29,7 +29,7 @@ namespace PririTia
                 return null;
             }
             string errorMessage = null;
-            await Ae7jb3gq.AegZy(cts);
+            await Ae7jb3gq.ReloadMacrosAsync(cts);
             foreach (string macroName in Ae7jb3gq.Aeqqyw())
             {
                 if (cts.IsCancellationRequested)

@@ -309,7 +309,7 @@ namespace PririTia
                 }
             }
             await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, steps, cts);
-            await Ae7jb3gq.AegZy(cts);
+            await Ae7jb3gq.ReloadMacrosAsync(cts);
             if (!raldaDex.Ae8xbQZ)
             {
                 await raldaDex.Ae6k6q7zK;

@@ -217,7 +217,7 @@ namespace PririTia
                 if (!Ae7jb3gq.Aeqqyw().Contains(address))
                 {
                     await Ae7jb3gq.AeQ5jK8g(address, sections, cts);
-                    await Ae7jb3gq.AegZy(cts);
+                    await Ae7jb3gq.ReloadMacrosAsync(cts);
                     // The macro list is reloaded after writing, so the new name is visible before
                     // the refresh and the switch to Macro mode.
                     Ae8qx5jJ(address);
@@ -277,7 +277,7 @@ namespace PririTia
                             }
                             // The fallback runs only when the first attempt produced nothing, the
                             // run is not cancelled, and both other conditions hold.
-                            if (string.IsNullOrEmpty(result) && !cts.IsCancellationRequested && raldaDex.Ae5vj1jK.AeV8vY4k != raldaDex.AeVJ9kv && Ae7jb3gq.Aeqw9kY())
+                            if (string.IsNullOrEmpty(result) && !cts.IsCancellationRequested && raldaDex.Ae5vj1jK.AeV8vY4k != raldaDex.AeVJ9kv && Ae7jb3gq.HasMacros())
                             {
                                 result = await Ae1yg5k(false, cts);
                             }
@@ -308,7 +308,7 @@ namespace PririTia
                         await System.Threading.Tasks.Task.Delay(50);
                         try
                         {
-                            await Ae7jb3gq.AegZy(cts);
+                            await Ae7jb3gq.ReloadMacrosAsync(cts);
 
                             await AeqbbK(cts);
 
@@ -623,7 +623,7 @@ namespace PririTia
                             if (string.IsNullOrEmpty(Aej7q2qK))
                             {
                                 AeAEYj.Clear();
-                                await Ae7jb3gq.AegZy(cts);
+                                await Ae7jb3gq.ReloadMacrosAsync(cts);
 
                                 string newMacroName = address;
 

@@ -68,7 +68,7 @@ namespace PririTia
             {
                 // Queries are loaded only while the dictionary is null. Later calls reuse whatever
                 // is already in it.
-                if (Aeq0g0jQ == null) { Aeq0g0jQ = new(); await LoadQueriesAsync(cts); }
+                if (StoredQueries == null) { StoredQueries = new(); await LoadQueriesAsync(cts); }
             }
             catch { }
         }
@@ -92,7 +92,7 @@ namespace PririTia
 
                     // References already in the dictionary are skipped, so calling this again
                     // fetches only the ones not yet loaded.
-                    if (Aeq0g0jQ.ContainsKey(reference))
+                    if (StoredQueries.ContainsKey(reference))
                     {
                         continue;
                     }
@@ -176,7 +176,7 @@ namespace PririTia
                     if (root["CustomName"] != null && refreshOnOpen)
                     {
                         query.Name = root["CustomName"].ToString();
-                        Aeq0g0jQ[reference] = query;
+                        StoredQueries[reference] = query;
                     }
                 }
             }
@@ -216,7 +216,7 @@ namespace PririTia
                         if (!text.StartsWith("PririTiaReference=")) { continue; }
 
                         // The key is the sheet name, '!', the column text and the row number. It
-                        // must match the keys that LoadQueriesAsync stored in Aeq0g0jQ.
+                        // must match the keys that LoadQueriesAsync stored in StoredQueries.
                         string key = sheetName + char.ToString('!') + aeCore.Ae6jwK2w(cell.Column) + cell.Row.ToString();
 
                         // Everything after the "PririTiaReference=" prefix is the target cell,
@@ -241,7 +241,7 @@ namespace PririTia
             if (string.IsNullOrEmpty(sourceCell) || string.IsNullOrEmpty(targetCell)) { return; }
             // Only queries loaded by LoadQueriesAsync can be copied. An unknown source cell is
             // silently ignored.
-            if (!Aeq0g0jQ.TryGetValue(sourceCell, out StoredQuery source)) { return; }
+            if (!StoredQueries.TryGetValue(sourceCell, out StoredQuery source)) { return; }
 
             // The copy is named after the target cell, not after the source query. Its lists start
             // empty and are filled from the source below.

@@ -307,7 +307,7 @@ namespace PririTia
             {
                 return;
             }
-            if (!Aeq0g0jQ.TryGetValue(sourceCell, out StoredQuery source))
+            if (!StoredQueries.TryGetValue(sourceCell, out StoredQuery source))
             {
                 return;
             }
@@ -347,7 +347,7 @@ namespace PririTia
         /// first, as the file writer Aeq1wGY and the readers (aeTable.AeqVq4q, the aeTable
         /// constructor, Aeq5w5jV, ReadRangeTable) take the two. append appends below the used area (to
         /// its right when transposed) without the header; wholeSheet, which the write step sets when no
-        /// top-left cell is given and the macros rewrite AebwV always sets, clears the sheet first
+        /// top-left cell is given and the macros rewrite RewriteMacrosAsync always sets, clears the sheet first
         /// (values and formats, as WriteQueriesSheetAsync clears the queries sheet), so nothing of an earlier,
         /// larger table stays; not with append. textColumns formats the text columns as text. The
         /// options optDate, insertColumns, format and useConverters are taken and not acted on (README).

@@ -11,11 +11,11 @@ namespace PririTia
         internal List<string> ChangedSheetNames { get; set; } = new List<string>();
         internal List<string> HiddenSheetNames { get; set; } = new List<string>();
         internal Dictionary<string, Dictionary<string, string>> AeQjxy { get; set; } = new Dictionary<string, Dictionary<string, string>>();
-        private Dictionary<int, string> AeWxY = new Dictionary<int, string>();
-        internal List<string> Ae9qYx4j = new List<string>();
+        private Dictionary<int, string> MacroColumns = new Dictionary<int, string>();
+        internal List<string> MacroTargets = new List<string>();
         internal Dictionary<string, List<List<string>>> Aej1qQz = new Dictionary<string, List<List<string>>>();
         internal List<string> AeQ0yXk = new List<string>();
-        internal Dictionary<string, StoredQuery> Aeq0g0jQ = new Dictionary<string, StoredQuery>();
+        internal Dictionary<string, StoredQuery> StoredQueries = new Dictionary<string, StoredQuery>();
         private object AeVK2xQ = Type.Missing;
 
         internal async Task AeqzxQ(string targetAddress, StoredQuery query, CancellationTokenSource cts)

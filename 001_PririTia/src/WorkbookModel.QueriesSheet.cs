@@ -141,7 +141,7 @@ namespace PririTia
             }
             else await Ae7kkz("ᴁ PririTia Macros", cts);
 
-            await AegZy(cts);
+            await ReloadMacrosAsync(cts);
 
             return null;
         }

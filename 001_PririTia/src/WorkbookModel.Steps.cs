@@ -95,7 +95,7 @@ namespace PririTia
                     if (SheetNames.Contains("ᴁ PririTia Macros"))
                     {
                         aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1335]);
-                        await AebwV(cts);
+                        await RewriteMacrosAsync(cts);
                     }
                 }
             }
@@ -172,9 +172,9 @@ namespace PririTia
                     target.NumberFormat = "@";
                     target.Value2 = data;
 
-                    // Records the macro sheet once, without duplicate entries, before AeGzb runs.
+                    // Records the macro sheet once, without duplicate entries, before RebuildMacroTargets runs.
                     if (!ChangedSheetNames.Contains("ᴁ PririTia Macros")) ChangedSheetNames.Add("ᴁ PririTia Macros");
-                    AeGzb();
+                    RebuildMacroTargets();
                 }
             }
             catch (Exception ex)

@@ -76,7 +76,7 @@ namespace PririTia
                                                     cmdsV2System.Add(sheetRef);
 
                                                     // trap for user comments to cells without commands
-                                                    if (AeQ0yXk.Contains(sheetRef) || Ae9qYx4j.Contains(sheetRef))
+                                                    if (AeQ0yXk.Contains(sheetRef) || MacroTargets.Contains(sheetRef))
                                                     {
                                                         // taking no chances on V1/V2 mixtures, or
                                                         // reassigned command cells, let's delete any
@@ -172,7 +172,7 @@ namespace PririTia
                             }
                         }
 
-                        foreach (string sheetRef in Ae9qYx4j)
+                        foreach (string sheetRef in MacroTargets)
                         {
                             if (!cmdsV2System.Contains(sheetRef))
                             {

@@ -32,12 +32,12 @@ namespace PririTia
         internal Microsoft.Office.Interop.Excel.Range CurrentCell ;
         internal bool Ae9qJq4x;
 
-        internal bool Aeqw9kY()
+        internal bool HasMacros()
         {
             if (Aej1qQz.Count > 0) { return true; }
             return false;
         }
-        internal List<List<string>> Ae6q2qyy(string name)
+        internal List<List<string>> GetMacroSteps(string name)
         {
             if (Aej1qQz.ContainsKey(name))
             {
@@ -127,20 +127,20 @@ namespace PririTia
         /// <summary>
         /// Matches hidden columns only by their full "ᴂ" header, not by the plain name.
         /// </summary>
-        internal bool AeQ3k2gj(string name)
+        internal bool HasMacroColumn(string name)
         {
-            foreach (int index in AeWxY.Keys)
+            foreach (int index in MacroColumns.Keys)
             {
-                if (AeWxY[index] == name) { return true; }
+                if (MacroColumns[index] == name) { return true; }
             }
             return false;
         }
 
         /// <summary>
-        /// Reloads the macro tab into Aej1qQz and AeWxY and returns true when the tab holds hidden
+        /// Reloads the macro tab into Aej1qQz and MacroColumns and returns true when the tab holds hidden
         /// "ᴂ" columns or repeated headers, which tells the caller the tab should be rewritten.
         /// </summary>
-        internal async Task<bool> AegZy(CancellationTokenSource cts)
+        internal async Task<bool> ReloadMacrosAsync(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return false; }
             bool changed = false;
@@ -148,7 +148,7 @@ namespace PririTia
             // Both maps are cleared before the await, so a cancelled or missing sheet leaves them
             // empty rather than stale.
             Aej1qQz.Clear();
-            AeWxY.Clear();
+            MacroColumns.Clear();
             Ae9x5wz4q sheet = await Ae6qQ5gZ("ᴁ PririTia Macros", cts);
             if (sheet == null) { return false; }
 
@@ -157,9 +157,9 @@ namespace PririTia
                 if (sheet.AekqZX.ContainsKey(col) && sheet.Ae6j8b7wY.ContainsKey(col))
                 {
                     string header = sheet.Ae6j8b7wY[col];
-                    // AeWxY keeps every header by column index, including hidden "ᴂ" ones, because
+                    // MacroColumns keeps every header by column index, including hidden "ᴂ" ones, because
                     // the hide and restore methods look up columns by this index.
-                    AeWxY.Add(col, header);
+                    MacroColumns.Add(col, header);
                     if (header != null)
                     {
                         // A header starting with "ᴂ" marks a hidden duplicate; its lines are not
@@ -222,19 +222,19 @@ namespace PririTia
 
             // The reference list is rebuilt from the freshly loaded blocks, so it never holds
             // targets from the previous load.
-            AeGzb();
+            RebuildMacroTargets();
 
             return changed;
 
         } 
 
         /// <summary>
-        /// Rebuilds Ae9qYx4j, the distinct list of sheet!cell targets named by the loaded macro
+        /// Rebuilds MacroTargets, the distinct list of sheet!cell targets named by the loaded macro
         /// blocks, plus any sheet!range arguments they pass.
         /// </summary>
-        internal void AeGzb()
+        internal void RebuildMacroTargets()
         {
-            Ae9qYx4j.Clear();
+            MacroTargets.Clear();
 
             foreach (string key in Aej1qQz.Keys)
             {
@@ -268,7 +268,7 @@ namespace PririTia
                                     {
                                         target += g[298];
                                     }
-                                    if (!Ae9qYx4j.Contains(target)) { Ae9qYx4j.Add(target); }
+                                    if (!MacroTargets.Contains(target)) { MacroTargets.Add(target); }
                                 }
                                 // These are reset at each closing line so one block's settings
                                 // never leak into the next.
@@ -302,9 +302,9 @@ namespace PririTia
                                     reference = reference.Replace(g[168], string.Empty).Replace(g[169], string.Empty);
                                     // An argument counts only when the text after "!" passes
                                     // raldaDex.AeXGJz, and each reference is stored once.
-                                    if (reference.Contains('!') && raldaDex.AeXGJz(reference.Substring(reference.IndexOf('!') + 1)) && !Ae9qYx4j.Contains(reference))
+                                    if (reference.Contains('!') && raldaDex.AeXGJz(reference.Substring(reference.IndexOf('!') + 1)) && !MacroTargets.Contains(reference))
                                     {
-                                        Ae9qYx4j.Add(reference);
+                                        MacroTargets.Add(reference);
                                     }
                                 }                                                                            
                             }                        
@@ -316,13 +316,13 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Reloads the macros and, when AegZy reports a change, writes the whole set back as one
+        /// Reloads the macros and, when ReloadMacrosAsync reports a change, writes the whole set back as one
         /// column per query, which drops hidden "ᴂ" columns and merges repeated headers.
         /// </summary>
-        internal async Task AebwV(CancellationTokenSource cts)
+        internal async Task RewriteMacrosAsync(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return; }
-            bool changed = await AegZy(cts);
+            bool changed = await ReloadMacrosAsync(cts);
             if ( Aej1qQz.Count > 0)
             {
                 //transpose data and any blank space between every query
@@ -371,20 +371,20 @@ namespace PririTia
         /// Hides a duplicate query by renaming its last column to "ᴂ" plus the name; with zero or
         /// one match nothing is renamed.
         /// </summary>
-        internal async Task<string> Aeqz8jJ(string name, CancellationTokenSource cts)
+        internal async Task<string> HideDuplicateMacroAsync(string name, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
             List<int> indexes = new List<int>();
-            foreach (int index in AeWxY.Keys)
+            foreach (int index in MacroColumns.Keys)
             {
-                if (AeWxY[index] == name) { indexes.Add(index); }
+                if (MacroColumns[index] == name) { indexes.Add(index); }
             }
-            // Sorting makes the last index the right-most column, which is also the copy AegZy was
+            // Sorting makes the last index the right-most column, which is also the copy ReloadMacrosAsync was
             // using, since later columns win.
             indexes.Sort();
             if (indexes.Count > 1) { await Aebwb("ᴁ PririTia Macros", indexes[indexes.Count - 1], "ᴂ" + name, cts); }
-            // The reload after the rename keeps Aej1qQz and AeWxY in step with the sheet.
-            await AegZy(cts);
+            // The reload after the rename keeps Aej1qQz and MacroColumns in step with the sheet.
+            await ReloadMacrosAsync(cts);
             return null;
         }
         /// <summary>
@@ -395,14 +395,14 @@ namespace PririTia
         {
             if (cts.IsCancellationRequested) { return null; }
             List<int> indexes = new List<int>();
-            foreach (int index in AeWxY.Keys)
+            foreach (int index in MacroColumns.Keys)
             {
-                if (AeWxY[index] == "ᴂ" + name) { indexes.Add(index); }
+                if (MacroColumns[index] == "ᴂ" + name) { indexes.Add(index); }
             }
             indexes.Sort();
             if (indexes.Count > 0) { await Aebwb("ᴁ PririTia Macros", indexes[0], name, cts); }
-            await AegZy(cts);
-            Ae6q2qyy(name);
+            await ReloadMacrosAsync(cts);
+            GetMacroSteps(name);
             return null;
         }
         
@@ -415,7 +415,7 @@ namespace PririTia
             if (cts.IsCancellationRequested) { return; }
 
             // The tabs are reloaded first so the rewrite works from what is on the sheet now.
-            await AegZy(cts);
+            await ReloadMacrosAsync(cts);
 
             if (Aej1qQz.Count == 0) { return; }
 
@@ -645,11 +645,11 @@ namespace PririTia
             }
             
             // One reload at the end brings the maps in line with all of the saves above.
-            await AegZy(cts);
+            await ReloadMacrosAsync(cts);
         }
         internal bool AeQ6b1bz()  
         {
-            if (Aeq0g0jQ.Count > 0) { return true; }
+            if (StoredQueries.Count > 0) { return true; }
             return false;
         }
         /// <summary>
@@ -660,9 +660,9 @@ namespace PririTia
         {
             StoredQuery query = new StoredQuery();
             query.Name = queryName;
-            if (!string.IsNullOrEmpty(queryName) && Aeq0g0jQ.ContainsKey(queryName))
+            if (!string.IsNullOrEmpty(queryName) && StoredQueries.ContainsKey(queryName))
             {
-                query = Aeq0g0jQ[queryName];
+                query = StoredQueries[queryName];
             }
             return query;
         }  
@@ -677,7 +677,7 @@ namespace PririTia
             {
                 SortedList<string, string> sortedNames = new SortedList<string, string>(); //normal worksheet reference names will be sorted
 
-                foreach (string name in Aeq0g0jQ.Keys)
+                foreach (string name in StoredQueries.Keys)
                 {
                     // The sort key is worked out the same way as in Aeqqyw.
                     string sortKey = name;
@@ -731,13 +731,13 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Loads the query tab into Aeq0g0jQ; each column after the first is one query, and column
+        /// Loads the query tab into StoredQueries; each column after the first is one query, and column
         /// 0 holds the parameter name for each row.
         /// </summary>
         internal async Task AeWZk(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return; }
-            Aeq0g0jQ.Clear();
+            StoredQueries.Clear();
             AeQ0yXk.Clear();
             Ae9qyxv = await Ae6qQ5gZ("ᴁ PririTia Queries", cts);
             if (Ae9qyxv == null) { return; }
@@ -911,11 +911,11 @@ namespace PririTia
                             // the map use the same name.
                             Ae9qyxv.Ae6j8b7wY[col] = key;
                         }
-                        // Only the first column with a given key is stored in Aeq0g0jQ, but every
+                        // Only the first column with a given key is stored in StoredQueries, but every
                         // key is still added to AeQ0yXk.
-                        if (!Aeq0g0jQ.ContainsKey(key))
+                        if (!StoredQueries.ContainsKey(key))
                         {
-                            Aeq0g0jQ.Add(key, query);
+                            StoredQueries.Add(key, query);
                         }
                         AeQ0yXk.Add(key); 
                     }

@@ -487,7 +487,7 @@ namespace PririTia
                 throw new InvalidOperationException(nameof(AeX5xy2j) + ": no workbook pane to run " + macroName);
             }
             CancellationTokenSource cts = AekzwG ?? new CancellationTokenSource();
-            if (pane.Ae7jb3gq.Aej1qQz.Count == 0 && pane.Ae7jb3gq.Aeq0g0jQ.Count == 0)
+            if (pane.Ae7jb3gq.Aej1qQz.Count == 0 && pane.Ae7jb3gq.StoredQueries.Count == 0)
             {
                 await pane.AeKBJy(cts);
             }

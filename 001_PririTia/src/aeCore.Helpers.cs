@@ -96,7 +96,7 @@ namespace PririTia
                                         // Re-keying needs the old key present and the new key
                                         // free, so an existing note at the target is never
                                         // overwritten.
-                                        if (AekK1x8j.Ae7jb3gq.Aeq0g0jQ.ContainsKey(noteCell) && !AekK1x8j.Ae7jb3gq.Aeq0g0jQ.ContainsKey(newCellKey))
+                                        if (AekK1x8j.Ae7jb3gq.StoredQueries.ContainsKey(noteCell) && !AekK1x8j.Ae7jb3gq.StoredQueries.ContainsKey(newCellKey))
                                         {
                                             var aeG = AekK1x8j.Ae7jb3gq.Ae4j1zvv(noteCell);
                                             aeG.Name = newCellKey;
@@ -143,7 +143,7 @@ namespace PririTia
                     }
                     // Aej8kw2w tracks whether the selected cell has a note; the ribbon is
                     // refreshed only when that state flips, not on every selection.
-                    if (AekK1x8j.Ae7jb3gq.Aeq0g0jQ.ContainsKey(AekK1x8j.Ae7jb3gq.CurrentCellKey))
+                    if (AekK1x8j.Ae7jb3gq.StoredQueries.ContainsKey(AekK1x8j.Ae7jb3gq.CurrentCellKey))
                     {
                         if (!Aej8kw2w)
                         {

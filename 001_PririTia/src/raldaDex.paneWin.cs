@@ -673,7 +673,7 @@ namespace PririTia
                         // if that replay fails or is cancelled.
                         await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, Ae0j8g7qY, cts);
 
-                        await Ae7jb3gq.AegZy(cts);
+                        await Ae7jb3gq.ReloadMacrosAsync(cts);
                         Ae8qx5jJ(Aej7q2qK);
 
                         error = await AeJ1jy(AeY5x7v, cts);

@@ -53,7 +53,7 @@ namespace PririTia.Tests
             pane.AeY5x7v = -1;
             CancellationTokenSource cts = new CancellationTokenSource();
             Assert.Null(await pane.Ae7jb3gq.AeQ5jK8g("Weekly", new() { new() { "tset tsheet=Out", command } }, cts));
-            await pane.Ae7jb3gq.AegZy(cts);
+            await pane.Ae7jb3gq.ReloadMacrosAsync(cts);
             pane.Ae8qx5jJ("Weekly");
             pane.Aey7x();
             pane.AeQZVz[0].IsSelected = true;

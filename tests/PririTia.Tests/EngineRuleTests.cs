@@ -98,7 +98,7 @@ namespace PririTia.Tests
         private static object[] Cells(Workbook workbook, string sheet, string range) =>
             ((object[,])workbook.Worksheets.Cast<Worksheet>().Single(s => s.Name == sheet).Range[range].Value2).Cast<object>().ToArray();
 
-        /// <summary>The rewrite (AebwV → AeQ9bg3y → WriteTableToWorksheetAsync) leaves no column of the old sheet behind.</summary>
+        /// <summary>The rewrite (RewriteMacrosAsync → AeQ9bg3y → WriteTableToWorksheetAsync) leaves no column of the old sheet behind.</summary>
         [Fact]
         public async Task Macros_sheet_rewrite_drops_the_hidden_column_and_leaves_nothing_stale()
         {
@@ -108,10 +108,10 @@ namespace PririTia.Tests
             macros.Range["A1:C2"].Value2 = new object[,] { { "m1", "ᴂm1", "m2" }, { "set a=1", "set a=0", "set b=2" } };
             WorkbookModel model = Model(workbook);
 
-            await model.AebwV(Cts);
+            await model.RewriteMacrosAsync(Cts);
 
             Assert.Equal(new object[] { "m1", "m2", null, "set a=1", "set b=2", null }, Cells(workbook, "ᴁ PririTia Macros", "A1:C2"));
-            Assert.False(await model.AegZy(Cts));
+            Assert.False(await model.ReloadMacrosAsync(Cts));
         }
 
         /// <summary>The first query saved (AeqzxQ) makes a queries sheet the loader (AeWZk) takes.</summary>
@@ -128,7 +128,7 @@ namespace PririTia.Tests
             await model.AeqzxQ("Data!B2", query, Cts);
 
             Assert.Equal(new object[] { "ᴁParameters", "Data!B2", "tfn", "Sales", "tcall", "Nowhere.report" }, Cells(workbook, "ᴁ PririTia Queries", "A1:B3"));
-            Assert.Equal(query.Function, model.Aeq0g0jQ["Data!B2"].Function);
+            Assert.Equal(query.Function, model.StoredQueries["Data!B2"].Function);
         }
 
         /// <summary>The write step's 3rd option leaves the header out, its 9th transposes (a new sheet is made).</summary>

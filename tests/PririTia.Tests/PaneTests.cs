@@ -71,11 +71,11 @@ namespace PririTia.Tests
             sheet.Range["B2"].AddComment("PririTiaReference=Sheet1!A1");
             Ae4kwVq pane = Pane(workbook);
             await pane.Ae7jb3gq.AeWZk(new CancellationTokenSource());
-            Assert.Equal(new[] { "Sheet1!A1" }, pane.Ae7jb3gq.Aeq0g0jQ.Keys);
+            Assert.Equal(new[] { "Sheet1!A1" }, pane.Ae7jb3gq.StoredQueries.Keys);
 
             sheet.Range["B2"].Select();
 
-            for (int i = 0; i < 100 && !pane.Ae7jb3gq.Aeq0g0jQ.ContainsKey("Sheet1!B2"); i++) await Task.Delay(50);
+            for (int i = 0; i < 100 && !pane.Ae7jb3gq.StoredQueries.ContainsKey("Sheet1!B2"); i++) await Task.Delay(50);
             StoredQuery moved = pane.Ae7jb3gq.Ae4j1zvv("Sheet1!B2");
             Assert.Equal(new[] { "set worksheet=Sheet1", "set topleftcell=B2" }, moved.AeJ3b2wJ.Where(l => l.StartsWith("set ")));
             Assert.Contains("set account=42", moved.Function);
@@ -97,7 +97,7 @@ namespace PririTia.Tests
             foreach (string name in new[] { "Daily", "Empty", "Weekly" })
                 Assert.Null(await store.AeQ5jK8g(name, name == "Empty" ? new() : new() { new() { "set worksheet=Sheet1" } }, cts));
             Ae4kwVq pane = Pane(workbook);
-            await pane.Ae7jb3gq.AegZy(cts);
+            await pane.Ae7jb3gq.ReloadMacrosAsync(cts);
 
             string answer = await pane.AejqwUb("trefresh", cts);
 

@@ -40,7 +40,7 @@ namespace PririTia.Tests
             Assert.Equal(new List<int> { 1 }, await model.Ae0bY("Daily", cts));
 
             // Read back from the sheet: each stored line comes back in order under its macro.
-            Assert.False(await model.AegZy(cts));
+            Assert.False(await model.ReloadMacrosAsync(cts));
             Assert.Equal(new[] { "Weekly", "Daily" }, model.Aej1qQz.Keys);
             Assert.Equal(weekly.SelectMany(b => b), model.Aej1qQz["Weekly"].SelectMany(b => b));
 
