@@ -444,7 +444,7 @@ namespace PririTia
                 return null;
             }
             string errorMessage = null;
-            await Ae7jb3gq.AeWZk(cts);
+            await Ae7jb3gq.ReloadQueriesAsync(cts);
             System.Collections.Generic.List<string> tableNames = Ae7jb3gq.AejzV1x();
             foreach (var tableName in tableNames)
             {

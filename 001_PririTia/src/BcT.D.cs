@@ -99,7 +99,7 @@ namespace PririTia
 
                 Ae8xQ0jb(Ae7jb3gq.Ae4j1zvv(address));
 
-                await Ae7jb3gq.AeWzx(address, cts);
+                await Ae7jb3gq.DeleteQueryAsync(address, cts);
 
                 if (!Ae8xbQZ)
                     await Ae6k6q7zK;
@@ -172,7 +172,7 @@ namespace PririTia
 
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(g[303]);
 
-                await Ae7jb3gq.AeqzxQ(address, AeQ0k1zK, cts);
+                await Ae7jb3gq.SaveQueryAsync(address, AeQ0k1zK, cts);
 
                 if (!Ae8xbQZ)
                     await Ae6k6q7zK;
@@ -222,7 +222,7 @@ namespace PririTia
                     // the refresh and the switch to Macro mode.
                     Ae8qx5jJ(address);
 
-                    await Ae7jb3gq.AeWzx(address, cts);
+                    await Ae7jb3gq.DeleteQueryAsync(address, cts);
 
                     await Ae7jb3gq.Ae5j0zG3q(true, cts);
                     Ae5vj1jK.Aej8kw2w = false;
@@ -386,7 +386,7 @@ namespace PririTia
                         await System.Threading.Tasks.Task.Delay(50);
                         try
                         {
-                            await Ae7jb3gq.AeWZk(cts);
+                            await Ae7jb3gq.ReloadQueriesAsync(cts);
 
                             List<string> combinedFunctions = Ae7jb3gq.AejzV1x();
                             List<string> selectedQueries = [];
@@ -455,7 +455,7 @@ namespace PririTia
                         {
                             AeMh0i.Clear();
 
-                            await Ae7jb3gq.AeWZk(cts);
+                            await Ae7jb3gq.ReloadQueriesAsync(cts);
 
                             StoredQuery queryInfo = Ae7jb3gq.Ae4j1zvv(address);
 
@@ -495,7 +495,7 @@ namespace PririTia
                         // it finishes.
                         Ae7k8xgY = g[324];
 
-                        await Ae7jb3gq.AeWZk(cts);
+                        await Ae7jb3gq.ReloadQueriesAsync(cts);
 
                         StoredQuery definition = Ae7jb3gq.Ae4j1zvv(address);
 
@@ -529,7 +529,7 @@ namespace PririTia
                                         {
                                             raldaDex.Ae5vj1jK.AeJ3y3jJ(g[303]);
 
-                                            await Ae7jb3gq.AeqzxQ(address, queryInfo, cts);
+                                            await Ae7jb3gq.SaveQueryAsync(address, queryInfo, cts);
                                         }
 
                                         await Aeqbx(cts);
@@ -576,7 +576,7 @@ namespace PririTia
                             // is reported and nothing runs.
                             if (AeKq8wg.Contains('.'))
                             {
-                                await Ae7jb3gq.AeWZk(cts);
+                                await Ae7jb3gq.ReloadQueriesAsync(cts);
 
                                 result = await AeQKgW(AeKq8wg, address, cts);
 

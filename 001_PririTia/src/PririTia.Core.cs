@@ -273,7 +273,7 @@ namespace PririTia
                 copy.AeJ3b2wJ.Add(setting);
             }
 
-            await AeqzxQ(targetCell, copy, cts);
+            await SaveQueryAsync(targetCell, copy, cts);
         }
 
         internal async System.Threading.Tasks.Task<string> FormatTableAsync(string address, string queryName, bool hasHeader, bool hasTotals, aeTable table, System.Threading.CancellationTokenSource cts)

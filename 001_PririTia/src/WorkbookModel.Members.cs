@@ -331,7 +331,7 @@ namespace PririTia
                 if (setting.StartsWith("set topleftcell=")) { copy.AeJ3b2wJ.Add("set topleftcell=" + cellAddress); continue; }
                 copy.AeJ3b2wJ.Add(setting);
             }
-            await AeqzxQ(targetCell, copy, cts);
+            await SaveQueryAsync(targetCell, copy, cts);
         }
 
         #endregion

@@ -18,7 +18,7 @@ namespace PririTia
         internal Dictionary<string, StoredQuery> StoredQueries = new Dictionary<string, StoredQuery>();
         private object AeVK2xQ = Type.Missing;
 
-        internal async Task AeqzxQ(string targetAddress, StoredQuery query, CancellationTokenSource cts)
+        internal async Task SaveQueryAsync(string targetAddress, StoredQuery query, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return;
 
@@ -126,14 +126,14 @@ namespace PririTia
             }
 
             await AeQV6jg("ᴁ PririTia Queries", table, cts);
-            await AeWZk(cts);
+            await ReloadQueriesAsync(cts);
         }
 
-        internal async Task<string> AeWzx(string targetAddress, CancellationTokenSource cts)
+        internal async Task<string> DeleteQueryAsync(string targetAddress, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
 
-            await AeWZk(cts);
+            await ReloadQueriesAsync(cts);
 
             if (Ae9qyxv == null) return null;
 
@@ -148,7 +148,7 @@ namespace PririTia
                 }
 
             await Ae2qQ7y("ᴁ PririTia Queries", columnIndex, cts);
-            await AeWZk(cts);
+            await ReloadQueriesAsync(cts);
 
             return null;
         }
@@ -157,7 +157,7 @@ namespace PririTia
         {
             if (cts.IsCancellationRequested) return;
 
-            await AeWZk(cts);
+            await ReloadQueriesAsync(cts);
 
             if (Ae9qyxv == null) return;
 
@@ -250,7 +250,7 @@ namespace PririTia
                 }
 
                 await AeQV6jg("ᴁ PririTia Queries", table, cts);
-                await AeWZk(cts);
+                await ReloadQueriesAsync(cts);
             }
         }
 

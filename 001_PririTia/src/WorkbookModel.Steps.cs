@@ -89,7 +89,7 @@ namespace PririTia
                     if (SheetNames.Contains("ᴁ PririTia Queries"))
                     {
                         aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1334]);
-                        await AeWZk(cts);
+                        await ReloadQueriesAsync(cts);
                     }
 
                     if (SheetNames.Contains("ᴁ PririTia Macros"))

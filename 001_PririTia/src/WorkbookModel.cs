@@ -734,7 +734,7 @@ namespace PririTia
         /// Loads the query tab into StoredQueries; each column after the first is one query, and column
         /// 0 holds the parameter name for each row.
         /// </summary>
-        internal async Task AeWZk(CancellationTokenSource cts)
+        internal async Task ReloadQueriesAsync(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return; }
             StoredQueries.Clear();

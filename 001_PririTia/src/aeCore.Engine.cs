@@ -278,9 +278,9 @@ namespace PririTia
 
         /// <summary>
         /// The first column of a new "ᴁ PririTia Queries" sheet: the parameter names, a fresh list
-        /// each time, seeded with the two rows the saver (WorkbookModel.AeqzxQ) fills by name, the
+        /// each time, seeded with the two rows the saver (WorkbookModel.SaveQueryAsync) fills by name, the
         /// function name (g[1257]) and, from the second row on, the connector call (g[162]); the
-        /// loader AeWZk reads them back (the function row as g[1237]). The names of each query's
+        /// loader ReloadQueriesAsync reads them back (the function row as g[1237]). The names of each query's
         /// settings are appended to it as they come.
         /// </summary>
         internal static List<string> Ae4vQbK => new List<string> { g[1257], g[162] };

@@ -130,7 +130,7 @@ namespace PririTia
                                             // Ae5vj1jK.AekzwG is cancelled; the renamed object is
                                             // still left as modified.
                                             if (!Ae5vj1jK.AekzwG.IsCancellationRequested)
-                                                await AekK1x8j.Ae7jb3gq.AeqzxQ(newCellKey, aeG, cts);
+                                                await AekK1x8j.Ae7jb3gq.SaveQueryAsync(newCellKey, aeG, cts);
                                         }
                                     }
                                 }

@@ -573,7 +573,7 @@ namespace PririTia
 
                         // Saved only when the run produced at least one function; an empty outcome
                         // leaves the stored step as it was.
-                        await Ae7jb3gq.AeqzxQ(commandKey, outcome, cts);
+                        await Ae7jb3gq.SaveQueryAsync(commandKey, outcome, cts);
                     }
                 }
                 catch (Exception ex)

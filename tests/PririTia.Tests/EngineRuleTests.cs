@@ -114,7 +114,7 @@ namespace PririTia.Tests
             Assert.False(await model.ReloadMacrosAsync(Cts));
         }
 
-        /// <summary>The first query saved (AeqzxQ) makes a queries sheet the loader (AeWZk) takes.</summary>
+        /// <summary>The first query saved (SaveQueryAsync) makes a queries sheet the loader (ReloadQueriesAsync) takes.</summary>
         [Fact]
         public async Task First_query_saved_keeps_its_function_and_connector_call_and_loads_back()
         {
@@ -125,7 +125,7 @@ namespace PririTia.Tests
             query.Function.AddRange(new[] { "FUNCTION Sales", "tst rows=10", "tst from=2024", "tdo Nowhere.report" });
             query.AeJ3b2wJ.AddRange(new[] { "FUNCTION twrite", "set worksheet=Data", "set topleftcell=b2", "tst tsheet=Data" });
 
-            await model.AeqzxQ("Data!B2", query, Cts);
+            await model.SaveQueryAsync("Data!B2", query, Cts);
 
             Assert.Equal(new object[] { "ᴁParameters", "Data!B2", "tfn", "Sales", "tcall", "Nowhere.report" }, Cells(workbook, "ᴁ PririTia Queries", "A1:B3"));
             Assert.Equal(query.Function, model.StoredQueries["Data!B2"].Function);

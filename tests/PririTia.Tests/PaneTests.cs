@@ -70,7 +70,7 @@ namespace PririTia.Tests
             };
             sheet.Range["B2"].AddComment("PririTiaReference=Sheet1!A1");
             Ae4kwVq pane = Pane(workbook);
-            await pane.Ae7jb3gq.AeWZk(new CancellationTokenSource());
+            await pane.Ae7jb3gq.ReloadQueriesAsync(new CancellationTokenSource());
             Assert.Equal(new[] { "Sheet1!A1" }, pane.Ae7jb3gq.StoredQueries.Keys);
 
             sheet.Range["B2"].Select();
