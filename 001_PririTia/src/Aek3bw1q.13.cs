@@ -126,17 +126,17 @@ namespace PririTia
                     {
                         try
                         {
-                            using (var AeFBXT = new AeKxZx(AeV3zk2j.AeXGVK))
+                            using (var AeFBXT = new PageActionScope(AeV3zk2j.AeXGVK))
                             {
                                 await Ae6q1v6g1b(AeFBXT.Ae6vGJ3g);
 
                                 string AeHGMT = null;
 
-                                var dialog = new Aej7jxb(null);
+                                var dialog = new RenameDialog(null);
                                 dialog.ShowDialog();
                                 if (dialog.DialogResult == DialogResult.OK)
                                 {
-                                    AeHGMT = dialog.AeJy9zj();
+                                    AeHGMT = dialog.EnteredName();
 
                                     // An empty name from the dialog falls back to Aej7vwX.AeJ3kzb.
                                     if (string.IsNullOrEmpty(AeHGMT))

@@ -57,11 +57,11 @@ namespace PririTia
             {
                 await Ae7jb3gq.AeGxB(cts);
 
-                await Ae7jb3gq.Ae8j3z5xW(cts);
+                await Ae7jb3gq.ReadSheetListsAsync(cts);
 
                 bool found = false;
 
-                foreach (string sheetName in Ae7jb3gq.Ae1xQY5x)
+                foreach (string sheetName in Ae7jb3gq.SheetNames)
                 {
                     // Sheets whose names start with "ᴁ", such as the macros sheet created below,
                     // are skipped. Only the first other sheet is activated. If there is none, the
@@ -80,8 +80,8 @@ namespace PririTia
                 return null;
             }
 
-            // Read once here. The branches below use this value, not a fresh read of Aej6vz5z.
-            string address = Ae7jb3gq.Aej6vz5z;
+            // Read once here. The branches below use this value, not a fresh read of CurrentCellKey.
+            string address = Ae7jb3gq.CurrentCellKey;
 
             if (AeKq8wg == g[299])
             {
@@ -99,7 +99,7 @@ namespace PririTia
 
                 Ae8xQ0jb(Ae7jb3gq.Ae4j1zvv(address));
 
-                await Ae7jb3gq.AeWzx(address, cts);
+                await Ae7jb3gq.DeleteQueryAsync(address, cts);
 
                 if (!Ae8xbQZ)
                     await Ae6k6q7zK;
@@ -172,7 +172,7 @@ namespace PririTia
 
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(g[303]);
 
-                await Ae7jb3gq.AeqzxQ(address, AeQ0k1zK, cts);
+                await Ae7jb3gq.SaveQueryAsync(address, AeQ0k1zK, cts);
 
                 if (!Ae8xbQZ)
                     await Ae6k6q7zK;
@@ -185,10 +185,10 @@ namespace PririTia
             }
             else if (AeKq8wg == g[304])
             {
-                if (string.IsNullOrEmpty(Ae7jb3gq.Aej6vz5z))
+                if (string.IsNullOrEmpty(Ae7jb3gq.CurrentCellKey))
                     return null;
 
-                Aev7j1kb definition = Ae7jb3gq.Ae4j1zvv(Ae7jb3gq.Aej6vz5z);
+                StoredQuery definition = Ae7jb3gq.Ae4j1zvv(Ae7jb3gq.CurrentCellKey);
 
                 List<List<string>> sections = [];
 
@@ -217,12 +217,12 @@ namespace PririTia
                 if (!Ae7jb3gq.Aeqqyw().Contains(address))
                 {
                     await Ae7jb3gq.AeQ5jK8g(address, sections, cts);
-                    await Ae7jb3gq.AegZy(cts);
+                    await Ae7jb3gq.ReloadMacrosAsync(cts);
                     // The macro list is reloaded after writing, so the new name is visible before
                     // the refresh and the switch to Macro mode.
                     Ae8qx5jJ(address);
 
-                    await Ae7jb3gq.AeWzx(address, cts);
+                    await Ae7jb3gq.DeleteQueryAsync(address, cts);
 
                     await Ae7jb3gq.Ae5j0zG3q(true, cts);
                     Ae5vj1jK.Aej8kw2w = false;
@@ -277,7 +277,7 @@ namespace PririTia
                             }
                             // The fallback runs only when the first attempt produced nothing, the
                             // run is not cancelled, and both other conditions hold.
-                            if (string.IsNullOrEmpty(result) && !cts.IsCancellationRequested && raldaDex.Ae5vj1jK.AeV8vY4k != raldaDex.AeVJ9kv && Ae7jb3gq.Aeqw9kY())
+                            if (string.IsNullOrEmpty(result) && !cts.IsCancellationRequested && raldaDex.Ae5vj1jK.AeV8vY4k != raldaDex.AeVJ9kv && Ae7jb3gq.HasMacros())
                             {
                                 result = await Ae1yg5k(false, cts);
                             }
@@ -308,7 +308,7 @@ namespace PririTia
                         await System.Threading.Tasks.Task.Delay(50);
                         try
                         {
-                            await Ae7jb3gq.AegZy(cts);
+                            await Ae7jb3gq.ReloadMacrosAsync(cts);
 
                             await AeqbbK(cts);
 
@@ -386,7 +386,7 @@ namespace PririTia
                         await System.Threading.Tasks.Task.Delay(50);
                         try
                         {
-                            await Ae7jb3gq.AeWZk(cts);
+                            await Ae7jb3gq.ReloadQueriesAsync(cts);
 
                             List<string> combinedFunctions = Ae7jb3gq.AejzV1x();
                             List<string> selectedQueries = [];
@@ -410,7 +410,7 @@ namespace PririTia
                                 {
                                     AeMh0i.Clear();
 
-                                    Aev7j1kb queryInfo = Ae7jb3gq.Ae4j1zvv(queryName);
+                                    StoredQuery queryInfo = Ae7jb3gq.Ae4j1zvv(queryName);
 
                                     if (queryInfo.Function.Count > 0)
                                     {
@@ -455,9 +455,9 @@ namespace PririTia
                         {
                             AeMh0i.Clear();
 
-                            await Ae7jb3gq.AeWZk(cts);
+                            await Ae7jb3gq.ReloadQueriesAsync(cts);
 
-                            Aev7j1kb queryInfo = Ae7jb3gq.Ae4j1zvv(address);
+                            StoredQuery queryInfo = Ae7jb3gq.Ae4j1zvv(address);
 
                             if (queryInfo.Function.Count > 0)
                             {
@@ -495,9 +495,9 @@ namespace PririTia
                         // it finishes.
                         Ae7k8xgY = g[324];
 
-                        await Ae7jb3gq.AeWZk(cts);
+                        await Ae7jb3gq.ReloadQueriesAsync(cts);
 
-                        Aev7j1kb definition = Ae7jb3gq.Ae4j1zvv(address);
+                        StoredQuery definition = Ae7jb3gq.Ae4j1zvv(address);
 
                         if (definition.Function is not null && definition.Function.Count > 0)
                         {
@@ -513,9 +513,9 @@ namespace PririTia
                                 {
                                     strLast = strLast.Replace(g[151], g[325]);
 
-                                    Aev7j1kb queryInfo = await Ae4b3z9j(strLast, definition, address, cts);
+                                    StoredQuery queryInfo = await Ae4b3z9j(strLast, definition, address, cts);
 
-                                    result = queryInfo.Aev8gb4w;
+                                    result = queryInfo.ResultMessage;
 
                                     // After cancellation the rewritten query is neither saved nor
                                     // refreshed, but the result text is still reported.
@@ -529,7 +529,7 @@ namespace PririTia
                                         {
                                             raldaDex.Ae5vj1jK.AeJ3y3jJ(g[303]);
 
-                                            await Ae7jb3gq.AeqzxQ(address, queryInfo, cts);
+                                            await Ae7jb3gq.SaveQueryAsync(address, queryInfo, cts);
                                         }
 
                                         await Aeqbx(cts);
@@ -554,7 +554,7 @@ namespace PririTia
                             await raldaDex.Ae5vj1jK.Aebz3v();
                         }
 
-                        await Ae7jb3gq.Ae8j3z5xW(cts);
+                        await Ae7jb3gq.ReadSheetListsAsync(cts);
 
 
                         if (Ae0jj1gb == RunMode.Interactive)
@@ -576,7 +576,7 @@ namespace PririTia
                             // is reported and nothing runs.
                             if (AeKq8wg.Contains('.'))
                             {
-                                await Ae7jb3gq.AeWZk(cts);
+                                await Ae7jb3gq.ReloadQueriesAsync(cts);
 
                                 result = await AeQKgW(AeKq8wg, address, cts);
 
@@ -600,7 +600,7 @@ namespace PririTia
 
                             // The macros sheet name starts with "ᴁ", which keeps it out of the
                             // sheet loop above.
-                            if (!Ae7jb3gq.Ae1xQY5x.Contains("ᴁ PririTia Macros"))
+                            if (!Ae7jb3gq.SheetNames.Contains("ᴁ PririTia Macros"))
                             {
                                 await Ae7jb3gq.AejXQw("ᴁ PririTia Macros", cts);
                             }
@@ -623,7 +623,7 @@ namespace PririTia
                             if (string.IsNullOrEmpty(Aej7q2qK))
                             {
                                 AeAEYj.Clear();
-                                await Ae7jb3gq.AegZy(cts);
+                                await Ae7jb3gq.ReloadMacrosAsync(cts);
 
                                 string newMacroName = address;
 

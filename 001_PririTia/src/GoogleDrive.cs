@@ -23,16 +23,16 @@ namespace PririTia
         /// <param name="accountAlias">An alias for the Google account.</param>
         /// <param name="cts">Cancellation token.</param>
         /// <returns>The items keyed by file id. The dictionary is empty if a cancel was requested or no access token was available.</returns>
-        internal static async System.Threading.Tasks.Task<Dictionary<string, AeJy7gY>> ListAllFiles(string accountAlias, System.Threading.CancellationTokenSource cts)
+        internal static async System.Threading.Tasks.Task<Dictionary<string, DriveItem>> ListAllFiles(string accountAlias, System.Threading.CancellationTokenSource cts)
         {
-            Dictionary<string, AeJy7gY> items = new Dictionary<string, AeJy7gY>();
+            Dictionary<string, DriveItem> items = new Dictionary<string, DriveItem>();
 
             // If a cancel was requested, exit.
             if (cts.IsCancellationRequested)
                 return items;
 
             // Get a valid token.
-            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return items;  // No access token.
 
@@ -87,7 +87,7 @@ namespace PririTia
                                 string parent = parents[0].GetString()!;
                                 string mimeType = file.GetProperty(raldaDex.g[1262]).GetString()!;
                                 bool flag = file.GetProperty(raldaDex.g[1263]).GetBoolean();
-                                AeJy7gY item = new AeJy7gY(id, name, parent, mimeType, flag);
+                                DriveItem item = new DriveItem(id, name, parent, mimeType, flag);
                                 items.Add(id, item);
                             }
                             catch { continue; }
@@ -112,7 +112,7 @@ namespace PririTia
                     // A folder whose parent id is not among the listed items sits directly under
                     // the real root, which the listing does not return. The parent id of the first
                     // such folder becomes the root id.
-                    if (items[key].Aev3zZy.Contains(raldaDex.g[848])
+                    if (items[key].MimeType.Contains(raldaDex.g[848])
                         && string.IsNullOrEmpty(items[key].FullName)
                         && !items.ContainsKey(items[key].Parent))
                     {
@@ -131,7 +131,7 @@ namespace PririTia
                 }
 
                 // Add the root folder itself, which the listing does not return.
-                AeJy7gY rootItem = new AeJy7gY(RootFolderId, null, raldaDex.g[651], raldaDex.g[848], true);
+                DriveItem rootItem = new DriveItem(RootFolderId, null, raldaDex.g[651], raldaDex.g[848], true);
                 // The root's full name is the bare separator, which the path loop below treats as
                 // the base for the first level.
                 rootItem.FullName = Path.DirectorySeparatorChar.ToString();
@@ -201,7 +201,7 @@ namespace PririTia
                 folderId = raldaDex.g[1264];
 
             // Get a valid token.
-            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
             {
                 // On a token failure the single entry is keyed by the folder id and holds a
@@ -262,16 +262,16 @@ namespace PririTia
         /// <param name="accountAlias">An alias for the Google account.</param>
         /// <param name="cts">Cancellation token.</param>
         /// <returns>The folders keyed by folder id, including entries added for the root folders.</returns>
-        internal static async System.Threading.Tasks.Task<Dictionary<string, AeJy7gY>> ListAllFolders(string accountAlias, System.Threading.CancellationTokenSource cts)
+        internal static async System.Threading.Tasks.Task<Dictionary<string, DriveItem>> ListAllFolders(string accountAlias, System.Threading.CancellationTokenSource cts)
         {
-            Dictionary<string, AeJy7gY> folders = new Dictionary<string, AeJy7gY>();
+            Dictionary<string, DriveItem> folders = new Dictionary<string, DriveItem>();
 
             // If a cancel was requested, exit.
             if (cts.IsCancellationRequested)
                 return folders;
 
             // Get a valid token.
-            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return folders;  // No access token.
 
@@ -318,10 +318,10 @@ namespace PririTia
                         if (!string.IsNullOrEmpty(id) && !string.IsNullOrEmpty(name))
                         {
                             // Add the folder.
-                            AeJy7gY folder = new AeJy7gY
+                            DriveItem folder = new DriveItem
                             {
                                 Name = name,
-                                Aev3zZy = raldaDex.g[1275],   // Google's folder mime type.
+                                MimeType = raldaDex.g[1275],   // Google's folder mime type.
                                 Parent = parent
                             };
                             folders.Add(id, folder);
@@ -342,7 +342,7 @@ namespace PririTia
 
                     foreach (string key in keys)
                     {
-                        AeJy7gY folder = folders[key];
+                        DriveItem folder = folders[key];
                         // A folder whose parent is not in the list hangs off a root. Adding that
                         // root entry right away means sibling folders with the same parent find it
                         // and do not count as new roots.
@@ -361,10 +361,10 @@ namespace PririTia
                                 rootIds.Add(rootId);
                             }
 
-                            AeJy7gY rootFolder = new AeJy7gY
+                            DriveItem rootFolder = new DriveItem
                             {
                                 Name = rootName,
-                                Aev3zZy = raldaDex.g[1275],
+                                MimeType = raldaDex.g[1275],
                                 Parent = rootId
                             };
                             // Root entries are added only to the dictionary, not to the copied key
@@ -397,7 +397,7 @@ namespace PririTia
             Dictionary<string, string> folders = new Dictionary<string, string>();
 
             // Get a valid token.
-            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 
@@ -474,7 +474,7 @@ namespace PririTia
                 parentId = raldaDex.g[1264];  // Root file ID.
 
             // Get a valid token.
-            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 
@@ -528,7 +528,7 @@ namespace PririTia
             string? result = null;
 
             // Get a valid token.
-            string accessToken = await Ae4qY0vK.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 

@@ -7,7 +7,7 @@ using System.Text.Json.Nodes;
 
 namespace PririTia
 {
-    internal partial class Aek0qx7q
+    internal partial class WorkbookModel
     {
         #region Methods
 
@@ -68,7 +68,7 @@ namespace PririTia
             {
                 // Queries are loaded only while the dictionary is null. Later calls reuse whatever
                 // is already in it.
-                if (Aeq0g0jQ == null) { Aeq0g0jQ = new(); await LoadQueriesAsync(cts); }
+                if (StoredQueries == null) { StoredQueries = new(); await LoadQueriesAsync(cts); }
             }
             catch { }
         }
@@ -92,7 +92,7 @@ namespace PririTia
 
                     // References already in the dictionary are skipped, so calling this again
                     // fetches only the ones not yet loaded.
-                    if (Aeq0g0jQ.ContainsKey(reference))
+                    if (StoredQueries.ContainsKey(reference))
                     {
                         continue;
                     }
@@ -110,7 +110,7 @@ namespace PririTia
 
                     bool refreshOnOpen = false;
 
-                    Aev7j1kb query = new Aev7j1kb();
+                    StoredQuery query = new StoredQuery();
 
                     JsonNode root = JsonNode.Parse(json);
 
@@ -176,7 +176,7 @@ namespace PririTia
                     if (root["CustomName"] != null && refreshOnOpen)
                     {
                         query.Name = root["CustomName"].ToString();
-                        Aeq0g0jQ[reference] = query;
+                        StoredQueries[reference] = query;
                     }
                 }
             }
@@ -216,7 +216,7 @@ namespace PririTia
                         if (!text.StartsWith("PririTiaReference=")) { continue; }
 
                         // The key is the sheet name, '!', the column text and the row number. It
-                        // must match the keys that LoadQueriesAsync stored in Aeq0g0jQ.
+                        // must match the keys that LoadQueriesAsync stored in StoredQueries.
                         string key = sheetName + char.ToString('!') + aeCore.Ae6jwK2w(cell.Column) + cell.Row.ToString();
 
                         // Everything after the "PririTiaReference=" prefix is the target cell,
@@ -241,11 +241,11 @@ namespace PririTia
             if (string.IsNullOrEmpty(sourceCell) || string.IsNullOrEmpty(targetCell)) { return; }
             // Only queries loaded by LoadQueriesAsync can be copied. An unknown source cell is
             // silently ignored.
-            if (!Aeq0g0jQ.TryGetValue(sourceCell, out Aev7j1kb source)) { return; }
+            if (!StoredQueries.TryGetValue(sourceCell, out StoredQuery source)) { return; }
 
             // The copy is named after the target cell, not after the source query. Its lists start
             // empty and are filled from the source below.
-            Aev7j1kb copy = new Aev7j1kb { Name = targetCell };
+            StoredQuery copy = new StoredQuery { Name = targetCell };
 
             copy.Function.AddRange(source.Function);
             copy.AeB0zbJ.AddRange(source.AeB0zbJ);
@@ -273,7 +273,7 @@ namespace PririTia
                 copy.AeJ3b2wJ.Add(setting);
             }
 
-            await AeqzxQ(targetCell, copy, cts);
+            await SaveQueryAsync(targetCell, copy, cts);
         }
 
         internal async System.Threading.Tasks.Task<string> FormatTableAsync(string address, string queryName, bool hasHeader, bool hasTotals, aeTable table, System.Threading.CancellationTokenSource cts)
@@ -463,7 +463,7 @@ namespace PririTia
 
             try
             {
-                foreach (object item in AeJ3g2q9x.Worksheets)
+                foreach (object item in ExcelWorkbook.Worksheets)
                 {
                     if (item == null) { continue; }
 
@@ -486,7 +486,7 @@ namespace PririTia
 
         internal void GetTableBounds(Microsoft.Office.Interop.Excel._Worksheet ws, string cellAddress, bool hasHeader, bool hasTotals, out int startRow, out int startColumn, out int endRow, out int endColumn)
         {
-            AeQ3kb7j(ws, cellAddress, hasHeader, hasTotals, out startRow, out startColumn, out endRow, out endColumn, 16383);
+            GetRangeBounds(ws, cellAddress, hasHeader, hasTotals, out startRow, out startColumn, out endRow, out endColumn, 16383);
         }
 
         #endregion Methods

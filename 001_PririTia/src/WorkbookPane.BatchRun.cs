@@ -68,7 +68,7 @@ namespace PririTia
                 {
                     // omit targeting worksheet and top left cell as there is just one table object in the 6v design
                     // get the size and shape of the presentation (usually executed in set_PP3V )
-                    _ = Ae7jb3gq.Aej6vz5z;                      // force sizes init
+                    _ = Ae7jb3gq.CurrentCellKey;                      // force sizes init
                     string worksheetName = null;                 // worksheet name
                     string generateFileName = null;              // presentation filename (generate version)
                     string finalFileName = this.AeJjWv;          // presentation filename (final version)
@@ -138,21 +138,21 @@ namespace PririTia
                     aeTable table = new aeTable();
                     try
                     {
-                        Aek0qx7q presentation = Ae7jb3gq;
+                        WorkbookModel presentation = Ae7jb3gq;
                         // A separate presentation object is built only when the options named a
                         // file other than AeJjWv. Its open and load steps return non-null text on
                         // failure, and that text is returned as it is.
                         if (finalFileName != this.AeJjWv)
                         {
 
-                            presentation = new Aek0qx7q(this, Ae7jb3gq.AevjX8b, Ae7jb3gq.AekQ4zB, finalFileName);
+                            presentation = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, finalFileName);
                             aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[101]);
                             result = await presentation.AeKBJy(false, cts);
                             if (result is not null)
                             {
                                 return result;
                             }
-                            if ((result = await presentation.Ae8j3z5xW(cts)) is not null)
+                            if ((result = await presentation.ReadSheetListsAsync(cts)) is not null)
                             {
                                 return result;
                             }

@@ -79,7 +79,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             return Ae1vo;
         }
         var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.Aej7q2qK, qq, cts);
-        var qq4v = await Ae7jb3gq.AegZy(cts);
+        var qq4v = await Ae7jb3gq.ReloadMacrosAsync(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
         Ae8qx5jJ(this.Aej7q2qK);
@@ -149,7 +149,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             return Ae1vo;
         }
         var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.Aej7q2qK, qq, cts);
-        var qq4v = await Ae7jb3gq.AegZy(cts);
+        var qq4v = await Ae7jb3gq.ReloadMacrosAsync(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
         Ae8qx5jJ(this.Aej7q2qK);
@@ -191,23 +191,23 @@ public partial class WorkbookPane : INotifyPropertyChanged
         this.AekK3kK = false;
         ShowStatus(string.Empty);
 
-        var w1k8 = new Ae9j2xQV(this.Aej7q2qK);
+        var w1k8 = new MacroRenameDialog(this.Aej7q2qK);
         w1k8.ShowDialog();
         if (w1k8.DialogResult == DialogResult.OK)
         {
-            var ff = w1k8.Ae1jwqx();
+            var ff = w1k8.MacroName();
 
             if (string.IsNullOrEmpty(ff))
             {
-                // An empty choice from the dialog falls back to Ae7jb3gq.Aej6vz5z.
-                ff = Ae7jb3gq.Aej6vz5z;
+                // An empty choice from the dialog falls back to Ae7jb3gq.CurrentCellKey.
+                ff = Ae7jb3gq.CurrentCellKey;
             }
 
             AeY5x7v = -1;
             // Choosing the current menu copies nothing.
             if (ff != this.Aej7q2qK) //Copy to different menu
             {
-                if (Ae7jb3gq.AeQ3k2gj(ff))
+                if (Ae7jb3gq.HasMacroColumn(ff))
                 {
                     Ae5vj1jK.Ae6jWK6x(g[116], g[117]);
                 }
@@ -219,7 +219,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
 
                     var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(ff, qqA2u, cts);
                     var qq4v = await Ae7jb3gq.AeY6gB(this.Aej7q2qK, cts);
-                    var w5R1v = await Ae7jb3gq.AegZy(cts);
+                    var w5R1v = await Ae7jb3gq.ReloadMacrosAsync(cts);
                     var qq4v2 = await Aeqbx(cts);
 
                     if (!Ae8xbQZ) await Ae6k6q7zK;

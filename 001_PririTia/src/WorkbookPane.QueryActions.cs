@@ -57,7 +57,7 @@ namespace PririTia
                         {
                             using
                             (
-                                AeKkv6k
+                                CancelScope
                                     AezyjB = new
                                 (
                                     Ae5vj1jK
@@ -74,7 +74,7 @@ namespace PririTia
                                 string
                                     AeVqKk8 = null;
 
-                                Ae9j2xQV
+                                MacroRenameDialog
                                     Ae4qNK = new
                                     (
                                         null
@@ -88,18 +88,18 @@ namespace PririTia
                                 {
                                     AeVqKk8 =
                                         Ae4qNK
-                                            .Ae1jwqx();
+                                            .MacroName();
 
                                     // Only null or empty falls back to the default name;
                                     // whitespace is kept.
                                     if (string.IsNullOrEmpty(AeVqKk8))
                                         AeVqKk8 =
                                             Ae7jb3gq
-                                                .Aej6vz5z;
+                                                .CurrentCellKey;
 
-                                    // When AeQ3k2gj accepts the name, nothing is created and the
+                                    // When HasMacroColumn accepts the name, nothing is created and the
                                     // selection goes to Aej7q2qK.
-                                    if (Ae7jb3gq.AeQ3k2gj(AeVqKk8))
+                                    if (Ae7jb3gq.HasMacroColumn(AeVqKk8))
                                     {
                                         Ae5vj1jK
                                             .Ae6jWK6x
@@ -114,7 +114,7 @@ namespace PririTia
 
                                     else
                                     {
-                                        // The new query is saved with no rows, and AegZy runs
+                                        // The new query is saved with no rows, and ReloadMacrosAsync runs
                                         // before it becomes the selection.
                                         await
                                             Ae7jb3gq
@@ -128,7 +128,7 @@ namespace PririTia
 
                                         await
                                             Ae7jb3gq
-                                            .AegZy
+                                            .ReloadMacrosAsync
                                             (
                                                 AezyjB
                                                     .AebQxk

@@ -85,7 +85,7 @@ namespace PririTia
                     try
                     {
                         #region get history results set
-                        _ = Ae7jb3gq.Aej6vz5z;
+                        _ = Ae7jb3gq.CurrentCellKey;
                         string sheetName = null;
                         string sourceTable = null;
                         string editTable = AeJjWv;
@@ -157,16 +157,16 @@ namespace PririTia
                         try
                         {
                             var source = Ae7jb3gq;
-                            // A different edit table gets its own Aek0qx7q; if either of its two
+                            // A different edit table gets its own WorkbookModel; if either of its two
                             // preparation calls returns text, the replay ends with that text.
                             if (editTable != AeJjWv)
                             {
-                                source = new Aek0qx7q(this, Ae7jb3gq.AevjX8b, Ae7jb3gq.AekQ4zB, editTable);
+                                source = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, editTable);
                                 Ae5vj1jK.AeJ3y3jJ(raldaDex.g[101]);
                                 result = await source.AeKBJy(false, cts);
                                 if (result != null)
                                     return result;
-                                result = await source.Ae8j3z5xW(cts);
+                                result = await source.ReadSheetListsAsync(cts);
                                 if (result != null)
                                     return result;
                             }

@@ -444,7 +444,7 @@ namespace PririTia
                 return null;
             }
             string errorMessage = null;
-            await Ae7jb3gq.AeWZk(cts);
+            await Ae7jb3gq.ReloadQueriesAsync(cts);
             System.Collections.Generic.List<string> tableNames = Ae7jb3gq.AejzV1x();
             foreach (var tableName in tableNames)
             {
@@ -491,7 +491,7 @@ namespace PririTia
         /// Returns null on success or when cancelled before starting, otherwise a message.
         /// Exceptions are logged and returned as text, never rethrown.
         /// </summary>
-        internal async System.Threading.Tasks.Task<string> AeJZv9k(Aev7j1kb table, System.Threading.CancellationTokenSource cts)
+        internal async System.Threading.Tasks.Task<string> AeJZv9k(StoredQuery table, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {
@@ -585,11 +585,11 @@ namespace PririTia
 
         /// <summary>
         /// Always returns a table, never null. Errors and cancellation are reported through
-        /// Aev8gb4w, and cancellation before the start gives an empty, unnamed table.
+        /// ResultMessage, and cancellation before the start gives an empty, unnamed table.
         /// </summary>
-        internal async System.Threading.Tasks.Task<Aev7j1kb> Ae4b3z9j(string source, Aev7j1kb template, string targetName, System.Threading.CancellationTokenSource cts)
+        internal async System.Threading.Tasks.Task<StoredQuery> Ae4b3z9j(string source, StoredQuery template, string targetName, System.Threading.CancellationTokenSource cts)
         {
-            var table = new Aev7j1kb();
+            var table = new StoredQuery();
             if (cts.IsCancellationRequested)
             {
                 return table;
@@ -620,10 +620,10 @@ namespace PririTia
             }
             Ae8j9qQv = table.Name;
             AekK3kK = true;
-            await Ae7jb3gq.Ae8j3z5xW(cts);
+            await Ae7jb3gq.ReadSheetListsAsync(cts);
             if (cts.IsCancellationRequested)
             {
-                table.Aev8gb4w = aeCore.g[48];
+                table.ResultMessage = aeCore.g[48];
                 return table;
             }
             System.Collections.Generic.List<string> functionLines = new System.Collections.Generic.List<string>();
@@ -638,7 +638,7 @@ namespace PririTia
             }
             if (cts.IsCancellationRequested)
             {
-                table.Aev8gb4w = aeCore.g[48];
+                table.ResultMessage = aeCore.g[48];
                 return table;
             }
             string result = null;
@@ -660,7 +660,7 @@ namespace PririTia
                     // AeqbbK is awaited on every exit after the script has run, including
                     // cancellation, but not on the earlier returns.
                     await AeqbbK(cts);
-                    table.Aev8gb4w = aeCore.g[48];
+                    table.ResultMessage = aeCore.g[48];
                     return table;
                 }
             }
@@ -677,7 +677,7 @@ namespace PririTia
                 table.Top = template.Top;
                 table.AeJGzB = template.AeJGzB;
                 table.AeJ3b2wJ = template.AeJ3b2wJ;
-                table.Aev8gb4w = result;
+                table.ResultMessage = result;
                 await AeqbbK(cts);
                 return table;
             }
@@ -687,10 +687,10 @@ namespace PririTia
             table = await AebZX(targetName, template, functionLines, cts);
             if (cts.IsCancellationRequested)
             {
-                table.Aev8gb4w = aeCore.g[48];
+                table.ResultMessage = aeCore.g[48];
                 return table;
             }
-            result = table.Aev8gb4w;
+            result = table.ResultMessage;
             // The output block runs only after a clean build and only while the current-table
             // entry exists. Its exception is stored as the result, not thrown.
             if (string.IsNullOrEmpty(result) && Ae5kkXx.ContainsKey("ᴁ Current Table"))
@@ -704,17 +704,17 @@ namespace PririTia
                 {
                     result = "!Exception " + aeCore.g[526] + aeCore.AeKYKV + ex?.Message;
                 }
-                table.Aev8gb4w = result;
+                table.ResultMessage = result;
             }
             await AeqbbK(cts);
             return table;
         }
         
-        internal Aev7j1kb AeJ1bGK { get; set; }
+        internal StoredQuery AeJ1bGK { get; set; }
         
         internal string AejB1gx { get; set; }
         
-        internal async System.Threading.Tasks.Task<Aev7j1kb> AebZX(string targetName, Aev7j1kb template, System.Collections.Generic.List<string> functionLines, System.Threading.CancellationTokenSource cts)
+        internal async System.Threading.Tasks.Task<StoredQuery> AebZX(string targetName, StoredQuery template, System.Collections.Generic.List<string> functionLines, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {

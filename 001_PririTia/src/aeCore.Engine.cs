@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 namespace PririTia
 {
     /// <summary>
-    /// Members of the add-in class that the engine (the pane WorkbookPane, its workbook model Aek0qx7q
+    /// Members of the add-in class that the engine (the pane WorkbookPane, its workbook model WorkbookModel
     /// and aeTable) reaches as raldaDex.X and that nothing else declares. Where aeCore holds the
     /// member under its readable name, the engine's name forwards to it.
     /// </summary>
@@ -278,9 +278,9 @@ namespace PririTia
 
         /// <summary>
         /// The first column of a new "ᴁ PririTia Queries" sheet: the parameter names, a fresh list
-        /// each time, seeded with the two rows the saver (Aek0qx7q.AeqzxQ) fills by name, the
+        /// each time, seeded with the two rows the saver (WorkbookModel.SaveQueryAsync) fills by name, the
         /// function name (g[1257]) and, from the second row on, the connector call (g[162]); the
-        /// loader AeWZk reads them back (the function row as g[1237]). The names of each query's
+        /// loader ReloadQueriesAsync reads them back (the function row as g[1237]). The names of each query's
         /// settings are appended to it as they come.
         /// </summary>
         internal static List<string> Ae4vQbK => new List<string> { g[1257], g[162] };
@@ -398,7 +398,7 @@ namespace PririTia
 
         /// <summary>
         /// Stops the running job: cancels the add-in's job source. The running job's scope
-        /// (AeKkv6k.Dispose) finds it cancelled, clears the busy flag and replaces it; with no job
+        /// (CancelScope.Dispose) finds it cancelled, clears the busy flag and replaces it; with no job
         /// running (the busy flag clear) nothing else would, so it is replaced here.
         /// </summary>
         internal void AeJy9k8b()
@@ -487,7 +487,7 @@ namespace PririTia
                 throw new InvalidOperationException(nameof(AeX5xy2j) + ": no workbook pane to run " + macroName);
             }
             CancellationTokenSource cts = AekzwG ?? new CancellationTokenSource();
-            if (pane.Ae7jb3gq.Aej1qQz.Count == 0 && pane.Ae7jb3gq.Aeq0g0jQ.Count == 0)
+            if (pane.Ae7jb3gq.Aej1qQz.Count == 0 && pane.Ae7jb3gq.StoredQueries.Count == 0)
             {
                 await pane.AeKBJy(cts);
             }
@@ -524,7 +524,7 @@ namespace PririTia
         internal static string AeJgcZ;
 
         /// <summary>States a command can end in (AeKqg1.AeG4bg).</summary>
-        internal enum e { Anon0 = 0, Anon9 = 9, Anon20 = 20 }
+        internal enum CommandEndState { Anon0 = 0, Anon9 = 9, Anon20 = 20 }
 
         /// <summary>The pane's command state: the pivot state and the state each command ended in.</summary>
         internal AeCommandState AeKqg1 { get; } = new AeCommandState();

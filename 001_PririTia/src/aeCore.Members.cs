@@ -11,7 +11,7 @@ using Microsoft.Office.Interop.Excel;
 namespace PririTia
 {
     /// <summary>
-    /// Members of the add-in class that its own pieces (AeCore_v11.cs, aeCore.cs, aeCore.2.cs to aeCore.4.cs) and its
+    /// Members of the add-in class that its own pieces (AeCore_v11.cs, aeCore.cs, aeCore.Utility.cs, aeCore.Helpers.cs, aeCore.4.cs) and its
     /// start use and that nothing declares. Where aeCore holds the member under its readable name, the other name
     /// forwards to it.
     /// </summary>
@@ -118,7 +118,7 @@ namespace PririTia
         {
             try
             {
-                using var scope = new AeKkv6k(Ae4xKkQ);
+                using var scope = new CancelScope(Ae4xKkQ);
                 await UpdateSelectedCellAsync(sheet as _Worksheet, target, scope.AebQxk);
             }
             catch (Exception ex)
@@ -176,8 +176,8 @@ namespace PririTia
         /// <summary>Source of the workbook and selection handlers (linked to Ae1vJjy).</summary>
         internal CancellationTokenSource Ae4xKkQ;
 
-        /// <summary>Source of the scope now running (AeKkv6k sets it).</summary>
-        internal CancellationTokenSource Ae0kz1w1b;
+        /// <summary>Source of the scope now running (CancelScope sets it).</summary>
+        internal CancellationTokenSource ScopeSource;
 
         /// <summary>Tasks started and not finished; CancelRunningTasks clears them.</summary>
         internal ConcurrentBag<Task> Aexq5vb = new ConcurrentBag<Task>();
@@ -284,10 +284,10 @@ namespace PririTia
             }
         }
 
-        /// <summary>A run starts (true) or ends (false): UpdateApplicationDebugExecution under the name AeKkv6k uses.</summary>
+        /// <summary>A run starts (true) or ends (false): UpdateApplicationDebugExecution under the name CancelScope uses.</summary>
         internal void Ae8j4kV0y(bool value) => UpdateApplicationDebugExecution(value);
 
-        /// <summary>Refresh of the views while a run goes on (UpdateUI under the name AeKkv6k uses).</summary>
+        /// <summary>Refresh of the views while a run goes on (UpdateUI under the name CancelScope uses).</summary>
         internal Task AejKQX() => UpdateUI();
 
         /// <summary>
@@ -311,10 +311,10 @@ namespace PririTia
         private IRibbonUI _ribbonUi;
 
         /// <summary>True once the ribbon is loaded.</summary>
-        private bool Aev2jXJ => _ribbonUi != null;
+        private bool IsRibbonLoaded => _ribbonUi != null;
 
         /// <summary>Redraws the whole ribbon.</summary>
-        private static void AeG4jV(IRibbonUI ribbon) => ribbon?.Invalidate();
+        private static void InvalidateRibbon(IRibbonUI ribbon) => ribbon?.Invalidate();
 
         /// <summary>The current workbook changed: the ribbon is redrawn (RefreshRibbonAsync).</summary>
         internal Task Ae3gJx() => RefreshRibbonAsync();
@@ -583,7 +583,7 @@ namespace PririTia
 
         /// <summary>
         /// Prefix of a query cell's comment (the cell it was stored for follows), and the query's sheet and top-left cell
-        /// links (aeCore.3.cs): the model's own plain texts where it writes them (Aek0qx7q.9.cs, Aek0qx7q.2.cs).
+        /// links (aeCore.Helpers.cs): the model's own plain texts where it writes them (WorkbookModel.SyncExport.cs, WorkbookModel.Queries.cs).
         /// </summary>
         internal const string Ae6jgY9j = "PririTiaReference=";
         internal const string Ae1qW9yV = "set worksheet=";
@@ -711,7 +711,7 @@ namespace PririTia
             => SendRequestAsync(httpMethod, url, accessToken, headers, contentType, postContent, allowErrors, timeoutSeconds, debugFileName, cts);
 
         /// <summary>HTTP request returning status, body and error (SendRequestResultAsync).</summary>
-        internal static Task<AeXQWK> AeXv4gz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)
+        internal static Task<RequestResult> AeXv4gz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)
             => SendRequestResultAsync(httpMethod, url, accessToken, headers, contentType, postContent, useGzip, timeoutSeconds, debugFileName, cts);
 
         /// <summary>Sheet ids and titles of a Google spreadsheet (GetGoogleSheetsInFile).</summary>

@@ -29,7 +29,7 @@ namespace PririTia
 
         internal bool AejjGV = true;
         internal raldaDex Ae5vj1jK;
-        internal Aek0qx7q Ae7jb3gq;
+        internal WorkbookModel Ae7jb3gq;
         internal string AeJjWv;
         internal string Aej7q2qK;
         internal string Ae8j9qQv;
@@ -46,7 +46,7 @@ namespace PririTia
 
         private DateTime AeX0k8gG = DateTime.Now;
         internal Dictionary<string, aeTable> Ae5kkXx { get; set; } = [];
-        internal Aev7j1kb AeQ0k1zK = new();
+        internal StoredQuery AeQ0k1zK = new();
 
         private RunMode Ae7xy4by = RunMode.Query;
 
@@ -85,7 +85,7 @@ namespace PririTia
         private string AevvZq = raldaDex.g[114];
         private System.Collections.ObjectModel.ObservableCollection<string> Ae6q7g4y = [];
         private System.Windows.Media.Brush Ae8bJ = Brushes.WhiteSmoke;
-        public System.Collections.ObjectModel.ObservableCollection<AeXqKV> AeQZVz { get; set; } = new System.Collections.ObjectModel.ObservableCollection<AeXqKV>();
+        public System.Collections.ObjectModel.ObservableCollection<StepListItem> AeQZVz { get; set; } = new System.Collections.ObjectModel.ObservableCollection<StepListItem>();
 
         private DateTime AeJJwW = DateTime.Now;
 
@@ -93,16 +93,16 @@ namespace PririTia
         {
             Ae5vj1jK = ae;
 
-            Ae7jb3gq =  new Aek0qx7q(this, wb);
-            // AeJjWv takes the value Aevg2zz has now and does not follow later changes to it.
-            AeJjWv = Ae7jb3gq.Aevg2zz;
+            Ae7jb3gq =  new WorkbookModel(this, wb);
+            // AeJjWv takes the value SourcePath has now and does not follow later changes to it.
+            AeJjWv = Ae7jb3gq.SourcePath;
         }
 
-        internal WorkbookPane(raldaDex ae, Aek0qx7q wb)
+        internal WorkbookPane(raldaDex ae, WorkbookModel wb)
         {
             Ae5vj1jK = ae;
             Ae7jb3gq = wb;
-            AeJjWv = Ae7jb3gq.Aevg2zz;
+            AeJjWv = Ae7jb3gq.SourcePath;
         }
 
         internal async Task<bool> AeKBJy(CancellationTokenSource cts)
@@ -179,7 +179,7 @@ namespace PririTia
             }
         }
 
-        internal async Task<Dictionary<string, string>> Ae7vw1b(Aek0qx7q.AeXY0vy scope, string key, CancellationTokenSource cts)
+        internal async Task<Dictionary<string, string>> Ae7vw1b(WorkbookModel.SourceKind scope, string key, CancellationTokenSource cts)
         {
             // A call already cancelled returns an empty dictionary without reaching Ae7jb3gq.
             if (cts.IsCancellationRequested)
@@ -280,7 +280,7 @@ namespace PririTia
                 return false;
             }
             // This state code ends the run with false and no message.
-            if (raldaDex.Ae5vj1jK.AeKqg1.AeG4bg(raldaDex.Ae5vj1jK.AeKqg1.Ae2y8V()) == (int)raldaDex.e.Anon20)
+            if (raldaDex.Ae5vj1jK.AeKqg1.AeG4bg(raldaDex.Ae5vj1jK.AeKqg1.Ae2y8V()) == (int)raldaDex.CommandEndState.Anon20)
             {
                 return false;
             }
@@ -413,7 +413,7 @@ namespace PririTia
         /// value and its Function list must not be null. AeJy is true only when there is at least
         /// one function, and Ae6vqY runs after the new value is in place.
         /// </summary>
-        internal void Ae8xQ0jb(Aev7j1kb value)
+        internal void Ae8xQ0jb(StoredQuery value)
         {
             AeQ0k1zK = value;
             Ae6jXW(AeQ0k1zK.Function.Count > 0);
@@ -526,7 +526,7 @@ namespace PririTia
                     // Clear runs before the step is loaded, so tables and history are reset even
                     // if loading or the run fails afterwards.
                     Clear();
-                    Aev7j1kb lastStep = Ae7jb3gq.Ae4j1zvv(commandKey);
+                    StoredQuery lastStep = Ae7jb3gq.Ae4j1zvv(commandKey);
                     List<string> functions = raldaDex.Clone(lastStep.Function);
                     string lastCommand = command;
                     if (functions != null && functions.Count > 0)
@@ -555,16 +555,16 @@ namespace PririTia
                             {
                                 return null;
                             }
-                            lastStep = new Aev7j1kb();
+                            lastStep = new StoredQuery();
                         }
                     }
 
-                    Aev7j1kb outcome = await Ae4b3z9j(command, lastStep, commandKey, cts);
+                    StoredQuery outcome = await Ae4b3z9j(command, lastStep, commandKey, cts);
                     // An error from the run is returned, but the functions it produced are still
                     // saved below.
-                    if (!string.IsNullOrEmpty(outcome.Aev8gb4w))
+                    if (!string.IsNullOrEmpty(outcome.ResultMessage))
                     {
-                        error = outcome.Aev8gb4w;
+                        error = outcome.ResultMessage;
                     }
                     List<string> outcomeFunctions = outcome.Function;
                     if (null != outcomeFunctions && outcomeFunctions.Count > 0)
@@ -573,7 +573,7 @@ namespace PririTia
 
                         // Saved only when the run produced at least one function; an empty outcome
                         // leaves the stored step as it was.
-                        await Ae7jb3gq.AeqzxQ(commandKey, outcome, cts);
+                        await Ae7jb3gq.SaveQueryAsync(commandKey, outcome, cts);
                     }
                 }
                 catch (Exception ex)
@@ -673,7 +673,7 @@ namespace PririTia
                         // if that replay fails or is cancelled.
                         await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, Ae0j8g7qY, cts);
 
-                        await Ae7jb3gq.AegZy(cts);
+                        await Ae7jb3gq.ReloadMacrosAsync(cts);
                         Ae8qx5jJ(Aej7q2qK);
 
                         error = await AeJ1jy(AeY5x7v, cts);
@@ -761,7 +761,7 @@ namespace PririTia
                             // An empty or null result counts as failure and returns null, unless
                             // the command's state code is Anon9. In that case the method goes on
                             // with whatever result holds.
-                            if (raldaDex.Ae5vj1jK.AeKqg1.AeG4bg(command) != (int)raldaDex.e.Anon9)
+                            if (raldaDex.Ae5vj1jK.AeKqg1.AeG4bg(command) != (int)raldaDex.CommandEndState.Anon9)
                             {
                                 return null;
                             }

@@ -49,11 +49,11 @@ namespace PririTia.Tests
             foreach (string list in new[] { "AeqkWb", "AeQK7wY" })
                 typeof(WorkbookPane).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, new List<string> { "twrite" });
             pane.Ae5vj1jK = (aeCore)Host.AddIns.Single();
-            pane.Ae7jb3gq = new Aek0qx7q(pane, Excel.Workbooks.Add());
+            pane.Ae7jb3gq = new WorkbookModel(pane, Excel.Workbooks.Add());
             pane.AeY5x7v = -1;
             CancellationTokenSource cts = new CancellationTokenSource();
             Assert.Null(await pane.Ae7jb3gq.AeQ5jK8g("Weekly", new() { new() { "tset tsheet=Out", command } }, cts));
-            await pane.Ae7jb3gq.AegZy(cts);
+            await pane.Ae7jb3gq.ReloadMacrosAsync(cts);
             pane.Ae8qx5jJ("Weekly");
             pane.Aey7x();
             pane.AeQZVz[0].IsSelected = true;
@@ -72,7 +72,7 @@ namespace PririTia.Tests
         public async Task Editor_step_stores_the_lines_the_range_function_gives_back_on_the_step()
         {
             WorkbookPane pane = await PaneOnStep("tdo trange");
-            pane.Ae7jb3gq.Aej6vz5z = "Data!$B$3";
+            pane.Ae7jb3gq.CurrentCellKey = "Data!$B$3";
 
             await Edit(pane);
 

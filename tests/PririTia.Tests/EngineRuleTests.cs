@@ -70,10 +70,10 @@ namespace PririTia.Tests
             aeCore.AeKYKV = separator;
         }
 
-        private static Aek0qx7q Model(Workbook workbook)
+        private static WorkbookModel Model(Workbook workbook)
         {
             Assert.NotNull(Host);
-            return new Aek0qx7q(null, workbook);
+            return new WorkbookModel(null, workbook);
         }
 
         /// <summary>A pane made without its WPF brush, with the link tracking on (as its initializer sets it) and no settings.</summary>
@@ -98,7 +98,7 @@ namespace PririTia.Tests
         private static object[] Cells(Workbook workbook, string sheet, string range) =>
             ((object[,])workbook.Worksheets.Cast<Worksheet>().Single(s => s.Name == sheet).Range[range].Value2).Cast<object>().ToArray();
 
-        /// <summary>The rewrite (AebwV → AeQ9bg3y → Aew1w6y) leaves no column of the old sheet behind.</summary>
+        /// <summary>The rewrite (RewriteMacrosAsync → AeQ9bg3y → WriteTableToWorksheetAsync) leaves no column of the old sheet behind.</summary>
         [Fact]
         public async Task Macros_sheet_rewrite_drops_the_hidden_column_and_leaves_nothing_stale()
         {
@@ -106,29 +106,29 @@ namespace PririTia.Tests
             Worksheet macros = (Worksheet)workbook.Worksheets.Add();
             macros.Name = "ᴁ PririTia Macros";
             macros.Range["A1:C2"].Value2 = new object[,] { { "m1", "ᴂm1", "m2" }, { "set a=1", "set a=0", "set b=2" } };
-            Aek0qx7q model = Model(workbook);
+            WorkbookModel model = Model(workbook);
 
-            await model.AebwV(Cts);
+            await model.RewriteMacrosAsync(Cts);
 
             Assert.Equal(new object[] { "m1", "m2", null, "set a=1", "set b=2", null }, Cells(workbook, "ᴁ PririTia Macros", "A1:C2"));
-            Assert.False(await model.AegZy(Cts));
+            Assert.False(await model.ReloadMacrosAsync(Cts));
         }
 
-        /// <summary>The first query saved (AeqzxQ) makes a queries sheet the loader (AeWZk) takes.</summary>
+        /// <summary>The first query saved (SaveQueryAsync) makes a queries sheet the loader (ReloadQueriesAsync) takes.</summary>
         [Fact]
         public async Task First_query_saved_keeps_its_function_and_connector_call_and_loads_back()
         {
             Workbook workbook = Excel.Workbooks.Add();
             Assert.NotNull(Host);
-            Aek0qx7q model = new Aek0qx7q(Pane(), workbook);
-            Aev7j1kb query = new Aev7j1kb();
+            WorkbookModel model = new WorkbookModel(Pane(), workbook);
+            StoredQuery query = new StoredQuery();
             query.Function.AddRange(new[] { "FUNCTION Sales", "tst rows=10", "tst from=2024", "tdo Nowhere.report" });
             query.AeJ3b2wJ.AddRange(new[] { "FUNCTION twrite", "set worksheet=Data", "set topleftcell=b2", "tst tsheet=Data" });
 
-            await model.AeqzxQ("Data!B2", query, Cts);
+            await model.SaveQueryAsync("Data!B2", query, Cts);
 
             Assert.Equal(new object[] { "ᴁParameters", "Data!B2", "tfn", "Sales", "tcall", "Nowhere.report" }, Cells(workbook, "ᴁ PririTia Queries", "A1:B3"));
-            Assert.Equal(query.Function, model.Aeq0g0jQ["Data!B2"].Function);
+            Assert.Equal(query.Function, model.StoredQueries["Data!B2"].Function);
         }
 
         /// <summary>The write step's 3rd option leaves the header out, its 9th transposes (a new sheet is made).</summary>
@@ -136,7 +136,7 @@ namespace PririTia.Tests
         public async Task Write_step_leaves_the_header_out_or_writes_each_column_as_a_row_of_a_new_sheet()
         {
             Workbook workbook = Excel.Workbooks.Add();
-            Aek0qx7q model = Model(workbook);
+            WorkbookModel model = Model(workbook);
 
             Assert.Null(await model.AeQ9bg3y("Plain", "B2", true, false, false, false, Sales(), false, false, false, null, false, Cts));
             Assert.Null(await model.AeQ9bg3y("Across", "A1", false, false, false, false, Sales(), false, true, false, null, false, Cts));
@@ -168,13 +168,13 @@ namespace PririTia.Tests
             Worksheet data = (Worksheet)workbook.Worksheets[1];
             data.Name = "Data";
             data.Range["A1:B3"].Value2 = new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 } };
-            Aek0qx7q model = Model(workbook);
+            WorkbookModel model = Model(workbook);
 
             Assert.Null(await model.AeqXXy("Dtaa", null, null, false, false, Cts));
             Assert.Equal(2, (await model.AeqXXy("data", "A1", null, false, false, Cts)).Ae8kk0kq);
         }
 
-        /// <summary>A read without headers (AeQ3kb7j's current region) counts a row filled only in its last column, and stops at a start cell's own block in the last used row.</summary>
+        /// <summary>A read without headers (GetRangeBounds's current region) counts a row filled only in its last column, and stops at a start cell's own block in the last used row.</summary>
         [Fact]
         public async Task Reading_without_headers_takes_the_current_region_up_to_the_last_used_row_and_column()
         {
@@ -182,7 +182,7 @@ namespace PririTia.Tests
             Worksheet data = (Worksheet)workbook.Worksheets[1];
             data.Name = "Data";
             data.Range["A1:C2"].Value2 = new object[,] { { "Region", "Sales", "Note" }, { "North", null, "x" } };
-            Aek0qx7q model = Model(workbook);
+            WorkbookModel model = Model(workbook);
 
             aeTable block = await model.AeqXXy("Data", "B1", null, true, false, Cts);
             aeTable lastRow = await model.AeqXXy("Data", "A2", null, true, false, Cts);

@@ -43,8 +43,8 @@ namespace PririTia.Tests
             aeCore core = (aeCore)Host.AddIns.Single();
             WorkbookPane pane = ScriptTests.BarePane();
             (pane.Ae5vj1jK, pane.AejjGV, pane.AeY5x7v) = (core, true, -1);
-            pane.Ae7jb3gq = new Aek0qx7q(pane, workbook);
-            pane.AeJjWv = pane.Ae7jb3gq.Aevg2zz;
+            pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
+            pane.AeJjWv = pane.Ae7jb3gq.SourcePath;
             core.AekK1x8j = pane;
             return pane;
         }
@@ -70,13 +70,13 @@ namespace PririTia.Tests
             };
             sheet.Range["B2"].AddComment("PririTiaReference=Sheet1!A1");
             WorkbookPane pane = Pane(workbook);
-            await pane.Ae7jb3gq.AeWZk(new CancellationTokenSource());
-            Assert.Equal(new[] { "Sheet1!A1" }, pane.Ae7jb3gq.Aeq0g0jQ.Keys);
+            await pane.Ae7jb3gq.ReloadQueriesAsync(new CancellationTokenSource());
+            Assert.Equal(new[] { "Sheet1!A1" }, pane.Ae7jb3gq.StoredQueries.Keys);
 
             sheet.Range["B2"].Select();
 
-            for (int i = 0; i < 100 && !pane.Ae7jb3gq.Aeq0g0jQ.ContainsKey("Sheet1!B2"); i++) await Task.Delay(50);
-            Aev7j1kb moved = pane.Ae7jb3gq.Ae4j1zvv("Sheet1!B2");
+            for (int i = 0; i < 100 && !pane.Ae7jb3gq.StoredQueries.ContainsKey("Sheet1!B2"); i++) await Task.Delay(50);
+            StoredQuery moved = pane.Ae7jb3gq.Ae4j1zvv("Sheet1!B2");
             Assert.Equal(new[] { "set worksheet=Sheet1", "set topleftcell=B2" }, moved.AeJ3b2wJ.Where(l => l.StartsWith("set ")));
             Assert.Contains("set account=42", moved.Function);
             for (int i = 0; i < 100 && sheet.Range["B2"].Comment.Text() != "PririTiaReference=Sheet1!B2"; i++) await Task.Delay(50);
@@ -93,11 +93,11 @@ namespace PririTia.Tests
         {
             Workbook workbook = Excel.Workbooks.Add();
             CancellationTokenSource cts = new CancellationTokenSource();
-            Aek0qx7q store = new Aek0qx7q(null, workbook);
+            WorkbookModel store = new WorkbookModel(null, workbook);
             foreach (string name in new[] { "Daily", "Empty", "Weekly" })
                 Assert.Null(await store.AeQ5jK8g(name, name == "Empty" ? new() : new() { new() { "set worksheet=Sheet1" } }, cts));
             WorkbookPane pane = Pane(workbook);
-            await pane.Ae7jb3gq.AegZy(cts);
+            await pane.Ae7jb3gq.ReloadMacrosAsync(cts);
 
             string answer = await pane.AejqwUb("trefresh", cts);
 
@@ -114,7 +114,7 @@ namespace PririTia.Tests
         {
             Assert.NotNull(Host);
             aeCore core = aeCore.Ae5vj1jK;
-            using (AeKkv6k job = new AeKkv6k(core.AekzwG))
+            using (CancelScope job = new CancelScope(core.AekzwG))
             {
                 Assert.True(core.Aexgq6y);
                 core.AeJy9k8b();

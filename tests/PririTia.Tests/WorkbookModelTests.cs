@@ -7,7 +7,7 @@ using Xunit;
 namespace PririTia.Tests
 {
     /// <summary>
-    /// The pane's workbook model (Aek0qx7q) on a workbook of the Excel stand-in, with the add-in loaded as Excel-DNA
+    /// The pane's workbook model (WorkbookModel) on a workbook of the Excel stand-in, with the add-in loaded as Excel-DNA
     /// loads it: macros kept as columns of the add-in's very hidden sheet, and the workbook exported as PDF. The model
     /// is made without its pane (WPF), which these jobs do not reach.
     /// </summary>
@@ -25,7 +25,7 @@ namespace PririTia.Tests
         {
             Assert.NotNull(Host);
             Workbook workbook = Excel.Workbooks.Add();
-            Aek0qx7q model = new Aek0qx7q(null, workbook);
+            WorkbookModel model = new WorkbookModel(null, workbook);
             CancellationTokenSource cts = new CancellationTokenSource();
             List<List<string>> weekly = new() { new() { "set worksheet=Sales", "FUNCTION Top" }, new() { "set rows=10" } };
 
@@ -40,7 +40,7 @@ namespace PririTia.Tests
             Assert.Equal(new List<int> { 1 }, await model.Ae0bY("Daily", cts));
 
             // Read back from the sheet: each stored line comes back in order under its macro.
-            Assert.False(await model.AegZy(cts));
+            Assert.False(await model.ReloadMacrosAsync(cts));
             Assert.Equal(new[] { "Weekly", "Daily" }, model.Aej1qQz.Keys);
             Assert.Equal(weekly.SelectMany(b => b), model.Aej1qQz["Weekly"].SelectMany(b => b));
 
@@ -59,7 +59,7 @@ namespace PririTia.Tests
             ((Worksheet)workbook.Worksheets[1]).Range["A1"].Value2 = "Totals";
             Worksheet helper = (Worksheet)workbook.Worksheets.Add(Type.Missing, workbook.Worksheets[1]);
             helper.Name = "ᴁ Scratch";
-            Aek0qx7q model = new Aek0qx7q(null, workbook);
+            WorkbookModel model = new WorkbookModel(null, workbook);
             string folder = Directory.CreateTempSubdirectory("priritia-pdf").FullName;
             string pdf = Path.Combine(folder, "report.pdf");
             try
@@ -67,7 +67,7 @@ namespace PririTia.Tests
                 Assert.Null(await model.Ae7x6q5qY(pdf, false, true, new CancellationTokenSource()));
 
                 Assert.Equal(XlSheetVisibility.xlSheetHidden, helper.Visible);
-                Assert.Contains("ᴁ Scratch", model.AejyQx);
+                Assert.Contains("ᴁ Scratch", model.HiddenSheetNames);
                 Assert.StartsWith("%PDF", Encoding.ASCII.GetString(File.ReadAllBytes(pdf), 0, 4));
                 Assert.StartsWith("!Exception", await model.Ae7x6q5qY(Path.Combine(folder, "missing", "report.pdf"), false, true, new CancellationTokenSource()));
             }

@@ -255,7 +255,7 @@ public class FunctionAppendToWorksheet : ComponentBase
         }
         catch (Exception e)
         {
-            if (Ae5vj1jK.Ae0kz1w1b != null && Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+            if (Ae5vj1jK.ScopeSource != null && Ae5vj1jK.ScopeSource.IsCancellationRequested)
             {
                 Ae5vj1jK.AeJ3y3jJ(g[ 48 ]);
             }
@@ -284,9 +284,9 @@ public class FunctionAppendToWorksheet : ComponentBase
             {
                 if (popup?.Ae0xkV4z?.Ae7jb3gq != null)
                 {
-                    await popup.Ae0xkV4z.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
+                    await popup.Ae0xkV4z.Ae7jb3gq.ReadSheetListsAsync(popup.AebQxk);
                 }
-                foreach (string name in popup.Ae0xkV4z.Ae7jb3gq.Ae1xQY5x)
+                foreach (string name in popup.Ae0xkV4z.Ae7jb3gq.SheetNames)
                 {
                     // Names that start with "ᴁ" are left out of the list.
                     if (!name.StartsWith("ᴁ"))
@@ -414,7 +414,7 @@ public class FunctionAppendToWorksheet : ComponentBase
         {
             try
             {
-                using AeKkv6k session = new(popup.AebQxk);
+                using CancelScope session = new(popup.AebQxk);
                 string command = tag as string;
                 if (command.Equals("Help"))
                 {

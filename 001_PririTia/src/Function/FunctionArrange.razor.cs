@@ -568,7 +568,7 @@ namespace PririTia.Function
                 {
                     // Any exception escaping Initialize closes the window. A requested
                     // cancellation is reported with raldaDex.g[48] instead of the exception text.
-                    if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested == true)
+                    if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested == true)
                     {
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                     }
@@ -1217,7 +1217,7 @@ namespace PririTia.Function
                 {
                     // scope lasts for one action and is disposed when it ends. Its AebQxk is the
                     // cancellation source handed to GetCellReferenceAsync.
-                    using (AeKkv6k scope = new AeKkv6k(popup!.AebQxk))
+                    using (CancelScope scope = new CancelScope(popup!.AebQxk))
                     {
                         string? action = tag as string;
                         if (action!.Equals("Help"))

@@ -89,7 +89,7 @@ namespace PririTia.Function
             {
                 // A cancelled load and a failed one report differently. Both close the popup the
                 // same way Cancel does.
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e.Message);
@@ -110,7 +110,7 @@ namespace PririTia.Function
                 // Sheets named with the "ᴁ" prefix are left out, the same prefix used for the "ᴁ
                 // Current Table" key. The list must be filled before LoadSources, which copies it.
                 // The column loaders also accept only worksheet names found in it.
-                foreach (String sheet in popup.Ae0xkV4z.Ae7jb3gq.Ae1xQY5x)
+                foreach (String sheet in popup.Ae0xkV4z.Ae7jb3gq.SheetNames)
                     if (!sheet.StartsWith("ᴁ"))
                         worksheets.Add(sheet);
 
@@ -581,7 +581,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     String name = tag as String;
 
@@ -1036,7 +1036,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1081,7 +1081,7 @@ namespace PririTia.Function
             try
             {
                 newTableValue = args;
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1138,7 +1138,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1179,7 +1179,7 @@ namespace PririTia.Function
             try
             {
                 newWorksheetValue = args;
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1328,7 +1328,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1376,7 +1376,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     String resolved = await popup.AeVWX(value, scope.AebQxk);
                     await LoadAllKeyColumns(true, resolved, scope.AebQxk);
@@ -1420,7 +1420,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -1467,7 +1467,7 @@ namespace PririTia.Function
 
             try
             {
-                using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
+                using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
                     String resolved = await popup.AeVWX(value, scope.AebQxk);
                     await LoadAllKeyColumns(false, resolved, scope.AebQxk);

@@ -343,7 +343,7 @@ namespace PririTia.Function
             {
                 // A cancelled run reports g[48] instead of the exception. In both cases the popup
                 // is then closed.
-                if (aeCore.Ae5vj1jK.Ae0kz1w1b!=null && aeCore.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (aeCore.Ae5vj1jK.ScopeSource!=null && aeCore.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[48]);
                 else
                     aeCore.Ae5vj1jK.AeJ3y3jJ("!Exception " + aeCore.g[6304] + aeCore.AeKYKV + e?.Message);
@@ -362,7 +362,7 @@ namespace PririTia.Function
             try
             {
                 // Sheets whose names start with "ᴁ" are never offered or loaded.
-                foreach (var name in _popup.Ae0xkV4z.Ae7jb3gq.Ae1xQY5x)
+                foreach (var name in _popup.Ae0xkV4z.Ae7jb3gq.SheetNames)
                 {
                     if (!name.StartsWith("ᴁ"))
                         _sheetNames.Add(name);
@@ -631,7 +631,7 @@ namespace PririTia.Function
                 {
                     // Each action runs with the token from the guard rather than from _popup
                     // directly.
-                    using (var guard = new AeKkv6k(_popup.AebQxk))
+                    using (var guard = new CancelScope(_popup.AebQxk))
                     {
                         if (st.Equals("Help"))
                         {
@@ -814,7 +814,7 @@ namespace PririTia.Function
             StatusText = description;
             try
             {
-                using (var guard = new AeKkv6k(_popup.AebQxk))
+                using (var guard = new CancelScope(_popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -856,7 +856,7 @@ namespace PririTia.Function
                 // The typed value is stored before loading, so it survives an exception thrown
                 // while resolving.
                 _tableReference = args;
-                using (var guard = new AeKkv6k(_popup.AebQxk))
+                using (var guard = new CancelScope(_popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);
@@ -917,7 +917,7 @@ namespace PririTia.Function
             await Task.Delay(50);
             try
             {
-                using (var guard = new AeKkv6k(_popup.AebQxk))
+                using (var guard = new CancelScope(_popup.AebQxk))
                 {
                     var worksheet = args.ItemData;
 
@@ -952,7 +952,7 @@ namespace PririTia.Function
             try
             {
                 _worksheetReference = args;
-                using (var guard = new AeKkv6k(_popup.AebQxk))
+                using (var guard = new CancelScope(_popup.AebQxk))
                 {
                     IsBusy = true;
                     await InvokeAsync(StateHasChanged);

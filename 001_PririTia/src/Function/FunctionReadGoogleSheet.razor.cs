@@ -66,7 +66,7 @@ namespace PririTia.Function
 
         private string loadingText = raldaDex.g[6772];
 
-        private Dictionary<string, AeJy7gY> driveFiles = new Dictionary<string, AeJy7gY>();
+        private Dictionary<string, DriveItem> driveFiles = new Dictionary<string, DriveItem>();
 
         string LoginBackground { get; set; } = raldaDex.g[4860];
 
@@ -131,7 +131,7 @@ namespace PririTia.Function
             {
                 // Cancellation and other failures log different messages. Both close the popup,
                 // because the page cannot continue without its data.
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
@@ -552,7 +552,7 @@ namespace PririTia.Function
                 try
                 {
                     if (popup?.Ae0xkV4z?.Ae7jb3gq != null)
-                        await popup.Ae0xkV4z.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
+                        await popup.Ae0xkV4z.Ae7jb3gq.ReadSheetListsAsync(popup.AebQxk);
 
                     // Accounts must be loaded before the saved lines are parsed, because
                     // LoadExistingRefNames matches account names against GoogleSheetsAccounts.
@@ -773,7 +773,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k token = new AeKkv6k(raldaDex.Ae5vj1jK.AekzwG))
+                    using (CancelScope token = new CancelScope(raldaDex.Ae5vj1jK.AekzwG))
                     {
                         // The source is exposed so the login Cancel buttons can cancel this
                         // action. It is cleared in the outer finally block.
@@ -803,7 +803,7 @@ namespace PririTia.Function
                                 // The account is saved before the list is reloaded, and the list
                                 // is reloaded before the name is selected. This keeps the new name
                                 // present in the dropdown's data source.
-                                Ae4qY0vK.AeJKyk(refname, res);
+                                GoogleAccountStore.AeJKyk(refname, res);
                                 ReloadAccounts();
                                 GsAccount = refname;
                                 await LoadDriveFiles(refname, token.AebQxk);
@@ -823,7 +823,7 @@ namespace PririTia.Function
                             string refname = GsAccount;
                             // Refresh passes the existing name. RunLogin then keeps that name and
                             // skips the confirmation wait.
-                            string cellref = raldaDex.AeX7v1b1b(Ae4qY0vK.Ae2qXBJ(refname + raldaDex.g[22]));
+                            string cellref = raldaDex.AeX7v1b1b(GoogleAccountStore.Ae2qXBJ(refname + raldaDex.g[22]));
                             Dictionary<string, string> res = await AddAccount(refname, cellref, token.AebQxk);
                             if (res.ContainsKey(raldaDex.g[47]))
                             {
@@ -835,7 +835,7 @@ namespace PririTia.Function
                             }
                             else
                             {
-                                Ae4qY0vK.AeJKyk(refname, res);
+                                GoogleAccountStore.AeJKyk(refname, res);
                                 ReloadAccounts();
                             }
                         }
@@ -849,7 +849,7 @@ namespace PririTia.Function
                                 return;
                             }
 
-                            Ae4qY0vK.AeJzwG(GsAccount);
+                            GoogleAccountStore.AeJzwG(GsAccount);
                             ReloadAccounts();
                             // The selection is cleared because the deleted name is no longer in
                             // the list.
@@ -867,7 +867,7 @@ namespace PririTia.Function
 
                             string refname = GsAccount;
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6783]);
-                            Ae4qY0vK.Ae3q5xbv(refname);
+                            GoogleAccountStore.Ae3q5xbv(refname);
                             ReloadAccounts();
                         }
                         else if (addType.Equals(raldaDex.g[5037]))
@@ -892,7 +892,7 @@ namespace PririTia.Function
                                     if (string.IsNullOrEmpty(raldaDex.AeJ7qgB()))
                                         return;
 
-                                    raldaDex.Aex9g6y3x(Ae4qY0vK.AejwQ6w(refname));
+                                    raldaDex.Aex9g6y3x(GoogleAccountStore.DrivePickerUrl(refname));
                                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6785]);
 
                                     NameValueCollection qs = await raldaDex.Aeb6yY(token.AebQxk);
@@ -979,7 +979,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k token = new AeKkv6k(popup.AebQxk))
+                    using (CancelScope token = new CancelScope(popup.AebQxk))
                     {
                         string command = tag as string;
                         if (command.Equals("Help"))
@@ -1105,7 +1105,7 @@ namespace PririTia.Function
 
             ctsButton = cts;
 
-            Dictionary<string, string> loginInfo = Ae4qY0vK.AeBw2w();
+            Dictionary<string, string> loginInfo = GoogleAccountStore.AeBw2w();
             // Both login entries are required. Without them an error entry is returned and the
             // login panel is never shown.
             if (!loginInfo.ContainsKey(raldaDex.g[46]) || !loginInfo.ContainsKey(raldaDex.g[39]))
@@ -1121,7 +1121,7 @@ namespace PririTia.Function
                 refName = refName.Substring(1);
 
             if (!string.IsNullOrEmpty(cellRef))
-                loginInfo[raldaDex.g[46]] = loginInfo[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(cellRef, Ae4qY0vK.Ae4qQW6z);
+                loginInfo[raldaDex.g[46]] = loginInfo[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(cellRef, GoogleAccountStore.Ae4qQW6z);
 
             try
             {
@@ -1164,7 +1164,7 @@ namespace PririTia.Function
             raldaDex.Aex9g6y3x(loginUrl.ToString());
             await InvokeAsync(StateHasChanged);
 
-            retValuesDictionary = await Ae4qY0vK.AeJGj(loginInfo, cts).ConfigureAwait(false);
+            retValuesDictionary = await GoogleAccountStore.AeJGj(loginInfo, cts).ConfigureAwait(false);
             // Any error entry from AeJGj ends the login here. AddAccount then returns that
             // dictionary unchanged.
             if (retValuesDictionary.ContainsKey(raldaDex.g[47]))
@@ -1198,7 +1198,7 @@ namespace PririTia.Function
 
             // Without a reference name, the value from AeqZJk is stored under the same key as a
             // given cellRef. It also becomes the proposed reference name shown in the text box.
-            cellRef = await Ae4qY0vK.AeqZJk(retValuesDictionary, cts).ConfigureAwait(false);
+            cellRef = await GoogleAccountStore.AeqZJk(retValuesDictionary, cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(cellRef))
             {
                 if (retValuesDictionary.ContainsKey(raldaDex.g[33]))
@@ -1292,7 +1292,7 @@ namespace PririTia.Function
         private string ReloadAccounts()
         {
             GoogleSheetsAccounts.Clear();
-            List<string> accounts = Ae4qY0vK.AeJKYX();
+            List<string> accounts = GoogleAccountStore.AeJKYX();
             foreach (string account in accounts)
                 GoogleSheetsAccounts.Add(account);
 
@@ -1326,7 +1326,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k token = new AeKkv6k(popup.AebQxk))
+                    using (CancelScope token = new CancelScope(popup.AebQxk))
                     {
                         await LoadDriveFiles(result, token.AebQxk);
                         // The backing field is set only after the files load, and without raising
@@ -1392,7 +1392,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k token = new AeKkv6k(popup.AebQxk))
+                    using (CancelScope token = new CancelScope(popup.AebQxk))
                     {
                         string result = args;
                         await ApplyAccountValue(result, token.AebQxk);
@@ -1433,7 +1433,7 @@ namespace PririTia.Function
                     if (value.StartsWith('*'))
                     {
                         accountValue = "* Default Account";
-                        accountRef = Ae4qY0vK.Aeqxbq();
+                        accountRef = GoogleAccountStore.Aeqxbq();
                         gsAccount = accountRef;
                     }
                     else
@@ -1490,7 +1490,7 @@ namespace PririTia.Function
                             FillDriveItems();
                         }
                     }
-                    else if (!string.IsNullOrEmpty(driveFiles[value[0]].Aev3zZy) && driveFiles[value[0]].Aev3zZy.Contains(raldaDex.g[849]))
+                    else if (!string.IsNullOrEmpty(driveFiles[value[0]].MimeType) && driveFiles[value[0]].MimeType.Contains(raldaDex.g[849]))
                     {
                         // Into a folder
                         GoogleSheetsFileId = null;
@@ -1529,15 +1529,15 @@ namespace PririTia.Function
             foreach (string key in driveFiles.Keys)
             {
                 // Only entries directly inside the current folder are listed. Entries whose
-                // Aev3zZy matches neither test never appear.
-                if (!string.IsNullOrEmpty(driveFiles[key].Aev3zZy) && driveFiles[key].Aev3zZy.Contains(raldaDex.g[849]) && driveFiles[key].Parent == driveFolderId)
+                // MimeType matches neither test never appear.
+                if (!string.IsNullOrEmpty(driveFiles[key].MimeType) && driveFiles[key].MimeType.Contains(raldaDex.g[849]) && driveFiles[key].Parent == driveFolderId)
                     DriveItems.Add(new Item(driveFiles[key].Id, "[" + driveFiles[key].Name + "]"));
             }
 
             // Files
             foreach (string key in driveFiles.Keys)
             {
-                if (!string.IsNullOrEmpty(driveFiles[key].Aev3zZy) && driveFiles[key].Aev3zZy.Contains(raldaDex.g[6791]) && driveFiles[key].Parent == driveFolderId)
+                if (!string.IsNullOrEmpty(driveFiles[key].MimeType) && driveFiles[key].MimeType.Contains(raldaDex.g[6791]) && driveFiles[key].Parent == driveFolderId)
                     DriveItems.Add(new Item(driveFiles[key].Id, driveFiles[key].Name));
             }
         }
@@ -1565,7 +1565,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (new AeKkv6k(popup.AebQxk))
+                    using (new CancelScope(popup.AebQxk))
                     {
                         await LoadWorksheets();
                     }
@@ -1621,7 +1621,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k token = new AeKkv6k(popup.AebQxk))
+                    using (CancelScope token = new CancelScope(popup.AebQxk))
                     {
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6792]);
                         Dictionary<string, string> res = await GoogleSheetsApi.GetSheetIdsAsync(GsAccount, GoogleSheetsFileId, token.AebQxk);

@@ -318,7 +318,7 @@ namespace PririTia.Function
             {
                 // A pending cancellation gets its own status text rather than the exception
                 // message.
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 }
@@ -405,7 +405,7 @@ namespace PririTia.Function
 
             try
             {
-                using var myRequest = new AeKkv6k(popupWindow.AebQxk);
+                using var myRequest = new CancelScope(popupWindow.AebQxk);
                 string command = tag as string;
                 if (command.Equals("Help"))
                 {

@@ -97,7 +97,7 @@ namespace PririTia.Function
             }
             catch (Exception e0)
             {
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
+                if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 
                 else raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e0?.Message);
 
@@ -274,7 +274,7 @@ namespace PririTia.Function
                     {
                         // The scope is disposed when the try block ends, after the popup has
                         // closed on OK.
-                        using var scope = new AeKkv6k(popup.AebQxk);
+                        using var scope = new CancelScope(popup.AebQxk);
 
                         string? todo = tag as string;
                         if (todo.Equals("Help"))//Help

@@ -74,7 +74,7 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
@@ -287,7 +287,7 @@ namespace PririTia.Function
                     {
                         // The loader lives only for this block and is disposed when it ends,
                         // including when an exception is thrown.
-                        using var aeLoader = new AeKkv6k(popup.AebQxk);
+                        using var aeLoader = new CancelScope(popup.AebQxk);
                         if ((tag as string).Equals("Help"))
                         {
                             string Ntopic = raldaDex.g[6965]; // "{Top}";

@@ -227,7 +227,7 @@ namespace PririTia.Function
             }
             catch (Exception e)
             {
-                if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
+                if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 }
@@ -364,7 +364,7 @@ namespace PririTia.Function
             {
                 try
                 {
-                    using (AeKkv6k dialog = new(popup.AebQxk))
+                    using (CancelScope dialog = new(popup.AebQxk))
                     {
                         // The tag is compared as a string, and every other action is ignored until
                         // busy is cleared again in the finally block.

@@ -30,7 +30,7 @@ namespace PririTia.belveVia
 			// it is filled.
 			if (AeKGJ.Count == 0)
 			{
-				using var settings = new AeKkv6k(Ae6v8vW0z.AebQxk);
+				using var settings = new CancelScope(Ae6v8vW0z.AebQxk);
 
 				Connector.AeQX3gG = aeCore.g[652];
 				await Connector.AeV1wGg.AejzqW(Ae5k6wX0q, Ae5x6qvW, settings.AebQxk);
@@ -47,7 +47,7 @@ namespace PririTia.belveVia
 				// We will also update the ComboBox.
 				try
 				{
-					AekX9v3y selected = AeB8z;
+					PickerItem selected = AeB8z;
 					if (selected != null)
 					{
 						bool addDefault;
@@ -55,7 +55,7 @@ namespace PririTia.belveVia
 						// this prefix, and it is dropped again if the list already holds it.
 						addDefault = selected.Id.StartsWith(aeCore.g[3971]);
 
-						using (var settings = new AeKkv6k(Ae6v8vW0z.AebQxk))
+						using (var settings = new CancelScope(Ae6v8vW0z.AebQxk))
 						{
 							var items = await Aejjj();
 
@@ -81,11 +81,11 @@ namespace PririTia.belveVia
 							{
 								if (addDefault == true)
 								{
-									await Ae0yXq.AddItemsAsync(new AekX9v3y[] { new AekX9v3y(aeCore.g[666], aeCore.g[1461], aeCore.g[6081]) });
+									await Ae0yXq.AddItemsAsync(new PickerItem[] { new PickerItem(aeCore.g[666], aeCore.g[1461], aeCore.g[6081]) });
 								}
 								// After adding, the list is read back so the model matches what
 								// the combo box now holds.
-								await Ae0yXq.AddItemsAsync(new AekX9v3y[] { selected });
+								await Ae0yXq.AddItemsAsync(new PickerItem[] { selected });
 								items = await Aejjj();
 
 								// Repopulate the value into the model.
@@ -137,7 +137,7 @@ namespace PririTia.belveVia
 			{
 				try
 				{
-					using var settings = new AeKkv6k(Ae6v8vW0z.AebQxk);
+					using var settings = new CancelScope(Ae6v8vW0z.AebQxk);
 					{
 						string accountId = args;
 						AeJK6gZ = accountId;
