@@ -67,7 +67,7 @@ namespace PririTia
 
         /// <summary>
         /// Text the Google connectors add, as one more query parameter (g[3931]), to their account
-        /// list requests (alleLix Connector.3.cs, belveVia Connector.6.cs); nothing in the source
+        /// list requests (alleLix Connector.Fetch.cs, belveVia Connector.Loading.cs); nothing in the source
         /// sets it, so the parameter is left out.
         /// </summary>
         internal string Aej2vqX { get; set; }

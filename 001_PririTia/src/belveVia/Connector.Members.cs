@@ -75,7 +75,7 @@ namespace PririTia.belveVia
         /// <summary>
         /// The editor entry of the engine's connector step (Ae4kwVq.13 calls it on every connector
         /// by its type name): the step's lines go to the report page's settings loader
-        /// (GA4Reports.Ae8kg5g5y, read by GA4Reports.5.razor.cs) and the report page opens with
+        /// (GA4Reports.Ae8kg5g5y, read by GA4Reports.SavedParameters.razor.cs) and the report page opens with
         /// them at the route it declares; the page's lines come back. The names the editor step
         /// gives this connector's functions are not in the source (those Get_Specific_Data_From_Family
         /// compares are the run's), so every selector opens the page.

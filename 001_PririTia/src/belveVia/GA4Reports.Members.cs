@@ -16,7 +16,7 @@ namespace PririTia.belveVia
     /// State of the GA4 report page that its markup held (the page's .razor is not in the source),
     /// and the page steps its pieces call that nothing declares. The page is the Search Console
     /// report page's twin (alleLix/SearchAnalytics): the members both use under the same names are
-    /// written from SearchAnalytics.razor.cs, SearchAnalytics.2.cs and SearchAnalytics.Members.cs,
+    /// written from SearchAnalytics.razor.cs, SearchAnalytics.Parameters.cs and SearchAnalytics.Members.cs,
     /// with the Google Analytics account store (AekQ1qk) and field entries (AekX9v3y) in place of
     /// the Search Console ones.
     /// </summary>
@@ -91,7 +91,7 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// The step's lines the connector's editor entry (Connector.AeQxkV) hands to the page; the
-        /// settings loader (GA4Reports.5.razor.cs) reads them.
+        /// settings loader (GA4Reports.SavedParameters.razor.cs) reads them.
         /// </summary>
         internal static List<string> Ae8kg5g5y;
 
@@ -416,7 +416,7 @@ namespace PririTia.belveVia
         /// <summary>
         /// The page's script-line builder (OK closes the page only when it returns true): writes
         /// into a fresh list, as "set name=value" lines, each setting the loader
-        /// (GA4Reports.5.razor.cs) reads back and the connector's runs read. Without an account
+        /// (GA4Reports.SavedParameters.razor.cs) reads back and the connector's runs read. Without an account
         /// the status names the gap; without a property nothing is written.
         /// </summary>
         private async Task<bool> AeJQ7k3j()
@@ -564,7 +564,7 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// Loads the step's saved settings into the page (OnInitializedAsync of
-        /// GA4Reports.5.razor.cs, which takes the token): run when the page's lists are filled and
+        /// GA4Reports.SavedParameters.razor.cs, which takes the token): run when the page's lists are filled and
         /// after a field or filter change. The loader takes the step's lines and empties them when
         /// done, and it sets the account, property, dimensions and metrics from them, so it runs
         /// while there are lines to take: a field or filter change after that keeps the choices

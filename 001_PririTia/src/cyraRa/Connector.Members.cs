@@ -444,11 +444,11 @@ namespace PririTia.cyraRa
 
         #endregion
 
-        #region the date settings under the other version's names (Connector.6.cs)
+        #region the date settings under the other version's names (Connector.Dates.cs)
 
         /// <summary>
-        /// Names of the step's date settings as Connector.6.cs reads them; each is the setting its
-        /// twin (Connector.7.cs GetStartDate, the pane's date readers) reads.
+        /// Names of the step's date settings as Connector.Dates.cs reads them; each is the setting its
+        /// twin (Connector.QueryParameters.cs GetStartDate, the pane's date readers) reads.
         /// </summary>
         private static class Parameters
         {

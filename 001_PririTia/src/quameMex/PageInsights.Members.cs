@@ -16,7 +16,7 @@ namespace PririTia.quameMex
     /// <summary>
     /// State and helpers of the Facebook Pages report page that its pieces use and that nothing
     /// declared: the popup, the busy state, the account, page, metric and date choices (the date
-    /// properties as the Google Ads page has them, brabeBex/AdsReports.2.razor.cs), the device-code
+    /// properties as the Google Ads page has them, brabeBex/AdsReports.Setup.cs), the device-code
     /// sign-in panel (as the Facebook Ads page has it, zenvoLor/AdsReports.Members.cs and
     /// z.AdsReports.cs), the starting methods of the hand-written state machines of
     /// PageInsights.2.razor.cs, and the restore of a step's lines (the inverse of
