@@ -88,7 +88,7 @@ namespace PririTia.alleLix
                  if (response.StartsWith('!') && result.Ae8kk0kq == 0) return;
                 if (!response.StartsWith('!'))
                 {
-                    object jsonObj = Ae1v0y0qz.AexB2qy(response);
+                    object jsonObj = Json.JsonDecode(response);
                     if (jsonObj.GetType() == typeof(Hashtable))
                     {
                         try

@@ -98,7 +98,7 @@ namespace PririTia.alleLix
             if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
             if (string.IsNullOrEmpty(response)) return raldaDex.AeJz2q8k("!Error " + raldaDex.g[2098]);
             if (response.StartsWith('!')) return raldaDex.AeJz2q8k(response);
-            if (Ae1v0y0qz.AexB2qy(response) is Hashtable)
+            if (Json.JsonDecode(response) is Hashtable)
             {
                 object[,] values = new Ae9v3bZ4q().JsonDecode(response, queryType, string.Empty);
                 return new Ae9x5wz4q(values, true);
@@ -136,7 +136,7 @@ namespace PririTia.alleLix
                 page.Aevvyy = response;
                 return page;
             }
-            if (Ae1v0y0qz.AexB2qy(response) is Hashtable)
+            if (Json.JsonDecode(response) is Hashtable)
             {
                 object[,] values = new Ae9v3bZ4q().JsonDecode(response, raldaDex.g[924], string.Empty);
                 page = new Ae9x5wz4q(values, true);

@@ -96,7 +96,7 @@ namespace PririTia.alleLix {
                                                 partialResult = raldaDex.AeJz2q8k(response);
                                             else {
                                                 var parser = new Ae9v3bZ4q();
-                                                var parsed = Ae1v0y0qz.AexB2qy(response);
+                                                var parsed = Json.JsonDecode(response);
                                                 // Only a decoded object (Hashtable) is turned into
                                                 // rows; any other top-level shape, or a decode
                                                 // failure, leaves partialResult empty.
@@ -244,7 +244,7 @@ namespace PririTia.alleLix {
                                         partialResult = raldaDex.AeJz2q8k(response);
                                     else {
                                         var parser = new Ae9v3bZ4q();
-                                        var parsed = Ae1v0y0qz.AexB2qy(response);
+                                        var parsed = Json.JsonDecode(response);
                                         if (parsed.GetType() == typeof(Hashtable)) {
                                             try {
                                                 // With a null root key the whole response is
@@ -336,7 +336,7 @@ namespace PririTia.alleLix {
                 string response = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[4782], cts).ConfigureAwait(false);
                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                     return latestDate;
-                var parsed = Ae1v0y0qz.AexB2qy(response);
+                var parsed = Json.JsonDecode(response);
                 if (parsed.GetType() == typeof(Hashtable)) {
                     try {
                         object[,] values = parser.JsonDecode(response, raldaDex.g[924], string.Empty);

@@ -651,7 +651,7 @@ namespace PririTia.belveVia
                     Aex6ywX.TryAdd(groupIndex, page);
                     return false;
                 }
-                object parsed = AevYzg.AeXbQv(response);
+                object parsed = Json.JsonDecode(response);
                 if ((parsed != null) && (parsed.GetType() == typeof(Hashtable)))
                 {
                     Hashtable report = (Hashtable)parsed;

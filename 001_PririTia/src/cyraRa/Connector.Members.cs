@@ -41,13 +41,6 @@ namespace PririTia.cyraRa
         /// </summary>
         internal static string AeCustomFieldsPath = string.Empty;
 
-        /// <summary>The JSON reader of this connector (JsonParser) under the name its pieces use.</summary>
-        internal class Ae6k6wv4x : JsonParser
-        {
-            /// <summary>Text of the first value found under the key.</summary>
-            internal static string AeJ5w1j5y(string json, string key) => GetValue(json, key);
-        }
-
         /// <summary>Records that the connector is in use, for the request pacing.</summary>
         internal static class Activity
         {

@@ -390,7 +390,7 @@ namespace PririTia.cyraRa
 								{
 									return aeCore.AeJWzb(aeCore.g[2454] + text);
 								}
-								object[,] obj = Ae6k6wv4x.JsonDecode(text, rootKey, new List<string> { arrayPath });
+								object[,] obj = JsonParser.JsonDecode(text, rootKey, new List<string> { arrayPath });
 								// The first reply creates the table with its headers; later
 								// replies are appended through AejyxV.
 								if (table.Ae8kk0kq == 0)

@@ -177,7 +177,7 @@ namespace PririTia.cyraRa
                                     if (urls.Count == 1 || failures > 0.5 * urls.Count) return aeCore.AeJWzb(aeCore.g[2420] + json);
                                     else continue;
                                 }
-                                object[,] rows = Ae6k6wv4x.JsonDecode(json, selection, new List<string>() { dataKey });
+                                object[,] rows = JsonParser.JsonDecode(json, selection, new List<string>() { dataKey });
                                 // The first decoded block builds the table with its header row;
                                 // later blocks are appended to it, so header handling depends on
                                 // the table still having zero rows.
@@ -484,7 +484,7 @@ namespace PririTia.cyraRa
                                 // error reply is handled in the else branch.
                                 if (json.StartsWith('!') == false)
                                 {
-                                    object[,] rows = Ae6k6wv4x.JsonDecode(json, selection, new List<string>() { dataKey });
+                                    object[,] rows = JsonParser.JsonDecode(json, selection, new List<string>() { dataKey });
                                     if (table.Ae8kk0kq == 0) table = new aeTable(rows, true); else table = table.AejyxV(rows);
                                     currentUrl = new StringBuilder();
                                     if (rows != null && rows.GetLength(0) > 1)

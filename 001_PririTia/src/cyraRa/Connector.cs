@@ -65,7 +65,7 @@ namespace PririTia.cyraRa
 					while (jsonret != null && jsonret.StartsWith('!') && jsonret.Contains(aeCore.g[2351]));
 				}
 				if (string.IsNullOrEmpty(jsonret)) jsonret = "!Error " + aeCore.g[2098];
-				AeX8y3b7j.AeJG8xG[aeCore.g[2346]] = Ae6k6wv4x.AeJ5w1j5y(jsonret, aeCore.g[1267]);
+				AeX8y3b7j.AeJG8xG[aeCore.g[2346]] = JsonParser.GetValue(jsonret, aeCore.g[1267]);
 			}
 
 			// Setup
@@ -148,7 +148,7 @@ namespace PririTia.cyraRa
 									return aeCore.AeJWzb(aeCore.g[2394] + jsonret);
 								}
 							}
-							object[,] data = Ae6k6wv4x.JsonDecode(jsonret, dateFormat, new List<string>() { jsonPath });
+							object[,] data = JsonParser.JsonDecode(jsonret, dateFormat, new List<string>() { jsonPath });
 
 							// Add new downloaded object rows to main aeTable
 							// copy first table to aeTable
@@ -365,7 +365,7 @@ namespace PririTia.cyraRa
 									if (urls.Count == 1) return aeCore.AeJWzb(aeCore.g[2413] + jsonret);
 									continue;
 								}
-								object[,] data = Ae6k6wv4x.JsonDecode(jsonret, dateFormat, new List<string>() { jsonPath });
+								object[,] data = JsonParser.JsonDecode(jsonret, dateFormat, new List<string>() { jsonPath });
 
 								// Add new downloaded object rows to main aeTable
 								if (table.Ae8kk0kq == 0) {
