@@ -436,11 +436,11 @@ namespace PririTia {
                                         // put in the header above. The ConstantContact value is
                                         // matched as it stands.
                                         if(!string.IsNullOrEmpty(accessToken)) { requestLines[j] = requestLines[j].Replace(AeX7v1b1b(accessToken), "[ omit ]"); }
-                                        if(!string.IsNullOrEmpty(aeConnectorWebmasterTools.AeKQ7qY.AeK3qkZ)) { requestLines[j] = requestLines[j].Replace(AeX7v1b1b(aeConnectorWebmasterTools.AeKQ7qY.AeK3qkZ), "[ omit ]"); }
-                                        if(!string.IsNullOrEmpty(brabeBex.Ae8kQzw.Ae3qg4gv)) { requestLines[j] = requestLines[j].Replace(AeX7v1b1b(brabeBex.Ae8kQzw.Ae3qg4gv), "[ omit ]"); }
+                                        if(!string.IsNullOrEmpty(aeConnectorWebmasterTools.SearchConsoleAccounts.AeK3qkZ)) { requestLines[j] = requestLines[j].Replace(AeX7v1b1b(aeConnectorWebmasterTools.SearchConsoleAccounts.AeK3qkZ), "[ omit ]"); }
+                                        if(!string.IsNullOrEmpty(brabeBex.AdsAccounts.Ae3qg4gv)) { requestLines[j] = requestLines[j].Replace(AeX7v1b1b(brabeBex.AdsAccounts.Ae3qg4gv), "[ omit ]"); }
                                         // Each secret is only replaced when it is set, because
                                         // Replace throws on an empty search string.
-                                        if(!string.IsNullOrEmpty(cyraRa.AexKBX.Ae4qwK4g)) { requestLines[j] = requestLines[j].Replace(cyraRa.AexKBX.Ae4qwK4g, "[ omit ]"); }
+                                        if(!string.IsNullOrEmpty(cyraRa.ConstantContactAccounts.Ae4qwK4g)) { requestLines[j] = requestLines[j].Replace(cyraRa.ConstantContactAccounts.Ae4qwK4g, "[ omit ]"); }
                                     }
                                 }
                                 debugLines.Add(string.Join(Environment.NewLine, requestLines));
@@ -588,9 +588,9 @@ namespace PririTia {
                                 for(int j = 0; j < requestLines.Length; j++) {
                                     if(!string.IsNullOrEmpty(requestLines[j])) {
                                         if(!string.IsNullOrEmpty(accessToken)) { requestLines[j] = requestLines[j].Replace(AeX7v1b1b(accessToken), "[ omit ]"); }
-                                        if(!string.IsNullOrEmpty(aeConnectorWebmasterTools.AeKQ7qY.AeK3qkZ)) { requestLines[j] = requestLines[j].Replace(AeX7v1b1b(aeConnectorWebmasterTools.AeKQ7qY.AeK3qkZ), "[ omit ]"); }
-                                        if(!string.IsNullOrEmpty(brabeBex.Ae8kQzw.Ae3qg4gv)) { requestLines[j] = requestLines[j].Replace(AeX7v1b1b(brabeBex.Ae8kQzw.Ae3qg4gv), "[ omit ]"); }
-                                        if(!string.IsNullOrEmpty(cyraRa.AexKBX.Ae4qwK4g)) { requestLines[j] = requestLines[j].Replace(cyraRa.AexKBX.Ae4qwK4g, "[ omit ]"); }
+                                        if(!string.IsNullOrEmpty(aeConnectorWebmasterTools.SearchConsoleAccounts.AeK3qkZ)) { requestLines[j] = requestLines[j].Replace(AeX7v1b1b(aeConnectorWebmasterTools.SearchConsoleAccounts.AeK3qkZ), "[ omit ]"); }
+                                        if(!string.IsNullOrEmpty(brabeBex.AdsAccounts.Ae3qg4gv)) { requestLines[j] = requestLines[j].Replace(AeX7v1b1b(brabeBex.AdsAccounts.Ae3qg4gv), "[ omit ]"); }
+                                        if(!string.IsNullOrEmpty(cyraRa.ConstantContactAccounts.Ae4qwK4g)) { requestLines[j] = requestLines[j].Replace(cyraRa.ConstantContactAccounts.Ae4qwK4g, "[ omit ]"); }
                                     }
                                 }
                                 WriteTextFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), string.Join(Environment.NewLine, requestLines) + Environment.NewLine);

@@ -34,7 +34,7 @@ namespace PririTia.Tests
             aeCore.UserRoot = folder;
             foreach ((int index, string name) in Names) aeCore.g[index] = name;
             typeof(Ads.AdWordsAuth).GetProperty("StoreName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            Ads.Ae8kQzw.AeJKyk("amy", new Dictionary<string, string> { { "access_token", "t-amy" } });
+            Ads.AdsAccounts.AeJKyk("amy", new Dictionary<string, string> { { "access_token", "t-amy" } });
             Ads.Connector.Ae0q0b4gw.Clear();
         }
 

@@ -51,7 +51,7 @@ namespace PririTia.Tests
     }
     /// <summary>
     /// The Google Analytics connector (belveVia): its account store (GoogleAuthenticator, reached as
-    /// AekQ1qk by the runs and the /googleanalytics/accounts page) and the report step as the engine
+    /// AnalyticsAccounts by the runs and the /googleanalytics/accounts page) and the report step as the engine
     /// calls it. The store keeps its file under a hidden name and hides keys ending in hidden
     /// suffixes, and the step's settings, the service's JSON names and the request texts are hidden
     /// strings: the tests give the entries they use names of their own, point the add-in's settings
@@ -99,22 +99,22 @@ namespace PririTia.Tests
         {
             string folder = WithStore();
 
-            AekQ1qk.AeJKyk("Beta", new Dictionary<string, string> { { "access_token", "token-b" }, { "refresh_token", "refresh-b" } });
-            AekQ1qk.AeJKyk("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
-            Assert.Equal(new[] { "Acme", "Beta" }, AekQ1qk.AeJKYX());
-            Assert.True(AekQ1qk.Ae8q6z4b4j("Beta"));
+            AnalyticsAccounts.AeJKyk("Beta", new Dictionary<string, string> { { "access_token", "token-b" }, { "refresh_token", "refresh-b" } });
+            AnalyticsAccounts.AeJKyk("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
+            Assert.Equal(new[] { "Acme", "Beta" }, AnalyticsAccounts.AeJKYX());
+            Assert.True(AnalyticsAccounts.Ae8q6z4b4j("Beta"));
 
             // With none marked, the first account becomes the default; marking another moves the mark.
-            Assert.Equal("Acme", AekQ1qk.Aeqxbq());
-            Assert.True(AekQ1qk.Ae3q5xbv("Beta"));
-            Assert.Equal(new[] { "*Beta", "Acme" }, AekQ1qk.AeJKYX().OrderBy(a => a, StringComparer.Ordinal));
+            Assert.Equal("Acme", AnalyticsAccounts.Aeqxbq());
+            Assert.True(AnalyticsAccounts.Ae3q5xbv("Beta"));
+            Assert.Equal(new[] { "*Beta", "Acme" }, AnalyticsAccounts.AeJKYX().OrderBy(a => a, StringComparer.Ordinal));
             // An unknown name marks nothing and takes the mark away.
-            Assert.False(AekQ1qk.Ae3q5xbv("Nobody"));
-            Assert.Equal(new[] { "Acme", "Beta" }, AekQ1qk.AeJKYX());
+            Assert.False(AnalyticsAccounts.Ae3q5xbv("Nobody"));
+            Assert.Equal(new[] { "Acme", "Beta" }, AnalyticsAccounts.AeJKYX());
 
             // Removing an account removes its own entries (the refresh token) and nothing else.
-            Assert.True(AekQ1qk.AeJzwG("Beta"));
-            Assert.False(AekQ1qk.Ae8q6z4b4j("Beta"));
+            Assert.True(AnalyticsAccounts.AeJzwG("Beta"));
+            Assert.False(AnalyticsAccounts.Ae8q6z4b4j("Beta"));
             string[] lines = File.ReadAllLines(Path.Combine(folder, "ga.txt"));
             Assert.Equal(new[] { "Acme" }, lines.Select(l => l.Substring(0, l.IndexOf('='))));
         }
@@ -122,7 +122,7 @@ namespace PririTia.Tests
         public async Task Report_step_posts_the_report_request_and_turns_the_reply_into_a_table()
         {
             WithStore();
-            AekQ1qk.AeJKyk("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
+            AnalyticsAccounts.AeJKyk("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
             // The step's settings and its function name.
             (aeCore.g[580], aeCore.g[3783], aeCore.g[2227], aeCore.g[3789], aeCore.g[949], aeCore.g[954]) = ("account", "property", "metrics", "dimensions", "start", "end");
             (aeCore.g[2693], aeCore.g[3922]) = ("default", "report");
@@ -186,7 +186,7 @@ namespace PririTia.Tests
         public async Task Funnel_step_names_its_breakdown_dimension_in_one_object()
         {
             WithStore();
-            AekQ1qk.AeJKyk("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
+            AnalyticsAccounts.AeJKyk("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
             (aeCore.g[580], aeCore.g[3783], aeCore.g[2227], aeCore.g[3789], aeCore.g[949], aeCore.g[954]) = ("account", "property", "metrics", "dimensions", "start", "end");
             (aeCore.g[2693], aeCore.g[3923]) = ("default", "funnel");
             (aeCore.g[182], aeCore.g[59], aeCore.g[208], aeCore.g[1416], aeCore.g[2815], aeCore.g[332]) = ("+", "-", "*", "/", "(", ")");

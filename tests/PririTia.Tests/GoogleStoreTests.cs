@@ -8,7 +8,7 @@ namespace PririTia.Tests
 {
     /// <summary>
     /// The Google account stores under the names the connectors, pages and steps reach them by: Search Console's
-    /// (alleLix.AeKQ7qY over WebmasterAuth) and Google Ads' (brabeBex.Ae8kQzw over AdWordsAuth), each kept in its
+    /// (alleLix.SearchConsoleAccounts over WebmasterAuth) and Google Ads' (brabeBex.AdsAccounts over AdWordsAuth), each kept in its
     /// key=value token file in the user's folder. The files' names, the entries' suffixes and the OAuth field names
     /// are hidden strings: the tests give them names of their own and answer the token service in the test process
     /// (FakeWeb). The add-in's state is static, so these run one at a time.
@@ -54,7 +54,7 @@ namespace PririTia.Tests
         [Fact]
         public async Task SearchConsole_store_refreshes_an_expired_token_once_and_keeps_the_new_one()
         {
-            SearchConsole.AeKQ7qY.AeJKyk("ann", new Dictionary<string, string>
+            SearchConsole.SearchConsoleAccounts.AeJKyk("ann", new Dictionary<string, string>
             {
                 { "access_token", "old" }, { "expiry", DateTime.Now.AddHours(-1).ToString() }, { "refresh_token", "r-ann" },
             });
@@ -63,40 +63,40 @@ namespace PririTia.Tests
                 ? (HttpStatusCode.BadRequest, "{\"error\":\"invalid_grant\"}")
                 : (HttpStatusCode.OK, "{\"access_token\":\"new\",\"expires_in\":3600}"));
 
-            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.AeKQ7qY.AeYqk("ann", false, new CancellationTokenSource())));
+            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.SearchConsoleAccounts.AeYqk("ann", false, new CancellationTokenSource())));
             (HttpRequestMessage request, string body) = Assert.Single(google.Requests);
             Assert.Equal("https://oauth.test/token", request.RequestUri.ToString());
             Assert.StartsWith("grant_type=refresh_token&refresh_token=r-ann&client_id=", body);
 
             // The new token and its expiry are kept (in the file too): the next call sends nothing.
             Reload();
-            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.AeKQ7qY.AeYqk("*ann", false, new CancellationTokenSource())));
+            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.SearchConsoleAccounts.AeYqk("*ann", false, new CancellationTokenSource())));
             Assert.Single(google.Requests);
 
             // A refused forced refresh gives no token and leaves the kept one.
             refuse = true;
-            Assert.Null(await SearchConsole.AeKQ7qY.AeYqk("ann", true, new CancellationTokenSource()));
-            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.AeKQ7qY.AeYqk("ann", false, new CancellationTokenSource())));
-            Assert.Null(await SearchConsole.AeKQ7qY.AeYqk("nobody", false, new CancellationTokenSource()));
+            Assert.Null(await SearchConsole.SearchConsoleAccounts.AeYqk("ann", true, new CancellationTokenSource()));
+            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.SearchConsoleAccounts.AeYqk("ann", false, new CancellationTokenSource())));
+            Assert.Null(await SearchConsole.SearchConsoleAccounts.AeYqk("nobody", false, new CancellationTokenSource()));
         }
 
         [Fact]
         public void Ads_store_lists_marks_and_removes_accounts_with_their_entries()
         {
-            Ads.Ae8kQzw.AeJKyk("zed", new Dictionary<string, string> { { "access_token", "t-zed" }, { "email", "zed@example.com" } });
-            Ads.Ae8kQzw.AeJKyk("*amy", new Dictionary<string, string> { { "access_token", "t-amy" }, { "refresh_token", "r-amy" } });
+            Ads.AdsAccounts.AeJKyk("zed", new Dictionary<string, string> { { "access_token", "t-zed" }, { "email", "zed@example.com" } });
+            Ads.AdsAccounts.AeJKyk("*amy", new Dictionary<string, string> { { "access_token", "t-amy" }, { "refresh_token", "r-amy" } });
 
-            Assert.Equal(new[] { "*amy", "zed" }, Ads.Ae8kQzw.AeJKYX());
-            Assert.Equal("amy", Ads.Ae8kQzw.Aeqxbq());
+            Assert.Equal(new[] { "*amy", "zed" }, Ads.AdsAccounts.AeJKYX());
+            Assert.Equal("amy", Ads.AdsAccounts.Aeqxbq());
             Assert.Equal("zed@example.com", aeCore.AeX7v1b1b(Ads.AdsConnector.ComputeHash("zed#email")));
 
-            Assert.True(Ads.Ae8kQzw.Ae3q5xbv("zed"));
-            Assert.False(Ads.Ae8kQzw.Ae3q5xbv("nobody"));
-            Assert.Equal("amy", Ads.Ae8kQzw.Aeqxbq());
-            Assert.True(Ads.Ae8kQzw.AeJzwG("*amy"));
+            Assert.True(Ads.AdsAccounts.Ae3q5xbv("zed"));
+            Assert.False(Ads.AdsAccounts.Ae3q5xbv("nobody"));
+            Assert.Equal("amy", Ads.AdsAccounts.Aeqxbq());
+            Assert.True(Ads.AdsAccounts.AeJzwG("*amy"));
             Reload();
-            Assert.Equal(new[] { "zed" }, Ads.Ae8kQzw.AeJKYX());
-            Assert.Null(Ads.Ae8kQzw.Ae2qXBJ("amy#refresh"));
+            Assert.Equal(new[] { "zed" }, Ads.AdsAccounts.AeJKYX());
+            Assert.Null(Ads.AdsAccounts.Ae2qXBJ("amy#refresh"));
         }
 
         [Fact]
@@ -105,9 +105,9 @@ namespace PririTia.Tests
             string file = Path.Combine(folder, "searchconsole.txt");
             File.WriteAllLines(file, new[] { "#note=kept", "ann=t1", "", "no separator", "ann=t2", "bob=a=b" });
 
-            Assert.Equal("t1", SearchConsole.AeKQ7qY.Ae2qXBJ("ann"));
-            Assert.Equal("t2", SearchConsole.AeKQ7qY.Ae2qXBJ("ann_"));
-            Assert.Equal("a=b", SearchConsole.AeKQ7qY.Ae2qXBJ("bob"));
+            Assert.Equal("t1", SearchConsole.SearchConsoleAccounts.Ae2qXBJ("ann"));
+            Assert.Equal("t2", SearchConsole.SearchConsoleAccounts.Ae2qXBJ("ann_"));
+            Assert.Equal("a=b", SearchConsole.SearchConsoleAccounts.Ae2qXBJ("bob"));
             string[] lines = File.ReadAllLines(file);
             Assert.Equal(4, lines.Length);
             Assert.Matches("^[0-9a-f-]{36}#note=kept$", lines[0]);
@@ -120,14 +120,14 @@ namespace PririTia.Tests
             using FakeWeb google = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"access_token\":\"t-new\",\"expires_in\":3600,\"refresh_token\":\"r-new\"}"));
             using HttpClient browser = new HttpClient();
 
-            Dictionary<string, string> signIn = Ads.Ae8kQzw.AeBw2w();
+            Dictionary<string, string> signIn = Ads.AdsAccounts.AeBw2w();
             var url = System.Web.HttpUtility.ParseQueryString(new Uri(signIn["#url"]).Query);
             string verifier = signIn["#verifier"];
             string challenge = Convert.ToBase64String(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.ASCII.GetBytes(verifier)))
                 .Replace('+', '-').Replace('/', '_').TrimEnd('=');
             Assert.Equal((challenge, "S256", signIn["#redirect"]), (url["code_challenge"], url["code_challenge_method"], url["redirect_uri"]));
 
-            Task<Dictionary<string, string>> answer = Ads.Ae8kQzw.AeJGj(signIn, new CancellationTokenSource());
+            Task<Dictionary<string, string>> answer = Ads.AdsAccounts.AeJGj(signIn, new CancellationTokenSource());
             await browser.GetAsync(signIn["#redirect"] + "?code=c-1&state=" + url["state"]);
             Dictionary<string, string> tokens = await answer;
 
@@ -139,8 +139,8 @@ namespace PririTia.Tests
             Assert.Contains("redirect_uri=" + Uri.EscapeDataString(signIn["#redirect"]), exchange);
 
             // A redirect that does not carry this sign-in's state is not exchanged.
-            signIn = Ads.Ae8kQzw.AeBw2w();
-            answer = Ads.Ae8kQzw.AeJGj(signIn, new CancellationTokenSource());
+            signIn = Ads.AdsAccounts.AeBw2w();
+            answer = Ads.AdsAccounts.AeJGj(signIn, new CancellationTokenSource());
             await browser.GetAsync(signIn["#redirect"] + "?code=c-2&state=other");
             Assert.True((await answer).ContainsKey("error"));
             Assert.DoesNotContain(google.Requests, r => r.Body?.StartsWith("code=c-2") == true);

@@ -98,11 +98,11 @@ namespace PririTia.Tests
             Assert.True(LinkedIn.AeKqqB.AeJzwG("Ann"));
             Assert.Empty(LinkedIn.AeKqqB.AeJKYX());
 
-            Reload(typeof(CC.AexKBX), "cacheName");
-            CC.Ae1x6kBk.AeJKyk("Bob", new Dictionary<string, string> { { "#token", "t-bob" } });
-            Assert.Equal(new[] { "Bob" }, CC.Ae1x6kBk.AeJKYX());
-            Assert.True(CC.Ae1x6kBk.AeJzwG("Bob"));
-            Assert.Empty(CC.Ae1x6kBk.AeJKYX());
+            Reload(typeof(CC.ConstantContactAccounts), "cacheName");
+            CC.ConstantContactAccounts.AeJKyk("Bob", new Dictionary<string, string> { { "#token", "t-bob" } });
+            Assert.Equal(new[] { "Bob" }, CC.ConstantContactAccounts.AeJKYX());
+            Assert.True(CC.ConstantContactAccounts.AeJzwG("Bob"));
+            Assert.Empty(CC.ConstantContactAccounts.AeJKYX());
         }
 
         [Fact]
@@ -115,12 +115,12 @@ namespace PririTia.Tests
             try
             {
                 using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"#token\":\"t-2\",\"refresh_token\":\"r-2\"}"));
-                Reload(typeof(CC.AexKBX), "cacheName");
-                CC.Ae1x6kBk.AeJKyk("Bob", new Dictionary<string, string> { { "#token", "t-1" }, { "refresh_token", "r-1" } });
+                Reload(typeof(CC.ConstantContactAccounts), "cacheName");
+                CC.ConstantContactAccounts.AeJKyk("Bob", new Dictionary<string, string> { { "#token", "t-1" }, { "refresh_token", "r-1" } });
 
-                Assert.Equal("t-2", aeCore.AeX7v1b1b(await CC.Ae1x6kBk.AeYqk("Bob", true, new CancellationTokenSource())));
+                Assert.Equal("t-2", aeCore.AeX7v1b1b(await CC.ConstantContactAccounts.AeYqk("Bob", true, new CancellationTokenSource())));
                 Assert.Contains("refresh_token=r-1", Assert.Single(service.Requests).Body);
-                Assert.Equal("r-2", aeCore.AeX7v1b1b(CC.AexKBX.Ae2qXBJ("Bob#refresh")));
+                Assert.Equal("r-2", aeCore.AeX7v1b1b(CC.ConstantContactAccounts.Ae2qXBJ("Bob#refresh")));
             }
             finally
             {
@@ -150,7 +150,7 @@ namespace PririTia.Tests
             Assert.Empty(await MsAds.Connector.AexXZ("nobody", "1", new CancellationTokenSource()));
             Assert.Empty(await Bing.Connector.AeV1wGg.Aej4x4wj("nobody", new CancellationTokenSource()));
             Assert.Empty(await MsAds.AeK1qQZ.AeJGj(new Dictionary<string, string>(), cancelled));
-            Assert.Null(await CC.Ae1x6kBk.AeYqk("Bob", false, cancelled));
+            Assert.Null(await CC.ConstantContactAccounts.AeYqk("Bob", false, cancelled));
         }
 
         [Fact]

@@ -194,7 +194,7 @@ namespace PririTia.alleLix
                                 Status = raldaDex.g[4852];
                             else
                             {
-                                AeKQ7qY.AeJKyk(accountName, result);
+                                SearchConsoleAccounts.AeJKyk(accountName, result);
                                 RefreshAccounts();
                             }
                         }
@@ -209,7 +209,7 @@ namespace PririTia.alleLix
                                 return;
                             }
                             string? accountName = SelectedAccount;
-                            string? loginHint = raldaDex.AeX7v1b1b(AeKQ7qY.Ae2qXBJ(accountName + raldaDex.g[22]));
+                            string? loginHint = raldaDex.AeX7v1b1b(SearchConsoleAccounts.Ae2qXBJ(accountName + raldaDex.g[22]));
                             Dictionary<string, string> result = await LoginAsync(accountName, loginHint, cts.AebQxk);
                             if (result.ContainsKey(raldaDex.g[47]))
                                 Status = result[raldaDex.g[47]];
@@ -217,7 +217,7 @@ namespace PririTia.alleLix
                                 Status = raldaDex.g[4852];
                             else
                             {
-                                AeKQ7qY.AeJKyk(accountName, result);
+                                SearchConsoleAccounts.AeJKyk(accountName, result);
                                 RefreshAccounts();
                             }
                         }
@@ -229,7 +229,7 @@ namespace PririTia.alleLix
                                 Status = raldaDex.g[4855];
                                 return;
                             }
-                            AeKQ7qY.AeJzwG(SelectedAccount);
+                            SearchConsoleAccounts.AeJzwG(SelectedAccount);
                             RefreshAccounts();
                             // Clears the selection so the deleted name is not used by the next
                             // action.
@@ -243,7 +243,7 @@ namespace PririTia.alleLix
                                 Status = raldaDex.g[4855];
                                 return;
                             }
-                            AeKQ7qY.Ae3q5xbv(SelectedAccount);
+                            SearchConsoleAccounts.Ae3q5xbv(SelectedAccount);
                             RefreshAccounts();
                         }
                     }
@@ -298,7 +298,7 @@ namespace PririTia.alleLix
         /// </summary>
         private string? RefreshAccounts() {
             AccountList.Clear();
-            List<string> all = AeKQ7qY.AeJKYX();
+            List<string> all = SearchConsoleAccounts.AeJKYX();
             foreach (string one in all) {
                 AccountList.Add(one);
             }
@@ -407,7 +407,7 @@ namespace PririTia.alleLix
             loginResult.Clear();
             if (cts == null || cts.IsCancellationRequested)
                 return loginResult;
-            Dictionary<string, string> settings = AeKQ7qY.AeBw2w();
+            Dictionary<string, string> settings = SearchConsoleAccounts.AeBw2w();
             // Both settings entries are needed. Without either, the result carries only an error
             // entry and no browser is opened.
             if (!settings.ContainsKey(raldaDex.g[46]) || !settings.ContainsKey(raldaDex.g[39]))
@@ -422,7 +422,7 @@ namespace PririTia.alleLix
             // The encoded login hint is appended to the settings entry that RunLoginAsync shows as
             // LoginUrl and opens in the browser.
             if (!string.IsNullOrEmpty(loginHint))
-                settings[raldaDex.g[46]] = settings[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, AeKQ7qY.Ae4qQW6z);
+                settings[raldaDex.g[46]] = settings[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, SearchConsoleAccounts.Ae4qQW6z);
             try
             {
                 IsLoggingIn = true;
@@ -460,7 +460,7 @@ namespace PririTia.alleLix
             await InvokeAsync(StateHasChanged);
             // loginResult is replaced here, not filled in. Writes made by the click handlers after
             // this point go to the new dictionary, which LoginAsync returns.
-            loginResult = await AeKQ7qY.AeJGj(settings, cts);
+            loginResult = await SearchConsoleAccounts.AeJGj(settings, cts);
             if (loginResult.ContainsKey(raldaDex.g[47]))
                 return;
             // Sign-in is done: the two step colours swap, the URL box is locked, and only the
@@ -499,7 +499,7 @@ namespace PririTia.alleLix
             {
                 // With neither a name nor a hint, a hint is looked up from the sign-in result. It
                 // becomes the proposed reference name when non-empty.
-                loginHint = await AeKQ7qY.AeqZJk(loginResult, cts);
+                loginHint = await SearchConsoleAccounts.AeqZJk(loginResult, cts);
                 if (!string.IsNullOrEmpty(loginHint))
                 {
                     if (loginResult.ContainsKey(raldaDex.g[33]))

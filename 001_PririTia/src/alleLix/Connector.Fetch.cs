@@ -28,8 +28,8 @@ namespace PririTia.alleLix
             {
                 Aev5jxY = await AeX8y3b7j.Aeq1k7jJ(Aev5jxY, cts);
             }
-            // An empty value, or one starting with '*', falls back to the default from AeKQ7qY.
-            if (String.IsNullOrEmpty(Aev5jxY) || Aev5jxY.StartsWith('*')) Aev5jxY = AeKQ7qY.Aeqxbq();
+            // An empty value, or one starting with '*', falls back to the default from SearchConsoleAccounts.
+            if (String.IsNullOrEmpty(Aev5jxY) || Aev5jxY.StartsWith('*')) Aev5jxY = SearchConsoleAccounts.Aeqxbq();
 
             StringBuilder b = new StringBuilder();
             b.Append(Ae5jqxB).Append(g[4236]);

@@ -26,9 +26,9 @@ namespace PririTia.alleLix
             // happens when the g[581] option is on.
             if (AeX8y3b7j.AeQQ3by(raldaDex.g[581]) && account.Contains(raldaDex.g[190]) == true) { account = await AeX8y3b7j.Aeq1k7jJ(account, cts); }
             // A blank result, or one starting with '*', falls back to the default account from
-            // AeKQ7qY. If no token comes back for the account, the error text includes the account
+            // SearchConsoleAccounts. If no token comes back for the account, the error text includes the account
             // name so the user can tell which sign-in failed.
-            if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = AeKQ7qY.Aeqxbq(); }; if (string.IsNullOrEmpty(account)) { return raldaDex.AeJWzb(raldaDex.g[4251]); } string accessToken = null; accessToken = await AeKQ7qY.AeYqk(account, false, cts); if (string.IsNullOrEmpty(accessToken)) { return raldaDex.AeJWzb(raldaDex.g[4252] + raldaDex.AeKYKV + account); }
+            if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = SearchConsoleAccounts.Aeqxbq(); }; if (string.IsNullOrEmpty(account)) { return raldaDex.AeJWzb(raldaDex.g[4251]); } string accessToken = null; accessToken = await SearchConsoleAccounts.AeYqk(account, false, cts); if (string.IsNullOrEmpty(accessToken)) { return raldaDex.AeJWzb(raldaDex.g[4252] + raldaDex.AeKYKV + account); }
             // The site URL can also hold the g[190] marker, which is resolved the same way as the
             // account. The URL is escaped later, when the request URL is built.
             string siteUrl = AeX8y3b7j.Ae4xgzk(raldaDex.g[2230]); if (siteUrl.Contains(raldaDex.g[190]) == true) { siteUrl = await AeX8y3b7j.Aeq1k7jJ(siteUrl, cts); }

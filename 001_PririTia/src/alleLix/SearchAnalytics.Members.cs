@@ -202,7 +202,7 @@ namespace PririTia.alleLix
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var accounts = AeKQ7qY.AeJKYX();
+            var accounts = SearchConsoleAccounts.AeJKYX();
             foreach (var account in accounts)
                 Ae4jG9jB.Add(account);
             if (accounts.Count > 0)
@@ -236,7 +236,7 @@ namespace PririTia.alleLix
                 {
                     AeVQJ = null;
                     if (value.StartsWith('*'))
-                        Ae5k6wX0q = AeKQ7qY.Aeqxbq();
+                        Ae5k6wX0q = SearchConsoleAccounts.Aeqxbq();
                     else
                         Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, cts);
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
@@ -327,7 +327,7 @@ namespace PririTia.alleLix
             raldaDex.Aex9g6y3x(url);
             await InvokeAsync(StateHasChanged);
 
-            Ae3qzG2y = await AeKQ7qY.AeJGj(settings, cts).ConfigureAwait(false);
+            Ae3qzG2y = await SearchConsoleAccounts.AeJGj(settings, cts).ConfigureAwait(false);
             if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
                 return;
 
@@ -351,7 +351,7 @@ namespace PririTia.alleLix
             }
             else
             {
-                accountId = await AeKQ7qY.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
+                accountId = await SearchConsoleAccounts.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(accountId))
                 {
                     Ae3qzG2y[raldaDex.g[33]] = accountId;

@@ -174,7 +174,7 @@ public partial class SiteAdmin : ComponentBase
             {
                 selectedAccount = null;
                 accountValue = "* Default Account";
-                loginAccount = AeKQ7qY.Aeqxbq();
+                loginAccount = SearchConsoleAccounts.Aeqxbq();
             }
             else if (IsParameterTrue(raldaDex.g[581]))
             {
@@ -362,7 +362,7 @@ public partial class SiteAdmin : ComponentBase
                         }
                         else
                         {
-                            AeKQ7qY.AeJKyk(loginAccount, results);
+                            SearchConsoleAccounts.AeJKyk(loginAccount, results);
                             LoadAccounts();
                             SelectedAccount = loginAccount;
                             await LoadSitesAsync(linkedCancellationSource.AebQxk);
@@ -378,7 +378,7 @@ public partial class SiteAdmin : ComponentBase
                             return;
                         }
                         string account = SelectedAccount;
-                        string reference = raldaDex.AeX7v1b1b(AeKQ7qY.Ae2qXBJ(account + raldaDex.g[22]));
+                        string reference = raldaDex.AeX7v1b1b(SearchConsoleAccounts.Ae2qXBJ(account + raldaDex.g[22]));
                         Dictionary<string, string> results = await LoginAsync(account, reference, linkedCancellationSource.AebQxk);
                         if (results.ContainsKey(raldaDex.g[47]))
                         {
@@ -390,7 +390,7 @@ public partial class SiteAdmin : ComponentBase
                         }
                         else
                         {
-                            AeKQ7qY.AeJKyk(account, results);
+                            SearchConsoleAccounts.AeJKyk(account, results);
                             LoadAccounts();
                             SelectedAccount = account;
                             loginAccount = account.StartsWith('*') ? account.Substring(1) : account;
@@ -405,7 +405,7 @@ public partial class SiteAdmin : ComponentBase
                             Message = raldaDex.g[4855];
                             return;
                         }
-                        AeKQ7qY.AeJzwG(SelectedAccount);
+                        SearchConsoleAccounts.AeJzwG(SelectedAccount);
                         // LoadAccounts returns the first remaining account without its '*', or
                         // null when none remain. LoadSitesAsync skips a null account.
                         loginAccount = LoadAccounts();
@@ -470,7 +470,7 @@ public partial class SiteAdmin : ComponentBase
     {
         if (cts.IsCancellationRequested) return;
         if (string.IsNullOrEmpty(loginAccount)) return;
-        raldaDex.AeX7v1b1b(AeKQ7qY.Ae2qXBJ(loginAccount + raldaDex.g[4219]));
+        raldaDex.AeX7v1b1b(SearchConsoleAccounts.Ae2qXBJ(loginAccount + raldaDex.g[4219]));
         // The list is emptied before the fetch, so it stays empty if the fetch throws.
         SiteList.Clear();
 
@@ -544,7 +544,7 @@ public partial class SiteAdmin : ComponentBase
     private string LoadAccounts()
     {
         AccountList.Clear();
-        List<string> j = AeKQ7qY.AeJKYX();
+        List<string> j = SearchConsoleAccounts.AeJKYX();
         foreach (string k in j)
         {
             AccountList.Add(k);
@@ -690,7 +690,7 @@ public partial class SiteAdmin : ComponentBase
                 if (value.StartsWith('*'))
                 {
                     accountValue = "* Default Account";
-                    loginAccount = AeKQ7qY.Aeqxbq();
+                    loginAccount = SearchConsoleAccounts.Aeqxbq();
                 }
                 else
                 {
@@ -868,7 +868,7 @@ public partial class SiteAdmin : ComponentBase
 
         if (cts == null || cts.IsCancellationRequested) return loginResults;
 
-        Dictionary<string, string> loginRequest = AeKQ7qY.AeBw2w();
+        Dictionary<string, string> loginRequest = SearchConsoleAccounts.AeBw2w();
         // Without both request entries no login is attempted and a message is returned.
         if (!loginRequest.ContainsKey(raldaDex.g[46]) || !loginRequest.ContainsKey(raldaDex.g[39]))
         {
@@ -879,7 +879,7 @@ public partial class SiteAdmin : ComponentBase
         if (account != null && account.StartsWith('*')) account = account.Substring(1);
 
         // A given reference is URL-encoded and appended to the login address.
-        if (!string.IsNullOrEmpty(reference)) loginRequest[raldaDex.g[46]] = loginRequest[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(reference, AeKQ7qY.Ae4qQW6z);
+        if (!string.IsNullOrEmpty(reference)) loginRequest[raldaDex.g[46]] = loginRequest[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(reference, SearchConsoleAccounts.Ae4qQW6z);
 
         try
         {
@@ -927,7 +927,7 @@ public partial class SiteAdmin : ComponentBase
 
         // This replaces loginResults with a new dictionary, so the OK and cancel handlers write
         // into the instance returned here.
-        loginResults = await AeKQ7qY.AeJGj(loginRequest, cts);
+        loginResults = await SearchConsoleAccounts.AeJGj(loginRequest, cts);
         if (loginResults.ContainsKey(raldaDex.g[47])) return;
 
         LoginStepColor = raldaDex.g[4861];
@@ -959,7 +959,7 @@ public partial class SiteAdmin : ComponentBase
         }
         else
         {
-            reference = await AeKQ7qY.AeqZJk(loginResults, cts);
+            reference = await SearchConsoleAccounts.AeqZJk(loginResults, cts);
             if (!string.IsNullOrEmpty(reference))
             {
                 if (loginResults.ContainsKey(raldaDex.g[33])) loginResults[raldaDex.g[33]] = reference;

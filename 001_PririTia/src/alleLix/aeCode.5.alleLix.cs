@@ -68,7 +68,7 @@ namespace PririTia.alleLix {
                             if (!cts.IsCancellationRequested) {
                                 Ae9x5wz4q partialResult = new Ae9x5wz4q();
                                 try {
-                                    string token = await AeKQ7qY.AeYqk(account, false, cts).ConfigureAwait(false);
+                                    string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
                                     if (string.IsNullOrEmpty(token)) {
                                         partialResult = raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
                                     }
@@ -83,7 +83,7 @@ namespace PririTia.alleLix {
                                             // with a fresh token, paced again and tagged with a
                                             // different label plus the slot index.
                                             if (string.IsNullOrEmpty(response) || response.StartsWith(raldaDex.g[4760])) {
-                                                token = await AeKQ7qY.AeYqk(account, false, cts).ConfigureAwait(false);
+                                                token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
                                                 await Aeq0vZG().ConfigureAwait(false);
                                                 response = await raldaDex.Ae8kBjz(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4765] + index.ToString(), cts).ConfigureAwait(false);
                                             }
@@ -186,7 +186,7 @@ namespace PririTia.alleLix {
                 string method = "GET";
                 StringBuilder endpoint = new StringBuilder();
                 endpoint.Append(raldaDex.g[4767]);
-                endpoint.Append(raldaDex.AeX7v1b1b(AeKQ7qY.AeK3qkZ));
+                endpoint.Append(raldaDex.AeX7v1b1b(SearchConsoleAccounts.AeK3qkZ));
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4758]);
                 var total = items.Count;
                 // Concurrency is capped at 20 here, compared with 50 for inspection.
@@ -227,7 +227,7 @@ namespace PririTia.alleLix {
                                 await AeG6jj().ConfigureAwait(false);
                                 // This lookup passes no token; the request rests only on the
                                 // endpoint and query built above, which include a value derived
-                                // from AeKQ7qY.AeK3qkZ.
+                                // from SearchConsoleAccounts.AeK3qkZ.
                                 string response = await raldaDex.Ae8kBjz(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4780] + index.ToString(), cts).ConfigureAwait(false);
                                 if (cts.IsCancellationRequested) {
                                     partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]); }

@@ -335,7 +335,7 @@ namespace PririTia.belveVia {
                         Status = raldaDex.g[4852];
                     }
                     else {
-                        AekQ1qk.AeJKyk(account, result);
+                        AnalyticsAccounts.AeJKyk(account, result);
                         LoadSavedAccounts();
                     }
                     // Cleared so the name is not carried into the catch or finally path.
@@ -350,7 +350,7 @@ namespace PririTia.belveVia {
                         return;
                     }
                     account = SelectedAccount;
-                    var loginHint = raldaDex.AeX7v1b1b(AekQ1qk.Ae2qXBJ(account + raldaDex.g[22]));
+                    var loginHint = raldaDex.AeX7v1b1b(AnalyticsAccounts.Ae2qXBJ(account + raldaDex.g[22]));
                     var result = await LoginAsync(account, loginHint, source.AebQxk);
                     if (result.ContainsKey(raldaDex.g[47])) {
                         Status = result[raldaDex.g[47]];
@@ -359,7 +359,7 @@ namespace PririTia.belveVia {
                         Status = raldaDex.g[4852];
                     }
                     else {
-                        AekQ1qk.AeJKyk(account, result);
+                        AnalyticsAccounts.AeJKyk(account, result);
                         LoadSavedAccounts();
                     }
                     account = null;
@@ -371,7 +371,7 @@ namespace PririTia.belveVia {
                         Status = raldaDex.g[4855];
                         return;
                     }
-                    AekQ1qk.AeJzwG(SelectedAccount);
+                    AnalyticsAccounts.AeJzwG(SelectedAccount);
                     LoadSavedAccounts();
                     SelectedAccount = null;
                 }
@@ -381,7 +381,7 @@ namespace PririTia.belveVia {
                         Status = raldaDex.g[4855];
                         return;
                     }
-                    AekQ1qk.Ae3q5xbv(SelectedAccount);
+                    AnalyticsAccounts.Ae3q5xbv(SelectedAccount);
                     LoadSavedAccounts();
                 }
 
@@ -410,7 +410,7 @@ namespace PririTia.belveVia {
         /// </summary>
         private string LoadSavedAccounts() {
             savedAccounts.Clear();
-            var accountNames = AekQ1qk.AeJKYX();
+            var accountNames = AnalyticsAccounts.AeJKYX();
             foreach (var accountName in accountNames) {
                 savedAccounts.Add(accountName);
             }
@@ -582,7 +582,7 @@ namespace PririTia.belveVia {
             if (cts == null || cts.IsCancellationRequested) {
                 return loginResult;
             }
-            var parameters = AekQ1qk.AeBw2w();
+            var parameters = AnalyticsAccounts.AeBw2w();
             if (!parameters.ContainsKey(raldaDex.g[46]) || !parameters.ContainsKey(raldaDex.g[39])) {
                 loginResult.Add(raldaDex.g[47], raldaDex.g[4862]);
                 IsLoggingIn = false;
@@ -595,7 +595,7 @@ namespace PririTia.belveVia {
             }
 
             if (!string.IsNullOrEmpty(loginHint))
-                parameters[raldaDex.g[46]] = parameters[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, AekQ1qk.Ae4qQW6z);
+                parameters[raldaDex.g[46]] = parameters[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, AnalyticsAccounts.Ae4qQW6z);
 
             try {
                 IsLoggingIn = true;
@@ -640,7 +640,7 @@ namespace PririTia.belveVia {
             // ConfigureAwait(false) means everything after this await may run off the renderer's
             // thread; UI updates after it go through StateHasChanged or InvokeAsync and property
             // setters only.
-            loginResult = await AekQ1qk.AeJGj(parameters, cts).ConfigureAwait(false);
+            loginResult = await AnalyticsAccounts.AeJGj(parameters, cts).ConfigureAwait(false);
             if (loginResult.ContainsKey(raldaDex.g[47])) {
                 return;
             }
@@ -683,7 +683,7 @@ namespace PririTia.belveVia {
             else {
                 // Only for a new account with no hint is an extra lookup made, and its result
                 // pre-fills the reference name the user can then edit.
-                loginHint = await AekQ1qk.AeqZJk(loginResult, cts).ConfigureAwait(false);
+                loginHint = await AnalyticsAccounts.AeqZJk(loginResult, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(loginHint)) {
                     if (loginResult.ContainsKey(raldaDex.g[33])) {
                         loginResult[raldaDex.g[33]] = loginHint;

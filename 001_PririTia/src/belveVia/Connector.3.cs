@@ -46,11 +46,11 @@ namespace PririTia.belveVia
          {
             accessToken = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
          }
-         // An empty token, or one starting with '*', is replaced by the value from AekQ1qk.Aeqxbq.
-         if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AekQ1qk.Aeqxbq();
+         // An empty token, or one starting with '*', is replaced by the value from AnalyticsAccounts.Aeqxbq.
+         if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AnalyticsAccounts.Aeqxbq();
          // The token is checked after any formula is evaluated and after the fallback for an empty
          // token or one starting with '*'. The error message includes the rejected token text.
-         if (!AekQ1qk.Ae8q6z4b4j(accessToken)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + accessToken);
+         if (!AnalyticsAccounts.Ae8q6z4b4j(accessToken)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + accessToken);
          #endregion
 
          #region ViewID

@@ -147,9 +147,9 @@ namespace PririTia.belveVia
             string profile = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
             if (string.IsNullOrEmpty(profile) || profile.StartsWith('*'))
             {
-                profile = AekQ1qk.Aeqxbq();
+                profile = AnalyticsAccounts.Aeqxbq();
             }
-            AekQ1qk.Ae3q5xbv(profile);
+            AnalyticsAccounts.Ae3q5xbv(profile);
             if (!raldaDex.Ae8xbQZ)
             {
                 await raldaDex.Ae6k6q7zK;

@@ -59,8 +59,8 @@ namespace PririTia.belveVia
             {
                 account = await AeX8y3b7j.Aeq1k7jJ(account, cts) ?? String.Empty;
             }
-            if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = AekQ1qk.Aeqxbq();
-            if (!AekQ1qk.Ae8q6z4b4j(account)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + account);
+            if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = AnalyticsAccounts.Aeqxbq();
+            if (!AnalyticsAccounts.Ae8q6z4b4j(account)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + account);
 
             #endregion
 

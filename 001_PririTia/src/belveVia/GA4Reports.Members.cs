@@ -17,7 +17,7 @@ namespace PririTia.belveVia
     /// and the page steps its pieces call that nothing declares. The page is the Search Console
     /// report page's twin (alleLix/SearchAnalytics): the members both use under the same names are
     /// written from SearchAnalytics.razor.cs, SearchAnalytics.Parameters.cs and SearchAnalytics.Members.cs,
-    /// with the Google Analytics account store (AekQ1qk) and field entries (AekX9v3y) in place of
+    /// with the Google Analytics account store (AnalyticsAccounts) and field entries (AekX9v3y) in place of
     /// the Search Console ones.
     /// </summary>
     public partial class GA4Reports
@@ -283,7 +283,7 @@ namespace PririTia.belveVia
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var accounts = AekQ1qk.AeJKYX();
+            var accounts = AnalyticsAccounts.AeJKYX();
             foreach (var account in accounts)
                 Ae4jG9jB.Add(account);
             if (accounts.Count > 0)
@@ -347,7 +347,7 @@ namespace PririTia.belveVia
                 {
                     Aeqxyv = null;
                     if (value.StartsWith('*'))
-                        Ae5k6wX0q = AekQ1qk.Aeqxbq();
+                        Ae5k6wX0q = AnalyticsAccounts.Aeqxbq();
                     else
                         Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, cts);
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
@@ -834,7 +834,7 @@ namespace PririTia.belveVia
             if (cts == null || cts.IsCancellationRequested)
                 return Ae3qzG2y;
 
-            Dictionary<string, string> query = AekQ1qk.AeBw2w();
+            Dictionary<string, string> query = AnalyticsAccounts.AeBw2w();
 
             // Both g[46] and g[39] must be present in the query settings. Otherwise the call reports
             // g[4862] under g[47] and never runs the query.
@@ -850,7 +850,7 @@ namespace PririTia.belveVia
             // The encoded page path is appended to the existing g[46] entry, after the g[4863]
             // separator, rather than replacing it.
             if (!string.IsNullOrEmpty(pagePath))
-                query[g[46]] = query[g[46]] + g[4863] + UrlEncode(pagePath, AekQ1qk.Ae4qQW6z);
+                query[g[46]] = query[g[46]] + g[4863] + UrlEncode(pagePath, AnalyticsAccounts.Ae4qQW6z);
 
             try
             {
@@ -1079,7 +1079,7 @@ namespace PririTia.belveVia
             raldaDex.Aex9g6y3x(url);
             await InvokeAsync(StateHasChanged);
 
-            Ae3qzG2y = await AekQ1qk.AeJGj(settings, cts).ConfigureAwait(false);
+            Ae3qzG2y = await AnalyticsAccounts.AeJGj(settings, cts).ConfigureAwait(false);
             if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
                 return;
 
@@ -1103,7 +1103,7 @@ namespace PririTia.belveVia
             }
             else
             {
-                accountId = await AekQ1qk.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
+                accountId = await AnalyticsAccounts.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(accountId))
                 {
                     Ae3qzG2y[raldaDex.g[33]] = accountId;

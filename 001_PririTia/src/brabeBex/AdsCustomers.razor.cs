@@ -301,7 +301,7 @@ namespace PririTia.brabeBex
                 {
                     selectedAccount = null;
                     accountValue = "* Default Account";
-                    accountName = Ae8kQzw.Aeqxbq();
+                    accountName = AdsAccounts.Aeqxbq();
                 }
                 else if (IsSettingTrue(raldaDex.g[581]))
                 {
@@ -447,7 +447,7 @@ namespace PririTia.brabeBex
                                 Ae1j1bbW = raldaDex.g[4852];
                             else
                             {
-                                Ae8kQzw.AeJKyk(accountName, result);
+                                AdsAccounts.AeJKyk(accountName, result);
                                 LoadAccounts();
                                 AeQV7vv = accountName;
                             }
@@ -464,7 +464,7 @@ namespace PririTia.brabeBex
                                 accountName = AeQV7vv;
                             // A sign-in for the selected account. The hint is appended to the
                             // sign-in URL by LoginAsync.
-                            String loginHint = raldaDex.AeX7v1b1b(Ae8kQzw.Ae2qXBJ(accountName.TrimStart('*') + raldaDex.g[22]));
+                            String loginHint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(accountName.TrimStart('*') + raldaDex.g[22]));
                             var result = await LoginAsync(accountName, loginHint, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[47]))
                                 Ae1j1bbW = result[raldaDex.g[47]];
@@ -472,7 +472,7 @@ namespace PririTia.brabeBex
                                 Ae1j1bbW = raldaDex.g[4852];
                             else
                             {
-                                Ae8kQzw.AeJKyk(accountName, result);
+                                AdsAccounts.AeJKyk(accountName, result);
                                 LoadAccounts();
                                 AeQV7vv = accountName;
                             }
@@ -487,7 +487,7 @@ namespace PririTia.brabeBex
                             }
                             // After the selected account is removed, the first remaining account
                             // (without '*') is selected, or null when none remain.
-                            Ae8kQzw.AeJzwG(AeQV7vv);
+                            AdsAccounts.AeJzwG(AeQV7vv);
                             accountName = LoadAccounts();
                             AeQV7vv = accountName;
                         }
@@ -545,7 +545,7 @@ namespace PririTia.brabeBex
         private String LoadAccounts()
         {
             Ae4jG9jB.Clear();
-            var accounts = Ae8kQzw.AeJKYX();
+            var accounts = AdsAccounts.AeJKYX();
             foreach (var account in accounts)
                 Ae4jG9jB.Add(account);
             if (accounts.Count > 0)
@@ -701,7 +701,7 @@ namespace PririTia.brabeBex
             loginResult.Clear();
             if (cts == null || cts.IsCancellationRequested)
                 return loginResult;
-            Dictionary<String, String> request = Ae8kQzw.AeBw2w();
+            Dictionary<String, String> request = AdsAccounts.AeBw2w();
             // Both request entries are required. Without them the login is refused before any
             // browser is opened.
             if (!request.ContainsKey(raldaDex.g[46]) || !request.ContainsKey(raldaDex.g[39]))
@@ -714,7 +714,7 @@ namespace PririTia.brabeBex
                 account = account.Substring(1);
             // The hint is URL-encoded and appended to the sign-in URL.
             if (!String.IsNullOrEmpty(loginHint))
-                request[raldaDex.g[46]] = request[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, Ae8kQzw.Ae4qQW6z);
+                request[raldaDex.g[46]] = request[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, AdsAccounts.Ae4qQW6z);
             try
             {
                 AeQKqY = true;
@@ -757,7 +757,7 @@ namespace PririTia.brabeBex
 
             // loginResult is replaced by the returned dictionary. An error entry ends the login
             // while the page is still on step 1.
-            Dictionary<String, String> result = await Ae8kQzw.AeJGj(request, cts);
+            Dictionary<String, String> result = await AdsAccounts.AeJGj(request, cts);
             loginResult = result;
             if (loginResult.ContainsKey(raldaDex.g[47]))
                 return;
@@ -799,7 +799,7 @@ namespace PririTia.brabeBex
             }
             else
             {
-                loginHint = await Ae8kQzw.AeqZJk(loginResult, cts);
+                loginHint = await AdsAccounts.AeqZJk(loginResult, cts);
                 if (!String.IsNullOrEmpty(loginHint))
                 {
                     if (loginResult.ContainsKey(raldaDex.g[33]))

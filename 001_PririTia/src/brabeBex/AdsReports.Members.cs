@@ -410,7 +410,7 @@ namespace PririTia.brabeBex
             raldaDex.Aex9g6y3x(url);
             await InvokeAsync(StateHasChanged);
 
-            _queryResult = await Ae8kQzw.AeJGj(dctConfigs, _cts).ConfigureAwait(false);
+            _queryResult = await AdsAccounts.AeJGj(dctConfigs, _cts).ConfigureAwait(false);
             if (_queryResult.ContainsKey(raldaDex.g[47]))
                 return;
 
@@ -435,7 +435,7 @@ namespace PririTia.brabeBex
             }
             else
             {
-                _queryFields = await Ae8kQzw.AeqZJk(_queryResult, _cts).ConfigureAwait(false);
+                _queryFields = await AdsAccounts.AeqZJk(_queryResult, _cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(_queryFields))
                 {
                     _queryResult[raldaDex.g[33]] = _queryFields;
@@ -487,7 +487,7 @@ namespace PririTia.brabeBex
                 Ae1j1bbW = raldaDex.g[4852];
             else
             {
-                Ae8kQzw.AeJKyk(Ae5k6wX0q, result);
+                AdsAccounts.AeJKyk(Ae5k6wX0q, result);
                 AeJZvz();
                 AeQV7vv = Ae5k6wX0q;
                 Aeqb4z0k = await AeQZj1y(cts);
@@ -536,7 +536,7 @@ namespace PririTia.brabeBex
                                 return;
                             }
                             Ae5k6wX0q = AeQV7vv;
-                            string hint = raldaDex.AeX7v1b1b(Ae8kQzw.Ae2qXBJ(Ae5k6wX0q.TrimStart('*') + raldaDex.g[22]));
+                            string hint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(Ae5k6wX0q.TrimStart('*') + raldaDex.g[22]));
                             Dictionary<string, string> result = await QuerySubmit(Ae5k6wX0q, hint, scope.AebQxk);
                             await OnSignedIn(result, scope.AebQxk);
                         }
@@ -548,7 +548,7 @@ namespace PririTia.brabeBex
                                 Ae1j1bbW = raldaDex.g[4855];
                                 return;
                             }
-                            Ae8kQzw.AeJzwG(AeQV7vv);
+                            AdsAccounts.AeJzwG(AeQV7vv);
                             Ae5k6wX0q = AeJZvz();
                             AeQV7vv = Ae5k6wX0q;
                             Aeqb4z0k = await AeQZj1y(scope.AebQxk);

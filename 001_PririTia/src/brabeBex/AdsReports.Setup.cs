@@ -90,7 +90,7 @@ namespace PririTia.brabeBex
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var selection = Ae8kQzw.AeJKYX();
+            var selection = AdsAccounts.AeJKYX();
             foreach (var entry in selection)
             {
                 Ae4jG9jB.Add(entry);
@@ -163,7 +163,7 @@ namespace PririTia.brabeBex
                     if (value.StartsWith('*'))
                     {
                         AejGZW = "* Default Account";
-                        Ae5k6wX0q = Ae8kQzw.Aeqxbq();
+                        Ae5k6wX0q = AdsAccounts.Aeqxbq();
                     }
                     else
                     {

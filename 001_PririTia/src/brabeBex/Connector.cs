@@ -145,9 +145,9 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       string profile = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]);
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
-        profile = Ae8kQzw.Aeqxbq();
+        profile = AdsAccounts.Aeqxbq();
       }
-      Ae8kQzw.Ae3q5xbv(profile);
+      AdsAccounts.Ae3q5xbv(profile);
       if (!raldaDex.Ae8xbQZ) {
         await raldaDex.Ae6k6q7zK;
       }
@@ -168,7 +168,7 @@ namespace PririTia.brabeBex {
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
-        profile = Ae8kQzw.Aeqxbq();
+        profile = AdsAccounts.Aeqxbq();
       }
 
       aeTable table = new aeTable();
@@ -234,7 +234,7 @@ namespace PririTia.brabeBex {
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
-        profile = Ae8kQzw.Aeqxbq();
+        profile = AdsAccounts.Aeqxbq();
       }
       string customerId = AeX8y3b7j.Ae4xgzk(raldaDex.g[1399]);
       string loginCustomerId = AeX8y3b7j.Ae4xgzk(raldaDex.g[3545]);
@@ -351,7 +351,7 @@ namespace PririTia.brabeBex {
         query.Append(raldaDex.g[3563]).Append(limit);
       }
 
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (string.IsNullOrEmpty(token)) {
         return raldaDex.AeJWzb($"{raldaDex.g[3564]}{raldaDex.AeKYKV}{profile}");
       }
@@ -934,11 +934,11 @@ namespace PririTia.brabeBex {
       }
       Dictionary<string, Ae8xygY> customers = new Dictionary<string, Ae8xygY>();
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3627]);
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         List<string> resourceNames = new List<string>();
         var headers = new NameValueCollection();
-        headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(Ae8kQzw.Ae3qg4gv));
+        headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
         string url = $"{AeJ5vQQ}{raldaDex.g[3629]}";
         string response = await AeJQg2k("GET", url, token, headers, null, null, false, 100, raldaDex.g[3630], cts).ConfigureAwait(false);
         // A failed listing is returned as a single entry keyed by the error id, with the message
@@ -1005,7 +1005,7 @@ namespace PririTia.brabeBex {
       raldaDex.Ae5vj1jK.AeJ3y3jJ($"{raldaDex.g[3634]}{loginCustomerId}");
 
       var headers = new NameValueCollection();
-      headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(Ae8kQzw.Ae3qg4gv));
+      headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
       headers.Add(raldaDex.g[3635], loginCustomerId);
       string url = $"{AeJ5vQQ}{raldaDex.g[3632]}{loginCustomerId}{raldaDex.g[3636]}";
       string sql = "{\"query\": \"SELECT customer_client.client_customer,customer_client.level,customer_client.manager," + raldaDex.g[3637] + "customer_client.id FROM customer_client\"}";
@@ -1066,7 +1066,7 @@ namespace PririTia.brabeBex {
       }
 
       var headers = new NameValueCollection();
-      headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(Ae8kQzw.Ae3qg4gv));
+      headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
       if (!string.IsNullOrEmpty(loginCustomerId)) {
         headers.Add(raldaDex.g[3645], loginCustomerId);
       }
@@ -1084,12 +1084,12 @@ namespace PririTia.brabeBex {
       string result = null;
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3646]);
       try {
-        string token = await Ae8kQzw.AeYqk(profile, false, cts);
+        string token = await AdsAccounts.AeYqk(profile, false, cts);
         if (string.IsNullOrEmpty(token)) {
           return $"{raldaDex.g[3564]}{raldaDex.AeKYKV}{profile}";
         }
         var headers = new NameValueCollection();
-        headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(Ae8kQzw.Ae3qg4gv));
+        headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
         string url = $"{AeJ5vQQ}{raldaDex.g[3647]}";
         string fieldQuery = raldaDex.g[3648];
         string sql = "{\"query\":\"" + fieldQuery + "\"}";
@@ -1661,7 +1661,7 @@ namespace PririTia.brabeBex {
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3681]);
 
       string query = raldaDex.g[3682] + raldaDex.g[3683] + raldaDex.g[3684];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3685], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1702,7 +1702,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3688]);
       string query = raldaDex.g[3689] + raldaDex.g[3690] + raldaDex.g[3691];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3692], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1742,7 +1742,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3695]);
       string query = raldaDex.g[3696] + raldaDex.g[3697] + raldaDex.g[3698] + raldaDex.g[3699];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3700], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1787,7 +1787,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3704]);
       string query = raldaDex.g[3705] + raldaDex.g[3706] + raldaDex.g[3707];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3708], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1827,7 +1827,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3711]);
       string query = raldaDex.g[3712] + raldaDex.g[3713] + raldaDex.g[3714] + raldaDex.g[3715] + raldaDex.g[3716];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3717], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1875,7 +1875,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3722]);
       string query = raldaDex.g[3723] + raldaDex.g[3724] + raldaDex.g[3725] + raldaDex.g[3726] + raldaDex.g[3727];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3728], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1927,7 +1927,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3733]);
       string query = raldaDex.g[3734] + raldaDex.g[3735] + raldaDex.g[3736] + raldaDex.g[3737];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3738], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1970,7 +1970,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3742]);
       string query = raldaDex.g[3743] + raldaDex.g[3744] + raldaDex.g[3745];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3746], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {

@@ -4,7 +4,7 @@ namespace PririTia.brabeBex
 {
     /// <summary>
     /// The Google Ads account store under the names the report page's sign-in step uses
-    /// (AdsReports.QuerySubmit), each forwarding to AdWordsAuth's own member, as Ae8kQzw and
+    /// (AdsReports.QuerySubmit), each forwarding to AdWordsAuth's own member, as AdsAccounts and
     /// AdsConnector do for the other pages.
     /// </summary>
     internal class ModuleGoogleAdWords : AdWordsAuth

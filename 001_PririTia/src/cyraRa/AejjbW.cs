@@ -98,7 +98,7 @@ namespace PririTia.cyraRa
             connector = ae;
             InitializeComponent();
             radioButton1.Checked = true;
-            List<String> accounts = AexKBX.AeJKYX();
+            List<String> accounts = ConstantContactAccounts.AeJKYX();
             FillAccounts(accounts);
             if (function != null && function.Count > 0)
             {
@@ -164,12 +164,12 @@ namespace PririTia.cyraRa
             // carries over into the next one.
             connector.Aek1kXb = new List<String>();
             String name = selectedTab;
-            if (name.Contains(AexKBX.AekGs))
+            if (name.Contains(ConstantContactAccounts.AekGs))
             {
                 // Only the text before the first separator and from the last separator onward are
                 // kept, so any middle segments are dropped. With "." as the separator, "a.b.c"
                 // becomes "a" + ".c" = "a.c". A name without the separator is used unchanged.
-                name = name.Substring(0, name.IndexOf(AexKBX.AekGs)) + name.Substring(name.LastIndexOf(AexKBX.AekGs));
+                name = name.Substring(0, name.IndexOf(ConstantContactAccounts.AekGs)) + name.Substring(name.LastIndexOf(ConstantContactAccounts.AekGs));
             }
             connector.Aek1kXb.Add(Strings.AccountsAPI + name);
             // A range name typed in textBox4 takes priority over the account combo. It adds an
@@ -177,12 +177,12 @@ namespace PririTia.cyraRa
             // each case.
             if (!String.IsNullOrEmpty(textBox4.Text))
             {
-                connector.Aek1kXb.Add(AexKBX.Ae5q6j8);
-                connector.Aek1kXb.Add(AexKBX.AeVv2B + textBox4.Text);
+                connector.Aek1kXb.Add(ConstantContactAccounts.Ae5q6j8);
+                connector.Aek1kXb.Add(ConstantContactAccounts.AeVv2B + textBox4.Text);
             }
             else
             {
-                connector.Aek1kXb.Add(AexKBX.AeVv2B + comboAccounts.Text);
+                connector.Aek1kXb.Add(ConstantContactAccounts.AeVv2B + comboAccounts.Text);
             }
             if (radioButton1.Checked)
             {
@@ -219,12 +219,12 @@ namespace PririTia.cyraRa
             }
             else if (radioButton3.Checked)
             {
-                connector.Aek1kXb.Add(AexKBX.AexG9w);
+                connector.Aek1kXb.Add(ConstantContactAccounts.AexG9w);
                 connector.Aev1xB7x("line_item_id", textBox3);
             }
             else if (radioButton4.Checked)
             {
-                connector.Aek1kXb.Add(AexKBX.Aek3s0);
+                connector.Aek1kXb.Add(ConstantContactAccounts.Aek3s0);
                 connector.AevzZ5q("action_by", comboBox5);
                 connector.AevzZ5q("import_source", comboBox4);
             }
@@ -235,7 +235,7 @@ namespace PririTia.cyraRa
                 // DialogResult is set, so the dialog stays open.
                 if (raldaDex.Ae5vj1jK.Ae6jWK6x("Delete row[s]", "Please confirm that you want to delete these contacts.") == "OK")
                 {
-                    connector.Aek1kXb.Add(AexKBX.AeMyKM);
+                    connector.Aek1kXb.Add(ConstantContactAccounts.AeMyKM);
                     connector.AevzZ5q("import_source", comboBox6);
                 }
                 else
@@ -296,7 +296,7 @@ namespace PririTia.cyraRa
             // so we have global variable substitutions
             // now do the defaults
 
-            if (connector.Ae5jxW9k(AexKBX.AejrWs))
+            if (connector.Ae5jxW9k(ConstantContactAccounts.AejrWs))
             {
                 textBox4.Text = connector.Ae4xgzk("i");
             }
@@ -578,10 +578,10 @@ namespace PririTia.cyraRa
 
                     // When the selected address contains the separator, only the part before it is
                     // kept, so just the first area is used.
-                    if (address.Contains(AexKBX.AexjB))
+                    if (address.Contains(ConstantContactAccounts.AexjB))
                     {
                         // multiple columns possible
-                        address = address.Substring(0, address.IndexOf(AexKBX.AexjB));
+                        address = address.Substring(0, address.IndexOf(ConstantContactAccounts.AexjB));
                     }
                     if (sender is Button)
                     {

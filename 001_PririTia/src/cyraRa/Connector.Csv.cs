@@ -195,7 +195,7 @@ namespace PririTia.cyraRa
             // An empty account, or one marked with a leading '*', falls back to the default
             // account.
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
-            { account = Ae1x6kBk.Aeqxbq(); }
+            { account = ConstantContactAccounts.Aeqxbq(); }
 
             bool allAccounts = false;
             List<string> accounts = new List<string>();
@@ -203,7 +203,7 @@ namespace PririTia.cyraRa
             // are returned, with any leading '*' removed, and no data is fetched.
             if (account == raldaDex.g[2331])
             {
-                accounts = Ae1x6kBk.AeJKYX();
+                accounts = ConstantContactAccounts.AeJKYX();
                 allAccounts = true;
                 if (listOnly)
                 {
@@ -243,7 +243,7 @@ namespace PririTia.cyraRa
                     // before the token lookup and before the name is shown.
                     if (account.StartsWith('*')) { account = account.Substring(1); }
                     Ae9x5wz4q accountResult = new Ae9x5wz4q();
-                    string accessToken = await Ae1x6kBk.AeYqk(account, false, cts);
+                    string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
                     // A missing token gives an error row for that account instead of stopping the
                     // loop. The other accounts are still fetched.
                     if (string.IsNullOrEmpty(accessToken))
@@ -308,9 +308,9 @@ namespace PririTia.cyraRa
                 }
                 else { account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]); }
 
-                if (account.StartsWith('*')) { account = Ae1x6kBk.Aeqxbq(); }
+                if (account.StartsWith('*')) { account = ConstantContactAccounts.Aeqxbq(); }
 
-                string accessToken = await Ae1x6kBk.AeYqk(account, false, cts);
+                string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
                 if (string.IsNullOrEmpty(accessToken))
                 { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
 
@@ -607,9 +607,9 @@ namespace PririTia.cyraRa
                 }
                 else { account = AeX8y3b7j.Ae4xgzk(raldaDex.g[580]); }
 
-                if (account.StartsWith('*')) { account = Ae1x6kBk.Aeqxbq(); }
+                if (account.StartsWith('*')) { account = ConstantContactAccounts.Aeqxbq(); }
 
-                string accessToken = await Ae1x6kBk.AeYqk(account, false, cts);
+                string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
                 if (string.IsNullOrEmpty(accessToken))
                 { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
 

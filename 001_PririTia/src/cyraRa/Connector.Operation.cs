@@ -44,12 +44,12 @@ namespace PririTia.cyraRa
 				{
 					connection = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
 				}
-				// A connection starting with '*' is swapped for the one AexKBX.Aeqxbq returns.
+				// A connection starting with '*' is swapped for the one ConstantContactAccounts.Aeqxbq returns.
 				if (connection.StartsWith('*'))
 				{
-					connection = AexKBX.Aeqxbq();
+					connection = ConstantContactAccounts.Aeqxbq();
 				}
-				string accessToken = await AexKBX.AeYqk(connection, false, cts);
+				string accessToken = await ConstantContactAccounts.AeYqk(connection, false, cts);
 				// Without a token no request is attempted, and the error names the connection that
 				// failed.
 				if (string.IsNullOrEmpty(accessToken))
@@ -63,7 +63,7 @@ namespace PririTia.cyraRa
 				string arrayPath = null;
 				if (operation == aeCore.g[2435])
 				{
-					url.Append(aeCore.g[2436]).Append(AexKBX.Ae4qwK4g);
+					url.Append(aeCore.g[2436]).Append(ConstantContactAccounts.Ae4qwK4g);
 					Ae5j7kYy(url, aeCore.g[2388]);
 					Ae5j7kYy(url, aeCore.g[2437]);
 					arrayPath = aeCore.g[325];
@@ -78,7 +78,7 @@ namespace PririTia.cyraRa
 					{
 						AeX8y3b7j.AeJG8xG[aeCore.g[2439]] = await AeX8y3b7j.Ae7jb3gq.AewgK(listValue, cts);
 					}
-					url.Append(aeCore.g[2440]).Append(AexKBX.Ae4qwK4g);
+					url.Append(aeCore.g[2440]).Append(ConstantContactAccounts.Ae4qwK4g);
 					body.Append(aeCore.g[218]);
 					body.Append("\"").Append(aeCore.g[2441]).Append("\"");
 					body.Append(aeCore.g[936]);
@@ -103,7 +103,7 @@ namespace PririTia.cyraRa
 					}
 					url.Append(aeCore.g[2449]);
 					AexYVz(url, aeCore.g[2448]);
-					url.Append(aeCore.g[2450]).Append(AexKBX.Ae4qwK4g);
+					url.Append(aeCore.g[2450]).Append(ConstantContactAccounts.Ae4qwK4g);
 					arrayPath = aeCore.g[325];
 					requests.Add(url);
 				}
@@ -187,7 +187,7 @@ namespace PririTia.cyraRa
 								while (poll < maxPolls)
 								{
 									request = new StringBuilder(aeCore.g[2456] + jobId);
-									request.Append(aeCore.g[2375]).Append(AexKBX.Ae4qwK4g);
+									request.Append(aeCore.g[2375]).Append(ConstantContactAccounts.Ae4qwK4g);
 									// Only the part of the 5 s interval not already spent since
 									// AeKZGK is waited. If 2000 ms have passed, the wait is 3000
 									// ms; if 5000 ms or more have passed, there is no wait.
@@ -276,7 +276,7 @@ namespace PririTia.cyraRa
 								if (poll < maxPolls)
 								{
 									request = new StringBuilder(aeCore.g[2464] + jobId + aeCore.g[2465]);
-									request.Append(aeCore.g[2375]).Append(AexKBX.Ae4qwK4g);
+									request.Append(aeCore.g[2375]).Append(ConstantContactAccounts.Ae4qwK4g);
 									List<List<string>> rows = await Ae3j8kv7v(request, accessToken, cts);
 									table.Aegqb(rows, headers: true, aeCore.g[2466], null, aeCore.g[288], aeCore.g[219]);
 								}

@@ -401,7 +401,7 @@ namespace PririTia.cyraRa
             }
 
             //start implementing throttling for API limit
-            AexKBX.AeB7jkk();
+            ConstantContactAccounts.AeB7jkk();
             AeXk8v8y = true;
             object o = null;
             if (AeVY0kJ == "getAccount")

@@ -27,8 +27,8 @@ namespace PririTia.cyraRa
                         credentialsPath = await AeX8y3b7j.Ae7jb3gq.AewgK(credentialsPath, cts);
                 }
                 else credentialsPath = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
-                if (credentialsPath.StartsWith('*')) credentialsPath = AexKBX.Aeqxbq();
-                string credentials = await AexKBX.AeYqk(credentialsPath, false, cts);
+                if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.Aeqxbq();
+                string credentials = await ConstantContactAccounts.AeYqk(credentialsPath, false, cts);
                 // Without credentials there is nothing to sign requests with, so the call stops
                 // here and returns an error that names the path it tried.
                 if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + credentialsPath);
@@ -60,7 +60,7 @@ namespace PririTia.cyraRa
                 // still matches.
                 if (endpoint == aeCore.g[2401])
                 {
-                    url.Append(aeCore.g[2417]).Append(AexKBX.Ae4qwK4g);
+                    url.Append(aeCore.g[2417]).Append(ConstantContactAccounts.Ae4qwK4g);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         Aexq9k7y(url, aeCore.g[2386] + accountId);
@@ -76,7 +76,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2418]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2416]);
-                    urls = Ae6xkjB(urls, aeCore.g[2375] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
                     dataKey = aeCore.g[325];
                 }
                 else if (endpoint == aeCore.g[2404])
@@ -93,7 +93,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2418]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2416]);
-                    urls = Ae6xkjB(urls, aeCore.g[2419] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2419] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -214,7 +214,7 @@ namespace PririTia.cyraRa
                                                 // the raw value is not used as it stands.
                                                 currentUrl = new StringBuilder(json, start, length, length);
                                                 currentUrl.Insert(0, aeCore.g[2379]);
-                                                currentUrl.Append(aeCore.g[2380]).Append(AexKBX.Ae4qwK4g);
+                                                currentUrl.Append(aeCore.g[2380]).Append(ConstantContactAccounts.Ae4qwK4g);
                                                 nxt++;
                                             }
                                         }
@@ -281,8 +281,8 @@ namespace PririTia.cyraRa
                         credentialsPath = await AeX8y3b7j.Ae7jb3gq.AewgK(credentialsPath, cts);
                 }
                 else credentialsPath = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
-                if (credentialsPath.StartsWith('*')) credentialsPath = AexKBX.Aeqxbq();
-                string credentials = await AexKBX.AeYqk(credentialsPath, false, cts);
+                if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.Aeqxbq();
+                string credentials = await ConstantContactAccounts.AeYqk(credentialsPath, false, cts);
                 if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + credentialsPath);
 
                 // host-provided access token
@@ -315,7 +315,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2423] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2423] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -329,7 +329,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2425] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2425] + ConstantContactAccounts.Ae4qwK4g);
                     dataKey = aeCore.g[325];
 
                 }
@@ -338,7 +338,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2354] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2354] + ConstantContactAccounts.Ae4qwK4g);
                     dataKey = aeCore.g[325];
                 }
                 else if (endpoint == aeCore.g[2427])
@@ -349,7 +349,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2357] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2357] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -366,7 +366,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2363] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2363] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -383,7 +383,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2365] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2365] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -400,7 +400,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2367] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2367] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -417,7 +417,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2369] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2369] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -434,7 +434,7 @@ namespace PririTia.cyraRa
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
                     urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2371] + AexKBX.Ae4qwK4g);
+                    urls = Ae6xkjB(urls, aeCore.g[2371] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -501,7 +501,7 @@ namespace PririTia.cyraRa
                                                 int length = json.IndexOf('"', start) - start;
                                                 currentUrl = new StringBuilder(json, start, length, length);
                                                 currentUrl.Insert(0, aeCore.g[2379]);
-                                                currentUrl.Append(aeCore.g[2380]).Append(AexKBX.Ae4qwK4g);
+                                                currentUrl.Append(aeCore.g[2380]).Append(ConstantContactAccounts.Ae4qwK4g);
                                                 nxt++;
                                             }
                                         }

@@ -26,8 +26,8 @@ namespace PririTia.cyraRa
 				}
 			}
 			else apiKey = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
-			if (apiKey.StartsWith('*')) apiKey = AexKBX.Aeqxbq();
-			string authToken = await AexKBX.AeYqk(apiKey, false, cts);
+			if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.Aeqxbq();
+			string authToken = await ConstantContactAccounts.AeYqk(apiKey, false, cts);
 			// Without a token no request is made; the error names the key that failed.
 			if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + apiKey);
 
@@ -51,7 +51,7 @@ namespace PririTia.cyraRa
 			if (replacements.StartsWith('*')) {
 				StringBuilder url2 = new StringBuilder(AeXkw1v);
 				url2.Append(aeCore.g[2347]);
-				url2.Append(AexKBX.Ae4qwK4g);
+				url2.Append(ConstantContactAccounts.Ae4qwK4g);
 				url2.Append(aeCore.g[2348]);
 				await Ae6kx7kg();
 				string jsonret = await aeCore.Ae8kBjz("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2383], cts).ConfigureAwait(false);
@@ -75,7 +75,7 @@ namespace PririTia.cyraRa
 				if (maxRows > 50 || maxRows == 0) AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2385];
 
 				url.Append(aeCore.g[2347]);
-				url.Append(AexKBX.Ae4qwK4g);
+				url.Append(ConstantContactAccounts.Ae4qwK4g);
 
 				urls.Add(url);
 				// Each helper returns the URL list it was given, extended with its argument, so
@@ -97,7 +97,7 @@ namespace PririTia.cyraRa
 
 				// add replacements: field
 				urls = AeJb7yx(urls, aeCore.g[2346]);
-				urls = Ae6xkjB(urls, aeCore.g[2375] + AexKBX.Ae4qwK4g);
+				urls = Ae6xkjB(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
 				urls = AeQ0bG3x(urls, aeCore.g[2389]);
 
 				jsonPath = aeCore.g[325];
@@ -187,7 +187,7 @@ namespace PririTia.cyraRa
 										// catch below turns into an error result.
 										sb = new StringBuilder(jsonret, start, length, length);
 										sb.Insert(0, aeCore.g[2379]);
-										sb.Append(aeCore.g[2380]).Append(AexKBX.Ae4qwK4g);
+										sb.Append(aeCore.g[2380]).Append(ConstantContactAccounts.Ae4qwK4g);
 									}
 								}
 							}
@@ -254,8 +254,8 @@ namespace PririTia.cyraRa
 					}
 				}
 				else apiKey = AeX8y3b7j.Ae4xgzk(aeCore.g[580]);
-				if (apiKey.StartsWith('*')) apiKey = AexKBX.Aeqxbq();
-				string authToken = await AexKBX.AeYqk(apiKey, false, cts);
+				if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.Aeqxbq();
+				string authToken = await ConstantContactAccounts.AeYqk(apiKey, false, cts);
 				if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + apiKey);
 
 				// Should we do replacements?
@@ -282,7 +282,7 @@ namespace PririTia.cyraRa
 					if (maxRows > 500 || maxRows == 0) AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
 
 					url.Append(aeCore.g[2407]);
-					url.Append(AexKBX.Ae4qwK4g);
+					url.Append(ConstantContactAccounts.Ae4qwK4g);
 
 					// add arguments
 					Ae5j7kYy(url, aeCore.g[33]);
@@ -298,7 +298,7 @@ namespace PririTia.cyraRa
 				}
 				else if (method == aeCore.g[2397]) {
 					url.Append(aeCore.g[2407]);
-					url.Append(AexKBX.Ae4qwK4g);
+					url.Append(ConstantContactAccounts.Ae4qwK4g);
 					Ae5j7kYy(url, aeCore.g[2408]);
 
 					jsonPath = aeCore.g[325]; // default selection
@@ -319,7 +319,7 @@ namespace PririTia.cyraRa
 
 					// add replacements: field
 					urls = AeJb7yx(urls, aeCore.g[2406]);
-					urls = Ae6xkjB(urls, aeCore.g[2375] + AexKBX.Ae4qwK4g);
+					urls = Ae6xkjB(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
 					jsonPath = aeCore.g[325]; // JsonPath selector
 				}
 
@@ -392,7 +392,7 @@ namespace PririTia.cyraRa
 
 												requestUrl = new StringBuilder(jsonret, start, length, length);
 												requestUrl.Insert(0, aeCore.g[2379]);
-												requestUrl.Append(aeCore.g[2380]).Append(AexKBX.Ae4qwK4g);
+												requestUrl.Append(aeCore.g[2380]).Append(ConstantContactAccounts.Ae4qwK4g);
 												// Counts pages for the request tag above.
 												nxt++;
 											}

@@ -206,7 +206,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4852];
           else
           {
-            Ae1x6kBk.AeJKyk(accountName, result);
+            ConstantContactAccounts.AeJKyk(accountName, result);
             LoadAccounts();
             SelectedAccount = accountName;
           }
@@ -222,7 +222,7 @@ public partial class AccountsV3: ComponentBase
             return;
           }
           string accountName = SelectedAccount;
-          raldaDex.AeX7v1b1b(Ae1x6kBk.Ae2qXBJ(accountName + raldaDex.g[22]));
+          raldaDex.AeX7v1b1b(ConstantContactAccounts.Ae2qXBJ(accountName + raldaDex.g[22]));
           var result = await LoginAsync(accountName, session.AebQxk);
           if (result.ContainsKey(raldaDex.g[47]))
             StatusMessage = result[raldaDex.g[47]];
@@ -230,7 +230,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4852];
           else
           {
-            Ae1x6kBk.AeJKyk(accountName, result);
+            ConstantContactAccounts.AeJKyk(accountName, result);
             LoadAccounts();
           }
         }
@@ -243,7 +243,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4855];
             return;
           }
-          Ae1x6kBk.AeJzwG(SelectedAccount);
+          ConstantContactAccounts.AeJzwG(SelectedAccount);
           LoadAccounts();
           // The removed account no longer exists in the list, so the selection is cleared.
           SelectedAccount = null;
@@ -256,7 +256,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4855];
             return;
           }
-          Ae1x6kBk.Ae3q5xbv(SelectedAccount);
+          ConstantContactAccounts.Ae3q5xbv(SelectedAccount);
           LoadAccounts();
         }
       }
@@ -322,7 +322,7 @@ public partial class AccountsV3: ComponentBase
   string LoadAccounts()
   {
     SavedAccounts.Clear();
-    List<string> next = Ae1x6kBk.AeJKYX();
+    List<string> next = ConstantContactAccounts.AeJKYX();
 
     foreach (var item in next)
     {
@@ -464,7 +464,7 @@ public partial class AccountsV3: ComponentBase
     else
       codeOnly = false;
 
-        Dictionary<string, string> settings = Ae1x6kBk.AeBw2w();
+        Dictionary<string, string> settings = ConstantContactAccounts.AeBw2w();
         // Both settings keys must be present; the first is read as the authorization URL in
         // AuthenticateAsync.
         if (!settings.ContainsKey(raldaDex.g[46]) || !settings.ContainsKey(raldaDex.g[39]))
@@ -532,7 +532,7 @@ public partial class AccountsV3: ComponentBase
     raldaDex.Aex9g6y3x(authUrl.ToString());
     await InvokeAsync(StateHasChanged);
 
-    var result = await Ae1x6kBk.AeJGj(settings, cts);
+    var result = await ConstantContactAccounts.AeJGj(settings, cts);
 
     // The whole result from the service replaces loginResult, dropping whatever the cancel handler
     // may have written before this point.
@@ -562,7 +562,7 @@ public partial class AccountsV3: ComponentBase
       return;
     }
 
-    string accountId = await Ae1x6kBk.AeqZJk(loginResult, cts);
+    string accountId = await ConstantContactAccounts.AeqZJk(loginResult, cts);
     if (!raldaDex.Ae8xbQZ) { await raldaDex.Ae6k6q7zK; }
     // When no account id comes back, the reference name falls back to a default value and the user
     // is still asked to confirm it.

@@ -17,7 +17,7 @@ namespace PririTia.dorviRio
     /// their locations (entries "name, separator, id", the page's lists), the editor entry that
     /// opens the page (AeQxkV) and the run of the lines the page writes (AeqZ3k5q), written from
     /// the sibling connectors (brabeBex, melnoMex) on the public Business Profile APIs (account
-    /// management, business information, performance) with the tokens of the store AeXbVB.
+    /// management, business information, performance) with the tokens of the store BusinessProfileAccounts.
     /// </summary>
     internal partial class Connector
     {
@@ -89,7 +89,7 @@ namespace PririTia.dorviRio
         {
             List<string> entries = new List<string>();
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account)) { return entries; }
-            string token = await AeXbVB.AeYqk(account, false, cts);
+            string token = await BusinessProfileAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return entries; }
             await AeReadListAsync(AccountsAddress + AccountsPath, token, "accounts", "accountName", entries, cts);
             return entries;
@@ -103,7 +103,7 @@ namespace PririTia.dorviRio
         {
             List<string> entries = new List<string>();
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account) || string.IsNullOrEmpty(businessAccountId)) { return entries; }
-            string token = await AeXbVB.AeYqk(account, false, cts);
+            string token = await BusinessProfileAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return entries; }
             await AeReadListAsync(LocationsAddress + LocationsPath + Uri.EscapeDataString(businessAccountId) + LocationsQuery, token, "locations", "title", entries, cts);
             return entries;
@@ -168,7 +168,7 @@ namespace PririTia.dorviRio
             }
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
             {
-                account = AeXbVB.Aeq6xZz();
+                account = BusinessProfileAccounts.Aeq6xZz();
             }
             string location = AeX8y3b7j.Ae4xgzk(aeCore.g[3844]);
             List<string> metrics = AeX8y3b7j.Ae4xgzk(aeCore.g[2118]).Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
@@ -185,7 +185,7 @@ namespace PririTia.dorviRio
             AeAppendDate(url, "startDate", start);
             AeAppendDate(url, "endDate", end);
 
-            string token = await AeXbVB.AeYqk(account, false, cts);
+            string token = await BusinessProfileAccounts.AeYqk(account, false, cts);
             await aeCore.Aek2y0qq();
             string response = await aeCore.Ae8kBjz("GET", url.ToString().TrimEnd('&', '?'), token, null, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested) { return null; }

@@ -10,7 +10,7 @@ namespace PririTia.dorviRio
     /// and scopes are product strings that are not in the source, so they are empty here and a
     /// login fails at the service.
     /// </summary>
-    internal static class AeXbVB
+    internal static class BusinessProfileAccounts
     {
         private static readonly GoogleTokenStore store = new GoogleTokenStore(() => string.Empty, () => string.Empty, () => string.Empty, () => string.Empty);
 

@@ -6,10 +6,10 @@ namespace PririTia.brabeBex
 {
     /// <summary>
     /// The Google Ads account store as the connector, its pages and aeCore reach it: the members
-    /// of AdWordsAuth under the names of the other account stores (AeQ1k2q2b, cyraRa's AexKBX),
+    /// of AdWordsAuth under the names of the other account stores (AeQ1k2q2b, cyraRa's ConstantContactAccounts),
     /// each forwarding to AdWordsAuth's own member.
     /// </summary>
-    internal class Ae8kQzw : AdWordsAuth
+    internal class AdsAccounts : AdWordsAuth
     {
         internal static string Ae3qg4gv { get => DeveloperToken; set => DeveloperToken = value; }
 

@@ -7,9 +7,9 @@ namespace PririTia.belveVia
     /// <summary>
     /// The Google Analytics account store as the connector and its pages reach it: the members
     /// of GoogleAuthenticator under the names of the other account stores (AeQ1k2q2b, cyraRa's
-    /// AexKBX), each forwarding to GoogleAuthenticator's own member.
+    /// ConstantContactAccounts), each forwarding to GoogleAuthenticator's own member.
     /// </summary>
-    internal class AekQ1qk : GoogleAuthenticator
+    internal class AnalyticsAccounts : GoogleAuthenticator
     {
         internal static bool Ae4qQW6z { get => UrlEncodeOption; set => UrlEncodeOption = value; }
 

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace PririTia.cyraRa {
 
-    internal class AexKBX {
+    internal class ConstantContactAccounts {
 
         // ===== Constant Contact dynamic status / information retrieval and management ====================
 

@@ -7,9 +7,9 @@ namespace PririTia.alleLix
     /// <summary>
     /// The Search Console account store as the connector, its pages and aeCore reach it: the
     /// members of WebmasterAuth under the names of the other account stores (AeQ1k2q2b, cyraRa's
-    /// AexKBX), each forwarding to WebmasterAuth's own member.
+    /// ConstantContactAccounts), each forwarding to WebmasterAuth's own member.
     /// </summary>
-    internal class AeKQ7qY : WebmasterAuth
+    internal class SearchConsoleAccounts : WebmasterAuth
     {
         internal static string AeK3qkZ { get => ApiKey; set => ApiKey = value; }
 
