@@ -77,15 +77,15 @@ namespace PririTia.belveVia
                      firstViewId = firstViewId.Substring(firstViewId.IndexOf('.') + 1);
 
                bool found = false;
-               foreach (AeXKyy account in AeJZgy)
+               foreach (AnalyticsAccount account in AeJZgy)
                {
-                  foreach (AeXqWX view in account.Ae7jKXq)
+                  foreach (AnalyticsProperty view in account.Properties)
                   {
                      // A view can be given by its id or by its name. In both cases it is replaced
                      // by the id. If nothing matches, the text stays as it is.
-                     if (firstViewId == view.Ae2v6qZZ || firstViewId == view.AeXw8by)
+                     if (firstViewId == view.Id || firstViewId == view.Name)
                      {
-                        firstViewId = view.Ae2v6qZZ;
+                        firstViewId = view.Id;
                         found = true;
                         break;
                      }
@@ -1152,13 +1152,13 @@ namespace PririTia.belveVia
                try
                {
                   bool viewFound = false;
-                  foreach (AeXKyy account in AeJZgy)
+                  foreach (AnalyticsAccount account in AeJZgy)
                   {
-                     foreach (AeXqWX view in account.Ae7jKXq)
+                     foreach (AnalyticsProperty view in account.Properties)
                      {
-                        if (viewId == view.Ae2v6qZZ)
+                        if (viewId == view.Id)
                         {
-                           viewName = view.AeXw8by;
+                           viewName = view.Name;
                            viewFound = true;
                            break;
                         }
@@ -1406,7 +1406,7 @@ namespace PririTia.belveVia
                         titles.Add(null);
                         descriptions.Add(null);
                         colors.Add(null);
-                        foreach (AeQxK3z annotation in AexZ0v)
+                        foreach (ReportingDataAnnotation annotation in AexZ0v)
                         {
                            // When includeAnnotations is set, annotations whose AeJwwx flag is true
                            // are skipped.
@@ -1684,7 +1684,7 @@ namespace PririTia.belveVia
                            titles.Add(null);
                            descriptions.Add(null);
                            colors.Add(null);
-                           foreach (AeQxK3z annotation in AexZ0v)
+                           foreach (ReportingDataAnnotation annotation in AexZ0v)
                            {
                               if (includeAnnotations && annotation.AeJwwx) continue;
 
@@ -1970,7 +1970,7 @@ namespace PririTia.belveVia
 
                      if (Aex1kK0b.ContainsKey(headerName))
                      {
-                        headers[i] = headerPrefix + Aex1kK0b[headerName].Aevwy1q;
+                        headers[i] = headerPrefix + Aex1kK0b[headerName].UiName;
                      }
                      else if (Ae2xQ1vY.ContainsValue(headerName))
                      {

@@ -303,8 +303,8 @@ namespace PririTia.belveVia
 
 		private string[] ignoredKeys = { aeCore.g[3911], aeCore.g[3912], aeCore.g[3913], aeCore.g[3914], aeCore.g[2584] };
 
-		internal List<AeXKyy> accountSummaries = new List<AeXKyy>();
-		internal List<AeQxK3z> annotations = new List<AeQxK3z>();
+		internal List<AnalyticsAccount> accountSummaries = new List<AnalyticsAccount>();
+		internal List<ReportingDataAnnotation> annotations = new List<ReportingDataAnnotation>();
 
 		/// <summary>
 		/// Page-size limit for requests.
@@ -417,7 +417,7 @@ namespace PririTia.belveVia
 				return null;
 			}
 
-			accountSummaries = new List<AeXKyy>();
+			accountSummaries = new List<AnalyticsAccount>();
 
 			string result;
 			try
@@ -478,13 +478,13 @@ namespace PririTia.belveVia
 
 							for (int rowIndex = 1; rowIndex < table.GetLength(0); rowIndex++)
 							{
-								AeXKyy account = new AeXKyy();
+								AnalyticsAccount account = new AnalyticsAccount();
 								string accountId = AeJq4gj(columns, table, aeCore.g[580], rowIndex);
 								if (accountId != null)
 								{
-									account.Aev5jxY = accountId.Replace(aeCore.g[3934], aeCore.g[325]);
-									account.AeXw8by = AeJq4gj(columns, table, aeCore.g[3935], rowIndex);
-									account.Ae7jKXq = new List<AeXqWX>();
+									account.Id = accountId.Replace(aeCore.g[3934], aeCore.g[325]);
+									account.Name = AeJq4gj(columns, table, aeCore.g[3935], rowIndex);
+									account.Properties = new List<AnalyticsProperty>();
 
 									// Properties are read from flattened columns. The first uses
 									// the bare prefix, later ones add a separator and a counter
@@ -495,15 +495,15 @@ namespace PririTia.belveVia
 									while (true)
 									{
 										string propertyPrefix = aeCore.g[3936] + suffix + separator;
-										AeXqWX property = new AeXqWX();
+										AnalyticsProperty property = new AnalyticsProperty();
 										string propertyId = AeJq4gj(columns, table, propertyPrefix + aeCore.g[3937], rowIndex);
 										if (propertyId == null)
 										{
 											break;
 										}
-										property.Ae2v6qZZ = propertyId.Replace(aeCore.g[3938], aeCore.g[325]);
-										property.AeXw8by = AeJq4gj(columns, table, propertyPrefix + aeCore.g[3935], rowIndex);
-										account.Ae7jKXq.Add(property);
+										property.Id = propertyId.Replace(aeCore.g[3938], aeCore.g[325]);
+										property.Name = AeJq4gj(columns, table, propertyPrefix + aeCore.g[3935], rowIndex);
+										account.Properties.Add(property);
 										propertyCount++;
 										suffix = aeCore.g[1416] + propertyCount.ToString();
 									}
@@ -602,7 +602,7 @@ namespace PririTia.belveVia
 					}
 					else
 					{
-						Ae3qQGq obj = JsonSerializer.Deserialize<Ae3qQGq>(response, (JsonSerializerOptions)null);
+						AnnotationsPage obj = JsonSerializer.Deserialize<AnnotationsPage>(response, (JsonSerializerOptions)null);
 						nextPageToken = obj.nextPageToken;
 						if (obj.reportingDataAnnotations != null)
 						{
@@ -692,14 +692,14 @@ namespace PririTia.belveVia
 				int columnCount = table.GetLength(1);
 				for (int i = 1, loopTo = rowCount - 1; i <= loopTo; i++)
 				{
-					AeXqW0q item = new AeXqW0q();
+					MetadataField item = new MetadataField();
 					string tColumnString = null;
 					for (int j = 0, loopTo1 = columnCount - 1; j <= loopTo1; j++)
 					{
 						if ((table[0, j]?.ToString() == aeCore.g[3953]))
 						{
-							item.Ae5vj7v6q = table[i, j]?.ToString();
-							item.AeB3x3yw = aeCore.g[3954];
+							item.ApiName = table[i, j]?.ToString();
+							item.Kind = aeCore.g[3954];
 						}
 						else if (table[0, j]?.ToString() == aeCore.g[3955])
 						{
@@ -711,7 +711,7 @@ namespace PririTia.belveVia
 									tName = tName.Replace(aeCore.g[3956], aeCore.g[325]);
 								}
 
-								item.Aevwy1q = tName;
+								item.UiName = tName;
 								usedNames.Add(tName);
 							}
 							else
@@ -719,7 +719,7 @@ namespace PririTia.belveVia
 								int counter = 1;
 								while (usedNames.Contains(tName + counter.ToString()))
 									counter += 1;
-								item.Aevwy1q = tName + counter.ToString();
+								item.UiName = tName + counter.ToString();
 								usedNames.Add(tName + counter.ToString());
 							}
 
@@ -741,11 +741,11 @@ namespace PririTia.belveVia
 						}
 						else if (table[0, j]?.ToString() == aeCore.g[3505])
 						{
-							item.Ae4k0wGq = table[i, j]?.ToString();
+							item.Category = table[i, j]?.ToString();
 						}
 						else if (table[0, j]?.ToString() == aeCore.g[3957])
 						{
-							item.AeJvKW = table[i, j]?.ToString();
+							item.CustomDefinition = table[i, j]?.ToString();
 						}
 						else
 						{
@@ -760,7 +760,7 @@ namespace PririTia.belveVia
 										// The first field to list a group records that group's
 										// owner; later fields with the same group do not overwrite
 										// it.
-										Ae5qX2gw.Add(tGroup1, item.Ae5vj7v6q);
+										Ae5qX2gw.Add(tGroup1, item.ApiName);
 									}
 
 									if (string.IsNullOrEmpty(tColumnString))
@@ -778,16 +778,16 @@ namespace PririTia.belveVia
 							// assigned only when the last column is reached.
 							if (j == columnCount - 1)
 							{
-								item.AeJ8qyj = tColumnString;
+								item.DeprecatedNames = tColumnString;
 							}
 						}
 
 					}
 
 					// The first entry with a given id wins, and later duplicates are dropped.
-					if (!Aex1kK0b.ContainsKey(item.Ae5vj7v6q))
+					if (!Aex1kK0b.ContainsKey(item.ApiName))
 					{
-						Aex1kK0b.Add(item.Ae5vj7v6q, item);
+						Aex1kK0b.Add(item.ApiName, item);
 					}
 
 				}
@@ -799,14 +799,14 @@ namespace PririTia.belveVia
 				columnCount = table.GetLength(1);
 				for (int i = 1, loopTo2 = rowCount - 1; i <= loopTo2; i++)
 				{
-					AeXqW0q item = new AeXqW0q();
+					MetadataField item = new MetadataField();
 					string tColumnString = null;
 					for (int j = 0, loopTo3 = columnCount - 1; j <= loopTo3; j++)
 					{
 						if ((table[0, j]?.ToString() == aeCore.g[3953]))
 						{
-							item.Ae5vj7v6q = table[i, j]?.ToString();
-							if (item.Ae5vj7v6q.StartsWith(aeCore.g[3959]))
+							item.ApiName = table[i, j]?.ToString();
+							if (item.ApiName.StartsWith(aeCore.g[3959]))
 							{
 								await Task.Yield();
 							}
@@ -816,7 +816,7 @@ namespace PririTia.belveVia
 							string tName = table[i, j]?.ToString();
 							if (!usedNames.Contains(tName))
 							{
-								item.Aevwy1q = tName;
+								item.UiName = tName;
 								usedNames.Add(tName);
 							}
 							else
@@ -824,7 +824,7 @@ namespace PririTia.belveVia
 								int counter = 1;
 								while (usedNames.Contains(tName + counter.ToString()))
 									counter += 1;
-								item.Aevwy1q = tName + counter.ToString();
+								item.UiName = tName + counter.ToString();
 								usedNames.Add(tName + counter.ToString());
 							}
 
@@ -843,15 +843,15 @@ namespace PririTia.belveVia
 						}
 						else if (table[0, j]?.ToString() == aeCore.g[2437])
 						{
-							item.AeB3x3yw = table[i, j]?.ToString();
+							item.Kind = table[i, j]?.ToString();
 						}
 						else if (table[0, j]?.ToString() == aeCore.g[3505])
 						{
-							item.Ae4k0wGq = table[i, j]?.ToString();
+							item.Category = table[i, j]?.ToString();
 						}
 						else if (table[0, j]?.ToString() == aeCore.g[3957])
 						{
-							item.AeJvKW = table[i, j]?.ToString();
+							item.CustomDefinition = table[i, j]?.ToString();
 						}
 						else
 						{
@@ -863,7 +863,7 @@ namespace PririTia.belveVia
 								{
 									if (!Ae5qX2gw.ContainsKey(tGroup1))
 									{
-										Ae5qX2gw.Add(tGroup1, item.Ae5vj7v6q);
+										Ae5qX2gw.Add(tGroup1, item.ApiName);
 									}
 
 									if (string.IsNullOrEmpty(tColumnString))
@@ -879,15 +879,15 @@ namespace PririTia.belveVia
 
 							if (j == columnCount - 1)
 							{
-								item.AeJ8qyj = tColumnString;
+								item.DeprecatedNames = tColumnString;
 							}
 						}
 
 					}
 
-					if (!Aex1kK0b.ContainsKey(item.Ae5vj7v6q))
+					if (!Aex1kK0b.ContainsKey(item.ApiName))
 					{
-						Aex1kK0b.Add(item.Ae5vj7v6q, item);
+						Aex1kK0b.Add(item.ApiName, item);
 					}
 				}
 
@@ -899,14 +899,14 @@ namespace PririTia.belveVia
 			// Built-in date and time entries are added after parsing, even if parsing failed. The
 			// maps were cleared at the top of this method, so these Add calls run only once per
 			// load.
-			AeXqW0q currDate = new AeXqW0q(aeCore.g[3843], aeCore.g[3960], (string)null, aeCore.g[3954], aeCore.g[3961], (string)null);
-			Aex1kK0b.Add(currDate.Ae5vj7v6q, currDate);
+			MetadataField currDate = new MetadataField(aeCore.g[3843], aeCore.g[3960], (string)null, aeCore.g[3954], aeCore.g[3961], (string)null);
+			Aex1kK0b.Add(currDate.ApiName, currDate);
 
-			AeXqW0q currTime = new AeXqW0q(aeCore.g[3844], aeCore.g[3962], (string)null, aeCore.g[3954], aeCore.g[3961], (string)null);
-			Aex1kK0b.Add(currTime.Ae5vj7v6q, currTime);
+			MetadataField currTime = new MetadataField(aeCore.g[3844], aeCore.g[3962], (string)null, aeCore.g[3954], aeCore.g[3961], (string)null);
+			Aex1kK0b.Add(currTime.ApiName, currTime);
 
-			AeXqW0q currDateTime = new AeXqW0q(aeCore.g[3845], aeCore.g[3963], (string)null, aeCore.g[3954], aeCore.g[3961], (string)null);
-			Aex1kK0b.Add(currDateTime.Ae5vj7v6q, currDateTime);
+			MetadataField currDateTime = new MetadataField(aeCore.g[3845], aeCore.g[3963], (string)null, aeCore.g[3954], aeCore.g[3961], (string)null);
+			Aex1kK0b.Add(currDateTime.ApiName, currDateTime);
 
 			// The property id is recorded only after a complete load, so a failed request before
 			// this point makes the next call retry.

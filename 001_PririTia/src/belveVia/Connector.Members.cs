@@ -28,10 +28,10 @@ namespace PririTia.belveVia
         private int Ae6q9gw1v => maxResults;
 
         /// <summary>Account summaries by connection name, kept for the session.</summary>
-        internal static Dictionary<string, List<AeXKyy>> AeQBGg = new Dictionary<string, List<AeXKyy>>();
+        internal static Dictionary<string, List<AnalyticsAccount>> AeQBGg = new Dictionary<string, List<AnalyticsAccount>>();
 
         /// <summary>Metadata of the property loaded last: items by API name, and deprecated names to new names.</summary>
-        internal static Dictionary<string, AeXqW0q> Aex1kK0b = new Dictionary<string, AeXqW0q>();
+        internal static Dictionary<string, MetadataField> Aex1kK0b = new Dictionary<string, MetadataField>();
         internal static Dictionary<string, string> Ae5qX2gw = new Dictionary<string, string>();
         internal static string AeQX3gG;
 
@@ -92,7 +92,7 @@ namespace PririTia.belveVia
         }
 
         /// <summary>The account summaries of the connection loaded last (Load_Account_Summaries).</summary>
-        internal List<AeXKyy> AeJZgy => accountSummaries;
+        internal List<AnalyticsAccount> AeJZgy => accountSummaries;
 
         /// <summary>The dimension and metric catalogue of a property (Load_Metadata).</summary>
         internal Task<string> AejzqW(string connectionName, string propertyId, CancellationTokenSource cts) => Load_Metadata(connectionName, propertyId, cts);

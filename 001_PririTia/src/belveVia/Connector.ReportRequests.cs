@@ -259,7 +259,7 @@ namespace PririTia.belveVia
                     {
                         if (Aex1kK0b.ContainsKey(sortField))
                         {
-                            if (Aex1kK0b[sortField].AeB3x3yw != raldaDex.g[3954])
+                            if (Aex1kK0b[sortField].Kind != raldaDex.g[3954])
                             {
                                 isDimension = false;
                             }

@@ -85,7 +85,7 @@ namespace PririTia.belveVia
                         property = await AeX8y3b7j.Aeq1k7jJ(property, cts) ?? String.Empty;
                     }
                     if (property.Contains('.')) property = property.Substring(property.IndexOf('.') + 1);
-                    propertyIds[i] = FindProperty(property)?.Ae2v6qZZ ?? property;
+                    propertyIds[i] = FindProperty(property)?.Id ?? property;
                 }
             }
             if (propertyIds.Count == 0) return raldaDex.AeJWzb(raldaDex.g[3787]);
@@ -250,7 +250,7 @@ namespace PririTia.belveVia
                     if (propertyIds.Count > 1)
                     {
                         // Rows of several properties are told apart by the property's id and name.
-                        string propertyName = FindProperty(propertyId)?.AeXw8by ?? raldaDex.g[325];
+                        string propertyName = FindProperty(propertyId)?.Name ?? raldaDex.g[325];
                         List<string> idColumn = new List<string>();
                         List<string> nameColumn = new List<string>();
                         for (int row = propertyResult.Ae8kk0kq; row-- > 0;)
@@ -367,13 +367,13 @@ namespace PririTia.belveVia
         }
 
         /// <summary>The property of the loaded account summaries with this id or name, or null.</summary>
-        private AeXqWX FindProperty(string idOrName)
+        private AnalyticsProperty FindProperty(string idOrName)
         {
-            foreach (AeXKyy summary in accountSummaries)
+            foreach (AnalyticsAccount summary in accountSummaries)
             {
-                foreach (AeXqWX property in summary.Ae7jKXq)
+                foreach (AnalyticsProperty property in summary.Properties)
                 {
-                    if (idOrName == property.Ae2v6qZZ || idOrName == property.AeXw8by) return property;
+                    if (idOrName == property.Id || idOrName == property.Name) return property;
                 }
             }
             return null;

@@ -140,17 +140,17 @@ namespace PririTia.belveVia
                         msg.Append(raldaDex.g[3851]);
                         msg.Append(raldaDex.g[219]); //delimiter
                         msg.AppendLine(raldaDex.g[3852]);
-                        foreach(AeXKyy account in Connector.AeV1wGg.AeJZgy)
+                        foreach(AnalyticsAccount account in Connector.AeV1wGg.AeJZgy)
                         {
-                            foreach(AeXqWX property in account.Ae7jKXq)
+                            foreach(AnalyticsProperty property in account.Properties)
                             {
-                                msg.Append(account.Aev5jxY);
+                                msg.Append(account.Id);
                                 msg.Append(raldaDex.g[219]); //delimiter
-                                msg.Append(account.AeXw8by);
+                                msg.Append(account.Name);
                                 msg.Append(raldaDex.g[219]); //delimiter
-                                msg.Append(property.Ae2v6qZZ);
+                                msg.Append(property.Id);
                                 msg.Append(raldaDex.g[219]); //delimiter
-                                msg.AppendLine(property.AeXw8by);
+                                msg.AppendLine(property.Name);
                             }
                         }
                         await raldaDex.AeQ6k7k4x(msg.ToString(), ctx.AebQxk);

@@ -61,7 +61,7 @@ namespace PririTia.belveVia
                         string? viewKey = AekJ1x?.Replace(AeX2vGG, string.Empty);
 
                         // Add-with-AND branch. A new entry goes to the first list when the model's
-                        // AeB3x3yw equals the compared value, otherwise to the second list.
+                        // Kind equals the compared value, otherwise to the second list.
                         if ((string)tag == aeCore.g[5967])
                         {
                             if (string.IsNullOrEmpty(viewKey) ||
@@ -76,11 +76,11 @@ namespace PririTia.belveVia
                             // run.
                             if (Connector.Aex1kK0b!.ContainsKey(viewKey))
                             {
-                                AeXqW0q model = Connector.Aex1kK0b[viewKey];
+                                MetadataField model = Connector.Aex1kK0b[viewKey];
 
-                                if (model.AeB3x3yw == aeCore.g[3954])
+                                if (model.Kind == aeCore.g[3954])
                                 {
-                                    string label = $"{model.Ae5vj7v6q} {Ae3jXv4b[AexkV]} {AeQWwb}";
+                                    string label = $"{model.ApiName} {Ae3jXv4b[AexkV]} {AeQWwb}";
                                     List<string> existing = await Ae2x0vW();
                                     // Duplicates are marked, not rejected. Each clash appends "
                                     // †", so a label already present twice becomes "label † †".
@@ -126,7 +126,7 @@ namespace PririTia.belveVia
                                 }
                                 else
                                 {
-                                    string label = $"{model.Ae5vj7v6q} {AeXzYQ[AexkV]} {AeQWwb}";
+                                    string label = $"{model.ApiName} {AeXzYQ[AexkV]} {AeQWwb}";
                                     List<string> existing = await Ae2xV8g();
                                     while (existing.Contains(label))
                                     {
@@ -176,11 +176,11 @@ namespace PririTia.belveVia
 
                             if (Connector.Aex1kK0b!.ContainsKey(viewKey))
                             {
-                                AeXqW0q model = Connector.Aex1kK0b[viewKey];
+                                MetadataField model = Connector.Aex1kK0b[viewKey];
 
-                                if (model.AeB3x3yw == aeCore.g[3954])
+                                if (model.Kind == aeCore.g[3954])
                                 {
-                                    string label = $"{model.Ae5vj7v6q} {Ae3jXv4b[AexkV]} {AeQWwb}";
+                                    string label = $"{model.ApiName} {Ae3jXv4b[AexkV]} {AeQWwb}";
                                     List<string> existing = await Ae2x0vW();
                                     while (existing.Contains(label))
                                     {
@@ -217,7 +217,7 @@ namespace PririTia.belveVia
                                 }
                                 else
                                 {
-                                    string label = $"{model.Ae5vj7v6q} {AeXzYQ[AexkV]} {AeQWwb}";
+                                    string label = $"{model.ApiName} {AeXzYQ[AexkV]} {AeQWwb}";
                                     List<string> existing = await Ae2xV8g();
                                     while (existing.Contains(label))
                                     {
@@ -334,7 +334,7 @@ namespace PririTia.belveVia
                                 metrics.Add(i.Replace("» ", aeCore.g[325]).Replace(" †", aeCore.g[325]));
                             }
                             // The cleaned lists go back as dimensions first and metrics second.
-                            // This matches the first list being filled for the AeB3x3yw match.
+                            // This matches the first list being filled for the Kind match.
                             await aeCore.AeQ6k7k4x(Connector.AeywX(dimensions, metrics), scope.AebQxk);
                         }
                     }

@@ -324,12 +324,12 @@ namespace PririTia.belveVia
         private void AeQ0q1wW()
         {
             AeQbXq.Clear();
-            foreach (AeXKyy account in Connector.AeV1wGg.AeJZgy)
+            foreach (AnalyticsAccount account in Connector.AeV1wGg.AeJZgy)
             {
-                if (account.Aev5jxY != Ae2xkky)
+                if (account.Id != Ae2xkky)
                     continue;
-                foreach (AeXqWX property in account.Ae7jKXq)
-                    AeQbXq.Add(new AekX9v3y(property.Ae2v6qZZ, property.AeXw8by, account.AeXw8by));
+                foreach (AnalyticsProperty property in account.Properties)
+                    AeQbXq.Add(new AekX9v3y(property.Id, property.Name, account.Name));
             }
         }
 

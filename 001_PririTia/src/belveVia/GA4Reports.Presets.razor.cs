@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
-using static PririTia.belveVia.AeXqW0q;
+using static PririTia.belveVia.MetadataField;
 
 namespace PririTia.belveVia
 {
@@ -347,9 +347,9 @@ namespace PririTia.belveVia
                         // never lost just because the table lacks it.
                         if (Connector.Aex1kK0b.ContainsKey(item))
                         {
-                            AeXqW0q field = Connector.Aex1kK0b[item];
+                            MetadataField field = Connector.Aex1kK0b[item];
                             found = true;
-                            entries.Add(new(field.Ae5vj7v6q, field.Aevwy1q, field.Ae4k0wGq));
+                            entries.Add(new(field.ApiName, field.UiName, field.Category));
                         }
 
                         if (!found)
@@ -409,9 +409,9 @@ namespace PririTia.belveVia
                             bool found = false;
                             if (Connector.Aex1kK0b.ContainsKey(item))
                             {
-                                AeXqW0q field = Connector.Aex1kK0b[item];
+                                MetadataField field = Connector.Aex1kK0b[item];
                                 found = true;
-                                entries.Add(new(field.Ae5vj7v6q, field.Aevwy1q, field.Ae4k0wGq));
+                                entries.Add(new(field.ApiName, field.UiName, field.Category));
                             }
 
                             if (!found)

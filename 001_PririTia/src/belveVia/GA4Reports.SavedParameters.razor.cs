@@ -106,15 +106,15 @@ namespace PririTia.belveVia
             bool propertyFound = false;
 
             //  Iterate through the account list to find the Web Property's parent account
-            foreach (AeXKyy account in Connector.AeV1wGg.AeJZgy)     // Account
+            foreach (AnalyticsAccount account in Connector.AeV1wGg.AeJZgy)     // Account
             {
-                foreach (AeXqWX property in account.Ae7jKXq) // Property
+                foreach (AnalyticsProperty property in account.Properties) // Property
                 {
                     // This is an exact, case-sensitive match, and the first account owning the
                     // property wins.
-                    if (this.Ae5x6qvW == property.Ae2v6qZZ)  // Is this Property myself?
+                    if (this.Ae5x6qvW == property.Id)  // Is this Property myself?
                     {
-                        this.Ae2xkky = account.Aev5jxY;  // Yes... Parent account is the current account
+                        this.Ae2xkky = account.Id;  // Yes... Parent account is the current account
                         this.Ae0qkB6w = this.Ae2xkky; // Yes... Parent account is the current account
                                                       // The Selected Account changed, reset the Property list
                         this.AeQ0q1wW();
@@ -196,10 +196,10 @@ namespace PririTia.belveVia
                     if (Connector.Aex1kK0b.ContainsKey(dimensionName))  // Google Dimensions or Metrics direct hit
                     {
                         var hdmElement = Connector.Aex1kK0b[dimensionName];   // Google Analytics available HDM element data
-                        if (hdmElement.AeB3x3yw.StartsWith(aeCore.g[1282]))
+                        if (hdmElement.Kind.StartsWith(aeCore.g[1282]))
                         {
-                            dimensionItem.Name = hdmElement.Aevwy1q;
-                            dimensionItem.Category = hdmElement.Ae4k0wGq;
+                            dimensionItem.Name = hdmElement.UiName;
+                            dimensionItem.Category = hdmElement.Category;
                         }
                     }
                     else  // No Google Dimensions or Metrics direct hit
@@ -276,10 +276,10 @@ namespace PririTia.belveVia
                     if (Connector.Aex1kK0b.ContainsKey(metricName))  // Google Dimensions or Metrics direct hit
                     {
                         var _gHDM = Connector.Aex1kK0b[metricName];   // Google Analytics available HDM element data
-                        if (!_gHDM.AeB3x3yw.StartsWith(aeCore.g[1282]))
+                        if (!_gHDM.Kind.StartsWith(aeCore.g[1282]))
                         {
-                            metricItem.Name = _gHDM.Aevwy1q;
-                            metricItem.Category = _gHDM.Ae4k0wGq;
+                            metricItem.Name = _gHDM.UiName;
+                            metricItem.Category = _gHDM.Category;
                         }
                     }
                     else if (Connector.Ae2xQ1vY.ContainsValue(metricName))    // Custom Metrics direct hit

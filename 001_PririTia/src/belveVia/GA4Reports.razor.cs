@@ -88,7 +88,7 @@ public partial class GA4Reports : ComponentBase
                         prefix.Append(raldaDex.g[1463]);
                         // The scope part depends on the selected value only for one connection
                         // kind; every other kind always gets the same default scope.
-                        if (connection.AeB3x3yw == raldaDex.g[3954])
+                        if (connection.Kind == raldaDex.g[3954])
                         {
                             if (this.Aey7yW == raldaDex.g[5913])
                             {
@@ -110,7 +110,7 @@ public partial class GA4Reports : ComponentBase
                         // The new entry is the item-type prefix, the scope part, one space, then
                         // the connection's name. Only a connection found under the current key
                         // adds anything; an unknown key leaves the list unchanged.
-                        await ((SfDropDownBase<string>)this.Ae0qyxq).AddItemsAsync([prefix.ToString() + " " + connection.Ae5vj7v6q]);
+                        await ((SfDropDownBase<string>)this.Ae0qyxq).AddItemsAsync([prefix.ToString() + " " + connection.ApiName]);
                         // After adding, the cached list is rebuilt from what the control now
                         // holds, so it matches the control's order and contents rather than only
                         // having the new entry appended.
@@ -134,7 +134,7 @@ public partial class GA4Reports : ComponentBase
                         // Same as the branch above, except for the item-type part at the start of
                         // the prefix.
                         prefix.Append(raldaDex.g[5057]);
-                        if (connection.AeB3x3yw == raldaDex.g[3954])
+                        if (connection.Kind == raldaDex.g[3954])
                         {
                             if (this.Aey7yW == raldaDex.g[5913])
                             {
@@ -153,7 +153,7 @@ public partial class GA4Reports : ComponentBase
                         {
                             prefix.Append(raldaDex.g[3967]);
                         }
-                        await ((SfDropDownBase<string>)this.Ae0qyxq).AddItemsAsync([prefix.ToString() + " " + connection.Ae5vj7v6q]);
+                        await ((SfDropDownBase<string>)this.Ae0qyxq).AddItemsAsync([prefix.ToString() + " " + connection.ApiName]);
                         var items = await this.AeY8wg();
                         if (items is not null)
                         {

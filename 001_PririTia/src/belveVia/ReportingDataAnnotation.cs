@@ -6,7 +6,7 @@ namespace PririTia.belveVia
     /// description and colour. AeJwwx marks an annotation the report leaves out; its JSON name
     /// is not in the source, so deserializing leaves it false.
     /// </summary>
-    public class AeQxK3z
+    public class ReportingDataAnnotation
     {
         public AnnotationDateRange annotationDateRange { get; set; }
         public AnnotationDate annotationDate { get; set; }

@@ -1,9 +1,9 @@
 namespace PririTia.belveVia
 {
     /// <summary>One property of a Google Analytics account: its id and display name.</summary>
-    internal class AeXqWX
+    internal class AnalyticsProperty
     {
-        internal string Ae2v6qZZ;
-        internal string AeXw8by;
+        internal string Id;
+        internal string Name;
     }
 }

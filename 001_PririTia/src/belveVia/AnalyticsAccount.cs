@@ -3,10 +3,10 @@ using System.Collections.Generic;
 namespace PririTia.belveVia
 {
     /// <summary>One Google Analytics account of a connection: its id, display name and properties.</summary>
-    internal class AeXKyy
+    internal class AnalyticsAccount
     {
-        internal string Aev5jxY;
-        internal string AeXw8by;
-        internal List<AeXqWX> Ae7jKXq = new List<AeXqWX>();
+        internal string Id;
+        internal string Name;
+        internal List<AnalyticsProperty> Properties = new List<AnalyticsProperty>();
     }
 }
