@@ -63,12 +63,12 @@ namespace PririTia.Tests
             });
             Ads.Connector connector = new Ads.Connector { AeJ5vQQ = "https://ads.test/v1/" };
 
-            Dictionary<string, Ads.Ae8xygY> customers = await connector.Ae0jBy("amy", new CancellationTokenSource());
+            Dictionary<string, Ads.AdsCustomer> customers = await connector.Ae0jBy("amy", new CancellationTokenSource());
 
             // Depth first: a manager's clients come before the next client of the manager above it.
             Assert.Equal(new[] { "100", "200", "400", "300" }, customers.Keys);
-            Assert.Equal(new[] { "Agency", "Sub-agency", "Cafe", "Shop" }, customers.Values.Select(c => c.AeJ0yYz));
-            Assert.Equal(new[] { "100", "100", "200", "200" }, customers.Values.Select(c => c.AeK8b0vb));
+            Assert.Equal(new[] { "Agency", "Sub-agency", "Cafe", "Shop" }, customers.Values.Select(c => c.name));
+            Assert.Equal(new[] { "100", "100", "200", "200" }, customers.Values.Select(c => c.loginCustomerId));
             int sent = ads.Requests.Count;
             Assert.Equal("Bearer t-amy", ads.Requests[0].Request.Headers.Authorization.ToString());
             Assert.Equal("200", ads.Requests[sent - 1].Request.Headers.GetValues("login-customer-id").Single());
@@ -88,9 +88,9 @@ namespace PririTia.Tests
             Assert.Empty(ads.Requests);
 
             // A refused listing comes back as one error entry carrying the service's reason, and is not kept.
-            Ads.Ae8xygY error = Assert.Single((await connector.Ae0jBy("amy", new CancellationTokenSource())).Values);
-            Assert.StartsWith("401 ", error.AeJ0yYz.TrimStart('!'));
-            Assert.Contains("Unauthorized", error.AeJ0yYz);
+            Ads.AdsCustomer error = Assert.Single((await connector.Ae0jBy("amy", new CancellationTokenSource())).Values);
+            Assert.StartsWith("401 ", error.name.TrimStart('!'));
+            Assert.Contains("Unauthorized", error.name);
             Assert.False(Ads.Connector.Ae0q0b4gw.ContainsKey("amy"));
         }
     }

@@ -118,10 +118,10 @@ namespace PririTia.brabeBex
                     string? test = null;
                     if (Connector.Ae0q0b4gw.ContainsKey(Ae5k6wX0q))
                     {
-                        Dictionary<string, Ae8xygY>? montageSet = Connector.Ae0q0b4gw[Ae5k6wX0q];
+                        Dictionary<string, AdsCustomer>? montageSet = Connector.Ae0q0b4gw[Ae5k6wX0q];
                         if (montageSet.ContainsKey(Ae2x0yBX))
                         {
-                            test = montageSet[Ae2x0yBX].AeK8b0vb;
+                            test = montageSet[Ae2x0yBX].loginCustomerId;
                         }
                     }
                     Ae1j1bbW = raldaDex.g[5895];

@@ -295,7 +295,7 @@ namespace PririTia.brabeBex
             string resourceKey = Ae7jyY;
             if (string.IsNullOrEmpty(resourceKey) || !Connector.AeqzQK.ContainsKey(resourceKey))
                 return;
-            Aex4jw9k res = Connector.AeqzQK[resourceKey];
+            AdsField res = Connector.AeqzQK[resourceKey];
 
             var excluded = new List<string>();
             foreach (var item in (await Aejjj()).Concat(await AeK5xV()))
@@ -312,7 +312,7 @@ namespace PririTia.brabeBex
 
             foreach (var key in res.AeV2qk0b)
             {
-                Aex4jw9k definition = null;
+                AdsField definition = null;
                 if (Connector.AeqQb0w.ContainsKey(key))
                     definition = Connector.AeqQb0w[key];
                 else if (Connector.AeWgb.ContainsKey(key))
@@ -383,7 +383,7 @@ namespace PririTia.brabeBex
         }
 
         /// <summary>Offers a field once: in the list when it is selectable, among the filter fields when it is filterable.</summary>
-        private void OfferField(Item entry, Aex4jw9k definition, ObservableCollection<Item> offered)
+        private void OfferField(Item entry, AdsField definition, ObservableCollection<Item> offered)
         {
             if (definition.Ae5kXYX && !offered.Any(item => item.Key == entry.Key))
                 offered.Add(entry);

@@ -208,7 +208,7 @@ namespace PririTia.brabeBex
                 // The first key in dictionary order is returned to the caller; it is not selected
                 // here.
                 if (firstKey == null) firstKey = key;
-                AeJgw2x.Add(new Item(key, entries[key].AeJ0yYz));
+                AeJgw2x.Add(new Item(key, entries[key].name));
             }
             return firstKey;
         }
@@ -849,7 +849,7 @@ namespace PririTia.brabeBex
                     {
                         Ae2ggv.Clear();
                         string reportKey = value;
-                        Aex4jw9k report = null;
+                        AdsField report = null;
 
                         // get report definition
                         if (Connector.Ae5qXzg.ContainsKey(reportKey)) report = Connector.Ae5qXzg[reportKey];

@@ -70,7 +70,7 @@ namespace PririTia.brabeBex
                 var lookup = await Connector.AeV1wGg.Ae0jBy(this.Ae5k6wX0q,cts);
                 if (lookup.ContainsKey(this.Ae2x0yBX))
                 {
-                    this.Aek1kXb.Add(raldaDex.g[5817]+lookup[this.Ae2x0yBX].AeK8b0vb);
+                    this.Aek1kXb.Add(raldaDex.g[5817]+lookup[this.Ae2x0yBX].loginCustomerId);
                 }
             }
 

@@ -15,12 +15,12 @@ namespace PririTia.brabeBex {
     internal static Connector AeV1wGg;
 
     /// <summary>Per profile cache of the customer accounts found for it</summary>
-    internal static Dictionary<string, Dictionary<string, Ae8xygY>> Ae0q0b4gw = new Dictionary<string, Dictionary<string, Ae8xygY>>();
+    internal static Dictionary<string, Dictionary<string, AdsCustomer>> Ae0q0b4gw = new Dictionary<string, Dictionary<string, AdsCustomer>>();
 
-    internal static SortedDictionary<string, Aex4jw9k> AeqzQK = new SortedDictionary<string, Aex4jw9k>();
-    internal static SortedDictionary<string, Aex4jw9k> AeWgb = new SortedDictionary<string, Aex4jw9k>();
-    internal static SortedDictionary<string, Aex4jw9k> AeqQb0w = new SortedDictionary<string, Aex4jw9k>();
-    internal static SortedDictionary<string, Aex4jw9k> Ae5qXzg = new SortedDictionary<string, Aex4jw9k>();
+    internal static SortedDictionary<string, AdsField> AeqzQK = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> AeWgb = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> AeqQb0w = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> Ae5qXzg = new SortedDictionary<string, AdsField>();
 
     internal static Dictionary<string, string> AeQgQ3y = new Dictionary<string, string>();
 
@@ -176,7 +176,7 @@ namespace PririTia.brabeBex {
 
       // An account lookup that fails still returns one error entry, so the table shows the message
       // rather than being empty.
-      Dictionary<string, Ae8xygY> customers = await Ae0jBy(profile, cts);
+      Dictionary<string, AdsCustomer> customers = await Ae0jBy(profile, cts);
       int count = customers.Count;
       if (count == 0) {
         return raldaDex.AeJWzb($"{raldaDex.g[3530]}{raldaDex.AeKYKV}{profile}");
@@ -195,12 +195,12 @@ namespace PririTia.brabeBex {
       // others.
       foreach (string key in customers.Keys) {
         ids[index] = customers[key].id;
-        loginIds[index] = customers[key].AeK8b0vb;
-        names[index] = customers[key].AeJ0yYz;
-        clientColumn[index] = customers[key].AexvqY;
-        levelColumn[index] = customers[key].AeVqgv;
+        loginIds[index] = customers[key].loginCustomerId;
+        names[index] = customers[key].name;
+        clientColumn[index] = customers[key].clientCustomer;
+        levelColumn[index] = customers[key].level;
         extraColumn[index] = customers[key].Aeb6zzk;
-        managerColumn[index] = customers[key].AeV9kqy;
+        managerColumn[index] = customers[key].manager;
         index++;
         if (index > count) {
           break;
@@ -245,14 +245,14 @@ namespace PririTia.brabeBex {
           string resolved = await AeX8y3b7j.Aeq1k7jJ(customerId, cts);
           customerId = resolved ?? string.Empty;
         }
-        Dictionary<string, Ae8xygY> customers = await Ae0jBy(profile, cts);
+        Dictionary<string, AdsCustomer> customers = await Ae0jBy(profile, cts);
         foreach (string key in customers.Keys) {
           if (customerId == key) {
-            loginCustomerId = customers[key].AeK8b0vb;
+            loginCustomerId = customers[key].loginCustomerId;
             break;
-          } else if (customerId == customers[key].AeJ0yYz) {
+          } else if (customerId == customers[key].name) {
             customerId = key;
-            loginCustomerId = customers[key].AeK8b0vb;
+            loginCustomerId = customers[key].loginCustomerId;
             break;
           }
         }
@@ -928,11 +928,11 @@ namespace PririTia.brabeBex {
     /// placeholder entry counts as non-empty and is therefore reused. With no token, an empty
     /// dictionary is returned and nothing is cached.
     /// </summary>
-    internal async Task<Dictionary<string, Ae8xygY>> Ae0jBy(string profile, CancellationTokenSource cts) {
+    internal async Task<Dictionary<string, AdsCustomer>> Ae0jBy(string profile, CancellationTokenSource cts) {
       if (Ae0q0b4gw.ContainsKey(profile) && Ae0q0b4gw[profile].Count > 0) {
         return Ae0q0b4gw[profile];
       }
-      Dictionary<string, Ae8xygY> customers = new Dictionary<string, Ae8xygY>();
+      Dictionary<string, AdsCustomer> customers = new Dictionary<string, AdsCustomer>();
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3627]);
       string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
@@ -944,9 +944,9 @@ namespace PririTia.brabeBex {
         // A failed listing is returned as a single entry keyed by the error id, with the message
         // as its name. Callers that only count entries still get one row to show.
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
-          var error = new Ae8xygY();
+          var error = new AdsCustomer();
           error.id = raldaDex.g[47];
-          error.AeJ0yYz = response;
+          error.name = response;
           customers.Add(error.id, error);
           return customers;
         }
@@ -975,9 +975,9 @@ namespace PririTia.brabeBex {
         // Nothing reachable is also reported as one placeholder entry, so the cache holds a
         // non-empty result for the profile.
         if (customers.Count == 0) {
-          var ds = new Ae8xygY();
+          var ds = new AdsCustomer();
           ds.id = raldaDex.g[47];
-          ds.AeJ0yYz = raldaDex.g[3633];
+          ds.name = raldaDex.g[3633];
           customers.Add(ds.id, ds);
         }
 
@@ -998,7 +998,7 @@ namespace PririTia.brabeBex {
     /// the recursion when the same account is reachable twice. A failed request leaves customers as
     /// it was.
     /// </summary>
-    private async Task<Dictionary<string, Ae8xygY>> AddClientCustomers(string token, Dictionary<string, Ae8xygY> customers, string loginCustomerId, CancellationTokenSource cts) {
+    private async Task<Dictionary<string, AdsCustomer>> AddClientCustomers(string token, Dictionary<string, AdsCustomer> customers, string loginCustomerId, CancellationTokenSource cts) {
       if (string.IsNullOrEmpty(loginCustomerId)) {
         return customers;
       }
@@ -1021,28 +1021,28 @@ namespace PririTia.brabeBex {
         // Row 0 of the decoded array holds the column names, so data starts at row 1. Values are
         // matched by header name, not by position.
         for (int row = 1; row < rowCount; row++) {
-          var customer = new Ae8xygY();
+          var customer = new AdsCustomer();
           for (int i = 0; i < columnCount; i++) {
             if (rows[0, i]?.ToString() == raldaDex.g[3639]) {
               customer.id = rows[row, i]?.ToString();
             } else if (rows[0, i]?.ToString() == raldaDex.g[3640]) {
-              customer.AeJ0yYz = rows[row, i]?.ToString();
+              customer.name = rows[row, i]?.ToString();
             } else if (rows[0, i]?.ToString() == raldaDex.g[3641]) {
-              customer.AexvqY = rows[row, i]?.ToString();
+              customer.clientCustomer = rows[row, i]?.ToString();
             } else if (rows[0, i]?.ToString() == raldaDex.g[3642]) {
-              customer.AeVqgv = rows[row, i]?.ToString();
+              customer.level = rows[row, i]?.ToString();
             } else if (rows[0, i]?.ToString() == raldaDex.g[3643]) {
               customer.Aeb6zzk = rows[row, i]?.ToString();
             } else if (rows[0, i]?.ToString() == raldaDex.g[3644]) {
-              customer.AeV9kqy = rows[row, i]?.ToString();
+              customer.manager = rows[row, i]?.ToString();
             }
           }
           // Each account records the manager it was found under. Later queries send that id as the
           // login customer.
-          customer.AeK8b0vb = loginCustomerId;
+          customer.loginCustomerId = loginCustomerId;
           if (!customers.ContainsKey(customer.id)) {
             customers.Add(customer.id, customer);
-            if (customer.AeV9kqy == raldaDex.g[175]) {
+            if (customer.manager == raldaDex.g[175]) {
               customers = await AddClientCustomers(token, customers, customer.id, cts);
             }
           }
@@ -1132,7 +1132,7 @@ namespace PririTia.brabeBex {
           ArrayList results = (ArrayList)root[raldaDex.g[2361]];
           int count = results.Count;
           for (int i = 0; i < count; i++) {
-            Aex4jw9k field = new Aex4jw9k();
+            AdsField field = new AdsField();
             if (results[i] != null && results[i].GetType() == typeof(AeqG5kX<string, object>)) {
               string category = null;
               AeqG5kX<string, object> item = (AeqG5kX<string, object>)results[i];
@@ -1229,7 +1229,7 @@ namespace PririTia.brabeBex {
       // A resource's child fields are those whose names start with the resource name followed by
       // the separator.
       foreach (var key in AeqzQK.Keys) {
-        Aex4jw9k resource = AeqzQK[key];
+        AdsField resource = AeqzQK[key];
         try {
           foreach (var key2 in AeWgb.Keys) {
             if (key2.StartsWith($"{key}{raldaDex.g[288]}") && !resource.AekQkB.Contains(key2)) {
@@ -1246,7 +1246,7 @@ namespace PririTia.brabeBex {
       // related list. The removal runs after the scan because a list cannot be changed while it is
       // being enumerated.
       foreach (var key in AeqzQK.Keys) {
-        Aex4jw9k resource = AeqzQK[key];
+        AdsField resource = AeqzQK[key];
         foreach (var s in resource.AeV2qk0b) {
           if (!s.StartsWith(raldaDex.g[3605]) && AeqzQK.ContainsKey(s)) {
             resource.AeJ3k6v4x.Add(s);
@@ -1264,7 +1264,7 @@ namespace PririTia.brabeBex {
       // exclusion list names the item. An item is never listed as compatible with itself, except
       // in the metric loop, where the other side is never a metric.
       foreach (var key in AeqzQK.Keys) {
-        Aex4jw9k resource = AeqzQK[key];
+        AdsField resource = AeqzQK[key];
 
         foreach (var metric in resource.Aevk0jy) {
           List<string> compatible = new List<string>();
@@ -1401,17 +1401,17 @@ namespace PririTia.brabeBex {
     /// reads the same keys back, so both methods must change together.
     /// </summary>
     internal void AeqwYq() {
-      Dictionary<string, SortedDictionary<string, Aex4jw9k>> groups = new Dictionary<string, SortedDictionary<string, Aex4jw9k>>();
+      Dictionary<string, SortedDictionary<string, AdsField>> groups = new Dictionary<string, SortedDictionary<string, AdsField>>();
       groups.Add(raldaDex.g[3670], AeqzQK);
       groups.Add(raldaDex.g[3671], AeWgb);
       groups.Add(raldaDex.g[2799], AeqQb0w);
       groups.Add(raldaDex.g[2227], Ae5qXzg);
       Hashtable root = new Hashtable();
       foreach (var key in groups.Keys) {
-        SortedDictionary<string, Aex4jw9k> group = groups[key];
+        SortedDictionary<string, AdsField> group = groups[key];
         Hashtable items = new Hashtable();
         foreach (var key2 in group.Keys) {
-          Aex4jw9k field = group[key2];
+          AdsField field = group[key2];
 
           Hashtable entry = new Hashtable();
           entry.Add(raldaDex.g[699], field.name);
@@ -1474,10 +1474,10 @@ namespace PririTia.brabeBex {
       try {
         Hashtable root = (Hashtable)Json.JsonDecode(json);
         foreach (string key in root.Keys) {
-          SortedDictionary<string, Aex4jw9k> group = new SortedDictionary<string, Aex4jw9k>();
+          SortedDictionary<string, AdsField> group = new SortedDictionary<string, AdsField>();
           Hashtable items = (Hashtable)root[key];
           foreach (string key2 in items.Keys) {
-            Aex4jw9k field = new Aex4jw9k();
+            AdsField field = new AdsField();
             Hashtable entry = (Hashtable)items[key2];
 
             field.name = (string)entry[raldaDex.g[699]];

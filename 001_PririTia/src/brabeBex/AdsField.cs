@@ -8,7 +8,7 @@ namespace PririTia.brabeBex
     /// with. The connector fills it from the metadata response and keeps it in its resource cache
     /// file.
     /// </summary>
-    internal class Aex4jw9k
+    internal class AdsField
     {
         internal string name;
         internal string Ae8x3vxQ;

@@ -4,14 +4,14 @@ namespace PririTia.brabeBex
     /// One Google Ads customer reachable from a profile: its id, name, the login customer id to
     /// send with requests for it, and its client, level and manager columns.
     /// </summary>
-    internal class Ae8xygY
+    internal class AdsCustomer
     {
         internal string id;
-        internal string AeJ0yYz;
-        internal string AeK8b0vb;
-        internal string AexvqY;
-        internal string AeVqgv;
+        internal string name;
+        internal string loginCustomerId;
+        internal string clientCustomer;
+        internal string level;
         internal string Aeb6zzk;
-        internal string AeV9kqy;
+        internal string manager;
     }
 }
