@@ -75,7 +75,7 @@ namespace PririTia.alleLix
 
 
 
-    public class Aek6w8jK : INotifyPropertyChanged
+    public class ObservableItem : INotifyPropertyChanged
     {
         private String _value;
 
@@ -87,7 +87,7 @@ namespace PririTia.alleLix
             if (name != null) PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }
 
-        public String Aexkq2j
+        public String Value
         {
             get => _value;
             set 
@@ -96,7 +96,7 @@ namespace PririTia.alleLix
                 if(_value != value)
                 {
                     _value = value;
-                    OnPropertyChanged(nameof(Aexkq2j));
+                    OnPropertyChanged(nameof(Value));
                 }                   
             }
         }
@@ -105,9 +105,9 @@ namespace PririTia.alleLix
 
 
     //wraps observable collection, extends so that changes in collection are announced via collectionchanged event.
-    public class Aej1j0w<T> : ObservableCollection<T> where T : INotifyPropertyChanged
+    public class ItemObservableCollection<T> : ObservableCollection<T> where T : INotifyPropertyChanged
     {
-        public Aej1j0w()
+        public ItemObservableCollection()
         {
             CollectionChanged += OnItemsCollectionChanged;
         }
@@ -117,7 +117,7 @@ namespace PririTia.alleLix
         /// The base constructor copies the items without raising CollectionChanged, so each
         /// stored item is hooked up here by hand.
         /// </summary>
-        public Aej1j0w(IEnumerable<T> items) : base(items)
+        public ItemObservableCollection(IEnumerable<T> items) : base(items)
         {
             CollectionChanged += OnItemsCollectionChanged;
             foreach (var item in Items)
