@@ -166,7 +166,7 @@ namespace PririTia.cyraRa
             return columns;
         }
 
-        public async Task<object> AeJX4y(string AeV9jgZ, CancellationTokenSource cts)
+        public async Task<object> GetCampaignsStatusesAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
 
@@ -293,7 +293,7 @@ namespace PririTia.cyraRa
             return table.objects();
 
         }
-        public async Task<object> Aejg0g(string AeV9jgZ, CancellationTokenSource cts)
+        public async Task<object> GetClicksAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
             Ae9x5wz4q table = new Ae9x5wz4q();
@@ -592,7 +592,7 @@ namespace PririTia.cyraRa
             return table.objects();
         }
 
-        public async Task<object> AeWQb(string AeV9jgZ, CancellationTokenSource cts)
+        public async Task<object> GetBounceAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
             Ae9x5wz4q table = new Ae9x5wz4q();

@@ -27,7 +27,7 @@ namespace PririTia.cyraRa
             set;
         }
 
-        public async Task<dynamic> Ae6vjz(string AeV9jgZ, CancellationTokenSource cts)
+        public async Task<dynamic> GetActivitySummariesAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {
@@ -39,7 +39,7 @@ namespace PririTia.cyraRa
             {
 
                 string connection;
-                // The check here uses a different option reader than the one AeGjW uses for the
+                // The check here uses a different option reader than the one GetBlocksAsync uses for the
                 // same "inAPIKey" option. Both branches start from the same proxy URL value.
                 if (AeX8y3b7j.Ae5jxW9k("inAPIKey"))
                 {
@@ -95,7 +95,7 @@ namespace PririTia.cyraRa
             return null;
         }
 
-        public async Task<dynamic> AeGjW(string AeV9jgZ, CancellationTokenSource cts)
+        public async Task<dynamic> GetBlocksAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {
@@ -344,7 +344,7 @@ namespace PririTia.cyraRa
         }
 
         /// <summary>
-        /// Pairs of a field key and a report header. The keys must be unique, because AeGjW copies
+        /// Pairs of a field key and a report header. The keys must be unique, because GetBlocksAsync copies
         /// them into a dictionary with Add.
         /// </summary>
         public static List<Item> Ae7jwZw()

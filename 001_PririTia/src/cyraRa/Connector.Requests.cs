@@ -410,7 +410,7 @@ namespace PririTia.cyraRa
             }
             else if (AeVY0kJ == "getCampaignsStatuses")
             {   //parameter list: 0
-                o = await AeJX4y(AeV9jgZ, cts);
+                o = await GetCampaignsStatusesAsync(AeV9jgZ, cts);
             }
             else if (AeVY0kJ == raldaDex.g[2695])
             {   //parameter list: 20
@@ -446,7 +446,7 @@ namespace PririTia.cyraRa
             }
             else if (AeVY0kJ == "getSendFailure")
             {   //parameter list: 26
-                o = await AeQBB1b(AeV9jgZ, cts);
+                o = await GetSendFailureAsync(AeV9jgZ, cts);
             }
             else if (AeVY0kJ == "getSpamComplaint")
             {   //parameter list: 26
@@ -454,19 +454,19 @@ namespace PririTia.cyraRa
             }
             else if (AeVY0kJ == "getActivitySummaries")
             {   //parameter list: 9
-                o = await Ae6vjz(AeV9jgZ, cts);
+                o = await GetActivitySummariesAsync(AeV9jgZ, cts);
             }
             else if (AeVY0kJ == "getBlocks")
             {   //parameter list: 20
-                o = await AeGjW(AeV9jgZ, cts);
+                o = await GetBlocksAsync(AeV9jgZ, cts);
             }
             else if (AeVY0kJ == "getBounce")
             {   //parameter list: 26
-                o = await AeWQb(AeV9jgZ, cts);
+                o = await GetBounceAsync(AeV9jgZ, cts);
             }
             else if (AeVY0kJ == "getClicks")
             {   //parameter list: 26
-                o = await Aejg0g(AeV9jgZ, cts);
+                o = await GetClicksAsync(AeV9jgZ, cts);
             }
 
             return o;

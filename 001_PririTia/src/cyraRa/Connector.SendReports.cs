@@ -549,7 +549,7 @@ namespace PririTia.cyraRa
         /// Returns null straight away if cancellation has been requested; otherwise it hands over
         /// to the shared routine with the same arguments.
         /// </summary>
-        public async Task<object> AeQBB1b(string AeV9jgZ, System.Threading.CancellationTokenSource cts)
+        public async Task<object> GetSendFailureAsync(string AeV9jgZ, System.Threading.CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
             return await AeYzk(AeV9jgZ, cts);
