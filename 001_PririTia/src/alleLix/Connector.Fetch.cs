@@ -17,19 +17,19 @@ namespace PririTia.alleLix
         {
         }
 
-        internal async Task<List<string>> AeQxz7b(string Aev5jxY, bool AeJKYW, CancellationTokenSource cts)
+        internal async Task<List<string>> GetSitesAsync(string account, bool resolveReference, CancellationTokenSource cts)
         {
             // A cancelled run returns an empty list, not null, so callers can still index or count
             // it.
             if (cts.IsCancellationRequested) return new List<string>();
 
             // build url
-            if (AeJKYW && Aev5jxY.Contains(g[190]))
+            if (resolveReference && account.Contains(g[190]))
             {
-                Aev5jxY = await AeX8y3b7j.Aeq1k7jJ(Aev5jxY, cts);
+                account = await AeX8y3b7j.Aeq1k7jJ(account, cts);
             }
             // An empty value, or one starting with '*', falls back to the default from SearchConsoleAccounts.
-            if (String.IsNullOrEmpty(Aev5jxY) || Aev5jxY.StartsWith('*')) Aev5jxY = SearchConsoleAccounts.Aeqxbq();
+            if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = SearchConsoleAccounts.Aeqxbq();
 
             StringBuilder b = new StringBuilder();
             b.Append(Ae5jqxB).Append(g[4236]);
@@ -38,7 +38,7 @@ namespace PririTia.alleLix
                 b.Append(g[3931]).Append(Uri.EscapeDataString(AeX8y3b7j.Aej2vqX));
             }
 
-            Ae9x5wz4q  o = await this.AeQ3kYw(g[4236], b , Aev5jxY, cts);
+            Ae9x5wz4q  o = await this.AeQ3kYw(g[4236], b , account, cts);
             // Column 0 is returned only when the first header matches one of two names. Any other
             // shape gives an empty list.
             if (o.Ae6j8b7wY.Count > 0)
@@ -54,7 +54,7 @@ namespace PririTia.alleLix
         /// constant columns, then sorts and trims the rows. The finished table is stored in Aex6ywX
         /// under Ae9b1zbV.
         /// </summary>
-        private async Task AeQGg3w(String AeJV7z3j, String Aekw4j5q, StringBuilder Aevqz5w, StringBuilder AebzvV, int Ae9b1zbV, Ae9x5wz4q AexX6kx, List<string> AekJq0v, List<string> Aevk0jy, bool AejKQb, List<string> AeVWkX, int Ae3vQXB, CancellationTokenSource cts)
+        private async Task FetchAllPagesAsync(String AeJV7z3j, String Aekw4j5q, StringBuilder Aevqz5w, StringBuilder AebzvV, int Ae9b1zbV, Ae9x5wz4q AexX6kx, List<string> AekJq0v, List<string> Aevk0jy, bool AejKQb, List<string> AeVWkX, int Ae3vQXB, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return;
             Ae9x5wz4q result = new Ae9x5wz4q();

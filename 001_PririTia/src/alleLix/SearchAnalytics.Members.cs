@@ -193,7 +193,7 @@ namespace PririTia.alleLix
         /// <summary>Builds the script lines; OK closes the page only when they are complete.</summary>
         private async Task<bool> AeJQ7k3j()
         {
-            return await AesDevTools();
+            return await BuildScriptLinesAsync();
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace PririTia.alleLix
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
                     {
                         AeJgw2x.Clear();
-                        var sites = await Connector.AeV1wGg.AeQxz7b(Ae5k6wX0q, false, cts);
+                        var sites = await Connector.AeV1wGg.GetSitesAsync(Ae5k6wX0q, false, cts);
                         foreach (var site in sites)
                             AeJgw2x.Add(new Item(site, site));
                     }

@@ -15,7 +15,7 @@ namespace PririTia.alleLix
         /// neither a typed nor a selected date value is present; returns true only after the final
         /// closing entry is appended.
         /// </summary>
-        private async Task<bool> AesDevTools()
+        private async Task<bool> BuildScriptLinesAsync()
         {
             // Every method here waits on this task first when the flag is not yet set, so no entry
             // is built before the host add-in is ready.

@@ -20,7 +20,7 @@ namespace PririTia.alleLix
     {
         /// <summary>
         /// The page's view: one control for each value and list the script-line builder
-        /// (AesDevTools) and the button handler (_AeK0mF) read, one button for each tag _AeK0mF
+        /// (BuildScriptLinesAsync) and the button handler (_AeK0mF) read, one button for each tag _AeK0mF
         /// tests (the tags are the page's hidden strings, passed as they are), the sign-in panel
         /// (CancelAsync) while a sign-in runs, and the footer Help / OK / Cancel. Each sequence
         /// number appears once in the file and they rise in the order the calls run.

@@ -380,7 +380,7 @@ namespace PririTia.alleLix {
             Aex6ywX.Clear();
             // The negative key marks the single combined result in Aex6ywX, kept apart from the
             // zero-based slots used by the concurrent lookups.
-            await AeQGg3w(token, method, url, body, -1, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
+            await FetchAllPagesAsync(token, method, url, body, -1, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             // Anything other than exactly one stored entry, such as a failed or cancelled call,
             // gives an empty list.
             if (Aex6ywX.Count != 1) { return countries; }
@@ -409,7 +409,7 @@ namespace PririTia.alleLix {
             dimensions.Add(raldaDex.g[4306]);
             Ae9x5wz4q target = new Ae9x5wz4q();
             Aex6ywX.Clear();
-            await AeQGg3w(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
+            await FetchAllPagesAsync(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             if (Aex6ywX.Count != 1) { return values; }
             else return Aex6ywX[-2].AekqZX[0];
         }
@@ -437,7 +437,7 @@ namespace PririTia.alleLix {
             Aex6ywX.Clear();
             // Uses key -2, the same as the search appearance list; this is consistent only because
             // the shared dictionary is cleared first and each call reads back its own key.
-            await AeQGg3w(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
+            await FetchAllPagesAsync(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             if (Aex6ywX.Count != 1) { return values; }
             else return Aex6ywX[-2].AekqZX[0];
         }
@@ -463,7 +463,7 @@ namespace PririTia.alleLix {
             dimensions.Add(raldaDex.g[1396]);
             Ae9x5wz4q target = new Ae9x5wz4q();
             Aex6ywX.Clear();
-            await AeQGg3w(token, method, url, body, -3, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
+            await FetchAllPagesAsync(token, method, url, body, -3, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             if (Aex6ywX.Count != 1) { return values; }
             else return Aex6ywX[-3].AekqZX[0];
         }
