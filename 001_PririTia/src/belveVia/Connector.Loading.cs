@@ -36,7 +36,7 @@ namespace PririTia.belveVia
 					// dense from 0 to Count-1 and columnNames[i] never throws.
 					if (columnNames.ContainsKey(i) == false)
 					{
-						columnNames.Add(i, (string)null);
+						columnNames.Add(i, null);
 					}
 					if ((columnName == columnNames[i]))
 					{
@@ -49,7 +49,7 @@ namespace PririTia.belveVia
 					columnNames.Add(columnIndex, columnName);
 				}
 
-				row.Add(columnIndex, (object)null);
+				row.Add(columnIndex, null);
 				AexKV6g = true;
 			}
 			else if (value.GetType() == typeof(System.String) | value.GetType() == typeof(System.Double) | value.GetType() == typeof(System.Boolean))
@@ -61,7 +61,7 @@ namespace PririTia.belveVia
 				{
 					if (columnNames.ContainsKey(i) == false)
 					{
-						columnNames.Add(i, (string)null);
+						columnNames.Add(i, null);
 					}
 					if ((columnName == columnNames[i]))
 					{
@@ -98,7 +98,7 @@ namespace PririTia.belveVia
 							{
 								if (columnNames.ContainsKey(i) == false)
 								{
-									columnNames.Add(i, (string)null);
+									columnNames.Add(i, null);
 								}
 								if ((columnName == columnNames[i]))
 								{
@@ -111,7 +111,7 @@ namespace PririTia.belveVia
 								columnNames.Add(columnIndex, columnName);
 							}
 
-							row.Add(columnIndex, (object)null);
+							row.Add(columnIndex, null);
 							AexKV6g = true;
 						}
 						else if (map[key].GetType() == typeof(System.String) | map[key].GetType() == typeof(System.Double) | map[key].GetType() == typeof(System.Boolean))
@@ -123,7 +123,7 @@ namespace PririTia.belveVia
 							{
 								if (columnNames.ContainsKey(i) == false)
 								{
-									columnNames.Add(i, (string)null);
+									columnNames.Add(i, null);
 								}
 								if ((columnName == columnNames[i]))
 								{
@@ -445,7 +445,7 @@ namespace PririTia.belveVia
 
 					// Responses starting with '!' carry an error text and end paging. An empty
 					// response ends paging without an error.
-					string response = await aeCore.Ae8kBjz("GET", url, token, (NameValueCollection)null, "application/json", (string)null, false, 100, aeCore.g[3932], cts).ConfigureAwait(false);
+					string response = await aeCore.Ae8kBjz("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3932], cts).ConfigureAwait(false);
 					if (cts.IsCancellationRequested)
 					{
 						error = aeCore.g[48];
@@ -524,7 +524,7 @@ namespace PririTia.belveVia
 						nextPageToken = null;
 						// Decoded a second time without a root path so the top-level next-page
 						// token can be found.
-						table = jsonParser.JsonDecode(response, (string)null);
+						table = jsonParser.JsonDecode(response, null);
 						if (table != null && table.GetLength(0) > 1)
 						{
 							for (int column = 0; column < table.GetLength(1); column++)
@@ -585,7 +585,7 @@ namespace PririTia.belveVia
 				do
 				{
 
-					string response = await aeCore.Ae8kBjz("GET", url, token, (NameValueCollection)null, "application/json", (string)null, false, 100, aeCore.g[3943], cts).ConfigureAwait(false);
+					string response = await aeCore.Ae8kBjz("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3943], cts).ConfigureAwait(false);
 					if (cts.IsCancellationRequested)
 					{
 						error = aeCore.g[48];
@@ -665,7 +665,7 @@ namespace PririTia.belveVia
 			// Awaited after the token check and before the request is sent.
 			await Aek2y0qq();
 
-			string tableData = await aeCore.Ae8kBjz("GET", url, token, (NameValueCollection)null, "application/json", (string)null, false, 100, aeCore.g[3952], cts).ConfigureAwait(false);
+			string tableData = await aeCore.Ae8kBjz("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3952], cts).ConfigureAwait(false);
 			if (cts.IsCancellationRequested)
 			{
 				return aeCore.g[48];
@@ -899,13 +899,13 @@ namespace PririTia.belveVia
 			// Built-in date and time entries are added after parsing, even if parsing failed. The
 			// maps were cleared at the top of this method, so these Add calls run only once per
 			// load.
-			MetadataField currDate = new MetadataField(aeCore.g[3843], aeCore.g[3960], (string)null, aeCore.g[3954], aeCore.g[3961], (string)null);
+			MetadataField currDate = new MetadataField(aeCore.g[3843], aeCore.g[3960], null, aeCore.g[3954], aeCore.g[3961], null);
 			Aex1kK0b.Add(currDate.ApiName, currDate);
 
-			MetadataField currTime = new MetadataField(aeCore.g[3844], aeCore.g[3962], (string)null, aeCore.g[3954], aeCore.g[3961], (string)null);
+			MetadataField currTime = new MetadataField(aeCore.g[3844], aeCore.g[3962], null, aeCore.g[3954], aeCore.g[3961], null);
 			Aex1kK0b.Add(currTime.ApiName, currTime);
 
-			MetadataField currDateTime = new MetadataField(aeCore.g[3845], aeCore.g[3963], (string)null, aeCore.g[3954], aeCore.g[3961], (string)null);
+			MetadataField currDateTime = new MetadataField(aeCore.g[3845], aeCore.g[3963], null, aeCore.g[3954], aeCore.g[3961], null);
 			Aex1kK0b.Add(currDateTime.ApiName, currDateTime);
 
 			// The property id is recorded only after a complete load, so a failed request before

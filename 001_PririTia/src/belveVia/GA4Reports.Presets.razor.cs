@@ -33,7 +33,7 @@ namespace PririTia.belveVia
             Ae1j1bbW = description;
             await InvokeAsync(StateHasChanged);
 
-            // Delay for root cause of .02407.56442 which was never finding ExcelDNA properly for DetptConverter.TypeTo
+            // The short delay lets the busy state render before the lists are filled.
             await Task.Delay(50);
 
             // Everything from here to the end of the try block shares one session, and it is
