@@ -76,7 +76,7 @@ namespace PririTia.Tests
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
             ResetStore();
             Connector.AeQX3gG = null;
-            Connector.Aex1kK0b.Clear();
+            Connector.MetadataByApiName.Clear();
         }
 
         /// <summary>The store reads its file once (on first use); this makes the next use read it again.</summary>

@@ -77,7 +77,7 @@ namespace PririTia.Tests
             var columns = (ObservableCollection<string>)type.GetField("AeJzXY", Flags).GetValue(page);
             columns.Add("sessions");
             ((ObservableCollection<string>)type.GetField("Aeqq6y2q", Flags).GetValue(page)).Add("country == FR");
-            PririTia.belveVia.Connector.Aex1kK0b["users"] = new PririTia.belveVia.MetadataField("activeUsers", "Active users", "", "metric", "", "");
+            PririTia.belveVia.Connector.MetadataByApiName["users"] = new PririTia.belveVia.MetadataField("activeUsers", "Active users", "", "metric", "", "");
             type.GetProperty("Aejqb", Flags).SetValue(page, "users");
             // The popup runs on Excel's thread, so the add-in is loaded on the window's dispatcher: the
             // Excel context the handler awaits is then the window's own.
@@ -90,7 +90,7 @@ namespace PririTia.Tests
             }
             finally
             {
-                PririTia.belveVia.Connector.Aex1kK0b.Remove("users");
+                PririTia.belveVia.Connector.MetadataByApiName.Remove("users");
             }
 
             Assert.Empty(window.Errors);

@@ -77,7 +77,7 @@ namespace PririTia.belveVia
                      firstViewId = firstViewId.Substring(firstViewId.IndexOf('.') + 1);
 
                bool found = false;
-               foreach (AnalyticsAccount account in AeJZgy)
+               foreach (AnalyticsAccount account in accountSummaries)
                {
                   foreach (AnalyticsProperty view in account.Properties)
                   {
@@ -164,7 +164,7 @@ namespace PririTia.belveVia
          // Handle deprecated dimensions and metrics.
          for (int i = 0; i < metrics.Count(); i++)
          {
-            if (Ae5qX2gw.ContainsKey(metrics[i]))
+            if (ApiNamesByDeprecatedName.ContainsKey(metrics[i]))
             {
                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3791] + metrics[i]);
             }
@@ -172,7 +172,7 @@ namespace PririTia.belveVia
 
          for (int i = 0; i < dimensions.Count(); i++)
          {
-            if (Ae5qX2gw.ContainsKey(dimensions[i]))
+            if (ApiNamesByDeprecatedName.ContainsKey(dimensions[i]))
             {
                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3792] + dimensions[i]);
             }
@@ -186,7 +186,7 @@ namespace PririTia.belveVia
 
          if (!String.IsNullOrEmpty(filters))
          {
-            foreach (string deprecatedName in Ae5qX2gw.Keys)
+            foreach (string deprecatedName in ApiNamesByDeprecatedName.Keys)
             {
                if (filters.Contains(deprecatedName + " "))
                {
@@ -220,7 +220,7 @@ namespace PririTia.belveVia
          List<string> metricConditionList = new List<string>();
          foreach (string metricCondition in metricConditions)
          {
-            foreach (string deprecatedName in Ae5qX2gw.Keys)
+            foreach (string deprecatedName in ApiNamesByDeprecatedName.Keys)
             {
                if (metricCondition.Contains(deprecatedName + " "))
                {
@@ -325,7 +325,7 @@ namespace PririTia.belveVia
                   // makes IndexOf return -1 and Substring throw, and the catch turns that into a
                   // filter error.
                   var fieldName = condition.Substring(0, condition.IndexOf(' '));
-                  if (Ae5qX2gw.ContainsKey(fieldName))
+                  if (ApiNamesByDeprecatedName.ContainsKey(fieldName))
                   {
                      raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3793] + fieldName);
                   }
@@ -525,7 +525,7 @@ namespace PririTia.belveVia
                   }
                   #endregion
                   var fieldName = condition.Substring(0, condition.IndexOf(' '));
-                  if (Ae5qX2gw.ContainsKey(fieldName))
+                  if (ApiNamesByDeprecatedName.ContainsKey(fieldName))
                   {
                      raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3793] + fieldName);
                   }
@@ -1152,7 +1152,7 @@ namespace PririTia.belveVia
                try
                {
                   bool viewFound = false;
-                  foreach (AnalyticsAccount account in AeJZgy)
+                  foreach (AnalyticsAccount account in accountSummaries)
                   {
                      foreach (AnalyticsProperty view in account.Properties)
                      {
@@ -1968,9 +1968,9 @@ namespace PririTia.belveVia
                         headerName = headerName.Replace(AeX4jzJ[replacementKey], replacementKey);
                      }
 
-                     if (Aex1kK0b.ContainsKey(headerName))
+                     if (MetadataByApiName.ContainsKey(headerName))
                      {
-                        headers[i] = headerPrefix + Aex1kK0b[headerName].UiName;
+                        headers[i] = headerPrefix + MetadataByApiName[headerName].UiName;
                      }
                      else if (Ae2xQ1vY.ContainsValue(headerName))
                      {

@@ -82,7 +82,7 @@ namespace PririTia.belveVia
                 // given, including empty ones.
                 if (AeContains(g[3784]))
                 {
-                    // The profile info is loaded before the search of AeJZgy below, which depends
+                    // The profile info is loaded before the search of accountSummaries below, which depends
                     // on it.
                     await AeGetProfileInfoAsync(AeUriToken, cts);
                     string AeDimension = AeDimensions[0] ?? string.Empty;
@@ -97,7 +97,7 @@ namespace PririTia.belveVia
                         AeDimension = AeDimension.Substring(AeDimension.IndexOf('.') + 1);
                     }
                     bool AeQAlive = false;
-                    foreach (var AeItem in AeJZgy)
+                    foreach (var AeItem in accountSummaries)
                     {
                         foreach (var AeSubItem in AeItem.AeSubItems)
                         {
@@ -441,9 +441,9 @@ namespace PririTia.belveVia
                         {
                             bool AeQA = false;
                             // AeDesiredMetrics keeps its g[325] default unless the dimension
-                            // exactly matches an AeName in AeJZgy. Only names are compared here,
+                            // exactly matches an AeName in accountSummaries. Only names are compared here,
                             // not values.
-                            foreach (var AeItem in AeJZgy)
+                            foreach (var AeItem in accountSummaries)
                             {
                                 foreach (var AeSubItem in AeItem.AeSubItems)
                                 {

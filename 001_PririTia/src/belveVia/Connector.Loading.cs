@@ -411,9 +411,9 @@ namespace PririTia.belveVia
 				return null;
 			}
 
-			if (AeQBGg.ContainsKey(connectionName))
+			if (AccountSummariesByConnection.ContainsKey(connectionName))
 			{
-				accountSummaries = AeQBGg[connectionName];
+				accountSummaries = AccountSummariesByConnection[connectionName];
 				return null;
 			}
 
@@ -515,11 +515,11 @@ namespace PririTia.belveVia
 
 						// The cache is replaced after every page with the accumulated list, so a
 						// later page failing still leaves the earlier pages cached.
-						if (AeQBGg.ContainsKey(connectionName))
+						if (AccountSummariesByConnection.ContainsKey(connectionName))
 						{
-							AeQBGg.Remove(connectionName);
+							AccountSummariesByConnection.Remove(connectionName);
 						}
-						AeQBGg.Add(connectionName, accountSummaries);
+						AccountSummariesByConnection.Add(connectionName, accountSummaries);
 
 						nextPageToken = null;
 						// Decoded a second time without a root path so the top-level next-page
@@ -651,8 +651,8 @@ namespace PririTia.belveVia
 			{
 				return null;
 			}
-			Aex1kK0b.Clear();
-			Ae5qX2gw.Clear();
+			MetadataByApiName.Clear();
+			ApiNamesByDeprecatedName.Clear();
 			AeQX3gG = null;
 
 			string url = Ae0qj8kY + aeCore.g[3938] + propertyId + aeCore.g[3951];
@@ -755,12 +755,12 @@ namespace PririTia.belveVia
 								string tGroup1 = table[i, j]?.ToString();
 								if ((tGroup1 != null))
 								{
-									if (!Ae5qX2gw.ContainsKey(tGroup1))
+									if (!ApiNamesByDeprecatedName.ContainsKey(tGroup1))
 									{
 										// The first field to list a group records that group's
 										// owner; later fields with the same group do not overwrite
 										// it.
-										Ae5qX2gw.Add(tGroup1, item.ApiName);
+										ApiNamesByDeprecatedName.Add(tGroup1, item.ApiName);
 									}
 
 									if (string.IsNullOrEmpty(tColumnString))
@@ -785,9 +785,9 @@ namespace PririTia.belveVia
 					}
 
 					// The first entry with a given id wins, and later duplicates are dropped.
-					if (!Aex1kK0b.ContainsKey(item.ApiName))
+					if (!MetadataByApiName.ContainsKey(item.ApiName))
 					{
-						Aex1kK0b.Add(item.ApiName, item);
+						MetadataByApiName.Add(item.ApiName, item);
 					}
 
 				}
@@ -861,9 +861,9 @@ namespace PririTia.belveVia
 								string tGroup1 = table[i, j]?.ToString();
 								if ((tGroup1 != null))
 								{
-									if (!Ae5qX2gw.ContainsKey(tGroup1))
+									if (!ApiNamesByDeprecatedName.ContainsKey(tGroup1))
 									{
-										Ae5qX2gw.Add(tGroup1, item.ApiName);
+										ApiNamesByDeprecatedName.Add(tGroup1, item.ApiName);
 									}
 
 									if (string.IsNullOrEmpty(tColumnString))
@@ -885,9 +885,9 @@ namespace PririTia.belveVia
 
 					}
 
-					if (!Aex1kK0b.ContainsKey(item.ApiName))
+					if (!MetadataByApiName.ContainsKey(item.ApiName))
 					{
-						Aex1kK0b.Add(item.ApiName, item);
+						MetadataByApiName.Add(item.ApiName, item);
 					}
 				}
 
@@ -900,13 +900,13 @@ namespace PririTia.belveVia
 			// maps were cleared at the top of this method, so these Add calls run only once per
 			// load.
 			MetadataField currDate = new MetadataField(aeCore.g[3843], aeCore.g[3960], null, aeCore.g[3954], aeCore.g[3961], null);
-			Aex1kK0b.Add(currDate.ApiName, currDate);
+			MetadataByApiName.Add(currDate.ApiName, currDate);
 
 			MetadataField currTime = new MetadataField(aeCore.g[3844], aeCore.g[3962], null, aeCore.g[3954], aeCore.g[3961], null);
-			Aex1kK0b.Add(currTime.ApiName, currTime);
+			MetadataByApiName.Add(currTime.ApiName, currTime);
 
 			MetadataField currDateTime = new MetadataField(aeCore.g[3845], aeCore.g[3963], null, aeCore.g[3954], aeCore.g[3961], null);
-			Aex1kK0b.Add(currDateTime.ApiName, currDateTime);
+			MetadataByApiName.Add(currDateTime.ApiName, currDateTime);
 
 			// The property id is recorded only after a complete load, so a failed request before
 			// this point makes the next call retry.

@@ -28,11 +28,11 @@ namespace PririTia.belveVia
         private int Ae6q9gw1v => maxResults;
 
         /// <summary>Account summaries by connection name, kept for the session.</summary>
-        internal static Dictionary<string, List<AnalyticsAccount>> AeQBGg = new Dictionary<string, List<AnalyticsAccount>>();
+        internal static Dictionary<string, List<AnalyticsAccount>> AccountSummariesByConnection = new Dictionary<string, List<AnalyticsAccount>>();
 
         /// <summary>Metadata of the property loaded last: items by API name, and deprecated names to new names.</summary>
-        internal static Dictionary<string, MetadataField> Aex1kK0b = new Dictionary<string, MetadataField>();
-        internal static Dictionary<string, string> Ae5qX2gw = new Dictionary<string, string>();
+        internal static Dictionary<string, MetadataField> MetadataByApiName = new Dictionary<string, MetadataField>();
+        internal static Dictionary<string, string> ApiNamesByDeprecatedName = new Dictionary<string, string>();
         internal static string AeQX3gG;
 
         /// <summary>Finished request tables by group index.</summary>
@@ -90,9 +90,6 @@ namespace PririTia.belveVia
             GA4Reports.Ae8kg5g5y = Ae8kg5g5y;
             return await AeX8y3b7j.Aeq4y6bj(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
         }
-
-        /// <summary>The account summaries of the connection loaded last (Load_Account_Summaries).</summary>
-        internal List<AnalyticsAccount> AeJZgy => accountSummaries;
 
         /// <summary>The dimension and metric catalogue of a property (Load_Metadata).</summary>
         internal Task<string> AejzqW(string connectionName, string propertyId, CancellationTokenSource cts) => Load_Metadata(connectionName, propertyId, cts);

@@ -246,7 +246,7 @@ namespace PririTia.belveVia
                     if (hasSort) { body.Append(raldaDex.g[219]); }
                     hasSort = true;
                     // Here the entry is split on a space, and the field after it decides dimension
-                    // versus metric by lookup in Aex1kK0b. A field not found there is treated as a
+                    // versus metric by lookup in MetadataByApiName. A field not found there is treated as a
                     // dimension.
                     string sortPrefix = s.Substring(0, s.IndexOf(" "));
                     if (sortPrefix.StartsWith(raldaDex.g[1463]))
@@ -257,9 +257,9 @@ namespace PririTia.belveVia
                     bool isDimension = true;
                     if (sortField != null)
                     {
-                        if (Aex1kK0b.ContainsKey(sortField))
+                        if (MetadataByApiName.ContainsKey(sortField))
                         {
-                            if (Aex1kK0b[sortField].Kind != raldaDex.g[3954])
+                            if (MetadataByApiName[sortField].Kind != raldaDex.g[3954])
                             {
                                 isDimension = false;
                             }

@@ -214,11 +214,11 @@ namespace PririTia.belveVia
                     if (!String.IsNullOrEmpty(metadataError) && metadataError.StartsWith('!')) return raldaDex.AeJWzb(metadataError);
                     foreach (string metric in metrics)
                     {
-                        if (Ae5qX2gw.ContainsKey(metric)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3791] + metric);
+                        if (ApiNamesByDeprecatedName.ContainsKey(metric)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3791] + metric);
                     }
                     foreach (string dimension in dimensions)
                     {
-                        if (Ae5qX2gw.ContainsKey(dimension)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3792] + dimension);
+                        if (ApiNamesByDeprecatedName.ContainsKey(dimension)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3792] + dimension);
                     }
 
                     StringBuilder url = new StringBuilder();
@@ -429,7 +429,7 @@ namespace PririTia.belveVia
 
                     // A line with no space throws here, and the catch gives null.
                     string fieldName = condition.Substring(0, condition.IndexOf(' '));
-                    if (Ae5qX2gw.ContainsKey(fieldName)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3793] + fieldName);
+                    if (ApiNamesByDeprecatedName.ContainsKey(fieldName)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3793] + fieldName);
                     string remainder = condition.Substring(condition.IndexOf(' ') + 1);
                     string operation = remainder.Contains(' ') ? remainder.Substring(0, remainder.IndexOf(' ')) : remainder;
                     if (!isMetric && operation.EndsWith(caseSensitiveSuffix))

@@ -74,9 +74,9 @@ namespace PririTia.belveVia
 
                             // An unknown key adds nothing, but AeJKy8b and the refresh below still
                             // run.
-                            if (Connector.Aex1kK0b!.ContainsKey(viewKey))
+                            if (Connector.MetadataByApiName!.ContainsKey(viewKey))
                             {
-                                MetadataField model = Connector.Aex1kK0b[viewKey];
+                                MetadataField model = Connector.MetadataByApiName[viewKey];
 
                                 if (model.Kind == aeCore.g[3954])
                                 {
@@ -174,9 +174,9 @@ namespace PririTia.belveVia
                                 return;
                             }
 
-                            if (Connector.Aex1kK0b!.ContainsKey(viewKey))
+                            if (Connector.MetadataByApiName!.ContainsKey(viewKey))
                             {
-                                MetadataField model = Connector.Aex1kK0b[viewKey];
+                                MetadataField model = Connector.MetadataByApiName[viewKey];
 
                                 if (model.Kind == aeCore.g[3954])
                                 {

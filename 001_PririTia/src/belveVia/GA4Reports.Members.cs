@@ -297,7 +297,7 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// The account changed: its connection's Analytics accounts and properties are loaded
-        /// (Connector.AeJZgy), and the chosen account's properties offered.
+        /// (Connector.accountSummaries), and the chosen account's properties offered.
         /// </summary>
         private async Task AegQw(CancellationTokenSource cts)
         {
@@ -324,7 +324,7 @@ namespace PririTia.belveVia
         private void AeQ0q1wW()
         {
             AeQbXq.Clear();
-            foreach (AnalyticsAccount account in Connector.AeV1wGg.AeJZgy)
+            foreach (AnalyticsAccount account in Connector.AeV1wGg.accountSummaries)
             {
                 if (account.Id != Ae2xkky)
                     continue;

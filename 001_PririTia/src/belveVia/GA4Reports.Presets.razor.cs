@@ -345,9 +345,9 @@ namespace PririTia.belveVia
                         // category from there. Unknown names are still kept, using the name as
                         // both id and display text with a fixed fallback category, so a preset is
                         // never lost just because the table lacks it.
-                        if (Connector.Aex1kK0b.ContainsKey(item))
+                        if (Connector.MetadataByApiName.ContainsKey(item))
                         {
-                            MetadataField field = Connector.Aex1kK0b[item];
+                            MetadataField field = Connector.MetadataByApiName[item];
                             found = true;
                             entries.Add(new(field.ApiName, field.UiName, field.Category));
                         }
@@ -407,9 +407,9 @@ namespace PririTia.belveVia
                         else
                         {
                             bool found = false;
-                            if (Connector.Aex1kK0b.ContainsKey(item))
+                            if (Connector.MetadataByApiName.ContainsKey(item))
                             {
-                                MetadataField field = Connector.Aex1kK0b[item];
+                                MetadataField field = Connector.MetadataByApiName[item];
                                 found = true;
                                 entries.Add(new(field.ApiName, field.UiName, field.Category));
                             }

@@ -106,7 +106,7 @@ namespace PririTia.belveVia
             bool propertyFound = false;
 
             //  Iterate through the account list to find the Web Property's parent account
-            foreach (AnalyticsAccount account in Connector.AeV1wGg.AeJZgy)     // Account
+            foreach (AnalyticsAccount account in Connector.AeV1wGg.accountSummaries)     // Account
             {
                 foreach (AnalyticsProperty property in account.Properties) // Property
                 {
@@ -173,9 +173,9 @@ namespace PririTia.belveVia
                 foreach (var dimension in dimensions)
                 {
                     string? dimensionName = dimension;
-                    if (Connector.Ae5qX2gw.ContainsKey(dimension) == true)   // Google Dimension fix
+                    if (Connector.ApiNamesByDeprecatedName.ContainsKey(dimension) == true)   // Google Dimension fix
                     {
-                        dimensionName = Connector.Ae5qX2gw[dimension];
+                        dimensionName = Connector.ApiNamesByDeprecatedName[dimension];
                         // Busy is switched off and the view re-rendered so the alert can be used,
                         // then restored once it closes. Each remapped name raises and awaits its
                         // own alert.
@@ -193,9 +193,9 @@ namespace PririTia.belveVia
 
                     //  Google dimension names are not quite as friendly as Google UI in that they need to be looked up
 
-                    if (Connector.Aex1kK0b.ContainsKey(dimensionName))  // Google Dimensions or Metrics direct hit
+                    if (Connector.MetadataByApiName.ContainsKey(dimensionName))  // Google Dimensions or Metrics direct hit
                     {
-                        var hdmElement = Connector.Aex1kK0b[dimensionName];   // Google Analytics available HDM element data
+                        var hdmElement = Connector.MetadataByApiName[dimensionName];   // Google Analytics available HDM element data
                         if (hdmElement.Kind.StartsWith(aeCore.g[1282]))
                         {
                             dimensionItem.Name = hdmElement.UiName;
@@ -246,7 +246,7 @@ namespace PririTia.belveVia
                 {
                     string metricName = metric;
 
-                    // These two fixed renames run first. The Ae5qX2gw check below still tests the
+                    // These two fixed renames run first. The ApiNamesByDeprecatedName check below still tests the
                     // original metric string, so a hit there overrides them.
                     if (metricName == aeCore.g[5976])
                     {
@@ -258,9 +258,9 @@ namespace PririTia.belveVia
                         metricName = aeCore.g[5979];
                     }
 
-                    if (Connector.Ae5qX2gw.ContainsKey(metric) == true)   // Google Metric fix
+                    if (Connector.ApiNamesByDeprecatedName.ContainsKey(metric) == true)   // Google Metric fix
                     {
-                        metricName = Connector.Ae5qX2gw[metric];
+                        metricName = Connector.ApiNamesByDeprecatedName[metric];
                         this.IsBusy = false;
                         this.StateHasChanged();
                         await this.DialogService.AlertAsync(aeCore.g[5974] + metric + aeCore.g[3848] + metricName);  // Notify the user of the remapped metric
@@ -273,9 +273,9 @@ namespace PririTia.belveVia
 
                     //  Google dimension names are not quite as friendly as Google UI in that they need to be looked up
 
-                    if (Connector.Aex1kK0b.ContainsKey(metricName))  // Google Dimensions or Metrics direct hit
+                    if (Connector.MetadataByApiName.ContainsKey(metricName))  // Google Dimensions or Metrics direct hit
                     {
-                        var _gHDM = Connector.Aex1kK0b[metricName];   // Google Analytics available HDM element data
+                        var _gHDM = Connector.MetadataByApiName[metricName];   // Google Analytics available HDM element data
                         if (!_gHDM.Kind.StartsWith(aeCore.g[1282]))
                         {
                             metricItem.Name = _gHDM.UiName;
@@ -510,17 +510,17 @@ namespace PririTia.belveVia
             {
                 var pivotLabel = pivotEntry;
 
-                foreach (var _oStr in Connector.Ae5qX2gw.Keys)
+                foreach (var _oStr in Connector.ApiNamesByDeprecatedName.Keys)
                 {
                     // The old name must be followed by a space, so a name at the very end of a
                     // label is not remapped. Replace changes every occurrence, and one alert is
                     // raised per old name found.
                     if (pivotLabel.Contains(_oStr + " ") == true)
                     {
-                        pivotLabel = pivotLabel.Replace(_oStr + " ", Connector.Ae5qX2gw[_oStr] + " ");
+                        pivotLabel = pivotLabel.Replace(_oStr + " ", Connector.ApiNamesByDeprecatedName[_oStr] + " ");
                         this.IsBusy = false;
                         this.StateHasChanged();
-                        await this.DialogService.AlertAsync(aeCore.g[5981] + _oStr + aeCore.g[3848] + Connector.Ae5qX2gw[_oStr]);  // Notify the user of the remapped dimension
+                        await this.DialogService.AlertAsync(aeCore.g[5981] + _oStr + aeCore.g[3848] + Connector.ApiNamesByDeprecatedName[_oStr]);  // Notify the user of the remapped dimension
                         this.IsBusy = true;
                         this.StateHasChanged();
                     }
@@ -546,14 +546,14 @@ namespace PririTia.belveVia
             {
                 var columnLabel = columnEntry;
 
-                foreach (var _oStr in Connector.Ae5qX2gw.Keys)
+                foreach (var _oStr in Connector.ApiNamesByDeprecatedName.Keys)
                 {
                     if (columnLabel.Contains(_oStr + " ") == true)
                     {
-                        columnLabel = columnLabel.Replace(_oStr + " ", Connector.Ae5qX2gw[_oStr] + " ");
+                        columnLabel = columnLabel.Replace(_oStr + " ", Connector.ApiNamesByDeprecatedName[_oStr] + " ");
                         this.IsBusy = false;
                         this.StateHasChanged();
-                        await this.DialogService.AlertAsync(aeCore.g[5981] + _oStr + aeCore.g[3848] + Connector.Ae5qX2gw[_oStr]);  // Notify the user of the remapped dimension
+                        await this.DialogService.AlertAsync(aeCore.g[5981] + _oStr + aeCore.g[3848] + Connector.ApiNamesByDeprecatedName[_oStr]);  // Notify the user of the remapped dimension
                         this.IsBusy = true;
                         this.StateHasChanged();
                     }
@@ -578,16 +578,16 @@ namespace PririTia.belveVia
             this.AeQ9xv4j = this.Ae6j2v3wq(aeCore.g[734]);   // Report.LabelsRestrictDimensionsNot
             if (string.IsNullOrEmpty(this.AeQ9xv4j) != true)
             {
-                foreach (var _oStr in Connector.Ae5qX2gw.Keys)
+                foreach (var _oStr in Connector.ApiNamesByDeprecatedName.Keys)
                 {
                     // Here the remap works on one saved string rather than a list. Every old name
                     // found raises its own alert.
                     if (this.AeQ9xv4j.Contains(_oStr + " ") == true)
                     {
-                        this.AeQ9xv4j = this.AeQ9xv4j.Replace(_oStr + " ", Connector.Ae5qX2gw[_oStr] + " ");
+                        this.AeQ9xv4j = this.AeQ9xv4j.Replace(_oStr + " ", Connector.ApiNamesByDeprecatedName[_oStr] + " ");
                         this.IsBusy = false;
                         this.StateHasChanged();
-                        await this.DialogService.AlertAsync(aeCore.g[5981] + _oStr + aeCore.g[3848] + Connector.Ae5qX2gw[_oStr]);  // Notify the user of the remapped dimension
+                        await this.DialogService.AlertAsync(aeCore.g[5981] + _oStr + aeCore.g[3848] + Connector.ApiNamesByDeprecatedName[_oStr]);  // Notify the user of the remapped dimension
                         this.IsBusy = true;
                         this.StateHasChanged();
                     }
@@ -598,16 +598,16 @@ namespace PririTia.belveVia
             {
                 var restrictLabel = restrictEntry;
 
-                foreach (var _oStr in Connector.Ae5qX2gw.Keys)
+                foreach (var _oStr in Connector.ApiNamesByDeprecatedName.Keys)
                 {
                     if (restrictLabel.Contains(_oStr + " ") == true)
                     {
-                        restrictLabel = restrictLabel.Replace(_oStr + " ", Connector.Ae5qX2gw[_oStr] + " ");
+                        restrictLabel = restrictLabel.Replace(_oStr + " ", Connector.ApiNamesByDeprecatedName[_oStr] + " ");
                         this.IsBusy = false;
                         this.StateHasChanged();
                         // This alert uses a different message prefix from the dimension remaps
                         // above.
-                        await this.DialogService.AlertAsync(aeCore.g[5982] + _oStr + aeCore.g[3848] + Connector.Ae5qX2gw[_oStr]);  // Notify the user of the remapped metric
+                        await this.DialogService.AlertAsync(aeCore.g[5982] + _oStr + aeCore.g[3848] + Connector.ApiNamesByDeprecatedName[_oStr]);  // Notify the user of the remapped metric
                         this.IsBusy = true;
                         this.StateHasChanged();
                     }

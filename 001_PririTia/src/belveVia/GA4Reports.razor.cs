@@ -81,9 +81,9 @@ public partial class GA4Reports : ComponentBase
 
                 if ((string?)tag == raldaDex.g[5916])
                 {
-                    if (Connector.Aex1kK0b.ContainsKey(this.Aejqb))
+                    if (Connector.MetadataByApiName.ContainsKey(this.Aejqb))
                     {
-                        var connection = Connector.Aex1kK0b[this.Aejqb];
+                        var connection = Connector.MetadataByApiName[this.Aejqb];
                         StringBuilder prefix = new StringBuilder();
                         prefix.Append(raldaDex.g[1463]);
                         // The scope part depends on the selected value only for one connection
@@ -127,9 +127,9 @@ public partial class GA4Reports : ComponentBase
                 }
                 else if ((string?)tag == raldaDex.g[5917])
                 {
-                    if (Connector.Aex1kK0b.ContainsKey(this.Aejqb))
+                    if (Connector.MetadataByApiName.ContainsKey(this.Aejqb))
                     {
-                        var connection = Connector.Aex1kK0b[this.Aejqb];
+                        var connection = Connector.MetadataByApiName[this.Aejqb];
                         StringBuilder prefix = new StringBuilder();
                         // Same as the branch above, except for the item-type part at the start of
                         // the prefix.
