@@ -8,7 +8,7 @@ using Ads = PririTia.brabeBex;
 namespace PririTia.Tests
 {
     /// <summary>
-    /// The Google Ads connector's account lookup, which its customers step and report page run (Connector.Ae0jBy):
+    /// The Google Ads connector's account lookup, which its customers step and report page run (Connector.GetCustomersAsync):
     /// the profile's token from its store, the accessible customers, then each manager's clients, one level under
     /// another. The service is answered in the test process (FakeWeb); its paths, the reply's field names and the
     /// store's entries are hidden strings, which the test names. The connector is made without its pane (WPF).
@@ -35,7 +35,7 @@ namespace PririTia.Tests
             foreach ((int index, string name) in Names) aeCore.g[index] = name;
             typeof(Ads.AdWordsAuth).GetProperty("StoreName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Ads.AdsAccounts.AeJKyk("amy", new Dictionary<string, string> { { "access_token", "t-amy" } });
-            Ads.Connector.Ae0q0b4gw.Clear();
+            Ads.Connector.CustomersByProfile.Clear();
         }
 
         public void Dispose()
@@ -43,7 +43,7 @@ namespace PririTia.Tests
             aeCore.UserRoot = userRoot;
             for (int i = 0; i < Names.Length; i++) aeCore.g[Names[i].Item1] = saved[i];
             typeof(Ads.AdWordsAuth).GetProperty("StoreName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            Ads.Connector.Ae0q0b4gw.Clear();
+            Ads.Connector.CustomersByProfile.Clear();
             Directory.Delete(folder, true);
         }
 
@@ -63,7 +63,7 @@ namespace PririTia.Tests
             });
             Ads.Connector connector = new Ads.Connector { AeJ5vQQ = "https://ads.test/v1/" };
 
-            Dictionary<string, Ads.AdsCustomer> customers = await connector.Ae0jBy("amy", new CancellationTokenSource());
+            Dictionary<string, Ads.AdsCustomer> customers = await connector.GetCustomersAsync("amy", new CancellationTokenSource());
 
             // Depth first: a manager's clients come before the next client of the manager above it.
             Assert.Equal(new[] { "100", "200", "400", "300" }, customers.Keys);
@@ -74,7 +74,7 @@ namespace PririTia.Tests
             Assert.Equal("200", ads.Requests[sent - 1].Request.Headers.GetValues("login-customer-id").Single());
 
             // The profile's customers are kept: a second lookup sends nothing.
-            Assert.Same(customers, await connector.Ae0jBy("amy", new CancellationTokenSource()));
+            Assert.Same(customers, await connector.GetCustomersAsync("amy", new CancellationTokenSource()));
             Assert.Equal(sent, ads.Requests.Count);
         }
 
@@ -84,14 +84,14 @@ namespace PririTia.Tests
             using FakeWeb ads = new FakeWeb((request, body) => (HttpStatusCode.Unauthorized, "{\"error\":{\"message\":\"expired\",\"code\":401}}"));
             Ads.Connector connector = new Ads.Connector { AeJ5vQQ = "https://ads.test/v1/" };
 
-            Assert.Empty(await connector.Ae0jBy("nobody", new CancellationTokenSource()));
+            Assert.Empty(await connector.GetCustomersAsync("nobody", new CancellationTokenSource()));
             Assert.Empty(ads.Requests);
 
             // A refused listing comes back as one error entry carrying the service's reason, and is not kept.
-            Ads.AdsCustomer error = Assert.Single((await connector.Ae0jBy("amy", new CancellationTokenSource())).Values);
+            Ads.AdsCustomer error = Assert.Single((await connector.GetCustomersAsync("amy", new CancellationTokenSource())).Values);
             Assert.StartsWith("401 ", error.name.TrimStart('!'));
             Assert.Contains("Unauthorized", error.name);
-            Assert.False(Ads.Connector.Ae0q0b4gw.ContainsKey("amy"));
+            Assert.False(Ads.Connector.CustomersByProfile.ContainsKey("amy"));
         }
     }
 }

@@ -116,9 +116,9 @@ namespace PririTia.brabeBex
                     // The value stays null when either lookup key is absent, and the fetch calls
                     // below receive null.
                     string? test = null;
-                    if (Connector.Ae0q0b4gw.ContainsKey(Ae5k6wX0q))
+                    if (Connector.CustomersByProfile.ContainsKey(Ae5k6wX0q))
                     {
-                        Dictionary<string, AdsCustomer>? montageSet = Connector.Ae0q0b4gw[Ae5k6wX0q];
+                        Dictionary<string, AdsCustomer>? montageSet = Connector.CustomersByProfile[Ae5k6wX0q];
                         if (montageSet.ContainsKey(Ae2x0yBX))
                         {
                             test = montageSet[Ae2x0yBX].loginCustomerId;
@@ -157,7 +157,7 @@ namespace PririTia.brabeBex
                         }
                         Aewyv.Clear();
                         List<string> optionsetStr = [];
-                        foreach (string optionStr in Connector.AeqzQK.Keys)
+                        foreach (string optionStr in Connector.ResourceFields.Keys)
                         {
                             optionsetStr.Add(optionStr);
                         }

@@ -48,12 +48,12 @@ namespace PririTia.brabeBex
                 {
                     AeJZvz();
 
-                    // Fewer than 10 entries in AeqzQK triggers a refill before the keys are read.
-                    if (Connector.AeqzQK.Count < 10)
+                    // Fewer than 10 entries in ResourceFields triggers a refill before the keys are read.
+                    if (Connector.ResourceFields.Count < 10)
                         Connector.AeV1wGg.Ae6q2vq7z();
 
                     List<string> LSortedList = [];
-                    foreach (string LKey in Connector.AeqzQK.Keys)
+                    foreach (string LKey in Connector.ResourceFields.Keys)
                         LSortedList.Add(LKey);
                     // Keys are sorted so the items are added to Aewyv in alphabetical order.
                     LSortedList.Sort();

@@ -293,9 +293,9 @@ namespace PririTia.brabeBex
             AeJzXY.Clear();
             Aejj6k5w = false;
             string resourceKey = Ae7jyY;
-            if (string.IsNullOrEmpty(resourceKey) || !Connector.AeqzQK.ContainsKey(resourceKey))
+            if (string.IsNullOrEmpty(resourceKey) || !Connector.ResourceFields.ContainsKey(resourceKey))
                 return;
-            AdsField res = Connector.AeqzQK[resourceKey];
+            AdsField res = Connector.ResourceFields[resourceKey];
 
             var excluded = new List<string>();
             foreach (var item in (await Aejjj()).Concat(await AeK5xV()))
@@ -350,9 +350,9 @@ namespace PririTia.brabeBex
 
             foreach (var related in res.AeJ3k6v4x.Concat(res.AeqGVq))
             {
-                if (excluded.Contains(related) || !Connector.AeqzQK.ContainsKey(related))
+                if (excluded.Contains(related) || !Connector.ResourceFields.ContainsKey(related))
                     continue;
-                foreach (var groupKey in Connector.AeqzQK[related].AekQkB)
+                foreach (var groupKey in Connector.ResourceFields[related].AekQkB)
                 {
                     if (Connector.AeWgb.ContainsKey(groupKey))
                         OfferField(new Item(groupKey, FieldLabel(resourceKey, groupKey)), Connector.AeWgb[groupKey], AeKGJ);
@@ -829,8 +829,8 @@ namespace PririTia.brabeBex
         {
             get
             {
-                if (!string.IsNullOrEmpty(Ae7jyY) && Connector.AeqzQK.ContainsKey(Ae7jyY))
-                    return Connector.AeqzQK[Ae7jyY].Ae8x3vxQ;
+                if (!string.IsNullOrEmpty(Ae7jyY) && Connector.ResourceFields.ContainsKey(Ae7jyY))
+                    return Connector.ResourceFields[Ae7jyY].Ae8x3vxQ;
                 return null;
             }
         }

@@ -202,7 +202,7 @@ namespace PririTia.brabeBex
             // another account.
             Aeqb4z0k = null;
             string firstKey = null;
-            var entries = await Connector.AeV1wGg.Ae0jBy(Ae5k6wX0q, cts);
+            var entries = await Connector.AeV1wGg.GetCustomersAsync(Ae5k6wX0q, cts);
             foreach (var key in entries.Keys)
             {
                 // The first key in dictionary order is returned to the caller; it is not selected
@@ -339,9 +339,9 @@ namespace PririTia.brabeBex
             List<string> exportLines = new List<string>();
             // Each connector resource gets its own exclusion list; nothing excluded for one
             // resource carries over to the next.
-            foreach (var connectorKey in Connector.AeqzQK.Keys)
+            foreach (var connectorKey in Connector.ResourceFields.Keys)
             {
-                var res = Connector.AeqzQK[connectorKey];
+                var res = Connector.ResourceFields[connectorKey];
                 var excluded = new List<string>();
                 // Excluded members are collected from both selections before any export line is
                 // written, so the order of the two passes does not matter and a member named twice
@@ -466,9 +466,9 @@ namespace PririTia.brabeBex
                 // exported under the current resource's name.
                 foreach (var key in res.AeJ3k6v4x)
                 {
-                    if (!excluded.Contains(key) && Connector.AeqzQK.ContainsKey(key))
+                    if (!excluded.Contains(key) && Connector.ResourceFields.ContainsKey(key))
                     {
-                        foreach (var groupKey in Connector.AeqzQK[key].AekQkB)
+                        foreach (var groupKey in Connector.ResourceFields[key].AekQkB)
                         {
                             if (Connector.AeWgb.ContainsKey(groupKey))
                             {
@@ -496,9 +496,9 @@ namespace PririTia.brabeBex
 
                 foreach (var key in res.AeqGVq)
                 {
-                    if (!excluded.Contains(key) && Connector.AeqzQK.ContainsKey(key))
+                    if (!excluded.Contains(key) && Connector.ResourceFields.ContainsKey(key))
                     {
-                        foreach (var groupKey in Connector.AeqzQK[key].AekQkB)
+                        foreach (var groupKey in Connector.ResourceFields[key].AekQkB)
                         {
                             if (Connector.AeWgb.ContainsKey(groupKey))
                             {

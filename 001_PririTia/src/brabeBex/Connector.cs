@@ -15,9 +15,9 @@ namespace PririTia.brabeBex {
     internal static Connector AeV1wGg;
 
     /// <summary>Per profile cache of the customer accounts found for it</summary>
-    internal static Dictionary<string, Dictionary<string, AdsCustomer>> Ae0q0b4gw = new Dictionary<string, Dictionary<string, AdsCustomer>>();
+    internal static Dictionary<string, Dictionary<string, AdsCustomer>> CustomersByProfile = new Dictionary<string, Dictionary<string, AdsCustomer>>();
 
-    internal static SortedDictionary<string, AdsField> AeqzQK = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> ResourceFields = new SortedDictionary<string, AdsField>();
     internal static SortedDictionary<string, AdsField> AeWgb = new SortedDictionary<string, AdsField>();
     internal static SortedDictionary<string, AdsField> AeqQb0w = new SortedDictionary<string, AdsField>();
     internal static SortedDictionary<string, AdsField> Ae5qXzg = new SortedDictionary<string, AdsField>();
@@ -176,7 +176,7 @@ namespace PririTia.brabeBex {
 
       // An account lookup that fails still returns one error entry, so the table shows the message
       // rather than being empty.
-      Dictionary<string, AdsCustomer> customers = await Ae0jBy(profile, cts);
+      Dictionary<string, AdsCustomer> customers = await GetCustomersAsync(profile, cts);
       int count = customers.Count;
       if (count == 0) {
         return raldaDex.AeJWzb($"{raldaDex.g[3530]}{raldaDex.AeKYKV}{profile}");
@@ -245,7 +245,7 @@ namespace PririTia.brabeBex {
           string resolved = await AeX8y3b7j.Aeq1k7jJ(customerId, cts);
           customerId = resolved ?? string.Empty;
         }
-        Dictionary<string, AdsCustomer> customers = await Ae0jBy(profile, cts);
+        Dictionary<string, AdsCustomer> customers = await GetCustomersAsync(profile, cts);
         foreach (string key in customers.Keys) {
           if (customerId == key) {
             loginCustomerId = customers[key].loginCustomerId;
@@ -928,9 +928,9 @@ namespace PririTia.brabeBex {
     /// placeholder entry counts as non-empty and is therefore reused. With no token, an empty
     /// dictionary is returned and nothing is cached.
     /// </summary>
-    internal async Task<Dictionary<string, AdsCustomer>> Ae0jBy(string profile, CancellationTokenSource cts) {
-      if (Ae0q0b4gw.ContainsKey(profile) && Ae0q0b4gw[profile].Count > 0) {
-        return Ae0q0b4gw[profile];
+    internal async Task<Dictionary<string, AdsCustomer>> GetCustomersAsync(string profile, CancellationTokenSource cts) {
+      if (CustomersByProfile.ContainsKey(profile) && CustomersByProfile[profile].Count > 0) {
+        return CustomersByProfile[profile];
       }
       Dictionary<string, AdsCustomer> customers = new Dictionary<string, AdsCustomer>();
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3627]);
@@ -982,10 +982,10 @@ namespace PririTia.brabeBex {
         }
 
 
-        if (Ae0q0b4gw.ContainsKey(profile)) {
-          Ae0q0b4gw[profile] = customers;
+        if (CustomersByProfile.ContainsKey(profile)) {
+          CustomersByProfile[profile] = customers;
         } else {
-          Ae0q0b4gw.Add(profile, customers);
+          CustomersByProfile.Add(profile, customers);
         }
 
       }
@@ -1119,7 +1119,7 @@ namespace PririTia.brabeBex {
       AeWgb.Clear();
       // Cleared first so fields from an older metadata response cannot remain beside the new ones.
       Ae5qXzg.Clear();
-      AeqzQK.Clear();
+      ResourceFields.Clear();
       AeqQb0w.Clear();
 
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3650]);
@@ -1202,7 +1202,7 @@ namespace PririTia.brabeBex {
                 }
                 if (!string.IsNullOrEmpty(field.name)) {
                   if (category == raldaDex.g[3661]) {
-                    AeqzQK.Add(field.name, field);
+                    ResourceFields.Add(field.name, field);
                   } else if (category == raldaDex.g[3662]) {
                     AeWgb.Add(field.name, field);
                   } else if (category == raldaDex.g[3663]) {
@@ -1220,7 +1220,7 @@ namespace PririTia.brabeBex {
 
       // Fewer than 10 resources is treated as a failed or partial response. The groups are left as
       // parsed and not written to the cache file.
-      if (AeqzQK.Count < 10) {
+      if (ResourceFields.Count < 10) {
         return $"{"!Error"}{" "}{raldaDex.g[3665]}";
       }
 
@@ -1228,8 +1228,8 @@ namespace PririTia.brabeBex {
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3666]);
       // A resource's child fields are those whose names start with the resource name followed by
       // the separator.
-      foreach (var key in AeqzQK.Keys) {
-        AdsField resource = AeqzQK[key];
+      foreach (var key in ResourceFields.Keys) {
+        AdsField resource = ResourceFields[key];
         try {
           foreach (var key2 in AeWgb.Keys) {
             if (key2.StartsWith($"{key}{raldaDex.g[288]}") && !resource.AekQkB.Contains(key2)) {
@@ -1245,10 +1245,10 @@ namespace PririTia.brabeBex {
       // Selectable entries that are themselves resources are moved from the segment list into the
       // related list. The removal runs after the scan because a list cannot be changed while it is
       // being enumerated.
-      foreach (var key in AeqzQK.Keys) {
-        AdsField resource = AeqzQK[key];
+      foreach (var key in ResourceFields.Keys) {
+        AdsField resource = ResourceFields[key];
         foreach (var s in resource.AeV2qk0b) {
-          if (!s.StartsWith(raldaDex.g[3605]) && AeqzQK.ContainsKey(s)) {
+          if (!s.StartsWith(raldaDex.g[3605]) && ResourceFields.ContainsKey(s)) {
             resource.AeJ3k6v4x.Add(s);
           }
         }
@@ -1263,8 +1263,8 @@ namespace PririTia.brabeBex {
       // which of the others can appear alongside it. Something is compatible unless its own
       // exclusion list names the item. An item is never listed as compatible with itself, except
       // in the metric loop, where the other side is never a metric.
-      foreach (var key in AeqzQK.Keys) {
-        AdsField resource = AeqzQK[key];
+      foreach (var key in ResourceFields.Keys) {
+        AdsField resource = ResourceFields[key];
 
         foreach (var metric in resource.Aevk0jy) {
           List<string> compatible = new List<string>();
@@ -1276,8 +1276,8 @@ namespace PririTia.brabeBex {
             }
           }
           foreach (var related in resource.AeJ3k6v4x) {
-            if (AeqzQK.ContainsKey(related)) {
-              if (!AeqzQK[related].AeJ9w1yJ.Contains(metric) && !compatible.Contains(related)) {
+            if (ResourceFields.ContainsKey(related)) {
+              if (!ResourceFields[related].AeJ9w1yJ.Contains(metric) && !compatible.Contains(related)) {
                 compatible.Add(related);
               }
             }
@@ -1304,15 +1304,15 @@ namespace PririTia.brabeBex {
             }
           }
           foreach (var related in resource.AeJ3k6v4x) {
-            if (AeqzQK.ContainsKey(related)) {
-              if (!AeqzQK[related].AeJ9w1yJ.Contains(segment) && !compatible.Contains(related)) {
+            if (ResourceFields.ContainsKey(related)) {
+              if (!ResourceFields[related].AeJ9w1yJ.Contains(segment) && !compatible.Contains(related)) {
                 compatible.Add(related);
               }
             }
           }
           foreach (var attribute in resource.AeqGVq) {
-            if (AeqzQK.ContainsKey(attribute)) {
-              if (!AeqzQK[attribute].AeJ9w1yJ.Contains(segment) && !compatible.Contains(attribute)) {
+            if (ResourceFields.ContainsKey(attribute)) {
+              if (!ResourceFields[attribute].AeJ9w1yJ.Contains(segment) && !compatible.Contains(attribute)) {
                 compatible.Add(attribute);
               }
             }
@@ -1337,15 +1337,15 @@ namespace PririTia.brabeBex {
             }
           }
           foreach (var other in resource.AeJ3k6v4x) {
-            if (AeqzQK.ContainsKey(other)) {
-              if (!AeqzQK[other].AeJ9w1yJ.Contains(related) && other != related && !compatible.Contains(other)) {
+            if (ResourceFields.ContainsKey(other)) {
+              if (!ResourceFields[other].AeJ9w1yJ.Contains(related) && other != related && !compatible.Contains(other)) {
                 compatible.Add(other);
               }
             }
           }
           foreach (var attribute in resource.AeqGVq) {
-            if (AeqzQK.ContainsKey(attribute)) {
-              if (!AeqzQK[attribute].AeJ9w1yJ.Contains(related) && attribute != related && !compatible.Contains(attribute)) {
+            if (ResourceFields.ContainsKey(attribute)) {
+              if (!ResourceFields[attribute].AeJ9w1yJ.Contains(related) && attribute != related && !compatible.Contains(attribute)) {
                 compatible.Add(attribute);
               }
             }
@@ -1370,15 +1370,15 @@ namespace PririTia.brabeBex {
             }
           }
           foreach (var related in resource.AeJ3k6v4x) {
-            if (AeqzQK.ContainsKey(related)) {
-              if (!AeqzQK[related].AeJ9w1yJ.Contains(attribute) && related != attribute && !compatible.Contains(related)) {
+            if (ResourceFields.ContainsKey(related)) {
+              if (!ResourceFields[related].AeJ9w1yJ.Contains(attribute) && related != attribute && !compatible.Contains(related)) {
                 compatible.Add(related);
               }
             }
           }
           foreach (var other in resource.AeqGVq) {
-            if (AeqzQK.ContainsKey(other)) {
-              if (!AeqzQK[other].AeJ9w1yJ.Contains(attribute) && other != attribute && !compatible.Contains(other)) {
+            if (ResourceFields.ContainsKey(other)) {
+              if (!ResourceFields[other].AeJ9w1yJ.Contains(attribute) && other != attribute && !compatible.Contains(other)) {
                 compatible.Add(other);
               }
             }
@@ -1402,7 +1402,7 @@ namespace PririTia.brabeBex {
     /// </summary>
     internal void AeqwYq() {
       Dictionary<string, SortedDictionary<string, AdsField>> groups = new Dictionary<string, SortedDictionary<string, AdsField>>();
-      groups.Add(raldaDex.g[3670], AeqzQK);
+      groups.Add(raldaDex.g[3670], ResourceFields);
       groups.Add(raldaDex.g[3671], AeWgb);
       groups.Add(raldaDex.g[2799], AeqQb0w);
       groups.Add(raldaDex.g[2227], Ae5qXzg);
@@ -1468,7 +1468,7 @@ namespace PririTia.brabeBex {
       //clear these because they might not match exactly with the latest version
       AeWgb.Clear();
       Ae5qXzg.Clear();
-      AeqzQK.Clear();
+      ResourceFields.Clear();
       AeqQb0w.Clear();
 
       try {
@@ -1526,7 +1526,7 @@ namespace PririTia.brabeBex {
           }
           // An unknown group name is read and then discarded.
           if (key == raldaDex.g[3670]) {
-            AeqzQK = group;
+            ResourceFields = group;
           } else if (key == raldaDex.g[3671]) {
             AeWgb = group;
           } else if (key == raldaDex.g[2799]) {
