@@ -396,7 +396,7 @@ namespace PririTia.cyraRa
         }
 
         /// <summary>Campaign statuses with their details (AekK6yJ with details, every status kept).</summary>
-        private async Task<object> Ae9qZX1g(string AeV9jgZ, CancellationTokenSource cts)
+        private async Task<object> GetCampaignStatusDetailsAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
@@ -408,7 +408,7 @@ namespace PririTia.cyraRa
         }
 
         /// <summary>getCampaigns: campaigns, filtered to the step's start and end dates when given.</summary>
-        private async Task<object> Ae4qZ8k0z(string AeV9jgZ, CancellationTokenSource cts)
+        private async Task<object> GetCampaignsAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
@@ -422,7 +422,7 @@ namespace PririTia.cyraRa
         }
 
         /// <summary>getContactLists: the lists the step names (g[2498]), read side by side.</summary>
-        private async Task<object> Ae4kV9q(string AeV9jgZ, CancellationTokenSource cts)
+        private async Task<object> GetContactListsAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);

@@ -414,15 +414,15 @@ namespace PririTia.cyraRa
             }
             else if (AeVY0kJ == raldaDex.g[2695])
             {   //parameter list: 20
-                o = await Ae9qZX1g(AeV9jgZ, cts);
+                o = await GetCampaignStatusDetailsAsync(AeV9jgZ, cts);
             }
             else if (AeVY0kJ == "getCampaigns")
             {   //parameter list: 20
-                o = await Ae4qZ8k0z(AeV9jgZ, cts);
+                o = await GetCampaignsAsync(AeV9jgZ, cts);
             }
             else if (AeVY0kJ == "getContactLists")
             {   //parameter list: 20
-                o = await Ae4kV9q(AeV9jgZ, cts);
+                o = await GetContactListsAsync(AeV9jgZ, cts);
             }
             else if (AeVY0kJ == "getExclusions")
             {   //parameter list: 20
