@@ -68,7 +68,7 @@ namespace PririTia.alleLix {
                             if (!cts.IsCancellationRequested) {
                                 Ae9x5wz4q partialResult = new Ae9x5wz4q();
                                 try {
-                                    string token = await AeKQ7qY.AeYqk(account, false, cts).ConfigureAwait(false);
+                                    string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
                                     if (string.IsNullOrEmpty(token)) {
                                         partialResult = raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
                                     }
@@ -83,7 +83,7 @@ namespace PririTia.alleLix {
                                             // with a fresh token, paced again and tagged with a
                                             // different label plus the slot index.
                                             if (string.IsNullOrEmpty(response) || response.StartsWith(raldaDex.g[4760])) {
-                                                token = await AeKQ7qY.AeYqk(account, false, cts).ConfigureAwait(false);
+                                                token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
                                                 await Aeq0vZG().ConfigureAwait(false);
                                                 response = await raldaDex.Ae8kBjz(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4765] + index.ToString(), cts).ConfigureAwait(false);
                                             }
@@ -96,7 +96,7 @@ namespace PririTia.alleLix {
                                                 partialResult = raldaDex.AeJz2q8k(response);
                                             else {
                                                 var parser = new Ae9v3bZ4q();
-                                                var parsed = Ae1v0y0qz.AexB2qy(response);
+                                                var parsed = Json.JsonDecode(response);
                                                 // Only a decoded object (Hashtable) is turned into
                                                 // rows; any other top-level shape, or a decode
                                                 // failure, leaves partialResult empty.
@@ -186,7 +186,7 @@ namespace PririTia.alleLix {
                 string method = "GET";
                 StringBuilder endpoint = new StringBuilder();
                 endpoint.Append(raldaDex.g[4767]);
-                endpoint.Append(raldaDex.AeX7v1b1b(AeKQ7qY.AeK3qkZ));
+                endpoint.Append(raldaDex.AeX7v1b1b(SearchConsoleAccounts.AeK3qkZ));
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4758]);
                 var total = items.Count;
                 // Concurrency is capped at 20 here, compared with 50 for inspection.
@@ -227,7 +227,7 @@ namespace PririTia.alleLix {
                                 await AeG6jj().ConfigureAwait(false);
                                 // This lookup passes no token; the request rests only on the
                                 // endpoint and query built above, which include a value derived
-                                // from AeKQ7qY.AeK3qkZ.
+                                // from SearchConsoleAccounts.AeK3qkZ.
                                 string response = await raldaDex.Ae8kBjz(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4780] + index.ToString(), cts).ConfigureAwait(false);
                                 if (cts.IsCancellationRequested) {
                                     partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]); }
@@ -244,7 +244,7 @@ namespace PririTia.alleLix {
                                         partialResult = raldaDex.AeJz2q8k(response);
                                     else {
                                         var parser = new Ae9v3bZ4q();
-                                        var parsed = Ae1v0y0qz.AexB2qy(response);
+                                        var parsed = Json.JsonDecode(response);
                                         if (parsed.GetType() == typeof(Hashtable)) {
                                             try {
                                                 // With a null root key the whole response is
@@ -336,7 +336,7 @@ namespace PririTia.alleLix {
                 string response = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[4782], cts).ConfigureAwait(false);
                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                     return latestDate;
-                var parsed = Ae1v0y0qz.AexB2qy(response);
+                var parsed = Json.JsonDecode(response);
                 if (parsed.GetType() == typeof(Hashtable)) {
                     try {
                         object[,] values = parser.JsonDecode(response, raldaDex.g[924], string.Empty);
@@ -380,7 +380,7 @@ namespace PririTia.alleLix {
             Aex6ywX.Clear();
             // The negative key marks the single combined result in Aex6ywX, kept apart from the
             // zero-based slots used by the concurrent lookups.
-            await AeQGg3w(token, method, url, body, -1, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
+            await FetchAllPagesAsync(token, method, url, body, -1, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             // Anything other than exactly one stored entry, such as a failed or cancelled call,
             // gives an empty list.
             if (Aex6ywX.Count != 1) { return countries; }
@@ -409,7 +409,7 @@ namespace PririTia.alleLix {
             dimensions.Add(raldaDex.g[4306]);
             Ae9x5wz4q target = new Ae9x5wz4q();
             Aex6ywX.Clear();
-            await AeQGg3w(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
+            await FetchAllPagesAsync(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             if (Aex6ywX.Count != 1) { return values; }
             else return Aex6ywX[-2].AekqZX[0];
         }
@@ -437,7 +437,7 @@ namespace PririTia.alleLix {
             Aex6ywX.Clear();
             // Uses key -2, the same as the search appearance list; this is consistent only because
             // the shared dictionary is cleared first and each call reads back its own key.
-            await AeQGg3w(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
+            await FetchAllPagesAsync(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             if (Aex6ywX.Count != 1) { return values; }
             else return Aex6ywX[-2].AekqZX[0];
         }
@@ -463,7 +463,7 @@ namespace PririTia.alleLix {
             dimensions.Add(raldaDex.g[1396]);
             Ae9x5wz4q target = new Ae9x5wz4q();
             Aex6ywX.Clear();
-            await AeQGg3w(token, method, url, body, -3, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
+            await FetchAllPagesAsync(token, method, url, body, -3, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             if (Aex6ywX.Count != 1) { return values; }
             else return Aex6ywX[-3].AekqZX[0];
         }

@@ -46,11 +46,11 @@ namespace PririTia.belveVia
          {
             accessToken = AeX8y3b7j.GetSetting(raldaDex.g[580]);
          }
-         // An empty token, or one starting with '*', is replaced by the value from AekQ1qk.Aeqxbq.
-         if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AekQ1qk.Aeqxbq();
+         // An empty token, or one starting with '*', is replaced by the value from AnalyticsAccounts.Aeqxbq.
+         if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AnalyticsAccounts.Aeqxbq();
          // The token is checked after any formula is evaluated and after the fallback for an empty
          // token or one starting with '*'. The error message includes the rejected token text.
-         if (!AekQ1qk.Ae8q6z4b4j(accessToken)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + accessToken);
+         if (!AnalyticsAccounts.Ae8q6z4b4j(accessToken)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + accessToken);
          #endregion
 
          #region ViewID
@@ -77,15 +77,15 @@ namespace PririTia.belveVia
                      firstViewId = firstViewId.Substring(firstViewId.IndexOf('.') + 1);
 
                bool found = false;
-               foreach (AeXKyy account in AeJZgy)
+               foreach (AnalyticsAccount account in accountSummaries)
                {
-                  foreach (AeXqWX view in account.Ae7jKXq)
+                  foreach (AnalyticsProperty view in account.Properties)
                   {
                      // A view can be given by its id or by its name. In both cases it is replaced
                      // by the id. If nothing matches, the text stays as it is.
-                     if (firstViewId == view.Ae2v6qZZ || firstViewId == view.AeXw8by)
+                     if (firstViewId == view.Id || firstViewId == view.Name)
                      {
-                        firstViewId = view.Ae2v6qZZ;
+                        firstViewId = view.Id;
                         found = true;
                         break;
                      }
@@ -164,7 +164,7 @@ namespace PririTia.belveVia
          // Handle deprecated dimensions and metrics.
          for (int i = 0; i < metrics.Count(); i++)
          {
-            if (Ae5qX2gw.ContainsKey(metrics[i]))
+            if (ApiNamesByDeprecatedName.ContainsKey(metrics[i]))
             {
                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3791] + metrics[i]);
             }
@@ -172,7 +172,7 @@ namespace PririTia.belveVia
 
          for (int i = 0; i < dimensions.Count(); i++)
          {
-            if (Ae5qX2gw.ContainsKey(dimensions[i]))
+            if (ApiNamesByDeprecatedName.ContainsKey(dimensions[i]))
             {
                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3792] + dimensions[i]);
             }
@@ -186,7 +186,7 @@ namespace PririTia.belveVia
 
          if (!String.IsNullOrEmpty(filters))
          {
-            foreach (string deprecatedName in Ae5qX2gw.Keys)
+            foreach (string deprecatedName in ApiNamesByDeprecatedName.Keys)
             {
                if (filters.Contains(deprecatedName + " "))
                {
@@ -220,7 +220,7 @@ namespace PririTia.belveVia
          List<string> metricConditionList = new List<string>();
          foreach (string metricCondition in metricConditions)
          {
-            foreach (string deprecatedName in Ae5qX2gw.Keys)
+            foreach (string deprecatedName in ApiNamesByDeprecatedName.Keys)
             {
                if (metricCondition.Contains(deprecatedName + " "))
                {
@@ -325,7 +325,7 @@ namespace PririTia.belveVia
                   // makes IndexOf return -1 and Substring throw, and the catch turns that into a
                   // filter error.
                   var fieldName = condition.Substring(0, condition.IndexOf(' '));
-                  if (Ae5qX2gw.ContainsKey(fieldName))
+                  if (ApiNamesByDeprecatedName.ContainsKey(fieldName))
                   {
                      raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3793] + fieldName);
                   }
@@ -525,7 +525,7 @@ namespace PririTia.belveVia
                   }
                   #endregion
                   var fieldName = condition.Substring(0, condition.IndexOf(' '));
-                  if (Ae5qX2gw.ContainsKey(fieldName))
+                  if (ApiNamesByDeprecatedName.ContainsKey(fieldName))
                   {
                      raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3793] + fieldName);
                   }
@@ -1152,13 +1152,13 @@ namespace PririTia.belveVia
                try
                {
                   bool viewFound = false;
-                  foreach (AeXKyy account in AeJZgy)
+                  foreach (AnalyticsAccount account in accountSummaries)
                   {
-                     foreach (AeXqWX view in account.Ae7jKXq)
+                     foreach (AnalyticsProperty view in account.Properties)
                      {
-                        if (viewId == view.Ae2v6qZZ)
+                        if (viewId == view.Id)
                         {
-                           viewName = view.AeXw8by;
+                           viewName = view.Name;
                            viewFound = true;
                            break;
                         }
@@ -1406,7 +1406,7 @@ namespace PririTia.belveVia
                         titles.Add(null);
                         descriptions.Add(null);
                         colors.Add(null);
-                        foreach (AeQxK3z annotation in AexZ0v)
+                        foreach (ReportingDataAnnotation annotation in AexZ0v)
                         {
                            // When includeAnnotations is set, annotations whose AeJwwx flag is true
                            // are skipped.
@@ -1684,7 +1684,7 @@ namespace PririTia.belveVia
                            titles.Add(null);
                            descriptions.Add(null);
                            colors.Add(null);
-                           foreach (AeQxK3z annotation in AexZ0v)
+                           foreach (ReportingDataAnnotation annotation in AexZ0v)
                            {
                               if (includeAnnotations && annotation.AeJwwx) continue;
 
@@ -1968,9 +1968,9 @@ namespace PririTia.belveVia
                         headerName = headerName.Replace(AeX4jzJ[replacementKey], replacementKey);
                      }
 
-                     if (Aex1kK0b.ContainsKey(headerName))
+                     if (MetadataByApiName.ContainsKey(headerName))
                      {
-                        headers[i] = headerPrefix + Aex1kK0b[headerName].Aevwy1q;
+                        headers[i] = headerPrefix + MetadataByApiName[headerName].UiName;
                      }
                      else if (Ae2xQ1vY.ContainsValue(headerName))
                      {

@@ -28,11 +28,11 @@ namespace PririTia.belveVia
         private int Ae6q9gw1v => maxResults;
 
         /// <summary>Account summaries by connection name, kept for the session.</summary>
-        internal static Dictionary<string, List<AeXKyy>> AeQBGg = new Dictionary<string, List<AeXKyy>>();
+        internal static Dictionary<string, List<AnalyticsAccount>> AccountSummariesByConnection = new Dictionary<string, List<AnalyticsAccount>>();
 
         /// <summary>Metadata of the property loaded last: items by API name, and deprecated names to new names.</summary>
-        internal static Dictionary<string, AeXqW0q> Aex1kK0b = new Dictionary<string, AeXqW0q>();
-        internal static Dictionary<string, string> Ae5qX2gw = new Dictionary<string, string>();
+        internal static Dictionary<string, MetadataField> MetadataByApiName = new Dictionary<string, MetadataField>();
+        internal static Dictionary<string, string> ApiNamesByDeprecatedName = new Dictionary<string, string>();
         internal static string AeQX3gG;
 
         /// <summary>Finished request tables by group index.</summary>
@@ -75,7 +75,7 @@ namespace PririTia.belveVia
         /// <summary>
         /// The editor entry of the engine's connector step (WorkbookPane.13 calls it on every connector
         /// by its type name): the step's lines go to the report page's settings loader
-        /// (GA4Reports.Ae8kg5g5y, read by GA4Reports.5.razor.cs) and the report page opens with
+        /// (GA4Reports.Ae8kg5g5y, read by GA4Reports.SavedParameters.razor.cs) and the report page opens with
         /// them at the route it declares; the page's lines come back. The names the editor step
         /// gives this connector's functions are not in the source (those Get_Specific_Data_From_Family
         /// compares are the run's), so every selector opens the page.
@@ -90,9 +90,6 @@ namespace PririTia.belveVia
             GA4Reports.Ae8kg5g5y = Ae8kg5g5y;
             return await AeX8y3b7j.Aeq4y6bj(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
         }
-
-        /// <summary>The account summaries of the connection loaded last (Load_Account_Summaries).</summary>
-        internal List<AeXKyy> AeJZgy => accountSummaries;
 
         /// <summary>The dimension and metric catalogue of a property (Load_Metadata).</summary>
         internal Task<string> AejzqW(string connectionName, string propertyId, CancellationTokenSource cts) => Load_Metadata(connectionName, propertyId, cts);
@@ -147,9 +144,9 @@ namespace PririTia.belveVia
             string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
             if (string.IsNullOrEmpty(profile) || profile.StartsWith('*'))
             {
-                profile = AekQ1qk.Aeqxbq();
+                profile = AnalyticsAccounts.Aeqxbq();
             }
-            AekQ1qk.Ae3q5xbv(profile);
+            AnalyticsAccounts.Ae3q5xbv(profile);
             if (!raldaDex.Ae8xbQZ)
             {
                 await raldaDex.Ae6k6q7zK;

@@ -59,8 +59,8 @@ namespace PririTia.belveVia
             {
                 account = await AeX8y3b7j.GetReferenceValueAsync(account, cts) ?? String.Empty;
             }
-            if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = AekQ1qk.Aeqxbq();
-            if (!AekQ1qk.Ae8q6z4b4j(account)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + account);
+            if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = AnalyticsAccounts.Aeqxbq();
+            if (!AnalyticsAccounts.Ae8q6z4b4j(account)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + account);
 
             #endregion
 
@@ -85,7 +85,7 @@ namespace PririTia.belveVia
                         property = await AeX8y3b7j.GetReferenceValueAsync(property, cts) ?? String.Empty;
                     }
                     if (property.Contains('.')) property = property.Substring(property.IndexOf('.') + 1);
-                    propertyIds[i] = FindProperty(property)?.Ae2v6qZZ ?? property;
+                    propertyIds[i] = FindProperty(property)?.Id ?? property;
                 }
             }
             if (propertyIds.Count == 0) return raldaDex.AeJWzb(raldaDex.g[3787]);
@@ -214,11 +214,11 @@ namespace PririTia.belveVia
                     if (!String.IsNullOrEmpty(metadataError) && metadataError.StartsWith('!')) return raldaDex.AeJWzb(metadataError);
                     foreach (string metric in metrics)
                     {
-                        if (Ae5qX2gw.ContainsKey(metric)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3791] + metric);
+                        if (ApiNamesByDeprecatedName.ContainsKey(metric)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3791] + metric);
                     }
                     foreach (string dimension in dimensions)
                     {
-                        if (Ae5qX2gw.ContainsKey(dimension)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3792] + dimension);
+                        if (ApiNamesByDeprecatedName.ContainsKey(dimension)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3792] + dimension);
                     }
 
                     StringBuilder url = new StringBuilder();
@@ -250,7 +250,7 @@ namespace PririTia.belveVia
                     if (propertyIds.Count > 1)
                     {
                         // Rows of several properties are told apart by the property's id and name.
-                        string propertyName = FindProperty(propertyId)?.AeXw8by ?? raldaDex.g[325];
+                        string propertyName = FindProperty(propertyId)?.Name ?? raldaDex.g[325];
                         List<string> idColumn = new List<string>();
                         List<string> nameColumn = new List<string>();
                         for (int row = propertyResult.Ae8kk0kq; row-- > 0;)
@@ -367,13 +367,13 @@ namespace PririTia.belveVia
         }
 
         /// <summary>The property of the loaded account summaries with this id or name, or null.</summary>
-        private AeXqWX FindProperty(string idOrName)
+        private AnalyticsProperty FindProperty(string idOrName)
         {
-            foreach (AeXKyy summary in accountSummaries)
+            foreach (AnalyticsAccount summary in accountSummaries)
             {
-                foreach (AeXqWX property in summary.Ae7jKXq)
+                foreach (AnalyticsProperty property in summary.Properties)
                 {
-                    if (idOrName == property.Ae2v6qZZ || idOrName == property.AeXw8by) return property;
+                    if (idOrName == property.Id || idOrName == property.Name) return property;
                 }
             }
             return null;
@@ -429,7 +429,7 @@ namespace PririTia.belveVia
 
                     // A line with no space throws here, and the catch gives null.
                     string fieldName = condition.Substring(0, condition.IndexOf(' '));
-                    if (Ae5qX2gw.ContainsKey(fieldName)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3793] + fieldName);
+                    if (ApiNamesByDeprecatedName.ContainsKey(fieldName)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3793] + fieldName);
                     string remainder = condition.Substring(condition.IndexOf(' ') + 1);
                     string operation = remainder.Contains(' ') ? remainder.Substring(0, remainder.IndexOf(' ')) : remainder;
                     if (!isMetric && operation.EndsWith(caseSensitiveSuffix))

@@ -16,8 +16,8 @@ namespace PririTia.belveVia
     /// State of the GA4 report page that its markup held (the page's .razor is not in the source),
     /// and the page steps its pieces call that nothing declares. The page is the Search Console
     /// report page's twin (alleLix/SearchAnalytics): the members both use under the same names are
-    /// written from SearchAnalytics.razor.cs, SearchAnalytics.2.cs and SearchAnalytics.Members.cs,
-    /// with the Google Analytics account store (AekQ1qk) and field entries (PickerItem) in place of
+    /// written from SearchAnalytics.razor.cs, SearchAnalytics.Parameters.cs and SearchAnalytics.Members.cs,
+    /// with the Google Analytics account store (AnalyticsAccounts) and field entries (PickerItem) in place of
     /// the Search Console ones.
     /// </summary>
     public partial class GA4Reports
@@ -91,7 +91,7 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// The step's lines the connector's editor entry (Connector.AeQxkV) hands to the page; the
-        /// settings loader (GA4Reports.5.razor.cs) reads them.
+        /// settings loader (GA4Reports.SavedParameters.razor.cs) reads them.
         /// </summary>
         internal static List<string> Ae8kg5g5y;
 
@@ -283,7 +283,7 @@ namespace PririTia.belveVia
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var accounts = AekQ1qk.AeJKYX();
+            var accounts = AnalyticsAccounts.AeJKYX();
             foreach (var account in accounts)
                 Ae4jG9jB.Add(account);
             if (accounts.Count > 0)
@@ -297,7 +297,7 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// The account changed: its connection's Analytics accounts and properties are loaded
-        /// (Connector.AeJZgy), and the chosen account's properties offered.
+        /// (Connector.accountSummaries), and the chosen account's properties offered.
         /// </summary>
         private async Task AegQw(CancellationTokenSource cts)
         {
@@ -324,12 +324,12 @@ namespace PririTia.belveVia
         private void AeQ0q1wW()
         {
             AeQbXq.Clear();
-            foreach (AeXKyy account in Connector.AeV1wGg.AeJZgy)
+            foreach (AnalyticsAccount account in Connector.AeV1wGg.accountSummaries)
             {
-                if (account.Aev5jxY != Ae2xkky)
+                if (account.Id != Ae2xkky)
                     continue;
-                foreach (AeXqWX property in account.Ae7jKXq)
-                    AeQbXq.Add(new PickerItem(property.Ae2v6qZZ, property.AeXw8by, account.AeXw8by));
+                foreach (AnalyticsProperty property in account.Properties)
+                    AeQbXq.Add(new PickerItem(property.Id, property.Name, account.Name));
             }
         }
 
@@ -347,7 +347,7 @@ namespace PririTia.belveVia
                 {
                     Aeqxyv = null;
                     if (value.StartsWith('*'))
-                        Ae5k6wX0q = AekQ1qk.Aeqxbq();
+                        Ae5k6wX0q = AnalyticsAccounts.Aeqxbq();
                     else
                         Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, cts);
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
@@ -416,7 +416,7 @@ namespace PririTia.belveVia
         /// <summary>
         /// The page's script-line builder (OK closes the page only when it returns true): writes
         /// into a fresh list, as "set name=value" lines, each setting the loader
-        /// (GA4Reports.5.razor.cs) reads back and the connector's runs read. Without an account
+        /// (GA4Reports.SavedParameters.razor.cs) reads back and the connector's runs read. Without an account
         /// the status names the gap; without a property nothing is written.
         /// </summary>
         private async Task<bool> AeJQ7k3j()
@@ -564,7 +564,7 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// Loads the step's saved settings into the page (OnInitializedAsync of
-        /// GA4Reports.5.razor.cs, which takes the token): run when the page's lists are filled and
+        /// GA4Reports.SavedParameters.razor.cs, which takes the token): run when the page's lists are filled and
         /// after a field or filter change. The loader takes the step's lines and empties them when
         /// done, and it sets the account, property, dimensions and metrics from them, so it runs
         /// while there are lines to take: a field or filter change after that keeps the choices
@@ -834,7 +834,7 @@ namespace PririTia.belveVia
             if (cts == null || cts.IsCancellationRequested)
                 return Ae3qzG2y;
 
-            Dictionary<string, string> query = AekQ1qk.AeBw2w();
+            Dictionary<string, string> query = AnalyticsAccounts.AeBw2w();
 
             // Both g[46] and g[39] must be present in the query settings. Otherwise the call reports
             // g[4862] under g[47] and never runs the query.
@@ -850,7 +850,7 @@ namespace PririTia.belveVia
             // The encoded page path is appended to the existing g[46] entry, after the g[4863]
             // separator, rather than replacing it.
             if (!string.IsNullOrEmpty(pagePath))
-                query[g[46]] = query[g[46]] + g[4863] + UrlEncode(pagePath, AekQ1qk.Ae4qQW6z);
+                query[g[46]] = query[g[46]] + g[4863] + UrlEncode(pagePath, AnalyticsAccounts.Ae4qQW6z);
 
             try
             {
@@ -1079,7 +1079,7 @@ namespace PririTia.belveVia
             raldaDex.Aex9g6y3x(url);
             await InvokeAsync(StateHasChanged);
 
-            Ae3qzG2y = await AekQ1qk.AeJGj(settings, cts).ConfigureAwait(false);
+            Ae3qzG2y = await AnalyticsAccounts.AeJGj(settings, cts).ConfigureAwait(false);
             if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
                 return;
 
@@ -1103,7 +1103,7 @@ namespace PririTia.belveVia
             }
             else
             {
-                accountId = await AekQ1qk.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
+                accountId = await AnalyticsAccounts.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(accountId))
                 {
                     Ae3qzG2y[raldaDex.g[33]] = accountId;

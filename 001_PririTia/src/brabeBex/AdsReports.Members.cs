@@ -12,7 +12,7 @@ namespace PririTia.brabeBex
     /// <summary>
     /// State and steps of the Google Ads report page that its pieces use and nothing declares.
     /// The obfuscated pieces (.cs, .2, .4, .5, .7, .8, PririTia.brabeBex.cs) are the code-behind
-    /// template of alleLix/SearchAnalytics and belveVia/GA4Reports; AdsReports.3.razor.cs holds
+    /// template of alleLix/SearchAnalytics and belveVia/GA4Reports; AdsReports.Columns.cs holds
     /// some of the same members under readable names (its properties stand on the template's
     /// backing fields), so the template's names forward to them here. The compiled markup
     /// (AdsReports.razor.cs) binds readable names; each is joined below to the member that holds
@@ -293,9 +293,9 @@ namespace PririTia.brabeBex
             AeJzXY.Clear();
             Aejj6k5w = false;
             string resourceKey = Ae7jyY;
-            if (string.IsNullOrEmpty(resourceKey) || !Connector.AeqzQK.ContainsKey(resourceKey))
+            if (string.IsNullOrEmpty(resourceKey) || !Connector.ResourceFields.ContainsKey(resourceKey))
                 return;
-            Aex4jw9k res = Connector.AeqzQK[resourceKey];
+            AdsField res = Connector.ResourceFields[resourceKey];
 
             var excluded = new List<string>();
             foreach (var item in (await Aejjj()).Concat(await AeK5xV()))
@@ -312,7 +312,7 @@ namespace PririTia.brabeBex
 
             foreach (var key in res.AeV2qk0b)
             {
-                Aex4jw9k definition = null;
+                AdsField definition = null;
                 if (Connector.AeqQb0w.ContainsKey(key))
                     definition = Connector.AeqQb0w[key];
                 else if (Connector.AeWgb.ContainsKey(key))
@@ -350,9 +350,9 @@ namespace PririTia.brabeBex
 
             foreach (var related in res.AeJ3k6v4x.Concat(res.AeqGVq))
             {
-                if (excluded.Contains(related) || !Connector.AeqzQK.ContainsKey(related))
+                if (excluded.Contains(related) || !Connector.ResourceFields.ContainsKey(related))
                     continue;
-                foreach (var groupKey in Connector.AeqzQK[related].AekQkB)
+                foreach (var groupKey in Connector.ResourceFields[related].AekQkB)
                 {
                     if (Connector.AeWgb.ContainsKey(groupKey))
                         OfferField(new Item(groupKey, FieldLabel(resourceKey, groupKey)), Connector.AeWgb[groupKey], AeKGJ);
@@ -383,7 +383,7 @@ namespace PririTia.brabeBex
         }
 
         /// <summary>Offers a field once: in the list when it is selectable, among the filter fields when it is filterable.</summary>
-        private void OfferField(Item entry, Aex4jw9k definition, ObservableCollection<Item> offered)
+        private void OfferField(Item entry, AdsField definition, ObservableCollection<Item> offered)
         {
             if (definition.Ae5kXYX && !offered.Any(item => item.Key == entry.Key))
                 offered.Add(entry);
@@ -410,7 +410,7 @@ namespace PririTia.brabeBex
             raldaDex.Aex9g6y3x(url);
             await InvokeAsync(StateHasChanged);
 
-            _queryResult = await Ae8kQzw.AeJGj(dctConfigs, _cts).ConfigureAwait(false);
+            _queryResult = await AdsAccounts.AeJGj(dctConfigs, _cts).ConfigureAwait(false);
             if (_queryResult.ContainsKey(raldaDex.g[47]))
                 return;
 
@@ -435,7 +435,7 @@ namespace PririTia.brabeBex
             }
             else
             {
-                _queryFields = await Ae8kQzw.AeqZJk(_queryResult, _cts).ConfigureAwait(false);
+                _queryFields = await AdsAccounts.AeqZJk(_queryResult, _cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(_queryFields))
                 {
                     _queryResult[raldaDex.g[33]] = _queryFields;
@@ -487,7 +487,7 @@ namespace PririTia.brabeBex
                 Ae1j1bbW = raldaDex.g[4852];
             else
             {
-                Ae8kQzw.AeJKyk(Ae5k6wX0q, result);
+                AdsAccounts.AeJKyk(Ae5k6wX0q, result);
                 AeJZvz();
                 AeQV7vv = Ae5k6wX0q;
                 Aeqb4z0k = await AeQZj1y(cts);
@@ -536,7 +536,7 @@ namespace PririTia.brabeBex
                                 return;
                             }
                             Ae5k6wX0q = AeQV7vv;
-                            string hint = raldaDex.AeX7v1b1b(Ae8kQzw.Ae2qXBJ(Ae5k6wX0q.TrimStart('*') + raldaDex.g[22]));
+                            string hint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(Ae5k6wX0q.TrimStart('*') + raldaDex.g[22]));
                             Dictionary<string, string> result = await QuerySubmit(Ae5k6wX0q, hint, scope.AebQxk);
                             await OnSignedIn(result, scope.AebQxk);
                         }
@@ -548,7 +548,7 @@ namespace PririTia.brabeBex
                                 Ae1j1bbW = raldaDex.g[4855];
                                 return;
                             }
-                            Ae8kQzw.AeJzwG(AeQV7vv);
+                            AdsAccounts.AeJzwG(AeQV7vv);
                             Ae5k6wX0q = AeJZvz();
                             AeQV7vv = Ae5k6wX0q;
                             Aeqb4z0k = await AeQZj1y(scope.AebQxk);
@@ -829,8 +829,8 @@ namespace PririTia.brabeBex
         {
             get
             {
-                if (!string.IsNullOrEmpty(Ae7jyY) && Connector.AeqzQK.ContainsKey(Ae7jyY))
-                    return Connector.AeqzQK[Ae7jyY].Ae8x3vxQ;
+                if (!string.IsNullOrEmpty(Ae7jyY) && Connector.ResourceFields.ContainsKey(Ae7jyY))
+                    return Connector.ResourceFields[Ae7jyY].Ae8x3vxQ;
                 return null;
             }
         }

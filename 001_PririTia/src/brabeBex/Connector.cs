@@ -15,12 +15,12 @@ namespace PririTia.brabeBex {
     internal static Connector AeV1wGg;
 
     /// <summary>Per profile cache of the customer accounts found for it</summary>
-    internal static Dictionary<string, Dictionary<string, Ae8xygY>> Ae0q0b4gw = new Dictionary<string, Dictionary<string, Ae8xygY>>();
+    internal static Dictionary<string, Dictionary<string, AdsCustomer>> CustomersByProfile = new Dictionary<string, Dictionary<string, AdsCustomer>>();
 
-    internal static SortedDictionary<string, Aex4jw9k> AeqzQK = new SortedDictionary<string, Aex4jw9k>();
-    internal static SortedDictionary<string, Aex4jw9k> AeWgb = new SortedDictionary<string, Aex4jw9k>();
-    internal static SortedDictionary<string, Aex4jw9k> AeqQb0w = new SortedDictionary<string, Aex4jw9k>();
-    internal static SortedDictionary<string, Aex4jw9k> Ae5qXzg = new SortedDictionary<string, Aex4jw9k>();
+    internal static SortedDictionary<string, AdsField> ResourceFields = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> AeWgb = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> AeqQb0w = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> Ae5qXzg = new SortedDictionary<string, AdsField>();
 
     internal static Dictionary<string, string> AeQgQ3y = new Dictionary<string, string>();
 
@@ -145,9 +145,9 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
-        profile = Ae8kQzw.Aeqxbq();
+        profile = AdsAccounts.Aeqxbq();
       }
-      Ae8kQzw.Ae3q5xbv(profile);
+      AdsAccounts.Ae3q5xbv(profile);
       if (!raldaDex.Ae8xbQZ) {
         await raldaDex.Ae6k6q7zK;
       }
@@ -168,7 +168,7 @@ namespace PririTia.brabeBex {
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
-        profile = Ae8kQzw.Aeqxbq();
+        profile = AdsAccounts.Aeqxbq();
       }
 
       aeTable table = new aeTable();
@@ -176,7 +176,7 @@ namespace PririTia.brabeBex {
 
       // An account lookup that fails still returns one error entry, so the table shows the message
       // rather than being empty.
-      Dictionary<string, Ae8xygY> customers = await Ae0jBy(profile, cts);
+      Dictionary<string, AdsCustomer> customers = await GetCustomersAsync(profile, cts);
       int count = customers.Count;
       if (count == 0) {
         return raldaDex.AeJWzb($"{raldaDex.g[3530]}{raldaDex.AeKYKV}{profile}");
@@ -195,12 +195,12 @@ namespace PririTia.brabeBex {
       // others.
       foreach (string key in customers.Keys) {
         ids[index] = customers[key].id;
-        loginIds[index] = customers[key].AeK8b0vb;
-        names[index] = customers[key].AeJ0yYz;
-        clientColumn[index] = customers[key].AexvqY;
-        levelColumn[index] = customers[key].AeVqgv;
+        loginIds[index] = customers[key].loginCustomerId;
+        names[index] = customers[key].name;
+        clientColumn[index] = customers[key].clientCustomer;
+        levelColumn[index] = customers[key].level;
         extraColumn[index] = customers[key].Aeb6zzk;
-        managerColumn[index] = customers[key].AeV9kqy;
+        managerColumn[index] = customers[key].manager;
         index++;
         if (index > count) {
           break;
@@ -234,7 +234,7 @@ namespace PririTia.brabeBex {
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
-        profile = Ae8kQzw.Aeqxbq();
+        profile = AdsAccounts.Aeqxbq();
       }
       string customerId = AeX8y3b7j.GetSetting(raldaDex.g[1399]);
       string loginCustomerId = AeX8y3b7j.GetSetting(raldaDex.g[3545]);
@@ -245,14 +245,14 @@ namespace PririTia.brabeBex {
           string resolved = await AeX8y3b7j.GetReferenceValueAsync(customerId, cts);
           customerId = resolved ?? string.Empty;
         }
-        Dictionary<string, Ae8xygY> customers = await Ae0jBy(profile, cts);
+        Dictionary<string, AdsCustomer> customers = await GetCustomersAsync(profile, cts);
         foreach (string key in customers.Keys) {
           if (customerId == key) {
-            loginCustomerId = customers[key].AeK8b0vb;
+            loginCustomerId = customers[key].loginCustomerId;
             break;
-          } else if (customerId == customers[key].AeJ0yYz) {
+          } else if (customerId == customers[key].name) {
             customerId = key;
-            loginCustomerId = customers[key].AeK8b0vb;
+            loginCustomerId = customers[key].loginCustomerId;
             break;
           }
         }
@@ -351,7 +351,7 @@ namespace PririTia.brabeBex {
         query.Append(raldaDex.g[3563]).Append(limit);
       }
 
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (string.IsNullOrEmpty(token)) {
         return raldaDex.AeJWzb($"{raldaDex.g[3564]}{raldaDex.AeKYKV}{profile}");
       }
@@ -928,25 +928,25 @@ namespace PririTia.brabeBex {
     /// placeholder entry counts as non-empty and is therefore reused. With no token, an empty
     /// dictionary is returned and nothing is cached.
     /// </summary>
-    internal async Task<Dictionary<string, Ae8xygY>> Ae0jBy(string profile, CancellationTokenSource cts) {
-      if (Ae0q0b4gw.ContainsKey(profile) && Ae0q0b4gw[profile].Count > 0) {
-        return Ae0q0b4gw[profile];
+    internal async Task<Dictionary<string, AdsCustomer>> GetCustomersAsync(string profile, CancellationTokenSource cts) {
+      if (CustomersByProfile.ContainsKey(profile) && CustomersByProfile[profile].Count > 0) {
+        return CustomersByProfile[profile];
       }
-      Dictionary<string, Ae8xygY> customers = new Dictionary<string, Ae8xygY>();
+      Dictionary<string, AdsCustomer> customers = new Dictionary<string, AdsCustomer>();
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3627]);
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         List<string> resourceNames = new List<string>();
         var headers = new NameValueCollection();
-        headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(Ae8kQzw.Ae3qg4gv));
+        headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
         string url = $"{AeJ5vQQ}{raldaDex.g[3629]}";
         string response = await AeJQg2k("GET", url, token, headers, null, null, false, 100, raldaDex.g[3630], cts).ConfigureAwait(false);
         // A failed listing is returned as a single entry keyed by the error id, with the message
         // as its name. Callers that only count entries still get one row to show.
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
-          var error = new Ae8xygY();
+          var error = new AdsCustomer();
           error.id = raldaDex.g[47];
-          error.AeJ0yYz = response;
+          error.name = response;
           customers.Add(error.id, error);
           return customers;
         }
@@ -975,17 +975,17 @@ namespace PririTia.brabeBex {
         // Nothing reachable is also reported as one placeholder entry, so the cache holds a
         // non-empty result for the profile.
         if (customers.Count == 0) {
-          var ds = new Ae8xygY();
+          var ds = new AdsCustomer();
           ds.id = raldaDex.g[47];
-          ds.AeJ0yYz = raldaDex.g[3633];
+          ds.name = raldaDex.g[3633];
           customers.Add(ds.id, ds);
         }
 
 
-        if (Ae0q0b4gw.ContainsKey(profile)) {
-          Ae0q0b4gw[profile] = customers;
+        if (CustomersByProfile.ContainsKey(profile)) {
+          CustomersByProfile[profile] = customers;
         } else {
-          Ae0q0b4gw.Add(profile, customers);
+          CustomersByProfile.Add(profile, customers);
         }
 
       }
@@ -998,14 +998,14 @@ namespace PririTia.brabeBex {
     /// the recursion when the same account is reachable twice. A failed request leaves customers as
     /// it was.
     /// </summary>
-    private async Task<Dictionary<string, Ae8xygY>> AddClientCustomers(string token, Dictionary<string, Ae8xygY> customers, string loginCustomerId, CancellationTokenSource cts) {
+    private async Task<Dictionary<string, AdsCustomer>> AddClientCustomers(string token, Dictionary<string, AdsCustomer> customers, string loginCustomerId, CancellationTokenSource cts) {
       if (string.IsNullOrEmpty(loginCustomerId)) {
         return customers;
       }
       raldaDex.Ae5vj1jK.AeJ3y3jJ($"{raldaDex.g[3634]}{loginCustomerId}");
 
       var headers = new NameValueCollection();
-      headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(Ae8kQzw.Ae3qg4gv));
+      headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
       headers.Add(raldaDex.g[3635], loginCustomerId);
       string url = $"{AeJ5vQQ}{raldaDex.g[3632]}{loginCustomerId}{raldaDex.g[3636]}";
       string sql = "{\"query\": \"SELECT customer_client.client_customer,customer_client.level,customer_client.manager," + raldaDex.g[3637] + "customer_client.id FROM customer_client\"}";
@@ -1021,28 +1021,28 @@ namespace PririTia.brabeBex {
         // Row 0 of the decoded array holds the column names, so data starts at row 1. Values are
         // matched by header name, not by position.
         for (int row = 1; row < rowCount; row++) {
-          var customer = new Ae8xygY();
+          var customer = new AdsCustomer();
           for (int i = 0; i < columnCount; i++) {
             if (rows[0, i]?.ToString() == raldaDex.g[3639]) {
               customer.id = rows[row, i]?.ToString();
             } else if (rows[0, i]?.ToString() == raldaDex.g[3640]) {
-              customer.AeJ0yYz = rows[row, i]?.ToString();
+              customer.name = rows[row, i]?.ToString();
             } else if (rows[0, i]?.ToString() == raldaDex.g[3641]) {
-              customer.AexvqY = rows[row, i]?.ToString();
+              customer.clientCustomer = rows[row, i]?.ToString();
             } else if (rows[0, i]?.ToString() == raldaDex.g[3642]) {
-              customer.AeVqgv = rows[row, i]?.ToString();
+              customer.level = rows[row, i]?.ToString();
             } else if (rows[0, i]?.ToString() == raldaDex.g[3643]) {
               customer.Aeb6zzk = rows[row, i]?.ToString();
             } else if (rows[0, i]?.ToString() == raldaDex.g[3644]) {
-              customer.AeV9kqy = rows[row, i]?.ToString();
+              customer.manager = rows[row, i]?.ToString();
             }
           }
           // Each account records the manager it was found under. Later queries send that id as the
           // login customer.
-          customer.AeK8b0vb = loginCustomerId;
+          customer.loginCustomerId = loginCustomerId;
           if (!customers.ContainsKey(customer.id)) {
             customers.Add(customer.id, customer);
-            if (customer.AeV9kqy == raldaDex.g[175]) {
+            if (customer.manager == raldaDex.g[175]) {
               customers = await AddClientCustomers(token, customers, customer.id, cts);
             }
           }
@@ -1066,7 +1066,7 @@ namespace PririTia.brabeBex {
       }
 
       var headers = new NameValueCollection();
-      headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(Ae8kQzw.Ae3qg4gv));
+      headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
       if (!string.IsNullOrEmpty(loginCustomerId)) {
         headers.Add(raldaDex.g[3645], loginCustomerId);
       }
@@ -1084,12 +1084,12 @@ namespace PririTia.brabeBex {
       string result = null;
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3646]);
       try {
-        string token = await Ae8kQzw.AeYqk(profile, false, cts);
+        string token = await AdsAccounts.AeYqk(profile, false, cts);
         if (string.IsNullOrEmpty(token)) {
           return $"{raldaDex.g[3564]}{raldaDex.AeKYKV}{profile}";
         }
         var headers = new NameValueCollection();
-        headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(Ae8kQzw.Ae3qg4gv));
+        headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
         string url = $"{AeJ5vQQ}{raldaDex.g[3647]}";
         string fieldQuery = raldaDex.g[3648];
         string sql = "{\"query\":\"" + fieldQuery + "\"}";
@@ -1119,11 +1119,11 @@ namespace PririTia.brabeBex {
       AeWgb.Clear();
       // Cleared first so fields from an older metadata response cannot remain beside the new ones.
       Ae5qXzg.Clear();
-      AeqzQK.Clear();
+      ResourceFields.Clear();
       AeqQb0w.Clear();
 
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3650]);
-      object parsed = Aeq5bXY.AexBq8b(response);
+      object parsed = zenvoLor.Aeq5bXY.JsonDecode(response);
       // The type checks guard every cast, because an item of the wrong shape would otherwise throw
       // and abort the whole parse.
       if (parsed.GetType() == typeof(JsonObjectMap<string, object>)) {
@@ -1132,7 +1132,7 @@ namespace PririTia.brabeBex {
           ArrayList results = (ArrayList)root[raldaDex.g[2361]];
           int count = results.Count;
           for (int i = 0; i < count; i++) {
-            Aex4jw9k field = new Aex4jw9k();
+            AdsField field = new AdsField();
             if (results[i] != null && results[i].GetType() == typeof(JsonObjectMap<string, object>)) {
               string category = null;
               JsonObjectMap<string, object> item = (JsonObjectMap<string, object>)results[i];
@@ -1202,7 +1202,7 @@ namespace PririTia.brabeBex {
                 }
                 if (!string.IsNullOrEmpty(field.name)) {
                   if (category == raldaDex.g[3661]) {
-                    AeqzQK.Add(field.name, field);
+                    ResourceFields.Add(field.name, field);
                   } else if (category == raldaDex.g[3662]) {
                     AeWgb.Add(field.name, field);
                   } else if (category == raldaDex.g[3663]) {
@@ -1220,7 +1220,7 @@ namespace PririTia.brabeBex {
 
       // Fewer than 10 resources is treated as a failed or partial response. The groups are left as
       // parsed and not written to the cache file.
-      if (AeqzQK.Count < 10) {
+      if (ResourceFields.Count < 10) {
         return $"{"!Error"}{" "}{raldaDex.g[3665]}";
       }
 
@@ -1228,8 +1228,8 @@ namespace PririTia.brabeBex {
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3666]);
       // A resource's child fields are those whose names start with the resource name followed by
       // the separator.
-      foreach (var key in AeqzQK.Keys) {
-        Aex4jw9k resource = AeqzQK[key];
+      foreach (var key in ResourceFields.Keys) {
+        AdsField resource = ResourceFields[key];
         try {
           foreach (var key2 in AeWgb.Keys) {
             if (key2.StartsWith($"{key}{raldaDex.g[288]}") && !resource.AekQkB.Contains(key2)) {
@@ -1245,10 +1245,10 @@ namespace PririTia.brabeBex {
       // Selectable entries that are themselves resources are moved from the segment list into the
       // related list. The removal runs after the scan because a list cannot be changed while it is
       // being enumerated.
-      foreach (var key in AeqzQK.Keys) {
-        Aex4jw9k resource = AeqzQK[key];
+      foreach (var key in ResourceFields.Keys) {
+        AdsField resource = ResourceFields[key];
         foreach (var s in resource.AeV2qk0b) {
-          if (!s.StartsWith(raldaDex.g[3605]) && AeqzQK.ContainsKey(s)) {
+          if (!s.StartsWith(raldaDex.g[3605]) && ResourceFields.ContainsKey(s)) {
             resource.AeJ3k6v4x.Add(s);
           }
         }
@@ -1263,8 +1263,8 @@ namespace PririTia.brabeBex {
       // which of the others can appear alongside it. Something is compatible unless its own
       // exclusion list names the item. An item is never listed as compatible with itself, except
       // in the metric loop, where the other side is never a metric.
-      foreach (var key in AeqzQK.Keys) {
-        Aex4jw9k resource = AeqzQK[key];
+      foreach (var key in ResourceFields.Keys) {
+        AdsField resource = ResourceFields[key];
 
         foreach (var metric in resource.Aevk0jy) {
           List<string> compatible = new List<string>();
@@ -1276,8 +1276,8 @@ namespace PririTia.brabeBex {
             }
           }
           foreach (var related in resource.AeJ3k6v4x) {
-            if (AeqzQK.ContainsKey(related)) {
-              if (!AeqzQK[related].AeJ9w1yJ.Contains(metric) && !compatible.Contains(related)) {
+            if (ResourceFields.ContainsKey(related)) {
+              if (!ResourceFields[related].AeJ9w1yJ.Contains(metric) && !compatible.Contains(related)) {
                 compatible.Add(related);
               }
             }
@@ -1304,15 +1304,15 @@ namespace PririTia.brabeBex {
             }
           }
           foreach (var related in resource.AeJ3k6v4x) {
-            if (AeqzQK.ContainsKey(related)) {
-              if (!AeqzQK[related].AeJ9w1yJ.Contains(segment) && !compatible.Contains(related)) {
+            if (ResourceFields.ContainsKey(related)) {
+              if (!ResourceFields[related].AeJ9w1yJ.Contains(segment) && !compatible.Contains(related)) {
                 compatible.Add(related);
               }
             }
           }
           foreach (var attribute in resource.AeqGVq) {
-            if (AeqzQK.ContainsKey(attribute)) {
-              if (!AeqzQK[attribute].AeJ9w1yJ.Contains(segment) && !compatible.Contains(attribute)) {
+            if (ResourceFields.ContainsKey(attribute)) {
+              if (!ResourceFields[attribute].AeJ9w1yJ.Contains(segment) && !compatible.Contains(attribute)) {
                 compatible.Add(attribute);
               }
             }
@@ -1337,15 +1337,15 @@ namespace PririTia.brabeBex {
             }
           }
           foreach (var other in resource.AeJ3k6v4x) {
-            if (AeqzQK.ContainsKey(other)) {
-              if (!AeqzQK[other].AeJ9w1yJ.Contains(related) && other != related && !compatible.Contains(other)) {
+            if (ResourceFields.ContainsKey(other)) {
+              if (!ResourceFields[other].AeJ9w1yJ.Contains(related) && other != related && !compatible.Contains(other)) {
                 compatible.Add(other);
               }
             }
           }
           foreach (var attribute in resource.AeqGVq) {
-            if (AeqzQK.ContainsKey(attribute)) {
-              if (!AeqzQK[attribute].AeJ9w1yJ.Contains(related) && attribute != related && !compatible.Contains(attribute)) {
+            if (ResourceFields.ContainsKey(attribute)) {
+              if (!ResourceFields[attribute].AeJ9w1yJ.Contains(related) && attribute != related && !compatible.Contains(attribute)) {
                 compatible.Add(attribute);
               }
             }
@@ -1370,15 +1370,15 @@ namespace PririTia.brabeBex {
             }
           }
           foreach (var related in resource.AeJ3k6v4x) {
-            if (AeqzQK.ContainsKey(related)) {
-              if (!AeqzQK[related].AeJ9w1yJ.Contains(attribute) && related != attribute && !compatible.Contains(related)) {
+            if (ResourceFields.ContainsKey(related)) {
+              if (!ResourceFields[related].AeJ9w1yJ.Contains(attribute) && related != attribute && !compatible.Contains(related)) {
                 compatible.Add(related);
               }
             }
           }
           foreach (var other in resource.AeqGVq) {
-            if (AeqzQK.ContainsKey(other)) {
-              if (!AeqzQK[other].AeJ9w1yJ.Contains(attribute) && other != attribute && !compatible.Contains(other)) {
+            if (ResourceFields.ContainsKey(other)) {
+              if (!ResourceFields[other].AeJ9w1yJ.Contains(attribute) && other != attribute && !compatible.Contains(other)) {
                 compatible.Add(other);
               }
             }
@@ -1401,17 +1401,17 @@ namespace PririTia.brabeBex {
     /// reads the same keys back, so both methods must change together.
     /// </summary>
     internal void AeqwYq() {
-      Dictionary<string, SortedDictionary<string, Aex4jw9k>> groups = new Dictionary<string, SortedDictionary<string, Aex4jw9k>>();
-      groups.Add(raldaDex.g[3670], AeqzQK);
+      Dictionary<string, SortedDictionary<string, AdsField>> groups = new Dictionary<string, SortedDictionary<string, AdsField>>();
+      groups.Add(raldaDex.g[3670], ResourceFields);
       groups.Add(raldaDex.g[3671], AeWgb);
       groups.Add(raldaDex.g[2799], AeqQb0w);
       groups.Add(raldaDex.g[2227], Ae5qXzg);
       Hashtable root = new Hashtable();
       foreach (var key in groups.Keys) {
-        SortedDictionary<string, Aex4jw9k> group = groups[key];
+        SortedDictionary<string, AdsField> group = groups[key];
         Hashtable items = new Hashtable();
         foreach (var key2 in group.Keys) {
-          Aex4jw9k field = group[key2];
+          AdsField field = group[key2];
 
           Hashtable entry = new Hashtable();
           entry.Add(raldaDex.g[699], field.name);
@@ -1468,16 +1468,16 @@ namespace PririTia.brabeBex {
       //clear these because they might not match exactly with the latest version
       AeWgb.Clear();
       Ae5qXzg.Clear();
-      AeqzQK.Clear();
+      ResourceFields.Clear();
       AeqQb0w.Clear();
 
       try {
         Hashtable root = (Hashtable)Json.JsonDecode(json);
         foreach (string key in root.Keys) {
-          SortedDictionary<string, Aex4jw9k> group = new SortedDictionary<string, Aex4jw9k>();
+          SortedDictionary<string, AdsField> group = new SortedDictionary<string, AdsField>();
           Hashtable items = (Hashtable)root[key];
           foreach (string key2 in items.Keys) {
-            Aex4jw9k field = new Aex4jw9k();
+            AdsField field = new AdsField();
             Hashtable entry = (Hashtable)items[key2];
 
             field.name = (string)entry[raldaDex.g[699]];
@@ -1526,7 +1526,7 @@ namespace PririTia.brabeBex {
           }
           // An unknown group name is read and then discarded.
           if (key == raldaDex.g[3670]) {
-            AeqzQK = group;
+            ResourceFields = group;
           } else if (key == raldaDex.g[3671]) {
             AeWgb = group;
           } else if (key == raldaDex.g[2799]) {
@@ -1661,7 +1661,7 @@ namespace PririTia.brabeBex {
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3681]);
 
       string query = raldaDex.g[3682] + raldaDex.g[3683] + raldaDex.g[3684];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3685], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1702,7 +1702,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3688]);
       string query = raldaDex.g[3689] + raldaDex.g[3690] + raldaDex.g[3691];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3692], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1742,7 +1742,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3695]);
       string query = raldaDex.g[3696] + raldaDex.g[3697] + raldaDex.g[3698] + raldaDex.g[3699];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3700], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1787,7 +1787,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3704]);
       string query = raldaDex.g[3705] + raldaDex.g[3706] + raldaDex.g[3707];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3708], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1827,7 +1827,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3711]);
       string query = raldaDex.g[3712] + raldaDex.g[3713] + raldaDex.g[3714] + raldaDex.g[3715] + raldaDex.g[3716];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3717], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1875,7 +1875,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3722]);
       string query = raldaDex.g[3723] + raldaDex.g[3724] + raldaDex.g[3725] + raldaDex.g[3726] + raldaDex.g[3727];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3728], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1927,7 +1927,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3733]);
       string query = raldaDex.g[3734] + raldaDex.g[3735] + raldaDex.g[3736] + raldaDex.g[3737];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3738], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1970,7 +1970,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3742]);
       string query = raldaDex.g[3743] + raldaDex.g[3744] + raldaDex.g[3745];
-      string token = await Ae8kQzw.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3746], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {

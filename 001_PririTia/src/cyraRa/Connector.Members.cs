@@ -41,13 +41,6 @@ namespace PririTia.cyraRa
         /// </summary>
         internal static string AeCustomFieldsPath = string.Empty;
 
-        /// <summary>The JSON reader of this connector (JsonParser) under the name its pieces use.</summary>
-        internal class Ae6k6wv4x : JsonParser
-        {
-            /// <summary>Text of the first value found under the key.</summary>
-            internal static string AeJ5w1j5y(string json, string key) => GetValue(json, key);
-        }
-
         /// <summary>Records that the connector is in use, for the request pacing.</summary>
         internal static class Activity
         {
@@ -355,7 +348,7 @@ namespace PririTia.cyraRa
         internal async Task<Dictionary<string, string>> AeQG2ky(string connection, CancellationTokenSource cts)
         {
             Dictionary<string, string> fields = new Dictionary<string, string>();
-            string token = await AexKBX.AeYqk(connection, false, cts);
+            string token = await ConstantContactAccounts.AeYqk(connection, false, cts);
             if (string.IsNullOrEmpty(token))
                 return fields;
             Ae9x5wz4q table = await AeReadPages(token, AejyjG + AeCustomFieldsPath, true, cts);
@@ -387,7 +380,7 @@ namespace PririTia.cyraRa
         {
             string account = await AejwQ1k(raldaDex.g[580], cts);
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
-                account = AexKBX.Aeqxbq();
+                account = ConstantContactAccounts.Aeqxbq();
             return account;
         }
 
@@ -396,18 +389,18 @@ namespace PririTia.cyraRa
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await AexKBX.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             return (await AeQ7vB1b(token, cts)).objects();
         }
 
         /// <summary>Campaign statuses with their details (AekK6yJ with details, every status kept).</summary>
-        private async Task<object> Ae9qZX1g(string AeV9jgZ, CancellationTokenSource cts)
+        private async Task<object> GetCampaignStatusDetailsAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await AexKBX.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             string ids = await AejwQ1k(raldaDex.g[2358], cts);
@@ -415,11 +408,11 @@ namespace PririTia.cyraRa
         }
 
         /// <summary>getCampaigns: campaigns, filtered to the step's start and end dates when given.</summary>
-        private async Task<object> Ae4qZ8k0z(string AeV9jgZ, CancellationTokenSource cts)
+        private async Task<object> GetCampaignsAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await AexKBX.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             string start = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
@@ -429,11 +422,11 @@ namespace PririTia.cyraRa
         }
 
         /// <summary>getContactLists: the lists the step names (g[2498]), read side by side.</summary>
-        private async Task<object> Ae4kV9q(string AeV9jgZ, CancellationTokenSource cts)
+        private async Task<object> GetContactListsAsync(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await AexKBX.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             List<string> ids = AeX8y3b7j.GetSettingList(raldaDex.g[2498]);
@@ -444,11 +437,11 @@ namespace PririTia.cyraRa
 
         #endregion
 
-        #region the date settings under the other version's names (Connector.6.cs)
+        #region the date settings under the other version's names (Connector.Dates.cs)
 
         /// <summary>
-        /// Names of the step's date settings as Connector.6.cs reads them; each is the setting its
-        /// twin (Connector.7.cs GetStartDate, the pane's date readers) reads.
+        /// Names of the step's date settings as Connector.Dates.cs reads them; each is the setting its
+        /// twin (Connector.QueryParameters.cs GetStartDate, the pane's date readers) reads.
         /// </summary>
         private static class Parameters
         {

@@ -1,0 +1,851 @@
+namespace PririTia.cyraRa
+{
+    using System;
+    using System.Linq;
+    using System.Text;
+    using System.Collections.Generic;
+    using System.Globalization;
+
+    using System.Threading.Tasks;
+    using System.Threading;
+    using System.Net.Http;
+
+    internal partial class Connector
+    {
+
+        internal static async Task<List<List<string>>> Ae3j8kv7v(StringBuilder url, string accessToken, CancellationTokenSource cts)
+        {
+            List<List<string>> columns = new List<List<string>>();
+            if (cts.IsCancellationRequested) { return columns; }
+
+            var response = await raldaDex.Ae8kBjz("GET", url.ToString(), accessToken, null, "text/csv", null, false, 100, raldaDex.g[2494], cts).ConfigureAwait(false);
+            if (string.IsNullOrEmpty(response)) { return columns; }
+
+            char quote = '\"';
+            string quoteText = quote.ToString();
+            char[] delimiter = ",".ToCharArray();
+            int delimiterLength = delimiter.Length;
+
+            int columnCount = 0;
+            int rowIndex = 0;
+            int lineIndex = 0;
+            bool pastFirstRow = false;
+            // Each character of Environment.NewLine is a separator. On Windows a "\r\n" ending
+            // therefore leaves an empty entry between every two lines. The empty-entry skips below
+            // step over those, so truly blank rows are dropped too.
+            string[] lines = response.Split(Environment.NewLine.ToCharArray());
+            while (lineIndex < lines.Length)
+            {
+                while (lineIndex < lines.Length && string.IsNullOrEmpty(lines[lineIndex])) { lineIndex += 1; }
+                if (lineIndex < lines.Length)
+                {
+                    string line = lines[lineIndex];
+                    char[] chars = line.ToCharArray();
+                    int length = chars.Length;
+                    int fieldStart = 0;
+                    int columnIndex = 0;
+                    bool inQuotes = false;
+                    for (int i = 0; i < length; i++)
+                    {
+                        if (chars[i] == quote)
+                        {
+                            // A doubled quote inside a quoted field flips the flag twice, so the
+                            // field stays in quoted state. Only a lone quote opens or closes
+                            // quoting.
+                            inQuotes = !inQuotes;
+                        }
+                        int matched = 0;
+                        // Delimiters are only recognised outside quotes. The delimiter is a single
+                        // comma, so chars[i + matched] never reads past the current character.
+                        while (!inQuotes && matched < delimiterLength && chars[i + matched] == delimiter[matched])
+                        {
+                            matched++;
+                            if (matched == delimiterLength)
+                            {
+                                // A column first seen on a later row is padded with one null per
+                                // earlier row so all columns stay row-aligned. For example, a
+                                // column that first appears on the third row (rowIndex 2) gets two
+                                // nulls before its value.
+                                while (columnIndex >= columnCount)
+                                {
+                                    List<string> newColumn = new List<string>();
+                                    columns.Add(newColumn);
+                                    columnCount++;
+                                    if (pastFirstRow)
+                                    {
+                                        for (int k = 0; k < rowIndex; k++) { columns[columnIndex].Add(null); }
+                                    }
+                                }
+                                if (i > fieldStart)
+                                {
+                                    // A field wrapped in quotes loses its outer quotes, and each
+                                    // doubled quote becomes one quote. For example, "a""b" becomes
+                                    // a"b.
+                                    if (chars[fieldStart] == quote && chars[i - 1] == quote)
+                                    {
+                                        string field = new string(chars, fieldStart + 1, i - fieldStart - 2).Replace(quoteText + quoteText, quoteText);
+                                        columns[columnIndex].Add(field);
+                                    }
+                                    else { columns[columnIndex].Add(new string(chars, fieldStart, i - fieldStart)); }
+                                }
+                                else { columns[columnIndex].Add(null); }
+                                columnIndex++;
+                                // This moves i onto the last character of the delimiter so the
+                                // loop's i++ lands on the first character of the next field. With
+                                // the one-character comma, i is unchanged.
+                                i = (i + delimiterLength) - 1;
+                                fieldStart = i + 1;
+                            }
+                        }
+                        // This block handles the final field of the line, which has no trailing
+                        // delimiter to trigger the branch above.
+                        if (i + 1 >= length)
+                        {
+                            while (columnIndex >= columnCount)
+                            {
+                                List<string> lastColumn = new List<string>();
+                                columns.Add(lastColumn);
+                                columnCount++;
+                                if (pastFirstRow)
+                                {
+                                    for (int k = 0; k < rowIndex; k++) { columns[columnIndex].Add(null); }
+                                }
+                            }
+                            // An unclosed quote at end of line means the field spans a line break.
+                            // The line is extended with a newline and the following text, and the
+                            // length is refreshed so the for loop keeps scanning.
+                            if (inQuotes)
+                            {
+                                lineIndex += 1;
+                                while (lineIndex < lines.Length && string.IsNullOrEmpty(lines[lineIndex])) { lineIndex += 1; }
+                                if (lineIndex < lines.Length)
+                                {
+                                    string nextLine = lines[lineIndex];
+                                    if (nextLine is null) { nextLine = string.Empty; } else { line = line + Environment.NewLine + nextLine; }
+                                    chars = line.ToCharArray();
+                                    length = chars.Length;
+                                }
+                            }
+                            else if (fieldStart >= length)
+                            {
+                                // A line ending in a delimiter yields a trailing null field.
+                                columns[columnIndex].Add(null);
+                            }
+                            else if (chars[fieldStart] == quote && chars[length - 1] == quote)
+                            {
+                                string lastField = new string(chars, fieldStart + 1, length - fieldStart - 2).Replace(quoteText + quoteText, quoteText);
+                                columns[columnIndex].Add(lastField);
+                            }
+                            else { columns[columnIndex].Add(new string(chars, fieldStart, length - fieldStart)); }
+                        }
+                    }
+                    // A row shorter than the widest row seen so far gets nulls in its missing
+                    // trailing columns. This keeps every column list the same length.
+                    while (columnIndex < columnCount - 1)
+                    {
+                        columnIndex++;
+                        columns[columnIndex].Add(null);
+                    }
+                    lineIndex += 1;
+                    while (lineIndex < lines.Length && string.IsNullOrEmpty(lines[lineIndex])) { lineIndex += 1; }
+                    if (lineIndex < lines.Length)
+                    {
+                        line = lines[lineIndex];
+                        chars = line.ToCharArray();
+                        length = chars.Length;
+                        fieldStart = 0;
+                        columnIndex = 0;
+                        // rowIndex is the count of rows already stored. It sets how many nulls a
+                        // newly appearing column needs.
+                        rowIndex = rowIndex + 1;
+                        pastFirstRow = true;
+                    }
+                }
+            }
+            // The value returned is the column lists built above.
+            return columns;
+        }
+
+        public async Task<object> GetCampaignsStatusesAsync(string AeV9jgZ, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) { return null; }
+
+            string mode = raldaDex.g[325];
+            // A stored mode setting overrides the default. The mode values tested next send the
+            // whole request to a different handler.
+            if (AeX8y3b7j.AeJG8xG.ContainsKey(raldaDex.g[712])) { mode = (string)AeX8y3b7j.AeJG8xG[raldaDex.g[712]]; }
+            if (AeX8y3b7j.AeJG8xG.ContainsKey(raldaDex.g[712]))
+            {
+                if (mode == raldaDex.g[2335] || mode == raldaDex.g[2336])
+                {
+                    return await AeQ0q5g5k(AeV9jgZ, cts);
+                }
+            }
+
+            string account = raldaDex.g[325];
+            if (AeX8y3b7j.HasSetting(raldaDex.g[581]))
+            {
+                account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+                // An account value containing '!' is a reference that is resolved before use.
+                if (account.Contains('!')) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }
+            }
+            else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
+
+            bool listOnly = AeX8y3b7j.IsSettingTrue(raldaDex.g[2495]);
+            // An empty account, or one marked with a leading '*', falls back to the default
+            // account.
+            if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
+            { account = ConstantContactAccounts.Aeqxbq(); }
+
+            bool allAccounts = false;
+            List<string> accounts = new List<string>();
+            // This value stands for every linked account. In list-only mode just the account names
+            // are returned, with any leading '*' removed, and no data is fetched.
+            if (account == raldaDex.g[2331])
+            {
+                accounts = ConstantContactAccounts.AeJKYX();
+                allAccounts = true;
+                if (listOnly)
+                {
+                    Ae9x5wz4q accountTable = new Ae9x5wz4q();
+                    List<string> accountNames = new List<string>();
+                    string name = null;
+                    foreach (string entry in accounts)
+                    {
+                        if (entry.StartsWith('*'))
+                        {
+                            name = entry.Substring(1);
+                            accountNames.Add(name);
+                        }
+                        else { accountNames.Add(entry); }
+                    }
+                    accountTable.addColumn(accountNames, raldaDex.g[1804]);
+                    return accountTable.objects();
+                }
+            }
+            else { accounts.Add(account); }
+
+            // This can still be reached with an empty account if the default lookup returned
+            // nothing. It then yields a one-cell error table.
+            if (string.IsNullOrEmpty(account))
+            {
+                return raldaDex.AeJz2q8k(raldaDex.g[2496]).objects();
+            }
+
+            Ae9x5wz4q table = new Ae9x5wz4q();
+            try
+            {
+                int index;
+                for (index = 0; index < accounts.Count; index++)
+                {
+                    account = accounts[index];
+                    // A leading '*' marks an account in the stored list. The marker is removed
+                    // before the token lookup and before the name is shown.
+                    if (account.StartsWith('*')) { account = account.Substring(1); }
+                    Ae9x5wz4q accountResult = new Ae9x5wz4q();
+                    string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
+                    // A missing token gives an error row for that account instead of stopping the
+                    // loop. The other accounts are still fetched.
+                    if (string.IsNullOrEmpty(accessToken))
+                    { accountResult = raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
+                    else { accountResult = await AeQ7vB1b(accessToken, cts); }
+
+                    int rowCount = accountResult.Ae8kk0kq;
+                    if (allAccounts)
+                    {
+                        List<string> accountColumn = new List<string>();
+                        for (int i = 0; i < rowCount; i++) { accountColumn.Add(account); }
+                        // When all accounts are fetched, each row is tagged with its account name
+                        // in a new first column so the combined table shows where each row came
+                        // from.
+                        accountResult.AexBzK(0, accountColumn, raldaDex.g[580]);
+                    }
+
+                    // The first non-empty result becomes the table. Later results are appended to
+                    // it.
+                    if (table.Ae8kk0kq == 0)
+                    { table = accountResult; }
+                    else
+                    { table.Aeqgv7z(accountResult); }
+
+                    // The progress message uses a zero-based index, so the last account reports
+                    // index Count - 1.
+                    if (allAccounts)
+                    { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2256] + index.ToString() + raldaDex.g[2259] + accounts.Count.ToString() + raldaDex.AeKYKV + table.Ae8kk0kq.ToString() + raldaDex.g[2342]); }
+
+                    // Cancellation is checked only after each account finishes, so one account's
+                    // fetch always completes first.
+                    if (cts.IsCancellationRequested)
+                    { return raldaDex.AeJz2q8k(raldaDex.g[48]).objects(); }
+                }
+
+            }
+            catch (Exception e)
+            {
+                return raldaDex.AeJz2q8k(raldaDex.g[2497] + raldaDex.AeKYKV + e?.Message).objects();
+            }
+
+            int columnIndex = 0;
+            // Header names are transformed only after all rows are merged, so merging compares raw
+            // header names.
+            for (columnIndex = 0; columnIndex < table.Ae6j8b7wY.Count; columnIndex++)
+            { table.Ae6j8b7wY[columnIndex] = raldaDex.AeqBYX(table.Ae6j8b7wY[columnIndex]); }
+            return table.objects();
+
+        }
+        public async Task<object> GetClicksAsync(string AeV9jgZ, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) { return null; }
+            Ae9x5wz4q table = new Ae9x5wz4q();
+
+            try
+            {
+                string account;
+                if (AeX8y3b7j.HasSetting(raldaDex.g[581]))
+                {
+                    account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+                    if (account.Contains(raldaDex.g[190])) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }
+                }
+                else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
+
+                if (account.StartsWith('*')) { account = ConstantContactAccounts.Aeqxbq(); }
+
+                string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
+                if (string.IsNullOrEmpty(accessToken))
+                { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
+
+                string listSelection = AeX8y3b7j.GetSetting(raldaDex.g[2498]);
+                string listFilter = AeX8y3b7j.GetSetting(raldaDex.g[2499]);
+                bool includeExtra = AeX8y3b7j.IsSettingTrue(raldaDex.g[2500]);
+                bool fullDetail = AeX8y3b7j.IsSettingTrue(raldaDex.g[2501]);
+                string report = AeX8y3b7j.GetSetting(raldaDex.g[1405]);
+
+                Dictionary<string, string> lists = new Dictionary<string, string>();
+                Ae9x5wz4q listTable = await Aej6qX1w(accessToken, new List<string>() { listSelection }, false, cts);
+                if (listTable.Ae8kk0kq > 0)
+                {
+                    // A table holding only this one column is an error result. It is passed
+                    // through unchanged.
+                    if (listTable.Ae6j8b7wY.Count == 1 && listTable.Ae6j8b7wY[0] == raldaDex.g[172])
+                    {
+                        table = listTable;
+                    }
+                    else
+                    {
+                        string name = null, id = null;
+                        for (int i = 0; i < listTable.Ae6j8b7wY.Count; i++)
+                        {
+                            name = listTable.Ae6j8b7wY[i];
+                            if (!(name is null))
+                            {
+                                if (!(name == raldaDex.g[2498]))
+                                {
+                                    if (!(name == raldaDex.g[172]))
+                                    {
+                                        // This filter value selects every list. Any other value
+                                        // keeps only the list with that exact name.
+                                        if (listFilter == raldaDex.g[2502] || listFilter == name)
+                                        {
+                                            if (listTable.AekqZX.ContainsKey(i))
+                                            {
+                                                id = listTable.AekqZX[i][0];
+                                                // Lists are keyed by id. A repeated id throws from
+                                                // Add, and the empty catch below then returns only
+                                                // the rows gathered so far.
+                                                lists.Add(id, name);
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+
+                string listId;
+                if (report == raldaDex.g[2503])
+                {
+                    foreach (string key in lists.Keys)
+                    {
+                        listId = key;
+                        StringBuilder url = new StringBuilder(AejyjG);
+                        url.Append(raldaDex.g[2504]).Append(listId);
+                        url.Append(raldaDex.g[2505]);
+                        Ae9x5wz4q reportTable = await AeqGKW(accessToken, url.ToString(), fullDetail, cts);
+
+                        // The first column with this name is removed from the report.
+                        int dropIndex = -1;
+                        for (int j = 0; j < reportTable.Ae6j8b7wY.Count; j++)
+                        {
+                            if (reportTable.Ae6j8b7wY[j] == raldaDex.g[2506])
+                            {
+                                dropIndex = j;
+                                break;
+                            }
+                        }
+                        if (dropIndex > -1) { reportTable.Ae2xB9gZ(dropIndex); }
+
+                        // The list name column is added only when all lists are selected, because
+                        // a single list needs no label per row.
+                        if (listFilter == raldaDex.g[2502])
+                        {
+                            List<string> listColumn = new List<string>();
+                            for (int k = 0; k < reportTable.Ae8kk0kq; k++) { listColumn.Add(lists[listId]); }
+                            reportTable.AexBzK(0, listColumn, raldaDex.g[2499]);
+                        }
+
+                        if (table.Ae8kk0kq == 0)
+                        { table = reportTable; }
+                        else
+                        { table.Aeqgv7z(reportTable); }
+                    }
+                }
+                else if (report == raldaDex.g[2507])
+                {
+                    foreach (string key in lists.Keys)
+                    {
+                        listId = key;
+                        StringBuilder url = new StringBuilder(AejyjG);
+                        url.Append(raldaDex.g[2508]).Append(listId);
+                        Ae9x5wz4q reportTable = await Ae3qGKG(accessToken, url.ToString(), fullDetail, cts);
+
+                        if (listFilter == raldaDex.g[2502])
+                        {
+                            List<string> listColumn = new List<string>();
+                            for (int k = 0; k < reportTable.Ae8kk0kq; k++) { listColumn.Add(lists[listId]); }
+                            reportTable.AexBzK(0, listColumn, raldaDex.g[2499]);
+                        }
+
+                        if (table.Ae8kk0kq == 0)
+                        { table = reportTable; }
+                        else
+                        { table.Aeqgv7z(reportTable); }
+                    }
+                }
+                else
+                {
+                    // These columns are appended only when extras are requested, after the
+                    // report's own fields.
+                    List<string> extraFields = new List<string>() { raldaDex.g[2509], raldaDex.g[2510], raldaDex.g[2511], raldaDex.g[2512], raldaDex.g[2506] };
+                    foreach (string key in lists.Keys)
+                    {
+                        listId = key;
+                        // These are the base columns for every report. Each report type below adds
+                        // its own extra fields and path suffix.
+                        List<string> fields = new List<string>() { raldaDex.g[2469], raldaDex.g[2485], raldaDex.g[2487], raldaDex.g[2513] };
+                        StringBuilder url = new StringBuilder(AejyjG);
+                        url.Append(raldaDex.g[2504]).Append(listId);
+                        if (report == raldaDex.g[2514])
+                        { url.Append(raldaDex.g[2515]); }
+                        else if (report == raldaDex.g[2516])
+                        {
+                            url.Append(raldaDex.g[2517]);
+                            fields.AddRange(new List<string>() { raldaDex.g[2518] });
+                        }
+                        else if (report == raldaDex.g[2519])
+                        {
+                            url.Append(raldaDex.g[2520]);
+                            fields.AddRange(new List<string>() { raldaDex.g[2518] });
+                        }
+                        else if (report == raldaDex.g[2521])
+                        { url.Append(raldaDex.g[2522]); }
+                        else if (report == raldaDex.g[2523])
+                        {
+                            url.Append(raldaDex.g[2524]);
+                            fields.AddRange(new List<string>() { raldaDex.g[2518], raldaDex.g[2525] });
+                        }
+                        else if (report == raldaDex.g[2526])
+                        { url.Append(raldaDex.g[2527]); }
+                        else if (report == raldaDex.g[2528])
+                        {
+                            url.Append(raldaDex.g[2529]);
+                            fields.AddRange(new List<string>() { raldaDex.g[2530] });
+                        }
+                        else if (report == raldaDex.g[2531])
+                        {
+                            url.Append(raldaDex.g[2532]);
+                            fields.AddRange(new List<string>() { raldaDex.g[2533], raldaDex.g[2534] });
+                        }
+                        // A report value that matches none of the branches still fetches the plain
+                        // list path with only the base fields.
+                        Ae9x5wz4q reportTable = await AeJgv1z(accessToken, url.ToString(), fullDetail, cts);
+                        Ae9x5wz4q selected = new Ae9x5wz4q();
+                        foreach (string field in fields)
+                        {
+                            bool found = false;
+                            for (int j = 0; j < reportTable.Ae6j8b7wY.Count; j++)
+                            {
+                                if (reportTable.Ae6j8b7wY[j] == field)
+                                {
+                                    found = true;
+                                    // The type code picks the storage list that holds the column's
+                                    // values. Code 0 gives an empty column under the same name.
+                                    // Any other code skips the field and adds no column.
+                                    if (reportTable.AexKkX[j] == 1)
+                                    {
+                                        List<string> values = reportTable.AekqZX[j];
+                                        // Only this field has its codes replaced with display
+                                        // text. Values that match none of the listed codes are
+                                        // left as they are.
+                                        if (field == raldaDex.g[2533])
+                                        {
+                                            for (int k = 0; k < values.Count; k++)
+                                            {
+                                                if (values[k] == raldaDex.g[2535]) { values[k] = raldaDex.g[2536]; }
+                                                else if (values[k] == raldaDex.g[1282]) { values[k] = raldaDex.g[2537]; }
+                                                else if (values[k] == raldaDex.g[2538]) { values[k] = raldaDex.g[2539]; }
+                                                else if (values[k] == raldaDex.g[2540]) { values[k] = raldaDex.g[1553]; }
+                                                else if (values[k] == raldaDex.g[1196]) { values[k] = raldaDex.g[2541]; }
+                                                else if (values[k] == raldaDex.g[2542]) { values[k] = raldaDex.g[1790]; }
+                                                else if (values[k] == raldaDex.g[2543]) { values[k] = raldaDex.g[2544]; }
+                                            }
+                                            selected.addColumn(values, field);
+                                            break;
+                                        }
+                                        else
+                                        { selected.addColumn(values, field); }
+                                        break;
+                                    }
+                                    else if (reportTable.AexKkX[j] == 2)
+                                    {
+                                        selected.addColumn(reportTable.AeXqB5q[j], field);
+                                        break;
+                                    }
+                                    else if (reportTable.AexKkX[j] == 3)
+                                    {
+                                        selected.addColumn(reportTable.AeKZgX[j], field);
+                                        break;
+                                    }
+                                    else if (reportTable.AexKkX[j] != 0) { break; }
+                                    else
+                                    {
+                                        selected.Ae0x3qyy(field);
+                                        break;
+                                    }
+                                }
+                            }
+                            // A requested field missing from the report still gets an empty
+                            // column, so every list's table has the same column set before
+                            // appending.
+                            if (!found) { selected.Ae0x3qyy(field); }
+                        }
+                        if (includeExtra)
+                        {
+                            foreach (string extraField in extraFields)
+                            {
+                                for (int j = 0; j < reportTable.Ae6j8b7wY.Count; j++)
+                                {
+                                    if (reportTable.Ae6j8b7wY[j] == extraField)
+                                    {
+                                        if (reportTable.AexKkX[j] == 1)
+                                        {
+                                            selected.addColumn(reportTable.AekqZX[j], reportTable.Ae6j8b7wY[j]);
+                                            break;
+                                        }
+                                        else if (reportTable.AexKkX[j] == 2)
+                                        {
+                                            selected.addColumn(reportTable.AeXqB5q[j], reportTable.Ae6j8b7wY[j]);
+                                            break;
+                                        }
+                                        else if (reportTable.AexKkX[j] == 3)
+                                        {
+                                            selected.addColumn(reportTable.AeKZgX[j], reportTable.Ae6j8b7wY[j]);
+                                            break;
+                                        }
+                                        else if (reportTable.AexKkX[j] != 0) { break; }
+                                        else
+                                        {
+                                            selected.Ae0x3qyy(reportTable.Ae6j8b7wY[j]);
+                                            break;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+
+                        if (listFilter == raldaDex.g[2502])
+                        {
+                            List<string> listColumn = new List<string>();
+                            // The row count comes from the fetched report, not from the selected
+                            // table.
+                            for (int k = 0; k < reportTable.Ae8kk0kq; k++) { listColumn.Add(lists[listId]); }
+                            selected.AexBzK(0, listColumn, raldaDex.g[2499]);
+                        }
+
+                        selected.AeY3gY();
+
+                        if (table.Ae8kk0kq == 0)
+                        { table = selected; }
+                        else
+                        { table.Aeqgv7z(selected); }
+                    }
+                }
+
+            }
+            catch
+            { }
+
+            int columnIndex = 0;
+            for (columnIndex = 0; columnIndex < table.Ae6j8b7wY.Count; columnIndex++)
+            { table.Ae6j8b7wY[columnIndex] = raldaDex.AeqBYX(table.Ae6j8b7wY[columnIndex]); }
+
+            return table.objects();
+        }
+
+        public async Task<object> GetBounceAsync(string AeV9jgZ, CancellationTokenSource cts)
+        {
+            if (cts.IsCancellationRequested) { return null; }
+            Ae9x5wz4q table = new Ae9x5wz4q();
+
+            try
+            {
+                string account;
+                if (AeX8y3b7j.HasSetting(raldaDex.g[581]))
+                {
+                    account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+                    if (account.Contains(raldaDex.g[190])) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }
+                }
+                else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
+
+                if (account.StartsWith('*')) { account = ConstantContactAccounts.Aeqxbq(); }
+
+                string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
+                if (string.IsNullOrEmpty(accessToken))
+                { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
+
+                bool withDetails = AeX8y3b7j.IsSettingTrue(raldaDex.g[2545]);
+                bool withActivity = AeX8y3b7j.IsSettingTrue(raldaDex.g[2546]);
+                bool withListNames = AeX8y3b7j.IsSettingTrue(raldaDex.g[2547]);
+
+                string startText = null;
+                string endText = null;
+                string period = AeX8y3b7j.GetSetting(raldaDex.g[1414]);
+                // With no period chosen, the defaults run from the start of today to now. Only
+                // startText and endText are sent, though, and each stays null unless a branch
+                // below sets it.
+                DateTime startDate = DateTime.Today;
+                DateTime endDate = DateTime.Now;
+                if (!string.IsNullOrEmpty(period))
+                {
+                    if (period == raldaDex.g[423])
+                    { startDate = startDate.ToUniversalTime(); startText = startDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture); }
+                    else if (period == raldaDex.g[424])
+                    {
+                        startDate = DateTime.Today; startDate = startDate.AddDays(-1);
+                        endDate = DateTime.Today;
+                        startDate = startDate.ToUniversalTime(); startText = startDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
+                        endDate = endDate.ToUniversalTime(); endText = endDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
+                    }
+                    else if (period == raldaDex.g[2549])
+                    {
+                        startDate = DateTime.Today; startDate = startDate.AddDays(-7);
+                        startDate = startDate.ToUniversalTime(); startText = startDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
+                    }
+                    else if (period == raldaDex.g[2550])
+                    {
+                        startDate = DateTime.Today; startDate = startDate.AddDays(-14);
+                        startDate = startDate.ToUniversalTime(); startText = startDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
+                    }
+                    else if (period == raldaDex.g[2551])
+                    {
+                        startDate = DateTime.Today; startDate = startDate.AddDays(-30);
+                        startDate = startDate.ToUniversalTime(); startText = startDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
+                    }
+                    else if (period == raldaDex.g[2552])
+                    {
+                        // Previous calendar month: if today is 15 March, the end is 1 March 00:00
+                        // and the start is 1 February 00:00, both converted to UTC.
+                        endDate = new DateTime(startDate.Year, startDate.Month, 1); startDate = endDate.AddMonths(-1);
+                        startDate = startDate.ToUniversalTime(); startText = startDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
+                        endDate = endDate.ToUniversalTime(); endText = endDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
+                    }
+                }
+                else
+                {
+                    // Without a named period, the start and end values come from a date setting
+                    // and are normalised as a pair before parsing.
+                    string startValue = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
+                    string endValue = await AeX8y3b7j.Aejwz3v(raldaDex.g[953], cts);
+                    AeX8y3b7j.AeJg2xY(ref startValue, ref endValue, raldaDex.g[953]);
+                    if (!string.IsNullOrEmpty(startValue))
+                    {
+                        // DateTime.Parse uses the current culture and throws on unreadable text.
+                        // That exception is logged by the catch at the end.
+                        startDate = DateTime.Parse(startValue);
+                        startDate = startDate.ToUniversalTime(); startText = startDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
+                    }
+                    if (!string.IsNullOrEmpty(endValue))
+                    {
+                        endDate = DateTime.Parse(endValue);
+                        // An end date of today or later is not sent, so the query stays open-ended
+                        // up to now.
+                        if (endDate < DateTime.Today)
+                        {
+                            endDate = endDate.ToUniversalTime();
+                            endText = endDate.ToString(raldaDex.g[2548], CultureInfo.InvariantCulture);
+                        }
+                    }
+                }
+
+                table = await AekK6yJ(accessToken, startText, endText, withDetails, cts);
+                List<string> fieldNames = new List<string>()
+                    { raldaDex.g[699], raldaDex.g[2437],raldaDex.g[2553],raldaDex.g[2554], raldaDex.g[2555], raldaDex.g[2498] };
+
+                Ae9x5wz4q selected = new Ae9x5wz4q();
+                // The output columns follow this list's order. Code below reads the detail rows by
+                // fixed column position, so that code depends on this order.
+                foreach (string field in fieldNames)
+                {
+                    bool found = false;
+                    for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+                    {
+                        if (table.Ae6j8b7wY[i] == field)
+                        {
+                            found = true;
+                            if (table.AexKkX[i] == 1)
+                            {
+                                selected.addColumn(table.AekqZX[i], field);
+                                break;
+                            }
+                            else if (table.AexKkX[i] == 2)
+                            {
+                                selected.addColumn(table.AeXqB5q[i], field);
+                                break;
+                            }
+                            else if (table.AexKkX[i] == 3)
+                            {
+                                selected.addColumn(table.AeKZgX[i], field);
+                                break;
+                            }
+                            else if (table.AexKkX[i] != 0) { break; }
+                            else
+                            {
+                                selected.Ae0x3qyy(field);
+                                break;
+                            }
+                        }
+                    }
+                    // A field the source lacks becomes an empty column so the layout stays fixed.
+                    if (!found) { selected.Ae0x3qyy(field); }
+                }
+                selected.AeY3gY();
+                table = selected;
+
+                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2556] + table.Ae8kk0kq.ToString());
+
+                if (withListNames)
+                {
+                    int listColumn = -1;
+                    for (int j = 0; j < table.Ae6j8b7wY.Count; j++)
+                    {
+                        if (table.Ae6j8b7wY[j] == raldaDex.g[2498])
+                        {
+                            listColumn = j;
+                            break;
+                        }
+                    }
+                    if (listColumn > -1)
+                    {
+                        List<string> listIds = table.AekqZX[listColumn];
+                        // List ids from every row are looked up in one call and joined back on the
+                        // list id column.
+                        Ae9x5wz4q listTable = await Aej6qX1w(accessToken, listIds, true, cts);
+                        List<string> keyFields = new List<string>() { raldaDex.g[2498] };
+                        table.AeXv0q8z(listTable, keyFields, null);
+                    }
+                    if (withDetails)
+                    {
+                        int dateColumn = -1;
+                        for (int k = 0; k < table.Ae6j8b7wY.Count; k++)
+                        {
+                            if (table.Ae6j8b7wY[k] == raldaDex.g[2557])
+                            {
+                                dateColumn = k;
+                                break;
+                            }
+                        }
+                        // One slot per row, defaulting to null. Only rows passing the test below
+                        // get a fetched date.
+                        List<DateTime?> dates = new List<DateTime?>(new DateTime?[table.Ae8kk0kq]);
+                        if (dateColumn > -1)
+                        {
+                            for (int row = 0; row < table.Ae8kk0kq; row++)
+                            {
+                                // Positions 3 and 6 are fixed column positions in the joined
+                                // table. Reordering the field list or the join changes which
+                                // values are read here.
+                                if (table.AekqZX[3][row] == raldaDex.g[2558])
+                                {
+                                    // This makes one request per matching row, so a large table
+                                    // means many calls.
+                                    dates[row] = await AeQqZK(accessToken, table.AekqZX[6][row], cts);
+                                }
+                            }
+                        }
+                        table.addColumn(dates, raldaDex.g[2559]);
+                    }
+                }
+
+                if (withActivity)
+                {
+                    // Activity uses the same start and end text as the contact query, so both
+                    // cover the same period.
+                    Ae9x5wz4q activity = await AeJXJB(accessToken, startText, endText, cts);
+                    List<string> activityFields = new List<string>()
+                        { raldaDex.g[2498],raldaDex.g[2514],raldaDex.g[2516],raldaDex.g[2523],raldaDex.g[2526], raldaDex.g[2528], raldaDex.g[2560], raldaDex.g[2531], raldaDex.g[2561] };
+                    Ae9x5wz4q activitySelected = new Ae9x5wz4q();
+
+                    foreach (string activityField in activityFields)
+                    {
+                        bool matched = false;
+                        for (int m = 0; m < activity.Ae6j8b7wY.Count; m++)
+                        {
+                            if (activity.Ae6j8b7wY[m] == activityField)
+                            {
+                                matched = true;
+                                if (activity.AexKkX[m] == 1)
+                                {
+                                    activitySelected.addColumn(activity.AekqZX[m], activityField);
+                                    break;
+                                }
+                                else if (activity.AexKkX[m] == 2)
+                                {
+                                    activitySelected.addColumn(activity.AeXqB5q[m], activityField);
+                                    break;
+                                }
+                                else if (activity.AexKkX[m] == 3)
+                                {
+                                    activitySelected.addColumn(activity.AeKZgX[m], activityField);
+                                    break;
+                                }
+                                else if (activity.AexKkX[m] != 0) { break; }
+                                else { activitySelected.Ae0x3qyy(activityField); break; }
+                            }
+                        }
+                        // Missing activity fields become empty columns so the join below always
+                        // sees the full set.
+                        if (!matched) { activitySelected.Ae0x3qyy(activityField); }
+                    }
+                    activitySelected.AeY3gY();
+                    activity = activitySelected;
+                    List<string> activityKeys = new List<string>() { raldaDex.g[2498] };
+                    // Activity is joined onto contacts by the list id column.
+                    table.AeXv0q8z(activity, activityKeys, null);
+                }
+
+                int columnIndex = 0;
+                for (columnIndex = 0; columnIndex < table.Ae6j8b7wY.Count; columnIndex++)
+                { table.Ae6j8b7wY[columnIndex] = raldaDex.AeqBYX(table.Ae6j8b7wY[columnIndex]); }
+                return table.objects();
+            }
+            catch (Exception e)
+            {
+                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2562] + e?.Message);
+            }
+            // On error the message is logged and null is returned instead of an error table.
+            return null;
+
+        }
+
+    }
+}
