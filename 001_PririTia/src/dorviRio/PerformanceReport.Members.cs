@@ -17,8 +17,8 @@ namespace PririTia.dorviRio
     /// compiled markup (aeGoogleBusinessProfile_PerformanceReport.razor.cs) and the obfuscated
     /// pieces (PerformanceReport.cs, .3) use for the members PerformanceReport.2 declares under
     /// readable names. The page's pieces share one code-behind template with
-    /// zaldeTix/Reports.2.razor.cs; the steps are written from the template's twins
-    /// (dorviRio/Accounts.razor.cs, zaldeTix/Reports.3.razor.cs, brabeBex/AdsCustomers.razor.cs,
+    /// zaldeTix/Reports.Page.cs; the steps are written from the template's twins
+    /// (dorviRio/Accounts.razor.cs, zaldeTix/Reports.Render.cs, brabeBex/AdsCustomers.razor.cs,
     /// and the other version's PerformanceReport.4.razor.cs).
     /// </summary>
     public partial class PerformanceReport

@@ -11,7 +11,7 @@ namespace PririTia.melnoMex
 {
     /// <summary>
     /// State and helpers of the Bing Webmaster report page that its pieces use and that the page's
-    /// markup (not in the source) declared. Reports.2.razor.cs reaches the page under the names of
+    /// markup (not in the source) declared. Reports.Handlers.cs reaches the page under the names of
     /// another version (Macro, StatusBar, ReportName, …); those names join the page's own members
     /// here.
     /// </summary>
@@ -137,7 +137,7 @@ namespace PririTia.melnoMex
 
         #endregion
 
-        #region the other version's names (Reports.2.razor.cs)
+        #region the other version's names (Reports.Handlers.cs)
 
         /// <summary>The popup window as the other version's handlers use it.</summary>
         private MacroWindow Macro => new MacroWindow(this);

@@ -10,7 +10,7 @@ namespace PririTia.quameMex
     /// The connector's entry points for the engine and the names under which its pieces call each
     /// other. The engine's connector step (Ae4kwVq) creates the connector with the pane and calls
     /// AeqZ3k5q with the function the step names, as it does for the Facebook Ads connector
-    /// (zenvoLor/Connector.9.cs); the settings and date helpers of Connector.3/.4.cs are declared
+    /// (zenvoLor/Connector.Steps.cs); the settings and date helpers of Connector.Settings/.DateRange.cs are declared
     /// under readable names and reached here under the names the report code uses.
     /// </summary>
     partial class Connector
@@ -97,7 +97,7 @@ namespace PririTia.quameMex
 
         #endregion
 
-        #region the editor chooser (Connector.5.cs)
+        #region the editor chooser (Connector.Functions.cs)
 
         /// <summary>The token source of the editor chooser's current call.</summary>
         private CancellationTokenSource activeCancellation;
@@ -126,7 +126,7 @@ namespace PririTia.quameMex
 
         #endregion
 
-        #region the step's settings (Connector.3.cs, Connector.4.cs)
+        #region the step's settings (Connector.Settings.cs, Connector.DateRange.cs)
 
         /// <summary>The step setting as text (see GetSetting).</summary>
         internal string Ae7xGz7x(string name) => GetSetting(name);

@@ -19,8 +19,8 @@ namespace PririTia.quameMex
     /// properties as the Google Ads page has them, brabeBex/AdsReports.2.razor.cs), the device-code
     /// sign-in panel (as the Facebook Ads page has it, zenvoLor/AdsReports.Members.cs and
     /// z.AdsReports.cs), the starting methods of the hand-written state machines of
-    /// PageInsights.2.razor.cs, and the restore of a step's lines (the inverse of
-    /// BuildArgumentsAsync, PageInsights.3.razor.cs).
+    /// PageInsights.StateMachines.cs, and the restore of a step's lines (the inverse of
+    /// BuildArgumentsAsync, PageInsights.Arguments.cs).
     /// </summary>
     public partial class PageInsights
     {
@@ -707,7 +707,7 @@ namespace PririTia.quameMex
 
         #endregion
 
-        #region starting methods of the state machines (PageInsights.2.razor.cs)
+        #region starting methods of the state machines (PageInsights.StateMachines.cs)
 
         /// <summary>Copies the user code, opens the verification address and waits for the sign-in (aqz).</summary>
         [DebuggerStepThrough]
@@ -777,7 +777,7 @@ namespace PririTia.quameMex
         /// <summary>
         /// The rest of the state machine are, whose MoveNext is not in the source: its fields
         /// (the tag, a scope, a string await, the busy-state and context awaits) are those of the
-        /// date cell-reference handler HandleResolutionAsync (PageInsights.3.razor.cs), which it
+        /// date cell-reference handler HandleResolutionAsync (PageInsights.Arguments.cs), which it
         /// runs and whose end it reports.
         /// </summary>
         private partial struct are

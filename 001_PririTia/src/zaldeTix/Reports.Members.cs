@@ -15,7 +15,7 @@ namespace PririTia.zaldeTix
     /// line, the saved accounts, the option lists, the login, the account, field, filter, sort and
     /// footer actions, and the names the compiled markup (Reports.cs) binds for the code-behind's
     /// members. The page's other pieces name these under the same names in
-    /// zaldeTix/Reports.2.razor.cs and dorviRio/PerformanceReport.2.razor.cs (one code-behind
+    /// zaldeTix/Reports.Page.cs and dorviRio/PerformanceReport.2.razor.cs (one code-behind
     /// template); the account, login and footer steps are written from the template's twins
     /// (dorviRio/Accounts.razor.cs, dorviRio/PerformanceReport.cs, brabeBex/AdsCustomers.razor.cs).
     /// </summary>

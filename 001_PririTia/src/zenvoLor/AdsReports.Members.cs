@@ -62,7 +62,7 @@ namespace PririTia.zenvoLor
         private bool AeQGjV;
         private string Aeqxyv;
         private string AejGZW;
-        /// <summary>The report level (AeQg9gK); a step without one reads as the last level, as AdsReports.4 restores it.</summary>
+        /// <summary>The report level (AeQg9gK); a step without one reads as the last level, as AdsReports.Parameters restores it.</summary>
         private string AeQYjG = raldaDex.g[1805];
         private string Ae3qz4bb;
         private string Aej6kwQ;
@@ -158,7 +158,7 @@ namespace PririTia.zenvoLor
         private SfDropDownList<string, AekX9v3y> AeB9jK;
 
         /// <summary>The period names the start, duration and end selectors accept when a saved step is
-        /// restored: the page's presets, as BuildArgumentLines (AdsReports.8x6) turns them into request values.</summary>
+        /// restored: the page's presets, as BuildArgumentLines (AdsReports.Arguments) turns them into request values.</summary>
         private List<string> Ae0q2q0jG => new List<string> { raldaDex.g[423], raldaDex.g[424], raldaDex.g[2211], raldaDex.g[5677], raldaDex.g[5679], raldaDex.g[5680], raldaDex.g[5682], raldaDex.g[4879], raldaDex.g[4880], raldaDex.g[432] };
         private List<string> Ae9g3g8z => Ae0q2q0jG;
         private List<string> AeQk7kW => Ae0q2q0jG;
@@ -346,7 +346,7 @@ namespace PririTia.zenvoLor
         /// Its callers run this once they have changed the chosen lists: after a field is added or
         /// removed (the list box and the kept list already agree, so nothing moves), and after the
         /// kept list is filled directly while the list box may still hold the earlier entries (a
-        /// restored step, AdsReports.4; the first load's fixed breakdowns, AdsReports.6).
+        /// restored step, AdsReports.Parameters; the first load's fixed breakdowns, AdsReports.AdSelection).
         /// </summary>
         private async Task Ae1qqwY()
         {

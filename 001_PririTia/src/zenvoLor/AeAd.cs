@@ -1,7 +1,7 @@
 namespace PririTia.zenvoLor
 {
     /// <summary>
-    /// An ad as the account lookups of Connector.7.cs read it.
+    /// An ad as the account lookups of Connector.AdData.cs read it.
     /// </summary>
     internal class AeAd
     {

@@ -1,7 +1,7 @@
 namespace PririTia.zenvoLor
 {
     /// <summary>
-    /// A campaign as the account lookups of Connector.7.cs read it.
+    /// A campaign as the account lookups of Connector.AdData.cs read it.
     /// </summary>
     internal class AeCampaign
     {

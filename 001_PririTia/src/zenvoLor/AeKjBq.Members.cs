@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace PririTia.zenvoLor
 {
     /// <summary>
-    /// An ad account as the account lookups of Connector.7.cs keep it: its state and the
+    /// An ad account as the account lookups of Connector.AdData.cs keep it: its state and the
     /// campaigns, ad sets and ads loaded for it.
     /// </summary>
     internal partial class Ad

@@ -7,13 +7,13 @@ namespace PririTia.zenvoLor
 {
     /// <summary>
     /// The names under which the connector's pieces call each other. Most of the connector's
-    /// members are declared under readable names (Connector.5/.6/.7/.8.cs) while the report code
+    /// members are declared under readable names (Connector.Json/.AdAccounts/.AdData/.Parameters.cs) while the report code
     /// calls them under the obfuscated names; each name here forwards to the member that does
     /// the job.
     /// </summary>
     internal partial class Connector
     {
-        #region the step's settings (Connector.8.cs)
+        #region the step's settings (Connector.Parameters.cs)
 
         /// <summary>The step setting as text (see GetParameter).</summary>
         internal string Ae4xgzk(string name) => GetParameter(name);
@@ -41,7 +41,7 @@ namespace PririTia.zenvoLor
 
         #endregion
 
-        #region field lists (Connector.8.cs)
+        #region field lists (Connector.Parameters.cs)
 
         /// <summary>Keys left out when a response row is flattened: none.</summary>
         internal string[] Ae8xYbw => emptyFields;
@@ -61,7 +61,7 @@ namespace PririTia.zenvoLor
         /// <summary>Titles of the derived fields (custom conversions), by field name.</summary>
         internal Dictionary<string, string> AeJqZQ => nameMap;
 
-        /// <summary>The ad accounts of the last account listing (Connector.7.cs), by id.</summary>
+        /// <summary>The ad accounts of the last account listing (Connector.AdData.cs), by id.</summary>
         internal Dictionary<string, Ad> Ae1jBW3v { get; } = new Dictionary<string, Ad>();
 
         /// <summary>The token source of the last call through AeQxkV.</summary>
@@ -72,7 +72,7 @@ namespace PririTia.zenvoLor
 
         #endregion
 
-        #region requests (Connector.2/.4/.6/.7/.8.cs)
+        #region requests (Connector.Execute/.Http/.AdAccounts/.AdData/.Parameters.cs)
 
         /// <summary>Waits for the spacing between API calls (see ThrottleApiCall).</summary>
         private static Task Aek2y0qq() => ThrottleApiCall();
@@ -162,7 +162,7 @@ namespace PririTia.zenvoLor
 
         #endregion
 
-        #region the engine's entry points (Connector.9.cs)
+        #region the engine's entry points (Connector.Steps.cs)
 
         /// <summary>The account the step names, made the current one (see AeV9xzx).</summary>
         private Task<object> AeQ0q5g5k(string AeV9jgZ, CancellationTokenSource cts) => AeV9xzx(cts);

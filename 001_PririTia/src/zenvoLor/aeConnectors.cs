@@ -1,7 +1,7 @@
 namespace PririTia.zenvoLor
 {
     /// <summary>
-    /// The account tokens as the account lookups of Connector.7.cs ask for them.
+    /// The account tokens as the account lookups of Connector.AdData.cs ask for them.
     /// </summary>
     internal static class aeConnectors
     {

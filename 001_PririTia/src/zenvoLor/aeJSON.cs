@@ -3,7 +3,7 @@ using System.Collections;
 namespace PririTia.zenvoLor
 {
     /// <summary>
-    /// The JSON decoder the account lookups of Connector.7.cs call: JsonParser's decoding, with
+    /// The JSON decoder the account lookups of Connector.AdData.cs call: JsonParser's decoding, with
     /// objects given as aeJsonObject (the type those lookups test for).
     /// </summary>
     internal static class aeJSON
