@@ -447,7 +447,7 @@ namespace PririTia {
                                 if(!string.IsNullOrEmpty(postContent)) {
                                     string debugContent = postContent;
 
-                                    if(!string.IsNullOrEmpty(talnoTra.AeK1qQZ.Aeq2zJx)) { debugContent = debugContent.Replace(AeX7v1b1b(talnoTra.AeK1qQZ.Aeq2zJx), "[ omit ]"); }
+                                    if(!string.IsNullOrEmpty(talnoTra.BingAdsOAuth.ClientSecret)) { debugContent = debugContent.Replace(AeX7v1b1b(talnoTra.BingAdsOAuth.ClientSecret), "[ omit ]"); }
                                     if(!string.IsNullOrEmpty(accessToken)) { debugContent = debugContent.Replace(AeX7v1b1b(accessToken), "[ omit ]"); }
 
                                     debugLines.Add("CONTENT:" + Environment.NewLine + debugContent); 
@@ -597,7 +597,7 @@ namespace PririTia {
                                 if(!string.IsNullOrEmpty(postContent)) {
                                     string debugContent = postContent;
 
-                                    if(!string.IsNullOrEmpty(talnoTra.AeK1qQZ.Aeq2zJx)) { debugContent = debugContent.Replace(AeX7v1b1b(talnoTra.AeK1qQZ.Aeq2zJx), "[ omit ]"); }
+                                    if(!string.IsNullOrEmpty(talnoTra.BingAdsOAuth.ClientSecret)) { debugContent = debugContent.Replace(AeX7v1b1b(talnoTra.BingAdsOAuth.ClientSecret), "[ omit ]"); }
                                     if(!string.IsNullOrEmpty(accessToken)) { debugContent = debugContent.Replace(AeX7v1b1b(accessToken), "[ omit ]"); }
 
                                     AppendTextFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), "CONTENT:" + Environment.NewLine + debugContent + Environment.NewLine);

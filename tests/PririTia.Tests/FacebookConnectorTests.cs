@@ -39,17 +39,17 @@ namespace PririTia.Tests
         {
             string folder = WithStore(2857, "facebook.txt");
 
-            Pages.Aekqq3x.Ae2qX4bB("Beta", "token-b");
-            Pages.Aekqq3x.Ae2qX4bB("Acme", "token-a");
-            Assert.Equal(new[] { "Acme", "Beta" }, Pages.Aekqq3x.AeJKYX());
+            Pages.FacebookAccounts.SetValue("Beta", "token-b");
+            Pages.FacebookAccounts.SetValue("Acme", "token-a");
+            Assert.Equal(new[] { "Acme", "Beta" }, Pages.FacebookAccounts.GetAccountNames());
 
             // With no account marked, the first one becomes the current account.
-            Assert.Equal("Acme", Pages.Aekqq3x.Aeqxbq());
-            Assert.Equal(new[] { "*Acme", "Beta" }, Pages.Aekqq3x.AeJKYX().OrderBy(a => a, StringComparer.Ordinal));
+            Assert.Equal("Acme", Pages.FacebookAccounts.GetCurrentAccount());
+            Assert.Equal(new[] { "*Acme", "Beta" }, Pages.FacebookAccounts.GetAccountNames().OrderBy(a => a, StringComparer.Ordinal));
 
-            Assert.True(Pages.Aekqq3x.AeJzwG("Acme"));
-            Assert.False(Pages.Aekqq3x.AeJzwG("Acme"));
-            Assert.Equal(new[] { "Beta" }, Pages.Aekqq3x.AeJKYX());
+            Assert.True(Pages.FacebookAccounts.RemoveAccount("Acme"));
+            Assert.False(Pages.FacebookAccounts.RemoveAccount("Acme"));
+            Assert.Equal(new[] { "Beta" }, Pages.FacebookAccounts.GetAccountNames());
             Assert.Equal(new[] { "Beta=token-b" }, File.ReadAllLines(Path.Combine(folder, "facebook.txt")));
         }
 
@@ -58,14 +58,14 @@ namespace PririTia.Tests
         {
             string folder = WithStore(3158, "facebookads.txt");
 
-            Ads.Aekq9qj.Ae2qX4bB("Shop", "token-s");
-            Ads.Aekq9qj.Ae2qX4bB("Club", "token-c");
-            Assert.True(Ads.Aekq9qj.Ae3q5xbv("Shop"));
-            Assert.Equal("Shop", Ads.Aekq9qj.Aeqxbq());
-            Assert.Equal(new[] { "*Shop", "Club" }, Ads.Aekq9qj.AeJKYX().OrderBy(a => a, StringComparer.Ordinal));
+            Ads.aeFacebookAdsLogin.SetValue("Shop", "token-s");
+            Ads.aeFacebookAdsLogin.SetValue("Club", "token-c");
+            Assert.True(Ads.aeFacebookAdsLogin.RemoveSpecifiedFromCustomerList("Shop"));
+            Assert.Equal("Shop", Ads.aeFacebookAdsLogin.GetTemplateCustomer());
+            Assert.Equal(new[] { "*Shop", "Club" }, Ads.aeFacebookAdsLogin.GetInstalledCustomersSubDomains().OrderBy(a => a, StringComparer.Ordinal));
 
-            Assert.True(Ads.Aekq9qj.AeJzwG("*Shop"));
-            Assert.Equal(new[] { "Club" }, Ads.Aekq9qj.AeJKYX());
+            Assert.True(Ads.aeFacebookAdsLogin.RemoveCustomer("*Shop"));
+            Assert.Equal(new[] { "Club" }, Ads.aeFacebookAdsLogin.GetInstalledCustomersSubDomains());
             Assert.Equal(new[] { "Club=token-c" }, File.ReadAllLines(Path.Combine(folder, "facebookads.txt")));
         }
 
@@ -83,8 +83,8 @@ namespace PririTia.Tests
                 Assert.DoesNotContain(File.ReadAllLines(Path.Combine(folder, storeName)), l => l.Contains("Dune"));
             }
 
-            Check(2857, "facebook.txt", Pages.Aekqq3x.Ae2qX4bB, Pages.Aekqq3x.AeJKYX, Pages.Aekqq3x.AeJzwG);
-            Check(3158, "facebookads.txt", Ads.Aekq9qj.Ae2qX4bB, Ads.Aekq9qj.AeJKYX, Ads.Aekq9qj.AeJzwG);
+            Check(2857, "facebook.txt", Pages.FacebookAccounts.SetValue, Pages.FacebookAccounts.GetAccountNames, Pages.FacebookAccounts.RemoveAccount);
+            Check(3158, "facebookads.txt", Ads.aeFacebookAdsLogin.SetValue, Ads.aeFacebookAdsLogin.GetInstalledCustomersSubDomains, Ads.aeFacebookAdsLogin.RemoveCustomer);
         }
 
         [Fact]
@@ -93,11 +93,11 @@ namespace PririTia.Tests
             CancellationTokenSource cancelled = new CancellationTokenSource();
             cancelled.Cancel();
 
-            Assert.Null(await Pages.Aekqq3x.AeXj7yY(cancelled));
-            Assert.Null(await Ads.Aekq9qj.AeXj7yY(cancelled));
+            Assert.Null(await Pages.FacebookAccounts.RequestDeviceCodeAsync(cancelled));
+            Assert.Null(await Ads.aeFacebookAdsLogin.AcquireDeviceCodeAsync(cancelled));
             // The poll answers with the cancelled entry (g[47] = g[48]) and no token.
-            Assert.Equal(new[] { new KeyValuePair<string, string>(aeCore.g[47], aeCore.g[48]) }, await Pages.Aekqq3x.AejZkw("code", cancelled));
-            Assert.Equal(new[] { new KeyValuePair<string, string>(aeCore.g[47], aeCore.g[48]) }, await Ads.Aekq9qj.AejZkw("code", cancelled));
+            Assert.Equal(new[] { new KeyValuePair<string, string>(aeCore.g[47], aeCore.g[48]) }, await Pages.FacebookAccounts.PollDeviceLoginAsync("code", cancelled));
+            Assert.Equal(new[] { new KeyValuePair<string, string>(aeCore.g[47], aeCore.g[48]) }, await Ads.aeFacebookAdsLogin.AcquireTokenByDeviceCodeAsync("code", cancelled));
         }
 
         [Fact]

@@ -53,20 +53,20 @@ namespace PririTia.Tests
         {
             Reload(typeof(MsAds.BingAdsOAuth), "StoreName");
 
-            MsAds.AeK1qQZ.AeJKyk("Shop", new Dictionary<string, string> { { "#token", "t-shop" }, { "#email", "shop@example.com" } });
-            MsAds.AeK1qQZ.AeJKyk("*Club", new Dictionary<string, string> { { "#token", "t-club" } });
+            MsAds.BingAdsOAuth.SaveTokens("Shop", new Dictionary<string, string> { { "#token", "t-shop" }, { "#email", "shop@example.com" } });
+            MsAds.BingAdsOAuth.SaveTokens("*Club", new Dictionary<string, string> { { "#token", "t-club" } });
 
-            Assert.Equal(new[] { "*Club", "Shop" }, MsAds.AeK1qQZ.AeJKYX().OrderBy(a => a, StringComparer.Ordinal));
-            Assert.Equal("Club", MsAds.AeK1qQZ.Aeqxbq());
+            Assert.Equal(new[] { "*Club", "Shop" }, MsAds.BingAdsOAuth.GetProfileNames().OrderBy(a => a, StringComparer.Ordinal));
+            Assert.Equal("Club", MsAds.BingAdsOAuth.GetDefaultProfile());
             // Values are kept protected; the page reads the e-mail back through AeX7v1b1b.
-            Assert.Equal("shop@example.com", aeCore.AeX7v1b1b(MsAds.AeK1qQZ.Ae2qXBJ("Shop#name")));
+            Assert.Equal("shop@example.com", aeCore.AeX7v1b1b(MsAds.BingAdsOAuth.GetValue("Shop#name")));
             Assert.DoesNotContain("t-shop", File.ReadAllText(Path.Combine(folder, "msads.txt")));
 
-            Assert.True(MsAds.AeK1qQZ.Ae3q5xbv("Shop"));
-            Assert.Equal("Shop", MsAds.AeK1qQZ.Aeqxbq());
-            Assert.True(MsAds.AeK1qQZ.AeJzwG("Shop"));
+            Assert.True(MsAds.BingAdsOAuth.SetDefaultProfile("Shop"));
+            Assert.Equal("Shop", MsAds.BingAdsOAuth.GetDefaultProfile());
+            Assert.True(MsAds.BingAdsOAuth.RemoveProfile("Shop"));
             Reload(typeof(MsAds.BingAdsOAuth), "StoreName");
-            Assert.Equal(new[] { "Club" }, MsAds.AeK1qQZ.AeJKYX());
+            Assert.Equal(new[] { "Club" }, MsAds.BingAdsOAuth.GetProfileNames());
         }
 
         [Fact]
@@ -80,9 +80,9 @@ namespace PririTia.Tests
 
             Assert.Equal(new[] { "site-a", "site-b" }, Bing.BingAccounts.GetAccountNames());
             // No account is marked, so the first name becomes the default and is written back.
-            Assert.Equal("site-a", Bing.AeKqQ6q.Aeqxbq());
+            Assert.Equal("site-a", Bing.BingAccounts.GetDefaultAccount());
             Assert.Contains("*site-a=", File.ReadAllText(Path.Combine(folder, "bingwebmaster.txt")));
-            Assert.Equal("Site A", Bing.AeKqQ6q.Ae2qXBJ("site-a#label"));
+            Assert.Equal("Site A", Bing.BingAccounts.GetValue("site-a#label"));
 
             Assert.True(Bing.BingAccounts.RemoveAccount("*site-a"));
             Assert.Equal(new[] { "site-b" }, Bing.BingAccounts.GetAccountNames());
@@ -93,10 +93,10 @@ namespace PririTia.Tests
         public void LinkedIn_and_ConstantContact_stores_add_list_and_remove()
         {
             Reload(typeof(LinkedIn.OAuthTokenManager), "TokenFilePath");
-            LinkedIn.AeKqqB.AeJKyk("Ann", new Dictionary<string, string> { { "#token", "t-ann" }, { "#expiry", "2999-01-01 00:00:00" } });
-            Assert.Equal(new[] { "Ann" }, LinkedIn.AeKqqB.AeJKYX());
-            Assert.True(LinkedIn.AeKqqB.AeJzwG("Ann"));
-            Assert.Empty(LinkedIn.AeKqqB.AeJKYX());
+            LinkedIn.OAuthTokenManager.SaveUser("Ann", new Dictionary<string, string> { { "#token", "t-ann" }, { "#expiry", "2999-01-01 00:00:00" } });
+            Assert.Equal(new[] { "Ann" }, LinkedIn.OAuthTokenManager.GetUserNames());
+            Assert.True(LinkedIn.OAuthTokenManager.DeleteUser("Ann"));
+            Assert.Empty(LinkedIn.OAuthTokenManager.GetUserNames());
 
             Reload(typeof(CC.AexKBX), "cacheName");
             CC.Ae1x6kBk.AeJKyk("Bob", new Dictionary<string, string> { { "#token", "t-bob" } });
@@ -149,7 +149,7 @@ namespace PririTia.Tests
             Assert.Empty(await MsAds.Connector.Ae6k5zx(null, new CancellationTokenSource()));
             Assert.Empty(await MsAds.Connector.AexXZ("nobody", "1", new CancellationTokenSource()));
             Assert.Empty(await Bing.Connector.AeV1wGg.Aej4x4wj("nobody", new CancellationTokenSource()));
-            Assert.Empty(await MsAds.AeK1qQZ.AeJGj(new Dictionary<string, string>(), cancelled));
+            Assert.Empty(await MsAds.BingAdsOAuth.CompleteAuthorizationAsync(new Dictionary<string, string>(), cancelled));
             Assert.Null(await CC.Ae1x6kBk.AeYqk("Bob", false, cancelled));
         }
 
@@ -187,19 +187,19 @@ namespace PririTia.Tests
             (aeCore.g[28], aeCore.g[29], aeCore.g[30], aeCore.g[34]) = ("grant_type", "refresh_token", "client_id", "scope");
             using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"#token\":\"t-new\",\"refresh_token\":\"r-new\"}"));
             Reload(typeof(MsAds.BingAdsOAuth), "StoreName");
-            MsAds.AeK1qQZ.AeJKyk("Shop", new Dictionary<string, string> { { "#token", "t-old" }, { "refresh_token", "r+old/=" } });
+            MsAds.BingAdsOAuth.SaveTokens("Shop", new Dictionary<string, string> { { "#token", "t-old" }, { "refresh_token", "r+old/=" } });
             (MsAds.BingAdsOAuth.TokenUrl, MsAds.BingAdsOAuth.Scope) = ("https://login.test/token", "ads.manage offline_access");
 
             Assert.Equal("t-new", aeCore.AeX7v1b1b(await MsAds.BingAdsOAuth.GetTokenAsync("Shop", true, new CancellationTokenSource())));
             Assert.Contains("refresh_token=r%2Bold%2F%3D", service.Requests[0].Body);
             Assert.Contains("scope=ads.manage%20offline_access", service.Requests[0].Body);
-            Assert.Equal("r-new", aeCore.AeX7v1b1b(MsAds.AeK1qQZ.Ae2qXBJ("Shop#refresh")));
+            Assert.Equal("r-new", aeCore.AeX7v1b1b(MsAds.BingAdsOAuth.GetValue("Shop#refresh")));
 
             Reload(typeof(LinkedIn.OAuthTokenManager), "TokenFilePath");
-            LinkedIn.AeKqqB.AeJKyk("Ann", new Dictionary<string, string> { { "#token", "t-old" }, { "refresh_token", "r-old" } });
+            LinkedIn.OAuthTokenManager.SaveUser("Ann", new Dictionary<string, string> { { "#token", "t-old" }, { "refresh_token", "r-old" } });
             typeof(LinkedIn.OAuthTokenManager).GetProperty("TokenUrl", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "https://login.test/token");
             Assert.Equal("t-new", aeCore.AeX7v1b1b(await LinkedIn.OAuthTokenManager.GetValidAccessTokenAsync("Ann", true, new CancellationTokenSource())));
-            Assert.Equal("r-new", aeCore.AeX7v1b1b(LinkedIn.AeKqqB.Ae2qXBJ("Ann#refresh")));
+            Assert.Equal("r-new", aeCore.AeX7v1b1b(LinkedIn.OAuthTokenManager.GetValue("Ann#refresh")));
         }
 
         [Fact]

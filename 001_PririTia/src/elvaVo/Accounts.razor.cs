@@ -324,7 +324,7 @@ namespace PririTia.elvaVo
                             this.StatusMessage = aeCore.g[4852];
                         else
                         {
-                            AeKqqB.AeJKyk(accountName, objx);
+                            OAuthTokenManager.SaveUser(accountName, objx);
                             RefreshAccounts();
                         }
                         accountName = null;
@@ -346,7 +346,7 @@ namespace PririTia.elvaVo
                         // The stored user name for the selected account is looked up before
                         // re-authorising. It is passed on so the refreshed login keeps the same
                         // user entry.
-                        string nX = aeCore.AeX7v1b1b(AeKqqB.Ae2qXBJ(accountName + aeCore.g[22]));
+                        string nX = aeCore.AeX7v1b1b(OAuthTokenManager.GetValue(accountName + aeCore.g[22]));
                         Dictionary<string, string> objx = await LoginAsync(accountName, nX, tokens.AebQxk);
                         if (objx.ContainsKey(aeCore.g[47]))
                             this.StatusMessage = objx[aeCore.g[47]];
@@ -354,7 +354,7 @@ namespace PririTia.elvaVo
                             this.StatusMessage = aeCore.g[4852];
                         else
                         {
-                            AeKqqB.AeJKyk(accountName, objx);
+                            OAuthTokenManager.SaveUser(accountName, objx);
                             RefreshAccounts();
                         }
                         accountName = null;
@@ -368,7 +368,7 @@ namespace PririTia.elvaVo
                             this.StatusMessage = aeCore.g[4855];
                             return;
                         }
-                        AeKqqB.AeJzwG(SelectedAccount);
+                        OAuthTokenManager.DeleteUser(SelectedAccount);
                         RefreshAccounts();
                         // The selection is cleared because the deleted entry is no longer in the
                         // list.
@@ -383,7 +383,7 @@ namespace PririTia.elvaVo
                             this.StatusMessage = aeCore.g[4855];
                             return;
                         }
-                        AeKqqB.Ae3q5xbv(SelectedAccount);
+                        OAuthTokenManager.SetDefaultUser(SelectedAccount);
                         RefreshAccounts();
                     }
                 }
@@ -528,7 +528,7 @@ namespace PririTia.elvaVo
         private string RefreshAccounts()
         {
             this.AccountItems.Clear();
-            List<string> accounts = AeKqqB.AeJKYX();
+            List<string> accounts = OAuthTokenManager.GetUserNames();
             foreach (string item in accounts)
             {
                 this.AccountItems.Add(item);
@@ -577,7 +577,7 @@ namespace PririTia.elvaVo
             if (cts == null || cts.IsCancellationRequested == true)
                 return LoginResult;
 
-            Dictionary<string, string> objReady = AeKqqB.AeBw2w();
+            Dictionary<string, string> objReady = OAuthTokenManager.CreateAuthorizationRequest();
             // Both the g[46] and g[39] settings must be present before a login starts.
             // RunLoginAsync reads the g[46] value as the login URL without checking for it.
             if (!objReady.ContainsKey(aeCore.g[46]) || !objReady.ContainsKey(aeCore.g[39]))
@@ -645,7 +645,7 @@ namespace PririTia.elvaVo
             // The login result replaces LoginResult as a whole. Any g[47] entry in it means the
             // login failed or was cancelled, and the method returns early with the steps left as
             // they are.
-            LoginResult = await AeKqqB.AeJGj(settings, cts);
+            LoginResult = await OAuthTokenManager.WaitForAuthorizationAsync(settings, cts);
 
             if (LoginResult.ContainsKey(aeCore.g[47]))
                 return;
@@ -690,7 +690,7 @@ namespace PririTia.elvaVo
             {
                 // For a new account the user name is fetched after login and used to prefill the
                 // reference name. If nothing is returned, the fallback below applies.
-                userName = await AeKqqB.AeqZJk(LoginResult, cts);
+                userName = await OAuthTokenManager.GetUserInfoAsync(LoginResult, cts);
 
                 if (!string.IsNullOrEmpty(userName))
                 {

@@ -155,7 +155,7 @@ namespace PririTia.elvaVo
         /// </summary>
         private async Task<Dictionary<string, string>> Aeqk4q0w(string accountName, string secret, CancellationTokenSource cts)
         {
-            Dictionary<string, string> settings = AeKqqB.AeBw2w();
+            Dictionary<string, string> settings = OAuthTokenManager.CreateAuthorizationRequest();
             if (!settings.ContainsKey(raldaDex.g[46]))
             {
                 return new Dictionary<string, string> { { raldaDex.g[47], raldaDex.g[4862] } };
@@ -180,7 +180,7 @@ namespace PririTia.elvaVo
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            List<string> names = AeKqqB.AeJKYX();
+            List<string> names = OAuthTokenManager.GetUserNames();
             foreach (string name in names)
             {
                 Ae4jG9jB.Add(name);

@@ -39,7 +39,7 @@ namespace PririTia.elvaVo
             // Pushes the loading state to the UI before the sign-in call, which can take a while.
             await InvokeAsync(StateHasChanged);
 
-            Ae3qzG2y = await AeKqqB.AeJGj(settings, cts).ConfigureAwait(false);
+            Ae3qzG2y = await OAuthTokenManager.WaitForAuthorizationAsync(settings, cts).ConfigureAwait(false);
 
             // The sign-in result already carries the stop key, so the dialog state is left as
             // loading and nothing else runs.
@@ -86,7 +86,7 @@ namespace PririTia.elvaVo
             {
                 // Only when neither name nor id was passed is the account looked up from the
                 // server; an empty reply leaves the display name unset.
-                accountId = await AeKqqB.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
+                accountId = await OAuthTokenManager.GetUserInfoAsync(Ae3qzG2y, cts).ConfigureAwait(false);
 
                 if (!string.IsNullOrEmpty(accountId))
                 {

@@ -113,7 +113,7 @@ namespace PririTia.elvaVo
 							else if (string.IsNullOrEmpty(Ae5k6wX0q)) Ae1j1bbW = raldaDex.g[4852];
 							else
 							{
-								AeKqqB.AeJKyk(Ae5k6wX0q, values);
+								OAuthTokenManager.SaveUser(Ae5k6wX0q, values);
 								AeJZvz();
 								AeQV7vv = Ae5k6wX0q;
 								await Ae3wZz(session.AebQxk);
@@ -129,13 +129,13 @@ namespace PririTia.elvaVo
 							Ae5k6wX0q = AeQV7vv;
 							// The value sent here is derived from the stored key plus a fixed
 							// suffix, then passed through the two helpers before the call.
-							var encryptClientSecret = raldaDex.AeX7v1b1b( AeKqqB.Ae2qXBJ(Ae5k6wX0q + raldaDex.g[22]) );
+							var encryptClientSecret = raldaDex.AeX7v1b1b( OAuthTokenManager.GetValue(Ae5k6wX0q + raldaDex.g[22]) );
 							var values = await Aeqk4q0w(Ae5k6wX0q, encryptClientSecret, session.AebQxk);
 							if (values.ContainsKey(raldaDex.g[47])) Ae1j1bbW = values[raldaDex.g[47]];
 							else if (string.IsNullOrEmpty(Ae5k6wX0q)) Ae1j1bbW = raldaDex.g[4852];
 							else
 							{
-								AeKqqB.AeJKyk(Ae5k6wX0q, values);
+								OAuthTokenManager.SaveUser(Ae5k6wX0q, values);
 								AeJZvz();
 								AeQV7vv = Ae5k6wX0q;
 								await Ae3wZz(session.AebQxk);
@@ -146,7 +146,7 @@ namespace PririTia.elvaVo
 							raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
 							if (AeQV7vv == null) { Ae1j1bbW = raldaDex.g[4855]; return; }
 
-							AeKqqB.AeJzwG(AeQV7vv);
+							OAuthTokenManager.DeleteUser(AeQV7vv);
 							Ae5k6wX0q = AeJZvz();
 							AeQV7vv = Ae5k6wX0q;
 							await Ae3wZz(session.AebQxk);

@@ -68,7 +68,7 @@ namespace PririTia.melnoMex {
                     // value has the format "name (id:1111)" or "* Default Account"
                     if (value.StartsWith('*')) {
                         AejGZW = "* Default Account";
-                        Ae5k6wX0q = AeKqQ6q.Aeqxbq();
+                        Ae5k6wX0q = BingAccounts.GetDefaultAccount();
                     } else {
                         AejGZW = value;
                         Ae5k6wX0q = await Ae6v8vW0z.AeVWX(id: value, cts);
@@ -88,7 +88,7 @@ namespace PririTia.melnoMex {
         private async Task<string?> AeJK5j7y(CancellationTokenSource cts) {
             Aek7zk3v.Clear();
             Aej7j2kX = null;
-            string accountKey = AeKqQ6q.Ae2qXBJ(Ae5k6wX0q + raldaDex.g[2186]);
+            string accountKey = BingAccounts.GetValue(Ae5k6wX0q + raldaDex.g[2186]);
             string accountName = raldaDex.AeX7v1b1b(accountKey);
             // If no display name is stored, the raw key is shown instead.
             if (string.IsNullOrEmpty(accountName)) {

@@ -385,7 +385,7 @@ namespace PririTia.quameMex
                         string accountName = SelectedAccount;
                         // The list is reloaded so the new favourite marking shows, and then the
                         // selection is cleared.
-                        Aekqq3x.AeJzwG(accountName);
+                        FacebookAccounts.RemoveAccount(accountName);
                         LoadAccounts();
                         SelectedAccount = null;
                     }
@@ -399,7 +399,7 @@ namespace PririTia.quameMex
                         }
 
                         string accountName = SelectedAccount;
-                        Aekqq3x.Ae3q5xbv(accountName);
+                        FacebookAccounts.SetCurrentAccount(accountName);
                         LoadAccounts();
                     }
                 }
@@ -456,7 +456,7 @@ namespace PririTia.quameMex
         private string LoadAccounts()
         {
             AccountList.Clear();
-            List<string> accounts = Aekqq3x.AeJKYX();
+            List<string> accounts = FacebookAccounts.GetAccountNames();
             foreach (var account in accounts)
             {
                 AccountList.Add(account);
@@ -518,7 +518,7 @@ namespace PririTia.quameMex
                 // Login mode is switched on before the request, so the login area replaces the
                 // list while the response is awaited.
                 IsLoginMode = true; // setting this to true here will cause the dialog to replace the list box area
-                string response = await Aekqq3x.AeXj7yY(cts);
+                string response = await FacebookAccounts.RequestDeviceCodeAsync(cts);
 
                 string responseUserCode = raldaDex.Ae9kbgz(raldaDex.g[5622], response);
                 UserCode = responseUserCode;
@@ -600,7 +600,7 @@ namespace PririTia.quameMex
                 // This needs loginResult to hold raldaDex.g[1], which only a successful poll
                 // stores. The reference name box is also enabled only at that point.
                 string loginData = raldaDex.Ae4xVB5y(loginResult[raldaDex.g[1]]);
-                Aekqq3x.Ae2qX4bB(name, loginData);
+                FacebookAccounts.SetValue(name, loginData);
 
                 LoadAccounts();
                 IsLoginMode = false;
@@ -724,7 +724,7 @@ namespace PririTia.quameMex
             {
                 isPolling = true;
                 // This replaces the whole dictionary, not just the keys returned by this poll.
-                loginResult = await Aekqq3x.AejZkw(code, loginCancellation);
+                loginResult = await FacebookAccounts.PollDeviceLoginAsync(code, loginCancellation);
                 if (loginResult.ContainsKey(raldaDex.g[47]))
                 {
                     string error = loginResult[raldaDex.g[47]];

@@ -147,7 +147,7 @@ namespace PririTia.quameMex
         internal string Aeq1bXX(string reference) => GetCellReferenceValue(reference);
 
         /// <summary>Makes the account the store's current one.</summary>
-        private void AeVZ5zJ(string account) => Aekqq3x.Ae3q5xbv(account);
+        private void AeVZ5zJ(string account) => FacebookAccounts.SetCurrentAccount(account);
 
         #endregion
 

@@ -28,12 +28,12 @@ namespace PririTia.quameMex {
                 keySource = Ae7xGz7x(aeCore.g[580]);
             }
             if (String.IsNullOrEmpty(keySource) || keySource.StartsWith(aeCore.g[182])) {
-                keySource = Aekqq3x.Aeqxbq();
+                keySource = FacebookAccounts.GetCurrentAccount();
             }
 
             AeVZ5zJ(keySource);
 
-            string token = Aekqq3x.AeQXbZ(keySource);
+            string token = FacebookAccounts.GetAccessToken(keySource);
 
             if (string.IsNullOrEmpty(token)) {
                 return AeJWzb(aeCore.g[2877]);

@@ -45,9 +45,9 @@ namespace PririTia.quameMex
             string accessToken = Ae7xGz7x(g[580]);
             if (string.IsNullOrEmpty(accessToken) || accessToken.StartsWith(g[182]))
             {
-                accessToken = Aekqq3x.Aeqxbq();
+                accessToken = FacebookAccounts.GetCurrentAccount();
             }
-            Aekqq3x.Ae3q5xbv(accessToken);
+            FacebookAccounts.SetCurrentAccount(accessToken);
             
             return AeJWzb(g[2876] + AeKYKV + accessToken);
         }
@@ -79,12 +79,12 @@ namespace PririTia.quameMex
             }
             if (string.IsNullOrEmpty(accessToken) || accessToken.StartsWith(g[182]))
             {
-                accessToken = Aekqq3x.Aeqxbq();
+                accessToken = FacebookAccounts.GetCurrentAccount();
             }
             AeVZ5zJ(accessToken);
             
             // Without a query token, no request is attempted.
-            string queryToken = Aekqq3x.AeQXbZ(accessToken);
+            string queryToken = FacebookAccounts.GetAccessToken(accessToken);
             if (string.IsNullOrEmpty(queryToken))
             {
                 return AeJWzb(g[2877]);

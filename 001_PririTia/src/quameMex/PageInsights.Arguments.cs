@@ -222,7 +222,7 @@ namespace PririTia.quameMex
                     }
                     else
                     {
-                        Aekqq3x.AeJzwG(AeQV7vv);
+                        FacebookAccounts.RemoveAccount(AeQV7vv);
                         AeJZvz();
                         // The selection is cleared after deletion so a later Save or Delete needs
                         // a new name.

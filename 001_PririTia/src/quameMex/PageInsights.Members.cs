@@ -129,7 +129,7 @@ namespace PririTia.quameMex
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var names = Aekqq3x.AeJKYX();
+            var names = FacebookAccounts.GetAccountNames();
             foreach (var name in names)
             {
                 Ae4jG9jB.Add(name);
@@ -462,7 +462,7 @@ namespace PririTia.quameMex
             try
             {
                 AeQKqY = true;
-                string response = await Aekqq3x.AeXj7yY(cts);
+                string response = await FacebookAccounts.RequestDeviceCodeAsync(cts);
                 Ae4j3x7qQ = raldaDex.Ae9kbgz(raldaDex.g[5622], response);
                 code = raldaDex.Ae9kbgz(raldaDex.g[51], response);
                 Ae4j8byW = raldaDex.Ae9kbgz(raldaDex.g[5623], response);
@@ -514,7 +514,7 @@ namespace PririTia.quameMex
             if (AeK6zb9g) { return; }
             AeK6zb9g = true;
 
-            Ae3qzG2y = await Aekqq3x.AejZkw(code, AekzWv);
+            Ae3qzG2y = await FacebookAccounts.PollDeviceLoginAsync(code, AekzWv);
 
             if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
             {

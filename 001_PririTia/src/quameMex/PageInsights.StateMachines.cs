@@ -708,7 +708,7 @@ namespace PririTia.quameMex
                     {
                         string cfgPath = NfacebookConnector.Ae1kz9z;
                         string markdown = raldaDex.Ae4xVB5y(NfacebookConnector.Ae3qzG2y[raldaDex.g[1]]);
-                        Aekqq3x.Ae2qX4bB(cfgPath, markdown);
+                        FacebookAccounts.SetValue(cfgPath, markdown);
                         NfacebookConnector.AeJZvz();
                         NfacebookConnector.AeQKqY = false;
                     }

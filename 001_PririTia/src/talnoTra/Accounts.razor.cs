@@ -427,7 +427,7 @@ namespace PririTia.talnoTra
         string LoadAccounts()
         {
             AccountList.Clear();
-            List<string> list = AeK1qQZ.AeJKYX();
+            List<string> list = BingAdsOAuth.GetProfileNames();
             foreach (string item in list)
             {
                 AccountList.Add(item);
@@ -531,7 +531,7 @@ namespace PririTia.talnoTra
                             // Only reached with a non-empty account name and no raldaDex.g[47]
                             // entry. The list is reloaded and the new account selected, and the
                             // email box is cleared for the next add.
-                            AeK1qQZ.AeJKyk(account, dict);
+                            BingAdsOAuth.SaveTokens(account, dict);
                             LoadAccounts();
                             SelectedAccount = account;
                             LoginEmail = null;
@@ -549,7 +549,7 @@ namespace PririTia.talnoTra
                             return;
                         }
                         string account = SelectedAccount.StartsWith('*') ? SelectedAccount.Substring(1) : SelectedAccount;
-                        string email = raldaDex.AeX7v1b1b(AeK1qQZ.Ae2qXBJ(account + raldaDex.g[22]));
+                        string email = raldaDex.AeX7v1b1b(BingAdsOAuth.GetValue(account + raldaDex.g[22]));
                         Dictionary<string, string> dict = await LoginAsync(account, email, cancellation.AebQxk);
                         if (dict.ContainsKey(raldaDex.g[47]))
                         {
@@ -561,7 +561,7 @@ namespace PririTia.talnoTra
                         }
                         else
                         {
-                            AeK1qQZ.AeJKyk(account, dict);
+                            BingAdsOAuth.SaveTokens(account, dict);
                             LoadAccounts();
                         }
                         account = null;
@@ -574,7 +574,7 @@ namespace PririTia.talnoTra
                             Status = raldaDex.g[4855];
                             return;
                         }
-                        AeK1qQZ.AeJzwG(SelectedAccount);
+                        BingAdsOAuth.RemoveProfile(SelectedAccount);
                         LoadAccounts();
                         // The selection is cleared after the list is reloaded.
                         SelectedAccount = null;
@@ -587,7 +587,7 @@ namespace PririTia.talnoTra
                             Status = raldaDex.g[4855];
                             return;
                         }
-                        AeK1qQZ.Ae3q5xbv(SelectedAccount);
+                        BingAdsOAuth.SetDefaultProfile(SelectedAccount);
                         LoadAccounts();
                     }
                 }
@@ -722,7 +722,7 @@ namespace PririTia.talnoTra
             loginResult.Clear();
             if (cts == null || cts.IsCancellationRequested)
                 return loginResult;
-            Dictionary<string, string> webService = AeK1qQZ.AeBw2w();
+            Dictionary<string, string> webService = BingAdsOAuth.BuildAuthorizationRequest();
             // Both keys are required. Without them the attempt ends with an error entry and no
             // browser window is opened.
             if (!webService.ContainsKey(raldaDex.g[46]) || !webService.ContainsKey(raldaDex.g[39]))
@@ -741,7 +741,7 @@ namespace PririTia.talnoTra
             if (!String.IsNullOrEmpty(email))
                 webService[raldaDex.g[46]] = webService[raldaDex.g[46]]
                     + raldaDex.g[4863]
-                    + raldaDex.UrlEncode(email, AeK1qQZ.Ae4qQW6z);
+                    + raldaDex.UrlEncode(email, BingAdsOAuth.TraceTraffic);
             try
             {
                 IsLoggingIn = true;
@@ -785,7 +785,7 @@ namespace PririTia.talnoTra
             await InvokeAsync(StateHasChanged);
             // This replaces the dictionary behind loginResult. From here on, the cancel handlers
             // write their entries into the returned dictionary, not the one cleared in LoginAsync.
-            loginResult = await AeK1qQZ.AeJGj(webService, cts);
+            loginResult = await BingAdsOAuth.CompleteAuthorizationAsync(webService, cts);
             // An entry under raldaDex.g[47] marks the outcome as failed or cancelled. Callers show
             // its value as Status and save nothing, so the reference step is skipped.
             if (loginResult.ContainsKey(raldaDex.g[47]))

@@ -396,7 +396,7 @@ namespace PririTia.talnoTra
                 {
                     account = null;
                     accountValue = "* Default Account";
-                    cLogin = agl.Pop_Login();
+                    cLogin = BingAdsOAuth.GetDefaultProfile();
                 }
                 else if (Pop_IsParmTrue(raldaDex.g[581]))
                 {
@@ -510,7 +510,7 @@ namespace PririTia.talnoTra
         {
             metrics.Clear();
 
-            List<string> names = agl.Metrics_Names();
+            List<string> names = BingAdsOAuth.GetProfileNames();
 
             foreach (string name in names)
             {
@@ -599,7 +599,7 @@ namespace PririTia.talnoTra
                             }
                             else
                             {
-                                agl.Pop_SaveLogin(cLogin, results);
+                                BingAdsOAuth.SaveTokens(cLogin, results);
                                 Pop_MetricsNames();
                                 Account = cLogin;
                                 LoginEmail = null;
@@ -618,7 +618,7 @@ namespace PririTia.talnoTra
                             cLogin = Account;
                             // Uses the stored, decrypted email for this login, so the browser
                             // prompts for the same account again.
-                            string alias = raldaDex.DecryptString(agl.Pop_GetSetting(cLogin + raldaDex.g[22]));
+                            string alias = raldaDex.DecryptString(BingAdsOAuth.GetValue(cLogin + raldaDex.g[22]));
                             Dictionary<string, string> results = await Pop_ExecuteLogin(cLogin, alias, scope.cancellationTokenSource);
                             if (results.ContainsKey(raldaDex.g[47]))
                             {
@@ -630,7 +630,7 @@ namespace PririTia.talnoTra
                             }
                             else
                             {
-                                agl.Pop_SaveLogin(cLogin, results);
+                                BingAdsOAuth.SaveTokens(cLogin, results);
                                 Pop_MetricsNames();
                                 Account = cLogin;
                             }
@@ -645,7 +645,7 @@ namespace PririTia.talnoTra
                             }
                             // After a delete, the selection moves to the first remaining login, or
                             // to null when none are left.
-                            agl.Pop_DeleteLogin(Account);
+                            BingAdsOAuth.RemoveProfile(Account);
                             cLogin = Pop_MetricsNames();
                             Account = cLogin;
                         }
@@ -903,7 +903,7 @@ namespace PririTia.talnoTra
                 return popResults;
             }
 
-            Dictionary<string, string> Params = agl.PopupParameters();
+            Dictionary<string, string> Params = BingAdsOAuth.BuildAuthorizationRequest();
             // Both the URL parameter and the g[39] parameter must be present before a browser is
             // opened; otherwise the call returns an error entry at once.
             if (!Params.ContainsKey(raldaDex.g[46]) || !Params.ContainsKey(raldaDex.g[39]))
@@ -922,7 +922,7 @@ namespace PririTia.talnoTra
             // is given, the URL is left unchanged.
             if (!string.IsNullOrEmpty(alias))
             {
-                Params[raldaDex.g[46]] = Params[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(alias, agl.metricUTF8);
+                Params[raldaDex.g[46]] = Params[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(alias, BingAdsOAuth.TraceTraffic);
             }
 
             try
@@ -983,7 +983,7 @@ namespace PririTia.talnoTra
             await InvokeAsync(StateHasChanged);
             // Replaces popResults with a new dictionary from the URL processing; OnLogin and
             // OnSubmit write into this field, so they affect this new instance.
-            popResults = await agl.Pop_ProcesssUrl(Params, cts);
+            popResults = await BingAdsOAuth.CompleteAuthorizationAsync(Params, cts);
 
             // An error during URL processing ends the login at step 1; the reference-name step is
             // never shown.

@@ -316,7 +316,7 @@ namespace PririTia.talnoTra
                             else
                             {
                                 // The new account is stored, picked and its customers listed.
-                                AeK1qQZ.AeJKyk(account, result);
+                                BingAdsOAuth.SaveTokens(account, result);
                                 AeJZvz();
                                 AeQV7vv = account;
                                 Ae7xQYK = null;
@@ -335,13 +335,13 @@ namespace PririTia.talnoTra
                             }
                             // A leading '*' marks the default account in the list.
                             string account = AeQV7vv.StartsWith('*') ? AeQV7vv.Substring(1) : AeQV7vv;
-                            string email = raldaDex.AeX7v1b1b(AeK1qQZ.Ae2qXBJ(account + raldaDex.g[22]));
+                            string email = raldaDex.AeX7v1b1b(BingAdsOAuth.GetValue(account + raldaDex.g[22]));
                             Dictionary<string, string> result = await LoginAsync(account, email, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[47]))
                                 Ae1j1bbW = result[raldaDex.g[47]];
                             else
                             {
-                                AeK1qQZ.AeJKyk(account, result);
+                                BingAdsOAuth.SaveTokens(account, result);
                                 AeJZvz();
                                 Ae5k6wX0q = account;
                                 await AeQZj1y(scope.AebQxk);
@@ -355,7 +355,7 @@ namespace PririTia.talnoTra
                                 Ae1j1bbW = raldaDex.g[4855];
                                 return;
                             }
-                            AeK1qQZ.AeJzwG(AeQV7vv);
+                            BingAdsOAuth.RemoveProfile(AeQV7vv);
                             AeJZvz();
                             // The removed account's customers go with it.
                             AeQV7vv = null;
@@ -404,14 +404,14 @@ namespace PririTia.talnoTra
             Ae3qzG2y.Clear();
             if (cts == null || cts.IsCancellationRequested)
                 return Ae3qzG2y;
-            Dictionary<string, string> request = AeK1qQZ.AeBw2w();
+            Dictionary<string, string> request = BingAdsOAuth.BuildAuthorizationRequest();
             if (!request.ContainsKey(raldaDex.g[46]) || !request.ContainsKey(raldaDex.g[39]))
             {
                 Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[4862]);
                 return Ae3qzG2y;
             }
             if (!string.IsNullOrEmpty(email))
-                request[raldaDex.g[46]] = request[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(email, AeK1qQZ.Ae4qQW6z);
+                request[raldaDex.g[46]] = request[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(email, BingAdsOAuth.TraceTraffic);
             try
             {
                 AeQKqY = true;

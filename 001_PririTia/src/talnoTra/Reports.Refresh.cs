@@ -34,7 +34,7 @@ namespace PririTia.talnoTra
 
             // The returned map replaces the previous result; an entry under the error key ends the
             // flow with the sign-in display still shown.
-            Ae3qzG2y = await AeK1qQZ.AeJGj(settings, cts);
+            Ae3qzG2y = await BingAdsOAuth.CompleteAuthorizationAsync(settings, cts);
             if (Ae3qzG2y.ContainsKey(raldaDex.g[47])) return;
 
             Ae4wQ = raldaDex.g[4861];

@@ -66,13 +66,13 @@ namespace PririTia.talnoTra
 			Ae5k6wX0q = Ae6j2v3wq(raldaDex.g[580]); //access token
 			if (!string.IsNullOrEmpty(Ae5k6wX0q))
 			{
-				// A leading '*' marks the default account. Its token comes from AeK1qQZ.Aeqxbq()
+				// A leading '*' marks the default account. Its token comes from BingAdsOAuth.GetDefaultProfile()
 				// rather than the connector, and customers are not loaded on this branch.
 				if (Ae5k6wX0q.StartsWith('*'))
 				{
 					Aeqxyv = null;
 					AejGZW = "* Default Account";
-					Ae5k6wX0q = AeK1qQZ.Aeqxbq();
+					Ae5k6wX0q = BingAdsOAuth.GetDefaultProfile();
 				}
 				else if (AeJw0q1j(raldaDex.g[581]))
 				{
@@ -336,7 +336,7 @@ namespace PririTia.talnoTra
 			Ae4jG9jB.Clear();
 			// Fills the token-task list. Returns the first task with any '*' stripped, or null
 			// when there are no tasks.
-			var tasks = AeK1qQZ.AeJKYX();
+			var tasks = BingAdsOAuth.GetProfileNames();
 			foreach (var task in tasks)
 			{
 				Ae4jG9jB.Add(task);
@@ -398,7 +398,7 @@ namespace PririTia.talnoTra
 					if (value.StartsWith('*'))
 					{
 						AejGZW = "* Default Account";
-						Ae5k6wX0q = AeK1qQZ.Aeqxbq();
+						Ae5k6wX0q = BingAdsOAuth.GetDefaultProfile();
 					}
 					else
 					{

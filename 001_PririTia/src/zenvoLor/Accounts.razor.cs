@@ -421,7 +421,7 @@ namespace PririTia.zenvoLor
                             Connector.AeqWgw.Remove(_accountName);
                         // Deleting leaves no selection, because the deleted name is no longer in
                         // the reloaded list.
-                        Aekq9qj.AeJzwG(_accountName);
+                        aeFacebookAdsLogin.RemoveCustomer(_accountName);
 
                         LoadSavedAccounts();
 
@@ -440,7 +440,7 @@ namespace PririTia.zenvoLor
                         }
                         // The list is reloaded after the default changes, so the marker on the
                         // default entry moves with it.
-                        Aekq9qj.Ae3q5xbv(SelectedAccount);
+                        aeFacebookAdsLogin.RemoveSpecifiedFromCustomerList(SelectedAccount);
 
                         LoadSavedAccounts();
                     }
@@ -513,7 +513,7 @@ namespace PririTia.zenvoLor
                 if (Connector.AeqWgw.ContainsKey(_referenceName))
                     Connector.AeqWgw.Remove(_referenceName);
                 string _token = Ae4xVB5y(_rawToken);
-                Aekq9qj.Ae2qX4bB(_referenceName, _token);
+                aeFacebookAdsLogin.SetValue(_referenceName, _token);
                 LoadSavedAccounts();
                 IsLoggingIn = false;
             }
@@ -563,7 +563,7 @@ namespace PririTia.zenvoLor
 
                 // The poll result replaces the whole dictionary. The g[47] and g[1] checks below
                 // read this new result, not the state from before the tick.
-                Ae3qzG2y = await Aekq9qj.AejZkw(code, cts);
+                Ae3qzG2y = await aeFacebookAdsLogin.AcquireTokenByDeviceCodeAsync(code, cts);
 
                 if (Ae3qzG2y.ContainsKey(g[47]))
                 {
@@ -683,7 +683,7 @@ namespace PririTia.zenvoLor
 
                 IsLoggingIn = true;
 
-                string _response = await Aekq9qj.AeXj7yY(cts);
+                string _response = await aeFacebookAdsLogin.AcquireDeviceCodeAsync(cts);
                 string _url = Ae9kbgz(g[5622], _response);
                 UserCode = _url;
                 code = Ae9kbgz(g[51], _response);
@@ -814,7 +814,7 @@ namespace PririTia.zenvoLor
         private string LoadSavedAccounts()
         {
             SavedAccounts.Clear();
-            var list = Aekq9qj.AeJKYX();
+            var list = aeFacebookAdsLogin.GetInstalledCustomersSubDomains();
             foreach (var l in list)
                 SavedAccounts.Add(l);
             if (list.Count > 0)

@@ -233,7 +233,7 @@ namespace PririTia.zenvoLor
             try
             {
                 AeQKqY = true;
-                string response = await Aekq9qj.AeXj7yY(cts);
+                string response = await aeFacebookAdsLogin.AcquireDeviceCodeAsync(cts);
                 Ae4j3x7qQ = raldaDex.Ae9kbgz(raldaDex.g[5622], response);
                 code = raldaDex.Ae9kbgz(raldaDex.g[51], response);
                 Ae4j8byW = raldaDex.Ae9kbgz(raldaDex.g[5623], response);

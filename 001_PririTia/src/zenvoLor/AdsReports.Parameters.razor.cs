@@ -37,12 +37,12 @@ public partial class AdsReports : ComponentBase
         if (!string.IsNullOrEmpty(Ae5k6wX0q))
         {
             // A leading '*' picks the default account: the selection drops, the label reads "*
-            // Default Account", and the id is replaced by what Aekq9qj.Aeqxbq returns.
+            // Default Account", and the id is replaced by what aeFacebookAdsLogin.GetTemplateCustomer returns.
             if (Ae5k6wX0q.StartsWith('*'))
             {
                 Aeqxyv    = null;
                 AejGZW    = "* Default Account";
-                Ae5k6wX0q = Aekq9qj.Aeqxbq();
+                Ae5k6wX0q = aeFacebookAdsLogin.GetTemplateCustomer();
             }
             else if (AeJw0q1j(raldaDex.g[581]))
             {

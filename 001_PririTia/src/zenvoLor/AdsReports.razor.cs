@@ -773,7 +773,7 @@ namespace PririTia.zenvoLor
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var names = Aekq9qj.AeJKYX();
+            var names = aeFacebookAdsLogin.GetInstalledCustomersSubDomains();
             foreach (var name in names)
             {
                 Ae4jG9jB.Add(name);

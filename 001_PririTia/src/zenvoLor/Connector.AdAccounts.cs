@@ -18,7 +18,7 @@ namespace PririTia.zenvoLor
         internal async Task<bool> ValidateAccessTokenAsync(string accountKey, CancellationTokenSource cts)
         {
             string url = AeXkw1v + raldaDex.g[2871];
-            string accessToken = Aekq9qj.AeQXbZ(accountKey);
+            string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
             string response = await raldaDex.Ae8kBjz("GET", url, accessToken, null, "application/json", null, false, 100, raldaDex.g[3483], cts).ConfigureAwait(continueOnCapturedContext: false);
             // Only a reply starting with '!' that also carries the given marker counts as an
             // invalid token; other '!' replies are treated as valid.
@@ -47,7 +47,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     StringBuilder nextUrl = new StringBuilder(AeXkw1v + raldaDex.g[3485]);
-                    string accessToken = Aekq9qj.AeQXbZ(accountKey);
+                    string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
                     while (nextUrl.Length > 0)
                     {
                         // Awaited before each page request, so every page of a multi-page listing
@@ -177,7 +177,7 @@ namespace PririTia.zenvoLor
                             StringBuilder nextUrl = new StringBuilder(AeXkw1v);
                             nextUrl.Append(adAccountId);
                             nextUrl.Append(raldaDex.g[3488]);
-                            string accessToken = Aekq9qj.AeQXbZ(accountKey);
+                            string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
                             int page = 0;
                             while (nextUrl.Length > 0)
                             {
@@ -269,7 +269,7 @@ namespace PririTia.zenvoLor
                             StringBuilder nextUrl = new StringBuilder(AeXkw1v);
                             nextUrl.Append(adAccountId);
                             nextUrl.Append(raldaDex.g[3491]);
-                            string accessToken = Aekq9qj.AeQXbZ(accountKey);
+                            string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
                             int page = 0;
                             while (nextUrl.Length > 0)
                             {
@@ -348,7 +348,7 @@ namespace PririTia.zenvoLor
                             StringBuilder nextUrl = new StringBuilder(AeXkw1v);
                             nextUrl.Append(adAccountId);
                             nextUrl.Append(raldaDex.g[3493]);
-                            string accessToken = Aekq9qj.AeQXbZ(accountKey);
+                            string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
                             int page = 0;
                             while (nextUrl.Length > 0)
                             {
@@ -443,7 +443,7 @@ namespace PririTia.zenvoLor
                 StringBuilder nextUrl = new StringBuilder(AeXkw1v);
                 nextUrl.Append(adAccountId);
                 nextUrl.Append(raldaDex.g[3488]);
-                string accessToken = Aekq9qj.AeQXbZ(accountKey);
+                string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
                 int page = 0;
                 while (nextUrl.Length > 0)
                 {
@@ -532,7 +532,7 @@ namespace PririTia.zenvoLor
                 StringBuilder nextUrl = new StringBuilder(AeXkw1v);
                 nextUrl.Append(adAccountId);
                 nextUrl.Append(raldaDex.g[3491]);
-                string accessToken = Aekq9qj.AeQXbZ(accountKey);
+                string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
                 int page = 0;
                 while (nextUrl.Length > 0)
                 {

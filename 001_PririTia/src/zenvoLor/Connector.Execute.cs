@@ -47,11 +47,11 @@ namespace PririTia.zenvoLor
             }
 
             // A blank identifier, or one starting with '*', is replaced with the value from
-            // Aekq9qj.Aeqxbq(). That replacement is the one validated below and used for the
+            // aeFacebookAdsLogin.GetTemplateCustomer(). That replacement is the one validated below and used for the
             // token.
             if (string.IsNullOrEmpty(sUID) || sUID.StartsWith('*'))
             {
-                sUID = Aekq9qj.Aeqxbq();
+                sUID = aeFacebookAdsLogin.GetTemplateCustomer();
             }
 
             // Validation must pass before any data request. On failure the returned error names
@@ -128,7 +128,7 @@ namespace PririTia.zenvoLor
                     Dictionary<int, List<double?>> dictionaryColumnValuesDbl = new Dictionary<int, List<double?>>();
                     Dictionary<int, string> dictionaryColumnTypes = new Dictionary<int, string>();
 
-                    string sToken = Aekq9qj.AeQXbZ(sUID);
+                    string sToken = aeFacebookAdsLogin.GetAccessToken(sUID);
 
                     int nCounter = 0;
 
@@ -319,7 +319,7 @@ namespace PririTia.zenvoLor
                     Dictionary<int, List<double?>> dictionaryColumnValuesDbl = new Dictionary<int, List<double?>>();
                     Dictionary<int, string> dictionaryColumnTypes = new Dictionary<int, string>();
 
-                    string sToken = Aekq9qj.AeQXbZ(sUID);
+                    string sToken = aeFacebookAdsLogin.GetAccessToken(sUID);
 
                     int nCounter = 0;
 
@@ -467,7 +467,7 @@ namespace PririTia.zenvoLor
                     Dictionary<int, List<double?>> dictionaryColumnValuesDbl = new Dictionary<int, List<double?>>();
                     Dictionary<int, string> dictionaryColumnTypes = new Dictionary<int, string>();
 
-                    string sToken = Aekq9qj.AeQXbZ(sUID);
+                    string sToken = aeFacebookAdsLogin.GetAccessToken(sUID);
 
                     int nCounter = 0;
 
@@ -610,7 +610,7 @@ namespace PririTia.zenvoLor
                     Dictionary<int, List<double?>> dictionaryColumnValuesDbl = new Dictionary<int, List<double?>>();
                     Dictionary<int, string> dictionaryColumnTypes = new Dictionary<int, string>();
 
-                    string sToken = Aekq9qj.AeQXbZ(sUID);
+                    string sToken = aeFacebookAdsLogin.GetAccessToken(sUID);
 
                     int nCounter = 0;
 
@@ -758,7 +758,7 @@ namespace PririTia.zenvoLor
                                 // found, stay null.
                                 List<string> ColDataAll = new List<string>(new string[ColData.Count]);
 
-                                string sToken = Aekq9qj.AeQXbZ(sUID);
+                                string sToken = aeFacebookAdsLogin.GetAccessToken(sUID);
 
                                 int nCounter = 0;
                                 // One request per row with no paging. A table with N rows issues N
@@ -820,7 +820,7 @@ namespace PririTia.zenvoLor
                     Dictionary<int, List<double?>> dictionaryColumnValuesDbl = new Dictionary<int, List<double?>>();
                     Dictionary<int, string> dictionaryColumnTypes = new Dictionary<int, string>();
 
-                    string sToken = Aekq9qj.AeQXbZ(sUID);
+                    string sToken = aeFacebookAdsLogin.GetAccessToken(sUID);
 
                     int nCounter = 0;
 

@@ -34,7 +34,7 @@ internal partial class Connector
         // If no API URL, use the default
         if (string.IsNullOrEmpty(apiUrl) || apiUrl.StartsWith('*'))
         {
-            apiUrl = Aekq9qj.Aeqxbq();
+            apiUrl = aeFacebookAdsLogin.GetTemplateCustomer();
         }
 
         if (!await Aevg2w1x(apiUrl, cts))
@@ -561,7 +561,7 @@ internal partial class Connector
 
                 string url = AeXkw1v + itemId + raldaDex.g[2940];
 
-                string token = Aekq9qj.AeQXbZ(apiUrl);
+                string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
                 await Task.Run(async () =>
                 {
                     await throttle.WaitAsync().ConfigureAwait(false);
@@ -664,7 +664,7 @@ internal partial class Connector
 
                 string url = AeXkw1v + currentAccount + raldaDex.g[2940];
 
-                string token = Aekq9qj.AeQXbZ(apiUrl);
+                string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
                 await Task.Run(async () =>
                 {
                     await throttle.WaitAsync().ConfigureAwait(false);
@@ -728,7 +728,7 @@ internal partial class Connector
         {
             string url = AeXkw1v + accountId + raldaDex.g[2940];
 
-            string token = Aekq9qj.AeQXbZ(apiUrl);
+            string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
 
             // Without splitting, one request is made for the single resolved account.
             await Aek2y0qq();

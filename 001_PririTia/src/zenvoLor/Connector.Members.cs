@@ -144,7 +144,7 @@ namespace PririTia.zenvoLor
             }
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
             {
-                account = Aekq9qj.Aeqxbq();
+                account = aeFacebookAdsLogin.GetTemplateCustomer();
             }
 
             string adAccount = Ae4xgzk(aeCore.g[3363]);

@@ -139,11 +139,11 @@ namespace PririTia.zenvoLor
             if (cts.IsCancellationRequested) return null;
 
             // An empty token, or one starting with '*', is treated as absent and replaced by the
-            // value from Aekq9qj.
+            // value from aeFacebookAdsLogin.
             string token = Ae4xgzk(aeCore._AccessToken);
             if (String.IsNullOrEmpty(token) || token.StartsWith('*'))
-                token = Aekq9qj.Aeqxbq();
-            Aekq9qj.Ae3q5xbv(token);
+                token = aeFacebookAdsLogin.GetTemplateCustomer();
+            aeFacebookAdsLogin.RemoveSpecifiedFromCustomerList(token);
 
             // Waits for aeCore's readiness task before building the request.
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;

@@ -134,8 +134,8 @@ public partial class AdsReports : ComponentBase
                     Connector.AeqWgw.Remove(cleanAccount);
                 }
 
-                Aekq9qj
-                    .AeJzwG(cleanAccount);
+                aeFacebookAdsLogin
+                    .RemoveCustomer(cleanAccount);
                 AeJZvz();
                 // The selection is cleared last, after the cache and the helper state for that
                 // account are discarded.

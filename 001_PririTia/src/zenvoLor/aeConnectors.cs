@@ -11,7 +11,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal static string getAuthorizationToken(string account)
         {
-            return Aekq9qj.AeQXbZ(account);
+            return aeFacebookAdsLogin.GetAccessToken(account);
         }
     }
 }

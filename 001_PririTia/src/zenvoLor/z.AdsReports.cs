@@ -27,7 +27,7 @@ namespace PririTia.zenvoLor
             if (AeK6zb9g) { return; }
             AeK6zb9g = true;
 
-            Ae3qzG2y = await Aekq9qj.AejZkw(this.code, AekzWv);
+            Ae3qzG2y = await aeFacebookAdsLogin.AcquireTokenByDeviceCodeAsync(this.code, AekzWv);
 
             if (Ae3qzG2y.ContainsKey(aeCore.g[47]))
             {
