@@ -161,11 +161,11 @@ namespace PririTia.quameMex
         /// field titles the Facebook Ads connector reads from its settings file (LoadAutoNames);
         /// none when that file is missing.
         /// </summary>
-        internal Ae1k6qjw[] AeX4w7g9g()
+        internal MetricTitle[] AeX4w7g9g()
         {
-            zenvoLor.Ae1k6qjw[] titles = new zenvoLor.Connector().LoadAutoNames();
+            zenvoLor.AutoName[] titles = new zenvoLor.Connector().LoadAutoNames();
             if (titles == null) return [];
-            return titles.Select(t => new Ae1k6qjw { Ae7vXK9y = t.Ae4k6gyg, Ae8k3gWq = t.Ae7vXK9y }).ToArray();
+            return titles.Select(t => new MetricTitle { Ae7vXK9y = t.Ae4k6gyg, Ae8k3gWq = t.Ae7vXK9y }).ToArray();
         }
 
         /// <summary>

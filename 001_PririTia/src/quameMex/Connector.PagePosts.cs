@@ -228,7 +228,7 @@ namespace PririTia.quameMex {
             List<StringBuilder> queries = new List<StringBuilder>();
             queries.Add(postsQuery);
             string method = "GET";
-            Ae1k6qjw[] metricAliases = AeX4w7g9g();
+            MetricTitle[] metricAliases = AeX4w7g9g();
 
 
             QueryStatus status = new QueryStatus();
@@ -384,7 +384,7 @@ namespace PririTia.quameMex {
                                                             }
 
                                                             // Replace metric names with metric aliases, if there is a match
-                                                            foreach (Ae1k6qjw alias in metricAliases) {
+                                                            foreach (MetricTitle alias in metricAliases) {
                                                                 if (mName == alias.Ae7vXK9y) {
                                                                     mName = alias.Ae8k3gWq;
                                                                     break;

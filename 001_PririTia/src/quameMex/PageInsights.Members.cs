@@ -184,7 +184,7 @@ namespace PririTia.quameMex
         #region metrics
 
         /// <summary>The metric titles of the connector (Connector.AeX4w7g9g).</summary>
-        private Ae1k6qjw[] Ae9k9kx9w = [];
+        private MetricTitle[] Ae9k9kx9w = [];
 
         /// <summary>The list box of the chosen metrics, the add-metric picker and its pick, the keys highlighted in the list box (@ref and bindings of the markup).</summary>
         private SfListBox<string[], Item> AeQZw4q;
@@ -199,7 +199,7 @@ namespace PririTia.quameMex
         private void AeJwbz(string filter)
         {
             AeYbY.Clear();
-            foreach (Ae1k6qjw a in Ae9k9kx9w)
+            foreach (MetricTitle a in Ae9k9kx9w)
             {
                 string title = string.IsNullOrEmpty(a.Ae8k3gWq) ? a.Ae7vXK9y : a.Ae8k3gWq;
                 if (string.IsNullOrEmpty(filter) || (title != null && title.ToLower().Contains(filter.ToLower())))

@@ -142,7 +142,7 @@ namespace PririTia.zenvoLor
         private ObservableCollection<string> AeKKvg = new ObservableCollection<string>();
 
         /// <summary>Field titles of the connector (Connector.AeX4w7g9g) and the two pickers built from them.</summary>
-        private Ae1k6qjw[] Ae9k9kx9w;
+        private AutoName[] Ae9k9kx9w;
         private ObservableCollection<AekX9v3y> AeKGJ = new ObservableCollection<AekX9v3y>();
         private ObservableCollection<AekX9v3y> AeYbY = new ObservableCollection<AekX9v3y>();
 

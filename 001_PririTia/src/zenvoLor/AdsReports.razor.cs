@@ -585,7 +585,7 @@ namespace PririTia.zenvoLor
                     }
                 }
             }
-            foreach (Ae1k6qjw a in Ae9k9kx9w)
+            foreach (AutoName a in Ae9k9kx9w)
             {
                 if (!a.AeXWw4j.StartsWith(raldaDex.g[5675]) && !a.AeXWw4j.StartsWith(raldaDex.g[5674]))
                 {

@@ -19,7 +19,7 @@ namespace PririTia.zenvoLor
         /// Cache of label entries used to replace raw action types with display labels, filled on
         /// first use by FlattenJson.
         /// </summary>
-        private Ae1k6qjw[] labelEntries;
+        private AutoName[] labelEntries;
         /// <summary>
         /// Shared instance read by the static FlattenJson for its skip lists and label cache. It
         /// must be assigned before FlattenJson runs.
@@ -296,7 +296,7 @@ namespace PririTia.zenvoLor
                                                         {
                                                             Instance.labelEntries = Instance.AeX4w7g9g();
                                                         }
-                                                        foreach (Ae1k6qjw label in Instance.labelEntries)
+                                                        foreach (AutoName label in Instance.labelEntries)
                                                         {
                                                             // A match replaces the raw action type with its
                                                             // label. If nothing matches, the raw type is kept.

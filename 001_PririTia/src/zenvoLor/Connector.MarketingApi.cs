@@ -10,7 +10,7 @@ namespace PririTia.zenvoLor;
 
 internal partial class Connector
 {
-    private Ae1k6qjw[] Ae9k9kx9w;
+    private AutoName[] Ae9k9kx9w;
 
     /// Calls the Facebook Marketing API and returns the data.
     public async Task<object> Aew6qV(string AeV9jgZ, CancellationTokenSource cts)
@@ -506,7 +506,7 @@ internal partial class Connector
 
         query.Append(raldaDex.g[3467]);
 
-        Ae1k6qjw[] fieldDefinitions = AeX4w7g9g();
+        AutoName[] fieldDefinitions = AeX4w7g9g();
 
         Ae9x5wz4q combined = new Ae9x5wz4q();
 

@@ -37,7 +37,7 @@ namespace PririTia.zenvoLor
         private void Aej2g5xb(ref string startDate, ref string endDate, string format) => ApplyPeriodLength(ref startDate, ref endDate, format);
 
         /// <summary>The field titles read from the settings file (see LoadAutoNames).</summary>
-        internal Ae1k6qjw[] AeX4w7g9g() => LoadAutoNames();
+        internal AutoName[] AeX4w7g9g() => LoadAutoNames();
 
         #endregion
 

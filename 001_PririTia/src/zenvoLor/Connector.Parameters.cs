@@ -21,7 +21,7 @@ namespace PririTia.zenvoLor
         /// key in column 0. The result is null when the file is missing or has fewer than two
         /// columns.
         /// </summary>
-        internal Ae1k6qjw[] LoadAutoNames()
+        internal AutoName[] LoadAutoNames()
         {
             string path = AeJY4wg(AeqWGJ, g[3504]);
             List<List<string>> rows = new List<List<string>>();
@@ -37,11 +37,11 @@ namespace PririTia.zenvoLor
                 columnCount = rows[0].Count;
             }
 
-            List<Ae1k6qjw> tables = new List<Ae1k6qjw>();
+            List<AutoName> tables = new List<AutoName>();
 
             for (int i = 1; i < columnCount; i++)
             {
-                tables.Add(new Ae1k6qjw());
+                tables.Add(new AutoName());
             }
 
             // Rows shorter than the first row cause an index exception, and an empty row fails at

@@ -48,7 +48,7 @@ namespace PririTia.zenvoLor
         internal string AeJVBZ { get; set; }
     }
 
-    internal class Ae1k6qjw
+    internal class AutoName
     {
         internal string AeXWw4j { get; set; }
         internal string Ae7vXK9y { get; set; }

@@ -19,7 +19,7 @@ namespace PririTia.zenvoLor
     internal class Connector
     {
         private bool isInlineScript;
-        private Ae1k6qjw[] featureSet;
+        private AutoName[] featureSet;
         internal static Connector Instance;
         internal CancellationTokenSource CancellationSource;
 
@@ -37,9 +37,9 @@ namespace PririTia.zenvoLor
             // Set before the try block, so the static instance points to this connector even if
             // setup later fails.
             Instance = this;
-            this.featureSet = new Ae1k6qjw[10]
+            this.featureSet = new AutoName[10]
             {
-                Ae1k6qjw.AeWx8i5, Ae1k6qjw.Al3h6bk, Ae1k6qjw.AeWdroi, Ae1k6qjw.AeXfCYD, Ae1k6qjw.Al5gGHt, Ae1k6qjw.Al1oLYW, Ae1k6qjw.Al1ouz1, Ae1k6qjw.AexWFAS, Ae1k6qjw.Al20waM, Ae1k6qjw.Al3h6qV
+                AutoName.AeWx8i5, AutoName.Al3h6bk, AutoName.AeWdroi, AutoName.AeXfCYD, AutoName.Al5gGHt, AutoName.Al1oLYW, AutoName.Al1ouz1, AutoName.AexWFAS, AutoName.Al20waM, AutoName.Al3h6qV
             };
             try
             {

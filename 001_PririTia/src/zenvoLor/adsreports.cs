@@ -18,7 +18,7 @@ namespace PririTia.zenvoLor
         /// <summary>
         /// An empty array means no rows, which lets the markup iterate it without a null check.
         /// </summary>
-        private Ae1k6qjw[] reportRows = [];
+        private AutoName[] reportRows = [];
         private string accountId = "";
         private string startDate = "";
         private string endDate = "";

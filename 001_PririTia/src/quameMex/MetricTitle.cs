@@ -3,7 +3,7 @@ namespace PririTia.quameMex
     /// <summary>
     /// A metric title: the metric the API names Ae7vXK9y is shown as Ae8k3gWq.
     /// </summary>
-    internal class Ae1k6qjw
+    internal class MetricTitle
     {
         internal string Ae7vXK9y { get; set; }
 
