@@ -427,7 +427,7 @@ namespace PririTia.zenvoLor
                 List<string> ads = new List<string>();
                 if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
                 {
-                    foreach (AevV2gw ad in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].ads)
+                    foreach (FacebookAd ad in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].ads)
                     {
                         if (ad.AekWk1y == AeVV6y2v)
                         {

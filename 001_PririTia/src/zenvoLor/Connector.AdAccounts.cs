@@ -36,14 +36,14 @@ namespace PririTia.zenvoLor
             // appears only after the cache for this key is cleared.
             if (AeqWgw.ContainsKey(accountKey))
             {
-                foreach (AeXqw7z item in AeqWgw[accountKey].Values)
+                foreach (FacebookAdAccount item in AeqWgw[accountKey].Values)
                 {
                     accountNames.Add(item.name + raldaDex.AeKYKV + item.id);
                 }
             }
             else
             {
-                Dictionary<string, AeXqw7z> accounts = new Dictionary<string, AeXqw7z>();
+                Dictionary<string, FacebookAdAccount> accounts = new Dictionary<string, FacebookAdAccount>();
                 try
                 {
                     StringBuilder nextUrl = new StringBuilder(AeXkw1v + raldaDex.g[3485]);
@@ -80,7 +80,7 @@ namespace PririTia.zenvoLor
                                             // display name.
                                             if (item != null && item.ContainsKey(raldaDex.g[1267]))
                                             {
-                                                AeXqw7z account = new AeXqw7z();
+                                                FacebookAdAccount account = new FacebookAdAccount();
                                                 account.id = (string)item[raldaDex.g[1267]];
                                                 if (item.ContainsKey(raldaDex.g[699])) account.name = (string)item[raldaDex.g[699]];
                                                 else account.name = string.Empty;
@@ -141,7 +141,7 @@ namespace PririTia.zenvoLor
                 }
                 // If an exception escaped the paging loop, the accounts read before it are still
                 // returned, though not cached.
-                foreach (AeXqw7z value in accounts.Values)
+                foreach (FacebookAdAccount value in accounts.Values)
                 {
                     accountNames.Add(value.name + raldaDex.AeKYKV + value.id);
                 }
@@ -162,11 +162,11 @@ namespace PririTia.zenvoLor
             // account list must be loaded first.
             if (AeqWgw.ContainsKey(accountKey))
             {
-                Dictionary<string, AeXqw7z> accounts = AeqWgw[accountKey];
+                Dictionary<string, FacebookAdAccount> accounts = AeqWgw[accountKey];
                 if (accounts.ContainsKey(adAccountId))
                 {
-                    AeXqw7z adAccount = accounts[adAccountId];
-                    List<AeX3k5y5v> campaigns = adAccount.AekK2w9k;
+                    FacebookAdAccount adAccount = accounts[adAccountId];
+                    List<FacebookCampaign> campaigns = adAccount.AekK2w9k;
                     // Campaigns are loaded only when none are held yet; an account that really has
                     // no campaigns is queried again on each call.
                     if (campaigns.Count == 0)
@@ -208,7 +208,7 @@ namespace PririTia.zenvoLor
                                                     AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
                                                     if (item != null)
                                                     {
-                                                        AeX3k5y5v campaign = new AeX3k5y5v();
+                                                        FacebookCampaign campaign = new FacebookCampaign();
                                                         // Items without an id are skipped so no entry with a
                                                         // null id enters the list.
                                                         if (item.ContainsKey(raldaDex.g[1267]))
@@ -258,7 +258,7 @@ namespace PririTia.zenvoLor
                         {
                         }
                     }
-                    List<Ae0kkB9j> adSets = adAccount.AeVV1g8b;
+                    List<FacebookAdSet> adSets = adAccount.AeVV1g8b;
                     // Ad sets follow the same rule as campaigns: fetched only while the list is
                     // empty, paged until no next link remains.
                     if (adSets.Count == 0)
@@ -295,7 +295,7 @@ namespace PririTia.zenvoLor
                                                     AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
                                                     if (item != null)
                                                     {
-                                                        Ae0kkB9j adSet = new Ae0kkB9j();
+                                                        FacebookAdSet adSet = new FacebookAdSet();
                                                         if (item.ContainsKey(raldaDex.g[1267]))
                                                         {
                                                             adSet.id = (string)item[raldaDex.g[1267]];
@@ -339,7 +339,7 @@ namespace PririTia.zenvoLor
                     }
                     // Ads are loaded last; a failure in an earlier stage returns before this
                     // point, leaving ads untouched.
-                    List<AevV2gw> ads = adAccount.ads;
+                    List<FacebookAd> ads = adAccount.ads;
                     if (ads.Count == 0)
                     {
                         try
@@ -374,7 +374,7 @@ namespace PririTia.zenvoLor
                                                     AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
                                                     if (item != null)
                                                     {
-                                                        AevV2gw ad = new AevV2gw();
+                                                        FacebookAd ad = new FacebookAd();
                                                         if (item.ContainsKey(raldaDex.g[1267]))
                                                         {
                                                             ad.id = (string)item[raldaDex.g[1267]];
@@ -434,9 +434,9 @@ namespace PririTia.zenvoLor
         /// Always queries the API and returns a new list; nothing is cached, and on a failed page
         /// the items read so far are returned.
         /// </summary>
-        internal async Task<List<AeX3k5y5v>> GetCampaignsAsync(string accountKey, string adAccountId, CancellationTokenSource cts)
+        internal async Task<List<FacebookCampaign>> GetCampaignsAsync(string accountKey, string adAccountId, CancellationTokenSource cts)
         {
-            List<AeX3k5y5v> campaigns = new List<AeX3k5y5v>();
+            List<FacebookCampaign> campaigns = new List<FacebookCampaign>();
             try
             {
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3487]);
@@ -471,7 +471,7 @@ namespace PririTia.zenvoLor
                                         AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
                                         if (item != null)
                                         {
-                                            AeX3k5y5v campaign = new AeX3k5y5v();
+                                            FacebookCampaign campaign = new FacebookCampaign();
                                             if (item.ContainsKey(raldaDex.g[1267]))
                                             {
                                                 campaign.id = (string)item[raldaDex.g[1267]];
@@ -523,9 +523,9 @@ namespace PririTia.zenvoLor
         /// Always queries the API for the ad sets of one ad account, returning a new list that
         /// holds whatever was read before a failure.
         /// </summary>
-        internal async Task<List<Ae0kkB9j>> GetAdSetsAsync(string accountKey, string adAccountId, CancellationTokenSource cts)
+        internal async Task<List<FacebookAdSet>> GetAdSetsAsync(string accountKey, string adAccountId, CancellationTokenSource cts)
         {
-            List<Ae0kkB9j> adSets = new List<Ae0kkB9j>();
+            List<FacebookAdSet> adSets = new List<FacebookAdSet>();
             try
             {
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3490]);
@@ -558,7 +558,7 @@ namespace PririTia.zenvoLor
                                         AeqG5kX<string, object> item = (AeqG5kX<string, object>)items[i];
                                         if (item != null)
                                         {
-                                            Ae0kkB9j adSet = new Ae0kkB9j();
+                                            FacebookAdSet adSet = new FacebookAdSet();
                                             if (item.ContainsKey(raldaDex.g[1267]))
                                             {
                                                 adSet.id = (string)item[raldaDex.g[1267]];

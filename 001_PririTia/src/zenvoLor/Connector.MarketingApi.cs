@@ -517,10 +517,10 @@ internal partial class Connector
             // not it ran.
             SemaphoreSlim throttle = new SemaphoreSlim(15);
 
-            List<AeX3k5y5v> accounts = await AeqJgg(apiUrl, accessToken, cts);
+            List<FacebookCampaign> accounts = await AeqJgg(apiUrl, accessToken, cts);
 
             List<string> recentAccountIds = new List<string>();
-            foreach (AeX3k5y5v account in accounts)
+            foreach (FacebookCampaign account in accounts)
             {
                 // Accounts whose creation date cannot be parsed are always kept. Accounts created
                 // after the range end are left out.
@@ -537,10 +537,10 @@ internal partial class Connector
                 }
             }
 
-            List<Ae0kkB9j> items = await AeqW7jQ(apiUrl, accessToken, cts);
+            List<FacebookAdSet> items = await AeqW7jQ(apiUrl, accessToken, cts);
 
             List<string> itemIds = new List<string>();
-            foreach (Ae0kkB9j item in items)
+            foreach (FacebookAdSet item in items)
             {
                 // An item is queried only if its owning account passed the creation-date filter
                 // above.
@@ -638,10 +638,10 @@ internal partial class Connector
             ConcurrentDictionary<int, Ae9x5wz4q> results = new ConcurrentDictionary<int, Ae9x5wz4q>();
             SemaphoreSlim throttle = new SemaphoreSlim(15);
 
-            List<AeX3k5y5v> accounts = await AeqJgg(apiUrl, accessToken, cts);
+            List<FacebookCampaign> accounts = await AeqJgg(apiUrl, accessToken, cts);
 
             List<string> accountIds = new List<string>();
-            foreach (AeX3k5y5v account in accounts)
+            foreach (FacebookCampaign account in accounts)
             {
                 if (DateTime.TryParse(account.Ae4k0y4bv, out DateTime created))
                 {

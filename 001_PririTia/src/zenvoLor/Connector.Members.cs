@@ -93,10 +93,10 @@ namespace PririTia.zenvoLor
         internal Task<bool> AeJz8qQ(string accountKey, string adAccountId, bool refresh, CancellationTokenSource cts) => LoadAdAccountObjectsAsync(accountKey, adAccountId, refresh, cts);
 
         /// <summary>The campaigns of an ad account (see GetCampaignsAsync).</summary>
-        private Task<List<AeX3k5y5v>> AeqJgg(string accountKey, string adAccountId, CancellationTokenSource cts) => GetCampaignsAsync(accountKey, adAccountId, cts);
+        private Task<List<FacebookCampaign>> AeqJgg(string accountKey, string adAccountId, CancellationTokenSource cts) => GetCampaignsAsync(accountKey, adAccountId, cts);
 
         /// <summary>The ad sets of an ad account (see GetAdSetsAsync).</summary>
-        private Task<List<Ae0kkB9j>> AeqW7jQ(string accountKey, string adAccountId, CancellationTokenSource cts) => GetAdSetsAsync(accountKey, adAccountId, cts);
+        private Task<List<FacebookAdSet>> AeqW7jQ(string accountKey, string adAccountId, CancellationTokenSource cts) => GetAdSetsAsync(accountKey, adAccountId, cts);
 
         /// <summary>Loads the titles of the derived fields into AeJqZQ (see getPageData).</summary>
         internal Task Ae8q6w9j5x(string accountKey, string adAccountId, CancellationTokenSource cts) => getPageData(accountKey, adAccountId, cts);

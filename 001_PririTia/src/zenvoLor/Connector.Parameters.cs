@@ -903,7 +903,7 @@ namespace PririTia.zenvoLor
         Ae9v3bZ4q helper = new Ae9v3bZ4q();
         List<string> defaultValues = new List<string>() { g[20], g[21] };
         List<Ae8kkbQ> requestItems = new List<Ae8kkbQ>();
-        internal Dictionary<string,AeXqw7z> packages = new Dictionary<string, AeXqw7z>();
+        internal Dictionary<string,FacebookAdAccount> packages = new Dictionary<string, FacebookAdAccount>();
         internal Dictionary<string,string> nameMap = new Dictionary<string, string>();
                 
     }

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace PririTia.zenvoLor
 {
-    internal class AeXqw7z
+    internal class FacebookAdAccount
     {
         internal string id { get; set; }
         internal string name { get; set; }
@@ -14,12 +14,12 @@ namespace PririTia.zenvoLor
         /// <summary>
         /// The lists start empty so they can be filled without null checks.
         /// </summary>
-        internal List<AeX3k5y5v> AekK2w9k { get; set; } = new List<AeX3k5y5v>();
-        internal List<Ae0kkB9j> AeVV1g8b { get; set; } = new List<Ae0kkB9j>();
-        internal List<AevV2gw> ads { get; set; } = new List<AevV2gw>();
+        internal List<FacebookCampaign> AekK2w9k { get; set; } = new List<FacebookCampaign>();
+        internal List<FacebookAdSet> AeVV1g8b { get; set; } = new List<FacebookAdSet>();
+        internal List<FacebookAd> ads { get; set; } = new List<FacebookAd>();
     }
 
-    internal class AeX3k5y5v
+    internal class FacebookCampaign
     {
         internal string id { get; set; }
         internal string name { get; set; }
@@ -29,7 +29,7 @@ namespace PririTia.zenvoLor
         internal string Ae4k0y4bv { get; set; }
     }
 
-    internal class Ae0kkB9j
+    internal class FacebookAdSet
     {
         internal string id { get; set; }
         internal string name { get; set; }
@@ -38,7 +38,7 @@ namespace PririTia.zenvoLor
         internal string AeJVBZ { get; set; }
     }
 
-    internal class AevV2gw
+    internal class FacebookAd
     {
         internal string id { get; set; }
         internal string name { get; set; }
@@ -107,7 +107,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal static string AeXkw1v = "https://graph.facebook.com/v24.0/";
 
-        internal static Dictionary<string, Dictionary<string, AeXqw7z>> AeqWgw = [];
+        internal static Dictionary<string, Dictionary<string, FacebookAdAccount>> AeqWgw = [];
 
         private static long Ae4jbG3w = 0;
 

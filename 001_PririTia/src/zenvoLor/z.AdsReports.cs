@@ -128,7 +128,7 @@ namespace PririTia.zenvoLor
 
                 if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
                 {
-                    foreach (Ae0kkB9j v in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].AeVV1g8b)
+                    foreach (FacebookAdSet v in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].AeVV1g8b)
                     {
                         if (v.Ae0x9w5j8j == AeKk4xk)
                         {
