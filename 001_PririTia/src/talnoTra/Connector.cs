@@ -131,17 +131,17 @@ namespace PririTia.talnoTra
         /// folder: one column per line (row 0 is the header) with its name, label and kind.
         /// Null when the type has no catalogue.
         /// </summary>
-        internal List<Aex9kyk> AeXjyQ(string reportType)
+        internal List<ReportField> AeXjyQ(string reportType)
         {
             if (string.IsNullOrEmpty(reportType)) { return null; }
             List<List<string>> lists = raldaDex.AeYwb(raldaDex.AeJY4wg(raldaDex.AeqWGJ, reportType));
             if (lists.Count < 3) { return null; }
-            List<Aex9kyk> columns = new List<Aex9kyk>();
+            List<ReportField> columns = new List<ReportField>();
             for (int i = 1; i < lists[0].Count; i++)
             {
                 if (!string.IsNullOrEmpty(lists[0][i]))
                 {
-                    columns.Add(new Aex9kyk { name = lists[0][i], Ae8x3vxQ = lists[1][i] ?? lists[0][i], Ae6kW4yV = lists[2][i] });
+                    columns.Add(new ReportField { name = lists[0][i], DisplayName = lists[1][i] ?? lists[0][i], Type = lists[2][i] });
                 }
             }
             return columns;

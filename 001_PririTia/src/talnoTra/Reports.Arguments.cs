@@ -103,7 +103,7 @@ public partial class Reports
         {
             // Only selected keys that match a name in Ae9k9kx9w are written. The output follows
             // the selection order, and a break stops duplicate names within that list.
-            foreach (Aex9kyk m in Ae9k9kx9w)
+            foreach (ReportField m in Ae9k9kx9w)
             {
                 if (m.name == item.Key)
                 {
@@ -120,7 +120,7 @@ public partial class Reports
         List<Item> selectedSegmentsItems = await AeK5xV();
         foreach (Item item in selectedSegmentsItems)
         {
-            foreach (Aex9kyk m in Ae9k9kx9w)
+            foreach (ReportField m in Ae9k9kx9w)
             {
                 if (m.name == item.Key)
                 {

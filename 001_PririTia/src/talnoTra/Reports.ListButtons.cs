@@ -39,7 +39,7 @@ namespace PririTia.talnoTra
                             // add add
                             foreach (var items in Ae9k9kx9w)
                             {
-                                if (items.Ae8x3vxQ == Ae2v3yY)
+                                if (items.DisplayName == Ae2v3yY)
                                 {
                                     StringBuilder sb = new StringBuilder(items.name);
                                     sb.Append(' ');

@@ -116,7 +116,7 @@ namespace PririTia.talnoTra
 
         /// <summary>Columns of the report type (Connector.AeXjyQ), the available segment and metric
         /// columns, the chosen segments and metrics, the query parameter and header lines.</summary>
-        private List<Aex9kyk> Ae9k9kx9w = new List<Aex9kyk>();
+        private List<ReportField> Ae9k9kx9w = new List<ReportField>();
         private ObservableCollection<Item> AeKGJ = new ObservableCollection<Item>();
         private ObservableCollection<Item> AeYbY = new ObservableCollection<Item>();
         private ObservableCollection<Item> AeGzJ = new ObservableCollection<Item>();
@@ -429,13 +429,5 @@ namespace PririTia.talnoTra
         }
 
         #endregion
-    }
-
-    /// <summary>A report column as the Microsoft Advertising page lists it: name, label and kind.</summary>
-    internal class Aex9kyk : ReportField
-    {
-        internal string Ae8x3vxQ { get => DisplayName; set => DisplayName = value; }
-
-        internal string Ae6kW4yV { get => Type; set => Type = value; }
     }
 }

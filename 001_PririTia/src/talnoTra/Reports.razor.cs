@@ -174,12 +174,12 @@ namespace PririTia.talnoTra
 						{
 							if (columnName == column.name)
 							{
-								if (column.Ae6kW4yV == raldaDex.g[4877])
+								if (column.Type == raldaDex.g[4877])
 								{
-									AeGzJ.Add(new Item(column.name, column.Ae8x3vxQ));
+									AeGzJ.Add(new Item(column.name, column.DisplayName));
 									break;
 								}
-								AeQx3q1y.Add(new Item(column.name, column.Ae8x3vxQ));
+								AeQx3q1y.Add(new Item(column.name, column.DisplayName));
 								break;
 							}
 						}
@@ -641,13 +641,13 @@ namespace PririTia.talnoTra
 			{
 				foreach (var column in Ae9k9kx9w)
 				{
-					if (column.Ae6kW4yV == raldaDex.g[4877])
+					if (column.Type == raldaDex.g[4877])
 					{
-						AeKGJ.Add(new Item(column.name, column.Ae8x3vxQ));
+						AeKGJ.Add(new Item(column.name, column.DisplayName));
 					}
 					else
 					{
-						AeYbY.Add(new Item(column.name, column.Ae8x3vxQ));
+						AeYbY.Add(new Item(column.name, column.DisplayName));
 					}
 				}
 			}
