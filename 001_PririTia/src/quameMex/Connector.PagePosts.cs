@@ -188,7 +188,7 @@ namespace PririTia.quameMex {
                 string tokenResponse = AeXKwX.AejJ2kJ("GET", tokenQuery, optParm, tokenBody);
                 Ae8k6gKZ(aeCore.g[2900], 0, 0, tokenResponse, tokenQuery.ToString());
 
-                string pageToken = AeVjj4b.AeJ5w1j5y(tokenResponse, aeCore.g[1]);
+                string pageToken = PagesJson.AeJ5w1j5y(tokenResponse, aeCore.g[1]);
                 if (!String.IsNullOrEmpty(pageToken)) {
                     token = aeCore.Ae4xVB5y(pageToken);
                 }
@@ -256,7 +256,7 @@ namespace PririTia.quameMex {
                         return AeJWzb(response);
                     }
 
-                    aeTable pageData = new aeTable(AeVjj4b.JsonDecode(response, aeCore.g[2919], aeCore.g[325]), true);
+                    aeTable pageData = new aeTable(PagesJson.JsonDecode(response, aeCore.g[2919], aeCore.g[325]), true);
 
                     // Used to check if a post date is before the desired start date, and stops paging at that point
                     for (int col = 0; col < pageData.Ae6j8b7wY.Count; col++) {

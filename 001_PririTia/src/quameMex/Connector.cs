@@ -285,7 +285,7 @@ namespace PririTia.quameMex
                 Ae8k6gKZ(g[2900], 0, 0, lookupResponse, lookupQuery.ToString());
 
                 // Handle the response
-                string tokenValue = AeVjj4b.AeJ5w1j5y(lookupResponse, g[1]);
+                string tokenValue = PagesJson.AeJ5w1j5y(lookupResponse, g[1]);
                 // If the lookup gives no value, the earlier query token is kept.
                 if (!string.IsNullOrEmpty(tokenValue))
                 {
@@ -452,7 +452,7 @@ namespace PririTia.quameMex
                         // Convert JSON string to an object
                         if (!string.IsNullOrEmpty(response))
                         {
-                            var json = AeVjj4b.JsonDecode(response, g[2919], g[325]);
+                            var json = PagesJson.JsonDecode(response, g[2919], g[325]);
 
                             // Store response
                             aeTable page = new aeTable(json, true);

@@ -4,7 +4,7 @@ namespace PririTia.quameMex
     /// The JSON readers the Pages reports use: a response as a table (the add-in's JSON-to-table
     /// decoder, Ae9v3bZ4q) and one value of a response.
     /// </summary>
-    internal static class AeVjj4b
+    internal static class PagesJson
     {
         /// <summary>The rows under the root member, as the table decoder gives them.</summary>
         internal static object[,] JsonDecode(string json, string rootName, string prefix)
