@@ -185,7 +185,7 @@ namespace PririTia.quameMex {
 
                 StringBuilder tokenQuery = new StringBuilder(aeCore.g[2898]);
                 tokenQuery.Append(pageId).Append(aeCore.g[2899]).Append(aeCore.AeX7v1b1b(token));
-                string tokenResponse = AeXKwX.AejJ2kJ("GET", tokenQuery, optParm, tokenBody);
+                string tokenResponse = PagesRequests.AejJ2kJ("GET", tokenQuery, optParm, tokenBody);
                 Ae8k6gKZ(aeCore.g[2900], 0, 0, tokenResponse, tokenQuery.ToString());
 
                 string pageToken = PagesJson.AeJ5w1j5y(tokenResponse, aeCore.g[1]);
@@ -244,7 +244,7 @@ namespace PririTia.quameMex {
                 while (currentQuery.Length > 0) {
 
                     Aek2y0qq();
-                    string response = AeXKwX.AejJ2kJ(method, currentQuery, headers, requestBody);
+                    string response = PagesRequests.AejJ2kJ(method, currentQuery, headers, requestBody);
                     Ae8k6gKZ(aeCore.g[2916], queryIndex, requestCount, response, currentQuery.ToString());
                     requestCount += 1;
 
@@ -348,7 +348,7 @@ namespace PririTia.quameMex {
                             headers.Add(aeCore.g[183], aeCore.g[184] + aeCore.AeX7v1b1b(token));
 
                             Aek2y0qq();
-                            string idInsights = AeXKwX.AejJ2kJ(method, sPQ, headers, requestBody);
+                            string idInsights = PagesRequests.AejJ2kJ(method, sPQ, headers, requestBody);
 
                             Ae8k6gKZ(aeCore.g[2952], qIdx, requestCount, idInsights, sPQ.ToString());
                             requestCount += 1;
@@ -507,7 +507,7 @@ namespace PririTia.quameMex {
                     // collected, no abort was asked for, and the response has a next link.
                     currentQuery = new StringBuilder();
                     if (!reachedStart && maxRows > 0 && resultTable.Ae4vQxx() < maxRows && !stopRequested) {
-                        string nextPage = AeXKwX.Ae9kbgz(aeCore.g[2921], response);
+                        string nextPage = PagesRequests.Ae9kbgz(aeCore.g[2921], response);
 
                         if (!string.IsNullOrEmpty(nextPage)) {
                             status.Ae9x1xgq(aeCore.g[2922]);

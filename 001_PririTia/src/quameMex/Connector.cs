@@ -281,7 +281,7 @@ namespace PririTia.quameMex
                 lookupQuery.Append(adAccountId).Append(g[2899]).Append(AeX7v1b1b(queryToken));
 
                 // Make the query
-                string lookupResponse = AeXKwX.AejJ2kJ("GET", lookupQuery, lookupHeaders, lookupBody);
+                string lookupResponse = PagesRequests.AejJ2kJ("GET", lookupQuery, lookupHeaders, lookupBody);
                 Ae8k6gKZ(g[2900], 0, 0, lookupResponse, lookupQuery.ToString());
 
                 // Handle the response
@@ -420,7 +420,7 @@ namespace PririTia.quameMex
                         Aek2y0qq();
                         // --- --- --- --- --- --- --- --- ---
                         // Make the request
-                        string response = AeXKwX.AejJ2kJ("GET", cursorQuery, headers, body);
+                        string response = PagesRequests.AejJ2kJ("GET", cursorQuery, headers, body);
 
                         // Save query info
                         Ae8k6gKZ(g[2916], queryIndex, pageIndex, response, cursorQuery.ToString());
@@ -504,7 +504,7 @@ namespace PririTia.quameMex
                         if (!reachedStart && rowLimit > 0 && table.Ae4vQxx() < rowLimit)
                         {
                             // Get the response cursor
-                            string nextCursor = AeXKwX.Ae9kbgz(g[2921], response);
+                            string nextCursor = PagesRequests.Ae9kbgz(g[2921], response);
 
                             // Regenerate the query 
                             if (!string.IsNullOrEmpty(nextCursor))

@@ -9,7 +9,7 @@ namespace PririTia.quameMex
     /// The request helpers of the Pages reports, which run their requests one after another and
     /// wait for each answer.
     /// </summary>
-    internal static class AeXKwX
+    internal static class PagesRequests
     {
         /// <summary>
         /// Sends one request through the add-in's request helper (aeCore.Ae8kBjz) and waits for
