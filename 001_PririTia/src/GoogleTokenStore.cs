@@ -10,7 +10,7 @@ namespace PririTia
     /// <summary>
     /// The OAuth account store of a Google connector, written from its siblings (alleLix's
     /// WebmasterAuth, brabeBex's AdWordsAuth, belveVia's GoogleAuthenticator) for the connectors
-    /// whose store is not in the source (dorviRio's AeXbVB, zaldeTix's Ae7xgWv). Accounts, their
+    /// whose store is not in the source (dorviRio's AeXbVB, zaldeTix's YouTubeAccounts). Accounts, their
     /// tokens and metadata (account name plus a suffix) are kept in one encrypted store file
     /// that aeCore reads and writes; the active account carries a leading '*'.
     /// </summary>

@@ -74,13 +74,13 @@ public partial class Reports : ComponentBase
             if(!string.IsNullOrEmpty(Aek3b3vG))        // No else, just go with the defaults
             {
                 // A leading '*' marks the default account. Its display text is fixed and the real
-                // value comes from Ae7xgWv instead of the saved string.
+                // value comes from YouTubeAccounts instead of the saved string.
                 if(Aek3b3vG.StartsWith('*'))
                 {
                     // Default Account
                     Aeq4xqj = null;
                     Aej2yg9q = "* Default Account";
-                    Aek3b3vG = Ae7xgWv.Aeq6xZz();
+                    Aek3b3vG = YouTubeAccounts.Aeq6xZz();
                 }
                 else if(Ae5jy8zQ(aeCore.g[1298]))
                 {
@@ -257,7 +257,7 @@ public partial class Reports : ComponentBase
     private string Aeq8gy0y()
     {
         AejW5z7y.Clear();
-        List<string> accounts = Ae7xgWv.AeJ3x4wJ();
+        List<string> accounts = YouTubeAccounts.AeJ3x4wJ();
         foreach(string s in accounts)
         {
             AejW5z7y.Add(s);
@@ -307,7 +307,7 @@ public partial class Reports : ComponentBase
                 {
                     // Default Account
                     Aej2yg9q = "* Default Account";
-                    Aek3b3vG = Ae7xgWv.Aeq6xZz();
+                    Aek3b3vG = YouTubeAccounts.Aeq6xZz();
                     return;
                 }
                 Aej2yg9q = value;
@@ -750,7 +750,7 @@ public partial class Reports : ComponentBase
         // one entry.
         if(cts is null || cts.IsCancellationRequested) return AeQz9vQ;
 
-        Dictionary<string, string> request = Ae7xgWv.AeBv8v();
+        Dictionary<string, string> request = YouTubeAccounts.AeBv8v();
         // Both request keys are required. Without them, a fixed message is returned and no request
         // is sent.
         if(!request.ContainsKey(aeCore.g[45]) || !request.ContainsKey(aeCore.g[38]))
@@ -763,9 +763,9 @@ public partial class Reports : ComponentBase
         if(account is not null && account.StartsWith('*')) account = account.Substring(1);
         if(!string.IsNullOrEmpty(filter))
         {
-            // The filter is appended to the existing value, URL-encoded with Ae7xgWv's setting. An
+            // The filter is appended to the existing value, URL-encoded with YouTubeAccounts's setting. An
             // empty filter leaves the value untouched.
-            request[aeCore.g[45]] = request[aeCore.g[45]] + aeCore.g[4891] + aeCore.UrlEncode(filter, Ae7xgWv.Ae0qqX6q);
+            request[aeCore.g[45]] = request[aeCore.g[45]] + aeCore.g[4891] + aeCore.UrlEncode(filter, YouTubeAccounts.Ae0qqX6q);
         }
         try
         {

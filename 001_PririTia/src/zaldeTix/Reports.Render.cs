@@ -14,12 +14,12 @@ namespace PririTia.zaldeTix
             if (!firstRender)
                 return;
 
-            // The settings come from Ae7xgWv only when the window gave none or an empty list, so a
+            // The settings come from YouTubeAccounts only when the window gave none or an empty list, so a
             // non-empty list from the window always wins.
             if (AekJw2g is null || AekJw2g.Count == 0)
             {
-                await Ae7xgWv.AeVJy5kx();
-                AekJw2g = Ae7xgWv.AekJw2g;
+                await YouTubeAccounts.AeVJy5kx();
+                AekJw2g = YouTubeAccounts.AekJw2g;
             }
 
             using (var busy = new aeBusy(Aev7xg5y.Ae6vGJ3g))

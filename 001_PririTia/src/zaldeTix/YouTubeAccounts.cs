@@ -10,7 +10,7 @@ namespace PririTia.zaldeTix
     /// (GoogleTokenStore). Its store name, client and scopes are product strings that are not in
     /// the source, so they are empty here and a login fails at the service.
     /// </summary>
-    internal static class Ae7xgWv
+    internal static class YouTubeAccounts
     {
         private static readonly GoogleTokenStore store = new GoogleTokenStore(() => string.Empty, () => string.Empty, () => string.Empty, () => string.Empty);
 
