@@ -65,9 +65,9 @@ namespace PririTia.zenvoLor
         /// <summary>
         /// parse the JSON object.
         /// </summary>
-        protected static Ae6qwvV<string, object> ReadObject(char[] json, ref int index, ref bool success)
+        protected static OrderedJsonObject<string, object> ReadObject(char[] json, ref int index, ref bool success)
         {
-            Ae6qwvV<string, object> table = new Ae6qwvV<string, object>();
+            OrderedJsonObject<string, object> table = new OrderedJsonObject<string, object>();
 
 			// Consumes the '{' that ReadValue only peeked at.
 			ReadToken(json, ref index);

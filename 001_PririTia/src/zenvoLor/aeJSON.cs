@@ -18,7 +18,7 @@ namespace PririTia.zenvoLor
 
         private static object FromParser(object value)
         {
-            if (value is Ae6qwvV<string, object> parsed)
+            if (value is OrderedJsonObject<string, object> parsed)
             {
                 aeJsonObject<string, object> result = new aeJsonObject<string, object>();
                 foreach (var member in parsed)

@@ -5,7 +5,7 @@ namespace PririTia.zenvoLor
     /// <summary>
     /// A JSON object as JsonParser decodes it: its members by name, in the order they were read.
     /// </summary>
-    public class Ae6qwvV<TKey, TValue> : OrderedDictionary<TKey, TValue>
+    public class OrderedJsonObject<TKey, TValue> : OrderedDictionary<TKey, TValue>
     {
     }
 }
