@@ -1235,7 +1235,7 @@ namespace PririTia.zenvoLor
 
         async Task Ae7qkjZ(string value)
         {
-            AewvjQV1 WS3;
+            ReportSheet WS3;
             try
             {
                 // Reading WS can throw. AeV87W is the fallback sheet reference.
@@ -1266,7 +1266,7 @@ namespace PririTia.zenvoLor
         }
         async Task Ae9qV9yG(string value)
         {
-            AewvjQV1 WS3;
+            ReportSheet WS3;
             try
             {
                 WS3 = AeqxyvW.WS;
@@ -1306,7 +1306,7 @@ namespace PririTia.zenvoLor
         async Task AeqyBq(SelectEventArgs<string> args)
         {
             var value = args.ItemData;
-            AewvjQV1 WS3;
+            ReportSheet WS3;
             try
             {
                 WS3 = AeqxyvW.WS;

@@ -10,11 +10,11 @@ namespace PririTia.zenvoLor
     /// A worksheet as the Facebook Ads report page names blocks on it: AewxDbW gives the cells at
     /// an A1 address, or the cells between two addresses.
     /// </summary>
-    internal class AewvjQV1
+    internal class ReportSheet
     {
         private readonly Excel.Worksheet sheet;
 
-        internal AewvjQV1(Excel.Worksheet sheet)
+        internal ReportSheet(Excel.Worksheet sheet)
         {
             this.sheet = sheet;
         }
@@ -70,10 +70,10 @@ namespace PririTia.zenvoLor
         internal int First_Row => range.Row;
 
         /// <summary>The block's sheet.</summary>
-        internal AewvjQV1 WS => new AewvjQV1((Excel.Worksheet)range.Worksheet);
+        internal ReportSheet WS => new ReportSheet((Excel.Worksheet)range.Worksheet);
 
         /// <summary>The sheet Excel shows, for when the block's own sheet cannot be read.</summary>
-        internal AewvjQV1 AeV87W => new AewvjQV1((Excel.Worksheet)((Excel.Application)ExcelDnaUtil.Application).ActiveSheet);
+        internal ReportSheet AeV87W => new ReportSheet((Excel.Worksheet)((Excel.Application)ExcelDnaUtil.Application).ActiveSheet);
 
         /// <summary>The icon the page shows for the block (one per block, kept while the page lives).</summary>
         internal ReportIcon AegJqeaKkVj() => icon ??= new ReportIcon();
