@@ -709,11 +709,11 @@ namespace PririTia.quameMex
 
         #region starting methods of the state machines (PageInsights.StateMachines.cs)
 
-        /// <summary>Copies the user code, opens the verification address and waits for the sign-in (aqz).</summary>
+        /// <summary>Copies the user code, opens the verification address and waits for the sign-in (SignInStateMachine).</summary>
         [DebuggerStepThrough]
         private Task<Dictionary<string, string>> AeQ6k7k4x(CancellationTokenSource cts)
         {
-            aqz stateMachine = default;
+            SignInStateMachine stateMachine = default;
             stateMachine.ppd = AsyncTaskMethodBuilder<Dictionary<string, string>>.Create();
             stateMachine.ppe = this;
             stateMachine.cts = cts;
@@ -722,11 +722,11 @@ namespace PririTia.quameMex
             return stateMachine.ppd.Task;
         }
 
-        /// <summary>The metric list's buttons: the delete button removes the highlighted metrics (ara).</summary>
+        /// <summary>The metric list's buttons: the delete button removes the highlighted metrics (FieldsButtonStateMachine).</summary>
         [DebuggerStepThrough]
         private Task OnFieldsButtonClick(object tag)
         {
-            ara stateMachine = default;
+            FieldsButtonStateMachine stateMachine = default;
             stateMachine.ppk = AsyncTaskMethodBuilder.Create();
             stateMachine.ppl = this;
             stateMachine.tag = tag;
@@ -735,11 +735,11 @@ namespace PririTia.quameMex
             return stateMachine.ppk.Task;
         }
 
-        /// <summary>The sign-in panel's buttons: cancel, copy the code and wait, keep the signed-in account (arb).</summary>
+        /// <summary>The sign-in panel's buttons: cancel, copy the code and wait, keep the signed-in account (AccountLoginButtonStateMachine).</summary>
         [DebuggerStepThrough]
         private Task OnAccountLoginButtonClick(object tag)
         {
-            arb stateMachine = default;
+            AccountLoginButtonStateMachine stateMachine = default;
             stateMachine.pps = AsyncTaskMethodBuilder.Create();
             stateMachine.ppt = this;
             stateMachine.tag = tag;
@@ -748,11 +748,11 @@ namespace PririTia.quameMex
             return stateMachine.pps.Task;
         }
 
-        /// <summary>The text typed for the page: the page id it gives (a cell reference is read) (arc).</summary>
+        /// <summary>The text typed for the page: the page id it gives (a cell reference is read) (PageValueChangedStateMachine).</summary>
         [DebuggerStepThrough]
         private Task PageValueChanged(string value)
         {
-            arc stateMachine = default;
+            PageValueChangedStateMachine stateMachine = default;
             stateMachine.ppz = AsyncTaskMethodBuilder.Create();
             stateMachine.pqa = this;
             stateMachine.value = value;
@@ -761,11 +761,11 @@ namespace PririTia.quameMex
             return stateMachine.ppz.Task;
         }
 
-        /// <summary>The date cell-reference buttons (are, which runs HandleResolutionAsync).</summary>
+        /// <summary>The date cell-reference buttons (DatesButtonStateMachine, which runs HandleResolutionAsync).</summary>
         [DebuggerStepThrough]
         private Task OnDatesButtonClick(object tag)
         {
-            are stateMachine = default;
+            DatesButtonStateMachine stateMachine = default;
             stateMachine.pqm = AsyncTaskMethodBuilder.Create();
             stateMachine.pqn = this;
             stateMachine.tag = tag;
@@ -775,12 +775,12 @@ namespace PririTia.quameMex
         }
 
         /// <summary>
-        /// The rest of the state machine are, whose MoveNext is not in the source: its fields
+        /// The rest of the state machine DatesButtonStateMachine, whose MoveNext is not in the source: its fields
         /// (the tag, a scope, a string await, the busy-state and context awaits) are those of the
         /// date cell-reference handler HandleResolutionAsync (PageInsights.Arguments.cs), which it
         /// runs and whose end it reports.
         /// </summary>
-        private partial struct are
+        private partial struct DatesButtonStateMachine
         {
             void IAsyncStateMachine.MoveNext()
             {

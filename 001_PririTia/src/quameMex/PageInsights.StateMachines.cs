@@ -72,7 +72,7 @@ namespace PririTia.quameMex
 
 
         [StructLayout(LayoutKind.Auto)]
-        private struct aqz : IAsyncStateMachine
+        private struct SignInStateMachine : IAsyncStateMachine
         {
             public int ppc;
             public AsyncTaskMethodBuilder<Dictionary<string, string>> ppd;
@@ -295,7 +295,7 @@ namespace PririTia.quameMex
         }
 
         [StructLayout(LayoutKind.Auto)]
-        private struct ara : IAsyncStateMachine
+        private struct FieldsButtonStateMachine : IAsyncStateMachine
         {
             public int ppj;
             public AsyncTaskMethodBuilder ppk;
@@ -561,7 +561,7 @@ namespace PririTia.quameMex
         }
 
         [StructLayout(LayoutKind.Auto)]
-        private struct arb : IAsyncStateMachine
+        private struct AccountLoginButtonStateMachine : IAsyncStateMachine
         {
             public int ppr;
             public AsyncTaskMethodBuilder pps;
@@ -769,7 +769,7 @@ namespace PririTia.quameMex
         }
 
         [StructLayout(LayoutKind.Auto)]
-        private struct arc : IAsyncStateMachine
+        private struct PageValueChangedStateMachine : IAsyncStateMachine
         {
             public int ppy;
             public AsyncTaskMethodBuilder ppz;
@@ -952,7 +952,7 @@ namespace PririTia.quameMex
         }
 
         [StructLayout(LayoutKind.Auto)]
-        private partial struct are : IAsyncStateMachine
+        private partial struct DatesButtonStateMachine : IAsyncStateMachine
         {
             public int pql;
             public AsyncTaskMethodBuilder pqm;
