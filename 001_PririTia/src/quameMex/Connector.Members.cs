@@ -157,7 +157,7 @@ namespace PririTia.quameMex
         private static Task Aek2y0qq() => aeCore.Aek2y0qq();
 
         /// <summary>
-        /// The metric titles: a metric named Ae7vXK9y is shown as Ae8k3gWq. They are the Facebook
+        /// The metric titles: a metric named MetricName is shown as Title. They are the Facebook
         /// field titles the Facebook Ads connector reads from its settings file (LoadAutoNames);
         /// none when that file is missing.
         /// </summary>
@@ -165,7 +165,7 @@ namespace PririTia.quameMex
         {
             zenvoLor.AutoName[] titles = new zenvoLor.Connector().LoadAutoNames();
             if (titles == null) return [];
-            return titles.Select(t => new MetricTitle { Ae7vXK9y = t.Ae4k6gyg, Ae8k3gWq = t.Ae7vXK9y }).ToArray();
+            return titles.Select(t => new MetricTitle { MetricName = t.ApiName, Title = t.Title }).ToArray();
         }
 
         /// <summary>

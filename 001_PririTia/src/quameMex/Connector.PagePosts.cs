@@ -385,8 +385,8 @@ namespace PririTia.quameMex {
 
                                                             // Replace metric names with metric aliases, if there is a match
                                                             foreach (MetricTitle alias in metricAliases) {
-                                                                if (mName == alias.Ae7vXK9y) {
-                                                                    mName = alias.Ae8k3gWq;
+                                                                if (mName == alias.MetricName) {
+                                                                    mName = alias.Title;
                                                                     break;
                                                                 }
                                                             }

@@ -201,10 +201,10 @@ namespace PririTia.quameMex
             AeYbY.Clear();
             foreach (MetricTitle a in Ae9k9kx9w)
             {
-                string title = string.IsNullOrEmpty(a.Ae8k3gWq) ? a.Ae7vXK9y : a.Ae8k3gWq;
+                string title = string.IsNullOrEmpty(a.Title) ? a.MetricName : a.Title;
                 if (string.IsNullOrEmpty(filter) || (title != null && title.ToLower().Contains(filter.ToLower())))
                 {
-                    AeYbY.Add(new Item(a.Ae7vXK9y, title));
+                    AeYbY.Add(new Item(a.MetricName, title));
                 }
             }
         }

@@ -165,7 +165,7 @@ namespace PririTia.zenvoLor
 							var items = new List<string>();
 							if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
 							{
-								foreach (var entry in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].AekK2w9k)
+								foreach (var entry in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].campaigns)
 								{
 									items.Add(entry.name + aeCore.AeKYKV + entry.id);
 								}

@@ -108,7 +108,7 @@ public partial class AdsReports
                 // error.
                 if (ClassDictionary.ContainsKey(AeK5zwY))
                 {
-                    foreach (var item in ClassDictionary[AeK5zwY].AekK2w9k)
+                    foreach (var item in ClassDictionary[AeK5zwY].campaigns)
                     {
                         // Entries are built as name, separator, id so sorting orders them by name.
                         ClassSortedList.Add(item.name + raldaDex.AeKYKV + item.id);

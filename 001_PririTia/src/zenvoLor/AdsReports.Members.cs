@@ -429,7 +429,7 @@ namespace PririTia.zenvoLor
                 {
                     foreach (FacebookAd ad in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].ads)
                     {
-                        if (ad.AekWk1y == AeVV6y2v)
+                        if (ad.adSetId == AeVV6y2v)
                         {
                             ads.Add(ad.name + raldaDex.AeKYKV + ad.id);
                         }

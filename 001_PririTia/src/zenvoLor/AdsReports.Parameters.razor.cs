@@ -151,8 +151,8 @@ public partial class AdsReports : ComponentBase
                         // g[5673] + "7" resolve to ad 7.
                         if (adid == ad.id || adid == raldaDex.g[5673] + ad.id)
                         {
-                            AeKk4xk     = ad.Ae0x9w5j8j;
-                            AeVV6y2v = ad.AekWk1y;
+                            AeKk4xk     = ad.campaignId;
+                            AeVV6y2v = ad.adSetId;
                             _ad      = ad.id;
                             break;
                         }
@@ -162,11 +162,11 @@ public partial class AdsReports : ComponentBase
                     // tried.
                     if (AeKk4xk == null)
                     {
-                        foreach (var adset in adsEntities.AeVV1g8b)
+                        foreach (var adset in adsEntities.adSets)
                         {
                             if (adid == adset.id || adid == raldaDex.g[3500] + adset.id)
                             {
-                                AeKk4xk     = adset.Ae0x9w5j8j;
+                                AeKk4xk     = adset.campaignId;
                                 AeVV6y2v = adset.id;
                                 break;
                             }
@@ -175,7 +175,7 @@ public partial class AdsReports : ComponentBase
 
                     if (AeKk4xk == null)
                     {
-                        foreach (var campaign in adsEntities.AekK2w9k)
+                        foreach (var campaign in adsEntities.campaigns)
                         {
                             if (adid == campaign.id || adid == raldaDex.g[1432] + campaign.id)
                             {
@@ -195,7 +195,7 @@ public partial class AdsReports : ComponentBase
                         // resolved one.
                         var vCampaignCurrent = AdsReports.AeVwG1k;
                         var vCampaign        = new List<string>();
-                        foreach (var campaign in adsEntities.AekK2w9k)
+                        foreach (var campaign in adsEntities.campaigns)
                         {
                             // Labels use the same "name + separator + id" shape that the suffix
                             // match above relies on.
@@ -213,7 +213,7 @@ public partial class AdsReports : ComponentBase
                     {
                         var vAdSetCurrent = AdsReports.AeVwG1k;
                         var vAdSet        = new List<string>();
-                        foreach (var adset in adsEntities.AeVV1g8b)
+                        foreach (var adset in adsEntities.adSets)
                         {
                             vAdSet.Add(adset.name + raldaDex.AeKYKV + adset.id);
                             if (AeVV6y2v == adset.id) vAdSetCurrent = adset.name + raldaDex.AeKYKV + adset.id;
@@ -244,11 +244,11 @@ public partial class AdsReports : ComponentBase
                 else if (level == raldaDex.g[3386])
                 {
                     // At the ad-set level, ads are never searched, so the ad selection stays null.
-                    foreach (var adset in adsEntities.AeVV1g8b)
+                    foreach (var adset in adsEntities.adSets)
                     {
                         if (adid == adset.id || adid == raldaDex.g[3500] + adset.id)
                         {
-                            AeKk4xk     = adset.Ae0x9w5j8j;
+                            AeKk4xk     = adset.campaignId;
                             AeVV6y2v = adset.id;
                             break;
                         }
@@ -256,7 +256,7 @@ public partial class AdsReports : ComponentBase
 
                     if (AeKk4xk == null)
                     {
-                        foreach (var campaign in adsEntities.AekK2w9k)
+                        foreach (var campaign in adsEntities.campaigns)
                         {
                             if (adid == campaign.id || adid == raldaDex.g[1432] + campaign.id)
                             {
@@ -272,7 +272,7 @@ public partial class AdsReports : ComponentBase
                     {
                         string vCampaignCurrent = AdsReports.AeVwG1k;
                         List<string> vCampaign  = new List<string>();
-                        foreach (var campaign in adsEntities.AekK2w9k)
+                        foreach (var campaign in adsEntities.campaigns)
                         {
                             vCampaign.Add(campaign.name + raldaDex.AeKYKV + campaign.id);
                             if (AeKk4xk == campaign.id) vCampaignCurrent = campaign.name + raldaDex.AeKYKV + campaign.id;
@@ -288,7 +288,7 @@ public partial class AdsReports : ComponentBase
                     {
                         string vAdSetCurrent = AdsReports.AeVwG1k;
                         List<string> vAdSet  = new List<string>();
-                        foreach (var adset in adsEntities.AeVV1g8b)
+                        foreach (var adset in adsEntities.adSets)
                         {
                             vAdSet.Add(adset.name + raldaDex.AeKYKV + adset.id);
                             if (AeVV6y2v == adset.id) vAdSetCurrent = adset.name + raldaDex.AeKYKV + adset.id;
@@ -302,7 +302,7 @@ public partial class AdsReports : ComponentBase
                 else
                 {
                     // At any other level, only campaigns are searched.
-                    foreach (var campaign in adsEntities.AekK2w9k)
+                    foreach (var campaign in adsEntities.campaigns)
                     {
                         if (adid == campaign.id || adid == raldaDex.g[1432] + campaign.id)
                         {
@@ -317,7 +317,7 @@ public partial class AdsReports : ComponentBase
                     {
                         string vCampaignCurrent = AdsReports.AeVwG1k;
                         List<string> vCampaign  = new List<string>();
-                        foreach (var campaign in adsEntities.AekK2w9k)
+                        foreach (var campaign in adsEntities.campaigns)
                         {
                             vCampaign.Add(campaign.name + raldaDex.AeKYKV + campaign.id);
                             if (AeKk4xk == campaign.id) vCampaignCurrent = campaign.name + raldaDex.AeKYKV + campaign.id;
@@ -368,15 +368,15 @@ public partial class AdsReports : ComponentBase
             {
                 foreach (var breakdown in Ae9k9kx9w)
                 {
-                    if (breakdownName == breakdown.Ae4k6gyg)
+                    if (breakdownName == breakdown.ApiName)
                     {
                         hasCustom = true;
                         // Breakdowns whose key starts with either prefix go to AeGzJ instead of
                         // the breakdown list. If a regular breakdown has already been added, the
                         // user is warned, at most once per load.
-                        if (breakdown.AeXWw4j.StartsWith(raldaDex.g[5674]) || breakdown.AeXWw4j.StartsWith(raldaDex.g[5675]))
+                        if (breakdown.Category.StartsWith(raldaDex.g[5674]) || breakdown.Category.StartsWith(raldaDex.g[5675]))
                         {
-                            AeGzJ.Add(new Item(breakdown.Ae4k6gyg, breakdown.Ae7vXK9y));
+                            AeGzJ.Add(new Item(breakdown.ApiName, breakdown.Title));
                             if (hasBreakdown && !warned)
                             {
                                 await raldaDex.Ae5vj1jK.AeqwKw(raldaDex.g[5676], cts);
@@ -385,7 +385,7 @@ public partial class AdsReports : ComponentBase
                         }
                         else
                         {
-                            AeQx3q1y.Add(new Item(breakdown.Ae4k6gyg, breakdown.Ae7vXK9y));
+                            AeQx3q1y.Add(new Item(breakdown.ApiName, breakdown.Title));
                             hasBreakdown = true;
                         }
                         break;

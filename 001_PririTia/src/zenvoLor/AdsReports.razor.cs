@@ -501,7 +501,7 @@ namespace PririTia.zenvoLor
         }
 
         /// <summary>
-        /// The filter argument is not used. The list holds every Ae9k9kx9w entry whose AeXWw4j
+        /// The filter argument is not used. The list holds every Ae9k9kx9w entry whose Category
         /// starts with g[5674].
         /// </summary>
         void Aejj3jq(string filter)
@@ -509,9 +509,9 @@ namespace PririTia.zenvoLor
             AeKGJ.Clear();
             foreach (var a in Ae9k9kx9w)
             {
-                if (a.AeXWw4j.StartsWith(raldaDex.g[5674]))
+                if (a.Category.StartsWith(raldaDex.g[5674]))
                 {
-                    AeKGJ.Add(new AekX9v3y(a.Ae4k6gyg, a.Ae7vXK9y, a.AeXWw4j));
+                    AeKGJ.Add(new AekX9v3y(a.ApiName, a.Title, a.Category));
                 }
             }
         }
@@ -566,7 +566,7 @@ namespace PririTia.zenvoLor
     
         /// <summary>
         /// AeYbY is rebuilt from the connector dictionary and then from Ae9k9kx9w. Entries whose
-        /// AeXWw4j starts with g[5675] or g[5674] are skipped.
+        /// Category starts with g[5675] or g[5674] are skipped.
         /// </summary>
         void AeJwbz(string filter)
         {
@@ -587,11 +587,11 @@ namespace PririTia.zenvoLor
             }
             foreach (AutoName a in Ae9k9kx9w)
             {
-                if (!a.AeXWw4j.StartsWith(raldaDex.g[5675]) && !a.AeXWw4j.StartsWith(raldaDex.g[5674]))
+                if (!a.Category.StartsWith(raldaDex.g[5675]) && !a.Category.StartsWith(raldaDex.g[5674]))
                 {
-                    if (string.IsNullOrEmpty(filter) || a.Ae7vXK9y.ToLower().Contains(filter.ToLower()))
+                    if (string.IsNullOrEmpty(filter) || a.Title.ToLower().Contains(filter.ToLower()))
                     {
-                        AeYbY.Add(new AekX9v3y(a.Ae4k6gyg, a.Ae7vXK9y, a.AeXWw4j));
+                        AeYbY.Add(new AekX9v3y(a.ApiName, a.Title, a.Category));
                     }
                 }
             }

@@ -166,7 +166,7 @@ namespace PririTia.zenvoLor
                 if (accounts.ContainsKey(adAccountId))
                 {
                     FacebookAdAccount adAccount = accounts[adAccountId];
-                    List<FacebookCampaign> campaigns = adAccount.AekK2w9k;
+                    List<FacebookCampaign> campaigns = adAccount.campaigns;
                     // Campaigns are loaded only when none are held yet; an account that really has
                     // no campaigns is queried again on each call.
                     if (campaigns.Count == 0)
@@ -221,8 +221,8 @@ namespace PririTia.zenvoLor
                                                             else campaign.AeJVBZ = string.Empty;
                                                             if (item.ContainsKey(raldaDex.g[3208])) campaign.AekXg1q = (string)item[raldaDex.g[3208]];
                                                             else campaign.AekXg1q = string.Empty;
-                                                            if (item.ContainsKey(raldaDex.g[3209])) campaign.Ae4k0y4bv = (string)item[raldaDex.g[3209]];
-                                                            else campaign.Ae4k0y4bv = string.Empty;
+                                                            if (item.ContainsKey(raldaDex.g[3209])) campaign.createdTime = (string)item[raldaDex.g[3209]];
+                                                            else campaign.createdTime = string.Empty;
                                                             campaigns.Add(campaign);
                                                         }
                                                     }
@@ -258,7 +258,7 @@ namespace PririTia.zenvoLor
                         {
                         }
                     }
-                    List<FacebookAdSet> adSets = adAccount.AeVV1g8b;
+                    List<FacebookAdSet> adSets = adAccount.adSets;
                     // Ad sets follow the same rule as campaigns: fetched only while the list is
                     // empty, paged until no next link remains.
                     if (adSets.Count == 0)
@@ -301,7 +301,7 @@ namespace PririTia.zenvoLor
                                                             adSet.id = (string)item[raldaDex.g[1267]];
                                                             if (item.ContainsKey(raldaDex.g[699])) adSet.name = (string)item[raldaDex.g[699]];
                                                             if (item.ContainsKey(raldaDex.g[3164])) adSet.Ae2kqqv = (string)item[raldaDex.g[3164]];
-                                                            if (item.ContainsKey(raldaDex.g[2498])) adSet.Ae0x9w5j8j = (string)item[raldaDex.g[2498]];
+                                                            if (item.ContainsKey(raldaDex.g[2498])) adSet.campaignId = (string)item[raldaDex.g[2498]];
                                                             if (item.ContainsKey(raldaDex.g[3207])) adSet.AeJVBZ = (string)item[raldaDex.g[3207]];
                                                             else adSet.AeJVBZ = string.Empty;
                                                             adSets.Add(adSet);
@@ -386,8 +386,8 @@ namespace PririTia.zenvoLor
                                                             // stays on one line when shown.
                                                             ad.name = ad.name.Replace("\n", " ");
                                                             if (item.ContainsKey(raldaDex.g[3164])) ad.Ae2kqqv = (string)item[raldaDex.g[3164]];
-                                                            if (item.ContainsKey(raldaDex.g[2498])) ad.Ae0x9w5j8j = (string)item[raldaDex.g[2498]];
-                                                            if (item.ContainsKey(raldaDex.g[3221])) ad.AekWk1y = (string)item[raldaDex.g[3221]];
+                                                            if (item.ContainsKey(raldaDex.g[2498])) ad.campaignId = (string)item[raldaDex.g[2498]];
+                                                            if (item.ContainsKey(raldaDex.g[3221])) ad.adSetId = (string)item[raldaDex.g[3221]];
                                                             if (item.ContainsKey(raldaDex.g[3207])) ad.AeJVBZ = (string)item[raldaDex.g[3207]];
                                                             else ad.AeJVBZ = string.Empty;
                                                             ads.Add(ad);
@@ -482,8 +482,8 @@ namespace PririTia.zenvoLor
                                                 else campaign.AeJVBZ = string.Empty;
                                                 if (item.ContainsKey(raldaDex.g[3208])) campaign.AekXg1q = (string)item[raldaDex.g[3208]];
                                                 else campaign.AekXg1q = string.Empty;
-                                                if (item.ContainsKey(raldaDex.g[3209])) campaign.Ae4k0y4bv = (string)item[raldaDex.g[3209]];
-                                                else campaign.Ae4k0y4bv = string.Empty;
+                                                if (item.ContainsKey(raldaDex.g[3209])) campaign.createdTime = (string)item[raldaDex.g[3209]];
+                                                else campaign.createdTime = string.Empty;
                                                 campaigns.Add(campaign);
                                             }
                                         }
@@ -566,7 +566,7 @@ namespace PririTia.zenvoLor
                                                 // which default it to an empty string.
                                                 if (item.ContainsKey(raldaDex.g[699])) adSet.name = (string)item[raldaDex.g[699]];
                                                 if (item.ContainsKey(raldaDex.g[3164])) adSet.Ae2kqqv = (string)item[raldaDex.g[3164]];
-                                                if (item.ContainsKey(raldaDex.g[2498])) adSet.Ae0x9w5j8j = (string)item[raldaDex.g[2498]];
+                                                if (item.ContainsKey(raldaDex.g[2498])) adSet.campaignId = (string)item[raldaDex.g[2498]];
                                                 if (item.ContainsKey(raldaDex.g[3207])) adSet.AeJVBZ = (string)item[raldaDex.g[3207]];
                                                 else adSet.AeJVBZ = string.Empty;
                                                 adSets.Add(adSet);

@@ -300,9 +300,9 @@ namespace PririTia.zenvoLor
                                                         {
                                                             // A match replaces the raw action type with its
                                                             // label. If nothing matches, the raw type is kept.
-                                                            if (label.Ae4k6gyg == raldaDex.g[3451] + actionType)
+                                                            if (label.ApiName == raldaDex.g[3451] + actionType)
                                                             {
-                                                                actionType = label.Ae7vXK9y;
+                                                                actionType = label.Title;
                                                                 break;
                                                             }
                                                         }

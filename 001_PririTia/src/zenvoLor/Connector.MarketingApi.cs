@@ -524,7 +524,7 @@ internal partial class Connector
             {
                 // Accounts whose creation date cannot be parsed are always kept. Accounts created
                 // after the range end are left out.
-                if (DateTime.TryParse(account.Ae4k0y4bv, out DateTime created))
+                if (DateTime.TryParse(account.createdTime, out DateTime created))
                 {
                     if (created.Date <= endDate)
                     {
@@ -544,7 +544,7 @@ internal partial class Connector
             {
                 // An item is queried only if its owning account passed the creation-date filter
                 // above.
-                if (recentAccountIds.Contains(item.Ae0x9w5j8j))
+                if (recentAccountIds.Contains(item.campaignId))
                 {
                     itemIds.Add(item.id);
                 }
@@ -643,7 +643,7 @@ internal partial class Connector
             List<string> accountIds = new List<string>();
             foreach (FacebookCampaign account in accounts)
             {
-                if (DateTime.TryParse(account.Ae4k0y4bv, out DateTime created))
+                if (DateTime.TryParse(account.createdTime, out DateTime created))
                 {
                     if (created.Date <= endDate)
                     {
@@ -849,9 +849,9 @@ internal partial class Connector
         for (int index = 0; index < fieldDefinitions.Length; index++)
         {
             // When several definitions share a key, the first one's title is the one kept.
-            if (!titles.ContainsKey(fieldDefinitions[index].Ae4k6gyg))
+            if (!titles.ContainsKey(fieldDefinitions[index].ApiName))
             {
-                titles.Add(fieldDefinitions[index].Ae4k6gyg, fieldDefinitions[index].Ae7vXK9y);
+                titles.Add(fieldDefinitions[index].ApiName, fieldDefinitions[index].Title);
             }
         }
 

@@ -58,21 +58,21 @@ namespace PririTia.zenvoLor
                     {
                         for (int i = 1; i < columnCount; i++)
                         {
-                            tables[i - 1].AeXWw4j = row[i];
+                            tables[i - 1].Category = row[i];
                         }
                     }
                     else if (key.EndsWith(g[2567]))
                     {
                         for (int i = 1; i < columnCount; i++)
                         {
-                            tables[i - 1].Ae4k6gyg = row[i];
+                            tables[i - 1].ApiName = row[i];
                         }
                     }
                     else if (key.EndsWith(g[699]))
                     {
                         for (int i = 1; i < columnCount; i++)
                         {
-                            tables[i - 1].Ae7vXK9y = row[i];
+                            tables[i - 1].Title = row[i];
                         }
                     }
                     else if (key.EndsWith(g[3014]))
@@ -83,14 +83,14 @@ namespace PririTia.zenvoLor
                         }
                     }
 
-                    // This runs after every keyed row, so Ae7vXK9y falls back to Ae4k6gyg
-                    // whichever row order the file uses. A value set by a later Ae7vXK9y row still
+                    // This runs after every keyed row, so Title falls back to ApiName
+                    // whichever row order the file uses. A value set by a later Title row still
                     // overwrites the fallback.
                     for (int i = 1; i < columnCount; i++)
                     {
-                        if (string.IsNullOrEmpty(tables[i - 1].Ae7vXK9y))
+                        if (string.IsNullOrEmpty(tables[i - 1].Title))
                         {
-                            tables[i - 1].Ae7vXK9y = tables[i - 1].Ae4k6gyg;
+                            tables[i - 1].Title = tables[i - 1].ApiName;
                         }
                     }
                 }

@@ -14,8 +14,8 @@ namespace PririTia.zenvoLor
         /// <summary>
         /// The lists start empty so they can be filled without null checks.
         /// </summary>
-        internal List<FacebookCampaign> AekK2w9k { get; set; } = new List<FacebookCampaign>();
-        internal List<FacebookAdSet> AeVV1g8b { get; set; } = new List<FacebookAdSet>();
+        internal List<FacebookCampaign> campaigns { get; set; } = new List<FacebookCampaign>();
+        internal List<FacebookAdSet> adSets { get; set; } = new List<FacebookAdSet>();
         internal List<FacebookAd> ads { get; set; } = new List<FacebookAd>();
     }
 
@@ -26,7 +26,7 @@ namespace PririTia.zenvoLor
         internal string Ae2kqqv { get; set; }
         internal string AeJVBZ { get; set; }
         internal string AekXg1q { get; set; }
-        internal string Ae4k0y4bv { get; set; }
+        internal string createdTime { get; set; }
     }
 
     internal class FacebookAdSet
@@ -34,7 +34,7 @@ namespace PririTia.zenvoLor
         internal string id { get; set; }
         internal string name { get; set; }
         internal string Ae2kqqv { get; set; }
-        internal string Ae0x9w5j8j { get; set; }
+        internal string campaignId { get; set; }
         internal string AeJVBZ { get; set; }
     }
 
@@ -43,16 +43,16 @@ namespace PririTia.zenvoLor
         internal string id { get; set; }
         internal string name { get; set; }
         internal string Ae2kqqv { get; set; }
-        internal string Ae0x9w5j8j { get; set; }
-        internal string AekWk1y { get; set; }
+        internal string campaignId { get; set; }
+        internal string adSetId { get; set; }
         internal string AeJVBZ { get; set; }
     }
 
     internal class AutoName
     {
-        internal string AeXWw4j { get; set; }
-        internal string Ae7vXK9y { get; set; }
-        internal string Ae4k6gyg { get; set; }
+        internal string Category { get; set; }
+        internal string Title { get; set; }
+        internal string ApiName { get; set; }
         internal string AeXZ3q8w { get; set; }
     }
 

@@ -40,7 +40,7 @@ public partial class AdsReports : ComponentBase
                     .ContainsKey(AeK5zwY))
                 {
                     var adAccountData = Connector.AeqWgw[Ae5k6wX0q][AeK5zwY];
-                    foreach (var adsModelView in adAccountData.AekK2w9k)
+                    foreach (var adsModelView in adAccountData.campaigns)
                     {
                         adNames.Add($"{adsModelView.name}{raldaDex.AeKYKV}{adsModelView.id}");
                     }

@@ -128,9 +128,9 @@ namespace PririTia.zenvoLor
 
                 if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
                 {
-                    foreach (FacebookAdSet v in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].AeVV1g8b)
+                    foreach (FacebookAdSet v in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].adSets)
                     {
-                        if (v.Ae0x9w5j8j == AeKk4xk)
+                        if (v.campaignId == AeKk4xk)
                         {
                             // Entries are name + separator + id, so sorting orders by name and
                             // duplicate names stay apart through the id.
