@@ -403,7 +403,7 @@ namespace PririTia.zaldeTix
                             else if (string.IsNullOrEmpty(account)) AeJVBq = aeCore.g[4880];
                             else
                             {
-                                YouTubeAccounts.Ae8jx5wX(account, result);
+                                YouTubeAccounts.SaveTokens(account, result);
                                 Aeq8gy0y();
                                 Aeq0k1g3z = account;
                                 Aek3b3vG = account;
@@ -419,12 +419,12 @@ namespace PririTia.zaldeTix
                                 break;
                             }
                             string account = Aeq0k1g3z;
-                            string loginHint = aeCore.Ae2xkXj(YouTubeAccounts.Aeqx2zQ(account + aeCore.g[20]));
+                            string loginHint = aeCore.Ae2xkXj(YouTubeAccounts.GetValue(account + aeCore.g[20]));
                             Dictionary<string, string> result = await Aeq8xv9y(account, loginHint, cts);
                             if (result.ContainsKey(aeCore.g[46])) AeJVBq = result[aeCore.g[46]];
                             else
                             {
-                                YouTubeAccounts.Ae8jx5wX(account, result);
+                                YouTubeAccounts.SaveTokens(account, result);
                                 Aeq8gy0y();
                                 Aeq0k1g3z = account;
                             }
@@ -438,7 +438,7 @@ namespace PririTia.zaldeTix
                                 AeJVBq = aeCore.g[4883];
                                 break;
                             }
-                            YouTubeAccounts.AejZ9jj(Aeq0k1g3z);
+                            YouTubeAccounts.RemoveAccount(Aeq0k1g3z);
                             Aek3b3vG = Aeq8gy0y();
                             Aeq0k1g3z = Aek3b3vG;
                             break;
@@ -726,7 +726,7 @@ namespace PririTia.zaldeTix
             aeCore.AexWk1z(address);
             await InvokeAsync(StateHasChanged);
 
-            AeQz9vQ = await YouTubeAccounts.Ae4jY3w(settings, cts).ConfigureAwait(false);
+            AeQz9vQ = await YouTubeAccounts.AuthorizeAsync(settings, cts).ConfigureAwait(false);
             if (AeQz9vQ.ContainsKey(aeCore.g[46])) return;
 
             // The step colours swap: the address box is locked and the name box opened.
@@ -751,7 +751,7 @@ namespace PririTia.zaldeTix
             }
             else
             {
-                loginHint = await YouTubeAccounts.AegWV(AeQz9vQ, cts).ConfigureAwait(false);
+                loginHint = await YouTubeAccounts.GetUserEmailAsync(AeQz9vQ, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(loginHint))
                 {
                     AeQz9vQ[aeCore.g[32]] = loginHint;

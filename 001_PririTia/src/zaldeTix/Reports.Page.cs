@@ -80,7 +80,7 @@ public partial class Reports : ComponentBase
                     // Default Account
                     Aeq4xqj = null;
                     Aej2yg9q = "* Default Account";
-                    Aek3b3vG = YouTubeAccounts.Aeq6xZz();
+                    Aek3b3vG = YouTubeAccounts.GetDefault();
                 }
                 else if(Ae5jy8zQ(aeCore.g[1298]))
                 {
@@ -257,7 +257,7 @@ public partial class Reports : ComponentBase
     private string Aeq8gy0y()
     {
         AejW5z7y.Clear();
-        List<string> accounts = YouTubeAccounts.AeJ3x4wJ();
+        List<string> accounts = YouTubeAccounts.GetAccounts();
         foreach(string s in accounts)
         {
             AejW5z7y.Add(s);
@@ -307,7 +307,7 @@ public partial class Reports : ComponentBase
                 {
                     // Default Account
                     Aej2yg9q = "* Default Account";
-                    Aek3b3vG = YouTubeAccounts.Aeq6xZz();
+                    Aek3b3vG = YouTubeAccounts.GetDefault();
                     return;
                 }
                 Aej2yg9q = value;
@@ -750,7 +750,7 @@ public partial class Reports : ComponentBase
         // one entry.
         if(cts is null || cts.IsCancellationRequested) return AeQz9vQ;
 
-        Dictionary<string, string> request = YouTubeAccounts.AeBv8v();
+        Dictionary<string, string> request = YouTubeAccounts.PrepareAuthorizationRequest();
         // Both request keys are required. Without them, a fixed message is returned and no request
         // is sent.
         if(!request.ContainsKey(aeCore.g[45]) || !request.ContainsKey(aeCore.g[38]))
@@ -765,7 +765,7 @@ public partial class Reports : ComponentBase
         {
             // The filter is appended to the existing value, URL-encoded with YouTubeAccounts's setting. An
             // empty filter leaves the value untouched.
-            request[aeCore.g[45]] = request[aeCore.g[45]] + aeCore.g[4891] + aeCore.UrlEncode(filter, YouTubeAccounts.Ae0qqX6q);
+            request[aeCore.g[45]] = request[aeCore.g[45]] + aeCore.g[4891] + aeCore.UrlEncode(filter, YouTubeAccounts.UrlEncodeFlag);
         }
         try
         {

@@ -18,8 +18,8 @@ namespace PririTia.zaldeTix
             // non-empty list from the window always wins.
             if (AekJw2g is null || AekJw2g.Count == 0)
             {
-                await YouTubeAccounts.AeVJy5kx();
-                AekJw2g = YouTubeAccounts.AekJw2g;
+                await YouTubeAccounts.WaitForTablesAsync();
+                AekJw2g = YouTubeAccounts.StepLines;
             }
 
             using (var busy = new aeBusy(Aev7xg5y.Ae6vGJ3g))

@@ -19,28 +19,28 @@ namespace PririTia.zaldeTix
         /// on its first render when its window gave none. The YouTube connector that would keep them
         /// is not in the source, so here they stay empty.
         /// </summary>
-        internal static List<string> AekJw2g { get; set; } = new List<string>();
+        internal static List<string> StepLines { get; set; } = new List<string>();
 
-        internal static bool Ae0qqX6q { get => store.UrlEncodeFlag; set => store.UrlEncodeFlag = value; }
+        internal static bool UrlEncodeFlag { get => store.UrlEncodeFlag; set => store.UrlEncodeFlag = value; }
 
-        internal static List<string> AeJ3x4wJ() => store.GetAccounts();
+        internal static List<string> GetAccounts() => store.GetAccounts();
 
-        internal static string Aeq6xZz() => store.GetDefault();
+        internal static string GetDefault() => store.GetDefault();
 
-        internal static Dictionary<string, string> AeBv8v() => store.PrepareAuthorizationRequest();
+        internal static Dictionary<string, string> PrepareAuthorizationRequest() => store.PrepareAuthorizationRequest();
 
-        internal static string Aeqx2zQ(string key) => store.GetValue(key);
+        internal static string GetValue(string key) => store.GetValue(key);
 
-        internal static string Ae8jx5wX(string account, Dictionary<string, string> tokens) => store.SaveTokens(account, tokens);
+        internal static string SaveTokens(string account, Dictionary<string, string> tokens) => store.SaveTokens(account, tokens);
 
-        internal static bool AejZ9jj(string account) => store.RemoveAccount(account);
+        internal static bool RemoveAccount(string account) => store.RemoveAccount(account);
 
-        internal static Task<Dictionary<string, string>> Ae4jY3w(Dictionary<string, string> request, CancellationTokenSource cts) => store.AuthorizeAsync(request, cts);
+        internal static Task<Dictionary<string, string>> AuthorizeAsync(Dictionary<string, string> request, CancellationTokenSource cts) => store.AuthorizeAsync(request, cts);
 
-        internal static Task<string> AegWV(Dictionary<string, string> tokens, CancellationTokenSource cts) => store.GetUserEmailAsync(tokens, cts);
+        internal static Task<string> GetUserEmailAsync(Dictionary<string, string> tokens, CancellationTokenSource cts) => store.GetUserEmailAsync(tokens, cts);
 
         /// <summary>Waits until the add-in's tables are ready, as the connectors do before reading their settings.</summary>
-        internal static async Task AeVJy5kx()
+        internal static async Task WaitForTablesAsync()
         {
             if (!raldaDex.Ae8xbQZ)
                 await raldaDex.Ae6k6q7zK;
