@@ -185,10 +185,10 @@ namespace PririTia.quameMex {
 
                 StringBuilder tokenQuery = new StringBuilder(aeCore.g[2898]);
                 tokenQuery.Append(pageId).Append(aeCore.g[2899]).Append(aeCore.AeX7v1b1b(token));
-                string tokenResponse = PagesRequests.AejJ2kJ("GET", tokenQuery, optParm, tokenBody);
+                string tokenResponse = PagesRequests.Send("GET", tokenQuery, optParm, tokenBody);
                 Ae8k6gKZ(aeCore.g[2900], 0, 0, tokenResponse, tokenQuery.ToString());
 
-                string pageToken = PagesJson.AeJ5w1j5y(tokenResponse, aeCore.g[1]);
+                string pageToken = PagesJson.ReadValue(tokenResponse, aeCore.g[1]);
                 if (!String.IsNullOrEmpty(pageToken)) {
                     token = aeCore.Ae4xVB5y(pageToken);
                 }
@@ -244,7 +244,7 @@ namespace PririTia.quameMex {
                 while (currentQuery.Length > 0) {
 
                     Aek2y0qq();
-                    string response = PagesRequests.AejJ2kJ(method, currentQuery, headers, requestBody);
+                    string response = PagesRequests.Send(method, currentQuery, headers, requestBody);
                     Ae8k6gKZ(aeCore.g[2916], queryIndex, requestCount, response, currentQuery.ToString());
                     requestCount += 1;
 
@@ -348,7 +348,7 @@ namespace PririTia.quameMex {
                             headers.Add(aeCore.g[183], aeCore.g[184] + aeCore.AeX7v1b1b(token));
 
                             Aek2y0qq();
-                            string idInsights = PagesRequests.AejJ2kJ(method, sPQ, headers, requestBody);
+                            string idInsights = PagesRequests.Send(method, sPQ, headers, requestBody);
 
                             Ae8k6gKZ(aeCore.g[2952], qIdx, requestCount, idInsights, sPQ.ToString());
                             requestCount += 1;

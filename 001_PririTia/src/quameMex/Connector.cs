@@ -281,11 +281,11 @@ namespace PririTia.quameMex
                 lookupQuery.Append(adAccountId).Append(g[2899]).Append(AeX7v1b1b(queryToken));
 
                 // Make the query
-                string lookupResponse = PagesRequests.AejJ2kJ("GET", lookupQuery, lookupHeaders, lookupBody);
+                string lookupResponse = PagesRequests.Send("GET", lookupQuery, lookupHeaders, lookupBody);
                 Ae8k6gKZ(g[2900], 0, 0, lookupResponse, lookupQuery.ToString());
 
                 // Handle the response
-                string tokenValue = PagesJson.AeJ5w1j5y(lookupResponse, g[1]);
+                string tokenValue = PagesJson.ReadValue(lookupResponse, g[1]);
                 // If the lookup gives no value, the earlier query token is kept.
                 if (!string.IsNullOrEmpty(tokenValue))
                 {
@@ -420,7 +420,7 @@ namespace PririTia.quameMex
                         Aek2y0qq();
                         // --- --- --- --- --- --- --- --- ---
                         // Make the request
-                        string response = PagesRequests.AejJ2kJ("GET", cursorQuery, headers, body);
+                        string response = PagesRequests.Send("GET", cursorQuery, headers, body);
 
                         // Save query info
                         Ae8k6gKZ(g[2916], queryIndex, pageIndex, response, cursorQuery.ToString());

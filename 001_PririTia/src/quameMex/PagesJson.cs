@@ -13,7 +13,7 @@ namespace PririTia.quameMex
         }
 
         /// <summary>The text of the value under the key, or null.</summary>
-        internal static string AeJ5w1j5y(string json, string key)
+        internal static string ReadValue(string json, string key)
         {
             return aeCore.Ae9kbgz(key, json);
         }

@@ -16,7 +16,7 @@ namespace PririTia.quameMex
         /// its answer: the response text, or a text starting with '!' when it failed. The token
         /// travels in the headers. The step's token source (Connector.Ae1xQv5v) cancels it.
         /// </summary>
-        internal static string AejJ2kJ(string httpMethod, StringBuilder url, NameValueCollection headers, StringBuilder body)
+        internal static string Send(string httpMethod, StringBuilder url, NameValueCollection headers, StringBuilder body)
         {
             CancellationTokenSource cts = Connector.AeV1wGg?.Ae1xQv5v ?? new CancellationTokenSource();
             string content = body != null && body.Length > 0 ? body.ToString() : null;

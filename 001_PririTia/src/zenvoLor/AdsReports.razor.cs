@@ -1238,12 +1238,12 @@ namespace PririTia.zenvoLor
             ReportSheet WS3;
             try
             {
-                // Reading WS can throw. AeV87W is the fallback sheet reference.
+                // Reading WS can throw. ActiveSheet is the fallback sheet reference.
                 WS3 = AeqxyvW.WS;
             }
             catch
             {
-                WS3 = AeqxyvW.AeV87W;
+                WS3 = AeqxyvW.ActiveSheet;
             }
             // fy and ly built here are replaced before use. Only the row read after the write is
             // used.
@@ -1253,10 +1253,10 @@ namespace PririTia.zenvoLor
             AeqxyvW.Ae6vZ9WQ(raldaDex.g[3981], value);
             // The row is read again after the write because the named range may have moved. The
             // new name is anchored to where the range is now.
-            row = WS3.AewxDbW(ly).SourceRange.First_Row;
+            row = WS3.Range(ly).SourceRange.First_Row;
             fy = raldaDex.g[5631] + row.AegyvbW();
             ly = raldaDex.g[5631] + row.AegyvbW(0, 1);
-            WS3.AewxDbW(fy, ly).Name = raldaDex.g[5643];
+            WS3.Range(fy, ly).Name = raldaDex.g[5643];
         }
 
         async Task AeWVx(SelectEventArgs<string> args)
@@ -1273,29 +1273,29 @@ namespace PririTia.zenvoLor
             }
             catch
             {
-                WS3 = AeqxyvW.AeV87W;
+                WS3 = AeqxyvW.ActiveSheet;
             }
             int row = AeqxyvW.First_Row;
             string fy = raldaDex.g[5631] + row.AegyvbW();
             string ly = raldaDex.g[5631] + row.AegyvbW(0, 4);
             AeqxyvW.Ae6vZ9WQ(raldaDex.g[5452], value);
-            row = WS3.AewxDbW(ly).SourceRange.First_Row;
+            row = WS3.Range(ly).SourceRange.First_Row;
             fy = raldaDex.g[5632] + row.AegyvbW();
             // 16384 is the column count of an Excel worksheet, so these ranges run to the last
             // column of the row.
             ly = raldaDex.g[5632] + row.AegyvbW(0, 16384);
-            var metricsRange = WS3.AewxDbW(fy, ly);
+            var metricsRange = WS3.Range(fy, ly);
             fy = raldaDex.g[5633] + row.AegyvbW();
             ly = raldaDex.g[5633] + row.AegyvbW(0, 16384);
-            var attributesRange = WS3.AewxDbW(fy, ly);
+            var attributesRange = WS3.Range(fy, ly);
             metricsRange.Name = raldaDex.g[992];
             attributesRange.Name = raldaDex.g[993];
             // Row is taken from the attributes range just named, so the g[990] name sits on the
             // attributes row, in column g[5632].
-            row = WS3.AewxDbW(ly).SourceRange.First_Row;
+            row = WS3.Range(ly).SourceRange.First_Row;
             fy = raldaDex.g[5632] + row.AegyvbW();
             ly = raldaDex.g[5632] + row.AegyvbW(0, 1);
-            WS3.AewxDbW(fy, ly).Name = raldaDex.g[990];
+            WS3.Range(fy, ly).Name = raldaDex.g[990];
         }
 
         async Task Aeqj3kV(SelectEventArgs<string> args)
@@ -1313,16 +1313,16 @@ namespace PririTia.zenvoLor
             }
             catch
             {
-                WS3 = AeqxyvW.AeV87W;
+                WS3 = AeqxyvW.ActiveSheet;
             }
             int row = AeqxyvW.First_Row;
             string fy = raldaDex.g[5631] + row.AegyvbW();
             string ly = raldaDex.g[5631] + row.AegyvbW(0, 3);
             AeqxyvW.Ae6vZ9WQ(raldaDex.g[5634], value);
-            row = WS3.AewxDbW(ly).SourceRange.First_Row;
+            row = WS3.Range(ly).SourceRange.First_Row;
             fy = raldaDex.g[5633] + row.AegyvbW();
             ly = raldaDex.g[5633] + row.AegyvbW(0, 1);
-            WS3.AewxDbW(fy, ly).Name = raldaDex.g[997];
+            WS3.Range(fy, ly).Name = raldaDex.g[997];
         }
 
 

@@ -7,7 +7,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace PririTia.zenvoLor
 {
     /// <summary>
-    /// A worksheet as the Facebook Ads report page names blocks on it: AewxDbW gives the cells at
+    /// A worksheet as the Facebook Ads report page names blocks on it: Range gives the cells at
     /// an A1 address, or the cells between two addresses.
     /// </summary>
     internal class ReportSheet
@@ -19,9 +19,9 @@ namespace PririTia.zenvoLor
             this.sheet = sheet;
         }
 
-        internal ReportRangeName AewxDbW(string address) => new ReportRangeName(sheet.get_Range(address));
+        internal ReportRangeName Range(string address) => new ReportRangeName(sheet.get_Range(address));
 
-        internal ReportRangeName AewxDbW(string first, string last) => new ReportRangeName(sheet.get_Range(first, last));
+        internal ReportRangeName Range(string first, string last) => new ReportRangeName(sheet.get_Range(first, last));
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ namespace PririTia.zenvoLor
         internal ReportSheet WS => new ReportSheet((Excel.Worksheet)range.Worksheet);
 
         /// <summary>The sheet Excel shows, for when the block's own sheet cannot be read.</summary>
-        internal ReportSheet AeV87W => new ReportSheet((Excel.Worksheet)((Excel.Application)ExcelDnaUtil.Application).ActiveSheet);
+        internal ReportSheet ActiveSheet => new ReportSheet((Excel.Worksheet)((Excel.Application)ExcelDnaUtil.Application).ActiveSheet);
 
         /// <summary>The icon the page shows for the block (one per block, kept while the page lives).</summary>
         internal ReportIcon AegJqeaKkVj() => icon ??= new ReportIcon();
