@@ -76,7 +76,7 @@ namespace PririTia.zenvoLor
 				AeKk4xk = null;
 				AeVV6y2v = null;
 				_ad = null;
-				var campaigns = await Connector.AeV1wGg.Ae6j4wz4y(Ae5k6wX0q, scope.AebQxk);
+				var campaigns = await Connector.AeV1wGg.getAdAccountData(Ae5k6wX0q, scope.AebQxk);
 				AeQbv8b(campaigns);
 			}
 			catch (Exception ex)
@@ -152,7 +152,7 @@ namespace PririTia.zenvoLor
 					{
 						Ae5k6wX0q = Ae5k6wX0q.Substring(1);
 					}
-					var campaigns = await Connector.AeV1wGg.Ae7q3ky1q(Ae5k6wX0q, scope.AebQxk);
+					var campaigns = await Connector.AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, scope.AebQxk);
 					AeQbv8b(campaigns);
 					if (campaigns.Count > 0)
 					{
@@ -161,7 +161,7 @@ namespace PririTia.zenvoLor
 						if (AeK5zwY != null && AeK5zwY.Contains(aeCore.AeKYKV))
 						{
 							AeK5zwY = AeK5zwY.Substring(AeK5zwY.IndexOf(aeCore.AeKYKV) + 3);
-							await Connector.AeV1wGg.AeJz8qQ(Ae5k6wX0q, AeK5zwY, true, scope.AebQxk);
+							await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, scope.AebQxk);
 							var items = new List<string>();
 							if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
 							{

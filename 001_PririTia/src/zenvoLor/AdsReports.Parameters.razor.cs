@@ -71,7 +71,7 @@ public partial class AdsReports : ComponentBase
         // The account list is fetched for the resolved id, and the campaign, ad set and ad lists
         // are emptied. Values from an earlier load cannot linger when the saved level stops at
         // campaign.
-        var AdAccounts_List = await AeV1wGg.Ae7q3ky1q(Ae5k6wX0q, cts);
+        var AdAccounts_List = await AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, cts);
         AeQbv8b (AdAccounts_List);
         AeQwvb  (new List<string>());
         AejkjX  (new List<string>());
@@ -111,7 +111,7 @@ public partial class AdsReports : ComponentBase
         // Account details are loaded only when a value survived resolution. An empty value skips
         // this call.
         if (!string.IsNullOrEmpty(AeK5zwY))
-            await AeV1wGg.AeJz8qQ(Ae5k6wX0q, AeK5zwY, true, cts);
+            await AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, cts);
 
         var level = Ae6j2v3wq(raldaDex.g[3365]);
         // The saved level maps onto AeQg9gK. Any unrecognised value falls through to g[1805].
@@ -340,7 +340,7 @@ public partial class AdsReports : ComponentBase
         var extraSetting = Ae6j2v3wq(raldaDex.g[3415]);
         if (!string.IsNullOrEmpty(extraSetting)) AeqGV5x     = extraSetting;
         // This runs after the account and campaign values are final, because it receives both.
-        await AeV1wGg.Ae8q6w9j5x(Ae5k6wX0q, AeK5zwY, cts);
+        await AeV1wGg.getPageData(Ae5k6wX0q, AeK5zwY, cts);
 
         // Breakdowns are stored comma-separated. Empty pieces, such as from a trailing comma, are
         // skipped.

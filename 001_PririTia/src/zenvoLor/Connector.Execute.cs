@@ -56,7 +56,7 @@ namespace PririTia.zenvoLor
 
             // Validation must pass before any data request. On failure the returned error names
             // the identifier that was tried.
-            if (!await Aevg2w1x(sUID, cts))
+            if (!await ValidateAccessTokenAsync(sUID, cts))
             {
                 return raldaDex.AeJWzb(raldaDex.g[3362] + sUID);
             }
@@ -224,12 +224,12 @@ namespace PririTia.zenvoLor
                             { }
                         }
 
-                        // With an action list, each page is filtered through AeqW6q7y before
+                        // With an action list, each page is filtered through FilterRows before
                         // merging. Only the filtered rows are kept, and the unfiltered page is
                         // discarded.
                         if (actionUsed)
                         {
-                            Ae9x5wz4q actionTable = AeqW6q7y(returnTable, raldaDex.g[699], actionList);
+                            Ae9x5wz4q actionTable = FilterRows(returnTable, raldaDex.g[699], actionList);
                             if (MonitorMe.Ae8kk0kq == 0)
                             {
                                 MonitorMe = actionTable;

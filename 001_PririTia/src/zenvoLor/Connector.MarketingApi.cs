@@ -37,7 +37,7 @@ internal partial class Connector
             apiUrl = aeFacebookAdsLogin.GetTemplateCustomer();
         }
 
-        if (!await Aevg2w1x(apiUrl, cts))
+        if (!await ValidateAccessTokenAsync(apiUrl, cts))
         {
             return raldaDex.AeJWzb(raldaDex.g[3409] + apiUrl);
         }
@@ -82,7 +82,7 @@ internal partial class Connector
         string wrappedOption = Ae4xgzk(raldaDex.g[3414]);
         string windowOption = Ae4xgzk(raldaDex.g[3415]);
         string windowPreset = Ae4xgzk(raldaDex.g[3416]);
-        List<string> groupings = AeJ2wq2b(raldaDex.g[3417]);
+        List<string> groupings = GetParameterList(raldaDex.g[3417]);
 
         string columnList = Ae4xgzk(raldaDex.g[2227]);
         bool needsLookup = false;
@@ -131,7 +131,7 @@ internal partial class Connector
         Ae4xgzk(raldaDex.g[2883]);
         AeQQ3by(raldaDex.g[2884]);
         AeQQ3by(raldaDex.g[2885]);
-        List<string> filterLines = AeJ2wq2b(raldaDex.g[1411]);
+        List<string> filterLines = GetParameterList(raldaDex.g[1411]);
         string filterText = Ae4xgzk(raldaDex.g[1412]);
         Ae4xgzk(raldaDex.g[2887]);
         AeQQ3by(raldaDex.g[2888]);
@@ -320,7 +320,7 @@ internal partial class Connector
                         // empty.
                         if (AeJqZQ.Count == 0)
                         {
-                            await Ae8q6w9j5x(apiUrl, accessToken, cts);
+                            await getPageData(apiUrl, accessToken, cts);
                         }
 
                         // Derived columns are added without their prefix, which is removed by its
@@ -517,7 +517,7 @@ internal partial class Connector
             // not it ran.
             SemaphoreSlim throttle = new SemaphoreSlim(15);
 
-            List<FacebookCampaign> accounts = await AeqJgg(apiUrl, accessToken, cts);
+            List<FacebookCampaign> accounts = await GetCampaignsAsync(apiUrl, accessToken, cts);
 
             List<string> recentAccountIds = new List<string>();
             foreach (FacebookCampaign account in accounts)
@@ -537,7 +537,7 @@ internal partial class Connector
                 }
             }
 
-            List<FacebookAdSet> items = await AeqW7jQ(apiUrl, accessToken, cts);
+            List<FacebookAdSet> items = await GetAdSetsAsync(apiUrl, accessToken, cts);
 
             List<string> itemIds = new List<string>();
             foreach (FacebookAdSet item in items)
@@ -638,7 +638,7 @@ internal partial class Connector
             ConcurrentDictionary<int, Ae9x5wz4q> results = new ConcurrentDictionary<int, Ae9x5wz4q>();
             SemaphoreSlim throttle = new SemaphoreSlim(15);
 
-            List<FacebookCampaign> accounts = await AeqJgg(apiUrl, accessToken, cts);
+            List<FacebookCampaign> accounts = await GetCampaignsAsync(apiUrl, accessToken, cts);
 
             List<string> accountIds = new List<string>();
             foreach (FacebookCampaign account in accounts)

@@ -21,9 +21,6 @@ namespace PririTia.zenvoLor
         /// <summary>True when the step setting holds the "true" value (see IsParameterTrue).</summary>
         internal bool AeQQ3by(string name) => IsParameterTrue(name);
 
-        /// <summary>The step setting as a list (see GetParameterList).</summary>
-        internal List<string> AeJ2wq2b(string name) => GetParameterList(name);
-
         /// <summary>A campaign filter setting ("operator~value") as the step holds it.</summary>
         private string Get_Campaign_Filter(string name) => GetParameter(name);
 
@@ -80,30 +77,6 @@ namespace PririTia.zenvoLor
         /// <summary>Waits for the spacing between API calls before a download.</summary>
         private static Task acquireConnectionSemaphore() => ThrottleApiCall();
 
-        /// <summary>False when the account's token is refused (see ValidateAccessTokenAsync).</summary>
-        private Task<bool> Aevg2w1x(string accountKey, CancellationTokenSource cts) => ValidateAccessTokenAsync(accountKey, cts);
-
-        /// <summary>The ad accounts of an account, as "name, separator, id" (see GetAdAccountsAsync).</summary>
-        internal Task<List<string>> Ae7q3ky1q(string accountKey, CancellationTokenSource cts) => GetAdAccountsAsync(accountKey, cts);
-
-        /// <summary>The ad accounts of an account, read anew (see getAdAccountData).</summary>
-        internal Task<List<string>> Ae6j4wz4y(string accountKey, CancellationTokenSource cts) => getAdAccountData(accountKey, cts);
-
-        /// <summary>Loads the campaigns, ad sets and ads of one ad account (see LoadAdAccountObjectsAsync).</summary>
-        internal Task<bool> AeJz8qQ(string accountKey, string adAccountId, bool refresh, CancellationTokenSource cts) => LoadAdAccountObjectsAsync(accountKey, adAccountId, refresh, cts);
-
-        /// <summary>The campaigns of an ad account (see GetCampaignsAsync).</summary>
-        private Task<List<FacebookCampaign>> AeqJgg(string accountKey, string adAccountId, CancellationTokenSource cts) => GetCampaignsAsync(accountKey, adAccountId, cts);
-
-        /// <summary>The ad sets of an ad account (see GetAdSetsAsync).</summary>
-        private Task<List<FacebookAdSet>> AeqW7jQ(string accountKey, string adAccountId, CancellationTokenSource cts) => GetAdSetsAsync(accountKey, adAccountId, cts);
-
-        /// <summary>Loads the titles of the derived fields into AeJqZQ (see getPageData).</summary>
-        internal Task Ae8q6w9j5x(string accountKey, string adAccountId, CancellationTokenSource cts) => getPageData(accountKey, adAccountId, cts);
-
-        /// <summary>The rows whose text column contains the text given (see FilterRows).</summary>
-        private Ae9x5wz4q AeqW6q7y(Ae9x5wz4q table, string columnName, string filterText) => FilterRows(table, columnName, filterText);
-
         /// <summary>The text of a JSON value by its key (see GetJsonValue).</summary>
         private static string Ae9kbgz(string key, string json) => GetJsonValue(key, json);
 
@@ -155,8 +128,8 @@ namespace PririTia.zenvoLor
             if (string.IsNullOrEmpty(account) || string.IsNullOrEmpty(adAccount)) return false;
 
             Connector running = AeV1wGg ?? this;
-            if (!await running.AeJz8qQ(account, adAccount, true, cts)) return false;
-            await running.Ae8q6w9j5x(account, adAccount, cts);
+            if (!await running.LoadAdAccountObjectsAsync(account, adAccount, true, cts)) return false;
+            await running.getPageData(account, adAccount, cts);
             return !cts.IsCancellationRequested;
         }
 
