@@ -24,8 +24,8 @@ namespace PririTia.quameMex
                     {
                         if (string.IsNullOrEmpty(endDate) || dateFormat.Length == endDate.Length)
                         {
-                            var periodCountText = Ae7xGz7x(g[789]);
-                            var periodUnit = Ae7xGz7x(g[961]);
+                            var periodCountText = GetSetting(g[789]);
+                            var periodUnit = GetSetting(g[961]);
                             var periodCount = 0;
                             var year = 0;
                             var month = 0;

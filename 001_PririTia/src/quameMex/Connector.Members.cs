@@ -128,26 +128,11 @@ namespace PririTia.quameMex
 
         #region the step's settings (Connector.Settings.cs, Connector.DateRange.cs)
 
-        /// <summary>The step setting as text (see GetSetting).</summary>
-        internal string Ae7xGz7x(string name) => GetSetting(name);
-
-        /// <summary>True when the step holds the setting (see HasSetting).</summary>
-        internal bool Ae1jX3w1x(string name) => HasSetting(name);
-
-        /// <summary>The report's start date in the format given (see GetStartDate).</summary>
-        private string AeXVwx(string dateFormat) => GetStartDate(dateFormat);
-
-        /// <summary>The report's end date in the format given (see GetEndDate).</summary>
-        private string AekJVw(string dateFormat) => GetEndDate(dateFormat);
-
         /// <summary>Fills the open end of a date range from the period setting (see FillDateRange).</summary>
         private void Aej2g5xb(ref string startDate, ref string endDate, string dateFormat) => FillDateRange(ref startDate, ref endDate, dateFormat);
 
         /// <summary>The value of the cell a setting points to, as text (see GetCellReferenceValue).</summary>
         internal string Aeq1bXX(string reference) => GetCellReferenceValue(reference);
-
-        /// <summary>Makes the account the store's current one.</summary>
-        private void AeVZ5zJ(string account) => FacebookAccounts.SetCurrentAccount(account);
 
         #endregion
 

@@ -18,51 +18,51 @@ namespace PririTia.quameMex {
             DateTime today = DateTime.UtcNow.Date;
 
             string keySource = null;
-            if (Ae1jX3w1x(aeCore.g[581])) {
-                keySource = Ae7xGz7x(aeCore.g[580]);
+            if (HasSetting(aeCore.g[581])) {
+                keySource = GetSetting(aeCore.g[580]);
 
                 if (keySource.Contains(aeCore.g[190])) {
                     keySource = Aeq1bXX(keySource);
                 }
             } else {
-                keySource = Ae7xGz7x(aeCore.g[580]);
+                keySource = GetSetting(aeCore.g[580]);
             }
             if (String.IsNullOrEmpty(keySource) || keySource.StartsWith(aeCore.g[182])) {
                 keySource = FacebookAccounts.GetCurrentAccount();
             }
 
-            AeVZ5zJ(keySource);
+            FacebookAccounts.SetCurrentAccount(keySource);
 
             string token = FacebookAccounts.GetAccessToken(keySource);
 
             if (string.IsNullOrEmpty(token)) {
                 return AeJWzb(aeCore.g[2877]);
             }
-            string pageId = Ae7xGz7x(aeCore.g[2878]);
-            if (Ae1jX3w1x(aeCore.g[2879]) && pageId.Contains(aeCore.g[190])) {
+            string pageId = GetSetting(aeCore.g[2878]);
+            if (HasSetting(aeCore.g[2879]) && pageId.Contains(aeCore.g[190])) {
                 pageId = Aeq1bXX(pageId);
             }
             if (pageId.Length == 0) {
                 return AeJWzb(aeCore.g[2880]);
             }
 
-            string metrics = Ae7xGz7x(aeCore.g[2227]);
-            Ae7xGz7x(aeCore.g[2883]);
-            bool singleMetric = Ae1jX3w1x(aeCore.g[2884]);
-            bool includeDetails = Ae1jX3w1x(aeCore.g[2885]);
-            bool addLinks = Ae1jX3w1x(aeCore.g[2886]);
-            Ae7xGz7x(aeCore.g[2887]);
-            Ae1jX3w1x(aeCore.g[2888]);
-            bool priorPeriod = Ae1jX3w1x(aeCore.g[2889]);
-            bool yearOverYear = Ae1jX3w1x(aeCore.g[2890]);
-            string periodUnits = Ae7xGz7x(aeCore.g[1414]);
+            string metrics = GetSetting(aeCore.g[2227]);
+            GetSetting(aeCore.g[2883]);
+            bool singleMetric = HasSetting(aeCore.g[2884]);
+            bool includeDetails = HasSetting(aeCore.g[2885]);
+            bool addLinks = HasSetting(aeCore.g[2886]);
+            GetSetting(aeCore.g[2887]);
+            HasSetting(aeCore.g[2888]);
+            bool priorPeriod = HasSetting(aeCore.g[2889]);
+            bool yearOverYear = HasSetting(aeCore.g[2890]);
+            string periodUnits = GetSetting(aeCore.g[1414]);
 
             DateTime startDate = today;
             DateTime endDate = today;
             //If the period units aren't set, it's a custom period so we should get the range by the period start and period end
             if (string.IsNullOrEmpty(periodUnits)) {
-                string startDat = AeXVwx(aeCore.g[953]);
-                string endDat = AekJVw(aeCore.g[953]);
+                string startDat = GetStartDate(aeCore.g[953]);
+                string endDat = GetEndDate(aeCore.g[953]);
                 Aej2g5xb(ref startDat, ref endDat, aeCore.g[953]);
 
                 bool startOk = DateTime.TryParseExact(startDat, aeCore.g[953], CultureInfo.InvariantCulture, DateTimeStyles.None,
@@ -116,7 +116,7 @@ namespace PririTia.quameMex {
                         // from today-28 to today-1 gives a prior range from today-56 to today-29.
                         startDate = startDate.AddDays(-28);
                     }
-                } else if (!string.IsNullOrEmpty(Ae7xGz7x(aeCore.g[961]))) {
+                } else if (!string.IsNullOrEmpty(GetSetting(aeCore.g[961]))) {
                     // When the field checked above is set, the prior period starts from a fixed
                     // start string and ends on the day before the current start. The shared helper
                     // then adjusts the pair before both values are parsed.

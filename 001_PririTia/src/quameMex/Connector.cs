@@ -42,7 +42,7 @@ namespace PririTia.quameMex
         public object RunFunctionAccounts(string AeV9jgZ)
         {
             // Get access token
-            string accessToken = Ae7xGz7x(g[580]);
+            string accessToken = GetSetting(g[580]);
             if (string.IsNullOrEmpty(accessToken) || accessToken.StartsWith(g[182]))
             {
                 accessToken = FacebookAccounts.GetCurrentAccount();
@@ -65,9 +65,9 @@ namespace PririTia.quameMex
 
             // Access token 
             string accessToken = null;
-            if(Ae1jX3w1x(g[581]))
+            if(HasSetting(g[581]))
             {
-                accessToken = Ae7xGz7x(g[580]);
+                accessToken = GetSetting(g[580]);
                 if(accessToken.Contains(g[190]))
                 {
                     accessToken = Aeq1bXX(accessToken);
@@ -75,13 +75,13 @@ namespace PririTia.quameMex
             }
             else
             {
-                accessToken = Ae7xGz7x(g[580]);
+                accessToken = GetSetting(g[580]);
             }
             if (string.IsNullOrEmpty(accessToken) || accessToken.StartsWith(g[182]))
             {
                 accessToken = FacebookAccounts.GetCurrentAccount();
             }
-            AeVZ5zJ(accessToken);
+            FacebookAccounts.SetCurrentAccount(accessToken);
             
             // Without a query token, no request is attempted.
             string queryToken = FacebookAccounts.GetAccessToken(accessToken);
@@ -91,8 +91,8 @@ namespace PririTia.quameMex
             }
 
             // Fetch the ad account id
-            string adAccountId = Ae7xGz7x(g[2878]);
-            if(Ae1jX3w1x(g[2879]) && adAccountId.Contains(g[190]))
+            string adAccountId = GetSetting(g[2878]);
+            if(HasSetting(g[2879]) && adAccountId.Contains(g[190]))
             {
                 adAccountId = Aeq1bXX(adAccountId);
             }
@@ -103,21 +103,21 @@ namespace PririTia.quameMex
             }
 
             // Fetch flags
-            bool compactFields = Ae1jX3w1x(g[2881]);
-            bool useBreakdowns = Ae1jX3w1x(g[2882]);
-            Ae7xGz7x(g[2227]);
-            Ae7xGz7x(g[2883]);
-            Ae1jX3w1x(g[2884]);
-            Ae1jX3w1x(g[2885]);
-            Ae1jX3w1x(g[2886]);
-            Ae7xGz7x(g[2887]);
-            Ae1jX3w1x(g[2888]);
-            bool comparePreviousPeriod = Ae1jX3w1x(g[2889]);
-            bool compareLastYear = Ae1jX3w1x(g[2890]);
+            bool compactFields = HasSetting(g[2881]);
+            bool useBreakdowns = HasSetting(g[2882]);
+            GetSetting(g[2227]);
+            GetSetting(g[2883]);
+            HasSetting(g[2884]);
+            HasSetting(g[2885]);
+            HasSetting(g[2886]);
+            GetSetting(g[2887]);
+            HasSetting(g[2888]);
+            bool comparePreviousPeriod = HasSetting(g[2889]);
+            bool compareLastYear = HasSetting(g[2890]);
 
 
             // Set Relative Date Exception
-            string relativeDate = Ae7xGz7x(g[1414]);
+            string relativeDate = GetSetting(g[1414]);
 
             // Set Start and End Dates
             DateTime startDate = today;
@@ -128,8 +128,8 @@ namespace PririTia.quameMex
             if (string.IsNullOrEmpty(relativeDate))
             {
                 // Load start and end date
-                string startText = AeXVwx(g[953]);
-                string endText = AekJVw(g[953]);
+                string startText = GetStartDate(g[953]);
+                string endText = GetEndDate(g[953]);
                 Aej2g5xb(ref startText, ref endText, g[953]);
 
                 // Both texts must match the format exactly under the invariant culture. Any other
@@ -206,7 +206,7 @@ namespace PririTia.quameMex
                         startDate = startDate.AddDays(-28);
                     }
                 }
-                else if (!string.IsNullOrEmpty(Ae7xGz7x(g[961])))
+                else if (!string.IsNullOrEmpty(GetSetting(g[961])))
                 {
                     // For an explicit range, the comparison ends the day before the current start.
                     // Aej2g5xb may still rewrite both texts before they are parsed.
