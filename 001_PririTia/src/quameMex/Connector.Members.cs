@@ -10,7 +10,7 @@ namespace PririTia.quameMex
     /// The connector's entry points for the engine and the names under which its pieces call each
     /// other. The engine's connector step (WorkbookPane) creates the connector with the pane and calls
     /// AeqZ3k5q with the function the step names, as it does for the Facebook Ads connector
-    /// (zenvoLor/Connector.9.cs); the settings and date helpers of Connector.3/.4.cs are declared
+    /// (zenvoLor/Connector.Steps.cs); the settings and date helpers of Connector.Settings/.DateRange.cs are declared
     /// under readable names and reached here under the names the report code uses.
     /// </summary>
     partial class Connector
@@ -97,7 +97,7 @@ namespace PririTia.quameMex
 
         #endregion
 
-        #region the editor chooser (Connector.5.cs)
+        #region the editor chooser (Connector.Functions.cs)
 
         /// <summary>The token source of the editor chooser's current call.</summary>
         private CancellationTokenSource activeCancellation;
@@ -126,28 +126,13 @@ namespace PririTia.quameMex
 
         #endregion
 
-        #region the step's settings (Connector.3.cs, Connector.4.cs)
-
-        /// <summary>The step setting as text (see GetSetting).</summary>
-        internal string Ae7xGz7x(string name) => GetSetting(name);
-
-        /// <summary>True when the step holds the setting (see HasSetting).</summary>
-        internal bool Ae1jX3w1x(string name) => HasSetting(name);
-
-        /// <summary>The report's start date in the format given (see GetStartDate).</summary>
-        private string AeXVwx(string dateFormat) => GetStartDate(dateFormat);
-
-        /// <summary>The report's end date in the format given (see GetEndDate).</summary>
-        private string AekJVw(string dateFormat) => GetEndDate(dateFormat);
+        #region the step's settings (Connector.Settings.cs, Connector.DateRange.cs)
 
         /// <summary>Fills the open end of a date range from the period setting (see FillDateRange).</summary>
         private void Aej2g5xb(ref string startDate, ref string endDate, string dateFormat) => FillDateRange(ref startDate, ref endDate, dateFormat);
 
         /// <summary>The value of the cell a setting points to, as text (see GetCellReferenceValue).</summary>
         internal string Aeq1bXX(string reference) => GetCellReferenceValue(reference);
-
-        /// <summary>Makes the account the store's current one.</summary>
-        private void AeVZ5zJ(string account) => Aekqq3x.Ae3q5xbv(account);
 
         #endregion
 
@@ -157,15 +142,15 @@ namespace PririTia.quameMex
         private static Task Aek2y0qq() => aeCore.Aek2y0qq();
 
         /// <summary>
-        /// The metric titles: a metric named Ae7vXK9y is shown as Ae8k3gWq. They are the Facebook
+        /// The metric titles: a metric named MetricName is shown as Title. They are the Facebook
         /// field titles the Facebook Ads connector reads from its settings file (LoadAutoNames);
         /// none when that file is missing.
         /// </summary>
-        internal Ae1k6qjw[] AeX4w7g9g()
+        internal MetricTitle[] AeX4w7g9g()
         {
-            zenvoLor.Ae1k6qjw[] titles = new zenvoLor.Connector().LoadAutoNames();
+            zenvoLor.AutoName[] titles = new zenvoLor.Connector().LoadAutoNames();
             if (titles == null) return [];
-            return titles.Select(t => new Ae1k6qjw { Ae7vXK9y = t.Ae4k6gyg, Ae8k3gWq = t.Ae7vXK9y }).ToArray();
+            return titles.Select(t => new MetricTitle { MetricName = t.ApiName, Title = t.Title }).ToArray();
         }
 
         /// <summary>

@@ -19,8 +19,8 @@ namespace PririTia.quameMex
     /// properties as the Google Ads page has them, brabeBex/AdsReports.Setup.cs), the device-code
     /// sign-in panel (as the Facebook Ads page has it, zenvoLor/AdsReports.Members.cs and
     /// z.AdsReports.cs), the starting methods of the hand-written state machines of
-    /// PageInsights.2.razor.cs, and the restore of a step's lines (the inverse of
-    /// BuildArgumentsAsync, PageInsights.3.razor.cs).
+    /// PageInsights.StateMachines.cs, and the restore of a step's lines (the inverse of
+    /// BuildArgumentsAsync, PageInsights.Arguments.cs).
     /// </summary>
     public partial class PageInsights
     {
@@ -129,7 +129,7 @@ namespace PririTia.quameMex
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var names = Aekqq3x.AeJKYX();
+            var names = FacebookAccounts.GetAccountNames();
             foreach (var name in names)
             {
                 Ae4jG9jB.Add(name);
@@ -184,7 +184,7 @@ namespace PririTia.quameMex
         #region metrics
 
         /// <summary>The metric titles of the connector (Connector.AeX4w7g9g).</summary>
-        private Ae1k6qjw[] Ae9k9kx9w = [];
+        private MetricTitle[] Ae9k9kx9w = [];
 
         /// <summary>The list box of the chosen metrics, the add-metric picker and its pick, the keys highlighted in the list box (@ref and bindings of the markup).</summary>
         private SfListBox<string[], Item> AeQZw4q;
@@ -199,12 +199,12 @@ namespace PririTia.quameMex
         private void AeJwbz(string filter)
         {
             AeYbY.Clear();
-            foreach (Ae1k6qjw a in Ae9k9kx9w)
+            foreach (MetricTitle a in Ae9k9kx9w)
             {
-                string title = string.IsNullOrEmpty(a.Ae8k3gWq) ? a.Ae7vXK9y : a.Ae8k3gWq;
+                string title = string.IsNullOrEmpty(a.Title) ? a.MetricName : a.Title;
                 if (string.IsNullOrEmpty(filter) || (title != null && title.ToLower().Contains(filter.ToLower())))
                 {
-                    AeYbY.Add(new Item(a.Ae7vXK9y, title));
+                    AeYbY.Add(new Item(a.MetricName, title));
                 }
             }
         }
@@ -462,7 +462,7 @@ namespace PririTia.quameMex
             try
             {
                 AeQKqY = true;
-                string response = await Aekqq3x.AeXj7yY(cts);
+                string response = await FacebookAccounts.RequestDeviceCodeAsync(cts);
                 Ae4j3x7qQ = raldaDex.Ae9kbgz(raldaDex.g[5622], response);
                 code = raldaDex.Ae9kbgz(raldaDex.g[51], response);
                 Ae4j8byW = raldaDex.Ae9kbgz(raldaDex.g[5623], response);
@@ -514,7 +514,7 @@ namespace PririTia.quameMex
             if (AeK6zb9g) { return; }
             AeK6zb9g = true;
 
-            Ae3qzG2y = await Aekqq3x.AejZkw(code, AekzWv);
+            Ae3qzG2y = await FacebookAccounts.PollDeviceLoginAsync(code, AekzWv);
 
             if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
             {
@@ -707,13 +707,13 @@ namespace PririTia.quameMex
 
         #endregion
 
-        #region starting methods of the state machines (PageInsights.2.razor.cs)
+        #region starting methods of the state machines (PageInsights.StateMachines.cs)
 
-        /// <summary>Copies the user code, opens the verification address and waits for the sign-in (aqz).</summary>
+        /// <summary>Copies the user code, opens the verification address and waits for the sign-in (SignInStateMachine).</summary>
         [DebuggerStepThrough]
         private Task<Dictionary<string, string>> AeQ6k7k4x(CancellationTokenSource cts)
         {
-            aqz stateMachine = default;
+            SignInStateMachine stateMachine = default;
             stateMachine.ppd = AsyncTaskMethodBuilder<Dictionary<string, string>>.Create();
             stateMachine.ppe = this;
             stateMachine.cts = cts;
@@ -722,11 +722,11 @@ namespace PririTia.quameMex
             return stateMachine.ppd.Task;
         }
 
-        /// <summary>The metric list's buttons: the delete button removes the highlighted metrics (ara).</summary>
+        /// <summary>The metric list's buttons: the delete button removes the highlighted metrics (FieldsButtonStateMachine).</summary>
         [DebuggerStepThrough]
         private Task OnFieldsButtonClick(object tag)
         {
-            ara stateMachine = default;
+            FieldsButtonStateMachine stateMachine = default;
             stateMachine.ppk = AsyncTaskMethodBuilder.Create();
             stateMachine.ppl = this;
             stateMachine.tag = tag;
@@ -735,11 +735,11 @@ namespace PririTia.quameMex
             return stateMachine.ppk.Task;
         }
 
-        /// <summary>The sign-in panel's buttons: cancel, copy the code and wait, keep the signed-in account (arb).</summary>
+        /// <summary>The sign-in panel's buttons: cancel, copy the code and wait, keep the signed-in account (AccountLoginButtonStateMachine).</summary>
         [DebuggerStepThrough]
         private Task OnAccountLoginButtonClick(object tag)
         {
-            arb stateMachine = default;
+            AccountLoginButtonStateMachine stateMachine = default;
             stateMachine.pps = AsyncTaskMethodBuilder.Create();
             stateMachine.ppt = this;
             stateMachine.tag = tag;
@@ -748,11 +748,11 @@ namespace PririTia.quameMex
             return stateMachine.pps.Task;
         }
 
-        /// <summary>The text typed for the page: the page id it gives (a cell reference is read) (arc).</summary>
+        /// <summary>The text typed for the page: the page id it gives (a cell reference is read) (PageValueChangedStateMachine).</summary>
         [DebuggerStepThrough]
         private Task PageValueChanged(string value)
         {
-            arc stateMachine = default;
+            PageValueChangedStateMachine stateMachine = default;
             stateMachine.ppz = AsyncTaskMethodBuilder.Create();
             stateMachine.pqa = this;
             stateMachine.value = value;
@@ -761,11 +761,11 @@ namespace PririTia.quameMex
             return stateMachine.ppz.Task;
         }
 
-        /// <summary>The date cell-reference buttons (are, which runs HandleResolutionAsync).</summary>
+        /// <summary>The date cell-reference buttons (DatesButtonStateMachine, which runs HandleResolutionAsync).</summary>
         [DebuggerStepThrough]
         private Task OnDatesButtonClick(object tag)
         {
-            are stateMachine = default;
+            DatesButtonStateMachine stateMachine = default;
             stateMachine.pqm = AsyncTaskMethodBuilder.Create();
             stateMachine.pqn = this;
             stateMachine.tag = tag;
@@ -775,12 +775,12 @@ namespace PririTia.quameMex
         }
 
         /// <summary>
-        /// The rest of the state machine are, whose MoveNext is not in the source: its fields
+        /// The rest of the state machine DatesButtonStateMachine, whose MoveNext is not in the source: its fields
         /// (the tag, a scope, a string await, the busy-state and context awaits) are those of the
-        /// date cell-reference handler HandleResolutionAsync (PageInsights.3.razor.cs), which it
+        /// date cell-reference handler HandleResolutionAsync (PageInsights.Arguments.cs), which it
         /// runs and whose end it reports.
         /// </summary>
-        private partial struct are
+        private partial struct DatesButtonStateMachine
         {
             void IAsyncStateMachine.MoveNext()
             {

@@ -62,7 +62,7 @@ namespace PririTia.zenvoLor
         private bool AeQGjV;
         private string Aeqxyv;
         private string AejGZW;
-        /// <summary>The report level (AeQg9gK); a step without one reads as the last level, as AdsReports.4 restores it.</summary>
+        /// <summary>The report level (AeQg9gK); a step without one reads as the last level, as AdsReports.Parameters restores it.</summary>
         private string AeQYjG = raldaDex.g[1805];
         private string Ae3qz4bb;
         private string Aej6kwQ;
@@ -142,7 +142,7 @@ namespace PririTia.zenvoLor
         private ObservableCollection<string> AeKKvg = new ObservableCollection<string>();
 
         /// <summary>Field titles of the connector (Connector.AeX4w7g9g) and the two pickers built from them.</summary>
-        private Ae1k6qjw[] Ae9k9kx9w;
+        private AutoName[] Ae9k9kx9w;
         private ObservableCollection<PickerItem> AeKGJ = new ObservableCollection<PickerItem>();
         private ObservableCollection<PickerItem> AeYbY = new ObservableCollection<PickerItem>();
 
@@ -158,7 +158,7 @@ namespace PririTia.zenvoLor
         private SfDropDownList<string, PickerItem> AeB9jK;
 
         /// <summary>The period names the start, duration and end selectors accept when a saved step is
-        /// restored: the page's presets, as BuildArgumentLines (AdsReports.8x6) turns them into request values.</summary>
+        /// restored: the page's presets, as BuildArgumentLines (AdsReports.Arguments) turns them into request values.</summary>
         private List<string> Ae0q2q0jG => new List<string> { raldaDex.g[423], raldaDex.g[424], raldaDex.g[2211], raldaDex.g[5677], raldaDex.g[5679], raldaDex.g[5680], raldaDex.g[5682], raldaDex.g[4879], raldaDex.g[4880], raldaDex.g[432] };
         private List<string> Ae9g3g8z => Ae0q2q0jG;
         private List<string> AeQk7kW => Ae0q2q0jG;
@@ -233,7 +233,7 @@ namespace PririTia.zenvoLor
             try
             {
                 AeQKqY = true;
-                string response = await Aekq9qj.AeXj7yY(cts);
+                string response = await aeFacebookAdsLogin.AcquireDeviceCodeAsync(cts);
                 Ae4j3x7qQ = raldaDex.Ae9kbgz(raldaDex.g[5622], response);
                 code = raldaDex.Ae9kbgz(raldaDex.g[51], response);
                 Ae4j8byW = raldaDex.Ae9kbgz(raldaDex.g[5623], response);
@@ -346,7 +346,7 @@ namespace PririTia.zenvoLor
         /// Its callers run this once they have changed the chosen lists: after a field is added or
         /// removed (the list box and the kept list already agree, so nothing moves), and after the
         /// kept list is filled directly while the list box may still hold the earlier entries (a
-        /// restored step, AdsReports.4; the first load's fixed breakdowns, AdsReports.6).
+        /// restored step, AdsReports.Parameters; the first load's fixed breakdowns, AdsReports.AdSelection).
         /// </summary>
         private async Task Ae1qqwY()
         {
@@ -385,7 +385,7 @@ namespace PririTia.zenvoLor
                 AeKk4xk = null;
                 AeVV6y2v = null;
                 _ad = null;
-                AeQbv8b(await Connector.AeV1wGg.Ae7q3ky1q(Ae5k6wX0q, scope.AebQxk));
+                AeQbv8b(await Connector.AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, scope.AebQxk));
                 AeQwvb(new List<string>());
                 AejkjX(new List<string>());
                 Ae2xZgQ(new List<string>());
@@ -427,9 +427,9 @@ namespace PririTia.zenvoLor
                 List<string> ads = new List<string>();
                 if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
                 {
-                    foreach (AevV2gw ad in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].ads)
+                    foreach (FacebookAd ad in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].ads)
                     {
-                        if (ad.AekWk1y == AeVV6y2v)
+                        if (ad.adSetId == AeVV6y2v)
                         {
                             ads.Add(ad.name + raldaDex.AeKYKV + ad.id);
                         }

@@ -501,7 +501,7 @@ namespace PririTia.zenvoLor
         }
 
         /// <summary>
-        /// The filter argument is not used. The list holds every Ae9k9kx9w entry whose AeXWw4j
+        /// The filter argument is not used. The list holds every Ae9k9kx9w entry whose Category
         /// starts with g[5674].
         /// </summary>
         void Aejj3jq(string filter)
@@ -509,9 +509,9 @@ namespace PririTia.zenvoLor
             AeKGJ.Clear();
             foreach (var a in Ae9k9kx9w)
             {
-                if (a.AeXWw4j.StartsWith(raldaDex.g[5674]))
+                if (a.Category.StartsWith(raldaDex.g[5674]))
                 {
-                    AeKGJ.Add(new PickerItem(a.Ae4k6gyg, a.Ae7vXK9y, a.AeXWw4j));
+                    AeKGJ.Add(new PickerItem(a.ApiName, a.Title, a.Category));
                 }
             }
         }
@@ -566,7 +566,7 @@ namespace PririTia.zenvoLor
     
         /// <summary>
         /// AeYbY is rebuilt from the connector dictionary and then from Ae9k9kx9w. Entries whose
-        /// AeXWw4j starts with g[5675] or g[5674] are skipped.
+        /// Category starts with g[5675] or g[5674] are skipped.
         /// </summary>
         void AeJwbz(string filter)
         {
@@ -585,13 +585,13 @@ namespace PririTia.zenvoLor
                     }
                 }
             }
-            foreach (Ae1k6qjw a in Ae9k9kx9w)
+            foreach (AutoName a in Ae9k9kx9w)
             {
-                if (!a.AeXWw4j.StartsWith(raldaDex.g[5675]) && !a.AeXWw4j.StartsWith(raldaDex.g[5674]))
+                if (!a.Category.StartsWith(raldaDex.g[5675]) && !a.Category.StartsWith(raldaDex.g[5674]))
                 {
-                    if (string.IsNullOrEmpty(filter) || a.Ae7vXK9y.ToLower().Contains(filter.ToLower()))
+                    if (string.IsNullOrEmpty(filter) || a.Title.ToLower().Contains(filter.ToLower()))
                     {
-                        AeYbY.Add(new PickerItem(a.Ae4k6gyg, a.Ae7vXK9y, a.AeXWw4j));
+                        AeYbY.Add(new PickerItem(a.ApiName, a.Title, a.Category));
                     }
                 }
             }
@@ -773,7 +773,7 @@ namespace PririTia.zenvoLor
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var names = Aekq9qj.AeJKYX();
+            var names = aeFacebookAdsLogin.GetInstalledCustomersSubDomains();
             foreach (var name in names)
             {
                 Ae4jG9jB.Add(name);
@@ -1235,15 +1235,15 @@ namespace PririTia.zenvoLor
 
         async Task Ae7qkjZ(string value)
         {
-            AewvjQV1 WS3;
+            ReportSheet WS3;
             try
             {
-                // Reading WS can throw. AeV87W is the fallback sheet reference.
+                // Reading WS can throw. ActiveSheet is the fallback sheet reference.
                 WS3 = AeqxyvW.WS;
             }
             catch
             {
-                WS3 = AeqxyvW.AeV87W;
+                WS3 = AeqxyvW.ActiveSheet;
             }
             // fy and ly built here are replaced before use. Only the row read after the write is
             // used.
@@ -1253,10 +1253,10 @@ namespace PririTia.zenvoLor
             AeqxyvW.Ae6vZ9WQ(raldaDex.g[3981], value);
             // The row is read again after the write because the named range may have moved. The
             // new name is anchored to where the range is now.
-            row = WS3.AewxDbW(ly).SourceRange.First_Row;
+            row = WS3.Range(ly).SourceRange.First_Row;
             fy = raldaDex.g[5631] + row.AegyvbW();
             ly = raldaDex.g[5631] + row.AegyvbW(0, 1);
-            WS3.AewxDbW(fy, ly).Name = raldaDex.g[5643];
+            WS3.Range(fy, ly).Name = raldaDex.g[5643];
         }
 
         async Task AeWVx(SelectEventArgs<string> args)
@@ -1266,36 +1266,36 @@ namespace PririTia.zenvoLor
         }
         async Task Ae9qV9yG(string value)
         {
-            AewvjQV1 WS3;
+            ReportSheet WS3;
             try
             {
                 WS3 = AeqxyvW.WS;
             }
             catch
             {
-                WS3 = AeqxyvW.AeV87W;
+                WS3 = AeqxyvW.ActiveSheet;
             }
             int row = AeqxyvW.First_Row;
             string fy = raldaDex.g[5631] + row.AegyvbW();
             string ly = raldaDex.g[5631] + row.AegyvbW(0, 4);
             AeqxyvW.Ae6vZ9WQ(raldaDex.g[5452], value);
-            row = WS3.AewxDbW(ly).SourceRange.First_Row;
+            row = WS3.Range(ly).SourceRange.First_Row;
             fy = raldaDex.g[5632] + row.AegyvbW();
             // 16384 is the column count of an Excel worksheet, so these ranges run to the last
             // column of the row.
             ly = raldaDex.g[5632] + row.AegyvbW(0, 16384);
-            var metricsRange = WS3.AewxDbW(fy, ly);
+            var metricsRange = WS3.Range(fy, ly);
             fy = raldaDex.g[5633] + row.AegyvbW();
             ly = raldaDex.g[5633] + row.AegyvbW(0, 16384);
-            var attributesRange = WS3.AewxDbW(fy, ly);
+            var attributesRange = WS3.Range(fy, ly);
             metricsRange.Name = raldaDex.g[992];
             attributesRange.Name = raldaDex.g[993];
             // Row is taken from the attributes range just named, so the g[990] name sits on the
             // attributes row, in column g[5632].
-            row = WS3.AewxDbW(ly).SourceRange.First_Row;
+            row = WS3.Range(ly).SourceRange.First_Row;
             fy = raldaDex.g[5632] + row.AegyvbW();
             ly = raldaDex.g[5632] + row.AegyvbW(0, 1);
-            WS3.AewxDbW(fy, ly).Name = raldaDex.g[990];
+            WS3.Range(fy, ly).Name = raldaDex.g[990];
         }
 
         async Task Aeqj3kV(SelectEventArgs<string> args)
@@ -1306,23 +1306,23 @@ namespace PririTia.zenvoLor
         async Task AeqyBq(SelectEventArgs<string> args)
         {
             var value = args.ItemData;
-            AewvjQV1 WS3;
+            ReportSheet WS3;
             try
             {
                 WS3 = AeqxyvW.WS;
             }
             catch
             {
-                WS3 = AeqxyvW.AeV87W;
+                WS3 = AeqxyvW.ActiveSheet;
             }
             int row = AeqxyvW.First_Row;
             string fy = raldaDex.g[5631] + row.AegyvbW();
             string ly = raldaDex.g[5631] + row.AegyvbW(0, 3);
             AeqxyvW.Ae6vZ9WQ(raldaDex.g[5634], value);
-            row = WS3.AewxDbW(ly).SourceRange.First_Row;
+            row = WS3.Range(ly).SourceRange.First_Row;
             fy = raldaDex.g[5633] + row.AegyvbW();
             ly = raldaDex.g[5633] + row.AegyvbW(0, 1);
-            WS3.AewxDbW(fy, ly).Name = raldaDex.g[997];
+            WS3.Range(fy, ly).Name = raldaDex.g[997];
         }
 
 

@@ -7,22 +7,19 @@ namespace PririTia.zenvoLor
 {
     /// <summary>
     /// The names under which the connector's pieces call each other. Most of the connector's
-    /// members are declared under readable names (Connector.5/.6/.7/.8.cs) while the report code
+    /// members are declared under readable names (Connector.Json/.AdAccounts/.AdData/.Parameters.cs) while the report code
     /// calls them under the obfuscated names; each name here forwards to the member that does
     /// the job.
     /// </summary>
     internal partial class Connector
     {
-        #region the step's settings (Connector.8.cs)
+        #region the step's settings (Connector.Parameters.cs)
 
         /// <summary>The step setting as text (see GetParameter).</summary>
         internal string Ae4xgzk(string name) => GetParameter(name);
 
         /// <summary>True when the step setting holds the "true" value (see IsParameterTrue).</summary>
         internal bool AeQQ3by(string name) => IsParameterTrue(name);
-
-        /// <summary>The step setting as a list (see GetParameterList).</summary>
-        internal List<string> AeJ2wq2b(string name) => GetParameterList(name);
 
         /// <summary>A campaign filter setting ("operator~value") as the step holds it.</summary>
         private string Get_Campaign_Filter(string name) => GetParameter(name);
@@ -37,11 +34,11 @@ namespace PririTia.zenvoLor
         private void Aej2g5xb(ref string startDate, ref string endDate, string format) => ApplyPeriodLength(ref startDate, ref endDate, format);
 
         /// <summary>The field titles read from the settings file (see LoadAutoNames).</summary>
-        internal Ae1k6qjw[] AeX4w7g9g() => LoadAutoNames();
+        internal AutoName[] AeX4w7g9g() => LoadAutoNames();
 
         #endregion
 
-        #region field lists (Connector.8.cs)
+        #region field lists (Connector.Parameters.cs)
 
         /// <summary>Keys left out when a response row is flattened: none.</summary>
         internal string[] Ae8xYbw => emptyFields;
@@ -61,7 +58,7 @@ namespace PririTia.zenvoLor
         /// <summary>Titles of the derived fields (custom conversions), by field name.</summary>
         internal Dictionary<string, string> AeJqZQ => nameMap;
 
-        /// <summary>The ad accounts of the last account listing (Connector.7.cs), by id.</summary>
+        /// <summary>The ad accounts of the last account listing (Connector.AdData.cs), by id.</summary>
         internal Dictionary<string, Ad> Ae1jBW3v { get; } = new Dictionary<string, Ad>();
 
         /// <summary>The token source of the last call through AeQxkV.</summary>
@@ -72,37 +69,13 @@ namespace PririTia.zenvoLor
 
         #endregion
 
-        #region requests (Connector.2/.4/.6/.7/.8.cs)
+        #region requests (Connector.Execute/.Http/.AdAccounts/.AdData/.Parameters.cs)
 
         /// <summary>Waits for the spacing between API calls (see ThrottleApiCall).</summary>
         private static Task Aek2y0qq() => ThrottleApiCall();
 
         /// <summary>Waits for the spacing between API calls before a download.</summary>
         private static Task acquireConnectionSemaphore() => ThrottleApiCall();
-
-        /// <summary>False when the account's token is refused (see ValidateAccessTokenAsync).</summary>
-        private Task<bool> Aevg2w1x(string accountKey, CancellationTokenSource cts) => ValidateAccessTokenAsync(accountKey, cts);
-
-        /// <summary>The ad accounts of an account, as "name, separator, id" (see GetAdAccountsAsync).</summary>
-        internal Task<List<string>> Ae7q3ky1q(string accountKey, CancellationTokenSource cts) => GetAdAccountsAsync(accountKey, cts);
-
-        /// <summary>The ad accounts of an account, read anew (see getAdAccountData).</summary>
-        internal Task<List<string>> Ae6j4wz4y(string accountKey, CancellationTokenSource cts) => getAdAccountData(accountKey, cts);
-
-        /// <summary>Loads the campaigns, ad sets and ads of one ad account (see LoadAdAccountObjectsAsync).</summary>
-        internal Task<bool> AeJz8qQ(string accountKey, string adAccountId, bool refresh, CancellationTokenSource cts) => LoadAdAccountObjectsAsync(accountKey, adAccountId, refresh, cts);
-
-        /// <summary>The campaigns of an ad account (see GetCampaignsAsync).</summary>
-        private Task<List<AeX3k5y5v>> AeqJgg(string accountKey, string adAccountId, CancellationTokenSource cts) => GetCampaignsAsync(accountKey, adAccountId, cts);
-
-        /// <summary>The ad sets of an ad account (see GetAdSetsAsync).</summary>
-        private Task<List<Ae0kkB9j>> AeqW7jQ(string accountKey, string adAccountId, CancellationTokenSource cts) => GetAdSetsAsync(accountKey, adAccountId, cts);
-
-        /// <summary>Loads the titles of the derived fields into AeJqZQ (see getPageData).</summary>
-        internal Task Ae8q6w9j5x(string accountKey, string adAccountId, CancellationTokenSource cts) => getPageData(accountKey, adAccountId, cts);
-
-        /// <summary>The rows whose text column contains the text given (see FilterRows).</summary>
-        private Ae9x5wz4q AeqW6q7y(Ae9x5wz4q table, string columnName, string filterText) => FilterRows(table, columnName, filterText);
 
         /// <summary>The text of a JSON value by its key (see GetJsonValue).</summary>
         private static string Ae9kbgz(string key, string json) => GetJsonValue(key, json);
@@ -144,7 +117,7 @@ namespace PririTia.zenvoLor
             }
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
             {
-                account = Aekq9qj.Aeqxbq();
+                account = aeFacebookAdsLogin.GetTemplateCustomer();
             }
 
             string adAccount = Ae4xgzk(aeCore.g[3363]);
@@ -155,14 +128,14 @@ namespace PririTia.zenvoLor
             if (string.IsNullOrEmpty(account) || string.IsNullOrEmpty(adAccount)) return false;
 
             Connector running = AeV1wGg ?? this;
-            if (!await running.AeJz8qQ(account, adAccount, true, cts)) return false;
-            await running.Ae8q6w9j5x(account, adAccount, cts);
+            if (!await running.LoadAdAccountObjectsAsync(account, adAccount, true, cts)) return false;
+            await running.getPageData(account, adAccount, cts);
             return !cts.IsCancellationRequested;
         }
 
         #endregion
 
-        #region the engine's entry points (Connector.9.cs)
+        #region the engine's entry points (Connector.Steps.cs)
 
         /// <summary>The account the step names, made the current one (see AeV9xzx).</summary>
         private Task<object> AeQ0q5g5k(string AeV9jgZ, CancellationTokenSource cts) => AeV9xzx(cts);

@@ -33,14 +33,14 @@ public partial class AdsReports : ComponentBase
             var adNames = new List<string>();
             if (!string.IsNullOrEmpty(AeK5zwY))
             {
-                await Connector.AeV1wGg.AeJz8qQ(Ae5k6wX0q, AeK5zwY, true, adsReport.AebQxk);
+                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, adsReport.AebQxk);
                 // The load above may not have produced an entry for this id, so check before
                 // indexing; otherwise the ad list stays empty.
                 if (Connector.AeqWgw[Ae5k6wX0q]
                     .ContainsKey(AeK5zwY))
                 {
                     var adAccountData = Connector.AeqWgw[Ae5k6wX0q][AeK5zwY];
-                    foreach (var adsModelView in adAccountData.AekK2w9k)
+                    foreach (var adsModelView in adAccountData.campaigns)
                     {
                         adNames.Add($"{adsModelView.name}{raldaDex.AeKYKV}{adsModelView.id}");
                     }
@@ -134,8 +134,8 @@ public partial class AdsReports : ComponentBase
                     Connector.AeqWgw.Remove(cleanAccount);
                 }
 
-                Aekq9qj
-                    .AeJzwG(cleanAccount);
+                aeFacebookAdsLogin
+                    .RemoveCustomer(cleanAccount);
                 AeJZvz();
                 // The selection is cleared last, after the cache and the helper state for that
                 // account are discarded.

@@ -27,7 +27,7 @@ namespace PririTia.zenvoLor
             if (AeK6zb9g) { return; }
             AeK6zb9g = true;
 
-            Ae3qzG2y = await Aekq9qj.AejZkw(this.code, AekzWv);
+            Ae3qzG2y = await aeFacebookAdsLogin.AcquireTokenByDeviceCodeAsync(this.code, AekzWv);
 
             if (Ae3qzG2y.ContainsKey(aeCore.g[47]))
             {
@@ -128,9 +128,9 @@ namespace PririTia.zenvoLor
 
                 if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
                 {
-                    foreach (Ae0kkB9j v in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].AeVV1g8b)
+                    foreach (FacebookAdSet v in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].adSets)
                     {
-                        if (v.Ae0x9w5j8j == AeKk4xk)
+                        if (v.campaignId == AeKk4xk)
                         {
                             // Entries are name + separator + id, so sorting orders by name and
                             // duplicate names stay apart through the id.

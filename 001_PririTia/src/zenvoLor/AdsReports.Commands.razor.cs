@@ -57,7 +57,7 @@ public partial class AdsReports
         }
         else if (tag.Equals(raldaDex.g[4869]) && Ae3qzG2y.ContainsKey(raldaDex.g[1]))
         {
-            Aekq9qj.Ae2qX4bB(Ae1kz9z, raldaDex.Ae4xVB5y(Ae3qzG2y[raldaDex.g[1]]));
+            aeFacebookAdsLogin.SetValue(Ae1kz9z, raldaDex.Ae4xVB5y(Ae3qzG2y[raldaDex.g[1]]));
             AeJZvz();
             AeQKqY = false;
         }
@@ -101,14 +101,14 @@ public partial class AdsReports
                 _ad = null;
 
 
-                await Connector.AeV1wGg.AeJz8qQ(Ae5k6wX0q, AeK5zwY, true, _Ae0v9v.AebQxk); // load Ads Account Layout logic
+                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, _Ae0v9v.AebQxk); // load Ads Account Layout logic
                 List<string> ClassSortedList = new List<string>();
                 var ClassDictionary = Connector.AeqWgw[Ae5k6wX0q];
                 // An account missing from the dictionary yields an empty list rather than an
                 // error.
                 if (ClassDictionary.ContainsKey(AeK5zwY))
                 {
-                    foreach (var item in ClassDictionary[AeK5zwY].AekK2w9k)
+                    foreach (var item in ClassDictionary[AeK5zwY].campaigns)
                     {
                         // Entries are built as name, separator, id so sorting orders them by name.
                         ClassSortedList.Add(item.name + raldaDex.AeKYKV + item.id);

@@ -10,7 +10,7 @@ namespace PririTia.zenvoLor;
 
 internal partial class Connector
 {
-    private Ae1k6qjw[] Ae9k9kx9w;
+    private AutoName[] Ae9k9kx9w;
 
     /// Calls the Facebook Marketing API and returns the data.
     public async Task<object> Aew6qV(string AeV9jgZ, CancellationTokenSource cts)
@@ -34,10 +34,10 @@ internal partial class Connector
         // If no API URL, use the default
         if (string.IsNullOrEmpty(apiUrl) || apiUrl.StartsWith('*'))
         {
-            apiUrl = Aekq9qj.Aeqxbq();
+            apiUrl = aeFacebookAdsLogin.GetTemplateCustomer();
         }
 
-        if (!await Aevg2w1x(apiUrl, cts))
+        if (!await ValidateAccessTokenAsync(apiUrl, cts))
         {
             return raldaDex.AeJWzb(raldaDex.g[3409] + apiUrl);
         }
@@ -82,7 +82,7 @@ internal partial class Connector
         string wrappedOption = Ae4xgzk(raldaDex.g[3414]);
         string windowOption = Ae4xgzk(raldaDex.g[3415]);
         string windowPreset = Ae4xgzk(raldaDex.g[3416]);
-        List<string> groupings = AeJ2wq2b(raldaDex.g[3417]);
+        List<string> groupings = GetParameterList(raldaDex.g[3417]);
 
         string columnList = Ae4xgzk(raldaDex.g[2227]);
         bool needsLookup = false;
@@ -131,7 +131,7 @@ internal partial class Connector
         Ae4xgzk(raldaDex.g[2883]);
         AeQQ3by(raldaDex.g[2884]);
         AeQQ3by(raldaDex.g[2885]);
-        List<string> filterLines = AeJ2wq2b(raldaDex.g[1411]);
+        List<string> filterLines = GetParameterList(raldaDex.g[1411]);
         string filterText = Ae4xgzk(raldaDex.g[1412]);
         Ae4xgzk(raldaDex.g[2887]);
         AeQQ3by(raldaDex.g[2888]);
@@ -320,7 +320,7 @@ internal partial class Connector
                         // empty.
                         if (AeJqZQ.Count == 0)
                         {
-                            await Ae8q6w9j5x(apiUrl, accessToken, cts);
+                            await getPageData(apiUrl, accessToken, cts);
                         }
 
                         // Derived columns are added without their prefix, which is removed by its
@@ -506,7 +506,7 @@ internal partial class Connector
 
         query.Append(raldaDex.g[3467]);
 
-        Ae1k6qjw[] fieldDefinitions = AeX4w7g9g();
+        AutoName[] fieldDefinitions = AeX4w7g9g();
 
         Ae9x5wz4q combined = new Ae9x5wz4q();
 
@@ -517,14 +517,14 @@ internal partial class Connector
             // not it ran.
             SemaphoreSlim throttle = new SemaphoreSlim(15);
 
-            List<AeX3k5y5v> accounts = await AeqJgg(apiUrl, accessToken, cts);
+            List<FacebookCampaign> accounts = await GetCampaignsAsync(apiUrl, accessToken, cts);
 
             List<string> recentAccountIds = new List<string>();
-            foreach (AeX3k5y5v account in accounts)
+            foreach (FacebookCampaign account in accounts)
             {
                 // Accounts whose creation date cannot be parsed are always kept. Accounts created
                 // after the range end are left out.
-                if (DateTime.TryParse(account.Ae4k0y4bv, out DateTime created))
+                if (DateTime.TryParse(account.createdTime, out DateTime created))
                 {
                     if (created.Date <= endDate)
                     {
@@ -537,14 +537,14 @@ internal partial class Connector
                 }
             }
 
-            List<Ae0kkB9j> items = await AeqW7jQ(apiUrl, accessToken, cts);
+            List<FacebookAdSet> items = await GetAdSetsAsync(apiUrl, accessToken, cts);
 
             List<string> itemIds = new List<string>();
-            foreach (Ae0kkB9j item in items)
+            foreach (FacebookAdSet item in items)
             {
                 // An item is queried only if its owning account passed the creation-date filter
                 // above.
-                if (recentAccountIds.Contains(item.Ae0x9w5j8j))
+                if (recentAccountIds.Contains(item.campaignId))
                 {
                     itemIds.Add(item.id);
                 }
@@ -561,7 +561,7 @@ internal partial class Connector
 
                 string url = AeXkw1v + itemId + raldaDex.g[2940];
 
-                string token = Aekq9qj.AeQXbZ(apiUrl);
+                string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
                 await Task.Run(async () =>
                 {
                     await throttle.WaitAsync().ConfigureAwait(false);
@@ -638,12 +638,12 @@ internal partial class Connector
             ConcurrentDictionary<int, Ae9x5wz4q> results = new ConcurrentDictionary<int, Ae9x5wz4q>();
             SemaphoreSlim throttle = new SemaphoreSlim(15);
 
-            List<AeX3k5y5v> accounts = await AeqJgg(apiUrl, accessToken, cts);
+            List<FacebookCampaign> accounts = await GetCampaignsAsync(apiUrl, accessToken, cts);
 
             List<string> accountIds = new List<string>();
-            foreach (AeX3k5y5v account in accounts)
+            foreach (FacebookCampaign account in accounts)
             {
-                if (DateTime.TryParse(account.Ae4k0y4bv, out DateTime created))
+                if (DateTime.TryParse(account.createdTime, out DateTime created))
                 {
                     if (created.Date <= endDate)
                     {
@@ -664,7 +664,7 @@ internal partial class Connector
 
                 string url = AeXkw1v + currentAccount + raldaDex.g[2940];
 
-                string token = Aekq9qj.AeQXbZ(apiUrl);
+                string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
                 await Task.Run(async () =>
                 {
                     await throttle.WaitAsync().ConfigureAwait(false);
@@ -728,7 +728,7 @@ internal partial class Connector
         {
             string url = AeXkw1v + accountId + raldaDex.g[2940];
 
-            string token = Aekq9qj.AeQXbZ(apiUrl);
+            string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
 
             // Without splitting, one request is made for the single resolved account.
             await Aek2y0qq();
@@ -849,9 +849,9 @@ internal partial class Connector
         for (int index = 0; index < fieldDefinitions.Length; index++)
         {
             // When several definitions share a key, the first one's title is the one kept.
-            if (!titles.ContainsKey(fieldDefinitions[index].Ae4k6gyg))
+            if (!titles.ContainsKey(fieldDefinitions[index].ApiName))
             {
-                titles.Add(fieldDefinitions[index].Ae4k6gyg, fieldDefinitions[index].Ae7vXK9y);
+                titles.Add(fieldDefinitions[index].ApiName, fieldDefinitions[index].Title);
             }
         }
 

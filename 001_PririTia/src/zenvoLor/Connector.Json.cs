@@ -19,7 +19,7 @@ namespace PririTia.zenvoLor
         /// Cache of label entries used to replace raw action types with display labels, filled on
         /// first use by FlattenJson.
         /// </summary>
-        private Ae1k6qjw[] labelEntries;
+        private AutoName[] labelEntries;
         /// <summary>
         /// Shared instance read by the static FlattenJson for its skip lists and label cache. It
         /// must be assigned before FlattenJson runs.
@@ -296,13 +296,13 @@ namespace PririTia.zenvoLor
                                                         {
                                                             Instance.labelEntries = Instance.AeX4w7g9g();
                                                         }
-                                                        foreach (Ae1k6qjw label in Instance.labelEntries)
+                                                        foreach (AutoName label in Instance.labelEntries)
                                                         {
                                                             // A match replaces the raw action type with its
                                                             // label. If nothing matches, the raw type is kept.
-                                                            if (label.Ae4k6gyg == raldaDex.g[3451] + actionType)
+                                                            if (label.ApiName == raldaDex.g[3451] + actionType)
                                                             {
-                                                                actionType = label.Ae7vXK9y;
+                                                                actionType = label.Title;
                                                                 break;
                                                             }
                                                         }

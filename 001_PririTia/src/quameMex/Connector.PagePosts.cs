@@ -18,51 +18,51 @@ namespace PririTia.quameMex {
             DateTime today = DateTime.UtcNow.Date;
 
             string keySource = null;
-            if (Ae1jX3w1x(aeCore.g[581])) {
-                keySource = Ae7xGz7x(aeCore.g[580]);
+            if (HasSetting(aeCore.g[581])) {
+                keySource = GetSetting(aeCore.g[580]);
 
                 if (keySource.Contains(aeCore.g[190])) {
                     keySource = Aeq1bXX(keySource);
                 }
             } else {
-                keySource = Ae7xGz7x(aeCore.g[580]);
+                keySource = GetSetting(aeCore.g[580]);
             }
             if (String.IsNullOrEmpty(keySource) || keySource.StartsWith(aeCore.g[182])) {
-                keySource = Aekqq3x.Aeqxbq();
+                keySource = FacebookAccounts.GetCurrentAccount();
             }
 
-            AeVZ5zJ(keySource);
+            FacebookAccounts.SetCurrentAccount(keySource);
 
-            string token = Aekqq3x.AeQXbZ(keySource);
+            string token = FacebookAccounts.GetAccessToken(keySource);
 
             if (string.IsNullOrEmpty(token)) {
                 return AeJWzb(aeCore.g[2877]);
             }
-            string pageId = Ae7xGz7x(aeCore.g[2878]);
-            if (Ae1jX3w1x(aeCore.g[2879]) && pageId.Contains(aeCore.g[190])) {
+            string pageId = GetSetting(aeCore.g[2878]);
+            if (HasSetting(aeCore.g[2879]) && pageId.Contains(aeCore.g[190])) {
                 pageId = Aeq1bXX(pageId);
             }
             if (pageId.Length == 0) {
                 return AeJWzb(aeCore.g[2880]);
             }
 
-            string metrics = Ae7xGz7x(aeCore.g[2227]);
-            Ae7xGz7x(aeCore.g[2883]);
-            bool singleMetric = Ae1jX3w1x(aeCore.g[2884]);
-            bool includeDetails = Ae1jX3w1x(aeCore.g[2885]);
-            bool addLinks = Ae1jX3w1x(aeCore.g[2886]);
-            Ae7xGz7x(aeCore.g[2887]);
-            Ae1jX3w1x(aeCore.g[2888]);
-            bool priorPeriod = Ae1jX3w1x(aeCore.g[2889]);
-            bool yearOverYear = Ae1jX3w1x(aeCore.g[2890]);
-            string periodUnits = Ae7xGz7x(aeCore.g[1414]);
+            string metrics = GetSetting(aeCore.g[2227]);
+            GetSetting(aeCore.g[2883]);
+            bool singleMetric = HasSetting(aeCore.g[2884]);
+            bool includeDetails = HasSetting(aeCore.g[2885]);
+            bool addLinks = HasSetting(aeCore.g[2886]);
+            GetSetting(aeCore.g[2887]);
+            HasSetting(aeCore.g[2888]);
+            bool priorPeriod = HasSetting(aeCore.g[2889]);
+            bool yearOverYear = HasSetting(aeCore.g[2890]);
+            string periodUnits = GetSetting(aeCore.g[1414]);
 
             DateTime startDate = today;
             DateTime endDate = today;
             //If the period units aren't set, it's a custom period so we should get the range by the period start and period end
             if (string.IsNullOrEmpty(periodUnits)) {
-                string startDat = AeXVwx(aeCore.g[953]);
-                string endDat = AekJVw(aeCore.g[953]);
+                string startDat = GetStartDate(aeCore.g[953]);
+                string endDat = GetEndDate(aeCore.g[953]);
                 Aej2g5xb(ref startDat, ref endDat, aeCore.g[953]);
 
                 bool startOk = DateTime.TryParseExact(startDat, aeCore.g[953], CultureInfo.InvariantCulture, DateTimeStyles.None,
@@ -116,7 +116,7 @@ namespace PririTia.quameMex {
                         // from today-28 to today-1 gives a prior range from today-56 to today-29.
                         startDate = startDate.AddDays(-28);
                     }
-                } else if (!string.IsNullOrEmpty(Ae7xGz7x(aeCore.g[961]))) {
+                } else if (!string.IsNullOrEmpty(GetSetting(aeCore.g[961]))) {
                     // When the field checked above is set, the prior period starts from a fixed
                     // start string and ends on the day before the current start. The shared helper
                     // then adjusts the pair before both values are parsed.
@@ -185,10 +185,10 @@ namespace PririTia.quameMex {
 
                 StringBuilder tokenQuery = new StringBuilder(aeCore.g[2898]);
                 tokenQuery.Append(pageId).Append(aeCore.g[2899]).Append(aeCore.AeX7v1b1b(token));
-                string tokenResponse = AeXKwX.AejJ2kJ("GET", tokenQuery, optParm, tokenBody);
+                string tokenResponse = PagesRequests.Send("GET", tokenQuery, optParm, tokenBody);
                 Ae8k6gKZ(aeCore.g[2900], 0, 0, tokenResponse, tokenQuery.ToString());
 
-                string pageToken = AeVjj4b.AeJ5w1j5y(tokenResponse, aeCore.g[1]);
+                string pageToken = PagesJson.ReadValue(tokenResponse, aeCore.g[1]);
                 if (!String.IsNullOrEmpty(pageToken)) {
                     token = aeCore.Ae4xVB5y(pageToken);
                 }
@@ -228,7 +228,7 @@ namespace PririTia.quameMex {
             List<StringBuilder> queries = new List<StringBuilder>();
             queries.Add(postsQuery);
             string method = "GET";
-            Ae1k6qjw[] metricAliases = AeX4w7g9g();
+            MetricTitle[] metricAliases = AeX4w7g9g();
 
 
             QueryStatus status = new QueryStatus();
@@ -244,7 +244,7 @@ namespace PririTia.quameMex {
                 while (currentQuery.Length > 0) {
 
                     Aek2y0qq();
-                    string response = AeXKwX.AejJ2kJ(method, currentQuery, headers, requestBody);
+                    string response = PagesRequests.Send(method, currentQuery, headers, requestBody);
                     Ae8k6gKZ(aeCore.g[2916], queryIndex, requestCount, response, currentQuery.ToString());
                     requestCount += 1;
 
@@ -256,7 +256,7 @@ namespace PririTia.quameMex {
                         return AeJWzb(response);
                     }
 
-                    aeTable pageData = new aeTable(AeVjj4b.JsonDecode(response, aeCore.g[2919], aeCore.g[325]), true);
+                    aeTable pageData = new aeTable(PagesJson.JsonDecode(response, aeCore.g[2919], aeCore.g[325]), true);
 
                     // Used to check if a post date is before the desired start date, and stops paging at that point
                     for (int col = 0; col < pageData.Ae6j8b7wY.Count; col++) {
@@ -348,7 +348,7 @@ namespace PririTia.quameMex {
                             headers.Add(aeCore.g[183], aeCore.g[184] + aeCore.AeX7v1b1b(token));
 
                             Aek2y0qq();
-                            string idInsights = AeXKwX.AejJ2kJ(method, sPQ, headers, requestBody);
+                            string idInsights = PagesRequests.Send(method, sPQ, headers, requestBody);
 
                             Ae8k6gKZ(aeCore.g[2952], qIdx, requestCount, idInsights, sPQ.ToString());
                             requestCount += 1;
@@ -384,9 +384,9 @@ namespace PririTia.quameMex {
                                                             }
 
                                                             // Replace metric names with metric aliases, if there is a match
-                                                            foreach (Ae1k6qjw alias in metricAliases) {
-                                                                if (mName == alias.Ae7vXK9y) {
-                                                                    mName = alias.Ae8k3gWq;
+                                                            foreach (MetricTitle alias in metricAliases) {
+                                                                if (mName == alias.MetricName) {
+                                                                    mName = alias.Title;
                                                                     break;
                                                                 }
                                                             }
@@ -507,7 +507,7 @@ namespace PririTia.quameMex {
                     // collected, no abort was asked for, and the response has a next link.
                     currentQuery = new StringBuilder();
                     if (!reachedStart && maxRows > 0 && resultTable.Ae4vQxx() < maxRows && !stopRequested) {
-                        string nextPage = AeXKwX.Ae9kbgz(aeCore.g[2921], response);
+                        string nextPage = PagesRequests.Ae9kbgz(aeCore.g[2921], response);
 
                         if (!string.IsNullOrEmpty(nextPage)) {
                             status.Ae9x1xgq(aeCore.g[2922]);

@@ -21,7 +21,7 @@ namespace PririTia.zenvoLor
         /// key in column 0. The result is null when the file is missing or has fewer than two
         /// columns.
         /// </summary>
-        internal Ae1k6qjw[] LoadAutoNames()
+        internal AutoName[] LoadAutoNames()
         {
             string path = AeJY4wg(AeqWGJ, g[3504]);
             List<List<string>> rows = new List<List<string>>();
@@ -37,11 +37,11 @@ namespace PririTia.zenvoLor
                 columnCount = rows[0].Count;
             }
 
-            List<Ae1k6qjw> tables = new List<Ae1k6qjw>();
+            List<AutoName> tables = new List<AutoName>();
 
             for (int i = 1; i < columnCount; i++)
             {
-                tables.Add(new Ae1k6qjw());
+                tables.Add(new AutoName());
             }
 
             // Rows shorter than the first row cause an index exception, and an empty row fails at
@@ -58,21 +58,21 @@ namespace PririTia.zenvoLor
                     {
                         for (int i = 1; i < columnCount; i++)
                         {
-                            tables[i - 1].AeXWw4j = row[i];
+                            tables[i - 1].Category = row[i];
                         }
                     }
                     else if (key.EndsWith(g[2567]))
                     {
                         for (int i = 1; i < columnCount; i++)
                         {
-                            tables[i - 1].Ae4k6gyg = row[i];
+                            tables[i - 1].ApiName = row[i];
                         }
                     }
                     else if (key.EndsWith(g[699]))
                     {
                         for (int i = 1; i < columnCount; i++)
                         {
-                            tables[i - 1].Ae7vXK9y = row[i];
+                            tables[i - 1].Title = row[i];
                         }
                     }
                     else if (key.EndsWith(g[3014]))
@@ -83,14 +83,14 @@ namespace PririTia.zenvoLor
                         }
                     }
 
-                    // This runs after every keyed row, so Ae7vXK9y falls back to Ae4k6gyg
-                    // whichever row order the file uses. A value set by a later Ae7vXK9y row still
+                    // This runs after every keyed row, so Title falls back to ApiName
+                    // whichever row order the file uses. A value set by a later Title row still
                     // overwrites the fallback.
                     for (int i = 1; i < columnCount; i++)
                     {
-                        if (string.IsNullOrEmpty(tables[i - 1].Ae7vXK9y))
+                        if (string.IsNullOrEmpty(tables[i - 1].Title))
                         {
-                            tables[i - 1].Ae7vXK9y = tables[i - 1].Ae4k6gyg;
+                            tables[i - 1].Title = tables[i - 1].ApiName;
                         }
                     }
                 }
@@ -903,7 +903,7 @@ namespace PririTia.zenvoLor
         Ae9v3bZ4q helper = new Ae9v3bZ4q();
         List<string> defaultValues = new List<string>() { g[20], g[21] };
         List<FacebookObjectToken> requestItems = new List<FacebookObjectToken>();
-        internal Dictionary<string,AeXqw7z> packages = new Dictionary<string, AeXqw7z>();
+        internal Dictionary<string,FacebookAdAccount> packages = new Dictionary<string, FacebookAdAccount>();
         internal Dictionary<string,string> nameMap = new Dictionary<string, string>();
                 
     }

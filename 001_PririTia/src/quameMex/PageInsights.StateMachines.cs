@@ -72,7 +72,7 @@ namespace PririTia.quameMex
 
 
         [StructLayout(LayoutKind.Auto)]
-        private struct aqz : IAsyncStateMachine
+        private struct SignInStateMachine : IAsyncStateMachine
         {
             public int ppc;
             public AsyncTaskMethodBuilder<Dictionary<string, string>> ppd;
@@ -295,7 +295,7 @@ namespace PririTia.quameMex
         }
 
         [StructLayout(LayoutKind.Auto)]
-        private struct ara : IAsyncStateMachine
+        private struct FieldsButtonStateMachine : IAsyncStateMachine
         {
             public int ppj;
             public AsyncTaskMethodBuilder ppk;
@@ -561,7 +561,7 @@ namespace PririTia.quameMex
         }
 
         [StructLayout(LayoutKind.Auto)]
-        private struct arb : IAsyncStateMachine
+        private struct AccountLoginButtonStateMachine : IAsyncStateMachine
         {
             public int ppr;
             public AsyncTaskMethodBuilder pps;
@@ -708,7 +708,7 @@ namespace PririTia.quameMex
                     {
                         string cfgPath = NfacebookConnector.Ae1kz9z;
                         string markdown = raldaDex.Ae4xVB5y(NfacebookConnector.Ae3qzG2y[raldaDex.g[1]]);
-                        Aekqq3x.Ae2qX4bB(cfgPath, markdown);
+                        FacebookAccounts.SetValue(cfgPath, markdown);
                         NfacebookConnector.AeJZvz();
                         NfacebookConnector.AeQKqY = false;
                     }
@@ -769,7 +769,7 @@ namespace PririTia.quameMex
         }
 
         [StructLayout(LayoutKind.Auto)]
-        private struct arc : IAsyncStateMachine
+        private struct PageValueChangedStateMachine : IAsyncStateMachine
         {
             public int ppy;
             public AsyncTaskMethodBuilder ppz;
@@ -952,7 +952,7 @@ namespace PririTia.quameMex
         }
 
         [StructLayout(LayoutKind.Auto)]
-        private partial struct are : IAsyncStateMachine
+        private partial struct DatesButtonStateMachine : IAsyncStateMachine
         {
             public int pql;
             public AsyncTaskMethodBuilder pqm;

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace PririTia.zenvoLor
 {
-    internal class AeXqw7z
+    internal class FacebookAdAccount
     {
         internal string id { get; set; }
         internal string name { get; set; }
@@ -14,45 +14,45 @@ namespace PririTia.zenvoLor
         /// <summary>
         /// The lists start empty so they can be filled without null checks.
         /// </summary>
-        internal List<AeX3k5y5v> AekK2w9k { get; set; } = new List<AeX3k5y5v>();
-        internal List<Ae0kkB9j> AeVV1g8b { get; set; } = new List<Ae0kkB9j>();
-        internal List<AevV2gw> ads { get; set; } = new List<AevV2gw>();
+        internal List<FacebookCampaign> campaigns { get; set; } = new List<FacebookCampaign>();
+        internal List<FacebookAdSet> adSets { get; set; } = new List<FacebookAdSet>();
+        internal List<FacebookAd> ads { get; set; } = new List<FacebookAd>();
     }
 
-    internal class AeX3k5y5v
+    internal class FacebookCampaign
     {
         internal string id { get; set; }
         internal string name { get; set; }
         internal string Ae2kqqv { get; set; }
         internal string AeJVBZ { get; set; }
         internal string AekXg1q { get; set; }
-        internal string Ae4k0y4bv { get; set; }
+        internal string createdTime { get; set; }
     }
 
-    internal class Ae0kkB9j
+    internal class FacebookAdSet
     {
         internal string id { get; set; }
         internal string name { get; set; }
         internal string Ae2kqqv { get; set; }
-        internal string Ae0x9w5j8j { get; set; }
+        internal string campaignId { get; set; }
         internal string AeJVBZ { get; set; }
     }
 
-    internal class AevV2gw
+    internal class FacebookAd
     {
         internal string id { get; set; }
         internal string name { get; set; }
         internal string Ae2kqqv { get; set; }
-        internal string Ae0x9w5j8j { get; set; }
-        internal string AekWk1y { get; set; }
+        internal string campaignId { get; set; }
+        internal string adSetId { get; set; }
         internal string AeJVBZ { get; set; }
     }
 
-    internal class Ae1k6qjw
+    internal class AutoName
     {
-        internal string AeXWw4j { get; set; }
-        internal string Ae7vXK9y { get; set; }
-        internal string Ae4k6gyg { get; set; }
+        internal string Category { get; set; }
+        internal string Title { get; set; }
+        internal string ApiName { get; set; }
         internal string AeXZ3q8w { get; set; }
     }
 
@@ -107,7 +107,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal static string AeXkw1v = "https://graph.facebook.com/v24.0/";
 
-        internal static Dictionary<string, Dictionary<string, AeXqw7z>> AeqWgw = [];
+        internal static Dictionary<string, Dictionary<string, FacebookAdAccount>> AeqWgw = [];
 
         private static long Ae4jbG3w = 0;
 
@@ -139,11 +139,11 @@ namespace PririTia.zenvoLor
             if (cts.IsCancellationRequested) return null;
 
             // An empty token, or one starting with '*', is treated as absent and replaced by the
-            // value from Aekq9qj.
+            // value from aeFacebookAdsLogin.
             string token = Ae4xgzk(aeCore._AccessToken);
             if (String.IsNullOrEmpty(token) || token.StartsWith('*'))
-                token = Aekq9qj.Aeqxbq();
-            Aekq9qj.Ae3q5xbv(token);
+                token = aeFacebookAdsLogin.GetTemplateCustomer();
+            aeFacebookAdsLogin.RemoveSpecifiedFromCustomerList(token);
 
             // Waits for aeCore's readiness task before building the request.
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;
