@@ -7,7 +7,7 @@ namespace PririTia
     /// Type codes of DataFrame columns (columnType): 0 a column without values, 1 text, 2 number,
     /// 3 date.
     /// </summary>
-    internal enum AeTypeOf
+    internal enum ColumnValueType
     {
         Nulo = 0,
         String = 1,

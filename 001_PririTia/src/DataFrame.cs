@@ -294,18 +294,18 @@ namespace PririTia
         {
             if (o == null)
             {
-                return (int)AeTypeOf.Nulo;
+                return (int)ColumnValueType.Nulo;
             }
             if (double.TryParse(o.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out var resultado))
             {
-                return (int)AeTypeOf.Numero;
+                return (int)ColumnValueType.Numero;
             }
             if (DateTime.TryParse(o.ToString(), out DateTime resD))
             {
-                return (int)AeTypeOf.DateTime;
+                return (int)ColumnValueType.DateTime;
             }
 
-            return (int)AeTypeOf.String;
+            return (int)ColumnValueType.String;
 
         }
 
@@ -426,56 +426,56 @@ namespace PririTia
         /// </summary>
         internal void setColumn(int indexColumn, List<string> values)
         {
-            if (columnType[indexColumn] == (int)AeTypeOf.String)
+            if (columnType[indexColumn] == (int)ColumnValueType.String)
             {
                 stringColumns.Remove(indexColumn);
             }
-            else if (columnType[indexColumn] == (int)AeTypeOf.Numero)
+            else if (columnType[indexColumn] == (int)ColumnValueType.Numero)
             {
                 numberColumns.Remove(indexColumn);
             }
-            else if (columnType[indexColumn] == (int)AeTypeOf.DateTime)
+            else if (columnType[indexColumn] == (int)ColumnValueType.DateTime)
             {
                 dateColumns.Remove(indexColumn);
             }
             stringColumns.Add(indexColumn, values);
-            columnType[indexColumn] = (int)AeTypeOf.String;
+            columnType[indexColumn] = (int)ColumnValueType.String;
         }
 
         internal void setColumn(int indexColumn, List<double?> values)
         {
-            if (columnType[indexColumn] == (int)AeTypeOf.String)
+            if (columnType[indexColumn] == (int)ColumnValueType.String)
             {
                 stringColumns.Remove(indexColumn);
             }
-            else if (columnType[indexColumn] == (int)AeTypeOf.Numero)
+            else if (columnType[indexColumn] == (int)ColumnValueType.Numero)
             {
                 numberColumns.Remove(indexColumn);
             }
-            else if (columnType[indexColumn] == (int)AeTypeOf.DateTime)
+            else if (columnType[indexColumn] == (int)ColumnValueType.DateTime)
             {
                 dateColumns.Remove(indexColumn);
             }
             numberColumns.Add(indexColumn, values);
-            columnType[indexColumn] = (int)AeTypeOf.Numero;
+            columnType[indexColumn] = (int)ColumnValueType.Numero;
         }
 
         internal void setColumn(int indexColumn, List<DateTime?> values)
         {
-            if (columnType[indexColumn] == (int)AeTypeOf.String)
+            if (columnType[indexColumn] == (int)ColumnValueType.String)
             {
                 stringColumns.Remove(indexColumn);
             }
-            else if (columnType[indexColumn] == (int)AeTypeOf.Numero)
+            else if (columnType[indexColumn] == (int)ColumnValueType.Numero)
             {
                 numberColumns.Remove(indexColumn);
             }
-            else if (columnType[indexColumn] == (int)AeTypeOf.DateTime)
+            else if (columnType[indexColumn] == (int)ColumnValueType.DateTime)
             {
                 dateColumns.Remove(indexColumn);
             }
             dateColumns.Add(indexColumn, values);
-            columnType[indexColumn] = (int)AeTypeOf.DateTime;
+            columnType[indexColumn] = (int)ColumnValueType.DateTime;
         }
 
 
@@ -559,7 +559,7 @@ namespace PririTia
         internal List<string> getColumnAsString(int indice)
         {
             var temp = new List<string>();
-            if (columnType[indice] == (int)AeTypeOf.String)
+            if (columnType[indice] == (int)ColumnValueType.String)
             {
                 // When the list is missing, TryGetValue sets temp to null, so the padding loop
                 // would throw instead of filling.
@@ -574,7 +574,7 @@ namespace PririTia
                 return temp;
             }
 
-            else if (columnType[indice] == (int)AeTypeOf.Numero)
+            else if (columnType[indice] == (int)ColumnValueType.Numero)
             {
                 temp = new List<string>();
                 var list = numberColumns[indice];
@@ -596,7 +596,7 @@ namespace PririTia
             }
 
 
-            else if (columnType[indice] == (int)AeTypeOf.DateTime)
+            else if (columnType[indice] == (int)ColumnValueType.DateTime)
             {
                 var temp2 = new List<string>();
                 var listDt = dateColumns[indice];
@@ -632,7 +632,7 @@ namespace PririTia
         internal List<string> getColumnAsString(int indice, string dateFormat)
         {
             var temp = new List<string>();
-            if (columnType[indice] == (int)AeTypeOf.DateTime)
+            if (columnType[indice] == (int)ColumnValueType.DateTime)
             {
                 var list = dateColumns[indice];
                 // The loop goes to totalRows, not the list length, so the list must have been
@@ -656,7 +656,7 @@ namespace PririTia
         internal List<string> getColumnAsStringInLocalTime(int indice, string dateFormat)
         {
             var temp = new List<string>();
-            if (columnType[indice] == (int)AeTypeOf.String)
+            if (columnType[indice] == (int)ColumnValueType.String)
             {
                 var list = stringColumns[indice];
                 var totalValues = list.Count;
@@ -679,7 +679,7 @@ namespace PririTia
                     }
                 }
             }
-            else if (columnType[indice] == (int)AeTypeOf.Numero)
+            else if (columnType[indice] == (int)ColumnValueType.Numero)
             {
                 var list = numberColumns[indice];
                 var totalValues = list.Count;
@@ -697,7 +697,7 @@ namespace PririTia
                     }
                 }
             }
-            else if (columnType[indice] == (int)AeTypeOf.DateTime && dateColumns.TryGetValue(indice, out var temp2))
+            else if (columnType[indice] == (int)ColumnValueType.DateTime && dateColumns.TryGetValue(indice, out var temp2))
             {
                 var totalValues = temp2.Count;
                 temp = new List<string>(new string[totalValues]);
@@ -771,7 +771,7 @@ namespace PririTia
         internal List<double?> getColumnAsNumber(int indice)
         {
             var listNumbers = new List<double?>();
-            if (columnType[indice] == (int)AeTypeOf.String)
+            if (columnType[indice] == (int)ColumnValueType.String)
             {
                 var lista = stringColumns[indice];
                 var totalValues = lista.Count;
@@ -808,7 +808,7 @@ namespace PririTia
                     }
                 }
             }
-            else if (columnType[indice] == (int)AeTypeOf.Numero)
+            else if (columnType[indice] == (int)ColumnValueType.Numero)
             {
                 if (numberColumns.TryGetValue(indice, out var list))
                 {
@@ -822,7 +822,7 @@ namespace PririTia
                     listNumbers = new List<double?>(new double?[totalRows]);
                 }
             }
-            else if (columnType[indice] == (int)AeTypeOf.DateTime)
+            else if (columnType[indice] == (int)ColumnValueType.DateTime)
             {
                 var list = dateColumns[indice];
                 var totalValues = list.Count;
@@ -873,7 +873,7 @@ namespace PririTia
         internal double?[] getColumnAsNumbers(int indice, List<int> columns)
         {
             double?[] listNumbers;
-            if (columnType[indice] == (int)AeTypeOf.String)
+            if (columnType[indice] == (int)ColumnValueType.String)
             {
                 var lista = getColumnsAsStrings(indice, columns);
                 var totalValues = lista.Length;
@@ -907,11 +907,11 @@ namespace PririTia
                     }
                 }
             }
-            else if (columnType[indice] == (int)AeTypeOf.Numero)
+            else if (columnType[indice] == (int)ColumnValueType.Numero)
             {
                 listNumbers = getNumberColumnRows(indice, columns);
             }
-            else if (columnType[indice] == (int)AeTypeOf.DateTime)
+            else if (columnType[indice] == (int)ColumnValueType.DateTime)
             {
                 var listaDatas = getColumnAsDates(indice, columns);
                 var totalValues = listaDatas.Length;
@@ -937,7 +937,7 @@ namespace PririTia
         internal List<double?> getColumnAsNumbersL(int indice)
         {
             var listNumbers = new List<double?>();
-            if (columnType[indice] == (int)AeTypeOf.String)
+            if (columnType[indice] == (int)ColumnValueType.String)
             {
                 var lista = stringColumns[indice];
                 var totalValues = lista.Count;
@@ -971,7 +971,7 @@ namespace PririTia
                     }
                 }
             }
-            else if (columnType[indice] == (int)AeTypeOf.Numero)
+            else if (columnType[indice] == (int)ColumnValueType.Numero)
             {
                 if (numberColumns.TryGetValue(indice, out var list))
                 {
@@ -981,7 +981,7 @@ namespace PririTia
                 }
                 return new List<double?>();
             }
-            else if (columnType[indice] == (int)AeTypeOf.DateTime)
+            else if (columnType[indice] == (int)ColumnValueType.DateTime)
             {
                 var list = dateColumns[indice];
                 var totalValues = list.Count;
@@ -1025,7 +1025,7 @@ namespace PririTia
         /// <returns></returns>
         internal List<DateTime?> getColumnAsDates(int indice)
         {
-            if (columnType[indice] == (int)AeTypeOf.String)
+            if (columnType[indice] == (int)ColumnValueType.String)
             {
                 var list = stringColumns[indice];
                 var totalValues = list.Count;
@@ -1047,7 +1047,7 @@ namespace PririTia
                 }
                 return listDatas;
             }
-            else if (columnType[indice] == (int)AeTypeOf.Numero)
+            else if (columnType[indice] == (int)ColumnValueType.Numero)
             {
                 var list = numberColumns[indice];
                 var totalValues = list.Count;
@@ -1063,7 +1063,7 @@ namespace PririTia
                 return listDatas;
 
             }
-            else if (columnType[indice] == (int)AeTypeOf.DateTime)
+            else if (columnType[indice] == (int)ColumnValueType.DateTime)
             {
                 if (dateColumns.TryGetValue(indice, out var list))
                 {
@@ -1076,7 +1076,7 @@ namespace PririTia
 
         internal List<DateTime?> getColumnAsDates(int indice, string dateFormat)
         {
-            if (columnType[indice] == (int)AeTypeOf.String)
+            if (columnType[indice] == (int)ColumnValueType.String)
             {
                 var list = stringColumns[indice];
                 var totalValues = list.Count;
@@ -1100,7 +1100,7 @@ namespace PririTia
                 }
                 return listDatas;
             }
-            else if (columnType[indice] == (int)AeTypeOf.Numero)
+            else if (columnType[indice] == (int)ColumnValueType.Numero)
             {
                 var list = numberColumns[indice];
                 var totalValues = list.Count;
@@ -1117,7 +1117,7 @@ namespace PririTia
                 return listDatas;
 
             }
-            else if (columnType[indice] == (int)AeTypeOf.DateTime)
+            else if (columnType[indice] == (int)ColumnValueType.DateTime)
             {
                 if (dateColumns.TryGetValue(indice, out var list))
                 {
@@ -1150,7 +1150,7 @@ namespace PririTia
         internal List<DateTime?> getColumnAsDatesTryParse(int indice, string dateFormat)
         {
             var cultureInf = CultureInfo.CurrentCulture;
-            if (columnType[indice] == (int)AeTypeOf.String)
+            if (columnType[indice] == (int)ColumnValueType.String)
             {
                 var list = stringColumns[indice];
                 var count = list.Count;
@@ -1194,17 +1194,17 @@ namespace PririTia
             for (var i = columnLabels.Count; i > indexColumn; i--)
             {
                 var type = columnType[i - 1];
-                if (type == (int)AeTypeOf.String)
+                if (type == (int)ColumnValueType.String)
                 {
                     stringColumns.Add(i, stringColumns[i - 1]);
                     stringColumns.Remove(i - 1);
                 }
-                else if (type == (int)AeTypeOf.Numero)
+                else if (type == (int)ColumnValueType.Numero)
                 {
                     numberColumns.Add(i, numberColumns[i - 1]);
                     numberColumns.Remove(i - 1);
                 }
-                else if (type == (int)AeTypeOf.DateTime)
+                else if (type == (int)ColumnValueType.DateTime)
                 {
                     dateColumns.Add(i, dateColumns[i - 1]);
                     dateColumns.Remove(i - 1);
@@ -1213,7 +1213,7 @@ namespace PririTia
                 {
                     // A column without values keeps type 0 when it moves. The check here only
                     // sorts out which value dictionary, if any, has to be rekeyed.
-                    type = (int)AeTypeOf.Nulo;
+                    type = (int)ColumnValueType.Nulo;
                 }
                 columnLabels.Add(i, columnLabels[i - 1]);
                 columnLabels.Remove(i - 1);
@@ -1224,7 +1224,7 @@ namespace PririTia
             // against the other columns.
             stringColumns.Add(indexColumn, values);
             columnLabels.Add(indexColumn, newColumnName);
-            columnType.Add(indexColumn, (int)AeTypeOf.String);
+            columnType.Add(indexColumn, (int)ColumnValueType.String);
         }
 
         /// <summary>
@@ -1256,7 +1256,7 @@ namespace PririTia
             var columns = columnLabels.Count;
             for (var i = 0; i < columns; i++)
             {
-                if (columnType[i] == (int)AeTypeOf.String)
+                if (columnType[i] == (int)ColumnValueType.String)
                 {
                     var oldLista = stringColumns[i];
                     var newLista = new List<string>(new string[newR]);
@@ -1266,7 +1266,7 @@ namespace PririTia
                     }
                     newCore.addColumn(newLista, columnLabels[i]);
                 }
-                else if (columnType[i] == (int)AeTypeOf.Numero)
+                else if (columnType[i] == (int)ColumnValueType.Numero)
                 {
                     var oldLista = numberColumns[i];
                     var newLista = new List<double?>(new double?[newR]);
@@ -1276,7 +1276,7 @@ namespace PririTia
                     }
                     newCore.addColumn(newLista, columnLabels[i]);
                 }
-                else if (columnType[i] == (int)AeTypeOf.DateTime)
+                else if (columnType[i] == (int)ColumnValueType.DateTime)
                 {
                     var oldLista = dateColumns[i];
                     var newLista = new List<DateTime?>(new DateTime?[newR]);
@@ -1311,7 +1311,7 @@ namespace PririTia
                     header = aeCore.g[993] + IndexToLetters(j);
                 }
 
-                var type = (int)AeTypeOf.Nulo;
+                var type = (int)ColumnValueType.Nulo;
                 // This scan cap has the same absolute-bound behaviour as the one in loadData.
                 var lastScan = upB;
                 if (lastScan > MaxTypeScanRows)
@@ -1325,35 +1325,35 @@ namespace PririTia
                     {
                         continue;
                     }
-                    var tt = (int)AeTypeOf.Numero;
+                    var tt = (int)ColumnValueType.Numero;
                     if (temp.GetType() == typeof(string) || temp.GetType() == typeof(bool))
                     {
-                        tt = (int)AeTypeOf.String;
+                        tt = (int)ColumnValueType.String;
                     }
                     else if (temp.GetType() == typeof(DateTime))
                     {
-                        tt = (int)AeTypeOf.DateTime;
+                        tt = (int)ColumnValueType.DateTime;
                     }
 
                     switch (type)
                     {
-                        case (int)AeTypeOf.Nulo:
+                        case (int)ColumnValueType.Nulo:
                             type = tt;
                             break;
-                        case (int)AeTypeOf.Numero:
-                            if (tt != (int)AeTypeOf.Numero)
+                        case (int)ColumnValueType.Numero:
+                            if (tt != (int)ColumnValueType.Numero)
                             {
-                                type = (int)AeTypeOf.String;
+                                type = (int)ColumnValueType.String;
                             }
                             break;
-                        case (int)AeTypeOf.DateTime:
-                            if (tt != (int)AeTypeOf.DateTime)
+                        case (int)ColumnValueType.DateTime:
+                            if (tt != (int)ColumnValueType.DateTime)
                             {
-                                type = (int)AeTypeOf.String;
+                                type = (int)ColumnValueType.String;
                             }
                             break;
                     }
-                    if (type == (int)AeTypeOf.String)
+                    if (type == (int)ColumnValueType.String)
                     {
                         break;
                     }
@@ -1376,33 +1376,33 @@ namespace PririTia
                         columnExiste = i2;
                         break;
                     }
-                    if (type == (int)AeTypeOf.Nulo)
+                    if (type == (int)ColumnValueType.Nulo)
                     {
                         columnExiste = i2;
                         break;
                     }
-                    if (columnType[i2] > (int)AeTypeOf.Nulo)
+                    if (columnType[i2] > (int)ColumnValueType.Nulo)
                     {
-                        type = (int)AeTypeOf.String;
+                        type = (int)ColumnValueType.String;
                         // The old values come from newCore, whose columns already have length
                         // newR. This keeps the length check in replaceColumnValues passing.
                         newCore.replaceColumnValues(i2, newCore.getColumnAsString(i2), header);
                         columnExiste = i2;
                         break;
                     }
-                    if (type == (int)AeTypeOf.String)
+                    if (type == (int)ColumnValueType.String)
                     {
                         newCore.replaceColumnValues(i2, new List<string>(new string[newR]), header);
                         columnExiste = i2;
                         break;
                     }
-                    if (type == (int)AeTypeOf.Numero)
+                    if (type == (int)ColumnValueType.Numero)
                     {
                         newCore.replaceColumnValues(i2, new List<double?>(new double?[newR]), header);
                         columnExiste = i2;
                         break;
                     }
-                    if (type == (int)AeTypeOf.DateTime)
+                    if (type == (int)ColumnValueType.DateTime)
                     {
                         newCore.replaceColumnValues(i2, new List<DateTime?>(new DateTime?[newR]), header);
                         columnExiste = i2;
@@ -1410,7 +1410,7 @@ namespace PririTia
                     }
                 }
 
-                if (type == (int)AeTypeOf.String)
+                if (type == (int)ColumnValueType.String)
                 {
                     var lista = columnExiste == -1 ? new List<string>(new string[newR]) : newCore.stringColumns[columnExiste];
                     for (var ii = firstR; ii <= upB; ii++)
@@ -1425,7 +1425,7 @@ namespace PririTia
                         newCore.addColumn(lista, header);
                     }
                 }
-                else if (type == (int)AeTypeOf.Numero)
+                else if (type == (int)ColumnValueType.Numero)
                 {
                     var lista = columnExiste == -1 ? new List<double?>(new double?[newR]) : newCore.numberColumns[columnExiste];
                     for (var ii = firstR; ii <= upB; ii++)
@@ -1440,7 +1440,7 @@ namespace PririTia
                         newCore.addColumn(lista, header);
                     }
                 }
-                else if (type == (int)AeTypeOf.DateTime)
+                else if (type == (int)ColumnValueType.DateTime)
                 {
                     var lista = columnExiste == -1 ? new List<DateTime?>(new DateTime?[newR]) : newCore.dateColumns[columnExiste];
                     for (var ii = firstR; ii <= upB; ii++)
@@ -1461,7 +1461,7 @@ namespace PririTia
 
         public void divideColumnNumbersByTen(int columnIndex)
         {
-            if (columnIndex < columnType.Count && columnType[columnIndex] == (int)AeTypeOf.Numero)
+            if (columnIndex < columnType.Count && columnType[columnIndex] == (int)ColumnValueType.Numero)
             {
                 var column = this.numberColumns[columnIndex];
                 for (var i = 0; i < this.totalRows; i++)
@@ -1495,7 +1495,7 @@ namespace PririTia
             for (var i = 0; i < this.columnType.Count; i++)
             {
                 var type = this.columnType[i];
-                if (type == (int)AeTypeOf.String)
+                if (type == (int)ColumnValueType.String)
                 {
                     if (this.stringColumns.ContainsKey(i))
                     {
@@ -1507,7 +1507,7 @@ namespace PririTia
                     }
                 }
 
-                else if (type == (int)AeTypeOf.Numero)
+                else if (type == (int)ColumnValueType.Numero)
                 {
                     if (this.numberColumns.ContainsKey(i))
                     {
@@ -1520,7 +1520,7 @@ namespace PririTia
 
                 }
 
-                else if (type == (int)AeTypeOf.DateTime)
+                else if (type == (int)ColumnValueType.DateTime)
                 {
                     if (this.dateColumns.ContainsKey(i))
                     {
@@ -1658,7 +1658,7 @@ namespace PririTia
         internal List<DateTime?> getColumnAsDatesParseExact(int indice, string dateFormat)
         {
             var listDatas = new List<DateTime?>();
-            if (columnType[indice] == (int)AeTypeOf.String)
+            if (columnType[indice] == (int)ColumnValueType.String)
             {
                 var list = stringColumns[indice];
                 var count = list.Count;
@@ -1688,7 +1688,7 @@ namespace PririTia
 
 
             }
-            else if (columnType[indice] == (int)AeTypeOf.Numero)
+            else if (columnType[indice] == (int)ColumnValueType.Numero)
             {
                 var list = numberColumns[indice];
                 var count = list.Count;
@@ -1706,7 +1706,7 @@ namespace PririTia
                 }
 
             }
-            else if (columnType[indice] == (int)AeTypeOf.DateTime)
+            else if (columnType[indice] == (int)ColumnValueType.DateTime)
             {
                 var list = dateColumns[indice];
                 var count = list.Count;
@@ -1826,7 +1826,7 @@ namespace PririTia
             }
             for (var col = Columns; col <= Columns2; col++)
             {
-                var detectedType = (int)AeTypeOf.Nulo;
+                var detectedType = (int)ColumnValueType.Nulo;
                 var indexInicial = Rows;
                 var indexFinal = Rows2;
                 if (hasHeader)
@@ -1848,39 +1848,39 @@ namespace PririTia
                     var rowValue = obj[i, col];
                     if (rowValue != null && !string.IsNullOrEmpty(rowValue.ToString()))
                     {
-                        var type = (int)AeTypeOf.Numero;
+                        var type = (int)ColumnValueType.Numero;
                         if (rowValue.GetType() == typeof(string))
                         {
-                            type = (int)AeTypeOf.String;
+                            type = (int)ColumnValueType.String;
                         }
                         else if (rowValue.GetType() == typeof(bool))
                         {
-                            type = (int)AeTypeOf.String;
+                            type = (int)ColumnValueType.String;
                         }
                         else if (rowValue.GetType() == typeof(DateTime))
                         {
-                            type = (int)AeTypeOf.DateTime;
+                            type = (int)ColumnValueType.DateTime;
                         }
                         switch (detectedType)
                         {
-                            case (int)AeTypeOf.Nulo: //undefined type
+                            case (int)ColumnValueType.Nulo: //undefined type
                                 detectedType = type;
                                 break;
-                            case (int)AeTypeOf.Numero:
-                                if (type != (int)AeTypeOf.Numero)
+                            case (int)ColumnValueType.Numero:
+                                if (type != (int)ColumnValueType.Numero)
                                 {
-                                    detectedType = (int)AeTypeOf.String;
+                                    detectedType = (int)ColumnValueType.String;
                                 }
                                 break;
-                            case (int)AeTypeOf.DateTime:
-                                if (type != (int)AeTypeOf.DateTime)
+                            case (int)ColumnValueType.DateTime:
+                                if (type != (int)ColumnValueType.DateTime)
                                 {
-                                    detectedType = (int)AeTypeOf.String;
+                                    detectedType = (int)ColumnValueType.String;
                                 }
                                 break;
                         }
 
-                        if (detectedType == (int)AeTypeOf.String)//found String type
+                        if (detectedType == (int)ColumnValueType.String)//found String type
                         {
                             break;
                         }
@@ -1896,7 +1896,7 @@ namespace PririTia
                     }
                 }
 
-                if (stopAtEmptyRow && detectedType == (int)AeTypeOf.Nulo)
+                if (stopAtEmptyRow && detectedType == (int)ColumnValueType.Nulo)
                 {
                     break;
                 }
@@ -1914,7 +1914,7 @@ namespace PririTia
                 // possible cut at the first empty row. For example, bounds 1 to 10 with a header
                 // give 1 + 10 - 2 = 9 rows.
                 var count = 1 + Rows2 - first;
-                if (detectedType == (int)AeTypeOf.String)
+                if (detectedType == (int)ColumnValueType.String)
                 {
                     var column = new List<string>(new string[count]);
                     for (var row = first; row <= Rows2; row++)
@@ -1928,7 +1928,7 @@ namespace PririTia
                         totalRows = column.Count;
                     }
                 }
-                else if (detectedType == (int)AeTypeOf.Numero)
+                else if (detectedType == (int)ColumnValueType.Numero)
                 {
                     var lista = new List<double?>(new double?[count]);
                     for (var row = first; row <= Rows2; row++)
@@ -1942,7 +1942,7 @@ namespace PririTia
                         totalRows = lista.Count;
                     }
                 }
-                else if (detectedType == (int)AeTypeOf.DateTime)
+                else if (detectedType == (int)ColumnValueType.DateTime)
                 {
                     var lista = new List<DateTime?>(new DateTime?[count]);
                     for (var row = first; row <= Rows2; row++)
@@ -2023,11 +2023,11 @@ namespace PririTia
                             columnIndex = j;
                             break;
                         }
-                        else if (columnType[j] > (int)AeTypeOf.Nulo)
+                        else if (columnType[j] > (int)ColumnValueType.Nulo)
                         {
                             // The other instance is converted to strings as well, so its own
                             // column i changes type as a side effect of this merge.
-                            mergeColumnType = (int)AeTypeOf.String;
+                            mergeColumnType = (int)ColumnValueType.String;
                             var stringListDestiny = getColumnAsString(j);
                             replaceColumnValues(j, stringListDestiny, mergeColumnName);
                             var stringListMergeColumn = other.getColumnAsString(i);
@@ -2037,7 +2037,7 @@ namespace PririTia
                         }
                         else
                         {
-                            if (mergeColumnType == (int)AeTypeOf.String)
+                            if (mergeColumnType == (int)ColumnValueType.String)
                             {
                                 // This side already has originalTotalRows rows, so the converted
                                 // column starts with that many nulls and the other's values are
@@ -2047,14 +2047,14 @@ namespace PririTia
                                 columnIndex = j;
                                 break;
                             }
-                            else if (mergeColumnType == (int)AeTypeOf.Numero)
+                            else if (mergeColumnType == (int)ColumnValueType.Numero)
                             {
                                 var converted = new List<double?>(new double?[originalTotalRows]);
                                 replaceColumnValues(j, converted, mergeColumnName);
                                 columnIndex = j;
                                 break;
                             }
-                            else if (mergeColumnType == (int)AeTypeOf.DateTime)
+                            else if (mergeColumnType == (int)ColumnValueType.DateTime)
                             {
                                 var converted = new List<DateTime?>(new DateTime?[originalTotalRows]);
                                 replaceColumnValues(j, converted, mergeColumnName);
@@ -2068,7 +2068,7 @@ namespace PririTia
 
                 if (columnIndex == -1)
                 {
-                    if (mergeColumnType == (int)AeTypeOf.String)
+                    if (mergeColumnType == (int)ColumnValueType.String)
                     {
                         // A column that exists only in the other instance is padded in front with
                         // nulls for the rows already here, so its values line up with the appended
@@ -2080,7 +2080,7 @@ namespace PririTia
                         }
                         addColumn(lista, mergeColumnName);
                     }
-                    else if (mergeColumnType == (int)AeTypeOf.Numero)
+                    else if (mergeColumnType == (int)ColumnValueType.Numero)
                     {
                         var lista = new List<double?>(new double?[originalTotalRows]);
                         for (var j = 0; j < otherTotalRows; j++)
@@ -2089,7 +2089,7 @@ namespace PririTia
                         }
                         addColumn(lista, mergeColumnName);
                     }
-                    else if (mergeColumnType == (int)AeTypeOf.DateTime)
+                    else if (mergeColumnType == (int)ColumnValueType.DateTime)
                     {
                         var lista = new List<DateTime?>(new DateTime?[originalTotalRows]);
                         for (var j = 0; j < otherTotalRows; j++)
@@ -2105,7 +2105,7 @@ namespace PririTia
                         addColumnWithoutValues(mergeColumnName);
                     }
                 }
-                else if (mergeColumnType == (int)AeTypeOf.String)
+                else if (mergeColumnType == (int)ColumnValueType.String)
                 {
                     var lista = stringColumns[columnIndex];
                     for (var j = 0; j < otherTotalRows; j++)
@@ -2113,7 +2113,7 @@ namespace PririTia
                         lista.Add(other.stringColumns[i][j]);
                     }
                 }
-                else if (mergeColumnType == (int)AeTypeOf.Numero)
+                else if (mergeColumnType == (int)ColumnValueType.Numero)
                 {
                     var lista = numberColumns[columnIndex];
                     for (var j = 0; j < otherTotalRows; j++)
@@ -2121,7 +2121,7 @@ namespace PririTia
                         lista.Add(other.numberColumns[i][j]);
                     }
                 }
-                else if (mergeColumnType == (int)AeTypeOf.DateTime)
+                else if (mergeColumnType == (int)ColumnValueType.DateTime)
                 {
                     var lista = dateColumns[columnIndex];
                     for (var j = 0; j < otherTotalRows; j++)
@@ -2154,7 +2154,7 @@ namespace PririTia
             var options = new List<int>();
             foreach (var s in sourceColumns)
             {
-                if (columnType[s] == (int)AeTypeOf.String)
+                if (columnType[s] == (int)ColumnValueType.String)
                 {
                     options.Add(s);
                 }
@@ -2169,12 +2169,12 @@ namespace PririTia
             }
 
             var patternColumn = sourceIndex;
-            if (columnType[sourceIndex] == (int)AeTypeOf.Numero)
+            if (columnType[sourceIndex] == (int)ColumnValueType.Numero)
             {
                 addColumn(getColumnAsString(sourceIndex), "ᴁ" + patternSuffix);
                 patternColumn = columnLabels.Count - 1;
             }
-            else if (columnType[sourceIndex] == (int)AeTypeOf.DateTime)
+            else if (columnType[sourceIndex] == (int)ColumnValueType.DateTime)
             {
                 // Date pattern values are turned into text with yyyy-MM-dd, so the time of day is
                 // dropped and values on the same day share one pattern column.
@@ -2273,7 +2273,7 @@ namespace PririTia
             foreach (var s in sourceColumns)
             {
                 var type = columnType[s];
-                if (type == (int)AeTypeOf.String)
+                if (type == (int)ColumnValueType.String)
                 {
                     var listTempSt = new List<string>(new string[field2]);
                     var i1 = 0;
@@ -2292,7 +2292,7 @@ namespace PririTia
                     }
                     master.addColumn(listTempSt, columnLabels[s]);
                 }
-                else if (type == (int)AeTypeOf.Numero)
+                else if (type == (int)ColumnValueType.Numero)
                 {
                     var list = new List<double?>(new double?[field2]);
                     var i1 = 0;
@@ -2306,7 +2306,7 @@ namespace PririTia
                     }
                     master.addColumn(list, columnLabels[s]);
                 }
-                else if (type == (int)AeTypeOf.DateTime)
+                else if (type == (int)ColumnValueType.DateTime)
                 {
                     var list = new List<DateTime?>(new DateTime?[field2]);
                     var i1 = 0;
@@ -2369,7 +2369,7 @@ namespace PririTia
             // pattern column.
             for (var p = destinyIndex; p < master.columnLabels.Count; p++)
             {
-                if (master.columnType[p] == (int)AeTypeOf.Numero)
+                if (master.columnType[p] == (int)ColumnValueType.Numero)
                 {
                     var x = master.numberColumns[p];
                     for (var z = 0; z < master.totalRows; z++)
@@ -2413,17 +2413,17 @@ namespace PririTia
                 foreach (var chave in keyColumns)
                 {
                     var tipoa = frame.columnType[chave];
-                    if (tipoa == (int)AeTypeOf.String && frame.stringColumns.ContainsKey(chave))
+                    if (tipoa == (int)ColumnValueType.String && frame.stringColumns.ContainsKey(chave))
                     {
                         key.Append("ᴁ");
                         key.Append(frame.stringColumns[chave][row]);
                     }
-                    else if (tipoa == (int)AeTypeOf.Numero && frame.numberColumns.ContainsKey(chave))
+                    else if (tipoa == (int)ColumnValueType.Numero && frame.numberColumns.ContainsKey(chave))
                     {
                         key.Append("ᴁ");
                         key.Append(frame.numberColumns[chave][row].ToString());
                     }
-                    else if (tipoa == (int)AeTypeOf.DateTime && frame.dateColumns.ContainsKey(chave))
+                    else if (tipoa == (int)ColumnValueType.DateTime && frame.dateColumns.ContainsKey(chave))
                     {
                         key.Append("ᴁ");
                         key.Append(frame.dateColumns[chave][row].ToString());
@@ -2490,18 +2490,18 @@ namespace PririTia
                     var colNome = other.columnLabels[chave];
                     if (!columnsMergeKeep.Contains(colNome))
                     {
-                        if (other.columnType[chave] == (int)AeTypeOf.String && other.stringColumns.ContainsKey(chave))
+                        if (other.columnType[chave] == (int)ColumnValueType.String && other.stringColumns.ContainsKey(chave))
                         {
                             // When there are no key columns, the other's columns are added side by
                             // side, sharing the same list objects. Rows are not matched, and the
                             // shorter side is padded by updateTotalRows.
                             addColumn(other.stringColumns[chave], colNome);
                         }
-                        else if (other.columnType[chave] == (int)AeTypeOf.Numero && other.numberColumns.ContainsKey(chave))
+                        else if (other.columnType[chave] == (int)ColumnValueType.Numero && other.numberColumns.ContainsKey(chave))
                         {
                             addColumn(other.numberColumns[chave], colNome);
                         }
-                        else if (other.columnType[chave] == (int)AeTypeOf.DateTime && other.dateColumns.ContainsKey(chave))
+                        else if (other.columnType[chave] == (int)ColumnValueType.DateTime && other.dateColumns.ContainsKey(chave))
                         {
                             addColumn(other.dateColumns[chave], colNome);
                         }
@@ -2556,18 +2556,18 @@ namespace PririTia
                     if (!columnsMergeKeep.Contains(columnName))
                     {
                         var columnType_ = other.columnType[c];
-                        if (columnType_ == (int)AeTypeOf.String && other.stringColumns.ContainsKey(c))
+                        if (columnType_ == (int)ColumnValueType.String && other.stringColumns.ContainsKey(c))
                         {
                             // A pre-sized column is added for each non-key column of the other
                             // instance. addedColumns maps the prefixed name to its new key here. A
                             // second column with the same prefixed name would throw on Add.
                             addColumn(new List<string>(new string[totalRows]), columnName);
                         }
-                        else if (columnType_ == (int)AeTypeOf.Numero && other.numberColumns.ContainsKey(c))
+                        else if (columnType_ == (int)ColumnValueType.Numero && other.numberColumns.ContainsKey(c))
                         {
                             addColumn(new List<double?>(new double?[totalRows]), columnName);
                         }
-                        else if (columnType_ == (int)AeTypeOf.DateTime && other.dateColumns.ContainsKey(c))
+                        else if (columnType_ == (int)ColumnValueType.DateTime && other.dateColumns.ContainsKey(c))
                         {
                             addColumn(new List<DateTime?>(new DateTime?[totalRows]), columnName);
                         }
@@ -2598,15 +2598,15 @@ namespace PririTia
                                 if (addedColumns.ContainsKey(columnName))
                                 {
                                     var target = addedColumns[columnName];
-                                    if (other.columnType[c] == (int)AeTypeOf.String)
+                                    if (other.columnType[c] == (int)ColumnValueType.String)
                                     {
                                         stringColumns[target][destinyRow] = other.stringColumns[c][i];
                                     }
-                                    else if (other.columnType[c] == (int)AeTypeOf.Numero)
+                                    else if (other.columnType[c] == (int)ColumnValueType.Numero)
                                     {
                                         numberColumns[target][destinyRow] = other.numberColumns[c][i];
                                     }
-                                    else if (other.columnType[c] == (int)AeTypeOf.DateTime)
+                                    else if (other.columnType[c] == (int)ColumnValueType.DateTime)
                                     {
                                         dateColumns[target][destinyRow] = other.dateColumns[c][i];
                                     }
@@ -2625,9 +2625,9 @@ namespace PririTia
                             var sourceColumn = columnsSourceInt[k];
                             var destinyType = columnType[destinyColumn];
                             var sourceType = other.columnType[sourceColumn];
-                            if (destinyType == (int)AeTypeOf.String)
+                            if (destinyType == (int)ColumnValueType.String)
                             {
-                                if (sourceType == (int)AeTypeOf.String)
+                                if (sourceType == (int)ColumnValueType.String)
                                 {
                                     stringColumns[destinyColumn].Add(other.stringColumns[sourceColumn][i]);
                                 }
@@ -2636,9 +2636,9 @@ namespace PririTia
                                     stringColumns[destinyColumn].Add(null);
                                 }
                             }
-                            else if (destinyType == (int)AeTypeOf.Numero)
+                            else if (destinyType == (int)ColumnValueType.Numero)
                             {
-                                if (sourceType == (int)AeTypeOf.Numero)
+                                if (sourceType == (int)ColumnValueType.Numero)
                                 {
                                     numberColumns[destinyColumn].Add(other.numberColumns[sourceColumn][i]);
                                 }
@@ -2647,9 +2647,9 @@ namespace PririTia
                                     numberColumns[destinyColumn].Add(null);
                                 }
                             }
-                            else if (destinyType == (int)AeTypeOf.DateTime)
+                            else if (destinyType == (int)ColumnValueType.DateTime)
                             {
-                                if (sourceType == (int)AeTypeOf.DateTime)
+                                if (sourceType == (int)ColumnValueType.DateTime)
                                 {
                                     dateColumns[destinyColumn].Add(other.dateColumns[sourceColumn][i]);
                                 }
@@ -2658,19 +2658,19 @@ namespace PririTia
                                     dateColumns[destinyColumn].Add(null);
                                 }
                             }
-                            else if (destinyType == (int)AeTypeOf.Nulo)
+                            else if (destinyType == (int)ColumnValueType.Nulo)
                             {
-                                if (sourceType == (int)AeTypeOf.String)
+                                if (sourceType == (int)ColumnValueType.String)
                                 {
                                     setColumn(destinyColumn, new List<string>(new string[totalRows]));
                                     stringColumns[destinyColumn].Add(other.stringColumns[sourceColumn][i]);
                                 }
-                                else if (sourceType == (int)AeTypeOf.Numero)
+                                else if (sourceType == (int)ColumnValueType.Numero)
                                 {
                                     setColumn(destinyColumn, new List<double?>(new double?[totalRows]));
                                     numberColumns[destinyColumn].Add(other.numberColumns[sourceColumn][i]);
                                 }
-                                else if (sourceType == (int)AeTypeOf.DateTime)
+                                else if (sourceType == (int)ColumnValueType.DateTime)
                                 {
                                     setColumn(destinyColumn, new List<DateTime?>(new DateTime?[totalRows]));
                                     dateColumns[destinyColumn].Add(other.dateColumns[sourceColumn][i]);
@@ -2685,30 +2685,30 @@ namespace PririTia
                             if (sourceColumnsByName.ContainsKey(columnName))
                             {
                                 var sourceColumn = sourceColumnsByName[columnName];
-                                if (columnType[c] == (int)AeTypeOf.String)
+                                if (columnType[c] == (int)ColumnValueType.String)
                                 {
                                     stringColumns[c].Add(other.stringColumns[sourceColumn][i]);
                                 }
-                                else if (columnType[c] == (int)AeTypeOf.Numero)
+                                else if (columnType[c] == (int)ColumnValueType.Numero)
                                 {
                                     numberColumns[c].Add(other.numberColumns[sourceColumn][i]);
                                 }
-                                else if (columnType[c] == (int)AeTypeOf.DateTime)
+                                else if (columnType[c] == (int)ColumnValueType.DateTime)
                                 {
                                     dateColumns[c].Add(other.dateColumns[sourceColumn][i]);
                                 }
                             }
                             else if (!columnsDestinyInt.Contains(c))
                             {
-                                if (columnType[c] == (int)AeTypeOf.String)
+                                if (columnType[c] == (int)ColumnValueType.String)
                                 {
                                     stringColumns[c].Add(null);
                                 }
-                                else if (columnType[c] == (int)AeTypeOf.Numero)
+                                else if (columnType[c] == (int)ColumnValueType.Numero)
                                 {
                                     numberColumns[c].Add(null);
                                 }
-                                else if (columnType[c] == (int)AeTypeOf.DateTime)
+                                else if (columnType[c] == (int)ColumnValueType.DateTime)
                                 {
                                     dateColumns[c].Add(null);
                                 }
@@ -2742,36 +2742,36 @@ namespace PririTia
                 {
                     if (i == columnIndex)
                     {
-                        if (this.columnType[i] == (int)AeTypeOf.String)
+                        if (this.columnType[i] == (int)ColumnValueType.String)
                         {
                             this.stringColumns.Remove(i);
                         }
-                        else if (this.columnType[i] == (int)AeTypeOf.Numero)
+                        else if (this.columnType[i] == (int)ColumnValueType.Numero)
                         {
                             this.numberColumns.Remove(i);
                         }
-                        else if (this.columnType[i] == (int)AeTypeOf.DateTime)
+                        else if (this.columnType[i] == (int)ColumnValueType.DateTime)
                         {
                             this.dateColumns.Remove(i);
                         }
                     }
                     else if (i > columnIndex)
                     {
-                        if (this.columnType[i] == (int)AeTypeOf.String)
+                        if (this.columnType[i] == (int)ColumnValueType.String)
                         {
                             this.stringColumns.Add(i - 1, this.stringColumns[i]);
                             this.stringColumns.Remove(i);
                             this.columnType[i - 1] = this.columnType[i];
                             this.columnLabels[i - 1] = this.columnLabels[i];
                         }
-                        else if (this.columnType[i] == (int)AeTypeOf.Numero)
+                        else if (this.columnType[i] == (int)ColumnValueType.Numero)
                         {
                             this.numberColumns.Add(i - 1, this.numberColumns[i]);
                             this.numberColumns.Remove(i);
                             this.columnType[i - 1] = this.columnType[i];
                             this.columnLabels[i - 1] = this.columnLabels[i];
                         }
-                        else if (this.columnType[i] == (int)AeTypeOf.DateTime)
+                        else if (this.columnType[i] == (int)ColumnValueType.DateTime)
                         {
                             this.dateColumns.Add(i - 1, this.dateColumns[i]);
                             this.dateColumns.Remove(i);
@@ -2807,7 +2807,7 @@ namespace PririTia
             {
                 totalRows = values.Count;
             }
-            if (this.columnType[key] == (int)AeTypeOf.String)
+            if (this.columnType[key] == (int)ColumnValueType.String)
             {
                 if (stringColumns[key].Count != values.Count)
                 {
@@ -2815,7 +2815,7 @@ namespace PririTia
                 }
                 stringColumns[key] = values;
             }
-            else if (this.columnType[key] == (int)AeTypeOf.Numero)
+            else if (this.columnType[key] == (int)ColumnValueType.Numero)
             {
                 if (numberColumns[key].Count != values.Count)
                 {
@@ -2823,13 +2823,13 @@ namespace PririTia
                 }
                 stringColumns.Add(key, values);
                 numberColumns.Remove(key);
-                columnType[key] = (int)AeTypeOf.String;
+                columnType[key] = (int)ColumnValueType.String;
                 if (newColumnName != null)
                 {
                     columnLabels[key] = newColumnName;
                 }
             }
-            else if (this.columnType[key] == (int)AeTypeOf.DateTime)
+            else if (this.columnType[key] == (int)ColumnValueType.DateTime)
             {
                 if (dateColumns[key].Count != values.Count)
                 {
@@ -2837,7 +2837,7 @@ namespace PririTia
                 }
                 stringColumns.Add(key, values);
                 dateColumns.Remove(key);
-                columnType[key] = (int)AeTypeOf.String;
+                columnType[key] = (int)ColumnValueType.String;
                 if (newColumnName != null)
                 {
                     columnLabels[key] = newColumnName;
@@ -2848,7 +2848,7 @@ namespace PririTia
                 // A column with no type has no current list to check against, so the values are
                 // accepted whatever their length.
                 stringColumns.Add(key, values);
-                this.columnType[key] = (int)AeTypeOf.String;
+                this.columnType[key] = (int)ColumnValueType.String;
                 if (newColumnName != null)
                 {
                     columnLabels[key] = newColumnName;
@@ -2877,7 +2877,7 @@ namespace PririTia
             {
                 return false;
             }
-            if (this.columnType[key] == (int)AeTypeOf.DateTime)
+            if (this.columnType[key] == (int)ColumnValueType.DateTime)
             {
                 if (dateColumns[key].Count != values.Count)
                 {
@@ -2885,7 +2885,7 @@ namespace PririTia
                 }
                 dateColumns[key] = values;
             }
-            else if (this.columnType[key] == (int)AeTypeOf.Numero)
+            else if (this.columnType[key] == (int)ColumnValueType.Numero)
             {
                 if (numberColumns[key].Count != values.Count)
                 {
@@ -2893,13 +2893,13 @@ namespace PririTia
                 }
                 dateColumns.Add(key, values);
                 numberColumns.Remove(key);
-                columnType[key] = (int)AeTypeOf.DateTime;
+                columnType[key] = (int)ColumnValueType.DateTime;
                 if (newColumnName != null)
                 {
                     columnLabels[key] = newColumnName;
                 }
             }
-            else if (this.columnType[key] == (int)AeTypeOf.String)
+            else if (this.columnType[key] == (int)ColumnValueType.String)
             {
                 if (stringColumns[key].Count != values.Count)
                 {
@@ -2907,7 +2907,7 @@ namespace PririTia
                 }
                 dateColumns.Add(key, values);
                 stringColumns.Remove(key);
-                columnType[key] = (int)AeTypeOf.DateTime;
+                columnType[key] = (int)ColumnValueType.DateTime;
                 if (newColumnName != null)
                 {
                     columnLabels[key] = newColumnName;
@@ -2916,7 +2916,7 @@ namespace PririTia
             else
             {
                 dateColumns.Add(key, values);
-                columnType[key] = (int)AeTypeOf.DateTime;
+                columnType[key] = (int)ColumnValueType.DateTime;
                 if (newColumnName != null)
                 {
                     columnLabels[key] = newColumnName;
@@ -2943,7 +2943,7 @@ namespace PririTia
             {
                 return false;
             }
-            if (this.columnType[key] == (int)AeTypeOf.Numero)
+            if (this.columnType[key] == (int)ColumnValueType.Numero)
             {
                 if (numberColumns[key].Count != values.Count)
                 {
@@ -2951,7 +2951,7 @@ namespace PririTia
                 }
                 numberColumns[key] = values;
             }
-            else if (this.columnType[key] == (int)AeTypeOf.String)
+            else if (this.columnType[key] == (int)ColumnValueType.String)
             {
                 if (stringColumns[key].Count != values.Count)
                 {
@@ -2959,13 +2959,13 @@ namespace PririTia
                 }
                 numberColumns.Add(key, values);
                 stringColumns.Remove(key);
-                columnType[key] = (int)AeTypeOf.Numero;
+                columnType[key] = (int)ColumnValueType.Numero;
                 if (newColumnName != null)
                 {
                     columnLabels[key] = newColumnName;
                 }
             }
-            else if (this.columnType[key] == (int)AeTypeOf.DateTime)
+            else if (this.columnType[key] == (int)ColumnValueType.DateTime)
             {
                 if (dateColumns[key].Count != values.Count)
                 {
@@ -2973,7 +2973,7 @@ namespace PririTia
                 }
                 numberColumns.Add(key, values);
                 dateColumns.Remove(key);
-                columnType[key] = (int)AeTypeOf.Numero;
+                columnType[key] = (int)ColumnValueType.Numero;
                 if (newColumnName != null)
                 {
                     columnLabels[key] = newColumnName;
@@ -2982,7 +2982,7 @@ namespace PririTia
             else
             {
                 numberColumns.Add(key, values);
-                columnType[key] = (int)AeTypeOf.Numero;
+                columnType[key] = (int)ColumnValueType.Numero;
                 if (newColumnName != null)
                 {
                     columnLabels[key] = newColumnName;
