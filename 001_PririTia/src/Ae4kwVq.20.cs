@@ -81,13 +81,13 @@ public partial class Ae4kwVq : System.ComponentModel.INotifyPropertyChanged
                 popup.Height = (int)(height * scaleHeight / 15);
 
                 await Ae5vj1jK.Ae5kk0g();
-                await popup.AeJGJK.WaitAsync(cts.Token);
+                await popup.PageDone.WaitAsync(cts.Token);
 
                 if (!raldaDex.Ae8xbQZ)
                 {
                     await raldaDex.Ae6k6q7zK;
                 }
-                AeJYqK = popup.AeJjWY;
+                AeJYqK = popup.ResultLines;
                 result = AeJYqK;
             }
         }

@@ -13,9 +13,9 @@ namespace PririTia
 {
     /// <summary>
     /// The window that hosts one page (a route such as "/function/functiontop") in a BlazorWebView.
-    /// The pane registers it in raldaDex.Ae8v7jXq under the page key, shows it and waits on AeJGJK.
+    /// The pane registers it in raldaDex.Ae8v7jXq under the page key, shows it and waits on PageDone.
     /// The page finds it under the same key, reads the script lines from Aek1kXb, writes its lines
-    /// to AeJjWY on OK and closes it with AeJJX0q. AeJjWY stays null when the page is cancelled or
+    /// to ResultLines on OK and closes it with AeJJX0q. ResultLines stays null when the page is cancelled or
     /// the window is closed, so the pane keeps what it had.
     /// </summary>
     public class PopupWindow : System.Windows.Forms.Form
@@ -25,17 +25,17 @@ namespace PririTia
         private bool closed;
 
         /// <summary>The pane that opened the window.</summary>
-        internal Ae4kwVq Ae0xkV4z;
+        internal Ae4kwVq OpeningPane;
         /// <summary>The page key (route) the window was opened for.</summary>
-        internal string AeQk7jX;
+        internal string PageRoute;
         /// <summary>The script lines the page starts from.</summary>
         internal List<string> Aek1kXb;
         /// <summary>The lines the page wrote back on OK; null until then.</summary>
-        internal List<string> AeJjWY;
+        internal List<string> ResultLines;
         /// <summary>Cancels the page's work: linked to the pane's token, cancelled when the window closes.</summary>
         internal CancellationTokenSource AebQxk;
         /// <summary>Released once when the page is done (AeJJX0q) or the window is closed.</summary>
-        internal SemaphoreSlim AeJGJK = new SemaphoreSlim(0, 1);
+        internal SemaphoreSlim PageDone = new SemaphoreSlim(0, 1);
 
         public PopupWindow() : this(null, null, new List<string>(), new CancellationTokenSource())
         {
@@ -43,8 +43,8 @@ namespace PririTia
 
         public PopupWindow(Ae4kwVq pane, string url, List<string> lines, CancellationTokenSource cts)
         {
-            Ae0xkV4z = pane;
-            AeQk7jX = url;
+            OpeningPane = pane;
+            PageRoute = url;
             Aek1kXb = lines ?? new List<string>();
             AebQxk = CancellationTokenSource.CreateLinkedTokenSource(cts.Token);
             this.InitializeComponent();
@@ -64,14 +64,14 @@ namespace PririTia
         internal List<string> AekJw2g => Aek1kXb;
         internal List<string> popArgs => Aek1kXb;
 
-        internal List<string> outputs { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> NewCodes { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> resultText { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> _Arguments { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> selectedItems { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> Result { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> CodeBlock { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> popResult { get => AeJjWY; set => AeJjWY = value; }
+        internal List<string> outputs { get => ResultLines; set => ResultLines = value; }
+        internal List<string> NewCodes { get => ResultLines; set => ResultLines = value; }
+        internal List<string> resultText { get => ResultLines; set => ResultLines = value; }
+        internal List<string> _Arguments { get => ResultLines; set => ResultLines = value; }
+        internal List<string> selectedItems { get => ResultLines; set => ResultLines = value; }
+        internal List<string> Result { get => ResultLines; set => ResultLines = value; }
+        internal List<string> CodeBlock { get => ResultLines; set => ResultLines = value; }
+        internal List<string> popResult { get => ResultLines; set => ResultLines = value; }
 
         internal CancellationTokenSource cancellationTokenSource => AebQxk;
         internal CancellationTokenSource oauthCancel => AebQxk;
@@ -86,12 +86,12 @@ namespace PririTia
         internal CancellationTokenSource myWb => AebQxk;
         internal new CancellationTokenSource Owner => AebQxk;
 
-        internal Ae4kwVq Host => Ae0xkV4z;
-        internal Ae4kwVq workbookContext => Ae0xkV4z;
-        internal Ae4kwVq dataSource => Ae0xkV4z;
-        internal Ae4kwVq parent => Ae0xkV4z;
-        internal PopupData data => Ae0xkV4z == null ? null : new PopupData(Ae0xkV4z);
-        internal Ae4kwVq aeKDBManager => Ae0xkV4z;
+        internal Ae4kwVq Host => OpeningPane;
+        internal Ae4kwVq workbookContext => OpeningPane;
+        internal Ae4kwVq dataSource => OpeningPane;
+        internal Ae4kwVq parent => OpeningPane;
+        internal PopupData data => OpeningPane == null ? null : new PopupData(OpeningPane);
+        internal Ae4kwVq aeKDBManager => OpeningPane;
 
         internal new Task Close() => AeJJX0q();
         internal Task Back() => AeJJX0q();
@@ -113,7 +113,7 @@ namespace PririTia
         #endregion
 
         /// <summary>
-        /// The page is done: the pane stops waiting and reads AeJjWY, and the window closes. A
+        /// The page is done: the pane stops waiting and reads ResultLines, and the window closes. A
         /// second call does nothing.
         /// </summary>
         internal Task AeJJX0q()
@@ -121,7 +121,7 @@ namespace PririTia
             if (!closed)
             {
                 closed = true;
-                AeJGJK.Release();
+                PageDone.Release();
                 base.Close();
             }
             return Task.CompletedTask;
@@ -133,7 +133,7 @@ namespace PririTia
         /// </summary>
         internal async Task<string> AeVWX(string id, CancellationTokenSource cts)
         {
-            return await Ae0xkV4z.AevWk(id, cts);
+            return await OpeningPane.AevWk(id, cts);
         }
 
         /// <summary>AeVWX for callers that hold only the token of their source (the GA4 report page).</summary>
@@ -225,7 +225,7 @@ namespace PririTia
 
         /// <summary>
         /// Closing the window by its close box ends the page too: its work is cancelled and the
-        /// pane stops waiting, with AeJjWY as the page left it.
+        /// pane stops waiting, with ResultLines as the page left it.
         /// </summary>
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
@@ -236,7 +236,7 @@ namespace PririTia
             if (!closed)
             {
                 closed = true;
-                AeJGJK.Release();
+                PageDone.Release();
             }
             base.OnFormClosed(e);
         }
@@ -264,7 +264,7 @@ namespace PririTia
             this.blazorWebView.Dock = DockStyle.Fill;
             this.blazorWebView.Name = "blazorWebView";
             this.blazorWebView.HostPage = "wwwroot\\index.html";
-            this.blazorWebView.StartPath = AeQk7jX ?? "/";
+            this.blazorWebView.StartPath = PageRoute ?? "/";
             this.blazorWebView.Services = services.BuildServiceProvider();
             this.blazorWebView.RootComponents.Add<Shared.App>("#app");
             // 
@@ -277,7 +277,7 @@ namespace PririTia
             this.Name = "PopupWindow";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "PririTia | " + AeQk7jX;
+            this.Text = "PririTia | " + PageRoute;
             this.ResumeLayout(false);
         }
     }

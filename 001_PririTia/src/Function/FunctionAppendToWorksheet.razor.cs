@@ -282,11 +282,11 @@ public class FunctionAppendToWorksheet : ComponentBase
         {
             try
             {
-                if (popup?.Ae0xkV4z?.Ae7jb3gq != null)
+                if (popup?.OpeningPane?.Ae7jb3gq != null)
                 {
-                    await popup.Ae0xkV4z.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
+                    await popup.OpeningPane.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
                 }
-                foreach (string name in popup.Ae0xkV4z.Ae7jb3gq.Ae1xQY5x)
+                foreach (string name in popup.OpeningPane.Ae7jb3gq.Ae1xQY5x)
                 {
                     // Names that start with "ᴁ" are left out of the list.
                     if (!name.StartsWith("ᴁ"))
@@ -426,7 +426,7 @@ public class FunctionAppendToWorksheet : ComponentBase
                     // The popup's parameter list is replaced only on OK. Cancel leaves it
                     // unchanged.
                     if (!BuildParameters()) { return; }
-                    popup.AeJjWY = parameters;
+                    popup.ResultLines = parameters;
                     await popup.AeJJX0q();
                 }
                 else if (tag.Equals(g[ 6363 ]))

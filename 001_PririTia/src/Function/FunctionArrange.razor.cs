@@ -23,7 +23,7 @@ namespace PririTia.Function
     /// <summary>
     /// Routable Blazor component that edits one arrange step. It builds its markup by hand.
     /// Settings come in as command lines from the popup registered for this page, and go back
-    /// through popup.AeJjWY when OK succeeds. Ae1j1bbW is the header status and also carries
+    /// through popup.ResultLines when OK succeeds. Ae1j1bbW is the header status and also carries
     /// validation and exception messages.
     /// </summary>
     [Route("/function/functionarrange")]
@@ -624,7 +624,7 @@ namespace PririTia.Function
         /// </summary>
         private async Task LoadCommandsAsync()
         {
-            var columns = popup!.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+            var columns = popup!.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
             foreach (string line in commands)
             {
                 if (String.IsNullOrEmpty(line))
@@ -1232,7 +1232,7 @@ namespace PririTia.Function
                             // BuildCommandsAsync is shown.
                             if (ready == true)      // unless previous user facing condition prevented ok; process
                             {
-                                popup.AeJjWY = commands;
+                                popup.ResultLines = commands;
                                 await popup.AeJJX0q();
                             }
                         }
@@ -1350,7 +1350,7 @@ namespace PririTia.Function
             // To Insert
             Ae8jB0zj.Clear();
 
-            var columns = popup!.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"]!.Ae6j8b7wY;
+            var columns = popup!.OpeningPane.Ae5kkXx["ᴁ Current Table"]!.Ae6j8b7wY;
             string lastColumn = "ZZZ (LastColumn)";
             foreach (int i in columns.Keys)
             {

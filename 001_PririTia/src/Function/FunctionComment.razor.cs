@@ -234,7 +234,7 @@ namespace PririTia.Function
                         // With an empty comment only the no-text FUNCTION line and the closing
                         // line are emitted, so OK always hands back at least two lines.
                         this.BuildMacroLines();
-                        popup.AeJjWY = macroLines;
+                        popup.ResultLines = macroLines;
                         await popup.AeJJX0q();
                     }
                 }

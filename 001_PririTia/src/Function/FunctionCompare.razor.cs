@@ -110,7 +110,7 @@ namespace PririTia.Function
                 // Sheets named with the "ᴁ" prefix are left out, the same prefix used for the "ᴁ
                 // Current Table" key. The list must be filled before LoadSources, which copies it.
                 // The column loaders also accept only worksheet names found in it.
-                foreach (String sheet in popup.Ae0xkV4z.Ae7jb3gq.Ae1xQY5x)
+                foreach (String sheet in popup.OpeningPane.Ae7jb3gq.Ae1xQY5x)
                     if (!sheet.StartsWith("ᴁ"))
                         worksheets.Add(sheet);
 
@@ -595,7 +595,7 @@ namespace PririTia.Function
                         // The settings are built first, then handed to the popup, then the popup
                         // is closed. Closing first would hand over nothing.
                         SaveSettings();
-                        popup.AeJjWY = settings;
+                        popup.ResultLines = settings;
                         await popup.AeJJX0q();
                     }
                     else if (tag.Equals(raldaDex.g[6547]))
@@ -676,7 +676,7 @@ namespace PririTia.Function
 
             CurrentColumns.Clear();
 
-            aeTable current = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
             SortedDictionary<Int32, String> names = current.Ae6j8b7wY;
             SortedDictionary<Int32, Int32> types = current.AexKkX;
             foreach (Int32 index in names.Keys)
@@ -703,7 +703,7 @@ namespace PririTia.Function
             NewWorksheets.Clear();
 
             // Every table except the current one can be a comparison source.
-            foreach (String table in popup.Ae0xkV4z.Ae5kkXx.Keys)
+            foreach (String table in popup.OpeningPane.Ae5kkXx.Keys)
             {
                 if (!table.Equals("ᴁ Current Table"))
                 {
@@ -755,21 +755,21 @@ namespace PririTia.Function
             // The list is cleared first, so an unknown table or worksheet leaves no key columns.
             AllKeyColumns.Clear();
 
-            aeTable current = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
             SortedDictionary<Int32, String> currentNames = current.Ae6j8b7wY;
             aeTable other = null;
 
             if (isTable)
             {
-                if (popup.Ae0xkV4z.Ae5kkXx.ContainsKey(value))
-                    other = popup.Ae0xkV4z.Ae5kkXx[value];
+                if (popup.OpeningPane.Ae5kkXx.ContainsKey(value))
+                    other = popup.OpeningPane.Ae5kkXx[value];
             }
             else
             {
                 // A worksheet is loaded only if its name is in the list from Initialize. A
                 // resolved name outside that list gives no columns.
                 if(worksheets.Contains(value))
-                    other = await popup.Ae0xkV4z.Ae7jb3gq.Ae0q1zxx(value, cts);
+                    other = await popup.OpeningPane.Ae7jb3gq.Ae0q1zxx(value, cts);
             }
 
             if (other == null)
@@ -801,19 +801,19 @@ namespace PririTia.Function
             OtherColumns.Clear();
             NewKeyColumns.Clear();
 
-            aeTable current = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
             SortedDictionary<Int32, String> currentNames = current.Ae6j8b7wY;
             aeTable other = null;
 
             if (isTable)
             {
-                if (popup.Ae0xkV4z.Ae5kkXx.ContainsKey(value))
-                    other = popup.Ae0xkV4z.Ae5kkXx[value];
+                if (popup.OpeningPane.Ae5kkXx.ContainsKey(value))
+                    other = popup.OpeningPane.Ae5kkXx[value];
             }
             else
             {
                 if (worksheets.Contains(value))
-                    other = await popup.Ae0xkV4z.Ae7jb3gq.Ae0q1zxx(value, cts);
+                    other = await popup.OpeningPane.Ae7jb3gq.Ae0q1zxx(value, cts);
             }
 
             if (other == null)
@@ -863,7 +863,7 @@ namespace PririTia.Function
 
             String column = CurrentColumn;
 
-            aeTable current = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
             SortedDictionary<Int32, String> names = current.Ae6j8b7wY;
 
             foreach (Int32 index in names.Keys)

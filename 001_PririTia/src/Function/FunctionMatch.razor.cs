@@ -362,7 +362,7 @@ namespace PririTia.Function
             try
             {
                 // Sheets whose names start with "ᴁ" are never offered or loaded.
-                foreach (var name in _popup.Ae0xkV4z.Ae7jb3gq.Ae1xQY5x)
+                foreach (var name in _popup.OpeningPane.Ae7jb3gq.Ae1xQY5x)
                 {
                     if (!name.StartsWith("ᴁ"))
                         _sheetNames.Add(name);
@@ -370,7 +370,7 @@ namespace PririTia.Function
 
                 TableNames.Clear();
                 WorksheetNames.Clear();
-                foreach (var name in _popup.Ae0xkV4z.Ae5kkXx.Keys)
+                foreach (var name in _popup.OpeningPane.Ae5kkXx.Keys)
                 {
                     // The current table is left out because it is the one being filtered.
                     // LoadCommonColumns reads it separately as the left side.
@@ -646,7 +646,7 @@ namespace PririTia.Function
                                 // The script is handed to the popup only when BuildCommands
                                 // succeeded. Otherwise the dialog stays open with the status
                                 // message.
-                                _popup.AeJjWY = _commands;
+                                _popup.ResultLines = _commands;
                                 await _popup.AeJJX0q();
                             }
                         }
@@ -742,9 +742,9 @@ namespace PririTia.Function
             aeTable table = null;
             if (fromTable)
             {
-                if (_popup.Ae0xkV4z.Ae5kkXx.ContainsKey(value))
+                if (_popup.OpeningPane.Ae5kkXx.ContainsKey(value))
                 {
-                    table = _popup.Ae0xkV4z.Ae5kkXx[value];
+                    table = _popup.OpeningPane.Ae5kkXx[value];
                 }
             }
             else
@@ -754,12 +754,12 @@ namespace PririTia.Function
                 // reference.
                 if (_sheetNames.Contains(value))
                 {
-                    table = await _popup.Ae0xkV4z.Ae7jb3gq.Ae0q1zxx(value, cts);
+                    table = await _popup.OpeningPane.Ae7jb3gq.Ae0q1zxx(value, cts);
                 }
             }
             if (table == null) return;
 
-            var LIndexColumnLetters = _popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+            var LIndexColumnLetters = _popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
             var RIndexColumnLetters = table.Ae6j8b7wY;
 
             foreach (var item in LIndexColumnLetters.Keys)

@@ -551,8 +551,8 @@ namespace PririTia.Function
             {
                 try
                 {
-                    if (popup?.Ae0xkV4z?.Ae7jb3gq != null)
-                        await popup.Ae0xkV4z.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
+                    if (popup?.OpeningPane?.Ae7jb3gq != null)
+                        await popup.OpeningPane.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
 
                     // Accounts must be loaded before the saved lines are parsed, because
                     // LoadExistingRefNames matches account names against GoogleSheetsAccounts.
@@ -623,7 +623,7 @@ namespace PririTia.Function
                         else
                         {
                             AccountValue = refname;
-                            refname = await popup.Ae0xkV4z.Aeq1k7jJ(refname, cts);
+                            refname = await popup.OpeningPane.Aeq1k7jJ(refname, cts);
                             GsAccount = refname;
                         }
 
@@ -993,7 +993,7 @@ namespace PririTia.Function
                             // Otherwise the dialog stays open showing the reason.
                             if (await BuildCommand(token.AebQxk))
                             {
-                                popup.AeJjWY = existingRefNames;
+                                popup.ResultLines = existingRefNames;
                                 await popup.AeJJX0q();
                             }
                         }

@@ -261,7 +261,7 @@ namespace PririTia.Function
             {
                 // Any failure escaping Initialize closes the popup after reporting, so the dialog
                 // never stays open half-loaded.
-                if (popup.Ae0xkV4z != null)
+                if (popup.OpeningPane != null)
                 {
                     if (raldaDex.Ae5vj1jK.Ae0kz1w1b != null && raldaDex.Ae5vj1jK.Ae0kz1w1b.IsCancellationRequested)
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
@@ -449,7 +449,7 @@ namespace PririTia.Function
                         // BuildCommandLines.
                         if (BuildCommandLines())
                         {
-                            popup.AeJjWY = commandLines;
+                            popup.ResultLines = commandLines;
                             await popup.AeJJX0q();
                         }
                     }

@@ -422,7 +422,7 @@ namespace PririTia.Function
                     }
 
                     // The result list is handed to the window before the closing call.
-                    popupWindow.AeJjWY = arguments;
+                    popupWindow.ResultLines = arguments;
                     await popupWindow.AeJJX0q();
                 }
             }
@@ -706,7 +706,7 @@ namespace PririTia.Function
         /// </summary>
         private void LoadColumns()
         {
-            aeTable table = popupWindow.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
+            aeTable table = popupWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"];
             Columns.Clear();
             SelectedColumn = null;
 

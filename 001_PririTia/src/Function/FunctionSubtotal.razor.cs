@@ -288,7 +288,7 @@ namespace PririTia.Function
                             if (SelectedKeys == null || SelectedKeys.Length == 0) return;
                             // Tag lines are handed to the popup before it closes so the caller can
                             // read them.
-                            popup.AeJjWY=tagLines;
+                            popup.ResultLines=tagLines;
                             await popup.AeJJX0q();
                         }
                     }
@@ -318,7 +318,7 @@ namespace PririTia.Function
         {
             KeyColumns.Clear();
             SelectedKeys = null;
-            SortedDictionary<int, string> indices = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+            SortedDictionary<int, string> indices = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
             foreach (int i in indices.Keys)
             {
                 indices.TryGetValue(i, out string? name);

@@ -274,7 +274,7 @@ namespace PririTia.Function
                     else if (v.Equals("OK") && BuildArgs())
                     {
                         // Assign
-                        popup.AeJjWY = args;
+                        popup.ResultLines = args;
 
                         // Run received
                         await popup.AeJJX0q();
@@ -314,10 +314,10 @@ namespace PririTia.Function
             Tables.Clear();
 
             // Only continue if more than 1 table
-            if (popup.Ae0xkV4z.Ae5kkXx.Keys.Count > 1)
+            if (popup.OpeningPane.Ae5kkXx.Keys.Count > 1)
             {
                 // Assign all other tables but Current
-                foreach (string tb2 in popup.Ae0xkV4z.Ae5kkXx.Keys)
+                foreach (string tb2 in popup.OpeningPane.Ae5kkXx.Keys)
                 {
                     // Skip current
                     if (tb2.Equals("ᴁ Current Table"))
@@ -373,7 +373,7 @@ namespace PririTia.Function
             }
 
             // Check for in use
-            if (popup.Ae0xkV4z.Ae5kkXx.ContainsKey(name))
+            if (popup.OpeningPane.Ae5kkXx.ContainsKey(name))
             {
                 // A name already held by an existing table is refused.
                 Status = g[6953];

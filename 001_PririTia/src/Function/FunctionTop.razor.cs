@@ -297,7 +297,7 @@ namespace PririTia.Function
                         {
                             BuildScript();
                             // The built lines go back to the host window before the popup closes.
-                            popup.AeJjWY = scriptLines;
+                            popup.ResultLines = scriptLines;
                             await popup.AeJJX0q();
                         }
                     }

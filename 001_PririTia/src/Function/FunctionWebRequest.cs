@@ -407,7 +407,7 @@ namespace PririTia.Function
                             // This runs only when BuildArguments succeeds. On failure, the return
                             // above still runs the finally block, which clears the busy state and
                             // shows the validation message while the dialog stays open.
-                            mainWindow.AeJjWY = arguments;
+                            mainWindow.ResultLines = arguments;
                             await mainWindow.AeJJX0q();
                         }
                         else if ((tag as string).Equals(raldaDex.g[6152]))

@@ -563,8 +563,8 @@ namespace PririTia.Function
             try
             {
                 // This is awaited before the accounts are loaded.
-                if (popup?.Ae0xkV4z?.Ae7jb3gq != null)
-                    await popup.Ae0xkV4z.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
+                if (popup?.OpeningPane?.Ae7jb3gq != null)
+                    await popup.OpeningPane.Ae7jb3gq.Ae8j3z5xW(popup.AebQxk);
 
                 LoadAccounts();
 
@@ -633,7 +633,7 @@ namespace PririTia.Function
                             else
                             {
                                 Ae7xQYK = account;
-                                account = await popup.Ae0xkV4z.Aeq1k7jJ(account, cts);
+                                account = await popup.OpeningPane.Aeq1k7jJ(account, cts);
                                 Account = account;
                             }
                             // Drive files load only when an account key came back. An unresolved
@@ -991,7 +991,7 @@ namespace PririTia.Function
                         // The popup receives the settings and closes only when validation passes.
                         if (await BuildParameters(linked.AebQxk))
                         {
-                            popup.AeJjWY = parameters;
+                            popup.ResultLines = parameters;
                             await popup.AeJJX0q();
                         }
                     }

@@ -392,7 +392,7 @@ namespace PririTia.Function
                         else if (button.Equals("OK") && BuildCommand())
                         {
                             // The rebuilt lines are handed to the popup before it closes.
-                            popup.AeJjWY = commandLines;
+                            popup.ResultLines = commandLines;
                             await popup.AeJJX0q();
                         }
                     }

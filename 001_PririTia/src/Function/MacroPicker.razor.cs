@@ -212,7 +212,7 @@ namespace PririTia.Function
                 {
                     // The wrapper is created for the whole Help/OK block and disposed when that
                     // block ends, before the catch runs.
-                    using var _E = new zzzErrorWrapper(pw.myWb);
+                    using var _E = new ActivityScope(pw.myWb);
                     string btn = tag as string;
                     if (btn.Equals("Help"))
                     {

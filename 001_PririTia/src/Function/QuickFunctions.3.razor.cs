@@ -64,8 +64,8 @@ namespace PririTia.Function
                 // Table". Every later step reads headers and column types from that key, so this
                 // must come first.
                 aeTable at = new aeTable();
-                Ae6v8vW0z.Ae0xkV4z.AeJw5bJ(Aex5kvQ, at);
-                Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"] = at;
+                Ae6v8vW0z.OpeningPane.AeJw5bJ(Aex5kvQ, at);
+                Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"] = at;
 
                 // Stages in order: selections, primary run, column selection, its run, the
                 // consolidation list, its run, then three further stage pairs. Later stages see
@@ -195,7 +195,7 @@ namespace PririTia.Function
             // placeholder, so header i sits at c[i]. Example: with headers {0:"Name", 1:"Age"} in
             // name mode, b = [placeholder, "Name", "Age"] and c = ["Name", "Age"].
             b.Add(AekZ6bB);
-            SortedDictionary<int, string> headers = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;// Get current table headers.
+            SortedDictionary<int, string> headers = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;// Get current table headers.
             foreach (int a in headers.Keys)
             {
                 headers.TryGetValue(a, out string v);
@@ -392,7 +392,7 @@ namespace PririTia.Function
                 // With no commands, the first column of type 2 becomes the consolidation variable.
                 // If there is none, the first header is used. Every header is selected as a
                 // variable.
-                SortedDictionary<int, int> columnTypes = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].AexKkX;
+                SortedDictionary<int, int> columnTypes = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].AexKkX;
 
                 for (int i = 0; i < headers.Count; i++)
                 {
@@ -552,7 +552,7 @@ namespace PririTia.Function
 
             if (Aexk8y != AekZ6bB)
             {
-                result = await Ae6v8vW0z.Ae0xkV4z.Aeq9qvk(AebZB9q, false, cts);
+                result = await Ae6v8vW0z.OpeningPane.Aeq9qvk(AebZB9q, false, cts);
                 if (!string.IsNullOrEmpty(result))
                     return raldaDex.g[7235] + result;
             }
@@ -566,7 +566,7 @@ namespace PririTia.Function
         /// </summary>
         private void Ae1vgG(int columnIndex)
         {
-            SortedDictionary<int, int> columnTypes = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].AexKkX;
+            SortedDictionary<int, int> columnTypes = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].AexKkX;
             AeY8yX.Clear();
             if (columnTypes.ContainsKey(columnIndex))
             {
@@ -674,7 +674,7 @@ namespace PririTia.Function
         {
             try
             {
-                AeqxwV = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+                AeqxwV = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
                 Ae7jKZQ.Clear();
                 if (AeVJv1x.Count == 0)
                 {
@@ -883,7 +883,7 @@ namespace PririTia.Function
             string result = null;
             if (Ae0xBYk != raldaDex.g[5987])
             {
-                result = await Ae6v8vW0z.Ae0xkV4z.Aeq9qvk(AeVJv1x, false, cts);
+                result = await Ae6v8vW0z.OpeningPane.Aeq9qvk(AeVJv1x, false, cts);
                 if (!string.IsNullOrEmpty(result))
                     return raldaDex.g[7242] + result;
             }
@@ -899,7 +899,7 @@ namespace PririTia.Function
         {
             try
             {
-                AeQVXx = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+                AeQVXx = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
                 string previous = AekJ1x;
                 AekJ1x = null;
                 AeQqxJ.Clear();
@@ -1000,7 +1000,7 @@ namespace PririTia.Function
             string err = null;
             if ((await AevWv()).Count > 0)
             {
-                err = await Ae6v8vW0z.Ae0xkV4z.Aeq9qvk(Ae2v4bw5v, false, cts);
+                err = await Ae6v8vW0z.OpeningPane.Aeq9qvk(Ae2v4bw5v, false, cts);
                 if (!string.IsNullOrEmpty(err))
                     return raldaDex.g[7243] + err;
             }
@@ -1071,7 +1071,7 @@ namespace PririTia.Function
                 // and rerun.
                 await AeQ6q7zB();
                 await Aeq7zQG(cts);
-                await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+                await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
             }
             catch (Exception ex)
             {

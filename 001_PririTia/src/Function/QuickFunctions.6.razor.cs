@@ -27,7 +27,7 @@ public partial class QuickFunctions
 				using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
 				await AegY2x();
 				await Aeq7zQG(scope.AebQxk);
-				await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(scope.AebQxk);
+				await Ae6v8vW0z.OpeningPane.Aeqj1k4q(scope.AebQxk);
 			}
 			catch (Exception exception)
 			{
@@ -71,7 +71,7 @@ public partial class QuickFunctions
 
 				await Ae2q6j9vz();
 				await Aeq7zQG(scope.AebQxk);
-				await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(scope.AebQxk);
+				await Ae6v8vW0z.OpeningPane.Aeqj1k4q(scope.AebQxk);
 			}
 			catch (Exception exception)
 			{

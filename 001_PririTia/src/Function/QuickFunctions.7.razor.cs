@@ -120,7 +120,7 @@ namespace PririTia.Function
 
                     await Ae2q6j9vz();
                     await Aeq7zQG(api.AebQxk);
-                    var result = await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(api.AebQxk);
+                    var result = await Ae6v8vW0z.OpeningPane.Aeqj1k4q(api.AebQxk);
                 }
             }
             catch (Exception error)
@@ -215,7 +215,7 @@ namespace PririTia.Function
 
                 await Ae8qk6xZ();
                 await Aeq7zQG(cts);
-                var result = await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+                var result = await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
                 sb = null;
             }
             catch (Exception error)

@@ -58,7 +58,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
                 }
                 await AegY2x();
                 await Aeq7zQG(session.AebQxk);
-                await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(session.AebQxk);
+                await Ae6v8vW0z.OpeningPane.Aeqj1k4q(session.AebQxk);
             }
         } catch (Exception altevel) {
             // Errors are surfaced as a message prefixed "!Exception " and only when a message text
@@ -122,21 +122,21 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         if (!reload) return;
         IsBusy = true;
         try {
-            Ae4kZGv = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Name;
+            Ae4kZGv = Ae6v8vW0z.OpeningPane.AeJ1bGK.Name;
             Aex5kvQ = new aeTable();
             // Reads the current table's settings into a fresh object before the fields below are
             // copied from the back end.
-            Ae6v8vW0z.Ae0xkV4z.AeJw5bJ(Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"], Aex5kvQ);
-            AebZB9q = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeB0zbJ;
-            AeVJv1x = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeV3jv9k;
-            Ae2v4bw5v = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Filter;
-            Ae0bX4vV = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Sort;
-            top = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Top;
-            Ae9jgZ0v = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeJGzB;
-            AeJ1b8w1q = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeJ3b2wJ;
-            Ae5vgBY = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w;
+            Ae6v8vW0z.OpeningPane.AeJw5bJ(Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"], Aex5kvQ);
+            AebZB9q = Ae6v8vW0z.OpeningPane.AeJ1bGK.AeB0zbJ;
+            AeVJv1x = Ae6v8vW0z.OpeningPane.AeJ1bGK.AeV3jv9k;
+            Ae2v4bw5v = Ae6v8vW0z.OpeningPane.AeJ1bGK.Filter;
+            Ae0bX4vV = Ae6v8vW0z.OpeningPane.AeJ1bGK.Sort;
+            top = Ae6v8vW0z.OpeningPane.AeJ1bGK.Top;
+            Ae9jgZ0v = Ae6v8vW0z.OpeningPane.AeJ1bGK.AeJGzB;
+            AeJ1b8w1q = Ae6v8vW0z.OpeningPane.AeJ1bGK.AeJ3b2wJ;
+            Ae5vgBY = Ae6v8vW0z.OpeningPane.AeJ1bGK.Aev8gb4w;
             await Aeq7zQG(Ae6v8vW0z.AebQxk);
-            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(Ae6v8vW0z.AebQxk);
+            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(Ae6v8vW0z.AebQxk);
             AeXy9jg = true;
         } catch (Exception altevel) {
             if (Ae1j1bbW is not null) Ae1j1bbW = "!Exception " + altevel.Message;
@@ -178,7 +178,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk)) {
             await Ae8qk6xZ();
             await Aeq7zQG(session.AebQxk);
-            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(session.AebQxk);
+            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(session.AebQxk);
         }
     }
 

@@ -260,7 +260,7 @@ namespace PririTia.Function
         {
             if (action == "Cancel")
             {
-                Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w = raldaDex.g[48];
+                Ae6v8vW0z.OpeningPane.AeJ1bGK.Aev8gb4w = raldaDex.g[48];
                 await Ae6v8vW0z.AeJJX0q();
                 return;
             }
@@ -282,14 +282,14 @@ namespace PririTia.Function
                             // text, null on success, and the pane then writes it.
                             await AeJQ7k3j();
                             await Aeq7zQG(cts);
-                            Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w = Ae5vgBY;
+                            Ae6v8vW0z.OpeningPane.AeJ1bGK.Aev8gb4w = Ae5vgBY;
                             await Ae6v8vW0z.AeJJX0q();
                         }
                         break;
                     case "ButtonRefresh_Click":
                         await AeJQ7k3j();
                         await Aeq7zQG(cts);
-                        await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+                        await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
                         break;
                     case "ListPivotKeepColumnsDelete_Click":
                         await ListPivotKeepColumnsDelete_Click(cts);
@@ -338,7 +338,7 @@ namespace PririTia.Function
             await AeWZ3q(cts);
             await Ae2q6j9vz();
             await Aeq7zQG(cts);
-            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         });
 
         /// <summary>
@@ -349,7 +349,7 @@ namespace PririTia.Function
             AeqV8z = args.ItemData;
             await AegY2x();
             await Aeq7zQG(cts);
-            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         });
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace PririTia.Function
             }
             await Ae2q6j9vz();
             await Aeq7zQG(cts);
-            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         }
 
         /// <summary>
@@ -484,7 +484,7 @@ namespace PririTia.Function
             }
             await AegY2x();
             await Aeq7zQG(cts);
-            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         }
 
         /// <summary>The selected columns leave the arrange list, and the step is rebuilt and run.</summary>
@@ -505,7 +505,7 @@ namespace PririTia.Function
             }
             await AegY2x();
             await Aeq7zQG(cts);
-            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         }
 
         /// <summary>The selected filter rules are deleted, and the filter is rebuilt and run (AeY4kG).</summary>
@@ -525,7 +525,7 @@ namespace PririTia.Function
                 }
             }
             await AeY4kG();
-            await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
+            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         }
     }
 }

@@ -72,7 +72,7 @@ namespace PririTia.alleLix
                         // On failure the screen stays open.
                         if (await AeJQ7k3j())
                         {
-                            Ae6v8vW0z.AeJjWY = Aek1kXb;
+                            Ae6v8vW0z.ResultLines = Aek1kXb;
                             await Ae6v8vW0z.AeJJX0q();
                         }
                     }

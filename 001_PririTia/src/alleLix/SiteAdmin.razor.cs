@@ -340,7 +340,7 @@ public partial class SiteAdmin : ComponentBase
                     {
                         if (BuildParameters())
                         {
-                            aeParent.AeJjWY = parameters;
+                            aeParent.ResultLines = parameters;
                             await aeParent.AeJJX0q();
                         }
                     }

@@ -259,11 +259,11 @@ namespace PririTia.belveVia
                         }
                         else if (tag.Equals("OK"))
                         {
-                            // The dialog closes only when AeJQ7k3j returns true, and AeJjWY is set
+                            // The dialog closes only when AeJQ7k3j returns true, and ResultLines is set
                             // before AeJJX0q runs.
                             if (await AeJQ7k3j())
                             {
-                                Ae6v8vW0z.AeJjWY = Aek1kXb;
+                                Ae6v8vW0z.ResultLines = Aek1kXb;
                                 await Ae6v8vW0z.AeJJX0q();
                             }
                         }

@@ -72,11 +72,11 @@ namespace PririTia.belveVia
 
                 if (tag.Equals("OK"))
                 {
-                    // AeJJX0q runs only when AeJQ7k3j reports success, and AeJjWY is assigned just
+                    // AeJJX0q runs only when AeJQ7k3j reports success, and ResultLines is assigned just
                     // before it.
                     if (await AeJQ7k3j())
                     {
-                        Ae6v8vW0z.AeJjWY = Aek1kXb;
+                        Ae6v8vW0z.ResultLines = Aek1kXb;
 
                         await Ae6v8vW0z.AeJJX0q();
                     }

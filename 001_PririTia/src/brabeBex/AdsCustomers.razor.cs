@@ -657,7 +657,7 @@ namespace PririTia.brabeBex
                             // Commands reach the popup only when building succeeded.
                             if (await BuildCommandsAsync(scope.AebQxk))
                             {
-                                popupWindow.AeJjWY = commands;
+                                popupWindow.ResultLines = commands;
                                 await popupWindow.AeJJX0q();
                             }
                         }

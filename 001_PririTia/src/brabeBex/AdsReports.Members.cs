@@ -679,7 +679,7 @@ namespace PririTia.brabeBex
                         {
                             if (await Ael3y(scope.AebQxk))
                             {
-                                Ae6v8vW0z.AeJjWY = Aek1kXb;
+                                Ae6v8vW0z.ResultLines = Aek1kXb;
                                 await Ae6v8vW0z.AeJJX0q();
                             }
                         }

@@ -330,7 +330,7 @@ namespace PririTia.cyraRa
                     else if (tag.Equals(raldaDex.g[5560]))
                     {
                         // A typed or cell-taken AccountId takes precedence over the dropdown. If
-                        // both are empty, wizardArgs and wiz.AeJjWY are left as they were, but
+                        // both are empty, wizardArgs and wiz.ResultLines are left as they were, but
                         // AeJJX0q still runs.
                         if (!string.IsNullOrEmpty(AccountId) || !string.IsNullOrEmpty(SelectedAccount))
                         {
@@ -373,7 +373,7 @@ namespace PririTia.cyraRa
                             if (NoDetail) { wizardArgs.Add(raldaDex.g[5558]); }
                             wizardArgs.Add(raldaDex.g[5565]);
 
-                            wiz.AeJjWY = wizardArgs;
+                            wiz.ResultLines = wizardArgs;
                         }
                         await wiz.AeJJX0q();
                     }

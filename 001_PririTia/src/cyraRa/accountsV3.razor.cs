@@ -451,7 +451,7 @@ public partial class AccountsV3: ComponentBase
     // callers get whichever instance holds the final result.
     loginResult.Clear();
 
-    if (cts == null || cts.IsCancellationRequested || popupWindow.Ae0xkV4z == null)
+    if (cts == null || cts.IsCancellationRequested || popupWindow.OpeningPane == null)
       return loginResult;
 
     // This marker account name requests a code-only login: no account name is passed on, and the
@@ -514,7 +514,7 @@ public partial class AccountsV3: ComponentBase
   private async Task AuthenticateAsync(Dictionary<string, string> settings, string accountName, CancellationTokenSource cts)
   {
     loginResult.Clear();
-    if (cts == null || cts.IsCancellationRequested || popupWindow.Ae0xkV4z == null)
+    if (cts == null || cts.IsCancellationRequested || popupWindow.OpeningPane == null)
     {
       return;
     }

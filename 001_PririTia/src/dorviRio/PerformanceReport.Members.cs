@@ -463,7 +463,7 @@ namespace PririTia.dorviRio
                 }
                 else if (tag == "OK" && await AeBuildLinesAsync(cts))
                 {
-                    Aev7xg5y.AeJjWY = AekJw2g;
+                    Aev7xg5y.ResultLines = AekJw2g;
                     await Aev7xg5y.AeJqv8b();
                 }
             });

@@ -377,8 +377,8 @@ namespace PririTia.elvaVo
 
             internal List<string> JsonData
             {
-                get => page.Ae6v8vW0z.AeJjWY;
-                set => page.Ae6v8vW0z.AeJjWY = value;
+                get => page.Ae6v8vW0z.ResultLines;
+                set => page.Ae6v8vW0z.ResultLines = value;
             }
 
             /// <summary>Hands the lines back and closes the popup.</summary>

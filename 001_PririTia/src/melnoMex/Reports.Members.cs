@@ -157,8 +157,8 @@ namespace PririTia.melnoMex
             /// <summary>The lines handed back to the step.</summary>
             internal List<string> Result
             {
-                get => page.Ae6v8vW0z.AeJjWY;
-                set => page.Ae6v8vW0z.AeJjWY = value;
+                get => page.Ae6v8vW0z.ResultLines;
+                set => page.Ae6v8vW0z.ResultLines = value;
             }
 
             internal Task CloseAsync() => page.Ae6v8vW0z.AeJJX0q();

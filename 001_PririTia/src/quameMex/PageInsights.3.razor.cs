@@ -327,7 +327,7 @@ namespace PririTia.quameMex
                     bool ok = await BuildArgumentsAsync(tokenScope.AebQxk);
                     if (ok)
                     {
-                        Ae6v8vW0z.AeJjWY = Aek1kXb;
+                        Ae6v8vW0z.ResultLines = Aek1kXb;
                         await Ae6v8vW0z.AeJJX0q();
                     }
                 }

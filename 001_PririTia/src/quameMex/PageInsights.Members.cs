@@ -32,7 +32,7 @@ namespace PririTia.quameMex
         /// <summary>Address of this page, the key of its popup window.</summary>
         private string Ae2bQx9w;
 
-        /// <summary>The popup window hosting this page; OK hands it the step's lines (AeJjWY).</summary>
+        /// <summary>The popup window hosting this page; OK hands it the step's lines (ResultLines).</summary>
         private PopupWindow Ae6v8vW0z;
 
         internal bool IsBusy

@@ -321,7 +321,7 @@ public partial class Reports
                     // successfully. Otherwise the message set during the build is shown.
                     if (await AeJQ7k3j())
                     {
-                        Ae6v8vW0z.AeJjWY = Aek1kXb;
+                        Ae6v8vW0z.ResultLines = Aek1kXb;
                         await Ae6v8vW0z.AeJJX0q();
                     }
                 }

@@ -459,7 +459,7 @@ namespace PririTia.zaldeTix
                         // The lines reach the host window only when they are complete.
                         if (await AeBuildLinesAsync(cts))
                         {
-                            Aev7xg5y.AeJjWY = AekJw2g;
+                            Aev7xg5y.ResultLines = AekJw2g;
                             await Aev7xg5y.AeJqv8b();
                         }
                         break;

@@ -70,7 +70,7 @@ namespace PririTia.zenvoLor
                     if (!await BuildArgumentLines(cts.AebQxk)) return;
                     // The list is handed over only after validation succeeds; on failure the
                     // previous value stays with Ae6v8vW0z.
-                    this.Ae6v8vW0z.AeJjWY = this.Aek1kXb;
+                    this.Ae6v8vW0z.ResultLines = this.Aek1kXb;
                     await this.Ae6v8vW0z.AeJJX0q();
                 }
             }
