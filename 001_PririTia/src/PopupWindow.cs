@@ -15,7 +15,7 @@ namespace PririTia
     /// The window that hosts one page (a route such as "/function/functiontop") in a BlazorWebView.
     /// The pane registers it in raldaDex.Ae8v7jXq under the page key, shows it and waits on PageDone.
     /// The page finds it under the same key, reads the script lines from Aek1kXb, writes its lines
-    /// to ResultLines on OK and closes it with AeJJX0q. ResultLines stays null when the page is cancelled or
+    /// to ResultLines on OK and closes it with FinishPage. ResultLines stays null when the page is cancelled or
     /// the window is closed, so the pane keeps what it had.
     /// </summary>
     public class PopupWindow : System.Windows.Forms.Form
@@ -34,7 +34,7 @@ namespace PririTia
         internal List<string> ResultLines;
         /// <summary>Cancels the page's work: linked to the pane's token, cancelled when the window closes.</summary>
         internal CancellationTokenSource AebQxk;
-        /// <summary>Released once when the page is done (AeJJX0q) or the window is closed.</summary>
+        /// <summary>Released once when the page is done (FinishPage) or the window is closed.</summary>
         internal SemaphoreSlim PageDone = new SemaphoreSlim(0, 1);
 
         public PopupWindow() : this(null, null, new List<string>(), new CancellationTokenSource())
@@ -93,22 +93,22 @@ namespace PririTia
         internal PopupData data => OpeningPane == null ? null : new PopupData(OpeningPane);
         internal Ae4kwVq aeKDBManager => OpeningPane;
 
-        internal new Task Close() => AeJJX0q();
-        internal Task Back() => AeJJX0q();
-        internal Task ClosePopup() => AeJJX0q();
-        internal Task PopupWindow_CloseClick() => AeJJX0q();
-        internal Task CloseWindowAsync() => AeJJX0q();
-        internal Task ButtonResult() => AeJJX0q();
-        internal Task CloseAsync() => AeJJX0q();
-        internal Task AeJqv8b() => AeJJX0q();
-        internal Task Pop_Close() => AeJJX0q();
-        internal Task GetSelectedFunction() => AeJJX0q();
+        internal new Task Close() => FinishPage();
+        internal Task Back() => FinishPage();
+        internal Task ClosePopup() => FinishPage();
+        internal Task PopupWindow_CloseClick() => FinishPage();
+        internal Task CloseWindowAsync() => FinishPage();
+        internal Task ButtonResult() => FinishPage();
+        internal Task CloseAsync() => FinishPage();
+        internal Task AeJqv8b() => FinishPage();
+        internal Task Pop_Close() => FinishPage();
+        internal Task GetSelectedFunction() => FinishPage();
 
-        internal Task<string> Pop_ResolveCellRef(string value, CancellationTokenSource cts) => AeVWX(value, cts);
-        internal Task<string> Pop_SelectCell(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
-        internal Task<string> WaitForActionAsync(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
-        internal Task<string> AeVV8x(string value, CancellationTokenSource cts) => AeVWX(value, cts);
-        internal Task<string> Ae1q9yB2x(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
+        internal Task<string> Pop_ResolveCellRef(string value, CancellationTokenSource cts) => ResolveInput(value, cts);
+        internal Task<string> Pop_SelectCell(bool includeWorkbook, CancellationTokenSource cts) => PickCellAddress(includeWorkbook, cts);
+        internal Task<string> WaitForActionAsync(bool includeWorkbook, CancellationTokenSource cts) => PickCellAddress(includeWorkbook, cts);
+        internal Task<string> AeVV8x(string value, CancellationTokenSource cts) => ResolveInput(value, cts);
+        internal Task<string> Ae1q9yB2x(bool includeWorkbook, CancellationTokenSource cts) => PickCellAddress(includeWorkbook, cts);
 
         #endregion
 
@@ -116,7 +116,7 @@ namespace PririTia
         /// The page is done: the pane stops waiting and reads ResultLines, and the window closes. A
         /// second call does nothing.
         /// </summary>
-        internal Task AeJJX0q()
+        internal Task FinishPage()
         {
             if (!closed)
             {
@@ -131,15 +131,15 @@ namespace PririTia
         /// Resolves a value the user typed the way the pane resolves a step's values: a cell
         /// reference gives the cell's text and […] tokens are filled.
         /// </summary>
-        internal async Task<string> AeVWX(string id, CancellationTokenSource cts)
+        internal async Task<string> ResolveInput(string id, CancellationTokenSource cts)
         {
             return await OpeningPane.AevWk(id, cts);
         }
 
-        /// <summary>AeVWX for callers that hold only the token of their source (the GA4 report page).</summary>
-        internal Task<string> AeVWX(string value, CancellationToken token)
+        /// <summary>ResolveInput for callers that hold only the token of their source (the GA4 report page).</summary>
+        internal Task<string> ResolveInput(string value, CancellationToken token)
         {
-            return AeVWX(value, CancellationTokenSource.CreateLinkedTokenSource(token));
+            return ResolveInput(value, CancellationTokenSource.CreateLinkedTokenSource(token));
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace PririTia
         /// "Sheet!B2", with "[Book]" in front when bypassActiveTab is set. The window moves off the
         /// screen meanwhile so the sheet can be clicked. Cancel or an error gives null.
         /// </summary>
-        internal async Task<string> Ae3qW3xQ(bool bypassActiveTab, CancellationTokenSource cts)
+        internal async Task<string> PickCellAddress(bool bypassActiveTab, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {
@@ -193,7 +193,7 @@ namespace PririTia
         /// <summary>
         /// Asks for a file to read; each filter is one "Text files|*.txt" pair. Cancel gives null.
         /// </summary>
-        internal Task<string> Ae3xZ3wj(List<string> filters, CancellationTokenSource cts)
+        internal Task<string> PickFileToRead(List<string> filters, CancellationTokenSource cts)
         {
             string path = null;
             if (!cts.IsCancellationRequested)
@@ -209,7 +209,7 @@ namespace PririTia
         }
 
         /// <summary>Asks for a folder to write to. Cancel gives null.</summary>
-        internal Task<string> AejB6q6w(CancellationTokenSource cts)
+        internal Task<string> PickFolderToWrite(CancellationTokenSource cts)
         {
             string path = null;
             if (!cts.IsCancellationRequested)

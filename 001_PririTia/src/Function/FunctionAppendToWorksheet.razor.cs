@@ -265,7 +265,7 @@ public class FunctionAppendToWorksheet : ComponentBase
             }
             if (popup != null)
             {
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
             return;
         }
@@ -357,7 +357,7 @@ public class FunctionAppendToWorksheet : ComponentBase
                 else
                 {
                     WorksheetValue = value;
-                    var _test = await popup.AeVWX(value, cts);
+                    var _test = await popup.ResolveInput(value, cts);
                     if (!Worksheets.Contains(_test))
                     {
                         Status = g[ 6354 ] + value;
@@ -396,7 +396,7 @@ public class FunctionAppendToWorksheet : ComponentBase
         {
             if (popup != null)
             {
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
             return;
         }
@@ -427,7 +427,7 @@ public class FunctionAppendToWorksheet : ComponentBase
                     // unchanged.
                     if (!BuildParameters()) { return; }
                     popup.ResultLines = parameters;
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
                 }
                 else if (tag.Equals(g[ 6363 ]))
                 {
@@ -532,7 +532,7 @@ public class FunctionAppendToWorksheet : ComponentBase
         previousStatus = Status;
         // This literal must match the one in StatusStyle, or the waiting style will not apply.
         Status = "...WAITING FOR MAIN WINDOW ACTION...";
-        string? selection = await popup.Ae3qW3xQ(false, cts);
+        string? selection = await popup.PickCellAddress(false, cts);
         if (!string.IsNullOrEmpty(selection) && selection.Contains("!"))
         {
             result = selection;

@@ -576,7 +576,7 @@ namespace PririTia.Function
                     {
                         raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[325] + raldaDex.AeKYKV + e?.Message);
                     }
-                    await popup!.AeJJX0q();  // close the window
+                    await popup!.FinishPage();  // close the window
                 }
             }
         }
@@ -1196,7 +1196,7 @@ namespace PririTia.Function
         {
             if (tag.Equals("Cancel"))
             {
-                await popup!.AeJJX0q();
+                await popup!.FinishPage();
                 return;
             }
 
@@ -1233,7 +1233,7 @@ namespace PririTia.Function
                             if (ready == true)      // unless previous user facing condition prevented ok; process
                             {
                                 popup.ResultLines = commands;
-                                await popup.AeJJX0q();
+                                await popup.FinishPage();
                             }
                         }
                         else if (action.Equals(raldaDex.g[6420]))
@@ -1317,7 +1317,7 @@ namespace PririTia.Function
 
             var savedStatus = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            var reference = await popup!.Ae3qW3xQ(false, cts);
+            var reference = await popup!.PickCellAddress(false, cts);
             if (String.IsNullOrEmpty(reference) == false && reference.Contains("!"))
             {
                 cell = reference;

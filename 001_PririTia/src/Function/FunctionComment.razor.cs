@@ -146,7 +146,7 @@ namespace PririTia.Function
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e?.Message);
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
         }
 
@@ -200,7 +200,7 @@ namespace PririTia.Function
         {
             if (tag.Equals("Cancel"))
             {
-                await this.popup.AeJJX0q();
+                await this.popup.FinishPage();
                 return;
             }
 
@@ -235,7 +235,7 @@ namespace PririTia.Function
                         // line are emitted, so OK always hands back at least two lines.
                         this.BuildMacroLines();
                         popup.ResultLines = macroLines;
-                        await popup.AeJJX0q();
+                        await popup.FinishPage();
                     }
                 }
             }

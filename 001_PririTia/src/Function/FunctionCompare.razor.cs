@@ -95,7 +95,7 @@ namespace PririTia.Function
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e.Message);
 
                 if (popup != null)
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
             }
             
         }
@@ -194,7 +194,7 @@ namespace PririTia.Function
                                 else
                                 {
                                     NewTableValue = value;
-                                    String resolved = await popup.AeVWX(value, cts);
+                                    String resolved = await popup.ResolveInput(value, cts);
                                     if (!NewTables.Contains(resolved))
                                         Status = raldaDex.g[6518] + resolved;
                                     else
@@ -212,7 +212,7 @@ namespace PririTia.Function
                                 else
                                 {
                                     AllTableValue = value;
-                                    String resolved = await popup.AeVWX(value, cts);
+                                    String resolved = await popup.ResolveInput(value, cts);
                                     if (!AllTables.Contains(resolved))
                                         Status = raldaDex.g[6518] + resolved;
                                     else
@@ -234,7 +234,7 @@ namespace PririTia.Function
                                 else
                                 {
                                     NewWorksheetValue = value;
-                                    String resolved = await popup.AeVWX(value, cts);
+                                    String resolved = await popup.ResolveInput(value, cts);
                                     if (!NewWorksheets.Contains(resolved))
                                         Status = raldaDex.g[6518] + resolved;
                                     else
@@ -252,7 +252,7 @@ namespace PririTia.Function
                                 else
                                 {
                                     AllWorksheetValue = value;
-                                    String resolved = await popup.AeVWX(value, cts);
+                                    String resolved = await popup.ResolveInput(value, cts);
                                     if (!AllWorksheets.Contains(resolved))
                                         Status = raldaDex.g[6518] + resolved;
                                     else
@@ -561,7 +561,7 @@ namespace PririTia.Function
             if (tag.Equals("Cancel"))
             {
                 if (popup != null)
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
                 return;
             }
 
@@ -596,7 +596,7 @@ namespace PririTia.Function
                         // is closed. Closing first would hand over nothing.
                         SaveSettings();
                         popup.ResultLines = settings;
-                        await popup.AeJJX0q();
+                        await popup.FinishPage();
                     }
                     else if (tag.Equals(raldaDex.g[6547]))
                     {
@@ -659,7 +659,7 @@ namespace PririTia.Function
             String previous = Status;
             // StatusStyle compares Status with this exact text, so both literals must match.
             Status = "...WAITING FOR MAIN WINDOW ACTION...";
-            String result = await popup.Ae3qW3xQ(false, cts);
+            String result = await popup.PickCellAddress(false, cts);
             // Only a result containing '!' is accepted as a reference. For example, "Sheet1!A1" is
             // kept and "A1" gives null.
             if (!String.IsNullOrEmpty(result) && result.Contains('!'))
@@ -1093,7 +1093,7 @@ namespace PririTia.Function
                         await LoadNewColumns(true, newTable, scope.AebQxk);
                     else
                     {
-                        String resolved = await popup.AeVWX(args, scope.AebQxk);
+                        String resolved = await popup.ResolveInput(args, scope.AebQxk);
                         await LoadNewColumns(true, resolved, scope.AebQxk);
                     }
                 }
@@ -1190,7 +1190,7 @@ namespace PririTia.Function
                         await LoadNewColumns(false, newWorksheet, scope.AebQxk);
                     else
                     {
-                        String resolved = await popup.AeVWX(args, scope.AebQxk);
+                        String resolved = await popup.ResolveInput(args, scope.AebQxk);
                         await LoadNewColumns(false, resolved, scope.AebQxk);
                     }
                 }
@@ -1378,7 +1378,7 @@ namespace PririTia.Function
             {
                 using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
                 {
-                    String resolved = await popup.AeVWX(value, scope.AebQxk);
+                    String resolved = await popup.ResolveInput(value, scope.AebQxk);
                     await LoadAllKeyColumns(true, resolved, scope.AebQxk);
                 }
             }
@@ -1469,7 +1469,7 @@ namespace PririTia.Function
             {
                 using (AeKkv6k scope = new AeKkv6k(popup.AebQxk))
                 {
-                    String resolved = await popup.AeVWX(value, scope.AebQxk);
+                    String resolved = await popup.ResolveInput(value, scope.AebQxk);
                     await LoadAllKeyColumns(false, resolved, scope.AebQxk);
                 }
             }

@@ -78,7 +78,7 @@ namespace PririTia.Function
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
                 }
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
         }
 
@@ -289,7 +289,7 @@ namespace PririTia.Function
             // is running.
             if (tag.Equals("Cancel"))
             {
-                await popup.AeJJX0q();
+                await popup.FinishPage();
                 return;
             }
 
@@ -377,7 +377,7 @@ namespace PririTia.Function
                         BuildCommands();
 
                         popup.ResultLines = commands;
-                        await popup.AeJJX0q();
+                        await popup.FinishPage();
                     }
                 }
             }

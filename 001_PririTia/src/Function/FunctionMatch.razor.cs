@@ -349,7 +349,7 @@ namespace PririTia.Function
                     aeCore.Ae5vj1jK.AeJ3y3jJ("!Exception " + aeCore.g[6304] + aeCore.AeKYKV + e?.Message);
 
                 if (_popup != null)
-                    await _popup.AeJJX0q();
+                    await _popup.FinishPage();
             }
         }
 
@@ -438,7 +438,7 @@ namespace PririTia.Function
                     MatchSource = 0; //Table
                     var x = cmd.Substring(cmd.IndexOf('=') + 1);
                     // A value that is not a known table name is treated as a reference and
-                    // resolved through AeVWX. If several source lines appear, each one reloads
+                    // resolved through ResolveInput. If several source lines appear, each one reloads
                     // CommonColumns and the last one wins.
                     if (TableNames.Contains(x))
                     {
@@ -450,7 +450,7 @@ namespace PririTia.Function
                         TableReference = x;
                         // TableReference is stored before resolving, so it is saved again on OK
                         // even if the resolved name is not found.
-                        var y = await _popup.AeVWX(x, cts);
+                        var y = await _popup.ResolveInput(x, cts);
                         if (!TableNames.Contains(y))
                             StatusText = aeCore.g[6518] + y;
                         else
@@ -472,7 +472,7 @@ namespace PririTia.Function
                     else
                     {
                         WorksheetReference = x;
-                        var y = await _popup.AeVWX(x, cts);
+                        var y = await _popup.ResolveInput(x, cts);
                         if (!WorksheetNames.Contains(y))
                             StatusText = aeCore.g[6518] + y;
                         else
@@ -613,7 +613,7 @@ namespace PririTia.Function
             if (st.Equals("Cancel"))
             {
                 if (_popup != null)
-                    await _popup.AeJJX0q();
+                    await _popup.FinishPage();
             }
             else
             {
@@ -647,7 +647,7 @@ namespace PririTia.Function
                                 // succeeded. Otherwise the dialog stays open with the status
                                 // message.
                                 _popup.ResultLines = _commands;
-                                await _popup.AeJJX0q();
+                                await _popup.FinishPage();
                             }
                         }
                         else if (st.Equals(aeCore.g[6362]))
@@ -699,7 +699,7 @@ namespace PririTia.Function
             string result = null;
             var oldDesc = StatusText;
             StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
-            var st = await _popup.Ae3qW3xQ(false, cts);
+            var st = await _popup.PickCellAddress(false, cts);
 
             if (!string.IsNullOrEmpty(st) && st.Contains(char.ToString('!')))
                 result = st;
@@ -863,14 +863,14 @@ namespace PririTia.Function
                     await Task.Delay(50);
 
                     // An empty reference falls back to the dropdown table. Otherwise the reference
-                    // is resolved through AeVWX and its columns are loaded.
+                    // is resolved through ResolveInput and its columns are loaded.
                     if (string.IsNullOrEmpty(args))
                     {
                         await LoadCommonColumns(true, _selectedTable, guard.AebQxk);
                     }
                     else
                     {
-                        var newName = await _popup.AeVWX(args, guard.AebQxk);
+                        var newName = await _popup.ResolveInput(args, guard.AebQxk);
                         await LoadCommonColumns(true, newName, guard.AebQxk);
                     }
                 }
@@ -964,7 +964,7 @@ namespace PririTia.Function
                     }
                     else
                     {
-                        var newName = await _popup.AeVWX(args, guard.AebQxk);
+                        var newName = await _popup.ResolveInput(args, guard.AebQxk);
                         await LoadCommonColumns(false, newName, guard.AebQxk);
                     }
                 }

@@ -136,7 +136,7 @@ namespace PririTia.Function
                 else
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
 
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
         }
 
@@ -960,7 +960,7 @@ namespace PririTia.Function
                     if (popup.AebQxk != null && !popup.AebQxk.IsCancellationRequested)
                         popup.AebQxk.Cancel();
 
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
                 }
 
                 return;
@@ -994,7 +994,7 @@ namespace PririTia.Function
                             if (await BuildCommand(token.AebQxk))
                             {
                                 popup.ResultLines = existingRefNames;
-                                await popup.AeJJX0q();
+                                await popup.FinishPage();
                             }
                         }
                     }
@@ -1024,7 +1024,7 @@ namespace PririTia.Function
             string tmpLastLoad = Message;
 
             Message = "...WAITING FOR MAIN WINDOW ACTION...";
-            string res = await popup.Ae3qW3xQ(false, cts);
+            string res = await popup.PickCellAddress(false, cts);
             // Only a result containing '!' is returned. Any other result, empty included, gives
             // null, which clears AccountValue when it comes from the cell reference button.
             if (!String.IsNullOrEmpty(res) && res.Contains('!'))
@@ -1044,7 +1044,7 @@ namespace PririTia.Function
             string tmpLastLoad = Message;
 
             Message = "...WAITING FOR MAIN WINDOW ACTION...";
-            string res = await popup.Ae3qW3xQ(true, cts);
+            string res = await popup.PickCellAddress(true, cts);
             if (!String.IsNullOrEmpty(res) && res.Contains('!'))
             {
                 errRes = res;
@@ -1428,7 +1428,7 @@ namespace PririTia.Function
                     gsAccount = null;
                     string accountRef;
                     // A '*' prefix selects the default account and replaces the displayed value.
-                    // Any other value is resolved through popup.AeVWX. An empty value changes
+                    // Any other value is resolved through popup.ResolveInput. An empty value changes
                     // nothing.
                     if (value.StartsWith('*'))
                     {
@@ -1439,7 +1439,7 @@ namespace PririTia.Function
                     else
                     {
                         accountValue = value;
-                        accountRef = await popup.AeVWX(value, cts);
+                        accountRef = await popup.ResolveInput(value, cts);
                     }
 
                     if (!string.IsNullOrEmpty(accountRef))

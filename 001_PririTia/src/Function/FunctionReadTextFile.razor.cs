@@ -268,7 +268,7 @@ namespace PririTia.Function
                     else
                         raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
                 }
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
 
         }
@@ -420,7 +420,7 @@ namespace PririTia.Function
             if (tag.Equals("Cancel"))
             {
                 if (popup != null)
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
                 return;
             }
             // Ignoring clicks while busy prevents a second action from starting before the first
@@ -450,7 +450,7 @@ namespace PririTia.Function
                         if (BuildCommandLines())
                         {
                             popup.ResultLines = commandLines;
-                            await popup.AeJJX0q();
+                            await popup.FinishPage();
                         }
                     }
                     else if (tag.Equals(raldaDex.g[6814]))
@@ -459,7 +459,7 @@ namespace PririTia.Function
                         // The chosen path goes through the FilePath setter with IsBusy briefly
                         // cleared, so the path-change side effects such as clearing column
                         // settings run as they do for a typed path.
-                        string chosenPath = await popup.Ae3xZ3wj(filters, session.AebQxk);
+                        string chosenPath = await popup.PickFileToRead(filters, session.AebQxk);
                         IsBusy = false;
                         FilePath = chosenPath;
                         IsBusy = true;

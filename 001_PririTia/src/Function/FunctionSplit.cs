@@ -327,7 +327,7 @@ namespace PririTia.Function
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex.Message);
                 }
                 // Makes the same call as Cancel, so a failed load ends the dialog the same way.
-                await popupWindow.AeJJX0q();
+                await popupWindow.FinishPage();
             }
 
         }
@@ -387,7 +387,7 @@ namespace PririTia.Function
         {
             if (tag.Equals("Cancel"))
             {
-                await popupWindow.AeJJX0q();
+                await popupWindow.FinishPage();
                 return;
             }
             if (IsBusy)
@@ -423,7 +423,7 @@ namespace PririTia.Function
 
                     // The result list is handed to the window before the closing call.
                     popupWindow.ResultLines = arguments;
-                    await popupWindow.AeJJX0q();
+                    await popupWindow.FinishPage();
                 }
             }
             catch (Exception ex)

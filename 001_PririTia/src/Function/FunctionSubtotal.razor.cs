@@ -102,7 +102,7 @@ namespace PririTia.Function
                 else raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e0?.Message);
 
                 // On a load failure the popup is closed after the error is reported.
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
         }
 
@@ -259,7 +259,7 @@ namespace PririTia.Function
             // Cancel closes the popup even while busy and writes nothing back.
             if (tag.Equals("Cancel"))//Cancel
             {
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
             else if (!IsBusy)
             {
@@ -289,7 +289,7 @@ namespace PririTia.Function
                             // Tag lines are handed to the popup before it closes so the caller can
                             // read them.
                             popup.ResultLines=tagLines;
-                            await popup.AeJJX0q();
+                            await popup.FinishPage();
                         }
                     }
                     catch (Exception e1) { if (Status != null) Status = "!Exception " + e1?.Message; }

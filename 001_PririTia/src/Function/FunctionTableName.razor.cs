@@ -76,7 +76,7 @@ namespace PririTia.Function
                     Ae5vj1jK.AeJ3y3jJ("!Exception " + g[6304] + AeKYKV + e?.Message);
 
                 // Exit
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
         }
 
@@ -239,7 +239,7 @@ namespace PririTia.Function
             {
                 // Cancel is handled before the busy check, so it closes the popup even while work
                 // is in progress.
-                await popup.AeJJX0q();
+                await popup.FinishPage();
                 return;
             }
 
@@ -277,7 +277,7 @@ namespace PririTia.Function
                         popup.ResultLines = args;
 
                         // Run received
-                        await popup.AeJJX0q();
+                        await popup.FinishPage();
                     }
                 }
             }

@@ -78,7 +78,7 @@ namespace PririTia.Function
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
         }
 
@@ -266,7 +266,7 @@ namespace PririTia.Function
             // handling another button.
             if (tag.Equals("Cancel"))
             {
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
 
             else
@@ -298,7 +298,7 @@ namespace PririTia.Function
                             BuildScript();
                             // The built lines go back to the host window before the popup closes.
                             popup.ResultLines = scriptLines;
-                            await popup.AeJJX0q();
+                            await popup.FinishPage();
                         }
                     }
                     catch (Exception ex)

@@ -255,7 +255,7 @@ namespace PririTia.Function
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                     else
                         raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
-                    await mainWindow.AeJJX0q();
+                    await mainWindow.FinishPage();
                 }
             }
         }
@@ -375,7 +375,7 @@ namespace PririTia.Function
             if (tag.Equals("Cancel"))
             {
                 // nothing to do here, just exit
-                await mainWindow.AeJJX0q();
+                await mainWindow.FinishPage();
                 return;
             }
             if (IsBusy) return;
@@ -408,7 +408,7 @@ namespace PririTia.Function
                             // above still runs the finally block, which clears the busy state and
                             // shows the validation message while the dialog stays open.
                             mainWindow.ResultLines = arguments;
-                            await mainWindow.AeJJX0q();
+                            await mainWindow.FinishPage();
                         }
                         else if ((tag as string).Equals(raldaDex.g[6152]))
                         {
@@ -452,7 +452,7 @@ namespace PririTia.Function
             // identical.
             string saveBusy = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            string temp = await mainWindow.Ae3qW3xQ(false, cts);
+            string temp = await mainWindow.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(temp) && temp.Contains('!'))
                 cellref = temp;
             Ae1j1bbW = saveBusy;

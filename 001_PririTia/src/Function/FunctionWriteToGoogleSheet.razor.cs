@@ -553,7 +553,7 @@ namespace PririTia.Function
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
                 }
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
         }
 
@@ -962,7 +962,7 @@ namespace PririTia.Function
                 // popup closes.
                 if (popup.AebQxk != null && !popup.AebQxk.IsCancellationRequested)
                     popup.AebQxk.Cancel();
-                await popup.AeJJX0q();
+                await popup.FinishPage();
                 return;
             }
 
@@ -992,7 +992,7 @@ namespace PririTia.Function
                         if (await BuildParameters(linked.AebQxk))
                         {
                             popup.ResultLines = parameters;
-                            await popup.AeJJX0q();
+                            await popup.FinishPage();
                         }
                     }
                     else if (action.Equals(raldaDex.g[7028]))
@@ -1026,7 +1026,7 @@ namespace PririTia.Function
             // then restored.
             string savedStatus = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            string reference = await popup.Ae3qW3xQ(false, cts);
+            string reference = await popup.PickCellAddress(false, cts);
             // Only a reference containing '!' (sheet!address form) is accepted. Anything else
             // yields null.
             if (!string.IsNullOrEmpty(reference) && reference.Contains("!"))
@@ -1044,7 +1044,7 @@ namespace PririTia.Function
             string result = null;
             string savedStatus = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            string reference = await popup.Ae3qW3xQ(true, cts);
+            string reference = await popup.PickCellAddress(true, cts);
             if (!string.IsNullOrEmpty(reference) && reference.Contains("!"))
                 result = reference;
             Ae1j1bbW = savedStatus;
@@ -1453,7 +1453,7 @@ namespace PririTia.Function
                     else
                     {
                         accountValue = value;
-                        accountKey = await popup.AeVWX(value, cts);
+                        accountKey = await popup.ResolveInput(value, cts);
                     }
                     if (!string.IsNullOrEmpty(accountKey))
                     {

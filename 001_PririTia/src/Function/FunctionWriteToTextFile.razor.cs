@@ -235,7 +235,7 @@ namespace PririTia.Function
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e?.Message);
                 }
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
         }
 
@@ -350,7 +350,7 @@ namespace PririTia.Function
             // loading or another action is still running.
             if (tag.Equals("Cancel"))
             {
-                await popup.AeJJX0q();
+                await popup.FinishPage();
                 return;
             }
             if (IsBusy) return;
@@ -378,7 +378,7 @@ namespace PririTia.Function
                         {
                             // An empty or cancelled folder choice leaves the current FolderPath
                             // unchanged.
-                            var folder = await popup.AejB6q6w(dialog.AebQxk);
+                            var folder = await popup.PickFolderToWrite(dialog.AebQxk);
                             if (!string.IsNullOrEmpty(folder))
                             {
                                 FolderPath = folder;
@@ -393,7 +393,7 @@ namespace PririTia.Function
                         {
                             // The rebuilt lines are handed to the popup before it closes.
                             popup.ResultLines = commandLines;
-                            await popup.AeJJX0q();
+                            await popup.FinishPage();
                         }
                     }
                 }

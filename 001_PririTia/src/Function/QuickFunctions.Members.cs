@@ -261,7 +261,7 @@ namespace PririTia.Function
             if (action == "Cancel")
             {
                 Ae6v8vW0z.OpeningPane.AeJ1bGK.Aev8gb4w = raldaDex.g[48];
-                await Ae6v8vW0z.AeJJX0q();
+                await Ae6v8vW0z.FinishPage();
                 return;
             }
             await RunBusy(async cts =>
@@ -283,7 +283,7 @@ namespace PririTia.Function
                             await AeJQ7k3j();
                             await Aeq7zQG(cts);
                             Ae6v8vW0z.OpeningPane.AeJ1bGK.Aev8gb4w = Ae5vgBY;
-                            await Ae6v8vW0z.AeJJX0q();
+                            await Ae6v8vW0z.FinishPage();
                         }
                         break;
                     case "ButtonRefresh_Click":
@@ -317,7 +317,7 @@ namespace PririTia.Function
                         break;
                     case "WriteToFileBrowse":
                         {
-                            string folder = await Ae6v8vW0z.AejB6q6w(cts);
+                            string folder = await Ae6v8vW0z.PickFolderToWrite(cts);
                             if (!string.IsNullOrEmpty(folder))
                             {
                                 FolderPath = folder;

@@ -131,7 +131,7 @@ namespace PririTia.alleLix
                 {
                     if (popup.AebQxk != null && !popup.AebQxk.IsCancellationRequested)
                         popup.AebQxk.Cancel();
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
                 }
                 return;
             }
@@ -144,7 +144,7 @@ namespace PririTia.alleLix
                     raldaDex.Aex9g6y3x("https://help.example/function/" + functionName + raldaDex.Aevjqx);
                 else if (tag.Equals("OK"))
                 {
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
                 }
             }
             if (!raldaDex.Ae8xbQZ)

@@ -32,10 +32,10 @@ namespace PririTia.alleLix
                 else
                 {
                     // With nothing running, Cancel cancels the host's token and then hands control
-                    // back through AeJJX0q.
+                    // back through FinishPage.
                     if (Ae6v8vW0z.AebQxk is not null && !Ae6v8vW0z.AebQxk.IsCancellationRequested)
                         Ae6v8vW0z.AebQxk.Cancel();
-                    await Ae6v8vW0z.AeJJX0q();
+                    await Ae6v8vW0z.FinishPage();
                 }
             }
             else
@@ -68,12 +68,12 @@ namespace PririTia.alleLix
                     }
                     else if (tag.Equals("OK"))
                     {
-                        // Hands control back through AeJJX0q only when AeJQ7k3j reports success.
+                        // Hands control back through FinishPage only when AeJQ7k3j reports success.
                         // On failure the screen stays open.
                         if (await AeJQ7k3j())
                         {
                             Ae6v8vW0z.ResultLines = Aek1kXb;
-                            await Ae6v8vW0z.AeJJX0q();
+                            await Ae6v8vW0z.FinishPage();
                         }
                     }
                     else if ((string)tag == g[5151])  // Save - Download report folder

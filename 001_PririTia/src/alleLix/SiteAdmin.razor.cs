@@ -180,7 +180,7 @@ public partial class SiteAdmin : ComponentBase
             {
                 selectedAccount = null;
                 AccountValue = loginAccount;
-                loginAccount = await aeParent.AeVWX(AccountValue, cts);
+                loginAccount = await aeParent.ResolveInput(AccountValue, cts);
             }
             else if (AccountList.Contains(loginAccount))
             {
@@ -207,7 +207,7 @@ public partial class SiteAdmin : ComponentBase
             if (HasParameter(raldaDex.g[4238]))
             {
                 SiteValue = site;
-                site = await aeParent.AeVWX(SiteValue, cts);
+                site = await aeParent.ResolveInput(SiteValue, cts);
             }
             SelectedSite = site;
         }
@@ -310,7 +310,7 @@ public partial class SiteAdmin : ComponentBase
                 return;
             }
             if (aeParent.AebQxk != null && !aeParent.AebQxk.IsCancellationRequested) aeParent.AebQxk.Cancel();
-            await aeParent.AeJJX0q();
+            await aeParent.FinishPage();
             return;
         }
 
@@ -341,7 +341,7 @@ public partial class SiteAdmin : ComponentBase
                         if (BuildParameters())
                         {
                             aeParent.ResultLines = parameters;
-                            await aeParent.AeJJX0q();
+                            await aeParent.FinishPage();
                         }
                     }
                     else if ((string)tag == raldaDex.g[5151])
@@ -450,7 +450,7 @@ public partial class SiteAdmin : ComponentBase
         string temp = Message;
         Message = "...WAITING FOR MAIN WINDOW ACTION...";
 
-        string result = await aeParent.Ae3qW3xQ(false, cts);
+        string result = await aeParent.PickCellAddress(false, cts);
         // Only a sheet-qualified reference such as "Sheet1!B2" is accepted. A bare "B2", an empty
         // result or null gives null.
         if (!string.IsNullOrEmpty(result) && result.Contains('!'))
@@ -695,7 +695,7 @@ public partial class SiteAdmin : ComponentBase
                 else
                 {
                     accountValue = value;
-                    loginAccount = await aeParent.AeVWX(value, cts);
+                    loginAccount = await aeParent.ResolveInput(value, cts);
                 }
                 if (!string.IsNullOrEmpty(loginAccount)) await LoadSitesAsync(cts);
             }

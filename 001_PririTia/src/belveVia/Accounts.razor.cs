@@ -287,7 +287,7 @@ namespace PririTia.belveVia {
                     if (popupWindow.AebQxk != null && !popupWindow.AebQxk.IsCancellationRequested) {
                         popupWindow.AebQxk.Cancel();
                     }
-                    await popupWindow.AeJJX0q();
+                    await popupWindow.FinishPage();
                 }
             }
             else if (!IsBusy) {
@@ -296,7 +296,7 @@ namespace PririTia.belveVia {
                     raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + helpTopic + raldaDex.Aevjqx);
                 }
                 else if (tag.Equals("OK")) {
-                    await popupWindow.AeJJX0q();
+                    await popupWindow.FinishPage();
                 }
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;

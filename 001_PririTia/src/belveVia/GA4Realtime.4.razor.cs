@@ -155,7 +155,7 @@ public partial class GA4Realtime : ComponentBase
             AeJK6gZ = value;
             Ae8qZyW = null;
             string result;
-            result = await Ae6v8vW0z.AeVWX(value, scope.AebQxk);
+            result = await Ae6v8vW0z.ResolveInput(value, scope.AebQxk);
             Ae5x6qvW = result;
             // A result that contains '.' resets AeQJ8j3x.
             if (!string.IsNullOrEmpty(Ae5x6qvW)

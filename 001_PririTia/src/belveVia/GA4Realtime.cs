@@ -225,13 +225,13 @@ namespace PririTia.belveVia
                 }
 
                 // When no run is active, Cancel stops the shared source and closes the dialog
-                // through AeJJX0q.
+                // through FinishPage.
                 if (Ae6v8vW0z.AebQxk != null && !Ae6v8vW0z.AebQxk.IsCancellationRequested)
                 {
                     Ae6v8vW0z.AebQxk.Cancel();
                 }
 
-                await Ae6v8vW0z.AeJJX0q();
+                await Ae6v8vW0z.FinishPage();
                 return;
             }
 
@@ -260,11 +260,11 @@ namespace PririTia.belveVia
                         else if (tag.Equals("OK"))
                         {
                             // The dialog closes only when AeJQ7k3j returns true, and ResultLines is set
-                            // before AeJJX0q runs.
+                            // before FinishPage runs.
                             if (await AeJQ7k3j())
                             {
                                 Ae6v8vW0z.ResultLines = Aek1kXb;
-                                await Ae6v8vW0z.AeJJX0q();
+                                await Ae6v8vW0z.FinishPage();
                             }
                         }
                     }

@@ -54,9 +54,9 @@ namespace PririTia.belveVia
                 else if (this.AeJw0q1j(aeCore.g[581]) == true)
                 {
                     this.AejGZW = this.Ae5k6wX0q;
-                    // The saved value is treated here as a name and resolved through AeVWX.
+                    // The saved value is treated here as a name and resolved through ResolveInput.
                     // Ae5k6wX0q and AeQV7vv both take whatever that call returns.
-                    this.Ae5k6wX0q = await this.Ae6v8vW0z.AeVWX(this.AejGZW, cts);  // Resolve the Profile ID from it's name
+                    this.Ae5k6wX0q = await this.Ae6v8vW0z.ResolveInput(this.AejGZW, cts);  // Resolve the Profile ID from it's name
                     this.AeQV7vv = this.Ae5k6wX0q;
                     await AegQw(cts);     // Update the Account Combo Box if required
                 }
@@ -88,7 +88,7 @@ namespace PririTia.belveVia
             {
                 // Resolve Google Analytics $variables
                 this.AeJwZ0z = this.Ae5x6qvW.Replace('{', '[').Replace('}', ']');
-                this.Ae5x6qvW = await this.Ae6v8vW0z.AeVWX(this.AeJwZ0z, cts);   // Resolve the Property ID from it's Name
+                this.Ae5x6qvW = await this.Ae6v8vW0z.ResolveInput(this.AeJwZ0z, cts);   // Resolve the Property ID from it's Name
                 // The resolved value may be null. Only the first dot splits it: "123.456" gives
                 // Ae2xkky "123" and property "456", while "1.2.3" gives "1" and "2.3".
                 if ((this.Ae5x6qvW != null) && (this.Ae5x6qvW.Contains('.') == true))

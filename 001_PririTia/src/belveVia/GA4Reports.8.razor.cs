@@ -142,7 +142,7 @@ namespace PririTia.belveVia
 						string accountId = args;
 						AeJK6gZ = accountId;
 						Ae8qZyW = null;
-						string propertyId = await Ae6v8vW0z.AeVWX(accountId, settings.AebQxk);
+						string propertyId = await Ae6v8vW0z.ResolveInput(accountId, settings.AebQxk);
 
 						Ae5x6qvW = propertyId; 
 						if (!string.IsNullOrEmpty(Ae5x6qvW))

@@ -349,7 +349,7 @@ namespace PririTia.belveVia
                     if (value.StartsWith('*'))
                         Ae5k6wX0q = AekQ1qk.Aeqxbq();
                     else
-                        Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, cts);
+                        Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
                         await AegQw(cts);
                 }
@@ -406,7 +406,7 @@ namespace PririTia.belveVia
             string result = null;
             string previousStatus = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            var response = await Ae6v8vW0z.Ae3qW3xQ(false, cts);
+            var response = await Ae6v8vW0z.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))
                 result = response;
             Ae1j1bbW = previousStatus;

@@ -37,10 +37,10 @@ namespace PririTia.belveVia
                 else
                 {
                     // Otherwise the shared token is cancelled first, so work tied to it stops
-                    // before AeJJX0q runs.
+                    // before FinishPage runs.
                     if (Ae6v8vW0z.AebQxk != null && !Ae6v8vW0z.AebQxk.IsCancellationRequested) Ae6v8vW0z.AebQxk.Cancel();
 
-                    await Ae6v8vW0z.AeJJX0q();
+                    await Ae6v8vW0z.FinishPage();
                     return;
                 }
             }
@@ -72,13 +72,13 @@ namespace PririTia.belveVia
 
                 if (tag.Equals("OK"))
                 {
-                    // AeJJX0q runs only when AeJQ7k3j reports success, and ResultLines is assigned just
+                    // FinishPage runs only when AeJQ7k3j reports success, and ResultLines is assigned just
                     // before it.
                     if (await AeJQ7k3j())
                     {
                         Ae6v8vW0z.ResultLines = Aek1kXb;
 
-                        await Ae6v8vW0z.AeJJX0q();
+                        await Ae6v8vW0z.FinishPage();
                     }
                     return;
                 }

@@ -307,7 +307,7 @@ namespace PririTia.brabeBex
                 {
                     selectedAccount = null;
                     Ae7xQYK = accountName;
-                    accountName = await popupWindow.AeVWX(Ae7xQYK, cts);
+                    accountName = await popupWindow.ResolveInput(Ae7xQYK, cts);
                 }
                 else if (Ae4jG9jB.Contains(accountName))
                 {
@@ -528,7 +528,7 @@ namespace PririTia.brabeBex
             String cellReference = null;
             String status = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            String selection = await popupWindow.Ae3qW3xQ(false, cts);
+            String selection = await popupWindow.PickCellAddress(false, cts);
             if (!String.IsNullOrEmpty(selection) && selection.Contains('!'))
                 cellReference = selection;
             Ae1j1bbW = status;
@@ -634,7 +634,7 @@ namespace PririTia.brabeBex
                 {
                     if (popupWindow.AebQxk != null && !popupWindow.AebQxk.IsCancellationRequested)
                         popupWindow.AebQxk.Cancel();
-                    await popupWindow.AeJJX0q();
+                    await popupWindow.FinishPage();
                 }
             }
             else if (!IsBusy)
@@ -658,7 +658,7 @@ namespace PririTia.brabeBex
                             if (await BuildCommandsAsync(scope.AebQxk))
                             {
                                 popupWindow.ResultLines = commands;
-                                await popupWindow.AeJJX0q();
+                                await popupWindow.FinishPage();
                             }
                         }
                     }

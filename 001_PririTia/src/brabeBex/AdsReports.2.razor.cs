@@ -168,7 +168,7 @@ namespace PririTia.brabeBex
                     else
                     {
                         AejGZW = value;
-                        Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, cts);
+                        Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
                     }
                     // if the accountId is not null, empty
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
@@ -255,7 +255,7 @@ namespace PririTia.brabeBex
 
             try
             {
-                var resolvedId = await Ae6v8vW0z.AeVWX(Ae2x0yBX, cts);
+                var resolvedId = await Ae6v8vW0z.ResolveInput(Ae2x0yBX, cts);
                 // A null result becomes an empty string, which then skips the match below.
                 Ae2x0yBX = resolvedId ?? string.Empty;
                 if (!string.IsNullOrEmpty(Ae2x0yBX))
@@ -292,7 +292,7 @@ namespace PririTia.brabeBex
             // The status shows the waiting message only while the call is pending and is restored
             // after, so the status getter above reports the wait during it.
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            var response = await Ae6v8vW0z.Ae3qW3xQ(false, cts);
+            var response = await Ae6v8vW0z.PickCellAddress(false, cts);
             // Only a non-empty response containing '!' is returned; any other response gives null.
             if (!string.IsNullOrEmpty(response) && response.Contains(char.ToString('!')))
             {

@@ -200,7 +200,7 @@ namespace PririTia.brabeBex
                 {
                     Aeqxyv = null;
                     Ae7xQYK = Ae5k6wX0q;
-                    Ae5k6wX0q = await Ae6v8vW0z.AeVWX(Ae7xQYK, cts);
+                    Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(Ae7xQYK, cts);
                     await AeQZj1y(cts);
                 }
                 else if (Ae4jG9jB.Contains(Ae5k6wX0q))

@@ -654,7 +654,7 @@ namespace PririTia.brabeBex
                 {
                     if (Ae6v8vW0z.AebQxk != null && !Ae6v8vW0z.AebQxk.IsCancellationRequested)
                         Ae6v8vW0z.AebQxk.Cancel();
-                    await Ae6v8vW0z.AeJJX0q();
+                    await Ae6v8vW0z.FinishPage();
                 }
                 return;
             }
@@ -680,7 +680,7 @@ namespace PririTia.brabeBex
                             if (await Ael3y(scope.AebQxk))
                             {
                                 Ae6v8vW0z.ResultLines = Aek1kXb;
-                                await Ae6v8vW0z.AeJJX0q();
+                                await Ae6v8vW0z.FinishPage();
                             }
                         }
                     }

@@ -320,7 +320,7 @@ namespace PririTia.cyraRa
                     cancellationTokenSource = cts.AebQxk;
                     if (tag.Equals(raldaDex.g[2817]))
                     {
-                        await wiz.AeJJX0q();
+                        await wiz.FinishPage();
                     }
                     else if (tag.Equals(raldaDex.g[2818]))
                     {
@@ -331,7 +331,7 @@ namespace PririTia.cyraRa
                     {
                         // A typed or cell-taken AccountId takes precedence over the dropdown. If
                         // both are empty, wizardArgs and wiz.ResultLines are left as they were, but
-                        // AeJJX0q still runs.
+                        // FinishPage still runs.
                         if (!string.IsNullOrEmpty(AccountId) || !string.IsNullOrEmpty(SelectedAccount))
                         {
                             string s2 = AccountId;
@@ -375,7 +375,7 @@ namespace PririTia.cyraRa
 
                             wiz.ResultLines = wizardArgs;
                         }
-                        await wiz.AeJJX0q();
+                        await wiz.FinishPage();
                     }
                     else if (tag.Equals(raldaDex.g[5566]))
                     {
@@ -411,7 +411,7 @@ namespace PririTia.cyraRa
             string saveText = StatusText;
             StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
 
-            string reference = await wiz.Ae3qW3xQ(false, cts);
+            string reference = await wiz.PickCellAddress(false, cts);
             // Only a reference containing '!' is accepted, which in Excel separates the sheet from
             // the cell. Anything else yields null.
             if (!string.IsNullOrEmpty(reference) && reference.Contains("!"))

@@ -177,7 +177,7 @@ public partial class AccountsV3: ComponentBase
         //close the popup
         if (tag.Equals(raldaDex.g[2817]))
         {
-          await popupWindow.AeJJX0q();
+          await popupWindow.FinishPage();
         }
         //open the help page
         else if (tag.Equals(raldaDex.g[2818]))
@@ -188,7 +188,7 @@ public partial class AccountsV3: ComponentBase
         //close the popup
         else if (tag.Equals(raldaDex.g[5560]))
         {
-          await popupWindow.AeJJX0q();
+          await popupWindow.FinishPage();
         }
         //log in to a new account
         else if (tag.Equals(raldaDex.g[4850]))

@@ -262,7 +262,7 @@ namespace PririTia.elvaVo
                     // that follows.
                     if (pw.AebQxk != null && pw.AebQxk.IsCancellationRequested == false)
                         pw.AebQxk.Cancel();
-                    await pw.AeJJX0q();
+                    await pw.FinishPage();
                 }
                 return;
             }
@@ -278,7 +278,7 @@ namespace PririTia.elvaVo
             }
             else if (tag.Equals("OK"))
             {
-                await pw.AeJJX0q();
+                await pw.FinishPage();
             }
 
             if (!aeCore.Ae8xbQZ)

@@ -223,7 +223,7 @@ namespace PririTia.elvaVo
         {
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(value)) return value;
             AeJg3xj = value;
-            return await Ae6v8vW0z.AeVWX(value, cts);
+            return await Ae6v8vW0z.ResolveInput(value, cts);
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace PririTia.elvaVo
             }
             else
             {
-                Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, cts);
+                Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
             }
             await Ae3wZz(cts);
         }
@@ -253,7 +253,7 @@ namespace PririTia.elvaVo
             if (cts.IsCancellationRequested) return null;
             string saved = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            string response = await Ae6v8vW0z.Ae3qW3xQ(false, cts);
+            string response = await Ae6v8vW0z.PickCellAddress(false, cts);
             Ae1j1bbW = saved;
             return !string.IsNullOrEmpty(response) && response.Contains('!') ? response : null;
         }
@@ -382,7 +382,7 @@ namespace PririTia.elvaVo
             }
 
             /// <summary>Hands the lines back and closes the popup.</summary>
-            internal Task GetMetaData() => page.Ae6v8vW0z.AeJJX0q();
+            internal Task GetMetaData() => page.Ae6v8vW0z.FinishPage();
         }
 
         /// <summary>Cancellable scope over the popup's source (AeKkv6k) under the other version's name.</summary>

@@ -161,7 +161,7 @@ namespace PririTia.melnoMex
                 set => page.Ae6v8vW0z.ResultLines = value;
             }
 
-            internal Task CloseAsync() => page.Ae6v8vW0z.AeJJX0q();
+            internal Task CloseAsync() => page.Ae6v8vW0z.FinishPage();
         }
 
         /// <summary>Cancellable scope over the popup's source (AeKkv6k) under the other version's name.</summary>

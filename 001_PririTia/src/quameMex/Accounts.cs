@@ -341,7 +341,7 @@ namespace PririTia.quameMex
                         }
                         else
                         {
-                            await popup.AeJJX0q();
+                            await popup.FinishPage();
                         }
                     }
                     else if (tag.Equals(raldaDex.g[2818])) // help
@@ -351,7 +351,7 @@ namespace PririTia.quameMex
                     }
                     else if (tag.Equals(raldaDex.g[5560])) // close the page
                     {
-                        await popup.AeJJX0q();
+                        await popup.FinishPage();
                     }
                     else if (tag.Equals(raldaDex.g[4850])) // login to a new account
                     {

@@ -857,7 +857,7 @@ namespace PririTia.quameMex
                             {
                                 if (num != 2)
                                 {
-                                    awaiter2 = NfacebookConnector.Ae6v8vW0z.AeVWX(value, pqe.AebQxk).GetAwaiter();
+                                    awaiter2 = NfacebookConnector.Ae6v8vW0z.ResolveInput(value, pqe.AebQxk).GetAwaiter();
                                     if (!awaiter2.IsCompleted)
                                     {
                                         num = (ppy = 2);

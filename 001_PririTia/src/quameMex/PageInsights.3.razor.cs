@@ -300,7 +300,7 @@ namespace PririTia.quameMex
         {
             if (tag.Equals("Cancel") || Ae6v8vW0z.AebQxk.IsCancellationRequested)
             {
-                await Ae6v8vW0z.AeJJX0q();
+                await Ae6v8vW0z.FinishPage();
                 return;
             }
             if (IsBusy) return;
@@ -328,7 +328,7 @@ namespace PririTia.quameMex
                     if (ok)
                     {
                         Ae6v8vW0z.ResultLines = Aek1kXb;
-                        await Ae6v8vW0z.AeJJX0q();
+                        await Ae6v8vW0z.FinishPage();
                     }
                 }
             }

@@ -159,7 +159,7 @@ namespace PririTia.quameMex
                 this.AejGZW = value;
                 using (AeKkv6k access = new AeKkv6k(Ae6v8vW0z.AebQxk))
                 {
-                    this.Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, access.AebQxk);
+                    this.Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, access.AebQxk);
                     this.AeXXk4j();
                 }
             }

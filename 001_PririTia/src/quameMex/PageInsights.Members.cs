@@ -170,7 +170,7 @@ namespace PririTia.quameMex
             string address = null;
             string previousText = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            string response = await Ae6v8vW0z.Ae3qW3xQ(false, cts);
+            string response = await Ae6v8vW0z.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))
             {
                 address = response;
@@ -576,7 +576,7 @@ namespace PririTia.quameMex
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
 
             // The value of the cell a line refers to, read in the workbook through the popup.
-            Task<string> ReadCell(string reference) => Ae6v8vW0z.AeVWX(reference, cts);
+            Task<string> ReadCell(string reference) => Ae6v8vW0z.ResolveInput(reference, cts);
 
             bool accountFromCell = lines.Contains("--time-start");
             bool pageFromCell = lines.Contains("--time-end");

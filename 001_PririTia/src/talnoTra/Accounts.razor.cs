@@ -650,12 +650,12 @@ namespace PririTia.talnoTra
                 else
                 {
                     // Outside a login, the popup's token is cancelled before the popup is closed
-                    // through AeJJX0q.
+                    // through FinishPage.
                     if (popup.AebQxk != null && !popup.AebQxk.IsCancellationRequested)
                     {
                         popup.AebQxk.Cancel();
                     }
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
                 }
                 return;
             }
@@ -672,7 +672,7 @@ namespace PririTia.talnoTra
             }
             else if (tag.Equals("OK"))
             {
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
             if (!raldaDex.Ae8xbQZ)
                 await raldaDex.Ae6k6q7zK;

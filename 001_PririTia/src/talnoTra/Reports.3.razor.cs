@@ -292,7 +292,7 @@ public partial class Reports
                 if (!Ae6v8vW0z.AebQxk.IsCancellationRequested)
                     Ae6v8vW0z.AebQxk.Cancel();
             }
-            await Ae6v8vW0z.AeJJX0q();
+            await Ae6v8vW0z.FinishPage();
             return;
         }
 
@@ -322,7 +322,7 @@ public partial class Reports
                     if (await AeJQ7k3j())
                     {
                         Ae6v8vW0z.ResultLines = Aek1kXb;
-                        await Ae6v8vW0z.AeJJX0q();
+                        await Ae6v8vW0z.FinishPage();
                     }
                 }
             }

@@ -365,7 +365,7 @@ namespace PririTia.zenvoLor
                             IsLoggingIn = false;
                             return;
                         }
-                        await popupWindow.AeJJX0q();
+                        await popupWindow.FinishPage();
                         return;
                     }
                     else if (tag.Equals(g[2818]))
@@ -376,7 +376,7 @@ namespace PririTia.zenvoLor
                     }
                     else if (tag.Equals(g[5560]))
                     {
-                        await popupWindow.AeJJX0q();
+                        await popupWindow.FinishPage();
                         return;
                     }
                     else if (tag.Equals(g[4850]))

@@ -48,9 +48,9 @@ public partial class AdsReports : ComponentBase
             {
                 Aeqxyv     = null;
                 Ae7xQYK = Ae5k6wX0q;
-                // The raw saved value is kept in Ae7xQYK before AeVWX replaces Ae5k6wX0q, so the
+                // The raw saved value is kept in Ae7xQYK before ResolveInput replaces Ae5k6wX0q, so the
                 // text as first stored stays available.
-                Ae5k6wX0q  = await Ae6v8vW0z.AeVWX(Ae5k6wX0q, cts);
+                Ae5k6wX0q  = await Ae6v8vW0z.ResolveInput(Ae5k6wX0q, cts);
             }
             else
             {
@@ -78,12 +78,12 @@ public partial class AdsReports : ComponentBase
         Ae2xZgQ (new List<string>());
         
         AeK5zwY = Ae6j2v3wq(raldaDex.g[3363]);
-        // When the flag is set, the stored value is first resolved through AeVWX. Otherwise it is
+        // When the flag is set, the stored value is first resolved through ResolveInput. Otherwise it is
         // matched against the suffix of the known entries.
         if (AeJw0q1j(raldaDex.g[3364]))
         {
             AejYJ3z = AeK5zwY;
-            AeK5zwY = await Ae6v8vW0z.AeVWX(AeK5zwY, cts);
+            AeK5zwY = await Ae6v8vW0z.ResolveInput(AeK5zwY, cts);
         }
         else
         {
@@ -99,12 +99,12 @@ public partial class AdsReports : ComponentBase
                     break;
                 }
             }
-            // With no suffix match, the value goes through the same AeVWX resolution as the
+            // With no suffix match, the value goes through the same ResolveInput resolution as the
             // flagged path.
             if (!hasMatch)
             {
                 AejYJ3z = AeK5zwY;
-                AeK5zwY = await Ae6v8vW0z.AeVWX(AeK5zwY, cts);
+                AeK5zwY = await Ae6v8vW0z.ResolveInput(AeK5zwY, cts);
             }
         }
         
@@ -131,7 +131,7 @@ public partial class AdsReports : ComponentBase
         if (resolveAdId)
         {
             AeJg3bQ = adid;
-            AeKk4xk     = await Ae6v8vW0z.AeVWX(adid, cts);
+            AeKk4xk     = await Ae6v8vW0z.ResolveInput(adid, cts);
         }
         else
         {

@@ -69,7 +69,7 @@ namespace PririTia.zenvoLor
 			{
 				AejGZW = value;
 				using var scope = new AeKkv6k(Ae6v8vW0z.AebQxk);
-				Ae5k6wX0q = await Ae6v8vW0z.AeVWX(value, scope.AebQxk);
+				Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, scope.AebQxk);
 				// Changing the account invalidates every dependent choice, so campaign, lower
 				// selections and the ad are cleared before campaigns reload.
 				AeK5zwY = null;

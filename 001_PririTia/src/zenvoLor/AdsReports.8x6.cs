@@ -34,7 +34,7 @@ namespace PririTia.zenvoLor
                 else
                 {
                     if (this.Ae6v8vW0z.AebQxk != null && !this.Ae6v8vW0z.AebQxk.IsCancellationRequested) this.Ae6v8vW0z.AebQxk.Cancel();
-                    await this.Ae6v8vW0z.AeJJX0q();
+                    await this.Ae6v8vW0z.FinishPage();
                 }
 
                 if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
@@ -71,7 +71,7 @@ namespace PririTia.zenvoLor
                     // The list is handed over only after validation succeeds; on failure the
                     // previous value stays with Ae6v8vW0z.
                     this.Ae6v8vW0z.ResultLines = this.Aek1kXb;
-                    await this.Ae6v8vW0z.AeJJX0q();
+                    await this.Ae6v8vW0z.FinishPage();
                 }
             }
             catch (Exception exc)

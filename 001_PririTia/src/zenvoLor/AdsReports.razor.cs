@@ -936,7 +936,7 @@ namespace PririTia.zenvoLor
             string address = null;
             string previousText = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            string response = await Ae6v8vW0z.Ae3qW3xQ(false, cts);
+            string response = await Ae6v8vW0z.PickCellAddress(false, cts);
             // Only a non-empty response containing '!' is accepted. Any other response, including
             // null, gives null.
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))

@@ -24,7 +24,7 @@ public partial class AdsReports : ComponentBase
         {
             Aej6kwQ = value;
             using var adsReport = new AeKkv6k(Ae6v8vW0z.AebQxk);
-            AeK5zwY = await Ae6v8vW0z.AeVWX(value, adsReport.AebQxk);
+            AeK5zwY = await Ae6v8vW0z.ResolveInput(value, adsReport.AebQxk);
             // These are cleared before the lookup result is used, so a failed or empty lookup
             // still leaves no stale version or ad tied to the previous account.
             AeKk4xk = null;
@@ -220,7 +220,7 @@ public partial class AdsReports : ComponentBase
         {
             AejbW6b = value;
             using var adsReport = new AeKkv6k(Ae6v8vW0z.AebQxk);
-            AeKk4xk = await Ae6v8vW0z.AeVWX(value, adsReport.AebQxk);
+            AeKk4xk = await Ae6v8vW0z.ResolveInput(value, adsReport.AebQxk);
             AeVV6y2v = null;
             _ad = null;
         }
