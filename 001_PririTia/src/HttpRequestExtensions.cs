@@ -3,7 +3,7 @@ using System.Net.Http;
 namespace PririTia
 {
     /// <summary>
-    /// The timeout of one HTTP request: SendRequestAsync sets it on each request (Ae5k4x7y1g), and the client's
+    /// The timeout of one HTTP request: SendRequestAsync sets it on each request (SetTimeout), and the client's
     /// TimeoutHandler ends a request that outlasts it with a TimeoutException.
     /// </summary>
     internal static class HttpRequestExtensions
@@ -11,7 +11,7 @@ namespace PririTia
         private static readonly HttpRequestOptionsKey<TimeSpan> TimeoutKey = new HttpRequestOptionsKey<TimeSpan>("RequestTimeout");
 
         /// <summary>Sets the request's timeout.</summary>
-        internal static void Ae5k4x7y1g(HttpRequestMessage request, TimeSpan timeout) => request.Options.Set(TimeoutKey, timeout);
+        internal static void SetTimeout(HttpRequestMessage request, TimeSpan timeout) => request.Options.Set(TimeoutKey, timeout);
 
         /// <summary>The request's timeout, if one was set.</summary>
         internal static TimeSpan? GetTimeout(HttpRequestMessage request) => request.Options.TryGetValue(TimeoutKey, out TimeSpan timeout) ? timeout : null;

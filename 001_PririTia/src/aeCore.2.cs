@@ -269,7 +269,7 @@ namespace PririTia {
                     HttpRequestMessage request = new HttpRequestMessage(method, uri);
 
                     // Set timeout
-                    HttpRequestExtensions.Ae5k4x7y1g(request, TimeSpan.FromSeconds(timeoutSeconds));
+                    HttpRequestExtensions.SetTimeout(request, TimeSpan.FromSeconds(timeoutSeconds));
 
                     // request headers
                     if (headers != null && headers.Count > 0) {
@@ -400,7 +400,7 @@ namespace PririTia {
                     HttpRequestMessage request = new HttpRequestMessage(method, uri);
 
                     // timeout config method to apply on each request
-                    HttpRequestExtensions.Ae5k4x7y1g(request, TimeSpan.FromSeconds(timeoutSeconds));
+                    HttpRequestExtensions.SetTimeout(request, TimeSpan.FromSeconds(timeoutSeconds));
 
                     // request headers
                     if (headers != null && headers.Count > 0) {
@@ -555,7 +555,7 @@ namespace PririTia {
                     HttpRequestMessage request = new HttpRequestMessage(method, uri);
 
                     // timeout config method to apply on each request
-                    HttpRequestExtensions.Ae5k4x7y1g(request, TimeSpan.FromSeconds(timeoutSeconds));
+                    HttpRequestExtensions.SetTimeout(request, TimeSpan.FromSeconds(timeoutSeconds));
 
                     // request headers
                     if (headers != null && headers.Count > 0) {
