@@ -129,12 +129,12 @@ namespace PririTia
         /// </summary>
         /// <param name="json">A JSON string.</param>
         /// <param name="rootName">name of the root element, or null if whole json is retrieved</param>
-        /// <param name="AeVbWx">includes the columns (comma separated) to be returned, or null if all</param>
+        /// <param name="includeColumns">includes the columns (comma separated) to be returned, or null if all</param>
         /// <returns>A 2D matrix</returns>
-        internal object[,] JsonDecode(string json, string rootName, string AeVbWx)
+        internal object[,] JsonDecode(string json, string rootName, string includeColumns)
         {
             List<string> excludedColumns = new List<string>();
-            return JsonDecode(json, rootName, AeVbWx, excludedColumns);
+            return JsonDecode(json, rootName, includeColumns, excludedColumns);
         }
 
         /// <summary>
@@ -142,19 +142,19 @@ namespace PririTia
         /// </summary>
         /// <param name="json">A JSON string.</param>
         /// <param name="rootName">name of the root element, or null if whole json is retrieved</param>
-        /// <param name="AeVbWx">includes the columns (comma separated) to be returned, or null if all</param>
+        /// <param name="includeColumns">includes the columns (comma separated) to be returned, or null if all</param>
         /// <param name="excludedColumns">prefixes of the column names to be left out</param>
         /// <returns>A 2D matrix</returns>
-        internal object[,] JsonDecode(string json, string rootName, string AeVbWx, List<string> excludedColumns)
+        internal object[,] JsonDecode(string json, string rootName, string includeColumns, List<string> excludedColumns)
         {
 
             List<string> includedColumns = new List<string>();
 
-            if (AeVbWx != null && !String.IsNullOrEmpty(AeVbWx.Trim()))
+            if (includeColumns != null && !String.IsNullOrEmpty(includeColumns.Trim()))
             {
                 // Entries are used exactly as split, with surrounding spaces kept, so "a, b" lists
                 // "a" and " b". A null or whitespace-only list means all columns.
-                includedColumns = new List<string>(AeVbWx.Split(','));
+                includedColumns = new List<string>(includeColumns.Split(','));
             }
 
             _rows = new List<Hashtable>();
@@ -185,7 +185,7 @@ namespace PririTia
 
                 //using columns as key names
                 object[,] result = new object[rowCount + 1, columnCount];
-                // Unlike the overload without AeVbWx, this one always writes the header row, even
+                // Unlike the overload without includeColumns, this one always writes the header row, even
                 // when the first column name is empty.
                 for (int i = 0; i < columnCount; i++)
                 {
