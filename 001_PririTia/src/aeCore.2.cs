@@ -285,7 +285,7 @@ namespace PririTia {
                     if(!string.IsNullOrEmpty(accessToken)) {
                         // The token is passed through AeX7v1b1b before it goes into the header.
                         // The debug masking matches on that same transformed value.
-                        request.Headers.Add(GoogleAPI.GAPIConnector.AeK4w8JB, GoogleAPI.GAPIConnector.AeXxREY + AeX7v1b1b(accessToken));
+                        request.Headers.Add(GoogleAPI.GAPIConnector.AuthorizationHeader, GoogleAPI.GAPIConnector.BearerPrefix + AeX7v1b1b(accessToken));
                     }
 
                     // enable gzip
@@ -411,7 +411,7 @@ namespace PririTia {
 
                     // set default access token
                     if(!string.IsNullOrEmpty(accessToken)) {
-                        request.Headers.Add(GoogleAPI.GAPIConnector.AeK4w8JB, GoogleAPI.GAPIConnector.AeXxREY + AeX7v1b1b(accessToken));
+                        request.Headers.Add(GoogleAPI.GAPIConnector.AuthorizationHeader, GoogleAPI.GAPIConnector.BearerPrefix + AeX7v1b1b(accessToken));
                     }
 
                     // enable gzip
@@ -566,7 +566,7 @@ namespace PririTia {
 
                     // set default access token
                     if(!string.IsNullOrEmpty(accessToken)) {
-                        request.Headers.Add(GoogleAPI.GAPIConnector.AeK4w8JB, GoogleAPI.GAPIConnector.AeXxREY + AeX7v1b1b(accessToken));
+                        request.Headers.Add(GoogleAPI.GAPIConnector.AuthorizationHeader, GoogleAPI.GAPIConnector.BearerPrefix + AeX7v1b1b(accessToken));
                     }
 
                     // enable gzip

@@ -6,9 +6,9 @@ namespace PririTia.GoogleAPI
     internal static class GAPIConnector
     {
         /// <summary>Name of the header.</summary>
-        internal const string AeK4w8JB = "Authorization";
+        internal const string AuthorizationHeader = "Authorization";
 
         /// <summary>Scheme in front of the token.</summary>
-        internal const string AeXxREY = "Bearer ";
+        internal const string BearerPrefix = "Bearer ";
     }
 }
