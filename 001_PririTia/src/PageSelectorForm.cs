@@ -115,7 +115,7 @@ namespace PririTia
             // and it is added only if the text starts with one of the two prefixes.
             functionLines.Add(AnalyticsPanel.Messages[1307] + sheetComboBox.Text);
 
-            string selection = (string)sheetComboBox.Text;
+            string selection = sheetComboBox.Text;
             if (selection.StartsWith(AnalyticsPanel.Messages[727]))
                 functionLines.Add(AnalyticsPanel.Messages[730] + selection.Substring(AnalyticsPanel.Messages[727].Length));
             else if (selection.StartsWith(AnalyticsPanel.Messages[728]))
@@ -266,7 +266,7 @@ namespace PririTia
 
             Dictionary<int, string> baseColumns = baseEntry._466();
 
-            string selection = (string)sheetComboBox.Text;
+            string selection = sheetComboBox.Text;
             ColumnParser other = null;
             if (selection.StartsWith(AnalyticsPanel.Messages[727]))
             {

@@ -175,7 +175,7 @@ namespace PririTia
             {
                 string header;
                 if (headers.TryGetValue(index, out header))
-                    columnsList.Items.Add((string)raldaDex._487(index) + AnalyticsPanel.Messages[0] + header);
+                    columnsList.Items.Add(raldaDex._487(index) + AnalyticsPanel.Messages[0] + header);
                 else
                     columnsList.Items.Add(raldaDex._487(index));
                 index++;

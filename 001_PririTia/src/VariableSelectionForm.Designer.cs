@@ -56,7 +56,7 @@ namespace PririTia {
          picker.ShowDialog();
          if (picker.DialogResult != System.Windows.Forms.DialogResult.OK)
             return;
-         string range = (string)picker.SelectedRange();
+         string range = picker.SelectedRange();
          if (!string.IsNullOrEmpty(range)) {
             if (sender.GetType() == typeof(System.Windows.Forms.TextBox))
                ((System.Windows.Forms.TextBox)sender).Text = range;
