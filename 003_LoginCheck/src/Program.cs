@@ -94,9 +94,7 @@ namespace LoginCheck {
                 // checked. A nonzero last result opens the galdenor once, and the loop
                 // stops at the first failure.
                 foreach (Task t in ts.RootFolder.Tasks) {
-                    string name = t.Name;
-                    string description = t.Definition.RegistrationInfo.Description;
-                    if (name.StartsWith("PririTiaRefresh") == true) {
+                    if (t.Name.StartsWith("PririTiaRefresh") == true) {
                         if (t.LastTaskResult != 0) {
                             Process.Start(new ProcessStartInfo() { FileName = Path.Combine(BaseDirectory, "qualaZo.exe") });
                             return;
