@@ -326,7 +326,7 @@ namespace qualaZo
                 }
                 using (Process process = Process.GetProcessById((int)running.EnginePID))
                 {
-                    result = details.Name + " finished with exit code " + await process.WaitForExitWithTimeoutAsync(TimeSpan.FromMinutes(60));
+                    result = details.Name + " finished with exit code " + await process.WaitForExitWithTimeoutAsync(ProcessExtensions.DefaultTimeout);
                 }
             }
             catch (Exception ex)

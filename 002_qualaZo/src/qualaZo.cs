@@ -47,7 +47,7 @@ public static class ProcessExtensions
         return tcs.Task;
     }
 
-    private static readonly TimeSpan DefaultTimeout = TimeSpan.FromMinutes(60);
+    internal static readonly TimeSpan DefaultTimeout = TimeSpan.FromMinutes(60);
 
     public static async Task<int> WaitForExitWithTimeoutAsync(this Process process, TimeSpan timeout)
     {
