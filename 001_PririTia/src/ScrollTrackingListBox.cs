@@ -14,7 +14,7 @@ namespace PririTia
         private const int SB_HORZ = 0;
 
         /// <summary>Raised after the list scrolled horizontally, with the new scroll position.</summary>
-        internal event ScrollEventHandler _1259;
+        internal event ScrollEventHandler HorizontalScrolled;
 
         [DllImport("user32.dll")]
         private static extern int GetScrollPos(IntPtr hWnd, int nBar);
@@ -25,7 +25,7 @@ namespace PririTia
             if (m.Msg == WM_HSCROLL)
             {
                 ScrollEventType type = (ScrollEventType)(m.WParam.ToInt64() & 0xFFFF);
-                _1259?.Invoke(this, new ScrollEventArgs(type, GetScrollPos(Handle, SB_HORZ), ScrollOrientation.HorizontalScroll));
+                HorizontalScrolled?.Invoke(this, new ScrollEventArgs(type, GetScrollPos(Handle, SB_HORZ), ScrollOrientation.HorizontalScroll));
             }
         }
     }

@@ -97,7 +97,7 @@ namespace PririTia
 			previewList.TabIndex = 120;
 			previewList.DrawItem += new DrawItemEventHandler(PreviewList_DrawItem);
 			previewList.MouseDown += new MouseEventHandler(PreviewList_MouseDown);
-			previewList._1259 += new ScrollEventHandler(PreviewList_Scroll);
+			previewList.HorizontalScrolled += new ScrollEventHandler(PreviewList_Scroll);
 			previewPage.Controls.Add(previewList);
 			placeholderList.Visible = false;
 			placeholderList.Location = new Point(23, 824);
