@@ -409,7 +409,7 @@ namespace PririTia
                               GetBlackBrush(),
                               ToRectangleF(GetDrawBounds(e)),
                               GetDefaultStringFormat());
-            DrawFocusRectangle5(e);
+            DrawFocusRectangle(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -424,7 +424,7 @@ namespace PririTia
             // This starts from the current width, so the drop-down only ever grows across
             // openings. Every item must be a string for the loop's cast.
             var width = GetDropDownWidth(comboBox);
-            var graphics = (Graphics)CreateGraphics4(comboBox);
+            var graphics = (Graphics)CreateControlGraphics(comboBox);
             var font = (Font)GetControlFont(comboBox);
             // Room for a vertical scrollbar is added only when the items exceed MaxDropDownItems,
             // since only then does the drop-down show one.
@@ -1000,7 +1000,7 @@ namespace PririTia
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void DrawFocusRectangle5(object args)
+        internal static void DrawFocusRectangle(object args)
         {
             ((DrawItemEventArgs)args).DrawFocusRectangle();
         }
@@ -1012,7 +1012,7 @@ namespace PririTia
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateGraphics4(object control)
+        internal static object CreateControlGraphics(object control)
         {
             return ((Control)control).CreateGraphics();
         }
