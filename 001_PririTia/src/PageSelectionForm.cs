@@ -436,15 +436,15 @@ namespace PririTia
 				{
 					// The value starts after the first Messages[157]. If it is absent, IndexOf
 					// gives -1 and the whole line is used.
-					string str2 = str.Substring(str.IndexOf(AnalyticsPanel.Messages[157]) + 1);
+					string savedName = str.Substring(str.IndexOf(AnalyticsPanel.Messages[157]) + 1);
 					for (int i = 0; i < this.pageListBox.Items.Count; i++)
 					{
-						string str3 = this.pageListBox.Items[i].ToString();
-						if (str3.Contains(AnalyticsPanel.Messages[0]))
+						string itemName = this.pageListBox.Items[i].ToString();
+						if (itemName.Contains(AnalyticsPanel.Messages[0]))
 						{
-							str3 = str3.Substring(str3.IndexOf(AnalyticsPanel.Messages[0]) + 1);
+							itemName = itemName.Substring(itemName.IndexOf(AnalyticsPanel.Messages[0]) + 1);
 						}
-						if (str3.Equals(str2))
+						if (itemName.Equals(savedName))
 						{
 							this.restoredIndices.Add(i);
 							break;
@@ -459,8 +459,8 @@ namespace PririTia
 					// separator never match. In both modes only the first matching item is taken.
 					for (int index2 = 0; index2 < this.pageListBox.Items.Count; index2++)
 					{
-						string str5 = this.pageListBox.Items[index2].ToString();
-						if (str5.StartsWith(name + AnalyticsPanel.Messages[0]))
+						string itemText = this.pageListBox.Items[index2].ToString();
+						if (itemText.StartsWith(name + AnalyticsPanel.Messages[0]))
 						{
 							this.restoredIndices.Add(index2);
 							break;
@@ -520,8 +520,8 @@ namespace PririTia
 			}
 			e.DrawBackground();
 
-			string str1 = this.pageListBox.Items[e.Index].ToString();
-			System.Drawing.Size textSize = TextRenderer.MeasureText(str1, this.pageListBox.Font);
+			string itemText = this.pageListBox.Items[e.Index].ToString();
+			System.Drawing.Size textSize = TextRenderer.MeasureText(itemText, this.pageListBox.Font);
 			int width = textSize.Width;
 			// HorizontalExtent only grows, so the scroll width fits the widest item drawn so far.
 			if (width > this.pageListBox.HorizontalExtent)
@@ -529,21 +529,21 @@ namespace PririTia
 				this.pageListBox.HorizontalExtent = width;
 			}
 
-			int length = str1.IndexOf(AnalyticsPanel.Messages[0]);
+			int length = itemText.IndexOf(AnalyticsPanel.Messages[0]);
 			// The text is split only when the separator is neither first nor last. The part
 			// AcceptSelection exports is drawn black and the other lime green.
-			if (length > 0 && length < str1.Length - 1)
+			if (length > 0 && length < itemText.Length - 1)
 			{
-				string text1 = str1.Substring(0, length);
-				string str = str1.Substring(length + 1);
-				e.Graphics.DrawString(text1, e.Font, this.secondaryCheckBox.Checked ? System.Drawing.Brushes.LimeGreen : System.Drawing.Brushes.Black, new System.Drawing.RectangleF(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height), StringFormat.GenericDefault);
+				string firstPart = itemText.Substring(0, length);
+				string secondPart = itemText.Substring(length + 1);
+				e.Graphics.DrawString(firstPart, e.Font, this.secondaryCheckBox.Checked ? System.Drawing.Brushes.LimeGreen : System.Drawing.Brushes.Black, new System.Drawing.RectangleF(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height), StringFormat.GenericDefault);
 				System.Drawing.Rectangle bounds = e.Bounds;
-				bounds.X = bounds.X + (int)e.Graphics.MeasureString(text1 + AnalyticsPanel.Messages[0], e.Font).Width;
-				e.Graphics.DrawString(str, e.Font, this.secondaryCheckBox.Checked ? System.Drawing.Brushes.Black : System.Drawing.Brushes.LimeGreen, new System.Drawing.RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height), StringFormat.GenericDefault);
+				bounds.X = bounds.X + (int)e.Graphics.MeasureString(firstPart + AnalyticsPanel.Messages[0], e.Font).Width;
+				e.Graphics.DrawString(secondPart, e.Font, this.secondaryCheckBox.Checked ? System.Drawing.Brushes.Black : System.Drawing.Brushes.LimeGreen, new System.Drawing.RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height), StringFormat.GenericDefault);
 			}
 			else
 			{
-				e.Graphics.DrawString(str1, e.Font, System.Drawing.Brushes.Black, new System.Drawing.RectangleF(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height), StringFormat.GenericDefault);
+				e.Graphics.DrawString(itemText, e.Font, System.Drawing.Brushes.Black, new System.Drawing.RectangleF(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height), StringFormat.GenericDefault);
 			}
 			e.DrawFocusRectangle();
 		}
