@@ -430,8 +430,8 @@ namespace PririTia {
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RefreshFunctionList() {
             ColumnParser parser = ((ConfigParser)(this.Host)).Entries[ConfigParser.CacheKey];
-            global::System.Collections.Generic.Dictionary<int, string> labels = parser._466();
-            global::System.Collections.Generic.Dictionary<int, int> kinds = parser._760();
+            global::System.Collections.Generic.Dictionary<int, string> labels = parser.CopyColumnNames();
+            global::System.Collections.Generic.Dictionary<int, int> kinds = parser.CopyColumnKinds();
             // -1 means no key of that kind was found, so the control stays as it was and nothing
             // is removed for it.
             int itemsKey = -1;

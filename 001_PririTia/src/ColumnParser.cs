@@ -32,38 +32,32 @@ namespace PririTia
         #region columns
 
         /// <summary>The column names by position (Ae6j8b7wY).</summary>
-        internal Dictionary<int, string> _466() => new Dictionary<int, string>(Ae6j8b7wY);
+        internal Dictionary<int, string> CopyColumnNames() => new Dictionary<int, string>(Ae6j8b7wY);
 
-        internal Dictionary<int, string> GetColumnNames() => _466();
+        internal Dictionary<int, string> GetColumnNames() => CopyColumnNames();
 
-        internal Dictionary<int, string> GetColumns() => _466();
+        internal Dictionary<int, string> GetColumns() => CopyColumnNames();
 
-        internal Dictionary<int, string> GetHeaders() => _466();
+        internal Dictionary<int, string> GetHeaders() => CopyColumnNames();
 
-        internal Dictionary<int, string> Outputs() => _466();
+        internal Dictionary<int, string> Outputs() => CopyColumnNames();
 
         /// <summary>The column kinds by position (AexKkX): 0 no values, 1 text, 2 number, 3 date.</summary>
-        internal Dictionary<int, int> _760() => new Dictionary<int, int>(AexKkX);
+        internal Dictionary<int, int> CopyColumnKinds() => new Dictionary<int, int>(AexKkX);
 
-        internal Dictionary<int, int> GetColumnTypes() => _760();
+        internal Dictionary<int, int> GetColumnTypes() => CopyColumnKinds();
 
-        // The editors read the names and then call one of these where the other editors call _760
+        // The editors read the names and then call one of these where the other editors call CopyColumnKinds
         // or GetColumnTypes: each reads the kinds and leaves the table as it is.
-        internal Dictionary<int, int> Reset() => _760();
+        internal Dictionary<int, int> Reset() => CopyColumnKinds();
 
-        internal Dictionary<int, int> Reload() => _760();
+        internal Dictionary<int, int> Reload() => CopyColumnKinds();
 
-        internal Dictionary<int, int> Release() => _760();
-
-        internal Dictionary<int, string[]> _744 => Aex8y4w1k;
+        internal Dictionary<int, int> Release() => CopyColumnKinds();
 
         internal Dictionary<int, string[]> TextColumns => Aex8y4w1k;
 
-        internal Dictionary<int, double?[]> _455 => AeJ5g4qK;
-
         internal Dictionary<int, double?[]> NumberColumns => AeJ5g4qK;
-
-        internal Dictionary<int, DateTime?[]> _741 => AeX9yBV;
 
         internal Dictionary<int, DateTime?[]> DateColumns => AeX9yBV;
 
@@ -78,7 +72,7 @@ namespace PririTia
         internal int _column_DataType(int column) => Ae0x2jyK(column);
 
         /// <summary>Any column's values as text (AejWzX).</summary>
-        internal string[] _575(int column) => AejWzX(column);
+        internal string[] ColumnAsText(int column) => AejWzX(column);
 
         internal string[] _column(int column) => Aex6jWQ(column);
 
@@ -104,16 +98,16 @@ namespace PririTia
         #region steps
 
         /// <summary>Row indexes grouped by the values of the given columns (Ae8qBJx).</summary>
-        internal SortedList<int, List<int>> _145(List<int> columns, bool ignoreCase, bool matchOption, bool distinctOnly) => Ae8qBJx(columns, ignoreCase, matchOption, distinctOnly);
+        internal SortedList<int, List<int>> GroupRows(List<int> columns, bool ignoreCase, bool matchOption, bool distinctOnly) => Ae8qBJx(columns, ignoreCase, matchOption, distinctOnly);
 
         /// <summary>Adds the column of source aggregated over the groups (AeKzQ).</summary>
-        internal string _70(ColumnParser source, int column, SortedList<int, List<int>> groups, ConfigParser.ColumnKind metric)
+        internal string AddAggregatedColumn(ColumnParser source, int column, SortedList<int, List<int>> groups, ConfigParser.ColumnKind metric)
         {
             return Wait(cts => AeKzQ(source, column, groups, (Ae4kwVq.Aejy8j1v)metric, cts));
         }
 
         /// <summary>Combines the chosen columns into a name and a value column (Ae8qKW2q).</summary>
-        internal ColumnParser _302(List<int> columns, string nameColumn, string valueColumn)
+        internal ColumnParser ToNameValueColumns(List<int> columns, string nameColumn, string valueColumn)
         {
             return new ColumnParser(Wait(cts => Ae8qKW2q(columns, nameColumn, valueColumn, cts)));
         }

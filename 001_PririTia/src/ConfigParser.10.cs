@@ -157,7 +157,7 @@ namespace PririTia {
                 if (selectedCount > 0 && GetIntCell(sourceGroup, i) == 1)
                 {
                     string[] textData = new string[selectedCount];
-                    string[] columnText = sourceGroup._744[i];
+                    string[] columnText = sourceGroup.TextColumns[i];
                     int textIndex = 0;
                     // After clamping, lastRow - firstRow + 1 equals selectedCount whenever it is
                     // positive, so the index stays inside the new array.
@@ -171,7 +171,7 @@ namespace PririTia {
                 else if (selectedCount > 0 && GetIntCell(sourceGroup, i) == 2)
                 {
                     double?[] columnData = new double?[selectedCount];
-                    double?[] columnNumbers = sourceGroup._455[i];
+                    double?[] columnNumbers = sourceGroup.NumberColumns[i];
                     int dataIndex = 0;
                     for (int rowIndex = firstRow; rowIndex <= lastRow; rowIndex++)
                     {
@@ -183,7 +183,7 @@ namespace PririTia {
                 else if (selectedCount > 0 && GetIntCell(sourceGroup, i) == 3)
                 {
                     DateTime?[] filteredData = new DateTime?[selectedCount];
-                    DateTime?[] columnDates = sourceGroup._741[i];
+                    DateTime?[] columnDates = sourceGroup.DateColumns[i];
                     int dateIndex = 0;
                     for (int rowIndex = firstRow; rowIndex <= lastRow; rowIndex++)
                     {

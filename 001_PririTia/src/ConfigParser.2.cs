@@ -39,8 +39,8 @@ namespace PririTia {
                     return null;
                 }
                 ColumnParser selected = new ColumnParser();
-                Dictionary<int, string> names = c._466();
-                Dictionary<int, int> kinds = c._760();
+                Dictionary<int, string> names = c.CopyColumnNames();
+                Dictionary<int, int> kinds = c.CopyColumnKinds();
                 string selection = GetVariableAsString(AnalyticsPanel.Messages[83]);
                 string[] parts = (string[])SplitByChars(selection, new char[] { ',' });
                 foreach (string part in parts) {
@@ -53,8 +53,8 @@ namespace PririTia {
             }
             else if (_variables.ContainsKey(AnalyticsPanel.Messages[84])) {
                 ColumnParser ordered = new ColumnParser();
-                Dictionary<int, string> names = c._466();
-                Dictionary<int, int> kinds = c._760();
+                Dictionary<int, string> names = c.CopyColumnNames();
+                Dictionary<int, int> kinds = c.CopyColumnKinds();
                 int columnCount = GetColumnCount(c);
                 GetRowCount(c);
                 List<string> wanted = GetStringListVariable(AnalyticsPanel.Messages[85]);
@@ -83,8 +83,8 @@ namespace PririTia {
                 Entries[(string)CacheKey] = ordered;
             }
             else if (_variables.ContainsKey(AnalyticsPanel.Messages[88])) {
-                Dictionary<int, string> names = c._466();
-                Dictionary<int, int> kinds = c._760();
+                Dictionary<int, string> names = c.CopyColumnNames();
+                Dictionary<int, int> kinds = c.CopyColumnKinds();
                 int columnCount = GetColumnCount(c);
 
                 // The level count is the most '/'-separated parts in any header; a header without
@@ -308,11 +308,11 @@ namespace PririTia {
                         int kind = groupKinds[groupIndex];
                         int target = slotOfColumn[col];
                         if (kind == 1) {
-                            string[] sourceValues = c._744[col];
+                            string[] sourceValues = c.TextColumns[col];
                             if (sourceValues[row] == null) {
                                 continue;
                             }
-                            string[] targetValues = result._744[groupIndex];
+                            string[] targetValues = result.TextColumns[groupIndex];
                             if (!usedSlots.Contains(target)) {
                                 usedSlots.Add(target);
                             }
@@ -321,22 +321,22 @@ namespace PririTia {
                             targetValues[row * slotCount + target] = sourceValues[row];
                         }
                         else if (kind == 2) {
-                            double?[] sourceValues = c._455[col];
+                            double?[] sourceValues = c.NumberColumns[col];
                             if (!sourceValues[row].HasValue) {
                                 continue;
                             }
-                            double?[] targetValues = result._455[groupIndex];
+                            double?[] targetValues = result.NumberColumns[groupIndex];
                             if (!usedSlots.Contains(target)) {
                                 usedSlots.Add(target);
                             }
                             targetValues[row * slotCount + target] = sourceValues[row];
                         }
                         else if (kind == 3) {
-                            DateTime?[] sourceValues = c._741[col];
+                            DateTime?[] sourceValues = c.DateColumns[col];
                             if (!sourceValues[row].HasValue) {
                                 continue;
                             }
-                            DateTime?[] targetValues = result._741[groupIndex];
+                            DateTime?[] targetValues = result.DateColumns[groupIndex];
                             if (!usedSlots.Contains(target)) {
                                 usedSlots.Add(target);
                             }
@@ -362,22 +362,22 @@ namespace PririTia {
                         }
                         int kind = groupKinds[groupIndex];
                         if (kind == 1) {
-                            string[] sourceValues = c._744[sourceColumn];
-                            string[] targetValues = result._744[groupIndex];
+                            string[] sourceValues = c.TextColumns[sourceColumn];
+                            string[] targetValues = result.TextColumns[groupIndex];
                             foreach (int used in usedSlots) {
                                 targetValues[row * slotCount + used] = sourceValues[row];
                             }
                         }
                         else if (kind == 2) {
-                            double?[] sourceValues = c._455[sourceColumn];
-                            double?[] targetValues = result._455[groupIndex];
+                            double?[] sourceValues = c.NumberColumns[sourceColumn];
+                            double?[] targetValues = result.NumberColumns[groupIndex];
                             foreach (int used in usedSlots) {
                                 targetValues[row * slotCount + used] = sourceValues[row];
                             }
                         }
                         else if (kind == 3) {
-                            DateTime?[] sourceValues = c._741[sourceColumn];
-                            DateTime?[] targetValues = result._741[groupIndex];
+                            DateTime?[] sourceValues = c.DateColumns[sourceColumn];
+                            DateTime?[] targetValues = result.DateColumns[groupIndex];
                             foreach (int used in usedSlots) {
                                 targetValues[row * slotCount + used] = sourceValues[row];
                             }
@@ -389,8 +389,8 @@ namespace PririTia {
             }
             else if (_variables.ContainsKey(AnalyticsPanel.Messages[91])) {
                 int columnTotal = GetColumnCount(c);
-                Dictionary<int, string> headers = c._466();
-                Dictionary<int, int> types = c._760();
+                Dictionary<int, string> headers = c.CopyColumnNames();
+                Dictionary<int, int> types = c.CopyColumnKinds();
                 List<int> sortColumns = new List<int>();
                 List<string> requested = GetStringListVariable(AnalyticsPanel.Messages[92]);
                 foreach (string item in requested) {

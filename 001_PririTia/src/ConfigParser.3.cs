@@ -19,8 +19,8 @@ namespace PririTia
             // The parser for this cache key supplies column names and kinds, both keyed by column
             // position from 0.
             ColumnParser loParser = Entries[(string)CacheKey];
-            Dictionary<int, string> loNames = loParser._466();
-            Dictionary<int, int> loKinds = loParser._760();
+            Dictionary<int, string> loNames = loParser.CopyColumnNames();
+            Dictionary<int, int> loKinds = loParser.CopyColumnKinds();
 
             // Whether the variable exists selects matching by position or by column name for every
             // action.

@@ -14,8 +14,8 @@ namespace PririTia
                 return AnalyticsPanel.Messages[185];
             }
 
-            Dictionary<int, string> columnNames = entry._466();
-            Dictionary<int, int> columnKinds = entry._760();
+            Dictionary<int, string> columnNames = entry.CopyColumnNames();
+            Dictionary<int, int> columnKinds = entry.CopyColumnKinds();
             bool byIndex = HasVariable(AnalyticsPanel.Messages[81]);
             bool extendToEnd = false;
             List<int> selected = new List<int>();
@@ -114,7 +114,7 @@ namespace PririTia
                 }
             }
 
-            ColumnParser updated = entry._302(selected, firstOption, secondOption);
+            ColumnParser updated = entry.ToNameValueColumns(selected, firstOption, secondOption);
             // The cache entry is replaced only after every check passes; null signals success.
             Entries[(string)CacheKey] = updated;
             return null;

@@ -139,8 +139,8 @@ namespace PririTia
         private string ParseLayout(string p)
         {
             ColumnParser table = Entries[(string)CacheKey];
-            Dictionary<int, int> kinds = table._760();
-            Dictionary<int, string> names = table._466();
+            Dictionary<int, int> kinds = table.CopyColumnKinds();
+            Dictionary<int, string> names = table.CopyColumnNames();
             bool byIndex = HasVariable(AnalyticsPanel.Messages[81]);
             List<int> selected = new List<int>();
             int columnCount = GetColumnCount(table);
@@ -194,7 +194,7 @@ namespace PririTia
 
             // Each group holds the source row indexes that share the selected column values.
             // Groups are visited in the list's key order.
-            SortedList<int, List<int>> groups = table._145(selected, firstOption, secondOption, false);
+            SortedList<int, List<int>> groups = table.GroupRows(selected, firstOption, secondOption, false);
             ColumnParser result = new ColumnParser();
             int groupCount = GetIntKeyedListCount(groups);
 
@@ -203,7 +203,7 @@ namespace PririTia
                 int kind = kinds[column];
                 if (kind == 1)
                 {
-                    string[] source = table._744[column];
+                    string[] source = table.TextColumns[column];
                     string[] values = new string[groupCount];
                     int index = 0;
                     foreach (KeyValuePair<int, List<int>> group in groups)
@@ -219,7 +219,7 @@ namespace PririTia
                 }
                 else if (kind == 2)
                 {
-                    double?[] source = table._455[column];
+                    double?[] source = table.NumberColumns[column];
                     double?[] values = new double?[groupCount];
                     int index = 0;
                     foreach (KeyValuePair<int, List<int>> group in groups)
@@ -233,7 +233,7 @@ namespace PririTia
                 }
                 else if (kind == 3)
                 {
-                    DateTime?[] source = table._741[column];
+                    DateTime?[] source = table.DateColumns[column];
                     DateTime?[] values = new DateTime?[groupCount];
                     int index = 0;
                     foreach (KeyValuePair<int, List<int>> group in groups)
@@ -268,7 +268,7 @@ namespace PririTia
             foreach (int column in numericColumns)
             {
                 // Each group's rows are combined into one value using the chosen metric.
-                result._70(table, column, groups, metric);
+                result.AddAggregatedColumn(table, column, groups, metric);
             }
 
             Entries[(string)CacheKey] = result;

@@ -62,7 +62,7 @@ namespace PririTia
                     // Only an incoming column with the same name and kind fills the tail rows. If
                     // none matches, those rows stay null. If several match, the last one
                     // enumerated wins.
-                    foreach (int key in incoming._466().Keys)
+                    foreach (int key in incoming.CopyColumnNames().Keys)
                     {
                         if (!AreStringsEqual(name, GetCell(incoming, key)) || GetIntCell(incoming, key) != 1)
                         {
@@ -84,7 +84,7 @@ namespace PririTia
                     {
                         values[i] = existingValues[i];
                     }
-                    foreach (int key in incoming._466().Keys)
+                    foreach (int key in incoming.CopyColumnNames().Keys)
                     {
                         if (!AreStringsEqual(name, GetCell(incoming, key)) || GetIntCell(incoming, key) != 2)
                         {
@@ -106,7 +106,7 @@ namespace PririTia
                     {
                         values[i] = existingValues[i];
                     }
-                    foreach (int key in incoming._466().Keys)
+                    foreach (int key in incoming.CopyColumnNames().Keys)
                     {
                         if (!AreStringsEqual(name, GetCell(incoming, key)) || GetIntCell(incoming, key) != 3)
                         {
@@ -126,7 +126,7 @@ namespace PririTia
                     // from each same-named incoming column, so its first existingRows entries stay
                     // null. If nothing matches, the column is dropped from the merged table. If
                     // several incoming columns share the name, one column is added for each.
-                    foreach (int key in incoming._466().Keys)
+                    foreach (int key in incoming.CopyColumnNames().Keys)
                     {
                         if (!AreStringsEqual(name, GetCell(incoming, key)))
                         {
@@ -178,7 +178,7 @@ namespace PririTia
                 if (kind == 1)
                 {
                     bool found = false;
-                    foreach (int key in existing._466().Keys)
+                    foreach (int key in existing.CopyColumnNames().Keys)
                     {
                         if (!AreStringsEqual(GetCell(existing, key), name))
                         {
@@ -206,7 +206,7 @@ namespace PririTia
                 else if (kind == 2)
                 {
                     bool found = false;
-                    foreach (int key in existing._466().Keys)
+                    foreach (int key in existing.CopyColumnNames().Keys)
                     {
                         if (!AreStringsEqual(GetCell(existing, key), name))
                         {
@@ -234,7 +234,7 @@ namespace PririTia
                 else if (kind == 3)
                 {
                     bool found = false;
-                    foreach (int key in existing._466().Keys)
+                    foreach (int key in existing.CopyColumnNames().Keys)
                     {
                         if (!AreStringsEqual(GetCell(existing, key), name))
                         {
@@ -264,7 +264,7 @@ namespace PririTia
                     // An incoming kind 0 column carries no values. When no existing column has its
                     // name, any column of that name already placed in the merged table is removed.
                     bool found = false;
-                    foreach (int key in existing._466().Keys)
+                    foreach (int key in existing.CopyColumnNames().Keys)
                     {
                         if (AreStringsEqual(GetCell(existing, key), name))
                         {

@@ -187,8 +187,8 @@ namespace PririTia
 
             sheetListBox.Items.Clear();
 
-            names = parser._466();
-            parser._760();
+            names = parser.CopyColumnNames();
+            parser.CopyColumnKinds();
 
             // Assumes the dictionary keys run from 0 to Count-1; a gap would throw
             // KeyNotFoundException.

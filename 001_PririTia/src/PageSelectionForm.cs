@@ -485,7 +485,7 @@ namespace PririTia
 		{
 			ColumnParser entry = this.parser.Entries[raldaDex._554];
 			this.pageListBox.Items.Clear();
-			Dictionary<int, string> pages = entry._466();
+			Dictionary<int, string> pages = entry.CopyColumnNames();
 
 			// Only keys 0..Count-1 are read. With keys {0,2}, item 0 shows its text, item 1 shows
 			// only _487(1), and key 2 is dropped.

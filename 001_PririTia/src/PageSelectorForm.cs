@@ -264,7 +264,7 @@ namespace PririTia
             // empty.
             items.Clear();
 
-            Dictionary<int, string> baseColumns = baseEntry._466();
+            Dictionary<int, string> baseColumns = baseEntry.CopyColumnNames();
 
             string selection = sheetComboBox.Text;
             ColumnParser other = null;
@@ -280,7 +280,7 @@ namespace PririTia
             if (other == null)
                 return;
 
-            Dictionary<int, string> otherColumns = other._466();
+            Dictionary<int, string> otherColumns = other.CopyColumnNames();
 
             // Keeps the base column order. A base name that occurs twice is added twice.
             foreach (int key in baseColumns.Keys)

@@ -169,7 +169,7 @@ namespace PririTia
         {
             ColumnParser columns = config.Entries[raldaDex._554];
             columnsList.Items.Clear();
-            Dictionary<int, string> headers = columns._466();
+            Dictionary<int, string> headers = columns.CopyColumnNames();
             int index = 0;
             while (index < headers.Count)
             {

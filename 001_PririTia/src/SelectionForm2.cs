@@ -329,8 +329,8 @@ namespace PririTia
 		{
 			ColumnParser data = config.Entries[raldaDex._554];
 			columnList.Items.Clear();
-			Dictionary<int, string> columns = data._466();
-			data._760();
+			Dictionary<int, string> columns = data.CopyColumnNames();
+			data.CopyColumnKinds();
 
 			// Assumes the dictionary keys run 0..Count-1. A gap throws KeyNotFoundException.
 			for (int i = 0; i < columns.Count; i++)
@@ -434,15 +434,15 @@ namespace PririTia
 		{
 			previewList.Items.Clear();
 			ColumnParser data = config.Entries[raldaDex._554];
-			data._466();
-			data._760();
+			data.CopyColumnNames();
+			data.CopyColumnKinds();
 
 			string column = columnList.SelectedItem.ToString();
 			if (column.Contains(AnalyticsPanel.Messages[0]))
 			{
 				column = column.Substring(0, column.IndexOf(AnalyticsPanel.Messages[0]));
 			}
-			string[] rows = (string[])data._575(raldaDex._492(column));
+			string[] rows = data.ColumnAsText(raldaDex._492(column));
 
 			int longest = 0;
 			// Reads exactly the first five rows, so the array needs at least five entries or

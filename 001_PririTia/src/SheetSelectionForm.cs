@@ -112,8 +112,8 @@ namespace PririTia
             string item;
             columnParser = config.Entries[raldaDex._554];
             lstColumns.Items.Clear();
-            columns = columnParser._466();
-            columnParser._760();
+            columns = columnParser.CopyColumnNames();
+            columnParser.CopyColumnKinds();
             for (index = 0; index < columns.Count; index++)
             {
                 // This assumes the keys of columns run from 0 to Count-1. Drawing and selection
