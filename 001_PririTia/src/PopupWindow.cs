@@ -100,15 +100,12 @@ namespace PririTia
         internal Task CloseWindowAsync() => FinishPage();
         internal Task ButtonResult() => FinishPage();
         internal Task CloseAsync() => FinishPage();
-        internal Task AeJqv8b() => FinishPage();
         internal Task Pop_Close() => FinishPage();
         internal Task GetSelectedFunction() => FinishPage();
 
         internal Task<string> Pop_ResolveCellRef(string value, CancellationTokenSource cts) => ResolveInput(value, cts);
         internal Task<string> Pop_SelectCell(bool includeWorkbook, CancellationTokenSource cts) => PickCellAddress(includeWorkbook, cts);
         internal Task<string> WaitForActionAsync(bool includeWorkbook, CancellationTokenSource cts) => PickCellAddress(includeWorkbook, cts);
-        internal Task<string> AeVV8x(string value, CancellationTokenSource cts) => ResolveInput(value, cts);
-        internal Task<string> Ae1q9yB2x(bool includeWorkbook, CancellationTokenSource cts) => PickCellAddress(includeWorkbook, cts);
 
         #endregion
 

@@ -685,7 +685,7 @@ namespace PririTia.dorviRio
         {
             // Cancel is handled before the IsBusy guard for the same reason. During a login it
             // only cancels the login and leaves the popup open; otherwise it cancels the popup's
-            // token and then calls AeJqv8b.
+            // token and then calls FinishPage.
             if (tag.Equals("Cancel"))
             {
                 if (IsLoggingIn)
@@ -708,7 +708,7 @@ namespace PririTia.dorviRio
                 {
                     popupWindow.Ae6vGJ3g.Cancel();
                 }
-                await popupWindow.AeJqv8b();
+                await popupWindow.FinishPage();
                 return;
             }
             if (IsBusy)
@@ -724,7 +724,7 @@ namespace PririTia.dorviRio
             }
             else if (tag.Equals("OK"))
             {
-                await popupWindow.AeJqv8b();
+                await popupWindow.FinishPage();
             }
             if (!raldaDex.Aex1kY9v)
             {

@@ -71,7 +71,7 @@ namespace PririTia.dorviRio
                 {
                     Aeq4xqj = null; // To bypass onchange
                     FutureAccountName = Aek3b3vG;
-                    Aek3b3vG = await Aev7xg5y.AeVV8x(FutureAccountName, cts);
+                    Aek3b3vG = await Aev7xg5y.ResolveInput(FutureAccountName, cts);
                 }
                 else
                 {
@@ -575,7 +575,7 @@ namespace PririTia.dorviRio
             string previousStatus = AeJVBq;
             AeJVBq = "...WAITING FOR MAIN WINDOW ACTION...";
 
-            string response = await Aev7xg5y.Ae1q9yB2x(false, cts);
+            string response = await Aev7xg5y.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains("!"))
                 result = response;
 

@@ -451,7 +451,7 @@ namespace PririTia.dorviRio
                 else
                 {
                     if (Aev7xg5y.Ae6vGJ3g != null && !Aev7xg5y.Ae6vGJ3g.IsCancellationRequested) Aev7xg5y.Ae6vGJ3g.Cancel();
-                    await Aev7xg5y.AeJqv8b();
+                    await Aev7xg5y.FinishPage();
                 }
                 return;
             }
@@ -464,7 +464,7 @@ namespace PririTia.dorviRio
                 else if (tag == "OK" && await AeBuildLinesAsync(cts))
                 {
                     Aev7xg5y.ResultLines = AekJw2g;
-                    await Aev7xg5y.AeJqv8b();
+                    await Aev7xg5y.FinishPage();
                 }
             });
         }

@@ -178,7 +178,7 @@ namespace PririTia.dorviRio
         }
 
         /// <summary>
-        /// Resolves the value through Aev7xg5y.AeVV8x and loads names for the result. It never sets
+        /// Resolves the value through Aev7xg5y.ResolveInput and loads names for the result. It never sets
         /// IsBusy itself but clears it on exit.
         /// </summary>
         private async Task AeMHdSuY(string value)
@@ -191,7 +191,7 @@ namespace PririTia.dorviRio
                 {
                     Aej2yg9q = value;
 
-                    Aek3b3vG = await Aev7xg5y.AeVV8x(value, scope.Ae6vGJ3g);
+                    Aek3b3vG = await Aev7xg5y.ResolveInput(value, scope.Ae6vGJ3g);
 
                     List<string?> names = await Connector.Ae4vbg0k.AeJkyG(Aek3b3vG, scope.Ae6vGJ3g);
 

@@ -86,7 +86,7 @@ public partial class Reports : ComponentBase
                 {
                     Aeq4xqj = null;
                     AexzKv = Aek3b3vG;
-                    Aek3b3vG = await Aev7xg5y.AeVV8x(AexzKv, cts);
+                    Aek3b3vG = await Aev7xg5y.ResolveInput(AexzKv, cts);
                 }
                 else if(AejW5z7y.Contains(Aek3b3vG))
                 {
@@ -311,7 +311,7 @@ public partial class Reports : ComponentBase
                     return;
                 }
                 Aej2yg9q = value;
-                Aek3b3vG = await Aev7xg5y.AeVV8x(value, cts);
+                Aek3b3vG = await Aev7xg5y.ResolveInput(value, cts);
             }
         }
         catch(Exception e)

@@ -386,7 +386,7 @@ namespace PririTia.zaldeTix
                 else
                 {
                     if (Aev7xg5y.Ae6vGJ3g != null && !Aev7xg5y.Ae6vGJ3g.IsCancellationRequested) Aev7xg5y.Ae6vGJ3g.Cancel();
-                    await Aev7xg5y.AeJqv8b();
+                    await Aev7xg5y.FinishPage();
                 }
                 return;
             }
@@ -460,7 +460,7 @@ namespace PririTia.zaldeTix
                         if (await AeBuildLinesAsync(cts))
                         {
                             Aev7xg5y.ResultLines = AekJw2g;
-                            await Aev7xg5y.AeJqv8b();
+                            await Aev7xg5y.FinishPage();
                         }
                         break;
                 }
@@ -701,7 +701,7 @@ namespace PririTia.zaldeTix
             string result = null;
             string previousStatus = AeJVBq;
             AeJVBq = "...WAITING FOR MAIN WINDOW ACTION...";
-            string response = await Aev7xg5y.Ae1q9yB2x(false, cts);
+            string response = await Aev7xg5y.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains('!')) result = response;
             AeJVBq = previousStatus;
             return result;
