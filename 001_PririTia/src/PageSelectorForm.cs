@@ -115,7 +115,7 @@ namespace PririTia
             // and it is added only if the text starts with one of the two prefixes.
             functionLines.Add(AnalyticsPanel.Messages[1307] + sheetComboBox.Text);
 
-            string selection = (string)sheetComboBox.Text;
+            string selection = sheetComboBox.Text;
             if (selection.StartsWith(AnalyticsPanel.Messages[727]))
                 functionLines.Add(AnalyticsPanel.Messages[730] + selection.Substring(AnalyticsPanel.Messages[727].Length));
             else if (selection.StartsWith(AnalyticsPanel.Messages[728]))
@@ -264,9 +264,9 @@ namespace PririTia
             // empty.
             items.Clear();
 
-            Dictionary<int, string> baseColumns = baseEntry._466();
+            Dictionary<int, string> baseColumns = baseEntry.CopyColumnNames();
 
-            string selection = (string)sheetComboBox.Text;
+            string selection = sheetComboBox.Text;
             ColumnParser other = null;
             if (selection.StartsWith(AnalyticsPanel.Messages[727]))
             {
@@ -280,7 +280,7 @@ namespace PririTia
             if (other == null)
                 return;
 
-            Dictionary<int, string> otherColumns = other._466();
+            Dictionary<int, string> otherColumns = other.CopyColumnNames();
 
             // Keeps the base column order. A base name that occurs twice is added twice.
             foreach (int key in baseColumns.Keys)

@@ -13,9 +13,9 @@ namespace PririTia
 {
     /// <summary>
     /// The window that hosts one page (a route such as "/function/functiontop") in a BlazorWebView.
-    /// The pane registers it in raldaDex.Ae8v7jXq under the page key, shows it and waits on AeJGJK.
+    /// The pane registers it in raldaDex.Ae8v7jXq under the page key, shows it and waits on PageDone.
     /// The page finds it under the same key, reads the script lines from Aek1kXb, writes its lines
-    /// to AeJjWY on OK and closes it with AeJJX0q. AeJjWY stays null when the page is cancelled or
+    /// to ResultLines on OK and closes it with FinishPage. ResultLines stays null when the page is cancelled or
     /// the window is closed, so the pane keeps what it had.
     /// </summary>
     public class PopupWindow : System.Windows.Forms.Form
@@ -25,17 +25,17 @@ namespace PririTia
         private bool closed;
 
         /// <summary>The pane that opened the window.</summary>
-        internal WorkbookPane Ae0xkV4z;
+        internal WorkbookPane OpeningPane;
         /// <summary>The page key (route) the window was opened for.</summary>
-        internal string AeQk7jX;
+        internal string PageRoute;
         /// <summary>The script lines the page starts from.</summary>
         internal List<string> Aek1kXb;
         /// <summary>The lines the page wrote back on OK; null until then.</summary>
-        internal List<string> AeJjWY;
+        internal List<string> ResultLines;
         /// <summary>Cancels the page's work: linked to the pane's token, cancelled when the window closes.</summary>
         internal CancellationTokenSource AebQxk;
-        /// <summary>Released once when the page is done (AeJJX0q) or the window is closed.</summary>
-        internal SemaphoreSlim AeJGJK = new SemaphoreSlim(0, 1);
+        /// <summary>Released once when the page is done (FinishPage) or the window is closed.</summary>
+        internal SemaphoreSlim PageDone = new SemaphoreSlim(0, 1);
 
         public PopupWindow() : this(null, null, new List<string>(), new CancellationTokenSource())
         {
@@ -43,8 +43,8 @@ namespace PririTia
 
         public PopupWindow(WorkbookPane pane, string url, List<string> lines, CancellationTokenSource cts)
         {
-            Ae0xkV4z = pane;
-            AeQk7jX = url;
+            OpeningPane = pane;
+            PageRoute = url;
             Aek1kXb = lines ?? new List<string>();
             AebQxk = CancellationTokenSource.CreateLinkedTokenSource(cts.Token);
             this.InitializeComponent();
@@ -64,14 +64,14 @@ namespace PririTia
         internal List<string> AekJw2g => Aek1kXb;
         internal List<string> popArgs => Aek1kXb;
 
-        internal List<string> outputs { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> NewCodes { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> resultText { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> _Arguments { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> selectedItems { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> Result { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> CodeBlock { get => AeJjWY; set => AeJjWY = value; }
-        internal List<string> popResult { get => AeJjWY; set => AeJjWY = value; }
+        internal List<string> outputs { get => ResultLines; set => ResultLines = value; }
+        internal List<string> NewCodes { get => ResultLines; set => ResultLines = value; }
+        internal List<string> resultText { get => ResultLines; set => ResultLines = value; }
+        internal List<string> _Arguments { get => ResultLines; set => ResultLines = value; }
+        internal List<string> selectedItems { get => ResultLines; set => ResultLines = value; }
+        internal List<string> Result { get => ResultLines; set => ResultLines = value; }
+        internal List<string> CodeBlock { get => ResultLines; set => ResultLines = value; }
+        internal List<string> popResult { get => ResultLines; set => ResultLines = value; }
 
         internal CancellationTokenSource cancellationTokenSource => AebQxk;
         internal CancellationTokenSource oauthCancel => AebQxk;
@@ -86,42 +86,39 @@ namespace PririTia
         internal CancellationTokenSource myWb => AebQxk;
         internal new CancellationTokenSource Owner => AebQxk;
 
-        internal WorkbookPane Host => Ae0xkV4z;
-        internal WorkbookPane workbookContext => Ae0xkV4z;
-        internal WorkbookPane dataSource => Ae0xkV4z;
-        internal WorkbookPane parent => Ae0xkV4z;
-        internal PopupData data => Ae0xkV4z == null ? null : new PopupData(Ae0xkV4z);
-        internal WorkbookPane aeKDBManager => Ae0xkV4z;
+        internal WorkbookPane Host => OpeningPane;
+        internal WorkbookPane workbookContext => OpeningPane;
+        internal WorkbookPane dataSource => OpeningPane;
+        internal WorkbookPane parent => OpeningPane;
+        internal PopupData data => OpeningPane == null ? null : new PopupData(OpeningPane);
+        internal WorkbookPane aeKDBManager => OpeningPane;
 
-        internal new Task Close() => AeJJX0q();
-        internal Task Back() => AeJJX0q();
-        internal Task ClosePopup() => AeJJX0q();
-        internal Task PopupWindow_CloseClick() => AeJJX0q();
-        internal Task CloseWindowAsync() => AeJJX0q();
-        internal Task ButtonResult() => AeJJX0q();
-        internal Task CloseAsync() => AeJJX0q();
-        internal Task AeJqv8b() => AeJJX0q();
-        internal Task Pop_Close() => AeJJX0q();
-        internal Task GetSelectedFunction() => AeJJX0q();
+        internal new Task Close() => FinishPage();
+        internal Task Back() => FinishPage();
+        internal Task ClosePopup() => FinishPage();
+        internal Task PopupWindow_CloseClick() => FinishPage();
+        internal Task CloseWindowAsync() => FinishPage();
+        internal Task ButtonResult() => FinishPage();
+        internal Task CloseAsync() => FinishPage();
+        internal Task Pop_Close() => FinishPage();
+        internal Task GetSelectedFunction() => FinishPage();
 
-        internal Task<string> Pop_ResolveCellRef(string value, CancellationTokenSource cts) => AeVWX(value, cts);
-        internal Task<string> Pop_SelectCell(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
-        internal Task<string> WaitForActionAsync(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
-        internal Task<string> AeVV8x(string value, CancellationTokenSource cts) => AeVWX(value, cts);
-        internal Task<string> Ae1q9yB2x(bool includeWorkbook, CancellationTokenSource cts) => Ae3qW3xQ(includeWorkbook, cts);
+        internal Task<string> Pop_ResolveCellRef(string value, CancellationTokenSource cts) => ResolveInput(value, cts);
+        internal Task<string> Pop_SelectCell(bool includeWorkbook, CancellationTokenSource cts) => PickCellAddress(includeWorkbook, cts);
+        internal Task<string> WaitForActionAsync(bool includeWorkbook, CancellationTokenSource cts) => PickCellAddress(includeWorkbook, cts);
 
         #endregion
 
         /// <summary>
-        /// The page is done: the pane stops waiting and reads AeJjWY, and the window closes. A
+        /// The page is done: the pane stops waiting and reads ResultLines, and the window closes. A
         /// second call does nothing.
         /// </summary>
-        internal Task AeJJX0q()
+        internal Task FinishPage()
         {
             if (!closed)
             {
                 closed = true;
-                AeJGJK.Release();
+                PageDone.Release();
                 base.Close();
             }
             return Task.CompletedTask;
@@ -131,15 +128,15 @@ namespace PririTia
         /// Resolves a value the user typed the way the pane resolves a step's values: a cell
         /// reference gives the cell's text and […] tokens are filled.
         /// </summary>
-        internal async Task<string> AeVWX(string id, CancellationTokenSource cts)
+        internal async Task<string> ResolveInput(string id, CancellationTokenSource cts)
         {
-            return await Ae0xkV4z.AevWk(id, cts);
+            return await OpeningPane.AevWk(id, cts);
         }
 
-        /// <summary>AeVWX for callers that hold only the token of their source (the GA4 report page).</summary>
-        internal Task<string> AeVWX(string value, CancellationToken token)
+        /// <summary>ResolveInput for callers that hold only the token of their source (the GA4 report page).</summary>
+        internal Task<string> ResolveInput(string value, CancellationToken token)
         {
-            return AeVWX(value, CancellationTokenSource.CreateLinkedTokenSource(token));
+            return ResolveInput(value, CancellationTokenSource.CreateLinkedTokenSource(token));
         }
 
         /// <summary>
@@ -147,7 +144,7 @@ namespace PririTia
         /// "Sheet!B2", with "[Book]" in front when bypassActiveTab is set. The window moves off the
         /// screen meanwhile so the sheet can be clicked. Cancel or an error gives null.
         /// </summary>
-        internal async Task<string> Ae3qW3xQ(bool bypassActiveTab, CancellationTokenSource cts)
+        internal async Task<string> PickCellAddress(bool bypassActiveTab, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {
@@ -193,7 +190,7 @@ namespace PririTia
         /// <summary>
         /// Asks for a file to read; each filter is one "Text files|*.txt" pair. Cancel gives null.
         /// </summary>
-        internal Task<string> Ae3xZ3wj(List<string> filters, CancellationTokenSource cts)
+        internal Task<string> PickFileToRead(List<string> filters, CancellationTokenSource cts)
         {
             string path = null;
             if (!cts.IsCancellationRequested)
@@ -209,7 +206,7 @@ namespace PririTia
         }
 
         /// <summary>Asks for a folder to write to. Cancel gives null.</summary>
-        internal Task<string> AejB6q6w(CancellationTokenSource cts)
+        internal Task<string> PickFolderToWrite(CancellationTokenSource cts)
         {
             string path = null;
             if (!cts.IsCancellationRequested)
@@ -225,7 +222,7 @@ namespace PririTia
 
         /// <summary>
         /// Closing the window by its close box ends the page too: its work is cancelled and the
-        /// pane stops waiting, with AeJjWY as the page left it.
+        /// pane stops waiting, with ResultLines as the page left it.
         /// </summary>
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
@@ -236,7 +233,7 @@ namespace PririTia
             if (!closed)
             {
                 closed = true;
-                AeJGJK.Release();
+                PageDone.Release();
             }
             base.OnFormClosed(e);
         }
@@ -264,7 +261,7 @@ namespace PririTia
             this.blazorWebView.Dock = DockStyle.Fill;
             this.blazorWebView.Name = "blazorWebView";
             this.blazorWebView.HostPage = "wwwroot\\index.html";
-            this.blazorWebView.StartPath = AeQk7jX ?? "/";
+            this.blazorWebView.StartPath = PageRoute ?? "/";
             this.blazorWebView.Services = services.BuildServiceProvider();
             this.blazorWebView.RootComponents.Add<Shared.App>("#app");
             // 
@@ -277,7 +274,7 @@ namespace PririTia
             this.Name = "PopupWindow";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "PririTia | " + AeQk7jX;
+            this.Text = "PririTia | " + PageRoute;
             this.ResumeLayout(false);
         }
     }

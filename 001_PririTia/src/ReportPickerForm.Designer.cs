@@ -169,13 +169,13 @@ namespace PririTia
         {
             ColumnParser columns = config.Entries[raldaDex._554];
             columnsList.Items.Clear();
-            Dictionary<int, string> headers = columns._466();
+            Dictionary<int, string> headers = columns.CopyColumnNames();
             int index = 0;
             while (index < headers.Count)
             {
                 string header;
                 if (headers.TryGetValue(index, out header))
-                    columnsList.Items.Add((string)raldaDex._487(index) + AnalyticsPanel.Messages[0] + header);
+                    columnsList.Items.Add(raldaDex._487(index) + AnalyticsPanel.Messages[0] + header);
                 else
                     columnsList.Items.Add(raldaDex._487(index));
                 index++;

@@ -265,7 +265,7 @@ public class FunctionAppendToWorksheet : ComponentBase
             }
             if (popup != null)
             {
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
             return;
         }
@@ -282,11 +282,11 @@ public class FunctionAppendToWorksheet : ComponentBase
         {
             try
             {
-                if (popup?.Ae0xkV4z?.Ae7jb3gq != null)
+                if (popup?.OpeningPane?.Ae7jb3gq != null)
                 {
-                    await popup.Ae0xkV4z.Ae7jb3gq.ReadSheetListsAsync(popup.AebQxk);
+                    await popup.OpeningPane.Ae7jb3gq.ReadSheetListsAsync(popup.AebQxk);
                 }
-                foreach (string name in popup.Ae0xkV4z.Ae7jb3gq.SheetNames)
+                foreach (string name in popup.OpeningPane.Ae7jb3gq.SheetNames)
                 {
                     // Names that start with "ᴁ" are left out of the list.
                     if (!name.StartsWith("ᴁ"))
@@ -357,7 +357,7 @@ public class FunctionAppendToWorksheet : ComponentBase
                 else
                 {
                     WorksheetValue = value;
-                    var _test = await popup.AeVWX(value, cts);
+                    var _test = await popup.ResolveInput(value, cts);
                     if (!Worksheets.Contains(_test))
                     {
                         Status = g[ 6354 ] + value;
@@ -396,7 +396,7 @@ public class FunctionAppendToWorksheet : ComponentBase
         {
             if (popup != null)
             {
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
             return;
         }
@@ -426,8 +426,8 @@ public class FunctionAppendToWorksheet : ComponentBase
                     // The popup's parameter list is replaced only on OK. Cancel leaves it
                     // unchanged.
                     if (!BuildParameters()) { return; }
-                    popup.AeJjWY = parameters;
-                    await popup.AeJJX0q();
+                    popup.ResultLines = parameters;
+                    await popup.FinishPage();
                 }
                 else if (tag.Equals(g[ 6363 ]))
                 {
@@ -532,7 +532,7 @@ public class FunctionAppendToWorksheet : ComponentBase
         previousStatus = Status;
         // This literal must match the one in StatusStyle, or the waiting style will not apply.
         Status = "...WAITING FOR MAIN WINDOW ACTION...";
-        string? selection = await popup.Ae3qW3xQ(false, cts);
+        string? selection = await popup.PickCellAddress(false, cts);
         if (!string.IsNullOrEmpty(selection) && selection.Contains("!"))
         {
             result = selection;

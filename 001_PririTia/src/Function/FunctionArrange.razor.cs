@@ -23,7 +23,7 @@ namespace PririTia.Function
     /// <summary>
     /// Routable Blazor component that edits one arrange step. It builds its markup by hand.
     /// Settings come in as command lines from the popup registered for this page, and go back
-    /// through popup.AeJjWY when OK succeeds. Ae1j1bbW is the header status and also carries
+    /// through popup.ResultLines when OK succeeds. Ae1j1bbW is the header status and also carries
     /// validation and exception messages.
     /// </summary>
     [Route("/function/functionarrange")]
@@ -576,7 +576,7 @@ namespace PririTia.Function
                     {
                         raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[325] + raldaDex.AeKYKV + e?.Message);
                     }
-                    await popup!.AeJJX0q();  // close the window
+                    await popup!.FinishPage();  // close the window
                 }
             }
         }
@@ -624,7 +624,7 @@ namespace PririTia.Function
         /// </summary>
         private async Task LoadCommandsAsync()
         {
-            var columns = popup!.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+            var columns = popup!.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
             foreach (string line in commands)
             {
                 if (String.IsNullOrEmpty(line))
@@ -1196,7 +1196,7 @@ namespace PririTia.Function
         {
             if (tag.Equals("Cancel"))
             {
-                await popup!.AeJJX0q();
+                await popup!.FinishPage();
                 return;
             }
 
@@ -1232,8 +1232,8 @@ namespace PririTia.Function
                             // BuildCommandsAsync is shown.
                             if (ready == true)      // unless previous user facing condition prevented ok; process
                             {
-                                popup.AeJjWY = commands;
-                                await popup.AeJJX0q();
+                                popup.ResultLines = commands;
+                                await popup.FinishPage();
                             }
                         }
                         else if (action.Equals(raldaDex.g[6420]))
@@ -1317,7 +1317,7 @@ namespace PririTia.Function
 
             var savedStatus = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            var reference = await popup!.Ae3qW3xQ(false, cts);
+            var reference = await popup!.PickCellAddress(false, cts);
             if (String.IsNullOrEmpty(reference) == false && reference.Contains("!"))
             {
                 cell = reference;
@@ -1350,7 +1350,7 @@ namespace PririTia.Function
             // To Insert
             Ae8jB0zj.Clear();
 
-            var columns = popup!.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"]!.Ae6j8b7wY;
+            var columns = popup!.OpeningPane.Ae5kkXx["ᴁ Current Table"]!.Ae6j8b7wY;
             string lastColumn = "ZZZ (LastColumn)";
             foreach (int i in columns.Keys)
             {

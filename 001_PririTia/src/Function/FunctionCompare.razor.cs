@@ -95,7 +95,7 @@ namespace PririTia.Function
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e.Message);
 
                 if (popup != null)
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
             }
             
         }
@@ -110,7 +110,7 @@ namespace PririTia.Function
                 // Sheets named with the "ᴁ" prefix are left out, the same prefix used for the "ᴁ
                 // Current Table" key. The list must be filled before LoadSources, which copies it.
                 // The column loaders also accept only worksheet names found in it.
-                foreach (String sheet in popup.Ae0xkV4z.Ae7jb3gq.SheetNames)
+                foreach (String sheet in popup.OpeningPane.Ae7jb3gq.SheetNames)
                     if (!sheet.StartsWith("ᴁ"))
                         worksheets.Add(sheet);
 
@@ -194,7 +194,7 @@ namespace PririTia.Function
                                 else
                                 {
                                     NewTableValue = value;
-                                    String resolved = await popup.AeVWX(value, cts);
+                                    String resolved = await popup.ResolveInput(value, cts);
                                     if (!NewTables.Contains(resolved))
                                         Status = raldaDex.g[6518] + resolved;
                                     else
@@ -212,7 +212,7 @@ namespace PririTia.Function
                                 else
                                 {
                                     AllTableValue = value;
-                                    String resolved = await popup.AeVWX(value, cts);
+                                    String resolved = await popup.ResolveInput(value, cts);
                                     if (!AllTables.Contains(resolved))
                                         Status = raldaDex.g[6518] + resolved;
                                     else
@@ -234,7 +234,7 @@ namespace PririTia.Function
                                 else
                                 {
                                     NewWorksheetValue = value;
-                                    String resolved = await popup.AeVWX(value, cts);
+                                    String resolved = await popup.ResolveInput(value, cts);
                                     if (!NewWorksheets.Contains(resolved))
                                         Status = raldaDex.g[6518] + resolved;
                                     else
@@ -252,7 +252,7 @@ namespace PririTia.Function
                                 else
                                 {
                                     AllWorksheetValue = value;
-                                    String resolved = await popup.AeVWX(value, cts);
+                                    String resolved = await popup.ResolveInput(value, cts);
                                     if (!AllWorksheets.Contains(resolved))
                                         Status = raldaDex.g[6518] + resolved;
                                     else
@@ -561,7 +561,7 @@ namespace PririTia.Function
             if (tag.Equals("Cancel"))
             {
                 if (popup != null)
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
                 return;
             }
 
@@ -595,8 +595,8 @@ namespace PririTia.Function
                         // The settings are built first, then handed to the popup, then the popup
                         // is closed. Closing first would hand over nothing.
                         SaveSettings();
-                        popup.AeJjWY = settings;
-                        await popup.AeJJX0q();
+                        popup.ResultLines = settings;
+                        await popup.FinishPage();
                     }
                     else if (tag.Equals(raldaDex.g[6547]))
                     {
@@ -659,7 +659,7 @@ namespace PririTia.Function
             String previous = Status;
             // StatusStyle compares Status with this exact text, so both literals must match.
             Status = "...WAITING FOR MAIN WINDOW ACTION...";
-            String result = await popup.Ae3qW3xQ(false, cts);
+            String result = await popup.PickCellAddress(false, cts);
             // Only a result containing '!' is accepted as a reference. For example, "Sheet1!A1" is
             // kept and "A1" gives null.
             if (!String.IsNullOrEmpty(result) && result.Contains('!'))
@@ -676,7 +676,7 @@ namespace PririTia.Function
 
             CurrentColumns.Clear();
 
-            aeTable current = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
             SortedDictionary<Int32, String> names = current.Ae6j8b7wY;
             SortedDictionary<Int32, Int32> types = current.AexKkX;
             foreach (Int32 index in names.Keys)
@@ -703,7 +703,7 @@ namespace PririTia.Function
             NewWorksheets.Clear();
 
             // Every table except the current one can be a comparison source.
-            foreach (String table in popup.Ae0xkV4z.Ae5kkXx.Keys)
+            foreach (String table in popup.OpeningPane.Ae5kkXx.Keys)
             {
                 if (!table.Equals("ᴁ Current Table"))
                 {
@@ -755,21 +755,21 @@ namespace PririTia.Function
             // The list is cleared first, so an unknown table or worksheet leaves no key columns.
             AllKeyColumns.Clear();
 
-            aeTable current = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
             SortedDictionary<Int32, String> currentNames = current.Ae6j8b7wY;
             aeTable other = null;
 
             if (isTable)
             {
-                if (popup.Ae0xkV4z.Ae5kkXx.ContainsKey(value))
-                    other = popup.Ae0xkV4z.Ae5kkXx[value];
+                if (popup.OpeningPane.Ae5kkXx.ContainsKey(value))
+                    other = popup.OpeningPane.Ae5kkXx[value];
             }
             else
             {
                 // A worksheet is loaded only if its name is in the list from Initialize. A
                 // resolved name outside that list gives no columns.
                 if(worksheets.Contains(value))
-                    other = await popup.Ae0xkV4z.Ae7jb3gq.Ae0q1zxx(value, cts);
+                    other = await popup.OpeningPane.Ae7jb3gq.Ae0q1zxx(value, cts);
             }
 
             if (other == null)
@@ -801,19 +801,19 @@ namespace PririTia.Function
             OtherColumns.Clear();
             NewKeyColumns.Clear();
 
-            aeTable current = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
             SortedDictionary<Int32, String> currentNames = current.Ae6j8b7wY;
             aeTable other = null;
 
             if (isTable)
             {
-                if (popup.Ae0xkV4z.Ae5kkXx.ContainsKey(value))
-                    other = popup.Ae0xkV4z.Ae5kkXx[value];
+                if (popup.OpeningPane.Ae5kkXx.ContainsKey(value))
+                    other = popup.OpeningPane.Ae5kkXx[value];
             }
             else
             {
                 if (worksheets.Contains(value))
-                    other = await popup.Ae0xkV4z.Ae7jb3gq.Ae0q1zxx(value, cts);
+                    other = await popup.OpeningPane.Ae7jb3gq.Ae0q1zxx(value, cts);
             }
 
             if (other == null)
@@ -863,7 +863,7 @@ namespace PririTia.Function
 
             String column = CurrentColumn;
 
-            aeTable current = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
             SortedDictionary<Int32, String> names = current.Ae6j8b7wY;
 
             foreach (Int32 index in names.Keys)
@@ -1093,7 +1093,7 @@ namespace PririTia.Function
                         await LoadNewColumns(true, newTable, scope.AebQxk);
                     else
                     {
-                        String resolved = await popup.AeVWX(args, scope.AebQxk);
+                        String resolved = await popup.ResolveInput(args, scope.AebQxk);
                         await LoadNewColumns(true, resolved, scope.AebQxk);
                     }
                 }
@@ -1190,7 +1190,7 @@ namespace PririTia.Function
                         await LoadNewColumns(false, newWorksheet, scope.AebQxk);
                     else
                     {
-                        String resolved = await popup.AeVWX(args, scope.AebQxk);
+                        String resolved = await popup.ResolveInput(args, scope.AebQxk);
                         await LoadNewColumns(false, resolved, scope.AebQxk);
                     }
                 }
@@ -1378,7 +1378,7 @@ namespace PririTia.Function
             {
                 using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
-                    String resolved = await popup.AeVWX(value, scope.AebQxk);
+                    String resolved = await popup.ResolveInput(value, scope.AebQxk);
                     await LoadAllKeyColumns(true, resolved, scope.AebQxk);
                 }
             }
@@ -1469,7 +1469,7 @@ namespace PririTia.Function
             {
                 using (CancelScope scope = new CancelScope(popup.AebQxk))
                 {
-                    String resolved = await popup.AeVWX(value, scope.AebQxk);
+                    String resolved = await popup.ResolveInput(value, scope.AebQxk);
                     await LoadAllKeyColumns(false, resolved, scope.AebQxk);
                 }
             }

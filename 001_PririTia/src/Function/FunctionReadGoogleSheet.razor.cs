@@ -136,7 +136,7 @@ namespace PririTia.Function
                 else
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
 
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
         }
 
@@ -551,8 +551,8 @@ namespace PririTia.Function
             {
                 try
                 {
-                    if (popup?.Ae0xkV4z?.Ae7jb3gq != null)
-                        await popup.Ae0xkV4z.Ae7jb3gq.ReadSheetListsAsync(popup.AebQxk);
+                    if (popup?.OpeningPane?.Ae7jb3gq != null)
+                        await popup.OpeningPane.Ae7jb3gq.ReadSheetListsAsync(popup.AebQxk);
 
                     // Accounts must be loaded before the saved lines are parsed, because
                     // LoadExistingRefNames matches account names against GoogleSheetsAccounts.
@@ -623,7 +623,7 @@ namespace PririTia.Function
                         else
                         {
                             AccountValue = refname;
-                            refname = await popup.Ae0xkV4z.GetReferenceValueAsync(refname, cts);
+                            refname = await popup.OpeningPane.GetReferenceValueAsync(refname, cts);
                             GsAccount = refname;
                         }
 
@@ -960,7 +960,7 @@ namespace PririTia.Function
                     if (popup.AebQxk != null && !popup.AebQxk.IsCancellationRequested)
                         popup.AebQxk.Cancel();
 
-                    await popup.AeJJX0q();
+                    await popup.FinishPage();
                 }
 
                 return;
@@ -993,8 +993,8 @@ namespace PririTia.Function
                             // Otherwise the dialog stays open showing the reason.
                             if (await BuildCommand(token.AebQxk))
                             {
-                                popup.AeJjWY = existingRefNames;
-                                await popup.AeJJX0q();
+                                popup.ResultLines = existingRefNames;
+                                await popup.FinishPage();
                             }
                         }
                     }
@@ -1024,7 +1024,7 @@ namespace PririTia.Function
             string tmpLastLoad = Message;
 
             Message = "...WAITING FOR MAIN WINDOW ACTION...";
-            string res = await popup.Ae3qW3xQ(false, cts);
+            string res = await popup.PickCellAddress(false, cts);
             // Only a result containing '!' is returned. Any other result, empty included, gives
             // null, which clears AccountValue when it comes from the cell reference button.
             if (!String.IsNullOrEmpty(res) && res.Contains('!'))
@@ -1044,7 +1044,7 @@ namespace PririTia.Function
             string tmpLastLoad = Message;
 
             Message = "...WAITING FOR MAIN WINDOW ACTION...";
-            string res = await popup.Ae3qW3xQ(true, cts);
+            string res = await popup.PickCellAddress(true, cts);
             if (!String.IsNullOrEmpty(res) && res.Contains('!'))
             {
                 errRes = res;
@@ -1428,7 +1428,7 @@ namespace PririTia.Function
                     gsAccount = null;
                     string accountRef;
                     // A '*' prefix selects the default account and replaces the displayed value.
-                    // Any other value is resolved through popup.AeVWX. An empty value changes
+                    // Any other value is resolved through popup.ResolveInput. An empty value changes
                     // nothing.
                     if (value.StartsWith('*'))
                     {
@@ -1439,7 +1439,7 @@ namespace PririTia.Function
                     else
                     {
                         accountValue = value;
-                        accountRef = await popup.AeVWX(value, cts);
+                        accountRef = await popup.ResolveInput(value, cts);
                     }
 
                     if (!string.IsNullOrEmpty(accountRef))

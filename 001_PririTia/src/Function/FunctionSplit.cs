@@ -327,7 +327,7 @@ namespace PririTia.Function
                     raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex.Message);
                 }
                 // Makes the same call as Cancel, so a failed load ends the dialog the same way.
-                await popupWindow.AeJJX0q();
+                await popupWindow.FinishPage();
             }
 
         }
@@ -387,7 +387,7 @@ namespace PririTia.Function
         {
             if (tag.Equals("Cancel"))
             {
-                await popupWindow.AeJJX0q();
+                await popupWindow.FinishPage();
                 return;
             }
             if (IsBusy)
@@ -422,8 +422,8 @@ namespace PririTia.Function
                     }
 
                     // The result list is handed to the window before the closing call.
-                    popupWindow.AeJjWY = arguments;
-                    await popupWindow.AeJJX0q();
+                    popupWindow.ResultLines = arguments;
+                    await popupWindow.FinishPage();
                 }
             }
             catch (Exception ex)
@@ -706,7 +706,7 @@ namespace PririTia.Function
         /// </summary>
         private void LoadColumns()
         {
-            aeTable table = popupWindow.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
+            aeTable table = popupWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"];
             Columns.Clear();
             SelectedColumn = null;
 

@@ -102,7 +102,7 @@ namespace PririTia.Function
                 else raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e0?.Message);
 
                 // On a load failure the popup is closed after the error is reported.
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
         }
 
@@ -259,7 +259,7 @@ namespace PririTia.Function
             // Cancel closes the popup even while busy and writes nothing back.
             if (tag.Equals("Cancel"))//Cancel
             {
-                await popup.AeJJX0q();
+                await popup.FinishPage();
             }
             else if (!IsBusy)
             {
@@ -288,8 +288,8 @@ namespace PririTia.Function
                             if (SelectedKeys == null || SelectedKeys.Length == 0) return;
                             // Tag lines are handed to the popup before it closes so the caller can
                             // read them.
-                            popup.AeJjWY=tagLines;
-                            await popup.AeJJX0q();
+                            popup.ResultLines=tagLines;
+                            await popup.FinishPage();
                         }
                     }
                     catch (Exception e1) { if (Status != null) Status = "!Exception " + e1?.Message; }
@@ -318,7 +318,7 @@ namespace PririTia.Function
         {
             KeyColumns.Clear();
             SelectedKeys = null;
-            SortedDictionary<int, string> indices = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+            SortedDictionary<int, string> indices = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
             foreach (int i in indices.Keys)
             {
                 indices.TryGetValue(i, out string? name);

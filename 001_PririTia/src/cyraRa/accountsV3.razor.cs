@@ -177,7 +177,7 @@ public partial class AccountsV3: ComponentBase
         //close the popup
         if (tag.Equals(raldaDex.g[2817]))
         {
-          await popupWindow.AeJJX0q();
+          await popupWindow.FinishPage();
         }
         //open the help page
         else if (tag.Equals(raldaDex.g[2818]))
@@ -188,7 +188,7 @@ public partial class AccountsV3: ComponentBase
         //close the popup
         else if (tag.Equals(raldaDex.g[5560]))
         {
-          await popupWindow.AeJJX0q();
+          await popupWindow.FinishPage();
         }
         //log in to a new account
         else if (tag.Equals(raldaDex.g[4850]))
@@ -451,7 +451,7 @@ public partial class AccountsV3: ComponentBase
     // callers get whichever instance holds the final result.
     loginResult.Clear();
 
-    if (cts == null || cts.IsCancellationRequested || popupWindow.Ae0xkV4z == null)
+    if (cts == null || cts.IsCancellationRequested || popupWindow.OpeningPane == null)
       return loginResult;
 
     // This marker account name requests a code-only login: no account name is passed on, and the
@@ -514,7 +514,7 @@ public partial class AccountsV3: ComponentBase
   private async Task AuthenticateAsync(Dictionary<string, string> settings, string accountName, CancellationTokenSource cts)
   {
     loginResult.Clear();
-    if (cts == null || cts.IsCancellationRequested || popupWindow.Ae0xkV4z == null)
+    if (cts == null || cts.IsCancellationRequested || popupWindow.OpeningPane == null)
     {
       return;
     }

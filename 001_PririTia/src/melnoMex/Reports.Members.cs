@@ -157,11 +157,11 @@ namespace PririTia.melnoMex
             /// <summary>The lines handed back to the step.</summary>
             internal List<string> Result
             {
-                get => page.Ae6v8vW0z.AeJjWY;
-                set => page.Ae6v8vW0z.AeJjWY = value;
+                get => page.Ae6v8vW0z.ResultLines;
+                set => page.Ae6v8vW0z.ResultLines = value;
             }
 
-            internal Task CloseAsync() => page.Ae6v8vW0z.AeJJX0q();
+            internal Task CloseAsync() => page.Ae6v8vW0z.FinishPage();
         }
 
         /// <summary>Cancellable scope over the popup's source (CancelScope) under the other version's name.</summary>

@@ -34,7 +34,7 @@ namespace PririTia.zenvoLor
                 else
                 {
                     if (this.Ae6v8vW0z.AebQxk != null && !this.Ae6v8vW0z.AebQxk.IsCancellationRequested) this.Ae6v8vW0z.AebQxk.Cancel();
-                    await this.Ae6v8vW0z.AeJJX0q();
+                    await this.Ae6v8vW0z.FinishPage();
                 }
 
                 if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
@@ -70,8 +70,8 @@ namespace PririTia.zenvoLor
                     if (!await BuildArgumentLines(cts.AebQxk)) return;
                     // The list is handed over only after validation succeeds; on failure the
                     // previous value stays with Ae6v8vW0z.
-                    this.Ae6v8vW0z.AeJjWY = this.Aek1kXb;
-                    await this.Ae6v8vW0z.AeJJX0q();
+                    this.Ae6v8vW0z.ResultLines = this.Aek1kXb;
+                    await this.Ae6v8vW0z.FinishPage();
                 }
             }
             catch (Exception exc)
