@@ -10,8 +10,8 @@ namespace PririTia
 {
     /// <summary>
     /// Members of aeTable that the pane and the table's own pieces call and that nothing declares.
-    /// Where the job is declared under another name (the readable pieces aeTable.16.cs and
-    /// aeTable.20.cs, or an obfuscated one), the missing name forwards to it.
+    /// Where the job is declared under another name (the readable pieces aeTable.Casts.cs and
+    /// aeTable.Readers.cs, or an obfuscated one), the missing name forwards to it.
     /// </summary>
     public partial class aeTable
     {
@@ -62,7 +62,7 @@ namespace PririTia
         // The format each of these gets is what the convert step's editor writes for a column
         // (Function/FunctionConvert.razor.cs, SetOptionsAsync) after its type word: keyed tokens,
         // read here with the keys its LoadSelectedOptions reads them back with, the value of a key
-        // after the first ':' as the first-commit conversions (aeTable.16.cs) take it. An empty
+        // after the first ':' as the first-commit conversions (aeTable.Casts.cs) take it. An empty
         // format gives the plain conversion.
 
         /// <summary>
