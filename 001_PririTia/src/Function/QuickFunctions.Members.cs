@@ -14,7 +14,7 @@ namespace PririTia.Function
     /// page edits the pane's query definition (AeJ1bGK): Aegilp takes its lists when the page is
     /// first rendered, each stage (pivot, arrange, filter, sort/count, write) is parsed into the
     /// fields below and rebuilt from them, and OK hands the result back. The render tree
-    /// (QuickFunctions.2) binds readable names; they are the same fields under the names the
+    /// (QuickFunctions.RenderTree) binds readable names; they are the same fields under the names the
     /// code-behind gives them.
     /// </summary>
     public partial class QuickFunctions
