@@ -83,7 +83,7 @@ namespace GoogleAIModels  {
         public int Index { get; set; }
 
         [System.Text.Json.Serialization.JsonPropertyName("safetyRatings")]
-        public List<AeX1y3zv> SafetyRatings { get; set; }
+        public List<SafetyRating> SafetyRatings { get; set; }
 
         [System.Text.Json.Serialization.JsonPropertyName("citationMetadata")]
         public CitationMetadata CitationMetadata { get; set; }
@@ -142,7 +142,7 @@ namespace GoogleAIModels  {
         public string BlockReason { get; set; }
 
         [System.Text.Json.Serialization.JsonPropertyName("safetyRatings")]
-        public List<AeX1y3zv> SafetyRatings { get; set; }
+        public List<SafetyRating> SafetyRatings { get; set; }
     }
     /// <summary>
     /// Google's own token counts, named differently from TokenUsage, so the two need mapping.

@@ -2,7 +2,7 @@ namespace GoogleAIModels  {
     /// <summary>
     /// One safety rating of a candidate or prompt: the harm category and how likely it is.
     /// </summary>
-    public class AeX1y3zv
+    public class SafetyRating
     {
         [System.Text.Json.Serialization.JsonPropertyName("category")]
         public string Category { get; set; }
