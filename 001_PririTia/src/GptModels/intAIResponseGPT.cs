@@ -8,7 +8,7 @@ namespace GptModels {
     public class Response
     {
         [System.Text.Json.Serialization.JsonPropertyName("content")]
-        public List<AexwKB> Content { get; set; }
+        public List<ReplyContentBlock> Content { get; set; }
 
         [System.Text.Json.Serialization.JsonPropertyName("usage")]
         public Usage Usage { get; set; }

@@ -2,7 +2,7 @@ namespace GptModels {
     /// <summary>
     /// One block of a reply's content list: its type and, for text blocks, the text.
     /// </summary>
-    public class AexwKB
+    public class ReplyContentBlock
     {
         [System.Text.Json.Serialization.JsonPropertyName("type")]
         public string Type { get; set; }
