@@ -151,7 +151,7 @@ namespace PririTia {
             // key has no service, it is left empty.
             Ae5kkXx["ᴁ Current Table"] = cache;
 
-            var result = new Ae9x5wz4q();
+            var result = new DataFrame();
             var tags = new List<(string, string, string)>();
 
             var api = Ae8k1q1z6g.AeQXbZ(key);

@@ -265,7 +265,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
         {
             return text;
         }
-        Ae9v3bZ4q aeStringFunctions = new Ae9v3bZ4q();
+        JsonTableDecoder aeStringFunctions = new JsonTableDecoder();
         object[,] values = aeStringFunctions.JsonDecode(text, raldaDex.g[776]);
         aeTable table = new aeTable();
         // A null or empty decode still replaces the current table, with an empty one.

@@ -474,7 +474,7 @@ namespace PririTia
                 // yields an empty dictionary, never an exception.
                 if (!s.StartsWith('!'))
                 {
-                    Ae9v3bZ4q JB = new Ae9v3bZ4q();
+                    JsonTableDecoder JB = new JsonTableDecoder();
                     object[,] results = JB.JsonDecode(s, "sheets");
                     if (results.GetLength(0) > 0 && results.GetLength(1) > 0)
                     {

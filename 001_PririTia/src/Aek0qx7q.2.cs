@@ -22,7 +22,7 @@ namespace PririTia
         {
             if (cts.IsCancellationRequested) return;
 
-            if (Ae9qyxv == null) { Ae9qyxv = new Ae9x5wz4q(); Ae9qyxv.addColumn(raldaDex.Ae4vQbK, "ᴁParameters"); }
+            if (Ae9qyxv == null) { Ae9qyxv = new DataFrame(); Ae9qyxv.addColumn(raldaDex.Ae4vQbK, "ᴁParameters"); }
 
             string worksheet = string.Empty;
             string topLeftCell = string.Empty;

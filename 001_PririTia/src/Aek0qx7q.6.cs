@@ -12,7 +12,7 @@ namespace PririTia
 		/// Reads the table on the named worksheet into the given data set, column by column,
 		/// taking the first row as the headers.
 		/// </summary>
-		internal void AebG(Ae9x5wz4q table, string sheetName)
+		internal void AebG(DataFrame table, string sheetName)
 		{
 			// Clear first so a missing sheet or a read error leaves an empty table rather than the
 			// previous data.

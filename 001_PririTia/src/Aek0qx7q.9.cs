@@ -272,14 +272,14 @@ namespace PririTia
             return Aej6vz5z;
         }
 
-        internal async Task<Ae9x5wz4q> ResolveSheetReferenceAsync(string sheetName, CancellationTokenSource cts)
+        internal async Task<DataFrame> ResolveSheetReferenceAsync(string sheetName, CancellationTokenSource cts)
         {
-            var blah = new Ae9x5wz4q();
+            var blah = new DataFrame();
 
             if (cts.IsCancellationRequested) return blah;
 
             string returnedReference = await AeqxY(sheetName, cts);
-            // An empty or null reference leaves the result as a freshly built, unfilled Ae9x5wz4q.
+            // An empty or null reference leaves the result as a freshly built, unfilled DataFrame.
             if (!string.IsNullOrEmpty(returnedReference))
             {
                 if (!aex.Ae8xbQZ) await aex.Ae6k6q7zK;

@@ -32,7 +32,7 @@ namespace PririTia
         internal Task Ae5j0zG3q(bool refreshFirst, CancellationTokenSource cts) => AeJYG0v(refreshFirst, cts);
 
         /// <summary>Reads a sheet of the workbook into a list-based table.</summary>
-        internal Task<Ae9x5wz4q> Ae6qQ5gZ(string sheetName, CancellationTokenSource cts) => ResolveSheetReferenceAsync(sheetName, cts);
+        internal Task<DataFrame> Ae6qQ5gZ(string sheetName, CancellationTokenSource cts) => ResolveSheetReferenceAsync(sheetName, cts);
 
         /// <summary>Writes a header cell (row 1) of a column.</summary>
         internal Task<string> Aebwb(string sheetName, int column, string value, CancellationTokenSource cts) => AecYGdl(sheetName, column, value, cts);

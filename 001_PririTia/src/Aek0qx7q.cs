@@ -24,7 +24,7 @@ namespace PririTia
         internal string Ae2j9qj0v { get; set; }
         internal string AejQ7jB { get; set; }
 
-        private Ae9x5wz4q Ae9qyxv;
+        private DataFrame Ae9qyxv;
         private Ae4kwVq Ae2k3k3k2g;
 
         internal Microsoft.Office.Interop.Excel._Workbook AeJ3g2q9x;
@@ -149,7 +149,7 @@ namespace PririTia
             // empty rather than stale.
             Aej1qQz.Clear();
             AeWxY.Clear();
-            Ae9x5wz4q sheet = await Ae6qQ5gZ("ᴁ PririTia Macros", cts);
+            DataFrame sheet = await Ae6qQ5gZ("ᴁ PririTia Macros", cts);
             if (sheet == null) { return false; }
 
             for (int col = 0; col < sheet.Ae6j8b7wY.Count; col++) //loop through the headers

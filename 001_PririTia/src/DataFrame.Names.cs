@@ -16,7 +16,7 @@ namespace PririTia
     }
 
     /// <summary>
-    /// The program reaches DataFrame as Ae9x5wz4q (aeTable.Names.cs) with its members under the
+    /// The program reaches DataFrame with its members under the
     /// names aeTable uses for the same jobs; each forwards to DataFrame's own member.
     /// </summary>
     internal partial class DataFrame

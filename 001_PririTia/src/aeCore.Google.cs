@@ -213,7 +213,7 @@ namespace PririTia
         #region the connectors' pages' names for aeCore members
 
         /// <summary>An error as a one-cell table (ErrorFrame).</summary>
-        internal static Ae9x5wz4q AeJz2q8k(string err) => ErrorFrame(err);
+        internal static DataFrame AeJz2q8k(string err) => ErrorFrame(err);
 
         /// <summary>Reads back a protected value (AeX7v1b1b).</summary>
         internal static string ToHexString(string value) => AeX7v1b1b(value);

@@ -1256,9 +1256,9 @@ namespace PririTia
             return o;
         }
 
-        internal static Ae9x5wz4q ErrorFrame(string err)
+        internal static DataFrame ErrorFrame(string err)
         {
-            Ae9x5wz4q o = new Ae9x5wz4q();
+            DataFrame o = new DataFrame();
 
             if (err == null)
             {

@@ -656,7 +656,7 @@ namespace PririTia
         /// Builds typed columns from a table whose columns are lists of text. The type is chosen
         /// from at most the first 1000 rows, and then all rows are converted.
         /// </summary>
-        internal void Ae2jxX(Ae9x5wz4q source)
+        internal void Ae2jxX(DataFrame source)
         {
             int columnCount = source.Ae6j8b7wY.Count;
 

@@ -568,7 +568,7 @@ namespace PririTia.alleLix
                     startDate = await AeX8y3b7j.Aeq1k7jJ(startDate, cts) ?? string.Empty;
                 }
             }
-            Ae9x5wz4q returnObject = new Ae9x5wz4q();
+            DataFrame returnObject = new DataFrame();
 
             /* User List */
             if (_qsEvergageQueryType == "UserList")
@@ -581,7 +581,7 @@ namespace PririTia.alleLix
                 List<string> projectIdList = aeConfigurationWizard.AeJKYX();
                 foreach (string projectId in projectIdList)
                 {
-                    Ae9x5wz4q responseDataFrame = new Ae9x5wz4q();
+                    DataFrame responseDataFrame = new DataFrame();
 
                     // Each project id is passed as the request token, with a leading "*" removed
                     // first. The id written into the projectID column is the stripped value, not
@@ -654,7 +654,7 @@ namespace PririTia.alleLix
                         }
                         emailList.Sort();
 
-                        responseDataFrame = new Ae9x5wz4q();
+                        responseDataFrame = new DataFrame();
                         responseDataFrame.addColumn(new List<string>(), "projectID");
                         responseDataFrame.addColumn(new List<string>(), "name");
                         responseDataFrame.addColumn(new List<string>(), "id");
@@ -699,7 +699,7 @@ namespace PririTia.alleLix
             /* Campaign And Email */
             else if (_qsEvergageQueryType == "Emails")
             {
-                Ae9x5wz4q responseDataFrame = new Ae9x5wz4q();
+                DataFrame responseDataFrame = new DataFrame();
 
                 StringBuilder queryBuilder = new StringBuilder();
                 queryBuilder.Append(Ae5jqxB).Append("Emails");
@@ -756,7 +756,7 @@ namespace PririTia.alleLix
                     }
                     emailList.Sort();
 
-                    responseDataFrame = new Ae9x5wz4q();
+                    responseDataFrame = new DataFrame();
                     responseDataFrame.addColumn(new List<string>(), "name");
                     responseDataFrame.addColumn(new List<string>(), "id");
                     foreach (string nameIdPair in nameList)

@@ -38,7 +38,7 @@ namespace PririTia.alleLix
                 b.Append(g[3931]).Append(Uri.EscapeDataString(AeX8y3b7j.Aej2vqX));
             }
 
-            Ae9x5wz4q  o = await this.AeQ3kYw(g[4236], b , Aev5jxY, cts);
+            DataFrame  o = await this.AeQ3kYw(g[4236], b , Aev5jxY, cts);
             // Column 0 is returned only when the first header matches one of two names. Any other
             // shape gives an empty list.
             if (o.Ae6j8b7wY.Count > 0)
@@ -54,16 +54,16 @@ namespace PririTia.alleLix
         /// constant columns, then sorts and trims the rows. The finished table is stored in Aex6ywX
         /// under Ae9b1zbV.
         /// </summary>
-        private async Task AeQGg3w(String AeJV7z3j, String Aekw4j5q, StringBuilder Aevqz5w, StringBuilder AebzvV, int Ae9b1zbV, Ae9x5wz4q AexX6kx, List<string> AekJq0v, List<string> Aevk0jy, bool AejKQb, List<string> AeVWkX, int Ae3vQXB, CancellationTokenSource cts)
+        private async Task AeQGg3w(String AeJV7z3j, String Aekw4j5q, StringBuilder Aevqz5w, StringBuilder AebzvV, int Ae9b1zbV, DataFrame AexX6kx, List<string> AekJq0v, List<string> Aevk0jy, bool AejKQb, List<string> AeVWkX, int Ae3vQXB, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return;
-            Ae9x5wz4q result = new Ae9x5wz4q();
+            DataFrame result = new DataFrame();
             int nxt = 0;
 
-            Ae9v3bZ4q decoder = new Ae9v3bZ4q();
+            JsonTableDecoder decoder = new JsonTableDecoder();
             while (Aevqz5w.Length > 0)
             {
-                Ae9x5wz4q page = new Ae9x5wz4q();
+                DataFrame page = new DataFrame();
                 // An empty value here returns before anything is stored in Aex6ywX.
                 if (String.IsNullOrEmpty(AeJV7z3j)) return;
 
@@ -95,7 +95,7 @@ namespace PririTia.alleLix
                         {
                             Hashtable jsonObjTable = (Hashtable)jsonObj;
                             object[,] resultJson = decoder.JsonDecode(response, g[924], String.Empty);
-                            page = new Ae9x5wz4q(resultJson, true);
+                            page = new DataFrame(resultJson, true);
                         }
                         catch { }
                     }
@@ -193,7 +193,7 @@ namespace PririTia.alleLix
                 }
 
                 //add new columns
-                Ae9x5wz4q table = new Ae9x5wz4q();
+                DataFrame table = new DataFrame();
                 int nRows = result.Ae8kk0kq;
                 int nCols = AexX6kx.Ae6j8b7wY.Count;
                 for (int i = 0; i < nCols; i++)
@@ -322,7 +322,7 @@ namespace PririTia.alleLix
                 // table unsorted and untrimmed.
                 if (String.IsNullOrEmpty(Ae0j7bvb(null, result, ref order, 0, ai, sortFlags)))
                 {
-                    Ae9x5wz4q sorted = new Ae9x5wz4q();
+                    DataFrame sorted = new DataFrame();
                     int rowCount = result.Ae8kk0kq;
                     int colCount = result.Ae6j8b7wY.Count;
                     for (int i = 0; i < colCount; i++)
@@ -395,10 +395,10 @@ namespace PririTia.alleLix
         /// This is the static variant. It pages by url, keeps a status in Aevvyy, and maps header
         /// names through ae. Cancellation or any error returns whatever is in result.
         /// </summary>
-        static async Task<Ae9x5wz4q> Ae8w2q3g(Connector ae, int q, int n, string url, string Aejy6qv, string Aev9zgk, bool Ae5xz9xY, Ae9x5wz4q AexX6kx, List<string> AekJq0v, 
+        static async Task<DataFrame> Ae8w2q3g(Connector ae, int q, int n, string url, string Aejy6qv, string Aev9zgk, bool Ae5xz9xY, DataFrame AexX6kx, List<string> AekJq0v, 
             List<string> Aevk0jy, bool AejKQb, List<string> AeVWkX, int Ae3vQXB, CancellationTokenSource cts)
         {
-            Ae9x5wz4q result = new Ae9x5wz4q();
+            DataFrame result = new DataFrame();
             try
             {
             while (!String.IsNullOrEmpty(url))
@@ -506,7 +506,7 @@ namespace PririTia.alleLix
                 }
 
                 //add new columns
-                Ae9x5wz4q table = new Ae9x5wz4q();
+                DataFrame table = new DataFrame();
                 int nRows = result.Ae8kk0kq;
                 int nCols = AexX6kx.Ae6j8b7wY.Count;
                 for(int i = 0; i < nCols; i++)
@@ -690,7 +690,7 @@ namespace PririTia.alleLix
                 List<int> order = new List<int>();
                 if (String.IsNullOrEmpty(Ae0j7bvb(null, result, ref order, 0, ai, sortFlags)))
                 {
-                    Ae9x5wz4q sorted = new Ae9x5wz4q();
+                    DataFrame sorted = new DataFrame();
                     int rowCount = result.Ae8kk0kq;
                     int colCount = result.Ae6j8b7wY.Count();
                     for (int i = 0; i < colCount; i++)

@@ -24,7 +24,7 @@ namespace PririTia.alleLix
         /// oldIdx. A non-empty return value from a deeper call stops the whole sort and is passed
         /// up.
         /// </summary>
-        static string ProcessSortCriteria(List<int> oldIdx, Ae9x5wz4q dt, ref List<int> newIdx, int col,
+        static string ProcessSortCriteria(List<int> oldIdx, DataFrame dt, ref List<int> newIdx, int col,
             List<int> sortColumns, Dictionary<int, bool> sortAscending)
         {
             // Running past the last key ends the recursion. This covers an empty sortColumns list.

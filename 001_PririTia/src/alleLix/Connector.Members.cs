@@ -67,7 +67,7 @@ namespace PririTia.alleLix
         }
 
         /// <summary>Finished request tables by request index.</summary>
-        private ConcurrentDictionary<int, Ae9x5wz4q> Aex6ywX = new ConcurrentDictionary<int, Ae9x5wz4q>();
+        private ConcurrentDictionary<int, DataFrame> Aex6ywX = new ConcurrentDictionary<int, DataFrame>();
 
         /// <summary>
         /// Friendly headers by dimension name, and header suffixes with their replacements. Their
@@ -88,7 +88,7 @@ namespace PririTia.alleLix
         /// the named list of the response into a table. A missing token or a failed request gives
         /// a one-cell error table.
         /// </summary>
-        private async Task<Ae9x5wz4q> AeQ3kYw(string queryType, System.Text.StringBuilder url, string account, CancellationTokenSource cts)
+        private async Task<DataFrame> AeQ3kYw(string queryType, System.Text.StringBuilder url, string account, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
             string token = await AeKQ7qY.AeYqk(account, false, cts).ConfigureAwait(false);
@@ -100,10 +100,10 @@ namespace PririTia.alleLix
             if (response.StartsWith('!')) return raldaDex.AeJz2q8k(response);
             if (Ae1v0y0qz.AexB2qy(response) is Hashtable)
             {
-                object[,] values = new Ae9v3bZ4q().JsonDecode(response, queryType, string.Empty);
-                return new Ae9x5wz4q(values, true);
+                object[,] values = new JsonTableDecoder().JsonDecode(response, queryType, string.Empty);
+                return new DataFrame(values, true);
             }
-            return new Ae9x5wz4q();
+            return new DataFrame();
         }
 
         /// <summary>
@@ -111,9 +111,9 @@ namespace PririTia.alleLix
         /// reads the rows into a table whose status (Aevvyy) is "OK", or the error text of the
         /// response. Paging and the row offset are handled by the caller (Ae8w2q3g).
         /// </summary>
-        static async Task<Ae9x5wz4q> AeJW8k(string url, string token, string body, bool Ae5xz9xY, CancellationTokenSource cts)
+        static async Task<DataFrame> AeJW8k(string url, string token, string body, bool Ae5xz9xY, CancellationTokenSource cts)
         {
-            Ae9x5wz4q page = new Ae9x5wz4q();
+            DataFrame page = new DataFrame();
             if (cts.IsCancellationRequested)
             {
                 page.Aevvyy = raldaDex.g[48];
@@ -138,15 +138,15 @@ namespace PririTia.alleLix
             }
             if (Ae1v0y0qz.AexB2qy(response) is Hashtable)
             {
-                object[,] values = new Ae9v3bZ4q().JsonDecode(response, raldaDex.g[924], string.Empty);
-                page = new Ae9x5wz4q(values, true);
+                object[,] values = new JsonTableDecoder().JsonDecode(response, raldaDex.g[924], string.Empty);
+                page = new DataFrame(values, true);
             }
             page.Aevvyy = "OK";
             return page;
         }
 
         /// <summary>The multi-column row sort (ProcessSortCriteria) under the name the report steps use.</summary>
-        static string Ae0j7bvb(List<int> oldIdx, Ae9x5wz4q dt, ref List<int> newIdx, int col, List<int> sortColumns, Dictionary<int, bool> sortAscending)
+        static string Ae0j7bvb(List<int> oldIdx, DataFrame dt, ref List<int> newIdx, int col, List<int> sortColumns, Dictionary<int, bool> sortAscending)
         {
             return ProcessSortCriteria(oldIdx, dt, ref newIdx, col, sortColumns, sortAscending);
         }

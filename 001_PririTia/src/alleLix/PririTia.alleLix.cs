@@ -325,7 +325,7 @@ namespace PririTia.alleLix
             SemaphoreSlim throttle = new SemaphoreSlim(16); Aex6ywX.Clear();
             List<string> periodLabels = new List<string>();
             List<string> headers = new List<string>();
-            Ae9x5wz4q result = new Ae9x5wz4q();
+            DataFrame result = new DataFrame();
             StringBuilder url = new StringBuilder();
             // The site URL is escaped with Uri.EscapeDataString because it becomes a path segment.
             url.Append(Ae5jqxB).Append(raldaDex.g[4244]); url.Append(Uri.EscapeDataString(siteUrl)); url.Append(raldaDex.g[4325]); url.Append(raldaDex.g[4240]);
@@ -362,7 +362,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         // This Task.Run is awaited, so each request in this branch finishes before
                         // the next one is queued.
                         await Task.Run(async () =>
@@ -372,7 +372,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 // Cancellation stores the g[48] text. Any other exception leaves
                                 // the status empty, and the line below turns that into a generic
                                 // error.
@@ -399,7 +399,7 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                Ae9x5wz4q partResult = Aex6ywX[i];
+                                DataFrame partResult = Aex6ywX[i];
                                 string message = partResult.Aevvyy;
                                 // A non-empty status replaces the overall one unless an earlier
                                 // part already reported something other than "OK".
@@ -490,7 +490,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             DateTime? startValue = startDates[i];
@@ -519,7 +519,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -579,13 +579,13 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         await Task.Run(async () =>
                         {
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -653,7 +653,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             string rawValue = deviceValues[i];
@@ -670,7 +670,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -736,7 +736,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             string rawValue = searchTypes[i];
@@ -753,7 +753,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -823,7 +823,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             if (friendlyNames == true) { seed.addColumn(new List<string> { displayValue }, columnHeader); } else { seed.addColumn(new List<string> { value }, columnHeader); }
@@ -833,7 +833,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -901,7 +901,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             if (friendlyNames == true) { seed.addColumn(new List<string> { displayValue }, columnHeader); } else { seed.addColumn(new List<string> { value }, columnHeader); }
@@ -911,7 +911,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -972,7 +972,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             if (friendlyNames == true) { seed.addColumn(new List<string> { pageValues[i] }, raldaDex.g[2263]); } else { seed.addColumn(new List<string> { pageValues[i] }, raldaDex.g[2242]); }
@@ -982,7 +982,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -1043,7 +1043,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             if (friendlyNames == true) { seed.addColumn(new List<string> { queryValues[i] }, raldaDex.g[2262]); } else { seed.addColumn(new List<string> { queryValues[i] }, raldaDex.g[1396]); }
@@ -1053,7 +1053,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -1100,13 +1100,13 @@ namespace PririTia.alleLix
                     StringBuilder requestUrl = new StringBuilder(url.ToString());
                     string body = bodies[0];
                     int index = 0;
-                    Ae9x5wz4q seed = new Ae9x5wz4q();
+                    DataFrame seed = new DataFrame();
                     await Task.Run(async () =>
                     {
                         await throttle.WaitAsync().ConfigureAwait(false);
                         if (cts.IsCancellationRequested == false)
                         {
-                            Ae9x5wz4q part = new Ae9x5wz4q();
+                            DataFrame part = new DataFrame();
                             try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                             catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; Aex6ywX.TryAdd(index, part); }
                             catch { }
@@ -1142,7 +1142,7 @@ namespace PririTia.alleLix
                 // option is on for that comparison.
                 if ((comparePrevious || compareWeek || compareYear || compareCustom) && (addChange || addPercent) || compareFilters && (filterChange || filterPercent))
                 {
-                    Ae9x5wz4q merged = new Ae9x5wz4q();
+                    DataFrame merged = new DataFrame();
                     merged.Aevvyy = result.Aevvyy;
                     List<int> valueColumns = new List<int>();
                     for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
@@ -1252,7 +1252,7 @@ namespace PririTia.alleLix
                 }
                 else if (layout == raldaDex.g[4261] || layout == raldaDex.g[4263])
                 {
-                    Ae9x5wz4q merged = new Ae9x5wz4q();
+                    DataFrame merged = new DataFrame();
                     merged.Aevvyy = result.Aevvyy;
                     List<int> valueColumns = new List<int>();
                     for (int c = 0; c < result.Ae6j8b7wY.Count; c++)

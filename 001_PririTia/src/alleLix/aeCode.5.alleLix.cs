@@ -23,8 +23,8 @@ namespace PririTia.alleLix {
 
     internal partial class Connector {
 
-        private async Task<Ae9x5wz4q> Ae9jVwk(string account, string siteUrl, List<string> inspectionUrls, string languageCode, CancellationTokenSource cts) {
-            var result = new Ae9x5wz4q();
+        private async Task<DataFrame> Ae9jVwk(string account, string siteUrl, List<string> inspectionUrls, string languageCode, CancellationTokenSource cts) {
+            var result = new DataFrame();
             if (cts.IsCancellationRequested) return result;
             try {
                 string method = "POST";
@@ -66,7 +66,7 @@ namespace PririTia.alleLix {
                             // release.
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (!cts.IsCancellationRequested) {
-                                Ae9x5wz4q partialResult = new Ae9x5wz4q();
+                                DataFrame partialResult = new DataFrame();
                                 try {
                                     string token = await AeKQ7qY.AeYqk(account, false, cts).ConfigureAwait(false);
                                     if (string.IsNullOrEmpty(token)) {
@@ -95,7 +95,7 @@ namespace PririTia.alleLix {
                                             if (response.StartsWith('!'))
                                                 partialResult = raldaDex.AeJz2q8k(response);
                                             else {
-                                                var parser = new Ae9v3bZ4q();
+                                                var parser = new JsonTableDecoder();
                                                 var parsed = Ae1v0y0qz.AexB2qy(response);
                                                 // Only a decoded object (Hashtable) is turned into
                                                 // rows; any other top-level shape, or a decode
@@ -103,7 +103,7 @@ namespace PririTia.alleLix {
                                                 if (parsed.GetType() == typeof(Hashtable)) {
                                                     try {
                                                         object[,] values = parser.JsonDecode(response, raldaDex.g[4766], string.Empty);
-                                                        partialResult = new Ae9x5wz4q(values, true);
+                                                        partialResult = new DataFrame(values, true);
                                                     }
                                                     catch { }
                                                 }
@@ -177,8 +177,8 @@ namespace PririTia.alleLix {
             return result;
         }
 
-        private async Task<Ae9x5wz4q> AeQwjG(List<string> items, string firstOption, string secondOption, string thirdOption, bool allFields, CancellationTokenSource cts) {
-            var result = new Ae9x5wz4q();
+        private async Task<DataFrame> AeQwjG(List<string> items, string firstOption, string secondOption, string thirdOption, bool allFields, CancellationTokenSource cts) {
+            var result = new DataFrame();
             if (cts.IsCancellationRequested) {
                 return result;
             }
@@ -222,7 +222,7 @@ namespace PririTia.alleLix {
                     Task.Run(async () => {
                         await throttle.WaitAsync().ConfigureAwait(false);
                         if (!cts.IsCancellationRequested) {
-                            Ae9x5wz4q partialResult = new Ae9x5wz4q();
+                            DataFrame partialResult = new DataFrame();
                             try {
                                 await AeG6jj().ConfigureAwait(false);
                                 // This lookup passes no token; the request rests only on the
@@ -243,14 +243,14 @@ namespace PririTia.alleLix {
                                     if (response.StartsWith('!'))
                                         partialResult = raldaDex.AeJz2q8k(response);
                                     else {
-                                        var parser = new Ae9v3bZ4q();
+                                        var parser = new JsonTableDecoder();
                                         var parsed = Ae1v0y0qz.AexB2qy(response);
                                         if (parsed.GetType() == typeof(Hashtable)) {
                                             try {
                                                 // With a null root key the whole response is
                                                 // decoded, minus the skipped keys.
                                                 var values = parser.JsonDecode(response, null, null, skippedKeys);
-                                                partialResult = new Ae9x5wz4q(values, true);
+                                                partialResult = new DataFrame(values, true);
                                             }
                                             catch { }
                                         }
@@ -331,7 +331,7 @@ namespace PririTia.alleLix {
                 if (allData)
                     body.Append(",\"dataState\":\"all\"");
                 body.Append(raldaDex.g[220]);
-                var parser = new Ae9v3bZ4q();
+                var parser = new JsonTableDecoder();
                 await Aek2y0qq();
                 string response = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[4782], cts).ConfigureAwait(false);
                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
@@ -376,7 +376,7 @@ namespace PririTia.alleLix {
             body.Append(raldaDex.g[220]);
             List<string> dimensions = new List<string>();
             dimensions.Add(raldaDex.g[2273]);
-            Ae9x5wz4q target = new Ae9x5wz4q();
+            DataFrame target = new DataFrame();
             Aex6ywX.Clear();
             // The negative key marks the single combined result in Aex6ywX, kept apart from the
             // zero-based slots used by the concurrent lookups.
@@ -407,7 +407,7 @@ namespace PririTia.alleLix {
             body.Append(raldaDex.g[220]);
             List<string> dimensions = new List<string>();
             dimensions.Add(raldaDex.g[4306]);
-            Ae9x5wz4q target = new Ae9x5wz4q();
+            DataFrame target = new DataFrame();
             Aex6ywX.Clear();
             await AeQGg3w(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             if (Aex6ywX.Count != 1) { return values; }
@@ -433,7 +433,7 @@ namespace PririTia.alleLix {
             body.Append(raldaDex.g[220]);
             List<string> dimensions = new List<string>();
             dimensions.Add(raldaDex.g[2242]);
-            Ae9x5wz4q target = new Ae9x5wz4q();
+            DataFrame target = new DataFrame();
             Aex6ywX.Clear();
             // Uses key -2, the same as the search appearance list; this is consistent only because
             // the shared dictionary is cleared first and each call reads back its own key.
@@ -461,7 +461,7 @@ namespace PririTia.alleLix {
             body.Append(raldaDex.g[220]);
             List<string> dimensions = new List<string>();
             dimensions.Add(raldaDex.g[1396]);
-            Ae9x5wz4q target = new Ae9x5wz4q();
+            DataFrame target = new DataFrame();
             Aex6ywX.Clear();
             await AeQGg3w(token, method, url, body, -3, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             if (Aex6ywX.Count != 1) { return values; }

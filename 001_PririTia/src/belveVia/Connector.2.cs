@@ -10,7 +10,7 @@ namespace PririTia.belveVia
     {
         internal static string GetJsonValue(string key, string json)
         {
-            Ae9v3bZ4q c = new Ae9v3bZ4q();
+            JsonTableDecoder c = new JsonTableDecoder();
             object[,] xib = c.JsonDecode(json, string.Empty, key);
             // Expects two rows, keys in row 0 and values in row 1. Any other shape gives null.
             if (xib != null && xib.GetLength(0) == 2)
@@ -27,7 +27,7 @@ namespace PririTia.belveVia
 
         internal static List<string> GetJsonList(string key, string json)
         {
-            Ae9v3bZ4q c = new Ae9v3bZ4q();
+            JsonTableDecoder c = new JsonTableDecoder();
             object[,] xib = c.JsonDecode(json, key);
             List<string> lst = new List<string>();
             // A result with a single row is treated as no list, so null is returned instead of a
@@ -165,7 +165,7 @@ namespace PririTia.belveVia
             return e.GetString(buf);
         }
 
-        private string SortByColumns(List<int> rows, Ae9x5wz4q table, ref List<int> result, int level, List<int> sortColumns, Dictionary<int, bool> descending)
+        private string SortByColumns(List<int> rows, DataFrame table, ref List<int> result, int level, List<int> sortColumns, Dictionary<int, bool> descending)
         {
             // Returns null both when every level is done and on success; a non-empty string is an
             // error passed up from a deeper level and stops the sort.

@@ -24,7 +24,7 @@ namespace PririTia.belveVia
       {
          if (cts.IsCancellationRequested) return null;
 
-         Ae9x5wz4q result = new Ae9x5wz4q();
+         DataFrame result = new DataFrame();
 
          #region Authentication (AccessToken)
 
@@ -1171,7 +1171,7 @@ namespace PririTia.belveVia
                catch { }
 
 
-               Ae9x5wz4q viewResult = new Ae9x5wz4q();
+               DataFrame viewResult = new DataFrame();
 
                var throttle = new System.Threading.SemaphoreSlim(16);
 
@@ -1185,7 +1185,7 @@ namespace PririTia.belveVia
                // Request tasks
                List<System.Threading.Tasks.Task> requests = new List<System.Threading.Tasks.Task>();
 
-               Ae9x5wz4q currentData = new Ae9x5wz4q();
+               DataFrame currentData = new DataFrame();
                List<String> dateRanges = new List<string>();
 
                if (string.IsNullOrEmpty(groupPeriod))
@@ -1500,7 +1500,7 @@ namespace PririTia.belveVia
 
                Aex6ywX.Clear();
                List<System.Threading.Tasks.Task> previousRequests = new List<System.Threading.Tasks.Task>();
-               Ae9x5wz4q previousData = new Ae9x5wz4q();
+               DataFrame previousData = new DataFrame();
 
                // A comparison pass runs only when the comparison start differs from the main
                // start. When no comparison option changed it, compareStart equals startDate and
@@ -1779,7 +1779,7 @@ namespace PririTia.belveVia
 
                #region Combined data and difference
 
-               var combinedData = new Ae9x5wz4q();
+               var combinedData = new DataFrame();
 
 
                // The same rule decides the output shape. If the starts are equal, the main data is
@@ -1823,7 +1823,7 @@ namespace PririTia.belveVia
 
                   if (previousPeriod || previousYear || customPeriod)
                   {
-                     var differenceData = new Ae9x5wz4q();//using a new metadata object to hold the difference period information
+                     var differenceData = new DataFrame();//using a new metadata object to hold the difference period information
                      differenceData.Aevvyy = combinedData.Aevvyy;//pass along the metadata information
 
                      List<int> metricColumns = new List<int>();//store the indexes of all metric columns

@@ -286,9 +286,9 @@ namespace PririTia.belveVia
 			}
 		}
 
-		private Ae9v3bZ4q jsonParser = new Ae9v3bZ4q();
+		private JsonTableDecoder jsonParser = new JsonTableDecoder();
 
-		internal ConcurrentDictionary<int, Ae9x5wz4q> requestStates = new ConcurrentDictionary<int, Ae9x5wz4q>();
+		internal ConcurrentDictionary<int, DataFrame> requestStates = new ConcurrentDictionary<int, DataFrame>();
 
 		/// <summary>
 		/// Cache key for request headers.

@@ -534,12 +534,12 @@ namespace PririTia.belveVia
                 int groupIndex,
                 bool convertDurationToDays,
                 bool datesAsText,
-                Ae9x5wz4q resultTable,
+                DataFrame resultTable,
                 int maxRows,
                 CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return false; }
-            Ae9x5wz4q combined = new Ae9x5wz4q();
+            DataFrame combined = new DataFrame();
             int nxt = 0;
             int totalRows = 0;
             int offset = 0;
@@ -547,7 +547,7 @@ namespace PririTia.belveVia
             do
             {
                 morePages = false;
-                Ae9x5wz4q page = new Ae9x5wz4q();
+                DataFrame page = new DataFrame();
                 // Every page reuses the same body text, with only the offset token replaced, so
                 // dimensions, metrics and filters stay identical across pages.
                 string requestBody = body.ToString().Replace(
@@ -745,12 +745,12 @@ namespace PririTia.belveVia
             return true;
         }
 
-        private Ae9x5wz4q ParseReport(
+        private DataFrame ParseReport(
                     Hashtable ht,
                     bool convertDurationToDays,
                     bool datesAsText)
         {
-            Ae9x5wz4q table = new Ae9x5wz4q();
+            DataFrame table = new DataFrame();
             Dictionary<int, string> columnTypes = new Dictionary<int, string>();
             int columnCount = 0;
             if (ht.ContainsKey(raldaDex.g[3995]))
@@ -839,22 +839,22 @@ namespace PririTia.belveVia
                                 // arrive in header order, followed by the metric cells.
                                 if (columnTypes[column] == raldaDex.g[3607])
                                 {
-                                    DateTime? date = Ae9x5wz4q.Aevw9b8k(value, raldaDex.g[1842]);
+                                    DateTime? date = DataFrame.Aevw9b8k(value, raldaDex.g[1842]);
                                     table.AeKZgX[column].Add(date);
                                 }
                                 else if (columnTypes[column] == raldaDex.g[3998])
                                 {
-                                    DateTime? hour = Ae9x5wz4q.Aevw9b8k(value, raldaDex.g[4005]);
+                                    DateTime? hour = DataFrame.Aevw9b8k(value, raldaDex.g[4005]);
                                     table.AeKZgX[column].Add(hour);
                                 }
                                 else if (columnTypes[column] == raldaDex.g[4000])
                                 {
-                                    DateTime? minute = Ae9x5wz4q.Aevw9b8k(value, raldaDex.g[4006]);
+                                    DateTime? minute = DataFrame.Aevw9b8k(value, raldaDex.g[4006]);
                                     table.AeKZgX[column].Add(minute);
                                 }
                                 else if (columnTypes[column] == raldaDex.g[4007])
                                 {
-                                    double? number = Ae9x5wz4q.AeKYgJ(value);
+                                    double? number = DataFrame.AeKYgJ(value);
                                     table.AeXqB5q[column].Add(number);
                                 }
                                 else
@@ -874,7 +874,7 @@ namespace PririTia.belveVia
                                 // give days, so 43200 becomes 0.5. Unparsable values stay null.
                                 if (columnTypes[column] == raldaDex.g[4003] & convertDurationToDays)
                                 {
-                                    double? days = Ae9x5wz4q.AeKYgJ(metricValue);
+                                    double? days = DataFrame.AeKYgJ(metricValue);
                                     if (days != null)
                                     {
                                         days = days / 86400;
@@ -883,7 +883,7 @@ namespace PririTia.belveVia
                                 }
                                 else
                                 {
-                                    double? number = Ae9x5wz4q.AeKYgJ(metricValue);
+                                    double? number = DataFrame.AeKYgJ(metricValue);
                                     table.AeXqB5q[column].Add(number);
                                 }
                                 column++;

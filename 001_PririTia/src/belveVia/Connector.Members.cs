@@ -36,7 +36,7 @@ namespace PririTia.belveVia
         internal static string AeQX3gG;
 
         /// <summary>Finished request tables by group index.</summary>
-        internal ConcurrentDictionary<int, Ae9x5wz4q> Aex6ywX => requestStates;
+        internal ConcurrentDictionary<int, DataFrame> Aex6ywX => requestStates;
 
         /// <summary>Metric-expression operators and the names they take in a metric's name (headerLabels).</summary>
         private Dictionary<string, string> AeX4jzJ => headerLabels;

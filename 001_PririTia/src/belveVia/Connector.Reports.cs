@@ -201,7 +201,7 @@ namespace PririTia.belveVia
 
             #region Requests
 
-            Ae9x5wz4q result = new Ae9x5wz4q();
+            DataFrame result = new DataFrame();
             try
             {
                 foreach (string propertyId in propertyIds)
@@ -240,7 +240,7 @@ namespace PririTia.belveVia
                     Aex6ywX.Clear();
                     await FetchReportAsync(account, kind.ToString(), propertyId, url, body, 0, convertDurationToDays, datesAsText, null, maxResults, cts);
                     if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
-                    if (!Aex6ywX.TryGetValue(0, out Ae9x5wz4q propertyResult))
+                    if (!Aex6ywX.TryGetValue(0, out DataFrame propertyResult))
                     {
                         // No token, or no reply at all.
                         return raldaDex.AeJWzb("!Error " + raldaDex.g[2098]);

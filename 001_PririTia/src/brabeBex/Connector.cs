@@ -24,7 +24,7 @@ namespace PririTia.brabeBex {
 
     internal static Dictionary<string, string> AeQgQ3y = new Dictionary<string, string>();
 
-    private Ae9v3bZ4q jsonDecoder = new Ae9v3bZ4q();
+    private JsonTableDecoder jsonDecoder = new JsonTableDecoder();
 
     private string[] rawValueMarkers = new string[] { raldaDex.g[3536], raldaDex.g[3537], raldaDex.g[3538], raldaDex.g[3539], raldaDex.g[3540], raldaDex.g[3537], raldaDex.g[3541], raldaDex.g[3542], raldaDex.g[3543] };
 

@@ -207,7 +207,7 @@ namespace PririTia.cyraRa
                 allAccounts = true;
                 if (listOnly)
                 {
-                    Ae9x5wz4q accountTable = new Ae9x5wz4q();
+                    DataFrame accountTable = new DataFrame();
                     List<string> accountNames = new List<string>();
                     string name = null;
                     foreach (string entry in accounts)
@@ -232,7 +232,7 @@ namespace PririTia.cyraRa
                 return raldaDex.AeJz2q8k(raldaDex.g[2496]).objects();
             }
 
-            Ae9x5wz4q table = new Ae9x5wz4q();
+            DataFrame table = new DataFrame();
             try
             {
                 int index;
@@ -242,7 +242,7 @@ namespace PririTia.cyraRa
                     // A leading '*' marks an account in the stored list. The marker is removed
                     // before the token lookup and before the name is shown.
                     if (account.StartsWith('*')) { account = account.Substring(1); }
-                    Ae9x5wz4q accountResult = new Ae9x5wz4q();
+                    DataFrame accountResult = new DataFrame();
                     string accessToken = await Ae1x6kBk.AeYqk(account, false, cts);
                     // A missing token gives an error row for that account instead of stopping the
                     // loop. The other accounts are still fetched.
@@ -296,7 +296,7 @@ namespace PririTia.cyraRa
         public async Task<object> Aejg0g(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
-            Ae9x5wz4q table = new Ae9x5wz4q();
+            DataFrame table = new DataFrame();
 
             try
             {
@@ -321,7 +321,7 @@ namespace PririTia.cyraRa
                 string report = AeX8y3b7j.Ae4xgzk(raldaDex.g[1405]);
 
                 Dictionary<string, string> lists = new Dictionary<string, string>();
-                Ae9x5wz4q listTable = await Aej6qX1w(accessToken, new List<string>() { listSelection }, false, cts);
+                DataFrame listTable = await Aej6qX1w(accessToken, new List<string>() { listSelection }, false, cts);
                 if (listTable.Ae8kk0kq > 0)
                 {
                     // A table holding only this one column is an error result. It is passed
@@ -371,7 +371,7 @@ namespace PririTia.cyraRa
                         StringBuilder url = new StringBuilder(AejyjG);
                         url.Append(raldaDex.g[2504]).Append(listId);
                         url.Append(raldaDex.g[2505]);
-                        Ae9x5wz4q reportTable = await AeqGKW(accessToken, url.ToString(), fullDetail, cts);
+                        DataFrame reportTable = await AeqGKW(accessToken, url.ToString(), fullDetail, cts);
 
                         // The first column with this name is removed from the report.
                         int dropIndex = -1;
@@ -407,7 +407,7 @@ namespace PririTia.cyraRa
                         listId = key;
                         StringBuilder url = new StringBuilder(AejyjG);
                         url.Append(raldaDex.g[2508]).Append(listId);
-                        Ae9x5wz4q reportTable = await Ae3qGKG(accessToken, url.ToString(), fullDetail, cts);
+                        DataFrame reportTable = await Ae3qGKG(accessToken, url.ToString(), fullDetail, cts);
 
                         if (listFilter == raldaDex.g[2502])
                         {
@@ -468,8 +468,8 @@ namespace PririTia.cyraRa
                         }
                         // A report value that matches none of the branches still fetches the plain
                         // list path with only the base fields.
-                        Ae9x5wz4q reportTable = await AeJgv1z(accessToken, url.ToString(), fullDetail, cts);
-                        Ae9x5wz4q selected = new Ae9x5wz4q();
+                        DataFrame reportTable = await AeJgv1z(accessToken, url.ToString(), fullDetail, cts);
+                        DataFrame selected = new DataFrame();
                         foreach (string field in fields)
                         {
                             bool found = false;
@@ -595,7 +595,7 @@ namespace PririTia.cyraRa
         public async Task<object> AeWQb(string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
-            Ae9x5wz4q table = new Ae9x5wz4q();
+            DataFrame table = new DataFrame();
 
             try
             {
@@ -691,7 +691,7 @@ namespace PririTia.cyraRa
                 List<string> fieldNames = new List<string>()
                     { raldaDex.g[699], raldaDex.g[2437],raldaDex.g[2553],raldaDex.g[2554], raldaDex.g[2555], raldaDex.g[2498] };
 
-                Ae9x5wz4q selected = new Ae9x5wz4q();
+                DataFrame selected = new DataFrame();
                 // The output columns follow this list's order. Code below reads the detail rows by
                 // fixed column position, so that code depends on this order.
                 foreach (string field in fieldNames)
@@ -749,7 +749,7 @@ namespace PririTia.cyraRa
                         List<string> listIds = table.AekqZX[listColumn];
                         // List ids from every row are looked up in one call and joined back on the
                         // list id column.
-                        Ae9x5wz4q listTable = await Aej6qX1w(accessToken, listIds, true, cts);
+                        DataFrame listTable = await Aej6qX1w(accessToken, listIds, true, cts);
                         List<string> keyFields = new List<string>() { raldaDex.g[2498] };
                         table.AeXv0q8z(listTable, keyFields, null);
                     }
@@ -790,10 +790,10 @@ namespace PririTia.cyraRa
                 {
                     // Activity uses the same start and end text as the contact query, so both
                     // cover the same period.
-                    Ae9x5wz4q activity = await AeJXJB(accessToken, startText, endText, cts);
+                    DataFrame activity = await AeJXJB(accessToken, startText, endText, cts);
                     List<string> activityFields = new List<string>()
                         { raldaDex.g[2498],raldaDex.g[2514],raldaDex.g[2516],raldaDex.g[2523],raldaDex.g[2526], raldaDex.g[2528], raldaDex.g[2560], raldaDex.g[2531], raldaDex.g[2561] };
-                    Ae9x5wz4q activitySelected = new Ae9x5wz4q();
+                    DataFrame activitySelected = new DataFrame();
 
                     foreach (string activityField in activityFields)
                     {

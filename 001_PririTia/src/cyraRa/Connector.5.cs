@@ -34,7 +34,7 @@ namespace PririTia.cyraRa
                 return null;
             }
 
-            Ae9x5wz4q output = new Ae9x5wz4q();
+            DataFrame output = new DataFrame();
             try
             {
 

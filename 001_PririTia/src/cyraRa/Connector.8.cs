@@ -313,14 +313,14 @@ namespace PririTia.cyraRa
         //connector specific variables
         private DateTime AeKZGK = DateTime.Now;
         //Json helper
-        private Ae9v3bZ4q AeVJJv = new Ae9v3bZ4q();
+        private JsonTableDecoder AeVJJv = new JsonTableDecoder();
 
-        private ConcurrentDictionary<int, Ae9x5wz4q> Aex6ywX = new ConcurrentDictionary<int, Ae9x5wz4q>();
+        private ConcurrentDictionary<int, DataFrame> Aex6ywX = new ConcurrentDictionary<int, DataFrame>();
 
 
         private string AejyjG = "https://api.cc.email/v3/emails"; //define the api base url
         private string AeQG1kB = "https://api.cc.email/v3/emails/summary_reports/";
-        private Ae9x5wz4q AeX3vQ5j = new Ae9x5wz4q();
+        private DataFrame AeX3vQ5j = new DataFrame();
 
 
         //---------------------------------------------------------------------------------------
@@ -514,9 +514,9 @@ namespace PririTia.cyraRa
         }
 
 
-        internal async Task<Ae9x5wz4q> AeQ7vB1b(string AeJV7z3j, System.Threading.CancellationTokenSource cts)
+        internal async Task<DataFrame> AeQ7vB1b(string AeJV7z3j, System.Threading.CancellationTokenSource cts)
         {
-            Ae9x5wz4q q = new Ae9x5wz4q();
+            DataFrame q = new DataFrame();
             try
             {
                 await Aek2y0qq();  //throttling for API limits
@@ -528,7 +528,7 @@ namespace PririTia.cyraRa
                 if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k(raldaDex.g[2736] + response); }
                 
                 object[,] qr = AeVJJv.JsonDecode(response, raldaDex.g[325]);
-                q = new Ae9x5wz4q(qr, true);
+                q = new DataFrame(qr, true);
             }
             catch (Exception ex)
             {
@@ -538,9 +538,9 @@ namespace PririTia.cyraRa
         }
 
 
-        internal async Task<Ae9x5wz4q> AekK6yJ(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, System.Threading.CancellationTokenSource cts)
+        internal async Task<DataFrame> AekK6yJ(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, System.Threading.CancellationTokenSource cts)
         {
-            Ae9x5wz4q q = new Ae9x5wz4q();
+            DataFrame q = new DataFrame();
             StringBuilder url = new StringBuilder();
             url.Append(AejyjG);
             url.Append("/email/reports/campaigns/status");
@@ -565,7 +565,7 @@ namespace PririTia.cyraRa
                     if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; } 
                     else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k("Error: " + response); }
 
-                    Ae9x5wz4q x = new Ae9x5wz4q(AeVJJv.JsonDecode(response, raldaDex.g[2744]), true);
+                    DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[2744]), true);
                     // The first page becomes the accumulator; later pages are appended to it with
                     // Aeqgv7z.
                     if (q.Ae8kk0kq == 0) { q = x; } else { q.Aeqgv7z(x); }
@@ -592,9 +592,9 @@ namespace PririTia.cyraRa
             return q;
         }
 
-        internal async Task<Ae9x5wz4q> AeJXJB(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, System.Threading.CancellationTokenSource cts)
+        internal async Task<DataFrame> AeJXJB(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, System.Threading.CancellationTokenSource cts)
         {
-            Ae9x5wz4q q = new Ae9x5wz4q();
+            DataFrame q = new DataFrame();
             StringBuilder url = new StringBuilder();
             url.Append(AejyjG);
             url.Append("/campaigns");
@@ -609,7 +609,7 @@ namespace PririTia.cyraRa
                     if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; } 
                     else if (response.StartsWith("!"))  { return raldaDex.AeJz2q8k("Error: " + response); }
 
-                    Ae9x5wz4q x = new Ae9x5wz4q(AeVJJv.JsonDecode(response, raldaDex.g[2750]), true);
+                    DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[2750]), true);
                     //1. find the column number of "metrics"
                     int metricColumnNbr = -1;
                     for (int g = 0; g < x.Ae6j8b7wY.Count; g++)
@@ -694,12 +694,12 @@ namespace PririTia.cyraRa
             return q;
         }
 
-        internal async Task<Ae9x5wz4q> AekK6yJ(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, bool AexG2zW, CancellationTokenSource cts)
+        internal async Task<DataFrame> AekK6yJ(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, bool AexG2zW, CancellationTokenSource cts)
         {
             // Wraps the paged status report and keeps only rows whose status is exactly "Done",
             // unless AexG2zW asks for all rows.
-            Ae9x5wz4q q = await AekK6yJ(AeJV7z3j, Aekq2xj, Aex2wq9w, cts);  //read json api call
-            Ae9x5wz4q x = new Ae9x5wz4q(); //new output
+            DataFrame q = await AekK6yJ(AeJV7z3j, Aekq2xj, Aex2wq9w, cts);  //read json api call
+            DataFrame x = new DataFrame(); //new output
             int indexStatus = -1;
             int indexCampaignId = -1;
             int indexCampaignName = -1;
@@ -773,9 +773,9 @@ namespace PririTia.cyraRa
             return q;
         }
 
-        internal async Task<Ae9x5wz4q> Aej6qX1w(string AeJV7z3j, List<string> AeX6kG5j, bool AeQKw0x, CancellationTokenSource cts)
+        internal async Task<DataFrame> Aej6qX1w(string AeJV7z3j, List<string> AeX6kG5j, bool AeQKw0x, CancellationTokenSource cts)
         {  //  https://docs.microsoft.com/en-us/dotnet/standard/asynchronous-programming-patterns/interleaving-pattern  
-            Ae9x5wz4q result = new Ae9x5wz4q(); // to be returned
+            DataFrame result = new DataFrame(); // to be returned
             // Shared per-instance result slots, keyed by task index; clearing here means two
             // overlapping calls on the same Connector would overwrite each other.
             Aex6ywX.Clear();

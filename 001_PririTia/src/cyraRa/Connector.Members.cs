@@ -253,9 +253,9 @@ namespace PririTia.cyraRa
         /// the link under _links.next. Without keepNested the nested detail columns (names the
         /// decoder joins with '.') are dropped. An error reply gives a one-cell error table.
         /// </summary>
-        private async Task<Ae9x5wz4q> AeReadPages(string AeJV7z3j, string url, bool keepNested, CancellationTokenSource cts)
+        private async Task<DataFrame> AeReadPages(string AeJV7z3j, string url, bool keepNested, CancellationTokenSource cts)
         {
-            Ae9x5wz4q q = new Ae9x5wz4q();
+            DataFrame q = new DataFrame();
             string next = url;
             try
             {
@@ -269,7 +269,7 @@ namespace PririTia.cyraRa
                     else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; }
                     else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k("Error: " + response); }
 
-                    Ae9x5wz4q x = new Ae9x5wz4q(AeVJJv.JsonDecode(response, raldaDex.g[325]), true);
+                    DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[325]), true);
                     if (q.Ae8kk0kq == 0) { q = x; } else { q.Aeqgv7z(x); }
 
                     next = null;
@@ -300,13 +300,13 @@ namespace PririTia.cyraRa
         }
 
         /// <summary>List report; nested detail columns kept only when full detail is asked for.</summary>
-        private Task<Ae9x5wz4q> AeqGKW(string AeJV7z3j, string url, bool fullDetail, CancellationTokenSource cts)
+        private Task<DataFrame> AeqGKW(string AeJV7z3j, string url, bool fullDetail, CancellationTokenSource cts)
             => AeReadPages(AeJV7z3j, url, fullDetail, cts);
 
-        private Task<Ae9x5wz4q> Ae3qGKG(string AeJV7z3j, string url, bool fullDetail, CancellationTokenSource cts)
+        private Task<DataFrame> Ae3qGKG(string AeJV7z3j, string url, bool fullDetail, CancellationTokenSource cts)
             => AeReadPages(AeJV7z3j, url, fullDetail, cts);
 
-        private Task<Ae9x5wz4q> AeJgv1z(string AeJV7z3j, string url, bool fullDetail, CancellationTokenSource cts)
+        private Task<DataFrame> AeJgv1z(string AeJV7z3j, string url, bool fullDetail, CancellationTokenSource cts)
             => AeReadPages(AeJV7z3j, url, fullDetail, cts);
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace PririTia.cyraRa
         /// </summary>
         private async Task AejgkG(int index, string AeJV7z3j, string id, bool AeQKw0x, CancellationTokenSource cts)
         {
-            Ae9x5wz4q item = null;
+            DataFrame item = null;
             try
             {
                 StringBuilder url = new StringBuilder(AejyjG);
@@ -332,7 +332,7 @@ namespace PririTia.cyraRa
         {
             if (string.IsNullOrEmpty(id))
                 return null;
-            Ae9x5wz4q item = await AeReadPages(AeJV7z3j, AeQG1kB + id, true, cts);
+            DataFrame item = await AeReadPages(AeJV7z3j, AeQG1kB + id, true, cts);
             for (int c = 0; c < item.Ae6j8b7wY.Count; c++)
             {
                 if (item.Ae6j8b7wY[c] == raldaDex.g[2557] && item.Ae8kk0kq > 0)
@@ -348,7 +348,7 @@ namespace PririTia.cyraRa
         /// Activity summaries: every page of the summary reports. The start and end modes the
         /// step sets (g[2565] or g[2502]) are not part of the request the code shows.
         /// </summary>
-        private Task<Ae9x5wz4q> AeJY4x0z(string token, string endMode, string startMode, CancellationTokenSource cts)
+        private Task<DataFrame> AeJY4x0z(string token, string endMode, string startMode, CancellationTokenSource cts)
             => AeReadPages(token, AeQG1kB, true, cts);
 
         /// <summary>Custom contact fields of the account: field name to the header the export uses.</summary>
@@ -358,7 +358,7 @@ namespace PririTia.cyraRa
             string token = await AexKBX.AeYqk(connection, false, cts);
             if (string.IsNullOrEmpty(token))
                 return fields;
-            Ae9x5wz4q table = await AeReadPages(token, AejyjG + AeCustomFieldsPath, true, cts);
+            DataFrame table = await AeReadPages(token, AejyjG + AeCustomFieldsPath, true, cts);
             int nameColumn = -1, labelColumn = -1;
             for (int c = 0; c < table.Ae6j8b7wY.Count; c++)
             {

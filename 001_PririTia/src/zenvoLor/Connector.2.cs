@@ -107,7 +107,7 @@ namespace PririTia.zenvoLor
             // Accumulates the pages. While it has no rows (Ae8kk0kq == 0), the first non-empty
             // page replaces it instead of being appended. That way the first page also supplies
             // the column layout.
-            Ae9x5wz4q MonitorMe = new Ae9x5wz4q();
+            DataFrame MonitorMe = new DataFrame();
 
             if (sResponse == raldaDex.g[580])
             {
@@ -134,7 +134,7 @@ namespace PririTia.zenvoLor
 
                     while (sbURL.Length > 0)
                     {
-                        Ae9x5wz4q returnTable = new Ae9x5wz4q();
+                        DataFrame returnTable = new DataFrame();
 
                         await Aek2y0qq();
                         var result = raldaDex.Ae8kBjz(
@@ -229,7 +229,7 @@ namespace PririTia.zenvoLor
                         // discarded.
                         if (actionUsed)
                         {
-                            Ae9x5wz4q actionTable = AeqW6q7y(returnTable, raldaDex.g[699], actionList);
+                            DataFrame actionTable = AeqW6q7y(returnTable, raldaDex.g[699], actionList);
                             if (MonitorMe.Ae8kk0kq == 0)
                             {
                                 MonitorMe = actionTable;
@@ -325,7 +325,7 @@ namespace PririTia.zenvoLor
 
                     while (sbURL.Length > 0)
                     {
-                        Ae9x5wz4q returnTable = new Ae9x5wz4q();
+                        DataFrame returnTable = new DataFrame();
 
                         await Aek2y0qq();
                         var result = raldaDex.Ae8kBjz(
@@ -473,7 +473,7 @@ namespace PririTia.zenvoLor
 
                     while (sbURL.Length > 0)
                     {
-                        Ae9x5wz4q returnTable = new Ae9x5wz4q();
+                        DataFrame returnTable = new DataFrame();
 
                         await Aek2y0qq();
                         var result = raldaDex.Ae8kBjz(
@@ -616,7 +616,7 @@ namespace PririTia.zenvoLor
 
                     while (sbURL.Length > 0)
                     {
-                        Ae9x5wz4q returnTable = new Ae9x5wz4q();
+                        DataFrame returnTable = new DataFrame();
 
                         await Aek2y0qq();
                         var result = raldaDex.Ae8kBjz(
@@ -826,7 +826,7 @@ namespace PririTia.zenvoLor
 
                     while (sbURL.Length > 0)
                     {
-                        Ae9x5wz4q returnTable = new Ae9x5wz4q();
+                        DataFrame returnTable = new DataFrame();
 
                         await Aek2y0qq();
                         var result = raldaDex.Ae8kBjz(

@@ -508,11 +508,11 @@ internal partial class Connector
 
         Ae1k6qjw[] fieldDefinitions = AeX4w7g9g();
 
-        Ae9x5wz4q combined = new Ae9x5wz4q();
+        DataFrame combined = new DataFrame();
 
         if (splitByItem)
         {
-            ConcurrentDictionary<int, Ae9x5wz4q> results = new ConcurrentDictionary<int, Ae9x5wz4q>();
+            ConcurrentDictionary<int, DataFrame> results = new ConcurrentDictionary<int, DataFrame>();
             // At most 15 requests hold the throttle at once, and each task releases it whether or
             // not it ran.
             SemaphoreSlim throttle = new SemaphoreSlim(15);
@@ -568,7 +568,7 @@ internal partial class Connector
 
                     if (!cts.IsCancellationRequested)
                     {
-                        Ae9x5wz4q partialResult = new Ae9x5wz4q();
+                        DataFrame partialResult = new DataFrame();
 
                         try
                         {
@@ -635,7 +635,7 @@ internal partial class Connector
         }
         else if (splitByAccount)
         {
-            ConcurrentDictionary<int, Ae9x5wz4q> results = new ConcurrentDictionary<int, Ae9x5wz4q>();
+            ConcurrentDictionary<int, DataFrame> results = new ConcurrentDictionary<int, DataFrame>();
             SemaphoreSlim throttle = new SemaphoreSlim(15);
 
             List<AeX3k5y5v> accounts = await AeqJgg(apiUrl, accessToken, cts);
@@ -671,7 +671,7 @@ internal partial class Connector
 
                     if (!cts.IsCancellationRequested)
                     {
-                        Ae9x5wz4q partialResult = new Ae9x5wz4q();
+                        DataFrame partialResult = new DataFrame();
 
                         try
                         {
@@ -765,7 +765,7 @@ internal partial class Connector
             suffixes.Add(raldaDex.g[59] + col);
         }
 
-        Ae9x5wz4q output = new Ae9x5wz4q();
+        DataFrame output = new DataFrame();
 
         foreach (string column in columnList.Split(','))
         {

@@ -17,9 +17,9 @@ namespace PririTia.zenvoLor
 
 	    private bool AexKV6g;
 
-        private async Task<Ae9x5wz4q> AeX2xyx(string auth, string url, string postData, bool option, CancellationTokenSource cts)
+        private async Task<DataFrame> AeX2xyx(string auth, string url, string postData, bool option, CancellationTokenSource cts)
         {
-            Ae9x5wz4q result = new Ae9x5wz4q();
+            DataFrame result = new DataFrame();
 
             try
             {
@@ -30,7 +30,7 @@ namespace PririTia.zenvoLor
                 {
                     if (cts.IsCancellationRequested)
                         break;
-                    Ae9x5wz4q page = new Ae9x5wz4q();
+                    DataFrame page = new DataFrame();
 
                     string response = await aeCore.Ae8kBjz("POST", url, auth, null, "application/json", postData, false, 100, aeCore.g[3470] + nxt.ToString(), cts).ConfigureAwait(false);
                     // An empty response ends paging but keeps the pages already merged. A response

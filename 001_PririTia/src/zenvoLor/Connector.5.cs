@@ -991,7 +991,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal static string GetJsonValue(string key, string json)
         {
-            Ae9v3bZ4q decoder = new Ae9v3bZ4q();
+            JsonTableDecoder decoder = new JsonTableDecoder();
             object[,] decoded = decoder.JsonDecode(json, raldaDex.g[325], key);
             if (decoded != null && decoded.GetLength(0) == 2)
             {
@@ -1012,7 +1012,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal static List<string> GetJsonList(string key, string json)
         {
-            Ae9v3bZ4q decoder = new Ae9v3bZ4q();
+            JsonTableDecoder decoder = new JsonTableDecoder();
             object[,] decoded = decoder.JsonDecode(json, key);
             List<string> values = new List<string>();
             if (decoded != null && decoded.GetLength(0) > 1)
@@ -1032,10 +1032,10 @@ namespace PririTia.zenvoLor
         /// filterText. The match is a case-sensitive ordinal substring test, and row order is kept.
         /// If no text column (type 1) has this name, an empty table comes back.
         /// </summary>
-        internal Ae9x5wz4q FilterRows(Ae9x5wz4q table,
+        internal DataFrame FilterRows(DataFrame table,
                                      string columnName, string filterText)
         {
-            Ae9x5wz4q result = new Ae9x5wz4q();
+            DataFrame result = new DataFrame();
             List<int> matchingRows = new List<int>();
             for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
             {

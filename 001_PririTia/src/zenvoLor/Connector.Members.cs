@@ -102,7 +102,7 @@ namespace PririTia.zenvoLor
         internal Task Ae8q6w9j5x(string accountKey, string adAccountId, CancellationTokenSource cts) => getPageData(accountKey, adAccountId, cts);
 
         /// <summary>The rows whose text column contains the text given (see FilterRows).</summary>
-        private Ae9x5wz4q AeqW6q7y(Ae9x5wz4q table, string columnName, string filterText) => FilterRows(table, columnName, filterText);
+        private DataFrame AeqW6q7y(DataFrame table, string columnName, string filterText) => FilterRows(table, columnName, filterText);
 
         /// <summary>The text of a JSON value by its key (see GetJsonValue).</summary>
         private static string Ae9kbgz(string key, string json) => GetJsonValue(key, json);
