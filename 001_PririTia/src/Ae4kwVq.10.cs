@@ -38,13 +38,13 @@ namespace PririTia
                 int firstText = -1;
                 // A single pass records the first type-0 key and the first type-1 key, in key
                 // enumeration order.
-                foreach (int i in table.AexKkX.Keys)
+                foreach (int i in table.ColumnTypeCodes.Keys)
                 {
-                    if (table.AexKkX[i] == 0 && firstUnknown < 0)
+                    if (table.ColumnTypeCodes[i] == 0 && firstUnknown < 0)
                     {
                         firstUnknown = i;
                     }
-                    else if (table.AexKkX[i] == 1 && firstText < 0)
+                    else if (table.ColumnTypeCodes[i] == 1 && firstText < 0)
                     {
                         firstText = i;
                     }
@@ -59,9 +59,9 @@ namespace PririTia
                 // numericColumns follows the enumeration order of the keys. The column branch uses
                 // positions in this list for its range.
                 List<int> numericColumns = new List<int>();
-                foreach (int i in table.AexKkX.Keys)
+                foreach (int i in table.ColumnTypeCodes.Keys)
                 {
-                    if (table.AexKkX[i] == 2)
+                    if (table.ColumnTypeCodes[i] == 2)
                     {
                         numericColumns.Add(i);
                     }
@@ -123,7 +123,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             double? value = null;
                             for (int j = start; j < end; j++)
                             {
@@ -151,7 +151,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             double? value = null;
                             for (int j = start; j < end; j++)
                             {
@@ -174,7 +174,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             // Start reads the cell at the first row of the range as it is. Unlike
                             // First, null and zero are returned unchanged.
                             summary[i] = start < end ? colData[start] : null;
@@ -189,7 +189,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             // End reads the cell at end - 1, the last row of the range, as it is.
                             // Null and zero are not skipped.
                             summary[i] = start < end ? colData[end - 1] : null;
@@ -204,7 +204,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             double? value = null;
                             for (int j = start; j < end; j++)
                             {
@@ -234,7 +234,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             double? value = null;
                             // total counts only non-null cells, so nulls do not pull the mean
                             // down: 2, null, 4 gives 6 / 2 = 3. If no cell is non-null, the
@@ -271,7 +271,7 @@ namespace PririTia
                         {
                             List<double?> values = new List<double?>();
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             for (int j = start; j < end; j++)
                             {
                                 double? v = colData[j];
@@ -313,7 +313,7 @@ namespace PririTia
                         {
                             List<double> values = new List<double>();
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             for (int j = start; j < end; j++)
                             {
                                 double? v = colData[j];
@@ -352,7 +352,7 @@ namespace PririTia
                         {
                             List<double> values = new List<double>();
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             for (int j = start; j < end; j++)
                             {
                                 double? v = colData[j];
@@ -393,7 +393,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             double? value = null;
                             for (int j = start; j < end; j++)
                             {
@@ -426,7 +426,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             double? value = null;
                             for (int j = start; j < end; j++)
                             {
@@ -459,7 +459,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             int count = 0;
                             for (int j = start; j < end; j++)
                             {
@@ -482,7 +482,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             int count = 0;
                             for (int j = start; j < end; j++)
                             {
@@ -503,7 +503,7 @@ namespace PririTia
                         for (int id = 0; id < numericCount; id++)
                         {
                             int i = numericColumns[id];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             List<double?> distinct = new List<double?>();
                             for (int j = start; j < end; j++)
                             {
@@ -541,11 +541,11 @@ namespace PririTia
                             summaryIndex = 0;
                         }
                         bool first = true;
-                        foreach (int i in table.AexKkX.Keys)
+                        foreach (int i in table.ColumnTypeCodes.Keys)
                         {
-                            if (table.AexKkX[i] == 1)
+                            if (table.ColumnTypeCodes[i] == 1)
                             {
-                                string[] source = table.Aex8y4w1k[i];
+                                string[] source = table.TextData[i];
                                 string[] target = new string[size];
                                 for (int j = 0; j < rowCount; j++)
                                 {
@@ -564,9 +564,9 @@ namespace PririTia
                                     return raldaDex.g[48];
                                 }
                             }
-                            else if (table.AexKkX[i] == 2)
+                            else if (table.ColumnTypeCodes[i] == 2)
                             {
-                                double?[] source = table.AeJ5g4qK[i];
+                                double?[] source = table.NumberData[i];
                                 double?[] target = new double?[size];
                                 for (int j = 0; j < rowCount; j++)
                                 {
@@ -579,10 +579,10 @@ namespace PririTia
                                     return raldaDex.g[48];
                                 }
                             }
-                            else if (table.AexKkX[i] == 3)
+                            else if (table.ColumnTypeCodes[i] == 3)
                             {
                                 // Date columns are copied but get no value in the summary row.
-                                DateTime?[] source = table.AeX9yBV[i];
+                                DateTime?[] source = table.DateData[i];
                                 DateTime?[] target = new DateTime?[size];
                                 for (int j = 0; j < rowCount; j++)
                                 {
@@ -617,11 +617,11 @@ namespace PririTia
                             summaryIndex = 0;
                         }
                         bool first = true;
-                        foreach (int i in table.AexKkX.Keys)
+                        foreach (int i in table.ColumnTypeCodes.Keys)
                         {
-                            if (table.AexKkX[i] == 1)
+                            if (table.ColumnTypeCodes[i] == 1)
                             {
-                                string[] source = table.Aex8y4w1k[i];
+                                string[] source = table.TextData[i];
                                 string[] target = new string[size];
                                 int op = offset;
                                 for (int j = keepStart; j < keepEnd; j++)
@@ -642,9 +642,9 @@ namespace PririTia
                                     return raldaDex.g[48];
                                 }
                             }
-                            else if (table.AexKkX[i] == 2)
+                            else if (table.ColumnTypeCodes[i] == 2)
                             {
-                                double?[] source = table.AeJ5g4qK[i];
+                                double?[] source = table.NumberData[i];
                                 double?[] target = new double?[size];
                                 int op = offset;
                                 for (int j = keepStart; j < keepEnd; j++)
@@ -659,9 +659,9 @@ namespace PririTia
                                     return raldaDex.g[48];
                                 }
                             }
-                            else if (table.AexKkX[i] == 3)
+                            else if (table.ColumnTypeCodes[i] == 3)
                             {
-                                DateTime?[] source = table.AeX9yBV[i];
+                                DateTime?[] source = table.DateData[i];
                                 DateTime?[] target = new DateTime?[size];
                                 int op = offset;
                                 for (int j = keepStart; j < keepEnd; j++)
@@ -731,7 +731,7 @@ namespace PririTia
                             for (int c = start; c < end; c++)
                             {
                                 int i = numericColumns[c];
-                                double?[] colData = table.AeJ5g4qK[i];
+                                double?[] colData = table.NumberData[i];
                                 if (colData[j] != null && colData[j] != 0)
                                 {
                                     summary[j] = colData[j];
@@ -751,7 +751,7 @@ namespace PririTia
                             for (int c = start; c < end; c++)
                             {
                                 int i = numericColumns[c];
-                                double?[] colData = table.AeJ5g4qK[i];
+                                double?[] colData = table.NumberData[i];
                                 if (colData[j] != null && colData[j] != 0)
                                 {
                                     summary[j] = colData[j];
@@ -771,7 +771,7 @@ namespace PririTia
                         {
                             int columnIndex = start;
                             int i = numericColumns[columnIndex];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             summary[j] = colData[j];
                             if (cts.IsCancellationRequested)
                             {
@@ -785,7 +785,7 @@ namespace PririTia
                         {
                             int columnIndex = end - 1;
                             int i = numericColumns[columnIndex];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             summary[j] = colData[j];
                             if (cts.IsCancellationRequested)
                             {
@@ -798,7 +798,7 @@ namespace PririTia
                         for (int c = start; c < end; c++)
                         {
                             int i = numericColumns[c];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             for (int j = 0; j < rowCount; j++)
                             {
                                 if (colData[j] != null)
@@ -829,7 +829,7 @@ namespace PririTia
                         for (int c = start; c < end; c++)
                         {
                             int i = numericColumns[c];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             for (int j = 0; j < rowCount; j++)
                             {
                                 if (colData[j] != null)
@@ -868,7 +868,7 @@ namespace PririTia
                             for (int c = start; c < end; c++)
                             {
                                 int i = numericColumns[c];
-                                double? v = table.AeJ5g4qK[i][j];
+                                double? v = table.NumberData[i][j];
                                 if (v != null)
                                 {
                                     values.Add(v);
@@ -908,7 +908,7 @@ namespace PririTia
                             for (int c = start; c < end; c++)
                             {
                                 int i = numericColumns[c];
-                                double? v = table.AeJ5g4qK[i][j];
+                                double? v = table.NumberData[i][j];
                                 if (v != null)
                                 {
                                     values.Add((double)v);
@@ -940,7 +940,7 @@ namespace PririTia
                             for (int c = start; c < end; c++)
                             {
                                 int i = numericColumns[c];
-                                double? v = table.AeJ5g4qK[i][j];
+                                double? v = table.NumberData[i][j];
                                 if (v != null)
                                 {
                                     values.Add((double)v);
@@ -973,7 +973,7 @@ namespace PririTia
                         for (int c = start; c < end; c++)
                         {
                             int i = numericColumns[c];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             for (int j = 0; j < rowCount; j++)
                             {
                                 if (colData[j] != null)
@@ -1004,7 +1004,7 @@ namespace PririTia
                         for (int c = start; c < end; c++)
                         {
                             int i = numericColumns[c];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             for (int j = 0; j < rowCount; j++)
                             {
                                 if (colData[j] != null)
@@ -1035,7 +1035,7 @@ namespace PririTia
                         for (int c = start; c < end; c++)
                         {
                             int i = numericColumns[c];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             for (int j = 0; j < rowCount; j++)
                             {
                                 // Counts are reset to zero on the first column of the range,
@@ -1058,7 +1058,7 @@ namespace PririTia
                         for (int c = start; c < end; c++)
                         {
                             int i = numericColumns[c];
-                            double?[] colData = table.AeJ5g4qK[i];
+                            double?[] colData = table.NumberData[i];
                             for (int j = 0; j < rowCount; j++)
                             {
                                 if (c == start)
@@ -1084,7 +1084,7 @@ namespace PririTia
                             for (int c = start; c < end; c++)
                             {
                                 int i = numericColumns[c];
-                                double?[] colData = table.AeJ5g4qK[i];
+                                double?[] colData = table.NumberData[i];
                                 // Counts different non-null values per row across the column
                                 // range. A row with none gets 0.
                                 if (colData[j] != null && !distinct.Contains(colData[j]))
@@ -1135,13 +1135,13 @@ namespace PririTia
                             lastKept = keepEnd > 0 ? numericColumns[keepEnd - 1] : -1;
                         }
                         bool first = true;
-                        foreach (int i in table.AexKkX.Keys)
+                        foreach (int i in table.ColumnTypeCodes.Keys)
                         {
-                            if (table.AexKkX[i] == 1)
+                            if (table.ColumnTypeCodes[i] == 1)
                             {
-                                result.addColumn(table.Aex8y4w1k[i], table.AekJvb(i));
+                                result.addColumn(table.TextData[i], table.AekJvb(i));
                             }
-                            else if (table.AexKkX[i] == 2)
+                            else if (table.ColumnTypeCodes[i] == 2)
                             {
                                 // The summary column goes in front of the first numeric column
                                 // met, whether or not that column is itself kept.
@@ -1157,12 +1157,12 @@ namespace PririTia
                                 // provided that order is ascending.
                                 if (i >= firstKept && i <= lastKept)
                                 {
-                                    result.addColumn(table.AeJ5g4qK[i], table.AekJvb(i));
+                                    result.addColumn(table.NumberData[i], table.AekJvb(i));
                                 }
                             }
-                            else if (table.AexKkX[i] == 3)
+                            else if (table.ColumnTypeCodes[i] == 3)
                             {
-                                result.addColumn(table.AeX9yBV[i], table.AekJvb(i));
+                                result.addColumn(table.DateData[i], table.AekJvb(i));
                             }
                             else
                             {

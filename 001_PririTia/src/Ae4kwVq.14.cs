@@ -82,20 +82,20 @@ namespace PririTia {
                     for (int j = 0; j < table.Ae6j8b7wY.Count; j++) {
                         if (cols.Contains(table.Ae6j8b7wY[j])) {
                             if (row.Length > 0) row.Append(',');
-                            var type2 = table.AexKkX[j];
+                            var type2 = table.ColumnTypeCodes[j];
                             if (type2 == 1) {
-                                var field = table.Aex8y4w1k[j][i];
+                                var field = table.TextData[j][i];
                                 if (!string.IsNullOrEmpty(field)) {
                                     if ((field.IndexOf('"') + field.IndexOf(',')) > -2) row.Append("\"" + field.Replace("\"", "\"\"") + "\"");
                                     else row.Append(field);
                                 }
                             } else if (type2 == 2) {
-                                var field = table.AeJ5g4qK[j][i];
+                                var field = table.NumberData[j][i];
                                 // The invariant culture keeps '.' as the decimal separator; a ','
                                 // separator would split the value into two CSV fields.
                                 if (field != null) row.Append(((double)field).ToString(CultureInfo.InvariantCulture));
                             } else if (type2 == 3) {
-                                var field = table.AeX9yBV[j][i];
+                                var field = table.DateData[j][i];
                                 // Only the date part is sent; the time of day is dropped.
                                 if (field != null) row.Append(((DateTime)field).ToString("yyyy-MM-dd"));
                             }
@@ -125,18 +125,18 @@ namespace PririTia {
                         for (int j = 0; j < table.Ae6j8b7wY.Count; j++) {
                             if (letters.Contains(raldaDex.IndexToLetters(j))) {
                                 if (row.Length > 0) row.Append(',');
-                                var type2 = table.AexKkX[j];
+                                var type2 = table.ColumnTypeCodes[j];
                                 if (type2 == 1) {
-                                    var field = table.Aex8y4w1k[j][i];
+                                    var field = table.TextData[j][i];
                                     if (!string.IsNullOrEmpty(field)) {
                                         if ((field.IndexOf('"') + field.IndexOf(',')) > -2) row.Append("\"" + field.Replace("\"", "\"\"") + "\"");
                                         else row.Append(field);
                                     }
                                 } else if (type2 == 2) {
-                                    var field = table.AeJ5g4qK[j][i];
+                                    var field = table.NumberData[j][i];
                                     if (field != null) row.Append(((double)field).ToString(CultureInfo.InvariantCulture));
                                 } else if (type2 == 3) {
-                                    var field = table.AeX9yBV[j][i];
+                                    var field = table.DateData[j][i];
                                     if (field != null) row.Append(((DateTime)field).ToString("yyyy-MM-dd"));
                                 }
                             }

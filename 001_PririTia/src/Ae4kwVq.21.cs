@@ -205,7 +205,7 @@ namespace PririTia
                 if (table.Ae6j8b7wY.Count == 1 && table.Ae0x2jyK(0) == 1 &&
                   (table.AekJvb(0) == aeCore.g[575] || table.AekJvb(0) == aeCore.g[172]))
                 {
-                  string[] cell = table.Aex8y4w1k[0];
+                  string[] cell = table.TextData[0];
                   if (cell.Length == 1 && cell[0] != null && cell[0].StartsWith(char.ToString('!')) == true)
                   {
                     retString = cell[0];
@@ -219,7 +219,7 @@ namespace PririTia
                 if (table.Ae6j8b7wY.Count == 1 && table.Ae0x2jyK(0) == 1 &&
                   (table.AekJvb(0) == aeCore.g[575] || table.AekJvb(0) == aeCore.g[172]))
                 {
-                  string[] cell = table.Aex8y4w1k[0];
+                  string[] cell = table.TextData[0];
                   if (cell.Length == 1 && cell[0] != null && cell[0].StartsWith(char.ToString('!')) == true)
                   {
                     retString = cell[0];

@@ -22,7 +22,7 @@ namespace PririTia
             {
                 aeTable dttemp = new aeTable();
                 SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
-                SortedDictionary<int, int> dtcoltypes = dt.AexKkX;
+                SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
 
                 int cols = dt.Ae6j8b7wY.Count;
 
@@ -78,7 +78,7 @@ namespace PririTia
                     aeTable dttemp = new aeTable();
 
                     SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
-                    SortedDictionary<int, int> dtcoltypes = dt.AexKkX;
+                    SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
 
                     string colIndices = Ae0qw5xK(aeCore.g[645]);
 
@@ -122,7 +122,7 @@ namespace PririTia
                 int cols = dt.Ae6j8b7wY.Count;
 
                 SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
-                SortedDictionary<int, int> dtcoltypes = dt.AexKkX;
+                SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
 
                 List<int> colDropIndices = new List<int>();
 
@@ -490,7 +490,7 @@ namespace PririTia
             else if (AeJG8xG.ContainsKey(aeCore.g[651]))
             {
                 SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
-                SortedDictionary<int, int> dtcoltypes = dt.AexKkX;
+                SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
                 int cols = dt.Ae6j8b7wY.Count;
                 int maxsegs = 0;
                 // maxsegs is the largest number of '/'-separated parts in any name, so the id
@@ -820,13 +820,13 @@ namespace PririTia
                         int tdest = nonumname_type[dest];
                         if (tdest == 1)
                         {
-                            string[] src = dt.Aex8y4w1k[i];
+                            string[] src = dt.TextData[i];
                             // Only non-empty values are written, so a stacked cell with an empty
                             // source stays null. usedcols records which stacked rows of row r
                             // received any value.
                             if (src[r] != null)
                             {
-                                string[] dst = dtreorder.Aex8y4w1k[dest];
+                                string[] dst = dtreorder.TextData[dest];
                                 int outcol = outindex[i];
                                 if (!usedcols.Contains(outcol))
                                 {
@@ -837,10 +837,10 @@ namespace PririTia
                         }
                         else if (tdest == 2)
                         {
-                            double?[] src = dt.AeJ5g4qK[i];
+                            double?[] src = dt.NumberData[i];
                             if (src[r].HasValue)
                             {
-                                double?[] dst = dtreorder.AeJ5g4qK[dest];
+                                double?[] dst = dtreorder.NumberData[dest];
                                 int outcol = outindex[i];
                                 if (!usedcols.Contains(outcol))
                                 {
@@ -851,10 +851,10 @@ namespace PririTia
                         }
                         else if (tdest == 3)
                         {
-                            DateTime?[] src = dt.AeX9yBV[i];
+                            DateTime?[] src = dt.DateData[i];
                             if (src[r].HasValue)
                             {
-                                DateTime?[] dst = dtreorder.AeX9yBV[dest];
+                                DateTime?[] dst = dtreorder.DateData[dest];
                                 int outcol = outindex[i];
                                 if (!usedcols.Contains(outcol))
                                 {
@@ -887,8 +887,8 @@ namespace PririTia
                             int t1 = nonumname_type[keep];
                             if (t1 == 1)
                             {
-                                string[] src = dt.Aex8y4w1k[skeep];
-                                string[] dst = dtreorder.Aex8y4w1k[keep];
+                                string[] src = dt.TextData[skeep];
+                                string[] dst = dtreorder.TextData[keep];
                                 foreach (int u in usedcols)
                                 {
                                     dst[r * sortcolcount + u] = src[r];
@@ -896,8 +896,8 @@ namespace PririTia
                             }
                             else if (t1 == 2)
                             {
-                                double?[] src = dt.AeJ5g4qK[skeep];
-                                double?[] dst = dtreorder.AeJ5g4qK[keep];
+                                double?[] src = dt.NumberData[skeep];
+                                double?[] dst = dtreorder.NumberData[keep];
                                 foreach (int u in usedcols)
                                 {
                                     dst[r * sortcolcount + u] = src[r];
@@ -905,8 +905,8 @@ namespace PririTia
                             }
                             else if (t1 == 3)
                             {
-                                DateTime?[] src = dt.AeX9yBV[skeep];
-                                DateTime?[] dst = dtreorder.AeX9yBV[keep];
+                                DateTime?[] src = dt.DateData[skeep];
+                                DateTime?[] dst = dtreorder.DateData[keep];
                                 foreach (int u in usedcols)
                                 {
                                     dst[r * sortcolcount + u] = src[r];

@@ -32,7 +32,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
         { // copy into new table
             aeTable result = new();
             SortedDictionary<int, string> headers = source.Ae6j8b7wY;
-            SortedDictionary<int, int> types = source.AexKkX;
+            SortedDictionary<int, int> types = source.ColumnTypeCodes;
             int columnCount = source.Ae6j8b7wY.Count;
             List<string> columnNames = Ae8q0bxz(raldaDex.g[642]);
             bool strict = false;
@@ -84,7 +84,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             // Example: headers b, x, a, c with sort columns 0, 2, 3 give a, x, b, c.
             int columnCount = source.Ae6j8b7wY.Count;
             SortedDictionary<int, string> headers = source.Ae6j8b7wY;
-            SortedDictionary<int, int> types = source.AexKkX;
+            SortedDictionary<int, int> types = source.ColumnTypeCodes;
             List<int> sortColumns = new();
             List<string> columnNames = Ae8q0bxz(raldaDex.g[591]);
             foreach (string name in columnNames)
@@ -356,7 +356,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             // Qty, Qty-1, Qty-2 give the sets Name and Qty and three records, so each source row
             // becomes three output rows.
             SortedDictionary<int, string> headers = source.Ae6j8b7wY;
-            SortedDictionary<int, int> types = source.AexKkX;
+            SortedDictionary<int, int> types = source.ColumnTypeCodes;
             int columnCount = source.Ae6j8b7wY.Count;
             // maxParts stays 0 for a table with no columns, which leaves every later array empty
             // and gives an empty result.
@@ -660,10 +660,10 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                     int dataType = nameTypes[setIndex]; // the original type
                     if (dataType == 1)
                     {
-                        string[] sourceValues = source.Aex8y4w1k[i];
+                        string[] sourceValues = source.TextData[i];
                         if (sourceValues[row] != null)
                         {
-                            string[] targetValues = result.Aex8y4w1k[setIndex];
+                            string[] targetValues = result.TextData[setIndex];
                             int recordIndex = recordOfColumn[i];
                             if (!filledRecords.Contains(recordIndex))
                             { filledRecords.Add(recordIndex); }
@@ -672,10 +672,10 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                     }
                     else if (dataType == 2)
                     {
-                        double?[] sourceValues = (double?[])source.AeJ5g4qK[i];
+                        double?[] sourceValues = (double?[])source.NumberData[i];
                         if (sourceValues[row] != null)
                         {
-                            double?[] targetValues = (double?[])result.AeJ5g4qK[setIndex];
+                            double?[] targetValues = (double?[])result.NumberData[setIndex];
                             int recordIndex = recordOfColumn[i];
                             if (!filledRecords.Contains(recordIndex))
                             { filledRecords.Add(recordIndex); }
@@ -684,10 +684,10 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                     }
                     else if (dataType == 3)
                     {
-                        DateTime?[] sourceValues = (DateTime?[])source.AeX9yBV[i];
+                        DateTime?[] sourceValues = (DateTime?[])source.DateData[i];
                         if (sourceValues[row] != null)
                         {
-                            DateTime?[] targetValues = (DateTime?[])result.AeX9yBV[setIndex];
+                            DateTime?[] targetValues = (DateTime?[])result.DateData[setIndex];
                             int recordIndex = recordOfColumn[i];
                             if (!filledRecords.Contains(recordIndex))
                             { filledRecords.Add(recordIndex); }
@@ -708,8 +708,8 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                         int sharedType = nameTypes[sharedSet];
                         if (sharedType == 1)
                         {
-                            string[] sourceValues = source.Aex8y4w1k[sourceColumn];
-                            string[] targetValues = result.Aex8y4w1k[sharedSet];
+                            string[] sourceValues = source.TextData[sourceColumn];
+                            string[] targetValues = result.TextData[sharedSet];
                             foreach (int recordIndex in filledRecords)
                             {
                                 targetValues[row * recordCount + recordIndex] = sourceValues[row];
@@ -717,8 +717,8 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                         }
                         else if (sharedType == 2)
                         {
-                            double?[] sourceValues = (double?[])source.AeJ5g4qK[sourceColumn];
-                            double?[] targetValues = (double?[])result.AeJ5g4qK[sharedSet];
+                            double?[] sourceValues = (double?[])source.NumberData[sourceColumn];
+                            double?[] targetValues = (double?[])result.NumberData[sharedSet];
                             foreach (int recordIndex in filledRecords)
                             {
                                 targetValues[row * recordCount + recordIndex] = sourceValues[row];
@@ -726,8 +726,8 @@ public partial class Ae4kwVq : INotifyPropertyChanged
                         }
                         else if (sharedType == 3)
                         {
-                            DateTime?[] sourceValues = (DateTime?[])source.AeX9yBV[sourceColumn];
-                            DateTime?[] targetValues = (DateTime?[])result.AeX9yBV[sharedSet];
+                            DateTime?[] sourceValues = (DateTime?[])source.DateData[sourceColumn];
+                            DateTime?[] targetValues = (DateTime?[])result.DateData[sharedSet];
                             foreach (int recordIndex in filledRecords)
                             {
                                 targetValues[row * recordCount + recordIndex] = sourceValues[row];
@@ -750,7 +750,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             {
                 aeTable result = new();
                 SortedDictionary<int, string> headers = source.Ae6j8b7wY;
-                SortedDictionary<int, int> types = source.AexKkX;
+                SortedDictionary<int, int> types = source.ColumnTypeCodes;
                 List<string> columnNames = Ae8q0bxz(raldaDex.g[655]);
                 List<string> columnLetters = Ae8q0bxz(raldaDex.g[656]);
                 // Names take priority: when any are listed, the letters are ignored. When both
@@ -810,7 +810,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             {
                 aeTable result = new();
                 SortedDictionary<int, string> headers = source.Ae6j8b7wY;
-                SortedDictionary<int, int> types = source.AexKkX;
+                SortedDictionary<int, int> types = source.ColumnTypeCodes;
                 List<string> columnNames = Ae8q0bxz(raldaDex.g[658]);
                 List<string> columnLetters = Ae8q0bxz(raldaDex.g[659]);
                 string newName = Ae4xgzk(raldaDex.g[660]);
@@ -1151,7 +1151,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             {
                 aeTable picked = new();
                 SortedDictionary<int, string> headers = source.Ae6j8b7wY;
-                SortedDictionary<int, int> types = source.AexKkX;
+                SortedDictionary<int, int> types = source.ColumnTypeCodes;
                 // Letters are taken in list order and are not trimmed. A letter listed twice gives
                 // that column twice, and letters past the last column are skipped.
                 foreach (string letter in (Ae0qw5xK(raldaDex.g[645]) ?? string.Empty).Split(','))

@@ -49,7 +49,7 @@ namespace PririTia
             if (table.Ae8kk0kq == 0 && operation != raldaDex.g[673] && operation != raldaDex.g[674] && operation != raldaDex.g[675]) { return null; }
 
             string err = null;
-            SortedDictionary<int, int> columnTypes = table.AexKkX;
+            SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
 
             // The g[644] flag switches the column lists below from header names to column letters.
             bool IsZeroCol = AeQQ3by(raldaDex.g[644]);
@@ -142,9 +142,9 @@ namespace PririTia
                         {
                             if (i >= iFirst)
                             {
-                                // AexKkX must hold a key for every header index, or this lookup
+                                // ColumnTypeCodes must hold a key for every header index, or this lookup
                                 // throws KeyNotFoundException.
-                                if (table.AexKkX[i] == 2 || table.AexKkX[i] == 0)
+                                if (table.ColumnTypeCodes[i] == 2 || table.ColumnTypeCodes[i] == 0)
                                 {
                                     if (!selectedCols.Contains(i))
                                     {
@@ -1130,7 +1130,7 @@ namespace PririTia
             aeTable result = new aeTable();
 
             SortedDictionary<int, string> headers = current.Ae6j8b7wY;
-            SortedDictionary<int, int> columnTypes = current.AexKkX;
+            SortedDictionary<int, int> columnTypes = current.ColumnTypeCodes;
 
 
             if (cts.IsCancellationRequested)

@@ -682,7 +682,7 @@ namespace PririTia
             if (table.Ae8kk0kq == 0) return null;
 
             SortedDictionary<int, string> names = table.Ae6j8b7wY;
-            SortedDictionary<int, int> types = table.AexKkX;
+            SortedDictionary<int, int> types = table.ColumnTypeCodes;
 
             bool namefirst = AeQQ3by(g[644]);
             bool lastColumn = false;

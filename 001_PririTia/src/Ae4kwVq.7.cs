@@ -29,7 +29,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             return null;
         }
         SortedDictionary<int, string> headers = table.Ae6j8b7wY;
-        SortedDictionary<int, int> columnTypes = table.AexKkX;
+        SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
         bool byIndex = AeQQ3by(raldaDex.g[644]);
         List<int> columns = new List<int>();
         int columnCount = table.Ae6j8b7wY.Count;
@@ -558,7 +558,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
         }
         string err = null;
         SortedDictionary<int, string> headers = table.Ae6j8b7wY;
-        SortedDictionary<int, int> columnTypes = table.AexKkX;
+        SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
         bool byIndex = AeQQ3by(raldaDex.g[644]);
         // This option is looked up by a literal key, unlike the others.
         bool ignoreCase = AeQQ3by("ignorecase");

@@ -175,7 +175,7 @@ namespace PririTia
 
             String err = null;
             SortedDictionary<int, String> columnNames = table.Ae6j8b7wY;
-            _ = table.AexKkX;
+            _ = table.ColumnTypeCodes;
             Boolean byLetter = AeQQ3by(raldaDex.g[644]);
             Boolean firstOption = AeQQ3by(raldaDex.g[744]);
             Boolean secondOption = AeQQ3by(raldaDex.g[898]);
@@ -429,7 +429,7 @@ namespace PririTia
             aeTable table = Ae5kkXx["ᴁ Current Table"];
             if (table.Ae8kk0kq == 0) return null;
 
-            SortedDictionary<int, int> columnTypes = table.AexKkX;
+            SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
             SortedDictionary<int, String> columnNames = table.Ae6j8b7wY;
 
             Boolean byLetter = AeQQ3by(raldaDex.g[644]);
@@ -498,7 +498,7 @@ namespace PririTia
 
                 if (type == 1)
                 {
-                    String[] source = table.Aex8y4w1k[col];
+                    String[] source = table.TextData[col];
                     String[] values = new String[groupCount];
 
                     int row = 0;
@@ -521,7 +521,7 @@ namespace PririTia
                 }
                 else if (type == 2)
                 {
-                    Double?[] source = table.AeJ5g4qK[col];
+                    Double?[] source = table.NumberData[col];
                     Double?[] values = new Double?[groupCount];
 
                     int row = 0;
@@ -542,7 +542,7 @@ namespace PririTia
                 }
                 else if (type == 3)
                 {
-                    DateTime?[] source = table.AeX9yBV[col];
+                    DateTime?[] source = table.DateData[col];
                     DateTime?[] values = new DateTime?[groupCount];
 
                     int row = 0;
@@ -741,7 +741,7 @@ namespace PririTia
                     if (length > 0 && table.Ae0x2jyK(col) == 1)
                     {
                         String[] target = new String[length];
-                        String[] source = table.Aex8y4w1k[col];
+                        String[] source = table.TextData[col];
 
                         int k = 0;
                         for (int row = start; row <= end; row++)
@@ -755,7 +755,7 @@ namespace PririTia
                     else if (length > 0 && table.Ae0x2jyK(col) == 2)
                     {
                         Double?[] target = new Double?[length];
-                        Double?[] source = table.AeJ5g4qK[col];
+                        Double?[] source = table.NumberData[col];
 
                         int k = 0;
                         for (int row = start; row <= end; row++)
@@ -771,7 +771,7 @@ namespace PririTia
                     else if (length > 0 && table.Ae0x2jyK(col) == 3)
                     {
                         DateTime?[] target = new DateTime?[length];
-                        DateTime?[] source = table.AeX9yBV[col];
+                        DateTime?[] source = table.DateData[col];
 
                         int k = 0;
                         for (int row = start; row <= end; row++)

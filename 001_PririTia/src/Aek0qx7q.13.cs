@@ -306,11 +306,11 @@ namespace PririTia
 												string endCell = aeCore.Ae6jwK2w(targetColumn) + (firstDataRow - 1 + rowsToWrite).ToString();
 												Microsoft.Office.Interop.Excel.Range target = sheet.Range[startCell, endCell];
 												int kind;
-												if (AeVjky.AexKkX.TryGetValue(i, out kind))
+												if (AeVjky.ColumnTypeCodes.TryGetValue(i, out kind))
 												{
 													if (kind == 1)
 													{
-														string[] texts = AeVjky.Aex8y4w1k[i];
+														string[] texts = AeVjky.TextData[i];
 														for (int k = 0; k < rowsToWrite; k++)
 														{
 															buffer[k, 0] = texts[k];
@@ -358,7 +358,7 @@ namespace PririTia
 														{
 														}
 														firstCell = null;
-														double?[] numbers = AeVjky.AeJ5g4qK[i];
+														double?[] numbers = AeVjky.NumberData[i];
 														for (int l = 0; l < rowsToWrite; l++)
 														{
 															buffer[l, 0] = numbers[l];
@@ -388,7 +388,7 @@ namespace PririTia
 														{
 														}
 														firstCell = null;
-														DateTime?[] dates = AeVjky.AeX9yBV[i];
+														DateTime?[] dates = AeVjky.DateData[i];
 														for (int m = 0; m < rowsToWrite; m++)
 														{
 															buffer[m, 0] = dates[m];

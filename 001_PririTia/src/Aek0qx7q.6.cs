@@ -115,7 +115,7 @@ namespace PririTia
 
 					if (values.Count > table.Ae8kk0kq)
 						table.Ae8kk0kq = values.Count;
-					table.AexKkX.Add(column - 1, headerRow);
+					table.ColumnTypeCodes.Add(column - 1, headerRow);
 					table.Ae6j8b7wY.Add(column - 1, header.Trim());
 				}
 

@@ -419,7 +419,7 @@ namespace PririTia
 
 
 
-                        table.Aex8y4w1k.Add(columnIndex, texts);
+                        table.TextData.Add(columnIndex, texts);
 
 
 
@@ -463,7 +463,7 @@ namespace PririTia
 
 
 
-                        table.AeJ5g4qK.Add(columnIndex, numbers);
+                        table.NumberData.Add(columnIndex, numbers);
 
 
 
@@ -507,7 +507,7 @@ namespace PririTia
 
 
 
-                        table.AeX9yBV.Add(columnIndex, dates);
+                        table.DateData.Add(columnIndex, dates);
 
 
 
@@ -542,7 +542,7 @@ namespace PririTia
 
 
 
-                        table.AexKkX.Add(columnIndex, columnType);
+                        table.ColumnTypeCodes.Add(columnIndex, columnType);
 
                         if (hasHeader)
 

@@ -42,8 +42,8 @@ namespace PririTia
 
         internal Dictionary<int, string> Outputs() => _466();
 
-        /// <summary>The column kinds by position (AexKkX): 0 no values, 1 text, 2 number, 3 date.</summary>
-        internal Dictionary<int, int> _760() => new Dictionary<int, int>(AexKkX);
+        /// <summary>The column kinds by position (ColumnTypeCodes): 0 no values, 1 text, 2 number, 3 date.</summary>
+        internal Dictionary<int, int> _760() => new Dictionary<int, int>(ColumnTypeCodes);
 
         internal Dictionary<int, int> GetColumnTypes() => _760();
 
@@ -55,17 +55,17 @@ namespace PririTia
 
         internal Dictionary<int, int> Release() => _760();
 
-        internal Dictionary<int, string[]> _744 => Aex8y4w1k;
+        internal Dictionary<int, string[]> _744 => TextData;
 
-        internal Dictionary<int, string[]> TextColumns => Aex8y4w1k;
+        internal Dictionary<int, string[]> TextColumns => TextData;
 
-        internal Dictionary<int, double?[]> _455 => AeJ5g4qK;
+        internal Dictionary<int, double?[]> _455 => NumberData;
 
-        internal Dictionary<int, double?[]> NumberColumns => AeJ5g4qK;
+        internal Dictionary<int, double?[]> NumberColumns => NumberData;
 
-        internal Dictionary<int, DateTime?[]> _741 => AeX9yBV;
+        internal Dictionary<int, DateTime?[]> _741 => DateData;
 
-        internal Dictionary<int, DateTime?[]> DateColumns => AeX9yBV;
+        internal Dictionary<int, DateTime?[]> DateColumns => DateData;
 
         internal int GetCount() => Ae8kk0kq;
 

@@ -604,9 +604,9 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 		    		return raldaDex.g[48];
 				// Type codes: 1 is text, 2 is number, 3 is date, 10 is formula. Columns with no
 				// code or another code add no array, so later columns shift into their place.
-				if (table.AexKkX.ContainsKey(column)) {
-					if (table.AexKkX[column] == 1) {
-						string[] texts = table.Aex8y4w1k[column];
+				if (table.ColumnTypeCodes.ContainsKey(column)) {
+					if (table.ColumnTypeCodes[column] == 1) {
+						string[] texts = table.TextData[column];
 						body.Append('[');
 						for (int row = offset; row < offset + chunk; row++) {
 							if (row > offset)
@@ -617,9 +617,9 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 								body.Append('\"').Append('\"');
 						}
 						body.Append(']').Append(',');
-					} else if (table.AexKkX[column] == 2) {
+					} else if (table.ColumnTypeCodes[column] == 2) {
 						numberColumns.Add(column);
-						Double?[] numbers = table.AeJ5g4qK[column];
+						Double?[] numbers = table.NumberData[column];
 						body.Append('[');
 						for (int row = offset; row < offset + chunk; row++) {
 							if (row > offset)
@@ -632,9 +632,9 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 								body.Append((numbers[row])?.ToString(CultureInfo.InvariantCulture));
 						}
 						body.Append(']').Append(',');
-					} else if (table.AexKkX[column] == 3) {
+					} else if (table.ColumnTypeCodes[column] == 3) {
 						dateColumns.Add(column);
-						DateTime?[] dates = table.AeX9yBV[column];
+						DateTime?[] dates = table.DateData[column];
 						body.Append('[');
 						for (int row = offset; row < offset + chunk; row++) {
 							if (row > offset)
@@ -645,7 +645,7 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 								body.Append(dates[row].Value.ToOADate().ToString(CultureInfo.InvariantCulture));
 						}
 						body.Append(']').Append(',');
-	        		} else if (table.AexKkX[column] == 10) {
+	        		} else if (table.ColumnTypeCodes[column] == 10) {
 						body.Append('[');
 						for (int row = offset; row < offset + chunk; row++) {
 							if (row > offset)
@@ -776,9 +776,9 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 			for (int column = 0; column < columnCount; column++) {
 				if (cts.IsCancellationRequested)   // bail out if cancelled
 					return raldaDex.g[48];
-				if (table.AexKkX.ContainsKey(column)) {
-					if (table.AexKkX[column] == 1) {
-						String[] texts = table.Aex8y4w1k[column];
+				if (table.ColumnTypeCodes.ContainsKey(column)) {
+					if (table.ColumnTypeCodes[column] == 1) {
+						String[] texts = table.TextData[column];
 						body.Append('[');
 						for (int row = offset; row < offset + chunk; row++) {
 							if (row > offset)
@@ -789,9 +789,9 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 								body.Append('\"').Append('\"');
 						}
 						body.Append(']').Append(',');
-					} else if (table.AexKkX[column] == 2) {
+					} else if (table.ColumnTypeCodes[column] == 2) {
 						numberColumns.Add(column);
-						Double?[] numbers = table.AeJ5g4qK[column];
+						Double?[] numbers = table.NumberData[column];
 						body.Append('[');
 						for (int row = offset; row < offset + chunk; row++) {
 							if (row > offset)
@@ -802,9 +802,9 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 								body.Append((numbers[row])?.ToString(CultureInfo.InvariantCulture));
 						}
 						body.Append(']').Append(',');
-					} else if (table.AexKkX[column] == 3) {
+					} else if (table.ColumnTypeCodes[column] == 3) {
 						dateColumns.Add(column);
-						DateTime?[] dates = table.AeX9yBV[column];
+						DateTime?[] dates = table.DateData[column];
 						body.Append('[');
 						for (int row = offset; row < offset + chunk; row++) {
 							if (row > offset)
@@ -815,7 +815,7 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 								body.Append(dates[row].Value.ToOADate().ToString(CultureInfo.InvariantCulture));
 						}
 						body.Append(']').Append(',');
-	        		} else if (table.AexKkX[column] == 10) {
+	        		} else if (table.ColumnTypeCodes[column] == 10) {
 						// Formula columns are first written as empty strings. Their formulas are
 						// written in a second, non-raw PUT after the chunk.
 						formulaColumns.Add(column);

@@ -11,7 +11,7 @@ public partial class aeTable {
         int groupCount = groups.Count;
         double?[] results = new double?[groupCount];
         if (source.Ae0x2jyK(columnIndex) == 2) {
-            double?[] numbers = source.AeJ5g4qK[columnIndex];
+            double?[] numbers = source.NumberData[columnIndex];
             int index = 0;
             foreach (var group in groups) {
                 List<int> rows = group.Value;
@@ -330,7 +330,7 @@ public partial class aeTable {
         else if (source.Ae0x2jyK(columnIndex) == 1) {
             // Text columns only support counting; every other aggregation falls to the default and
             // yields nulls.
-            string[] texts = source.Aex8y4w1k[columnIndex];
+            string[] texts = source.TextData[columnIndex];
             int index = 0;
             foreach (var group in groups) {
                 List<int> rows = group.Value;
@@ -400,7 +400,7 @@ public partial class aeTable {
         else if (source.Ae0x2jyK(columnIndex) == 3) {
             // Date columns here only support counting; earliest, latest, first and last dates go
             // through AeQjKX because they produce dates, not numbers.
-            DateTime?[] dates = source.AeX9yBV[columnIndex];
+            DateTime?[] dates = source.DateData[columnIndex];
             int index = 0;
             foreach (var group in groups) {
                 List<int> rows = group.Value;
@@ -477,7 +477,7 @@ public partial class aeTable {
     private string? AeQjKX(aeTable source, int columnIndex, SortedList<int, List<int>> groups, Ae4kwVq.Aejy8j1v aggregation) {
         string error = null;
         int groupCount = groups.Count;
-        DateTime?[] dates = source.AeX9yBV[columnIndex];
+        DateTime?[] dates = source.DateData[columnIndex];
         DateTime?[] results = new DateTime?[groupCount];
         int index = 0;
         foreach (var group in groups) {
@@ -586,7 +586,7 @@ public partial class aeTable {
         int columnType = source.Ae0x2jyK(columnIndex);
         string columnName = source.AekJvb(columnIndex);
         if (columnType == 1) {
-            string[] texts = source.Aex8y4w1k[columnIndex];
+            string[] texts = source.TextData[columnIndex];
             string[] firsts = new string[groupCount];
             int index = 0;
             foreach (var group in groups) {
@@ -598,7 +598,7 @@ public partial class aeTable {
             addColumn(firsts, columnName);
         }
         else if (columnType == 2) {
-            double?[] numbers = source.AeJ5g4qK[columnIndex];
+            double?[] numbers = source.NumberData[columnIndex];
             double?[] firsts = new double?[groupCount];
             int index = 0;
             foreach (var group in groups) {
@@ -610,7 +610,7 @@ public partial class aeTable {
             addColumn(firsts, columnName);
         }
         else if (columnType == 3) {
-            DateTime?[] dates = source.AeX9yBV[columnIndex];
+            DateTime?[] dates = source.DateData[columnIndex];
             DateTime?[] firsts = new DateTime?[groupCount];
             int index = 0;
             foreach (var group in groups) {
@@ -639,7 +639,7 @@ public partial class aeTable {
         int columnType = source.Ae0x2jyK(columnIndex);
         string columnName = source.AekJvb(columnIndex);
         if (columnType == 1) {
-            string[] texts = source.Aex8y4w1k[columnIndex];
+            string[] texts = source.TextData[columnIndex];
             List<string> kept = new List<string>();
             int index = 0;
             foreach (var group in groups) {
@@ -658,7 +658,7 @@ public partial class aeTable {
             addColumn(kept.ToArray(), columnName);
         }
         else if (columnType == 2) {
-            double?[] numbers = source.AeJ5g4qK[columnIndex];
+            double?[] numbers = source.NumberData[columnIndex];
             List<double?> kept = new List<double?>();
             int index = 0;
             foreach (var group in groups) {
@@ -675,7 +675,7 @@ public partial class aeTable {
             addColumn(kept.ToArray(), columnName);
         }
         else if (columnType == 3) {
-            DateTime?[] dates = source.AeX9yBV[columnIndex];
+            DateTime?[] dates = source.DateData[columnIndex];
             List<DateTime?> kept = new List<DateTime?>();
             int index = 0;
             foreach (var group in groups) {

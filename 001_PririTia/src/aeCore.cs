@@ -253,13 +253,13 @@ namespace PririTia
                     for (int j = 0; j < writeColumns; j++)
                     {
                         // Columns whose type code is not 1, 2 or 3, or that have no entry in
-                        // AexKkX, are skipped entirely. When that happens, every later column
+                        // ColumnTypeCodes, are skipped entirely. When that happens, every later column
                         // moves one position to the left in the sheet.
-                        if (table.AexKkX.ContainsKey(j))
+                        if (table.ColumnTypeCodes.ContainsKey(j))
                         {
-                            if (table.AexKkX[j] == 1)
+                            if (table.ColumnTypeCodes[j] == 1)
                             {
-                                var column = table.Aex8y4w1k[j];
+                                var column = table.TextData[j];
                                 batchRequest.Append('[');
                                 for (int k = beginIndex; k < beginIndex + rowsinBatch; k++)
                                 {
@@ -282,9 +282,9 @@ namespace PririTia
                                 // last one, so the body comes out as "[...],]}".
                                 batchRequest.Append("],");
                             }
-                            else if (table.AexKkX[j] == 2)
+                            else if (table.ColumnTypeCodes[j] == 2)
                             {
-                                var column = table.AeJ5g4qK[j];
+                                var column = table.NumberData[j];
                                 batchRequest.Append('[');
                                 for (int k = beginIndex; k < beginIndex + rowsinBatch; k++)
                                 {
@@ -303,9 +303,9 @@ namespace PririTia
                                 }
                                 batchRequest.Append("],");
                             }
-                            else if (table.AexKkX[j] == 3)
+                            else if (table.ColumnTypeCodes[j] == 3)
                             {
-                                var column = table.AeX9yBV[j];
+                                var column = table.DateData[j];
                                 // google appears to want the number of days since 30/12/1899
                                 batchRequest.Append('[');
                                 for (int k = beginIndex; k < beginIndex + rowsinBatch; k++)
@@ -390,9 +390,9 @@ namespace PririTia
                 List<int> dateColumns = new List<int>();
                 for (int i = 0; i < writeColumns; i++)
                 {
-                    if (table.AexKkX.ContainsKey(i))
+                    if (table.ColumnTypeCodes.ContainsKey(i))
                     {
-                        if (table.AexKkX[i] == 3)
+                        if (table.ColumnTypeCodes[i] == 3)
                         {
                             dateColumns.Add(i);
                         }

@@ -174,7 +174,7 @@ namespace PririTia
                             bool matched = false;
                             if (columnTypes[i] == 1)
                             {
-                                string cellValue = Aex8y4w1k[columnIndexes[i]][row];
+                                string cellValue = TextData[columnIndexes[i]][row];
                                 string searchString = textSearchValues[i];
                                 Ae4kwVq.AeJV4yk matchType = textMatchTypes[i];
                                 //////////
@@ -297,7 +297,7 @@ namespace PririTia
                             }
                             else if (columnTypes[i] == 2)
                             {
-                                double? cellNumber = AeJ5g4qK[columnIndexes[i]][row];
+                                double? cellNumber = NumberData[columnIndexes[i]][row];
                                 double? searchNumber = numberSearchValues[i];
                                 Ae4kwVq.AejVY3x matchType = numberMatchTypes[i];
                                 // A missing cell number or search number fails the condition, even
@@ -335,7 +335,7 @@ namespace PririTia
                             }
                             else if (columnTypes[i] == 3)
                             {
-                                DateTime? cellDate = AeX9yBV[columnIndexes[i]][row];
+                                DateTime? cellDate = DateData[columnIndexes[i]][row];
                                 DateTime? searchDate = dateSearchValues[i];
                                 Ae4kwVq.AexZJ9q matchType = dateMatchTypes[i];
                                 // As with numbers, a missing cell date or search date fails the

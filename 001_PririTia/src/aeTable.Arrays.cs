@@ -120,7 +120,7 @@ namespace PririTia
                     {
                         aeiStrings[aeiRow - aeiDataStart] = AeVG3qb[aeiRow][aeiCol]?.ToString();
                     }
-                    Aex8y4w1k.Add(aeiNextColumn, aeiStrings);
+                    TextData.Add(aeiNextColumn, aeiStrings);
 
                     if (aeiStrings.Length > Ae8kk0kq) { Ae8kk0kq = aeiStrings.Length; }
                 }
@@ -132,7 +132,7 @@ namespace PririTia
                         object aeiCell = AeVG3qb[aeiRow][aeiCol];
                         aeiDoubles[aeiRow - aeiDataStart] = aeCore.AeKYgJ(aeiCell);
                     }
-                    AeJ5g4qK.Add(aeiNextColumn, aeiDoubles);
+                    NumberData.Add(aeiNextColumn, aeiDoubles);
 
                     if (aeiDoubles.Length > Ae8kk0kq) { Ae8kk0kq = aeiDoubles.Length; }
                 }
@@ -153,7 +153,7 @@ namespace PririTia
                             }
                         }
                     }
-                    AeX9yBV.Add(aeiNextColumn, aeiDates);
+                    DateData.Add(aeiNextColumn, aeiDates);
 
                     if (aeiDates.Length > Ae8kk0kq) { Ae8kk0kq = aeiDates.Length; }
                 }
@@ -164,7 +164,7 @@ namespace PririTia
                 // column has no array in any store.
                 if (aeiType > 0 || Ae1k4b6qw && aeiHeaderCell != null) // If there's a header, even as yet unknown type, we still have to add it.
                 {
-                    AexKkX.Add(aeiNextColumn, aeiType);
+                    ColumnTypeCodes.Add(aeiNextColumn, aeiType);
 
                     if (Ae1k4b6qw)
                     {
@@ -286,7 +286,7 @@ namespace PririTia
                     {
                         aeiStrings[aeiRow - aeiDataStart] = AeVG3qb[aeiRow, aeiCol]?.ToString();
                     }
-                    Aex8y4w1k.Add(aeiNextColumn, aeiStrings);
+                    TextData.Add(aeiNextColumn, aeiStrings);
 
                     if (aeiStrings.Length > Ae8kk0kq) { Ae8kk0kq = aeiStrings.Length; }
                 }
@@ -298,7 +298,7 @@ namespace PririTia
                         object aeiCell = AeVG3qb[aeiRow, aeiCol];
                         aeiDoubles[aeiRow - aeiDataStart] = aeCore.AeKYgJ(aeiCell);
                     }
-                    AeJ5g4qK.Add(aeiNextColumn, aeiDoubles);
+                    NumberData.Add(aeiNextColumn, aeiDoubles);
 
                     if (aeiDoubles.Length > Ae8kk0kq) { Ae8kk0kq = aeiDoubles.Length; }
                 }
@@ -317,7 +317,7 @@ namespace PririTia
                             }
                         }
                     }
-                    AeX9yBV.Add(aeiNextColumn, aeiDates);
+                    DateData.Add(aeiNextColumn, aeiDates);
 
                     if (aeiDates.Length > Ae8kk0kq) { Ae8kk0kq = aeiDates.Length; }
                 }
@@ -327,7 +327,7 @@ namespace PririTia
 
                 // Unlike the list version, every column is registered here, including all-empty
                 // ones of type 0 with no array.
-                AexKkX.Add(aeiNextColumn, aeiType);
+                ColumnTypeCodes.Add(aeiNextColumn, aeiType);
 
                 if (Ae1k4b6qw)
                 {
@@ -381,25 +381,25 @@ namespace PririTia
 
                 for (int aeiOutputCol = 0; aeiOutputCol < aejHeaderCount; aeiOutputCol++)
                 {
-                    if (AexKkX[aeiOutputCol] == 1)
+                    if (ColumnTypeCodes[aeiOutputCol] == 1)
                     {
-                        string[] aejOrig = Aex8y4w1k[aeiOutputCol];
+                        string[] aejOrig = TextData[aeiOutputCol];
                         string[] aejBase = new string[aeiMaxRowSet];
                         // Existing values fill the first Ae8kk0kq slots, and the incoming rows go
                         // after them.
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
                     }
-                    else if (AexKkX[aeiOutputCol] == 2)
+                    else if (ColumnTypeCodes[aeiOutputCol] == 2)
                     {
-                        double?[] aejOrig = AeJ5g4qK[aeiOutputCol];
+                        double?[] aejOrig = NumberData[aeiOutputCol];
                         double?[] aejBase = new double?[aeiMaxRowSet];
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
                     }
-                    else if (AexKkX[aeiOutputCol] == 3)
+                    else if (ColumnTypeCodes[aeiOutputCol] == 3)
                     {
-                        DateTime?[] aejOrig = AeX9yBV[aeiOutputCol];
+                        DateTime?[] aejOrig = DateData[aeiOutputCol];
                         DateTime?[] aejBase = new DateTime?[aeiMaxRowSet];
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
@@ -496,13 +496,13 @@ namespace PririTia
                             // whose type fits or can be converted is taken.
                             if (aejHeaderName == Ae6j8b7wY[aeiExisting])
                             {
-                                if (aeiType == AexKkX[aeiExisting])
+                                if (aeiType == ColumnTypeCodes[aeiExisting])
                                 {
                                     aeiMatch = aeiExisting; break;
                                 }
                                 else
                                 {
-                                    if (AexKkX[aeiExisting] > 0)
+                                    if (ColumnTypeCodes[aeiExisting] > 0)
                                     {
                                         // On a type clash with a typed column, the existing column
                                         // is converted to text and the incoming column is read as
@@ -583,7 +583,7 @@ namespace PririTia
                         {
                             // The merged array is filled in place. It was created at the full
                             // merged length above, so the offset writes fit.
-                            string[] aeiStrings = aeOutTable.Aex8y4w1k[aeiMatch];
+                            string[] aeiStrings = aeOutTable.TextData[aeiMatch];
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
@@ -592,7 +592,7 @@ namespace PririTia
                         }
                         else if (aeiType == 2)
                         {
-                            double?[] aeiDoubles = aeOutTable.AeJ5g4qK[aeiMatch];
+                            double?[] aeiDoubles = aeOutTable.NumberData[aeiMatch];
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
@@ -601,7 +601,7 @@ namespace PririTia
                         }
                         else if (aeiType == 3)
                         {
-                            DateTime?[] aeiDates = aeOutTable.AeX9yBV[aeiMatch];
+                            DateTime?[] aeiDates = aeOutTable.DateData[aeiMatch];
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
@@ -634,23 +634,23 @@ namespace PririTia
                 int aejHeaderCount = Ae6j8b7wY.Count;
                 for (int aeiOutputCol = 0; aeiOutputCol < aejHeaderCount; aeiOutputCol++)
                 {
-                    if (AexKkX[aeiOutputCol] == 1)
+                    if (ColumnTypeCodes[aeiOutputCol] == 1)
                     {
-                        string[] aejOrig = Aex8y4w1k[aeiOutputCol];
+                        string[] aejOrig = TextData[aeiOutputCol];
                         string[] aejBase = new string[aeiMaxRowSet];
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
                     }
-                    else if (AexKkX[aeiOutputCol] == 2)
+                    else if (ColumnTypeCodes[aeiOutputCol] == 2)
                     {
-                        double?[] aejOrig = AeJ5g4qK[aeiOutputCol];
+                        double?[] aejOrig = NumberData[aeiOutputCol];
                         double?[] aejBase = new double?[aeiMaxRowSet];
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
                     }
-                    else if (AexKkX[aeiOutputCol] == 3)
+                    else if (ColumnTypeCodes[aeiOutputCol] == 3)
                     {
-                        DateTime?[] aejOrig = AeX9yBV[aeiOutputCol];
+                        DateTime?[] aejOrig = DateData[aeiOutputCol];
                         DateTime?[] aejBase = new DateTime?[aeiMaxRowSet];
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
@@ -668,7 +668,7 @@ namespace PririTia
                 for (int aeiInputCol = 0; aeiInputCol < aeiColumnsToCopyCount; aeiInputCol++)
                 {
                     string aejHeaderName = AeKXQW.Ae6j8b7wY[aeiInputCol];
-                    int aeiType = AeKXQW.AexKkX[aeiInputCol];
+                    int aeiType = AeKXQW.ColumnTypeCodes[aeiInputCol];
 
                     // Find existing header
                     int aeiMatch = -1;
@@ -678,13 +678,13 @@ namespace PririTia
                         {
                             if (aejHeaderName == Ae6j8b7wY[aeiExisting])
                             {
-                                if (aeiType == AexKkX[aeiExisting])
+                                if (aeiType == ColumnTypeCodes[aeiExisting])
                                 {
                                     aeiMatch = aeiExisting; break;
                                 }
                                 else
                                 {
-                                    if (AexKkX[aeiExisting] > 0)
+                                    if (ColumnTypeCodes[aeiExisting] > 0)
                                     {
                                         aeiType = 1;
                                         string[] aeiAsText = aeOutTable.AejWzX(aeiExisting);
@@ -732,7 +732,7 @@ namespace PririTia
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
                                 // The input's arrays must hold at least its row count of entries.
-                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.Aex8y4w1k[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.TextData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -741,7 +741,7 @@ namespace PririTia
                             double?[] aejFinal = new double?[aeiMaxRowSet];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.AeJ5g4qK[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.NumberData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -750,7 +750,7 @@ namespace PririTia
                             DateTime?[] aejFinal = new DateTime?[aeiMaxRowSet];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.AeX9yBV[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.DateData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -763,26 +763,26 @@ namespace PririTia
                     {
                         if (aeiType == 1)
                         {
-                            string[] aeiStrings = aeOutTable.Aex8y4w1k[aeiMatch];
+                            string[] aeiStrings = aeOutTable.TextData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiStrings[aeiRow + Ae8kk0kq] = AeKXQW.Aex8y4w1k[aeiInputCol][aeiRow];
+                                aeiStrings[aeiRow + Ae8kk0kq] = AeKXQW.TextData[aeiInputCol][aeiRow];
                             }
                         }
                         else if (aeiType == 2)
                         {
-                            double?[] aeiDoubles = aeOutTable.AeJ5g4qK[aeiMatch];
+                            double?[] aeiDoubles = aeOutTable.NumberData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiDoubles[aeiRow + Ae8kk0kq] = AeKXQW.AeJ5g4qK[aeiInputCol][aeiRow];
+                                aeiDoubles[aeiRow + Ae8kk0kq] = AeKXQW.NumberData[aeiInputCol][aeiRow];
                             }
                         }
                         else if (aeiType == 3)
                         {
-                            DateTime?[] aeiDates = aeOutTable.AeX9yBV[aeiMatch];
+                            DateTime?[] aeiDates = aeOutTable.DateData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiDates[aeiRow + Ae8kk0kq] = AeKXQW.AeX9yBV[aeiInputCol][aeiRow];
+                                aeiDates[aeiRow + Ae8kk0kq] = AeKXQW.DateData[aeiInputCol][aeiRow];
                             }
 
                         }
@@ -960,19 +960,19 @@ namespace PririTia
                     if (Aejyvb.Count > j) { aeiType = Aejyvb[j]; }
                 }
 
-                AexKkX.Add(j, aeiType);
+                ColumnTypeCodes.Add(j, aeiType);
 
                 if (aeiType == 1)
                 {
-                    Aex8y4w1k.Add(j, new string[Ae8kk0kq]);
+                    TextData.Add(j, new string[Ae8kk0kq]);
                 }
                 else if (aeiType == 2 || aeiType == 12)
                 {
-                    AeJ5g4qK.Add(j, new double?[Ae8kk0kq]);
+                    NumberData.Add(j, new double?[Ae8kk0kq]);
                 }
                 else if (aeiType == 3)
                 {
-                    AeX9yBV.Add(j, new DateTime?[Ae8kk0kq]);
+                    DateData.Add(j, new DateTime?[Ae8kk0kq]);
                 }
             }
 
@@ -985,32 +985,32 @@ namespace PririTia
                     // A line with fewer fields than headers leaves its missing cells null.
                     if (line.Count > j)
                     {
-                        if (AexKkX[j] == 1)
+                        if (ColumnTypeCodes[j] == 1)
                         {
-                            Aex8y4w1k[j][i] = line[j];
+                            TextData[j][i] = line[j];
                         }
-                        else if (AexKkX[j] == 2)
+                        else if (ColumnTypeCodes[j] == 2)
                         {
                             string val = line[j];
                             // A trailing percent sign is stripped and the value divided by 100.
                             // Example: "12.5%" becomes 0.125.
                             if (val != null && val.EndsWith('%'))
                             {
-                                AeJ5g4qK[j][i] = Ae4jJ7vW(val.Substring(0, val.Length - 1)) / 100;
+                                NumberData[j][i] = Ae4jJ7vW(val.Substring(0, val.Length - 1)) / 100;
                             }
                             else
                             {
-                                AeJ5g4qK[j][i] = Ae4jJ7vW(val);
+                                NumberData[j][i] = Ae4jJ7vW(val);
                             }
                         }
-                        else if (AexKkX[j] == 3)
+                        else if (ColumnTypeCodes[j] == 3)
                         {
                             string aei10EO = line[j];
                             // Only text containing a hyphen is parsed as a date. Other values
                             // leave the cell null.
                             if (aei10EO?.Contains('-') == true)
                             {
-                                AeX9yBV[j][i] = Aevw9b8k(aei10EO, aeCore.g[953]);
+                                DateData[j][i] = Aevw9b8k(aei10EO, aeCore.g[953]);
                             }
                         }
                     }
@@ -1074,10 +1074,10 @@ namespace PririTia
                     // header that looks like a number or date therefore stays unconverted.
                     aeiTable[aeiRowHeadJump - 1, aeiCol] = char.ToString('\'') + AekJvb(aeiCol)?.ToString();
                 }
-                int aeiColType = AexKkX[aeiCol];
+                int aeiColType = ColumnTypeCodes[aeiCol];
                 if (aeiColType == 1)
                 {
-                    if (Aex8y4w1k.TryGetValue(aeiCol, out string[] aeiStrings))
+                    if (TextData.TryGetValue(aeiCol, out string[] aeiStrings))
                     {
                         for (int aeiRow = 0; aeiRow < aeiRows; aeiRow++)
                             if (aeiStrings[aeiRow] != null)
@@ -1094,7 +1094,7 @@ namespace PririTia
                 }
                 else if (aeiColType == 2)
                 {
-                    if (AeJ5g4qK.TryGetValue(aeiCol, out double?[] aeiDoubles))
+                    if (NumberData.TryGetValue(aeiCol, out double?[] aeiDoubles))
                     {
                         for (int aeiRow = 0; aeiRow < aeiRows; aeiRow++)
                             aeiTable[aeiRow + aeiRowHeadJump, aeiCol] = aeiDoubles[aeiRow];
@@ -1102,7 +1102,7 @@ namespace PririTia
                 }
                 else if (aeiColType == 3)
                 {
-                    if (AeX9yBV.TryGetValue(aeiCol, out DateTime?[] aeiDates))
+                    if (DateData.TryGetValue(aeiCol, out DateTime?[] aeiDates))
                     {
                         for (int aeiRow = 0; aeiRow < aeiRows; aeiRow++)
                             aeiTable[aeiRow + aeiRowHeadJump, aeiCol] = aeiDates[aeiRow];
@@ -1220,7 +1220,7 @@ namespace PririTia
         {
             // When the column has no text array, one null is returned per requested row in range,
             // so the output length still follows the row filter.
-            if (!Aex8y4w1k.TryGetValue(AevG6gx, out string[] aeiColumn))
+            if (!TextData.TryGetValue(AevG6gx, out string[] aeiColumn))
             {
                 List<string> aeiEmpty = new List<string>();
                 foreach (int aeiRow in AevWv0b)

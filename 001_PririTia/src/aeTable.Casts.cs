@@ -18,7 +18,7 @@ namespace PririTia {
             // 30 Dec 1899 and 1.5 is 31 Dec 1899 at noon. DateTime.FromOADate throws for values
             // outside its range.
             if (string.IsNullOrEmpty(aeObjTypeB4) || aeObjTypeB4 == PririTia.aeCore.g[1091]) {
-                double?[] aeOriginalData = AeJ5g4qK[aeColId];
+                double?[] aeOriginalData = NumberData[aeColId];
                 DateTime?[] aeNewData = new DateTime?[Ae8kk0kq];
                 for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
                     // Null numbers stay null in every branch of this method, so blank cells never
@@ -38,7 +38,7 @@ namespace PririTia {
                 // period id.
                 string aeDayId = aeObjTypeB4.Substring(aeObjTypeB4.IndexOf(char.ToString(':')) + 1) ?? string.Empty;
                 DateTime aeTodayDate = DateTime.Today;
-                double?[] aeOriginalData = AeJ5g4qK[aeColId];
+                double?[] aeOriginalData = NumberData[aeColId];
                 DateTime?[] aeNewData = new DateTime?[Ae8kk0kq];
                 if (aeDayId.Equals(PririTia.aeCore.g[1093], StringComparison.OrdinalIgnoreCase)) {
                     // Get last Sunday
@@ -274,7 +274,7 @@ namespace PririTia {
             if (aeObjTypeB4.StartsWith(PririTia.aeCore.g[1109], StringComparison.OrdinalIgnoreCase)) {
                 DateTime aeStartDate = DateTime.Today;
                 DateTime.TryParse(aeObjTypeB4.AsSpan(aeObjTypeB4.IndexOf(char.ToString(':')) + 1), out aeStartDate);
-                double?[] aeOriginalData = AeJ5g4qK[aeColId];
+                double?[] aeOriginalData = NumberData[aeColId];
                 DateTime?[] aeNewData = new DateTime?[Ae8kk0kq];
                 for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
                     if (aeOriginalData[aeI] != null) {
@@ -301,7 +301,7 @@ namespace PririTia {
             bool aeSpecialToUniversal = false;
 
             string[] aeNewArr = new string[Ae8kk0kq];
-            DateTime?[] aeOriginalArr = AeX9yBV[aeColId];
+            DateTime?[] aeOriginalArr = DateData[aeColId];
 
             // An empty key leaves every output cell null.
             if (!string.IsNullOrEmpty(aeObjTypeB4)) {
@@ -376,7 +376,7 @@ namespace PririTia {
         // ****************   Cast a Dates column to Doubles   ****************
         public void aeCastDtToDbl(int aeColId, string aeObjTypeB4) {
 
-            DateTime?[] aeOriginalArr = AeX9yBV[aeColId];
+            DateTime?[] aeOriginalArr = DateData[aeColId];
             double?[] aeConvertArr = new double?[Ae8kk0kq];
 
             if (string.IsNullOrEmpty(aeObjTypeB4) || aeObjTypeB4 == PririTia.aeCore.g[1091]) {
@@ -533,7 +533,7 @@ namespace PririTia {
 
             // The column array is changed in place, so every holder of this array sees the new
             // values and no new column is made.
-            DateTime?[] aeOriginalArr = AeX9yBV[aeColId];
+            DateTime?[] aeOriginalArr = DateData[aeColId];
 
             // Date only
             if (string.IsNullOrEmpty(aeObjTypeB4) || aeObjTypeB4 == PririTia.aeCore.g[1120]) {
@@ -652,18 +652,18 @@ namespace PririTia {
                 if (aeOnlyBlank) {
                     aeSetValid = false;
                     // Check strings
-                    foreach (int aeK in Aex8y4w1k.Keys) {
+                    foreach (int aeK in TextData.Keys) {
                         // An empty string is not null, so a row whose only value is "" still
                         // counts as filled. The column check below counts "" as blank.
-                        if (Aex8y4w1k[aeK][aeI] != null) {
+                        if (TextData[aeK][aeI] != null) {
                             aeSetValid = true;
                             break;
                         }
                     }
                     // Check doubles
                     if (!aeSetValid) {
-                        foreach (int aeK in AeJ5g4qK.Keys) {
-                            if (AeJ5g4qK[aeK][aeI] != null) {
+                        foreach (int aeK in NumberData.Keys) {
+                            if (NumberData[aeK][aeI] != null) {
                                 aeSetValid = true;
                                 break;
                             }
@@ -672,8 +672,8 @@ namespace PririTia {
 
                     // Check datetimes
                     if (!aeSetValid) {
-                        foreach (int aeK in AeX9yBV.Keys) {
-                            if (AeX9yBV[aeK][aeI] != null) {
+                        foreach (int aeK in DateData.Keys) {
+                            if (DateData[aeK][aeI] != null) {
                                 aeSetValid = true;
                                 break;
                             }
@@ -693,16 +693,16 @@ namespace PririTia {
 
             // *******   Restructure and add to new table   *******           
             for (int aeI = 0; aeI < Ae6j8b7wY.Count; aeI++) {
-                // The type code selects the store: 1 reads Aex8y4w1k, 2 reads AeJ5g4qK, and 3
-                // reads AeX9yBV, all keyed by the column position.
-                int aeTempColType = AexKkX[aeI];
+                // The type code selects the store: 1 reads TextData, 2 reads NumberData, and 3
+                // reads DateData, all keyed by the column position.
+                int aeTempColType = ColumnTypeCodes[aeI];
                 if (aeTempColType == 1) {
                     bool aeAddCol = false;
                     // With this flag set, a column is only copied if at least one kept row holds a
                     // value in it.
                     if (aeCheckAllColsForBlank) {
                         foreach (int aeJ in aeValidRows) {
-                            if (!string.IsNullOrEmpty(Aex8y4w1k[aeI][aeJ])) {
+                            if (!string.IsNullOrEmpty(TextData[aeI][aeJ])) {
                                 aeAddCol = true;
                                 break;
                             }
@@ -717,7 +717,7 @@ namespace PririTia {
                         // aeIndexTo packs the kept rows together, so the new row numbers run from
                         // 0 to aeNewRowCount - 1.
                         foreach (int aeJ in aeValidRows) {
-                            aeArr[aeIndexTo] = Aex8y4w1k[aeI][aeJ];
+                            aeArr[aeIndexTo] = TextData[aeI][aeJ];
                             aeIndexTo++;
                         }
                         // Columns keep their names and their order in the new table.
@@ -728,7 +728,7 @@ namespace PririTia {
                     bool aeAddCol = false;
                     if (aeCheckAllColsForBlank) {
                         foreach (int aeJ in aeValidRows) {
-                            if (AeJ5g4qK[aeI][aeJ] != null) {
+                            if (NumberData[aeI][aeJ] != null) {
                                 aeAddCol = true;
                                 break;
                             }
@@ -742,7 +742,7 @@ namespace PririTia {
                         int aeIndexTo = 0;
                         foreach (int aeJ in aeValidRows) {
 
-                            aeArr[aeIndexTo] = AeJ5g4qK[aeI][aeJ];
+                            aeArr[aeIndexTo] = NumberData[aeI][aeJ];
                             aeIndexTo++;
                         }
                         aeDataTableX.addColumn(aeArr, Ae6j8b7wY[aeI]);
@@ -752,7 +752,7 @@ namespace PririTia {
                     bool aeAddCol = false;
                     if (aeCheckAllColsForBlank) {
                         foreach (int aeJ in aeValidRows) {
-                            if (AeX9yBV[aeI][aeJ] != null) {
+                            if (DateData[aeI][aeJ] != null) {
                                 aeAddCol = true;
                                 break;
                             }
@@ -765,7 +765,7 @@ namespace PririTia {
                         DateTime?[] aeArr = new DateTime?[aeNewRowCount];
                         int aeIndexTo = 0;
                         foreach (int aeJ in aeValidRows) {
-                            aeArr[aeIndexTo] = AeX9yBV[aeI][aeJ];
+                            aeArr[aeIndexTo] = DateData[aeI][aeJ];
                             aeIndexTo++;
                         }
                         aeDataTableX.addColumn(aeArr, Ae6j8b7wY[aeI]);

@@ -8,8 +8,8 @@ namespace PririTia
     public partial class aeTable
     {
         /// <summary>
-        /// Adds one derived column built from exactly two source columns. The type code 3 in AexKkX
-        /// marks a date column held in AeX9yBV; other columns are read as doubles through AeJQ2ww.
+        /// Adds one derived column built from exactly two source columns. The type code 3 in ColumnTypeCodes
+        /// marks a date column held in DateData; other columns are read as doubles through AeJQ2ww.
         /// Returns a message from raldaDex.g when the index list is not usable, otherwise null,
         /// including when an index is out of range and nothing is added.
         /// </summary>
@@ -25,10 +25,10 @@ namespace PririTia
             // Both indices must be below Ae6j8b7wY.Count, but negative indices are not checked
             // here. Branch order matters: date-date is tried first, then date-number, then the
             // numeric case catches every remaining pair.
-            if (firstIndex < Ae6j8b7wY.Count && secondIndex < Ae6j8b7wY.Count && AexKkX[firstIndex] == 3 && AexKkX[secondIndex] == 3)
+            if (firstIndex < Ae6j8b7wY.Count && secondIndex < Ae6j8b7wY.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] == 3)
             {
-                DateTime?[] first = AeX9yBV[firstIndex];
-                DateTime?[] second = AeX9yBV[secondIndex];
+                DateTime?[] first = DateData[firstIndex];
+                DateTime?[] second = DateData[secondIndex];
                 // For two date columns, only Aek7vYG, Aek2gV4y and Aek1g9vB produce a column; any
                 // other operation falls through and adds nothing.
                 if (Ae8k0bVw.Equals(AevZKV.Aek7vYG))
@@ -100,9 +100,9 @@ namespace PririTia
                     addColumn(result, name);
                 }
             }
-            else if (firstIndex < Ae6j8b7wY.Count && secondIndex < Ae6j8b7wY.Count && AexKkX[firstIndex] == 3 && AexKkX[secondIndex] != 3)
+            else if (firstIndex < Ae6j8b7wY.Count && secondIndex < Ae6j8b7wY.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] != 3)
             {
-                DateTime?[] first = AeX9yBV[firstIndex];
+                DateTime?[] first = DateData[firstIndex];
                 double?[] second = AeJQ2ww(secondIndex);
                 DateTime?[] result = new DateTime?[Ae8kk0kq];
                 // Ae6b8jZX adds days and Aek7vYG subtracts them. Other operations still add the
@@ -548,11 +548,11 @@ namespace PririTia
             }
             if (AevG6gx < Ae6j8b7wY.Count)
             {
-                // The type here comes from Ae0x2jyK, while the write-back below reads AexKkX
+                // The type here comes from Ae0x2jyK, while the write-back below reads ColumnTypeCodes
                 // directly.
                 if (Ae0x2jyK(AevG6gx) == 3)
                 {
-                    DateTime?[] dates = AeX9yBV[AevG6gx];
+                    DateTime?[] dates = DateData[AevG6gx];
                     if (!string.IsNullOrEmpty(Aeb6zJw))
                     {
                         // Date columns accept only add days, subtract days, and the two clamp
@@ -618,7 +618,7 @@ namespace PririTia
                         }
                     }
                     // The array is stored back under the same index after editing.
-                    AeX9yBV[AevG6gx] = dates;
+                    DateData[AevG6gx] = dates;
                 }
                 else
                 {
@@ -712,15 +712,15 @@ namespace PririTia
                         }
                     }
                     // Where the values are written back depends on the column's type code. Code 2
-                    // stores the array straight into AeJ5g4qK; every other code goes through
+                    // stores the array straight into NumberData; every other code goes through
                     // AexkgX.
-                    if (AexKkX[AevG6gx] != 2)
+                    if (ColumnTypeCodes[AevG6gx] != 2)
                     {
                         AexkgX(AevG6gx, values);
                     }
                     else
                     {
-                        AeJ5g4qK[AevG6gx] = values;
+                        NumberData[AevG6gx] = values;
                     }
                 }
             }

@@ -17,9 +17,9 @@ namespace PririTia
         {
             var result = new string[Ae8kk0kq];
 
-            if (AexKkX[AevG6gx] == 3)
+            if (ColumnTypeCodes[AevG6gx] == 3)
             {
-                var dates = AeX9yBV[AevG6gx];
+                var dates = DateData[AevG6gx];
                 for (int i = 0; i < Ae8kk0kq; i++)
                 {
                     // Null dates stay null in the result. A column whose type code is not 3
@@ -108,9 +108,9 @@ namespace PririTia
         {
             int[] lengths;
 
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
-                var values = Aex8y4w1k[AevG6gx];
+                var values = TextData[AevG6gx];
                 var count = values.Length;
                 lengths = new int[count];
 
@@ -141,9 +141,9 @@ namespace PririTia
         {
             int[] lengths;
 
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
-                var values = Aex8y4w1k[AevG6gx];
+                var values = TextData[AevG6gx];
 
                 lengths = new int[AevWv0b.Count];
 
@@ -173,7 +173,7 @@ namespace PririTia
 
         public double?[] AeqQ6b9v(int AevG6gx, List<int> AevWv0b)
         {
-            if (AeJ5g4qK.TryGetValue(AevG6gx, out var column))
+            if (NumberData.TryGetValue(AevG6gx, out var column))
             {
                 var selected = new List<double?>();
                 foreach (int i in AevWv0b)
@@ -199,7 +199,7 @@ namespace PririTia
         {
             double?[] result;
 
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
                 var texts = Aeqb9j6y(AevG6gx, AevWv0b);
                 var count = texts.Length;
@@ -237,11 +237,11 @@ namespace PririTia
                     }
                 }
             }
-            else if (AexKkX[AevG6gx] == 2)
+            else if (ColumnTypeCodes[AevG6gx] == 2)
             {
                 result = AeqQ6b9v(AevG6gx, AevWv0b);
             }
-            else if (AexKkX[AevG6gx] == 3)
+            else if (ColumnTypeCodes[AevG6gx] == 3)
             {
                 var dates = AeQ1b6jb(AevG6gx, AevWv0b);
                 var count = dates.Length;
@@ -269,14 +269,14 @@ namespace PririTia
         {
             // With no numeric columns, the matrix has zero width, and even the row-index column is
             // left out.
-            if (AeJ5g4qK.Count == 0)
+            if (NumberData.Count == 0)
             {
                 return new double?[Ae8kk0kq, 0];
             }
 
             // Column 0 holds the row index. The type-2 columns fill columns 1 to Count, so the
             // width is one more than the number of numeric columns.
-            var matrix = new double?[Ae8kk0kq, AeJ5g4qK.Count + 1];
+            var matrix = new double?[Ae8kk0kq, NumberData.Count + 1];
 
             for (int i = 0; i < Ae8kk0kq; i++)
             {
@@ -287,14 +287,14 @@ namespace PririTia
             // them, the first goes to column 3 and the last goes to column 1.
             if (AexBJb)
             {
-                var column = AeJ5g4qK.Count;
+                var column = NumberData.Count;
                 for (int i = 0; i < Ae6j8b7wY.Count; i++)
                 {
-                    if (AexKkX[i] == 2)
+                    if (ColumnTypeCodes[i] == 2)
                     {
                         for (int j = 0; j < Ae8kk0kq; j++)
                         {
-                            matrix[j, column] = AeJ5g4qK[i][j];
+                            matrix[j, column] = NumberData[i][j];
                         }
                         column--;
                     }
@@ -305,11 +305,11 @@ namespace PririTia
                 var column = 1;
                 for (int i = 0; i < Ae6j8b7wY.Count; i++)
                 {
-                    if (AexKkX[i] == 2)
+                    if (ColumnTypeCodes[i] == 2)
                     {
                         for (int j = 0; j < Ae8kk0kq; j++)
                         {
-                            matrix[j, column] = AeJ5g4qK[i][j];
+                            matrix[j, column] = NumberData[i][j];
                         }
                         column++;
                     }
@@ -320,7 +320,7 @@ namespace PririTia
 
         public DateTime?[] AeQ1b6jb(int AevG6gx, List<int> AevWv0b)
         {
-            if (AeX9yBV.TryGetValue(AevG6gx, out var column))
+            if (DateData.TryGetValue(AevG6gx, out var column))
             {
                 var selected = new List<DateTime?>();
                 foreach (int i in AevWv0b)
@@ -358,22 +358,22 @@ namespace PririTia
             {
                 // The values are removed from the store that matches the column's type before the
                 // name and type entries go, because the type is still needed to pick that store.
-                var type = AexKkX[AevG6gx];
+                var type = ColumnTypeCodes[AevG6gx];
                 if (type == 1)
                 {
-                    Aex8y4w1k.Remove(AevG6gx);
+                    TextData.Remove(AevG6gx);
                 }
                 else if (type == 2)
                 {
-                    AeJ5g4qK.Remove(AevG6gx);
+                    NumberData.Remove(AevG6gx);
                 }
                 else if (type == 3)
                 {
-                    AeX9yBV.Remove(AevG6gx);
+                    DateData.Remove(AevG6gx);
                 }
 
                 Ae6j8b7wY.Remove(AevG6gx);
-                AexKkX.Remove(AevG6gx);
+                ColumnTypeCodes.Remove(AevG6gx);
             }
         }
         
@@ -391,11 +391,11 @@ namespace PririTia
             for (int i = Ae6j8b7wY.Count, j = 0; j < i; j++)
             {
                 bool matches = false;
-                if (AexKkX[j] == 1)
+                if (ColumnTypeCodes[j] == 1)
                 {
                     for (int k = 0; k < rowLimit; k++)
                     {
-                        string s = Aex8y4w1k[j][k] ?? string.Empty;
+                        string s = TextData[j][k] ?? string.Empty;
 
                         // Empty and null cells are ignored. A column matches only if every
                         // non-empty sampled cell starts with one of the two prefixes. A column

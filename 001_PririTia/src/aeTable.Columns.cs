@@ -30,19 +30,19 @@ namespace PririTia
                         // Type codes are 1 for text, 2 for number, 3 for date and 0 for a column
                         // that holds no data. Only the typed codes have an entry in a data
                         // dictionary.
-                        if (AexKkX[column] == 1)
+                        if (ColumnTypeCodes[column] == 1)
                         {
-                            Aex8y4w1k.Remove(column);
+                            TextData.Remove(column);
                         }
-                        else if (AexKkX[column] == 2)
+                        else if (ColumnTypeCodes[column] == 2)
                         {
-                            AeJ5g4qK.Remove(column);
+                            NumberData.Remove(column);
                         }
-                        else if (AexKkX[column] == 3)
+                        else if (ColumnTypeCodes[column] == 3)
                         {
-                            AeX9yBV.Remove(column);
+                            DateData.Remove(column);
                         }
-                        else if (AexKkX[column] == 10)
+                        else if (ColumnTypeCodes[column] == 10)
                         {
                             Ae1jBg8j.Remove(column);
                         }
@@ -52,33 +52,33 @@ namespace PririTia
                         // Columns to the right move one key down. The key column-1 is always free
                         // here, because it is either the removed column or the column moved on the
                         // previous pass, so Add does not hit a duplicate key.
-                        if (AexKkX[column] == 1)
+                        if (ColumnTypeCodes[column] == 1)
                         {
-                            Aex8y4w1k.Add(column - 1, Aex8y4w1k[column]);
-                            Aex8y4w1k.Remove(column);
+                            TextData.Add(column - 1, TextData[column]);
+                            TextData.Remove(column);
 
-                            AexKkX[column - 1] = 1;
+                            ColumnTypeCodes[column - 1] = 1;
                             Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
                         }
-                        else if (AexKkX[column] == 2)
+                        else if (ColumnTypeCodes[column] == 2)
                         {
-                            AeJ5g4qK.Add(column - 1, AeJ5g4qK[column]);
-                            AeJ5g4qK.Remove(column);
-                            AexKkX[column - 1] = 2;
+                            NumberData.Add(column - 1, NumberData[column]);
+                            NumberData.Remove(column);
+                            ColumnTypeCodes[column - 1] = 2;
                             Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
                         }
-                        else if (AexKkX[column] == 3)
+                        else if (ColumnTypeCodes[column] == 3)
                         {
-                            AeX9yBV.Add(column - 1, AeX9yBV[column]);
-                            AeX9yBV.Remove(column);
-                            AexKkX[column - 1] = 3;
+                            DateData.Add(column - 1, DateData[column]);
+                            DateData.Remove(column);
+                            ColumnTypeCodes[column - 1] = 3;
                             Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
                         }
                         else
                         {
                             // An untyped column has no data array, so only its type and header
                             // move.
-                            AexKkX[column - 1] = 0;
+                            ColumnTypeCodes[column - 1] = 0;
                             Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
                         }
                     }
@@ -87,7 +87,7 @@ namespace PririTia
                 // After the shift, the highest key is a duplicate of the key below it and is
                 // dropped. For example, removing column 1 of 4 leaves keys 0 to 2.
                 Ae6j8b7wY.Remove(columnCount - 1);
-                AexKkX.Remove(columnCount - 1);
+                ColumnTypeCodes.Remove(columnCount - 1);
             }
         }
 
@@ -108,27 +108,27 @@ namespace PririTia
             {
                 return false;
             }
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
-                Aex8y4w1k[AevG6gx] = AeVG3qb;
+                TextData[AevG6gx] = AeVG3qb;
             }
-            else if (AexKkX[AevG6gx] == 2)
+            else if (ColumnTypeCodes[AevG6gx] == 2)
             {
                 // Add comes before Remove of the other type so that each column key is present in
                 // exactly one typed dictionary after the switch.
-                Aex8y4w1k.Add(AevG6gx, AeVG3qb);
-                AeJ5g4qK.Remove(AevG6gx);
-                AexKkX[AevG6gx] = 1;
+                TextData.Add(AevG6gx, AeVG3qb);
+                NumberData.Remove(AevG6gx);
+                ColumnTypeCodes[AevG6gx] = 1;
                 if (Ae9v2jYY != null)
                 {
                     Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
                 }
             }
-            else if (AexKkX[AevG6gx] == 3)
+            else if (ColumnTypeCodes[AevG6gx] == 3)
             {
-                Aex8y4w1k.Add(AevG6gx, AeVG3qb);
-                AeX9yBV.Remove(AevG6gx);
-                AexKkX[AevG6gx] = 1;
+                TextData.Add(AevG6gx, AeVG3qb);
+                DateData.Remove(AevG6gx);
+                ColumnTypeCodes[AevG6gx] = 1;
                 if (Ae9v2jYY != null)
                 {
                     Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
@@ -136,8 +136,8 @@ namespace PririTia
             }
             else
             {
-                Aex8y4w1k.Add(AevG6gx, AeVG3qb);
-                AexKkX[AevG6gx] = 1;
+                TextData.Add(AevG6gx, AeVG3qb);
+                ColumnTypeCodes[AevG6gx] = 1;
                 if (Ae9v2jYY != null)
                 {
                     Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
@@ -160,25 +160,25 @@ namespace PririTia
             {
                 return false;
             }
-            if (AexKkX[AevG6gx] == 3)
+            if (ColumnTypeCodes[AevG6gx] == 3)
             {
-                AeX9yBV[AevG6gx] = AeVG3qb;
+                DateData[AevG6gx] = AeVG3qb;
             }
-            else if (AexKkX[AevG6gx] == 2)
+            else if (ColumnTypeCodes[AevG6gx] == 2)
             {
-                AeX9yBV.Add(AevG6gx, AeVG3qb);
-                AeJ5g4qK.Remove(AevG6gx);
-                AexKkX[AevG6gx] = 3;
+                DateData.Add(AevG6gx, AeVG3qb);
+                NumberData.Remove(AevG6gx);
+                ColumnTypeCodes[AevG6gx] = 3;
                 if (Ae9v2jYY != null)
                 {
                     Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
                 }
             }
-            else if (AexKkX[AevG6gx] == 1)
+            else if (ColumnTypeCodes[AevG6gx] == 1)
             {
-                AeX9yBV.Add(AevG6gx, AeVG3qb);
-                Aex8y4w1k.Remove(AevG6gx);
-                AexKkX[AevG6gx] = 3;
+                DateData.Add(AevG6gx, AeVG3qb);
+                TextData.Remove(AevG6gx);
+                ColumnTypeCodes[AevG6gx] = 3;
                 if (Ae9v2jYY != null)
                 {
                     Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
@@ -186,8 +186,8 @@ namespace PririTia
             }
             else
             {
-                AeX9yBV.Add(AevG6gx, AeVG3qb);
-                AexKkX[AevG6gx] = 3;
+                DateData.Add(AevG6gx, AeVG3qb);
+                ColumnTypeCodes[AevG6gx] = 3;
                 if (Ae9v2jYY != null)
                 {
                     Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
@@ -210,25 +210,25 @@ namespace PririTia
             {
                 return false;
             }
-            if (AexKkX[AevG6gx] == 2)
+            if (ColumnTypeCodes[AevG6gx] == 2)
             {
-                AeJ5g4qK[AevG6gx] = AeVG3qb;
+                NumberData[AevG6gx] = AeVG3qb;
             }
-            else if (AexKkX[AevG6gx] == 1)
+            else if (ColumnTypeCodes[AevG6gx] == 1)
             {
-                AeJ5g4qK.Add(AevG6gx, AeVG3qb);
-                Aex8y4w1k.Remove(AevG6gx);
-                AexKkX[AevG6gx] = 2;
+                NumberData.Add(AevG6gx, AeVG3qb);
+                TextData.Remove(AevG6gx);
+                ColumnTypeCodes[AevG6gx] = 2;
                 if (Ae9v2jYY != null)
                 {
                     Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
                 }
             }
-            else if (AexKkX[AevG6gx] == 3)
+            else if (ColumnTypeCodes[AevG6gx] == 3)
             {
-                AeJ5g4qK.Add(AevG6gx, AeVG3qb);
-                AeX9yBV.Remove(AevG6gx);
-                AexKkX[AevG6gx] = 2;
+                NumberData.Add(AevG6gx, AeVG3qb);
+                DateData.Remove(AevG6gx);
+                ColumnTypeCodes[AevG6gx] = 2;
                 if (Ae9v2jYY != null)
                 {
                     Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
@@ -236,8 +236,8 @@ namespace PririTia
             }
             else
             {
-                AeJ5g4qK.Add(AevG6gx, AeVG3qb);
-                AexKkX[AevG6gx] = 2;
+                NumberData.Add(AevG6gx, AeVG3qb);
+                ColumnTypeCodes[AevG6gx] = 2;
                 if (Ae9v2jYY != null)
                 {
                     Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
@@ -373,7 +373,7 @@ namespace PririTia
                             texts[row - startRow] = data[row, column]?.ToString();
                         }
                     }
-                    Aex8y4w1k.Add(nextColumn, texts);
+                    TextData.Add(nextColumn, texts);
                     if (texts.Length > Ae8kk0kq)
                     {
                         // The table's row count only grows, to the longest array added so far.
@@ -389,7 +389,7 @@ namespace PririTia
                         object value = data[row, column];
                         numbers[row - startRow] = raldaDex.AeKYgJ(value);
                     }
-                    AeJ5g4qK.Add(nextColumn, numbers);
+                    NumberData.Add(nextColumn, numbers);
                     if (numbers.Length > Ae8kk0kq)
                     {
                         Ae8kk0kq = numbers.Length;
@@ -403,7 +403,7 @@ namespace PririTia
                         object value = data[row, column];
                         dates[row - startRow] = raldaDex.Aevw9b8k(value);
                     }
-                    AeX9yBV.Add(nextColumn, dates);
+                    DateData.Add(nextColumn, dates);
                     if (dates.Length > Ae8kk0kq)
                     {
                         Ae8kk0kq = dates.Length;
@@ -416,7 +416,7 @@ namespace PririTia
                 // columns are skipped and use no key.
                 if (columnType > 0 || (hasHeaders && !string.IsNullOrEmpty(header?.ToString())))
                 {
-                    AexKkX.Add(nextColumn, columnType);
+                    ColumnTypeCodes.Add(nextColumn, columnType);
                     if (hasHeaders)
                     {
                         string headerText;
@@ -576,7 +576,7 @@ namespace PririTia
                             texts[column - startColumn] = data[row, column]?.ToString();
                         }
                     }
-                    Aex8y4w1k.Add(nextColumn, texts);
+                    TextData.Add(nextColumn, texts);
                     if (texts.Length > Ae8kk0kq)
                     {
                         Ae8kk0kq = texts.Length;
@@ -590,7 +590,7 @@ namespace PririTia
                         object value = data[row, column];
                         numbers[column - startColumn] = raldaDex.AeKYgJ(value);
                     }
-                    AeJ5g4qK.Add(nextColumn, numbers);
+                    NumberData.Add(nextColumn, numbers);
                     if (numbers.Length > Ae8kk0kq)
                     {
                         Ae8kk0kq = numbers.Length;
@@ -604,7 +604,7 @@ namespace PririTia
                         object value = data[row, column];
                         dates[column - startColumn] = raldaDex.Aevw9b8k(value);
                     }
-                    AeX9yBV.Add(nextColumn, dates);
+                    DateData.Add(nextColumn, dates);
                     if (dates.Length > Ae8kk0kq)
                     {
                         Ae8kk0kq = dates.Length;
@@ -615,7 +615,7 @@ namespace PririTia
                 // The column-wise import instead requires non-empty text.
                 if (columnType > 0 || (hasHeaders && header != null))
                 {
-                    AexKkX.Add(nextColumn, columnType);
+                    ColumnTypeCodes.Add(nextColumn, columnType);
                     if (hasHeaders)
                     {
                         string headerText;
@@ -769,31 +769,31 @@ namespace PririTia
             // Arrays are replaced, not resized in place, so references held elsewhere keep the old
             // length.
             int maxLength = 0;
-            foreach (int key in Aex8y4w1k.Keys)
+            foreach (int key in TextData.Keys)
             {
-                if (Aex8y4w1k[key].Length > maxLength)
+                if (TextData[key].Length > maxLength)
                 {
-                    maxLength = Aex8y4w1k[key].Length;
+                    maxLength = TextData[key].Length;
                 }
             }
-            foreach (int key in AeJ5g4qK.Keys)
+            foreach (int key in NumberData.Keys)
             {
-                if (AeJ5g4qK[key].Length > maxLength)
+                if (NumberData[key].Length > maxLength)
                 {
-                    maxLength = AeJ5g4qK[key].Length;
+                    maxLength = NumberData[key].Length;
                 }
             }
-            foreach (int key in AeX9yBV.Keys)
+            foreach (int key in DateData.Keys)
             {
-                if (AeX9yBV[key].Length > maxLength)
+                if (DateData[key].Length > maxLength)
                 {
-                    maxLength = AeX9yBV[key].Length;
+                    maxLength = DateData[key].Length;
                 }
             }
 
-            foreach (int key in Aex8y4w1k.Keys)
+            foreach (int key in TextData.Keys)
             {
-                string[] texts = Aex8y4w1k[key];
+                string[] texts = TextData[key];
                 if (texts.Length != maxLength)
                 {
                     int oldLength = texts.Length;
@@ -805,13 +805,13 @@ namespace PririTia
                             resized[row] = texts[row];
                         }
                     }
-                    Aex8y4w1k[key] = resized;
+                    TextData[key] = resized;
                 }
             }
 
-            foreach (int key in AeJ5g4qK.Keys)
+            foreach (int key in NumberData.Keys)
             {
-                double?[] numbers = AeJ5g4qK[key];
+                double?[] numbers = NumberData[key];
                 if (numbers.Length != maxLength)
                 {
                     int oldLength = numbers.Length;
@@ -823,13 +823,13 @@ namespace PririTia
                             resized[row] = numbers[row];
                         }
                     }
-                    AeJ5g4qK[key] = resized;
+                    NumberData[key] = resized;
                 }
             }
 
-            foreach (int key in AeX9yBV.Keys)
+            foreach (int key in DateData.Keys)
             {
-                DateTime?[] dates = AeX9yBV[key];
+                DateTime?[] dates = DateData[key];
                 if (dates.Length != maxLength)
                 {
                     int oldLength = dates.Length;
@@ -841,7 +841,7 @@ namespace PririTia
                             resized[row] = dates[row];
                         }
                     }
-                    AeX9yBV[key] = resized;
+                    DateData[key] = resized;
                 }
             }
             Ae8kk0kq = maxLength;
@@ -860,7 +860,7 @@ namespace PririTia
         {
             //headers and data types of the incoming columns
             SortedDictionary<int, string> headers = Ae6j8b7wY;
-            SortedDictionary<int, int> types = AexKkX;
+            SortedDictionary<int, int> types = ColumnTypeCodes;
             int columnCount = Ae6j8b7wY.Count;                      //number of columns in table
             int partCount = 0;                                      //maximum number of '/' separated parts in any header
 
@@ -1157,7 +1157,7 @@ namespace PririTia
                 int targetType = uniqueTypes[target];
                 // Source columns are converted to the merged type before copying, so they can be
                 // read from the matching typed dictionary. This changes the current table as well.
-                if (targetType != AexKkX[column])
+                if (targetType != ColumnTypeCodes[column])
                 {
                     if (targetType == 1)
                     {
@@ -1189,12 +1189,12 @@ namespace PririTia
 
                     if (targetType == 1)
                     {
-                        string[] values = Aex8y4w1k[column];
+                        string[] values = TextData[column];
                         // Nulls are not copied, so a sequence counts as used for a row only when
                         // it has at least one value.
                         if (values[row] != null)
                         {
-                            string[] targets = result.Aex8y4w1k[target];
+                            string[] targets = result.TextData[target];
                             int sequence = sequenceIndex[column];
                             if (!usedSequences.Contains(sequence)) { usedSequences.Add(sequence); }
                             targets[row * sequenceCount + sequence] = values[row];
@@ -1202,10 +1202,10 @@ namespace PririTia
                     }
                     else if (targetType == 2)
                     {
-                        double?[] values = AeJ5g4qK[column];
+                        double?[] values = NumberData[column];
                         if (values[row] != null)
                         {
-                            double?[] targets = result.AeJ5g4qK[target];
+                            double?[] targets = result.NumberData[target];
                             int sequence = sequenceIndex[column];
                             if (!usedSequences.Contains(sequence)) { usedSequences.Add(sequence); }
                             targets[row * sequenceCount + sequence] = values[row];
@@ -1213,10 +1213,10 @@ namespace PririTia
                     }
                     else if (targetType == 3)
                     {
-                        DateTime?[] values = AeX9yBV[column];
+                        DateTime?[] values = DateData[column];
                         if (values[row] != null)
                         {
-                            DateTime?[] targets = result.AeX9yBV[target];
+                            DateTime?[] targets = result.DateData[target];
                             int sequence = sequenceIndex[column];
                             if (!usedSequences.Contains(sequence)) { usedSequences.Add(sequence); }
                             targets[row * sequenceCount + sequence] = values[row];
@@ -1246,8 +1246,8 @@ namespace PririTia
                         int sharedType = uniqueTypes[sharedColumns[i]];
                         if (sharedType == 1)
                         {
-                            string[] values = Aex8y4w1k[sourceColumn];
-                            string[] targets = result.Aex8y4w1k[sharedColumns[i]];
+                            string[] values = TextData[sourceColumn];
+                            string[] targets = result.TextData[sharedColumns[i]];
                             foreach (int sequence in usedSequences)
                             {
                                 targets[row * sequenceCount + sequence] = values[row];
@@ -1255,8 +1255,8 @@ namespace PririTia
                         }
                         else if (sharedType == 2)
                         {
-                            double?[] values = AeJ5g4qK[sourceColumn];
-                            double?[] targets = result.AeJ5g4qK[sharedColumns[i]];
+                            double?[] values = NumberData[sourceColumn];
+                            double?[] targets = result.NumberData[sharedColumns[i]];
                             foreach (int sequence in usedSequences)
                             {
                                 targets[row * sequenceCount + sequence] = values[row];
@@ -1264,8 +1264,8 @@ namespace PririTia
                         }
                         else if (sharedType == 3)
                         {
-                            DateTime?[] values = AeX9yBV[sourceColumn];
-                            DateTime?[] targets = result.AeX9yBV[sharedColumns[i]];
+                            DateTime?[] values = DateData[sourceColumn];
+                            DateTime?[] targets = result.DateData[sharedColumns[i]];
                             foreach (int sequence in usedSequences)
                             {
                                 targets[row * sequenceCount + sequence] = values[row];

@@ -65,7 +65,7 @@ namespace PririTia
                         continue;
                     }
 
-                    int type = AexKkX[index];
+                    int type = ColumnTypeCodes[index];
                     int otherType = otherTable.Ae0x2jyK(otherKey);
                     if (type == 0)
                     {
@@ -85,7 +85,7 @@ namespace PririTia
                 }
                 else if (columnIndexes.TryGetValue(otherName, out var sharedIndex))
                 {
-                    int type = AexKkX[sharedIndex];
+                    int type = ColumnTypeCodes[sharedIndex];
                     int otherType = otherTable.Ae0x2jyK(otherKey);
                     if (type == 0)
                     {
@@ -146,13 +146,13 @@ namespace PririTia
                         return raldaDex.g[1047];
                     }
 
-                    int type = AexKkX[column];
+                    int type = ColumnTypeCodes[column];
                     if (type == 1)
                     {
                         // Text keys pass through Aejz3jX with the case and space options before
                         // hashing, so values differing only in those can match; the other table
                         // applies the same options.
-                        if (Aex8y4w1k.TryGetValue(column, out var strings))
+                        if (TextData.TryGetValue(column, out var strings))
                         {
                             int length = strings.Length;
                             for (int row = 0; row < length; row++)
@@ -169,7 +169,7 @@ namespace PririTia
                     }
                     else if (type == 2)
                     {
-                        if (AeJ5g4qK.TryGetValue(column, out var numbers))
+                        if (NumberData.TryGetValue(column, out var numbers))
                         {
                             int length = numbers.Length;
                             for (int row = 0; row < length; row++)
@@ -181,7 +181,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (type == 3 && AeX9yBV.TryGetValue(column, out var dates))
+                    else if (type == 3 && DateData.TryGetValue(column, out var dates))
                     {
                         int length = dates.Length;
                         for (int row = 0; row < length; row++)
@@ -355,7 +355,7 @@ namespace PririTia
             // case-insensitive full name match.
             if (operation.Equals(raldaDex.g[1040], StringComparison.OrdinalIgnoreCase))
             {
-                if (AexKkX[columnIndex] != 2)
+                if (ColumnTypeCodes[columnIndex] != 2)
                 {
                     return raldaDex.g[1055];
                 }
@@ -365,7 +365,7 @@ namespace PririTia
                     return raldaDex.g[1056];
                 }
 
-                double?[] values = AeJ5g4qK[columnIndex];
+                double?[] values = NumberData[columnIndex];
                 double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
                 double?[] results = new double?[Ae8kk0kq];
                 for (int row = 0; row < Ae8kk0kq; row++)
@@ -391,7 +391,7 @@ namespace PririTia
             }
             else if (operation.Equals(raldaDex.g[1043], StringComparison.OrdinalIgnoreCase))
             {
-                if (AexKkX[columnIndex] != 2)
+                if (ColumnTypeCodes[columnIndex] != 2)
                 {
                     return raldaDex.g[1055];
                 }
@@ -401,7 +401,7 @@ namespace PririTia
                     return raldaDex.g[1056];
                 }
 
-                double?[] values = AeJ5g4qK[columnIndex];
+                double?[] values = NumberData[columnIndex];
                 double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
                 double?[] results = new double?[Ae8kk0kq];
                 for (int row = 0; row < Ae8kk0kq; row++)
@@ -434,7 +434,7 @@ namespace PririTia
             }
             else if (operation.Equals(raldaDex.g[1042], StringComparison.OrdinalIgnoreCase))
             {
-                if (AexKkX[columnIndex] != 2)
+                if (ColumnTypeCodes[columnIndex] != 2)
                 {
                     return raldaDex.g[1055];
                 }
@@ -444,7 +444,7 @@ namespace PririTia
                     return raldaDex.g[1056];
                 }
 
-                double?[] values = AeJ5g4qK[columnIndex];
+                double?[] values = NumberData[columnIndex];
                 double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
                 double?[] results = new double?[Ae8kk0kq];
                 for (int row = 0; row < Ae8kk0kq; row++)
@@ -474,7 +474,7 @@ namespace PririTia
             }
             else if (operation.Equals(raldaDex.g[1041], StringComparison.OrdinalIgnoreCase))
             {
-                if (AexKkX[columnIndex] != 2)
+                if (ColumnTypeCodes[columnIndex] != 2)
                 {
                     return raldaDex.g[1055];
                 }
@@ -484,7 +484,7 @@ namespace PririTia
                     return raldaDex.g[1056];
                 }
 
-                double?[] values = AeJ5g4qK[columnIndex];
+                double?[] values = NumberData[columnIndex];
                 double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
                 double?[] results = new double?[Ae8kk0kq];
                 for (int row = 0; row < Ae8kk0kq; row++)
@@ -514,7 +514,7 @@ namespace PririTia
             }
             else if (operation.Contains(raldaDex.g[1049]))
             {
-                if (AexKkX[columnIndex] != 3)
+                if (ColumnTypeCodes[columnIndex] != 3)
                 {
                     return raldaDex.g[1057];
                 }
@@ -524,7 +524,7 @@ namespace PririTia
                     return raldaDex.g[1058];
                 }
 
-                System.DateTime?[] dates = AeX9yBV[columnIndex];
+                System.DateTime?[] dates = DateData[columnIndex];
                 System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
                 double?[] results = new double?[Ae8kk0kq];
                 for (int row = 0; row < Ae8kk0kq; row++)
@@ -553,7 +553,7 @@ namespace PririTia
             }
             else if (operation.Contains(raldaDex.g[1050]))
             {
-                if (AexKkX[columnIndex] != 3)
+                if (ColumnTypeCodes[columnIndex] != 3)
                 {
                     return raldaDex.g[1057];
                 }
@@ -563,7 +563,7 @@ namespace PririTia
                     return raldaDex.g[1058];
                 }
 
-                System.DateTime?[] dates = AeX9yBV[columnIndex];
+                System.DateTime?[] dates = DateData[columnIndex];
                 System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
                 double?[] results = new double?[Ae8kk0kq];
                 for (int row = 0; row < Ae8kk0kq; row++)
@@ -591,7 +591,7 @@ namespace PririTia
             }
             else if (operation.Contains(raldaDex.g[1051]))
             {
-                if (AexKkX[columnIndex] != 3)
+                if (ColumnTypeCodes[columnIndex] != 3)
                 {
                     return raldaDex.g[1057];
                 }
@@ -601,7 +601,7 @@ namespace PririTia
                     return raldaDex.g[1058];
                 }
 
-                System.DateTime?[] dates = AeX9yBV[columnIndex];
+                System.DateTime?[] dates = DateData[columnIndex];
                 System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
                 double?[] results = new double?[Ae8kk0kq];
                 for (int row = 0; row < Ae8kk0kq; row++)
@@ -629,7 +629,7 @@ namespace PririTia
             }
             else if (operation.Contains(raldaDex.g[1052]))
             {
-                if (AexKkX[columnIndex] != 3)
+                if (ColumnTypeCodes[columnIndex] != 3)
                 {
                     return raldaDex.g[1057];
                 }
@@ -639,7 +639,7 @@ namespace PririTia
                     return raldaDex.g[1058];
                 }
 
-                System.DateTime?[] dates = AeX9yBV[columnIndex];
+                System.DateTime?[] dates = DateData[columnIndex];
                 System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
                 double?[] results = new double?[Ae8kk0kq];
                 for (int row = 0; row < Ae8kk0kq; row++)

@@ -45,20 +45,20 @@ namespace PririTia
             int idColumn = -1;
             foreach (int c in Ae6j8b7wY.Keys)
             {
-                if (Ae6j8b7wY[c] == aeCore.g[1267] && AexKkX[c] == 1)
+                if (Ae6j8b7wY[c] == aeCore.g[1267] && ColumnTypeCodes[c] == 1)
                 {
                     idColumn = c;
                     break;
                 }
             }
             if (idColumn < 0) return;
-            int row = System.Array.IndexOf(Aex8y4w1k[idColumn], rowKey);
+            int row = System.Array.IndexOf(TextData[idColumn], rowKey);
             if (row < 0 || row >= Ae8kk0kq) return;
 
             int valueColumn = -1;
             foreach (int c in Ae6j8b7wY.Keys)
             {
-                if (Ae6j8b7wY[c] == columnName && AexKkX[c] == 2)
+                if (Ae6j8b7wY[c] == columnName && ColumnTypeCodes[c] == 2)
                 {
                     valueColumn = c;
                     break;
@@ -69,7 +69,7 @@ namespace PririTia
                 addColumn(new double?[Ae8kk0kq], columnName);
                 valueColumn = Ae6j8b7wY.Count - 1;
             }
-            AeJ5g4qK[valueColumn][row] = value;
+            NumberData[valueColumn][row] = value;
         }
 
         /// <summary>

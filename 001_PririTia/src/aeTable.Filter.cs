@@ -222,7 +222,7 @@ namespace PririTia
                             bool conditionMet = false;
                             if (columnTypes[i] == 1) //category
                             {
-                                string s = Aex8y4w1k[columnIndexes[i]][r];
+                                string s = TextData[columnIndexes[i]][r];
                                 string criterionValue = textValues[i];
                                 Ae4kwVq.AeJV4yk constraint = textConstraints[i];
                                 // Blank cells are decided only by the blank-specific constraints.
@@ -477,7 +477,7 @@ namespace PririTia
                             }
                             else if (columnTypes[i] == 2) // number
                             {
-                                double? x = AeJ5g4qK[columnIndexes[i]][r];
+                                double? x = NumberData[columnIndexes[i]][r];
                                 double? criterionValue = numberValues[i];
                                 Ae4kwVq.AejVY3x constraint = numberConstraints[i];
                                 // A blank cell or a missing criterion value fails every numeric
@@ -544,7 +544,7 @@ namespace PririTia
                             }
                             else if (columnTypes[i] == 3) //date
                             {
-                                DateTime? x = AeX9yBV[columnIndexes[i]][r];
+                                DateTime? x = DateData[columnIndexes[i]][r];
                                 DateTime? criterionValue = dateValues[i];
                                 Ae4kwVq.AexZJ9q constraint = dateConstraints[i];
                                 // Dates compare by full DateTime value including the time of day,
@@ -636,9 +636,9 @@ namespace PririTia
                     if (excludeBlankRows)
                     {
                         hasValue = false;
-                        foreach (int key in Aex8y4w1k.Keys)
+                        foreach (int key in TextData.Keys)
                         {
-                            if (Aex8y4w1k[key][r] != null)
+                            if (TextData[key][r] != null)
                             {
                                 hasValue = true;
                                 break;
@@ -646,9 +646,9 @@ namespace PririTia
                         }
                         if (!hasValue)
                         {
-                            foreach (int key in AeJ5g4qK.Keys)
+                            foreach (int key in NumberData.Keys)
                             {
-                                if (AeJ5g4qK[key][r] != null)
+                                if (NumberData[key][r] != null)
                                 {
                                     hasValue = true;
                                     break;
@@ -657,9 +657,9 @@ namespace PririTia
                         }
                         if (!hasValue)
                         {
-                            foreach (int key in AeX9yBV.Keys)
+                            foreach (int key in DateData.Keys)
                             {
-                                if (AeX9yBV[key][r] != null)
+                                if (DateData[key][r] != null)
                                 {
                                     hasValue = true;
                                     break;
@@ -688,7 +688,7 @@ namespace PririTia
             // selected rows.
             for (int c = 0; c < Ae6j8b7wY.Count; c++)
             {
-                int t = AexKkX[c];
+                int t = ColumnTypeCodes[c];
                 if (t == 1)
                 {
                     bool hasText = false;
@@ -699,7 +699,7 @@ namespace PririTia
                     {
                         foreach (int i in selectedRows)
                         {
-                            if (!string.IsNullOrEmpty(Aex8y4w1k[c][i]))
+                            if (!string.IsNullOrEmpty(TextData[c][i]))
                             {
                                 hasText = true;
                                 break;
@@ -716,7 +716,7 @@ namespace PririTia
                         int index = 0;
                         foreach (int i in selectedRows)
                         {
-                            texts[index] = Aex8y4w1k[c][i];
+                            texts[index] = TextData[c][i];
                             index++;
                         }
                         result.addColumn(texts, Ae6j8b7wY[c]);
@@ -729,7 +729,7 @@ namespace PririTia
                     {
                         foreach (int i in selectedRows)
                         {
-                            if (AeJ5g4qK[c][i].HasValue)
+                            if (NumberData[c][i].HasValue)
                             {
                                 hasNumber = true;
                                 break;
@@ -746,7 +746,7 @@ namespace PririTia
                         int index = 0;
                         foreach (int i in selectedRows)
                         {
-                            numbers[index] = AeJ5g4qK[c][i];
+                            numbers[index] = NumberData[c][i];
                             index++;
                         }
                         result.addColumn(numbers, Ae6j8b7wY[c]);
@@ -759,7 +759,7 @@ namespace PririTia
                     {
                         foreach (int i in selectedRows)
                         {
-                            if (AeX9yBV[c][i].HasValue)
+                            if (DateData[c][i].HasValue)
                             {
                                 hasDate = true;
                                 break;
@@ -776,7 +776,7 @@ namespace PririTia
                         int index = 0;
                         foreach (int i in selectedRows)
                         {
-                            dates[index] = AeX9yBV[c][i];
+                            dates[index] = DateData[c][i];
                             index++;
                         }
                         result.addColumn(dates, Ae6j8b7wY[c]);
@@ -923,9 +923,9 @@ namespace PririTia
             // nothing is replaced.
             foreach (int c in columns)
             {
-                if (AexKkX[c] == 1)
+                if (ColumnTypeCodes[c] == 1)
                 {
-                    string[] values = Aex8y4w1k[c];
+                    string[] values = TextData[c];
                     StringComparison comparison = StringComparison.CurrentCultureIgnoreCase;
                     if (!ignoreCase)
                     {

@@ -39,11 +39,11 @@ namespace PririTia
                 if (column >= Ae6j8b7wY.Count || Ae8kk0kq == 0)
                     return null;
 
-                int columnType = AexKkX[column];
+                int columnType = ColumnTypeCodes[column];
 
                 if (columnType == 1) // string
                 {
-                    if (Aex8y4w1k.TryGetValue(column, out string[] texts))
+                    if (TextData.TryGetValue(column, out string[] texts))
                     {
                         for (int row = 0; row < texts.Length; row++)
                         {
@@ -58,7 +58,7 @@ namespace PririTia
                 }
                 else if (columnType == 2) // double
                 {
-                    if (AeJ5g4qK.TryGetValue(column, out double?[] numbers))
+                    if (NumberData.TryGetValue(column, out double?[] numbers))
                     {
                         for (int row = 0; row < numbers.Length; row++)
                         {
@@ -68,7 +68,7 @@ namespace PririTia
                 }
                 else if (columnType == 3) // date
                 {
-                    if (AeX9yBV.TryGetValue(column, out DateTime?[] dates))
+                    if (DateData.TryGetValue(column, out DateTime?[] dates))
                     {
                         for (int row = 0; row < dates.Length; row++)
                         {
@@ -537,7 +537,7 @@ namespace PririTia
             int groupCount = Ae9j5jX2w.Count;
             // This assumes the source column is a text column. A missing key throws
             // KeyNotFoundException.
-            string[] seriesData = Aekz4vz.Aex8y4w1k[AexY7j1j];
+            string[] seriesData = Aekz4vz.TextData[AexY7j1j];
             string[] colData = new string[groupCount]; // size of array known, use it to set the inital size (performance increase)... 
             int i = 0;
             foreach (KeyValuePair<int, List<int>> group in Ae9j5jX2w)

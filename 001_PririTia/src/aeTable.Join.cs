@@ -97,7 +97,7 @@ namespace PririTia
 
                 if (d1.TryGetValue(colname2, out firstuniquecolint2))
                 {
-                    int ftype = AexKkX[firstuniquecolint2];
+                    int ftype = ColumnTypeCodes[firstuniquecolint2];
                     col2Type = rightTable.Ae0x2jyK(k2);
 
                     // A left column with type 0 has no typed storage yet. It gets an empty array
@@ -180,7 +180,7 @@ namespace PririTia
                     int col1Type = 0;
                     if (col1index >= 0)
                     {
-                        col1Type = AexKkX[col1index];
+                        col1Type = ColumnTypeCodes[col1index];
 
                         if (col1Type == 1)
                         {
@@ -387,14 +387,14 @@ namespace PririTia
             // these.
             for (int colIndex = 0; colIndex < Ae6j8b7wY.Count; colIndex++)
             {
-                int coli = AexKkX[colIndex];
+                int coli = ColumnTypeCodes[colIndex];
 
                 if (coli == 1)
                 {
                     // corobj is true only when the right table has a column with the same name.
                     // Without one, left values pass through and the appended rows stay null.
                     bool corobj = false; //have corresponding obj?
-                    string[] leftValues = Aex8y4w1k[colIndex];
+                    string[] leftValues = TextData[colIndex];
                     string[] rightValues = null;
 
                     for (int sinti = 0; sinti < rightColCount; sinti++)
@@ -870,9 +870,9 @@ namespace PririTia
                 }
                 else if (coli == 2)
                 {
-                    // Number column: left values come from AeJ5g4qK, and the right column is
+                    // Number column: left values come from NumberData, and the right column is
                     // converted to double? through AeJQ2ww when its type is not numeric.
-                    double?[] dblii = AeJ5g4qK[colIndex];
+                    double?[] dblii = NumberData[colIndex];
                     bool corobj = false; //have corresponding obj?
 
                     double?[] inarr2 = null;
@@ -1614,9 +1614,9 @@ namespace PririTia
                 else if (coli == 3) //datetime
                 {
                     bool corobj = false; //have corresponding obj?
-                    // Date column: left values come from AeX9yBV, and the right column is
+                    // Date column: left values come from DateData, and the right column is
                     // converted to DateTime? through Ae3j1w4z8j when its type is not a date.
-                    DateTime?[] inarr1 = AeX9yBV[colIndex];
+                    DateTime?[] inarr1 = DateData[colIndex];
                     DateTime?[] inarr2 = null;
                     for (int sinti = 0; sinti < rightColCount; sinti++)
                     {

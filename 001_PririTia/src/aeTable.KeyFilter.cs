@@ -64,7 +64,7 @@ namespace PririTia
 				{
 					if (columnIndexByName.TryGetValue(colName, out int ThisColIdx))
 					{
-						int ThisColType = AexKkX[ThisColIdx];
+						int ThisColType = ColumnTypeCodes[ThisColIdx];
 						int refColType = refTable.Ae0x2jyK(refColIdx);
 						// A column still at type 0 takes the reference column's type, getting an
 						// array of this table's length filled with nulls. Columns that already
@@ -90,7 +90,7 @@ namespace PririTia
 				{
 					if (columnIndexByName.TryGetValue(colName, out int ThisColIdx))
 					{
-						int ThisColType = AexKkX[ThisColIdx];
+						int ThisColType = ColumnTypeCodes[ThisColIdx];
 						int refColType = refTable.Ae0x2jyK(refColIdx);
 						if (ThisColType == 0)
 						{
@@ -131,10 +131,10 @@ namespace PririTia
 					// This is reached only if a key column is still missing after the adds above.
 					return raldaDex.g[1047];
 				}
-				int ThisColType = AexKkX[foundColIdx];
+				int ThisColType = ColumnTypeCodes[foundColIdx];
 				if (ThisColType == 1)
 				{
-					if (Aex8y4w1k.TryGetValue(foundColIdx, out string[] values))
+					if (TextData.TryGetValue(foundColIdx, out string[] values))
 					{
 						for (int valueCount = values.Length, row = 0; row < valueCount; row++)
 						{
@@ -150,7 +150,7 @@ namespace PririTia
 				}
 				else if (ThisColType == 2)
 				{
-					if (AeJ5g4qK.TryGetValue(foundColIdx, out double?[] values))
+					if (NumberData.TryGetValue(foundColIdx, out double?[] values))
 					{
 						for (int valueCount = values.Length, row = 0; row < valueCount; row++)
 						{
@@ -164,7 +164,7 @@ namespace PririTia
 				}
 				else if (ThisColType == 3)
 				{
-					if (AeX9yBV.TryGetValue(foundColIdx, out DateTime?[] values))
+					if (DateData.TryGetValue(foundColIdx, out DateTime?[] values))
 					{
 						for (int valueCount = values.Length, row = 0; row < valueCount; row++)
 						{
@@ -327,10 +327,10 @@ namespace PririTia
 				int outRowCount = matchesByRow.Count;
 				for (int colIdx = 0; colIdx < Ae6j8b7wY.Count; colIdx++)
 				{
-					int ThisColType = AexKkX[colIdx];
+					int ThisColType = ColumnTypeCodes[colIdx];
 					if (ThisColType == 1)
 					{
-						string[] values = Aex8y4w1k[colIdx];
+						string[] values = TextData[colIdx];
 						string[] outValues = new string[outRowCount];
 						int outRow = 0;
 						for (int row = 0; row < Ae8kk0kq; row++)
@@ -345,7 +345,7 @@ namespace PririTia
 					}
 					else if (ThisColType == 2)
 					{
-						double?[] values = AeJ5g4qK[colIdx];
+						double?[] values = NumberData[colIdx];
 						double?[] outValues = new double?[outRowCount];
 						int outRow = 0;
 						for (int row = 0; row < Ae8kk0kq; row++)
@@ -360,7 +360,7 @@ namespace PririTia
 					}
 					else if (ThisColType == 3)
 					{
-						DateTime?[] values = AeX9yBV[colIdx];
+						DateTime?[] values = DateData[colIdx];
 						DateTime?[] outValues = new DateTime?[outRowCount];
 						int outRow = 0;
 						for (int row = 0; row < Ae8kk0kq; row++)
@@ -391,10 +391,10 @@ namespace PririTia
 				int outRowCount = (Ae8kk0kq - matchesByRow.Count);
 				for (int colIdx = 0; colIdx < Ae6j8b7wY.Count; colIdx++)
 				{
-					int ThisColType = AexKkX[colIdx];
+					int ThisColType = ColumnTypeCodes[colIdx];
 					if (ThisColType == 1)
 					{
-						string[] values = Aex8y4w1k[colIdx];
+						string[] values = TextData[colIdx];
 						string[] outValues = new string[outRowCount];
 						int outRow = 0;
 						for (int row = 0; row < Ae8kk0kq; row++)
@@ -409,7 +409,7 @@ namespace PririTia
 					}
 					else if (ThisColType == 2)
 					{
-						double?[] values = AeJ5g4qK[colIdx];
+						double?[] values = NumberData[colIdx];
 						double?[] outValues = new double?[outRowCount];
 						int outRow = 0;
 						for (int row = 0; row < Ae8kk0kq; row++)
@@ -424,7 +424,7 @@ namespace PririTia
 					}
 					else if (ThisColType == 3)
 					{
-						DateTime?[] values = AeX9yBV[colIdx];
+						DateTime?[] values = DateData[colIdx];
 						DateTime?[] outValues = new DateTime?[outRowCount];
 						int outRow = 0;
 						for (int row = 0; row < Ae8kk0kq; row++)

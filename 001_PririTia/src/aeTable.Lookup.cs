@@ -16,7 +16,7 @@ public partial class aeTable
 	public async System.Threading.Tasks.Task<string> Ae0qwj4y(aeTable source, int keyField, int sourceKeyField, List<string> fields, bool ignoreCase, bool ignoreSpaces, Aggregation textAggregation, Aggregation numberAggregation, Aggregation dateAggregation, System.Threading.CancellationTokenSource cts)
 	{
 		var sourceNames = source.Ae6j8b7wY;
-		var sourceTypes = source.AexKkX;
+		var sourceTypes = source.ColumnTypeCodes;
 		var sourceCount = sourceNames.Count;
 
 		var fieldMap = new Dictionary<int, int>();		// new field -> source field
@@ -74,7 +74,7 @@ public partial class aeTable
 		// key column of another type here finds no rows.
 		if (sourceTypes[sourceKeyField] == 1)      // if Key is str
 		{
-			var keys = source.Aex8y4w1k[sourceKeyField];
+			var keys = source.TextData[sourceKeyField];
 
 			for (var i = 0; i < source.Ae8kk0kq; i++)
 			{
@@ -99,7 +99,7 @@ public partial class aeTable
 		}
 		else if (sourceTypes[sourceKeyField] == 2)      // If Key is double
 		{
-			var keys = source.AeJ5g4qK[sourceKeyField];
+			var keys = source.NumberData[sourceKeyField];
 
 			for (var i = 0; i < source.Ae8kk0kq; i++)
 			{
@@ -124,7 +124,7 @@ public partial class aeTable
 		}
 		else if (sourceTypes[sourceKeyField] == 3)      // If Key is date
 		{
-			var keys = source.AeX9yBV[sourceKeyField];
+			var keys = source.DateData[sourceKeyField];
 
 			for (var i = 0; i < source.Ae8kk0kq; i++)
 			{
@@ -153,7 +153,7 @@ public partial class aeTable
 
 		// The key column of this table is read with its own type; it must match the source key
 		// type for lookups to find anything.
-		var keyType = AexKkX[keyField];
+		var keyType = ColumnTypeCodes[keyField];
 
 		foreach (var field in fieldMap.Keys)
 		{
@@ -161,10 +161,10 @@ public partial class aeTable
 
 			// The first two aggregation branches for counts of text and dates compute the same
 			// value: every non-null cell is counted, empty strings included.
-			if (AexKkX[field] == 2 && sourceTypes[sourceField] == 1)      // Count str
+			if (ColumnTypeCodes[field] == 2 && sourceTypes[sourceField] == 1)      // Count str
 			{
 				var values = source.Aex6jWQ(sourceField);
-				var results = AeJ5g4qK[field];
+				var results = NumberData[field];
 
 				if (textAggregation == Aggregation.AevB8b3j)
 				{
@@ -226,10 +226,10 @@ public partial class aeTable
 					}
 				}
 			}
-			else if (AexKkX[field] == 2 && sourceTypes[sourceField] == 3)      // Count date
+			else if (ColumnTypeCodes[field] == 2 && sourceTypes[sourceField] == 3)      // Count date
 			{
 				var values = source.Aex4jYb(sourceField);
-				var results = AeJ5g4qK[field];
+				var results = NumberData[field];
 
 				if (dateAggregation == Aggregation.AevB8b3j)
 				{
@@ -287,10 +287,10 @@ public partial class aeTable
 					}
 				}
 			}
-			else if (AexKkX[field] == 1 && sourceTypes[sourceField] == 1)       // group str
+			else if (ColumnTypeCodes[field] == 1 && sourceTypes[sourceField] == 1)       // group str
 			{
 				var values = source.Aex6jWQ(sourceField);
-				var results = Aex8y4w1k[field];
+				var results = TextData[field];
 
 				if (textAggregation == Aggregation.AeB2jzk)
 				{
@@ -412,10 +412,10 @@ public partial class aeTable
 					}
 				}
 			}
-			else if (AexKkX[field] == 2 && sourceTypes[sourceField] == 2)     // group double
+			else if (ColumnTypeCodes[field] == 2 && sourceTypes[sourceField] == 2)     // group double
 			{
 				var values = source.Aej6vW0j(sourceField);
-				var results = AeJ5g4qK[field];
+				var results = NumberData[field];
 
 				if (numberAggregation == Aggregation.Aexj6kv)
 				{
@@ -741,10 +741,10 @@ public partial class aeTable
 					}
 				}
 			}
-			else if (AexKkX[field] == 3 && sourceTypes[sourceField] == 3)     // group datetime
+			else if (ColumnTypeCodes[field] == 3 && sourceTypes[sourceField] == 3)     // group datetime
 			{
 				var values = source.Aex4jYb(sourceField);
-				var results = AeX9yBV[field];
+				var results = DateData[field];
 
 				if (dateAggregation == Aggregation.Aex8z5z6w)
 				{
@@ -848,7 +848,7 @@ public partial class aeTable
 	{
 		if (keyType == 1)    // string
 		{
-			var key = Aex8y4w1k[keyField][r1];
+			var key = TextData[keyField][r1];
 			if (!string.IsNullOrEmpty(key))
 			{
 				// The key must be normalized with the same flags used to build the text index, or
@@ -864,7 +864,7 @@ public partial class aeTable
 		}
 		else if (keyType == 2)    // numerique
 		{
-			var xKey = AeJ5g4qK[keyField][r1];
+			var xKey = NumberData[keyField][r1];
 			List<int> lst0;
 			if (xKey != null && numberIndex.TryGetValue(xKey.Value, out lst0))
 			{
@@ -873,7 +873,7 @@ public partial class aeTable
 		}
 		else if (keyType == 3)     // datetime
 		{
-			var xKey = AeX9yBV[keyField][r1];
+			var xKey = DateData[keyField][r1];
 			List<int> lst0;
 			if (xKey != null && dateIndex.TryGetValue(xKey.Value, out lst0))
 			{

@@ -82,7 +82,7 @@ namespace PririTia
             {
                 length = -1;
             }
-            string[] values = Aex8y4w1k[column];
+            string[] values = TextData[column];
             string[] result = new string[Ae8kk0kq];
             for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
             {
@@ -123,7 +123,7 @@ namespace PririTia
                     numericPart = true;
                 }
             }
-            string[] values = Aex8y4w1k[column];
+            string[] values = TextData[column];
             double?[] result = new double?[Ae8kk0kq];
             for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
             {
@@ -160,7 +160,7 @@ namespace PririTia
                 }
                 pattern = formatPart.Contains(aeCore.g[1083]) ? formatPart.Substring(formatPart.IndexOf(':') + 1) : string.Empty;
             }
-            string[] values = Aex8y4w1k[column];
+            string[] values = TextData[column];
             DateTime?[] result = new DateTime?[Ae8kk0kq];
             for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
             {
@@ -203,7 +203,7 @@ namespace PririTia
                     pattern = rest.Substring(formatKey + aeCore.g[1085].Length);
                 }
             }
-            double?[] values = AeJ5g4qK[column];
+            double?[] values = NumberData[column];
             string[] result = new string[Ae8kk0kq];
             for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
             {
@@ -243,7 +243,7 @@ namespace PririTia
             {
                 return;
             }
-            double?[] values = AeJ5g4qK[column];
+            double?[] values = NumberData[column];
             for (int row = 0; row < values.Length; row++)
             {
                 if (values[row].HasValue)
@@ -286,31 +286,31 @@ namespace PririTia
             {
                 return;
             }
-            foreach (int column in new List<int>(Aex8y4w1k.Keys))
+            foreach (int column in new List<int>(TextData.Keys))
             {
-                if (Aex8y4w1k[column].Length > maxRows)
+                if (TextData[column].Length > maxRows)
                 {
-                    string[] values = Aex8y4w1k[column];
+                    string[] values = TextData[column];
                     Array.Resize(ref values, maxRows);
-                    Aex8y4w1k[column] = values;
+                    TextData[column] = values;
                 }
             }
-            foreach (int column in new List<int>(AeJ5g4qK.Keys))
+            foreach (int column in new List<int>(NumberData.Keys))
             {
-                if (AeJ5g4qK[column].Length > maxRows)
+                if (NumberData[column].Length > maxRows)
                 {
-                    double?[] values = AeJ5g4qK[column];
+                    double?[] values = NumberData[column];
                     Array.Resize(ref values, maxRows);
-                    AeJ5g4qK[column] = values;
+                    NumberData[column] = values;
                 }
             }
-            foreach (int column in new List<int>(AeX9yBV.Keys))
+            foreach (int column in new List<int>(DateData.Keys))
             {
-                if (AeX9yBV[column].Length > maxRows)
+                if (DateData[column].Length > maxRows)
                 {
-                    DateTime?[] values = AeX9yBV[column];
+                    DateTime?[] values = DateData[column];
                     Array.Resize(ref values, maxRows);
-                    AeX9yBV[column] = values;
+                    DateData[column] = values;
                 }
             }
             Ae8kk0kq = maxRows;
@@ -334,11 +334,11 @@ namespace PririTia
             added.Ae3q9xJW(columns, headers, dateFormat, formats ?? new Dictionary<int, string>(), decimalSeparator, thousandsSeparator);
             if (Ae6j8b7wY.Count == 0)
             {
-                AexKkX = added.AexKkX;
+                ColumnTypeCodes = added.ColumnTypeCodes;
                 Ae6j8b7wY = added.Ae6j8b7wY;
-                Aex8y4w1k = added.Aex8y4w1k;
-                AeJ5g4qK = added.AeJ5g4qK;
-                AeX9yBV = added.AeX9yBV;
+                TextData = added.TextData;
+                NumberData = added.NumberData;
+                DateData = added.DateData;
                 Ae1jBg8j = added.Ae1jBg8j;
                 Ae8kk0kq = added.Ae8kk0kq;
                 return;
@@ -365,7 +365,7 @@ namespace PririTia
             aeTable result = new aeTable();
             foreach (KeyValuePair<int, string> header in Ae6j8b7wY)
             {
-                if (AexKkX[header.Key] == 10)
+                if (ColumnTypeCodes[header.Key] == 10)
                 {
                     result.AeJVzW(Ae1jBg8j[header.Key], header.Value);
                     continue;
@@ -379,11 +379,11 @@ namespace PririTia
                     AegqbColumn(result, header.Value, total, added, header.Key, firstRows, added.Ae8kk0kq, this, -1, 0, firstRows);
                 }
             }
-            AexKkX = result.AexKkX;
+            ColumnTypeCodes = result.ColumnTypeCodes;
             Ae6j8b7wY = result.Ae6j8b7wY;
-            Aex8y4w1k = result.Aex8y4w1k;
-            AeJ5g4qK = result.AeJ5g4qK;
-            AeX9yBV = result.AeX9yBV;
+            TextData = result.TextData;
+            NumberData = result.NumberData;
+            DateData = result.DateData;
             Ae1jBg8j = result.Ae1jBg8j;
             Ae8kk0kq = total;
         }
@@ -395,8 +395,8 @@ namespace PririTia
         /// </summary>
         private static void AegqbColumn(aeTable result, string name, int total, aeTable first, int firstColumn, int firstOffset, int firstRows, aeTable second, int secondColumn, int secondOffset, int secondRows)
         {
-            int firstType = first.AexKkX[firstColumn];
-            int secondType = secondColumn < 0 ? 0 : second.AexKkX[secondColumn];
+            int firstType = first.ColumnTypeCodes[firstColumn];
+            int secondType = secondColumn < 0 ? 0 : second.ColumnTypeCodes[secondColumn];
             if (firstType < 1 || firstType > 3) firstType = 0;
             if (secondType < 1 || secondType > 3) secondType = 0;
             int type = firstType == 0 ? secondType : (secondType == 0 || secondType == firstType ? firstType : 1);
@@ -408,15 +408,15 @@ namespace PririTia
             if (type == 2)
             {
                 double?[] values = new double?[total];
-                if (firstType == 2) Array.Copy(first.AeJ5g4qK[firstColumn], 0, values, firstOffset, Math.Min(firstRows, first.AeJ5g4qK[firstColumn].Length));
-                if (secondType == 2) Array.Copy(second.AeJ5g4qK[secondColumn], 0, values, secondOffset, Math.Min(secondRows, second.AeJ5g4qK[secondColumn].Length));
+                if (firstType == 2) Array.Copy(first.NumberData[firstColumn], 0, values, firstOffset, Math.Min(firstRows, first.NumberData[firstColumn].Length));
+                if (secondType == 2) Array.Copy(second.NumberData[secondColumn], 0, values, secondOffset, Math.Min(secondRows, second.NumberData[secondColumn].Length));
                 result.addColumn(values, name);
             }
             else if (type == 3)
             {
                 DateTime?[] values = new DateTime?[total];
-                if (firstType == 3) Array.Copy(first.AeX9yBV[firstColumn], 0, values, firstOffset, Math.Min(firstRows, first.AeX9yBV[firstColumn].Length));
-                if (secondType == 3) Array.Copy(second.AeX9yBV[secondColumn], 0, values, secondOffset, Math.Min(secondRows, second.AeX9yBV[secondColumn].Length));
+                if (firstType == 3) Array.Copy(first.DateData[firstColumn], 0, values, firstOffset, Math.Min(firstRows, first.DateData[firstColumn].Length));
+                if (secondType == 3) Array.Copy(second.DateData[secondColumn], 0, values, secondOffset, Math.Min(secondRows, second.DateData[secondColumn].Length));
                 result.addColumn(values, name);
             }
             else
@@ -433,17 +433,17 @@ namespace PririTia
         {
             for (int row = 0; row < rows; row++)
             {
-                if (type == 1 && row < table.Aex8y4w1k[column].Length)
+                if (type == 1 && row < table.TextData[column].Length)
                 {
-                    values[offset + row] = table.Aex8y4w1k[column][row];
+                    values[offset + row] = table.TextData[column][row];
                 }
-                else if (type == 2 && row < table.AeJ5g4qK[column].Length)
+                else if (type == 2 && row < table.NumberData[column].Length)
                 {
-                    values[offset + row] = table.AeJ5g4qK[column][row]?.ToString(CultureInfo.CurrentCulture);
+                    values[offset + row] = table.NumberData[column][row]?.ToString(CultureInfo.CurrentCulture);
                 }
-                else if (type == 3 && row < table.AeX9yBV[column].Length)
+                else if (type == 3 && row < table.DateData[column].Length)
                 {
-                    values[offset + row] = table.AeX9yBV[column][row]?.ToString(CultureInfo.CurrentCulture);
+                    values[offset + row] = table.DateData[column][row]?.ToString(CultureInfo.CurrentCulture);
                 }
             }
         }
@@ -471,7 +471,7 @@ namespace PririTia
         {
             first = DateTime.MaxValue;
             last = DateTime.MinValue;
-            if (!AeX9yBV.TryGetValue(column, out DateTime?[] dates))
+            if (!DateData.TryGetValue(column, out DateTime?[] dates))
             {
                 return;
             }
@@ -571,23 +571,23 @@ namespace PririTia
             aeTable result = new aeTable();
             foreach (int column in kept)
             {
-                int type = AexKkX[column];
+                int type = ColumnTypeCodes[column];
                 if (type == 1)
                 {
                     string[] values = new string[rows];
-                    for (int i = 0; i < rows; i++) values[i] = Aex8y4w1k[column][sourceRows[i]];
+                    for (int i = 0; i < rows; i++) values[i] = TextData[column][sourceRows[i]];
                     result.addColumn(values, Ae6j8b7wY[column]);
                 }
                 else if (type == 2)
                 {
                     double?[] values = new double?[rows];
-                    for (int i = 0; i < rows; i++) values[i] = AeJ5g4qK[column][sourceRows[i]];
+                    for (int i = 0; i < rows; i++) values[i] = NumberData[column][sourceRows[i]];
                     result.addColumn(values, Ae6j8b7wY[column]);
                 }
                 else if (type == 3)
                 {
                     DateTime?[] values = new DateTime?[rows];
-                    for (int i = 0; i < rows; i++) values[i] = AeX9yBV[column][sourceRows[i]];
+                    for (int i = 0; i < rows; i++) values[i] = DateData[column][sourceRows[i]];
                     result.addColumn(values, Ae6j8b7wY[column]);
                 }
                 else
@@ -600,17 +600,17 @@ namespace PririTia
             for (int i = 0; i < rows; i++) names[i] = Ae6j8b7wY[sourceColumns[i]];
             result.addColumn(names, nameColumn);
 
-            int valueType = columns.Count > 0 ? AexKkX[columns[0]] : 0;
+            int valueType = columns.Count > 0 ? ColumnTypeCodes[columns[0]] : 0;
             if (valueType == 1)
             {
                 string[] values = new string[rows];
-                for (int i = 0; i < rows; i++) values[i] = Aex8y4w1k[sourceColumns[i]][sourceRows[i]];
+                for (int i = 0; i < rows; i++) values[i] = TextData[sourceColumns[i]][sourceRows[i]];
                 result.addColumn(values, valueColumn);
             }
             else if (valueType == 3)
             {
                 DateTime?[] values = new DateTime?[rows];
-                for (int i = 0; i < rows; i++) values[i] = AeX9yBV[sourceColumns[i]][sourceRows[i]];
+                for (int i = 0; i < rows; i++) values[i] = DateData[sourceColumns[i]][sourceRows[i]];
                 result.addColumn(values, valueColumn);
             }
             else
@@ -618,7 +618,7 @@ namespace PririTia
                 double?[] values = new double?[rows];
                 for (int i = 0; i < rows; i++)
                 {
-                    if (AeJ5g4qK.TryGetValue(sourceColumns[i], out double?[] numbers))
+                    if (NumberData.TryGetValue(sourceColumns[i], out double?[] numbers))
                     {
                         values[i] = numbers[sourceRows[i]];
                     }

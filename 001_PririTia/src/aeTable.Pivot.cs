@@ -54,7 +54,7 @@ namespace PririTia
             }
             
             //keys 
-            var keyType = AexKkX[AekZ1wz];
+            var keyType = ColumnTypeCodes[AekZ1wz];
             // Count, total and distinct always produce numbers, whatever the type of the value
             // column, so the new columns are made numeric for them.
             if (AexwZJ == Aejy8j1v.AevB8b3j || AexwZJ == Aejy8j1v.AexzzY || AexwZJ == Aejy8j1v.AexvkZ) { keyType = 2; }
@@ -85,26 +85,26 @@ namespace PririTia
                 // still changes the combined hash.
                 foreach (int c in AeKjw1k)
                 {
-                    if (AexKkX[c] == 1)// string
+                    if (ColumnTypeCodes[c] == 1)// string
                     {
                         if (AekJBG)//case insensitive
                         {
                             // With case-insensitive matching, text is lowercased before hashing,
                             // so "ABC" and "abc" land in the same group.
-                            combinedKey.Add(Aex8y4w1k[c][index]?.ToLower().GetHashCode()??0);
+                            combinedKey.Add(TextData[c][index]?.ToLower().GetHashCode()??0);
                         }
                         else
                         {
-                            combinedKey.Add(Aex8y4w1k[c][index]?.GetHashCode()??0);
+                            combinedKey.Add(TextData[c][index]?.GetHashCode()??0);
                         }
                     }
-                    else if(AexKkX[c] == 2)//number
+                    else if(ColumnTypeCodes[c] == 2)//number
                     {
-                        combinedKey.Add(AeJ5g4qK[c][index]?.GetHashCode()??0);
+                        combinedKey.Add(NumberData[c][index]?.GetHashCode()??0);
                     }
-                    else if (AexKkX[c] == 3)//datetime
+                    else if (ColumnTypeCodes[c] == 3)//datetime
                     {
-                        combinedKey.Add(AeX9yBV[c][index]?.GetHashCode()??0);
+                        combinedKey.Add(DateData[c][index]?.GetHashCode()??0);
 
                     }
                     else
@@ -221,30 +221,30 @@ namespace PririTia
             foreach (int col in AeKjw1k)
             {
 
-                if (AexKkX[col] == 1)
+                if (ColumnTypeCodes[col] == 1)
                 {
                     string[] cloneColumn = new string[totalClone];
                     foreach (int i in cloneRowList.Keys)
                     {
-                        cloneColumn[i] = Aex8y4w1k[col][cloneRowList[i]];
+                        cloneColumn[i] = TextData[col][cloneRowList[i]];
                     }
                     aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
                 }
-                else if (AexKkX[col] == 2)
+                else if (ColumnTypeCodes[col] == 2)
                 {
                     double?[] cloneColumn = new double?[totalClone];
                     foreach (int i in cloneRowList.Keys)
                     {
-                        cloneColumn[i] = AeJ5g4qK[col][cloneRowList[i]];
+                        cloneColumn[i] = NumberData[col][cloneRowList[i]];
                     }
                     aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
                 }
-                else if (AexKkX[col] == 3)
+                else if (ColumnTypeCodes[col] == 3)
                 {
                     DateTime?[] cloneColumn = new DateTime?[totalClone];
                     foreach (int i in cloneRowList.Keys)
                     {
-                        cloneColumn[i] = AeX9yBV[col][cloneRowList[i]];
+                        cloneColumn[i] = DateData[col][cloneRowList[i]];
                     }
                     aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
                 }
@@ -341,12 +341,12 @@ namespace PririTia
 
                         foreach (var row in keyList[pair])
                         {
-                            string value = Aex8y4w1k[AekZ1wz][row];
+                            string value = TextData[AekZ1wz][row];
                             // Null and empty strings are skipped, so First is the first non-empty
                             // text in source order.
                             if (!string.IsNullOrEmpty(value))
                             {
-                                aeClone.Aex8y4w1k[keyCol][keyRow] = value;
+                                aeClone.TextData[keyCol][keyRow] = value;
                                 break;
 
                             }
@@ -366,12 +366,12 @@ namespace PririTia
 
                          foreach (var row in keyList[pair])
                         {
-                            string value = Aex8y4w1k[AekZ1wz][row];
+                            string value = TextData[AekZ1wz][row];
                             // Each non-empty value overwrites the one before, so the last
                             // non-empty value in source order remains.
                             if (!string.IsNullOrEmpty(value))
                             {
-                                aeClone.Aex8y4w1k[keyCol][keyRow] = value;
+                                aeClone.TextData[keyCol][keyRow] = value;
        
 
                             }
@@ -393,13 +393,13 @@ namespace PririTia
 
                         foreach (var row in rowList)
                         {
-                            string value = Aex8y4w1k[AekZ1wz][row];
+                            string value = TextData[AekZ1wz][row];
                             // The comparison is strict, so among equal lengths the earliest value
                             // wins. Empty strings never qualify because their length is not above
                             // 0.
                             if (value != null && value.Length > longestSoFar)
                             {
-                                aeClone.Aex8y4w1k[keyCol][keyRow] = value;
+                                aeClone.TextData[keyCol][keyRow] = value;
                                 longestSoFar = value.Length;
                             }
                         }
@@ -420,13 +420,13 @@ namespace PririTia
 
                         foreach (var row in rowList)
                         {
-                            string value = Aex8y4w1k[AekZ1wz][row];
+                            string value = TextData[AekZ1wz][row];
                             // The comparison is strict, so among equal lengths the earliest value
                             // wins. Empty strings can win here with length 0, but null values are
                             // skipped.
                             if (value != null && value.Length < shortestSoFar)
                             {
-                                aeClone.Aex8y4w1k[keyCol][keyRow] = value;
+                                aeClone.TextData[keyCol][keyRow] = value;
                                 shortestSoFar = value.Length;
                             }
                         }
@@ -447,7 +447,7 @@ namespace PririTia
 
                         foreach (var row in rowList)
                         {
-                            string value = Aex8y4w1k[AekZ1wz][row];
+                            string value = TextData[AekZ1wz][row];
                             // Non-empty values are joined with commas, without duplicates and in
                             // order of first appearance. The comparison is case-sensitive. For
                             // example, "a", "b", "a" gives "a,b". A cell with no non-empty values
@@ -457,7 +457,7 @@ namespace PririTia
                                 joinedList.Add(value);
                             }
                         }
-                        aeClone.Aex8y4w1k[keyCol][keyRow] = string.Join(',',joinedList);
+                        aeClone.TextData[keyCol][keyRow] = string.Join(',',joinedList);
                         if (cts.IsCancellationRequested)
                         {
                            return aeCore.AeJWzb(aeCore.g[48]);
@@ -469,7 +469,7 @@ namespace PririTia
             {
                 // Numeric output from a numeric value column supports every numeric method. Text
                 // and date value columns support only count, total and distinct.
-                if (AexKkX[AekZ1wz] == 2)
+                if (ColumnTypeCodes[AekZ1wz] == 2)
                 {
                     if (AexwZJ == Aejy8j1v.Ae1vb6bK)//First
                     {
@@ -480,10 +480,10 @@ namespace PririTia
 
                             foreach (var row in keyList[pair])
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue)
                                 {
-                                    aeClone.AeJ5g4qK[keyCol][keyRow] = value;
+                                    aeClone.NumberData[keyCol][keyRow] = value;
                                     break;
 
                                 }
@@ -503,10 +503,10 @@ namespace PririTia
 
                             foreach (var row in keyList[pair])
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue)
                                 {
-                                    aeClone.AeJ5g4qK[keyCol][keyRow] = value;
+                                    aeClone.NumberData[keyCol][keyRow] = value;
 
 
                                 }
@@ -526,12 +526,12 @@ namespace PririTia
 
                             foreach (var row in keyList[pair])
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 // Like First, but zero counts as missing, so the first non-zero
                                 // value is taken.
                                 if (value.HasValue && value != 0)
                                 {
-                                    aeClone.AeJ5g4qK[keyCol][keyRow] = value;
+                                    aeClone.NumberData[keyCol][keyRow] = value;
                                     break;
 
                                 }
@@ -551,13 +551,13 @@ namespace PririTia
 
                             foreach (var row in keyList[pair])
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 // Like Last, but zeros are skipped, so the last non-zero value
                                 // remains.
                                 if (value.HasValue && value != 0)
                                 {
 
-                                    aeClone.AeJ5g4qK[keyCol][keyRow] = value;
+                                    aeClone.NumberData[keyCol][keyRow] = value;
 
 
                                 }
@@ -579,7 +579,7 @@ namespace PririTia
 
                             foreach (var row in rowList)
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 // Adding zero would not change the sum, so skipping zeros has no
                                 // effect. A cell whose values are all null gets 0 rather than
                                 // staying null.
@@ -589,7 +589,7 @@ namespace PririTia
 
                                 }
                             }
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = sumSoFar;
+                            aeClone.NumberData[keyCol][keyRow] = sumSoFar;
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -607,7 +607,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue)
                                 {
 
@@ -618,7 +618,7 @@ namespace PririTia
                             }
                             // Only non-null values count. For example, 2, null and 4 give 6 / 2 =
                             // 3.
-                            if (count > 0) { aeClone.AeJ5g4qK[keyCol][keyRow] = sumSoFar / count; }
+                            if (count > 0) { aeClone.NumberData[keyCol][keyRow] = sumSoFar / count; }
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -635,7 +635,7 @@ namespace PririTia
                             List<double> valueList = new List<double>();
                             foreach (var row in rowList)
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue)
                                 {
                                     valueList.Add(value.Value);
@@ -651,17 +651,17 @@ namespace PririTia
                                 if (valueList.Count % 2 == 0)
                                 {
                                     int valueIndex = valueList.Count / 2 - 1;
-                                    aeClone.AeJ5g4qK[keyCol][keyRow] = (valueList[valueIndex] + valueList[valueIndex + 1]) / 2;
+                                    aeClone.NumberData[keyCol][keyRow] = (valueList[valueIndex] + valueList[valueIndex + 1]) / 2;
                                 }
                                 else
                                 {
                                     int valueIndex = valueList.Count / 2;
-                                    aeClone.AeJ5g4qK[keyCol][keyRow] = valueList[valueIndex];
+                                    aeClone.NumberData[keyCol][keyRow] = valueList[valueIndex];
                                 }
                             }
                             else if (valueList.Count>0)
                             {
-                                aeClone.AeJ5g4qK[keyCol][keyRow] = valueList[0];
+                                aeClone.NumberData[keyCol][keyRow] = valueList[0];
                             }
                             if (cts.IsCancellationRequested)
                             {
@@ -679,7 +679,7 @@ namespace PririTia
                             List<double> valueList = new List<double>();
                             foreach (var row in rowList)
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue)
                                 {
                                     valueList.Add(value.Value);
@@ -696,11 +696,11 @@ namespace PririTia
                                 int valueIndex = (valueList.Count  + 2)/ 4 - 1;
                                 double valueDifference = valueList[valueIndex+1]-valueList[valueIndex];
                                 double weightToBigger= Convert.ToDouble((valueList.Count + 2) % 4) / 4;
-                                aeClone.AeJ5g4qK[keyCol][keyRow] = valueList[valueIndex] + weightToBigger* valueDifference;
+                                aeClone.NumberData[keyCol][keyRow] = valueList[valueIndex] + weightToBigger* valueDifference;
                             }
                             else if (valueList.Count > 0)
                             {
-                                aeClone.AeJ5g4qK[keyCol][keyRow] = valueList[0];
+                                aeClone.NumberData[keyCol][keyRow] = valueList[0];
                             }
                             if (cts.IsCancellationRequested)
                             {
@@ -718,7 +718,7 @@ namespace PririTia
                             List<double> valueList = new List<double>();
                             foreach (var row in rowList)
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue)
                                 {
                                     valueList.Add(value.Value);
@@ -735,15 +735,15 @@ namespace PririTia
                                 int valueIndex = (3*valueList.Count + 2) / 4 - 1;
                                 double valueDifference = valueList[valueIndex + 1] - valueList[valueIndex];
                                 double weightToBigger = Convert.ToDouble((3*valueList.Count + 2) % 4) / 4;
-                                aeClone.AeJ5g4qK[keyCol][keyRow] = valueList[valueIndex] + weightToBigger * valueDifference;
+                                aeClone.NumberData[keyCol][keyRow] = valueList[valueIndex] + weightToBigger * valueDifference;
                             }
                             else if (valueList.Count > 1)
                             {
-                                aeClone.AeJ5g4qK[keyCol][keyRow] =valueList[1];
+                                aeClone.NumberData[keyCol][keyRow] =valueList[1];
                             }
                             else if (valueList.Count > 0)
                             {
-                                aeClone.AeJ5g4qK[keyCol][keyRow] = valueList[0];
+                                aeClone.NumberData[keyCol][keyRow] = valueList[0];
                             }
                             if (cts.IsCancellationRequested)
                             {
@@ -764,10 +764,10 @@ namespace PririTia
                             double earliestSoFar = double.MaxValue;
                             foreach (var row in rowList)
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue && value < earliestSoFar)
                                 {
-                                    aeClone.AeJ5g4qK[keyCol][keyRow] = value;
+                                    aeClone.NumberData[keyCol][keyRow] = value;
                                     earliestSoFar= value.Value;
 
                                 }
@@ -788,10 +788,10 @@ namespace PririTia
                             double latestSoFar = double.MinValue;
                             foreach (var row in rowList)
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue && value > latestSoFar)
                                 {
-                                    aeClone.AeJ5g4qK[keyCol][keyRow] = value;
+                                    aeClone.NumberData[keyCol][keyRow] = value;
                                     latestSoFar = value.Value;
 
                                 }
@@ -814,7 +814,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue)
                                 {
 
@@ -822,7 +822,7 @@ namespace PririTia
 
                                 }
                             }
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = count;
+                            aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -839,7 +839,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue)
                                 {
 
@@ -847,7 +847,7 @@ namespace PririTia
 
                                 }
                             }
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = count;
+                            aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -866,7 +866,7 @@ namespace PririTia
                             List<double> seenSoFar= new List<double>();
                             foreach (var row in rowList)
                             {
-                                double? value = AeJ5g4qK[AekZ1wz][row];
+                                double? value = NumberData[AekZ1wz][row];
                                 if (value.HasValue && !seenSoFar.Contains(value.Value))
                                 {
 
@@ -874,7 +874,7 @@ namespace PririTia
 
                                 }
                             }
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = seenSoFar.Count;
+                            aeClone.NumberData[keyCol][keyRow] = seenSoFar.Count;
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -882,7 +882,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexKkX[AekZ1wz] == 1)
+                else if (ColumnTypeCodes[AekZ1wz] == 1)
                 {
                     if (AexwZJ == Aejy8j1v.AevB8b3j)//Count
                     {
@@ -894,13 +894,13 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                if (!string.IsNullOrEmpty(Aex8y4w1k[AekZ1wz][row]))
+                                if (!string.IsNullOrEmpty(TextData[AekZ1wz][row]))
                                 {
                                     count++;
                                 }
 
                             }
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = count;
+                            aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -917,13 +917,13 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                if (!string.IsNullOrEmpty(Aex8y4w1k[AekZ1wz][row]))
+                                if (!string.IsNullOrEmpty(TextData[AekZ1wz][row]))
                                 {
                                     count++;
                                 }
 
                             }
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = count;
+                            aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -942,7 +942,7 @@ namespace PririTia
                             List<string> seenSoFar = new List<string>();
                             foreach (var row in rowList)
                             {
-                                string? value = Aex8y4w1k[AekZ1wz][row];
+                                string? value = TextData[AekZ1wz][row];
                                 if (!string.IsNullOrEmpty(value) && !seenSoFar.Contains(value))
                                 {
 
@@ -950,7 +950,7 @@ namespace PririTia
 
                                 }
                             }
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = seenSoFar.Count;
+                            aeClone.NumberData[keyCol][keyRow] = seenSoFar.Count;
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -958,7 +958,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexKkX[AekZ1wz] == 3)
+                else if (ColumnTypeCodes[AekZ1wz] == 3)
                 {
                     if (AexwZJ == Aejy8j1v.AevB8b3j)//Count
                     {
@@ -970,7 +970,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                DateTime? value = AeX9yBV[AekZ1wz][row];
+                                DateTime? value = DateData[AekZ1wz][row];
                                 if (value.HasValue)
                                 {
 
@@ -978,7 +978,7 @@ namespace PririTia
 
                                 }
                             }
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = count;
+                            aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -995,7 +995,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                DateTime? value = AeX9yBV[AekZ1wz][row];
+                                DateTime? value = DateData[AekZ1wz][row];
                                 if (value.HasValue)
                                 {
 
@@ -1003,7 +1003,7 @@ namespace PririTia
 
                                 }
                             }
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = count;
+                            aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -1020,7 +1020,7 @@ namespace PririTia
                             List<DateTime> seenSoFar = new List<DateTime>();
                             foreach (var row in rowList)
                             {
-                                DateTime? value = AeX9yBV[AekZ1wz][row];
+                                DateTime? value = DateData[AekZ1wz][row];
                                 if (value.HasValue && !seenSoFar.Contains(value.Value))
                                 {
 
@@ -1028,7 +1028,7 @@ namespace PririTia
 
                                 }
                             }
-                            aeClone.AeJ5g4qK[keyCol][keyRow] = seenSoFar.Count;
+                            aeClone.NumberData[keyCol][keyRow] = seenSoFar.Count;
                             if (cts.IsCancellationRequested)
                             {
                                return aeCore.AeJWzb(aeCore.g[48]);
@@ -1050,10 +1050,10 @@ namespace PririTia
 
                         foreach (var row in keyList[pair])
                         {
-                            DateTime? value = AeX9yBV[AekZ1wz][row];
+                            DateTime? value = DateData[AekZ1wz][row];
                             if (value.HasValue)
                             {
-                                aeClone.AeX9yBV[keyCol][keyRow] = value;
+                                aeClone.DateData[keyCol][keyRow] = value;
                                 break;
 
                             }
@@ -1073,10 +1073,10 @@ namespace PririTia
 
                         foreach (var row in keyList[pair])
                         {
-                            DateTime? value = AeX9yBV[AekZ1wz][row];
+                            DateTime? value = DateData[AekZ1wz][row];
                             if (value.HasValue)
                             {
-                                aeClone.AeX9yBV[keyCol][keyRow] = value;
+                                aeClone.DateData[keyCol][keyRow] = value;
 
 
                             }
@@ -1099,10 +1099,10 @@ namespace PririTia
                         DateTime earliestSoFar = DateTime.MaxValue;
                         foreach (var row in rowList)
                         {
-                            DateTime? value = AeX9yBV[AekZ1wz][row];
+                            DateTime? value = DateData[AekZ1wz][row];
                             if (value.HasValue && value.Value < earliestSoFar)
                             {
-                                aeClone.AeX9yBV[keyCol][keyRow] = value;
+                                aeClone.DateData[keyCol][keyRow] = value;
                                 earliestSoFar = value.Value;
 
                             }
@@ -1123,10 +1123,10 @@ namespace PririTia
                         DateTime latestSoFar = DateTime.MinValue;
                         foreach (var row in rowList)
                         {
-                            DateTime? value = AeX9yBV[AekZ1wz][row];
+                            DateTime? value = DateData[AekZ1wz][row];
                             if (value.HasValue && value.Value > latestSoFar)
                             {
-                                aeClone.AeX9yBV[keyCol][keyRow] = value;
+                                aeClone.DateData[keyCol][keyRow] = value;
                                 latestSoFar = value.Value;
 
                             }
@@ -1146,9 +1146,9 @@ namespace PririTia
 
                 for (int col = columnOffset; col < aeClone.Ae6j8b7wY.Count; col++)
                 {
-                    if(aeClone.AexKkX[col] == 2)
+                    if(aeClone.ColumnTypeCodes[col] == 2)
                     {
-                        double?[] cloneRow = aeClone.AeJ5g4qK[col];
+                        double?[] cloneRow = aeClone.NumberData[col];
                         for (int row = 0; row < aeClone.Ae8kk0kq; row++)
                         {
                             if (!cloneRow[row].HasValue)

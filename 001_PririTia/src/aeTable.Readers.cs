@@ -56,13 +56,13 @@ namespace PririTia {
         public void NormaliseColumn(int col) {
             // Only number columns are changed. Zero becomes an empty value and every other value
             // is divided by ten, so 25 becomes 2.5. Running this twice divides again.
-            if (col < AexKkX.Count && AexKkX[col] == 2) {
-                var data = AeJ5g4qK[col];
+            if (col < ColumnTypeCodes.Count && ColumnTypeCodes[col] == 2) {
+                var data = NumberData[col];
                 for (int i = 0; i < Ae8kk0kq; i++) {
                     if (data[i] == 0) { data[i] = null; }
                     else { data[i] = data[i] / 10; }
                 }
-                AeJ5g4qK[col] = data;
+                NumberData[col] = data;
             }
         }
         /// <summary>
@@ -75,27 +75,27 @@ namespace PririTia {
             System.Collections.Generic.List<int> doubleCols = new System.Collections.Generic.List<int>();
             System.Collections.Generic.List<int> dateTimeCols = new System.Collections.Generic.List<int>();
             System.Collections.Generic.List<int> othCols = new System.Collections.Generic.List<int>();
-            for (int j = 0; j < AexKkX.Count; j++) {
-                if (AexKkX[j] == 1) {
-                    if (Aex8y4w1k.ContainsKey(j)) { stringCols.Add(j); } else { othCols.Add(j); }
+            for (int j = 0; j < ColumnTypeCodes.Count; j++) {
+                if (ColumnTypeCodes[j] == 1) {
+                    if (TextData.ContainsKey(j)) { stringCols.Add(j); } else { othCols.Add(j); }
                 }
-                else if (AexKkX[j] == 2) {
-                    if (AeJ5g4qK.ContainsKey(j)) { doubleCols.Add(j); } else { othCols.Add(j); }
+                else if (ColumnTypeCodes[j] == 2) {
+                    if (NumberData.ContainsKey(j)) { doubleCols.Add(j); } else { othCols.Add(j); }
                 }
-                else if (AexKkX[j] == 3) {
-                    if (AeX9yBV.ContainsKey(j)) { dateTimeCols.Add(j); } else { othCols.Add(j); }
+                else if (ColumnTypeCodes[j] == 3) {
+                    if (DateData.ContainsKey(j)) { dateTimeCols.Add(j); } else { othCols.Add(j); }
                 }
                 else { othCols.Add(j); }
             }
             aeTable workA = new aeTable();
             foreach (int j in dateTimeCols) {
-                workA.addColumn(this.AeX9yBV[j], Ae6j8b7wY[j]);
+                workA.addColumn(this.DateData[j], Ae6j8b7wY[j]);
             }
             foreach (int j in stringCols) {
-                workA.addColumn(this.Aex8y4w1k[j], Ae6j8b7wY[j]);
+                workA.addColumn(this.TextData[j], Ae6j8b7wY[j]);
             }
             foreach (int j in doubleCols) {
-                workA.addColumn(this.AeJ5g4qK[j], Ae6j8b7wY[j]);
+                workA.addColumn(this.NumberData[j], Ae6j8b7wY[j]);
             }
             foreach (int j in othCols) {
                 workA.addOtherColumn(Ae6j8b7wY[j]);
@@ -105,8 +105,8 @@ namespace PririTia {
       
         public DateTime?[] GetDatesForColumn(int c) {
             DateTime?[] results;
-            if (AexKkX[c] == 1) {
-                var data = Aex8y4w1k[c];
+            if (ColumnTypeCodes[c] == 1) {
+                var data = TextData[c];
                 int rows = data.Length;
                 results = new DateTime?[rows];
                 for (int i = 0; i < rows; i++) {
@@ -172,21 +172,21 @@ namespace PririTia {
             // into a shorter array so all columns keep the same length as Ae8kk0kq.
             if (rows < Ae8kk0kq) {
                 Ae8kk0kq = rows;
-                for (int j = 0; j < AexKkX.Count; j++) {
-                    if (AexKkX[j] == 1) {
+                for (int j = 0; j < ColumnTypeCodes.Count; j++) {
+                    if (ColumnTypeCodes[j] == 1) {
                         string[] xvals = new string[Ae8kk0kq];
-                        Array.Copy(Aex8y4w1k[j], xvals, Ae8kk0kq);
-                        Aex8y4w1k[j] = xvals;
+                        Array.Copy(TextData[j], xvals, Ae8kk0kq);
+                        TextData[j] = xvals;
                     }
-                    else if (AexKkX[j] == 2) {
+                    else if (ColumnTypeCodes[j] == 2) {
                         double?[] xvalues = new double?[Ae8kk0kq];
-                        Array.Copy(AeJ5g4qK[j], xvalues, Ae8kk0kq);
-                        AeJ5g4qK[j] = xvalues;
+                        Array.Copy(NumberData[j], xvalues, Ae8kk0kq);
+                        NumberData[j] = xvalues;
                     }
-                    else if (AexKkX[j] == 3) {
+                    else if (ColumnTypeCodes[j] == 3) {
                         DateTime?[] xvalues = new DateTime?[Ae8kk0kq];
-                        Array.Copy(AeX9yBV[j], xvalues, Ae8kk0kq);
-                        AeX9yBV[j] = xvalues;
+                        Array.Copy(DateData[j], xvalues, Ae8kk0kq);
+                        DateData[j] = xvalues;
                     }
                 }
             }
@@ -196,8 +196,8 @@ namespace PririTia {
             // Only a column index in range is accepted. Text values that do not match DateFormat
             // in the current culture become empty dates rather than failing the call.
             if (c < 0 || c >= Ae6j8b7wY.Count) { return false; }
-            if (AexKkX[c] == 1) {
-                string[] data = Aex8y4w1k[c];
+            if (ColumnTypeCodes[c] == 1) {
+                string[] data = TextData[c];
                 DateTime?[] Result = new DateTime?[Ae8kk0kq];
                 for (int i = 0; i < Ae8kk0kq; i++) {
                     string t = data[i];
@@ -209,14 +209,14 @@ namespace PririTia {
                         catch { }
                     }
                 }
-                AeX9yBV.Add(c, Result);
-                Aex8y4w1k.Remove(c);
-                AexKkX[c] = 3;
+                DateData.Add(c, Result);
+                TextData.Remove(c);
+                ColumnTypeCodes[c] = 3;
             }
-            else if (AexKkX[c] != 3) {
+            else if (ColumnTypeCodes[c] != 3) {
                 DateTime?[] Result = new DateTime?[Ae8kk0kq];
-                AeX9yBV.Add(c, Result);
-                AexKkX[c] = 3;
+                DateData.Add(c, Result);
+                ColumnTypeCodes[c] = 3;
             }
             return true;
         }
@@ -229,7 +229,7 @@ namespace PririTia {
                 NF.NumberDecimalSeparator = DecimalSeparator;
             }
             Ae6j8b7wY = new System.Collections.Generic.SortedDictionary<int, string>();
-            AexKkX = new System.Collections.Generic.SortedDictionary<int, int>();
+            ColumnTypeCodes = new System.Collections.Generic.SortedDictionary<int, int>();
             this.Ae8kk0kq = 0;
             int k = 0;
             int firstDataRowIdx = 0;
@@ -289,14 +289,14 @@ namespace PririTia {
                 if (tempType > 0) {
                     // Kept columns are renumbered densely through k. Skipped columns leave no gap,
                     // so later indices differ from source column positions j.
-                    AexKkX.Add(k, tempType);
+                    ColumnTypeCodes.Add(k, tempType);
                     int sampleStartRow = firstDataRowIdx;
                     if (firstRowHasHeader) { sampleStartRow++; }
                     int n = 1 + lastDataRowIdx - sampleStartRow;
                     if (tempType == 1) {
                         string[] temp = new string[n];
                         for (int i = sampleStartRow; i <= lastDataRowIdx; i++) { temp[i - sampleStartRow] = CSVLines[j].ElementAtOrDefault(i); }
-                        Aex8y4w1k.Add(k, temp);
+                        TextData.Add(k, temp);
                         if (temp.Length > Ae8kk0kq) { Ae8kk0kq = temp.Length; }
                     }
                     else if (tempType == 2) {
@@ -305,7 +305,7 @@ namespace PririTia {
                             var val_str = CSVLines[j].ElementAtOrDefault(i);
                             tempD[i - sampleStartRow] = ToDouble(val_str, NF);
                         }
-                        AeJ5g4qK.Add(k, tempD);
+                        NumberData.Add(k, tempD);
                         if (tempD.Length > Ae8kk0kq) { Ae8kk0kq = tempD.Length; }
                     }
                     else if (tempType == 3) {
@@ -321,7 +321,7 @@ namespace PririTia {
                             var val_str = CSVLines[j].ElementAtOrDefault(i);
                             tempD[i - sampleStartRow] = StringToDateTime(val_str, temp_DateFormat);
                         }
-                        AeX9yBV.Add(k, tempD);
+                        DateData.Add(k, tempD);
                         if (tempD.Length > Ae8kk0kq) { Ae8kk0kq = tempD.Length; }
                     }
                     var ColumName = CSVLines[j].ElementAtOrDefault(0);
@@ -340,8 +340,8 @@ namespace PririTia {
         }
         internal DateTime?[] GetDatesForColumn(int c, string DateFormat) {
             DateTime?[] results;
-            if (AexKkX[c] == 1) {
-                var data = Aex8y4w1k[c];
+            if (ColumnTypeCodes[c] == 1) {
+                var data = TextData[c];
                 int rows = data.Length;
                 results = new DateTime?[rows];
                 for (int i = 0; i < rows; i++) {
@@ -363,8 +363,8 @@ namespace PririTia {
                     }
                 }
             }
-            else if (AexKkX[c] == 2) {
-                var data = AeJ5g4qK[c];
+            else if (ColumnTypeCodes[c] == 2) {
+                var data = NumberData[c];
                 int rows = data.Length;
                 results = new DateTime?[rows];
                 for (int i = 0; i < rows; i++) {
@@ -375,8 +375,8 @@ namespace PririTia {
                     }
                 }
             }
-            else if (AexKkX[c] == 3) {
-                if (AeX9yBV.TryGetValue(c, out results)) {
+            else if (ColumnTypeCodes[c] == 3) {
+                if (DateData.TryGetValue(c, out results)) {
                     return results;
                 }
                 return new DateTime?[Ae8kk0kq];

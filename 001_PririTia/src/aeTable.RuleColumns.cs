@@ -15,7 +15,7 @@ namespace PririTia
         if (Ae6j8b7wY[col] == AevbX0g)
         {
           sourceIndex = col;
-          sourceKind = AexKkX[col];
+          sourceKind = ColumnTypeCodes[col];
           break;
         }
       }
@@ -68,7 +68,7 @@ namespace PririTia
             }
           }
 
-          var sourceTexts = Aex8y4w1k[sourceIndex];
+          var sourceTexts = TextData[sourceIndex];
           for (int x = 0; x < Ae8kk0kq; x++)
           {
             string value = sourceTexts[x];
@@ -183,7 +183,7 @@ namespace PririTia
             }
             // Cells are written only when a result exists, so unmatched rows keep the null that
             // addColumn received.
-            if (!string.IsNullOrEmpty(result)) Aex8y4w1k[targetIndex][x] = result;
+            if (!string.IsNullOrEmpty(result)) TextData[targetIndex][x] = result;
           }
           return this;
 
@@ -210,7 +210,7 @@ namespace PririTia
             if (parts.Length > 2) numberResults[rule] = parts[2];
           }
 
-          var sourceNumbers = AeJ5g4qK[sourceIndex];
+          var sourceNumbers = NumberData[sourceIndex];
           for (int x = 0; x < Ae8kk0kq; x++)
           {
             double? value = sourceNumbers[x];
@@ -245,7 +245,7 @@ namespace PririTia
             {
               result = Ae0kXQY;
             }
-            if (!string.IsNullOrEmpty(result)) Aex8y4w1k[targetIndex][x] = result;
+            if (!string.IsNullOrEmpty(result)) TextData[targetIndex][x] = result;
           }
           return this;
 
@@ -273,7 +273,7 @@ namespace PririTia
             }
             if (parts.Length > 2) dateResults[rule] = parts[2];
           }
-          var sourceDates = AeX9yBV[sourceIndex];
+          var sourceDates = DateData[sourceIndex];
           for (int x = 0; x < Ae8kk0kq; x++)
           {
             DateTime? value = sourceDates[x];
@@ -353,7 +353,7 @@ namespace PririTia
             }
             if (!string.IsNullOrEmpty(result))
             {
-              Aex8y4w1k[targetIndex][x] = result;
+              TextData[targetIndex][x] = result;
             }
           }
           return this;
@@ -397,7 +397,7 @@ namespace PririTia
             if (Ae6j8b7wY[col] == columnName)
             {
               ruleColumns[rule] = col;
-              int kind = AexKkX[col];
+              int kind = ColumnTypeCodes[col];
               ruleKinds[rule] = kind;
               switch (kind)
               {
@@ -436,7 +436,7 @@ namespace PririTia
         {
           if (ruleKinds[rule] == 1)
           {
-            var textColData = Aex8y4w1k[ruleColumns[rule]];
+            var textColData = TextData[ruleColumns[rule]];
             string bound = textBounds[rule];
             AeJV4yk op = textOperators[rule];
             string value = textColData[x];
@@ -522,7 +522,7 @@ namespace PririTia
           }
           else if (ruleKinds[rule] == 2)
           {
-            var numColData = AeJ5g4qK[ruleColumns[rule]];
+            var numColData = NumberData[ruleColumns[rule]];
             double? bound = numberBounds[rule];
             AejVY3x op = numberOperators[rule];
             double? value = numColData[x];
@@ -548,7 +548,7 @@ namespace PririTia
           }
           else if (ruleKinds[rule] == 3)
           {
-            var dateColData = AeX9yBV[ruleColumns[rule]];
+            var dateColData = DateData[ruleColumns[rule]];
             DateTime? bound = dateBounds[rule];
             AexZJ9q op = dateOperators[rule];
             DateTime? value = dateColData[x];
@@ -578,7 +578,7 @@ namespace PririTia
           result = Ae0kXQY;
         }
 
-        if (!string.IsNullOrEmpty(result)) Aex8y4w1k[targetIndex][x] = result;
+        if (!string.IsNullOrEmpty(result)) TextData[targetIndex][x] = result;
         // Cancellation is checked once per finished row, so the rows already filled stay written
         // in the target column.
         if (cts.IsCancellationRequested) { return raldaDex.AeJWzb(raldaDex.g[48]); }

@@ -34,10 +34,10 @@ namespace PririTia
             for (int i = 0; i < AeVZz5g.Count; i++)
             {
                 var key = AeVZz5g[i];
-                // Only keys below Ae6j8b7wY.Count whose AexKkX flag is 2 are kept. Keys that fail
+                // Only keys below Ae6j8b7wY.Count whose ColumnTypeCodes flag is 2 are kept. Keys that fail
                 // either test are dropped without notice, so keyCount can be zero and every later
                 // loop then does nothing.
-                if (key < Ae6j8b7wY.Count && AexKkX[key] == 2)
+                if (key < Ae6j8b7wY.Count && ColumnTypeCodes[key] == 2)
                 {
                     keys.Add(AeVZz5g[i]);
                 }
@@ -219,16 +219,16 @@ namespace PririTia
                                     }
                                 }
                             }
-                            // Keys were filtered to AexKkX == 2, so the else branch writes the row
-                            // to AeJ5g4qK. The AexkgX branch runs only if the flag has changed
+                            // Keys were filtered to ColumnTypeCodes == 2, so the else branch writes the row
+                            // to NumberData. The AexkgX branch runs only if the flag has changed
                             // during this call.
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                     }
@@ -252,13 +252,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                     }
@@ -286,13 +286,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                     }
@@ -318,13 +318,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                     }
@@ -451,13 +451,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
@@ -476,13 +476,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
@@ -503,13 +503,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
@@ -528,13 +528,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                     }
@@ -690,13 +690,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
@@ -715,13 +715,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
@@ -743,13 +743,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
@@ -768,13 +768,13 @@ namespace PririTia
                                     }
                                 }
                             }
-                            if (AexKkX[row] != 2)
+                            if (ColumnTypeCodes[row] != 2)
                             {
                                 AexkgX(row, values);
                             }
                             else
                             {
-                                AeJ5g4qK[row] = values;
+                                NumberData[row] = values;
                             }
                         }
                     }

@@ -76,7 +76,7 @@ namespace PririTia
                 {
                     if (targetIndexByName.TryGetValue(name, out int targetIndex))
                     {
-                        int targetType = AexKkX[targetIndex];
+                        int targetType = ColumnTypeCodes[targetIndex];
                         int sourceType = source.Ae0x2jyK(index);
 
                         // A target column of type 0 has no storage yet. It is given an empty array
@@ -107,7 +107,7 @@ namespace PririTia
                     }
                     else
                     {
-                        int targetType = AexKkX[targetIndex];
+                        int targetType = ColumnTypeCodes[targetIndex];
                         int sourceType = source.Ae0x2jyK(index);
 
                         if (targetType == 0)
@@ -166,11 +166,11 @@ namespace PririTia
                     return raldaDex.g[1047];
                 }
 
-                int columnType = AexKkX[columnIndex];
+                int columnType = ColumnTypeCodes[columnIndex];
 
                 if (columnType == 1)
                 {
-                    if (Aex8y4w1k.TryGetValue(columnIndex, out string[] values))
+                    if (TextData.TryGetValue(columnIndex, out string[] values))
                     {
                         int length = values.Length;
 
@@ -190,7 +190,7 @@ namespace PririTia
                 }
                 else if (columnType == 2)
                 {
-                    if (AeJ5g4qK.TryGetValue(columnIndex, out Nullable<double>[] numbers))
+                    if (NumberData.TryGetValue(columnIndex, out Nullable<double>[] numbers))
                     {
                         int length = numbers.Length;
 
@@ -205,7 +205,7 @@ namespace PririTia
                 }
                 else if (columnType == 3)
                 {
-                    if (AeX9yBV.TryGetValue(columnIndex, out Nullable<DateTime>[] dates))
+                    if (DateData.TryGetValue(columnIndex, out Nullable<DateTime>[] dates))
                     {
                         int length = dates.Length;
 
@@ -402,9 +402,9 @@ namespace PririTia
             // use the loop counter as the key.
             for (int column = 0; column < Ae6j8b7wY.Count; column++)
             {
-                if (AexKkX[column] == 1)
+                if (ColumnTypeCodes[column] == 1)
                 {
-                    string[] targetValues = Aex8y4w1k[column];
+                    string[] targetValues = TextData[column];
                     bool found = false;
                     string[] sourceValues = null;
 
@@ -506,9 +506,9 @@ namespace PririTia
 
                     result.addColumn(columnValues, Ae6j8b7wY[column]);
                 }
-                else if (AexKkX[column] == 2)
+                else if (ColumnTypeCodes[column] == 2)
                 {
-                    Nullable<double>[] targetValues = AeJ5g4qK[column];
+                    Nullable<double>[] targetValues = NumberData[column];
                     bool found = false;
                     Nullable<double>[] sourceValues = null;
 
@@ -598,9 +598,9 @@ namespace PririTia
 
                     result.addColumn(columnValues, Ae6j8b7wY[column]);
                 }
-                else if (AexKkX[column] == 3)
+                else if (ColumnTypeCodes[column] == 3)
                 {
-                    Nullable<DateTime>[] targetValues = AeX9yBV[column];
+                    Nullable<DateTime>[] targetValues = DateData[column];
                     bool found = false;
                     Nullable<DateTime>[] sourceValues = null;
 

@@ -13,11 +13,11 @@ namespace PririTia
     public partial class aeTable
     {
         private const int Aek4kX = 200;
-        public SortedDictionary<int, int> AexKkX;
+        public SortedDictionary<int, int> ColumnTypeCodes;
         public SortedDictionary<int, string> Ae6j8b7wY;
-        public Dictionary<int, string[]> Aex8y4w1k;
-        public Dictionary<int, double?[]> AeJ5g4qK;
-        public Dictionary<int, DateTime?[]> AeX9yBV;
+        public Dictionary<int, string[]> TextData;
+        public Dictionary<int, double?[]> NumberData;
+        public Dictionary<int, DateTime?[]> DateData;
         public Dictionary<int, string> Ae1jBg8j;
         public List<string> Ae4kk3xY;
         public string Aevvyy;
@@ -52,11 +52,11 @@ namespace PririTia
         /// </summary>
         public void Clear()
         {
-            AexKkX = new SortedDictionary<int, int>();
+            ColumnTypeCodes = new SortedDictionary<int, int>();
             Ae6j8b7wY = new SortedDictionary<int, string>();
-            Aex8y4w1k = new Dictionary<int, string[]>();
-            AeJ5g4qK = new Dictionary<int, double?[]>();
-            AeX9yBV = new Dictionary<int, DateTime?[]>();
+            TextData = new Dictionary<int, string[]>();
+            NumberData = new Dictionary<int, double?[]>();
+            DateData = new Dictionary<int, DateTime?[]>();
             Ae1jBg8j = new Dictionary<int, string>();
             Ae4kk3xY = new List<string>();
             Ae8kk0kq = 0;
@@ -69,11 +69,11 @@ namespace PririTia
         public object[] objects()
         {
             return new object [8]{
-                AexKkX,
+                ColumnTypeCodes,
                 Ae6j8b7wY,
-                Aex8y4w1k,
-                AeJ5g4qK,
-                AeX9yBV,
+                TextData,
+                NumberData,
+                DateData,
                 Ae1jBg8j,
                 Ae4kk3xY,
                 Aevvyy
@@ -94,11 +94,11 @@ namespace PririTia
                 // partly loaded.
                 if (items.Length > 4)
                 {
-                    AexKkX = (SortedDictionary<int, int>)items[0];
+                    ColumnTypeCodes = (SortedDictionary<int, int>)items[0];
                     Ae6j8b7wY = (SortedDictionary<int, string>)items[1];
-                    Aex8y4w1k = (Dictionary<int, string[]>)items[2];
-                    AeJ5g4qK = (Dictionary<int, double?[]>)items[3];
-                    AeX9yBV = (Dictionary<int, DateTime?[]>)items[4];
+                    TextData = (Dictionary<int, string[]>)items[2];
+                    NumberData = (Dictionary<int, double?[]>)items[3];
+                    DateData = (Dictionary<int, DateTime?[]>)items[4];
                     // Slots five to seven are optional. When one is missing or null, the empty
                     // value set by Clear() stays.
                     if (items.Length > 5 && items[5] != null)
@@ -121,33 +121,33 @@ namespace PririTia
                     Ae8kk0kq = 0;
 
 
-                    List<int> textKeys = Aex8y4w1k.Keys.ToList();
+                    List<int> textKeys = TextData.Keys.ToList();
 
                     foreach (int z in textKeys)
                     {
-                        if (Ae8kk0kq < ((string[])Aex8y4w1k[z]).Length)
+                        if (Ae8kk0kq < ((string[])TextData[z]).Length)
                         {
-                            Ae8kk0kq = ((string[])Aex8y4w1k[z]).Length;
+                            Ae8kk0kq = ((string[])TextData[z]).Length;
                         }
                     }
 
-                    List<int> numberKeys = AeJ5g4qK.Keys.ToList();
+                    List<int> numberKeys = NumberData.Keys.ToList();
 
                     foreach (int a in numberKeys)
                     {
-                        if (Ae8kk0kq < ((double?[])AeJ5g4qK[a]).Length)
+                        if (Ae8kk0kq < ((double?[])NumberData[a]).Length)
                         {
-                            Ae8kk0kq = ((double?[])AeJ5g4qK[a]).Length;
+                            Ae8kk0kq = ((double?[])NumberData[a]).Length;
                         }
                     }
 
-                    List<int> dateKeys = AeX9yBV.Keys.ToList();
+                    List<int> dateKeys = DateData.Keys.ToList();
 
                     foreach (int b in dateKeys)
                     {
-                        if (Ae8kk0kq < ((DateTime?[])AeX9yBV[b]).Length)
+                        if (Ae8kk0kq < ((DateTime?[])DateData[b]).Length)
                         {
-                            Ae8kk0kq = ((DateTime?[])AeX9yBV[b]).Length;
+                            Ae8kk0kq = ((DateTime?[])DateData[b]).Length;
                         }
                     }
 
@@ -157,31 +157,31 @@ namespace PririTia
                     {
                         // Shorter columns are padded with nulls up to the row count, so every
                         // text, number and date column ends up the same length.
-                        if (Ae8kk0kq > ((string[])Aex8y4w1k[z]).Length)
+                        if (Ae8kk0kq > ((string[])TextData[z]).Length)
                         {
-                            string[] column = Aex8y4w1k[z];
+                            string[] column = TextData[z];
                             Array.Resize(ref column, Ae8kk0kq);
-                            Aex8y4w1k[z] = column;
+                            TextData[z] = column;
                         }
                     }
 
                     foreach (int a in numberKeys)
                     {
-                        if (Ae8kk0kq > ((double?[])AeJ5g4qK[a]).Length)
+                        if (Ae8kk0kq > ((double?[])NumberData[a]).Length)
                         {
-                            double?[] column = AeJ5g4qK[a];
+                            double?[] column = NumberData[a];
                             Array.Resize(ref column, Ae8kk0kq);
-                            AeJ5g4qK[a] = column;
+                            NumberData[a] = column;
                         }
                     }
 
                     foreach (int b in dateKeys)
                     {
-                        if (Ae8kk0kq > ((DateTime?[])AeX9yBV[b]).Length)
+                        if (Ae8kk0kq > ((DateTime?[])DateData[b]).Length)
                         {
-                            DateTime?[] column = AeX9yBV[b];
+                            DateTime?[] column = DateData[b];
                             Array.Resize(ref column, Ae8kk0kq);
-                            AeX9yBV[b] = column;
+                            DateData[b] = column;
                         }
                     }
                 }
@@ -364,7 +364,7 @@ namespace PririTia
 
         /// <summary>
         /// Returns a type code: 0 for null, 2 for number, 3 for date, 1 for text. These are the
-        /// same codes AexKkX uses for column kinds.
+        /// same codes ColumnTypeCodes uses for column kinds.
         /// </summary>
         private static int Ae0kqXZ(object o)
         {
@@ -394,9 +394,9 @@ namespace PririTia
             // positions run 0..n-1 with no gaps. Add throws if that position is already used.
             int pos = Ae6j8b7wY.Count;
 
-            AexKkX.Add(pos, 1);
+            ColumnTypeCodes.Add(pos, 1);
             Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
-            Aex8y4w1k.Add(pos, AeVG3qb);
+            TextData.Add(pos, AeVG3qb);
 
             // A length that differs from the current row count hands over to AeY3gY. Equal lengths
             // skip it.
@@ -410,9 +410,9 @@ namespace PririTia
         {
             int pos = Ae6j8b7wY.Count;
 
-            AexKkX.Add(pos, 2);
+            ColumnTypeCodes.Add(pos, 2);
             Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
-            AeJ5g4qK.Add(pos, AeVG3qb);
+            NumberData.Add(pos, AeVG3qb);
 
             if (AeVG3qb.Length != Ae8kk0kq)
             {
@@ -424,9 +424,9 @@ namespace PririTia
         {
             int pos = Ae6j8b7wY.Count;
 
-            AexKkX.Add(pos, 3);
+            ColumnTypeCodes.Add(pos, 3);
             Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
-            AeX9yBV.Add(pos, AeVG3qb);
+            DateData.Add(pos, AeVG3qb);
 
             if (AeVG3qb.Length != Ae8kk0kq)
             {
@@ -441,7 +441,7 @@ namespace PririTia
         {
             int pos = Ae6j8b7wY.Count;
             Ae1jBg8j.Add(pos, AeVxVY);
-            AexKkX.Add(pos, 10);
+            ColumnTypeCodes.Add(pos, 10);
             Ae6j8b7wY.Add(pos, name?.Trim());
         }
 
@@ -453,7 +453,7 @@ namespace PririTia
         {
             int pos = Ae6j8b7wY.Count;
             Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
-            AexKkX.Add(pos, 0);
+            ColumnTypeCodes.Add(pos, 0);
         }
 
         /// <summary>
@@ -462,67 +462,67 @@ namespace PririTia
         /// </summary>
         public void AexkgX(int AevG6gx, string[] AeVG3qb)
         {
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
-                Aex8y4w1k.Remove(AevG6gx);
+                TextData.Remove(AevG6gx);
             }
             else
-            if (AexKkX[AevG6gx] == 2)
+            if (ColumnTypeCodes[AevG6gx] == 2)
             {
-                AeJ5g4qK.Remove(AevG6gx);
+                NumberData.Remove(AevG6gx);
             }
             else
-            if (AexKkX[AevG6gx] == 3)
+            if (ColumnTypeCodes[AevG6gx] == 3)
             {
-                AeX9yBV.Remove(AevG6gx);
+                DateData.Remove(AevG6gx);
             }
 
             // Add would throw if the position were still in the text store, so the removal above
             // must come first.
-            Aex8y4w1k.Add(AevG6gx, AeVG3qb);
-            AexKkX[AevG6gx] = 1;
+            TextData.Add(AevG6gx, AeVG3qb);
+            ColumnTypeCodes[AevG6gx] = 1;
         }
 
         public void AexkgX(int AevG6gx, double?[] AeVG3qb)
         {
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
-                Aex8y4w1k.Remove(AevG6gx);
+                TextData.Remove(AevG6gx);
             }
             else
-            if (AexKkX[AevG6gx] == 2)
+            if (ColumnTypeCodes[AevG6gx] == 2)
             {
-                AeJ5g4qK.Remove(AevG6gx);
+                NumberData.Remove(AevG6gx);
             }
             else
-            if (AexKkX[AevG6gx] == 3)
+            if (ColumnTypeCodes[AevG6gx] == 3)
             {
-                AeX9yBV.Remove(AevG6gx);
+                DateData.Remove(AevG6gx);
             }
 
-            AeJ5g4qK.Add(AevG6gx, AeVG3qb);
-            AexKkX[AevG6gx] = 2;
+            NumberData.Add(AevG6gx, AeVG3qb);
+            ColumnTypeCodes[AevG6gx] = 2;
         }
 
         public void AexkgX(int AevG6gx, DateTime?[] AeVG3qb)
         {
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
-                Aex8y4w1k.Remove(AevG6gx);
+                TextData.Remove(AevG6gx);
             }
             else
-            if (AexKkX[AevG6gx] == 2)
+            if (ColumnTypeCodes[AevG6gx] == 2)
             {
-                AeJ5g4qK.Remove(AevG6gx);
+                NumberData.Remove(AevG6gx);
             }
             else
-            if (AexKkX[AevG6gx] == 3)
+            if (ColumnTypeCodes[AevG6gx] == 3)
             {
-                AeX9yBV.Remove(AevG6gx);
+                DateData.Remove(AevG6gx);
             }
 
-            AeX9yBV.Add(AevG6gx, AeVG3qb);
-            AexKkX[AevG6gx] = 3;
+            DateData.Add(AevG6gx, AeVG3qb);
+            ColumnTypeCodes[AevG6gx] = 3;
         }
 
         public string AekJvb(int AevG6gx)
@@ -537,7 +537,7 @@ namespace PririTia
 
         public int Ae0x2jyK(int AevG6gx)
         {
-            if (AexKkX.TryGetValue(AevG6gx, out int columnType))
+            if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType))
             {
                 return columnType;
             }
@@ -547,7 +547,7 @@ namespace PririTia
 
         public string[] Aex6jWQ(int AevG6gx)
         {
-            if (Aex8y4w1k.TryGetValue(AevG6gx, out string[] values))
+            if (TextData.TryGetValue(AevG6gx, out string[] values))
             {
                 return values;
             }
@@ -564,14 +564,14 @@ namespace PririTia
         public string[] AejWzX(int AevG6gx)
         {
             string[] result;
-            if (AexKkX.TryGetValue(AevG6gx, out int columnType) == false)
+            if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType) == false)
             {
                 return new string[Ae8kk0kq];
             }
 
             if (columnType == 1)
             {
-                if (Aex8y4w1k.TryGetValue(AevG6gx, out result))
+                if (TextData.TryGetValue(AevG6gx, out result))
                 {
                     return result;
                 }
@@ -579,7 +579,7 @@ namespace PririTia
             }
             else if (columnType == 2)
             {
-                double?[] numbers = AeJ5g4qK[AevG6gx];
+                double?[] numbers = NumberData[AevG6gx];
                 int count = numbers.Length;
                 result = new string[count];
 
@@ -595,7 +595,7 @@ namespace PririTia
             }
             else if (columnType == 3)
             {
-                DateTime?[] dates = AeX9yBV[AevG6gx];
+                DateTime?[] dates = DateData[AevG6gx];
                 result = new string[dates.Length];
                 for (int z = 0; z < dates.Length; z++)
                 {
@@ -618,14 +618,14 @@ namespace PririTia
         public string[] AejWzX(int AevG6gx, string Ae6k9jz4k)
         {
             string[] result;
-            if (AexKkX.TryGetValue(AevG6gx, out int columnType) == false)
+            if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType) == false)
             {
                 return new string[Ae8kk0kq];
             }
 
             if (columnType == 1)
             {
-                if (Aex8y4w1k.TryGetValue(AevG6gx, out result))
+                if (TextData.TryGetValue(AevG6gx, out result))
                 {
                     return result;
                 }
@@ -633,7 +633,7 @@ namespace PririTia
             }
             else if (columnType == 2)
             {
-                double?[] numbers = AeJ5g4qK[AevG6gx];
+                double?[] numbers = NumberData[AevG6gx];
                 result = new string[numbers.Length];
 
                 for (int z = 0; z < numbers.Length; z++)
@@ -646,7 +646,7 @@ namespace PririTia
             }
             else if (columnType == 3)
             {
-                DateTime?[] dates = AeX9yBV[AevG6gx];
+                DateTime?[] dates = DateData[AevG6gx];
                 result = new string[dates.Length];
                 for (int z = 0; z < dates.Length; z++)
                 {
@@ -668,7 +668,7 @@ namespace PririTia
 
         public double?[] Aej6vW0j(int AevG6gx)
         {
-            if (AeJ5g4qK.TryGetValue(AevG6gx, out double?[] values))
+            if (NumberData.TryGetValue(AevG6gx, out double?[] values))
             {
                 return values;
             }
@@ -683,11 +683,11 @@ namespace PririTia
         public double?[] AeJQ2ww(int AevG6gx)
         {
             double?[] result;
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
                 //try conversions
                 //first, straight double conversion
-                string[] values = Aex8y4w1k[AevG6gx];
+                string[] values = TextData[AevG6gx];
 
                 int c = values.Length;
                 result = new double?[c];
@@ -730,18 +730,18 @@ namespace PririTia
                     }
                 }
             }
-            else if (AexKkX[AevG6gx] == 2)
+            else if (ColumnTypeCodes[AevG6gx] == 2)
             {
-                if (AeJ5g4qK.TryGetValue(AevG6gx, out result))
+                if (NumberData.TryGetValue(AevG6gx, out result))
                 {
                     return result;
                 }
                 return Array.Empty<double?>();
             }
-            else if (AexKkX[AevG6gx] == 3)
+            else if (ColumnTypeCodes[AevG6gx] == 3)
             {
                 //dates to double
-                DateTime?[] dates = AeX9yBV[AevG6gx];
+                DateTime?[] dates = DateData[AevG6gx];
                 int count = dates.Length;
                 result = new double?[count];
 
@@ -772,12 +772,12 @@ namespace PririTia
         public double?[] Ae0ywW(int AevG6gx)
         {
             double?[] result;
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
                 //try conversions
                 //first, straight double conversion
 
-                string[] values = Aex8y4w1k[AevG6gx];
+                string[] values = TextData[AevG6gx];
 
                 int c = values.Length;
                 result = new double?[c];
@@ -817,18 +817,18 @@ namespace PririTia
                     }
                 }
             }
-            else if (AexKkX[AevG6gx] == 2)
+            else if (ColumnTypeCodes[AevG6gx] == 2)
             {
-                if (AeJ5g4qK.TryGetValue(AevG6gx, out result))
+                if (NumberData.TryGetValue(AevG6gx, out result))
                 {
                     return result;
                 }
                 return Array.Empty<double?>();
             }
-            else if (AexKkX[AevG6gx] == 3)
+            else if (ColumnTypeCodes[AevG6gx] == 3)
             {
                 //dates to double
-                DateTime?[] dates = AeX9yBV[AevG6gx];
+                DateTime?[] dates = DateData[AevG6gx];
                 int count = dates.Length;
                 result = new double?[count];
 
@@ -857,12 +857,12 @@ namespace PririTia
         public double?[] AeQX8z2q(int AevG6gx)
         {
             double?[] result;
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
                 //try conversions
                 //first, straight double conversion
 
-                string[] values = Aex8y4w1k[AevG6gx];
+                string[] values = TextData[AevG6gx];
 
                 int c = values.Length;
                 result = new double?[c];
@@ -901,11 +901,11 @@ namespace PririTia
                     }
                 }
             }
-            else if (AexKkX[AevG6gx] == 2)
+            else if (ColumnTypeCodes[AevG6gx] == 2)
             {
                 // For type 2 a copy of the stored array is divided and returned. The table's column
                 // itself keeps its original values.
-                if (AeJ5g4qK.TryGetValue(AevG6gx, out result))
+                if (NumberData.TryGetValue(AevG6gx, out result))
                 {
                     result = (double?[])result.Clone();
                     int count = result.Length;
@@ -919,10 +919,10 @@ namespace PririTia
                 // empty array in the same case.
                 return new double?[Ae8kk0kq];
             }
-            else if (AexKkX[AevG6gx] == 3)
+            else if (ColumnTypeCodes[AevG6gx] == 3)
             {
                 //dates to double
-                DateTime?[] dates = AeX9yBV[AevG6gx];
+                DateTime?[] dates = DateData[AevG6gx];
                 int count = dates.Length;
                 result = new double?[count];
 
@@ -946,7 +946,7 @@ namespace PririTia
 
         public DateTime?[] Aex4jYb(int AevG6gx)
         {
-            if (AeX9yBV.TryGetValue(AevG6gx, out DateTime?[] dates))
+            if (DateData.TryGetValue(AevG6gx, out DateTime?[] dates))
             {
                 return dates;
             }
@@ -961,9 +961,9 @@ namespace PririTia
         public DateTime?[] Ae3j1w4z8j(int AevG6gx)
         {
             DateTime?[] result;
-            if (AexKkX[AevG6gx] == 1)
+            if (ColumnTypeCodes[AevG6gx] == 1)
             {
-                string[] values = Aex8y4w1k[AevG6gx];
+                string[] values = TextData[AevG6gx];
                 int c = values.Length;
                 result = new DateTime?[c];
 
@@ -985,9 +985,9 @@ namespace PririTia
                     }
                 }
             }
-            else if (AexKkX[AevG6gx] == 2)
+            else if (ColumnTypeCodes[AevG6gx] == 2)
             {
-                double?[] numbers = AeJ5g4qK[AevG6gx];
+                double?[] numbers = NumberData[AevG6gx];
                 int c = numbers.Length;
                 result = new DateTime?[c];
                 for (int z = 0; z < c; z++)
@@ -1003,9 +1003,9 @@ namespace PririTia
             }
             else
             {
-                if (AexKkX[AevG6gx] == 3)
+                if (ColumnTypeCodes[AevG6gx] == 3)
                 {
-                    if (AeX9yBV.TryGetValue(AevG6gx, out result))
+                    if (DateData.TryGetValue(AevG6gx, out result))
                     {
                         return result;
                     }
@@ -1030,60 +1030,60 @@ namespace PririTia
             //make  way for our new column
             for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
             {
-                if (AexKkX[z - 1] == 1)
+                if (ColumnTypeCodes[z - 1] == 1)
                 {
-                    Aex8y4w1k.Add(z, Aex8y4w1k[z - 1]);
-                    Aex8y4w1k.Remove(z - 1);
+                    TextData.Add(z, TextData[z - 1]);
+                    TextData.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 1);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 1);
                 }
                 else
-                if (AexKkX[z - 1] == 2)
+                if (ColumnTypeCodes[z - 1] == 2)
                 {
-                    AeJ5g4qK.Add(z, AeJ5g4qK[z - 1]);
-                    AeJ5g4qK.Remove(z - 1);
+                    NumberData.Add(z, NumberData[z - 1]);
+                    NumberData.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 2);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 2);
                 }
                 else
-                if (AexKkX[z - 1] == 3)
+                if (ColumnTypeCodes[z - 1] == 3)
                 {
-                    AeX9yBV.Add(z, AeX9yBV[z - 1]);
-                    AeX9yBV.Remove(z - 1);
+                    DateData.Add(z, DateData[z - 1]);
+                    DateData.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 3);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 3);
                 }
                 else
-                if (AexKkX[z - 1] == 10)
+                if (ColumnTypeCodes[z - 1] == 10)
                 {
                     Ae1jBg8j.Add(z, Ae1jBg8j[z - 1]);
                     Ae1jBg8j.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 10);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 10);
                 }
                 else
                 {
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 0);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 0);
                 }
             }
 
 
             // The row count is not checked or changed here, unlike addColumn.
-            Aex8y4w1k.Add(AevG6gx, AeVG3qb);
+            TextData.Add(AevG6gx, AeVG3qb);
             // The name is stored as given. It is not trimmed the way addColumn trims it.
             Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
-            AexKkX.Add(AevG6gx, 1);
+            ColumnTypeCodes.Add(AevG6gx, 1);
         }
 
         /// <summary>
@@ -1094,57 +1094,57 @@ namespace PririTia
             //make  way for our new column
             for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
             {
-                if (AexKkX[z - 1] == 1)
+                if (ColumnTypeCodes[z - 1] == 1)
                 {
-                    Aex8y4w1k.Add(z, Aex8y4w1k[z - 1]);
-                    Aex8y4w1k.Remove(z - 1);
+                    TextData.Add(z, TextData[z - 1]);
+                    TextData.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 1);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 1);
                 }
                 else
-                if (AexKkX[z - 1] == 2)
+                if (ColumnTypeCodes[z - 1] == 2)
                 {
-                    AeJ5g4qK.Add(z, AeJ5g4qK[z - 1]);
-                    AeJ5g4qK.Remove(z - 1);
+                    NumberData.Add(z, NumberData[z - 1]);
+                    NumberData.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 2);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 2);
                 }
                 else
-                if (AexKkX[z - 1] == 3)
+                if (ColumnTypeCodes[z - 1] == 3)
                 {
-                    AeX9yBV.Add(z, AeX9yBV[z - 1]);
-                    AeX9yBV.Remove(z - 1);
+                    DateData.Add(z, DateData[z - 1]);
+                    DateData.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 3);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 3);
                 }
                 else
-                if (AexKkX[z - 1] == 10)
+                if (ColumnTypeCodes[z - 1] == 10)
                 {
                     Ae1jBg8j.Add(z, Ae1jBg8j[z - 1]);
                     Ae1jBg8j.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 10);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 10);
                 }
                 else
                 {
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 0);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 0);
                 }
             }
 
-            AeJ5g4qK.Add(AevG6gx, AeVG3qb);
+            NumberData.Add(AevG6gx, AeVG3qb);
             Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
-            AexKkX.Add(AevG6gx, 2);
+            ColumnTypeCodes.Add(AevG6gx, 2);
         }
 
         /// <summary>
@@ -1155,57 +1155,57 @@ namespace PririTia
             //make  way for our new column
             for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
             {
-                if (AexKkX[z - 1] == 1)
+                if (ColumnTypeCodes[z - 1] == 1)
                 {
-                    Aex8y4w1k.Add(z, Aex8y4w1k[z - 1]);
-                    Aex8y4w1k.Remove(z - 1);
+                    TextData.Add(z, TextData[z - 1]);
+                    TextData.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 1);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 1);
                 }
                 else
-                if (AexKkX[z - 1] == 2)
+                if (ColumnTypeCodes[z - 1] == 2)
                 {
-                    AeJ5g4qK.Add(z, AeJ5g4qK[z - 1]);
-                    AeJ5g4qK.Remove(z - 1);
+                    NumberData.Add(z, NumberData[z - 1]);
+                    NumberData.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 2);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 2);
                 }
                 else
-                if (AexKkX[z - 1] == 3)
+                if (ColumnTypeCodes[z - 1] == 3)
                 {
-                    AeX9yBV.Add(z, AeX9yBV[z - 1]);
-                    AeX9yBV.Remove(z - 1);
+                    DateData.Add(z, DateData[z - 1]);
+                    DateData.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 3);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 3);
                 }
                 else
-                if (AexKkX[z - 1] == 10)
+                if (ColumnTypeCodes[z - 1] == 10)
                 {
                     Ae1jBg8j.Add(z, Ae1jBg8j[z - 1]);
                     Ae1jBg8j.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 10);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 10);
                 }
                 else
                 {
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
-                    AexKkX.Remove(z - 1);
-                    AexKkX.Add(z, 0);
+                    ColumnTypeCodes.Remove(z - 1);
+                    ColumnTypeCodes.Add(z, 0);
                 }
             }
 
-            AeX9yBV.Add(AevG6gx, AeVG3qb);
+            DateData.Add(AevG6gx, AeVG3qb);
             Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
-            AexKkX.Add(AevG6gx, 3);
+            ColumnTypeCodes.Add(AevG6gx, 3);
         }
     }
 }

@@ -69,7 +69,7 @@ namespace PririTia
                     int keyIndex;
                     if (columnIndexByName.TryGetValue(sourceName, out keyIndex))
                     {
-                        int ownType = AexKkX[keyIndex];
+                        int ownType = ColumnTypeCodes[keyIndex];
                         int sourceType = sourceTable.Ae0x2jyK(sourceKey);
                         // A column with type 0 takes on the source column's type, with an empty
                         // array sized to this table's row count.
@@ -86,7 +86,7 @@ namespace PririTia
                     int valueIndex;
                     if (columnIndexByName.TryGetValue(sourceName, out valueIndex))
                     {
-                        int ownType = AexKkX[valueIndex];
+                        int ownType = ColumnTypeCodes[valueIndex];
                         int sourceType = sourceTable.Ae0x2jyK(sourceKey);
                         if (ownType == 0)
                         {
@@ -142,11 +142,11 @@ namespace PririTia
                     }
                     keyIndex[i] = columnIndex;
 
-                    int columnType = AexKkX[columnIndex];
+                    int columnType = ColumnTypeCodes[columnIndex];
                     if (columnType == 1)
                     {
                         string[] texts;
-                        if (Aex8y4w1k.TryGetValue(columnIndex, out texts))
+                        if (TextData.TryGetValue(columnIndex, out texts))
                         {
                             int j = 0;
                             foreach (string text in texts)
@@ -165,7 +165,7 @@ namespace PririTia
                     else if (columnType == 2)
                     {
                         double?[] numbers;
-                        if (AeJ5g4qK.TryGetValue(columnIndex, out numbers))
+                        if (NumberData.TryGetValue(columnIndex, out numbers))
                         {
                             int j = 0;
                             foreach (double? number in numbers)
@@ -181,7 +181,7 @@ namespace PririTia
                     else if (columnType == 3)
                     {
                         DateTime?[] dates;
-                        if (AeX9yBV.TryGetValue(columnIndex, out dates))
+                        if (DateData.TryGetValue(columnIndex, out dates))
                         {
                             int j = 0;
                             foreach (DateTime? date in dates)
@@ -324,15 +324,15 @@ namespace PririTia
             // contiguous from 0.
             for (int j = 0; j < Ae6j8b7wY.Count; j++)
             {
-                if (AexKkX[j] == 1)
+                if (ColumnTypeCodes[j] == 1)
                 {
-                    string[] texts = Aex8y4w1k[j];
+                    string[] texts = TextData[j];
                     // Text columns, key columns among them, are copied to the result unchanged.
                     resultTable.addColumn(texts, Ae6j8b7wY[j]);
                 }
-                else if (AexKkX[j] == 2)
+                else if (ColumnTypeCodes[j] == 2)
                 {
-                    double?[] values = AeJ5g4qK[j];
+                    double?[] values = NumberData[j];
                     bool sourceFound = false;
                     double?[] sourceValues = null;
                     // The source column is matched by name. A non-numeric source column is read
@@ -439,9 +439,9 @@ namespace PririTia
                         resultTable.addColumn(results, Ae6j8b7wY[j]);
                     }
                 }
-                else if (AexKkX[j] == 3)
+                else if (ColumnTypeCodes[j] == 3)
                 {
-                    DateTime?[] dates = AeX9yBV[j];
+                    DateTime?[] dates = DateData[j];
                     bool sourceFound = false;
                     DateTime?[] sourceDates = null;
                     for (int i = 0; i < sourceColumnCount; i++)

@@ -103,7 +103,7 @@ namespace PririTia
                 int total = pieces.Count;
                 // Walks the columns in order so the new table keeps the source column order. The
                 // split column holds the pieces, and the others are repeated row by row.
-                for (int column = 0; column < this.AexKkX.Count; column++)
+                for (int column = 0; column < this.ColumnTypeCodes.Count; column++)
                 {
                     string name;
                     if (Ae6j8b7wY.TryGetValue(column, out name))
@@ -117,7 +117,7 @@ namespace PririTia
                             }
                             result.addColumn(splitValues, name);
                         }
-                        else if (AexKkX[column] == 1 && this.Aex8y4w1k.TryGetValue(column, out var texts))
+                        else if (ColumnTypeCodes[column] == 1 && this.TextData.TryGetValue(column, out var texts))
                         {
                             string[] expandedTexts = new string[total];
                             int target = 0;
@@ -144,7 +144,7 @@ namespace PririTia
                             }
                             result.addColumn(expandedTexts, name);
                         }
-                        else if (AexKkX[column] == 2 && this.AeJ5g4qK.TryGetValue(column, out var numbers))
+                        else if (ColumnTypeCodes[column] == 2 && this.NumberData.TryGetValue(column, out var numbers))
                         {
                             double?[] expandedNumbers = new double?[total];
                             int target = 0;
@@ -166,7 +166,7 @@ namespace PririTia
                             }
                             result.addColumn(expandedNumbers, name);
                         }
-                        else if (AexKkX[column] == 3 && this.AeX9yBV.TryGetValue(column, out var dates))
+                        else if (ColumnTypeCodes[column] == 3 && this.DateData.TryGetValue(column, out var dates))
                         {
                             DateTime?[] expandedDates = new DateTime?[total];
                             int target = 0;
@@ -248,9 +248,9 @@ namespace PririTia
                                     }
                                     // The ContainsKey check skips writing when the part column was
                                     // not stored as text.
-                                    if (this.Aex8y4w1k.ContainsKey(baseColumn + partNumber))
+                                    if (this.TextData.ContainsKey(baseColumn + partNumber))
                                     {
-                                        this.Aex8y4w1k[baseColumn + partNumber][cellRow] = new string(cellChars, partStart, offset - partStart);
+                                        this.TextData[baseColumn + partNumber][cellRow] = new string(cellChars, partStart, offset - partStart);
                                     }
                                 }
                                 partNumber++;
@@ -267,9 +267,9 @@ namespace PririTia
                             partCount++;
                             this.addColumn(extraColumn, string.Concat(columnName, "-", partCount.ToString()));
                         }
-                        if (this.Aex8y4w1k.ContainsKey(baseColumn + partNumber))
+                        if (this.TextData.ContainsKey(baseColumn + partNumber))
                         {
-                            this.Aex8y4w1k[baseColumn + partNumber][cellRow] = new string(cellChars, partStart, cellLength - partStart);
+                            this.TextData[baseColumn + partNumber][cellRow] = new string(cellChars, partStart, cellLength - partStart);
                         }
                     }
                 }
@@ -364,7 +364,7 @@ namespace PririTia
                     }
                 }
                 int total = pieces.Count;
-                for (int column = 0; column < this.AexKkX.Count; column++)
+                for (int column = 0; column < this.ColumnTypeCodes.Count; column++)
                 {
                     if (column == AevG6gx)
                     {
@@ -375,10 +375,10 @@ namespace PririTia
                         }
                         result.addColumn(splitValues, this.Ae6j8b7wY[column]);
                     }
-                    else if (this.AexKkX[column] == 1)
+                    else if (this.ColumnTypeCodes[column] == 1)
                     {
                         string[] expandedTexts = new string[total];
-                        string[] texts = this.Aex8y4w1k[column];
+                        string[] texts = this.TextData[column];
                         int target = 0;
                         for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
                         {
@@ -398,10 +398,10 @@ namespace PririTia
                         }
                         result.addColumn(expandedTexts, this.Ae6j8b7wY[column]);
                     }
-                    else if (this.AexKkX[column] == 2)
+                    else if (this.ColumnTypeCodes[column] == 2)
                     {
                         double?[] expandedNumbers = new double?[total];
-                        double?[] numbers = this.AeJ5g4qK[column];
+                        double?[] numbers = this.NumberData[column];
                         int target = 0;
                         for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
                         {
@@ -421,14 +421,14 @@ namespace PririTia
                         }
                         result.addColumn(expandedNumbers, this.Ae6j8b7wY[column]);
                     }
-                    else if (this.AexKkX[column] != 3)
+                    else if (this.ColumnTypeCodes[column] != 3)
                     {
                         result.Ae0x3qyy(this.Ae6j8b7wY[column]);
                     }
                     else
                     {
                         DateTime?[] expandedDates = new DateTime?[total];
-                        DateTime?[] dates = this.AeX9yBV[column];
+                        DateTime?[] dates = this.DateData[column];
                         int target = 0;
                         for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
                         {
@@ -489,7 +489,7 @@ namespace PririTia
                             }
                             // There is no ContainsKey check here, so the part column must exist as
                             // a text column, which the loop above ensures for new columns.
-                            this.Aex8y4w1k[baseColumn + partNumber][cellRow] = new string(cellChars, partStart, splitPosition - partStart - 1);
+                            this.TextData[baseColumn + partNumber][cellRow] = new string(cellChars, partStart, splitPosition - partStart - 1);
                         }
                         partNumber++;
                         partStart = splitPosition - 1;
@@ -502,7 +502,7 @@ namespace PririTia
                             partCount++;
                             this.addColumn(extraColumn, string.Concat(columnName, "-", partCount.ToString()));
                         }
-                        this.Aex8y4w1k[baseColumn + partNumber][cellRow] = new string(cellChars, partStart, cellLength - partStart);
+                        this.TextData[baseColumn + partNumber][cellRow] = new string(cellChars, partStart, cellLength - partStart);
                     }
                 }
             }
@@ -619,14 +619,14 @@ namespace PririTia
                 // always written, with empty strings when there is no value.
                 if (!string.IsNullOrWhiteSpace(title))
                 {
-                    this.Aex8y4w1k[firstColumn][row] = title;
+                    this.TextData[firstColumn][row] = title;
                 }
-                this.Aex8y4w1k[firstColumn + 1][row] = firstName;
-                this.Aex8y4w1k[firstColumn + 2][row] = middleName.Trim();
-                this.Aex8y4w1k[firstColumn + 3][row] = lastName.Trim();
+                this.TextData[firstColumn + 1][row] = firstName;
+                this.TextData[firstColumn + 2][row] = middleName.Trim();
+                this.TextData[firstColumn + 3][row] = lastName.Trim();
                 if (!string.IsNullOrWhiteSpace(suffix))
                 {
-                    this.Aex8y4w1k[firstColumn + 4][row] = suffix;
+                    this.TextData[firstColumn + 4][row] = suffix;
                 }
                 if (cts.IsCancellationRequested)
                 {
@@ -671,17 +671,17 @@ namespace PririTia
                     // is not taken as the query start.
                     if (url.Contains('#'))
                     {
-                        this.Aex8y4w1k[firstColumn + 4][row] = url.Substring(url.IndexOf('#') + 1);
+                        this.TextData[firstColumn + 4][row] = url.Substring(url.IndexOf('#') + 1);
                         url = url.Substring(0, url.IndexOf('#'));
                     }
                     if (url.Contains('?'))
                     {
-                        this.Aex8y4w1k[firstColumn + 3][row] = url.Substring(url.IndexOf('?') + 1);
+                        this.TextData[firstColumn + 3][row] = url.Substring(url.IndexOf('?') + 1);
                         url = url.Substring(0, url.IndexOf('?'));
                     }
                     if (url.Contains(raldaDex.g[1148]))
                     {
-                        this.Aex8y4w1k[firstColumn][row] = url.Substring(0, url.IndexOf(raldaDex.g[1148]));
+                        this.TextData[firstColumn][row] = url.Substring(0, url.IndexOf(raldaDex.g[1148]));
                         // The + 3 skips the separator matched through g[1148], which this offset
                         // treats as three characters long.
                         url = url.Substring(url.IndexOf(raldaDex.g[1148]) + 3);
@@ -695,7 +695,7 @@ namespace PririTia
                         // Otherwise the address is treated as a bare path.
                         if ((int)segments.Count > 0 && !string.IsNullOrEmpty(segments[0]) && segments[0].Contains('.'))
                         {
-                            this.Aex8y4w1k[firstColumn + 1][row] = segments[0];
+                            this.TextData[firstColumn + 1][row] = segments[0];
                             segments.RemoveAt(0);
                             url = url.Substring(url.IndexOf('/'));
                         }
@@ -710,26 +710,26 @@ namespace PririTia
                         {
                             url = url.Substring(0, url.LastIndexOf(raldaDex.g[59]));
                         }
-                        this.Aex8y4w1k[firstColumn + 2][row] = url;
+                        this.TextData[firstColumn + 2][row] = url;
                         if ((int)segments.Count > 0)
                         {
-                            this.Aex8y4w1k[firstColumn + 5][row] = segments[0];
+                            this.TextData[firstColumn + 5][row] = segments[0];
                         }
                         if ((int)segments.Count > 1)
                         {
-                            this.Aex8y4w1k[firstColumn + 6][row] = segments[1];
+                            this.TextData[firstColumn + 6][row] = segments[1];
                         }
                         if ((int)segments.Count > 2)
                         {
-                            this.Aex8y4w1k[firstColumn + 7][row] = segments[2];
+                            this.TextData[firstColumn + 7][row] = segments[2];
                         }
                         if ((int)segments.Count > 3)
                         {
-                            this.Aex8y4w1k[firstColumn + 8][row] = segments[3];
+                            this.TextData[firstColumn + 8][row] = segments[3];
                         }
                         if ((int)segments.Count > 4)
                         {
-                            this.Aex8y4w1k[firstColumn + 9][row] = segments[4];
+                            this.TextData[firstColumn + 9][row] = segments[4];
                         }
                     }
                     if (cts.IsCancellationRequested)
@@ -768,25 +768,25 @@ namespace PririTia
             {
                 for (int column = 0; column < this.Ae6j8b7wY.Count; column++)
                 {
-                    if (AexKkX[column] == 1)
+                    if (ColumnTypeCodes[column] == 1)
                     {
                         string[] texts = new string[(int)length];
                         for (int row = 0; row < length; row++)
                         {
-                            texts[row] = Aex8y4w1k[column][row + Aek6zV0x];
+                            texts[row] = TextData[column][row + Aek6zV0x];
                         }
                         result.addColumn(texts, Ae6j8b7wY[column]);
                     }
-                    else if (AexKkX[column] == 2)
+                    else if (ColumnTypeCodes[column] == 2)
                     {
                         double?[] numbers = new double?[(int)length];
                         for (int row = 0; row < length; row++)
                         {
-                            numbers[row] = AeJ5g4qK[column][row + Aek6zV0x];
+                            numbers[row] = NumberData[column][row + Aek6zV0x];
                         }
                         result.addColumn(numbers, Ae6j8b7wY[column]);
                     }
-                    else if (AexKkX[column] != 3)
+                    else if (ColumnTypeCodes[column] != 3)
                     {
                         result.Ae0x3qyy(Ae6j8b7wY[column]);
                     }
@@ -795,7 +795,7 @@ namespace PririTia
                         DateTime?[] dates = new DateTime?[(int)length];
                         for (int row = 0; row < length; row++)
                         {
-                            dates[row] = AeX9yBV[column][row + Aek6zV0x];
+                            dates[row] = DateData[column][row + Aek6zV0x];
                         }
                         result.addColumn(dates, Ae6j8b7wY[column]);
                     }
@@ -983,11 +983,11 @@ namespace PririTia
                                 {
                                     separatorNeeded = true;
                                 }
-                                switch (this.AexKkX[column])
+                                switch (this.ColumnTypeCodes[column])
                                 {
                                     case 1:
                                         {
-                                            string text = this.Aex8y4w1k[column][row];
+                                            string text = this.TextData[column][row];
                                             if (!string.IsNullOrEmpty(text))
                                             {
                                                 if (text.IndexOf('"') + text.IndexOf(AeK2vv1z) <= -2 && text.IndexOfAny(new char[] { '\r', '\n' }) < 0)
@@ -1003,7 +1003,7 @@ namespace PririTia
                                         }
                                     case 2:
                                         {
-                                            double? number = this.AeJ5g4qK[column][row];
+                                            double? number = this.NumberData[column][row];
                                             if (number.HasValue)
                                             {
                                                 double value = number.Value;
@@ -1015,7 +1015,7 @@ namespace PririTia
                                         }
                                     case 3:
                                         {
-                                            DateTime? date = this.AeX9yBV[column][row];
+                                            DateTime? date = this.DateData[column][row];
                                             if (date.HasValue)
                                             {
                                                 // Dates use the caller's format string with the
@@ -1084,11 +1084,11 @@ namespace PririTia
                                 {
                                     separatorNeeded = true;
                                 }
-                                switch (this.AexKkX[column])
+                                switch (this.ColumnTypeCodes[column])
                                 {
                                     case 1:
                                         {
-                                            string text = this.Aex8y4w1k[column][row];
+                                            string text = this.TextData[column][row];
                                             if (!string.IsNullOrEmpty(text))
                                             {
                                                 if (text.IndexOf('"') + text.IndexOf(AeK2vv1z) <= -2 && text.IndexOfAny(new char[] { '\r', '\n' }) < 0)
@@ -1104,7 +1104,7 @@ namespace PririTia
                                         }
                                     case 2:
                                         {
-                                            double? number = this.AeJ5g4qK[column][row];
+                                            double? number = this.NumberData[column][row];
                                             if (number.HasValue)
                                             {
                                                 double value = number.Value;
@@ -1114,7 +1114,7 @@ namespace PririTia
                                         }
                                     case 3:
                                         {
-                                            DateTime? date = this.AeX9yBV[column][row];
+                                            DateTime? date = this.DateData[column][row];
                                             if (date.HasValue)
                                             {
                                                 string formatted = date.Value.ToString(Ae6k9jz4k);

@@ -678,7 +678,7 @@ namespace PririTia.Function
 
             aeTable current = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
             SortedDictionary<Int32, String> names = current.Ae6j8b7wY;
-            SortedDictionary<Int32, Int32> types = current.AexKkX;
+            SortedDictionary<Int32, Int32> types = current.ColumnTypeCodes;
             foreach (Int32 index in names.Keys)
             {
                 String name;
@@ -820,7 +820,7 @@ namespace PririTia.Function
                 return;
 
             SortedDictionary<Int32, String> otherNames = other.Ae6j8b7wY;
-            SortedDictionary<Int32, Int32> otherTypes = other.AexKkX;
+            SortedDictionary<Int32, Int32> otherTypes = other.ColumnTypeCodes;
             foreach (Int32 index in otherNames.Keys)
             {
                 String name;

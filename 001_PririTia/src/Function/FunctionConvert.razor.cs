@@ -402,7 +402,7 @@ namespace PririTia.Function
         private async Task SetOptionsAsync()
         {
             var table = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
-            var columnTypes = table.AexKkX;
+            var columnTypes = table.ColumnTypeCodes;
             var columnNames = table.Ae6j8b7wY;
 
             if (AeKW9x != null)
@@ -1235,7 +1235,7 @@ namespace PririTia.Function
             if (AeKW9x == null) return;
 
             var table = popup.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"];
-            var columnTypes = table.AexKkX;
+            var columnTypes = table.ColumnTypeCodes;
             var columnNames = table.Ae6j8b7wY;
 
             var listItems = await GetListItemsAsync();

@@ -392,7 +392,7 @@ namespace PririTia.Function
                 // With no commands, the first column of type 2 becomes the consolidation variable.
                 // If there is none, the first header is used. Every header is selected as a
                 // variable.
-                SortedDictionary<int, int> columnTypes = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].AexKkX;
+                SortedDictionary<int, int> columnTypes = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
 
                 for (int i = 0; i < headers.Count; i++)
                 {
@@ -566,7 +566,7 @@ namespace PririTia.Function
         /// </summary>
         private void Ae1vgG(int columnIndex)
         {
-            SortedDictionary<int, int> columnTypes = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].AexKkX;
+            SortedDictionary<int, int> columnTypes = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
             AeY8yX.Clear();
             if (columnTypes.ContainsKey(columnIndex))
             {

@@ -22,7 +22,7 @@ namespace PririTia.Function
 
 		private void Ae9yG8g(int columnIndex, string selectedAction)
 		{
-			SortedDictionary<int, int> columnTypes = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].AexKkX;
+			SortedDictionary<int, int> columnTypes = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
 			ObservableCollection<string> nodes = [];
 			string selected = null;
 			if (columnTypes.ContainsKey(columnIndex))
@@ -590,7 +590,7 @@ namespace PririTia.Function
 		{
 			List<string> columns = [];
 			SortedDictionary<int, string> names = Aex5kvQ.Ae6j8b7wY;
-			SortedDictionary<int, int> types = Aex5kvQ.AexKkX;
+			SortedDictionary<int, int> types = Aex5kvQ.ColumnTypeCodes;
 			// Columns of type 2 are left out, and so are the two labels already picked elsewhere.
 			foreach (int fi in names.Keys)
 			{

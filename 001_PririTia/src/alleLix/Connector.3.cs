@@ -200,7 +200,7 @@ namespace PririTia.alleLix
                 {
                     // Each column of AexX6kx is a constant. Its first value is repeated for every
                     // result row, so AexX6kx must hold at least one row in each column it defines.
-                    if (AexX6kx.AexKkX[i] == 1)
+                    if (AexX6kx.ColumnTypeCodes[i] == 1)
                     {
                         string t = AexX6kx.Ae6j8b7wY[i];
                         string s = AexX6kx.AekqZX[i][0];
@@ -211,7 +211,7 @@ namespace PririTia.alleLix
                         }
                         table.addColumn(d, t);
                     }
-                    else if (AexX6kx.AexKkX[i] == 2)
+                    else if (AexX6kx.ColumnTypeCodes[i] == 2)
                     {
                         string t = AexX6kx.Ae6j8b7wY[i];
                         double? s = AexX6kx.AeXqB5q[i][0];
@@ -222,7 +222,7 @@ namespace PririTia.alleLix
                         }
                         table.addColumn(d, t);
                     }
-                    else if (AexX6kx.AexKkX[i] == 3)
+                    else if (AexX6kx.ColumnTypeCodes[i] == 3)
                     {
                         string t = AexX6kx.Ae6j8b7wY[i];
                         DateTime? d = AexX6kx.AeKZgX[i][0];
@@ -235,7 +235,7 @@ namespace PririTia.alleLix
                     }
                 }
 
-                SortedDictionary<int, int> typeD = result.AexKkX;
+                SortedDictionary<int, int> typeD = result.ColumnTypeCodes;
                 int colN = result.Ae6j8b7wY.Count;
                 List<string> columns = new List<string>();
                 columns.AddRange(AekJq0v);
@@ -511,7 +511,7 @@ namespace PririTia.alleLix
                 int nCols = AexX6kx.Ae6j8b7wY.Count;
                 for(int i = 0; i < nCols; i++)
                 {
-                    if (AexX6kx.AexKkX[i] == 1)
+                    if (AexX6kx.ColumnTypeCodes[i] == 1)
                     {
                         string t = AexX6kx.Ae6j8b7wY[i];
                         string s = AexX6kx.AekqZX[i][0];
@@ -522,7 +522,7 @@ namespace PririTia.alleLix
                         }
                         table.addColumn(d, t);
                     }
-                    else if(AexX6kx.AexKkX[i] == 2)
+                    else if(AexX6kx.ColumnTypeCodes[i] == 2)
                     {
                         string t = AexX6kx.Ae6j8b7wY[i];
                         double? s = AexX6kx.AeXqB5q[i][0];
@@ -533,7 +533,7 @@ namespace PririTia.alleLix
                         }
                         table.addColumn(d, t);
                     }
-                    else if (AexX6kx.AexKkX[i] == 3)
+                    else if (AexX6kx.ColumnTypeCodes[i] == 3)
                     {
                         string t = AexX6kx.Ae6j8b7wY[i];
                         DateTime? d = AexX6kx.AeKZgX[i][0];
@@ -546,7 +546,7 @@ namespace PririTia.alleLix
                     }
                 }
 
-                SortedDictionary<int, int> typeD = result.AexKkX;
+                SortedDictionary<int, int> typeD = result.ColumnTypeCodes;
                 int colN = result.Ae6j8b7wY.Count;
                 List<string> columns = new List<string>();
                 columns.AddRange(AekJq0v);

@@ -551,7 +551,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -615,7 +615,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -700,7 +700,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -783,7 +783,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -863,7 +863,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -941,7 +941,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1012,7 +1012,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1083,7 +1083,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1122,7 +1122,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1150,10 +1150,10 @@ namespace PririTia.alleLix
                         // Column kind 1 copies text from AekqZX, kind 3 copies data from AeKZgX,
                         // and kind 0 adds a header only. Kind 2 columns are numeric values from
                         // AeXqB5q, collected here so they can be regrouped by metric.
-                        if (result.AexKkX[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.AexKkX[c] == 2) { valueColumns.Add(c); }
-                        else if (result.AexKkX[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.AexKkX[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
+                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 2) { valueColumns.Add(c); }
+                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
                     }
                     List<string> doneMetrics = new List<string>();
                     for (int k = 0; k < valueColumns.Count; k++)
@@ -1257,10 +1257,10 @@ namespace PririTia.alleLix
                     List<int> valueColumns = new List<int>();
                     for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
                     {
-                        if (result.AexKkX[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.AexKkX[c] == 2) { valueColumns.Add(c); }
-                        else if (result.AexKkX[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.AexKkX[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
+                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 2) { valueColumns.Add(c); }
+                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
                     }
                     List<string> doneMetrics = new List<string>();
                     for (int k = 0; k < valueColumns.Count; k++)
@@ -1310,9 +1310,9 @@ namespace PririTia.alleLix
                     // kind 1 text. It becomes a kind 3 column built by Ae3j1w4z8j.
                     if (result.Ae6j8b7wY[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true || result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                     {
-                        if (result.AexKkX[c] == 1)
+                        if (result.ColumnTypeCodes[c] == 1)
                         {
-                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.AexKkX[c] = 3; result.AekqZX.Remove(c); }
+                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
                             catch { }
                         }
                         break;
@@ -1329,9 +1329,9 @@ namespace PririTia.alleLix
                     {
                         if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                         {
-                            if (result.AexKkX[c] == 3)
+                            if (result.ColumnTypeCodes[c] == 3)
                             {
-                                try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.AexKkX[c] = 1; result.AeKZgX.Remove(c); }
+                                try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
                                 catch { }
                             }
                             break;
@@ -1344,7 +1344,7 @@ namespace PririTia.alleLix
                 {
                     for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
                     {
-                        if (result.Ae6j8b7wY[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1)
+                        if (result.Ae6j8b7wY[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1)
                         {
                             List<string> values = result.AekqZX[c];
                             int valueCount = values.Count;
@@ -1372,9 +1372,9 @@ namespace PririTia.alleLix
                     // Compare layouts skip this step, because their hour columns hold ordinals.
                     if (layout != raldaDex.g[4263] && result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
                     {
-                        if (result.AexKkX[c] == 1)
+                        if (result.ColumnTypeCodes[c] == 1)
                         {
-                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.AexKkX[c] = 3; result.AekqZX.Remove(c); }
+                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
                             catch { }
                         }
                         break;
@@ -1391,9 +1391,9 @@ namespace PririTia.alleLix
                         {
                             if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                             {
-                                if (result.AexKkX[c] == 3)
+                                if (result.ColumnTypeCodes[c] == 3)
                                 {
-                                    try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.AexKkX[c] = 1; result.AeKZgX.Remove(c); }
+                                    try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
                                     catch { }
                                 }
                                 break;
@@ -1408,7 +1408,7 @@ namespace PririTia.alleLix
                             {
                                 // Only a text hour column can be reformatted, so any other kind
                                 // ends the scan.
-                                if (result.AexKkX[c] != 1) { break; }
+                                if (result.ColumnTypeCodes[c] != 1) { break; }
                                 List<string> values = result.AekqZX[c];
                                 int valueCount = values.Count;
                                 for (int r = 0; r < valueCount; r++)

@@ -1383,7 +1383,7 @@ namespace PririTia.belveVia
                   for (int column = 0; column < currentData.Ae6j8b7wY.Count; column++)
                   {
                      // Detect a date dimension column based exclusively on friendly column name.
-                     if (currentData.Ae6j8b7wY[column] == raldaDex.g[666] && currentData.AexKkX[column] == 3)
+                     if (currentData.Ae6j8b7wY[column] == raldaDex.g[666] && currentData.ColumnTypeCodes[column] == 3)
                      {
                         dateColumn = column;
                         break;
@@ -1664,7 +1664,7 @@ namespace PririTia.belveVia
                      for (int column = 0; column < previousData.Ae6j8b7wY.Count; column++)
                      {
                         // Detect a date dimension column based exclusively on friendly column name.
-                        if (previousData.Ae6j8b7wY[column] == raldaDex.g[666] && previousData.AexKkX[column] == 3)
+                        if (previousData.Ae6j8b7wY[column] == raldaDex.g[666] && previousData.ColumnTypeCodes[column] == 3)
                         {
                            dateColumn = column;
                            break;
@@ -1833,21 +1833,21 @@ namespace PririTia.belveVia
                         // Column types: 1 is a dimension, 2 a metric, 3 a date, and 0 a
                         // header-only column. Only metric columns take part in the difference and
                         // change calculations.
-                        if (combinedData.AexKkX[i] == 1)//if current column is a dimension, pass the column along
+                        if (combinedData.ColumnTypeCodes[i] == 1)//if current column is a dimension, pass the column along
                         {
                            differenceData.addColumn(combinedData.AekqZX[i],//passing the column into anther metadata object
                                                 combinedData.Ae6j8b7wY[i]);
                         }
-                        else if (combinedData.AexKkX[i] == 2)//metric column
+                        else if (combinedData.ColumnTypeCodes[i] == 2)//metric column
                         {
                            metricColumns.Add(i);
                         }
-                        else if (combinedData.AexKkX[i] == 3)//if current column is a date, pass the time period to the new metadata
+                        else if (combinedData.ColumnTypeCodes[i] == 3)//if current column is a date, pass the time period to the new metadata
                         {
                            differenceData.addColumn(combinedData.AeKZgX[i],
                                  combinedData.Ae6j8b7wY[i]);
                         }
-                        else if (combinedData.AexKkX[i] == 0)
+                        else if (combinedData.ColumnTypeCodes[i] == 0)
                         {
                            differenceData.Ae0x3qyy(combinedData.Ae6j8b7wY[i]);
                         }

@@ -395,7 +395,7 @@ namespace PririTia.brabeBex {
         // Ids are translated only in columns whose names end in one of the lookup suffixes. Enum
         // codes are translated only in columns that end in the enum suffix. Every failure in this
         // block is swallowed and leaves the raw values in place.
-        foreach (int key in data.Aex8y4w1k.Keys) {
+        foreach (int key in data.TextData.Keys) {
           if (data.Ae6j8b7wY[key] != null) {
 
             bool isLookup = false;
@@ -473,16 +473,16 @@ namespace PririTia.brabeBex {
                 // Geo columns hold bare ids, so the prefix is added before lookup. Cells with no
                 // match keep their id.
                 for (int row = 0; row < data.Ae8kk0kq; row++) {
-                  string cell = $"{raldaDex.g[3600]}{data.Aex8y4w1k[key][row]}";
+                  string cell = $"{raldaDex.g[3600]}{data.TextData[key][row]}";
                   if (cell != null && AeQgQ3y.ContainsKey(cell)) {
-                    data.Aex8y4w1k[key][row] = AeQgQ3y[cell];
+                    data.TextData[key][row] = AeQgQ3y[cell];
                   }
                 }
               } else {
                 for (int row = 0; row < data.Ae8kk0kq; row++) {
-                  string cell = data.Aex8y4w1k[key][row];
+                  string cell = data.TextData[key][row];
                   if (cell != null && AeQgQ3y.ContainsKey(cell)) {
-                    data.Aex8y4w1k[key][row] = AeQgQ3y[cell];
+                    data.TextData[key][row] = AeQgQ3y[cell];
                   }
                 }
               }
@@ -505,9 +505,9 @@ namespace PririTia.brabeBex {
                 }
               }
               for (int row = 0; row < data.Ae8kk0kq; row++) {
-                string cell = data.Aex8y4w1k[key][row];
+                string cell = data.TextData[key][row];
                 if (cell != null && enumValues.ContainsKey(cell)) {
-                  data.Aex8y4w1k[key][row] = enumValues[cell];
+                  data.TextData[key][row] = enumValues[cell];
                 }
               }
             }
@@ -640,7 +640,7 @@ namespace PririTia.brabeBex {
           if (rows == null) {
             texts = new string[table.Ae8kk0kq];
             for (int k = 0; k < table.Ae8kk0kq; k++) {
-              string value = table.Aex8y4w1k[column][k];
+              string value = table.TextData[column][k];
               if (value != null && replacements.ContainsKey(value)) {
                 texts[k] = replacements[value];
               } else {

@@ -93,17 +93,17 @@ namespace PririTia.cyraRa
                 if (res != null && res.GetType() == typeof(object[]))
                 {
                     aeTable table = new aeTable(res);
-                    if (table.Aex8y4w1k.Count == 3 && table.AeX9yBV.Count == 1)
+                    if (table.TextData.Count == 3 && table.DateData.Count == 1)
                     {
                         Dictionary<string, string> items = new Dictionary<string, string>();
                         // This fixed entry is added before the rows. Add throws on a duplicate
                         // key, and that ends the load through the catch.
                         items.Add(raldaDex.g[182], raldaDex.g[2812]);
 
-                        string[] Campaigns = table.Aex8y4w1k[0];
-                        DateTime?[] Dates = table.AeX9yBV[1];
-                        string[] Names = table.Aex8y4w1k[2];
-                        string[] Channels = table.Aex8y4w1k[3];
+                        string[] Campaigns = table.TextData[0];
+                        DateTime?[] Dates = table.DateData[1];
+                        string[] Names = table.TextData[2];
+                        string[] Channels = table.TextData[3];
                         for (int i = 0; i < Campaigns.Length; i++)
                         {
                             DateTime? DT = Dates[i];

@@ -481,7 +481,7 @@ namespace PririTia.cyraRa
                                     // The type code picks the storage list that holds the column's
                                     // values. Code 0 gives an empty column under the same name.
                                     // Any other code skips the field and adds no column.
-                                    if (reportTable.AexKkX[j] == 1)
+                                    if (reportTable.ColumnTypeCodes[j] == 1)
                                     {
                                         List<string> values = reportTable.AekqZX[j];
                                         // Only this field has its codes replaced with display
@@ -506,17 +506,17 @@ namespace PririTia.cyraRa
                                         { selected.addColumn(values, field); }
                                         break;
                                     }
-                                    else if (reportTable.AexKkX[j] == 2)
+                                    else if (reportTable.ColumnTypeCodes[j] == 2)
                                     {
                                         selected.addColumn(reportTable.AeXqB5q[j], field);
                                         break;
                                     }
-                                    else if (reportTable.AexKkX[j] == 3)
+                                    else if (reportTable.ColumnTypeCodes[j] == 3)
                                     {
                                         selected.addColumn(reportTable.AeKZgX[j], field);
                                         break;
                                     }
-                                    else if (reportTable.AexKkX[j] != 0) { break; }
+                                    else if (reportTable.ColumnTypeCodes[j] != 0) { break; }
                                     else
                                     {
                                         selected.Ae0x3qyy(field);
@@ -537,22 +537,22 @@ namespace PririTia.cyraRa
                                 {
                                     if (reportTable.Ae6j8b7wY[j] == extraField)
                                     {
-                                        if (reportTable.AexKkX[j] == 1)
+                                        if (reportTable.ColumnTypeCodes[j] == 1)
                                         {
                                             selected.addColumn(reportTable.AekqZX[j], reportTable.Ae6j8b7wY[j]);
                                             break;
                                         }
-                                        else if (reportTable.AexKkX[j] == 2)
+                                        else if (reportTable.ColumnTypeCodes[j] == 2)
                                         {
                                             selected.addColumn(reportTable.AeXqB5q[j], reportTable.Ae6j8b7wY[j]);
                                             break;
                                         }
-                                        else if (reportTable.AexKkX[j] == 3)
+                                        else if (reportTable.ColumnTypeCodes[j] == 3)
                                         {
                                             selected.addColumn(reportTable.AeKZgX[j], reportTable.Ae6j8b7wY[j]);
                                             break;
                                         }
-                                        else if (reportTable.AexKkX[j] != 0) { break; }
+                                        else if (reportTable.ColumnTypeCodes[j] != 0) { break; }
                                         else
                                         {
                                             selected.Ae0x3qyy(reportTable.Ae6j8b7wY[j]);
@@ -702,22 +702,22 @@ namespace PririTia.cyraRa
                         if (table.Ae6j8b7wY[i] == field)
                         {
                             found = true;
-                            if (table.AexKkX[i] == 1)
+                            if (table.ColumnTypeCodes[i] == 1)
                             {
                                 selected.addColumn(table.AekqZX[i], field);
                                 break;
                             }
-                            else if (table.AexKkX[i] == 2)
+                            else if (table.ColumnTypeCodes[i] == 2)
                             {
                                 selected.addColumn(table.AeXqB5q[i], field);
                                 break;
                             }
-                            else if (table.AexKkX[i] == 3)
+                            else if (table.ColumnTypeCodes[i] == 3)
                             {
                                 selected.addColumn(table.AeKZgX[i], field);
                                 break;
                             }
-                            else if (table.AexKkX[i] != 0) { break; }
+                            else if (table.ColumnTypeCodes[i] != 0) { break; }
                             else
                             {
                                 selected.Ae0x3qyy(field);
@@ -803,22 +803,22 @@ namespace PririTia.cyraRa
                             if (activity.Ae6j8b7wY[m] == activityField)
                             {
                                 matched = true;
-                                if (activity.AexKkX[m] == 1)
+                                if (activity.ColumnTypeCodes[m] == 1)
                                 {
                                     activitySelected.addColumn(activity.AekqZX[m], activityField);
                                     break;
                                 }
-                                else if (activity.AexKkX[m] == 2)
+                                else if (activity.ColumnTypeCodes[m] == 2)
                                 {
                                     activitySelected.addColumn(activity.AeXqB5q[m], activityField);
                                     break;
                                 }
-                                else if (activity.AexKkX[m] == 3)
+                                else if (activity.ColumnTypeCodes[m] == 3)
                                 {
                                     activitySelected.addColumn(activity.AeKZgX[m], activityField);
                                     break;
                                 }
-                                else if (activity.AexKkX[m] != 0) { break; }
+                                else if (activity.ColumnTypeCodes[m] != 0) { break; }
                                 else { activitySelected.Ae0x3qyy(activityField); break; }
                             }
                         }

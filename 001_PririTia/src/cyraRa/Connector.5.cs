@@ -289,23 +289,23 @@ namespace PririTia.cyraRa
                                 {// column containing cast type                                  
                                     if (table.Ae6j8b7wY[i] == columnName)
                                     {// it's the column found in the headers of the report...
-                                        if (table.AexKkX[i] == 1) {
+                                        if (table.ColumnTypeCodes[i] == 1) {
                                             // it's int
-                                            filtered.addColumn(table.Aex8y4w1k[i], columnName);
+                                            filtered.addColumn(table.TextData[i], columnName);
                                             found = true;
                                             break;
                                         }
-                                        if (table.AexKkX[i] == 2)
+                                        if (table.ColumnTypeCodes[i] == 2)
                                         {
                                             // it's double
-                                            filtered.addColumn(table.AeJ5g4qK[i], columnName);
+                                            filtered.addColumn(table.NumberData[i], columnName);
                                             found = true;
                                             break;
                                         }
-                                        if (table.AexKkX[i] == 3)  
+                                        if (table.ColumnTypeCodes[i] == 3)  
                                         {
                                             // it's DateTime
-                                            filtered.addColumn(table.AeX9yBV[i], columnName);
+                                            filtered.addColumn(table.DateData[i], columnName);
                                             found = true;
                                             break;
                                         }

@@ -645,8 +645,8 @@ namespace PririTia.cyraRa
                                             // Each column stores its data in the list matching its
                                             // type code (1 string, 2 number, 3 date); every typed
                                             // column must lose the same row to stay aligned.
-                                            if (x.AexKkX[c] == 1) { x.AekqZX[c].RemoveAt(r); } else if (x.AexKkX[c] == 2) { x.AeXqB5q[c].RemoveAt(r); }
-                                            else if (x.AexKkX[c] == 3) { x.AeKZgX[c].RemoveAt(r); }
+                                            if (x.ColumnTypeCodes[c] == 1) { x.AekqZX[c].RemoveAt(r); } else if (x.ColumnTypeCodes[c] == 2) { x.AeXqB5q[c].RemoveAt(r); }
+                                            else if (x.ColumnTypeCodes[c] == 3) { x.AeKZgX[c].RemoveAt(r); }
                                         }
                                     }
                                     // Results are newest first, so a row older than the start date
@@ -721,19 +721,19 @@ namespace PririTia.cyraRa
                 // using the source column's type code below.
                 if ((q.Ae6j8b7wY[i] == "cvcname") || (q.Ae6j8b7wY[i] == "cvcid"))
                 { x.addColumn(new List<DateTime?>(), q.Ae6j8b7wY[i]); }
-                else if (q.AexKkX[i] == 1)
+                else if (q.ColumnTypeCodes[i] == 1)
                 {
                     x.addColumn(new List<string>(), q.Ae6j8b7wY[i]);
                 }
-                else if (q.AexKkX[i] == 2)
+                else if (q.ColumnTypeCodes[i] == 2)
                 {
                     x.addColumn(new List<double?>(), q.Ae6j8b7wY[i]);
                 }
-                else if (q.AexKkX[i] == 3)
+                else if (q.ColumnTypeCodes[i] == 3)
                 {
                     x.addColumn(new List<DateTime?>(), q.Ae6j8b7wY[i]);
                 }
-                else if (q.AexKkX[i] == 0)
+                else if (q.ColumnTypeCodes[i] == 0)
                 {
                     // Columns with type code 0 get no data list; they are skipped when rows are
                     // copied.
@@ -751,15 +751,15 @@ namespace PririTia.cyraRa
                 {   //done status, add row to output
                     for (int j = 0; j < q.Ae6j8b7wY.Count; j++)
                     {   //for each colum copy the row value to the target list data
-                        if (q.AexKkX[j] == 1)
+                        if (q.ColumnTypeCodes[j] == 1)
                         {
                             x.AekqZX[j].Add(q.AekqZX[j][i]);
                         }
-                        else if (q.AexKkX[j] == 2)
+                        else if (q.ColumnTypeCodes[j] == 2)
                         {
                             x.AeXqB5q[j].Add(q.AeXqB5q[j][i]);
                         }
-                        else if (q.AexKkX[j] == 3)
+                        else if (q.ColumnTypeCodes[j] == 3)
                         {
                             x.AeKZgX[j].Add(q.AeKZgX[j][i]);
                         }

@@ -91,15 +91,15 @@ namespace PririTia.cyraRa
                 if (res != null && res.GetType() == typeof(object[]))
                 {
                     aeTable table = new aeTable(res);
-                    if (table.Aex8y4w1k.Count == 3)
+                    if (table.TextData.Count == 3)
                     {
                         // SortedList orders rows alphabetically by display text and allows each
                         // text only once.
                         SortedList<string, string> items = new SortedList<string, string>();
 
-                        string[] IDs = table.Aex8y4w1k[0];
-                        string[] Names = table.Aex8y4w1k[1];
-                        string[] Emails = table.Aex8y4w1k[2];
+                        string[] IDs = table.TextData[0];
+                        string[] Names = table.TextData[1];
+                        string[] Emails = table.TextData[2];
                         for (int i = 0; i < IDs.Length; i++)
                         {
                             string key = Names[i] + spc + Emails[i];

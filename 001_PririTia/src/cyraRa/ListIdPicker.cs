@@ -94,15 +94,15 @@ namespace PririTia.cyraRa
                 if (res != null && res.GetType() == typeof(object[]))
                 {
                     aeTable table = new aeTable(res); 
-                    if (table.Aex8y4w1k.Count == 2 && table.AeJ5g4qK.Count == 1)
+                    if (table.TextData.Count == 2 && table.NumberData.Count == 1)
                     {
                         SortedList<string, string> items = new SortedList<string, string>();
 
-                        string[] value = table.Aex8y4w1k[0];
+                        string[] value = table.TextData[0];
                         // The member count comes from the numeric column. A null count prints as
                         // nothing.
-                        double?[] Members = table.AeJ5g4qK[1];
-                        string[] Names = table.Aex8y4w1k[2];
+                        double?[] Members = table.NumberData[1];
+                        string[] Names = table.TextData[2];
                         for (int i = 0; i < value.Length; i++)
                         {
                             // For example, a list named Newsletter with 120 members shows as

@@ -266,8 +266,8 @@ namespace PririTia.quameMex {
                             // find it with type 3.
                             pageData.Ae6jQ1y(col, aeCore.g[2920]);
                             for (int rc = 0; rc < pageData.Ae4vQxx(); rc++) {
-                                if (pageData.AeX9yBV[col][rc] != null) {
-                                    System.DateTime rowDate = pageData.AeX9yBV[col][rc].Value;
+                                if (pageData.DateData[col][rc] != null) {
+                                    System.DateTime rowDate = pageData.DateData[col][rc].Value;
 
                                     if (rowDate < startDate) {
                                         reachedStart = true;
@@ -283,9 +283,9 @@ namespace PririTia.quameMex {
                         // Rows are kept only if they have a non-null date in the date-typed date
                         // column. Every other column is then rebuilt from this same row list,
                         // which keeps all columns the same length.
-                        if (pageData.Ae6j8b7wY[i] == aeCore.g[2513] && pageData.AexKkX[i] == 3) {
+                        if (pageData.Ae6j8b7wY[i] == aeCore.g[2513] && pageData.ColumnTypeCodes[i] == 3) {
                             for (int rc = 0; rc < pageData.Ae4vQxx(); rc++) {
-                                if (pageData.AeX9yBV[i][rc] != null) {
+                                if (pageData.DateData[i][rc] != null) {
                                     datedRows.Add(rc);
                                 }
                             }
@@ -293,22 +293,22 @@ namespace PririTia.quameMex {
                     }
                     //Select the rows with a date from each column into the page table
                     for (int i = 0; i < pageData.Ae6j8b7wY.Count(); i++) {
-                        if (pageData.AexKkX[i] == 1) {
+                        if (pageData.ColumnTypeCodes[i] == 1) {
                             string[] raw = new string[datedRows.Count];
                             for (int rc = 0; rc < datedRows.Count; rc++) {
-                                raw[rc] = pageData.Aex8y4w1k[i][datedRows[rc]];
+                                raw[rc] = pageData.TextData[i][datedRows[rc]];
                             }
                             pageTable.addColumn(raw, pageData.Ae6j8b7wY[i]);
-                        } else if (pageData.AexKkX[i] == 2) {
+                        } else if (pageData.ColumnTypeCodes[i] == 2) {
                             double?[] raw = new double?[datedRows.Count];
                             for (int rc = 0; rc < datedRows.Count; rc++) {
-                                raw[rc] = pageData.AeJ5g4qK[i][datedRows[rc]];
+                                raw[rc] = pageData.NumberData[i][datedRows[rc]];
                             }
                             pageTable.addColumn(raw, pageData.Ae6j8b7wY[i]);
-                        } else if (pageData.AexKkX[i] == 3) {
+                        } else if (pageData.ColumnTypeCodes[i] == 3) {
                             DateTime?[] raw = new DateTime?[datedRows.Count];
                             for (int rc = 0; rc < datedRows.Count; rc++) {
-                                raw[rc] = pageData.AeX9yBV[i][datedRows[rc]];
+                                raw[rc] = pageData.DateData[i][datedRows[rc]];
                             }
                             pageTable.addColumn(raw, pageData.Ae6j8b7wY[i]);
                         }
@@ -321,13 +321,13 @@ namespace PririTia.quameMex {
                         // Each post id row becomes one insights request. postIds is filled in the
                         // same order as insightQueries, so index qIdx pairs each response with its
                         // post.
-                        if (pageTable.Ae6j8b7wY[i] == aeCore.g[1267] && pageTable.AexKkX[i] == 1) {
+                        if (pageTable.Ae6j8b7wY[i] == aeCore.g[1267] && pageTable.ColumnTypeCodes[i] == 1) {
                             for (int rc = 0; rc < pageTable.Ae4vQxx(); rc++) {
                                 StringBuilder insightQuery = new StringBuilder();
 
                                 insightQuery.Append(AeXkw1v);
-                                insightQuery.Append(pageTable.Aex8y4w1k[i][rc]);
-                                postIds.Add(pageTable.Aex8y4w1k[i][rc]);
+                                insightQuery.Append(pageTable.TextData[i][rc]);
+                                postIds.Add(pageTable.TextData[i][rc]);
                                 insightQuery.Append(aeCore.g[2950]);
                                 insightQuery.Append(metrics);
                                 insightQuery.Append(aeCore.g[2951]);
@@ -543,11 +543,11 @@ namespace PririTia.quameMex {
             if (addLinks) {
                 column = new string[resultTable.Ae4vQxx()];
                 for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                    if (resultTable.Ae6j8b7wY[i] == aeCore.g[1267] && resultTable.AexKkX[i] == 1) {
+                    if (resultTable.Ae6j8b7wY[i] == aeCore.g[1267] && resultTable.ColumnTypeCodes[i] == 1) {
                         // This reuses the result table's own id array, so the link prefix is
                         // written into the result table's column as well. Ids that are null or
                         // empty are left as they are.
-                        column = resultTable.Aex8y4w1k[i];
+                        column = resultTable.TextData[i];
                         for (int row = 0; row < column.Length; row++) {
                             if (!String.IsNullOrEmpty(column[row])) {
                                 column[row] = aeCore.g[2955] + column[row];
@@ -563,8 +563,8 @@ namespace PririTia.quameMex {
             // right length. The same applies to each missing count or detail column below.
             DateTime?[] dates = new DateTime?[resultTable.Ae4vQxx()];
             for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                if (resultTable.Ae6j8b7wY[i] == aeCore.g[2513] && resultTable.AexKkX[i] == 3) {
-                    dates = resultTable.AeX9yBV[i];
+                if (resultTable.Ae6j8b7wY[i] == aeCore.g[2513] && resultTable.ColumnTypeCodes[i] == 3) {
+                    dates = resultTable.DateData[i];
                     break;
                 }
             }
@@ -574,8 +574,8 @@ namespace PririTia.quameMex {
             foreach (string name in countColumns) {
                 column = new string[resultTable.Ae4vQxx()];
                 for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                    if (resultTable.Ae6j8b7wY[i] == name && resultTable.AexKkX[i] == 1) {
-                        column = resultTable.Aex8y4w1k[i];
+                    if (resultTable.Ae6j8b7wY[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
+                        column = resultTable.TextData[i];
                         break;
                     }
                 }
@@ -588,8 +588,8 @@ namespace PririTia.quameMex {
                 foreach (string name in detailColumns) {
                     column = new string[resultTable.Ae4vQxx()];
                     for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                        if (resultTable.Ae6j8b7wY[i] == name && resultTable.AexKkX[i] == 1) {
-                            column = resultTable.Aex8y4w1k[i];
+                        if (resultTable.Ae6j8b7wY[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
+                            column = resultTable.TextData[i];
                             break;
                         }
                     }
@@ -598,16 +598,16 @@ namespace PririTia.quameMex {
             }
 
             //Add the numeric columns
-            for (int i = 0; i < resultTable.AexKkX.Count; i++) {
+            for (int i = 0; i < resultTable.ColumnTypeCodes.Count; i++) {
                 // Every numeric column, including the metric columns added per post, is copied
                 // after the fixed columns, in the result table's order.
-                if (resultTable.AexKkX[i] == 2) {
-                    output.addColumn(resultTable.AeJ5g4qK[i], resultTable.Ae6j8b7wY[i]);
+                if (resultTable.ColumnTypeCodes[i] == 2) {
+                    output.addColumn(resultTable.NumberData[i], resultTable.Ae6j8b7wY[i]);
                 }
             }
             //Content Type
             for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                if (resultTable.AexKkX[i] == 1) {
+                if (resultTable.ColumnTypeCodes[i] == 1) {
                     string columnName = resultTable.Ae6j8b7wY[i];
                     if (!countColumns.Contains(columnName)) {
                         if (includeDetails) {
@@ -615,7 +615,7 @@ namespace PririTia.quameMex {
                                 if (columnName != aeCore.g[1267]) {
                                     //Content Type
                                     column = new string[resultTable.Ae4vQxx()];
-                                    column = resultTable.Aex8y4w1k[i];
+                                    column = resultTable.TextData[i];
                                     output.addColumn(column, columnName);
                                     break;
                                 }

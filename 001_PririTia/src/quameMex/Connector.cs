@@ -471,10 +471,10 @@ namespace PririTia.quameMex
 
                                     for (int j = 0; j < page.Ae4vQxx(); j++)
                                     {
-                                        if (page.AeX9yBV[i][j] != null)
+                                        if (page.DateData[i][j] != null)
                                         {
                                             // End the loop if we hit the final day
-                                            if (page.AeX9yBV[i][j] < startDate)
+                                            if (page.DateData[i][j] < startDate)
                                             {
                                                 // Any dated row older than the start marks this
                                                 // cursor as finished. The current page is still
@@ -589,12 +589,12 @@ namespace PririTia.quameMex
             // order, and rows with a null date are left out.
             for (int i = 0; i < merged.Ae6j8b7wY.Count; i++)
             {
-                if (merged.Ae6j8b7wY[i] == g[2513] && merged.AexKkX[i] == 3)
+                if (merged.Ae6j8b7wY[i] == g[2513] && merged.ColumnTypeCodes[i] == 3)
                 {
                     for (int j = 0; j < merged.Ae4vQxx(); j++)
                     {
                         // Get the datetime
-                        DateTime? rowDate = merged.AeX9yBV[i][j];
+                        DateTime? rowDate = merged.DateData[i][j];
                         if (rowDate != null && rowDate >= startDate)
                         {
                             // Write new types
@@ -608,33 +608,33 @@ namespace PririTia.quameMex
             // or 3 is dropped from the result.
             for (int i = 0; i < merged.Ae6j8b7wY.Count(); i++)
             {
-                if (merged.AexKkX[i] == 1) // string
+                if (merged.ColumnTypeCodes[i] == 1) // string
                 {
                     string[] values = new string[rowIndexes.Count];
                     for (int j = 0; j < rowIndexes.Count; j++)
                     {
                         // The cast assumes that type 1 columns hold only strings or nulls.
-                        values[j] = (string)merged.Aex8y4w1k[i][rowIndexes[j]];
+                        values[j] = (string)merged.TextData[i][rowIndexes[j]];
                     }
 
                     result.addColumn(values, merged.Ae6j8b7wY[i]);
                 }
-                else if (merged.AexKkX[i] == 2) // double
+                else if (merged.ColumnTypeCodes[i] == 2) // double
                 {
                     double?[] values = new double?[rowIndexes.Count];
                     for (int j = 0; j < rowIndexes.Count; j++)
                     {
-                        values[j] = merged.AeJ5g4qK[i][rowIndexes[j]];
+                        values[j] = merged.NumberData[i][rowIndexes[j]];
                     }
 
                     result.addColumn(values, merged.Ae6j8b7wY[i]);
                 }
-                else if (merged.AexKkX[i] == 3) // dateonly
+                else if (merged.ColumnTypeCodes[i] == 3) // dateonly
                 {
                     DateTime?[] values = new DateTime?[rowIndexes.Count];
                     for (int j = 0; j < rowIndexes.Count; j++)
                     {
-                        values[j] = merged.AeX9yBV[i][rowIndexes[j]];
+                        values[j] = merged.DateData[i][rowIndexes[j]];
                     }
 
                     result.addColumn(values, merged.Ae6j8b7wY[i]);

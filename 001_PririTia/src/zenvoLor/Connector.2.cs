@@ -956,12 +956,12 @@ namespace PririTia.zenvoLor
                 // type code 3 is left unchanged, so it is not converted a second time.
                 if (MonitorMe.Ae6j8b7wY[i].Contains(raldaDex.g[3408]))
                 {
-                    if (MonitorMe.AexKkX[i] != 3) MonitorMe.AexkgX(i, MonitorMe.Ae3j1w4z8j(i));
+                    if (MonitorMe.ColumnTypeCodes[i] != 3) MonitorMe.AexkgX(i, MonitorMe.Ae3j1w4z8j(i));
                 }
                 else if (!Ae1xQ2b4w.Contains(MonitorMe.Ae6j8b7wY[i]))
                 {
                     // Is number but not a column that needs to be a string.
-                    if (MonitorMe.AexKkX[i] != 2) MonitorMe.AexkgX(i, MonitorMe.Ae0ywW(i));
+                    if (MonitorMe.ColumnTypeCodes[i] != 2) MonitorMe.AexkgX(i, MonitorMe.Ae0ywW(i));
                 }
             }
 

@@ -747,7 +747,7 @@ internal partial class Connector
         {
             // Every column not in Ae1xQ2b4w and not of type 2 is rewritten through Ae0ywW.
             if (!Ae1xQ2b4w.Contains(combined.Ae6j8b7wY[i]) &&
-                combined.AexKkX[i] != 2)
+                combined.ColumnTypeCodes[i] != 2)
             {
                 combined.AexkgX(i, combined.Ae0ywW(i));
             }
@@ -785,17 +785,17 @@ internal partial class Connector
                                 // The type code picks which store holds the values: 1, 2 and 3
                                 // each map to their own array. Any other code produces an empty
                                 // column under that name.
-                                if (combined.AexKkX[i] == 1)
+                                if (combined.ColumnTypeCodes[i] == 1)
                                 {
                                     output.addColumn(combined.AekqZX[i], column + suffix);
                                     break;
                                 }
-                                else if (combined.AexKkX[i] == 2)
+                                else if (combined.ColumnTypeCodes[i] == 2)
                                 {
                                     output.addColumn(combined.AeXqB5q[i], column + suffix);
                                     break;
                                 }
-                                else if (combined.AexKkX[i] == 3)
+                                else if (combined.ColumnTypeCodes[i] == 3)
                                 {
                                     output.addColumn(combined.AeKZgX[i], column + suffix);
                                     break;
@@ -815,15 +815,15 @@ internal partial class Connector
                         {
                             if (names[i].StartsWith(column + raldaDex.g[59]))
                             {
-                                if (combined.AexKkX[i] == 1)
+                                if (combined.ColumnTypeCodes[i] == 1)
                                 {
                                     output.addColumn(combined.AekqZX[i], names[i]);
                                 }
-                                else if (combined.AexKkX[i] == 2)
+                                else if (combined.ColumnTypeCodes[i] == 2)
                                 {
                                     output.addColumn(combined.AeXqB5q[i], names[i]);
                                 }
-                                else if (combined.AexKkX[i] == 3)
+                                else if (combined.ColumnTypeCodes[i] == 3)
                                 {
                                     output.addColumn(combined.AeKZgX[i], names[i]);
                                 }

@@ -1042,7 +1042,7 @@ namespace PririTia.zenvoLor
                 // Only the first column with this name and type 1 is used. Names on number or date
                 // columns do not count.
                 if ((table.Ae6j8b7wY[i] == columnName) &&
-                    table.AexKkX[i] == 1)
+                    table.ColumnTypeCodes[i] == 1)
                 {
                     for (int row = 0; row < table.Ae8kk0kq; row++)
                     {
@@ -1058,7 +1058,7 @@ namespace PririTia.zenvoLor
                         // Type 1 is text, 2 is number and 3 is date, matching the list each type
                         // reads from. Columns of any other type are added by name only, with no
                         // values.
-                        int columnType = table.AexKkX[j];
+                        int columnType = table.ColumnTypeCodes[j];
                         if (columnType == 1)
                         {
                             // The lists are pre-sized to the match count and filled by position,
