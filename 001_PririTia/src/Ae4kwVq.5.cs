@@ -1154,12 +1154,12 @@ namespace PririTia
                         // Matching is exact List.Contains on the header text, case included.
                         if (anchorNames.Contains(headers[col]))
                         {
-                            result.AeJVzW(formulaCell, columnName);
+                            result.AppendFormulaColumn(formulaCell, columnName);
                         }
                     }
 
                     // Types 3, 2 and 1 are copied through their typed getters, type 10 through
-                    // AeJVzW like the new formula column, and any other type gets only its header.
+                    // AppendFormulaColumn like the new formula column, and any other type gets only its header.
                     // headers and columnTypes need a key for every index from 0 to Count - 1.
                     if (columnTypes[col] == 3)
                     {
@@ -1175,7 +1175,7 @@ namespace PririTia
                     }
                     else if(columnTypes[col] == 10)
                     {
-                        result.AeJVzW(current.Ae1jBg8j[col], headers[col]);
+                        result.AppendFormulaColumn(current.ColumnFormulas[col], headers[col]);
                     }
                     else
                     {
@@ -1186,7 +1186,7 @@ namespace PririTia
                     {
                         if (anchorNames.Contains(headers[col]))
                         {
-                            result.AeJVzW(formulaCell, columnName);
+                            result.AppendFormulaColumn(formulaCell, columnName);
                         }
                     }
 
@@ -1209,7 +1209,7 @@ namespace PririTia
                     {
                         if (anchorLetters.Contains(letter))
                         {
-                            result.AeJVzW(formulaCell, columnName);
+                            result.AppendFormulaColumn(formulaCell, columnName);
                         }
                     }
 
@@ -1227,7 +1227,7 @@ namespace PririTia
                     }
                     else if (columnTypes[col] == 10)
                     {
-                        result.AeJVzW(current.Ae1jBg8j[col], headers[col]);
+                        result.AppendFormulaColumn(current.ColumnFormulas[col], headers[col]);
                     }
                     else
                     {
@@ -1238,7 +1238,7 @@ namespace PririTia
                     {
                         if (anchorLetters.Contains(letter))
                         {
-                            result.AeJVzW(formulaCell, columnName);
+                            result.AppendFormulaColumn(formulaCell, columnName);
                         }
                     }
 
@@ -1266,7 +1266,7 @@ namespace PririTia
                     }
                     else if (columnTypes[col] == 10)
                     {
-                        result.AeJVzW(current.Ae1jBg8j[col], headers[col]);
+                        result.AppendFormulaColumn(current.ColumnFormulas[col], headers[col]);
                     }
                     else
                     {
@@ -1279,7 +1279,7 @@ namespace PririTia
                     }
                 }
                 // With no anchors, the formula column is appended after all copied columns.
-                result.AeJVzW(formulaCell, columnName);
+                result.AppendFormulaColumn(formulaCell, columnName);
             }
 
             Ae5kkXx["ᴁ Current Table"] = result;

@@ -850,8 +850,8 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 				formulaBody.Append("{\"majorDimension\":\"COLUMNS\"");
 				formulaBody.Append(",\"values\":["); // rows
 				String formula;
-				// Columns without an entry in Ae1jBg8j keep the empty strings written above.
-				if (table.Ae1jBg8j.TryGetValue(formulaColumn, out formula)) {
+				// Columns without an entry in ColumnFormulas keep the empty strings written above.
+				if (table.ColumnFormulas.TryGetValue(formulaColumn, out formula)) {
 					// The formula string can contain placeholders for refs to either
 					// other columns as a whole, or individual rows within this column
 					// These refs in the formula string will be nested within brackets

@@ -434,9 +434,9 @@ namespace PririTia
                     int aeiType = 0;
                     int idxData = aeiInputRow1;
                     int aeiScanLast = aeiInputRowEnd;
-                    // Type detection scans no further than row Aek4kX, but every row is still
+                    // Type detection scans no further than row TypeSampleRows, but every row is still
                     // copied afterwards.
-                    if (aeiScanLast > Aek4kX) { aeiScanLast = Aek4kX; }
+                    if (aeiScanLast > TypeSampleRows) { aeiScanLast = TypeSampleRows; }
                     for (int aeiInputRow = idxData; aeiInputRow <= aeiScanLast; aeiInputRow++)
                     {
                         object aeiCell = AeVG3qb[aeiInputRow, aeiInputCol];
@@ -1131,7 +1131,7 @@ namespace PririTia
                     // an empty string fails.
                     int aeiInputTableRowStart = Convert.ToInt32(aeiAddressStart_row) - 1;
 
-                    if (Ae1jBg8j.TryGetValue(aeiCol, out string aeiFormula))
+                    if (ColumnFormulas.TryGetValue(aeiCol, out string aeiFormula))
                     {
                         while (aeiFormula.Contains(char.ToString('[')) && aeiFormula.Contains(char.ToString(']')))
                         {

@@ -44,7 +44,7 @@ namespace PririTia
                         }
                         else if (ColumnTypeCodes[column] == 10)
                         {
-                            Ae1jBg8j.Remove(column);
+                            ColumnFormulas.Remove(column);
                         }
                     }
                     else if (column > AevG6gx)

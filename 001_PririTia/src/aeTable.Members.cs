@@ -339,7 +339,7 @@ namespace PririTia
                 TextData = added.TextData;
                 NumberData = added.NumberData;
                 DateData = added.DateData;
-                Ae1jBg8j = added.Ae1jBg8j;
+                ColumnFormulas = added.ColumnFormulas;
                 Ae8kk0kq = added.Ae8kk0kq;
                 return;
             }
@@ -367,7 +367,7 @@ namespace PririTia
             {
                 if (ColumnTypeCodes[header.Key] == 10)
                 {
-                    result.AeJVzW(Ae1jBg8j[header.Key], header.Value);
+                    result.AppendFormulaColumn(ColumnFormulas[header.Key], header.Value);
                     continue;
                 }
                 AegqbColumn(result, header.Value, total, this, header.Key, 0, firstRows, added, match.TryGetValue(header.Key, out int other) ? other : -1, firstRows, added.Ae8kk0kq);
@@ -384,7 +384,7 @@ namespace PririTia
             TextData = result.TextData;
             NumberData = result.NumberData;
             DateData = result.DateData;
-            Ae1jBg8j = result.Ae1jBg8j;
+            ColumnFormulas = result.ColumnFormulas;
             Ae8kk0kq = total;
         }
 

@@ -254,7 +254,7 @@ namespace PririTia {
                     int sampleStartRow = firstDataRowIdx;
                     int sampleEndRow = lastDataRowIdx;
                     if (firstRowHasHeader) { sampleStartRow++; }
-                    if (sampleEndRow > Aek4kX) { sampleEndRow = Aek4kX; }
+                    if (sampleEndRow > TypeSampleRows) { sampleEndRow = TypeSampleRows; }
                     if (sampleEndRow > CSVLines[j].Count) { sampleEndRow = CSVLines[j].Count - 1; }
                     for (int i = sampleStartRow; i <= sampleEndRow; i++) {
                         var cellValue = CSVLines[j].ElementAtOrDefault(i);

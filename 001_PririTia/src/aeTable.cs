@@ -12,13 +12,13 @@ namespace PririTia
 {
     public partial class aeTable
     {
-        private const int Aek4kX = 200;
+        private const int TypeSampleRows = 200;
         public SortedDictionary<int, int> ColumnTypeCodes;
         public SortedDictionary<int, string> Ae6j8b7wY;
         public Dictionary<int, string[]> TextData;
         public Dictionary<int, double?[]> NumberData;
         public Dictionary<int, DateTime?[]> DateData;
-        public Dictionary<int, string> Ae1jBg8j;
+        public Dictionary<int, string> ColumnFormulas;
         public List<string> Ae4kk3xY;
         public string Aevvyy;
         public int Ae8kk0kq;
@@ -57,7 +57,7 @@ namespace PririTia
             TextData = new Dictionary<int, string[]>();
             NumberData = new Dictionary<int, double?[]>();
             DateData = new Dictionary<int, DateTime?[]>();
-            Ae1jBg8j = new Dictionary<int, string>();
+            ColumnFormulas = new Dictionary<int, string>();
             Ae4kk3xY = new List<string>();
             Ae8kk0kq = 0;
         }
@@ -74,7 +74,7 @@ namespace PririTia
                 TextData,
                 NumberData,
                 DateData,
-                Ae1jBg8j,
+                ColumnFormulas,
                 Ae4kk3xY,
                 Aevvyy
             };
@@ -103,7 +103,7 @@ namespace PririTia
                     // value set by Clear() stays.
                     if (items.Length > 5 && items[5] != null)
                     {
-                        Ae1jBg8j = (Dictionary<int, string>)items[5];
+                        ColumnFormulas = (Dictionary<int, string>)items[5];
                     }
                     if (items.Length > 6 && items[6] != null)
                     {
@@ -435,12 +435,12 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Type 10 columns keep only a string in Ae1jBg8j. No row array is stored for them.
+        /// Type 10 columns keep only a string in ColumnFormulas. No row array is stored for them.
         /// </summary>
-        public void AeJVzW(string AeVxVY, string name)
+        public void AppendFormulaColumn(string formula, string name)
         {
             int pos = Ae6j8b7wY.Count;
-            Ae1jBg8j.Add(pos, AeVxVY);
+            ColumnFormulas.Add(pos, formula);
             ColumnTypeCodes.Add(pos, 10);
             Ae6j8b7wY.Add(pos, name?.Trim());
         }
@@ -1062,8 +1062,8 @@ namespace PririTia
                 else
                 if (ColumnTypeCodes[z - 1] == 10)
                 {
-                    Ae1jBg8j.Add(z, Ae1jBg8j[z - 1]);
-                    Ae1jBg8j.Remove(z - 1);
+                    ColumnFormulas.Add(z, ColumnFormulas[z - 1]);
+                    ColumnFormulas.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
@@ -1126,8 +1126,8 @@ namespace PririTia
                 else
                 if (ColumnTypeCodes[z - 1] == 10)
                 {
-                    Ae1jBg8j.Add(z, Ae1jBg8j[z - 1]);
-                    Ae1jBg8j.Remove(z - 1);
+                    ColumnFormulas.Add(z, ColumnFormulas[z - 1]);
+                    ColumnFormulas.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
@@ -1187,8 +1187,8 @@ namespace PririTia
                 else
                 if (ColumnTypeCodes[z - 1] == 10)
                 {
-                    Ae1jBg8j.Add(z, Ae1jBg8j[z - 1]);
-                    Ae1jBg8j.Remove(z - 1);
+                    ColumnFormulas.Add(z, ColumnFormulas[z - 1]);
+                    ColumnFormulas.Remove(z - 1);
                     Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
                     Ae6j8b7wY.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
