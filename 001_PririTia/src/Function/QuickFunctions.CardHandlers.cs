@@ -11,7 +11,7 @@ namespace PririTia.Function
 {
     public partial class QuickFunctions : ComponentBase
     {
-        async Task AeKgX(Microsoft.AspNetCore.Components.ChangeEventArgs args)
+        async Task SortByName_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args)
         {
             // Returns at once while another handler is running, so overlapping clicks cannot
             // rebuild the lists twice. A null argument is ignored.
@@ -87,7 +87,7 @@ namespace PririTia.Function
             }
         }
 
-        async Task Ae1aKR(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args) /* Card Selected */
+        async Task PivotValueColumn_Selected(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args) /* Card Selected */
         {
             if (IsBusy || args == null) return;
             Ae1j1bbW = description;

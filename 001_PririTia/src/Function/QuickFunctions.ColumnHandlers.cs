@@ -7,7 +7,7 @@ namespace PririTia.Function;
 
 public partial class QuickFunctions
 {
-	private async Task Ae4ww(SelectEventArgs<string> args)
+	private async Task ArrangeFrom_Selected(SelectEventArgs<string> args)
 	{
 		// Events that arrive while busy are dropped, not queued.
 		if (IsBusy || args == null)
@@ -51,7 +51,7 @@ public partial class QuickFunctions
 		}
 	}
 
-	private async Task Ae6w8(SelectEventArgs<string> args)
+	private async Task PivotAggregation_Selected(SelectEventArgs<string> args)
 	{
 		if (IsBusy || args == null)
 		{
@@ -93,7 +93,7 @@ public partial class QuickFunctions
 		}
 	}
 
-	private async Task Aewvw(ChangeEventArgs args)
+	private async Task FilterMode_Changed(ChangeEventArgs args)
 	{
 		if (IsBusy || args == null)
 		{
@@ -131,7 +131,7 @@ public partial class QuickFunctions
 		}
 	}
 
-	private async Task Awx(ChangeEventArgs args)
+	private async Task PivotByName_Changed(ChangeEventArgs args)
 	{
 		if (IsBusy || args == null)
 		{

@@ -9,7 +9,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
     /// letter-and-name pairs, or those plus a trailing "ZZZ (LastColumn)" entry, then mirrors the
     /// dropdown data into the local list.
     /// </summary>
-    protected async System.Threading.Tasks.Task Ae5yG6i(Microsoft.AspNetCore.Components.ChangeEventArgs args) {
+    protected async System.Threading.Tasks.Task ArrangeMode_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) {
 
         // IsBusy drops re-entrant calls, so a second change while one is running is ignored rather
         // than queued.
@@ -78,7 +78,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
     /// Writes the chosen dropdown entry into the parameters, either by matching the whole entry
     /// against the list or by converting its letter prefix back to an index.
     /// </summary>
-    protected async System.Threading.Tasks.Task Aek5k2I(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args) {
+    protected async System.Threading.Tasks.Task FilterColumn_Selected(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args) {
         if (IsBusy || args == null) return;
         Ae1j1bbW = description;
         IsBusy = true;
@@ -117,7 +117,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
     /// <summary>
     /// Reloads the settings of the current table from the back end.
     /// </summary>
-    protected async System.Threading.Tasks.Task Aegilp(bool reload) {
+    protected async System.Threading.Tasks.Task LoadQuery(bool reload) {
         // A false argument does nothing, not even setting the busy flag.
         if (!reload) return;
         IsBusy = true;

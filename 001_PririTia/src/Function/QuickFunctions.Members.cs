@@ -11,7 +11,7 @@ namespace PririTia.Function
 {
     /// <summary>
     /// The Quick Functions page's state and the steps its pieces call that nothing declares. The
-    /// page edits the pane's query definition (AeJ1bGK): Aegilp takes its lists when the page is
+    /// page edits the pane's query definition (AeJ1bGK): LoadQuery takes its lists when the page is
     /// first rendered, each stage (pivot, arrange, filter, sort/count, write) is parsed into the
     /// fields below and rebuilt from them, and OK hands the result back. The render tree
     /// (QuickFunctions.RenderTree) binds readable names; they are the same fields under the names the
@@ -44,7 +44,7 @@ namespace PririTia.Function
         /// <summary>The text the last run ended with, null on success (the query's Aev8gb4w).</summary>
         private string Ae5vgBY;
 
-        // The query's sections, one script each (Aegilp takes the query's own lists).
+        // The query's sections, one script each (LoadQuery takes the query's own lists).
         private List<string> AebZB9q = new List<string>();
         private List<string> AeVJv1x = new List<string>();
         private List<string> Ae2v4bw5v = new List<string>();
@@ -178,21 +178,13 @@ namespace PririTia.Function
         private string Delimiter { get => Aey4bj; set => Aey4bj = value; }
         private string DateFormat { get => AeJZWz; set => AeJZWz = value; }
 
-        private Task PivotByName_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => Awx(args);
-        private Task PivotValueColumn_Selected(SelectEventArgs<string> args) => Ae1aKR(args);
-        private Task PivotAggregation_Selected(SelectEventArgs<string> args) => Ae6w8(args);
-        private Task ArrangeMode_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => Ae5yG6i(args);
-        private Task ArrangeFrom_Selected(SelectEventArgs<string> args) => Ae4ww(args);
-        private Task FilterColumn_Selected(SelectEventArgs<string> args) => Aek5k2I(args);
-        private Task FilterMode_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => Aewvw(args);
-        private Task SortByName_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => AeKgX(args);
         #endregion
 
         /// <summary>
-        /// The page loads the query once it is first shown (Aegilp), as the other pages load their
+        /// The page loads the query once it is first shown (LoadQuery), as the other pages load their
         /// lines.
         /// </summary>
-        protected override Task OnAfterRenderAsync(bool firstRender) => Aegilp(firstRender);
+        protected override Task OnAfterRenderAsync(bool firstRender) => LoadQuery(firstRender);
 
         /// <summary>
         /// The columns kept by the pivot, in the order the list box shows them (the user may have
@@ -276,7 +268,7 @@ namespace PririTia.Function
                         break;
                     case "OK":
                         {
-                            // The lists (the query's own, taken by Aegilp) are rebuilt
+                            // The lists (the query's own, taken by LoadQuery) are rebuilt
                             // from what is on screen and run once more, so the current
                             // table and the query agree; the query keeps the run's error
                             // text, null on success, and the pane then writes it.
@@ -342,7 +334,7 @@ namespace PririTia.Function
         });
 
         /// <summary>
-        /// Sort order chosen for arranging by sort (the twin of Ae4ww, which takes the sort type).
+        /// Sort order chosen for arranging by sort (the twin of ArrangeFrom_Selected, which takes the sort type).
         /// </summary>
         private Task ArrangeTo_Selected(SelectEventArgs<string> args) => args == null ? Task.CompletedTask : RunBusy(async cts =>
         {
@@ -353,7 +345,7 @@ namespace PririTia.Function
         });
 
         /// <summary>
-        /// Filter columns by name or by letter (the twin of AeKgX for the sort columns): the list is
+        /// Filter columns by name or by letter (the twin of SortByName_Changed for the sort columns): the list is
         /// rebuilt in the other form and the chosen column converted to match.
         /// </summary>
         private Task FilterByName_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => args == null ? Task.CompletedTask : RunBusy(cts =>
@@ -446,7 +438,7 @@ namespace PririTia.Function
 
         /// <summary>
         /// Arrange reset: the list goes back to every column in table order for the chosen mode
-        /// (as Ae5yG6i fills it when the mode is chosen), and the step is rebuilt and run.
+        /// (as ArrangeMode_Changed fills it when the mode is chosen), and the step is rebuilt and run.
         /// </summary>
         private async Task AeQ9j6vQ(CancellationTokenSource cts)
         {
