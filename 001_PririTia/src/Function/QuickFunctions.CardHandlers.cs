@@ -113,13 +113,13 @@ namespace PririTia.Function
                         // The first matching column wins.
                         if (Aevy1v == names[i] || Aevy1v == shown)
                         {
-                            Ae1vgG(i);
+                            FillPivotAggregations(i);
                             break;
                         }
                     }
 
-                    await Ae2q6j9vz();
-                    await Aeq7zQG(api.AebQxk);
+                    await BuildPivotList();
+                    await RunStages(api.AebQxk);
                     var result = await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(api.AebQxk);
                 }
             }
@@ -214,7 +214,7 @@ namespace PririTia.Function
                 }
 
                 await Ae8qk6xZ();
-                await Aeq7zQG(cts);
+                await RunStages(cts);
                 var result = await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
                 sb = null;
             }

@@ -25,8 +25,8 @@ public partial class QuickFunctions
 			{
 				Ae3xQx = args?.ItemData;
 				using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
-				await AegY2x();
-				await Aeq7zQG(scope.AebQxk);
+				await BuildArrangeList();
+				await RunStages(scope.AebQxk);
 				await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(scope.AebQxk);
 			}
 			catch (Exception exception)
@@ -69,8 +69,8 @@ public partial class QuickFunctions
 
 				using AeKkv6k scope = new(Ae6v8vW0z.AebQxk);
 
-				await Ae2q6j9vz();
-				await Aeq7zQG(scope.AebQxk);
+				await BuildPivotList();
+				await RunStages(scope.AebQxk);
 				await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(scope.AebQxk);
 			}
 			catch (Exception exception)

@@ -56,8 +56,8 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
                         }
                     }
                 }
-                await AegY2x();
-                await Aeq7zQG(session.AebQxk);
+                await BuildArrangeList();
+                await RunStages(session.AebQxk);
                 await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(session.AebQxk);
             }
         } catch (Exception altevel) {
@@ -135,7 +135,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
             Ae9jgZ0v = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeJGzB;
             AeJ1b8w1q = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeJ3b2wJ;
             Ae5vgBY = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w;
-            await Aeq7zQG(Ae6v8vW0z.AebQxk);
+            await RunStages(Ae6v8vW0z.AebQxk);
             await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(Ae6v8vW0z.AebQxk);
             AeXy9jg = true;
         } catch (Exception altevel) {
@@ -177,7 +177,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         }
         using (var session = new AeKkv6k(Ae6v8vW0z.AebQxk)) {
             await Ae8qk6xZ();
-            await Aeq7zQG(session.AebQxk);
+            await RunStages(session.AebQxk);
             await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(session.AebQxk);
         }
     }

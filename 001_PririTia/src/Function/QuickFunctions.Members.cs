@@ -117,7 +117,7 @@ namespace PririTia.Function
         private SfListBox<string[], string> Ae0qyxq;
 
         /// <summary>
-        /// Arrange by sort: the sort types and orders Ae7q4qyB reads back (AegY2x writes the order
+        /// Arrange by sort: the sort types and orders ParseArrangeList reads back (BuildArrangeList writes the order
         /// line only for descending, g[907], the same value a descending sort rule carries).
         /// </summary>
         private ObservableCollection<string> ArrangeFromColumns { get; } = new ObservableCollection<string>() { raldaDex.g[7239], raldaDex.g[5913], raldaDex.g[1461] };
@@ -272,15 +272,15 @@ namespace PririTia.Function
                             // from what is on screen and run once more, so the current
                             // table and the query agree; the query keeps the run's error
                             // text, null on success, and the pane then writes it.
-                            await AeJQ7k3j();
-                            await Aeq7zQG(cts);
+                            await RebuildStageLists();
+                            await RunStages(cts);
                             Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w = Ae5vgBY;
                             await Ae6v8vW0z.AeJJX0q();
                         }
                         break;
                     case "ButtonRefresh_Click":
-                        await AeJQ7k3j();
-                        await Aeq7zQG(cts);
+                        await RebuildStageLists();
+                        await RunStages(cts);
                         await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
                         break;
                     case "ListPivotKeepColumnsDelete_Click":
@@ -328,8 +328,8 @@ namespace PririTia.Function
         {
             AeJvB = args.ItemData;
             await AeWZ3q(cts);
-            await Ae2q6j9vz();
-            await Aeq7zQG(cts);
+            await BuildPivotList();
+            await RunStages(cts);
             await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
         });
 
@@ -339,8 +339,8 @@ namespace PririTia.Function
         private Task ArrangeTo_Selected(SelectEventArgs<string> args) => args == null ? Task.CompletedTask : RunBusy(async cts =>
         {
             AeqV8z = args.ItemData;
-            await AegY2x();
-            await Aeq7zQG(cts);
+            await BuildArrangeList();
+            await RunStages(cts);
             await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
         });
 
@@ -431,8 +431,8 @@ namespace PririTia.Function
                     AeGZ5v.Add(item);
                 }
             }
-            await Ae2q6j9vz();
-            await Aeq7zQG(cts);
+            await BuildPivotList();
+            await RunStages(cts);
             await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
         }
 
@@ -474,8 +474,8 @@ namespace PririTia.Function
                     }
                 }
             }
-            await AegY2x();
-            await Aeq7zQG(cts);
+            await BuildArrangeList();
+            await RunStages(cts);
             await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
         }
 
@@ -495,8 +495,8 @@ namespace PririTia.Function
                     Ae7jKZQ.Add(item);
                 }
             }
-            await AegY2x();
-            await Aeq7zQG(cts);
+            await BuildArrangeList();
+            await RunStages(cts);
             await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
         }
 

@@ -52,7 +52,7 @@ namespace PririTia.Function
         /// runs the next list. The run stops at the first stage that returns an error text or
         /// reports false. Ae5vgBY ends as null on success, and as the error text otherwise.
         /// </summary>
-        private async Task Aeq7zQG(CancellationTokenSource cts)
+        private async Task RunStages(CancellationTokenSource cts)
         {
             // Starts with the description as the status. It is replaced below only when an error
             // text exists.
@@ -70,14 +70,14 @@ namespace PririTia.Function
                 // Stages in order: selections, primary run, column selection, its run, the
                 // consolidation list, its run, then three further stage pairs. Later stages see
                 // the table as changed by earlier runs.
-                if (await Aeq5k5gq())
+                if (await ParsePivotList())
                 {
-                    err = await Aeq0b3bY(cts);
+                    err = await RunPivotList(cts);
                     if (string.IsNullOrEmpty(err))
                     {
-                        if (await Ae7q4qyB())
+                        if (await ParseArrangeList())
                         {
-                            err = await AeJJxg(cts);
+                            err = await RunArrangeList(cts);
                             if (string.IsNullOrEmpty(err))
                             {
                                 if (Aejj5zV())
@@ -147,10 +147,10 @@ namespace PririTia.Function
         /// Rebuilds the command lists from the current UI selections, in the same stage order the
         /// run uses. It then clears the last error.
         /// </summary>
-        private async Task AeJQ7k3j()
+        private async Task RebuildStageLists()
         {
-            await Ae2q6j9vz();
-            await AegY2x();
+            await BuildPivotList();
+            await BuildArrangeList();
             await AeQ6q7zB();
             await Ae8qk6xZ();
 
@@ -164,7 +164,7 @@ namespace PririTia.Function
         /// returns false only if parsing throws. Names that do not match a header are still added,
         /// and the status is set to a not-found message plus the name.
         /// </summary>
-        private async Task<bool> Aeq5k5gq()
+        private async Task<bool> ParsePivotList()
         {
             List<string> allVariables = new List<string>();
             List<string> b = new List<string>();
@@ -322,7 +322,7 @@ namespace PririTia.Function
                         {
                             string x = s.Substring(s.IndexOf('=') + 1);
                             bool found = false;
-                            // indx stays -1 when the column is not found. Ae1vgG then leaves the
+                            // indx stays -1 when the column is not found. FillPivotAggregations then leaves the
                             // method list empty.
                             int indx = -1;
                             if (AewVW)
@@ -369,7 +369,7 @@ namespace PririTia.Function
                             // Refills the method list for the consolidation column's type. This
                             // also resets the chosen method, so the method line must come after
                             // this line in the command list to take effect.
-                            Ae1vgG(indx);
+                            FillPivotAggregations(indx);
                         }
                         else if (s.StartsWith(raldaDex.g[4887], StringComparison.OrdinalIgnoreCase))
                         {
@@ -399,7 +399,7 @@ namespace PririTia.Function
                     if (columnTypes[i] == 2)
                     {
                         f = headers[i];
-                        Ae1vgG(i);
+                        FillPivotAggregations(i);
                         break;
                     }
                 }
@@ -483,7 +483,7 @@ namespace PririTia.Function
         /// empty or still the placeholder, and then the stage is skipped at run time. Exceptions
         /// are reported only when a status text already exists.
         /// </summary>
-        private async Task Ae2q6j9vz()
+        private async Task BuildPivotList()
         {
             try
             {
@@ -529,7 +529,7 @@ namespace PririTia.Function
                         if (!string.IsNullOrEmpty(w))
                             AebZB9q.Add(raldaDex.g[6723] + w);
                     }
-                    // The method line always comes after the consolidation line, so Ae1vgG's reset
+                    // The method line always comes after the consolidation line, so FillPivotAggregations's reset
                     // during parsing is overridden.
                     AebZB9q.Add(raldaDex.g[4887] + Ae0jq1x);
                     AebZB9q.Add(raldaDex.g[1250]);
@@ -546,7 +546,7 @@ namespace PririTia.Function
         /// Runs the primary command list unless the placeholder is still selected. A non-empty
         /// result is returned with the stage's prefix, and null or empty means success.
         /// </summary>
-        private async Task<string> Aeq0b3bY(CancellationTokenSource cts)
+        private async Task<string> RunPivotList(CancellationTokenSource cts)
         {
             string result = null;
 
@@ -564,7 +564,7 @@ namespace PririTia.Function
         /// method. Types 1, 2 and 3 each have their own list, and any other type gets the combined
         /// list. An index missing from the type map leaves the list empty and the method unchanged.
         /// </summary>
-        private void Ae1vgG(int columnIndex)
+        private void FillPivotAggregations(int columnIndex)
         {
             SortedDictionary<int, int> columnTypes = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
             AeY8yX.Clear();
@@ -670,7 +670,7 @@ namespace PririTia.Function
         /// Ae7jKZQ. An empty list selects the default mode and every header. It returns false only
         /// on an exception.
         /// </summary>
-        private async Task<bool> Ae7q4qyB()
+        private async Task<bool> ParseArrangeList()
         {
             try
             {
@@ -726,7 +726,7 @@ namespace PririTia.Function
                         Ae0xBYk = raldaDex.g[7238];
                         for (int i = 0; i < AeqxwV.Count; i++)
                             Ae7jKZQ.Add(raldaDex.IndexToLetters(i) + " (" + AeqxwV[i] + ")");
-                        // The "ZZZ" pseudo entry stands for the last column. AegY2x skips it when
+                        // The "ZZZ" pseudo entry stands for the last column. BuildArrangeList skips it when
                         // writing letter lists.
                         Ae7jKZQ.Add("ZZZ (LastColumn)");
                     }
@@ -776,7 +776,7 @@ namespace PririTia.Function
                         Ae0xBYk = raldaDex.g[7240];
                     }
                 }
-                // Ae0qz8q1w is null, not empty, when nothing was matched. AegY2x relies on that
+                // Ae0qz8q1w is null, not empty, when nothing was matched. BuildArrangeList relies on that
                 // null check.
                 if (selectedColumns.Count > 0)
                     Ae0qz8q1w = selectedColumns.ToArray();
@@ -792,10 +792,10 @@ namespace PririTia.Function
         }
 
         /// <summary>
-        /// Writes AeVJv1x from the mode parsed by Ae7q4qyB. The default mode writes nothing, so
-        /// AeJJxg skips the run.
+        /// Writes AeVJv1x from the mode parsed by ParseArrangeList. The default mode writes nothing, so
+        /// RunArrangeList skips the run.
         /// </summary>
-        private async Task AegY2x()
+        private async Task BuildArrangeList()
         {
             AeVJv1x.Clear();
             if (Ae0xBYk == raldaDex.g[7237])
@@ -878,7 +878,7 @@ namespace PririTia.Function
         /// Runs the column selection list except in the default mode. Errors get the stage's
         /// prefix.
         /// </summary>
-        private async Task<string> AeJJxg(CancellationTokenSource cts)
+        private async Task<string> RunArrangeList(CancellationTokenSource cts)
         {
             string result = null;
             if (Ae0xBYk != raldaDex.g[5987])
@@ -1070,7 +1070,7 @@ namespace PririTia.Function
                 // Runs whether or not an item was added, so a null column still triggers a rebuild
                 // and rerun.
                 await AeQ6q7zB();
-                await Aeq7zQG(cts);
+                await RunStages(cts);
                 await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(cts);
             }
             catch (Exception ex)
@@ -1090,7 +1090,7 @@ namespace PririTia.Function
             using (AeKkv6k tokenSource = new AeKkv6k(Ae6v8vW0z.AebQxk))
             {
                 await AeQ6q7zB();
-                await Aeq7zQG(tokenSource.AebQxk);
+                await RunStages(tokenSource.AebQxk);
             }
         }
     }

@@ -203,7 +203,7 @@ namespace PririTia.Function
 			using (AeKkv6k session = new AeKkv6k(Ae6v8vW0z.AebQxk))
 			{
 				await Ae8qk6xZ();
-				await Aeq7zQG(session.AebQxk);
+				await RunStages(session.AebQxk);
 
 				await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(session.AebQxk);
 			}
