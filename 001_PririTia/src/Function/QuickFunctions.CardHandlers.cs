@@ -101,8 +101,8 @@ namespace PririTia.Function
 
                 using (var api = new AeKkv6k(Ae6v8vW0z.AebQxk))
                 {
-                    var names = Aex5kvQ.Ae6j8b7wY;
-                    var indexes = Aex5kvQ.ColumnTypeCodes;
+                    var names = queryTable.Ae6j8b7wY;
+                    var indexes = queryTable.ColumnTypeCodes;
 
                     // The loop runs over the count of indexes, so names needs at least that many
                     // entries.

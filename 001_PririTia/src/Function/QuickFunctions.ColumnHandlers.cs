@@ -155,10 +155,10 @@ public partial class QuickFunctions
 				List<string> options = [];
 				string currentSecond = Aevy1v;
 				string currentFirst = Aexk8y;
-				SortedDictionary<int, string> headers = Aex5kvQ.Ae6j8b7wY;
+				SortedDictionary<int, string> headers = queryTable.Ae6j8b7wY;
 				if (AewVW)
 				{
-					optionsWithNone.Add(AekZ6bB);
+					optionsWithNone.Add(NoPivotEntry);
 					// Headers are read by index 0 to Count-1, so the keys must run contiguously
 					// from 0. A gap throws, and the catch below reports it.
 					for (int i = 0; i < headers.Count; i++)
@@ -192,7 +192,7 @@ public partial class QuickFunctions
 				}
 				else
 				{
-					optionsWithNone.Add(AekZ6bB);
+					optionsWithNone.Add(NoPivotEntry);
 					for (int i = 0; i < headers.Count; i++)
 					{
 						// Column index 1 with header "Price" gives the label "B (Price)".

@@ -122,11 +122,11 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         if (!reload) return;
         IsBusy = true;
         try {
-            Ae4kZGv = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Name;
-            Aex5kvQ = new aeTable();
+            outputCell = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Name;
+            queryTable = new aeTable();
             // Reads the current table's settings into a fresh object before the fields below are
             // copied from the back end.
-            Ae6v8vW0z.Ae0xkV4z.AeJw5bJ(Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"], Aex5kvQ);
+            Ae6v8vW0z.Ae0xkV4z.AeJw5bJ(Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"], queryTable);
             AebZB9q = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeB0zbJ;
             AeVJv1x = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeV3jv9k;
             Ae2v4bw5v = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Filter;
@@ -134,7 +134,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
             top = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Top;
             Ae9jgZ0v = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeJGzB;
             AeJ1b8w1q = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.AeJ3b2wJ;
-            Ae5vgBY = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w;
+            lastError = Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w;
             await RunStages(Ae6v8vW0z.AebQxk);
             await Ae6v8vW0z.Ae0xkV4z.Aeqj1k4q(Ae6v8vW0z.AebQxk);
             AeXy9jg = true;

@@ -28,7 +28,7 @@ namespace PririTia.Function
         /// The first entry of the pivot column list: no pivot. While it is chosen the pivot stage
         /// writes nothing and its options are hidden.
         /// </summary>
-        private static readonly string AekZ6bB = "(none)";
+        private static readonly string NoPivotEntry = "(none)";
 
         [Inject] NavigationManager nm { get; set; }
 
@@ -38,11 +38,11 @@ namespace PririTia.Function
         private List<string> Aek1kXb = new List<string>();
 
         /// <summary>The table the query produced before the quick functions (a copy of the current table at load).</summary>
-        private aeTable Aex5kvQ = new aeTable();
+        private aeTable queryTable = new aeTable();
         /// <summary>The query's output cell (Sheet!Cell), its Name.</summary>
-        private string Ae4kZGv;
+        private string outputCell;
         /// <summary>The text the last run ended with, null on success (the query's Aev8gb4w).</summary>
-        private string Ae5vgBY;
+        private string lastError;
 
         // The query's sections, one script each (LoadQuery takes the query's own lists).
         private List<string> AebZB9q = new List<string>();
@@ -274,7 +274,7 @@ namespace PririTia.Function
                             // text, null on success, and the pane then writes it.
                             await RebuildStageLists();
                             await RunStages(cts);
-                            Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w = Ae5vgBY;
+                            Ae6v8vW0z.Ae0xkV4z.AeJ1bGK.Aev8gb4w = lastError;
                             await Ae6v8vW0z.AeJJX0q();
                         }
                         break;

@@ -50,7 +50,7 @@ namespace PririTia.Function
         /// <summary>
         /// Full run of the quick functions. Each stage parses its command list into UI state, then
         /// runs the next list. The run stops at the first stage that returns an error text or
-        /// reports false. Ae5vgBY ends as null on success, and as the error text otherwise.
+        /// reports false. lastError ends as null on success, and as the error text otherwise.
         /// </summary>
         private async Task RunStages(CancellationTokenSource cts)
         {
@@ -60,11 +60,11 @@ namespace PririTia.Function
             string err = null;
             try
             {
-                // A fresh table snapshot is filled from Aex5kvQ and stored under "ᴁ Current
+                // A fresh table snapshot is filled from queryTable and stored under "ᴁ Current
                 // Table". Every later step reads headers and column types from that key, so this
                 // must come first.
                 aeTable at = new aeTable();
-                Ae6v8vW0z.Ae0xkV4z.AeJw5bJ(Aex5kvQ, at);
+                Ae6v8vW0z.Ae0xkV4z.AeJw5bJ(queryTable, at);
                 Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"] = at;
 
                 // Stages in order: selections, primary run, column selection, its run, the
@@ -140,7 +140,7 @@ namespace PririTia.Function
             {
                 Ae1j1bbW = err;
             }
-            Ae5vgBY = err;
+            lastError = err;
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace PririTia.Function
 
             AeJvjX();
             AejVj3k();
-            Ae5vgBY = null;
+            lastError = null;
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace PririTia.Function
             List<string> b = new List<string>();
             List<string> c = new List<string>();
 
-            string e = AekZ6bB;
+            string e = NoPivotEntry;
             string f = null;
 
             // AewVW selects the list format. When true, entries are plain header names. When
@@ -191,10 +191,10 @@ namespace PririTia.Function
                 AewVW = true; // default
 
 
-            // b starts with the AekZ6bB placeholder, so header i sits at b[i + 1]. c has no
+            // b starts with the NoPivotEntry placeholder, so header i sits at b[i + 1]. c has no
             // placeholder, so header i sits at c[i]. Example: with headers {0:"Name", 1:"Age"} in
             // name mode, b = [placeholder, "Name", "Age"] and c = ["Name", "Age"].
-            b.Add(AekZ6bB);
+            b.Add(NoPivotEntry);
             SortedDictionary<int, string> headers = Ae6v8vW0z.Ae0xkV4z.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;// Get current table headers.
             foreach (int a in headers.Keys)
             {
@@ -488,7 +488,7 @@ namespace PririTia.Function
             try
             {
                 AebZB9q.Clear();
-                if (!string.IsNullOrEmpty(Aexk8y) && Aexk8y != AekZ6bB)
+                if (!string.IsNullOrEmpty(Aexk8y) && Aexk8y != NoPivotEntry)
                 {
                     List<string> a = await AeJJ4x();
                     if (AewVW)
@@ -550,7 +550,7 @@ namespace PririTia.Function
         {
             string result = null;
 
-            if (Aexk8y != AekZ6bB)
+            if (Aexk8y != NoPivotEntry)
             {
                 result = await Ae6v8vW0z.Ae0xkV4z.Aeq9qvk(AebZB9q, false, cts);
                 if (!string.IsNullOrEmpty(result))

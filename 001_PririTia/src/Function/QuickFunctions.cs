@@ -332,7 +332,7 @@ namespace PririTia.Function
 				Aeq9q2j4x = false;
 				AeJKxY = raldaDex.g[7033];
 
-				if (string.IsNullOrEmpty(Ae4kZGv) || !Ae4kZGv.Contains("!"))
+				if (string.IsNullOrEmpty(outputCell) || !outputCell.Contains("!"))
 				{
 					return false;
 				}
@@ -423,7 +423,7 @@ namespace PririTia.Function
 		{
 			Ae9jgZ0v.Clear();
 			AeJ1b8w1q.Clear();
-			if (string.IsNullOrEmpty(Ae4kZGv) || !Ae4kZGv.Contains("!"))
+			if (string.IsNullOrEmpty(outputCell) || !outputCell.Contains("!"))
 			{
 				return;
 			}
@@ -431,13 +431,13 @@ namespace PririTia.Function
 			// The worksheet name is everything before the first "!" and the cell everything after
 			// it, so a name that itself holds "!" splits at the wrong place; callers have already
 			// returned when the text is empty or has no "!".
-			string sheet = Ae4kZGv.Substring(0, Ae4kZGv.IndexOf("!")).Replace(raldaDex.g[168], string.Empty);
-			string cell = Ae4kZGv.Substring(Ae4kZGv.IndexOf("!") + 1).Replace(raldaDex.g[169], string.Empty);
+			string sheet = outputCell.Substring(0, outputCell.IndexOf("!")).Replace(raldaDex.g[168], string.Empty);
+			string cell = outputCell.Substring(outputCell.IndexOf("!") + 1).Replace(raldaDex.g[169], string.Empty);
 			// Only modes 0, 1 and 2 build anything; any other mode leaves both lists empty, so
 			// nothing runs for this step.
 			if (Ae2qByq == 1)
 			{
-				AeJ1b8w1q.Add("FUNCTION " + raldaDex.g[6370] + Ae4kZGv);
+				AeJ1b8w1q.Add("FUNCTION " + raldaDex.g[6370] + outputCell);
 				AeJ1b8w1q.Add("set worksheet=" + sheet);
 				AeJ1b8w1q.Add("set topleftcell=" + cell);
 				if (Ae2kzZV == raldaDex.g[6366])
@@ -452,7 +452,7 @@ namespace PririTia.Function
 			}
 			else if (Ae2qByq == 0)
 			{
-				AeJ1b8w1q.Add("FUNCTION " + raldaDex.g[356] + Ae4kZGv);
+				AeJ1b8w1q.Add("FUNCTION " + raldaDex.g[356] + outputCell);
 				AeJ1b8w1q.Add("set worksheet=" + sheet);
 				AeJ1b8w1q.Add("set topleftcell=" + cell);
 				if (Aeq9q2j4x)
@@ -484,7 +484,7 @@ namespace PririTia.Function
 				Ae9jgZ0v.Add(raldaDex.g[6244] + AeJZWz);
 				Ae9jgZ0v.Add(raldaDex.g[1255]);
 
-				AeJ1b8w1q.Add("FUNCTION " + raldaDex.g[356] + Ae4kZGv);
+				AeJ1b8w1q.Add("FUNCTION " + raldaDex.g[356] + outputCell);
 				AeJ1b8w1q.Add("set worksheet=" + sheet);
 				AeJ1b8w1q.Add("set topleftcell=" + cell);
 				AeJ1b8w1q.Add(raldaDex.g[343]);
@@ -589,8 +589,8 @@ namespace PririTia.Function
 		private async Task AeWZ3q(CancellationTokenSource cts)
 		{
 			List<string> columns = [];
-			SortedDictionary<int, string> names = Aex5kvQ.Ae6j8b7wY;
-			SortedDictionary<int, int> types = Aex5kvQ.ColumnTypeCodes;
+			SortedDictionary<int, string> names = queryTable.Ae6j8b7wY;
+			SortedDictionary<int, int> types = queryTable.ColumnTypeCodes;
 			// Columns of type 2 are left out, and so are the two labels already picked elsewhere.
 			foreach (int fi in names.Keys)
 			{
@@ -655,7 +655,7 @@ namespace PririTia.Function
 
 			// This flag is turned off only when the current choice equals the stored default
 			// value.
-			if (AeJvB == AekZ6bB)
+			if (AeJvB == NoPivotEntry)
 			{
 				Ae7jzxV = false;
 			}
