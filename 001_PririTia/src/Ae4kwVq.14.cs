@@ -482,7 +482,7 @@ namespace PririTia {
                 // the log records that name.
                 if (result.Ae6j8b7wY.Count > 0) {
                     col1.Add(raldaDex.g[631]); col2.Add(null); col3.Add(tableName);
-                    output.Ae2jxX(result);
+                    output.LoadFromDataFrame(result);
                     if (Ae5kkXx.ContainsKey(tableName)) Ae5kkXx[tableName] = output; else Ae5kkXx.Add(tableName, output);
                     if (!string.IsNullOrEmpty(tableName)) {
                         cache.addColumn(col1.ToArray(), raldaDex.g[632]);

@@ -978,7 +978,7 @@ namespace PririTia
 
             // UUL reaches the grouping inverted, but reaches Aejx8qK and AeJGXk unchanged.
             bool distinctOnly = !UUL;
-            SortedList<int, List<int>> groups = current.Ae8qBJx(selectedCols, ignoreCase, matchOption, distinctOnly);
+            SortedList<int, List<int>> groups = current.GroupRows(selectedCols, ignoreCase, matchOption, distinctOnly);
 
             if (cts.IsCancellationRequested)
             {
@@ -1028,7 +1028,7 @@ namespace PririTia
             return err;
         }
         /// <summary>
-        /// Adds computed columns through AeQbQB and makes the result current when it reports no
+        /// Adds computed columns through FilterByCriteria and makes the result current when it reports no
         /// message.
         /// </summary>
         private async Task<string> AeXjkq(string p, bool isExtended,CancellationTokenSource cts)
@@ -1063,7 +1063,7 @@ namespace PririTia
 
             if (current.Ae8kk0kq == 0) { return null; }
 
-            aeTable result = await current.AeQbQB(positionFlag, extraOption, Bool1, columnSpecs, cts);
+            aeTable result = await current.FilterByCriteria(positionFlag, extraOption, Bool1, columnSpecs, cts);
 
             // A non-empty Aevvyy on the result is returned as the message, and the current table
             // is left as it was.

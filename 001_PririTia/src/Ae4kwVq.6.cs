@@ -56,7 +56,7 @@ namespace PririTia
 
         /// <summary>
         /// Keeps or reorders the columns listed in g[758] and replaces the current table only when
-        /// Ae1qb3qG reports no error.
+        /// ConcatenateColumns reports no error.
         /// </summary>
         private async Task<string> AeX0wB7g(string p, CancellationTokenSource cts)
         {
@@ -127,7 +127,7 @@ namespace PririTia
                 }
             }
 
-            aeTable tt = await t.Ae1qb3qG(koutput, sep, dnl, caseInsensitive, orderName, cts);
+            aeTable tt = await t.ConcatenateColumns(koutput, sep, dnl, caseInsensitive, orderName, cts);
             if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
             else return tt.Aevvyy;
 

@@ -666,7 +666,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             arguments = Ae4xgzk(raldaDex.g[844]);
         }
         List<string> list = Ae8q0bxz(raldaDex.g[734]);
-        // When a list is given, the step runs only if the current table has rows and AeX2yxx
+        // When a list is given, the step runs only if the current table has rows and AnyRowMatches
         // accepts the list. Otherwise it ends quietly with no error.
         if (list.Count > 0)
         {
@@ -679,7 +679,7 @@ public partial class Ae4kwVq : INotifyPropertyChanged
             {
                 return null;
             }
-            if (!currentTable.AeX2yxx(list))
+            if (!currentTable.AnyRowMatches(list))
             {
                 return null;
             }

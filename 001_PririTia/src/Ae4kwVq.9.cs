@@ -480,7 +480,7 @@ namespace PririTia
             Boolean ignoreCase = AeQQ3by("ignorecase");
             Boolean matchOption = AeQQ3by(raldaDex.g[708]);
             // Output rows follow the ascending keys of this list, one row per group.
-            SortedList<int, List<int>> groups = table.Ae8qBJx(groupColumns, ignoreCase, matchOption, false);
+            SortedList<int, List<int>> groups = table.GroupRows(groupColumns, ignoreCase, matchOption, false);
 
             if (cts.IsCancellationRequested)
             {

@@ -103,8 +103,8 @@ namespace PririTia
 
         #region steps
 
-        /// <summary>Row indexes grouped by the values of the given columns (Ae8qBJx).</summary>
-        internal SortedList<int, List<int>> _145(List<int> columns, bool ignoreCase, bool matchOption, bool distinctOnly) => Ae8qBJx(columns, ignoreCase, matchOption, distinctOnly);
+        /// <summary>Row indexes grouped by the values of the given columns (GroupRows).</summary>
+        internal SortedList<int, List<int>> _145(List<int> columns, bool ignoreCase, bool matchOption, bool distinctOnly) => GroupRows(columns, ignoreCase, matchOption, distinctOnly);
 
         /// <summary>Adds the column of source aggregated over the groups (AeKzQ).</summary>
         internal string _70(ColumnParser source, int column, SortedList<int, List<int>> groups, ConfigParser.ColumnKind metric)

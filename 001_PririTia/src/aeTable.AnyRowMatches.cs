@@ -9,7 +9,7 @@ namespace PririTia
         ////////////////////////////////////////////////////////////////
         ////// Class aeTable Functions
         ////////////////////////////////////////////////////////////////
-        public bool AeX2yxx(System.Collections.Generic.List<string> criteria)
+        public bool AnyRowMatches(System.Collections.Generic.List<string> criteria)
         {
             // Returns true as soon as one row satisfies every condition of at least one group;
             // groups are OR-ed, conditions inside a group are AND-ed. Returns false if any

@@ -509,7 +509,7 @@ namespace PririTia
                                         // text.
                                         aeiType = 1; // Something is wrong, treat it as a string?
                                         string[] aeiAsText = aeOutTable.AejWzX(aeiExisting);
-                                        aeOutTable.Aex8xBX(aeiExisting, aeiAsText, aejHeaderName);
+                                        aeOutTable.ReplaceColumn(aeiExisting, aeiAsText, aejHeaderName);
                                         aeiMatch = aeiExisting; break;
                                     }
                                     else // Convert pre-existing columns with no data
@@ -519,19 +519,19 @@ namespace PririTia
                                         if (aeiType == 1)
                                         {
                                             string[] aeiEmptyStrings = new string[aeiMaxRowSet];
-                                            aeOutTable.Aex8xBX(aeiExisting, aeiEmptyStrings, aejHeaderName);
+                                            aeOutTable.ReplaceColumn(aeiExisting, aeiEmptyStrings, aejHeaderName);
                                             aeiMatch = aeiExisting; break;
                                         }
                                         else if (aeiType == 2)
                                         {
                                             double?[] aeiEmptyDoubles = new double?[aeiMaxRowSet];
-                                            aeOutTable.Aex8xBX(aeiExisting, aeiEmptyDoubles, aejHeaderName);
+                                            aeOutTable.ReplaceColumn(aeiExisting, aeiEmptyDoubles, aejHeaderName);
                                             aeiMatch = aeiExisting; break;
                                         }
                                         else if (aeiType == 3)
                                         {
                                             DateTime?[] aeiEmptyDates = new DateTime?[aeiMaxRowSet];
-                                            aeOutTable.Aex8xBX(aeiExisting, aeiEmptyDates, aejHeaderName);
+                                            aeOutTable.ReplaceColumn(aeiExisting, aeiEmptyDates, aejHeaderName);
                                             aeiMatch = aeiExisting; break;
                                         }
                                     }
@@ -688,13 +688,13 @@ namespace PririTia
                                     {
                                         aeiType = 1;
                                         string[] aeiAsText = aeOutTable.AejWzX(aeiExisting);
-                                        aeOutTable.Aex8xBX(aeiExisting, aeiAsText, aejHeaderName);
+                                        aeOutTable.ReplaceColumn(aeiExisting, aeiAsText, aejHeaderName);
 
                                         // On a type clash, the input table's own column is also
                                         // converted to text in place, so the input table is
                                         // changed.
                                         string[] aeiInputAsText = AeKXQW.AejWzX(aeiInputCol);
-                                        AeKXQW.Aex8xBX(aeiInputCol, aeiInputAsText, aejHeaderName);
+                                        AeKXQW.ReplaceColumn(aeiInputCol, aeiInputAsText, aejHeaderName);
 
                                         aeiMatch = aeiExisting; break;
                                     }
@@ -703,19 +703,19 @@ namespace PririTia
                                         if (aeiType == 1)
                                         {
                                             string[] aeiEmptyStrings = new string[aeiMaxRowSet];
-                                            aeOutTable.Aex8xBX(aeiExisting, aeiEmptyStrings, aejHeaderName);
+                                            aeOutTable.ReplaceColumn(aeiExisting, aeiEmptyStrings, aejHeaderName);
                                             aeiMatch = aeiExisting; break;
                                         }
                                         else if (aeiType == 2)
                                         {
                                             double?[] aeiEmptyDoubles = new double?[aeiMaxRowSet];
-                                            aeOutTable.Aex8xBX(aeiExisting, aeiEmptyDoubles, aejHeaderName);
+                                            aeOutTable.ReplaceColumn(aeiExisting, aeiEmptyDoubles, aejHeaderName);
                                             aeiMatch = aeiExisting; break;
                                         }
                                         else if (aeiType == 3)
                                         {
                                             DateTime?[] aeiEmptyDates = new DateTime?[aeiMaxRowSet];
-                                            aeOutTable.Aex8xBX(aeiExisting, aeiEmptyDates, aejHeaderName);
+                                            aeOutTable.ReplaceColumn(aeiExisting, aeiEmptyDates, aejHeaderName);
                                             aeiMatch = aeiExisting; break;
                                         }
                                     }

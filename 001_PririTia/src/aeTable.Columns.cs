@@ -17,7 +17,7 @@ namespace PririTia
         /// that the keys of the header, type and data dictionaries stay contiguous from 0. An
         /// out-of-range index leaves the table unchanged.
         /// </summary>
-        public void Ae2xB9gZ(int AevG6gx)
+        public void RemoveColumn(int AevG6gx)
         {
             // The header dictionary holds one entry per column, so its count is the column count.
             int columnCount = Ae6j8b7wY.Count;
@@ -97,7 +97,7 @@ namespace PririTia
         /// is kept even if a new one is given. When the type changes, the old typed array is
         /// dropped and a non-null header replaces the old one.
         /// </summary>
-        public bool Aex8xBX(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
+        public bool ReplaceColumn(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
         {
             int columnCount = Ae6j8b7wY.Count;
             if (AevG6gx < 0 || AevG6gx >= columnCount)
@@ -149,7 +149,7 @@ namespace PririTia
         /// Date version of the replacement. It follows the same rules on length, header and type
         /// switching as the text version.
         /// </summary>
-        public bool Aex8xBX(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
+        public bool ReplaceColumn(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
         {
             int columnCount = Ae6j8b7wY.Count;
             if (AevG6gx < 0 || AevG6gx >= columnCount)
@@ -199,7 +199,7 @@ namespace PririTia
         /// Number version of the replacement. It follows the same rules on length, header and type
         /// switching as the text version.
         /// </summary>
-        public bool Aex8xBX(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
+        public bool ReplaceColumn(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
         {
             int columnCount = Ae6j8b7wY.Count;
             if (AevG6gx < 0 || AevG6gx >= columnCount)
@@ -462,7 +462,7 @@ namespace PririTia
         /// the right. Detection, padding and naming follow the same rules as the column-wise
         /// import.
         /// </summary>
-        private void Ae1j3x0q(object[,] data, bool hasHeaders)
+        private void ReadRangeTransposed(object[,] data, bool hasHeaders)
         {
             int nextColumn = Ae6j8b7wY.Count;
 
@@ -656,7 +656,7 @@ namespace PririTia
         /// Builds typed columns from a table whose columns are lists of text. The type is chosen
         /// from at most the first 1000 rows, and then all rows are converted.
         /// </summary>
-        internal void Ae2jxX(DataFrame source)
+        internal void LoadFromDataFrame(DataFrame source)
         {
             int columnCount = source.Ae6j8b7wY.Count;
 
@@ -856,7 +856,7 @@ namespace PririTia
         /// Sales and 20 rows: Sales-2 fills the second row of each pair. This table's typed columns
         /// are converted in place on the way.
         /// </summary>
-        internal aeTable Ae3jqKZ()
+        internal aeTable UnpivotNumberedHeaders()
         {
             //headers and data types of the incoming columns
             SortedDictionary<int, string> headers = Ae6j8b7wY;

@@ -20,7 +20,7 @@ namespace PririTia
             // that column is dropped before key columns are added.
             if (this.Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
             {
-                this.Ae2xB9gZ(0);
+                this.RemoveColumn(0);
             }
 
             // Every key column missing from this table is created, so the lookups below can find

@@ -21,7 +21,7 @@ namespace PririTia
         /// whole call, returning an otherwise empty table whose Aevvyy carries the message. A bad
         /// regular expression or cancellation returns the result of AeJWzb instead.
         /// </summary>
-        public async Task<aeTable> AeQbQB(bool includeMatches, bool excludeBlankRows,
+        public async Task<aeTable> FilterByCriteria(bool includeMatches, bool excludeBlankRows,
                                                 bool excludeBlankColumns, List<string> criteria,
                                                 System.Threading.CancellationTokenSource cts)
         {

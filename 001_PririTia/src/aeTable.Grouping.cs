@@ -23,7 +23,7 @@ namespace PririTia
         /// white space. When AexZz8x is set, only groups with more than one row are returned.
         /// Returns null if a column is out of range or the table has no rows.
         /// </summary>
-        public SortedList<int, List<int>> Ae8qBJx(List<int> AeKjw1k, bool AekJBG, bool AeXv0g8v, bool AexZz8x)
+        public SortedList<int, List<int>> GroupRows(List<int> AeKjw1k, bool AekJBG, bool AeXv0g8v, bool AexZz8x)
         {
             // One hash per row and key column. A cell that is null or has no value keeps the
             // default 0. Rows whose hashes match are compared by value before they are grouped.

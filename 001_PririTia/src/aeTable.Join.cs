@@ -48,7 +48,7 @@ namespace PririTia
             // Without it the merge would have no left row to combine into.
             if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
             {
-                Ae2xB9gZ(0); //purpose of this is to insert 1 empty row if the table has no cols and no rows, means newly created.
+                RemoveColumn(0); //purpose of this is to insert 1 empty row if the table has no cols and no rows, means newly created.
             }
 
             int new1size;

@@ -29,7 +29,7 @@ namespace PririTia
 			// placeholder column is handled before the key columns are added.
 			if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
 			{
-				Ae2xB9gZ(0);
+				RemoveColumn(0);
 			}
 
 			for (int keyIdx = 0; keyIdx < keyColumns.Count; keyIdx++)

@@ -457,7 +457,7 @@ namespace PririTia
             {
                 if (header.Value == name)
                 {
-                    Ae2xB9gZ(header.Key);
+                    RemoveColumn(header.Key);
                     return;
                 }
             }

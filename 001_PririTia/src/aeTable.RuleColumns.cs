@@ -590,7 +590,7 @@ namespace PririTia
     /// Joins the given columns row by row with the separator into a new column, optionally skipping
     /// blank cells. The source columns can be removed afterwards.
     /// </summary>
-    public async Task<aeTable> Ae1qb3qG(List<int> Aev3xY1k, string AeK2vv1z, bool Ae7x9qZV, bool Ae4xj4gq, string name, CancellationTokenSource cts)
+    public async Task<aeTable> ConcatenateColumns(List<int> Aev3xY1k, string AeK2vv1z, bool Ae7x9qZV, bool Ae4xj4gq, string name, CancellationTokenSource cts)
     {
       string[] joined = new string[Ae8kk0kq];
       var builders = new System.Text.StringBuilder[Ae8kk0kq];
@@ -643,7 +643,7 @@ namespace PririTia
         Aev3xY1k.Reverse();
         foreach (var columnIndex in Aev3xY1k)
         {
-          Ae2xB9gZ(columnIndex);
+          RemoveColumn(columnIndex);
         }
       }
       return this;

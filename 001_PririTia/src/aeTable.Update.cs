@@ -25,7 +25,7 @@ namespace PririTia
             // columns, so that placeholder is dropped before key columns are added.
             if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
             {
-                Ae2xB9gZ(0);
+                RemoveColumn(0);
             }
 
             // Every key column must exist in this table before hashing. A missing key is added as

@@ -42,7 +42,7 @@ namespace PririTia
             Clear();
 
             if (AekYgV)
-                Ae1j3x0q(AeVG3qb, Ae1k4b6qw);
+                ReadRangeTransposed(AeVG3qb, Ae1k4b6qw);
             else
                 AeqQwB(AeVG3qb, Ae1k4b6qw);
         }

@@ -30,7 +30,7 @@ namespace PririTia
             // placeholder, and that column is cleared before key columns are added.
             if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
             {
-                Ae2xB9gZ(0);
+                RemoveColumn(0);
             }
 
             // Every key column must exist here before hashing, so missing ones are added as new

@@ -278,11 +278,11 @@ namespace PririTia
                     return raldaDex.AeJWzb(raldaDex.g[48]);
                 }
             }
-            // The source column is handled by Ae2xB9gZ only after all parts are written, because
+            // The source column is handled by RemoveColumn only after all parts are written, because
             // the loop reads it through cells.
             if (Ae7x9qZV)
             {
-                Ae2xB9gZ(AevG6gx);
+                RemoveColumn(AevG6gx);
             }
             return this;
         }
@@ -508,7 +508,7 @@ namespace PririTia
             }
             if (Ae7x9qZV)
             {
-                Ae2xB9gZ(AevG6gx);
+                RemoveColumn(AevG6gx);
             }
             return this;
         }
@@ -636,7 +636,7 @@ namespace PririTia
             }
             if (Ae7x9qZV)
             {
-                Ae2xB9gZ(AevG6gx);
+                RemoveColumn(AevG6gx);
             }
             return this;
         }
@@ -741,7 +741,7 @@ namespace PririTia
             }
             if (Ae7x9qZV)
             {
-                Ae2xB9gZ(AevG6gx);
+                RemoveColumn(AevG6gx);
             }
             return this;
         }

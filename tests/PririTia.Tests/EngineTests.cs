@@ -177,7 +177,7 @@ namespace PririTia.Tests
         public async Task Subtotal_groups_rows_by_the_key_column_and_sums_the_others()
         {
             aeTable sales = Sales();
-            SortedList<int, List<int>> groups = sales.Ae8qBJx(new List<int> { 0 }, false, false, false);
+            SortedList<int, List<int>> groups = sales.GroupRows(new List<int> { 0 }, false, false, false);
             aeTable result = new aeTable();
 
             Assert.Null(result.AeX3kYq(sales, 0, groups));
@@ -192,7 +192,7 @@ namespace PririTia.Tests
         {
             aeTable table = Read(new object[,] { { "Discount", "Sales" }, { 0.0, 10.0 }, { null, 5.0 }, { 0.0, 7.0 } });
 
-            SortedList<int, List<int>> groups = table.Ae8qBJx(new List<int> { 0 }, false, false, false);
+            SortedList<int, List<int>> groups = table.GroupRows(new List<int> { 0 }, false, false, false);
 
             Assert.Equal(new[] { 0, 1 }, groups.Keys);
             Assert.Equal(new[] { 0, 2 }, groups[0]);
@@ -238,8 +238,8 @@ namespace PririTia.Tests
         public void Empty_table_or_missing_column_gives_no_rows_and_no_groups()
         {
             Assert.Equal(0, new aeTable().AexZ1xZ(0, 3).Ae8kk0kq);
-            Assert.Null(new aeTable().Ae8qBJx(new List<int> { 0 }, false, false, false));
-            Assert.Null(Sales().Ae8qBJx(new List<int> { 7 }, false, false, false));
+            Assert.Null(new aeTable().GroupRows(new List<int> { 0 }, false, false, false));
+            Assert.Null(Sales().GroupRows(new List<int> { 7 }, false, false, false));
         }
 
         [Fact]

@@ -821,7 +821,7 @@ namespace PririTia.alleLix
                     // "2020-03-04 05:06:07", and the typed list replaces the column under its
                     // existing header.
                     formattedRunDateList = returnObject.AeQ1wjJ(field, "yyyy-MM-dd HH:mm:ss");
-                    returnObject.Aex8xBX(field, formattedRunDateList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.Ae6j8b7wY[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("runDate");
@@ -829,7 +829,7 @@ namespace PririTia.alleLix
                 {
                     List<DateTime?> formattedRunDateList = new List<DateTime?>(returnObject.Ae8kk0kq);
                     formattedRunDateList = returnObject.AeQ1wjJ(field, "yyyy-MM-dd HH:mm:ss");
-                    returnObject.Aex8xBX(field, formattedRunDateList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.Ae6j8b7wY[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("impressionsSum");
@@ -839,7 +839,7 @@ namespace PririTia.alleLix
                     // The numeric text is converted to nullable doubles, and the typed list
                     // replaces the column under its existing header.
                     formattedImpressionsSumList = returnObject.Ae0ywW(field);
-                    returnObject.Aex8xBX(field, formattedImpressionsSumList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedImpressionsSumList, returnObject.Ae6j8b7wY[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("clicks");
@@ -847,7 +847,7 @@ namespace PririTia.alleLix
                 {
                     List<double?> formattedClicksList = new List<double?>(returnObject.Ae8kk0kq);
                     formattedClicksList = returnObject.Ae0ywW(field);
-                    returnObject.Aex8xBX(field, formattedClicksList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedClicksList, returnObject.Ae6j8b7wY[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("conversions");
@@ -855,7 +855,7 @@ namespace PririTia.alleLix
                 {
                     List<double?> formattedConversionsList = new List<double?>(returnObject.Ae8kk0kq);
                     formattedConversionsList = returnObject.Ae0ywW(field);
-                    returnObject.Aex8xBX(field, formattedConversionsList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedConversionsList, returnObject.Ae6j8b7wY[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("deliveries");
@@ -863,7 +863,7 @@ namespace PririTia.alleLix
                 {
                     List<double?> formattedDeliveriesList = new List<double?>(returnObject.Ae8kk0kq);
                     formattedDeliveriesList = returnObject.Ae0ywW(field);
-                    returnObject.Aex8xBX(field, formattedDeliveriesList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedDeliveriesList, returnObject.Ae6j8b7wY[field]);
                 }
             }
             return returnObject.objects();

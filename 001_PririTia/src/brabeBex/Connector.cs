@@ -591,7 +591,7 @@ namespace PririTia.brabeBex {
         }
       }
       // This runs on every path, including when no field mask was returned.
-      result = result.Ae3jqKZ();
+      result = result.UnpivotNumberedHeaders();
       return result.objects();
     }
 

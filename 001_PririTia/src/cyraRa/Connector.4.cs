@@ -383,7 +383,7 @@ namespace PririTia.cyraRa
                                 break;
                             }
                         }
-                        if (dropIndex > -1) { reportTable.Ae2xB9gZ(dropIndex); }
+                        if (dropIndex > -1) { reportTable.RemoveColumn(dropIndex); }
 
                         // The list name column is added only when all lists are selected, because
                         // a single list needs no label per row.

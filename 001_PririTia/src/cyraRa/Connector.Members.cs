@@ -293,7 +293,7 @@ namespace PririTia.cyraRa
                 for (int c = q.Ae6j8b7wY.Count - 1; c >= 0; c--)
                 {
                     if (q.Ae6j8b7wY[c] != null && q.Ae6j8b7wY[c].Contains('.'))
-                        q.Ae2xB9gZ(c);
+                        q.RemoveColumn(c);
                 }
             }
             return q;
