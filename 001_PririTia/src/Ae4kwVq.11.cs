@@ -62,7 +62,7 @@ namespace PririTia {
 			bool fourthOption = AeQQ3by(aeCore.g[708]);
 			bool fifthOption = AeQQ3by(aeCore.g[706]);
 			bool sixthOption = AeQQ3by(aeCore.g[707]);
-			string err = await currentTable.AeQw8xX(source, appended, columns, firstOption, secondOption, ignoreCase, fourthOption, fifthOption, sixthOption, cts);
+			string err = await currentTable.UpdateFromTable(source, appended, columns, firstOption, secondOption, ignoreCase, fourthOption, fifthOption, sixthOption, cts);
 			// The current table becomes the appended one even when err is set.
 			Ae5kkXx["ᴁ Current Table"] = appended;
 			return err;

@@ -624,7 +624,7 @@ namespace PririTia
             Ae4kwVq.Aejy8j1v firstMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[709]));
             Ae4kwVq.Aejy8j1v secondMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[710]));
             Ae4kwVq.Aejy8j1v thirdMode = Ae4j3qWY(Ae4xgzk(raldaDex.g[711]));
-            string err = await LeftTable.Ae4qkYX(RightTable, joined, keyColumns, IZL, KW,ignoreCase,matchOption,firstMode,secondMode,thirdMode,cts);
+            string err = await LeftTable.JoinTable(RightTable, joined, keyColumns, IZL, KW,ignoreCase,matchOption,firstMode,secondMode,thirdMode,cts);
 
             // The current table is replaced with joined whatever err holds.
             Ae5kkXx["ᴁ Current Table"] = joined;
@@ -684,12 +684,12 @@ namespace PririTia
             string setting3 = Ae4xgzk(raldaDex.g[716]);
             string setting4 = Ae4xgzk(raldaDex.g[717]);
 
-            // In mode g[718], AeQx6z5j receives no output table and works on current itself, so
+            // In mode g[718], CombineWithTableColumn receives no output table and works on current itself, so
             // the assignment puts back the same object. Any other mode builds combined, which
             // replaces the current table.
             if (mode == raldaDex.g[718])
             {
-                result = await current.AeQx6z5j(RightTable, keyColumns, ignoreCase, matchOption, setting1, setting2, setting3,setting4, cts);
+                result = await current.CombineWithTableColumn(RightTable, keyColumns, ignoreCase, matchOption, setting1, setting2, setting3,setting4, cts);
                 Ae5kkXx["ᴁ Current Table"] = current;
             }
             else
@@ -976,7 +976,7 @@ namespace PririTia
                 }
             }
 
-            // UUL reaches the grouping inverted, but reaches Aejx8qK and AeJGXk unchanged.
+            // UUL reaches the grouping inverted, but reaches Aejx8qK and AddGroupCountColumn unchanged.
             bool distinctOnly = !UUL;
             SortedList<int, List<int>> groups = current.GroupRows(selectedCols, ignoreCase, matchOption, distinctOnly);
 
@@ -992,7 +992,7 @@ namespace PririTia
             for (int col = 0; col < numCols; col++)
             {
                 // With Zzschcno, the key columns are copied from the groups by AeX3kYq and the
-                // others go through AeQz3gG with the three modes. Without it, every column goes
+                // others go through AddGroupReduceColumn with the three modes. Without it, every column goes
                 // through Aejx8qK.
                 if (Zzschcno)
                 {
@@ -1002,7 +1002,7 @@ namespace PririTia
                     }
                     else
                     {
-                        err = await result.AeQz3gG(current, col, groups, mode1, mode2, mode3, cts);
+                        err = await result.AddGroupReduceColumn(current, col, groups, mode1, mode2, mode3, cts);
                     }
                 }
                 else
@@ -1021,7 +1021,7 @@ namespace PririTia
             // The count column is appended after all data columns.
             if (addCount)
             {
-                result.AeJGXk(current, groups, Zzschcno, UUL, Zzb);
+                result.AddGroupCountColumn(current, groups, Zzschcno, UUL, Zzb);
             }
 
             Ae5kkXx["ᴁ Current Table"] = result;

@@ -11,7 +11,7 @@ namespace PririTia
     public partial class Ae4kwVq : INotifyPropertyChanged
     {
         /// <summary>
-        /// Calls Ae6qWjK on the current table. With a frame name in g[740], each listed column is
+        /// Calls AddRuleColumn on the current table. With a frame name in g[740], each listed column is
         /// first prefixed with that name and AeKYKV.
         /// </summary>
         private async Task<string> AexV8xX(string p, CancellationTokenSource cts)
@@ -37,7 +37,7 @@ namespace PririTia
                 List<string> cdrdfn = new List<string>();
                 foreach (string s in columndatarow)
                     cdrdfn.Add(keepremoveframe + AeKYKV + s);
-                aeTable tt = await t.Ae6qWjK(dataframe, rowtype, cdrdfn, cts);
+                aeTable tt = await t.AddRuleColumn(dataframe, rowtype, cdrdfn, cts);
                 // The current table is replaced only on success. Otherwise Aevvyy is returned as
                 // the error and the old table stays.
                 if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
@@ -45,7 +45,7 @@ namespace PririTia
             }
             else
             {
-                aeTable tt = await t.Ae6qWjK(dataframe, rowtype, columndatarow, cts);
+                aeTable tt = await t.AddRuleColumn(dataframe, rowtype, columndatarow, cts);
                 if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
                 else return tt.Aevvyy;
             }
@@ -207,16 +207,16 @@ namespace PririTia
             string result = null;
             int leftType = table.Ae0x2jyK(leftIndex);
             int rightType = other.Ae0x2jyK(rightIndex);
-            // Positive types must match. When either type is not positive, Ae0qwj4y is skipped and
+            // Positive types must match. When either type is not positive, LookupColumns is skipped and
             // the step returns null.
             if (leftType > 0 && rightType > 0 && leftType != rightType) return g[767];
             if (leftType > 0 && rightType > 0)
             {
-                result = await table.Ae0qwj4y(other, leftIndex, rightIndex, columns, ignoreCase,
+                result = await table.LookupColumns(other, leftIndex, rightIndex, columns, ignoreCase,
                 option, relation1, relation2, relation3, cts);
             }
 
-            // The same table object is stored back, so whatever Ae0qwj4y did to it stays current.
+            // The same table object is stored back, so whatever LookupColumns did to it stays current.
             Ae5kkXx["ᴁ Current Table"] = table;
             return result;
         }
@@ -255,7 +255,7 @@ namespace PririTia
             bool option1 = AeQQ3by(g[769]);
             bool option2 = AeQQ3by(g[770]);
 
-            string result = await table.Ae3qbjz(other, resultTable, keys, caseInsensitive, checkValueType, option1, option2, cts);
+            string result = await table.FilterByKeyTable(other, resultTable, keys, caseInsensitive, checkValueType, option1, option2, cts);
 
             // resultTable becomes the current table even when result carries error text.
             Ae5kkXx["ᴁ Current Table"] = resultTable;
@@ -264,7 +264,7 @@ namespace PririTia
 
         /// <summary>
         /// Replaces values in the listed columns using keyIndex and targetIndex. On the massive
-        /// dated path it passes a window from dDT to bDT to Ae5qwx9z.
+        /// dated path it passes a window from dDT to bDT to PivotByIndexColumn.
         /// </summary>
         private async Task<string> Ae8x9vx2v(string p, bool massive, CancellationTokenSource cts)
         {
@@ -651,7 +651,7 @@ namespace PririTia
                     if (dDT == DateTime.MaxValue || bDT == DateTime.MinValue)
                         return null;
 
-                    aeTable copy = await table.Ae5qwx9z(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
+                    aeTable copy = await table.PivotByIndexColumn(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
                         mode, dDT, bDT, option2, option3, cts);
                     if (!string.IsNullOrEmpty(copy.Aevvyy)) return copy.Aevvyy;
                     Ae5kkXx["ᴁ Current Table"] = copy;
@@ -660,7 +660,7 @@ namespace PririTia
             else //pure replacement
             {
                 // Pure replacement passes mode Aevg1bJ and null for both window dates.
-                aeTable copy = await table.Ae5qwx9z(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
+                aeTable copy = await table.PivotByIndexColumn(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
                     Ae2qz5jV.Aevg1bJ, null, null, option2, option3, cts);
                 if (!string.IsNullOrEmpty(copy.Aevvyy)) return copy.Aevvyy;
                 Ae5kkXx["ᴁ Current Table"] = copy;

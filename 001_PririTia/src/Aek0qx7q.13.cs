@@ -166,7 +166,7 @@ namespace PririTia
 												// First await, resume state 0: merge the new data
 												// into the sheet table, with the output collected in
 												// hkc.
-												awaiter = sheetTable.Ae4qkYX(AeVjky, hkc, keyColumns, request, requestProp, requestLength, requestValue, formula, extra, async, cts).GetAwaiter();
+												awaiter = sheetTable.JoinTable(AeVjky, hkc, keyColumns, request, requestProp, requestLength, requestValue, formula, extra, async, cts).GetAwaiter();
 												if (!awaiter.IsCompleted)
 												{
 													state = hju = 0;

@@ -119,18 +119,18 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Pivots the table on the key column with the value column combined by kind (Ae5qwx9z);
+        /// Pivots the table on the key column with the value column combined by kind (PivotByIndexColumn);
         /// with a period filter and both dates, the key column's dates are grouped by period.
         /// </summary>
         internal ColumnParser Filter(List<int> columns, bool ignoreCase, bool matchOption, int keyColumn, int valueColumn, ConfigParser.ColumnKind kind, string dateFormat, ConfigParser.FilterOperator period, DateTime? start, DateTime? end, bool zeroBlanks)
         {
-            return new ColumnParser(Wait(cts => Ae5qwx9z(columns, ignoreCase, matchOption, keyColumn, valueColumn, (Ae4kwVq.Aejy8j1v)kind, dateFormat, (Ae4kwVq.Ae2qz5jV)period, start, end, zeroBlanks, false, cts)));
+            return new ColumnParser(Wait(cts => PivotByIndexColumn(columns, ignoreCase, matchOption, keyColumn, valueColumn, (Ae4kwVq.Aejy8j1v)kind, dateFormat, (Ae4kwVq.Ae2qz5jV)period, start, end, zeroBlanks, false, cts)));
         }
 
-        /// <summary>Joins source to this table on the key columns into result (Ae4qkYX).</summary>
+        /// <summary>Joins source to this table on the key columns into result (JoinTable).</summary>
         internal string Aggregate(ColumnParser source, ColumnParser result, List<string> keyColumns, bool addRightOnlyRows, bool addRightOnlyColumns, bool ignoreCase, bool matchOption, ConfigParser.ColumnKind textKind, ConfigParser.ColumnKind numberKind, ConfigParser.ColumnKind dateKind)
         {
-            return Wait(cts => Ae4qkYX(source, result, keyColumns, addRightOnlyRows, addRightOnlyColumns, ignoreCase, matchOption, (Ae4kwVq.Aejy8j1v)textKind, (Ae4kwVq.Aejy8j1v)numberKind, (Ae4kwVq.Aejy8j1v)dateKind, cts));
+            return Wait(cts => JoinTable(source, result, keyColumns, addRightOnlyRows, addRightOnlyColumns, ignoreCase, matchOption, (Ae4kwVq.Aejy8j1v)textKind, (Ae4kwVq.Aejy8j1v)numberKind, (Ae4kwVq.Aejy8j1v)dateKind, cts));
         }
 
         /// <summary>Combines source with this table on the key columns into result (AeqkYk).</summary>

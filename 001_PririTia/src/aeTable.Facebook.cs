@@ -74,7 +74,7 @@ namespace PririTia
 
         /// <summary>
         /// Puts the rows of another query for the same report beside this table's rows: rows are
-        /// matched on the columns both tables have (see AeQw8xX), the other table's columns are
+        /// matched on the columns both tables have (see UpdateFromTable), the other table's columns are
         /// added and its unmatched rows appended, all written into result. Returns null, or the
         /// merge's error text.
         /// </summary>
@@ -88,7 +88,7 @@ namespace PririTia
                     keyColumns.Add(name);
                 }
             }
-            return Task.Run(() => AeQw8xX(other, result, keyColumns, false, false, false, false, true, true, new CancellationTokenSource())).GetAwaiter().GetResult();
+            return Task.Run(() => UpdateFromTable(other, result, keyColumns, false, false, false, false, true, true, new CancellationTokenSource())).GetAwaiter().GetResult();
         }
     }
 }

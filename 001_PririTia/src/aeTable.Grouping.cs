@@ -442,7 +442,7 @@ namespace PririTia
         /// number of rows in each group. Otherwise it holds a 1 for each row of the groups that are kept:
         /// single-row groups when AeXGJ4v is set and multi-row groups when AexZk5w is set.
         /// </summary>
-        public string AeJGXk(aeTable Aekz4vz, SortedList<int, List<int>> Ae9j5jX2w, bool AexzKy, bool AeXGJ4v, bool AexZk5w)
+        public string AddGroupCountColumn(aeTable Aekz4vz, SortedList<int, List<int>> Ae9j5jX2w, bool AexzKy, bool AeXGJ4v, bool AexZk5w)
         {
             string error = null;
 
@@ -489,7 +489,7 @@ namespace PririTia
         /// AeB7bG for numbers and AeQ0zz4v for dates. A column of unknown type is added empty under 
         /// its name. Returns an error message, or null.
         /// </summary>
-        public async Task<string> AeQz3gG(aeTable Aekz4vz, int AexY7j1j, SortedList<int, List<int>> Ae9j5jX2w, Ae4kwVq.Aejy8j1v Aeqzz1b, Ae4kwVq.Aejy8j1v AeB7bG, Ae4kwVq.Aejy8j1v AeQ0zz4v, CancellationTokenSource cts)
+        public async Task<string> AddGroupReduceColumn(aeTable Aekz4vz, int AexY7j1j, SortedList<int, List<int>> Ae9j5jX2w, Ae4kwVq.Aejy8j1v Aeqzz1b, Ae4kwVq.Aejy8j1v AeB7bG, Ae4kwVq.Aejy8j1v AeQ0zz4v, CancellationTokenSource cts)
         {
             string result = null;
 

@@ -18,7 +18,7 @@ namespace PririTia
         /// Cancellation is checked only between columns, so resultTable may already hold part of
         /// its columns when that happens.
         /// </summary>
-        public async Task<string> Ae4qkYX(aeTable rightTable,
+        public async Task<string> JoinTable(aeTable rightTable,
            aeTable resultTable, List<string> keyColumns, bool addRightOnlyRows, bool addRightOnlyColumns, bool matchOption1, bool matchOption2,
             ePriority textPriority, ePriority numberPriority, ePriority datePriority,
             CancellationTokenSource cts)

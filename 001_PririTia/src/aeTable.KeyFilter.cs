@@ -17,7 +17,7 @@ namespace PririTia
 		/// table's key hashes. Columns go to outputTable in this table's column order, and only
 		/// rows that pass the filter are kept. Returns null on success, otherwise a message text.
 		/// </summary>
-		public async Task<string> Ae3qbjz(aeTable refTable, aeTable outputTable, System.Collections.Generic.List<string> keyColumns, bool ignoreCase, bool trimText, bool includeBlankKeys, bool keepMatched, System.Threading.CancellationTokenSource cts)
+		public async Task<string> FilterByKeyTable(aeTable refTable, aeTable outputTable, System.Collections.Generic.List<string> keyColumns, bool ignoreCase, bool trimText, bool includeBlankKeys, bool keepMatched, System.Threading.CancellationTokenSource cts)
 		{
 			System.Collections.Generic.Dictionary<string, int> columnIndexByName = new();
 			System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>> rowsByHash = new();

@@ -13,7 +13,7 @@ public partial class aeTable
 	/// when done, or the string at aeCore.g[48] when the token is cancelled; columns added before
 	/// cancellation stay.
 	/// </summary>
-	public async System.Threading.Tasks.Task<string> Ae0qwj4y(aeTable source, int keyField, int sourceKeyField, List<string> fields, bool ignoreCase, bool ignoreSpaces, Aggregation textAggregation, Aggregation numberAggregation, Aggregation dateAggregation, System.Threading.CancellationTokenSource cts)
+	public async System.Threading.Tasks.Task<string> LookupColumns(aeTable source, int keyField, int sourceKeyField, List<string> fields, bool ignoreCase, bool ignoreSpaces, Aggregation textAggregation, Aggregation numberAggregation, Aggregation dateAggregation, System.Threading.CancellationTokenSource cts)
 	{
 		var sourceNames = source.Ae6j8b7wY;
 		var sourceTypes = source.ColumnTypeCodes;

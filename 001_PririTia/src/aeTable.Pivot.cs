@@ -15,7 +15,7 @@ namespace PririTia
         /// returns early with a message result when cancelled or when the AejxYk check falls below
         /// 100.
         /// </summary>
-        public async Task<aeTable> Ae5qwx9z(List<int> AeKjw1k, bool AekJBG, bool Aex7vG1j, int Ae3xg6wK, int AekZ1wz, Ae4kwVq.Aejy8j1v AexwZJ, string Aejx4vz, Ae2qz5jV AeQB2v9k, DateTime? Ae3kyB8z, DateTime? AeV2xxy, bool Aej6x2bw, bool AeVJ6zk, CancellationTokenSource cts)
+        public async Task<aeTable> PivotByIndexColumn(List<int> AeKjw1k, bool AekJBG, bool Aex7vG1j, int Ae3xg6wK, int AekZ1wz, Ae4kwVq.Aejy8j1v AexwZJ, string Aejx4vz, Ae2qz5jV AeQB2v9k, DateTime? Ae3kyB8z, DateTime? AeV2xxy, bool Aej6x2bw, bool AeVJ6zk, CancellationTokenSource cts)
         {
    
             aeTable aeClone = new aeTable();

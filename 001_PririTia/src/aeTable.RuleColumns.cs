@@ -366,7 +366,7 @@ namespace PririTia
     /// fields: column name, operator, bound and result. The first matching rule, in list order,
     /// wins.
     /// </summary>
-    public async Task<aeTable> Ae6qWjK(string AeJWJ9q, string Ae0kXQY, List<string> Ae3j1v9wy, CancellationTokenSource cts)
+    public async Task<aeTable> AddRuleColumn(string AeJWJ9q, string Ae0kXQY, List<string> Ae3j1v9wy, CancellationTokenSource cts)
     {
       string[] newValues = new string[Ae8kk0kq];
       addColumn(newValues, AeJWJ9q);

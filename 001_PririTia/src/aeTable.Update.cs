@@ -12,7 +12,7 @@ namespace PririTia
         /// success, otherwise a message taken from raldaDex.g. Rows are matched on a combined hash
         /// of the key columns, and then on the key values themselves.
         /// </summary>
-        public async Task<string> AeQw8xX(aeTable source, aeTable result, List<string> keyColumns, bool fillBlanksOnly, bool ignoreBlankSource, bool keyOptionA, bool keyOptionB, bool appendUnmatched, bool addNewColumns, CancellationTokenSource cts)
+        public async Task<string> UpdateFromTable(aeTable source, aeTable result, List<string> keyColumns, bool fillBlanksOnly, bool ignoreBlankSource, bool keyOptionA, bool keyOptionB, bool appendUnmatched, bool addNewColumns, CancellationTokenSource cts)
         {
             Dictionary<string, int> targetIndexByName = new Dictionary<string, int>();
             Dictionary<string, int> sourceIndexByName = new Dictionary<string, int>();

@@ -66,7 +66,7 @@ namespace PririTia.Tests
         public async Task Join_on_a_key_adds_the_other_tables_columns_to_each_matching_row()
         {
             aeTable joined = new aeTable();
-            string error = await Sales().Ae4qkYX(Prices(), joined, new List<string> { "Product" }, false, true, false, false,
+            string error = await Sales().JoinTable(Prices(), joined, new List<string> { "Product" }, false, true, false, false,
                 ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.Aex8z5z6w, new CancellationTokenSource());
 
             Assert.Null(error);
@@ -82,7 +82,7 @@ namespace PririTia.Tests
             aeTable right = Read(new object[,] { { "Discount", "Rate" }, { 0.0, 0.9 }, { 5.0, 0.8 } });
             aeTable joined = new aeTable();
 
-            Assert.Null(await left.Ae4qkYX(right, joined, new List<string> { "Discount" }, false, true, false, false,
+            Assert.Null(await left.JoinTable(right, joined, new List<string> { "Discount" }, false, true, false, false,
                 ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.Aex8z5z6w, new CancellationTokenSource()));
 
             Assert.Equal(new double?[] { null, 0.8 }, joined.AeJQ2ww(2));
@@ -95,9 +95,9 @@ namespace PririTia.Tests
             aeTable joined = new aeTable();
             aeTable lookedUp = Sales();
 
-            Assert.Null(await Sales().Ae4qkYX(prices, joined, new List<string> { "Product" }, false, true, false, false,
+            Assert.Null(await Sales().JoinTable(prices, joined, new List<string> { "Product" }, false, true, false, false,
                 ePriority.Aex8z5z6w, ePriority.AeB9j1qQ, ePriority.Aex8z5z6w, new CancellationTokenSource()));
-            Assert.Null(await lookedUp.Ae0qwj4y(prices, 1, 0, new List<string> { "Price" }, false, false,
+            Assert.Null(await lookedUp.LookupColumns(prices, 1, 0, new List<string> { "Price" }, false, false,
                 ePriority.Aex8z5z6w, ePriority.AeB9j1qQ, ePriority.Aex8z5z6w, new CancellationTokenSource()));
 
             Assert.Equal("2.75", Column(joined, "Price")[0]);
@@ -110,7 +110,7 @@ namespace PririTia.Tests
             aeTable makers = Read(new object[,] { { "Product", "Maker" }, { "Tea", "Acme" }, { "Coffee", "Bean Co" } });
             aeTable lookedUp = Sales();
 
-            Assert.Null(await lookedUp.Ae0qwj4y(makers, 1, 0, new List<string> { "Maker" }, false, false,
+            Assert.Null(await lookedUp.LookupColumns(makers, 1, 0, new List<string> { "Maker" }, false, false,
                 ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.AevB8b3j, new CancellationTokenSource()));
 
             Assert.Equal(new[] { "Acme", "Acme", "Bean Co", "Acme" }, Column(lookedUp, "Maker"));
@@ -123,8 +123,8 @@ namespace PririTia.Tests
             aeTable kept = new aeTable();
             aeTable dropped = new aeTable();
 
-            Assert.Null(await Sales().Ae3qbjz(reference, kept, new List<string> { "Product" }, false, false, false, true, new CancellationTokenSource()));
-            Assert.Null(await Sales().Ae3qbjz(reference, dropped, new List<string> { "Product" }, false, false, false, false, new CancellationTokenSource()));
+            Assert.Null(await Sales().FilterByKeyTable(reference, kept, new List<string> { "Product" }, false, false, false, true, new CancellationTokenSource()));
+            Assert.Null(await Sales().FilterByKeyTable(reference, dropped, new List<string> { "Product" }, false, false, false, false, new CancellationTokenSource()));
 
             Assert.Equal(new[] { "Coffee" }, Column(kept, "Product"));
             Assert.Equal(new[] { "10", "5", "3" }, Column(dropped, "Sales"));
@@ -133,7 +133,7 @@ namespace PririTia.Tests
         [Fact]
         public async Task Pivot_sums_the_value_column_by_key_row_and_index_column()
         {
-            aeTable pivot = await Sales().Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AebJQv, "yyyy-MM-dd",
+            aeTable pivot = await Sales().PivotByIndexColumn(new List<int> { 0 }, false, false, 1, 2, ePriority.AebJQv, "yyyy-MM-dd",
                 Ae4kwVq.Ae2qz5jV.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
 
             Assert.True(string.IsNullOrEmpty(pivot.Aevvyy));
@@ -151,9 +151,9 @@ namespace PririTia.Tests
                 { "Region", "Product", "Sales" }, { "North", "Tea", 1.0 }, { "North", "Tea", 2.0 }, { "North", "Tea", 3.0 }, { "South", "Tea", null },
             });
 
-            aeTable upper = await sales.Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AeB9j1qQ, "yyyy-MM-dd",
+            aeTable upper = await sales.PivotByIndexColumn(new List<int> { 0 }, false, false, 1, 2, ePriority.AeB9j1qQ, "yyyy-MM-dd",
                 Ae4kwVq.Ae2qz5jV.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
-            aeTable average = await sales.Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AekG9k0g, "yyyy-MM-dd",
+            aeTable average = await sales.PivotByIndexColumn(new List<int> { 0 }, false, false, 1, 2, ePriority.AekG9k0g, "yyyy-MM-dd",
                 Ae4kwVq.Ae2qz5jV.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
 
             Assert.Equal(new double?[] { 2.75, null }, upper.AeJQ2ww(1));
@@ -181,7 +181,7 @@ namespace PririTia.Tests
             aeTable result = new aeTable();
 
             Assert.Null(result.AeX3kYq(sales, 0, groups));
-            Assert.Null(await result.AeQz3gG(sales, 2, groups, ePriority.Aevg1bJ, ePriority.AebJQv, ePriority.Aevg1bJ, new CancellationTokenSource()));
+            Assert.Null(await result.AddGroupReduceColumn(sales, 2, groups, ePriority.Aevg1bJ, ePriority.AebJQv, ePriority.Aevg1bJ, new CancellationTokenSource()));
 
             Assert.Equal(new[] { "North", "South" }, Column(result, "Region"));
             Assert.Equal(new double?[] { 20, 5 }, result.AeJQ2ww(1));
@@ -250,10 +250,10 @@ namespace PririTia.Tests
             aeTable joined = new aeTable();
             aeTable kept = new aeTable();
 
-            Assert.Equal(aeCore.g[48], await Sales().Ae4qkYX(Prices(), joined, new List<string> { "Product" }, false, true, false, false,
+            Assert.Equal(aeCore.g[48], await Sales().JoinTable(Prices(), joined, new List<string> { "Product" }, false, true, false, false,
                 ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.Aex8z5z6w, cancelled));
-            Assert.Equal(aeCore.g[48], await Sales().Ae3qbjz(Prices(), kept, new List<string> { "Product" }, false, false, false, true, cancelled));
-            aeTable pivot = await Sales().Ae5qwx9z(new List<int> { 0 }, false, false, 1, 2, ePriority.AebJQv, "yyyy-MM-dd",
+            Assert.Equal(aeCore.g[48], await Sales().FilterByKeyTable(Prices(), kept, new List<string> { "Product" }, false, false, false, true, cancelled));
+            aeTable pivot = await Sales().PivotByIndexColumn(new List<int> { 0 }, false, false, 1, 2, ePriority.AebJQv, "yyyy-MM-dd",
                 Ae4kwVq.Ae2qz5jV.Aevg1bJ, null, null, false, false, cancelled);
 
             Assert.Equal(0, joined.Ae6j8b7wY.Count);

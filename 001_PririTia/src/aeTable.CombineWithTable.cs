@@ -11,7 +11,7 @@ namespace PririTia
         /// Returns null on success, otherwise the message from raldaDex.g for the first check that
         /// fails; the new column always holds one result per row of this table.
         /// </summary>
-        public async Task<string> AeQx6z5j(aeTable otherTable, List<string> keyColumns, bool ignoreCase, bool ignoreSpaces, string columnName, string otherColumnName, string newColumnName, string operation, CancellationTokenSource cts)
+        public async Task<string> CombineWithTableColumn(aeTable otherTable, List<string> keyColumns, bool ignoreCase, bool ignoreSpaces, string columnName, string otherColumnName, string newColumnName, string operation, CancellationTokenSource cts)
         {
             Dictionary<string, int> columnIndexes = new Dictionary<string, int>();
             Dictionary<int, List<int>> rowsByHash = new Dictionary<int, List<int>>();
