@@ -29,7 +29,7 @@ namespace PririTia {
             // this flag is set, the method returns here and no table is copied.
             if (Entries != null && Entries.ContainsKey((string)CacheKey) && exportVariables)
             {
-                CacheEntry sourceGroup = Entries[(string)CacheKey];
+                ColumnParser sourceGroup = Entries[(string)CacheKey];
                 for (int colIndex = 0; colIndex < GetColumnCount(sourceGroup); colIndex++)
                 {
                     string[] values = (string[])GetRowValues(sourceGroup, colIndex);
@@ -54,8 +54,8 @@ namespace PririTia {
             {
                 Entries.Remove(toKey);
             }
-            CacheEntry sourceData = Entries[fromKey];
-            CacheEntry resultGroup = new CacheEntry();
+            ColumnParser sourceData = Entries[fromKey];
+            ColumnParser resultGroup = new ColumnParser();
             for (int colIndex = 0; colIndex < GetColumnCount(sourceData); colIndex++)
             {
                 // Kinds 1, 2 and 3 are text, number and date columns; any other kind is not
@@ -96,8 +96,8 @@ namespace PririTia {
             {
                 return null;
             }
-            CacheEntry sourceGroup = Entries[(string)CacheKey];
-            CacheEntry filteredGroup = new CacheEntry();
+            ColumnParser sourceGroup = Entries[(string)CacheKey];
+            ColumnParser filteredGroup = new ColumnParser();
             int firstRow = 0;
             int lastRow = count - 1;
             int selectedCount = count;
