@@ -15,21 +15,21 @@ namespace PririTia {
             // Copy direction depends on which names are given. If the current table exists and a
             // target name is set, it is copied out under that name. Otherwise a named source table
             // is copied in under the current key.
-            if (Entries != null && Entries.ContainsKey((string)CacheKey) && !IsNullOrEmptyText(targetName))
+            if (Entries != null && Entries.ContainsKey(CacheKey) && !IsNullOrEmptyText(targetName))
             {
-                fromKey = (string)CacheKey;
+                fromKey = CacheKey;
                 toKey = targetName;
             }
             else if (Entries != null && !IsNullOrEmptyText(sourceName) && Entries.ContainsKey(sourceName))
             {
                 fromKey = sourceName;
-                toKey = (string)CacheKey;
+                toKey = CacheKey;
             }
             // Variable export takes precedence over copying: when the current table exists and
             // this flag is set, the method returns here and no table is copied.
-            if (Entries != null && Entries.ContainsKey((string)CacheKey) && exportVariables)
+            if (Entries != null && Entries.ContainsKey(CacheKey) && exportVariables)
             {
-                ColumnParser sourceGroup = Entries[(string)CacheKey];
+                ColumnParser sourceGroup = Entries[CacheKey];
                 for (int colIndex = 0; colIndex < GetColumnCount(sourceGroup); colIndex++)
                 {
                     string[] values = (string[])GetRowValues(sourceGroup, colIndex);
@@ -92,11 +92,11 @@ namespace PririTia {
             bool fromTop = HasVariable(AnalyticsPanel.Messages[260]);
             int count = GetIntVariable(AnalyticsPanel.Messages[261]);
             // A non-positive count or a missing current table leaves everything unchanged.
-            if (count <= 0 || Entries == null || !Entries.ContainsKey((string)CacheKey))
+            if (count <= 0 || Entries == null || !Entries.ContainsKey(CacheKey))
             {
                 return null;
             }
-            ColumnParser sourceGroup = Entries[(string)CacheKey];
+            ColumnParser sourceGroup = Entries[CacheKey];
             ColumnParser filteredGroup = new ColumnParser();
             int firstRow = 0;
             int lastRow = count - 1;
@@ -198,7 +198,7 @@ namespace PririTia {
                 }
             }
             // The current table is replaced by the filtered one.
-            Entries[(string)CacheKey] = filteredGroup;
+            Entries[CacheKey] = filteredGroup;
             return null;
         }
     }

@@ -18,7 +18,7 @@ namespace PririTia
 
             // The parser for this cache key supplies column names and kinds, both keyed by column
             // position from 0.
-            ColumnParser loParser = Entries[(string)CacheKey];
+            ColumnParser loParser = Entries[CacheKey];
             Dictionary<int, string> loNames = loParser._466();
             Dictionary<int, int> loKinds = loParser._760();
 

@@ -23,7 +23,7 @@ namespace PririTia
                 suffix = AnalyticsPanel.Messages[249];
             }
 
-            ColumnParser table = Entries[(string)CacheKey];
+            ColumnParser table = Entries[CacheKey];
             if (GetRowCount(table) == 0)
             {
                 return null;
@@ -131,14 +131,14 @@ namespace PririTia
 
             // The cache entry is swapped only here, so an early return leaves the old table in
             // place.
-            Entries[(string)CacheKey] = filtered;
+            Entries[CacheKey] = filtered;
             return null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string ParseLayout(string p)
         {
-            ColumnParser table = Entries[(string)CacheKey];
+            ColumnParser table = Entries[CacheKey];
             Dictionary<int, int> kinds = table._760();
             Dictionary<int, string> names = table._466();
             bool byIndex = HasVariable(AnalyticsPanel.Messages[81]);
@@ -271,7 +271,7 @@ namespace PririTia
                 result._70(table, column, groups, metric);
             }
 
-            Entries[(string)CacheKey] = result;
+            Entries[CacheKey] = result;
             return null;
         }
     }

@@ -27,7 +27,7 @@ namespace PririTia
                 labelText = GetVariableAsString(AnalyticsPanel.Messages[184]);
             }
 
-            ColumnParser parser = Entries[(string)CacheKey];
+            ColumnParser parser = Entries[CacheKey];
             // Empty data stops here, before the column lists are parsed, so the cache keeps the
             // empty parser.
             if (GetRowCount(parser) == 0)
@@ -57,7 +57,7 @@ namespace PririTia
             {
                 ColumnParser unfiltered = parser.Filter(columns, optionOne, optionTwo, keyColumn, valueColumn, columnKind, labelText, FilterOperator.Unspecified, null, null, optionThree);
                 // Without a filter no dates are passed, but the cache is still replaced.
-                Entries[(string)CacheKey] = unfiltered;
+                Entries[CacheKey] = unfiltered;
                 return null;
             }
 
@@ -327,7 +327,7 @@ namespace PririTia
             }
 
             ColumnParser filtered = parser.Filter(columns, optionOne, optionTwo, keyColumn, valueColumn, columnKind, labelText, filterOperator, new DateTime?(startDate), new DateTime?(endDate), optionThree);
-            Entries[(string)CacheKey] = filtered;
+            Entries[CacheKey] = filtered;
             return null;
         }
     }

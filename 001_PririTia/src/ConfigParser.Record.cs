@@ -22,12 +22,12 @@ namespace PririTia
             bool keepAll = HasVariable(AnalyticsPanel.Messages[265]);
 
             // Nothing cached under the key leaves everything unchanged. Every path returns null.
-            if (Entries == null || !Entries.ContainsKey((string)CacheKey))
+            if (Entries == null || !Entries.ContainsKey(CacheKey))
             {
                 return null;
             }
 
-            ColumnParser source = Entries[(string)CacheKey];
+            ColumnParser source = Entries[CacheKey];
             int columnCount = GetColumnCount(source);
             int rowCount = GetRowCount(source);
 
@@ -170,7 +170,7 @@ namespace PririTia
                     }
                 }
 
-                Entries[(string)CacheKey] = result;
+                Entries[CacheKey] = result;
                 return null;
             }
 
@@ -201,7 +201,7 @@ namespace PririTia
                 {
                     AddDoubleColumn(source, rowTotals, label);
                 }
-                Entries[(string)CacheKey] = source;
+                Entries[CacheKey] = source;
                 return null;
             }
 
@@ -258,7 +258,7 @@ namespace PririTia
                 AddDoubleColumn(record, rowTotals, label);
             }
 
-            Entries[(string)CacheKey] = record;
+            Entries[CacheKey] = record;
             return null;
         }
 

@@ -8,7 +8,7 @@ namespace PririTia
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string ResolveText(string text)
         {
-            ColumnParser entry = Entries[(string)CacheKey];
+            ColumnParser entry = Entries[CacheKey];
             if (GetRowCount(entry) == 0)
             {
                 return AnalyticsPanel.Messages[185];
@@ -116,7 +116,7 @@ namespace PririTia
 
             ColumnParser updated = entry._302(selected, firstOption, secondOption);
             // The cache entry is replaced only after every check passes; null signals success.
-            Entries[(string)CacheKey] = updated;
+            Entries[CacheKey] = updated;
             return null;
         }
     }

@@ -12,7 +12,7 @@ namespace PririTia {
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string BuildSection(string p) {
-            ColumnParser c = Entries[(string)CacheKey];
+            ColumnParser c = Entries[CacheKey];
 
             if (_variables.ContainsKey(AnalyticsPanel.Messages[81])) {
                 if (_variables.ContainsKey(AnalyticsPanel.Messages[82])) {
@@ -49,7 +49,7 @@ namespace PririTia {
                     // indexer throws KeyNotFoundException. Columns are added in the order listed.
                     AddColumnByKind(selected, c, kinds[index], index, names[index]);
                 }
-                Entries[(string)CacheKey] = selected;
+                Entries[CacheKey] = selected;
             }
             else if (_variables.ContainsKey(AnalyticsPanel.Messages[84])) {
                 ColumnParser ordered = new ColumnParser();
@@ -80,7 +80,7 @@ namespace PririTia {
                     }
                     RemoveColumnByName(ordered, name);
                 }
-                Entries[(string)CacheKey] = ordered;
+                Entries[CacheKey] = ordered;
             }
             else if (_variables.ContainsKey(AnalyticsPanel.Messages[88])) {
                 Dictionary<int, string> names = c._466();
@@ -385,7 +385,7 @@ namespace PririTia {
                     }
                 }
 
-                Entries[(string)CacheKey] = (ColumnParser)ReadSheetData(result, true, false);
+                Entries[CacheKey] = (ColumnParser)ReadSheetData(result, true, false);
             }
             else if (_variables.ContainsKey(AnalyticsPanel.Messages[91])) {
                 int columnTotal = GetColumnCount(c);
@@ -428,7 +428,7 @@ namespace PririTia {
                             byText.Add(headers[col], new List<int> { col });
                         }
                     }
-                    Entries[(string)CacheKey] = ReorderColumns(c, byText, sortColumns, columnTotal, headers, types);
+                    Entries[CacheKey] = ReorderColumns(c, byText, sortColumns, columnTotal, headers, types);
                 }
                 else if (_variables.ContainsKey(AnalyticsPanel.Messages[95])) {
                     SortedList<double, List<int>> byNumber = new SortedList<double, List<int>>();
@@ -447,7 +447,7 @@ namespace PririTia {
                             byNumber.Add(number, new List<int> { col });
                         }
                     }
-                    Entries[(string)CacheKey] = ReorderColumns(c, byNumber, sortColumns, columnTotal, headers, types);
+                    Entries[CacheKey] = ReorderColumns(c, byNumber, sortColumns, columnTotal, headers, types);
                 }
                 else if (_variables.ContainsKey(AnalyticsPanel.Messages[96])) {
                     SortedList<DateTime, List<int>> byDate = new SortedList<DateTime, List<int>>();
@@ -464,7 +464,7 @@ namespace PririTia {
                             byDate.Add(date, new List<int> { col });
                         }
                     }
-                    Entries[(string)CacheKey] = ReorderColumns(c, byDate, sortColumns, columnTotal, headers, types);
+                    Entries[CacheKey] = ReorderColumns(c, byDate, sortColumns, columnTotal, headers, types);
                 }
             }
             return null;

@@ -124,11 +124,11 @@ namespace PririTia
                         }
                         // The header flag is the inverse of the no-header option. This holds for
                         // all three read modes.
-                        Entries[(string)CacheKey] = new ColumnParser(transposed, !noHeader);
+                        Entries[CacheKey] = new ColumnParser(transposed, !noHeader);
                     }
                     else
                     {
-                        Entries[(string)CacheKey] = new ColumnParser(values, !noHeader);
+                        Entries[CacheKey] = new ColumnParser(values, !noHeader);
                     }
                 }
                 else if (!IsNullOrEmptyText(anchorAddress))
@@ -282,11 +282,11 @@ namespace PririTia
                                 transposed[column - columnStart, row - rowStart] = data[row, column];
                             }
                         }
-                        Entries[(string)CacheKey] = new ColumnParser(transposed, !noHeader);
+                        Entries[CacheKey] = new ColumnParser(transposed, !noHeader);
                     }
                     else
                     {
-                        Entries[(string)CacheKey] = new ColumnParser(data, !noHeader);
+                        Entries[CacheKey] = new ColumnParser(data, !noHeader);
                     }
                 }
                 else if (!IsNullOrEmptyText(rangeAddress) && ContainsText(rangeAddress, AnalyticsPanel.Messages[230]))
@@ -322,11 +322,11 @@ namespace PririTia
                                 transposed[column - columnStart, row - rowStart] = data[row, column];
                             }
                         }
-                        Entries[(string)CacheKey] = new ColumnParser(transposed, !noHeader);
+                        Entries[CacheKey] = new ColumnParser(transposed, !noHeader);
                     }
                     else
                     {
-                        Entries[(string)CacheKey] = new ColumnParser(data, !noHeader);
+                        Entries[CacheKey] = new ColumnParser(data, !noHeader);
                     }
                 }
                 // Only the first sheet with a matching name is read. The loop also ends there if
@@ -351,7 +351,7 @@ namespace PririTia
                 }
 
                 // The output table is built from whatever is cached under CacheKey.
-                ColumnParser source = Entries[(string)CacheKey];
+                ColumnParser source = Entries[CacheKey];
                 ColumnParser output = new ColumnParser();
                 // Type codes 1, 2 and 3 map to string, double? and DateTime? columns, as the array
                 // casts show. Any other code goes to RemoveColumnByName on the output.
@@ -382,7 +382,7 @@ namespace PririTia
 
             if (storeAsVariables)
             {
-                ColumnParser table = Entries[(string)CacheKey];
+                ColumnParser table = Entries[CacheKey];
                 for (int column = 0; column < GetColumnCount(table); column++)
                 {
                     string[] rowValues = (string[])GetRowValues(table, column);

@@ -7,7 +7,7 @@ namespace PririTia
     {
         private String BuildSummary(String input)
         {
-            ColumnParser parser = this.Entries[(string)CacheKey];
+            ColumnParser parser = this.Entries[CacheKey];
             if (GetRowCount(parser) == 0)
             {
                 return AnalyticsPanel.Messages[185];
@@ -221,7 +221,7 @@ namespace PririTia
                 }
             }
 
-            this.Entries[(string)CacheKey] = parser;
+            this.Entries[CacheKey] = parser;
             return null;
         }
     }

@@ -38,7 +38,7 @@ namespace PririTia
 
             // Every early return above and below leaves the cached entry untouched. Only a
             // completed Aggregate call swaps it out.
-            ColumnParser current = Entries[(string)CacheKey];
+            ColumnParser current = Entries[CacheKey];
             ColumnParser result = new ColumnParser();
             List<string> columns = GetStringListVariable(AnalyticsPanel.Messages[102]);
             // The column list must be non-empty. This check runs before any new table is stored.
@@ -62,7 +62,7 @@ namespace PririTia
             string message = current.Aggregate(source, result, columns, firstFlag, secondFlag, thirdFlag, fourthFlag, firstKind, secondKind, thirdKind);
             // The result replaces the cached entry even when Aggregate returns a message, so
             // callers get the new table together with that message.
-            Entries[(string)CacheKey] = result;
+            Entries[CacheKey] = result;
             return message;
         }
 
@@ -94,7 +94,7 @@ namespace PririTia
                 return AnalyticsPanel.Messages[80];
             }
 
-            ColumnParser current = Entries[(string)CacheKey];
+            ColumnParser current = Entries[CacheKey];
             ColumnParser result = new ColumnParser();
             // Unlike ResolveValue, this does not check that the column list is non-null or
             // non-empty before passing it on.
@@ -107,7 +107,7 @@ namespace PririTia
             bool secondFlag = HasVariable(AnalyticsPanel.Messages[137]);
 
             message = current.Combine(source, result, columns, firstText, secondText, firstFlag, secondFlag);
-            Entries[(string)CacheKey] = result;
+            Entries[CacheKey] = result;
             return message;
         }
 
@@ -120,7 +120,7 @@ namespace PririTia
         {
             bool useIndex = HasVariable(AnalyticsPanel.Messages[81]);
             List<string> segments = GetStringListVariable(AnalyticsPanel.Messages[141]);
-            ColumnParser parser = Entries[(string)CacheKey];
+            ColumnParser parser = Entries[CacheKey];
             // This exits before segments is read, so a missing segment list is harmless for an
             // empty table.
             if (GetRowCount(parser) == 0)

@@ -33,7 +33,7 @@ namespace PririTia
 
             // The table being appended to must already be cached under CacheKey. Nothing here
             // creates it.
-            ColumnParser existing = Entries[(string)CacheKey];
+            ColumnParser existing = Entries[CacheKey];
             ColumnParser merged = new ColumnParser();
             // Incoming rows follow the existing ones. With 10 existing and 5 incoming rows,
             // totalRows is 15, and incoming values land at indexes 10 to 14.
@@ -281,7 +281,7 @@ namespace PririTia
 
             // The cache is replaced only after the whole merged table is built. A null return
             // means success, and any other return value is a message.
-            Entries[(string)CacheKey] = merged;
+            Entries[CacheKey] = merged;
             return null;
         }
     }
