@@ -42,8 +42,8 @@ namespace PririTia
 
         internal Dictionary<int, string> Outputs() => CopyColumnNames();
 
-        /// <summary>The column kinds by position (AexKkX): 0 no values, 1 text, 2 number, 3 date.</summary>
-        internal Dictionary<int, int> CopyColumnKinds() => new Dictionary<int, int>(AexKkX);
+        /// <summary>The column kinds by position (ColumnTypeCodes): 0 no values, 1 text, 2 number, 3 date.</summary>
+        internal Dictionary<int, int> CopyColumnKinds() => new Dictionary<int, int>(ColumnTypeCodes);
 
         internal Dictionary<int, int> GetColumnTypes() => CopyColumnKinds();
 
@@ -55,11 +55,11 @@ namespace PririTia
 
         internal Dictionary<int, int> Release() => CopyColumnKinds();
 
-        internal Dictionary<int, string[]> TextColumns => Aex8y4w1k;
+        internal Dictionary<int, string[]> TextColumns => TextData;
 
-        internal Dictionary<int, double?[]> NumberColumns => AeJ5g4qK;
+        internal Dictionary<int, double?[]> NumberColumns => NumberData;
 
-        internal Dictionary<int, DateTime?[]> DateColumns => AeX9yBV;
+        internal Dictionary<int, DateTime?[]> DateColumns => DateData;
 
         internal int GetCount() => Ae8kk0kq;
 
@@ -97,8 +97,8 @@ namespace PririTia
 
         #region steps
 
-        /// <summary>Row indexes grouped by the values of the given columns (Ae8qBJx).</summary>
-        internal SortedList<int, List<int>> GroupRows(List<int> columns, bool ignoreCase, bool matchOption, bool distinctOnly) => Ae8qBJx(columns, ignoreCase, matchOption, distinctOnly);
+        /// <summary>Row indexes grouped by the values of the given columns (GroupRows).</summary>
+        internal SortedList<int, List<int>> GroupRows(List<int> columns, bool ignoreCase, bool matchOption, bool distinctOnly) => GroupRows(columns, ignoreCase, matchOption, distinctOnly);
 
         /// <summary>Adds the column of source aggregated over the groups (AeKzQ).</summary>
         internal string AddAggregatedColumn(ColumnParser source, int column, SortedList<int, List<int>> groups, ConfigParser.ColumnKind metric)
@@ -113,18 +113,18 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Pivots the table on the key column with the value column combined by kind (Ae5qwx9z);
+        /// Pivots the table on the key column with the value column combined by kind (PivotByIndexColumn);
         /// with a period filter and both dates, the key column's dates are grouped by period.
         /// </summary>
         internal ColumnParser Filter(List<int> columns, bool ignoreCase, bool matchOption, int keyColumn, int valueColumn, ConfigParser.ColumnKind kind, string dateFormat, ConfigParser.FilterOperator period, DateTime? start, DateTime? end, bool zeroBlanks)
         {
-            return new ColumnParser(Wait(cts => Ae5qwx9z(columns, ignoreCase, matchOption, keyColumn, valueColumn, (WorkbookPane.AggregateFunction)kind, dateFormat, (WorkbookPane.DatePeriod)period, start, end, zeroBlanks, false, cts)));
+            return new ColumnParser(Wait(cts => PivotByIndexColumn(columns, ignoreCase, matchOption, keyColumn, valueColumn, (WorkbookPane.AggregateFunction)kind, dateFormat, (WorkbookPane.DatePeriod)period, start, end, zeroBlanks, false, cts)));
         }
 
-        /// <summary>Joins source to this table on the key columns into result (Ae4qkYX).</summary>
+        /// <summary>Joins source to this table on the key columns into result (JoinTable).</summary>
         internal string Aggregate(ColumnParser source, ColumnParser result, List<string> keyColumns, bool addRightOnlyRows, bool addRightOnlyColumns, bool ignoreCase, bool matchOption, ConfigParser.ColumnKind textKind, ConfigParser.ColumnKind numberKind, ConfigParser.ColumnKind dateKind)
         {
-            return Wait(cts => Ae4qkYX(source, result, keyColumns, addRightOnlyRows, addRightOnlyColumns, ignoreCase, matchOption, (WorkbookPane.AggregateFunction)textKind, (WorkbookPane.AggregateFunction)numberKind, (WorkbookPane.AggregateFunction)dateKind, cts));
+            return Wait(cts => JoinTable(source, result, keyColumns, addRightOnlyRows, addRightOnlyColumns, ignoreCase, matchOption, (WorkbookPane.AggregateFunction)textKind, (WorkbookPane.AggregateFunction)numberKind, (WorkbookPane.AggregateFunction)dateKind, cts));
         }
 
         /// <summary>Combines source with this table on the key columns into result (AeqkYk).</summary>

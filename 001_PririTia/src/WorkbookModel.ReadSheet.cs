@@ -12,7 +12,7 @@ namespace PririTia
 		/// Reads the table on the named worksheet into the given data set, column by column,
 		/// taking the first row as the headers.
 		/// </summary>
-		internal void ReadSheetInto(Ae9x5wz4q table, string sheetName)
+		internal void ReadSheetInto(DataFrame table, string sheetName)
 		{
 			// Clear first so a missing sheet or a read error leaves an empty table rather than the
 			// previous data.
@@ -115,7 +115,7 @@ namespace PririTia
 
 					if (values.Count > table.Ae8kk0kq)
 						table.Ae8kk0kq = values.Count;
-					table.AexKkX.Add(column - 1, headerRow);
+					table.ColumnTypeCodes.Add(column - 1, headerRow);
 					table.Ae6j8b7wY.Add(column - 1, header.Trim());
 				}
 

@@ -29,7 +29,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             return null;
         }
         SortedDictionary<int, string> headers = table.Ae6j8b7wY;
-        SortedDictionary<int, int> columnTypes = table.AexKkX;
+        SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
         bool byIndex = IsSettingTrue(raldaDex.g[644]);
         List<int> columns = new List<int>();
         int columnCount = table.Ae6j8b7wY.Count;
@@ -265,7 +265,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             return text;
         }
-        Ae9v3bZ4q aeStringFunctions = new Ae9v3bZ4q();
+        JsonTableDecoder aeStringFunctions = new JsonTableDecoder();
         object[,] values = aeStringFunctions.JsonDecode(text, raldaDex.g[776]);
         aeTable table = new aeTable();
         // A null or empty decode still replaces the current table, with an empty one.
@@ -558,7 +558,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         string err = null;
         SortedDictionary<int, string> headers = table.Ae6j8b7wY;
-        SortedDictionary<int, int> columnTypes = table.AexKkX;
+        SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
         bool byIndex = IsSettingTrue(raldaDex.g[644]);
         // This option is looked up by a literal key, unlike the others.
         bool ignoreCase = IsSettingTrue("ignorecase");
@@ -666,7 +666,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             arguments = GetSetting(raldaDex.g[844]);
         }
         List<string> list = GetSettingList(raldaDex.g[734]);
-        // When a list is given, the step runs only if the current table has rows and AeX2yxx
+        // When a list is given, the step runs only if the current table has rows and AnyRowMatches
         // accepts the list. Otherwise it ends quietly with no error.
         if (list.Count > 0)
         {
@@ -679,7 +679,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             {
                 return null;
             }
-            if (!currentTable.AeX2yxx(list))
+            if (!currentTable.AnyRowMatches(list))
             {
                 return null;
             }

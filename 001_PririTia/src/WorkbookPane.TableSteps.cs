@@ -49,7 +49,7 @@ namespace PririTia
             if (table.Ae8kk0kq == 0 && operation != raldaDex.g[673] && operation != raldaDex.g[674] && operation != raldaDex.g[675]) { return null; }
 
             string err = null;
-            SortedDictionary<int, int> columnTypes = table.AexKkX;
+            SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
 
             // The g[644] flag switches the column lists below from header names to column letters.
             bool IsZeroCol = IsSettingTrue(raldaDex.g[644]);
@@ -142,9 +142,9 @@ namespace PririTia
                         {
                             if (i >= iFirst)
                             {
-                                // AexKkX must hold a key for every header index, or this lookup
+                                // ColumnTypeCodes must hold a key for every header index, or this lookup
                                 // throws KeyNotFoundException.
-                                if (table.AexKkX[i] == 2 || table.AexKkX[i] == 0)
+                                if (table.ColumnTypeCodes[i] == 2 || table.ColumnTypeCodes[i] == 0)
                                 {
                                     if (!selectedCols.Contains(i))
                                     {
@@ -624,7 +624,7 @@ namespace PririTia
             WorkbookPane.AggregateFunction firstMode = Ae4j3qWY(GetSetting(raldaDex.g[709]));
             WorkbookPane.AggregateFunction secondMode = Ae4j3qWY(GetSetting(raldaDex.g[710]));
             WorkbookPane.AggregateFunction thirdMode = Ae4j3qWY(GetSetting(raldaDex.g[711]));
-            string err = await LeftTable.Ae4qkYX(RightTable, joined, keyColumns, IZL, KW,ignoreCase,matchOption,firstMode,secondMode,thirdMode,cts);
+            string err = await LeftTable.JoinTable(RightTable, joined, keyColumns, IZL, KW,ignoreCase,matchOption,firstMode,secondMode,thirdMode,cts);
 
             // The current table is replaced with joined whatever err holds.
             Ae5kkXx["ᴁ Current Table"] = joined;
@@ -684,12 +684,12 @@ namespace PririTia
             string setting3 = GetSetting(raldaDex.g[716]);
             string setting4 = GetSetting(raldaDex.g[717]);
 
-            // In mode g[718], AeQx6z5j receives no output table and works on current itself, so
+            // In mode g[718], CombineWithTableColumn receives no output table and works on current itself, so
             // the assignment puts back the same object. Any other mode builds combined, which
             // replaces the current table.
             if (mode == raldaDex.g[718])
             {
-                result = await current.AeQx6z5j(RightTable, keyColumns, ignoreCase, matchOption, setting1, setting2, setting3,setting4, cts);
+                result = await current.CombineWithTableColumn(RightTable, keyColumns, ignoreCase, matchOption, setting1, setting2, setting3,setting4, cts);
                 Ae5kkXx["ᴁ Current Table"] = current;
             }
             else
@@ -976,9 +976,9 @@ namespace PririTia
                 }
             }
 
-            // UUL reaches the grouping inverted, but reaches Aejx8qK and AeJGXk unchanged.
+            // UUL reaches the grouping inverted, but reaches Aejx8qK and AddGroupCountColumn unchanged.
             bool distinctOnly = !UUL;
-            SortedList<int, List<int>> groups = current.Ae8qBJx(selectedCols, ignoreCase, matchOption, distinctOnly);
+            SortedList<int, List<int>> groups = current.GroupRows(selectedCols, ignoreCase, matchOption, distinctOnly);
 
             if (cts.IsCancellationRequested)
             {
@@ -992,7 +992,7 @@ namespace PririTia
             for (int col = 0; col < numCols; col++)
             {
                 // With Zzschcno, the key columns are copied from the groups by AeX3kYq and the
-                // others go through AeQz3gG with the three modes. Without it, every column goes
+                // others go through AddGroupReduceColumn with the three modes. Without it, every column goes
                 // through Aejx8qK.
                 if (Zzschcno)
                 {
@@ -1002,7 +1002,7 @@ namespace PririTia
                     }
                     else
                     {
-                        err = await result.AeQz3gG(current, col, groups, mode1, mode2, mode3, cts);
+                        err = await result.AddGroupReduceColumn(current, col, groups, mode1, mode2, mode3, cts);
                     }
                 }
                 else
@@ -1021,14 +1021,14 @@ namespace PririTia
             // The count column is appended after all data columns.
             if (addCount)
             {
-                result.AeJGXk(current, groups, Zzschcno, UUL, Zzb);
+                result.AddGroupCountColumn(current, groups, Zzschcno, UUL, Zzb);
             }
 
             Ae5kkXx["ᴁ Current Table"] = result;
             return err;
         }
         /// <summary>
-        /// Adds computed columns through AeQbQB and makes the result current when it reports no
+        /// Adds computed columns through FilterByCriteria and makes the result current when it reports no
         /// message.
         /// </summary>
         private async Task<string> ComputedColumnsStepAsync(string p, bool isExtended,CancellationTokenSource cts)
@@ -1063,7 +1063,7 @@ namespace PririTia
 
             if (current.Ae8kk0kq == 0) { return null; }
 
-            aeTable result = await current.AeQbQB(positionFlag, extraOption, Bool1, columnSpecs, cts);
+            aeTable result = await current.FilterByCriteria(positionFlag, extraOption, Bool1, columnSpecs, cts);
 
             // A non-empty Aevvyy on the result is returned as the message, and the current table
             // is left as it was.
@@ -1130,7 +1130,7 @@ namespace PririTia
             aeTable result = new aeTable();
 
             SortedDictionary<int, string> headers = current.Ae6j8b7wY;
-            SortedDictionary<int, int> columnTypes = current.AexKkX;
+            SortedDictionary<int, int> columnTypes = current.ColumnTypeCodes;
 
 
             if (cts.IsCancellationRequested)
@@ -1154,12 +1154,12 @@ namespace PririTia
                         // Matching is exact List.Contains on the header text, case included.
                         if (anchorNames.Contains(headers[col]))
                         {
-                            result.AeJVzW(formulaCell, columnName);
+                            result.AppendFormulaColumn(formulaCell, columnName);
                         }
                     }
 
                     // Types 3, 2 and 1 are copied through their typed getters, type 10 through
-                    // AeJVzW like the new formula column, and any other type gets only its header.
+                    // AppendFormulaColumn like the new formula column, and any other type gets only its header.
                     // headers and columnTypes need a key for every index from 0 to Count - 1.
                     if (columnTypes[col] == 3)
                     {
@@ -1175,7 +1175,7 @@ namespace PririTia
                     }
                     else if(columnTypes[col] == 10)
                     {
-                        result.AeJVzW(current.Ae1jBg8j[col], headers[col]);
+                        result.AppendFormulaColumn(current.ColumnFormulas[col], headers[col]);
                     }
                     else
                     {
@@ -1186,7 +1186,7 @@ namespace PririTia
                     {
                         if (anchorNames.Contains(headers[col]))
                         {
-                            result.AeJVzW(formulaCell, columnName);
+                            result.AppendFormulaColumn(formulaCell, columnName);
                         }
                     }
 
@@ -1209,7 +1209,7 @@ namespace PririTia
                     {
                         if (anchorLetters.Contains(letter))
                         {
-                            result.AeJVzW(formulaCell, columnName);
+                            result.AppendFormulaColumn(formulaCell, columnName);
                         }
                     }
 
@@ -1227,7 +1227,7 @@ namespace PririTia
                     }
                     else if (columnTypes[col] == 10)
                     {
-                        result.AeJVzW(current.Ae1jBg8j[col], headers[col]);
+                        result.AppendFormulaColumn(current.ColumnFormulas[col], headers[col]);
                     }
                     else
                     {
@@ -1238,7 +1238,7 @@ namespace PririTia
                     {
                         if (anchorLetters.Contains(letter))
                         {
-                            result.AeJVzW(formulaCell, columnName);
+                            result.AppendFormulaColumn(formulaCell, columnName);
                         }
                     }
 
@@ -1266,7 +1266,7 @@ namespace PririTia
                     }
                     else if (columnTypes[col] == 10)
                     {
-                        result.AeJVzW(current.Ae1jBg8j[col], headers[col]);
+                        result.AppendFormulaColumn(current.ColumnFormulas[col], headers[col]);
                     }
                     else
                     {
@@ -1279,7 +1279,7 @@ namespace PririTia
                     }
                 }
                 // With no anchors, the formula column is appended after all copied columns.
-                result.AeJVzW(formulaCell, columnName);
+                result.AppendFormulaColumn(formulaCell, columnName);
             }
 
             Ae5kkXx["ᴁ Current Table"] = result;

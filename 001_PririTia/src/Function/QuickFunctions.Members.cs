@@ -11,10 +11,10 @@ namespace PririTia.Function
 {
     /// <summary>
     /// The Quick Functions page's state and the steps its pieces call that nothing declares. The
-    /// page edits the pane's query definition (AeJ1bGK): Aegilp takes its lists when the page is
+    /// page edits the pane's query definition (AeJ1bGK): LoadQuery takes its lists when the page is
     /// first rendered, each stage (pivot, arrange, filter, sort/count, write) is parsed into the
     /// fields below and rebuilt from them, and OK hands the result back. The render tree
-    /// (QuickFunctions.2) binds readable names; they are the same fields under the names the
+    /// (QuickFunctions.RenderTree) binds readable names; they are the same fields under the names the
     /// code-behind gives them.
     /// </summary>
     public partial class QuickFunctions
@@ -28,7 +28,7 @@ namespace PririTia.Function
         /// The first entry of the pivot column list: no pivot. While it is chosen the pivot stage
         /// writes nothing and its options are hidden.
         /// </summary>
-        private static readonly string AekZ6bB = "(none)";
+        private static readonly string NoPivotEntry = "(none)";
 
         [Inject] NavigationManager nm { get; set; }
 
@@ -38,13 +38,13 @@ namespace PririTia.Function
         private List<string> Aek1kXb = new List<string>();
 
         /// <summary>The table the query produced before the quick functions (a copy of the current table at load).</summary>
-        private aeTable Aex5kvQ = new aeTable();
+        private aeTable queryTable = new aeTable();
         /// <summary>The query's output cell (Sheet!Cell), its Name.</summary>
-        private string Ae4kZGv;
+        private string outputCell;
         /// <summary>The text the last run ended with, null on success (the query's ResultMessage).</summary>
-        private string Ae5vgBY;
+        private string lastError;
 
-        // The query's sections, one script each (Aegilp takes the query's own lists).
+        // The query's sections, one script each (LoadQuery takes the query's own lists).
         private List<string> AebZB9q = new List<string>();
         private List<string> AeVJv1x = new List<string>();
         private List<string> Ae2v4bw5v = new List<string>();
@@ -117,7 +117,7 @@ namespace PririTia.Function
         private SfListBox<string[], string> Ae0qyxq;
 
         /// <summary>
-        /// Arrange by sort: the sort types and orders Ae7q4qyB reads back (AegY2x writes the order
+        /// Arrange by sort: the sort types and orders ParseArrangeList reads back (BuildArrangeList writes the order
         /// line only for descending, g[907], the same value a descending sort rule carries).
         /// </summary>
         private ObservableCollection<string> ArrangeFromColumns { get; } = new ObservableCollection<string>() { raldaDex.g[7239], raldaDex.g[5913], raldaDex.g[1461] };
@@ -178,21 +178,13 @@ namespace PririTia.Function
         private string Delimiter { get => Aey4bj; set => Aey4bj = value; }
         private string DateFormat { get => AeJZWz; set => AeJZWz = value; }
 
-        private Task PivotByName_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => Awx(args);
-        private Task PivotValueColumn_Selected(SelectEventArgs<string> args) => Ae1aKR(args);
-        private Task PivotAggregation_Selected(SelectEventArgs<string> args) => Ae6w8(args);
-        private Task ArrangeMode_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => Ae5yG6i(args);
-        private Task ArrangeFrom_Selected(SelectEventArgs<string> args) => Ae4ww(args);
-        private Task FilterColumn_Selected(SelectEventArgs<string> args) => Aek5k2I(args);
-        private Task FilterMode_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => Aewvw(args);
-        private Task SortByName_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => AeKgX(args);
         #endregion
 
         /// <summary>
-        /// The page loads the query once it is first shown (Aegilp), as the other pages load their
+        /// The page loads the query once it is first shown (LoadQuery), as the other pages load their
         /// lines.
         /// </summary>
-        protected override Task OnAfterRenderAsync(bool firstRender) => Aegilp(firstRender);
+        protected override Task OnAfterRenderAsync(bool firstRender) => LoadQuery(firstRender);
 
         /// <summary>
         /// The columns kept by the pivot, in the order the list box shows them (the user may have
@@ -276,19 +268,19 @@ namespace PririTia.Function
                         break;
                     case "OK":
                         {
-                            // The lists (the query's own, taken by Aegilp) are rebuilt
+                            // The lists (the query's own, taken by LoadQuery) are rebuilt
                             // from what is on screen and run once more, so the current
                             // table and the query agree; the query keeps the run's error
                             // text, null on success, and the pane then writes it.
-                            await AeJQ7k3j();
-                            await Aeq7zQG(cts);
-                            Ae6v8vW0z.OpeningPane.AeJ1bGK.ResultMessage = Ae5vgBY;
+                            await RebuildStageLists();
+                            await RunStages(cts);
+                            Ae6v8vW0z.OpeningPane.AeJ1bGK.ResultMessage = lastError;
                             await Ae6v8vW0z.FinishPage();
                         }
                         break;
                     case "ButtonRefresh_Click":
-                        await AeJQ7k3j();
-                        await Aeq7zQG(cts);
+                        await RebuildStageLists();
+                        await RunStages(cts);
                         await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
                         break;
                     case "ListPivotKeepColumnsDelete_Click":
@@ -336,24 +328,24 @@ namespace PririTia.Function
         {
             AeJvB = args.ItemData;
             await AeWZ3q(cts);
-            await Ae2q6j9vz();
-            await Aeq7zQG(cts);
+            await BuildPivotList();
+            await RunStages(cts);
             await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         });
 
         /// <summary>
-        /// Sort order chosen for arranging by sort (the twin of Ae4ww, which takes the sort type).
+        /// Sort order chosen for arranging by sort (the twin of ArrangeFrom_Selected, which takes the sort type).
         /// </summary>
         private Task ArrangeTo_Selected(SelectEventArgs<string> args) => args == null ? Task.CompletedTask : RunBusy(async cts =>
         {
             AeqV8z = args.ItemData;
-            await AegY2x();
-            await Aeq7zQG(cts);
+            await BuildArrangeList();
+            await RunStages(cts);
             await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         });
 
         /// <summary>
-        /// Filter columns by name or by letter (the twin of AeKgX for the sort columns): the list is
+        /// Filter columns by name or by letter (the twin of SortByName_Changed for the sort columns): the list is
         /// rebuilt in the other form and the chosen column converted to match.
         /// </summary>
         private Task FilterByName_Changed(Microsoft.AspNetCore.Components.ChangeEventArgs args) => args == null ? Task.CompletedTask : RunBusy(cts =>
@@ -439,14 +431,14 @@ namespace PririTia.Function
                     AeGZ5v.Add(item);
                 }
             }
-            await Ae2q6j9vz();
-            await Aeq7zQG(cts);
+            await BuildPivotList();
+            await RunStages(cts);
             await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         }
 
         /// <summary>
         /// Arrange reset: the list goes back to every column in table order for the chosen mode
-        /// (as Ae5yG6i fills it when the mode is chosen), and the step is rebuilt and run.
+        /// (as ArrangeMode_Changed fills it when the mode is chosen), and the step is rebuilt and run.
         /// </summary>
         private async Task AeQ9j6vQ(CancellationTokenSource cts)
         {
@@ -482,8 +474,8 @@ namespace PririTia.Function
                     }
                 }
             }
-            await AegY2x();
-            await Aeq7zQG(cts);
+            await BuildArrangeList();
+            await RunStages(cts);
             await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         }
 
@@ -503,8 +495,8 @@ namespace PririTia.Function
                     Ae7jKZQ.Add(item);
                 }
             }
-            await AegY2x();
-            await Aeq7zQG(cts);
+            await BuildArrangeList();
+            await RunStages(cts);
             await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
         }
 

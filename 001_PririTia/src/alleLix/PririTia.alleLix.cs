@@ -325,7 +325,7 @@ namespace PririTia.alleLix
             SemaphoreSlim throttle = new SemaphoreSlim(16); Aex6ywX.Clear();
             List<string> periodLabels = new List<string>();
             List<string> headers = new List<string>();
-            Ae9x5wz4q result = new Ae9x5wz4q();
+            DataFrame result = new DataFrame();
             StringBuilder url = new StringBuilder();
             // The site URL is escaped with Uri.EscapeDataString because it becomes a path segment.
             url.Append(Ae5jqxB).Append(raldaDex.g[4244]); url.Append(Uri.EscapeDataString(siteUrl)); url.Append(raldaDex.g[4325]); url.Append(raldaDex.g[4240]);
@@ -362,7 +362,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         // This Task.Run is awaited, so each request in this branch finishes before
                         // the next one is queued.
                         await Task.Run(async () =>
@@ -372,7 +372,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 // Cancellation stores the g[48] text. Any other exception leaves
                                 // the status empty, and the line below turns that into a generic
                                 // error.
@@ -399,7 +399,7 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                Ae9x5wz4q partResult = Aex6ywX[i];
+                                DataFrame partResult = Aex6ywX[i];
                                 string message = partResult.Aevvyy;
                                 // A non-empty status replaces the overall one unless an earlier
                                 // part already reported something other than "OK".
@@ -490,7 +490,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             DateTime? startValue = startDates[i];
@@ -519,7 +519,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -551,7 +551,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -579,13 +579,13 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         await Task.Run(async () =>
                         {
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -615,7 +615,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -653,7 +653,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             string rawValue = deviceValues[i];
@@ -670,7 +670,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -700,7 +700,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -736,7 +736,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             string rawValue = searchTypes[i];
@@ -753,7 +753,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -783,7 +783,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -823,7 +823,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             if (friendlyNames == true) { seed.addColumn(new List<string> { displayValue }, columnHeader); } else { seed.addColumn(new List<string> { value }, columnHeader); }
@@ -833,7 +833,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -863,7 +863,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -901,7 +901,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             if (friendlyNames == true) { seed.addColumn(new List<string> { displayValue }, columnHeader); } else { seed.addColumn(new List<string> { value }, columnHeader); }
@@ -911,7 +911,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -941,7 +941,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -972,7 +972,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             if (friendlyNames == true) { seed.addColumn(new List<string> { pageValues[i] }, raldaDex.g[2263]); } else { seed.addColumn(new List<string> { pageValues[i] }, raldaDex.g[2242]); }
@@ -982,7 +982,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -1012,7 +1012,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1043,7 +1043,7 @@ namespace PririTia.alleLix
                         StringBuilder requestUrl = new StringBuilder(url.ToString());
                         string body = bodies[i];
                         int index = i;
-                        Ae9x5wz4q seed = new Ae9x5wz4q();
+                        DataFrame seed = new DataFrame();
                         if (layout == raldaDex.g[4259])
                         {
                             if (friendlyNames == true) { seed.addColumn(new List<string> { queryValues[i] }, raldaDex.g[2262]); } else { seed.addColumn(new List<string> { queryValues[i] }, raldaDex.g[1396]); }
@@ -1053,7 +1053,7 @@ namespace PririTia.alleLix
                             await throttle.WaitAsync().ConfigureAwait(false);
                             if (cts.IsCancellationRequested == false)
                             {
-                                Ae9x5wz4q part = new Ae9x5wz4q();
+                                DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                                 catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
                                 catch { }
@@ -1083,7 +1083,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1100,13 +1100,13 @@ namespace PririTia.alleLix
                     StringBuilder requestUrl = new StringBuilder(url.ToString());
                     string body = bodies[0];
                     int index = 0;
-                    Ae9x5wz4q seed = new Ae9x5wz4q();
+                    DataFrame seed = new DataFrame();
                     await Task.Run(async () =>
                     {
                         await throttle.WaitAsync().ConfigureAwait(false);
                         if (cts.IsCancellationRequested == false)
                         {
-                            Ae9x5wz4q part = new Ae9x5wz4q();
+                            DataFrame part = new DataFrame();
                             try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
                             catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; Aex6ywX.TryAdd(index, part); }
                             catch { }
@@ -1122,7 +1122,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1142,7 +1142,7 @@ namespace PririTia.alleLix
                 // option is on for that comparison.
                 if ((comparePrevious || compareWeek || compareYear || compareCustom) && (addChange || addPercent) || compareFilters && (filterChange || filterPercent))
                 {
-                    Ae9x5wz4q merged = new Ae9x5wz4q();
+                    DataFrame merged = new DataFrame();
                     merged.Aevvyy = result.Aevvyy;
                     List<int> valueColumns = new List<int>();
                     for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
@@ -1150,10 +1150,10 @@ namespace PririTia.alleLix
                         // Column kind 1 copies text from AekqZX, kind 3 copies data from AeKZgX,
                         // and kind 0 adds a header only. Kind 2 columns are numeric values from
                         // AeXqB5q, collected here so they can be regrouped by metric.
-                        if (result.AexKkX[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.AexKkX[c] == 2) { valueColumns.Add(c); }
-                        else if (result.AexKkX[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.AexKkX[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
+                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 2) { valueColumns.Add(c); }
+                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
                     }
                     List<string> doneMetrics = new List<string>();
                     for (int k = 0; k < valueColumns.Count; k++)
@@ -1252,15 +1252,15 @@ namespace PririTia.alleLix
                 }
                 else if (layout == raldaDex.g[4261] || layout == raldaDex.g[4263])
                 {
-                    Ae9x5wz4q merged = new Ae9x5wz4q();
+                    DataFrame merged = new DataFrame();
                     merged.Aevvyy = result.Aevvyy;
                     List<int> valueColumns = new List<int>();
                     for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
                     {
-                        if (result.AexKkX[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.AexKkX[c] == 2) { valueColumns.Add(c); }
-                        else if (result.AexKkX[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.AexKkX[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
+                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 2) { valueColumns.Add(c); }
+                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
                     }
                     List<string> doneMetrics = new List<string>();
                     for (int k = 0; k < valueColumns.Count; k++)
@@ -1310,9 +1310,9 @@ namespace PririTia.alleLix
                     // kind 1 text. It becomes a kind 3 column built by Ae3j1w4z8j.
                     if (result.Ae6j8b7wY[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true || result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                     {
-                        if (result.AexKkX[c] == 1)
+                        if (result.ColumnTypeCodes[c] == 1)
                         {
-                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.AexKkX[c] = 3; result.AekqZX.Remove(c); }
+                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
                             catch { }
                         }
                         break;
@@ -1329,9 +1329,9 @@ namespace PririTia.alleLix
                     {
                         if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                         {
-                            if (result.AexKkX[c] == 3)
+                            if (result.ColumnTypeCodes[c] == 3)
                             {
-                                try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.AexKkX[c] = 1; result.AeKZgX.Remove(c); }
+                                try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
                                 catch { }
                             }
                             break;
@@ -1344,7 +1344,7 @@ namespace PririTia.alleLix
                 {
                     for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
                     {
-                        if (result.Ae6j8b7wY[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true && result.AexKkX[c] == 1)
+                        if (result.Ae6j8b7wY[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1)
                         {
                             List<string> values = result.AekqZX[c];
                             int valueCount = values.Count;
@@ -1372,9 +1372,9 @@ namespace PririTia.alleLix
                     // Compare layouts skip this step, because their hour columns hold ordinals.
                     if (layout != raldaDex.g[4263] && result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
                     {
-                        if (result.AexKkX[c] == 1)
+                        if (result.ColumnTypeCodes[c] == 1)
                         {
-                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.AexKkX[c] = 3; result.AekqZX.Remove(c); }
+                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
                             catch { }
                         }
                         break;
@@ -1391,9 +1391,9 @@ namespace PririTia.alleLix
                         {
                             if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                             {
-                                if (result.AexKkX[c] == 3)
+                                if (result.ColumnTypeCodes[c] == 3)
                                 {
-                                    try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.AexKkX[c] = 1; result.AeKZgX.Remove(c); }
+                                    try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
                                     catch { }
                                 }
                                 break;
@@ -1408,7 +1408,7 @@ namespace PririTia.alleLix
                             {
                                 // Only a text hour column can be reformatted, so any other kind
                                 // ends the scan.
-                                if (result.AexKkX[c] != 1) { break; }
+                                if (result.ColumnTypeCodes[c] != 1) { break; }
                                 List<string> values = result.AekqZX[c];
                                 int valueCount = values.Count;
                                 for (int r = 0; r < valueCount; r++)

@@ -24,7 +24,7 @@ namespace PririTia.belveVia
       {
          if (cts.IsCancellationRequested) return null;
 
-         Ae9x5wz4q result = new Ae9x5wz4q();
+         DataFrame result = new DataFrame();
 
          #region Authentication (AccessToken)
 
@@ -1171,7 +1171,7 @@ namespace PririTia.belveVia
                catch { }
 
 
-               Ae9x5wz4q viewResult = new Ae9x5wz4q();
+               DataFrame viewResult = new DataFrame();
 
                var throttle = new System.Threading.SemaphoreSlim(16);
 
@@ -1185,7 +1185,7 @@ namespace PririTia.belveVia
                // Request tasks
                List<System.Threading.Tasks.Task> requests = new List<System.Threading.Tasks.Task>();
 
-               Ae9x5wz4q currentData = new Ae9x5wz4q();
+               DataFrame currentData = new DataFrame();
                List<String> dateRanges = new List<string>();
 
                if (string.IsNullOrEmpty(groupPeriod))
@@ -1383,7 +1383,7 @@ namespace PririTia.belveVia
                   for (int column = 0; column < currentData.Ae6j8b7wY.Count; column++)
                   {
                      // Detect a date dimension column based exclusively on friendly column name.
-                     if (currentData.Ae6j8b7wY[column] == raldaDex.g[666] && currentData.AexKkX[column] == 3)
+                     if (currentData.Ae6j8b7wY[column] == raldaDex.g[666] && currentData.ColumnTypeCodes[column] == 3)
                      {
                         dateColumn = column;
                         break;
@@ -1500,7 +1500,7 @@ namespace PririTia.belveVia
 
                Aex6ywX.Clear();
                List<System.Threading.Tasks.Task> previousRequests = new List<System.Threading.Tasks.Task>();
-               Ae9x5wz4q previousData = new Ae9x5wz4q();
+               DataFrame previousData = new DataFrame();
 
                // A comparison pass runs only when the comparison start differs from the main
                // start. When no comparison option changed it, compareStart equals startDate and
@@ -1664,7 +1664,7 @@ namespace PririTia.belveVia
                      for (int column = 0; column < previousData.Ae6j8b7wY.Count; column++)
                      {
                         // Detect a date dimension column based exclusively on friendly column name.
-                        if (previousData.Ae6j8b7wY[column] == raldaDex.g[666] && previousData.AexKkX[column] == 3)
+                        if (previousData.Ae6j8b7wY[column] == raldaDex.g[666] && previousData.ColumnTypeCodes[column] == 3)
                         {
                            dateColumn = column;
                            break;
@@ -1779,7 +1779,7 @@ namespace PririTia.belveVia
 
                #region Combined data and difference
 
-               var combinedData = new Ae9x5wz4q();
+               var combinedData = new DataFrame();
 
 
                // The same rule decides the output shape. If the starts are equal, the main data is
@@ -1823,7 +1823,7 @@ namespace PririTia.belveVia
 
                   if (previousPeriod || previousYear || customPeriod)
                   {
-                     var differenceData = new Ae9x5wz4q();//using a new metadata object to hold the difference period information
+                     var differenceData = new DataFrame();//using a new metadata object to hold the difference period information
                      differenceData.Aevvyy = combinedData.Aevvyy;//pass along the metadata information
 
                      List<int> metricColumns = new List<int>();//store the indexes of all metric columns
@@ -1833,21 +1833,21 @@ namespace PririTia.belveVia
                         // Column types: 1 is a dimension, 2 a metric, 3 a date, and 0 a
                         // header-only column. Only metric columns take part in the difference and
                         // change calculations.
-                        if (combinedData.AexKkX[i] == 1)//if current column is a dimension, pass the column along
+                        if (combinedData.ColumnTypeCodes[i] == 1)//if current column is a dimension, pass the column along
                         {
                            differenceData.addColumn(combinedData.AekqZX[i],//passing the column into anther metadata object
                                                 combinedData.Ae6j8b7wY[i]);
                         }
-                        else if (combinedData.AexKkX[i] == 2)//metric column
+                        else if (combinedData.ColumnTypeCodes[i] == 2)//metric column
                         {
                            metricColumns.Add(i);
                         }
-                        else if (combinedData.AexKkX[i] == 3)//if current column is a date, pass the time period to the new metadata
+                        else if (combinedData.ColumnTypeCodes[i] == 3)//if current column is a date, pass the time period to the new metadata
                         {
                            differenceData.addColumn(combinedData.AeKZgX[i],
                                  combinedData.Ae6j8b7wY[i]);
                         }
-                        else if (combinedData.AexKkX[i] == 0)
+                        else if (combinedData.ColumnTypeCodes[i] == 0)
                         {
                            differenceData.Ae0x3qyy(combinedData.Ae6j8b7wY[i]);
                         }

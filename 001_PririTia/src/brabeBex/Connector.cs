@@ -24,7 +24,7 @@ namespace PririTia.brabeBex {
 
     internal static Dictionary<string, string> AeQgQ3y = new Dictionary<string, string>();
 
-    private Ae9v3bZ4q jsonDecoder = new Ae9v3bZ4q();
+    private JsonTableDecoder jsonDecoder = new JsonTableDecoder();
 
     private string[] rawValueMarkers = new string[] { raldaDex.g[3536], raldaDex.g[3537], raldaDex.g[3538], raldaDex.g[3539], raldaDex.g[3540], raldaDex.g[3537], raldaDex.g[3541], raldaDex.g[3542], raldaDex.g[3543] };
 
@@ -395,7 +395,7 @@ namespace PririTia.brabeBex {
         // Ids are translated only in columns whose names end in one of the lookup suffixes. Enum
         // codes are translated only in columns that end in the enum suffix. Every failure in this
         // block is swallowed and leaves the raw values in place.
-        foreach (int key in data.Aex8y4w1k.Keys) {
+        foreach (int key in data.TextData.Keys) {
           if (data.Ae6j8b7wY[key] != null) {
 
             bool isLookup = false;
@@ -473,16 +473,16 @@ namespace PririTia.brabeBex {
                 // Geo columns hold bare ids, so the prefix is added before lookup. Cells with no
                 // match keep their id.
                 for (int row = 0; row < data.Ae8kk0kq; row++) {
-                  string cell = $"{raldaDex.g[3600]}{data.Aex8y4w1k[key][row]}";
+                  string cell = $"{raldaDex.g[3600]}{data.TextData[key][row]}";
                   if (cell != null && AeQgQ3y.ContainsKey(cell)) {
-                    data.Aex8y4w1k[key][row] = AeQgQ3y[cell];
+                    data.TextData[key][row] = AeQgQ3y[cell];
                   }
                 }
               } else {
                 for (int row = 0; row < data.Ae8kk0kq; row++) {
-                  string cell = data.Aex8y4w1k[key][row];
+                  string cell = data.TextData[key][row];
                   if (cell != null && AeQgQ3y.ContainsKey(cell)) {
-                    data.Aex8y4w1k[key][row] = AeQgQ3y[cell];
+                    data.TextData[key][row] = AeQgQ3y[cell];
                   }
                 }
               }
@@ -505,9 +505,9 @@ namespace PririTia.brabeBex {
                 }
               }
               for (int row = 0; row < data.Ae8kk0kq; row++) {
-                string cell = data.Aex8y4w1k[key][row];
+                string cell = data.TextData[key][row];
                 if (cell != null && enumValues.ContainsKey(cell)) {
-                  data.Aex8y4w1k[key][row] = enumValues[cell];
+                  data.TextData[key][row] = enumValues[cell];
                 }
               }
             }
@@ -591,7 +591,7 @@ namespace PririTia.brabeBex {
         }
       }
       // This runs on every path, including when no field mask was returned.
-      result = result.Ae3jqKZ();
+      result = result.UnpivotNumberedHeaders();
       return result.objects();
     }
 
@@ -640,7 +640,7 @@ namespace PririTia.brabeBex {
           if (rows == null) {
             texts = new string[table.Ae8kk0kq];
             for (int k = 0; k < table.Ae8kk0kq; k++) {
-              string value = table.Aex8y4w1k[column][k];
+              string value = table.TextData[column][k];
               if (value != null && replacements.ContainsKey(value)) {
                 texts[k] = replacements[value];
               } else {

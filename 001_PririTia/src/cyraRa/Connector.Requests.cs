@@ -313,14 +313,14 @@ namespace PririTia.cyraRa
         //connector specific variables
         private DateTime AeKZGK = DateTime.Now;
         //Json helper
-        private Ae9v3bZ4q AeVJJv = new Ae9v3bZ4q();
+        private JsonTableDecoder AeVJJv = new JsonTableDecoder();
 
-        private ConcurrentDictionary<int, Ae9x5wz4q> Aex6ywX = new ConcurrentDictionary<int, Ae9x5wz4q>();
+        private ConcurrentDictionary<int, DataFrame> Aex6ywX = new ConcurrentDictionary<int, DataFrame>();
 
 
         private string AejyjG = "https://api.cc.email/v3/emails"; //define the api base url
         private string AeQG1kB = "https://api.cc.email/v3/emails/summary_reports/";
-        private Ae9x5wz4q AeX3vQ5j = new Ae9x5wz4q();
+        private DataFrame AeX3vQ5j = new DataFrame();
 
 
         //---------------------------------------------------------------------------------------
@@ -514,9 +514,9 @@ namespace PririTia.cyraRa
         }
 
 
-        internal async Task<Ae9x5wz4q> AeQ7vB1b(string AeJV7z3j, System.Threading.CancellationTokenSource cts)
+        internal async Task<DataFrame> AeQ7vB1b(string AeJV7z3j, System.Threading.CancellationTokenSource cts)
         {
-            Ae9x5wz4q q = new Ae9x5wz4q();
+            DataFrame q = new DataFrame();
             try
             {
                 await Aek2y0qq();  //throttling for API limits
@@ -528,7 +528,7 @@ namespace PririTia.cyraRa
                 if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k(raldaDex.g[2736] + response); }
                 
                 object[,] qr = AeVJJv.JsonDecode(response, raldaDex.g[325]);
-                q = new Ae9x5wz4q(qr, true);
+                q = new DataFrame(qr, true);
             }
             catch (Exception ex)
             {
@@ -538,9 +538,9 @@ namespace PririTia.cyraRa
         }
 
 
-        internal async Task<Ae9x5wz4q> AekK6yJ(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, System.Threading.CancellationTokenSource cts)
+        internal async Task<DataFrame> AekK6yJ(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, System.Threading.CancellationTokenSource cts)
         {
-            Ae9x5wz4q q = new Ae9x5wz4q();
+            DataFrame q = new DataFrame();
             StringBuilder url = new StringBuilder();
             url.Append(AejyjG);
             url.Append("/email/reports/campaigns/status");
@@ -565,7 +565,7 @@ namespace PririTia.cyraRa
                     if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; } 
                     else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k("Error: " + response); }
 
-                    Ae9x5wz4q x = new Ae9x5wz4q(AeVJJv.JsonDecode(response, raldaDex.g[2744]), true);
+                    DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[2744]), true);
                     // The first page becomes the accumulator; later pages are appended to it with
                     // Aeqgv7z.
                     if (q.Ae8kk0kq == 0) { q = x; } else { q.Aeqgv7z(x); }
@@ -592,9 +592,9 @@ namespace PririTia.cyraRa
             return q;
         }
 
-        internal async Task<Ae9x5wz4q> AeJXJB(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, System.Threading.CancellationTokenSource cts)
+        internal async Task<DataFrame> AeJXJB(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, System.Threading.CancellationTokenSource cts)
         {
-            Ae9x5wz4q q = new Ae9x5wz4q();
+            DataFrame q = new DataFrame();
             StringBuilder url = new StringBuilder();
             url.Append(AejyjG);
             url.Append("/campaigns");
@@ -609,7 +609,7 @@ namespace PririTia.cyraRa
                     if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; } 
                     else if (response.StartsWith("!"))  { return raldaDex.AeJz2q8k("Error: " + response); }
 
-                    Ae9x5wz4q x = new Ae9x5wz4q(AeVJJv.JsonDecode(response, raldaDex.g[2750]), true);
+                    DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[2750]), true);
                     //1. find the column number of "metrics"
                     int metricColumnNbr = -1;
                     for (int g = 0; g < x.Ae6j8b7wY.Count; g++)
@@ -645,8 +645,8 @@ namespace PririTia.cyraRa
                                             // Each column stores its data in the list matching its
                                             // type code (1 string, 2 number, 3 date); every typed
                                             // column must lose the same row to stay aligned.
-                                            if (x.AexKkX[c] == 1) { x.AekqZX[c].RemoveAt(r); } else if (x.AexKkX[c] == 2) { x.AeXqB5q[c].RemoveAt(r); }
-                                            else if (x.AexKkX[c] == 3) { x.AeKZgX[c].RemoveAt(r); }
+                                            if (x.ColumnTypeCodes[c] == 1) { x.AekqZX[c].RemoveAt(r); } else if (x.ColumnTypeCodes[c] == 2) { x.AeXqB5q[c].RemoveAt(r); }
+                                            else if (x.ColumnTypeCodes[c] == 3) { x.AeKZgX[c].RemoveAt(r); }
                                         }
                                     }
                                     // Results are newest first, so a row older than the start date
@@ -694,12 +694,12 @@ namespace PririTia.cyraRa
             return q;
         }
 
-        internal async Task<Ae9x5wz4q> AekK6yJ(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, bool AexG2zW, CancellationTokenSource cts)
+        internal async Task<DataFrame> AekK6yJ(string AeJV7z3j, string Aekq2xj, string Aex2wq9w, bool AexG2zW, CancellationTokenSource cts)
         {
             // Wraps the paged status report and keeps only rows whose status is exactly "Done",
             // unless AexG2zW asks for all rows.
-            Ae9x5wz4q q = await AekK6yJ(AeJV7z3j, Aekq2xj, Aex2wq9w, cts);  //read json api call
-            Ae9x5wz4q x = new Ae9x5wz4q(); //new output
+            DataFrame q = await AekK6yJ(AeJV7z3j, Aekq2xj, Aex2wq9w, cts);  //read json api call
+            DataFrame x = new DataFrame(); //new output
             int indexStatus = -1;
             int indexCampaignId = -1;
             int indexCampaignName = -1;
@@ -721,19 +721,19 @@ namespace PririTia.cyraRa
                 // using the source column's type code below.
                 if ((q.Ae6j8b7wY[i] == "cvcname") || (q.Ae6j8b7wY[i] == "cvcid"))
                 { x.addColumn(new List<DateTime?>(), q.Ae6j8b7wY[i]); }
-                else if (q.AexKkX[i] == 1)
+                else if (q.ColumnTypeCodes[i] == 1)
                 {
                     x.addColumn(new List<string>(), q.Ae6j8b7wY[i]);
                 }
-                else if (q.AexKkX[i] == 2)
+                else if (q.ColumnTypeCodes[i] == 2)
                 {
                     x.addColumn(new List<double?>(), q.Ae6j8b7wY[i]);
                 }
-                else if (q.AexKkX[i] == 3)
+                else if (q.ColumnTypeCodes[i] == 3)
                 {
                     x.addColumn(new List<DateTime?>(), q.Ae6j8b7wY[i]);
                 }
-                else if (q.AexKkX[i] == 0)
+                else if (q.ColumnTypeCodes[i] == 0)
                 {
                     // Columns with type code 0 get no data list; they are skipped when rows are
                     // copied.
@@ -751,15 +751,15 @@ namespace PririTia.cyraRa
                 {   //done status, add row to output
                     for (int j = 0; j < q.Ae6j8b7wY.Count; j++)
                     {   //for each colum copy the row value to the target list data
-                        if (q.AexKkX[j] == 1)
+                        if (q.ColumnTypeCodes[j] == 1)
                         {
                             x.AekqZX[j].Add(q.AekqZX[j][i]);
                         }
-                        else if (q.AexKkX[j] == 2)
+                        else if (q.ColumnTypeCodes[j] == 2)
                         {
                             x.AeXqB5q[j].Add(q.AeXqB5q[j][i]);
                         }
-                        else if (q.AexKkX[j] == 3)
+                        else if (q.ColumnTypeCodes[j] == 3)
                         {
                             x.AeKZgX[j].Add(q.AeKZgX[j][i]);
                         }
@@ -773,9 +773,9 @@ namespace PririTia.cyraRa
             return q;
         }
 
-        internal async Task<Ae9x5wz4q> Aej6qX1w(string AeJV7z3j, List<string> AeX6kG5j, bool AeQKw0x, CancellationTokenSource cts)
+        internal async Task<DataFrame> Aej6qX1w(string AeJV7z3j, List<string> AeX6kG5j, bool AeQKw0x, CancellationTokenSource cts)
         {  //  https://docs.microsoft.com/en-us/dotnet/standard/asynchronous-programming-patterns/interleaving-pattern  
-            Ae9x5wz4q result = new Ae9x5wz4q(); // to be returned
+            DataFrame result = new DataFrame(); // to be returned
             // Shared per-instance result slots, keyed by task index; clearing here means two
             // overlapping calls on the same Connector would overwrite each other.
             Aex6ywX.Clear();

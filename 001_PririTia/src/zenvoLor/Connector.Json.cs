@@ -991,7 +991,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal static string GetJsonValue(string key, string json)
         {
-            Ae9v3bZ4q decoder = new Ae9v3bZ4q();
+            JsonTableDecoder decoder = new JsonTableDecoder();
             object[,] decoded = decoder.JsonDecode(json, raldaDex.g[325], key);
             if (decoded != null && decoded.GetLength(0) == 2)
             {
@@ -1012,7 +1012,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal static List<string> GetJsonList(string key, string json)
         {
-            Ae9v3bZ4q decoder = new Ae9v3bZ4q();
+            JsonTableDecoder decoder = new JsonTableDecoder();
             object[,] decoded = decoder.JsonDecode(json, key);
             List<string> values = new List<string>();
             if (decoded != null && decoded.GetLength(0) > 1)
@@ -1032,17 +1032,17 @@ namespace PririTia.zenvoLor
         /// filterText. The match is a case-sensitive ordinal substring test, and row order is kept.
         /// If no text column (type 1) has this name, an empty table comes back.
         /// </summary>
-        internal Ae9x5wz4q FilterRows(Ae9x5wz4q table,
+        internal DataFrame FilterRows(DataFrame table,
                                      string columnName, string filterText)
         {
-            Ae9x5wz4q result = new Ae9x5wz4q();
+            DataFrame result = new DataFrame();
             List<int> matchingRows = new List<int>();
             for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
             {
                 // Only the first column with this name and type 1 is used. Names on number or date
                 // columns do not count.
                 if ((table.Ae6j8b7wY[i] == columnName) &&
-                    table.AexKkX[i] == 1)
+                    table.ColumnTypeCodes[i] == 1)
                 {
                     for (int row = 0; row < table.Ae8kk0kq; row++)
                     {
@@ -1058,7 +1058,7 @@ namespace PririTia.zenvoLor
                         // Type 1 is text, 2 is number and 3 is date, matching the list each type
                         // reads from. Columns of any other type are added by name only, with no
                         // values.
-                        int columnType = table.AexKkX[j];
+                        int columnType = table.ColumnTypeCodes[j];
                         if (columnType == 1)
                         {
                             // The lists are pre-sized to the match count and filled by position,

@@ -508,11 +508,11 @@ internal partial class Connector
 
         AutoName[] fieldDefinitions = AeX4w7g9g();
 
-        Ae9x5wz4q combined = new Ae9x5wz4q();
+        DataFrame combined = new DataFrame();
 
         if (splitByItem)
         {
-            ConcurrentDictionary<int, Ae9x5wz4q> results = new ConcurrentDictionary<int, Ae9x5wz4q>();
+            ConcurrentDictionary<int, DataFrame> results = new ConcurrentDictionary<int, DataFrame>();
             // At most 15 requests hold the throttle at once, and each task releases it whether or
             // not it ran.
             SemaphoreSlim throttle = new SemaphoreSlim(15);
@@ -568,7 +568,7 @@ internal partial class Connector
 
                     if (!cts.IsCancellationRequested)
                     {
-                        Ae9x5wz4q partialResult = new Ae9x5wz4q();
+                        DataFrame partialResult = new DataFrame();
 
                         try
                         {
@@ -635,7 +635,7 @@ internal partial class Connector
         }
         else if (splitByAccount)
         {
-            ConcurrentDictionary<int, Ae9x5wz4q> results = new ConcurrentDictionary<int, Ae9x5wz4q>();
+            ConcurrentDictionary<int, DataFrame> results = new ConcurrentDictionary<int, DataFrame>();
             SemaphoreSlim throttle = new SemaphoreSlim(15);
 
             List<FacebookCampaign> accounts = await GetCampaignsAsync(apiUrl, accessToken, cts);
@@ -671,7 +671,7 @@ internal partial class Connector
 
                     if (!cts.IsCancellationRequested)
                     {
-                        Ae9x5wz4q partialResult = new Ae9x5wz4q();
+                        DataFrame partialResult = new DataFrame();
 
                         try
                         {
@@ -747,7 +747,7 @@ internal partial class Connector
         {
             // Every column not in Ae1xQ2b4w and not of type 2 is rewritten through Ae0ywW.
             if (!Ae1xQ2b4w.Contains(combined.Ae6j8b7wY[i]) &&
-                combined.AexKkX[i] != 2)
+                combined.ColumnTypeCodes[i] != 2)
             {
                 combined.AexkgX(i, combined.Ae0ywW(i));
             }
@@ -765,7 +765,7 @@ internal partial class Connector
             suffixes.Add(raldaDex.g[59] + col);
         }
 
-        Ae9x5wz4q output = new Ae9x5wz4q();
+        DataFrame output = new DataFrame();
 
         foreach (string column in columnList.Split(','))
         {
@@ -785,17 +785,17 @@ internal partial class Connector
                                 // The type code picks which store holds the values: 1, 2 and 3
                                 // each map to their own array. Any other code produces an empty
                                 // column under that name.
-                                if (combined.AexKkX[i] == 1)
+                                if (combined.ColumnTypeCodes[i] == 1)
                                 {
                                     output.addColumn(combined.AekqZX[i], column + suffix);
                                     break;
                                 }
-                                else if (combined.AexKkX[i] == 2)
+                                else if (combined.ColumnTypeCodes[i] == 2)
                                 {
                                     output.addColumn(combined.AeXqB5q[i], column + suffix);
                                     break;
                                 }
-                                else if (combined.AexKkX[i] == 3)
+                                else if (combined.ColumnTypeCodes[i] == 3)
                                 {
                                     output.addColumn(combined.AeKZgX[i], column + suffix);
                                     break;
@@ -815,15 +815,15 @@ internal partial class Connector
                         {
                             if (names[i].StartsWith(column + raldaDex.g[59]))
                             {
-                                if (combined.AexKkX[i] == 1)
+                                if (combined.ColumnTypeCodes[i] == 1)
                                 {
                                     output.addColumn(combined.AekqZX[i], names[i]);
                                 }
-                                else if (combined.AexKkX[i] == 2)
+                                else if (combined.ColumnTypeCodes[i] == 2)
                                 {
                                     output.addColumn(combined.AeXqB5q[i], names[i]);
                                 }
-                                else if (combined.AexKkX[i] == 3)
+                                else if (combined.ColumnTypeCodes[i] == 3)
                                 {
                                     output.addColumn(combined.AeKZgX[i], names[i]);
                                 }

@@ -900,7 +900,7 @@ namespace PririTia.zenvoLor
         internal string[] actionBreakdownFields = new string[]{g[3291], g[3292], g[3293], g[3294], g[3295], g[3296], g[3297], g[3298], g[3299], g[3300], g[3301], g[3302], g[3303], g[3304], g[3305], g[3306], g[206]};
         internal string[] allFields = new string[]{g[3307],g[3308],g[3309],g[3310],g[3205],g[3311],g[3311],g[3312],g[3313],g[3314],g[3315],g[3204],g[3316],g[3317],g[2513],g[3212],g[3164],g[3318],g[3221],g[2498],g[3319],g[3320],g[3321],g[3322],g[3323],g[3324],g[3325],g[3326],g[3327],g[3328],g[3329],g[3330],g[3331],g[3332],g[3333],g[3334],g[3335],g[3336],g[3337],g[3179],g[3227],g[3228],g[2273],g[3229],g[3230],g[3231],g[3232], g[3233], g[3234], g[3235], g[3236], g[3237], g[3238], g[3239], g[3240], g[3241], g[3242], g[3243], g[3244], g[3245],g[3338],g[3339],g[3340],g[3341],g[3342],g[3343],g[3344],g[3178],g[3222],g[3216],g[3345],g[3170],g[3173],g[3167],g[3171],g[3168],g[3169],g[3172],g[3180],g[3211],g[3206],g[3165],g[3181],g[3207],g[3182],g[3183],g[3346],g[3347],g[3184],g[3185],g[1267],g[3348],g[3186],g[3187],g[3224],g[3349],g[3188],g[3189],g[3190],g[3191],g[3223],g[3350],g[3192],g[699],g[3204],g[3195],g[3219],g[3196],g[3197],g[3351],g[3352],g[3353],g[3198],g[3354],g[3355],g[3356],g[3357],g[2388],g[3174],g[3199],g[3200],g[3201],g[3166],g[3358],g[3203],g[2765],g[3359],g[3360],g[172]};
         
-        Ae9v3bZ4q helper = new Ae9v3bZ4q();
+        JsonTableDecoder helper = new JsonTableDecoder();
         List<string> defaultValues = new List<string>() { g[20], g[21] };
         List<FacebookObjectToken> requestItems = new List<FacebookObjectToken>();
         internal Dictionary<string,FacebookAdAccount> packages = new Dictionary<string, FacebookAdAccount>();

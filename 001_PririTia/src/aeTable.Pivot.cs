@@ -1,0 +1,1175 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using static PririTia.WorkbookPane;
+namespace PririTia
+{
+    public partial class aeTable
+    {
+ 
+        /// <summary>
+        /// Pivots this table. Rows are grouped by the key columns in AeKjw1k, and the index column
+        /// Ae3xg6wK becomes new columns, filled by combining value column AekZ1wz with the method
+        /// AexwZJ. The result holds the key columns first, then one column per index key. It
+        /// returns early with a message result when cancelled or when the AejxYk check falls below
+        /// 100.
+        /// </summary>
+        public async Task<aeTable> PivotByIndexColumn(List<int> AeKjw1k, bool AekJBG, bool Aex7vG1j, int Ae3xg6wK, int AekZ1wz, WorkbookPane.AggregateFunction AexwZJ, string Aejx4vz, DatePeriod AeQB2v9k, DateTime? Ae3kyB8z, DateTime? AeV2xxy, bool Aej6x2bw, bool AeVJ6zk, CancellationTokenSource cts)
+        {
+   
+            aeTable aeClone = new aeTable();
+            int columnOffset =  AeKjw1k.Count;
+
+
+            int columnCount = 0;
+            Dictionary<int, int> columnsList = new Dictionary<int, int>();
+            Dictionary<string, int> indexList = new Dictionary<string, int>();
+            Dictionary<int, int> cloneRowList = new Dictionary<int, int>();
+            int?[] newRow = new int?[Ae8kk0kq];
+            int?[] newColumn = new int?[Ae8kk0kq];
+            Dictionary<Tuple<int, int>, List<int>> keyList = new Dictionary<Tuple<int, int>, List<int>>();
+            //index
+            string[] indexKeys = null;
+            // Date periods are used only when a period type and both bounds are given. All periods
+            // in the range are then added to indexList up front, in order, so the columns follow
+            // period order rather than the order of first appearance.
+            if (AeQB2v9k != default(DatePeriod) && Ae3kyB8z.HasValue  && AeV2xxy.HasValue)
+            {
+                List<string> dateKeys = AeqXZK(Aejx4vz, (DatePeriod)AeQB2v9k, Ae3kyB8z.Value, AeV2xxy.Value);
+                int index3 = 0;
+               foreach (string key in dateKeys)
+                {
+                    // Index columns start after the key columns, so the first period goes to
+                    // column AeKjw1k.Count. For example, with two key columns the periods take
+                    // columns 2, 3, 4 and so on.
+                    indexList.Add(key, columnOffset + index3);
+                    index3++;
+                }
+                indexKeys = AejWzX(Ae3xg6wK, Aejx4vz, (DatePeriod)AeQB2v9k);
+            }
+            else
+            {
+                indexKeys = AejWzX(Ae3xg6wK, Aejx4vz);
+            }
+            
+            //keys 
+            var keyType = ColumnTypeCodes[AekZ1wz];
+            // Count, total and distinct always produce numbers, whatever the type of the value
+            // column, so the new columns are made numeric for them.
+            if (AexwZJ == AggregateFunction.AevB8b3j || AexwZJ == AggregateFunction.AexzzY || AexwZJ == AggregateFunction.AexvkZ) { keyType = 2; }
+
+            // Limit on distinct index keys times distinct groups, which is checked only when
+            // AeVJ6zk is set. Text output gets a lower limit of 400,000,000 cells because each
+            // text cell weighs more than a number or a date.
+            int tester = 1000000000;
+            if (keyType == 1) { tester = 400000000; }
+
+            bool limitReached = false;
+            int totalRows = 0;
+
+            //aggregation keys
+            Dictionary<int, string> keyIndex = new Dictionary<int, string>();
+            foreach (KeyValuePair<string, int> entry in indexList) { keyIndex.Add(entry.Value, entry.Key); }
+
+            //process each row of the chosen table, determining both the key and index for each row
+            int[] groupKeyColumns = AeKjw1k.ToArray();
+            for (int index = 0; index < Ae8kk0kq; index++)
+            {
+                // Each row is looked up by a hash built from its key column values, and joins a
+                // group only when its key values equal those of the group's first row.
+                int keyRow = 0;
+                HashCode combinedKey = new HashCode();
+                
+                // Every key column adds exactly one entry, so the position of a null (hashed as 0)
+                // still changes the combined hash.
+                foreach (int c in AeKjw1k)
+                {
+                    if (ColumnTypeCodes[c] == 1)// string
+                    {
+                        if (AekJBG)//case insensitive
+                        {
+                            // With case-insensitive matching, text is lowercased before hashing,
+                            // so "ABC" and "abc" land in the same group.
+                            combinedKey.Add(TextData[c][index]?.ToLower().GetHashCode()??0);
+                        }
+                        else
+                        {
+                            combinedKey.Add(TextData[c][index]?.GetHashCode()??0);
+                        }
+                    }
+                    else if(ColumnTypeCodes[c] == 2)//number
+                    {
+                        combinedKey.Add(NumberData[c][index]?.GetHashCode()??0);
+                    }
+                    else if (ColumnTypeCodes[c] == 3)//datetime
+                    {
+                        combinedKey.Add(DateData[c][index]?.GetHashCode()??0);
+
+                    }
+                    else
+                    {
+                        // Columns of any other type add a fixed 0, so they never split groups.
+                        combinedKey.Add(0);
+                    }
+
+                }
+                int actualkey = combinedKey.ToHashCode();
+                // A group with the same hash but other key values moves the row on to the next hash.
+                while (columnsList.TryGetValue(actualkey, out keyRow) && !AeJoinKeysEqual(this, groupKeyColumns, cloneRowList[keyRow], this, groupKeyColumns, index, AekJBG, false)) actualkey++;
+                // Group numbers are handed out in order of first appearance, 0, 1, 2 and so on,
+                // and they become the output row indexes.
+                if (!columnsList.TryGetValue(actualkey, out keyRow))
+                {
+                    // Once the limit is reached, rows that would open a new group are dropped and
+                    // existing groups are kept.
+                    if (limitReached)
+                    {
+                      continue;
+                    }
+                    keyRow = columnCount;
+                    columnsList.Add(actualkey, keyRow);
+                    // The first source row of each group supplies the key column values copied
+                    // into the output row.
+                    cloneRowList.Add(keyRow, index);
+                    columnCount++;
+                }
+
+                
+                // This starting value is replaced by TryGetValue below, which writes the out
+                // parameter in both outcomes.
+                int indexcolumn = columnOffset + indexList.Count;
+
+                // Index keys are trimmed, and lowercased when matching is case-insensitive, so "
+                // Jan" and "jan" share one column. A null key becomes the empty string.
+                string key = (indexKeys[index] ?? string.Empty).Trim();
+                if (AekJBG) { key = key.ToLower(); }
+                // When Aex7vG1j is set, rows with a blank index key are left out of every cell.
+                // Their group may already have been created above and then stays with empty cells.
+                if (!Aex7vG1j || !string.IsNullOrEmpty(key))
+                {
+                    if (!indexList.TryGetValue(key, out indexcolumn))
+                    {
+                        if (limitReached)
+                        {
+                          continue;
+                        }
+                        indexcolumn = columnOffset + indexList.Count;
+                        // A key not seen before gets the next column after the ones already
+                        // present, including any date periods added up front.
+                        indexList.Add(key, indexcolumn);
+                    }
+
+             
+
+
+                   // The first spelling of a key becomes the header of its column. With
+                   // case-insensitive matching this is the lowercased form.
+                   keyIndex.TryAdd(indexcolumn, key);
+                
+                    newRow[index] = keyRow;
+                    newColumn[index] = indexcolumn;
+                    // Step 3: Store rows that match both column and key
+                    Tuple<int, int> pair = Tuple.Create(keyRow, indexcolumn);
+
+                    // Each (group, index column) pair collects its source rows in source order.
+                    // The order matters for First and Last.
+                    if (keyList.TryGetValue(pair, out var rowList))
+                    {
+                        rowList.Add(index);
+                    }
+                    else
+                    {
+                        List<int> newList = new List<int> { index };
+                        keyList.Add(pair, newList);
+                    }
+                    if (cts.IsCancellationRequested)
+                    {
+                       return aeCore.AeJWzb(aeCore.g[48]);
+                    }
+                    if (AeVJ6zk)
+                    {
+                        // The product is tested after the row has been stored. The row that
+                        // crosses the limit is therefore included, but it is not counted in
+                        // totalRows.
+                        if ((indexList.Count * columnsList.Count) > tester)
+                        {
+                            limitReached = true;
+                            break;
+                        }
+                    }
+
+
+                    totalRows++;
+                }
+            }
+            aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1060] + indexList.Count.ToString());
+            aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1061] + columnsList.Count.ToString());
+
+            if (limitReached)
+            {
+                // Reports how many rows were placed out of all source rows when the limit cut the
+                // scan short.
+                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1062]+totalRows.ToString() + "/" + Ae8kk0kq.ToString());
+            }
+
+            //create columns
+            int totalClone = columnsList.Count; 
+  
+            // The key columns keep their source headers and types. Each output row takes its
+            // values from the first source row of its group.
+            foreach (int col in AeKjw1k)
+            {
+
+                if (ColumnTypeCodes[col] == 1)
+                {
+                    string[] cloneColumn = new string[totalClone];
+                    foreach (int i in cloneRowList.Keys)
+                    {
+                        cloneColumn[i] = TextData[col][cloneRowList[i]];
+                    }
+                    aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
+                }
+                else if (ColumnTypeCodes[col] == 2)
+                {
+                    double?[] cloneColumn = new double?[totalClone];
+                    foreach (int i in cloneRowList.Keys)
+                    {
+                        cloneColumn[i] = NumberData[col][cloneRowList[i]];
+                    }
+                    aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
+                }
+                else if (ColumnTypeCodes[col] == 3)
+                {
+                    DateTime?[] cloneColumn = new DateTime?[totalClone];
+                    foreach (int i in cloneRowList.Keys)
+                    {
+                        cloneColumn[i] = DateData[col][cloneRowList[i]];
+                    }
+                    aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
+                }
+                else
+                {
+                    aeClone.Ae0x3qyy(Ae6j8b7wY[col]);
+                }
+                // Checked after each column is built; the step stops with a message that includes
+                // the checked value when it is below 100.
+                double check = aeCore.AejxYk();
+                if (check < 100)
+                {
+                    return aeCore.AeJWzb(aeCore.g[1063] + check.ToString());
+                }
+            }
+            // Task.Yield makes the method return to its caller asynchronously before the cancelled
+            // result is handed back.
+            if (cts.IsCancellationRequested)
+            {
+                await Task.Yield();
+                return aeCore.AeJWzb(aeCore.g[48]);
+            }
+            // All new columns share the output type chosen above and start empty. Cells with no
+            // matching rows stay null.
+            if (keyType == 1)
+            {
+
+                // The new columns are created in column number order, and keyIndex supplies each
+                // one's header.
+                for (int col = columnOffset; col < columnOffset + keyIndex.Count; col++)
+                {
+                    string[] cloneColumn = new string[totalClone];
+
+                    aeClone.addColumn(cloneColumn, keyIndex[col]);
+                    double check = aeCore.AejxYk();
+                    if (check < 100)
+                    {
+                        return aeCore.AeJWzb(aeCore.g[1064] + check.ToString());
+                    }
+                }
+
+            }
+            else if (keyType == 2)
+            {
+
+                for (int col = columnOffset; col < columnOffset + keyIndex.Count; col++)
+                {
+                    double?[] cloneColumn = new double?[totalClone];
+                    aeClone.addColumn(cloneColumn, keyIndex[col]);
+                    double check = aeCore.AejxYk();
+                    if (check < 100)
+                    {
+                        return aeCore.AeJWzb(aeCore.g[1065] + check.ToString());
+                    }
+                }
+            }
+            else if (keyType == 3)
+            {
+
+                for (int col = columnOffset; col < columnOffset + keyIndex.Count; col++)
+                {
+                    DateTime?[] cloneColumn = new DateTime?[totalClone];
+                    aeClone.addColumn(cloneColumn, keyIndex[col]);
+                    double check = aeCore.AejxYk();
+                    if (check < 100)
+                    {
+                        return aeCore.AeJWzb(aeCore.g[1066] + check.ToString());
+                    }
+                }
+            }
+            else
+            {
+
+                // Other output types get header-only columns, and no values are moved into them.
+                for (int col = columnOffset; col < columnOffset + keyIndex.Count; col++)
+                {
+                    aeClone.Ae0x3qyy(keyIndex[col]);
+                }
+            }
+            //transfer values  
+
+            if (keyType == 1)//String
+            {
+                // Text output is filled only by First, Last, Longest, Shortest and Join. Other
+                // methods leave the text cells empty.
+                if (AexwZJ == AggregateFunction.Aex8z5z6w)//First
+                {
+
+
+                    foreach (Tuple<int, int> pair in keyList.Keys)
+                    {
+                        int keyRow = pair.Item1;
+                        int keyCol = pair.Item2;
+
+                        foreach (var row in keyList[pair])
+                        {
+                            string value = TextData[AekZ1wz][row];
+                            // Null and empty strings are skipped, so First is the first non-empty
+                            // text in source order.
+                            if (!string.IsNullOrEmpty(value))
+                            {
+                                aeClone.TextData[keyCol][keyRow] = value;
+                                break;
+
+                            }
+                        }
+                        if (cts.IsCancellationRequested)
+                        {
+                           return aeCore.AeJWzb(aeCore.g[48]);
+                        }
+                    }
+                }
+                else if (AexwZJ == AggregateFunction.Aexj8k7y)//Last
+                {
+                    foreach (Tuple<int, int> pair in keyList.Keys)
+                    {
+                        int keyRow = pair.Item1;
+                        int keyCol = pair.Item2;
+
+                         foreach (var row in keyList[pair])
+                        {
+                            string value = TextData[AekZ1wz][row];
+                            // Each non-empty value overwrites the one before, so the last
+                            // non-empty value in source order remains.
+                            if (!string.IsNullOrEmpty(value))
+                            {
+                                aeClone.TextData[keyCol][keyRow] = value;
+       
+
+                            }
+                        }
+                        if (cts.IsCancellationRequested)
+                        {
+                           return aeCore.AeJWzb(aeCore.g[48]);
+                        }
+                    }
+                }
+                else if (AexwZJ == AggregateFunction.AekGv3x)//Longest
+                {
+                    foreach (Tuple<int, int> pair in keyList.Keys)
+                    {
+                        int keyRow = pair.Item1;
+                        int keyCol = pair.Item2;
+                        List<int> rowList = keyList[pair];
+                        int longestSoFar = 0;
+
+                        foreach (var row in rowList)
+                        {
+                            string value = TextData[AekZ1wz][row];
+                            // The comparison is strict, so among equal lengths the earliest value
+                            // wins. Empty strings never qualify because their length is not above
+                            // 0.
+                            if (value != null && value.Length > longestSoFar)
+                            {
+                                aeClone.TextData[keyCol][keyRow] = value;
+                                longestSoFar = value.Length;
+                            }
+                        }
+                        if (cts.IsCancellationRequested)
+                        {
+                           return aeCore.AeJWzb(aeCore.g[48]);
+                        }
+                    }
+                }
+                else if (AexwZJ == AggregateFunction.Ae9k9vy8w)//Shortest
+                {
+                    foreach (Tuple<int, int> pair in keyList.Keys)
+                    {
+                        int keyRow = pair.Item1;
+                        int keyCol = pair.Item2;
+                        List<int> rowList = keyList[pair];
+                        int shortestSoFar = int.MaxValue;
+
+                        foreach (var row in rowList)
+                        {
+                            string value = TextData[AekZ1wz][row];
+                            // The comparison is strict, so among equal lengths the earliest value
+                            // wins. Empty strings can win here with length 0, but null values are
+                            // skipped.
+                            if (value != null && value.Length < shortestSoFar)
+                            {
+                                aeClone.TextData[keyCol][keyRow] = value;
+                                shortestSoFar = value.Length;
+                            }
+                        }
+                        if (cts.IsCancellationRequested)
+                        {
+                           return aeCore.AeJWzb(aeCore.g[48]);
+                        }
+                    }
+                }
+                else if (AexwZJ == AggregateFunction.AeB2jzk)//Join
+                {
+                    foreach (Tuple<int, int> pair in keyList.Keys)
+                    {
+                        int keyRow = pair.Item1;
+                        int keyCol = pair.Item2;
+                        List<int> rowList = keyList[pair];
+                        List<string> joinedList = new List<string>();
+
+                        foreach (var row in rowList)
+                        {
+                            string value = TextData[AekZ1wz][row];
+                            // Non-empty values are joined with commas, without duplicates and in
+                            // order of first appearance. The comparison is case-sensitive. For
+                            // example, "a", "b", "a" gives "a,b". A cell with no non-empty values
+                            // becomes an empty string.
+                            if (!string.IsNullOrEmpty(value) && !joinedList.Contains(value))
+                            {
+                                joinedList.Add(value);
+                            }
+                        }
+                        aeClone.TextData[keyCol][keyRow] = string.Join(',',joinedList);
+                        if (cts.IsCancellationRequested)
+                        {
+                           return aeCore.AeJWzb(aeCore.g[48]);
+                        }
+                    }
+                }
+            }
+            else if (keyType == 2)
+            {
+                // Numeric output from a numeric value column supports every numeric method. Text
+                // and date value columns support only count, total and distinct.
+                if (ColumnTypeCodes[AekZ1wz] == 2)
+                {
+                    if (AexwZJ == AggregateFunction.Ae1vb6bK)//First
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+
+                            foreach (var row in keyList[pair])
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue)
+                                {
+                                    aeClone.NumberData[keyCol][keyRow] = value;
+                                    break;
+
+                                }
+                            }
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.Ae4v7gvb)//Last
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+
+                            foreach (var row in keyList[pair])
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue)
+                                {
+                                    aeClone.NumberData[keyCol][keyRow] = value;
+
+
+                                }
+                            }
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.Aexj6kv)
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+
+                            foreach (var row in keyList[pair])
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                // Like First, but zero counts as missing, so the first non-zero
+                                // value is taken.
+                                if (value.HasValue && value != 0)
+                                {
+                                    aeClone.NumberData[keyCol][keyRow] = value;
+                                    break;
+
+                                }
+                            }
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AexVkk)
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+
+                            foreach (var row in keyList[pair])
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                // Like Last, but zeros are skipped, so the last non-zero value
+                                // remains.
+                                if (value.HasValue && value != 0)
+                                {
+
+                                    aeClone.NumberData[keyCol][keyRow] = value;
+
+
+                                }
+                            }
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AebJQv)//Sum
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            double sumSoFar = 0;
+
+                            foreach (var row in rowList)
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                // Adding zero would not change the sum, so skipping zeros has no
+                                // effect. A cell whose values are all null gets 0 rather than
+                                // staying null.
+                                if (value.HasValue && value != 0)
+                                {
+                                    sumSoFar += value.Value;
+
+                                }
+                            }
+                            aeClone.NumberData[keyCol][keyRow] = sumSoFar;
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AekG9k0g)//Average
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            double sumSoFar = 0;
+                            double count = 0;
+                            foreach (var row in rowList)
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue)
+                                {
+
+                                    sumSoFar += value.Value;
+                                    count++;
+
+                                }
+                            }
+                            // Only non-null values count. For example, 2, null and 4 give 6 / 2 =
+                            // 3.
+                            if (count > 0) { aeClone.NumberData[keyCol][keyRow] = sumSoFar / count; }
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AevXXj)//Median
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            List<double> valueList = new List<double>();
+                            foreach (var row in rowList)
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue)
+                                {
+                                    valueList.Add(value.Value);
+                                }
+                            }
+                            // The values must be sorted before taking the middle. For an even
+                            // count the two middle values are averaged: for 4 values the index is
+                            // 4/2-1 = 1, so the result is (v[1]+v[2])/2. For an odd count the
+                            // single middle value is used: for 5 values it is v[2].
+                            valueList.Sort();
+                            if (valueList.Count>1)
+                            {
+                                if (valueList.Count % 2 == 0)
+                                {
+                                    int valueIndex = valueList.Count / 2 - 1;
+                                    aeClone.NumberData[keyCol][keyRow] = (valueList[valueIndex] + valueList[valueIndex + 1]) / 2;
+                                }
+                                else
+                                {
+                                    int valueIndex = valueList.Count / 2;
+                                    aeClone.NumberData[keyCol][keyRow] = valueList[valueIndex];
+                                }
+                            }
+                            else if (valueList.Count>0)
+                            {
+                                aeClone.NumberData[keyCol][keyRow] = valueList[0];
+                            }
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AeBJQZ)//Lower Quartile
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            List<double> valueList = new List<double>();
+                            foreach (var row in rowList)
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue)
+                                {
+                                    valueList.Add(value.Value);
+                                }
+                            }
+                            valueList.Sort();
+                            // With three or more values, the result is interpolated between
+                            // neighbours at position (n+2)/4 in 1-based ranking. Example n=5: the
+                            // index is 7/4-1 = 0 and the weight is (7%4)/4 = 0.75, giving
+                            // v[0]+0.75*(v[1]-v[0]). Example n=4: the index is 0 and the weight is
+                            // 0.5. With one or two values the smallest is used.
+                            if (valueList.Count > 2)
+                            {
+                                int valueIndex = (valueList.Count  + 2)/ 4 - 1;
+                                double valueDifference = valueList[valueIndex+1]-valueList[valueIndex];
+                                double weightToBigger= Convert.ToDouble((valueList.Count + 2) % 4) / 4;
+                                aeClone.NumberData[keyCol][keyRow] = valueList[valueIndex] + weightToBigger* valueDifference;
+                            }
+                            else if (valueList.Count > 0)
+                            {
+                                aeClone.NumberData[keyCol][keyRow] = valueList[0];
+                            }
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AeB9j1qQ)//Upper Quartile
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            List<double> valueList = new List<double>();
+                            foreach (var row in rowList)
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue)
+                                {
+                                    valueList.Add(value.Value);
+                                }
+                            }
+                            valueList.Sort();
+                            // Upper counterpart of the lower quartile, at position (3n+2)/4.
+                            // Example n=5: the index is 17/4-1 = 3 and the weight is 0.25, giving
+                            // v[3]+0.25*(v[4]-v[3]). Example n=3: the index is 1 and the weight is
+                            // 0.75. With two values the larger is used, and with one that single
+                            // value.
+                            if (valueList.Count > 2)
+                            {
+                                int valueIndex = (3*valueList.Count + 2) / 4 - 1;
+                                double valueDifference = valueList[valueIndex + 1] - valueList[valueIndex];
+                                double weightToBigger = Convert.ToDouble((3*valueList.Count + 2) % 4) / 4;
+                                aeClone.NumberData[keyCol][keyRow] = valueList[valueIndex] + weightToBigger * valueDifference;
+                            }
+                            else if (valueList.Count > 1)
+                            {
+                                aeClone.NumberData[keyCol][keyRow] =valueList[1];
+                            }
+                            else if (valueList.Count > 0)
+                            {
+                                aeClone.NumberData[keyCol][keyRow] = valueList[0];
+                            }
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.Aek2gV4y)//Earliest
+                    {
+                        foreach(Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+
+                            List<int> rowList = keyList[pair];
+                            // Earliest and Latest on numbers mean the smallest and the largest
+                            // non-null value. A cell with no values stays null.
+                            double earliestSoFar = double.MaxValue;
+                            foreach (var row in rowList)
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue && value < earliestSoFar)
+                                {
+                                    aeClone.NumberData[keyCol][keyRow] = value;
+                                    earliestSoFar= value.Value;
+
+                                }
+                            }
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.Aek1g9vB)//Latest
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            double latestSoFar = double.MinValue;
+                            foreach (var row in rowList)
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue && value > latestSoFar)
+                                {
+                                    aeClone.NumberData[keyCol][keyRow] = value;
+                                    latestSoFar = value.Value;
+
+                                }
+                            }
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AevB8b3j)//Count
+                    {
+                        // Counts non-null values, not rows. A group whose rows are all null gets
+                        // 0.
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            double count = 0;
+                            foreach (var row in rowList)
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue)
+                                {
+
+                                    count++;
+
+                                }
+                            }
+                            aeClone.NumberData[keyCol][keyRow] = count;
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AexzzY)//Total
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            double count = 0;
+                            foreach (var row in rowList)
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue)
+                                {
+
+                                    count++;
+
+                                }
+                            }
+                            aeClone.NumberData[keyCol][keyRow] = count;
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AexvkZ)//Distinct
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            // Distinct values are compared exactly as doubles. A cell with no
+                            // values gets 0.
+                            List<double> seenSoFar= new List<double>();
+                            foreach (var row in rowList)
+                            {
+                                double? value = NumberData[AekZ1wz][row];
+                                if (value.HasValue && !seenSoFar.Contains(value.Value))
+                                {
+
+                                    seenSoFar.Add(value.Value);
+
+                                }
+                            }
+                            aeClone.NumberData[keyCol][keyRow] = seenSoFar.Count;
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                }
+                else if (ColumnTypeCodes[AekZ1wz] == 1)
+                {
+                    if (AexwZJ == AggregateFunction.AevB8b3j)//Count
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            double count = 0;
+                            foreach (var row in rowList)
+                            {
+                                if (!string.IsNullOrEmpty(TextData[AekZ1wz][row]))
+                                {
+                                    count++;
+                                }
+
+                            }
+                            aeClone.NumberData[keyCol][keyRow] = count;
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AexzzY)//Total
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            double count = 0;
+                            foreach (var row in rowList)
+                            {
+                                if (!string.IsNullOrEmpty(TextData[AekZ1wz][row]))
+                                {
+                                    count++;
+                                }
+
+                            }
+                            aeClone.NumberData[keyCol][keyRow] = count;
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AexvkZ)//Distinct
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            // The distinct comparison is case-sensitive, even when key matching
+                            // ignores case.
+                            List<string> seenSoFar = new List<string>();
+                            foreach (var row in rowList)
+                            {
+                                string? value = TextData[AekZ1wz][row];
+                                if (!string.IsNullOrEmpty(value) && !seenSoFar.Contains(value))
+                                {
+
+                                    seenSoFar.Add(value);
+
+                                }
+                            }
+                            aeClone.NumberData[keyCol][keyRow] = seenSoFar.Count;
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                }
+                else if (ColumnTypeCodes[AekZ1wz] == 3)
+                {
+                    if (AexwZJ == AggregateFunction.AevB8b3j)//Count
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            double count = 0;
+                            foreach (var row in rowList)
+                            {
+                                DateTime? value = DateData[AekZ1wz][row];
+                                if (value.HasValue)
+                                {
+
+                                    count++;
+
+                                }
+                            }
+                            aeClone.NumberData[keyCol][keyRow] = count;
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AexzzY)//Total
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            double count = 0;
+                            foreach (var row in rowList)
+                            {
+                                DateTime? value = DateData[AekZ1wz][row];
+                                if (value.HasValue)
+                                {
+
+                                    count++;
+
+                                }
+                            }
+                            aeClone.NumberData[keyCol][keyRow] = count;
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                    else if (AexwZJ == AggregateFunction.AexvkZ)//Distinct
+                    {
+                        foreach (Tuple<int, int> pair in keyList.Keys)
+                        {
+                            int keyRow = pair.Item1;
+                            int keyCol = pair.Item2;
+                            List<int> rowList = keyList[pair];
+                            List<DateTime> seenSoFar = new List<DateTime>();
+                            foreach (var row in rowList)
+                            {
+                                DateTime? value = DateData[AekZ1wz][row];
+                                if (value.HasValue && !seenSoFar.Contains(value.Value))
+                                {
+
+                                    seenSoFar.Add(value.Value);
+
+                                }
+                            }
+                            aeClone.NumberData[keyCol][keyRow] = seenSoFar.Count;
+                            if (cts.IsCancellationRequested)
+                            {
+                               return aeCore.AeJWzb(aeCore.g[48]);
+                            }
+                        }
+                    }
+                }
+            }
+            else if (keyType == 3)
+            {
+                // Date output supports First, Last, Earliest and Latest. Null dates are skipped in
+                // each.
+                if (AexwZJ == AggregateFunction.Aex8z5z6w)//First
+                {
+                    foreach (Tuple<int, int> pair in keyList.Keys)
+                    {
+                        int keyRow = pair.Item1;
+                        int keyCol = pair.Item2;
+
+                        foreach (var row in keyList[pair])
+                        {
+                            DateTime? value = DateData[AekZ1wz][row];
+                            if (value.HasValue)
+                            {
+                                aeClone.DateData[keyCol][keyRow] = value;
+                                break;
+
+                            }
+                        }
+                        if (cts.IsCancellationRequested)
+                        {
+                           return aeCore.AeJWzb(aeCore.g[48]);
+                        }
+                    }
+                }
+                else if (AexwZJ == AggregateFunction.Aexj8k7y)//Last
+                {
+                    foreach (Tuple<int, int> pair in keyList.Keys)
+                    {
+                        int keyRow = pair.Item1;
+                        int keyCol = pair.Item2;
+
+                        foreach (var row in keyList[pair])
+                        {
+                            DateTime? value = DateData[AekZ1wz][row];
+                            if (value.HasValue)
+                            {
+                                aeClone.DateData[keyCol][keyRow] = value;
+
+
+                            }
+                        }
+                        if (cts.IsCancellationRequested)
+                        {
+                           return aeCore.AeJWzb(aeCore.g[48]);
+                        }
+                    }
+                }
+                else if (AexwZJ == AggregateFunction.AeK7vBK)//Earliest
+                {
+                    foreach (Tuple<int, int> pair in keyList.Keys)
+                    {
+                        int keyRow = pair.Item1;
+                        int keyCol = pair.Item2;
+                        List<int> rowList = keyList[pair];
+                        // Starting from MaxValue means any real date replaces it. A cell with no
+                        // dates stays null.
+                        DateTime earliestSoFar = DateTime.MaxValue;
+                        foreach (var row in rowList)
+                        {
+                            DateTime? value = DateData[AekZ1wz][row];
+                            if (value.HasValue && value.Value < earliestSoFar)
+                            {
+                                aeClone.DateData[keyCol][keyRow] = value;
+                                earliestSoFar = value.Value;
+
+                            }
+                        }
+                        if (cts.IsCancellationRequested)
+                        {
+                           return aeCore.AeJWzb(aeCore.g[48]);
+                        }
+                    }
+                }
+                else if (AexwZJ == AggregateFunction.Ae7vXj3g)//Latest
+                {
+                    foreach (Tuple<int, int> pair in keyList.Keys)
+                    {
+                        int keyRow = pair.Item1;
+                        int keyCol = pair.Item2;
+                        List<int> rowList = keyList[pair];
+                        DateTime latestSoFar = DateTime.MinValue;
+                        foreach (var row in rowList)
+                        {
+                            DateTime? value = DateData[AekZ1wz][row];
+                            if (value.HasValue && value.Value > latestSoFar)
+                            {
+                                aeClone.DateData[keyCol][keyRow] = value;
+                                latestSoFar = value.Value;
+
+                            }
+                        }
+                        if (cts.IsCancellationRequested)
+                        {
+                           return aeCore.AeJWzb(aeCore.g[48]);
+                        }
+                    }
+                }
+            }
+            // When Aej6x2bw is set, empty numeric cells in the pivoted columns become 0. The loop
+            // starts at columnOffset, so numeric key columns keep their nulls.
+            if (Aej6x2bw)
+            {
+
+
+                for (int col = columnOffset; col < aeClone.Ae6j8b7wY.Count; col++)
+                {
+                    if(aeClone.ColumnTypeCodes[col] == 2)
+                    {
+                        double?[] cloneRow = aeClone.NumberData[col];
+                        for (int row = 0; row < aeClone.Ae8kk0kq; row++)
+                        {
+                            if (!cloneRow[row].HasValue)
+                            {
+                                cloneRow[row] = 0;
+                            }
+                        }
+                    }
+                }
+            }
+            // Final check before the result is returned; below 100 the step returns a message
+            // result instead of the table.
+            double check1 = aeCore.AejxYk();
+            if (check1 < 100)
+            {
+                return aeCore.AeJWzb(aeCore.g[1067] + check1.ToString());
+            }
+            return aeClone;
+ 
+        }
+
+    }
+     
+}
