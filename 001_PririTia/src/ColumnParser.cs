@@ -97,9 +97,6 @@ namespace PririTia
 
         #region steps
 
-        /// <summary>Row indexes grouped by the values of the given columns (GroupRows).</summary>
-        internal SortedList<int, List<int>> GroupRows(List<int> columns, bool ignoreCase, bool matchOption, bool distinctOnly) => GroupRows(columns, ignoreCase, matchOption, distinctOnly);
-
         /// <summary>Adds the column of source aggregated over the groups (AeKzQ).</summary>
         internal string AddAggregatedColumn(ColumnParser source, int column, SortedList<int, List<int>> groups, ConfigParser.ColumnKind metric)
         {
