@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 namespace PririTia
 {
     /// <summary>
-    /// The model's member the pane's command handler (BcT.D.cs) calls and that nothing declares.
+    /// The model's member the pane's command handler (WorkbookPane.CommandHandler.cs) calls and that nothing declares.
     /// </summary>
     internal partial class WorkbookModel
     {

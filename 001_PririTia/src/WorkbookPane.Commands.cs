@@ -4,13 +4,13 @@ using System.Threading.Tasks;
 namespace PririTia
 {
     /// <summary>
-    /// Members the pane's command handler (BcT.D.cs, AejqwUb) uses and that nothing declares.
+    /// Members the pane's command handler (WorkbookPane.CommandHandler.cs, AejqwUb) uses and that nothing declares.
     /// </summary>
     public partial class WorkbookPane
     {
         /// <summary>
         /// The pane itself, under the names the handler clears it by before each run: where
-        /// BcT.D.cs clears AeMh0i or AeAEYj, every other copy's handler clears the pane (Clear();
+        /// WorkbookPane.CommandHandler.cs clears AeMh0i or AeAEYj, every other copy's handler clears the pane (Clear();
         /// AeKy5gY.16.cs, Aek6wZv.20.cs, AekBvg.16.cs: this.Clear()).
         /// </summary>
         private WorkbookPane AeMh0i => this;

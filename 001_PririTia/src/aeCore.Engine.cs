@@ -358,7 +358,7 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Starts a pane command's run (BcT.D.cs) on the add-in's main thread, where its first
+        /// Starts a pane command's run (WorkbookPane.CommandHandler.cs) on the add-in's main thread, where its first
         /// steps (the mode, the pane's lists, the pickers) work and where Ae0qYBb ends it.
         /// </summary>
         internal static async Task Ae0jx2j0y()

@@ -7,7 +7,7 @@ namespace PririTia.Tests
     /// <summary>
     /// The pane's handlers on a workbook of the Excel stand-in, with the add-in loaded through the Excel-DNA stand-in
     /// (its licence check refuses): the anchor-move handler Excel's selection change runs, the command handler's
-    /// refresh (BcT.D.cs) and Stop. The pane is made as ScriptTests makes it (its constructor sets a WPF brush). The
+    /// refresh (WorkbookPane.CommandHandler.cs) and Stop. The pane is made as ScriptTests makes it (its constructor sets a WPF brush). The
     /// stored queries' row names, the set prefix, the quote marks and the command names are hidden strings: the tests
     /// give the entries they use names of their own and put them back afterwards.
     /// </summary>
