@@ -11,7 +11,7 @@ namespace PririTia.brabeBex
 {
     /// <summary>
     /// State and steps of the Google Ads report page that its pieces use and nothing declares.
-    /// The obfuscated pieces (.cs, .2, .4, .5, .7, .8, PririTia.brabeBex.cs) are the code-behind
+    /// The obfuscated pieces (.cs, .2, .4, .5, .7, .8, AdsReports.TypeSelection.cs) are the code-behind
     /// template of alleLix/SearchAnalytics and belveVia/GA4Reports; AdsReports.Columns.cs holds
     /// some of the same members under readable names (its properties stand on the template's
     /// backing fields), so the template's names forward to them here. The compiled markup
