@@ -14,7 +14,7 @@ namespace PririTia.dorviRio
     /// the fields behind the code-behind's properties, the host window and its settings lines,
     /// the status line, the saved accounts, the option lists, the first render, the login, the
     /// account, Business Profile account, metric, date and footer actions, and the names the
-    /// compiled markup (aeGoogleBusinessProfile_PerformanceReport.razor.cs) and the obfuscated
+    /// compiled markup (PerformanceReport.View.cs) and the obfuscated
     /// pieces (PerformanceReport.cs, .3) use for the members PerformanceReport.2 declares under
     /// readable names. The page's pieces share one code-behind template with
     /// zaldeTix/Reports.Page.cs; the steps are written from the template's twins
