@@ -18,7 +18,7 @@ namespace PririTia.quameMex
     /// declared: the popup, the busy state, the account, page, metric and date choices (the date
     /// properties as the Google Ads page has them, brabeBex/AdsReports.Setup.cs), the device-code
     /// sign-in panel (as the Facebook Ads page has it, zenvoLor/AdsReports.Members.cs and
-    /// z.AdsReports.cs), the starting methods of the hand-written state machines of
+    /// AdsReports.Handlers.cs), the starting methods of the hand-written state machines of
     /// PageInsights.StateMachines.cs, and the restore of a step's lines (the inverse of
     /// BuildArgumentsAsync, PageInsights.Arguments.cs).
     /// </summary>
