@@ -203,7 +203,7 @@ namespace PririTia.zenvoLor
 
         /// <summary>The verification address, the seconds left, the poll interval (seconds), the
         /// countdown text, the account refreshed (null when adding one); the device code is code
-        /// (adsreports.cs).</summary>
+        /// (AdsReports.Fields.cs).</summary>
         private string Ae4j8byW;
         private int Ae7v9x8kk;
         private int AeBXVg = 5;
