@@ -31,8 +31,8 @@ namespace PririTia
 
         #region columns
 
-        /// <summary>The column names by position (Ae6j8b7wY).</summary>
-        internal Dictionary<int, string> CopyColumnNames() => new Dictionary<int, string>(Ae6j8b7wY);
+        /// <summary>The column names by position (ColumnNames).</summary>
+        internal Dictionary<int, string> CopyColumnNames() => new Dictionary<int, string>(ColumnNames);
 
         internal Dictionary<int, string> GetColumnNames() => CopyColumnNames();
 
@@ -63,7 +63,7 @@ namespace PririTia
 
         internal int GetCount() => Ae8kk0kq;
 
-        internal int _count_Columns() => Ae6j8b7wY.Count;
+        internal int _count_Columns() => ColumnNames.Count;
 
         internal string _column_Name(int column) => AekJvb(column);
 

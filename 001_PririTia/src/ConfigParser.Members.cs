@@ -158,13 +158,13 @@ namespace PririTia
 
         private static int GetRowCount(ColumnParser table) => table.Ae8kk0kq;
 
-        private static int GetColumnCount(ColumnParser table) => table.Ae6j8b7wY.Count;
+        private static int GetColumnCount(ColumnParser table) => table.ColumnNames.Count;
 
         private static string GetCell(ColumnParser table, int column) => table.AekJvb(column);
 
         private static int GetIntCell(ColumnParser table, int column) => table.Ae0x2jyK(column);
 
-        private static void SetCellText(ColumnParser table, int column, string name) => table.Ae6j8b7wY[column] = name;
+        private static void SetCellText(ColumnParser table, int column, string name) => table.ColumnNames[column] = name;
 
         private static string SetCellFormula(ColumnParser table, int column, string name, string value) => table.Ae0jxxJ(column, name, value);
 

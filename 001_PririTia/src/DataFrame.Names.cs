@@ -22,7 +22,7 @@ namespace PririTia
     internal partial class DataFrame
     {
         internal SortedDictionary<int, int> ColumnTypeCodes { get => columnType; set => columnType = value; }
-        internal SortedDictionary<int, string> Ae6j8b7wY { get => columnLabels; set => columnLabels = value; }
+        internal SortedDictionary<int, string> ColumnNames { get => columnLabels; set => columnLabels = value; }
         internal Dictionary<int, List<string>> AekqZX { get => stringColumns; set => stringColumns = value; }
         internal Dictionary<int, List<double?>> AeXqB5q { get => numberColumns; set => numberColumns = value; }
         internal Dictionary<int, List<DateTime?>> AeKZgX { get => dateColumns; set => dateColumns = value; }

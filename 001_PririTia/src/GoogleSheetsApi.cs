@@ -416,7 +416,7 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 	// In columnar mode rowCount counts sheet columns and columnCount counts sheet rows. The limits
 	// below are swapped to match.
 	int rowCount = table.Ae8kk0kq; // rows
-	int columnCount = table.Ae6j8b7wY.Count; // cols
+	int columnCount = table.ColumnNames.Count; // cols
 	int headerRows = 0; // if header this will be added
 	if (!noHeader)
 		headerRows = 1;
@@ -881,7 +881,7 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 							// A bare name is matched against the column titles. If a name appears
 							// more than once, the last matching column wins.
 							for (int other = 0; other < columnCount; other++) {
-								if (table.Ae6j8b7wY.ContainsKey(other) && table.Ae6j8b7wY[other].Equals(reference)) {
+								if (table.ColumnNames.ContainsKey(other) && table.ColumnNames[other].Equals(reference)) {
 									letters = raldaDex.IndexToLetters(other + startColumn);
 								}
 							}

@@ -44,7 +44,7 @@ namespace PririTia
 					{
 						hjx = false;
 						rowCount = AeVjky.Ae8kk0kq;
-						columnCount = AeVjky.Ae6j8b7wY.Count;
+						columnCount = AeVjky.ColumnNames.Count;
 						// Default limits are the modern sheet size: 16384 columns and 1048576
 						// rows. They drop to 256 and 65536 when the workbook runs in Excel 8
 						// compatibility mode.
@@ -137,7 +137,7 @@ namespace PririTia
 											{
 												aeTable sheetTable = owner.ReadRangeTable(sheet, AeK2zyK, null, false, false);
 												List<string> keyColumns = new List<string>();
-												int count = AeVjky.Ae6j8b7wY.Count;
+												int count = AeVjky.ColumnNames.Count;
 												for (int n = 0; n < count; n++)
 												{
 													// Only columns of the two listed kinds that have a
@@ -226,7 +226,7 @@ namespace PririTia
 									aeTable sheetTable = new aeTable(values, true);
 									if (rowCount > 0)
 									{
-										int nextColumn = firstColumn + sheetTable.Ae6j8b7wY.Count;
+										int nextColumn = firstColumn + sheetTable.ColumnNames.Count;
 										// New rows start right under the last used row.
 										int firstDataRow = lastRow + 1;
 										int rowsToWrite = AeVjky.Ae8kk0kq;
@@ -247,15 +247,15 @@ namespace PririTia
 											for (int i = 0; i < columnCount; i++)
 											{
 												int targetColumn = nextColumn;
-												int existingCount = sheetTable.Ae6j8b7wY.Count;
+												int existingCount = sheetTable.ColumnNames.Count;
 												List<string> newNames = new List<string>();
 												// Duplicate header names get "*" appended until they
 												// are unique, for example "A", "A*", "A**", so that
 												// two columns that share a name still match by
 												// position.
-												foreach (int key in AeVjky.Ae6j8b7wY.Keys)
+												foreach (int key in AeVjky.ColumnNames.Keys)
 												{
-													string name = AeVjky.Ae6j8b7wY[key];
+													string name = AeVjky.ColumnNames[key];
 													while (newNames.Contains(name))
 													{
 														name += "*";
@@ -263,9 +263,9 @@ namespace PririTia
 													newNames.Add(name);
 												}
 												List<string> existingNames = new List<string>();
-												foreach (int key in sheetTable.Ae6j8b7wY.Keys)
+												foreach (int key in sheetTable.ColumnNames.Keys)
 												{
-													string name = sheetTable.Ae6j8b7wY[key];
+													string name = sheetTable.ColumnNames[key];
 													while (existingNames.Contains(name))
 													{
 														name += "*";

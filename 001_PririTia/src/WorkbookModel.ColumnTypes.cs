@@ -134,7 +134,7 @@ namespace PririTia
                 // New columns are keyed after the headers already in the table, so a second sheet
                 // read into the same table appends its columns rather than overwriting the first
                 // sheet's.
-                columnIndex = table.Ae6j8b7wY.Count;
+                columnIndex = table.ColumnNames.Count;
 
                 firstRow = values.GetLowerBound(0);
 
@@ -564,7 +564,7 @@ namespace PririTia
 
                                 }
 
-                                table.Ae6j8b7wY.Add(columnIndex, headerText.Trim());
+                                table.ColumnNames.Add(columnIndex, headerText.Trim());
 
                             }
 
@@ -574,7 +574,7 @@ namespace PririTia
 
                                 // A column with data but no header gets an empty header, so its
                                 // keys in both dictionaries still match.
-                                table.Ae6j8b7wY.Add(columnIndex, string.Empty);
+                                table.ColumnNames.Add(columnIndex, string.Empty);
 
                             }
 
@@ -593,7 +593,7 @@ namespace PririTia
 
                             {
 
-                                table.Ae6j8b7wY.Add(columnIndex, cs.g[993] + cs.Ae6jwK2w(column));
+                                table.ColumnNames.Add(columnIndex, cs.g[993] + cs.Ae6jwK2w(column));
 
                             }
 
@@ -601,7 +601,7 @@ namespace PririTia
 
                             {
 
-                                table.Ae6j8b7wY.Add(columnIndex, cs.g[993] + cs.IndexToLetters(column));
+                                table.ColumnNames.Add(columnIndex, cs.g[993] + cs.IndexToLetters(column));
 
                             }
 

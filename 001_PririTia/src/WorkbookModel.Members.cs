@@ -414,7 +414,7 @@ namespace PririTia
                 Range target = sheet.Range[sheet.Cells[row, column], sheet.Cells[row + rows - 1, column + columns - 1]];
                 if (textColumns)
                 {
-                    for (int c = 0; c < table.Ae6j8b7wY.Count; c++)
+                    for (int c = 0; c < table.ColumnNames.Count; c++)
                     {
                         if (table.Ae0x2jyK(c) == 1)
                         {

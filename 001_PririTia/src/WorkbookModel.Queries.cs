@@ -101,8 +101,8 @@ namespace PririTia
             bool found = false;
             // Column 0 is skipped because it holds names, not a query. The first column whose
             // header matches is overwritten; otherwise a new column is added.
-            for (int column = 1; column < Ae9qyxv.Ae6j8b7wY.Count; column++)
-                if (Ae9qyxv.Ae6j8b7wY[column] == targetAddress)
+            for (int column = 1; column < Ae9qyxv.ColumnNames.Count; column++)
+                if (Ae9qyxv.ColumnNames[column] == targetAddress)
                 {
                     Ae9qyxv.AexkgX(column, parameterValues);
                     found = true;
@@ -117,10 +117,10 @@ namespace PririTia
 
             // Each table row is one column: the header comes first, then its values. Row 0 is
             // therefore the name list.
-            for (int column = 0; column < Ae9qyxv.Ae6j8b7wY.Count; column++)
+            for (int column = 0; column < Ae9qyxv.ColumnNames.Count; column++)
             {
                 List<string> row = new List<string>();
-                row.Add(Ae9qyxv.Ae6j8b7wY[column]);
+                row.Add(Ae9qyxv.ColumnNames[column]);
                 row.AddRange(Ae9qyxv.AekqZX[column]);
                 table.Add(row);
             }
@@ -140,8 +140,8 @@ namespace PririTia
             // This stays -1 when no column has this address, and -1 is still passed on to Ae2qQ7y.
             int columnIndex = -1;
 
-            for (int column = 1; column < Ae9qyxv.Ae6j8b7wY.Count; column++)
-                if (Ae9qyxv.Ae6j8b7wY[column] == targetAddress)
+            for (int column = 1; column < Ae9qyxv.ColumnNames.Count; column++)
+                if (Ae9qyxv.ColumnNames[column] == targetAddress)
                 {
                     columnIndex = column;
                     break;
@@ -177,12 +177,12 @@ namespace PririTia
                 }
             }
 
-            int columnCount = Ae9qyxv.Ae6j8b7wY.Count;
+            int columnCount = Ae9qyxv.ColumnNames.Count;
             bool changed = false;
 
             for (int column = 1; column < columnCount; column++)
             {
-                string header = Ae9qyxv.Ae6j8b7wY[column];
+                string header = Ae9qyxv.ColumnNames[column];
 
                 int rowCount = Ae9qyxv.AekqZX[column].Count;
 
@@ -203,7 +203,7 @@ namespace PririTia
                             if (header == oldAddress)
                             {
                                 header = newAddress;
-                                Ae9qyxv.Ae6j8b7wY[column] = newAddress;
+                                Ae9qyxv.ColumnNames[column] = newAddress;
                                 changed = true;
                             }
 
@@ -241,10 +241,10 @@ namespace PririTia
             {
                 List<List<string>> table = new List<List<string>>();
 
-                for (int column = 0; column < Ae9qyxv.Ae6j8b7wY.Count; column++)
+                for (int column = 0; column < Ae9qyxv.ColumnNames.Count; column++)
                 {
                     List<string> row = new List<string>();
-                    row.Add(Ae9qyxv.Ae6j8b7wY[column]);
+                    row.Add(Ae9qyxv.ColumnNames[column]);
                     row.AddRange(Ae9qyxv.AekqZX[column]);
                     table.Add(row);
                 }

@@ -92,7 +92,7 @@ namespace PririTia
 						aeTable textTable = new aeTable();
 						// Each column is copied through the converter matching its kind.
 						// Text-format columns take the kind-1 path so their values stay text.
-						for(var col = 0; col < transposedTable.Ae6j8b7wY.Count; col++) {
+						for(var col = 0; col < transposedTable.ColumnNames.Count; col++) {
 							if (transposedTable.Ae0x2jyK(col) == 1 || ciList.Contains(col)) {
 								textTable.addColumn(transposedTable.AejWzX(col), transposedTable.AekJvb(col));
 							}
@@ -125,7 +125,7 @@ namespace PririTia
 
 				if (ciList.Count > 0) {
 					aeTable textTable = new aeTable();
-					for(var col = 0; col < table.Ae6j8b7wY.Count; col++) {
+					for(var col = 0; col < table.ColumnNames.Count; col++) {
 						if (table.Ae0x2jyK(col) == 1 || ciList.Contains(col)) {
 							textTable.addColumn(table.AejWzX(col), table.AekJvb(col));
 						}

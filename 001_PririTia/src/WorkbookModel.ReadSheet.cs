@@ -116,7 +116,7 @@ namespace PririTia
 					if (values.Count > table.Ae8kk0kq)
 						table.Ae8kk0kq = values.Count;
 					table.ColumnTypeCodes.Add(column - 1, headerRow);
-					table.Ae6j8b7wY.Add(column - 1, header.Trim());
+					table.ColumnNames.Add(column - 1, header.Trim());
 				}
 
 				// On an error this is skipped, leaving the columns read so far.

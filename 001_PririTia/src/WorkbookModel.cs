@@ -152,11 +152,11 @@ namespace PririTia
             DataFrame sheet = await Ae6qQ5gZ("ᴁ PririTia Macros", cts);
             if (sheet == null) { return false; }
 
-            for (int col = 0; col < sheet.Ae6j8b7wY.Count; col++) //loop through the headers
+            for (int col = 0; col < sheet.ColumnNames.Count; col++) //loop through the headers
             {
-                if (sheet.AekqZX.ContainsKey(col) && sheet.Ae6j8b7wY.ContainsKey(col))
+                if (sheet.AekqZX.ContainsKey(col) && sheet.ColumnNames.ContainsKey(col))
                 {
-                    string header = sheet.Ae6j8b7wY[col];
+                    string header = sheet.ColumnNames[col];
                     // MacroColumns keeps every header by column index, including hidden "ᴂ" ones, because
                     // the hide and restore methods look up columns by this index.
                     MacroColumns.Add(col, header);
@@ -172,9 +172,9 @@ namespace PririTia
                         {
                             // Only later columns are compared, so each repeated pair is found once
                             // from its first occurrence.
-                            for (int other = col + 1; other < sheet.Ae6j8b7wY.Count; other++) //duplicate ids from different sources also count as a change
+                            for (int other = col + 1; other < sheet.ColumnNames.Count; other++) //duplicate ids from different sources also count as a change
                             {
-                                if (header == sheet.Ae6j8b7wY[other])
+                                if (header == sheet.ColumnNames[other])
                                 {
                                     changed = true;
                                     break;
@@ -743,26 +743,26 @@ namespace PririTia
             if (Ae9qyxv == null) { return; }
             // A tab with fewer than 2 columns or fewer than 5 rows, or whose first header is not
             // "ᴁParameters", is not treated as a query tab, and Ae9qyxv is cleared.
-            if (Ae9qyxv.Ae6j8b7wY.Count < 2 || Ae9qyxv.Ae8kk0kq < 5) { Ae9qyxv = null; return; }
+            if (Ae9qyxv.ColumnNames.Count < 2 || Ae9qyxv.Ae8kk0kq < 5) { Ae9qyxv = null; return; }
             if (!Ae9qyxv.AekqZX.ContainsKey(0)) { Ae9qyxv = null; return; }
-            if (Ae9qyxv.Ae6j8b7wY[0] != "ᴁParameters") { Ae9qyxv = null; return; } //need to say this is a query worksheet
+            if (Ae9qyxv.ColumnNames[0] != "ᴁParameters") { Ae9qyxv = null; return; } //need to say this is a query worksheet
 
             try
             {
                 List<string> parameterNames = Ae9qyxv.AekqZX[0];
 
-                for (int col = 1; col < Ae9qyxv.Ae6j8b7wY.Count; col++) //skip old header
+                for (int col = 1; col < Ae9qyxv.ColumnNames.Count; col++) //skip old header
                 {
-                    if (Ae9qyxv.AekqZX.ContainsKey(col) && Ae9qyxv.Ae6j8b7wY.ContainsKey(col))
+                    if (Ae9qyxv.AekqZX.ContainsKey(col) && Ae9qyxv.ColumnNames.ContainsKey(col))
                     {
                         StoredQuery query = new StoredQuery();
-                        string header = Ae9qyxv.Ae6j8b7wY[col];
+                        string header = Ae9qyxv.ColumnNames[col];
                         // The header is stripped of g[169] both here and in the cached header row,
                         // so later lookups see the stripped name.
                         if (header != null && header.Contains(g[169]))
                         {
                             header = header.Replace(g[169], string.Empty);
-                            Ae9qyxv.Ae6j8b7wY[col] = header;
+                            Ae9qyxv.ColumnNames[col] = header;
                         }
                         query.Name = header;
                         string functionLine = "FUNCTION ";
@@ -909,7 +909,7 @@ namespace PririTia
                             query.Name = key;
                             // The cached header is overwritten with the key so the sheet data and
                             // the map use the same name.
-                            Ae9qyxv.Ae6j8b7wY[col] = key;
+                            Ae9qyxv.ColumnNames[col] = key;
                         }
                         // Only the first column with a given key is stored in StoredQueries, but every
                         // key is still added to AeQ0yXk.

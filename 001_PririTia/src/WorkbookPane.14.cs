@@ -61,10 +61,10 @@ namespace PririTia {
             var cols = GetSettingList(raldaDex.g[590]);
             if (cols.Count > 0) {
                 StringBuilder header = new StringBuilder();
-                for (int k = 0; k < table.Ae6j8b7wY.Count; k++) {
-                    if (cols.Contains(table.Ae6j8b7wY[k])) {
+                for (int k = 0; k < table.ColumnNames.Count; k++) {
+                    if (cols.Contains(table.ColumnNames[k])) {
                         if (header.Length > 0) header.Append(',');
-                        var title = table.Ae6j8b7wY[k];
+                        var title = table.ColumnNames[k];
                         // IndexOf returns -1 when a character is absent, so the sum is -2 only
                         // when neither '"' nor ',' occurs. For example, "a,b" gives -1 + 1 = 0 and
                         // is quoted; "ab" gives -2 and is written bare.
@@ -79,8 +79,8 @@ namespace PririTia {
                 // gets its comma, which keeps the fields lined up with the header.
                 for (int i = 0; i < table.Ae8kk0kq; i++) {
                     StringBuilder row = new StringBuilder();
-                    for (int j = 0; j < table.Ae6j8b7wY.Count; j++) {
-                        if (cols.Contains(table.Ae6j8b7wY[j])) {
+                    for (int j = 0; j < table.ColumnNames.Count; j++) {
+                        if (cols.Contains(table.ColumnNames[j])) {
                             if (row.Length > 0) row.Append(',');
                             var type2 = table.ColumnTypeCodes[j];
                             if (type2 == 1) {
@@ -109,12 +109,12 @@ namespace PririTia {
                 var letters = GetSettingList(raldaDex.g[591]);
                 if (letters.Count > 0) { // If no column names, select columns by letter
                     StringBuilder header = new StringBuilder();
-                    for (int k = 0; k < table.Ae6j8b7wY.Count; k++) {
+                    for (int k = 0; k < table.ColumnNames.Count; k++) {
                         // Letters are matched against the letter name of each zero-based column
                         // index.
                         if (letters.Contains(raldaDex.IndexToLetters(k))) {
                             if (header.Length > 0) header.Append(',');
-                            var title = table.Ae6j8b7wY[k];
+                            var title = table.ColumnNames[k];
                             if ((title.IndexOf('"') + title.IndexOf(',')) > -2) header.Append("\"" + title.Replace("\"", "\"\"") + "\"");
                             else header.Append(title);
                         }
@@ -122,7 +122,7 @@ namespace PririTia {
                     ch.Add(header.ToString());
                     for (int i = 0; i < table.Ae8kk0kq; i++) {
                         StringBuilder row = new StringBuilder();
-                        for (int j = 0; j < table.Ae6j8b7wY.Count; j++) {
+                        for (int j = 0; j < table.ColumnNames.Count; j++) {
                             if (letters.Contains(raldaDex.IndexToLetters(j))) {
                                 if (row.Length > 0) row.Append(',');
                                 var type2 = table.ColumnTypeCodes[j];
@@ -435,7 +435,7 @@ namespace PririTia {
                             // A block must hold a header and at least one data row, and only the
                             // first such block makes the table. Short rows are padded with null and
                             // extra fields are dropped, so every column has the same length.
-                            if (block.Count > 1 && result.Ae6j8b7wY.Count == 0) { // Start building results table if more than one row of data is present
+                            if (block.Count > 1 && result.ColumnNames.Count == 0) { // Start building results table if more than one row of data is present
                                 var headers = aeTable.AeXBbb(block[0]);
                                 foreach (var header in headers) result.addColumn(new List<string>(), header);
                                 for (int i = 1; i < block.Count; i++) {
@@ -480,7 +480,7 @@ namespace PririTia {
                 var output = new aeTable();
                 // When a table was found, it replaces any table already stored under the name, and
                 // the log records that name.
-                if (result.Ae6j8b7wY.Count > 0) {
+                if (result.ColumnNames.Count > 0) {
                     col1.Add(raldaDex.g[631]); col2.Add(null); col3.Add(tableName);
                     output.LoadFromDataFrame(result);
                     if (Ae5kkXx.ContainsKey(tableName)) Ae5kkXx[tableName] = output; else Ae5kkXx.Add(tableName, output);

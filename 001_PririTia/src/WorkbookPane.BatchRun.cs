@@ -211,7 +211,7 @@ namespace PririTia
                             bool allBlank = true;
                             // allBlank covers every row of the page, so the page is skipped only
                             // when every cell in its column range is empty in every row.
-                            int rowCount = table.Ae6j8b7wY.Count;
+                            int rowCount = table.ColumnNames.Count;
                             string[] cells;
                             List<string> values;
                             string key;

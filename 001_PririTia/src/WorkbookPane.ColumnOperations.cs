@@ -31,9 +31,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (AeJG8xG.ContainsKey(raldaDex.g[641]))
         { // copy into new table
             aeTable result = new();
-            SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+            SortedDictionary<int, string> headers = source.ColumnNames;
             SortedDictionary<int, int> types = source.ColumnTypeCodes;
-            int columnCount = source.Ae6j8b7wY.Count;
+            int columnCount = source.ColumnNames.Count;
             List<string> columnNames = GetSettingList(raldaDex.g[642]);
             bool strict = false;
             // Strict mode is read only when applying. In a preview a missing name never fails and
@@ -82,8 +82,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
             // This reorders columns. Only the positions of the sort columns are refilled, with
             // those columns in sorted header order, and every other column keeps its place.
             // Example: headers b, x, a, c with sort columns 0, 2, 3 give a, x, b, c.
-            int columnCount = source.Ae6j8b7wY.Count;
-            SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+            int columnCount = source.ColumnNames.Count;
+            SortedDictionary<int, string> headers = source.ColumnNames;
             SortedDictionary<int, int> types = source.ColumnTypeCodes;
             List<int> sortColumns = new();
             List<string> columnNames = GetSettingList(raldaDex.g[591]);
@@ -355,9 +355,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
             // column. The output holds one row per source row per record. Example: headers Name,
             // Qty, Qty-1, Qty-2 give the sets Name and Qty and three records, so each source row
             // becomes three output rows.
-            SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+            SortedDictionary<int, string> headers = source.ColumnNames;
             SortedDictionary<int, int> types = source.ColumnTypeCodes;
-            int columnCount = source.Ae6j8b7wY.Count;
+            int columnCount = source.ColumnNames.Count;
             // maxParts stays 0 for a table with no columns, which leaves every later array empty
             // and gives an empty result.
             int maxParts = 0; // maxLenInRecord
@@ -749,7 +749,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             if (apply)
             {
                 aeTable result = new();
-                SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+                SortedDictionary<int, string> headers = source.ColumnNames;
                 SortedDictionary<int, int> types = source.ColumnTypeCodes;
                 List<string> columnNames = GetSettingList(raldaDex.g[655]);
                 List<string> columnLetters = GetSettingList(raldaDex.g[656]);
@@ -809,7 +809,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             if (apply)
             {
                 aeTable result = new();
-                SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+                SortedDictionary<int, string> headers = source.ColumnNames;
                 SortedDictionary<int, int> types = source.ColumnTypeCodes;
                 List<string> columnNames = GetSettingList(raldaDex.g[658]);
                 List<string> columnLetters = GetSettingList(raldaDex.g[659]);
@@ -1138,8 +1138,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         string newName = entry.Substring(space + 1);
                         int index = raldaDex.Aexz2vB(letter);
                         // Renaming a column past the last one first appends blank-header columns
-                        // up to it. This loop ends only if each Ae0x3qyy call grows Ae6j8b7wY.
-                        while (index > source.Ae6j8b7wY.Count - 1)
+                        // up to it. This loop ends only if each Ae0x3qyy call grows ColumnNames.
+                        while (index > source.ColumnNames.Count - 1)
                         {
                             source.Ae0x3qyy(string.Empty);
                         }
@@ -1150,7 +1150,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             if (AeJG8xG.ContainsKey(raldaDex.g[645]))
             {
                 aeTable picked = new();
-                SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+                SortedDictionary<int, string> headers = source.ColumnNames;
                 SortedDictionary<int, int> types = source.ColumnTypeCodes;
                 // Letters are taken in list order and are not trimmed. A letter listed twice gives
                 // that column twice, and letters past the last column are skipped.
@@ -1159,7 +1159,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     if (cts.IsCancellationRequested)
                     { return raldaDex.g[48]; }
                     int index = raldaDex.Aexz2vB(letter);
-                    if (index < source.Ae6j8b7wY.Count)
+                    if (index < source.ColumnNames.Count)
                     {
                         if (types[index] == 1)
                         { picked.addColumn(source.Aex6jWQ(index), headers[index]); }

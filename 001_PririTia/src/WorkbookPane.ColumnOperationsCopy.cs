@@ -21,10 +21,10 @@ namespace PririTia
             if (AeJG8xG.ContainsKey(aeCore.g[641]))
             {
                 aeTable dttemp = new aeTable();
-                SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
+                SortedDictionary<int, string> dtcolnames = dt.ColumnNames;
                 SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
 
-                int cols = dt.Ae6j8b7wY.Count;
+                int cols = dt.ColumnNames.Count;
 
                 List<string> cols2Choose = GetSettingList(aeCore.g[642]);
 
@@ -77,7 +77,7 @@ namespace PririTia
                 {
                     aeTable dttemp = new aeTable();
 
-                    SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
+                    SortedDictionary<int, string> dtcolnames = dt.ColumnNames;
                     SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
 
                     string colIndices = Ae0qw5xK(aeCore.g[645]);
@@ -91,7 +91,7 @@ namespace PririTia
                             int columnToChoose = aeCore.Aexz2vB(tn);
                             // Positions at or past the column count are skipped. Repeated
                             // positions give repeated columns.
-                            if (columnToChoose < dt.Ae6j8b7wY.Count)
+                            if (columnToChoose < dt.ColumnNames.Count)
                             {
                                 if (dtcoltypes[columnToChoose] == 1)
                                 {
@@ -119,9 +119,9 @@ namespace PririTia
             else if (AeJG8xG.ContainsKey(aeCore.g[646]))
             {
 
-                int cols = dt.Ae6j8b7wY.Count;
+                int cols = dt.ColumnNames.Count;
 
-                SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
+                SortedDictionary<int, string> dtcolnames = dt.ColumnNames;
                 SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
 
                 List<int> colDropIndices = new List<int>();
@@ -489,9 +489,9 @@ namespace PririTia
             }
             else if (AeJG8xG.ContainsKey(aeCore.g[651]))
             {
-                SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
+                SortedDictionary<int, string> dtcolnames = dt.ColumnNames;
                 SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
-                int cols = dt.Ae6j8b7wY.Count;
+                int cols = dt.ColumnNames.Count;
                 int maxsegs = 0;
                 // maxsegs is the largest number of '/'-separated parts in any name, so the id
                 // arrays have a slot for every part.

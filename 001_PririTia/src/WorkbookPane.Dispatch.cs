@@ -252,7 +252,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
             // The status is the row count, a slash, then the column count: 120 rows in 4 columns
             // give "120/4" after the prefix.
-            raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[573] + currentTable.Ae8kk0kq.ToString() + "/" + currentTable.Ae6j8b7wY.Count.ToString());
+            raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[573] + currentTable.Ae8kk0kq.ToString() + "/" + currentTable.ColumnNames.Count.ToString());
         }
         return result;
     }
@@ -307,14 +307,14 @@ public partial class WorkbookPane : INotifyPropertyChanged
         // Rows of the current table keep indices 0 to currentRowCount-1, and those of the other
         // table follow. With 3 and 2 rows, the other table's rows land at indices 3 and 4 of a
         // 5-row column.
-        int currentColumnCount = currentTable.Ae6j8b7wY.Count;
-        int otherColumnCount = otherTable.Ae6j8b7wY.Count;
+        int currentColumnCount = currentTable.ColumnNames.Count;
+        int otherColumnCount = otherTable.ColumnNames.Count;
 
         int currentRowCount = currentTable.Ae8kk0kq;
         int otherRowCount = otherTable.Ae8kk0kq;
 
         // Columns are addressed here by index 0 to count-1, while the matching loops iterate the
-        // key set of Ae6j8b7wY.
+        // key set of ColumnNames.
         for (int column = 0; column < currentColumnCount; column++)
         {
             if (cts.IsCancellationRequested) return null;
@@ -336,7 +336,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     values[row] = sourceValues[row];
                 }
                 //we need to find the corresponding columnn for the merge
-                foreach (int otherColumn in otherTable.Ae6j8b7wY.Keys)
+                foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
                     // A match needs the same name, compared case-sensitively, and the same type.
                     // If several columns of the other table match, each copies into the same slots
@@ -363,7 +363,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     values[row] = sourceValues[row];
                 }
                 //we need to find the corresponding columnn for the merge
-                foreach (int otherColumn in otherTable.Ae6j8b7wY.Keys)
+                foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
                     if (columnName == otherTable.AekJvb(otherColumn) && otherTable.Ae0x2jyK(otherColumn) == 2)
                     {
@@ -387,7 +387,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     values[row] = sourceValues[row];
                 }
                 //we need to find the corresponding columnn for the merge
-                foreach (int otherColumn in otherTable.Ae6j8b7wY.Keys)
+                foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
                     if (columnName == otherTable.AekJvb(otherColumn) && otherTable.Ae0x2jyK(otherColumn) == 3)
                     {
@@ -407,8 +407,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 // column of the other table, with its first currentRowCount entries left null.
                 // With no such column it is added without values. With several, one column is
                 // added for each.
-                int columnsBefore = mergedTable.Ae6j8b7wY.Count;
-                foreach (int otherColumn in otherTable.Ae6j8b7wY.Keys)
+                int columnsBefore = mergedTable.ColumnNames.Count;
+                foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
                     if (columnName == otherTable.AekJvb(otherColumn))
                     {
@@ -444,7 +444,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
                     }
                 }
-                if (mergedTable.Ae6j8b7wY.Count == columnsBefore)
+                if (mergedTable.ColumnNames.Count == columnsBefore)
                 {
                     mergedTable.Ae0x3qyy(columnName);
                 }
@@ -465,7 +465,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             {
                 //determine if the target column is present
                 bool found = false;
-                foreach (int currentColumn in currentTable.Ae6j8b7wY.Keys)
+                foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
                     if (currentTable.AekJvb(currentColumn) == columnName)
                     {
@@ -496,7 +496,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             {
                 //determine if the target column is present
                 bool found = false;
-                foreach (int currentColumn in currentTable.Ae6j8b7wY.Keys)
+                foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
                     if (currentTable.AekJvb(currentColumn) == columnName)
                     {
@@ -523,7 +523,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             {
                 //determine if the target column is present
                 bool found = false;
-                foreach (int currentColumn in currentTable.Ae6j8b7wY.Keys)
+                foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
                     if (currentTable.AekJvb(currentColumn) == columnName)
                     {
@@ -552,7 +552,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 bool found = false;
                 // For an untyped column of the other table, any same-named current column counts
                 // as present, whatever its type.
-                foreach (int currentColumn in currentTable.Ae6j8b7wY.Keys)
+                foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
                     if (currentTable.AekJvb(currentColumn) == columnName)
                     {

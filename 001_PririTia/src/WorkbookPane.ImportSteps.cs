@@ -28,11 +28,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             return null;
         }
-        SortedDictionary<int, string> headers = table.Ae6j8b7wY;
+        SortedDictionary<int, string> headers = table.ColumnNames;
         SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
         bool byIndex = IsSettingTrue(raldaDex.g[644]);
         List<int> columns = new List<int>();
-        int columnCount = table.Ae6j8b7wY.Count;
+        int columnCount = table.ColumnNames.Count;
         // All names or indexes are checked before any column is ranked, so an unknown column
         // returns its error with the table unchanged.
         if (byIndex)
@@ -500,7 +500,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae5kkXx.Remove(saveAsName);
             aeTable current = Ae5kkXx["ᴁ Current Table"];
             aeTable copy = new aeTable();
-            int count = current.Ae6j8b7wY.Count;
+            int count = current.ColumnNames.Count;
             // Arrays are cloned so later edits to the current table do not change the saved copy.
             // Columns of any other type keep only their header.
             for (int i = 0; i < count; i++)
@@ -530,7 +530,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (storeColumns)
         {
             aeTable source = Ae5kkXx["ᴁ Current Table"];
-            int count2 = source.Ae6j8b7wY.Count;
+            int count2 = source.ColumnNames.Count;
             for (int i = 0; i < count2; i++)
             {
                 // Each column goes into AeJG8xG under "ᴁ" plus its header, replacing any earlier
@@ -557,7 +557,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             return null;
         }
         string err = null;
-        SortedDictionary<int, string> headers = table.Ae6j8b7wY;
+        SortedDictionary<int, string> headers = table.ColumnNames;
         SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
         bool byIndex = IsSettingTrue(raldaDex.g[644]);
         // This option is looked up by a literal key, unlike the others.
@@ -581,7 +581,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
         }
         List<int> columns = new List<int>();
-        int columnCount = table.Ae6j8b7wY.Count;
+        int columnCount = table.ColumnNames.Count;
         if (byIndex)
         {
             foreach (string column in GetSettingList(raldaDex.g[591]))

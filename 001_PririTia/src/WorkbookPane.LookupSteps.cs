@@ -64,8 +64,8 @@ namespace PririTia
             aeTable t = Ae5kkXx["ᴁ Current Table"];
 
             string err = null;
-            int lc = t.Ae6j8b7wY.Count;
-            SortedDictionary<int, string> colname = t.Ae6j8b7wY;
+            int lc = t.ColumnNames.Count;
+            SortedDictionary<int, string> colname = t.ColumnNames;
 
             bool namefirst = IsSettingTrue(g[644]);
             bool dnl = IsSettingTrue(g[744]); //delete not listed
@@ -170,7 +170,7 @@ namespace PririTia
                 leftIndex = GetSettingInt(g[762]);
             else if (!string.IsNullOrEmpty(leftColumn))
             {
-                int count = table.Ae6j8b7wY.Count;
+                int count = table.ColumnNames.Count;
                 for (int i = 0; i < count; ++i)
                     if (table.AekJvb(i) == leftColumn)
                     {
@@ -186,7 +186,7 @@ namespace PririTia
                 rightIndex = GetSettingInt(g[765]);
             else if(!string.IsNullOrEmpty(rightColumn))
             {
-                int count = other.Ae6j8b7wY.Count;
+                int count = other.ColumnNames.Count;
                 for (int i = 0; i < count; ++i)
                     if (other.AekJvb(i) == rightColumn)
                     {
@@ -334,8 +334,8 @@ namespace PririTia
                 foreach (string s in textRows)
                 {
                     int rw = -1;
-                    for(int i = 0, lc = table.Ae6j8b7wY.Count; i < lc; ++i)
-                        if(table.Ae6j8b7wY[i] == s)
+                    for(int i = 0, lc = table.ColumnNames.Count; i < lc; ++i)
+                        if(table.ColumnNames[i] == s)
                         {
                             rw = i;
                             break;
@@ -346,7 +346,7 @@ namespace PririTia
                     else
                     {
                         table.Ae0x3qyy(s);
-                        columns.Add(table.Ae6j8b7wY.Count - 1);
+                        columns.Add(table.ColumnNames.Count - 1);
                     }
                 }
 
@@ -357,9 +357,9 @@ namespace PririTia
             if (byName)
             {
                 int foundKey = -1;
-                int lc = table.Ae6j8b7wY.Count;
+                int lc = table.ColumnNames.Count;
                 for (int i = 0; i < lc; ++i)
-                    if (table.Ae6j8b7wY[i] == keyColumn)
+                    if (table.ColumnNames[i] == keyColumn)
                     {
                         foundKey = i;
                         break;
@@ -368,9 +368,9 @@ namespace PririTia
                 keyIndex = foundKey;
 
                 int foundTarget = -1;
-                lc = table.Ae6j8b7wY.Count;
+                lc = table.ColumnNames.Count;
                 for (int i = 0; i < lc; ++i)
-                    if (table.Ae6j8b7wY[i] == targetColumn)
+                    if (table.ColumnNames[i] == targetColumn)
                     {
                         foundTarget = i;
                         break;
@@ -681,14 +681,14 @@ namespace PririTia
             aeTable table = Ae5kkXx["ᴁ Current Table"];
             if (table.Ae8kk0kq == 0) return null;
 
-            SortedDictionary<int, string> names = table.Ae6j8b7wY;
+            SortedDictionary<int, string> names = table.ColumnNames;
             SortedDictionary<int, int> types = table.ColumnTypeCodes;
 
             bool namefirst = IsSettingTrue(g[644]);
             bool lastColumn = false;
 
             List<int> cols = new List<int>();
-            int lc = table.Ae6j8b7wY.Count;
+            int lc = table.ColumnNames.Count;
 
             if (namefirst)
             {
@@ -738,7 +738,7 @@ namespace PririTia
             {
                 cols.Sort();
                 int start = cols[0];
-                for (int i = start, lc1 = table.Ae6j8b7wY.Count; i < lc1; ++i)
+                for (int i = start, lc1 = table.ColumnNames.Count; i < lc1; ++i)
                 {
                     if (types[i] == 2 || types[i] == 0)
                     {

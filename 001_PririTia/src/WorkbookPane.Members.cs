@@ -624,7 +624,7 @@ namespace PririTia
             }
             else
             {
-                for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+                for (int i = 0; i < table.ColumnNames.Count; i++)
                 {
                     if (string.Equals(table.AekJvb(i), columnName, StringComparison.OrdinalIgnoreCase))
                     {
@@ -633,7 +633,7 @@ namespace PririTia
                     }
                 }
             }
-            if (column < 0 || column >= table.Ae6j8b7wY.Count)
+            if (column < 0 || column >= table.ColumnNames.Count)
             {
                 return raldaDex.g[1129] + raldaDex.AeKYKV + columnName;
             }

@@ -191,7 +191,7 @@ namespace PririTia
                         int rowOffset = 0;
 
                         Aeqwb2x();
-                        int columnCount = table.Ae6j8b7wY.Count;
+                        int columnCount = table.ColumnNames.Count;
                         for (int column = 0; column < columnCount; column++)
                         {
                             string[] values = table.AejWzX(column);

@@ -174,7 +174,7 @@ namespace PririTia
             if (table.Ae8kk0kq == 0) return null;
 
             String err = null;
-            SortedDictionary<int, String> columnNames = table.Ae6j8b7wY;
+            SortedDictionary<int, String> columnNames = table.ColumnNames;
             _ = table.ColumnTypeCodes;
             Boolean byLetter = IsSettingTrue(raldaDex.g[644]);
             Boolean firstOption = IsSettingTrue(raldaDex.g[744]);
@@ -202,7 +202,7 @@ namespace PririTia
                 dlm = raldaDex.g[757];
 
             int columnIndex = -1;
-            int columnCount = table.Ae6j8b7wY.Count;
+            int columnCount = table.ColumnNames.Count;
 
             if (byLetter)
             {
@@ -323,7 +323,7 @@ namespace PririTia
             {
                 if (useOptions)
                 {
-                    int count = table.Ae6j8b7wY.Count;
+                    int count = table.ColumnNames.Count;
                     for (int col = 0; col < count; col++)
                     {
                         if (table.Ae0x2jyK(col) == 2)
@@ -353,7 +353,7 @@ namespace PririTia
 
             aeTable output = new aeTable();
             int rowCount = table.Ae8kk0kq;
-            int columnCount = table.Ae6j8b7wY.Count;
+            int columnCount = table.ColumnNames.Count;
             // Type 1 columns hold strings, 2 nullable doubles and 3 nullable dates. Any other type
             // is carried over as a header only.
             for (int col = 0; col < columnCount; col++)
@@ -430,12 +430,12 @@ namespace PririTia
             if (table.Ae8kk0kq == 0) return null;
 
             SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
-            SortedDictionary<int, String> columnNames = table.Ae6j8b7wY;
+            SortedDictionary<int, String> columnNames = table.ColumnNames;
 
             Boolean byLetter = IsSettingTrue(raldaDex.g[644]);
 
             List<int> groupColumns = new List<int>();
-            int columnCount = table.Ae6j8b7wY.Count;
+            int columnCount = table.ColumnNames.Count;
             if (byLetter)
             {
                 foreach (String colname in GetSettingList(raldaDex.g[591]))
@@ -621,7 +621,7 @@ namespace PririTia
             // List mode takes priority over copying and returns without touching any table.
             if (Ae5kkXx != null & asLists && Ae5kkXx.TryGetValue("ᴁ Current Table", out current))
             {
-                int count = current.Ae6j8b7wY.Count;
+                int count = current.ColumnNames.Count;
                 for (int i = 0; i < count; i++)
                 {
                     String[] texts = current.AejWzX(i);
@@ -643,7 +643,7 @@ namespace PririTia
                 Ae5kkXx.Remove(toName);
                 aeTable source = Ae5kkXx[fromName];
                 aeTable copy = new aeTable();
-                int count = source.Ae6j8b7wY.Count;
+                int count = source.ColumnNames.Count;
                 for (int i = 0; i < count; i++)
                 {
                     if (source.Ae0x2jyK(i) == 1)
@@ -733,7 +733,7 @@ namespace PririTia
                     length = rowCount - count;
                 }
 
-                int columnCount = table.Ae6j8b7wY.Count;
+                int columnCount = table.ColumnNames.Count;
                 for (int col = 0; col < columnCount; col++)
                 {
                     // When every row is dropped, each column is carried over as a header with no

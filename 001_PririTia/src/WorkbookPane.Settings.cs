@@ -348,7 +348,7 @@ namespace PririTia {
 				}
 				if (!found) {
 					aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
-					int columnCount = currentTable.Ae6j8b7wY.Count;
+					int columnCount = currentTable.ColumnNames.Count;
 					for (int column = 0; column < columnCount; column++) {
 						string token = "{" + currentTable.AekJvb(column) + "}";
 						if (value.Contains(token)) {
@@ -448,7 +448,7 @@ namespace PririTia {
 					// Headers are tried only while a '[' still comes before a ']', so a token
 					// already filled from a setting is not looked up as a column.
 					aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
-					int columnCount = currentTable.Ae6j8b7wY.Count;
+					int columnCount = currentTable.ColumnNames.Count;
 					for (int column = 0; column < columnCount; column++) {
 						string token = "[" + currentTable.AekJvb(column) + "]";
 						if (mapped.Contains(token)) {

@@ -202,7 +202,7 @@ namespace PririTia
                 // A one-row, one-column table with header g[575] or g[172] and a single cell
                 // starting with '!' is the connector's error text. The table is still stored as
                 // the current table.
-                if (table.Ae6j8b7wY.Count == 1 && table.Ae0x2jyK(0) == 1 &&
+                if (table.ColumnNames.Count == 1 && table.Ae0x2jyK(0) == 1 &&
                   (table.AekJvb(0) == aeCore.g[575] || table.AekJvb(0) == aeCore.g[172]))
                 {
                   string[] cell = table.TextData[0];
@@ -216,7 +216,7 @@ namespace PririTia
               {
                 Ae5kkXx["ᴁ Current Table"] = new aeTable(objj);
                 aeTable table = Ae5kkXx["ᴁ Current Table"];
-                if (table.Ae6j8b7wY.Count == 1 && table.Ae0x2jyK(0) == 1 &&
+                if (table.ColumnNames.Count == 1 && table.Ae0x2jyK(0) == 1 &&
                   (table.AekJvb(0) == aeCore.g[575] || table.AekJvb(0) == aeCore.g[172]))
                 {
                   string[] cell = table.TextData[0];

@@ -115,9 +115,9 @@ namespace PririTia
                         keepStart = end ;
                     }
                     // This array is indexed by column key, not by position in numericColumns, so
-                    // every key must be below Ae6j8b7wY.Count. Entries for non-numeric keys stay
+                    // every key must be below ColumnNames.Count. Entries for non-numeric keys stay
                     // null.
-                    double?[] summary = new double?[table.Ae6j8b7wY.Count];
+                    double?[] summary = new double?[table.ColumnNames.Count];
                     if (function == AggregateFunction.Aexj6kv) //First 
                     {
                         for (int id = 0; id < numericCount; id++)
@@ -1120,12 +1120,12 @@ namespace PririTia
                     else
                     {
                         aeTable result = new aeTable();
-                        // Both bounds default to Ae6j8b7wY.Count. When keepStart equals
+                        // Both bounds default to ColumnNames.Count. When keepStart equals
                         // numericCount (no position prefix matched), firstKept keeps that default
                         // and no numeric column passes the key test below. Text and date columns
                         // are always kept whole.
-                        int firstKept = table.Ae6j8b7wY.Count;
-                        int lastKept = table.Ae6j8b7wY.Count;
+                        int firstKept = table.ColumnNames.Count;
+                        int lastKept = table.ColumnNames.Count;
                         if (keepStart < numericCount)
                         {
                             firstKept = numericColumns[keepStart];

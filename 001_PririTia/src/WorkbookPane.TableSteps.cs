@@ -56,7 +56,7 @@ namespace PririTia
 
             List<int> selectedCols = new List<int>();
 
-            int numCols = table.Ae6j8b7wY.Count;
+            int numCols = table.ColumnNames.Count;
             bool extendToEnd = false;
             
             // After the return above, this is false only for those three operations on an empty
@@ -97,13 +97,13 @@ namespace PririTia
                         foreach (string colName in colNames)
                         {
                             bool DidFind = false;
-                            int MaxCol = table.Ae6j8b7wY.Count;
+                            int MaxCol = table.ColumnNames.Count;
                             for (int i = 0; i < MaxCol; i++)
                             {
                                 // Name matching is case-insensitive through ToLower and takes the
                                 // first matching header. The other name loops in this method match
                                 // the same way.
-                                if (colName.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                if (colName.ToLower() == table.ColumnNames[i].ToLower())
                                 {
                                     DidFind = true;
                                     selectedCols.Add(i);
@@ -138,7 +138,7 @@ namespace PririTia
                         // iFirst, and column 4 has type 1.
                         selectedCols.Sort();
                         int iFirst = selectedCols[0];
-                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                         {
                             if (i >= iFirst)
                             {
@@ -181,9 +181,9 @@ namespace PririTia
                         foreach (string name in names)
                         {
                             bool DidFind = false;
-                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                             {
-                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                if (name.ToLower() == table.ColumnNames[i].ToLower())
                                 {
                                     DidFind = true;
                                     selectedCols.Add(i);
@@ -223,9 +223,9 @@ namespace PririTia
                         foreach (string name in names)
                         {
                             bool DidFind = false;
-                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                             {
-                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                if (name.ToLower() == table.ColumnNames[i].ToLower())
                                 {
                                     DidFind = true;
                                     selectedCols.Add(i);
@@ -292,9 +292,9 @@ namespace PririTia
                         foreach (string name in startNames)
                         {
                             bool DidFind = false;
-                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                             {
-                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                if (name.ToLower() == table.ColumnNames[i].ToLower())
                                 {
                                     DidFind = true;
                                     selectedCols.Add(i);
@@ -311,9 +311,9 @@ namespace PririTia
                         foreach (string name in endNames)
                         {
                             bool DidFind = false;
-                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                             {
-                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                if (name.ToLower() == table.ColumnNames[i].ToLower())
                                 {
                                     DidFind = true;
                                     selectedCols.Add(i);
@@ -385,9 +385,9 @@ namespace PririTia
                         string ColS = GetSetting(raldaDex.g[678]);
                         bool Found1 = false;
 
-                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                         {
-                            if (ColS.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                            if (ColS.ToLower() == table.ColumnNames[i].ToLower())
                             {
                                 Found1 = true;
                                 selectedCols.Add(i);
@@ -406,9 +406,9 @@ namespace PririTia
                         string ColE = GetSetting(raldaDex.g[680]);
                         
                         bool Found2 = false;
-                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                         {
-                            if (ColE.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                            if (ColE.ToLower() == table.ColumnNames[i].ToLower())
                             {
                                 Found2 = true;
                                 Col2Idx = i;
@@ -422,7 +422,7 @@ namespace PririTia
                                 // Count is one past the last index, but the loop below stops at
                                 // columnTypes.Count - 1, so LastColumn selects up to the final
                                 // column.
-                                Col2Idx = table.Ae6j8b7wY.Count;
+                                Col2Idx = table.ColumnNames.Count;
                             }
                             else
                             {
@@ -746,7 +746,7 @@ namespace PririTia
                         // exactly with AekJvb(i), case included, unlike the ToLower matching in
                         // the other steps.
                         string colName = entry.Substring(entry.IndexOf(' ') + 1, entry.IndexOf(raldaDex.AeKYKV) - entry.IndexOf(' ') - 1);
-                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                         {
                             if (table.AekJvb(i) == colName)
                             {
@@ -934,8 +934,8 @@ namespace PririTia
                 return null;
             }
 
-            int numCols = current.Ae6j8b7wY.Count;
-            SortedDictionary<int, string> headers = current.Ae6j8b7wY;
+            int numCols = current.ColumnNames.Count;
+            SortedDictionary<int, string> headers = current.ColumnNames;
 
             bool isZeroCol = IsSettingTrue(raldaDex.g[644]);
 
@@ -1129,7 +1129,7 @@ namespace PririTia
 
             aeTable result = new aeTable();
 
-            SortedDictionary<int, string> headers = current.Ae6j8b7wY;
+            SortedDictionary<int, string> headers = current.ColumnNames;
             SortedDictionary<int, int> columnTypes = current.ColumnTypeCodes;
 
 

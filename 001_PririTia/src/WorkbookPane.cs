@@ -752,7 +752,7 @@ namespace PririTia
             // Target is emptied first. If source and target are the same object, the count below
             // is read after clearing, so nothing is copied.
             target.Clear();
-            var count = source.Ae6j8b7wY.Count;
+            var count = source.ColumnNames.Count;
             for (var i = 0; i < count; i++)
             {
                 if (source.Ae0x2jyK(i) == 1)

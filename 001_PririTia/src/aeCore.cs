@@ -55,7 +55,7 @@ namespace PririTia
             string err = null;
 
             var rowCount = table.Ae8kk0kq;     // number of rows
-            var columnCount = table.Ae6j8b7wY.Count();     // number of columns
+            var columnCount = table.ColumnNames.Count();     // number of columns
             var maxColumns = 18278;  // number of columns limit
             bool truncated = false;    // true if some rows or columns are ignored
             int startColumn = 1;               // requested starting position for columns

@@ -77,7 +77,7 @@ namespace PririTia
                     }
                     else
                     {
-                        for (int iColumn = 0; iColumn < Ae6j8b7wY.Count; iColumn++)
+                        for (int iColumn = 0; iColumn < ColumnNames.Count; iColumn++)
                         {
                             if (AekJvb(iColumn).Equals(columnName, System.StringComparison.OrdinalIgnoreCase)) { searchColumnIndex = iColumn; break; }
                         }

@@ -23,7 +23,7 @@ namespace PririTia
             }
             // New columns are numbered after those already held, so repeated calls append columns
             // to the table.
-            int aeiNextColumn = Ae6j8b7wY.Count;
+            int aeiNextColumn = ColumnNames.Count;
             int aeiColFirstRow;                         // First row of any column, possibly a header
             {
                 aeiColFirstRow = 0;
@@ -176,16 +176,16 @@ namespace PririTia
                                 DateTime aeiHeaderDate = (DateTime)aeiHeaderCell;
                                 aeiTitle = aeiHeaderDate.ToString("yyyy-MM-dd");
                             }
-                            Ae6j8b7wY.Add(aeiNextColumn, aeiTitle.Trim());
+                            ColumnNames.Add(aeiNextColumn, aeiTitle.Trim());
                         }
-                        else Ae6j8b7wY.Add(aeiNextColumn, string.Empty);
+                        else ColumnNames.Add(aeiNextColumn, string.Empty);
                     }
                     else
                     {
                         // Without a header, columns are named by a fixed prefix plus a label for
                         // the column index.
-                        if (aeiFirstColumn == 1) { Ae6j8b7wY.Add(aeiNextColumn, aeCore.g[993] + aeCore.Ae6jwK2w(aeiCol)); }
-                        else { Ae6j8b7wY.Add(aeiNextColumn, aeCore.g[993] + aeCore.IndexToLetters(aeiCol)); };
+                        if (aeiFirstColumn == 1) { ColumnNames.Add(aeiNextColumn, aeCore.g[993] + aeCore.Ae6jwK2w(aeiCol)); }
+                        else { ColumnNames.Add(aeiNextColumn, aeCore.g[993] + aeCore.IndexToLetters(aeiCol)); };
                     }
 
                     aeiNextColumn++;
@@ -205,7 +205,7 @@ namespace PririTia
                 aeiDate = DateTime.Today; aeiDate = aeiDate.AddYears(1);
                 aeiMaxDate = aeiDate.ToOADate();
             }
-            int aeiNextColumn = Ae6j8b7wY.Count;
+            int aeiNextColumn = ColumnNames.Count;
             // A range passed in from the spreadsheet can be 1-based, so the real bounds are used
             // rather than 0.
             int aeiRowFirst = AeVG3qb.GetLowerBound(0);             // First row of any column, possibly a header
@@ -339,14 +339,14 @@ namespace PririTia
                             DateTime aeiHeaderDate = (DateTime)aeiHeaderCell;
                             aeiTitle = aeiHeaderDate.ToString("yyyy-MM-dd");
                         }
-                        Ae6j8b7wY.Add(aeiNextColumn, aeiTitle.Trim());
+                        ColumnNames.Add(aeiNextColumn, aeiTitle.Trim());
                     }
-                    else Ae6j8b7wY.Add(aeiNextColumn, string.Empty);
+                    else ColumnNames.Add(aeiNextColumn, string.Empty);
                 }
                 else
                 {
-                    if (aeiColFirst == 1) { Ae6j8b7wY.Add(aeiNextColumn, aeCore.g[993] + aeCore.Ae6jwK2w(aeiCol)); }
-                    else { Ae6j8b7wY.Add(aeiNextColumn, aeCore.g[993] + aeCore.IndexToLetters(aeiCol)); }
+                    if (aeiColFirst == 1) { ColumnNames.Add(aeiNextColumn, aeCore.g[993] + aeCore.Ae6jwK2w(aeiCol)); }
+                    else { ColumnNames.Add(aeiNextColumn, aeCore.g[993] + aeCore.IndexToLetters(aeiCol)); }
                 }
 
                 aeiNextColumn++;
@@ -377,7 +377,7 @@ namespace PririTia
 
             // Add all of the columns
             {
-                int aejHeaderCount = Ae6j8b7wY.Count;
+                int aejHeaderCount = ColumnNames.Count;
 
                 for (int aeiOutputCol = 0; aeiOutputCol < aejHeaderCount; aeiOutputCol++)
                 {
@@ -388,27 +388,27 @@ namespace PririTia
                         // Existing values fill the first Ae8kk0kq slots, and the incoming rows go
                         // after them.
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 2)
                     {
                         double?[] aejOrig = NumberData[aeiOutputCol];
                         double?[] aejBase = new double?[aeiMaxRowSet];
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 3)
                     {
                         DateTime?[] aejOrig = DateData[aeiOutputCol];
                         DateTime?[] aejBase = new DateTime?[aeiMaxRowSet];
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else
                     {
                         // Typeless columns are re-added by name only, so they can be converted
                         // once incoming data reveals a type.
-                        aeOutTable.Ae0x3qyy(Ae6j8b7wY[aeiOutputCol]);
+                        aeOutTable.Ae0x3qyy(ColumnNames[aeiOutputCol]);
                     }
                 }
             }
@@ -489,12 +489,12 @@ namespace PririTia
                     // Find Existing Header - Currently Requires: Same header name and data type
                     int aeiMatch = -1;
                     {
-                        int aeiExistingCount = Ae6j8b7wY.Count;
+                        int aeiExistingCount = ColumnNames.Count;
                         for (int aeiExisting = 0; aeiExisting < aeiExistingCount; aeiExisting++)
                         {
                             // A header name can match in more than one place; the first column
                             // whose type fits or can be converted is taken.
-                            if (aejHeaderName == Ae6j8b7wY[aeiExisting])
+                            if (aejHeaderName == ColumnNames[aeiExisting])
                             {
                                 if (aeiType == ColumnTypeCodes[aeiExisting])
                                 {
@@ -631,7 +631,7 @@ namespace PririTia
 
             // Add all of the columns
             {
-                int aejHeaderCount = Ae6j8b7wY.Count;
+                int aejHeaderCount = ColumnNames.Count;
                 for (int aeiOutputCol = 0; aeiOutputCol < aejHeaderCount; aeiOutputCol++)
                 {
                     if (ColumnTypeCodes[aeiOutputCol] == 1)
@@ -639,44 +639,44 @@ namespace PririTia
                         string[] aejOrig = TextData[aeiOutputCol];
                         string[] aejBase = new string[aeiMaxRowSet];
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 2)
                     {
                         double?[] aejOrig = NumberData[aeiOutputCol];
                         double?[] aejBase = new double?[aeiMaxRowSet];
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 3)
                     {
                         DateTime?[] aejOrig = DateData[aeiOutputCol];
                         DateTime?[] aejBase = new DateTime?[aeiMaxRowSet];
                         for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else
                     {
-                        aeOutTable.Ae0x3qyy(Ae6j8b7wY[aeiOutputCol]);
+                        aeOutTable.Ae0x3qyy(ColumnNames[aeiOutputCol]);
                     }
                 }
             }
 
             // Add the new data from the distinct table
             {
-                int aeiColumnsToCopyCount = AeKXQW.Ae6j8b7wY.Count;
+                int aeiColumnsToCopyCount = AeKXQW.ColumnNames.Count;
                 for (int aeiInputCol = 0; aeiInputCol < aeiColumnsToCopyCount; aeiInputCol++)
                 {
-                    string aejHeaderName = AeKXQW.Ae6j8b7wY[aeiInputCol];
+                    string aejHeaderName = AeKXQW.ColumnNames[aeiInputCol];
                     int aeiType = AeKXQW.ColumnTypeCodes[aeiInputCol];
 
                     // Find existing header
                     int aeiMatch = -1;
                     {
-                        int aeiExistingCount = Ae6j8b7wY.Count;
+                        int aeiExistingCount = ColumnNames.Count;
                         for (int aeiExisting = 0; aeiExisting < aeiExistingCount; aeiExisting++)
                         {
-                            if (aejHeaderName == Ae6j8b7wY[aeiExisting])
+                            if (aejHeaderName == ColumnNames[aeiExisting])
                             {
                                 if (aeiType == ColumnTypeCodes[aeiExisting])
                                 {
@@ -899,7 +899,7 @@ namespace PririTia
 
             for (int k = 0; k < newHeaders.Count; k++)
             {
-                Ae6j8b7wY.Add(k, newHeaders[k]);
+                ColumnNames.Add(k, newHeaders[k]);
             }
 
             // The row count is the line count minus the header line, after blank lines have been
@@ -943,10 +943,10 @@ namespace PririTia
 
             }
 
-            int aeiCol = Ae6j8b7wY.Count;
+            int aeiCol = ColumnNames.Count;
             for (int j = 0; j < aeiCol; j++)
             {
-                string aejHd = Ae6j8b7wY[j];
+                string aejHd = ColumnNames[j];
 
                 int aeiType = 1;
                 // Known header names override the per-column types passed in. Each known list
@@ -1047,7 +1047,7 @@ namespace PririTia
         public object[,] Aeqkyy(bool Ae1k4b6qw, bool Ae6kzKX, string AeK2zyK, List<int> Aej7vWG)
         {
             int aeiRows = Ae8kk0kq;
-            int aeiCols = Ae6j8b7wY.Count;
+            int aeiCols = ColumnNames.Count;
             int aejTruncated = 0;
             int aeiRowHeadJump = 0;
 
@@ -1156,11 +1156,11 @@ namespace PririTia
                             }
                             else
                             {
-                                for (int aeiHeader = 0; aeiHeader < Ae6j8b7wY.Count; aeiHeader++)
+                                for (int aeiHeader = 0; aeiHeader < ColumnNames.Count; aeiHeader++)
                                 {
                                     // There is no break here, so when header names repeat, the
                                     // last matching column wins.
-                                    if (Ae6j8b7wY[aeiHeader].Equals(aeiReference))
+                                    if (ColumnNames[aeiHeader].Equals(aeiReference))
                                     {
                                         aeiLetters = aeCore.IndexToLetters(aeiHeader + aeiColOffset);
                                     }

@@ -692,7 +692,7 @@ namespace PririTia {
             aeNewRowCount = aeValidRows.Count;
 
             // *******   Restructure and add to new table   *******           
-            for (int aeI = 0; aeI < Ae6j8b7wY.Count; aeI++) {
+            for (int aeI = 0; aeI < ColumnNames.Count; aeI++) {
                 // The type code selects the store: 1 reads TextData, 2 reads NumberData, and 3
                 // reads DateData, all keyed by the column position.
                 int aeTempColType = ColumnTypeCodes[aeI];
@@ -721,7 +721,7 @@ namespace PririTia {
                             aeIndexTo++;
                         }
                         // Columns keep their names and their order in the new table.
-                        aeDataTableX.addColumn(aeArr, Ae6j8b7wY[aeI]);
+                        aeDataTableX.addColumn(aeArr, ColumnNames[aeI]);
                     }
                 }
                 else if (aeTempColType == 2) {
@@ -745,7 +745,7 @@ namespace PririTia {
                             aeArr[aeIndexTo] = NumberData[aeI][aeJ];
                             aeIndexTo++;
                         }
-                        aeDataTableX.addColumn(aeArr, Ae6j8b7wY[aeI]);
+                        aeDataTableX.addColumn(aeArr, ColumnNames[aeI]);
                     }
                 }
                 else if (aeTempColType == 3) {
@@ -768,12 +768,12 @@ namespace PririTia {
                             aeArr[aeIndexTo] = DateData[aeI][aeJ];
                             aeIndexTo++;
                         }
-                        aeDataTableX.addColumn(aeArr, Ae6j8b7wY[aeI]);
+                        aeDataTableX.addColumn(aeArr, ColumnNames[aeI]);
                     }
                 }
                 else {
                     // It's some type of weird, exclude
-                    aeDataTableX.aeRemoveColumn(Ae6j8b7wY[aeI]);
+                    aeDataTableX.aeRemoveColumn(ColumnNames[aeI]);
                 }
             }
             // The source table is left unchanged. Only the new table holds the result.

@@ -22,10 +22,10 @@ namespace PririTia
             }
             int firstIndex = Aev3xY1k[0];
             int secondIndex = Aev3xY1k[1];
-            // Both indices must be below Ae6j8b7wY.Count, but negative indices are not checked
+            // Both indices must be below ColumnNames.Count, but negative indices are not checked
             // here. Branch order matters: date-date is tried first, then date-number, then the
             // numeric case catches every remaining pair.
-            if (firstIndex < Ae6j8b7wY.Count && secondIndex < Ae6j8b7wY.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] == 3)
+            if (firstIndex < ColumnNames.Count && secondIndex < ColumnNames.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] == 3)
             {
                 DateTime?[] first = DateData[firstIndex];
                 DateTime?[] second = DateData[secondIndex];
@@ -100,7 +100,7 @@ namespace PririTia
                     addColumn(result, name);
                 }
             }
-            else if (firstIndex < Ae6j8b7wY.Count && secondIndex < Ae6j8b7wY.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] != 3)
+            else if (firstIndex < ColumnNames.Count && secondIndex < ColumnNames.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] != 3)
             {
                 DateTime?[] first = DateData[firstIndex];
                 double?[] second = AeJQ2ww(secondIndex);
@@ -147,7 +147,7 @@ namespace PririTia
                 }
                 addColumn(result, name);
             }
-            else if (firstIndex < Ae6j8b7wY.Count && secondIndex < Ae6j8b7wY.Count)
+            else if (firstIndex < ColumnNames.Count && secondIndex < ColumnNames.Count)
             {
                 double?[] first = AeJQ2ww(firstIndex);
                 double?[] second = AeJQ2ww(secondIndex);
@@ -374,7 +374,7 @@ namespace PririTia
 
         /// <summary>
         /// Aggregates any number of columns row by row into a new column. Indices at or above
-        /// Ae6j8b7wY.Count are skipped silently, and a duplicated index is counted twice. Returns a
+        /// ColumnNames.Count are skipped silently, and a duplicated index is counted twice. Returns a
         /// message only when the list is null or empty.
         /// </summary>
         public String Aeqqzg(List<int> Aev3xY1k, string name, NumberFormatKind AeKbV4g)
@@ -390,7 +390,7 @@ namespace PririTia
                 // no values anywhere stays null rather than becoming 0.
                 foreach (int i in Aev3xY1k)
                 {
-                    if (i < Ae6j8b7wY.Count)
+                    if (i < ColumnNames.Count)
                     {
                         double?[] column = AeJQ2ww(i);
                         for (int row = 0; row < Ae8kk0kq; row++)
@@ -417,7 +417,7 @@ namespace PririTia
                 double[] counts = new double[Ae8kk0kq];
                 foreach (int i in Aev3xY1k)
                 {
-                    if (i < Ae6j8b7wY.Count)
+                    if (i < ColumnNames.Count)
                     {
                         double?[] column = AeJQ2ww(i);
                         for (int row = 0; row < Ae8kk0kq; row++)
@@ -451,7 +451,7 @@ namespace PririTia
             {
                 foreach (int i in Aev3xY1k)
                 {
-                    if (i < Ae6j8b7wY.Count)
+                    if (i < ColumnNames.Count)
                     {
                         double?[] column = AeJQ2ww(i);
                         for (int row = 0; row < Ae8kk0kq; row++)
@@ -478,7 +478,7 @@ namespace PririTia
             {
                 foreach (int i in Aev3xY1k)
                 {
-                    if (i < Ae6j8b7wY.Count)
+                    if (i < ColumnNames.Count)
                     {
                         double?[] column = AeJQ2ww(i);
                         for (int row = 0; row < Ae8kk0kq; row++)
@@ -506,7 +506,7 @@ namespace PririTia
                 // AevB8b3j counts non-null cells per row. A row with none stays null instead of 0.
                 foreach (int i in Aev3xY1k)
                 {
-                    if (i < Ae6j8b7wY.Count)
+                    if (i < ColumnNames.Count)
                     {
                         double?[] column = AeJQ2ww(i);
                         for (int row = 0; row < Ae8kk0kq; row++)
@@ -546,7 +546,7 @@ namespace PririTia
             {
                 amount = 0;
             }
-            if (AevG6gx < Ae6j8b7wY.Count)
+            if (AevG6gx < ColumnNames.Count)
             {
                 // The type here comes from Ae0x2jyK, while the write-back below reads ColumnTypeCodes
                 // directly.

@@ -28,7 +28,7 @@ public partial class aeTable
 		int column = Aev3xY1k[0];
 		// A column index past the end falls through both type branches and the method returns null
 		// without adding a column.
-		if (column < Ae6j8b7wY.Count && ColumnTypeCodes[column] == 2) // numeric
+		if (column < ColumnNames.Count && ColumnTypeCodes[column] == 2) // numeric
 		{
 			double?[] result = new double?[Ae8kk0kq];
 			double?[] values = AeJQ2ww(column);
@@ -135,7 +135,7 @@ public partial class aeTable
 			}
 			addColumn(result, name);
 		}
-		else if (column < Ae6j8b7wY.Count && ColumnTypeCodes[column] == 3) // date
+		else if (column < ColumnNames.Count && ColumnTypeCodes[column] == 3) // date
 		{
 			DateTime?[] dates = DateData[column];
 			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
@@ -207,7 +207,7 @@ public partial class aeTable
 		// this function performs a statistic operation on each single column.
 		if (Aev3xY1k == null || Aev3xY1k.Count != 1) return aeCore.g[1018];
 		int column = Aev3xY1k[0];
-		if (column < Ae6j8b7wY.Count && ColumnTypeCodes[column] == 2) // numeric
+		if (column < ColumnNames.Count && ColumnTypeCodes[column] == 2) // numeric
 		{
 			double?[] result = new double?[Ae8kk0kq];
 			double?[] values = AeJQ2ww(column);

@@ -288,7 +288,7 @@ namespace PririTia
             if (AexBJb)
             {
                 var column = NumberData.Count;
-                for (int i = 0; i < Ae6j8b7wY.Count; i++)
+                for (int i = 0; i < ColumnNames.Count; i++)
                 {
                     if (ColumnTypeCodes[i] == 2)
                     {
@@ -303,7 +303,7 @@ namespace PririTia
             else
             {
                 var column = 1;
-                for (int i = 0; i < Ae6j8b7wY.Count; i++)
+                for (int i = 0; i < ColumnNames.Count; i++)
                 {
                     if (ColumnTypeCodes[i] == 2)
                     {
@@ -340,19 +340,19 @@ namespace PririTia
 
         public void Aek7x4yW(int AevG6gx, string Ae9v2jYY)
         {
-            if (AevG6gx < Ae6j8b7wY.Count)
+            if (AevG6gx < ColumnNames.Count)
             {
                 // A null or empty name is ignored, so the column keeps its current name.
                 if (!string.IsNullOrEmpty(Ae9v2jYY))
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
         }
 
         public void AeJ8zbz(int AevG6gx)
         {
-            var columnCount = Ae6j8b7wY.Count;
+            var columnCount = ColumnNames.Count;
             // Only the last column can be dropped. Any other index leaves the table unchanged.
             if (AevG6gx == columnCount - 1)
             {
@@ -372,7 +372,7 @@ namespace PririTia
                     DateData.Remove(AevG6gx);
                 }
 
-                Ae6j8b7wY.Remove(AevG6gx);
+                ColumnNames.Remove(AevG6gx);
                 ColumnTypeCodes.Remove(AevG6gx);
             }
         }
@@ -388,7 +388,7 @@ namespace PririTia
                 rowLimit = Ae8kk0kq;
             }
 
-            for (int i = Ae6j8b7wY.Count, j = 0; j < i; j++)
+            for (int i = ColumnNames.Count, j = 0; j < i; j++)
             {
                 bool matches = false;
                 if (ColumnTypeCodes[j] == 1)

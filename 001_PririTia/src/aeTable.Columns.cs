@@ -20,7 +20,7 @@ namespace PririTia
         public void RemoveColumn(int AevG6gx)
         {
             // The header dictionary holds one entry per column, so its count is the column count.
-            int columnCount = Ae6j8b7wY.Count;
+            int columnCount = ColumnNames.Count;
             if (AevG6gx >= 0 && AevG6gx < columnCount)
             {
                 for (int column = 0; column < columnCount; column++)
@@ -58,35 +58,35 @@ namespace PririTia
                             TextData.Remove(column);
 
                             ColumnTypeCodes[column - 1] = 1;
-                            Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
+                            ColumnNames[column - 1] = ColumnNames[column];
                         }
                         else if (ColumnTypeCodes[column] == 2)
                         {
                             NumberData.Add(column - 1, NumberData[column]);
                             NumberData.Remove(column);
                             ColumnTypeCodes[column - 1] = 2;
-                            Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
+                            ColumnNames[column - 1] = ColumnNames[column];
                         }
                         else if (ColumnTypeCodes[column] == 3)
                         {
                             DateData.Add(column - 1, DateData[column]);
                             DateData.Remove(column);
                             ColumnTypeCodes[column - 1] = 3;
-                            Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
+                            ColumnNames[column - 1] = ColumnNames[column];
                         }
                         else
                         {
                             // An untyped column has no data array, so only its type and header
                             // move.
                             ColumnTypeCodes[column - 1] = 0;
-                            Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
+                            ColumnNames[column - 1] = ColumnNames[column];
                         }
                     }
                 }
 
                 // After the shift, the highest key is a duplicate of the key below it and is
                 // dropped. For example, removing column 1 of 4 leaves keys 0 to 2.
-                Ae6j8b7wY.Remove(columnCount - 1);
+                ColumnNames.Remove(columnCount - 1);
                 ColumnTypeCodes.Remove(columnCount - 1);
             }
         }
@@ -99,7 +99,7 @@ namespace PririTia
         /// </summary>
         public bool ReplaceColumn(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
         {
-            int columnCount = Ae6j8b7wY.Count;
+            int columnCount = ColumnNames.Count;
             if (AevG6gx < 0 || AevG6gx >= columnCount)
             {
                 return false;
@@ -121,7 +121,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 1;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else if (ColumnTypeCodes[AevG6gx] == 3)
@@ -131,7 +131,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 1;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else
@@ -140,7 +140,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 1;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             return true;
@@ -151,7 +151,7 @@ namespace PririTia
         /// </summary>
         public bool ReplaceColumn(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
         {
-            int columnCount = Ae6j8b7wY.Count;
+            int columnCount = ColumnNames.Count;
             if (AevG6gx < 0 || AevG6gx >= columnCount)
             {
                 return false;
@@ -171,7 +171,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 3;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else if (ColumnTypeCodes[AevG6gx] == 1)
@@ -181,7 +181,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 3;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else
@@ -190,7 +190,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 3;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             return true;
@@ -201,7 +201,7 @@ namespace PririTia
         /// </summary>
         public bool ReplaceColumn(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
         {
-            int columnCount = Ae6j8b7wY.Count;
+            int columnCount = ColumnNames.Count;
             if (AevG6gx < 0 || AevG6gx >= columnCount)
             {
                 return false;
@@ -221,7 +221,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 2;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else if (ColumnTypeCodes[AevG6gx] == 3)
@@ -231,7 +231,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 2;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else
@@ -240,7 +240,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 2;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             return true;
@@ -253,7 +253,7 @@ namespace PririTia
         /// </summary>
         internal void AeqQwB(object[,] data, bool hasHeaders)
         {
-            int nextColumn = Ae6j8b7wY.Count;
+            int nextColumn = ColumnNames.Count;
 
             int firstRow = data.GetLowerBound(0);
             int lastRow = data.GetUpperBound(0);
@@ -433,7 +433,7 @@ namespace PririTia
                         {
                             headerText = string.Empty;
                         }
-                        Ae6j8b7wY.Add(nextColumn, headerText);
+                        ColumnNames.Add(nextColumn, headerText);
                     }
                     else
                     {
@@ -449,7 +449,7 @@ namespace PririTia
                         {
                             columnName = raldaDex.g[993] + raldaDex.IndexToLetters(column);
                         }
-                        Ae6j8b7wY.Add(nextColumn, columnName);
+                        ColumnNames.Add(nextColumn, columnName);
                     }
                     nextColumn++;
                 }
@@ -464,7 +464,7 @@ namespace PririTia
         /// </summary>
         private void ReadRangeTransposed(object[,] data, bool hasHeaders)
         {
-            int nextColumn = Ae6j8b7wY.Count;
+            int nextColumn = ColumnNames.Count;
 
             int firstRow = data.GetLowerBound(0);
             int lastRow = data.GetUpperBound(0);
@@ -632,7 +632,7 @@ namespace PririTia
                         {
                             headerText = string.Empty;
                         }
-                        Ae6j8b7wY.Add(nextColumn, headerText);
+                        ColumnNames.Add(nextColumn, headerText);
                     }
                     else
                     {
@@ -645,7 +645,7 @@ namespace PririTia
                         {
                             columnName = raldaDex.g[993] + raldaDex.IndexToLetters(row);
                         }
-                        Ae6j8b7wY.Add(nextColumn, columnName);
+                        ColumnNames.Add(nextColumn, columnName);
                     }
                     nextColumn++;
                 }
@@ -658,7 +658,7 @@ namespace PririTia
         /// </summary>
         internal void LoadFromDataFrame(DataFrame source)
         {
-            int columnCount = source.Ae6j8b7wY.Count;
+            int columnCount = source.ColumnNames.Count;
 
             int rowCount = source.Ae8kk0kq;
             int sampleCount = rowCount;
@@ -729,7 +729,7 @@ namespace PririTia
                 }
                 if(columnType == 1)
                 {
-                    addColumn(values.ToArray(), source.Ae6j8b7wY[column]);
+                    addColumn(values.ToArray(), source.ColumnNames[column]);
                 }
                 else if(columnType == 2)
                 {
@@ -742,7 +742,7 @@ namespace PririTia
                             numbers[row] = number;
                         }
                     }
-                    addColumn(numbers, source.Ae6j8b7wY[column]);
+                    addColumn(numbers, source.ColumnNames[column]);
                 }
                 else if (columnType == 3)
                 {
@@ -754,7 +754,7 @@ namespace PririTia
                             dates[row] = date;
                         }
                     }
-                    addColumn(dates, source.Ae6j8b7wY[column]);
+                    addColumn(dates, source.ColumnNames[column]);
                 }
             }
             // The row count is taken from the source, whatever lengths the columns had.
@@ -859,9 +859,9 @@ namespace PririTia
         internal aeTable UnpivotNumberedHeaders()
         {
             //headers and data types of the incoming columns
-            SortedDictionary<int, string> headers = Ae6j8b7wY;
+            SortedDictionary<int, string> headers = ColumnNames;
             SortedDictionary<int, int> types = ColumnTypeCodes;
-            int columnCount = Ae6j8b7wY.Count;                      //number of columns in table
+            int columnCount = ColumnNames.Count;                      //number of columns in table
             int partCount = 0;                                      //maximum number of '/' separated parts in any header
 
             //find the largest number of parts in any header

@@ -18,7 +18,7 @@ namespace PririTia
             SortedList<int, List<int>> matches = new SortedList<int, List<int>>();
             // A table with no rows whose only column has an empty name is treated as blank, and
             // that column is dropped before key columns are added.
-            if (this.Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
+            if (this.Ae8kk0kq == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 this.RemoveColumn(0);
             }
@@ -28,9 +28,9 @@ namespace PririTia
             for (int i = 0; i < keyColumns.Count; i++)
             {
                 int found = -1;
-                foreach (int key in Ae6j8b7wY.Keys)
+                foreach (int key in ColumnNames.Keys)
                 {
-                    if (keyColumns[i].Equals(Ae6j8b7wY[key]))
+                    if (keyColumns[i].Equals(ColumnNames[key]))
                     {
                         found = key;
                         break;
@@ -45,13 +45,13 @@ namespace PririTia
 
             // TryAdd keeps the first index when two columns share a name, so later duplicates are
             // never used as keys.
-            foreach (int key in Ae6j8b7wY.Keys)
+            foreach (int key in ColumnNames.Keys)
             {
-                string name = this.Ae6j8b7wY[key];
+                string name = this.ColumnNames[key];
                 columnIndexes.TryAdd(name, key);
             }
 
-            SortedDictionary<int, string> otherColumns = otherTable.Ae6j8b7wY;
+            SortedDictionary<int, string> otherColumns = otherTable.ColumnNames;
             foreach (int otherKey in otherColumns.Keys)
             {
                 string otherName = otherColumns[otherKey];
@@ -129,9 +129,9 @@ namespace PririTia
                 for (int k = 0; k < keyCount; k++)
                 {
                     int column = -1;
-                    foreach (int key in Ae6j8b7wY.Keys)
+                    foreach (int key in ColumnNames.Keys)
                     {
-                        if (keyColumns[k].Equals(Ae6j8b7wY[key]))
+                        if (keyColumns[k].Equals(ColumnNames[key]))
                         {
                             column = key;
                             break;
@@ -315,9 +315,9 @@ namespace PririTia
             // Column lookups here go by position from 0, stopping at the first name that matches
             // exactly.
             int columnIndex = -1;
-            for (int i = 0; i < Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < ColumnNames.Count; i++)
             {
-                if (Ae6j8b7wY[i] == columnName)
+                if (ColumnNames[i] == columnName)
                 {
                     columnIndex = i;
                     break;
@@ -330,9 +330,9 @@ namespace PririTia
             }
 
             int otherColumnIndex = -1;
-            for (int i = 0; i < otherTable.Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < otherTable.ColumnNames.Count; i++)
             {
-                if (otherTable.Ae6j8b7wY[i] == otherColumnName)
+                if (otherTable.ColumnNames[i] == otherColumnName)
                 {
                     otherColumnIndex = i;
                     break;

@@ -22,7 +22,7 @@ namespace PririTia
         /// <summary>The column names by column index.</summary>
         public SortedDictionary<int, string> Aej2g1bG()
         {
-            return Ae6j8b7wY;
+            return ColumnNames;
         }
 
         /// <summary>
@@ -43,9 +43,9 @@ namespace PririTia
         {
             if (string.IsNullOrEmpty(columnName)) return;
             int idColumn = -1;
-            foreach (int c in Ae6j8b7wY.Keys)
+            foreach (int c in ColumnNames.Keys)
             {
-                if (Ae6j8b7wY[c] == aeCore.g[1267] && ColumnTypeCodes[c] == 1)
+                if (ColumnNames[c] == aeCore.g[1267] && ColumnTypeCodes[c] == 1)
                 {
                     idColumn = c;
                     break;
@@ -56,9 +56,9 @@ namespace PririTia
             if (row < 0 || row >= Ae8kk0kq) return;
 
             int valueColumn = -1;
-            foreach (int c in Ae6j8b7wY.Keys)
+            foreach (int c in ColumnNames.Keys)
             {
-                if (Ae6j8b7wY[c] == columnName && ColumnTypeCodes[c] == 2)
+                if (ColumnNames[c] == columnName && ColumnTypeCodes[c] == 2)
                 {
                     valueColumn = c;
                     break;
@@ -67,7 +67,7 @@ namespace PririTia
             if (valueColumn < 0)
             {
                 addColumn(new double?[Ae8kk0kq], columnName);
-                valueColumn = Ae6j8b7wY.Count - 1;
+                valueColumn = ColumnNames.Count - 1;
             }
             NumberData[valueColumn][row] = value;
         }
@@ -81,9 +81,9 @@ namespace PririTia
         public string Ae6qq6bQ(aeTable other, aeTable result)
         {
             List<string> keyColumns = new List<string>();
-            foreach (string name in Ae6j8b7wY.Values)
+            foreach (string name in ColumnNames.Values)
             {
-                if (other.Ae6j8b7wY.ContainsValue(name) && !keyColumns.Contains(name))
+                if (other.ColumnNames.ContainsValue(name) && !keyColumns.Contains(name))
                 {
                     keyColumns.Add(name);
                 }

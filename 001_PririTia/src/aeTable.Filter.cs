@@ -110,7 +110,7 @@ namespace PririTia
                     {
                         // Header lookup is case-insensitive and takes the first match, so with
                         // duplicate headers only the leftmost column can be filtered by name.
-                        for (int j = 0; j < Ae6j8b7wY.Count; j++)
+                        for (int j = 0; j < ColumnNames.Count; j++)
                         {
                             if (AekJvb(j).Equals(columnName,
                                                     StringComparison.OrdinalIgnoreCase))
@@ -686,7 +686,7 @@ namespace PririTia
 
             // Columns are copied in source order, with their original headers, using only the
             // selected rows.
-            for (int c = 0; c < Ae6j8b7wY.Count; c++)
+            for (int c = 0; c < ColumnNames.Count; c++)
             {
                 int t = ColumnTypeCodes[c];
                 if (t == 1)
@@ -719,7 +719,7 @@ namespace PririTia
                             texts[index] = TextData[c][i];
                             index++;
                         }
-                        result.addColumn(texts, Ae6j8b7wY[c]);
+                        result.addColumn(texts, ColumnNames[c]);
                     }
                 }
                 else if (t == 2)
@@ -749,7 +749,7 @@ namespace PririTia
                             numbers[index] = NumberData[c][i];
                             index++;
                         }
-                        result.addColumn(numbers, Ae6j8b7wY[c]);
+                        result.addColumn(numbers, ColumnNames[c]);
                     }
                 }
                 else if (t == 3)
@@ -779,12 +779,12 @@ namespace PririTia
                             dates[index] = DateData[c][i];
                             index++;
                         }
-                        result.addColumn(dates, Ae6j8b7wY[c]);
+                        result.addColumn(dates, ColumnNames[c]);
                     }
                 }
                 else if (!excludeBlankColumns)
                 {
-                    result.Ae0x3qyy(Ae6j8b7wY[c]);
+                    result.Ae0x3qyy(ColumnNames[c]);
                 }
                 if (cts.IsCancellationRequested)
                 {

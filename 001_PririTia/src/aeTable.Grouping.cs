@@ -36,7 +36,7 @@ namespace PririTia
                 // Null is returned as soon as any key column index is past the column count or the
                 // table has no rows, before any grouping is done. A negative index is not caught
                 // by this test.
-                if (column >= Ae6j8b7wY.Count || Ae8kk0kq == 0)
+                if (column >= ColumnNames.Count || Ae8kk0kq == 0)
                     return null;
 
                 int columnType = ColumnTypeCodes[column];

@@ -41,12 +41,12 @@ namespace PririTia
             // sorted, it yields appended rows in order of first appearance in the right table.
             // Every column enumerates it the same way, so appended cells line up across columns.
             SortedList<int, List<int>> rightOnlyRows = new SortedList<int, List<int>>();
-            SortedDictionary<int, string> rightColumns = rightTable.Ae6j8b7wY;
+            SortedDictionary<int, string> rightColumns = rightTable.ColumnNames;
             List<int> l1 = new List<int>();
 
             // A table with zero rows and a single empty-named column gets one empty row first.
             // Without it the merge would have no left row to combine into.
-            if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
+            if (Ae8kk0kq == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 RemoveColumn(0); //purpose of this is to insert 1 empty row if the table has no cols and no rows, means newly created.
             }
@@ -58,9 +58,9 @@ namespace PririTia
             for (int i1 = 0; i1 < keyColumns.Count; i1++)
             {
                 int col1index = -1;
-                foreach (int csuniq in Ae6j8b7wY.Keys)
+                foreach (int csuniq in ColumnNames.Keys)
                 {
-                    if (keyColumns[i1].Equals(Ae6j8b7wY[csuniq]))
+                    if (keyColumns[i1].Equals(ColumnNames[csuniq]))
                     {
                         col1index = csuniq;
                         break;
@@ -71,16 +71,16 @@ namespace PririTia
                     //add col
                     Ae0x3qyy(keyColumns[i1]);
                     //then p col1index to index of new added col
-                    col1index = Ae6j8b7wY.Count - 1;
+                    col1index = ColumnNames.Count - 1;
                 }
             }
             /// duplicate will be automatically got filter in dictionary
             string colname;
             // Only the first left column with a given name is kept in d1. A duplicate name never
             // maps to a second column.
-            foreach (int k1 in Ae6j8b7wY.Keys)
+            foreach (int k1 in ColumnNames.Keys)
             {
-                colname = Ae6j8b7wY[k1];
+                colname = ColumnNames[k1];
                 d1.TryAdd(colname, k1);
             }
 
@@ -121,7 +121,7 @@ namespace PririTia
                 }
             }
 
-            int rightColCount = rightTable.Ae6j8b7wY.Count; //size of right table
+            int rightColCount = rightTable.ColumnNames.Count; //size of right table
             int keyCount = keyColumns.Count;
 
             // With no key columns, rows are paired by position: left row i with right row i, for i
@@ -167,9 +167,9 @@ namespace PririTia
                 for (int i1 = 0; i1 < r1tot; i1++)
                 {
                     int col1index = -1;
-                    foreach (int csuniq in Ae6j8b7wY.Keys)
+                    foreach (int csuniq in ColumnNames.Keys)
                     {
-                        if (keyColumns[i1].Equals(Ae6j8b7wY[csuniq]))
+                        if (keyColumns[i1].Equals(ColumnNames[csuniq]))
                         {
                             col1index = csuniq;
                             break;
@@ -385,7 +385,7 @@ namespace PririTia
             // One pass per left column builds its merged column in resultTable. Output column
             // order follows the left column index, and the right-only columns are appended after
             // these.
-            for (int colIndex = 0; colIndex < Ae6j8b7wY.Count; colIndex++)
+            for (int colIndex = 0; colIndex < ColumnNames.Count; colIndex++)
             {
                 int coli = ColumnTypeCodes[colIndex];
 
@@ -400,7 +400,7 @@ namespace PririTia
                     for (int sinti = 0; sinti < rightColCount; sinti++)
                     {
                         // The first right column with the matching name wins.
-                        if (rightTable.AekJvb(sinti) == Ae6j8b7wY[colIndex])// only loops thru cols in right tables
+                        if (rightTable.AekJvb(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
                             // A right column of another type is read through AejWzX so the values
                             // still arrive as string[] and can be combined with the left text.
@@ -419,7 +419,7 @@ namespace PririTia
                     // Key columns copy only the left values here. Their appended rows are left
                     // null at this point and are filled from the right table after all columns are
                     // built.
-                    if (keyColumns.Contains(Ae6j8b7wY[colIndex]))
+                    if (keyColumns.Contains(ColumnNames[colIndex]))
                     {
                         string[] merged = new string[klx1];
                         for (int row = 0; row < Ae8kk0kq; row++)
@@ -427,7 +427,7 @@ namespace PririTia
                             merged[new1int] = leftValues[row];
                             new1int++;
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]); //left has no empty row, just add
+                        resultTable.addColumn(merged, ColumnNames[colIndex]); //left has no empty row, just add
                     }
                     else if (textPriority == ePriority.AeB2jzk)
                     {
@@ -498,7 +498,7 @@ namespace PririTia
                             }
                         }
 
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.Aex8z5z6w)
                     {
@@ -553,7 +553,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.Aexj8k7y)
                     {
@@ -606,7 +606,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.AekGv3x)
                     {
@@ -668,7 +668,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.Ae9k9vy8w)
                     {
@@ -731,7 +731,7 @@ namespace PririTia
                             }
                         }
 
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.AevB8b3j)
                     {
@@ -775,7 +775,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.AexzzY)
                     {
@@ -819,7 +819,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.AexvkZ)
                     {
@@ -865,7 +865,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                 }
                 else if (coli == 2)
@@ -879,7 +879,7 @@ namespace PririTia
 
                     for (int sinti = 0; sinti < rightColCount; sinti++)
                     {
-                        if (rightTable.AekJvb(sinti) == Ae6j8b7wY[colIndex])// only loops thru cols in right tables
+                        if (rightTable.AekJvb(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
                             if (rightTable.Ae0x2jyK(sinti) == 2)
                                 inarr2 = rightTable.Aej6vW0j(sinti);
@@ -894,7 +894,7 @@ namespace PririTia
                     // the branch. An unknown numberPriority leaves all cells null.
                     double?[] merged = new double?[klx1];
                     int new1int = 0;
-                    if (keyColumns.Contains(Ae6j8b7wY[colIndex]))
+                    if (keyColumns.Contains(ColumnNames[colIndex]))
                     {
                         for (int iii = 0; iii < Ae8kk0kq; iii++)
                         {
@@ -1609,7 +1609,7 @@ namespace PririTia
                         }
                     }
 
-                    resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                    resultTable.addColumn(merged, ColumnNames[colIndex]);
                 }
                 else if (coli == 3) //datetime
                 {
@@ -1620,7 +1620,7 @@ namespace PririTia
                     DateTime?[] inarr2 = null;
                     for (int sinti = 0; sinti < rightColCount; sinti++)
                     {
-                        if (rightTable.AekJvb(sinti) == Ae6j8b7wY[colIndex])// only loops thru cols in right tables
+                        if (rightTable.AekJvb(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
                             if (rightTable.Ae0x2jyK(sinti) == 3)
                                 inarr2 = rightTable.Aex4jYb(sinti);
@@ -1632,7 +1632,7 @@ namespace PririTia
                     }
 
                     int new1int = 0;
-                    if (keyColumns.Contains(Ae6j8b7wY[colIndex]))
+                    if (keyColumns.Contains(ColumnNames[colIndex]))
                     {
                         DateTime?[] merged = new DateTime?[klx1];
                         for (int row = 0; row < Ae8kk0kq; row++)
@@ -1640,7 +1640,7 @@ namespace PririTia
                             merged[new1int] = inarr1[row];
                             new1int++;
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.Aex8z5z6w)
                     {
@@ -1686,7 +1686,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.Aexj8k7y)
                     {
@@ -1727,7 +1727,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.AeK7vBK)
                     {
@@ -1785,7 +1785,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.Ae7vXj3g)
                     {
@@ -1843,7 +1843,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.AevB8b3j)
                     {
@@ -1887,7 +1887,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(counts, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(counts, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.AexzzY)
                     {
@@ -1931,7 +1931,7 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(counts, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(counts, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.AexvkZ)
                     {
@@ -1975,14 +1975,14 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(counts, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(counts, ColumnNames[colIndex]);
                     }
                 }
                 else
                 {
                     // A left column of any other type gets only a column of that name, with no
                     // merged values.
-                    resultTable.Ae0x3qyy(Ae6j8b7wY[colIndex]);
+                    resultTable.Ae0x3qyy(ColumnNames[colIndex]);
                 }
 
                 if (cts.IsCancellationRequested)
@@ -1996,7 +1996,7 @@ namespace PririTia
             // values line up with their merged values.
             if (addRightOnlyRows)
             {
-                SortedDictionary<int, string> resultColumns = resultTable.Ae6j8b7wY; //sorted by col int
+                SortedDictionary<int, string> resultColumns = resultTable.ColumnNames; //sorted by col int
 
                 // Looks up each key column on both sides by name: on the right for the source, and
                 // in resultTable for the target.

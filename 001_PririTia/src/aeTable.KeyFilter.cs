@@ -27,7 +27,7 @@ namespace PririTia
 
 			// A table with no rows and only one unnamed column is treated as empty, and that
 			// placeholder column is handled before the key columns are added.
-			if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
+			if (Ae8kk0kq == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
 			{
 				RemoveColumn(0);
 			}
@@ -35,9 +35,9 @@ namespace PririTia
 			for (int keyIdx = 0; keyIdx < keyColumns.Count; keyIdx++)
 			{
 				int foundColIdx = -1;
-				foreach (int colIdx in Ae6j8b7wY.Keys)
+				foreach (int colIdx in ColumnNames.Keys)
 				{
-					if (keyColumns[keyIdx].Equals(Ae6j8b7wY[colIdx]))
+					if (keyColumns[keyIdx].Equals(ColumnNames[colIdx]))
 					{
 						foundColIdx = colIdx;
 						break;
@@ -51,12 +51,12 @@ namespace PririTia
 					Ae0x3qyy(keyColumns[keyIdx]);
 				}
 			}
-			foreach (int colIdx in Ae6j8b7wY.Keys)
+			foreach (int colIdx in ColumnNames.Keys)
 			{
-				string colName = Ae6j8b7wY[colIdx];
+				string colName = ColumnNames[colIdx];
 				columnIndexByName.TryAdd(colName, colIdx);
 			}
-			SortedDictionary<int, string> refColumns = refTable.Ae6j8b7wY;
+			SortedDictionary<int, string> refColumns = refTable.ColumnNames;
 			foreach (int refColIdx in refColumns.Keys)
 			{
 				string colName = refColumns[refColIdx];
@@ -117,9 +117,9 @@ namespace PririTia
 			for (int keyIdx = 0; keyIdx < keyCount; keyIdx++)
 			{
 				int foundColIdx = -1;
-				foreach (int colIdx in Ae6j8b7wY.Keys)
+				foreach (int colIdx in ColumnNames.Keys)
 				{
-					if (keyColumns[keyIdx].Equals(Ae6j8b7wY[colIdx]))
+					if (keyColumns[keyIdx].Equals(ColumnNames[colIdx]))
 					{
 						foundColIdx = colIdx;
 						break;
@@ -325,7 +325,7 @@ namespace PririTia
 			if (keepMatched)
 			{
 				int outRowCount = matchesByRow.Count;
-				for (int colIdx = 0; colIdx < Ae6j8b7wY.Count; colIdx++)
+				for (int colIdx = 0; colIdx < ColumnNames.Count; colIdx++)
 				{
 					int ThisColType = ColumnTypeCodes[colIdx];
 					if (ThisColType == 1)
@@ -341,7 +341,7 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else if (ThisColType == 2)
 					{
@@ -356,7 +356,7 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else if (ThisColType == 3)
 					{
@@ -371,13 +371,13 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else
 					{
 						// A column of any type other than 1 to 3 is passed on by name only, with
 						// no values.
-						outputTable.Ae0x3qyy(Ae6j8b7wY[colIdx]);
+						outputTable.Ae0x3qyy(ColumnNames[colIdx]);
 					}
 					if (cts.IsCancellationRequested)
 					{
@@ -389,7 +389,7 @@ namespace PririTia
 			{
 				// Example: with 10 rows and 4 of them matched, the output holds 6 rows.
 				int outRowCount = (Ae8kk0kq - matchesByRow.Count);
-				for (int colIdx = 0; colIdx < Ae6j8b7wY.Count; colIdx++)
+				for (int colIdx = 0; colIdx < ColumnNames.Count; colIdx++)
 				{
 					int ThisColType = ColumnTypeCodes[colIdx];
 					if (ThisColType == 1)
@@ -405,7 +405,7 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else if (ThisColType == 2)
 					{
@@ -420,7 +420,7 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else if (ThisColType == 3)
 					{
@@ -435,11 +435,11 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else
 					{
-						outputTable.Ae0x3qyy(Ae6j8b7wY[colIdx]);
+						outputTable.Ae0x3qyy(ColumnNames[colIdx]);
 					}
 					if (cts.IsCancellationRequested)
 					{

@@ -15,7 +15,7 @@ public partial class aeTable
 	/// </summary>
 	public async System.Threading.Tasks.Task<string> LookupColumns(aeTable source, int keyField, int sourceKeyField, List<string> fields, bool ignoreCase, bool ignoreSpaces, Aggregation textAggregation, Aggregation numberAggregation, Aggregation dateAggregation, System.Threading.CancellationTokenSource cts)
 	{
-		var sourceNames = source.Ae6j8b7wY;
+		var sourceNames = source.ColumnNames;
 		var sourceTypes = source.ColumnTypeCodes;
 		var sourceCount = sourceNames.Count;
 
@@ -28,7 +28,7 @@ public partial class aeTable
 				{
 					// The new column's index is the current column count, read before addColumn or
 					// Ae0x3qyy runs; adding the column first would shift the mapping by one.
-					fieldMap.Add(Ae6j8b7wY.Count, s);
+					fieldMap.Add(ColumnNames.Count, s);
 					// Any of these three values as the text aggregation of a text field, or as the date
 					// aggregation of a date field, yields a number, so the column is numeric.
 					if ((sourceTypes[s] == 1 && (textAggregation == Aggregation.AevB8b3j || textAggregation == Aggregation.AexzzY || textAggregation == Aggregation.AexvkZ)) || (sourceTypes[s] == 3 && (dateAggregation == Aggregation.AevB8b3j || dateAggregation == Aggregation.AexzzY || dateAggregation == Aggregation.AexvkZ)) || sourceTypes[s] == 2)      // Count

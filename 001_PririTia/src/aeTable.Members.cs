@@ -332,10 +332,10 @@ namespace PririTia
             }
             aeTable added = new aeTable();
             added.Ae3q9xJW(columns, headers, dateFormat, formats ?? new Dictionary<int, string>(), decimalSeparator, thousandsSeparator);
-            if (Ae6j8b7wY.Count == 0)
+            if (ColumnNames.Count == 0)
             {
                 ColumnTypeCodes = added.ColumnTypeCodes;
-                Ae6j8b7wY = added.Ae6j8b7wY;
+                ColumnNames = added.ColumnNames;
                 TextData = added.TextData;
                 NumberData = added.NumberData;
                 DateData = added.DateData;
@@ -347,9 +347,9 @@ namespace PririTia
             // Each column of this table takes the first unmatched column of the same name.
             Dictionary<int, int> match = new Dictionary<int, int>();
             HashSet<int> used = new HashSet<int>();
-            foreach (KeyValuePair<int, string> header in Ae6j8b7wY)
+            foreach (KeyValuePair<int, string> header in ColumnNames)
             {
-                foreach (KeyValuePair<int, string> other in added.Ae6j8b7wY)
+                foreach (KeyValuePair<int, string> other in added.ColumnNames)
                 {
                     if (!used.Contains(other.Key) && other.Value == header.Value)
                     {
@@ -363,7 +363,7 @@ namespace PririTia
             int firstRows = Ae8kk0kq;
             int total = firstRows + added.Ae8kk0kq;
             aeTable result = new aeTable();
-            foreach (KeyValuePair<int, string> header in Ae6j8b7wY)
+            foreach (KeyValuePair<int, string> header in ColumnNames)
             {
                 if (ColumnTypeCodes[header.Key] == 10)
                 {
@@ -372,7 +372,7 @@ namespace PririTia
                 }
                 AegqbColumn(result, header.Value, total, this, header.Key, 0, firstRows, added, match.TryGetValue(header.Key, out int other) ? other : -1, firstRows, added.Ae8kk0kq);
             }
-            foreach (KeyValuePair<int, string> header in added.Ae6j8b7wY)
+            foreach (KeyValuePair<int, string> header in added.ColumnNames)
             {
                 if (!used.Contains(header.Key))
                 {
@@ -380,7 +380,7 @@ namespace PririTia
                 }
             }
             ColumnTypeCodes = result.ColumnTypeCodes;
-            Ae6j8b7wY = result.Ae6j8b7wY;
+            ColumnNames = result.ColumnNames;
             TextData = result.TextData;
             NumberData = result.NumberData;
             DateData = result.DateData;
@@ -453,7 +453,7 @@ namespace PririTia
         /// </summary>
         public void aeRemoveColumn(string name)
         {
-            foreach (KeyValuePair<int, string> header in Ae6j8b7wY)
+            foreach (KeyValuePair<int, string> header in ColumnNames)
             {
                 if (header.Value == name)
                 {
@@ -545,7 +545,7 @@ namespace PririTia
         {
             await Task.Yield();
             List<int> kept = new List<int>();
-            foreach (int column in Ae6j8b7wY.Keys)
+            foreach (int column in ColumnNames.Keys)
             {
                 if (!columns.Contains(column))
                 {
@@ -576,28 +576,28 @@ namespace PririTia
                 {
                     string[] values = new string[rows];
                     for (int i = 0; i < rows; i++) values[i] = TextData[column][sourceRows[i]];
-                    result.addColumn(values, Ae6j8b7wY[column]);
+                    result.addColumn(values, ColumnNames[column]);
                 }
                 else if (type == 2)
                 {
                     double?[] values = new double?[rows];
                     for (int i = 0; i < rows; i++) values[i] = NumberData[column][sourceRows[i]];
-                    result.addColumn(values, Ae6j8b7wY[column]);
+                    result.addColumn(values, ColumnNames[column]);
                 }
                 else if (type == 3)
                 {
                     DateTime?[] values = new DateTime?[rows];
                     for (int i = 0; i < rows; i++) values[i] = DateData[column][sourceRows[i]];
-                    result.addColumn(values, Ae6j8b7wY[column]);
+                    result.addColumn(values, ColumnNames[column]);
                 }
                 else
                 {
-                    result.Ae0x3qyy(Ae6j8b7wY[column]);
+                    result.Ae0x3qyy(ColumnNames[column]);
                 }
             }
 
             string[] names = new string[rows];
-            for (int i = 0; i < rows; i++) names[i] = Ae6j8b7wY[sourceColumns[i]];
+            for (int i = 0; i < rows; i++) names[i] = ColumnNames[sourceColumns[i]];
             result.addColumn(names, nameColumn);
 
             int valueType = columns.Count > 0 ? ColumnTypeCodes[columns[0]] : 0;

@@ -228,7 +228,7 @@ namespace PririTia
                     {
                         cloneColumn[i] = TextData[col][cloneRowList[i]];
                     }
-                    aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
+                    aeClone.addColumn(cloneColumn, ColumnNames[col]);
                 }
                 else if (ColumnTypeCodes[col] == 2)
                 {
@@ -237,7 +237,7 @@ namespace PririTia
                     {
                         cloneColumn[i] = NumberData[col][cloneRowList[i]];
                     }
-                    aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
+                    aeClone.addColumn(cloneColumn, ColumnNames[col]);
                 }
                 else if (ColumnTypeCodes[col] == 3)
                 {
@@ -246,11 +246,11 @@ namespace PririTia
                     {
                         cloneColumn[i] = DateData[col][cloneRowList[i]];
                     }
-                    aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
+                    aeClone.addColumn(cloneColumn, ColumnNames[col]);
                 }
                 else
                 {
-                    aeClone.Ae0x3qyy(Ae6j8b7wY[col]);
+                    aeClone.Ae0x3qyy(ColumnNames[col]);
                 }
                 // Checked after each column is built; the step stops with a message that includes
                 // the checked value when it is below 100.
@@ -1144,7 +1144,7 @@ namespace PririTia
             {
 
 
-                for (int col = columnOffset; col < aeClone.Ae6j8b7wY.Count; col++)
+                for (int col = columnOffset; col < aeClone.ColumnNames.Count; col++)
                 {
                     if(aeClone.ColumnTypeCodes[col] == 2)
                     {

@@ -89,16 +89,16 @@ namespace PririTia {
             }
             aeTable workA = new aeTable();
             foreach (int j in dateTimeCols) {
-                workA.addColumn(this.DateData[j], Ae6j8b7wY[j]);
+                workA.addColumn(this.DateData[j], ColumnNames[j]);
             }
             foreach (int j in stringCols) {
-                workA.addColumn(this.TextData[j], Ae6j8b7wY[j]);
+                workA.addColumn(this.TextData[j], ColumnNames[j]);
             }
             foreach (int j in doubleCols) {
-                workA.addColumn(this.NumberData[j], Ae6j8b7wY[j]);
+                workA.addColumn(this.NumberData[j], ColumnNames[j]);
             }
             foreach (int j in othCols) {
-                workA.addOtherColumn(Ae6j8b7wY[j]);
+                workA.addOtherColumn(ColumnNames[j]);
             }
             return workA;
         }
@@ -195,7 +195,7 @@ namespace PririTia {
             var culture = System.Globalization.CultureInfo.CurrentCulture;
             // Only a column index in range is accepted. Text values that do not match DateFormat
             // in the current culture become empty dates rather than failing the call.
-            if (c < 0 || c >= Ae6j8b7wY.Count) { return false; }
+            if (c < 0 || c >= ColumnNames.Count) { return false; }
             if (ColumnTypeCodes[c] == 1) {
                 string[] data = TextData[c];
                 DateTime?[] Result = new DateTime?[Ae8kk0kq];
@@ -228,7 +228,7 @@ namespace PririTia {
             if (!string.IsNullOrEmpty(DecimalSeparator)) {
                 NF.NumberDecimalSeparator = DecimalSeparator;
             }
-            Ae6j8b7wY = new System.Collections.Generic.SortedDictionary<int, string>();
+            ColumnNames = new System.Collections.Generic.SortedDictionary<int, string>();
             ColumnTypeCodes = new System.Collections.Generic.SortedDictionary<int, int>();
             this.Ae8kk0kq = 0;
             int k = 0;
@@ -326,13 +326,13 @@ namespace PririTia {
                     }
                     var ColumName = CSVLines[j].ElementAtOrDefault(0);
                     if (firstRowHasHeader && ColumName != null && !string.IsNullOrEmpty(ColumName)) {
-                        Ae6j8b7wY.Add(k, ColumName.ToString().Trim());
+                        ColumnNames.Add(k, ColumName.ToString().Trim());
                     }
                     else {
                         // Without a usable header, the name is built from a prefix plus a letter
                         // form of the source position j, not k, so names still match the file's
                         // columns.
-                        Ae6j8b7wY.Add(k, raldaDex.g[993] + raldaDex.IndexToLetters(j));
+                        ColumnNames.Add(k, raldaDex.g[993] + raldaDex.IndexToLetters(j));
                     }
                     k++;
                 }

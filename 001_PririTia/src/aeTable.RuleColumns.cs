@@ -10,9 +10,9 @@ namespace PririTia
     {
       int sourceIndex = -1;
       int sourceKind = 0;
-      for (int col = 0; col < Ae6j8b7wY.Count; col++)
+      for (int col = 0; col < ColumnNames.Count; col++)
       {
-        if (Ae6j8b7wY[col] == AevbX0g)
+        if (ColumnNames[col] == AevbX0g)
         {
           sourceIndex = col;
           sourceKind = ColumnTypeCodes[col];
@@ -32,7 +32,7 @@ namespace PririTia
 
       // This index stays valid only while nothing inserts or removes columns during the fill
       // loops.
-      int targetIndex = Ae6j8b7wY.Count - 1;
+      int targetIndex = ColumnNames.Count - 1;
       int ruleCount = AejW6jj.Count;
 
       switch (sourceKind)
@@ -371,7 +371,7 @@ namespace PririTia
       string[] newValues = new string[Ae8kk0kq];
       addColumn(newValues, AeJWJ9q);
 
-      int targetIndex = Ae6j8b7wY.Count - 1;
+      int targetIndex = ColumnNames.Count - 1;
       int ruleCount = Ae3j1v9wy.Count;
 
       int[] ruleColumns = new int[ruleCount];
@@ -392,9 +392,9 @@ namespace PririTia
         if (parts.Length == 4)
         {
           string columnName = parts[0];
-          for (int col = 0; col < Ae6j8b7wY.Count; col++)
+          for (int col = 0; col < ColumnNames.Count; col++)
           {
-            if (Ae6j8b7wY[col] == columnName)
+            if (ColumnNames[col] == columnName)
             {
               ruleColumns[rule] = col;
               int kind = ColumnTypeCodes[col];

@@ -32,9 +32,9 @@ namespace PririTia
                 var counts = new double[Ae8kk0kq];
                 foreach (var index in Aev3xY1k)
                 {
-                    // Only rows that are inside Ae6j8b7wY and whose ColumnTypeCodes flag is 2 are
+                    // Only rows that are inside ColumnNames and whose ColumnTypeCodes flag is 2 are
                     // processed. Any other index is skipped without an error.
-                    if (index >= Ae6j8b7wY.Count || ColumnTypeCodes[index] != 2)
+                    if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                     {
                         continue;
                     }
@@ -144,7 +144,7 @@ namespace PririTia
             {
                 foreach (var index in Aev3xY1k)
                 {
-                    if (index >= Ae6j8b7wY.Count || ColumnTypeCodes[index] != 2)
+                    if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                     {
                         continue;
                     }
@@ -272,7 +272,7 @@ namespace PririTia
                     {
                         foreach (var index in Aev3xY1k)
                         {
-                            if (index >= Ae6j8b7wY.Count || ColumnTypeCodes[index] != 2)
+                            if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                             {
                                 continue;
                             }
@@ -297,7 +297,7 @@ namespace PririTia
                     {
                         foreach (var index in Aev3xY1k)
                         {
-                            if (index >= Ae6j8b7wY.Count || ColumnTypeCodes[index] != 2)
+                            if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                             {
                                 continue;
                             }
@@ -321,7 +321,7 @@ namespace PririTia
                     {
                         foreach (var index in Aev3xY1k)
                         {
-                            if (index >= Ae6j8b7wY.Count || ColumnTypeCodes[index] != 2)
+                            if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                             {
                                 continue;
                             }
@@ -343,7 +343,7 @@ namespace PririTia
                     {
                         foreach (var index in Aev3xY1k)
                         {
-                            if (index >= Ae6j8b7wY.Count || ColumnTypeCodes[index] != 2)
+                            if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                             {
                                 continue;
                             }
@@ -368,7 +368,7 @@ namespace PririTia
             {
                 foreach (var index in Aev3xY1k)
                 {
-                    if (index >= Ae6j8b7wY.Count || ColumnTypeCodes[index] != 2)
+                    if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                     {
                         continue;
                     }
@@ -487,7 +487,7 @@ namespace PririTia
                     {
                         index = Aev3xY1k[position];
                     }
-                    if (index >= Ae6j8b7wY.Count || ColumnTypeCodes[index] != 2)
+                    if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                     {
                         continue;
                     }
@@ -607,7 +607,7 @@ namespace PririTia
             {
                 foreach (var index in Aev3xY1k)
                 {
-                    if (index >= Ae6j8b7wY.Count || ColumnTypeCodes[index] != 2)
+                    if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                     {
                         continue;
                     }

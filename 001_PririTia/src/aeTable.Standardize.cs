@@ -34,10 +34,10 @@ namespace PririTia
             for (int i = 0; i < AeVZz5g.Count; i++)
             {
                 var key = AeVZz5g[i];
-                // Only keys below Ae6j8b7wY.Count whose ColumnTypeCodes flag is 2 are kept. Keys that fail
+                // Only keys below ColumnNames.Count whose ColumnTypeCodes flag is 2 are kept. Keys that fail
                 // either test are dropped without notice, so keyCount can be zero and every later
                 // loop then does nothing.
-                if (key < Ae6j8b7wY.Count && ColumnTypeCodes[key] == 2)
+                if (key < ColumnNames.Count && ColumnTypeCodes[key] == 2)
                 {
                     keys.Add(AeVZz5g[i]);
                 }

@@ -23,7 +23,7 @@ namespace PririTia
 
             // A zero-row table whose only column has an empty name is treated as having no real
             // columns, so that placeholder is dropped before key columns are added.
-            if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
+            if (Ae8kk0kq == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 RemoveColumn(0);
             }
@@ -34,9 +34,9 @@ namespace PririTia
             {
                 int columnIndex = -1;
 
-                foreach (int index in Ae6j8b7wY.Keys)
+                foreach (int index in ColumnNames.Keys)
                 {
-                    if (keyColumns[keyIndex].Equals(Ae6j8b7wY[index]))
+                    if (keyColumns[keyIndex].Equals(ColumnNames[index]))
                     {
                         columnIndex = index;
                         break;
@@ -48,20 +48,20 @@ namespace PririTia
                     Ae0x3qyy(keyColumns[keyIndex]);
                     // This assumes the added column takes the highest index, one less than the
                     // column count. The value is not read again in this loop.
-                    columnIndex = Ae6j8b7wY.Count - 1;
+                    columnIndex = ColumnNames.Count - 1;
                 }
             }
 
-            foreach (int index in Ae6j8b7wY.Keys)
+            foreach (int index in ColumnNames.Keys)
             {
-                string name = Ae6j8b7wY[index];
+                string name = ColumnNames[index];
 
                 // TryAdd keeps the first index for a duplicated column name, so later columns with
                 // the same name are never found by name.
                 targetIndexByName.TryAdd(name, index);
             }
 
-            SortedDictionary<int, string> sourceNames = source.Ae6j8b7wY;
+            SortedDictionary<int, string> sourceNames = source.ColumnNames;
             List<int> extraColumns = new List<int>();
 
             // Source columns not present in this table, or present with a different non-zero type,
@@ -138,7 +138,7 @@ namespace PririTia
                 }
             }
 
-            int sourceColumnCount = source.Ae6j8b7wY.Count;
+            int sourceColumnCount = source.ColumnNames.Count;
             int keyCount = keyColumns.Count;
             // One hash per row and key. A null key cell leaves the default 0, so blank keys on
             // both sides match each other.
@@ -149,9 +149,9 @@ namespace PririTia
             {
                 int columnIndex = -1;
 
-                foreach (int index in Ae6j8b7wY.Keys)
+                foreach (int index in ColumnNames.Keys)
                 {
-                    if (keyColumns[keyIndex].Equals(Ae6j8b7wY[index]))
+                    if (keyColumns[keyIndex].Equals(ColumnNames[index]))
                     {
                         columnIndex = index;
                         break;
@@ -400,7 +400,7 @@ namespace PririTia
 
             // This assumes the column indexes run from 0 to Count-1 without gaps, since lookups
             // use the loop counter as the key.
-            for (int column = 0; column < Ae6j8b7wY.Count; column++)
+            for (int column = 0; column < ColumnNames.Count; column++)
             {
                 if (ColumnTypeCodes[column] == 1)
                 {
@@ -410,7 +410,7 @@ namespace PririTia
 
                     for (int sourceColumn = 0; sourceColumn < sourceColumnCount; sourceColumn++)
                     {
-                        if (source.AekJvb(sourceColumn) == Ae6j8b7wY[column])
+                        if (source.AekJvb(sourceColumn) == ColumnNames[column])
                         {
                             if (source.Ae0x2jyK(sourceColumn) == 1)
                             {
@@ -504,7 +504,7 @@ namespace PririTia
                         }
                     }
 
-                    result.addColumn(columnValues, Ae6j8b7wY[column]);
+                    result.addColumn(columnValues, ColumnNames[column]);
                 }
                 else if (ColumnTypeCodes[column] == 2)
                 {
@@ -514,7 +514,7 @@ namespace PririTia
 
                     for (int sourceColumn = 0; sourceColumn < sourceColumnCount; sourceColumn++)
                     {
-                        if (source.AekJvb(sourceColumn) == Ae6j8b7wY[column])
+                        if (source.AekJvb(sourceColumn) == ColumnNames[column])
                         {
                             if (source.Ae0x2jyK(sourceColumn) == 2)
                             {
@@ -596,7 +596,7 @@ namespace PririTia
                         }
                     }
 
-                    result.addColumn(columnValues, Ae6j8b7wY[column]);
+                    result.addColumn(columnValues, ColumnNames[column]);
                 }
                 else if (ColumnTypeCodes[column] == 3)
                 {
@@ -606,7 +606,7 @@ namespace PririTia
 
                     for (int sourceColumn = 0; sourceColumn < sourceColumnCount; sourceColumn++)
                     {
-                        if (source.AekJvb(sourceColumn) == Ae6j8b7wY[column])
+                        if (source.AekJvb(sourceColumn) == ColumnNames[column])
                         {
                             if (source.Ae0x2jyK(sourceColumn) == 3)
                             {
@@ -688,7 +688,7 @@ namespace PririTia
                         }
                     }
 
-                    result.addColumn(columnValues, Ae6j8b7wY[column]);
+                    result.addColumn(columnValues, ColumnNames[column]);
                 }
             }
 

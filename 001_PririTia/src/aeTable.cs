@@ -14,7 +14,7 @@ namespace PririTia
     {
         private const int TypeSampleRows = 200;
         public SortedDictionary<int, int> ColumnTypeCodes;
-        public SortedDictionary<int, string> Ae6j8b7wY;
+        public SortedDictionary<int, string> ColumnNames;
         public Dictionary<int, string[]> TextData;
         public Dictionary<int, double?[]> NumberData;
         public Dictionary<int, DateTime?[]> DateData;
@@ -53,7 +53,7 @@ namespace PririTia
         public void Clear()
         {
             ColumnTypeCodes = new SortedDictionary<int, int>();
-            Ae6j8b7wY = new SortedDictionary<int, string>();
+            ColumnNames = new SortedDictionary<int, string>();
             TextData = new Dictionary<int, string[]>();
             NumberData = new Dictionary<int, double?[]>();
             DateData = new Dictionary<int, DateTime?[]>();
@@ -70,7 +70,7 @@ namespace PririTia
         {
             return new object [8]{
                 ColumnTypeCodes,
-                Ae6j8b7wY,
+                ColumnNames,
                 TextData,
                 NumberData,
                 DateData,
@@ -95,7 +95,7 @@ namespace PririTia
                 if (items.Length > 4)
                 {
                     ColumnTypeCodes = (SortedDictionary<int, int>)items[0];
-                    Ae6j8b7wY = (SortedDictionary<int, string>)items[1];
+                    ColumnNames = (SortedDictionary<int, string>)items[1];
                     TextData = (Dictionary<int, string[]>)items[2];
                     NumberData = (Dictionary<int, double?[]>)items[3];
                     DateData = (Dictionary<int, DateTime?[]>)items[4];
@@ -392,10 +392,10 @@ namespace PririTia
         {
             // The new column takes the next position after the current count. This assumes
             // positions run 0..n-1 with no gaps. Add throws if that position is already used.
-            int pos = Ae6j8b7wY.Count;
+            int pos = ColumnNames.Count;
 
             ColumnTypeCodes.Add(pos, 1);
-            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             TextData.Add(pos, AeVG3qb);
 
             // A length that differs from the current row count hands over to AeY3gY. Equal lengths
@@ -408,10 +408,10 @@ namespace PririTia
 
         public void addColumn(double?[] AeVG3qb, string Ae9v2jYY)
         {
-            int pos = Ae6j8b7wY.Count;
+            int pos = ColumnNames.Count;
 
             ColumnTypeCodes.Add(pos, 2);
-            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             NumberData.Add(pos, AeVG3qb);
 
             if (AeVG3qb.Length != Ae8kk0kq)
@@ -422,10 +422,10 @@ namespace PririTia
 
         public void addColumn(DateTime?[] AeVG3qb, string Ae9v2jYY)
         {
-            int pos = Ae6j8b7wY.Count;
+            int pos = ColumnNames.Count;
 
             ColumnTypeCodes.Add(pos, 3);
-            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             DateData.Add(pos, AeVG3qb);
 
             if (AeVG3qb.Length != Ae8kk0kq)
@@ -439,10 +439,10 @@ namespace PririTia
         /// </summary>
         public void AppendFormulaColumn(string formula, string name)
         {
-            int pos = Ae6j8b7wY.Count;
+            int pos = ColumnNames.Count;
             ColumnFormulas.Add(pos, formula);
             ColumnTypeCodes.Add(pos, 10);
-            Ae6j8b7wY.Add(pos, name?.Trim());
+            ColumnNames.Add(pos, name?.Trim());
         }
 
         /// <summary>
@@ -451,8 +451,8 @@ namespace PririTia
         /// </summary>
         public void Ae0x3qyy(string Ae9v2jYY)
         {
-            int pos = Ae6j8b7wY.Count;
-            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            int pos = ColumnNames.Count;
+            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             ColumnTypeCodes.Add(pos, 0);
         }
 
@@ -527,7 +527,7 @@ namespace PririTia
 
         public string AekJvb(int AevG6gx)
         {
-            if (Ae6j8b7wY.TryGetValue(AevG6gx, out string name))
+            if (ColumnNames.TryGetValue(AevG6gx, out string name))
             {
                 return name;
             }
@@ -1028,14 +1028,14 @@ namespace PririTia
         public void AexBzK(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
         {
             //make  way for our new column
-            for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
+            for (int z = ColumnNames.Count; z > AevG6gx; z--)
             {
                 if (ColumnTypeCodes[z - 1] == 1)
                 {
                     TextData.Add(z, TextData[z - 1]);
                     TextData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 1);
                 }
@@ -1044,8 +1044,8 @@ namespace PririTia
                 {
                     NumberData.Add(z, NumberData[z - 1]);
                     NumberData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 2);
                 }
@@ -1054,8 +1054,8 @@ namespace PririTia
                 {
                     DateData.Add(z, DateData[z - 1]);
                     DateData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 3);
                 }
@@ -1064,15 +1064,15 @@ namespace PririTia
                 {
                     ColumnFormulas.Add(z, ColumnFormulas[z - 1]);
                     ColumnFormulas.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 10);
                 }
                 else
                 {
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 0);
                 }
@@ -1082,7 +1082,7 @@ namespace PririTia
             // The row count is not checked or changed here, unlike addColumn.
             TextData.Add(AevG6gx, AeVG3qb);
             // The name is stored as given. It is not trimmed the way addColumn trims it.
-            Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
+            ColumnNames.Add(AevG6gx, Ae9v2jYY);
             ColumnTypeCodes.Add(AevG6gx, 1);
         }
 
@@ -1092,14 +1092,14 @@ namespace PririTia
         public void AexBzK(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
         {
             //make  way for our new column
-            for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
+            for (int z = ColumnNames.Count; z > AevG6gx; z--)
             {
                 if (ColumnTypeCodes[z - 1] == 1)
                 {
                     TextData.Add(z, TextData[z - 1]);
                     TextData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 1);
                 }
@@ -1108,8 +1108,8 @@ namespace PririTia
                 {
                     NumberData.Add(z, NumberData[z - 1]);
                     NumberData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 2);
                 }
@@ -1118,8 +1118,8 @@ namespace PririTia
                 {
                     DateData.Add(z, DateData[z - 1]);
                     DateData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 3);
                 }
@@ -1128,22 +1128,22 @@ namespace PririTia
                 {
                     ColumnFormulas.Add(z, ColumnFormulas[z - 1]);
                     ColumnFormulas.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 10);
                 }
                 else
                 {
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 0);
                 }
             }
 
             NumberData.Add(AevG6gx, AeVG3qb);
-            Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
+            ColumnNames.Add(AevG6gx, Ae9v2jYY);
             ColumnTypeCodes.Add(AevG6gx, 2);
         }
 
@@ -1153,14 +1153,14 @@ namespace PririTia
         public void AexBzK(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
         {
             //make  way for our new column
-            for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
+            for (int z = ColumnNames.Count; z > AevG6gx; z--)
             {
                 if (ColumnTypeCodes[z - 1] == 1)
                 {
                     TextData.Add(z, TextData[z - 1]);
                     TextData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 1);
                 }
@@ -1169,8 +1169,8 @@ namespace PririTia
                 {
                     NumberData.Add(z, NumberData[z - 1]);
                     NumberData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 2);
                 }
@@ -1179,8 +1179,8 @@ namespace PririTia
                 {
                     DateData.Add(z, DateData[z - 1]);
                     DateData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 3);
                 }
@@ -1189,22 +1189,22 @@ namespace PririTia
                 {
                     ColumnFormulas.Add(z, ColumnFormulas[z - 1]);
                     ColumnFormulas.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 10);
                 }
                 else
                 {
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 0);
                 }
             }
 
             DateData.Add(AevG6gx, AeVG3qb);
-            Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
+            ColumnNames.Add(AevG6gx, Ae9v2jYY);
             ColumnTypeCodes.Add(AevG6gx, 3);
         }
     }

@@ -28,7 +28,7 @@ namespace PririTia
             SortedList<int, List<int>> matchedRows = new();
             // A table with no rows whose only column name is empty is treated as a blank
             // placeholder, and that column is cleared before key columns are added.
-            if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
+            if (Ae8kk0kq == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 RemoveColumn(0);
             }
@@ -38,9 +38,9 @@ namespace PririTia
             for (int i = 0; i < keyColumns.Count; i++)
             {
                 int columnIndex = -1;
-                foreach (int key in Ae6j8b7wY.Keys)
+                foreach (int key in ColumnNames.Keys)
                 {
-                    if (keyColumns[i].Equals(Ae6j8b7wY[key]))
+                    if (keyColumns[i].Equals(ColumnNames[key]))
                     {
                         columnIndex = key;
                         break;
@@ -51,14 +51,14 @@ namespace PririTia
                     Ae0x3qyy(keyColumns[i]);
                 }
             }
-            foreach (int key in Ae6j8b7wY.Keys)
+            foreach (int key in ColumnNames.Keys)
             {
-                string columnName = Ae6j8b7wY[key];
+                string columnName = ColumnNames[key];
                 // TryAdd keeps the first key for a duplicated column name, so later columns with
                 // the same name are never looked up by name.
                 columnIndexByName.TryAdd(columnName, key);
             }
-            SortedDictionary<int, string> sourceNames = sourceTable.Ae6j8b7wY;
+            SortedDictionary<int, string> sourceNames = sourceTable.ColumnNames;
             List<int> mismatchedColumns = new();
             foreach (int sourceKey in sourceNames.Keys)
             {
@@ -102,7 +102,7 @@ namespace PririTia
                 }
             }
 
-            int sourceColumnCount = sourceTable.Ae6j8b7wY.Count;
+            int sourceColumnCount = sourceTable.ColumnNames.Count;
             // With no key columns, rows are paired by position up to the shorter table. For
             // example, 10 rows here and 7 in the source pair rows 0 to 6 only.
             if (keyColumns.Count == 0)
@@ -126,9 +126,9 @@ namespace PririTia
                 for (int i = 0; i < keyCount; i++)
                 {
                     int columnIndex = -1;
-                    foreach (int key in Ae6j8b7wY.Keys)
+                    foreach (int key in ColumnNames.Keys)
                     {
-                        if (keyColumns[i].Equals(Ae6j8b7wY[key]))
+                        if (keyColumns[i].Equals(ColumnNames[key]))
                         {
                             columnIndex = key;
                             break;
@@ -322,13 +322,13 @@ namespace PririTia
 
             // Columns are read by position 0..Count-1, which assumes the column keys are
             // contiguous from 0.
-            for (int j = 0; j < Ae6j8b7wY.Count; j++)
+            for (int j = 0; j < ColumnNames.Count; j++)
             {
                 if (ColumnTypeCodes[j] == 1)
                 {
                     string[] texts = TextData[j];
                     // Text columns, key columns among them, are copied to the result unchanged.
-                    resultTable.addColumn(texts, Ae6j8b7wY[j]);
+                    resultTable.addColumn(texts, ColumnNames[j]);
                 }
                 else if (ColumnTypeCodes[j] == 2)
                 {
@@ -339,7 +339,7 @@ namespace PririTia
                     // through AeJQ2ww instead of Aej6vW0j.
                     for (int i = 0; i < sourceColumnCount; i++)
                     {
-                        if (sourceTable.AekJvb(i) == Ae6j8b7wY[j])
+                        if (sourceTable.AekJvb(i) == ColumnNames[j])
                         {
                             if (sourceTable.Ae0x2jyK(i) == 2) sourceValues = sourceTable.Aej6vW0j(i);
                             else sourceValues = sourceTable.AeJQ2ww(i);
@@ -350,7 +350,7 @@ namespace PririTia
                     // any source lookup.
                     if (arithmeticOperation == Strings.Tables.None)
                     {
-                        resultTable.addColumn(values, Ae6j8b7wY[j]);
+                        resultTable.addColumn(values, ColumnNames[j]);
                     }
                     else
                     {
@@ -436,7 +436,7 @@ namespace PririTia
                         }
                         // Unmatched rows, null current values and a missing source column all
                         // leave null entries in the results.
-                        resultTable.addColumn(results, Ae6j8b7wY[j]);
+                        resultTable.addColumn(results, ColumnNames[j]);
                     }
                 }
                 else if (ColumnTypeCodes[j] == 3)
@@ -446,7 +446,7 @@ namespace PririTia
                     DateTime?[] sourceDates = null;
                     for (int i = 0; i < sourceColumnCount; i++)
                     {
-                        if (sourceTable.AekJvb(i) == Ae6j8b7wY[j])
+                        if (sourceTable.AekJvb(i) == ColumnNames[j])
                         {
                             // A source column that is not a date column is read through Ae3j1w4z8j
                             // so it can still be subtracted as a date.
@@ -457,7 +457,7 @@ namespace PririTia
                     }
                     if (timeOperation == Strings.Tables.None)
                     {
-                        resultTable.addColumn(dates, Ae6j8b7wY[j]);
+                        resultTable.addColumn(dates, ColumnNames[j]);
                     }
                     else
                     {
@@ -561,14 +561,14 @@ namespace PririTia
                                 elapsed[i] = result;
                             }
                         }
-                        resultTable.addColumn(elapsed, Ae6j8b7wY[j]);
+                        resultTable.addColumn(elapsed, ColumnNames[j]);
                     }
                 }
                 else
                 {
                     // Columns of any other type, including type 0, are added to the result by name
                     // only, with no data.
-                    resultTable.Ae0x3qyy(Ae6j8b7wY[j]);
+                    resultTable.Ae0x3qyy(ColumnNames[j]);
                 }
                 // Cancellation is checked once per column, so any columns already added stay in
                 // resultTable.

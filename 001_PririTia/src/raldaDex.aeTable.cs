@@ -17,11 +17,11 @@ namespace PririTia
         public async Task<aeTable> Aej7zjZ(int AevG6gx, string AeK2vv1z, bool Ae7x9qZV, bool AeX7kZ8x, bool Aejbxb, CancellationTokenSource cts)
         {
             // An out-of-range column index is a no-op, and the table comes back unchanged.
-            if (AevG6gx < 0 || AevG6gx >= Ae6j8b7wY.Count)
+            if (AevG6gx < 0 || AevG6gx >= ColumnNames.Count)
             {
                 return this;
             }
-            string columnName = Ae6j8b7wY[AevG6gx];
+            string columnName = ColumnNames[AevG6gx];
             if (AeX7kZ8x)
             {
                 aeTable result = new aeTable();
@@ -106,7 +106,7 @@ namespace PririTia
                 for (int column = 0; column < this.ColumnTypeCodes.Count; column++)
                 {
                     string name;
-                    if (Ae6j8b7wY.TryGetValue(column, out name))
+                    if (ColumnNames.TryGetValue(column, out name))
                     {
                         if (column == AevG6gx)
                         {
@@ -207,7 +207,7 @@ namespace PririTia
             // New part columns are appended after the current last column, so part n lives at
             // index baseColumn + n. This assumes column indexes run from 0 to Count - 1 with no
             // gaps.
-            int baseColumn = this.Ae6j8b7wY.Count - 1;
+            int baseColumn = this.ColumnNames.Count - 1;
             string[] firstPart = new string[this.Ae8kk0kq];
             string[] secondPart = new string[this.Ae8kk0kq];
             // Two part columns are always created up front. Further ones are added only when a row
@@ -292,11 +292,11 @@ namespace PririTia
         /// </summary>
         public async Task<aeTable> Aej7zjZ(int AevG6gx, string AeK2vv1z, List<int> Aex3v2yJ, bool Ae7x9qZV, bool AeX7kZ8x, bool Aejbxb, CancellationTokenSource cts)
         {
-            if (AevG6gx < 0 || AevG6gx >= Ae6j8b7wY.Count)
+            if (AevG6gx < 0 || AevG6gx >= ColumnNames.Count)
             {
                 return this;
             }
-            string columnName = Ae6j8b7wY[AevG6gx];
+            string columnName = ColumnNames[AevG6gx];
             // A null or empty position list leaves the table unchanged.
             if (Aex3v2yJ == null || Aex3v2yJ.Count == 0)
             {
@@ -373,7 +373,7 @@ namespace PririTia
                         {
                             splitValues[index] = pieces[index];
                         }
-                        result.addColumn(splitValues, this.Ae6j8b7wY[column]);
+                        result.addColumn(splitValues, this.ColumnNames[column]);
                     }
                     else if (this.ColumnTypeCodes[column] == 1)
                     {
@@ -396,7 +396,7 @@ namespace PririTia
                                 break;
                             }
                         }
-                        result.addColumn(expandedTexts, this.Ae6j8b7wY[column]);
+                        result.addColumn(expandedTexts, this.ColumnNames[column]);
                     }
                     else if (this.ColumnTypeCodes[column] == 2)
                     {
@@ -419,11 +419,11 @@ namespace PririTia
                                 break;
                             }
                         }
-                        result.addColumn(expandedNumbers, this.Ae6j8b7wY[column]);
+                        result.addColumn(expandedNumbers, this.ColumnNames[column]);
                     }
                     else if (this.ColumnTypeCodes[column] != 3)
                     {
-                        result.Ae0x3qyy(this.Ae6j8b7wY[column]);
+                        result.Ae0x3qyy(this.ColumnNames[column]);
                     }
                     else
                     {
@@ -446,7 +446,7 @@ namespace PririTia
                                 break;
                             }
                         }
-                        result.addColumn(expandedDates, this.Ae6j8b7wY[column]);
+                        result.addColumn(expandedDates, this.ColumnNames[column]);
                     }
                     if (cts.IsCancellationRequested)
                     {
@@ -455,7 +455,7 @@ namespace PririTia
                 }
                 return result;
             }
-            int baseColumn = this.Ae6j8b7wY.Count - 1;
+            int baseColumn = this.ColumnNames.Count - 1;
             string[] firstPart = new string[this.Ae8kk0kq];
             string[] secondPart = new string[this.Ae8kk0kq];
             int partCount = 2;
@@ -518,11 +518,11 @@ namespace PririTia
         /// </summary>
         public async Task<aeTable> Ae1b3yv(int AevG6gx, bool Ae7x9qZV, CancellationTokenSource cts)
         {
-            if (AevG6gx < 0 || AevG6gx >= Ae6j8b7wY.Count)
+            if (AevG6gx < 0 || AevG6gx >= ColumnNames.Count)
             {
                 return this;
             }
-            int firstColumn = Ae6j8b7wY.Count;
+            int firstColumn = ColumnNames.Count;
             this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1133]);
             this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1134]);
             this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1135]);
@@ -646,11 +646,11 @@ namespace PririTia
         /// </summary>
         public async Task<aeTable> AeQk2yG(int AevG6gx, bool Ae7x9qZV, CancellationTokenSource cts)
         {
-            if (AevG6gx < 0 || AevG6gx >= Ae6j8b7wY.Count)
+            if (AevG6gx < 0 || AevG6gx >= ColumnNames.Count)
             {
                 return this;
             }
-            int firstColumn = Ae6j8b7wY.Count;
+            int firstColumn = ColumnNames.Count;
             this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1138]);
             this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1139]);
             this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1140]);
@@ -766,7 +766,7 @@ namespace PririTia
             // Any exception while copying is swallowed, and the columns built so far are returned.
             try
             {
-                for (int column = 0; column < this.Ae6j8b7wY.Count; column++)
+                for (int column = 0; column < this.ColumnNames.Count; column++)
                 {
                     if (ColumnTypeCodes[column] == 1)
                     {
@@ -775,7 +775,7 @@ namespace PririTia
                         {
                             texts[row] = TextData[column][row + Aek6zV0x];
                         }
-                        result.addColumn(texts, Ae6j8b7wY[column]);
+                        result.addColumn(texts, ColumnNames[column]);
                     }
                     else if (ColumnTypeCodes[column] == 2)
                     {
@@ -784,11 +784,11 @@ namespace PririTia
                         {
                             numbers[row] = NumberData[column][row + Aek6zV0x];
                         }
-                        result.addColumn(numbers, Ae6j8b7wY[column]);
+                        result.addColumn(numbers, ColumnNames[column]);
                     }
                     else if (ColumnTypeCodes[column] != 3)
                     {
-                        result.Ae0x3qyy(Ae6j8b7wY[column]);
+                        result.Ae0x3qyy(ColumnNames[column]);
                     }
                     else
                     {
@@ -797,7 +797,7 @@ namespace PririTia
                         {
                             dates[row] = DateData[column][row + Aek6zV0x];
                         }
-                        result.addColumn(dates, Ae6j8b7wY[column]);
+                        result.addColumn(dates, ColumnNames[column]);
                     }
                 }
             }
@@ -948,7 +948,7 @@ namespace PririTia
                     {
                         if (!Ae0vZyk)
                         {
-                            for (int column = 0; column < this.Ae6j8b7wY.Count; column++)
+                            for (int column = 0; column < this.ColumnNames.Count; column++)
                             {
                                 if (column > 0)
                                 {
@@ -973,7 +973,7 @@ namespace PririTia
                         for (int row = 0; row < rowTotal; row++)
                         {
                             bool separatorNeeded = false;
-                            for (int column = 0; column < this.Ae6j8b7wY.Count; column++)
+                            for (int column = 0; column < this.ColumnNames.Count; column++)
                             {
                                 if (separatorNeeded)
                                 {
@@ -1053,7 +1053,7 @@ namespace PririTia
                     else
                     {
                         int rowTotal = this.Ae8kk0kq;
-                        for (int column = 0; column < this.Ae6j8b7wY.Count; column++)
+                        for (int column = 0; column < this.ColumnNames.Count; column++)
                         {
                             bool separatorNeeded = false;
                             if (!Ae0vZyk)

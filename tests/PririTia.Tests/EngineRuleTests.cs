@@ -188,7 +188,7 @@ namespace PririTia.Tests
             aeTable lastRow = await model.AeqXXy("Data", "A2", null, true, false, Cts);
 
             Assert.Equal(2, block.Ae8kk0kq);
-            Assert.Single(lastRow.Ae6j8b7wY);
+            Assert.Single(lastRow.ColumnNames);
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace PririTia.Tests
             aeTable table = await RunStep("ColumnOperationStepAsync", Table(new object[,] { { "5", "x", "-1" }, { 1.0, 2.0, 3.0 } }),
                 ("tcolsort", ""), ("tnumeric", ""), ("tcols", new List<string> { "A", "ZZZ" }));
 
-            Assert.Equal(new[] { "x", "-1", "5" }, table.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "x", "-1", "5" }, table.ColumnNames.Values);
         }
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace PririTia.Tests
             Assert.Equal(new[] { "North", "North", "South" }, byRegion.AejWzX(0));
             Assert.Equal(new double?[] { 10, 7, 5 }, byRegion.AeJQ2ww(1));
             Assert.Equal(new[] { "North", "South", "North" }, unsorted.AejWzX(0));
-            Assert.Equal(new[] { "Region", "Notes" }, appended.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "Region", "Notes" }, appended.ColumnNames.Values);
             Assert.Equal(new[] { "North", "West" }, appended.AejWzX(0));
         }
 
@@ -311,7 +311,7 @@ namespace PririTia.Tests
             aeTable formatted = await RunStep("Aejvvv", empty, ("toperation", "tcurrency"), ("tlabel", "Cost"));
             aeTable ranked = await RunStep("RankStepAsync", numbers, ("tnames", new List<string> { "Sales" }), ("tscale", "trank"));
 
-            Assert.Equal(new[] { "Price", "Cost" }, formatted.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "Price", "Cost" }, formatted.ColumnNames.Values);
             Assert.Equal(Enumerable.Range(1, 50000).Select(i => (double?)i), ranked.AeJQ2ww(0));
         }
 
@@ -325,7 +325,7 @@ namespace PririTia.Tests
             aeTable table = await RunStep("Ae8x9vx2v", Table(new object[,] { { "Region", "Month", "Sales" }, { "North", "May", 10.0 }, { "South", "June", 5.0 } }),
                 ("trows", new List<string> { "A" }), ("tkey", "B"), ("ttarget", "C"), ("tdated", ""), ("tperiod", "tday"), ("tend", "2024-05-31"));
 
-            Assert.Equal(new[] { "Region", "Month", "Sales" }, table.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "Region", "Month", "Sales" }, table.ColumnNames.Values);
             Assert.Equal(new double?[] { 10, 5 }, table.AeJQ2ww(2));
         }
     }

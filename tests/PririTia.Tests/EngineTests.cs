@@ -39,7 +39,7 @@ namespace PririTia.Tests
 
         private static aeTable Prices() => Read(new object[,] { { "Product", "Price" }, { "Tea", 2.5 }, { "Coffee", 4.0 }, { "Cocoa", 3.0 } });
 
-        private static string[] Column(aeTable table, string name) => table.AejWzX(table.Ae6j8b7wY.First(c => c.Value == name).Key);
+        private static string[] Column(aeTable table, string name) => table.AejWzX(table.ColumnNames.First(c => c.Value == name).Key);
 
         [Fact]
         public void Top_rows_are_the_first_rows_of_every_column()
@@ -56,7 +56,7 @@ namespace PririTia.Tests
         {
             aeTable table = Read(new object[,] { { "Name", "Ann", "Bob" }, { "Age", 30.0, 40.0 } }, transposed: true);
 
-            Assert.Equal(new[] { "Name", "Age" }, table.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "Name", "Age" }, table.ColumnNames.Values);
             Assert.Equal(1, table.Ae0x2jyK(0));
             Assert.Equal(2, table.Ae0x2jyK(1));
             Assert.Equal(new double?[] { 30, 40 }, table.AeJQ2ww(1));
@@ -70,7 +70,7 @@ namespace PririTia.Tests
                 ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.Aex8z5z6w, new CancellationTokenSource());
 
             Assert.Null(error);
-            Assert.Equal(new[] { "Region", "Product", "Sales", "Price" }, joined.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "Region", "Product", "Sales", "Price" }, joined.ColumnNames.Values);
             Assert.Equal(new[] { "2.5", "2.5", "4", "2.5" }, Column(joined, "Price"));
             Assert.Equal(4, joined.Ae8kk0kq);
         }
@@ -137,7 +137,7 @@ namespace PririTia.Tests
                 WorkbookPane.DatePeriod.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
 
             Assert.True(string.IsNullOrEmpty(pivot.Aevvyy));
-            Assert.Equal(new[] { "Region", "Tea", "Coffee" }, pivot.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "Region", "Tea", "Coffee" }, pivot.ColumnNames.Values);
             Assert.Equal(new[] { "North", "South" }, Column(pivot, "Region"));
             Assert.Equal(new double?[] { 13, 5 }, pivot.AeJQ2ww(1));
             Assert.Equal(new double?[] { 7, null }, pivot.AeJQ2ww(2));
@@ -256,10 +256,10 @@ namespace PririTia.Tests
             aeTable pivot = await Sales().PivotByIndexColumn(new List<int> { 0 }, false, false, 1, 2, ePriority.AebJQv, "yyyy-MM-dd",
                 WorkbookPane.DatePeriod.Aevg1bJ, null, null, false, false, cancelled);
 
-            Assert.Equal(0, joined.Ae6j8b7wY.Count);
-            Assert.Equal(0, kept.Ae6j8b7wY.Count);
+            Assert.Equal(0, joined.ColumnNames.Count);
+            Assert.Equal(0, kept.ColumnNames.Count);
             Assert.Equal(1, pivot.Ae8kk0kq);
-            Assert.Single(pivot.Ae6j8b7wY);
+            Assert.Single(pivot.ColumnNames);
         }
     }
 }

@@ -175,7 +175,7 @@ namespace PririTia.Tests
             Assert.Equal(new double?[] { 1, 3 }, kept.AeXqB5q[1]);
 
             // A number column of that name does not count: the result is empty.
-            Assert.Equal(0, new Ads.Connector().FilterRows(table, "value", "1").Ae6j8b7wY.Count);
+            Assert.Equal(0, new Ads.Connector().FilterRows(table, "value", "1").ColumnNames.Count);
         }
     }
 }

@@ -172,7 +172,7 @@ namespace PririTia.Tests
 
                 // The engine turns the connector's object[] into its table (WorkbookPane.Ae5hzd6s).
                 aeTable table = new aeTable(Assert.IsType<object[]>(await step));
-                Assert.Equal(new[] { "country", "sessions" }, table.Ae6j8b7wY.Values);
+                Assert.Equal(new[] { "country", "sessions" }, table.ColumnNames.Values);
                 Assert.Equal(new[] { "France", "Spain" }, table.AejWzX(0));
                 Assert.Equal(new[] { "12", "3" }, table.AejWzX(1));
             }

@@ -677,7 +677,7 @@ namespace PririTia.Function
             CurrentColumns.Clear();
 
             aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
-            SortedDictionary<Int32, String> names = current.Ae6j8b7wY;
+            SortedDictionary<Int32, String> names = current.ColumnNames;
             SortedDictionary<Int32, Int32> types = current.ColumnTypeCodes;
             foreach (Int32 index in names.Keys)
             {
@@ -756,7 +756,7 @@ namespace PririTia.Function
             AllKeyColumns.Clear();
 
             aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
-            SortedDictionary<Int32, String> currentNames = current.Ae6j8b7wY;
+            SortedDictionary<Int32, String> currentNames = current.ColumnNames;
             aeTable other = null;
 
             if (isTable)
@@ -775,7 +775,7 @@ namespace PririTia.Function
             if (other == null)
                 return;
 
-            SortedDictionary<Int32, String> otherNames = other.Ae6j8b7wY;
+            SortedDictionary<Int32, String> otherNames = other.ColumnNames;
             foreach (Int32 index in currentNames.Keys)
             {
                 String name = currentNames[index];
@@ -802,7 +802,7 @@ namespace PririTia.Function
             NewKeyColumns.Clear();
 
             aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
-            SortedDictionary<Int32, String> currentNames = current.Ae6j8b7wY;
+            SortedDictionary<Int32, String> currentNames = current.ColumnNames;
             aeTable other = null;
 
             if (isTable)
@@ -819,7 +819,7 @@ namespace PririTia.Function
             if (other == null)
                 return;
 
-            SortedDictionary<Int32, String> otherNames = other.Ae6j8b7wY;
+            SortedDictionary<Int32, String> otherNames = other.ColumnNames;
             SortedDictionary<Int32, Int32> otherTypes = other.ColumnTypeCodes;
             foreach (Int32 index in otherNames.Keys)
             {
@@ -864,7 +864,7 @@ namespace PririTia.Function
             String column = CurrentColumn;
 
             aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
-            SortedDictionary<Int32, String> names = current.Ae6j8b7wY;
+            SortedDictionary<Int32, String> names = current.ColumnNames;
 
             foreach (Int32 index in names.Keys)
                 if (names[index] == column)

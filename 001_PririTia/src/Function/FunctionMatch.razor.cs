@@ -759,8 +759,8 @@ namespace PririTia.Function
             }
             if (table == null) return;
 
-            var LIndexColumnLetters = _popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
-            var RIndexColumnLetters = table.Ae6j8b7wY;
+            var LIndexColumnLetters = _popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+            var RIndexColumnLetters = table.ColumnNames;
 
             foreach (var item in LIndexColumnLetters.Keys)
             {

@@ -710,7 +710,7 @@ namespace PririTia.Function
             Columns.Clear();
             SelectedColumn = null;
 
-            var columns = table.Ae6j8b7wY;
+            var columns = table.ColumnNames;
             foreach (int index in columns.Keys)
             {
                 columns.TryGetValue(index, out string? headerName);

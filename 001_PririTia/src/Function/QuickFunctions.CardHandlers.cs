@@ -101,7 +101,7 @@ namespace PririTia.Function
 
                 using (var api = new CancelScope(Ae6v8vW0z.AebQxk))
                 {
-                    var names = queryTable.Ae6j8b7wY;
+                    var names = queryTable.ColumnNames;
                     var indexes = queryTable.ColumnTypeCodes;
 
                     // The loop runs over the count of indexes, so names needs at least that many

@@ -155,7 +155,7 @@ public partial class QuickFunctions
 				List<string> options = [];
 				string currentSecond = Aevy1v;
 				string currentFirst = Aexk8y;
-				SortedDictionary<int, string> headers = queryTable.Ae6j8b7wY;
+				SortedDictionary<int, string> headers = queryTable.ColumnNames;
 				if (AewVW)
 				{
 					optionsWithNone.Add(NoPivotEntry);

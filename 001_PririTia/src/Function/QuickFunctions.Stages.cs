@@ -195,7 +195,7 @@ namespace PririTia.Function
             // placeholder, so header i sits at c[i]. Example: with headers {0:"Name", 1:"Age"} in
             // name mode, b = [placeholder, "Name", "Age"] and c = ["Name", "Age"].
             b.Add(NoPivotEntry);
-            SortedDictionary<int, string> headers = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;// Get current table headers.
+            SortedDictionary<int, string> headers = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;// Get current table headers.
             foreach (int a in headers.Keys)
             {
                 headers.TryGetValue(a, out string v);
@@ -674,7 +674,7 @@ namespace PririTia.Function
         {
             try
             {
-                AeqxwV = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+                AeqxwV = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
                 Ae7jKZQ.Clear();
                 if (AeVJv1x.Count == 0)
                 {
@@ -899,7 +899,7 @@ namespace PririTia.Function
         {
             try
             {
-                AeQVXx = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+                AeQVXx = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
                 string previous = AekJ1x;
                 AekJ1x = null;
                 AeQqxJ.Clear();

@@ -98,7 +98,7 @@ namespace PririTia.Function
 		{
 			try
 			{
-				AeQg8zX = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+				AeQg8zX = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
 				string previous = Ae2v3yY;
 				Ae2v3yY = null;
 				Aeq6kV5k.Clear();
@@ -589,7 +589,7 @@ namespace PririTia.Function
 		private async Task AeWZ3q(CancellationTokenSource cts)
 		{
 			List<string> columns = [];
-			SortedDictionary<int, string> names = queryTable.Ae6j8b7wY;
+			SortedDictionary<int, string> names = queryTable.ColumnNames;
 			SortedDictionary<int, int> types = queryTable.ColumnTypeCodes;
 			// Columns of type 2 are left out, and so are the two labels already picked elsewhere.
 			foreach (int fi in names.Keys)

@@ -608,13 +608,13 @@ namespace PririTia.alleLix
                     // The lookup goes by header text rather than position, because the response's
                     // column order is not fixed here. If a header appears twice, the last match
                     // wins.
-                    foreach (int keyIndex in responseDataFrame.Ae6j8b7wY.Keys)
+                    foreach (int keyIndex in responseDataFrame.ColumnNames.Keys)
                     {
-                        if (responseDataFrame.Ae6j8b7wY[keyIndex] == "name")
+                        if (responseDataFrame.ColumnNames[keyIndex] == "name")
                         {
                             nameIndex = keyIndex;
                         }
-                        if (responseDataFrame.Ae6j8b7wY[keyIndex] == "id")
+                        if (responseDataFrame.ColumnNames[keyIndex] == "id")
                         {
                             idIndex = keyIndex;
                         }
@@ -716,13 +716,13 @@ namespace PririTia.alleLix
 
                 int nameIndex = -1;
                 int idIndex = -1;
-                foreach (int keyIndex in responseDataFrame.Ae6j8b7wY.Keys)
+                foreach (int keyIndex in responseDataFrame.ColumnNames.Keys)
                 {
-                    if (responseDataFrame.Ae6j8b7wY[keyIndex] == "name")
+                    if (responseDataFrame.ColumnNames[keyIndex] == "name")
                     {
                         nameIndex = keyIndex;
                     }
-                    if (responseDataFrame.Ae6j8b7wY[keyIndex] == "id")
+                    if (responseDataFrame.ColumnNames[keyIndex] == "id")
                     {
                         idIndex = keyIndex;
                     }
@@ -821,7 +821,7 @@ namespace PririTia.alleLix
                     // "2020-03-04 05:06:07", and the typed list replaces the column under its
                     // existing header.
                     formattedRunDateList = returnObject.AeQ1wjJ(field, "yyyy-MM-dd HH:mm:ss");
-                    returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.ColumnNames[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("runDate");
@@ -829,7 +829,7 @@ namespace PririTia.alleLix
                 {
                     List<DateTime?> formattedRunDateList = new List<DateTime?>(returnObject.Ae8kk0kq);
                     formattedRunDateList = returnObject.AeQ1wjJ(field, "yyyy-MM-dd HH:mm:ss");
-                    returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.ColumnNames[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("impressionsSum");
@@ -839,7 +839,7 @@ namespace PririTia.alleLix
                     // The numeric text is converted to nullable doubles, and the typed list
                     // replaces the column under its existing header.
                     formattedImpressionsSumList = returnObject.Ae0ywW(field);
-                    returnObject.ReplaceColumn(field, formattedImpressionsSumList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedImpressionsSumList, returnObject.ColumnNames[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("clicks");
@@ -847,7 +847,7 @@ namespace PririTia.alleLix
                 {
                     List<double?> formattedClicksList = new List<double?>(returnObject.Ae8kk0kq);
                     formattedClicksList = returnObject.Ae0ywW(field);
-                    returnObject.ReplaceColumn(field, formattedClicksList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedClicksList, returnObject.ColumnNames[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("conversions");
@@ -855,7 +855,7 @@ namespace PririTia.alleLix
                 {
                     List<double?> formattedConversionsList = new List<double?>(returnObject.Ae8kk0kq);
                     formattedConversionsList = returnObject.Ae0ywW(field);
-                    returnObject.ReplaceColumn(field, formattedConversionsList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedConversionsList, returnObject.ColumnNames[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("deliveries");
@@ -863,7 +863,7 @@ namespace PririTia.alleLix
                 {
                     List<double?> formattedDeliveriesList = new List<double?>(returnObject.Ae8kk0kq);
                     formattedDeliveriesList = returnObject.Ae0ywW(field);
-                    returnObject.ReplaceColumn(field, formattedDeliveriesList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedDeliveriesList, returnObject.ColumnNames[field]);
                 }
             }
             return returnObject.objects();

@@ -41,10 +41,10 @@ namespace PririTia.alleLix
             DataFrame  o = await this.AeQ3kYw(g[4236], b , account, cts);
             // Column 0 is returned only when the first header matches one of two names. Any other
             // shape gives an empty list.
-            if (o.Ae6j8b7wY.Count > 0)
+            if (o.ColumnNames.Count > 0)
             {
-                if (o.Ae6j8b7wY[0] == g[4241]) return o.AekqZX[0];
-                if (o.Ae6j8b7wY[0] == g[172]) return o.AekqZX[0];
+                if (o.ColumnNames[0] == g[4241]) return o.AekqZX[0];
+                if (o.ColumnNames[0] == g[172]) return o.AekqZX[0];
             }
             return new List<string>();
         }
@@ -122,7 +122,7 @@ namespace PririTia.alleLix
                 // == end fix rowLimit to determine if there is another run ==
             }
 
-            SortedDictionary<int, string> headers = result.Ae6j8b7wY;
+            SortedDictionary<int, string> headers = result.ColumnNames;
             // The headers are reshaped only when the response has more columns than AekJq0v names.
             // Otherwise the raw table goes straight to sorting.
             if (headers.Count > AekJq0v.Count)
@@ -195,14 +195,14 @@ namespace PririTia.alleLix
                 //add new columns
                 DataFrame table = new DataFrame();
                 int nRows = result.Ae8kk0kq;
-                int nCols = AexX6kx.Ae6j8b7wY.Count;
+                int nCols = AexX6kx.ColumnNames.Count;
                 for (int i = 0; i < nCols; i++)
                 {
                     // Each column of AexX6kx is a constant. Its first value is repeated for every
                     // result row, so AexX6kx must hold at least one row in each column it defines.
                     if (AexX6kx.ColumnTypeCodes[i] == 1)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         string s = AexX6kx.AekqZX[i][0];
                         List<string> d = new List<string>();
                         for (int j = 0; j < nRows; j++)
@@ -213,7 +213,7 @@ namespace PririTia.alleLix
                     }
                     else if (AexX6kx.ColumnTypeCodes[i] == 2)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         double? s = AexX6kx.AeXqB5q[i][0];
                         List<double?> d = new List<double?>();
                         for (int j = 0; j < nRows; j++)
@@ -224,7 +224,7 @@ namespace PririTia.alleLix
                     }
                     else if (AexX6kx.ColumnTypeCodes[i] == 3)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         DateTime? d = AexX6kx.AeKZgX[i][0];
                         List<DateTime?> l = new List<DateTime?>();
                         for (int j = 0; j < nRows; j++)
@@ -236,7 +236,7 @@ namespace PririTia.alleLix
                 }
 
                 SortedDictionary<int, int> typeD = result.ColumnTypeCodes;
-                int colN = result.Ae6j8b7wY.Count;
+                int colN = result.ColumnNames.Count;
                 List<string> columns = new List<string>();
                 columns.AddRange(AekJq0v);
                 columns.AddRange(Aevk0jy);
@@ -284,9 +284,9 @@ namespace PririTia.alleLix
             if (AeVWkX.Count == 0 && Ae3vQXB > 0)
             {
                 string sColN = g[2523];
-                for (int j = 0; j < result.Ae6j8b7wY.Count(); j++)
+                for (int j = 0; j < result.ColumnNames.Count(); j++)
                 {
-                    if (result.Ae6j8b7wY[j] == sColN)
+                    if (result.ColumnNames[j] == sColN)
                     {
                         ai.Add(j);
                         sortFlags.Add(j, false);
@@ -301,9 +301,9 @@ namespace PririTia.alleLix
                     // The column name is the text after the g[287] separator. A key with no
                     // separator uses the whole string, since IndexOf returns -1.
                     string sColN = d.Substring(d.IndexOf(g[287]) + 1);
-                    for (int j = 0; j < result.Ae6j8b7wY.Count(); j++)
+                    for (int j = 0; j < result.ColumnNames.Count(); j++)
                     {
-                        if (result.Ae6j8b7wY[j] == sColN)
+                        if (result.ColumnNames[j] == sColN)
                         {
                             ai.Add(j);
                             // The flag is true when the key starts with g[4346]. A key whose
@@ -324,7 +324,7 @@ namespace PririTia.alleLix
                 {
                     DataFrame sorted = new DataFrame();
                     int rowCount = result.Ae8kk0kq;
-                    int colCount = result.Ae6j8b7wY.Count;
+                    int colCount = result.ColumnNames.Count;
                     for (int i = 0; i < colCount; i++)
                     {
                         int type = result.Ae0x2jyK(i);
@@ -443,7 +443,7 @@ namespace PririTia.alleLix
                 }
             }
 
-            SortedDictionary<int, string> headers = result.Ae6j8b7wY;
+            SortedDictionary<int, string> headers = result.ColumnNames;
             if (headers.Count > AekJq0v.Count)
             {
                 for (int i = 0; i < AekJq0v.Count; i++)
@@ -508,12 +508,12 @@ namespace PririTia.alleLix
                 //add new columns
                 DataFrame table = new DataFrame();
                 int nRows = result.Ae8kk0kq;
-                int nCols = AexX6kx.Ae6j8b7wY.Count;
+                int nCols = AexX6kx.ColumnNames.Count;
                 for(int i = 0; i < nCols; i++)
                 {
                     if (AexX6kx.ColumnTypeCodes[i] == 1)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         string s = AexX6kx.AekqZX[i][0];
                         List<string> d = new List<string>();
                         for (int j = 0; j < nRows; j++)
@@ -524,7 +524,7 @@ namespace PririTia.alleLix
                     }
                     else if(AexX6kx.ColumnTypeCodes[i] == 2)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         double? s = AexX6kx.AeXqB5q[i][0];
                         List<double?> d = new List<double?>();
                         for (int j = 0; j < nRows; j++)
@@ -535,7 +535,7 @@ namespace PririTia.alleLix
                     }
                     else if (AexX6kx.ColumnTypeCodes[i] == 3)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         DateTime? d = AexX6kx.AeKZgX[i][0];
                         List<DateTime?> l = new List<DateTime?>();
                         for(int j = 0; j < nRows; j++)
@@ -547,7 +547,7 @@ namespace PririTia.alleLix
                 }
 
                 SortedDictionary<int, int> typeD = result.ColumnTypeCodes;
-                int colN = result.Ae6j8b7wY.Count;
+                int colN = result.ColumnNames.Count;
                 List<string> columns = new List<string>();
                 columns.AddRange(AekJq0v);
                 columns.AddRange(Aevk0jy);
@@ -560,7 +560,7 @@ namespace PririTia.alleLix
                     if (AekJq0v.Contains(g[4324]))
                     {
                         int ii = 0;
-                        if (result.Ae6j8b7wY[colN - 1] == g[4347])
+                        if (result.ColumnNames[colN - 1] == g[4347])
                         {
                             string s = result.AekqZX[colN - 1][0];
                             List<double?> d = new List<double?>();
@@ -586,7 +586,7 @@ namespace PririTia.alleLix
                             columns.Add(g[4348]);
                         }
                     }
-                    else if (result.Ae6j8b7wY[colN - 1] == g[4349])
+                    else if (result.ColumnNames[colN - 1] == g[4349])
                     {
                         int ii = 0;
                         string s = result.AekqZX[colN - 1][0];
@@ -657,9 +657,9 @@ namespace PririTia.alleLix
             if (AeVWkX.Count == 0 && Ae3vQXB > 0)
             {
                 string sColN = g[2523];
-                for (int j = 0; j < result.Ae6j8b7wY.Count(); j++)
+                for (int j = 0; j < result.ColumnNames.Count(); j++)
                 {
-                    if (result.Ae6j8b7wY[j] == sColN)
+                    if (result.ColumnNames[j] == sColN)
                     {
                         ai.Add(j);
                         sortFlags.Add(j, false);
@@ -673,9 +673,9 @@ namespace PririTia.alleLix
                 {
 
                     string sColN = d.Substring(d.IndexOf(g[287]) + 1);
-                    for (int j = 0; j < result.Ae6j8b7wY.Count(); j++)
+                    for (int j = 0; j < result.ColumnNames.Count(); j++)
                     {
-                        if (result.Ae6j8b7wY[j] == sColN)
+                        if (result.ColumnNames[j] == sColN)
                         {
                             ai.Add(j);
                             sortFlags.Add(j, d.StartsWith(g[4346]));
@@ -692,7 +692,7 @@ namespace PririTia.alleLix
                 {
                     DataFrame sorted = new DataFrame();
                     int rowCount = result.Ae8kk0kq;
-                    int colCount = result.Ae6j8b7wY.Count();
+                    int colCount = result.ColumnNames.Count();
                     for (int i = 0; i < colCount; i++)
                     {
                         int type = result.Ae0x2jyK(i);
@@ -740,7 +740,7 @@ namespace PririTia.alleLix
                             }
                             sorted.addColumn(dst, result.AekJvb(i));
                         }
-                        else if (result.Ae6j8b7wY[i] == g[2523] || result.Ae6j8b7wY[i] == g[4350] || result.Ae6j8b7wY[i] == g[4351] || result.Ae6j8b7wY[i] == g[922])
+                        else if (result.ColumnNames[i] == g[2523] || result.ColumnNames[i] == g[4350] || result.ColumnNames[i] == g[4351] || result.ColumnNames[i] == g[922])
                         {
                             List<double?> empty = new List<double?>(new double?[limit]);
                             sorted.addColumn(empty, result.AekJvb(i));
@@ -763,15 +763,15 @@ namespace PririTia.alleLix
                     List<int> nn = new List<int>();
                     // The keys are copied first so the dictionary values can be changed while
                     // looping.
-                    foreach (int i in result.Ae6j8b7wY.Keys) {
+                    foreach (int i in result.ColumnNames.Keys) {
                         nn.Add(i);
                     }
                     foreach (int j in nn) {
                         try {
                             bool mapped = false;
                             foreach (Item s in ae.AeJgG3q) {
-                                if (result.Ae6j8b7wY[j] == s.Key) {
-                                    result.Ae6j8b7wY[j] = s.Value;
+                                if (result.ColumnNames[j] == s.Key) {
+                                    result.ColumnNames[j] = s.Value;
                                     mapped = true;
                                     break;
                                 }
@@ -779,11 +779,11 @@ namespace PririTia.alleLix
                             if (!mapped) {
                                 foreach (Item s in ae.AeXGvq) {
 
-                                    string name = result.Ae6j8b7wY[j] ?? string.Empty;
+                                    string name = result.ColumnNames[j] ?? string.Empty;
                                     if (name.EndsWith(s.Key)) {
                                         // Replace swaps every occurrence of the key, not only the
                                         // suffix that matched.
-                                        result.Ae6j8b7wY[j] = name.Replace(s.Key, s.Value);
+                                        result.ColumnNames[j] = name.Replace(s.Key, s.Value);
                                         break;
                                     }
                                 }

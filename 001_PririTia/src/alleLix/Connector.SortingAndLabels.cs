@@ -41,7 +41,7 @@ namespace PririTia.alleLix
             }
             // A key that names a column dt does not have is skipped without sorting anything. In
             // that case newIdx receives nothing for these rows.
-            if (column >= dt.Ae6j8b7wY.Count)
+            if (column >= dt.ColumnNames.Count)
             {
                 return null;
             }

@@ -404,11 +404,11 @@ namespace PririTia.alleLix
                                 // A non-empty status replaces the overall one unless an earlier
                                 // part already reported something other than "OK".
                                 if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
-                                for (int column = 0; column < partResult.Ae6j8b7wY.Count; column++)
+                                for (int column = 0; column < partResult.ColumnNames.Count; column++)
                                 {
                                     try
                                     {
-                                        if (partResult.Ae6j8b7wY[column].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true)
+                                        if (partResult.ColumnNames[column].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true)
                                         {
                                             try
                                             {
@@ -423,12 +423,12 @@ namespace PririTia.alleLix
                                                 // The date column is renamed, and its header entry
                                                 // is updated to match so the merge can still find
                                                 // it. The break stops scanning this part's columns.
-                                                if (friendlyNames == true) { partResult.Ae6j8b7wY[column] = raldaDex.g[3841]; partResult.AekqZX[column] = ordinals; for (int h = 0; h < headers.Count; h++) { if (headers[h] == raldaDex.g[1461]) { headers[h] = raldaDex.g[3841]; break; } } break; }
-                                                else { partResult.Ae6j8b7wY[column] = raldaDex.g[4327]; partResult.AekqZX[column] = ordinals; for (int h = 0; h < headers.Count; h++) { if (headers[h] == raldaDex.g[666]) { headers[h] = raldaDex.g[4327]; break; } } break; }
+                                                if (friendlyNames == true) { partResult.ColumnNames[column] = raldaDex.g[3841]; partResult.AekqZX[column] = ordinals; for (int h = 0; h < headers.Count; h++) { if (headers[h] == raldaDex.g[1461]) { headers[h] = raldaDex.g[3841]; break; } } break; }
+                                                else { partResult.ColumnNames[column] = raldaDex.g[4327]; partResult.AekqZX[column] = ordinals; for (int h = 0; h < headers.Count; h++) { if (headers[h] == raldaDex.g[666]) { headers[h] = raldaDex.g[4327]; break; } } break; }
                                             }
                                             catch { break; }
                                         }
-                                        if (partResult.Ae6j8b7wY[column].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
+                                        if (partResult.ColumnNames[column].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
                                         {
                                             try
                                             {
@@ -551,7 +551,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -615,7 +615,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -700,7 +700,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -783,7 +783,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -863,7 +863,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -941,7 +941,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1012,7 +1012,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1083,7 +1083,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1122,7 +1122,7 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
                             try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
@@ -1145,21 +1145,21 @@ namespace PririTia.alleLix
                     DataFrame merged = new DataFrame();
                     merged.Aevvyy = result.Aevvyy;
                     List<int> valueColumns = new List<int>();
-                    for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                    for (int c = 0; c < result.ColumnNames.Count; c++)
                     {
                         // Column kind 1 copies text from AekqZX, kind 3 copies data from AeKZgX,
                         // and kind 0 adds a header only. Kind 2 columns are numeric values from
                         // AeXqB5q, collected here so they can be regrouped by metric.
-                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
+                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.ColumnNames[c]); }
                         else if (result.ColumnTypeCodes[c] == 2) { valueColumns.Add(c); }
-                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.ColumnNames[c]); }
+                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.ColumnNames[c]); }
                     }
                     List<string> doneMetrics = new List<string>();
                     for (int k = 0; k < valueColumns.Count; k++)
                     {
                         int column = valueColumns[k];
-                        string header = result.Ae6j8b7wY[column];
+                        string header = result.ColumnNames[column];
                         // An inline label ends with a space, so the text after the last space is
                         // the metric name. Columns that share it are pairs of the same metric from
                         // different periods or filter sets.
@@ -1168,14 +1168,14 @@ namespace PririTia.alleLix
                             string metric = header.Substring(header.LastIndexOf(' ') + 1);
                             if (doneMetrics.Contains(metric) == false)
                             {
-                                merged.addColumn(result.AeXqB5q[column], result.Ae6j8b7wY[column]);
+                                merged.addColumn(result.AeXqB5q[column], result.ColumnNames[column]);
                                 for (int m = k + 1; m < valueColumns.Count; m++)
                                 {
                                     int other = valueColumns[m];
-                                    string otherHeader = result.Ae6j8b7wY[other];
+                                    string otherHeader = result.ColumnNames[other];
                                     if (otherHeader.Contains(' ') && otherHeader.Substring(otherHeader.LastIndexOf(' ') + 1) == metric)
                                     {
-                                        merged.addColumn(result.AeXqB5q[other], result.Ae6j8b7wY[other]);
+                                        merged.addColumn(result.AeXqB5q[other], result.ColumnNames[other]);
                                         if ((comparePrevious || compareWeek || compareYear || compareCustom) && addChange || compareFilters && filterChange)
                                         {
                                             List<double?> change = new List<double?>();
@@ -1213,14 +1213,14 @@ namespace PririTia.alleLix
                             string metric = header.Substring(header.IndexOf(Environment.NewLine) + Environment.NewLine.Length);
                             if (doneMetrics.Contains(metric) == false)
                             {
-                                merged.addColumn(result.AeXqB5q[column], result.Ae6j8b7wY[column]);
+                                merged.addColumn(result.AeXqB5q[column], result.ColumnNames[column]);
                                 for (int m = k + 1; m < valueColumns.Count; m++)
                                 {
                                     int other = valueColumns[m];
-                                    string otherHeader = result.Ae6j8b7wY[other];
+                                    string otherHeader = result.ColumnNames[other];
                                     if (otherHeader.Contains(Environment.NewLine) && otherHeader.Substring(otherHeader.IndexOf(Environment.NewLine) + Environment.NewLine.Length) == metric)
                                     {
-                                        merged.addColumn(result.AeXqB5q[other], result.Ae6j8b7wY[other]);
+                                        merged.addColumn(result.AeXqB5q[other], result.ColumnNames[other]);
                                         if ((comparePrevious || compareWeek || compareYear || compareCustom) && addChange || compareFilters && filterChange)
                                         {
                                             List<double?> change = new List<double?>();
@@ -1255,28 +1255,28 @@ namespace PririTia.alleLix
                     DataFrame merged = new DataFrame();
                     merged.Aevvyy = result.Aevvyy;
                     List<int> valueColumns = new List<int>();
-                    for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                    for (int c = 0; c < result.ColumnNames.Count; c++)
                     {
-                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
+                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.ColumnNames[c]); }
                         else if (result.ColumnTypeCodes[c] == 2) { valueColumns.Add(c); }
-                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.ColumnNames[c]); }
+                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.ColumnNames[c]); }
                     }
                     List<string> doneMetrics = new List<string>();
                     for (int k = 0; k < valueColumns.Count; k++)
                     {
                         int column = valueColumns[k];
-                        string header = result.Ae6j8b7wY[column];
+                        string header = result.ColumnNames[column];
                         if (inlineLabels == true && header.Contains(' '))
                         {
                             string metric = header.Substring(header.LastIndexOf(' ') + 1);
                             if (doneMetrics.Contains(metric) == false)
                             {
-                                merged.addColumn(result.AeXqB5q[column], result.Ae6j8b7wY[column]);
+                                merged.addColumn(result.AeXqB5q[column], result.ColumnNames[column]);
                                 for (int m = k + 1; m < valueColumns.Count; m++)
                                 {
                                     int other = valueColumns[m];
-                                    string otherHeader = result.Ae6j8b7wY[other];
+                                    string otherHeader = result.ColumnNames[other];
                                     if (otherHeader.Contains(' ') && otherHeader.Substring(otherHeader.LastIndexOf(' ') + 1) == metric) { merged.addColumn(result.AeXqB5q[other], otherHeader); }
                                 }
                                 doneMetrics.Add(metric);
@@ -1287,11 +1287,11 @@ namespace PririTia.alleLix
                             string metric = header.Substring(header.LastIndexOf(Environment.NewLine) + Environment.NewLine.Length);
                             if (doneMetrics.Contains(metric) == false)
                             {
-                                merged.addColumn(result.AeXqB5q[column], result.Ae6j8b7wY[column]);
+                                merged.addColumn(result.AeXqB5q[column], result.ColumnNames[column]);
                                 for (int m = k + 1; m < valueColumns.Count; m++)
                                 {
                                     int other = valueColumns[m];
-                                    string otherHeader = result.Ae6j8b7wY[other];
+                                    string otherHeader = result.ColumnNames[other];
                                     if (otherHeader.Contains(Environment.NewLine) && otherHeader.Substring(otherHeader.LastIndexOf(Environment.NewLine) + Environment.NewLine.Length) == metric) { merged.addColumn(result.AeXqB5q[other], otherHeader); }
                                 }
                                 doneMetrics.Add(metric);
@@ -1304,11 +1304,11 @@ namespace PririTia.alleLix
             }
             if (realDates == true)
             {
-                for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                for (int c = 0; c < result.ColumnNames.Count; c++)
                 {
                     // Only the first date or period-start column is converted, and only when it is
                     // kind 1 text. It becomes a kind 3 column built by Ae3j1w4z8j.
-                    if (result.Ae6j8b7wY[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true || result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
+                    if (result.ColumnNames[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true || result.ColumnNames[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                     {
                         if (result.ColumnTypeCodes[c] == 1)
                         {
@@ -1325,9 +1325,9 @@ namespace PririTia.alleLix
                 // in the date format.
                 if (startOnly == true)
                 {
-                    for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                    for (int c = 0; c < result.ColumnNames.Count; c++)
                     {
-                        if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
+                        if (result.ColumnNames[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                         {
                             if (result.ColumnTypeCodes[c] == 3)
                             {
@@ -1342,9 +1342,9 @@ namespace PririTia.alleLix
                 // reformatted, and others are left as they are.
                 if (dateFormat != "yyyy-MM-dd")
                 {
-                    for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                    for (int c = 0; c < result.ColumnNames.Count; c++)
                     {
-                        if (result.Ae6j8b7wY[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1)
+                        if (result.ColumnNames[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1)
                         {
                             List<string> values = result.AekqZX[c];
                             int valueCount = values.Count;
@@ -1367,10 +1367,10 @@ namespace PririTia.alleLix
             }
             if (hourAsText == false)
             {
-                for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                for (int c = 0; c < result.ColumnNames.Count; c++)
                 {
                     // Compare layouts skip this step, because their hour columns hold ordinals.
-                    if (layout != raldaDex.g[4263] && result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
+                    if (layout != raldaDex.g[4263] && result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
                     {
                         if (result.ColumnTypeCodes[c] == 1)
                         {
@@ -1387,9 +1387,9 @@ namespace PririTia.alleLix
                 {
                     if (startOnly == true)
                     {
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                        for (int c = 0; c < result.ColumnNames.Count; c++)
                         {
-                            if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
+                            if (result.ColumnNames[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                             {
                                 if (result.ColumnTypeCodes[c] == 3)
                                 {
@@ -1402,9 +1402,9 @@ namespace PririTia.alleLix
                     }
                     if (hourFormat != "yyyy-MM-dd")
                     {
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                        for (int c = 0; c < result.ColumnNames.Count; c++)
                         {
-                            if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
+                            if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
                             {
                                 // Only a text hour column can be reformatted, so any other kind
                                 // ends the scan.

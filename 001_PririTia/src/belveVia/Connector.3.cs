@@ -1380,10 +1380,10 @@ namespace PririTia.belveVia
 
                   int dateColumn = -1;
 
-                  for (int column = 0; column < currentData.Ae6j8b7wY.Count; column++)
+                  for (int column = 0; column < currentData.ColumnNames.Count; column++)
                   {
                      // Detect a date dimension column based exclusively on friendly column name.
-                     if (currentData.Ae6j8b7wY[column] == raldaDex.g[666] && currentData.ColumnTypeCodes[column] == 3)
+                     if (currentData.ColumnNames[column] == raldaDex.g[666] && currentData.ColumnTypeCodes[column] == 3)
                      {
                         dateColumn = column;
                         break;
@@ -1661,10 +1661,10 @@ namespace PririTia.belveVia
                      List<String> colors = new List<String>();
 
                      int dateColumn = -1;
-                     for (int column = 0; column < previousData.Ae6j8b7wY.Count; column++)
+                     for (int column = 0; column < previousData.ColumnNames.Count; column++)
                      {
                         // Detect a date dimension column based exclusively on friendly column name.
-                        if (previousData.Ae6j8b7wY[column] == raldaDex.g[666] && previousData.ColumnTypeCodes[column] == 3)
+                        if (previousData.ColumnNames[column] == raldaDex.g[666] && previousData.ColumnTypeCodes[column] == 3)
                         {
                            dateColumn = column;
                            break;
@@ -1828,7 +1828,7 @@ namespace PririTia.belveVia
 
                      List<int> metricColumns = new List<int>();//store the indexes of all metric columns
 
-                     for (int i = 0; i < combinedData.Ae6j8b7wY.Count; i++)
+                     for (int i = 0; i < combinedData.ColumnNames.Count; i++)
                      {//iterate entire metadata columns
                         // Column types: 1 is a dimension, 2 a metric, 3 a date, and 0 a
                         // header-only column. Only metric columns take part in the difference and
@@ -1836,7 +1836,7 @@ namespace PririTia.belveVia
                         if (combinedData.ColumnTypeCodes[i] == 1)//if current column is a dimension, pass the column along
                         {
                            differenceData.addColumn(combinedData.AekqZX[i],//passing the column into anther metadata object
-                                                combinedData.Ae6j8b7wY[i]);
+                                                combinedData.ColumnNames[i]);
                         }
                         else if (combinedData.ColumnTypeCodes[i] == 2)//metric column
                         {
@@ -1845,11 +1845,11 @@ namespace PririTia.belveVia
                         else if (combinedData.ColumnTypeCodes[i] == 3)//if current column is a date, pass the time period to the new metadata
                         {
                            differenceData.addColumn(combinedData.AeKZgX[i],
-                                 combinedData.Ae6j8b7wY[i]);
+                                 combinedData.ColumnNames[i]);
                         }
                         else if (combinedData.ColumnTypeCodes[i] == 0)
                         {
-                           differenceData.Ae0x3qyy(combinedData.Ae6j8b7wY[i]);
+                           differenceData.Ae0x3qyy(combinedData.ColumnNames[i]);
                         }
                      }
 
@@ -1858,7 +1858,7 @@ namespace PririTia.belveVia
                      for (int j = 0; j < metricColumns.Count; j++)
                      {
                         var firstColumn = metricColumns[j];
-                        var firstHeader = combinedData.Ae6j8b7wY[firstColumn];
+                        var firstHeader = combinedData.ColumnNames[firstColumn];
                         if (firstHeader.Contains(Environment.NewLine))
                         {
                            //using new line charater to partition the string
@@ -1868,19 +1868,19 @@ namespace PririTia.belveVia
                            if (!handledHeaders.Contains(metricHeader))
                            {
                               differenceData.addColumn(combinedData.AeXqB5q[firstColumn],//add the old column entry from original data
-                                                   combinedData.Ae6j8b7wY[firstColumn]);
+                                                   combinedData.ColumnNames[firstColumn]);
 
                               for (int k = j + 1; k < metricColumns.Count; k++)
                               {
                                  var secondColumn = metricColumns[k];
-                                 var secondHeader = combinedData.Ae6j8b7wY[secondColumn];
+                                 var secondHeader = combinedData.ColumnNames[secondColumn];
                                  if (secondHeader.Contains(Environment.NewLine))
                                  {
                                     var secondMetricHeader = secondHeader.Substring(secondHeader.IndexOf(Environment.NewLine) + Environment.NewLine.Length);
                                     if (secondMetricHeader == metricHeader)
                                     {//if header are the same, then difference can be caculated
                                        differenceData.addColumn(combinedData.AeXqB5q[secondColumn],//add the old column entry from original data
-                                                      combinedData.Ae6j8b7wY[secondColumn]);
+                                                      combinedData.ColumnNames[secondColumn]);
                                        if (showDifference)
                                        {//if only present the difference
                                           var differences = new List<double?>();
@@ -1943,7 +1943,7 @@ namespace PririTia.belveVia
                #endregion
 
 
-               var headers = viewResult.Ae6j8b7wY;
+               var headers = viewResult.ColumnNames;
 
 
                var lineEnd = Environment.NewLine[Environment.NewLine.Length - 1];

@@ -176,7 +176,7 @@ namespace PririTia.belveVia
 
             // A sort column past the table's column count ends this level without adding these
             // rows to result.
-            if (cindex >= table.Ae6j8b7wY.Count) return null;
+            if (cindex >= table.ColumnNames.Count) return null;
             int ctype = table.Ae0x2jyK(cindex);
             List<int> order = new List<int>();
             string[] cvs = new string[0];

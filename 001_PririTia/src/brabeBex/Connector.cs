@@ -396,11 +396,11 @@ namespace PririTia.brabeBex {
         // codes are translated only in columns that end in the enum suffix. Every failure in this
         // block is swallowed and leaves the raw values in place.
         foreach (int key in data.TextData.Keys) {
-          if (data.Ae6j8b7wY[key] != null) {
+          if (data.ColumnNames[key] != null) {
 
             bool isLookup = false;
             foreach (var s in lookupSuffixes) {
-              if (data.Ae6j8b7wY[key].EndsWith(s)) {
+              if (data.ColumnNames[key].EndsWith(s)) {
                 isLookup = true;
                 break;
               }
@@ -469,7 +469,7 @@ namespace PririTia.brabeBex {
               }
 
               //translate from id to description
-              if (data.Ae6j8b7wY[key].EndsWith(raldaDex.g[3595])) {
+              if (data.ColumnNames[key].EndsWith(raldaDex.g[3595])) {
                 // Geo columns hold bare ids, so the prefix is added before lookup. Cells with no
                 // match keep their id.
                 for (int row = 0; row < data.Ae8kk0kq; row++) {
@@ -487,7 +487,7 @@ namespace PririTia.brabeBex {
                 }
               }
 
-            } else if (data.Ae6j8b7wY[key].EndsWith(raldaDex.g[3601])) {
+            } else if (data.ColumnNames[key].EndsWith(raldaDex.g[3601])) {
               // Enum labels are fetched once per query run and shared by every enum column. The
               // response must have a header row and exactly two columns, otherwise nothing is
               // translated.
@@ -533,9 +533,9 @@ namespace PririTia.brabeBex {
             // queried resource shows only its field name.
             string header = Ae2qkGg(col.Replace(raldaDex.g[3604], string.Empty).Replace(resourceName + raldaDex.g[288], string.Empty).Replace(raldaDex.g[3605], string.Empty)).Replace(raldaDex.g[3606], string.Empty);
             bool found = false;
-            foreach (int key in data.Ae6j8b7wY.Keys) {
+            foreach (int key in data.ColumnNames.Keys) {
               int kind = 1;
-              string columnName = data.Ae6j8b7wY[key];
+              string columnName = data.ColumnNames[key];
               columnName = columnName.Replace(raldaDex.g[59], raldaDex.g[288]);
               // A mask entry matches its exact column and any nested columns under it. So one mask
               // entry can produce several output columns, all with the same header.
@@ -614,7 +614,7 @@ namespace PririTia.brabeBex {
         sortFlag = sortFlags[column];
       }
       // A column index beyond the table is skipped rather than failing the whole sort.
-      if (column >= table.Ae6j8b7wY.Count) { return null; }
+      if (column >= table.ColumnNames.Count) { return null; }
       int columnType = table.Ae0x2jyK(column);
 
       List<int> order;

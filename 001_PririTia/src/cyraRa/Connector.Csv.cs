@@ -288,8 +288,8 @@ namespace PririTia.cyraRa
             int columnIndex = 0;
             // Header names are transformed only after all rows are merged, so merging compares raw
             // header names.
-            for (columnIndex = 0; columnIndex < table.Ae6j8b7wY.Count; columnIndex++)
-            { table.Ae6j8b7wY[columnIndex] = raldaDex.AeqBYX(table.Ae6j8b7wY[columnIndex]); }
+            for (columnIndex = 0; columnIndex < table.ColumnNames.Count; columnIndex++)
+            { table.ColumnNames[columnIndex] = raldaDex.AeqBYX(table.ColumnNames[columnIndex]); }
             return table.objects();
 
         }
@@ -326,16 +326,16 @@ namespace PririTia.cyraRa
                 {
                     // A table holding only this one column is an error result. It is passed
                     // through unchanged.
-                    if (listTable.Ae6j8b7wY.Count == 1 && listTable.Ae6j8b7wY[0] == raldaDex.g[172])
+                    if (listTable.ColumnNames.Count == 1 && listTable.ColumnNames[0] == raldaDex.g[172])
                     {
                         table = listTable;
                     }
                     else
                     {
                         string name = null, id = null;
-                        for (int i = 0; i < listTable.Ae6j8b7wY.Count; i++)
+                        for (int i = 0; i < listTable.ColumnNames.Count; i++)
                         {
-                            name = listTable.Ae6j8b7wY[i];
+                            name = listTable.ColumnNames[i];
                             if (!(name is null))
                             {
                                 if (!(name == raldaDex.g[2498]))
@@ -375,9 +375,9 @@ namespace PririTia.cyraRa
 
                         // The first column with this name is removed from the report.
                         int dropIndex = -1;
-                        for (int j = 0; j < reportTable.Ae6j8b7wY.Count; j++)
+                        for (int j = 0; j < reportTable.ColumnNames.Count; j++)
                         {
-                            if (reportTable.Ae6j8b7wY[j] == raldaDex.g[2506])
+                            if (reportTable.ColumnNames[j] == raldaDex.g[2506])
                             {
                                 dropIndex = j;
                                 break;
@@ -473,9 +473,9 @@ namespace PririTia.cyraRa
                         foreach (string field in fields)
                         {
                             bool found = false;
-                            for (int j = 0; j < reportTable.Ae6j8b7wY.Count; j++)
+                            for (int j = 0; j < reportTable.ColumnNames.Count; j++)
                             {
-                                if (reportTable.Ae6j8b7wY[j] == field)
+                                if (reportTable.ColumnNames[j] == field)
                                 {
                                     found = true;
                                     // The type code picks the storage list that holds the column's
@@ -533,29 +533,29 @@ namespace PririTia.cyraRa
                         {
                             foreach (string extraField in extraFields)
                             {
-                                for (int j = 0; j < reportTable.Ae6j8b7wY.Count; j++)
+                                for (int j = 0; j < reportTable.ColumnNames.Count; j++)
                                 {
-                                    if (reportTable.Ae6j8b7wY[j] == extraField)
+                                    if (reportTable.ColumnNames[j] == extraField)
                                     {
                                         if (reportTable.ColumnTypeCodes[j] == 1)
                                         {
-                                            selected.addColumn(reportTable.AekqZX[j], reportTable.Ae6j8b7wY[j]);
+                                            selected.addColumn(reportTable.AekqZX[j], reportTable.ColumnNames[j]);
                                             break;
                                         }
                                         else if (reportTable.ColumnTypeCodes[j] == 2)
                                         {
-                                            selected.addColumn(reportTable.AeXqB5q[j], reportTable.Ae6j8b7wY[j]);
+                                            selected.addColumn(reportTable.AeXqB5q[j], reportTable.ColumnNames[j]);
                                             break;
                                         }
                                         else if (reportTable.ColumnTypeCodes[j] == 3)
                                         {
-                                            selected.addColumn(reportTable.AeKZgX[j], reportTable.Ae6j8b7wY[j]);
+                                            selected.addColumn(reportTable.AeKZgX[j], reportTable.ColumnNames[j]);
                                             break;
                                         }
                                         else if (reportTable.ColumnTypeCodes[j] != 0) { break; }
                                         else
                                         {
-                                            selected.Ae0x3qyy(reportTable.Ae6j8b7wY[j]);
+                                            selected.Ae0x3qyy(reportTable.ColumnNames[j]);
                                             break;
                                         }
                                     }
@@ -586,8 +586,8 @@ namespace PririTia.cyraRa
             { }
 
             int columnIndex = 0;
-            for (columnIndex = 0; columnIndex < table.Ae6j8b7wY.Count; columnIndex++)
-            { table.Ae6j8b7wY[columnIndex] = raldaDex.AeqBYX(table.Ae6j8b7wY[columnIndex]); }
+            for (columnIndex = 0; columnIndex < table.ColumnNames.Count; columnIndex++)
+            { table.ColumnNames[columnIndex] = raldaDex.AeqBYX(table.ColumnNames[columnIndex]); }
 
             return table.objects();
         }
@@ -697,9 +697,9 @@ namespace PririTia.cyraRa
                 foreach (string field in fieldNames)
                 {
                     bool found = false;
-                    for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+                    for (int i = 0; i < table.ColumnNames.Count; i++)
                     {
-                        if (table.Ae6j8b7wY[i] == field)
+                        if (table.ColumnNames[i] == field)
                         {
                             found = true;
                             if (table.ColumnTypeCodes[i] == 1)
@@ -736,9 +736,9 @@ namespace PririTia.cyraRa
                 if (withListNames)
                 {
                     int listColumn = -1;
-                    for (int j = 0; j < table.Ae6j8b7wY.Count; j++)
+                    for (int j = 0; j < table.ColumnNames.Count; j++)
                     {
-                        if (table.Ae6j8b7wY[j] == raldaDex.g[2498])
+                        if (table.ColumnNames[j] == raldaDex.g[2498])
                         {
                             listColumn = j;
                             break;
@@ -756,9 +756,9 @@ namespace PririTia.cyraRa
                     if (withDetails)
                     {
                         int dateColumn = -1;
-                        for (int k = 0; k < table.Ae6j8b7wY.Count; k++)
+                        for (int k = 0; k < table.ColumnNames.Count; k++)
                         {
-                            if (table.Ae6j8b7wY[k] == raldaDex.g[2557])
+                            if (table.ColumnNames[k] == raldaDex.g[2557])
                             {
                                 dateColumn = k;
                                 break;
@@ -798,9 +798,9 @@ namespace PririTia.cyraRa
                     foreach (string activityField in activityFields)
                     {
                         bool matched = false;
-                        for (int m = 0; m < activity.Ae6j8b7wY.Count; m++)
+                        for (int m = 0; m < activity.ColumnNames.Count; m++)
                         {
-                            if (activity.Ae6j8b7wY[m] == activityField)
+                            if (activity.ColumnNames[m] == activityField)
                             {
                                 matched = true;
                                 if (activity.ColumnTypeCodes[m] == 1)
@@ -834,8 +834,8 @@ namespace PririTia.cyraRa
                 }
 
                 int columnIndex = 0;
-                for (columnIndex = 0; columnIndex < table.Ae6j8b7wY.Count; columnIndex++)
-                { table.Ae6j8b7wY[columnIndex] = raldaDex.AeqBYX(table.Ae6j8b7wY[columnIndex]); }
+                for (columnIndex = 0; columnIndex < table.ColumnNames.Count; columnIndex++)
+                { table.ColumnNames[columnIndex] = raldaDex.AeqBYX(table.ColumnNames[columnIndex]); }
                 return table.objects();
             }
             catch (Exception e)

@@ -283,9 +283,9 @@ namespace PririTia.cyraRa
             }
             if (!keepNested)
             {
-                for (int c = q.Ae6j8b7wY.Count - 1; c >= 0; c--)
+                for (int c = q.ColumnNames.Count - 1; c >= 0; c--)
                 {
-                    if (q.Ae6j8b7wY[c] != null && q.Ae6j8b7wY[c].Contains('.'))
+                    if (q.ColumnNames[c] != null && q.ColumnNames[c].Contains('.'))
                         q.RemoveColumn(c);
                 }
             }
@@ -326,9 +326,9 @@ namespace PririTia.cyraRa
             if (string.IsNullOrEmpty(id))
                 return null;
             DataFrame item = await AeReadPages(AeJV7z3j, AeQG1kB + id, true, cts);
-            for (int c = 0; c < item.Ae6j8b7wY.Count; c++)
+            for (int c = 0; c < item.ColumnNames.Count; c++)
             {
-                if (item.Ae6j8b7wY[c] == raldaDex.g[2557] && item.Ae8kk0kq > 0)
+                if (item.ColumnNames[c] == raldaDex.g[2557] && item.Ae8kk0kq > 0)
                 {
                     List<DateTime?> dates = item.AeQ1wjJ(c, raldaDex.g[2548]);
                     return dates.Count > 0 ? dates[0] : null;
@@ -353,10 +353,10 @@ namespace PririTia.cyraRa
                 return fields;
             DataFrame table = await AeReadPages(token, AejyjG + AeCustomFieldsPath, true, cts);
             int nameColumn = -1, labelColumn = -1;
-            for (int c = 0; c < table.Ae6j8b7wY.Count; c++)
+            for (int c = 0; c < table.ColumnNames.Count; c++)
             {
-                if (table.Ae6j8b7wY[c] == "name") nameColumn = c;
-                else if (table.Ae6j8b7wY[c] == "label") labelColumn = c;
+                if (table.ColumnNames[c] == "name") nameColumn = c;
+                else if (table.ColumnNames[c] == "label") labelColumn = c;
             }
             if (nameColumn > -1 && labelColumn > -1)
             {

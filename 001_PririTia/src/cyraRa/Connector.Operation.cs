@@ -424,9 +424,9 @@ namespace PririTia.cyraRa
 					}
 					// Headers ending in g[2382] are renamed after all requests finish, so the
 					// rename applies to the merged table.
-					for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+					for (int i = 0; i < table.ColumnNames.Count; i++)
 					{
-						if (table.Ae6j8b7wY[i].EndsWith(aeCore.g[2382]))
+						if (table.ColumnNames[i].EndsWith(aeCore.g[2382]))
 						{
 							table.Ae6jQ1y(i, aeCore.g[2358]);
 						}
@@ -459,9 +459,9 @@ namespace PririTia.cyraRa
 			aeTable table = AeX8y3b7j.Ae5kkXx[tableName];
 			Dictionary<string, int> columns = new Dictionary<string, int>();
 			// Dictionary.Add throws on a repeated header name, so column headers must be unique.
-			foreach (int key3 in table.Ae6j8b7wY.Keys)
+			foreach (int key3 in table.ColumnNames.Keys)
 			{
-				columns.Add(table.Ae6j8b7wY[key3], key3);
+				columns.Add(table.ColumnNames[key3], key3);
 			}
 			int rowCount = table.Ae8kk0kq;
 			for (int k = 0; k < rowCount; k++)

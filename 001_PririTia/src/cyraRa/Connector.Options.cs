@@ -285,9 +285,9 @@ namespace PririTia.cyraRa
                                 // The output follows the order of the filter columns rather than
                                 // the CSV order. Only type codes 1, 2 and 3 are copied as typed
                                 // data, and a header with any other code counts as not found.
-                                for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+                                for (int i = 0; i < table.ColumnNames.Count; i++)
                                 {// column containing cast type                                  
-                                    if (table.Ae6j8b7wY[i] == columnName)
+                                    if (table.ColumnNames[i] == columnName)
                                     {// it's the column found in the headers of the report...
                                         if (table.ColumnTypeCodes[i] == 1) {
                                             // it's int
@@ -397,7 +397,7 @@ namespace PririTia.cyraRa
         {
             List<string> headers = new List<string>();
             // Throws if the table store has no "ᴁ Current Table" entry.
-            foreach (string header in AeX8y3b7j.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY.Values)
+            foreach (string header in AeX8y3b7j.Ae5kkXx["ᴁ Current Table"].ColumnNames.Values)
             {
                 headers.Add(header);
             }
@@ -464,7 +464,7 @@ namespace PririTia.cyraRa
             }
             if (sheetTable != null)
             {
-                foreach (string header in sheetTable.Ae6j8b7wY.Values)
+                foreach (string header in sheetTable.ColumnNames.Values)
                 {
                     headers.Add(header);
                 }

@@ -612,9 +612,9 @@ namespace PririTia.cyraRa
                     DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[2750]), true);
                     //1. find the column number of "metrics"
                     int metricColumnNbr = -1;
-                    for (int g = 0; g < x.Ae6j8b7wY.Count; g++)
+                    for (int g = 0; g < x.ColumnNames.Count; g++)
                     {
-                        if (x.Ae6j8b7wY[g] == "metrics") { metricColumnNbr = g; break; }
+                        if (x.ColumnNames[g] == "metrics") { metricColumnNbr = g; break; }
                     }
                     bool processNextPage = true;
                     try
@@ -640,7 +640,7 @@ namespace PririTia.cyraRa
                                     DateTime rowDate = DateTime.Parse(x.AekqZX[metricColumnNbr][r].Substring(0, 10));
                                     if ((rowDate < startDate) || (rowDate > endDate))
                                     {   //remove the row from the data arrays of all columns
-                                        for (int c = 0; c < x.Ae6j8b7wY.Count; c++)
+                                        for (int c = 0; c < x.ColumnNames.Count; c++)
                                         {
                                             // Each column stores its data in the list matching its
                                             // type code (1 string, 2 number, 3 date); every typed
@@ -680,11 +680,11 @@ namespace PririTia.cyraRa
                         }
                     }
                 }
-                for (int k = 0; k < q.Ae6j8b7wY.Count; k++)
+                for (int k = 0; k < q.ColumnNames.Count; k++)
                 {
                     // Column names from the decoder may carry a "_Category" suffix; it is stripped
                     // once after all pages are merged.
-                    q.Ae6j8b7wY[k] = q.Ae6j8b7wY[k].Replace("_Category", string.Empty);
+                    q.ColumnNames[k] = q.ColumnNames[k].Replace("_Category", string.Empty);
                 }
             }
             catch (Exception ex)
@@ -703,41 +703,41 @@ namespace PririTia.cyraRa
             int indexStatus = -1;
             int indexCampaignId = -1;
             int indexCampaignName = -1;
-            for (int i = 0; i < q.Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < q.ColumnNames.Count; i++)
             {
-                if (q.Ae6j8b7wY[i] == "cvcid")
+                if (q.ColumnNames[i] == "cvcid")
                 {
                     indexCampaignId = i;
                 }
-                else if (q.Ae6j8b7wY[i] == "cvcstatus")
+                else if (q.ColumnNames[i] == "cvcstatus")
                 {
                     indexStatus = i;
                 }
-                else if (q.Ae6j8b7wY[i] == "cvcname")
+                else if (q.ColumnNames[i] == "cvcname")
                 {
                     indexCampaignName = i;
                 }
                 // Id and name columns are created as date-typed lists here, but values are copied
                 // using the source column's type code below.
-                if ((q.Ae6j8b7wY[i] == "cvcname") || (q.Ae6j8b7wY[i] == "cvcid"))
-                { x.addColumn(new List<DateTime?>(), q.Ae6j8b7wY[i]); }
+                if ((q.ColumnNames[i] == "cvcname") || (q.ColumnNames[i] == "cvcid"))
+                { x.addColumn(new List<DateTime?>(), q.ColumnNames[i]); }
                 else if (q.ColumnTypeCodes[i] == 1)
                 {
-                    x.addColumn(new List<string>(), q.Ae6j8b7wY[i]);
+                    x.addColumn(new List<string>(), q.ColumnNames[i]);
                 }
                 else if (q.ColumnTypeCodes[i] == 2)
                 {
-                    x.addColumn(new List<double?>(), q.Ae6j8b7wY[i]);
+                    x.addColumn(new List<double?>(), q.ColumnNames[i]);
                 }
                 else if (q.ColumnTypeCodes[i] == 3)
                 {
-                    x.addColumn(new List<DateTime?>(), q.Ae6j8b7wY[i]);
+                    x.addColumn(new List<DateTime?>(), q.ColumnNames[i]);
                 }
                 else if (q.ColumnTypeCodes[i] == 0)
                 {
                     // Columns with type code 0 get no data list; they are skipped when rows are
                     // copied.
-                    x.Ae0x3qyy(q.Ae6j8b7wY[i]);
+                    x.Ae0x3qyy(q.ColumnNames[i]);
                 }
             }
             if (indexCampaignId > -1) { q.AexkgX(indexCampaignId, q.AeQ1wjJ(indexCampaignId, raldaDex.g[2548])); }
@@ -749,7 +749,7 @@ namespace PririTia.cyraRa
                 // false, no rows are kept.
                 if ((AexG2zW) || ((indexStatus > -1) && (q.AekqZX[indexStatus][i] == "Done")))
                 {   //done status, add row to output
-                    for (int j = 0; j < q.Ae6j8b7wY.Count; j++)
+                    for (int j = 0; j < q.ColumnNames.Count; j++)
                     {   //for each colum copy the row value to the target list data
                         if (q.ColumnTypeCodes[j] == 1)
                         {

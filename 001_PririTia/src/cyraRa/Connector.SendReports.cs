@@ -237,9 +237,9 @@ namespace PririTia.cyraRa
 
                     // Columns whose names end in the given suffix are converted after every page
                     // has been merged, so the conversion runs once over the whole result.
-                    for (int column = 0; column < table.Ae6j8b7wY.Count; column++)
+                    for (int column = 0; column < table.ColumnNames.Count; column++)
                     {
-                        if (table.Ae6j8b7wY[column].EndsWith(aeCore.g[2382]))
+                        if (table.ColumnNames[column].EndsWith(aeCore.g[2382]))
                             table.Ae6jQ1y(column, aeCore.g[2358]);
                     }
                     // The table is trimmed to the exact limit here because paging may have
@@ -528,9 +528,9 @@ namespace PririTia.cyraRa
                     {
                         return aeCore.AeJWzb(aeCore.g[2434] + aeCore.AeKYKV + ex?.Message);
                     }
-                    for (int column = 0; column < table.Ae6j8b7wY.Count; column++)
+                    for (int column = 0; column < table.ColumnNames.Count; column++)
                     {
-                        if (table.Ae6j8b7wY[column].EndsWith(aeCore.g[2382]))
+                        if (table.ColumnNames[column].EndsWith(aeCore.g[2382]))
                             table.Ae6jQ1y(column, aeCore.g[2358]);
                     }
                     if (limit > 0) table.AeVJ6zk(limit); // Ensure only the requested maximum rows are returned

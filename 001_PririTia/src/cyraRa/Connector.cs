@@ -203,8 +203,8 @@ namespace PririTia.cyraRa
 				}
 
 				// convert string timestamps to numbers
-				for (int col = 0; col < table.Ae6j8b7wY.Count; col++) {
-					if (table.Ae6j8b7wY[col].EndsWith(aeCore.g[2382]))
+				for (int col = 0; col < table.ColumnNames.Count; col++) {
+					if (table.ColumnNames[col].EndsWith(aeCore.g[2382]))
 						table.Ae6jQ1y(col, aeCore.g[2358]);
 				}
 
@@ -413,8 +413,8 @@ namespace PririTia.cyraRa
 					}
 
 					// convert string timestamps to numbers
-					for (int col = 0; col < table.Ae6j8b7wY.Count; col++) {
-						if (table.Ae6j8b7wY[col].EndsWith(aeCore.g[2382]))
+					for (int col = 0; col < table.ColumnNames.Count; col++) {
+						if (table.ColumnNames[col].EndsWith(aeCore.g[2382]))
 							table.Ae6jQ1y(col, aeCore.g[2358]);
 					}
 

@@ -259,8 +259,8 @@ namespace PririTia.quameMex {
                     aeTable pageData = new aeTable(PagesJson.JsonDecode(response, aeCore.g[2919], aeCore.g[325]), true);
 
                     // Used to check if a post date is before the desired start date, and stops paging at that point
-                    for (int col = 0; col < pageData.Ae6j8b7wY.Count; col++) {
-                        if (pageData.Ae6j8b7wY[col].Equals(aeCore.g[2513])) {
+                    for (int col = 0; col < pageData.ColumnNames.Count; col++) {
+                        if (pageData.ColumnNames[col].Equals(aeCore.g[2513])) {
                             // The date column is converted to a date type here. Only after this
                             // conversion can the next loops read it through the date store and
                             // find it with type 3.
@@ -279,11 +279,11 @@ namespace PririTia.quameMex {
 
                     aeTable pageTable = new aeTable();
                     List<int> datedRows = new List<int>();
-                    for (int i = 0; i < pageData.Ae6j8b7wY.Count(); i++) {
+                    for (int i = 0; i < pageData.ColumnNames.Count(); i++) {
                         // Rows are kept only if they have a non-null date in the date-typed date
                         // column. Every other column is then rebuilt from this same row list,
                         // which keeps all columns the same length.
-                        if (pageData.Ae6j8b7wY[i] == aeCore.g[2513] && pageData.ColumnTypeCodes[i] == 3) {
+                        if (pageData.ColumnNames[i] == aeCore.g[2513] && pageData.ColumnTypeCodes[i] == 3) {
                             for (int rc = 0; rc < pageData.Ae4vQxx(); rc++) {
                                 if (pageData.DateData[i][rc] != null) {
                                     datedRows.Add(rc);
@@ -292,36 +292,36 @@ namespace PririTia.quameMex {
                         }
                     }
                     //Select the rows with a date from each column into the page table
-                    for (int i = 0; i < pageData.Ae6j8b7wY.Count(); i++) {
+                    for (int i = 0; i < pageData.ColumnNames.Count(); i++) {
                         if (pageData.ColumnTypeCodes[i] == 1) {
                             string[] raw = new string[datedRows.Count];
                             for (int rc = 0; rc < datedRows.Count; rc++) {
                                 raw[rc] = pageData.TextData[i][datedRows[rc]];
                             }
-                            pageTable.addColumn(raw, pageData.Ae6j8b7wY[i]);
+                            pageTable.addColumn(raw, pageData.ColumnNames[i]);
                         } else if (pageData.ColumnTypeCodes[i] == 2) {
                             double?[] raw = new double?[datedRows.Count];
                             for (int rc = 0; rc < datedRows.Count; rc++) {
                                 raw[rc] = pageData.NumberData[i][datedRows[rc]];
                             }
-                            pageTable.addColumn(raw, pageData.Ae6j8b7wY[i]);
+                            pageTable.addColumn(raw, pageData.ColumnNames[i]);
                         } else if (pageData.ColumnTypeCodes[i] == 3) {
                             DateTime?[] raw = new DateTime?[datedRows.Count];
                             for (int rc = 0; rc < datedRows.Count; rc++) {
                                 raw[rc] = pageData.DateData[i][datedRows[rc]];
                             }
-                            pageTable.addColumn(raw, pageData.Ae6j8b7wY[i]);
+                            pageTable.addColumn(raw, pageData.ColumnNames[i]);
                         }
                     }
 
                     List<string> postIds = new List<string>();
                     // One insights request per post
                     List<StringBuilder> insightQueries = new List<StringBuilder>();
-                    for (int i = 0; i < pageTable.Ae6j8b7wY.Count(); i++) {
+                    for (int i = 0; i < pageTable.ColumnNames.Count(); i++) {
                         // Each post id row becomes one insights request. postIds is filled in the
                         // same order as insightQueries, so index qIdx pairs each response with its
                         // post.
-                        if (pageTable.Ae6j8b7wY[i] == aeCore.g[1267] && pageTable.ColumnTypeCodes[i] == 1) {
+                        if (pageTable.ColumnNames[i] == aeCore.g[1267] && pageTable.ColumnTypeCodes[i] == 1) {
                             for (int rc = 0; rc < pageTable.Ae4vQxx(); rc++) {
                                 StringBuilder insightQuery = new StringBuilder();
 
@@ -542,8 +542,8 @@ namespace PririTia.quameMex {
             string[] column = new string[resultTable.Ae4vQxx()];
             if (addLinks) {
                 column = new string[resultTable.Ae4vQxx()];
-                for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                    if (resultTable.Ae6j8b7wY[i] == aeCore.g[1267] && resultTable.ColumnTypeCodes[i] == 1) {
+                for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
+                    if (resultTable.ColumnNames[i] == aeCore.g[1267] && resultTable.ColumnTypeCodes[i] == 1) {
                         // This reuses the result table's own id array, so the link prefix is
                         // written into the result table's column as well. Ids that are null or
                         // empty are left as they are.
@@ -562,8 +562,8 @@ namespace PririTia.quameMex {
             // When no date column exists, the output still gets an all-null date column of the
             // right length. The same applies to each missing count or detail column below.
             DateTime?[] dates = new DateTime?[resultTable.Ae4vQxx()];
-            for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                if (resultTable.Ae6j8b7wY[i] == aeCore.g[2513] && resultTable.ColumnTypeCodes[i] == 3) {
+            for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
+                if (resultTable.ColumnNames[i] == aeCore.g[2513] && resultTable.ColumnTypeCodes[i] == 3) {
                     dates = resultTable.DateData[i];
                     break;
                 }
@@ -573,8 +573,8 @@ namespace PririTia.quameMex {
             string[] countColumns = new string[] { aeCore.g[2957], aeCore.g[2958], aeCore.g[2959], aeCore.g[2960] };
             foreach (string name in countColumns) {
                 column = new string[resultTable.Ae4vQxx()];
-                for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                    if (resultTable.Ae6j8b7wY[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
+                for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
+                    if (resultTable.ColumnNames[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
                         column = resultTable.TextData[i];
                         break;
                     }
@@ -587,8 +587,8 @@ namespace PririTia.quameMex {
             if (includeDetails) {
                 foreach (string name in detailColumns) {
                     column = new string[resultTable.Ae4vQxx()];
-                    for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                        if (resultTable.Ae6j8b7wY[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
+                    for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
+                        if (resultTable.ColumnNames[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
                             column = resultTable.TextData[i];
                             break;
                         }
@@ -602,13 +602,13 @@ namespace PririTia.quameMex {
                 // Every numeric column, including the metric columns added per post, is copied
                 // after the fixed columns, in the result table's order.
                 if (resultTable.ColumnTypeCodes[i] == 2) {
-                    output.addColumn(resultTable.NumberData[i], resultTable.Ae6j8b7wY[i]);
+                    output.addColumn(resultTable.NumberData[i], resultTable.ColumnNames[i]);
                 }
             }
             //Content Type
-            for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
+            for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
                 if (resultTable.ColumnTypeCodes[i] == 1) {
-                    string columnName = resultTable.Ae6j8b7wY[i];
+                    string columnName = resultTable.ColumnNames[i];
                     if (!countColumns.Contains(columnName)) {
                         if (includeDetails) {
                             if (!detailColumns.Contains(columnName)) {

@@ -458,9 +458,9 @@ namespace PririTia.quameMex
                             aeTable page = new aeTable(json, true);
 
                             // Track the cursor dates
-                            for (int i = 0; i < page.Ae6j8b7wY.Count; i++)
+                            for (int i = 0; i < page.ColumnNames.Count; i++)
                             {
-                                string col = page.Ae6j8b7wY[i];
+                                string col = page.ColumnNames[i];
 
                                 // The start-date column is converted to type 3 so that its cells
                                 // can be compared with startDate as dates.
@@ -587,9 +587,9 @@ namespace PririTia.quameMex
             List<int> rowIndexes = new List<int>();
             // Only a start-date column of type 3 selects rows. Row indexes are collected in table
             // order, and rows with a null date are left out.
-            for (int i = 0; i < merged.Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < merged.ColumnNames.Count; i++)
             {
-                if (merged.Ae6j8b7wY[i] == g[2513] && merged.ColumnTypeCodes[i] == 3)
+                if (merged.ColumnNames[i] == g[2513] && merged.ColumnTypeCodes[i] == 3)
                 {
                     for (int j = 0; j < merged.Ae4vQxx(); j++)
                     {
@@ -606,7 +606,7 @@ namespace PririTia.quameMex
 
             // Columns are rebuilt from the selected rows only. Any column whose type is not 1, 2
             // or 3 is dropped from the result.
-            for (int i = 0; i < merged.Ae6j8b7wY.Count(); i++)
+            for (int i = 0; i < merged.ColumnNames.Count(); i++)
             {
                 if (merged.ColumnTypeCodes[i] == 1) // string
                 {
@@ -617,7 +617,7 @@ namespace PririTia.quameMex
                         values[j] = (string)merged.TextData[i][rowIndexes[j]];
                     }
 
-                    result.addColumn(values, merged.Ae6j8b7wY[i]);
+                    result.addColumn(values, merged.ColumnNames[i]);
                 }
                 else if (merged.ColumnTypeCodes[i] == 2) // double
                 {
@@ -627,7 +627,7 @@ namespace PririTia.quameMex
                         values[j] = merged.NumberData[i][rowIndexes[j]];
                     }
 
-                    result.addColumn(values, merged.Ae6j8b7wY[i]);
+                    result.addColumn(values, merged.ColumnNames[i]);
                 }
                 else if (merged.ColumnTypeCodes[i] == 3) // dateonly
                 {
@@ -637,7 +637,7 @@ namespace PririTia.quameMex
                         values[j] = merged.DateData[i][rowIndexes[j]];
                     }
 
-                    result.addColumn(values, merged.Ae6j8b7wY[i]);
+                    result.addColumn(values, merged.ColumnNames[i]);
                 }
             }
 

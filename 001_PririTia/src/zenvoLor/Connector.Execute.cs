@@ -747,9 +747,9 @@ namespace PririTia.zenvoLor
                         string sVurl;
                         // The bound is re-read on every pass. A column added below is therefore
                         // also visited by this loop.
-                        while (n1 < MonitorMe.Ae6j8b7wY.Count)
+                        while (n1 < MonitorMe.ColumnNames.Count)
                         {
-                            if (MonitorMe.Ae6j8b7wY[n1] == raldaDex.g[1267])
+                            if (MonitorMe.ColumnNames[n1] == raldaDex.g[1267])
                             {
                                 sVurl = raldaDex.g[3400];
                                 List<string> ColData = MonitorMe.AekqZX[n1];
@@ -950,15 +950,15 @@ namespace PririTia.zenvoLor
             }
 
             // Change certain columns.
-            for (int i = 0; i < MonitorMe.Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < MonitorMe.ColumnNames.Count; i++)
             {
                 // Columns whose name contains g[3408] are converted to dates. A column already at
                 // type code 3 is left unchanged, so it is not converted a second time.
-                if (MonitorMe.Ae6j8b7wY[i].Contains(raldaDex.g[3408]))
+                if (MonitorMe.ColumnNames[i].Contains(raldaDex.g[3408]))
                 {
                     if (MonitorMe.ColumnTypeCodes[i] != 3) MonitorMe.AexkgX(i, MonitorMe.Ae3j1w4z8j(i));
                 }
-                else if (!Ae1xQ2b4w.Contains(MonitorMe.Ae6j8b7wY[i]))
+                else if (!Ae1xQ2b4w.Contains(MonitorMe.ColumnNames[i]))
                 {
                     // Is number but not a column that needs to be a string.
                     if (MonitorMe.ColumnTypeCodes[i] != 2) MonitorMe.AexkgX(i, MonitorMe.Ae0ywW(i));

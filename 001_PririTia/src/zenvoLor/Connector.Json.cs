@@ -1037,11 +1037,11 @@ namespace PririTia.zenvoLor
         {
             DataFrame result = new DataFrame();
             List<int> matchingRows = new List<int>();
-            for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < table.ColumnNames.Count; i++)
             {
                 // Only the first column with this name and type 1 is used. Names on number or date
                 // columns do not count.
-                if ((table.Ae6j8b7wY[i] == columnName) &&
+                if ((table.ColumnNames[i] == columnName) &&
                     table.ColumnTypeCodes[i] == 1)
                 {
                     for (int row = 0; row < table.Ae8kk0kq; row++)
@@ -1053,7 +1053,7 @@ namespace PririTia.zenvoLor
                         }
                     }
                     int matchCount = matchingRows.Count;
-                    for (int j = 0; j < table.Ae6j8b7wY.Count; j++)
+                    for (int j = 0; j < table.ColumnNames.Count; j++)
                     {
                         // Type 1 is text, 2 is number and 3 is date, matching the list each type
                         // reads from. Columns of any other type are added by name only, with no
@@ -1070,7 +1070,7 @@ namespace PririTia.zenvoLor
                                 texts[position] = table.AekqZX[j][rowIndex];
                                 position++;
                             }
-                            result.addColumn(texts, table.Ae6j8b7wY[j]);
+                            result.addColumn(texts, table.ColumnNames[j]);
                         }
                         else if (columnType == 2)
                         {
@@ -1081,7 +1081,7 @@ namespace PririTia.zenvoLor
                                 numbers[position] = table.AeXqB5q[j][rowIndex];
                                 position++;
                             }
-                            result.addColumn(numbers, table.Ae6j8b7wY[j]);
+                            result.addColumn(numbers, table.ColumnNames[j]);
                         }
                         else if (columnType == 3)
                         {
@@ -1092,11 +1092,11 @@ namespace PririTia.zenvoLor
                                 dates[position] = table.AeKZgX[j][rowIndex];
                                 position++;
                             }
-                            result.addColumn(dates, table.Ae6j8b7wY[j]);
+                            result.addColumn(dates, table.ColumnNames[j]);
                         }
                         else
                         {
-                            result.Ae0x3qyy(table.Ae6j8b7wY[j]);
+                            result.Ae0x3qyy(table.ColumnNames[j]);
                         }
                     }
                     // This runs once, after all columns have been added to the result and before

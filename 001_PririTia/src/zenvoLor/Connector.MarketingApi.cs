@@ -738,22 +738,22 @@ internal partial class Connector
 
         // A result with a single column of this name is returned unchanged, skipping renaming and
         // reordering.
-        if (combined.Ae6j8b7wY.Count == 1 && combined.Ae6j8b7wY[0] == raldaDex.g[172])
+        if (combined.ColumnNames.Count == 1 && combined.ColumnNames[0] == raldaDex.g[172])
         {
             return combined.objects();
         }
 
-        for (int i = 0; i < combined.Ae6j8b7wY.Count; i++)
+        for (int i = 0; i < combined.ColumnNames.Count; i++)
         {
             // Every column not in Ae1xQ2b4w and not of type 2 is rewritten through Ae0ywW.
-            if (!Ae1xQ2b4w.Contains(combined.Ae6j8b7wY[i]) &&
+            if (!Ae1xQ2b4w.Contains(combined.ColumnNames[i]) &&
                 combined.ColumnTypeCodes[i] != 2)
             {
                 combined.AexkgX(i, combined.Ae0ywW(i));
             }
         }
 
-        SortedDictionary<int, string> names = combined.Ae6j8b7wY;
+        SortedDictionary<int, string> names = combined.ColumnNames;
 
         List<string> suffixes = new List<string>();
 
@@ -864,7 +864,7 @@ internal partial class Connector
             }
         }
 
-        names = output.Ae6j8b7wY;
+        names = output.ColumnNames;
         for (int position = 0; position < names.Count; position++)
         {
             string col = names[position];
