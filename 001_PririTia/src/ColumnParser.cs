@@ -61,7 +61,7 @@ namespace PririTia
 
         internal Dictionary<int, DateTime?[]> DateColumns => DateData;
 
-        internal int GetCount() => Ae8kk0kq;
+        internal int GetCount() => RowCount;
 
         internal int _count_Columns() => ColumnNames.Count;
 

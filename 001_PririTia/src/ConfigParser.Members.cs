@@ -156,7 +156,7 @@ namespace PririTia
 
         #region tables
 
-        private static int GetRowCount(ColumnParser table) => table.Ae8kk0kq;
+        private static int GetRowCount(ColumnParser table) => table.RowCount;
 
         private static int GetColumnCount(ColumnParser table) => table.ColumnNames.Count;
 

@@ -26,7 +26,7 @@ namespace PririTia
         internal Dictionary<int, List<string>> AekqZX { get => stringColumns; set => stringColumns = value; }
         internal Dictionary<int, List<double?>> AeXqB5q { get => numberColumns; set => numberColumns = value; }
         internal Dictionary<int, List<DateTime?>> AeKZgX { get => dateColumns; set => dateColumns = value; }
-        internal int Ae8kk0kq { get => totalRows; set => totalRows = value; }
+        internal int RowCount { get => totalRows; set => totalRows = value; }
         internal string Aevvyy { get => name; set => name = value; }
 
         internal static DateTime? Aevw9b8k(object o) => toDateTime(o);

@@ -415,7 +415,7 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 
 	// In columnar mode rowCount counts sheet columns and columnCount counts sheet rows. The limits
 	// below are swapped to match.
-	int rowCount = table.Ae8kk0kq; // rows
+	int rowCount = table.RowCount; // rows
 	int columnCount = table.ColumnNames.Count; // cols
 	int headerRows = 0; // if header this will be added
 	if (!noHeader)

@@ -43,7 +43,7 @@ namespace PririTia
 					if ((uint)state > 1u)
 					{
 						hjx = false;
-						rowCount = AeVjky.Ae8kk0kq;
+						rowCount = AeVjky.RowCount;
 						columnCount = AeVjky.ColumnNames.Count;
 						// Default limits are the modern sheet size: 16384 columns and 1048576
 						// rows. They drop to 256 and 65536 when the workbook runs in Excel 8
@@ -229,7 +229,7 @@ namespace PririTia
 										int nextColumn = firstColumn + sheetTable.ColumnNames.Count;
 										// New rows start right under the last used row.
 										int firstDataRow = lastRow + 1;
-										int rowsToWrite = AeVjky.Ae8kk0kq;
+										int rowsToWrite = AeVjky.RowCount;
 										// Rows that would pass the sheet limit are cut off, and
 										// hjx is set to record the truncation. For example, first
 										// row 1048570 with 10 rows writes only 7.

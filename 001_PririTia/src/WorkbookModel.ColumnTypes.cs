@@ -357,11 +357,11 @@ namespace PririTia
                     // Pads the column to the table's existing row count, so a shorter sheet still
                     // fills arrays the same length as earlier columns. The trailing slots stay
                     // null.
-                    if ((int)table.Ae8kk0kq > 0 && rowCount < (int)table.Ae8kk0kq)
+                    if ((int)table.RowCount > 0 && rowCount < (int)table.RowCount)
 
                     {
 
-                        rowCount = (int)table.Ae8kk0kq;
+                        rowCount = (int)table.RowCount;
 
                     }
 
@@ -425,11 +425,11 @@ namespace PririTia
 
                         // The table's row count only grows, so it tracks the longest column read
                         // so far.
-                        if (texts.Length > table.Ae8kk0kq)
+                        if (texts.Length > table.RowCount)
 
                         {
 
-                            table.Ae8kk0kq = texts.Length;
+                            table.RowCount = texts.Length;
 
                         }
 
@@ -467,11 +467,11 @@ namespace PririTia
 
 
 
-                        if (numbers.Length > table.Ae8kk0kq)
+                        if (numbers.Length > table.RowCount)
 
                         {
 
-                            table.Ae8kk0kq = numbers.Length;
+                            table.RowCount = numbers.Length;
 
                         }
 
@@ -511,11 +511,11 @@ namespace PririTia
 
 
 
-                        if (dates.Length > table.Ae8kk0kq)
+                        if (dates.Length > table.RowCount)
 
                         {
 
-                            table.Ae8kk0kq = dates.Length;
+                            table.RowCount = dates.Length;
 
                         }
 

@@ -113,8 +113,8 @@ namespace PririTia
 					// Keys are zero-based column indexes.
 					table.AekqZX.Add(column - 1, values);
 
-					if (values.Count > table.Ae8kk0kq)
-						table.Ae8kk0kq = values.Count;
+					if (values.Count > table.RowCount)
+						table.RowCount = values.Count;
 					table.ColumnTypeCodes.Add(column - 1, headerRow);
 					table.ColumnNames.Add(column - 1, header.Trim());
 				}

@@ -743,7 +743,7 @@ namespace PririTia
             if (Ae9qyxv == null) { return; }
             // A tab with fewer than 2 columns or fewer than 5 rows, or whose first header is not
             // "ᴁParameters", is not treated as a query tab, and Ae9qyxv is cleared.
-            if (Ae9qyxv.ColumnNames.Count < 2 || Ae9qyxv.Ae8kk0kq < 5) { Ae9qyxv = null; return; }
+            if (Ae9qyxv.ColumnNames.Count < 2 || Ae9qyxv.RowCount < 5) { Ae9qyxv = null; return; }
             if (!Ae9qyxv.AekqZX.ContainsKey(0)) { Ae9qyxv = null; return; }
             if (Ae9qyxv.ColumnNames[0] != "ᴁParameters") { Ae9qyxv = null; return; } //need to say this is a query worksheet
 
@@ -771,7 +771,7 @@ namespace PririTia
                         string reportRange = null;
                         bool newWorksheet = false;
 
-                        for (int row = 0; row < Ae9qyxv.Ae8kk0kq; row++)
+                        for (int row = 0; row < Ae9qyxv.RowCount; row++)
                         {
                             // Row i of column 0 names the parameter for row i of every query
                             // column; a null name is read as empty.

@@ -77,7 +77,7 @@ namespace PririTia {
                 ch.Add(header.ToString());
                 // Type 1 is text, 2 is number and 3 is date; an empty cell or another type still
                 // gets its comma, which keeps the fields lined up with the header.
-                for (int i = 0; i < table.Ae8kk0kq; i++) {
+                for (int i = 0; i < table.RowCount; i++) {
                     StringBuilder row = new StringBuilder();
                     for (int j = 0; j < table.ColumnNames.Count; j++) {
                         if (cols.Contains(table.ColumnNames[j])) {
@@ -120,7 +120,7 @@ namespace PririTia {
                         }
                     }
                     ch.Add(header.ToString());
-                    for (int i = 0; i < table.Ae8kk0kq; i++) {
+                    for (int i = 0; i < table.RowCount; i++) {
                         StringBuilder row = new StringBuilder();
                         for (int j = 0; j < table.ColumnNames.Count; j++) {
                             if (letters.Contains(raldaDex.IndexToLetters(j))) {
@@ -447,7 +447,7 @@ namespace PririTia {
                                 }
                                 // The row count can be taken from the first column because of that
                                 // padding.
-                                result.Ae8kk0kq = result.AekqZX[0].Count;
+                                result.RowCount = result.AekqZX[0].Count;
                             }
                             block.Clear();
                             // Text after the first three characters of the closing line is kept as

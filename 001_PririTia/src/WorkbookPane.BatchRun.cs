@@ -187,7 +187,7 @@ namespace PririTia
 
                     // DRAW TABLE PAGE by page
                     // set up scalars
-                    int columnCount = table.Ae8kk0kq;
+                    int columnCount = table.RowCount;
                     int firstColumn;
                     int firstRow;
                     aeCore.Ae3q4kXw(topLeftCell, out firstColumn, out firstRow); // firstColumn = first data column

@@ -589,7 +589,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
 
             aeTable result = new();
-            int rowCount = source.Ae8kk0kq;
+            int rowCount = source.RowCount;
             int recordCount = recordKeys.Count;
             // Row r of record k lands at r * recordCount + k. With 3 records, source row 2 fills
             // output rows 6, 7 and 8.
@@ -841,8 +841,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             // the value.
                             if (valueType == raldaDex.g[664])
                             {
-                                double?[] values = new double?[source.Ae8kk0kq];
-                                for (int row = 0; row < source.Ae8kk0kq; row++)
+                                double?[] values = new double?[source.RowCount];
+                                for (int row = 0; row < source.RowCount; row++)
                                 { values[row] = (double)(row + 1); }
                                 result.addColumn(values, newName);
                             }
@@ -850,15 +850,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             {
                                 if (valueType == raldaDex.g[597])
                                 {
-                                    string[] values = new string[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    string[] values = new string[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = newValue; }
                                     result.addColumn(values, newName);
                                 }
                                 else if (valueType == raldaDex.g[665])
                                 {
-                                    double?[] values = new double?[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    double?[] values = new double?[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = Convert.ToDouble(newValue, CultureInfo.CurrentCulture); }
                                     result.addColumn(values, newName);
                                 }
@@ -870,31 +870,31 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                     // current culture.
                                     if (newValue.Equals(raldaDex.g[667], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[668], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
+                                        DateTime?[] values = new DateTime?[source.RowCount];
                                         // DateTime.Now is read once per row, so the rows of a long
                                         // column can differ slightly.
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Now; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[669], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today.AddDays(-1); }
                                         result.addColumn(values, newName);
                                     }
                                     else
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = Convert.ToDateTime(newValue, CultureInfo.CurrentCulture); }
                                         result.addColumn(values, newName);
                                     }
@@ -917,8 +917,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         {
                             if (valueType == raldaDex.g[664])
                             {
-                                double?[] values = new double?[source.Ae8kk0kq];
-                                for (int row = 0; row < source.Ae8kk0kq; row++)
+                                double?[] values = new double?[source.RowCount];
+                                for (int row = 0; row < source.RowCount; row++)
                                 { values[row] = (double)(row + 1); }
                                 result.addColumn(values, newName);
                             }
@@ -926,15 +926,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             {
                                 if (valueType == raldaDex.g[597])
                                 {
-                                    string[] values = new string[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    string[] values = new string[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = newValue; }
                                     result.addColumn(values, newName);
                                 }
                                 else if (valueType == raldaDex.g[665])
                                 {
-                                    double?[] values = new double?[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    double?[] values = new double?[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = Convert.ToDouble(newValue, CultureInfo.CurrentCulture); }
                                     result.addColumn(values, newName);
                                 }
@@ -942,29 +942,29 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                 {
                                     if (newValue.Equals(raldaDex.g[667], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[668], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Now; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[669], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today.AddDays(-1); }
                                         result.addColumn(values, newName);
                                     }
                                     else
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = Convert.ToDateTime(newValue, CultureInfo.CurrentCulture); }
                                         result.addColumn(values, newName);
                                     }
@@ -988,8 +988,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         {
                             if (valueType == raldaDex.g[664])
                             {
-                                double?[] values = new double?[source.Ae8kk0kq];
-                                for (int row = 0; row < source.Ae8kk0kq; row++)
+                                double?[] values = new double?[source.RowCount];
+                                for (int row = 0; row < source.RowCount; row++)
                                 { values[row] = (double)(row + 1); }
                                 result.addColumn(values, newName);
                             }
@@ -997,15 +997,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             {
                                 if (valueType == raldaDex.g[597])
                                 {
-                                    string[] values = new string[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    string[] values = new string[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = newValue; }
                                     result.addColumn(values, newName);
                                 }
                                 else if (valueType == raldaDex.g[665])
                                 {
-                                    double?[] values = new double?[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    double?[] values = new double?[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = Convert.ToDouble(newValue, CultureInfo.CurrentCulture); }
                                     result.addColumn(values, newName);
                                 }
@@ -1013,29 +1013,29 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                 {
                                     if (newValue.Equals(raldaDex.g[667], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[668], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Now; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[669], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today.AddDays(-1); }
                                         result.addColumn(values, newName);
                                     }
                                     else
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = Convert.ToDateTime(newValue, CultureInfo.CurrentCulture); }
                                         result.addColumn(values, newName);
                                     }
@@ -1058,8 +1058,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         {
                             if (valueType == raldaDex.g[664])
                             {
-                                double?[] values = new double?[source.Ae8kk0kq];
-                                for (int row = 0; row < source.Ae8kk0kq; row++)
+                                double?[] values = new double?[source.RowCount];
+                                for (int row = 0; row < source.RowCount; row++)
                                 { values[row] = (double)(row + 1); }
                                 result.addColumn(values, newName);
                             }
@@ -1067,15 +1067,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             {
                                 if (valueType == raldaDex.g[597])
                                 {
-                                    string[] values = new string[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    string[] values = new string[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = newValue; }
                                     result.addColumn(values, newName);
                                 }
                                 else if (valueType == raldaDex.g[665])
                                 {
-                                    double?[] values = new double?[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    double?[] values = new double?[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = Convert.ToDouble(newValue, CultureInfo.CurrentCulture); }
                                     result.addColumn(values, newName);
                                 }
@@ -1083,29 +1083,29 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                 {
                                     if (newValue.Equals(raldaDex.g[667], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[668], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Now; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[669], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today.AddDays(-1); }
                                         result.addColumn(values, newName);
                                     }
                                     else
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = Convert.ToDateTime(newValue, CultureInfo.CurrentCulture); }
                                         result.addColumn(values, newName);
                                     }

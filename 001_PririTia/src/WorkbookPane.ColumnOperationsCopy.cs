@@ -753,7 +753,7 @@ namespace PririTia
                 }
 
                 aeTable dtreorder = new aeTable();
-                int seqcount = dt.Ae8kk0kq;
+                int seqcount = dt.RowCount;
                 int sortcolcount = sortnames.Count;
                 // Each source row expands to sortcolcount output rows. With 10 source rows and 3
                 // keys the output has 30 rows, and row 4 of a column with rank 2 goes to 4 * 3 + 2

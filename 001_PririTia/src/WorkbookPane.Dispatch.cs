@@ -252,7 +252,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
             // The status is the row count, a slash, then the column count: 120 rows in 4 columns
             // give "120/4" after the prefix.
-            raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[573] + currentTable.Ae8kk0kq.ToString() + "/" + currentTable.ColumnNames.Count.ToString());
+            raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[573] + currentTable.RowCount.ToString() + "/" + currentTable.ColumnNames.Count.ToString());
         }
         return result;
     }
@@ -303,15 +303,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
         aeTable mergedTable = new aeTable();
 
         //gather information about the data
-        int totalRowCount = currentTable.Ae8kk0kq + otherTable.Ae8kk0kq;
+        int totalRowCount = currentTable.RowCount + otherTable.RowCount;
         // Rows of the current table keep indices 0 to currentRowCount-1, and those of the other
         // table follow. With 3 and 2 rows, the other table's rows land at indices 3 and 4 of a
         // 5-row column.
         int currentColumnCount = currentTable.ColumnNames.Count;
         int otherColumnCount = otherTable.ColumnNames.Count;
 
-        int currentRowCount = currentTable.Ae8kk0kq;
-        int otherRowCount = otherTable.Ae8kk0kq;
+        int currentRowCount = currentTable.RowCount;
+        int otherRowCount = otherTable.RowCount;
 
         // Columns are addressed here by index 0 to count-1, while the matching loops iterate the
         // key set of ColumnNames.

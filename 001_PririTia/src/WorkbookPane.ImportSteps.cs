@@ -24,7 +24,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae5kkXx.Add("ᴁ Current Table", new aeTable());
         }
         aeTable table = Ae5kkXx["ᴁ Current Table"];
-        if (table.Ae8kk0kq == 0)
+        if (table.RowCount == 0)
         {
             return null;
         }
@@ -88,7 +88,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             // One bucket per row turns the result into a plain rank from 1 to n, with ties sharing
             // a rank.
-            buckets = table.Ae8kk0kq;
+            buckets = table.RowCount;
         }
         else if (scale.Equals(raldaDex.g[803], StringComparison.OrdinalIgnoreCase))
         {
@@ -552,7 +552,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae5kkXx.Add("ᴁ Current Table", new aeTable());
         }
         aeTable table = Ae5kkXx["ᴁ Current Table"];
-        if (table.Ae8kk0kq == 0)
+        if (table.RowCount == 0)
         {
             return null;
         }
@@ -597,7 +597,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 // test. Only columns then of type 1 are searched.
                 if (columnTypes[index] == 0)
                 {
-                    table.AexkgX(index, new string[table.Ae8kk0kq]);
+                    table.AexkgX(index, new string[table.RowCount]);
                 }
                 if (columnTypes[index] == 1)
                 {
@@ -620,7 +620,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                     if (columnTypes[i] == 0)
                     {
-                        table.AexkgX(i, new string[table.Ae8kk0kq]);
+                        table.AexkgX(i, new string[table.RowCount]);
                     }
                     if (columnTypes[i] == 1)
                     {
@@ -675,7 +675,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 return null;
             }
             aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
-            if (currentTable.Ae8kk0kq == 0)
+            if (currentTable.RowCount == 0)
             {
                 return null;
             }

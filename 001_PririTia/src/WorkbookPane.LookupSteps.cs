@@ -17,10 +17,10 @@ namespace PririTia
         private async Task<string> AexV8xX(string p, CancellationTokenSource cts)
         {
             // Creates an empty current table when none exists, so the lookup below cannot fail. A
-            // zero Ae8kk0kq ends the step with null and no change.
+            // zero RowCount ends the step with null and no change.
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable t = Ae5kkXx["ᴁ Current Table"];
-            if (t.Ae8kk0kq == 0) return null;
+            if (t.RowCount == 0) return null;
 
             string keepremoveframe = GetSetting(g[740]);
             string dataframe = GetSetting(g[741]);
@@ -143,7 +143,7 @@ namespace PririTia
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             string leftFrame = GetSetting(g[636]);
             leftFrame = await AevWk(leftFrame, cts);
@@ -230,7 +230,7 @@ namespace PririTia
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             string leftFrame = GetSetting(g[636]);
             leftFrame = await AevWk(leftFrame, cts);
@@ -270,7 +270,7 @@ namespace PririTia
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             bool byName = true;
             // An explicit g[644] value wins, inverted. Without it, byName stays true only while
@@ -679,7 +679,7 @@ namespace PririTia
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             SortedDictionary<int, string> names = table.ColumnNames;
             SortedDictionary<int, int> types = table.ColumnTypeCodes;

@@ -608,7 +608,7 @@ namespace PririTia
             }
             if (string.IsNullOrEmpty(key))
             {
-                return Ae8kx1wW(sortKeys, level + 1, subset ?? Enumerable.Range(0, table.Ae8kk0kq).ToList(), table, ref result);
+                return Ae8kx1wW(sortKeys, level + 1, subset ?? Enumerable.Range(0, table.RowCount).ToList(), table, ref result);
             }
             string[] parts = key.Split(new string[] { raldaDex.AeKYKV }, StringSplitOptions.None);
             bool byLetters = parts.Length > 4 || (parts.Length > 3 && parts[3] == raldaDex.g[910]);

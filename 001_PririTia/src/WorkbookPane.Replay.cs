@@ -187,7 +187,7 @@ namespace PririTia
                         {
                             throw;
                         }
-                        int rowCount = table.Ae8kk0kq;
+                        int rowCount = table.RowCount;
                         int rowOffset = 0;
 
                         Aeqwb2x();

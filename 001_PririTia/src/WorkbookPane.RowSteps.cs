@@ -171,7 +171,7 @@ namespace PririTia
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             String err = null;
             SortedDictionary<int, String> columnNames = table.ColumnNames;
@@ -300,7 +300,7 @@ namespace PririTia
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             String mode = GetSetting(raldaDex.g[712]);
             // Null is turned into empty so StartsWith below cannot throw.
@@ -352,7 +352,7 @@ namespace PririTia
             if (!String.IsNullOrEmpty(error)) return error;
 
             aeTable output = new aeTable();
-            int rowCount = table.Ae8kk0kq;
+            int rowCount = table.RowCount;
             int columnCount = table.ColumnNames.Count;
             // Type 1 columns hold strings, 2 nullable doubles and 3 nullable dates. Any other type
             // is carried over as a header only.
@@ -427,7 +427,7 @@ namespace PririTia
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
             SortedDictionary<int, String> columnNames = table.ColumnNames;
@@ -686,7 +686,7 @@ namespace PririTia
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             // Without options the step keeps rows from the top.
             Boolean keepRows = true;
@@ -704,7 +704,7 @@ namespace PririTia
             {
                 aeTable output = new aeTable();
 
-                int rowCount = table.Ae8kk0kq;
+                int rowCount = table.RowCount;
                 if (count > rowCount)
                     count = rowCount;
 

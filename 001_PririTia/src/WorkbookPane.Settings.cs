@@ -17,7 +17,7 @@ namespace PririTia {
 			}
 			aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
 			// An empty current table is left as it is, with no error.
-			if(currentTable.Ae8kk0kq == 0) {
+			if(currentTable.RowCount == 0) {
 				return null;
 			}
 			aeTable result = await currentTable.AeQX1zy(cts);

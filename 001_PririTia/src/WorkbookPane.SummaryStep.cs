@@ -33,7 +33,7 @@ namespace PririTia
             bool keepAll = IsSettingTrue(raldaDex.g[923]);
             if (Ae5kkXx != null && Ae5kkXx.TryGetValue("ᴁ Current Table", out aeTable table))
             {
-                int rowCount = table.Ae8kk0kq;
+                int rowCount = table.RowCount;
                 int firstUnknown = -1;
                 int firstText = -1;
                 // A single pass records the first type-0 key and the first type-1 key, in key
@@ -54,7 +54,7 @@ namespace PririTia
                 // column.
                 if (firstText == -1 && firstUnknown > -1)
                 {
-                    table.AexkgX(firstUnknown, new string[table.Ae8kk0kq]);
+                    table.AexkgX(firstUnknown, new string[table.RowCount]);
                 }
                 // numericColumns follows the enumeration order of the keys. The column branch uses
                 // positions in this list for its range.

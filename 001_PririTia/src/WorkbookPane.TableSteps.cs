@@ -44,9 +44,9 @@ namespace PririTia
 
             string operation = GetSetting(raldaDex.g[671]);
 
-            // When Ae8kk0kq is zero the step returns null, so nothing is selected or changed,
+            // When RowCount is zero the step returns null, so nothing is selected or changed,
             // except for the g[673], g[674] and g[675] operations, which still add their new column.
-            if (table.Ae8kk0kq == 0 && operation != raldaDex.g[673] && operation != raldaDex.g[674] && operation != raldaDex.g[675]) { return null; }
+            if (table.RowCount == 0 && operation != raldaDex.g[673] && operation != raldaDex.g[674] && operation != raldaDex.g[675]) { return null; }
 
             string err = null;
             SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
@@ -60,9 +60,9 @@ namespace PririTia
             bool extendToEnd = false;
             
             // After the return above, this is false only for those three operations on an empty
-            // table or a negative Ae8kk0kq. Then no columns are selected, and the operation below
+            // table or a negative RowCount. Then no columns are selected, and the operation below
             // gets an empty list.
-            if (table.Ae8kk0kq > 0)
+            if (table.RowCount > 0)
             {
                 // The four format operations read their column lists from their own keys, g[677]
                 // to g[680]. Every other operation uses g[591] for letters or g[590] for names.
@@ -451,7 +451,7 @@ namespace PririTia
             if (operation == raldaDex.g[681])
             {
                 //SetValue
-                if (table.Ae8kk0kq == 0) { return null; }
+                if (table.RowCount == 0) { return null; }
                 columnName = GetSetting(raldaDex.g[682]);
                 
                 string newValue = await GetReferenceValueAsync(GetSetting(raldaDex.g[683]), cts);
@@ -465,7 +465,7 @@ namespace PririTia
             else if (operation == raldaDex.g[684])
             {
                 //UpdateWhere
-                if (table.Ae8kk0kq == 0) { return null; }
+                if (table.RowCount == 0) { return null; }
                 string setExpr = GetSetting(raldaDex.g[685]);
                 string whereExpr = GetSetting(raldaDex.g[686]);
                 err = table.AeQ2j8v9k(selectedCols, setExpr, whereExpr);
@@ -474,7 +474,7 @@ namespace PririTia
             else if (operation == raldaDex.g[687])
             {
                 //UpdateRaw
-                if (table.Ae8kk0kq == 0) { return null; }
+                if (table.RowCount == 0) { return null; }
                 string rawText = GetSetting(raldaDex.g[688]);
                 string refText = GetSetting(raldaDex.g[689]);
                 err = table.AeQKxk(selectedCols, rawText, refText);
@@ -482,7 +482,7 @@ namespace PririTia
             else if (operation == raldaDex.g[690])
             {
                 //FillDown
-                if (table.Ae8kk0kq == 0) { return null; }
+                if (table.RowCount == 0) { return null; }
                 string countText = GetSetting(raldaDex.g[691]);
                 string rowText = GetSetting(raldaDex.g[692]);
                 string seqText = GetSetting(raldaDex.g[693]);
@@ -505,7 +505,7 @@ namespace PririTia
             else if (operation == raldaDex.g[695])
             {
                 //Replace
-                if (table.Ae8kk0kq == 0) { return null; }
+                if (table.RowCount == 0) { return null; }
                 string findText = GetSetting(raldaDex.g[696]);
                 string replaceText = GetSetting(raldaDex.g[697]);
                 string optionText = GetSetting(raldaDex.g[698]);
@@ -528,7 +528,7 @@ namespace PririTia
             {
                 //FormatCurrency
                 string currencyCol = GetSetting(raldaDex.g[699]);
-                if (table.Ae8kk0kq == 0)
+                if (table.RowCount == 0)
                 {
                     table.Ae0x3qyy(currencyCol);
                     return null;
@@ -544,7 +544,7 @@ namespace PririTia
             {
                 //FormatDecimal
                 string decimalCol = GetSetting(raldaDex.g[699]);
-                if (table.Ae8kk0kq == 0)
+                if (table.RowCount == 0)
                 {
                     table.Ae0x3qyy(decimalCol);
                     return null;
@@ -561,7 +561,7 @@ namespace PririTia
                 //FormatInt
 
                 string intCol = GetSetting(raldaDex.g[699]);
-                if (table.Ae8kk0kq == 0)
+                if (table.RowCount == 0)
                 {
                     table.Ae0x3qyy(intCol);
                     return null;
@@ -715,7 +715,7 @@ namespace PririTia
 
             aeTable table = Ae5kkXx["ᴁ Current Table"];
 
-            if (table.Ae8kk0kq == 0) { return null; }
+            if (table.RowCount == 0) { return null; }
 
             string err = null;
 
@@ -926,7 +926,7 @@ namespace PririTia
 
             aeTable current = Ae5kkXx["ᴁ Current Table"];
 
-            if (current.Ae8kk0kq == 0)
+            if (current.RowCount == 0)
             {
                 // On an empty table, the count column header g[446] is still added before
                 // returning.
@@ -1056,12 +1056,12 @@ namespace PririTia
             aeTable current = Ae5kkXx["ᴁ Current Table"];
 
             // With failIfEmpty an empty table is an error; without it the step returns null.
-            if(failIfEmpty && current.Ae8kk0kq == 0)
+            if(failIfEmpty && current.RowCount == 0)
             {
                 return (raldaDex.g[735]);
             }
 
-            if (current.Ae8kk0kq == 0) { return null; }
+            if (current.RowCount == 0) { return null; }
 
             aeTable result = await current.FilterByCriteria(positionFlag, extraOption, Bool1, columnSpecs, cts);
 
@@ -1078,7 +1078,7 @@ namespace PririTia
 
             // This check runs after the swap, so the empty result is already the current table
             // when the message is returned.
-            if (failIfEmpty && result.Ae8kk0kq == 0)
+            if (failIfEmpty && result.RowCount == 0)
             {
                 return (raldaDex.g[735]);
             }
@@ -1098,7 +1098,7 @@ namespace PririTia
 
             aeTable current = Ae5kkXx["ᴁ Current Table"];
 
-            if (current.Ae8kk0kq == 0) { return null; }
+            if (current.RowCount == 0) { return null; }
 
             string formulaCell = GetSetting(raldaDex.g[736]);
             // With no value under g[736], the formula comes from g[737] with braces turned into

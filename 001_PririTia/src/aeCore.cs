@@ -54,7 +54,7 @@ namespace PririTia
             var quotaUser = AeXYYQ;
             string err = null;
 
-            var rowCount = table.Ae8kk0kq;     // number of rows
+            var rowCount = table.RowCount;     // number of rows
             var columnCount = table.ColumnNames.Count();     // number of columns
             var maxColumns = 18278;  // number of columns limit
             bool truncated = false;    // true if some rows or columns are ignored

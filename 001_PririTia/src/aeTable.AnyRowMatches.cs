@@ -158,7 +158,7 @@ namespace PririTia
             }
             // Stops at the first matching row, so the cost depends on where that row sits in the
             // table.
-            for (int row = 0; row < Ae8kk0kq; row++)
+            for (int row = 0; row < RowCount; row++)
             {
                 bool rowMatched = false;
                 if (groups.Count > 0)

@@ -111,7 +111,7 @@ namespace PririTia
                 int aeiColumnSize = 1 + aeiColLastRow - aeiDataStart;
                 // A new column is never shorter than the table's current row count, so all columns
                 // keep one length. A longer input raises the table row count just after.
-                if (Ae8kk0kq > 0 && aeiColumnSize < Ae8kk0kq) { aeiColumnSize = Ae8kk0kq; }
+                if (RowCount > 0 && aeiColumnSize < RowCount) { aeiColumnSize = RowCount; }
 
                 if (aeiType == 1)
                 {
@@ -122,7 +122,7 @@ namespace PririTia
                     }
                     TextData.Add(aeiNextColumn, aeiStrings);
 
-                    if (aeiStrings.Length > Ae8kk0kq) { Ae8kk0kq = aeiStrings.Length; }
+                    if (aeiStrings.Length > RowCount) { RowCount = aeiStrings.Length; }
                 }
                 else if (aeiType == 2)
                 {
@@ -134,7 +134,7 @@ namespace PririTia
                     }
                     NumberData.Add(aeiNextColumn, aeiDoubles);
 
-                    if (aeiDoubles.Length > Ae8kk0kq) { Ae8kk0kq = aeiDoubles.Length; }
+                    if (aeiDoubles.Length > RowCount) { RowCount = aeiDoubles.Length; }
                 }
                 else if (aeiType == 3)
                 {
@@ -155,7 +155,7 @@ namespace PririTia
                     }
                     DateData.Add(aeiNextColumn, aeiDates);
 
-                    if (aeiDates.Length > Ae8kk0kq) { Ae8kk0kq = aeiDates.Length; }
+                    if (aeiDates.Length > RowCount) { RowCount = aeiDates.Length; }
                 }
 
                 object aeiHeaderCell = AeVG3qb[0][aeiCol]; // The header name
@@ -277,7 +277,7 @@ namespace PririTia
                 // Determine the size of the column now? Can the size go beyond the declared table size?
                 int aeiDataStart = aeiRowFirst;
                 int aeiColumnSize = 1 + aeiRowFinal - aeiDataStart;
-                if (Ae8kk0kq > 0 && aeiColumnSize < Ae8kk0kq) { aeiColumnSize = Ae8kk0kq; }
+                if (RowCount > 0 && aeiColumnSize < RowCount) { aeiColumnSize = RowCount; }
 
                 if (aeiType == 1)
                 {
@@ -288,7 +288,7 @@ namespace PririTia
                     }
                     TextData.Add(aeiNextColumn, aeiStrings);
 
-                    if (aeiStrings.Length > Ae8kk0kq) { Ae8kk0kq = aeiStrings.Length; }
+                    if (aeiStrings.Length > RowCount) { RowCount = aeiStrings.Length; }
                 }
                 else if (aeiType == 2)
                 {
@@ -300,7 +300,7 @@ namespace PririTia
                     }
                     NumberData.Add(aeiNextColumn, aeiDoubles);
 
-                    if (aeiDoubles.Length > Ae8kk0kq) { Ae8kk0kq = aeiDoubles.Length; }
+                    if (aeiDoubles.Length > RowCount) { RowCount = aeiDoubles.Length; }
                 }
                 else if (aeiType == 3)
                 {
@@ -319,7 +319,7 @@ namespace PririTia
                     }
                     DateData.Add(aeiNextColumn, aeiDates);
 
-                    if (aeiDates.Length > Ae8kk0kq) { Ae8kk0kq = aeiDates.Length; }
+                    if (aeiDates.Length > RowCount) { RowCount = aeiDates.Length; }
                 }
 
                 // The header always comes from the array's first row, whatever its lower bound is.
@@ -373,7 +373,7 @@ namespace PririTia
             if (aeiInputRowCount == 0) { return this; }
             // The merged length is the existing rows plus the incoming data rows. Example: 10
             // existing rows and an input with bounds 1..5 gives 10 + 4 = 14.
-            int aeiMaxRowSet = Ae8kk0kq + aeiInputRowCount;
+            int aeiMaxRowSet = RowCount + aeiInputRowCount;
 
             // Add all of the columns
             {
@@ -385,23 +385,23 @@ namespace PririTia
                     {
                         string[] aejOrig = TextData[aeiOutputCol];
                         string[] aejBase = new string[aeiMaxRowSet];
-                        // Existing values fill the first Ae8kk0kq slots, and the incoming rows go
+                        // Existing values fill the first RowCount slots, and the incoming rows go
                         // after them.
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 2)
                     {
                         double?[] aejOrig = NumberData[aeiOutputCol];
                         double?[] aejBase = new double?[aeiMaxRowSet];
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 3)
                     {
                         DateTime?[] aejOrig = DateData[aeiOutputCol];
                         DateTime?[] aejBase = new DateTime?[aeiMaxRowSet];
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else
@@ -551,8 +551,8 @@ namespace PririTia
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
                                 // Incoming rows are written after the existing rows. Example: the
-                                // first data row, at index idxData, lands at index Ae8kk0kq.
-                                aejFinal[aeiOutputRow - idxData + Ae8kk0kq] = ToString(aeiCell);
+                                // first data row, at index idxData, lands at index RowCount.
+                                aejFinal[aeiOutputRow - idxData + RowCount] = ToString(aeiCell);
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -562,7 +562,7 @@ namespace PririTia
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
-                                aejFinal[aeiOutputRow - idxData + Ae8kk0kq] = Ae4jJ7vW(aeiCell);
+                                aejFinal[aeiOutputRow - idxData + RowCount] = Ae4jJ7vW(aeiCell);
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -572,7 +572,7 @@ namespace PririTia
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
-                                aejFinal[aeiOutputRow - idxData + Ae8kk0kq] = Aevw9b8k(aeiCell);
+                                aejFinal[aeiOutputRow - idxData + RowCount] = Aevw9b8k(aeiCell);
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -587,7 +587,7 @@ namespace PririTia
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
-                                aeiStrings[aeiOutputRow - idxData + Ae8kk0kq] = ToString(aeiCell);
+                                aeiStrings[aeiOutputRow - idxData + RowCount] = ToString(aeiCell);
                             }
                         }
                         else if (aeiType == 2)
@@ -596,7 +596,7 @@ namespace PririTia
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
-                                aeiDoubles[aeiOutputRow - idxData + Ae8kk0kq] = Ae4jJ7vW(aeiCell);
+                                aeiDoubles[aeiOutputRow - idxData + RowCount] = Ae4jJ7vW(aeiCell);
                             }
                         }
                         else if (aeiType == 3)
@@ -605,7 +605,7 @@ namespace PririTia
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
-                                aeiDates[aeiOutputRow - idxData + Ae8kk0kq] = Aevw9b8k(aeiCell);
+                                aeiDates[aeiOutputRow - idxData + RowCount] = Aevw9b8k(aeiCell);
                             }
 
                         }
@@ -624,10 +624,10 @@ namespace PririTia
         {
             aeTable aeOutTable = new aeTable();
 
-            int aeiInputRowCount = AeKXQW.Ae8kk0kq;
+            int aeiInputRowCount = AeKXQW.RowCount;
             if (aeiInputRowCount == 0) { return this; }
             // The merged length is the sum of both tables' row counts.
-            int aeiMaxRowSet = Ae8kk0kq + aeiInputRowCount;
+            int aeiMaxRowSet = RowCount + aeiInputRowCount;
 
             // Add all of the columns
             {
@@ -638,21 +638,21 @@ namespace PririTia
                     {
                         string[] aejOrig = TextData[aeiOutputCol];
                         string[] aejBase = new string[aeiMaxRowSet];
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 2)
                     {
                         double?[] aejOrig = NumberData[aeiOutputCol];
                         double?[] aejBase = new double?[aeiMaxRowSet];
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 3)
                     {
                         DateTime?[] aejOrig = DateData[aeiOutputCol];
                         DateTime?[] aejBase = new DateTime?[aeiMaxRowSet];
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
                         aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else
@@ -732,7 +732,7 @@ namespace PririTia
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
                                 // The input's arrays must hold at least its row count of entries.
-                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.TextData[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + RowCount] = AeKXQW.TextData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -741,7 +741,7 @@ namespace PririTia
                             double?[] aejFinal = new double?[aeiMaxRowSet];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.NumberData[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + RowCount] = AeKXQW.NumberData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -750,7 +750,7 @@ namespace PririTia
                             DateTime?[] aejFinal = new DateTime?[aeiMaxRowSet];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.DateData[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + RowCount] = AeKXQW.DateData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -766,7 +766,7 @@ namespace PririTia
                             string[] aeiStrings = aeOutTable.TextData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiStrings[aeiRow + Ae8kk0kq] = AeKXQW.TextData[aeiInputCol][aeiRow];
+                                aeiStrings[aeiRow + RowCount] = AeKXQW.TextData[aeiInputCol][aeiRow];
                             }
                         }
                         else if (aeiType == 2)
@@ -774,7 +774,7 @@ namespace PririTia
                             double?[] aeiDoubles = aeOutTable.NumberData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiDoubles[aeiRow + Ae8kk0kq] = AeKXQW.NumberData[aeiInputCol][aeiRow];
+                                aeiDoubles[aeiRow + RowCount] = AeKXQW.NumberData[aeiInputCol][aeiRow];
                             }
                         }
                         else if (aeiType == 3)
@@ -782,7 +782,7 @@ namespace PririTia
                             DateTime?[] aeiDates = aeOutTable.DateData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiDates[aeiRow + Ae8kk0kq] = AeKXQW.DateData[aeiInputCol][aeiRow];
+                                aeiDates[aeiRow + RowCount] = AeKXQW.DateData[aeiInputCol][aeiRow];
                             }
 
                         }
@@ -904,7 +904,7 @@ namespace PririTia
 
             // The row count is the line count minus the header line, after blank lines have been
             // removed.
-            Ae8kk0kq = AeVG3qb.Count - 1; //No. of Rows
+            RowCount = AeVG3qb.Count - 1; //No. of Rows
 
             // Replacing strings with the double or datetime that they represent
             string[] doubleHeaders;
@@ -964,19 +964,19 @@ namespace PririTia
 
                 if (aeiType == 1)
                 {
-                    TextData.Add(j, new string[Ae8kk0kq]);
+                    TextData.Add(j, new string[RowCount]);
                 }
                 else if (aeiType == 2 || aeiType == 12)
                 {
-                    NumberData.Add(j, new double?[Ae8kk0kq]);
+                    NumberData.Add(j, new double?[RowCount]);
                 }
                 else if (aeiType == 3)
                 {
-                    DateData.Add(j, new DateTime?[Ae8kk0kq]);
+                    DateData.Add(j, new DateTime?[RowCount]);
                 }
             }
 
-            for (int i = 0; i < Ae8kk0kq; i++)
+            for (int i = 0; i < RowCount; i++)
             {
                 List<string> line = AeXBbb(AeVG3qb[i + 1]); // Reformatted details
 
@@ -1046,7 +1046,7 @@ namespace PririTia
 
         public object[,] Aeqkyy(bool Ae1k4b6qw, bool Ae6kzKX, string AeK2zyK, List<int> Aej7vWG)
         {
-            int aeiRows = Ae8kk0kq;
+            int aeiRows = RowCount;
             int aeiCols = ColumnNames.Count;
             int aejTruncated = 0;
             int aeiRowHeadJump = 0;
@@ -1227,7 +1227,7 @@ namespace PririTia
                 {
                     // Row indexes at or past the row count are skipped, not failed on. Negative
                     // indexes are not checked.
-                    if (aeiRow < Ae8kk0kq)
+                    if (aeiRow < RowCount)
                     {
                         aeiEmpty.Add(null);
                     }
@@ -1238,7 +1238,7 @@ namespace PririTia
             List<string> aeiValues = new List<string>();
             foreach (int aeiRow in AevWv0b)
             {
-                if (aeiRow < Ae8kk0kq)
+                if (aeiRow < RowCount)
                 {
                     aeiValues.Add(aeiColumn[aeiRow]);
                 }

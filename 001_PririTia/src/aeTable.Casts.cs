@@ -19,8 +19,8 @@ namespace PririTia {
             // outside its range.
             if (string.IsNullOrEmpty(aeObjTypeB4) || aeObjTypeB4 == PririTia.aeCore.g[1091]) {
                 double?[] aeOriginalData = NumberData[aeColId];
-                DateTime?[] aeNewData = new DateTime?[Ae8kk0kq];
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                DateTime?[] aeNewData = new DateTime?[RowCount];
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     // Null numbers stay null in every branch of this method, so blank cells never
                     // turn into dates.
                     if (aeOriginalData[aeI] != null) {
@@ -39,7 +39,7 @@ namespace PririTia {
                 string aeDayId = aeObjTypeB4.Substring(aeObjTypeB4.IndexOf(char.ToString(':')) + 1) ?? string.Empty;
                 DateTime aeTodayDate = DateTime.Today;
                 double?[] aeOriginalData = NumberData[aeColId];
-                DateTime?[] aeNewData = new DateTime?[Ae8kk0kq];
+                DateTime?[] aeNewData = new DateTime?[RowCount];
                 if (aeDayId.Equals(PririTia.aeCore.g[1093], StringComparison.OrdinalIgnoreCase)) {
                     // Get last Sunday
                     // DayOfWeek: Sun = 0, Mon = 1, Tue = 2, Weds = 3, Thurs = 4, Fri = 5, Sat = 6
@@ -47,7 +47,7 @@ namespace PririTia {
                     // This start is the Sunday on or before today, and today itself when today is
                     // a Sunday. On a Wednesday the offset is 3, so the start is three days back.
                     DateTime aeStartDate = aeTodayDate.AddDays(-aeWeekDay);
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
                         }
@@ -65,7 +65,7 @@ namespace PririTia {
                     // One less than the day number is taken off, so Monday (1) gives yesterday's
                     // date on Tuesday and today's date on Monday.
                     DateTime aeStartDate = aeTodayDate.AddDays(-aeWeekDay + 1);
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
                         }
@@ -77,7 +77,7 @@ namespace PririTia {
                     int aeWeekDay = (int)aeTodayDate.DayOfWeek;
                     // The extra -7 moves the start one week before the Sunday found above.
                     DateTime aeStartDate = aeTodayDate.AddDays(-aeWeekDay - 7);
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
                         }
@@ -93,7 +93,7 @@ namespace PririTia {
                     // As above, but one week earlier, so on a Sunday this gives the Monday
                     // thirteen days back.
                     DateTime aeStartDate = aeTodayDate.AddDays(-aeWeekDay + 1 - 7);
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
                         }
@@ -103,7 +103,7 @@ namespace PririTia {
                     // Offsets count from the first day of the current month, so 0 maps to the 1st
                     // and 14 maps to the 15th.
                     DateTime aeStartDate = new DateTime(aeTodayDate.Year, aeTodayDate.Month, 1);
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
                         }
@@ -113,7 +113,7 @@ namespace PririTia {
                     // AddMonths(-1) carries into the previous year in January, so 1 Jan turns into
                     // 1 Dec of last year.
                     DateTime aeStartDate = new DateTime(aeTodayDate.Year, aeTodayDate.Month, 1).AddMonths(-1);
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
                         }
@@ -136,7 +136,7 @@ namespace PririTia {
                     else if (aeCurrMonth >= 10 && aeCurrMonth <= 12) {
                         aeStartDate = new DateTime(aeTodayDate.Year, 10, 1);
                     }
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
                         }
@@ -160,7 +160,7 @@ namespace PririTia {
                     // Stepping back three months gives the start of the previous quarter. From 1
                     // Jan this gives 1 Oct of the year before.
                     aeStartDate = aeStartDate.AddMonths(-3);
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
                         }
@@ -170,7 +170,7 @@ namespace PririTia {
                     // Offsets count from 1 Jan of the current year, so 0 maps to 1 Jan and 31 maps
                     // to 1 Feb.
                     DateTime aeStartDate = new DateTime(aeTodayDate.Year, 1, 1);
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
                         }
@@ -178,14 +178,14 @@ namespace PririTia {
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1102], StringComparison.OrdinalIgnoreCase)) {
                     DateTime aeStartDate = new DateTime(aeTodayDate.Year - 1, 1, 1);
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
                         }
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1103], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             // Each number is taken as a week number of the current year.
                             // Convert.ToInt32 rounds to even, so 2.5 turns into 2.
@@ -194,14 +194,14 @@ namespace PririTia {
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1104], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = aeCore.aeGetDateByWeek(aeTodayDate.Year - 1, Convert.ToInt32(aeOriginalData[aeI]));
                         }
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1105], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             // Each number is taken as a month of the current year and maps to its
                             // 1st day. Values outside 1 to 12 throw from the DateTime constructor.
@@ -210,14 +210,14 @@ namespace PririTia {
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1106], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             aeNewData[aeI] = new DateTime(aeTodayDate.Year - 1, Convert.ToInt32(aeOriginalData[aeI]), 1);
                         }
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1107], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             // Only 1 to 4 map to the first day of a quarter. Any other number
                             // leaves the cell null.
@@ -237,7 +237,7 @@ namespace PririTia {
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1108], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             if (aeOriginalData[aeI] == 1) {
                                 aeNewData[aeI] = new DateTime(aeTodayDate.Year - 1, 1, 1);
@@ -255,7 +255,7 @@ namespace PririTia {
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[422], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalData[aeI] != null) {
                             // The number itself is the year, so 2020 maps to 1 Jan 2020. Years
                             // outside 1 to 9999 throw.
@@ -275,8 +275,8 @@ namespace PririTia {
                 DateTime aeStartDate = DateTime.Today;
                 DateTime.TryParse(aeObjTypeB4.AsSpan(aeObjTypeB4.IndexOf(char.ToString(':')) + 1), out aeStartDate);
                 double?[] aeOriginalData = NumberData[aeColId];
-                DateTime?[] aeNewData = new DateTime?[Ae8kk0kq];
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                DateTime?[] aeNewData = new DateTime?[RowCount];
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalData[aeI] != null) {
                         // AddDays keeps fractions, so 0.5 adds twelve hours.
                         aeNewData[aeI] = aeStartDate.AddDays((double)aeOriginalData[aeI]);
@@ -300,13 +300,13 @@ namespace PririTia {
             bool aeSpecialToLocal = false;
             bool aeSpecialToUniversal = false;
 
-            string[] aeNewArr = new string[Ae8kk0kq];
+            string[] aeNewArr = new string[RowCount];
             DateTime?[] aeOriginalArr = DateData[aeColId];
 
             // An empty key leaves every output cell null.
             if (!string.IsNullOrEmpty(aeObjTypeB4)) {
                 if (aeObjTypeB4.Contains(PririTia.aeCore.g[406])) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             var aeTempL = aeOriginalArr[aeI] ?? DateTime.Now;
                             // The week number is written as plain text with the current culture.
@@ -315,7 +315,7 @@ namespace PririTia {
                     }
                 }
                 else if (aeObjTypeB4.Contains(PririTia.aeCore.g[407])) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             var aeTempL = aeOriginalArr[aeI] ?? DateTime.Now;
                             aeNewArr[aeI] = PririTia.aeCore.aeGetQuarterByDate(aeTempL).ToString(PririTia.aeCore.g[1110]);
@@ -344,7 +344,7 @@ namespace PririTia {
                         }
                     }
                     if (aeSpecialToLocal) {
-                        for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                        for (int aeI = 0; aeI < RowCount; aeI++) {
                             if (aeOriginalArr[aeI] != null) {
                                 // ToLocalTime treats an Unspecified-kind value as UTC, so plain
                                 // dates shift by the machine's offset before formatting.
@@ -353,7 +353,7 @@ namespace PririTia {
                         }
                     }
                     else if (aeSpecialToUniversal) {
-                        for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                        for (int aeI = 0; aeI < RowCount; aeI++) {
                             if (aeOriginalArr[aeI] != null) {
                                 // ToUniversalTime treats an Unspecified-kind value as local time.
                                 aeNewArr[aeI] = ((DateTime)aeOriginalArr[aeI]).ToUniversalTime().ToString(aeFormatString, aeCulture);
@@ -361,7 +361,7 @@ namespace PririTia {
                         }
                     }
                     else {
-                        for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                        for (int aeI = 0; aeI < RowCount; aeI++) {
                             if (aeOriginalArr[aeI] != null) {
                                 aeNewArr[aeI] = ((DateTime)aeOriginalArr[aeI]).ToString(aeFormatString, aeCulture);
                             }
@@ -377,10 +377,10 @@ namespace PririTia {
         public void aeCastDtToDbl(int aeColId, string aeObjTypeB4) {
 
             DateTime?[] aeOriginalArr = DateData[aeColId];
-            double?[] aeConvertArr = new double?[Ae8kk0kq];
+            double?[] aeConvertArr = new double?[RowCount];
 
             if (string.IsNullOrEmpty(aeObjTypeB4) || aeObjTypeB4 == PririTia.aeCore.g[1091]) {
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalArr[aeI] != null) {
                         // This is the inverse of FromOADate: 31 Dec 1899 at noon gives 1.5.
                         aeConvertArr[aeI] = ((DateTime)aeOriginalArr[aeI]).ToOADate();
@@ -391,7 +391,7 @@ namespace PririTia {
                 // Convert.ToDateTime parses with the current culture and throws if the text after
                 // ':' is not a date.
                 DateTime aeToCompare = Convert.ToDateTime(aeObjTypeB4.Substring(aeObjTypeB4.IndexOf(char.ToString(':')) + 1));
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalArr[aeI] != null) {
                         // TimeSpan.Days drops the time part toward zero, so a 36-hour gap gives 1
                         // and a -36-hour gap gives -1.
@@ -402,14 +402,14 @@ namespace PririTia {
             else if (aeObjTypeB4.StartsWith(PririTia.aeCore.g[1112], StringComparison.OrdinalIgnoreCase)) {
                 string aeDayId = aeObjTypeB4.Substring(aeObjTypeB4.IndexOf(char.ToString(':')) + 1);
                 if (aeDayId.Equals(PririTia.aeCore.g[998], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             aeConvertArr[aeI] = ((DateTime)aeOriginalArr[aeI]).Hour;
                         }
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1113], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             // Day of the week, Sun = 0, Sat = 6
                             aeConvertArr[aeI] = Convert.ToDouble((int)((DateTime)aeOriginalArr[aeI]).DayOfWeek);
@@ -417,7 +417,7 @@ namespace PririTia {
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1114], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             // Shifting by one and wrapping gives Monday = 0 to Sunday = 6. For
                             // example, Sunday gives -1 + 7 = 6.
@@ -430,14 +430,14 @@ namespace PririTia {
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1115], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             aeConvertArr[aeI] = ((DateTime)aeOriginalArr[aeI]).Day;
                         }
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1116], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             DateTime aeTempDt = (DateTime)aeOriginalArr[aeI];
                             int aeTempMonth = aeTempDt.Month;
@@ -459,7 +459,7 @@ namespace PririTia {
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1117], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             // DayOfYear is one-based, unlike the day-in-quarter value above, so 1
                             // Jan gives 1.
@@ -468,7 +468,7 @@ namespace PririTia {
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1118], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             DateTime aeTempDt = (DateTime)aeOriginalArr[aeI];
                             aeConvertArr[aeI] = Convert.ToDouble(aeCore.aeGetWeekByDate(aeTempDt));
@@ -477,7 +477,7 @@ namespace PririTia {
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[1119], StringComparison.OrdinalIgnoreCase)
                        || aeDayId.Equals(PririTia.aeCore.g[419], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             DateTime aeTempDt = (DateTime)aeOriginalArr[aeI];
                             aeConvertArr[aeI] = Convert.ToDouble(aeCore.aeGetQuarterByDate(aeTempDt));
@@ -485,14 +485,14 @@ namespace PririTia {
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[420], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             aeConvertArr[aeI] = ((DateTime)aeOriginalArr[aeI]).Month;
                         }
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[421], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             DateTime aeTempDt = (DateTime)aeOriginalArr[aeI];
                             int aeTempMonth = aeTempDt.Month;
@@ -514,7 +514,7 @@ namespace PririTia {
                     }
                 }
                 else if (aeDayId.Equals(PririTia.aeCore.g[422], StringComparison.OrdinalIgnoreCase)) {
-                    for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                    for (int aeI = 0; aeI < RowCount; aeI++) {
                         if (aeOriginalArr[aeI] != null) {
                             aeConvertArr[aeI] = ((DateTime)aeOriginalArr[aeI]).Year;
                         }
@@ -537,7 +537,7 @@ namespace PririTia {
 
             // Date only
             if (string.IsNullOrEmpty(aeObjTypeB4) || aeObjTypeB4 == PririTia.aeCore.g[1120]) {
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalArr[aeI] != null) {
                         DateTime aeTempDt = (DateTime)aeOriginalArr[aeI];
                         // The three-part constructor drops the time and gives Unspecified kind,
@@ -550,7 +550,7 @@ namespace PririTia {
 
             // First day of the month
             if (aeObjTypeB4 == PririTia.aeCore.g[1121]) {
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalArr[aeI] != null) {
                         DateTime aeTempDt = (DateTime)aeOriginalArr[aeI];
                         aeOriginalArr[aeI] = new DateTime(aeTempDt.Year, aeTempDt.Month, 1);
@@ -561,7 +561,7 @@ namespace PririTia {
 
             // Last day of the month
             if (aeObjTypeB4 == PririTia.aeCore.g[1122]) {
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalArr[aeI] != null) {
                         DateTime aeTempDt = (DateTime)aeOriginalArr[aeI];
                         // The first of the month plus one month, minus one day, gives the last
@@ -575,7 +575,7 @@ namespace PririTia {
 
             // Week starting Sunday
             if (aeObjTypeB4 == PririTia.aeCore.g[1123]) {
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalArr[aeI] != null) {
                         DateTime aeTempDt = (DateTime)aeOriginalArr[aeI];
                         // Sunday stays on its own date, and Saturday moves back six days. The time
@@ -588,7 +588,7 @@ namespace PririTia {
 
             // Week starting Monday
             if (aeObjTypeB4 == PririTia.aeCore.g[1124]) {
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalArr[aeI] != null) {
                         DateTime aeTempDt = (DateTime)aeOriginalArr[aeI];
                         // Adding 7 keeps the dividend positive for Sunday. Sunday gives (7 - 1) %
@@ -603,7 +603,7 @@ namespace PririTia {
 
             // Time only
             if (aeObjTypeB4 == PririTia.aeCore.g[1125]) {
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalArr[aeI] != null) {
                         DateTime aeTempDt = (DateTime)aeOriginalArr[aeI];
                         // The date becomes 1 Jan of year 1. Milliseconds and kind are dropped.
@@ -614,7 +614,7 @@ namespace PririTia {
             }
 
             if (aeObjTypeB4 == PririTia.aeCore.g[1079]) {
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalArr[aeI] != null) {
                         // An Unspecified-kind value is treated as UTC here. Repeating this step on
                         // Local values changes nothing.
@@ -625,7 +625,7 @@ namespace PririTia {
             }
 
             if (aeObjTypeB4 == PririTia.aeCore.g[1080]) {
-                for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+                for (int aeI = 0; aeI < RowCount; aeI++) {
                     if (aeOriginalArr[aeI] != null) {
                         // An Unspecified-kind value is treated as local time here.
                         aeOriginalArr[aeI] = ((DateTime)aeOriginalArr[aeI]).ToUniversalTime();
@@ -646,7 +646,7 @@ namespace PririTia {
             int aeNewRowCount;
 
             // *******   Find rows to keep   *******
-            for (int aeI = 0; aeI < Ae8kk0kq; aeI++) {
+            for (int aeI = 0; aeI < RowCount; aeI++) {
                 // When aeOnlyBlank is false, every row is kept.
                 bool aeSetValid = true;
                 if (aeOnlyBlank) {

@@ -33,8 +33,8 @@ namespace PririTia
                 // other operation falls through and adds nothing.
                 if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
                 {
-                    double?[] result = new double?[Ae8kk0kq];
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    double?[] result = new double?[RowCount];
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // A row missing either date stays null. Example: 2024-03-10 minus
                         // 2024-03-01 gives 9.0, and a time-of-day part gives fractional days.
@@ -47,8 +47,8 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek2gV4y))
                 {
-                    DateTime?[] result = new DateTime?[Ae8kk0kq];
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    DateTime?[] result = new DateTime?[RowCount];
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // Min and max keep whichever side is present, so a row is null only when
                         // both dates are missing.
@@ -75,8 +75,8 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek1g9vB))
                 {
-                    DateTime?[] result = new DateTime?[Ae8kk0kq];
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    DateTime?[] result = new DateTime?[RowCount];
+                    for (int i = 0; i < RowCount; i++)
                     {
                         if (first[i].HasValue)
                         {
@@ -104,12 +104,12 @@ namespace PririTia
             {
                 DateTime?[] first = DateData[firstIndex];
                 double?[] second = AeJQ2ww(secondIndex);
-                DateTime?[] result = new DateTime?[Ae8kk0kq];
+                DateTime?[] result = new DateTime?[RowCount];
                 // Ae6b8jZX adds days and Aek7vYG subtracts them. Other operations still add the
                 // column, but with every row null.
                 if (Ae8k0bVw.Equals(NumberFormatKind.Ae6b8jZX))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // A missing day count leaves the date unchanged, while a missing date
                         // leaves the row null. AddDays throws when the result falls outside the
@@ -130,7 +130,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         if (first[i].HasValue)
                         {
@@ -151,10 +151,10 @@ namespace PririTia
             {
                 double?[] first = AeJQ2ww(firstIndex);
                 double?[] second = AeJQ2ww(secondIndex);
-                double?[] result = new double?[Ae8kk0kq];
+                double?[] result = new double?[RowCount];
                 if (Ae8k0bVw.Equals(NumberFormatKind.Ae6b8jZX))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // For a sum, a missing side counts as zero, so 5 + null gives 5, and only
                         // a row with both sides missing stays null.
@@ -177,7 +177,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // For a difference, a missing subtrahend counts as zero, but a missing
                         // minuend leaves the row null. This rule is not symmetric with the sum.
@@ -196,7 +196,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Ae9xVV3j))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // Ae9xVV3j is the reversed difference, second minus first, with the same
                         // rule mirrored onto the second column.
@@ -215,7 +215,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.AeK4vY0j))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // A product needs both values. There is no zero-fill, so a missing side
                         // gives null rather than 0.
@@ -227,7 +227,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Ae6vxJv))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // A division by zero leaves the row null instead of producing infinity or
                         // NaN.
@@ -239,7 +239,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.AeK0jjV))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // AeK0jjV is the reversed ratio, second divided by first, guarded on the
                         // first value.
@@ -251,7 +251,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Ae9vx1jy))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // Change relative to the first column. Example: first 80, second 100 gives
                         // (100-80)/80 = 0.25. The result is a fraction, not multiplied by 100.
@@ -263,7 +263,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Ae7k1jj5y))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // Change relative to the second column. Example: first 100, second 80
                         // gives 0.25. A zero base leaves the row null.
@@ -275,7 +275,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.AekG9k0g))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // For an average, a single present value is returned as is, not halved.
                         // Example: 4 and null gives 4, and 4 and 6 gives 5.
@@ -301,7 +301,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek2gV4y))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // Min and max keep the one present value when the other is missing. Equal
                         // values take the second column, which gives the same number either way.
@@ -334,7 +334,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek1g9vB))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         if (first[i].HasValue)
                         {
@@ -383,7 +383,7 @@ namespace PririTia
             {
                 return raldaDex.g[1025];
             }
-            double?[] result = new double?[Ae8kk0kq];
+            double?[] result = new double?[RowCount];
             if (AeKbV4g.Equals(NumberFormatKind.AebJQv))
             {
                 // For a sum, a row stays null until some column has a value there, so a row with
@@ -393,7 +393,7 @@ namespace PririTia
                     if (i < ColumnNames.Count)
                     {
                         double?[] column = AeJQ2ww(i);
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
                             {
@@ -414,13 +414,13 @@ namespace PririTia
             {
                 // For the average, the divisor per row is the number of non-null cells. Example:
                 // 2, null and 4 give (2+4)/2 = 3, not 6/3.
-                double[] counts = new double[Ae8kk0kq];
+                double[] counts = new double[RowCount];
                 foreach (int i in Aev3xY1k)
                 {
                     if (i < ColumnNames.Count)
                     {
                         double?[] column = AeJQ2ww(i);
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
                             {
@@ -437,7 +437,7 @@ namespace PririTia
                         }
                     }
                 }
-                for (int row = 0; row < Ae8kk0kq; row++)
+                for (int row = 0; row < RowCount; row++)
                 {
                     // The counts[row] > 0 check always holds when result has a value; it only
                     // guards the division.
@@ -454,7 +454,7 @@ namespace PririTia
                     if (i < ColumnNames.Count)
                     {
                         double?[] column = AeJQ2ww(i);
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
                             {
@@ -481,7 +481,7 @@ namespace PririTia
                     if (i < ColumnNames.Count)
                     {
                         double?[] column = AeJQ2ww(i);
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
                             {
@@ -509,7 +509,7 @@ namespace PririTia
                     if (i < ColumnNames.Count)
                     {
                         double?[] column = AeJQ2ww(i);
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
                             {
@@ -559,7 +559,7 @@ namespace PririTia
                         // operations; any other name leaves the dates unchanged.
                         if (Aeb6zJw.StartsWith(raldaDex.g[1026], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (dates[i].HasValue)
                                 {
@@ -569,7 +569,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1027], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (dates[i].HasValue)
                                 {
@@ -587,7 +587,7 @@ namespace PririTia
                             // 2024-01-01, the date 2023-12-15 becomes 2024-01-01.
                             if (DateTime.TryParse(value, out limit))
                             {
-                                for (int i = 0; i < Ae8kk0kq; i++)
+                                for (int i = 0; i < RowCount; i++)
                                 {
                                     if (dates[i].HasValue)
                                     {
@@ -604,7 +604,7 @@ namespace PririTia
                             DateTime limit = DateTime.MinValue;
                             if (DateTime.TryParse(value, out limit))
                             {
-                                for (int i = 0; i < Ae8kk0kq; i++)
+                                for (int i = 0; i < RowCount; i++)
                                 {
                                     if (dates[i].HasValue)
                                     {
@@ -627,7 +627,7 @@ namespace PririTia
                     {
                         if (Aeb6zJw.StartsWith(raldaDex.g[1026], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (values[i].HasValue)
                                 {
@@ -637,7 +637,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1027], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (values[i].HasValue)
                                 {
@@ -647,7 +647,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1030], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (values[i].HasValue)
                                 {
@@ -657,7 +657,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1031], StringComparison.OrdinalIgnoreCase) && amount != 0)
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (values[i].HasValue)
                                 {
@@ -667,7 +667,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1028], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 // A lifted comparison with null is false, so missing cells are
                                 // never raised to the amount. Example: with amount 0, -3 becomes 0
@@ -680,7 +680,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1029], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if ((values[i] > amount))
                                 {
@@ -692,7 +692,7 @@ namespace PririTia
                         {
                             // Only missing cells are filled with the amount. Existing values,
                             // including zeros, are left as they are.
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (!values[i].HasValue)
                                 {
@@ -702,7 +702,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1033], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (values[i].HasValue)
                                 {

@@ -30,39 +30,39 @@ public partial class aeTable
 		// without adding a column.
 		if (column < ColumnNames.Count && ColumnTypeCodes[column] == 2) // numeric
 		{
-			double?[] result = new double?[Ae8kk0kq];
+			double?[] result = new double?[RowCount];
 			double?[] values = AeJQ2ww(column);
 			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] + operand;
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.Aek7vYG) // '-'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] - operand;
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.Ae9xVV3j) // reverse '-'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = operand - (double)values[i]; // subtraction is not commutative for doubles
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.AeK4vY0j) // '*'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] * operand;
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.Ae6vxJv) // '/'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					// Division by a zero operand leaves the cell null rather than producing
 					// infinity.
@@ -71,7 +71,7 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.AeK0jjV) // '\'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					// Zero cells stay null here, so the operand is never divided by zero.
 					if (values[i].HasValue && values[i] != 0.0) result[i] = operand / (double)values[i];
@@ -79,7 +79,7 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.Ae9vx1jy) // '|-'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					// Relative change against the operand, e.g. value 110 with operand 100 gives
 					// 0.1.
@@ -88,7 +88,7 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.Ae7k1jj5y) // '-|'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					double? value = values[i];
 					// Relative change of the operand against each value, e.g. operand 110 with
@@ -98,7 +98,7 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.AekG9k0g) // '||'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					// Midpoint of value and operand, e.g. 4 and 10 give 7.
 					if (values[i].HasValue) result[i] = (values[i] + operand) / 2;
@@ -106,7 +106,7 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.Aek2gV4y) // '<'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue)
 					{
@@ -117,7 +117,7 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.Aek1g9vB) // '>'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue)
 					{
@@ -128,7 +128,7 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.Aek3v6bJ) // 'ABS'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = Math.Abs((double)values[i]);
 				}
@@ -140,8 +140,8 @@ public partial class aeTable
 			DateTime?[] dates = DateData[column];
 			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
 			{
-				DateTime?[] shifted = new DateTime?[Ae8kk0kq];
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				DateTime?[] shifted = new DateTime?[RowCount];
+				for (int i = 0; i < RowCount; ++i)
 				{
 					// The operand counts in days and may be fractional, e.g. 1.5 adds a day and
 					// twelve hours.
@@ -151,8 +151,8 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.Aek7vYG) // '-'
 			{
-				DateTime?[] shifted = new DateTime?[Ae8kk0kq];
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				DateTime?[] shifted = new DateTime?[RowCount];
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (dates[i].HasValue) shifted[i] = dates[i].Value.AddDays(-operand);
 				}
@@ -160,12 +160,12 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.Aek1g9vB) // MAX
 			{
-				DateTime?[] limited = new DateTime?[Ae8kk0kq];
+				DateTime?[] limited = new DateTime?[RowCount];
 				DateTime limit = DateTime.MinValue;
 				// If parsing fails the out value is DateTime.MinValue, so every date is kept
 				// unchanged.
 				DateTime.TryParse(Ae4v4j1qb, out limit);
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (dates[i].HasValue)
 					{
@@ -178,12 +178,12 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.Aek2gV4y) // MIN
 			{
-				DateTime?[] limited = new DateTime?[Ae8kk0kq];
+				DateTime?[] limited = new DateTime?[RowCount];
 				DateTime limit = DateTime.MaxValue;
 				// An unparsable limit stays at DateTime.MaxValue, which keeps every date
 				// unchanged.
 				if (!DateTime.TryParse(Ae4v4j1qb, out limit)) limit = DateTime.MaxValue;
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (dates[i].HasValue)
 					{
@@ -209,12 +209,12 @@ public partial class aeTable
 		int column = Aev3xY1k[0];
 		if (column < ColumnNames.Count && ColumnTypeCodes[column] == 2) // numeric
 		{
-			double?[] result = new double?[Ae8kk0kq];
+			double?[] result = new double?[RowCount];
 			double?[] values = AeJQ2ww(column);
 			double statistic = 0;
 			if (AexwZJ == aeCore.g[1019]) // "Sum"
 			{
-				for (int i = 0; i < Ae8kk0kq; i++)
+				for (int i = 0; i < RowCount; i++)
 				{
 					if (values[i].HasValue) statistic += (double)values[i];
 				}
@@ -224,7 +224,7 @@ public partial class aeTable
 				// With no values the maximum stays double.MinValue and is used as is by the
 				// operations below.
 				statistic = double.MinValue;
-				for (int i = 0; i < Ae8kk0kq; i++)
+				for (int i = 0; i < RowCount; i++)
 				{
 					if (values[i].HasValue && statistic < (double)values[i]) statistic = (double)values[i];
 				}
@@ -232,7 +232,7 @@ public partial class aeTable
 			else if (AexwZJ == aeCore.g[1021]) // "Mean"
 			{
 				double sum = 0, count = 0;
-				for (int i = 0; i < Ae8kk0kq; i++)
+				for (int i = 0; i < RowCount; i++)
 				{
 					if (values[i].HasValue)
 					{
@@ -246,7 +246,7 @@ public partial class aeTable
 			else if (AexwZJ == aeCore.g[1022]) // "Median"
 			{
 				List<double> l = new List<double>();
-				for (int i = 0; i < Ae8kk0kq; i++)
+				for (int i = 0; i < RowCount; i++)
 				{
 					if (values[i].HasValue)
 					{
@@ -278,70 +278,70 @@ public partial class aeTable
 				// With no values the minimum stays double.MaxValue; the '<' branch below treats
 				// that as no statistic.
 				statistic = double.MaxValue;
-				for (int i = 0; i < Ae8kk0kq; i++)
+				for (int i = 0; i < RowCount; i++)
 				{
 					if (values[i].HasValue && statistic > (double)values[i]) statistic = (double)values[i];
 				}
 			}
 			else if (AexwZJ == aeCore.g[1024]) // "Count"
 			{
-				for (int i = 0; i < Ae8kk0kq; i++)
+				for (int i = 0; i < RowCount; i++)
 				{
 					if (values[i].HasValue) statistic++;
 				}
 			}
 			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] + statistic;
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.Aek7vYG) // '-'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] - statistic;
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.Ae9xVV3j) // reverse '-'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = statistic - (double)values[i]; // subtraction is not commutative for doubles
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.AeK4vY0j) // '*'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] * statistic;
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.Ae6vxJv) // '/'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue && statistic != 0.0) result[i] = values[i] / statistic;
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.AeK0jjV) // '\'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue && values[i] != 0.0) result[i] = statistic / (double)values[i];
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.Ae9vx1jy) // '|-'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue && statistic != 0.0) result[i] = ((double)values[i] - statistic) / statistic;
 				}
 			}
 			else if (Ae1kbVY == NumberFormatKind.Ae7k1jj5y) // '-|'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					double? value = values[i];
 					if (value.HasValue && value != 0.0) result[i] = (statistic - (double)value) / value;
@@ -349,7 +349,7 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.AekG9k0g) // '||'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = (values[i] + statistic) / 2;
 				}
@@ -360,7 +360,7 @@ public partial class aeTable
 				// result column null.
 				if (statistic < double.MaxValue)
 				{
-					for (int i = 0; i < Ae8kk0kq; ++i)
+					for (int i = 0; i < RowCount; ++i)
 					{
 						if (values[i].HasValue)
 						{
@@ -372,7 +372,7 @@ public partial class aeTable
 			}
 			else if (Ae1kbVY == NumberFormatKind.Aek1g9vB) // '>'
 			{
-				for (int i = 0; i < Ae8kk0kq; ++i)
+				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue)
 					{

@@ -15,12 +15,12 @@ namespace PririTia
         /// </summary>
         string[] AejWzX(int AevG6gx, string Aejx4vz, DatePeriod AeQB2v9k)
         {
-            var result = new string[Ae8kk0kq];
+            var result = new string[RowCount];
 
             if (ColumnTypeCodes[AevG6gx] == 3)
             {
                 var dates = DateData[AevG6gx];
-                for (int i = 0; i < Ae8kk0kq; i++)
+                for (int i = 0; i < RowCount; i++)
                 {
                     // Null dates stay null in the result. A column whose type code is not 3
                     // returns an array that is all null.
@@ -131,7 +131,7 @@ namespace PririTia
             }
             else
             {
-                lengths = new int[Ae8kk0kq];
+                lengths = new int[RowCount];
             }
 
             return lengths;
@@ -165,7 +165,7 @@ namespace PririTia
             }
             else
             {
-                lengths = new int[Ae8kk0kq];
+                lengths = new int[RowCount];
             }
 
             return lengths;
@@ -180,7 +180,7 @@ namespace PririTia
                 {
                     // Indexes at or beyond the row count are skipped, so the result can be shorter
                     // than the selection.
-                    if (i < Ae8kk0kq)
+                    if (i < RowCount)
                     {
                         selected.Add(column[i]);
                     }
@@ -188,7 +188,7 @@ namespace PririTia
                 return selected.ToArray();
             }
 
-            return new double?[Ae8kk0kq];
+            return new double?[RowCount];
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace PririTia
             }
             else
             {
-                result = new double?[Ae8kk0kq];
+                result = new double?[RowCount];
             }
 
             return result;
@@ -271,14 +271,14 @@ namespace PririTia
             // left out.
             if (NumberData.Count == 0)
             {
-                return new double?[Ae8kk0kq, 0];
+                return new double?[RowCount, 0];
             }
 
             // Column 0 holds the row index. The type-2 columns fill columns 1 to Count, so the
             // width is one more than the number of numeric columns.
-            var matrix = new double?[Ae8kk0kq, NumberData.Count + 1];
+            var matrix = new double?[RowCount, NumberData.Count + 1];
 
-            for (int i = 0; i < Ae8kk0kq; i++)
+            for (int i = 0; i < RowCount; i++)
             {
                 matrix[i, 0] = i;
             }
@@ -292,7 +292,7 @@ namespace PririTia
                 {
                     if (ColumnTypeCodes[i] == 2)
                     {
-                        for (int j = 0; j < Ae8kk0kq; j++)
+                        for (int j = 0; j < RowCount; j++)
                         {
                             matrix[j, column] = NumberData[i][j];
                         }
@@ -307,7 +307,7 @@ namespace PririTia
                 {
                     if (ColumnTypeCodes[i] == 2)
                     {
-                        for (int j = 0; j < Ae8kk0kq; j++)
+                        for (int j = 0; j < RowCount; j++)
                         {
                             matrix[j, column] = NumberData[i][j];
                         }
@@ -327,7 +327,7 @@ namespace PririTia
                 {
                     // Indexes at or beyond the row count are skipped here too, so the result can
                     // be shorter than the selection.
-                    if (i < Ae8kk0kq)
+                    if (i < RowCount)
                     {
                         selected.Add(column[i]);
                     }
@@ -335,7 +335,7 @@ namespace PririTia
                 return selected.ToArray();
             }
 
-            return new DateTime?[Ae8kk0kq];
+            return new DateTime?[RowCount];
         }
 
         public void Aek7x4yW(int AevG6gx, string Ae9v2jYY)
@@ -383,9 +383,9 @@ namespace PririTia
 
             // At most the first 10000 rows are checked, to keep the scan cheap on large tables.
             var rowLimit = 10000;
-            if (Ae8kk0kq < 10000)
+            if (RowCount < 10000)
             {
-                rowLimit = Ae8kk0kq;
+                rowLimit = RowCount;
             }
 
             for (int i = ColumnNames.Count, j = 0; j < i; j++)

@@ -104,7 +104,7 @@ namespace PririTia
             {
                 return false;
             }
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
                 return false;
             }
@@ -156,7 +156,7 @@ namespace PririTia
             {
                 return false;
             }
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
                 return false;
             }
@@ -206,7 +206,7 @@ namespace PririTia
             {
                 return false;
             }
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
                 return false;
             }
@@ -352,9 +352,9 @@ namespace PririTia
                 // with nulls up to it. For example, 5 data rows added to a table of 8 rows gives
                 // arrays of 8.
                 int length = 1 + lastRow - startRow;
-                if (Ae8kk0kq > 0 && length < Ae8kk0kq)
+                if (RowCount > 0 && length < RowCount)
                 {
-                    length = Ae8kk0kq;
+                    length = RowCount;
                 }
                 if (columnType == 1)
                 {
@@ -374,11 +374,11 @@ namespace PririTia
                         }
                     }
                     TextData.Add(nextColumn, texts);
-                    if (texts.Length > Ae8kk0kq)
+                    if (texts.Length > RowCount)
                     {
                         // The table's row count only grows, to the longest array added so far.
                         // Shorter existing columns are not resized here.
-                        Ae8kk0kq = texts.Length;
+                        RowCount = texts.Length;
                     }
                 }
                 if (columnType == 2)
@@ -390,9 +390,9 @@ namespace PririTia
                         numbers[row - startRow] = raldaDex.AeKYgJ(value);
                     }
                     NumberData.Add(nextColumn, numbers);
-                    if (numbers.Length > Ae8kk0kq)
+                    if (numbers.Length > RowCount)
                     {
-                        Ae8kk0kq = numbers.Length;
+                        RowCount = numbers.Length;
                     }
                 }
                 if (columnType == 3)
@@ -404,9 +404,9 @@ namespace PririTia
                         dates[row - startRow] = raldaDex.Aevw9b8k(value);
                     }
                     DateData.Add(nextColumn, dates);
-                    if (dates.Length > Ae8kk0kq)
+                    if (dates.Length > RowCount)
                     {
-                        Ae8kk0kq = dates.Length;
+                        RowCount = dates.Length;
                     }
                 }
                 // The header is read from the array's first row even when hasHeaders is false. In
@@ -557,9 +557,9 @@ namespace PririTia
                 }
                 int startColumn = firstColumn;
                 int length = 1 + lastColumn - startColumn;
-                if (Ae8kk0kq > 0 && length < Ae8kk0kq)
+                if (RowCount > 0 && length < RowCount)
                 {
-                    length = Ae8kk0kq;
+                    length = RowCount;
                 }
                 if (columnType == 1)
                 {
@@ -577,9 +577,9 @@ namespace PririTia
                         }
                     }
                     TextData.Add(nextColumn, texts);
-                    if (texts.Length > Ae8kk0kq)
+                    if (texts.Length > RowCount)
                     {
-                        Ae8kk0kq = texts.Length;
+                        RowCount = texts.Length;
                     }
                 }
                 if (columnType == 2)
@@ -591,9 +591,9 @@ namespace PririTia
                         numbers[column - startColumn] = raldaDex.AeKYgJ(value);
                     }
                     NumberData.Add(nextColumn, numbers);
-                    if (numbers.Length > Ae8kk0kq)
+                    if (numbers.Length > RowCount)
                     {
-                        Ae8kk0kq = numbers.Length;
+                        RowCount = numbers.Length;
                     }
                 }
                 if (columnType == 3)
@@ -605,9 +605,9 @@ namespace PririTia
                         dates[column - startColumn] = raldaDex.Aevw9b8k(value);
                     }
                     DateData.Add(nextColumn, dates);
-                    if (dates.Length > Ae8kk0kq)
+                    if (dates.Length > RowCount)
                     {
-                        Ae8kk0kq = dates.Length;
+                        RowCount = dates.Length;
                     }
                 }
                 object header = data[row, data.GetLowerBound(1)];
@@ -660,7 +660,7 @@ namespace PririTia
         {
             int columnCount = source.ColumnNames.Count;
 
-            int rowCount = source.Ae8kk0kq;
+            int rowCount = source.RowCount;
             int sampleCount = rowCount;
             // Only a sample is examined for speed. A row past 1000 that fails to parse ends up
             // null in a number or date column instead of turning the column into text.
@@ -758,7 +758,7 @@ namespace PririTia
                 }
             }
             // The row count is taken from the source, whatever lengths the columns had.
-            Ae8kk0kq = rowCount;
+            RowCount = rowCount;
         }
 
         //Adjusts length of all lists in the table to match the longest length
@@ -844,7 +844,7 @@ namespace PririTia
                     DateData[key] = resized;
                 }
             }
-            Ae8kk0kq = maxLength;
+            RowCount = maxLength;
         }
 
         /// <summary>
@@ -1115,7 +1115,7 @@ namespace PririTia
             aeTable result = new aeTable();
 
             //create the columns in the new table, with one row per sequence for each original row
-            int rowCount = Ae8kk0kq;
+            int rowCount = RowCount;
             int sequenceCount = sequenceKeys.Count;
             // Each source row owns a block of sequenceCount rows. Row r, sequence s lands at index
             // r * sequenceCount + s.

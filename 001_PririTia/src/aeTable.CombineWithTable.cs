@@ -18,7 +18,7 @@ namespace PririTia
             SortedList<int, List<int>> matches = new SortedList<int, List<int>>();
             // A table with no rows whose only column has an empty name is treated as blank, and
             // that column is dropped before key columns are added.
-            if (this.Ae8kk0kq == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
+            if (this.RowCount == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 this.RemoveColumn(0);
             }
@@ -71,15 +71,15 @@ namespace PririTia
                     {
                         if (otherType == 1)
                         {
-                            AexkgX(index, new string[Ae8kk0kq]);
+                            AexkgX(index, new string[RowCount]);
                         }
                         else if (otherType == 2)
                         {
-                            AexkgX(index, new double?[Ae8kk0kq]);
+                            AexkgX(index, new double?[RowCount]);
                         }
                         else if (otherType == 3)
                         {
-                            AexkgX(index, new DateTime?[Ae8kk0kq]);
+                            AexkgX(index, new DateTime?[RowCount]);
                         }
                     }
                 }
@@ -91,15 +91,15 @@ namespace PririTia
                     {
                         if (otherType == 1)
                         {
-                            AexkgX(sharedIndex, new string[Ae8kk0kq]);
+                            AexkgX(sharedIndex, new string[RowCount]);
                         }
                         else if (otherType == 2)
                         {
-                            AexkgX(sharedIndex, new double?[Ae8kk0kq]);
+                            AexkgX(sharedIndex, new double?[RowCount]);
                         }
                         else if (otherType == 3)
                         {
-                            AexkgX(sharedIndex, new DateTime?[Ae8kk0kq]);
+                            AexkgX(sharedIndex, new DateTime?[RowCount]);
                         }
                     }
                 }
@@ -109,10 +109,10 @@ namespace PririTia
             // tables; rows beyond that get no match.
             if (keyColumns.Count == 0)
             {
-                int rowCount = Ae8kk0kq;
-                if (otherTable.Ae8kk0kq < rowCount)
+                int rowCount = RowCount;
+                if (otherTable.RowCount < rowCount)
                 {
-                    rowCount = otherTable.Ae8kk0kq;
+                    rowCount = otherTable.RowCount;
                 }
 
                 for (int row = 0; row < rowCount; row++)
@@ -124,7 +124,7 @@ namespace PririTia
             else
             {
                 int keyCount = keyColumns.Count;
-                int[,] rowHashes = new int[Ae8kk0kq, keyCount];
+                int[,] rowHashes = new int[RowCount, keyCount];
                 int[] keyIndex = new int[keyCount];
                 for (int k = 0; k < keyCount; k++)
                 {
@@ -196,7 +196,7 @@ namespace PririTia
 
                 // Rows whose combined key hashes are equal share one bucket; key values are
                 // compared again when rows of the other table are matched.
-                for (int row = 0; row < Ae8kk0kq; row++)
+                for (int row = 0; row < RowCount; row++)
                 {
                     HashCode hashCode = default(HashCode);
                     for (int k = 0; k < keyCount; k++)
@@ -217,7 +217,7 @@ namespace PririTia
                     }
                 }
 
-                int otherRowCount = otherTable.Ae8kk0kq;
+                int otherRowCount = otherTable.RowCount;
                 int otherKeyCount = keyColumns.Count;
                 int[,] otherRowHashes = new int[otherRowCount, otherKeyCount];
                 int[] otherKeyIndex = new int[otherKeyCount];
@@ -367,8 +367,8 @@ namespace PririTia
 
                 double?[] values = NumberData[columnIndex];
                 double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     // Unlike the other operations, a missing value counts as 0 here, so a row with
@@ -403,8 +403,8 @@ namespace PririTia
 
                 double?[] values = NumberData[columnIndex];
                 double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     double? value = values[row];
@@ -446,8 +446,8 @@ namespace PririTia
 
                 double?[] values = NumberData[columnIndex];
                 double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     double? value = values[row];
@@ -486,8 +486,8 @@ namespace PririTia
 
                 double?[] values = NumberData[columnIndex];
                 double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     double? value = values[row];
@@ -526,8 +526,8 @@ namespace PririTia
 
                 System.DateTime?[] dates = DateData[columnIndex];
                 System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     DateTime? date = dates[row];
@@ -565,8 +565,8 @@ namespace PririTia
 
                 System.DateTime?[] dates = DateData[columnIndex];
                 System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     DateTime? date = dates[row];
@@ -603,8 +603,8 @@ namespace PririTia
 
                 System.DateTime?[] dates = DateData[columnIndex];
                 System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     DateTime? date = dates[row];
@@ -641,8 +641,8 @@ namespace PririTia
 
                 System.DateTime?[] dates = DateData[columnIndex];
                 System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     DateTime? date = dates[row];

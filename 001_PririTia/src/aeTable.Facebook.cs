@@ -16,7 +16,7 @@ namespace PririTia
         /// <summary>The number of rows.</summary>
         public int Ae4vQxx()
         {
-            return Ae8kk0kq;
+            return RowCount;
         }
 
         /// <summary>The column names by column index.</summary>
@@ -53,7 +53,7 @@ namespace PririTia
             }
             if (idColumn < 0) return;
             int row = System.Array.IndexOf(TextData[idColumn], rowKey);
-            if (row < 0 || row >= Ae8kk0kq) return;
+            if (row < 0 || row >= RowCount) return;
 
             int valueColumn = -1;
             foreach (int c in ColumnNames.Keys)
@@ -66,7 +66,7 @@ namespace PririTia
             }
             if (valueColumn < 0)
             {
-                addColumn(new double?[Ae8kk0kq], columnName);
+                addColumn(new double?[RowCount], columnName);
                 valueColumn = ColumnNames.Count - 1;
             }
             NumberData[valueColumn][row] = value;

@@ -199,7 +199,7 @@ namespace PririTia
                 groups.Add(currentGroup);
             }
 
-            for (int r = 0; r < Ae8kk0kq; r++)
+            for (int r = 0; r < RowCount; r++)
             {
                 bool rowMatches = false;
                 // With no usable criteria, every row is kept and includeMatches is forced to true.
@@ -939,7 +939,7 @@ namespace PririTia
                             // characters, so the original case outside each match is kept. This
                             // assumes upper-casing does not change string length.
                             int findLength = find.Length;
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 string value = values[i];
                                 if (!string.IsNullOrEmpty(value))
@@ -970,7 +970,7 @@ namespace PririTia
                         }
                         else
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 string s = values[i];
                                 if (!string.IsNullOrEmpty(s))
@@ -985,7 +985,7 @@ namespace PririTia
                         // Wildcard mode matches the whole cell, not a substring, and replaces the
                         // entire value. A null cell is treated as empty, so a pattern like "*"
                         // turns null cells into the replacement.
-                        for (int j = 0; j < Ae8kk0kq; j++)
+                        for (int j = 0; j < RowCount; j++)
                         {
                             var s = values[j] ?? string.Empty;
                             if (WildcardMatch(s, find, comparison))
@@ -1005,7 +1005,7 @@ namespace PririTia
                     }
                     else if (useRegex)
                     {
-                        for (int k = 0; k < Ae8kk0kq; k++)
+                        for (int k = 0; k < RowCount; k++)
                         {
                             string s = values[k];
                             if (!string.IsNullOrEmpty(s))

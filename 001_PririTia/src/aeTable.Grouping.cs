@@ -27,7 +27,7 @@ namespace PririTia
         {
             // One hash per row and key column. A cell that is null or has no value keeps the
             // default 0. Rows whose hashes match are compared by value before they are grouped.
-            int[,] cellHashes = new int[Ae8kk0kq, AeKjw1k.Count];
+            int[,] cellHashes = new int[RowCount, AeKjw1k.Count];
 
             for (int keyIndex = 0; keyIndex < AeKjw1k.Count; ++keyIndex)
             {
@@ -36,7 +36,7 @@ namespace PririTia
                 // Null is returned as soon as any key column index is past the column count or the
                 // table has no rows, before any grouping is done. A negative index is not caught
                 // by this test.
-                if (column >= ColumnNames.Count || Ae8kk0kq == 0)
+                if (column >= ColumnNames.Count || RowCount == 0)
                     return null;
 
                 int columnType = ColumnTypeCodes[column];
@@ -83,7 +83,7 @@ namespace PririTia
             SortedList<int, List<int>> duplicateGroups = new SortedList<int, List<int>>();
             int[] keyColumns = AeKjw1k.ToArray();
 
-            for (int row = 0; row < cellHashes.GetLength(0); row++) // GetLength(0) is the number of rows, which is Ae8kk0kq
+            for (int row = 0; row < cellHashes.GetLength(0); row++) // GetLength(0) is the number of rows, which is RowCount
             {
                 var rowHash = new HashCode();
                 for (int keyIndex = 0; keyIndex < cellHashes.GetLength(1); keyIndex++) rowHash.Add(cellHashes[row, keyIndex]);

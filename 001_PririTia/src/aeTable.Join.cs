@@ -46,7 +46,7 @@ namespace PririTia
 
             // A table with zero rows and a single empty-named column gets one empty row first.
             // Without it the merge would have no left row to combine into.
-            if (Ae8kk0kq == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
+            if (RowCount == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 RemoveColumn(0); //purpose of this is to insert 1 empty row if the table has no cols and no rows, means newly created.
             }
@@ -106,11 +106,11 @@ namespace PririTia
                     if (ftype == 0)
                     {
                         if (col2Type == 1)
-                            AexkgX(firstuniquecolint2, new string[Ae8kk0kq]);
+                            AexkgX(firstuniquecolint2, new string[RowCount]);
                         else if (col2Type == 2)
-                            AexkgX(firstuniquecolint2, new double?[Ae8kk0kq]);
+                            AexkgX(firstuniquecolint2, new double?[RowCount]);
                         else if (col2Type == 3)
-                            AexkgX(firstuniquecolint2, new DateTime?[Ae8kk0kq]);
+                            AexkgX(firstuniquecolint2, new DateTime?[RowCount]);
                     }
                 }
                 else
@@ -131,9 +131,9 @@ namespace PririTia
             if (keyColumns.Count == 0)
             {
                 //SMALL
-                new1size = Ae8kk0kq;
-                if (rightTable.Ae8kk0kq < new1size)
-                    new1size = rightTable.Ae8kk0kq;
+                new1size = RowCount;
+                if (rightTable.RowCount < new1size)
+                    new1size = rightTable.RowCount;
                 //MAIN LEFT - RIGHT
                 for (int i1 = 0; i1 < new1size; i1++)
                 {
@@ -143,12 +143,12 @@ namespace PririTia
                 }
                 if (addRightOnlyRows)
                 {
-                    int rightRowCount = rightTable.Ae8kk0kq;
-                    if (rightRowCount > Ae8kk0kq)
+                    int rightRowCount = rightTable.RowCount;
+                    if (rightRowCount > RowCount)
                     {
                         // Each extra right row forms its own single-row group, keyed by its own
                         // index. Positional mode never merges right rows.
-                        for (int k2 = Ae8kk0kq; k2 < rightRowCount; k2++)
+                        for (int k2 = RowCount; k2 < rightRowCount; k2++)
                         {
                             List<int> i3 = new List<int>();
                             i3.Add(k2);
@@ -162,7 +162,7 @@ namespace PririTia
                 int r1tot = keyColumns.Count; //number of column use to construct dictionary for left table
                 // One hash per key cell, row by column. A null cell or a key column of unknown
                 // type stays 0, so all such cells compare equal to each other.
-                int[,] leftHashes = new int[Ae8kk0kq, r1tot];
+                int[,] leftHashes = new int[RowCount, r1tot];
                 int[] leftKeyIndex = new int[r1tot];
                 for (int i1 = 0; i1 < r1tot; i1++)
                 {
@@ -224,7 +224,7 @@ namespace PririTia
                 // by that int, and key values are compared when right rows are matched. HashCode
                 // gives equal results for equal inputs within one process, so left and right
                 // hashes computed in this call are comparable.
-                for (int k1 = 0; k1 < Ae8kk0kq; k1++)
+                for (int k1 = 0; k1 < RowCount; k1++)
                 {
                     HashCode a2 = new HashCode();
                     for (int i3 = 0; i3 < r1tot; i3++)
@@ -245,7 +245,7 @@ namespace PririTia
                     }
                 }
 
-                int r2tot = rightTable.Ae8kk0kq;
+                int r2tot = rightTable.RowCount;
                 // Sized by the right table's row count. A right column array shorter than that
                 // leaves the remaining rows at 0.
                 int[,] rightHashes = new int[r2tot, keyCount];
@@ -370,7 +370,7 @@ namespace PririTia
             }
 
             // declare first, and straight add to new1table >>>
-            int klx1 = Ae8kk0kq;
+            int klx1 = RowCount;
             if (addRightOnlyRows)
                 klx1 += rightOnlyRows.Count;
 
@@ -422,7 +422,7 @@ namespace PririTia
                     if (keyColumns.Contains(ColumnNames[colIndex]))
                     {
                         string[] merged = new string[klx1];
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             merged[new1int] = leftValues[row];
                             new1int++;
@@ -433,7 +433,7 @@ namespace PririTia
                     {
                         string[] merged = new string[klx1];
                         string colresult;
-                        for (int row = 0; row < Ae8kk0kq; row++) //main loop of left rows
+                        for (int row = 0; row < RowCount; row++) //main loop of left rows
                         {
                             List<string> uniqPushWord = new List<string>();
 
@@ -503,7 +503,7 @@ namespace PririTia
                     else if (textPriority == ePriority.Aex8z5z6w)
                     {
                         string[] merged = new string[klx1];
-                        for (int i8 = 0; i8 < Ae8kk0kq; i8++) //main loop of left rows
+                        for (int i8 = 0; i8 < RowCount; i8++) //main loop of left rows
                         {
                             string str8 = null;
                             if (!string.IsNullOrEmpty(leftValues[i8]))
@@ -558,7 +558,7 @@ namespace PririTia
                     else if (textPriority == ePriority.Aexj8k7y)
                     {
                         string[] merged = new string[klx1];
-                        for (int i10 = 0; i10 < Ae8kk0kq; i10++) //main loop of left rows
+                        for (int i10 = 0; i10 < RowCount; i10++) //main loop of left rows
                         {
                             string str10 = null;
                             //assign(means right has higher priority) only when right is not empty
@@ -611,7 +611,7 @@ namespace PririTia
                     else if (textPriority == ePriority.AekGv3x)
                     {
                         string[] merged = new string[klx1];
-                        for (int i1 = 0; i1 < Ae8kk0kq; i1++) //main loop of left rows
+                        for (int i1 = 0; i1 < RowCount; i1++) //main loop of left rows
                         {
                             string str1 = leftValues[i1];
                             if (corobj && matchedRows.TryGetValue(i1, out List<int> q1))
@@ -673,7 +673,7 @@ namespace PririTia
                     else if (textPriority == ePriority.Ae9k9vy8w)
                     {
                         string[] merged = new string[klx1];
-                        for (int i1 = 0; i1 < Ae8kk0kq; i1++) //main loop of left rows
+                        for (int i1 = 0; i1 < RowCount; i1++) //main loop of left rows
                         {
                             string str1 = leftValues[i1];
                             if (corobj && matchedRows.TryGetValue(i1, out List<int> q1))
@@ -736,7 +736,7 @@ namespace PririTia
                     else if (textPriority == ePriority.AevB8b3j)
                     {
                         double?[] merged = new double?[klx1];
-                        for (int i7 = 0; i7 < Ae8kk0kq; i7++) //main loop of left rows
+                        for (int i7 = 0; i7 < RowCount; i7++) //main loop of left rows
                         {
                             int boolA = 0;
                             if (leftValues[i7] != null) //means left has an obj to compare
@@ -780,7 +780,7 @@ namespace PririTia
                     else if (textPriority == ePriority.AexzzY)
                     {
                         double?[] merged = new double?[klx1];
-                        for (int i7 = 0; i7 < Ae8kk0kq; i7++) //main loop of left rows
+                        for (int i7 = 0; i7 < RowCount; i7++) //main loop of left rows
                         {
                             int boolA = 0;
                             if (leftValues[i7] != null) //means left has an obj to compare
@@ -824,7 +824,7 @@ namespace PririTia
                     else if (textPriority == ePriority.AexvkZ)
                     {
                         double?[] merged = new double?[klx1];
-                        for (int i6 = 0; i6 < Ae8kk0kq; i6++) //main loop of left rows
+                        for (int i6 = 0; i6 < RowCount; i6++) //main loop of left rows
                         {
                             List<string> uniqPushWord = new List<string>();
                             if (leftValues[i6] != null)
@@ -896,7 +896,7 @@ namespace PririTia
                     int new1int = 0;
                     if (keyColumns.Contains(ColumnNames[colIndex]))
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             merged[new1int] = dblii[iii];
                             new1int++;
@@ -904,7 +904,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.Aexj6kv)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = dblii[iii];
 
@@ -949,7 +949,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AexVkk)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = null;
                             if (dblii[iii] != null && dblii[iii] != 0)
@@ -992,7 +992,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.Ae1vb6bK)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             merged[new1int] = dblii[iii];
                             new1int++;
@@ -1015,7 +1015,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.Ae4v7gvb)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = null;
                             objresult = dblii[iii];
@@ -1047,7 +1047,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AebJQv)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = dblii[iii];
                             if (corobj && matchedRows.TryGetValue(iii, out List<int> u71))
@@ -1094,7 +1094,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AekG9k0g)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = dblii[iii];
                             double count = 0;
@@ -1156,7 +1156,7 @@ namespace PririTia
                     else if (numberPriority == ePriority.AevXXj)
                     {
                         //median
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             List<double> chpz = new List<double>();
                             if (dblii[iii] != null)
@@ -1231,7 +1231,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AeBJQZ)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             List<double> chpz = new List<double>();
                             if (dblii[iii] != null)
@@ -1299,7 +1299,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AeB9j1qQ)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             List<double> chpz = new List<double>();
                             if (dblii[iii] != null)
@@ -1376,7 +1376,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.Aek2gV4y)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = null;
                             objresult = dblii[iii];
@@ -1430,7 +1430,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.Aek1g9vB)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = null;
                             objresult = dblii[iii];
@@ -1484,7 +1484,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AevB8b3j)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             int boolA = 0;
                             if (dblii[iii] != null)
@@ -1521,7 +1521,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AexzzY)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             int boolA = 0;
                             if (dblii[iii] != null)
@@ -1558,7 +1558,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AexvkZ)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             List<double?> ux7 = new List<double?> { 0 };
                             ux7.Remove(0);
@@ -1635,7 +1635,7 @@ namespace PririTia
                     if (keyColumns.Contains(ColumnNames[colIndex]))
                     {
                         DateTime?[] merged = new DateTime?[klx1];
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             merged[new1int] = inarr1[row];
                             new1int++;
@@ -1645,7 +1645,7 @@ namespace PririTia
                     else if (datePriority == ePriority.Aex8z5z6w)
                     {
                         DateTime?[] merged = new DateTime?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             DateTime? objresult = inarr1[iii];
 
@@ -1691,7 +1691,7 @@ namespace PririTia
                     else if (datePriority == ePriority.Aexj8k7y)
                     {
                         DateTime?[] merged = new DateTime?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             DateTime? objresult = inarr1[iii];
 
@@ -1732,7 +1732,7 @@ namespace PririTia
                     else if (datePriority == ePriority.AeK7vBK)
                     {
                         DateTime?[] merged = new DateTime?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             DateTime? objresult = inarr1[iii];
                             if (corobj && matchedRows.TryGetValue(iii, out List<int> u71))
@@ -1790,7 +1790,7 @@ namespace PririTia
                     else if (datePriority == ePriority.Ae7vXj3g)
                     {
                         DateTime?[] merged = new DateTime?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             DateTime? objresult = inarr1[iii];
                             if (corobj && matchedRows.TryGetValue(iii, out List<int> u71))
@@ -1848,7 +1848,7 @@ namespace PririTia
                     else if (datePriority == ePriority.AevB8b3j)
                     {
                         double?[] counts = new double?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             int objresult1 = 0;
                             if (inarr1[iii] != null)
@@ -1892,7 +1892,7 @@ namespace PririTia
                     else if (datePriority == ePriority.AexzzY)
                     {
                         double?[] counts = new double?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             int objresult1 = 0;
                             if (inarr1[iii] != null)
@@ -1936,7 +1936,7 @@ namespace PririTia
                     else if (datePriority == ePriority.AexvkZ)
                     {
                         double?[] counts = new double?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             List<DateTime?> ux8 = new List<DateTime?>();
                             if (inarr1[iii] != null)
@@ -1992,7 +1992,7 @@ namespace PririTia
             }
 
             // Fills the appended rows of each key column from the right table. It starts at index
-            // Ae8kk0kq and walks rightOnlyRows in the same order the value columns used, so key
+            // RowCount and walks rightOnlyRows in the same order the value columns used, so key
             // values line up with their merged values.
             if (addRightOnlyRows)
             {
@@ -2030,7 +2030,7 @@ namespace PririTia
                     {
                         string[] cc1 = resultTable.Aex6jWQ(col1TypeL);
                         string[] cs1 = rightTable.AejWzX(col1TypeR);
-                        int new1int = Ae8kk0kq;
+                        int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
                         {
                             // Any row of a group serves, because all of its rows have the same
@@ -2046,7 +2046,7 @@ namespace PririTia
                     {
                         double?[] dd1 = resultTable.Aej6vW0j(col1TypeL);
                         double?[] ds1 = rightTable.AeJQ2ww(col1TypeR);
-                        int new1int = Ae8kk0kq;
+                        int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
                         {
                             List<int> val1 = row1.Value;//1 group, all elements are the same
@@ -2058,7 +2058,7 @@ namespace PririTia
                     {
                         DateTime?[] de1 = resultTable.Aex4jYb(col1TypeL);
                         DateTime?[] rt1 = rightTable.Ae3j1w4z8j(col1TypeR);
-                        int new1int = Ae8kk0kq;
+                        int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
                         {
                             List<int> val1 = row1.Value;//1 group, all elements are the same
@@ -2096,7 +2096,7 @@ namespace PririTia
                         if (textPriority == ePriority.AeB2jzk)
                         {
                             string[] objr1 = new string[klx1];
-                            for (int i1 = 0; i1 < Ae8kk0kq; i1++)
+                            for (int i1 = 0; i1 < RowCount; i1++)
                             {
                                 List<string> uniqPushWord = new List<string>();
                                 if (matchedRows.TryGetValue(i1, out List<int> q1))
@@ -2160,7 +2160,7 @@ namespace PririTia
                         else if (textPriority == ePriority.Aex8z5z6w)
                         {
                             string[] objr1 = new string[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 string strarr = null;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2209,7 +2209,7 @@ namespace PririTia
                         else if (textPriority == ePriority.Aexj8k7y)
                         {
                             string[] objr1 = new string[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 string strarr = null;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2256,7 +2256,7 @@ namespace PririTia
                         else if (textPriority == ePriority.AekGv3x)// will choose the longest string
                         {
                             string[] objr1 = new string[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 string strarr = null;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2317,7 +2317,7 @@ namespace PririTia
                         else if (textPriority == ePriority.Ae9k9vy8w)
                         {
                             string[] objr1 = new string[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 string strarr = null;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2376,7 +2376,7 @@ namespace PririTia
                         else if (textPriority == ePriority.AevB8b3j)
                         {
                             double?[] objr1 = new double?[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 int boolarr = 0;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2416,7 +2416,7 @@ namespace PririTia
                         else if (textPriority == ePriority.AexzzY)
                         {
                             double?[] objr1 = new double?[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 int boolarr = 0;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2456,7 +2456,7 @@ namespace PririTia
                         else if (textPriority == ePriority.AexvkZ)
                         {
                             double?[] objr1 = new double?[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 List<string> uniqPushWord = new List<string>();
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2509,7 +2509,7 @@ namespace PririTia
                         // and is skipped, and when nothing is nonzero the cell stays null.
                         if (numberPriority == ePriority.Aexj6kv)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
 
@@ -2556,7 +2556,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AexVkk)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
 
@@ -2596,7 +2596,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.Ae1vb6bK)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -2629,7 +2629,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.Ae4v7gvb)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -2660,7 +2660,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AebJQv)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -2707,7 +2707,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AekG9k0g)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
                                 double count = 0;
@@ -2767,7 +2767,7 @@ namespace PririTia
                         else if (numberPriority == ePriority.AevXXj)
                         {
                             //median
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 List<double> chpz = new List<double>();
 
@@ -2840,7 +2840,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AeBJQZ)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 List<double> chpz = new List<double>();
 
@@ -2901,7 +2901,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AeB9j1qQ)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 List<double> chpz = new List<double>();
 
@@ -2970,7 +2970,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.Aek2gV4y)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
 
@@ -3024,7 +3024,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.Aek1g9vB)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3077,7 +3077,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AevB8b3j)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 int boolA = 0;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3112,7 +3112,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AexzzY)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 int boolA = 0;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3147,7 +3147,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AexvkZ)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 List<double?> ux7 = new List<double?> { 0 };
                                 ux7.Remove(0);
@@ -3207,7 +3207,7 @@ namespace PririTia
                         if (datePriority == ePriority.Aex8z5z6w)
                         {
                             DateTime?[] objday5 = new DateTime?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 DateTime? objresult = null;
 
@@ -3250,7 +3250,7 @@ namespace PririTia
                         else if (datePriority == ePriority.Aexj8k7y)
                         {
                             DateTime?[] objday5 = new DateTime?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 DateTime? objresult = null;
 
@@ -3291,7 +3291,7 @@ namespace PririTia
                         else if (datePriority == ePriority.AeK7vBK)
                         {
                             DateTime?[] objday5 = new DateTime?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 DateTime? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3349,7 +3349,7 @@ namespace PririTia
                         else if (datePriority == ePriority.Ae7vXj3g)
                         {
                             DateTime?[] objday5 = new DateTime?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 DateTime? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3407,7 +3407,7 @@ namespace PririTia
                         else if (datePriority == ePriority.AevB8b3j)
                         {
                             double?[] objday5 = new double?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 int objresult1 = 0;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3449,7 +3449,7 @@ namespace PririTia
                         else if (datePriority == ePriority.AexzzY)
                         {
                             double?[] objday5 = new double?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 int objresult1 = 0;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3491,7 +3491,7 @@ namespace PririTia
                         else if (datePriority == ePriority.AexvkZ)
                         {
                             double?[] objday5 = new double?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 List<DateTime?> ux8 = new List<DateTime?> { null };
                                 ux8.Remove(null);

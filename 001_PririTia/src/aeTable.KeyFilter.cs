@@ -27,7 +27,7 @@ namespace PririTia
 
 			// A table with no rows and only one unnamed column is treated as empty, and that
 			// placeholder column is handled before the key columns are added.
-			if (Ae8kk0kq == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
+			if (RowCount == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
 			{
 				RemoveColumn(0);
 			}
@@ -73,15 +73,15 @@ namespace PririTia
 						{
 							if (refColType == 1)
 							{
-								AexkgX(ThisColIdx, new string[Ae8kk0kq]);
+								AexkgX(ThisColIdx, new string[RowCount]);
 							}
 							else if (refColType == 2)
 							{
-								AexkgX(ThisColIdx, new double?[Ae8kk0kq]);
+								AexkgX(ThisColIdx, new double?[RowCount]);
 							}
 							else if (refColType == 3)
 							{
-								AexkgX(ThisColIdx, new DateTime?[Ae8kk0kq]);
+								AexkgX(ThisColIdx, new DateTime?[RowCount]);
 							}
 						}
 					}
@@ -96,23 +96,23 @@ namespace PririTia
 						{
 							if (refColType == 1)
 							{
-								AexkgX(ThisColIdx, new string[Ae8kk0kq]);
+								AexkgX(ThisColIdx, new string[RowCount]);
 							}
 							else if (refColType == 2)
 							{
-								AexkgX(ThisColIdx, new double?[Ae8kk0kq]);
+								AexkgX(ThisColIdx, new double?[RowCount]);
 							}
 							else if (refColType == 3)
 							{
-								AexkgX(ThisColIdx, new DateTime?[Ae8kk0kq]);
+								AexkgX(ThisColIdx, new DateTime?[RowCount]);
 							}
 						}
 					}
 				}
 			}
-			int refRowCount = refTable.Ae8kk0kq;
+			int refRowCount = refTable.RowCount;
 			int keyCount = keyColumns.Count;
-			int[,] rowKeys = new int[Ae8kk0kq, keyCount];
+			int[,] rowKeys = new int[RowCount, keyCount];
 			int[] rowKeyColumns = new int[keyCount];
 			for (int keyIdx = 0; keyIdx < keyCount; keyIdx++)
 			{
@@ -177,7 +177,7 @@ namespace PririTia
 					}
 				}
 			}
-			for (int row = 0; row < Ae8kk0kq; row++)
+			for (int row = 0; row < RowCount; row++)
 			{
 				System.HashCode rowHash = new();
 				// With includeBlankKeys false, a row is used only if at least one key cell is
@@ -333,7 +333,7 @@ namespace PririTia
 						string[] values = TextData[colIdx];
 						string[] outValues = new string[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (matchesByRow.TryGetValue(row, out _))
 							{
@@ -348,7 +348,7 @@ namespace PririTia
 						double?[] values = NumberData[colIdx];
 						double?[] outValues = new double?[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (matchesByRow.TryGetValue(row, out _))
 							{
@@ -363,7 +363,7 @@ namespace PririTia
 						DateTime?[] values = DateData[colIdx];
 						DateTime?[] outValues = new DateTime?[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (matchesByRow.TryGetValue(row, out _))
 							{
@@ -388,7 +388,7 @@ namespace PririTia
 			else
 			{
 				// Example: with 10 rows and 4 of them matched, the output holds 6 rows.
-				int outRowCount = (Ae8kk0kq - matchesByRow.Count);
+				int outRowCount = (RowCount - matchesByRow.Count);
 				for (int colIdx = 0; colIdx < ColumnNames.Count; colIdx++)
 				{
 					int ThisColType = ColumnTypeCodes[colIdx];
@@ -397,7 +397,7 @@ namespace PririTia
 						string[] values = TextData[colIdx];
 						string[] outValues = new string[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (!matchesByRow.TryGetValue(row, out _))
 							{
@@ -412,7 +412,7 @@ namespace PririTia
 						double?[] values = NumberData[colIdx];
 						double?[] outValues = new double?[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (!matchesByRow.TryGetValue(row, out _))
 							{
@@ -427,7 +427,7 @@ namespace PririTia
 						DateTime?[] values = DateData[colIdx];
 						DateTime?[] outValues = new DateTime?[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (!matchesByRow.TryGetValue(row, out _))
 							{

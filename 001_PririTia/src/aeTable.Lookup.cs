@@ -33,15 +33,15 @@ public partial class aeTable
 					// aggregation of a date field, yields a number, so the column is numeric.
 					if ((sourceTypes[s] == 1 && (textAggregation == Aggregation.AevB8b3j || textAggregation == Aggregation.AexzzY || textAggregation == Aggregation.AexvkZ)) || (sourceTypes[s] == 3 && (dateAggregation == Aggregation.AevB8b3j || dateAggregation == Aggregation.AexzzY || dateAggregation == Aggregation.AexvkZ)) || sourceTypes[s] == 2)      // Count
 					{
-						addColumn(new double?[Ae8kk0kq], name);
+						addColumn(new double?[RowCount], name);
 					}
 					else if (sourceTypes[s] == 1)      // Group
 					{
-						addColumn(new string[Ae8kk0kq], name);
+						addColumn(new string[RowCount], name);
 					}
 					else if (sourceTypes[s] == 3)
 					{
-						addColumn(new DateTime?[Ae8kk0kq], name);
+						addColumn(new DateTime?[RowCount], name);
 					}
 					else
 					{
@@ -76,7 +76,7 @@ public partial class aeTable
 		{
 			var keys = source.TextData[sourceKeyField];
 
-			for (var i = 0; i < source.Ae8kk0kq; i++)
+			for (var i = 0; i < source.RowCount; i++)
 			{
 				if (!string.IsNullOrEmpty(keys[i]))
 				{
@@ -101,7 +101,7 @@ public partial class aeTable
 		{
 			var keys = source.NumberData[sourceKeyField];
 
-			for (var i = 0; i < source.Ae8kk0kq; i++)
+			for (var i = 0; i < source.RowCount; i++)
 			{
 				if (keys[i] != null)
 				{
@@ -126,7 +126,7 @@ public partial class aeTable
 		{
 			var keys = source.DateData[sourceKeyField];
 
-			for (var i = 0; i < source.Ae8kk0kq; i++)
+			for (var i = 0; i < source.RowCount; i++)
 			{
 				if (keys[i] != null)
 				{
@@ -168,7 +168,7 @@ public partial class aeTable
 
 				if (textAggregation == Aggregation.AevB8b3j)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);		// filtered rows
 
@@ -185,7 +185,7 @@ public partial class aeTable
 				}
 				else if (textAggregation == Aggregation.AexzzY)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						double count = 0;
@@ -203,7 +203,7 @@ public partial class aeTable
 				}
 				else if (textAggregation == Aggregation.AexvkZ)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -233,7 +233,7 @@ public partial class aeTable
 
 				if (dateAggregation == Aggregation.AevB8b3j)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -250,7 +250,7 @@ public partial class aeTable
 				}
 				else if (dateAggregation == Aggregation.AexzzY)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -267,7 +267,7 @@ public partial class aeTable
 				}
 				else if (dateAggregation == Aggregation.AexvkZ)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -294,7 +294,7 @@ public partial class aeTable
 
 				if (textAggregation == Aggregation.AeB2jzk)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -335,7 +335,7 @@ public partial class aeTable
 				}
 				else if (textAggregation == Aggregation.Aex8z5z6w)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -352,7 +352,7 @@ public partial class aeTable
 				}
 				else if (textAggregation == Aggregation.Aexj8k7y)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -368,7 +368,7 @@ public partial class aeTable
 				}
 				else if (textAggregation == Aggregation.Ae9k9vy8w)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -392,7 +392,7 @@ public partial class aeTable
 				}
 				else if (textAggregation == Aggregation.AekGv3x)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -419,7 +419,7 @@ public partial class aeTable
 
 				if (numberAggregation == Aggregation.Aexj6kv)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -441,7 +441,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.AexVkk)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -460,7 +460,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.Ae1vb6bK)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						foreach (var rr in rows)
@@ -478,7 +478,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.Ae4v7gvb)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						foreach (var rr in rows)
@@ -492,7 +492,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.AebJQv)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						// A group with no numbers writes 0, not null.
@@ -510,7 +510,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.AekG9k0g)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						double sum = 0;
@@ -535,7 +535,7 @@ public partial class aeTable
 				// median
 				else if (numberAggregation == Aggregation.AevXXj)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						var sorted = new List<double?>();
@@ -572,7 +572,7 @@ public partial class aeTable
 				// quartil - http://fr.wikipedia.org/wiki/Quartile
 				else if (numberAggregation == Aggregation.AeBJQZ)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						var sorted = new List<double>();
@@ -604,7 +604,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.AeB9j1qQ)   // QT
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						var sorted = new List<double>();
@@ -639,7 +639,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.Aek2gV4y)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						var min = double.MaxValue;
@@ -666,7 +666,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.Aek1g9vB)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						var max = double.MinValue;
@@ -689,7 +689,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.AevB8b3j)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						double count = 0;
@@ -705,7 +705,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.AexzzY)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						double count = 0;
@@ -721,7 +721,7 @@ public partial class aeTable
 				}
 				else if (numberAggregation == Aggregation.AexvkZ)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -748,7 +748,7 @@ public partial class aeTable
 
 				if (dateAggregation == Aggregation.Aex8z5z6w)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						foreach (var rr in rows)
@@ -764,7 +764,7 @@ public partial class aeTable
 				}
 				else if (dateAggregation == Aggregation.Aexj8k7y)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 						foreach (var rr in rows)
@@ -779,7 +779,7 @@ public partial class aeTable
 				}
 				else if (dateAggregation == Aggregation.AeK7vBK)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 
@@ -805,7 +805,7 @@ public partial class aeTable
 				}
 				else if (dateAggregation == Aggregation.Ae7vXj3g)
 				{
-					for (var r1 = 0; r1 < Ae8kk0kq; r1++)
+					for (var r1 = 0; r1 < RowCount; r1++)
 					{
 						var rows = GetKeyRows(keyType, keyField, r1, ignoreCase, ignoreSpaces, textIndex, numberIndex, dateIndex);
 

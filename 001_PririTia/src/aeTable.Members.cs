@@ -83,8 +83,8 @@ namespace PririTia
                 length = -1;
             }
             string[] values = TextData[column];
-            string[] result = new string[Ae8kk0kq];
-            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            string[] result = new string[RowCount];
+            for (int row = 0; row < RowCount && row < values.Length; row++)
             {
                 string value = values[row];
                 if (value != null)
@@ -124,8 +124,8 @@ namespace PririTia
                 }
             }
             string[] values = TextData[column];
-            double?[] result = new double?[Ae8kk0kq];
-            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            double?[] result = new double?[RowCount];
+            for (int row = 0; row < RowCount && row < values.Length; row++)
             {
                 string value = values[row];
                 if (numericPart && value != null)
@@ -161,8 +161,8 @@ namespace PririTia
                 pattern = formatPart.Contains(aeCore.g[1083]) ? formatPart.Substring(formatPart.IndexOf(':') + 1) : string.Empty;
             }
             string[] values = TextData[column];
-            DateTime?[] result = new DateTime?[Ae8kk0kq];
-            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            DateTime?[] result = new DateTime?[RowCount];
+            for (int row = 0; row < RowCount && row < values.Length; row++)
             {
                 DateTime? date;
                 if (pattern == null)
@@ -204,8 +204,8 @@ namespace PririTia
                 }
             }
             double?[] values = NumberData[column];
-            string[] result = new string[Ae8kk0kq];
-            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            string[] result = new string[RowCount];
+            for (int row = 0; row < RowCount && row < values.Length; row++)
             {
                 if (values[row].HasValue)
                 {
@@ -282,7 +282,7 @@ namespace PririTia
         /// </summary>
         public void AeVJ6zk(int maxRows)
         {
-            if (maxRows < 0 || Ae8kk0kq <= maxRows)
+            if (maxRows < 0 || RowCount <= maxRows)
             {
                 return;
             }
@@ -313,7 +313,7 @@ namespace PririTia
                     DateData[column] = values;
                 }
             }
-            Ae8kk0kq = maxRows;
+            RowCount = maxRows;
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace PririTia
                 NumberData = added.NumberData;
                 DateData = added.DateData;
                 ColumnFormulas = added.ColumnFormulas;
-                Ae8kk0kq = added.Ae8kk0kq;
+                RowCount = added.RowCount;
                 return;
             }
 
@@ -360,8 +360,8 @@ namespace PririTia
                 }
             }
 
-            int firstRows = Ae8kk0kq;
-            int total = firstRows + added.Ae8kk0kq;
+            int firstRows = RowCount;
+            int total = firstRows + added.RowCount;
             aeTable result = new aeTable();
             foreach (KeyValuePair<int, string> header in ColumnNames)
             {
@@ -370,13 +370,13 @@ namespace PririTia
                     result.AppendFormulaColumn(ColumnFormulas[header.Key], header.Value);
                     continue;
                 }
-                AegqbColumn(result, header.Value, total, this, header.Key, 0, firstRows, added, match.TryGetValue(header.Key, out int other) ? other : -1, firstRows, added.Ae8kk0kq);
+                AegqbColumn(result, header.Value, total, this, header.Key, 0, firstRows, added, match.TryGetValue(header.Key, out int other) ? other : -1, firstRows, added.RowCount);
             }
             foreach (KeyValuePair<int, string> header in added.ColumnNames)
             {
                 if (!used.Contains(header.Key))
                 {
-                    AegqbColumn(result, header.Value, total, added, header.Key, firstRows, added.Ae8kk0kq, this, -1, 0, firstRows);
+                    AegqbColumn(result, header.Value, total, added, header.Key, firstRows, added.RowCount, this, -1, 0, firstRows);
                 }
             }
             ColumnTypeCodes = result.ColumnTypeCodes;
@@ -385,7 +385,7 @@ namespace PririTia
             NumberData = result.NumberData;
             DateData = result.DateData;
             ColumnFormulas = result.ColumnFormulas;
-            Ae8kk0kq = total;
+            RowCount = total;
         }
 
         /// <summary>
@@ -552,10 +552,10 @@ namespace PririTia
                     kept.Add(column);
                 }
             }
-            int rows = Ae8kk0kq * columns.Count;
+            int rows = RowCount * columns.Count;
             List<int> sourceRows = new List<int>(rows);
             List<int> sourceColumns = new List<int>(rows);
-            for (int row = 0; row < Ae8kk0kq; row++)
+            for (int row = 0; row < RowCount; row++)
             {
                 if (cts.IsCancellationRequested)
                 {
@@ -625,7 +625,7 @@ namespace PririTia
                 }
                 result.addColumn(values, valueColumn);
             }
-            result.Ae8kk0kq = rows;
+            result.RowCount = rows;
             return result;
         }
     

@@ -26,8 +26,8 @@ namespace PririTia
             Dictionary<int, int> columnsList = new Dictionary<int, int>();
             Dictionary<string, int> indexList = new Dictionary<string, int>();
             Dictionary<int, int> cloneRowList = new Dictionary<int, int>();
-            int?[] newRow = new int?[Ae8kk0kq];
-            int?[] newColumn = new int?[Ae8kk0kq];
+            int?[] newRow = new int?[RowCount];
+            int?[] newColumn = new int?[RowCount];
             Dictionary<Tuple<int, int>, List<int>> keyList = new Dictionary<Tuple<int, int>, List<int>>();
             //index
             string[] indexKeys = null;
@@ -74,7 +74,7 @@ namespace PririTia
 
             //process each row of the chosen table, determining both the key and index for each row
             int[] groupKeyColumns = AeKjw1k.ToArray();
-            for (int index = 0; index < Ae8kk0kq; index++)
+            for (int index = 0; index < RowCount; index++)
             {
                 // Each row is looked up by a hash built from its key column values, and joins a
                 // group only when its key values equal those of the group's first row.
@@ -210,7 +210,7 @@ namespace PririTia
             {
                 // Reports how many rows were placed out of all source rows when the limit cut the
                 // scan short.
-                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1062]+totalRows.ToString() + "/" + Ae8kk0kq.ToString());
+                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1062]+totalRows.ToString() + "/" + RowCount.ToString());
             }
 
             //create columns
@@ -1149,7 +1149,7 @@ namespace PririTia
                     if(aeClone.ColumnTypeCodes[col] == 2)
                     {
                         double?[] cloneRow = aeClone.NumberData[col];
-                        for (int row = 0; row < aeClone.Ae8kk0kq; row++)
+                        for (int row = 0; row < aeClone.RowCount; row++)
                         {
                             if (!cloneRow[row].HasValue)
                             {

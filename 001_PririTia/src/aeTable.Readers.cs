@@ -58,7 +58,7 @@ namespace PririTia {
             // is divided by ten, so 25 becomes 2.5. Running this twice divides again.
             if (col < ColumnTypeCodes.Count && ColumnTypeCodes[col] == 2) {
                 var data = NumberData[col];
-                for (int i = 0; i < Ae8kk0kq; i++) {
+                for (int i = 0; i < RowCount; i++) {
                     if (data[i] == 0) { data[i] = null; }
                     else { data[i] = data[i] / 10; }
                 }
@@ -163,29 +163,29 @@ namespace PririTia {
                 }
             }
             else {
-                results = new DateTime?[Ae8kk0kq];
+                results = new DateTime?[RowCount];
             }
             return results;
         }
         internal void SetRows(int rows) {
             // Rows are only ever trimmed; a larger count is ignored. Each typed column is copied
-            // into a shorter array so all columns keep the same length as Ae8kk0kq.
-            if (rows < Ae8kk0kq) {
-                Ae8kk0kq = rows;
+            // into a shorter array so all columns keep the same length as RowCount.
+            if (rows < RowCount) {
+                RowCount = rows;
                 for (int j = 0; j < ColumnTypeCodes.Count; j++) {
                     if (ColumnTypeCodes[j] == 1) {
-                        string[] xvals = new string[Ae8kk0kq];
-                        Array.Copy(TextData[j], xvals, Ae8kk0kq);
+                        string[] xvals = new string[RowCount];
+                        Array.Copy(TextData[j], xvals, RowCount);
                         TextData[j] = xvals;
                     }
                     else if (ColumnTypeCodes[j] == 2) {
-                        double?[] xvalues = new double?[Ae8kk0kq];
-                        Array.Copy(NumberData[j], xvalues, Ae8kk0kq);
+                        double?[] xvalues = new double?[RowCount];
+                        Array.Copy(NumberData[j], xvalues, RowCount);
                         NumberData[j] = xvalues;
                     }
                     else if (ColumnTypeCodes[j] == 3) {
-                        DateTime?[] xvalues = new DateTime?[Ae8kk0kq];
-                        Array.Copy(DateData[j], xvalues, Ae8kk0kq);
+                        DateTime?[] xvalues = new DateTime?[RowCount];
+                        Array.Copy(DateData[j], xvalues, RowCount);
                         DateData[j] = xvalues;
                     }
                 }
@@ -198,8 +198,8 @@ namespace PririTia {
             if (c < 0 || c >= ColumnNames.Count) { return false; }
             if (ColumnTypeCodes[c] == 1) {
                 string[] data = TextData[c];
-                DateTime?[] Result = new DateTime?[Ae8kk0kq];
-                for (int i = 0; i < Ae8kk0kq; i++) {
+                DateTime?[] Result = new DateTime?[RowCount];
+                for (int i = 0; i < RowCount; i++) {
                     string t = data[i];
                     if (t != null) {
                         try {
@@ -214,7 +214,7 @@ namespace PririTia {
                 ColumnTypeCodes[c] = 3;
             }
             else if (ColumnTypeCodes[c] != 3) {
-                DateTime?[] Result = new DateTime?[Ae8kk0kq];
+                DateTime?[] Result = new DateTime?[RowCount];
                 DateData.Add(c, Result);
                 ColumnTypeCodes[c] = 3;
             }
@@ -230,7 +230,7 @@ namespace PririTia {
             }
             ColumnNames = new System.Collections.Generic.SortedDictionary<int, string>();
             ColumnTypeCodes = new System.Collections.Generic.SortedDictionary<int, int>();
-            this.Ae8kk0kq = 0;
+            this.RowCount = 0;
             int k = 0;
             int firstDataRowIdx = 0;
             // The row count comes from the first column only. Every other column is read up to
@@ -297,7 +297,7 @@ namespace PririTia {
                         string[] temp = new string[n];
                         for (int i = sampleStartRow; i <= lastDataRowIdx; i++) { temp[i - sampleStartRow] = CSVLines[j].ElementAtOrDefault(i); }
                         TextData.Add(k, temp);
-                        if (temp.Length > Ae8kk0kq) { Ae8kk0kq = temp.Length; }
+                        if (temp.Length > RowCount) { RowCount = temp.Length; }
                     }
                     else if (tempType == 2) {
                         double?[] tempD = new double?[n];
@@ -306,7 +306,7 @@ namespace PririTia {
                             tempD[i - sampleStartRow] = ToDouble(val_str, NF);
                         }
                         NumberData.Add(k, tempD);
-                        if (tempD.Length > Ae8kk0kq) { Ae8kk0kq = tempD.Length; }
+                        if (tempD.Length > RowCount) { RowCount = tempD.Length; }
                     }
                     else if (tempType == 3) {
                         DateTime?[] tempD = new DateTime?[n];
@@ -322,7 +322,7 @@ namespace PririTia {
                             tempD[i - sampleStartRow] = StringToDateTime(val_str, temp_DateFormat);
                         }
                         DateData.Add(k, tempD);
-                        if (tempD.Length > Ae8kk0kq) { Ae8kk0kq = tempD.Length; }
+                        if (tempD.Length > RowCount) { RowCount = tempD.Length; }
                     }
                     var ColumName = CSVLines[j].ElementAtOrDefault(0);
                     if (firstRowHasHeader && ColumName != null && !string.IsNullOrEmpty(ColumName)) {
@@ -379,10 +379,10 @@ namespace PririTia {
                 if (DateData.TryGetValue(c, out results)) {
                     return results;
                 }
-                return new DateTime?[Ae8kk0kq];
+                return new DateTime?[RowCount];
             }
             else {
-                results = new DateTime?[Ae8kk0kq];
+                results = new DateTime?[RowCount];
             }
             return results;
         }

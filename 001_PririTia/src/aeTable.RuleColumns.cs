@@ -25,7 +25,7 @@ namespace PririTia
         return this;
       }
 
-      string[] newValues = new string[Ae8kk0kq];
+      string[] newValues = new string[RowCount];
       // The target column is created before any rule is parsed. Its index is taken as the last
       // column below, so this relies on addColumn appending at the end.
       addColumn(newValues, AeJWJ9q);
@@ -69,7 +69,7 @@ namespace PririTia
           }
 
           var sourceTexts = TextData[sourceIndex];
-          for (int x = 0; x < Ae8kk0kq; x++)
+          for (int x = 0; x < RowCount; x++)
           {
             string value = sourceTexts[x];
             string result = null;
@@ -211,7 +211,7 @@ namespace PririTia
           }
 
           var sourceNumbers = NumberData[sourceIndex];
-          for (int x = 0; x < Ae8kk0kq; x++)
+          for (int x = 0; x < RowCount; x++)
           {
             double? value = sourceNumbers[x];
             string result = null;
@@ -274,7 +274,7 @@ namespace PririTia
             if (parts.Length > 2) dateResults[rule] = parts[2];
           }
           var sourceDates = DateData[sourceIndex];
-          for (int x = 0; x < Ae8kk0kq; x++)
+          for (int x = 0; x < RowCount; x++)
           {
             DateTime? value = sourceDates[x];
             string result = null;
@@ -368,7 +368,7 @@ namespace PririTia
     /// </summary>
     public async Task<aeTable> AddRuleColumn(string AeJWJ9q, string Ae0kXQY, List<string> Ae3j1v9wy, CancellationTokenSource cts)
     {
-      string[] newValues = new string[Ae8kk0kq];
+      string[] newValues = new string[RowCount];
       addColumn(newValues, AeJWJ9q);
 
       int targetIndex = ColumnNames.Count - 1;
@@ -429,7 +429,7 @@ namespace PririTia
       // in the table. Task.Yield makes the method yield before returning on this path.
       if (cts.IsCancellationRequested) { await Task.Yield(); return raldaDex.AeJWzb(raldaDex.g[48]); }
 
-      for (int x = 0; x < Ae8kk0kq; x++)
+      for (int x = 0; x < RowCount; x++)
       {
         string result = null;
         for (int rule = 0; rule < Ae3j1v9wy.Count; rule++)
@@ -592,13 +592,13 @@ namespace PririTia
     /// </summary>
     public async Task<aeTable> ConcatenateColumns(List<int> Aev3xY1k, string AeK2vv1z, bool Ae7x9qZV, bool Ae4xj4gq, string name, CancellationTokenSource cts)
     {
-      string[] joined = new string[Ae8kk0kq];
-      var builders = new System.Text.StringBuilder[Ae8kk0kq];
+      string[] joined = new string[RowCount];
+      var builders = new System.Text.StringBuilder[RowCount];
 
       for (int col = 0; col < Aev3xY1k.Count; col++)
       {
         var columnTexts = AejWzX(Aev3xY1k[col]);
-        for (int x = 0; x < Ae8kk0kq; x++)
+        for (int x = 0; x < RowCount; x++)
         {
           string value = columnTexts[x];
           // With skipping on, blank cells add neither text nor separator. For "a", "" and "b" with
@@ -622,7 +622,7 @@ namespace PririTia
       // Cancelling here adds no column and removes nothing, so the table keeps its earlier shape.
       if (cts.IsCancellationRequested) { await Task.Yield(); return raldaDex.AeJWzb(raldaDex.g[48]); }
 
-      for (int x = 0; x < Ae8kk0kq; x++)
+      for (int x = 0; x < RowCount; x++)
       {
         // Rows where every value was skipped keep a null cell, not an empty string.
         if (builders[x] != null)

@@ -28,8 +28,8 @@ namespace PririTia
                 // Holds one running figure per column. Each column is carried down through the
                 // selected rows in sorted order, so a row's result depends on every selected row
                 // above it.
-                var totals = new double?[Ae8kk0kq];
-                var counts = new double[Ae8kk0kq];
+                var totals = new double?[RowCount];
+                var counts = new double[RowCount];
                 foreach (var index in Aev3xY1k)
                 {
                     // Only rows that are inside ColumnNames and whose ColumnTypeCodes flag is 2 are
@@ -41,7 +41,7 @@ namespace PririTia
                     var values = AeJQ2ww(index);
                     if (Aexwv9z.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        for (var i = 0; i < RowCount; i++)
                         {
                             // An empty cell adds 0 to the running total. Output is therefore never
                             // null: column values 5, empty, 3 give 5, 5, 8.
@@ -57,7 +57,7 @@ namespace PririTia
                         // For the running mean, empty cells are left out of both the total and the
                         // count. Values 2, empty, 4 give 2, 2, 3. A column stays null until its
                         // first filled cell.
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        for (var i = 0; i < RowCount; i++)
                         {
                             if (values[i] != null)
                             {
@@ -83,7 +83,7 @@ namespace PririTia
                     }
                     else if (Aexwv9z.StartsWith(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                     {
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        for (var i = 0; i < RowCount; i++)
                         {
                             var current = values[i];
                             if (current != null)
@@ -108,7 +108,7 @@ namespace PririTia
                     }
                     else if (Aexwv9z.StartsWith(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                     {
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        for (var i = 0; i < RowCount; i++)
                         {
                             var current = values[i];
                             if (current != null)
@@ -265,7 +265,7 @@ namespace PririTia
                 Aev3xY1k.Sort();
                 // The outer loop runs over columns and the inner loop over rows. previous is reset
                 // for each column, so the first selected row of every column gets null.
-                for (var col = 0; col < Ae8kk0kq; col++)
+                for (var col = 0; col < RowCount; col++)
                 {
                     double? previous = null;
                     if (Aek9xVX.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
@@ -376,7 +376,7 @@ namespace PririTia
                     if (Aek9xVX.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                     {
                         double? previous = null;
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        for (var i = 0; i < RowCount; i++)
                         {
                             var current = values[i];
                             if (previous != null && values[i] != null)
@@ -395,7 +395,7 @@ namespace PririTia
                     else if (Aek9xVX.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
                     {
                         double? previous = null;
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        for (var i = 0; i < RowCount; i++)
                         {
                             var current = values[i];
                             if (previous != null && previous != 0 && values[i] != null)
@@ -412,7 +412,7 @@ namespace PririTia
                     else if (Aek9xVX.StartsWith(aeCore.g[1042], StringComparison.OrdinalIgnoreCase))
                     {
                         double? previous = null;
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        for (var i = 0; i < RowCount; i++)
                         {
                             var current = values[i];
                             if (previous != null && previous != 0 && values[i] != null)
@@ -429,7 +429,7 @@ namespace PririTia
                     else if (Aek9xVX.StartsWith(aeCore.g[1043], StringComparison.OrdinalIgnoreCase))
                     {
                         double? previous = null;
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        for (var i = 0; i < RowCount; i++)
                         {
                             var current = values[i];
                             if (previous != null && previous != 0 && values[i] != null)
@@ -504,8 +504,8 @@ namespace PririTia
                     }
                     if (AevQ9j6w.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
-                        var sums = new double?[Ae8kk0kq];
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        var sums = new double?[RowCount];
+                        for (var i = 0; i < RowCount; i++)
                         {
                             foreach (var row in recentRows)
                             {
@@ -519,9 +519,9 @@ namespace PririTia
                     }
                     else if (AevQ9j6w.StartsWith(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
                     {
-                        var totals = new double?[Ae8kk0kq];
-                        var counts = new double[Ae8kk0kq];
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        var totals = new double?[RowCount];
+                        var counts = new double[RowCount];
+                        for (var i = 0; i < RowCount; i++)
                         {
                             foreach (var row in recentRows)
                             {
@@ -545,8 +545,8 @@ namespace PririTia
                     }
                     else if (AevQ9j6w.StartsWith(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                     {
-                        var extremes = new double?[Ae8kk0kq];
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        var extremes = new double?[RowCount];
+                        for (var i = 0; i < RowCount; i++)
                         {
                             // The same sentinel rule as the running minimum applies: a window with
                             // no filled cell gives null.
@@ -570,8 +570,8 @@ namespace PririTia
                     }
                     else if (AevQ9j6w.StartsWith(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                     {
-                        var extremes = new double?[Ae8kk0kq];
-                        for (var i = 0; i < Ae8kk0kq; i++)
+                        var extremes = new double?[RowCount];
+                        for (var i = 0; i < RowCount; i++)
                         {
                             // A window with no filled cell leaves double.MinValue, which is turned
                             // into null.
@@ -619,7 +619,7 @@ namespace PririTia
                             // Walking from the last column backwards makes the window cover the
                             // current cell and up to span minus 1 cells to its right.
                             var recent = new Queue<double?>();
-                            for (var i = Ae8kk0kq - 1; i >= 0; i--)
+                            for (var i = RowCount - 1; i >= 0; i--)
                             {
                                 double sum = 0;
                                 var current = values[i];
@@ -643,7 +643,7 @@ namespace PririTia
                         else
                         {
                             var recent = new Queue<double?>();
-                            for (var i = 0; i < Ae8kk0kq; i++)
+                            for (var i = 0; i < RowCount; i++)
                             {
                                 double sum = 0;
                                 var current = values[i];
@@ -665,7 +665,7 @@ namespace PririTia
                         if (reverse)
                         {
                             var recent = new Queue<double?>();
-                            for (var i = Ae8kk0kq - 1; i >= 0; i--)
+                            for (var i = RowCount - 1; i >= 0; i--)
                             {
                                 double total = 0;
                                 double count = 0;
@@ -698,7 +698,7 @@ namespace PririTia
                         else
                         {
                             var recent = new Queue<double?>();
-                            for (var i = 0; i < Ae8kk0kq; i++)
+                            for (var i = 0; i < RowCount; i++)
                             {
                                 double total = 0;
                                 double count = 0;
@@ -732,7 +732,7 @@ namespace PririTia
                         if (reverse)
                         {
                             var recent = new Queue<double?>();
-                            for (var i = Ae8kk0kq - 1; i >= 0; i--)
+                            for (var i = RowCount - 1; i >= 0; i--)
                             {
                                 double extreme = double.MaxValue;
                                 var current = values[i];
@@ -763,7 +763,7 @@ namespace PririTia
                         else
                         {
                             var recent = new Queue<double?>();
-                            for (var i = 0; i < Ae8kk0kq; i++)
+                            for (var i = 0; i < RowCount; i++)
                             {
                                 double extreme = double.MaxValue;
                                 var current = values[i];
@@ -795,7 +795,7 @@ namespace PririTia
                         if (reverse)
                         {
                             var recent = new Queue<double?>();
-                            for (var i = Ae8kk0kq - 1; i >= 0; i--)
+                            for (var i = RowCount - 1; i >= 0; i--)
                             {
                                 double extreme = double.MinValue;
                                 var current = values[i];
@@ -826,7 +826,7 @@ namespace PririTia
                         else
                         {
                             var recent = new Queue<double?>();
-                            for (var i = 0; i < Ae8kk0kq; i++)
+                            for (var i = 0; i < RowCount; i++)
                             {
                                 double extreme = double.MinValue;
                                 var current = values[i];

@@ -48,18 +48,18 @@ namespace PririTia
             if (!String.IsNullOrEmpty(AekyQy) && !string.IsNullOrEmpty(AeKYq2w) && !string.IsNullOrEmpty(AeKYqG))
             {
                 // This branch takes one reference value per column, so aggregates and counts are
-                // indexed by column j over Ae8kk0kq entries.
+                // indexed by column j over RowCount entries.
                 if (AeKYq2w.Equals(aeCore.g[1044], StringComparison.OrdinalIgnoreCase))
                 {
-                    var aggregates = new double?[Ae8kk0kq];
-                    var counts = new double[Ae8kk0kq];
+                    var aggregates = new double?[RowCount];
+                    var counts = new double[RowCount];
                     if (AeKYqG.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 // For the sum, a blank cell adds 0 and every column ends with a
                                 // value, even one that is blank in every chosen row. Example: 3,
@@ -75,7 +75,7 @@ namespace PririTia
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -108,7 +108,7 @@ namespace PririTia
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 // For minimum and maximum, blank cells are skipped and the first
                                 // number found seeds the value. A fully blank column stays null.
@@ -135,7 +135,7 @@ namespace PririTia
                         {
                             int row = keys[i];
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -161,13 +161,13 @@ namespace PririTia
                     // their null-reference results.
                     if (AekyQy.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
                     {
-                        var stdDevs = new double[Ae8kk0kq];
-                        var stdCounts = new double[Ae8kk0kq];
+                        var stdDevs = new double[RowCount];
+                        var stdCounts = new double[RowCount];
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -180,7 +180,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        for (int j = 0; j < Ae8kk0kq; j++)
+                        for (int j = 0; j < RowCount; j++)
                         {
                             if (stdCounts[j] > 0d)
                             {
@@ -202,7 +202,7 @@ namespace PririTia
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -238,7 +238,7 @@ namespace PririTia
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -268,7 +268,7 @@ namespace PririTia
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -302,7 +302,7 @@ namespace PririTia
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -341,7 +341,7 @@ namespace PririTia
                         var values = AeJQ2ww(row);
                         if (AeKYqG.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 // For a row sum, blanks add 0, so a fully blank row gets a sum of
                                 // 0 and not null.
@@ -350,7 +350,7 @@ namespace PririTia
                         }
                         else if (AeKYqG.Equals(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -371,7 +371,7 @@ namespace PririTia
                         }
                         else if (AeKYqG.Equals(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -391,7 +391,7 @@ namespace PririTia
                         }
                         else if (AeKYqG.Equals(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -414,7 +414,7 @@ namespace PririTia
                         {
                             var rowStdDev = 0d;
                             var stdCount = 0;
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -435,7 +435,7 @@ namespace PririTia
                             {
                                 rowStdDev = 0d;
                             }
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -462,7 +462,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -487,7 +487,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -514,7 +514,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -549,7 +549,7 @@ namespace PririTia
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 // For a table sum, blanks add 0, so a selection with no numbers
                                 // gets a sum of 0 and not null.
@@ -563,7 +563,7 @@ namespace PririTia
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -589,7 +589,7 @@ namespace PririTia
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -614,7 +614,7 @@ namespace PririTia
                         {
                             int row = keys[i];                            
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -644,7 +644,7 @@ namespace PririTia
                         {
                             int row = keys[i];                           
                             var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -674,7 +674,7 @@ namespace PririTia
                         var values = AeJQ2ww(row);
                         if (AekyQy.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -701,7 +701,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -726,7 +726,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -754,7 +754,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {

@@ -23,7 +23,7 @@ namespace PririTia
 
             // A zero-row table whose only column has an empty name is treated as having no real
             // columns, so that placeholder is dropped before key columns are added.
-            if (Ae8kk0kq == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
+            if (RowCount == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 RemoveColumn(0);
             }
@@ -86,15 +86,15 @@ namespace PririTia
                         {
                             if (sourceType == 1)
                             {
-                                AexkgX(targetIndex, new string[Ae8kk0kq]);
+                                AexkgX(targetIndex, new string[RowCount]);
                             }
                             else if (sourceType == 2)
                             {
-                                AexkgX(targetIndex, new Nullable<double>[Ae8kk0kq]);
+                                AexkgX(targetIndex, new Nullable<double>[RowCount]);
                             }
                             else if (sourceType == 3)
                             {
-                                AexkgX(targetIndex, new Nullable<DateTime>[Ae8kk0kq]);
+                                AexkgX(targetIndex, new Nullable<DateTime>[RowCount]);
                             }
                         }
                     }
@@ -114,15 +114,15 @@ namespace PririTia
                         {
                             if (sourceType == 1)
                             {
-                                AexkgX(targetIndex, new string[Ae8kk0kq]);
+                                AexkgX(targetIndex, new string[RowCount]);
                             }
                             else if (sourceType == 2)
                             {
-                                AexkgX(targetIndex, new Nullable<double>[Ae8kk0kq]);
+                                AexkgX(targetIndex, new Nullable<double>[RowCount]);
                             }
                             else if (sourceType == 3)
                             {
-                                AexkgX(targetIndex, new Nullable<DateTime>[Ae8kk0kq]);
+                                AexkgX(targetIndex, new Nullable<DateTime>[RowCount]);
                             }
                         }
 
@@ -142,7 +142,7 @@ namespace PririTia
             int keyCount = keyColumns.Count;
             // One hash per row and key. A null key cell leaves the default 0, so blank keys on
             // both sides match each other.
-            int[,] targetKeyHashes = new int[Ae8kk0kq, keyCount];
+            int[,] targetKeyHashes = new int[RowCount, keyCount];
             int[] targetKeyColumns = new int[keyCount];
 
             for (int keyIndex = 0; keyIndex < keyCount; keyIndex++)
@@ -222,7 +222,7 @@ namespace PririTia
 
             // The key hashes for a row are folded into one value in key order. HashCode is seeded
             // per process, so these values are only comparable within a single run.
-            for (int row = 0; row < Ae8kk0kq; row++)
+            for (int row = 0; row < RowCount; row++)
             {
                 HashCode rowHash = new HashCode();
 
@@ -249,7 +249,7 @@ namespace PririTia
                 }
             }
 
-            int sourceRowCount = source.Ae8kk0kq;
+            int sourceRowCount = source.RowCount;
             int sourceKeyCount = keyColumns.Count;
             int[,] sourceKeyHashes = new int[sourceRowCount, sourceKeyCount];
             int[] sourceKeyColumns = new int[sourceKeyCount];
@@ -429,7 +429,7 @@ namespace PririTia
                         }
                     }
 
-                    int rowCount = Ae8kk0kq;
+                    int rowCount = RowCount;
 
                     if (appendUnmatched)
                     {
@@ -441,7 +441,7 @@ namespace PririTia
                     string[] columnValues = new string[rowCount];
                     int position = 0;
 
-                    for (int row = 0; row < Ae8kk0kq; row++)
+                    for (int row = 0; row < RowCount; row++)
                     {
                         string value = null;
 
@@ -530,7 +530,7 @@ namespace PririTia
                         }
                     }
 
-                    int rowCount = Ae8kk0kq;
+                    int rowCount = RowCount;
 
                     if (appendUnmatched)
                     {
@@ -540,7 +540,7 @@ namespace PririTia
                     Nullable<double>[] columnValues = new Nullable<double>[rowCount];
                     int position = 0;
 
-                    for (int row = 0; row < Ae8kk0kq; row++)
+                    for (int row = 0; row < RowCount; row++)
                     {
                         Nullable<double> value = new Nullable<double>();
 
@@ -622,7 +622,7 @@ namespace PririTia
                         }
                     }
 
-                    int rowCount = Ae8kk0kq;
+                    int rowCount = RowCount;
 
                     if (appendUnmatched)
                     {
@@ -632,7 +632,7 @@ namespace PririTia
                     Nullable<DateTime>[] columnValues = new Nullable<DateTime>[rowCount];
                     int position = 0;
 
-                    for (int row = 0; row < Ae8kk0kq; row++)
+                    for (int row = 0; row < RowCount; row++)
                     {
                         Nullable<DateTime> value = new Nullable<DateTime>();
 
@@ -703,7 +703,7 @@ namespace PririTia
 
             if (addNewColumns)
             {
-                int totalRows = Ae8kk0kq;
+                int totalRows = RowCount;
 
                 if (appendUnmatched)
                 {
@@ -724,7 +724,7 @@ namespace PririTia
                         string[] columnValues = new string[totalRows];
                         int position = 0;
 
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             // An extra column has no target values, so matched rows start blank.
                             // Target rows with no match stay null.
@@ -788,7 +788,7 @@ namespace PririTia
                         Nullable<double>[] columnValues = new Nullable<double>[totalRows];
                         int position = 0;
 
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             Nullable<double> value = new Nullable<double>();
 
@@ -847,7 +847,7 @@ namespace PririTia
                         Nullable<DateTime>[] columnValues = new Nullable<DateTime>[totalRows];
                         int position = 0;
 
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             Nullable<DateTime> value = new Nullable<DateTime>();
 

@@ -21,7 +21,7 @@ namespace PririTia
         public Dictionary<int, string> ColumnFormulas;
         public List<string> Ae4kk3xY;
         public string Aevvyy;
-        public int Ae8kk0kq;
+        public int RowCount;
 
         public aeTable()
         {
@@ -59,7 +59,7 @@ namespace PririTia
             DateData = new Dictionary<int, DateTime?[]>();
             ColumnFormulas = new Dictionary<int, string>();
             Ae4kk3xY = new List<string>();
-            Ae8kk0kq = 0;
+            RowCount = 0;
         }
 
         /// <summary>
@@ -118,16 +118,16 @@ namespace PririTia
                     // The row count is not stored in the array from objects(), so it is rebuilt
                     // here as the longest column of any kind. For example, text columns of 3 and 5
                     // rows with a number column of 4 rows give 5.
-                    Ae8kk0kq = 0;
+                    RowCount = 0;
 
 
                     List<int> textKeys = TextData.Keys.ToList();
 
                     foreach (int z in textKeys)
                     {
-                        if (Ae8kk0kq < ((string[])TextData[z]).Length)
+                        if (RowCount < ((string[])TextData[z]).Length)
                         {
-                            Ae8kk0kq = ((string[])TextData[z]).Length;
+                            RowCount = ((string[])TextData[z]).Length;
                         }
                     }
 
@@ -135,9 +135,9 @@ namespace PririTia
 
                     foreach (int a in numberKeys)
                     {
-                        if (Ae8kk0kq < ((double?[])NumberData[a]).Length)
+                        if (RowCount < ((double?[])NumberData[a]).Length)
                         {
-                            Ae8kk0kq = ((double?[])NumberData[a]).Length;
+                            RowCount = ((double?[])NumberData[a]).Length;
                         }
                     }
 
@@ -145,9 +145,9 @@ namespace PririTia
 
                     foreach (int b in dateKeys)
                     {
-                        if (Ae8kk0kq < ((DateTime?[])DateData[b]).Length)
+                        if (RowCount < ((DateTime?[])DateData[b]).Length)
                         {
-                            Ae8kk0kq = ((DateTime?[])DateData[b]).Length;
+                            RowCount = ((DateTime?[])DateData[b]).Length;
                         }
                     }
 
@@ -157,30 +157,30 @@ namespace PririTia
                     {
                         // Shorter columns are padded with nulls up to the row count, so every
                         // text, number and date column ends up the same length.
-                        if (Ae8kk0kq > ((string[])TextData[z]).Length)
+                        if (RowCount > ((string[])TextData[z]).Length)
                         {
                             string[] column = TextData[z];
-                            Array.Resize(ref column, Ae8kk0kq);
+                            Array.Resize(ref column, RowCount);
                             TextData[z] = column;
                         }
                     }
 
                     foreach (int a in numberKeys)
                     {
-                        if (Ae8kk0kq > ((double?[])NumberData[a]).Length)
+                        if (RowCount > ((double?[])NumberData[a]).Length)
                         {
                             double?[] column = NumberData[a];
-                            Array.Resize(ref column, Ae8kk0kq);
+                            Array.Resize(ref column, RowCount);
                             NumberData[a] = column;
                         }
                     }
 
                     foreach (int b in dateKeys)
                     {
-                        if (Ae8kk0kq > ((DateTime?[])DateData[b]).Length)
+                        if (RowCount > ((DateTime?[])DateData[b]).Length)
                         {
                             DateTime?[] column = DateData[b];
-                            Array.Resize(ref column, Ae8kk0kq);
+                            Array.Resize(ref column, RowCount);
                             DateData[b] = column;
                         }
                     }
@@ -400,7 +400,7 @@ namespace PririTia
 
             // A length that differs from the current row count hands over to AeY3gY. Equal lengths
             // skip it.
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
                 AeY3gY();
             }
@@ -414,7 +414,7 @@ namespace PririTia
             ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             NumberData.Add(pos, AeVG3qb);
 
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
                 AeY3gY();
             }
@@ -428,7 +428,7 @@ namespace PririTia
             ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             DateData.Add(pos, AeVG3qb);
 
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
                 AeY3gY();
             }
@@ -554,7 +554,7 @@ namespace PririTia
 
             // The fallback is a new null-filled array sized to the row count. It is not stored, so
             // writing into it does not change the table.
-            return new string[Ae8kk0kq];
+            return new string[RowCount];
         }
 
         /// <summary>
@@ -566,7 +566,7 @@ namespace PririTia
             string[] result;
             if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType) == false)
             {
-                return new string[Ae8kk0kq];
+                return new string[RowCount];
             }
 
             if (columnType == 1)
@@ -575,7 +575,7 @@ namespace PririTia
                 {
                     return result;
                 }
-                return new string[Ae8kk0kq];
+                return new string[RowCount];
             }
             else if (columnType == 2)
             {
@@ -609,7 +609,7 @@ namespace PririTia
             }
             else
             {
-                result = new string[Ae8kk0kq];
+                result = new string[RowCount];
             }
 
             return result;
@@ -620,7 +620,7 @@ namespace PririTia
             string[] result;
             if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType) == false)
             {
-                return new string[Ae8kk0kq];
+                return new string[RowCount];
             }
 
             if (columnType == 1)
@@ -629,7 +629,7 @@ namespace PririTia
                 {
                     return result;
                 }
-                return new string[Ae8kk0kq];
+                return new string[RowCount];
             }
             else if (columnType == 2)
             {
@@ -660,7 +660,7 @@ namespace PririTia
             }
             else
             {
-                result = new string[Ae8kk0kq];
+                result = new string[RowCount];
             }
 
             return result;
@@ -673,7 +673,7 @@ namespace PririTia
                 return values;
             }
 
-            return new double?[Ae8kk0kq];
+            return new double?[RowCount];
         }
 
         /// <summary>
@@ -758,7 +758,7 @@ namespace PririTia
             }
             else
             {
-                result = new double?[Ae8kk0kq];
+                result = new double?[RowCount];
                 return result;
             }
 
@@ -843,7 +843,7 @@ namespace PririTia
             }
             else
             {
-                result = new double?[Ae8kk0kq];
+                result = new double?[RowCount];
                 return result;
             }
 
@@ -917,7 +917,7 @@ namespace PririTia
                 }
                 // The fallback here is sized to the row count, while AeJQ2ww and Ae0ywW return an
                 // empty array in the same case.
-                return new double?[Ae8kk0kq];
+                return new double?[RowCount];
             }
             else if (ColumnTypeCodes[AevG6gx] == 3)
             {
@@ -937,7 +937,7 @@ namespace PririTia
             }
             else
             {
-                result = new double?[Ae8kk0kq];
+                result = new double?[RowCount];
                 return result;
             }
 
@@ -951,7 +951,7 @@ namespace PririTia
                 return dates;
             }
 
-            return new DateTime?[Ae8kk0kq];
+            return new DateTime?[RowCount];
         }
 
         /// <summary>
@@ -1009,11 +1009,11 @@ namespace PririTia
                     {
                         return result;
                     }
-                    return new DateTime?[Ae8kk0kq];
+                    return new DateTime?[RowCount];
                 }
                 else
                 {
-                    result = new DateTime?[Ae8kk0kq];
+                    result = new DateTime?[RowCount];
                     return result;
                 }
             }

@@ -28,7 +28,7 @@ namespace PririTia
             SortedList<int, List<int>> matchedRows = new();
             // A table with no rows whose only column name is empty is treated as a blank
             // placeholder, and that column is cleared before key columns are added.
-            if (Ae8kk0kq == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
+            if (RowCount == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 RemoveColumn(0);
             }
@@ -75,9 +75,9 @@ namespace PririTia
                         // array sized to this table's row count.
                         if (ownType == 0)
                         {
-                            if (sourceType == 1) AexkgX(keyIndex, new string[Ae8kk0kq]);
-                            else if (sourceType == 2) AexkgX(keyIndex, new double?[Ae8kk0kq]);
-                            else if (sourceType == 3) AexkgX(keyIndex, new DateTime?[Ae8kk0kq]);
+                            if (sourceType == 1) AexkgX(keyIndex, new string[RowCount]);
+                            else if (sourceType == 2) AexkgX(keyIndex, new double?[RowCount]);
+                            else if (sourceType == 3) AexkgX(keyIndex, new DateTime?[RowCount]);
                         }
                     }
                 }
@@ -90,9 +90,9 @@ namespace PririTia
                         int sourceType = sourceTable.Ae0x2jyK(sourceKey);
                         if (ownType == 0)
                         {
-                            if (sourceType == 1) AexkgX(valueIndex, new string[Ae8kk0kq]);
-                            else if (sourceType == 2) AexkgX(valueIndex, new double?[Ae8kk0kq]);
-                            else if (sourceType == 3) AexkgX(valueIndex, new DateTime?[Ae8kk0kq]);
+                            if (sourceType == 1) AexkgX(valueIndex, new string[RowCount]);
+                            else if (sourceType == 2) AexkgX(valueIndex, new double?[RowCount]);
+                            else if (sourceType == 3) AexkgX(valueIndex, new DateTime?[RowCount]);
                         }
                         // Columns whose types differ from the source, or that exist only in the
                         // source, are collected here. The list is not read again in this method.
@@ -107,8 +107,8 @@ namespace PririTia
             // example, 10 rows here and 7 in the source pair rows 0 to 6 only.
             if (keyColumns.Count == 0)
             {
-                int rowCount = Ae8kk0kq;
-                if (sourceTable.Ae8kk0kq < rowCount) rowCount = sourceTable.Ae8kk0kq;
+                int rowCount = RowCount;
+                if (sourceTable.RowCount < rowCount) rowCount = sourceTable.RowCount;
                 for (int i = 0; i < rowCount; i++)
                 {
                     List<int> rows = new();
@@ -121,7 +121,7 @@ namespace PririTia
                 int keyCount = keyColumns.Count;
                 // Each cell holds one key value's hash. Null key values and key columns without
                 // data stay 0, so they hash the same as each other.
-                int[,] keyHashes = new int[Ae8kk0kq, keyCount];
+                int[,] keyHashes = new int[RowCount, keyCount];
                 int[] keyIndex = new int[keyCount];
                 for (int i = 0; i < keyCount; i++)
                 {
@@ -198,7 +198,7 @@ namespace PririTia
                 // Rows are grouped by a combined hash of all their key hashes, taken in keyColumns
                 // order. Rows whose keys collide on this hash fall into the same group, and key
                 // values are compared again when source rows are paired.
-                for (int i = 0; i < Ae8kk0kq; i++)
+                for (int i = 0; i < RowCount; i++)
                 {
                     HashCode rowHash = new();
                     for (int j = 0; j < keyCount; j++)
@@ -221,7 +221,7 @@ namespace PririTia
                         rowsByKeyHash.Add(hash, newRows);
                     }
                 }
-                int sourceRowCount = sourceTable.Ae8kk0kq;
+                int sourceRowCount = sourceTable.RowCount;
                 int sourceKeyCount = keyColumns.Count;
                 // Source key hashes are built the same way, with the same column order and
                 // normalisation, so equal keys give equal combined hashes.
@@ -354,10 +354,10 @@ namespace PririTia
                     }
                     else
                     {
-                        double?[] results = new double?[Ae8kk0kq];
+                        double?[] results = new double?[RowCount];
                         if (arithmeticOperation.Equals(Strings.Tables.ArithmeticSubtract, StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 // GetValueOrDefault turns a null on either side into 0 before
                                 // subtracting. For example, 5 minus a missing source value gives
@@ -377,7 +377,7 @@ namespace PririTia
                         }
                         else if (arithmeticOperation.Equals(Strings.Tables.ArithmeticPercentChange, StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? current = values[i];
                                 List<int> matches;
@@ -398,7 +398,7 @@ namespace PririTia
                         }
                         else if (arithmeticOperation.Equals(Strings.Tables.ArithmeticPercentDifference, StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? current = values[i];
                                 List<int> matches;
@@ -417,7 +417,7 @@ namespace PririTia
                         }
                         else if (arithmeticOperation.Equals(Strings.Tables.ArithmeticDivide, StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? current = values[i];
                                 List<int> matches;
@@ -461,13 +461,13 @@ namespace PririTia
                     }
                     else
                     {
-                        double?[] elapsed = new double?[Ae8kk0kq];
+                        double?[] elapsed = new double?[RowCount];
                         // The unit is chosen by substring, and the branches are checked in order:
                         // seconds, minutes, hours, days. If timeOperation contains none of them,
                         // the whole column stays null.
                         if (timeOperation.Contains(Strings.Tables.AtimeSeconds))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? result = null;
                                 DateTime? current = dates[i];
@@ -493,7 +493,7 @@ namespace PririTia
                         }
                         else if (timeOperation.Contains(Strings.Tables.AtimeMinutes))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? result = null;
                                 DateTime? current = dates[i];
@@ -516,7 +516,7 @@ namespace PririTia
                         }
                         else if (timeOperation.Contains(Strings.Tables.AtimeHours))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? result = null;
                                 DateTime? current = dates[i];
@@ -539,7 +539,7 @@ namespace PririTia
                         }
                         else if (timeOperation.Contains(Strings.Tables.AtimeDays))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? result = null;
                                 DateTime? current = dates[i];

@@ -28,7 +28,7 @@ namespace PririTia
                 List<string> pieces = (new List<string>());
                 // Holds one count per source row, the number of pieces that row produced. The
                 // later expansion loops use it to repeat other columns' values that many times.
-                int[] pieceCounts = new int[(int)this.Ae8kk0kq];
+                int[] pieceCounts = new int[(int)this.RowCount];
                 char[] delimiter = AeK2vv1z.ToCharArray();
                 int delimiterLength = (int)delimiter.Length;
                 string[] values = AejWzX(AevG6gx);
@@ -121,7 +121,7 @@ namespace PririTia
                         {
                             string[] expandedTexts = new string[total];
                             int target = 0;
-                            for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                            for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                             {
                                 // pieceCounts[sourceRow] is always at least 1, so each source row
                                 // appears at least once. Two pieces from row 0 and one from row 1
@@ -148,7 +148,7 @@ namespace PririTia
                         {
                             double?[] expandedNumbers = new double?[total];
                             int target = 0;
-                            for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                            for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                             {
                                 for (int repeat = 0; repeat < (int)pieceCounts[sourceRow]; repeat++)
                                 {
@@ -170,7 +170,7 @@ namespace PririTia
                         {
                             DateTime?[] expandedDates = new DateTime?[total];
                             int target = 0;
-                            for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                            for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                             {
                                 for (int repeat = 0; repeat < (int)pieceCounts[sourceRow]; repeat++)
                                 {
@@ -208,8 +208,8 @@ namespace PririTia
             // index baseColumn + n. This assumes column indexes run from 0 to Count - 1 with no
             // gaps.
             int baseColumn = this.ColumnNames.Count - 1;
-            string[] firstPart = new string[this.Ae8kk0kq];
-            string[] secondPart = new string[this.Ae8kk0kq];
+            string[] firstPart = new string[this.RowCount];
+            string[] secondPart = new string[this.RowCount];
             // Two part columns are always created up front. Further ones are added only when a row
             // has more parts.
             int partCount = 2;
@@ -242,7 +242,7 @@ namespace PririTia
                                     // name plus "-" and the number, so the third is "<name>-3".
                                     while (partNumber > partCount)
                                     {
-                                        string[] extraColumn = new string[this.Ae8kk0kq];
+                                        string[] extraColumn = new string[this.RowCount];
                                         partCount++;
                                         this.addColumn(extraColumn, string.Concat(columnName, "-", partCount.ToString()));
                                     }
@@ -263,7 +263,7 @@ namespace PririTia
                     {
                         while (partNumber > partCount)
                         {
-                            string[] extraColumn = new string[this.Ae8kk0kq];
+                            string[] extraColumn = new string[this.RowCount];
                             partCount++;
                             this.addColumn(extraColumn, string.Concat(columnName, "-", partCount.ToString()));
                         }
@@ -306,11 +306,11 @@ namespace PririTia
             {
                 aeTable result = new aeTable();
                 List<string> pieces = (new List<string>());
-                int[] pieceCounts = new int[(int)this.Ae8kk0kq];
+                int[] pieceCounts = new int[(int)this.RowCount];
                 string[] values = AejWzX(AevG6gx);
-                // This iterates Ae8kk0kq rows and so assumes AejWzX returns at least that many
+                // This iterates RowCount rows and so assumes AejWzX returns at least that many
                 // values.
-                for (int row = 0; row < (int)this.Ae8kk0kq; row++)
+                for (int row = 0; row < (int)this.RowCount; row++)
                 {
                     List<string> rowPieces = (new List<string>());
                     string value = values[row];
@@ -380,7 +380,7 @@ namespace PririTia
                         string[] expandedTexts = new string[total];
                         string[] texts = this.TextData[column];
                         int target = 0;
-                        for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                        for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                         {
                             for (int repeat = 0; repeat < (int)pieceCounts[sourceRow]; repeat++)
                             {
@@ -403,7 +403,7 @@ namespace PririTia
                         double?[] expandedNumbers = new double?[total];
                         double?[] numbers = this.NumberData[column];
                         int target = 0;
-                        for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                        for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                         {
                             for (int repeat = 0; repeat < (int)pieceCounts[sourceRow]; repeat++)
                             {
@@ -430,7 +430,7 @@ namespace PririTia
                         DateTime?[] expandedDates = new DateTime?[total];
                         DateTime?[] dates = this.DateData[column];
                         int target = 0;
-                        for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                        for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                         {
                             for (int repeat = 0; repeat < (int)pieceCounts[sourceRow]; repeat++)
                             {
@@ -456,13 +456,13 @@ namespace PririTia
                 return result;
             }
             int baseColumn = this.ColumnNames.Count - 1;
-            string[] firstPart = new string[this.Ae8kk0kq];
-            string[] secondPart = new string[this.Ae8kk0kq];
+            string[] firstPart = new string[this.RowCount];
+            string[] secondPart = new string[this.RowCount];
             int partCount = 2;
             this.addColumn(firstPart, string.Concat(columnName, raldaDex.g[1131]));
             this.addColumn(secondPart, string.Concat(columnName, raldaDex.g[1132]));
             string[] cells = AejWzX(AevG6gx);
-            for (int cellRow = 0; cellRow < (int)this.Ae8kk0kq; cellRow++)
+            for (int cellRow = 0; cellRow < (int)this.RowCount; cellRow++)
             {
                 string cell = cells[cellRow];
                 if (cell != null)
@@ -483,7 +483,7 @@ namespace PririTia
                         {
                             while (partNumber > partCount)
                             {
-                                string[] extraColumn = new string[this.Ae8kk0kq];
+                                string[] extraColumn = new string[this.RowCount];
                                 partCount++;
                                 this.addColumn(extraColumn, string.Concat(columnName, "-", partCount.ToString()));
                             }
@@ -498,7 +498,7 @@ namespace PririTia
                     {
                         while (partNumber > partCount)
                         {
-                            string[] extraColumn = new string[this.Ae8kk0kq];
+                            string[] extraColumn = new string[this.RowCount];
                             partCount++;
                             this.addColumn(extraColumn, string.Concat(columnName, "-", partCount.ToString()));
                         }
@@ -523,13 +523,13 @@ namespace PririTia
                 return this;
             }
             int firstColumn = ColumnNames.Count;
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1133]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1134]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1135]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1136]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1137]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1133]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1134]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1135]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1136]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1137]);
             string[] values = AejWzX(AevG6gx);
-            for (int row = 0; row < (int)this.Ae8kk0kq; row++)
+            for (int row = 0; row < (int)this.RowCount; row++)
             {
                 string title = string.Empty;
                 string firstName = string.Empty;
@@ -651,18 +651,18 @@ namespace PririTia
                 return this;
             }
             int firstColumn = ColumnNames.Count;
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1138]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1139]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1140]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1141]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1142]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1143]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1144]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1145]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1146]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1147]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1138]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1139]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1140]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1141]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1142]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1143]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1144]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1145]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1146]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1147]);
             string[] values = AejWzX(AevG6gx);
-            for (int row = 0; row < (int)this.Ae8kk0kq; row++)
+            for (int row = 0; row < (int)this.RowCount; row++)
             {
                 string url = values[row];
                 if (!string.IsNullOrEmpty(url))
@@ -753,13 +753,13 @@ namespace PririTia
         public aeTable AexZ1xZ(int Aek6zV0x, int Ae1xb4v1v)
         {
             int length = Ae1xb4v1v;
-            if (Aek6zV0x + Ae1xb4v1v > (int)this.Ae8kk0kq)
+            if (Aek6zV0x + Ae1xb4v1v > (int)this.RowCount)
             {
-                length = this.Ae8kk0kq - Aek6zV0x;
+                length = this.RowCount - Aek6zV0x;
             }
             aeTable result = new aeTable();
             // A start past the end or a length below 1 returns an empty table.
-            if (Aek6zV0x >= this.Ae8kk0kq || length < 1)
+            if (Aek6zV0x >= this.RowCount || length < 1)
             {
                 return result;
             }
@@ -969,7 +969,7 @@ namespace PririTia
                             }
                             streamWriter.WriteLine();
                         }
-                        int rowTotal = this.Ae8kk0kq;
+                        int rowTotal = this.RowCount;
                         for (int row = 0; row < rowTotal; row++)
                         {
                             bool separatorNeeded = false;
@@ -1052,7 +1052,7 @@ namespace PririTia
                     }
                     else
                     {
-                        int rowTotal = this.Ae8kk0kq;
+                        int rowTotal = this.RowCount;
                         for (int column = 0; column < this.ColumnNames.Count; column++)
                         {
                             bool separatorNeeded = false;

@@ -171,7 +171,7 @@ namespace PririTia.Tests
             WorkbookModel model = Model(workbook);
 
             Assert.Null(await model.AeqXXy("Dtaa", null, null, false, false, Cts));
-            Assert.Equal(2, (await model.AeqXXy("data", "A1", null, false, false, Cts)).Ae8kk0kq);
+            Assert.Equal(2, (await model.AeqXXy("data", "A1", null, false, false, Cts)).RowCount);
         }
 
         /// <summary>A read without headers (GetRangeBounds's current region) counts a row filled only in its last column, and stops at a start cell's own block in the last used row.</summary>
@@ -187,7 +187,7 @@ namespace PririTia.Tests
             aeTable block = await model.AeqXXy("Data", "B1", null, true, false, Cts);
             aeTable lastRow = await model.AeqXXy("Data", "A2", null, true, false, Cts);
 
-            Assert.Equal(2, block.Ae8kk0kq);
+            Assert.Equal(2, block.RowCount);
             Assert.Single(lastRow.ColumnNames);
         }
 

@@ -46,7 +46,7 @@ namespace PririTia.Tests
         {
             aeTable top = Sales().AexZ1xZ(0, 2);
 
-            Assert.Equal(2, top.Ae8kk0kq);
+            Assert.Equal(2, top.RowCount);
             Assert.Equal(new[] { "North", "South" }, Column(top, "Region"));
             Assert.Equal(new[] { "10", "5" }, Column(top, "Sales"));
         }
@@ -72,7 +72,7 @@ namespace PririTia.Tests
             Assert.Null(error);
             Assert.Equal(new[] { "Region", "Product", "Sales", "Price" }, joined.ColumnNames.Values);
             Assert.Equal(new[] { "2.5", "2.5", "4", "2.5" }, Column(joined, "Price"));
-            Assert.Equal(4, joined.Ae8kk0kq);
+            Assert.Equal(4, joined.RowCount);
         }
 
         [Fact]
@@ -237,7 +237,7 @@ namespace PririTia.Tests
         [Fact]
         public void Empty_table_or_missing_column_gives_no_rows_and_no_groups()
         {
-            Assert.Equal(0, new aeTable().AexZ1xZ(0, 3).Ae8kk0kq);
+            Assert.Equal(0, new aeTable().AexZ1xZ(0, 3).RowCount);
             Assert.Null(new aeTable().GroupRows(new List<int> { 0 }, false, false, false));
             Assert.Null(Sales().GroupRows(new List<int> { 7 }, false, false, false));
         }
@@ -258,7 +258,7 @@ namespace PririTia.Tests
 
             Assert.Equal(0, joined.ColumnNames.Count);
             Assert.Equal(0, kept.ColumnNames.Count);
-            Assert.Equal(1, pivot.Ae8kk0kq);
+            Assert.Equal(1, pivot.RowCount);
             Assert.Single(pivot.ColumnNames);
         }
     }

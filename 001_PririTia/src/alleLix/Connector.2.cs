@@ -626,7 +626,7 @@ namespace PririTia.alleLix
                     {
                         /* Sort the campaigns because evergage doesn't sort them for us */
                         List<string> nameList = new List<string>();
-                        for (int i = 0; i < responseDataFrame.Ae8kk0kq; i++)
+                        for (int i = 0; i < responseDataFrame.RowCount; i++)
                         {
                             if (responseDataFrame.AekqZX[nameIndex][i].StartsWith("Campaign:"))
                             {
@@ -645,7 +645,7 @@ namespace PririTia.alleLix
                         nameList.Sort();
 
                         List<string> emailList = new List<string>();
-                        for (int i = 0; i < responseDataFrame.Ae8kk0kq; i++)
+                        for (int i = 0; i < responseDataFrame.RowCount; i++)
                         {
                             if (!responseDataFrame.AekqZX[nameIndex][i].StartsWith("Campaign:"))
                             {
@@ -685,7 +685,7 @@ namespace PririTia.alleLix
                         responseDataFrame.AeY3gY();
                     }
                     /* Add To Main List */
-                    if (returnObject.Ae8kk0kq == 0)
+                    if (returnObject.RowCount == 0)
                     {
                         returnObject = responseDataFrame;
                     }
@@ -732,7 +732,7 @@ namespace PririTia.alleLix
                 {
                     /* Sort the campaigns because evergage doesn't sort them for us */
                     List<string> nameList = new List<string>();
-                    for (int i = 0; i < responseDataFrame.Ae8kk0kq; i++)
+                    for (int i = 0; i < responseDataFrame.RowCount; i++)
                     {
                         if (responseDataFrame.AekqZX[nameIndex][i].StartsWith("Campaign:"))
                         {
@@ -747,7 +747,7 @@ namespace PririTia.alleLix
                     nameList.Sort();
 
                     List<string> emailList = new List<string>();
-                    for (int i = 0; i < responseDataFrame.Ae8kk0kq; i++)
+                    for (int i = 0; i < responseDataFrame.RowCount; i++)
                     {
                         if (!responseDataFrame.AekqZX[nameIndex][i].StartsWith("Campaign:"))
                         {
@@ -782,7 +782,7 @@ namespace PririTia.alleLix
                     }
                 }
                 responseDataFrame.AeY3gY();
-                if (returnObject.Ae8kk0kq == 0)
+                if (returnObject.RowCount == 0)
                 {
                     returnObject = responseDataFrame;
                 }
@@ -810,13 +810,13 @@ namespace PririTia.alleLix
             }
 
             /* Data Formatting */
-            if (_qsEvergageQueryType == "CTRData" && returnObject.Ae8kk0kq > 0)
+            if (_qsEvergageQueryType == "CTRData" && returnObject.RowCount > 0)
             {
                 int field;
                 field = returnObject.Ae7jq6g8z("dateToConvert");
                 if (field > -1)
                 {
-                    List<DateTime?> formattedRunDateList = new List<DateTime?>(returnObject.Ae8kk0kq);
+                    List<DateTime?> formattedRunDateList = new List<DateTime?>(returnObject.RowCount);
                     // Date text is parsed with the pattern "yyyy-MM-dd HH:mm:ss", for example
                     // "2020-03-04 05:06:07", and the typed list replaces the column under its
                     // existing header.
@@ -827,7 +827,7 @@ namespace PririTia.alleLix
                 field = returnObject.Ae7jq6g8z("runDate");
                 if (field > -1)
                 {
-                    List<DateTime?> formattedRunDateList = new List<DateTime?>(returnObject.Ae8kk0kq);
+                    List<DateTime?> formattedRunDateList = new List<DateTime?>(returnObject.RowCount);
                     formattedRunDateList = returnObject.AeQ1wjJ(field, "yyyy-MM-dd HH:mm:ss");
                     returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.ColumnNames[field]);
                 }
@@ -835,7 +835,7 @@ namespace PririTia.alleLix
                 field = returnObject.Ae7jq6g8z("impressionsSum");
                 if (field > -1)
                 {
-                    List<double?> formattedImpressionsSumList = new List<double?>(returnObject.Ae8kk0kq);
+                    List<double?> formattedImpressionsSumList = new List<double?>(returnObject.RowCount);
                     // The numeric text is converted to nullable doubles, and the typed list
                     // replaces the column under its existing header.
                     formattedImpressionsSumList = returnObject.Ae0ywW(field);
@@ -845,7 +845,7 @@ namespace PririTia.alleLix
                 field = returnObject.Ae7jq6g8z("clicks");
                 if (field > -1)
                 {
-                    List<double?> formattedClicksList = new List<double?>(returnObject.Ae8kk0kq);
+                    List<double?> formattedClicksList = new List<double?>(returnObject.RowCount);
                     formattedClicksList = returnObject.Ae0ywW(field);
                     returnObject.ReplaceColumn(field, formattedClicksList, returnObject.ColumnNames[field]);
                 }
@@ -853,7 +853,7 @@ namespace PririTia.alleLix
                 field = returnObject.Ae7jq6g8z("conversions");
                 if (field > -1)
                 {
-                    List<double?> formattedConversionsList = new List<double?>(returnObject.Ae8kk0kq);
+                    List<double?> formattedConversionsList = new List<double?>(returnObject.RowCount);
                     formattedConversionsList = returnObject.Ae0ywW(field);
                     returnObject.ReplaceColumn(field, formattedConversionsList, returnObject.ColumnNames[field]);
                 }
@@ -861,7 +861,7 @@ namespace PririTia.alleLix
                 field = returnObject.Ae7jq6g8z("deliveries");
                 if (field > -1)
                 {
-                    List<double?> formattedDeliveriesList = new List<double?>(returnObject.Ae8kk0kq);
+                    List<double?> formattedDeliveriesList = new List<double?>(returnObject.RowCount);
                     formattedDeliveriesList = returnObject.Ae0ywW(field);
                     returnObject.ReplaceColumn(field, formattedDeliveriesList, returnObject.ColumnNames[field]);
                 }

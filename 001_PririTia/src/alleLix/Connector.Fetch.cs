@@ -85,7 +85,7 @@ namespace PririTia.alleLix
                 if (String.IsNullOrEmpty(response)) return;
                  // A '!' response on the first page aborts with nothing stored. On a later page it
                  // adds an empty page, so the rows already merged are kept.
-                 if (response.StartsWith('!') && result.Ae8kk0kq == 0) return;
+                 if (response.StartsWith('!') && result.RowCount == 0) return;
                 if (!response.StartsWith('!'))
                 {
                     object jsonObj = Json.JsonDecode(response);
@@ -102,11 +102,11 @@ namespace PririTia.alleLix
                 }
                 // The first page replaces the empty result outright. Later pages are merged onto
                 // it, so the row count used for startRow grows with each page.
-                if (result.Ae8kk0kq == 0) result = page;
+                if (result.RowCount == 0) result = page;
                 else result.Aeqgv7z(page);
 
                 // == start fix rowLimit to determine if there is another run ==
-                if (page.Ae8kk0kq < 24500) Aevqz5w.Clear();
+                if (page.RowCount < 24500) Aevqz5w.Clear();
                 else
                 {
                     string jsonBody = AebzvV.ToString();
@@ -116,7 +116,7 @@ namespace PririTia.alleLix
                     jsonBody = jsonBody.Substring(0, jsonBody.IndexOf("\"rowLimit\""));
                     // The next request starts at the total merged so far. For example, after pages
                     // of 25000 and 25000 rows, startRow becomes 50000.
-                    jsonBody = jsonBody + "\"rowLimit\":25000,\"startRow\":" + result.Ae8kk0kq.ToString() + g[220];
+                    jsonBody = jsonBody + "\"rowLimit\":25000,\"startRow\":" + result.RowCount.ToString() + g[220];
                     AebzvV = new StringBuilder(jsonBody);
                 }
                 // == end fix rowLimit to determine if there is another run ==
@@ -137,7 +137,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[2273] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 // Values with no entry in the lookup are left as they are.
                                 if (AeKzG4j.ContainsKey(col[r])) col[r] = AeKzG4j[col[r]];
@@ -147,7 +147,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[4306] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 if (AejQ4q6x.ContainsKey(col[r])) col[r] = AejQ4q6x[col[r]];
                             }
@@ -156,7 +156,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[4275] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 // This takes the first matching key in list order, so a duplicate
                                 // key later in the list is ignored.
@@ -174,7 +174,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[2437] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 foreach (Item p in Aek0y4gG)
                                 {
@@ -194,7 +194,7 @@ namespace PririTia.alleLix
 
                 //add new columns
                 DataFrame table = new DataFrame();
-                int nRows = result.Ae8kk0kq;
+                int nRows = result.RowCount;
                 int nCols = AexX6kx.ColumnNames.Count;
                 for (int i = 0; i < nCols; i++)
                 {
@@ -323,7 +323,7 @@ namespace PririTia.alleLix
                 if (String.IsNullOrEmpty(Ae0j7bvb(null, result, ref order, 0, ai, sortFlags)))
                 {
                     DataFrame sorted = new DataFrame();
-                    int rowCount = result.Ae8kk0kq;
+                    int rowCount = result.RowCount;
                     int colCount = result.ColumnNames.Count;
                     for (int i = 0; i < colCount; i++)
                     {
@@ -405,8 +405,8 @@ namespace PririTia.alleLix
             {
                 var page = await AeJW8k(url, Aejy6qv, Aev9zgk, Ae5xz9xY, cts).ConfigureAwait(false);
                 // The first page replaces the empty result. Later pages are merged, so
-                // result.Ae8kk0kq is the running total used for startRow.
-                if (result.Ae8kk0kq == 0) result = page;
+                // result.RowCount is the running total used for startRow.
+                if (result.RowCount == 0) result = page;
                 else result.Aeqgv7z(page);
                 // Any status other than "OK" returns at once, carrying the rows merged so far with
                 // that status.
@@ -417,7 +417,7 @@ namespace PririTia.alleLix
 
                 // A page under 24500 rows ends paging by nulling the url. Anything at or above
                 // that asks for another page of 25000.
-                if (page.Ae8kk0kq < 24500)
+                if (page.RowCount < 24500)
                 {
                     url = null; //if less than row limit then break the loop
                 }
@@ -430,9 +430,9 @@ namespace PririTia.alleLix
                     jsonBody = jsonBody.Substring(0, jsonBody.IndexOf("\"rowLimit\""));
                     // startRow is the count merged so far, so the third request after two full
                     // pages starts at row 50000.
-                    jsonBody = jsonBody + "\"rowLimit\":25000,\"startRow\":" + result.Ae8kk0kq.ToString() + g[220];
+                    jsonBody = jsonBody + "\"rowLimit\":25000,\"startRow\":" + result.RowCount.ToString() + g[220];
                     Aev9zgk = jsonBody;
-                    Ae5vj1jK.AeJ3y3jJ(g[189] + result.Ae8kk0kq.ToString());
+                    Ae5vj1jK.AeJ3y3jJ(g[189] + result.RowCount.ToString());
                     // Cancellation is only checked between full pages. The partial result is
                     // returned with the cancelled status.
                     if (cts.IsCancellationRequested)
@@ -456,7 +456,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[2273] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 if (AeKzG4j.ContainsKey(col[r])) col[r] = AeKzG4j[col[r]];
                             }
@@ -465,7 +465,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[4306] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 if (AejQ4q6x.ContainsKey(col[r])) col[r] = AejQ4q6x[col[r]];
                             }
@@ -474,7 +474,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[4275] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 foreach (Item p in Ae5x5w2b1b)
                                 {
@@ -490,7 +490,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[2437] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 foreach (Item p in Aek0y4gG)
                                 {
@@ -507,7 +507,7 @@ namespace PririTia.alleLix
 
                 //add new columns
                 DataFrame table = new DataFrame();
-                int nRows = result.Ae8kk0kq;
+                int nRows = result.RowCount;
                 int nCols = AexX6kx.ColumnNames.Count;
                 for(int i = 0; i < nCols; i++)
                 {
@@ -564,7 +564,7 @@ namespace PririTia.alleLix
                         {
                             string s = result.AekqZX[colN - 1][0];
                             List<double?> d = new List<double?>();
-                            for (int ij = 0; ij < result.Ae8kk0kq; ij++)
+                            for (int ij = 0; ij < result.RowCount; ij++)
                             {
                                 // Always column 0 (ii), so the first dimension must be the one
                                 // being compared.
@@ -591,7 +591,7 @@ namespace PririTia.alleLix
                         int ii = 0;
                         string s = result.AekqZX[colN - 1][0];
                         List<double?> d = new List<double?>();
-                        for (int ij = 0; ij < result.Ae8kk0kq; ij++)
+                        for (int ij = 0; ij < result.RowCount; ij++)
                         {
                             if (String.IsNullOrEmpty(result.AekqZX[ii][ij]))
                             {
@@ -691,7 +691,7 @@ namespace PririTia.alleLix
                 if (String.IsNullOrEmpty(Ae0j7bvb(null, result, ref order, 0, ai, sortFlags)))
                 {
                     DataFrame sorted = new DataFrame();
-                    int rowCount = result.Ae8kk0kq;
+                    int rowCount = result.RowCount;
                     int colCount = result.ColumnNames.Count();
                     for (int i = 0; i < colCount; i++)
                     {

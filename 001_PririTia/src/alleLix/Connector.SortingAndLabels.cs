@@ -74,8 +74,8 @@ namespace PririTia.alleLix
                     {
                         // These values are written into a new array, so the rows in dt are left
                         // unchanged.
-                        vv = new string[dt.Ae8kk0kq];
-                        for (int i = 0; i < dt.Ae8kk0kq; i++)
+                        vv = new string[dt.RowCount];
+                        for (int i = 0; i < dt.RowCount; i++)
                         {
                             var v = dt.AekqZX[column][i];
                             if (v != null && customSortOrders.ContainsKey(v))

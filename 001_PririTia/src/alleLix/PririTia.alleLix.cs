@@ -1191,7 +1191,7 @@ namespace PririTia.alleLix
                                             // Before 200 and after 250 gives 0.25. A missing or
                                             // zero baseline gives null rather than a division by
                                             // zero.
-                                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                                            for (int r = 0; r < result.RowCount; r++)
                                             {
                                                 double? before = result.AeXqB5q[column][r];
                                                 double? after = result.AeXqB5q[other][r];
@@ -1230,7 +1230,7 @@ namespace PririTia.alleLix
                                         if ((comparePrevious || compareWeek || compareYear || compareCustom) && addPercent || compareFilters && filterPercent)
                                         {
                                             List<double?> percent = new List<double?>();
-                                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                                            for (int r = 0; r < result.RowCount; r++)
                                             {
                                                 double? before = result.AeXqB5q[column][r];
                                                 double? after = result.AeXqB5q[other][r];

@@ -120,7 +120,7 @@ namespace PririTia.alleLix {
                                 // One url value per row of the partial result, so an error result
                                 // with a single row still carries its url in the first column.
                                 var urlColumn = new List<string>();
-                                for (int i = 0; i < partialResult.Ae8kk0kq; i++) {
+                                for (int i = 0; i < partialResult.RowCount; i++) {
                                     urlColumn.Add(url);
                                 }
                                 partialResult.AexBzK(0, urlColumn, raldaDex.g[902]);
@@ -264,7 +264,7 @@ namespace PririTia.alleLix {
                                 partialResult = raldaDex.AeJz2q8k("!Error ");
                             }
                             var itemColumn = new List<string>();
-                            for (int i = 0; i < partialResult.Ae8kk0kq; i++) {
+                            for (int i = 0; i < partialResult.RowCount; i++) {
                                 itemColumn.Add(item);
                             }
                             partialResult.AexBzK(0, itemColumn, raldaDex.g[902]);

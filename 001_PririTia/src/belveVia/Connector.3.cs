@@ -1358,7 +1358,7 @@ namespace PririTia.belveVia
                      var periodColumn = new List<string>();
                      // This loop counts down from the row count, so the new period column gets
                      // exactly one label per row of that partial result.
-                     for (int row = Aex6ywX[index].Ae8kk0kq; row-- > 0;)
+                     for (int row = Aex6ywX[index].RowCount; row-- > 0;)
                      {
                         periodColumn.Add(periodLabel);
                      }
@@ -1401,7 +1401,7 @@ namespace PririTia.belveVia
                   if (annotationsResult == null)
                   {
 
-                     for (int row = 0; row < currentData.Ae8kk0kq; row++)
+                     for (int row = 0; row < currentData.RowCount; row++)
                      {
                         titles.Add(null);
                         descriptions.Add(null);
@@ -1642,7 +1642,7 @@ namespace PririTia.belveVia
                      {
                         var periodLabel = index.ToString(raldaDex.g[3842]);
                         var periodColumn = new List<string>();
-                        for (int row = Aex6ywX[index].Ae8kk0kq; row-- > 0;)
+                        for (int row = Aex6ywX[index].RowCount; row-- > 0;)
                         {
                            periodColumn.Add(periodLabel);
                         }
@@ -1679,7 +1679,7 @@ namespace PririTia.belveVia
                      var annotationsResult = await AeqKYb(accessToken, viewId, compareStart.ToString("yyyy-MM-dd"), compareEnd.ToString("yyyy-MM-dd"), cts);
                      if (annotationsResult == null)
                      {
-                        for (int row = 0; row < previousData.Ae8kk0kq; row++)
+                        for (int row = 0; row < previousData.RowCount; row++)
                         {
                            titles.Add(null);
                            descriptions.Add(null);
@@ -1796,7 +1796,7 @@ namespace PririTia.belveVia
                      // The previous period is added to the combined table before the current one.
                      // The difference code below depends on this: the first matching metric column
                      // is taken as the previous value and the later one as the current value.
-                     if (previousData.Ae8kk0kq > 0)
+                     if (previousData.RowCount > 0)
                      {
                         var metadata = previousData.Aevvyy;
                         if (!String.IsNullOrEmpty(metadata))
@@ -1809,7 +1809,7 @@ namespace PririTia.belveVia
                         combinedData.AeXv0q8z(previousData, headerDimensions, headerPrefix);
                      }
 
-                     if (currentData.Ae8kk0kq > 0)
+                     if (currentData.RowCount > 0)
                      {
                         var metadata = currentData.Aevvyy;
                         if (!String.IsNullOrEmpty(metadata))
@@ -1900,7 +1900,7 @@ namespace PririTia.belveVia
                                        if (showChange)
                                        {//if present both the lift
                                           var changes = new List<double?>();
-                                          for (int n = 0; n < combinedData.Ae8kk0kq; n++)
+                                          for (int n = 0; n < combinedData.RowCount; n++)
                                           {
                                              var previousValue = combinedData.AeXqB5q[firstColumn][n];
                                              var currentValue = combinedData.AeXqB5q[secondColumn][n];
@@ -2002,7 +2002,7 @@ namespace PririTia.belveVia
                   // Add viewid and view in the header row.
                   var viewIdColumn = new List<String>();
                   var viewNameColumn = new List<String>();
-                  for (int row = viewResult.Ae8kk0kq; row-- > 0;)
+                  for (int row = viewResult.RowCount; row-- > 0;)
                   {
                      viewIdColumn.Add(viewId);
                      viewNameColumn.Add(viewName);
@@ -2013,7 +2013,7 @@ namespace PririTia.belveVia
                }
 
                // The first view's table becomes the result, and each later view is appended to it.
-               if (result.Ae8kk0kq == 0)
+               if (result.RowCount == 0)
                {
                   result = viewResult;
                }

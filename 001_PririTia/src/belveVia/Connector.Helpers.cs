@@ -197,8 +197,8 @@ namespace PririTia.belveVia
                     examples1.Add(aeCore.g[1839], aeCore.g[1840]);
                     if (rows == null)
                     {
-                        cvs = new string[table.Ae8kk0kq];
-                        for (int j = 0; j < table.Ae8kk0kq; j++)
+                        cvs = new string[table.RowCount];
+                        for (int j = 0; j < table.RowCount; j++)
                         {
                             string str = table.AekqZX[cindex][j];
                             if (str != null && examples1.ContainsKey(str)) cvs[j] = examples1[str];

@@ -659,7 +659,7 @@ namespace PririTia.belveVia
                                 report,
                                 convertDurationToDays,
                                 datesAsText);
-                    int pageRows = page.Ae8kk0kq;
+                    int pageRows = page.RowCount;
                     totalRows += pageRows;
                     // A maxRows of zero means no row limit. Otherwise paging stops once the
                     // running total reaches maxRows, but the last page is kept whole, so the
@@ -732,7 +732,7 @@ namespace PririTia.belveVia
                 // The first page replaces the empty accumulator and later pages are appended to
                 // it. If a page has zero rows, the next page replaces it instead of being
                 // appended.
-                if (combined.Ae8kk0kq == 0) { combined = page; }
+                if (combined.RowCount == 0) { combined = page; }
                 else
                 {
                     combined.Aeqgv7z(page);

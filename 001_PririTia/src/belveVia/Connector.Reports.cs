@@ -253,7 +253,7 @@ namespace PririTia.belveVia
                         string propertyName = FindProperty(propertyId)?.Name ?? raldaDex.g[325];
                         List<string> idColumn = new List<string>();
                         List<string> nameColumn = new List<string>();
-                        for (int row = propertyResult.Ae8kk0kq; row-- > 0;)
+                        for (int row = propertyResult.RowCount; row-- > 0;)
                         {
                             idColumn.Add(propertyId);
                             nameColumn.Add(propertyName);
@@ -262,7 +262,7 @@ namespace PririTia.belveVia
                         propertyResult.AexBzK(1, nameColumn, raldaDex.g[3852]);
                     }
 
-                    if (result.Ae8kk0kq == 0) result = propertyResult;
+                    if (result.RowCount == 0) result = propertyResult;
                     else result.Aeqgv7z(propertyResult);
                 }
             }

@@ -386,7 +386,7 @@ namespace PririTia.brabeBex {
           break;
         }
         page++;
-        raldaDex.Ae5vj1jK.AeJ3y3jJ($"{raldaDex.g[3569]}{data.Ae8kk0kq}");
+        raldaDex.Ae5vj1jK.AeJ3y3jJ($"{raldaDex.g[3569]}{data.RowCount}");
       }
 
       try {
@@ -472,14 +472,14 @@ namespace PririTia.brabeBex {
               if (data.ColumnNames[key].EndsWith(raldaDex.g[3595])) {
                 // Geo columns hold bare ids, so the prefix is added before lookup. Cells with no
                 // match keep their id.
-                for (int row = 0; row < data.Ae8kk0kq; row++) {
+                for (int row = 0; row < data.RowCount; row++) {
                   string cell = $"{raldaDex.g[3600]}{data.TextData[key][row]}";
                   if (cell != null && AeQgQ3y.ContainsKey(cell)) {
                     data.TextData[key][row] = AeQgQ3y[cell];
                   }
                 }
               } else {
-                for (int row = 0; row < data.Ae8kk0kq; row++) {
+                for (int row = 0; row < data.RowCount; row++) {
                   string cell = data.TextData[key][row];
                   if (cell != null && AeQgQ3y.ContainsKey(cell)) {
                     data.TextData[key][row] = AeQgQ3y[cell];
@@ -504,7 +504,7 @@ namespace PririTia.brabeBex {
                   }
                 }
               }
-              for (int row = 0; row < data.Ae8kk0kq; row++) {
+              for (int row = 0; row < data.RowCount; row++) {
                 string cell = data.TextData[key][row];
                 if (cell != null && enumValues.ContainsKey(cell)) {
                   data.TextData[key][row] = enumValues[cell];
@@ -584,7 +584,7 @@ namespace PririTia.brabeBex {
         }
 
         // result is always empty at this point, so the output table becomes the result.
-        if (result.Ae8kk0kq == 0) {
+        if (result.RowCount == 0) {
           result = output;
         } else {
           result = result.Aejy8x9b(output);
@@ -638,8 +638,8 @@ namespace PririTia.brabeBex {
           replacements.Add(raldaDex.g[1839], raldaDex.g[1840]);
 
           if (rows == null) {
-            texts = new string[table.Ae8kk0kq];
-            for (int k = 0; k < table.Ae8kk0kq; k++) {
+            texts = new string[table.RowCount];
+            for (int k = 0; k < table.RowCount; k++) {
               string value = table.TextData[column][k];
               if (value != null && replacements.ContainsKey(value)) {
                 texts[k] = replacements[value];

@@ -250,7 +250,7 @@ namespace PririTia.cyraRa
                     { accountResult = raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
                     else { accountResult = await AeQ7vB1b(accessToken, cts); }
 
-                    int rowCount = accountResult.Ae8kk0kq;
+                    int rowCount = accountResult.RowCount;
                     if (allAccounts)
                     {
                         List<string> accountColumn = new List<string>();
@@ -263,7 +263,7 @@ namespace PririTia.cyraRa
 
                     // The first non-empty result becomes the table. Later results are appended to
                     // it.
-                    if (table.Ae8kk0kq == 0)
+                    if (table.RowCount == 0)
                     { table = accountResult; }
                     else
                     { table.Aeqgv7z(accountResult); }
@@ -271,7 +271,7 @@ namespace PririTia.cyraRa
                     // The progress message uses a zero-based index, so the last account reports
                     // index Count - 1.
                     if (allAccounts)
-                    { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2256] + index.ToString() + raldaDex.g[2259] + accounts.Count.ToString() + raldaDex.AeKYKV + table.Ae8kk0kq.ToString() + raldaDex.g[2342]); }
+                    { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2256] + index.ToString() + raldaDex.g[2259] + accounts.Count.ToString() + raldaDex.AeKYKV + table.RowCount.ToString() + raldaDex.g[2342]); }
 
                     // Cancellation is checked only after each account finishes, so one account's
                     // fetch always completes first.
@@ -322,7 +322,7 @@ namespace PririTia.cyraRa
 
                 Dictionary<string, string> lists = new Dictionary<string, string>();
                 DataFrame listTable = await Aej6qX1w(accessToken, new List<string>() { listSelection }, false, cts);
-                if (listTable.Ae8kk0kq > 0)
+                if (listTable.RowCount > 0)
                 {
                     // A table holding only this one column is an error result. It is passed
                     // through unchanged.
@@ -390,11 +390,11 @@ namespace PririTia.cyraRa
                         if (listFilter == raldaDex.g[2502])
                         {
                             List<string> listColumn = new List<string>();
-                            for (int k = 0; k < reportTable.Ae8kk0kq; k++) { listColumn.Add(lists[listId]); }
+                            for (int k = 0; k < reportTable.RowCount; k++) { listColumn.Add(lists[listId]); }
                             reportTable.AexBzK(0, listColumn, raldaDex.g[2499]);
                         }
 
-                        if (table.Ae8kk0kq == 0)
+                        if (table.RowCount == 0)
                         { table = reportTable; }
                         else
                         { table.Aeqgv7z(reportTable); }
@@ -412,11 +412,11 @@ namespace PririTia.cyraRa
                         if (listFilter == raldaDex.g[2502])
                         {
                             List<string> listColumn = new List<string>();
-                            for (int k = 0; k < reportTable.Ae8kk0kq; k++) { listColumn.Add(lists[listId]); }
+                            for (int k = 0; k < reportTable.RowCount; k++) { listColumn.Add(lists[listId]); }
                             reportTable.AexBzK(0, listColumn, raldaDex.g[2499]);
                         }
 
-                        if (table.Ae8kk0kq == 0)
+                        if (table.RowCount == 0)
                         { table = reportTable; }
                         else
                         { table.Aeqgv7z(reportTable); }
@@ -568,13 +568,13 @@ namespace PririTia.cyraRa
                             List<string> listColumn = new List<string>();
                             // The row count comes from the fetched report, not from the selected
                             // table.
-                            for (int k = 0; k < reportTable.Ae8kk0kq; k++) { listColumn.Add(lists[listId]); }
+                            for (int k = 0; k < reportTable.RowCount; k++) { listColumn.Add(lists[listId]); }
                             selected.AexBzK(0, listColumn, raldaDex.g[2499]);
                         }
 
                         selected.AeY3gY();
 
-                        if (table.Ae8kk0kq == 0)
+                        if (table.RowCount == 0)
                         { table = selected; }
                         else
                         { table.Aeqgv7z(selected); }
@@ -731,7 +731,7 @@ namespace PririTia.cyraRa
                 selected.AeY3gY();
                 table = selected;
 
-                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2556] + table.Ae8kk0kq.ToString());
+                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2556] + table.RowCount.ToString());
 
                 if (withListNames)
                 {
@@ -766,10 +766,10 @@ namespace PririTia.cyraRa
                         }
                         // One slot per row, defaulting to null. Only rows passing the test below
                         // get a fetched date.
-                        List<DateTime?> dates = new List<DateTime?>(new DateTime?[table.Ae8kk0kq]);
+                        List<DateTime?> dates = new List<DateTime?>(new DateTime?[table.RowCount]);
                         if (dateColumn > -1)
                         {
-                            for (int row = 0; row < table.Ae8kk0kq; row++)
+                            for (int row = 0; row < table.RowCount; row++)
                             {
                                 // Positions 3 and 6 are fixed column positions in the joined
                                 // table. Reordering the field list or the join changes which

@@ -263,7 +263,7 @@ namespace PririTia.cyraRa
                     else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k("Error: " + response); }
 
                     DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[325]), true);
-                    if (q.Ae8kk0kq == 0) { q = x; } else { q.Aeqgv7z(x); }
+                    if (q.RowCount == 0) { q = x; } else { q.Aeqgv7z(x); }
 
                     next = null;
                     using (JsonDocument d = JsonDocument.Parse(response))
@@ -328,7 +328,7 @@ namespace PririTia.cyraRa
             DataFrame item = await AeReadPages(AeJV7z3j, AeQG1kB + id, true, cts);
             for (int c = 0; c < item.ColumnNames.Count; c++)
             {
-                if (item.ColumnNames[c] == raldaDex.g[2557] && item.Ae8kk0kq > 0)
+                if (item.ColumnNames[c] == raldaDex.g[2557] && item.RowCount > 0)
                 {
                     List<DateTime?> dates = item.AeQ1wjJ(c, raldaDex.g[2548]);
                     return dates.Count > 0 ? dates[0] : null;

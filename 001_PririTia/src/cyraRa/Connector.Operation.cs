@@ -393,7 +393,7 @@ namespace PririTia.cyraRa
 								object[,] obj = JsonParser.JsonDecode(text, rootKey, new List<string> { arrayPath });
 								// The first reply creates the table with its headers; later
 								// replies are appended through AejyxV.
-								if (table.Ae8kk0kq == 0)
+								if (table.RowCount == 0)
 								{
 									table = new aeTable(obj, true);
 								}
@@ -409,7 +409,7 @@ namespace PririTia.cyraRa
 							}
 							if (requests.Count > 1)
 							{
-								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + index + aeCore.g[2259] + requests.Count + aeCore.AeKYKV + table.Ae8kk0kq + aeCore.g[2342]);
+								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + index + aeCore.g[2259] + requests.Count + aeCore.AeKYKV + table.RowCount + aeCore.g[2342]);
 								if (cts.IsCancellationRequested)
 								{
 									return aeCore.AeJWzb(aeCore.g[48]);
@@ -463,7 +463,7 @@ namespace PririTia.cyraRa
 			{
 				columns.Add(table.ColumnNames[key3], key3);
 			}
-			int rowCount = table.Ae8kk0kq;
+			int rowCount = table.RowCount;
 			for (int k = 0; k < rowCount; k++)
 			{
 				StringBuilder stringBuilder = new StringBuilder();

@@ -83,7 +83,7 @@ namespace PririTia.cyraRa
                     endMode = raldaDex.g[2502];
                 }
                 output = await AeJY4x0z(token, endMode, startMode, cts);
-                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2566] + output.Ae8kk0kq.ToString());
+                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2566] + output.RowCount.ToString());
                 return output.objects();
             }
             catch (Exception ex)
@@ -256,7 +256,7 @@ namespace PririTia.cyraRa
                         // Reshaping happens only when rows came back and filter columns were
                         // chosen. Otherwise the downloaded table is returned with its CSV columns
                         // as they are.
-                        if (table.Ae8kk0kq > 0 && filterColumns.Count > 0)
+                        if (table.RowCount > 0 && filterColumns.Count > 0)
                         {
                             Dictionary<string, string> fieldMap = new Dictionary<string, string>();
                             List<Item> items = Ae7jwZw();

@@ -568,7 +568,7 @@ namespace PririTia.cyraRa
                     DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[2744]), true);
                     // The first page becomes the accumulator; later pages are appended to it with
                     // Aeqgv7z.
-                    if (q.Ae8kk0kq == 0) { q = x; } else { q.Aeqgv7z(x); }
+                    if (q.RowCount == 0) { q = x; } else { q.Aeqgv7z(x); }
 
                     // The response is parsed a second time just to read the next-page link;
                     // clearing url first makes a missing link end the loop.
@@ -632,7 +632,7 @@ namespace PririTia.cyraRa
                             {
                                 // Rows are walked backwards so RemoveAt does not shift indexes not
                                 // yet visited.
-                                for (int r = x.Ae8kk0kq - 1; r >= 0; r--)
+                                for (int r = x.RowCount - 1; r >= 0; r--)
                                 {
                                     // The row date is the first 10 characters of the metrics text,
                                     // e.g. "2023-05-01T..." gives 2023-05-01; a shorter value
@@ -659,12 +659,12 @@ namespace PririTia.cyraRa
                     } catch { /*no start date, get all after processing*/ }
                     // The row count is reset and recomputed by AeY3gY after deletions, so it
                     // matches the shortened column lists.
-                    x.Ae8kk0kq = 0;
+                    x.RowCount = 0;
                     x.AeY3gY(); //adds rows
                     if (metricColumnNbr > -1) { x.AexkgX(metricColumnNbr, x.AeQ1wjJ(metricColumnNbr, raldaDex.g[2548])); }
 
                     //3. add the rows that passed the date filter
-                    if (q.Ae8kk0kq == 0) { q = x; } else { q.Aeqgv7z(x); } //adds rows
+                    if (q.RowCount == 0) { q = x; } else { q.Aeqgv7z(x); } //adds rows
                     url.Clear();
                     if (processNextPage)
                     {
@@ -743,7 +743,7 @@ namespace PririTia.cyraRa
             if (indexCampaignId > -1) { q.AexkgX(indexCampaignId, q.AeQ1wjJ(indexCampaignId, raldaDex.g[2548])); }
             if (indexCampaignName > -1) { q.AexkgX(indexCampaignName, q.AeQ1wjJ(indexCampaignName, raldaDex.g[2548])); }
             //loop through all rows of q and add to x if status is "done"
-            for (int i = 0; i < q.Ae8kk0kq; i++)
+            for (int i = 0; i < q.RowCount; i++)
             {
                 // The comparison is case-sensitive; without a status column and with AexG2zW
                 // false, no rows are kept.

@@ -181,7 +181,7 @@ namespace PririTia.cyraRa
                                 // The first decoded block builds the table with its header row;
                                 // later blocks are appended to it, so header handling depends on
                                 // the table still having zero rows.
-                                if (table.Ae8kk0kq == 0) table = new aeTable(rows, true); else table = table.AejyxV(rows);
+                                if (table.RowCount == 0) table = new aeTable(rows, true); else table = table.AejyxV(rows);
                                 if (rows != null && rows.GetLength(0) > 1)
                                 {
                                     // One row of each decoded block is the header, so only the
@@ -196,7 +196,7 @@ namespace PririTia.cyraRa
                                         // Continue collecting data
                                         if (json.Contains("\"next_link\""))
                                         {
-                                            aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+                                            aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
                                             if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
                                             // The 11 skipped is the length of "next_link" with its
                                             // quotes; the value follows the colon after that and
@@ -224,7 +224,7 @@ namespace PririTia.cyraRa
                             }
                             if (urls.Count > 1)
                             {
-                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
                                 if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
                             }
 
@@ -485,7 +485,7 @@ namespace PririTia.cyraRa
                                 if (json.StartsWith('!') == false)
                                 {
                                     object[,] rows = JsonParser.JsonDecode(json, selection, new List<string>() { dataKey });
-                                    if (table.Ae8kk0kq == 0) table = new aeTable(rows, true); else table = table.AejyxV(rows);
+                                    if (table.RowCount == 0) table = new aeTable(rows, true); else table = table.AejyxV(rows);
                                     currentUrl = new StringBuilder();
                                     if (rows != null && rows.GetLength(0) > 1)
                                     {
@@ -494,7 +494,7 @@ namespace PririTia.cyraRa
                                         {
                                             if (json.Contains("\"next_link\""))
                                             {
-                                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+                                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
                                                 if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
                                                 int start = json.IndexOf("\"next_link\"") + 11;
                                                 start = json.IndexOf('"', start) + 1;
@@ -519,7 +519,7 @@ namespace PririTia.cyraRa
                             }
                             if (urls.Count > 1)
                             {
-                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
                                 if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
                             }
                         }

@@ -152,7 +152,7 @@ namespace PririTia.cyraRa
 
 							// Add new downloaded object rows to main aeTable
 							// copy first table to aeTable
-							if (table.Ae8kk0kq == 0) {
+							if (table.RowCount == 0) {
 								table = new aeTable(data, true);
 							}
 							else {
@@ -172,7 +172,7 @@ namespace PririTia.cyraRa
 								// page may overshoot, and the extra rows are trimmed at the end.
 								if (maxRows == 0 || rowCount < maxRows) {
 									if (jsonret.Contains("\"next_link\"")) {
-										aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+										aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
 										if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
 
 										// find the beginning and end of the next_link...
@@ -193,7 +193,7 @@ namespace PririTia.cyraRa
 							}
 						}
 						if (urls.Count > 1) {
-							aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+							aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
 							if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
 						}
 					}
@@ -368,7 +368,7 @@ namespace PririTia.cyraRa
 								object[,] data = JsonParser.JsonDecode(jsonret, dateFormat, new List<string>() { jsonPath });
 
 								// Add new downloaded object rows to main aeTable
-								if (table.Ae8kk0kq == 0) {
+								if (table.RowCount == 0) {
 									table = new aeTable(data, true);
 								}
 								else {
@@ -379,7 +379,7 @@ namespace PririTia.cyraRa
 									if (maxRows == 0 || rowCount < maxRows) {
 										// Get cursor and make another call for next rows (if the API row limit is reached while downloading)
 										if (jsonret.Contains("\"next_link\"")) {
-											aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+											aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
 											if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
 
 											// find the beginning and end of the next_link (a null value ends paging)...
@@ -403,7 +403,7 @@ namespace PririTia.cyraRa
 							// Progress is reported per URL only when there are several, and
 							// cancellation is checked between them.
 							if (urls.Count > 1) {
-								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
 								if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
 							}
 						}

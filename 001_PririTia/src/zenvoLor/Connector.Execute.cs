@@ -104,7 +104,7 @@ namespace PririTia.zenvoLor
             bool isVmApi = AeQQ3by(raldaDex.g[2765]);
             bool isVarianceUsed = AeQQ3by(raldaDex.g[3368]);
 
-            // Accumulates the pages. While it has no rows (Ae8kk0kq == 0), the first non-empty
+            // Accumulates the pages. While it has no rows (RowCount == 0), the first non-empty
             // page replaces it instead of being appended. That way the first page also supplies
             // the column layout.
             DataFrame MonitorMe = new DataFrame();
@@ -230,7 +230,7 @@ namespace PririTia.zenvoLor
                         if (actionUsed)
                         {
                             DataFrame actionTable = FilterRows(returnTable, raldaDex.g[699], actionList);
-                            if (MonitorMe.Ae8kk0kq == 0)
+                            if (MonitorMe.RowCount == 0)
                             {
                                 MonitorMe = actionTable;
                             }
@@ -239,7 +239,7 @@ namespace PririTia.zenvoLor
                                 MonitorMe.Aeqgv7z(actionTable);
                             }
                         }
-                        else if (MonitorMe.Ae8kk0kq == 0)
+                        else if (MonitorMe.RowCount == 0)
                         {
                             MonitorMe = returnTable;
                         }
@@ -397,7 +397,7 @@ namespace PririTia.zenvoLor
                             { }
                         }
 
-                        if (MonitorMe.Ae8kk0kq == 0)
+                        if (MonitorMe.RowCount == 0)
                         {
                             MonitorMe = returnTable;
                         }
@@ -545,7 +545,7 @@ namespace PririTia.zenvoLor
                             { }
                         }
 
-                        if (MonitorMe.Ae8kk0kq == 0)
+                        if (MonitorMe.RowCount == 0)
                         {
                             MonitorMe = returnTable;
                         }
@@ -688,7 +688,7 @@ namespace PririTia.zenvoLor
                             { }
                         }
 
-                        if (MonitorMe.Ae8kk0kq == 0)
+                        if (MonitorMe.RowCount == 0)
                         {
                             MonitorMe = returnTable;
                         }
@@ -900,7 +900,7 @@ namespace PririTia.zenvoLor
                             { }
                         }
 
-                        if (MonitorMe.Ae8kk0kq == 0)
+                        if (MonitorMe.RowCount == 0)
                         {
                             MonitorMe = returnTable;
                         }

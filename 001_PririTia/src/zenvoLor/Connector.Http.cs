@@ -98,7 +98,7 @@ namespace PririTia.zenvoLor
                     // The first page with rows replaces the empty result, and later pages are
                     // merged into it with Aeqgv7z. Pages that fail to parse stay empty and still
                     // go through this step.
-                    if (result.Ae8kk0kq == 0)
+                    if (result.RowCount == 0)
                     {
                         result = page;
                     }
@@ -146,7 +146,7 @@ namespace PririTia.zenvoLor
 					}
 					// Progress is reported only when another page will actually be requested.
 					if (url != null && url.Length > 0)
-						aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[3380] + result.Ae8kk0kq.ToString());
+						aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[3380] + result.RowCount.ToString());
 				}
 			}
 			catch (Exception ex)

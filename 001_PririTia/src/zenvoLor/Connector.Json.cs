@@ -1044,7 +1044,7 @@ namespace PririTia.zenvoLor
                 if ((table.ColumnNames[i] == columnName) &&
                     table.ColumnTypeCodes[i] == 1)
                 {
-                    for (int row = 0; row < table.Ae8kk0kq; row++)
+                    for (int row = 0; row < table.RowCount; row++)
                     {
                         // Null cells never match. An empty filterText matches every non-null cell.
                         if (table.AekqZX[i][row] != null && table.AekqZX[i][row].Contains(filterText))
