@@ -27,7 +27,7 @@ namespace PririTia
         internal Dictionary<int, List<double?>> AeXqB5q { get => numberColumns; set => numberColumns = value; }
         internal Dictionary<int, List<DateTime?>> AeKZgX { get => dateColumns; set => dateColumns = value; }
         internal int RowCount { get => totalRows; set => totalRows = value; }
-        internal string Aevvyy { get => name; set => name = value; }
+        internal string Status { get => name; set => name = value; }
 
         internal static DateTime? Aevw9b8k(object o) => toDateTime(o);
         internal static DateTime? Aevw9b8k(string s, string format) => toDateTime(s, format);

@@ -636,15 +636,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
             return null;
         }
         aeTable result = await table.Aeq5bJj(columns, ignoreCase, substring, respectBlanks, multipleTo, findValue, replaceValue, cts);
-        // A non-empty Aevvyy on the result is returned as the error, and the current table is
+        // A non-empty Status on the result is returned as the error, and the current table is
         // kept.
-        if (string.IsNullOrEmpty(result.Aevvyy))
+        if (string.IsNullOrEmpty(result.Status))
         {
             Ae5kkXx["ᴁ Current Table"] = result;
         }
         else
         {
-            return result.Aevvyy;
+            return result.Status;
         }
         return err;
     }

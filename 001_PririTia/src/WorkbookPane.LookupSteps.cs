@@ -38,16 +38,16 @@ namespace PririTia
                 foreach (string s in columndatarow)
                     cdrdfn.Add(keepremoveframe + AeKYKV + s);
                 aeTable tt = await t.AddRuleColumn(dataframe, rowtype, cdrdfn, cts);
-                // The current table is replaced only on success. Otherwise Aevvyy is returned as
+                // The current table is replaced only on success. Otherwise Status is returned as
                 // the error and the old table stays.
-                if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
-                else return tt.Aevvyy;
+                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                else return tt.Status;
             }
             else
             {
                 aeTable tt = await t.AddRuleColumn(dataframe, rowtype, columndatarow, cts);
-                if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
-                else return tt.Aevvyy;
+                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                else return tt.Status;
             }
 
             return null;
@@ -128,8 +128,8 @@ namespace PririTia
             }
 
             aeTable tt = await t.ConcatenateColumns(koutput, sep, dnl, caseInsensitive, orderName, cts);
-            if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
-            else return tt.Aevvyy;
+            if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+            else return tt.Status;
 
             return err;
         }
@@ -653,7 +653,7 @@ namespace PririTia
 
                     aeTable copy = await table.PivotByIndexColumn(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
                         mode, dDT, bDT, option2, option3, cts);
-                    if (!string.IsNullOrEmpty(copy.Aevvyy)) return copy.Aevvyy;
+                    if (!string.IsNullOrEmpty(copy.Status)) return copy.Status;
                     Ae5kkXx["ᴁ Current Table"] = copy;
                 }
             }
@@ -662,7 +662,7 @@ namespace PririTia
                 // Pure replacement passes mode Aevg1bJ and null for both window dates.
                 aeTable copy = await table.PivotByIndexColumn(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
                     DatePeriod.Aevg1bJ, null, null, option2, option3, cts);
-                if (!string.IsNullOrEmpty(copy.Aevvyy)) return copy.Aevvyy;
+                if (!string.IsNullOrEmpty(copy.Status)) return copy.Status;
                 Ae5kkXx["ᴁ Current Table"] = copy;
             }
 
@@ -763,8 +763,8 @@ namespace PririTia
                         return g[797];
 
                 aeTable tt = await table.Ae8qKW2q(cols, first, second, cts);
-                if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
-                else return tt.Aevvyy;
+                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                else return tt.Status;
             }
             else
                 return g[798];

@@ -254,37 +254,37 @@ namespace PririTia
                 aeTable result = await table.Aej7zjZ(columnIndex, dlm, firstOption, secondOption, thirdOption, cts);
 
                 // On error text the old table stays current and the text is returned.
-                if (String.IsNullOrEmpty(result.Aevvyy))
+                if (String.IsNullOrEmpty(result.Status))
                     Ae5kkXx["ᴁ Current Table"] = result;
                 else
-                    return result.Aevvyy;
+                    return result.Status;
             }
             else if (mode.Equals(raldaDex.g[826], StringComparison.Ordinal))
             {
                 aeTable result = await table.Aej7zjZ(columnIndex, dlm, positions, firstOption, secondOption, thirdOption, cts);
 
-                if (String.IsNullOrEmpty(result.Aevvyy))
+                if (String.IsNullOrEmpty(result.Status))
                     Ae5kkXx["ᴁ Current Table"] = result;
                 else
-                    return result.Aevvyy;
+                    return result.Status;
             }
             else if (mode.Equals(raldaDex.g[901], StringComparison.Ordinal))
             {
                 aeTable result = await table.Ae1b3yv(columnIndex, firstOption, cts);
 
-                if (String.IsNullOrEmpty(result.Aevvyy))
+                if (String.IsNullOrEmpty(result.Status))
                     Ae5kkXx["ᴁ Current Table"] = result;
                 else
-                    return result.Aevvyy;
+                    return result.Status;
             }
             else if (mode.Equals(raldaDex.g[902], StringComparison.Ordinal))
             {
                 aeTable result = await table.AeQk2yG(columnIndex, firstOption, cts);
 
-                if (String.IsNullOrEmpty(result.Aevvyy))
+                if (String.IsNullOrEmpty(result.Status))
                     Ae5kkXx["ᴁ Current Table"] = result;
                 else
-                    return result.Aevvyy;
+                    return result.Status;
             }
 
 

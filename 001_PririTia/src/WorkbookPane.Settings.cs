@@ -22,10 +22,10 @@ namespace PririTia {
 			}
 			aeTable result = await currentTable.AeQX1zy(cts);
 			// On error text the current table is kept and the text returned.
-			if (string.IsNullOrEmpty(result.Aevvyy)) {
+			if (string.IsNullOrEmpty(result.Status)) {
 				Ae5kkXx["ᴁ Current Table"] = result;
 			} else {
-				return result.Aevvyy;
+				return result.Status;
 			}
 			return null;
 		}

@@ -1065,15 +1065,15 @@ namespace PririTia
 
             aeTable result = await current.FilterByCriteria(positionFlag, extraOption, Bool1, columnSpecs, cts);
 
-            // A non-empty Aevvyy on the result is returned as the message, and the current table
+            // A non-empty Status on the result is returned as the message, and the current table
             // is left as it was.
-            if (string.IsNullOrEmpty(result.Aevvyy))
+            if (string.IsNullOrEmpty(result.Status))
             {
                 Ae5kkXx["ᴁ Current Table"] = result;
             }
             else
             {
-                return (result.Aevvyy);
+                return (result.Status);
             }
 
             // This check runs after the swap, so the empty result is already the current table

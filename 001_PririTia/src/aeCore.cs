@@ -1243,7 +1243,7 @@ namespace PririTia
             if (err.Contains(Environment.NewLine))
             {
                 // A multi-line message becomes one row per line, and the first line becomes
-                // Aevvyy. A null message gives back an empty table.
+                // Status. A null message gives back an empty table.
                 linesArray = err.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
             }
             else
@@ -1252,7 +1252,7 @@ namespace PririTia
             }
 
             o.addColumn(linesArray, g[172]);
-            o.Aevvyy = (linesArray[0]);
+            o.Status = (linesArray[0]);
             return o;
         }
 
@@ -1278,7 +1278,7 @@ namespace PririTia
 
             o.addColumn(linesArray, g[172]);
             o.AeY3gY();
-            o.Aevvyy = (linesArray[0]);
+            o.Status = (linesArray[0]);
             return o;
         }
 

@@ -18,7 +18,7 @@ namespace PririTia
         /// are parsed once into parallel arrays indexed by criterion position, so the row loop only
         /// reads arrays. Criteria are grouped: every criterion inside a group must hold (AND), and
         /// a row passes if any group holds (OR). A criterion naming an unknown column aborts the
-        /// whole call, returning an otherwise empty table whose Aevvyy carries the message. A bad
+        /// whole call, returning an otherwise empty table whose Status carries the message. A bad
         /// regular expression or cancellation returns the result of AeJWzb instead.
         /// </summary>
         public async Task<aeTable> FilterByCriteria(bool includeMatches, bool excludeBlankRows,
@@ -125,7 +125,7 @@ namespace PririTia
                     // criterion, so the caller gets a message instead of a silently wider result.
                     if (columnIndex == -1)
                     {
-                        result.Aevvyy = g[1129] + columnName;
+                        result.Status = g[1129] + columnName;
                         return result;
                     }
 

@@ -539,7 +539,7 @@ namespace PririTia
         /// Unpivots the chosen columns (all of one type): every row becomes one row per chosen
         /// column, holding the other columns, a text column named nameColumn with the chosen
         /// column's header and a column named valueColumn with its value. Cancellation gives a
-        /// table whose Aevvyy holds g[48].
+        /// table whose Status holds g[48].
         /// </summary>
         public async Task<aeTable> Ae8qKW2q(List<int> columns, string nameColumn, string valueColumn, CancellationTokenSource cts)
         {
@@ -632,10 +632,10 @@ namespace PririTia
         /// <summary>
         /// The table handed to the called macro (the pane's AeJVvw; the twin Aek6wZv names the step
         /// "CallDataMacro"). Its body is not in the source and no copy has a twin of it, so the
-        /// result carries an error naming it in Aevvyy and the current table stays as it is.
+        /// result carries an error naming it in Status and the current table stays as it is.
         /// </summary>
         internal Task<aeTable> AeQX1zy(CancellationTokenSource cts)
-            => Task.FromResult(new aeTable { Aevvyy = cts.IsCancellationRequested ? aeCore.g[48] : "!Error " + nameof(AeQX1zy) });
+            => Task.FromResult(new aeTable { Status = cts.IsCancellationRequested ? aeCore.g[48] : "!Error " + nameof(AeQX1zy) });
 
         /// <summary>
         /// The resource strings the table's compare step reads as Strings.Tables.* and

@@ -20,7 +20,7 @@ namespace PririTia
         public Dictionary<int, DateTime?[]> DateData;
         public Dictionary<int, string> ColumnFormulas;
         public List<string> Ae4kk3xY;
-        public string Aevvyy;
+        public string Status;
         public int RowCount;
 
         public aeTable()
@@ -48,7 +48,7 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Resets every store to empty and the row count to 0. Aevvyy is not reset.
+        /// Resets every store to empty and the row count to 0. Status is not reset.
         /// </summary>
         public void Clear()
         {
@@ -76,7 +76,7 @@ namespace PririTia
                 DateData,
                 ColumnFormulas,
                 Ae4kk3xY,
-                Aevvyy
+                Status
             };
         }
 
@@ -111,7 +111,7 @@ namespace PririTia
                     }
                     if (items.Length > 7 && items[7] != null)
                     {
-                        Aevvyy = (string)items[7];
+                        Status = (string)items[7];
                     }
 
 

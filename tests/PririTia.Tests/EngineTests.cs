@@ -136,7 +136,7 @@ namespace PririTia.Tests
             aeTable pivot = await Sales().PivotByIndexColumn(new List<int> { 0 }, false, false, 1, 2, ePriority.AebJQv, "yyyy-MM-dd",
                 WorkbookPane.DatePeriod.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
 
-            Assert.True(string.IsNullOrEmpty(pivot.Aevvyy));
+            Assert.True(string.IsNullOrEmpty(pivot.Status));
             Assert.Equal(new[] { "Region", "Tea", "Coffee" }, pivot.ColumnNames.Values);
             Assert.Equal(new[] { "North", "South" }, Column(pivot, "Region"));
             Assert.Equal(new double?[] { 13, 5 }, pivot.AeJQ2ww(1));
@@ -168,7 +168,7 @@ namespace PririTia.Tests
             aeTable bad = await sales.Aeq5bJj(new List<int> { 0, 1 }, false, false, false, true, "(", "x", new CancellationTokenSource());
             aeTable replaced = await sales.Aeq5bJj(new List<int> { 1 }, true, false, false, true, "^tea$", "Chai", new CancellationTokenSource());
 
-            Assert.False(string.IsNullOrEmpty(bad.Aevvyy));
+            Assert.False(string.IsNullOrEmpty(bad.Status));
             Assert.Equal(new[] { "North", "South", "North", "North" }, Column(sales, "Region"));
             Assert.Equal(new[] { "Chai", "Chai", "Coffee", "Chai" }, Column(replaced, "Product"));
         }

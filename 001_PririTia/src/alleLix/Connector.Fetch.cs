@@ -392,7 +392,7 @@ namespace PririTia.alleLix
         }
 
         /// <summary>
-        /// This is the static variant. It pages by url, keeps a status in Aevvyy, and maps header
+        /// This is the static variant. It pages by url, keeps a status in Status, and maps header
         /// names through ae. Cancellation or any error returns whatever is in result.
         /// </summary>
         static async Task<DataFrame> Ae8w2q3g(Connector ae, int q, int n, string url, string Aejy6qv, string Aev9zgk, bool Ae5xz9xY, DataFrame AexX6kx, List<string> AekJq0v, 
@@ -410,8 +410,8 @@ namespace PririTia.alleLix
                 else result.Aeqgv7z(page);
                 // Any status other than "OK" returns at once, carrying the rows merged so far with
                 // that status.
-                if (page.Aevvyy != "OK") {
-                    result.Aevvyy = page.Aevvyy;
+                if (page.Status != "OK") {
+                    result.Status = page.Status;
                     return result;
                 }
 
@@ -437,7 +437,7 @@ namespace PririTia.alleLix
                     // returned with the cancelled status.
                     if (cts.IsCancellationRequested)
                     {
-                        result.Aevvyy = g[48];
+                        result.Status = g[48];
                         return result;
                     }
                 }
@@ -645,7 +645,7 @@ namespace PririTia.alleLix
                 }
                 table.AeY3gY();
                 // The status is copied across because the rebuilt table starts without one.
-                table.Aevvyy = result.Aevvyy;
+                table.Status = result.Status;
                 result = table;
             }
             
@@ -751,7 +751,7 @@ namespace PririTia.alleLix
                         }
                     }
                     sorted.AeY3gY();
-                    sorted.Aevvyy = result.Aevvyy;
+                    sorted.Status = result.Status;
                     result = sorted;
                 }
 			}
@@ -794,13 +794,13 @@ namespace PririTia.alleLix
                 }
 
                 // A result that got no status from paging or errors is marked "OK".
-                if (String.IsNullOrEmpty(result.Aevvyy)) result.Aevvyy = "OK";
+                if (String.IsNullOrEmpty(result.Status)) result.Status = "OK";
             }
             catch (OperationCanceledException)
             {
                 // A cancellation thrown from a request is reported as the same status used by the
                 // cancel check between pages.
-                result.Aevvyy = g[48];
+                result.Status = g[48];
             }
             catch { }
 

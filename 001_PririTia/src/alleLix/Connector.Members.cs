@@ -108,7 +108,7 @@ namespace PririTia.alleLix
 
         /// <summary>
         /// One page of the search analytics query: posts the body to the url with the token and
-        /// reads the rows into a table whose status (Aevvyy) is "OK", or the error text of the
+        /// reads the rows into a table whose status (Status) is "OK", or the error text of the
         /// response. Paging and the row offset are handled by the caller (Ae8w2q3g).
         /// </summary>
         static async Task<DataFrame> AeJW8k(string url, string token, string body, bool Ae5xz9xY, CancellationTokenSource cts)
@@ -116,24 +116,24 @@ namespace PririTia.alleLix
             DataFrame page = new DataFrame();
             if (cts.IsCancellationRequested)
             {
-                page.Aevvyy = raldaDex.g[48];
+                page.Status = raldaDex.g[48];
                 return page;
             }
             await Aek2y0qq().ConfigureAwait(false);
             string response = await raldaDex.Ae8kBjz("POST", url, token, null, "application/json", body, false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested)
             {
-                page.Aevvyy = raldaDex.g[48];
+                page.Status = raldaDex.g[48];
                 return page;
             }
             if (string.IsNullOrEmpty(response))
             {
-                page.Aevvyy = "!Error " + raldaDex.g[2098];
+                page.Status = "!Error " + raldaDex.g[2098];
                 return page;
             }
             if (response.StartsWith('!'))
             {
-                page.Aevvyy = response;
+                page.Status = response;
                 return page;
             }
             if (Json.JsonDecode(response) is Hashtable)
@@ -141,7 +141,7 @@ namespace PririTia.alleLix
                 object[,] values = new JsonTableDecoder().JsonDecode(response, raldaDex.g[924], string.Empty);
                 page = new DataFrame(values, true);
             }
-            page.Aevvyy = "OK";
+            page.Status = "OK";
             return page;
         }
 

@@ -377,9 +377,9 @@ namespace PririTia.alleLix
                                 // the status empty, and the line below turns that into a generic
                                 // error.
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 // Results are stored by request index, so they merge in request
                                 // order whatever order they finish in.
                                 Aex6ywX.TryAdd(index, part);
@@ -400,10 +400,10 @@ namespace PririTia.alleLix
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
                                 DataFrame partResult = Aex6ywX[i];
-                                string message = partResult.Aevvyy;
+                                string message = partResult.Status;
                                 // A non-empty status replaces the overall one unless an earlier
                                 // part already reported something other than "OK".
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 for (int column = 0; column < partResult.ColumnNames.Count; column++)
                                 {
                                     try
@@ -521,9 +521,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -538,8 +538,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -587,9 +587,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -604,8 +604,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -672,9 +672,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -689,8 +689,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -755,9 +755,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -772,8 +772,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -835,9 +835,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -852,8 +852,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -913,9 +913,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -930,8 +930,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -984,9 +984,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -1001,8 +1001,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -1055,9 +1055,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -1072,8 +1072,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -1108,9 +1108,9 @@ namespace PririTia.alleLix
                         {
                             DataFrame part = new DataFrame();
                             try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                            catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; Aex6ywX.TryAdd(index, part); }
+                            catch (OperationCanceledException) { part.Status = raldaDex.g[48]; Aex6ywX.TryAdd(index, part); }
                             catch { }
-                            if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                            if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                             Aex6ywX.TryAdd(index, part);
                         }
                         throttle.Release(); return;
@@ -1132,18 +1132,18 @@ namespace PririTia.alleLix
             }
             catch (Exception ex)
             {
-                result.Aevvyy = "!Exception " + ex.Message;
+                result.Status = "!Exception " + ex.Message;
             }
             // Reshaping happens only when every part reported "OK", because any other status
             // replaces the overall one.
-            if (result.Aevvyy == "OK" && cts.IsCancellationRequested == false)
+            if (result.Status == "OK" && cts.IsCancellationRequested == false)
             {
                 // Change columns are needed only when a comparison is on and a change or percent
                 // option is on for that comparison.
                 if ((comparePrevious || compareWeek || compareYear || compareCustom) && (addChange || addPercent) || compareFilters && (filterChange || filterPercent))
                 {
                     DataFrame merged = new DataFrame();
-                    merged.Aevvyy = result.Aevvyy;
+                    merged.Status = result.Status;
                     List<int> valueColumns = new List<int>();
                     for (int c = 0; c < result.ColumnNames.Count; c++)
                     {
@@ -1253,7 +1253,7 @@ namespace PririTia.alleLix
                 else if (layout == raldaDex.g[4261] || layout == raldaDex.g[4263])
                 {
                     DataFrame merged = new DataFrame();
-                    merged.Aevvyy = result.Aevvyy;
+                    merged.Status = result.Status;
                     List<int> valueColumns = new List<int>();
                     for (int c = 0; c < result.ColumnNames.Count; c++)
                     {
@@ -1437,7 +1437,7 @@ namespace PririTia.alleLix
             GC.Collect();
             // "OK" becomes null, so only a real error or cancellation text is passed back with the
             // table.
-            if (result.Aevvyy == "OK") { result.Aevvyy = null; }
+            if (result.Status == "OK") { result.Status = null; }
             return result.objects();
         }
     }

@@ -1798,9 +1798,9 @@ namespace PririTia.belveVia
                      // is taken as the previous value and the later one as the current value.
                      if (previousData.RowCount > 0)
                      {
-                        var metadata = previousData.Aevvyy;
+                        var metadata = previousData.Status;
                         if (!String.IsNullOrEmpty(metadata))
-                           combinedData.Aevvyy = metadata;
+                           combinedData.Status = metadata;
 
                         // Each header is prefixed with the period's date range and a line break.
                         // The metric name after the first line break is the key used below to pair
@@ -1811,9 +1811,9 @@ namespace PririTia.belveVia
 
                      if (currentData.RowCount > 0)
                      {
-                        var metadata = currentData.Aevvyy;
+                        var metadata = currentData.Status;
                         if (!String.IsNullOrEmpty(metadata))
-                           combinedData.Aevvyy = metadata;
+                           combinedData.Status = metadata;
 
                         var headerPrefix = startDate.ToString(raldaDex.g[3847]) + raldaDex.g[3848] + endDate.ToString("yyyy-MM-dd") + raldaDex.g[171] + Environment.NewLine;
                         combinedData.AeXv0q8z(currentData, headerDimensions, headerPrefix);
@@ -1824,7 +1824,7 @@ namespace PririTia.belveVia
                   if (previousPeriod || previousYear || customPeriod)
                   {
                      var differenceData = new DataFrame();//using a new metadata object to hold the difference period information
-                     differenceData.Aevvyy = combinedData.Aevvyy;//pass along the metadata information
+                     differenceData.Status = combinedData.Status;//pass along the metadata information
 
                      List<int> metricColumns = new List<int>();//store the indexes of all metric columns
 

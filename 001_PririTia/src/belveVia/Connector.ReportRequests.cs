@@ -645,7 +645,7 @@ namespace PririTia.belveVia
                     errorColumn.Add(response);
                     page.addColumn(errorColumn, raldaDex.g[172]);
                     page.AeY3gY();
-                    page.Aevvyy = errorColumn[0];
+                    page.Status = errorColumn[0];
                     // The error is stored as a one-column table under this group index so the
                     // caller can show the message where the data would have gone.
                     Aex6ywX.TryAdd(groupIndex, page);

@@ -245,7 +245,7 @@ namespace PririTia.belveVia
                         // No token, or no reply at all.
                         return raldaDex.AeJWzb("!Error " + raldaDex.g[2098]);
                     }
-                    if (propertyResult.Aevvyy != null && propertyResult.Aevvyy.StartsWith('!')) return raldaDex.AeJWzb(propertyResult.Aevvyy);
+                    if (propertyResult.Status != null && propertyResult.Status.StartsWith('!')) return raldaDex.AeJWzb(propertyResult.Status);
 
                     if (propertyIds.Count > 1)
                     {

@@ -576,7 +576,7 @@ internal partial class Connector
                         }
                         catch (OperationCanceledException)
                         {
-                            partialResult.Aevvyy = raldaDex.g[48];
+                            partialResult.Status = raldaDex.g[48];
                         }
                         catch
                         {
@@ -585,9 +585,9 @@ internal partial class Connector
                         // Every slot that finishes gets a non-empty message, using an error marker
                         // when the call left none. Because of this, the merge step always has text
                         // to copy.
-                        if (string.IsNullOrEmpty(partialResult.Aevvyy))
+                        if (string.IsNullOrEmpty(partialResult.Status))
                         {
-                            partialResult.Aevvyy = "!Error " + raldaDex.g[3468];
+                            partialResult.Status = "!Error " + raldaDex.g[3468];
                         }
 
                         // Results are stored only if not cancelled. The wait loop below also stops
@@ -617,12 +617,12 @@ internal partial class Connector
 
                     if (!cts.IsCancellationRequested && results.ContainsKey(index))
                     {
-                        string message = results[index].Aevvyy;
+                        string message = results[index].Status;
                         if (!string.IsNullOrEmpty(message))
                         {
                             // Each non-empty message overwrites the previous one, so the combined
                             // message is the one from the last slot merged.
-                            combined.Aevvyy = message;
+                            combined.Status = message;
                         }
 
                         combined.Aeqgv7z(results[index]);
@@ -679,15 +679,15 @@ internal partial class Connector
                         }
                         catch (OperationCanceledException)
                         {
-                            partialResult.Aevvyy = raldaDex.g[48];
+                            partialResult.Status = raldaDex.g[48];
                         }
                         catch
                         {
                         }
 
-                        if (string.IsNullOrEmpty(partialResult.Aevvyy))
+                        if (string.IsNullOrEmpty(partialResult.Status))
                         {
-                            partialResult.Aevvyy = "!Error " + raldaDex.g[3468];
+                            partialResult.Status = "!Error " + raldaDex.g[3468];
                         }
 
                         results.TryAdd(slot, partialResult);
@@ -712,10 +712,10 @@ internal partial class Connector
 
                     if (!cts.IsCancellationRequested && results.ContainsKey(index))
                     {
-                        string message = results[index].Aevvyy;
+                        string message = results[index].Status;
                         if (!string.IsNullOrEmpty(message))
                         {
-                            combined.Aevvyy = message;
+                            combined.Status = message;
                         }
 
                         combined.Aeqgv7z(results[index]);
