@@ -65,11 +65,9 @@ namespace PririTia
 
         internal int _count_Columns() => ColumnNames.Count;
 
-        internal string _column_Name(int column) => AekJvb(column);
+        internal string _column_Name(int column) => GetColumnLabel(column);
 
-        internal int GetColumnType(int column) => Ae0x2jyK(column);
-
-        internal int _column_DataType(int column) => Ae0x2jyK(column);
+        internal int _column_DataType(int column) => GetColumnType(column);
 
         /// <summary>Any column's values as text (AejWzX).</summary>
         internal string[] ColumnAsText(int column) => AejWzX(column);

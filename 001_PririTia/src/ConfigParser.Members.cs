@@ -160,9 +160,9 @@ namespace PririTia
 
         private static int GetColumnCount(ColumnParser table) => table.ColumnNames.Count;
 
-        private static string GetCell(ColumnParser table, int column) => table.AekJvb(column);
+        private static string GetCell(ColumnParser table, int column) => table.GetColumnLabel(column);
 
-        private static int GetIntCell(ColumnParser table, int column) => table.Ae0x2jyK(column);
+        private static int GetIntCell(ColumnParser table, int column) => table.GetColumnType(column);
 
         private static void SetCellText(ColumnParser table, int column, string name) => table.ColumnNames[column] = name;
 

@@ -46,8 +46,8 @@ namespace PririTia
         internal void Aeqgv7z(DataFrame other) => mergeLaxed(other);
         internal string AeXv0q8z(DataFrame other, List<string> columnsMergeKeep, string sourceSufix) => mergeSmarterMerge(other, columnsMergeKeep, sourceSufix);
 
-        internal string AekJvb(int indice) => getColumnName(indice);
-        internal int Ae0x2jyK(int indice) => getColumnType(indice);
+        internal string GetColumnLabel(int indice) => getColumnName(indice);
+        internal int GetColumnType(int indice) => getColumnType(indice);
         internal int Ae7jq6g8z(string columnName) => getStringColumnIndex(columnName);
         internal List<string> Aex6jWQ(int indice) => getStringColumn(indice);
         internal List<string> AejWzX(int indice) => getColumnAsString(indice);

@@ -546,7 +546,7 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 		header.Append(",\"values\":[[");
 		// Header names are JSON-serialized, so quotes and backslashes in names are escaped.
 		for (int column = 0; column < columnCount; column++) {
-			String columnName = table.AekJvb(column);
+			String columnName = table.GetColumnLabel(column);
 			if (column > 0)
 				header.Append(',');
 			header.Append(JsonSerializer.Serialize(columnName));

@@ -10,7 +10,7 @@ public partial class aeTable {
         string error = null;
         int groupCount = groups.Count;
         double?[] results = new double?[groupCount];
-        if (source.Ae0x2jyK(columnIndex) == 2) {
+        if (source.GetColumnType(columnIndex) == 2) {
             double?[] numbers = source.NumberData[columnIndex];
             int index = 0;
             foreach (var group in groups) {
@@ -327,7 +327,7 @@ public partial class aeTable {
 
             }
         }
-        else if (source.Ae0x2jyK(columnIndex) == 1) {
+        else if (source.GetColumnType(columnIndex) == 1) {
             // Text columns only support counting; every other aggregation falls to the default and
             // yields nulls.
             string[] texts = source.TextData[columnIndex];
@@ -397,7 +397,7 @@ public partial class aeTable {
 
             }
         }
-        else if (source.Ae0x2jyK(columnIndex) == 3) {
+        else if (source.GetColumnType(columnIndex) == 3) {
             // Date columns here only support counting; earliest, latest, first and last dates go
             // through AeQjKX because they produce dates, not numbers.
             DateTime?[] dates = source.DateData[columnIndex];
@@ -464,7 +464,7 @@ public partial class aeTable {
         // Makes the method yield at least once, so work after this point does not run
         // synchronously within the caller's call.
         await Task.Yield();
-        string columnName = source.AekJvb(columnIndex); // Column name
+        string columnName = source.GetColumnLabel(columnIndex); // Column name
         // If the column type is neither 1, 2 nor 3, none of the branches run and a column of nulls
         // is still added under the source name.
         addColumn(results, columnName);
@@ -572,7 +572,7 @@ public partial class aeTable {
             index++;
         }
 
-        string columnName = source.AekJvb(columnIndex);
+        string columnName = source.GetColumnLabel(columnIndex);
         addColumn(results, columnName);
         return error;
     }
@@ -583,8 +583,8 @@ public partial class aeTable {
     /// </summary>
     public string? AeX3kYq(aeTable source, int columnIndex, SortedList<int, List<int>> groups) {
         int groupCount = groups.Count;
-        int columnType = source.Ae0x2jyK(columnIndex);
-        string columnName = source.AekJvb(columnIndex);
+        int columnType = source.GetColumnType(columnIndex);
+        string columnName = source.GetColumnLabel(columnIndex);
         if (columnType == 1) {
             string[] texts = source.TextData[columnIndex];
             string[] firsts = new string[groupCount];
@@ -636,8 +636,8 @@ public partial class aeTable {
     /// </summary>
     public string? Aejx8qK(aeTable source, int columnIndex, SortedList<int, List<int>> groups, bool keepSingles, bool keepMultiples) {
         string error = null;
-        int columnType = source.Ae0x2jyK(columnIndex);
-        string columnName = source.AekJvb(columnIndex);
+        int columnType = source.GetColumnType(columnIndex);
+        string columnName = source.GetColumnLabel(columnIndex);
         if (columnType == 1) {
             string[] texts = source.TextData[columnIndex];
             List<string> kept = new List<string>();

@@ -142,9 +142,9 @@ namespace PririTia
 												{
 													// Only columns of the two listed kinds that have a
 													// non-empty name become key columns for the merge.
-													if ((AeVjky.Ae0x2jyK(n) == aeCore.Ae4vJ7G.Ae5KUMNDQ || AeVjky.Ae0x2jyK(n) == aeCore.Ae4vJ7G.Ae4aO9DPx) && !string.IsNullOrEmpty(AeVjky.AekJvb(n)))
+													if ((AeVjky.GetColumnType(n) == aeCore.Ae4vJ7G.Ae5KUMNDQ || AeVjky.GetColumnType(n) == aeCore.Ae4vJ7G.Ae4aO9DPx) && !string.IsNullOrEmpty(AeVjky.GetColumnLabel(n)))
 													{
-														keyColumns.Add(AeVjky.AekJvb(n));
+														keyColumns.Add(AeVjky.GetColumnLabel(n));
 													}
 												}
 												bool request = true;
@@ -278,7 +278,7 @@ namespace PririTia
 													// the types are equal, or when either side has the
 													// type Ae4baA. Otherwise it is appended as a new
 													// column.
-													if (newNames[i] == existingNames[j] && (AeVjky.Ae0x2jyK(i) == sheetTable.Ae0x2jyK(j) || AeVjky.Ae0x2jyK(i) == aeCore.Ae4vJ7G.Ae4baA || sheetTable.Ae0x2jyK(j) == aeCore.Ae4vJ7G.Ae4baA))
+													if (newNames[i] == existingNames[j] && (AeVjky.GetColumnType(i) == sheetTable.GetColumnType(j) || AeVjky.GetColumnType(i) == aeCore.Ae4vJ7G.Ae4baA || sheetTable.GetColumnType(j) == aeCore.Ae4vJ7G.Ae4baA))
 													{
 														targetColumn = firstColumn + j;
 														break;
@@ -299,7 +299,7 @@ namespace PririTia
 													// value is set, so Excel keeps the name literal
 													// instead of converting it.
 													headerCell.NumberFormat = char.ToString('@');
-													headerCell.Value = AeVjky.AekJvb(i);
+													headerCell.Value = AeVjky.GetColumnLabel(i);
 													nextColumn++;
 												}
 												string startCell = aeCore.Ae6jwK2w(targetColumn) + firstDataRow.ToString();

@@ -416,7 +416,7 @@ namespace PririTia
                 {
                     for (int c = 0; c < table.ColumnNames.Count; c++)
                     {
-                        if (table.Ae0x2jyK(c) == 1)
+                        if (table.GetColumnType(c) == 1)
                         {
                             Range textCells = transpose ? sheet.Range[sheet.Cells[row + c, column], sheet.Cells[row + c, column + columns - 1]]
                                 : sheet.Range[sheet.Cells[row, column + c], sheet.Cells[row + rows - 1, column + c]];

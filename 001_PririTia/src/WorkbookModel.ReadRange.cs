@@ -82,7 +82,7 @@ namespace PririTia
 					// After transposing, source row index becomes column index, so the format is
 					// checked down the first source column.
 					for (var index = 0; index < dataArray.GetLength(0); index++) {
-						if (transposedTable.Ae0x2jyK(index) == 1) continue;
+						if (transposedTable.GetColumnType(index) == 1) continue;
 
 						Microsoft.Office.Interop.Excel.Range cell = ws.Cells[startRow + index, startCol + 1];
 						if (cell.NumberFormat == char.ToString('@')) ciList.Add(index);
@@ -93,17 +93,17 @@ namespace PririTia
 						// Each column is copied through the converter matching its kind.
 						// Text-format columns take the kind-1 path so their values stay text.
 						for(var col = 0; col < transposedTable.ColumnNames.Count; col++) {
-							if (transposedTable.Ae0x2jyK(col) == 1 || ciList.Contains(col)) {
-								textTable.addColumn(transposedTable.AejWzX(col), transposedTable.AekJvb(col));
+							if (transposedTable.GetColumnType(col) == 1 || ciList.Contains(col)) {
+								textTable.addColumn(transposedTable.AejWzX(col), transposedTable.GetColumnLabel(col));
 							}
-							else if (transposedTable.Ae0x2jyK(col) == 2) {
-								textTable.addColumn(transposedTable.AeJQ2ww(col), transposedTable.AekJvb(col));
+							else if (transposedTable.GetColumnType(col) == 2) {
+								textTable.addColumn(transposedTable.AeJQ2ww(col), transposedTable.GetColumnLabel(col));
 							}
-							else if (transposedTable.Ae0x2jyK(col) == 3) {
-								textTable.addColumn(transposedTable.Ae3j1w4z8j(col), transposedTable.AekJvb(col));
+							else if (transposedTable.GetColumnType(col) == 3) {
+								textTable.addColumn(transposedTable.Ae3j1w4z8j(col), transposedTable.GetColumnLabel(col));
 							}
 							else {
-								textTable.Ae0x3qyy(transposedTable.AekJvb(col));
+								textTable.Ae0x3qyy(transposedTable.GetColumnLabel(col));
 							}
 						}
 						return textTable;
@@ -116,7 +116,7 @@ namespace PririTia
 				aeTable table = new aeTable(dataArray, !noHeaders);
 
 				for (int index = 0; index < dataArray.GetLength(1); index++) {
-					if (table.Ae0x2jyK(index) == 1) continue;
+					if (table.GetColumnType(index) == 1) continue;
 					
 					Microsoft.Office.Interop.Excel.Range cell = ws.Cells[startRow + 1, startCol + index];
 					if (cell.NumberFormat == char.ToString('@')) ciList.Add(index);
@@ -126,17 +126,17 @@ namespace PririTia
 				if (ciList.Count > 0) {
 					aeTable textTable = new aeTable();
 					for(var col = 0; col < table.ColumnNames.Count; col++) {
-						if (table.Ae0x2jyK(col) == 1 || ciList.Contains(col)) {
-							textTable.addColumn(table.AejWzX(col), table.AekJvb(col));
+						if (table.GetColumnType(col) == 1 || ciList.Contains(col)) {
+							textTable.addColumn(table.AejWzX(col), table.GetColumnLabel(col));
 						}
-						else if (table.Ae0x2jyK(col) == 2) {
-							textTable.addColumn(table.AeJQ2ww(col), table.AekJvb(col));
+						else if (table.GetColumnType(col) == 2) {
+							textTable.addColumn(table.AeJQ2ww(col), table.GetColumnLabel(col));
 						}
-						else if (table.Ae0x2jyK(col) == 3) {
-							textTable.addColumn(table.Ae3j1w4z8j(col), table.AekJvb(col));
+						else if (table.GetColumnType(col) == 3) {
+							textTable.addColumn(table.Ae3j1w4z8j(col), table.GetColumnLabel(col));
 						}
 						else {
-							textTable.Ae0x3qyy(table.AekJvb(col));
+							textTable.Ae0x3qyy(table.GetColumnLabel(col));
 						}
 					}
 					return textTable;

@@ -67,7 +67,7 @@ namespace PririTia
 					sh.Range[(Microsoft.Office.Interop.Excel.Range)sh.Cells[2, 1], (Microsoft.Office.Interop.Excel.Range)sh.Cells[2, cols]].NumberFormat = char.ToString('@');
 					for (int c = 0; c < cols; c++)
 					{
-						if (table.Ae0x2jyK(c) == 1)
+						if (table.GetColumnType(c) == 1)
 						{
 							// The range runs from row 3 to row rows+1, one row past the written
 							// data. For example, with 5 rows it reaches row 6.

@@ -238,7 +238,7 @@ namespace PririTia
                                 }
 
                                 // Strictly a relq label column but hey
-                                key = "ᴁ" + table.AekJvb(row);
+                                key = "ᴁ" + table.GetColumnLabel(row);
                                 // Removing first means Add never meets an existing key, so a later
                                 // row with the same label replaces the earlier row's values.
                                 if (this.AeJG8xG.ContainsKey(key))

@@ -321,8 +321,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
 
             // Type codes: 1 holds strings, 2 nullable doubles, 3 nullable DateTimes, and 0 a
             // column with no type yet.
-            int columnType = currentTable.Ae0x2jyK(column);
-            string columnName = currentTable.AekJvb(column);
+            int columnType = currentTable.GetColumnType(column);
+            string columnName = currentTable.GetColumnLabel(column);
             //Handle String columns
             if (columnType == 1)
             {
@@ -341,7 +341,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     // A match needs the same name, compared case-sensitively, and the same type.
                     // If several columns of the other table match, each copies into the same slots
                     // and the last one wins.
-                    if (columnName == otherTable.AekJvb(otherColumn) && otherTable.Ae0x2jyK(otherColumn) == 1)
+                    if (columnName == otherTable.GetColumnLabel(otherColumn) && otherTable.GetColumnType(otherColumn) == 1)
                     {
                         string[] otherValues = otherTable.Aex6jWQ(otherColumn);
                         for (int row = 0; row < otherRowCount; row++)
@@ -365,7 +365,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 //we need to find the corresponding columnn for the merge
                 foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
-                    if (columnName == otherTable.AekJvb(otherColumn) && otherTable.Ae0x2jyK(otherColumn) == 2)
+                    if (columnName == otherTable.GetColumnLabel(otherColumn) && otherTable.GetColumnType(otherColumn) == 2)
                     {
                         double?[] otherValues = otherTable.Aej6vW0j(otherColumn);
                         for (int row = 0; row < otherRowCount; row++)
@@ -389,7 +389,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 //we need to find the corresponding columnn for the merge
                 foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
-                    if (columnName == otherTable.AekJvb(otherColumn) && otherTable.Ae0x2jyK(otherColumn) == 3)
+                    if (columnName == otherTable.GetColumnLabel(otherColumn) && otherTable.GetColumnType(otherColumn) == 3)
                     {
                         DateTime?[] otherValues = otherTable.Aex4jYb(otherColumn);
                         for (int row = 0; row < otherRowCount; row++)
@@ -410,9 +410,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 int columnsBefore = mergedTable.ColumnNames.Count;
                 foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
-                    if (columnName == otherTable.AekJvb(otherColumn))
+                    if (columnName == otherTable.GetColumnLabel(otherColumn))
                     {
-                        if (otherTable.Ae0x2jyK(otherColumn) == 1)
+                        if (otherTable.GetColumnType(otherColumn) == 1)
                         {
                             string[] values = new string[totalRowCount];
                             string[] otherValues = otherTable.Aex6jWQ(otherColumn);
@@ -422,7 +422,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             }
                             mergedTable.addColumn(values, columnName);
                         }
-                        else if (otherTable.Ae0x2jyK(otherColumn) == 2)
+                        else if (otherTable.GetColumnType(otherColumn) == 2)
                         {
                             double?[] values = new double?[totalRowCount];
                             double?[] otherValues = otherTable.Aej6vW0j(otherColumn);
@@ -432,7 +432,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             }
                             mergedTable.addColumn(values, columnName);
                         }
-                        else if (otherTable.Ae0x2jyK(otherColumn) == 3)
+                        else if (otherTable.GetColumnType(otherColumn) == 3)
                         {
                             DateTime?[] values = new DateTime?[totalRowCount];
                             DateTime?[] otherValues = otherTable.Aex4jYb(otherColumn);
@@ -457,8 +457,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             if (cts.IsCancellationRequested) return raldaDex.g[48];
 
-            int columnType = otherTable.Ae0x2jyK(column);
-            string columnName = otherTable.AekJvb(column);
+            int columnType = otherTable.GetColumnType(column);
+            string columnName = otherTable.GetColumnLabel(column);
             //for each column in the input data that is not in the output yet, we need to add it.
             // Handle String columns
             if (columnType == 1)
@@ -467,13 +467,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 bool found = false;
                 foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
-                    if (currentTable.AekJvb(currentColumn) == columnName)
+                    if (currentTable.GetColumnLabel(currentColumn) == columnName)
                     {
                         // An untyped current column of the same name counts as present, because
                         // the first pass already filled it from this column. A same-named current
                         // column of a different type does not count, so both columns end up in the
                         // merged table under one name.
-                        if (currentTable.Ae0x2jyK(currentColumn) == 1 || currentTable.Ae0x2jyK(currentColumn) == 0)
+                        if (currentTable.GetColumnType(currentColumn) == 1 || currentTable.GetColumnType(currentColumn) == 0)
                         {
                             found = true;
                             break;
@@ -498,9 +498,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 bool found = false;
                 foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
-                    if (currentTable.AekJvb(currentColumn) == columnName)
+                    if (currentTable.GetColumnLabel(currentColumn) == columnName)
                     {
-                        if (currentTable.Ae0x2jyK(currentColumn) == 2 || currentTable.Ae0x2jyK(currentColumn) == 0)
+                        if (currentTable.GetColumnType(currentColumn) == 2 || currentTable.GetColumnType(currentColumn) == 0)
                         {
                             found = true;
                             break;
@@ -525,9 +525,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 bool found = false;
                 foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
-                    if (currentTable.AekJvb(currentColumn) == columnName)
+                    if (currentTable.GetColumnLabel(currentColumn) == columnName)
                     {
-                        if (currentTable.Ae0x2jyK(currentColumn) == 3 || currentTable.Ae0x2jyK(currentColumn) == 0)
+                        if (currentTable.GetColumnType(currentColumn) == 3 || currentTable.GetColumnType(currentColumn) == 0)
                         {
                             found = true;
                             break;
@@ -554,7 +554,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 // as present, whatever its type.
                 foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
-                    if (currentTable.AekJvb(currentColumn) == columnName)
+                    if (currentTable.GetColumnLabel(currentColumn) == columnName)
                     {
                         found = true;
                         break;

@@ -505,25 +505,25 @@ public partial class WorkbookPane : INotifyPropertyChanged
             // Columns of any other type keep only their header.
             for (int i = 0; i < count; i++)
             {
-                if (current.Ae0x2jyK(i) == 1)
+                if (current.GetColumnType(i) == 1)
                 {
                     string[] texts = (string[])current.Aex6jWQ(i).Clone();
-                    copy.addColumn(texts, current.AekJvb(i));
+                    copy.addColumn(texts, current.GetColumnLabel(i));
                     continue;
                 }
-                if (current.Ae0x2jyK(i) == 2)
+                if (current.GetColumnType(i) == 2)
                 {
                     double?[] numbers = (double?[])current.Aej6vW0j(i).Clone();
-                    copy.addColumn(numbers, current.AekJvb(i));
+                    copy.addColumn(numbers, current.GetColumnLabel(i));
                     continue;
                 }
-                if (current.Ae0x2jyK(i) == 3)
+                if (current.GetColumnType(i) == 3)
                 {
                     DateTime?[] dates = (DateTime?[])current.Aex4jYb(i).Clone();
-                    copy.addColumn(dates, current.AekJvb(i));
+                    copy.addColumn(dates, current.GetColumnLabel(i));
                     continue;
                 }
-                copy.Ae0x3qyy(current.AekJvb(i));
+                copy.Ae0x3qyy(current.GetColumnLabel(i));
             }
             Ae5kkXx.Add(saveAsName, copy);
         }
@@ -536,7 +536,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 // Each column goes into AeJG8xG under "ᴁ" plus its header, replacing any earlier
                 // entry. When two headers are equal, the later column wins.
                 string[] values = source.AejWzX(i);
-                string key = "ᴁ" + source.AekJvb(i);
+                string key = "ᴁ" + source.GetColumnLabel(i);
                 List<string> list = values.ToList();
                 AeJG8xG.Remove(key);
                 AeJG8xG.Add(key, list);

@@ -172,7 +172,7 @@ namespace PririTia
             {
                 int count = table.ColumnNames.Count;
                 for (int i = 0; i < count; ++i)
-                    if (table.AekJvb(i) == leftColumn)
+                    if (table.GetColumnLabel(i) == leftColumn)
                     {
                         leftIndex = i;
                         break;
@@ -188,7 +188,7 @@ namespace PririTia
             {
                 int count = other.ColumnNames.Count;
                 for (int i = 0; i < count; ++i)
-                    if (other.AekJvb(i) == rightColumn)
+                    if (other.GetColumnLabel(i) == rightColumn)
                     {
                         rightIndex = i;
                         break;
@@ -205,8 +205,8 @@ namespace PririTia
             AggregateFunction relation3 = Ae4j3qWY(GetSetting(g[711]));
 
             string result = null;
-            int leftType = table.Ae0x2jyK(leftIndex);
-            int rightType = other.Ae0x2jyK(rightIndex);
+            int leftType = table.GetColumnType(leftIndex);
+            int rightType = other.GetColumnType(rightIndex);
             // Positive types must match. When either type is not positive, LookupColumns is skipped and
             // the step returns null.
             if (leftType > 0 && rightType > 0 && leftType != rightType) return g[767];
@@ -378,7 +378,7 @@ namespace PririTia
 
                 targetIndex = foundTarget;
 
-                table.Ae0x2jyK(targetIndex);
+                table.GetColumnType(targetIndex);
             }
             else
             {
@@ -389,7 +389,7 @@ namespace PririTia
                 if (targetColumn.Contains(char.ToString(' '))) targetColumn = targetColumn.Substring(0, targetColumn.IndexOf(' '));
                 targetIndex = Aexz2vB(targetColumn);
 
-                table.Ae0x2jyK(targetIndex);
+                table.GetColumnType(targetIndex);
 
             }
             
@@ -417,7 +417,7 @@ namespace PririTia
                     // key column's type is 3.
                     DateTime iDT = DateTime.MaxValue;
                     DateTime fDT = DateTime.MinValue;
-                    if(table.Ae0x2jyK(keyIndex)==3)
+                    if(table.GetColumnType(keyIndex)==3)
                     table.Ae5xv9w5z(keyIndex, out iDT, out fDT);
                     // The end of the window defaults to the last date in the key column. End text
                     // wins over the anchor, and Convert.ToDateTime throws on text it cannot parse.

@@ -626,7 +626,7 @@ namespace PririTia
             {
                 for (int i = 0; i < table.ColumnNames.Count; i++)
                 {
-                    if (string.Equals(table.AekJvb(i), columnName, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(table.GetColumnLabel(i), columnName, StringComparison.OrdinalIgnoreCase))
                     {
                         column = i;
                         break;
@@ -638,7 +638,7 @@ namespace PririTia
                 return raldaDex.g[1129] + raldaDex.AeKYKV + columnName;
             }
 
-            int columnType = table.Ae0x2jyK(column);
+            int columnType = table.GetColumnType(column);
             List<int> order;
             string[] texts = null;
             double?[] numbers = null;

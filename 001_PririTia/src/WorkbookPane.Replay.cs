@@ -203,7 +203,7 @@ namespace PririTia
                                 subset.Add(values[rowOffset + i]);
                             }
 
-                            string key = "ᴁ" + table.AekJvb(column);
+                            string key = "ᴁ" + table.GetColumnLabel(column);
                             // Removing first lets a column key left from an earlier run be
                             // replaced instead of making Add throw.
                             if (AeJG8xG.ContainsKey(key))

@@ -326,7 +326,7 @@ namespace PririTia
                     int count = table.ColumnNames.Count;
                     for (int col = 0; col < count; col++)
                     {
-                        if (table.Ae0x2jyK(col) == 2)
+                        if (table.GetColumnType(col) == 2)
                         {
                             // Appending keeps column order. Inserting at the front reverses it, so
                             // with numeric columns 1 and 4 the criteria order becomes 4, 1.
@@ -358,7 +358,7 @@ namespace PririTia
             // is carried over as a header only.
             for (int col = 0; col < columnCount; col++)
             {
-                int type = table.Ae0x2jyK(col);
+                int type = table.GetColumnType(col);
                 if (type == 1)
                 {
                     String[] source = table.Aex6jWQ(col);
@@ -372,7 +372,7 @@ namespace PririTia
                         target[k] = source[row];
                         k++;
                     }
-                    output.addColumn(target, table.AekJvb(col));
+                    output.addColumn(target, table.GetColumnLabel(col));
                 }
                 else if (type == 2)
                 {
@@ -385,7 +385,7 @@ namespace PririTia
                         target[k] = source[row];
                         k++;
                     }
-                    output.addColumn(target, table.AekJvb(col));
+                    output.addColumn(target, table.GetColumnLabel(col));
                 }
                 else if (type == 3)
                 {
@@ -398,11 +398,11 @@ namespace PririTia
                         target[k] = source[row];
                         k++;
                     }
-                    output.addColumn(target, table.AekJvb(col));
+                    output.addColumn(target, table.GetColumnLabel(col));
                 }
                 else
                 {
-                    output.Ae0x3qyy(table.AekJvb(col));
+                    output.Ae0x3qyy(table.GetColumnLabel(col));
                 }
 
                 // Cancellation is checked after each column. The current table is replaced only
@@ -510,7 +510,7 @@ namespace PririTia
                         row++;
                     }
 
-                    String header = table.AekJvb(col);
+                    String header = table.GetColumnLabel(col);
                     output.addColumn(values, header);
 
                     // Returning here leaves the current table untouched.
@@ -532,7 +532,7 @@ namespace PririTia
                         row++;
                     }
 
-                    String header = table.AekJvb(col);
+                    String header = table.GetColumnLabel(col);
                     output.addColumn(values, header);
 
                     if (cts.IsCancellationRequested)
@@ -553,7 +553,7 @@ namespace PririTia
                         row++;
                     }
 
-                    String header = table.AekJvb(col);
+                    String header = table.GetColumnLabel(col);
                     output.addColumn(values, header);
 
                     if (cts.IsCancellationRequested)
@@ -562,7 +562,7 @@ namespace PririTia
                     }
                 }
                 else
-                    output.Ae0x3qyy(table.AekJvb(col));
+                    output.Ae0x3qyy(table.GetColumnLabel(col));
 
             }
 
@@ -627,7 +627,7 @@ namespace PririTia
                     String[] texts = current.AejWzX(i);
                     // Lists are named after headers, so a repeated header overwrites the list from
                     // the earlier column.
-                    String listName = "ᴁ" + current.AekJvb(i);
+                    String listName = "ᴁ" + current.GetColumnLabel(i);
                     List<String> values = texts.ToList();
                     // Removing first lets Add put a list in place of an existing one with the same
                     // name.
@@ -646,24 +646,24 @@ namespace PririTia
                 int count = source.ColumnNames.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    if (source.Ae0x2jyK(i) == 1)
+                    if (source.GetColumnType(i) == 1)
                     {
                         // Cloned arrays keep the copy from sharing column storage with its source.
                         String[] texts = (String[])source.Aex6jWQ(i).Clone();
-                        copy.addColumn(texts, source.AekJvb(i));
+                        copy.addColumn(texts, source.GetColumnLabel(i));
                     }
-                    else if (source.Ae0x2jyK(i) == 2)
+                    else if (source.GetColumnType(i) == 2)
                     {
                         Double?[] numbers = (Double?[])source.Aej6vW0j(i).Clone();
-                        copy.addColumn(numbers, source.AekJvb(i));
+                        copy.addColumn(numbers, source.GetColumnLabel(i));
                     }
-                    else if (source.Ae0x2jyK(i) == 3)
+                    else if (source.GetColumnType(i) == 3)
                     {
                         DateTime?[] dates = (DateTime?[])source.Aex4jYb(i).Clone();
-                        copy.addColumn(dates, source.AekJvb(i));
+                        copy.addColumn(dates, source.GetColumnLabel(i));
                     }
                     else
-                        copy.Ae0x3qyy(source.AekJvb(i));
+                        copy.Ae0x3qyy(source.GetColumnLabel(i));
                     if (cts.IsCancellationRequested)
                     {
                         await Task.Yield();
@@ -738,7 +738,7 @@ namespace PririTia
                 {
                     // When every row is dropped, each column is carried over as a header with no
                     // data.
-                    if (length > 0 && table.Ae0x2jyK(col) == 1)
+                    if (length > 0 && table.GetColumnType(col) == 1)
                     {
                         String[] target = new String[length];
                         String[] source = table.TextData[col];
@@ -750,9 +750,9 @@ namespace PririTia
                             k++;
                         }
 
-                        output.addColumn(target, table.AekJvb(col));
+                        output.addColumn(target, table.GetColumnLabel(col));
                     }
-                    else if (length > 0 && table.Ae0x2jyK(col) == 2)
+                    else if (length > 0 && table.GetColumnType(col) == 2)
                     {
                         Double?[] target = new Double?[length];
                         Double?[] source = table.NumberData[col];
@@ -766,9 +766,9 @@ namespace PririTia
                                 break;
                         }
 
-                        output.addColumn(target, table.AekJvb(col));
+                        output.addColumn(target, table.GetColumnLabel(col));
                     }
-                    else if (length > 0 && table.Ae0x2jyK(col) == 3)
+                    else if (length > 0 && table.GetColumnType(col) == 3)
                     {
                         DateTime?[] target = new DateTime?[length];
                         DateTime?[] source = table.DateData[col];
@@ -780,10 +780,10 @@ namespace PririTia
                             k++;
                         }
 
-                        output.addColumn(target, table.AekJvb(col));
+                        output.addColumn(target, table.GetColumnLabel(col));
                     }
                     else
-                        output.Ae0x3qyy(table.AekJvb(col));
+                        output.Ae0x3qyy(table.GetColumnLabel(col));
 
                     if (cts.IsCancellationRequested)
                     {

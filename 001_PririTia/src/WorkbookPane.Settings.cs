@@ -350,7 +350,7 @@ namespace PririTia {
 					aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
 					int columnCount = currentTable.ColumnNames.Count;
 					for (int column = 0; column < columnCount; column++) {
-						string token = "{" + currentTable.AekJvb(column) + "}";
+						string token = "{" + currentTable.GetColumnLabel(column) + "}";
 						if (value.Contains(token)) {
 							found = true;
 							List<string> columnValues = currentTable.AejWzX(column).ToList();
@@ -450,7 +450,7 @@ namespace PririTia {
 					aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
 					int columnCount = currentTable.ColumnNames.Count;
 					for (int column = 0; column < columnCount; column++) {
-						string token = "[" + currentTable.AekJvb(column) + "]";
+						string token = "[" + currentTable.GetColumnLabel(column) + "]";
 						if (mapped.Contains(token)) {
 							List<string> columnValues = currentTable.AejWzX(column).ToList();
 							// only the first value of the column is used

@@ -202,8 +202,8 @@ namespace PririTia
                 // A one-row, one-column table with header g[575] or g[172] and a single cell
                 // starting with '!' is the connector's error text. The table is still stored as
                 // the current table.
-                if (table.ColumnNames.Count == 1 && table.Ae0x2jyK(0) == 1 &&
-                  (table.AekJvb(0) == aeCore.g[575] || table.AekJvb(0) == aeCore.g[172]))
+                if (table.ColumnNames.Count == 1 && table.GetColumnType(0) == 1 &&
+                  (table.GetColumnLabel(0) == aeCore.g[575] || table.GetColumnLabel(0) == aeCore.g[172]))
                 {
                   string[] cell = table.TextData[0];
                   if (cell.Length == 1 && cell[0] != null && cell[0].StartsWith(char.ToString('!')) == true)
@@ -216,8 +216,8 @@ namespace PririTia
               {
                 Ae5kkXx["ᴁ Current Table"] = new aeTable(objj);
                 aeTable table = Ae5kkXx["ᴁ Current Table"];
-                if (table.ColumnNames.Count == 1 && table.Ae0x2jyK(0) == 1 &&
-                  (table.AekJvb(0) == aeCore.g[575] || table.AekJvb(0) == aeCore.g[172]))
+                if (table.ColumnNames.Count == 1 && table.GetColumnType(0) == 1 &&
+                  (table.GetColumnLabel(0) == aeCore.g[575] || table.GetColumnLabel(0) == aeCore.g[172]))
                 {
                   string[] cell = table.TextData[0];
                   if (cell.Length == 1 && cell[0] != null && cell[0].StartsWith(char.ToString('!')) == true)

@@ -558,7 +558,7 @@ namespace PririTia
                                     target[summaryIndex] = label;
                                     first = false;
                                 }
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -573,7 +573,7 @@ namespace PririTia
                                     target[j + offset] = source[j];
                                 }
                                 target[summaryIndex] = summary[i];
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -588,7 +588,7 @@ namespace PririTia
                                 {
                                     target[j + offset] = source[j];
                                 }
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -598,7 +598,7 @@ namespace PririTia
                             {
                                 // Columns of any other type code are passed by header only, and no
                                 // cell data is copied here.
-                                result.Ae0x3qyy(table.AekJvb(i));
+                                result.Ae0x3qyy(table.GetColumnLabel(i));
                             }
                         }
                         Ae5kkXx["ᴁ Current Table"] = result;
@@ -636,7 +636,7 @@ namespace PririTia
                                     target[summaryIndex] = label;
                                     first = false;
                                 }
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -653,7 +653,7 @@ namespace PririTia
                                     op += 1;
                                 }
                                 target[summaryIndex] = summary[i];
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -669,7 +669,7 @@ namespace PririTia
                                     target[op] = source[j];
                                     op += 1;
                                 }
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -677,7 +677,7 @@ namespace PririTia
                             }
                             else
                             {
-                                result.Ae0x3qyy(table.AekJvb(i));
+                                result.Ae0x3qyy(table.GetColumnLabel(i));
                             }
                         }
                         Ae5kkXx["ᴁ Current Table"] = result;
@@ -1139,7 +1139,7 @@ namespace PririTia
                         {
                             if (table.ColumnTypeCodes[i] == 1)
                             {
-                                result.addColumn(table.TextData[i], table.AekJvb(i));
+                                result.addColumn(table.TextData[i], table.GetColumnLabel(i));
                             }
                             else if (table.ColumnTypeCodes[i] == 2)
                             {
@@ -1157,16 +1157,16 @@ namespace PririTia
                                 // provided that order is ascending.
                                 if (i >= firstKept && i <= lastKept)
                                 {
-                                    result.addColumn(table.NumberData[i], table.AekJvb(i));
+                                    result.addColumn(table.NumberData[i], table.GetColumnLabel(i));
                                 }
                             }
                             else if (table.ColumnTypeCodes[i] == 3)
                             {
-                                result.addColumn(table.DateData[i], table.AekJvb(i));
+                                result.addColumn(table.DateData[i], table.GetColumnLabel(i));
                             }
                             else
                             {
-                                result.Ae0x3qyy(table.AekJvb(i));
+                                result.Ae0x3qyy(table.GetColumnLabel(i));
                             }
                             if (cts.IsCancellationRequested)
                             {

@@ -743,12 +743,12 @@ namespace PririTia
                     {
                         colIndex = -1;
                         // The name is the text between the first space and AeKYKV. It is compared
-                        // exactly with AekJvb(i), case included, unlike the ToLower matching in
+                        // exactly with GetColumnLabel(i), case included, unlike the ToLower matching in
                         // the other steps.
                         string colName = entry.Substring(entry.IndexOf(' ') + 1, entry.IndexOf(raldaDex.AeKYKV) - entry.IndexOf(' ') - 1);
                         for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                         {
-                            if (table.AekJvb(i) == colName)
+                            if (table.GetColumnLabel(i) == colName)
                             {
                                 colIndex = i;
                                 break;
@@ -770,7 +770,7 @@ namespace PririTia
                     // last test in each branch reads the type again, so a column converted by the
                     // first step of a branch is converted again by the second. An original type
                     // that a branch does not list leaves the column as it was.
-                    int currentType = table.Ae0x2jyK(colIndex);
+                    int currentType = table.GetColumnType(colIndex);
                     WorkbookPane.TargetColumnType newType = Ae3jzQ3j(spec.Substring(0, spec.IndexOf(' ')));
                     string format = spec.Substring(spec.IndexOf(' ') + 1);
                     // In each branch the format string reaches the table only in the last step.
@@ -785,7 +785,7 @@ namespace PririTia
                         {
                             table.Ae4jv3kJ(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 1)
+                        if (table.GetColumnType(colIndex) == 1)
                         {
                             table.Ae5jvk7k(colIndex, format);
                         }
@@ -796,7 +796,7 @@ namespace PririTia
                         {
                             table.Ae4jv3kJ(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 1)
+                        if (table.GetColumnType(colIndex) == 1)
                         {
                             table.AeJ2qBw(colIndex, format);
                         }
@@ -807,7 +807,7 @@ namespace PririTia
                         {
                             table.Aej6qbY(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 1)
+                        if (table.GetColumnType(colIndex) == 1)
                         {
                             table.Ae3j2vkx(colIndex, format);
                         }
@@ -818,7 +818,7 @@ namespace PririTia
                         {
                             table.AeJqBV(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 2)
+                        if (table.GetColumnType(colIndex) == 2)
                         {
                             table.Aej6qbY(colIndex, format);
                         }
@@ -833,7 +833,7 @@ namespace PririTia
                         {
                             table.AeJqBV(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 2)
+                        if (table.GetColumnType(colIndex) == 2)
                         {
                             table.Aeq0yG3y(colIndex, format);
                         }
@@ -844,7 +844,7 @@ namespace PririTia
                         {
                             table.AeJ2qBw(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 2)
+                        if (table.GetColumnType(colIndex) == 2)
                         {
                             table.Aej7qbB(colIndex, format);
 
@@ -856,7 +856,7 @@ namespace PririTia
                         {
                             table.Aej7qbB(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 3)
+                        if (table.GetColumnType(colIndex) == 3)
                         {
                             table.Ae4jv3kJ(colIndex, format);
                         }
@@ -867,7 +867,7 @@ namespace PririTia
                         {
                             table.Ae3j2vkx(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 3)
+                        if (table.GetColumnType(colIndex) == 3)
                         {
                             table.AeJqBV(colIndex, format);
                         }
@@ -882,7 +882,7 @@ namespace PririTia
                         {
                             table.Aej7qbB(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 3)
+                        if (table.GetColumnType(colIndex) == 3)
                         {
                             table.AeJvKq(colIndex, format);
                         }

@@ -745,7 +745,7 @@ namespace PririTia
         /// <summary>
         /// Copies each source column by type code: 1 is string, 2 is nullable double, 3 is nullable
         /// DateTime. Each array is cloned, so the two tables do not share arrays. Any other code
-        /// calls Ae0x3qyy with AekJvb(i) and copies no data.
+        /// calls Ae0x3qyy with GetColumnLabel(i) and copies no data.
         /// </summary>
         internal void AeJw5bJ(aeTable source, aeTable target)
         {
@@ -755,24 +755,24 @@ namespace PririTia
             var count = source.ColumnNames.Count;
             for (var i = 0; i < count; i++)
             {
-                if (source.Ae0x2jyK(i) == 1)
+                if (source.GetColumnType(i) == 1)
                 {
                     string[] column = (string[]) source.Aex6jWQ(i).Clone();
-                    target.addColumn(column, source.AekJvb(i));
+                    target.addColumn(column, source.GetColumnLabel(i));
                 }
-                else if (source.Ae0x2jyK(i) == 2)
+                else if (source.GetColumnType(i) == 2)
                 {
                     System.Nullable<double>[] column = (System.Nullable<double>[]) source.Aej6vW0j(i).Clone();
-                    target.addColumn(column, source.AekJvb(i));
+                    target.addColumn(column, source.GetColumnLabel(i));
                 }
-                else if (source.Ae0x2jyK(i) == 3)
+                else if (source.GetColumnType(i) == 3)
                 {
                     System.Nullable<System.DateTime>[] column = (System.Nullable<System.DateTime>[]) source.Aex4jYb(i).Clone();
-                    target.addColumn(column, source.AekJvb(i));
+                    target.addColumn(column, source.GetColumnLabel(i));
                 }
                 else
                 {
-                    target.Ae0x3qyy(source.AekJvb(i));
+                    target.Ae0x3qyy(source.GetColumnLabel(i));
                 }
             }
         }

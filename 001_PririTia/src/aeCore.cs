@@ -185,7 +185,7 @@ namespace PririTia
 
                 for (int i = 0; i < columnCount; i++)
                 {
-                    String header = table.AekJvb(i);
+                    String header = table.GetColumnLabel(i);
                     if (i > 0) jsonRequest.Append(',');
                     jsonRequest.Append(Json.JsonEncode(header));
                 }

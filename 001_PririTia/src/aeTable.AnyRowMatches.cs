@@ -79,7 +79,7 @@ namespace PririTia
                     {
                         for (int iColumn = 0; iColumn < ColumnNames.Count; iColumn++)
                         {
-                            if (AekJvb(iColumn).Equals(columnName, System.StringComparison.OrdinalIgnoreCase)) { searchColumnIndex = iColumn; break; }
+                            if (GetColumnLabel(iColumn).Equals(columnName, System.StringComparison.OrdinalIgnoreCase)) { searchColumnIndex = iColumn; break; }
                         }
                     }
                     // An unknown column aborts the whole search with false instead of skipping
@@ -91,7 +91,7 @@ namespace PririTia
                     // Column type 1 is text, 2 is number and 3 is date; any other type leaves the
                     // condition with default settings, and since no branch below tests it, a row
                     // never matches it.
-                    int columnType = Ae0x2jyK(searchColumnIndex);
+                    int columnType = GetColumnType(searchColumnIndex);
                     columnIndexes[i] = searchColumnIndex;
                     columnTypes[i] = columnType;
                     if (columnType == 1)

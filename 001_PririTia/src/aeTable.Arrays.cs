@@ -1028,12 +1028,12 @@ namespace PririTia
             if (AekYgV)
             {
                 object[,] aeiColumnOut = new object[AeXW3xk, 1];
-                for (int aeiRow = 0; aeiRow < AeXW3xk; aeiRow++) { aeiColumnOut[aeiRow, 0] = AekJvb(aeiRow); }
+                for (int aeiRow = 0; aeiRow < AeXW3xk; aeiRow++) { aeiColumnOut[aeiRow, 0] = GetColumnLabel(aeiRow); }
                 return aeiColumnOut;
             }
 
             object[,] aeiRowOut = new object[1, AeXW3xk];
-            for (int aeiCol = 0; aeiCol < AeXW3xk; aeiCol++) { aeiRowOut[0, aeiCol] = AekJvb(aeiCol); }
+            for (int aeiCol = 0; aeiCol < AeXW3xk; aeiCol++) { aeiRowOut[0, aeiCol] = GetColumnLabel(aeiCol); }
             return aeiRowOut;
         }
 
@@ -1072,7 +1072,7 @@ namespace PririTia
                 {
                     // The leading apostrophe makes the spreadsheet keep the header as text. A
                     // header that looks like a number or date therefore stays unconverted.
-                    aeiTable[aeiRowHeadJump - 1, aeiCol] = char.ToString('\'') + AekJvb(aeiCol)?.ToString();
+                    aeiTable[aeiRowHeadJump - 1, aeiCol] = char.ToString('\'') + GetColumnLabel(aeiCol)?.ToString();
                 }
                 int aeiColType = ColumnTypeCodes[aeiCol];
                 if (aeiColType == 1)

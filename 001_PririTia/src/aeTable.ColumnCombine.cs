@@ -548,9 +548,9 @@ namespace PririTia
             }
             if (AevG6gx < ColumnNames.Count)
             {
-                // The type here comes from Ae0x2jyK, while the write-back below reads ColumnTypeCodes
+                // The type here comes from GetColumnType, while the write-back below reads ColumnTypeCodes
                 // directly.
-                if (Ae0x2jyK(AevG6gx) == 3)
+                if (GetColumnType(AevG6gx) == 3)
                 {
                     DateTime?[] dates = DateData[AevG6gx];
                     if (!string.IsNullOrEmpty(Aeb6zJw))

@@ -66,7 +66,7 @@ namespace PririTia
                     }
 
                     int type = ColumnTypeCodes[index];
-                    int otherType = otherTable.Ae0x2jyK(otherKey);
+                    int otherType = otherTable.GetColumnType(otherKey);
                     if (type == 0)
                     {
                         if (otherType == 1)
@@ -86,7 +86,7 @@ namespace PririTia
                 else if (columnIndexes.TryGetValue(otherName, out var sharedIndex))
                 {
                     int type = ColumnTypeCodes[sharedIndex];
-                    int otherType = otherTable.Ae0x2jyK(otherKey);
+                    int otherType = otherTable.GetColumnType(otherKey);
                     if (type == 0)
                     {
                         if (otherType == 1)
@@ -239,7 +239,7 @@ namespace PririTia
                     int otherType = 0;
                     if (otherColumn >= 0)
                     {
-                        otherType = otherTable.Ae0x2jyK(otherColumn);
+                        otherType = otherTable.GetColumnType(otherColumn);
                     }
 
                     if (otherType == 1)
@@ -360,7 +360,7 @@ namespace PririTia
                     return raldaDex.g[1055];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 2)
+                if (otherTable.GetColumnType(otherColumnIndex) != 2)
                 {
                     return raldaDex.g[1056];
                 }
@@ -396,7 +396,7 @@ namespace PririTia
                     return raldaDex.g[1055];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 2)
+                if (otherTable.GetColumnType(otherColumnIndex) != 2)
                 {
                     return raldaDex.g[1056];
                 }
@@ -439,7 +439,7 @@ namespace PririTia
                     return raldaDex.g[1055];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 2)
+                if (otherTable.GetColumnType(otherColumnIndex) != 2)
                 {
                     return raldaDex.g[1056];
                 }
@@ -479,7 +479,7 @@ namespace PririTia
                     return raldaDex.g[1055];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 2)
+                if (otherTable.GetColumnType(otherColumnIndex) != 2)
                 {
                     return raldaDex.g[1056];
                 }
@@ -519,7 +519,7 @@ namespace PririTia
                     return raldaDex.g[1057];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 3)
+                if (otherTable.GetColumnType(otherColumnIndex) != 3)
                 {
                     return raldaDex.g[1058];
                 }
@@ -558,7 +558,7 @@ namespace PririTia
                     return raldaDex.g[1057];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 3)
+                if (otherTable.GetColumnType(otherColumnIndex) != 3)
                 {
                     return raldaDex.g[1058];
                 }
@@ -596,7 +596,7 @@ namespace PririTia
                     return raldaDex.g[1057];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 3)
+                if (otherTable.GetColumnType(otherColumnIndex) != 3)
                 {
                     return raldaDex.g[1058];
                 }
@@ -634,7 +634,7 @@ namespace PririTia
                     return raldaDex.g[1057];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 3)
+                if (otherTable.GetColumnType(otherColumnIndex) != 3)
                 {
                     return raldaDex.g[1058];
                 }

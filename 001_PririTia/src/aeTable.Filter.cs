@@ -112,7 +112,7 @@ namespace PririTia
                         // duplicate headers only the leftmost column can be filtered by name.
                         for (int j = 0; j < ColumnNames.Count; j++)
                         {
-                            if (AekJvb(j).Equals(columnName,
+                            if (GetColumnLabel(j).Equals(columnName,
                                                     StringComparison.OrdinalIgnoreCase))
                             {
                                 columnIndex = j;
@@ -132,7 +132,7 @@ namespace PririTia
                     // The type codes used throughout are 1 for text, 2 for number and 3 for date.
                     // Any other code leaves the constraint arrays at their defaults, and such a
                     // criterion still joins its group.
-                    int columnType = Ae0x2jyK(columnIndex);
+                    int columnType = GetColumnType(columnIndex);
                     columnIndexes[i] = columnIndex;
                     columnTypes[i] = columnType;
 

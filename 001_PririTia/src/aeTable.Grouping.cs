@@ -493,7 +493,7 @@ namespace PririTia
         {
             string result = null;
 
-            int columnType = Aekz4vz.Ae0x2jyK(AexY7j1j); // the type of the column. 1 = text, 2 = number, 3 = DateTime
+            int columnType = Aekz4vz.GetColumnType(AexY7j1j); // the type of the column. 1 = text, 2 = number, 3 = DateTime
 
             if (columnType == 1) // text
             {
@@ -520,7 +520,7 @@ namespace PririTia
             {
                 // A column of unknown type is added with no data under its source name, which
                 // keeps the columns in this table lined up with the source.
-                string columnName = Aekz4vz.AekJvb(AexY7j1j);
+                string columnName = Aekz4vz.GetColumnLabel(AexY7j1j);
                 Ae0x3qyy(columnName);
             }
             return result;
@@ -644,7 +644,7 @@ namespace PririTia
                 i++;
             }
 
-            string columnName = Aekz4vz.AekJvb(AexY7j1j);
+            string columnName = Aekz4vz.GetColumnLabel(AexY7j1j);
             addColumn(colData, columnName);
             return error;
         }

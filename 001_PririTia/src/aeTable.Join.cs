@@ -98,7 +98,7 @@ namespace PririTia
                 if (d1.TryGetValue(colname2, out firstuniquecolint2))
                 {
                     int ftype = ColumnTypeCodes[firstuniquecolint2];
-                    col2Type = rightTable.Ae0x2jyK(k2);
+                    col2Type = rightTable.GetColumnType(k2);
 
                     // A left column with type 0 has no typed storage yet. It gets an empty array
                     // of the right column's type, sized to the left row count, so the value loop
@@ -266,7 +266,7 @@ namespace PririTia
                     int cs2Type = 0;
                     if (rightColIndex >= 0)
                     {
-                        cs2Type = rightTable.Ae0x2jyK(rightColIndex);
+                        cs2Type = rightTable.GetColumnType(rightColIndex);
 
                         if (cs2Type == 1)
                         {
@@ -400,11 +400,11 @@ namespace PririTia
                     for (int sinti = 0; sinti < rightColCount; sinti++)
                     {
                         // The first right column with the matching name wins.
-                        if (rightTable.AekJvb(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
+                        if (rightTable.GetColumnLabel(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
                             // A right column of another type is read through AejWzX so the values
                             // still arrive as string[] and can be combined with the left text.
-                            if (rightTable.Ae0x2jyK(sinti) == 1)
+                            if (rightTable.GetColumnType(sinti) == 1)
                                 rightValues = rightTable.Aex6jWQ(sinti);
                             else
                                 rightValues = rightTable.AejWzX(sinti);
@@ -879,9 +879,9 @@ namespace PririTia
 
                     for (int sinti = 0; sinti < rightColCount; sinti++)
                     {
-                        if (rightTable.AekJvb(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
+                        if (rightTable.GetColumnLabel(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
-                            if (rightTable.Ae0x2jyK(sinti) == 2)
+                            if (rightTable.GetColumnType(sinti) == 2)
                                 inarr2 = rightTable.Aej6vW0j(sinti);
                             else
                                 inarr2 = rightTable.AeJQ2ww(sinti);
@@ -1620,9 +1620,9 @@ namespace PririTia
                     DateTime?[] inarr2 = null;
                     for (int sinti = 0; sinti < rightColCount; sinti++)
                     {
-                        if (rightTable.AekJvb(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
+                        if (rightTable.GetColumnLabel(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
-                            if (rightTable.Ae0x2jyK(sinti) == 3)
+                            if (rightTable.GetColumnType(sinti) == 3)
                                 inarr2 = rightTable.Aex4jYb(sinti);
                             else
                                 inarr2 = rightTable.Ae3j1w4z8j(sinti);
@@ -2024,7 +2024,7 @@ namespace PririTia
 
                     // The key's type in resultTable decides how the right value is read. The right
                     // column is converted to that type through AejWzX, AeJQ2ww or Ae3j1w4z8j.
-                    int col1Type = resultTable.Ae0x2jyK(col1TypeL);
+                    int col1Type = resultTable.GetColumnType(col1TypeL);
 
                     if (col1Type == 1)
                     {
@@ -2083,7 +2083,7 @@ namespace PririTia
                 l1.Sort(); //sort first
                 foreach (int k1 in l1) //loop thru right unique list
                 {
-                    int col1Type = rightTable.Ae0x2jyK(k1);
+                    int col1Type = rightTable.GetColumnType(k1);
                     // The right column's own type decides the branch, and the same textPriority,
                     // numberPriority and datePriority rules apply.
                     if (col1Type == 1)
@@ -2155,7 +2155,7 @@ namespace PririTia
                                 }
                             }
 
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.Aex8z5z6w)
                         {
@@ -2204,7 +2204,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.Aexj8k7y)
                         {
@@ -2251,7 +2251,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.AekGv3x)// will choose the longest string
                         {
@@ -2312,7 +2312,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.Ae9k9vy8w)
                         {
@@ -2371,7 +2371,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.AevB8b3j)
                         {
@@ -2411,7 +2411,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.AexzzY)
                         {
@@ -2451,7 +2451,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.AexvkZ)
                         {
@@ -2492,7 +2492,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                     }
 
@@ -3195,7 +3195,7 @@ namespace PririTia
 
                         // A single add covers every number rule. An unknown numberPriority appends
                         // an all-null column.
-                        resultTable.addColumn(objdr1, rightTable.AekJvb(k1));
+                        resultTable.addColumn(objdr1, rightTable.GetColumnLabel(k1));
                     }
 
                     //datetime
@@ -3245,7 +3245,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.Aexj8k7y)
                         {
@@ -3286,7 +3286,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.AeK7vBK)
                         {
@@ -3344,7 +3344,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.Ae7vXj3g)
                         {
@@ -3402,7 +3402,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.AevB8b3j)
                         {
@@ -3444,7 +3444,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.AexzzY)
                         {
@@ -3486,7 +3486,7 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.AexvkZ)
                         {
@@ -3534,14 +3534,14 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                     }
                     else
                     {
                         // A right column of any other type becomes a column of that name with no
                         // values.
-                        resultTable.Ae0x3qyy(rightTable.AekJvb(k1));
+                        resultTable.Ae0x3qyy(rightTable.GetColumnLabel(k1));
                     }
                     // Cancellation is checked after each appended column, so earlier columns stay
                     // in resultTable.
@@ -3562,7 +3562,7 @@ namespace PririTia
         private static object AeJoinKeyValue(aeTable table, int column, int row, bool matchOption1, bool matchOption2)
         {
             if (column < 0) return null;
-            int type = table.Ae0x2jyK(column);
+            int type = table.GetColumnType(column);
             if (type == 1) { string[] texts = table.Aex6jWQ(column); return row < texts.Length && !string.IsNullOrEmpty(texts[row]) ? table.Aejz3jX(texts[row], matchOption1, matchOption2) : null; }
             if (type == 2) { double?[] numbers = table.Aej6vW0j(column); return row < numbers.Length ? numbers[row] : null; }
             if (type == 3) { DateTime?[] dates = table.Aex4jYb(column); return row < dates.Length ? dates[row] : null; }

@@ -65,7 +65,7 @@ namespace PririTia
 					if (columnIndexByName.TryGetValue(colName, out int ThisColIdx))
 					{
 						int ThisColType = ColumnTypeCodes[ThisColIdx];
-						int refColType = refTable.Ae0x2jyK(refColIdx);
+						int refColType = refTable.GetColumnType(refColIdx);
 						// A column still at type 0 takes the reference column's type, getting an
 						// array of this table's length filled with nulls. Columns that already
 						// have a type are left as they are.
@@ -91,7 +91,7 @@ namespace PririTia
 					if (columnIndexByName.TryGetValue(colName, out int ThisColIdx))
 					{
 						int ThisColType = ColumnTypeCodes[ThisColIdx];
-						int refColType = refTable.Ae0x2jyK(refColIdx);
+						int refColType = refTable.GetColumnType(refColIdx);
 						if (ThisColType == 0)
 						{
 							if (refColType == 1)
@@ -231,7 +231,7 @@ namespace PririTia
 				int refColType = 0;
 				if (refColIdx >= 0)
 				{
-					refColType = refTable.Ae0x2jyK(refColIdx);
+					refColType = refTable.GetColumnType(refColIdx);
 				}
 				if (refColType == 1)
 				{

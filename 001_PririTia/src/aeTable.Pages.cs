@@ -14,7 +14,7 @@ namespace PririTia
         internal SortedDictionary<int, string> dicEasyColumnName2ColumnIndex => ColumnNames;
         internal SortedDictionary<int, int> columnTypes => ColumnTypeCodes;
 
-        /// <summary>The type of a column (Ae0x2jyK: 1 text, 2 number, 3 date).</summary>
-        internal int GetFlagText(int column) => Ae0x2jyK(column);
+        /// <summary>The type of a column (GetColumnType: 1 text, 2 number, 3 date).</summary>
+        internal int GetFlagText(int column) => GetColumnType(column);
     }
 }

@@ -77,7 +77,7 @@ namespace PririTia
                     if (targetIndexByName.TryGetValue(name, out int targetIndex))
                     {
                         int targetType = ColumnTypeCodes[targetIndex];
-                        int sourceType = source.Ae0x2jyK(index);
+                        int sourceType = source.GetColumnType(index);
 
                         // A target column of type 0 has no storage yet. It is given an empty array
                         // of the source column's type so that matched values have somewhere to go.
@@ -108,7 +108,7 @@ namespace PririTia
                     else
                     {
                         int targetType = ColumnTypeCodes[targetIndex];
-                        int sourceType = source.Ae0x2jyK(index);
+                        int sourceType = source.GetColumnType(index);
 
                         if (targetType == 0)
                         {
@@ -274,7 +274,7 @@ namespace PririTia
 
                 if (columnIndex >= 0)
                 {
-                    columnType = source.Ae0x2jyK(columnIndex);
+                    columnType = source.GetColumnType(columnIndex);
                 }
 
                 if (columnType == 1)
@@ -410,9 +410,9 @@ namespace PririTia
 
                     for (int sourceColumn = 0; sourceColumn < sourceColumnCount; sourceColumn++)
                     {
-                        if (source.AekJvb(sourceColumn) == ColumnNames[column])
+                        if (source.GetColumnLabel(sourceColumn) == ColumnNames[column])
                         {
-                            if (source.Ae0x2jyK(sourceColumn) == 1)
+                            if (source.GetColumnType(sourceColumn) == 1)
                             {
                                 sourceValues = source.Aex6jWQ(sourceColumn);
                             }
@@ -514,9 +514,9 @@ namespace PririTia
 
                     for (int sourceColumn = 0; sourceColumn < sourceColumnCount; sourceColumn++)
                     {
-                        if (source.AekJvb(sourceColumn) == ColumnNames[column])
+                        if (source.GetColumnLabel(sourceColumn) == ColumnNames[column])
                         {
-                            if (source.Ae0x2jyK(sourceColumn) == 2)
+                            if (source.GetColumnType(sourceColumn) == 2)
                             {
                                 sourceValues = source.Aej6vW0j(sourceColumn);
                             }
@@ -606,9 +606,9 @@ namespace PririTia
 
                     for (int sourceColumn = 0; sourceColumn < sourceColumnCount; sourceColumn++)
                     {
-                        if (source.AekJvb(sourceColumn) == ColumnNames[column])
+                        if (source.GetColumnLabel(sourceColumn) == ColumnNames[column])
                         {
-                            if (source.Ae0x2jyK(sourceColumn) == 3)
+                            if (source.GetColumnType(sourceColumn) == 3)
                             {
                                 sourceValues = source.Aex4jYb(sourceColumn);
                             }
@@ -716,7 +716,7 @@ namespace PririTia
 
                 foreach (int extraColumn in extraColumns)
                 {
-                    int columnType = source.Ae0x2jyK(extraColumn);
+                    int columnType = source.GetColumnType(extraColumn);
 
                     if (columnType == 1)
                     {
@@ -780,7 +780,7 @@ namespace PririTia
                             }
                         }
 
-                        result.addColumn(columnValues, source.AekJvb(extraColumn));
+                        result.addColumn(columnValues, source.GetColumnLabel(extraColumn));
                     }
                     else if (columnType == 2)
                     {
@@ -839,7 +839,7 @@ namespace PririTia
                             }
                         }
 
-                        result.addColumn(columnValues, source.AekJvb(extraColumn));
+                        result.addColumn(columnValues, source.GetColumnLabel(extraColumn));
                     }
                     else if (columnType == 3)
                     {
@@ -899,12 +899,12 @@ namespace PririTia
                             }
                         }
 
-                        result.addColumn(columnValues, source.AekJvb(extraColumn));
+                        result.addColumn(columnValues, source.GetColumnLabel(extraColumn));
                     }
                     else
                     {
                         // An untyped source column is added by name only, with no values.
-                        result.Ae0x3qyy(source.AekJvb(extraColumn));
+                        result.Ae0x3qyy(source.GetColumnLabel(extraColumn));
                     }
 
                     // Cancellation is checked after each extra column is added, so result keeps

@@ -525,7 +525,7 @@ namespace PririTia
             ColumnTypeCodes[AevG6gx] = 3;
         }
 
-        public string AekJvb(int AevG6gx)
+        public string GetColumnLabel(int AevG6gx)
         {
             if (ColumnNames.TryGetValue(AevG6gx, out string name))
             {
@@ -535,7 +535,7 @@ namespace PririTia
             return null;
         }
 
-        public int Ae0x2jyK(int AevG6gx)
+        public int GetColumnType(int AevG6gx)
         {
             if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType))
             {

@@ -70,7 +70,7 @@ namespace PririTia
                     if (columnIndexByName.TryGetValue(sourceName, out keyIndex))
                     {
                         int ownType = ColumnTypeCodes[keyIndex];
-                        int sourceType = sourceTable.Ae0x2jyK(sourceKey);
+                        int sourceType = sourceTable.GetColumnType(sourceKey);
                         // A column with type 0 takes on the source column's type, with an empty
                         // array sized to this table's row count.
                         if (ownType == 0)
@@ -87,7 +87,7 @@ namespace PririTia
                     if (columnIndexByName.TryGetValue(sourceName, out valueIndex))
                     {
                         int ownType = ColumnTypeCodes[valueIndex];
-                        int sourceType = sourceTable.Ae0x2jyK(sourceKey);
+                        int sourceType = sourceTable.GetColumnType(sourceKey);
                         if (ownType == 0)
                         {
                             if (sourceType == 1) AexkgX(valueIndex, new string[RowCount]);
@@ -243,7 +243,7 @@ namespace PririTia
                     // rows then match only rows here whose key is null or whose key column has no
                     // data.
                     sourceKeyIndex[i] = sourceColumn;
-                    if (sourceColumn >= 0) sourceType = sourceTable.Ae0x2jyK(sourceColumn);
+                    if (sourceColumn >= 0) sourceType = sourceTable.GetColumnType(sourceColumn);
                     if (sourceType == 1)
                     {
                         string[] texts = sourceTable.Aex6jWQ(sourceColumn);
@@ -339,9 +339,9 @@ namespace PririTia
                     // through AeJQ2ww instead of Aej6vW0j.
                     for (int i = 0; i < sourceColumnCount; i++)
                     {
-                        if (sourceTable.AekJvb(i) == ColumnNames[j])
+                        if (sourceTable.GetColumnLabel(i) == ColumnNames[j])
                         {
-                            if (sourceTable.Ae0x2jyK(i) == 2) sourceValues = sourceTable.Aej6vW0j(i);
+                            if (sourceTable.GetColumnType(i) == 2) sourceValues = sourceTable.Aej6vW0j(i);
                             else sourceValues = sourceTable.AeJQ2ww(i);
                             sourceFound = true; break;
                         }
@@ -446,11 +446,11 @@ namespace PririTia
                     DateTime?[] sourceDates = null;
                     for (int i = 0; i < sourceColumnCount; i++)
                     {
-                        if (sourceTable.AekJvb(i) == ColumnNames[j])
+                        if (sourceTable.GetColumnLabel(i) == ColumnNames[j])
                         {
                             // A source column that is not a date column is read through Ae3j1w4z8j
                             // so it can still be subtracted as a date.
-                            if (sourceTable.Ae0x2jyK(i) == 3) sourceDates = sourceTable.Aex4jYb(i);
+                            if (sourceTable.GetColumnType(i) == 3) sourceDates = sourceTable.Aex4jYb(i);
                             else sourceDates = sourceTable.Ae3j1w4z8j(i);
                             sourceFound = true; break;
                         }

@@ -954,7 +954,7 @@ namespace PririTia
                                 {
                                     streamWriter.Write(AeK2vv1z);
                                 }
-                                string header = this.AekJvb(column);
+                                string header = this.GetColumnLabel(column);
                                 // Each IndexOf returns -1 when absent, so the sum is -2 only when
                                 // neither a quote nor the delimiter occurs. Any other value, or a line break,
                                 // triggers quoting, with inner quotes doubled.
@@ -1058,7 +1058,7 @@ namespace PririTia
                             bool separatorNeeded = false;
                             if (!Ae0vZyk)
                             {
-                                string header = this.AekJvb(column);
+                                string header = this.GetColumnLabel(column);
                                 // In transposed output an empty header writes nothing, but the
                                 // separator after it is still emitted so the cells stay aligned.
                                 if (!string.IsNullOrEmpty(header))

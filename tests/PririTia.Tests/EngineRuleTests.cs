@@ -244,7 +244,7 @@ namespace PririTia.Tests
 
             aeTable table = await RunStep("ChangeColumnTypesStepAsync", text, ("tedits", "x Weight =>tround tdp:1"));
 
-            Assert.Equal(2, table.Ae0x2jyK(0));
+            Assert.Equal(2, table.GetColumnType(0));
             Assert.Equal(new double?[] { 12.3, 5.1 }, table.AeJQ2ww(0));
         }
 

@@ -57,8 +57,8 @@ namespace PririTia.Tests
             aeTable table = Read(new object[,] { { "Name", "Ann", "Bob" }, { "Age", 30.0, 40.0 } }, transposed: true);
 
             Assert.Equal(new[] { "Name", "Age" }, table.ColumnNames.Values);
-            Assert.Equal(1, table.Ae0x2jyK(0));
-            Assert.Equal(2, table.Ae0x2jyK(1));
+            Assert.Equal(1, table.GetColumnType(0));
+            Assert.Equal(2, table.GetColumnType(1));
             Assert.Equal(new double?[] { 30, 40 }, table.AeJQ2ww(1));
         }
 
@@ -208,7 +208,7 @@ namespace PririTia.Tests
 
             Assert.Equal(new double?[] { 12, 0.5, 345 }, byColumn.AeJQ2ww(0));
             Assert.Equal(new double?[] { 12, 0.5, 345 }, byRow.AeJQ2ww(0));
-            Assert.Equal(2, byRow.Ae0x2jyK(0));
+            Assert.Equal(2, byRow.GetColumnType(0));
         }
 
         [Fact]

@@ -869,7 +869,7 @@ namespace PririTia.Function
             foreach (Int32 index in names.Keys)
                 if (names[index] == column)
                 {
-                    Int32 columnType = current.Ae0x2jyK(index);
+                    Int32 columnType = current.GetColumnType(index);
                     // Type 2 gets the same four options that start AllNumberComparisons, and the
                     // first one is the default. Type 3 gets its own set of four.
                     if (columnType == 2)

@@ -327,7 +327,7 @@ namespace PririTia.alleLix
                     int colCount = result.ColumnNames.Count;
                     for (int i = 0; i < colCount; i++)
                     {
-                        int type = result.Ae0x2jyK(i);
+                        int type = result.GetColumnType(i);
                         int limit = Ae3vQXB;
                         // A limit of 0 means every row is kept. A limit above the row count is cut
                         // short by the length of the order list.
@@ -346,7 +346,7 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else if (type == 2)
                         {
@@ -359,7 +359,7 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else if (type == 3)
                         {
@@ -372,13 +372,13 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else
                         {
                             // Columns of unknown type are carried over by name only, with no
                             // values.
-                            sorted.Ae0x3qyy(result.AekJvb(i));
+                            sorted.Ae0x3qyy(result.GetColumnLabel(i));
                         }
                     }
                     sorted.AeY3gY();
@@ -695,7 +695,7 @@ namespace PririTia.alleLix
                     int colCount = result.ColumnNames.Count();
                     for (int i = 0; i < colCount; i++)
                     {
-                        int type = result.Ae0x2jyK(i);
+                        int type = result.GetColumnType(i);
                         int limit = Ae3vQXB;
                         // Here the limit is also capped at the row count, so the fixed-size empty
                         // columns below never outgrow the sorted rows.
@@ -712,7 +712,7 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else if (type == 2)
                         {
@@ -725,7 +725,7 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else if (type == 3)
                         {
@@ -738,16 +738,16 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else if (result.ColumnNames[i] == g[2523] || result.ColumnNames[i] == g[4350] || result.ColumnNames[i] == g[4351] || result.ColumnNames[i] == g[922])
                         {
                             List<double?> empty = new List<double?>(new double?[limit]);
-                            sorted.addColumn(empty, result.AekJvb(i));
+                            sorted.addColumn(empty, result.GetColumnLabel(i));
                         }
                         else
                         {
-                            sorted.Ae0x3qyy(result.AekJvb(i));
+                            sorted.Ae0x3qyy(result.GetColumnLabel(i));
                         }
                     }
                     sorted.AeY3gY();

@@ -45,7 +45,7 @@ namespace PririTia.alleLix
             {
                 return null;
             }
-            var columnType = dt.Ae0x2jyK(column);
+            var columnType = dt.GetColumnType(column);
 
             var srt = new List<int>();
 
@@ -60,7 +60,7 @@ namespace PririTia.alleLix
                 // For this one column, known codes are swapped for replacement keys before
                 // sorting, so they follow a fixed order instead of plain string order. Codes not
                 // in the table keep their own text as the key.
-                if (dt.AekJvb(column) == raldaDex.g[1827])
+                if (dt.GetColumnLabel(column) == raldaDex.g[1827])
                 {
                     var customSortOrders = new Dictionary<string, string>();
                     customSortOrders.Add(raldaDex.g[1828], raldaDex.g[652]);

@@ -177,7 +177,7 @@ namespace PririTia.belveVia
             // A sort column past the table's column count ends this level without adding these
             // rows to result.
             if (cindex >= table.ColumnNames.Count) return null;
-            int ctype = table.Ae0x2jyK(cindex);
+            int ctype = table.GetColumnType(cindex);
             List<int> order = new List<int>();
             string[] cvs = new string[0];
             double?[] cdv = new double?[0];
@@ -185,7 +185,7 @@ namespace PririTia.belveVia
             if (ctype == 1)
             {
                 ctype2 = 1;
-                if (table.AekJvb(cindex) == aeCore.g[1827])
+                if (table.GetColumnLabel(cindex) == aeCore.g[1827])
                 {
                     var examples1 = new Dictionary<string, string>();
                     examples1.Add(aeCore.g[1828], aeCore.g[652]);

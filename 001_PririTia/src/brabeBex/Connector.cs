@@ -615,7 +615,7 @@ namespace PririTia.brabeBex {
       }
       // A column index beyond the table is skipped rather than failing the whole sort.
       if (column >= table.ColumnNames.Count) { return null; }
-      int columnType = table.Ae0x2jyK(column);
+      int columnType = table.GetColumnType(column);
 
       List<int> order;
       string[] texts = new string[0];
@@ -626,7 +626,7 @@ namespace PririTia.brabeBex {
         // Text values in this column are swapped through the replacement map before sorting, so
         // they order by the replacement and not by their raw text. The copy in texts is sorted,
         // never the table.
-        if (table.AekJvb(column) == raldaDex.g[1827]) {
+        if (table.GetColumnLabel(column) == raldaDex.g[1827]) {
           var replacements = new Dictionary<string, string>();
 
           replacements.Add(raldaDex.g[1828], raldaDex.g[652]);
