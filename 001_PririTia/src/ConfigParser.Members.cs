@@ -180,11 +180,11 @@ namespace PririTia
 
         private static DateTime?[] GetRowAt(ColumnParser table, int column) => table.Ae3j1w4z8j(column);
 
-        private static void SetRowStrings(ColumnParser table, int column, string[] values) => table.AexkgX(column, values);
+        private static void SetRowStrings(ColumnParser table, int column, string[] values) => table.SetColumn(column, values);
 
-        private static void SetRowDoubles(ColumnParser table, int column, double?[] values) => table.AexkgX(column, values);
+        private static void SetRowDoubles(ColumnParser table, int column, double?[] values) => table.SetColumn(column, values);
 
-        private static void SetRowDates(ColumnParser table, int column, DateTime?[] values) => table.AexkgX(column, values);
+        private static void SetRowDates(ColumnParser table, int column, DateTime?[] values) => table.SetColumn(column, values);
 
         private static void AddStringColumn(ColumnParser table, string[] values, string name) => table.addColumn(values, name);
 
@@ -195,8 +195,8 @@ namespace PririTia
         /// <summary>Inserts a number column at the position (the pane's AexBzK).</summary>
         private static void SetDoubleColumnData(ColumnParser table, int column, double?[] values, string name) => table.AexBzK(column, values, name);
 
-        /// <summary>Adds a named column without values (kind 0, the pane's Ae0x3qyy).</summary>
-        private static void RemoveColumnByName(ColumnParser table, string name) => table.Ae0x3qyy(name);
+        /// <summary>Adds a named column without values (kind 0, the pane's AddEmptyColumn).</summary>
+        private static void RemoveColumnByName(ColumnParser table, string name) => table.AddEmptyColumn(name);
 
         // A column's type changes, with the format the directive gives (the pane's type-edit step
         // calls the same aeTable members on the twin lines): text columns by WriteNoteText,

@@ -33,10 +33,10 @@ namespace PririTia
         internal static DateTime? Aevw9b8k(string s, string format) => toDateTime(s, format);
         internal static double? AeKYgJ(object o) => toDouble(o);
 
-        internal void Ae0x3qyy(string newColumnName) => addColumnWithoutValues(newColumnName);
-        internal void AexkgX(int indexColumn, List<string> values) => setColumn(indexColumn, values);
-        internal void AexkgX(int indexColumn, List<double?> values) => setColumn(indexColumn, values);
-        internal void AexkgX(int indexColumn, List<DateTime?> values) => setColumn(indexColumn, values);
+        internal void AddEmptyColumn(string newColumnName) => addColumnWithoutValues(newColumnName);
+        internal void SetColumn(int indexColumn, List<string> values) => setColumn(indexColumn, values);
+        internal void SetColumn(int indexColumn, List<double?> values) => setColumn(indexColumn, values);
+        internal void SetColumn(int indexColumn, List<DateTime?> values) => setColumn(indexColumn, values);
         internal void AexBzK(int indexColumn, List<string> values, string newColumnName) => insertColumn(indexColumn, values, newColumnName);
         internal bool ReplaceColumn(int key, List<string> values, string newColumnName) => replaceColumnValues(key, values, newColumnName);
         internal bool ReplaceColumn(int key, List<double?> values, string newColumnName) => replaceColumnValues(key, values, newColumnName);

@@ -622,8 +622,8 @@ public partial class aeTable {
             addColumn(firsts, columnName);
         }
         else {
-            // Other column types are passed to Ae0x3qyy by name instead of being copied.
-            Ae0x3qyy(columnName);
+            // Other column types are passed to AddEmptyColumn by name instead of being copied.
+            AddEmptyColumn(columnName);
         }
 
         return null;
@@ -692,7 +692,7 @@ public partial class aeTable {
             addColumn(kept.ToArray(), columnName);
         }
         else {
-            Ae0x3qyy(columnName);
+            AddEmptyColumn(columnName);
         }
 
         return error;

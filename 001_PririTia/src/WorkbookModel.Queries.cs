@@ -96,7 +96,7 @@ namespace PririTia
 
             // Column 0 holds the parameter names, and every other column holds one query's values
             // keyed by its address.
-            if (Ae9qyxv.AekqZX.ContainsKey(0)) Ae9qyxv.AexkgX(0, parameterNames); else Ae9qyxv.addColumn(parameterNames, "ᴁParameters");
+            if (Ae9qyxv.AekqZX.ContainsKey(0)) Ae9qyxv.SetColumn(0, parameterNames); else Ae9qyxv.addColumn(parameterNames, "ᴁParameters");
 
             bool found = false;
             // Column 0 is skipped because it holds names, not a query. The first column whose
@@ -104,7 +104,7 @@ namespace PririTia
             for (int column = 1; column < Ae9qyxv.ColumnNames.Count; column++)
                 if (Ae9qyxv.ColumnNames[column] == targetAddress)
                 {
-                    Ae9qyxv.AexkgX(column, parameterValues);
+                    Ae9qyxv.SetColumn(column, parameterValues);
                     found = true;
                     break;
                 }

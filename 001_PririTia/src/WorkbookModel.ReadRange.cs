@@ -103,7 +103,7 @@ namespace PririTia
 								textTable.addColumn(transposedTable.Ae3j1w4z8j(col), transposedTable.GetColumnLabel(col));
 							}
 							else {
-								textTable.Ae0x3qyy(transposedTable.GetColumnLabel(col));
+								textTable.AddEmptyColumn(transposedTable.GetColumnLabel(col));
 							}
 						}
 						return textTable;
@@ -136,7 +136,7 @@ namespace PririTia
 							textTable.addColumn(table.Ae3j1w4z8j(col), table.GetColumnLabel(col));
 						}
 						else {
-							textTable.Ae0x3qyy(table.GetColumnLabel(col));
+							textTable.AddEmptyColumn(table.GetColumnLabel(col));
 						}
 					}
 					return textTable;

@@ -37,7 +37,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             List<string> columnNames = GetSettingList(raldaDex.g[642]);
             bool strict = false;
             // Strict mode is read only when applying. In a preview a missing name never fails and
-            // is added through Ae0x3qyy.
+            // is added through AddEmptyColumn.
             if (apply)
             { strict = IsSettingTrue(raldaDex.g[653]); }
             // Output order follows columnNames, not source order. Every source column whose header
@@ -55,7 +55,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         found = true;
                         // Type codes: 1 is text, 2 is number and 3 is date/time, matching the
                         // string[], double?[] and DateTime?[] arrays used in the distinct branch.
-                        // Any other code passes only the header through Ae0x3qyy.
+                        // Any other code passes only the header through AddEmptyColumn.
                         if (types[i] == 3)
                         { result.addColumn(source.Aex4jYb(i), name); }
                         else if (types[i] == 2)
@@ -63,7 +63,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (types[i] == 1)
                         { result.addColumn(source.Aex6jWQ(i), name); }
                         else
-                        { result.Ae0x3qyy(name); }
+                        { result.AddEmptyColumn(name); }
                     }
                 }
                 if (!found)
@@ -72,7 +72,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     // only at the end.
                     if (strict)
                     { return raldaDex.g[643] + name; }
-                    result.Ae0x3qyy(name);
+                    result.AddEmptyColumn(name);
                 }
             }
             Ae5kkXx["ᴁ Current Table"] = result; // replace the original one with the new table
@@ -166,7 +166,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (types[i] == 3)
                         { result.addColumn(source.Aex4jYb(i), headers[i]); }
                         else
-                        { result.Ae0x3qyy(headers[i]); }
+                        { result.AddEmptyColumn(headers[i]); }
                     }
                     else
                     {
@@ -189,7 +189,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (types[index] == 3)
                         { result.addColumn(source.Aex4jYb(index), headers[index]); }
                         else
-                        { result.Ae0x3qyy(headers[index]); }
+                        { result.AddEmptyColumn(headers[index]); }
                     }
                 }
                 Ae5kkXx["ᴁ Current Table"] = result;
@@ -243,7 +243,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (types[i] == 3)
                         { result.addColumn(source.Aex4jYb(i), headers[i]); }
                         else
-                        { result.Ae0x3qyy(headers[i]); }
+                        { result.AddEmptyColumn(headers[i]); }
                     }
                     else
                     {
@@ -265,7 +265,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (types[index] == 3)
                         { result.addColumn(source.Aex4jYb(index), headers[index]); }
                         else
-                        { result.Ae0x3qyy(headers[index]); }
+                        { result.AddEmptyColumn(headers[index]); }
                     }
                 }
                 Ae5kkXx["ᴁ Current Table"] = result;
@@ -319,7 +319,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (types[i] == 3)
                         { result.addColumn(source.Aex4jYb(i), headers[i]); }
                         else
-                        { result.Ae0x3qyy(headers[i]); }
+                        { result.AddEmptyColumn(headers[i]); }
                     }
                     else
                     {
@@ -341,7 +341,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (types[index] == 3)
                         { result.addColumn(source.Aex4jYb(index), headers[index]); }
                         else
-                        { result.Ae0x3qyy(headers[index]); }
+                        { result.AddEmptyColumn(headers[index]); }
                     }
                 }
                 Ae5kkXx["ᴁ Current Table"] = result;
@@ -618,7 +618,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     result.addColumn(values, names[i]);
                 }
                 else
-                { result.Ae0x3qyy(names[i]); }
+                { result.AddEmptyColumn(names[i]); }
             }
             for (int i = 0; i < columnCount; i++) // oriRecordNumber
             { // for each original column, convert it to the type of its set
@@ -627,21 +627,21 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 int setIndex = setOfColumn[i]; // which set
                 int dataType = nameTypes[setIndex]; // the original type
                 // A column whose own type differs from its set's merged type is passed back to
-                // source through AexkgX before copying, so the typed arrays read below match the
+                // source through SetColumn before copying, so the typed arrays read below match the
                 // set type.
                 if (dataType != types[i])
                 {
                     if (dataType == 1)
                     {
-                        source.AexkgX(i, source.AejWzX(i));
+                        source.SetColumn(i, source.AejWzX(i));
                     }
                     else if (dataType == 2)
                     {
-                        source.AexkgX(i, source.AeJQ2ww(i));
+                        source.SetColumn(i, source.AeJQ2ww(i));
                     }
                     else if (dataType == 3)
                     {
-                        source.AexkgX(i, source.Ae3j1w4z8j(i));
+                        source.SetColumn(i, source.Ae3j1w4z8j(i));
                     }
                 }
             }
@@ -772,7 +772,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             else if (types[i] == 1)
                             { result.addColumn(source.Aex6jWQ(i), headers[i]); }
                             else
-                            { result.Ae0x3qyy(headers[i]); }
+                            { result.AddEmptyColumn(headers[i]); }
                         }
                     }
                 }
@@ -794,7 +794,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             else if (types[i] == 1)
                             { result.addColumn(source.Aex6jWQ(i), headers[i]); }
                             else
-                            { result.Ae0x3qyy(headers[i]); }
+                            { result.AddEmptyColumn(headers[i]); }
                         }
                     }
                 }
@@ -901,7 +901,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                 }
                             }
                             else
-                            { result.Ae0x3qyy(newName); }
+                            { result.AddEmptyColumn(newName); }
                         }
 
                         if (types[i] == 3)
@@ -911,7 +911,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (types[i] == 1)
                         { result.addColumn(source.Aex6jWQ(i), headers[i]); }
                         else
-                        { result.Ae0x3qyy(headers[i]); }
+                        { result.AddEmptyColumn(headers[i]); }
 
                         if ((insertAfter) && (columnNames.Contains(headers[i])))
                         {
@@ -971,7 +971,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                 }
                             }
                             else
-                            { result.Ae0x3qyy(newName); }
+                            { result.AddEmptyColumn(newName); }
                         }
                     }
                 }
@@ -1042,7 +1042,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                 }
                             }
                             else
-                            { result.Ae0x3qyy(newName); }
+                            { result.AddEmptyColumn(newName); }
                         }
 
                         if (types[i] == 3)
@@ -1052,7 +1052,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (types[i] == 1)
                         { result.addColumn(source.Aex6jWQ(i), headers[i]); }
                         else
-                        { result.Ae0x3qyy(headers[i]); }
+                        { result.AddEmptyColumn(headers[i]); }
 
                         if ((insertAfter) && (columnLetters.Contains(sCol)))
                         {
@@ -1112,7 +1112,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                 }
                             }
                             else
-                            { result.Ae0x3qyy(newName); }
+                            { result.AddEmptyColumn(newName); }
                         }
                     }
                 }
@@ -1138,10 +1138,10 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         string newName = entry.Substring(space + 1);
                         int index = raldaDex.Aexz2vB(letter);
                         // Renaming a column past the last one first appends blank-header columns
-                        // up to it. This loop ends only if each Ae0x3qyy call grows ColumnNames.
+                        // up to it. This loop ends only if each AddEmptyColumn call grows ColumnNames.
                         while (index > source.ColumnNames.Count - 1)
                         {
-                            source.Ae0x3qyy(string.Empty);
+                            source.AddEmptyColumn(string.Empty);
                         }
                         source.Aek7x4yW(index, newName);
                     }
@@ -1168,7 +1168,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (types[index] == 3)
                         { picked.addColumn(source.Aex4jYb(index), headers[index]); }
                         else
-                        { picked.Ae0x3qyy(headers[index]); }
+                        { picked.AddEmptyColumn(headers[index]); }
                     }
                 }
                 // replace the original one with the new table

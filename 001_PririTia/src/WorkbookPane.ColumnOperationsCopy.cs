@@ -57,14 +57,14 @@ namespace PririTia
                             }
                             else
                             {
-                                dttemp.Ae0x3qyy(tm);
+                                dttemp.AddEmptyColumn(tm);
                             }
                         }
                     }
                     if (foundCol == false)
                     {
                         // column to choose not in the table, return an empty column
-                        dttemp.Ae0x3qyy(tm);
+                        dttemp.AddEmptyColumn(tm);
                     }
                 }
                 // The new table replaces the current one, and columns not named are dropped.
@@ -107,7 +107,7 @@ namespace PririTia
                                 }
                                 else
                                 {
-                                    dttemp.Ae0x3qyy(dtcolnames[columnToChoose]);
+                                    dttemp.AddEmptyColumn(dtcolnames[columnToChoose]);
                                 }
                             }
                         }
@@ -227,7 +227,7 @@ namespace PririTia
                             }
                             else
                             {
-                                dtreorder.Ae0x3qyy(dtcolnames[i]);
+                                dtreorder.AddEmptyColumn(dtcolnames[i]);
                             }
                             continue;
                         }
@@ -265,7 +265,7 @@ namespace PririTia
                         }
                         else
                         {
-                            dtreorder.Ae0x3qyy(dtcolnames[v]);
+                            dtreorder.AddEmptyColumn(dtcolnames[v]);
                         }
                     }
                     #endregion
@@ -338,7 +338,7 @@ namespace PririTia
                             }
                             else
                             {
-                                dtreorder.Ae0x3qyy(dtcolnames[i]);
+                                dtreorder.AddEmptyColumn(dtcolnames[i]);
                             }
                             continue;
                         }
@@ -374,7 +374,7 @@ namespace PririTia
                         }
                         else
                         {
-                            dtreorder.Ae0x3qyy(dtcolnames[v]);
+                            dtreorder.AddEmptyColumn(dtcolnames[v]);
                         }
                     }
                     #endregion
@@ -443,7 +443,7 @@ namespace PririTia
                             }
                             else
                             {
-                                dtreorder.Ae0x3qyy(dtcolnames[i]);
+                                dtreorder.AddEmptyColumn(dtcolnames[i]);
                             }
                             continue;
                         }
@@ -479,7 +479,7 @@ namespace PririTia
                         }
                         else
                         {
-                            dtreorder.Ae0x3qyy(dtcolnames[v]);
+                            dtreorder.AddEmptyColumn(dtcolnames[v]);
                         }
                     }
                     #endregion
@@ -782,7 +782,7 @@ namespace PririTia
                     {
                         // A type 0 column gets only a name and no array, and the copy loop writes
                         // nothing to it.
-                        dtreorder.Ae0x3qyy(nonumnames[i]);
+                        dtreorder.AddEmptyColumn(nonumnames[i]);
                     }
                 }
 
@@ -798,15 +798,15 @@ namespace PririTia
                     {
                         if (tdest == 1)
                         {
-                            dt.AexkgX(i, dt.AejWzX(i));
+                            dt.SetColumn(i, dt.AejWzX(i));
                         }
                         else if (tdest == 2)
                         {
-                            dt.AexkgX(i, dt.AeJQ2ww(i));
+                            dt.SetColumn(i, dt.AeJQ2ww(i));
                         }
                         else if (tdest == 3)
                         {
-                            dt.AexkgX(i, dt.Ae3j1w4z8j(i));
+                            dt.SetColumn(i, dt.Ae3j1w4z8j(i));
                         }
                     }
                 }

@@ -446,7 +446,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 }
                 if (mergedTable.ColumnNames.Count == columnsBefore)
                 {
-                    mergedTable.Ae0x3qyy(columnName);
+                    mergedTable.AddEmptyColumn(columnName);
                 }
             }
         }
@@ -563,7 +563,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 if (!found)
                 {
                     // Added by name only; no values are copied.
-                    mergedTable.Ae0x3qyy(columnName);
+                    mergedTable.AddEmptyColumn(columnName);
                 }
             }
         }

@@ -155,7 +155,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                     previous = current;
                 }
-                table.AexkgX(columnIndex, ranks);
+                table.SetColumn(columnIndex, ranks);
             }
             else if (columnTypes[columnIndex] == 2)
             {
@@ -187,7 +187,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                     previous = current;
                 }
-                table.AexkgX(columnIndex, ranks);
+                table.SetColumn(columnIndex, ranks);
             }
             else if (columnTypes[columnIndex] == 3)
             {
@@ -219,9 +219,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                     previous = current;
                 }
-                table.AexkgX(columnIndex, ranks);
+                table.SetColumn(columnIndex, ranks);
             }
-            // Cancellation is checked after each column. Columns already written by AexkgX are not
+            // Cancellation is checked after each column. Columns already written by SetColumn are not
             // rolled back.
             if (cts.IsCancellationRequested)
             {
@@ -523,7 +523,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     copy.addColumn(dates, current.GetColumnLabel(i));
                     continue;
                 }
-                copy.Ae0x3qyy(current.GetColumnLabel(i));
+                copy.AddEmptyColumn(current.GetColumnLabel(i));
             }
             Ae5kkXx.Add(saveAsName, copy);
         }
@@ -597,7 +597,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 // test. Only columns then of type 1 are searched.
                 if (columnTypes[index] == 0)
                 {
-                    table.AexkgX(index, new string[table.RowCount]);
+                    table.SetColumn(index, new string[table.RowCount]);
                 }
                 if (columnTypes[index] == 1)
                 {
@@ -620,7 +620,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                     if (columnTypes[i] == 0)
                     {
-                        table.AexkgX(i, new string[table.RowCount]);
+                        table.SetColumn(i, new string[table.RowCount]);
                     }
                     if (columnTypes[i] == 1)
                     {

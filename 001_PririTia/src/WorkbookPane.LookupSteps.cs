@@ -340,12 +340,12 @@ namespace PririTia
                             rw = i;
                             break;
                         }
-                    // A listed name missing from the table is added through Ae0x3qyy, and the last
+                    // A listed name missing from the table is added through AddEmptyColumn, and the last
                     // column index is taken as its position.
                     if (rw > -1) columns.Add(rw);
                     else
                     {
-                        table.Ae0x3qyy(s);
+                        table.AddEmptyColumn(s);
                         columns.Add(table.ColumnNames.Count - 1);
                     }
                 }

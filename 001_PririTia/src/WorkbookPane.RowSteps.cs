@@ -402,7 +402,7 @@ namespace PririTia
                 }
                 else
                 {
-                    output.Ae0x3qyy(table.GetColumnLabel(col));
+                    output.AddEmptyColumn(table.GetColumnLabel(col));
                 }
 
                 // Cancellation is checked after each column. The current table is replaced only
@@ -562,7 +562,7 @@ namespace PririTia
                     }
                 }
                 else
-                    output.Ae0x3qyy(table.GetColumnLabel(col));
+                    output.AddEmptyColumn(table.GetColumnLabel(col));
 
             }
 
@@ -663,7 +663,7 @@ namespace PririTia
                         copy.addColumn(dates, source.GetColumnLabel(i));
                     }
                     else
-                        copy.Ae0x3qyy(source.GetColumnLabel(i));
+                        copy.AddEmptyColumn(source.GetColumnLabel(i));
                     if (cts.IsCancellationRequested)
                     {
                         await Task.Yield();
@@ -783,7 +783,7 @@ namespace PririTia
                         output.addColumn(target, table.GetColumnLabel(col));
                     }
                     else
-                        output.Ae0x3qyy(table.GetColumnLabel(col));
+                        output.AddEmptyColumn(table.GetColumnLabel(col));
 
                     if (cts.IsCancellationRequested)
                     {

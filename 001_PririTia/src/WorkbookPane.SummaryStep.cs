@@ -54,7 +54,7 @@ namespace PririTia
                 // column.
                 if (firstText == -1 && firstUnknown > -1)
                 {
-                    table.AexkgX(firstUnknown, new string[table.RowCount]);
+                    table.SetColumn(firstUnknown, new string[table.RowCount]);
                 }
                 // numericColumns follows the enumeration order of the keys. The column branch uses
                 // positions in this list for its range.
@@ -598,7 +598,7 @@ namespace PririTia
                             {
                                 // Columns of any other type code are passed by header only, and no
                                 // cell data is copied here.
-                                result.Ae0x3qyy(table.GetColumnLabel(i));
+                                result.AddEmptyColumn(table.GetColumnLabel(i));
                             }
                         }
                         Ae5kkXx["ᴁ Current Table"] = result;
@@ -677,7 +677,7 @@ namespace PririTia
                             }
                             else
                             {
-                                result.Ae0x3qyy(table.GetColumnLabel(i));
+                                result.AddEmptyColumn(table.GetColumnLabel(i));
                             }
                         }
                         Ae5kkXx["ᴁ Current Table"] = result;
@@ -1166,7 +1166,7 @@ namespace PririTia
                             }
                             else
                             {
-                                result.Ae0x3qyy(table.GetColumnLabel(i));
+                                result.AddEmptyColumn(table.GetColumnLabel(i));
                             }
                             if (cts.IsCancellationRequested)
                             {

@@ -530,7 +530,7 @@ namespace PririTia
                 string currencyCol = GetSetting(raldaDex.g[699]);
                 if (table.RowCount == 0)
                 {
-                    table.Ae0x3qyy(currencyCol);
+                    table.AddEmptyColumn(currencyCol);
                     return null;
                 }
 
@@ -546,7 +546,7 @@ namespace PririTia
                 string decimalCol = GetSetting(raldaDex.g[699]);
                 if (table.RowCount == 0)
                 {
-                    table.Ae0x3qyy(decimalCol);
+                    table.AddEmptyColumn(decimalCol);
                     return null;
                 }
 
@@ -563,7 +563,7 @@ namespace PririTia
                 string intCol = GetSetting(raldaDex.g[699]);
                 if (table.RowCount == 0)
                 {
-                    table.Ae0x3qyy(intCol);
+                    table.AddEmptyColumn(intCol);
                     return null;
                 }
 
@@ -930,7 +930,7 @@ namespace PririTia
             {
                 // On an empty table, the count column header g[446] is still added before
                 // returning.
-                if(addCount){ current.Ae0x3qyy(raldaDex.g[446]); }
+                if(addCount){ current.AddEmptyColumn(raldaDex.g[446]); }
                 return null;
             }
 
@@ -1179,7 +1179,7 @@ namespace PririTia
                     }
                     else
                     {
-                        result.Ae0x3qyy(headers[col]);
+                        result.AddEmptyColumn(headers[col]);
                     }
 
                     if (Zcup)
@@ -1231,7 +1231,7 @@ namespace PririTia
                     }
                     else
                     {
-                        result.Ae0x3qyy(headers[col]);
+                        result.AddEmptyColumn(headers[col]);
                     }
 
                     if (Zcup)
@@ -1270,7 +1270,7 @@ namespace PririTia
                     }
                     else
                     {
-                        result.Ae0x3qyy(headers[col]);
+                        result.AddEmptyColumn(headers[col]);
                     }
 
                     if (cts.IsCancellationRequested)

@@ -745,7 +745,7 @@ namespace PririTia
         /// <summary>
         /// Copies each source column by type code: 1 is string, 2 is nullable double, 3 is nullable
         /// DateTime. Each array is cloned, so the two tables do not share arrays. Any other code
-        /// calls Ae0x3qyy with GetColumnLabel(i) and copies no data.
+        /// calls AddEmptyColumn with GetColumnLabel(i) and copies no data.
         /// </summary>
         internal void AeJw5bJ(aeTable source, aeTable target)
         {
@@ -772,7 +772,7 @@ namespace PririTia
                 }
                 else
                 {
-                    target.Ae0x3qyy(source.GetColumnLabel(i));
+                    target.AddEmptyColumn(source.GetColumnLabel(i));
                 }
             }
         }

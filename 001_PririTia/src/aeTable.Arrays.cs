@@ -408,7 +408,7 @@ namespace PririTia
                     {
                         // Typeless columns are re-added by name only, so they can be converted
                         // once incoming data reveals a type.
-                        aeOutTable.Ae0x3qyy(ColumnNames[aeiOutputCol]);
+                        aeOutTable.AddEmptyColumn(ColumnNames[aeiOutputCol]);
                     }
                 }
             }
@@ -657,7 +657,7 @@ namespace PririTia
                     }
                     else
                     {
-                        aeOutTable.Ae0x3qyy(ColumnNames[aeiOutputCol]);
+                        aeOutTable.AddEmptyColumn(ColumnNames[aeiOutputCol]);
                     }
                 }
             }
@@ -756,7 +756,7 @@ namespace PririTia
                         }
                         else
                         {
-                            aeOutTable.Ae0x3qyy(aejHeaderName);
+                            aeOutTable.AddEmptyColumn(aejHeaderName);
                         }
                     }
                     else

@@ -713,10 +713,10 @@ namespace PririTia
                     }
                     // Where the values are written back depends on the column's type code. Code 2
                     // stores the array straight into NumberData; every other code goes through
-                    // AexkgX.
+                    // SetColumn.
                     if (ColumnTypeCodes[AevG6gx] != 2)
                     {
-                        AexkgX(AevG6gx, values);
+                        SetColumn(AevG6gx, values);
                     }
                     else
                     {

@@ -1144,7 +1144,7 @@ namespace PririTia
                 {
                     // An output column whose merged type is 0 gets only a header and no data
                     // array.
-                    result.Ae0x3qyy(uniqueNames[column]);
+                    result.AddEmptyColumn(uniqueNames[column]);
                 }
             }
 
@@ -1162,17 +1162,17 @@ namespace PririTia
                     if (targetType == 1)
                     {
                         //change to string
-                        AexkgX(column, AejWzX(column));
+                        SetColumn(column, AejWzX(column));
                     }
                     else if (targetType == 2)
                     {
                         //change to double
-                        AexkgX(column, AeJQ2ww(column));
+                        SetColumn(column, AeJQ2ww(column));
                     }
                     else if (targetType == 3)
                     {
                         //change to datetime
-                        AexkgX(column, Ae3j1w4z8j(column));
+                        SetColumn(column, Ae3j1w4z8j(column));
                     }
                 }
             }

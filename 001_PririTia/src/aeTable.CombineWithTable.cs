@@ -39,7 +39,7 @@ namespace PririTia
 
                 if (found < 0)
                 {
-                    this.Ae0x3qyy(keyColumns[i]);
+                    this.AddEmptyColumn(keyColumns[i]);
                 }
             }
 
@@ -71,15 +71,15 @@ namespace PririTia
                     {
                         if (otherType == 1)
                         {
-                            AexkgX(index, new string[RowCount]);
+                            SetColumn(index, new string[RowCount]);
                         }
                         else if (otherType == 2)
                         {
-                            AexkgX(index, new double?[RowCount]);
+                            SetColumn(index, new double?[RowCount]);
                         }
                         else if (otherType == 3)
                         {
-                            AexkgX(index, new DateTime?[RowCount]);
+                            SetColumn(index, new DateTime?[RowCount]);
                         }
                     }
                 }
@@ -91,15 +91,15 @@ namespace PririTia
                     {
                         if (otherType == 1)
                         {
-                            AexkgX(sharedIndex, new string[RowCount]);
+                            SetColumn(sharedIndex, new string[RowCount]);
                         }
                         else if (otherType == 2)
                         {
-                            AexkgX(sharedIndex, new double?[RowCount]);
+                            SetColumn(sharedIndex, new double?[RowCount]);
                         }
                         else if (otherType == 3)
                         {
-                            AexkgX(sharedIndex, new DateTime?[RowCount]);
+                            SetColumn(sharedIndex, new DateTime?[RowCount]);
                         }
                     }
                 }

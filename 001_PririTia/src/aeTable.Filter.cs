@@ -784,7 +784,7 @@ namespace PririTia
                 }
                 else if (!excludeBlankColumns)
                 {
-                    result.Ae0x3qyy(ColumnNames[c]);
+                    result.AddEmptyColumn(ColumnNames[c]);
                 }
                 if (cts.IsCancellationRequested)
                 {

@@ -301,7 +301,7 @@ namespace PririTia
                 }
                 else if (Ae1k4b6qw && !String.IsNullOrEmpty(columnName))
                 {
-                    Ae0x3qyy(columnName);
+                    AddEmptyColumn(columnName);
                     columnIndex++;
                 }
             }
@@ -432,7 +432,7 @@ namespace PririTia
                 {
                     // Both type 0 and skipped columns are added empty here, whether or not they
                     // have a header.
-                    Ae0x3qyy(columnName);
+                    AddEmptyColumn(columnName);
                 }
             }
         }
@@ -521,7 +521,7 @@ namespace PririTia
                 // A column of unknown type is added with no data under its source name, which
                 // keeps the columns in this table lined up with the source.
                 string columnName = Aekz4vz.GetColumnLabel(AexY7j1j);
-                Ae0x3qyy(columnName);
+                AddEmptyColumn(columnName);
             }
             return result;
         }

@@ -69,7 +69,7 @@ namespace PririTia
                 if (col1index < 0)//means it is not consist
                 {
                     //add col
-                    Ae0x3qyy(keyColumns[i1]);
+                    AddEmptyColumn(keyColumns[i1]);
                     //then p col1index to index of new added col
                     col1index = ColumnNames.Count - 1;
                 }
@@ -106,11 +106,11 @@ namespace PririTia
                     if (ftype == 0)
                     {
                         if (col2Type == 1)
-                            AexkgX(firstuniquecolint2, new string[RowCount]);
+                            SetColumn(firstuniquecolint2, new string[RowCount]);
                         else if (col2Type == 2)
-                            AexkgX(firstuniquecolint2, new double?[RowCount]);
+                            SetColumn(firstuniquecolint2, new double?[RowCount]);
                         else if (col2Type == 3)
-                            AexkgX(firstuniquecolint2, new DateTime?[RowCount]);
+                            SetColumn(firstuniquecolint2, new DateTime?[RowCount]);
                     }
                 }
                 else
@@ -1982,7 +1982,7 @@ namespace PririTia
                 {
                     // A left column of any other type gets only a column of that name, with no
                     // merged values.
-                    resultTable.Ae0x3qyy(ColumnNames[colIndex]);
+                    resultTable.AddEmptyColumn(ColumnNames[colIndex]);
                 }
 
                 if (cts.IsCancellationRequested)
@@ -3541,7 +3541,7 @@ namespace PririTia
                     {
                         // A right column of any other type becomes a column of that name with no
                         // values.
-                        resultTable.Ae0x3qyy(rightTable.GetColumnLabel(k1));
+                        resultTable.AddEmptyColumn(rightTable.GetColumnLabel(k1));
                     }
                     // Cancellation is checked after each appended column, so earlier columns stay
                     // in resultTable.

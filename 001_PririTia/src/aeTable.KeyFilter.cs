@@ -48,7 +48,7 @@ namespace PririTia
 					// Key columns that this table does not have are added here. This lets the
 					// second lookup further down always find each key column, unless adding one
 					// fails.
-					Ae0x3qyy(keyColumns[keyIdx]);
+					AddEmptyColumn(keyColumns[keyIdx]);
 				}
 			}
 			foreach (int colIdx in ColumnNames.Keys)
@@ -73,15 +73,15 @@ namespace PririTia
 						{
 							if (refColType == 1)
 							{
-								AexkgX(ThisColIdx, new string[RowCount]);
+								SetColumn(ThisColIdx, new string[RowCount]);
 							}
 							else if (refColType == 2)
 							{
-								AexkgX(ThisColIdx, new double?[RowCount]);
+								SetColumn(ThisColIdx, new double?[RowCount]);
 							}
 							else if (refColType == 3)
 							{
-								AexkgX(ThisColIdx, new DateTime?[RowCount]);
+								SetColumn(ThisColIdx, new DateTime?[RowCount]);
 							}
 						}
 					}
@@ -96,15 +96,15 @@ namespace PririTia
 						{
 							if (refColType == 1)
 							{
-								AexkgX(ThisColIdx, new string[RowCount]);
+								SetColumn(ThisColIdx, new string[RowCount]);
 							}
 							else if (refColType == 2)
 							{
-								AexkgX(ThisColIdx, new double?[RowCount]);
+								SetColumn(ThisColIdx, new double?[RowCount]);
 							}
 							else if (refColType == 3)
 							{
-								AexkgX(ThisColIdx, new DateTime?[RowCount]);
+								SetColumn(ThisColIdx, new DateTime?[RowCount]);
 							}
 						}
 					}
@@ -377,7 +377,7 @@ namespace PririTia
 					{
 						// A column of any type other than 1 to 3 is passed on by name only, with
 						// no values.
-						outputTable.Ae0x3qyy(ColumnNames[colIdx]);
+						outputTable.AddEmptyColumn(ColumnNames[colIdx]);
 					}
 					if (cts.IsCancellationRequested)
 					{
@@ -439,7 +439,7 @@ namespace PririTia
 					}
 					else
 					{
-						outputTable.Ae0x3qyy(ColumnNames[colIdx]);
+						outputTable.AddEmptyColumn(ColumnNames[colIdx]);
 					}
 					if (cts.IsCancellationRequested)
 					{

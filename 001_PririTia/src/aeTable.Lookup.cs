@@ -27,7 +27,7 @@ public partial class aeTable
 				if (sourceNames[s] == name)
 				{
 					// The new column's index is the current column count, read before addColumn or
-					// Ae0x3qyy runs; adding the column first would shift the mapping by one.
+					// AddEmptyColumn runs; adding the column first would shift the mapping by one.
 					fieldMap.Add(ColumnNames.Count, s);
 					// Any of these three values as the text aggregation of a text field, or as the date
 					// aggregation of a date field, yields a number, so the column is numeric.
@@ -47,7 +47,7 @@ public partial class aeTable
 					{
 						// Source types other than 1, 2 and 3 still get a column and a map entry,
 						// but no branch below fills it.
-						Ae0x3qyy(name);
+						AddEmptyColumn(name);
 					}
 
 					// Only the first source column with a matching name is used; names not found

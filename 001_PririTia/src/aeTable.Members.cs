@@ -32,16 +32,16 @@ namespace PririTia
         internal void InterpertTextColumns(List<List<string>> lines, bool hasHeaders, string dateFormat, Dictionary<int, string> formats, string decimalSeparator, string thousandsSeparator)
             => Ae9jgk(lines, hasHeaders, dateFormat, formats ?? new Dictionary<int, string>(), decimalSeparator, thousandsSeparator);
 
-        public void addOtherColumn(string name) => Ae0x3qyy(name);
+        public void addOtherColumn(string name) => AddEmptyColumn(name);
 
         /// <summary>Keeps the rows that are not blank (see aeCompareColumnsNeither).</summary>
         public aeTable AeQ1z0xK(bool onlyBlank, bool checkAllColumnsForBlank) => aeCompareColumnsNeither(onlyBlank, checkAllColumnsForBlank);
 
-        public void aeCastStrToDt(int column, DateTime?[] values) => AexkgX(column, values);
+        public void aeCastStrToDt(int column, DateTime?[] values) => SetColumn(column, values);
 
-        public void aeCastDtToStr(int column, string[] values) => AexkgX(column, values);
+        public void aeCastDtToStr(int column, string[] values) => SetColumn(column, values);
 
-        public void aeCastDtToDbl(int column, double?[] values) => AexkgX(column, values);
+        public void aeCastDtToDbl(int column, double?[] values) => SetColumn(column, values);
 
         /// <summary>Number column to dates (spreadsheet serials, or periods by the format key).</summary>
         public void Aej7qbB(int column, string format) => aeCastStrToDbl(column, format);
@@ -100,7 +100,7 @@ namespace PririTia
                 }
                 result[row] = value;
             }
-            AexkgX(column, result);
+            SetColumn(column, result);
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace PririTia
                 }
                 result[row] = aeCore.AeKYgJ(value, numberFormat);
             }
-            AexkgX(column, result);
+            SetColumn(column, result);
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace PririTia
                 if (date.HasValue && toUniversal) date = date.Value.ToUniversalTime();
                 result[row] = date;
             }
-            AexkgX(column, result);
+            SetColumn(column, result);
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace PririTia
                     result[row] = string.IsNullOrEmpty(pattern) ? values[row].Value.ToString(culture) : values[row].Value.ToString(pattern, culture);
                 }
             }
-            AexkgX(column, result);
+            SetColumn(column, result);
         }
 
         /// <summary>
@@ -402,7 +402,7 @@ namespace PririTia
             int type = firstType == 0 ? secondType : (secondType == 0 || secondType == firstType ? firstType : 1);
             if (type == 0)
             {
-                result.Ae0x3qyy(name);
+                result.AddEmptyColumn(name);
                 return;
             }
             if (type == 2)
@@ -592,7 +592,7 @@ namespace PririTia
                 }
                 else
                 {
-                    result.Ae0x3qyy(ColumnNames[column]);
+                    result.AddEmptyColumn(ColumnNames[column]);
                 }
             }
 

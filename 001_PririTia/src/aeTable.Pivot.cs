@@ -250,7 +250,7 @@ namespace PririTia
                 }
                 else
                 {
-                    aeClone.Ae0x3qyy(ColumnNames[col]);
+                    aeClone.AddEmptyColumn(ColumnNames[col]);
                 }
                 // Checked after each column is built; the step stops with a message that includes
                 // the checked value when it is below 100.
@@ -321,7 +321,7 @@ namespace PririTia
                 // Other output types get header-only columns, and no values are moved into them.
                 for (int col = columnOffset; col < columnOffset + keyIndex.Count; col++)
                 {
-                    aeClone.Ae0x3qyy(keyIndex[col]);
+                    aeClone.AddEmptyColumn(keyIndex[col]);
                 }
             }
             //transfer values  

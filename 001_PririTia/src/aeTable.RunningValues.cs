@@ -132,7 +132,7 @@ namespace PririTia
                     }
                     if (ColumnTypeCodes[index] != 2)
                     {
-                        AexkgX(index, values);
+                        SetColumn(index, values);
                     }
                     else
                     {
@@ -236,7 +236,7 @@ namespace PririTia
                     }
                     if (ColumnTypeCodes[index] != 2)
                     {
-                        AexkgX(index, values);
+                        SetColumn(index, values);
                     }
                     else
                     {
@@ -595,7 +595,7 @@ namespace PririTia
                     }
                     if (ColumnTypeCodes[index] != 2)
                     {
-                        AexkgX(index, values);
+                        SetColumn(index, values);
                     }
                     else
                     {
@@ -855,7 +855,7 @@ namespace PririTia
                     }
                     if (ColumnTypeCodes[index] != 2)
                     {
-                        AexkgX(index, values);
+                        SetColumn(index, values);
                     }
                     else
                     {

@@ -220,11 +220,11 @@ namespace PririTia
                                 }
                             }
                             // Keys were filtered to ColumnTypeCodes == 2, so the else branch writes the row
-                            // to NumberData. The AexkgX branch runs only if the flag has changed
+                            // to NumberData. The SetColumn branch runs only if the flag has changed
                             // during this call.
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -254,7 +254,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -288,7 +288,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -320,7 +320,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -453,7 +453,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -478,7 +478,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -505,7 +505,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -530,7 +530,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -692,7 +692,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -717,7 +717,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -745,7 +745,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -770,7 +770,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {

@@ -45,7 +45,7 @@ namespace PririTia
 
                 if (columnIndex < 0)
                 {
-                    Ae0x3qyy(keyColumns[keyIndex]);
+                    AddEmptyColumn(keyColumns[keyIndex]);
                     // This assumes the added column takes the highest index, one less than the
                     // column count. The value is not read again in this loop.
                     columnIndex = ColumnNames.Count - 1;
@@ -86,15 +86,15 @@ namespace PririTia
                         {
                             if (sourceType == 1)
                             {
-                                AexkgX(targetIndex, new string[RowCount]);
+                                SetColumn(targetIndex, new string[RowCount]);
                             }
                             else if (sourceType == 2)
                             {
-                                AexkgX(targetIndex, new Nullable<double>[RowCount]);
+                                SetColumn(targetIndex, new Nullable<double>[RowCount]);
                             }
                             else if (sourceType == 3)
                             {
-                                AexkgX(targetIndex, new Nullable<DateTime>[RowCount]);
+                                SetColumn(targetIndex, new Nullable<DateTime>[RowCount]);
                             }
                         }
                     }
@@ -114,15 +114,15 @@ namespace PririTia
                         {
                             if (sourceType == 1)
                             {
-                                AexkgX(targetIndex, new string[RowCount]);
+                                SetColumn(targetIndex, new string[RowCount]);
                             }
                             else if (sourceType == 2)
                             {
-                                AexkgX(targetIndex, new Nullable<double>[RowCount]);
+                                SetColumn(targetIndex, new Nullable<double>[RowCount]);
                             }
                             else if (sourceType == 3)
                             {
-                                AexkgX(targetIndex, new Nullable<DateTime>[RowCount]);
+                                SetColumn(targetIndex, new Nullable<DateTime>[RowCount]);
                             }
                         }
 
@@ -904,7 +904,7 @@ namespace PririTia
                     else
                     {
                         // An untyped source column is added by name only, with no values.
-                        result.Ae0x3qyy(source.GetColumnLabel(extraColumn));
+                        result.AddEmptyColumn(source.GetColumnLabel(extraColumn));
                     }
 
                     // Cancellation is checked after each extra column is added, so result keeps

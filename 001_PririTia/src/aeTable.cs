@@ -449,7 +449,7 @@ namespace PririTia
         /// Type 0 registers a name and a position with no data behind it. Readers return a
         /// null-filled array of the row count for it.
         /// </summary>
-        public void Ae0x3qyy(string Ae9v2jYY)
+        public void AddEmptyColumn(string Ae9v2jYY)
         {
             int pos = ColumnNames.Count;
             ColumnNames.Add(pos, Ae9v2jYY?.Trim());
@@ -460,7 +460,7 @@ namespace PririTia
         /// The indexer throws KeyNotFoundException when the position was never added. Old storage
         /// is removed only for types 1 to 3 before the column is re-added as text.
         /// </summary>
-        public void AexkgX(int AevG6gx, string[] AeVG3qb)
+        public void SetColumn(int AevG6gx, string[] AeVG3qb)
         {
             if (ColumnTypeCodes[AevG6gx] == 1)
             {
@@ -483,7 +483,7 @@ namespace PririTia
             ColumnTypeCodes[AevG6gx] = 1;
         }
 
-        public void AexkgX(int AevG6gx, double?[] AeVG3qb)
+        public void SetColumn(int AevG6gx, double?[] AeVG3qb)
         {
             if (ColumnTypeCodes[AevG6gx] == 1)
             {
@@ -504,7 +504,7 @@ namespace PririTia
             ColumnTypeCodes[AevG6gx] = 2;
         }
 
-        public void AexkgX(int AevG6gx, DateTime?[] AeVG3qb)
+        public void SetColumn(int AevG6gx, DateTime?[] AeVG3qb)
         {
             if (ColumnTypeCodes[AevG6gx] == 1)
             {

@@ -48,7 +48,7 @@ namespace PririTia
                 }
                 if (columnIndex < 0)
                 {
-                    Ae0x3qyy(keyColumns[i]);
+                    AddEmptyColumn(keyColumns[i]);
                 }
             }
             foreach (int key in ColumnNames.Keys)
@@ -75,9 +75,9 @@ namespace PririTia
                         // array sized to this table's row count.
                         if (ownType == 0)
                         {
-                            if (sourceType == 1) AexkgX(keyIndex, new string[RowCount]);
-                            else if (sourceType == 2) AexkgX(keyIndex, new double?[RowCount]);
-                            else if (sourceType == 3) AexkgX(keyIndex, new DateTime?[RowCount]);
+                            if (sourceType == 1) SetColumn(keyIndex, new string[RowCount]);
+                            else if (sourceType == 2) SetColumn(keyIndex, new double?[RowCount]);
+                            else if (sourceType == 3) SetColumn(keyIndex, new DateTime?[RowCount]);
                         }
                     }
                 }
@@ -90,9 +90,9 @@ namespace PririTia
                         int sourceType = sourceTable.GetColumnType(sourceKey);
                         if (ownType == 0)
                         {
-                            if (sourceType == 1) AexkgX(valueIndex, new string[RowCount]);
-                            else if (sourceType == 2) AexkgX(valueIndex, new double?[RowCount]);
-                            else if (sourceType == 3) AexkgX(valueIndex, new DateTime?[RowCount]);
+                            if (sourceType == 1) SetColumn(valueIndex, new string[RowCount]);
+                            else if (sourceType == 2) SetColumn(valueIndex, new double?[RowCount]);
+                            else if (sourceType == 3) SetColumn(valueIndex, new DateTime?[RowCount]);
                         }
                         // Columns whose types differ from the source, or that exist only in the
                         // source, are collected here. The list is not read again in this method.
@@ -568,7 +568,7 @@ namespace PririTia
                 {
                     // Columns of any other type, including type 0, are added to the result by name
                     // only, with no data.
-                    resultTable.Ae0x3qyy(ColumnNames[j]);
+                    resultTable.AddEmptyColumn(ColumnNames[j]);
                 }
                 // Cancellation is checked once per column, so any columns already added stay in
                 // resultTable.

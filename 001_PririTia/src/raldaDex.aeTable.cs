@@ -191,8 +191,8 @@ namespace PririTia
                         else
                         {
                             // A column type other than 1, 2 or 3, or a type whose data is missing,
-                            // is added by name through Ae0x3qyy.
-                            result.Ae0x3qyy(name);
+                            // is added by name through AddEmptyColumn.
+                            result.AddEmptyColumn(name);
                         }
                         if (cts.IsCancellationRequested)
                         {
@@ -423,7 +423,7 @@ namespace PririTia
                     }
                     else if (this.ColumnTypeCodes[column] != 3)
                     {
-                        result.Ae0x3qyy(this.ColumnNames[column]);
+                        result.AddEmptyColumn(this.ColumnNames[column]);
                     }
                     else
                     {
@@ -788,7 +788,7 @@ namespace PririTia
                     }
                     else if (ColumnTypeCodes[column] != 3)
                     {
-                        result.Ae0x3qyy(ColumnNames[column]);
+                        result.AddEmptyColumn(ColumnNames[column]);
                     }
                     else
                     {

@@ -266,11 +266,11 @@ namespace PririTia.alleLix
                             }
                             else
                             {
-                                table.Ae0x3qyy(d);
+                                table.AddEmptyColumn(d);
                             }
                         }
                     }
-                    if (!add) table.Ae0x3qyy(d);
+                    if (!add) table.AddEmptyColumn(d);
                 }
                 table.AeY3gY();
                 result = table;
@@ -378,7 +378,7 @@ namespace PririTia.alleLix
                         {
                             // Columns of unknown type are carried over by name only, with no
                             // values.
-                            sorted.Ae0x3qyy(result.GetColumnLabel(i));
+                            sorted.AddEmptyColumn(result.GetColumnLabel(i));
                         }
                     }
                     sorted.AeY3gY();
@@ -637,11 +637,11 @@ namespace PririTia.alleLix
                             }
                             else
                             {
-                                table.Ae0x3qyy(d);
+                                table.AddEmptyColumn(d);
                             }
                         }
                     }
-                    if (!add) table.Ae0x3qyy(d);
+                    if (!add) table.AddEmptyColumn(d);
                 }
                 table.AeY3gY();
                 // The status is copied across because the rebuilt table starts without one.
@@ -747,7 +747,7 @@ namespace PririTia.alleLix
                         }
                         else
                         {
-                            sorted.Ae0x3qyy(result.GetColumnLabel(i));
+                            sorted.AddEmptyColumn(result.GetColumnLabel(i));
                         }
                     }
                     sorted.AeY3gY();

@@ -1153,7 +1153,7 @@ namespace PririTia.alleLix
                         if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.ColumnNames[c]); }
                         else if (result.ColumnTypeCodes[c] == 2) { valueColumns.Add(c); }
                         else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.ColumnNames[c]); }
-                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.ColumnNames[c]); }
+                        else if (result.ColumnTypeCodes[c] == 0) { merged.AddEmptyColumn(result.ColumnNames[c]); }
                     }
                     List<string> doneMetrics = new List<string>();
                     for (int k = 0; k < valueColumns.Count; k++)
@@ -1260,7 +1260,7 @@ namespace PririTia.alleLix
                         if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.ColumnNames[c]); }
                         else if (result.ColumnTypeCodes[c] == 2) { valueColumns.Add(c); }
                         else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.ColumnNames[c]); }
-                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.ColumnNames[c]); }
+                        else if (result.ColumnTypeCodes[c] == 0) { merged.AddEmptyColumn(result.ColumnNames[c]); }
                     }
                     List<string> doneMetrics = new List<string>();
                     for (int k = 0; k < valueColumns.Count; k++)

@@ -1849,7 +1849,7 @@ namespace PririTia.belveVia
                         }
                         else if (combinedData.ColumnTypeCodes[i] == 0)
                         {
-                           differenceData.Ae0x3qyy(combinedData.ColumnNames[i]);
+                           differenceData.AddEmptyColumn(combinedData.ColumnNames[i]);
                         }
                      }
 

@@ -578,7 +578,7 @@ namespace PririTia.brabeBex {
             // A mask column with no data still gets an empty column, so the output matches the
             // requested fields.
             if (!found) {
-              output.Ae0x3qyy(header);
+              output.AddEmptyColumn(header);
             }
           }
         }

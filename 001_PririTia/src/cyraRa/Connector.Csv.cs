@@ -519,7 +519,7 @@ namespace PririTia.cyraRa
                                     else if (reportTable.ColumnTypeCodes[j] != 0) { break; }
                                     else
                                     {
-                                        selected.Ae0x3qyy(field);
+                                        selected.AddEmptyColumn(field);
                                         break;
                                     }
                                 }
@@ -527,7 +527,7 @@ namespace PririTia.cyraRa
                             // A requested field missing from the report still gets an empty
                             // column, so every list's table has the same column set before
                             // appending.
-                            if (!found) { selected.Ae0x3qyy(field); }
+                            if (!found) { selected.AddEmptyColumn(field); }
                         }
                         if (includeExtra)
                         {
@@ -555,7 +555,7 @@ namespace PririTia.cyraRa
                                         else if (reportTable.ColumnTypeCodes[j] != 0) { break; }
                                         else
                                         {
-                                            selected.Ae0x3qyy(reportTable.ColumnNames[j]);
+                                            selected.AddEmptyColumn(reportTable.ColumnNames[j]);
                                             break;
                                         }
                                     }
@@ -720,13 +720,13 @@ namespace PririTia.cyraRa
                             else if (table.ColumnTypeCodes[i] != 0) { break; }
                             else
                             {
-                                selected.Ae0x3qyy(field);
+                                selected.AddEmptyColumn(field);
                                 break;
                             }
                         }
                     }
                     // A field the source lacks becomes an empty column so the layout stays fixed.
-                    if (!found) { selected.Ae0x3qyy(field); }
+                    if (!found) { selected.AddEmptyColumn(field); }
                 }
                 selected.AeY3gY();
                 table = selected;
@@ -819,12 +819,12 @@ namespace PririTia.cyraRa
                                     break;
                                 }
                                 else if (activity.ColumnTypeCodes[m] != 0) { break; }
-                                else { activitySelected.Ae0x3qyy(activityField); break; }
+                                else { activitySelected.AddEmptyColumn(activityField); break; }
                             }
                         }
                         // Missing activity fields become empty columns so the join below always
                         // sees the full set.
-                        if (!matched) { activitySelected.Ae0x3qyy(activityField); }
+                        if (!matched) { activitySelected.AddEmptyColumn(activityField); }
                     }
                     activitySelected.AeY3gY();
                     activity = activitySelected;

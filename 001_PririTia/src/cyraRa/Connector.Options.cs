@@ -316,7 +316,7 @@ namespace PririTia.cyraRa
                                 // per filter entry.
                                 if (!found)
                                 {
-                                    filtered.Ae0x3qyy(columnName);
+                                    filtered.AddEmptyColumn(columnName);
                                 }
                             }
                             // The filtered table replaces the downloaded one, and columns not

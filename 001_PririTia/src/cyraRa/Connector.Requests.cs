@@ -661,7 +661,7 @@ namespace PririTia.cyraRa
                     // matches the shortened column lists.
                     x.RowCount = 0;
                     x.AeY3gY(); //adds rows
-                    if (metricColumnNbr > -1) { x.AexkgX(metricColumnNbr, x.AeQ1wjJ(metricColumnNbr, raldaDex.g[2548])); }
+                    if (metricColumnNbr > -1) { x.SetColumn(metricColumnNbr, x.AeQ1wjJ(metricColumnNbr, raldaDex.g[2548])); }
 
                     //3. add the rows that passed the date filter
                     if (q.RowCount == 0) { q = x; } else { q.Aeqgv7z(x); } //adds rows
@@ -737,11 +737,11 @@ namespace PririTia.cyraRa
                 {
                     // Columns with type code 0 get no data list; they are skipped when rows are
                     // copied.
-                    x.Ae0x3qyy(q.ColumnNames[i]);
+                    x.AddEmptyColumn(q.ColumnNames[i]);
                 }
             }
-            if (indexCampaignId > -1) { q.AexkgX(indexCampaignId, q.AeQ1wjJ(indexCampaignId, raldaDex.g[2548])); }
-            if (indexCampaignName > -1) { q.AexkgX(indexCampaignName, q.AeQ1wjJ(indexCampaignName, raldaDex.g[2548])); }
+            if (indexCampaignId > -1) { q.SetColumn(indexCampaignId, q.AeQ1wjJ(indexCampaignId, raldaDex.g[2548])); }
+            if (indexCampaignName > -1) { q.SetColumn(indexCampaignName, q.AeQ1wjJ(indexCampaignName, raldaDex.g[2548])); }
             //loop through all rows of q and add to x if status is "done"
             for (int i = 0; i < q.RowCount; i++)
             {

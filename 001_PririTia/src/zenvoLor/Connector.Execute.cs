@@ -206,7 +206,7 @@ namespace PririTia.zenvoLor
                                             // must happen before the conversion.
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
                                             List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
-                                            returnTable.AexkgX(i, dtConvertedCols);
+                                            returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
                                         {
@@ -379,7 +379,7 @@ namespace PririTia.zenvoLor
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
                                             List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
-                                            returnTable.AexkgX(i, dtConvertedCols);
+                                            returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
                                         {
@@ -527,7 +527,7 @@ namespace PririTia.zenvoLor
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
                                             List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
-                                            returnTable.AexkgX(i, dtConvertedCols);
+                                            returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
                                         {
@@ -670,7 +670,7 @@ namespace PririTia.zenvoLor
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
                                             List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
-                                            returnTable.AexkgX(i, dtConvertedCols);
+                                            returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
                                         {
@@ -882,7 +882,7 @@ namespace PririTia.zenvoLor
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
                                             List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
-                                            returnTable.AexkgX(i, dtConvertedCols);
+                                            returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
                                         {
@@ -956,12 +956,12 @@ namespace PririTia.zenvoLor
                 // type code 3 is left unchanged, so it is not converted a second time.
                 if (MonitorMe.ColumnNames[i].Contains(raldaDex.g[3408]))
                 {
-                    if (MonitorMe.ColumnTypeCodes[i] != 3) MonitorMe.AexkgX(i, MonitorMe.Ae3j1w4z8j(i));
+                    if (MonitorMe.ColumnTypeCodes[i] != 3) MonitorMe.SetColumn(i, MonitorMe.Ae3j1w4z8j(i));
                 }
                 else if (!Ae1xQ2b4w.Contains(MonitorMe.ColumnNames[i]))
                 {
                     // Is number but not a column that needs to be a string.
-                    if (MonitorMe.ColumnTypeCodes[i] != 2) MonitorMe.AexkgX(i, MonitorMe.Ae0ywW(i));
+                    if (MonitorMe.ColumnTypeCodes[i] != 2) MonitorMe.SetColumn(i, MonitorMe.Ae0ywW(i));
                 }
             }
 

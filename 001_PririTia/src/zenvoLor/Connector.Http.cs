@@ -78,7 +78,7 @@ namespace PririTia.zenvoLor
                                     {
                                         page.addColumn(textColumns[col], columnNames[col]);
                                         var dates = page.Ae3j1w4z8j(col);
-                                        page.AexkgX(col, dates);
+                                        page.SetColumn(col, dates);
                                     }
                                     else
                                         page.addColumn(textColumns[col], columnNames[col]);

@@ -1096,7 +1096,7 @@ namespace PririTia.zenvoLor
                         }
                         else
                         {
-                            result.Ae0x3qyy(table.ColumnNames[j]);
+                            result.AddEmptyColumn(table.ColumnNames[j]);
                         }
                     }
                     // This runs once, after all columns have been added to the result and before

@@ -749,7 +749,7 @@ internal partial class Connector
             if (!Ae1xQ2b4w.Contains(combined.ColumnNames[i]) &&
                 combined.ColumnTypeCodes[i] != 2)
             {
-                combined.AexkgX(i, combined.Ae0ywW(i));
+                combined.SetColumn(i, combined.Ae0ywW(i));
             }
         }
 
@@ -802,7 +802,7 @@ internal partial class Connector
                                 }
                                 else
                                 {
-                                    output.Ae0x3qyy(column + suffix);
+                                    output.AddEmptyColumn(column + suffix);
                                     break;
                                 }
                             }
@@ -829,7 +829,7 @@ internal partial class Connector
                                 }
                                 else
                                 {
-                                    output.Ae0x3qyy(names[i]);
+                                    output.AddEmptyColumn(names[i]);
                                 }
                             }
                         }
@@ -838,7 +838,7 @@ internal partial class Connector
                     {
                         // A requested column that was not returned still gets an empty column, so
                         // the output keeps every requested column in request order.
-                        output.Ae0x3qyy(column);
+                        output.AddEmptyColumn(column);
                     }
                 }
             }
