@@ -72,7 +72,7 @@ namespace PririTia
         /// <summary>Any column's values as text (AejWzX).</summary>
         internal string[] ColumnAsText(int column) => AejWzX(column);
 
-        internal string[] _column(int column) => Aex6jWQ(column);
+        internal string[] _column(int column) => GetTextColumn(column);
 
         internal string[] _stringView_Column(int column, List<int> rows) => Aeqb9j6y(column, rows);
 
@@ -80,7 +80,7 @@ namespace PririTia
 
         internal int[] _intView_Column(int column, List<int> rows) => Aexb2z(column, rows);
 
-        internal double?[] _value_Column(int column) => Aej6vW0j(column);
+        internal double?[] _value_Column(int column) => GetNumberColumn(column);
 
         internal double?[] _vValues_Column(int column, List<int> rows) => AeqQ6b9v(column, rows);
 

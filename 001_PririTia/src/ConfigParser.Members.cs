@@ -168,11 +168,11 @@ namespace PririTia
 
         private static string SetCellFormula(ColumnParser table, int column, string name, string value) => table.Ae0jxxJ(column, name, value);
 
-        private static string[] GetRow(ColumnParser table, int column) => table.Aex6jWQ(column);
+        private static string[] GetRow(ColumnParser table, int column) => table.GetTextColumn(column);
 
-        private static double?[] GetColumnValues(ColumnParser table, int column) => table.Aej6vW0j(column);
+        private static double?[] GetColumnValues(ColumnParser table, int column) => table.GetNumberColumn(column);
 
-        private static DateTime?[] GetValueAt(ColumnParser table, int column) => table.Aex4jYb(column);
+        private static DateTime?[] GetValueAt(ColumnParser table, int column) => table.GetDateColumn(column);
 
         private static string[] GetRowValues(ColumnParser table, int column) => table.AejWzX(column);
 

@@ -57,11 +57,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         // string[], double?[] and DateTime?[] arrays used in the distinct branch.
                         // Any other code passes only the header through AddEmptyColumn.
                         if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), name); }
+                        { result.addColumn(source.GetDateColumn(i), name); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), name); }
+                        { result.addColumn(source.GetNumberColumn(i), name); }
                         else if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), name); }
+                        { result.addColumn(source.GetTextColumn(i), name); }
                         else
                         { result.AddEmptyColumn(name); }
                     }
@@ -160,11 +160,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     if (!sortColumns.Contains(i))
                     {
                         if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                        { result.addColumn(source.GetTextColumn(i), headers[i]); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                        { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                         else if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                        { result.addColumn(source.GetDateColumn(i), headers[i]); }
                         else
                         { result.AddEmptyColumn(headers[i]); }
                     }
@@ -183,11 +183,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
 
                         if (types[index] == 1)
-                        { result.addColumn(source.Aex6jWQ(index), headers[index]); }
+                        { result.addColumn(source.GetTextColumn(index), headers[index]); }
                         else if (types[index] == 2)
-                        { result.addColumn(source.Aej6vW0j(index), headers[index]); }
+                        { result.addColumn(source.GetNumberColumn(index), headers[index]); }
                         else if (types[index] == 3)
-                        { result.addColumn(source.Aex4jYb(index), headers[index]); }
+                        { result.addColumn(source.GetDateColumn(index), headers[index]); }
                         else
                         { result.AddEmptyColumn(headers[index]); }
                     }
@@ -237,11 +237,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     if (!sortColumns.Contains(i))
                     {
                         if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                        { result.addColumn(source.GetTextColumn(i), headers[i]); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                        { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                         else if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                        { result.addColumn(source.GetDateColumn(i), headers[i]); }
                         else
                         { result.AddEmptyColumn(headers[i]); }
                     }
@@ -259,11 +259,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
 
                         if (types[index] == 1)
-                        { result.addColumn(source.Aex6jWQ(index), headers[index]); }
+                        { result.addColumn(source.GetTextColumn(index), headers[index]); }
                         else if (types[index] == 2)
-                        { result.addColumn(source.Aej6vW0j(index), headers[index]); }
+                        { result.addColumn(source.GetNumberColumn(index), headers[index]); }
                         else if (types[index] == 3)
-                        { result.addColumn(source.Aex4jYb(index), headers[index]); }
+                        { result.addColumn(source.GetDateColumn(index), headers[index]); }
                         else
                         { result.AddEmptyColumn(headers[index]); }
                     }
@@ -313,11 +313,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     if (!sortColumns.Contains(i))
                     {
                         if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                        { result.addColumn(source.GetTextColumn(i), headers[i]); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                        { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                         else if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                        { result.addColumn(source.GetDateColumn(i), headers[i]); }
                         else
                         { result.AddEmptyColumn(headers[i]); }
                     }
@@ -335,11 +335,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
 
                         if (types[index] == 1)
-                        { result.addColumn(source.Aex6jWQ(index), headers[index]); }
+                        { result.addColumn(source.GetTextColumn(index), headers[index]); }
                         else if (types[index] == 2)
-                        { result.addColumn(source.Aej6vW0j(index), headers[index]); }
+                        { result.addColumn(source.GetNumberColumn(index), headers[index]); }
                         else if (types[index] == 3)
-                        { result.addColumn(source.Aex4jYb(index), headers[index]); }
+                        { result.addColumn(source.GetDateColumn(index), headers[index]); }
                         else
                         { result.AddEmptyColumn(headers[index]); }
                     }
@@ -766,11 +766,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         if (!columnNames.Contains(headers[i]))
                         {
                             if (types[i] == 3)
-                            { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                            { result.addColumn(source.GetDateColumn(i), headers[i]); }
                             else if (types[i] == 2)
-                            { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                            { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                             else if (types[i] == 1)
-                            { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                            { result.addColumn(source.GetTextColumn(i), headers[i]); }
                             else
                             { result.AddEmptyColumn(headers[i]); }
                         }
@@ -788,11 +788,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         if (!columnLetters.Contains(sCol))
                         {
                             if (types[i] == 3)
-                            { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                            { result.addColumn(source.GetDateColumn(i), headers[i]); }
                             else if (types[i] == 2)
-                            { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                            { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                             else if (types[i] == 1)
-                            { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                            { result.addColumn(source.GetTextColumn(i), headers[i]); }
                             else
                             { result.AddEmptyColumn(headers[i]); }
                         }
@@ -905,11 +905,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
 
                         if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                        { result.addColumn(source.GetDateColumn(i), headers[i]); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                        { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                         else if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                        { result.addColumn(source.GetTextColumn(i), headers[i]); }
                         else
                         { result.AddEmptyColumn(headers[i]); }
 
@@ -1046,11 +1046,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
 
                         if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                        { result.addColumn(source.GetDateColumn(i), headers[i]); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                        { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                         else if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                        { result.addColumn(source.GetTextColumn(i), headers[i]); }
                         else
                         { result.AddEmptyColumn(headers[i]); }
 
@@ -1162,11 +1162,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     if (index < source.ColumnNames.Count)
                     {
                         if (types[index] == 1)
-                        { picked.addColumn(source.Aex6jWQ(index), headers[index]); }
+                        { picked.addColumn(source.GetTextColumn(index), headers[index]); }
                         else if (types[index] == 2)
-                        { picked.addColumn(source.Aej6vW0j(index), headers[index]); }
+                        { picked.addColumn(source.GetNumberColumn(index), headers[index]); }
                         else if (types[index] == 3)
-                        { picked.addColumn(source.Aex4jYb(index), headers[index]); }
+                        { picked.addColumn(source.GetDateColumn(index), headers[index]); }
                         else
                         { picked.AddEmptyColumn(headers[index]); }
                     }

@@ -45,15 +45,15 @@ namespace PririTia
                             // gives a named empty column.
                             if (dtcoltypes[i] == 3)
                             {
-                                dttemp.addColumn(dt.Aex4jYb(i), tm);
+                                dttemp.addColumn(dt.GetDateColumn(i), tm);
                             }
                             else if (dtcoltypes[i] == 2)
                             {
-                                dttemp.addColumn(dt.Aej6vW0j(i), tm);
+                                dttemp.addColumn(dt.GetNumberColumn(i), tm);
                             }
                             else if (dtcoltypes[i] == 1)
                             {
-                                dttemp.addColumn(dt.Aex6jWQ(i), tm);
+                                dttemp.addColumn(dt.GetTextColumn(i), tm);
                             }
                             else
                             {
@@ -95,15 +95,15 @@ namespace PririTia
                             {
                                 if (dtcoltypes[columnToChoose] == 1)
                                 {
-                                    dttemp.addColumn(dt.Aex6jWQ(columnToChoose), dtcolnames[columnToChoose]);
+                                    dttemp.addColumn(dt.GetTextColumn(columnToChoose), dtcolnames[columnToChoose]);
                                 }
                                 else if (dtcoltypes[columnToChoose] == 2)
                                 {
-                                    dttemp.addColumn(dt.Aej6vW0j(columnToChoose), dtcolnames[columnToChoose]);
+                                    dttemp.addColumn(dt.GetNumberColumn(columnToChoose), dtcolnames[columnToChoose]);
                                 }
                                 else if (dtcoltypes[columnToChoose] == 3)
                                 {
-                                    dttemp.addColumn(dt.Aex4jYb(columnToChoose), dtcolnames[columnToChoose]);
+                                    dttemp.addColumn(dt.GetDateColumn(columnToChoose), dtcolnames[columnToChoose]);
                                 }
                                 else
                                 {
@@ -215,15 +215,15 @@ namespace PririTia
                         {
                             if (dtcoltypes[i] == 1)
                             {
-                                dtreorder.addColumn(dt.Aex6jWQ(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetTextColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 2)
                             {
-                                dtreorder.addColumn(dt.Aej6vW0j(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetNumberColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 3)
                             {
-                                dtreorder.addColumn(dt.Aex4jYb(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetDateColumn(i), dtcolnames[i]);
                             }
                             else
                             {
@@ -253,15 +253,15 @@ namespace PririTia
                         }
                         if (dtcoltypes[v] == 1)
                         {
-                            dtreorder.addColumn(dt.Aex6jWQ(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetTextColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 2)
                         {
-                            dtreorder.addColumn(dt.Aej6vW0j(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetNumberColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 3)
                         {
-                            dtreorder.addColumn(dt.Aex4jYb(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetDateColumn(v), dtcolnames[v]);
                         }
                         else
                         {
@@ -326,15 +326,15 @@ namespace PririTia
                             if (dtcoltypes[i] == 1)
                             {
                                 
-                                dtreorder.addColumn(dt.Aex6jWQ(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetTextColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 2)
                             {
-                                dtreorder.addColumn(dt.Aej6vW0j(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetNumberColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 3)
                             {
-                                dtreorder.addColumn(dt.Aex4jYb(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetDateColumn(i), dtcolnames[i]);
                             }
                             else
                             {
@@ -362,15 +362,15 @@ namespace PririTia
                         }
                         if (dtcoltypes[v] == 1)
                         {
-                            dtreorder.addColumn(dt.Aex6jWQ(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetTextColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 2)
                         {
-                            dtreorder.addColumn(dt.Aej6vW0j(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetNumberColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 3)
                         {
-                            dtreorder.addColumn(dt.Aex4jYb(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetDateColumn(v), dtcolnames[v]);
                         }
                         else
                         {
@@ -431,15 +431,15 @@ namespace PririTia
                         {
                             if (dtcoltypes[i] == 1)
                             {
-                                dtreorder.addColumn(dt.Aex6jWQ(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetTextColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 2)
                             {
-                                dtreorder.addColumn(dt.Aej6vW0j(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetNumberColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 3)
                             {
-                                dtreorder.addColumn(dt.Aex4jYb(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetDateColumn(i), dtcolnames[i]);
                             }
                             else
                             {
@@ -467,15 +467,15 @@ namespace PririTia
                         }
                         if (dtcoltypes[v] == 1)
                         {
-                            dtreorder.addColumn(dt.Aex6jWQ(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetTextColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 2)
                         {
-                            dtreorder.addColumn(dt.Aej6vW0j(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetNumberColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 3)
                         {
-                            dtreorder.addColumn(dt.Aex4jYb(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetDateColumn(v), dtcolnames[v]);
                         }
                         else
                         {

@@ -326,7 +326,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             //Handle String columns
             if (columnType == 1)
             {
-                string[] sourceValues = currentTable.Aex6jWQ(column);
+                string[] sourceValues = currentTable.GetTextColumn(column);
                 // Slots with no matching column in the other table stay null, so rows coming from
                 // the other table are blank in this column.
                 string[] values = new string[totalRowCount];
@@ -343,7 +343,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     // and the last one wins.
                     if (columnName == otherTable.GetColumnLabel(otherColumn) && otherTable.GetColumnType(otherColumn) == 1)
                     {
-                        string[] otherValues = otherTable.Aex6jWQ(otherColumn);
+                        string[] otherValues = otherTable.GetTextColumn(otherColumn);
                         for (int row = 0; row < otherRowCount; row++)
                         {
                             values[row + currentRowCount] = otherValues[row];
@@ -355,7 +355,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             //Handle Double columns
             else if (columnType == 2)
             {
-                double?[] sourceValues = currentTable.Aej6vW0j(column);
+                double?[] sourceValues = currentTable.GetNumberColumn(column);
                 double?[] values = new double?[totalRowCount];
                 //add rows from this corresponding column into a new storage string
                 for (int row = 0; row < currentRowCount; row++)
@@ -367,7 +367,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 {
                     if (columnName == otherTable.GetColumnLabel(otherColumn) && otherTable.GetColumnType(otherColumn) == 2)
                     {
-                        double?[] otherValues = otherTable.Aej6vW0j(otherColumn);
+                        double?[] otherValues = otherTable.GetNumberColumn(otherColumn);
                         for (int row = 0; row < otherRowCount; row++)
                         {
                             values[row + currentRowCount] = otherValues[row];
@@ -379,7 +379,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             //Handle Timing columns
             else if (columnType == 3)
             {
-                DateTime?[] sourceValues = currentTable.Aex4jYb(column);
+                DateTime?[] sourceValues = currentTable.GetDateColumn(column);
                 DateTime?[] values = new DateTime?[totalRowCount];
                 //add rows from this corresponding column into a new storage string
                 for (int row = 0; row < currentRowCount; row++)
@@ -391,7 +391,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 {
                     if (columnName == otherTable.GetColumnLabel(otherColumn) && otherTable.GetColumnType(otherColumn) == 3)
                     {
-                        DateTime?[] otherValues = otherTable.Aex4jYb(otherColumn);
+                        DateTime?[] otherValues = otherTable.GetDateColumn(otherColumn);
                         for (int row = 0; row < otherRowCount; row++)
                         {
                             values[row + currentRowCount] = otherValues[row];
@@ -415,7 +415,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         if (otherTable.GetColumnType(otherColumn) == 1)
                         {
                             string[] values = new string[totalRowCount];
-                            string[] otherValues = otherTable.Aex6jWQ(otherColumn);
+                            string[] otherValues = otherTable.GetTextColumn(otherColumn);
                             for (int row = 0; row < otherRowCount; row++)
                             {
                                 values[row + currentRowCount] = otherValues[row];
@@ -425,7 +425,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (otherTable.GetColumnType(otherColumn) == 2)
                         {
                             double?[] values = new double?[totalRowCount];
-                            double?[] otherValues = otherTable.Aej6vW0j(otherColumn);
+                            double?[] otherValues = otherTable.GetNumberColumn(otherColumn);
                             for (int row = 0; row < otherRowCount; row++)
                             {
                                 values[row + currentRowCount] = otherValues[row];
@@ -435,7 +435,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         else if (otherTable.GetColumnType(otherColumn) == 3)
                         {
                             DateTime?[] values = new DateTime?[totalRowCount];
-                            DateTime?[] otherValues = otherTable.Aex4jYb(otherColumn);
+                            DateTime?[] otherValues = otherTable.GetDateColumn(otherColumn);
                             for (int row = 0; row < otherRowCount; row++)
                             {
                                 values[row + currentRowCount] = otherValues[row];
@@ -483,7 +483,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 if (!found)
                 {
                     string[] values = new string[totalRowCount];
-                    string[] sourceValues = otherTable.Aex6jWQ(column);
+                    string[] sourceValues = otherTable.GetTextColumn(column);
                     for (int row = 0; row < otherRowCount; row++)
                     {
                         values[row + currentRowCount] = sourceValues[row];
@@ -510,7 +510,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 if (!found)
                 {
                     double?[] values = new double?[totalRowCount];
-                    double?[] sourceValues = otherTable.Aej6vW0j(column);
+                    double?[] sourceValues = otherTable.GetNumberColumn(column);
                     for (int row = 0; row < otherRowCount; row++)
                     {
                         values[row + currentRowCount] = sourceValues[row];
@@ -537,7 +537,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 if (!found)
                 {
                     DateTime?[] values = new DateTime?[totalRowCount];
-                    DateTime?[] sourceValues = otherTable.Aex4jYb(column);
+                    DateTime?[] sourceValues = otherTable.GetDateColumn(column);
                     for (int row = 0; row < otherRowCount; row++)
                     {
                         values[row + currentRowCount] = sourceValues[row];

@@ -114,7 +114,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             if (columnTypes[columnIndex] == 1)
             {
                 // Cloned so the sort through ref cannot reorder the table's own column array.
-                string[] texts = (string[])table.Aex6jWQ(columnIndex).Clone();
+                string[] texts = (string[])table.GetTextColumn(columnIndex).Clone();
                 // Aev4z5zB reorders texts through the ref parameter. The loop below reads texts in
                 // sorted order and uses sortOrder[j] as the original row of sorted position j, so
                 // ranks land in the table's row order.
@@ -159,7 +159,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (columnTypes[columnIndex] == 2)
             {
-                double?[] numbers = (double?[])table.Aej6vW0j(columnIndex).Clone();
+                double?[] numbers = (double?[])table.GetNumberColumn(columnIndex).Clone();
                 sortOrder = Aev4z5zB(ref numbers, descending);
                 int rowCount = sortOrder.Count;
                 if (rowCount == 0)
@@ -191,7 +191,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (columnTypes[columnIndex] == 3)
             {
-                DateTime?[] dates = (DateTime?[])table.Aex4jYb(columnIndex).Clone();
+                DateTime?[] dates = (DateTime?[])table.GetDateColumn(columnIndex).Clone();
                 sortOrder = Aev4z5zB(ref dates, descending);
                 int rowCount = sortOrder.Count;
                 if (rowCount == 0)
@@ -507,19 +507,19 @@ public partial class WorkbookPane : INotifyPropertyChanged
             {
                 if (current.GetColumnType(i) == 1)
                 {
-                    string[] texts = (string[])current.Aex6jWQ(i).Clone();
+                    string[] texts = (string[])current.GetTextColumn(i).Clone();
                     copy.addColumn(texts, current.GetColumnLabel(i));
                     continue;
                 }
                 if (current.GetColumnType(i) == 2)
                 {
-                    double?[] numbers = (double?[])current.Aej6vW0j(i).Clone();
+                    double?[] numbers = (double?[])current.GetNumberColumn(i).Clone();
                     copy.addColumn(numbers, current.GetColumnLabel(i));
                     continue;
                 }
                 if (current.GetColumnType(i) == 3)
                 {
-                    DateTime?[] dates = (DateTime?[])current.Aex4jYb(i).Clone();
+                    DateTime?[] dates = (DateTime?[])current.GetDateColumn(i).Clone();
                     copy.addColumn(dates, current.GetColumnLabel(i));
                     continue;
                 }

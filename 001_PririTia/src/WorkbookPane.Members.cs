@@ -646,13 +646,13 @@ namespace PririTia
             if (columnType == 2 || (columnType == 1 && sortType == raldaDex.g[909]))
             {
                 numbers = columnType == 2
-                    ? (subset == null ? (double?[])table.Aej6vW0j(column).Clone() : table.AeqQ6b9v(column, subset))
+                    ? (subset == null ? (double?[])table.GetNumberColumn(column).Clone() : table.AeqQ6b9v(column, subset))
                     : (subset == null ? (double?[])table.AeJQ2ww(column).Clone() : table.AeWG8x(column, subset));
                 order = Aev4z5zB(ref numbers, descending);
             }
             else if (columnType == 3)
             {
-                dates = subset == null ? (DateTime?[])table.Aex4jYb(column).Clone() : table.AeQ1b6jb(column, subset);
+                dates = subset == null ? (DateTime?[])table.GetDateColumn(column).Clone() : table.AeQ1b6jb(column, subset);
                 order = Aev4z5zB(ref dates, descending);
             }
             else

@@ -361,7 +361,7 @@ namespace PririTia
                 int type = table.GetColumnType(col);
                 if (type == 1)
                 {
-                    String[] source = table.Aex6jWQ(col);
+                    String[] source = table.GetTextColumn(col);
                     // rowOrder is expected to hold exactly one source row index per row. For
                     // rowOrder [2,0,1], target is [s[2], s[0], s[1]].
                     String[] target = new String[rowCount];
@@ -376,7 +376,7 @@ namespace PririTia
                 }
                 else if (type == 2)
                 {
-                    Double?[] source = table.Aej6vW0j(col);
+                    Double?[] source = table.GetNumberColumn(col);
                     Double?[] target = new Double?[rowCount];
 
                     int k = 0;
@@ -389,7 +389,7 @@ namespace PririTia
                 }
                 else if (type == 3)
                 {
-                    DateTime?[] source = table.Aex4jYb(col);
+                    DateTime?[] source = table.GetDateColumn(col);
                     DateTime?[] target = new DateTime?[rowCount];
 
                     int k = 0;
@@ -649,17 +649,17 @@ namespace PririTia
                     if (source.GetColumnType(i) == 1)
                     {
                         // Cloned arrays keep the copy from sharing column storage with its source.
-                        String[] texts = (String[])source.Aex6jWQ(i).Clone();
+                        String[] texts = (String[])source.GetTextColumn(i).Clone();
                         copy.addColumn(texts, source.GetColumnLabel(i));
                     }
                     else if (source.GetColumnType(i) == 2)
                     {
-                        Double?[] numbers = (Double?[])source.Aej6vW0j(i).Clone();
+                        Double?[] numbers = (Double?[])source.GetNumberColumn(i).Clone();
                         copy.addColumn(numbers, source.GetColumnLabel(i));
                     }
                     else if (source.GetColumnType(i) == 3)
                     {
-                        DateTime?[] dates = (DateTime?[])source.Aex4jYb(i).Clone();
+                        DateTime?[] dates = (DateTime?[])source.GetDateColumn(i).Clone();
                         copy.addColumn(dates, source.GetColumnLabel(i));
                     }
                     else

@@ -1163,15 +1163,15 @@ namespace PririTia
                     // headers and columnTypes need a key for every index from 0 to Count - 1.
                     if (columnTypes[col] == 3)
                     {
-                        result.addColumn(current.Aex4jYb(col), headers[col]);
+                        result.addColumn(current.GetDateColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 2)
                     {
-                        result.addColumn(current.Aej6vW0j(col), headers[col]);
+                        result.addColumn(current.GetNumberColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 1)
                     {
-                        result.addColumn(current.Aex6jWQ(col), headers[col]);
+                        result.addColumn(current.GetTextColumn(col), headers[col]);
                     }
                     else if(columnTypes[col] == 10)
                     {
@@ -1215,15 +1215,15 @@ namespace PririTia
 
                     if (columnTypes[col] == 3)
                     {
-                        result.addColumn(current.Aex4jYb(col), headers[col]);
+                        result.addColumn(current.GetDateColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 2)
                     {
-                        result.addColumn(current.Aej6vW0j(col), headers[col]);
+                        result.addColumn(current.GetNumberColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 1)
                     {
-                        result.addColumn(current.Aex6jWQ(col), headers[col]);
+                        result.addColumn(current.GetTextColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 10)
                     {
@@ -1254,15 +1254,15 @@ namespace PririTia
                 {
                     if (columnTypes[col] == 3)
                     {
-                        result.addColumn(current.Aex4jYb(col), headers[col]);
+                        result.addColumn(current.GetDateColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 2)
                     {
-                        result.addColumn(current.Aej6vW0j(col), headers[col]);
+                        result.addColumn(current.GetNumberColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 1)
                     {
-                        result.addColumn(current.Aex6jWQ(col), headers[col]);
+                        result.addColumn(current.GetTextColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 10)
                     {

@@ -757,17 +757,17 @@ namespace PririTia
             {
                 if (source.GetColumnType(i) == 1)
                 {
-                    string[] column = (string[]) source.Aex6jWQ(i).Clone();
+                    string[] column = (string[]) source.GetTextColumn(i).Clone();
                     target.addColumn(column, source.GetColumnLabel(i));
                 }
                 else if (source.GetColumnType(i) == 2)
                 {
-                    System.Nullable<double>[] column = (System.Nullable<double>[]) source.Aej6vW0j(i).Clone();
+                    System.Nullable<double>[] column = (System.Nullable<double>[]) source.GetNumberColumn(i).Clone();
                     target.addColumn(column, source.GetColumnLabel(i));
                 }
                 else if (source.GetColumnType(i) == 3)
                 {
-                    System.Nullable<System.DateTime>[] column = (System.Nullable<System.DateTime>[]) source.Aex4jYb(i).Clone();
+                    System.Nullable<System.DateTime>[] column = (System.Nullable<System.DateTime>[]) source.GetDateColumn(i).Clone();
                     target.addColumn(column, source.GetColumnLabel(i));
                 }
                 else

@@ -244,7 +244,7 @@ namespace PririTia
 
                     if (otherType == 1)
                     {
-                        string[] strings = otherTable.Aex6jWQ(otherColumn);
+                        string[] strings = otherTable.GetTextColumn(otherColumn);
                         int length = strings.Length;
                         for (int row = 0; row < length; row++)
                         {
@@ -257,7 +257,7 @@ namespace PririTia
                     }
                     else if (otherType == 2)
                     {
-                        double?[] numbers = otherTable.Aej6vW0j(otherColumn);
+                        double?[] numbers = otherTable.GetNumberColumn(otherColumn);
                         int length = numbers.Length;
                         for (int row = 0; row < length; row++)
                         {
@@ -269,7 +269,7 @@ namespace PririTia
                     }
                     else if (otherType == 3)
                     {
-                        System.DateTime?[] dates = otherTable.Aex4jYb(otherColumn);
+                        System.DateTime?[] dates = otherTable.GetDateColumn(otherColumn);
                         int length = dates.Length;
                         for (int row = 0; row < length; row++)
                         {
@@ -366,7 +366,7 @@ namespace PririTia
                 }
 
                 double?[] values = NumberData[columnIndex];
-                double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
+                double?[] otherValues = otherTable.GetNumberColumn(otherColumnIndex);
                 double?[] results = new double?[RowCount];
                 for (int row = 0; row < RowCount; row++)
                 {
@@ -402,7 +402,7 @@ namespace PririTia
                 }
 
                 double?[] values = NumberData[columnIndex];
-                double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
+                double?[] otherValues = otherTable.GetNumberColumn(otherColumnIndex);
                 double?[] results = new double?[RowCount];
                 for (int row = 0; row < RowCount; row++)
                 {
@@ -445,7 +445,7 @@ namespace PririTia
                 }
 
                 double?[] values = NumberData[columnIndex];
-                double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
+                double?[] otherValues = otherTable.GetNumberColumn(otherColumnIndex);
                 double?[] results = new double?[RowCount];
                 for (int row = 0; row < RowCount; row++)
                 {
@@ -485,7 +485,7 @@ namespace PririTia
                 }
 
                 double?[] values = NumberData[columnIndex];
-                double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
+                double?[] otherValues = otherTable.GetNumberColumn(otherColumnIndex);
                 double?[] results = new double?[RowCount];
                 for (int row = 0; row < RowCount; row++)
                 {
@@ -525,7 +525,7 @@ namespace PririTia
                 }
 
                 System.DateTime?[] dates = DateData[columnIndex];
-                System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
+                System.DateTime?[] otherDates = otherTable.GetDateColumn(otherColumnIndex);
                 double?[] results = new double?[RowCount];
                 for (int row = 0; row < RowCount; row++)
                 {
@@ -564,7 +564,7 @@ namespace PririTia
                 }
 
                 System.DateTime?[] dates = DateData[columnIndex];
-                System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
+                System.DateTime?[] otherDates = otherTable.GetDateColumn(otherColumnIndex);
                 double?[] results = new double?[RowCount];
                 for (int row = 0; row < RowCount; row++)
                 {
@@ -602,7 +602,7 @@ namespace PririTia
                 }
 
                 System.DateTime?[] dates = DateData[columnIndex];
-                System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
+                System.DateTime?[] otherDates = otherTable.GetDateColumn(otherColumnIndex);
                 double?[] results = new double?[RowCount];
                 for (int row = 0; row < RowCount; row++)
                 {
@@ -640,7 +640,7 @@ namespace PririTia
                 }
 
                 System.DateTime?[] dates = DateData[columnIndex];
-                System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
+                System.DateTime?[] otherDates = otherTable.GetDateColumn(otherColumnIndex);
                 double?[] results = new double?[RowCount];
                 for (int row = 0; row < RowCount; row++)
                 {

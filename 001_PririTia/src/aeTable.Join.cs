@@ -184,7 +184,7 @@ namespace PririTia
 
                         if (col1Type == 1)
                         {
-                            string[] cstr1 = Aex6jWQ(col1index);
+                            string[] cstr1 = GetTextColumn(col1index);
                             int len = cstr1.Length;
                             for (int i2 = 0; i2 < len; i2++)
                             {
@@ -198,7 +198,7 @@ namespace PririTia
                         }
                         else if (col1Type == 2)
                         {
-                            double?[] cr2 = Aej6vW0j(col1index);
+                            double?[] cr2 = GetNumberColumn(col1index);
                             int len = cr2.Length;
                             for (int i2 = 0; i2 < len; i2++)
                             {
@@ -208,7 +208,7 @@ namespace PririTia
                         }
                         else if (col1Type == 3)
                         {
-                            DateTime?[] dtr3 = Aex4jYb(col1index);
+                            DateTime?[] dtr3 = GetDateColumn(col1index);
                             int ieq = dtr3.Length;
                             for (int i2 = 0; i2 < ieq; i2++)
                             {
@@ -270,7 +270,7 @@ namespace PririTia
 
                         if (cs2Type == 1)
                         {
-                            string[] vs1 = rightTable.Aex6jWQ(rightColIndex);
+                            string[] vs1 = rightTable.GetTextColumn(rightColIndex);
                             int len = vs1.Length; //count not compulsory equal to r2tot
                             for (int i2 = 0; i2 < len; i2++)
                             {
@@ -281,7 +281,7 @@ namespace PririTia
                         }
                         else if (cs2Type == 2)
                         {
-                            double?[] vs1 = rightTable.Aej6vW0j(rightColIndex);
+                            double?[] vs1 = rightTable.GetNumberColumn(rightColIndex);
                             int len = vs1.Length; //count not compulsory equal to r2tot
                             for (int i2 = 0; i2 < len; i2++)
                             {
@@ -291,7 +291,7 @@ namespace PririTia
                         }
                         else if (cs2Type == 3)
                         {
-                            DateTime?[] vs1 = rightTable.Aex4jYb(rightColIndex);
+                            DateTime?[] vs1 = rightTable.GetDateColumn(rightColIndex);
                             int len = vs1.Length; //count not compulsory equal to r2tot
                             for (int i2 = 0; i2 < len; i2++)
                             {
@@ -405,7 +405,7 @@ namespace PririTia
                             // A right column of another type is read through AejWzX so the values
                             // still arrive as string[] and can be combined with the left text.
                             if (rightTable.GetColumnType(sinti) == 1)
-                                rightValues = rightTable.Aex6jWQ(sinti);
+                                rightValues = rightTable.GetTextColumn(sinti);
                             else
                                 rightValues = rightTable.AejWzX(sinti);
 
@@ -882,7 +882,7 @@ namespace PririTia
                         if (rightTable.GetColumnLabel(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
                             if (rightTable.GetColumnType(sinti) == 2)
-                                inarr2 = rightTable.Aej6vW0j(sinti);
+                                inarr2 = rightTable.GetNumberColumn(sinti);
                             else
                                 inarr2 = rightTable.AeJQ2ww(sinti);
                             corobj = true;
@@ -1623,7 +1623,7 @@ namespace PririTia
                         if (rightTable.GetColumnLabel(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
                             if (rightTable.GetColumnType(sinti) == 3)
-                                inarr2 = rightTable.Aex4jYb(sinti);
+                                inarr2 = rightTable.GetDateColumn(sinti);
                             else
                                 inarr2 = rightTable.Ae3j1w4z8j(sinti);
                             corobj = true;
@@ -2028,7 +2028,7 @@ namespace PririTia
 
                     if (col1Type == 1)
                     {
-                        string[] cc1 = resultTable.Aex6jWQ(col1TypeL);
+                        string[] cc1 = resultTable.GetTextColumn(col1TypeL);
                         string[] cs1 = rightTable.AejWzX(col1TypeR);
                         int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
@@ -2044,7 +2044,7 @@ namespace PririTia
                     }
                     else if (col1Type == 2)
                     {
-                        double?[] dd1 = resultTable.Aej6vW0j(col1TypeL);
+                        double?[] dd1 = resultTable.GetNumberColumn(col1TypeL);
                         double?[] ds1 = rightTable.AeJQ2ww(col1TypeR);
                         int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
@@ -2056,7 +2056,7 @@ namespace PririTia
                     }
                     else if (col1Type == 3)
                     {
-                        DateTime?[] de1 = resultTable.Aex4jYb(col1TypeL);
+                        DateTime?[] de1 = resultTable.GetDateColumn(col1TypeL);
                         DateTime?[] rt1 = rightTable.Ae3j1w4z8j(col1TypeR);
                         int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
@@ -2088,7 +2088,7 @@ namespace PririTia
                     // numberPriority and datePriority rules apply.
                     if (col1Type == 1)
                     {
-                        string[] cstr = rightTable.Aex6jWQ(k1);
+                        string[] cstr = rightTable.GetTextColumn(k1);
                         int new1int = 0;
 
                         // Join rule without a left value: the distinct non-empty matched right
@@ -2499,9 +2499,9 @@ namespace PririTia
                     //dbl
                     else if (col1Type == 2)
                     {
-                        // The right column is read as double? from Aej6vW0j directly, since this
+                        // The right column is read as double? from GetNumberColumn directly, since this
                         // branch is taken only for numeric columns.
-                        double?[] dble5 = rightTable.Aej6vW0j(k1);
+                        double?[] dble5 = rightTable.GetNumberColumn(k1);
                         double?[] objdr1 = new double?[klx1];
                         int new1int = 0;
 
@@ -3201,7 +3201,7 @@ namespace PririTia
                     //datetime
                     else if (col1Type == 3)
                     {
-                        DateTime?[] day5 = rightTable.Aex4jYb(k1);
+                        DateTime?[] day5 = rightTable.GetDateColumn(k1);
                         int new1int = 0;
                         // The first matched right cell is taken as it is, even when it is null.
                         if (datePriority == ePriority.Aex8z5z6w)
@@ -3563,9 +3563,9 @@ namespace PririTia
         {
             if (column < 0) return null;
             int type = table.GetColumnType(column);
-            if (type == 1) { string[] texts = table.Aex6jWQ(column); return row < texts.Length && !string.IsNullOrEmpty(texts[row]) ? table.Aejz3jX(texts[row], matchOption1, matchOption2) : null; }
-            if (type == 2) { double?[] numbers = table.Aej6vW0j(column); return row < numbers.Length ? numbers[row] : null; }
-            if (type == 3) { DateTime?[] dates = table.Aex4jYb(column); return row < dates.Length ? dates[row] : null; }
+            if (type == 1) { string[] texts = table.GetTextColumn(column); return row < texts.Length && !string.IsNullOrEmpty(texts[row]) ? table.Aejz3jX(texts[row], matchOption1, matchOption2) : null; }
+            if (type == 2) { double?[] numbers = table.GetNumberColumn(column); return row < numbers.Length ? numbers[row] : null; }
+            if (type == 3) { DateTime?[] dates = table.GetDateColumn(column); return row < dates.Length ? dates[row] : null; }
             return null;
         }
 

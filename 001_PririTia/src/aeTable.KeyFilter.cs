@@ -235,7 +235,7 @@ namespace PririTia
 				}
 				if (refColType == 1)
 				{
-					string[] refValues = refTable.Aex6jWQ(refColIdx);
+					string[] refValues = refTable.GetTextColumn(refColIdx);
 					for (int valueCount = refValues.Length, refRow = 0; refRow < valueCount; refRow++)
 					{
 						string refValue = refValues[refRow];
@@ -250,7 +250,7 @@ namespace PririTia
 				}
 				else if (refColType == 2)
 				{
-					double?[] refValues = refTable.Aej6vW0j(refColIdx);
+					double?[] refValues = refTable.GetNumberColumn(refColIdx);
 					for (int valueCount = refValues.Length, refRow = 0; refRow < valueCount; refRow++)
 					{
 						double? refValue = refValues[refRow];
@@ -262,7 +262,7 @@ namespace PririTia
 				}
 				else if (refColType == 3)
 				{
-					DateTime?[] refValues = refTable.Aex4jYb(refColIdx);
+					DateTime?[] refValues = refTable.GetDateColumn(refColIdx);
 					for (int valueCount = refValues.Length, refRow = 0; refRow < valueCount; refRow++)
 					{
 						DateTime? refValue = refValues[refRow];

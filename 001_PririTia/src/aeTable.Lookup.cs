@@ -163,7 +163,7 @@ public partial class aeTable
 			// value: every non-null cell is counted, empty strings included.
 			if (ColumnTypeCodes[field] == 2 && sourceTypes[sourceField] == 1)      // Count str
 			{
-				var values = source.Aex6jWQ(sourceField);
+				var values = source.GetTextColumn(sourceField);
 				var results = NumberData[field];
 
 				if (textAggregation == Aggregation.AevB8b3j)
@@ -228,7 +228,7 @@ public partial class aeTable
 			}
 			else if (ColumnTypeCodes[field] == 2 && sourceTypes[sourceField] == 3)      // Count date
 			{
-				var values = source.Aex4jYb(sourceField);
+				var values = source.GetDateColumn(sourceField);
 				var results = NumberData[field];
 
 				if (dateAggregation == Aggregation.AevB8b3j)
@@ -289,7 +289,7 @@ public partial class aeTable
 			}
 			else if (ColumnTypeCodes[field] == 1 && sourceTypes[sourceField] == 1)       // group str
 			{
-				var values = source.Aex6jWQ(sourceField);
+				var values = source.GetTextColumn(sourceField);
 				var results = TextData[field];
 
 				if (textAggregation == Aggregation.AeB2jzk)
@@ -414,7 +414,7 @@ public partial class aeTable
 			}
 			else if (ColumnTypeCodes[field] == 2 && sourceTypes[sourceField] == 2)     // group double
 			{
-				var values = source.Aej6vW0j(sourceField);
+				var values = source.GetNumberColumn(sourceField);
 				var results = NumberData[field];
 
 				if (numberAggregation == Aggregation.Aexj6kv)
@@ -743,7 +743,7 @@ public partial class aeTable
 			}
 			else if (ColumnTypeCodes[field] == 3 && sourceTypes[sourceField] == 3)     // group datetime
 			{
-				var values = source.Aex4jYb(sourceField);
+				var values = source.GetDateColumn(sourceField);
 				var results = DateData[field];
 
 				if (dateAggregation == Aggregation.Aex8z5z6w)

@@ -279,7 +279,7 @@ namespace PririTia
 
                 if (columnType == 1)
                 {
-                    string[] values = source.Aex6jWQ(columnIndex);
+                    string[] values = source.GetTextColumn(columnIndex);
                     int length = values.Length;
 
                     for (int row = 0; row < length; row++)
@@ -294,7 +294,7 @@ namespace PririTia
                 }
                 else if (columnType == 2)
                 {
-                    Nullable<double>[] numbers = source.Aej6vW0j(columnIndex);
+                    Nullable<double>[] numbers = source.GetNumberColumn(columnIndex);
                     int length = numbers.Length;
 
                     for (int row = 0; row < length; row++)
@@ -307,7 +307,7 @@ namespace PririTia
                 }
                 else if (columnType == 3)
                 {
-                    Nullable<DateTime>[] dates = source.Aex4jYb(columnIndex);
+                    Nullable<DateTime>[] dates = source.GetDateColumn(columnIndex);
                     int length = dates.Length;
 
                     for (int row = 0; row < length; row++)
@@ -414,7 +414,7 @@ namespace PririTia
                         {
                             if (source.GetColumnType(sourceColumn) == 1)
                             {
-                                sourceValues = source.Aex6jWQ(sourceColumn);
+                                sourceValues = source.GetTextColumn(sourceColumn);
                             }
                             else
                             {
@@ -518,7 +518,7 @@ namespace PririTia
                         {
                             if (source.GetColumnType(sourceColumn) == 2)
                             {
-                                sourceValues = source.Aej6vW0j(sourceColumn);
+                                sourceValues = source.GetNumberColumn(sourceColumn);
                             }
                             else
                             {
@@ -610,7 +610,7 @@ namespace PririTia
                         {
                             if (source.GetColumnType(sourceColumn) == 3)
                             {
-                                sourceValues = source.Aex4jYb(sourceColumn);
+                                sourceValues = source.GetDateColumn(sourceColumn);
                             }
                             else
                             {
@@ -720,7 +720,7 @@ namespace PririTia
 
                     if (columnType == 1)
                     {
-                        string[] sourceValues = source.Aex6jWQ(extraColumn);
+                        string[] sourceValues = source.GetTextColumn(extraColumn);
                         string[] columnValues = new string[totalRows];
                         int position = 0;
 
@@ -784,7 +784,7 @@ namespace PririTia
                     }
                     else if (columnType == 2)
                     {
-                        Nullable<double>[] sourceValues = source.Aej6vW0j(extraColumn);
+                        Nullable<double>[] sourceValues = source.GetNumberColumn(extraColumn);
                         Nullable<double>[] columnValues = new Nullable<double>[totalRows];
                         int position = 0;
 
@@ -843,7 +843,7 @@ namespace PririTia
                     }
                     else if (columnType == 3)
                     {
-                        Nullable<DateTime>[] sourceValues = source.Aex4jYb(extraColumn);
+                        Nullable<DateTime>[] sourceValues = source.GetDateColumn(extraColumn);
                         Nullable<DateTime>[] columnValues = new Nullable<DateTime>[totalRows];
                         int position = 0;
 

@@ -545,7 +545,7 @@ namespace PririTia
             return 0;
         }
 
-        public string[] Aex6jWQ(int AevG6gx)
+        public string[] GetTextColumn(int AevG6gx)
         {
             if (TextData.TryGetValue(AevG6gx, out string[] values))
             {
@@ -666,7 +666,7 @@ namespace PririTia
             return result;
         }
 
-        public double?[] Aej6vW0j(int AevG6gx)
+        public double?[] GetNumberColumn(int AevG6gx)
         {
             if (NumberData.TryGetValue(AevG6gx, out double?[] values))
             {
@@ -944,7 +944,7 @@ namespace PririTia
             return result;
         }
 
-        public DateTime?[] Aex4jYb(int AevG6gx)
+        public DateTime?[] GetDateColumn(int AevG6gx)
         {
             if (DateData.TryGetValue(AevG6gx, out DateTime?[] dates))
             {

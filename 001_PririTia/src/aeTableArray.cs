@@ -246,7 +246,7 @@ namespace PririTia
                     if (sourceColumn >= 0) sourceType = sourceTable.GetColumnType(sourceColumn);
                     if (sourceType == 1)
                     {
-                        string[] texts = sourceTable.Aex6jWQ(sourceColumn);
+                        string[] texts = sourceTable.GetTextColumn(sourceColumn);
                         for (int j = 0; j < texts.Length; j++)
                         {
                             string text = texts[j];
@@ -258,7 +258,7 @@ namespace PririTia
                     }
                     else if (sourceType == 2)
                     {
-                        double?[] numbers = sourceTable.Aej6vW0j(sourceColumn);
+                        double?[] numbers = sourceTable.GetNumberColumn(sourceColumn);
                         for (int j = 0; j < numbers.Length; j++)
                         {
                             double? number = numbers[j];
@@ -270,7 +270,7 @@ namespace PririTia
                     }
                     else if (sourceType == 3)
                     {
-                        DateTime?[] dates = sourceTable.Aex4jYb(sourceColumn);
+                        DateTime?[] dates = sourceTable.GetDateColumn(sourceColumn);
                         for (int j = 0; j < dates.Length; j++)
                         {
                             DateTime? date = dates[j];
@@ -336,12 +336,12 @@ namespace PririTia
                     bool sourceFound = false;
                     double?[] sourceValues = null;
                     // The source column is matched by name. A non-numeric source column is read
-                    // through AeJQ2ww instead of Aej6vW0j.
+                    // through AeJQ2ww instead of GetNumberColumn.
                     for (int i = 0; i < sourceColumnCount; i++)
                     {
                         if (sourceTable.GetColumnLabel(i) == ColumnNames[j])
                         {
-                            if (sourceTable.GetColumnType(i) == 2) sourceValues = sourceTable.Aej6vW0j(i);
+                            if (sourceTable.GetColumnType(i) == 2) sourceValues = sourceTable.GetNumberColumn(i);
                             else sourceValues = sourceTable.AeJQ2ww(i);
                             sourceFound = true; break;
                         }
@@ -450,7 +450,7 @@ namespace PririTia
                         {
                             // A source column that is not a date column is read through Ae3j1w4z8j
                             // so it can still be subtracted as a date.
-                            if (sourceTable.GetColumnType(i) == 3) sourceDates = sourceTable.Aex4jYb(i);
+                            if (sourceTable.GetColumnType(i) == 3) sourceDates = sourceTable.GetDateColumn(i);
                             else sourceDates = sourceTable.Ae3j1w4z8j(i);
                             sourceFound = true; break;
                         }

@@ -254,15 +254,15 @@ namespace PririTia.alleLix
                             // empty column under that name.
                             if (typeD[i] == 3)
                             {
-                                table.addColumn(result.Aex4jYb(i), d);
+                                table.addColumn(result.GetDateColumn(i), d);
                             }
                             else if (typeD[i] == 2)
                             {
-                                table.addColumn(result.Aej6vW0j(i), d);
+                                table.addColumn(result.GetNumberColumn(i), d);
                             }
                             else if (typeD[i] == 1)
                             {
-                                table.addColumn(result.Aex6jWQ(i), d);
+                                table.addColumn(result.GetTextColumn(i), d);
                             }
                             else
                             {
@@ -335,7 +335,7 @@ namespace PririTia.alleLix
 
                         if (type == 1)
                         {
-                            List<string> src = result.Aex6jWQ(i);
+                            List<string> src = result.GetTextColumn(i);
                             List<string> dst = new List<string>();
                             int k = 0;
                             foreach (int r in order)
@@ -350,7 +350,7 @@ namespace PririTia.alleLix
                         }
                         else if (type == 2)
                         {
-                            List<double?> src = result.Aej6vW0j(i);
+                            List<double?> src = result.GetNumberColumn(i);
                             List<double?> dst = new List<double?>();
                             int k = 0;
                             foreach (int r in order)
@@ -363,7 +363,7 @@ namespace PririTia.alleLix
                         }
                         else if (type == 3)
                         {
-                            List<DateTime?> src = result.Aex4jYb(i);
+                            List<DateTime?> src = result.GetDateColumn(i);
                             List<DateTime?> dst = new List<DateTime?>();
                             int k = 0;
                             foreach (int r in order)
@@ -625,15 +625,15 @@ namespace PririTia.alleLix
                             add = true;
                             if (typeD[i] == 3)
                             {
-                                table.addColumn(result.Aex4jYb(i), d);
+                                table.addColumn(result.GetDateColumn(i), d);
                             }
                             else if (typeD[i] == 2)
                             {
-                                table.addColumn(result.Aej6vW0j(i), d);
+                                table.addColumn(result.GetNumberColumn(i), d);
                             }
                             else if (typeD[i] == 1)
                             {
-                                table.addColumn(result.Aex6jWQ(i), d);
+                                table.addColumn(result.GetTextColumn(i), d);
                             }
                             else
                             {
@@ -703,7 +703,7 @@ namespace PririTia.alleLix
 
                         if (type == 1)
                         {
-                            List<string> src = result.Aex6jWQ(i);
+                            List<string> src = result.GetTextColumn(i);
                             List<string> dst = new List<string>();
                             int k = 0;
                             foreach (int r in order)
@@ -716,7 +716,7 @@ namespace PririTia.alleLix
                         }
                         else if (type == 2)
                         {
-                            List<double?> src = result.Aej6vW0j(i);
+                            List<double?> src = result.GetNumberColumn(i);
                             List<double?> dst = new List<double?>();
                             int k = 0;
                             foreach (int r in order)
@@ -729,7 +729,7 @@ namespace PririTia.alleLix
                         }
                         else if (type == 3)
                         {
-                            List<DateTime?> src = result.Aex4jYb(i);
+                            List<DateTime?> src = result.GetDateColumn(i);
                             List<DateTime?> dst = new List<DateTime?>();
                             int k = 0;
                             foreach (int r in order)

@@ -109,7 +109,7 @@ namespace PririTia.alleLix
                     {
                         // The column is cloned because SortIndices reorders the array it is given
                         // in place.
-                        vv = (string[])dt.Aex6jWQ(column).ToArray().Clone();
+                        vv = (string[])dt.GetTextColumn(column).ToArray().Clone();
                     }
                     else
                     {
@@ -126,7 +126,7 @@ namespace PririTia.alleLix
                 toSortType = 2;
                 if (oldIdx == null)
                 {
-                    vs = (double?[])dt.Aej6vW0j(column).ToArray().Clone();
+                    vs = (double?[])dt.GetNumberColumn(column).ToArray().Clone();
                 }
                 else
                 {
@@ -155,7 +155,7 @@ namespace PririTia.alleLix
                 toSortType = 1;
                 if (oldIdx == null)
                 {
-                    vv = (string[])dt.Aex6jWQ(column).ToArray().Clone();
+                    vv = (string[])dt.GetTextColumn(column).ToArray().Clone();
                 }
                 else
                 {

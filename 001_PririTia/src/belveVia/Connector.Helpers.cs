@@ -215,7 +215,7 @@ namespace PririTia.belveVia
                         }
                     }
                 }
-                else if (rows == null) cvs = (string[])table.Aex6jWQ(cindex).ToArray().Clone();
+                else if (rows == null) cvs = (string[])table.GetTextColumn(cindex).ToArray().Clone();
                 else cvs = table.Aeqb9j6y(cindex, rows);
 
                 // HeapSort reorders cvs in place alongside order, so cvs[i] is the value at sorted
@@ -225,7 +225,7 @@ namespace PririTia.belveVia
             else if (ctype == 2)
             {
                 ctype2 = 2;
-                if (rows == null) cdv = (double?[])table.Aej6vW0j(cindex).ToArray().Clone();
+                if (rows == null) cdv = (double?[])table.GetNumberColumn(cindex).ToArray().Clone();
                 else cdv = table.AeqQ6b9v(cindex, rows);
                 order = HeapSort<double?>(ref cdv, isDesc);
             }
@@ -239,7 +239,7 @@ namespace PririTia.belveVia
             else
             {
                 ctype2 = 1;
-                if (rows == null) cvs = (string[])table.Aex6jWQ(cindex).ToArray().Clone();
+                if (rows == null) cvs = (string[])table.GetTextColumn(cindex).ToArray().Clone();
                 else cvs = table.Aeqb9j6y(cindex, rows);
                 order = HeapSort<string>(ref cvs, isDesc);
             }

@@ -660,7 +660,7 @@ namespace PririTia.brabeBex {
           if (rows == null) {
             // The array is cloned because the sort reorders values in place and must not disturb
             // the table's own column.
-            texts = (string[])table.Aex6jWQ(column).Clone();
+            texts = (string[])table.GetTextColumn(column).Clone();
           } else {
             texts = table.Aeqb9j6y(column, rows);
           }
@@ -669,7 +669,7 @@ namespace PririTia.brabeBex {
       } else if (columnType == 2) {
         compareKind = 2;
         if (rows == null) {
-          numbers = (double?[])table.Aej6vW0j(column).Clone();
+          numbers = (double?[])table.GetNumberColumn(column).Clone();
         } else {
           numbers = table.AeqQ6b9v(column, rows);
         }
@@ -687,7 +687,7 @@ namespace PririTia.brabeBex {
       } else {
         compareKind = 1;
         if (rows == null) {
-          texts = (string[])table.Aex6jWQ(column).Clone();
+          texts = (string[])table.GetTextColumn(column).Clone();
         } else {
           texts = table.Aeqb9j6y(column, rows);
         }
