@@ -69,9 +69,6 @@ namespace PririTia
 
         internal int _column_DataType(int column) => GetColumnType(column);
 
-        /// <summary>Any column's values as text (AejWzX).</summary>
-        internal string[] ColumnAsText(int column) => AejWzX(column);
-
         internal string[] _column(int column) => GetTextColumn(column);
 
         internal string[] _stringView_Column(int column, List<int> rows) => Aeqb9j6y(column, rows);
@@ -84,8 +81,8 @@ namespace PririTia
 
         internal double?[] _vValues_Column(int column, List<int> rows) => AeqQ6b9v(column, rows);
 
-        /// <summary>Any column's values as numbers (AeJQ2ww); dates count as numbers.</summary>
-        internal double?[] _double_Column(int column) => AeJQ2ww(column);
+        /// <summary>Any column's values as numbers (ColumnAsNumbers); dates count as numbers.</summary>
+        internal double?[] _double_Column(int column) => ColumnAsNumbers(column);
 
         internal double?[] _fValues_Column(int column, List<int> rows) => AeWG8x(column, rows);
 

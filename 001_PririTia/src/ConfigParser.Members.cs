@@ -174,11 +174,11 @@ namespace PririTia
 
         private static DateTime?[] GetValueAt(ColumnParser table, int column) => table.GetDateColumn(column);
 
-        private static string[] GetRowValues(ColumnParser table, int column) => table.AejWzX(column);
+        private static string[] GetRowValues(ColumnParser table, int column) => table.ColumnAsText(column);
 
-        private static double?[] GetRowCells(ColumnParser table, int column) => table.AeJQ2ww(column);
+        private static double?[] GetRowCells(ColumnParser table, int column) => table.ColumnAsNumbers(column);
 
-        private static DateTime?[] GetRowAt(ColumnParser table, int column) => table.Ae3j1w4z8j(column);
+        private static DateTime?[] GetRowAt(ColumnParser table, int column) => table.ColumnAsDates(column);
 
         private static void SetRowStrings(ColumnParser table, int column, string[] values) => table.SetColumn(column, values);
 

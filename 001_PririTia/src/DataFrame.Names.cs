@@ -50,17 +50,17 @@ namespace PririTia
         internal int GetColumnType(int indice) => getColumnType(indice);
         internal int Ae7jq6g8z(string columnName) => getStringColumnIndex(columnName);
         internal List<string> GetTextColumn(int indice) => getStringColumn(indice);
-        internal List<string> AejWzX(int indice) => getColumnAsString(indice);
-        internal List<string> AejWzX(int indice, string dateFormat) => getColumnAsString(indice, dateFormat);
+        internal List<string> ColumnAsText(int indice) => getColumnAsString(indice);
+        internal List<string> ColumnAsText(int indice, string dateFormat) => getColumnAsString(indice, dateFormat);
         internal List<string> Ae0qbQK(int indice, string dateFormat) => getColumnAsString(indice, dateFormat);
         internal string[] Aeqb9j6y(int indice, List<int> rowNumbers) => getColumnsAsStrings(indice, rowNumbers);
         internal List<double?> GetNumberColumn(int indice) => getColumnAsNumbers(indice);
-        internal List<double?> AeJQ2ww(int indice) => getColumnAsNumber(indice);
+        internal List<double?> ColumnAsNumbers(int indice) => getColumnAsNumber(indice);
         internal List<double?> Ae0ywW(int indice) => getColumnAsNumbersL(indice);
         internal double?[] AeqQ6b9v(int indice, List<int> columns) => getNumberColumnRows(indice, columns);
         internal double?[] AeWG8x(int indice, List<int> columns) => getColumnAsNumbers(indice, columns);
         internal List<DateTime?> GetDateColumn(int indice) => getDateColumn(indice);
-        internal List<DateTime?> Ae3j1w4z8j(int indice) => getColumnAsDates(indice);
+        internal List<DateTime?> ColumnAsDates(int indice) => getColumnAsDates(indice);
         internal List<DateTime?> AeQ1wjJ(int indice, string dateFormat) => getColumnAsDatesParseExact(indice, dateFormat);
     }
 }

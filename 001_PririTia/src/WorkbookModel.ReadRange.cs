@@ -94,13 +94,13 @@ namespace PririTia
 						// Text-format columns take the kind-1 path so their values stay text.
 						for(var col = 0; col < transposedTable.ColumnNames.Count; col++) {
 							if (transposedTable.GetColumnType(col) == 1 || ciList.Contains(col)) {
-								textTable.addColumn(transposedTable.AejWzX(col), transposedTable.GetColumnLabel(col));
+								textTable.addColumn(transposedTable.ColumnAsText(col), transposedTable.GetColumnLabel(col));
 							}
 							else if (transposedTable.GetColumnType(col) == 2) {
-								textTable.addColumn(transposedTable.AeJQ2ww(col), transposedTable.GetColumnLabel(col));
+								textTable.addColumn(transposedTable.ColumnAsNumbers(col), transposedTable.GetColumnLabel(col));
 							}
 							else if (transposedTable.GetColumnType(col) == 3) {
-								textTable.addColumn(transposedTable.Ae3j1w4z8j(col), transposedTable.GetColumnLabel(col));
+								textTable.addColumn(transposedTable.ColumnAsDates(col), transposedTable.GetColumnLabel(col));
 							}
 							else {
 								textTable.AddEmptyColumn(transposedTable.GetColumnLabel(col));
@@ -127,13 +127,13 @@ namespace PririTia
 					aeTable textTable = new aeTable();
 					for(var col = 0; col < table.ColumnNames.Count; col++) {
 						if (table.GetColumnType(col) == 1 || ciList.Contains(col)) {
-							textTable.addColumn(table.AejWzX(col), table.GetColumnLabel(col));
+							textTable.addColumn(table.ColumnAsText(col), table.GetColumnLabel(col));
 						}
 						else if (table.GetColumnType(col) == 2) {
-							textTable.addColumn(table.AeJQ2ww(col), table.GetColumnLabel(col));
+							textTable.addColumn(table.ColumnAsNumbers(col), table.GetColumnLabel(col));
 						}
 						else if (table.GetColumnType(col) == 3) {
-							textTable.addColumn(table.Ae3j1w4z8j(col), table.GetColumnLabel(col));
+							textTable.addColumn(table.ColumnAsDates(col), table.GetColumnLabel(col));
 						}
 						else {
 							textTable.AddEmptyColumn(table.GetColumnLabel(col));

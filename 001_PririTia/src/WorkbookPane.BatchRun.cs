@@ -220,7 +220,7 @@ namespace PririTia
                             for (int row = 0; row < rowCount; row += 1)
                             {
                                 // look at first col
-                                cells = table.AejWzX(row);
+                                cells = table.ColumnAsText(row);
                                 // Each row gets its own list, so stored values are never shared
                                 // between keys.
                                 values = new List<string>();

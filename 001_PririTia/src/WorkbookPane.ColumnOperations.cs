@@ -633,15 +633,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 {
                     if (dataType == 1)
                     {
-                        source.SetColumn(i, source.AejWzX(i));
+                        source.SetColumn(i, source.ColumnAsText(i));
                     }
                     else if (dataType == 2)
                     {
-                        source.SetColumn(i, source.AeJQ2ww(i));
+                        source.SetColumn(i, source.ColumnAsNumbers(i));
                     }
                     else if (dataType == 3)
                     {
-                        source.SetColumn(i, source.Ae3j1w4z8j(i));
+                        source.SetColumn(i, source.ColumnAsDates(i));
                     }
                 }
             }

@@ -798,15 +798,15 @@ namespace PririTia
                     {
                         if (tdest == 1)
                         {
-                            dt.SetColumn(i, dt.AejWzX(i));
+                            dt.SetColumn(i, dt.ColumnAsText(i));
                         }
                         else if (tdest == 2)
                         {
-                            dt.SetColumn(i, dt.AeJQ2ww(i));
+                            dt.SetColumn(i, dt.ColumnAsNumbers(i));
                         }
                         else if (tdest == 3)
                         {
-                            dt.SetColumn(i, dt.Ae3j1w4z8j(i));
+                            dt.SetColumn(i, dt.ColumnAsDates(i));
                         }
                     }
                 }

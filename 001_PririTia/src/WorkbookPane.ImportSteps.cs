@@ -535,7 +535,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             {
                 // Each column goes into AeJG8xG under "ᴁ" plus its header, replacing any earlier
                 // entry. When two headers are equal, the later column wins.
-                string[] values = source.AejWzX(i);
+                string[] values = source.ColumnAsText(i);
                 string key = "ᴁ" + source.GetColumnLabel(i);
                 List<string> list = values.ToList();
                 AeJG8xG.Remove(key);

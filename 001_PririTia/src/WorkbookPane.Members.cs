@@ -647,7 +647,7 @@ namespace PririTia
             {
                 numbers = columnType == 2
                     ? (subset == null ? (double?[])table.GetNumberColumn(column).Clone() : table.AeqQ6b9v(column, subset))
-                    : (subset == null ? (double?[])table.AeJQ2ww(column).Clone() : table.AeWG8x(column, subset));
+                    : (subset == null ? (double?[])table.ColumnAsNumbers(column).Clone() : table.AeWG8x(column, subset));
                 order = Aev4z5zB(ref numbers, descending);
             }
             else if (columnType == 3)
@@ -657,7 +657,7 @@ namespace PririTia
             }
             else
             {
-                texts = subset == null ? (string[])table.AejWzX(column).Clone() : table.Aeqb9j6y(column, subset);
+                texts = subset == null ? (string[])table.ColumnAsText(column).Clone() : table.Aeqb9j6y(column, subset);
                 if (!caseSensitive)
                 {
                     for (int i = 0; i < texts.Length; i++)

@@ -194,7 +194,7 @@ namespace PririTia
                         int columnCount = table.ColumnNames.Count;
                         for (int column = 0; column < columnCount; column++)
                         {
-                            string[] values = table.AejWzX(column);
+                            string[] values = table.ColumnAsText(column);
                             List<string> subset = new List<string>();
                             // Each column keeps at most pivotRows values from rowOffset; with
                             // pivotRows 3 and only 2 rows the list holds 2 values.

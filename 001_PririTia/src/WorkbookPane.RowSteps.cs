@@ -624,7 +624,7 @@ namespace PririTia
                 int count = current.ColumnNames.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    String[] texts = current.AejWzX(i);
+                    String[] texts = current.ColumnAsText(i);
                     // Lists are named after headers, so a repeated header overwrites the list from
                     // the earlier column.
                     String listName = "ᴁ" + current.GetColumnLabel(i);

@@ -353,7 +353,7 @@ namespace PririTia {
 						string token = "{" + currentTable.GetColumnLabel(column) + "}";
 						if (value.Contains(token)) {
 							found = true;
-							List<string> columnValues = currentTable.AejWzX(column).ToList();
+							List<string> columnValues = currentTable.ColumnAsText(column).ToList();
 							AeJG8xG.Remove(name); //overwrite an existing setting
 							AeJG8xG.Add(name, columnValues);
 							break;
@@ -452,7 +452,7 @@ namespace PririTia {
 					for (int column = 0; column < columnCount; column++) {
 						string token = "[" + currentTable.GetColumnLabel(column) + "]";
 						if (mapped.Contains(token)) {
-							List<string> columnValues = currentTable.AejWzX(column).ToList();
+							List<string> columnValues = currentTable.ColumnAsText(column).ToList();
 							// only the first value of the column is used
 							string first = string.Empty;
 							if (columnValues.Count > 0) {

@@ -508,7 +508,7 @@ namespace PririTia
                                         // is converted to text and the incoming column is read as
                                         // text.
                                         aeiType = 1; // Something is wrong, treat it as a string?
-                                        string[] aeiAsText = aeOutTable.AejWzX(aeiExisting);
+                                        string[] aeiAsText = aeOutTable.ColumnAsText(aeiExisting);
                                         aeOutTable.ReplaceColumn(aeiExisting, aeiAsText, aejHeaderName);
                                         aeiMatch = aeiExisting; break;
                                     }
@@ -687,13 +687,13 @@ namespace PririTia
                                     if (ColumnTypeCodes[aeiExisting] > 0)
                                     {
                                         aeiType = 1;
-                                        string[] aeiAsText = aeOutTable.AejWzX(aeiExisting);
+                                        string[] aeiAsText = aeOutTable.ColumnAsText(aeiExisting);
                                         aeOutTable.ReplaceColumn(aeiExisting, aeiAsText, aejHeaderName);
 
                                         // On a type clash, the input table's own column is also
                                         // converted to text in place, so the input table is
                                         // changed.
-                                        string[] aeiInputAsText = AeKXQW.AejWzX(aeiInputCol);
+                                        string[] aeiInputAsText = AeKXQW.ColumnAsText(aeiInputCol);
                                         AeKXQW.ReplaceColumn(aeiInputCol, aeiInputAsText, aejHeaderName);
 
                                         aeiMatch = aeiExisting; break;

@@ -9,7 +9,7 @@ namespace PririTia
     {
         /// <summary>
         /// Adds one derived column built from exactly two source columns. The type code 3 in ColumnTypeCodes
-        /// marks a date column held in DateData; other columns are read as doubles through AeJQ2ww.
+        /// marks a date column held in DateData; other columns are read as doubles through ColumnAsNumbers.
         /// Returns a message from raldaDex.g when the index list is not usable, otherwise null,
         /// including when an index is out of range and nothing is added.
         /// </summary>
@@ -103,7 +103,7 @@ namespace PririTia
             else if (firstIndex < ColumnNames.Count && secondIndex < ColumnNames.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] != 3)
             {
                 DateTime?[] first = DateData[firstIndex];
-                double?[] second = AeJQ2ww(secondIndex);
+                double?[] second = ColumnAsNumbers(secondIndex);
                 DateTime?[] result = new DateTime?[RowCount];
                 // Ae6b8jZX adds days and Aek7vYG subtracts them. Other operations still add the
                 // column, but with every row null.
@@ -149,8 +149,8 @@ namespace PririTia
             }
             else if (firstIndex < ColumnNames.Count && secondIndex < ColumnNames.Count)
             {
-                double?[] first = AeJQ2ww(firstIndex);
-                double?[] second = AeJQ2ww(secondIndex);
+                double?[] first = ColumnAsNumbers(firstIndex);
+                double?[] second = ColumnAsNumbers(secondIndex);
                 double?[] result = new double?[RowCount];
                 if (Ae8k0bVw.Equals(NumberFormatKind.Ae6b8jZX))
                 {
@@ -392,7 +392,7 @@ namespace PririTia
                 {
                     if (i < ColumnNames.Count)
                     {
-                        double?[] column = AeJQ2ww(i);
+                        double?[] column = ColumnAsNumbers(i);
                         for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
@@ -419,7 +419,7 @@ namespace PririTia
                 {
                     if (i < ColumnNames.Count)
                     {
-                        double?[] column = AeJQ2ww(i);
+                        double?[] column = ColumnAsNumbers(i);
                         for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
@@ -453,7 +453,7 @@ namespace PririTia
                 {
                     if (i < ColumnNames.Count)
                     {
-                        double?[] column = AeJQ2ww(i);
+                        double?[] column = ColumnAsNumbers(i);
                         for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
@@ -480,7 +480,7 @@ namespace PririTia
                 {
                     if (i < ColumnNames.Count)
                     {
-                        double?[] column = AeJQ2ww(i);
+                        double?[] column = ColumnAsNumbers(i);
                         for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
@@ -508,7 +508,7 @@ namespace PririTia
                 {
                     if (i < ColumnNames.Count)
                     {
-                        double?[] column = AeJQ2ww(i);
+                        double?[] column = ColumnAsNumbers(i);
                         for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
@@ -622,7 +622,7 @@ namespace PririTia
                 }
                 else
                 {
-                    double?[] values = AeJQ2ww(AevG6gx);
+                    double?[] values = ColumnAsNumbers(AevG6gx);
                     if (!string.IsNullOrEmpty(Aeb6zJw))
                     {
                         if (Aeb6zJw.StartsWith(raldaDex.g[1026], StringComparison.OrdinalIgnoreCase))

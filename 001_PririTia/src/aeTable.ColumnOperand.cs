@@ -31,7 +31,7 @@ public partial class aeTable
 		if (column < ColumnNames.Count && ColumnTypeCodes[column] == 2) // numeric
 		{
 			double?[] result = new double?[RowCount];
-			double?[] values = AeJQ2ww(column);
+			double?[] values = ColumnAsNumbers(column);
 			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
 			{
 				for (int i = 0; i < RowCount; ++i)
@@ -210,7 +210,7 @@ public partial class aeTable
 		if (column < ColumnNames.Count && ColumnTypeCodes[column] == 2) // numeric
 		{
 			double?[] result = new double?[RowCount];
-			double?[] values = AeJQ2ww(column);
+			double?[] values = ColumnAsNumbers(column);
 			double statistic = 0;
 			if (AexwZJ == aeCore.g[1019]) // "Sum"
 			{

@@ -13,7 +13,7 @@ namespace PririTia
         /// Truncates each date in a type-3 column to the start of the chosen period and formats it
         /// as text. The result has one entry per row.
         /// </summary>
-        string[] AejWzX(int AevG6gx, string Aejx4vz, DatePeriod AeQB2v9k)
+        string[] ColumnAsText(int AevG6gx, string Aejx4vz, DatePeriod AeQB2v9k)
         {
             var result = new string[RowCount];
 

@@ -1162,17 +1162,17 @@ namespace PririTia
                     if (targetType == 1)
                     {
                         //change to string
-                        SetColumn(column, AejWzX(column));
+                        SetColumn(column, ColumnAsText(column));
                     }
                     else if (targetType == 2)
                     {
                         //change to double
-                        SetColumn(column, AeJQ2ww(column));
+                        SetColumn(column, ColumnAsNumbers(column));
                     }
                     else if (targetType == 3)
                     {
                         //change to datetime
-                        SetColumn(column, Ae3j1w4z8j(column));
+                        SetColumn(column, ColumnAsDates(column));
                     }
                 }
             }

@@ -402,12 +402,12 @@ namespace PririTia
                         // The first right column with the matching name wins.
                         if (rightTable.GetColumnLabel(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
-                            // A right column of another type is read through AejWzX so the values
+                            // A right column of another type is read through ColumnAsText so the values
                             // still arrive as string[] and can be combined with the left text.
                             if (rightTable.GetColumnType(sinti) == 1)
                                 rightValues = rightTable.GetTextColumn(sinti);
                             else
-                                rightValues = rightTable.AejWzX(sinti);
+                                rightValues = rightTable.ColumnAsText(sinti);
 
                             corobj = true;
                             break;
@@ -871,7 +871,7 @@ namespace PririTia
                 else if (coli == 2)
                 {
                     // Number column: left values come from NumberData, and the right column is
-                    // converted to double? through AeJQ2ww when its type is not numeric.
+                    // converted to double? through ColumnAsNumbers when its type is not numeric.
                     double?[] dblii = NumberData[colIndex];
                     bool corobj = false; //have corresponding obj?
 
@@ -884,7 +884,7 @@ namespace PririTia
                             if (rightTable.GetColumnType(sinti) == 2)
                                 inarr2 = rightTable.GetNumberColumn(sinti);
                             else
-                                inarr2 = rightTable.AeJQ2ww(sinti);
+                                inarr2 = rightTable.ColumnAsNumbers(sinti);
                             corobj = true;
                             break;
                         }
@@ -1615,7 +1615,7 @@ namespace PririTia
                 {
                     bool corobj = false; //have corresponding obj?
                     // Date column: left values come from DateData, and the right column is
-                    // converted to DateTime? through Ae3j1w4z8j when its type is not a date.
+                    // converted to DateTime? through ColumnAsDates when its type is not a date.
                     DateTime?[] inarr1 = DateData[colIndex];
                     DateTime?[] inarr2 = null;
                     for (int sinti = 0; sinti < rightColCount; sinti++)
@@ -1625,7 +1625,7 @@ namespace PririTia
                             if (rightTable.GetColumnType(sinti) == 3)
                                 inarr2 = rightTable.GetDateColumn(sinti);
                             else
-                                inarr2 = rightTable.Ae3j1w4z8j(sinti);
+                                inarr2 = rightTable.ColumnAsDates(sinti);
                             corobj = true;
                             break;
                         }
@@ -2023,13 +2023,13 @@ namespace PririTia
                     }
 
                     // The key's type in resultTable decides how the right value is read. The right
-                    // column is converted to that type through AejWzX, AeJQ2ww or Ae3j1w4z8j.
+                    // column is converted to that type through ColumnAsText, ColumnAsNumbers or ColumnAsDates.
                     int col1Type = resultTable.GetColumnType(col1TypeL);
 
                     if (col1Type == 1)
                     {
                         string[] cc1 = resultTable.GetTextColumn(col1TypeL);
-                        string[] cs1 = rightTable.AejWzX(col1TypeR);
+                        string[] cs1 = rightTable.ColumnAsText(col1TypeR);
                         int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
                         {
@@ -2045,7 +2045,7 @@ namespace PririTia
                     else if (col1Type == 2)
                     {
                         double?[] dd1 = resultTable.GetNumberColumn(col1TypeL);
-                        double?[] ds1 = rightTable.AeJQ2ww(col1TypeR);
+                        double?[] ds1 = rightTable.ColumnAsNumbers(col1TypeR);
                         int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
                         {
@@ -2057,7 +2057,7 @@ namespace PririTia
                     else if (col1Type == 3)
                     {
                         DateTime?[] de1 = resultTable.GetDateColumn(col1TypeL);
-                        DateTime?[] rt1 = rightTable.Ae3j1w4z8j(col1TypeR);
+                        DateTime?[] rt1 = rightTable.ColumnAsDates(col1TypeR);
                         int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
                         {

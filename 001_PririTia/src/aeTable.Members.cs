@@ -487,7 +487,7 @@ namespace PririTia
 
         /// <summary>
         /// Keys of every period from start to end, each the period's first moment formatted as
-        /// AejWzX(column, format, period) formats a date, so the pivot's period columns match the
+        /// ColumnAsText(column, format, period) formats a date, so the pivot's period columns match the
         /// keys read from the date column.
         /// </summary>
         private List<string> AeqXZK(string format, DatePeriod period, DateTime start, DateTime end)
@@ -518,7 +518,7 @@ namespace PririTia
             return keys;
         }
 
-        /// <summary>Start of the period holding the date (the truncation AejWzX applies).</summary>
+        /// <summary>Start of the period holding the date (the truncation ColumnAsText applies).</summary>
         private static DateTime AeqXZK(DateTime date, DatePeriod period)
         {
             switch (period)

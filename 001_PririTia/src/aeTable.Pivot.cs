@@ -46,11 +46,11 @@ namespace PririTia
                     indexList.Add(key, columnOffset + index3);
                     index3++;
                 }
-                indexKeys = AejWzX(Ae3xg6wK, Aejx4vz, (DatePeriod)AeQB2v9k);
+                indexKeys = ColumnAsText(Ae3xg6wK, Aejx4vz, (DatePeriod)AeQB2v9k);
             }
             else
             {
-                indexKeys = AejWzX(Ae3xg6wK, Aejx4vz);
+                indexKeys = ColumnAsText(Ae3xg6wK, Aejx4vz);
             }
             
             //keys 

@@ -597,7 +597,7 @@ namespace PririTia
 
       for (int col = 0; col < Aev3xY1k.Count; col++)
       {
-        var columnTexts = AejWzX(Aev3xY1k[col]);
+        var columnTexts = ColumnAsText(Aev3xY1k[col]);
         for (int x = 0; x < RowCount; x++)
         {
           string value = columnTexts[x];

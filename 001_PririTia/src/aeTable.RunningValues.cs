@@ -38,7 +38,7 @@ namespace PririTia
                     {
                         continue;
                     }
-                    var values = AeJQ2ww(index);
+                    var values = ColumnAsNumbers(index);
                     if (Aexwv9z.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
                         for (var i = 0; i < RowCount; i++)
@@ -148,7 +148,7 @@ namespace PririTia
                     {
                         continue;
                     }
-                    var values = AeJQ2ww(index);
+                    var values = ColumnAsNumbers(index);
                     // Along a row, each row starts its own running figure from scratch, so results
                     // never leak between rows.
                     var length = values.Length;
@@ -276,7 +276,7 @@ namespace PririTia
                             {
                                 continue;
                             }
-                            var values = AeJQ2ww(index);
+                            var values = ColumnAsNumbers(index);
                             var current = values[col];
                             if (previous != null && values[col] != null)
                             {
@@ -301,7 +301,7 @@ namespace PririTia
                             {
                                 continue;
                             }
-                            var values = AeJQ2ww(index);
+                            var values = ColumnAsNumbers(index);
                             var current = values[col];
                             // A prior value of 0 yields null rather than a division by zero. The
                             // same rule applies to the percentage and growth forms.
@@ -325,7 +325,7 @@ namespace PririTia
                             {
                                 continue;
                             }
-                            var values = AeJQ2ww(index);
+                            var values = ColumnAsNumbers(index);
                             var current = values[col];
                             if (previous != null && previous != 0 && values[col] != null)
                             {
@@ -347,7 +347,7 @@ namespace PririTia
                             {
                                 continue;
                             }
-                            var values = AeJQ2ww(index);
+                            var values = ColumnAsNumbers(index);
                             var current = values[col];
                             if (previous != null && previous != 0 && values[col] != null)
                             {
@@ -372,7 +372,7 @@ namespace PririTia
                     {
                         continue;
                     }
-                    var values = AeJQ2ww(index);
+                    var values = ColumnAsNumbers(index);
                     if (Aek9xVX.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                     {
                         double? previous = null;
@@ -491,7 +491,7 @@ namespace PririTia
                     {
                         continue;
                     }
-                    var values = AeJQ2ww(index);
+                    var values = ColumnAsNumbers(index);
                     // A copy is queued because values is overwritten with the result below.
                     // Without the copy, later windows would read results instead of the original
                     // cell values.
@@ -611,7 +611,7 @@ namespace PririTia
                     {
                         continue;
                     }
-                    var values = AeJQ2ww(index);
+                    var values = ColumnAsNumbers(index);
                     if (AevQ9j6w.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
                         if (reverse)

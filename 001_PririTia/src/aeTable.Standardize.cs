@@ -58,7 +58,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 // For the sum, a blank cell adds 0 and every column ends with a
@@ -74,7 +74,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -107,7 +107,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 // For minimum and maximum, blank cells are skipped and the first
@@ -134,7 +134,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -166,7 +166,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -196,12 +196,12 @@ namespace PririTia
                                 stdDevs[j] = 0d;
                             }
                         }
-                        // This second pass reads each row again with AeJQ2ww, because rows were
+                        // This second pass reads each row again with ColumnAsNumbers, because rows were
                         // not kept from the first pass.
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -237,7 +237,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -267,7 +267,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -301,7 +301,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -338,7 +338,7 @@ namespace PririTia
                         double? rowAggregate = null;
                         var rowCount = 0d;
                         int row = keys[i];                       
-                        var values = AeJQ2ww(row);
+                        var values = ColumnAsNumbers(row);
                         if (AeKYqG.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
@@ -548,7 +548,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 // For a table sum, blanks add 0, so a selection with no numbers
@@ -562,7 +562,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -588,7 +588,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -613,7 +613,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -643,7 +643,7 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                           
-                            var values = AeJQ2ww(row);
+                            var values = ColumnAsNumbers(row);
                             for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
@@ -671,7 +671,7 @@ namespace PririTia
                     for (int i = 0; i < keyCount; i++)
                     {
                         int row = keys[i];                       
-                        var values = AeJQ2ww(row);
+                        var values = ColumnAsNumbers(row);
                         if (AekyQy.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)

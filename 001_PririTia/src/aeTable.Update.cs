@@ -418,10 +418,10 @@ namespace PririTia
                             }
                             else
                             {
-                                // When the source column has another type, AejWzX supplies values
+                                // When the source column has another type, ColumnAsText supplies values
                                 // matching this column's type so that indexing by source row still
                                 // works.
-                                sourceValues = source.AejWzX(sourceColumn);
+                                sourceValues = source.ColumnAsText(sourceColumn);
                             }
 
                             found = true;
@@ -522,7 +522,7 @@ namespace PririTia
                             }
                             else
                             {
-                                sourceValues = source.AeJQ2ww(sourceColumn);
+                                sourceValues = source.ColumnAsNumbers(sourceColumn);
                             }
 
                             found = true;
@@ -614,7 +614,7 @@ namespace PririTia
                             }
                             else
                             {
-                                sourceValues = source.Ae3j1w4z8j(sourceColumn);
+                                sourceValues = source.ColumnAsDates(sourceColumn);
                             }
 
                             found = true;

@@ -561,7 +561,7 @@ namespace PririTia
         /// Unknown positions give nulls instead of throwing. Numbers and dates are turned into
         /// strings, while text columns return the stored array itself.
         /// </summary>
-        public string[] AejWzX(int AevG6gx)
+        public string[] ColumnAsText(int AevG6gx)
         {
             string[] result;
             if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType) == false)
@@ -615,7 +615,7 @@ namespace PririTia
             return result;
         }
 
-        public string[] AejWzX(int AevG6gx, string Ae6k9jz4k)
+        public string[] ColumnAsText(int AevG6gx, string Ae6k9jz4k)
         {
             string[] result;
             if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType) == false)
@@ -677,10 +677,10 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Here the indexer throws for an unknown position, unlike AejWzX. Type 2 returns the
+        /// Here the indexer throws for an unknown position, unlike ColumnAsText. Type 2 returns the
         /// stored array itself, so changes to it reach the table.
         /// </summary>
-        public double?[] AeJQ2ww(int AevG6gx)
+        public double?[] ColumnAsNumbers(int AevG6gx)
         {
             double?[] result;
             if (ColumnTypeCodes[AevG6gx] == 1)
@@ -766,7 +766,7 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Same conversion as AeJQ2ww, but parses with the invariant culture, so "1,234.5" reads as
+        /// Same conversion as ColumnAsNumbers, but parses with the invariant culture, so "1,234.5" reads as
         /// 1234.5 on every machine.
         /// </summary>
         public double?[] Ae0ywW(int AevG6gx)
@@ -915,7 +915,7 @@ namespace PririTia
                     }
                     return result;
                 }
-                // The fallback here is sized to the row count, while AeJQ2ww and Ae0ywW return an
+                // The fallback here is sized to the row count, while ColumnAsNumbers and Ae0ywW return an
                 // empty array in the same case.
                 return new double?[RowCount];
             }
@@ -958,7 +958,7 @@ namespace PririTia
         /// Converts any column to dates. Text is parsed with the current culture, numbers are read
         /// as spreadsheet serials, and date columns return the stored array.
         /// </summary>
-        public DateTime?[] Ae3j1w4z8j(int AevG6gx)
+        public DateTime?[] ColumnAsDates(int AevG6gx)
         {
             DateTime?[] result;
             if (ColumnTypeCodes[AevG6gx] == 1)

@@ -336,13 +336,13 @@ namespace PririTia
                     bool sourceFound = false;
                     double?[] sourceValues = null;
                     // The source column is matched by name. A non-numeric source column is read
-                    // through AeJQ2ww instead of GetNumberColumn.
+                    // through ColumnAsNumbers instead of GetNumberColumn.
                     for (int i = 0; i < sourceColumnCount; i++)
                     {
                         if (sourceTable.GetColumnLabel(i) == ColumnNames[j])
                         {
                             if (sourceTable.GetColumnType(i) == 2) sourceValues = sourceTable.GetNumberColumn(i);
-                            else sourceValues = sourceTable.AeJQ2ww(i);
+                            else sourceValues = sourceTable.ColumnAsNumbers(i);
                             sourceFound = true; break;
                         }
                     }
@@ -448,10 +448,10 @@ namespace PririTia
                     {
                         if (sourceTable.GetColumnLabel(i) == ColumnNames[j])
                         {
-                            // A source column that is not a date column is read through Ae3j1w4z8j
+                            // A source column that is not a date column is read through ColumnAsDates
                             // so it can still be subtracted as a date.
                             if (sourceTable.GetColumnType(i) == 3) sourceDates = sourceTable.GetDateColumn(i);
-                            else sourceDates = sourceTable.Ae3j1w4z8j(i);
+                            else sourceDates = sourceTable.ColumnAsDates(i);
                             sourceFound = true; break;
                         }
                     }

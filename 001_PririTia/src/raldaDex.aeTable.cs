@@ -31,7 +31,7 @@ namespace PririTia
                 int[] pieceCounts = new int[(int)this.RowCount];
                 char[] delimiter = AeK2vv1z.ToCharArray();
                 int delimiterLength = (int)delimiter.Length;
-                string[] values = AejWzX(AevG6gx);
+                string[] values = ColumnAsText(AevG6gx);
                 for (int row = 0; row < (int)values.Length; row++)
                 {
                     List<string> rowPieces = (new List<string>());
@@ -215,7 +215,7 @@ namespace PririTia
             int partCount = 2;
             this.addColumn(firstPart, string.Concat(columnName, raldaDex.g[1131]));
             this.addColumn(secondPart, string.Concat(columnName, raldaDex.g[1132]));
-            string[] cells = AejWzX(AevG6gx);
+            string[] cells = ColumnAsText(AevG6gx);
             for (int cellRow = 0; cellRow < (int)cells.Length; cellRow++)
             {
                 string cell = cells[cellRow];
@@ -307,8 +307,8 @@ namespace PririTia
                 aeTable result = new aeTable();
                 List<string> pieces = (new List<string>());
                 int[] pieceCounts = new int[(int)this.RowCount];
-                string[] values = AejWzX(AevG6gx);
-                // This iterates RowCount rows and so assumes AejWzX returns at least that many
+                string[] values = ColumnAsText(AevG6gx);
+                // This iterates RowCount rows and so assumes ColumnAsText returns at least that many
                 // values.
                 for (int row = 0; row < (int)this.RowCount; row++)
                 {
@@ -461,7 +461,7 @@ namespace PririTia
             int partCount = 2;
             this.addColumn(firstPart, string.Concat(columnName, raldaDex.g[1131]));
             this.addColumn(secondPart, string.Concat(columnName, raldaDex.g[1132]));
-            string[] cells = AejWzX(AevG6gx);
+            string[] cells = ColumnAsText(AevG6gx);
             for (int cellRow = 0; cellRow < (int)this.RowCount; cellRow++)
             {
                 string cell = cells[cellRow];
@@ -528,7 +528,7 @@ namespace PririTia
             this.addColumn(new string[(int)this.RowCount], raldaDex.g[1135]);
             this.addColumn(new string[(int)this.RowCount], raldaDex.g[1136]);
             this.addColumn(new string[(int)this.RowCount], raldaDex.g[1137]);
-            string[] values = AejWzX(AevG6gx);
+            string[] values = ColumnAsText(AevG6gx);
             for (int row = 0; row < (int)this.RowCount; row++)
             {
                 string title = string.Empty;
@@ -661,7 +661,7 @@ namespace PririTia
             this.addColumn(new string[(int)this.RowCount], raldaDex.g[1145]);
             this.addColumn(new string[(int)this.RowCount], raldaDex.g[1146]);
             this.addColumn(new string[(int)this.RowCount], raldaDex.g[1147]);
-            string[] values = AejWzX(AevG6gx);
+            string[] values = ColumnAsText(AevG6gx);
             for (int row = 0; row < (int)this.RowCount; row++)
             {
                 string url = values[row];

@@ -134,7 +134,7 @@ namespace PririTia.Tests
                 Assert.Equal("https://pagespeed.test/run?key=&url=https://site.test/&category=SEO&locale=fr&strategy=MOBILE", Assert.Single(service.Requests).Request.RequestUri.OriginalString);
                 aeTable table = pane.Ae5kkXx["ᴁ Current Table"];
                 Assert.Equal(new[] { "urls", "id" }, table.ColumnNames.Values);
-                Assert.Equal(new[] { "https://site.test/" }, table.AejWzX(0));
+                Assert.Equal(new[] { "https://site.test/" }, table.ColumnAsText(0));
             }
             finally
             {

@@ -155,9 +155,9 @@ namespace PririTia.Tests
             table.Aej6qbY(1, "tcul:de-DE ~ German (Germany)~ tfmt:N1");
             table.AeJ2qBw(2, "tnum");
 
-            Assert.Equal(new[] { "AB", "CD" }, table.AejWzX(0));
-            Assert.Equal(new[] { "1.234,5", "2,0" }, table.AejWzX(1));
-            Assert.Equal(new double?[] { 12.5, null }, table.AeJQ2ww(2));
+            Assert.Equal(new[] { "AB", "CD" }, table.ColumnAsText(0));
+            Assert.Equal(new[] { "1.234,5", "2,0" }, table.ColumnAsText(1));
+            Assert.Equal(new double?[] { 12.5, null }, table.ColumnAsNumbers(2));
         }
 
         /// <summary>A sheet the workbook does not have reads as null, which the callers report.</summary>
@@ -245,7 +245,7 @@ namespace PririTia.Tests
             aeTable table = await RunStep("ChangeColumnTypesStepAsync", text, ("tedits", "x Weight =>tround tdp:1"));
 
             Assert.Equal(2, table.GetColumnType(0));
-            Assert.Equal(new double?[] { 12.3, 5.1 }, table.AeJQ2ww(0));
+            Assert.Equal(new double?[] { 12.3, 5.1 }, table.ColumnAsNumbers(0));
         }
 
         /// <summary>
@@ -260,8 +260,8 @@ namespace PririTia.Tests
             aeTable q3 = await RunStep("AexvXy", Numbers(), ("taxis", "trow"), ("tfunction", "tq3"));
             aeTable start = await RunStep("AexvXy", Numbers(), ("taxis", "trow"), ("tpos", "tleft"), ("tamount", "5"), ("tfunction", "ttop"));
 
-            Assert.Equal(new double?[] { 4.25 }, q3.AeJQ2ww(0));
-            Assert.Equal(new double?[] { null, 5, 1, 4, 2, 3 }, start.AeJQ2ww(0));
+            Assert.Equal(new double?[] { 4.25 }, q3.ColumnAsNumbers(0));
+            Assert.Equal(new double?[] { null, 5, 1, 4, 2, 3 }, start.ColumnAsNumbers(0));
         }
 
         /// <summary>The numeric column order (ColumnOperationStepAsync) puts a header that is not a number before every number.</summary>
@@ -289,11 +289,11 @@ namespace PririTia.Tests
             aeTable unsorted = await RunStep("SortStepAsync", Regions(), ("tsort", new List<string> { "" }));
             aeTable appended = await RunStep(pane, "AppendRowsStepAsync", Table(new object[,] { { "Region", "Notes" }, { "North", null } }), ("tappend", "More"));
 
-            Assert.Equal(new[] { "North", "North", "South" }, byRegion.AejWzX(0));
-            Assert.Equal(new double?[] { 10, 7, 5 }, byRegion.AeJQ2ww(1));
-            Assert.Equal(new[] { "North", "South", "North" }, unsorted.AejWzX(0));
+            Assert.Equal(new[] { "North", "North", "South" }, byRegion.ColumnAsText(0));
+            Assert.Equal(new double?[] { 10, 7, 5 }, byRegion.ColumnAsNumbers(1));
+            Assert.Equal(new[] { "North", "South", "North" }, unsorted.ColumnAsText(0));
             Assert.Equal(new[] { "Region", "Notes" }, appended.ColumnNames.Values);
-            Assert.Equal(new[] { "North", "West" }, appended.AejWzX(0));
+            Assert.Equal(new[] { "North", "West" }, appended.ColumnAsText(0));
         }
 
         /// <summary>
@@ -312,7 +312,7 @@ namespace PririTia.Tests
             aeTable ranked = await RunStep("RankStepAsync", numbers, ("tnames", new List<string> { "Sales" }), ("tscale", "trank"));
 
             Assert.Equal(new[] { "Price", "Cost" }, formatted.ColumnNames.Values);
-            Assert.Equal(Enumerable.Range(1, 50000).Select(i => (double?)i), ranked.AeJQ2ww(0));
+            Assert.Equal(Enumerable.Range(1, 50000).Select(i => (double?)i), ranked.ColumnAsNumbers(0));
         }
 
         /// <summary>
@@ -326,7 +326,7 @@ namespace PririTia.Tests
                 ("trows", new List<string> { "A" }), ("tkey", "B"), ("ttarget", "C"), ("tdated", ""), ("tperiod", "tday"), ("tend", "2024-05-31"));
 
             Assert.Equal(new[] { "Region", "Month", "Sales" }, table.ColumnNames.Values);
-            Assert.Equal(new double?[] { 10, 5 }, table.AeJQ2ww(2));
+            Assert.Equal(new double?[] { 10, 5 }, table.ColumnAsNumbers(2));
         }
     }
 }

@@ -39,7 +39,7 @@ namespace PririTia.Tests
 
         private static aeTable Prices() => Read(new object[,] { { "Product", "Price" }, { "Tea", 2.5 }, { "Coffee", 4.0 }, { "Cocoa", 3.0 } });
 
-        private static string[] Column(aeTable table, string name) => table.AejWzX(table.ColumnNames.First(c => c.Value == name).Key);
+        private static string[] Column(aeTable table, string name) => table.ColumnAsText(table.ColumnNames.First(c => c.Value == name).Key);
 
         [Fact]
         public void Top_rows_are_the_first_rows_of_every_column()
@@ -59,7 +59,7 @@ namespace PririTia.Tests
             Assert.Equal(new[] { "Name", "Age" }, table.ColumnNames.Values);
             Assert.Equal(1, table.GetColumnType(0));
             Assert.Equal(2, table.GetColumnType(1));
-            Assert.Equal(new double?[] { 30, 40 }, table.AeJQ2ww(1));
+            Assert.Equal(new double?[] { 30, 40 }, table.ColumnAsNumbers(1));
         }
 
         [Fact]
@@ -85,7 +85,7 @@ namespace PririTia.Tests
             Assert.Null(await left.JoinTable(right, joined, new List<string> { "Discount" }, false, true, false, false,
                 ePriority.Aex8z5z6w, ePriority.AebJQv, ePriority.Aex8z5z6w, new CancellationTokenSource()));
 
-            Assert.Equal(new double?[] { null, 0.8 }, joined.AeJQ2ww(2));
+            Assert.Equal(new double?[] { null, 0.8 }, joined.ColumnAsNumbers(2));
         }
 
         [Fact]
@@ -139,8 +139,8 @@ namespace PririTia.Tests
             Assert.True(string.IsNullOrEmpty(pivot.Status));
             Assert.Equal(new[] { "Region", "Tea", "Coffee" }, pivot.ColumnNames.Values);
             Assert.Equal(new[] { "North", "South" }, Column(pivot, "Region"));
-            Assert.Equal(new double?[] { 13, 5 }, pivot.AeJQ2ww(1));
-            Assert.Equal(new double?[] { 7, null }, pivot.AeJQ2ww(2));
+            Assert.Equal(new double?[] { 13, 5 }, pivot.ColumnAsNumbers(1));
+            Assert.Equal(new double?[] { 7, null }, pivot.ColumnAsNumbers(2));
         }
 
         [Fact]
@@ -156,8 +156,8 @@ namespace PririTia.Tests
             aeTable average = await sales.PivotByIndexColumn(new List<int> { 0 }, false, false, 1, 2, ePriority.AekG9k0g, "yyyy-MM-dd",
                 WorkbookPane.DatePeriod.Aevg1bJ, null, null, false, false, new CancellationTokenSource());
 
-            Assert.Equal(new double?[] { 2.75, null }, upper.AeJQ2ww(1));
-            Assert.Equal(new double?[] { 2, null }, average.AeJQ2ww(1));
+            Assert.Equal(new double?[] { 2.75, null }, upper.ColumnAsNumbers(1));
+            Assert.Equal(new double?[] { 2, null }, average.ColumnAsNumbers(1));
         }
 
         [Fact]
@@ -184,7 +184,7 @@ namespace PririTia.Tests
             Assert.Null(await result.AddGroupReduceColumn(sales, 2, groups, ePriority.Aevg1bJ, ePriority.AebJQv, ePriority.Aevg1bJ, new CancellationTokenSource()));
 
             Assert.Equal(new[] { "North", "South" }, Column(result, "Region"));
-            Assert.Equal(new double?[] { 20, 5 }, result.AeJQ2ww(1));
+            Assert.Equal(new double?[] { 20, 5 }, result.ColumnAsNumbers(1));
         }
 
         [Fact]
@@ -206,8 +206,8 @@ namespace PririTia.Tests
             byColumn.InterpertColumnsByValues(new List<List<string>> { new() { "Clicks", "12", "0.5", "345" } }, true, "yyyy-MM-dd", null, ".", ",");
             byRow.InterpertTextColumns(new List<List<string>> { new() { "Clicks" }, new() { "12" }, new() { "0.5" }, new() { "345" } }, true, "yyyy-MM-dd", null, ".", ",");
 
-            Assert.Equal(new double?[] { 12, 0.5, 345 }, byColumn.AeJQ2ww(0));
-            Assert.Equal(new double?[] { 12, 0.5, 345 }, byRow.AeJQ2ww(0));
+            Assert.Equal(new double?[] { 12, 0.5, 345 }, byColumn.ColumnAsNumbers(0));
+            Assert.Equal(new double?[] { 12, 0.5, 345 }, byRow.ColumnAsNumbers(0));
             Assert.Equal(2, byRow.GetColumnType(0));
         }
 
@@ -219,7 +219,7 @@ namespace PririTia.Tests
             sales.AeQX8z2q(2);
 
             Assert.Equal(new double?[] { 1e-5, 5e-6, 7e-6, 3e-6 }, sales.AeQX8z2q(2));
-            Assert.Equal(new double?[] { 10, 5, 7, 3 }, sales.AeJQ2ww(2));
+            Assert.Equal(new double?[] { 10, 5, 7, 3 }, sales.ColumnAsNumbers(2));
         }
 
         [Fact]

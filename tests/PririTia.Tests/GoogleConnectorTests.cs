@@ -173,8 +173,8 @@ namespace PririTia.Tests
                 // The engine turns the connector's object[] into its table (WorkbookPane.Ae5hzd6s).
                 aeTable table = new aeTable(Assert.IsType<object[]>(await step));
                 Assert.Equal(new[] { "country", "sessions" }, table.ColumnNames.Values);
-                Assert.Equal(new[] { "France", "Spain" }, table.AejWzX(0));
-                Assert.Equal(new[] { "12", "3" }, table.AejWzX(1));
+                Assert.Equal(new[] { "France", "Spain" }, table.ColumnAsText(0));
+                Assert.Equal(new[] { "12", "3" }, table.ColumnAsText(1));
             }
             finally
             {

@@ -141,7 +141,7 @@ namespace PririTia.alleLix
                 toSortType = 2;
                 if (oldIdx == null)
                 {
-                    vs = (double?[])dt.AeJQ2ww(column).ToArray().Clone();
+                    vs = (double?[])dt.ColumnAsNumbers(column).ToArray().Clone();
                 }
                 else
                 {

@@ -1307,12 +1307,12 @@ namespace PririTia.alleLix
                 for (int c = 0; c < result.ColumnNames.Count; c++)
                 {
                     // Only the first date or period-start column is converted, and only when it is
-                    // kind 1 text. It becomes a kind 3 column built by Ae3j1w4z8j.
+                    // kind 1 text. It becomes a kind 3 column built by ColumnAsDates.
                     if (result.ColumnNames[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true || result.ColumnNames[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                     {
                         if (result.ColumnTypeCodes[c] == 1)
                         {
-                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
+                            try { result.AeKZgX.Add(c, result.ColumnAsDates(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
                             catch { }
                         }
                         break;
@@ -1331,7 +1331,7 @@ namespace PririTia.alleLix
                         {
                             if (result.ColumnTypeCodes[c] == 3)
                             {
-                                try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
+                                try { result.AekqZX.Add(c, result.ColumnAsText(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
                                 catch { }
                             }
                             break;
@@ -1374,7 +1374,7 @@ namespace PririTia.alleLix
                     {
                         if (result.ColumnTypeCodes[c] == 1)
                         {
-                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
+                            try { result.AeKZgX.Add(c, result.ColumnAsDates(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
                             catch { }
                         }
                         break;
@@ -1393,7 +1393,7 @@ namespace PririTia.alleLix
                             {
                                 if (result.ColumnTypeCodes[c] == 3)
                                 {
-                                    try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
+                                    try { result.AekqZX.Add(c, result.ColumnAsText(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
                                     catch { }
                                 }
                                 break;

@@ -232,7 +232,7 @@ namespace PririTia.belveVia
             else if (ctype == 3)
             {
                 ctype2 = 2;
-                if (rows == null) cdv = (double?[])table.AeJQ2ww(cindex).ToArray().Clone();
+                if (rows == null) cdv = (double?[])table.ColumnAsNumbers(cindex).ToArray().Clone();
                 else cdv = table.AeWG8x(cindex, rows);
                 order = HeapSort<double?>(ref cdv, isDesc);
             }

@@ -565,11 +565,11 @@ namespace PririTia.brabeBex {
                 }
                 found = true;
                 if (kind == 1) {
-                  output.addColumn(data.AejWzX(key), header);
+                  output.addColumn(data.ColumnAsText(key), header);
                 } else if (kind == 2) {
-                  output.addColumn(data.AeJQ2ww(key), header);
+                  output.addColumn(data.ColumnAsNumbers(key), header);
                 } else if (kind == 3) {
-                  output.addColumn(data.Ae3j1w4z8j(key), header);
+                  output.addColumn(data.ColumnAsDates(key), header);
                 } else if (kind == 99) {
                   output.addColumn(data.AeQX8z2q(key), header);
                 }
@@ -679,7 +679,7 @@ namespace PririTia.brabeBex {
         // same as type 2.
         compareKind = 2;
         if (rows == null) {
-          numbers = (double?[])table.AeJQ2ww(column).Clone();
+          numbers = (double?[])table.ColumnAsNumbers(column).Clone();
         } else {
           numbers = table.AeWG8x(column, rows);
         }

@@ -360,8 +360,8 @@ namespace PririTia.cyraRa
             }
             if (nameColumn > -1 && labelColumn > -1)
             {
-                List<string> names = table.AejWzX(nameColumn);
-                List<string> labels = table.AejWzX(labelColumn);
+                List<string> names = table.ColumnAsText(nameColumn);
+                List<string> labels = table.ColumnAsText(labelColumn);
                 for (int r = 0; r < names.Count; r++)
                 {
                     if (!string.IsNullOrEmpty(names[r]) && !fields.ContainsKey(names[r]))

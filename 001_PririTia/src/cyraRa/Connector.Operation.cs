@@ -470,7 +470,7 @@ namespace PririTia.cyraRa
 				if (columns.ContainsKey(aeCore.g[1267]))
 				{
 					int key = columns[aeCore.g[1267]];
-					string item = table.AejWzX(key)[k];
+					string item = table.ColumnAsText(key)[k];
 					ids.Add(item);
 				}
 				StringBuilder stringBuilder2 = new StringBuilder();
@@ -500,7 +500,7 @@ namespace PririTia.cyraRa
 							break;
 						}
 						int key4 = columns[objectName + aeCore.g[59] + key2];
-						string[] add2 = table.AejWzX(key4);
+						string[] add2 = table.ColumnAsText(key4);
 						if (!string.IsNullOrEmpty(add2[k]))
 						{
 							if (stringBuilder3.Length > 0)
@@ -558,7 +558,7 @@ namespace PririTia.cyraRa
 							break;
 						}
 						int key6 = columns[secondObjectName + aeCore.g[59] + key5];
-						string[] add4 = table.AejWzX(key6);
+						string[] add4 = table.ColumnAsText(key6);
 						if (!string.IsNullOrEmpty(add4[k]))
 						{
 							if (stringBuilder5.Length > 0)
@@ -614,7 +614,7 @@ namespace PririTia.cyraRa
 							break;
 						}
 						int key8 = columns[idListName + aeCore.g[59] + key7];
-						string[] add6 = table.AejWzX(key8);
+						string[] add6 = table.ColumnAsText(key8);
 						if (!string.IsNullOrEmpty(add6[k]))
 						{
 							if (stringBuilder7.Length > 0)
@@ -669,7 +669,7 @@ namespace PririTia.cyraRa
 							break;
 						}
 						int key10 = columns[arrayName + aeCore.g[59] + key9];
-						string[] add8 = table.AejWzX(key10);
+						string[] add8 = table.ColumnAsText(key10);
 						if (!string.IsNullOrEmpty(add8[k]))
 						{
 							if (stringBuilder9.Length > 0)
@@ -713,7 +713,7 @@ namespace PririTia.cyraRa
 						break;
 					}
 					int key11 = columns[text9];
-					string[] array7 = table.AejWzX(key11);
+					string[] array7 = table.ColumnAsText(key11);
 					if (!string.IsNullOrEmpty(array7[k]))
 					{
 						if (stringBuilder10.Length > 0)

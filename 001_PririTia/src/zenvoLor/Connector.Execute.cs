@@ -202,10 +202,10 @@ namespace PririTia.zenvoLor
                                         {
                                             // The column is added as text first, then converted in
                                             // place to dates using the table's own parser.
-                                            // Ae3j1w4z8j reads the column by index, so the add
+                                            // ColumnAsDates reads the column by index, so the add
                                             // must happen before the conversion.
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
-                                            List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
+                                            List<System.DateTime?> dtConvertedCols = returnTable.ColumnAsDates(i);
                                             returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
@@ -378,7 +378,7 @@ namespace PririTia.zenvoLor
                                             dictionaryColumnTypes[i] == raldaDex.g[3209])
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
-                                            List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
+                                            List<System.DateTime?> dtConvertedCols = returnTable.ColumnAsDates(i);
                                             returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
@@ -526,7 +526,7 @@ namespace PririTia.zenvoLor
                                            dictionaryColumnTypes[i] == raldaDex.g[2946])
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
-                                            List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
+                                            List<System.DateTime?> dtConvertedCols = returnTable.ColumnAsDates(i);
                                             returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
@@ -669,7 +669,7 @@ namespace PririTia.zenvoLor
                                            dictionaryColumnTypes[i] == raldaDex.g[2513])
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
-                                            List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
+                                            List<System.DateTime?> dtConvertedCols = returnTable.ColumnAsDates(i);
                                             returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
@@ -881,7 +881,7 @@ namespace PririTia.zenvoLor
                                            dictionaryColumnTypes[i] == raldaDex.g[2513])
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
-                                            List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
+                                            List<System.DateTime?> dtConvertedCols = returnTable.ColumnAsDates(i);
                                             returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
@@ -956,7 +956,7 @@ namespace PririTia.zenvoLor
                 // type code 3 is left unchanged, so it is not converted a second time.
                 if (MonitorMe.ColumnNames[i].Contains(raldaDex.g[3408]))
                 {
-                    if (MonitorMe.ColumnTypeCodes[i] != 3) MonitorMe.SetColumn(i, MonitorMe.Ae3j1w4z8j(i));
+                    if (MonitorMe.ColumnTypeCodes[i] != 3) MonitorMe.SetColumn(i, MonitorMe.ColumnAsDates(i));
                 }
                 else if (!Ae1xQ2b4w.Contains(MonitorMe.ColumnNames[i]))
                 {

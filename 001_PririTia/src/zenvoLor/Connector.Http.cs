@@ -77,7 +77,7 @@ namespace PririTia.zenvoLor
                                         columnNames[col] == aeCore.g[2513])
                                     {
                                         page.addColumn(textColumns[col], columnNames[col]);
-                                        var dates = page.Ae3j1w4z8j(col);
+                                        var dates = page.ColumnAsDates(col);
                                         page.SetColumn(col, dates);
                                     }
                                     else
