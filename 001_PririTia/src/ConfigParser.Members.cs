@@ -192,8 +192,8 @@ namespace PririTia
 
         private static void AddDateColumn(ColumnParser table, DateTime?[] values, string name) => table.addColumn(values, name);
 
-        /// <summary>Inserts a number column at the position (the pane's AexBzK).</summary>
-        private static void SetDoubleColumnData(ColumnParser table, int column, double?[] values, string name) => table.AexBzK(column, values, name);
+        /// <summary>Inserts a number column at the position (the pane's InsertColumn).</summary>
+        private static void SetDoubleColumnData(ColumnParser table, int column, double?[] values, string name) => table.InsertColumn(column, values, name);
 
         /// <summary>Adds a named column without values (kind 0, the pane's AddEmptyColumn).</summary>
         private static void RemoveColumnByName(ColumnParser table, string name) => table.AddEmptyColumn(name);

@@ -37,12 +37,12 @@ namespace PririTia
         internal void SetColumn(int indexColumn, List<string> values) => setColumn(indexColumn, values);
         internal void SetColumn(int indexColumn, List<double?> values) => setColumn(indexColumn, values);
         internal void SetColumn(int indexColumn, List<DateTime?> values) => setColumn(indexColumn, values);
-        internal void AexBzK(int indexColumn, List<string> values, string newColumnName) => insertColumn(indexColumn, values, newColumnName);
+        internal void InsertColumn(int indexColumn, List<string> values, string newColumnName) => insertColumn(indexColumn, values, newColumnName);
         internal bool ReplaceColumn(int key, List<string> values, string newColumnName) => replaceColumnValues(key, values, newColumnName);
         internal bool ReplaceColumn(int key, List<double?> values, string newColumnName) => replaceColumnValues(key, values, newColumnName);
         internal bool ReplaceColumn(int key, List<DateTime?> values, string newColumnName) => replaceColumnValues(key, values, newColumnName);
         internal void RemoveColumn(int columnIndex) => drop(columnIndex);
-        internal int AeY3gY() => updateTotalRows();
+        internal int PadToLongestColumn() => updateTotalRows();
         internal void Aeqgv7z(DataFrame other) => mergeLaxed(other);
         internal string AeXv0q8z(DataFrame other, List<string> columnsMergeKeep, string sourceSufix) => mergeSmarterMerge(other, columnsMergeKeep, sourceSufix);
 

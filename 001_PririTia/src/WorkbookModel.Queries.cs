@@ -111,7 +111,7 @@ namespace PririTia
 
             if (!found) Ae9qyxv.addColumn(parameterValues, targetAddress);
 
-            Ae9qyxv.AeY3gY();
+            Ae9qyxv.PadToLongestColumn();
 
             List<List<string>> table = new List<List<string>>();
 

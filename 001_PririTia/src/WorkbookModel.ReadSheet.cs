@@ -120,7 +120,7 @@ namespace PririTia
 				}
 
 				// On an error this is skipped, leaving the columns read so far.
-				table.AeY3gY();
+				table.PadToLongestColumn();
 
 				#endregion
 			}

@@ -1103,12 +1103,12 @@ namespace PririTia
                     {
                         // This is the only branch that changes the existing table in place instead
                         // of building a new one. With the g[927] placement, the summary goes to
-                        // AexBzK along with the key of the first numeric column. When there are no
+                        // InsertColumn along with the key of the first numeric column. When there are no
                         // numeric columns it falls back to appending.
                         if (placement == raldaDex.g[927] && numericCount > 0)
                         {
                             int i = numericColumns[0];
-                            table.AexBzK(i, summary, label);
+                            table.InsertColumn(i, summary, label);
                         }
                         else
                         {

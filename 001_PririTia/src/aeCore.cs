@@ -1277,7 +1277,7 @@ namespace PririTia
             }
 
             o.addColumn(linesArray, g[172]);
-            o.AeY3gY();
+            o.PadToLongestColumn();
             o.Status = (linesArray[0]);
             return o;
         }

@@ -762,7 +762,7 @@ namespace PririTia
         }
 
         //Adjusts length of all lists in the table to match the longest length
-        internal void AeY3gY()
+        internal void PadToLongestColumn()
         {
             // The first three loops find the longest array across all three types. The next three
             // loops copy each shorter array into one of that length, and the new tail stays null.

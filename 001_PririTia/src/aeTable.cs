@@ -398,11 +398,11 @@ namespace PririTia
             ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             TextData.Add(pos, AeVG3qb);
 
-            // A length that differs from the current row count hands over to AeY3gY. Equal lengths
+            // A length that differs from the current row count hands over to PadToLongestColumn. Equal lengths
             // skip it.
             if (AeVG3qb.Length != RowCount)
             {
-                AeY3gY();
+                PadToLongestColumn();
             }
         }
 
@@ -416,7 +416,7 @@ namespace PririTia
 
             if (AeVG3qb.Length != RowCount)
             {
-                AeY3gY();
+                PadToLongestColumn();
             }
         }
 
@@ -430,7 +430,7 @@ namespace PririTia
 
             if (AeVG3qb.Length != RowCount)
             {
-                AeY3gY();
+                PadToLongestColumn();
             }
         }
 
@@ -1025,7 +1025,7 @@ namespace PririTia
         /// Inserts a text column at the given position and moves every column at or after it up by
         /// one.
         /// </summary>
-        public void AexBzK(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
+        public void InsertColumn(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
         {
             //make  way for our new column
             for (int z = ColumnNames.Count; z > AevG6gx; z--)
@@ -1089,7 +1089,7 @@ namespace PririTia
         /// <summary>
         /// Same shifting as the text overload. Only the store for the new column differs.
         /// </summary>
-        public void AexBzK(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
+        public void InsertColumn(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
         {
             //make  way for our new column
             for (int z = ColumnNames.Count; z > AevG6gx; z--)
@@ -1150,7 +1150,7 @@ namespace PririTia
         /// <summary>
         /// Same shifting as the text overload. Only the store for the new column differs.
         /// </summary>
-        public void AexBzK(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
+        public void InsertColumn(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
         {
             //make  way for our new column
             for (int z = ColumnNames.Count; z > AevG6gx; z--)

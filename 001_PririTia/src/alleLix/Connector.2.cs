@@ -682,7 +682,7 @@ namespace PririTia.alleLix
                                 responseDataFrame.AekqZX[2].Add(nameIdPairSplit[1]);
                             }
                         }
-                        responseDataFrame.AeY3gY();
+                        responseDataFrame.PadToLongestColumn();
                     }
                     /* Add To Main List */
                     if (returnObject.RowCount == 0)
@@ -781,7 +781,7 @@ namespace PririTia.alleLix
                         }
                     }
                 }
-                responseDataFrame.AeY3gY();
+                responseDataFrame.PadToLongestColumn();
                 if (returnObject.RowCount == 0)
                 {
                     returnObject = responseDataFrame;

@@ -272,7 +272,7 @@ namespace PririTia.alleLix
                     }
                     if (!add) table.AddEmptyColumn(d);
                 }
-                table.AeY3gY();
+                table.PadToLongestColumn();
                 result = table;
             }
 
@@ -381,7 +381,7 @@ namespace PririTia.alleLix
                             sorted.AddEmptyColumn(result.GetColumnLabel(i));
                         }
                     }
-                    sorted.AeY3gY();
+                    sorted.PadToLongestColumn();
                     result = sorted;
                 }
             }
@@ -643,7 +643,7 @@ namespace PririTia.alleLix
                     }
                     if (!add) table.AddEmptyColumn(d);
                 }
-                table.AeY3gY();
+                table.PadToLongestColumn();
                 // The status is copied across because the rebuilt table starts without one.
                 table.Status = result.Status;
                 result = table;
@@ -750,7 +750,7 @@ namespace PririTia.alleLix
                             sorted.AddEmptyColumn(result.GetColumnLabel(i));
                         }
                     }
-                    sorted.AeY3gY();
+                    sorted.PadToLongestColumn();
                     sorted.Status = result.Status;
                     result = sorted;
                 }

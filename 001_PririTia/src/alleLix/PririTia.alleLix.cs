@@ -438,10 +438,10 @@ namespace PririTia.alleLix
                                                 List<string> periodTexts = partResult.Ae0qbQK(column, periodFormat);
                                                 partResult.AekqZX[column] = periodTexts;
                                                 // The hour column keeps its period text and gets an
-                                                // ordinal column inserted through AexBzK. The header
+                                                // ordinal column inserted through InsertColumn. The header
                                                 // is added only once across all parts.
-                                                if (friendlyNames == true) { partResult.AexBzK(column, ordinals, raldaDex.g[3841]); if (headers.Contains(raldaDex.g[3841]) == false) { headers.Insert(column, raldaDex.g[3841]); } break; }
-                                                else { partResult.AexBzK(column, ordinals, raldaDex.g[4327]); if (headers.Contains(raldaDex.g[4327]) == false) { headers.Insert(column, raldaDex.g[4327]); } break; }
+                                                if (friendlyNames == true) { partResult.InsertColumn(column, ordinals, raldaDex.g[3841]); if (headers.Contains(raldaDex.g[3841]) == false) { headers.Insert(column, raldaDex.g[3841]); } break; }
+                                                else { partResult.InsertColumn(column, ordinals, raldaDex.g[4327]); if (headers.Contains(raldaDex.g[4327]) == false) { headers.Insert(column, raldaDex.g[4327]); } break; }
                                             }
                                             catch { break; }
                                         }
@@ -554,7 +554,7 @@ namespace PririTia.alleLix
                         for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -618,7 +618,7 @@ namespace PririTia.alleLix
                         for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -703,7 +703,7 @@ namespace PririTia.alleLix
                         for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -786,7 +786,7 @@ namespace PririTia.alleLix
                         for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -866,7 +866,7 @@ namespace PririTia.alleLix
                         for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -944,7 +944,7 @@ namespace PririTia.alleLix
                         for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -1015,7 +1015,7 @@ namespace PririTia.alleLix
                         for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -1086,7 +1086,7 @@ namespace PririTia.alleLix
                         for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -1125,7 +1125,7 @@ namespace PririTia.alleLix
                         for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -1247,7 +1247,7 @@ namespace PririTia.alleLix
                     }
                     // The regrouped copy replaces the result. Its status was copied first, so "OK"
                     // carries over.
-                    merged.AeY3gY();
+                    merged.PadToLongestColumn();
                     result = merged;
                 }
                 else if (layout == raldaDex.g[4261] || layout == raldaDex.g[4263])
@@ -1298,7 +1298,7 @@ namespace PririTia.alleLix
                             }
                         }
                     }
-                    merged.AeY3gY();
+                    merged.PadToLongestColumn();
                     result = merged;
                 }
             }

@@ -123,7 +123,7 @@ namespace PririTia.alleLix {
                                 for (int i = 0; i < partialResult.RowCount; i++) {
                                     urlColumn.Add(url);
                                 }
-                                partialResult.AexBzK(0, urlColumn, raldaDex.g[902]);
+                                partialResult.InsertColumn(0, urlColumn, raldaDex.g[902]);
                                 Aex6ywX.TryAdd(index, partialResult);
                             }
                             // Release runs on every path, including cancellation, so waiting
@@ -267,7 +267,7 @@ namespace PririTia.alleLix {
                             for (int i = 0; i < partialResult.RowCount; i++) {
                                 itemColumn.Add(item);
                             }
-                            partialResult.AexBzK(0, itemColumn, raldaDex.g[902]);
+                            partialResult.InsertColumn(0, itemColumn, raldaDex.g[902]);
                             Aex6ywX.TryAdd(index, partialResult);
                         }
                         throttle.Release();

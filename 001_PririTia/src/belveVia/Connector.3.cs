@@ -1362,7 +1362,7 @@ namespace PririTia.belveVia
                      {
                         periodColumn.Add(periodLabel);
                      }
-                     Aex6ywX[index].AexBzK(0, periodColumn, periodDimensions[groupPeriod]);
+                     Aex6ywX[index].InsertColumn(0, periodColumn, periodDimensions[groupPeriod]);
                      currentData.Aeqgv7z(Aex6ywX[index]);
                   }
                }
@@ -1482,15 +1482,15 @@ namespace PririTia.belveVia
                   {
                      if (dimensions[dimensionIndex] == raldaDex.g[3843])
                      {
-                        currentData.AexBzK(dimensionIndex, titles, raldaDex.g[3843]);
+                        currentData.InsertColumn(dimensionIndex, titles, raldaDex.g[3843]);
                      }
                      else if (dimensions[dimensionIndex] == raldaDex.g[3844])
                      {
-                        currentData.AexBzK(dimensionIndex, descriptions, raldaDex.g[3844]);
+                        currentData.InsertColumn(dimensionIndex, descriptions, raldaDex.g[3844]);
                      }
                      else if (dimensions[dimensionIndex] == raldaDex.g[3845])
                      {
-                        currentData.AexBzK(dimensionIndex, colors, raldaDex.g[3845]);
+                        currentData.InsertColumn(dimensionIndex, colors, raldaDex.g[3845]);
                      }
                   }
 
@@ -1646,7 +1646,7 @@ namespace PririTia.belveVia
                         {
                            periodColumn.Add(periodLabel);
                         }
-                        Aex6ywX[index].AexBzK(0, periodColumn, periodDimensions[groupPeriod]);
+                        Aex6ywX[index].InsertColumn(0, periodColumn, periodDimensions[groupPeriod]);
                         previousData.Aeqgv7z(Aex6ywX[index]);
                      }
                   }
@@ -1755,15 +1755,15 @@ namespace PririTia.belveVia
                      {
                         if (dimensions[dimensionIndex] == raldaDex.g[3843])
                         {
-                           previousData.AexBzK(dimensionIndex, titles, raldaDex.g[3843]);
+                           previousData.InsertColumn(dimensionIndex, titles, raldaDex.g[3843]);
                         }
                         else if (dimensions[dimensionIndex] == raldaDex.g[3844])
                         {
-                           previousData.AexBzK(dimensionIndex, descriptions, raldaDex.g[3844]);
+                           previousData.InsertColumn(dimensionIndex, descriptions, raldaDex.g[3844]);
                         }
                         else if (dimensions[dimensionIndex] == raldaDex.g[3845])
                         {
-                           previousData.AexBzK(dimensionIndex, colors, raldaDex.g[3845]);
+                           previousData.InsertColumn(dimensionIndex, colors, raldaDex.g[3845]);
                         }
                      }
 
@@ -1931,7 +1931,7 @@ namespace PririTia.belveVia
 
                         }
                      }
-                     differenceData.AeY3gY();
+                     differenceData.PadToLongestColumn();
                      viewResult = differenceData;
                   }
                   else
@@ -2008,8 +2008,8 @@ namespace PririTia.belveVia
                      viewNameColumn.Add(viewName);
                   }
 
-                  viewResult.AexBzK(0, viewIdColumn, raldaDex.g[3851]);
-                  viewResult.AexBzK(1, viewNameColumn, raldaDex.g[3852]);
+                  viewResult.InsertColumn(0, viewIdColumn, raldaDex.g[3851]);
+                  viewResult.InsertColumn(1, viewNameColumn, raldaDex.g[3852]);
                }
 
                // The first view's table becomes the result, and each later view is appended to it.

@@ -644,7 +644,7 @@ namespace PririTia.belveVia
                     List<string> errorColumn = new List<string>();
                     errorColumn.Add(response);
                     page.addColumn(errorColumn, raldaDex.g[172]);
-                    page.AeY3gY();
+                    page.PadToLongestColumn();
                     page.Status = errorColumn[0];
                     // The error is stored as a one-column table under this group index so the
                     // caller can show the message where the data would have gone.
@@ -791,7 +791,7 @@ namespace PririTia.belveVia
                         columnCount++;
 
                     }
-                    table.AeY3gY();
+                    table.PadToLongestColumn();
                 }
                 catch { }
             }
@@ -890,7 +890,7 @@ namespace PririTia.belveVia
 
                             }
                         }
-                        table.AeY3gY();
+                        table.PadToLongestColumn();
                         // A row carrying more cells than there are known columns ends parsing, so
                         // the rows already added are kept and the rest are dropped.
                         if (column > columnCount) { break; }

@@ -258,8 +258,8 @@ namespace PririTia.belveVia
                             idColumn.Add(propertyId);
                             nameColumn.Add(propertyName);
                         }
-                        propertyResult.AexBzK(0, idColumn, raldaDex.g[3851]);
-                        propertyResult.AexBzK(1, nameColumn, raldaDex.g[3852]);
+                        propertyResult.InsertColumn(0, idColumn, raldaDex.g[3851]);
+                        propertyResult.InsertColumn(1, nameColumn, raldaDex.g[3852]);
                     }
 
                     if (result.RowCount == 0) result = propertyResult;

@@ -258,7 +258,7 @@ namespace PririTia.cyraRa
                         // When all accounts are fetched, each row is tagged with its account name
                         // in a new first column so the combined table shows where each row came
                         // from.
-                        accountResult.AexBzK(0, accountColumn, raldaDex.g[580]);
+                        accountResult.InsertColumn(0, accountColumn, raldaDex.g[580]);
                     }
 
                     // The first non-empty result becomes the table. Later results are appended to
@@ -391,7 +391,7 @@ namespace PririTia.cyraRa
                         {
                             List<string> listColumn = new List<string>();
                             for (int k = 0; k < reportTable.RowCount; k++) { listColumn.Add(lists[listId]); }
-                            reportTable.AexBzK(0, listColumn, raldaDex.g[2499]);
+                            reportTable.InsertColumn(0, listColumn, raldaDex.g[2499]);
                         }
 
                         if (table.RowCount == 0)
@@ -413,7 +413,7 @@ namespace PririTia.cyraRa
                         {
                             List<string> listColumn = new List<string>();
                             for (int k = 0; k < reportTable.RowCount; k++) { listColumn.Add(lists[listId]); }
-                            reportTable.AexBzK(0, listColumn, raldaDex.g[2499]);
+                            reportTable.InsertColumn(0, listColumn, raldaDex.g[2499]);
                         }
 
                         if (table.RowCount == 0)
@@ -569,10 +569,10 @@ namespace PririTia.cyraRa
                             // The row count comes from the fetched report, not from the selected
                             // table.
                             for (int k = 0; k < reportTable.RowCount; k++) { listColumn.Add(lists[listId]); }
-                            selected.AexBzK(0, listColumn, raldaDex.g[2499]);
+                            selected.InsertColumn(0, listColumn, raldaDex.g[2499]);
                         }
 
-                        selected.AeY3gY();
+                        selected.PadToLongestColumn();
 
                         if (table.RowCount == 0)
                         { table = selected; }
@@ -728,7 +728,7 @@ namespace PririTia.cyraRa
                     // A field the source lacks becomes an empty column so the layout stays fixed.
                     if (!found) { selected.AddEmptyColumn(field); }
                 }
-                selected.AeY3gY();
+                selected.PadToLongestColumn();
                 table = selected;
 
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2556] + table.RowCount.ToString());
@@ -826,7 +826,7 @@ namespace PririTia.cyraRa
                         // sees the full set.
                         if (!matched) { activitySelected.AddEmptyColumn(activityField); }
                     }
-                    activitySelected.AeY3gY();
+                    activitySelected.PadToLongestColumn();
                     activity = activitySelected;
                     List<string> activityKeys = new List<string>() { raldaDex.g[2498] };
                     // Activity is joined onto contacts by the list id column.

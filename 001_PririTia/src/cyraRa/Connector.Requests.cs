@@ -657,10 +657,10 @@ namespace PririTia.cyraRa
                             }
                         }
                     } catch { /*no start date, get all after processing*/ }
-                    // The row count is reset and recomputed by AeY3gY after deletions, so it
+                    // The row count is reset and recomputed by PadToLongestColumn after deletions, so it
                     // matches the shortened column lists.
                     x.RowCount = 0;
-                    x.AeY3gY(); //adds rows
+                    x.PadToLongestColumn(); //adds rows
                     if (metricColumnNbr > -1) { x.SetColumn(metricColumnNbr, x.AeQ1wjJ(metricColumnNbr, raldaDex.g[2548])); }
 
                     //3. add the rows that passed the date filter
@@ -767,7 +767,7 @@ namespace PririTia.cyraRa
                 }
             }
             // The row count is rebuilt from the copied column data.
-            x.AeY3gY();  //adds rows
+            x.PadToLongestColumn();  //adds rows
 
             q = x;
             return q;

@@ -218,7 +218,7 @@ namespace PririTia.zenvoLor
                                         returnTable.addColumn(dictionaryColumnValuesDbl[i], dictionaryColumnTypes[i]);
                                     }
                                 }
-                                returnTable.AeY3gY();
+                                returnTable.PadToLongestColumn();
                             }
                             catch
                             { }
@@ -391,7 +391,7 @@ namespace PririTia.zenvoLor
                                         returnTable.addColumn(dictionaryColumnValuesDbl[i], dictionaryColumnTypes[i]);
                                     }
                                 }
-                                returnTable.AeY3gY();
+                                returnTable.PadToLongestColumn();
                             }
                             catch
                             { }
@@ -539,7 +539,7 @@ namespace PririTia.zenvoLor
                                         returnTable.addColumn(dictionaryColumnValuesDbl[i], dictionaryColumnTypes[i]);
                                     }
                                 }
-                                returnTable.AeY3gY();
+                                returnTable.PadToLongestColumn();
                             }
                             catch
                             { }
@@ -682,7 +682,7 @@ namespace PririTia.zenvoLor
                                         returnTable.addColumn(dictionaryColumnValuesDbl[i], dictionaryColumnTypes[i]);
                                     }
                                 }
-                                returnTable.AeY3gY();
+                                returnTable.PadToLongestColumn();
                             }
                             catch
                             { }
@@ -894,7 +894,7 @@ namespace PririTia.zenvoLor
                                         returnTable.addColumn(dictionaryColumnValuesDbl[i], dictionaryColumnTypes[i]);
                                     }
                                 }
-                                returnTable.AeY3gY();
+                                returnTable.PadToLongestColumn();
                             }
                             catch
                             { }

@@ -86,7 +86,7 @@ namespace PririTia.zenvoLor
                                 else if (numberColumns.ContainsKey(col))
                                     page.addColumn(numberColumns[col], columnNames[col]);
                             }
-                            page.AeY3gY();
+                            page.PadToLongestColumn();
                         }
                         catch
                         {

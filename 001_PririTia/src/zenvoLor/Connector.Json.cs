@@ -1101,7 +1101,7 @@ namespace PririTia.zenvoLor
                     }
                     // This runs once, after all columns have been added to the result and before
                     // it is returned.
-                    result.AeY3gY();
+                    result.PadToLongestColumn();
                     return result;
                 }
             }
