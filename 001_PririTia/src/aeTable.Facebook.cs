@@ -13,18 +13,6 @@ namespace PririTia
         /// <summary>The error text the table stands for, when it is an error table.</summary>
         public string Ae5vgBY { get; set; }
 
-        /// <summary>The number of rows.</summary>
-        public int Ae4vQxx()
-        {
-            return RowCount;
-        }
-
-        /// <summary>The column names by column index.</summary>
-        public SortedDictionary<int, string> Aej2g1bG()
-        {
-            return ColumnNames;
-        }
-
         /// <summary>
         /// Turns a text column into a date column, each value read with the format (see
         /// ParseColumnDates); values that do not match become empty dates.

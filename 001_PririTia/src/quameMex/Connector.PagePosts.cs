@@ -265,7 +265,7 @@ namespace PririTia.quameMex {
                             // conversion can the next loops read it through the date store and
                             // find it with type 3.
                             pageData.Ae6jQ1y(col, aeCore.g[2920]);
-                            for (int rc = 0; rc < pageData.Ae4vQxx(); rc++) {
+                            for (int rc = 0; rc < pageData.RowCount; rc++) {
                                 if (pageData.DateData[col][rc] != null) {
                                     System.DateTime rowDate = pageData.DateData[col][rc].Value;
 
@@ -284,7 +284,7 @@ namespace PririTia.quameMex {
                         // column. Every other column is then rebuilt from this same row list,
                         // which keeps all columns the same length.
                         if (pageData.ColumnNames[i] == aeCore.g[2513] && pageData.ColumnTypeCodes[i] == 3) {
-                            for (int rc = 0; rc < pageData.Ae4vQxx(); rc++) {
+                            for (int rc = 0; rc < pageData.RowCount; rc++) {
                                 if (pageData.DateData[i][rc] != null) {
                                     datedRows.Add(rc);
                                 }
@@ -322,7 +322,7 @@ namespace PririTia.quameMex {
                         // same order as insightQueries, so index qIdx pairs each response with its
                         // post.
                         if (pageTable.ColumnNames[i] == aeCore.g[1267] && pageTable.ColumnTypeCodes[i] == 1) {
-                            for (int rc = 0; rc < pageTable.Ae4vQxx(); rc++) {
+                            for (int rc = 0; rc < pageTable.RowCount; rc++) {
                                 StringBuilder insightQuery = new StringBuilder();
 
                                 insightQuery.Append(AeXkw1v);
@@ -469,8 +469,8 @@ namespace PririTia.quameMex {
                             // to limit UI work. DoEvents lets the window process the Cancel and
                             // Abort clicks.
                             if (qIdx % 10 == 0) {
-                                status.Ae9x1xgq(aeCore.g[2953] + (resultTable.Ae4vQxx() + insightQueries.Count).ToString());
-                                status.Ae0xXGZ(aeCore.g[2954] + (resultTable.Ae4vQxx() + qIdx).ToString());
+                                status.Ae9x1xgq(aeCore.g[2953] + (resultTable.RowCount + insightQueries.Count).ToString());
+                                status.Ae0xXGZ(aeCore.g[2954] + (resultTable.RowCount + qIdx).ToString());
                                 if (!status.AevVqK) { status.Show(); }
                                 Application.DoEvents();
 
@@ -494,7 +494,7 @@ namespace PririTia.quameMex {
 
                     // The first non-empty page becomes the result table. Later pages are combined
                     // into it.
-                    if (resultTable.Ae4vQxx() == 0) {
+                    if (resultTable.RowCount == 0) {
                         //First page added.
                         resultTable = pageTable;
                     } else {
@@ -506,12 +506,12 @@ namespace PririTia.quameMex {
                     // the start date has not been passed, fewer than maxRows rows have been
                     // collected, no abort was asked for, and the response has a next link.
                     currentQuery = new StringBuilder();
-                    if (!reachedStart && maxRows > 0 && resultTable.Ae4vQxx() < maxRows && !stopRequested) {
+                    if (!reachedStart && maxRows > 0 && resultTable.RowCount < maxRows && !stopRequested) {
                         string nextPage = PagesRequests.Ae9kbgz(aeCore.g[2921], response);
 
                         if (!string.IsNullOrEmpty(nextPage)) {
                             status.Ae9x1xgq(aeCore.g[2922]);
-                            status.Ae0xXGZ(resultTable.Ae4vQxx().ToString() + aeCore.g[2342]);
+                            status.Ae0xXGZ(resultTable.RowCount.ToString() + aeCore.g[2342]);
                             if (!status.AevVqK) { status.Show(); }
                             Application.DoEvents();
 
@@ -539,9 +539,9 @@ namespace PririTia.quameMex {
             // Build the output table from the collected post level data
 
             aeTable output = new aeTable();
-            string[] column = new string[resultTable.Ae4vQxx()];
+            string[] column = new string[resultTable.RowCount];
             if (addLinks) {
-                column = new string[resultTable.Ae4vQxx()];
+                column = new string[resultTable.RowCount];
                 for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
                     if (resultTable.ColumnNames[i] == aeCore.g[1267] && resultTable.ColumnTypeCodes[i] == 1) {
                         // This reuses the result table's own id array, so the link prefix is
@@ -561,7 +561,7 @@ namespace PririTia.quameMex {
 
             // When no date column exists, the output still gets an all-null date column of the
             // right length. The same applies to each missing count or detail column below.
-            DateTime?[] dates = new DateTime?[resultTable.Ae4vQxx()];
+            DateTime?[] dates = new DateTime?[resultTable.RowCount];
             for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
                 if (resultTable.ColumnNames[i] == aeCore.g[2513] && resultTable.ColumnTypeCodes[i] == 3) {
                     dates = resultTable.DateData[i];
@@ -572,7 +572,7 @@ namespace PririTia.quameMex {
 
             string[] countColumns = new string[] { aeCore.g[2957], aeCore.g[2958], aeCore.g[2959], aeCore.g[2960] };
             foreach (string name in countColumns) {
-                column = new string[resultTable.Ae4vQxx()];
+                column = new string[resultTable.RowCount];
                 for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
                     if (resultTable.ColumnNames[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
                         column = resultTable.TextData[i];
@@ -586,7 +586,7 @@ namespace PririTia.quameMex {
                 aeCore.g[2967], aeCore.g[2968], aeCore.g[2969], aeCore.g[2970], aeCore.g[2971], aeCore.g[2972], aeCore.g[2973] };
             if (includeDetails) {
                 foreach (string name in detailColumns) {
-                    column = new string[resultTable.Ae4vQxx()];
+                    column = new string[resultTable.RowCount];
                     for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
                         if (resultTable.ColumnNames[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
                             column = resultTable.TextData[i];
@@ -614,7 +614,7 @@ namespace PririTia.quameMex {
                             if (!detailColumns.Contains(columnName)) {
                                 if (columnName != aeCore.g[1267]) {
                                     //Content Type
-                                    column = new string[resultTable.Ae4vQxx()];
+                                    column = new string[resultTable.RowCount];
                                     column = resultTable.TextData[i];
                                     output.addColumn(column, columnName);
                                     break;

@@ -50,7 +50,7 @@ namespace PririTia.quameMex
 
             if (table != null)
             {
-                foreach (string value in table.Aej2g1bG().Values)
+                foreach (string value in table.ColumnNames.Values)
                 {
                     result.Add(value);
                 }

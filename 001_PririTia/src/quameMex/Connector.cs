@@ -429,7 +429,7 @@ namespace PririTia.quameMex
                         if (!string.IsNullOrEmpty(response) && response.StartsWith('!'))
                         {
                             // If we have enough data, stop query and do not treat as error
-                            if (table.Ae4vQxx() > 500)
+                            if (table.RowCount > 500)
                             {
                                 response = string.Empty;
                             }
@@ -469,7 +469,7 @@ namespace PririTia.quameMex
                                     // Change type from obj to dateonly
                                     page.Ae6jQ1y(i, g[2920]);
 
-                                    for (int j = 0; j < page.Ae4vQxx(); j++)
+                                    for (int j = 0; j < page.RowCount; j++)
                                     {
                                         if (page.DateData[i][j] != null)
                                         {
@@ -487,7 +487,7 @@ namespace PririTia.quameMex
                             }
 
                             // Merge data into our main table
-                            if (table.Ae4vQxx() == 0)
+                            if (table.RowCount == 0)
                             {
                                 table = page;
                             }
@@ -501,7 +501,7 @@ namespace PririTia.quameMex
                         cursorQuery = new StringBuilder();
                         
                         // Keep paging until the row limit is reached
-                        if (!reachedStart && rowLimit > 0 && table.Ae4vQxx() < rowLimit)
+                        if (!reachedStart && rowLimit > 0 && table.RowCount < rowLimit)
                         {
                             // Get the response cursor
                             string nextCursor = PagesRequests.Ae9kbgz(g[2921], response);
@@ -518,7 +518,7 @@ namespace PririTia.quameMex
                                 {
                                     status.Ae9x1xgq(g[2922]);
                                 }
-                                status.Ae0xXGZ(table.Ae4vQxx().ToString() + g[2342]);
+                                status.Ae0xXGZ(table.RowCount.ToString() + g[2342]);
                                 if (!status.AevVqK)
                                 {
                                     ((Control)status).Show();
@@ -552,7 +552,7 @@ namespace PririTia.quameMex
                     }
 
                     // Merge into the combined table
-                    if (merged.Ae4vQxx() > 0)
+                    if (merged.RowCount > 0)
                     {
                         aeTable combined = new aeTable();
                         string mergeError = merged.Ae6qq6bQ(table, combined);
@@ -591,7 +591,7 @@ namespace PririTia.quameMex
             {
                 if (merged.ColumnNames[i] == g[2513] && merged.ColumnTypeCodes[i] == 3)
                 {
-                    for (int j = 0; j < merged.Ae4vQxx(); j++)
+                    for (int j = 0; j < merged.RowCount; j++)
                     {
                         // Get the datetime
                         DateTime? rowDate = merged.DateData[i][j];
