@@ -31,8 +31,8 @@ namespace PririTia
 
         #region columns
 
-        /// <summary>The column names by position (Ae6j8b7wY).</summary>
-        internal Dictionary<int, string> CopyColumnNames() => new Dictionary<int, string>(Ae6j8b7wY);
+        /// <summary>The column names by position (ColumnNames).</summary>
+        internal Dictionary<int, string> CopyColumnNames() => new Dictionary<int, string>(ColumnNames);
 
         internal Dictionary<int, string> GetColumnNames() => CopyColumnNames();
 
@@ -61,20 +61,15 @@ namespace PririTia
 
         internal Dictionary<int, DateTime?[]> DateColumns => DateData;
 
-        internal int GetCount() => Ae8kk0kq;
+        internal int GetCount() => RowCount;
 
-        internal int _count_Columns() => Ae6j8b7wY.Count;
+        internal int _count_Columns() => ColumnNames.Count;
 
-        internal string _column_Name(int column) => AekJvb(column);
+        internal string _column_Name(int column) => GetColumnLabel(column);
 
-        internal int GetColumnType(int column) => Ae0x2jyK(column);
+        internal int _column_DataType(int column) => GetColumnType(column);
 
-        internal int _column_DataType(int column) => Ae0x2jyK(column);
-
-        /// <summary>Any column's values as text (AejWzX).</summary>
-        internal string[] ColumnAsText(int column) => AejWzX(column);
-
-        internal string[] _column(int column) => Aex6jWQ(column);
+        internal string[] _column(int column) => GetTextColumn(column);
 
         internal string[] _stringView_Column(int column, List<int> rows) => Aeqb9j6y(column, rows);
 
@@ -82,12 +77,12 @@ namespace PririTia
 
         internal int[] _intView_Column(int column, List<int> rows) => Aexb2z(column, rows);
 
-        internal double?[] _value_Column(int column) => Aej6vW0j(column);
+        internal double?[] _value_Column(int column) => GetNumberColumn(column);
 
         internal double?[] _vValues_Column(int column, List<int> rows) => AeqQ6b9v(column, rows);
 
-        /// <summary>Any column's values as numbers (AeJQ2ww); dates count as numbers.</summary>
-        internal double?[] _double_Column(int column) => AeJQ2ww(column);
+        /// <summary>Any column's values as numbers (ColumnAsNumbers); dates count as numbers.</summary>
+        internal double?[] _double_Column(int column) => ColumnAsNumbers(column);
 
         internal double?[] _fValues_Column(int column, List<int> rows) => AeWG8x(column, rows);
 

@@ -156,35 +156,35 @@ namespace PririTia
 
         #region tables
 
-        private static int GetRowCount(ColumnParser table) => table.Ae8kk0kq;
+        private static int GetRowCount(ColumnParser table) => table.RowCount;
 
-        private static int GetColumnCount(ColumnParser table) => table.Ae6j8b7wY.Count;
+        private static int GetColumnCount(ColumnParser table) => table.ColumnNames.Count;
 
-        private static string GetCell(ColumnParser table, int column) => table.AekJvb(column);
+        private static string GetCell(ColumnParser table, int column) => table.GetColumnLabel(column);
 
-        private static int GetIntCell(ColumnParser table, int column) => table.Ae0x2jyK(column);
+        private static int GetIntCell(ColumnParser table, int column) => table.GetColumnType(column);
 
-        private static void SetCellText(ColumnParser table, int column, string name) => table.Ae6j8b7wY[column] = name;
+        private static void SetCellText(ColumnParser table, int column, string name) => table.ColumnNames[column] = name;
 
         private static string SetCellFormula(ColumnParser table, int column, string name, string value) => table.Ae0jxxJ(column, name, value);
 
-        private static string[] GetRow(ColumnParser table, int column) => table.Aex6jWQ(column);
+        private static string[] GetRow(ColumnParser table, int column) => table.GetTextColumn(column);
 
-        private static double?[] GetColumnValues(ColumnParser table, int column) => table.Aej6vW0j(column);
+        private static double?[] GetColumnValues(ColumnParser table, int column) => table.GetNumberColumn(column);
 
-        private static DateTime?[] GetValueAt(ColumnParser table, int column) => table.Aex4jYb(column);
+        private static DateTime?[] GetValueAt(ColumnParser table, int column) => table.GetDateColumn(column);
 
-        private static string[] GetRowValues(ColumnParser table, int column) => table.AejWzX(column);
+        private static string[] GetRowValues(ColumnParser table, int column) => table.ColumnAsText(column);
 
-        private static double?[] GetRowCells(ColumnParser table, int column) => table.AeJQ2ww(column);
+        private static double?[] GetRowCells(ColumnParser table, int column) => table.ColumnAsNumbers(column);
 
-        private static DateTime?[] GetRowAt(ColumnParser table, int column) => table.Ae3j1w4z8j(column);
+        private static DateTime?[] GetRowAt(ColumnParser table, int column) => table.ColumnAsDates(column);
 
-        private static void SetRowStrings(ColumnParser table, int column, string[] values) => table.AexkgX(column, values);
+        private static void SetRowStrings(ColumnParser table, int column, string[] values) => table.SetColumn(column, values);
 
-        private static void SetRowDoubles(ColumnParser table, int column, double?[] values) => table.AexkgX(column, values);
+        private static void SetRowDoubles(ColumnParser table, int column, double?[] values) => table.SetColumn(column, values);
 
-        private static void SetRowDates(ColumnParser table, int column, DateTime?[] values) => table.AexkgX(column, values);
+        private static void SetRowDates(ColumnParser table, int column, DateTime?[] values) => table.SetColumn(column, values);
 
         private static void AddStringColumn(ColumnParser table, string[] values, string name) => table.addColumn(values, name);
 
@@ -192,11 +192,11 @@ namespace PririTia
 
         private static void AddDateColumn(ColumnParser table, DateTime?[] values, string name) => table.addColumn(values, name);
 
-        /// <summary>Inserts a number column at the position (the pane's AexBzK).</summary>
-        private static void SetDoubleColumnData(ColumnParser table, int column, double?[] values, string name) => table.AexBzK(column, values, name);
+        /// <summary>Inserts a number column at the position (the pane's InsertColumn).</summary>
+        private static void SetDoubleColumnData(ColumnParser table, int column, double?[] values, string name) => table.InsertColumn(column, values, name);
 
-        /// <summary>Adds a named column without values (kind 0, the pane's Ae0x3qyy).</summary>
-        private static void RemoveColumnByName(ColumnParser table, string name) => table.Ae0x3qyy(name);
+        /// <summary>Adds a named column without values (kind 0, the pane's AddEmptyColumn).</summary>
+        private static void RemoveColumnByName(ColumnParser table, string name) => table.AddEmptyColumn(name);
 
         // A column's type changes, with the format the directive gives (the pane's type-edit step
         // calls the same aeTable members on the twin lines): text columns by WriteNoteText,

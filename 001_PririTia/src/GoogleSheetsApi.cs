@@ -415,8 +415,8 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 
 	// In columnar mode rowCount counts sheet columns and columnCount counts sheet rows. The limits
 	// below are swapped to match.
-	int rowCount = table.Ae8kk0kq; // rows
-	int columnCount = table.Ae6j8b7wY.Count; // cols
+	int rowCount = table.RowCount; // rows
+	int columnCount = table.ColumnNames.Count; // cols
 	int headerRows = 0; // if header this will be added
 	if (!noHeader)
 		headerRows = 1;
@@ -546,7 +546,7 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 		header.Append(",\"values\":[[");
 		// Header names are JSON-serialized, so quotes and backslashes in names are escaped.
 		for (int column = 0; column < columnCount; column++) {
-			String columnName = table.AekJvb(column);
+			String columnName = table.GetColumnLabel(column);
 			if (column > 0)
 				header.Append(',');
 			header.Append(JsonSerializer.Serialize(columnName));
@@ -881,7 +881,7 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 							// A bare name is matched against the column titles. If a name appears
 							// more than once, the last matching column wins.
 							for (int other = 0; other < columnCount; other++) {
-								if (table.Ae6j8b7wY.ContainsKey(other) && table.Ae6j8b7wY[other].Equals(reference)) {
+								if (table.ColumnNames.ContainsKey(other) && table.ColumnNames[other].Equals(reference)) {
 									letters = raldaDex.IndexToLetters(other + startColumn);
 								}
 							}

@@ -43,8 +43,8 @@ namespace PririTia
 					if ((uint)state > 1u)
 					{
 						hjx = false;
-						rowCount = AeVjky.Ae8kk0kq;
-						columnCount = AeVjky.Ae6j8b7wY.Count;
+						rowCount = AeVjky.RowCount;
+						columnCount = AeVjky.ColumnNames.Count;
 						// Default limits are the modern sheet size: 16384 columns and 1048576
 						// rows. They drop to 256 and 65536 when the workbook runs in Excel 8
 						// compatibility mode.
@@ -137,14 +137,14 @@ namespace PririTia
 											{
 												aeTable sheetTable = owner.ReadRangeTable(sheet, AeK2zyK, null, false, false);
 												List<string> keyColumns = new List<string>();
-												int count = AeVjky.Ae6j8b7wY.Count;
+												int count = AeVjky.ColumnNames.Count;
 												for (int n = 0; n < count; n++)
 												{
 													// Only columns of the two listed kinds that have a
 													// non-empty name become key columns for the merge.
-													if ((AeVjky.Ae0x2jyK(n) == aeCore.Ae4vJ7G.Ae5KUMNDQ || AeVjky.Ae0x2jyK(n) == aeCore.Ae4vJ7G.Ae4aO9DPx) && !string.IsNullOrEmpty(AeVjky.AekJvb(n)))
+													if ((AeVjky.GetColumnType(n) == aeCore.Ae4vJ7G.Ae5KUMNDQ || AeVjky.GetColumnType(n) == aeCore.Ae4vJ7G.Ae4aO9DPx) && !string.IsNullOrEmpty(AeVjky.GetColumnLabel(n)))
 													{
-														keyColumns.Add(AeVjky.AekJvb(n));
+														keyColumns.Add(AeVjky.GetColumnLabel(n));
 													}
 												}
 												bool request = true;
@@ -226,10 +226,10 @@ namespace PririTia
 									aeTable sheetTable = new aeTable(values, true);
 									if (rowCount > 0)
 									{
-										int nextColumn = firstColumn + sheetTable.Ae6j8b7wY.Count;
+										int nextColumn = firstColumn + sheetTable.ColumnNames.Count;
 										// New rows start right under the last used row.
 										int firstDataRow = lastRow + 1;
-										int rowsToWrite = AeVjky.Ae8kk0kq;
+										int rowsToWrite = AeVjky.RowCount;
 										// Rows that would pass the sheet limit are cut off, and
 										// hjx is set to record the truncation. For example, first
 										// row 1048570 with 10 rows writes only 7.
@@ -247,15 +247,15 @@ namespace PririTia
 											for (int i = 0; i < columnCount; i++)
 											{
 												int targetColumn = nextColumn;
-												int existingCount = sheetTable.Ae6j8b7wY.Count;
+												int existingCount = sheetTable.ColumnNames.Count;
 												List<string> newNames = new List<string>();
 												// Duplicate header names get "*" appended until they
 												// are unique, for example "A", "A*", "A**", so that
 												// two columns that share a name still match by
 												// position.
-												foreach (int key in AeVjky.Ae6j8b7wY.Keys)
+												foreach (int key in AeVjky.ColumnNames.Keys)
 												{
-													string name = AeVjky.Ae6j8b7wY[key];
+													string name = AeVjky.ColumnNames[key];
 													while (newNames.Contains(name))
 													{
 														name += "*";
@@ -263,9 +263,9 @@ namespace PririTia
 													newNames.Add(name);
 												}
 												List<string> existingNames = new List<string>();
-												foreach (int key in sheetTable.Ae6j8b7wY.Keys)
+												foreach (int key in sheetTable.ColumnNames.Keys)
 												{
-													string name = sheetTable.Ae6j8b7wY[key];
+													string name = sheetTable.ColumnNames[key];
 													while (existingNames.Contains(name))
 													{
 														name += "*";
@@ -278,7 +278,7 @@ namespace PririTia
 													// the types are equal, or when either side has the
 													// type Ae4baA. Otherwise it is appended as a new
 													// column.
-													if (newNames[i] == existingNames[j] && (AeVjky.Ae0x2jyK(i) == sheetTable.Ae0x2jyK(j) || AeVjky.Ae0x2jyK(i) == aeCore.Ae4vJ7G.Ae4baA || sheetTable.Ae0x2jyK(j) == aeCore.Ae4vJ7G.Ae4baA))
+													if (newNames[i] == existingNames[j] && (AeVjky.GetColumnType(i) == sheetTable.GetColumnType(j) || AeVjky.GetColumnType(i) == aeCore.Ae4vJ7G.Ae4baA || sheetTable.GetColumnType(j) == aeCore.Ae4vJ7G.Ae4baA))
 													{
 														targetColumn = firstColumn + j;
 														break;
@@ -299,7 +299,7 @@ namespace PririTia
 													// value is set, so Excel keeps the name literal
 													// instead of converting it.
 													headerCell.NumberFormat = char.ToString('@');
-													headerCell.Value = AeVjky.AekJvb(i);
+													headerCell.Value = AeVjky.GetColumnLabel(i);
 													nextColumn++;
 												}
 												string startCell = aeCore.Ae6jwK2w(targetColumn) + firstDataRow.ToString();

@@ -134,7 +134,7 @@ namespace PririTia
                 // New columns are keyed after the headers already in the table, so a second sheet
                 // read into the same table appends its columns rather than overwriting the first
                 // sheet's.
-                columnIndex = table.Ae6j8b7wY.Count;
+                columnIndex = table.ColumnNames.Count;
 
                 firstRow = values.GetLowerBound(0);
 
@@ -357,11 +357,11 @@ namespace PririTia
                     // Pads the column to the table's existing row count, so a shorter sheet still
                     // fills arrays the same length as earlier columns. The trailing slots stay
                     // null.
-                    if ((int)table.Ae8kk0kq > 0 && rowCount < (int)table.Ae8kk0kq)
+                    if ((int)table.RowCount > 0 && rowCount < (int)table.RowCount)
 
                     {
 
-                        rowCount = (int)table.Ae8kk0kq;
+                        rowCount = (int)table.RowCount;
 
                     }
 
@@ -425,11 +425,11 @@ namespace PririTia
 
                         // The table's row count only grows, so it tracks the longest column read
                         // so far.
-                        if (texts.Length > table.Ae8kk0kq)
+                        if (texts.Length > table.RowCount)
 
                         {
 
-                            table.Ae8kk0kq = texts.Length;
+                            table.RowCount = texts.Length;
 
                         }
 
@@ -467,11 +467,11 @@ namespace PririTia
 
 
 
-                        if (numbers.Length > table.Ae8kk0kq)
+                        if (numbers.Length > table.RowCount)
 
                         {
 
-                            table.Ae8kk0kq = numbers.Length;
+                            table.RowCount = numbers.Length;
 
                         }
 
@@ -511,11 +511,11 @@ namespace PririTia
 
 
 
-                        if (dates.Length > table.Ae8kk0kq)
+                        if (dates.Length > table.RowCount)
 
                         {
 
-                            table.Ae8kk0kq = dates.Length;
+                            table.RowCount = dates.Length;
 
                         }
 
@@ -564,7 +564,7 @@ namespace PririTia
 
                                 }
 
-                                table.Ae6j8b7wY.Add(columnIndex, headerText.Trim());
+                                table.ColumnNames.Add(columnIndex, headerText.Trim());
 
                             }
 
@@ -574,7 +574,7 @@ namespace PririTia
 
                                 // A column with data but no header gets an empty header, so its
                                 // keys in both dictionaries still match.
-                                table.Ae6j8b7wY.Add(columnIndex, string.Empty);
+                                table.ColumnNames.Add(columnIndex, string.Empty);
 
                             }
 
@@ -593,7 +593,7 @@ namespace PririTia
 
                             {
 
-                                table.Ae6j8b7wY.Add(columnIndex, cs.g[993] + cs.Ae6jwK2w(column));
+                                table.ColumnNames.Add(columnIndex, cs.g[993] + cs.Ae6jwK2w(column));
 
                             }
 
@@ -601,7 +601,7 @@ namespace PririTia
 
                             {
 
-                                table.Ae6j8b7wY.Add(columnIndex, cs.g[993] + cs.IndexToLetters(column));
+                                table.ColumnNames.Add(columnIndex, cs.g[993] + cs.IndexToLetters(column));
 
                             }
 

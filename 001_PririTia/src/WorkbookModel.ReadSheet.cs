@@ -113,14 +113,14 @@ namespace PririTia
 					// Keys are zero-based column indexes.
 					table.AekqZX.Add(column - 1, values);
 
-					if (values.Count > table.Ae8kk0kq)
-						table.Ae8kk0kq = values.Count;
+					if (values.Count > table.RowCount)
+						table.RowCount = values.Count;
 					table.ColumnTypeCodes.Add(column - 1, headerRow);
-					table.Ae6j8b7wY.Add(column - 1, header.Trim());
+					table.ColumnNames.Add(column - 1, header.Trim());
 				}
 
 				// On an error this is skipped, leaving the columns read so far.
-				table.AeY3gY();
+				table.PadToLongestColumn();
 
 				#endregion
 			}

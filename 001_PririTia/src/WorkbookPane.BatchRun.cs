@@ -187,7 +187,7 @@ namespace PririTia
 
                     // DRAW TABLE PAGE by page
                     // set up scalars
-                    int columnCount = table.Ae8kk0kq;
+                    int columnCount = table.RowCount;
                     int firstColumn;
                     int firstRow;
                     aeCore.Ae3q4kXw(topLeftCell, out firstColumn, out firstRow); // firstColumn = first data column
@@ -211,7 +211,7 @@ namespace PririTia
                             bool allBlank = true;
                             // allBlank covers every row of the page, so the page is skipped only
                             // when every cell in its column range is empty in every row.
-                            int rowCount = table.Ae6j8b7wY.Count;
+                            int rowCount = table.ColumnNames.Count;
                             string[] cells;
                             List<string> values;
                             string key;
@@ -220,7 +220,7 @@ namespace PririTia
                             for (int row = 0; row < rowCount; row += 1)
                             {
                                 // look at first col
-                                cells = table.AejWzX(row);
+                                cells = table.ColumnAsText(row);
                                 // Each row gets its own list, so stored values are never shared
                                 // between keys.
                                 values = new List<string>();
@@ -238,7 +238,7 @@ namespace PririTia
                                 }
 
                                 // Strictly a relq label column but hey
-                                key = "ᴁ" + table.AekJvb(row);
+                                key = "ᴁ" + table.GetColumnLabel(row);
                                 // Removing first means Add never meets an existing key, so a later
                                 // row with the same label replaces the earlier row's values.
                                 if (this.AeJG8xG.ContainsKey(key))

@@ -31,13 +31,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (AeJG8xG.ContainsKey(raldaDex.g[641]))
         { // copy into new table
             aeTable result = new();
-            SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+            SortedDictionary<int, string> headers = source.ColumnNames;
             SortedDictionary<int, int> types = source.ColumnTypeCodes;
-            int columnCount = source.Ae6j8b7wY.Count;
+            int columnCount = source.ColumnNames.Count;
             List<string> columnNames = GetSettingList(raldaDex.g[642]);
             bool strict = false;
             // Strict mode is read only when applying. In a preview a missing name never fails and
-            // is added through Ae0x3qyy.
+            // is added through AddEmptyColumn.
             if (apply)
             { strict = IsSettingTrue(raldaDex.g[653]); }
             // Output order follows columnNames, not source order. Every source column whose header
@@ -55,15 +55,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         found = true;
                         // Type codes: 1 is text, 2 is number and 3 is date/time, matching the
                         // string[], double?[] and DateTime?[] arrays used in the distinct branch.
-                        // Any other code passes only the header through Ae0x3qyy.
+                        // Any other code passes only the header through AddEmptyColumn.
                         if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), name); }
+                        { result.addColumn(source.GetDateColumn(i), name); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), name); }
+                        { result.addColumn(source.GetNumberColumn(i), name); }
                         else if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), name); }
+                        { result.addColumn(source.GetTextColumn(i), name); }
                         else
-                        { result.Ae0x3qyy(name); }
+                        { result.AddEmptyColumn(name); }
                     }
                 }
                 if (!found)
@@ -72,7 +72,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     // only at the end.
                     if (strict)
                     { return raldaDex.g[643] + name; }
-                    result.Ae0x3qyy(name);
+                    result.AddEmptyColumn(name);
                 }
             }
             Ae5kkXx["ᴁ Current Table"] = result; // replace the original one with the new table
@@ -82,8 +82,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
             // This reorders columns. Only the positions of the sort columns are refilled, with
             // those columns in sorted header order, and every other column keeps its place.
             // Example: headers b, x, a, c with sort columns 0, 2, 3 give a, x, b, c.
-            int columnCount = source.Ae6j8b7wY.Count;
-            SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+            int columnCount = source.ColumnNames.Count;
+            SortedDictionary<int, string> headers = source.ColumnNames;
             SortedDictionary<int, int> types = source.ColumnTypeCodes;
             List<int> sortColumns = new();
             List<string> columnNames = GetSettingList(raldaDex.g[591]);
@@ -160,13 +160,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     if (!sortColumns.Contains(i))
                     {
                         if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                        { result.addColumn(source.GetTextColumn(i), headers[i]); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                        { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                         else if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                        { result.addColumn(source.GetDateColumn(i), headers[i]); }
                         else
-                        { result.Ae0x3qyy(headers[i]); }
+                        { result.AddEmptyColumn(headers[i]); }
                     }
                     else
                     {
@@ -183,13 +183,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
 
                         if (types[index] == 1)
-                        { result.addColumn(source.Aex6jWQ(index), headers[index]); }
+                        { result.addColumn(source.GetTextColumn(index), headers[index]); }
                         else if (types[index] == 2)
-                        { result.addColumn(source.Aej6vW0j(index), headers[index]); }
+                        { result.addColumn(source.GetNumberColumn(index), headers[index]); }
                         else if (types[index] == 3)
-                        { result.addColumn(source.Aex4jYb(index), headers[index]); }
+                        { result.addColumn(source.GetDateColumn(index), headers[index]); }
                         else
-                        { result.Ae0x3qyy(headers[index]); }
+                        { result.AddEmptyColumn(headers[index]); }
                     }
                 }
                 Ae5kkXx["ᴁ Current Table"] = result;
@@ -237,13 +237,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     if (!sortColumns.Contains(i))
                     {
                         if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                        { result.addColumn(source.GetTextColumn(i), headers[i]); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                        { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                         else if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                        { result.addColumn(source.GetDateColumn(i), headers[i]); }
                         else
-                        { result.Ae0x3qyy(headers[i]); }
+                        { result.AddEmptyColumn(headers[i]); }
                     }
                     else
                     {
@@ -259,13 +259,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
 
                         if (types[index] == 1)
-                        { result.addColumn(source.Aex6jWQ(index), headers[index]); }
+                        { result.addColumn(source.GetTextColumn(index), headers[index]); }
                         else if (types[index] == 2)
-                        { result.addColumn(source.Aej6vW0j(index), headers[index]); }
+                        { result.addColumn(source.GetNumberColumn(index), headers[index]); }
                         else if (types[index] == 3)
-                        { result.addColumn(source.Aex4jYb(index), headers[index]); }
+                        { result.addColumn(source.GetDateColumn(index), headers[index]); }
                         else
-                        { result.Ae0x3qyy(headers[index]); }
+                        { result.AddEmptyColumn(headers[index]); }
                     }
                 }
                 Ae5kkXx["ᴁ Current Table"] = result;
@@ -313,13 +313,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     if (!sortColumns.Contains(i))
                     {
                         if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                        { result.addColumn(source.GetTextColumn(i), headers[i]); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                        { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                         else if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                        { result.addColumn(source.GetDateColumn(i), headers[i]); }
                         else
-                        { result.Ae0x3qyy(headers[i]); }
+                        { result.AddEmptyColumn(headers[i]); }
                     }
                     else
                     {
@@ -335,13 +335,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
 
                         if (types[index] == 1)
-                        { result.addColumn(source.Aex6jWQ(index), headers[index]); }
+                        { result.addColumn(source.GetTextColumn(index), headers[index]); }
                         else if (types[index] == 2)
-                        { result.addColumn(source.Aej6vW0j(index), headers[index]); }
+                        { result.addColumn(source.GetNumberColumn(index), headers[index]); }
                         else if (types[index] == 3)
-                        { result.addColumn(source.Aex4jYb(index), headers[index]); }
+                        { result.addColumn(source.GetDateColumn(index), headers[index]); }
                         else
-                        { result.Ae0x3qyy(headers[index]); }
+                        { result.AddEmptyColumn(headers[index]); }
                     }
                 }
                 Ae5kkXx["ᴁ Current Table"] = result;
@@ -355,9 +355,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
             // column. The output holds one row per source row per record. Example: headers Name,
             // Qty, Qty-1, Qty-2 give the sets Name and Qty and three records, so each source row
             // becomes three output rows.
-            SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+            SortedDictionary<int, string> headers = source.ColumnNames;
             SortedDictionary<int, int> types = source.ColumnTypeCodes;
-            int columnCount = source.Ae6j8b7wY.Count;
+            int columnCount = source.ColumnNames.Count;
             // maxParts stays 0 for a table with no columns, which leaves every later array empty
             // and gives an empty result.
             int maxParts = 0; // maxLenInRecord
@@ -589,7 +589,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
 
             aeTable result = new();
-            int rowCount = source.Ae8kk0kq;
+            int rowCount = source.RowCount;
             int recordCount = recordKeys.Count;
             // Row r of record k lands at r * recordCount + k. With 3 records, source row 2 fills
             // output rows 6, 7 and 8.
@@ -618,7 +618,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     result.addColumn(values, names[i]);
                 }
                 else
-                { result.Ae0x3qyy(names[i]); }
+                { result.AddEmptyColumn(names[i]); }
             }
             for (int i = 0; i < columnCount; i++) // oriRecordNumber
             { // for each original column, convert it to the type of its set
@@ -627,21 +627,21 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 int setIndex = setOfColumn[i]; // which set
                 int dataType = nameTypes[setIndex]; // the original type
                 // A column whose own type differs from its set's merged type is passed back to
-                // source through AexkgX before copying, so the typed arrays read below match the
+                // source through SetColumn before copying, so the typed arrays read below match the
                 // set type.
                 if (dataType != types[i])
                 {
                     if (dataType == 1)
                     {
-                        source.AexkgX(i, source.AejWzX(i));
+                        source.SetColumn(i, source.ColumnAsText(i));
                     }
                     else if (dataType == 2)
                     {
-                        source.AexkgX(i, source.AeJQ2ww(i));
+                        source.SetColumn(i, source.ColumnAsNumbers(i));
                     }
                     else if (dataType == 3)
                     {
-                        source.AexkgX(i, source.Ae3j1w4z8j(i));
+                        source.SetColumn(i, source.ColumnAsDates(i));
                     }
                 }
             }
@@ -749,7 +749,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             if (apply)
             {
                 aeTable result = new();
-                SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+                SortedDictionary<int, string> headers = source.ColumnNames;
                 SortedDictionary<int, int> types = source.ColumnTypeCodes;
                 List<string> columnNames = GetSettingList(raldaDex.g[655]);
                 List<string> columnLetters = GetSettingList(raldaDex.g[656]);
@@ -766,13 +766,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         if (!columnNames.Contains(headers[i]))
                         {
                             if (types[i] == 3)
-                            { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                            { result.addColumn(source.GetDateColumn(i), headers[i]); }
                             else if (types[i] == 2)
-                            { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                            { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                             else if (types[i] == 1)
-                            { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                            { result.addColumn(source.GetTextColumn(i), headers[i]); }
                             else
-                            { result.Ae0x3qyy(headers[i]); }
+                            { result.AddEmptyColumn(headers[i]); }
                         }
                     }
                 }
@@ -788,13 +788,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         if (!columnLetters.Contains(sCol))
                         {
                             if (types[i] == 3)
-                            { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                            { result.addColumn(source.GetDateColumn(i), headers[i]); }
                             else if (types[i] == 2)
-                            { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                            { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                             else if (types[i] == 1)
-                            { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                            { result.addColumn(source.GetTextColumn(i), headers[i]); }
                             else
-                            { result.Ae0x3qyy(headers[i]); }
+                            { result.AddEmptyColumn(headers[i]); }
                         }
                     }
                 }
@@ -809,7 +809,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             if (apply)
             {
                 aeTable result = new();
-                SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+                SortedDictionary<int, string> headers = source.ColumnNames;
                 SortedDictionary<int, int> types = source.ColumnTypeCodes;
                 List<string> columnNames = GetSettingList(raldaDex.g[658]);
                 List<string> columnLetters = GetSettingList(raldaDex.g[659]);
@@ -841,8 +841,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             // the value.
                             if (valueType == raldaDex.g[664])
                             {
-                                double?[] values = new double?[source.Ae8kk0kq];
-                                for (int row = 0; row < source.Ae8kk0kq; row++)
+                                double?[] values = new double?[source.RowCount];
+                                for (int row = 0; row < source.RowCount; row++)
                                 { values[row] = (double)(row + 1); }
                                 result.addColumn(values, newName);
                             }
@@ -850,15 +850,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             {
                                 if (valueType == raldaDex.g[597])
                                 {
-                                    string[] values = new string[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    string[] values = new string[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = newValue; }
                                     result.addColumn(values, newName);
                                 }
                                 else if (valueType == raldaDex.g[665])
                                 {
-                                    double?[] values = new double?[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    double?[] values = new double?[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = Convert.ToDouble(newValue, CultureInfo.CurrentCulture); }
                                     result.addColumn(values, newName);
                                 }
@@ -870,55 +870,55 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                     // current culture.
                                     if (newValue.Equals(raldaDex.g[667], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[668], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
+                                        DateTime?[] values = new DateTime?[source.RowCount];
                                         // DateTime.Now is read once per row, so the rows of a long
                                         // column can differ slightly.
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Now; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[669], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today.AddDays(-1); }
                                         result.addColumn(values, newName);
                                     }
                                     else
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = Convert.ToDateTime(newValue, CultureInfo.CurrentCulture); }
                                         result.addColumn(values, newName);
                                     }
                                 }
                             }
                             else
-                            { result.Ae0x3qyy(newName); }
+                            { result.AddEmptyColumn(newName); }
                         }
 
                         if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                        { result.addColumn(source.GetDateColumn(i), headers[i]); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                        { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                         else if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                        { result.addColumn(source.GetTextColumn(i), headers[i]); }
                         else
-                        { result.Ae0x3qyy(headers[i]); }
+                        { result.AddEmptyColumn(headers[i]); }
 
                         if ((insertAfter) && (columnNames.Contains(headers[i])))
                         {
                             if (valueType == raldaDex.g[664])
                             {
-                                double?[] values = new double?[source.Ae8kk0kq];
-                                for (int row = 0; row < source.Ae8kk0kq; row++)
+                                double?[] values = new double?[source.RowCount];
+                                for (int row = 0; row < source.RowCount; row++)
                                 { values[row] = (double)(row + 1); }
                                 result.addColumn(values, newName);
                             }
@@ -926,15 +926,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             {
                                 if (valueType == raldaDex.g[597])
                                 {
-                                    string[] values = new string[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    string[] values = new string[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = newValue; }
                                     result.addColumn(values, newName);
                                 }
                                 else if (valueType == raldaDex.g[665])
                                 {
-                                    double?[] values = new double?[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    double?[] values = new double?[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = Convert.ToDouble(newValue, CultureInfo.CurrentCulture); }
                                     result.addColumn(values, newName);
                                 }
@@ -942,36 +942,36 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                 {
                                     if (newValue.Equals(raldaDex.g[667], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[668], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Now; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[669], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today.AddDays(-1); }
                                         result.addColumn(values, newName);
                                     }
                                     else
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = Convert.ToDateTime(newValue, CultureInfo.CurrentCulture); }
                                         result.addColumn(values, newName);
                                     }
                                 }
                             }
                             else
-                            { result.Ae0x3qyy(newName); }
+                            { result.AddEmptyColumn(newName); }
                         }
                     }
                 }
@@ -988,8 +988,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         {
                             if (valueType == raldaDex.g[664])
                             {
-                                double?[] values = new double?[source.Ae8kk0kq];
-                                for (int row = 0; row < source.Ae8kk0kq; row++)
+                                double?[] values = new double?[source.RowCount];
+                                for (int row = 0; row < source.RowCount; row++)
                                 { values[row] = (double)(row + 1); }
                                 result.addColumn(values, newName);
                             }
@@ -997,15 +997,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             {
                                 if (valueType == raldaDex.g[597])
                                 {
-                                    string[] values = new string[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    string[] values = new string[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = newValue; }
                                     result.addColumn(values, newName);
                                 }
                                 else if (valueType == raldaDex.g[665])
                                 {
-                                    double?[] values = new double?[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    double?[] values = new double?[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = Convert.ToDouble(newValue, CultureInfo.CurrentCulture); }
                                     result.addColumn(values, newName);
                                 }
@@ -1013,53 +1013,53 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                 {
                                     if (newValue.Equals(raldaDex.g[667], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[668], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Now; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[669], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today.AddDays(-1); }
                                         result.addColumn(values, newName);
                                     }
                                     else
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = Convert.ToDateTime(newValue, CultureInfo.CurrentCulture); }
                                         result.addColumn(values, newName);
                                     }
                                 }
                             }
                             else
-                            { result.Ae0x3qyy(newName); }
+                            { result.AddEmptyColumn(newName); }
                         }
 
                         if (types[i] == 3)
-                        { result.addColumn(source.Aex4jYb(i), headers[i]); }
+                        { result.addColumn(source.GetDateColumn(i), headers[i]); }
                         else if (types[i] == 2)
-                        { result.addColumn(source.Aej6vW0j(i), headers[i]); }
+                        { result.addColumn(source.GetNumberColumn(i), headers[i]); }
                         else if (types[i] == 1)
-                        { result.addColumn(source.Aex6jWQ(i), headers[i]); }
+                        { result.addColumn(source.GetTextColumn(i), headers[i]); }
                         else
-                        { result.Ae0x3qyy(headers[i]); }
+                        { result.AddEmptyColumn(headers[i]); }
 
                         if ((insertAfter) && (columnLetters.Contains(sCol)))
                         {
                             if (valueType == raldaDex.g[664])
                             {
-                                double?[] values = new double?[source.Ae8kk0kq];
-                                for (int row = 0; row < source.Ae8kk0kq; row++)
+                                double?[] values = new double?[source.RowCount];
+                                for (int row = 0; row < source.RowCount; row++)
                                 { values[row] = (double)(row + 1); }
                                 result.addColumn(values, newName);
                             }
@@ -1067,15 +1067,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                             {
                                 if (valueType == raldaDex.g[597])
                                 {
-                                    string[] values = new string[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    string[] values = new string[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = newValue; }
                                     result.addColumn(values, newName);
                                 }
                                 else if (valueType == raldaDex.g[665])
                                 {
-                                    double?[] values = new double?[source.Ae8kk0kq];
-                                    for (int row = 0; row < source.Ae8kk0kq; row++)
+                                    double?[] values = new double?[source.RowCount];
+                                    for (int row = 0; row < source.RowCount; row++)
                                     { values[row] = Convert.ToDouble(newValue, CultureInfo.CurrentCulture); }
                                     result.addColumn(values, newName);
                                 }
@@ -1083,36 +1083,36 @@ public partial class WorkbookPane : INotifyPropertyChanged
                                 {
                                     if (newValue.Equals(raldaDex.g[667], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[668], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Now; }
                                         result.addColumn(values, newName);
                                     }
                                     else if (newValue.Equals(raldaDex.g[669], StringComparison.OrdinalIgnoreCase))
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = DateTime.Today.AddDays(-1); }
                                         result.addColumn(values, newName);
                                     }
                                     else
                                     {
-                                        DateTime?[] values = new DateTime?[source.Ae8kk0kq];
-                                        for (int row = 0; row < source.Ae8kk0kq; row++)
+                                        DateTime?[] values = new DateTime?[source.RowCount];
+                                        for (int row = 0; row < source.RowCount; row++)
                                         { values[row] = Convert.ToDateTime(newValue, CultureInfo.CurrentCulture); }
                                         result.addColumn(values, newName);
                                     }
                                 }
                             }
                             else
-                            { result.Ae0x3qyy(newName); }
+                            { result.AddEmptyColumn(newName); }
                         }
                     }
                 }
@@ -1138,10 +1138,10 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         string newName = entry.Substring(space + 1);
                         int index = raldaDex.Aexz2vB(letter);
                         // Renaming a column past the last one first appends blank-header columns
-                        // up to it. This loop ends only if each Ae0x3qyy call grows Ae6j8b7wY.
-                        while (index > source.Ae6j8b7wY.Count - 1)
+                        // up to it. This loop ends only if each AddEmptyColumn call grows ColumnNames.
+                        while (index > source.ColumnNames.Count - 1)
                         {
-                            source.Ae0x3qyy(string.Empty);
+                            source.AddEmptyColumn(string.Empty);
                         }
                         source.Aek7x4yW(index, newName);
                     }
@@ -1150,7 +1150,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             if (AeJG8xG.ContainsKey(raldaDex.g[645]))
             {
                 aeTable picked = new();
-                SortedDictionary<int, string> headers = source.Ae6j8b7wY;
+                SortedDictionary<int, string> headers = source.ColumnNames;
                 SortedDictionary<int, int> types = source.ColumnTypeCodes;
                 // Letters are taken in list order and are not trimmed. A letter listed twice gives
                 // that column twice, and letters past the last column are skipped.
@@ -1159,16 +1159,16 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     if (cts.IsCancellationRequested)
                     { return raldaDex.g[48]; }
                     int index = raldaDex.Aexz2vB(letter);
-                    if (index < source.Ae6j8b7wY.Count)
+                    if (index < source.ColumnNames.Count)
                     {
                         if (types[index] == 1)
-                        { picked.addColumn(source.Aex6jWQ(index), headers[index]); }
+                        { picked.addColumn(source.GetTextColumn(index), headers[index]); }
                         else if (types[index] == 2)
-                        { picked.addColumn(source.Aej6vW0j(index), headers[index]); }
+                        { picked.addColumn(source.GetNumberColumn(index), headers[index]); }
                         else if (types[index] == 3)
-                        { picked.addColumn(source.Aex4jYb(index), headers[index]); }
+                        { picked.addColumn(source.GetDateColumn(index), headers[index]); }
                         else
-                        { picked.Ae0x3qyy(headers[index]); }
+                        { picked.AddEmptyColumn(headers[index]); }
                     }
                 }
                 // replace the original one with the new table

@@ -21,10 +21,10 @@ namespace PririTia
             if (AeJG8xG.ContainsKey(aeCore.g[641]))
             {
                 aeTable dttemp = new aeTable();
-                SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
+                SortedDictionary<int, string> dtcolnames = dt.ColumnNames;
                 SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
 
-                int cols = dt.Ae6j8b7wY.Count;
+                int cols = dt.ColumnNames.Count;
 
                 List<string> cols2Choose = GetSettingList(aeCore.g[642]);
 
@@ -45,26 +45,26 @@ namespace PririTia
                             // gives a named empty column.
                             if (dtcoltypes[i] == 3)
                             {
-                                dttemp.addColumn(dt.Aex4jYb(i), tm);
+                                dttemp.addColumn(dt.GetDateColumn(i), tm);
                             }
                             else if (dtcoltypes[i] == 2)
                             {
-                                dttemp.addColumn(dt.Aej6vW0j(i), tm);
+                                dttemp.addColumn(dt.GetNumberColumn(i), tm);
                             }
                             else if (dtcoltypes[i] == 1)
                             {
-                                dttemp.addColumn(dt.Aex6jWQ(i), tm);
+                                dttemp.addColumn(dt.GetTextColumn(i), tm);
                             }
                             else
                             {
-                                dttemp.Ae0x3qyy(tm);
+                                dttemp.AddEmptyColumn(tm);
                             }
                         }
                     }
                     if (foundCol == false)
                     {
                         // column to choose not in the table, return an empty column
-                        dttemp.Ae0x3qyy(tm);
+                        dttemp.AddEmptyColumn(tm);
                     }
                 }
                 // The new table replaces the current one, and columns not named are dropped.
@@ -77,7 +77,7 @@ namespace PririTia
                 {
                     aeTable dttemp = new aeTable();
 
-                    SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
+                    SortedDictionary<int, string> dtcolnames = dt.ColumnNames;
                     SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
 
                     string colIndices = Ae0qw5xK(aeCore.g[645]);
@@ -91,23 +91,23 @@ namespace PririTia
                             int columnToChoose = aeCore.Aexz2vB(tn);
                             // Positions at or past the column count are skipped. Repeated
                             // positions give repeated columns.
-                            if (columnToChoose < dt.Ae6j8b7wY.Count)
+                            if (columnToChoose < dt.ColumnNames.Count)
                             {
                                 if (dtcoltypes[columnToChoose] == 1)
                                 {
-                                    dttemp.addColumn(dt.Aex6jWQ(columnToChoose), dtcolnames[columnToChoose]);
+                                    dttemp.addColumn(dt.GetTextColumn(columnToChoose), dtcolnames[columnToChoose]);
                                 }
                                 else if (dtcoltypes[columnToChoose] == 2)
                                 {
-                                    dttemp.addColumn(dt.Aej6vW0j(columnToChoose), dtcolnames[columnToChoose]);
+                                    dttemp.addColumn(dt.GetNumberColumn(columnToChoose), dtcolnames[columnToChoose]);
                                 }
                                 else if (dtcoltypes[columnToChoose] == 3)
                                 {
-                                    dttemp.addColumn(dt.Aex4jYb(columnToChoose), dtcolnames[columnToChoose]);
+                                    dttemp.addColumn(dt.GetDateColumn(columnToChoose), dtcolnames[columnToChoose]);
                                 }
                                 else
                                 {
-                                    dttemp.Ae0x3qyy(dtcolnames[columnToChoose]);
+                                    dttemp.AddEmptyColumn(dtcolnames[columnToChoose]);
                                 }
                             }
                         }
@@ -119,9 +119,9 @@ namespace PririTia
             else if (AeJG8xG.ContainsKey(aeCore.g[646]))
             {
 
-                int cols = dt.Ae6j8b7wY.Count;
+                int cols = dt.ColumnNames.Count;
 
-                SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
+                SortedDictionary<int, string> dtcolnames = dt.ColumnNames;
                 SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
 
                 List<int> colDropIndices = new List<int>();
@@ -215,19 +215,19 @@ namespace PririTia
                         {
                             if (dtcoltypes[i] == 1)
                             {
-                                dtreorder.addColumn(dt.Aex6jWQ(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetTextColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 2)
                             {
-                                dtreorder.addColumn(dt.Aej6vW0j(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetNumberColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 3)
                             {
-                                dtreorder.addColumn(dt.Aex4jYb(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetDateColumn(i), dtcolnames[i]);
                             }
                             else
                             {
-                                dtreorder.Ae0x3qyy(dtcolnames[i]);
+                                dtreorder.AddEmptyColumn(dtcolnames[i]);
                             }
                             continue;
                         }
@@ -253,19 +253,19 @@ namespace PririTia
                         }
                         if (dtcoltypes[v] == 1)
                         {
-                            dtreorder.addColumn(dt.Aex6jWQ(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetTextColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 2)
                         {
-                            dtreorder.addColumn(dt.Aej6vW0j(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetNumberColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 3)
                         {
-                            dtreorder.addColumn(dt.Aex4jYb(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetDateColumn(v), dtcolnames[v]);
                         }
                         else
                         {
-                            dtreorder.Ae0x3qyy(dtcolnames[v]);
+                            dtreorder.AddEmptyColumn(dtcolnames[v]);
                         }
                     }
                     #endregion
@@ -326,19 +326,19 @@ namespace PririTia
                             if (dtcoltypes[i] == 1)
                             {
                                 
-                                dtreorder.addColumn(dt.Aex6jWQ(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetTextColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 2)
                             {
-                                dtreorder.addColumn(dt.Aej6vW0j(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetNumberColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 3)
                             {
-                                dtreorder.addColumn(dt.Aex4jYb(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetDateColumn(i), dtcolnames[i]);
                             }
                             else
                             {
-                                dtreorder.Ae0x3qyy(dtcolnames[i]);
+                                dtreorder.AddEmptyColumn(dtcolnames[i]);
                             }
                             continue;
                         }
@@ -362,19 +362,19 @@ namespace PririTia
                         }
                         if (dtcoltypes[v] == 1)
                         {
-                            dtreorder.addColumn(dt.Aex6jWQ(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetTextColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 2)
                         {
-                            dtreorder.addColumn(dt.Aej6vW0j(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetNumberColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 3)
                         {
-                            dtreorder.addColumn(dt.Aex4jYb(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetDateColumn(v), dtcolnames[v]);
                         }
                         else
                         {
-                            dtreorder.Ae0x3qyy(dtcolnames[v]);
+                            dtreorder.AddEmptyColumn(dtcolnames[v]);
                         }
                     }
                     #endregion
@@ -431,19 +431,19 @@ namespace PririTia
                         {
                             if (dtcoltypes[i] == 1)
                             {
-                                dtreorder.addColumn(dt.Aex6jWQ(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetTextColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 2)
                             {
-                                dtreorder.addColumn(dt.Aej6vW0j(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetNumberColumn(i), dtcolnames[i]);
                             }
                             else if (dtcoltypes[i] == 3)
                             {
-                                dtreorder.addColumn(dt.Aex4jYb(i), dtcolnames[i]);
+                                dtreorder.addColumn(dt.GetDateColumn(i), dtcolnames[i]);
                             }
                             else
                             {
-                                dtreorder.Ae0x3qyy(dtcolnames[i]);
+                                dtreorder.AddEmptyColumn(dtcolnames[i]);
                             }
                             continue;
                         }
@@ -467,19 +467,19 @@ namespace PririTia
                         }
                         if (dtcoltypes[v] == 1)
                         {
-                            dtreorder.addColumn(dt.Aex6jWQ(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetTextColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 2)
                         {
-                            dtreorder.addColumn(dt.Aej6vW0j(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetNumberColumn(v), dtcolnames[v]);
                         }
                         else if (dtcoltypes[v] == 3)
                         {
-                            dtreorder.addColumn(dt.Aex4jYb(v), dtcolnames[v]);
+                            dtreorder.addColumn(dt.GetDateColumn(v), dtcolnames[v]);
                         }
                         else
                         {
-                            dtreorder.Ae0x3qyy(dtcolnames[v]);
+                            dtreorder.AddEmptyColumn(dtcolnames[v]);
                         }
                     }
                     #endregion
@@ -489,9 +489,9 @@ namespace PririTia
             }
             else if (AeJG8xG.ContainsKey(aeCore.g[651]))
             {
-                SortedDictionary<int, string> dtcolnames = dt.Ae6j8b7wY;
+                SortedDictionary<int, string> dtcolnames = dt.ColumnNames;
                 SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
-                int cols = dt.Ae6j8b7wY.Count;
+                int cols = dt.ColumnNames.Count;
                 int maxsegs = 0;
                 // maxsegs is the largest number of '/'-separated parts in any name, so the id
                 // arrays have a slot for every part.
@@ -753,7 +753,7 @@ namespace PririTia
                 }
 
                 aeTable dtreorder = new aeTable();
-                int seqcount = dt.Ae8kk0kq;
+                int seqcount = dt.RowCount;
                 int sortcolcount = sortnames.Count;
                 // Each source row expands to sortcolcount output rows. With 10 source rows and 3
                 // keys the output has 30 rows, and row 4 of a column with rank 2 goes to 4 * 3 + 2
@@ -782,7 +782,7 @@ namespace PririTia
                     {
                         // A type 0 column gets only a name and no array, and the copy loop writes
                         // nothing to it.
-                        dtreorder.Ae0x3qyy(nonumnames[i]);
+                        dtreorder.AddEmptyColumn(nonumnames[i]);
                     }
                 }
 
@@ -798,15 +798,15 @@ namespace PririTia
                     {
                         if (tdest == 1)
                         {
-                            dt.AexkgX(i, dt.AejWzX(i));
+                            dt.SetColumn(i, dt.ColumnAsText(i));
                         }
                         else if (tdest == 2)
                         {
-                            dt.AexkgX(i, dt.AeJQ2ww(i));
+                            dt.SetColumn(i, dt.ColumnAsNumbers(i));
                         }
                         else if (tdest == 3)
                         {
-                            dt.AexkgX(i, dt.Ae3j1w4z8j(i));
+                            dt.SetColumn(i, dt.ColumnAsDates(i));
                         }
                     }
                 }

@@ -252,7 +252,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
             // The status is the row count, a slash, then the column count: 120 rows in 4 columns
             // give "120/4" after the prefix.
-            raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[573] + currentTable.Ae8kk0kq.ToString() + "/" + currentTable.Ae6j8b7wY.Count.ToString());
+            raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[573] + currentTable.RowCount.ToString() + "/" + currentTable.ColumnNames.Count.ToString());
         }
         return result;
     }
@@ -303,30 +303,30 @@ public partial class WorkbookPane : INotifyPropertyChanged
         aeTable mergedTable = new aeTable();
 
         //gather information about the data
-        int totalRowCount = currentTable.Ae8kk0kq + otherTable.Ae8kk0kq;
+        int totalRowCount = currentTable.RowCount + otherTable.RowCount;
         // Rows of the current table keep indices 0 to currentRowCount-1, and those of the other
         // table follow. With 3 and 2 rows, the other table's rows land at indices 3 and 4 of a
         // 5-row column.
-        int currentColumnCount = currentTable.Ae6j8b7wY.Count;
-        int otherColumnCount = otherTable.Ae6j8b7wY.Count;
+        int currentColumnCount = currentTable.ColumnNames.Count;
+        int otherColumnCount = otherTable.ColumnNames.Count;
 
-        int currentRowCount = currentTable.Ae8kk0kq;
-        int otherRowCount = otherTable.Ae8kk0kq;
+        int currentRowCount = currentTable.RowCount;
+        int otherRowCount = otherTable.RowCount;
 
         // Columns are addressed here by index 0 to count-1, while the matching loops iterate the
-        // key set of Ae6j8b7wY.
+        // key set of ColumnNames.
         for (int column = 0; column < currentColumnCount; column++)
         {
             if (cts.IsCancellationRequested) return null;
 
             // Type codes: 1 holds strings, 2 nullable doubles, 3 nullable DateTimes, and 0 a
             // column with no type yet.
-            int columnType = currentTable.Ae0x2jyK(column);
-            string columnName = currentTable.AekJvb(column);
+            int columnType = currentTable.GetColumnType(column);
+            string columnName = currentTable.GetColumnLabel(column);
             //Handle String columns
             if (columnType == 1)
             {
-                string[] sourceValues = currentTable.Aex6jWQ(column);
+                string[] sourceValues = currentTable.GetTextColumn(column);
                 // Slots with no matching column in the other table stay null, so rows coming from
                 // the other table are blank in this column.
                 string[] values = new string[totalRowCount];
@@ -336,14 +336,14 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     values[row] = sourceValues[row];
                 }
                 //we need to find the corresponding columnn for the merge
-                foreach (int otherColumn in otherTable.Ae6j8b7wY.Keys)
+                foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
                     // A match needs the same name, compared case-sensitively, and the same type.
                     // If several columns of the other table match, each copies into the same slots
                     // and the last one wins.
-                    if (columnName == otherTable.AekJvb(otherColumn) && otherTable.Ae0x2jyK(otherColumn) == 1)
+                    if (columnName == otherTable.GetColumnLabel(otherColumn) && otherTable.GetColumnType(otherColumn) == 1)
                     {
-                        string[] otherValues = otherTable.Aex6jWQ(otherColumn);
+                        string[] otherValues = otherTable.GetTextColumn(otherColumn);
                         for (int row = 0; row < otherRowCount; row++)
                         {
                             values[row + currentRowCount] = otherValues[row];
@@ -355,7 +355,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             //Handle Double columns
             else if (columnType == 2)
             {
-                double?[] sourceValues = currentTable.Aej6vW0j(column);
+                double?[] sourceValues = currentTable.GetNumberColumn(column);
                 double?[] values = new double?[totalRowCount];
                 //add rows from this corresponding column into a new storage string
                 for (int row = 0; row < currentRowCount; row++)
@@ -363,11 +363,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     values[row] = sourceValues[row];
                 }
                 //we need to find the corresponding columnn for the merge
-                foreach (int otherColumn in otherTable.Ae6j8b7wY.Keys)
+                foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
-                    if (columnName == otherTable.AekJvb(otherColumn) && otherTable.Ae0x2jyK(otherColumn) == 2)
+                    if (columnName == otherTable.GetColumnLabel(otherColumn) && otherTable.GetColumnType(otherColumn) == 2)
                     {
-                        double?[] otherValues = otherTable.Aej6vW0j(otherColumn);
+                        double?[] otherValues = otherTable.GetNumberColumn(otherColumn);
                         for (int row = 0; row < otherRowCount; row++)
                         {
                             values[row + currentRowCount] = otherValues[row];
@@ -379,7 +379,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             //Handle Timing columns
             else if (columnType == 3)
             {
-                DateTime?[] sourceValues = currentTable.Aex4jYb(column);
+                DateTime?[] sourceValues = currentTable.GetDateColumn(column);
                 DateTime?[] values = new DateTime?[totalRowCount];
                 //add rows from this corresponding column into a new storage string
                 for (int row = 0; row < currentRowCount; row++)
@@ -387,11 +387,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     values[row] = sourceValues[row];
                 }
                 //we need to find the corresponding columnn for the merge
-                foreach (int otherColumn in otherTable.Ae6j8b7wY.Keys)
+                foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
-                    if (columnName == otherTable.AekJvb(otherColumn) && otherTable.Ae0x2jyK(otherColumn) == 3)
+                    if (columnName == otherTable.GetColumnLabel(otherColumn) && otherTable.GetColumnType(otherColumn) == 3)
                     {
-                        DateTime?[] otherValues = otherTable.Aex4jYb(otherColumn);
+                        DateTime?[] otherValues = otherTable.GetDateColumn(otherColumn);
                         for (int row = 0; row < otherRowCount; row++)
                         {
                             values[row + currentRowCount] = otherValues[row];
@@ -407,35 +407,35 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 // column of the other table, with its first currentRowCount entries left null.
                 // With no such column it is added without values. With several, one column is
                 // added for each.
-                int columnsBefore = mergedTable.Ae6j8b7wY.Count;
-                foreach (int otherColumn in otherTable.Ae6j8b7wY.Keys)
+                int columnsBefore = mergedTable.ColumnNames.Count;
+                foreach (int otherColumn in otherTable.ColumnNames.Keys)
                 {
-                    if (columnName == otherTable.AekJvb(otherColumn))
+                    if (columnName == otherTable.GetColumnLabel(otherColumn))
                     {
-                        if (otherTable.Ae0x2jyK(otherColumn) == 1)
+                        if (otherTable.GetColumnType(otherColumn) == 1)
                         {
                             string[] values = new string[totalRowCount];
-                            string[] otherValues = otherTable.Aex6jWQ(otherColumn);
+                            string[] otherValues = otherTable.GetTextColumn(otherColumn);
                             for (int row = 0; row < otherRowCount; row++)
                             {
                                 values[row + currentRowCount] = otherValues[row];
                             }
                             mergedTable.addColumn(values, columnName);
                         }
-                        else if (otherTable.Ae0x2jyK(otherColumn) == 2)
+                        else if (otherTable.GetColumnType(otherColumn) == 2)
                         {
                             double?[] values = new double?[totalRowCount];
-                            double?[] otherValues = otherTable.Aej6vW0j(otherColumn);
+                            double?[] otherValues = otherTable.GetNumberColumn(otherColumn);
                             for (int row = 0; row < otherRowCount; row++)
                             {
                                 values[row + currentRowCount] = otherValues[row];
                             }
                             mergedTable.addColumn(values, columnName);
                         }
-                        else if (otherTable.Ae0x2jyK(otherColumn) == 3)
+                        else if (otherTable.GetColumnType(otherColumn) == 3)
                         {
                             DateTime?[] values = new DateTime?[totalRowCount];
-                            DateTime?[] otherValues = otherTable.Aex4jYb(otherColumn);
+                            DateTime?[] otherValues = otherTable.GetDateColumn(otherColumn);
                             for (int row = 0; row < otherRowCount; row++)
                             {
                                 values[row + currentRowCount] = otherValues[row];
@@ -444,9 +444,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
                     }
                 }
-                if (mergedTable.Ae6j8b7wY.Count == columnsBefore)
+                if (mergedTable.ColumnNames.Count == columnsBefore)
                 {
-                    mergedTable.Ae0x3qyy(columnName);
+                    mergedTable.AddEmptyColumn(columnName);
                 }
             }
         }
@@ -457,23 +457,23 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             if (cts.IsCancellationRequested) return raldaDex.g[48];
 
-            int columnType = otherTable.Ae0x2jyK(column);
-            string columnName = otherTable.AekJvb(column);
+            int columnType = otherTable.GetColumnType(column);
+            string columnName = otherTable.GetColumnLabel(column);
             //for each column in the input data that is not in the output yet, we need to add it.
             // Handle String columns
             if (columnType == 1)
             {
                 //determine if the target column is present
                 bool found = false;
-                foreach (int currentColumn in currentTable.Ae6j8b7wY.Keys)
+                foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
-                    if (currentTable.AekJvb(currentColumn) == columnName)
+                    if (currentTable.GetColumnLabel(currentColumn) == columnName)
                     {
                         // An untyped current column of the same name counts as present, because
                         // the first pass already filled it from this column. A same-named current
                         // column of a different type does not count, so both columns end up in the
                         // merged table under one name.
-                        if (currentTable.Ae0x2jyK(currentColumn) == 1 || currentTable.Ae0x2jyK(currentColumn) == 0)
+                        if (currentTable.GetColumnType(currentColumn) == 1 || currentTable.GetColumnType(currentColumn) == 0)
                         {
                             found = true;
                             break;
@@ -483,7 +483,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 if (!found)
                 {
                     string[] values = new string[totalRowCount];
-                    string[] sourceValues = otherTable.Aex6jWQ(column);
+                    string[] sourceValues = otherTable.GetTextColumn(column);
                     for (int row = 0; row < otherRowCount; row++)
                     {
                         values[row + currentRowCount] = sourceValues[row];
@@ -496,11 +496,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
             {
                 //determine if the target column is present
                 bool found = false;
-                foreach (int currentColumn in currentTable.Ae6j8b7wY.Keys)
+                foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
-                    if (currentTable.AekJvb(currentColumn) == columnName)
+                    if (currentTable.GetColumnLabel(currentColumn) == columnName)
                     {
-                        if (currentTable.Ae0x2jyK(currentColumn) == 2 || currentTable.Ae0x2jyK(currentColumn) == 0)
+                        if (currentTable.GetColumnType(currentColumn) == 2 || currentTable.GetColumnType(currentColumn) == 0)
                         {
                             found = true;
                             break;
@@ -510,7 +510,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 if (!found)
                 {
                     double?[] values = new double?[totalRowCount];
-                    double?[] sourceValues = otherTable.Aej6vW0j(column);
+                    double?[] sourceValues = otherTable.GetNumberColumn(column);
                     for (int row = 0; row < otherRowCount; row++)
                     {
                         values[row + currentRowCount] = sourceValues[row];
@@ -523,11 +523,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
             {
                 //determine if the target column is present
                 bool found = false;
-                foreach (int currentColumn in currentTable.Ae6j8b7wY.Keys)
+                foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
-                    if (currentTable.AekJvb(currentColumn) == columnName)
+                    if (currentTable.GetColumnLabel(currentColumn) == columnName)
                     {
-                        if (currentTable.Ae0x2jyK(currentColumn) == 3 || currentTable.Ae0x2jyK(currentColumn) == 0)
+                        if (currentTable.GetColumnType(currentColumn) == 3 || currentTable.GetColumnType(currentColumn) == 0)
                         {
                             found = true;
                             break;
@@ -537,7 +537,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 if (!found)
                 {
                     DateTime?[] values = new DateTime?[totalRowCount];
-                    DateTime?[] sourceValues = otherTable.Aex4jYb(column);
+                    DateTime?[] sourceValues = otherTable.GetDateColumn(column);
                     for (int row = 0; row < otherRowCount; row++)
                     {
                         values[row + currentRowCount] = sourceValues[row];
@@ -552,9 +552,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 bool found = false;
                 // For an untyped column of the other table, any same-named current column counts
                 // as present, whatever its type.
-                foreach (int currentColumn in currentTable.Ae6j8b7wY.Keys)
+                foreach (int currentColumn in currentTable.ColumnNames.Keys)
                 {
-                    if (currentTable.AekJvb(currentColumn) == columnName)
+                    if (currentTable.GetColumnLabel(currentColumn) == columnName)
                     {
                         found = true;
                         break;
@@ -563,7 +563,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 if (!found)
                 {
                     // Added by name only; no values are copied.
-                    mergedTable.Ae0x3qyy(columnName);
+                    mergedTable.AddEmptyColumn(columnName);
                 }
             }
         }

@@ -24,15 +24,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae5kkXx.Add("ᴁ Current Table", new aeTable());
         }
         aeTable table = Ae5kkXx["ᴁ Current Table"];
-        if (table.Ae8kk0kq == 0)
+        if (table.RowCount == 0)
         {
             return null;
         }
-        SortedDictionary<int, string> headers = table.Ae6j8b7wY;
+        SortedDictionary<int, string> headers = table.ColumnNames;
         SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
         bool byIndex = IsSettingTrue(raldaDex.g[644]);
         List<int> columns = new List<int>();
-        int columnCount = table.Ae6j8b7wY.Count;
+        int columnCount = table.ColumnNames.Count;
         // All names or indexes are checked before any column is ranked, so an unknown column
         // returns its error with the table unchanged.
         if (byIndex)
@@ -88,7 +88,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             // One bucket per row turns the result into a plain rank from 1 to n, with ties sharing
             // a rank.
-            buckets = table.Ae8kk0kq;
+            buckets = table.RowCount;
         }
         else if (scale.Equals(raldaDex.g[803], StringComparison.OrdinalIgnoreCase))
         {
@@ -114,7 +114,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             if (columnTypes[columnIndex] == 1)
             {
                 // Cloned so the sort through ref cannot reorder the table's own column array.
-                string[] texts = (string[])table.Aex6jWQ(columnIndex).Clone();
+                string[] texts = (string[])table.GetTextColumn(columnIndex).Clone();
                 // Aev4z5zB reorders texts through the ref parameter. The loop below reads texts in
                 // sorted order and uses sortOrder[j] as the original row of sorted position j, so
                 // ranks land in the table's row order.
@@ -155,11 +155,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                     previous = current;
                 }
-                table.AexkgX(columnIndex, ranks);
+                table.SetColumn(columnIndex, ranks);
             }
             else if (columnTypes[columnIndex] == 2)
             {
-                double?[] numbers = (double?[])table.Aej6vW0j(columnIndex).Clone();
+                double?[] numbers = (double?[])table.GetNumberColumn(columnIndex).Clone();
                 sortOrder = Aev4z5zB(ref numbers, descending);
                 int rowCount = sortOrder.Count;
                 if (rowCount == 0)
@@ -187,11 +187,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                     previous = current;
                 }
-                table.AexkgX(columnIndex, ranks);
+                table.SetColumn(columnIndex, ranks);
             }
             else if (columnTypes[columnIndex] == 3)
             {
-                DateTime?[] dates = (DateTime?[])table.Aex4jYb(columnIndex).Clone();
+                DateTime?[] dates = (DateTime?[])table.GetDateColumn(columnIndex).Clone();
                 sortOrder = Aev4z5zB(ref dates, descending);
                 int rowCount = sortOrder.Count;
                 if (rowCount == 0)
@@ -219,9 +219,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                     previous = current;
                 }
-                table.AexkgX(columnIndex, ranks);
+                table.SetColumn(columnIndex, ranks);
             }
-            // Cancellation is checked after each column. Columns already written by AexkgX are not
+            // Cancellation is checked after each column. Columns already written by SetColumn are not
             // rolled back.
             if (cts.IsCancellationRequested)
             {
@@ -500,43 +500,43 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae5kkXx.Remove(saveAsName);
             aeTable current = Ae5kkXx["ᴁ Current Table"];
             aeTable copy = new aeTable();
-            int count = current.Ae6j8b7wY.Count;
+            int count = current.ColumnNames.Count;
             // Arrays are cloned so later edits to the current table do not change the saved copy.
             // Columns of any other type keep only their header.
             for (int i = 0; i < count; i++)
             {
-                if (current.Ae0x2jyK(i) == 1)
+                if (current.GetColumnType(i) == 1)
                 {
-                    string[] texts = (string[])current.Aex6jWQ(i).Clone();
-                    copy.addColumn(texts, current.AekJvb(i));
+                    string[] texts = (string[])current.GetTextColumn(i).Clone();
+                    copy.addColumn(texts, current.GetColumnLabel(i));
                     continue;
                 }
-                if (current.Ae0x2jyK(i) == 2)
+                if (current.GetColumnType(i) == 2)
                 {
-                    double?[] numbers = (double?[])current.Aej6vW0j(i).Clone();
-                    copy.addColumn(numbers, current.AekJvb(i));
+                    double?[] numbers = (double?[])current.GetNumberColumn(i).Clone();
+                    copy.addColumn(numbers, current.GetColumnLabel(i));
                     continue;
                 }
-                if (current.Ae0x2jyK(i) == 3)
+                if (current.GetColumnType(i) == 3)
                 {
-                    DateTime?[] dates = (DateTime?[])current.Aex4jYb(i).Clone();
-                    copy.addColumn(dates, current.AekJvb(i));
+                    DateTime?[] dates = (DateTime?[])current.GetDateColumn(i).Clone();
+                    copy.addColumn(dates, current.GetColumnLabel(i));
                     continue;
                 }
-                copy.Ae0x3qyy(current.AekJvb(i));
+                copy.AddEmptyColumn(current.GetColumnLabel(i));
             }
             Ae5kkXx.Add(saveAsName, copy);
         }
         if (storeColumns)
         {
             aeTable source = Ae5kkXx["ᴁ Current Table"];
-            int count2 = source.Ae6j8b7wY.Count;
+            int count2 = source.ColumnNames.Count;
             for (int i = 0; i < count2; i++)
             {
                 // Each column goes into AeJG8xG under "ᴁ" plus its header, replacing any earlier
                 // entry. When two headers are equal, the later column wins.
-                string[] values = source.AejWzX(i);
-                string key = "ᴁ" + source.AekJvb(i);
+                string[] values = source.ColumnAsText(i);
+                string key = "ᴁ" + source.GetColumnLabel(i);
                 List<string> list = values.ToList();
                 AeJG8xG.Remove(key);
                 AeJG8xG.Add(key, list);
@@ -552,12 +552,12 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae5kkXx.Add("ᴁ Current Table", new aeTable());
         }
         aeTable table = Ae5kkXx["ᴁ Current Table"];
-        if (table.Ae8kk0kq == 0)
+        if (table.RowCount == 0)
         {
             return null;
         }
         string err = null;
-        SortedDictionary<int, string> headers = table.Ae6j8b7wY;
+        SortedDictionary<int, string> headers = table.ColumnNames;
         SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
         bool byIndex = IsSettingTrue(raldaDex.g[644]);
         // This option is looked up by a literal key, unlike the others.
@@ -581,7 +581,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
         }
         List<int> columns = new List<int>();
-        int columnCount = table.Ae6j8b7wY.Count;
+        int columnCount = table.ColumnNames.Count;
         if (byIndex)
         {
             foreach (string column in GetSettingList(raldaDex.g[591]))
@@ -597,7 +597,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 // test. Only columns then of type 1 are searched.
                 if (columnTypes[index] == 0)
                 {
-                    table.AexkgX(index, new string[table.Ae8kk0kq]);
+                    table.SetColumn(index, new string[table.RowCount]);
                 }
                 if (columnTypes[index] == 1)
                 {
@@ -620,7 +620,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                     if (columnTypes[i] == 0)
                     {
-                        table.AexkgX(i, new string[table.Ae8kk0kq]);
+                        table.SetColumn(i, new string[table.RowCount]);
                     }
                     if (columnTypes[i] == 1)
                     {
@@ -636,15 +636,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
             return null;
         }
         aeTable result = await table.Aeq5bJj(columns, ignoreCase, substring, respectBlanks, multipleTo, findValue, replaceValue, cts);
-        // A non-empty Aevvyy on the result is returned as the error, and the current table is
+        // A non-empty Status on the result is returned as the error, and the current table is
         // kept.
-        if (string.IsNullOrEmpty(result.Aevvyy))
+        if (string.IsNullOrEmpty(result.Status))
         {
             Ae5kkXx["ᴁ Current Table"] = result;
         }
         else
         {
-            return result.Aevvyy;
+            return result.Status;
         }
         return err;
     }
@@ -675,7 +675,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 return null;
             }
             aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
-            if (currentTable.Ae8kk0kq == 0)
+            if (currentTable.RowCount == 0)
             {
                 return null;
             }

@@ -17,10 +17,10 @@ namespace PririTia
         private async Task<string> AexV8xX(string p, CancellationTokenSource cts)
         {
             // Creates an empty current table when none exists, so the lookup below cannot fail. A
-            // zero Ae8kk0kq ends the step with null and no change.
+            // zero RowCount ends the step with null and no change.
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable t = Ae5kkXx["ᴁ Current Table"];
-            if (t.Ae8kk0kq == 0) return null;
+            if (t.RowCount == 0) return null;
 
             string keepremoveframe = GetSetting(g[740]);
             string dataframe = GetSetting(g[741]);
@@ -38,16 +38,16 @@ namespace PririTia
                 foreach (string s in columndatarow)
                     cdrdfn.Add(keepremoveframe + AeKYKV + s);
                 aeTable tt = await t.AddRuleColumn(dataframe, rowtype, cdrdfn, cts);
-                // The current table is replaced only on success. Otherwise Aevvyy is returned as
+                // The current table is replaced only on success. Otherwise Status is returned as
                 // the error and the old table stays.
-                if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
-                else return tt.Aevvyy;
+                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                else return tt.Status;
             }
             else
             {
                 aeTable tt = await t.AddRuleColumn(dataframe, rowtype, columndatarow, cts);
-                if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
-                else return tt.Aevvyy;
+                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                else return tt.Status;
             }
 
             return null;
@@ -64,8 +64,8 @@ namespace PririTia
             aeTable t = Ae5kkXx["ᴁ Current Table"];
 
             string err = null;
-            int lc = t.Ae6j8b7wY.Count;
-            SortedDictionary<int, string> colname = t.Ae6j8b7wY;
+            int lc = t.ColumnNames.Count;
+            SortedDictionary<int, string> colname = t.ColumnNames;
 
             bool namefirst = IsSettingTrue(g[644]);
             bool dnl = IsSettingTrue(g[744]); //delete not listed
@@ -128,8 +128,8 @@ namespace PririTia
             }
 
             aeTable tt = await t.ConcatenateColumns(koutput, sep, dnl, caseInsensitive, orderName, cts);
-            if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
-            else return tt.Aevvyy;
+            if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+            else return tt.Status;
 
             return err;
         }
@@ -143,7 +143,7 @@ namespace PririTia
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             string leftFrame = GetSetting(g[636]);
             leftFrame = await AevWk(leftFrame, cts);
@@ -170,9 +170,9 @@ namespace PririTia
                 leftIndex = GetSettingInt(g[762]);
             else if (!string.IsNullOrEmpty(leftColumn))
             {
-                int count = table.Ae6j8b7wY.Count;
+                int count = table.ColumnNames.Count;
                 for (int i = 0; i < count; ++i)
-                    if (table.AekJvb(i) == leftColumn)
+                    if (table.GetColumnLabel(i) == leftColumn)
                     {
                         leftIndex = i;
                         break;
@@ -186,9 +186,9 @@ namespace PririTia
                 rightIndex = GetSettingInt(g[765]);
             else if(!string.IsNullOrEmpty(rightColumn))
             {
-                int count = other.Ae6j8b7wY.Count;
+                int count = other.ColumnNames.Count;
                 for (int i = 0; i < count; ++i)
-                    if (other.AekJvb(i) == rightColumn)
+                    if (other.GetColumnLabel(i) == rightColumn)
                     {
                         rightIndex = i;
                         break;
@@ -205,8 +205,8 @@ namespace PririTia
             AggregateFunction relation3 = Ae4j3qWY(GetSetting(g[711]));
 
             string result = null;
-            int leftType = table.Ae0x2jyK(leftIndex);
-            int rightType = other.Ae0x2jyK(rightIndex);
+            int leftType = table.GetColumnType(leftIndex);
+            int rightType = other.GetColumnType(rightIndex);
             // Positive types must match. When either type is not positive, LookupColumns is skipped and
             // the step returns null.
             if (leftType > 0 && rightType > 0 && leftType != rightType) return g[767];
@@ -230,7 +230,7 @@ namespace PririTia
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             string leftFrame = GetSetting(g[636]);
             leftFrame = await AevWk(leftFrame, cts);
@@ -270,7 +270,7 @@ namespace PririTia
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             bool byName = true;
             // An explicit g[644] value wins, inverted. Without it, byName stays true only while
@@ -334,19 +334,19 @@ namespace PririTia
                 foreach (string s in textRows)
                 {
                     int rw = -1;
-                    for(int i = 0, lc = table.Ae6j8b7wY.Count; i < lc; ++i)
-                        if(table.Ae6j8b7wY[i] == s)
+                    for(int i = 0, lc = table.ColumnNames.Count; i < lc; ++i)
+                        if(table.ColumnNames[i] == s)
                         {
                             rw = i;
                             break;
                         }
-                    // A listed name missing from the table is added through Ae0x3qyy, and the last
+                    // A listed name missing from the table is added through AddEmptyColumn, and the last
                     // column index is taken as its position.
                     if (rw > -1) columns.Add(rw);
                     else
                     {
-                        table.Ae0x3qyy(s);
-                        columns.Add(table.Ae6j8b7wY.Count - 1);
+                        table.AddEmptyColumn(s);
+                        columns.Add(table.ColumnNames.Count - 1);
                     }
                 }
 
@@ -357,9 +357,9 @@ namespace PririTia
             if (byName)
             {
                 int foundKey = -1;
-                int lc = table.Ae6j8b7wY.Count;
+                int lc = table.ColumnNames.Count;
                 for (int i = 0; i < lc; ++i)
-                    if (table.Ae6j8b7wY[i] == keyColumn)
+                    if (table.ColumnNames[i] == keyColumn)
                     {
                         foundKey = i;
                         break;
@@ -368,9 +368,9 @@ namespace PririTia
                 keyIndex = foundKey;
 
                 int foundTarget = -1;
-                lc = table.Ae6j8b7wY.Count;
+                lc = table.ColumnNames.Count;
                 for (int i = 0; i < lc; ++i)
-                    if (table.Ae6j8b7wY[i] == targetColumn)
+                    if (table.ColumnNames[i] == targetColumn)
                     {
                         foundTarget = i;
                         break;
@@ -378,7 +378,7 @@ namespace PririTia
 
                 targetIndex = foundTarget;
 
-                table.Ae0x2jyK(targetIndex);
+                table.GetColumnType(targetIndex);
             }
             else
             {
@@ -389,7 +389,7 @@ namespace PririTia
                 if (targetColumn.Contains(char.ToString(' '))) targetColumn = targetColumn.Substring(0, targetColumn.IndexOf(' '));
                 targetIndex = Aexz2vB(targetColumn);
 
-                table.Ae0x2jyK(targetIndex);
+                table.GetColumnType(targetIndex);
 
             }
             
@@ -417,7 +417,7 @@ namespace PririTia
                     // key column's type is 3.
                     DateTime iDT = DateTime.MaxValue;
                     DateTime fDT = DateTime.MinValue;
-                    if(table.Ae0x2jyK(keyIndex)==3)
+                    if(table.GetColumnType(keyIndex)==3)
                     table.Ae5xv9w5z(keyIndex, out iDT, out fDT);
                     // The end of the window defaults to the last date in the key column. End text
                     // wins over the anchor, and Convert.ToDateTime throws on text it cannot parse.
@@ -653,7 +653,7 @@ namespace PririTia
 
                     aeTable copy = await table.PivotByIndexColumn(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
                         mode, dDT, bDT, option2, option3, cts);
-                    if (!string.IsNullOrEmpty(copy.Aevvyy)) return copy.Aevvyy;
+                    if (!string.IsNullOrEmpty(copy.Status)) return copy.Status;
                     Ae5kkXx["ᴁ Current Table"] = copy;
                 }
             }
@@ -662,7 +662,7 @@ namespace PririTia
                 // Pure replacement passes mode Aevg1bJ and null for both window dates.
                 aeTable copy = await table.PivotByIndexColumn(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
                     DatePeriod.Aevg1bJ, null, null, option2, option3, cts);
-                if (!string.IsNullOrEmpty(copy.Aevvyy)) return copy.Aevvyy;
+                if (!string.IsNullOrEmpty(copy.Status)) return copy.Status;
                 Ae5kkXx["ᴁ Current Table"] = copy;
             }
 
@@ -679,16 +679,16 @@ namespace PririTia
         {
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
-            SortedDictionary<int, string> names = table.Ae6j8b7wY;
+            SortedDictionary<int, string> names = table.ColumnNames;
             SortedDictionary<int, int> types = table.ColumnTypeCodes;
 
             bool namefirst = IsSettingTrue(g[644]);
             bool lastColumn = false;
 
             List<int> cols = new List<int>();
-            int lc = table.Ae6j8b7wY.Count;
+            int lc = table.ColumnNames.Count;
 
             if (namefirst)
             {
@@ -738,7 +738,7 @@ namespace PririTia
             {
                 cols.Sort();
                 int start = cols[0];
-                for (int i = start, lc1 = table.Ae6j8b7wY.Count; i < lc1; ++i)
+                for (int i = start, lc1 = table.ColumnNames.Count; i < lc1; ++i)
                 {
                     if (types[i] == 2 || types[i] == 0)
                     {
@@ -763,8 +763,8 @@ namespace PririTia
                         return g[797];
 
                 aeTable tt = await table.Ae8qKW2q(cols, first, second, cts);
-                if (string.IsNullOrEmpty(tt.Aevvyy)) Ae5kkXx["ᴁ Current Table"] = tt;
-                else return tt.Aevvyy;
+                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                else return tt.Status;
             }
             else
                 return g[798];

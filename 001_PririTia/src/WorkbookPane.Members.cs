@@ -608,7 +608,7 @@ namespace PririTia
             }
             if (string.IsNullOrEmpty(key))
             {
-                return Ae8kx1wW(sortKeys, level + 1, subset ?? Enumerable.Range(0, table.Ae8kk0kq).ToList(), table, ref result);
+                return Ae8kx1wW(sortKeys, level + 1, subset ?? Enumerable.Range(0, table.RowCount).ToList(), table, ref result);
             }
             string[] parts = key.Split(new string[] { raldaDex.AeKYKV }, StringSplitOptions.None);
             bool byLetters = parts.Length > 4 || (parts.Length > 3 && parts[3] == raldaDex.g[910]);
@@ -624,21 +624,21 @@ namespace PririTia
             }
             else
             {
-                for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+                for (int i = 0; i < table.ColumnNames.Count; i++)
                 {
-                    if (string.Equals(table.AekJvb(i), columnName, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(table.GetColumnLabel(i), columnName, StringComparison.OrdinalIgnoreCase))
                     {
                         column = i;
                         break;
                     }
                 }
             }
-            if (column < 0 || column >= table.Ae6j8b7wY.Count)
+            if (column < 0 || column >= table.ColumnNames.Count)
             {
                 return raldaDex.g[1129] + raldaDex.AeKYKV + columnName;
             }
 
-            int columnType = table.Ae0x2jyK(column);
+            int columnType = table.GetColumnType(column);
             List<int> order;
             string[] texts = null;
             double?[] numbers = null;
@@ -646,18 +646,18 @@ namespace PririTia
             if (columnType == 2 || (columnType == 1 && sortType == raldaDex.g[909]))
             {
                 numbers = columnType == 2
-                    ? (subset == null ? (double?[])table.Aej6vW0j(column).Clone() : table.AeqQ6b9v(column, subset))
-                    : (subset == null ? (double?[])table.AeJQ2ww(column).Clone() : table.AeWG8x(column, subset));
+                    ? (subset == null ? (double?[])table.GetNumberColumn(column).Clone() : table.AeqQ6b9v(column, subset))
+                    : (subset == null ? (double?[])table.ColumnAsNumbers(column).Clone() : table.AeWG8x(column, subset));
                 order = Aev4z5zB(ref numbers, descending);
             }
             else if (columnType == 3)
             {
-                dates = subset == null ? (DateTime?[])table.Aex4jYb(column).Clone() : table.AeQ1b6jb(column, subset);
+                dates = subset == null ? (DateTime?[])table.GetDateColumn(column).Clone() : table.AeQ1b6jb(column, subset);
                 order = Aev4z5zB(ref dates, descending);
             }
             else
             {
-                texts = subset == null ? (string[])table.AejWzX(column).Clone() : table.Aeqb9j6y(column, subset);
+                texts = subset == null ? (string[])table.ColumnAsText(column).Clone() : table.Aeqb9j6y(column, subset);
                 if (!caseSensitive)
                 {
                     for (int i = 0; i < texts.Length; i++)

@@ -187,14 +187,14 @@ namespace PririTia
                         {
                             throw;
                         }
-                        int rowCount = table.Ae8kk0kq;
+                        int rowCount = table.RowCount;
                         int rowOffset = 0;
 
                         Aeqwb2x();
-                        int columnCount = table.Ae6j8b7wY.Count;
+                        int columnCount = table.ColumnNames.Count;
                         for (int column = 0; column < columnCount; column++)
                         {
-                            string[] values = table.AejWzX(column);
+                            string[] values = table.ColumnAsText(column);
                             List<string> subset = new List<string>();
                             // Each column keeps at most pivotRows values from rowOffset; with
                             // pivotRows 3 and only 2 rows the list holds 2 values.
@@ -203,7 +203,7 @@ namespace PririTia
                                 subset.Add(values[rowOffset + i]);
                             }
 
-                            string key = "ᴁ" + table.AekJvb(column);
+                            string key = "ᴁ" + table.GetColumnLabel(column);
                             // Removing first lets a column key left from an earlier run be
                             // replaced instead of making Add throw.
                             if (AeJG8xG.ContainsKey(key))

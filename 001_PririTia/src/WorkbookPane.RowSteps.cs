@@ -171,10 +171,10 @@ namespace PririTia
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             String err = null;
-            SortedDictionary<int, String> columnNames = table.Ae6j8b7wY;
+            SortedDictionary<int, String> columnNames = table.ColumnNames;
             _ = table.ColumnTypeCodes;
             Boolean byLetter = IsSettingTrue(raldaDex.g[644]);
             Boolean firstOption = IsSettingTrue(raldaDex.g[744]);
@@ -202,7 +202,7 @@ namespace PririTia
                 dlm = raldaDex.g[757];
 
             int columnIndex = -1;
-            int columnCount = table.Ae6j8b7wY.Count;
+            int columnCount = table.ColumnNames.Count;
 
             if (byLetter)
             {
@@ -254,37 +254,37 @@ namespace PririTia
                 aeTable result = await table.Aej7zjZ(columnIndex, dlm, firstOption, secondOption, thirdOption, cts);
 
                 // On error text the old table stays current and the text is returned.
-                if (String.IsNullOrEmpty(result.Aevvyy))
+                if (String.IsNullOrEmpty(result.Status))
                     Ae5kkXx["ᴁ Current Table"] = result;
                 else
-                    return result.Aevvyy;
+                    return result.Status;
             }
             else if (mode.Equals(raldaDex.g[826], StringComparison.Ordinal))
             {
                 aeTable result = await table.Aej7zjZ(columnIndex, dlm, positions, firstOption, secondOption, thirdOption, cts);
 
-                if (String.IsNullOrEmpty(result.Aevvyy))
+                if (String.IsNullOrEmpty(result.Status))
                     Ae5kkXx["ᴁ Current Table"] = result;
                 else
-                    return result.Aevvyy;
+                    return result.Status;
             }
             else if (mode.Equals(raldaDex.g[901], StringComparison.Ordinal))
             {
                 aeTable result = await table.Ae1b3yv(columnIndex, firstOption, cts);
 
-                if (String.IsNullOrEmpty(result.Aevvyy))
+                if (String.IsNullOrEmpty(result.Status))
                     Ae5kkXx["ᴁ Current Table"] = result;
                 else
-                    return result.Aevvyy;
+                    return result.Status;
             }
             else if (mode.Equals(raldaDex.g[902], StringComparison.Ordinal))
             {
                 aeTable result = await table.AeQk2yG(columnIndex, firstOption, cts);
 
-                if (String.IsNullOrEmpty(result.Aevvyy))
+                if (String.IsNullOrEmpty(result.Status))
                     Ae5kkXx["ᴁ Current Table"] = result;
                 else
-                    return result.Aevvyy;
+                    return result.Status;
             }
 
 
@@ -300,7 +300,7 @@ namespace PririTia
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             String mode = GetSetting(raldaDex.g[712]);
             // Null is turned into empty so StartsWith below cannot throw.
@@ -323,10 +323,10 @@ namespace PririTia
             {
                 if (useOptions)
                 {
-                    int count = table.Ae6j8b7wY.Count;
+                    int count = table.ColumnNames.Count;
                     for (int col = 0; col < count; col++)
                     {
-                        if (table.Ae0x2jyK(col) == 2)
+                        if (table.GetColumnType(col) == 2)
                         {
                             // Appending keeps column order. Inserting at the front reverses it, so
                             // with numeric columns 1 and 4 the criteria order becomes 4, 1.
@@ -352,16 +352,16 @@ namespace PririTia
             if (!String.IsNullOrEmpty(error)) return error;
 
             aeTable output = new aeTable();
-            int rowCount = table.Ae8kk0kq;
-            int columnCount = table.Ae6j8b7wY.Count;
+            int rowCount = table.RowCount;
+            int columnCount = table.ColumnNames.Count;
             // Type 1 columns hold strings, 2 nullable doubles and 3 nullable dates. Any other type
             // is carried over as a header only.
             for (int col = 0; col < columnCount; col++)
             {
-                int type = table.Ae0x2jyK(col);
+                int type = table.GetColumnType(col);
                 if (type == 1)
                 {
-                    String[] source = table.Aex6jWQ(col);
+                    String[] source = table.GetTextColumn(col);
                     // rowOrder is expected to hold exactly one source row index per row. For
                     // rowOrder [2,0,1], target is [s[2], s[0], s[1]].
                     String[] target = new String[rowCount];
@@ -372,11 +372,11 @@ namespace PririTia
                         target[k] = source[row];
                         k++;
                     }
-                    output.addColumn(target, table.AekJvb(col));
+                    output.addColumn(target, table.GetColumnLabel(col));
                 }
                 else if (type == 2)
                 {
-                    Double?[] source = table.Aej6vW0j(col);
+                    Double?[] source = table.GetNumberColumn(col);
                     Double?[] target = new Double?[rowCount];
 
                     int k = 0;
@@ -385,11 +385,11 @@ namespace PririTia
                         target[k] = source[row];
                         k++;
                     }
-                    output.addColumn(target, table.AekJvb(col));
+                    output.addColumn(target, table.GetColumnLabel(col));
                 }
                 else if (type == 3)
                 {
-                    DateTime?[] source = table.Aex4jYb(col);
+                    DateTime?[] source = table.GetDateColumn(col);
                     DateTime?[] target = new DateTime?[rowCount];
 
                     int k = 0;
@@ -398,11 +398,11 @@ namespace PririTia
                         target[k] = source[row];
                         k++;
                     }
-                    output.addColumn(target, table.AekJvb(col));
+                    output.addColumn(target, table.GetColumnLabel(col));
                 }
                 else
                 {
-                    output.Ae0x3qyy(table.AekJvb(col));
+                    output.AddEmptyColumn(table.GetColumnLabel(col));
                 }
 
                 // Cancellation is checked after each column. The current table is replaced only
@@ -427,15 +427,15 @@ namespace PririTia
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
-            SortedDictionary<int, String> columnNames = table.Ae6j8b7wY;
+            SortedDictionary<int, String> columnNames = table.ColumnNames;
 
             Boolean byLetter = IsSettingTrue(raldaDex.g[644]);
 
             List<int> groupColumns = new List<int>();
-            int columnCount = table.Ae6j8b7wY.Count;
+            int columnCount = table.ColumnNames.Count;
             if (byLetter)
             {
                 foreach (String colname in GetSettingList(raldaDex.g[591]))
@@ -510,7 +510,7 @@ namespace PririTia
                         row++;
                     }
 
-                    String header = table.AekJvb(col);
+                    String header = table.GetColumnLabel(col);
                     output.addColumn(values, header);
 
                     // Returning here leaves the current table untouched.
@@ -532,7 +532,7 @@ namespace PririTia
                         row++;
                     }
 
-                    String header = table.AekJvb(col);
+                    String header = table.GetColumnLabel(col);
                     output.addColumn(values, header);
 
                     if (cts.IsCancellationRequested)
@@ -553,7 +553,7 @@ namespace PririTia
                         row++;
                     }
 
-                    String header = table.AekJvb(col);
+                    String header = table.GetColumnLabel(col);
                     output.addColumn(values, header);
 
                     if (cts.IsCancellationRequested)
@@ -562,7 +562,7 @@ namespace PririTia
                     }
                 }
                 else
-                    output.Ae0x3qyy(table.AekJvb(col));
+                    output.AddEmptyColumn(table.GetColumnLabel(col));
 
             }
 
@@ -621,13 +621,13 @@ namespace PririTia
             // List mode takes priority over copying and returns without touching any table.
             if (Ae5kkXx != null & asLists && Ae5kkXx.TryGetValue("ᴁ Current Table", out current))
             {
-                int count = current.Ae6j8b7wY.Count;
+                int count = current.ColumnNames.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    String[] texts = current.AejWzX(i);
+                    String[] texts = current.ColumnAsText(i);
                     // Lists are named after headers, so a repeated header overwrites the list from
                     // the earlier column.
-                    String listName = "ᴁ" + current.AekJvb(i);
+                    String listName = "ᴁ" + current.GetColumnLabel(i);
                     List<String> values = texts.ToList();
                     // Removing first lets Add put a list in place of an existing one with the same
                     // name.
@@ -643,27 +643,27 @@ namespace PririTia
                 Ae5kkXx.Remove(toName);
                 aeTable source = Ae5kkXx[fromName];
                 aeTable copy = new aeTable();
-                int count = source.Ae6j8b7wY.Count;
+                int count = source.ColumnNames.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    if (source.Ae0x2jyK(i) == 1)
+                    if (source.GetColumnType(i) == 1)
                     {
                         // Cloned arrays keep the copy from sharing column storage with its source.
-                        String[] texts = (String[])source.Aex6jWQ(i).Clone();
-                        copy.addColumn(texts, source.AekJvb(i));
+                        String[] texts = (String[])source.GetTextColumn(i).Clone();
+                        copy.addColumn(texts, source.GetColumnLabel(i));
                     }
-                    else if (source.Ae0x2jyK(i) == 2)
+                    else if (source.GetColumnType(i) == 2)
                     {
-                        Double?[] numbers = (Double?[])source.Aej6vW0j(i).Clone();
-                        copy.addColumn(numbers, source.AekJvb(i));
+                        Double?[] numbers = (Double?[])source.GetNumberColumn(i).Clone();
+                        copy.addColumn(numbers, source.GetColumnLabel(i));
                     }
-                    else if (source.Ae0x2jyK(i) == 3)
+                    else if (source.GetColumnType(i) == 3)
                     {
-                        DateTime?[] dates = (DateTime?[])source.Aex4jYb(i).Clone();
-                        copy.addColumn(dates, source.AekJvb(i));
+                        DateTime?[] dates = (DateTime?[])source.GetDateColumn(i).Clone();
+                        copy.addColumn(dates, source.GetColumnLabel(i));
                     }
                     else
-                        copy.Ae0x3qyy(source.AekJvb(i));
+                        copy.AddEmptyColumn(source.GetColumnLabel(i));
                     if (cts.IsCancellationRequested)
                     {
                         await Task.Yield();
@@ -686,7 +686,7 @@ namespace PririTia
             if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
                 Ae5kkXx.Add("ᴁ Current Table", new aeTable());
             aeTable table = Ae5kkXx["ᴁ Current Table"];
-            if (table.Ae8kk0kq == 0) return null;
+            if (table.RowCount == 0) return null;
 
             // Without options the step keeps rows from the top.
             Boolean keepRows = true;
@@ -704,7 +704,7 @@ namespace PririTia
             {
                 aeTable output = new aeTable();
 
-                int rowCount = table.Ae8kk0kq;
+                int rowCount = table.RowCount;
                 if (count > rowCount)
                     count = rowCount;
 
@@ -733,12 +733,12 @@ namespace PririTia
                     length = rowCount - count;
                 }
 
-                int columnCount = table.Ae6j8b7wY.Count;
+                int columnCount = table.ColumnNames.Count;
                 for (int col = 0; col < columnCount; col++)
                 {
                     // When every row is dropped, each column is carried over as a header with no
                     // data.
-                    if (length > 0 && table.Ae0x2jyK(col) == 1)
+                    if (length > 0 && table.GetColumnType(col) == 1)
                     {
                         String[] target = new String[length];
                         String[] source = table.TextData[col];
@@ -750,9 +750,9 @@ namespace PririTia
                             k++;
                         }
 
-                        output.addColumn(target, table.AekJvb(col));
+                        output.addColumn(target, table.GetColumnLabel(col));
                     }
-                    else if (length > 0 && table.Ae0x2jyK(col) == 2)
+                    else if (length > 0 && table.GetColumnType(col) == 2)
                     {
                         Double?[] target = new Double?[length];
                         Double?[] source = table.NumberData[col];
@@ -766,9 +766,9 @@ namespace PririTia
                                 break;
                         }
 
-                        output.addColumn(target, table.AekJvb(col));
+                        output.addColumn(target, table.GetColumnLabel(col));
                     }
-                    else if (length > 0 && table.Ae0x2jyK(col) == 3)
+                    else if (length > 0 && table.GetColumnType(col) == 3)
                     {
                         DateTime?[] target = new DateTime?[length];
                         DateTime?[] source = table.DateData[col];
@@ -780,10 +780,10 @@ namespace PririTia
                             k++;
                         }
 
-                        output.addColumn(target, table.AekJvb(col));
+                        output.addColumn(target, table.GetColumnLabel(col));
                     }
                     else
-                        output.Ae0x3qyy(table.AekJvb(col));
+                        output.AddEmptyColumn(table.GetColumnLabel(col));
 
                     if (cts.IsCancellationRequested)
                     {

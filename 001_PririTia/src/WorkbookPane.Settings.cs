@@ -17,15 +17,15 @@ namespace PririTia {
 			}
 			aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
 			// An empty current table is left as it is, with no error.
-			if(currentTable.Ae8kk0kq == 0) {
+			if(currentTable.RowCount == 0) {
 				return null;
 			}
 			aeTable result = await currentTable.AeQX1zy(cts);
 			// On error text the current table is kept and the text returned.
-			if (string.IsNullOrEmpty(result.Aevvyy)) {
+			if (string.IsNullOrEmpty(result.Status)) {
 				Ae5kkXx["ᴁ Current Table"] = result;
 			} else {
-				return result.Aevvyy;
+				return result.Status;
 			}
 			return null;
 		}
@@ -348,12 +348,12 @@ namespace PririTia {
 				}
 				if (!found) {
 					aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
-					int columnCount = currentTable.Ae6j8b7wY.Count;
+					int columnCount = currentTable.ColumnNames.Count;
 					for (int column = 0; column < columnCount; column++) {
-						string token = "{" + currentTable.AekJvb(column) + "}";
+						string token = "{" + currentTable.GetColumnLabel(column) + "}";
 						if (value.Contains(token)) {
 							found = true;
-							List<string> columnValues = currentTable.AejWzX(column).ToList();
+							List<string> columnValues = currentTable.ColumnAsText(column).ToList();
 							AeJG8xG.Remove(name); //overwrite an existing setting
 							AeJG8xG.Add(name, columnValues);
 							break;
@@ -448,11 +448,11 @@ namespace PririTia {
 					// Headers are tried only while a '[' still comes before a ']', so a token
 					// already filled from a setting is not looked up as a column.
 					aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
-					int columnCount = currentTable.Ae6j8b7wY.Count;
+					int columnCount = currentTable.ColumnNames.Count;
 					for (int column = 0; column < columnCount; column++) {
-						string token = "[" + currentTable.AekJvb(column) + "]";
+						string token = "[" + currentTable.GetColumnLabel(column) + "]";
 						if (mapped.Contains(token)) {
-							List<string> columnValues = currentTable.AejWzX(column).ToList();
+							List<string> columnValues = currentTable.ColumnAsText(column).ToList();
 							// only the first value of the column is used
 							string first = string.Empty;
 							if (columnValues.Count > 0) {

@@ -33,7 +33,7 @@ namespace PririTia
             bool keepAll = IsSettingTrue(raldaDex.g[923]);
             if (Ae5kkXx != null && Ae5kkXx.TryGetValue("ᴁ Current Table", out aeTable table))
             {
-                int rowCount = table.Ae8kk0kq;
+                int rowCount = table.RowCount;
                 int firstUnknown = -1;
                 int firstText = -1;
                 // A single pass records the first type-0 key and the first type-1 key, in key
@@ -54,7 +54,7 @@ namespace PririTia
                 // column.
                 if (firstText == -1 && firstUnknown > -1)
                 {
-                    table.AexkgX(firstUnknown, new string[table.Ae8kk0kq]);
+                    table.SetColumn(firstUnknown, new string[table.RowCount]);
                 }
                 // numericColumns follows the enumeration order of the keys. The column branch uses
                 // positions in this list for its range.
@@ -115,9 +115,9 @@ namespace PririTia
                         keepStart = end ;
                     }
                     // This array is indexed by column key, not by position in numericColumns, so
-                    // every key must be below Ae6j8b7wY.Count. Entries for non-numeric keys stay
+                    // every key must be below ColumnNames.Count. Entries for non-numeric keys stay
                     // null.
-                    double?[] summary = new double?[table.Ae6j8b7wY.Count];
+                    double?[] summary = new double?[table.ColumnNames.Count];
                     if (function == AggregateFunction.Aexj6kv) //First 
                     {
                         for (int id = 0; id < numericCount; id++)
@@ -558,7 +558,7 @@ namespace PririTia
                                     target[summaryIndex] = label;
                                     first = false;
                                 }
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -573,7 +573,7 @@ namespace PririTia
                                     target[j + offset] = source[j];
                                 }
                                 target[summaryIndex] = summary[i];
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -588,7 +588,7 @@ namespace PririTia
                                 {
                                     target[j + offset] = source[j];
                                 }
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -598,7 +598,7 @@ namespace PririTia
                             {
                                 // Columns of any other type code are passed by header only, and no
                                 // cell data is copied here.
-                                result.Ae0x3qyy(table.AekJvb(i));
+                                result.AddEmptyColumn(table.GetColumnLabel(i));
                             }
                         }
                         Ae5kkXx["ᴁ Current Table"] = result;
@@ -636,7 +636,7 @@ namespace PririTia
                                     target[summaryIndex] = label;
                                     first = false;
                                 }
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -653,7 +653,7 @@ namespace PririTia
                                     op += 1;
                                 }
                                 target[summaryIndex] = summary[i];
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -669,7 +669,7 @@ namespace PririTia
                                     target[op] = source[j];
                                     op += 1;
                                 }
-                                result.addColumn(target, table.AekJvb(i));
+                                result.addColumn(target, table.GetColumnLabel(i));
                                 if (cts.IsCancellationRequested)
                                 {
                                     return raldaDex.g[48];
@@ -677,7 +677,7 @@ namespace PririTia
                             }
                             else
                             {
-                                result.Ae0x3qyy(table.AekJvb(i));
+                                result.AddEmptyColumn(table.GetColumnLabel(i));
                             }
                         }
                         Ae5kkXx["ᴁ Current Table"] = result;
@@ -1103,12 +1103,12 @@ namespace PririTia
                     {
                         // This is the only branch that changes the existing table in place instead
                         // of building a new one. With the g[927] placement, the summary goes to
-                        // AexBzK along with the key of the first numeric column. When there are no
+                        // InsertColumn along with the key of the first numeric column. When there are no
                         // numeric columns it falls back to appending.
                         if (placement == raldaDex.g[927] && numericCount > 0)
                         {
                             int i = numericColumns[0];
-                            table.AexBzK(i, summary, label);
+                            table.InsertColumn(i, summary, label);
                         }
                         else
                         {
@@ -1120,12 +1120,12 @@ namespace PririTia
                     else
                     {
                         aeTable result = new aeTable();
-                        // Both bounds default to Ae6j8b7wY.Count. When keepStart equals
+                        // Both bounds default to ColumnNames.Count. When keepStart equals
                         // numericCount (no position prefix matched), firstKept keeps that default
                         // and no numeric column passes the key test below. Text and date columns
                         // are always kept whole.
-                        int firstKept = table.Ae6j8b7wY.Count;
-                        int lastKept = table.Ae6j8b7wY.Count;
+                        int firstKept = table.ColumnNames.Count;
+                        int lastKept = table.ColumnNames.Count;
                         if (keepStart < numericCount)
                         {
                             firstKept = numericColumns[keepStart];
@@ -1139,7 +1139,7 @@ namespace PririTia
                         {
                             if (table.ColumnTypeCodes[i] == 1)
                             {
-                                result.addColumn(table.TextData[i], table.AekJvb(i));
+                                result.addColumn(table.TextData[i], table.GetColumnLabel(i));
                             }
                             else if (table.ColumnTypeCodes[i] == 2)
                             {
@@ -1157,16 +1157,16 @@ namespace PririTia
                                 // provided that order is ascending.
                                 if (i >= firstKept && i <= lastKept)
                                 {
-                                    result.addColumn(table.NumberData[i], table.AekJvb(i));
+                                    result.addColumn(table.NumberData[i], table.GetColumnLabel(i));
                                 }
                             }
                             else if (table.ColumnTypeCodes[i] == 3)
                             {
-                                result.addColumn(table.DateData[i], table.AekJvb(i));
+                                result.addColumn(table.DateData[i], table.GetColumnLabel(i));
                             }
                             else
                             {
-                                result.Ae0x3qyy(table.AekJvb(i));
+                                result.AddEmptyColumn(table.GetColumnLabel(i));
                             }
                             if (cts.IsCancellationRequested)
                             {

@@ -44,9 +44,9 @@ namespace PririTia
 
             string operation = GetSetting(raldaDex.g[671]);
 
-            // When Ae8kk0kq is zero the step returns null, so nothing is selected or changed,
+            // When RowCount is zero the step returns null, so nothing is selected or changed,
             // except for the g[673], g[674] and g[675] operations, which still add their new column.
-            if (table.Ae8kk0kq == 0 && operation != raldaDex.g[673] && operation != raldaDex.g[674] && operation != raldaDex.g[675]) { return null; }
+            if (table.RowCount == 0 && operation != raldaDex.g[673] && operation != raldaDex.g[674] && operation != raldaDex.g[675]) { return null; }
 
             string err = null;
             SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
@@ -56,13 +56,13 @@ namespace PririTia
 
             List<int> selectedCols = new List<int>();
 
-            int numCols = table.Ae6j8b7wY.Count;
+            int numCols = table.ColumnNames.Count;
             bool extendToEnd = false;
             
             // After the return above, this is false only for those three operations on an empty
-            // table or a negative Ae8kk0kq. Then no columns are selected, and the operation below
+            // table or a negative RowCount. Then no columns are selected, and the operation below
             // gets an empty list.
-            if (table.Ae8kk0kq > 0)
+            if (table.RowCount > 0)
             {
                 // The four format operations read their column lists from their own keys, g[677]
                 // to g[680]. Every other operation uses g[591] for letters or g[590] for names.
@@ -97,13 +97,13 @@ namespace PririTia
                         foreach (string colName in colNames)
                         {
                             bool DidFind = false;
-                            int MaxCol = table.Ae6j8b7wY.Count;
+                            int MaxCol = table.ColumnNames.Count;
                             for (int i = 0; i < MaxCol; i++)
                             {
                                 // Name matching is case-insensitive through ToLower and takes the
                                 // first matching header. The other name loops in this method match
                                 // the same way.
-                                if (colName.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                if (colName.ToLower() == table.ColumnNames[i].ToLower())
                                 {
                                     DidFind = true;
                                     selectedCols.Add(i);
@@ -138,7 +138,7 @@ namespace PririTia
                         // iFirst, and column 4 has type 1.
                         selectedCols.Sort();
                         int iFirst = selectedCols[0];
-                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                         {
                             if (i >= iFirst)
                             {
@@ -181,9 +181,9 @@ namespace PririTia
                         foreach (string name in names)
                         {
                             bool DidFind = false;
-                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                             {
-                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                if (name.ToLower() == table.ColumnNames[i].ToLower())
                                 {
                                     DidFind = true;
                                     selectedCols.Add(i);
@@ -223,9 +223,9 @@ namespace PririTia
                         foreach (string name in names)
                         {
                             bool DidFind = false;
-                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                             {
-                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                if (name.ToLower() == table.ColumnNames[i].ToLower())
                                 {
                                     DidFind = true;
                                     selectedCols.Add(i);
@@ -292,9 +292,9 @@ namespace PririTia
                         foreach (string name in startNames)
                         {
                             bool DidFind = false;
-                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                             {
-                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                if (name.ToLower() == table.ColumnNames[i].ToLower())
                                 {
                                     DidFind = true;
                                     selectedCols.Add(i);
@@ -311,9 +311,9 @@ namespace PririTia
                         foreach (string name in endNames)
                         {
                             bool DidFind = false;
-                            for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                            for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                             {
-                                if (name.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                                if (name.ToLower() == table.ColumnNames[i].ToLower())
                                 {
                                     DidFind = true;
                                     selectedCols.Add(i);
@@ -385,9 +385,9 @@ namespace PririTia
                         string ColS = GetSetting(raldaDex.g[678]);
                         bool Found1 = false;
 
-                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                         {
-                            if (ColS.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                            if (ColS.ToLower() == table.ColumnNames[i].ToLower())
                             {
                                 Found1 = true;
                                 selectedCols.Add(i);
@@ -406,9 +406,9 @@ namespace PririTia
                         string ColE = GetSetting(raldaDex.g[680]);
                         
                         bool Found2 = false;
-                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                         {
-                            if (ColE.ToLower() == table.Ae6j8b7wY[i].ToLower())
+                            if (ColE.ToLower() == table.ColumnNames[i].ToLower())
                             {
                                 Found2 = true;
                                 Col2Idx = i;
@@ -422,7 +422,7 @@ namespace PririTia
                                 // Count is one past the last index, but the loop below stops at
                                 // columnTypes.Count - 1, so LastColumn selects up to the final
                                 // column.
-                                Col2Idx = table.Ae6j8b7wY.Count;
+                                Col2Idx = table.ColumnNames.Count;
                             }
                             else
                             {
@@ -451,7 +451,7 @@ namespace PririTia
             if (operation == raldaDex.g[681])
             {
                 //SetValue
-                if (table.Ae8kk0kq == 0) { return null; }
+                if (table.RowCount == 0) { return null; }
                 columnName = GetSetting(raldaDex.g[682]);
                 
                 string newValue = await GetReferenceValueAsync(GetSetting(raldaDex.g[683]), cts);
@@ -465,7 +465,7 @@ namespace PririTia
             else if (operation == raldaDex.g[684])
             {
                 //UpdateWhere
-                if (table.Ae8kk0kq == 0) { return null; }
+                if (table.RowCount == 0) { return null; }
                 string setExpr = GetSetting(raldaDex.g[685]);
                 string whereExpr = GetSetting(raldaDex.g[686]);
                 err = table.AeQ2j8v9k(selectedCols, setExpr, whereExpr);
@@ -474,7 +474,7 @@ namespace PririTia
             else if (operation == raldaDex.g[687])
             {
                 //UpdateRaw
-                if (table.Ae8kk0kq == 0) { return null; }
+                if (table.RowCount == 0) { return null; }
                 string rawText = GetSetting(raldaDex.g[688]);
                 string refText = GetSetting(raldaDex.g[689]);
                 err = table.AeQKxk(selectedCols, rawText, refText);
@@ -482,7 +482,7 @@ namespace PririTia
             else if (operation == raldaDex.g[690])
             {
                 //FillDown
-                if (table.Ae8kk0kq == 0) { return null; }
+                if (table.RowCount == 0) { return null; }
                 string countText = GetSetting(raldaDex.g[691]);
                 string rowText = GetSetting(raldaDex.g[692]);
                 string seqText = GetSetting(raldaDex.g[693]);
@@ -505,7 +505,7 @@ namespace PririTia
             else if (operation == raldaDex.g[695])
             {
                 //Replace
-                if (table.Ae8kk0kq == 0) { return null; }
+                if (table.RowCount == 0) { return null; }
                 string findText = GetSetting(raldaDex.g[696]);
                 string replaceText = GetSetting(raldaDex.g[697]);
                 string optionText = GetSetting(raldaDex.g[698]);
@@ -528,9 +528,9 @@ namespace PririTia
             {
                 //FormatCurrency
                 string currencyCol = GetSetting(raldaDex.g[699]);
-                if (table.Ae8kk0kq == 0)
+                if (table.RowCount == 0)
                 {
-                    table.Ae0x3qyy(currencyCol);
+                    table.AddEmptyColumn(currencyCol);
                     return null;
                 }
 
@@ -544,9 +544,9 @@ namespace PririTia
             {
                 //FormatDecimal
                 string decimalCol = GetSetting(raldaDex.g[699]);
-                if (table.Ae8kk0kq == 0)
+                if (table.RowCount == 0)
                 {
-                    table.Ae0x3qyy(decimalCol);
+                    table.AddEmptyColumn(decimalCol);
                     return null;
                 }
 
@@ -561,9 +561,9 @@ namespace PririTia
                 //FormatInt
 
                 string intCol = GetSetting(raldaDex.g[699]);
-                if (table.Ae8kk0kq == 0)
+                if (table.RowCount == 0)
                 {
-                    table.Ae0x3qyy(intCol);
+                    table.AddEmptyColumn(intCol);
                     return null;
                 }
 
@@ -715,7 +715,7 @@ namespace PririTia
 
             aeTable table = Ae5kkXx["ᴁ Current Table"];
 
-            if (table.Ae8kk0kq == 0) { return null; }
+            if (table.RowCount == 0) { return null; }
 
             string err = null;
 
@@ -743,12 +743,12 @@ namespace PririTia
                     {
                         colIndex = -1;
                         // The name is the text between the first space and AeKYKV. It is compared
-                        // exactly with AekJvb(i), case included, unlike the ToLower matching in
+                        // exactly with GetColumnLabel(i), case included, unlike the ToLower matching in
                         // the other steps.
                         string colName = entry.Substring(entry.IndexOf(' ') + 1, entry.IndexOf(raldaDex.AeKYKV) - entry.IndexOf(' ') - 1);
-                        for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
+                        for (int i = 0, cols = table.ColumnNames.Count; i < cols; i++)
                         {
-                            if (table.AekJvb(i) == colName)
+                            if (table.GetColumnLabel(i) == colName)
                             {
                                 colIndex = i;
                                 break;
@@ -770,7 +770,7 @@ namespace PririTia
                     // last test in each branch reads the type again, so a column converted by the
                     // first step of a branch is converted again by the second. An original type
                     // that a branch does not list leaves the column as it was.
-                    int currentType = table.Ae0x2jyK(colIndex);
+                    int currentType = table.GetColumnType(colIndex);
                     WorkbookPane.TargetColumnType newType = Ae3jzQ3j(spec.Substring(0, spec.IndexOf(' ')));
                     string format = spec.Substring(spec.IndexOf(' ') + 1);
                     // In each branch the format string reaches the table only in the last step.
@@ -785,7 +785,7 @@ namespace PririTia
                         {
                             table.Ae4jv3kJ(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 1)
+                        if (table.GetColumnType(colIndex) == 1)
                         {
                             table.Ae5jvk7k(colIndex, format);
                         }
@@ -796,7 +796,7 @@ namespace PririTia
                         {
                             table.Ae4jv3kJ(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 1)
+                        if (table.GetColumnType(colIndex) == 1)
                         {
                             table.AeJ2qBw(colIndex, format);
                         }
@@ -807,7 +807,7 @@ namespace PririTia
                         {
                             table.Aej6qbY(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 1)
+                        if (table.GetColumnType(colIndex) == 1)
                         {
                             table.Ae3j2vkx(colIndex, format);
                         }
@@ -818,7 +818,7 @@ namespace PririTia
                         {
                             table.AeJqBV(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 2)
+                        if (table.GetColumnType(colIndex) == 2)
                         {
                             table.Aej6qbY(colIndex, format);
                         }
@@ -833,7 +833,7 @@ namespace PririTia
                         {
                             table.AeJqBV(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 2)
+                        if (table.GetColumnType(colIndex) == 2)
                         {
                             table.Aeq0yG3y(colIndex, format);
                         }
@@ -844,7 +844,7 @@ namespace PririTia
                         {
                             table.AeJ2qBw(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 2)
+                        if (table.GetColumnType(colIndex) == 2)
                         {
                             table.Aej7qbB(colIndex, format);
 
@@ -856,7 +856,7 @@ namespace PririTia
                         {
                             table.Aej7qbB(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 3)
+                        if (table.GetColumnType(colIndex) == 3)
                         {
                             table.Ae4jv3kJ(colIndex, format);
                         }
@@ -867,7 +867,7 @@ namespace PririTia
                         {
                             table.Ae3j2vkx(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 3)
+                        if (table.GetColumnType(colIndex) == 3)
                         {
                             table.AeJqBV(colIndex, format);
                         }
@@ -882,7 +882,7 @@ namespace PririTia
                         {
                             table.Aej7qbB(colIndex, string.Empty);
                         }
-                        if (table.Ae0x2jyK(colIndex) == 3)
+                        if (table.GetColumnType(colIndex) == 3)
                         {
                             table.AeJvKq(colIndex, format);
                         }
@@ -926,16 +926,16 @@ namespace PririTia
 
             aeTable current = Ae5kkXx["ᴁ Current Table"];
 
-            if (current.Ae8kk0kq == 0)
+            if (current.RowCount == 0)
             {
                 // On an empty table, the count column header g[446] is still added before
                 // returning.
-                if(addCount){ current.Ae0x3qyy(raldaDex.g[446]); }
+                if(addCount){ current.AddEmptyColumn(raldaDex.g[446]); }
                 return null;
             }
 
-            int numCols = current.Ae6j8b7wY.Count;
-            SortedDictionary<int, string> headers = current.Ae6j8b7wY;
+            int numCols = current.ColumnNames.Count;
+            SortedDictionary<int, string> headers = current.ColumnNames;
 
             bool isZeroCol = IsSettingTrue(raldaDex.g[644]);
 
@@ -1056,29 +1056,29 @@ namespace PririTia
             aeTable current = Ae5kkXx["ᴁ Current Table"];
 
             // With failIfEmpty an empty table is an error; without it the step returns null.
-            if(failIfEmpty && current.Ae8kk0kq == 0)
+            if(failIfEmpty && current.RowCount == 0)
             {
                 return (raldaDex.g[735]);
             }
 
-            if (current.Ae8kk0kq == 0) { return null; }
+            if (current.RowCount == 0) { return null; }
 
             aeTable result = await current.FilterByCriteria(positionFlag, extraOption, Bool1, columnSpecs, cts);
 
-            // A non-empty Aevvyy on the result is returned as the message, and the current table
+            // A non-empty Status on the result is returned as the message, and the current table
             // is left as it was.
-            if (string.IsNullOrEmpty(result.Aevvyy))
+            if (string.IsNullOrEmpty(result.Status))
             {
                 Ae5kkXx["ᴁ Current Table"] = result;
             }
             else
             {
-                return (result.Aevvyy);
+                return (result.Status);
             }
 
             // This check runs after the swap, so the empty result is already the current table
             // when the message is returned.
-            if (failIfEmpty && result.Ae8kk0kq == 0)
+            if (failIfEmpty && result.RowCount == 0)
             {
                 return (raldaDex.g[735]);
             }
@@ -1098,7 +1098,7 @@ namespace PririTia
 
             aeTable current = Ae5kkXx["ᴁ Current Table"];
 
-            if (current.Ae8kk0kq == 0) { return null; }
+            if (current.RowCount == 0) { return null; }
 
             string formulaCell = GetSetting(raldaDex.g[736]);
             // With no value under g[736], the formula comes from g[737] with braces turned into
@@ -1129,7 +1129,7 @@ namespace PririTia
 
             aeTable result = new aeTable();
 
-            SortedDictionary<int, string> headers = current.Ae6j8b7wY;
+            SortedDictionary<int, string> headers = current.ColumnNames;
             SortedDictionary<int, int> columnTypes = current.ColumnTypeCodes;
 
 
@@ -1163,15 +1163,15 @@ namespace PririTia
                     // headers and columnTypes need a key for every index from 0 to Count - 1.
                     if (columnTypes[col] == 3)
                     {
-                        result.addColumn(current.Aex4jYb(col), headers[col]);
+                        result.addColumn(current.GetDateColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 2)
                     {
-                        result.addColumn(current.Aej6vW0j(col), headers[col]);
+                        result.addColumn(current.GetNumberColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 1)
                     {
-                        result.addColumn(current.Aex6jWQ(col), headers[col]);
+                        result.addColumn(current.GetTextColumn(col), headers[col]);
                     }
                     else if(columnTypes[col] == 10)
                     {
@@ -1179,7 +1179,7 @@ namespace PririTia
                     }
                     else
                     {
-                        result.Ae0x3qyy(headers[col]);
+                        result.AddEmptyColumn(headers[col]);
                     }
 
                     if (Zcup)
@@ -1215,15 +1215,15 @@ namespace PririTia
 
                     if (columnTypes[col] == 3)
                     {
-                        result.addColumn(current.Aex4jYb(col), headers[col]);
+                        result.addColumn(current.GetDateColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 2)
                     {
-                        result.addColumn(current.Aej6vW0j(col), headers[col]);
+                        result.addColumn(current.GetNumberColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 1)
                     {
-                        result.addColumn(current.Aex6jWQ(col), headers[col]);
+                        result.addColumn(current.GetTextColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 10)
                     {
@@ -1231,7 +1231,7 @@ namespace PririTia
                     }
                     else
                     {
-                        result.Ae0x3qyy(headers[col]);
+                        result.AddEmptyColumn(headers[col]);
                     }
 
                     if (Zcup)
@@ -1254,15 +1254,15 @@ namespace PririTia
                 {
                     if (columnTypes[col] == 3)
                     {
-                        result.addColumn(current.Aex4jYb(col), headers[col]);
+                        result.addColumn(current.GetDateColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 2)
                     {
-                        result.addColumn(current.Aej6vW0j(col), headers[col]);
+                        result.addColumn(current.GetNumberColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 1)
                     {
-                        result.addColumn(current.Aex6jWQ(col), headers[col]);
+                        result.addColumn(current.GetTextColumn(col), headers[col]);
                     }
                     else if (columnTypes[col] == 10)
                     {
@@ -1270,7 +1270,7 @@ namespace PririTia
                     }
                     else
                     {
-                        result.Ae0x3qyy(headers[col]);
+                        result.AddEmptyColumn(headers[col]);
                     }
 
                     if (cts.IsCancellationRequested)

@@ -745,34 +745,34 @@ namespace PririTia
         /// <summary>
         /// Copies each source column by type code: 1 is string, 2 is nullable double, 3 is nullable
         /// DateTime. Each array is cloned, so the two tables do not share arrays. Any other code
-        /// calls Ae0x3qyy with AekJvb(i) and copies no data.
+        /// calls AddEmptyColumn with GetColumnLabel(i) and copies no data.
         /// </summary>
         internal void AeJw5bJ(aeTable source, aeTable target)
         {
             // Target is emptied first. If source and target are the same object, the count below
             // is read after clearing, so nothing is copied.
             target.Clear();
-            var count = source.Ae6j8b7wY.Count;
+            var count = source.ColumnNames.Count;
             for (var i = 0; i < count; i++)
             {
-                if (source.Ae0x2jyK(i) == 1)
+                if (source.GetColumnType(i) == 1)
                 {
-                    string[] column = (string[]) source.Aex6jWQ(i).Clone();
-                    target.addColumn(column, source.AekJvb(i));
+                    string[] column = (string[]) source.GetTextColumn(i).Clone();
+                    target.addColumn(column, source.GetColumnLabel(i));
                 }
-                else if (source.Ae0x2jyK(i) == 2)
+                else if (source.GetColumnType(i) == 2)
                 {
-                    System.Nullable<double>[] column = (System.Nullable<double>[]) source.Aej6vW0j(i).Clone();
-                    target.addColumn(column, source.AekJvb(i));
+                    System.Nullable<double>[] column = (System.Nullable<double>[]) source.GetNumberColumn(i).Clone();
+                    target.addColumn(column, source.GetColumnLabel(i));
                 }
-                else if (source.Ae0x2jyK(i) == 3)
+                else if (source.GetColumnType(i) == 3)
                 {
-                    System.Nullable<System.DateTime>[] column = (System.Nullable<System.DateTime>[]) source.Aex4jYb(i).Clone();
-                    target.addColumn(column, source.AekJvb(i));
+                    System.Nullable<System.DateTime>[] column = (System.Nullable<System.DateTime>[]) source.GetDateColumn(i).Clone();
+                    target.addColumn(column, source.GetColumnLabel(i));
                 }
                 else
                 {
-                    target.Ae0x3qyy(source.AekJvb(i));
+                    target.AddEmptyColumn(source.GetColumnLabel(i));
                 }
             }
         }

@@ -54,8 +54,8 @@ namespace PririTia
             var quotaUser = AeXYYQ;
             string err = null;
 
-            var rowCount = table.Ae8kk0kq;     // number of rows
-            var columnCount = table.Ae6j8b7wY.Count();     // number of columns
+            var rowCount = table.RowCount;     // number of rows
+            var columnCount = table.ColumnNames.Count();     // number of columns
             var maxColumns = 18278;  // number of columns limit
             bool truncated = false;    // true if some rows or columns are ignored
             int startColumn = 1;               // requested starting position for columns
@@ -185,7 +185,7 @@ namespace PririTia
 
                 for (int i = 0; i < columnCount; i++)
                 {
-                    String header = table.AekJvb(i);
+                    String header = table.GetColumnLabel(i);
                     if (i > 0) jsonRequest.Append(',');
                     jsonRequest.Append(Json.JsonEncode(header));
                 }
@@ -1243,7 +1243,7 @@ namespace PririTia
             if (err.Contains(Environment.NewLine))
             {
                 // A multi-line message becomes one row per line, and the first line becomes
-                // Aevvyy. A null message gives back an empty table.
+                // Status. A null message gives back an empty table.
                 linesArray = err.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
             }
             else
@@ -1252,7 +1252,7 @@ namespace PririTia
             }
 
             o.addColumn(linesArray, g[172]);
-            o.Aevvyy = (linesArray[0]);
+            o.Status = (linesArray[0]);
             return o;
         }
 
@@ -1277,8 +1277,8 @@ namespace PririTia
             }
 
             o.addColumn(linesArray, g[172]);
-            o.AeY3gY();
-            o.Aevvyy = (linesArray[0]);
+            o.PadToLongestColumn();
+            o.Status = (linesArray[0]);
             return o;
         }
 

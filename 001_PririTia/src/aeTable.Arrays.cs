@@ -23,7 +23,7 @@ namespace PririTia
             }
             // New columns are numbered after those already held, so repeated calls append columns
             // to the table.
-            int aeiNextColumn = Ae6j8b7wY.Count;
+            int aeiNextColumn = ColumnNames.Count;
             int aeiColFirstRow;                         // First row of any column, possibly a header
             {
                 aeiColFirstRow = 0;
@@ -111,7 +111,7 @@ namespace PririTia
                 int aeiColumnSize = 1 + aeiColLastRow - aeiDataStart;
                 // A new column is never shorter than the table's current row count, so all columns
                 // keep one length. A longer input raises the table row count just after.
-                if (Ae8kk0kq > 0 && aeiColumnSize < Ae8kk0kq) { aeiColumnSize = Ae8kk0kq; }
+                if (RowCount > 0 && aeiColumnSize < RowCount) { aeiColumnSize = RowCount; }
 
                 if (aeiType == 1)
                 {
@@ -122,7 +122,7 @@ namespace PririTia
                     }
                     TextData.Add(aeiNextColumn, aeiStrings);
 
-                    if (aeiStrings.Length > Ae8kk0kq) { Ae8kk0kq = aeiStrings.Length; }
+                    if (aeiStrings.Length > RowCount) { RowCount = aeiStrings.Length; }
                 }
                 else if (aeiType == 2)
                 {
@@ -134,7 +134,7 @@ namespace PririTia
                     }
                     NumberData.Add(aeiNextColumn, aeiDoubles);
 
-                    if (aeiDoubles.Length > Ae8kk0kq) { Ae8kk0kq = aeiDoubles.Length; }
+                    if (aeiDoubles.Length > RowCount) { RowCount = aeiDoubles.Length; }
                 }
                 else if (aeiType == 3)
                 {
@@ -155,7 +155,7 @@ namespace PririTia
                     }
                     DateData.Add(aeiNextColumn, aeiDates);
 
-                    if (aeiDates.Length > Ae8kk0kq) { Ae8kk0kq = aeiDates.Length; }
+                    if (aeiDates.Length > RowCount) { RowCount = aeiDates.Length; }
                 }
 
                 object aeiHeaderCell = AeVG3qb[0][aeiCol]; // The header name
@@ -176,16 +176,16 @@ namespace PririTia
                                 DateTime aeiHeaderDate = (DateTime)aeiHeaderCell;
                                 aeiTitle = aeiHeaderDate.ToString("yyyy-MM-dd");
                             }
-                            Ae6j8b7wY.Add(aeiNextColumn, aeiTitle.Trim());
+                            ColumnNames.Add(aeiNextColumn, aeiTitle.Trim());
                         }
-                        else Ae6j8b7wY.Add(aeiNextColumn, string.Empty);
+                        else ColumnNames.Add(aeiNextColumn, string.Empty);
                     }
                     else
                     {
                         // Without a header, columns are named by a fixed prefix plus a label for
                         // the column index.
-                        if (aeiFirstColumn == 1) { Ae6j8b7wY.Add(aeiNextColumn, aeCore.g[993] + aeCore.Ae6jwK2w(aeiCol)); }
-                        else { Ae6j8b7wY.Add(aeiNextColumn, aeCore.g[993] + aeCore.IndexToLetters(aeiCol)); };
+                        if (aeiFirstColumn == 1) { ColumnNames.Add(aeiNextColumn, aeCore.g[993] + aeCore.Ae6jwK2w(aeiCol)); }
+                        else { ColumnNames.Add(aeiNextColumn, aeCore.g[993] + aeCore.IndexToLetters(aeiCol)); };
                     }
 
                     aeiNextColumn++;
@@ -205,7 +205,7 @@ namespace PririTia
                 aeiDate = DateTime.Today; aeiDate = aeiDate.AddYears(1);
                 aeiMaxDate = aeiDate.ToOADate();
             }
-            int aeiNextColumn = Ae6j8b7wY.Count;
+            int aeiNextColumn = ColumnNames.Count;
             // A range passed in from the spreadsheet can be 1-based, so the real bounds are used
             // rather than 0.
             int aeiRowFirst = AeVG3qb.GetLowerBound(0);             // First row of any column, possibly a header
@@ -277,7 +277,7 @@ namespace PririTia
                 // Determine the size of the column now? Can the size go beyond the declared table size?
                 int aeiDataStart = aeiRowFirst;
                 int aeiColumnSize = 1 + aeiRowFinal - aeiDataStart;
-                if (Ae8kk0kq > 0 && aeiColumnSize < Ae8kk0kq) { aeiColumnSize = Ae8kk0kq; }
+                if (RowCount > 0 && aeiColumnSize < RowCount) { aeiColumnSize = RowCount; }
 
                 if (aeiType == 1)
                 {
@@ -288,7 +288,7 @@ namespace PririTia
                     }
                     TextData.Add(aeiNextColumn, aeiStrings);
 
-                    if (aeiStrings.Length > Ae8kk0kq) { Ae8kk0kq = aeiStrings.Length; }
+                    if (aeiStrings.Length > RowCount) { RowCount = aeiStrings.Length; }
                 }
                 else if (aeiType == 2)
                 {
@@ -300,7 +300,7 @@ namespace PririTia
                     }
                     NumberData.Add(aeiNextColumn, aeiDoubles);
 
-                    if (aeiDoubles.Length > Ae8kk0kq) { Ae8kk0kq = aeiDoubles.Length; }
+                    if (aeiDoubles.Length > RowCount) { RowCount = aeiDoubles.Length; }
                 }
                 else if (aeiType == 3)
                 {
@@ -319,7 +319,7 @@ namespace PririTia
                     }
                     DateData.Add(aeiNextColumn, aeiDates);
 
-                    if (aeiDates.Length > Ae8kk0kq) { Ae8kk0kq = aeiDates.Length; }
+                    if (aeiDates.Length > RowCount) { RowCount = aeiDates.Length; }
                 }
 
                 // The header always comes from the array's first row, whatever its lower bound is.
@@ -339,14 +339,14 @@ namespace PririTia
                             DateTime aeiHeaderDate = (DateTime)aeiHeaderCell;
                             aeiTitle = aeiHeaderDate.ToString("yyyy-MM-dd");
                         }
-                        Ae6j8b7wY.Add(aeiNextColumn, aeiTitle.Trim());
+                        ColumnNames.Add(aeiNextColumn, aeiTitle.Trim());
                     }
-                    else Ae6j8b7wY.Add(aeiNextColumn, string.Empty);
+                    else ColumnNames.Add(aeiNextColumn, string.Empty);
                 }
                 else
                 {
-                    if (aeiColFirst == 1) { Ae6j8b7wY.Add(aeiNextColumn, aeCore.g[993] + aeCore.Ae6jwK2w(aeiCol)); }
-                    else { Ae6j8b7wY.Add(aeiNextColumn, aeCore.g[993] + aeCore.IndexToLetters(aeiCol)); }
+                    if (aeiColFirst == 1) { ColumnNames.Add(aeiNextColumn, aeCore.g[993] + aeCore.Ae6jwK2w(aeiCol)); }
+                    else { ColumnNames.Add(aeiNextColumn, aeCore.g[993] + aeCore.IndexToLetters(aeiCol)); }
                 }
 
                 aeiNextColumn++;
@@ -373,11 +373,11 @@ namespace PririTia
             if (aeiInputRowCount == 0) { return this; }
             // The merged length is the existing rows plus the incoming data rows. Example: 10
             // existing rows and an input with bounds 1..5 gives 10 + 4 = 14.
-            int aeiMaxRowSet = Ae8kk0kq + aeiInputRowCount;
+            int aeiMaxRowSet = RowCount + aeiInputRowCount;
 
             // Add all of the columns
             {
-                int aejHeaderCount = Ae6j8b7wY.Count;
+                int aejHeaderCount = ColumnNames.Count;
 
                 for (int aeiOutputCol = 0; aeiOutputCol < aejHeaderCount; aeiOutputCol++)
                 {
@@ -385,30 +385,30 @@ namespace PririTia
                     {
                         string[] aejOrig = TextData[aeiOutputCol];
                         string[] aejBase = new string[aeiMaxRowSet];
-                        // Existing values fill the first Ae8kk0kq slots, and the incoming rows go
+                        // Existing values fill the first RowCount slots, and the incoming rows go
                         // after them.
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 2)
                     {
                         double?[] aejOrig = NumberData[aeiOutputCol];
                         double?[] aejBase = new double?[aeiMaxRowSet];
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 3)
                     {
                         DateTime?[] aejOrig = DateData[aeiOutputCol];
                         DateTime?[] aejBase = new DateTime?[aeiMaxRowSet];
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else
                     {
                         // Typeless columns are re-added by name only, so they can be converted
                         // once incoming data reveals a type.
-                        aeOutTable.Ae0x3qyy(Ae6j8b7wY[aeiOutputCol]);
+                        aeOutTable.AddEmptyColumn(ColumnNames[aeiOutputCol]);
                     }
                 }
             }
@@ -489,12 +489,12 @@ namespace PririTia
                     // Find Existing Header - Currently Requires: Same header name and data type
                     int aeiMatch = -1;
                     {
-                        int aeiExistingCount = Ae6j8b7wY.Count;
+                        int aeiExistingCount = ColumnNames.Count;
                         for (int aeiExisting = 0; aeiExisting < aeiExistingCount; aeiExisting++)
                         {
                             // A header name can match in more than one place; the first column
                             // whose type fits or can be converted is taken.
-                            if (aejHeaderName == Ae6j8b7wY[aeiExisting])
+                            if (aejHeaderName == ColumnNames[aeiExisting])
                             {
                                 if (aeiType == ColumnTypeCodes[aeiExisting])
                                 {
@@ -508,7 +508,7 @@ namespace PririTia
                                         // is converted to text and the incoming column is read as
                                         // text.
                                         aeiType = 1; // Something is wrong, treat it as a string?
-                                        string[] aeiAsText = aeOutTable.AejWzX(aeiExisting);
+                                        string[] aeiAsText = aeOutTable.ColumnAsText(aeiExisting);
                                         aeOutTable.ReplaceColumn(aeiExisting, aeiAsText, aejHeaderName);
                                         aeiMatch = aeiExisting; break;
                                     }
@@ -551,8 +551,8 @@ namespace PririTia
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
                                 // Incoming rows are written after the existing rows. Example: the
-                                // first data row, at index idxData, lands at index Ae8kk0kq.
-                                aejFinal[aeiOutputRow - idxData + Ae8kk0kq] = ToString(aeiCell);
+                                // first data row, at index idxData, lands at index RowCount.
+                                aejFinal[aeiOutputRow - idxData + RowCount] = ToString(aeiCell);
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -562,7 +562,7 @@ namespace PririTia
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
-                                aejFinal[aeiOutputRow - idxData + Ae8kk0kq] = Ae4jJ7vW(aeiCell);
+                                aejFinal[aeiOutputRow - idxData + RowCount] = Ae4jJ7vW(aeiCell);
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -572,7 +572,7 @@ namespace PririTia
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
-                                aejFinal[aeiOutputRow - idxData + Ae8kk0kq] = Aevw9b8k(aeiCell);
+                                aejFinal[aeiOutputRow - idxData + RowCount] = Aevw9b8k(aeiCell);
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -587,7 +587,7 @@ namespace PririTia
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
-                                aeiStrings[aeiOutputRow - idxData + Ae8kk0kq] = ToString(aeiCell);
+                                aeiStrings[aeiOutputRow - idxData + RowCount] = ToString(aeiCell);
                             }
                         }
                         else if (aeiType == 2)
@@ -596,7 +596,7 @@ namespace PririTia
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
-                                aeiDoubles[aeiOutputRow - idxData + Ae8kk0kq] = Ae4jJ7vW(aeiCell);
+                                aeiDoubles[aeiOutputRow - idxData + RowCount] = Ae4jJ7vW(aeiCell);
                             }
                         }
                         else if (aeiType == 3)
@@ -605,7 +605,7 @@ namespace PririTia
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
                                 object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
-                                aeiDates[aeiOutputRow - idxData + Ae8kk0kq] = Aevw9b8k(aeiCell);
+                                aeiDates[aeiOutputRow - idxData + RowCount] = Aevw9b8k(aeiCell);
                             }
 
                         }
@@ -624,59 +624,59 @@ namespace PririTia
         {
             aeTable aeOutTable = new aeTable();
 
-            int aeiInputRowCount = AeKXQW.Ae8kk0kq;
+            int aeiInputRowCount = AeKXQW.RowCount;
             if (aeiInputRowCount == 0) { return this; }
             // The merged length is the sum of both tables' row counts.
-            int aeiMaxRowSet = Ae8kk0kq + aeiInputRowCount;
+            int aeiMaxRowSet = RowCount + aeiInputRowCount;
 
             // Add all of the columns
             {
-                int aejHeaderCount = Ae6j8b7wY.Count;
+                int aejHeaderCount = ColumnNames.Count;
                 for (int aeiOutputCol = 0; aeiOutputCol < aejHeaderCount; aeiOutputCol++)
                 {
                     if (ColumnTypeCodes[aeiOutputCol] == 1)
                     {
                         string[] aejOrig = TextData[aeiOutputCol];
                         string[] aejBase = new string[aeiMaxRowSet];
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 2)
                     {
                         double?[] aejOrig = NumberData[aeiOutputCol];
                         double?[] aejBase = new double?[aeiMaxRowSet];
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else if (ColumnTypeCodes[aeiOutputCol] == 3)
                     {
                         DateTime?[] aejOrig = DateData[aeiOutputCol];
                         DateTime?[] aejBase = new DateTime?[aeiMaxRowSet];
-                        for (int j = 0; j < Ae8kk0kq; j++) { aejBase[j] = aejOrig[j]; }
-                        aeOutTable.addColumn(aejBase, Ae6j8b7wY[aeiOutputCol]);
+                        for (int j = 0; j < RowCount; j++) { aejBase[j] = aejOrig[j]; }
+                        aeOutTable.addColumn(aejBase, ColumnNames[aeiOutputCol]);
                     }
                     else
                     {
-                        aeOutTable.Ae0x3qyy(Ae6j8b7wY[aeiOutputCol]);
+                        aeOutTable.AddEmptyColumn(ColumnNames[aeiOutputCol]);
                     }
                 }
             }
 
             // Add the new data from the distinct table
             {
-                int aeiColumnsToCopyCount = AeKXQW.Ae6j8b7wY.Count;
+                int aeiColumnsToCopyCount = AeKXQW.ColumnNames.Count;
                 for (int aeiInputCol = 0; aeiInputCol < aeiColumnsToCopyCount; aeiInputCol++)
                 {
-                    string aejHeaderName = AeKXQW.Ae6j8b7wY[aeiInputCol];
+                    string aejHeaderName = AeKXQW.ColumnNames[aeiInputCol];
                     int aeiType = AeKXQW.ColumnTypeCodes[aeiInputCol];
 
                     // Find existing header
                     int aeiMatch = -1;
                     {
-                        int aeiExistingCount = Ae6j8b7wY.Count;
+                        int aeiExistingCount = ColumnNames.Count;
                         for (int aeiExisting = 0; aeiExisting < aeiExistingCount; aeiExisting++)
                         {
-                            if (aejHeaderName == Ae6j8b7wY[aeiExisting])
+                            if (aejHeaderName == ColumnNames[aeiExisting])
                             {
                                 if (aeiType == ColumnTypeCodes[aeiExisting])
                                 {
@@ -687,13 +687,13 @@ namespace PririTia
                                     if (ColumnTypeCodes[aeiExisting] > 0)
                                     {
                                         aeiType = 1;
-                                        string[] aeiAsText = aeOutTable.AejWzX(aeiExisting);
+                                        string[] aeiAsText = aeOutTable.ColumnAsText(aeiExisting);
                                         aeOutTable.ReplaceColumn(aeiExisting, aeiAsText, aejHeaderName);
 
                                         // On a type clash, the input table's own column is also
                                         // converted to text in place, so the input table is
                                         // changed.
-                                        string[] aeiInputAsText = AeKXQW.AejWzX(aeiInputCol);
+                                        string[] aeiInputAsText = AeKXQW.ColumnAsText(aeiInputCol);
                                         AeKXQW.ReplaceColumn(aeiInputCol, aeiInputAsText, aejHeaderName);
 
                                         aeiMatch = aeiExisting; break;
@@ -732,7 +732,7 @@ namespace PririTia
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
                                 // The input's arrays must hold at least its row count of entries.
-                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.TextData[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + RowCount] = AeKXQW.TextData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -741,7 +741,7 @@ namespace PririTia
                             double?[] aejFinal = new double?[aeiMaxRowSet];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.NumberData[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + RowCount] = AeKXQW.NumberData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -750,13 +750,13 @@ namespace PririTia
                             DateTime?[] aejFinal = new DateTime?[aeiMaxRowSet];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aejFinal[aeiRow + Ae8kk0kq] = AeKXQW.DateData[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + RowCount] = AeKXQW.DateData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
                         else
                         {
-                            aeOutTable.Ae0x3qyy(aejHeaderName);
+                            aeOutTable.AddEmptyColumn(aejHeaderName);
                         }
                     }
                     else
@@ -766,7 +766,7 @@ namespace PririTia
                             string[] aeiStrings = aeOutTable.TextData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiStrings[aeiRow + Ae8kk0kq] = AeKXQW.TextData[aeiInputCol][aeiRow];
+                                aeiStrings[aeiRow + RowCount] = AeKXQW.TextData[aeiInputCol][aeiRow];
                             }
                         }
                         else if (aeiType == 2)
@@ -774,7 +774,7 @@ namespace PririTia
                             double?[] aeiDoubles = aeOutTable.NumberData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiDoubles[aeiRow + Ae8kk0kq] = AeKXQW.NumberData[aeiInputCol][aeiRow];
+                                aeiDoubles[aeiRow + RowCount] = AeKXQW.NumberData[aeiInputCol][aeiRow];
                             }
                         }
                         else if (aeiType == 3)
@@ -782,7 +782,7 @@ namespace PririTia
                             DateTime?[] aeiDates = aeOutTable.DateData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiDates[aeiRow + Ae8kk0kq] = AeKXQW.DateData[aeiInputCol][aeiRow];
+                                aeiDates[aeiRow + RowCount] = AeKXQW.DateData[aeiInputCol][aeiRow];
                             }
 
                         }
@@ -899,12 +899,12 @@ namespace PririTia
 
             for (int k = 0; k < newHeaders.Count; k++)
             {
-                Ae6j8b7wY.Add(k, newHeaders[k]);
+                ColumnNames.Add(k, newHeaders[k]);
             }
 
             // The row count is the line count minus the header line, after blank lines have been
             // removed.
-            Ae8kk0kq = AeVG3qb.Count - 1; //No. of Rows
+            RowCount = AeVG3qb.Count - 1; //No. of Rows
 
             // Replacing strings with the double or datetime that they represent
             string[] doubleHeaders;
@@ -943,10 +943,10 @@ namespace PririTia
 
             }
 
-            int aeiCol = Ae6j8b7wY.Count;
+            int aeiCol = ColumnNames.Count;
             for (int j = 0; j < aeiCol; j++)
             {
-                string aejHd = Ae6j8b7wY[j];
+                string aejHd = ColumnNames[j];
 
                 int aeiType = 1;
                 // Known header names override the per-column types passed in. Each known list
@@ -964,19 +964,19 @@ namespace PririTia
 
                 if (aeiType == 1)
                 {
-                    TextData.Add(j, new string[Ae8kk0kq]);
+                    TextData.Add(j, new string[RowCount]);
                 }
                 else if (aeiType == 2 || aeiType == 12)
                 {
-                    NumberData.Add(j, new double?[Ae8kk0kq]);
+                    NumberData.Add(j, new double?[RowCount]);
                 }
                 else if (aeiType == 3)
                 {
-                    DateData.Add(j, new DateTime?[Ae8kk0kq]);
+                    DateData.Add(j, new DateTime?[RowCount]);
                 }
             }
 
-            for (int i = 0; i < Ae8kk0kq; i++)
+            for (int i = 0; i < RowCount; i++)
             {
                 List<string> line = AeXBbb(AeVG3qb[i + 1]); // Reformatted details
 
@@ -1028,12 +1028,12 @@ namespace PririTia
             if (AekYgV)
             {
                 object[,] aeiColumnOut = new object[AeXW3xk, 1];
-                for (int aeiRow = 0; aeiRow < AeXW3xk; aeiRow++) { aeiColumnOut[aeiRow, 0] = AekJvb(aeiRow); }
+                for (int aeiRow = 0; aeiRow < AeXW3xk; aeiRow++) { aeiColumnOut[aeiRow, 0] = GetColumnLabel(aeiRow); }
                 return aeiColumnOut;
             }
 
             object[,] aeiRowOut = new object[1, AeXW3xk];
-            for (int aeiCol = 0; aeiCol < AeXW3xk; aeiCol++) { aeiRowOut[0, aeiCol] = AekJvb(aeiCol); }
+            for (int aeiCol = 0; aeiCol < AeXW3xk; aeiCol++) { aeiRowOut[0, aeiCol] = GetColumnLabel(aeiCol); }
             return aeiRowOut;
         }
 
@@ -1046,8 +1046,8 @@ namespace PririTia
 
         public object[,] Aeqkyy(bool Ae1k4b6qw, bool Ae6kzKX, string AeK2zyK, List<int> Aej7vWG)
         {
-            int aeiRows = Ae8kk0kq;
-            int aeiCols = Ae6j8b7wY.Count;
+            int aeiRows = RowCount;
+            int aeiCols = ColumnNames.Count;
             int aejTruncated = 0;
             int aeiRowHeadJump = 0;
 
@@ -1072,7 +1072,7 @@ namespace PririTia
                 {
                     // The leading apostrophe makes the spreadsheet keep the header as text. A
                     // header that looks like a number or date therefore stays unconverted.
-                    aeiTable[aeiRowHeadJump - 1, aeiCol] = char.ToString('\'') + AekJvb(aeiCol)?.ToString();
+                    aeiTable[aeiRowHeadJump - 1, aeiCol] = char.ToString('\'') + GetColumnLabel(aeiCol)?.ToString();
                 }
                 int aeiColType = ColumnTypeCodes[aeiCol];
                 if (aeiColType == 1)
@@ -1156,11 +1156,11 @@ namespace PririTia
                             }
                             else
                             {
-                                for (int aeiHeader = 0; aeiHeader < Ae6j8b7wY.Count; aeiHeader++)
+                                for (int aeiHeader = 0; aeiHeader < ColumnNames.Count; aeiHeader++)
                                 {
                                     // There is no break here, so when header names repeat, the
                                     // last matching column wins.
-                                    if (Ae6j8b7wY[aeiHeader].Equals(aeiReference))
+                                    if (ColumnNames[aeiHeader].Equals(aeiReference))
                                     {
                                         aeiLetters = aeCore.IndexToLetters(aeiHeader + aeiColOffset);
                                     }
@@ -1227,7 +1227,7 @@ namespace PririTia
                 {
                     // Row indexes at or past the row count are skipped, not failed on. Negative
                     // indexes are not checked.
-                    if (aeiRow < Ae8kk0kq)
+                    if (aeiRow < RowCount)
                     {
                         aeiEmpty.Add(null);
                     }
@@ -1238,7 +1238,7 @@ namespace PririTia
             List<string> aeiValues = new List<string>();
             foreach (int aeiRow in AevWv0b)
             {
-                if (aeiRow < Ae8kk0kq)
+                if (aeiRow < RowCount)
                 {
                     aeiValues.Add(aeiColumn[aeiRow]);
                 }

@@ -9,7 +9,7 @@ namespace PririTia
     {
         /// <summary>
         /// Adds one derived column built from exactly two source columns. The type code 3 in ColumnTypeCodes
-        /// marks a date column held in DateData; other columns are read as doubles through AeJQ2ww.
+        /// marks a date column held in DateData; other columns are read as doubles through ColumnAsNumbers.
         /// Returns a message from raldaDex.g when the index list is not usable, otherwise null,
         /// including when an index is out of range and nothing is added.
         /// </summary>
@@ -22,10 +22,10 @@ namespace PririTia
             }
             int firstIndex = Aev3xY1k[0];
             int secondIndex = Aev3xY1k[1];
-            // Both indices must be below Ae6j8b7wY.Count, but negative indices are not checked
+            // Both indices must be below ColumnNames.Count, but negative indices are not checked
             // here. Branch order matters: date-date is tried first, then date-number, then the
             // numeric case catches every remaining pair.
-            if (firstIndex < Ae6j8b7wY.Count && secondIndex < Ae6j8b7wY.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] == 3)
+            if (firstIndex < ColumnNames.Count && secondIndex < ColumnNames.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] == 3)
             {
                 DateTime?[] first = DateData[firstIndex];
                 DateTime?[] second = DateData[secondIndex];
@@ -33,8 +33,8 @@ namespace PririTia
                 // other operation falls through and adds nothing.
                 if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
                 {
-                    double?[] result = new double?[Ae8kk0kq];
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    double?[] result = new double?[RowCount];
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // A row missing either date stays null. Example: 2024-03-10 minus
                         // 2024-03-01 gives 9.0, and a time-of-day part gives fractional days.
@@ -47,8 +47,8 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek2gV4y))
                 {
-                    DateTime?[] result = new DateTime?[Ae8kk0kq];
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    DateTime?[] result = new DateTime?[RowCount];
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // Min and max keep whichever side is present, so a row is null only when
                         // both dates are missing.
@@ -75,8 +75,8 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek1g9vB))
                 {
-                    DateTime?[] result = new DateTime?[Ae8kk0kq];
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    DateTime?[] result = new DateTime?[RowCount];
+                    for (int i = 0; i < RowCount; i++)
                     {
                         if (first[i].HasValue)
                         {
@@ -100,16 +100,16 @@ namespace PririTia
                     addColumn(result, name);
                 }
             }
-            else if (firstIndex < Ae6j8b7wY.Count && secondIndex < Ae6j8b7wY.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] != 3)
+            else if (firstIndex < ColumnNames.Count && secondIndex < ColumnNames.Count && ColumnTypeCodes[firstIndex] == 3 && ColumnTypeCodes[secondIndex] != 3)
             {
                 DateTime?[] first = DateData[firstIndex];
-                double?[] second = AeJQ2ww(secondIndex);
-                DateTime?[] result = new DateTime?[Ae8kk0kq];
+                double?[] second = ColumnAsNumbers(secondIndex);
+                DateTime?[] result = new DateTime?[RowCount];
                 // Ae6b8jZX adds days and Aek7vYG subtracts them. Other operations still add the
                 // column, but with every row null.
                 if (Ae8k0bVw.Equals(NumberFormatKind.Ae6b8jZX))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // A missing day count leaves the date unchanged, while a missing date
                         // leaves the row null. AddDays throws when the result falls outside the
@@ -130,7 +130,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         if (first[i].HasValue)
                         {
@@ -147,14 +147,14 @@ namespace PririTia
                 }
                 addColumn(result, name);
             }
-            else if (firstIndex < Ae6j8b7wY.Count && secondIndex < Ae6j8b7wY.Count)
+            else if (firstIndex < ColumnNames.Count && secondIndex < ColumnNames.Count)
             {
-                double?[] first = AeJQ2ww(firstIndex);
-                double?[] second = AeJQ2ww(secondIndex);
-                double?[] result = new double?[Ae8kk0kq];
+                double?[] first = ColumnAsNumbers(firstIndex);
+                double?[] second = ColumnAsNumbers(secondIndex);
+                double?[] result = new double?[RowCount];
                 if (Ae8k0bVw.Equals(NumberFormatKind.Ae6b8jZX))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // For a sum, a missing side counts as zero, so 5 + null gives 5, and only
                         // a row with both sides missing stays null.
@@ -177,7 +177,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // For a difference, a missing subtrahend counts as zero, but a missing
                         // minuend leaves the row null. This rule is not symmetric with the sum.
@@ -196,7 +196,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Ae9xVV3j))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // Ae9xVV3j is the reversed difference, second minus first, with the same
                         // rule mirrored onto the second column.
@@ -215,7 +215,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.AeK4vY0j))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // A product needs both values. There is no zero-fill, so a missing side
                         // gives null rather than 0.
@@ -227,7 +227,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Ae6vxJv))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // A division by zero leaves the row null instead of producing infinity or
                         // NaN.
@@ -239,7 +239,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.AeK0jjV))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // AeK0jjV is the reversed ratio, second divided by first, guarded on the
                         // first value.
@@ -251,7 +251,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Ae9vx1jy))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // Change relative to the first column. Example: first 80, second 100 gives
                         // (100-80)/80 = 0.25. The result is a fraction, not multiplied by 100.
@@ -263,7 +263,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Ae7k1jj5y))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // Change relative to the second column. Example: first 100, second 80
                         // gives 0.25. A zero base leaves the row null.
@@ -275,7 +275,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.AekG9k0g))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // For an average, a single present value is returned as is, not halved.
                         // Example: 4 and null gives 4, and 4 and 6 gives 5.
@@ -301,7 +301,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek2gV4y))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         // Min and max keep the one present value when the other is missing. Equal
                         // values take the second column, which gives the same number either way.
@@ -334,7 +334,7 @@ namespace PririTia
                 }
                 else if (Ae8k0bVw.Equals(NumberFormatKind.Aek1g9vB))
                 {
-                    for (int i = 0; i < Ae8kk0kq; i++)
+                    for (int i = 0; i < RowCount; i++)
                     {
                         if (first[i].HasValue)
                         {
@@ -374,7 +374,7 @@ namespace PririTia
 
         /// <summary>
         /// Aggregates any number of columns row by row into a new column. Indices at or above
-        /// Ae6j8b7wY.Count are skipped silently, and a duplicated index is counted twice. Returns a
+        /// ColumnNames.Count are skipped silently, and a duplicated index is counted twice. Returns a
         /// message only when the list is null or empty.
         /// </summary>
         public String Aeqqzg(List<int> Aev3xY1k, string name, NumberFormatKind AeKbV4g)
@@ -383,17 +383,17 @@ namespace PririTia
             {
                 return raldaDex.g[1025];
             }
-            double?[] result = new double?[Ae8kk0kq];
+            double?[] result = new double?[RowCount];
             if (AeKbV4g.Equals(NumberFormatKind.AebJQv))
             {
                 // For a sum, a row stays null until some column has a value there, so a row with
                 // no values anywhere stays null rather than becoming 0.
                 foreach (int i in Aev3xY1k)
                 {
-                    if (i < Ae6j8b7wY.Count)
+                    if (i < ColumnNames.Count)
                     {
-                        double?[] column = AeJQ2ww(i);
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        double?[] column = ColumnAsNumbers(i);
+                        for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
                             {
@@ -414,13 +414,13 @@ namespace PririTia
             {
                 // For the average, the divisor per row is the number of non-null cells. Example:
                 // 2, null and 4 give (2+4)/2 = 3, not 6/3.
-                double[] counts = new double[Ae8kk0kq];
+                double[] counts = new double[RowCount];
                 foreach (int i in Aev3xY1k)
                 {
-                    if (i < Ae6j8b7wY.Count)
+                    if (i < ColumnNames.Count)
                     {
-                        double?[] column = AeJQ2ww(i);
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        double?[] column = ColumnAsNumbers(i);
+                        for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
                             {
@@ -437,7 +437,7 @@ namespace PririTia
                         }
                     }
                 }
-                for (int row = 0; row < Ae8kk0kq; row++)
+                for (int row = 0; row < RowCount; row++)
                 {
                     // The counts[row] > 0 check always holds when result has a value; it only
                     // guards the division.
@@ -451,10 +451,10 @@ namespace PririTia
             {
                 foreach (int i in Aev3xY1k)
                 {
-                    if (i < Ae6j8b7wY.Count)
+                    if (i < ColumnNames.Count)
                     {
-                        double?[] column = AeJQ2ww(i);
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        double?[] column = ColumnAsNumbers(i);
+                        for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
                             {
@@ -478,10 +478,10 @@ namespace PririTia
             {
                 foreach (int i in Aev3xY1k)
                 {
-                    if (i < Ae6j8b7wY.Count)
+                    if (i < ColumnNames.Count)
                     {
-                        double?[] column = AeJQ2ww(i);
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        double?[] column = ColumnAsNumbers(i);
+                        for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
                             {
@@ -506,10 +506,10 @@ namespace PririTia
                 // AevB8b3j counts non-null cells per row. A row with none stays null instead of 0.
                 foreach (int i in Aev3xY1k)
                 {
-                    if (i < Ae6j8b7wY.Count)
+                    if (i < ColumnNames.Count)
                     {
-                        double?[] column = AeJQ2ww(i);
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        double?[] column = ColumnAsNumbers(i);
+                        for (int row = 0; row < RowCount; row++)
                         {
                             if (column[row].HasValue)
                             {
@@ -546,11 +546,11 @@ namespace PririTia
             {
                 amount = 0;
             }
-            if (AevG6gx < Ae6j8b7wY.Count)
+            if (AevG6gx < ColumnNames.Count)
             {
-                // The type here comes from Ae0x2jyK, while the write-back below reads ColumnTypeCodes
+                // The type here comes from GetColumnType, while the write-back below reads ColumnTypeCodes
                 // directly.
-                if (Ae0x2jyK(AevG6gx) == 3)
+                if (GetColumnType(AevG6gx) == 3)
                 {
                     DateTime?[] dates = DateData[AevG6gx];
                     if (!string.IsNullOrEmpty(Aeb6zJw))
@@ -559,7 +559,7 @@ namespace PririTia
                         // operations; any other name leaves the dates unchanged.
                         if (Aeb6zJw.StartsWith(raldaDex.g[1026], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (dates[i].HasValue)
                                 {
@@ -569,7 +569,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1027], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (dates[i].HasValue)
                                 {
@@ -587,7 +587,7 @@ namespace PririTia
                             // 2024-01-01, the date 2023-12-15 becomes 2024-01-01.
                             if (DateTime.TryParse(value, out limit))
                             {
-                                for (int i = 0; i < Ae8kk0kq; i++)
+                                for (int i = 0; i < RowCount; i++)
                                 {
                                     if (dates[i].HasValue)
                                     {
@@ -604,7 +604,7 @@ namespace PririTia
                             DateTime limit = DateTime.MinValue;
                             if (DateTime.TryParse(value, out limit))
                             {
-                                for (int i = 0; i < Ae8kk0kq; i++)
+                                for (int i = 0; i < RowCount; i++)
                                 {
                                     if (dates[i].HasValue)
                                     {
@@ -622,12 +622,12 @@ namespace PririTia
                 }
                 else
                 {
-                    double?[] values = AeJQ2ww(AevG6gx);
+                    double?[] values = ColumnAsNumbers(AevG6gx);
                     if (!string.IsNullOrEmpty(Aeb6zJw))
                     {
                         if (Aeb6zJw.StartsWith(raldaDex.g[1026], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (values[i].HasValue)
                                 {
@@ -637,7 +637,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1027], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (values[i].HasValue)
                                 {
@@ -647,7 +647,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1030], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (values[i].HasValue)
                                 {
@@ -657,7 +657,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1031], StringComparison.OrdinalIgnoreCase) && amount != 0)
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (values[i].HasValue)
                                 {
@@ -667,7 +667,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1028], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 // A lifted comparison with null is false, so missing cells are
                                 // never raised to the amount. Example: with amount 0, -3 becomes 0
@@ -680,7 +680,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1029], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if ((values[i] > amount))
                                 {
@@ -692,7 +692,7 @@ namespace PririTia
                         {
                             // Only missing cells are filled with the amount. Existing values,
                             // including zeros, are left as they are.
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (!values[i].HasValue)
                                 {
@@ -702,7 +702,7 @@ namespace PririTia
                         }
                         else if (Aeb6zJw.StartsWith(raldaDex.g[1033], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 if (values[i].HasValue)
                                 {
@@ -713,10 +713,10 @@ namespace PririTia
                     }
                     // Where the values are written back depends on the column's type code. Code 2
                     // stores the array straight into NumberData; every other code goes through
-                    // AexkgX.
+                    // SetColumn.
                     if (ColumnTypeCodes[AevG6gx] != 2)
                     {
-                        AexkgX(AevG6gx, values);
+                        SetColumn(AevG6gx, values);
                     }
                     else
                     {

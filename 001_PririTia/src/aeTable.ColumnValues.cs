@@ -13,14 +13,14 @@ namespace PririTia
         /// Truncates each date in a type-3 column to the start of the chosen period and formats it
         /// as text. The result has one entry per row.
         /// </summary>
-        string[] AejWzX(int AevG6gx, string Aejx4vz, DatePeriod AeQB2v9k)
+        string[] ColumnAsText(int AevG6gx, string Aejx4vz, DatePeriod AeQB2v9k)
         {
-            var result = new string[Ae8kk0kq];
+            var result = new string[RowCount];
 
             if (ColumnTypeCodes[AevG6gx] == 3)
             {
                 var dates = DateData[AevG6gx];
-                for (int i = 0; i < Ae8kk0kq; i++)
+                for (int i = 0; i < RowCount; i++)
                 {
                     // Null dates stay null in the result. A column whose type code is not 3
                     // returns an array that is all null.
@@ -131,7 +131,7 @@ namespace PririTia
             }
             else
             {
-                lengths = new int[Ae8kk0kq];
+                lengths = new int[RowCount];
             }
 
             return lengths;
@@ -165,7 +165,7 @@ namespace PririTia
             }
             else
             {
-                lengths = new int[Ae8kk0kq];
+                lengths = new int[RowCount];
             }
 
             return lengths;
@@ -180,7 +180,7 @@ namespace PririTia
                 {
                     // Indexes at or beyond the row count are skipped, so the result can be shorter
                     // than the selection.
-                    if (i < Ae8kk0kq)
+                    if (i < RowCount)
                     {
                         selected.Add(column[i]);
                     }
@@ -188,7 +188,7 @@ namespace PririTia
                 return selected.ToArray();
             }
 
-            return new double?[Ae8kk0kq];
+            return new double?[RowCount];
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace PririTia
             }
             else
             {
-                result = new double?[Ae8kk0kq];
+                result = new double?[RowCount];
             }
 
             return result;
@@ -271,14 +271,14 @@ namespace PririTia
             // left out.
             if (NumberData.Count == 0)
             {
-                return new double?[Ae8kk0kq, 0];
+                return new double?[RowCount, 0];
             }
 
             // Column 0 holds the row index. The type-2 columns fill columns 1 to Count, so the
             // width is one more than the number of numeric columns.
-            var matrix = new double?[Ae8kk0kq, NumberData.Count + 1];
+            var matrix = new double?[RowCount, NumberData.Count + 1];
 
-            for (int i = 0; i < Ae8kk0kq; i++)
+            for (int i = 0; i < RowCount; i++)
             {
                 matrix[i, 0] = i;
             }
@@ -288,11 +288,11 @@ namespace PririTia
             if (AexBJb)
             {
                 var column = NumberData.Count;
-                for (int i = 0; i < Ae6j8b7wY.Count; i++)
+                for (int i = 0; i < ColumnNames.Count; i++)
                 {
                     if (ColumnTypeCodes[i] == 2)
                     {
-                        for (int j = 0; j < Ae8kk0kq; j++)
+                        for (int j = 0; j < RowCount; j++)
                         {
                             matrix[j, column] = NumberData[i][j];
                         }
@@ -303,11 +303,11 @@ namespace PririTia
             else
             {
                 var column = 1;
-                for (int i = 0; i < Ae6j8b7wY.Count; i++)
+                for (int i = 0; i < ColumnNames.Count; i++)
                 {
                     if (ColumnTypeCodes[i] == 2)
                     {
-                        for (int j = 0; j < Ae8kk0kq; j++)
+                        for (int j = 0; j < RowCount; j++)
                         {
                             matrix[j, column] = NumberData[i][j];
                         }
@@ -327,7 +327,7 @@ namespace PririTia
                 {
                     // Indexes at or beyond the row count are skipped here too, so the result can
                     // be shorter than the selection.
-                    if (i < Ae8kk0kq)
+                    if (i < RowCount)
                     {
                         selected.Add(column[i]);
                     }
@@ -335,24 +335,24 @@ namespace PririTia
                 return selected.ToArray();
             }
 
-            return new DateTime?[Ae8kk0kq];
+            return new DateTime?[RowCount];
         }
 
         public void Aek7x4yW(int AevG6gx, string Ae9v2jYY)
         {
-            if (AevG6gx < Ae6j8b7wY.Count)
+            if (AevG6gx < ColumnNames.Count)
             {
                 // A null or empty name is ignored, so the column keeps its current name.
                 if (!string.IsNullOrEmpty(Ae9v2jYY))
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
         }
 
         public void AeJ8zbz(int AevG6gx)
         {
-            var columnCount = Ae6j8b7wY.Count;
+            var columnCount = ColumnNames.Count;
             // Only the last column can be dropped. Any other index leaves the table unchanged.
             if (AevG6gx == columnCount - 1)
             {
@@ -372,7 +372,7 @@ namespace PririTia
                     DateData.Remove(AevG6gx);
                 }
 
-                Ae6j8b7wY.Remove(AevG6gx);
+                ColumnNames.Remove(AevG6gx);
                 ColumnTypeCodes.Remove(AevG6gx);
             }
         }
@@ -383,12 +383,12 @@ namespace PririTia
 
             // At most the first 10000 rows are checked, to keep the scan cheap on large tables.
             var rowLimit = 10000;
-            if (Ae8kk0kq < 10000)
+            if (RowCount < 10000)
             {
-                rowLimit = Ae8kk0kq;
+                rowLimit = RowCount;
             }
 
-            for (int i = Ae6j8b7wY.Count, j = 0; j < i; j++)
+            for (int i = ColumnNames.Count, j = 0; j < i; j++)
             {
                 bool matches = false;
                 if (ColumnTypeCodes[j] == 1)

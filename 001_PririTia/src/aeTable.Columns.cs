@@ -20,7 +20,7 @@ namespace PririTia
         public void RemoveColumn(int AevG6gx)
         {
             // The header dictionary holds one entry per column, so its count is the column count.
-            int columnCount = Ae6j8b7wY.Count;
+            int columnCount = ColumnNames.Count;
             if (AevG6gx >= 0 && AevG6gx < columnCount)
             {
                 for (int column = 0; column < columnCount; column++)
@@ -58,35 +58,35 @@ namespace PririTia
                             TextData.Remove(column);
 
                             ColumnTypeCodes[column - 1] = 1;
-                            Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
+                            ColumnNames[column - 1] = ColumnNames[column];
                         }
                         else if (ColumnTypeCodes[column] == 2)
                         {
                             NumberData.Add(column - 1, NumberData[column]);
                             NumberData.Remove(column);
                             ColumnTypeCodes[column - 1] = 2;
-                            Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
+                            ColumnNames[column - 1] = ColumnNames[column];
                         }
                         else if (ColumnTypeCodes[column] == 3)
                         {
                             DateData.Add(column - 1, DateData[column]);
                             DateData.Remove(column);
                             ColumnTypeCodes[column - 1] = 3;
-                            Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
+                            ColumnNames[column - 1] = ColumnNames[column];
                         }
                         else
                         {
                             // An untyped column has no data array, so only its type and header
                             // move.
                             ColumnTypeCodes[column - 1] = 0;
-                            Ae6j8b7wY[column - 1] = Ae6j8b7wY[column];
+                            ColumnNames[column - 1] = ColumnNames[column];
                         }
                     }
                 }
 
                 // After the shift, the highest key is a duplicate of the key below it and is
                 // dropped. For example, removing column 1 of 4 leaves keys 0 to 2.
-                Ae6j8b7wY.Remove(columnCount - 1);
+                ColumnNames.Remove(columnCount - 1);
                 ColumnTypeCodes.Remove(columnCount - 1);
             }
         }
@@ -99,12 +99,12 @@ namespace PririTia
         /// </summary>
         public bool ReplaceColumn(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
         {
-            int columnCount = Ae6j8b7wY.Count;
+            int columnCount = ColumnNames.Count;
             if (AevG6gx < 0 || AevG6gx >= columnCount)
             {
                 return false;
             }
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
                 return false;
             }
@@ -121,7 +121,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 1;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else if (ColumnTypeCodes[AevG6gx] == 3)
@@ -131,7 +131,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 1;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else
@@ -140,7 +140,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 1;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             return true;
@@ -151,12 +151,12 @@ namespace PririTia
         /// </summary>
         public bool ReplaceColumn(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
         {
-            int columnCount = Ae6j8b7wY.Count;
+            int columnCount = ColumnNames.Count;
             if (AevG6gx < 0 || AevG6gx >= columnCount)
             {
                 return false;
             }
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
                 return false;
             }
@@ -171,7 +171,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 3;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else if (ColumnTypeCodes[AevG6gx] == 1)
@@ -181,7 +181,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 3;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else
@@ -190,7 +190,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 3;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             return true;
@@ -201,12 +201,12 @@ namespace PririTia
         /// </summary>
         public bool ReplaceColumn(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
         {
-            int columnCount = Ae6j8b7wY.Count;
+            int columnCount = ColumnNames.Count;
             if (AevG6gx < 0 || AevG6gx >= columnCount)
             {
                 return false;
             }
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
                 return false;
             }
@@ -221,7 +221,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 2;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else if (ColumnTypeCodes[AevG6gx] == 3)
@@ -231,7 +231,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 2;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             else
@@ -240,7 +240,7 @@ namespace PririTia
                 ColumnTypeCodes[AevG6gx] = 2;
                 if (Ae9v2jYY != null)
                 {
-                    Ae6j8b7wY[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[AevG6gx] = Ae9v2jYY;
                 }
             }
             return true;
@@ -253,7 +253,7 @@ namespace PririTia
         /// </summary>
         internal void AeqQwB(object[,] data, bool hasHeaders)
         {
-            int nextColumn = Ae6j8b7wY.Count;
+            int nextColumn = ColumnNames.Count;
 
             int firstRow = data.GetLowerBound(0);
             int lastRow = data.GetUpperBound(0);
@@ -352,9 +352,9 @@ namespace PririTia
                 // with nulls up to it. For example, 5 data rows added to a table of 8 rows gives
                 // arrays of 8.
                 int length = 1 + lastRow - startRow;
-                if (Ae8kk0kq > 0 && length < Ae8kk0kq)
+                if (RowCount > 0 && length < RowCount)
                 {
-                    length = Ae8kk0kq;
+                    length = RowCount;
                 }
                 if (columnType == 1)
                 {
@@ -374,11 +374,11 @@ namespace PririTia
                         }
                     }
                     TextData.Add(nextColumn, texts);
-                    if (texts.Length > Ae8kk0kq)
+                    if (texts.Length > RowCount)
                     {
                         // The table's row count only grows, to the longest array added so far.
                         // Shorter existing columns are not resized here.
-                        Ae8kk0kq = texts.Length;
+                        RowCount = texts.Length;
                     }
                 }
                 if (columnType == 2)
@@ -390,9 +390,9 @@ namespace PririTia
                         numbers[row - startRow] = raldaDex.AeKYgJ(value);
                     }
                     NumberData.Add(nextColumn, numbers);
-                    if (numbers.Length > Ae8kk0kq)
+                    if (numbers.Length > RowCount)
                     {
-                        Ae8kk0kq = numbers.Length;
+                        RowCount = numbers.Length;
                     }
                 }
                 if (columnType == 3)
@@ -404,9 +404,9 @@ namespace PririTia
                         dates[row - startRow] = raldaDex.Aevw9b8k(value);
                     }
                     DateData.Add(nextColumn, dates);
-                    if (dates.Length > Ae8kk0kq)
+                    if (dates.Length > RowCount)
                     {
-                        Ae8kk0kq = dates.Length;
+                        RowCount = dates.Length;
                     }
                 }
                 // The header is read from the array's first row even when hasHeaders is false. In
@@ -433,7 +433,7 @@ namespace PririTia
                         {
                             headerText = string.Empty;
                         }
-                        Ae6j8b7wY.Add(nextColumn, headerText);
+                        ColumnNames.Add(nextColumn, headerText);
                     }
                     else
                     {
@@ -449,7 +449,7 @@ namespace PririTia
                         {
                             columnName = raldaDex.g[993] + raldaDex.IndexToLetters(column);
                         }
-                        Ae6j8b7wY.Add(nextColumn, columnName);
+                        ColumnNames.Add(nextColumn, columnName);
                     }
                     nextColumn++;
                 }
@@ -464,7 +464,7 @@ namespace PririTia
         /// </summary>
         private void ReadRangeTransposed(object[,] data, bool hasHeaders)
         {
-            int nextColumn = Ae6j8b7wY.Count;
+            int nextColumn = ColumnNames.Count;
 
             int firstRow = data.GetLowerBound(0);
             int lastRow = data.GetUpperBound(0);
@@ -557,9 +557,9 @@ namespace PririTia
                 }
                 int startColumn = firstColumn;
                 int length = 1 + lastColumn - startColumn;
-                if (Ae8kk0kq > 0 && length < Ae8kk0kq)
+                if (RowCount > 0 && length < RowCount)
                 {
-                    length = Ae8kk0kq;
+                    length = RowCount;
                 }
                 if (columnType == 1)
                 {
@@ -577,9 +577,9 @@ namespace PririTia
                         }
                     }
                     TextData.Add(nextColumn, texts);
-                    if (texts.Length > Ae8kk0kq)
+                    if (texts.Length > RowCount)
                     {
-                        Ae8kk0kq = texts.Length;
+                        RowCount = texts.Length;
                     }
                 }
                 if (columnType == 2)
@@ -591,9 +591,9 @@ namespace PririTia
                         numbers[column - startColumn] = raldaDex.AeKYgJ(value);
                     }
                     NumberData.Add(nextColumn, numbers);
-                    if (numbers.Length > Ae8kk0kq)
+                    if (numbers.Length > RowCount)
                     {
-                        Ae8kk0kq = numbers.Length;
+                        RowCount = numbers.Length;
                     }
                 }
                 if (columnType == 3)
@@ -605,9 +605,9 @@ namespace PririTia
                         dates[column - startColumn] = raldaDex.Aevw9b8k(value);
                     }
                     DateData.Add(nextColumn, dates);
-                    if (dates.Length > Ae8kk0kq)
+                    if (dates.Length > RowCount)
                     {
-                        Ae8kk0kq = dates.Length;
+                        RowCount = dates.Length;
                     }
                 }
                 object header = data[row, data.GetLowerBound(1)];
@@ -632,7 +632,7 @@ namespace PririTia
                         {
                             headerText = string.Empty;
                         }
-                        Ae6j8b7wY.Add(nextColumn, headerText);
+                        ColumnNames.Add(nextColumn, headerText);
                     }
                     else
                     {
@@ -645,7 +645,7 @@ namespace PririTia
                         {
                             columnName = raldaDex.g[993] + raldaDex.IndexToLetters(row);
                         }
-                        Ae6j8b7wY.Add(nextColumn, columnName);
+                        ColumnNames.Add(nextColumn, columnName);
                     }
                     nextColumn++;
                 }
@@ -658,9 +658,9 @@ namespace PririTia
         /// </summary>
         internal void LoadFromDataFrame(DataFrame source)
         {
-            int columnCount = source.Ae6j8b7wY.Count;
+            int columnCount = source.ColumnNames.Count;
 
-            int rowCount = source.Ae8kk0kq;
+            int rowCount = source.RowCount;
             int sampleCount = rowCount;
             // Only a sample is examined for speed. A row past 1000 that fails to parse ends up
             // null in a number or date column instead of turning the column into text.
@@ -729,7 +729,7 @@ namespace PririTia
                 }
                 if(columnType == 1)
                 {
-                    addColumn(values.ToArray(), source.Ae6j8b7wY[column]);
+                    addColumn(values.ToArray(), source.ColumnNames[column]);
                 }
                 else if(columnType == 2)
                 {
@@ -742,7 +742,7 @@ namespace PririTia
                             numbers[row] = number;
                         }
                     }
-                    addColumn(numbers, source.Ae6j8b7wY[column]);
+                    addColumn(numbers, source.ColumnNames[column]);
                 }
                 else if (columnType == 3)
                 {
@@ -754,15 +754,15 @@ namespace PririTia
                             dates[row] = date;
                         }
                     }
-                    addColumn(dates, source.Ae6j8b7wY[column]);
+                    addColumn(dates, source.ColumnNames[column]);
                 }
             }
             // The row count is taken from the source, whatever lengths the columns had.
-            Ae8kk0kq = rowCount;
+            RowCount = rowCount;
         }
 
         //Adjusts length of all lists in the table to match the longest length
-        internal void AeY3gY()
+        internal void PadToLongestColumn()
         {
             // The first three loops find the longest array across all three types. The next three
             // loops copy each shorter array into one of that length, and the new tail stays null.
@@ -844,7 +844,7 @@ namespace PririTia
                     DateData[key] = resized;
                 }
             }
-            Ae8kk0kq = maxLength;
+            RowCount = maxLength;
         }
 
         /// <summary>
@@ -859,9 +859,9 @@ namespace PririTia
         internal aeTable UnpivotNumberedHeaders()
         {
             //headers and data types of the incoming columns
-            SortedDictionary<int, string> headers = Ae6j8b7wY;
+            SortedDictionary<int, string> headers = ColumnNames;
             SortedDictionary<int, int> types = ColumnTypeCodes;
-            int columnCount = Ae6j8b7wY.Count;                      //number of columns in table
+            int columnCount = ColumnNames.Count;                      //number of columns in table
             int partCount = 0;                                      //maximum number of '/' separated parts in any header
 
             //find the largest number of parts in any header
@@ -1115,7 +1115,7 @@ namespace PririTia
             aeTable result = new aeTable();
 
             //create the columns in the new table, with one row per sequence for each original row
-            int rowCount = Ae8kk0kq;
+            int rowCount = RowCount;
             int sequenceCount = sequenceKeys.Count;
             // Each source row owns a block of sequenceCount rows. Row r, sequence s lands at index
             // r * sequenceCount + s.
@@ -1144,7 +1144,7 @@ namespace PririTia
                 {
                     // An output column whose merged type is 0 gets only a header and no data
                     // array.
-                    result.Ae0x3qyy(uniqueNames[column]);
+                    result.AddEmptyColumn(uniqueNames[column]);
                 }
             }
 
@@ -1162,17 +1162,17 @@ namespace PririTia
                     if (targetType == 1)
                     {
                         //change to string
-                        AexkgX(column, AejWzX(column));
+                        SetColumn(column, ColumnAsText(column));
                     }
                     else if (targetType == 2)
                     {
                         //change to double
-                        AexkgX(column, AeJQ2ww(column));
+                        SetColumn(column, ColumnAsNumbers(column));
                     }
                     else if (targetType == 3)
                     {
                         //change to datetime
-                        AexkgX(column, Ae3j1w4z8j(column));
+                        SetColumn(column, ColumnAsDates(column));
                     }
                 }
             }

@@ -18,7 +18,7 @@ namespace PririTia
             SortedList<int, List<int>> matches = new SortedList<int, List<int>>();
             // A table with no rows whose only column has an empty name is treated as blank, and
             // that column is dropped before key columns are added.
-            if (this.Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
+            if (this.RowCount == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 this.RemoveColumn(0);
             }
@@ -28,9 +28,9 @@ namespace PririTia
             for (int i = 0; i < keyColumns.Count; i++)
             {
                 int found = -1;
-                foreach (int key in Ae6j8b7wY.Keys)
+                foreach (int key in ColumnNames.Keys)
                 {
-                    if (keyColumns[i].Equals(Ae6j8b7wY[key]))
+                    if (keyColumns[i].Equals(ColumnNames[key]))
                     {
                         found = key;
                         break;
@@ -39,19 +39,19 @@ namespace PririTia
 
                 if (found < 0)
                 {
-                    this.Ae0x3qyy(keyColumns[i]);
+                    this.AddEmptyColumn(keyColumns[i]);
                 }
             }
 
             // TryAdd keeps the first index when two columns share a name, so later duplicates are
             // never used as keys.
-            foreach (int key in Ae6j8b7wY.Keys)
+            foreach (int key in ColumnNames.Keys)
             {
-                string name = this.Ae6j8b7wY[key];
+                string name = this.ColumnNames[key];
                 columnIndexes.TryAdd(name, key);
             }
 
-            SortedDictionary<int, string> otherColumns = otherTable.Ae6j8b7wY;
+            SortedDictionary<int, string> otherColumns = otherTable.ColumnNames;
             foreach (int otherKey in otherColumns.Keys)
             {
                 string otherName = otherColumns[otherKey];
@@ -66,40 +66,40 @@ namespace PririTia
                     }
 
                     int type = ColumnTypeCodes[index];
-                    int otherType = otherTable.Ae0x2jyK(otherKey);
+                    int otherType = otherTable.GetColumnType(otherKey);
                     if (type == 0)
                     {
                         if (otherType == 1)
                         {
-                            AexkgX(index, new string[Ae8kk0kq]);
+                            SetColumn(index, new string[RowCount]);
                         }
                         else if (otherType == 2)
                         {
-                            AexkgX(index, new double?[Ae8kk0kq]);
+                            SetColumn(index, new double?[RowCount]);
                         }
                         else if (otherType == 3)
                         {
-                            AexkgX(index, new DateTime?[Ae8kk0kq]);
+                            SetColumn(index, new DateTime?[RowCount]);
                         }
                     }
                 }
                 else if (columnIndexes.TryGetValue(otherName, out var sharedIndex))
                 {
                     int type = ColumnTypeCodes[sharedIndex];
-                    int otherType = otherTable.Ae0x2jyK(otherKey);
+                    int otherType = otherTable.GetColumnType(otherKey);
                     if (type == 0)
                     {
                         if (otherType == 1)
                         {
-                            AexkgX(sharedIndex, new string[Ae8kk0kq]);
+                            SetColumn(sharedIndex, new string[RowCount]);
                         }
                         else if (otherType == 2)
                         {
-                            AexkgX(sharedIndex, new double?[Ae8kk0kq]);
+                            SetColumn(sharedIndex, new double?[RowCount]);
                         }
                         else if (otherType == 3)
                         {
-                            AexkgX(sharedIndex, new DateTime?[Ae8kk0kq]);
+                            SetColumn(sharedIndex, new DateTime?[RowCount]);
                         }
                     }
                 }
@@ -109,10 +109,10 @@ namespace PririTia
             // tables; rows beyond that get no match.
             if (keyColumns.Count == 0)
             {
-                int rowCount = Ae8kk0kq;
-                if (otherTable.Ae8kk0kq < rowCount)
+                int rowCount = RowCount;
+                if (otherTable.RowCount < rowCount)
                 {
-                    rowCount = otherTable.Ae8kk0kq;
+                    rowCount = otherTable.RowCount;
                 }
 
                 for (int row = 0; row < rowCount; row++)
@@ -124,14 +124,14 @@ namespace PririTia
             else
             {
                 int keyCount = keyColumns.Count;
-                int[,] rowHashes = new int[Ae8kk0kq, keyCount];
+                int[,] rowHashes = new int[RowCount, keyCount];
                 int[] keyIndex = new int[keyCount];
                 for (int k = 0; k < keyCount; k++)
                 {
                     int column = -1;
-                    foreach (int key in Ae6j8b7wY.Keys)
+                    foreach (int key in ColumnNames.Keys)
                     {
-                        if (keyColumns[k].Equals(Ae6j8b7wY[key]))
+                        if (keyColumns[k].Equals(ColumnNames[key]))
                         {
                             column = key;
                             break;
@@ -196,7 +196,7 @@ namespace PririTia
 
                 // Rows whose combined key hashes are equal share one bucket; key values are
                 // compared again when rows of the other table are matched.
-                for (int row = 0; row < Ae8kk0kq; row++)
+                for (int row = 0; row < RowCount; row++)
                 {
                     HashCode hashCode = default(HashCode);
                     for (int k = 0; k < keyCount; k++)
@@ -217,7 +217,7 @@ namespace PririTia
                     }
                 }
 
-                int otherRowCount = otherTable.Ae8kk0kq;
+                int otherRowCount = otherTable.RowCount;
                 int otherKeyCount = keyColumns.Count;
                 int[,] otherRowHashes = new int[otherRowCount, otherKeyCount];
                 int[] otherKeyIndex = new int[otherKeyCount];
@@ -239,12 +239,12 @@ namespace PririTia
                     int otherType = 0;
                     if (otherColumn >= 0)
                     {
-                        otherType = otherTable.Ae0x2jyK(otherColumn);
+                        otherType = otherTable.GetColumnType(otherColumn);
                     }
 
                     if (otherType == 1)
                     {
-                        string[] strings = otherTable.Aex6jWQ(otherColumn);
+                        string[] strings = otherTable.GetTextColumn(otherColumn);
                         int length = strings.Length;
                         for (int row = 0; row < length; row++)
                         {
@@ -257,7 +257,7 @@ namespace PririTia
                     }
                     else if (otherType == 2)
                     {
-                        double?[] numbers = otherTable.Aej6vW0j(otherColumn);
+                        double?[] numbers = otherTable.GetNumberColumn(otherColumn);
                         int length = numbers.Length;
                         for (int row = 0; row < length; row++)
                         {
@@ -269,7 +269,7 @@ namespace PririTia
                     }
                     else if (otherType == 3)
                     {
-                        System.DateTime?[] dates = otherTable.Aex4jYb(otherColumn);
+                        System.DateTime?[] dates = otherTable.GetDateColumn(otherColumn);
                         int length = dates.Length;
                         for (int row = 0; row < length; row++)
                         {
@@ -315,9 +315,9 @@ namespace PririTia
             // Column lookups here go by position from 0, stopping at the first name that matches
             // exactly.
             int columnIndex = -1;
-            for (int i = 0; i < Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < ColumnNames.Count; i++)
             {
-                if (Ae6j8b7wY[i] == columnName)
+                if (ColumnNames[i] == columnName)
                 {
                     columnIndex = i;
                     break;
@@ -330,9 +330,9 @@ namespace PririTia
             }
 
             int otherColumnIndex = -1;
-            for (int i = 0; i < otherTable.Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < otherTable.ColumnNames.Count; i++)
             {
-                if (otherTable.Ae6j8b7wY[i] == otherColumnName)
+                if (otherTable.ColumnNames[i] == otherColumnName)
                 {
                     otherColumnIndex = i;
                     break;
@@ -360,15 +360,15 @@ namespace PririTia
                     return raldaDex.g[1055];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 2)
+                if (otherTable.GetColumnType(otherColumnIndex) != 2)
                 {
                     return raldaDex.g[1056];
                 }
 
                 double?[] values = NumberData[columnIndex];
-                double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] otherValues = otherTable.GetNumberColumn(otherColumnIndex);
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     // Unlike the other operations, a missing value counts as 0 here, so a row with
@@ -396,15 +396,15 @@ namespace PririTia
                     return raldaDex.g[1055];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 2)
+                if (otherTable.GetColumnType(otherColumnIndex) != 2)
                 {
                     return raldaDex.g[1056];
                 }
 
                 double?[] values = NumberData[columnIndex];
-                double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] otherValues = otherTable.GetNumberColumn(otherColumnIndex);
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     double? value = values[row];
@@ -439,15 +439,15 @@ namespace PririTia
                     return raldaDex.g[1055];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 2)
+                if (otherTable.GetColumnType(otherColumnIndex) != 2)
                 {
                     return raldaDex.g[1056];
                 }
 
                 double?[] values = NumberData[columnIndex];
-                double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] otherValues = otherTable.GetNumberColumn(otherColumnIndex);
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     double? value = values[row];
@@ -479,15 +479,15 @@ namespace PririTia
                     return raldaDex.g[1055];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 2)
+                if (otherTable.GetColumnType(otherColumnIndex) != 2)
                 {
                     return raldaDex.g[1056];
                 }
 
                 double?[] values = NumberData[columnIndex];
-                double?[] otherValues = otherTable.Aej6vW0j(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                double?[] otherValues = otherTable.GetNumberColumn(otherColumnIndex);
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     double? value = values[row];
@@ -519,15 +519,15 @@ namespace PririTia
                     return raldaDex.g[1057];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 3)
+                if (otherTable.GetColumnType(otherColumnIndex) != 3)
                 {
                     return raldaDex.g[1058];
                 }
 
                 System.DateTime?[] dates = DateData[columnIndex];
-                System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                System.DateTime?[] otherDates = otherTable.GetDateColumn(otherColumnIndex);
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     DateTime? date = dates[row];
@@ -558,15 +558,15 @@ namespace PririTia
                     return raldaDex.g[1057];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 3)
+                if (otherTable.GetColumnType(otherColumnIndex) != 3)
                 {
                     return raldaDex.g[1058];
                 }
 
                 System.DateTime?[] dates = DateData[columnIndex];
-                System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                System.DateTime?[] otherDates = otherTable.GetDateColumn(otherColumnIndex);
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     DateTime? date = dates[row];
@@ -596,15 +596,15 @@ namespace PririTia
                     return raldaDex.g[1057];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 3)
+                if (otherTable.GetColumnType(otherColumnIndex) != 3)
                 {
                     return raldaDex.g[1058];
                 }
 
                 System.DateTime?[] dates = DateData[columnIndex];
-                System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                System.DateTime?[] otherDates = otherTable.GetDateColumn(otherColumnIndex);
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     DateTime? date = dates[row];
@@ -634,15 +634,15 @@ namespace PririTia
                     return raldaDex.g[1057];
                 }
 
-                if (otherTable.Ae0x2jyK(otherColumnIndex) != 3)
+                if (otherTable.GetColumnType(otherColumnIndex) != 3)
                 {
                     return raldaDex.g[1058];
                 }
 
                 System.DateTime?[] dates = DateData[columnIndex];
-                System.DateTime?[] otherDates = otherTable.Aex4jYb(otherColumnIndex);
-                double?[] results = new double?[Ae8kk0kq];
-                for (int row = 0; row < Ae8kk0kq; row++)
+                System.DateTime?[] otherDates = otherTable.GetDateColumn(otherColumnIndex);
+                double?[] results = new double?[RowCount];
+                for (int row = 0; row < RowCount; row++)
                 {
                     double? result = null;
                     DateTime? date = dates[row];

@@ -13,18 +13,6 @@ namespace PririTia
         /// <summary>The error text the table stands for, when it is an error table.</summary>
         public string Ae5vgBY { get; set; }
 
-        /// <summary>The number of rows.</summary>
-        public int Ae4vQxx()
-        {
-            return Ae8kk0kq;
-        }
-
-        /// <summary>The column names by column index.</summary>
-        public SortedDictionary<int, string> Aej2g1bG()
-        {
-            return Ae6j8b7wY;
-        }
-
         /// <summary>
         /// Turns a text column into a date column, each value read with the format (see
         /// ParseColumnDates); values that do not match become empty dates.
@@ -43,9 +31,9 @@ namespace PririTia
         {
             if (string.IsNullOrEmpty(columnName)) return;
             int idColumn = -1;
-            foreach (int c in Ae6j8b7wY.Keys)
+            foreach (int c in ColumnNames.Keys)
             {
-                if (Ae6j8b7wY[c] == aeCore.g[1267] && ColumnTypeCodes[c] == 1)
+                if (ColumnNames[c] == aeCore.g[1267] && ColumnTypeCodes[c] == 1)
                 {
                     idColumn = c;
                     break;
@@ -53,12 +41,12 @@ namespace PririTia
             }
             if (idColumn < 0) return;
             int row = System.Array.IndexOf(TextData[idColumn], rowKey);
-            if (row < 0 || row >= Ae8kk0kq) return;
+            if (row < 0 || row >= RowCount) return;
 
             int valueColumn = -1;
-            foreach (int c in Ae6j8b7wY.Keys)
+            foreach (int c in ColumnNames.Keys)
             {
-                if (Ae6j8b7wY[c] == columnName && ColumnTypeCodes[c] == 2)
+                if (ColumnNames[c] == columnName && ColumnTypeCodes[c] == 2)
                 {
                     valueColumn = c;
                     break;
@@ -66,8 +54,8 @@ namespace PririTia
             }
             if (valueColumn < 0)
             {
-                addColumn(new double?[Ae8kk0kq], columnName);
-                valueColumn = Ae6j8b7wY.Count - 1;
+                addColumn(new double?[RowCount], columnName);
+                valueColumn = ColumnNames.Count - 1;
             }
             NumberData[valueColumn][row] = value;
         }
@@ -81,9 +69,9 @@ namespace PririTia
         public string Ae6qq6bQ(aeTable other, aeTable result)
         {
             List<string> keyColumns = new List<string>();
-            foreach (string name in Ae6j8b7wY.Values)
+            foreach (string name in ColumnNames.Values)
             {
-                if (other.Ae6j8b7wY.ContainsValue(name) && !keyColumns.Contains(name))
+                if (other.ColumnNames.ContainsValue(name) && !keyColumns.Contains(name))
                 {
                     keyColumns.Add(name);
                 }

@@ -18,7 +18,7 @@ namespace PririTia
         /// are parsed once into parallel arrays indexed by criterion position, so the row loop only
         /// reads arrays. Criteria are grouped: every criterion inside a group must hold (AND), and
         /// a row passes if any group holds (OR). A criterion naming an unknown column aborts the
-        /// whole call, returning an otherwise empty table whose Aevvyy carries the message. A bad
+        /// whole call, returning an otherwise empty table whose Status carries the message. A bad
         /// regular expression or cancellation returns the result of AeJWzb instead.
         /// </summary>
         public async Task<aeTable> FilterByCriteria(bool includeMatches, bool excludeBlankRows,
@@ -110,9 +110,9 @@ namespace PririTia
                     {
                         // Header lookup is case-insensitive and takes the first match, so with
                         // duplicate headers only the leftmost column can be filtered by name.
-                        for (int j = 0; j < Ae6j8b7wY.Count; j++)
+                        for (int j = 0; j < ColumnNames.Count; j++)
                         {
-                            if (AekJvb(j).Equals(columnName,
+                            if (GetColumnLabel(j).Equals(columnName,
                                                     StringComparison.OrdinalIgnoreCase))
                             {
                                 columnIndex = j;
@@ -125,14 +125,14 @@ namespace PririTia
                     // criterion, so the caller gets a message instead of a silently wider result.
                     if (columnIndex == -1)
                     {
-                        result.Aevvyy = g[1129] + columnName;
+                        result.Status = g[1129] + columnName;
                         return result;
                     }
 
                     // The type codes used throughout are 1 for text, 2 for number and 3 for date.
                     // Any other code leaves the constraint arrays at their defaults, and such a
                     // criterion still joins its group.
-                    int columnType = Ae0x2jyK(columnIndex);
+                    int columnType = GetColumnType(columnIndex);
                     columnIndexes[i] = columnIndex;
                     columnTypes[i] = columnType;
 
@@ -199,7 +199,7 @@ namespace PririTia
                 groups.Add(currentGroup);
             }
 
-            for (int r = 0; r < Ae8kk0kq; r++)
+            for (int r = 0; r < RowCount; r++)
             {
                 bool rowMatches = false;
                 // With no usable criteria, every row is kept and includeMatches is forced to true.
@@ -686,7 +686,7 @@ namespace PririTia
 
             // Columns are copied in source order, with their original headers, using only the
             // selected rows.
-            for (int c = 0; c < Ae6j8b7wY.Count; c++)
+            for (int c = 0; c < ColumnNames.Count; c++)
             {
                 int t = ColumnTypeCodes[c];
                 if (t == 1)
@@ -719,7 +719,7 @@ namespace PririTia
                             texts[index] = TextData[c][i];
                             index++;
                         }
-                        result.addColumn(texts, Ae6j8b7wY[c]);
+                        result.addColumn(texts, ColumnNames[c]);
                     }
                 }
                 else if (t == 2)
@@ -749,7 +749,7 @@ namespace PririTia
                             numbers[index] = NumberData[c][i];
                             index++;
                         }
-                        result.addColumn(numbers, Ae6j8b7wY[c]);
+                        result.addColumn(numbers, ColumnNames[c]);
                     }
                 }
                 else if (t == 3)
@@ -779,12 +779,12 @@ namespace PririTia
                             dates[index] = DateData[c][i];
                             index++;
                         }
-                        result.addColumn(dates, Ae6j8b7wY[c]);
+                        result.addColumn(dates, ColumnNames[c]);
                     }
                 }
                 else if (!excludeBlankColumns)
                 {
-                    result.Ae0x3qyy(Ae6j8b7wY[c]);
+                    result.AddEmptyColumn(ColumnNames[c]);
                 }
                 if (cts.IsCancellationRequested)
                 {
@@ -939,7 +939,7 @@ namespace PririTia
                             // characters, so the original case outside each match is kept. This
                             // assumes upper-casing does not change string length.
                             int findLength = find.Length;
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 string value = values[i];
                                 if (!string.IsNullOrEmpty(value))
@@ -970,7 +970,7 @@ namespace PririTia
                         }
                         else
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 string s = values[i];
                                 if (!string.IsNullOrEmpty(s))
@@ -985,7 +985,7 @@ namespace PririTia
                         // Wildcard mode matches the whole cell, not a substring, and replaces the
                         // entire value. A null cell is treated as empty, so a pattern like "*"
                         // turns null cells into the replacement.
-                        for (int j = 0; j < Ae8kk0kq; j++)
+                        for (int j = 0; j < RowCount; j++)
                         {
                             var s = values[j] ?? string.Empty;
                             if (WildcardMatch(s, find, comparison))
@@ -1005,7 +1005,7 @@ namespace PririTia
                     }
                     else if (useRegex)
                     {
-                        for (int k = 0; k < Ae8kk0kq; k++)
+                        for (int k = 0; k < RowCount; k++)
                         {
                             string s = values[k];
                             if (!string.IsNullOrEmpty(s))

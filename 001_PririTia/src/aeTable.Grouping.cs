@@ -27,7 +27,7 @@ namespace PririTia
         {
             // One hash per row and key column. A cell that is null or has no value keeps the
             // default 0. Rows whose hashes match are compared by value before they are grouped.
-            int[,] cellHashes = new int[Ae8kk0kq, AeKjw1k.Count];
+            int[,] cellHashes = new int[RowCount, AeKjw1k.Count];
 
             for (int keyIndex = 0; keyIndex < AeKjw1k.Count; ++keyIndex)
             {
@@ -36,7 +36,7 @@ namespace PririTia
                 // Null is returned as soon as any key column index is past the column count or the
                 // table has no rows, before any grouping is done. A negative index is not caught
                 // by this test.
-                if (column >= Ae6j8b7wY.Count || Ae8kk0kq == 0)
+                if (column >= ColumnNames.Count || RowCount == 0)
                     return null;
 
                 int columnType = ColumnTypeCodes[column];
@@ -83,7 +83,7 @@ namespace PririTia
             SortedList<int, List<int>> duplicateGroups = new SortedList<int, List<int>>();
             int[] keyColumns = AeKjw1k.ToArray();
 
-            for (int row = 0; row < cellHashes.GetLength(0); row++) // GetLength(0) is the number of rows, which is Ae8kk0kq
+            for (int row = 0; row < cellHashes.GetLength(0); row++) // GetLength(0) is the number of rows, which is RowCount
             {
                 var rowHash = new HashCode();
                 for (int keyIndex = 0; keyIndex < cellHashes.GetLength(1); keyIndex++) rowHash.Add(cellHashes[row, keyIndex]);
@@ -301,7 +301,7 @@ namespace PririTia
                 }
                 else if (Ae1k4b6qw && !String.IsNullOrEmpty(columnName))
                 {
-                    Ae0x3qyy(columnName);
+                    AddEmptyColumn(columnName);
                     columnIndex++;
                 }
             }
@@ -432,7 +432,7 @@ namespace PririTia
                 {
                     // Both type 0 and skipped columns are added empty here, whether or not they
                     // have a header.
-                    Ae0x3qyy(columnName);
+                    AddEmptyColumn(columnName);
                 }
             }
         }
@@ -493,7 +493,7 @@ namespace PririTia
         {
             string result = null;
 
-            int columnType = Aekz4vz.Ae0x2jyK(AexY7j1j); // the type of the column. 1 = text, 2 = number, 3 = DateTime
+            int columnType = Aekz4vz.GetColumnType(AexY7j1j); // the type of the column. 1 = text, 2 = number, 3 = DateTime
 
             if (columnType == 1) // text
             {
@@ -520,8 +520,8 @@ namespace PririTia
             {
                 // A column of unknown type is added with no data under its source name, which
                 // keeps the columns in this table lined up with the source.
-                string columnName = Aekz4vz.AekJvb(AexY7j1j);
-                Ae0x3qyy(columnName);
+                string columnName = Aekz4vz.GetColumnLabel(AexY7j1j);
+                AddEmptyColumn(columnName);
             }
             return result;
         }
@@ -644,7 +644,7 @@ namespace PririTia
                 i++;
             }
 
-            string columnName = Aekz4vz.AekJvb(AexY7j1j);
+            string columnName = Aekz4vz.GetColumnLabel(AexY7j1j);
             addColumn(colData, columnName);
             return error;
         }

@@ -41,12 +41,12 @@ namespace PririTia
             // sorted, it yields appended rows in order of first appearance in the right table.
             // Every column enumerates it the same way, so appended cells line up across columns.
             SortedList<int, List<int>> rightOnlyRows = new SortedList<int, List<int>>();
-            SortedDictionary<int, string> rightColumns = rightTable.Ae6j8b7wY;
+            SortedDictionary<int, string> rightColumns = rightTable.ColumnNames;
             List<int> l1 = new List<int>();
 
             // A table with zero rows and a single empty-named column gets one empty row first.
             // Without it the merge would have no left row to combine into.
-            if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
+            if (RowCount == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 RemoveColumn(0); //purpose of this is to insert 1 empty row if the table has no cols and no rows, means newly created.
             }
@@ -58,9 +58,9 @@ namespace PririTia
             for (int i1 = 0; i1 < keyColumns.Count; i1++)
             {
                 int col1index = -1;
-                foreach (int csuniq in Ae6j8b7wY.Keys)
+                foreach (int csuniq in ColumnNames.Keys)
                 {
-                    if (keyColumns[i1].Equals(Ae6j8b7wY[csuniq]))
+                    if (keyColumns[i1].Equals(ColumnNames[csuniq]))
                     {
                         col1index = csuniq;
                         break;
@@ -69,18 +69,18 @@ namespace PririTia
                 if (col1index < 0)//means it is not consist
                 {
                     //add col
-                    Ae0x3qyy(keyColumns[i1]);
+                    AddEmptyColumn(keyColumns[i1]);
                     //then p col1index to index of new added col
-                    col1index = Ae6j8b7wY.Count - 1;
+                    col1index = ColumnNames.Count - 1;
                 }
             }
             /// duplicate will be automatically got filter in dictionary
             string colname;
             // Only the first left column with a given name is kept in d1. A duplicate name never
             // maps to a second column.
-            foreach (int k1 in Ae6j8b7wY.Keys)
+            foreach (int k1 in ColumnNames.Keys)
             {
-                colname = Ae6j8b7wY[k1];
+                colname = ColumnNames[k1];
                 d1.TryAdd(colname, k1);
             }
 
@@ -98,7 +98,7 @@ namespace PririTia
                 if (d1.TryGetValue(colname2, out firstuniquecolint2))
                 {
                     int ftype = ColumnTypeCodes[firstuniquecolint2];
-                    col2Type = rightTable.Ae0x2jyK(k2);
+                    col2Type = rightTable.GetColumnType(k2);
 
                     // A left column with type 0 has no typed storage yet. It gets an empty array
                     // of the right column's type, sized to the left row count, so the value loop
@@ -106,11 +106,11 @@ namespace PririTia
                     if (ftype == 0)
                     {
                         if (col2Type == 1)
-                            AexkgX(firstuniquecolint2, new string[Ae8kk0kq]);
+                            SetColumn(firstuniquecolint2, new string[RowCount]);
                         else if (col2Type == 2)
-                            AexkgX(firstuniquecolint2, new double?[Ae8kk0kq]);
+                            SetColumn(firstuniquecolint2, new double?[RowCount]);
                         else if (col2Type == 3)
-                            AexkgX(firstuniquecolint2, new DateTime?[Ae8kk0kq]);
+                            SetColumn(firstuniquecolint2, new DateTime?[RowCount]);
                     }
                 }
                 else
@@ -121,7 +121,7 @@ namespace PririTia
                 }
             }
 
-            int rightColCount = rightTable.Ae6j8b7wY.Count; //size of right table
+            int rightColCount = rightTable.ColumnNames.Count; //size of right table
             int keyCount = keyColumns.Count;
 
             // With no key columns, rows are paired by position: left row i with right row i, for i
@@ -131,9 +131,9 @@ namespace PririTia
             if (keyColumns.Count == 0)
             {
                 //SMALL
-                new1size = Ae8kk0kq;
-                if (rightTable.Ae8kk0kq < new1size)
-                    new1size = rightTable.Ae8kk0kq;
+                new1size = RowCount;
+                if (rightTable.RowCount < new1size)
+                    new1size = rightTable.RowCount;
                 //MAIN LEFT - RIGHT
                 for (int i1 = 0; i1 < new1size; i1++)
                 {
@@ -143,12 +143,12 @@ namespace PririTia
                 }
                 if (addRightOnlyRows)
                 {
-                    int rightRowCount = rightTable.Ae8kk0kq;
-                    if (rightRowCount > Ae8kk0kq)
+                    int rightRowCount = rightTable.RowCount;
+                    if (rightRowCount > RowCount)
                     {
                         // Each extra right row forms its own single-row group, keyed by its own
                         // index. Positional mode never merges right rows.
-                        for (int k2 = Ae8kk0kq; k2 < rightRowCount; k2++)
+                        for (int k2 = RowCount; k2 < rightRowCount; k2++)
                         {
                             List<int> i3 = new List<int>();
                             i3.Add(k2);
@@ -162,14 +162,14 @@ namespace PririTia
                 int r1tot = keyColumns.Count; //number of column use to construct dictionary for left table
                 // One hash per key cell, row by column. A null cell or a key column of unknown
                 // type stays 0, so all such cells compare equal to each other.
-                int[,] leftHashes = new int[Ae8kk0kq, r1tot];
+                int[,] leftHashes = new int[RowCount, r1tot];
                 int[] leftKeyIndex = new int[r1tot];
                 for (int i1 = 0; i1 < r1tot; i1++)
                 {
                     int col1index = -1;
-                    foreach (int csuniq in Ae6j8b7wY.Keys)
+                    foreach (int csuniq in ColumnNames.Keys)
                     {
-                        if (keyColumns[i1].Equals(Ae6j8b7wY[csuniq]))
+                        if (keyColumns[i1].Equals(ColumnNames[csuniq]))
                         {
                             col1index = csuniq;
                             break;
@@ -184,7 +184,7 @@ namespace PririTia
 
                         if (col1Type == 1)
                         {
-                            string[] cstr1 = Aex6jWQ(col1index);
+                            string[] cstr1 = GetTextColumn(col1index);
                             int len = cstr1.Length;
                             for (int i2 = 0; i2 < len; i2++)
                             {
@@ -198,7 +198,7 @@ namespace PririTia
                         }
                         else if (col1Type == 2)
                         {
-                            double?[] cr2 = Aej6vW0j(col1index);
+                            double?[] cr2 = GetNumberColumn(col1index);
                             int len = cr2.Length;
                             for (int i2 = 0; i2 < len; i2++)
                             {
@@ -208,7 +208,7 @@ namespace PririTia
                         }
                         else if (col1Type == 3)
                         {
-                            DateTime?[] dtr3 = Aex4jYb(col1index);
+                            DateTime?[] dtr3 = GetDateColumn(col1index);
                             int ieq = dtr3.Length;
                             for (int i2 = 0; i2 < ieq; i2++)
                             {
@@ -224,7 +224,7 @@ namespace PririTia
                 // by that int, and key values are compared when right rows are matched. HashCode
                 // gives equal results for equal inputs within one process, so left and right
                 // hashes computed in this call are comparable.
-                for (int k1 = 0; k1 < Ae8kk0kq; k1++)
+                for (int k1 = 0; k1 < RowCount; k1++)
                 {
                     HashCode a2 = new HashCode();
                     for (int i3 = 0; i3 < r1tot; i3++)
@@ -245,7 +245,7 @@ namespace PririTia
                     }
                 }
 
-                int r2tot = rightTable.Ae8kk0kq;
+                int r2tot = rightTable.RowCount;
                 // Sized by the right table's row count. A right column array shorter than that
                 // leaves the remaining rows at 0.
                 int[,] rightHashes = new int[r2tot, keyCount];
@@ -266,11 +266,11 @@ namespace PririTia
                     int cs2Type = 0;
                     if (rightColIndex >= 0)
                     {
-                        cs2Type = rightTable.Ae0x2jyK(rightColIndex);
+                        cs2Type = rightTable.GetColumnType(rightColIndex);
 
                         if (cs2Type == 1)
                         {
-                            string[] vs1 = rightTable.Aex6jWQ(rightColIndex);
+                            string[] vs1 = rightTable.GetTextColumn(rightColIndex);
                             int len = vs1.Length; //count not compulsory equal to r2tot
                             for (int i2 = 0; i2 < len; i2++)
                             {
@@ -281,7 +281,7 @@ namespace PririTia
                         }
                         else if (cs2Type == 2)
                         {
-                            double?[] vs1 = rightTable.Aej6vW0j(rightColIndex);
+                            double?[] vs1 = rightTable.GetNumberColumn(rightColIndex);
                             int len = vs1.Length; //count not compulsory equal to r2tot
                             for (int i2 = 0; i2 < len; i2++)
                             {
@@ -291,7 +291,7 @@ namespace PririTia
                         }
                         else if (cs2Type == 3)
                         {
-                            DateTime?[] vs1 = rightTable.Aex4jYb(rightColIndex);
+                            DateTime?[] vs1 = rightTable.GetDateColumn(rightColIndex);
                             int len = vs1.Length; //count not compulsory equal to r2tot
                             for (int i2 = 0; i2 < len; i2++)
                             {
@@ -370,7 +370,7 @@ namespace PririTia
             }
 
             // declare first, and straight add to new1table >>>
-            int klx1 = Ae8kk0kq;
+            int klx1 = RowCount;
             if (addRightOnlyRows)
                 klx1 += rightOnlyRows.Count;
 
@@ -385,7 +385,7 @@ namespace PririTia
             // One pass per left column builds its merged column in resultTable. Output column
             // order follows the left column index, and the right-only columns are appended after
             // these.
-            for (int colIndex = 0; colIndex < Ae6j8b7wY.Count; colIndex++)
+            for (int colIndex = 0; colIndex < ColumnNames.Count; colIndex++)
             {
                 int coli = ColumnTypeCodes[colIndex];
 
@@ -400,14 +400,14 @@ namespace PririTia
                     for (int sinti = 0; sinti < rightColCount; sinti++)
                     {
                         // The first right column with the matching name wins.
-                        if (rightTable.AekJvb(sinti) == Ae6j8b7wY[colIndex])// only loops thru cols in right tables
+                        if (rightTable.GetColumnLabel(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
-                            // A right column of another type is read through AejWzX so the values
+                            // A right column of another type is read through ColumnAsText so the values
                             // still arrive as string[] and can be combined with the left text.
-                            if (rightTable.Ae0x2jyK(sinti) == 1)
-                                rightValues = rightTable.Aex6jWQ(sinti);
+                            if (rightTable.GetColumnType(sinti) == 1)
+                                rightValues = rightTable.GetTextColumn(sinti);
                             else
-                                rightValues = rightTable.AejWzX(sinti);
+                                rightValues = rightTable.ColumnAsText(sinti);
 
                             corobj = true;
                             break;
@@ -419,21 +419,21 @@ namespace PririTia
                     // Key columns copy only the left values here. Their appended rows are left
                     // null at this point and are filled from the right table after all columns are
                     // built.
-                    if (keyColumns.Contains(Ae6j8b7wY[colIndex]))
+                    if (keyColumns.Contains(ColumnNames[colIndex]))
                     {
                         string[] merged = new string[klx1];
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             merged[new1int] = leftValues[row];
                             new1int++;
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]); //left has no empty row, just add
+                        resultTable.addColumn(merged, ColumnNames[colIndex]); //left has no empty row, just add
                     }
                     else if (textPriority == ePriority.AeB2jzk)
                     {
                         string[] merged = new string[klx1];
                         string colresult;
-                        for (int row = 0; row < Ae8kk0kq; row++) //main loop of left rows
+                        for (int row = 0; row < RowCount; row++) //main loop of left rows
                         {
                             List<string> uniqPushWord = new List<string>();
 
@@ -498,12 +498,12 @@ namespace PririTia
                             }
                         }
 
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.Aex8z5z6w)
                     {
                         string[] merged = new string[klx1];
-                        for (int i8 = 0; i8 < Ae8kk0kq; i8++) //main loop of left rows
+                        for (int i8 = 0; i8 < RowCount; i8++) //main loop of left rows
                         {
                             string str8 = null;
                             if (!string.IsNullOrEmpty(leftValues[i8]))
@@ -553,12 +553,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.Aexj8k7y)
                     {
                         string[] merged = new string[klx1];
-                        for (int i10 = 0; i10 < Ae8kk0kq; i10++) //main loop of left rows
+                        for (int i10 = 0; i10 < RowCount; i10++) //main loop of left rows
                         {
                             string str10 = null;
                             //assign(means right has higher priority) only when right is not empty
@@ -606,12 +606,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.AekGv3x)
                     {
                         string[] merged = new string[klx1];
-                        for (int i1 = 0; i1 < Ae8kk0kq; i1++) //main loop of left rows
+                        for (int i1 = 0; i1 < RowCount; i1++) //main loop of left rows
                         {
                             string str1 = leftValues[i1];
                             if (corobj && matchedRows.TryGetValue(i1, out List<int> q1))
@@ -668,12 +668,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.Ae9k9vy8w)
                     {
                         string[] merged = new string[klx1];
-                        for (int i1 = 0; i1 < Ae8kk0kq; i1++) //main loop of left rows
+                        for (int i1 = 0; i1 < RowCount; i1++) //main loop of left rows
                         {
                             string str1 = leftValues[i1];
                             if (corobj && matchedRows.TryGetValue(i1, out List<int> q1))
@@ -731,12 +731,12 @@ namespace PririTia
                             }
                         }
 
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.AevB8b3j)
                     {
                         double?[] merged = new double?[klx1];
-                        for (int i7 = 0; i7 < Ae8kk0kq; i7++) //main loop of left rows
+                        for (int i7 = 0; i7 < RowCount; i7++) //main loop of left rows
                         {
                             int boolA = 0;
                             if (leftValues[i7] != null) //means left has an obj to compare
@@ -775,12 +775,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.AexzzY)
                     {
                         double?[] merged = new double?[klx1];
-                        for (int i7 = 0; i7 < Ae8kk0kq; i7++) //main loop of left rows
+                        for (int i7 = 0; i7 < RowCount; i7++) //main loop of left rows
                         {
                             int boolA = 0;
                             if (leftValues[i7] != null) //means left has an obj to compare
@@ -819,12 +819,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (textPriority == ePriority.AexvkZ)
                     {
                         double?[] merged = new double?[klx1];
-                        for (int i6 = 0; i6 < Ae8kk0kq; i6++) //main loop of left rows
+                        for (int i6 = 0; i6 < RowCount; i6++) //main loop of left rows
                         {
                             List<string> uniqPushWord = new List<string>();
                             if (leftValues[i6] != null)
@@ -865,13 +865,13 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                 }
                 else if (coli == 2)
                 {
                     // Number column: left values come from NumberData, and the right column is
-                    // converted to double? through AeJQ2ww when its type is not numeric.
+                    // converted to double? through ColumnAsNumbers when its type is not numeric.
                     double?[] dblii = NumberData[colIndex];
                     bool corobj = false; //have corresponding obj?
 
@@ -879,12 +879,12 @@ namespace PririTia
 
                     for (int sinti = 0; sinti < rightColCount; sinti++)
                     {
-                        if (rightTable.AekJvb(sinti) == Ae6j8b7wY[colIndex])// only loops thru cols in right tables
+                        if (rightTable.GetColumnLabel(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
-                            if (rightTable.Ae0x2jyK(sinti) == 2)
-                                inarr2 = rightTable.Aej6vW0j(sinti);
+                            if (rightTable.GetColumnType(sinti) == 2)
+                                inarr2 = rightTable.GetNumberColumn(sinti);
                             else
-                                inarr2 = rightTable.AeJQ2ww(sinti);
+                                inarr2 = rightTable.ColumnAsNumbers(sinti);
                             corobj = true;
                             break;
                         }
@@ -894,9 +894,9 @@ namespace PririTia
                     // the branch. An unknown numberPriority leaves all cells null.
                     double?[] merged = new double?[klx1];
                     int new1int = 0;
-                    if (keyColumns.Contains(Ae6j8b7wY[colIndex]))
+                    if (keyColumns.Contains(ColumnNames[colIndex]))
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             merged[new1int] = dblii[iii];
                             new1int++;
@@ -904,7 +904,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.Aexj6kv)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = dblii[iii];
 
@@ -949,7 +949,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AexVkk)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = null;
                             if (dblii[iii] != null && dblii[iii] != 0)
@@ -992,7 +992,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.Ae1vb6bK)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             merged[new1int] = dblii[iii];
                             new1int++;
@@ -1015,7 +1015,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.Ae4v7gvb)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = null;
                             objresult = dblii[iii];
@@ -1047,7 +1047,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AebJQv)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = dblii[iii];
                             if (corobj && matchedRows.TryGetValue(iii, out List<int> u71))
@@ -1094,7 +1094,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AekG9k0g)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = dblii[iii];
                             double count = 0;
@@ -1156,7 +1156,7 @@ namespace PririTia
                     else if (numberPriority == ePriority.AevXXj)
                     {
                         //median
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             List<double> chpz = new List<double>();
                             if (dblii[iii] != null)
@@ -1231,7 +1231,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AeBJQZ)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             List<double> chpz = new List<double>();
                             if (dblii[iii] != null)
@@ -1299,7 +1299,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AeB9j1qQ)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             List<double> chpz = new List<double>();
                             if (dblii[iii] != null)
@@ -1376,7 +1376,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.Aek2gV4y)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = null;
                             objresult = dblii[iii];
@@ -1430,7 +1430,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.Aek1g9vB)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             double? objresult = null;
                             objresult = dblii[iii];
@@ -1484,7 +1484,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AevB8b3j)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             int boolA = 0;
                             if (dblii[iii] != null)
@@ -1521,7 +1521,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AexzzY)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             int boolA = 0;
                             if (dblii[iii] != null)
@@ -1558,7 +1558,7 @@ namespace PririTia
                     }
                     else if (numberPriority == ePriority.AexvkZ)
                     {
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             List<double?> ux7 = new List<double?> { 0 };
                             ux7.Remove(0);
@@ -1609,43 +1609,43 @@ namespace PririTia
                         }
                     }
 
-                    resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                    resultTable.addColumn(merged, ColumnNames[colIndex]);
                 }
                 else if (coli == 3) //datetime
                 {
                     bool corobj = false; //have corresponding obj?
                     // Date column: left values come from DateData, and the right column is
-                    // converted to DateTime? through Ae3j1w4z8j when its type is not a date.
+                    // converted to DateTime? through ColumnAsDates when its type is not a date.
                     DateTime?[] inarr1 = DateData[colIndex];
                     DateTime?[] inarr2 = null;
                     for (int sinti = 0; sinti < rightColCount; sinti++)
                     {
-                        if (rightTable.AekJvb(sinti) == Ae6j8b7wY[colIndex])// only loops thru cols in right tables
+                        if (rightTable.GetColumnLabel(sinti) == ColumnNames[colIndex])// only loops thru cols in right tables
                         {
-                            if (rightTable.Ae0x2jyK(sinti) == 3)
-                                inarr2 = rightTable.Aex4jYb(sinti);
+                            if (rightTable.GetColumnType(sinti) == 3)
+                                inarr2 = rightTable.GetDateColumn(sinti);
                             else
-                                inarr2 = rightTable.Ae3j1w4z8j(sinti);
+                                inarr2 = rightTable.ColumnAsDates(sinti);
                             corobj = true;
                             break;
                         }
                     }
 
                     int new1int = 0;
-                    if (keyColumns.Contains(Ae6j8b7wY[colIndex]))
+                    if (keyColumns.Contains(ColumnNames[colIndex]))
                     {
                         DateTime?[] merged = new DateTime?[klx1];
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             merged[new1int] = inarr1[row];
                             new1int++;
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.Aex8z5z6w)
                     {
                         DateTime?[] merged = new DateTime?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             DateTime? objresult = inarr1[iii];
 
@@ -1686,12 +1686,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.Aexj8k7y)
                     {
                         DateTime?[] merged = new DateTime?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             DateTime? objresult = inarr1[iii];
 
@@ -1727,12 +1727,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.AeK7vBK)
                     {
                         DateTime?[] merged = new DateTime?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             DateTime? objresult = inarr1[iii];
                             if (corobj && matchedRows.TryGetValue(iii, out List<int> u71))
@@ -1785,12 +1785,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.Ae7vXj3g)
                     {
                         DateTime?[] merged = new DateTime?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             DateTime? objresult = inarr1[iii];
                             if (corobj && matchedRows.TryGetValue(iii, out List<int> u71))
@@ -1843,12 +1843,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(merged, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(merged, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.AevB8b3j)
                     {
                         double?[] counts = new double?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             int objresult1 = 0;
                             if (inarr1[iii] != null)
@@ -1887,12 +1887,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(counts, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(counts, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.AexzzY)
                     {
                         double?[] counts = new double?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             int objresult1 = 0;
                             if (inarr1[iii] != null)
@@ -1931,12 +1931,12 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(counts, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(counts, ColumnNames[colIndex]);
                     }
                     else if (datePriority == ePriority.AexvkZ)
                     {
                         double?[] counts = new double?[klx1];
-                        for (int iii = 0; iii < Ae8kk0kq; iii++)
+                        for (int iii = 0; iii < RowCount; iii++)
                         {
                             List<DateTime?> ux8 = new List<DateTime?>();
                             if (inarr1[iii] != null)
@@ -1975,14 +1975,14 @@ namespace PririTia
                                 new1int++;
                             }
                         }
-                        resultTable.addColumn(counts, Ae6j8b7wY[colIndex]);
+                        resultTable.addColumn(counts, ColumnNames[colIndex]);
                     }
                 }
                 else
                 {
                     // A left column of any other type gets only a column of that name, with no
                     // merged values.
-                    resultTable.Ae0x3qyy(Ae6j8b7wY[colIndex]);
+                    resultTable.AddEmptyColumn(ColumnNames[colIndex]);
                 }
 
                 if (cts.IsCancellationRequested)
@@ -1992,11 +1992,11 @@ namespace PririTia
             }
 
             // Fills the appended rows of each key column from the right table. It starts at index
-            // Ae8kk0kq and walks rightOnlyRows in the same order the value columns used, so key
+            // RowCount and walks rightOnlyRows in the same order the value columns used, so key
             // values line up with their merged values.
             if (addRightOnlyRows)
             {
-                SortedDictionary<int, string> resultColumns = resultTable.Ae6j8b7wY; //sorted by col int
+                SortedDictionary<int, string> resultColumns = resultTable.ColumnNames; //sorted by col int
 
                 // Looks up each key column on both sides by name: on the right for the source, and
                 // in resultTable for the target.
@@ -2023,14 +2023,14 @@ namespace PririTia
                     }
 
                     // The key's type in resultTable decides how the right value is read. The right
-                    // column is converted to that type through AejWzX, AeJQ2ww or Ae3j1w4z8j.
-                    int col1Type = resultTable.Ae0x2jyK(col1TypeL);
+                    // column is converted to that type through ColumnAsText, ColumnAsNumbers or ColumnAsDates.
+                    int col1Type = resultTable.GetColumnType(col1TypeL);
 
                     if (col1Type == 1)
                     {
-                        string[] cc1 = resultTable.Aex6jWQ(col1TypeL);
-                        string[] cs1 = rightTable.AejWzX(col1TypeR);
-                        int new1int = Ae8kk0kq;
+                        string[] cc1 = resultTable.GetTextColumn(col1TypeL);
+                        string[] cs1 = rightTable.ColumnAsText(col1TypeR);
+                        int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
                         {
                             // Any row of a group serves, because all of its rows have the same
@@ -2044,9 +2044,9 @@ namespace PririTia
                     }
                     else if (col1Type == 2)
                     {
-                        double?[] dd1 = resultTable.Aej6vW0j(col1TypeL);
-                        double?[] ds1 = rightTable.AeJQ2ww(col1TypeR);
-                        int new1int = Ae8kk0kq;
+                        double?[] dd1 = resultTable.GetNumberColumn(col1TypeL);
+                        double?[] ds1 = rightTable.ColumnAsNumbers(col1TypeR);
+                        int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
                         {
                             List<int> val1 = row1.Value;//1 group, all elements are the same
@@ -2056,9 +2056,9 @@ namespace PririTia
                     }
                     else if (col1Type == 3)
                     {
-                        DateTime?[] de1 = resultTable.Aex4jYb(col1TypeL);
-                        DateTime?[] rt1 = rightTable.Ae3j1w4z8j(col1TypeR);
-                        int new1int = Ae8kk0kq;
+                        DateTime?[] de1 = resultTable.GetDateColumn(col1TypeL);
+                        DateTime?[] rt1 = rightTable.ColumnAsDates(col1TypeR);
+                        int new1int = RowCount;
                         foreach (KeyValuePair<int, List<int>> row1 in rightOnlyRows)
                         {
                             List<int> val1 = row1.Value;//1 group, all elements are the same
@@ -2083,12 +2083,12 @@ namespace PririTia
                 l1.Sort(); //sort first
                 foreach (int k1 in l1) //loop thru right unique list
                 {
-                    int col1Type = rightTable.Ae0x2jyK(k1);
+                    int col1Type = rightTable.GetColumnType(k1);
                     // The right column's own type decides the branch, and the same textPriority,
                     // numberPriority and datePriority rules apply.
                     if (col1Type == 1)
                     {
-                        string[] cstr = rightTable.Aex6jWQ(k1);
+                        string[] cstr = rightTable.GetTextColumn(k1);
                         int new1int = 0;
 
                         // Join rule without a left value: the distinct non-empty matched right
@@ -2096,7 +2096,7 @@ namespace PririTia
                         if (textPriority == ePriority.AeB2jzk)
                         {
                             string[] objr1 = new string[klx1];
-                            for (int i1 = 0; i1 < Ae8kk0kq; i1++)
+                            for (int i1 = 0; i1 < RowCount; i1++)
                             {
                                 List<string> uniqPushWord = new List<string>();
                                 if (matchedRows.TryGetValue(i1, out List<int> q1))
@@ -2155,12 +2155,12 @@ namespace PririTia
                                 }
                             }
 
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.Aex8z5z6w)
                         {
                             string[] objr1 = new string[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 string strarr = null;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2204,12 +2204,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.Aexj8k7y)
                         {
                             string[] objr1 = new string[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 string strarr = null;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2251,12 +2251,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.AekGv3x)// will choose the longest string
                         {
                             string[] objr1 = new string[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 string strarr = null;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2312,12 +2312,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.Ae9k9vy8w)
                         {
                             string[] objr1 = new string[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 string strarr = null;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2371,12 +2371,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.AevB8b3j)
                         {
                             double?[] objr1 = new double?[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 int boolarr = 0;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2411,12 +2411,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.AexzzY)
                         {
                             double?[] objr1 = new double?[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 int boolarr = 0;
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2451,12 +2451,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                         else if (textPriority == ePriority.AexvkZ)
                         {
                             double?[] objr1 = new double?[klx1];
-                            for (int ir1 = 0; ir1 < Ae8kk0kq; ir1++)
+                            for (int ir1 = 0; ir1 < RowCount; ir1++)
                             {
                                 List<string> uniqPushWord = new List<string>();
                                 if (matchedRows.TryGetValue(ir1, out List<int> qr1))
@@ -2492,16 +2492,16 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objr1, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objr1, rightTable.GetColumnLabel(k1));
                         }
                     }
 
                     //dbl
                     else if (col1Type == 2)
                     {
-                        // The right column is read as double? from Aej6vW0j directly, since this
+                        // The right column is read as double? from GetNumberColumn directly, since this
                         // branch is taken only for numeric columns.
-                        double?[] dble5 = rightTable.Aej6vW0j(k1);
+                        double?[] dble5 = rightTable.GetNumberColumn(k1);
                         double?[] objdr1 = new double?[klx1];
                         int new1int = 0;
 
@@ -2509,7 +2509,7 @@ namespace PririTia
                         // and is skipped, and when nothing is nonzero the cell stays null.
                         if (numberPriority == ePriority.Aexj6kv)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
 
@@ -2556,7 +2556,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AexVkk)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
 
@@ -2596,7 +2596,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.Ae1vb6bK)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -2629,7 +2629,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.Ae4v7gvb)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -2660,7 +2660,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AebJQv)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -2707,7 +2707,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AekG9k0g)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
                                 double count = 0;
@@ -2767,7 +2767,7 @@ namespace PririTia
                         else if (numberPriority == ePriority.AevXXj)
                         {
                             //median
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 List<double> chpz = new List<double>();
 
@@ -2840,7 +2840,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AeBJQZ)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 List<double> chpz = new List<double>();
 
@@ -2901,7 +2901,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AeB9j1qQ)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 List<double> chpz = new List<double>();
 
@@ -2970,7 +2970,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.Aek2gV4y)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
 
@@ -3024,7 +3024,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.Aek1g9vB)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 double? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3077,7 +3077,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AevB8b3j)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 int boolA = 0;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3112,7 +3112,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AexzzY)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 int boolA = 0;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3147,7 +3147,7 @@ namespace PririTia
                         }
                         else if (numberPriority == ePriority.AexvkZ)
                         {
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 List<double?> ux7 = new List<double?> { 0 };
                                 ux7.Remove(0);
@@ -3195,19 +3195,19 @@ namespace PririTia
 
                         // A single add covers every number rule. An unknown numberPriority appends
                         // an all-null column.
-                        resultTable.addColumn(objdr1, rightTable.AekJvb(k1));
+                        resultTable.addColumn(objdr1, rightTable.GetColumnLabel(k1));
                     }
 
                     //datetime
                     else if (col1Type == 3)
                     {
-                        DateTime?[] day5 = rightTable.Aex4jYb(k1);
+                        DateTime?[] day5 = rightTable.GetDateColumn(k1);
                         int new1int = 0;
                         // The first matched right cell is taken as it is, even when it is null.
                         if (datePriority == ePriority.Aex8z5z6w)
                         {
                             DateTime?[] objday5 = new DateTime?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 DateTime? objresult = null;
 
@@ -3245,12 +3245,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.Aexj8k7y)
                         {
                             DateTime?[] objday5 = new DateTime?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 DateTime? objresult = null;
 
@@ -3286,12 +3286,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.AeK7vBK)
                         {
                             DateTime?[] objday5 = new DateTime?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 DateTime? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3344,12 +3344,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.Ae7vXj3g)
                         {
                             DateTime?[] objday5 = new DateTime?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 DateTime? objresult = null;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3402,12 +3402,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.AevB8b3j)
                         {
                             double?[] objday5 = new double?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 int objresult1 = 0;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3444,12 +3444,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.AexzzY)
                         {
                             double?[] objday5 = new double?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 int objresult1 = 0;
                                 if (matchedRows.TryGetValue(iii, out List<int> u71))
@@ -3486,12 +3486,12 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                         else if (datePriority == ePriority.AexvkZ)
                         {
                             double?[] objday5 = new double?[klx1];
-                            for (int iii = 0; iii < Ae8kk0kq; iii++)
+                            for (int iii = 0; iii < RowCount; iii++)
                             {
                                 List<DateTime?> ux8 = new List<DateTime?> { null };
                                 ux8.Remove(null);
@@ -3534,14 +3534,14 @@ namespace PririTia
                                     new1int++;
                                 }
                             }
-                            resultTable.addColumn(objday5, rightTable.AekJvb(k1));
+                            resultTable.addColumn(objday5, rightTable.GetColumnLabel(k1));
                         }
                     }
                     else
                     {
                         // A right column of any other type becomes a column of that name with no
                         // values.
-                        resultTable.Ae0x3qyy(rightTable.AekJvb(k1));
+                        resultTable.AddEmptyColumn(rightTable.GetColumnLabel(k1));
                     }
                     // Cancellation is checked after each appended column, so earlier columns stay
                     // in resultTable.
@@ -3562,10 +3562,10 @@ namespace PririTia
         private static object AeJoinKeyValue(aeTable table, int column, int row, bool matchOption1, bool matchOption2)
         {
             if (column < 0) return null;
-            int type = table.Ae0x2jyK(column);
-            if (type == 1) { string[] texts = table.Aex6jWQ(column); return row < texts.Length && !string.IsNullOrEmpty(texts[row]) ? table.Aejz3jX(texts[row], matchOption1, matchOption2) : null; }
-            if (type == 2) { double?[] numbers = table.Aej6vW0j(column); return row < numbers.Length ? numbers[row] : null; }
-            if (type == 3) { DateTime?[] dates = table.Aex4jYb(column); return row < dates.Length ? dates[row] : null; }
+            int type = table.GetColumnType(column);
+            if (type == 1) { string[] texts = table.GetTextColumn(column); return row < texts.Length && !string.IsNullOrEmpty(texts[row]) ? table.Aejz3jX(texts[row], matchOption1, matchOption2) : null; }
+            if (type == 2) { double?[] numbers = table.GetNumberColumn(column); return row < numbers.Length ? numbers[row] : null; }
+            if (type == 3) { DateTime?[] dates = table.GetDateColumn(column); return row < dates.Length ? dates[row] : null; }
             return null;
         }
 

@@ -27,7 +27,7 @@ namespace PririTia
 
 			// A table with no rows and only one unnamed column is treated as empty, and that
 			// placeholder column is handled before the key columns are added.
-			if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
+			if (RowCount == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
 			{
 				RemoveColumn(0);
 			}
@@ -35,9 +35,9 @@ namespace PririTia
 			for (int keyIdx = 0; keyIdx < keyColumns.Count; keyIdx++)
 			{
 				int foundColIdx = -1;
-				foreach (int colIdx in Ae6j8b7wY.Keys)
+				foreach (int colIdx in ColumnNames.Keys)
 				{
-					if (keyColumns[keyIdx].Equals(Ae6j8b7wY[colIdx]))
+					if (keyColumns[keyIdx].Equals(ColumnNames[colIdx]))
 					{
 						foundColIdx = colIdx;
 						break;
@@ -48,15 +48,15 @@ namespace PririTia
 					// Key columns that this table does not have are added here. This lets the
 					// second lookup further down always find each key column, unless adding one
 					// fails.
-					Ae0x3qyy(keyColumns[keyIdx]);
+					AddEmptyColumn(keyColumns[keyIdx]);
 				}
 			}
-			foreach (int colIdx in Ae6j8b7wY.Keys)
+			foreach (int colIdx in ColumnNames.Keys)
 			{
-				string colName = Ae6j8b7wY[colIdx];
+				string colName = ColumnNames[colIdx];
 				columnIndexByName.TryAdd(colName, colIdx);
 			}
-			SortedDictionary<int, string> refColumns = refTable.Ae6j8b7wY;
+			SortedDictionary<int, string> refColumns = refTable.ColumnNames;
 			foreach (int refColIdx in refColumns.Keys)
 			{
 				string colName = refColumns[refColIdx];
@@ -65,7 +65,7 @@ namespace PririTia
 					if (columnIndexByName.TryGetValue(colName, out int ThisColIdx))
 					{
 						int ThisColType = ColumnTypeCodes[ThisColIdx];
-						int refColType = refTable.Ae0x2jyK(refColIdx);
+						int refColType = refTable.GetColumnType(refColIdx);
 						// A column still at type 0 takes the reference column's type, getting an
 						// array of this table's length filled with nulls. Columns that already
 						// have a type are left as they are.
@@ -73,15 +73,15 @@ namespace PririTia
 						{
 							if (refColType == 1)
 							{
-								AexkgX(ThisColIdx, new string[Ae8kk0kq]);
+								SetColumn(ThisColIdx, new string[RowCount]);
 							}
 							else if (refColType == 2)
 							{
-								AexkgX(ThisColIdx, new double?[Ae8kk0kq]);
+								SetColumn(ThisColIdx, new double?[RowCount]);
 							}
 							else if (refColType == 3)
 							{
-								AexkgX(ThisColIdx, new DateTime?[Ae8kk0kq]);
+								SetColumn(ThisColIdx, new DateTime?[RowCount]);
 							}
 						}
 					}
@@ -91,35 +91,35 @@ namespace PririTia
 					if (columnIndexByName.TryGetValue(colName, out int ThisColIdx))
 					{
 						int ThisColType = ColumnTypeCodes[ThisColIdx];
-						int refColType = refTable.Ae0x2jyK(refColIdx);
+						int refColType = refTable.GetColumnType(refColIdx);
 						if (ThisColType == 0)
 						{
 							if (refColType == 1)
 							{
-								AexkgX(ThisColIdx, new string[Ae8kk0kq]);
+								SetColumn(ThisColIdx, new string[RowCount]);
 							}
 							else if (refColType == 2)
 							{
-								AexkgX(ThisColIdx, new double?[Ae8kk0kq]);
+								SetColumn(ThisColIdx, new double?[RowCount]);
 							}
 							else if (refColType == 3)
 							{
-								AexkgX(ThisColIdx, new DateTime?[Ae8kk0kq]);
+								SetColumn(ThisColIdx, new DateTime?[RowCount]);
 							}
 						}
 					}
 				}
 			}
-			int refRowCount = refTable.Ae8kk0kq;
+			int refRowCount = refTable.RowCount;
 			int keyCount = keyColumns.Count;
-			int[,] rowKeys = new int[Ae8kk0kq, keyCount];
+			int[,] rowKeys = new int[RowCount, keyCount];
 			int[] rowKeyColumns = new int[keyCount];
 			for (int keyIdx = 0; keyIdx < keyCount; keyIdx++)
 			{
 				int foundColIdx = -1;
-				foreach (int colIdx in Ae6j8b7wY.Keys)
+				foreach (int colIdx in ColumnNames.Keys)
 				{
-					if (keyColumns[keyIdx].Equals(Ae6j8b7wY[colIdx]))
+					if (keyColumns[keyIdx].Equals(ColumnNames[colIdx]))
 					{
 						foundColIdx = colIdx;
 						break;
@@ -177,7 +177,7 @@ namespace PririTia
 					}
 				}
 			}
-			for (int row = 0; row < Ae8kk0kq; row++)
+			for (int row = 0; row < RowCount; row++)
 			{
 				System.HashCode rowHash = new();
 				// With includeBlankKeys false, a row is used only if at least one key cell is
@@ -231,11 +231,11 @@ namespace PririTia
 				int refColType = 0;
 				if (refColIdx >= 0)
 				{
-					refColType = refTable.Ae0x2jyK(refColIdx);
+					refColType = refTable.GetColumnType(refColIdx);
 				}
 				if (refColType == 1)
 				{
-					string[] refValues = refTable.Aex6jWQ(refColIdx);
+					string[] refValues = refTable.GetTextColumn(refColIdx);
 					for (int valueCount = refValues.Length, refRow = 0; refRow < valueCount; refRow++)
 					{
 						string refValue = refValues[refRow];
@@ -250,7 +250,7 @@ namespace PririTia
 				}
 				else if (refColType == 2)
 				{
-					double?[] refValues = refTable.Aej6vW0j(refColIdx);
+					double?[] refValues = refTable.GetNumberColumn(refColIdx);
 					for (int valueCount = refValues.Length, refRow = 0; refRow < valueCount; refRow++)
 					{
 						double? refValue = refValues[refRow];
@@ -262,7 +262,7 @@ namespace PririTia
 				}
 				else if (refColType == 3)
 				{
-					DateTime?[] refValues = refTable.Aex4jYb(refColIdx);
+					DateTime?[] refValues = refTable.GetDateColumn(refColIdx);
 					for (int valueCount = refValues.Length, refRow = 0; refRow < valueCount; refRow++)
 					{
 						DateTime? refValue = refValues[refRow];
@@ -325,7 +325,7 @@ namespace PririTia
 			if (keepMatched)
 			{
 				int outRowCount = matchesByRow.Count;
-				for (int colIdx = 0; colIdx < Ae6j8b7wY.Count; colIdx++)
+				for (int colIdx = 0; colIdx < ColumnNames.Count; colIdx++)
 				{
 					int ThisColType = ColumnTypeCodes[colIdx];
 					if (ThisColType == 1)
@@ -333,7 +333,7 @@ namespace PririTia
 						string[] values = TextData[colIdx];
 						string[] outValues = new string[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (matchesByRow.TryGetValue(row, out _))
 							{
@@ -341,14 +341,14 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else if (ThisColType == 2)
 					{
 						double?[] values = NumberData[colIdx];
 						double?[] outValues = new double?[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (matchesByRow.TryGetValue(row, out _))
 							{
@@ -356,14 +356,14 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else if (ThisColType == 3)
 					{
 						DateTime?[] values = DateData[colIdx];
 						DateTime?[] outValues = new DateTime?[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (matchesByRow.TryGetValue(row, out _))
 							{
@@ -371,13 +371,13 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else
 					{
 						// A column of any type other than 1 to 3 is passed on by name only, with
 						// no values.
-						outputTable.Ae0x3qyy(Ae6j8b7wY[colIdx]);
+						outputTable.AddEmptyColumn(ColumnNames[colIdx]);
 					}
 					if (cts.IsCancellationRequested)
 					{
@@ -388,8 +388,8 @@ namespace PririTia
 			else
 			{
 				// Example: with 10 rows and 4 of them matched, the output holds 6 rows.
-				int outRowCount = (Ae8kk0kq - matchesByRow.Count);
-				for (int colIdx = 0; colIdx < Ae6j8b7wY.Count; colIdx++)
+				int outRowCount = (RowCount - matchesByRow.Count);
+				for (int colIdx = 0; colIdx < ColumnNames.Count; colIdx++)
 				{
 					int ThisColType = ColumnTypeCodes[colIdx];
 					if (ThisColType == 1)
@@ -397,7 +397,7 @@ namespace PririTia
 						string[] values = TextData[colIdx];
 						string[] outValues = new string[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (!matchesByRow.TryGetValue(row, out _))
 							{
@@ -405,14 +405,14 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else if (ThisColType == 2)
 					{
 						double?[] values = NumberData[colIdx];
 						double?[] outValues = new double?[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (!matchesByRow.TryGetValue(row, out _))
 							{
@@ -420,14 +420,14 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else if (ThisColType == 3)
 					{
 						DateTime?[] values = DateData[colIdx];
 						DateTime?[] outValues = new DateTime?[outRowCount];
 						int outRow = 0;
-						for (int row = 0; row < Ae8kk0kq; row++)
+						for (int row = 0; row < RowCount; row++)
 						{
 							if (!matchesByRow.TryGetValue(row, out _))
 							{
@@ -435,11 +435,11 @@ namespace PririTia
 								outRow++;
 							}
 						}
-						outputTable.addColumn(outValues, Ae6j8b7wY[colIdx]);
+						outputTable.addColumn(outValues, ColumnNames[colIdx]);
 					}
 					else
 					{
-						outputTable.Ae0x3qyy(Ae6j8b7wY[colIdx]);
+						outputTable.AddEmptyColumn(ColumnNames[colIdx]);
 					}
 					if (cts.IsCancellationRequested)
 					{

@@ -32,16 +32,16 @@ namespace PririTia
         internal void InterpertTextColumns(List<List<string>> lines, bool hasHeaders, string dateFormat, Dictionary<int, string> formats, string decimalSeparator, string thousandsSeparator)
             => Ae9jgk(lines, hasHeaders, dateFormat, formats ?? new Dictionary<int, string>(), decimalSeparator, thousandsSeparator);
 
-        public void addOtherColumn(string name) => Ae0x3qyy(name);
+        public void addOtherColumn(string name) => AddEmptyColumn(name);
 
         /// <summary>Keeps the rows that are not blank (see aeCompareColumnsNeither).</summary>
         public aeTable AeQ1z0xK(bool onlyBlank, bool checkAllColumnsForBlank) => aeCompareColumnsNeither(onlyBlank, checkAllColumnsForBlank);
 
-        public void aeCastStrToDt(int column, DateTime?[] values) => AexkgX(column, values);
+        public void aeCastStrToDt(int column, DateTime?[] values) => SetColumn(column, values);
 
-        public void aeCastDtToStr(int column, string[] values) => AexkgX(column, values);
+        public void aeCastDtToStr(int column, string[] values) => SetColumn(column, values);
 
-        public void aeCastDtToDbl(int column, double?[] values) => AexkgX(column, values);
+        public void aeCastDtToDbl(int column, double?[] values) => SetColumn(column, values);
 
         /// <summary>Number column to dates (spreadsheet serials, or periods by the format key).</summary>
         public void Aej7qbB(int column, string format) => aeCastStrToDbl(column, format);
@@ -83,8 +83,8 @@ namespace PririTia
                 length = -1;
             }
             string[] values = TextData[column];
-            string[] result = new string[Ae8kk0kq];
-            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            string[] result = new string[RowCount];
+            for (int row = 0; row < RowCount && row < values.Length; row++)
             {
                 string value = values[row];
                 if (value != null)
@@ -100,7 +100,7 @@ namespace PririTia
                 }
                 result[row] = value;
             }
-            AexkgX(column, result);
+            SetColumn(column, result);
         }
 
         /// <summary>
@@ -124,8 +124,8 @@ namespace PririTia
                 }
             }
             string[] values = TextData[column];
-            double?[] result = new double?[Ae8kk0kq];
-            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            double?[] result = new double?[RowCount];
+            for (int row = 0; row < RowCount && row < values.Length; row++)
             {
                 string value = values[row];
                 if (numericPart && value != null)
@@ -135,7 +135,7 @@ namespace PririTia
                 }
                 result[row] = aeCore.AeKYgJ(value, numberFormat);
             }
-            AexkgX(column, result);
+            SetColumn(column, result);
         }
 
         /// <summary>
@@ -161,8 +161,8 @@ namespace PririTia
                 pattern = formatPart.Contains(aeCore.g[1083]) ? formatPart.Substring(formatPart.IndexOf(':') + 1) : string.Empty;
             }
             string[] values = TextData[column];
-            DateTime?[] result = new DateTime?[Ae8kk0kq];
-            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            DateTime?[] result = new DateTime?[RowCount];
+            for (int row = 0; row < RowCount && row < values.Length; row++)
             {
                 DateTime? date;
                 if (pattern == null)
@@ -182,7 +182,7 @@ namespace PririTia
                 if (date.HasValue && toUniversal) date = date.Value.ToUniversalTime();
                 result[row] = date;
             }
-            AexkgX(column, result);
+            SetColumn(column, result);
         }
 
         /// <summary>
@@ -204,15 +204,15 @@ namespace PririTia
                 }
             }
             double?[] values = NumberData[column];
-            string[] result = new string[Ae8kk0kq];
-            for (int row = 0; row < Ae8kk0kq && row < values.Length; row++)
+            string[] result = new string[RowCount];
+            for (int row = 0; row < RowCount && row < values.Length; row++)
             {
                 if (values[row].HasValue)
                 {
                     result[row] = string.IsNullOrEmpty(pattern) ? values[row].Value.ToString(culture) : values[row].Value.ToString(pattern, culture);
                 }
             }
-            AexkgX(column, result);
+            SetColumn(column, result);
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace PririTia
         /// </summary>
         public void AeVJ6zk(int maxRows)
         {
-            if (maxRows < 0 || Ae8kk0kq <= maxRows)
+            if (maxRows < 0 || RowCount <= maxRows)
             {
                 return;
             }
@@ -313,7 +313,7 @@ namespace PririTia
                     DateData[column] = values;
                 }
             }
-            Ae8kk0kq = maxRows;
+            RowCount = maxRows;
         }
 
         /// <summary>
@@ -332,24 +332,24 @@ namespace PririTia
             }
             aeTable added = new aeTable();
             added.Ae3q9xJW(columns, headers, dateFormat, formats ?? new Dictionary<int, string>(), decimalSeparator, thousandsSeparator);
-            if (Ae6j8b7wY.Count == 0)
+            if (ColumnNames.Count == 0)
             {
                 ColumnTypeCodes = added.ColumnTypeCodes;
-                Ae6j8b7wY = added.Ae6j8b7wY;
+                ColumnNames = added.ColumnNames;
                 TextData = added.TextData;
                 NumberData = added.NumberData;
                 DateData = added.DateData;
                 ColumnFormulas = added.ColumnFormulas;
-                Ae8kk0kq = added.Ae8kk0kq;
+                RowCount = added.RowCount;
                 return;
             }
 
             // Each column of this table takes the first unmatched column of the same name.
             Dictionary<int, int> match = new Dictionary<int, int>();
             HashSet<int> used = new HashSet<int>();
-            foreach (KeyValuePair<int, string> header in Ae6j8b7wY)
+            foreach (KeyValuePair<int, string> header in ColumnNames)
             {
-                foreach (KeyValuePair<int, string> other in added.Ae6j8b7wY)
+                foreach (KeyValuePair<int, string> other in added.ColumnNames)
                 {
                     if (!used.Contains(other.Key) && other.Value == header.Value)
                     {
@@ -360,32 +360,32 @@ namespace PririTia
                 }
             }
 
-            int firstRows = Ae8kk0kq;
-            int total = firstRows + added.Ae8kk0kq;
+            int firstRows = RowCount;
+            int total = firstRows + added.RowCount;
             aeTable result = new aeTable();
-            foreach (KeyValuePair<int, string> header in Ae6j8b7wY)
+            foreach (KeyValuePair<int, string> header in ColumnNames)
             {
                 if (ColumnTypeCodes[header.Key] == 10)
                 {
                     result.AppendFormulaColumn(ColumnFormulas[header.Key], header.Value);
                     continue;
                 }
-                AegqbColumn(result, header.Value, total, this, header.Key, 0, firstRows, added, match.TryGetValue(header.Key, out int other) ? other : -1, firstRows, added.Ae8kk0kq);
+                AegqbColumn(result, header.Value, total, this, header.Key, 0, firstRows, added, match.TryGetValue(header.Key, out int other) ? other : -1, firstRows, added.RowCount);
             }
-            foreach (KeyValuePair<int, string> header in added.Ae6j8b7wY)
+            foreach (KeyValuePair<int, string> header in added.ColumnNames)
             {
                 if (!used.Contains(header.Key))
                 {
-                    AegqbColumn(result, header.Value, total, added, header.Key, firstRows, added.Ae8kk0kq, this, -1, 0, firstRows);
+                    AegqbColumn(result, header.Value, total, added, header.Key, firstRows, added.RowCount, this, -1, 0, firstRows);
                 }
             }
             ColumnTypeCodes = result.ColumnTypeCodes;
-            Ae6j8b7wY = result.Ae6j8b7wY;
+            ColumnNames = result.ColumnNames;
             TextData = result.TextData;
             NumberData = result.NumberData;
             DateData = result.DateData;
             ColumnFormulas = result.ColumnFormulas;
-            Ae8kk0kq = total;
+            RowCount = total;
         }
 
         /// <summary>
@@ -402,7 +402,7 @@ namespace PririTia
             int type = firstType == 0 ? secondType : (secondType == 0 || secondType == firstType ? firstType : 1);
             if (type == 0)
             {
-                result.Ae0x3qyy(name);
+                result.AddEmptyColumn(name);
                 return;
             }
             if (type == 2)
@@ -453,7 +453,7 @@ namespace PririTia
         /// </summary>
         public void aeRemoveColumn(string name)
         {
-            foreach (KeyValuePair<int, string> header in Ae6j8b7wY)
+            foreach (KeyValuePair<int, string> header in ColumnNames)
             {
                 if (header.Value == name)
                 {
@@ -487,7 +487,7 @@ namespace PririTia
 
         /// <summary>
         /// Keys of every period from start to end, each the period's first moment formatted as
-        /// AejWzX(column, format, period) formats a date, so the pivot's period columns match the
+        /// ColumnAsText(column, format, period) formats a date, so the pivot's period columns match the
         /// keys read from the date column.
         /// </summary>
         private List<string> AeqXZK(string format, DatePeriod period, DateTime start, DateTime end)
@@ -518,7 +518,7 @@ namespace PririTia
             return keys;
         }
 
-        /// <summary>Start of the period holding the date (the truncation AejWzX applies).</summary>
+        /// <summary>Start of the period holding the date (the truncation ColumnAsText applies).</summary>
         private static DateTime AeqXZK(DateTime date, DatePeriod period)
         {
             switch (period)
@@ -539,23 +539,23 @@ namespace PririTia
         /// Unpivots the chosen columns (all of one type): every row becomes one row per chosen
         /// column, holding the other columns, a text column named nameColumn with the chosen
         /// column's header and a column named valueColumn with its value. Cancellation gives a
-        /// table whose Aevvyy holds g[48].
+        /// table whose Status holds g[48].
         /// </summary>
         public async Task<aeTable> Ae8qKW2q(List<int> columns, string nameColumn, string valueColumn, CancellationTokenSource cts)
         {
             await Task.Yield();
             List<int> kept = new List<int>();
-            foreach (int column in Ae6j8b7wY.Keys)
+            foreach (int column in ColumnNames.Keys)
             {
                 if (!columns.Contains(column))
                 {
                     kept.Add(column);
                 }
             }
-            int rows = Ae8kk0kq * columns.Count;
+            int rows = RowCount * columns.Count;
             List<int> sourceRows = new List<int>(rows);
             List<int> sourceColumns = new List<int>(rows);
-            for (int row = 0; row < Ae8kk0kq; row++)
+            for (int row = 0; row < RowCount; row++)
             {
                 if (cts.IsCancellationRequested)
                 {
@@ -576,28 +576,28 @@ namespace PririTia
                 {
                     string[] values = new string[rows];
                     for (int i = 0; i < rows; i++) values[i] = TextData[column][sourceRows[i]];
-                    result.addColumn(values, Ae6j8b7wY[column]);
+                    result.addColumn(values, ColumnNames[column]);
                 }
                 else if (type == 2)
                 {
                     double?[] values = new double?[rows];
                     for (int i = 0; i < rows; i++) values[i] = NumberData[column][sourceRows[i]];
-                    result.addColumn(values, Ae6j8b7wY[column]);
+                    result.addColumn(values, ColumnNames[column]);
                 }
                 else if (type == 3)
                 {
                     DateTime?[] values = new DateTime?[rows];
                     for (int i = 0; i < rows; i++) values[i] = DateData[column][sourceRows[i]];
-                    result.addColumn(values, Ae6j8b7wY[column]);
+                    result.addColumn(values, ColumnNames[column]);
                 }
                 else
                 {
-                    result.Ae0x3qyy(Ae6j8b7wY[column]);
+                    result.AddEmptyColumn(ColumnNames[column]);
                 }
             }
 
             string[] names = new string[rows];
-            for (int i = 0; i < rows; i++) names[i] = Ae6j8b7wY[sourceColumns[i]];
+            for (int i = 0; i < rows; i++) names[i] = ColumnNames[sourceColumns[i]];
             result.addColumn(names, nameColumn);
 
             int valueType = columns.Count > 0 ? ColumnTypeCodes[columns[0]] : 0;
@@ -625,17 +625,17 @@ namespace PririTia
                 }
                 result.addColumn(values, valueColumn);
             }
-            result.Ae8kk0kq = rows;
+            result.RowCount = rows;
             return result;
         }
     
         /// <summary>
         /// The table handed to the called macro (the pane's AeJVvw; the twin Aek6wZv names the step
         /// "CallDataMacro"). Its body is not in the source and no copy has a twin of it, so the
-        /// result carries an error naming it in Aevvyy and the current table stays as it is.
+        /// result carries an error naming it in Status and the current table stays as it is.
         /// </summary>
         internal Task<aeTable> AeQX1zy(CancellationTokenSource cts)
-            => Task.FromResult(new aeTable { Aevvyy = cts.IsCancellationRequested ? aeCore.g[48] : "!Error " + nameof(AeQX1zy) });
+            => Task.FromResult(new aeTable { Status = cts.IsCancellationRequested ? aeCore.g[48] : "!Error " + nameof(AeQX1zy) });
 
         /// <summary>
         /// The resource strings the table's compare step reads as Strings.Tables.* and

@@ -26,8 +26,8 @@ namespace PririTia
             Dictionary<int, int> columnsList = new Dictionary<int, int>();
             Dictionary<string, int> indexList = new Dictionary<string, int>();
             Dictionary<int, int> cloneRowList = new Dictionary<int, int>();
-            int?[] newRow = new int?[Ae8kk0kq];
-            int?[] newColumn = new int?[Ae8kk0kq];
+            int?[] newRow = new int?[RowCount];
+            int?[] newColumn = new int?[RowCount];
             Dictionary<Tuple<int, int>, List<int>> keyList = new Dictionary<Tuple<int, int>, List<int>>();
             //index
             string[] indexKeys = null;
@@ -46,11 +46,11 @@ namespace PririTia
                     indexList.Add(key, columnOffset + index3);
                     index3++;
                 }
-                indexKeys = AejWzX(Ae3xg6wK, Aejx4vz, (DatePeriod)AeQB2v9k);
+                indexKeys = ColumnAsText(Ae3xg6wK, Aejx4vz, (DatePeriod)AeQB2v9k);
             }
             else
             {
-                indexKeys = AejWzX(Ae3xg6wK, Aejx4vz);
+                indexKeys = ColumnAsText(Ae3xg6wK, Aejx4vz);
             }
             
             //keys 
@@ -74,7 +74,7 @@ namespace PririTia
 
             //process each row of the chosen table, determining both the key and index for each row
             int[] groupKeyColumns = AeKjw1k.ToArray();
-            for (int index = 0; index < Ae8kk0kq; index++)
+            for (int index = 0; index < RowCount; index++)
             {
                 // Each row is looked up by a hash built from its key column values, and joins a
                 // group only when its key values equal those of the group's first row.
@@ -210,7 +210,7 @@ namespace PririTia
             {
                 // Reports how many rows were placed out of all source rows when the limit cut the
                 // scan short.
-                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1062]+totalRows.ToString() + "/" + Ae8kk0kq.ToString());
+                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[1062]+totalRows.ToString() + "/" + RowCount.ToString());
             }
 
             //create columns
@@ -228,7 +228,7 @@ namespace PririTia
                     {
                         cloneColumn[i] = TextData[col][cloneRowList[i]];
                     }
-                    aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
+                    aeClone.addColumn(cloneColumn, ColumnNames[col]);
                 }
                 else if (ColumnTypeCodes[col] == 2)
                 {
@@ -237,7 +237,7 @@ namespace PririTia
                     {
                         cloneColumn[i] = NumberData[col][cloneRowList[i]];
                     }
-                    aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
+                    aeClone.addColumn(cloneColumn, ColumnNames[col]);
                 }
                 else if (ColumnTypeCodes[col] == 3)
                 {
@@ -246,11 +246,11 @@ namespace PririTia
                     {
                         cloneColumn[i] = DateData[col][cloneRowList[i]];
                     }
-                    aeClone.addColumn(cloneColumn, Ae6j8b7wY[col]);
+                    aeClone.addColumn(cloneColumn, ColumnNames[col]);
                 }
                 else
                 {
-                    aeClone.Ae0x3qyy(Ae6j8b7wY[col]);
+                    aeClone.AddEmptyColumn(ColumnNames[col]);
                 }
                 // Checked after each column is built; the step stops with a message that includes
                 // the checked value when it is below 100.
@@ -321,7 +321,7 @@ namespace PririTia
                 // Other output types get header-only columns, and no values are moved into them.
                 for (int col = columnOffset; col < columnOffset + keyIndex.Count; col++)
                 {
-                    aeClone.Ae0x3qyy(keyIndex[col]);
+                    aeClone.AddEmptyColumn(keyIndex[col]);
                 }
             }
             //transfer values  
@@ -1144,12 +1144,12 @@ namespace PririTia
             {
 
 
-                for (int col = columnOffset; col < aeClone.Ae6j8b7wY.Count; col++)
+                for (int col = columnOffset; col < aeClone.ColumnNames.Count; col++)
                 {
                     if(aeClone.ColumnTypeCodes[col] == 2)
                     {
                         double?[] cloneRow = aeClone.NumberData[col];
-                        for (int row = 0; row < aeClone.Ae8kk0kq; row++)
+                        for (int row = 0; row < aeClone.RowCount; row++)
                         {
                             if (!cloneRow[row].HasValue)
                             {

@@ -17,21 +17,21 @@ namespace PririTia
         public async Task<aeTable> Aej7zjZ(int AevG6gx, string AeK2vv1z, bool Ae7x9qZV, bool AeX7kZ8x, bool Aejbxb, CancellationTokenSource cts)
         {
             // An out-of-range column index is a no-op, and the table comes back unchanged.
-            if (AevG6gx < 0 || AevG6gx >= Ae6j8b7wY.Count)
+            if (AevG6gx < 0 || AevG6gx >= ColumnNames.Count)
             {
                 return this;
             }
-            string columnName = Ae6j8b7wY[AevG6gx];
+            string columnName = ColumnNames[AevG6gx];
             if (AeX7kZ8x)
             {
                 aeTable result = new aeTable();
                 List<string> pieces = (new List<string>());
                 // Holds one count per source row, the number of pieces that row produced. The
                 // later expansion loops use it to repeat other columns' values that many times.
-                int[] pieceCounts = new int[(int)this.Ae8kk0kq];
+                int[] pieceCounts = new int[(int)this.RowCount];
                 char[] delimiter = AeK2vv1z.ToCharArray();
                 int delimiterLength = (int)delimiter.Length;
-                string[] values = AejWzX(AevG6gx);
+                string[] values = ColumnAsText(AevG6gx);
                 for (int row = 0; row < (int)values.Length; row++)
                 {
                     List<string> rowPieces = (new List<string>());
@@ -106,7 +106,7 @@ namespace PririTia
                 for (int column = 0; column < this.ColumnTypeCodes.Count; column++)
                 {
                     string name;
-                    if (Ae6j8b7wY.TryGetValue(column, out name))
+                    if (ColumnNames.TryGetValue(column, out name))
                     {
                         if (column == AevG6gx)
                         {
@@ -121,7 +121,7 @@ namespace PririTia
                         {
                             string[] expandedTexts = new string[total];
                             int target = 0;
-                            for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                            for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                             {
                                 // pieceCounts[sourceRow] is always at least 1, so each source row
                                 // appears at least once. Two pieces from row 0 and one from row 1
@@ -148,7 +148,7 @@ namespace PririTia
                         {
                             double?[] expandedNumbers = new double?[total];
                             int target = 0;
-                            for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                            for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                             {
                                 for (int repeat = 0; repeat < (int)pieceCounts[sourceRow]; repeat++)
                                 {
@@ -170,7 +170,7 @@ namespace PririTia
                         {
                             DateTime?[] expandedDates = new DateTime?[total];
                             int target = 0;
-                            for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                            for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                             {
                                 for (int repeat = 0; repeat < (int)pieceCounts[sourceRow]; repeat++)
                                 {
@@ -191,8 +191,8 @@ namespace PririTia
                         else
                         {
                             // A column type other than 1, 2 or 3, or a type whose data is missing,
-                            // is added by name through Ae0x3qyy.
-                            result.Ae0x3qyy(name);
+                            // is added by name through AddEmptyColumn.
+                            result.AddEmptyColumn(name);
                         }
                         if (cts.IsCancellationRequested)
                         {
@@ -207,15 +207,15 @@ namespace PririTia
             // New part columns are appended after the current last column, so part n lives at
             // index baseColumn + n. This assumes column indexes run from 0 to Count - 1 with no
             // gaps.
-            int baseColumn = this.Ae6j8b7wY.Count - 1;
-            string[] firstPart = new string[this.Ae8kk0kq];
-            string[] secondPart = new string[this.Ae8kk0kq];
+            int baseColumn = this.ColumnNames.Count - 1;
+            string[] firstPart = new string[this.RowCount];
+            string[] secondPart = new string[this.RowCount];
             // Two part columns are always created up front. Further ones are added only when a row
             // has more parts.
             int partCount = 2;
             this.addColumn(firstPart, string.Concat(columnName, raldaDex.g[1131]));
             this.addColumn(secondPart, string.Concat(columnName, raldaDex.g[1132]));
-            string[] cells = AejWzX(AevG6gx);
+            string[] cells = ColumnAsText(AevG6gx);
             for (int cellRow = 0; cellRow < (int)cells.Length; cellRow++)
             {
                 string cell = cells[cellRow];
@@ -242,7 +242,7 @@ namespace PririTia
                                     // name plus "-" and the number, so the third is "<name>-3".
                                     while (partNumber > partCount)
                                     {
-                                        string[] extraColumn = new string[this.Ae8kk0kq];
+                                        string[] extraColumn = new string[this.RowCount];
                                         partCount++;
                                         this.addColumn(extraColumn, string.Concat(columnName, "-", partCount.ToString()));
                                     }
@@ -263,7 +263,7 @@ namespace PririTia
                     {
                         while (partNumber > partCount)
                         {
-                            string[] extraColumn = new string[this.Ae8kk0kq];
+                            string[] extraColumn = new string[this.RowCount];
                             partCount++;
                             this.addColumn(extraColumn, string.Concat(columnName, "-", partCount.ToString()));
                         }
@@ -292,11 +292,11 @@ namespace PririTia
         /// </summary>
         public async Task<aeTable> Aej7zjZ(int AevG6gx, string AeK2vv1z, List<int> Aex3v2yJ, bool Ae7x9qZV, bool AeX7kZ8x, bool Aejbxb, CancellationTokenSource cts)
         {
-            if (AevG6gx < 0 || AevG6gx >= Ae6j8b7wY.Count)
+            if (AevG6gx < 0 || AevG6gx >= ColumnNames.Count)
             {
                 return this;
             }
-            string columnName = Ae6j8b7wY[AevG6gx];
+            string columnName = ColumnNames[AevG6gx];
             // A null or empty position list leaves the table unchanged.
             if (Aex3v2yJ == null || Aex3v2yJ.Count == 0)
             {
@@ -306,11 +306,11 @@ namespace PririTia
             {
                 aeTable result = new aeTable();
                 List<string> pieces = (new List<string>());
-                int[] pieceCounts = new int[(int)this.Ae8kk0kq];
-                string[] values = AejWzX(AevG6gx);
-                // This iterates Ae8kk0kq rows and so assumes AejWzX returns at least that many
+                int[] pieceCounts = new int[(int)this.RowCount];
+                string[] values = ColumnAsText(AevG6gx);
+                // This iterates RowCount rows and so assumes ColumnAsText returns at least that many
                 // values.
-                for (int row = 0; row < (int)this.Ae8kk0kq; row++)
+                for (int row = 0; row < (int)this.RowCount; row++)
                 {
                     List<string> rowPieces = (new List<string>());
                     string value = values[row];
@@ -373,14 +373,14 @@ namespace PririTia
                         {
                             splitValues[index] = pieces[index];
                         }
-                        result.addColumn(splitValues, this.Ae6j8b7wY[column]);
+                        result.addColumn(splitValues, this.ColumnNames[column]);
                     }
                     else if (this.ColumnTypeCodes[column] == 1)
                     {
                         string[] expandedTexts = new string[total];
                         string[] texts = this.TextData[column];
                         int target = 0;
-                        for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                        for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                         {
                             for (int repeat = 0; repeat < (int)pieceCounts[sourceRow]; repeat++)
                             {
@@ -396,14 +396,14 @@ namespace PririTia
                                 break;
                             }
                         }
-                        result.addColumn(expandedTexts, this.Ae6j8b7wY[column]);
+                        result.addColumn(expandedTexts, this.ColumnNames[column]);
                     }
                     else if (this.ColumnTypeCodes[column] == 2)
                     {
                         double?[] expandedNumbers = new double?[total];
                         double?[] numbers = this.NumberData[column];
                         int target = 0;
-                        for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                        for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                         {
                             for (int repeat = 0; repeat < (int)pieceCounts[sourceRow]; repeat++)
                             {
@@ -419,18 +419,18 @@ namespace PririTia
                                 break;
                             }
                         }
-                        result.addColumn(expandedNumbers, this.Ae6j8b7wY[column]);
+                        result.addColumn(expandedNumbers, this.ColumnNames[column]);
                     }
                     else if (this.ColumnTypeCodes[column] != 3)
                     {
-                        result.Ae0x3qyy(this.Ae6j8b7wY[column]);
+                        result.AddEmptyColumn(this.ColumnNames[column]);
                     }
                     else
                     {
                         DateTime?[] expandedDates = new DateTime?[total];
                         DateTime?[] dates = this.DateData[column];
                         int target = 0;
-                        for (int sourceRow = 0; sourceRow < (int)this.Ae8kk0kq; sourceRow++)
+                        for (int sourceRow = 0; sourceRow < (int)this.RowCount; sourceRow++)
                         {
                             for (int repeat = 0; repeat < (int)pieceCounts[sourceRow]; repeat++)
                             {
@@ -446,7 +446,7 @@ namespace PririTia
                                 break;
                             }
                         }
-                        result.addColumn(expandedDates, this.Ae6j8b7wY[column]);
+                        result.addColumn(expandedDates, this.ColumnNames[column]);
                     }
                     if (cts.IsCancellationRequested)
                     {
@@ -455,14 +455,14 @@ namespace PririTia
                 }
                 return result;
             }
-            int baseColumn = this.Ae6j8b7wY.Count - 1;
-            string[] firstPart = new string[this.Ae8kk0kq];
-            string[] secondPart = new string[this.Ae8kk0kq];
+            int baseColumn = this.ColumnNames.Count - 1;
+            string[] firstPart = new string[this.RowCount];
+            string[] secondPart = new string[this.RowCount];
             int partCount = 2;
             this.addColumn(firstPart, string.Concat(columnName, raldaDex.g[1131]));
             this.addColumn(secondPart, string.Concat(columnName, raldaDex.g[1132]));
-            string[] cells = AejWzX(AevG6gx);
-            for (int cellRow = 0; cellRow < (int)this.Ae8kk0kq; cellRow++)
+            string[] cells = ColumnAsText(AevG6gx);
+            for (int cellRow = 0; cellRow < (int)this.RowCount; cellRow++)
             {
                 string cell = cells[cellRow];
                 if (cell != null)
@@ -483,7 +483,7 @@ namespace PririTia
                         {
                             while (partNumber > partCount)
                             {
-                                string[] extraColumn = new string[this.Ae8kk0kq];
+                                string[] extraColumn = new string[this.RowCount];
                                 partCount++;
                                 this.addColumn(extraColumn, string.Concat(columnName, "-", partCount.ToString()));
                             }
@@ -498,7 +498,7 @@ namespace PririTia
                     {
                         while (partNumber > partCount)
                         {
-                            string[] extraColumn = new string[this.Ae8kk0kq];
+                            string[] extraColumn = new string[this.RowCount];
                             partCount++;
                             this.addColumn(extraColumn, string.Concat(columnName, "-", partCount.ToString()));
                         }
@@ -518,18 +518,18 @@ namespace PririTia
         /// </summary>
         public async Task<aeTable> Ae1b3yv(int AevG6gx, bool Ae7x9qZV, CancellationTokenSource cts)
         {
-            if (AevG6gx < 0 || AevG6gx >= Ae6j8b7wY.Count)
+            if (AevG6gx < 0 || AevG6gx >= ColumnNames.Count)
             {
                 return this;
             }
-            int firstColumn = Ae6j8b7wY.Count;
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1133]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1134]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1135]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1136]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1137]);
-            string[] values = AejWzX(AevG6gx);
-            for (int row = 0; row < (int)this.Ae8kk0kq; row++)
+            int firstColumn = ColumnNames.Count;
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1133]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1134]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1135]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1136]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1137]);
+            string[] values = ColumnAsText(AevG6gx);
+            for (int row = 0; row < (int)this.RowCount; row++)
             {
                 string title = string.Empty;
                 string firstName = string.Empty;
@@ -646,23 +646,23 @@ namespace PririTia
         /// </summary>
         public async Task<aeTable> AeQk2yG(int AevG6gx, bool Ae7x9qZV, CancellationTokenSource cts)
         {
-            if (AevG6gx < 0 || AevG6gx >= Ae6j8b7wY.Count)
+            if (AevG6gx < 0 || AevG6gx >= ColumnNames.Count)
             {
                 return this;
             }
-            int firstColumn = Ae6j8b7wY.Count;
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1138]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1139]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1140]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1141]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1142]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1143]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1144]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1145]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1146]);
-            this.addColumn(new string[(int)this.Ae8kk0kq], raldaDex.g[1147]);
-            string[] values = AejWzX(AevG6gx);
-            for (int row = 0; row < (int)this.Ae8kk0kq; row++)
+            int firstColumn = ColumnNames.Count;
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1138]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1139]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1140]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1141]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1142]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1143]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1144]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1145]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1146]);
+            this.addColumn(new string[(int)this.RowCount], raldaDex.g[1147]);
+            string[] values = ColumnAsText(AevG6gx);
+            for (int row = 0; row < (int)this.RowCount; row++)
             {
                 string url = values[row];
                 if (!string.IsNullOrEmpty(url))
@@ -753,20 +753,20 @@ namespace PririTia
         public aeTable AexZ1xZ(int Aek6zV0x, int Ae1xb4v1v)
         {
             int length = Ae1xb4v1v;
-            if (Aek6zV0x + Ae1xb4v1v > (int)this.Ae8kk0kq)
+            if (Aek6zV0x + Ae1xb4v1v > (int)this.RowCount)
             {
-                length = this.Ae8kk0kq - Aek6zV0x;
+                length = this.RowCount - Aek6zV0x;
             }
             aeTable result = new aeTable();
             // A start past the end or a length below 1 returns an empty table.
-            if (Aek6zV0x >= this.Ae8kk0kq || length < 1)
+            if (Aek6zV0x >= this.RowCount || length < 1)
             {
                 return result;
             }
             // Any exception while copying is swallowed, and the columns built so far are returned.
             try
             {
-                for (int column = 0; column < this.Ae6j8b7wY.Count; column++)
+                for (int column = 0; column < this.ColumnNames.Count; column++)
                 {
                     if (ColumnTypeCodes[column] == 1)
                     {
@@ -775,7 +775,7 @@ namespace PririTia
                         {
                             texts[row] = TextData[column][row + Aek6zV0x];
                         }
-                        result.addColumn(texts, Ae6j8b7wY[column]);
+                        result.addColumn(texts, ColumnNames[column]);
                     }
                     else if (ColumnTypeCodes[column] == 2)
                     {
@@ -784,11 +784,11 @@ namespace PririTia
                         {
                             numbers[row] = NumberData[column][row + Aek6zV0x];
                         }
-                        result.addColumn(numbers, Ae6j8b7wY[column]);
+                        result.addColumn(numbers, ColumnNames[column]);
                     }
                     else if (ColumnTypeCodes[column] != 3)
                     {
-                        result.Ae0x3qyy(Ae6j8b7wY[column]);
+                        result.AddEmptyColumn(ColumnNames[column]);
                     }
                     else
                     {
@@ -797,7 +797,7 @@ namespace PririTia
                         {
                             dates[row] = DateData[column][row + Aek6zV0x];
                         }
-                        result.addColumn(dates, Ae6j8b7wY[column]);
+                        result.addColumn(dates, ColumnNames[column]);
                     }
                 }
             }
@@ -948,13 +948,13 @@ namespace PririTia
                     {
                         if (!Ae0vZyk)
                         {
-                            for (int column = 0; column < this.Ae6j8b7wY.Count; column++)
+                            for (int column = 0; column < this.ColumnNames.Count; column++)
                             {
                                 if (column > 0)
                                 {
                                     streamWriter.Write(AeK2vv1z);
                                 }
-                                string header = this.AekJvb(column);
+                                string header = this.GetColumnLabel(column);
                                 // Each IndexOf returns -1 when absent, so the sum is -2 only when
                                 // neither a quote nor the delimiter occurs. Any other value, or a line break,
                                 // triggers quoting, with inner quotes doubled.
@@ -969,11 +969,11 @@ namespace PririTia
                             }
                             streamWriter.WriteLine();
                         }
-                        int rowTotal = this.Ae8kk0kq;
+                        int rowTotal = this.RowCount;
                         for (int row = 0; row < rowTotal; row++)
                         {
                             bool separatorNeeded = false;
-                            for (int column = 0; column < this.Ae6j8b7wY.Count; column++)
+                            for (int column = 0; column < this.ColumnNames.Count; column++)
                             {
                                 if (separatorNeeded)
                                 {
@@ -1052,13 +1052,13 @@ namespace PririTia
                     }
                     else
                     {
-                        int rowTotal = this.Ae8kk0kq;
-                        for (int column = 0; column < this.Ae6j8b7wY.Count; column++)
+                        int rowTotal = this.RowCount;
+                        for (int column = 0; column < this.ColumnNames.Count; column++)
                         {
                             bool separatorNeeded = false;
                             if (!Ae0vZyk)
                             {
-                                string header = this.AekJvb(column);
+                                string header = this.GetColumnLabel(column);
                                 // In transposed output an empty header writes nothing, but the
                                 // separator after it is still emitted so the cells stay aligned.
                                 if (!string.IsNullOrEmpty(header))

@@ -34,10 +34,10 @@ namespace PririTia
             for (int i = 0; i < AeVZz5g.Count; i++)
             {
                 var key = AeVZz5g[i];
-                // Only keys below Ae6j8b7wY.Count whose ColumnTypeCodes flag is 2 are kept. Keys that fail
+                // Only keys below ColumnNames.Count whose ColumnTypeCodes flag is 2 are kept. Keys that fail
                 // either test are dropped without notice, so keyCount can be zero and every later
                 // loop then does nothing.
-                if (key < Ae6j8b7wY.Count && ColumnTypeCodes[key] == 2)
+                if (key < ColumnNames.Count && ColumnTypeCodes[key] == 2)
                 {
                     keys.Add(AeVZz5g[i]);
                 }
@@ -48,18 +48,18 @@ namespace PririTia
             if (!String.IsNullOrEmpty(AekyQy) && !string.IsNullOrEmpty(AeKYq2w) && !string.IsNullOrEmpty(AeKYqG))
             {
                 // This branch takes one reference value per column, so aggregates and counts are
-                // indexed by column j over Ae8kk0kq entries.
+                // indexed by column j over RowCount entries.
                 if (AeKYq2w.Equals(aeCore.g[1044], StringComparison.OrdinalIgnoreCase))
                 {
-                    var aggregates = new double?[Ae8kk0kq];
-                    var counts = new double[Ae8kk0kq];
+                    var aggregates = new double?[RowCount];
+                    var counts = new double[RowCount];
                     if (AeKYqG.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 // For the sum, a blank cell adds 0 and every column ends with a
                                 // value, even one that is blank in every chosen row. Example: 3,
@@ -74,8 +74,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -107,8 +107,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 // For minimum and maximum, blank cells are skipped and the first
                                 // number found seeds the value. A fully blank column stays null.
@@ -134,8 +134,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -161,13 +161,13 @@ namespace PririTia
                     // their null-reference results.
                     if (AekyQy.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
                     {
-                        var stdDevs = new double[Ae8kk0kq];
-                        var stdCounts = new double[Ae8kk0kq];
+                        var stdDevs = new double[RowCount];
+                        var stdCounts = new double[RowCount];
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -180,7 +180,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        for (int j = 0; j < Ae8kk0kq; j++)
+                        for (int j = 0; j < RowCount; j++)
                         {
                             if (stdCounts[j] > 0d)
                             {
@@ -196,13 +196,13 @@ namespace PririTia
                                 stdDevs[j] = 0d;
                             }
                         }
-                        // This second pass reads each row again with AeJQ2ww, because rows were
+                        // This second pass reads each row again with ColumnAsNumbers, because rows were
                         // not kept from the first pass.
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -220,11 +220,11 @@ namespace PririTia
                                 }
                             }
                             // Keys were filtered to ColumnTypeCodes == 2, so the else branch writes the row
-                            // to NumberData. The AexkgX branch runs only if the flag has changed
+                            // to NumberData. The SetColumn branch runs only if the flag has changed
                             // during this call.
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -237,8 +237,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -254,7 +254,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -267,8 +267,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -288,7 +288,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -301,8 +301,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -320,7 +320,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -338,10 +338,10 @@ namespace PririTia
                         double? rowAggregate = null;
                         var rowCount = 0d;
                         int row = keys[i];                       
-                        var values = AeJQ2ww(row);
+                        var values = ColumnAsNumbers(row);
                         if (AeKYqG.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 // For a row sum, blanks add 0, so a fully blank row gets a sum of
                                 // 0 and not null.
@@ -350,7 +350,7 @@ namespace PririTia
                         }
                         else if (AeKYqG.Equals(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -371,7 +371,7 @@ namespace PririTia
                         }
                         else if (AeKYqG.Equals(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -391,7 +391,7 @@ namespace PririTia
                         }
                         else if (AeKYqG.Equals(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -414,7 +414,7 @@ namespace PririTia
                         {
                             var rowStdDev = 0d;
                             var stdCount = 0;
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -435,7 +435,7 @@ namespace PririTia
                             {
                                 rowStdDev = 0d;
                             }
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -453,7 +453,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -462,7 +462,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -478,7 +478,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -487,7 +487,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -505,7 +505,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -514,7 +514,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -530,7 +530,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -548,8 +548,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 // For a table sum, blanks add 0, so a selection with no numbers
                                 // gets a sum of 0 and not null.
@@ -562,8 +562,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -588,8 +588,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -613,8 +613,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                            
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -643,8 +643,8 @@ namespace PririTia
                         for (int i = 0; i < keyCount; i++)
                         {
                             int row = keys[i];                           
-                            var values = AeJQ2ww(row);
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            var values = ColumnAsNumbers(row);
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -671,10 +671,10 @@ namespace PririTia
                     for (int i = 0; i < keyCount; i++)
                     {
                         int row = keys[i];                       
-                        var values = AeJQ2ww(row);
+                        var values = ColumnAsNumbers(row);
                         if (AekyQy.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -692,7 +692,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -701,7 +701,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -717,7 +717,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -726,7 +726,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -745,7 +745,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {
@@ -754,7 +754,7 @@ namespace PririTia
                         }
                         else if (AekyQy.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int j = 0; j < Ae8kk0kq; j++)
+                            for (int j = 0; j < RowCount; j++)
                             {
                                 if (values[j].HasValue)
                                 {
@@ -770,7 +770,7 @@ namespace PririTia
                             }
                             if (ColumnTypeCodes[row] != 2)
                             {
-                                AexkgX(row, values);
+                                SetColumn(row, values);
                             }
                             else
                             {

@@ -23,7 +23,7 @@ namespace PririTia
 
             // A zero-row table whose only column has an empty name is treated as having no real
             // columns, so that placeholder is dropped before key columns are added.
-            if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
+            if (RowCount == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 RemoveColumn(0);
             }
@@ -34,9 +34,9 @@ namespace PririTia
             {
                 int columnIndex = -1;
 
-                foreach (int index in Ae6j8b7wY.Keys)
+                foreach (int index in ColumnNames.Keys)
                 {
-                    if (keyColumns[keyIndex].Equals(Ae6j8b7wY[index]))
+                    if (keyColumns[keyIndex].Equals(ColumnNames[index]))
                     {
                         columnIndex = index;
                         break;
@@ -45,23 +45,23 @@ namespace PririTia
 
                 if (columnIndex < 0)
                 {
-                    Ae0x3qyy(keyColumns[keyIndex]);
+                    AddEmptyColumn(keyColumns[keyIndex]);
                     // This assumes the added column takes the highest index, one less than the
                     // column count. The value is not read again in this loop.
-                    columnIndex = Ae6j8b7wY.Count - 1;
+                    columnIndex = ColumnNames.Count - 1;
                 }
             }
 
-            foreach (int index in Ae6j8b7wY.Keys)
+            foreach (int index in ColumnNames.Keys)
             {
-                string name = Ae6j8b7wY[index];
+                string name = ColumnNames[index];
 
                 // TryAdd keeps the first index for a duplicated column name, so later columns with
                 // the same name are never found by name.
                 targetIndexByName.TryAdd(name, index);
             }
 
-            SortedDictionary<int, string> sourceNames = source.Ae6j8b7wY;
+            SortedDictionary<int, string> sourceNames = source.ColumnNames;
             List<int> extraColumns = new List<int>();
 
             // Source columns not present in this table, or present with a different non-zero type,
@@ -77,7 +77,7 @@ namespace PririTia
                     if (targetIndexByName.TryGetValue(name, out int targetIndex))
                     {
                         int targetType = ColumnTypeCodes[targetIndex];
-                        int sourceType = source.Ae0x2jyK(index);
+                        int sourceType = source.GetColumnType(index);
 
                         // A target column of type 0 has no storage yet. It is given an empty array
                         // of the source column's type so that matched values have somewhere to go.
@@ -86,15 +86,15 @@ namespace PririTia
                         {
                             if (sourceType == 1)
                             {
-                                AexkgX(targetIndex, new string[Ae8kk0kq]);
+                                SetColumn(targetIndex, new string[RowCount]);
                             }
                             else if (sourceType == 2)
                             {
-                                AexkgX(targetIndex, new Nullable<double>[Ae8kk0kq]);
+                                SetColumn(targetIndex, new Nullable<double>[RowCount]);
                             }
                             else if (sourceType == 3)
                             {
-                                AexkgX(targetIndex, new Nullable<DateTime>[Ae8kk0kq]);
+                                SetColumn(targetIndex, new Nullable<DateTime>[RowCount]);
                             }
                         }
                     }
@@ -108,21 +108,21 @@ namespace PririTia
                     else
                     {
                         int targetType = ColumnTypeCodes[targetIndex];
-                        int sourceType = source.Ae0x2jyK(index);
+                        int sourceType = source.GetColumnType(index);
 
                         if (targetType == 0)
                         {
                             if (sourceType == 1)
                             {
-                                AexkgX(targetIndex, new string[Ae8kk0kq]);
+                                SetColumn(targetIndex, new string[RowCount]);
                             }
                             else if (sourceType == 2)
                             {
-                                AexkgX(targetIndex, new Nullable<double>[Ae8kk0kq]);
+                                SetColumn(targetIndex, new Nullable<double>[RowCount]);
                             }
                             else if (sourceType == 3)
                             {
-                                AexkgX(targetIndex, new Nullable<DateTime>[Ae8kk0kq]);
+                                SetColumn(targetIndex, new Nullable<DateTime>[RowCount]);
                             }
                         }
 
@@ -138,20 +138,20 @@ namespace PririTia
                 }
             }
 
-            int sourceColumnCount = source.Ae6j8b7wY.Count;
+            int sourceColumnCount = source.ColumnNames.Count;
             int keyCount = keyColumns.Count;
             // One hash per row and key. A null key cell leaves the default 0, so blank keys on
             // both sides match each other.
-            int[,] targetKeyHashes = new int[Ae8kk0kq, keyCount];
+            int[,] targetKeyHashes = new int[RowCount, keyCount];
             int[] targetKeyColumns = new int[keyCount];
 
             for (int keyIndex = 0; keyIndex < keyCount; keyIndex++)
             {
                 int columnIndex = -1;
 
-                foreach (int index in Ae6j8b7wY.Keys)
+                foreach (int index in ColumnNames.Keys)
                 {
-                    if (keyColumns[keyIndex].Equals(Ae6j8b7wY[index]))
+                    if (keyColumns[keyIndex].Equals(ColumnNames[index]))
                     {
                         columnIndex = index;
                         break;
@@ -222,7 +222,7 @@ namespace PririTia
 
             // The key hashes for a row are folded into one value in key order. HashCode is seeded
             // per process, so these values are only comparable within a single run.
-            for (int row = 0; row < Ae8kk0kq; row++)
+            for (int row = 0; row < RowCount; row++)
             {
                 HashCode rowHash = new HashCode();
 
@@ -249,7 +249,7 @@ namespace PririTia
                 }
             }
 
-            int sourceRowCount = source.Ae8kk0kq;
+            int sourceRowCount = source.RowCount;
             int sourceKeyCount = keyColumns.Count;
             int[,] sourceKeyHashes = new int[sourceRowCount, sourceKeyCount];
             int[] sourceKeyColumns = new int[sourceKeyCount];
@@ -274,12 +274,12 @@ namespace PririTia
 
                 if (columnIndex >= 0)
                 {
-                    columnType = source.Ae0x2jyK(columnIndex);
+                    columnType = source.GetColumnType(columnIndex);
                 }
 
                 if (columnType == 1)
                 {
-                    string[] values = source.Aex6jWQ(columnIndex);
+                    string[] values = source.GetTextColumn(columnIndex);
                     int length = values.Length;
 
                     for (int row = 0; row < length; row++)
@@ -294,7 +294,7 @@ namespace PririTia
                 }
                 else if (columnType == 2)
                 {
-                    Nullable<double>[] numbers = source.Aej6vW0j(columnIndex);
+                    Nullable<double>[] numbers = source.GetNumberColumn(columnIndex);
                     int length = numbers.Length;
 
                     for (int row = 0; row < length; row++)
@@ -307,7 +307,7 @@ namespace PririTia
                 }
                 else if (columnType == 3)
                 {
-                    Nullable<DateTime>[] dates = source.Aex4jYb(columnIndex);
+                    Nullable<DateTime>[] dates = source.GetDateColumn(columnIndex);
                     int length = dates.Length;
 
                     for (int row = 0; row < length; row++)
@@ -400,7 +400,7 @@ namespace PririTia
 
             // This assumes the column indexes run from 0 to Count-1 without gaps, since lookups
             // use the loop counter as the key.
-            for (int column = 0; column < Ae6j8b7wY.Count; column++)
+            for (int column = 0; column < ColumnNames.Count; column++)
             {
                 if (ColumnTypeCodes[column] == 1)
                 {
@@ -410,18 +410,18 @@ namespace PririTia
 
                     for (int sourceColumn = 0; sourceColumn < sourceColumnCount; sourceColumn++)
                     {
-                        if (source.AekJvb(sourceColumn) == Ae6j8b7wY[column])
+                        if (source.GetColumnLabel(sourceColumn) == ColumnNames[column])
                         {
-                            if (source.Ae0x2jyK(sourceColumn) == 1)
+                            if (source.GetColumnType(sourceColumn) == 1)
                             {
-                                sourceValues = source.Aex6jWQ(sourceColumn);
+                                sourceValues = source.GetTextColumn(sourceColumn);
                             }
                             else
                             {
-                                // When the source column has another type, AejWzX supplies values
+                                // When the source column has another type, ColumnAsText supplies values
                                 // matching this column's type so that indexing by source row still
                                 // works.
-                                sourceValues = source.AejWzX(sourceColumn);
+                                sourceValues = source.ColumnAsText(sourceColumn);
                             }
 
                             found = true;
@@ -429,7 +429,7 @@ namespace PririTia
                         }
                     }
 
-                    int rowCount = Ae8kk0kq;
+                    int rowCount = RowCount;
 
                     if (appendUnmatched)
                     {
@@ -441,7 +441,7 @@ namespace PririTia
                     string[] columnValues = new string[rowCount];
                     int position = 0;
 
-                    for (int row = 0; row < Ae8kk0kq; row++)
+                    for (int row = 0; row < RowCount; row++)
                     {
                         string value = null;
 
@@ -504,7 +504,7 @@ namespace PririTia
                         }
                     }
 
-                    result.addColumn(columnValues, Ae6j8b7wY[column]);
+                    result.addColumn(columnValues, ColumnNames[column]);
                 }
                 else if (ColumnTypeCodes[column] == 2)
                 {
@@ -514,15 +514,15 @@ namespace PririTia
 
                     for (int sourceColumn = 0; sourceColumn < sourceColumnCount; sourceColumn++)
                     {
-                        if (source.AekJvb(sourceColumn) == Ae6j8b7wY[column])
+                        if (source.GetColumnLabel(sourceColumn) == ColumnNames[column])
                         {
-                            if (source.Ae0x2jyK(sourceColumn) == 2)
+                            if (source.GetColumnType(sourceColumn) == 2)
                             {
-                                sourceValues = source.Aej6vW0j(sourceColumn);
+                                sourceValues = source.GetNumberColumn(sourceColumn);
                             }
                             else
                             {
-                                sourceValues = source.AeJQ2ww(sourceColumn);
+                                sourceValues = source.ColumnAsNumbers(sourceColumn);
                             }
 
                             found = true;
@@ -530,7 +530,7 @@ namespace PririTia
                         }
                     }
 
-                    int rowCount = Ae8kk0kq;
+                    int rowCount = RowCount;
 
                     if (appendUnmatched)
                     {
@@ -540,7 +540,7 @@ namespace PririTia
                     Nullable<double>[] columnValues = new Nullable<double>[rowCount];
                     int position = 0;
 
-                    for (int row = 0; row < Ae8kk0kq; row++)
+                    for (int row = 0; row < RowCount; row++)
                     {
                         Nullable<double> value = new Nullable<double>();
 
@@ -596,7 +596,7 @@ namespace PririTia
                         }
                     }
 
-                    result.addColumn(columnValues, Ae6j8b7wY[column]);
+                    result.addColumn(columnValues, ColumnNames[column]);
                 }
                 else if (ColumnTypeCodes[column] == 3)
                 {
@@ -606,15 +606,15 @@ namespace PririTia
 
                     for (int sourceColumn = 0; sourceColumn < sourceColumnCount; sourceColumn++)
                     {
-                        if (source.AekJvb(sourceColumn) == Ae6j8b7wY[column])
+                        if (source.GetColumnLabel(sourceColumn) == ColumnNames[column])
                         {
-                            if (source.Ae0x2jyK(sourceColumn) == 3)
+                            if (source.GetColumnType(sourceColumn) == 3)
                             {
-                                sourceValues = source.Aex4jYb(sourceColumn);
+                                sourceValues = source.GetDateColumn(sourceColumn);
                             }
                             else
                             {
-                                sourceValues = source.Ae3j1w4z8j(sourceColumn);
+                                sourceValues = source.ColumnAsDates(sourceColumn);
                             }
 
                             found = true;
@@ -622,7 +622,7 @@ namespace PririTia
                         }
                     }
 
-                    int rowCount = Ae8kk0kq;
+                    int rowCount = RowCount;
 
                     if (appendUnmatched)
                     {
@@ -632,7 +632,7 @@ namespace PririTia
                     Nullable<DateTime>[] columnValues = new Nullable<DateTime>[rowCount];
                     int position = 0;
 
-                    for (int row = 0; row < Ae8kk0kq; row++)
+                    for (int row = 0; row < RowCount; row++)
                     {
                         Nullable<DateTime> value = new Nullable<DateTime>();
 
@@ -688,7 +688,7 @@ namespace PririTia
                         }
                     }
 
-                    result.addColumn(columnValues, Ae6j8b7wY[column]);
+                    result.addColumn(columnValues, ColumnNames[column]);
                 }
             }
 
@@ -703,7 +703,7 @@ namespace PririTia
 
             if (addNewColumns)
             {
-                int totalRows = Ae8kk0kq;
+                int totalRows = RowCount;
 
                 if (appendUnmatched)
                 {
@@ -716,15 +716,15 @@ namespace PririTia
 
                 foreach (int extraColumn in extraColumns)
                 {
-                    int columnType = source.Ae0x2jyK(extraColumn);
+                    int columnType = source.GetColumnType(extraColumn);
 
                     if (columnType == 1)
                     {
-                        string[] sourceValues = source.Aex6jWQ(extraColumn);
+                        string[] sourceValues = source.GetTextColumn(extraColumn);
                         string[] columnValues = new string[totalRows];
                         int position = 0;
 
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             // An extra column has no target values, so matched rows start blank.
                             // Target rows with no match stay null.
@@ -780,15 +780,15 @@ namespace PririTia
                             }
                         }
 
-                        result.addColumn(columnValues, source.AekJvb(extraColumn));
+                        result.addColumn(columnValues, source.GetColumnLabel(extraColumn));
                     }
                     else if (columnType == 2)
                     {
-                        Nullable<double>[] sourceValues = source.Aej6vW0j(extraColumn);
+                        Nullable<double>[] sourceValues = source.GetNumberColumn(extraColumn);
                         Nullable<double>[] columnValues = new Nullable<double>[totalRows];
                         int position = 0;
 
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             Nullable<double> value = new Nullable<double>();
 
@@ -839,15 +839,15 @@ namespace PririTia
                             }
                         }
 
-                        result.addColumn(columnValues, source.AekJvb(extraColumn));
+                        result.addColumn(columnValues, source.GetColumnLabel(extraColumn));
                     }
                     else if (columnType == 3)
                     {
-                        Nullable<DateTime>[] sourceValues = source.Aex4jYb(extraColumn);
+                        Nullable<DateTime>[] sourceValues = source.GetDateColumn(extraColumn);
                         Nullable<DateTime>[] columnValues = new Nullable<DateTime>[totalRows];
                         int position = 0;
 
-                        for (int row = 0; row < Ae8kk0kq; row++)
+                        for (int row = 0; row < RowCount; row++)
                         {
                             Nullable<DateTime> value = new Nullable<DateTime>();
 
@@ -899,12 +899,12 @@ namespace PririTia
                             }
                         }
 
-                        result.addColumn(columnValues, source.AekJvb(extraColumn));
+                        result.addColumn(columnValues, source.GetColumnLabel(extraColumn));
                     }
                     else
                     {
                         // An untyped source column is added by name only, with no values.
-                        result.Ae0x3qyy(source.AekJvb(extraColumn));
+                        result.AddEmptyColumn(source.GetColumnLabel(extraColumn));
                     }
 
                     // Cancellation is checked after each extra column is added, so result keeps

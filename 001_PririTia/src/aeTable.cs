@@ -14,14 +14,14 @@ namespace PririTia
     {
         private const int TypeSampleRows = 200;
         public SortedDictionary<int, int> ColumnTypeCodes;
-        public SortedDictionary<int, string> Ae6j8b7wY;
+        public SortedDictionary<int, string> ColumnNames;
         public Dictionary<int, string[]> TextData;
         public Dictionary<int, double?[]> NumberData;
         public Dictionary<int, DateTime?[]> DateData;
         public Dictionary<int, string> ColumnFormulas;
         public List<string> Ae4kk3xY;
-        public string Aevvyy;
-        public int Ae8kk0kq;
+        public string Status;
+        public int RowCount;
 
         public aeTable()
         {
@@ -48,18 +48,18 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Resets every store to empty and the row count to 0. Aevvyy is not reset.
+        /// Resets every store to empty and the row count to 0. Status is not reset.
         /// </summary>
         public void Clear()
         {
             ColumnTypeCodes = new SortedDictionary<int, int>();
-            Ae6j8b7wY = new SortedDictionary<int, string>();
+            ColumnNames = new SortedDictionary<int, string>();
             TextData = new Dictionary<int, string[]>();
             NumberData = new Dictionary<int, double?[]>();
             DateData = new Dictionary<int, DateTime?[]>();
             ColumnFormulas = new Dictionary<int, string>();
             Ae4kk3xY = new List<string>();
-            Ae8kk0kq = 0;
+            RowCount = 0;
         }
 
         /// <summary>
@@ -70,13 +70,13 @@ namespace PririTia
         {
             return new object [8]{
                 ColumnTypeCodes,
-                Ae6j8b7wY,
+                ColumnNames,
                 TextData,
                 NumberData,
                 DateData,
                 ColumnFormulas,
                 Ae4kk3xY,
-                Aevvyy
+                Status
             };
         }
 
@@ -95,7 +95,7 @@ namespace PririTia
                 if (items.Length > 4)
                 {
                     ColumnTypeCodes = (SortedDictionary<int, int>)items[0];
-                    Ae6j8b7wY = (SortedDictionary<int, string>)items[1];
+                    ColumnNames = (SortedDictionary<int, string>)items[1];
                     TextData = (Dictionary<int, string[]>)items[2];
                     NumberData = (Dictionary<int, double?[]>)items[3];
                     DateData = (Dictionary<int, DateTime?[]>)items[4];
@@ -111,23 +111,23 @@ namespace PririTia
                     }
                     if (items.Length > 7 && items[7] != null)
                     {
-                        Aevvyy = (string)items[7];
+                        Status = (string)items[7];
                     }
 
 
                     // The row count is not stored in the array from objects(), so it is rebuilt
                     // here as the longest column of any kind. For example, text columns of 3 and 5
                     // rows with a number column of 4 rows give 5.
-                    Ae8kk0kq = 0;
+                    RowCount = 0;
 
 
                     List<int> textKeys = TextData.Keys.ToList();
 
                     foreach (int z in textKeys)
                     {
-                        if (Ae8kk0kq < ((string[])TextData[z]).Length)
+                        if (RowCount < ((string[])TextData[z]).Length)
                         {
-                            Ae8kk0kq = ((string[])TextData[z]).Length;
+                            RowCount = ((string[])TextData[z]).Length;
                         }
                     }
 
@@ -135,9 +135,9 @@ namespace PririTia
 
                     foreach (int a in numberKeys)
                     {
-                        if (Ae8kk0kq < ((double?[])NumberData[a]).Length)
+                        if (RowCount < ((double?[])NumberData[a]).Length)
                         {
-                            Ae8kk0kq = ((double?[])NumberData[a]).Length;
+                            RowCount = ((double?[])NumberData[a]).Length;
                         }
                     }
 
@@ -145,9 +145,9 @@ namespace PririTia
 
                     foreach (int b in dateKeys)
                     {
-                        if (Ae8kk0kq < ((DateTime?[])DateData[b]).Length)
+                        if (RowCount < ((DateTime?[])DateData[b]).Length)
                         {
-                            Ae8kk0kq = ((DateTime?[])DateData[b]).Length;
+                            RowCount = ((DateTime?[])DateData[b]).Length;
                         }
                     }
 
@@ -157,30 +157,30 @@ namespace PririTia
                     {
                         // Shorter columns are padded with nulls up to the row count, so every
                         // text, number and date column ends up the same length.
-                        if (Ae8kk0kq > ((string[])TextData[z]).Length)
+                        if (RowCount > ((string[])TextData[z]).Length)
                         {
                             string[] column = TextData[z];
-                            Array.Resize(ref column, Ae8kk0kq);
+                            Array.Resize(ref column, RowCount);
                             TextData[z] = column;
                         }
                     }
 
                     foreach (int a in numberKeys)
                     {
-                        if (Ae8kk0kq > ((double?[])NumberData[a]).Length)
+                        if (RowCount > ((double?[])NumberData[a]).Length)
                         {
                             double?[] column = NumberData[a];
-                            Array.Resize(ref column, Ae8kk0kq);
+                            Array.Resize(ref column, RowCount);
                             NumberData[a] = column;
                         }
                     }
 
                     foreach (int b in dateKeys)
                     {
-                        if (Ae8kk0kq > ((DateTime?[])DateData[b]).Length)
+                        if (RowCount > ((DateTime?[])DateData[b]).Length)
                         {
                             DateTime?[] column = DateData[b];
-                            Array.Resize(ref column, Ae8kk0kq);
+                            Array.Resize(ref column, RowCount);
                             DateData[b] = column;
                         }
                     }
@@ -392,45 +392,45 @@ namespace PririTia
         {
             // The new column takes the next position after the current count. This assumes
             // positions run 0..n-1 with no gaps. Add throws if that position is already used.
-            int pos = Ae6j8b7wY.Count;
+            int pos = ColumnNames.Count;
 
             ColumnTypeCodes.Add(pos, 1);
-            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             TextData.Add(pos, AeVG3qb);
 
-            // A length that differs from the current row count hands over to AeY3gY. Equal lengths
+            // A length that differs from the current row count hands over to PadToLongestColumn. Equal lengths
             // skip it.
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
-                AeY3gY();
+                PadToLongestColumn();
             }
         }
 
         public void addColumn(double?[] AeVG3qb, string Ae9v2jYY)
         {
-            int pos = Ae6j8b7wY.Count;
+            int pos = ColumnNames.Count;
 
             ColumnTypeCodes.Add(pos, 2);
-            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             NumberData.Add(pos, AeVG3qb);
 
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
-                AeY3gY();
+                PadToLongestColumn();
             }
         }
 
         public void addColumn(DateTime?[] AeVG3qb, string Ae9v2jYY)
         {
-            int pos = Ae6j8b7wY.Count;
+            int pos = ColumnNames.Count;
 
             ColumnTypeCodes.Add(pos, 3);
-            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             DateData.Add(pos, AeVG3qb);
 
-            if (AeVG3qb.Length != Ae8kk0kq)
+            if (AeVG3qb.Length != RowCount)
             {
-                AeY3gY();
+                PadToLongestColumn();
             }
         }
 
@@ -439,20 +439,20 @@ namespace PririTia
         /// </summary>
         public void AppendFormulaColumn(string formula, string name)
         {
-            int pos = Ae6j8b7wY.Count;
+            int pos = ColumnNames.Count;
             ColumnFormulas.Add(pos, formula);
             ColumnTypeCodes.Add(pos, 10);
-            Ae6j8b7wY.Add(pos, name?.Trim());
+            ColumnNames.Add(pos, name?.Trim());
         }
 
         /// <summary>
         /// Type 0 registers a name and a position with no data behind it. Readers return a
         /// null-filled array of the row count for it.
         /// </summary>
-        public void Ae0x3qyy(string Ae9v2jYY)
+        public void AddEmptyColumn(string Ae9v2jYY)
         {
-            int pos = Ae6j8b7wY.Count;
-            Ae6j8b7wY.Add(pos, Ae9v2jYY?.Trim());
+            int pos = ColumnNames.Count;
+            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
             ColumnTypeCodes.Add(pos, 0);
         }
 
@@ -460,7 +460,7 @@ namespace PririTia
         /// The indexer throws KeyNotFoundException when the position was never added. Old storage
         /// is removed only for types 1 to 3 before the column is re-added as text.
         /// </summary>
-        public void AexkgX(int AevG6gx, string[] AeVG3qb)
+        public void SetColumn(int AevG6gx, string[] AeVG3qb)
         {
             if (ColumnTypeCodes[AevG6gx] == 1)
             {
@@ -483,7 +483,7 @@ namespace PririTia
             ColumnTypeCodes[AevG6gx] = 1;
         }
 
-        public void AexkgX(int AevG6gx, double?[] AeVG3qb)
+        public void SetColumn(int AevG6gx, double?[] AeVG3qb)
         {
             if (ColumnTypeCodes[AevG6gx] == 1)
             {
@@ -504,7 +504,7 @@ namespace PririTia
             ColumnTypeCodes[AevG6gx] = 2;
         }
 
-        public void AexkgX(int AevG6gx, DateTime?[] AeVG3qb)
+        public void SetColumn(int AevG6gx, DateTime?[] AeVG3qb)
         {
             if (ColumnTypeCodes[AevG6gx] == 1)
             {
@@ -525,9 +525,9 @@ namespace PririTia
             ColumnTypeCodes[AevG6gx] = 3;
         }
 
-        public string AekJvb(int AevG6gx)
+        public string GetColumnLabel(int AevG6gx)
         {
-            if (Ae6j8b7wY.TryGetValue(AevG6gx, out string name))
+            if (ColumnNames.TryGetValue(AevG6gx, out string name))
             {
                 return name;
             }
@@ -535,7 +535,7 @@ namespace PririTia
             return null;
         }
 
-        public int Ae0x2jyK(int AevG6gx)
+        public int GetColumnType(int AevG6gx)
         {
             if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType))
             {
@@ -545,7 +545,7 @@ namespace PririTia
             return 0;
         }
 
-        public string[] Aex6jWQ(int AevG6gx)
+        public string[] GetTextColumn(int AevG6gx)
         {
             if (TextData.TryGetValue(AevG6gx, out string[] values))
             {
@@ -554,19 +554,19 @@ namespace PririTia
 
             // The fallback is a new null-filled array sized to the row count. It is not stored, so
             // writing into it does not change the table.
-            return new string[Ae8kk0kq];
+            return new string[RowCount];
         }
 
         /// <summary>
         /// Unknown positions give nulls instead of throwing. Numbers and dates are turned into
         /// strings, while text columns return the stored array itself.
         /// </summary>
-        public string[] AejWzX(int AevG6gx)
+        public string[] ColumnAsText(int AevG6gx)
         {
             string[] result;
             if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType) == false)
             {
-                return new string[Ae8kk0kq];
+                return new string[RowCount];
             }
 
             if (columnType == 1)
@@ -575,7 +575,7 @@ namespace PririTia
                 {
                     return result;
                 }
-                return new string[Ae8kk0kq];
+                return new string[RowCount];
             }
             else if (columnType == 2)
             {
@@ -609,18 +609,18 @@ namespace PririTia
             }
             else
             {
-                result = new string[Ae8kk0kq];
+                result = new string[RowCount];
             }
 
             return result;
         }
 
-        public string[] AejWzX(int AevG6gx, string Ae6k9jz4k)
+        public string[] ColumnAsText(int AevG6gx, string Ae6k9jz4k)
         {
             string[] result;
             if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType) == false)
             {
-                return new string[Ae8kk0kq];
+                return new string[RowCount];
             }
 
             if (columnType == 1)
@@ -629,7 +629,7 @@ namespace PririTia
                 {
                     return result;
                 }
-                return new string[Ae8kk0kq];
+                return new string[RowCount];
             }
             else if (columnType == 2)
             {
@@ -660,27 +660,27 @@ namespace PririTia
             }
             else
             {
-                result = new string[Ae8kk0kq];
+                result = new string[RowCount];
             }
 
             return result;
         }
 
-        public double?[] Aej6vW0j(int AevG6gx)
+        public double?[] GetNumberColumn(int AevG6gx)
         {
             if (NumberData.TryGetValue(AevG6gx, out double?[] values))
             {
                 return values;
             }
 
-            return new double?[Ae8kk0kq];
+            return new double?[RowCount];
         }
 
         /// <summary>
-        /// Here the indexer throws for an unknown position, unlike AejWzX. Type 2 returns the
+        /// Here the indexer throws for an unknown position, unlike ColumnAsText. Type 2 returns the
         /// stored array itself, so changes to it reach the table.
         /// </summary>
-        public double?[] AeJQ2ww(int AevG6gx)
+        public double?[] ColumnAsNumbers(int AevG6gx)
         {
             double?[] result;
             if (ColumnTypeCodes[AevG6gx] == 1)
@@ -758,7 +758,7 @@ namespace PririTia
             }
             else
             {
-                result = new double?[Ae8kk0kq];
+                result = new double?[RowCount];
                 return result;
             }
 
@@ -766,7 +766,7 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Same conversion as AeJQ2ww, but parses with the invariant culture, so "1,234.5" reads as
+        /// Same conversion as ColumnAsNumbers, but parses with the invariant culture, so "1,234.5" reads as
         /// 1234.5 on every machine.
         /// </summary>
         public double?[] Ae0ywW(int AevG6gx)
@@ -843,7 +843,7 @@ namespace PririTia
             }
             else
             {
-                result = new double?[Ae8kk0kq];
+                result = new double?[RowCount];
                 return result;
             }
 
@@ -915,9 +915,9 @@ namespace PririTia
                     }
                     return result;
                 }
-                // The fallback here is sized to the row count, while AeJQ2ww and Ae0ywW return an
+                // The fallback here is sized to the row count, while ColumnAsNumbers and Ae0ywW return an
                 // empty array in the same case.
-                return new double?[Ae8kk0kq];
+                return new double?[RowCount];
             }
             else if (ColumnTypeCodes[AevG6gx] == 3)
             {
@@ -937,28 +937,28 @@ namespace PririTia
             }
             else
             {
-                result = new double?[Ae8kk0kq];
+                result = new double?[RowCount];
                 return result;
             }
 
             return result;
         }
 
-        public DateTime?[] Aex4jYb(int AevG6gx)
+        public DateTime?[] GetDateColumn(int AevG6gx)
         {
             if (DateData.TryGetValue(AevG6gx, out DateTime?[] dates))
             {
                 return dates;
             }
 
-            return new DateTime?[Ae8kk0kq];
+            return new DateTime?[RowCount];
         }
 
         /// <summary>
         /// Converts any column to dates. Text is parsed with the current culture, numbers are read
         /// as spreadsheet serials, and date columns return the stored array.
         /// </summary>
-        public DateTime?[] Ae3j1w4z8j(int AevG6gx)
+        public DateTime?[] ColumnAsDates(int AevG6gx)
         {
             DateTime?[] result;
             if (ColumnTypeCodes[AevG6gx] == 1)
@@ -1009,11 +1009,11 @@ namespace PririTia
                     {
                         return result;
                     }
-                    return new DateTime?[Ae8kk0kq];
+                    return new DateTime?[RowCount];
                 }
                 else
                 {
-                    result = new DateTime?[Ae8kk0kq];
+                    result = new DateTime?[RowCount];
                     return result;
                 }
             }
@@ -1025,17 +1025,17 @@ namespace PririTia
         /// Inserts a text column at the given position and moves every column at or after it up by
         /// one.
         /// </summary>
-        public void AexBzK(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
+        public void InsertColumn(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
         {
             //make  way for our new column
-            for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
+            for (int z = ColumnNames.Count; z > AevG6gx; z--)
             {
                 if (ColumnTypeCodes[z - 1] == 1)
                 {
                     TextData.Add(z, TextData[z - 1]);
                     TextData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 1);
                 }
@@ -1044,8 +1044,8 @@ namespace PririTia
                 {
                     NumberData.Add(z, NumberData[z - 1]);
                     NumberData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 2);
                 }
@@ -1054,8 +1054,8 @@ namespace PririTia
                 {
                     DateData.Add(z, DateData[z - 1]);
                     DateData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 3);
                 }
@@ -1064,15 +1064,15 @@ namespace PririTia
                 {
                     ColumnFormulas.Add(z, ColumnFormulas[z - 1]);
                     ColumnFormulas.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 10);
                 }
                 else
                 {
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 0);
                 }
@@ -1082,24 +1082,24 @@ namespace PririTia
             // The row count is not checked or changed here, unlike addColumn.
             TextData.Add(AevG6gx, AeVG3qb);
             // The name is stored as given. It is not trimmed the way addColumn trims it.
-            Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
+            ColumnNames.Add(AevG6gx, Ae9v2jYY);
             ColumnTypeCodes.Add(AevG6gx, 1);
         }
 
         /// <summary>
         /// Same shifting as the text overload. Only the store for the new column differs.
         /// </summary>
-        public void AexBzK(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
+        public void InsertColumn(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
         {
             //make  way for our new column
-            for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
+            for (int z = ColumnNames.Count; z > AevG6gx; z--)
             {
                 if (ColumnTypeCodes[z - 1] == 1)
                 {
                     TextData.Add(z, TextData[z - 1]);
                     TextData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 1);
                 }
@@ -1108,8 +1108,8 @@ namespace PririTia
                 {
                     NumberData.Add(z, NumberData[z - 1]);
                     NumberData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 2);
                 }
@@ -1118,8 +1118,8 @@ namespace PririTia
                 {
                     DateData.Add(z, DateData[z - 1]);
                     DateData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 3);
                 }
@@ -1128,39 +1128,39 @@ namespace PririTia
                 {
                     ColumnFormulas.Add(z, ColumnFormulas[z - 1]);
                     ColumnFormulas.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 10);
                 }
                 else
                 {
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 0);
                 }
             }
 
             NumberData.Add(AevG6gx, AeVG3qb);
-            Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
+            ColumnNames.Add(AevG6gx, Ae9v2jYY);
             ColumnTypeCodes.Add(AevG6gx, 2);
         }
 
         /// <summary>
         /// Same shifting as the text overload. Only the store for the new column differs.
         /// </summary>
-        public void AexBzK(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
+        public void InsertColumn(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
         {
             //make  way for our new column
-            for (int z = Ae6j8b7wY.Count; z > AevG6gx; z--)
+            for (int z = ColumnNames.Count; z > AevG6gx; z--)
             {
                 if (ColumnTypeCodes[z - 1] == 1)
                 {
                     TextData.Add(z, TextData[z - 1]);
                     TextData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 1);
                 }
@@ -1169,8 +1169,8 @@ namespace PririTia
                 {
                     NumberData.Add(z, NumberData[z - 1]);
                     NumberData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 2);
                 }
@@ -1179,8 +1179,8 @@ namespace PririTia
                 {
                     DateData.Add(z, DateData[z - 1]);
                     DateData.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 3);
                 }
@@ -1189,22 +1189,22 @@ namespace PririTia
                 {
                     ColumnFormulas.Add(z, ColumnFormulas[z - 1]);
                     ColumnFormulas.Remove(z - 1);
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 10);
                 }
                 else
                 {
-                    Ae6j8b7wY.Add(z, Ae6j8b7wY[z - 1]);
-                    Ae6j8b7wY.Remove(z - 1);
+                    ColumnNames.Add(z, ColumnNames[z - 1]);
+                    ColumnNames.Remove(z - 1);
                     ColumnTypeCodes.Remove(z - 1);
                     ColumnTypeCodes.Add(z, 0);
                 }
             }
 
             DateData.Add(AevG6gx, AeVG3qb);
-            Ae6j8b7wY.Add(AevG6gx, Ae9v2jYY);
+            ColumnNames.Add(AevG6gx, Ae9v2jYY);
             ColumnTypeCodes.Add(AevG6gx, 3);
         }
     }

@@ -28,7 +28,7 @@ namespace PririTia
             SortedList<int, List<int>> matchedRows = new();
             // A table with no rows whose only column name is empty is treated as a blank
             // placeholder, and that column is cleared before key columns are added.
-            if (Ae8kk0kq == 0 && Ae6j8b7wY.Count == 1 && Ae6j8b7wY[0] == string.Empty)
+            if (RowCount == 0 && ColumnNames.Count == 1 && ColumnNames[0] == string.Empty)
             {
                 RemoveColumn(0);
             }
@@ -38,9 +38,9 @@ namespace PririTia
             for (int i = 0; i < keyColumns.Count; i++)
             {
                 int columnIndex = -1;
-                foreach (int key in Ae6j8b7wY.Keys)
+                foreach (int key in ColumnNames.Keys)
                 {
-                    if (keyColumns[i].Equals(Ae6j8b7wY[key]))
+                    if (keyColumns[i].Equals(ColumnNames[key]))
                     {
                         columnIndex = key;
                         break;
@@ -48,17 +48,17 @@ namespace PririTia
                 }
                 if (columnIndex < 0)
                 {
-                    Ae0x3qyy(keyColumns[i]);
+                    AddEmptyColumn(keyColumns[i]);
                 }
             }
-            foreach (int key in Ae6j8b7wY.Keys)
+            foreach (int key in ColumnNames.Keys)
             {
-                string columnName = Ae6j8b7wY[key];
+                string columnName = ColumnNames[key];
                 // TryAdd keeps the first key for a duplicated column name, so later columns with
                 // the same name are never looked up by name.
                 columnIndexByName.TryAdd(columnName, key);
             }
-            SortedDictionary<int, string> sourceNames = sourceTable.Ae6j8b7wY;
+            SortedDictionary<int, string> sourceNames = sourceTable.ColumnNames;
             List<int> mismatchedColumns = new();
             foreach (int sourceKey in sourceNames.Keys)
             {
@@ -70,14 +70,14 @@ namespace PririTia
                     if (columnIndexByName.TryGetValue(sourceName, out keyIndex))
                     {
                         int ownType = ColumnTypeCodes[keyIndex];
-                        int sourceType = sourceTable.Ae0x2jyK(sourceKey);
+                        int sourceType = sourceTable.GetColumnType(sourceKey);
                         // A column with type 0 takes on the source column's type, with an empty
                         // array sized to this table's row count.
                         if (ownType == 0)
                         {
-                            if (sourceType == 1) AexkgX(keyIndex, new string[Ae8kk0kq]);
-                            else if (sourceType == 2) AexkgX(keyIndex, new double?[Ae8kk0kq]);
-                            else if (sourceType == 3) AexkgX(keyIndex, new DateTime?[Ae8kk0kq]);
+                            if (sourceType == 1) SetColumn(keyIndex, new string[RowCount]);
+                            else if (sourceType == 2) SetColumn(keyIndex, new double?[RowCount]);
+                            else if (sourceType == 3) SetColumn(keyIndex, new DateTime?[RowCount]);
                         }
                     }
                 }
@@ -87,12 +87,12 @@ namespace PririTia
                     if (columnIndexByName.TryGetValue(sourceName, out valueIndex))
                     {
                         int ownType = ColumnTypeCodes[valueIndex];
-                        int sourceType = sourceTable.Ae0x2jyK(sourceKey);
+                        int sourceType = sourceTable.GetColumnType(sourceKey);
                         if (ownType == 0)
                         {
-                            if (sourceType == 1) AexkgX(valueIndex, new string[Ae8kk0kq]);
-                            else if (sourceType == 2) AexkgX(valueIndex, new double?[Ae8kk0kq]);
-                            else if (sourceType == 3) AexkgX(valueIndex, new DateTime?[Ae8kk0kq]);
+                            if (sourceType == 1) SetColumn(valueIndex, new string[RowCount]);
+                            else if (sourceType == 2) SetColumn(valueIndex, new double?[RowCount]);
+                            else if (sourceType == 3) SetColumn(valueIndex, new DateTime?[RowCount]);
                         }
                         // Columns whose types differ from the source, or that exist only in the
                         // source, are collected here. The list is not read again in this method.
@@ -102,13 +102,13 @@ namespace PririTia
                 }
             }
 
-            int sourceColumnCount = sourceTable.Ae6j8b7wY.Count;
+            int sourceColumnCount = sourceTable.ColumnNames.Count;
             // With no key columns, rows are paired by position up to the shorter table. For
             // example, 10 rows here and 7 in the source pair rows 0 to 6 only.
             if (keyColumns.Count == 0)
             {
-                int rowCount = Ae8kk0kq;
-                if (sourceTable.Ae8kk0kq < rowCount) rowCount = sourceTable.Ae8kk0kq;
+                int rowCount = RowCount;
+                if (sourceTable.RowCount < rowCount) rowCount = sourceTable.RowCount;
                 for (int i = 0; i < rowCount; i++)
                 {
                     List<int> rows = new();
@@ -121,14 +121,14 @@ namespace PririTia
                 int keyCount = keyColumns.Count;
                 // Each cell holds one key value's hash. Null key values and key columns without
                 // data stay 0, so they hash the same as each other.
-                int[,] keyHashes = new int[Ae8kk0kq, keyCount];
+                int[,] keyHashes = new int[RowCount, keyCount];
                 int[] keyIndex = new int[keyCount];
                 for (int i = 0; i < keyCount; i++)
                 {
                     int columnIndex = -1;
-                    foreach (int key in Ae6j8b7wY.Keys)
+                    foreach (int key in ColumnNames.Keys)
                     {
-                        if (keyColumns[i].Equals(Ae6j8b7wY[key]))
+                        if (keyColumns[i].Equals(ColumnNames[key]))
                         {
                             columnIndex = key;
                             break;
@@ -198,7 +198,7 @@ namespace PririTia
                 // Rows are grouped by a combined hash of all their key hashes, taken in keyColumns
                 // order. Rows whose keys collide on this hash fall into the same group, and key
                 // values are compared again when source rows are paired.
-                for (int i = 0; i < Ae8kk0kq; i++)
+                for (int i = 0; i < RowCount; i++)
                 {
                     HashCode rowHash = new();
                     for (int j = 0; j < keyCount; j++)
@@ -221,7 +221,7 @@ namespace PririTia
                         rowsByKeyHash.Add(hash, newRows);
                     }
                 }
-                int sourceRowCount = sourceTable.Ae8kk0kq;
+                int sourceRowCount = sourceTable.RowCount;
                 int sourceKeyCount = keyColumns.Count;
                 // Source key hashes are built the same way, with the same column order and
                 // normalisation, so equal keys give equal combined hashes.
@@ -243,10 +243,10 @@ namespace PririTia
                     // rows then match only rows here whose key is null or whose key column has no
                     // data.
                     sourceKeyIndex[i] = sourceColumn;
-                    if (sourceColumn >= 0) sourceType = sourceTable.Ae0x2jyK(sourceColumn);
+                    if (sourceColumn >= 0) sourceType = sourceTable.GetColumnType(sourceColumn);
                     if (sourceType == 1)
                     {
-                        string[] texts = sourceTable.Aex6jWQ(sourceColumn);
+                        string[] texts = sourceTable.GetTextColumn(sourceColumn);
                         for (int j = 0; j < texts.Length; j++)
                         {
                             string text = texts[j];
@@ -258,7 +258,7 @@ namespace PririTia
                     }
                     else if (sourceType == 2)
                     {
-                        double?[] numbers = sourceTable.Aej6vW0j(sourceColumn);
+                        double?[] numbers = sourceTable.GetNumberColumn(sourceColumn);
                         for (int j = 0; j < numbers.Length; j++)
                         {
                             double? number = numbers[j];
@@ -270,7 +270,7 @@ namespace PririTia
                     }
                     else if (sourceType == 3)
                     {
-                        DateTime?[] dates = sourceTable.Aex4jYb(sourceColumn);
+                        DateTime?[] dates = sourceTable.GetDateColumn(sourceColumn);
                         for (int j = 0; j < dates.Length; j++)
                         {
                             DateTime? date = dates[j];
@@ -322,13 +322,13 @@ namespace PririTia
 
             // Columns are read by position 0..Count-1, which assumes the column keys are
             // contiguous from 0.
-            for (int j = 0; j < Ae6j8b7wY.Count; j++)
+            for (int j = 0; j < ColumnNames.Count; j++)
             {
                 if (ColumnTypeCodes[j] == 1)
                 {
                     string[] texts = TextData[j];
                     // Text columns, key columns among them, are copied to the result unchanged.
-                    resultTable.addColumn(texts, Ae6j8b7wY[j]);
+                    resultTable.addColumn(texts, ColumnNames[j]);
                 }
                 else if (ColumnTypeCodes[j] == 2)
                 {
@@ -336,13 +336,13 @@ namespace PririTia
                     bool sourceFound = false;
                     double?[] sourceValues = null;
                     // The source column is matched by name. A non-numeric source column is read
-                    // through AeJQ2ww instead of Aej6vW0j.
+                    // through ColumnAsNumbers instead of GetNumberColumn.
                     for (int i = 0; i < sourceColumnCount; i++)
                     {
-                        if (sourceTable.AekJvb(i) == Ae6j8b7wY[j])
+                        if (sourceTable.GetColumnLabel(i) == ColumnNames[j])
                         {
-                            if (sourceTable.Ae0x2jyK(i) == 2) sourceValues = sourceTable.Aej6vW0j(i);
-                            else sourceValues = sourceTable.AeJQ2ww(i);
+                            if (sourceTable.GetColumnType(i) == 2) sourceValues = sourceTable.GetNumberColumn(i);
+                            else sourceValues = sourceTable.ColumnAsNumbers(i);
                             sourceFound = true; break;
                         }
                     }
@@ -350,14 +350,14 @@ namespace PririTia
                     // any source lookup.
                     if (arithmeticOperation == Strings.Tables.None)
                     {
-                        resultTable.addColumn(values, Ae6j8b7wY[j]);
+                        resultTable.addColumn(values, ColumnNames[j]);
                     }
                     else
                     {
-                        double?[] results = new double?[Ae8kk0kq];
+                        double?[] results = new double?[RowCount];
                         if (arithmeticOperation.Equals(Strings.Tables.ArithmeticSubtract, StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 // GetValueOrDefault turns a null on either side into 0 before
                                 // subtracting. For example, 5 minus a missing source value gives
@@ -377,7 +377,7 @@ namespace PririTia
                         }
                         else if (arithmeticOperation.Equals(Strings.Tables.ArithmeticPercentChange, StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? current = values[i];
                                 List<int> matches;
@@ -398,7 +398,7 @@ namespace PririTia
                         }
                         else if (arithmeticOperation.Equals(Strings.Tables.ArithmeticPercentDifference, StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? current = values[i];
                                 List<int> matches;
@@ -417,7 +417,7 @@ namespace PririTia
                         }
                         else if (arithmeticOperation.Equals(Strings.Tables.ArithmeticDivide, StringComparison.OrdinalIgnoreCase))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? current = values[i];
                                 List<int> matches;
@@ -436,7 +436,7 @@ namespace PririTia
                         }
                         // Unmatched rows, null current values and a missing source column all
                         // leave null entries in the results.
-                        resultTable.addColumn(results, Ae6j8b7wY[j]);
+                        resultTable.addColumn(results, ColumnNames[j]);
                     }
                 }
                 else if (ColumnTypeCodes[j] == 3)
@@ -446,28 +446,28 @@ namespace PririTia
                     DateTime?[] sourceDates = null;
                     for (int i = 0; i < sourceColumnCount; i++)
                     {
-                        if (sourceTable.AekJvb(i) == Ae6j8b7wY[j])
+                        if (sourceTable.GetColumnLabel(i) == ColumnNames[j])
                         {
-                            // A source column that is not a date column is read through Ae3j1w4z8j
+                            // A source column that is not a date column is read through ColumnAsDates
                             // so it can still be subtracted as a date.
-                            if (sourceTable.Ae0x2jyK(i) == 3) sourceDates = sourceTable.Aex4jYb(i);
-                            else sourceDates = sourceTable.Ae3j1w4z8j(i);
+                            if (sourceTable.GetColumnType(i) == 3) sourceDates = sourceTable.GetDateColumn(i);
+                            else sourceDates = sourceTable.ColumnAsDates(i);
                             sourceFound = true; break;
                         }
                     }
                     if (timeOperation == Strings.Tables.None)
                     {
-                        resultTable.addColumn(dates, Ae6j8b7wY[j]);
+                        resultTable.addColumn(dates, ColumnNames[j]);
                     }
                     else
                     {
-                        double?[] elapsed = new double?[Ae8kk0kq];
+                        double?[] elapsed = new double?[RowCount];
                         // The unit is chosen by substring, and the branches are checked in order:
                         // seconds, minutes, hours, days. If timeOperation contains none of them,
                         // the whole column stays null.
                         if (timeOperation.Contains(Strings.Tables.AtimeSeconds))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? result = null;
                                 DateTime? current = dates[i];
@@ -493,7 +493,7 @@ namespace PririTia
                         }
                         else if (timeOperation.Contains(Strings.Tables.AtimeMinutes))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? result = null;
                                 DateTime? current = dates[i];
@@ -516,7 +516,7 @@ namespace PririTia
                         }
                         else if (timeOperation.Contains(Strings.Tables.AtimeHours))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? result = null;
                                 DateTime? current = dates[i];
@@ -539,7 +539,7 @@ namespace PririTia
                         }
                         else if (timeOperation.Contains(Strings.Tables.AtimeDays))
                         {
-                            for (int i = 0; i < Ae8kk0kq; i++)
+                            for (int i = 0; i < RowCount; i++)
                             {
                                 double? result = null;
                                 DateTime? current = dates[i];
@@ -561,14 +561,14 @@ namespace PririTia
                                 elapsed[i] = result;
                             }
                         }
-                        resultTable.addColumn(elapsed, Ae6j8b7wY[j]);
+                        resultTable.addColumn(elapsed, ColumnNames[j]);
                     }
                 }
                 else
                 {
                     // Columns of any other type, including type 0, are added to the result by name
                     // only, with no data.
-                    resultTable.Ae0x3qyy(Ae6j8b7wY[j]);
+                    resultTable.AddEmptyColumn(ColumnNames[j]);
                 }
                 // Cancellation is checked once per column, so any columns already added stay in
                 // resultTable.

@@ -155,9 +155,9 @@ namespace PririTia.Tests
             table.Aej6qbY(1, "tcul:de-DE ~ German (Germany)~ tfmt:N1");
             table.AeJ2qBw(2, "tnum");
 
-            Assert.Equal(new[] { "AB", "CD" }, table.AejWzX(0));
-            Assert.Equal(new[] { "1.234,5", "2,0" }, table.AejWzX(1));
-            Assert.Equal(new double?[] { 12.5, null }, table.AeJQ2ww(2));
+            Assert.Equal(new[] { "AB", "CD" }, table.ColumnAsText(0));
+            Assert.Equal(new[] { "1.234,5", "2,0" }, table.ColumnAsText(1));
+            Assert.Equal(new double?[] { 12.5, null }, table.ColumnAsNumbers(2));
         }
 
         /// <summary>A sheet the workbook does not have reads as null, which the callers report.</summary>
@@ -171,7 +171,7 @@ namespace PririTia.Tests
             WorkbookModel model = Model(workbook);
 
             Assert.Null(await model.AeqXXy("Dtaa", null, null, false, false, Cts));
-            Assert.Equal(2, (await model.AeqXXy("data", "A1", null, false, false, Cts)).Ae8kk0kq);
+            Assert.Equal(2, (await model.AeqXXy("data", "A1", null, false, false, Cts)).RowCount);
         }
 
         /// <summary>A read without headers (GetRangeBounds's current region) counts a row filled only in its last column, and stops at a start cell's own block in the last used row.</summary>
@@ -187,8 +187,8 @@ namespace PririTia.Tests
             aeTable block = await model.AeqXXy("Data", "B1", null, true, false, Cts);
             aeTable lastRow = await model.AeqXXy("Data", "A2", null, true, false, Cts);
 
-            Assert.Equal(2, block.Ae8kk0kq);
-            Assert.Single(lastRow.Ae6j8b7wY);
+            Assert.Equal(2, block.RowCount);
+            Assert.Single(lastRow.ColumnNames);
         }
 
         /// <summary>
@@ -244,8 +244,8 @@ namespace PririTia.Tests
 
             aeTable table = await RunStep("ChangeColumnTypesStepAsync", text, ("tedits", "x Weight =>tround tdp:1"));
 
-            Assert.Equal(2, table.Ae0x2jyK(0));
-            Assert.Equal(new double?[] { 12.3, 5.1 }, table.AeJQ2ww(0));
+            Assert.Equal(2, table.GetColumnType(0));
+            Assert.Equal(new double?[] { 12.3, 5.1 }, table.ColumnAsNumbers(0));
         }
 
         /// <summary>
@@ -260,8 +260,8 @@ namespace PririTia.Tests
             aeTable q3 = await RunStep("AexvXy", Numbers(), ("taxis", "trow"), ("tfunction", "tq3"));
             aeTable start = await RunStep("AexvXy", Numbers(), ("taxis", "trow"), ("tpos", "tleft"), ("tamount", "5"), ("tfunction", "ttop"));
 
-            Assert.Equal(new double?[] { 4.25 }, q3.AeJQ2ww(0));
-            Assert.Equal(new double?[] { null, 5, 1, 4, 2, 3 }, start.AeJQ2ww(0));
+            Assert.Equal(new double?[] { 4.25 }, q3.ColumnAsNumbers(0));
+            Assert.Equal(new double?[] { null, 5, 1, 4, 2, 3 }, start.ColumnAsNumbers(0));
         }
 
         /// <summary>The numeric column order (ColumnOperationStepAsync) puts a header that is not a number before every number.</summary>
@@ -271,7 +271,7 @@ namespace PririTia.Tests
             aeTable table = await RunStep("ColumnOperationStepAsync", Table(new object[,] { { "5", "x", "-1" }, { 1.0, 2.0, 3.0 } }),
                 ("tcolsort", ""), ("tnumeric", ""), ("tcols", new List<string> { "A", "ZZZ" }));
 
-            Assert.Equal(new[] { "x", "-1", "5" }, table.Ae6j8b7wY.Values);
+            Assert.Equal(new[] { "x", "-1", "5" }, table.ColumnNames.Values);
         }
 
         /// <summary>
@@ -289,11 +289,11 @@ namespace PririTia.Tests
             aeTable unsorted = await RunStep("SortStepAsync", Regions(), ("tsort", new List<string> { "" }));
             aeTable appended = await RunStep(pane, "AppendRowsStepAsync", Table(new object[,] { { "Region", "Notes" }, { "North", null } }), ("tappend", "More"));
 
-            Assert.Equal(new[] { "North", "North", "South" }, byRegion.AejWzX(0));
-            Assert.Equal(new double?[] { 10, 7, 5 }, byRegion.AeJQ2ww(1));
-            Assert.Equal(new[] { "North", "South", "North" }, unsorted.AejWzX(0));
-            Assert.Equal(new[] { "Region", "Notes" }, appended.Ae6j8b7wY.Values);
-            Assert.Equal(new[] { "North", "West" }, appended.AejWzX(0));
+            Assert.Equal(new[] { "North", "North", "South" }, byRegion.ColumnAsText(0));
+            Assert.Equal(new double?[] { 10, 7, 5 }, byRegion.ColumnAsNumbers(1));
+            Assert.Equal(new[] { "North", "South", "North" }, unsorted.ColumnAsText(0));
+            Assert.Equal(new[] { "Region", "Notes" }, appended.ColumnNames.Values);
+            Assert.Equal(new[] { "North", "West" }, appended.ColumnAsText(0));
         }
 
         /// <summary>
@@ -311,8 +311,8 @@ namespace PririTia.Tests
             aeTable formatted = await RunStep("Aejvvv", empty, ("toperation", "tcurrency"), ("tlabel", "Cost"));
             aeTable ranked = await RunStep("RankStepAsync", numbers, ("tnames", new List<string> { "Sales" }), ("tscale", "trank"));
 
-            Assert.Equal(new[] { "Price", "Cost" }, formatted.Ae6j8b7wY.Values);
-            Assert.Equal(Enumerable.Range(1, 50000).Select(i => (double?)i), ranked.AeJQ2ww(0));
+            Assert.Equal(new[] { "Price", "Cost" }, formatted.ColumnNames.Values);
+            Assert.Equal(Enumerable.Range(1, 50000).Select(i => (double?)i), ranked.ColumnAsNumbers(0));
         }
 
         /// <summary>
@@ -325,8 +325,8 @@ namespace PririTia.Tests
             aeTable table = await RunStep("Ae8x9vx2v", Table(new object[,] { { "Region", "Month", "Sales" }, { "North", "May", 10.0 }, { "South", "June", 5.0 } }),
                 ("trows", new List<string> { "A" }), ("tkey", "B"), ("ttarget", "C"), ("tdated", ""), ("tperiod", "tday"), ("tend", "2024-05-31"));
 
-            Assert.Equal(new[] { "Region", "Month", "Sales" }, table.Ae6j8b7wY.Values);
-            Assert.Equal(new double?[] { 10, 5 }, table.AeJQ2ww(2));
+            Assert.Equal(new[] { "Region", "Month", "Sales" }, table.ColumnNames.Values);
+            Assert.Equal(new double?[] { 10, 5 }, table.ColumnAsNumbers(2));
         }
     }
 }

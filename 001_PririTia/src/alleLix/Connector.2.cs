@@ -608,13 +608,13 @@ namespace PririTia.alleLix
                     // The lookup goes by header text rather than position, because the response's
                     // column order is not fixed here. If a header appears twice, the last match
                     // wins.
-                    foreach (int keyIndex in responseDataFrame.Ae6j8b7wY.Keys)
+                    foreach (int keyIndex in responseDataFrame.ColumnNames.Keys)
                     {
-                        if (responseDataFrame.Ae6j8b7wY[keyIndex] == "name")
+                        if (responseDataFrame.ColumnNames[keyIndex] == "name")
                         {
                             nameIndex = keyIndex;
                         }
-                        if (responseDataFrame.Ae6j8b7wY[keyIndex] == "id")
+                        if (responseDataFrame.ColumnNames[keyIndex] == "id")
                         {
                             idIndex = keyIndex;
                         }
@@ -626,7 +626,7 @@ namespace PririTia.alleLix
                     {
                         /* Sort the campaigns because evergage doesn't sort them for us */
                         List<string> nameList = new List<string>();
-                        for (int i = 0; i < responseDataFrame.Ae8kk0kq; i++)
+                        for (int i = 0; i < responseDataFrame.RowCount; i++)
                         {
                             if (responseDataFrame.AekqZX[nameIndex][i].StartsWith("Campaign:"))
                             {
@@ -645,7 +645,7 @@ namespace PririTia.alleLix
                         nameList.Sort();
 
                         List<string> emailList = new List<string>();
-                        for (int i = 0; i < responseDataFrame.Ae8kk0kq; i++)
+                        for (int i = 0; i < responseDataFrame.RowCount; i++)
                         {
                             if (!responseDataFrame.AekqZX[nameIndex][i].StartsWith("Campaign:"))
                             {
@@ -682,10 +682,10 @@ namespace PririTia.alleLix
                                 responseDataFrame.AekqZX[2].Add(nameIdPairSplit[1]);
                             }
                         }
-                        responseDataFrame.AeY3gY();
+                        responseDataFrame.PadToLongestColumn();
                     }
                     /* Add To Main List */
-                    if (returnObject.Ae8kk0kq == 0)
+                    if (returnObject.RowCount == 0)
                     {
                         returnObject = responseDataFrame;
                     }
@@ -716,13 +716,13 @@ namespace PririTia.alleLix
 
                 int nameIndex = -1;
                 int idIndex = -1;
-                foreach (int keyIndex in responseDataFrame.Ae6j8b7wY.Keys)
+                foreach (int keyIndex in responseDataFrame.ColumnNames.Keys)
                 {
-                    if (responseDataFrame.Ae6j8b7wY[keyIndex] == "name")
+                    if (responseDataFrame.ColumnNames[keyIndex] == "name")
                     {
                         nameIndex = keyIndex;
                     }
-                    if (responseDataFrame.Ae6j8b7wY[keyIndex] == "id")
+                    if (responseDataFrame.ColumnNames[keyIndex] == "id")
                     {
                         idIndex = keyIndex;
                     }
@@ -732,7 +732,7 @@ namespace PririTia.alleLix
                 {
                     /* Sort the campaigns because evergage doesn't sort them for us */
                     List<string> nameList = new List<string>();
-                    for (int i = 0; i < responseDataFrame.Ae8kk0kq; i++)
+                    for (int i = 0; i < responseDataFrame.RowCount; i++)
                     {
                         if (responseDataFrame.AekqZX[nameIndex][i].StartsWith("Campaign:"))
                         {
@@ -747,7 +747,7 @@ namespace PririTia.alleLix
                     nameList.Sort();
 
                     List<string> emailList = new List<string>();
-                    for (int i = 0; i < responseDataFrame.Ae8kk0kq; i++)
+                    for (int i = 0; i < responseDataFrame.RowCount; i++)
                     {
                         if (!responseDataFrame.AekqZX[nameIndex][i].StartsWith("Campaign:"))
                         {
@@ -781,8 +781,8 @@ namespace PririTia.alleLix
                         }
                     }
                 }
-                responseDataFrame.AeY3gY();
-                if (returnObject.Ae8kk0kq == 0)
+                responseDataFrame.PadToLongestColumn();
+                if (returnObject.RowCount == 0)
                 {
                     returnObject = responseDataFrame;
                 }
@@ -810,60 +810,60 @@ namespace PririTia.alleLix
             }
 
             /* Data Formatting */
-            if (_qsEvergageQueryType == "CTRData" && returnObject.Ae8kk0kq > 0)
+            if (_qsEvergageQueryType == "CTRData" && returnObject.RowCount > 0)
             {
                 int field;
                 field = returnObject.Ae7jq6g8z("dateToConvert");
                 if (field > -1)
                 {
-                    List<DateTime?> formattedRunDateList = new List<DateTime?>(returnObject.Ae8kk0kq);
+                    List<DateTime?> formattedRunDateList = new List<DateTime?>(returnObject.RowCount);
                     // Date text is parsed with the pattern "yyyy-MM-dd HH:mm:ss", for example
                     // "2020-03-04 05:06:07", and the typed list replaces the column under its
                     // existing header.
                     formattedRunDateList = returnObject.AeQ1wjJ(field, "yyyy-MM-dd HH:mm:ss");
-                    returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.ColumnNames[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("runDate");
                 if (field > -1)
                 {
-                    List<DateTime?> formattedRunDateList = new List<DateTime?>(returnObject.Ae8kk0kq);
+                    List<DateTime?> formattedRunDateList = new List<DateTime?>(returnObject.RowCount);
                     formattedRunDateList = returnObject.AeQ1wjJ(field, "yyyy-MM-dd HH:mm:ss");
-                    returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedRunDateList, returnObject.ColumnNames[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("impressionsSum");
                 if (field > -1)
                 {
-                    List<double?> formattedImpressionsSumList = new List<double?>(returnObject.Ae8kk0kq);
+                    List<double?> formattedImpressionsSumList = new List<double?>(returnObject.RowCount);
                     // The numeric text is converted to nullable doubles, and the typed list
                     // replaces the column under its existing header.
                     formattedImpressionsSumList = returnObject.Ae0ywW(field);
-                    returnObject.ReplaceColumn(field, formattedImpressionsSumList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedImpressionsSumList, returnObject.ColumnNames[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("clicks");
                 if (field > -1)
                 {
-                    List<double?> formattedClicksList = new List<double?>(returnObject.Ae8kk0kq);
+                    List<double?> formattedClicksList = new List<double?>(returnObject.RowCount);
                     formattedClicksList = returnObject.Ae0ywW(field);
-                    returnObject.ReplaceColumn(field, formattedClicksList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedClicksList, returnObject.ColumnNames[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("conversions");
                 if (field > -1)
                 {
-                    List<double?> formattedConversionsList = new List<double?>(returnObject.Ae8kk0kq);
+                    List<double?> formattedConversionsList = new List<double?>(returnObject.RowCount);
                     formattedConversionsList = returnObject.Ae0ywW(field);
-                    returnObject.ReplaceColumn(field, formattedConversionsList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedConversionsList, returnObject.ColumnNames[field]);
                 }
 
                 field = returnObject.Ae7jq6g8z("deliveries");
                 if (field > -1)
                 {
-                    List<double?> formattedDeliveriesList = new List<double?>(returnObject.Ae8kk0kq);
+                    List<double?> formattedDeliveriesList = new List<double?>(returnObject.RowCount);
                     formattedDeliveriesList = returnObject.Ae0ywW(field);
-                    returnObject.ReplaceColumn(field, formattedDeliveriesList, returnObject.Ae6j8b7wY[field]);
+                    returnObject.ReplaceColumn(field, formattedDeliveriesList, returnObject.ColumnNames[field]);
                 }
             }
             return returnObject.objects();

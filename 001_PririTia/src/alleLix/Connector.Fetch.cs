@@ -41,10 +41,10 @@ namespace PririTia.alleLix
             DataFrame  o = await this.AeQ3kYw(g[4236], b , account, cts);
             // Column 0 is returned only when the first header matches one of two names. Any other
             // shape gives an empty list.
-            if (o.Ae6j8b7wY.Count > 0)
+            if (o.ColumnNames.Count > 0)
             {
-                if (o.Ae6j8b7wY[0] == g[4241]) return o.AekqZX[0];
-                if (o.Ae6j8b7wY[0] == g[172]) return o.AekqZX[0];
+                if (o.ColumnNames[0] == g[4241]) return o.AekqZX[0];
+                if (o.ColumnNames[0] == g[172]) return o.AekqZX[0];
             }
             return new List<string>();
         }
@@ -85,7 +85,7 @@ namespace PririTia.alleLix
                 if (String.IsNullOrEmpty(response)) return;
                  // A '!' response on the first page aborts with nothing stored. On a later page it
                  // adds an empty page, so the rows already merged are kept.
-                 if (response.StartsWith('!') && result.Ae8kk0kq == 0) return;
+                 if (response.StartsWith('!') && result.RowCount == 0) return;
                 if (!response.StartsWith('!'))
                 {
                     object jsonObj = Json.JsonDecode(response);
@@ -102,11 +102,11 @@ namespace PririTia.alleLix
                 }
                 // The first page replaces the empty result outright. Later pages are merged onto
                 // it, so the row count used for startRow grows with each page.
-                if (result.Ae8kk0kq == 0) result = page;
+                if (result.RowCount == 0) result = page;
                 else result.Aeqgv7z(page);
 
                 // == start fix rowLimit to determine if there is another run ==
-                if (page.Ae8kk0kq < 24500) Aevqz5w.Clear();
+                if (page.RowCount < 24500) Aevqz5w.Clear();
                 else
                 {
                     string jsonBody = AebzvV.ToString();
@@ -116,13 +116,13 @@ namespace PririTia.alleLix
                     jsonBody = jsonBody.Substring(0, jsonBody.IndexOf("\"rowLimit\""));
                     // The next request starts at the total merged so far. For example, after pages
                     // of 25000 and 25000 rows, startRow becomes 50000.
-                    jsonBody = jsonBody + "\"rowLimit\":25000,\"startRow\":" + result.Ae8kk0kq.ToString() + g[220];
+                    jsonBody = jsonBody + "\"rowLimit\":25000,\"startRow\":" + result.RowCount.ToString() + g[220];
                     AebzvV = new StringBuilder(jsonBody);
                 }
                 // == end fix rowLimit to determine if there is another run ==
             }
 
-            SortedDictionary<int, string> headers = result.Ae6j8b7wY;
+            SortedDictionary<int, string> headers = result.ColumnNames;
             // The headers are reshaped only when the response has more columns than AekJq0v names.
             // Otherwise the raw table goes straight to sorting.
             if (headers.Count > AekJq0v.Count)
@@ -137,7 +137,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[2273] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 // Values with no entry in the lookup are left as they are.
                                 if (AeKzG4j.ContainsKey(col[r])) col[r] = AeKzG4j[col[r]];
@@ -147,7 +147,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[4306] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 if (AejQ4q6x.ContainsKey(col[r])) col[r] = AejQ4q6x[col[r]];
                             }
@@ -156,7 +156,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[4275] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 // This takes the first matching key in list order, so a duplicate
                                 // key later in the list is ignored.
@@ -174,7 +174,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[2437] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 foreach (Item p in Aek0y4gG)
                                 {
@@ -194,15 +194,15 @@ namespace PririTia.alleLix
 
                 //add new columns
                 DataFrame table = new DataFrame();
-                int nRows = result.Ae8kk0kq;
-                int nCols = AexX6kx.Ae6j8b7wY.Count;
+                int nRows = result.RowCount;
+                int nCols = AexX6kx.ColumnNames.Count;
                 for (int i = 0; i < nCols; i++)
                 {
                     // Each column of AexX6kx is a constant. Its first value is repeated for every
                     // result row, so AexX6kx must hold at least one row in each column it defines.
                     if (AexX6kx.ColumnTypeCodes[i] == 1)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         string s = AexX6kx.AekqZX[i][0];
                         List<string> d = new List<string>();
                         for (int j = 0; j < nRows; j++)
@@ -213,7 +213,7 @@ namespace PririTia.alleLix
                     }
                     else if (AexX6kx.ColumnTypeCodes[i] == 2)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         double? s = AexX6kx.AeXqB5q[i][0];
                         List<double?> d = new List<double?>();
                         for (int j = 0; j < nRows; j++)
@@ -224,7 +224,7 @@ namespace PririTia.alleLix
                     }
                     else if (AexX6kx.ColumnTypeCodes[i] == 3)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         DateTime? d = AexX6kx.AeKZgX[i][0];
                         List<DateTime?> l = new List<DateTime?>();
                         for (int j = 0; j < nRows; j++)
@@ -236,7 +236,7 @@ namespace PririTia.alleLix
                 }
 
                 SortedDictionary<int, int> typeD = result.ColumnTypeCodes;
-                int colN = result.Ae6j8b7wY.Count;
+                int colN = result.ColumnNames.Count;
                 List<string> columns = new List<string>();
                 columns.AddRange(AekJq0v);
                 columns.AddRange(Aevk0jy);
@@ -254,25 +254,25 @@ namespace PririTia.alleLix
                             // empty column under that name.
                             if (typeD[i] == 3)
                             {
-                                table.addColumn(result.Aex4jYb(i), d);
+                                table.addColumn(result.GetDateColumn(i), d);
                             }
                             else if (typeD[i] == 2)
                             {
-                                table.addColumn(result.Aej6vW0j(i), d);
+                                table.addColumn(result.GetNumberColumn(i), d);
                             }
                             else if (typeD[i] == 1)
                             {
-                                table.addColumn(result.Aex6jWQ(i), d);
+                                table.addColumn(result.GetTextColumn(i), d);
                             }
                             else
                             {
-                                table.Ae0x3qyy(d);
+                                table.AddEmptyColumn(d);
                             }
                         }
                     }
-                    if (!add) table.Ae0x3qyy(d);
+                    if (!add) table.AddEmptyColumn(d);
                 }
-                table.AeY3gY();
+                table.PadToLongestColumn();
                 result = table;
             }
 
@@ -284,9 +284,9 @@ namespace PririTia.alleLix
             if (AeVWkX.Count == 0 && Ae3vQXB > 0)
             {
                 string sColN = g[2523];
-                for (int j = 0; j < result.Ae6j8b7wY.Count(); j++)
+                for (int j = 0; j < result.ColumnNames.Count(); j++)
                 {
-                    if (result.Ae6j8b7wY[j] == sColN)
+                    if (result.ColumnNames[j] == sColN)
                     {
                         ai.Add(j);
                         sortFlags.Add(j, false);
@@ -301,9 +301,9 @@ namespace PririTia.alleLix
                     // The column name is the text after the g[287] separator. A key with no
                     // separator uses the whole string, since IndexOf returns -1.
                     string sColN = d.Substring(d.IndexOf(g[287]) + 1);
-                    for (int j = 0; j < result.Ae6j8b7wY.Count(); j++)
+                    for (int j = 0; j < result.ColumnNames.Count(); j++)
                     {
-                        if (result.Ae6j8b7wY[j] == sColN)
+                        if (result.ColumnNames[j] == sColN)
                         {
                             ai.Add(j);
                             // The flag is true when the key starts with g[4346]. A key whose
@@ -323,11 +323,11 @@ namespace PririTia.alleLix
                 if (String.IsNullOrEmpty(Ae0j7bvb(null, result, ref order, 0, ai, sortFlags)))
                 {
                     DataFrame sorted = new DataFrame();
-                    int rowCount = result.Ae8kk0kq;
-                    int colCount = result.Ae6j8b7wY.Count;
+                    int rowCount = result.RowCount;
+                    int colCount = result.ColumnNames.Count;
                     for (int i = 0; i < colCount; i++)
                     {
-                        int type = result.Ae0x2jyK(i);
+                        int type = result.GetColumnType(i);
                         int limit = Ae3vQXB;
                         // A limit of 0 means every row is kept. A limit above the row count is cut
                         // short by the length of the order list.
@@ -335,7 +335,7 @@ namespace PririTia.alleLix
 
                         if (type == 1)
                         {
-                            List<string> src = result.Aex6jWQ(i);
+                            List<string> src = result.GetTextColumn(i);
                             List<string> dst = new List<string>();
                             int k = 0;
                             foreach (int r in order)
@@ -346,11 +346,11 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else if (type == 2)
                         {
-                            List<double?> src = result.Aej6vW0j(i);
+                            List<double?> src = result.GetNumberColumn(i);
                             List<double?> dst = new List<double?>();
                             int k = 0;
                             foreach (int r in order)
@@ -359,11 +359,11 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else if (type == 3)
                         {
-                            List<DateTime?> src = result.Aex4jYb(i);
+                            List<DateTime?> src = result.GetDateColumn(i);
                             List<DateTime?> dst = new List<DateTime?>();
                             int k = 0;
                             foreach (int r in order)
@@ -372,16 +372,16 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else
                         {
                             // Columns of unknown type are carried over by name only, with no
                             // values.
-                            sorted.Ae0x3qyy(result.AekJvb(i));
+                            sorted.AddEmptyColumn(result.GetColumnLabel(i));
                         }
                     }
-                    sorted.AeY3gY();
+                    sorted.PadToLongestColumn();
                     result = sorted;
                 }
             }
@@ -392,7 +392,7 @@ namespace PririTia.alleLix
         }
 
         /// <summary>
-        /// This is the static variant. It pages by url, keeps a status in Aevvyy, and maps header
+        /// This is the static variant. It pages by url, keeps a status in Status, and maps header
         /// names through ae. Cancellation or any error returns whatever is in result.
         /// </summary>
         static async Task<DataFrame> Ae8w2q3g(Connector ae, int q, int n, string url, string Aejy6qv, string Aev9zgk, bool Ae5xz9xY, DataFrame AexX6kx, List<string> AekJq0v, 
@@ -405,19 +405,19 @@ namespace PririTia.alleLix
             {
                 var page = await AeJW8k(url, Aejy6qv, Aev9zgk, Ae5xz9xY, cts).ConfigureAwait(false);
                 // The first page replaces the empty result. Later pages are merged, so
-                // result.Ae8kk0kq is the running total used for startRow.
-                if (result.Ae8kk0kq == 0) result = page;
+                // result.RowCount is the running total used for startRow.
+                if (result.RowCount == 0) result = page;
                 else result.Aeqgv7z(page);
                 // Any status other than "OK" returns at once, carrying the rows merged so far with
                 // that status.
-                if (page.Aevvyy != "OK") {
-                    result.Aevvyy = page.Aevvyy;
+                if (page.Status != "OK") {
+                    result.Status = page.Status;
                     return result;
                 }
 
                 // A page under 24500 rows ends paging by nulling the url. Anything at or above
                 // that asks for another page of 25000.
-                if (page.Ae8kk0kq < 24500)
+                if (page.RowCount < 24500)
                 {
                     url = null; //if less than row limit then break the loop
                 }
@@ -430,20 +430,20 @@ namespace PririTia.alleLix
                     jsonBody = jsonBody.Substring(0, jsonBody.IndexOf("\"rowLimit\""));
                     // startRow is the count merged so far, so the third request after two full
                     // pages starts at row 50000.
-                    jsonBody = jsonBody + "\"rowLimit\":25000,\"startRow\":" + result.Ae8kk0kq.ToString() + g[220];
+                    jsonBody = jsonBody + "\"rowLimit\":25000,\"startRow\":" + result.RowCount.ToString() + g[220];
                     Aev9zgk = jsonBody;
-                    Ae5vj1jK.AeJ3y3jJ(g[189] + result.Ae8kk0kq.ToString());
+                    Ae5vj1jK.AeJ3y3jJ(g[189] + result.RowCount.ToString());
                     // Cancellation is only checked between full pages. The partial result is
                     // returned with the cancelled status.
                     if (cts.IsCancellationRequested)
                     {
-                        result.Aevvyy = g[48];
+                        result.Status = g[48];
                         return result;
                     }
                 }
             }
 
-            SortedDictionary<int, string> headers = result.Ae6j8b7wY;
+            SortedDictionary<int, string> headers = result.ColumnNames;
             if (headers.Count > AekJq0v.Count)
             {
                 for (int i = 0; i < AekJq0v.Count; i++)
@@ -456,7 +456,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[2273] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 if (AeKzG4j.ContainsKey(col[r])) col[r] = AeKzG4j[col[r]];
                             }
@@ -465,7 +465,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[4306] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 if (AejQ4q6x.ContainsKey(col[r])) col[r] = AejQ4q6x[col[r]];
                             }
@@ -474,7 +474,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[4275] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 foreach (Item p in Ae5x5w2b1b)
                                 {
@@ -490,7 +490,7 @@ namespace PririTia.alleLix
                         if (AekJq0v[i] == g[2437] & AejKQb)
                         {
                             List<string> col = result.AekqZX[i];
-                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                            for (int r = 0; r < result.RowCount; r++)
                             {
                                 foreach (Item p in Aek0y4gG)
                                 {
@@ -507,13 +507,13 @@ namespace PririTia.alleLix
 
                 //add new columns
                 DataFrame table = new DataFrame();
-                int nRows = result.Ae8kk0kq;
-                int nCols = AexX6kx.Ae6j8b7wY.Count;
+                int nRows = result.RowCount;
+                int nCols = AexX6kx.ColumnNames.Count;
                 for(int i = 0; i < nCols; i++)
                 {
                     if (AexX6kx.ColumnTypeCodes[i] == 1)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         string s = AexX6kx.AekqZX[i][0];
                         List<string> d = new List<string>();
                         for (int j = 0; j < nRows; j++)
@@ -524,7 +524,7 @@ namespace PririTia.alleLix
                     }
                     else if(AexX6kx.ColumnTypeCodes[i] == 2)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         double? s = AexX6kx.AeXqB5q[i][0];
                         List<double?> d = new List<double?>();
                         for (int j = 0; j < nRows; j++)
@@ -535,7 +535,7 @@ namespace PririTia.alleLix
                     }
                     else if (AexX6kx.ColumnTypeCodes[i] == 3)
                     {
-                        string t = AexX6kx.Ae6j8b7wY[i];
+                        string t = AexX6kx.ColumnNames[i];
                         DateTime? d = AexX6kx.AeKZgX[i][0];
                         List<DateTime?> l = new List<DateTime?>();
                         for(int j = 0; j < nRows; j++)
@@ -547,7 +547,7 @@ namespace PririTia.alleLix
                 }
 
                 SortedDictionary<int, int> typeD = result.ColumnTypeCodes;
-                int colN = result.Ae6j8b7wY.Count;
+                int colN = result.ColumnNames.Count;
                 List<string> columns = new List<string>();
                 columns.AddRange(AekJq0v);
                 columns.AddRange(Aevk0jy);
@@ -560,11 +560,11 @@ namespace PririTia.alleLix
                     if (AekJq0v.Contains(g[4324]))
                     {
                         int ii = 0;
-                        if (result.Ae6j8b7wY[colN - 1] == g[4347])
+                        if (result.ColumnNames[colN - 1] == g[4347])
                         {
                             string s = result.AekqZX[colN - 1][0];
                             List<double?> d = new List<double?>();
-                            for (int ij = 0; ij < result.Ae8kk0kq; ij++)
+                            for (int ij = 0; ij < result.RowCount; ij++)
                             {
                                 // Always column 0 (ii), so the first dimension must be the one
                                 // being compared.
@@ -586,12 +586,12 @@ namespace PririTia.alleLix
                             columns.Add(g[4348]);
                         }
                     }
-                    else if (result.Ae6j8b7wY[colN - 1] == g[4349])
+                    else if (result.ColumnNames[colN - 1] == g[4349])
                     {
                         int ii = 0;
                         string s = result.AekqZX[colN - 1][0];
                         List<double?> d = new List<double?>();
-                        for (int ij = 0; ij < result.Ae8kk0kq; ij++)
+                        for (int ij = 0; ij < result.RowCount; ij++)
                         {
                             if (String.IsNullOrEmpty(result.AekqZX[ii][ij]))
                             {
@@ -625,27 +625,27 @@ namespace PririTia.alleLix
                             add = true;
                             if (typeD[i] == 3)
                             {
-                                table.addColumn(result.Aex4jYb(i), d);
+                                table.addColumn(result.GetDateColumn(i), d);
                             }
                             else if (typeD[i] == 2)
                             {
-                                table.addColumn(result.Aej6vW0j(i), d);
+                                table.addColumn(result.GetNumberColumn(i), d);
                             }
                             else if (typeD[i] == 1)
                             {
-                                table.addColumn(result.Aex6jWQ(i), d);
+                                table.addColumn(result.GetTextColumn(i), d);
                             }
                             else
                             {
-                                table.Ae0x3qyy(d);
+                                table.AddEmptyColumn(d);
                             }
                         }
                     }
-                    if (!add) table.Ae0x3qyy(d);
+                    if (!add) table.AddEmptyColumn(d);
                 }
-                table.AeY3gY();
+                table.PadToLongestColumn();
                 // The status is copied across because the rebuilt table starts without one.
-                table.Aevvyy = result.Aevvyy;
+                table.Status = result.Status;
                 result = table;
             }
             
@@ -657,9 +657,9 @@ namespace PririTia.alleLix
             if (AeVWkX.Count == 0 && Ae3vQXB > 0)
             {
                 string sColN = g[2523];
-                for (int j = 0; j < result.Ae6j8b7wY.Count(); j++)
+                for (int j = 0; j < result.ColumnNames.Count(); j++)
                 {
-                    if (result.Ae6j8b7wY[j] == sColN)
+                    if (result.ColumnNames[j] == sColN)
                     {
                         ai.Add(j);
                         sortFlags.Add(j, false);
@@ -673,9 +673,9 @@ namespace PririTia.alleLix
                 {
 
                     string sColN = d.Substring(d.IndexOf(g[287]) + 1);
-                    for (int j = 0; j < result.Ae6j8b7wY.Count(); j++)
+                    for (int j = 0; j < result.ColumnNames.Count(); j++)
                     {
-                        if (result.Ae6j8b7wY[j] == sColN)
+                        if (result.ColumnNames[j] == sColN)
                         {
                             ai.Add(j);
                             sortFlags.Add(j, d.StartsWith(g[4346]));
@@ -691,11 +691,11 @@ namespace PririTia.alleLix
                 if (String.IsNullOrEmpty(Ae0j7bvb(null, result, ref order, 0, ai, sortFlags)))
                 {
                     DataFrame sorted = new DataFrame();
-                    int rowCount = result.Ae8kk0kq;
-                    int colCount = result.Ae6j8b7wY.Count();
+                    int rowCount = result.RowCount;
+                    int colCount = result.ColumnNames.Count();
                     for (int i = 0; i < colCount; i++)
                     {
-                        int type = result.Ae0x2jyK(i);
+                        int type = result.GetColumnType(i);
                         int limit = Ae3vQXB;
                         // Here the limit is also capped at the row count, so the fixed-size empty
                         // columns below never outgrow the sorted rows.
@@ -703,7 +703,7 @@ namespace PririTia.alleLix
 
                         if (type == 1)
                         {
-                            List<string> src = result.Aex6jWQ(i);
+                            List<string> src = result.GetTextColumn(i);
                             List<string> dst = new List<string>();
                             int k = 0;
                             foreach (int r in order)
@@ -712,11 +712,11 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else if (type == 2)
                         {
-                            List<double?> src = result.Aej6vW0j(i);
+                            List<double?> src = result.GetNumberColumn(i);
                             List<double?> dst = new List<double?>();
                             int k = 0;
                             foreach (int r in order)
@@ -725,11 +725,11 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
                         else if (type == 3)
                         {
-                            List<DateTime?> src = result.Aex4jYb(i);
+                            List<DateTime?> src = result.GetDateColumn(i);
                             List<DateTime?> dst = new List<DateTime?>();
                             int k = 0;
                             foreach (int r in order)
@@ -738,20 +738,20 @@ namespace PririTia.alleLix
                                 dst.Add(src[r]);
                                 k++;
                             }
-                            sorted.addColumn(dst, result.AekJvb(i));
+                            sorted.addColumn(dst, result.GetColumnLabel(i));
                         }
-                        else if (result.Ae6j8b7wY[i] == g[2523] || result.Ae6j8b7wY[i] == g[4350] || result.Ae6j8b7wY[i] == g[4351] || result.Ae6j8b7wY[i] == g[922])
+                        else if (result.ColumnNames[i] == g[2523] || result.ColumnNames[i] == g[4350] || result.ColumnNames[i] == g[4351] || result.ColumnNames[i] == g[922])
                         {
                             List<double?> empty = new List<double?>(new double?[limit]);
-                            sorted.addColumn(empty, result.AekJvb(i));
+                            sorted.addColumn(empty, result.GetColumnLabel(i));
                         }
                         else
                         {
-                            sorted.Ae0x3qyy(result.AekJvb(i));
+                            sorted.AddEmptyColumn(result.GetColumnLabel(i));
                         }
                     }
-                    sorted.AeY3gY();
-                    sorted.Aevvyy = result.Aevvyy;
+                    sorted.PadToLongestColumn();
+                    sorted.Status = result.Status;
                     result = sorted;
                 }
 			}
@@ -763,15 +763,15 @@ namespace PririTia.alleLix
                     List<int> nn = new List<int>();
                     // The keys are copied first so the dictionary values can be changed while
                     // looping.
-                    foreach (int i in result.Ae6j8b7wY.Keys) {
+                    foreach (int i in result.ColumnNames.Keys) {
                         nn.Add(i);
                     }
                     foreach (int j in nn) {
                         try {
                             bool mapped = false;
                             foreach (Item s in ae.AeJgG3q) {
-                                if (result.Ae6j8b7wY[j] == s.Key) {
-                                    result.Ae6j8b7wY[j] = s.Value;
+                                if (result.ColumnNames[j] == s.Key) {
+                                    result.ColumnNames[j] = s.Value;
                                     mapped = true;
                                     break;
                                 }
@@ -779,11 +779,11 @@ namespace PririTia.alleLix
                             if (!mapped) {
                                 foreach (Item s in ae.AeXGvq) {
 
-                                    string name = result.Ae6j8b7wY[j] ?? string.Empty;
+                                    string name = result.ColumnNames[j] ?? string.Empty;
                                     if (name.EndsWith(s.Key)) {
                                         // Replace swaps every occurrence of the key, not only the
                                         // suffix that matched.
-                                        result.Ae6j8b7wY[j] = name.Replace(s.Key, s.Value);
+                                        result.ColumnNames[j] = name.Replace(s.Key, s.Value);
                                         break;
                                     }
                                 }
@@ -794,13 +794,13 @@ namespace PririTia.alleLix
                 }
 
                 // A result that got no status from paging or errors is marked "OK".
-                if (String.IsNullOrEmpty(result.Aevvyy)) result.Aevvyy = "OK";
+                if (String.IsNullOrEmpty(result.Status)) result.Status = "OK";
             }
             catch (OperationCanceledException)
             {
                 // A cancellation thrown from a request is reported as the same status used by the
                 // cancel check between pages.
-                result.Aevvyy = g[48];
+                result.Status = g[48];
             }
             catch { }
 

@@ -377,9 +377,9 @@ namespace PririTia.alleLix
                                 // the status empty, and the line below turns that into a generic
                                 // error.
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 // Results are stored by request index, so they merge in request
                                 // order whatever order they finish in.
                                 Aex6ywX.TryAdd(index, part);
@@ -400,15 +400,15 @@ namespace PririTia.alleLix
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
                                 DataFrame partResult = Aex6ywX[i];
-                                string message = partResult.Aevvyy;
+                                string message = partResult.Status;
                                 // A non-empty status replaces the overall one unless an earlier
                                 // part already reported something other than "OK".
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
-                                for (int column = 0; column < partResult.Ae6j8b7wY.Count; column++)
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
+                                for (int column = 0; column < partResult.ColumnNames.Count; column++)
                                 {
                                     try
                                     {
-                                        if (partResult.Ae6j8b7wY[column].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true)
+                                        if (partResult.ColumnNames[column].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true)
                                         {
                                             try
                                             {
@@ -423,12 +423,12 @@ namespace PririTia.alleLix
                                                 // The date column is renamed, and its header entry
                                                 // is updated to match so the merge can still find
                                                 // it. The break stops scanning this part's columns.
-                                                if (friendlyNames == true) { partResult.Ae6j8b7wY[column] = raldaDex.g[3841]; partResult.AekqZX[column] = ordinals; for (int h = 0; h < headers.Count; h++) { if (headers[h] == raldaDex.g[1461]) { headers[h] = raldaDex.g[3841]; break; } } break; }
-                                                else { partResult.Ae6j8b7wY[column] = raldaDex.g[4327]; partResult.AekqZX[column] = ordinals; for (int h = 0; h < headers.Count; h++) { if (headers[h] == raldaDex.g[666]) { headers[h] = raldaDex.g[4327]; break; } } break; }
+                                                if (friendlyNames == true) { partResult.ColumnNames[column] = raldaDex.g[3841]; partResult.AekqZX[column] = ordinals; for (int h = 0; h < headers.Count; h++) { if (headers[h] == raldaDex.g[1461]) { headers[h] = raldaDex.g[3841]; break; } } break; }
+                                                else { partResult.ColumnNames[column] = raldaDex.g[4327]; partResult.AekqZX[column] = ordinals; for (int h = 0; h < headers.Count; h++) { if (headers[h] == raldaDex.g[666]) { headers[h] = raldaDex.g[4327]; break; } } break; }
                                             }
                                             catch { break; }
                                         }
-                                        if (partResult.Ae6j8b7wY[column].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
+                                        if (partResult.ColumnNames[column].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
                                         {
                                             try
                                             {
@@ -438,10 +438,10 @@ namespace PririTia.alleLix
                                                 List<string> periodTexts = partResult.Ae0qbQK(column, periodFormat);
                                                 partResult.AekqZX[column] = periodTexts;
                                                 // The hour column keeps its period text and gets an
-                                                // ordinal column inserted through AexBzK. The header
+                                                // ordinal column inserted through InsertColumn. The header
                                                 // is added only once across all parts.
-                                                if (friendlyNames == true) { partResult.AexBzK(column, ordinals, raldaDex.g[3841]); if (headers.Contains(raldaDex.g[3841]) == false) { headers.Insert(column, raldaDex.g[3841]); } break; }
-                                                else { partResult.AexBzK(column, ordinals, raldaDex.g[4327]); if (headers.Contains(raldaDex.g[4327]) == false) { headers.Insert(column, raldaDex.g[4327]); } break; }
+                                                if (friendlyNames == true) { partResult.InsertColumn(column, ordinals, raldaDex.g[3841]); if (headers.Contains(raldaDex.g[3841]) == false) { headers.Insert(column, raldaDex.g[3841]); } break; }
+                                                else { partResult.InsertColumn(column, ordinals, raldaDex.g[4327]); if (headers.Contains(raldaDex.g[4327]) == false) { headers.Insert(column, raldaDex.g[4327]); } break; }
                                             }
                                             catch { break; }
                                         }
@@ -521,9 +521,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -538,8 +538,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -551,10 +551,10 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -587,9 +587,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -604,8 +604,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -615,10 +615,10 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -672,9 +672,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -689,8 +689,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -700,10 +700,10 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -755,9 +755,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -772,8 +772,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -783,10 +783,10 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -835,9 +835,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -852,8 +852,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -863,10 +863,10 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -913,9 +913,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -930,8 +930,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -941,10 +941,10 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -984,9 +984,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -1001,8 +1001,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -1012,10 +1012,10 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -1055,9 +1055,9 @@ namespace PririTia.alleLix
                             {
                                 DataFrame part = new DataFrame();
                                 try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                                catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; }
+                                catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
-                                if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                                if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 Aex6ywX.TryAdd(index, part);
                             }
                             throttle.Release(); return;
@@ -1072,8 +1072,8 @@ namespace PririTia.alleLix
                             while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                             if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Aevvyy;
-                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Aevvyy) == true || result.Aevvyy == "OK")) { result.Aevvyy = message; }
+                                string message = Aex6ywX[i].Status;
+                                if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
                                 else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
                                 Aex6ywX[i] = null;
@@ -1083,10 +1083,10 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
@@ -1108,9 +1108,9 @@ namespace PririTia.alleLix
                         {
                             DataFrame part = new DataFrame();
                             try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                            catch (OperationCanceledException) { part.Aevvyy = raldaDex.g[48]; Aex6ywX.TryAdd(index, part); }
+                            catch (OperationCanceledException) { part.Status = raldaDex.g[48]; Aex6ywX.TryAdd(index, part); }
                             catch { }
-                            if (string.IsNullOrEmpty(part.Aevvyy) == true) { part.Aevvyy = "!Error " + raldaDex.g[3468]; }
+                            if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                             Aex6ywX.TryAdd(index, part);
                         }
                         throttle.Release(); return;
@@ -1122,44 +1122,44 @@ namespace PririTia.alleLix
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++) { if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
+                        for (int c = 0; c < result.ColumnNames.Count; c++) { if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1) { hourColumn = c; break; } }
                         if (hourColumn > -1)
                         {
-                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.AexBzK(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.AexBzK(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
+                            try { List<string> periodTexts = result.Ae0qbQK(hourColumn, periodFormat); List<string> hourTexts = result.Ae0qbQK(hourColumn, hourFormat); result.AekqZX[hourColumn] = periodTexts; if (friendlyNames == true) { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[1461]); } else { result.InsertColumn(hourColumn, hourTexts, raldaDex.g[666]); } } catch { }
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                result.Aevvyy = "!Exception " + ex.Message;
+                result.Status = "!Exception " + ex.Message;
             }
             // Reshaping happens only when every part reported "OK", because any other status
             // replaces the overall one.
-            if (result.Aevvyy == "OK" && cts.IsCancellationRequested == false)
+            if (result.Status == "OK" && cts.IsCancellationRequested == false)
             {
                 // Change columns are needed only when a comparison is on and a change or percent
                 // option is on for that comparison.
                 if ((comparePrevious || compareWeek || compareYear || compareCustom) && (addChange || addPercent) || compareFilters && (filterChange || filterPercent))
                 {
                     DataFrame merged = new DataFrame();
-                    merged.Aevvyy = result.Aevvyy;
+                    merged.Status = result.Status;
                     List<int> valueColumns = new List<int>();
-                    for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                    for (int c = 0; c < result.ColumnNames.Count; c++)
                     {
                         // Column kind 1 copies text from AekqZX, kind 3 copies data from AeKZgX,
                         // and kind 0 adds a header only. Kind 2 columns are numeric values from
                         // AeXqB5q, collected here so they can be regrouped by metric.
-                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
+                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.ColumnNames[c]); }
                         else if (result.ColumnTypeCodes[c] == 2) { valueColumns.Add(c); }
-                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.ColumnNames[c]); }
+                        else if (result.ColumnTypeCodes[c] == 0) { merged.AddEmptyColumn(result.ColumnNames[c]); }
                     }
                     List<string> doneMetrics = new List<string>();
                     for (int k = 0; k < valueColumns.Count; k++)
                     {
                         int column = valueColumns[k];
-                        string header = result.Ae6j8b7wY[column];
+                        string header = result.ColumnNames[column];
                         // An inline label ends with a space, so the text after the last space is
                         // the metric name. Columns that share it are pairs of the same metric from
                         // different periods or filter sets.
@@ -1168,14 +1168,14 @@ namespace PririTia.alleLix
                             string metric = header.Substring(header.LastIndexOf(' ') + 1);
                             if (doneMetrics.Contains(metric) == false)
                             {
-                                merged.addColumn(result.AeXqB5q[column], result.Ae6j8b7wY[column]);
+                                merged.addColumn(result.AeXqB5q[column], result.ColumnNames[column]);
                                 for (int m = k + 1; m < valueColumns.Count; m++)
                                 {
                                     int other = valueColumns[m];
-                                    string otherHeader = result.Ae6j8b7wY[other];
+                                    string otherHeader = result.ColumnNames[other];
                                     if (otherHeader.Contains(' ') && otherHeader.Substring(otherHeader.LastIndexOf(' ') + 1) == metric)
                                     {
-                                        merged.addColumn(result.AeXqB5q[other], result.Ae6j8b7wY[other]);
+                                        merged.addColumn(result.AeXqB5q[other], result.ColumnNames[other]);
                                         if ((comparePrevious || compareWeek || compareYear || compareCustom) && addChange || compareFilters && filterChange)
                                         {
                                             List<double?> change = new List<double?>();
@@ -1191,7 +1191,7 @@ namespace PririTia.alleLix
                                             // Before 200 and after 250 gives 0.25. A missing or
                                             // zero baseline gives null rather than a division by
                                             // zero.
-                                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                                            for (int r = 0; r < result.RowCount; r++)
                                             {
                                                 double? before = result.AeXqB5q[column][r];
                                                 double? after = result.AeXqB5q[other][r];
@@ -1213,14 +1213,14 @@ namespace PririTia.alleLix
                             string metric = header.Substring(header.IndexOf(Environment.NewLine) + Environment.NewLine.Length);
                             if (doneMetrics.Contains(metric) == false)
                             {
-                                merged.addColumn(result.AeXqB5q[column], result.Ae6j8b7wY[column]);
+                                merged.addColumn(result.AeXqB5q[column], result.ColumnNames[column]);
                                 for (int m = k + 1; m < valueColumns.Count; m++)
                                 {
                                     int other = valueColumns[m];
-                                    string otherHeader = result.Ae6j8b7wY[other];
+                                    string otherHeader = result.ColumnNames[other];
                                     if (otherHeader.Contains(Environment.NewLine) && otherHeader.Substring(otherHeader.IndexOf(Environment.NewLine) + Environment.NewLine.Length) == metric)
                                     {
-                                        merged.addColumn(result.AeXqB5q[other], result.Ae6j8b7wY[other]);
+                                        merged.addColumn(result.AeXqB5q[other], result.ColumnNames[other]);
                                         if ((comparePrevious || compareWeek || compareYear || compareCustom) && addChange || compareFilters && filterChange)
                                         {
                                             List<double?> change = new List<double?>();
@@ -1230,7 +1230,7 @@ namespace PririTia.alleLix
                                         if ((comparePrevious || compareWeek || compareYear || compareCustom) && addPercent || compareFilters && filterPercent)
                                         {
                                             List<double?> percent = new List<double?>();
-                                            for (int r = 0; r < result.Ae8kk0kq; r++)
+                                            for (int r = 0; r < result.RowCount; r++)
                                             {
                                                 double? before = result.AeXqB5q[column][r];
                                                 double? after = result.AeXqB5q[other][r];
@@ -1247,36 +1247,36 @@ namespace PririTia.alleLix
                     }
                     // The regrouped copy replaces the result. Its status was copied first, so "OK"
                     // carries over.
-                    merged.AeY3gY();
+                    merged.PadToLongestColumn();
                     result = merged;
                 }
                 else if (layout == raldaDex.g[4261] || layout == raldaDex.g[4263])
                 {
                     DataFrame merged = new DataFrame();
-                    merged.Aevvyy = result.Aevvyy;
+                    merged.Status = result.Status;
                     List<int> valueColumns = new List<int>();
-                    for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                    for (int c = 0; c < result.ColumnNames.Count; c++)
                     {
-                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.Ae6j8b7wY[c]); }
+                        if (result.ColumnTypeCodes[c] == 1) { merged.addColumn(result.AekqZX[c], result.ColumnNames[c]); }
                         else if (result.ColumnTypeCodes[c] == 2) { valueColumns.Add(c); }
-                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.Ae6j8b7wY[c]); }
-                        else if (result.ColumnTypeCodes[c] == 0) { merged.Ae0x3qyy(result.Ae6j8b7wY[c]); }
+                        else if (result.ColumnTypeCodes[c] == 3) { merged.addColumn(result.AeKZgX[c], result.ColumnNames[c]); }
+                        else if (result.ColumnTypeCodes[c] == 0) { merged.AddEmptyColumn(result.ColumnNames[c]); }
                     }
                     List<string> doneMetrics = new List<string>();
                     for (int k = 0; k < valueColumns.Count; k++)
                     {
                         int column = valueColumns[k];
-                        string header = result.Ae6j8b7wY[column];
+                        string header = result.ColumnNames[column];
                         if (inlineLabels == true && header.Contains(' '))
                         {
                             string metric = header.Substring(header.LastIndexOf(' ') + 1);
                             if (doneMetrics.Contains(metric) == false)
                             {
-                                merged.addColumn(result.AeXqB5q[column], result.Ae6j8b7wY[column]);
+                                merged.addColumn(result.AeXqB5q[column], result.ColumnNames[column]);
                                 for (int m = k + 1; m < valueColumns.Count; m++)
                                 {
                                     int other = valueColumns[m];
-                                    string otherHeader = result.Ae6j8b7wY[other];
+                                    string otherHeader = result.ColumnNames[other];
                                     if (otherHeader.Contains(' ') && otherHeader.Substring(otherHeader.LastIndexOf(' ') + 1) == metric) { merged.addColumn(result.AeXqB5q[other], otherHeader); }
                                 }
                                 doneMetrics.Add(metric);
@@ -1287,32 +1287,32 @@ namespace PririTia.alleLix
                             string metric = header.Substring(header.LastIndexOf(Environment.NewLine) + Environment.NewLine.Length);
                             if (doneMetrics.Contains(metric) == false)
                             {
-                                merged.addColumn(result.AeXqB5q[column], result.Ae6j8b7wY[column]);
+                                merged.addColumn(result.AeXqB5q[column], result.ColumnNames[column]);
                                 for (int m = k + 1; m < valueColumns.Count; m++)
                                 {
                                     int other = valueColumns[m];
-                                    string otherHeader = result.Ae6j8b7wY[other];
+                                    string otherHeader = result.ColumnNames[other];
                                     if (otherHeader.Contains(Environment.NewLine) && otherHeader.Substring(otherHeader.LastIndexOf(Environment.NewLine) + Environment.NewLine.Length) == metric) { merged.addColumn(result.AeXqB5q[other], otherHeader); }
                                 }
                                 doneMetrics.Add(metric);
                             }
                         }
                     }
-                    merged.AeY3gY();
+                    merged.PadToLongestColumn();
                     result = merged;
                 }
             }
             if (realDates == true)
             {
-                for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                for (int c = 0; c < result.ColumnNames.Count; c++)
                 {
                     // Only the first date or period-start column is converted, and only when it is
-                    // kind 1 text. It becomes a kind 3 column built by Ae3j1w4z8j.
-                    if (result.Ae6j8b7wY[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true || result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
+                    // kind 1 text. It becomes a kind 3 column built by ColumnAsDates.
+                    if (result.ColumnNames[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true || result.ColumnNames[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                     {
                         if (result.ColumnTypeCodes[c] == 1)
                         {
-                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
+                            try { result.AeKZgX.Add(c, result.ColumnAsDates(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
                             catch { }
                         }
                         break;
@@ -1325,13 +1325,13 @@ namespace PririTia.alleLix
                 // in the date format.
                 if (startOnly == true)
                 {
-                    for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                    for (int c = 0; c < result.ColumnNames.Count; c++)
                     {
-                        if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
+                        if (result.ColumnNames[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                         {
                             if (result.ColumnTypeCodes[c] == 3)
                             {
-                                try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
+                                try { result.AekqZX.Add(c, result.ColumnAsText(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
                                 catch { }
                             }
                             break;
@@ -1342,9 +1342,9 @@ namespace PririTia.alleLix
                 // reformatted, and others are left as they are.
                 if (dateFormat != "yyyy-MM-dd")
                 {
-                    for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                    for (int c = 0; c < result.ColumnNames.Count; c++)
                     {
-                        if (result.Ae6j8b7wY[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1)
+                        if (result.ColumnNames[c].Equals(raldaDex.g[666], StringComparison.OrdinalIgnoreCase) == true && result.ColumnTypeCodes[c] == 1)
                         {
                             List<string> values = result.AekqZX[c];
                             int valueCount = values.Count;
@@ -1367,14 +1367,14 @@ namespace PririTia.alleLix
             }
             if (hourAsText == false)
             {
-                for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                for (int c = 0; c < result.ColumnNames.Count; c++)
                 {
                     // Compare layouts skip this step, because their hour columns hold ordinals.
-                    if (layout != raldaDex.g[4263] && result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
+                    if (layout != raldaDex.g[4263] && result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
                     {
                         if (result.ColumnTypeCodes[c] == 1)
                         {
-                            try { result.AeKZgX.Add(c, result.Ae3j1w4z8j(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
+                            try { result.AeKZgX.Add(c, result.ColumnAsDates(c)); result.ColumnTypeCodes[c] = 3; result.AekqZX.Remove(c); }
                             catch { }
                         }
                         break;
@@ -1387,13 +1387,13 @@ namespace PririTia.alleLix
                 {
                     if (startOnly == true)
                     {
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                        for (int c = 0; c < result.ColumnNames.Count; c++)
                         {
-                            if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
+                            if (result.ColumnNames[c].Equals(raldaDex.g[4330], StringComparison.OrdinalIgnoreCase) == true)
                             {
                                 if (result.ColumnTypeCodes[c] == 3)
                                 {
-                                    try { result.AekqZX.Add(c, result.AejWzX(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
+                                    try { result.AekqZX.Add(c, result.ColumnAsText(c, dateFormat)); result.ColumnTypeCodes[c] = 1; result.AeKZgX.Remove(c); }
                                     catch { }
                                 }
                                 break;
@@ -1402,9 +1402,9 @@ namespace PririTia.alleLix
                     }
                     if (hourFormat != "yyyy-MM-dd")
                     {
-                        for (int c = 0; c < result.Ae6j8b7wY.Count; c++)
+                        for (int c = 0; c < result.ColumnNames.Count; c++)
                         {
-                            if (result.Ae6j8b7wY[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
+                            if (result.ColumnNames[c].Equals(raldaDex.g[4324], StringComparison.OrdinalIgnoreCase) == true)
                             {
                                 // Only a text hour column can be reformatted, so any other kind
                                 // ends the scan.
@@ -1437,7 +1437,7 @@ namespace PririTia.alleLix
             GC.Collect();
             // "OK" becomes null, so only a real error or cancellation text is passed back with the
             // table.
-            if (result.Aevvyy == "OK") { result.Aevvyy = null; }
+            if (result.Status == "OK") { result.Status = null; }
             return result.objects();
         }
     }

@@ -41,11 +41,11 @@ namespace PririTia.alleLix
             }
             // A key that names a column dt does not have is skipped without sorting anything. In
             // that case newIdx receives nothing for these rows.
-            if (column >= dt.Ae6j8b7wY.Count)
+            if (column >= dt.ColumnNames.Count)
             {
                 return null;
             }
-            var columnType = dt.Ae0x2jyK(column);
+            var columnType = dt.GetColumnType(column);
 
             var srt = new List<int>();
 
@@ -60,7 +60,7 @@ namespace PririTia.alleLix
                 // For this one column, known codes are swapped for replacement keys before
                 // sorting, so they follow a fixed order instead of plain string order. Codes not
                 // in the table keep their own text as the key.
-                if (dt.AekJvb(column) == raldaDex.g[1827])
+                if (dt.GetColumnLabel(column) == raldaDex.g[1827])
                 {
                     var customSortOrders = new Dictionary<string, string>();
                     customSortOrders.Add(raldaDex.g[1828], raldaDex.g[652]);
@@ -74,8 +74,8 @@ namespace PririTia.alleLix
                     {
                         // These values are written into a new array, so the rows in dt are left
                         // unchanged.
-                        vv = new string[dt.Ae8kk0kq];
-                        for (int i = 0; i < dt.Ae8kk0kq; i++)
+                        vv = new string[dt.RowCount];
+                        for (int i = 0; i < dt.RowCount; i++)
                         {
                             var v = dt.AekqZX[column][i];
                             if (v != null && customSortOrders.ContainsKey(v))
@@ -109,7 +109,7 @@ namespace PririTia.alleLix
                     {
                         // The column is cloned because SortIndices reorders the array it is given
                         // in place.
-                        vv = (string[])dt.Aex6jWQ(column).ToArray().Clone();
+                        vv = (string[])dt.GetTextColumn(column).ToArray().Clone();
                     }
                     else
                     {
@@ -126,7 +126,7 @@ namespace PririTia.alleLix
                 toSortType = 2;
                 if (oldIdx == null)
                 {
-                    vs = (double?[])dt.Aej6vW0j(column).ToArray().Clone();
+                    vs = (double?[])dt.GetNumberColumn(column).ToArray().Clone();
                 }
                 else
                 {
@@ -141,7 +141,7 @@ namespace PririTia.alleLix
                 toSortType = 2;
                 if (oldIdx == null)
                 {
-                    vs = (double?[])dt.AeJQ2ww(column).ToArray().Clone();
+                    vs = (double?[])dt.ColumnAsNumbers(column).ToArray().Clone();
                 }
                 else
                 {
@@ -155,7 +155,7 @@ namespace PririTia.alleLix
                 toSortType = 1;
                 if (oldIdx == null)
                 {
-                    vv = (string[])dt.Aex6jWQ(column).ToArray().Clone();
+                    vv = (string[])dt.GetTextColumn(column).ToArray().Clone();
                 }
                 else
                 {

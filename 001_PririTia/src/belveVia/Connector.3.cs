@@ -1358,11 +1358,11 @@ namespace PririTia.belveVia
                      var periodColumn = new List<string>();
                      // This loop counts down from the row count, so the new period column gets
                      // exactly one label per row of that partial result.
-                     for (int row = Aex6ywX[index].Ae8kk0kq; row-- > 0;)
+                     for (int row = Aex6ywX[index].RowCount; row-- > 0;)
                      {
                         periodColumn.Add(periodLabel);
                      }
-                     Aex6ywX[index].AexBzK(0, periodColumn, periodDimensions[groupPeriod]);
+                     Aex6ywX[index].InsertColumn(0, periodColumn, periodDimensions[groupPeriod]);
                      currentData.Aeqgv7z(Aex6ywX[index]);
                   }
                }
@@ -1380,10 +1380,10 @@ namespace PririTia.belveVia
 
                   int dateColumn = -1;
 
-                  for (int column = 0; column < currentData.Ae6j8b7wY.Count; column++)
+                  for (int column = 0; column < currentData.ColumnNames.Count; column++)
                   {
                      // Detect a date dimension column based exclusively on friendly column name.
-                     if (currentData.Ae6j8b7wY[column] == raldaDex.g[666] && currentData.ColumnTypeCodes[column] == 3)
+                     if (currentData.ColumnNames[column] == raldaDex.g[666] && currentData.ColumnTypeCodes[column] == 3)
                      {
                         dateColumn = column;
                         break;
@@ -1401,7 +1401,7 @@ namespace PririTia.belveVia
                   if (annotationsResult == null)
                   {
 
-                     for (int row = 0; row < currentData.Ae8kk0kq; row++)
+                     for (int row = 0; row < currentData.RowCount; row++)
                      {
                         titles.Add(null);
                         descriptions.Add(null);
@@ -1482,15 +1482,15 @@ namespace PririTia.belveVia
                   {
                      if (dimensions[dimensionIndex] == raldaDex.g[3843])
                      {
-                        currentData.AexBzK(dimensionIndex, titles, raldaDex.g[3843]);
+                        currentData.InsertColumn(dimensionIndex, titles, raldaDex.g[3843]);
                      }
                      else if (dimensions[dimensionIndex] == raldaDex.g[3844])
                      {
-                        currentData.AexBzK(dimensionIndex, descriptions, raldaDex.g[3844]);
+                        currentData.InsertColumn(dimensionIndex, descriptions, raldaDex.g[3844]);
                      }
                      else if (dimensions[dimensionIndex] == raldaDex.g[3845])
                      {
-                        currentData.AexBzK(dimensionIndex, colors, raldaDex.g[3845]);
+                        currentData.InsertColumn(dimensionIndex, colors, raldaDex.g[3845]);
                      }
                   }
 
@@ -1642,11 +1642,11 @@ namespace PririTia.belveVia
                      {
                         var periodLabel = index.ToString(raldaDex.g[3842]);
                         var periodColumn = new List<string>();
-                        for (int row = Aex6ywX[index].Ae8kk0kq; row-- > 0;)
+                        for (int row = Aex6ywX[index].RowCount; row-- > 0;)
                         {
                            periodColumn.Add(periodLabel);
                         }
-                        Aex6ywX[index].AexBzK(0, periodColumn, periodDimensions[groupPeriod]);
+                        Aex6ywX[index].InsertColumn(0, periodColumn, periodDimensions[groupPeriod]);
                         previousData.Aeqgv7z(Aex6ywX[index]);
                      }
                   }
@@ -1661,10 +1661,10 @@ namespace PririTia.belveVia
                      List<String> colors = new List<String>();
 
                      int dateColumn = -1;
-                     for (int column = 0; column < previousData.Ae6j8b7wY.Count; column++)
+                     for (int column = 0; column < previousData.ColumnNames.Count; column++)
                      {
                         // Detect a date dimension column based exclusively on friendly column name.
-                        if (previousData.Ae6j8b7wY[column] == raldaDex.g[666] && previousData.ColumnTypeCodes[column] == 3)
+                        if (previousData.ColumnNames[column] == raldaDex.g[666] && previousData.ColumnTypeCodes[column] == 3)
                         {
                            dateColumn = column;
                            break;
@@ -1679,7 +1679,7 @@ namespace PririTia.belveVia
                      var annotationsResult = await AeqKYb(accessToken, viewId, compareStart.ToString("yyyy-MM-dd"), compareEnd.ToString("yyyy-MM-dd"), cts);
                      if (annotationsResult == null)
                      {
-                        for (int row = 0; row < previousData.Ae8kk0kq; row++)
+                        for (int row = 0; row < previousData.RowCount; row++)
                         {
                            titles.Add(null);
                            descriptions.Add(null);
@@ -1755,15 +1755,15 @@ namespace PririTia.belveVia
                      {
                         if (dimensions[dimensionIndex] == raldaDex.g[3843])
                         {
-                           previousData.AexBzK(dimensionIndex, titles, raldaDex.g[3843]);
+                           previousData.InsertColumn(dimensionIndex, titles, raldaDex.g[3843]);
                         }
                         else if (dimensions[dimensionIndex] == raldaDex.g[3844])
                         {
-                           previousData.AexBzK(dimensionIndex, descriptions, raldaDex.g[3844]);
+                           previousData.InsertColumn(dimensionIndex, descriptions, raldaDex.g[3844]);
                         }
                         else if (dimensions[dimensionIndex] == raldaDex.g[3845])
                         {
-                           previousData.AexBzK(dimensionIndex, colors, raldaDex.g[3845]);
+                           previousData.InsertColumn(dimensionIndex, colors, raldaDex.g[3845]);
                         }
                      }
 
@@ -1796,11 +1796,11 @@ namespace PririTia.belveVia
                      // The previous period is added to the combined table before the current one.
                      // The difference code below depends on this: the first matching metric column
                      // is taken as the previous value and the later one as the current value.
-                     if (previousData.Ae8kk0kq > 0)
+                     if (previousData.RowCount > 0)
                      {
-                        var metadata = previousData.Aevvyy;
+                        var metadata = previousData.Status;
                         if (!String.IsNullOrEmpty(metadata))
-                           combinedData.Aevvyy = metadata;
+                           combinedData.Status = metadata;
 
                         // Each header is prefixed with the period's date range and a line break.
                         // The metric name after the first line break is the key used below to pair
@@ -1809,11 +1809,11 @@ namespace PririTia.belveVia
                         combinedData.AeXv0q8z(previousData, headerDimensions, headerPrefix);
                      }
 
-                     if (currentData.Ae8kk0kq > 0)
+                     if (currentData.RowCount > 0)
                      {
-                        var metadata = currentData.Aevvyy;
+                        var metadata = currentData.Status;
                         if (!String.IsNullOrEmpty(metadata))
-                           combinedData.Aevvyy = metadata;
+                           combinedData.Status = metadata;
 
                         var headerPrefix = startDate.ToString(raldaDex.g[3847]) + raldaDex.g[3848] + endDate.ToString("yyyy-MM-dd") + raldaDex.g[171] + Environment.NewLine;
                         combinedData.AeXv0q8z(currentData, headerDimensions, headerPrefix);
@@ -1824,11 +1824,11 @@ namespace PririTia.belveVia
                   if (previousPeriod || previousYear || customPeriod)
                   {
                      var differenceData = new DataFrame();//using a new metadata object to hold the difference period information
-                     differenceData.Aevvyy = combinedData.Aevvyy;//pass along the metadata information
+                     differenceData.Status = combinedData.Status;//pass along the metadata information
 
                      List<int> metricColumns = new List<int>();//store the indexes of all metric columns
 
-                     for (int i = 0; i < combinedData.Ae6j8b7wY.Count; i++)
+                     for (int i = 0; i < combinedData.ColumnNames.Count; i++)
                      {//iterate entire metadata columns
                         // Column types: 1 is a dimension, 2 a metric, 3 a date, and 0 a
                         // header-only column. Only metric columns take part in the difference and
@@ -1836,7 +1836,7 @@ namespace PririTia.belveVia
                         if (combinedData.ColumnTypeCodes[i] == 1)//if current column is a dimension, pass the column along
                         {
                            differenceData.addColumn(combinedData.AekqZX[i],//passing the column into anther metadata object
-                                                combinedData.Ae6j8b7wY[i]);
+                                                combinedData.ColumnNames[i]);
                         }
                         else if (combinedData.ColumnTypeCodes[i] == 2)//metric column
                         {
@@ -1845,11 +1845,11 @@ namespace PririTia.belveVia
                         else if (combinedData.ColumnTypeCodes[i] == 3)//if current column is a date, pass the time period to the new metadata
                         {
                            differenceData.addColumn(combinedData.AeKZgX[i],
-                                 combinedData.Ae6j8b7wY[i]);
+                                 combinedData.ColumnNames[i]);
                         }
                         else if (combinedData.ColumnTypeCodes[i] == 0)
                         {
-                           differenceData.Ae0x3qyy(combinedData.Ae6j8b7wY[i]);
+                           differenceData.AddEmptyColumn(combinedData.ColumnNames[i]);
                         }
                      }
 
@@ -1858,7 +1858,7 @@ namespace PririTia.belveVia
                      for (int j = 0; j < metricColumns.Count; j++)
                      {
                         var firstColumn = metricColumns[j];
-                        var firstHeader = combinedData.Ae6j8b7wY[firstColumn];
+                        var firstHeader = combinedData.ColumnNames[firstColumn];
                         if (firstHeader.Contains(Environment.NewLine))
                         {
                            //using new line charater to partition the string
@@ -1868,19 +1868,19 @@ namespace PririTia.belveVia
                            if (!handledHeaders.Contains(metricHeader))
                            {
                               differenceData.addColumn(combinedData.AeXqB5q[firstColumn],//add the old column entry from original data
-                                                   combinedData.Ae6j8b7wY[firstColumn]);
+                                                   combinedData.ColumnNames[firstColumn]);
 
                               for (int k = j + 1; k < metricColumns.Count; k++)
                               {
                                  var secondColumn = metricColumns[k];
-                                 var secondHeader = combinedData.Ae6j8b7wY[secondColumn];
+                                 var secondHeader = combinedData.ColumnNames[secondColumn];
                                  if (secondHeader.Contains(Environment.NewLine))
                                  {
                                     var secondMetricHeader = secondHeader.Substring(secondHeader.IndexOf(Environment.NewLine) + Environment.NewLine.Length);
                                     if (secondMetricHeader == metricHeader)
                                     {//if header are the same, then difference can be caculated
                                        differenceData.addColumn(combinedData.AeXqB5q[secondColumn],//add the old column entry from original data
-                                                      combinedData.Ae6j8b7wY[secondColumn]);
+                                                      combinedData.ColumnNames[secondColumn]);
                                        if (showDifference)
                                        {//if only present the difference
                                           var differences = new List<double?>();
@@ -1900,7 +1900,7 @@ namespace PririTia.belveVia
                                        if (showChange)
                                        {//if present both the lift
                                           var changes = new List<double?>();
-                                          for (int n = 0; n < combinedData.Ae8kk0kq; n++)
+                                          for (int n = 0; n < combinedData.RowCount; n++)
                                           {
                                              var previousValue = combinedData.AeXqB5q[firstColumn][n];
                                              var currentValue = combinedData.AeXqB5q[secondColumn][n];
@@ -1931,7 +1931,7 @@ namespace PririTia.belveVia
 
                         }
                      }
-                     differenceData.AeY3gY();
+                     differenceData.PadToLongestColumn();
                      viewResult = differenceData;
                   }
                   else
@@ -1943,7 +1943,7 @@ namespace PririTia.belveVia
                #endregion
 
 
-               var headers = viewResult.Ae6j8b7wY;
+               var headers = viewResult.ColumnNames;
 
 
                var lineEnd = Environment.NewLine[Environment.NewLine.Length - 1];
@@ -2002,18 +2002,18 @@ namespace PririTia.belveVia
                   // Add viewid and view in the header row.
                   var viewIdColumn = new List<String>();
                   var viewNameColumn = new List<String>();
-                  for (int row = viewResult.Ae8kk0kq; row-- > 0;)
+                  for (int row = viewResult.RowCount; row-- > 0;)
                   {
                      viewIdColumn.Add(viewId);
                      viewNameColumn.Add(viewName);
                   }
 
-                  viewResult.AexBzK(0, viewIdColumn, raldaDex.g[3851]);
-                  viewResult.AexBzK(1, viewNameColumn, raldaDex.g[3852]);
+                  viewResult.InsertColumn(0, viewIdColumn, raldaDex.g[3851]);
+                  viewResult.InsertColumn(1, viewNameColumn, raldaDex.g[3852]);
                }
 
                // The first view's table becomes the result, and each later view is appended to it.
-               if (result.Ae8kk0kq == 0)
+               if (result.RowCount == 0)
                {
                   result = viewResult;
                }

@@ -176,8 +176,8 @@ namespace PririTia.belveVia
 
             // A sort column past the table's column count ends this level without adding these
             // rows to result.
-            if (cindex >= table.Ae6j8b7wY.Count) return null;
-            int ctype = table.Ae0x2jyK(cindex);
+            if (cindex >= table.ColumnNames.Count) return null;
+            int ctype = table.GetColumnType(cindex);
             List<int> order = new List<int>();
             string[] cvs = new string[0];
             double?[] cdv = new double?[0];
@@ -185,7 +185,7 @@ namespace PririTia.belveVia
             if (ctype == 1)
             {
                 ctype2 = 1;
-                if (table.AekJvb(cindex) == aeCore.g[1827])
+                if (table.GetColumnLabel(cindex) == aeCore.g[1827])
                 {
                     var examples1 = new Dictionary<string, string>();
                     examples1.Add(aeCore.g[1828], aeCore.g[652]);
@@ -197,8 +197,8 @@ namespace PririTia.belveVia
                     examples1.Add(aeCore.g[1839], aeCore.g[1840]);
                     if (rows == null)
                     {
-                        cvs = new string[table.Ae8kk0kq];
-                        for (int j = 0; j < table.Ae8kk0kq; j++)
+                        cvs = new string[table.RowCount];
+                        for (int j = 0; j < table.RowCount; j++)
                         {
                             string str = table.AekqZX[cindex][j];
                             if (str != null && examples1.ContainsKey(str)) cvs[j] = examples1[str];
@@ -215,7 +215,7 @@ namespace PririTia.belveVia
                         }
                     }
                 }
-                else if (rows == null) cvs = (string[])table.Aex6jWQ(cindex).ToArray().Clone();
+                else if (rows == null) cvs = (string[])table.GetTextColumn(cindex).ToArray().Clone();
                 else cvs = table.Aeqb9j6y(cindex, rows);
 
                 // HeapSort reorders cvs in place alongside order, so cvs[i] is the value at sorted
@@ -225,21 +225,21 @@ namespace PririTia.belveVia
             else if (ctype == 2)
             {
                 ctype2 = 2;
-                if (rows == null) cdv = (double?[])table.Aej6vW0j(cindex).ToArray().Clone();
+                if (rows == null) cdv = (double?[])table.GetNumberColumn(cindex).ToArray().Clone();
                 else cdv = table.AeqQ6b9v(cindex, rows);
                 order = HeapSort<double?>(ref cdv, isDesc);
             }
             else if (ctype == 3)
             {
                 ctype2 = 2;
-                if (rows == null) cdv = (double?[])table.AeJQ2ww(cindex).ToArray().Clone();
+                if (rows == null) cdv = (double?[])table.ColumnAsNumbers(cindex).ToArray().Clone();
                 else cdv = table.AeWG8x(cindex, rows);
                 order = HeapSort<double?>(ref cdv, isDesc);
             }
             else
             {
                 ctype2 = 1;
-                if (rows == null) cvs = (string[])table.Aex6jWQ(cindex).ToArray().Clone();
+                if (rows == null) cvs = (string[])table.GetTextColumn(cindex).ToArray().Clone();
                 else cvs = table.Aeqb9j6y(cindex, rows);
                 order = HeapSort<string>(ref cvs, isDesc);
             }

@@ -644,8 +644,8 @@ namespace PririTia.belveVia
                     List<string> errorColumn = new List<string>();
                     errorColumn.Add(response);
                     page.addColumn(errorColumn, raldaDex.g[172]);
-                    page.AeY3gY();
-                    page.Aevvyy = errorColumn[0];
+                    page.PadToLongestColumn();
+                    page.Status = errorColumn[0];
                     // The error is stored as a one-column table under this group index so the
                     // caller can show the message where the data would have gone.
                     Aex6ywX.TryAdd(groupIndex, page);
@@ -659,7 +659,7 @@ namespace PririTia.belveVia
                                 report,
                                 convertDurationToDays,
                                 datesAsText);
-                    int pageRows = page.Ae8kk0kq;
+                    int pageRows = page.RowCount;
                     totalRows += pageRows;
                     // A maxRows of zero means no row limit. Otherwise paging stops once the
                     // running total reaches maxRows, but the last page is kept whole, so the
@@ -732,7 +732,7 @@ namespace PririTia.belveVia
                 // The first page replaces the empty accumulator and later pages are appended to
                 // it. If a page has zero rows, the next page replaces it instead of being
                 // appended.
-                if (combined.Ae8kk0kq == 0) { combined = page; }
+                if (combined.RowCount == 0) { combined = page; }
                 else
                 {
                     combined.Aeqgv7z(page);
@@ -791,7 +791,7 @@ namespace PririTia.belveVia
                         columnCount++;
 
                     }
-                    table.AeY3gY();
+                    table.PadToLongestColumn();
                 }
                 catch { }
             }
@@ -890,7 +890,7 @@ namespace PririTia.belveVia
 
                             }
                         }
-                        table.AeY3gY();
+                        table.PadToLongestColumn();
                         // A row carrying more cells than there are known columns ends parsing, so
                         // the rows already added are kept and the rest are dropped.
                         if (column > columnCount) { break; }

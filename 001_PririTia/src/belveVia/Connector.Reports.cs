@@ -245,7 +245,7 @@ namespace PririTia.belveVia
                         // No token, or no reply at all.
                         return raldaDex.AeJWzb("!Error " + raldaDex.g[2098]);
                     }
-                    if (propertyResult.Aevvyy != null && propertyResult.Aevvyy.StartsWith('!')) return raldaDex.AeJWzb(propertyResult.Aevvyy);
+                    if (propertyResult.Status != null && propertyResult.Status.StartsWith('!')) return raldaDex.AeJWzb(propertyResult.Status);
 
                     if (propertyIds.Count > 1)
                     {
@@ -253,16 +253,16 @@ namespace PririTia.belveVia
                         string propertyName = FindProperty(propertyId)?.Name ?? raldaDex.g[325];
                         List<string> idColumn = new List<string>();
                         List<string> nameColumn = new List<string>();
-                        for (int row = propertyResult.Ae8kk0kq; row-- > 0;)
+                        for (int row = propertyResult.RowCount; row-- > 0;)
                         {
                             idColumn.Add(propertyId);
                             nameColumn.Add(propertyName);
                         }
-                        propertyResult.AexBzK(0, idColumn, raldaDex.g[3851]);
-                        propertyResult.AexBzK(1, nameColumn, raldaDex.g[3852]);
+                        propertyResult.InsertColumn(0, idColumn, raldaDex.g[3851]);
+                        propertyResult.InsertColumn(1, nameColumn, raldaDex.g[3852]);
                     }
 
-                    if (result.Ae8kk0kq == 0) result = propertyResult;
+                    if (result.RowCount == 0) result = propertyResult;
                     else result.Aeqgv7z(propertyResult);
                 }
             }

@@ -386,7 +386,7 @@ namespace PririTia.brabeBex {
           break;
         }
         page++;
-        raldaDex.Ae5vj1jK.AeJ3y3jJ($"{raldaDex.g[3569]}{data.Ae8kk0kq}");
+        raldaDex.Ae5vj1jK.AeJ3y3jJ($"{raldaDex.g[3569]}{data.RowCount}");
       }
 
       try {
@@ -396,11 +396,11 @@ namespace PririTia.brabeBex {
         // codes are translated only in columns that end in the enum suffix. Every failure in this
         // block is swallowed and leaves the raw values in place.
         foreach (int key in data.TextData.Keys) {
-          if (data.Ae6j8b7wY[key] != null) {
+          if (data.ColumnNames[key] != null) {
 
             bool isLookup = false;
             foreach (var s in lookupSuffixes) {
-              if (data.Ae6j8b7wY[key].EndsWith(s)) {
+              if (data.ColumnNames[key].EndsWith(s)) {
                 isLookup = true;
                 break;
               }
@@ -469,17 +469,17 @@ namespace PririTia.brabeBex {
               }
 
               //translate from id to description
-              if (data.Ae6j8b7wY[key].EndsWith(raldaDex.g[3595])) {
+              if (data.ColumnNames[key].EndsWith(raldaDex.g[3595])) {
                 // Geo columns hold bare ids, so the prefix is added before lookup. Cells with no
                 // match keep their id.
-                for (int row = 0; row < data.Ae8kk0kq; row++) {
+                for (int row = 0; row < data.RowCount; row++) {
                   string cell = $"{raldaDex.g[3600]}{data.TextData[key][row]}";
                   if (cell != null && AeQgQ3y.ContainsKey(cell)) {
                     data.TextData[key][row] = AeQgQ3y[cell];
                   }
                 }
               } else {
-                for (int row = 0; row < data.Ae8kk0kq; row++) {
+                for (int row = 0; row < data.RowCount; row++) {
                   string cell = data.TextData[key][row];
                   if (cell != null && AeQgQ3y.ContainsKey(cell)) {
                     data.TextData[key][row] = AeQgQ3y[cell];
@@ -487,7 +487,7 @@ namespace PririTia.brabeBex {
                 }
               }
 
-            } else if (data.Ae6j8b7wY[key].EndsWith(raldaDex.g[3601])) {
+            } else if (data.ColumnNames[key].EndsWith(raldaDex.g[3601])) {
               // Enum labels are fetched once per query run and shared by every enum column. The
               // response must have a header row and exactly two columns, otherwise nothing is
               // translated.
@@ -504,7 +504,7 @@ namespace PririTia.brabeBex {
                   }
                 }
               }
-              for (int row = 0; row < data.Ae8kk0kq; row++) {
+              for (int row = 0; row < data.RowCount; row++) {
                 string cell = data.TextData[key][row];
                 if (cell != null && enumValues.ContainsKey(cell)) {
                   data.TextData[key][row] = enumValues[cell];
@@ -533,9 +533,9 @@ namespace PririTia.brabeBex {
             // queried resource shows only its field name.
             string header = Ae2qkGg(col.Replace(raldaDex.g[3604], string.Empty).Replace(resourceName + raldaDex.g[288], string.Empty).Replace(raldaDex.g[3605], string.Empty)).Replace(raldaDex.g[3606], string.Empty);
             bool found = false;
-            foreach (int key in data.Ae6j8b7wY.Keys) {
+            foreach (int key in data.ColumnNames.Keys) {
               int kind = 1;
-              string columnName = data.Ae6j8b7wY[key];
+              string columnName = data.ColumnNames[key];
               columnName = columnName.Replace(raldaDex.g[59], raldaDex.g[288]);
               // A mask entry matches its exact column and any nested columns under it. So one mask
               // entry can produce several output columns, all with the same header.
@@ -565,11 +565,11 @@ namespace PririTia.brabeBex {
                 }
                 found = true;
                 if (kind == 1) {
-                  output.addColumn(data.AejWzX(key), header);
+                  output.addColumn(data.ColumnAsText(key), header);
                 } else if (kind == 2) {
-                  output.addColumn(data.AeJQ2ww(key), header);
+                  output.addColumn(data.ColumnAsNumbers(key), header);
                 } else if (kind == 3) {
-                  output.addColumn(data.Ae3j1w4z8j(key), header);
+                  output.addColumn(data.ColumnAsDates(key), header);
                 } else if (kind == 99) {
                   output.addColumn(data.AeQX8z2q(key), header);
                 }
@@ -578,13 +578,13 @@ namespace PririTia.brabeBex {
             // A mask column with no data still gets an empty column, so the output matches the
             // requested fields.
             if (!found) {
-              output.Ae0x3qyy(header);
+              output.AddEmptyColumn(header);
             }
           }
         }
 
         // result is always empty at this point, so the output table becomes the result.
-        if (result.Ae8kk0kq == 0) {
+        if (result.RowCount == 0) {
           result = output;
         } else {
           result = result.Aejy8x9b(output);
@@ -614,8 +614,8 @@ namespace PririTia.brabeBex {
         sortFlag = sortFlags[column];
       }
       // A column index beyond the table is skipped rather than failing the whole sort.
-      if (column >= table.Ae6j8b7wY.Count) { return null; }
-      int columnType = table.Ae0x2jyK(column);
+      if (column >= table.ColumnNames.Count) { return null; }
+      int columnType = table.GetColumnType(column);
 
       List<int> order;
       string[] texts = new string[0];
@@ -626,7 +626,7 @@ namespace PririTia.brabeBex {
         // Text values in this column are swapped through the replacement map before sorting, so
         // they order by the replacement and not by their raw text. The copy in texts is sorted,
         // never the table.
-        if (table.AekJvb(column) == raldaDex.g[1827]) {
+        if (table.GetColumnLabel(column) == raldaDex.g[1827]) {
           var replacements = new Dictionary<string, string>();
 
           replacements.Add(raldaDex.g[1828], raldaDex.g[652]);
@@ -638,8 +638,8 @@ namespace PririTia.brabeBex {
           replacements.Add(raldaDex.g[1839], raldaDex.g[1840]);
 
           if (rows == null) {
-            texts = new string[table.Ae8kk0kq];
-            for (int k = 0; k < table.Ae8kk0kq; k++) {
+            texts = new string[table.RowCount];
+            for (int k = 0; k < table.RowCount; k++) {
               string value = table.TextData[column][k];
               if (value != null && replacements.ContainsKey(value)) {
                 texts[k] = replacements[value];
@@ -660,7 +660,7 @@ namespace PririTia.brabeBex {
           if (rows == null) {
             // The array is cloned because the sort reorders values in place and must not disturb
             // the table's own column.
-            texts = (string[])table.Aex6jWQ(column).Clone();
+            texts = (string[])table.GetTextColumn(column).Clone();
           } else {
             texts = table.Aeqb9j6y(column, rows);
           }
@@ -669,7 +669,7 @@ namespace PririTia.brabeBex {
       } else if (columnType == 2) {
         compareKind = 2;
         if (rows == null) {
-          numbers = (double?[])table.Aej6vW0j(column).Clone();
+          numbers = (double?[])table.GetNumberColumn(column).Clone();
         } else {
           numbers = table.AeqQ6b9v(column, rows);
         }
@@ -679,7 +679,7 @@ namespace PririTia.brabeBex {
         // same as type 2.
         compareKind = 2;
         if (rows == null) {
-          numbers = (double?[])table.AeJQ2ww(column).Clone();
+          numbers = (double?[])table.ColumnAsNumbers(column).Clone();
         } else {
           numbers = table.AeWG8x(column, rows);
         }
@@ -687,7 +687,7 @@ namespace PririTia.brabeBex {
       } else {
         compareKind = 1;
         if (rows == null) {
-          texts = (string[])table.Aex6jWQ(column).Clone();
+          texts = (string[])table.GetTextColumn(column).Clone();
         } else {
           texts = table.Aeqb9j6y(column, rows);
         }

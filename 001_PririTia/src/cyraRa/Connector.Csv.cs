@@ -250,7 +250,7 @@ namespace PririTia.cyraRa
                     { accountResult = raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
                     else { accountResult = await AeQ7vB1b(accessToken, cts); }
 
-                    int rowCount = accountResult.Ae8kk0kq;
+                    int rowCount = accountResult.RowCount;
                     if (allAccounts)
                     {
                         List<string> accountColumn = new List<string>();
@@ -258,12 +258,12 @@ namespace PririTia.cyraRa
                         // When all accounts are fetched, each row is tagged with its account name
                         // in a new first column so the combined table shows where each row came
                         // from.
-                        accountResult.AexBzK(0, accountColumn, raldaDex.g[580]);
+                        accountResult.InsertColumn(0, accountColumn, raldaDex.g[580]);
                     }
 
                     // The first non-empty result becomes the table. Later results are appended to
                     // it.
-                    if (table.Ae8kk0kq == 0)
+                    if (table.RowCount == 0)
                     { table = accountResult; }
                     else
                     { table.Aeqgv7z(accountResult); }
@@ -271,7 +271,7 @@ namespace PririTia.cyraRa
                     // The progress message uses a zero-based index, so the last account reports
                     // index Count - 1.
                     if (allAccounts)
-                    { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2256] + index.ToString() + raldaDex.g[2259] + accounts.Count.ToString() + raldaDex.AeKYKV + table.Ae8kk0kq.ToString() + raldaDex.g[2342]); }
+                    { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2256] + index.ToString() + raldaDex.g[2259] + accounts.Count.ToString() + raldaDex.AeKYKV + table.RowCount.ToString() + raldaDex.g[2342]); }
 
                     // Cancellation is checked only after each account finishes, so one account's
                     // fetch always completes first.
@@ -288,8 +288,8 @@ namespace PririTia.cyraRa
             int columnIndex = 0;
             // Header names are transformed only after all rows are merged, so merging compares raw
             // header names.
-            for (columnIndex = 0; columnIndex < table.Ae6j8b7wY.Count; columnIndex++)
-            { table.Ae6j8b7wY[columnIndex] = raldaDex.AeqBYX(table.Ae6j8b7wY[columnIndex]); }
+            for (columnIndex = 0; columnIndex < table.ColumnNames.Count; columnIndex++)
+            { table.ColumnNames[columnIndex] = raldaDex.AeqBYX(table.ColumnNames[columnIndex]); }
             return table.objects();
 
         }
@@ -322,20 +322,20 @@ namespace PririTia.cyraRa
 
                 Dictionary<string, string> lists = new Dictionary<string, string>();
                 DataFrame listTable = await Aej6qX1w(accessToken, new List<string>() { listSelection }, false, cts);
-                if (listTable.Ae8kk0kq > 0)
+                if (listTable.RowCount > 0)
                 {
                     // A table holding only this one column is an error result. It is passed
                     // through unchanged.
-                    if (listTable.Ae6j8b7wY.Count == 1 && listTable.Ae6j8b7wY[0] == raldaDex.g[172])
+                    if (listTable.ColumnNames.Count == 1 && listTable.ColumnNames[0] == raldaDex.g[172])
                     {
                         table = listTable;
                     }
                     else
                     {
                         string name = null, id = null;
-                        for (int i = 0; i < listTable.Ae6j8b7wY.Count; i++)
+                        for (int i = 0; i < listTable.ColumnNames.Count; i++)
                         {
-                            name = listTable.Ae6j8b7wY[i];
+                            name = listTable.ColumnNames[i];
                             if (!(name is null))
                             {
                                 if (!(name == raldaDex.g[2498]))
@@ -375,9 +375,9 @@ namespace PririTia.cyraRa
 
                         // The first column with this name is removed from the report.
                         int dropIndex = -1;
-                        for (int j = 0; j < reportTable.Ae6j8b7wY.Count; j++)
+                        for (int j = 0; j < reportTable.ColumnNames.Count; j++)
                         {
-                            if (reportTable.Ae6j8b7wY[j] == raldaDex.g[2506])
+                            if (reportTable.ColumnNames[j] == raldaDex.g[2506])
                             {
                                 dropIndex = j;
                                 break;
@@ -390,11 +390,11 @@ namespace PririTia.cyraRa
                         if (listFilter == raldaDex.g[2502])
                         {
                             List<string> listColumn = new List<string>();
-                            for (int k = 0; k < reportTable.Ae8kk0kq; k++) { listColumn.Add(lists[listId]); }
-                            reportTable.AexBzK(0, listColumn, raldaDex.g[2499]);
+                            for (int k = 0; k < reportTable.RowCount; k++) { listColumn.Add(lists[listId]); }
+                            reportTable.InsertColumn(0, listColumn, raldaDex.g[2499]);
                         }
 
-                        if (table.Ae8kk0kq == 0)
+                        if (table.RowCount == 0)
                         { table = reportTable; }
                         else
                         { table.Aeqgv7z(reportTable); }
@@ -412,11 +412,11 @@ namespace PririTia.cyraRa
                         if (listFilter == raldaDex.g[2502])
                         {
                             List<string> listColumn = new List<string>();
-                            for (int k = 0; k < reportTable.Ae8kk0kq; k++) { listColumn.Add(lists[listId]); }
-                            reportTable.AexBzK(0, listColumn, raldaDex.g[2499]);
+                            for (int k = 0; k < reportTable.RowCount; k++) { listColumn.Add(lists[listId]); }
+                            reportTable.InsertColumn(0, listColumn, raldaDex.g[2499]);
                         }
 
-                        if (table.Ae8kk0kq == 0)
+                        if (table.RowCount == 0)
                         { table = reportTable; }
                         else
                         { table.Aeqgv7z(reportTable); }
@@ -473,9 +473,9 @@ namespace PririTia.cyraRa
                         foreach (string field in fields)
                         {
                             bool found = false;
-                            for (int j = 0; j < reportTable.Ae6j8b7wY.Count; j++)
+                            for (int j = 0; j < reportTable.ColumnNames.Count; j++)
                             {
-                                if (reportTable.Ae6j8b7wY[j] == field)
+                                if (reportTable.ColumnNames[j] == field)
                                 {
                                     found = true;
                                     // The type code picks the storage list that holds the column's
@@ -519,7 +519,7 @@ namespace PririTia.cyraRa
                                     else if (reportTable.ColumnTypeCodes[j] != 0) { break; }
                                     else
                                     {
-                                        selected.Ae0x3qyy(field);
+                                        selected.AddEmptyColumn(field);
                                         break;
                                     }
                                 }
@@ -527,35 +527,35 @@ namespace PririTia.cyraRa
                             // A requested field missing from the report still gets an empty
                             // column, so every list's table has the same column set before
                             // appending.
-                            if (!found) { selected.Ae0x3qyy(field); }
+                            if (!found) { selected.AddEmptyColumn(field); }
                         }
                         if (includeExtra)
                         {
                             foreach (string extraField in extraFields)
                             {
-                                for (int j = 0; j < reportTable.Ae6j8b7wY.Count; j++)
+                                for (int j = 0; j < reportTable.ColumnNames.Count; j++)
                                 {
-                                    if (reportTable.Ae6j8b7wY[j] == extraField)
+                                    if (reportTable.ColumnNames[j] == extraField)
                                     {
                                         if (reportTable.ColumnTypeCodes[j] == 1)
                                         {
-                                            selected.addColumn(reportTable.AekqZX[j], reportTable.Ae6j8b7wY[j]);
+                                            selected.addColumn(reportTable.AekqZX[j], reportTable.ColumnNames[j]);
                                             break;
                                         }
                                         else if (reportTable.ColumnTypeCodes[j] == 2)
                                         {
-                                            selected.addColumn(reportTable.AeXqB5q[j], reportTable.Ae6j8b7wY[j]);
+                                            selected.addColumn(reportTable.AeXqB5q[j], reportTable.ColumnNames[j]);
                                             break;
                                         }
                                         else if (reportTable.ColumnTypeCodes[j] == 3)
                                         {
-                                            selected.addColumn(reportTable.AeKZgX[j], reportTable.Ae6j8b7wY[j]);
+                                            selected.addColumn(reportTable.AeKZgX[j], reportTable.ColumnNames[j]);
                                             break;
                                         }
                                         else if (reportTable.ColumnTypeCodes[j] != 0) { break; }
                                         else
                                         {
-                                            selected.Ae0x3qyy(reportTable.Ae6j8b7wY[j]);
+                                            selected.AddEmptyColumn(reportTable.ColumnNames[j]);
                                             break;
                                         }
                                     }
@@ -568,13 +568,13 @@ namespace PririTia.cyraRa
                             List<string> listColumn = new List<string>();
                             // The row count comes from the fetched report, not from the selected
                             // table.
-                            for (int k = 0; k < reportTable.Ae8kk0kq; k++) { listColumn.Add(lists[listId]); }
-                            selected.AexBzK(0, listColumn, raldaDex.g[2499]);
+                            for (int k = 0; k < reportTable.RowCount; k++) { listColumn.Add(lists[listId]); }
+                            selected.InsertColumn(0, listColumn, raldaDex.g[2499]);
                         }
 
-                        selected.AeY3gY();
+                        selected.PadToLongestColumn();
 
-                        if (table.Ae8kk0kq == 0)
+                        if (table.RowCount == 0)
                         { table = selected; }
                         else
                         { table.Aeqgv7z(selected); }
@@ -586,8 +586,8 @@ namespace PririTia.cyraRa
             { }
 
             int columnIndex = 0;
-            for (columnIndex = 0; columnIndex < table.Ae6j8b7wY.Count; columnIndex++)
-            { table.Ae6j8b7wY[columnIndex] = raldaDex.AeqBYX(table.Ae6j8b7wY[columnIndex]); }
+            for (columnIndex = 0; columnIndex < table.ColumnNames.Count; columnIndex++)
+            { table.ColumnNames[columnIndex] = raldaDex.AeqBYX(table.ColumnNames[columnIndex]); }
 
             return table.objects();
         }
@@ -697,9 +697,9 @@ namespace PririTia.cyraRa
                 foreach (string field in fieldNames)
                 {
                     bool found = false;
-                    for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+                    for (int i = 0; i < table.ColumnNames.Count; i++)
                     {
-                        if (table.Ae6j8b7wY[i] == field)
+                        if (table.ColumnNames[i] == field)
                         {
                             found = true;
                             if (table.ColumnTypeCodes[i] == 1)
@@ -720,25 +720,25 @@ namespace PririTia.cyraRa
                             else if (table.ColumnTypeCodes[i] != 0) { break; }
                             else
                             {
-                                selected.Ae0x3qyy(field);
+                                selected.AddEmptyColumn(field);
                                 break;
                             }
                         }
                     }
                     // A field the source lacks becomes an empty column so the layout stays fixed.
-                    if (!found) { selected.Ae0x3qyy(field); }
+                    if (!found) { selected.AddEmptyColumn(field); }
                 }
-                selected.AeY3gY();
+                selected.PadToLongestColumn();
                 table = selected;
 
-                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2556] + table.Ae8kk0kq.ToString());
+                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2556] + table.RowCount.ToString());
 
                 if (withListNames)
                 {
                     int listColumn = -1;
-                    for (int j = 0; j < table.Ae6j8b7wY.Count; j++)
+                    for (int j = 0; j < table.ColumnNames.Count; j++)
                     {
-                        if (table.Ae6j8b7wY[j] == raldaDex.g[2498])
+                        if (table.ColumnNames[j] == raldaDex.g[2498])
                         {
                             listColumn = j;
                             break;
@@ -756,9 +756,9 @@ namespace PririTia.cyraRa
                     if (withDetails)
                     {
                         int dateColumn = -1;
-                        for (int k = 0; k < table.Ae6j8b7wY.Count; k++)
+                        for (int k = 0; k < table.ColumnNames.Count; k++)
                         {
-                            if (table.Ae6j8b7wY[k] == raldaDex.g[2557])
+                            if (table.ColumnNames[k] == raldaDex.g[2557])
                             {
                                 dateColumn = k;
                                 break;
@@ -766,10 +766,10 @@ namespace PririTia.cyraRa
                         }
                         // One slot per row, defaulting to null. Only rows passing the test below
                         // get a fetched date.
-                        List<DateTime?> dates = new List<DateTime?>(new DateTime?[table.Ae8kk0kq]);
+                        List<DateTime?> dates = new List<DateTime?>(new DateTime?[table.RowCount]);
                         if (dateColumn > -1)
                         {
-                            for (int row = 0; row < table.Ae8kk0kq; row++)
+                            for (int row = 0; row < table.RowCount; row++)
                             {
                                 // Positions 3 and 6 are fixed column positions in the joined
                                 // table. Reordering the field list or the join changes which
@@ -798,9 +798,9 @@ namespace PririTia.cyraRa
                     foreach (string activityField in activityFields)
                     {
                         bool matched = false;
-                        for (int m = 0; m < activity.Ae6j8b7wY.Count; m++)
+                        for (int m = 0; m < activity.ColumnNames.Count; m++)
                         {
-                            if (activity.Ae6j8b7wY[m] == activityField)
+                            if (activity.ColumnNames[m] == activityField)
                             {
                                 matched = true;
                                 if (activity.ColumnTypeCodes[m] == 1)
@@ -819,14 +819,14 @@ namespace PririTia.cyraRa
                                     break;
                                 }
                                 else if (activity.ColumnTypeCodes[m] != 0) { break; }
-                                else { activitySelected.Ae0x3qyy(activityField); break; }
+                                else { activitySelected.AddEmptyColumn(activityField); break; }
                             }
                         }
                         // Missing activity fields become empty columns so the join below always
                         // sees the full set.
-                        if (!matched) { activitySelected.Ae0x3qyy(activityField); }
+                        if (!matched) { activitySelected.AddEmptyColumn(activityField); }
                     }
-                    activitySelected.AeY3gY();
+                    activitySelected.PadToLongestColumn();
                     activity = activitySelected;
                     List<string> activityKeys = new List<string>() { raldaDex.g[2498] };
                     // Activity is joined onto contacts by the list id column.
@@ -834,8 +834,8 @@ namespace PririTia.cyraRa
                 }
 
                 int columnIndex = 0;
-                for (columnIndex = 0; columnIndex < table.Ae6j8b7wY.Count; columnIndex++)
-                { table.Ae6j8b7wY[columnIndex] = raldaDex.AeqBYX(table.Ae6j8b7wY[columnIndex]); }
+                for (columnIndex = 0; columnIndex < table.ColumnNames.Count; columnIndex++)
+                { table.ColumnNames[columnIndex] = raldaDex.AeqBYX(table.ColumnNames[columnIndex]); }
                 return table.objects();
             }
             catch (Exception e)

@@ -393,7 +393,7 @@ namespace PririTia.cyraRa
 								object[,] obj = JsonParser.JsonDecode(text, rootKey, new List<string> { arrayPath });
 								// The first reply creates the table with its headers; later
 								// replies are appended through AejyxV.
-								if (table.Ae8kk0kq == 0)
+								if (table.RowCount == 0)
 								{
 									table = new aeTable(obj, true);
 								}
@@ -409,7 +409,7 @@ namespace PririTia.cyraRa
 							}
 							if (requests.Count > 1)
 							{
-								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + index + aeCore.g[2259] + requests.Count + aeCore.AeKYKV + table.Ae8kk0kq + aeCore.g[2342]);
+								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + index + aeCore.g[2259] + requests.Count + aeCore.AeKYKV + table.RowCount + aeCore.g[2342]);
 								if (cts.IsCancellationRequested)
 								{
 									return aeCore.AeJWzb(aeCore.g[48]);
@@ -424,9 +424,9 @@ namespace PririTia.cyraRa
 					}
 					// Headers ending in g[2382] are renamed after all requests finish, so the
 					// rename applies to the merged table.
-					for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+					for (int i = 0; i < table.ColumnNames.Count; i++)
 					{
-						if (table.Ae6j8b7wY[i].EndsWith(aeCore.g[2382]))
+						if (table.ColumnNames[i].EndsWith(aeCore.g[2382]))
 						{
 							table.Ae6jQ1y(i, aeCore.g[2358]);
 						}
@@ -459,18 +459,18 @@ namespace PririTia.cyraRa
 			aeTable table = AeX8y3b7j.Ae5kkXx[tableName];
 			Dictionary<string, int> columns = new Dictionary<string, int>();
 			// Dictionary.Add throws on a repeated header name, so column headers must be unique.
-			foreach (int key3 in table.Ae6j8b7wY.Keys)
+			foreach (int key3 in table.ColumnNames.Keys)
 			{
-				columns.Add(table.Ae6j8b7wY[key3], key3);
+				columns.Add(table.ColumnNames[key3], key3);
 			}
-			int rowCount = table.Ae8kk0kq;
+			int rowCount = table.RowCount;
 			for (int k = 0; k < rowCount; k++)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				if (columns.ContainsKey(aeCore.g[1267]))
 				{
 					int key = columns[aeCore.g[1267]];
-					string item = table.AejWzX(key)[k];
+					string item = table.ColumnAsText(key)[k];
 					ids.Add(item);
 				}
 				StringBuilder stringBuilder2 = new StringBuilder();
@@ -500,7 +500,7 @@ namespace PririTia.cyraRa
 							break;
 						}
 						int key4 = columns[objectName + aeCore.g[59] + key2];
-						string[] add2 = table.AejWzX(key4);
+						string[] add2 = table.ColumnAsText(key4);
 						if (!string.IsNullOrEmpty(add2[k]))
 						{
 							if (stringBuilder3.Length > 0)
@@ -558,7 +558,7 @@ namespace PririTia.cyraRa
 							break;
 						}
 						int key6 = columns[secondObjectName + aeCore.g[59] + key5];
-						string[] add4 = table.AejWzX(key6);
+						string[] add4 = table.ColumnAsText(key6);
 						if (!string.IsNullOrEmpty(add4[k]))
 						{
 							if (stringBuilder5.Length > 0)
@@ -614,7 +614,7 @@ namespace PririTia.cyraRa
 							break;
 						}
 						int key8 = columns[idListName + aeCore.g[59] + key7];
-						string[] add6 = table.AejWzX(key8);
+						string[] add6 = table.ColumnAsText(key8);
 						if (!string.IsNullOrEmpty(add6[k]))
 						{
 							if (stringBuilder7.Length > 0)
@@ -669,7 +669,7 @@ namespace PririTia.cyraRa
 							break;
 						}
 						int key10 = columns[arrayName + aeCore.g[59] + key9];
-						string[] add8 = table.AejWzX(key10);
+						string[] add8 = table.ColumnAsText(key10);
 						if (!string.IsNullOrEmpty(add8[k]))
 						{
 							if (stringBuilder9.Length > 0)
@@ -713,7 +713,7 @@ namespace PririTia.cyraRa
 						break;
 					}
 					int key11 = columns[text9];
-					string[] array7 = table.AejWzX(key11);
+					string[] array7 = table.ColumnAsText(key11);
 					if (!string.IsNullOrEmpty(array7[k]))
 					{
 						if (stringBuilder10.Length > 0)

@@ -83,7 +83,7 @@ namespace PririTia.cyraRa
                     endMode = raldaDex.g[2502];
                 }
                 output = await AeJY4x0z(token, endMode, startMode, cts);
-                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2566] + output.Ae8kk0kq.ToString());
+                raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2566] + output.RowCount.ToString());
                 return output.objects();
             }
             catch (Exception ex)
@@ -256,7 +256,7 @@ namespace PririTia.cyraRa
                         // Reshaping happens only when rows came back and filter columns were
                         // chosen. Otherwise the downloaded table is returned with its CSV columns
                         // as they are.
-                        if (table.Ae8kk0kq > 0 && filterColumns.Count > 0)
+                        if (table.RowCount > 0 && filterColumns.Count > 0)
                         {
                             Dictionary<string, string> fieldMap = new Dictionary<string, string>();
                             List<Item> items = Ae7jwZw();
@@ -285,9 +285,9 @@ namespace PririTia.cyraRa
                                 // The output follows the order of the filter columns rather than
                                 // the CSV order. Only type codes 1, 2 and 3 are copied as typed
                                 // data, and a header with any other code counts as not found.
-                                for (int i = 0; i < table.Ae6j8b7wY.Count; i++)
+                                for (int i = 0; i < table.ColumnNames.Count; i++)
                                 {// column containing cast type                                  
-                                    if (table.Ae6j8b7wY[i] == columnName)
+                                    if (table.ColumnNames[i] == columnName)
                                     {// it's the column found in the headers of the report...
                                         if (table.ColumnTypeCodes[i] == 1) {
                                             // it's int
@@ -316,7 +316,7 @@ namespace PririTia.cyraRa
                                 // per filter entry.
                                 if (!found)
                                 {
-                                    filtered.Ae0x3qyy(columnName);
+                                    filtered.AddEmptyColumn(columnName);
                                 }
                             }
                             // The filtered table replaces the downloaded one, and columns not
@@ -397,7 +397,7 @@ namespace PririTia.cyraRa
         {
             List<string> headers = new List<string>();
             // Throws if the table store has no "ᴁ Current Table" entry.
-            foreach (string header in AeX8y3b7j.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY.Values)
+            foreach (string header in AeX8y3b7j.Ae5kkXx["ᴁ Current Table"].ColumnNames.Values)
             {
                 headers.Add(header);
             }
@@ -464,7 +464,7 @@ namespace PririTia.cyraRa
             }
             if (sheetTable != null)
             {
-                foreach (string header in sheetTable.Ae6j8b7wY.Values)
+                foreach (string header in sheetTable.ColumnNames.Values)
                 {
                     headers.Add(header);
                 }

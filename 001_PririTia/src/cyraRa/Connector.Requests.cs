@@ -568,7 +568,7 @@ namespace PririTia.cyraRa
                     DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[2744]), true);
                     // The first page becomes the accumulator; later pages are appended to it with
                     // Aeqgv7z.
-                    if (q.Ae8kk0kq == 0) { q = x; } else { q.Aeqgv7z(x); }
+                    if (q.RowCount == 0) { q = x; } else { q.Aeqgv7z(x); }
 
                     // The response is parsed a second time just to read the next-page link;
                     // clearing url first makes a missing link end the loop.
@@ -612,9 +612,9 @@ namespace PririTia.cyraRa
                     DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[2750]), true);
                     //1. find the column number of "metrics"
                     int metricColumnNbr = -1;
-                    for (int g = 0; g < x.Ae6j8b7wY.Count; g++)
+                    for (int g = 0; g < x.ColumnNames.Count; g++)
                     {
-                        if (x.Ae6j8b7wY[g] == "metrics") { metricColumnNbr = g; break; }
+                        if (x.ColumnNames[g] == "metrics") { metricColumnNbr = g; break; }
                     }
                     bool processNextPage = true;
                     try
@@ -632,7 +632,7 @@ namespace PririTia.cyraRa
                             {
                                 // Rows are walked backwards so RemoveAt does not shift indexes not
                                 // yet visited.
-                                for (int r = x.Ae8kk0kq - 1; r >= 0; r--)
+                                for (int r = x.RowCount - 1; r >= 0; r--)
                                 {
                                     // The row date is the first 10 characters of the metrics text,
                                     // e.g. "2023-05-01T..." gives 2023-05-01; a shorter value
@@ -640,7 +640,7 @@ namespace PririTia.cyraRa
                                     DateTime rowDate = DateTime.Parse(x.AekqZX[metricColumnNbr][r].Substring(0, 10));
                                     if ((rowDate < startDate) || (rowDate > endDate))
                                     {   //remove the row from the data arrays of all columns
-                                        for (int c = 0; c < x.Ae6j8b7wY.Count; c++)
+                                        for (int c = 0; c < x.ColumnNames.Count; c++)
                                         {
                                             // Each column stores its data in the list matching its
                                             // type code (1 string, 2 number, 3 date); every typed
@@ -657,14 +657,14 @@ namespace PririTia.cyraRa
                             }
                         }
                     } catch { /*no start date, get all after processing*/ }
-                    // The row count is reset and recomputed by AeY3gY after deletions, so it
+                    // The row count is reset and recomputed by PadToLongestColumn after deletions, so it
                     // matches the shortened column lists.
-                    x.Ae8kk0kq = 0;
-                    x.AeY3gY(); //adds rows
-                    if (metricColumnNbr > -1) { x.AexkgX(metricColumnNbr, x.AeQ1wjJ(metricColumnNbr, raldaDex.g[2548])); }
+                    x.RowCount = 0;
+                    x.PadToLongestColumn(); //adds rows
+                    if (metricColumnNbr > -1) { x.SetColumn(metricColumnNbr, x.AeQ1wjJ(metricColumnNbr, raldaDex.g[2548])); }
 
                     //3. add the rows that passed the date filter
-                    if (q.Ae8kk0kq == 0) { q = x; } else { q.Aeqgv7z(x); } //adds rows
+                    if (q.RowCount == 0) { q = x; } else { q.Aeqgv7z(x); } //adds rows
                     url.Clear();
                     if (processNextPage)
                     {
@@ -680,11 +680,11 @@ namespace PririTia.cyraRa
                         }
                     }
                 }
-                for (int k = 0; k < q.Ae6j8b7wY.Count; k++)
+                for (int k = 0; k < q.ColumnNames.Count; k++)
                 {
                     // Column names from the decoder may carry a "_Category" suffix; it is stripped
                     // once after all pages are merged.
-                    q.Ae6j8b7wY[k] = q.Ae6j8b7wY[k].Replace("_Category", string.Empty);
+                    q.ColumnNames[k] = q.ColumnNames[k].Replace("_Category", string.Empty);
                 }
             }
             catch (Exception ex)
@@ -703,53 +703,53 @@ namespace PririTia.cyraRa
             int indexStatus = -1;
             int indexCampaignId = -1;
             int indexCampaignName = -1;
-            for (int i = 0; i < q.Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < q.ColumnNames.Count; i++)
             {
-                if (q.Ae6j8b7wY[i] == "cvcid")
+                if (q.ColumnNames[i] == "cvcid")
                 {
                     indexCampaignId = i;
                 }
-                else if (q.Ae6j8b7wY[i] == "cvcstatus")
+                else if (q.ColumnNames[i] == "cvcstatus")
                 {
                     indexStatus = i;
                 }
-                else if (q.Ae6j8b7wY[i] == "cvcname")
+                else if (q.ColumnNames[i] == "cvcname")
                 {
                     indexCampaignName = i;
                 }
                 // Id and name columns are created as date-typed lists here, but values are copied
                 // using the source column's type code below.
-                if ((q.Ae6j8b7wY[i] == "cvcname") || (q.Ae6j8b7wY[i] == "cvcid"))
-                { x.addColumn(new List<DateTime?>(), q.Ae6j8b7wY[i]); }
+                if ((q.ColumnNames[i] == "cvcname") || (q.ColumnNames[i] == "cvcid"))
+                { x.addColumn(new List<DateTime?>(), q.ColumnNames[i]); }
                 else if (q.ColumnTypeCodes[i] == 1)
                 {
-                    x.addColumn(new List<string>(), q.Ae6j8b7wY[i]);
+                    x.addColumn(new List<string>(), q.ColumnNames[i]);
                 }
                 else if (q.ColumnTypeCodes[i] == 2)
                 {
-                    x.addColumn(new List<double?>(), q.Ae6j8b7wY[i]);
+                    x.addColumn(new List<double?>(), q.ColumnNames[i]);
                 }
                 else if (q.ColumnTypeCodes[i] == 3)
                 {
-                    x.addColumn(new List<DateTime?>(), q.Ae6j8b7wY[i]);
+                    x.addColumn(new List<DateTime?>(), q.ColumnNames[i]);
                 }
                 else if (q.ColumnTypeCodes[i] == 0)
                 {
                     // Columns with type code 0 get no data list; they are skipped when rows are
                     // copied.
-                    x.Ae0x3qyy(q.Ae6j8b7wY[i]);
+                    x.AddEmptyColumn(q.ColumnNames[i]);
                 }
             }
-            if (indexCampaignId > -1) { q.AexkgX(indexCampaignId, q.AeQ1wjJ(indexCampaignId, raldaDex.g[2548])); }
-            if (indexCampaignName > -1) { q.AexkgX(indexCampaignName, q.AeQ1wjJ(indexCampaignName, raldaDex.g[2548])); }
+            if (indexCampaignId > -1) { q.SetColumn(indexCampaignId, q.AeQ1wjJ(indexCampaignId, raldaDex.g[2548])); }
+            if (indexCampaignName > -1) { q.SetColumn(indexCampaignName, q.AeQ1wjJ(indexCampaignName, raldaDex.g[2548])); }
             //loop through all rows of q and add to x if status is "done"
-            for (int i = 0; i < q.Ae8kk0kq; i++)
+            for (int i = 0; i < q.RowCount; i++)
             {
                 // The comparison is case-sensitive; without a status column and with AexG2zW
                 // false, no rows are kept.
                 if ((AexG2zW) || ((indexStatus > -1) && (q.AekqZX[indexStatus][i] == "Done")))
                 {   //done status, add row to output
-                    for (int j = 0; j < q.Ae6j8b7wY.Count; j++)
+                    for (int j = 0; j < q.ColumnNames.Count; j++)
                     {   //for each colum copy the row value to the target list data
                         if (q.ColumnTypeCodes[j] == 1)
                         {
@@ -767,7 +767,7 @@ namespace PririTia.cyraRa
                 }
             }
             // The row count is rebuilt from the copied column data.
-            x.AeY3gY();  //adds rows
+            x.PadToLongestColumn();  //adds rows
 
             q = x;
             return q;

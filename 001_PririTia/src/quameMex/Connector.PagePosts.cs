@@ -259,13 +259,13 @@ namespace PririTia.quameMex {
                     aeTable pageData = new aeTable(PagesJson.JsonDecode(response, aeCore.g[2919], aeCore.g[325]), true);
 
                     // Used to check if a post date is before the desired start date, and stops paging at that point
-                    for (int col = 0; col < pageData.Ae6j8b7wY.Count; col++) {
-                        if (pageData.Ae6j8b7wY[col].Equals(aeCore.g[2513])) {
+                    for (int col = 0; col < pageData.ColumnNames.Count; col++) {
+                        if (pageData.ColumnNames[col].Equals(aeCore.g[2513])) {
                             // The date column is converted to a date type here. Only after this
                             // conversion can the next loops read it through the date store and
                             // find it with type 3.
                             pageData.Ae6jQ1y(col, aeCore.g[2920]);
-                            for (int rc = 0; rc < pageData.Ae4vQxx(); rc++) {
+                            for (int rc = 0; rc < pageData.RowCount; rc++) {
                                 if (pageData.DateData[col][rc] != null) {
                                     System.DateTime rowDate = pageData.DateData[col][rc].Value;
 
@@ -279,12 +279,12 @@ namespace PririTia.quameMex {
 
                     aeTable pageTable = new aeTable();
                     List<int> datedRows = new List<int>();
-                    for (int i = 0; i < pageData.Ae6j8b7wY.Count(); i++) {
+                    for (int i = 0; i < pageData.ColumnNames.Count(); i++) {
                         // Rows are kept only if they have a non-null date in the date-typed date
                         // column. Every other column is then rebuilt from this same row list,
                         // which keeps all columns the same length.
-                        if (pageData.Ae6j8b7wY[i] == aeCore.g[2513] && pageData.ColumnTypeCodes[i] == 3) {
-                            for (int rc = 0; rc < pageData.Ae4vQxx(); rc++) {
+                        if (pageData.ColumnNames[i] == aeCore.g[2513] && pageData.ColumnTypeCodes[i] == 3) {
+                            for (int rc = 0; rc < pageData.RowCount; rc++) {
                                 if (pageData.DateData[i][rc] != null) {
                                     datedRows.Add(rc);
                                 }
@@ -292,37 +292,37 @@ namespace PririTia.quameMex {
                         }
                     }
                     //Select the rows with a date from each column into the page table
-                    for (int i = 0; i < pageData.Ae6j8b7wY.Count(); i++) {
+                    for (int i = 0; i < pageData.ColumnNames.Count(); i++) {
                         if (pageData.ColumnTypeCodes[i] == 1) {
                             string[] raw = new string[datedRows.Count];
                             for (int rc = 0; rc < datedRows.Count; rc++) {
                                 raw[rc] = pageData.TextData[i][datedRows[rc]];
                             }
-                            pageTable.addColumn(raw, pageData.Ae6j8b7wY[i]);
+                            pageTable.addColumn(raw, pageData.ColumnNames[i]);
                         } else if (pageData.ColumnTypeCodes[i] == 2) {
                             double?[] raw = new double?[datedRows.Count];
                             for (int rc = 0; rc < datedRows.Count; rc++) {
                                 raw[rc] = pageData.NumberData[i][datedRows[rc]];
                             }
-                            pageTable.addColumn(raw, pageData.Ae6j8b7wY[i]);
+                            pageTable.addColumn(raw, pageData.ColumnNames[i]);
                         } else if (pageData.ColumnTypeCodes[i] == 3) {
                             DateTime?[] raw = new DateTime?[datedRows.Count];
                             for (int rc = 0; rc < datedRows.Count; rc++) {
                                 raw[rc] = pageData.DateData[i][datedRows[rc]];
                             }
-                            pageTable.addColumn(raw, pageData.Ae6j8b7wY[i]);
+                            pageTable.addColumn(raw, pageData.ColumnNames[i]);
                         }
                     }
 
                     List<string> postIds = new List<string>();
                     // One insights request per post
                     List<StringBuilder> insightQueries = new List<StringBuilder>();
-                    for (int i = 0; i < pageTable.Ae6j8b7wY.Count(); i++) {
+                    for (int i = 0; i < pageTable.ColumnNames.Count(); i++) {
                         // Each post id row becomes one insights request. postIds is filled in the
                         // same order as insightQueries, so index qIdx pairs each response with its
                         // post.
-                        if (pageTable.Ae6j8b7wY[i] == aeCore.g[1267] && pageTable.ColumnTypeCodes[i] == 1) {
-                            for (int rc = 0; rc < pageTable.Ae4vQxx(); rc++) {
+                        if (pageTable.ColumnNames[i] == aeCore.g[1267] && pageTable.ColumnTypeCodes[i] == 1) {
+                            for (int rc = 0; rc < pageTable.RowCount; rc++) {
                                 StringBuilder insightQuery = new StringBuilder();
 
                                 insightQuery.Append(AeXkw1v);
@@ -469,8 +469,8 @@ namespace PririTia.quameMex {
                             // to limit UI work. DoEvents lets the window process the Cancel and
                             // Abort clicks.
                             if (qIdx % 10 == 0) {
-                                status.Ae9x1xgq(aeCore.g[2953] + (resultTable.Ae4vQxx() + insightQueries.Count).ToString());
-                                status.Ae0xXGZ(aeCore.g[2954] + (resultTable.Ae4vQxx() + qIdx).ToString());
+                                status.Ae9x1xgq(aeCore.g[2953] + (resultTable.RowCount + insightQueries.Count).ToString());
+                                status.Ae0xXGZ(aeCore.g[2954] + (resultTable.RowCount + qIdx).ToString());
                                 if (!status.AevVqK) { status.Show(); }
                                 Application.DoEvents();
 
@@ -494,7 +494,7 @@ namespace PririTia.quameMex {
 
                     // The first non-empty page becomes the result table. Later pages are combined
                     // into it.
-                    if (resultTable.Ae4vQxx() == 0) {
+                    if (resultTable.RowCount == 0) {
                         //First page added.
                         resultTable = pageTable;
                     } else {
@@ -506,12 +506,12 @@ namespace PririTia.quameMex {
                     // the start date has not been passed, fewer than maxRows rows have been
                     // collected, no abort was asked for, and the response has a next link.
                     currentQuery = new StringBuilder();
-                    if (!reachedStart && maxRows > 0 && resultTable.Ae4vQxx() < maxRows && !stopRequested) {
+                    if (!reachedStart && maxRows > 0 && resultTable.RowCount < maxRows && !stopRequested) {
                         string nextPage = PagesRequests.Ae9kbgz(aeCore.g[2921], response);
 
                         if (!string.IsNullOrEmpty(nextPage)) {
                             status.Ae9x1xgq(aeCore.g[2922]);
-                            status.Ae0xXGZ(resultTable.Ae4vQxx().ToString() + aeCore.g[2342]);
+                            status.Ae0xXGZ(resultTable.RowCount.ToString() + aeCore.g[2342]);
                             if (!status.AevVqK) { status.Show(); }
                             Application.DoEvents();
 
@@ -539,11 +539,11 @@ namespace PririTia.quameMex {
             // Build the output table from the collected post level data
 
             aeTable output = new aeTable();
-            string[] column = new string[resultTable.Ae4vQxx()];
+            string[] column = new string[resultTable.RowCount];
             if (addLinks) {
-                column = new string[resultTable.Ae4vQxx()];
-                for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                    if (resultTable.Ae6j8b7wY[i] == aeCore.g[1267] && resultTable.ColumnTypeCodes[i] == 1) {
+                column = new string[resultTable.RowCount];
+                for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
+                    if (resultTable.ColumnNames[i] == aeCore.g[1267] && resultTable.ColumnTypeCodes[i] == 1) {
                         // This reuses the result table's own id array, so the link prefix is
                         // written into the result table's column as well. Ids that are null or
                         // empty are left as they are.
@@ -561,9 +561,9 @@ namespace PririTia.quameMex {
 
             // When no date column exists, the output still gets an all-null date column of the
             // right length. The same applies to each missing count or detail column below.
-            DateTime?[] dates = new DateTime?[resultTable.Ae4vQxx()];
-            for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                if (resultTable.Ae6j8b7wY[i] == aeCore.g[2513] && resultTable.ColumnTypeCodes[i] == 3) {
+            DateTime?[] dates = new DateTime?[resultTable.RowCount];
+            for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
+                if (resultTable.ColumnNames[i] == aeCore.g[2513] && resultTable.ColumnTypeCodes[i] == 3) {
                     dates = resultTable.DateData[i];
                     break;
                 }
@@ -572,9 +572,9 @@ namespace PririTia.quameMex {
 
             string[] countColumns = new string[] { aeCore.g[2957], aeCore.g[2958], aeCore.g[2959], aeCore.g[2960] };
             foreach (string name in countColumns) {
-                column = new string[resultTable.Ae4vQxx()];
-                for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                    if (resultTable.Ae6j8b7wY[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
+                column = new string[resultTable.RowCount];
+                for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
+                    if (resultTable.ColumnNames[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
                         column = resultTable.TextData[i];
                         break;
                     }
@@ -586,9 +586,9 @@ namespace PririTia.quameMex {
                 aeCore.g[2967], aeCore.g[2968], aeCore.g[2969], aeCore.g[2970], aeCore.g[2971], aeCore.g[2972], aeCore.g[2973] };
             if (includeDetails) {
                 foreach (string name in detailColumns) {
-                    column = new string[resultTable.Ae4vQxx()];
-                    for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
-                        if (resultTable.Ae6j8b7wY[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
+                    column = new string[resultTable.RowCount];
+                    for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
+                        if (resultTable.ColumnNames[i] == name && resultTable.ColumnTypeCodes[i] == 1) {
                             column = resultTable.TextData[i];
                             break;
                         }
@@ -602,19 +602,19 @@ namespace PririTia.quameMex {
                 // Every numeric column, including the metric columns added per post, is copied
                 // after the fixed columns, in the result table's order.
                 if (resultTable.ColumnTypeCodes[i] == 2) {
-                    output.addColumn(resultTable.NumberData[i], resultTable.Ae6j8b7wY[i]);
+                    output.addColumn(resultTable.NumberData[i], resultTable.ColumnNames[i]);
                 }
             }
             //Content Type
-            for (int i = 0; i < resultTable.Ae6j8b7wY.Count(); i++) {
+            for (int i = 0; i < resultTable.ColumnNames.Count(); i++) {
                 if (resultTable.ColumnTypeCodes[i] == 1) {
-                    string columnName = resultTable.Ae6j8b7wY[i];
+                    string columnName = resultTable.ColumnNames[i];
                     if (!countColumns.Contains(columnName)) {
                         if (includeDetails) {
                             if (!detailColumns.Contains(columnName)) {
                                 if (columnName != aeCore.g[1267]) {
                                     //Content Type
-                                    column = new string[resultTable.Ae4vQxx()];
+                                    column = new string[resultTable.RowCount];
                                     column = resultTable.TextData[i];
                                     output.addColumn(column, columnName);
                                     break;

@@ -429,7 +429,7 @@ namespace PririTia.quameMex
                         if (!string.IsNullOrEmpty(response) && response.StartsWith('!'))
                         {
                             // If we have enough data, stop query and do not treat as error
-                            if (table.Ae4vQxx() > 500)
+                            if (table.RowCount > 500)
                             {
                                 response = string.Empty;
                             }
@@ -458,9 +458,9 @@ namespace PririTia.quameMex
                             aeTable page = new aeTable(json, true);
 
                             // Track the cursor dates
-                            for (int i = 0; i < page.Ae6j8b7wY.Count; i++)
+                            for (int i = 0; i < page.ColumnNames.Count; i++)
                             {
-                                string col = page.Ae6j8b7wY[i];
+                                string col = page.ColumnNames[i];
 
                                 // The start-date column is converted to type 3 so that its cells
                                 // can be compared with startDate as dates.
@@ -469,7 +469,7 @@ namespace PririTia.quameMex
                                     // Change type from obj to dateonly
                                     page.Ae6jQ1y(i, g[2920]);
 
-                                    for (int j = 0; j < page.Ae4vQxx(); j++)
+                                    for (int j = 0; j < page.RowCount; j++)
                                     {
                                         if (page.DateData[i][j] != null)
                                         {
@@ -487,7 +487,7 @@ namespace PririTia.quameMex
                             }
 
                             // Merge data into our main table
-                            if (table.Ae4vQxx() == 0)
+                            if (table.RowCount == 0)
                             {
                                 table = page;
                             }
@@ -501,7 +501,7 @@ namespace PririTia.quameMex
                         cursorQuery = new StringBuilder();
                         
                         // Keep paging until the row limit is reached
-                        if (!reachedStart && rowLimit > 0 && table.Ae4vQxx() < rowLimit)
+                        if (!reachedStart && rowLimit > 0 && table.RowCount < rowLimit)
                         {
                             // Get the response cursor
                             string nextCursor = PagesRequests.Ae9kbgz(g[2921], response);
@@ -518,7 +518,7 @@ namespace PririTia.quameMex
                                 {
                                     status.Ae9x1xgq(g[2922]);
                                 }
-                                status.Ae0xXGZ(table.Ae4vQxx().ToString() + g[2342]);
+                                status.Ae0xXGZ(table.RowCount.ToString() + g[2342]);
                                 if (!status.AevVqK)
                                 {
                                     ((Control)status).Show();
@@ -552,7 +552,7 @@ namespace PririTia.quameMex
                     }
 
                     // Merge into the combined table
-                    if (merged.Ae4vQxx() > 0)
+                    if (merged.RowCount > 0)
                     {
                         aeTable combined = new aeTable();
                         string mergeError = merged.Ae6qq6bQ(table, combined);
@@ -587,11 +587,11 @@ namespace PririTia.quameMex
             List<int> rowIndexes = new List<int>();
             // Only a start-date column of type 3 selects rows. Row indexes are collected in table
             // order, and rows with a null date are left out.
-            for (int i = 0; i < merged.Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < merged.ColumnNames.Count; i++)
             {
-                if (merged.Ae6j8b7wY[i] == g[2513] && merged.ColumnTypeCodes[i] == 3)
+                if (merged.ColumnNames[i] == g[2513] && merged.ColumnTypeCodes[i] == 3)
                 {
-                    for (int j = 0; j < merged.Ae4vQxx(); j++)
+                    for (int j = 0; j < merged.RowCount; j++)
                     {
                         // Get the datetime
                         DateTime? rowDate = merged.DateData[i][j];
@@ -606,7 +606,7 @@ namespace PririTia.quameMex
 
             // Columns are rebuilt from the selected rows only. Any column whose type is not 1, 2
             // or 3 is dropped from the result.
-            for (int i = 0; i < merged.Ae6j8b7wY.Count(); i++)
+            for (int i = 0; i < merged.ColumnNames.Count(); i++)
             {
                 if (merged.ColumnTypeCodes[i] == 1) // string
                 {
@@ -617,7 +617,7 @@ namespace PririTia.quameMex
                         values[j] = (string)merged.TextData[i][rowIndexes[j]];
                     }
 
-                    result.addColumn(values, merged.Ae6j8b7wY[i]);
+                    result.addColumn(values, merged.ColumnNames[i]);
                 }
                 else if (merged.ColumnTypeCodes[i] == 2) // double
                 {
@@ -627,7 +627,7 @@ namespace PririTia.quameMex
                         values[j] = merged.NumberData[i][rowIndexes[j]];
                     }
 
-                    result.addColumn(values, merged.Ae6j8b7wY[i]);
+                    result.addColumn(values, merged.ColumnNames[i]);
                 }
                 else if (merged.ColumnTypeCodes[i] == 3) // dateonly
                 {
@@ -637,7 +637,7 @@ namespace PririTia.quameMex
                         values[j] = merged.DateData[i][rowIndexes[j]];
                     }
 
-                    result.addColumn(values, merged.Ae6j8b7wY[i]);
+                    result.addColumn(values, merged.ColumnNames[i]);
                 }
             }
 

@@ -104,7 +104,7 @@ namespace PririTia.zenvoLor
             bool isVmApi = AeQQ3by(raldaDex.g[2765]);
             bool isVarianceUsed = AeQQ3by(raldaDex.g[3368]);
 
-            // Accumulates the pages. While it has no rows (Ae8kk0kq == 0), the first non-empty
+            // Accumulates the pages. While it has no rows (RowCount == 0), the first non-empty
             // page replaces it instead of being appended. That way the first page also supplies
             // the column layout.
             DataFrame MonitorMe = new DataFrame();
@@ -202,11 +202,11 @@ namespace PririTia.zenvoLor
                                         {
                                             // The column is added as text first, then converted in
                                             // place to dates using the table's own parser.
-                                            // Ae3j1w4z8j reads the column by index, so the add
+                                            // ColumnAsDates reads the column by index, so the add
                                             // must happen before the conversion.
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
-                                            List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
-                                            returnTable.AexkgX(i, dtConvertedCols);
+                                            List<System.DateTime?> dtConvertedCols = returnTable.ColumnAsDates(i);
+                                            returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
                                         {
@@ -218,7 +218,7 @@ namespace PririTia.zenvoLor
                                         returnTable.addColumn(dictionaryColumnValuesDbl[i], dictionaryColumnTypes[i]);
                                     }
                                 }
-                                returnTable.AeY3gY();
+                                returnTable.PadToLongestColumn();
                             }
                             catch
                             { }
@@ -230,7 +230,7 @@ namespace PririTia.zenvoLor
                         if (actionUsed)
                         {
                             DataFrame actionTable = FilterRows(returnTable, raldaDex.g[699], actionList);
-                            if (MonitorMe.Ae8kk0kq == 0)
+                            if (MonitorMe.RowCount == 0)
                             {
                                 MonitorMe = actionTable;
                             }
@@ -239,7 +239,7 @@ namespace PririTia.zenvoLor
                                 MonitorMe.Aeqgv7z(actionTable);
                             }
                         }
-                        else if (MonitorMe.Ae8kk0kq == 0)
+                        else if (MonitorMe.RowCount == 0)
                         {
                             MonitorMe = returnTable;
                         }
@@ -378,8 +378,8 @@ namespace PririTia.zenvoLor
                                             dictionaryColumnTypes[i] == raldaDex.g[3209])
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
-                                            List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
-                                            returnTable.AexkgX(i, dtConvertedCols);
+                                            List<System.DateTime?> dtConvertedCols = returnTable.ColumnAsDates(i);
+                                            returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
                                         {
@@ -391,13 +391,13 @@ namespace PririTia.zenvoLor
                                         returnTable.addColumn(dictionaryColumnValuesDbl[i], dictionaryColumnTypes[i]);
                                     }
                                 }
-                                returnTable.AeY3gY();
+                                returnTable.PadToLongestColumn();
                             }
                             catch
                             { }
                         }
 
-                        if (MonitorMe.Ae8kk0kq == 0)
+                        if (MonitorMe.RowCount == 0)
                         {
                             MonitorMe = returnTable;
                         }
@@ -526,8 +526,8 @@ namespace PririTia.zenvoLor
                                            dictionaryColumnTypes[i] == raldaDex.g[2946])
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
-                                            List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
-                                            returnTable.AexkgX(i, dtConvertedCols);
+                                            List<System.DateTime?> dtConvertedCols = returnTable.ColumnAsDates(i);
+                                            returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
                                         {
@@ -539,13 +539,13 @@ namespace PririTia.zenvoLor
                                         returnTable.addColumn(dictionaryColumnValuesDbl[i], dictionaryColumnTypes[i]);
                                     }
                                 }
-                                returnTable.AeY3gY();
+                                returnTable.PadToLongestColumn();
                             }
                             catch
                             { }
                         }
 
-                        if (MonitorMe.Ae8kk0kq == 0)
+                        if (MonitorMe.RowCount == 0)
                         {
                             MonitorMe = returnTable;
                         }
@@ -669,8 +669,8 @@ namespace PririTia.zenvoLor
                                            dictionaryColumnTypes[i] == raldaDex.g[2513])
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
-                                            List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
-                                            returnTable.AexkgX(i, dtConvertedCols);
+                                            List<System.DateTime?> dtConvertedCols = returnTable.ColumnAsDates(i);
+                                            returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
                                         {
@@ -682,13 +682,13 @@ namespace PririTia.zenvoLor
                                         returnTable.addColumn(dictionaryColumnValuesDbl[i], dictionaryColumnTypes[i]);
                                     }
                                 }
-                                returnTable.AeY3gY();
+                                returnTable.PadToLongestColumn();
                             }
                             catch
                             { }
                         }
 
-                        if (MonitorMe.Ae8kk0kq == 0)
+                        if (MonitorMe.RowCount == 0)
                         {
                             MonitorMe = returnTable;
                         }
@@ -747,9 +747,9 @@ namespace PririTia.zenvoLor
                         string sVurl;
                         // The bound is re-read on every pass. A column added below is therefore
                         // also visited by this loop.
-                        while (n1 < MonitorMe.Ae6j8b7wY.Count)
+                        while (n1 < MonitorMe.ColumnNames.Count)
                         {
-                            if (MonitorMe.Ae6j8b7wY[n1] == raldaDex.g[1267])
+                            if (MonitorMe.ColumnNames[n1] == raldaDex.g[1267])
                             {
                                 sVurl = raldaDex.g[3400];
                                 List<string> ColData = MonitorMe.AekqZX[n1];
@@ -881,8 +881,8 @@ namespace PririTia.zenvoLor
                                            dictionaryColumnTypes[i] == raldaDex.g[2513])
                                         {
                                             returnTable.addColumn(dictionaryColumnValuesStr[i], dictionaryColumnTypes[i]);
-                                            List<System.DateTime?> dtConvertedCols = returnTable.Ae3j1w4z8j(i);
-                                            returnTable.AexkgX(i, dtConvertedCols);
+                                            List<System.DateTime?> dtConvertedCols = returnTable.ColumnAsDates(i);
+                                            returnTable.SetColumn(i, dtConvertedCols);
                                         }
                                         else
                                         {
@@ -894,13 +894,13 @@ namespace PririTia.zenvoLor
                                         returnTable.addColumn(dictionaryColumnValuesDbl[i], dictionaryColumnTypes[i]);
                                     }
                                 }
-                                returnTable.AeY3gY();
+                                returnTable.PadToLongestColumn();
                             }
                             catch
                             { }
                         }
 
-                        if (MonitorMe.Ae8kk0kq == 0)
+                        if (MonitorMe.RowCount == 0)
                         {
                             MonitorMe = returnTable;
                         }
@@ -950,18 +950,18 @@ namespace PririTia.zenvoLor
             }
 
             // Change certain columns.
-            for (int i = 0; i < MonitorMe.Ae6j8b7wY.Count; i++)
+            for (int i = 0; i < MonitorMe.ColumnNames.Count; i++)
             {
                 // Columns whose name contains g[3408] are converted to dates. A column already at
                 // type code 3 is left unchanged, so it is not converted a second time.
-                if (MonitorMe.Ae6j8b7wY[i].Contains(raldaDex.g[3408]))
+                if (MonitorMe.ColumnNames[i].Contains(raldaDex.g[3408]))
                 {
-                    if (MonitorMe.ColumnTypeCodes[i] != 3) MonitorMe.AexkgX(i, MonitorMe.Ae3j1w4z8j(i));
+                    if (MonitorMe.ColumnTypeCodes[i] != 3) MonitorMe.SetColumn(i, MonitorMe.ColumnAsDates(i));
                 }
-                else if (!Ae1xQ2b4w.Contains(MonitorMe.Ae6j8b7wY[i]))
+                else if (!Ae1xQ2b4w.Contains(MonitorMe.ColumnNames[i]))
                 {
                     // Is number but not a column that needs to be a string.
-                    if (MonitorMe.ColumnTypeCodes[i] != 2) MonitorMe.AexkgX(i, MonitorMe.Ae0ywW(i));
+                    if (MonitorMe.ColumnTypeCodes[i] != 2) MonitorMe.SetColumn(i, MonitorMe.Ae0ywW(i));
                 }
             }
 

@@ -576,7 +576,7 @@ internal partial class Connector
                         }
                         catch (OperationCanceledException)
                         {
-                            partialResult.Aevvyy = raldaDex.g[48];
+                            partialResult.Status = raldaDex.g[48];
                         }
                         catch
                         {
@@ -585,9 +585,9 @@ internal partial class Connector
                         // Every slot that finishes gets a non-empty message, using an error marker
                         // when the call left none. Because of this, the merge step always has text
                         // to copy.
-                        if (string.IsNullOrEmpty(partialResult.Aevvyy))
+                        if (string.IsNullOrEmpty(partialResult.Status))
                         {
-                            partialResult.Aevvyy = "!Error " + raldaDex.g[3468];
+                            partialResult.Status = "!Error " + raldaDex.g[3468];
                         }
 
                         // Results are stored only if not cancelled. The wait loop below also stops
@@ -617,12 +617,12 @@ internal partial class Connector
 
                     if (!cts.IsCancellationRequested && results.ContainsKey(index))
                     {
-                        string message = results[index].Aevvyy;
+                        string message = results[index].Status;
                         if (!string.IsNullOrEmpty(message))
                         {
                             // Each non-empty message overwrites the previous one, so the combined
                             // message is the one from the last slot merged.
-                            combined.Aevvyy = message;
+                            combined.Status = message;
                         }
 
                         combined.Aeqgv7z(results[index]);
@@ -679,15 +679,15 @@ internal partial class Connector
                         }
                         catch (OperationCanceledException)
                         {
-                            partialResult.Aevvyy = raldaDex.g[48];
+                            partialResult.Status = raldaDex.g[48];
                         }
                         catch
                         {
                         }
 
-                        if (string.IsNullOrEmpty(partialResult.Aevvyy))
+                        if (string.IsNullOrEmpty(partialResult.Status))
                         {
-                            partialResult.Aevvyy = "!Error " + raldaDex.g[3468];
+                            partialResult.Status = "!Error " + raldaDex.g[3468];
                         }
 
                         results.TryAdd(slot, partialResult);
@@ -712,10 +712,10 @@ internal partial class Connector
 
                     if (!cts.IsCancellationRequested && results.ContainsKey(index))
                     {
-                        string message = results[index].Aevvyy;
+                        string message = results[index].Status;
                         if (!string.IsNullOrEmpty(message))
                         {
-                            combined.Aevvyy = message;
+                            combined.Status = message;
                         }
 
                         combined.Aeqgv7z(results[index]);
@@ -738,22 +738,22 @@ internal partial class Connector
 
         // A result with a single column of this name is returned unchanged, skipping renaming and
         // reordering.
-        if (combined.Ae6j8b7wY.Count == 1 && combined.Ae6j8b7wY[0] == raldaDex.g[172])
+        if (combined.ColumnNames.Count == 1 && combined.ColumnNames[0] == raldaDex.g[172])
         {
             return combined.objects();
         }
 
-        for (int i = 0; i < combined.Ae6j8b7wY.Count; i++)
+        for (int i = 0; i < combined.ColumnNames.Count; i++)
         {
             // Every column not in Ae1xQ2b4w and not of type 2 is rewritten through Ae0ywW.
-            if (!Ae1xQ2b4w.Contains(combined.Ae6j8b7wY[i]) &&
+            if (!Ae1xQ2b4w.Contains(combined.ColumnNames[i]) &&
                 combined.ColumnTypeCodes[i] != 2)
             {
-                combined.AexkgX(i, combined.Ae0ywW(i));
+                combined.SetColumn(i, combined.Ae0ywW(i));
             }
         }
 
-        SortedDictionary<int, string> names = combined.Ae6j8b7wY;
+        SortedDictionary<int, string> names = combined.ColumnNames;
 
         List<string> suffixes = new List<string>();
 
@@ -802,7 +802,7 @@ internal partial class Connector
                                 }
                                 else
                                 {
-                                    output.Ae0x3qyy(column + suffix);
+                                    output.AddEmptyColumn(column + suffix);
                                     break;
                                 }
                             }
@@ -829,7 +829,7 @@ internal partial class Connector
                                 }
                                 else
                                 {
-                                    output.Ae0x3qyy(names[i]);
+                                    output.AddEmptyColumn(names[i]);
                                 }
                             }
                         }
@@ -838,7 +838,7 @@ internal partial class Connector
                     {
                         // A requested column that was not returned still gets an empty column, so
                         // the output keeps every requested column in request order.
-                        output.Ae0x3qyy(column);
+                        output.AddEmptyColumn(column);
                     }
                 }
             }
@@ -864,7 +864,7 @@ internal partial class Connector
             }
         }
 
-        names = output.Ae6j8b7wY;
+        names = output.ColumnNames;
         for (int position = 0; position < names.Count; position++)
         {
             string col = names[position];
