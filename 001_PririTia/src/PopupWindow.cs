@@ -14,7 +14,7 @@ namespace PririTia
     /// <summary>
     /// The window that hosts one page (a route such as "/function/functiontop") in a BlazorWebView.
     /// The pane registers it in raldaDex.Ae8v7jXq under the page key, shows it and waits on PageDone.
-    /// The page finds it under the same key, reads the script lines from Aek1kXb, writes its lines
+    /// The page finds it under the same key, reads the script lines from StepLines, writes its lines
     /// to ResultLines on OK and closes it with FinishPage. ResultLines stays null when the page is cancelled or
     /// the window is closed, so the pane keeps what it had.
     /// </summary>
@@ -29,7 +29,7 @@ namespace PririTia
         /// <summary>The page key (route) the window was opened for.</summary>
         internal string PageRoute;
         /// <summary>The script lines the page starts from.</summary>
-        internal List<string> Aek1kXb;
+        internal List<string> StepLines;
         /// <summary>The lines the page wrote back on OK; null until then.</summary>
         internal List<string> ResultLines;
         /// <summary>Cancels the page's work: linked to the pane's token, cancelled when the window closes.</summary>
@@ -45,24 +45,24 @@ namespace PririTia
         {
             OpeningPane = pane;
             PageRoute = url;
-            Aek1kXb = lines ?? new List<string>();
+            StepLines = lines ?? new List<string>();
             AebQxk = CancellationTokenSource.CreateLinkedTokenSource(cts.Token);
             this.InitializeComponent();
         }
 
         #region names the pages use for the same members
 
-        internal List<string> inputs => Aek1kXb;
-        internal List<string> codes => Aek1kXb;
-        internal List<string> addText => Aek1kXb;
-        internal List<string> _outputArguments => Aek1kXb;
-        internal List<string> selected => Aek1kXb;
-        internal List<string> ActuateFull => Aek1kXb;
-        internal List<string> AeNewCode => Aek1kXb;
-        internal List<string> primaryKeyList => Aek1kXb;
-        internal List<string> _aeArgs => Aek1kXb;
-        internal List<string> AekJw2g => Aek1kXb;
-        internal List<string> popArgs => Aek1kXb;
+        internal List<string> inputs => StepLines;
+        internal List<string> codes => StepLines;
+        internal List<string> addText => StepLines;
+        internal List<string> _outputArguments => StepLines;
+        internal List<string> selected => StepLines;
+        internal List<string> ActuateFull => StepLines;
+        internal List<string> AeNewCode => StepLines;
+        internal List<string> primaryKeyList => StepLines;
+        internal List<string> _aeArgs => StepLines;
+        internal List<string> AekJw2g => StepLines;
+        internal List<string> popArgs => StepLines;
 
         internal List<string> outputs { get => ResultLines; set => ResultLines = value; }
         internal List<string> NewCodes { get => ResultLines; set => ResultLines = value; }

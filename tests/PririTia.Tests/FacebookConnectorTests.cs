@@ -127,7 +127,7 @@ namespace PririTia.Tests
                 var cts = new CancellationTokenSource();
                 await (Task)typeof(Pages.PageInsights).GetMethod("Ae7qWKb", flags).Invoke(page, new object[] { step, cts });
                 bool ok = await (Task<bool>)typeof(Pages.PageInsights).GetMethod("BuildArgumentsAsync", flags).Invoke(page, new object[] { cts });
-                return (ok, (List<string>)typeof(Pages.PageInsights).GetField("Aek1kXb", flags).GetValue(page));
+                return (ok, (List<string>)typeof(Pages.PageInsights).GetField("StepLines", flags).GetValue(page));
             }
 
             (bool written, List<string> writtenLines) = await RestoreAndWrite(new List<string>(lines));

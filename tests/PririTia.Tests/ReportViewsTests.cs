@@ -73,7 +73,7 @@ namespace PririTia.Tests
             Type popupType = type.Assembly.GetType("PririTia.PopupWindow");
             object popup = RuntimeHelpers.GetUninitializedObject(popupType);
             popupType.GetField("AebQxk", Flags).SetValue(popup, new CancellationTokenSource());
-            type.GetField("Ae6v8vW0z", Flags).SetValue(page, popup);
+            type.GetField("HostWindow", Flags).SetValue(page, popup);
             var columns = (ObservableCollection<string>)type.GetField("AeJzXY", Flags).GetValue(page);
             columns.Add("sessions");
             ((ObservableCollection<string>)type.GetField("Aeqq6y2q", Flags).GetValue(page)).Add("country == FR");
@@ -117,7 +117,7 @@ namespace PririTia.Tests
             Set("Aev6bg", "month");
 
             bool ok = await (Task<bool>)typeof(Pages.PageInsights).GetMethod("BuildArgumentsAsync", Flags).Invoke(page, new object[] { new CancellationTokenSource() });
-            List<string> lines = (List<string>)typeof(Pages.PageInsights).GetField("Aek1kXb", Flags).GetValue(page);
+            List<string> lines = (List<string>)typeof(Pages.PageInsights).GetField("StepLines", Flags).GetValue(page);
 
             Assert.True(ok);
             Assert.Contains("--date=2026-01-05", lines);

@@ -238,7 +238,7 @@ public class FunctionAppendToWorksheet : ComponentBase
         {
             popup = Ae8v7jXq[pageKey];
             //cache the parameters
-            parameters = popup.Aek1kXb;
+            parameters = popup.StepLines;
         }
     }
     /// <summary>

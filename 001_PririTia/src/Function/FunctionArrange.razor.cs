@@ -550,7 +550,7 @@ namespace PririTia.Function
                 popup = raldaDex.Ae8v7jXq[pageKey];
                 // commands refers to the popup's list. BuildCommandsAsync assigns a new list
                 // instead of editing this one.
-                commands = popup.Aek1kXb;
+                commands = popup.StepLines;
             }
         }
 

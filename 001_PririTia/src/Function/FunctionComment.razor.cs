@@ -121,7 +121,7 @@ namespace PririTia.Function
                 // Shares the popup's existing step lines, so an edited step starts from its
                 // earlier settings; BuildMacroLines later replaces this reference rather than
                 // editing it.
-                macroLines = popup.Aek1kXb;
+                macroLines = popup.StepLines;
             }
         }
 

@@ -69,7 +69,7 @@ namespace PririTia.Function
             if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
             {
                 popup = raldaDex.Ae8v7jXq[pageKey];
-                settings = popup.Aek1kXb;
+                settings = popup.StepLines;
             }
         }
 

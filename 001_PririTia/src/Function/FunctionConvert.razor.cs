@@ -52,7 +52,7 @@ namespace PririTia.Function
                 popup = raldaDex.Ae8v7jXq[pageKey];
                 // These are the saved commands from an earlier session; they are replayed once in
                 // Initialize and then discarded.
-                commands = popup.Aek1kXb;
+                commands = popup.StepLines;
             }
         }
 

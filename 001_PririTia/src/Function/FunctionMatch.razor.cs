@@ -324,7 +324,7 @@ namespace PririTia.Function
             if (aeCore.Ae8v7jXq.ContainsKey(_pageKey))
             {
                 _popup = aeCore.Ae8v7jXq[_pageKey];
-                _commands = _popup.Aek1kXb;
+                _commands = _popup.StepLines;
             }
         }
 

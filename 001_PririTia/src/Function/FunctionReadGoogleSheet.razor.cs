@@ -114,7 +114,7 @@ namespace PririTia.Function
             if (raldaDex.Ae8v7jXq.ContainsKey(defRefName))
             {
                 popup = raldaDex.Ae8v7jXq[defRefName];
-                existingRefNames = popup.Aek1kXb;
+                existingRefNames = popup.StepLines;
             }
         }
 

@@ -239,7 +239,7 @@ namespace PririTia.Function
             if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
             {
                 popup = raldaDex.Ae8v7jXq[pageKey];
-                commandLines = popup.Aek1kXb;
+                commandLines = popup.StepLines;
             }
 
         }

@@ -296,7 +296,7 @@ namespace PririTia.Function
             if (raldaDex.Ae8v7jXq.ContainsKey(id))
             {
                 popupWindow = raldaDex.Ae8v7jXq[id];
-                arguments = popupWindow.Aek1kXb;
+                arguments = popupWindow.StepLines;
             }
         }
         /// <summary>

@@ -81,7 +81,7 @@ namespace PririTia.Function
             if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
             {
                 popup = raldaDex.Ae8v7jXq[pageKey];
-                tagLines = popup.Aek1kXb;
+                tagLines = popup.StepLines;
             }
         }
 

@@ -49,7 +49,7 @@ namespace PririTia.Function
             if (Ae8v7jXq.ContainsKey(pageKey))
             {
                 popup = Ae8v7jXq[pageKey];
-                args = popup.Aek1kXb;
+                args = popup.StepLines;
             }
         }
         /// <summary>

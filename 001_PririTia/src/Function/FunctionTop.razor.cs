@@ -60,7 +60,7 @@ namespace PririTia.Function
             if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
             {
                 popup = raldaDex.Ae8v7jXq[pageKey];
-                scriptLines = popup.Aek1kXb;
+                scriptLines = popup.StepLines;
             }
         }
         protected override async Task OnAfterRenderAsync(bool firstRender)

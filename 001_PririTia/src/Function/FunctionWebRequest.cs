@@ -230,7 +230,7 @@ namespace PririTia.Function
             if (raldaDex.Ae8v7jXq.ContainsKey(windowKey))
             {
                 mainWindow = raldaDex.Ae8v7jXq[windowKey];
-                arguments = mainWindow.Aek1kXb;
+                arguments = mainWindow.StepLines;
             }
         }
         protected override async Task OnAfterRenderAsync(bool firstRender)

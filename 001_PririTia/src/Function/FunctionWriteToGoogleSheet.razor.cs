@@ -79,7 +79,7 @@ namespace PririTia.Function
             if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
             {
                 popup = raldaDex.Ae8v7jXq[pageKey];
-                parameters = popup.Aek1kXb;
+                parameters = popup.StepLines;
             }
         }
 

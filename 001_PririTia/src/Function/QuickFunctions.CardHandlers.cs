@@ -27,7 +27,7 @@ namespace PririTia.Function
                 // The cast throws if the value is not a bool. The catch below then reports it in
                 // the status text.
                 AeWXK = (bool)args.Value;
-                using (var api = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (var api = new CancelScope(HostWindow.AebQxk))
                 {
                     var newShowData = new List<string>();
                     var currentSelection = Ae2v3yY;
@@ -99,7 +99,7 @@ namespace PririTia.Function
             {
                 Aekbb = args?.ItemData;
 
-                using (var api = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (var api = new CancelScope(HostWindow.AebQxk))
                 {
                     var names = queryTable.Ae6j8b7wY;
                     var indexes = queryTable.ColumnTypeCodes;
@@ -120,7 +120,7 @@ namespace PririTia.Function
 
                     await BuildPivotList();
                     await RunStages(api.AebQxk);
-                    var result = await Ae6v8vW0z.OpeningPane.Aeqj1k4q(api.AebQxk);
+                    var result = await HostWindow.OpeningPane.Aeqj1k4q(api.AebQxk);
                 }
             }
             catch (Exception error)
@@ -215,7 +215,7 @@ namespace PririTia.Function
 
                 await Ae8qk6xZ();
                 await RunStages(cts);
-                var result = await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
+                var result = await HostWindow.OpeningPane.Aeqj1k4q(cts);
                 sb = null;
             }
             catch (Exception error)

@@ -24,10 +24,10 @@ public partial class QuickFunctions
 			try
 			{
 				Ae3xQx = args?.ItemData;
-				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(HostWindow.AebQxk);
 				await BuildArrangeList();
 				await RunStages(scope.AebQxk);
-				await Ae6v8vW0z.OpeningPane.Aeqj1k4q(scope.AebQxk);
+				await HostWindow.OpeningPane.Aeqj1k4q(scope.AebQxk);
 			}
 			catch (Exception exception)
 			{
@@ -67,11 +67,11 @@ public partial class QuickFunctions
 			{
 				AeQv4y = args?.ItemData;
 
-				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(HostWindow.AebQxk);
 
 				await BuildPivotList();
 				await RunStages(scope.AebQxk);
-				await Ae6v8vW0z.OpeningPane.Aeqj1k4q(scope.AebQxk);
+				await HostWindow.OpeningPane.Aeqj1k4q(scope.AebQxk);
 			}
 			catch (Exception exception)
 			{
@@ -108,7 +108,7 @@ public partial class QuickFunctions
 			try
 			{
 				Ae4xkv7v = (string)args.Value;
-				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(HostWindow.AebQxk);
 				await AeQ6q7zB();
 			}
 			catch (Exception exception)
@@ -148,7 +148,7 @@ public partial class QuickFunctions
 				// Switching the label style converts each current selection into the other form,
 				// so the same columns stay selected after the lists are rebuilt.
 				Ae2yq5w = (bool)args.Value;
-				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(HostWindow.AebQxk);
 
 				List<string> selectedItems = [];
 				List<string> optionsWithNone = [];

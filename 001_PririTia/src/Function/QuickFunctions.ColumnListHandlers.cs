@@ -22,7 +22,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         await System.Threading.Tasks.Task.Delay(50);
         try {
             Ae2xQb3k = (string?)args?.Value;
-            using (var session = new CancelScope(Ae6v8vW0z.AebQxk)) {
+            using (var session = new CancelScope(HostWindow.AebQxk)) {
                 if (Ae8jqZ9w != null) {
                     IEnumerable<string>? items = Ae8jqZ9w.GetDataList();
                     if (items is not null) {
@@ -58,7 +58,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
                 }
                 await BuildArrangeList();
                 await RunStages(session.AebQxk);
-                await Ae6v8vW0z.OpeningPane.Aeqj1k4q(session.AebQxk);
+                await HostWindow.OpeningPane.Aeqj1k4q(session.AebQxk);
             }
         } catch (Exception altevel) {
             // Errors are surfaced as a message prefixed "!Exception " and only when a message text
@@ -86,7 +86,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         await System.Threading.Tasks.Task.Delay(50);
         try {
             AeXQy = args?.ItemData;
-            using (var session = new CancelScope(Ae6v8vW0z.AebQxk)) {
+            using (var session = new CancelScope(HostWindow.AebQxk)) {
                 string param = AexkV;
                 if (AeY5vv) {
                     for (int index = 0; index < AeQqxJ.Count; index++) {
@@ -122,21 +122,21 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         if (!reload) return;
         IsBusy = true;
         try {
-            outputCell = Ae6v8vW0z.OpeningPane.AeJ1bGK.Name;
+            outputCell = HostWindow.OpeningPane.AeJ1bGK.Name;
             queryTable = new aeTable();
             // Reads the current table's settings into a fresh object before the fields below are
             // copied from the back end.
-            Ae6v8vW0z.OpeningPane.AeJw5bJ(Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"], queryTable);
-            AebZB9q = Ae6v8vW0z.OpeningPane.AeJ1bGK.AeB0zbJ;
-            AeVJv1x = Ae6v8vW0z.OpeningPane.AeJ1bGK.AeV3jv9k;
-            Ae2v4bw5v = Ae6v8vW0z.OpeningPane.AeJ1bGK.Filter;
-            Ae0bX4vV = Ae6v8vW0z.OpeningPane.AeJ1bGK.Sort;
-            top = Ae6v8vW0z.OpeningPane.AeJ1bGK.Top;
-            Ae9jgZ0v = Ae6v8vW0z.OpeningPane.AeJ1bGK.AeJGzB;
-            AeJ1b8w1q = Ae6v8vW0z.OpeningPane.AeJ1bGK.AeJ3b2wJ;
-            lastError = Ae6v8vW0z.OpeningPane.AeJ1bGK.ResultMessage;
-            await RunStages(Ae6v8vW0z.AebQxk);
-            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(Ae6v8vW0z.AebQxk);
+            HostWindow.OpeningPane.AeJw5bJ(HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"], queryTable);
+            AebZB9q = HostWindow.OpeningPane.AeJ1bGK.AeB0zbJ;
+            AeVJv1x = HostWindow.OpeningPane.AeJ1bGK.AeV3jv9k;
+            Ae2v4bw5v = HostWindow.OpeningPane.AeJ1bGK.Filter;
+            Ae0bX4vV = HostWindow.OpeningPane.AeJ1bGK.Sort;
+            top = HostWindow.OpeningPane.AeJ1bGK.Top;
+            Ae9jgZ0v = HostWindow.OpeningPane.AeJ1bGK.AeJGzB;
+            AeJ1b8w1q = HostWindow.OpeningPane.AeJ1bGK.AeJ3b2wJ;
+            lastError = HostWindow.OpeningPane.AeJ1bGK.ResultMessage;
+            await RunStages(HostWindow.AebQxk);
+            await HostWindow.OpeningPane.Aeqj1k4q(HostWindow.AebQxk);
             AeXy9jg = true;
         } catch (Exception altevel) {
             if (Ae1j1bbW is not null) Ae1j1bbW = "!Exception " + altevel.Message;
@@ -175,10 +175,10 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
                 AeJzXY.Add(item);
             }
         }
-        using (var session = new CancelScope(Ae6v8vW0z.AebQxk)) {
+        using (var session = new CancelScope(HostWindow.AebQxk)) {
             await Ae8qk6xZ();
             await RunStages(session.AebQxk);
-            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(session.AebQxk);
+            await HostWindow.OpeningPane.Aeqj1k4q(session.AebQxk);
         }
     }
 

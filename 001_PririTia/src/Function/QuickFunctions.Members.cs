@@ -33,9 +33,9 @@ namespace PririTia.Function
         [Inject] NavigationManager nm { get; set; }
 
         #region popup and query
-        private string Ae2bQx9w;
-        private PopupWindow Ae6v8vW0z;
-        private List<string> Aek1kXb = new List<string>();
+        private string PageKey;
+        private PopupWindow HostWindow;
+        private List<string> StepLines = new List<string>();
 
         /// <summary>The table the query produced before the quick functions (a copy of the current table at load).</summary>
         private aeTable queryTable = new aeTable();
@@ -222,7 +222,7 @@ namespace PririTia.Function
             await Task.Delay(50);
             try
             {
-                using CancelScope scope = new(Ae6v8vW0z.AebQxk);
+                using CancelScope scope = new(HostWindow.AebQxk);
                 await work(scope.AebQxk);
             }
             catch (Exception ex)
@@ -252,8 +252,8 @@ namespace PririTia.Function
         {
             if (action == "Cancel")
             {
-                Ae6v8vW0z.OpeningPane.AeJ1bGK.ResultMessage = raldaDex.g[48];
-                await Ae6v8vW0z.FinishPage();
+                HostWindow.OpeningPane.AeJ1bGK.ResultMessage = raldaDex.g[48];
+                await HostWindow.FinishPage();
                 return;
             }
             await RunBusy(async cts =>
@@ -274,14 +274,14 @@ namespace PririTia.Function
                             // text, null on success, and the pane then writes it.
                             await RebuildStageLists();
                             await RunStages(cts);
-                            Ae6v8vW0z.OpeningPane.AeJ1bGK.ResultMessage = lastError;
-                            await Ae6v8vW0z.FinishPage();
+                            HostWindow.OpeningPane.AeJ1bGK.ResultMessage = lastError;
+                            await HostWindow.FinishPage();
                         }
                         break;
                     case "ButtonRefresh_Click":
                         await RebuildStageLists();
                         await RunStages(cts);
-                        await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
+                        await HostWindow.OpeningPane.Aeqj1k4q(cts);
                         break;
                     case "ListPivotKeepColumnsDelete_Click":
                         await ListPivotKeepColumnsDelete_Click(cts);
@@ -309,7 +309,7 @@ namespace PririTia.Function
                         break;
                     case "WriteToFileBrowse":
                         {
-                            string folder = await Ae6v8vW0z.PickFolderToWrite(cts);
+                            string folder = await HostWindow.PickFolderToWrite(cts);
                             if (!string.IsNullOrEmpty(folder))
                             {
                                 FolderPath = folder;
@@ -330,7 +330,7 @@ namespace PririTia.Function
             await AeWZ3q(cts);
             await BuildPivotList();
             await RunStages(cts);
-            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
+            await HostWindow.OpeningPane.Aeqj1k4q(cts);
         });
 
         /// <summary>
@@ -341,7 +341,7 @@ namespace PririTia.Function
             AeqV8z = args.ItemData;
             await BuildArrangeList();
             await RunStages(cts);
-            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
+            await HostWindow.OpeningPane.Aeqj1k4q(cts);
         });
 
         /// <summary>
@@ -433,7 +433,7 @@ namespace PririTia.Function
             }
             await BuildPivotList();
             await RunStages(cts);
-            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
+            await HostWindow.OpeningPane.Aeqj1k4q(cts);
         }
 
         /// <summary>
@@ -476,7 +476,7 @@ namespace PririTia.Function
             }
             await BuildArrangeList();
             await RunStages(cts);
-            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
+            await HostWindow.OpeningPane.Aeqj1k4q(cts);
         }
 
         /// <summary>The selected columns leave the arrange list, and the step is rebuilt and run.</summary>
@@ -497,7 +497,7 @@ namespace PririTia.Function
             }
             await BuildArrangeList();
             await RunStages(cts);
-            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
+            await HostWindow.OpeningPane.Aeqj1k4q(cts);
         }
 
         /// <summary>The selected filter rules are deleted, and the filter is rebuilt and run (AeY4kG).</summary>
@@ -517,7 +517,7 @@ namespace PririTia.Function
                 }
             }
             await AeY4kG();
-            await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
+            await HostWindow.OpeningPane.Aeqj1k4q(cts);
         }
     }
 }

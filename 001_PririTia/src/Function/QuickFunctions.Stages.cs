@@ -37,13 +37,13 @@ namespace PririTia.Function
         {
             // The page key is the current URI with the base URI swapped out. It must match a key
             // in raldaDex.Ae8v7jXq, or the page keeps its defaults.
-            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            // An unknown key leaves Ae6v8vW0z unset, and the later steps that read it would then
+            PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            // An unknown key leaves HostWindow unset, and the later steps that read it would then
             // fail inside their try blocks.
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                StepLines = HostWindow.StepLines;
             }
         }
 
@@ -64,8 +64,8 @@ namespace PririTia.Function
                 // Table". Every later step reads headers and column types from that key, so this
                 // must come first.
                 aeTable at = new aeTable();
-                Ae6v8vW0z.OpeningPane.AeJw5bJ(queryTable, at);
-                Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"] = at;
+                HostWindow.OpeningPane.AeJw5bJ(queryTable, at);
+                HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"] = at;
 
                 // Stages in order: selections, primary run, column selection, its run, the
                 // consolidation list, its run, then three further stage pairs. Later stages see
@@ -195,7 +195,7 @@ namespace PririTia.Function
             // placeholder, so header i sits at c[i]. Example: with headers {0:"Name", 1:"Age"} in
             // name mode, b = [placeholder, "Name", "Age"] and c = ["Name", "Age"].
             b.Add(NoPivotEntry);
-            SortedDictionary<int, string> headers = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;// Get current table headers.
+            SortedDictionary<int, string> headers = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;// Get current table headers.
             foreach (int a in headers.Keys)
             {
                 headers.TryGetValue(a, out string v);
@@ -392,7 +392,7 @@ namespace PririTia.Function
                 // With no commands, the first column of type 2 becomes the consolidation variable.
                 // If there is none, the first header is used. Every header is selected as a
                 // variable.
-                SortedDictionary<int, int> columnTypes = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
+                SortedDictionary<int, int> columnTypes = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
 
                 for (int i = 0; i < headers.Count; i++)
                 {
@@ -552,7 +552,7 @@ namespace PririTia.Function
 
             if (Aexk8y != NoPivotEntry)
             {
-                result = await Ae6v8vW0z.OpeningPane.Aeq9qvk(AebZB9q, false, cts);
+                result = await HostWindow.OpeningPane.Aeq9qvk(AebZB9q, false, cts);
                 if (!string.IsNullOrEmpty(result))
                     return raldaDex.g[7235] + result;
             }
@@ -566,7 +566,7 @@ namespace PririTia.Function
         /// </summary>
         private void FillPivotAggregations(int columnIndex)
         {
-            SortedDictionary<int, int> columnTypes = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
+            SortedDictionary<int, int> columnTypes = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
             AeY8yX.Clear();
             if (columnTypes.ContainsKey(columnIndex))
             {
@@ -674,7 +674,7 @@ namespace PririTia.Function
         {
             try
             {
-                AeqxwV = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+                AeqxwV = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
                 Ae7jKZQ.Clear();
                 if (AeVJv1x.Count == 0)
                 {
@@ -883,7 +883,7 @@ namespace PririTia.Function
             string result = null;
             if (Ae0xBYk != raldaDex.g[5987])
             {
-                result = await Ae6v8vW0z.OpeningPane.Aeq9qvk(AeVJv1x, false, cts);
+                result = await HostWindow.OpeningPane.Aeq9qvk(AeVJv1x, false, cts);
                 if (!string.IsNullOrEmpty(result))
                     return raldaDex.g[7242] + result;
             }
@@ -899,7 +899,7 @@ namespace PririTia.Function
         {
             try
             {
-                AeQVXx = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+                AeQVXx = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
                 string previous = AekJ1x;
                 AekJ1x = null;
                 AeQqxJ.Clear();
@@ -1000,7 +1000,7 @@ namespace PririTia.Function
             string err = null;
             if ((await AevWv()).Count > 0)
             {
-                err = await Ae6v8vW0z.OpeningPane.Aeq9qvk(Ae2v4bw5v, false, cts);
+                err = await HostWindow.OpeningPane.Aeq9qvk(Ae2v4bw5v, false, cts);
                 if (!string.IsNullOrEmpty(err))
                     return raldaDex.g[7243] + err;
             }
@@ -1071,7 +1071,7 @@ namespace PririTia.Function
                 // and rerun.
                 await AeQ6q7zB();
                 await RunStages(cts);
-                await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
+                await HostWindow.OpeningPane.Aeqj1k4q(cts);
             }
             catch (Exception ex)
             {
@@ -1087,7 +1087,7 @@ namespace PririTia.Function
         private async Task AeY4kG()
         {
             Ae2v4bw5v.Clear();
-            using (CancelScope tokenSource = new CancelScope(Ae6v8vW0z.AebQxk))
+            using (CancelScope tokenSource = new CancelScope(HostWindow.AebQxk))
             {
                 await AeQ6q7zB();
                 await RunStages(tokenSource.AebQxk);

@@ -22,7 +22,7 @@ namespace PririTia.Function
 
 		private void Ae9yG8g(int columnIndex, string selectedAction)
 		{
-			SortedDictionary<int, int> columnTypes = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
+			SortedDictionary<int, int> columnTypes = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
 			ObservableCollection<string> nodes = [];
 			string selected = null;
 			if (columnTypes.ContainsKey(columnIndex))
@@ -98,7 +98,7 @@ namespace PririTia.Function
 		{
 			try
 			{
-				AeQg8zX = Ae6v8vW0z.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
+				AeQg8zX = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].Ae6j8b7wY;
 				string previous = Ae2v3yY;
 				Ae2v3yY = null;
 				Aeq6kV5k.Clear();
@@ -185,7 +185,7 @@ namespace PririTia.Function
 			{
 				// The script is run only when actions exist; any error text gets this prefix so
 				// the report shows which step failed.
-				error = await Ae6v8vW0z.OpeningPane.Aeq9qvk(Ae0bX4vV, false, cts);
+				error = await HostWindow.OpeningPane.Aeq9qvk(Ae0bX4vV, false, cts);
 				if (!string.IsNullOrEmpty(error))
 				{
 					return raldaDex.g[7244] + error;
@@ -200,12 +200,12 @@ namespace PririTia.Function
 			AeJzXY.Clear();
 			// The session is disposed after the commands run, including when one of the awaited
 			// calls throws.
-			using (CancelScope session = new CancelScope(Ae6v8vW0z.AebQxk))
+			using (CancelScope session = new CancelScope(HostWindow.AebQxk))
 			{
 				await Ae8qk6xZ();
 				await RunStages(session.AebQxk);
 
-				await Ae6v8vW0z.OpeningPane.Aeqj1k4q(session.AebQxk);
+				await HostWindow.OpeningPane.Aeqj1k4q(session.AebQxk);
 			}
 		}
 
@@ -250,7 +250,7 @@ namespace PririTia.Function
 			string error = null;
 			if (top.Count > 0)
 			{
-				error = await Ae6v8vW0z.OpeningPane.Aeq9qvk(top, false, cts);
+				error = await HostWindow.OpeningPane.Aeq9qvk(top, false, cts);
 				if (!string.IsNullOrEmpty(error))
 				{
 					return raldaDex.g[7246] + error;
@@ -313,7 +313,7 @@ namespace PririTia.Function
 			string error = null;
 			if (Ae9jgZ0v.Count > 0)
 			{
-				error = await Ae6v8vW0z.OpeningPane.Aeq9qvk(Ae9jgZ0v, false, cts);
+				error = await HostWindow.OpeningPane.Aeq9qvk(Ae9jgZ0v, false, cts);
 				if (!string.IsNullOrEmpty(error))
 				{
 					return raldaDex.g[7247] + error;

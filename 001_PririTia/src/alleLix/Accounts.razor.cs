@@ -85,7 +85,7 @@ namespace PririTia.alleLix
             if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
             {
                 popup = raldaDex.Ae8v7jXq[pageKey];
-                popupItems = popup.Aek1kXb;
+                popupItems = popup.StepLines;
             }
         }
 

@@ -74,7 +74,7 @@ namespace PririTia.alleLix
             if (raldaDex.Ae8v7jXq.ContainsKey(contextFilename))
             {
                 context = raldaDex.Ae8v7jXq[contextFilename];
-                DownloadData = context.Aek1kXb;
+                DownloadData = context.StepLines;
             }
         }
 

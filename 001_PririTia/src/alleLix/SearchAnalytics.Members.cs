@@ -117,11 +117,11 @@ namespace PririTia.alleLix
         }
 
         /// <summary>The page's host window and its key (the page address).</summary>
-        private PopupWindow Ae6v8vW0z;
-        private string Ae2bQx9w;
+        private PopupWindow HostWindow;
+        private string PageKey;
 
         /// <summary>The script lines the page writes; the host window hands them to the pane.</summary>
-        private List<string> Aek1kXb = new List<string>();
+        private List<string> StepLines = new List<string>();
 
         /// <summary>Status text shown in the header.</summary>
         private string Ae1j1bbW = description;
@@ -167,11 +167,11 @@ namespace PririTia.alleLix
         protected override void OnInitialized()
         {
             // The page address relative to the base URI is the key of the host window.
-            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                StepLines = HostWindow.StepLines;
             }
             // The lists the view offers: the saved accounts, and the entries of the filter lists
             // (countries and search appearances), as the template's first render loads them.
@@ -238,7 +238,7 @@ namespace PririTia.alleLix
                     if (value.StartsWith('*'))
                         Ae5k6wX0q = SearchConsoleAccounts.Aeqxbq();
                     else
-                        Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
+                        Ae5k6wX0q = await HostWindow.ResolveInput(value, cts);
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
                     {
                         AeJgw2x.Clear();
@@ -300,7 +300,7 @@ namespace PririTia.alleLix
             string result = null;
             string previousStatus = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            var response = await Ae6v8vW0z.PickCellAddress(false, cts);
+            var response = await HostWindow.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))
                 result = response;
             Ae1j1bbW = previousStatus;

@@ -25,27 +25,27 @@ namespace PririTia.alleLix
             }
             // Reassigned rather than cleared, so a caller still holding the previous list keeps
             // its old contents.
-            Aek1kXb = new List<string>();
+            StepLines = new List<string>();
             if (!string.IsNullOrEmpty(Aexkq2j))
             {
-                Aek1kXb.Add(aeCore.g[6194] + Aexkq2j);
-                Aek1kXb.Add(aeCore.g[4872] + Aexkq2j);
+                StepLines.Add(aeCore.g[6194] + Aexkq2j);
+                StepLines.Add(aeCore.g[4872] + Aexkq2j);
             }
             else
             {
-                Aek1kXb.Add(aeCore.g[6195]);
+                StepLines.Add(aeCore.g[6195]);
             }
             // A typed value wins over the selected one; the typed form adds an extra marker entry
             // first. With neither present the method stops, setting the message text on the error
             // path only.
             if (!string.IsNullOrEmpty(Ae7xQYK))
             {
-                Aek1kXb.Add(aeCore.g[2823]);
-                Aek1kXb.Add(aeCore.g[2824] + Ae7xQYK);
+                StepLines.Add(aeCore.g[2823]);
+                StepLines.Add(aeCore.g[2824] + Ae7xQYK);
             }
             else if (!string.IsNullOrEmpty(Ae5k6wX0q))
             {
-                Aek1kXb.Add(aeCore.g[2824] + Ae5k6wX0q);
+                StepLines.Add(aeCore.g[2824] + Ae5k6wX0q);
             }
             else
             {
@@ -56,12 +56,12 @@ namespace PririTia.alleLix
             // empty and falls through to the selected value.
             if (!string.IsNullOrEmpty(Aej4qJW?.Trim()))
             {
-                Aek1kXb.Add(aeCore.g[5069]);
-                Aek1kXb.Add(aeCore.g[5070] + Aej4qJW?.Trim());
+                StepLines.Add(aeCore.g[5069]);
+                StepLines.Add(aeCore.g[5070] + Aej4qJW?.Trim());
             }
             else if (AeVQJ != null)
             {
-                Aek1kXb.Add(aeCore.g[5070] + AeVQJ);
+                StepLines.Add(aeCore.g[5070] + AeVQJ);
             }
             else
             {
@@ -77,83 +77,83 @@ namespace PririTia.alleLix
                 switch (AeKXG)
                 {
                     case var _ when AeKXG == aeCore.g[6166]:
-                        Aek1kXb.Add(aeCore.g[6196]);
+                        StepLines.Add(aeCore.g[6196]);
                         if (Ae9g2zk == aeCore.g[6176])
                         {
-                            Aek1kXb.Add(aeCore.g[6197]);
+                            StepLines.Add(aeCore.g[6197]);
                         }
                         break;
 
                     case var _ when AeKXG == aeCore.g[6167]:
-                        Aek1kXb.Add(aeCore.g[6198]);
+                        StepLines.Add(aeCore.g[6198]);
                         if (Ae9g2zk == aeCore.g[6176])
                         {
-                            Aek1kXb.Add(aeCore.g[6197]);
+                            StepLines.Add(aeCore.g[6197]);
                         }
                         break;
 
                     case var _ when AeKXG == aeCore.g[6168]:
-                        Aek1kXb.Add(aeCore.g[6199]);
+                        StepLines.Add(aeCore.g[6199]);
                         if (Ae9g2zk == aeCore.g[6176])
                         {
-                            Aek1kXb.Add(aeCore.g[6197]);
+                            StepLines.Add(aeCore.g[6197]);
                         }
                         break;
 
                     case var _ when AeKXG == aeCore.g[6169]:
-                        Aek1kXb.Add(aeCore.g[6200]);
+                        StepLines.Add(aeCore.g[6200]);
                         if (Ae9g2zk == aeCore.g[6176])
                         {
-                            Aek1kXb.Add(aeCore.g[6197]);
+                            StepLines.Add(aeCore.g[6197]);
                         }
                         break;
 
                     case var _ when AeKXG == aeCore.g[6170]:
-                        Aek1kXb.Add(aeCore.g[6201]);
+                        StepLines.Add(aeCore.g[6201]);
                         if (Ae9g2zk == aeCore.g[6176])
                         {
-                            Aek1kXb.Add(aeCore.g[6197]);
+                            StepLines.Add(aeCore.g[6197]);
                         }
                         break;
 
                     case var _ when AeKXG == aeCore.g[6171]:
-                        Aek1kXb.Add(aeCore.g[6202]);
+                        StepLines.Add(aeCore.g[6202]);
                         if (Ae9g2zk == aeCore.g[6176])
                         {
-                            Aek1kXb.Add(aeCore.g[6197]);
+                            StepLines.Add(aeCore.g[6197]);
                         }
                         break;
 
                     case var _ when AeKXG == aeCore.g[420]:
-                        Aek1kXb.Add(aeCore.g[6203]);
+                        StepLines.Add(aeCore.g[6203]);
                         if (Ae9g2zk == aeCore.g[6176])
                         {
-                            Aek1kXb.Add(aeCore.g[6197]);
+                            StepLines.Add(aeCore.g[6197]);
                         }
                         break;
 
                     case var _ when AeKXG == aeCore.g[4334]:
-                        Aek1kXb.Add(aeCore.g[6204]);
+                        StepLines.Add(aeCore.g[6204]);
                         break;
 
                     case var _ when AeKXG == aeCore.g[1845]:
-                        Aek1kXb.Add(aeCore.g[6205]);
+                        StepLines.Add(aeCore.g[6205]);
                         break;
 
                     case var _ when AeKXG == aeCore.g[6172]:
-                        Aek1kXb.Add(aeCore.g[6206]);
+                        StepLines.Add(aeCore.g[6206]);
                         break;
 
                     case var _ when AeKXG == aeCore.g[6173]:
-                        Aek1kXb.Add(aeCore.g[6207] + AeJkbG);
+                        StepLines.Add(aeCore.g[6207] + AeJkbG);
                         break;
 
                     case var _ when AeKXG == aeCore.g[6174]:
-                        Aek1kXb.Add(aeCore.g[6208] + AeJkbG);
+                        StepLines.Add(aeCore.g[6208] + AeJkbG);
                         break;
 
                     case var _ when AeKXG == aeCore.g[6175]:
-                        Aek1kXb.Add(aeCore.g[6209] + AeJkbG);
+                        StepLines.Add(aeCore.g[6209] + AeJkbG);
                         break;
 
                     default:
@@ -162,15 +162,15 @@ namespace PririTia.alleLix
                 switch (Ae3qK9gZ)
                 {
                     case var _ when Ae3qK9gZ == aeCore.g[5150]:
-                        Aek1kXb.Add(aeCore.g[6210]);
+                        StepLines.Add(aeCore.g[6210]);
                         break;
 
                     case var _ when Ae3qK9gZ == aeCore.g[6177]:
-                        Aek1kXb.Add(aeCore.g[6211]);
+                        StepLines.Add(aeCore.g[6211]);
                         break;
 
                     case var _ when Ae3qK9gZ == aeCore.g[2265]:
-                        Aek1kXb.Add(aeCore.g[6212]);
+                        StepLines.Add(aeCore.g[6212]);
                         break;
 
                     default:
@@ -181,7 +181,7 @@ namespace PririTia.alleLix
             // stays true for later runs as well.
             foreach (Item item in await Aejjj())
             {
-                Aek1kXb.Add(aeCore.g[5933] + item.Key);
+                StepLines.Add(aeCore.g[5933] + item.Key);
                 if (item.Key == aeCore.g[4324])
                 {
                     AeqY7yB = true;
@@ -189,24 +189,24 @@ namespace PririTia.alleLix
             }
             foreach (Item item in await AeK5xV())
             {
-                Aek1kXb.Add(aeCore.g[3091] + item.Key);
+                StepLines.Add(aeCore.g[3091] + item.Key);
             }
             // Each range entry comes paired with its second value; nothing is added while the
             // selection equals the unset value.
             if (Ae4k2jk != Aev3zYx)
             {
-                Aek1kXb.Add(aeCore.g[5080] + Ae4k2jk);
-                Aek1kXb.Add(aeCore.g[6213] + AeQ5vJQ);
+                StepLines.Add(aeCore.g[5080] + Ae4k2jk);
+                StepLines.Add(aeCore.g[6213] + AeQ5vJQ);
             }
             if (Ae2k5gK != Aev3zYx && Ae2k5gK != AeK1kJb)
             {
-                Aek1kXb.Add(aeCore.g[5073] + Ae2k5gK);
-                Aek1kXb.Add(aeCore.g[6214] + AeqB4w4k);
+                StepLines.Add(aeCore.g[5073] + Ae2k5gK);
+                StepLines.Add(aeCore.g[6214] + AeqB4w4k);
             }
             if (!string.IsNullOrEmpty(AeqJZV))
             {
-                Aek1kXb.Add(aeCore.g[6215]);
-                Aek1kXb.Add(aeCore.g[5081] + AeqJZV);
+                StepLines.Add(aeCore.g[6215]);
+                StepLines.Add(aeCore.g[5081] + AeqJZV);
             }
             else if (Ae6j6y6w != Aev3zYx)
             {
@@ -216,33 +216,33 @@ namespace PririTia.alleLix
                 {
                     if (key == Ae6j6y6w)
                     {
-                        Aek1kXb.Add(aeCore.g[5081] + key);
+                        StepLines.Add(aeCore.g[5081] + key);
                         break;
                     }
                 }
             }
             if (!string.IsNullOrEmpty(Aeqjzb))
             {
-                Aek1kXb.Add(aeCore.g[6216]);
-                Aek1kXb.Add(aeCore.g[6217] + Aeqjzb);
+                StepLines.Add(aeCore.g[6216]);
+                StepLines.Add(aeCore.g[6217] + Aeqjzb);
             }
             else if (Aej4y3g != Aev3zYx && Aej4y3g != AeK1kJb)
             {
-                Aek1kXb.Add(aeCore.g[6217] + Aej4y3g);
+                StepLines.Add(aeCore.g[6217] + Aej4y3g);
             }
             if (!string.IsNullOrEmpty(AeQb5w7v))
             {
-                Aek1kXb.Add(aeCore.g[6218]);
-                Aek1kXb.Add(aeCore.g[6219] + AeQb5w7v);
+                StepLines.Add(aeCore.g[6218]);
+                StepLines.Add(aeCore.g[6219] + AeQb5w7v);
             }
             else if (Ae8kGV != Aev3zYx && Ae8kGV != AeK1kJb)
             {
-                Aek1kXb.Add(aeCore.g[6219] + Ae8kGV);
+                StepLines.Add(aeCore.g[6219] + Ae8kGV);
             }
             if (!string.IsNullOrEmpty(AeWj5x))
             {
-                Aek1kXb.Add(aeCore.g[6220]);
-                Aek1kXb.Add(aeCore.g[6221] + AeWj5x);
+                StepLines.Add(aeCore.g[6220]);
+                StepLines.Add(aeCore.g[6221] + AeWj5x);
             }
             else if (Aeq0xX != Aev3zYx)
             {
@@ -250,7 +250,7 @@ namespace PririTia.alleLix
                 {
                     if (key == Aeq0xX)
                     {
-                        Aek1kXb.Add(aeCore.g[6221] + key);
+                        StepLines.Add(aeCore.g[6221] + key);
                         break;
                     }
                 }
@@ -262,32 +262,32 @@ namespace PririTia.alleLix
             {
                 if (AeVBZ)
                 {
-                    Aek1kXb.Add(aeCore.g[6222]);
+                    StepLines.Add(aeCore.g[6222]);
                 }
                 if (Ae3jYz)
                 {
-                    Aek1kXb.Add(aeCore.g[6223]);
+                    StepLines.Add(aeCore.g[6223]);
                 }
                 bool hasComparison = false;
-                Aek1kXb.Add(aeCore.g[6224] + Ae2xY3y);
-                Aek1kXb.Add(aeCore.g[6225] + Ae5x9y8w);
+                StepLines.Add(aeCore.g[6224] + Ae2xY3y);
+                StepLines.Add(aeCore.g[6225] + Ae5x9y8w);
                 if (Ae5xKb != Aev3zYx)
                 {
                     hasComparison = true;
-                    Aek1kXb.Add(aeCore.g[6226] + Ae5xKb);
-                    Aek1kXb.Add(aeCore.g[6227] + Ae4qxvx);
+                    StepLines.Add(aeCore.g[6226] + Ae5xKb);
+                    StepLines.Add(aeCore.g[6227] + Ae4qxvx);
                 }
                 if (Ae0k2j3v != Aev3zYx && Ae0k2j3v != AeK1kJb)
                 {
                     hasComparison = true;
-                    Aek1kXb.Add(aeCore.g[6228] + Ae0k2j3v);
-                    Aek1kXb.Add(aeCore.g[6229] + Ae1qV8j1j);
+                    StepLines.Add(aeCore.g[6228] + Ae0k2j3v);
+                    StepLines.Add(aeCore.g[6229] + Ae1qV8j1j);
                 }
                 if (!string.IsNullOrEmpty(AeQZ3v5x))
                 {
                     hasComparison = true;
-                    Aek1kXb.Add(aeCore.g[6230]);
-                    Aek1kXb.Add(aeCore.g[6231] + AeQZ3v5x);
+                    StepLines.Add(aeCore.g[6230]);
+                    StepLines.Add(aeCore.g[6231] + AeQZ3v5x);
                 }
                 else if (AeJqZ != Aev3zYx)
                 {
@@ -298,7 +298,7 @@ namespace PririTia.alleLix
                         if (key == AeJqZ)
                         {
                             hasComparison = true;
-                            Aek1kXb.Add(aeCore.g[6231] + key);
+                            StepLines.Add(aeCore.g[6231] + key);
                             break;
                         }
                     }
@@ -306,30 +306,30 @@ namespace PririTia.alleLix
                 if (!string.IsNullOrEmpty(Ae3qZ2v8k))
                 {
                     hasComparison = true;
-                    Aek1kXb.Add(aeCore.g[6232]);
-                    Aek1kXb.Add(aeCore.g[6233] + Ae3qZ2v8k);
+                    StepLines.Add(aeCore.g[6232]);
+                    StepLines.Add(aeCore.g[6233] + Ae3qZ2v8k);
                 }
                 else if (AeJ7q1q != Aev3zYx && AeJ7q1q != AeK1kJb)
                 {
                     hasComparison = true;
-                    Aek1kXb.Add(aeCore.g[6233] + AeJ7q1q);
+                    StepLines.Add(aeCore.g[6233] + AeJ7q1q);
                 }
                 if (!string.IsNullOrEmpty(AeQ6vj6x))
                 {
                     hasComparison = true;
-                    Aek1kXb.Add(aeCore.g[6234]);
-                    Aek1kXb.Add(aeCore.g[6235] + AeQ6vj6x);
+                    StepLines.Add(aeCore.g[6234]);
+                    StepLines.Add(aeCore.g[6235] + AeQ6vj6x);
                 }
                 else if (Ae0kJb != Aev3zYx && Ae0kJb != AeK1kJb)
                 {
                     hasComparison = true;
-                    Aek1kXb.Add(aeCore.g[6235] + Ae0kJb);
+                    StepLines.Add(aeCore.g[6235] + Ae0kJb);
                 }
                 if (!string.IsNullOrEmpty(AeyqQ))
                 {
                     hasComparison = true;
-                    Aek1kXb.Add(aeCore.g[6236]);
-                    Aek1kXb.Add(aeCore.g[6237] + AeyqQ);
+                    StepLines.Add(aeCore.g[6236]);
+                    StepLines.Add(aeCore.g[6237] + AeyqQ);
                 }
                 else if (AeQZ9w != Aev3zYx)
                 {
@@ -338,29 +338,29 @@ namespace PririTia.alleLix
                         if (key == AeQZ9w)
                         {
                             hasComparison = true;
-                            Aek1kXb.Add(aeCore.g[6237] + key);
+                            StepLines.Add(aeCore.g[6237] + key);
                             break;
                         }
                     }
                 }
                 if (hasComparison)
                 {
-                    Aek1kXb.Add(aeCore.g[6238]);
+                    StepLines.Add(aeCore.g[6238]);
                 }
             }
             if (AeqY7yB)
             {
-                Aek1kXb.Add(aeCore.g[6239]);
+                StepLines.Add(aeCore.g[6239]);
             }
             if (Ae3gWZ)
             {
-                Aek1kXb.Add(aeCore.g[6240]);
+                StepLines.Add(aeCore.g[6240]);
             }
             // Zero selects the single-value form; any other value switches to the optional start
             // and end settings, each of which may add nothing if its kind matches no case.
             if (AeqBYz == 0)
             {
-                Aek1kXb.Add(aeCore.g[3094] + Ae3kGQ);
+                StepLines.Add(aeCore.g[3094] + Ae3kGQ);
             }
             else
             {
@@ -371,17 +371,17 @@ namespace PririTia.alleLix
                         case var _ when AeJB6x1x == aeCore.g[949]:
                             // Dates use a fixed ISO-style pattern, so the entry does not depend on
                             // the current culture.
-                            Aek1kXb.Add(aeCore.g[4895] + AegQK.ToString("yyyy-MM-dd"));
+                            StepLines.Add(aeCore.g[4895] + AegQK.ToString("yyyy-MM-dd"));
                             break;
 
                         case var _ when AeJB6x1x == aeCore.g[950]:
                             // Swaps one separator for another in the typed text before it is
                             // appended.
-                            Aek1kXb.Add(aeCore.g[4896] + AekQG.Replace(aeCore.g[6185], aeCore.g[325]));
+                            StepLines.Add(aeCore.g[4896] + AekQG.Replace(aeCore.g[6185], aeCore.g[325]));
                             break;
 
                         case var _ when AeJB6x1x == aeCore.g[951]:
-                            Aek1kXb.Add(aeCore.g[4897] + AeQzv2q);
+                            StepLines.Add(aeCore.g[4897] + AeQzv2q);
                             break;
 
                         default:
@@ -390,23 +390,23 @@ namespace PririTia.alleLix
                 }
                 if (AeV5vw)
                 {
-                    Aek1kXb.Add(aeCore.g[4898] + Aey3q0z);
-                    Aek1kXb.Add(aeCore.g[4899] + Ae8xK4q);
+                    StepLines.Add(aeCore.g[4898] + Aey3q0z);
+                    StepLines.Add(aeCore.g[4899] + Ae8xK4q);
                 }
                 if (Ae2qq8qy)
                 {
                     switch (AeXzGW)
                     {
                         case var _ when AeXzGW == aeCore.g[954]:
-                            Aek1kXb.Add(aeCore.g[4900] + AeQqWx.ToString("yyyy-MM-dd"));
+                            StepLines.Add(aeCore.g[4900] + AeQqWx.ToString("yyyy-MM-dd"));
                             break;
 
                         case var _ when AeXzGW == aeCore.g[955]:
-                            Aek1kXb.Add(aeCore.g[4901] + Aev6bg.Replace(aeCore.g[6185], aeCore.g[325]));
+                            StepLines.Add(aeCore.g[4901] + Aev6bg.Replace(aeCore.g[6185], aeCore.g[325]));
                             break;
 
                         case var _ when AeXzGW == aeCore.g[956]:
-                            Aek1kXb.Add(aeCore.g[4902] + AeqX7kG);
+                            StepLines.Add(aeCore.g[4902] + AeqX7kG);
                             break;
 
                         default:
@@ -421,36 +421,36 @@ namespace PririTia.alleLix
                 switch (Ae6j7k2xb)
                 {
                     case var _ when Ae6j7k2xb == aeCore.g[2889]:
-                        Aek1kXb.Add(aeCore.g[5989]);
+                        StepLines.Add(aeCore.g[5989]);
                         break;
 
                     case var _ when Ae6j7k2xb == aeCore.g[2890]:
-                        Aek1kXb.Add(aeCore.g[5990]);
+                        StepLines.Add(aeCore.g[5990]);
                         break;
 
                     case var _ when Ae6j7k2xb == aeCore.g[6186]:
-                        Aek1kXb.Add(aeCore.g[6241]);
+                        StepLines.Add(aeCore.g[6241]);
                         break;
 
                     case var _ when Ae6j7k2xb == aeCore.g[5980]:
-                        Aek1kXb.Add(aeCore.g[5991]);
+                        StepLines.Add(aeCore.g[5991]);
                         // Each bound is either a formatted date or a plain value depending on its
                         // own kind; a kind matching neither adds no bound.
                         if (AeqXXV == aeCore.g[666])
                         {
-                            Aek1kXb.Add(aeCore.g[5992] + Aejg8x.ToString("yyyy-MM-dd"));
+                            StepLines.Add(aeCore.g[5992] + Aejg8x.ToString("yyyy-MM-dd"));
                         }
                         else if (AeqXXV == aeCore.g[206])
                         {
-                            Aek1kXb.Add(aeCore.g[5993] + AeXy5v);
+                            StepLines.Add(aeCore.g[5993] + AeXy5v);
                         }
                         if (AeQbBJ == aeCore.g[666])
                         {
-                            Aek1kXb.Add(aeCore.g[5994] + Ae1kkV.ToString("yyyy-MM-dd"));
+                            StepLines.Add(aeCore.g[5994] + Ae1kkV.ToString("yyyy-MM-dd"));
                         }
                         else if (AeQbBJ == aeCore.g[206])
                         {
-                            Aek1kXb.Add(aeCore.g[5995] + Ae4vj1b);
+                            StepLines.Add(aeCore.g[5995] + Ae4vj1b);
                         }
                         break;
 
@@ -459,51 +459,51 @@ namespace PririTia.alleLix
                 }
                 if (AeBKg)
                 {
-                    Aek1kXb.Add(aeCore.g[5996]);
+                    StepLines.Add(aeCore.g[5996]);
                 }
                 if (Aexxx)
                 {
-                    Aek1kXb.Add(aeCore.g[5997]);
+                    StepLines.Add(aeCore.g[5997]);
                 }
             }
             if (!string.IsNullOrEmpty(Ae4qbWg))
             {
-                Aek1kXb.Add(aeCore.g[6242] + Ae4qbWg);
+                StepLines.Add(aeCore.g[6242] + Ae4qbWg);
             }
             // Values from the grid component are appended in grid order, one entry each.
             foreach (string value in await AeY8wg())
             {
-                Aek1kXb.Add(aeCore.g[5936] + value);
+                StepLines.Add(aeCore.g[5936] + value);
             }
             // Exactly one of these two entries is always added.
             if (Aej7k1xW == aeCore.g[5998])
             {
-                Aek1kXb.Add(aeCore.g[6243]);
+                StepLines.Add(aeCore.g[6243]);
             }
             else
             {
-                Aek1kXb.Add(aeCore.g[6244] + AeJZWz);
+                StepLines.Add(aeCore.g[6244] + AeJZWz);
             }
             if (AeJBX3k == aeCore.g[597])
             {
-                Aek1kXb.Add(aeCore.g[6245]);
-                Aek1kXb.Add(aeCore.g[6246] + Ae1qXvK);
-                Aek1kXb.Add(aeCore.g[6247] + Ae0jzwj);
+                StepLines.Add(aeCore.g[6245]);
+                StepLines.Add(aeCore.g[6246] + Ae1qXvK);
+                StepLines.Add(aeCore.g[6247] + Ae0jzwj);
             }
             if (Aeq5vZY == aeCore.g[666])
             {
-                Aek1kXb.Add(aeCore.g[6248]);
+                StepLines.Add(aeCore.g[6248]);
             }
             if (AeJJjY == aeCore.g[6191])
             {
-                Aek1kXb.Add(aeCore.g[6249]);
+                StepLines.Add(aeCore.g[6249]);
             }
             if (Aeq5vzW == aeCore.g[4290])
             {
-                Aek1kXb.Add(aeCore.g[6250]);
+                StepLines.Add(aeCore.g[6250]);
             }
             // Always the last entry; it is appended only on the success path.
-            Aek1kXb.Add(aeCore.g[6251]);
+            StepLines.Add(aeCore.g[6251]);
             return true;
         }
 

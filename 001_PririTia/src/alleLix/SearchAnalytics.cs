@@ -33,9 +33,9 @@ namespace PririTia.alleLix
                 {
                     // With nothing running, Cancel cancels the host's token and then hands control
                     // back through FinishPage.
-                    if (Ae6v8vW0z.AebQxk is not null && !Ae6v8vW0z.AebQxk.IsCancellationRequested)
-                        Ae6v8vW0z.AebQxk.Cancel();
-                    await Ae6v8vW0z.FinishPage();
+                    if (HostWindow.AebQxk is not null && !HostWindow.AebQxk.IsCancellationRequested)
+                        HostWindow.AebQxk.Cancel();
+                    await HostWindow.FinishPage();
                 }
             }
             else
@@ -57,7 +57,7 @@ namespace PririTia.alleLix
 
                 try
                 {
-                    using CancelScope cancellationSource = new(Ae6v8vW0z.AebQxk);
+                    using CancelScope cancellationSource = new(HostWindow.AebQxk);
                     // Publishes this action's token so that a Cancel press can reach it. It is set
                     // back to null once the action ends, whether it succeeded or threw.
                     AekzWv = cancellationSource.AebQxk;
@@ -72,8 +72,8 @@ namespace PririTia.alleLix
                         // On failure the screen stays open.
                         if (await AeJQ7k3j())
                         {
-                            Ae6v8vW0z.ResultLines = Aek1kXb;
-                            await Ae6v8vW0z.FinishPage();
+                            HostWindow.ResultLines = StepLines;
+                            await HostWindow.FinishPage();
                         }
                     }
                     else if ((string)tag == g[5151])  // Save - Download report folder

@@ -765,7 +765,7 @@ public partial class SearchAnalytics : ComponentBase
     /// </summary>
     internal bool Ae3jx8y3v(string name)
     {
-        foreach (var token in Aek1kXb)
+        foreach (var token in StepLines)
         {
             if (!string.IsNullOrEmpty(token))
                 if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -780,7 +780,7 @@ public partial class SearchAnalytics : ComponentBase
     /// </summary>
     internal bool AeJw0q1j(string name)    // equals Y/N
     {
-        foreach (var token in Aek1kXb)
+        foreach (var token in StepLines)
         {
             if (!string.IsNullOrEmpty(token))
                 if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -798,7 +798,7 @@ public partial class SearchAnalytics : ComponentBase
     /// </summary>
     internal string Ae6j2v3wq(string name)    //  equals string value
     {
-        foreach (var token in Aek1kXb)
+        foreach (var token in StepLines)
         {
             if (!string.IsNullOrEmpty(token))
                 if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -814,7 +814,7 @@ public partial class SearchAnalytics : ComponentBase
     internal List<string> Aej1w4qq(string name)    //  equals string value
     {
         List<string> values = new List<string>();
-        foreach (var token in Aek1kXb)
+        foreach (var token in StepLines)
         {
             if (!string.IsNullOrEmpty(token))
                 if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -831,7 +831,7 @@ public partial class SearchAnalytics : ComponentBase
     internal DateTime AeJW4qZ(string name)
     {
         var xr = DateTime.Now;
-        foreach (var token in Aek1kXb)
+        foreach (var token in StepLines)
         {
             if (!string.IsNullOrEmpty(token))
                 if (token.StartsWith(Ae6b7xKx + name + "="))

@@ -85,7 +85,7 @@ public partial class SiteAdmin : ComponentBase
         if (raldaDex.Ae8v7jXq.ContainsKey(windowKey))
         {
             aeParent = raldaDex.Ae8v7jXq[windowKey];
-            parameters = aeParent.Aek1kXb;
+            parameters = aeParent.StepLines;
         }
     }
 

@@ -242,7 +242,7 @@ namespace PririTia.belveVia {
 
             if (raldaDex.Ae8v7jXq.ContainsKey(pageKey)) {
                 popupWindow = raldaDex.Ae8v7jXq[pageKey];
-                items = popupWindow.Aek1kXb;
+                items = popupWindow.StepLines;
             }
         }
         /// <summary>

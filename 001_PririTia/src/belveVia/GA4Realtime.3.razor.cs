@@ -13,7 +13,7 @@ namespace PririTia.belveVia
     public partial class GA4Realtime : ComponentBase
     {
         /// <summary>
-        /// Builds the query lines into Aek1kXb in a fixed order. Returns false and sets Ae1j1bbW
+        /// Builds the query lines into StepLines in a fixed order. Returns false and sets Ae1j1bbW
         /// when the property, the dimension source or the metrics are missing; the list may then
         /// hold a partial query.
         /// </summary>
@@ -26,27 +26,27 @@ namespace PririTia.belveVia
             }
 
             // A new list each time, so a rejected build never leaves lines from an earlier run.
-            Aek1kXb = new List<string>();
+            StepLines = new List<string>();
             if (!string.IsNullOrEmpty(Aexkq2j))
             {
-                Aek1kXb.Add(raldaDex.g[5927] + Aexkq2j);
-                Aek1kXb.Add(raldaDex.g[4872] + Aexkq2j);
+                StepLines.Add(raldaDex.g[5927] + Aexkq2j);
+                StepLines.Add(raldaDex.g[4872] + Aexkq2j);
             }
             else
             {
-                Aek1kXb.Add(raldaDex.g[5928]);
+                StepLines.Add(raldaDex.g[5928]);
             }
 
             // Ae7xQYK takes precedence over Ae5k6wX0q. With neither set, the query cannot be
             // built.
             if (!string.IsNullOrEmpty(Ae7xQYK))
             {
-                Aek1kXb.Add(raldaDex.g[2823]);
-                Aek1kXb.Add(raldaDex.g[2824] + Ae7xQYK);
+                StepLines.Add(raldaDex.g[2823]);
+                StepLines.Add(raldaDex.g[2824] + Ae7xQYK);
             }
             else if (!string.IsNullOrEmpty(Ae5k6wX0q))
             {
-                Aek1kXb.Add(raldaDex.g[2824] + Ae5k6wX0q);
+                StepLines.Add(raldaDex.g[2824] + Ae5k6wX0q);
             }
             else
             {
@@ -59,12 +59,12 @@ namespace PririTia.belveVia
             if (!string.IsNullOrEmpty(AeJwZ0z))
             {
                 string value = AeJwZ0z.Replace('[', '{').Replace(']', '}');
-                Aek1kXb.Add(raldaDex.g[5929]);
-                Aek1kXb.Add(raldaDex.g[5930] + value);
+                StepLines.Add(raldaDex.g[5929]);
+                StepLines.Add(raldaDex.g[5930] + value);
             }
             else if (!string.IsNullOrEmpty(Ae5x6qvW))
             {
-                Aek1kXb.Add(raldaDex.g[5930] + Ae5x6qvW);
+                StepLines.Add(raldaDex.g[5930] + Ae5x6qvW);
             }
             else
             {
@@ -82,13 +82,13 @@ namespace PririTia.belveVia
                     dimensionKeys.Append(raldaDex.g[219]);
                 }
                 dimensionKeys.Append(item.Key);
-                Aek1kXb.Add(raldaDex.g[5932] + item.Value + raldaDex.g[219] + item.Key);
+                StepLines.Add(raldaDex.g[5932] + item.Value + raldaDex.g[219] + item.Key);
             }
             // An empty dimension list is allowed and adds no summary line; an empty metric list
             // below stops the build.
             if (dimensionKeys.Length > 0)
             {
-                Aek1kXb.Add(raldaDex.g[5933] + dimensionKeys.ToString());
+                StepLines.Add(raldaDex.g[5933] + dimensionKeys.ToString());
             }
 
             var metricKeys = new StringBuilder();
@@ -99,11 +99,11 @@ namespace PririTia.belveVia
                     metricKeys.Append(raldaDex.g[219]);
                 }
                 metricKeys.Append(item.Key);
-                Aek1kXb.Add(raldaDex.g[5932] + item.Value + raldaDex.g[219] + item.Key);
+                StepLines.Add(raldaDex.g[5932] + item.Value + raldaDex.g[219] + item.Key);
             }
             if (metricKeys.Length > 0)
             {
-                Aek1kXb.Add(raldaDex.g[3091] + metricKeys.ToString());
+                StepLines.Add(raldaDex.g[3091] + metricKeys.ToString());
             }
             else
             {
@@ -116,7 +116,7 @@ namespace PririTia.belveVia
             if (!string.IsNullOrEmpty(AeQ9xv4j))
             {
                 string filter = AeQ9xv4j;
-                Aek1kXb.Add(raldaDex.g[5819] + filter);
+                StepLines.Add(raldaDex.g[5819] + filter);
             }
             else
             {
@@ -124,26 +124,26 @@ namespace PririTia.belveVia
                 {
                     // The "» " and " †" display markers are swapped for raldaDex.g[325] before the
                     // entry goes into the query.
-                    Aek1kXb.Add(raldaDex.g[5934] + entry.Replace("» ", raldaDex.g[325]).Replace(" †", raldaDex.g[325]));
+                    StepLines.Add(raldaDex.g[5934] + entry.Replace("» ", raldaDex.g[325]).Replace(" †", raldaDex.g[325]));
                 }
                 foreach (string entry in await Ae2xV8g())
                 {
-                    Aek1kXb.Add(raldaDex.g[5935] + entry.Replace("» ", raldaDex.g[325]).Replace(" †", raldaDex.g[325]));
+                    StepLines.Add(raldaDex.g[5935] + entry.Replace("» ", raldaDex.g[325]).Replace(" †", raldaDex.g[325]));
                 }
             }
 
             foreach (string entry in await AeY8wg())
             {
-                Aek1kXb.Add(raldaDex.g[5936] + entry);
+                StepLines.Add(raldaDex.g[5936] + entry);
             }
 
             // The limit line is skipped when the value is empty or equals raldaDex.g[652].
             if (!string.IsNullOrEmpty(Ae4qbWg) && Ae4qbWg != raldaDex.g[652])
             {
-                Aek1kXb.Add(raldaDex.g[5937] + Ae4qbWg);
+                StepLines.Add(raldaDex.g[5937] + Ae4qbWg);
             }
             // The closing line is added only after every check has passed.
-            Aek1kXb.Add(raldaDex.g[5938]);
+            StepLines.Add(raldaDex.g[5938]);
             return true;
         }
 
@@ -183,7 +183,7 @@ namespace PririTia.belveVia
             {
                 try
                 {
-                    using (new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (new CancelScope(HostWindow.AebQxk))
                     {
                         // A null ItemData clears both Ae8qZyW and Ae5x6qvW.
                         string key = args.ItemData?.Key;
@@ -245,7 +245,7 @@ namespace PririTia.belveVia
                     Item newItem = AeqjK;
                     if (newItem != null)
                     {
-                        using (new CancelScope(Ae6v8vW0z.AebQxk))
+                        using (new CancelScope(HostWindow.AebQxk))
                         {
                             List<Item> current = await AeK5xV();
                             bool exists = false;

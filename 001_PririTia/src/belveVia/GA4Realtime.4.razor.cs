@@ -30,7 +30,7 @@ public partial class GA4Realtime : ComponentBase
         await Task.Delay(50);
         try
         {
-            using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+            using var scope = new CancelScope(HostWindow.AebQxk);
             {
                 var itemData = args.ItemData;
                 Ae5k6wX0q = itemData;
@@ -92,7 +92,7 @@ public partial class GA4Realtime : ComponentBase
             var item = AeB8z;
             if (item != null)
             {
-                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var scope = new CancelScope(HostWindow.AebQxk);
                 //add new item 
                 var durdation = await Aejjj();
                 var isExists = false;
@@ -150,12 +150,12 @@ public partial class GA4Realtime : ComponentBase
     {
         try
         {
-            using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+            using var scope = new CancelScope(HostWindow.AebQxk);
             var value = args;
             AeJK6gZ = value;
             Ae8qZyW = null;
             string result;
-            result = await Ae6v8vW0z.ResolveInput(value, scope.AebQxk);
+            result = await HostWindow.ResolveInput(value, scope.AebQxk);
             Ae5x6qvW = result;
             // A result that contains '.' resets AeQJ8j3x.
             if (!string.IsNullOrEmpty(Ae5x6qvW)

@@ -50,7 +50,7 @@ namespace PririTia.belveVia
                 {
                     // The scope is built from the dialog's shared cancellation source, and its
                     // source is kept in AekzWv so that Cancel can stop this run alone.
-                    using (CancelScope tca = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (CancelScope tca = new CancelScope(HostWindow.AebQxk))
                     {
                         AekzWv = tca.AebQxk;
 
@@ -226,12 +226,12 @@ namespace PririTia.belveVia
 
                 // When no run is active, Cancel stops the shared source and closes the dialog
                 // through FinishPage.
-                if (Ae6v8vW0z.AebQxk != null && !Ae6v8vW0z.AebQxk.IsCancellationRequested)
+                if (HostWindow.AebQxk != null && !HostWindow.AebQxk.IsCancellationRequested)
                 {
-                    Ae6v8vW0z.AebQxk.Cancel();
+                    HostWindow.AebQxk.Cancel();
                 }
 
-                await Ae6v8vW0z.FinishPage();
+                await HostWindow.FinishPage();
                 return;
             }
 
@@ -251,7 +251,7 @@ namespace PririTia.belveVia
             {
                 try
                 {
-                    using (CancelScope tca = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (CancelScope tca = new CancelScope(HostWindow.AebQxk))
                     {
                         if (tag.Equals("Help"))
                         {
@@ -263,8 +263,8 @@ namespace PririTia.belveVia
                             // before FinishPage runs.
                             if (await AeJQ7k3j())
                             {
-                                Ae6v8vW0z.ResultLines = Aek1kXb;
-                                await Ae6v8vW0z.FinishPage();
+                                HostWindow.ResultLines = StepLines;
+                                await HostWindow.FinishPage();
                             }
                         }
                     }

@@ -41,7 +41,7 @@ namespace PririTia.belveVia
 
             try
             {
-                using (CancelScope https_client = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope https_client = new CancelScope(HostWindow.AebQxk))
                 {
                     if (tag.Equals(raldaDex.g[5045]))
                     {

@@ -26,7 +26,7 @@ namespace PririTia.belveVia
 
             try
             {
-                using (CancelScope ctx = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope ctx = new CancelScope(HostWindow.AebQxk))
                 {
                     AekzWv = ctx.AebQxk;
 
@@ -195,7 +195,7 @@ namespace PririTia.belveVia
 
             try
             {
-                using (CancelScope ctx = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope ctx = new CancelScope(HostWindow.AebQxk))
                 {
                     if ((string)tag == raldaDex.g[5047])
                     {

@@ -30,7 +30,7 @@ namespace PririTia.belveVia
 			// it is filled.
 			if (AeKGJ.Count == 0)
 			{
-				using var settings = new CancelScope(Ae6v8vW0z.AebQxk);
+				using var settings = new CancelScope(HostWindow.AebQxk);
 
 				Connector.AeQX3gG = aeCore.g[652];
 				await Connector.AeV1wGg.AejzqW(Ae5k6wX0q, Ae5x6qvW, settings.AebQxk);
@@ -55,7 +55,7 @@ namespace PririTia.belveVia
 						// this prefix, and it is dropped again if the list already holds it.
 						addDefault = selected.Id.StartsWith(aeCore.g[3971]);
 
-						using (var settings = new CancelScope(Ae6v8vW0z.AebQxk))
+						using (var settings = new CancelScope(HostWindow.AebQxk))
 						{
 							var items = await Aejjj();
 
@@ -137,12 +137,12 @@ namespace PririTia.belveVia
 			{
 				try
 				{
-					using var settings = new CancelScope(Ae6v8vW0z.AebQxk);
+					using var settings = new CancelScope(HostWindow.AebQxk);
 					{
 						string accountId = args;
 						AeJK6gZ = accountId;
 						Ae8qZyW = null;
-						string propertyId = await Ae6v8vW0z.ResolveInput(accountId, settings.AebQxk);
+						string propertyId = await HostWindow.ResolveInput(accountId, settings.AebQxk);
 
 						Ae5x6qvW = propertyId; 
 						if (!string.IsNullOrEmpty(Ae5x6qvW))

@@ -53,7 +53,7 @@ namespace PririTia.belveVia
                 {
                     // The scope's AebQxk value is passed to AeJKy8b, AexXw1v and AeQ6k7k4x below.
                     // Disposing the scope ends its use, including on early return or exception.
-                    using (CancelScope scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (CancelScope scope = new CancelScope(HostWindow.AebQxk))
                     {
                         // Strips the AeX2vGG text from the selected key before the dictionary
                         // lookup. A null AekJ1x gives a null viewKey, and the guards below turn

@@ -83,11 +83,11 @@ namespace PririTia.belveVia
         }
 
         /// <summary>The page's host window and its key (the page address).</summary>
-        private PopupWindow Ae6v8vW0z;
-        private string Ae2bQx9w;
+        private PopupWindow HostWindow;
+        private string PageKey;
 
         /// <summary>The script lines the page writes; the host window hands them to the pane.</summary>
-        private List<string> Aek1kXb = new List<string>();
+        private List<string> StepLines = new List<string>();
 
         /// <summary>
         /// The step's lines the connector's editor entry (Connector.AeQxkV) hands to the page; the
@@ -214,11 +214,11 @@ namespace PririTia.belveVia
         protected override void OnInitialized()
         {
             // The page address relative to the base URI is the key of the host window.
-            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                StepLines = HostWindow.StepLines;
             }
             // The saved accounts the view offers and the settings loader matches the step's
             // account against, as the template's first render loads them.
@@ -349,7 +349,7 @@ namespace PririTia.belveVia
                     if (value.StartsWith('*'))
                         Ae5k6wX0q = AnalyticsAccounts.Aeqxbq();
                     else
-                        Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
+                        Ae5k6wX0q = await HostWindow.ResolveInput(value, cts);
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
                         await AegQw(cts);
                 }
@@ -406,7 +406,7 @@ namespace PririTia.belveVia
             string result = null;
             string previousStatus = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            var response = await Ae6v8vW0z.PickCellAddress(false, cts);
+            var response = await HostWindow.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))
                 result = response;
             Ae1j1bbW = previousStatus;
@@ -535,7 +535,7 @@ namespace PririTia.belveVia
             if (Ae1qX7x3b == raldaDex.g[5984])
                 Add(raldaDex.g[3801], raldaDex.g[175]);
 
-            Aek1kXb = lines;
+            StepLines = lines;
             return true;
         }
 
@@ -554,7 +554,7 @@ namespace PririTia.belveVia
             compatibilityCheckRunning = true;
             try
             {
-                await AeBG7q(Ae6v8vW0z.AebQxk);
+                await AeBG7q(HostWindow.AebQxk);
             }
             finally
             {
@@ -883,7 +883,7 @@ namespace PririTia.belveVia
         /// </summary>
         internal bool Ae3jx8y3v(string name)
         {
-            foreach (var token in Aek1kXb)
+            foreach (var token in StepLines)
             {
                 if (!string.IsNullOrEmpty(token))
                     if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -898,7 +898,7 @@ namespace PririTia.belveVia
         /// </summary>
         internal bool AeJw0q1j(string name)    // equals Y/N
         {
-            foreach (var token in Aek1kXb)
+            foreach (var token in StepLines)
             {
                 if (!string.IsNullOrEmpty(token))
                     if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -916,7 +916,7 @@ namespace PririTia.belveVia
         /// </summary>
         internal string Ae6j2v3wq(string name)    //  equals string value
         {
-            foreach (var token in Aek1kXb)
+            foreach (var token in StepLines)
             {
                 if (!string.IsNullOrEmpty(token))
                     if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -932,7 +932,7 @@ namespace PririTia.belveVia
         internal List<string> Aej1w4qq(string name)    //  equals string value
         {
             List<string> values = new List<string>();
-            foreach (var token in Aek1kXb)
+            foreach (var token in StepLines)
             {
                 if (!string.IsNullOrEmpty(token))
                     if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -949,7 +949,7 @@ namespace PririTia.belveVia
         internal DateTime AeJW4qZ(string name)
         {
             var xr = DateTime.Now;
-            foreach (var token in Aek1kXb)
+            foreach (var token in StepLines)
             {
                 if (!string.IsNullOrEmpty(token))
                     if (token.StartsWith(Ae6b7xKx + name + "="))

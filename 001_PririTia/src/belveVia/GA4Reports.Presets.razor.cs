@@ -40,7 +40,7 @@ namespace PririTia.belveVia
             // disposed when the block ends, even if an exception is thrown.
             try
             {
-                using CancelScope session = new(this.Ae6v8vW0z.AebQxk);
+                using CancelScope session = new(this.HostWindow.AebQxk);
 
                 // These are the defaults kept when Ae3v4q6kY matches none of the branches below,
                 // or matches the one excluded by the outer condition.

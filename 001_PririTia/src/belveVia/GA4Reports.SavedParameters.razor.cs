@@ -33,7 +33,7 @@ namespace PririTia.belveVia
 
             // The shared static list is reused when one exists, so the Clear() at the end of this
             // method also empties that shared list. Otherwise a new empty list is used.
-            this.Aek1kXb =!(GA4Reports.Ae8kg5g5y == null)? GA4Reports.Ae8kg5g5y: new();   // Account details header list
+            this.StepLines =!(GA4Reports.Ae8kg5g5y == null)? GA4Reports.Ae8kg5g5y: new();   // Account details header list
 
             // Parse the Desktop Connector program variables
 
@@ -56,7 +56,7 @@ namespace PririTia.belveVia
                     this.AejGZW = this.Ae5k6wX0q;
                     // The saved value is treated here as a name and resolved through ResolveInput.
                     // Ae5k6wX0q and AeQV7vv both take whatever that call returns.
-                    this.Ae5k6wX0q = await this.Ae6v8vW0z.ResolveInput(this.AejGZW, cts);  // Resolve the Profile ID from it's name
+                    this.Ae5k6wX0q = await this.HostWindow.ResolveInput(this.AejGZW, cts);  // Resolve the Profile ID from it's name
                     this.AeQV7vv = this.Ae5k6wX0q;
                     await AegQw(cts);     // Update the Account Combo Box if required
                 }
@@ -88,7 +88,7 @@ namespace PririTia.belveVia
             {
                 // Resolve Google Analytics $variables
                 this.AeJwZ0z = this.Ae5x6qvW.Replace('{', '[').Replace('}', ']');
-                this.Ae5x6qvW = await this.Ae6v8vW0z.ResolveInput(this.AeJwZ0z, cts);   // Resolve the Property ID from it's Name
+                this.Ae5x6qvW = await this.HostWindow.ResolveInput(this.AeJwZ0z, cts);   // Resolve the Property ID from it's Name
                 // The resolved value may be null. Only the first dot splits it: "123.456" gives
                 // Ae2xkky "123" and property "456", while "1.2.3" gives "1" and "2.3".
                 if ((this.Ae5x6qvW != null) && (this.Ae5x6qvW.Contains('.') == true))
@@ -639,7 +639,7 @@ namespace PririTia.belveVia
             }
 
             // This also clears the shared static list whenever line 38 picked it up.
-            this.Aek1kXb.Clear();
+            this.StepLines.Clear();
         }
     }
     #endregion

@@ -119,7 +119,7 @@ namespace PririTia.belveVia
                 builder.AddAttribute(64, "ChildContent", (RenderFragment)(content =>
                 {
                     content.OpenComponent<DropDownListEvents<string, string>>(65);
-                    content.AddComponentParameter(66, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<string>>(this, args => Aejq1jg(args.ItemData, Ae6v8vW0z.AebQxk)));
+                    content.AddComponentParameter(66, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<string>>(this, args => Aejq1jg(args.ItemData, HostWindow.AebQxk)));
                     content.CloseComponent();
                 }));
                 builder.CloseComponent();

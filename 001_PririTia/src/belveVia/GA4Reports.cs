@@ -38,9 +38,9 @@ namespace PririTia.belveVia
                 {
                     // Otherwise the shared token is cancelled first, so work tied to it stops
                     // before FinishPage runs.
-                    if (Ae6v8vW0z.AebQxk != null && !Ae6v8vW0z.AebQxk.IsCancellationRequested) Ae6v8vW0z.AebQxk.Cancel();
+                    if (HostWindow.AebQxk != null && !HostWindow.AebQxk.IsCancellationRequested) HostWindow.AebQxk.Cancel();
 
-                    await Ae6v8vW0z.FinishPage();
+                    await HostWindow.FinishPage();
                     return;
                 }
             }
@@ -59,7 +59,7 @@ namespace PririTia.belveVia
             {
                 // Work in this block is scoped to the shared cancellation source, so a Cancel
                 // click can interrupt it.
-                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var scope = new CancelScope(HostWindow.AebQxk);
 
                 if (tag.Equals("Help"))
                 {
@@ -76,9 +76,9 @@ namespace PririTia.belveVia
                     // before it.
                     if (await AeJQ7k3j())
                     {
-                        Ae6v8vW0z.ResultLines = Aek1kXb;
+                        HostWindow.ResultLines = StepLines;
 
-                        await Ae6v8vW0z.FinishPage();
+                        await HostWindow.FinishPage();
                     }
                     return;
                 }

@@ -24,7 +24,7 @@ public partial class GA4Reports : ComponentBase
         {
             try
             {
-                using var log = new CancelScope(this.Ae6v8vW0z.AebQxk);
+                using var log = new CancelScope(this.HostWindow.AebQxk);
 
                 string? key = args.ItemData?.Key;
                 this.AeQJ8j3x = key;
@@ -77,7 +77,7 @@ public partial class GA4Reports : ComponentBase
         {
             try
             {
-                using var log = new CancelScope(this.Ae6v8vW0z.AebQxk);
+                using var log = new CancelScope(this.HostWindow.AebQxk);
 
                 if ((string?)tag == raldaDex.g[5916])
                 {
@@ -223,7 +223,7 @@ public partial class GA4Reports : ComponentBase
         {
             try
             {
-                using var log = new CancelScope(this.Ae6v8vW0z.AebQxk);
+                using var log = new CancelScope(this.HostWindow.AebQxk);
 
                 string? value = args.ItemData;
                 this.Ae1qWW = value;

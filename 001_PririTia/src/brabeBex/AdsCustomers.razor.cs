@@ -273,7 +273,7 @@ namespace PririTia.brabeBex
             if (raldaDex.Ae8v7jXq.ContainsKey(windowKey))
             {
                 popupWindow = raldaDex.Ae8v7jXq[windowKey];
-                commands = popupWindow.Aek1kXb;
+                commands = popupWindow.StepLines;
             }
         }
 

@@ -472,7 +472,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (new CancelScope(HostWindow.AebQxk))
                     {
                         // A tag that is not a string throws here and is caught below. A null tag
                         // matches no branch and does nothing.

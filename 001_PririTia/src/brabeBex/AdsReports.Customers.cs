@@ -98,7 +98,7 @@ namespace PririTia.brabeBex
 
             try
             {
-                using (CancelScope d = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope d = new CancelScope(HostWindow.AebQxk))
                 {
                     Ae5k6wX0q = args.ItemData;
                     Aeqxyv = args.ItemData;

@@ -32,7 +32,7 @@ namespace PririTia.brabeBex
                 // lets the page repaint first.
                 await InvokeAsync(StateHasChanged);
                 await Task.Delay(50);
-                using CancelScope cancelScope = new(Ae6v8vW0z.AebQxk);
+                using CancelScope cancelScope = new(HostWindow.AebQxk);
                 // Waits for the pending task when the flag is unset, so a prior load finishes
                 // before the lists are read or changed.
                 if (!raldaDex.Ae8xbQZ)

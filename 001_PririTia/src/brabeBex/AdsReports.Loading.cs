@@ -67,7 +67,7 @@ namespace PririTia.brabeBex
                     // restore below is skipped.
                     if (Connector.Ae3j2qZZ.Count > 0)
                     {
-                        await Ae7qWKb(Connector.Ae3j2qZZ, Ae6v8vW0z.AebQxk);
+                        await Ae7qWKb(Connector.Ae3j2qZZ, HostWindow.AebQxk);
                         return;
                     }
 
@@ -79,7 +79,7 @@ namespace PririTia.brabeBex
                         // used.
                         if (Ae5k6wX0q.StartsWith('*'))
                             Ae5k6wX0q = Ae5k6wX0q.Substring(1);
-                        Aeqb4z0k = await AeQZj1y(Ae6v8vW0z.AebQxk);
+                        Aeqb4z0k = await AeQZj1y(HostWindow.AebQxk);
                         if (Aeqb4z0k == raldaDex.g[47])
                         {
                             Ae2x0yBX = null;

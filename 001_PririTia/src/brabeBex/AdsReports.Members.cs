@@ -62,11 +62,11 @@ namespace PririTia.brabeBex
 
         #region Host window, status and sign-in
         /// <summary>The page's host window and its key (the page address).</summary>
-        private PopupWindow Ae6v8vW0z;
-        private string Ae2bQx9w;
+        private PopupWindow HostWindow;
+        private string PageKey;
 
         /// <summary>The script lines the page writes and reads its settings from ("set name=value").</summary>
-        private List<string> Aek1kXb
+        private List<string> StepLines
         {
             get { return _QueryFieldsList; }
             set { _QueryFieldsList = value; }
@@ -514,7 +514,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         // Published so that Cancel Login can stop a sign-in.
                         AekzWv = scope.AebQxk;
@@ -601,7 +601,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         if (tag == raldaDex.g[5047])
                         {
@@ -652,9 +652,9 @@ namespace PririTia.brabeBex
                 }
                 else
                 {
-                    if (Ae6v8vW0z.AebQxk != null && !Ae6v8vW0z.AebQxk.IsCancellationRequested)
-                        Ae6v8vW0z.AebQxk.Cancel();
-                    await Ae6v8vW0z.FinishPage();
+                    if (HostWindow.AebQxk != null && !HostWindow.AebQxk.IsCancellationRequested)
+                        HostWindow.AebQxk.Cancel();
+                    await HostWindow.FinishPage();
                 }
                 return;
             }
@@ -668,7 +668,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         if (tag.Equals("Help"))
                         {
@@ -679,8 +679,8 @@ namespace PririTia.brabeBex
                         {
                             if (await Ael3y(scope.AebQxk))
                             {
-                                Ae6v8vW0z.ResultLines = Aek1kXb;
-                                await Ae6v8vW0z.FinishPage();
+                                HostWindow.ResultLines = StepLines;
+                                await HostWindow.FinishPage();
                             }
                         }
                     }
@@ -707,7 +707,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         Ae7xQYK = value;
                         await Aejq1jg(value, scope.AebQxk);

@@ -42,7 +42,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var session = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var session = new CancelScope(HostWindow.AebQxk))
                     {
                         if ((string)tag == raldaDex.g[5054])
                         {
@@ -179,9 +179,9 @@ namespace PririTia.brabeBex
             // A null table list becomes a new empty list; the list is cleared again at the end, so
             // it is only used during the restore.
             if (lstTables == null)
-                Aek1kXb = new List<string>();
+                StepLines = new List<string>();
             else
-                Aek1kXb = lstTables;
+                StepLines = lstTables;
 
             Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
             Ae5k6wX0q = Ae6j2v3wq(raldaDex.g[580]);
@@ -200,7 +200,7 @@ namespace PririTia.brabeBex
                 {
                     Aeqxyv = null;
                     Ae7xQYK = Ae5k6wX0q;
-                    Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(Ae7xQYK, cts);
+                    Ae5k6wX0q = await HostWindow.ResolveInput(Ae7xQYK, cts);
                     await AeQZj1y(cts);
                 }
                 else if (Ae4jG9jB.Contains(Ae5k6wX0q))
@@ -378,7 +378,7 @@ namespace PririTia.brabeBex
 
             Ae4qbWg = Ae6j2v3wq(raldaDex.g[1413]);
 
-            Aek1kXb.Clear();
+            StepLines.Clear();
         }
     }
 }

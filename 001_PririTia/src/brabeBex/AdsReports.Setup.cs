@@ -42,11 +42,11 @@ namespace PririTia.brabeBex
         {
             // The page address relative to the base URI is the key for the stored page state; with
             // no entry, the fields keep their defaults.
-            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                StepLines = HostWindow.StepLines;
             }
         }
 
@@ -168,7 +168,7 @@ namespace PririTia.brabeBex
                     else
                     {
                         AejGZW = value;
-                        Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
+                        Ae5k6wX0q = await HostWindow.ResolveInput(value, cts);
                     }
                     // if the accountId is not null, empty
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
@@ -255,7 +255,7 @@ namespace PririTia.brabeBex
 
             try
             {
-                var resolvedId = await Ae6v8vW0z.ResolveInput(Ae2x0yBX, cts);
+                var resolvedId = await HostWindow.ResolveInput(Ae2x0yBX, cts);
                 // A null result becomes an empty string, which then skips the match below.
                 Ae2x0yBX = resolvedId ?? string.Empty;
                 if (!string.IsNullOrEmpty(Ae2x0yBX))
@@ -292,7 +292,7 @@ namespace PririTia.brabeBex
             // The status shows the waiting message only while the call is pending and is restored
             // after, so the status getter above reports the wait during it.
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            var response = await Ae6v8vW0z.PickCellAddress(false, cts);
+            var response = await HostWindow.PickCellAddress(false, cts);
             // Only a non-empty response containing '!' is returned; any other response gives null.
             if (!string.IsNullOrEmpty(response) && response.Contains(char.ToString('!')))
             {

@@ -14,7 +14,7 @@ namespace PririTia.brabeBex
     public partial class AdsReports : ComponentBase
     {
         /// <summary>
-        /// Rebuilds the parameter list in Aek1kXb from the current screen state and returns true
+        /// Rebuilds the parameter list in StepLines from the current screen state and returns true
         /// only when every required choice is present; on a missing choice it sets Ae1j1bbW and
         /// returns false, leaving a partly built list.
         /// </summary>
@@ -28,28 +28,28 @@ namespace PririTia.brabeBex
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
 
             // A fresh list each call, so parameters from an earlier run never carry over.
-            this.Aek1kXb = new List<string>();
+            this.StepLines = new List<string>();
 
             if (!string.IsNullOrEmpty(this.Aexkq2j))
             {
-                this.Aek1kXb.Add(raldaDex.g[5815]+this.Aexkq2j);
-                this.Aek1kXb.Add(raldaDex.g[4872]+this.Aexkq2j);
+                this.StepLines.Add(raldaDex.g[5815]+this.Aexkq2j);
+                this.StepLines.Add(raldaDex.g[4872]+this.Aexkq2j);
             }
             else
             {
-                this.Aek1kXb.Add(raldaDex.g[5816]);
+                this.StepLines.Add(raldaDex.g[5816]);
             }
 
             // Ae7xQYK takes precedence over Ae5k6wX0q; when both are empty no query can be built,
             // so the method stops here.
             if (!string.IsNullOrEmpty(this.Ae7xQYK))
             {
-                this.Aek1kXb.Add(raldaDex.g[2823]);
-                this.Aek1kXb.Add(raldaDex.g[2824]+this.Ae7xQYK);
+                this.StepLines.Add(raldaDex.g[2823]);
+                this.StepLines.Add(raldaDex.g[2824]+this.Ae7xQYK);
             }
             else if (!string.IsNullOrEmpty(this.Ae5k6wX0q))
             {
-                this.Aek1kXb.Add(raldaDex.g[2824]+this.Ae5k6wX0q);
+                this.StepLines.Add(raldaDex.g[2824]+this.Ae5k6wX0q);
             }
             else
             {
@@ -59,30 +59,30 @@ namespace PririTia.brabeBex
 
             if (!string.IsNullOrEmpty(this.AeXJx4k))
             {
-                this.Aek1kXb.Add(raldaDex.g[4885]);
-                this.Aek1kXb.Add(raldaDex.g[4883]+this.AeXJx4k);
+                this.StepLines.Add(raldaDex.g[4885]);
+                this.StepLines.Add(raldaDex.g[4883]+this.AeXJx4k);
             }
             else if (this.Aeqb4z0k!=null)
             {
-                this.Aek1kXb.Add(raldaDex.g[4883]+this.Ae2x0yBX);
+                this.StepLines.Add(raldaDex.g[4883]+this.Ae2x0yBX);
                 // Runs only when Ae2x0yBX is a key of the returned lookup; otherwise the extra
                 // parameter is simply omitted.
                 var lookup = await Connector.AeV1wGg.GetCustomersAsync(this.Ae5k6wX0q,cts);
                 if (lookup.ContainsKey(this.Ae2x0yBX))
                 {
-                    this.Aek1kXb.Add(raldaDex.g[5817]+lookup[this.Ae2x0yBX].loginCustomerId);
+                    this.StepLines.Add(raldaDex.g[5817]+lookup[this.Ae2x0yBX].loginCustomerId);
                 }
             }
 
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
             var value = this.Ae7jyY;
-            this.Aek1kXb.Add(raldaDex.g[5818]+value);
+            this.StepLines.Add(raldaDex.g[5818]+value);
 
             // Items from both sources get the same prefix, so duplicates between them are added
             // twice.
-            foreach (var item in await Aejjj()) this.Aek1kXb.Add(raldaDex.g[5611]+item?.Key);
+            foreach (var item in await Aejjj()) this.StepLines.Add(raldaDex.g[5611]+item?.Key);
             foreach (var item in (await AeK5xV()))
-                this.Aek1kXb.Add(raldaDex.g[5611]+item?.Key);
+                this.StepLines.Add(raldaDex.g[5611]+item?.Key);
 
             // The period needs two conditions: a preset counts as two at once, while each custom
             // part adds one, so a single custom part fails the check below.
@@ -103,7 +103,7 @@ namespace PririTia.brabeBex
                     else if(period ==raldaDex.g[5682]) period = raldaDex.g[5812];
                     else if(period ==raldaDex.g[4880]) period = raldaDex.g[3819];
                     else if(period ==raldaDex.g[432]) period = raldaDex.g[5814];
-                    this.Aek1kXb.Add(raldaDex.g[3094]+period);
+                    this.StepLines.Add(raldaDex.g[3094]+period);
                     conditionCount = 2;
                 }
                 else
@@ -114,17 +114,17 @@ namespace PririTia.brabeBex
                         // condition, so the count may fall short.
                         if (this.AeJB6x1x == raldaDex.g[949] && this.AegQK is DateTime)
                         {
-                            this.Aek1kXb.Add(raldaDex.g[4895] + this.AegQK.Value.ToString("yyyy-MM-dd"));
+                            this.StepLines.Add(raldaDex.g[4895] + this.AegQK.Value.ToString("yyyy-MM-dd"));
                             conditionCount += 1;
                         }
                         else if (this.AeJB6x1x == raldaDex.g[950])
                         {
-                            this.Aek1kXb.Add(raldaDex.g[4896] + this.AekQG);
+                            this.StepLines.Add(raldaDex.g[4896] + this.AekQG);
                             conditionCount += 1;
                         }
                         else if (this.AeJB6x1x == raldaDex.g[951])
                         {
-                            this.Aek1kXb.Add(raldaDex.g[4897] + this.Ae2qbz5v);
+                            this.StepLines.Add(raldaDex.g[4897] + this.Ae2qbz5v);
                             conditionCount += 1;
                         }
                     }
@@ -132,8 +132,8 @@ namespace PririTia.brabeBex
                     // This option adds two parameters but counts as one condition.
                     if (this.AeV5vw)
                     {
-                        this.Aek1kXb.Add(raldaDex.g[4898] + this.Aey3q0z);
-                        this.Aek1kXb.Add(raldaDex.g[4899] + this.Ae8xK4q);
+                        this.StepLines.Add(raldaDex.g[4898] + this.Aey3q0z);
+                        this.StepLines.Add(raldaDex.g[4899] + this.Ae8xK4q);
                         conditionCount += 1;
                     }
 
@@ -141,17 +141,17 @@ namespace PririTia.brabeBex
                     {
                         if (this.AeXzGW == raldaDex.g[954] && this.AeQqWx is DateTime)
                         {
-                            this.Aek1kXb.Add(raldaDex.g[4900] + this.AeQqWx.Value.ToString("yyyy-MM-dd"));
+                            this.StepLines.Add(raldaDex.g[4900] + this.AeQqWx.Value.ToString("yyyy-MM-dd"));
                             conditionCount += 1;
                         }
                         else if (this.AeXzGW == raldaDex.g[955])
                         {
-                            this.Aek1kXb.Add(raldaDex.g[4901] + this.Aev6bg);
+                            this.StepLines.Add(raldaDex.g[4901] + this.Aev6bg);
                             conditionCount += 1;
                         }
                         else if (this.AeXzGW == raldaDex.g[956])
                         {
-                            this.Aek1kXb.Add(raldaDex.g[4902] + this.Ae0qGW4y);
+                            this.StepLines.Add(raldaDex.g[4902] + this.Ae0qGW4y);
                             conditionCount += 1;
                         }
 
@@ -174,21 +174,21 @@ namespace PririTia.brabeBex
             if (!string.IsNullOrEmpty(this.AeQ9xv4j))
             {
                 RefreshQuery = this.AeQ9xv4j;
-                this.Aek1kXb.Add(raldaDex.g[5819] + RefreshQuery);
+                this.StepLines.Add(raldaDex.g[5819] + RefreshQuery);
             }
-            else foreach (var field in (await AevWv())) this.Aek1kXb.Add(raldaDex.g[4907] + field);
+            else foreach (var field in (await AevWv())) this.StepLines.Add(raldaDex.g[4907] + field);
     
             foreach (var field in (await AeY8wg()))
-                this.Aek1kXb.Add(raldaDex.g[4908] + field);
+                this.StepLines.Add(raldaDex.g[4908] + field);
 
             // Empty and the g[652] value both mean no choice, so nothing is added.
             if (!string.IsNullOrEmpty(this.Ae4qbWg) && this.Ae4qbWg != raldaDex.g[652])
             {
-                this.Aek1kXb.Add(raldaDex.g[5820] + this.Ae4qbWg);
+                this.StepLines.Add(raldaDex.g[5820] + this.Ae4qbWg);
             }
 
             // Always the last entry, added only on success.
-            this.Aek1kXb.Add(raldaDex.g[5821]);
+            this.StepLines.Add(raldaDex.g[5821]);
 
             return true;
         }
@@ -218,7 +218,7 @@ namespace PririTia.brabeBex
                 {
                     // The scope is disposed before the finally block runs, so the busy state
                     // clears only after it ends.
-                    using (var scope = new CancelScope(this.Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(this.HostWindow.AebQxk))
                     {
                         this.AejGQJ=args;
                         await this.Ae9jQYQ(args,scope.AebQxk);

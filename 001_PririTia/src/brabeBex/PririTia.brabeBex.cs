@@ -21,7 +21,7 @@ public partial class AdsReports : ComponentBase {
             string? systemType = null;
             try {
                 try {
-                    using (new CancelScope(Ae6v8vW0z.AebQxk)) {
+                    using (new CancelScope(HostWindow.AebQxk)) {
                         // ItemData may be null, so systemType and both stored fields can end up
                         // null.
                         systemType = args.ItemData?.Key;

@@ -219,7 +219,7 @@ namespace PririTia.cyraRa
             if (raldaDex.Ae8v7jXq.ContainsKey(wizardKey))
             {
                 wiz = raldaDex.Ae8v7jXq[wizardKey];
-                wizardArgs = wiz.Aek1kXb;
+                wizardArgs = wiz.StepLines;
             }
         }
 

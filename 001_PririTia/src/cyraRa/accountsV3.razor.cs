@@ -119,7 +119,7 @@ public partial class AccountsV3: ComponentBase
     if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
     {
       popupWindow = raldaDex.Ae8v7jXq[pageKey];
-      popupArguments = popupWindow.Aek1kXb;
+      popupArguments = popupWindow.StepLines;
     }
   }
 

@@ -230,7 +230,7 @@ namespace PririTia.elvaVo
             if (aeCore.Ae8v7jXq.ContainsKey(sXBASEURL))
             {
                 pw = aeCore.Ae8v7jXq[sXBASEURL];
-                popupItems = pw.Aek1kXb;
+                popupItems = pw.StepLines;
             }
         }
 

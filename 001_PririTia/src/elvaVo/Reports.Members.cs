@@ -24,13 +24,13 @@ namespace PririTia.elvaVo
         [Inject]
         private NavigationManager nm { get; set; }
 
-        private string Ae2bQx9w;
+        private string PageKey;
 
         /// <summary>The popup window hosting this page.</summary>
-        private PopupWindow Ae6v8vW0z;
+        private PopupWindow HostWindow;
 
         /// <summary>The argument lines of the step being edited.</summary>
-        private List<string> Aek1kXb = new List<string>();
+        private List<string> StepLines = new List<string>();
 
         /// <summary>The page's idle description; the status line returns to it after each action.</summary>
         private static readonly string description = string.Empty;
@@ -62,11 +62,11 @@ namespace PririTia.elvaVo
 
         protected override void OnInitialized()
         {
-            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                StepLines = HostWindow.StepLines;
             }
         }
 
@@ -223,7 +223,7 @@ namespace PririTia.elvaVo
         {
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(value)) return value;
             AeJg3xj = value;
-            return await Ae6v8vW0z.ResolveInput(value, cts);
+            return await HostWindow.ResolveInput(value, cts);
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace PririTia.elvaVo
             }
             else
             {
-                Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
+                Ae5k6wX0q = await HostWindow.ResolveInput(value, cts);
             }
             await Ae3wZz(cts);
         }
@@ -253,7 +253,7 @@ namespace PririTia.elvaVo
             if (cts.IsCancellationRequested) return null;
             string saved = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            string response = await Ae6v8vW0z.PickCellAddress(false, cts);
+            string response = await HostWindow.PickCellAddress(false, cts);
             Ae1j1bbW = saved;
             return !string.IsNullOrEmpty(response) && response.Contains('!') ? response : null;
         }
@@ -324,8 +324,8 @@ namespace PririTia.elvaVo
         private async Task Ae7qWKb(List<string> arguments, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return;
-            Aek1kXb = arguments ?? new List<string>();
-            foreach (string line in Aek1kXb)
+            StepLines = arguments ?? new List<string>();
+            foreach (string line in StepLines)
             {
                 if (string.IsNullOrEmpty(line)) continue;
                 if (line.StartsWith(raldaDex.g[2824]))
@@ -373,16 +373,16 @@ namespace PririTia.elvaVo
                 this.page = page;
             }
 
-            internal CancellationTokenSource TokenSource => page.Ae6v8vW0z.AebQxk;
+            internal CancellationTokenSource TokenSource => page.HostWindow.AebQxk;
 
             internal List<string> JsonData
             {
-                get => page.Ae6v8vW0z.ResultLines;
-                set => page.Ae6v8vW0z.ResultLines = value;
+                get => page.HostWindow.ResultLines;
+                set => page.HostWindow.ResultLines = value;
             }
 
             /// <summary>Hands the lines back and closes the popup.</summary>
-            internal Task GetMetaData() => page.Ae6v8vW0z.FinishPage();
+            internal Task GetMetaData() => page.HostWindow.FinishPage();
         }
 
         /// <summary>Cancellable scope over the popup's source (CancelScope) under the other version's name.</summary>
@@ -401,7 +401,7 @@ namespace PririTia.elvaVo
         }
 
         private string Description { get => Ae1j1bbW; set => Ae1j1bbW = value; }
-        private List<string> JsonData { get => Aek1kXb; set => Aek1kXb = value; }
+        private List<string> JsonData { get => StepLines; set => StepLines = value; }
         private bool IsCustomReport => AeQKqY;
         private Dictionary<string, string> ExportProgress => Ae3qzG2y;
         private CancellationTokenSource HttpCancelTokenSource => AekzWv;

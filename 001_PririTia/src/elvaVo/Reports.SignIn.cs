@@ -170,7 +170,7 @@ namespace PririTia.elvaVo
                 try
                 {
                     // The scope object is disposed after the call, whether or not it throws.
-                    using (var sso = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var sso = new CancelScope(HostWindow.AebQxk))
                     {
                         string result = await Ae5qGxG(args, sso.AebQxk);
                         Aexk5xG = result;
@@ -202,7 +202,7 @@ namespace PririTia.elvaVo
             {
                 try
                 {
-                    using (var sso = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var sso = new CancelScope(HostWindow.AebQxk))
                     {
                         await Aejq1jg(args, sso.AebQxk);
                     }
@@ -228,7 +228,7 @@ namespace PririTia.elvaVo
         {
             if (load)
             {
-                using (var sso = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (var sso = new CancelScope(HostWindow.AebQxk))
                 {
                     // Show spinning wheel
                     IsBusy = true;

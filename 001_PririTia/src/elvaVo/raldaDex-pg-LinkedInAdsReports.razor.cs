@@ -23,7 +23,7 @@ namespace PririTia.elvaVo
 
 			try
 			{
-				using (var session = new CancelScope(Ae6v8vW0z.AebQxk))
+				using (var session = new CancelScope(HostWindow.AebQxk))
 				{
 					Item item = args.ItemData;
 					Ae0qv3k = item.Key;
@@ -62,7 +62,7 @@ namespace PririTia.elvaVo
 
 			try
 			{
-				using (var session = new CancelScope(Ae6v8vW0z.AebQxk))
+				using (var session = new CancelScope(HostWindow.AebQxk))
 				{
 					Item item = args.ItemData;
 					AeQ9vX = item.Key;
@@ -96,7 +96,7 @@ namespace PririTia.elvaVo
 			await InvokeAsync(StateHasChanged);
 			await Task.Delay(50);
 
-			using (var session = new CancelScope(Ae6v8vW0z.AebQxk))
+			using (var session = new CancelScope(HostWindow.AebQxk))
 			{
 				AekzWv = session.AebQxk;
 				try
@@ -198,7 +198,7 @@ namespace PririTia.elvaVo
 
 			try
 			{
-				using (var session = new CancelScope(Ae6v8vW0z.AebQxk))
+				using (var session = new CancelScope(HostWindow.AebQxk))
 				{
 					if ((string)tag == raldaDex.g[5047])
 					{

@@ -23,13 +23,13 @@ namespace PririTia.melnoMex
         private NavigationManager nm { get; set; }
 
         /// <summary>Address of this page, the key of its popup window.</summary>
-        private string Ae2bQx9w;
+        private string PageKey;
 
         /// <summary>The popup window hosting this page.</summary>
-        private PopupWindow Ae6v8vW0z;
+        private PopupWindow HostWindow;
 
         /// <summary>The argument lines of the step being edited.</summary>
-        private List<string> Aek1kXb = new List<string>();
+        private List<string> StepLines = new List<string>();
 
         /// <summary>Prefix of an argument line ("set name=value").</summary>
         private const string Ae6b7xKx = "set ";
@@ -64,11 +64,11 @@ namespace PririTia.melnoMex
 
         protected override void OnInitialized()
         {
-            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                StepLines = HostWindow.StepLines;
             }
         }
 
@@ -152,16 +152,16 @@ namespace PririTia.melnoMex
             }
 
             /// <summary>The popup's cancellation source.</summary>
-            internal CancellationTokenSource Connection => page.Ae6v8vW0z.AebQxk;
+            internal CancellationTokenSource Connection => page.HostWindow.AebQxk;
 
             /// <summary>The lines handed back to the step.</summary>
             internal List<string> Result
             {
-                get => page.Ae6v8vW0z.ResultLines;
-                set => page.Ae6v8vW0z.ResultLines = value;
+                get => page.HostWindow.ResultLines;
+                set => page.HostWindow.ResultLines = value;
             }
 
-            internal Task CloseAsync() => page.Ae6v8vW0z.FinishPage();
+            internal Task CloseAsync() => page.HostWindow.FinishPage();
         }
 
         /// <summary>Cancellable scope over the popup's source (CancelScope) under the other version's name.</summary>
@@ -197,7 +197,7 @@ namespace PririTia.melnoMex
         private string SecondReference { get => Ae0qGW4y; set => Ae0qGW4y = value; }
         private string ThirdReference { get => Aek0b8w7q; set => Aek0b8w7q = value; }
 
-        private List<string> MacroResult => Aek1kXb;
+        private List<string> MacroResult => StepLines;
 
         private Task<string> SelectReferenceAsync(CancellationTokenSource cts) => AexXw1v(cts);
 
@@ -259,7 +259,7 @@ namespace PririTia.melnoMex
         private async Task LoadArgumentsAsync(List<string> arguments, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return;
-            Aek1kXb = arguments ?? new List<string>();
+            StepLines = arguments ?? new List<string>();
             string account = GetSetting(raldaDex.g[580]);
             if (!string.IsNullOrEmpty(account))
             {
@@ -315,7 +315,7 @@ namespace PririTia.melnoMex
                 else if (AeXzGW == raldaDex.g[955]) lines.Add(Ae6b7xKx + raldaDex.g[955] + "=" + Aev6bg);
                 else if (AeXzGW == raldaDex.g[956]) lines.Add(Ae6b7xKx + raldaDex.g[956] + "=" + Ae0qGW4y);
             }
-            Aek1kXb = lines;
+            StepLines = lines;
             return true;
         }
 

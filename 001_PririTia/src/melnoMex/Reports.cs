@@ -358,7 +358,7 @@ namespace PririTia.melnoMex
         /// </summary>
         internal bool HasSetting(string name)
         {
-            foreach (string cond in Aek1kXb)
+            foreach (string cond in StepLines)
             {
                 // Null and empty entries are skipped, so gaps in the list never throw and never
                 // match.
@@ -380,7 +380,7 @@ namespace PririTia.melnoMex
         /// </summary>
         internal bool IsSettingEnabled(string name)
         {
-            foreach (string cond in Aek1kXb)
+            foreach (string cond in StepLines)
             {
                 if (!string.IsNullOrEmpty(cond))
                 {
@@ -411,7 +411,7 @@ namespace PririTia.melnoMex
         /// </summary>
         internal string GetSetting(string name)
         {
-            foreach (string cond in Aek1kXb)
+            foreach (string cond in StepLines)
             {
                 if (!string.IsNullOrEmpty(cond))
                 {
@@ -435,7 +435,7 @@ namespace PririTia.melnoMex
         internal List<string> GetSettings(string name)
         {
             List<string> LResult = new List<string>();
-            foreach (string cond in Aek1kXb)
+            foreach (string cond in StepLines)
             {
                 if (!string.IsNullOrEmpty(cond))
                 {

@@ -71,7 +71,7 @@ namespace PririTia.melnoMex {
                         Ae5k6wX0q = BingAccounts.GetDefaultAccount();
                     } else {
                         AejGZW = value;
-                        Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(id: value, cts);
+                        Ae5k6wX0q = await HostWindow.ResolveInput(id: value, cts);
                     }
                 }
             } catch (Exception e) {
@@ -179,7 +179,7 @@ namespace PririTia.melnoMex {
             string? error = null;
             var savedDescription = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            var response = await Ae6v8vW0z.PickCellAddress(bypassActiveTab: false, cts); // open main window and request token with btnRefreshToken_Click
+            var response = await HostWindow.PickCellAddress(bypassActiveTab: false, cts); // open main window and request token with btnRefreshToken_Click
             // A response containing '!' is treated as an error and returned. Any other response,
             // including empty, returns null.
             if (!string.IsNullOrEmpty(response) && response.Contains('!')) {

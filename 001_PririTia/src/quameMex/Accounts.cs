@@ -266,7 +266,7 @@ namespace PririTia.quameMex
             if (raldaDex.Ae8v7jXq.ContainsKey(pageKey)) // this section is for Blazor Web implementation of the pages
             {
                 popup = raldaDex.Ae8v7jXq[pageKey];
-                popupItems = popup.Aek1kXb;
+                popupItems = popup.StepLines;
             }
         }
         private string pageKey;

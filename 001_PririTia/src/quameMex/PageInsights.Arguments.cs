@@ -28,39 +28,39 @@ namespace PririTia.quameMex
     public partial class PageInsights : ComponentBase
     {
         /// <summary>
-        /// Turns the dialog's current choices into the argument list in Aek1kXb. Returns false,
+        /// Turns the dialog's current choices into the argument list in StepLines. Returns false,
         /// with a message in Ae1j1bbW, when a start or end time is missing or fewer than two date
-        /// parts were added. Aek1kXb is rebuilt from empty on every call.
+        /// parts were added. StepLines is rebuilt from empty on every call.
         /// </summary>
         async Task<bool> BuildArgumentsAsync(System.Threading.CancellationTokenSource cts)
         {
-            // Stops before anything is built, so a cancelled dialog leaves Aek1kXb as it was.
+            // Stops before anything is built, so a cancelled dialog leaves StepLines as it was.
             if (cts.IsCancellationRequested) return false;
             if (!Ae8xbQZ) await Ae6k6q7zK;
-            Aek1kXb = new List<string>();
+            StepLines = new List<string>();
 
             // An empty Aexkq2j adds the single flag "--question-none" in place of the before/after
             // pair.
             if (!string.IsNullOrEmpty(Aexkq2j))
             {
-                Aek1kXb.Add("--before=" + Aexkq2j);
-                Aek1kXb.Add("--after=" + Aexkq2j);
+                StepLines.Add("--before=" + Aexkq2j);
+                StepLines.Add("--after=" + Aexkq2j);
             }
             else
             {
-                Aek1kXb.Add("--question-none");
+                StepLines.Add("--question-none");
             }
 
             // Ae7xQYK wins over Ae5k6wX0q when both are set. If neither is set, the method stops
             // here and the end time is never checked.
             if (!string.IsNullOrEmpty(Ae7xQYK))
             {
-                Aek1kXb.Add("--time-start");
-                Aek1kXb.Add("--time-start=" + Ae7xQYK);
+                StepLines.Add("--time-start");
+                StepLines.Add("--time-start=" + Ae7xQYK);
             }
             else if (!string.IsNullOrEmpty(Ae5k6wX0q))
             {
-                Aek1kXb.Add("--time-start=" + Ae5k6wX0q);
+                StepLines.Add("--time-start=" + Ae5k6wX0q);
             }
             else
             {
@@ -70,12 +70,12 @@ namespace PririTia.quameMex
 
             if (!string.IsNullOrEmpty(Ae1kXJJ))
             {
-                Aek1kXb.Add("--time-end");
-                Aek1kXb.Add("--time-end=" + Ae1kXJJ);
+                StepLines.Add("--time-end");
+                StepLines.Add("--time-end=" + Ae1kXJJ);
             }
             else if (!string.IsNullOrEmpty(Aevw1g1w))
             {
-                Aek1kXb.Add("--time-end=" + Aevw1g1w);
+                StepLines.Add("--time-end=" + Aevw1g1w);
             }
             else
             {
@@ -85,12 +85,12 @@ namespace PririTia.quameMex
 
             if (AeJ7z7kB != "Unspecified")
             {
-                Aek1kXb.Add("--time-zone=" + AeJ7z7kB);
+                StepLines.Add("--time-zone=" + AeJ7z7kB);
             }
 
             if (Aej4zB5b)
             {
-                Aek1kXb.Add("--time-utc");
+                StepLines.Add("--time-utc");
             }
 
             // Null items add an empty key but keep their ";" separator, so two metrics with the
@@ -102,14 +102,14 @@ namespace PririTia.quameMex
                 if (joinString.Length > 0) joinString.Append(";");
                 joinString.Append(item?.Key);
             }
-            Aek1kXb.Add("--metrics=" + joinString.ToString());
+            StepLines.Add("--metrics=" + joinString.ToString());
 
             // cnt counts how many date parts were added; at least two are required. When AeqBYz is
             // 0, the single end offset counts as both.
             int cnt = 0;
             if (AeqBYz == 0)
             {
-                Aek1kXb.Add("--time-end-offset=" + Ae3kGQ);
+                StepLines.Add("--time-end-offset=" + Ae3kGQ);
                 cnt = 2;
             }
             else
@@ -120,42 +120,42 @@ namespace PririTia.quameMex
                 {
                     if (AeJB6x1x == "--date" && AegQK is DateTime)
                     {
-                        Aek1kXb.Add("--date=" + AegQK.Value.ToString("yyyy-MM-dd"));
+                        StepLines.Add("--date=" + AegQK.Value.ToString("yyyy-MM-dd"));
                         cnt++;
                     }
                     else if (AeJB6x1x == "--start-offset")
                     {
-                        Aek1kXb.Add("--start-offset=" + AekQG);
+                        StepLines.Add("--start-offset=" + AekQG);
                         cnt++;
                     }
                     else if (AeJB6x1x == "--none")
                     {
-                        Aek1kXb.Add("--start-none=" + Ae2qbz5v);
+                        StepLines.Add("--start-none=" + Ae2qbz5v);
                         cnt++;
                     }
                 }
                 // This branch adds two arguments but counts as one part.
                 if (AeV5vw)
                 {
-                    Aek1kXb.Add("--end-offset=" + Aey3q0z);
-                    Aek1kXb.Add("--end-custom=" + Ae8xK4q);
+                    StepLines.Add("--end-offset=" + Aey3q0z);
+                    StepLines.Add("--end-custom=" + Ae8xK4q);
                     cnt++;
                 }
                 if (Ae2qq8qy)
                 {
                     if (AeXzGW == "--end-date" && AeQqWx is DateTime)
                     {
-                        Aek1kXb.Add("--end-date=" + AeQqWx.Value.ToString("yyyy-MM-dd"));
+                        StepLines.Add("--end-date=" + AeQqWx.Value.ToString("yyyy-MM-dd"));
                         cnt++;
                     }
                     else if (AeXzGW == "--end-offset")
                     {
-                        Aek1kXb.Add("--end-offset=" + Aev6bg);
+                        StepLines.Add("--end-offset=" + Aev6bg);
                         cnt++;
                     }
                     else if (AeXzGW == "--end-none")
                     {
-                        Aek1kXb.Add("--end-none=" + Ae0qGW4y);
+                        StepLines.Add("--end-none=" + Ae0qGW4y);
                         cnt++;
                     }
                 }
@@ -169,7 +169,7 @@ namespace PririTia.quameMex
             }
             // This bare "--metrics" goes after the "--metrics=" list, so the flag appears twice in
             // the result.
-            Aek1kXb.Add("--metrics");
+            StepLines.Add("--metrics");
             if (!Ae8xbQZ) await Ae6k6q7zK;
             return true;
         }
@@ -189,7 +189,7 @@ namespace PririTia.quameMex
             await Task.Delay(50);
             try
             {
-                using var tokenScope = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var tokenScope = new CancelScope(HostWindow.AebQxk);
 
                 // AekzWv holds the token only for the length of this call; it is cleared in
                 // finally.
@@ -266,7 +266,7 @@ namespace PririTia.quameMex
             await Task.Delay(50);
             try
             {
-                using var tokenScope = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var tokenScope = new CancelScope(HostWindow.AebQxk);
 
                 if ((string)tag == "Resolution1")
                 {
@@ -298,9 +298,9 @@ namespace PririTia.quameMex
         /// </summary>
         async Task HandleDialogButtonAsync(object tag)
         {
-            if (tag.Equals("Cancel") || Ae6v8vW0z.AebQxk.IsCancellationRequested)
+            if (tag.Equals("Cancel") || HostWindow.AebQxk.IsCancellationRequested)
             {
-                await Ae6v8vW0z.FinishPage();
+                await HostWindow.FinishPage();
                 return;
             }
             if (IsBusy) return;
@@ -311,7 +311,7 @@ namespace PririTia.quameMex
             if (!Ae8xbQZ) await Ae6k6q7zK;
             try
             {
-                using var tokenScope = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var tokenScope = new CancelScope(HostWindow.AebQxk);
 
                 // The help address is built from AeBJxj followed by Aevjqx, with no separator
                 // added between them.
@@ -327,8 +327,8 @@ namespace PririTia.quameMex
                     bool ok = await BuildArgumentsAsync(tokenScope.AebQxk);
                     if (ok)
                     {
-                        Ae6v8vW0z.ResultLines = Aek1kXb;
-                        await Ae6v8vW0z.FinishPage();
+                        HostWindow.ResultLines = StepLines;
+                        await HostWindow.FinishPage();
                     }
                 }
             }

@@ -30,10 +30,10 @@ namespace PririTia.quameMex
         private NavigationManager nm { get; set; }
 
         /// <summary>Address of this page, the key of its popup window.</summary>
-        private string Ae2bQx9w;
+        private string PageKey;
 
         /// <summary>The popup window hosting this page; OK hands it the step's lines (ResultLines).</summary>
-        private PopupWindow Ae6v8vW0z;
+        private PopupWindow HostWindow;
 
         internal bool IsBusy
         {
@@ -78,11 +78,11 @@ namespace PririTia.quameMex
         /// <summary>The page finds the popup the pane opened for its address (WorkbookPane.AeK3dz).</summary>
         protected override void OnInitialized()
         {
-            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                StepLines = HostWindow.StepLines;
             }
         }
 
@@ -170,7 +170,7 @@ namespace PririTia.quameMex
             string address = null;
             string previousText = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            string response = await Ae6v8vW0z.PickCellAddress(false, cts);
+            string response = await HostWindow.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))
             {
                 address = response;
@@ -576,7 +576,7 @@ namespace PririTia.quameMex
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
 
             // The value of the cell a line refers to, read in the workbook through the popup.
-            Task<string> ReadCell(string reference) => Ae6v8vW0z.ResolveInput(reference, cts);
+            Task<string> ReadCell(string reference) => HostWindow.ResolveInput(reference, cts);
 
             bool accountFromCell = lines.Contains("--time-start");
             bool pageFromCell = lines.Contains("--time-end");

@@ -42,7 +42,7 @@ namespace PririTia.quameMex
             await Task.Delay(50);
             try
             {
-                using (CancelScope access = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
                 }
             }
@@ -123,7 +123,7 @@ namespace PririTia.quameMex
             try
             {
                 this.Aeqxyv = args?.ItemData;
-                using (CancelScope access = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
                     Ae5k6wX0q = this.Aeqxyv;
                     if (this.Ae5k6wX0q.StartsWith('*'))
@@ -157,9 +157,9 @@ namespace PririTia.quameMex
                 // The new token is stored before the lookup, so it is kept even when the lookup
                 // throws.
                 this.AejGZW = value;
-                using (CancelScope access = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
-                    this.Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, access.AebQxk);
+                    this.Ae5k6wX0q = await HostWindow.ResolveInput(value, access.AebQxk);
                     this.AeXXk4j();
                 }
             }
@@ -190,7 +190,7 @@ namespace PririTia.quameMex
             await Task.Delay(50);
             try
             {
-                using (CancelScope access = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
                     this.AeJZvz();
                     this.Ae9k9kx9w = Connector.AeV1wGg.AeX4w7g9g();

@@ -59,7 +59,7 @@ namespace PririTia.quameMex
         private bool Ae2jk6q = true;
         private string AeqWX = raldaDex.g[4861];
         private string Aej8jgJ = raldaDex.g[949];
-        private List<string> Aek1kXb = new List<string>();
+        private List<string> StepLines = new List<string>();
         private List<string> Aej5jG1q = new List<string>();
         /// <summary>
         /// The semaphore starts with a count of 0 and a maximum of 1. A waiter blocks until a
@@ -401,7 +401,7 @@ namespace PririTia.quameMex
                             // a second one.
                             if (num != 3)
                             {
-                                ppq = new CancelScope(Npage.Ae6v8vW0z.AebQxk);
+                                ppq = new CancelScope(Npage.HostWindow.AebQxk);
                             }
                             try
                             {
@@ -663,7 +663,7 @@ namespace PririTia.quameMex
                     {
                         goto SaveCommand;
                     }
-                    ppv = new CancelScope(NfacebookConnector.Ae6v8vW0z.AebQxk);
+                    ppv = new CancelScope(NfacebookConnector.HostWindow.AebQxk);
                 Query:
                     try
                     {
@@ -851,13 +851,13 @@ namespace PririTia.quameMex
                                 // The value is stored on the page before the lookup, so it stays
                                 // set even if the lookup fails.
                                 NfacebookConnector.AexY3yX = value;
-                                pqe = new CancelScope(NfacebookConnector.Ae6v8vW0z.AebQxk);
+                                pqe = new CancelScope(NfacebookConnector.HostWindow.AebQxk);
                             }
                             try
                             {
                                 if (num != 2)
                                 {
-                                    awaiter2 = NfacebookConnector.Ae6v8vW0z.ResolveInput(value, pqe.AebQxk).GetAwaiter();
+                                    awaiter2 = NfacebookConnector.HostWindow.ResolveInput(value, pqe.AebQxk).GetAwaiter();
                                     if (!awaiter2.IsCompleted)
                                     {
                                         num = (ppy = 2);

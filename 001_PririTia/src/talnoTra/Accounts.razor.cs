@@ -112,7 +112,7 @@ namespace PririTia.talnoTra
             if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
             {
                 popup = raldaDex.Ae8v7jXq[pageKey];
-                popupValues = popup.Aek1kXb;
+                popupValues = popup.StepLines;
             }
         }
         #endregion

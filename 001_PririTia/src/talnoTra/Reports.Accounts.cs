@@ -29,7 +29,7 @@ public partial class Reports : ComponentBase
   {
     try
     {
-      using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+      using var scope = new CancelScope(HostWindow.AebQxk);
       await Ae5qGxG(args, scope.AebQxk);
     }
     catch (Exception ex)
@@ -53,7 +53,7 @@ public partial class Reports : ComponentBase
   {
     try
     {
-      using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+      using var scope = new CancelScope(HostWindow.AebQxk);
       await AeJX9q1g(args, scope.AebQxk);
     }
     catch (Exception ex)
@@ -89,7 +89,7 @@ public partial class Reports : ComponentBase
 
     try
     {
-      using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+      using var scope = new CancelScope(HostWindow.AebQxk);
       key = args.ItemData?.Key;
       AeQJ9qj = key;
       Aexk5xG = key;

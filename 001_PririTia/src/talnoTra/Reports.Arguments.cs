@@ -20,7 +20,7 @@ public partial class Reports
         await Task.Delay(50);
         try
         {
-            using (CancelScope cancellation = new CancelScope(Ae6v8vW0z.AebQxk))
+            using (CancelScope cancellation = new CancelScope(HostWindow.AebQxk))
             {
                 // A tag that is not a string throws here and is caught below. A string matching
                 // neither key changes neither date.
@@ -51,26 +51,26 @@ public partial class Reports
     {
         // The list is rebuilt from scratch on every call. On a false return it keeps the lines
         // added so far, and callers must not use it.
-        Aek1kXb = new List<string>();
+        StepLines = new List<string>();
         if (!string.IsNullOrEmpty(Aexkq2j))
         {
-            Aek1kXb.Add(raldaDex.g[4881] + Aexkq2j);
-            Aek1kXb.Add(raldaDex.g[4872] + Aexkq2j);
+            StepLines.Add(raldaDex.g[4881] + Aexkq2j);
+            StepLines.Add(raldaDex.g[4872] + Aexkq2j);
         }
         else
         {
-            Aek1kXb.Add(raldaDex.g[4882]);
+            StepLines.Add(raldaDex.g[4882]);
         }
 
         // Ae7xQYK takes priority over Ae5k6wX0q. With neither set, no query can be built.
         if (!string.IsNullOrEmpty(Ae7xQYK))
         {
-            Aek1kXb.Add(raldaDex.g[2823]);
-            Aek1kXb.Add(raldaDex.g[2824] + Ae7xQYK);
+            StepLines.Add(raldaDex.g[2823]);
+            StepLines.Add(raldaDex.g[2824] + Ae7xQYK);
         }
         else if (!string.IsNullOrEmpty(Ae5k6wX0q))
         {
-            Aek1kXb.Add(raldaDex.g[2824] + Ae5k6wX0q);
+            StepLines.Add(raldaDex.g[2824] + Ae5k6wX0q);
         }
         else
         {
@@ -80,18 +80,18 @@ public partial class Reports
 
         if (string.IsNullOrEmpty(AeXJx4k))
         {
-            Aek1kXb.Add(raldaDex.g[4883] + Aeqb4z0k);
-            Aek1kXb.Add(raldaDex.g[4884] + Ae5q5kQG);
+            StepLines.Add(raldaDex.g[4883] + Aeqb4z0k);
+            StepLines.Add(raldaDex.g[4884] + Ae5q5kQG);
         }
         else
         {
-            Aek1kXb.Add(raldaDex.g[4885]);
-            Aek1kXb.Add(raldaDex.g[4883] + AeXJx4k);
+            StepLines.Add(raldaDex.g[4885]);
+            StepLines.Add(raldaDex.g[4883] + AeXJx4k);
         }
-        Aek1kXb.Add(raldaDex.g[4886] + Ae5k5g1x);
+        StepLines.Add(raldaDex.g[4886] + Ae5k5g1x);
 
         if (Ae5q1vB4x)
-            Aek1kXb.Add(raldaDex.g[4887] + AeBbZ);
+            StepLines.Add(raldaDex.g[4887] + AeBbZ);
 
         if (!raldaDex.Ae8xbQZ)
             await raldaDex.Ae6k6q7zK;
@@ -131,7 +131,7 @@ public partial class Reports
                 }
             }
         }
-        Aek1kXb.Add(raldaDex.g[4888] + selectedMetricsString.ToString());
+        StepLines.Add(raldaDex.g[4888] + selectedMetricsString.ToString());
 
         int numperiodrules = 0;
         // check date period parameters
@@ -141,17 +141,17 @@ public partial class Reports
             {
                 // primary date ranges
                 if (Ae3kGQ == raldaDex.g[423])
-                    Aek1kXb.Add(raldaDex.g[4889]);
+                    StepLines.Add(raldaDex.g[4889]);
                 if (Ae3kGQ == raldaDex.g[424])
-                    Aek1kXb.Add(raldaDex.g[4890]);
+                    StepLines.Add(raldaDex.g[4890]);
                 if (Ae3kGQ == raldaDex.g[2211])
-                    Aek1kXb.Add(raldaDex.g[4891]);
+                    StepLines.Add(raldaDex.g[4891]);
                 if (Ae3kGQ == raldaDex.g[4879])
-                    Aek1kXb.Add(raldaDex.g[4892]);
+                    StepLines.Add(raldaDex.g[4892]);
                 if (Ae3kGQ == raldaDex.g[4880])
-                    Aek1kXb.Add(raldaDex.g[4893]);
+                    StepLines.Add(raldaDex.g[4893]);
                 if (Ae3kGQ == raldaDex.g[2217])
-                    Aek1kXb.Add(raldaDex.g[4894]);
+                    StepLines.Add(raldaDex.g[4894]);
                 // This is set to 2 even when Ae3kGQ matches none of the presets, so this path
                 // never fails the check below.
                 numperiodrules = 2;
@@ -166,41 +166,41 @@ public partial class Reports
                     {
                         // The date is written as a four-digit year, then month and day, each
                         // zero-padded.
-                        Aek1kXb.Add(raldaDex.g[4895] + AegQK.Value.ToString("yyyy-MM-dd"));
+                        StepLines.Add(raldaDex.g[4895] + AegQK.Value.ToString("yyyy-MM-dd"));
                         numperiodrules++;
                     }
                     else if (AeJB6x1x == raldaDex.g[950])
                     {
-                        Aek1kXb.Add(raldaDex.g[4896] + AekQG);
+                        StepLines.Add(raldaDex.g[4896] + AekQG);
                         numperiodrules++;
                     }
                     else if (AeJB6x1x == raldaDex.g[951])
                     {
-                        Aek1kXb.Add(raldaDex.g[4897] + Ae2qbz5v);
+                        StepLines.Add(raldaDex.g[4897] + Ae2qbz5v);
                         numperiodrules++;
                     }
                 }
                 if (AeV5vw)
                 {
-                    Aek1kXb.Add(raldaDex.g[4898] + Aey3q0z);
-                    Aek1kXb.Add(raldaDex.g[4899] + Ae8xK4q);
+                    StepLines.Add(raldaDex.g[4898] + Aey3q0z);
+                    StepLines.Add(raldaDex.g[4899] + Ae8xK4q);
                     numperiodrules++;
                 }
                 if (Ae2qq8qy)
                 {
                     if (AeXzGW == raldaDex.g[954] && AeQqWx is DateTime)
                     {
-                        Aek1kXb.Add(raldaDex.g[4900] + AeQqWx.Value.ToString("yyyy-MM-dd"));
+                        StepLines.Add(raldaDex.g[4900] + AeQqWx.Value.ToString("yyyy-MM-dd"));
                         numperiodrules++;
                     }
                     else if (AeXzGW == raldaDex.g[955])
                     {
-                        Aek1kXb.Add(raldaDex.g[4901] + Aev6bg);
+                        StepLines.Add(raldaDex.g[4901] + Aev6bg);
                         numperiodrules++;
                     }
                     else if (AeXzGW == raldaDex.g[956])
                     {
-                        Aek1kXb.Add(raldaDex.g[4902] + Ae0qGW4y);
+                        StepLines.Add(raldaDex.g[4902] + Ae0qGW4y);
                         numperiodrules++;
                     }
                 }
@@ -223,20 +223,20 @@ public partial class Reports
             {
                 // A value equal to AeVwG1k is treated as no filter and left out.
                 if (AeqVYw != AeVwG1k)
-                    Aek1kXb.Add(raldaDex.g[4904] + AeqVYw);
+                    StepLines.Add(raldaDex.g[4904] + AeqVYw);
             }
 
             if (!string.IsNullOrEmpty(AeqYBZ))
             {
                 if (AeqYBZ != AeVwG1k)
-                    Aek1kXb.Add(raldaDex.g[4905] + AeqYBZ);
+                    StepLines.Add(raldaDex.g[4905] + AeqYBZ);
             }
         }
         else
         {
             // When AeX6jzX is set it replaces both separate filters.
-            Aek1kXb.Add(raldaDex.g[4906]);
-            Aek1kXb.Add(raldaDex.g[4904] + AeX6jzX);
+            StepLines.Add(raldaDex.g[4906]);
+            StepLines.Add(raldaDex.g[4904] + AeX6jzX);
         }
 
         if (!raldaDex.Ae8xbQZ)
@@ -249,17 +249,17 @@ public partial class Reports
             foreach (string paramstring in paramstrings)
             {
                 // Each occurrence of raldaDex.AeKYKV in a parameter becomes a single space.
-                Aek1kXb.Add(raldaDex.g[4907] + paramstring.Replace(raldaDex.AeKYKV, ' '.ToString()));
+                StepLines.Add(raldaDex.g[4907] + paramstring.Replace(raldaDex.AeKYKV, ' '.ToString()));
             }
         }
 
         List<string> headerstrings = await AeY8wg();
         foreach (string headerstring in headerstrings)
         {
-            Aek1kXb.Add(raldaDex.g[4908] + headerstring);
+            StepLines.Add(raldaDex.g[4908] + headerstring);
         }
         // This closing line is always added last, after all header lines.
-        Aek1kXb.Add(raldaDex.g[4909]);
+        StepLines.Add(raldaDex.g[4909]);
 
         return true;
     }
@@ -271,7 +271,7 @@ public partial class Reports
         if (tag.Equals("Cancel"))
         {
             // In this mode cancelling only records the flag in Ae3qzG2y and signals AekzWv.
-            // Ae6v8vW0z is not touched.
+            // HostWindow is not touched.
             if (AeQKqY)
             {
                 if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
@@ -287,12 +287,12 @@ public partial class Reports
                 return;
             }
 
-            if (Ae6v8vW0z.AebQxk != null)
+            if (HostWindow.AebQxk != null)
             {
-                if (!Ae6v8vW0z.AebQxk.IsCancellationRequested)
-                    Ae6v8vW0z.AebQxk.Cancel();
+                if (!HostWindow.AebQxk.IsCancellationRequested)
+                    HostWindow.AebQxk.Cancel();
             }
-            await Ae6v8vW0z.FinishPage();
+            await HostWindow.FinishPage();
             return;
         }
 
@@ -308,7 +308,7 @@ public partial class Reports
             await raldaDex.Ae6k6q7zK;
         try
         {
-            using (CancelScope cancellation = new CancelScope(Ae6v8vW0z.AebQxk))
+            using (CancelScope cancellation = new CancelScope(HostWindow.AebQxk))
             {
                 if (tag.Equals("Help"))
                 {
@@ -317,12 +317,12 @@ public partial class Reports
                 }
                 else if (tag.Equals("OK"))
                 {
-                    // The query lines are handed to Ae6v8vW0z only when they were built
+                    // The query lines are handed to HostWindow only when they were built
                     // successfully. Otherwise the message set during the build is shown.
                     if (await AeJQ7k3j())
                     {
-                        Ae6v8vW0z.ResultLines = Aek1kXb;
-                        await Ae6v8vW0z.FinishPage();
+                        HostWindow.ResultLines = StepLines;
+                        await HostWindow.FinishPage();
                     }
                 }
             }

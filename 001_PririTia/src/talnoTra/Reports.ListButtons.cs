@@ -30,7 +30,7 @@ namespace PririTia.talnoTra
                 #region get data
                 try
                 {
-                    using (new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (new CancelScope(HostWindow.AebQxk))
                     {
                         if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
                         #region metrics
@@ -136,7 +136,7 @@ namespace PririTia.talnoTra
                 #region get data
                 try
                 {
-                    using (new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (new CancelScope(HostWindow.AebQxk))
                     {
                         if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
                         #region dimensions

@@ -23,13 +23,13 @@ namespace PririTia.talnoTra
         private NavigationManager nm { get; set; }
 
         /// <summary>Address of this page, the key of its popup window.</summary>
-        private string Ae2bQx9w;
+        private string PageKey;
 
         /// <summary>The popup window hosting this page: its cancellation source, argument lines and close.</summary>
-        private PopupWindow Ae6v8vW0z;
+        private PopupWindow HostWindow;
 
         /// <summary>The argument lines of the step being edited; rebuilt by AeJQ7k3j on OK.</summary>
-        private List<string> Aek1kXb = new List<string>();
+        private List<string> StepLines = new List<string>();
 
         /// <summary>The page's idle description; the status line returns to it after each action.</summary>
         private string description = string.Empty;
@@ -171,7 +171,7 @@ namespace PririTia.talnoTra
 
         internal bool Ae3jx8y3v(string name)
         {
-            foreach (string line in Aek1kXb)
+            foreach (string line in StepLines)
             {
                 if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
                     return true;
@@ -182,7 +182,7 @@ namespace PririTia.talnoTra
         /// <summary>The first matching line decides: true only when it ends with g[175].</summary>
         internal bool AeJw0q1j(string name)
         {
-            foreach (string line in Aek1kXb)
+            foreach (string line in StepLines)
             {
                 if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
                     return line.EndsWith(raldaDex.g[175]);
@@ -193,7 +193,7 @@ namespace PririTia.talnoTra
         /// <summary>Value after the first '=' of the first matching line, or null.</summary>
         internal string Ae6j2v3wq(string name)
         {
-            foreach (string line in Aek1kXb)
+            foreach (string line in StepLines)
             {
                 if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
                     return line.Substring(line.IndexOf(EqualsSign) + 1);
@@ -205,7 +205,7 @@ namespace PririTia.talnoTra
         internal List<string> Aej1w4qq(string name)
         {
             List<string> values = new List<string>();
-            foreach (string line in Aek1kXb)
+            foreach (string line in StepLines)
             {
                 if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
                     values.Add(line.Substring(line.IndexOf(EqualsSign) + 1));
@@ -265,7 +265,7 @@ namespace PririTia.talnoTra
             try
             {
                 AexyBq = value;
-                await LoadAdGroupsAsync(Ae6v8vW0z.AebQxk);
+                await LoadAdGroupsAsync(HostWindow.AebQxk);
             }
             catch (Exception ex)
             {
@@ -298,7 +298,7 @@ namespace PririTia.talnoTra
             {
                 try
                 {
-                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         // Published so that Cancel Login (XwEmptyHandler) can stop a sign-in.
                         AekzWv = scope.AebQxk;

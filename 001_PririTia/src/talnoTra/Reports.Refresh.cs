@@ -147,7 +147,7 @@ namespace PririTia.talnoTra
 
             try
             {
-                using (var client = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (var client = new CancelScope(HostWindow.AebQxk))
                 {
                     await Aejq1jg(args, client.AebQxk);
                 }
@@ -191,7 +191,7 @@ namespace PririTia.talnoTra
 
             try
             {
-                using (var client = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (var client = new CancelScope(HostWindow.AebQxk))
                 {
                     AeJ7b2v1z = new int[1];
                     AeJZvz();

@@ -23,7 +23,7 @@ public partial class Reports : ComponentBase
 
             try
             {
-                using var client = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var client = new CancelScope(HostWindow.AebQxk);
 
                 var selectedItem = args.ItemData;
                 Ae5k6wX0q = selectedItem;
@@ -122,7 +122,7 @@ public partial class Reports : ComponentBase
 
                 try
                 {
-                    using var client = new CancelScope(Ae6v8vW0z.AebQxk);
+                    using var client = new CancelScope(HostWindow.AebQxk);
                     var selectedItem = args.ItemData?.Key;
                     // Choosing the AeVwG1k entry is stored as null rather than as its key.
                     if (selectedItem == AeVwG1k) selectedItem = null;
@@ -156,7 +156,7 @@ public partial class Reports : ComponentBase
 
                 try
                 {
-                    using var client = new CancelScope(Ae6v8vW0z.AebQxk);
+                    using var client = new CancelScope(HostWindow.AebQxk);
                     var selectedItem = args.ItemData?.Key;
                     AeQxGb = selectedItem;
                     Ae2x0yBX = selectedItem;                        

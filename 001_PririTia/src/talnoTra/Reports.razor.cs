@@ -38,11 +38,11 @@ namespace PririTia.talnoTra
 
 		protected override void OnInitialized()
 		{
-			Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-			if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+			PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+			if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
 			{
-				Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-				Aek1kXb = Ae6v8vW0z.Aek1kXb;
+				HostWindow = raldaDex.Ae8v7jXq[PageKey];
+				StepLines = HostWindow.StepLines;
 			}
 		}
 		/// <summary>
@@ -56,11 +56,11 @@ namespace PririTia.talnoTra
 			if (cts.IsCancellationRequested) { return; }
 			if (parameters == null)
 			{
-				Aek1kXb = new List<string>();
+				StepLines = new List<string>();
 			}
 			else
 			{
-				Aek1kXb = parameters;
+				StepLines = parameters;
 			}
 			Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
 			Ae5k6wX0q = Ae6j2v3wq(raldaDex.g[580]); //access token
@@ -78,7 +78,7 @@ namespace PririTia.talnoTra
 				{
 					Aeqxyv = null;
 					Ae7xQYK = Ae5k6wX0q;
-					Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(Ae7xQYK, cts);
+					Ae5k6wX0q = await HostWindow.ResolveInput(Ae7xQYK, cts);
 					await LoadCustomersAsync(cts);
 				}
 				else if (Ae4jG9jB.Contains(Ae5k6wX0q))
@@ -101,7 +101,7 @@ namespace PririTia.talnoTra
 			if (AeJw0q1j(raldaDex.g[1401]))
 			{
 				AeXJx4k = Ae2x0yBX;
-				Ae2x0yBX = await Ae6v8vW0z.ResolveInput(AeXJx4k, cts);
+				Ae2x0yBX = await HostWindow.ResolveInput(AeXJx4k, cts);
 				// The resolved value may be "customer.account". Both parts are restored, and
 				// accounts load between them because LoadAccountsAsync reads only the customer id.
 				// If there is no '.', neither accounts nor campaigns are loaded.
@@ -296,7 +296,7 @@ namespace PririTia.talnoTra
 				if (AeJw0q1j(raldaDex.g[1404]))
 				{
 					AeX6jzX = AexyBq;
-					AexyBq = await Ae6v8vW0z.ResolveInput(AeX6jzX, cts);
+					AexyBq = await HostWindow.ResolveInput(AeX6jzX, cts);
 					// As with customer ids, a resolved "campaign.adgroup" value is split. Ad
 					// groups are loaded with the campaign part before the ad-group part is
 					// assigned.
@@ -328,7 +328,7 @@ namespace PririTia.talnoTra
 			}
 			// The parameter list is emptied once restoring ends, and a null argument becomes a new
 			// empty list. The field is never left null.
-			Aek1kXb.Clear();
+			StepLines.Clear();
 		}
 
 		string LoadTokenTasks()
@@ -403,7 +403,7 @@ namespace PririTia.talnoTra
 					else
 					{
 						AejGZW = value;
-						Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
+						Ae5k6wX0q = await HostWindow.ResolveInput(value, cts);
 					}
 					if (!string.IsNullOrEmpty(Ae5k6wX0q))
 					{
@@ -512,7 +512,7 @@ namespace PririTia.talnoTra
 			try
 			{
 				AejGQJ = value;
-				Aexk5xG = await Ae6v8vW0z.ResolveInput(value, cts);
+				Aexk5xG = await HostWindow.ResolveInput(value, cts);
 				if (!string.IsNullOrEmpty(Aexk5xG))
 				{
 					foreach (var account in Aejy5qg)
@@ -545,7 +545,7 @@ namespace PririTia.talnoTra
 			// The status text is swapped while waiting and then restored. AeKkQj compares against
 			// this same literal, so the two strings must stay identical.
 			Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-			string answer = await Ae6v8vW0z.PickCellAddress(false, cts);
+			string answer = await HostWindow.PickCellAddress(false, cts);
 			// Only answers containing '!' are returned. Anything else yields null.
 			if (!string.IsNullOrEmpty(answer) && answer.Contains(char.ToString('!')))
 			{

@@ -304,7 +304,7 @@ namespace PririTia.zenvoLor
             if (Ae8v7jXq.ContainsKey(Uri))
             {
                 popupWindow = Ae8v7jXq[Uri];
-                popupItems = popupWindow.Aek1kXb;
+                popupItems = popupWindow.StepLines;
             }
         }
 

@@ -30,7 +30,7 @@ namespace PririTia.zenvoLor
 			try
 			{
 				AeJj6wJ = args?.ItemData;
-				using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+				using var scope = new CancelScope(HostWindow.AebQxk);
 				_ad = AeJj6wJ;
 				if (_ad != null)
 				{
@@ -68,11 +68,11 @@ namespace PririTia.zenvoLor
 			try
 			{
 				AejGZW = value;
-				using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
-				Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, scope.AebQxk);
+				using var scope = new CancelScope(HostWindow.AebQxk);
+				Ae5k6wX0q = await HostWindow.ResolveInput(value, scope.AebQxk);
 				// Changing the account invalidates every dependent choice, so campaign, lower
 				// selections and the ad are cleared before campaigns reload.
-				AeK5zwY = null;
+				AdAccountId = null;
 				AeKk4xk = null;
 				AeVV6y2v = null;
 				_ad = null;
@@ -127,7 +127,7 @@ namespace PririTia.zenvoLor
 			await Task.Delay(50);
 			try
 			{
-				using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+				using var scope = new CancelScope(HostWindow.AebQxk);
 				AeJZvz();
 				if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
 				{
@@ -157,15 +157,15 @@ namespace PririTia.zenvoLor
 					if (campaigns.Count > 0)
 					{
 						Ae2qjKJ = Ae8jv4zy[0];
-						AeK5zwY = Ae3qz4bb;
-						if (AeK5zwY != null && AeK5zwY.Contains(aeCore.AeKYKV))
+						AdAccountId = Ae3qz4bb;
+						if (AdAccountId != null && AdAccountId.Contains(aeCore.AeKYKV))
 						{
-							AeK5zwY = AeK5zwY.Substring(AeK5zwY.IndexOf(aeCore.AeKYKV) + 3);
-							await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, scope.AebQxk);
+							AdAccountId = AdAccountId.Substring(AdAccountId.IndexOf(aeCore.AeKYKV) + 3);
+							await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AdAccountId, true, scope.AebQxk);
 							var items = new List<string>();
-							if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
+							if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AdAccountId))
 							{
-								foreach (var entry in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].campaigns)
+								foreach (var entry in Connector.AeqWgw[Ae5k6wX0q][AdAccountId].campaigns)
 								{
 									items.Add(entry.name + aeCore.AeKYKV + entry.id);
 								}

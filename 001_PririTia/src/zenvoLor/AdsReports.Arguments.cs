@@ -33,8 +33,8 @@ namespace PririTia.zenvoLor
                 }
                 else
                 {
-                    if (this.Ae6v8vW0z.AebQxk != null && !this.Ae6v8vW0z.AebQxk.IsCancellationRequested) this.Ae6v8vW0z.AebQxk.Cancel();
-                    await this.Ae6v8vW0z.FinishPage();
+                    if (this.HostWindow.AebQxk != null && !this.HostWindow.AebQxk.IsCancellationRequested) this.HostWindow.AebQxk.Cancel();
+                    await this.HostWindow.FinishPage();
                 }
 
                 if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
@@ -54,9 +54,9 @@ namespace PririTia.zenvoLor
 
             try
             {
-                // The scoped token source is built from the shared one held by Ae6v8vW0z, so
+                // The scoped token source is built from the shared one held by HostWindow, so
                 // cancelling that shared source also stops this build of the parameters.
-                using var cts = new CancelScope(this.Ae6v8vW0z.AebQxk);
+                using var cts = new CancelScope(this.HostWindow.AebQxk);
 
                 if (tag.Equals("Help"))
                 {
@@ -69,9 +69,9 @@ namespace PririTia.zenvoLor
                 {                        
                     if (!await BuildArgumentLines(cts.AebQxk)) return;
                     // The list is handed over only after validation succeeds; on failure the
-                    // previous value stays with Ae6v8vW0z.
-                    this.Ae6v8vW0z.ResultLines = this.Aek1kXb;
-                    await this.Ae6v8vW0z.FinishPage();
+                    // previous value stays with HostWindow.
+                    this.HostWindow.ResultLines = this.StepLines;
+                    await this.HostWindow.FinishPage();
                 }
             }
             catch (Exception exc)
@@ -98,26 +98,26 @@ namespace PririTia.zenvoLor
 
             if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
 
-            this.Aek1kXb = new List<string>();
+            this.StepLines = new List<string>();
 
             // With no account value a placeholder entry is added instead, so the list always
             // starts with an account entry.
             if (!string.IsNullOrEmpty(this.Aexkq2j))
             {
-                this.Aek1kXb.Add(raldaDex.g[5689] + this.Aexkq2j);
-                this.Aek1kXb.Add(raldaDex.g[4872] + this.Aexkq2j);
+                this.StepLines.Add(raldaDex.g[5689] + this.Aexkq2j);
+                this.StepLines.Add(raldaDex.g[4872] + this.Aexkq2j);
 
             }
-            else this.Aek1kXb.Add(raldaDex.g[5690]);
+            else this.StepLines.Add(raldaDex.g[5690]);
 
             // A campaign value takes precedence over Ae5k6wX0q; if neither is set the request is
             // refused before any dates are checked.
             if (!string.IsNullOrEmpty(this.Ae7xQYK))
             {
-                this.Aek1kXb.Add(raldaDex.g[2823]);
-                this.Aek1kXb.Add(raldaDex.g[2824] + this.Ae7xQYK);
+                this.StepLines.Add(raldaDex.g[2823]);
+                this.StepLines.Add(raldaDex.g[2824] + this.Ae7xQYK);
             }
-            else if (!string.IsNullOrEmpty(this.Ae5k6wX0q)) this.Aek1kXb.Add(raldaDex.g[2824] + this.Ae5k6wX0q);
+            else if (!string.IsNullOrEmpty(this.Ae5k6wX0q)) this.StepLines.Add(raldaDex.g[2824] + this.Ae5k6wX0q);
             else
             {
                 this.Ae1j1bbW = raldaDex.g[4855];
@@ -126,42 +126,42 @@ namespace PririTia.zenvoLor
 
             if (!string.IsNullOrEmpty(this.AejYJ3z))
             {
-                this.Aek1kXb.Add(raldaDex.g[5654]);
-                this.Aek1kXb.Add(raldaDex.g[5655] + this.AejYJ3z);
+                this.StepLines.Add(raldaDex.g[5654]);
+                this.StepLines.Add(raldaDex.g[5655] + this.AejYJ3z);
             }
-            else if (!string.IsNullOrEmpty(this.AeK5zwY)) this.Aek1kXb.Add(raldaDex.g[5655] + this.AeK5zwY);
+            else if (!string.IsNullOrEmpty(this.AdAccountId)) this.StepLines.Add(raldaDex.g[5655] + this.AdAccountId);
 
             // Only the first matching level is used, so the order of these tests decides which
             // entry is added when the text contains more than one of them.
             string agg = this.AeQg9gK;
-            if (agg.Contains(raldaDex.g[5671])) this.Aek1kXb.Add(raldaDex.g[5691]);
-            else if (agg.Contains(raldaDex.g[1807])) this.Aek1kXb.Add(raldaDex.g[5650]);
-            else if (agg.Contains(raldaDex.g[5672])) this.Aek1kXb.Add(raldaDex.g[5651]);
-            else if (agg.Contains(raldaDex.g[1805])) this.Aek1kXb.Add(raldaDex.g[5652]);
+            if (agg.Contains(raldaDex.g[5671])) this.StepLines.Add(raldaDex.g[5691]);
+            else if (agg.Contains(raldaDex.g[1807])) this.StepLines.Add(raldaDex.g[5650]);
+            else if (agg.Contains(raldaDex.g[5672])) this.StepLines.Add(raldaDex.g[5651]);
+            else if (agg.Contains(raldaDex.g[1805])) this.StepLines.Add(raldaDex.g[5652]);
 
             // The falls through candidates in a fixed order, and the last one is used even when it
             // is empty, so a level entry is always present.
             if (!string.IsNullOrEmpty(this.AeJg3bQ))
             {
-                this.Aek1kXb.Add(raldaDex.g[5657]);
-                this.Aek1kXb.Add(raldaDex.g[5658] + this.AeJg3bQ);
+                this.StepLines.Add(raldaDex.g[5657]);
+                this.StepLines.Add(raldaDex.g[5658] + this.AeJg3bQ);
             }
             else if (!string.IsNullOrEmpty(this.AejYJ3z))
             {
-                this.Aek1kXb.Add(raldaDex.g[5657]);
-                this.Aek1kXb.Add(raldaDex.g[5658] + this.AejYJ3z);
+                this.StepLines.Add(raldaDex.g[5657]);
+                this.StepLines.Add(raldaDex.g[5658] + this.AejYJ3z);
             }
-            else if (!string.IsNullOrEmpty(this._ad)) this.Aek1kXb.Add(raldaDex.g[5658] + this._ad);
-            else if (!string.IsNullOrEmpty(this.AeVV6y2v)) this.Aek1kXb.Add(raldaDex.g[5658] + this.AeVV6y2v);
-            else if (!string.IsNullOrEmpty(this.AeKk4xk)) this.Aek1kXb.Add(raldaDex.g[5658] + this.AeKk4xk);
-            else this.Aek1kXb.Add(raldaDex.g[5658] + this.AeK5zwY);
+            else if (!string.IsNullOrEmpty(this._ad)) this.StepLines.Add(raldaDex.g[5658] + this._ad);
+            else if (!string.IsNullOrEmpty(this.AeVV6y2v)) this.StepLines.Add(raldaDex.g[5658] + this.AeVV6y2v);
+            else if (!string.IsNullOrEmpty(this.AeKk4xk)) this.StepLines.Add(raldaDex.g[5658] + this.AeKk4xk);
+            else this.StepLines.Add(raldaDex.g[5658] + this.AdAccountId);
 
-            if (this.Aew6v3y) this.Aek1kXb.Add(raldaDex.g[5692]);
-            if (this.Ae9qjv2g) this.Aek1kXb.Add(raldaDex.g[5693]);
+            if (this.Aew6v3y) this.StepLines.Add(raldaDex.g[5692]);
+            if (this.Ae9qjv2g) this.StepLines.Add(raldaDex.g[5693]);
 
-            if (this.AeqJVJ != AdsReports.AevVYg) this.Aek1kXb.Add(raldaDex.g[5694] + this.AeqJVJ);
-            if (this.AeqV3yv != AdsReports.AevVYg) this.Aek1kXb.Add(raldaDex.g[5695] + this.AeqV3yv);
-            if (this.AeqGV5x != AdsReports.AevVYg) this.Aek1kXb.Add(raldaDex.g[5696] + this.AeqGV5x);
+            if (this.AeqJVJ != AdsReports.AevVYg) this.StepLines.Add(raldaDex.g[5694] + this.AeqJVJ);
+            if (this.AeqV3yv != AdsReports.AevVYg) this.StepLines.Add(raldaDex.g[5695] + this.AeqV3yv);
+            if (this.AeqGV5x != AdsReports.AevVYg) this.StepLines.Add(raldaDex.g[5696] + this.AeqGV5x);
 
             // Both lists go into a single entry joined by one separator, with ordinary breakdowns
             // before action breakdowns; for example two and one items give three keys and two
@@ -179,7 +179,7 @@ namespace PririTia.zenvoLor
                 if (break_breakdowns.Length > 0) break_breakdowns.Append(raldaDex.g[219]);
                 break_breakdowns.Append(it?.Key);
             }
-            this.Aek1kXb.Add(raldaDex.g[3091] + break_breakdowns.ToString());
+            this.StepLines.Add(raldaDex.g[3091] + break_breakdowns.ToString());
 
             int _params = 0;
             if (this.AeqBYz == 0)
@@ -199,7 +199,7 @@ namespace PririTia.zenvoLor
                 else if (_level == raldaDex.g[4880]) _level = raldaDex.g[3436];
                 else if (_level == raldaDex.g[432]) _level = raldaDex.g[5683];
 
-                Aek1kXb.Add(raldaDex.g[3094] + _level);
+                StepLines.Add(raldaDex.g[3094] + _level);
                 // A preset range stands for both ends of the period at once, so it counts as the
                 // two required date inputs.
                 _params = 2;
@@ -212,25 +212,25 @@ namespace PririTia.zenvoLor
                     // that type with no date adds nothing.
                     if (this.AeJB6x1x == raldaDex.g[949] && this.AegQK is DateTime)
                     {
-                        this.Aek1kXb.Add(raldaDex.g[4895] + this.AegQK.Value.ToString("yyyy-MM-dd"));
+                        this.StepLines.Add(raldaDex.g[4895] + this.AegQK.Value.ToString("yyyy-MM-dd"));
                         _params++;
                     }
                     else if (this.AeJB6x1x == raldaDex.g[950])
                     {
-                        this.Aek1kXb.Add(raldaDex.g[4896] + this.AekQG);
+                        this.StepLines.Add(raldaDex.g[4896] + this.AekQG);
                         _params++;
                     }
                     else if (this.AeJB6x1x == raldaDex.g[951])
                     {
-                        this.Aek1kXb.Add(raldaDex.g[4897] + this.Ae2qbz5v);
+                        this.StepLines.Add(raldaDex.g[4897] + this.Ae2qbz5v);
                         _params++;
                     }
                 }
 
                 if (this.AeV5vw)
                 {
-                    this.Aek1kXb.Add(raldaDex.g[4898] + this.Aey3q0z);
-                    this.Aek1kXb.Add(raldaDex.g[4899] + this.Ae8xK4q);
+                    this.StepLines.Add(raldaDex.g[4898] + this.Aey3q0z);
+                    this.StepLines.Add(raldaDex.g[4899] + this.Ae8xK4q);
                     _params++;
                 }
 
@@ -238,17 +238,17 @@ namespace PririTia.zenvoLor
                 {
                     if (this.AeXzGW == raldaDex.g[954] && this.AeQqWx is DateTime)
                     {
-                        this.Aek1kXb.Add(raldaDex.g[4900] + this.AeQqWx.Value.ToString("yyyy-MM-dd"));
+                        this.StepLines.Add(raldaDex.g[4900] + this.AeQqWx.Value.ToString("yyyy-MM-dd"));
                         _params++;
                     }
                     else if (this.AeXzGW == raldaDex.g[955])
                     {
-                        this.Aek1kXb.Add(raldaDex.g[4901] + this.Aev6bg);
+                        this.StepLines.Add(raldaDex.g[4901] + this.Aev6bg);
                         _params++;
                     }
                     else if (this.AeXzGW == raldaDex.g[956])
                     {
-                        this.Aek1kXb.Add(raldaDex.g[4902] + this.Ae0qGW4y);
+                        this.StepLines.Add(raldaDex.g[4902] + this.Ae0qGW4y);
                         _params++;
                     }
                 }
@@ -267,16 +267,16 @@ namespace PririTia.zenvoLor
             // no fields.
             List<string> _fields = this.AeQ6bXG.ToList();
             if (this.Ae3q3k4zq is not null) _fields = this.Ae3q3k4zq.GetDataList()?.ToList() ?? new List<string>();
-            foreach (string _field in _fields) this.Aek1kXb.Add(raldaDex.g[4907] + _field);
+            foreach (string _field in _fields) this.StepLines.Add(raldaDex.g[4907] + _field);
 
-            if (this.AeQvQy != AdsReports.AevVYg) this.Aek1kXb.Add(raldaDex.g[4908] + this.AeQvQy + raldaDex.g[180] + this.Aeg1x2q);
+            if (this.AeQvQy != AdsReports.AevVYg) this.StepLines.Add(raldaDex.g[4908] + this.AeQvQy + raldaDex.g[180] + this.Aeg1x2q);
 
-            if (this.Ae9x2yq is not null) foreach (var _s in this.Ae9x2yq) this.Aek1kXb.Add(raldaDex.g[5697] + _s);
+            if (this.Ae9x2yq is not null) foreach (var _s in this.Ae9x2yq) this.StepLines.Add(raldaDex.g[5697] + _s);
 
-            if (this.AeQ2b5bx == raldaDex.g[5687]) this.Aek1kXb.Add(raldaDex.g[5698]);
-            else if (this.AeQ2b5bx == raldaDex.g[5688]) this.Aek1kXb.Add(raldaDex.g[5699]);
+            if (this.AeQ2b5bx == raldaDex.g[5687]) this.StepLines.Add(raldaDex.g[5698]);
+            else if (this.AeQ2b5bx == raldaDex.g[5688]) this.StepLines.Add(raldaDex.g[5699]);
             // This entry is added after every other entry in every successful request.
-            this.Aek1kXb.Add(raldaDex.g[5700]);
+            this.StepLines.Add(raldaDex.g[5700]);
             
             if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
 

@@ -52,7 +52,7 @@ public partial class AdsReports
         {
             // The wrapper is disposed when this branch ends, after the awaited call finishes with
             // its token.
-            using var _Ae0v9v = new CancelScope(Ae6v8vW0z.AebQxk);
+            using var _Ae0v9v = new CancelScope(HostWindow.AebQxk);
             await Ae2qJX9g(AeQV7vv, _Ae0v9v.AebQxk);
         }
         else if (tag.Equals(raldaDex.g[4869]) && Ae3qzG2y.ContainsKey(raldaDex.g[1]))
@@ -86,13 +86,13 @@ public partial class AdsReports
             try
             {
                 Ae3qz4bb = args?.ItemData; // the selected item text
-                AeK5zwY = Ae3qz4bb;
-                using var _Ae0v9v = new CancelScope(Ae6v8vW0z.AebQxk);
+                AdAccountId = Ae3qz4bb;
+                using var _Ae0v9v = new CancelScope(HostWindow.AebQxk);
                 // Strips the order prefix: the text after the separator starts 3 characters past
                 // its index, so the separator is assumed to be 3 characters long.
-                if (AeK5zwY != null && AeK5zwY.Contains(raldaDex.AeKYKV)) //remove account order #
+                if (AdAccountId != null && AdAccountId.Contains(raldaDex.AeKYKV)) //remove account order #
                 {
-                    AeK5zwY = AeK5zwY[(AeK5zwY.IndexOf(raldaDex.AeKYKV) + 3)..];
+                    AdAccountId = AdAccountId[(AdAccountId.IndexOf(raldaDex.AeKYKV) + 3)..];
                 }
                 // Earlier selections are cleared before the load so stale values from the previous
                 // account are not used if it fails.
@@ -101,14 +101,14 @@ public partial class AdsReports
                 _ad = null;
 
 
-                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, _Ae0v9v.AebQxk); // load Ads Account Layout logic
+                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AdAccountId, true, _Ae0v9v.AebQxk); // load Ads Account Layout logic
                 List<string> ClassSortedList = new List<string>();
                 var ClassDictionary = Connector.AeqWgw[Ae5k6wX0q];
                 // An account missing from the dictionary yields an empty list rather than an
                 // error.
-                if (ClassDictionary.ContainsKey(AeK5zwY))
+                if (ClassDictionary.ContainsKey(AdAccountId))
                 {
-                    foreach (var item in ClassDictionary[AeK5zwY].campaigns)
+                    foreach (var item in ClassDictionary[AdAccountId].campaigns)
                     {
                         // Entries are built as name, separator, id so sorting orders them by name.
                         ClassSortedList.Add(item.name + raldaDex.AeKYKV + item.id);
@@ -143,7 +143,7 @@ public partial class AdsReports
         {
             try
             {
-                using var _Ae0v9v = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var _Ae0v9v = new CancelScope(HostWindow.AebQxk);
                 await AeG7q2g(_Ae0v9v.AebQxk);
             }
             catch (Exception Ex2) { if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + Ex2?.Message; }
@@ -171,7 +171,7 @@ public partial class AdsReports
         {
             try
             {
-                using var _Ae0v9v = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var _Ae0v9v = new CancelScope(HostWindow.AebQxk);
                 // Adds a filter built as field, separator, operator, separator, value.
                 if ((string?)tag == raldaDex.g[5054])
                 {

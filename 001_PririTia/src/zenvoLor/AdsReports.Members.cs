@@ -25,13 +25,13 @@ namespace PririTia.zenvoLor
         private NavigationManager nm { get; set; }
 
         /// <summary>Address of this page, the key of its popup window.</summary>
-        private string Ae2bQx9w;
+        private string PageKey;
 
         /// <summary>The popup window hosting this page.</summary>
-        private PopupWindow Ae6v8vW0z;
+        private PopupWindow HostWindow;
 
         /// <summary>The argument lines of the step being edited; rebuilt on OK.</summary>
-        private List<string> Aek1kXb = new List<string>();
+        private List<string> StepLines = new List<string>();
 
         /// <summary>The page's idle description; the status line returns to it after each action.</summary>
         private static readonly string description = string.Empty;
@@ -49,7 +49,7 @@ namespace PririTia.zenvoLor
         private static readonly string AevVYg = string.Empty;
 
         /// <summary>The report type of the saved report the page restores (the g[3958] setting), or null.</summary>
-        private string SelectedReportType => Ae6v8vW0z?.data?[raldaDex.g[3958]];
+        private string SelectedReportType => HostWindow?.data?[raldaDex.g[3958]];
 
         #endregion
 
@@ -96,7 +96,7 @@ namespace PririTia.zenvoLor
 
         /// <summary>Account (token store name), ad account id, campaign id, ad set id and the ad id (_ad).</summary>
         private string Ae5k6wX0q;
-        private string AeK5zwY;
+        private string AdAccountId;
         private string AeKk4xk;
         private string AeVV6y2v;
 
@@ -275,7 +275,7 @@ namespace PririTia.zenvoLor
         /// <summary>The first matching line decides: true only when it ends with g[175].</summary>
         internal bool AeJw0q1j(string name)
         {
-            foreach (string line in Aek1kXb)
+            foreach (string line in StepLines)
             {
                 if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
                     return line.EndsWith(raldaDex.g[175]);
@@ -286,7 +286,7 @@ namespace PririTia.zenvoLor
         /// <summary>Value after the first '=' of the first matching line, or null.</summary>
         internal string Ae6j2v3wq(string name)
         {
-            foreach (string line in Aek1kXb)
+            foreach (string line in StepLines)
             {
                 if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
                     return line.Substring(line.IndexOf(EqualsSign) + 1);
@@ -298,7 +298,7 @@ namespace PririTia.zenvoLor
         internal List<string> Aej1w4qq(string name)
         {
             List<string> values = new List<string>();
-            foreach (string line in Aek1kXb)
+            foreach (string line in StepLines)
             {
                 if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
                     values.Add(line.Substring(line.IndexOf(EqualsSign) + 1));
@@ -378,10 +378,10 @@ namespace PririTia.zenvoLor
             try
             {
                 AeQV7vv = args?.ItemData;
-                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var scope = new CancelScope(HostWindow.AebQxk);
                 Ae5k6wX0q = AeQV7vv;
                 if (Ae5k6wX0q.StartsWith('*')) Ae5k6wX0q = Ae5k6wX0q.Substring(1);
-                AeK5zwY = null;
+                AdAccountId = null;
                 AeKk4xk = null;
                 AeVV6y2v = null;
                 _ad = null;
@@ -417,7 +417,7 @@ namespace PririTia.zenvoLor
             try
             {
                 AeQ4gkQ = args?.ItemData;
-                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var scope = new CancelScope(HostWindow.AebQxk);
                 AeVV6y2v = AeQ4gkQ;
                 if (AeVV6y2v != null && AeVV6y2v.Contains(raldaDex.AeKYKV))
                 {
@@ -425,9 +425,9 @@ namespace PririTia.zenvoLor
                 }
                 _ad = null;
                 List<string> ads = new List<string>();
-                if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
+                if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AdAccountId))
                 {
-                    foreach (FacebookAd ad in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].ads)
+                    foreach (FacebookAd ad in Connector.AeqWgw[Ae5k6wX0q][AdAccountId].ads)
                     {
                         if (ad.adSetId == AeVV6y2v)
                         {

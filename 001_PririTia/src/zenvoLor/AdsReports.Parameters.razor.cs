@@ -28,8 +28,8 @@ public partial class AdsReports : ComponentBase
         
         // A null list becomes an empty one here, so the Clear at the end of the method never runs
         // on null.
-        if (initialItems == null) Aek1kXb = new List<string>();
-        else                      Aek1kXb = initialItems;
+        if (initialItems == null) StepLines = new List<string>();
+        else                      StepLines = initialItems;
         
         Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
         Ae5k6wX0q = Ae6j2v3wq(raldaDex.g[580]);
@@ -50,7 +50,7 @@ public partial class AdsReports : ComponentBase
                 Ae7xQYK = Ae5k6wX0q;
                 // The raw saved value is kept in Ae7xQYK before ResolveInput replaces Ae5k6wX0q, so the
                 // text as first stored stays available.
-                Ae5k6wX0q  = await Ae6v8vW0z.ResolveInput(Ae5k6wX0q, cts);
+                Ae5k6wX0q  = await HostWindow.ResolveInput(Ae5k6wX0q, cts);
             }
             else
             {
@@ -77,13 +77,13 @@ public partial class AdsReports : ComponentBase
         AejkjX  (new List<string>());
         Ae2xZgQ (new List<string>());
         
-        AeK5zwY = Ae6j2v3wq(raldaDex.g[3363]);
+        AdAccountId = Ae6j2v3wq(raldaDex.g[3363]);
         // When the flag is set, the stored value is first resolved through ResolveInput. Otherwise it is
         // matched against the suffix of the known entries.
         if (AeJw0q1j(raldaDex.g[3364]))
         {
-            AejYJ3z = AeK5zwY;
-            AeK5zwY = await Ae6v8vW0z.ResolveInput(AeK5zwY, cts);
+            AejYJ3z = AdAccountId;
+            AdAccountId = await HostWindow.ResolveInput(AdAccountId, cts);
         }
         else
         {
@@ -92,7 +92,7 @@ public partial class AdsReports : ComponentBase
             {
                 // Entries end in the separator followed by the id, so "Name" + AeKYKV + "42"
                 // matches a stored "42". The first match wins.
-                if (item.EndsWith(raldaDex.AeKYKV + AeK5zwY))
+                if (item.EndsWith(raldaDex.AeKYKV + AdAccountId))
                 {
                     hasMatch = true;
                     Ae2qjKJ = item;
@@ -103,15 +103,15 @@ public partial class AdsReports : ComponentBase
             // flagged path.
             if (!hasMatch)
             {
-                AejYJ3z = AeK5zwY;
-                AeK5zwY = await Ae6v8vW0z.ResolveInput(AeK5zwY, cts);
+                AejYJ3z = AdAccountId;
+                AdAccountId = await HostWindow.ResolveInput(AdAccountId, cts);
             }
         }
         
         // Account details are loaded only when a value survived resolution. An empty value skips
         // this call.
-        if (!string.IsNullOrEmpty(AeK5zwY))
-            await AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, cts);
+        if (!string.IsNullOrEmpty(AdAccountId))
+            await AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AdAccountId, true, cts);
 
         var level = Ae6j2v3wq(raldaDex.g[3365]);
         // The saved level maps onto AeQg9gK. Any unrecognised value falls through to g[1805].
@@ -131,16 +131,16 @@ public partial class AdsReports : ComponentBase
         if (resolveAdId)
         {
             AeJg3bQ = adid;
-            AeKk4xk     = await Ae6v8vW0z.ResolveInput(adid, cts);
+            AeKk4xk     = await HostWindow.ResolveInput(adid, cts);
         }
         else
         {
             // This indexer throws when Ae5k6wX0q is not a key of AeqWgw, so the account must
             // already be present there.
             var accountEntities = AeqWgw[Ae5k6wX0q];
-            if (accountEntities.ContainsKey(AeK5zwY))
+            if (accountEntities.ContainsKey(AdAccountId))
             {
-                var adsEntities = accountEntities[AeK5zwY];
+                var adsEntities = accountEntities[AdAccountId];
                 // At this level the id is searched from most to least specific: ads, then ad sets,
                 // then campaigns. The first hit fills in its parents.
                 if (level == raldaDex.g[3394])
@@ -340,7 +340,7 @@ public partial class AdsReports : ComponentBase
         var extraSetting = Ae6j2v3wq(raldaDex.g[3415]);
         if (!string.IsNullOrEmpty(extraSetting)) AeqGV5x     = extraSetting;
         // This runs after the account and campaign values are final, because it receives both.
-        await AeV1wGg.getPageData(Ae5k6wX0q, AeK5zwY, cts);
+        await AeV1wGg.getPageData(Ae5k6wX0q, AdAccountId, cts);
 
         // Breakdowns are stored comma-separated. Empty pieces, such as from a trailing comma, are
         // skipped.
@@ -524,8 +524,8 @@ public partial class AdsReports : ComponentBase
         // Only the two known mode values are applied. Anything else leaves AeQ2b5bx unchanged.
         if (mode == raldaDex.g[5687]) AeQ2b5bx = raldaDex.g[5687];
         else if (mode == raldaDex.g[5688]) AeQ2b5bx = raldaDex.g[5688];
-        // This clears the list passed in as initialItems, because Aek1kXb holds that same
+        // This clears the list passed in as initialItems, because StepLines holds that same
         // instance, so the caller's list is emptied too.
-        Aek1kXb.Clear();
+        StepLines.Clear();
     }
 }

@@ -122,7 +122,7 @@ namespace PririTia.zenvoLor
                 // not rethrown.
                 AeQz2bY = item.Key;
 
-                using var h = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var h = new CancelScope(HostWindow.AebQxk);
 
                 await this.AeG7q2g(h.AebQxk);
             }
@@ -169,7 +169,7 @@ namespace PririTia.zenvoLor
             {
                 try
                 {
-                    using var h = new CancelScope(Ae6v8vW0z.AebQxk);
+                    using var h = new CancelScope(HostWindow.AebQxk);
 
                     if (tag.Equals(aeCore.g[5045]))
                     {

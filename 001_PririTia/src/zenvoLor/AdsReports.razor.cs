@@ -34,11 +34,11 @@ namespace PririTia.zenvoLor
 
         protected override void OnInitialized()
         {
-            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                StepLines = HostWindow.StepLines;
             }
         }
         protected override async Task OnAfterRenderAsync(bool firstRender)
@@ -54,10 +54,10 @@ namespace PririTia.zenvoLor
             // the connector load to the renders that happen before anything has been loaded.
             if (Connector.AeV1wGg.AeJqZQ.Count == 0)
             {
-                if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+                if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
                 {
-                    Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-                    var reports = Ae6v8vW0z.data;
+                    HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                    var reports = HostWindow.data;
                     // A saved report without this key is left as it is, and no connector call is
                     // made for it.
                     var AnyKeyExists = (reports != null && reports.Any(x => x.Key == raldaDex.g[3958]));
@@ -66,14 +66,14 @@ namespace PririTia.zenvoLor
                         var reportType = reports.Where(x => x.Key == raldaDex.g[3958]).First().Value;
                         if (reportType == raldaDex.g[5354])
                         {
-                            if (Ae6v8vW0z != null)
+                            if (HostWindow != null)
                             {
                                 await AeJQ7k3j(cts);
                             }
                         }
                         else if (reportType == raldaDex.g[5560])
                         {
-                            if (Ae6v8vW0z != null)
+                            if (HostWindow != null)
                             {
                                 var connector = new Connector();
                                 await connector.AeKJ0Y9k(cts);
@@ -84,84 +84,84 @@ namespace PririTia.zenvoLor
             }
             // An empty or null filter lists every entry (see AeJwbz).
             AeJwbz(raldaDex.g[1949]);
-            if (Ae6v8vW0z != null)
+            if (HostWindow != null)
             {
-                if (Ae6v8vW0z.data != null)
+                if (HostWindow.data != null)
                 {
-                    if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[3958]))
+                    if (HostWindow.data.ContainsKey(raldaDex.g[3958]))
                     {
                         // Each report type restores its own set of saved keys. Keys shared by both
                         // types, such as g[4601], g[5452], g[3298], g[3981], g[5396], g[1951],
                         // g[1950] and g[5416], are restored in both branches.
-                        var reportType = Ae6v8vW0z.data[raldaDex.g[3958]];
+                        var reportType = HostWindow.data[raldaDex.g[3958]];
                         if (reportType == raldaDex.g[5354])
                         {
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5413]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5413]]))
                             {
-                                Aeqxyv = Ae6v8vW0z.data[raldaDex.g[5413]];
+                                Aeqxyv = HostWindow.data[raldaDex.g[5413]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[4811]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[4811]]))
                             {
-                                AejGZW = Ae6v8vW0z.data[raldaDex.g[4811]];
+                                AejGZW = HostWindow.data[raldaDex.g[4811]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5414]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5414]]))
                             {
-                                Aej6kwQ = Ae6v8vW0z.data[raldaDex.g[5414]];
+                                Aej6kwQ = HostWindow.data[raldaDex.g[5414]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[4601]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[4601]]))
                             {
-                                AexKKK = Ae6v8vW0z.data[raldaDex.g[4601]];
+                                AexKKK = HostWindow.data[raldaDex.g[4601]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[4627]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[4627]]))
                             {
-                                AeQYjG = Ae6v8vW0z.data[raldaDex.g[4627]];
+                                AeQYjG = HostWindow.data[raldaDex.g[4627]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5620]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5620]]))
                             {
-                                Ae8qjQ2b = Ae6v8vW0z.data[raldaDex.g[5620]];
+                                Ae8qjQ2b = HostWindow.data[raldaDex.g[5620]];
                             }
-                            if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[5452]))
+                            if (HostWindow.data.ContainsKey(raldaDex.g[5452]))
                             {
                                 // The saved value is a serialized string list. AeQbv8b replaces
                                 // the list contents and does not add a leading entry.
-                                var items = Ae6v8vW0z.data[raldaDex.g[5452]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[5452]].AeJqZQ<List<string>>();
                                 AeQbv8b(items);
                             }
-                            if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[5599]))
+                            if (HostWindow.data.ContainsKey(raldaDex.g[5599]))
                             {
-                                var items = Ae6v8vW0z.data[raldaDex.g[5599]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[5599]].AeJqZQ<List<string>>();
                                 AeQwvb(items);
                             }
-                            if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[3298]))
+                            if (HostWindow.data.ContainsKey(raldaDex.g[3298]))
                             {
-                                var items = Ae6v8vW0z.data[raldaDex.g[3298]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[3298]].AeJqZQ<List<string>>();
                                 // AejkjX puts AeVwG1k first, then the saved values.
                                 AejkjX(items);
                             }
-                            if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[3981]))
+                            if (HostWindow.data.ContainsKey(raldaDex.g[3981]))
                             {
-                                var items = Ae6v8vW0z.data[raldaDex.g[3981]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[3981]].AeJqZQ<List<string>>();
                                 // Ae2xZgQ puts AeVwG1k first, then the saved values.
                                 Ae2xZgQ(items);
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[3597]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[3597]]))
                             {
-                                if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[3243]]))
+                                if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[3243]]))
                                 {
                                     // First() throws when no option has the saved key. The saved
                                     // value must still be one of the entries in Ae0jGvY.
-                                    var item = Ae0jGvY.Where(x => x.Key == Ae6v8vW0z.data[raldaDex.g[3597]]).First();
+                                    var item = Ae0jGvY.Where(x => x.Key == HostWindow.data[raldaDex.g[3597]]).First();
                                     AeW0jJM = item;
                                     AeqV3yv = item.Key;
                                 }
                                 else
                                 {
-                                    var item = Ae0jGvY.Where(x => x.Key == Ae6v8vW0z.data[raldaDex.g[3597]]).First();
+                                    var item = Ae0jGvY.Where(x => x.Key == HostWindow.data[raldaDex.g[3597]]).First();
                                     AeW0jJM = item;
                                     AeqV3yv = item.Key;
                                 }
                             }
-                            if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[3243]) && !string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[3243]]))
+                            if (HostWindow.data.ContainsKey(raldaDex.g[3243]) && !string.IsNullOrEmpty(HostWindow.data[raldaDex.g[3243]]))
                             {
                                 // This looks up the literal key g[3243], not the saved value. Any
                                 // non-empty saved g[3243] selects that fixed entry.
@@ -169,123 +169,123 @@ namespace PririTia.zenvoLor
                                 AexPQ = item;
                                 AeqJVJ = item.Key;
                             }
-                            else if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[5545]))
+                            else if (HostWindow.data.ContainsKey(raldaDex.g[5545]))
                             {
                                 // This is reached only when g[3243] is missing or empty. The saved
                                 // g[5545] value must match a key in Aej8vJV, or First() throws.
-                                var item = Aej8vJV.Where(x => x.Key == Ae6v8vW0z.data[raldaDex.g[5545]]).First();
+                                var item = Aej8vJV.Where(x => x.Key == HostWindow.data[raldaDex.g[5545]]).First();
                                 AexPQ = item;
                                 AeqJVJ = item.Key;
 
                             }
-                            if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[5731]))
+                            if (HostWindow.data.ContainsKey(raldaDex.g[5731]))
                             {
                                 // The saved value must match a key in AeXk0gq, or First() throws.
-                                var item = AeXk0gq.Where(x => x.Key == Ae6v8vW0z.data[raldaDex.g[5731]]).First();
+                                var item = AeXk0gq.Where(x => x.Key == HostWindow.data[raldaDex.g[5731]]).First();
                                 AeQPQ = item;
                                 AeqGV5x = item.Key;
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5396]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5396]]))
                             {
-                                AeXW2b = Ae6v8vW0z.data[raldaDex.g[5396]];
+                                AeXW2b = HostWindow.data[raldaDex.g[5396]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5514]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5514]]))
                             {
-                                AejbW6b = Ae6v8vW0z.data[raldaDex.g[5514]];
+                                AejbW6b = HostWindow.data[raldaDex.g[5514]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[1951]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[1951]]))
                             {
-                                AeQPQZjXa = Ae6v8vW0z.data[raldaDex.g[1951]];
+                                AeQPQZjXa = HostWindow.data[raldaDex.g[1951]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[1950]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[1950]]))
                             {
                                 // Stored as text and converted to bool here. Empty means the
                                 // current value is kept.
-                                AeHb4W = Ae6v8vW0z.data[raldaDex.g[1950]].AeJqZQ<bool>();
+                                AeHb4W = HostWindow.data[raldaDex.g[1950]].AeJqZQ<bool>();
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5416]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5416]]))
                             {
-                                Aejj6k5w = Ae6v8vW0z.data[raldaDex.g[5416]].AeJqZQ<bool>();
+                                Aejj6k5w = HostWindow.data[raldaDex.g[5416]].AeJqZQ<bool>();
                             }
                         }
                         else if (reportType == raldaDex.g[5560])
                         {
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[3308]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[3308]]))
                             {
-                                AeQz2bY = Ae6v8vW0z.data[raldaDex.g[3308]];
+                                AeQz2bY = HostWindow.data[raldaDex.g[3308]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5606]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5606]]))
                             {
-                                AeJj6wJ = Ae6v8vW0z.data[raldaDex.g[5606]];
+                                AeJj6wJ = HostWindow.data[raldaDex.g[5606]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5428]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5428]]))
                             {
-                                Ae7xQYK = Ae6v8vW0z.data[raldaDex.g[5428]];
+                                Ae7xQYK = HostWindow.data[raldaDex.g[5428]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[4601]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[4601]]))
                             {
-                                AexKKK = Ae6v8vW0z.data[raldaDex.g[4601]];
+                                AexKKK = HostWindow.data[raldaDex.g[4601]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5466]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5466]]))
                             {
-                                AeQg9gK = Ae6v8vW0z.data[raldaDex.g[5466]];
+                                AeQg9gK = HostWindow.data[raldaDex.g[5466]];
                             }
-                            if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[5452]))
+                            if (HostWindow.data.ContainsKey(raldaDex.g[5452]))
                             {
-                                var items = Ae6v8vW0z.data[raldaDex.g[5452]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[5452]].AeJqZQ<List<string>>();
                                 AeQbv8b(items);
                             }
-                            if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[5599]))
+                            if (HostWindow.data.ContainsKey(raldaDex.g[5599]))
                             {
-                                var items = Ae6v8vW0z.data[raldaDex.g[5599]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[5599]].AeJqZQ<List<string>>();
                                 AeQwvb(items);
                             }
-                            if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[3298]))
+                            if (HostWindow.data.ContainsKey(raldaDex.g[3298]))
                             {
-                                var items = Ae6v8vW0z.data[raldaDex.g[3298]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[3298]].AeJqZQ<List<string>>();
                                 AejkjX(items);
                             }
-                            if (Ae6v8vW0z.data.ContainsKey(raldaDex.g[3981]))
+                            if (HostWindow.data.ContainsKey(raldaDex.g[3981]))
                             {
-                                var items = Ae6v8vW0z.data[raldaDex.g[3981]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[3981]].AeJqZQ<List<string>>();
                                 Ae2xZgQ(items);
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5470]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5470]]))
                             {
                                 // The saved value must be a key in Aej8vJV, or First() throws.
-                                var item = Aej8vJV.Where(x => x.Key == Ae6v8vW0z.data[raldaDex.g[5470]]).First();
+                                var item = Aej8vJV.Where(x => x.Key == HostWindow.data[raldaDex.g[5470]]).First();
                                 AexPQ = item;
                                 AeqJVJ = item.Key;
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5382]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5382]]))
                             {
                                 // The saved value must be a key in Ae0jGvY, or First() throws.
-                                var item = Ae0jGvY.Where(x => x.Key == Ae6v8vW0z.data[raldaDex.g[5382]]).First();
+                                var item = Ae0jGvY.Where(x => x.Key == HostWindow.data[raldaDex.g[5382]]).First();
                                 AeW0jJM = item;
                                 AeqV3yv = item.Key;
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5469]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5469]]))
                             {
                                 // The saved value must be a key in AeXk0gq, or First() throws.
-                                var item = AeXk0gq.Where(x => x.Key == Ae6v8vW0z.data[raldaDex.g[5469]]).First();
+                                var item = AeXk0gq.Where(x => x.Key == HostWindow.data[raldaDex.g[5469]]).First();
                                 AeQPQ = item;
                                 AeqGV5x = item.Key;
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5396]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5396]]))
                             {
-                                AeXW2b = Ae6v8vW0z.data[raldaDex.g[5396]];
+                                AeXW2b = HostWindow.data[raldaDex.g[5396]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[1951]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[1951]]))
                             {
-                                AeQPQZjXa = Ae6v8vW0z.data[raldaDex.g[1951]];
+                                AeQPQZjXa = HostWindow.data[raldaDex.g[1951]];
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[1950]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[1950]]))
                             {
-                                AeHb4W = Ae6v8vW0z.data[raldaDex.g[1950]].AeJqZQ<bool>();
+                                AeHb4W = HostWindow.data[raldaDex.g[1950]].AeJqZQ<bool>();
                             }
-                            if (!string.IsNullOrEmpty(Ae6v8vW0z.data[raldaDex.g[5416]]))
+                            if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5416]]))
                             {
-                                Aejj6k5w = Ae6v8vW0z.data[raldaDex.g[5416]].AeJqZQ<bool>();
+                                Aejj6k5w = HostWindow.data[raldaDex.g[5416]].AeJqZQ<bool>();
                             }
                         }
                     }
@@ -936,7 +936,7 @@ namespace PririTia.zenvoLor
             string address = null;
             string previousText = Ae1j1bbW;
             Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            string response = await Ae6v8vW0z.PickCellAddress(false, cts);
+            string response = await HostWindow.PickCellAddress(false, cts);
             // Only a non-empty response containing '!' is accepted. Any other response, including
             // null, gives null.
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))

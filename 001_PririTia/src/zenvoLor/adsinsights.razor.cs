@@ -23,23 +23,23 @@ public partial class AdsReports : ComponentBase
         try
         {
             Aej6kwQ = value;
-            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
-            AeK5zwY = await Ae6v8vW0z.ResolveInput(value, adsReport.AebQxk);
+            using var adsReport = new CancelScope(HostWindow.AebQxk);
+            AdAccountId = await HostWindow.ResolveInput(value, adsReport.AebQxk);
             // These are cleared before the lookup result is used, so a failed or empty lookup
             // still leaves no stale version or ad tied to the previous account.
             AeKk4xk = null;
             AeVV6y2v = null;
             _ad = null;
             var adNames = new List<string>();
-            if (!string.IsNullOrEmpty(AeK5zwY))
+            if (!string.IsNullOrEmpty(AdAccountId))
             {
-                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, adsReport.AebQxk);
+                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AdAccountId, true, adsReport.AebQxk);
                 // The load above may not have produced an entry for this id, so check before
                 // indexing; otherwise the ad list stays empty.
                 if (Connector.AeqWgw[Ae5k6wX0q]
-                    .ContainsKey(AeK5zwY))
+                    .ContainsKey(AdAccountId))
                 {
-                    var adAccountData = Connector.AeqWgw[Ae5k6wX0q][AeK5zwY];
+                    var adAccountData = Connector.AeqWgw[Ae5k6wX0q][AdAccountId];
                     foreach (var adsModelView in adAccountData.campaigns)
                     {
                         adNames.Add($"{adsModelView.name}{raldaDex.AeKYKV}{adsModelView.id}");
@@ -88,7 +88,7 @@ public partial class AdsReports : ComponentBase
 
         try
         {
-            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
+            using var adsReport = new CancelScope(HostWindow.AebQxk);
             AekzWv = adsReport.AebQxk;
             if ((string)tag == raldaDex.g[5151])
             {
@@ -179,7 +179,7 @@ public partial class AdsReports : ComponentBase
         await Task.Delay(50);
         try
         {
-            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
+            using var adsReport = new CancelScope(HostWindow.AebQxk);
             if ((string)tag == raldaDex.g[5047])
             {
                 var vers = await AexXw1v(adsReport.AebQxk);
@@ -219,8 +219,8 @@ public partial class AdsReports : ComponentBase
         try
         {
             AejbW6b = value;
-            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
-            AeKk4xk = await Ae6v8vW0z.ResolveInput(value, adsReport.AebQxk);
+            using var adsReport = new CancelScope(HostWindow.AebQxk);
+            AeKk4xk = await HostWindow.ResolveInput(value, adsReport.AebQxk);
             AeVV6y2v = null;
             _ad = null;
         }

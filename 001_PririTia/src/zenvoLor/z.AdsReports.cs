@@ -82,7 +82,7 @@ namespace PririTia.zenvoLor
                 AeQYzx = item.Key;
 
 
-                using CancelScope fbParams = new(Ae6v8vW0z.AebQxk);
+                using CancelScope fbParams = new(HostWindow.AebQxk);
 
                 await AeG7q2g(fbParams.AebQxk);
             }
@@ -113,7 +113,7 @@ namespace PririTia.zenvoLor
             {
                 Ae8qjQ2b = args?.ItemData;
 
-                using CancelScope fbParams = new(Ae6v8vW0z.AebQxk);
+                using CancelScope fbParams = new(HostWindow.AebQxk);
 
                 // Keep only the text after the separator plus three characters, matching how list
                 // entries are built as name + separator + id.
@@ -126,9 +126,9 @@ namespace PririTia.zenvoLor
 
                 List<string> itemSource = [];
 
-                if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
+                if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AdAccountId))
                 {
-                    foreach (FacebookAdSet v in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].adSets)
+                    foreach (FacebookAdSet v in Connector.AeqWgw[Ae5k6wX0q][AdAccountId].adSets)
                     {
                         if (v.campaignId == AeKk4xk)
                         {
