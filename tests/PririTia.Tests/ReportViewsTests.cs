@@ -110,7 +110,7 @@ namespace PririTia.Tests
                 else typeof(Pages.PageInsights).GetField(name, Flags).SetValue(page, value);
             }
             Set("IsBusy", false);
-            Set("Ae5k6wX0q", "Shop");
+            Set("AccountName", "Shop");
             Set("Aevw1g1w", "1234");
             Set("AeqBYz", 1);
             Set("AegQK", (DateTime?)new DateTime(2026, 1, 5));

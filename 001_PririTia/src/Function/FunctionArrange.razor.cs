@@ -23,7 +23,7 @@ namespace PririTia.Function
     /// <summary>
     /// Routable Blazor component that edits one arrange step. It builds its markup by hand.
     /// Settings come in as command lines from the popup registered for this page, and go back
-    /// through popup.ResultLines when OK succeeds. Ae1j1bbW is the header status and also carries
+    /// through popup.ResultLines when OK succeeds. StatusText is the header status and also carries
     /// validation and exception messages.
     /// </summary>
     [Route("/function/functionarrange")]
@@ -42,7 +42,7 @@ namespace PririTia.Function
         private static string description = "Change the order of the columns in the current table";
 
         // Table Properties
-        public string Ae1j1bbW { get; set; } = description;
+        public string StatusText { get; set; } = description;
         public ObservableCollection<string> Ae3w1bv { get; set; } = new ObservableCollection<string>();
         public ObservableCollection<string> AeqKkk { get; set; } = new ObservableCollection<string>();
         private bool optionFlag;
@@ -121,7 +121,7 @@ namespace PririTia.Function
             builder.AddMarkupContent(4, "<div style=\"align-self:center;\"><b>Arrange</b></div>");
             builder.OpenElement(5, "div");
             builder.AddAttribute(6, "style", "align-self:center; " + AeKkQj);
-            builder.AddContent(7, Ae1j1bbW);
+            builder.AddContent(7, StatusText);
             builder.CloseElement();
             builder.CloseElement();
 
@@ -605,9 +605,9 @@ namespace PririTia.Function
             {
                 // Loading errors leave the dialog open with the message in the status, and IsBusy
                 // is still cleared below.
-                if (Ae1j1bbW is not null)
+                if (StatusText is not null)
                 {
-                    Ae1j1bbW = "!Exception " + e?.Message;
+                    StatusText = "!Exception " + e?.Message;
                 }
             }
 
@@ -950,13 +950,13 @@ namespace PririTia.Function
         /// <summary>
         /// Rebuilds commands for the tab that is showing. It returns false when a required insert
         /// field is empty or the tab index is unknown; commands is then left as it was and the
-        /// message is in Ae1j1bbW. Otherwise every set starts with a FUNCTION line and ends with
+        /// message is in StatusText. Otherwise every set starts with a FUNCTION line and ends with
         /// raldaDex.g[1251].
         /// </summary>
         private async Task<bool> BuildCommandsAsync()
         {
             // Reset first so a message from an earlier failed OK does not linger.
-            Ae1j1bbW = description;
+            StatusText = description;
 
             List<string> lines = new List<string>();
             if (SelectedTab == 0)
@@ -1047,7 +1047,7 @@ namespace PririTia.Function
                 // its own message.
                 if (String.IsNullOrEmpty(AeqzV8y))
                 {
-                    Ae1j1bbW = raldaDex.g[6404];
+                    StatusText = raldaDex.g[6404];
                     return false;
                 }
 
@@ -1060,7 +1060,7 @@ namespace PririTia.Function
                 {
                     if (string.IsNullOrEmpty(Ae8q7w6wY))
                     {
-                        Ae1j1bbW = raldaDex.g[6406];
+                        StatusText = raldaDex.g[6406];
                         return false;
                     }
 
@@ -1088,7 +1088,7 @@ namespace PririTia.Function
 
                 if (string.IsNullOrEmpty(AeQ6xq1g))
                 {
-                    Ae1j1bbW = raldaDex.g[6411];
+                    StatusText = raldaDex.g[6411];
                     return false;
                 }
                 if (AeyV9g == true)
@@ -1202,7 +1202,7 @@ namespace PririTia.Function
 
             if (IsBusy) { return; }
 
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             // Redraws with the spinner and yields 50 ms so the spinner can appear before the
             // action starts.
@@ -1284,9 +1284,9 @@ namespace PririTia.Function
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW is not null)
+                    if (StatusText is not null)
                     {
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+                        StatusText = "!Exception " + ex?.Message;
                     }
                 }
             }
@@ -1315,14 +1315,14 @@ namespace PririTia.Function
 
             string? cell = null;
 
-            var savedStatus = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            var savedStatus = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             var reference = await popup!.PickCellAddress(false, cts);
             if (String.IsNullOrEmpty(reference) == false && reference.Contains("!"))
             {
                 cell = reference;
             }
-            Ae1j1bbW = savedStatus;
+            StatusText = savedStatus;
 
             return cell;
         }
@@ -1656,11 +1656,11 @@ namespace PririTia.Function
         {
             get
             {
-                if (Ae1j1bbW == description)
+                if (StatusText == description)
                 {
                     return raldaDex.g[4806];
                 }
-                else if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...")
+                else if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...")
                 {
                     return raldaDex.g[4807];
                 }

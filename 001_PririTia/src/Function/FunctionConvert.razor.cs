@@ -34,7 +34,7 @@ namespace PririTia.Function
         private string Notes { get; set; }
 
         private static string description = "Change text, number or date columns into defined text, number or date equivalents";
-        public string Ae1j1bbW { get; set; } = description;
+        public string StatusText { get; set; } = description;
         string pageKey;
 
         PopupWindow popup;
@@ -111,7 +111,7 @@ namespace PririTia.Function
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW is not null) Ae1j1bbW = "!Exception " + ex?.Message;
+                    if (StatusText is not null) StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally
@@ -295,7 +295,7 @@ namespace PririTia.Function
 
             // Busy start
             if (IsBusy) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             // The short delay after the re-render gives the spinner time to appear before the work
             // starts.
@@ -332,7 +332,7 @@ namespace PririTia.Function
 
                         if (AeKW9x == null)
                         {
-                            Ae1j1bbW = raldaDex.g[6570];
+                            StatusText = raldaDex.g[6570];
                             return;
                         }
 
@@ -383,7 +383,7 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW is not null) Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText is not null) StatusText = "!Exception " + ex?.Message;
             }
             finally
             {
@@ -718,8 +718,8 @@ namespace PririTia.Function
         {
             get
             {
-                if (Ae1j1bbW == description) return raldaDex.g[4806];
-                else if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...") return raldaDex.g[4807];
+                if (StatusText == description) return raldaDex.g[4806];
+                else if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...") return raldaDex.g[4807];
                 return raldaDex.g[4808];
             }
         }

@@ -47,7 +47,7 @@ namespace PririTia.Function
 
         bool busyIndicator = true;
         List<string> arguments = new List<string>();
-        public string Ae1j1bbW { get; set; } = description;
+        public string StatusText { get; set; } = description;
 
         public event PropertyChangedEventHandler? PropertyChanged;
 
@@ -74,7 +74,7 @@ namespace PririTia.Function
             builder.AddMarkupContent(4, "<div style=\"align-self:center;\"><b>Web Request</b></div>");
             builder.OpenElement(5, "div");
             builder.AddAttribute(6, "style", "align-self:center; " + AeKkQj);
-            builder.AddContent(7, Ae1j1bbW);
+            builder.AddContent(7, StatusText);
             builder.CloseElement();
             builder.CloseElement();
 
@@ -274,8 +274,8 @@ namespace PririTia.Function
                 catch (Exception ex)
                 {
                     // assume we are starting and nothing is set
-                    if (Ae1j1bbW != null)
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+                    if (StatusText != null)
+                        StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally
@@ -380,7 +380,7 @@ namespace PririTia.Function
             }
             if (IsBusy) return;
             // update the message just in case
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             // This yields briefly so the queued render with the spinner can run before the work
@@ -426,8 +426,8 @@ namespace PririTia.Function
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW != null)
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+                    if (StatusText != null)
+                        StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally
@@ -450,12 +450,12 @@ namespace PririTia.Function
             // The status text is saved and restored around the wait. AeKkQj chooses its style by
             // comparing against this exact literal, so both copies of the waiting text must stay
             // identical.
-            string saveBusy = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            string saveBusy = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             string temp = await mainWindow.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(temp) && temp.Contains('!'))
                 cellref = temp;
-            Ae1j1bbW = saveBusy;
+            StatusText = saveBusy;
             return cellref;
         }
 
@@ -465,9 +465,9 @@ namespace PririTia.Function
             {
                 // Style selection compares against exact message strings. Any other message, such
                 // as an exception text, gets the third style.
-                if (Ae1j1bbW == description)
+                if (StatusText == description)
                     return raldaDex.g[4806];
-                else if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...")
+                else if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...")
                     return raldaDex.g[4807];
                 else
                     return raldaDex.g[4808];
@@ -609,7 +609,7 @@ namespace PririTia.Function
         {
             // Resetting the status here means a successful build leaves the default text rather
             // than an earlier error.
-            Ae1j1bbW = description;
+            StatusText = description;
             List<string> l_list = new List<string>();
             // Notes is written twice: once inside the function line, and once as its own entry
             // that LoadArguments reads back. A null Notes concatenates as empty.
@@ -621,7 +621,7 @@ namespace PririTia.Function
             // local list is dropped and arguments keeps its previous value.
             if (string.IsNullOrEmpty(Aex2yxb))
             {
-                Ae1j1bbW = raldaDex.g[7011];
+                StatusText = raldaDex.g[7011];
                 return false;
             }
             l_list.Add(raldaDex.g[5078] + Aex2yxb);

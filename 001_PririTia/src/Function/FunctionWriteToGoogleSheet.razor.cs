@@ -63,9 +63,9 @@ namespace PririTia.Function
             {
                 // The header style is chosen by comparing the status text with the default
                 // description and with the waiting text set by the reference pickers.
-                if (Ae1j1bbW == description)
+                if (StatusText == description)
                     return raldaDex.g[4806];
-                if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...")
+                if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...")
                     return raldaDex.g[4807];
                 return raldaDex.g[4808];
             }
@@ -101,7 +101,7 @@ namespace PririTia.Function
 
         internal Dictionary<string, string> Aev6zw { get; set; } = new Dictionary<string, string>();
 
-        public string Ae1j1bbW { get; set; } = description;
+        public string StatusText { get; set; } = description;
 
         private ObservableCollection<string> Accounts { get; set; } = new ObservableCollection<string>();
 
@@ -126,7 +126,7 @@ namespace PririTia.Function
             builder.AddMarkupContent(4, "<div style=\"align-self:center;\"><b>Write To Google Sheets</b></div>\r\n        ");
             builder.OpenElement(5, "div");
             builder.AddAttribute(6, "style", "align-self:center; " + AeKkQj);
-            builder.AddContent(7, Ae1j1bbW);
+            builder.AddContent(7, StatusText);
             builder.CloseElement();
             builder.CloseElement();
             builder.AddMarkupContent(8, "\r\n\r\n    \r\n    ");
@@ -582,8 +582,8 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex?.Message;
             }
             finally
             {
@@ -685,8 +685,8 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex?.Message;
             }
         }
 
@@ -720,12 +720,12 @@ namespace PririTia.Function
                     // explains the problem and false is returned, so the dialog stays open.
                     if (string.IsNullOrEmpty(Aeq1xqz))
                     {
-                        Ae1j1bbW = raldaDex.g[6776];
+                        StatusText = raldaDex.g[6776];
                         return false;
                     }
                     else if (string.IsNullOrEmpty(Ae9qxJq))
                     {
-                        Ae1j1bbW = raldaDex.g[6777];
+                        StatusText = raldaDex.g[6777];
                         return false;
                     }
 
@@ -819,7 +819,7 @@ namespace PririTia.Function
                         // they leave a status message and stop.
                         if (string.IsNullOrEmpty(Account))
                         {
-                            Ae1j1bbW = raldaDex.g[4855];
+                            StatusText = raldaDex.g[4855];
                             return;
                         }
 
@@ -851,7 +851,7 @@ namespace PririTia.Function
 
                         if (string.IsNullOrEmpty(Account))
                         {
-                            Ae1j1bbW = raldaDex.g[4855];
+                            StatusText = raldaDex.g[4855];
                             return;
                         }
 
@@ -868,7 +868,7 @@ namespace PririTia.Function
 
                         if (string.IsNullOrEmpty(Account))
                         {
-                            Ae1j1bbW = raldaDex.g[4855];
+                            StatusText = raldaDex.g[4855];
                             return;
                         }
 
@@ -970,7 +970,7 @@ namespace PririTia.Function
                 return;
 
             // The status line is reset to the default description before each action.
-            Ae1j1bbW = description;
+            StatusText = description;
 
             IsBusy = true;
             await InvokeAsync(StateHasChanged);//refresh page
@@ -1004,8 +1004,8 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex?.Message;
             }
             finally
             {
@@ -1024,14 +1024,14 @@ namespace PririTia.Function
             string result = null;
             // The status is swapped to the waiting text while the user acts in the main window,
             // then restored.
-            string savedStatus = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            string savedStatus = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             string reference = await popup.PickCellAddress(false, cts);
             // Only a reference containing '!' (sheet!address form) is accepted. Anything else
             // yields null.
             if (!string.IsNullOrEmpty(reference) && reference.Contains("!"))
                 result = reference;
-            Ae1j1bbW = savedStatus;
+            StatusText = savedStatus;
 
             return result;
         }
@@ -1042,12 +1042,12 @@ namespace PririTia.Function
                 return null;
 
             string result = null;
-            string savedStatus = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            string savedStatus = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             string reference = await popup.PickCellAddress(true, cts);
             if (!string.IsNullOrEmpty(reference) && reference.Contains("!"))
                 result = reference;
-            Ae1j1bbW = savedStatus;
+            StatusText = savedStatus;
 
             return result;
         }
@@ -1060,7 +1060,7 @@ namespace PririTia.Function
 
         private async System.Threading.Tasks.Task OnLoginAction(object tag)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
 
             // Cancel Login is checked before the busy check, because the wait for the reference
             // name runs with the spinner state controlled by RunLogin.
@@ -1342,7 +1342,7 @@ namespace PririTia.Function
             if (string.IsNullOrEmpty(account))
                 return;
 
-            Ae1j1bbW = description;
+            StatusText = description;
 
             IsBusy = true;
             await InvokeAsync(StateHasChanged);//refresh page
@@ -1360,8 +1360,8 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex?.Message;
             }
             finally
             {
@@ -1415,8 +1415,8 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex?.Message;
             }
             finally
             {
@@ -1464,8 +1464,8 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex?.Message;
             }
         }
 
@@ -1563,8 +1563,8 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex?.Message;
             }
             finally
             {
@@ -1621,8 +1621,8 @@ namespace PririTia.Function
             catch (Exception ex)
             {
                 Aej6bzK.Clear();
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex?.Message;
             }
             finally
             {

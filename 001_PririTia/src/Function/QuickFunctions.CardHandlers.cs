@@ -16,7 +16,7 @@ namespace PririTia.Function
             // Returns at once while another handler is running, so overlapping clicks cannot
             // rebuild the lists twice. A null argument is ignored.
             if (IsBusy || args == null) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             // This short pause gives the busy state a chance to render before the work starts.
@@ -71,9 +71,9 @@ namespace PririTia.Function
             catch (Exception error)
             {
                 // The error text is written only when a status value is present.
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + error?.Message;
+                    StatusText = "!Exception " + error?.Message;
                 }
             }
             finally
@@ -90,7 +90,7 @@ namespace PririTia.Function
         async Task PivotValueColumn_Selected(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args) /* Card Selected */
         {
             if (IsBusy || args == null) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -125,9 +125,9 @@ namespace PririTia.Function
             }
             catch (Exception error)
             {
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + error?.Message;
+                    StatusText = "!Exception " + error?.Message;
                 }
             }
             finally
@@ -220,9 +220,9 @@ namespace PririTia.Function
             }
             catch (Exception error)
             {
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + error?.Message;
+                    StatusText = "!Exception " + error?.Message;
                 }
             }
         }

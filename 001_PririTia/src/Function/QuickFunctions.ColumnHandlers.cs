@@ -14,7 +14,7 @@ public partial class QuickFunctions
 		{
 			return;
 		}
-		Ae1j1bbW = description;
+		StatusText = description;
 		IsBusy = true;
 		await InvokeAsync(StateHasChanged);
 		// The short delay lets the busy state render before the work starts.
@@ -32,9 +32,9 @@ public partial class QuickFunctions
 			catch (Exception exception)
 			{
 				// The error is shown only when the status text was not null.
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = $"!Exception {exception?.Message}";
+					StatusText = $"!Exception {exception?.Message}";
 				}
 			}
 		}
@@ -57,7 +57,7 @@ public partial class QuickFunctions
 		{
 			return;
 		}
-		Ae1j1bbW = description;
+		StatusText = description;
 		IsBusy = true;
 		await InvokeAsync(StateHasChanged);
 		await Task.Delay(50);
@@ -75,9 +75,9 @@ public partial class QuickFunctions
 			}
 			catch (Exception exception)
 			{
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = $"!Exception {exception?.Message}";
+					StatusText = $"!Exception {exception?.Message}";
 				}
 			}
 		}
@@ -99,7 +99,7 @@ public partial class QuickFunctions
 		{
 			return;
 		}
-		Ae1j1bbW = description;
+		StatusText = description;
 		IsBusy = true;
 		await InvokeAsync(StateHasChanged);
 		await Task.Delay(50);
@@ -113,9 +113,9 @@ public partial class QuickFunctions
 			}
 			catch (Exception exception)
 			{
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = $"!Exception {exception?.Message}";
+					StatusText = $"!Exception {exception?.Message}";
 				}
 			}
 		}
@@ -137,7 +137,7 @@ public partial class QuickFunctions
 		{
 			return;
 		}
-		Ae1j1bbW = description;
+		StatusText = description;
 		IsBusy = true;
 		await InvokeAsync(StateHasChanged);
 		await Task.Delay(50);
@@ -251,9 +251,9 @@ public partial class QuickFunctions
 			}
 			catch (Exception exception)
 			{
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = $"!Exception {exception?.Message}";
+					StatusText = $"!Exception {exception?.Message}";
 				}
 			}
 		}

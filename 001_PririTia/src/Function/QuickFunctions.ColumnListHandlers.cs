@@ -14,7 +14,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         // IsBusy drops re-entrant calls, so a second change while one is running is ignored rather
         // than queued.
         if (IsBusy || args == null) return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         // Renders the busy state first; the short delay gives the UI time to paint it before the
         // work below starts.
@@ -63,7 +63,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         } catch (Exception altevel) {
             // Errors are surfaced as a message prefixed "!Exception " and only when a message text
             // is already set.
-            if (Ae1j1bbW is not null) Ae1j1bbW = "!Exception " + altevel.Message;
+            if (StatusText is not null) StatusText = "!Exception " + altevel.Message;
         }
         finally {
             // Waits for the pending shared task before clearing IsBusy, so the page is not
@@ -80,7 +80,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
     /// </summary>
     protected async System.Threading.Tasks.Task FilterColumn_Selected(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args) {
         if (IsBusy || args == null) return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         await System.Threading.Tasks.Task.Delay(50);
@@ -104,7 +104,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
                 }
             }
         } catch (Exception altevel) {
-            if (Ae1j1bbW is not null) Ae1j1bbW = "!Exception " + altevel.Message;
+            if (StatusText is not null) StatusText = "!Exception " + altevel.Message;
 
         }
         finally {
@@ -139,7 +139,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
             await HostWindow.OpeningPane.Aeqj1k4q(HostWindow.AebQxk);
             AeXy9jg = true;
         } catch (Exception altevel) {
-            if (Ae1j1bbW is not null) Ae1j1bbW = "!Exception " + altevel.Message;
+            if (StatusText is not null) StatusText = "!Exception " + altevel.Message;
         } finally {
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
             IsBusy = false;

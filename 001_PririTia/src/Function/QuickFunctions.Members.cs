@@ -128,7 +128,6 @@ namespace PririTia.Function
         #endregion
 
         #region the render tree's names
-        private string StatusText => Ae1j1bbW;
         private string StatusStyle => AeKkQj;
 
         private bool PivotByName { get => AewVW; set => AewVW = value; }
@@ -216,7 +215,7 @@ namespace PririTia.Function
             {
                 return;
             }
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -227,9 +226,9 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                    StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally

@@ -56,7 +56,7 @@ namespace PririTia.Function
         {
             // Starts with the description as the status. It is replaced below only when an error
             // text exists.
-            Ae1j1bbW = description;
+            StatusText = description;
             string err = null;
             try
             {
@@ -107,28 +107,28 @@ namespace PririTia.Function
                                                             }
                                                         }
                                                         else
-                                                            err = Ae1j1bbW;
+                                                            err = StatusText;
                                                     }
                                                 }
                                                 else
-                                                    err = Ae1j1bbW;
+                                                    err = StatusText;
                                             }
                                         }
                                         else
-                                            err = Ae1j1bbW;
+                                            err = StatusText;
 
                                     }
                                 }
                                 else
-                                    err = Ae1j1bbW;
+                                    err = StatusText;
                             }
                         }
                         else
-                            err = Ae1j1bbW;
+                            err = StatusText;
                     }
                 }
                 else
-                    err = Ae1j1bbW;
+                    err = StatusText;
             }
             catch (Exception ex)
             {
@@ -138,7 +138,7 @@ namespace PririTia.Function
             }
             if (!string.IsNullOrEmpty(err))
             {
-                Ae1j1bbW = err;
+                StatusText = err;
             }
             lastError = err;
         }
@@ -246,7 +246,7 @@ namespace PririTia.Function
                                 if (!found)
                                 {
                                     allVariables.Add(xx);
-                                    Ae1j1bbW = raldaDex.g[7234] + xx;
+                                    StatusText = raldaDex.g[7234] + xx;
                                 }
                             }
                             else
@@ -268,7 +268,7 @@ namespace PririTia.Function
                                 {
                                     string yy = xx + " (~)";
                                     allVariables.Add(yy);
-                                    Ae1j1bbW = raldaDex.g[7234] + xx;
+                                    StatusText = raldaDex.g[7234] + xx;
                                 }
                             }
 
@@ -295,7 +295,7 @@ namespace PririTia.Function
                                     // still show it as selected.
                                     b.Add(x);
                                     e = x;
-                                    Ae1j1bbW = raldaDex.g[7234] + x;
+                                    StatusText = raldaDex.g[7234] + x;
                                 }
                             }
                             else
@@ -314,7 +314,7 @@ namespace PririTia.Function
                                     string xx = x + " (~)";
                                     b.Add(xx);
                                     e = xx;
-                                    Ae1j1bbW = raldaDex.g[7234] + x;
+                                    StatusText = raldaDex.g[7234] + x;
                                 }
                             }
                         }
@@ -342,7 +342,7 @@ namespace PririTia.Function
                                 {
                                     c.Add(x);
                                     f = x;
-                                    Ae1j1bbW = raldaDex.g[7234] + x;
+                                    StatusText = raldaDex.g[7234] + x;
                                 }
                             }
                             else
@@ -363,7 +363,7 @@ namespace PririTia.Function
                                     string xx = x + " (~)";
                                     c.Add(xx);
                                     f = xx;
-                                    Ae1j1bbW = raldaDex.g[7234] + x;
+                                    StatusText = raldaDex.g[7234] + x;
                                 }
                             }
                             // Refills the method list for the consolidation column's type. This
@@ -383,7 +383,7 @@ namespace PririTia.Function
                 }
                 catch (Exception ex)
                 {
-                    Ae1j1bbW = "!Exception " + ex.Message;
+                    StatusText = "!Exception " + ex.Message;
                     return false;
                 }
             }
@@ -537,8 +537,8 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex.Message;
             }
         }
 
@@ -785,7 +785,7 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                Ae1j1bbW = "!Exception " + ex.Message;
+                StatusText = "!Exception " + ex.Message;
                 return false;
             }
             return true;
@@ -964,8 +964,8 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex.Message;
                 return false;
             }
             return true;
@@ -1075,8 +1075,8 @@ namespace PririTia.Function
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
-                    Ae1j1bbW = "!Exception " + ex.Message;
+                if (StatusText != null)
+                    StatusText = "!Exception " + ex.Message;
             }
         }
 

@@ -156,7 +156,7 @@ namespace PririTia.Function
 			}
 			catch (Exception ex)
 			{
-				Ae1j1bbW = "!Exception " + ex.Message;
+				StatusText = "!Exception " + ex.Message;
 				return false;
 			}
 		}
@@ -227,7 +227,7 @@ namespace PririTia.Function
 			}
 			catch (Exception ex)
 			{
-				Ae1j1bbW = "!Exception " + ex.Message;
+				StatusText = "!Exception " + ex.Message;
 				return false;
 			}
 		}
@@ -301,9 +301,9 @@ namespace PririTia.Function
 			catch (Exception ex)
 			{
 				// The message is written only when the status text is already non-null.
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = "!Exception " + ex?.Message;
+					StatusText = "!Exception " + ex?.Message;
 				}
 				return false;
 			}
@@ -411,9 +411,9 @@ namespace PririTia.Function
 			}
 			catch (Exception ex)
 			{
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = "!Exception " + ex?.Message;
+					StatusText = "!Exception " + ex?.Message;
 				}
 				return false;
 			}
@@ -491,7 +491,7 @@ namespace PririTia.Function
 			}
 		}
 
-		public string Ae1j1bbW
+		public string StatusText
 		{
 			get { return AeJx3zY; }
 			set { AeJx3zY = value; }
@@ -508,7 +508,7 @@ namespace PririTia.Function
 				{
 					return raldaDex.g[4806];
 				}
-				if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...")
+				if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...")
 				{
 					return raldaDex.g[4807];
 				}

@@ -124,7 +124,7 @@ namespace PririTia.alleLix
         private List<string> StepLines = new List<string>();
 
         /// <summary>Status text shown in the header.</summary>
-        private string Ae1j1bbW = description;
+        private string StatusText = description;
 
         /// <summary>Token of the action that runs, so Cancel can stop it.</summary>
         private CancellationTokenSource AekzWv;
@@ -136,13 +136,13 @@ namespace PririTia.alleLix
         private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
 
         /// <summary>Saved accounts, and the site entries loaded for the chosen account.</summary>
-        private ObservableCollection<string> Ae4jG9jB = new ObservableCollection<string>();
+        private ObservableCollection<string> AccountNames = new ObservableCollection<string>();
         private ObservableCollection<Item> AeJgw2x = new ObservableCollection<Item>();
 
         private string AeQV7vv;
         private string Aexkq2j;
         private string Ae7xQYK;
-        private string Ae5k6wX0q;
+        private string AccountName;
         private string Aej4qJW;
         private string AeVQJ;
         private string AeKXG;
@@ -201,10 +201,10 @@ namespace PririTia.alleLix
         /// </summary>
         private string AeJZvz()
         {
-            Ae4jG9jB.Clear();
+            AccountNames.Clear();
             var accounts = SearchConsoleAccounts.AeJKYX();
             foreach (var account in accounts)
-                Ae4jG9jB.Add(account);
+                AccountNames.Add(account);
             if (accounts.Count > 0)
             {
                 if (accounts[0].StartsWith('*'))
@@ -236,13 +236,13 @@ namespace PririTia.alleLix
                 {
                     AeVQJ = null;
                     if (value.StartsWith('*'))
-                        Ae5k6wX0q = SearchConsoleAccounts.Aeqxbq();
+                        AccountName = SearchConsoleAccounts.Aeqxbq();
                     else
-                        Ae5k6wX0q = await HostWindow.ResolveInput(value, cts);
-                    if (!string.IsNullOrEmpty(Ae5k6wX0q))
+                        AccountName = await HostWindow.ResolveInput(value, cts);
+                    if (!string.IsNullOrEmpty(AccountName))
                     {
                         AeJgw2x.Clear();
-                        var sites = await Connector.AeV1wGg.GetSitesAsync(Ae5k6wX0q, false, cts);
+                        var sites = await Connector.AeV1wGg.GetSitesAsync(AccountName, false, cts);
                         foreach (var site in sites)
                             AeJgw2x.Add(new Item(site, site));
                     }
@@ -250,7 +250,7 @@ namespace PririTia.alleLix
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null) StatusText = "!Exception " + ex?.Message;
             }
         }
 
@@ -261,7 +261,7 @@ namespace PririTia.alleLix
         /// </summary>
         private async Task CancelAsync(object tag)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             if (tag.Equals(raldaDex.g[4868]))
             {
                 if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
@@ -298,12 +298,12 @@ namespace PririTia.alleLix
             if (cts.IsCancellationRequested)
                 return null;
             string result = null;
-            string previousStatus = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            string previousStatus = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             var response = await HostWindow.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))
                 result = response;
-            Ae1j1bbW = previousStatus;
+            StatusText = previousStatus;
             return result;
         }
 

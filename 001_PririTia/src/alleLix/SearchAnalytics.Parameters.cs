@@ -43,13 +43,13 @@ namespace PririTia.alleLix
                 StepLines.Add(aeCore.g[2823]);
                 StepLines.Add(aeCore.g[2824] + Ae7xQYK);
             }
-            else if (!string.IsNullOrEmpty(Ae5k6wX0q))
+            else if (!string.IsNullOrEmpty(AccountName))
             {
-                StepLines.Add(aeCore.g[2824] + Ae5k6wX0q);
+                StepLines.Add(aeCore.g[2824] + AccountName);
             }
             else
             {
-                Ae1j1bbW = aeCore.g[4855];
+                StatusText = aeCore.g[4855];
                 return false;
             }
             // The typed value is checked after trimming, so input made only of spaces counts as

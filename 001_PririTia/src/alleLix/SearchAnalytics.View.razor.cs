@@ -38,7 +38,7 @@ namespace PririTia.alleLix
             builder.AddMarkupContent(5, "<div style=\"align-self:center;\"><b>Search Console Report</b></div>");
             builder.OpenElement(6, "div");
             builder.AddAttribute(7, "style", "align-self:center;");
-            builder.AddContent(8, Ae1j1bbW);
+            builder.AddContent(8, StatusText);
             builder.CloseElement();
             builder.CloseElement();
             builder.OpenElement(9, "div");
@@ -109,7 +109,7 @@ namespace PririTia.alleLix
                 builder.OpenComponent<SfDropDownList<string, string>>(57);
                 // The saved accounts; a pick loads the account's entries (Aejq1jg) and is the account
                 // the refresh and delete buttons work on (AeQV7vv).
-                builder.AddComponentParameter(58, "DataSource", Ae4jG9jB);
+                builder.AddComponentParameter(58, "DataSource", AccountNames);
                 builder.AddComponentParameter(59, "AllowFiltering", true);
                 builder.AddComponentParameter(60, "FilterType", FilterType.Contains);
                 builder.AddComponentParameter(61, "Value", AeQV7vv);

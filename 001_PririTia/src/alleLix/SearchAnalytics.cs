@@ -44,7 +44,7 @@ namespace PririTia.alleLix
                     return;
                 // Resets the status text to the description before each action, so a message from
                 // an earlier action does not carry over.
-                Ae1j1bbW = description;
+                StatusText = description;
                 IsBusy = true;
                 // The busy flag must be rendered before the long work starts, and the short delay
                 // gives the UI time to draw the spinner.
@@ -81,28 +81,28 @@ namespace PririTia.alleLix
                         Ae5vj1jK.AeJ3y3jJ(g[4851]);  // Download report folder
 
                         // Create folder in downloads folder and save relevant files in it:
-                        Ae5k6wX0q = null;
+                        AccountName = null;
                         // Both the folder and the path are null here, which starts a new report
-                        // folder. Ae5k6wX0q is cleared first so that a failed call cannot leave
+                        // folder. AccountName is cleared first so that a failed call cannot leave
                         // the previous folder in place.
                         Dictionary<string, string> result = await Aeqk4q0w(null, null, cancellationSource.AebQxk);
                         if (result.ContainsKey(g[580]))  // file_folder
-                            Ae5k6wX0q = result[g[580]];
+                            AccountName = result[g[580]];
                         // An error entry takes priority over the folder result. Only a result with
                         // no error and a non-empty folder gets replayed and becomes the current
                         // report folder.
                         if (result.ContainsKey(g[47]))  // error
-                            Ae1j1bbW = result[g[47]];
-                        else if (string.IsNullOrEmpty(Ae5k6wX0q))
-                            Ae1j1bbW = g[4852];  // Folder name not available
+                            StatusText = result[g[47]];
+                        else if (string.IsNullOrEmpty(AccountName))
+                            StatusText = g[4852];  // Folder name not available
                         else
                         {
-                            SearchConsoleAccounts.AeJKyk(Ae5k6wX0q, result);  // Replay saved http
+                            SearchConsoleAccounts.AeJKyk(AccountName, result);  // Replay saved http
 
                             // Append extended info to report
                             AeJZvz();
 
-                            AeQV7vv = Ae5k6wX0q;
+                            AeQV7vv = AccountName;
                             await Ae4q0vZK(cancellationSource.AebQxk);
                         }
                     }
@@ -112,7 +112,7 @@ namespace PririTia.alleLix
                         // Extending the report requires an existing report folder. A null folder
                         // only sets the status message and fetches nothing.
                         if (AeQV7vv is null)  // report_folder
-                            Ae1j1bbW = g[4855];  // Invalid required report folder
+                            StatusText = g[4855];  // Invalid required report folder
                         else
                         {
                             string reportFolder = AeQV7vv;
@@ -121,9 +121,9 @@ namespace PririTia.alleLix
                             string reportPath = AeX7v1b1b(SearchConsoleAccounts.Ae2qXBJ($"{reportFolder}{g[22]}"));
                             Dictionary<string, string> result = await Aeqk4q0w(reportFolder, reportPath, cancellationSource.AebQxk);
                             if (result.ContainsKey(g[47]))  // error
-                                Ae1j1bbW = result[g[47]];
+                                StatusText = result[g[47]];
                             else if (string.IsNullOrEmpty(reportFolder))
-                                Ae1j1bbW = g[4852];  // Folder name not available
+                                StatusText = g[4852];  // Folder name not available
                             else
                             {
                                 SearchConsoleAccounts.AeJKyk(reportFolder, result);  // Replay saved http
@@ -140,14 +140,14 @@ namespace PririTia.alleLix
                     {
                         Ae5vj1jK.AeJ3y3jJ(g[4857]);  // Download report
                         if (AeQV7vv is null)  // report_folder
-                            Ae1j1bbW = g[4855];  // Invalid required report folder
+                            StatusText = g[4855];  // Invalid required report folder
                         else
                         {
                             // The download is made from the current folder. AeJZvz returns the
                             // folder that becomes the new report folder.
                             SearchConsoleAccounts.AeJzwG(AeQV7vv);  // aeShared folder
-                            Ae5k6wX0q = AeJZvz();
-                            AeQV7vv = Ae5k6wX0q;
+                            AccountName = AeJZvz();
+                            AeQV7vv = AccountName;
                             await Ae4q0vZK(cancellationSource.AebQxk);
                         }
                     }
@@ -205,8 +205,8 @@ namespace PririTia.alleLix
                 {
                     // The exception text replaces the status message only when the status is
                     // non-null.
-                    if (Ae1j1bbW is not null)
-                        Ae1j1bbW = "!Exception " + x?.Message;
+                    if (StatusText is not null)
+                        StatusText = "!Exception " + x?.Message;
                 }
                 AekzWv = null;
                 if (!Ae8xbQZ)

@@ -13,7 +13,7 @@ namespace PririTia.belveVia
     public partial class GA4Realtime : ComponentBase
     {
         /// <summary>
-        /// Builds the query lines into StepLines in a fixed order. Returns false and sets Ae1j1bbW
+        /// Builds the query lines into StepLines in a fixed order. Returns false and sets StatusText
         /// when the property, the dimension source or the metrics are missing; the list may then
         /// hold a partial query.
         /// </summary>
@@ -37,20 +37,20 @@ namespace PririTia.belveVia
                 StepLines.Add(raldaDex.g[5928]);
             }
 
-            // Ae7xQYK takes precedence over Ae5k6wX0q. With neither set, the query cannot be
+            // Ae7xQYK takes precedence over AccountName. With neither set, the query cannot be
             // built.
             if (!string.IsNullOrEmpty(Ae7xQYK))
             {
                 StepLines.Add(raldaDex.g[2823]);
                 StepLines.Add(raldaDex.g[2824] + Ae7xQYK);
             }
-            else if (!string.IsNullOrEmpty(Ae5k6wX0q))
+            else if (!string.IsNullOrEmpty(AccountName))
             {
-                StepLines.Add(raldaDex.g[2824] + Ae5k6wX0q);
+                StepLines.Add(raldaDex.g[2824] + AccountName);
             }
             else
             {
-                Ae1j1bbW = raldaDex.g[4855];
+                StatusText = raldaDex.g[4855];
                 return false;
             }
 
@@ -68,7 +68,7 @@ namespace PririTia.belveVia
             }
             else
             {
-                Ae1j1bbW = raldaDex.g[5931];
+                StatusText = raldaDex.g[5931];
                 return false;
             }
 
@@ -107,7 +107,7 @@ namespace PririTia.belveVia
             }
             else
             {
-                Ae1j1bbW = raldaDex.g[5067];
+                StatusText = raldaDex.g[5067];
                 return false;
             }
 
@@ -174,7 +174,7 @@ namespace PririTia.belveVia
                 return;
             }
 
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             // The short delay lets the busy state render before the work starts.
@@ -194,9 +194,9 @@ namespace PririTia.belveVia
                 catch (Exception ex)
                 {
                     // The error text is only written when a message is already present.
-                    if (Ae1j1bbW != null)
+                    if (StatusText != null)
                     {
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+                        StatusText = "!Exception " + ex?.Message;
                     }
                 }
             }
@@ -263,7 +263,7 @@ namespace PririTia.belveVia
                             if (!exists)
                             {
                                 // Assumes AeQZw4q is set. If it is null, the exception is caught
-                                // and its message is stored in Ae1j1bbW.
+                                // and its message is stored in StatusText.
                                 await AeQZw4q.AddItemsAsync(new Item[] { newItem }, null);
                                 IEnumerable<Item> updated = await AeK5xV();
                                 if (updated != null)
@@ -290,9 +290,9 @@ namespace PririTia.belveVia
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW != null)
+                    if (StatusText != null)
                     {
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+                        StatusText = "!Exception " + ex?.Message;
                     }
                 }
             }

@@ -22,7 +22,7 @@ public partial class GA4Realtime : ComponentBase
     public async Task OnComboSelected(SelectEventArgs<string> args)
     {
         if (args is null) return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         // The short delay gives the renderer a chance to paint the busy state before the load
@@ -33,23 +33,23 @@ public partial class GA4Realtime : ComponentBase
             using var scope = new CancelScope(HostWindow.AebQxk);
             {
                 var itemData = args.ItemData;
-                Ae5k6wX0q = itemData;
+                AccountName = itemData;
                 Aeqxyv = itemData;
                 Ae7xQYK = null;
                 // A leading '*' is dropped from the working value only; Aeqxyv keeps the raw text.
                 // For example "*abc" is stored as "abc".
-                if (Ae5k6wX0q.StartsWith('*'))
+                if (AccountName.StartsWith('*'))
                 {
-                    Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+                    AccountName = AccountName.Substring(1);
                 }
                 await AegQw(scope.AebQxk);
             }
         }
         catch (Exception ex)
         {
-            // The error text is written only when Ae1j1bbW is non-null, so a null there suppresses
+            // The error text is written only when StatusText is non-null, so a null there suppresses
             // the message.
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex.Message;
         }
         finally
         {
@@ -137,7 +137,7 @@ public partial class GA4Realtime : ComponentBase
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex.Message;
         }
         finally
         {
@@ -167,7 +167,7 @@ public partial class GA4Realtime : ComponentBase
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex.Message;
         }
         finally
         {

@@ -37,7 +37,7 @@ namespace PririTia.belveVia
 
             // The status text is reset to the page description before the work starts, so a
             // message from an earlier run does not stay on screen.
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             // The busy state is rendered and the code yields briefly before the work starts, so
             // the busy indicator shows before any long call.
@@ -58,7 +58,7 @@ namespace PririTia.belveVia
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
 
-                            Ae5k6wX0q = null;
+                            AccountName = null;
 
                             // With no query name given, a new query is created. A returned error
                             // key takes priority: the query is only applied and made current when
@@ -66,27 +66,27 @@ namespace PririTia.belveVia
                             System.Collections.Generic.Dictionary<string, string> settings = await Aeqk4q0w(null, null, tca.AebQxk);
                             if (settings.ContainsKey(raldaDex.g[580]))
                             {
-                                Ae5k6wX0q = settings[raldaDex.g[580]];
+                                AccountName = settings[raldaDex.g[580]];
                             }
 
                             if (settings.ContainsKey(raldaDex.g[47]))
                             {
-                                Ae1j1bbW = settings[raldaDex.g[47]];
+                                StatusText = settings[raldaDex.g[47]];
                             }
                             else
                             {
-                                if (string.IsNullOrEmpty(Ae5k6wX0q))
+                                if (string.IsNullOrEmpty(AccountName))
                                 {
-                                    Ae1j1bbW = raldaDex.g[4852];
+                                    StatusText = raldaDex.g[4852];
                                 }
                                 else
                                 {
-                                    AnalyticsAccounts.AeJKyk(Ae5k6wX0q, settings);
+                                    AnalyticsAccounts.AeJKyk(AccountName, settings);
 
                                     AeJZvz();
 
                                     // now we have a valid query. set it.
-                                    AeQV7vv = Ae5k6wX0q;
+                                    AeQV7vv = AccountName;
 
                                     await AegQw(tca.AebQxk);
                                 }
@@ -98,36 +98,36 @@ namespace PririTia.belveVia
 
                             if(AeQV7vv == null)
                             {
-                                Ae1j1bbW = raldaDex.g[4855];
+                                StatusText = raldaDex.g[4855];
                             }
                             else
                             { 
                                 // query name = last query
-                                Ae5k6wX0q = AeQV7vv;
+                                AccountName = AeQV7vv;
 
                                 // The saved query is looked up again under its last name, and a
                                 // key derived from the name plus a fixed suffix is passed along.
-                                string Ae4vpYHaM = raldaDex.AeX7v1b1b(AnalyticsAccounts.Ae2qXBJ(Ae5k6wX0q + raldaDex.g[22]));
+                                string Ae4vpYHaM = raldaDex.AeX7v1b1b(AnalyticsAccounts.Ae2qXBJ(AccountName + raldaDex.g[22]));
 
-                                System.Collections.Generic.Dictionary<string, string> settings = await Aeqk4q0w(Ae5k6wX0q, Ae4vpYHaM, tca.AebQxk);
+                                System.Collections.Generic.Dictionary<string, string> settings = await Aeqk4q0w(AccountName, Ae4vpYHaM, tca.AebQxk);
                                 if (settings.ContainsKey(raldaDex.g[47]))
                                 {
-                                    Ae1j1bbW = settings[raldaDex.g[47]];
+                                    StatusText = settings[raldaDex.g[47]];
                                 }
                                 else
                                 {
-                                    if (string.IsNullOrEmpty(Ae5k6wX0q))
+                                    if (string.IsNullOrEmpty(AccountName))
                                     {
-                                        Ae1j1bbW = raldaDex.g[4852];
+                                        StatusText = raldaDex.g[4852];
                                     }
                                     else
                                     {
-                                        AnalyticsAccounts.AeJKyk(Ae5k6wX0q, settings);
+                                        AnalyticsAccounts.AeJKyk(AccountName, settings);
 
                                         AeJZvz();
 
                                         // now we have a valid query. set it.
-                                        AeQV7vv = Ae5k6wX0q;
+                                        AeQV7vv = AccountName;
 
                                         await AegQw(tca.AebQxk);
                                     }
@@ -142,7 +142,7 @@ namespace PririTia.belveVia
                             // Without one, only a status message is set.
                             if (AeQV7vv == null)
                             {
-                                Ae1j1bbW = raldaDex.g[4855];
+                                StatusText = raldaDex.g[4855];
                             }
                             else
                             {
@@ -150,9 +150,9 @@ namespace PririTia.belveVia
 
                                 // AeJZvz returns the query name it settles on, and that name
                                 // replaces the current one.
-                                Ae5k6wX0q = AeJZvz();
+                                AccountName = AeJZvz();
 
-                                AeQV7vv = Ae5k6wX0q;
+                                AeQV7vv = AccountName;
 
                                 await AegQw(tca.AebQxk);
                             }
@@ -176,7 +176,7 @@ namespace PririTia.belveVia
                 {
                     // The exception text replaces the status message only when a status is already
                     // set.
-                    if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+                    if (StatusText != null) StatusText = "!Exception " + ex.Message;
                 }
             }
             finally
@@ -240,7 +240,7 @@ namespace PririTia.belveVia
                 return;
             }
 
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -271,7 +271,7 @@ namespace PririTia.belveVia
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+                    if (StatusText != null) StatusText = "!Exception " + ex.Message;
                 }
             }
             finally

@@ -25,7 +25,7 @@ namespace PririTia.belveVia
                 return;
             }
 
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             // The busy state is rendered, and the short delay gives the UI a moment to paint it
             // before the slower work starts.
@@ -152,10 +152,10 @@ namespace PririTia.belveVia
             }
             catch (Exception err)
             {
-                // The error text is written only while Ae1j1bbW is non-null.
-                if (Ae1j1bbW != null)
+                // The error text is written only while StatusText is non-null.
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + err?.Message;
+                    StatusText = "!Exception " + err?.Message;
                 }
             }
             finally
@@ -174,7 +174,7 @@ namespace PririTia.belveVia
         {
             // The stop command on the next lines runs even while IsBusy is set, so a running job
             // can be cancelled. The other command is ignored while busy.
-            Ae1j1bbW = description;
+            StatusText = description;
 
             if (tag.Equals(raldaDex.g[4868]))
             {

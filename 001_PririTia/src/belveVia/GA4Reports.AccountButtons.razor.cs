@@ -18,7 +18,7 @@ namespace PririTia.belveVia
         protected async Task Ai(object tag)
         {
             if (IsBusy) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             // The short delay gives the busy state a chance to render before the action starts.
@@ -35,31 +35,31 @@ namespace PririTia.belveVia
                     if ((string)tag == raldaDex.g[5151])
                     {
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
-                        Ae5k6wX0q = null;
+                        AccountName = null;
                         Dictionary<string, string> x = await Aeqk4q0w(null, null, ctx.AebQxk);
                         // A result can carry the lg[580] key and an lg[47] key together. The
-                        // lg[47] text is shown and nothing is stored, even when Ae5k6wX0q was set.
+                        // lg[47] text is shown and nothing is stored, even when AccountName was set.
                         if(x.ContainsKey(raldaDex.g[580]))
                         {
-                            Ae5k6wX0q = x[raldaDex.g[580]];
+                            AccountName = x[raldaDex.g[580]];
                         }
                         if(x.ContainsKey(raldaDex.g[47]))
                         {
-                            Ae1j1bbW = x[raldaDex.g[47]];
+                            StatusText = x[raldaDex.g[47]];
                         }
                         else
                         {
-                            // A result with neither key leaves Ae5k6wX0q null and shows the
+                            // A result with neither key leaves AccountName null and shows the
                             // lg[4852] text.
-                            if(string.IsNullOrEmpty(Ae5k6wX0q))
+                            if(string.IsNullOrEmpty(AccountName))
                             {
-                                Ae1j1bbW = raldaDex.g[4852];
+                                StatusText = raldaDex.g[4852];
                             }
                             else
                             {
-                                AnalyticsAccounts.AeJKyk(Ae5k6wX0q, x);
+                                AnalyticsAccounts.AeJKyk(AccountName, x);
                                 AeJZvz();
-                                AeQV7vv = Ae5k6wX0q;
+                                AeQV7vv = AccountName;
                                 await AegQw(ctx.AebQxk);
                             }
                         }
@@ -74,29 +74,29 @@ namespace PririTia.belveVia
                         // they show the lg[4855] text and call nothing.
                         if (AeQV7vv == null)
                         {
-                            Ae1j1bbW = raldaDex.g[4855];
+                            StatusText = raldaDex.g[4855];
                             return;
                         }
-                        Ae5k6wX0q = AeQV7vv;
+                        AccountName = AeQV7vv;
                         // Ar is derived from the stored value joined with lg[22], and it is passed
                         // together with that value to Aeqk4q0w.
-                        string Ar = raldaDex.AeX7v1b1b(AnalyticsAccounts.Ae2qXBJ(Ae5k6wX0q + raldaDex.g[22]));
-                        Dictionary<string, string> x = await Aeqk4q0w(Ae5k6wX0q, Ar, ctx.AebQxk);
+                        string Ar = raldaDex.AeX7v1b1b(AnalyticsAccounts.Ae2qXBJ(AccountName + raldaDex.g[22]));
+                        Dictionary<string, string> x = await Aeqk4q0w(AccountName, Ar, ctx.AebQxk);
                         if (x.ContainsKey(raldaDex.g[47]))
                         {
-                            Ae1j1bbW = x[raldaDex.g[47]];
+                            StatusText = x[raldaDex.g[47]];
                         }
                         else
                         {
-                            if (string.IsNullOrEmpty(Ae5k6wX0q))
+                            if (string.IsNullOrEmpty(AccountName))
                             {
-                                Ae1j1bbW = raldaDex.g[4852];
+                                StatusText = raldaDex.g[4852];
                             }
                             else
                             {
-                                AnalyticsAccounts.AeJKyk(Ae5k6wX0q, x);
+                                AnalyticsAccounts.AeJKyk(AccountName, x);
                                 AeJZvz();
-                                AeQV7vv = Ae5k6wX0q;
+                                AeQV7vv = AccountName;
                                 await AegQw(ctx.AebQxk);
                             }
                         }
@@ -107,14 +107,14 @@ namespace PririTia.belveVia
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
                         if (AeQV7vv == null)
                         {
-                            Ae1j1bbW = raldaDex.g[4855];
+                            StatusText = raldaDex.g[4855];
                             return;
                         }
                         AnalyticsAccounts.AeJzwG(AeQV7vv);
-                        // AeJZvz's return value replaces both Ae5k6wX0q and AeQV7vv after AeJzwG
+                        // AeJZvz's return value replaces both AccountName and AeQV7vv after AeJzwG
                         // runs on the old value.
-                        Ae5k6wX0q = AeJZvz();
-                        AeQV7vv = Ae5k6wX0q;
+                        AccountName = AeJZvz();
+                        AeQV7vv = AccountName;
                         await AegQw(ctx.AebQxk);
                         return;
                     }
@@ -160,10 +160,10 @@ namespace PririTia.belveVia
             catch (Exception ex)
             {
                 // The exception text replaces the status only when a status is already present. A
-                // null Ae1j1bbW stays null.
-                if (Ae1j1bbW != null)
+                // null StatusText stays null.
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                    StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally
@@ -188,7 +188,7 @@ namespace PririTia.belveVia
         protected async Task AiiI(object tag)
         {
             if (IsBusy) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -217,9 +217,9 @@ namespace PririTia.belveVia
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                    StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally

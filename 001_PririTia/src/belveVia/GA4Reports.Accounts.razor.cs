@@ -33,7 +33,7 @@ namespace PririTia.belveVia
 				using var settings = new CancelScope(HostWindow.AebQxk);
 
 				Connector.AeQX3gG = aeCore.g[652];
-				await Connector.AeV1wGg.AejzqW(Ae5k6wX0q, Ae5x6qvW, settings.AebQxk);
+				await Connector.AeV1wGg.AejzqW(AccountName, Ae5x6qvW, settings.AebQxk);
 				AeBG7q();
 			}
 
@@ -115,8 +115,8 @@ namespace PririTia.belveVia
 				{
 					// The error is only shown when the message field is already set; a null field
 					// stays null.
-					if (Ae1j1bbW != null)
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+					if (StatusText != null)
+                        StatusText = "!Exception " + ex?.Message;
 				}
 			}
 			finally
@@ -161,8 +161,8 @@ namespace PririTia.belveVia
 				}
 				catch (Exception ex)
 				{
-					if (Ae1j1bbW != null)
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+					if (StatusText != null)
+                        StatusText = "!Exception " + ex?.Message;
 				}
 			}
 			finally

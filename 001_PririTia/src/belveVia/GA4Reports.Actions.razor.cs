@@ -33,7 +33,7 @@ namespace PririTia.belveVia
 
             // The status text is reset before work starts, so the catch below sees it non-null and
             // can replace it with the exception message.
-            Ae1j1bbW = GA4Reports.description;
+            StatusText = GA4Reports.description;
             IsBusy = true;
             // The busy state is rendered first, and the short delay gives the UI a moment to show
             // it before the awaited work runs.
@@ -344,9 +344,9 @@ namespace PririTia.belveVia
                     // Any failure inside the action is shown as "!Exception" plus the message in
                     // the status text, and it is not rethrown. The check is always true here,
                     // because the status was set before the try.
-                    if (Ae1j1bbW != null)
+                    if (StatusText != null)
                     {
-                        Ae1j1bbW = $"!Exception {ex?.Message}";
+                        StatusText = $"!Exception {ex?.Message}";
                     }
                 }
             }

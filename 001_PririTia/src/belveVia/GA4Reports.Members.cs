@@ -96,7 +96,7 @@ namespace PririTia.belveVia
         internal static List<string> Ae8kg5g5y;
 
         /// <summary>Status text shown in the header.</summary>
-        private string Ae1j1bbW = description;
+        private string StatusText = description;
 
         /// <summary>Token of the action that runs, so Cancel can stop it.</summary>
         private CancellationTokenSource AekzWv;
@@ -108,12 +108,12 @@ namespace PririTia.belveVia
         private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
 
         /// <summary>Saved accounts.</summary>
-        private ObservableCollection<string> Ae4jG9jB = new ObservableCollection<string>();
+        private ObservableCollection<string> AccountNames = new ObservableCollection<string>();
 
         private string AeQV7vv;
         private string Aexkq2j;
         private string Ae7xQYK;
-        private string Ae5k6wX0q;
+        private string AccountName;
         private int AeqBYz;
         private string Ae6j7k2xb;
 
@@ -282,10 +282,10 @@ namespace PririTia.belveVia
         /// </summary>
         private string AeJZvz()
         {
-            Ae4jG9jB.Clear();
+            AccountNames.Clear();
             var accounts = AnalyticsAccounts.AeJKYX();
             foreach (var account in accounts)
-                Ae4jG9jB.Add(account);
+                AccountNames.Add(account);
             if (accounts.Count > 0)
             {
                 if (accounts[0].StartsWith('*'))
@@ -303,9 +303,9 @@ namespace PririTia.belveVia
         {
             if (cts.IsCancellationRequested)
                 return;
-            var err = await Connector.AeV1wGg.Load_Account_Summaries(Ae5k6wX0q, cts);
+            var err = await Connector.AeV1wGg.Load_Account_Summaries(AccountName, cts);
             if (err != null && err.StartsWith('!'))
-                Ae1j1bbW = err;
+                StatusText = err;
             AeQ0q1wW();
         }
 
@@ -347,16 +347,16 @@ namespace PririTia.belveVia
                 {
                     Aeqxyv = null;
                     if (value.StartsWith('*'))
-                        Ae5k6wX0q = AnalyticsAccounts.Aeqxbq();
+                        AccountName = AnalyticsAccounts.Aeqxbq();
                     else
-                        Ae5k6wX0q = await HostWindow.ResolveInput(value, cts);
-                    if (!string.IsNullOrEmpty(Ae5k6wX0q))
+                        AccountName = await HostWindow.ResolveInput(value, cts);
+                    if (!string.IsNullOrEmpty(AccountName))
                         await AegQw(cts);
                 }
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null) StatusText = "!Exception " + ex?.Message;
             }
         }
 
@@ -367,7 +367,7 @@ namespace PririTia.belveVia
         /// </summary>
         private async Task CancelAsync(object tag)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             if (tag.Equals(raldaDex.g[4868]))
             {
                 if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
@@ -404,12 +404,12 @@ namespace PririTia.belveVia
             if (cts.IsCancellationRequested)
                 return null;
             string result = null;
-            string previousStatus = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            string previousStatus = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             var response = await HostWindow.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))
                 result = response;
-            Ae1j1bbW = previousStatus;
+            StatusText = previousStatus;
             return result;
         }
 
@@ -441,14 +441,14 @@ namespace PririTia.belveVia
                 Add(raldaDex.g[581], raldaDex.g[175]);
                 Add(raldaDex.g[580], Ae7xQYK);
             }
-            else if (!string.IsNullOrEmpty(Ae5k6wX0q))
+            else if (!string.IsNullOrEmpty(AccountName))
             {
                 bool isDefault = (AeQV7vv != null && AeQV7vv.StartsWith('*')) || (Aeqxyv != null && Aeqxyv.StartsWith('*'));
-                Add(raldaDex.g[580], isDefault ? "*" : Ae5k6wX0q);
+                Add(raldaDex.g[580], isDefault ? "*" : AccountName);
             }
             else
             {
-                Ae1j1bbW = raldaDex.g[4855];
+                StatusText = raldaDex.g[4855];
                 return false;
             }
 

@@ -30,7 +30,7 @@ namespace PririTia.belveVia
             // IsBusy and the status text are set and rendered before the slow work starts, so
             // progress is visible while the lists are being filled.
             IsBusy = true;
-            Ae1j1bbW = description;
+            StatusText = description;
             await InvokeAsync(StateHasChanged);
 
             // The short delay lets the busy state render before the lists are filled.
@@ -580,9 +580,9 @@ namespace PririTia.belveVia
             {
                 // The error text is written only while a status text is set. It starts with
                 // "!Exception " and shows only the message, not the stack trace.
-                if (this.Ae1j1bbW is not null)
+                if (this.StatusText is not null)
                 {
-                    this.Ae1j1bbW = "!Exception " + ex?.Message;
+                    this.StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally

@@ -38,38 +38,38 @@ namespace PririTia.belveVia
             // Parse the Desktop Connector program variables
 
             this.Aexkq2j = this.Ae6j2v3wq(aeCore.g[4870]);  // General.Refresh Only + Parameters; Refresh access token only
-            this.Ae5k6wX0q = this.Ae6j2v3wq(aeCore.g[580]);     // General.Account + Report.Account
+            this.AccountName = this.Ae6j2v3wq(aeCore.g[580]);     // General.Account + Report.Account
 
-            if (string.IsNullOrEmpty(this.Ae5k6wX0q) != true)
+            if (string.IsNullOrEmpty(this.AccountName) != true)
             {
                 // A leading '*' marks the default account. The saved value is replaced by the
                 // result of AnalyticsAccounts.Aeqxbq(), and only the fixed display text is kept.
-                if (this.Ae5k6wX0q.StartsWith('*') == true)
+                if (this.AccountName.StartsWith('*') == true)
                 {
                     this.Aeqxyv = null;
                     this.AejGZW = "* Default Account";
-                    this.Ae5k6wX0q = AnalyticsAccounts.Aeqxbq();
+                    this.AccountName = AnalyticsAccounts.Aeqxbq();
                     await AegQw(cts);
                 }
                 else if (this.AeJw0q1j(aeCore.g[581]) == true)
                 {
-                    this.AejGZW = this.Ae5k6wX0q;
+                    this.AejGZW = this.AccountName;
                     // The saved value is treated here as a name and resolved through ResolveInput.
-                    // Ae5k6wX0q and AeQV7vv both take whatever that call returns.
-                    this.Ae5k6wX0q = await this.HostWindow.ResolveInput(this.AejGZW, cts);  // Resolve the Profile ID from it's name
-                    this.AeQV7vv = this.Ae5k6wX0q;
+                    // AccountName and AeQV7vv both take whatever that call returns.
+                    this.AccountName = await this.HostWindow.ResolveInput(this.AejGZW, cts);  // Resolve the Profile ID from it's name
+                    this.AeQV7vv = this.AccountName;
                     await AegQw(cts);     // Update the Account Combo Box if required
                 }
-                else if (this.Ae4jG9jB.Contains(this.Ae5k6wX0q) == true)
+                else if (this.AccountNames.Contains(this.AccountName) == true)
                 {
-                    this.AeQV7vv = this.Ae5k6wX0q;
+                    this.AeQV7vv = this.AccountName;
                     await AegQw(cts);     // Update the Account Combo Box if required
                 }
-                else if (this.Ae4jG9jB.Contains("*" + this.Ae5k6wX0q) == true)
+                else if (this.AccountNames.Contains("*" + this.AccountName) == true)
                 {
-                    // The plain value is tried before the '*'-prefixed one, so if Ae4jG9jB holds
+                    // The plain value is tried before the '*'-prefixed one, so if AccountNames holds
                     // both, the plain entry wins.
-                    this.AeQV7vv = "*" + this.Ae5k6wX0q;
+                    this.AeQV7vv = "*" + this.AccountName;
                     await AegQw(cts);     // Update the Account Combo Box if required
                 }
                 else // Use the value to attempt to play a Account ID on Combo-box entry
@@ -77,7 +77,7 @@ namespace PririTia.belveVia
                     // With no match, Aeqxyv is cleared and the raw value survives only as display
                     // text.
                     this.Aeqxyv = null;
-                    this.AejGZW = this.Ae5k6wX0q;
+                    this.AejGZW = this.AccountName;
                 }
             }
 
@@ -143,10 +143,10 @@ namespace PririTia.belveVia
             string? hdmResult;
             // The result may be null. Only a result starting with '!' is kept; any other result is
             // dropped here.
-            hdmResult = await Connector.AeV1wGg.AejzqW(this.Ae5k6wX0q, this.Ae5x6qvW, cts);    // Get the dimensions and metrics, may be null
+            hdmResult = await Connector.AeV1wGg.AejzqW(this.AccountName, this.Ae5x6qvW, cts);    // Get the dimensions and metrics, may be null
             if ((hdmResult != null) && (hdmResult.StartsWith('!') == true))
             {
-                this.Ae1j1bbW = hdmResult;
+                this.StatusText = hdmResult;
             }
 
             var reportName = this.Ae6j2v3wq(aeCore.g[3788]);  // Report.Name

@@ -49,7 +49,7 @@ namespace PririTia.belveVia
             // This blocks re-entry while a Help or OK action is still in progress.
             if (IsBusy) return;
 
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             // The re-render plus a short delay lets the busy state reach the screen before the
             // work starts.
@@ -86,11 +86,11 @@ namespace PririTia.belveVia
             }
             catch (Exception err)
             {
-                // The message is stored only when Ae1j1bbW is non-null, which depends on
+                // The message is stored only when StatusText is non-null, which depends on
                 // description having been non-null.
-                if (Ae1j1bbW is not null)
+                if (StatusText is not null)
                 {
-                    Ae1j1bbW = "!Exception " + err?.Message;
+                    StatusText = "!Exception " + err?.Message;
                 }
             }
             finally
@@ -114,12 +114,12 @@ namespace PririTia.belveVia
             // report in place.
             Ae3q7g5z6k = null;
 
-            var err = await Connector.AeV1wGg.AejzqW(Ae5k6wX0q, Ae5x6qvW, cts);
+            var err = await Connector.AeV1wGg.AejzqW(AccountName, Ae5x6qvW, cts);
             // A leading '!' marks an error message. Only those are shown; other non-null text is
             // ignored.
             if (err != null && err.StartsWith('!'))
             {
-                Ae1j1bbW = err;
+                StatusText = err;
             }
 
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
@@ -513,7 +513,7 @@ namespace PririTia.belveVia
             }
 
 
-            var report = await Connector.AeV1wGg.Aejq1kb(Ae5k6wX0q, Ae5x6qvW, siteId, metrics, dimensionFilter, metricFilter, cts);
+            var report = await Connector.AeV1wGg.Aejq1kb(AccountName, Ae5x6qvW, siteId, metrics, dimensionFilter, metricFilter, cts);
             // The report is kept only when it is non-empty and does not start with the '!' error
             // marker.
             if (!string.IsNullOrEmpty(report) && !report.StartsWith('!'))

@@ -14,7 +14,7 @@ public partial class GA4Reports : ComponentBase
     private async Task OnItemSelected(SelectEventArgs<Item> args)
     {
         if (args is null) return;
-        this.Ae1j1bbW = description;
+        this.StatusText = description;
         this.IsBusy = true;
         await InvokeAsync(StateHasChanged);
         // The short delay lets the busy state render before the work starts.
@@ -35,9 +35,9 @@ public partial class GA4Reports : ComponentBase
             {
                 // The error text is shown only while a status message is set; a null message keeps
                 // the error hidden.
-                if (this.Ae1j1bbW is not null)
+                if (this.StatusText is not null)
                 {
-                    this.Ae1j1bbW = "!Exception " + ex?.Message;
+                    this.StatusText = "!Exception " + ex?.Message;
                 }
             }
         }
@@ -62,7 +62,7 @@ public partial class GA4Reports : ComponentBase
         // change the list at the same time.
         if (this.IsBusy) return;
 
-        this.Ae1j1bbW = description;
+        this.StatusText = description;
         this.IsBusy = true;
         await InvokeAsync(StateHasChanged);
         await Task.Delay(50);
@@ -192,9 +192,9 @@ public partial class GA4Reports : ComponentBase
             }
             catch (Exception ex)
             {
-                if (this.Ae1j1bbW is not null)
+                if (this.StatusText is not null)
                 {
-                    this.Ae1j1bbW = "!Exception " + ex?.Message;
+                    this.StatusText = "!Exception " + ex?.Message;
                 }
             }
         }
@@ -214,7 +214,7 @@ public partial class GA4Reports : ComponentBase
     {
         if (args is null) return;
 
-        this.Ae1j1bbW = description;
+        this.StatusText = description;
         this.IsBusy = true;
         await InvokeAsync(StateHasChanged);
         await Task.Delay(50);
@@ -231,9 +231,9 @@ public partial class GA4Reports : ComponentBase
             }
             catch (Exception ex)
             {
-                if (this.Ae1j1bbW is not null)
+                if (this.StatusText is not null)
                 {
-                    this.Ae1j1bbW = "!Exception " + ex?.Message;
+                    this.StatusText = "!Exception " + ex?.Message;
                 }
             }
         }

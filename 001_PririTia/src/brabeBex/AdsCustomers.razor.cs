@@ -56,7 +56,7 @@ namespace PririTia.brabeBex
             // The status colour comes from AeKkQj, which compares the status text against fixed
             // strings. Any new status text falls into the last style.
             builder.AddAttribute(7, "style", "align-self:center;" + AeKkQj);
-            builder.AddContent(8, Ae1j1bbW);
+            builder.AddContent(8, StatusText);
             builder.CloseElement();
             builder.CloseElement();
             builder.AddMarkupContent(9, "\r\n\r\n    ");
@@ -83,7 +83,7 @@ namespace PririTia.brabeBex
                 builder.OpenElement(29, "div");
                 builder.AddAttribute(30, "style", "grid-row:2; grid-column: 2/span 3;");
                 builder.OpenComponent<SfDropDownList<string, string>>(31);
-                builder.AddComponentParameter(32, "DataSource", (IEnumerable<string>)Ae4jG9jB);
+                builder.AddComponentParameter(32, "DataSource", (IEnumerable<string>)AccountNames);
                 builder.AddComponentParameter(33, "AllowFiltering", true);
                 builder.AddComponentParameter(34, "FilterType", FilterType.Contains);
                 builder.AddComponentParameter(35, "PopupHeight", "250px");
@@ -247,15 +247,15 @@ namespace PririTia.brabeBex
         /// </summary>
         static string description = "Get the list of customers for a selected login account";
 
-        public string Ae1j1bbW { get; set; } = description;
+        public string StatusText { get; set; } = description;
 
         public String AeKkQj
         {
             get
             {
-                if (Ae1j1bbW == description)
+                if (StatusText == description)
                     return raldaDex.g[4806];
-                else if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...")
+                else if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...")
                     return raldaDex.g[4807];
                 else
                     return raldaDex.g[4808];
@@ -309,11 +309,11 @@ namespace PririTia.brabeBex
                     Ae7xQYK = accountName;
                     accountName = await popupWindow.ResolveInput(Ae7xQYK, cts);
                 }
-                else if (Ae4jG9jB.Contains(accountName))
+                else if (AccountNames.Contains(accountName))
                 {
                     AeQV7vv = accountName;
                 }
-                else if (Ae4jG9jB.Contains("*" + accountName))
+                else if (AccountNames.Contains("*" + accountName))
                 {
                     AeQV7vv = "*" + accountName;
                 }
@@ -346,9 +346,9 @@ namespace PririTia.brabeBex
                         {
                             await ApplyCommandsAsync(Connector.Ae3j2qZZ, scope.AebQxk);
                         }
-                        else if (Ae4jG9jB.Count > 0)
+                        else if (AccountNames.Count > 0)
                         {
-                            AeQV7vv = Ae4jG9jB.First();
+                            AeQV7vv = AccountNames.First();
                             accountName = AeQV7vv;
                             if (accountName.StartsWith('*'))
                                 accountName = accountName.Substring(1);
@@ -358,8 +358,8 @@ namespace PririTia.brabeBex
                 catch (Exception ex)
                 {
                     // Errors are shown in the status line with a leading "!" rather than rethrown.
-                    if (Ae1j1bbW != null)
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+                    if (StatusText != null)
+                        StatusText = "!Exception " + ex?.Message;
                 }
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;
@@ -400,7 +400,7 @@ namespace PririTia.brabeBex
             }
             else
             {
-                Ae1j1bbW = raldaDex.g[4855];
+                StatusText = raldaDex.g[4855];
                 return false;
             }
 
@@ -418,7 +418,7 @@ namespace PririTia.brabeBex
         {
             if (IsBusy)
                 return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             // The short delay gives the spinner a chance to render before the work starts.
@@ -442,9 +442,9 @@ namespace PririTia.brabeBex
                             if (result.ContainsKey(raldaDex.g[580]))
                                 accountName = result[raldaDex.g[580]];
                             if (result.ContainsKey(raldaDex.g[47]))
-                                Ae1j1bbW = result[raldaDex.g[47]];
+                                StatusText = result[raldaDex.g[47]];
                             else if (String.IsNullOrEmpty(accountName))
-                                Ae1j1bbW = raldaDex.g[4852];
+                                StatusText = raldaDex.g[4852];
                             else
                             {
                                 AdsAccounts.AeJKyk(accountName, result);
@@ -457,7 +457,7 @@ namespace PririTia.brabeBex
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
                             if (AeQV7vv == null)
                             {
-                                Ae1j1bbW = raldaDex.g[4855];
+                                StatusText = raldaDex.g[4855];
                                 return;
                             }
                             else
@@ -467,9 +467,9 @@ namespace PririTia.brabeBex
                             String loginHint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(accountName.TrimStart('*') + raldaDex.g[22]));
                             var result = await LoginAsync(accountName, loginHint, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[47]))
-                                Ae1j1bbW = result[raldaDex.g[47]];
+                                StatusText = result[raldaDex.g[47]];
                             else if (String.IsNullOrEmpty(accountName))
-                                Ae1j1bbW = raldaDex.g[4852];
+                                StatusText = raldaDex.g[4852];
                             else
                             {
                                 AdsAccounts.AeJKyk(accountName, result);
@@ -482,7 +482,7 @@ namespace PririTia.brabeBex
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
                             if (AeQV7vv == null)
                             {
-                                Ae1j1bbW = raldaDex.g[4855];
+                                StatusText = raldaDex.g[4855];
                                 return;
                             }
                             // After the selected account is removed, the first remaining account
@@ -501,8 +501,8 @@ namespace PririTia.brabeBex
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW != null)
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+                    if (StatusText != null)
+                        StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally
@@ -526,28 +526,28 @@ namespace PririTia.brabeBex
             if (cts.IsCancellationRequested)
                 return null;
             String cellReference = null;
-            String status = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            String status = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             String selection = await popupWindow.PickCellAddress(false, cts);
             if (!String.IsNullOrEmpty(selection) && selection.Contains('!'))
                 cellReference = selection;
-            Ae1j1bbW = status;
+            StatusText = status;
             return cellReference;
         }
 
         CancellationTokenSource loginCts;
 
-        public ObservableCollection<String> Ae4jG9jB { get; set; } = new ObservableCollection<String>();
+        public ObservableCollection<String> AccountNames { get; set; } = new ObservableCollection<String>();
         /// <summary>
         /// Refills the list as stored, with '*' markers kept. Returns the first account with its
         /// marker stripped, or null when there are none.
         /// </summary>
         private String LoadAccounts()
         {
-            Ae4jG9jB.Clear();
+            AccountNames.Clear();
             var accounts = AdsAccounts.AeJKYX();
             foreach (var account in accounts)
-                Ae4jG9jB.Add(account);
+                AccountNames.Add(account);
             if (accounts.Count > 0)
             {
                 if (accounts[0].StartsWith('*'))
@@ -639,7 +639,7 @@ namespace PririTia.brabeBex
             }
             else if (!IsBusy)
             {
-                Ae1j1bbW = description;
+                StatusText = description;
                 IsBusy = true;
                 await InvokeAsync(StateHasChanged);
                 await Task.Delay(50);
@@ -665,8 +665,8 @@ namespace PririTia.brabeBex
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW != null)
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+                    if (StatusText != null)
+                        StatusText = "!Exception " + ex?.Message;
                 }
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;
@@ -859,7 +859,7 @@ namespace PririTia.brabeBex
         /// </summary>
         private async Task LoginButtonAsync(object tag)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             // Cancel is handled before the busy check, so it can interrupt the wait in
             // RunLoginAsync.
             if (tag.Equals(raldaDex.g[4868]))

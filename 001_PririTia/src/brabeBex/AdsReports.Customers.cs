@@ -100,12 +100,12 @@ namespace PririTia.brabeBex
             {
                 using (CancelScope d = new CancelScope(HostWindow.AebQxk))
                 {
-                    Ae5k6wX0q = args.ItemData;
+                    AccountName = args.ItemData;
                     Aeqxyv = args.ItemData;
                     AejGZW = null;
-                    // A leading '*' is stripped from Ae5k6wX0q, so "*abc" becomes "abc"; Aeqxyv
+                    // A leading '*' is stripped from AccountName, so "*abc" becomes "abc"; Aeqxyv
                     // keeps the raw text.
-                    if (Ae5k6wX0q.StartsWith('*')) Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+                    if (AccountName.StartsWith('*')) AccountName = AccountName.Substring(1);
                     Aeqb4z0k = await AeQZj1y(d.AebQxk);
                     // When the result equals g[47], Ae2x0yBX is cleared instead of holding that
                     // value.

@@ -116,9 +116,9 @@ namespace PririTia.brabeBex
                     // The value stays null when either lookup key is absent, and the fetch calls
                     // below receive null.
                     string? test = null;
-                    if (Connector.CustomersByProfile.ContainsKey(Ae5k6wX0q))
+                    if (Connector.CustomersByProfile.ContainsKey(AccountName))
                     {
-                        Dictionary<string, AdsCustomer>? montageSet = Connector.CustomersByProfile[Ae5k6wX0q];
+                        Dictionary<string, AdsCustomer>? montageSet = Connector.CustomersByProfile[AccountName];
                         if (montageSet.ContainsKey(Ae2x0yBX))
                         {
                             test = montageSet[Ae2x0yBX].loginCustomerId;
@@ -127,7 +127,7 @@ namespace PririTia.brabeBex
                     Ae1j1bbW = raldaDex.g[5895];
                     await InvokeAsync(StateHasChanged);
                     // With no account key, only the status text changes and nothing is fetched.
-                    if (!string.IsNullOrEmpty(Ae5k6wX0q))
+                    if (!string.IsNullOrEmpty(AccountName))
                     {
                         string tblName = raldaDex.AeJY4wg(raldaDex.AeqWGJ, raldaDex.g[3596]);
                         // The log table is written before the fetches, so the entry exists even if
@@ -140,15 +140,15 @@ namespace PririTia.brabeBex
                         raldaDex.AeqjgB(tblName, valueset);
                         // The fetches run one after another with the same cancellation token;
                         // cancelling stops the sequence and the option list is not rebuilt.
-                        await Connector.AeV1wGg.AeVV5x(Ae5k6wX0q, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeYKB(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.Aeb1xG(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeBkZ(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.Ae1qZ7j(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.Ae7x1xq(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeX0z(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeX8q(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeGyQ(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.AeV1wGg.AeVV5x(AccountName, cancelScope.AebQxk);
+                        await Connector.AeV1wGg.AeYKB(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.AeV1wGg.Aeb1xG(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.AeV1wGg.AeBkZ(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.AeV1wGg.Ae1qZ7j(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.AeV1wGg.Ae7x1xq(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.AeV1wGg.AeX0z(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.AeV1wGg.AeX8q(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.AeV1wGg.AeGyQ(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
                         // The same wait runs again before the option list is rebuilt from the
                         // fetched data.
                         if (!raldaDex.Ae8xbQZ)

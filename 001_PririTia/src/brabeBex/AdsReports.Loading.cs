@@ -71,14 +71,14 @@ namespace PririTia.brabeBex
                         return;
                     }
 
-                    if (Ae4jG9jB.Count > 0)
+                    if (AccountNames.Count > 0)
                     {
-                        AeQV7vv = Ae4jG9jB[0];
-                        Ae5k6wX0q = AeQV7vv;
+                        AeQV7vv = AccountNames[0];
+                        AccountName = AeQV7vv;
                         // A leading '*' marks the current entry and is stripped before the name is
                         // used.
-                        if (Ae5k6wX0q.StartsWith('*'))
-                            Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+                        if (AccountName.StartsWith('*'))
+                            AccountName = AccountName.Substring(1);
                         Aeqb4z0k = await AeQZj1y(HostWindow.AebQxk);
                         if (Aeqb4z0k == raldaDex.g[47])
                         {

@@ -116,10 +116,10 @@ namespace PririTia.brabeBex
         private string Aexkq2j;
 
         /// <summary>The account the report is read with (its token name, without the default marker).</summary>
-        private string Ae5k6wX0q;
+        private string AccountName;
 
         /// <summary>Saved accounts, and the customers of the chosen account (AdsReports.3's Customers).</summary>
-        private ObservableCollection<string> Ae4jG9jB = new ObservableCollection<string>();
+        private ObservableCollection<string> AccountNames = new ObservableCollection<string>();
         private ObservableCollection<Item> AeJgw2x
         {
             get { return Customers; }
@@ -483,13 +483,13 @@ namespace PririTia.brabeBex
         {
             if (result.ContainsKey(raldaDex.g[47]))
                 Ae1j1bbW = result[raldaDex.g[47]];
-            else if (string.IsNullOrEmpty(Ae5k6wX0q))
+            else if (string.IsNullOrEmpty(AccountName))
                 Ae1j1bbW = raldaDex.g[4852];
             else
             {
-                AdsAccounts.AeJKyk(Ae5k6wX0q, result);
+                AdsAccounts.AeJKyk(AccountName, result);
                 AeJZvz();
-                AeQV7vv = Ae5k6wX0q;
+                AeQV7vv = AccountName;
                 Aeqb4z0k = await AeQZj1y(cts);
                 if (Aeqb4z0k == raldaDex.g[47])
                     Ae2x0yBX = null;
@@ -521,10 +521,10 @@ namespace PririTia.brabeBex
                         if (tag == raldaDex.g[5151])
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
-                            Ae5k6wX0q = null;
+                            AccountName = null;
                             Dictionary<string, string> result = await QuerySubmit(null, null, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[580]))
-                                Ae5k6wX0q = result[raldaDex.g[580]];
+                                AccountName = result[raldaDex.g[580]];
                             await OnSignedIn(result, scope.AebQxk);
                         }
                         else if (tag == raldaDex.g[5583])
@@ -535,9 +535,9 @@ namespace PririTia.brabeBex
                                 Ae1j1bbW = raldaDex.g[4855];
                                 return;
                             }
-                            Ae5k6wX0q = AeQV7vv;
-                            string hint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(Ae5k6wX0q.TrimStart('*') + raldaDex.g[22]));
-                            Dictionary<string, string> result = await QuerySubmit(Ae5k6wX0q, hint, scope.AebQxk);
+                            AccountName = AeQV7vv;
+                            string hint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(AccountName.TrimStart('*') + raldaDex.g[22]));
+                            Dictionary<string, string> result = await QuerySubmit(AccountName, hint, scope.AebQxk);
                             await OnSignedIn(result, scope.AebQxk);
                         }
                         else if (tag == raldaDex.g[5584])
@@ -549,8 +549,8 @@ namespace PririTia.brabeBex
                                 return;
                             }
                             AdsAccounts.AeJzwG(AeQV7vv);
-                            Ae5k6wX0q = AeJZvz();
-                            AeQV7vv = Ae5k6wX0q;
+                            AccountName = AeJZvz();
+                            AeQV7vv = AccountName;
                             Aeqb4z0k = await AeQZj1y(scope.AebQxk);
                             if (Aeqb4z0k == raldaDex.g[47])
                                 Ae2x0yBX = null;
@@ -791,8 +791,6 @@ namespace PririTia.brabeBex
             get { return SelectedDateMode; }
             set { SelectedDateMode = value; }
         }
-
-        private ObservableCollection<string> AccountNames => Ae4jG9jB;
 
         private string SelectedAccount => AeQV7vv;
 

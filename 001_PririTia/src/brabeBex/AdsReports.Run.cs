@@ -184,39 +184,39 @@ namespace PririTia.brabeBex
                 StepLines = lstTables;
 
             Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
-            Ae5k6wX0q = Ae6j2v3wq(raldaDex.g[580]);
+            AccountName = Ae6j2v3wq(raldaDex.g[580]);
 
-            if (!string.IsNullOrEmpty(Ae5k6wX0q))
+            if (!string.IsNullOrEmpty(AccountName))
             {
                 // A leading '*' marks the default account: the display text is fixed and the
                 // actual value comes from the default lookup.
-                if (Ae5k6wX0q.StartsWith('*'))
+                if (AccountName.StartsWith('*'))
                 {
                     Aeqxyv = null;
                     AejGZW = "* Default Account";
-                    Ae5k6wX0q = AdsAccounts.Aeqxbq();
+                    AccountName = AdsAccounts.Aeqxbq();
                 }
                 else if (AeJw0q1j(raldaDex.g[581]))
                 {
                     Aeqxyv = null;
-                    Ae7xQYK = Ae5k6wX0q;
-                    Ae5k6wX0q = await HostWindow.ResolveInput(Ae7xQYK, cts);
+                    Ae7xQYK = AccountName;
+                    AccountName = await HostWindow.ResolveInput(Ae7xQYK, cts);
                     await AeQZj1y(cts);
                 }
-                else if (Ae4jG9jB.Contains(Ae5k6wX0q))
+                else if (AccountNames.Contains(AccountName))
                 {
-                    AeQV7vv = Ae5k6wX0q;
+                    AeQV7vv = AccountName;
                     await AeQZj1y(cts);
                 }
-                else if (Ae4jG9jB.Contains("*" + Ae5k6wX0q))
+                else if (AccountNames.Contains("*" + AccountName))
                 {
-                    AeQV7vv = "*" + Ae5k6wX0q;
+                    AeQV7vv = "*" + AccountName;
                     await AeQZj1y(cts);
                 }
                 else
                 {
                     Aeqxyv = null;
-                    Ae7xQYK = Ae5k6wX0q;
+                    Ae7xQYK = AccountName;
                 }
             }
             Ae2x0yBX = Ae6j2v3wq(raldaDex.g[1399]);

@@ -89,11 +89,11 @@ namespace PririTia.brabeBex
 
         private string AeJZvz()
         {
-            Ae4jG9jB.Clear();
+            AccountNames.Clear();
             var selection = AdsAccounts.AeJKYX();
             foreach (var entry in selection)
             {
-                Ae4jG9jB.Add(entry);
+                AccountNames.Add(entry);
             }
             if (selection.Count > 0)
             {
@@ -163,15 +163,15 @@ namespace PririTia.brabeBex
                     if (value.StartsWith('*'))
                     {
                         AejGZW = "* Default Account";
-                        Ae5k6wX0q = AdsAccounts.Aeqxbq();
+                        AccountName = AdsAccounts.Aeqxbq();
                     }
                     else
                     {
                         AejGZW = value;
-                        Ae5k6wX0q = await HostWindow.ResolveInput(value, cts);
+                        AccountName = await HostWindow.ResolveInput(value, cts);
                     }
                     // if the accountId is not null, empty
-                    if (!string.IsNullOrEmpty(Ae5k6wX0q))
+                    if (!string.IsNullOrEmpty(AccountName))
                     {
                         await AeQZj1y(cts);
                     }
@@ -202,7 +202,7 @@ namespace PririTia.brabeBex
             // another account.
             Aeqb4z0k = null;
             string firstKey = null;
-            var entries = await Connector.AeV1wGg.GetCustomersAsync(Ae5k6wX0q, cts);
+            var entries = await Connector.AeV1wGg.GetCustomersAsync(AccountName, cts);
             foreach (var key in entries.Keys)
             {
                 // The first key in dictionary order is returned to the caller; it is not selected

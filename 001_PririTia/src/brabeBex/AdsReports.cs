@@ -40,16 +40,16 @@ namespace PririTia.brabeBex
                 this.StepLines.Add(raldaDex.g[5816]);
             }
 
-            // Ae7xQYK takes precedence over Ae5k6wX0q; when both are empty no query can be built,
+            // Ae7xQYK takes precedence over AccountName; when both are empty no query can be built,
             // so the method stops here.
             if (!string.IsNullOrEmpty(this.Ae7xQYK))
             {
                 this.StepLines.Add(raldaDex.g[2823]);
                 this.StepLines.Add(raldaDex.g[2824]+this.Ae7xQYK);
             }
-            else if (!string.IsNullOrEmpty(this.Ae5k6wX0q))
+            else if (!string.IsNullOrEmpty(this.AccountName))
             {
-                this.StepLines.Add(raldaDex.g[2824]+this.Ae5k6wX0q);
+                this.StepLines.Add(raldaDex.g[2824]+this.AccountName);
             }
             else
             {
@@ -67,7 +67,7 @@ namespace PririTia.brabeBex
                 this.StepLines.Add(raldaDex.g[4883]+this.Ae2x0yBX);
                 // Runs only when Ae2x0yBX is a key of the returned lookup; otherwise the extra
                 // parameter is simply omitted.
-                var lookup = await Connector.AeV1wGg.GetCustomersAsync(this.Ae5k6wX0q,cts);
+                var lookup = await Connector.AeV1wGg.GetCustomersAsync(this.AccountName,cts);
                 if (lookup.ContainsKey(this.Ae2x0yBX))
                 {
                     this.StepLines.Add(raldaDex.g[5817]+lookup[this.Ae2x0yBX].loginCustomerId);

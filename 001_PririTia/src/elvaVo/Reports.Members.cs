@@ -36,7 +36,7 @@ namespace PririTia.elvaVo
         private static readonly string description = string.Empty;
 
         /// <summary>Status line.</summary>
-        private string Ae1j1bbW;
+        private string StatusText;
 
         private bool isBusy;
 
@@ -80,7 +80,7 @@ namespace PririTia.elvaVo
         /// <summary>The step's notes (g[4872]), the login account's typed value or cell reference, its key and list entry.</summary>
         private string Aexkq2j;
         private string Ae7xQYK;
-        private string Ae5k6wX0q;
+        private string AccountName;
         private string AeQV7vv;
         /// <summary>Ad account: the key the filter lists are read for, the resolved and chosen values, its typed value or cell reference (AeJg3xj).</summary>
         private string Ae5q5kQG;
@@ -114,7 +114,7 @@ namespace PririTia.elvaVo
         private int[] AeJ7b2v1z = new int[1];
 
         /// <summary>Account names of the token store, ad accounts, campaign groups, campaigns, creatives.</summary>
-        private List<string> Ae4jG9jB = new List<string>();
+        private List<string> AccountNames = new List<string>();
         private ObservableCollection<Item> Aejy5qg = new ObservableCollection<Item>();
         private ObservableCollection<Item> Ae5jgvG = new ObservableCollection<Item>();
         private ObservableCollection<Item> Aex3q1yW = new ObservableCollection<Item>();
@@ -179,11 +179,11 @@ namespace PririTia.elvaVo
         /// <summary>Reloads the account names of the store; the first one comes back without its '*'.</summary>
         private string AeJZvz()
         {
-            Ae4jG9jB.Clear();
+            AccountNames.Clear();
             List<string> names = OAuthTokenManager.GetUserNames();
             foreach (string name in names)
             {
-                Ae4jG9jB.Add(name);
+                AccountNames.Add(name);
             }
             if (names.Count > 0)
             {
@@ -204,19 +204,19 @@ namespace PririTia.elvaVo
 
         /// <summary>Ad accounts of the signed-in account.</summary>
         private Task Ae3wZz(CancellationTokenSource cts)
-            => AeFill(Aejy5qg, Connector.AeQueryList(Ae5k6wX0q, Connector.AeAccountsPath, cts));
+            => AeFill(Aejy5qg, Connector.AeQueryList(AccountName, Connector.AeAccountsPath, cts));
 
         /// <summary>Campaign groups of the chosen ad account.</summary>
         private Task AekY7x(CancellationTokenSource cts)
-            => AeFill(Ae5jgvG, Connector.AeQueryList(Ae5k6wX0q, Connector.AeAccountPath + Ae5q5kQG + Connector.AeCampaignGroupsPath, cts));
+            => AeFill(Ae5jgvG, Connector.AeQueryList(AccountName, Connector.AeAccountPath + Ae5q5kQG + Connector.AeCampaignGroupsPath, cts));
 
         /// <summary>Campaigns of the chosen ad account.</summary>
         private Task Ae8qB(CancellationTokenSource cts)
-            => AeFill(Aex3q1yW, Connector.AeQueryList(Ae5k6wX0q, Connector.AeAccountPath + Ae5q5kQG + Connector.AeCampaignsPath, cts));
+            => AeFill(Aex3q1yW, Connector.AeQueryList(AccountName, Connector.AeAccountPath + Ae5q5kQG + Connector.AeCampaignsPath, cts));
 
         /// <summary>Creatives of the ad account chosen in the list (AeQ9vX, else the current one).</summary>
         private Task Aebk(CancellationTokenSource cts)
-            => AeFill(AeJgw2x, Connector.AeQueryList(Ae5k6wX0q, Connector.AeAccountPath + (AeQ9vX ?? Ae5q5kQG) + Connector.AeCreativesPath, cts));
+            => AeFill(AeJgw2x, Connector.AeQueryList(AccountName, Connector.AeAccountPath + (AeQ9vX ?? Ae5q5kQG) + Connector.AeCreativesPath, cts));
 
         /// <summary>A typed ad account value: a reference is read from the workbook first.</summary>
         private async Task<string> Ae5qGxG(string value, CancellationTokenSource cts)
@@ -234,15 +234,15 @@ namespace PririTia.elvaVo
         private async Task Aejq1jg(string value, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(value)) return;
-            AeQV7vv = Ae4jG9jB.Contains(value) ? value : null;
+            AeQV7vv = AccountNames.Contains(value) ? value : null;
             if (AeQV7vv != null) Ae7xQYK = null;
             if (value.StartsWith('*'))
             {
-                Ae5k6wX0q = OAuthTokenManager.GetDefaultUser();
+                AccountName = OAuthTokenManager.GetDefaultUser();
             }
             else
             {
-                Ae5k6wX0q = await HostWindow.ResolveInput(value, cts);
+                AccountName = await HostWindow.ResolveInput(value, cts);
             }
             await Ae3wZz(cts);
         }
@@ -251,10 +251,10 @@ namespace PririTia.elvaVo
         private async Task<string> AexXw1v(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
-            string saved = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            string saved = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             string response = await HostWindow.PickCellAddress(false, cts);
-            Ae1j1bbW = saved;
+            StatusText = saved;
             return !string.IsNullOrEmpty(response) && response.Contains('!') ? response : null;
         }
 
@@ -400,7 +400,7 @@ namespace PririTia.elvaVo
             public void Dispose() => scope.Dispose();
         }
 
-        private string Description { get => Ae1j1bbW; set => Ae1j1bbW = value; }
+        private string Description { get => StatusText; set => StatusText = value; }
         private List<string> JsonData { get => StepLines; set => StepLines = value; }
         private bool IsCustomReport => AeQKqY;
         private Dictionary<string, string> ExportProgress => Ae3qzG2y;
@@ -408,7 +408,7 @@ namespace PririTia.elvaVo
 
         private string AccountId => Aexkq2j;
         private string CampaignGroupId => Ae7xQYK;
-        private string CampaignGroupIds => Ae5k6wX0q;
+        private string CampaignGroupIds => AccountName;
         private string CampaignId => AeJg3xj;
         private string CampaignIds => Aeqb4z0k;
         private ObservableCollection<Item> DataSource => AeGzJ;

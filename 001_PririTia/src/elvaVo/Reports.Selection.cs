@@ -72,11 +72,11 @@ namespace PririTia.elvaVo
             }
             catch (Exception ex)
             {
-                // The message is only written when Ae1j1bbW is already non-null; if it is null the
+                // The message is only written when StatusText is already non-null; if it is null the
                 // exception is swallowed silently.
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                    StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally
@@ -102,7 +102,7 @@ namespace PririTia.elvaVo
             {
                 return;
             }
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -209,9 +209,9 @@ namespace PririTia.elvaVo
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                    StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally

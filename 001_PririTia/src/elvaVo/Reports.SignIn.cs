@@ -179,8 +179,8 @@ namespace PririTia.elvaVo
                 catch (Exception ex)
                 {
                     // The error text is written only when the message field is already non-null.
-                    if (Ae1j1bbW != null)
-                        Ae1j1bbW = string.Concat("!Exception ", ex?.Message);
+                    if (StatusText != null)
+                        StatusText = string.Concat("!Exception ", ex?.Message);
                 }
             }
             finally
@@ -209,8 +209,8 @@ namespace PririTia.elvaVo
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW != null)
-                        Ae1j1bbW = string.Concat("!Exception ", ex?.Message);
+                    if (StatusText != null)
+                        StatusText = string.Concat("!Exception ", ex?.Message);
                 }
             }
             finally
@@ -285,12 +285,12 @@ namespace PririTia.elvaVo
                             {
                                 await Ae7qWKb(Connector.Ae3j2qZZ, sso.AebQxk);
                             }
-                            else if (Ae4jG9jB.Count > 0)
+                            else if (AccountNames.Count > 0)
                             {
-                                AeQV7vv = Ae4jG9jB[0];
-                                Ae5k6wX0q = AeQV7vv;
-                                if (Ae5k6wX0q.StartsWith('*'))
-                                    Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+                                AeQV7vv = AccountNames[0];
+                                AccountName = AeQV7vv;
+                                if (AccountName.StartsWith('*'))
+                                    AccountName = AccountName.Substring(1);
 
                                 await Ae3wZz(sso.AebQxk);
 
@@ -308,8 +308,8 @@ namespace PririTia.elvaVo
                         }
                         catch (Exception ex)
                         {
-                            if (Ae1j1bbW != null)
-                                Ae1j1bbW = string.Concat("!Exception ", ex?.Message);
+                            if (StatusText != null)
+                                StatusText = string.Concat("!Exception ", ex?.Message);
                         }
                     }
                     finally

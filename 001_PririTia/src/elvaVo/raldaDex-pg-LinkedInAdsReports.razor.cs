@@ -14,7 +14,7 @@ namespace PririTia.elvaVo
 		{
 			if (args == null) return;
 
-			Ae1j1bbW = description;
+			StatusText = description;
 			// Set busy and re-render before the work starts, then yield 50 ms so the busy state is
 			// painted before any blocking call.
 			IsBusy = true;
@@ -33,8 +33,8 @@ namespace PririTia.elvaVo
 			{
 				// An exception text replaces the message only while a message is set; a null
 				// message stays null.
-				if (Ae1j1bbW != null)
-					Ae1j1bbW = "!Exception " + ex?.Message;
+				if (StatusText != null)
+					StatusText = "!Exception " + ex?.Message;
 			}
 			finally
 			{
@@ -55,7 +55,7 @@ namespace PririTia.elvaVo
 		{
 			if (args == null) return;
 
-			Ae1j1bbW = description;
+			StatusText = description;
 			IsBusy = true;
 			await InvokeAsync(StateHasChanged);
 			await Task.Delay(50);
@@ -71,8 +71,8 @@ namespace PririTia.elvaVo
 			}
 			catch (Exception ex)
 			{
-				if (Ae1j1bbW != null)
-					Ae1j1bbW = "!Exception " + ex?.Message;
+				if (StatusText != null)
+					StatusText = "!Exception " + ex?.Message;
 			}
 			finally
 			{
@@ -91,7 +91,7 @@ namespace PririTia.elvaVo
 		{
 			if (IsBusy) return;
 
-			Ae1j1bbW = description;
+			StatusText = description;
 			IsBusy = true;
 			await InvokeAsync(StateHasChanged);
 			await Task.Delay(50);
@@ -106,16 +106,16 @@ namespace PririTia.elvaVo
 						if ((string)tag == raldaDex.g[5151])
 						{
 							raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
-							Ae5k6wX0q = null;
+							AccountName = null;
 							var values = await Aeqk4q0w(null, null, session.AebQxk);
-							if (values.ContainsKey(raldaDex.g[580])) Ae5k6wX0q = values[raldaDex.g[580]];
-							if (values.ContainsKey(raldaDex.g[47])) Ae1j1bbW = values[raldaDex.g[47]];
-							else if (string.IsNullOrEmpty(Ae5k6wX0q)) Ae1j1bbW = raldaDex.g[4852];
+							if (values.ContainsKey(raldaDex.g[580])) AccountName = values[raldaDex.g[580]];
+							if (values.ContainsKey(raldaDex.g[47])) StatusText = values[raldaDex.g[47]];
+							else if (string.IsNullOrEmpty(AccountName)) StatusText = raldaDex.g[4852];
 							else
 							{
-								OAuthTokenManager.SaveUser(Ae5k6wX0q, values);
+								OAuthTokenManager.SaveUser(AccountName, values);
 								AeJZvz();
-								AeQV7vv = Ae5k6wX0q;
+								AeQV7vv = AccountName;
 								await Ae3wZz(session.AebQxk);
 							}
 						}
@@ -124,31 +124,31 @@ namespace PririTia.elvaVo
 							raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
 							// This return still passes through the finally, so busy is cleared and
 							// the page re-renders.
-							if (AeQV7vv == null) { Ae1j1bbW = raldaDex.g[4855]; return; }
+							if (AeQV7vv == null) { StatusText = raldaDex.g[4855]; return; }
 
-							Ae5k6wX0q = AeQV7vv;
+							AccountName = AeQV7vv;
 							// The value sent here is derived from the stored key plus a fixed
 							// suffix, then passed through the two helpers before the call.
-							var encryptClientSecret = raldaDex.AeX7v1b1b( OAuthTokenManager.GetValue(Ae5k6wX0q + raldaDex.g[22]) );
-							var values = await Aeqk4q0w(Ae5k6wX0q, encryptClientSecret, session.AebQxk);
-							if (values.ContainsKey(raldaDex.g[47])) Ae1j1bbW = values[raldaDex.g[47]];
-							else if (string.IsNullOrEmpty(Ae5k6wX0q)) Ae1j1bbW = raldaDex.g[4852];
+							var encryptClientSecret = raldaDex.AeX7v1b1b( OAuthTokenManager.GetValue(AccountName + raldaDex.g[22]) );
+							var values = await Aeqk4q0w(AccountName, encryptClientSecret, session.AebQxk);
+							if (values.ContainsKey(raldaDex.g[47])) StatusText = values[raldaDex.g[47]];
+							else if (string.IsNullOrEmpty(AccountName)) StatusText = raldaDex.g[4852];
 							else
 							{
-								OAuthTokenManager.SaveUser(Ae5k6wX0q, values);
+								OAuthTokenManager.SaveUser(AccountName, values);
 								AeJZvz();
-								AeQV7vv = Ae5k6wX0q;
+								AeQV7vv = AccountName;
 								await Ae3wZz(session.AebQxk);
 							}
 						}
 						else if ((string)tag == raldaDex.g[5584])
 						{
 							raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
-							if (AeQV7vv == null) { Ae1j1bbW = raldaDex.g[4855]; return; }
+							if (AeQV7vv == null) { StatusText = raldaDex.g[4855]; return; }
 
 							OAuthTokenManager.DeleteUser(AeQV7vv);
-							Ae5k6wX0q = AeJZvz();
-							AeQV7vv = Ae5k6wX0q;
+							AccountName = AeJZvz();
+							AeQV7vv = AccountName;
 							await Ae3wZz(session.AebQxk);
 						}
 						else if ((string)tag == raldaDex.g[5037])
@@ -165,8 +165,8 @@ namespace PririTia.elvaVo
 					}
 					catch (Exception ex)
 					{
-						if (Ae1j1bbW != null)
-							Ae1j1bbW = "!Exception " + ex?.Message;
+						if (StatusText != null)
+							StatusText = "!Exception " + ex?.Message;
 					}
 				}
 				finally
@@ -191,7 +191,7 @@ namespace PririTia.elvaVo
 		{
 			if (IsBusy) return;
 
-			Ae1j1bbW = description;
+			StatusText = description;
 			IsBusy = true;
 			await InvokeAsync(StateHasChanged);
 			await Task.Delay(50);
@@ -214,8 +214,8 @@ namespace PririTia.elvaVo
 			}
 			catch (Exception ex)
 			{
-				if (Ae1j1bbW != null)
-					Ae1j1bbW = "!Exception " + ex?.Message;
+				if (StatusText != null)
+					StatusText = "!Exception " + ex?.Message;
 			}
 			finally
 			{

@@ -38,7 +38,7 @@ namespace PririTia.melnoMex
         private string description = string.Empty;
 
         /// <summary>Status line.</summary>
-        private string Ae1j1bbW;
+        private string StatusText;
 
         private bool isBusy;
 
@@ -108,7 +108,7 @@ namespace PririTia.melnoMex
         #region accounts and reports
 
         /// <summary>Account key the report is read with, the chosen entry of the list and its label.</summary>
-        private string Ae5k6wX0q;
+        private string AccountName;
         private string Aeqxyv;
         private string AejGZW;
 
@@ -179,7 +179,7 @@ namespace PririTia.melnoMex
             public void Dispose() => scope.Dispose();
         }
 
-        private string StatusBar { get => Ae1j1bbW; set => Ae1j1bbW = value; }
+        private string StatusBar { get => StatusText; set => StatusText = value; }
 
         /// <summary>The chosen report: its key as listed, without a leading '*', and its label.</summary>
         private string SelectedReport;
@@ -205,10 +205,10 @@ namespace PririTia.melnoMex
         private void LoadSettings()
         {
             string first = AeJZvz();
-            if (string.IsNullOrEmpty(Ae5k6wX0q) && first != null)
+            if (string.IsNullOrEmpty(AccountName) && first != null)
             {
-                Ae5k6wX0q = BingAccounts.GetDefaultAccount();
-                Aeqxyv = "*" + Ae5k6wX0q;
+                AccountName = BingAccounts.GetDefaultAccount();
+                Aeqxyv = "*" + AccountName;
                 AejGZW = "* Default Account";
             }
         }
@@ -285,18 +285,18 @@ namespace PririTia.melnoMex
         /// </summary>
         private bool ValidateInputs()
         {
-            if (string.IsNullOrEmpty(Ae5k6wX0q))
+            if (string.IsNullOrEmpty(AccountName))
             {
-                Ae1j1bbW = raldaDex.g[4855];
+                StatusText = raldaDex.g[4855];
                 return false;
             }
             if (string.IsNullOrEmpty(ReportName))
             {
-                Ae1j1bbW = raldaDex.g[4903];
+                StatusText = raldaDex.g[4903];
                 return false;
             }
             List<string> lines = new List<string>();
-            lines.Add(Ae6b7xKx + raldaDex.g[580] + "=" + (!string.IsNullOrEmpty(Aeqxyv) && Aeqxyv.StartsWith('*') ? "*" : Ae5k6wX0q));
+            lines.Add(Ae6b7xKx + raldaDex.g[580] + "=" + (!string.IsNullOrEmpty(Aeqxyv) && Aeqxyv.StartsWith('*') ? "*" : AccountName));
             lines.Add(Ae6b7xKx + raldaDex.g[1405] + "=" + ReportName);
             if (AeW9v1v)
             {

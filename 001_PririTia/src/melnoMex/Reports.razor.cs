@@ -48,7 +48,7 @@ namespace PririTia.melnoMex {
         /// </summary>
         void Ae5jQ3jy() {
             // close popup
-            Ae1j1bbW = description;  // restore description
+            StatusText = description;  // restore description
             AeQKqY = false;
             AeJZvz();
         }
@@ -68,15 +68,15 @@ namespace PririTia.melnoMex {
                     // value has the format "name (id:1111)" or "* Default Account"
                     if (value.StartsWith('*')) {
                         AejGZW = "* Default Account";
-                        Ae5k6wX0q = BingAccounts.GetDefaultAccount();
+                        AccountName = BingAccounts.GetDefaultAccount();
                     } else {
                         AejGZW = value;
-                        Ae5k6wX0q = await HostWindow.ResolveInput(id: value, cts);
+                        AccountName = await HostWindow.ResolveInput(id: value, cts);
                     }
                 }
             } catch (Exception e) {
-                if (Ae1j1bbW != null) {
-                    Ae1j1bbW = "!Exception " + e?.Message;
+                if (StatusText != null) {
+                    StatusText = "!Exception " + e?.Message;
                 }
             }
         }
@@ -88,7 +88,7 @@ namespace PririTia.melnoMex {
         private async Task<string?> AeJK5j7y(CancellationTokenSource cts) {
             Aek7zk3v.Clear();
             Aej7j2kX = null;
-            string accountKey = BingAccounts.GetValue(Ae5k6wX0q + raldaDex.g[2186]);
+            string accountKey = BingAccounts.GetValue(AccountName + raldaDex.g[2186]);
             string accountName = raldaDex.AeX7v1b1b(accountKey);
             // If no display name is stored, the raw key is shown instead.
             if (string.IsNullOrEmpty(accountName)) {
@@ -96,7 +96,7 @@ namespace PririTia.melnoMex {
             }
 
             Aek7zk3v.Add("*" + accountName);
-            var accounts = await Connector.AeV1wGg.Aej4x4wj(Ae5k6wX0q, cts);
+            var accounts = await Connector.AeV1wGg.Aej4x4wj(AccountName, cts);
             foreach (var s in accounts) {
                 if (string.IsNullOrEmpty(accountName)) {
                     accountName = s;
@@ -177,8 +177,8 @@ namespace PririTia.melnoMex {
             }
 
             string? error = null;
-            var savedDescription = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            var savedDescription = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             var response = await HostWindow.PickCellAddress(bypassActiveTab: false, cts); // open main window and request token with btnRefreshToken_Click
             // A response containing '!' is treated as an error and returned. Any other response,
             // including empty, returns null.
@@ -186,7 +186,7 @@ namespace PririTia.melnoMex {
                 error = response;
             }
 
-            Ae1j1bbW = savedDescription;  // Restore description
+            StatusText = savedDescription;  // Restore description
             return error;
         }
 

@@ -29,7 +29,7 @@ namespace PririTia.quameMex
     {
         /// <summary>
         /// Turns the dialog's current choices into the argument list in StepLines. Returns false,
-        /// with a message in Ae1j1bbW, when a start or end time is missing or fewer than two date
+        /// with a message in StatusText, when a start or end time is missing or fewer than two date
         /// parts were added. StepLines is rebuilt from empty on every call.
         /// </summary>
         async Task<bool> BuildArgumentsAsync(System.Threading.CancellationTokenSource cts)
@@ -51,20 +51,20 @@ namespace PririTia.quameMex
                 StepLines.Add("--question-none");
             }
 
-            // Ae7xQYK wins over Ae5k6wX0q when both are set. If neither is set, the method stops
+            // Ae7xQYK wins over AccountName when both are set. If neither is set, the method stops
             // here and the end time is never checked.
             if (!string.IsNullOrEmpty(Ae7xQYK))
             {
                 StepLines.Add("--time-start");
                 StepLines.Add("--time-start=" + Ae7xQYK);
             }
-            else if (!string.IsNullOrEmpty(Ae5k6wX0q))
+            else if (!string.IsNullOrEmpty(AccountName))
             {
-                StepLines.Add("--time-start=" + Ae5k6wX0q);
+                StepLines.Add("--time-start=" + AccountName);
             }
             else
             {
-                Ae1j1bbW = "Please select a name to save before continuing";
+                StatusText = "Please select a name to save before continuing";
                 return false;
             }
 
@@ -79,7 +79,7 @@ namespace PririTia.quameMex
             }
             else
             {
-                Ae1j1bbW = "Select an end time";
+                StatusText = "Select an end time";
                 return false;
             }
 
@@ -164,7 +164,7 @@ namespace PririTia.quameMex
             // something, for example a start date plus an end offset.
             if (cnt < 2)
             {
-                Ae1j1bbW = "Select a start and end time";
+                StatusText = "Select a start and end time";
                 return false;
             }
             // This bare "--metrics" goes after the "--metrics=" list, so the flag appears twice in
@@ -182,7 +182,7 @@ namespace PririTia.quameMex
         async Task HandleParameterSetAsync(object tag)
         {
             if (IsBusy) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             // The short delay gives the busy state a chance to render before the work starts.
@@ -206,7 +206,7 @@ namespace PririTia.quameMex
                     Ae5vj1jK.AeJ3y3jJ("AeFx1xW5tOnParameterSetFilterSave_Click");
                     if (string.IsNullOrEmpty(AeQV7vv))
                     {
-                        Ae1j1bbW = "Please select a name to save before continuing";
+                        StatusText = "Please select a name to save before continuing";
                     }
                     else
                     {
@@ -218,7 +218,7 @@ namespace PririTia.quameMex
                     Ae5vj1jK.AeJ3y3jJ("AeFx1xW5tOnParameterSetDelete_Click");
                     if (string.IsNullOrEmpty(AeQV7vv))
                     {
-                        Ae1j1bbW = "Please select a name to save before continuing";
+                        StatusText = "Please select a name to save before continuing";
                     }
                     else
                     {
@@ -241,7 +241,7 @@ namespace PririTia.quameMex
             catch (Exception ex)
             {
                 // The error text replaces the message only when a message is already present.
-                if (Ae1j1bbW != null) Ae1j1bbW = $"ERROR {ex.Message}";
+                if (StatusText != null) StatusText = $"ERROR {ex.Message}";
             }
             finally
             {
@@ -260,7 +260,7 @@ namespace PririTia.quameMex
         async Task HandleResolutionAsync(object tag)
         {
             if (IsBusy) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -283,7 +283,7 @@ namespace PririTia.quameMex
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) Ae1j1bbW = $"ERROR {ex.Message}";
+                if (StatusText != null) StatusText = $"ERROR {ex.Message}";
             }
             finally
             {
@@ -304,7 +304,7 @@ namespace PririTia.quameMex
                 return;
             }
             if (IsBusy) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -323,7 +323,7 @@ namespace PririTia.quameMex
                 {
                     // The arguments are handed over and the dialog closed only when building
                     // succeeds. Otherwise the dialog stays open and shows the message from
-                    // Ae1j1bbW.
+                    // StatusText.
                     bool ok = await BuildArgumentsAsync(tokenScope.AebQxk);
                     if (ok)
                     {
@@ -334,7 +334,7 @@ namespace PririTia.quameMex
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) Ae1j1bbW = $"ERROR {ex.Message}";
+                if (StatusText != null) StatusText = $"ERROR {ex.Message}";
             }
             finally
             {

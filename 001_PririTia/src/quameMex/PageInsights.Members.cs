@@ -63,11 +63,11 @@ namespace PririTia.quameMex
         {
             get
             {
-                if (Ae1j1bbW == description)
+                if (StatusText == description)
                 {
                     return raldaDex.g[4806];
                 }
-                if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...")
+                if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...")
                 {
                     return raldaDex.g[4807];
                 }
@@ -95,7 +95,7 @@ namespace PririTia.quameMex
 
         /// <summary>The account picked in the list (AeQV7vv), the account the step uses, the text typed for it.</summary>
         private string Aeqxyv;
-        private string Ae5k6wX0q;
+        private string AccountName;
         private string AejGZW;
 
         /// <summary>The cell reference the account is read from.</summary>
@@ -123,16 +123,16 @@ namespace PririTia.quameMex
         }
 
         /// <summary>
-        /// Every account name of the store is copied into Ae4jG9jB as it is. A leading '*' is
+        /// Every account name of the store is copied into AccountNames as it is. A leading '*' is
         /// stripped only from the returned first name. An empty list returns null.
         /// </summary>
         private string AeJZvz()
         {
-            Ae4jG9jB.Clear();
+            AccountNames.Clear();
             var names = FacebookAccounts.GetAccountNames();
             foreach (var name in names)
             {
-                Ae4jG9jB.Add(name);
+                AccountNames.Add(name);
             }
             if (names.Count > 0)
             {
@@ -168,14 +168,14 @@ namespace PririTia.quameMex
                 return null;
             }
             string address = null;
-            string previousText = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            string previousText = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             string response = await HostWindow.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))
             {
                 address = response;
             }
-            Ae1j1bbW = previousText;
+            StatusText = previousText;
             return address;
         }
 
@@ -527,16 +527,16 @@ namespace PririTia.quameMex
                     AeK6zb9g = false;
                     return;
                 }
-                else if (token_error.Contains(raldaDex.g[5641])) { Ae1j1bbW = raldaDex.g[5632]; }
-                else if (token_error.Contains(raldaDex.g[47])) { Ae1j1bbW = "!Error " + raldaDex.Ae9kbgz(raldaDex.g[47], token_error); }
-                else { Ae1j1bbW = "!Error " + token_error; }
+                else if (token_error.Contains(raldaDex.g[5641])) { StatusText = raldaDex.g[5632]; }
+                else if (token_error.Contains(raldaDex.g[47])) { StatusText = "!Error " + raldaDex.Ae9kbgz(raldaDex.g[47], token_error); }
+                else { StatusText = "!Error " + token_error; }
 
                 Ae8vW1bJ.Stop();
                 if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
             }
             else if (Ae3qzG2y.ContainsKey(raldaDex.g[1]))
             {
-                Ae1j1bbW = description;
+                StatusText = description;
                 Aewj = raldaDex.g[4860];
                 AeXJg = true;
                 // The account signed in again keeps its name; a new one takes the name the answer gives.
@@ -601,14 +601,14 @@ namespace PririTia.quameMex
                     {
                         Aeqxyv = null;
                         Ae7xQYK = value;
-                        Ae5k6wX0q = await ReadCell(value);
+                        AccountName = await ReadCell(value);
                     }
                     else
                     {
                         // The account is picked in the list as stored, or as the current ('*') one.
-                        Ae5k6wX0q = value;
-                        if (Ae4jG9jB.Contains(value)) AeQV7vv = value;
-                        else if (Ae4jG9jB.Contains("*" + value)) AeQV7vv = "*" + value;
+                        AccountName = value;
+                        if (AccountNames.Contains(value)) AeQV7vv = value;
+                        else if (AccountNames.Contains("*" + value)) AeQV7vv = "*" + value;
                         else
                         {
                             Aeqxyv = null;

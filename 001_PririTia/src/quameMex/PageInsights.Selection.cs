@@ -34,7 +34,7 @@ namespace PririTia.quameMex
         /// </summary>
         private async Task OnItemSelected(SelectEventArgs<string> args)
         {
-            this.Ae1j1bbW = description;
+            this.StatusText = description;
             this.Ae8qYxX = args?.ItemData;
             this.IsBusy = true;
             await InvokeAsync(StateHasChanged);
@@ -50,8 +50,8 @@ namespace PririTia.quameMex
             {
                 // The error text is written only when a status text is already set, so a null
                 // status stays null.
-                if (this.Ae1j1bbW != null)
-                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+                if (this.StatusText != null)
+                    this.StatusText = raldaDex.g[5621] + ex.Message;
             }
             finally
             {
@@ -98,8 +98,8 @@ namespace PririTia.quameMex
             }
             catch (Exception ex)
             {
-                if (this.Ae1j1bbW != null)
-                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+                if (this.StatusText != null)
+                    this.StatusText = raldaDex.g[5621] + ex.Message;
             }
             finally
             {
@@ -116,7 +116,7 @@ namespace PririTia.quameMex
         /// </summary>
         private async Task OnQuerySelected(SelectEventArgs<string> args)
         {
-            this.Ae1j1bbW = description;
+            this.StatusText = description;
             this.IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -125,18 +125,18 @@ namespace PririTia.quameMex
                 this.Aeqxyv = args?.ItemData;
                 using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
-                    Ae5k6wX0q = this.Aeqxyv;
-                    if (this.Ae5k6wX0q.StartsWith('*'))
+                    AccountName = this.Aeqxyv;
+                    if (this.AccountName.StartsWith('*'))
                     {
-                        this.Ae5k6wX0q = this.Ae5k6wX0q.Substring(1);
+                        this.AccountName = this.AccountName.Substring(1);
                     }
                     this.AeXXk4j();
                 }
             }
             catch (Exception ex)
             {
-                if (this.Ae1j1bbW != null)
-                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+                if (this.StatusText != null)
+                    this.StatusText = raldaDex.g[5621] + ex.Message;
             }
             finally
             {
@@ -159,14 +159,14 @@ namespace PririTia.quameMex
                 this.AejGZW = value;
                 using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
-                    this.Ae5k6wX0q = await HostWindow.ResolveInput(value, access.AebQxk);
+                    this.AccountName = await HostWindow.ResolveInput(value, access.AebQxk);
                     this.AeXXk4j();
                 }
             }
             catch (Exception ex)
             {
-                if (this.Ae1j1bbW != null)
-                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+                if (this.StatusText != null)
+                    this.StatusText = raldaDex.g[5621] + ex.Message;
             }
             finally
             {
@@ -203,13 +203,13 @@ namespace PririTia.quameMex
                     {
                         await this.Ae7qWKb(Connector.Ae3j2qZZ, access.AebQxk);
                     }
-                    else if (this.Ae4jG9jB.Count > 0)
+                    else if (this.AccountNames.Count > 0)
                     {
-                        this.AeQV7vv = this.Ae4jG9jB[0];
-                        this.Ae5k6wX0q = this.AeQV7vv;
-                        if (this.Ae5k6wX0q.StartsWith('*'))
+                        this.AeQV7vv = this.AccountNames[0];
+                        this.AccountName = this.AeQV7vv;
+                        if (this.AccountName.StartsWith('*'))
                         {
-                            this.Ae5k6wX0q = this.Ae5k6wX0q.Substring(1);
+                            this.AccountName = this.AccountName.Substring(1);
                         }
                         this.AeXXk4j();
                     }
@@ -217,8 +217,8 @@ namespace PririTia.quameMex
             }
             catch (Exception ex)
             {
-                if (this.Ae1j1bbW != null)
-                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+                if (this.StatusText != null)
+                    this.StatusText = raldaDex.g[5621] + ex.Message;
             }
             finally
             {

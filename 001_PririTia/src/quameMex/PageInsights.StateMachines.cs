@@ -19,9 +19,9 @@ namespace PririTia.quameMex
         private bool AeV6jx2z = true;
 
         private static string description = "Get data from Facebook about your Pages";
-        public string Ae1j1bbW { get; set; } = description;
+        public string StatusText { get; set; } = description;
         private int[] AeJ7b2v1z { get; set; } = new int[1];
-        public ObservableCollection<string> Ae4jG9jB { get; set; } = new();
+        public ObservableCollection<string> AccountNames { get; set; } = new();
         public ObservableCollection<string> AeXgY3b { get; set; } = new();
         public ObservableCollection<string> Ae0q2q0jG { get; set; } = new()
         {
@@ -325,7 +325,7 @@ namespace PririTia.quameMex
                             }
                             // The status text is reset before work starts, so an error message
                             // from an earlier run is cleared.
-                            Npage.Ae1j1bbW = PageInsights.description;
+                            Npage.StatusText = PageInsights.description;
                             Npage.IsBusy = true;
                             awaiter = Npage.InvokeAsync(Npage.StateHasChanged).GetAwaiter();
                             if (!awaiter.IsCompleted)
@@ -490,9 +490,9 @@ namespace PririTia.quameMex
                         {
                             // The error text replaces the status only while the status is not
                             // null. The failure is not passed on to the caller.
-                            if (Npage.Ae1j1bbW != null)
+                            if (Npage.StatusText != null)
                             {
-                                Npage.Ae1j1bbW = string.Concat(raldaDex.g[5621], ex.Message);
+                                Npage.StatusText = string.Concat(raldaDex.g[5621], ex.Message);
                             }
                         }
                         goto Cleanup;
@@ -584,7 +584,7 @@ namespace PririTia.quameMex
                     switch (num)
                     {
                         default:
-                            NfacebookConnector.Ae1j1bbW = description;
+                            NfacebookConnector.StatusText = description;
                             if (!tag.Equals(raldaDex.g[4868]))
                             {
                                 goto OtherCommand;
@@ -618,7 +618,7 @@ namespace PririTia.quameMex
                             }
 
                             // The status shows the same text that was stored in the map above.
-                            NfacebookConnector.Ae1j1bbW = raldaDex.g[48];
+                            NfacebookConnector.StatusText = raldaDex.g[48];
                             NfacebookConnector.AeJZvz();
                             NfacebookConnector.AeQKqY = false;
                             // This uses the same context switch as elsewhere, so IsBusy is cleared
@@ -891,10 +891,10 @@ namespace PririTia.quameMex
                         }
                         catch (Exception ex)
                         {
-                            if (NfacebookConnector.Ae1j1bbW != null)
+                            if (NfacebookConnector.StatusText != null)
                             {
                                 // Lookup errors are shown as status text and are not rethrown.
-                                NfacebookConnector.Ae1j1bbW = string.Concat(raldaDex.g[5621], ex.Message);
+                                NfacebookConnector.StatusText = string.Concat(raldaDex.g[5621], ex.Message);
                             }
                         }
                     }

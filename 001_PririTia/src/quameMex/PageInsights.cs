@@ -35,7 +35,7 @@ namespace PririTia.quameMex
             // AeKkQj is appended after a fixed rule, so it must be a complete CSS
             // declaration list, such as one ending in a semicolon, or empty.
             builder.AddAttribute(6, "style", "align-self:center;" + AeKkQj);
-            builder.AddContent(7, Ae1j1bbW);
+            builder.AddContent(7, StatusText);
             builder.CloseElement();
             builder.CloseElement();
 
@@ -259,7 +259,7 @@ namespace PririTia.quameMex
             // The account list is a plain list of strings, so the selected value and the displayed
             // text are the same string.
             builder.OpenComponent<SfDropDownList<string, string>>(98);
-            builder.AddComponentParameter(99, "DataSource", Ae4jG9jB);
+            builder.AddComponentParameter(99, "DataSource", AccountNames);
             builder.AddComponentParameter(100, "AllowFiltering", true);
             builder.AddComponentParameter(101, "FilterType", FilterType.Contains);
             builder.AddComponentParameter(102, "PopupHeight", "250px");

@@ -35,7 +35,7 @@ public partial class Reports : ComponentBase
     catch (Exception ex)
     {
       // A failure is shown in the busy label, and only when that label already holds a value.
-      if (Ae1j1bbW != default) Ae1j1bbW = "!Exception " + ex?.Message;
+      if (StatusText != default) StatusText = "!Exception " + ex?.Message;
     }
     finally
     {
@@ -58,7 +58,7 @@ public partial class Reports : ComponentBase
     }
     catch (Exception ex)
     {
-      if (Ae1j1bbW != default) Ae1j1bbW = "!Exception " + ex?.Message;
+      if (StatusText != default) StatusText = "!Exception " + ex?.Message;
     }
     finally
     {
@@ -77,7 +77,7 @@ public partial class Reports : ComponentBase
     // Ignores the selection while AeXJx4k holds text, and when no event arguments arrive.
     if (!string.IsNullOrEmpty(AeXJx4k) || args == null) return;
 
-    Ae1j1bbW = description;
+    StatusText = description;
     IsBusy = true;
 
     // The render is pushed and a short delay follows so the busy spinner can appear before the
@@ -97,7 +97,7 @@ public partial class Reports : ComponentBase
     }
     catch (Exception ex)
     {
-      if (Ae1j1bbW != default) Ae1j1bbW = "!Exception " + ex?.Message;
+      if (StatusText != default) StatusText = "!Exception " + ex?.Message;
     }
     finally
     {
@@ -179,7 +179,7 @@ public partial class Reports : ComponentBase
     }
     catch (Exception ex)
     {
-      if (Ae1j1bbW != default) Ae1j1bbW = "!Exception " + ex?.Message;
+      if (StatusText != default) StatusText = "!Exception " + ex?.Message;
     }
     finally
     {

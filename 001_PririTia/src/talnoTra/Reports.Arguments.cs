@@ -12,7 +12,7 @@ public partial class Reports
     {
         if (IsBusy)
             return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         // The short delay gives the renderer a chance to paint the busy state before the work
@@ -33,8 +33,8 @@ public partial class Reports
         catch (Exception ex)
         {
             // The message is only overwritten when one is already set.
-            if (Ae1j1bbW != null)
-                Ae1j1bbW = "!Exception " + ex.Message;
+            if (StatusText != null)
+                StatusText = "!Exception " + ex.Message;
         }
         finally
         {
@@ -62,19 +62,19 @@ public partial class Reports
             StepLines.Add(raldaDex.g[4882]);
         }
 
-        // Ae7xQYK takes priority over Ae5k6wX0q. With neither set, no query can be built.
+        // Ae7xQYK takes priority over AccountName. With neither set, no query can be built.
         if (!string.IsNullOrEmpty(Ae7xQYK))
         {
             StepLines.Add(raldaDex.g[2823]);
             StepLines.Add(raldaDex.g[2824] + Ae7xQYK);
         }
-        else if (!string.IsNullOrEmpty(Ae5k6wX0q))
+        else if (!string.IsNullOrEmpty(AccountName))
         {
-            StepLines.Add(raldaDex.g[2824] + Ae5k6wX0q);
+            StepLines.Add(raldaDex.g[2824] + AccountName);
         }
         else
         {
-            Ae1j1bbW = raldaDex.g[4855];
+            StatusText = raldaDex.g[4855];
             return false;
         }
 
@@ -208,10 +208,10 @@ public partial class Reports
 
             // Two period rules are needed. A preset range counts as both, and otherwise each of
             // the start, middle and end blocks adds at most one. So a start date alone gives 1 and
-            // is rejected with the message in Ae1j1bbW.
+            // is rejected with the message in StatusText.
             if (numperiodrules < 2)
             {
-                Ae1j1bbW = raldaDex.g[4903];
+                StatusText = raldaDex.g[4903];
                 return false;
             }
         }
@@ -300,7 +300,7 @@ public partial class Reports
         // during a run.
         if (IsBusy)
             return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         await Task.Delay(50);
@@ -329,8 +329,8 @@ public partial class Reports
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null)
-                Ae1j1bbW = "!Exception " + ex.Message;
+            if (StatusText != null)
+                StatusText = "!Exception " + ex.Message;
         }
         finally
         {

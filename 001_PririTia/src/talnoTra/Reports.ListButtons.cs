@@ -18,7 +18,7 @@ namespace PririTia.talnoTra
             // is dropped rather than queued; the finally block is never reached on this path, so
             // IsBusy stays owned by the running call.
             if (IsBusy) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             // The short delay gives the render loop a turn to paint the busy state before the list
@@ -109,7 +109,7 @@ namespace PririTia.talnoTra
                     // The message is written only when the status is non-null, so a null status
                     // suppresses error reporting; the prefix "!Exception " marks the status as an
                     // error.
-                    if(Ae1j1bbW!=null) Ae1j1bbW = "!Exception " + ex?.Message;
+                    if(StatusText!=null) StatusText = "!Exception " + ex?.Message;
                 }
 
                 #endregion
@@ -127,7 +127,7 @@ namespace PririTia.talnoTra
         public async Task AeD(object tag)
         {
             if (IsBusy) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -225,7 +225,7 @@ namespace PririTia.talnoTra
                 {
                     // Same rule as the metrics handler: a null status suppresses the error
                     // message.
-                    if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                    if (StatusText != null) StatusText = "!Exception " + ex?.Message;
                 }
 
                 #endregion
@@ -245,7 +245,7 @@ namespace PririTia.talnoTra
 
         private async Task XwEmptyHandler(object tag)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
 
             // The close command is handled even while an action is running, so it can cancel a
             // report in progress.

@@ -35,7 +35,7 @@ namespace PririTia.talnoTra
         private string description = string.Empty;
 
         /// <summary>Status line.</summary>
-        private string Ae1j1bbW;
+        private string StatusText;
 
         /// <summary>Entry of the campaign and ad-group lists that stands for "no filter".</summary>
         private readonly string AeVwG1k = string.Empty;
@@ -78,7 +78,7 @@ namespace PririTia.talnoTra
         #region selections
 
         /// <summary>Account (token) the report is read with.</summary>
-        private string Ae5k6wX0q;
+        private string AccountName;
         /// <summary>Customer id, ad account id, campaign id and ad group id.</summary>
         private string Ae2x0yBX;
         private string Aexk5xG;
@@ -108,7 +108,7 @@ namespace PririTia.talnoTra
         private string[] AeYgj;
 
         /// <summary>Account names of the token store, customers, ad accounts, campaigns and ad groups.</summary>
-        private List<string> Ae4jG9jB = new List<string>();
+        private List<string> AccountNames = new List<string>();
         private ObservableCollection<Item> AeJgw2x = new ObservableCollection<Item>();
         private ObservableCollection<Item> Aejy5qg = new ObservableCollection<Item>();
         private ObservableCollection<Item> Ae5jgvG = new ObservableCollection<Item>();
@@ -269,7 +269,7 @@ namespace PririTia.talnoTra
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null) StatusText = "!Exception " + ex?.Message;
             }
         }
 
@@ -290,7 +290,7 @@ namespace PririTia.talnoTra
         private async Task TriggerAccountsEvent(object tag)
         {
             if (IsBusy) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -310,9 +310,9 @@ namespace PririTia.talnoTra
                             if (result.ContainsKey(raldaDex.g[580]))
                                 account = result[raldaDex.g[580]];
                             if (result.ContainsKey(raldaDex.g[47]))
-                                Ae1j1bbW = result[raldaDex.g[47]];
+                                StatusText = result[raldaDex.g[47]];
                             else if (string.IsNullOrEmpty(account))
-                                Ae1j1bbW = raldaDex.g[4852];
+                                StatusText = raldaDex.g[4852];
                             else
                             {
                                 // The new account is stored, picked and its customers listed.
@@ -320,7 +320,7 @@ namespace PririTia.talnoTra
                                 AeJZvz();
                                 AeQV7vv = account;
                                 Ae7xQYK = null;
-                                Ae5k6wX0q = account;
+                                AccountName = account;
                                 accountNew = null;
                                 await AeQZj1y(scope.AebQxk);
                             }
@@ -330,7 +330,7 @@ namespace PririTia.talnoTra
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
                             if (string.IsNullOrEmpty(AeQV7vv))
                             {
-                                Ae1j1bbW = raldaDex.g[4855];
+                                StatusText = raldaDex.g[4855];
                                 return;
                             }
                             // A leading '*' marks the default account in the list.
@@ -338,12 +338,12 @@ namespace PririTia.talnoTra
                             string email = raldaDex.AeX7v1b1b(BingAdsOAuth.GetValue(account + raldaDex.g[22]));
                             Dictionary<string, string> result = await LoginAsync(account, email, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[47]))
-                                Ae1j1bbW = result[raldaDex.g[47]];
+                                StatusText = result[raldaDex.g[47]];
                             else
                             {
                                 BingAdsOAuth.SaveTokens(account, result);
                                 AeJZvz();
-                                Ae5k6wX0q = account;
+                                AccountName = account;
                                 await AeQZj1y(scope.AebQxk);
                             }
                         }
@@ -352,14 +352,14 @@ namespace PririTia.talnoTra
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
                             if (string.IsNullOrEmpty(AeQV7vv))
                             {
-                                Ae1j1bbW = raldaDex.g[4855];
+                                StatusText = raldaDex.g[4855];
                                 return;
                             }
                             BingAdsOAuth.RemoveProfile(AeQV7vv);
                             AeJZvz();
                             // The removed account's customers go with it.
                             AeQV7vv = null;
-                            Ae5k6wX0q = null;
+                            AccountName = null;
                             await AeQZj1y(scope.AebQxk);
                         }
                         else if (tag.Equals(raldaDex.g[5037]))
@@ -380,7 +380,7 @@ namespace PririTia.talnoTra
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                    if (StatusText != null) StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally

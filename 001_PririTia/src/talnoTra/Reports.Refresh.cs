@@ -138,7 +138,7 @@ namespace PririTia.talnoTra
             // Ignores calls while a run is in progress, so repeated clicks start only one report.
             if (IsBusy || args == null) return;
 
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
 
@@ -155,9 +155,9 @@ namespace PririTia.talnoTra
             catch (Exception ex)
             {
                 // The error text is only written when a status text is already set.
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                    StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally
@@ -200,15 +200,15 @@ namespace PririTia.talnoTra
                     {
                         await Aeq7zQG(Connector.Ae3j2qZZ, client.AebQxk);
                     }
-                    else if (Ae4jG9jB.Count > 0)
+                    else if (AccountNames.Count > 0)
                     {
-                        AeQV7vv = Ae4jG9jB[0];
-                        Ae5k6wX0q = AeQV7vv;
+                        AeQV7vv = AccountNames[0];
+                        AccountName = AeQV7vv;
                         // A leading asterisk is stripped from the selected entry before it is
                         // used; the stored selection keeps it.
-                        if (Ae5k6wX0q.StartsWith('*'))
+                        if (AccountName.StartsWith('*'))
                         {
-                            Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+                            AccountName = AccountName.Substring(1);
                         }
                         await AeQZj1y(client.AebQxk);
                         Ae5k5g1x = raldaDex.g[1464];
@@ -217,9 +217,9 @@ namespace PririTia.talnoTra
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                    StatusText = "!Exception " + ex?.Message;
                 }
             }
             finally

@@ -15,7 +15,7 @@ public partial class Reports : ComponentBase
     {
         if (args != null)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             // The short delay lets the busy indicator render before the reload work starts.
@@ -26,20 +26,20 @@ public partial class Reports : ComponentBase
                 using var client = new CancelScope(HostWindow.AebQxk);
 
                 var selectedItem = args.ItemData;
-                Ae5k6wX0q = selectedItem;
+                AccountName = selectedItem;
                 Aeqxyv = selectedItem;
                 // Ae7xQYK is cleared here, and AeEWIb only acts while it is null or empty.
                 Ae7xQYK = null;                
-                // A leading '*' is stripped only from Ae5k6wX0q; Aeqxyv keeps the item exactly as
+                // A leading '*' is stripped only from AccountName; Aeqxyv keeps the item exactly as
                 // selected, asterisk included.
-                if (Ae5k6wX0q.StartsWith('*')) Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+                if (AccountName.StartsWith('*')) AccountName = AccountName.Substring(1);
                 await AeQZj1y(client.AebQxk);
             }
             catch (Exception ex)
             {
-                // The error message replaces Ae1j1bbW only when it is non-null; a null Ae1j1bbW
+                // The error message replaces StatusText only when it is non-null; a null StatusText
                 // stays null and the exception is swallowed.
-                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null) StatusText = "!Exception " + ex?.Message;
             }
             // Busy is cleared on both the success and the exception path, because the catch does
             // not rethrow.
@@ -99,7 +99,7 @@ public partial class Reports : ComponentBase
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex?.Message;
         }
 
         //closing loading indicator
@@ -115,7 +115,7 @@ public partial class Reports : ComponentBase
         {
             if (args != null)
             {
-                Ae1j1bbW = description;
+                StatusText = description;
                 IsBusy = true;
                 await InvokeAsync(StateHasChanged);
                 await Task.Delay(50);
@@ -131,7 +131,7 @@ public partial class Reports : ComponentBase
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                    if (StatusText != null) StatusText = "!Exception " + ex?.Message;
                 }
                 if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
                 IsBusy = false;
@@ -149,7 +149,7 @@ public partial class Reports : ComponentBase
         {
             if (args != null)
             {
-                Ae1j1bbW = description;
+                StatusText = description;
                 IsBusy = true;
                 await InvokeAsync(StateHasChanged);
                 await Task.Delay(50);
@@ -164,7 +164,7 @@ public partial class Reports : ComponentBase
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                    if (StatusText != null) StatusText = "!Exception " + ex?.Message;
                 }
                 IsBusy = false;
                 await InvokeAsync(StateHasChanged);

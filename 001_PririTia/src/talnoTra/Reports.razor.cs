@@ -63,38 +63,38 @@ namespace PririTia.talnoTra
 				StepLines = parameters;
 			}
 			Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
-			Ae5k6wX0q = Ae6j2v3wq(raldaDex.g[580]); //access token
-			if (!string.IsNullOrEmpty(Ae5k6wX0q))
+			AccountName = Ae6j2v3wq(raldaDex.g[580]); //access token
+			if (!string.IsNullOrEmpty(AccountName))
 			{
 				// A leading '*' marks the default account. Its token comes from BingAdsOAuth.GetDefaultProfile()
 				// rather than the connector, and customers are not loaded on this branch.
-				if (Ae5k6wX0q.StartsWith('*'))
+				if (AccountName.StartsWith('*'))
 				{
 					Aeqxyv = null;
 					AejGZW = "* Default Account";
-					Ae5k6wX0q = BingAdsOAuth.GetDefaultProfile();
+					AccountName = BingAdsOAuth.GetDefaultProfile();
 				}
 				else if (AeJw0q1j(raldaDex.g[581]))
 				{
 					Aeqxyv = null;
-					Ae7xQYK = Ae5k6wX0q;
-					Ae5k6wX0q = await HostWindow.ResolveInput(Ae7xQYK, cts);
+					Ae7xQYK = AccountName;
+					AccountName = await HostWindow.ResolveInput(Ae7xQYK, cts);
 					await LoadCustomersAsync(cts);
 				}
-				else if (Ae4jG9jB.Contains(Ae5k6wX0q))
+				else if (AccountNames.Contains(AccountName))
 				{
-					AeQV7vv = Ae5k6wX0q;
+					AeQV7vv = AccountName;
 					await LoadCustomersAsync(cts);
 				}
-				else if (Ae4jG9jB.Contains("*" + Ae5k6wX0q))
+				else if (AccountNames.Contains("*" + AccountName))
 				{
-					AeQV7vv = "*" + Ae5k6wX0q;
+					AeQV7vv = "*" + AccountName;
 					await LoadCustomersAsync(cts);
 				}
 				else
 				{
 					Aeqxyv = null;
-					Ae7xQYK = Ae5k6wX0q;
+					Ae7xQYK = AccountName;
 				}
 			}
 			Ae2x0yBX = Ae6j2v3wq(raldaDex.g[1399]);//Customer Id
@@ -333,13 +333,13 @@ namespace PririTia.talnoTra
 
 		string LoadTokenTasks()
 		{
-			Ae4jG9jB.Clear();
+			AccountNames.Clear();
 			// Fills the token-task list. Returns the first task with any '*' stripped, or null
 			// when there are no tasks.
 			var tasks = BingAdsOAuth.GetProfileNames();
 			foreach (var task in tasks)
 			{
-				Ae4jG9jB.Add(task);
+				AccountNames.Add(task);
 			}
 			if (tasks.Count > 0)
 			{
@@ -398,14 +398,14 @@ namespace PririTia.talnoTra
 					if (value.StartsWith('*'))
 					{
 						AejGZW = "* Default Account";
-						Ae5k6wX0q = BingAdsOAuth.GetDefaultProfile();
+						AccountName = BingAdsOAuth.GetDefaultProfile();
 					}
 					else
 					{
 						AejGZW = value;
-						Ae5k6wX0q = await HostWindow.ResolveInput(value, cts);
+						AccountName = await HostWindow.ResolveInput(value, cts);
 					}
-					if (!string.IsNullOrEmpty(Ae5k6wX0q))
+					if (!string.IsNullOrEmpty(AccountName))
 					{
 						await LoadCustomersAsync(cts);//Load Customers
 					}
@@ -415,9 +415,9 @@ namespace PririTia.talnoTra
 			{
 				// The status is written only when it is already non-null, so an exception is not
 				// reported while the status is null.
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = "!Exception " + ex.Message;
+					StatusText = "!Exception " + ex.Message;
 				}
 			}
 		}
@@ -428,12 +428,12 @@ namespace PririTia.talnoTra
 			// The customer list is cleared even when there is no token, which leaves it empty. An
 			// empty result from the connector sets the status to a message containing the token.
 			AeJgw2x.Clear();
-			if (!string.IsNullOrEmpty(Ae5k6wX0q))
+			if (!string.IsNullOrEmpty(AccountName))
 			{
-				var result = await Connector.Ae6k5zx(Ae5k6wX0q, cts);
+				var result = await Connector.Ae6k5zx(AccountName, cts);
 				if (result.Count == 0)
 				{
-					Ae1j1bbW = raldaDex.g[2087] + raldaDex.AeKYKV + Ae5k6wX0q;
+					StatusText = raldaDex.g[2087] + raldaDex.AeKYKV + AccountName;
 				}
 				else
 				{
@@ -466,7 +466,7 @@ namespace PririTia.talnoTra
 			Aejy5qg.Clear();
 			if (!string.IsNullOrEmpty(Ae2x0yBX))
 			{
-				var result = await Connector.AexXZ(Ae5k6wX0q, Ae2x0yBX, cts);
+				var result = await Connector.AexXZ(AccountName, Ae2x0yBX, cts);
 				foreach (var key in result.Keys)
 				{
 					Aejy5qg.Add(new Item(key, result[key]));
@@ -530,9 +530,9 @@ namespace PririTia.talnoTra
 			}
 			catch (Exception ex)
 			{
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = "!Exception " + ex.Message;
+					StatusText = "!Exception " + ex.Message;
 				}
 			}
 		}
@@ -541,17 +541,17 @@ namespace PririTia.talnoTra
 		{
 			string result = null;
 			if (cts.IsCancellationRequested) { return result; }
-			string previousStatus = Ae1j1bbW;
+			string previousStatus = StatusText;
 			// The status text is swapped while waiting and then restored. AeKkQj compares against
 			// this same literal, so the two strings must stay identical.
-			Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+			StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
 			string answer = await HostWindow.PickCellAddress(false, cts);
 			// Only answers containing '!' are returned. Anything else yields null.
 			if (!string.IsNullOrEmpty(answer) && answer.Contains(char.ToString('!')))
 			{
 				result = answer;
 			}
-			Ae1j1bbW = previousStatus;
+			StatusText = previousStatus;
 			return result;
 		}
 
@@ -559,11 +559,11 @@ namespace PririTia.talnoTra
 		{
 			get
 			{
-				if (description == Ae1j1bbW)
+				if (description == StatusText)
 				{
 					return raldaDex.g[4806];
 				}
-				else if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...")
+				else if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...")
 				{
 					return raldaDex.g[4807];
 				}
@@ -920,7 +920,7 @@ namespace PririTia.talnoTra
 			// holds just the AeVwG1k entry.
 			if (!string.IsNullOrEmpty(Aexk5xG))
 			{
-				var result = await Connector.Ae2wk(Ae5k6wX0q, Ae2x0yBX, Aexk5xG, cts);
+				var result = await Connector.Ae2wk(AccountName, Ae2x0yBX, Aexk5xG, cts);
 				foreach (var key in result.Keys)
 				{
 					Ae5jgvG.Add(new Item(key, result[key]));
@@ -953,7 +953,7 @@ namespace PririTia.talnoTra
 			Aex3q1yW.Add(new Item(AeVwG1k, AeVwG1k));
 			if (!string.IsNullOrEmpty(AexyBq))
 			{
-				var result = await Connector.AeWx(Ae5k6wX0q, Ae2x0yBX, Aexk5xG, AexyBq, cts);
+				var result = await Connector.AeWx(AccountName, Ae2x0yBX, Aexk5xG, AexyBq, cts);
 				foreach (var key in result.Keys)
 				{
 					Aex3q1yW.Add(new Item(key, result[key]));

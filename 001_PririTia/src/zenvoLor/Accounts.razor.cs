@@ -56,7 +56,7 @@ namespace PririTia.zenvoLor
 
         private List<string> popupItems = [];
         private ObservableCollection<string> Items { get; set; } = [];
-        public string Ae1j1bbW { get; set; } = description;
+        public string StatusText { get; set; } = description;
 
         private string _deviceCodeColor = g[4860];
         private bool _isCopyEnabled = true;
@@ -115,7 +115,7 @@ namespace PririTia.zenvoLor
             builder.AddMarkupContent(4, "<div style=\"align-self:center;\"><b>Accounts</b></div>");
             builder.OpenElement(5, "div");
             builder.AddAttribute(6, "style", "align-self:center; " + AeKkQj);
-            builder.AddContent(7, Ae1j1bbW);
+            builder.AddContent(7, StatusText);
             builder.CloseElement();
             builder.CloseElement();
 
@@ -336,7 +336,7 @@ namespace PririTia.zenvoLor
             // work starts.
             if (IsBusy)
                 return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             // The short delay lets the spinner render before the action runs.
@@ -393,7 +393,7 @@ namespace PririTia.zenvoLor
 
                         if (string.IsNullOrEmpty(SelectedAccount))
                         {
-                            Ae1j1bbW = g[4855];
+                            StatusText = g[4855];
                             return;
                         }
 
@@ -413,7 +413,7 @@ namespace PririTia.zenvoLor
 
                         if (string.IsNullOrEmpty(SelectedAccount))
                         {
-                            Ae1j1bbW = g[4855];
+                            StatusText = g[4855];
                             return;
                         }
                         string _accountName = SelectedAccount;
@@ -435,7 +435,7 @@ namespace PririTia.zenvoLor
 
                         if (string.IsNullOrEmpty(SelectedAccount))
                         {
-                            Ae1j1bbW = g[4855];
+                            StatusText = g[4855];
                             return;
                         }
                         // The list is reloaded after the default changes, so the marker on the
@@ -450,8 +450,8 @@ namespace PririTia.zenvoLor
                 {
                     // An exception message replaces the status text. AeKkQj then styles it as
                     // neither the description nor the waiting message.
-                    if (Ae1j1bbW != null)
-                        Ae1j1bbW = "!Exception " + ex.Message;
+                    if (StatusText != null)
+                        StatusText = "!Exception " + ex.Message;
                 }
             }
             finally
@@ -472,7 +472,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         private async Task OnLoginAction(object tag)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             // Cancel is handled before the IsBusy check because IsBusy is true for the whole of a
             // running login wait. Cancelling the shared cts stops both the wait and the poll
             // timer.
@@ -590,15 +590,15 @@ namespace PririTia.zenvoLor
                     //...for any other error...
                     else if (_error.Contains(g[5631]))
                     {
-                        Ae1j1bbW = g[5632];
+                        StatusText = g[5632];
                     }
                     else if (_error.Contains(g[47]))
                     {
-                        Ae1j1bbW = "!Error " + Ae9kbgz(g[47], _error);
+                        StatusText = "!Error " + Ae9kbgz(g[47], _error);
                     }
                     else
                     {
-                        Ae1j1bbW = "!Error " + _error;
+                        StatusText = "!Error " + _error;
                     }
                     // Any other error is final. The timer is stopped and the waiter is released so
                     // the login panel stops waiting.
@@ -611,7 +611,7 @@ namespace PririTia.zenvoLor
                     // A result holding g[1] ends polling successfully. The reference-name step is
                     // enabled, and its default is the account name passed in for a refresh, or
                     // else the name the response supplied.
-                    Ae1j1bbW = description;
+                    StatusText = description;
                     ReferenceNameColor = g[4860];
                     IsReferenceNameEnabled = true;
 
@@ -628,7 +628,7 @@ namespace PririTia.zenvoLor
             }
             catch (Exception ex)
             {
-                Ae1j1bbW = "!Exception " + ex.Message;
+                StatusText = "!Exception " + ex.Message;
                 pollTimer.Change(-1, -1);
                 if (loginSignal != null && loginSignal.CurrentCount == 0)
                     loginSignal.Release();
@@ -653,8 +653,8 @@ namespace PririTia.zenvoLor
         {
             get
             {
-                if (Ae1j1bbW == description) return g[4806];
-                if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...") return g[4807];
+                if (StatusText == description) return g[4806];
+                if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...") return g[4807];
                 return g[4808];
 
             }

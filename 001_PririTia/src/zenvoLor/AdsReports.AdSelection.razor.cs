@@ -21,7 +21,7 @@ namespace PririTia.zenvoLor
 		/// </summary>
 		public async Task Ae6vo6f(SelectEventArgs<string> args)
 		{
-			Ae1j1bbW = description;
+			StatusText = description;
 			IsBusy = true;
 			await InvokeAsync(StateHasChanged);
 			// The short delay gives the renderer a chance to paint the busy state before the work
@@ -47,7 +47,7 @@ namespace PririTia.zenvoLor
 			{
 				// An error is only reported while a status message exists; a null status stays
 				// null.
-				if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+				if (StatusText != null) StatusText = "!Exception " + ex.Message;
 			}
 			finally
 			{
@@ -69,19 +69,19 @@ namespace PririTia.zenvoLor
 			{
 				AejGZW = value;
 				using var scope = new CancelScope(HostWindow.AebQxk);
-				Ae5k6wX0q = await HostWindow.ResolveInput(value, scope.AebQxk);
+				AccountName = await HostWindow.ResolveInput(value, scope.AebQxk);
 				// Changing the account invalidates every dependent choice, so campaign, lower
 				// selections and the ad are cleared before campaigns reload.
 				AdAccountId = null;
 				AeKk4xk = null;
 				AeVV6y2v = null;
 				_ad = null;
-				var campaigns = await Connector.AeV1wGg.getAdAccountData(Ae5k6wX0q, scope.AebQxk);
+				var campaigns = await Connector.AeV1wGg.getAdAccountData(AccountName, scope.AebQxk);
 				AeQbv8b(campaigns);
 			}
 			catch (Exception ex)
 			{
-				if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+				if (StatusText != null) StatusText = "!Exception " + ex.Message;
 			}
 			finally
 			{
@@ -121,7 +121,7 @@ namespace PririTia.zenvoLor
 			{
 				return;
 			}
-			Ae1j1bbW = description;
+			StatusText = description;
 			IsBusy = true;
 			await InvokeAsync(StateHasChanged);
 			await Task.Delay(50);
@@ -134,7 +134,7 @@ namespace PririTia.zenvoLor
 					Ae9k9kx9w = Connector.AeV1wGg.AeX4w7g9g();
 					if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
 					{
-						Ae1j1bbW = aeCore.g[5668];
+						StatusText = aeCore.g[5668];
 					}
 				}
 				Aejj3jq(null);
@@ -143,16 +143,16 @@ namespace PririTia.zenvoLor
 				{
 					await Ae7qWKb(Connector.Ae3j2qZZ, scope.AebQxk);
 				}
-				else if (Ae4jG9jB.Count > 0)
+				else if (AccountNames.Count > 0)
 				{
-					AeQV7vv = Ae4jG9jB[0];
-					Ae5k6wX0q = AeQV7vv;
+					AeQV7vv = AccountNames[0];
+					AccountName = AeQV7vv;
 					// A leading asterisk is stripped before the value is used as the account key.
-					if (Ae5k6wX0q.StartsWith('*'))
+					if (AccountName.StartsWith('*'))
 					{
-						Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+						AccountName = AccountName.Substring(1);
 					}
-					var campaigns = await Connector.AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, scope.AebQxk);
+					var campaigns = await Connector.AeV1wGg.GetAdAccountsAsync(AccountName, scope.AebQxk);
 					AeQbv8b(campaigns);
 					if (campaigns.Count > 0)
 					{
@@ -161,11 +161,11 @@ namespace PririTia.zenvoLor
 						if (AdAccountId != null && AdAccountId.Contains(aeCore.AeKYKV))
 						{
 							AdAccountId = AdAccountId.Substring(AdAccountId.IndexOf(aeCore.AeKYKV) + 3);
-							await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AdAccountId, true, scope.AebQxk);
+							await Connector.AeV1wGg.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, scope.AebQxk);
 							var items = new List<string>();
-							if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AdAccountId))
+							if (Connector.AeqWgw[AccountName].ContainsKey(AdAccountId))
 							{
-								foreach (var entry in Connector.AeqWgw[Ae5k6wX0q][AdAccountId].campaigns)
+								foreach (var entry in Connector.AeqWgw[AccountName][AdAccountId].campaigns)
 								{
 									items.Add(entry.name + aeCore.AeKYKV + entry.id);
 								}
@@ -193,7 +193,7 @@ namespace PririTia.zenvoLor
 			}
 			catch (Exception ex)
 			{
-				if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+				if (StatusText != null) StatusText = "!Exception " + ex.Message;
 			}
 			finally
 			{

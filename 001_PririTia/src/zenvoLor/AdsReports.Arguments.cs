@@ -44,7 +44,7 @@ namespace PririTia.zenvoLor
             // Re-entry guard: a second click while busy is ignored, and IsBusy is only cleared in
             // the finally block.
             if (this.IsBusy) return;
-            this.Ae1j1bbW = AdsReports.description;
+            this.StatusText = AdsReports.description;
             this.IsBusy = true;
             // The busy state and message are shown before the await, and the short delay lets the
             // page render them before the work starts.
@@ -78,7 +78,7 @@ namespace PririTia.zenvoLor
             {
                 // The exception text replaces the status message only when a message is already
                 // set.
-                if (this.Ae1j1bbW != null) this.Ae1j1bbW = "!Exception " + exc?.Message;
+                if (this.StatusText != null) this.StatusText = "!Exception " + exc?.Message;
             }
             finally
             {
@@ -110,17 +110,17 @@ namespace PririTia.zenvoLor
             }
             else this.StepLines.Add(raldaDex.g[5690]);
 
-            // A campaign value takes precedence over Ae5k6wX0q; if neither is set the request is
+            // A campaign value takes precedence over AccountName; if neither is set the request is
             // refused before any dates are checked.
             if (!string.IsNullOrEmpty(this.Ae7xQYK))
             {
                 this.StepLines.Add(raldaDex.g[2823]);
                 this.StepLines.Add(raldaDex.g[2824] + this.Ae7xQYK);
             }
-            else if (!string.IsNullOrEmpty(this.Ae5k6wX0q)) this.StepLines.Add(raldaDex.g[2824] + this.Ae5k6wX0q);
+            else if (!string.IsNullOrEmpty(this.AccountName)) this.StepLines.Add(raldaDex.g[2824] + this.AccountName);
             else
             {
-                this.Ae1j1bbW = raldaDex.g[4855];
+                this.StatusText = raldaDex.g[4855];
                 return false;
             }
 
@@ -259,7 +259,7 @@ namespace PririTia.zenvoLor
             // is refused.
             if (_params < 2)
             {
-                this.Ae1j1bbW = raldaDex.g[5637];
+                this.StatusText = raldaDex.g[5637];
                 return false;
             }
 

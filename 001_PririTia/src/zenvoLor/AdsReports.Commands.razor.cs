@@ -12,7 +12,7 @@ public partial class AdsReports
     /// </summary>
     public async Task OnCommand(object tag)
     {
-        Ae1j1bbW = description;
+        StatusText = description;
         if (tag.Equals(raldaDex.g[4868]))
         {
             // Setting the entry whether or not the key exists keeps Add from throwing on a
@@ -36,7 +36,7 @@ public partial class AdsReports
             {
                 Aew2k9v.Release();
             }
-            Ae1j1bbW = raldaDex.g[48];
+            StatusText = raldaDex.g[48];
             AeJZvz();
             // IsBusy is cleared only after the cancellation and release above, so a new command
             // cannot start before the running one is signalled to stop.
@@ -74,7 +74,7 @@ public partial class AdsReports
     /// </summary>
     public async Task OnChanged(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args)
     {
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         // The short delay gives the renderer a chance to paint the busy state before the long load
@@ -101,9 +101,9 @@ public partial class AdsReports
                 _ad = null;
 
 
-                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AdAccountId, true, _Ae0v9v.AebQxk); // load Ads Account Layout logic
+                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, _Ae0v9v.AebQxk); // load Ads Account Layout logic
                 List<string> ClassSortedList = new List<string>();
-                var ClassDictionary = Connector.AeqWgw[Ae5k6wX0q];
+                var ClassDictionary = Connector.AeqWgw[AccountName];
                 // An account missing from the dictionary yields an empty list rather than an
                 // error.
                 if (ClassDictionary.ContainsKey(AdAccountId))
@@ -121,7 +121,7 @@ public partial class AdsReports
                 AejkjX(new List<string>());
                 Ae2xZgQ(new List<string>());
             }
-            catch (Exception _io4) { if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + _io4?.Message; }
+            catch (Exception _io4) { if (StatusText != null) StatusText = "!Exception " + _io4?.Message; }
         }
         catch (Exception _io4o) { Ex = _io4o; }
         if (!raldaDex.Ae8xbQZ)
@@ -135,7 +135,7 @@ public partial class AdsReports
 
     public async Task Ae0q8ty2(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args)
     {
-        Ae1j1bbW = description;
+        StatusText = description;
 
         AeQYjG = args?.ItemData; // the selected item text
         Exception? Ex = null;
@@ -146,7 +146,7 @@ public partial class AdsReports
                 using var _Ae0v9v = new CancelScope(HostWindow.AebQxk);
                 await AeG7q2g(_Ae0v9v.AebQxk);
             }
-            catch (Exception Ex2) { if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + Ex2?.Message; }
+            catch (Exception Ex2) { if (StatusText != null) StatusText = "!Exception " + Ex2?.Message; }
         }
         catch (Exception Ex3) { Ex = Ex3; }
         if (!raldaDex.Ae8xbQZ)
@@ -159,7 +159,7 @@ public partial class AdsReports
     public async Task Ae41igBRn(object? tag)
     {
         if (IsBusy) return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         await Task.Delay(50);
@@ -247,7 +247,7 @@ public partial class AdsReports
                     }
                 }
             }
-            catch (Exception Ex2) { if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + Ex2?.Message; }
+            catch (Exception Ex2) { if (StatusText != null) StatusText = "!Exception " + Ex2?.Message; }
         }
         catch (Exception Ex3) { Ex = Ex3; }
         if (!raldaDex.Ae8xbQZ)

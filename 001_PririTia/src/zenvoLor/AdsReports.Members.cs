@@ -37,7 +37,7 @@ namespace PririTia.zenvoLor
         private static readonly string description = string.Empty;
 
         /// <summary>Status line; errors are shown in it only while it holds a text.</summary>
-        private string Ae1j1bbW = description;
+        private string StatusText = description;
 
         /// <summary>The page's help topic, a hidden string whose index is not in the source.</summary>
         private string AeBJxj;
@@ -95,7 +95,7 @@ namespace PririTia.zenvoLor
         #region selections
 
         /// <summary>Account (token store name), ad account id, campaign id, ad set id and the ad id (_ad).</summary>
-        private string Ae5k6wX0q;
+        private string AccountName;
         private string AdAccountId;
         private string AeKk4xk;
         private string AeVV6y2v;
@@ -135,7 +135,7 @@ namespace PririTia.zenvoLor
         #region lists
 
         /// <summary>Account names of the token store; ad accounts; campaigns; ad sets; ads.</summary>
-        private List<string> Ae4jG9jB = new List<string>();
+        private List<string> AccountNames = new List<string>();
         private ObservableCollection<string> Ae8jv4zy = new ObservableCollection<string>();
         private ObservableCollection<string> AeJyK0v = new ObservableCollection<string>();
         private ObservableCollection<string> Ae7x6k0yj = new ObservableCollection<string>();
@@ -371,7 +371,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         private async Task OnAccountSelected(SelectEventArgs<string> args)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -379,20 +379,20 @@ namespace PririTia.zenvoLor
             {
                 AeQV7vv = args?.ItemData;
                 using var scope = new CancelScope(HostWindow.AebQxk);
-                Ae5k6wX0q = AeQV7vv;
-                if (Ae5k6wX0q.StartsWith('*')) Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+                AccountName = AeQV7vv;
+                if (AccountName.StartsWith('*')) AccountName = AccountName.Substring(1);
                 AdAccountId = null;
                 AeKk4xk = null;
                 AeVV6y2v = null;
                 _ad = null;
-                AeQbv8b(await Connector.AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, scope.AebQxk));
+                AeQbv8b(await Connector.AeV1wGg.GetAdAccountsAsync(AccountName, scope.AebQxk));
                 AeQwvb(new List<string>());
                 AejkjX(new List<string>());
                 Ae2xZgQ(new List<string>());
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null) StatusText = "!Exception " + ex?.Message;
             }
             finally
             {
@@ -410,7 +410,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         private async Task OnAdSetSelected(SelectEventArgs<string> args)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -425,9 +425,9 @@ namespace PririTia.zenvoLor
                 }
                 _ad = null;
                 List<string> ads = new List<string>();
-                if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AdAccountId))
+                if (Connector.AeqWgw[AccountName].ContainsKey(AdAccountId))
                 {
-                    foreach (FacebookAd ad in Connector.AeqWgw[Ae5k6wX0q][AdAccountId].ads)
+                    foreach (FacebookAd ad in Connector.AeqWgw[AccountName][AdAccountId].ads)
                     {
                         if (ad.adSetId == AeVV6y2v)
                         {
@@ -440,7 +440,7 @@ namespace PririTia.zenvoLor
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null) StatusText = "!Exception " + ex?.Message;
             }
             finally
             {

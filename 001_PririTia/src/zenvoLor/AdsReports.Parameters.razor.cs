@@ -32,38 +32,38 @@ public partial class AdsReports : ComponentBase
         else                      StepLines = initialItems;
         
         Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
-        Ae5k6wX0q = Ae6j2v3wq(raldaDex.g[580]);
+        AccountName = Ae6j2v3wq(raldaDex.g[580]);
         
-        if (!string.IsNullOrEmpty(Ae5k6wX0q))
+        if (!string.IsNullOrEmpty(AccountName))
         {
             // A leading '*' picks the default account: the selection drops, the label reads "*
             // Default Account", and the id is replaced by what aeFacebookAdsLogin.GetTemplateCustomer returns.
-            if (Ae5k6wX0q.StartsWith('*'))
+            if (AccountName.StartsWith('*'))
             {
                 Aeqxyv    = null;
                 AejGZW    = "* Default Account";
-                Ae5k6wX0q = aeFacebookAdsLogin.GetTemplateCustomer();
+                AccountName = aeFacebookAdsLogin.GetTemplateCustomer();
             }
             else if (AeJw0q1j(raldaDex.g[581]))
             {
                 Aeqxyv     = null;
-                Ae7xQYK = Ae5k6wX0q;
-                // The raw saved value is kept in Ae7xQYK before ResolveInput replaces Ae5k6wX0q, so the
+                Ae7xQYK = AccountName;
+                // The raw saved value is kept in Ae7xQYK before ResolveInput replaces AccountName, so the
                 // text as first stored stays available.
-                Ae5k6wX0q  = await HostWindow.ResolveInput(Ae5k6wX0q, cts);
+                AccountName  = await HostWindow.ResolveInput(AccountName, cts);
             }
             else
             {
                 // The saved id is tried as stored, then with a '*' prefix. For example, a stored
                 // "123" still matches a list entry "*123".
-                if (Ae4jG9jB.Contains(Ae5k6wX0q))         AeQV7vv = Ae5k6wX0q;
-                else if (Ae4jG9jB.Contains("*" + Ae5k6wX0q)) AeQV7vv = "*" + Ae5k6wX0q;
+                if (AccountNames.Contains(AccountName))         AeQV7vv = AccountName;
+                else if (AccountNames.Contains("*" + AccountName)) AeQV7vv = "*" + AccountName;
                 else
                 {
                     // An account found in neither form clears the selection and keeps only the raw
                     // text.
                     Aeqxyv = null;
-                    Ae7xQYK = Ae5k6wX0q;
+                    Ae7xQYK = AccountName;
                 }
             }
         }
@@ -71,7 +71,7 @@ public partial class AdsReports : ComponentBase
         // The account list is fetched for the resolved id, and the campaign, ad set and ad lists
         // are emptied. Values from an earlier load cannot linger when the saved level stops at
         // campaign.
-        var AdAccounts_List = await AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, cts);
+        var AdAccounts_List = await AeV1wGg.GetAdAccountsAsync(AccountName, cts);
         AeQbv8b (AdAccounts_List);
         AeQwvb  (new List<string>());
         AejkjX  (new List<string>());
@@ -111,7 +111,7 @@ public partial class AdsReports : ComponentBase
         // Account details are loaded only when a value survived resolution. An empty value skips
         // this call.
         if (!string.IsNullOrEmpty(AdAccountId))
-            await AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AdAccountId, true, cts);
+            await AeV1wGg.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, cts);
 
         var level = Ae6j2v3wq(raldaDex.g[3365]);
         // The saved level maps onto AeQg9gK. Any unrecognised value falls through to g[1805].
@@ -135,9 +135,9 @@ public partial class AdsReports : ComponentBase
         }
         else
         {
-            // This indexer throws when Ae5k6wX0q is not a key of AeqWgw, so the account must
+            // This indexer throws when AccountName is not a key of AeqWgw, so the account must
             // already be present there.
-            var accountEntities = AeqWgw[Ae5k6wX0q];
+            var accountEntities = AeqWgw[AccountName];
             if (accountEntities.ContainsKey(AdAccountId))
             {
                 var adsEntities = accountEntities[AdAccountId];
@@ -340,7 +340,7 @@ public partial class AdsReports : ComponentBase
         var extraSetting = Ae6j2v3wq(raldaDex.g[3415]);
         if (!string.IsNullOrEmpty(extraSetting)) AeqGV5x     = extraSetting;
         // This runs after the account and campaign values are final, because it receives both.
-        await AeV1wGg.getPageData(Ae5k6wX0q, AdAccountId, cts);
+        await AeV1wGg.getPageData(AccountName, AdAccountId, cts);
 
         // Breakdowns are stored comma-separated. Empty pieces, such as from a trailing comma, are
         // skipped.

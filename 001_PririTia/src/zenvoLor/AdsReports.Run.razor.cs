@@ -110,7 +110,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         async Task Ae1yv7nk3(Syncfusion.Blazor.DropDowns.SelectEventArgs<Item> args)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(() => StateHasChanged());
             await Task.Delay(50);
@@ -128,11 +128,11 @@ namespace PririTia.zenvoLor
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
                     // Error text is written only when a status message is already set; the leading
                     // "!" marks it as an error.
-                    Ae1j1bbW = "!Exception " + ex?.Message;
+                    StatusText = "!Exception " + ex?.Message;
                 }
             }
 
@@ -155,7 +155,7 @@ namespace PririTia.zenvoLor
             // interleave.
             if (IsBusy) return;
 
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(() => StateHasChanged());
             await Task.Delay(50);
@@ -279,9 +279,9 @@ namespace PririTia.zenvoLor
                 }
                 catch (Exception ex)
                 {
-                    if (Ae1j1bbW != null)
+                    if (StatusText != null)
                     {
-                        Ae1j1bbW = "!Exception " + ex?.Message;
+                        StatusText = "!Exception " + ex?.Message;
                     }
                 }
             }

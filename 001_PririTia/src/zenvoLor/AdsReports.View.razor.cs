@@ -34,7 +34,7 @@ namespace PririTia.zenvoLor
             builder.AddMarkupContent(4, "<div style=\"align-self:center;\"><b>Facebook Ads Report</b></div>");
             builder.OpenElement(5, "div");
             builder.AddAttribute(6, "style", "align-self:center; " + AeKkQj);
-            builder.AddContent(7, Ae1j1bbW);
+            builder.AddContent(7, StatusText);
             builder.CloseElement();
             builder.CloseElement();
 
@@ -158,7 +158,7 @@ namespace PririTia.zenvoLor
             builder.AddAttribute(67, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => AeEwtAccountRefresh(raldaDex.g[5151])));
             builder.CloseElement();
             builder.OpenComponent<SfDropDownList<string, string>>(68);
-            builder.AddComponentParameter(69, "DataSource", Ae4jG9jB);
+            builder.AddComponentParameter(69, "DataSource", AccountNames);
             builder.AddComponentParameter(70, "Value", AeQV7vv);
             builder.AddAttribute(71, "ChildContent", (RenderFragment)(content =>
             {

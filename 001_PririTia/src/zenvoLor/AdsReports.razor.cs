@@ -754,11 +754,11 @@ namespace PririTia.zenvoLor
         {
             get
             {
-                if (Ae1j1bbW == description)
+                if (StatusText == description)
                 {
                     return raldaDex.g[4806];
                 }
-                if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...")
+                if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...")
                 {
                     return raldaDex.g[4807];
                 }
@@ -767,16 +767,16 @@ namespace PririTia.zenvoLor
         }
 
         /// <summary>
-        /// Every name is copied into Ae4jG9jB as it is. A leading '*' is stripped only from the
+        /// Every name is copied into AccountNames as it is. A leading '*' is stripped only from the
         /// returned first name. An empty list returns null.
         /// </summary>
         private string AeJZvz()
         {
-            Ae4jG9jB.Clear();
+            AccountNames.Clear();
             var names = aeFacebookAdsLogin.GetInstalledCustomersSubDomains();
             foreach (var name in names)
             {
-                Ae4jG9jB.Add(name);
+                AccountNames.Add(name);
             }
             if (names.Count > 0)
             {
@@ -934,8 +934,8 @@ namespace PririTia.zenvoLor
                 return null;
             }
             string address = null;
-            string previousText = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
+            string previousText = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
             string response = await HostWindow.PickCellAddress(false, cts);
             // Only a non-empty response containing '!' is accepted. Any other response, including
             // null, gives null.
@@ -943,7 +943,7 @@ namespace PririTia.zenvoLor
             {
                 address = response;
             }
-            Ae1j1bbW = previousText;
+            StatusText = previousText;
             return address;
         }
 

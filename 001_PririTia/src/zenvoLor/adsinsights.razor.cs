@@ -33,13 +33,13 @@ public partial class AdsReports : ComponentBase
             var adNames = new List<string>();
             if (!string.IsNullOrEmpty(AdAccountId))
             {
-                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AdAccountId, true, adsReport.AebQxk);
+                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, adsReport.AebQxk);
                 // The load above may not have produced an entry for this id, so check before
                 // indexing; otherwise the ad list stays empty.
-                if (Connector.AeqWgw[Ae5k6wX0q]
+                if (Connector.AeqWgw[AccountName]
                     .ContainsKey(AdAccountId))
                 {
-                    var adAccountData = Connector.AeqWgw[Ae5k6wX0q][AdAccountId];
+                    var adAccountData = Connector.AeqWgw[AccountName][AdAccountId];
                     foreach (var adsModelView in adAccountData.campaigns)
                     {
                         adNames.Add($"{adsModelView.name}{raldaDex.AeKYKV}{adsModelView.id}");
@@ -62,7 +62,7 @@ public partial class AdsReports : ComponentBase
         {
             // The error text is written only when it is already non-null, so a null message slot
             // suppresses error display.
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex?.Message;
         }
         finally
         {
@@ -81,7 +81,7 @@ public partial class AdsReports : ComponentBase
     {
         // This ignores re-entrant clicks while another operation runs.
         if (IsBusy) return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         await Task.Delay(50);
@@ -102,7 +102,7 @@ public partial class AdsReports : ComponentBase
 
                 if (string.IsNullOrEmpty(AeQV7vv))
                 {
-                    Ae1j1bbW = raldaDex.g[4855];
+                    StatusText = raldaDex.g[4855];
                     // Returning here still runs the finally block, so the busy state and the
                     // report field are reset.
                     return;
@@ -124,7 +124,7 @@ public partial class AdsReports : ComponentBase
 
                 if (string.IsNullOrEmpty(AeQV7vv))
                 {
-                    Ae1j1bbW = raldaDex.g[4855];
+                    StatusText = raldaDex.g[4855];
                     return;
                 }
 
@@ -159,7 +159,7 @@ public partial class AdsReports : ComponentBase
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex?.Message;
         }
         finally
         {
@@ -173,7 +173,7 @@ public partial class AdsReports : ComponentBase
     private async Task AeEwtVersionRefresh(object tag)
     {
         if (IsBusy) return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         await Task.Delay(50);
@@ -197,7 +197,7 @@ public partial class AdsReports : ComponentBase
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex?.Message;
         }
         finally
         {
@@ -226,7 +226,7 @@ public partial class AdsReports : ComponentBase
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex?.Message;
         }
         finally
         {

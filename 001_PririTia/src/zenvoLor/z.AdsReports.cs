@@ -37,16 +37,16 @@ namespace PririTia.zenvoLor
                 // remaining value is shown; the timer keeps running, so the next tick retries.
                 if (token_error.Contains(aeCore.g[5639])) { Ae7v9x8kk -= AeBXVg; Aej9x4gV = aeCore.g[5628] + Ae7v9x8kk.ToString(); await InvokeAsync(StateHasChanged); AeK6zb9g = false; return; }
                 else if (token_error.Contains(aeCore.g[5640])) { Ae7v9x8kk -= AeBXVg; Aej9x4gV = aeCore.g[5628] + Ae7v9x8kk.ToString(); await InvokeAsync(StateHasChanged); AeK6zb9g = false; return; }
-                else if (token_error.Contains(aeCore.g[5641])) { Ae1j1bbW = aeCore.g[5632]; }
-                else if (token_error.Contains(aeCore.g[47])) { Ae1j1bbW = "!Error " + aeCore.Ae9kbgz(aeCore.g[47], token_error); }
-                else { Ae1j1bbW = "!Error " + token_error; }
+                else if (token_error.Contains(aeCore.g[5641])) { StatusText = aeCore.g[5632]; }
+                else if (token_error.Contains(aeCore.g[47])) { StatusText = "!Error " + aeCore.Ae9kbgz(aeCore.g[47], token_error); }
+                else { StatusText = "!Error " + token_error; }
 
                 // Any other error is final, so polling stops and the waiter is released.
                 Ae8vW1bJ.Stop(); if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
             }
             else if (Ae3qzG2y.ContainsKey(aeCore.g[1]))
             {
-                Ae1j1bbW = description; Aewj = aeCore.g[4860]; AeXJg = true;
+                StatusText = description; Aewj = aeCore.g[4860]; AeXJg = true;
 
                 // An already known value in AeQYVv wins over the one returned with the token.
                 if (!string.IsNullOrEmpty(AeQYVv)) { Ae1kz9z = AeQYVv; }
@@ -65,7 +65,7 @@ namespace PririTia.zenvoLor
         }
         private async Task Ae34v(SelectEventArgs<Item> args)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
 
@@ -89,7 +89,7 @@ namespace PririTia.zenvoLor
             catch (Exception ex)
             {
                 // Errors are shown only while a status message exists; a null status stays null.
-                if (Ae1j1bbW != null) { Ae1j1bbW = "!Exception " + ex?.Message; }
+                if (StatusText != null) { StatusText = "!Exception " + ex?.Message; }
             }
 
             if (!aeCore.Ae8xbQZ)
@@ -102,7 +102,7 @@ namespace PririTia.zenvoLor
         }
         private async Task Aeq97xb(SelectEventArgs<string> args)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
 
@@ -126,9 +126,9 @@ namespace PririTia.zenvoLor
 
                 List<string> itemSource = [];
 
-                if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AdAccountId))
+                if (Connector.AeqWgw[AccountName].ContainsKey(AdAccountId))
                 {
-                    foreach (FacebookAdSet v in Connector.AeqWgw[Ae5k6wX0q][AdAccountId].adSets)
+                    foreach (FacebookAdSet v in Connector.AeqWgw[AccountName][AdAccountId].adSets)
                     {
                         if (v.campaignId == AeKk4xk)
                         {
@@ -146,7 +146,7 @@ namespace PririTia.zenvoLor
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) { Ae1j1bbW = "!Exception " + ex?.Message; }
+                if (StatusText != null) { StatusText = "!Exception " + ex?.Message; }
             }
 
             if (!aeCore.Ae8xbQZ)
@@ -218,7 +218,7 @@ namespace PririTia.zenvoLor
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) { Ae1j1bbW = "!Exception " + ex?.Message; }
+                if (StatusText != null) { StatusText = "!Exception " + ex?.Message; }
             }
 
             if (!aeCore.Ae8xbQZ)
