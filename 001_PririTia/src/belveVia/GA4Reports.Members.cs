@@ -881,7 +881,7 @@ namespace PririTia.belveVia
         /// True when any non-empty token starts with the prefix Ae6b7xKx, then name, then "=".
         /// Comparing with "=" attached stops a name from matching a longer name that begins with it.
         /// </summary>
-        internal bool Ae3jx8y3v(string name)
+        internal bool HasArgument(string name)
         {
             foreach (var token in StepLines)
             {
@@ -896,7 +896,7 @@ namespace PririTia.belveVia
         /// True only when the first matching token ends with g[175]. A later token with the same name
         /// is never looked at, and a missing name reads the same as a false value.
         /// </summary>
-        internal bool AeJw0q1j(string name)    // equals Y/N
+        internal bool BoolValue(string name)    // equals Y/N
         {
             foreach (var token in StepLines)
             {
@@ -914,7 +914,7 @@ namespace PririTia.belveVia
         /// Returns the text after the first '=' of the first matching token, so a value may itself
         /// contain '='. Returns an empty string for "name=" and null when no token matches.
         /// </summary>
-        internal string Ae6j2v3wq(string name)    //  equals string value
+        internal string StringValue(string name)    //  equals string value
         {
             foreach (var token in StepLines)
             {
@@ -929,7 +929,7 @@ namespace PririTia.belveVia
         /// Collects the text after the first '=' of every matching token, in token order. The list is
         /// empty, never null, when nothing matches, so a repeated name adds one entry per occurrence.
         /// </summary>
-        internal List<string> Aej1w4qq(string name)    //  equals string value
+        internal List<string> MultiValue(string name)    //  equals string value
         {
             List<string> values = new List<string>();
             foreach (var token in StepLines)
@@ -946,7 +946,7 @@ namespace PririTia.belveVia
         /// culture so local date settings have no effect. Returns the current time when the name is
         /// absent or the text does not parse.
         /// </summary>
-        internal DateTime AeJW4qZ(string name)
+        internal DateTime DateValue(string name)
         {
             var xr = DateTime.Now;
             foreach (var token in StepLines)

@@ -37,8 +37,8 @@ namespace PririTia.belveVia
 
             // Parse the Desktop Connector program variables
 
-            this.Aexkq2j = this.Ae6j2v3wq(aeCore.g[4870]);  // General.Refresh Only + Parameters; Refresh access token only
-            this.AccountName = this.Ae6j2v3wq(aeCore.g[580]);     // General.Account + Report.Account
+            this.Aexkq2j = this.StringValue(aeCore.g[4870]);  // General.Refresh Only + Parameters; Refresh access token only
+            this.AccountName = this.StringValue(aeCore.g[580]);     // General.Account + Report.Account
 
             if (string.IsNullOrEmpty(this.AccountName) != true)
             {
@@ -51,7 +51,7 @@ namespace PririTia.belveVia
                     this.AccountName = AnalyticsAccounts.Aeqxbq();
                     await AegQw(cts);
                 }
-                else if (this.AeJw0q1j(aeCore.g[581]) == true)
+                else if (this.BoolValue(aeCore.g[581]) == true)
                 {
                     this.AejGZW = this.AccountName;
                     // The saved value is treated here as a name and resolved through ResolveInput.
@@ -81,10 +81,10 @@ namespace PririTia.belveVia
                 }
             }
 
-            this.Ae5x6qvW = this.Ae6j2v3wq(aeCore.g[3783]);     // Report.Profile
+            this.Ae5x6qvW = this.StringValue(aeCore.g[3783]);     // Report.Profile
             // Resolution needs both the flag and a non-empty value. Braces become square brackets
             // before the lookup, e.g. "{x}" becomes "[x]".
-            if ((this.AeJw0q1j(aeCore.g[3784]) == true) && (string.IsNullOrEmpty(this.Ae5x6qvW) != true))
+            if ((this.BoolValue(aeCore.g[3784]) == true) && (string.IsNullOrEmpty(this.Ae5x6qvW) != true))
             {
                 // Resolve Google Analytics $variables
                 this.AeJwZ0z = this.Ae5x6qvW.Replace('{', '[').Replace('}', ']');
@@ -149,25 +149,25 @@ namespace PririTia.belveVia
                 this.StatusText = hdmResult;
             }
 
-            var reportName = this.Ae6j2v3wq(aeCore.g[3788]);  // Report.Name
+            var reportName = this.StringValue(aeCore.g[3788]);  // Report.Name
             // An empty or missing name leaves the current Aev6gv as it was.
             if (!string.IsNullOrEmpty(reportName))
             {
                 this.Aev6gv = reportName;
             }
 
-            this.Aej5jG1q = this.Aej1w4qq(aeCore.g[3790]);       // Report.OrderBy
+            this.Aej5jG1q = this.MultiValue(aeCore.g[3790]);       // Report.OrderBy
 
             // These two lists are rebuilt from scratch, but AeKGJ and AeYbY are not cleared. The
             // Contains checks below keep earlier selections from being added twice.
             this.AeGzJ.Clear();
             this.Ae6yY5y.Clear();
 
-            if (string.IsNullOrEmpty(this.Ae6j2v3wq(aeCore.g[3789])) != true)   // Report.Dimensions
+            if (string.IsNullOrEmpty(this.StringValue(aeCore.g[3789])) != true)   // Report.Dimensions
             {
                 // Empty entries are dropped, so "a,,b" yields two dimensions. Entries are not
                 // trimmed, so " b" keeps its leading space and misses exact key lookups.
-                var dimensions = this.Ae6j2v3wq(aeCore.g[3789]).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                var dimensions = this.StringValue(aeCore.g[3789]).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 List<PickerItem>? dimensionItems = new();   // Define the new collection for pickup into the the treeview temporarily
 
                 foreach (var dimension in dimensions)
@@ -235,11 +235,11 @@ namespace PririTia.belveVia
             }
 
             this.AeQx3q1y.Clear();
-            if (string.IsNullOrEmpty(this.Ae6j2v3wq(aeCore.g[2227])) != true)  // Report.Metrics  Load the Metrics Pan
+            if (string.IsNullOrEmpty(this.StringValue(aeCore.g[2227])) != true)  // Report.Metrics  Load the Metrics Pan
             {
                 var customFound = false;
 
-                var metrics = this.Ae6j2v3wq(aeCore.g[2227]).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                var metrics = this.StringValue(aeCore.g[2227]).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 List<PickerItem> metricItems = new();   // Define the new collection for pickup into the the treeview temporarily
 
                 foreach (var metric in metrics)
@@ -328,7 +328,7 @@ namespace PririTia.belveVia
             }
 
             // Exclude Zero value Dimensions (Default: TRUE)
-            string? zeroDimension = this.Ae6j2v3wq(aeCore.g[1414]);    // ZeroDimension
+            string? zeroDimension = this.StringValue(aeCore.g[1414]);    // ZeroDimension
             // A non-empty value selects custom mode (0). It takes the first Ae5qJbb entry equal to
             // the value either as is or upper-cased with spaces replaced by underscores; for
             // example "Not Zero" matches "NOT_ZERO". With no match, Ae3kGQ is left unchanged.
@@ -351,21 +351,21 @@ namespace PririTia.belveVia
                 this.AeqBYz = 1;  // On - Default Google Analytics behavior
 
                 // Date Range
-                if (!string.IsNullOrEmpty(this.Ae6j2v3wq(aeCore.g[949]))) // Report.DateRangeIsEndDate = Use last date in range instead of first date
+                if (!string.IsNullOrEmpty(this.StringValue(aeCore.g[949]))) // Report.DateRangeIsEndDate = Use last date in range instead of first date
                 {
                     // The date-range, filter-group and metric date-range settings in this block
                     // are restored only when no zero-dimension value was saved.
                     this.AeW9v1v = true;                            // Event is running
                     this.AeJB6x1x = aeCore.g[949];  // Report.DateRangeIsEndDate
-                    DateTime? _d = this.AeJW4qZ(aeCore.g[949]);    // Report.DateRangeIsEndDate
+                    DateTime? _d = this.DateValue(aeCore.g[949]);    // Report.DateRangeIsEndDate
                     this.AegQK = _d;
                 }
 
-                if (!string.IsNullOrEmpty(this.Ae6j2v3wq(aeCore.g[950]))) // Report.DateRangeMatchTimeZoneSetup
+                if (!string.IsNullOrEmpty(this.StringValue(aeCore.g[950]))) // Report.DateRangeMatchTimeZoneSetup
                 {
                     this.AeW9v1v = true;                            // Event is running
                     this.AeJB6x1x = aeCore.g[950];  // Report.DateRangeMatchTimeZoneSetup
-                    string timeZoneSetup = this.Ae6j2v3wq(aeCore.g[950]);  // Report.DateRangeMatchTimeZoneSetup
+                    string timeZoneSetup = this.StringValue(aeCore.g[950]);  // Report.DateRangeMatchTimeZoneSetup
                     // A saved time-zone value is applied only if it is one of the known options.
                     // AeW9v1v is set to true even when the value is rejected.
                     if (this.Ae0q2q0jG.Contains(timeZoneSetup))
@@ -375,12 +375,12 @@ namespace PririTia.belveVia
                 }
 
                 // Find range values
-                string? dateRangeSpan = this.Ae6j2v3wq(aeCore.g[951]);    // Report.DateRangeSpan
+                string? dateRangeSpan = this.StringValue(aeCore.g[951]);    // Report.DateRangeSpan
                 // The span takes precedence, and the relative value is read only when the span is
                 // empty. AeJB6x1x is set to the span key in either case.
                 if (string.IsNullOrEmpty(dateRangeSpan))   // Report.DateRangeRelative
                 {
-                    dateRangeSpan = this.Ae6j2v3wq(aeCore.g[952]);    // Report.DateRangeRelative
+                    dateRangeSpan = this.StringValue(aeCore.g[952]);    // Report.DateRangeRelative
                 }
 
                 if (!string.IsNullOrEmpty(dateRangeSpan))
@@ -390,12 +390,12 @@ namespace PririTia.belveVia
                     this.Ae2qbz5v = dateRangeSpan;
                 }
 
-                if (!string.IsNullOrEmpty(this.Ae6j2v3wq(aeCore.g[789])))  // Report.DataOperationGroup Load the Dimension Filter Pan Group Button
+                if (!string.IsNullOrEmpty(this.StringValue(aeCore.g[789])))  // Report.DataOperationGroup Load the Dimension Filter Pan Group Button
                 {
                     this.AeV5vw = true;    // Event is running
-                    this.Aey3q0z = this.Ae6j2v3wq(aeCore.g[789]); // Report.DataOperationGroup Dimension Filter Pan Group Button
+                    this.Aey3q0z = this.StringValue(aeCore.g[789]); // Report.DataOperationGroup Dimension Filter Pan Group Button
 
-                    string matchType = this.Ae6j2v3wq(aeCore.g[961]);
+                    string matchType = this.StringValue(aeCore.g[961]);
 
                     // An unknown match type is ignored while the group value is still applied.
                     if (this.Ae9g3g8z.Contains(matchType))
@@ -405,19 +405,19 @@ namespace PririTia.belveVia
                 }
 
                 // Date Range
-                if (!string.IsNullOrEmpty(this.Ae6j2v3wq(aeCore.g[954]))) // Report.MetricDateRangeIsEndDate = Use last date in range instead of first date
+                if (!string.IsNullOrEmpty(this.StringValue(aeCore.g[954]))) // Report.MetricDateRangeIsEndDate = Use last date in range instead of first date
                 {
                     this.Ae2qq8qy = true;                            // Event is running
                     this.AeXzGW = aeCore.g[954];    // Report.MetricDateRangeIsEndDate
-                    DateTime? _d = this.AeJW4qZ(aeCore.g[954]);    // Report.MetricDateRangeIsEndDate
+                    DateTime? _d = this.DateValue(aeCore.g[954]);    // Report.MetricDateRangeIsEndDate
                     this.AeQqWx = _d;
                 }
 
-                if (!string.IsNullOrEmpty(this.Ae6j2v3wq(aeCore.g[955]))) // Report.MetricDateRangeMatchTimeZoneSetup
+                if (!string.IsNullOrEmpty(this.StringValue(aeCore.g[955]))) // Report.MetricDateRangeMatchTimeZoneSetup
                 {
                     this.Ae2qq8qy = true;                            // Event is running
                     this.AeXzGW = aeCore.g[955];  // Report.MetricDateRangeMatchTimeZoneSetup
-                    string metricTimeZoneSetup = this.Ae6j2v3wq(aeCore.g[955]);  // Report.MetricDateRangeMatchTimeZoneSetup
+                    string metricTimeZoneSetup = this.StringValue(aeCore.g[955]);  // Report.MetricDateRangeMatchTimeZoneSetup
                     // The same rule applies as for the dimension range: an unknown value is
                     // skipped, but the running flag stays set.
                     if (this.AeQk7kW.Contains(metricTimeZoneSetup))
@@ -427,12 +427,12 @@ namespace PririTia.belveVia
                 }
 
                 // Find range values
-                string? metricDateRangeSpan = this.Ae6j2v3wq(aeCore.g[956]);    // Report.MetricDateRangeSpan
+                string? metricDateRangeSpan = this.StringValue(aeCore.g[956]);    // Report.MetricDateRangeSpan
                 // The span again takes precedence over the relative value, and AeXzGW always
                 // records the span key.
                 if (string.IsNullOrEmpty(metricDateRangeSpan))   // Report.MetricDateRangeRelative
                 {
-                    metricDateRangeSpan = this.Ae6j2v3wq(aeCore.g[957]);    // Report.MetricDateRangeRelative
+                    metricDateRangeSpan = this.StringValue(aeCore.g[957]);    // Report.MetricDateRangeRelative
                 }
 
                 if (!string.IsNullOrEmpty(metricDateRangeSpan))
@@ -445,68 +445,68 @@ namespace PririTia.belveVia
 
             // Report types are tested in order, and the first flagged type wins. The monochrome
             // and formula flags are only ever set to true, never cleared.
-            if (this.Ae3jx8y3v(aeCore.g[3826]) == true) // Report.type Standard report
+            if (this.HasArgument(aeCore.g[3826]) == true) // Report.type Standard report
             {
                 this.Ae6j7k2xb = aeCore.g[2889];
-                if (this.Ae3jx8y3v(aeCore.g[3829]) == true)    // Monochrome
+                if (this.HasArgument(aeCore.g[3829]) == true)    // Monochrome
                 {
                     this.AeBKg = true;
                 }
-                if (this.Ae3jx8y3v(aeCore.g[3830]) == true)    // Excel Formulae
+                if (this.HasArgument(aeCore.g[3830]) == true)    // Excel Formulae
                 {
                     this.Aexxx = true;
                 }
             }
-            else if (this.Ae3jx8y3v(aeCore.g[3827]) == true) // Report.type Real-Time report
+            else if (this.HasArgument(aeCore.g[3827]) == true) // Report.type Real-Time report
             {
                 this.Ae6j7k2xb = aeCore.g[2890];
-                if (this.Ae3jx8y3v(aeCore.g[3829]) == true)    // Monochrome
+                if (this.HasArgument(aeCore.g[3829]) == true)    // Monochrome
                 {
                     this.AeBKg = true;
                 }
-                if (this.Ae3jx8y3v(aeCore.g[3830]) == true)    // Excel Formulae
+                if (this.HasArgument(aeCore.g[3830]) == true)    // Excel Formulae
                 {
                     this.Aexxx = true;
                 }
             }
-            else if (this.Ae3jx8y3v(aeCore.g[3828]) == true) // Report.type Audience report
+            else if (this.HasArgument(aeCore.g[3828]) == true) // Report.type Audience report
             {
                 this.Ae6j7k2xb = aeCore.g[5980];
-                if (this.Ae3jx8y3v(aeCore.g[3829]) == true)    // Monochrome
+                if (this.HasArgument(aeCore.g[3829]) == true)    // Monochrome
                 {
                     this.AeBKg = true;
                 }
-                if (this.Ae3jx8y3v(aeCore.g[3830]) == true)    // Excel Formulae
+                if (this.HasArgument(aeCore.g[3830]) == true)    // Excel Formulae
                 {
                     this.Aexxx = true;
                 }
                 // If both the date and the day-count variant are flagged, the later test decides
                 // AeqXXV, and both value fields keep what was loaded.
-                if (this.Ae3jx8y3v(aeCore.g[3832]) == true) //  Report.type Audience report // Number or Date
+                if (this.HasArgument(aeCore.g[3832]) == true) //  Report.type Audience report // Number or Date
                 {
                     this.AeqXXV = aeCore.g[666];
-                    this.Aejg8x = this.AeJW4qZ(aeCore.g[3832]);   // Report.DateValueAccurateAfter Start Date
+                    this.Aejg8x = this.DateValue(aeCore.g[3832]);   // Report.DateValueAccurateAfter Start Date
                 }
-                if (this.Ae3jx8y3v(aeCore.g[3833]) == true) //  Report.type Audience report
+                if (this.HasArgument(aeCore.g[3833]) == true) //  Report.type Audience report
                 {
                     this.AeqXXV = aeCore.g[206];
-                    this.AeXy5v = this.Ae6j2v3wq(aeCore.g[3833]);   // Report.DateCountAccurateAfter Start Days Ago
+                    this.AeXy5v = this.StringValue(aeCore.g[3833]);   // Report.DateCountAccurateAfter Start Days Ago
                 }
                 // The same order rule applies to the end setting: the day-count test runs last and
                 // wins.
-                if (this.Ae3jx8y3v(aeCore.g[3834]) == true)   //  Report.type Audience report Number or Date
+                if (this.HasArgument(aeCore.g[3834]) == true)   //  Report.type Audience report Number or Date
                 {
                     this.AeQbBJ = aeCore.g[666];
-                    this.Ae1kkV = this.AeJW4qZ(aeCore.g[3834]);   // Report.DateValueChangedAfter End Date
+                    this.Ae1kkV = this.DateValue(aeCore.g[3834]);   // Report.DateValueChangedAfter End Date
                 }
-                if (this.Ae3jx8y3v(aeCore.g[3835]) == true)   //  Report.type Audience report
+                if (this.HasArgument(aeCore.g[3835]) == true)   //  Report.type Audience report
                 {
                     this.AeQbBJ = aeCore.g[206];
-                    this.Ae4vj1b = this.Ae6j2v3wq(aeCore.g[3835]);   // Report.DateCountChangedAfter End Days Ago
+                    this.Ae4vj1b = this.StringValue(aeCore.g[3835]);   // Report.DateCountChangedAfter End Days Ago
                 }
             }
 
-            foreach (var pivotEntry in this.Aej1w4qq(aeCore.g[3794]))  // Report.PivotOnDimension
+            foreach (var pivotEntry in this.MultiValue(aeCore.g[3794]))  // Report.PivotOnDimension
             {
                 var pivotLabel = pivotEntry;
 
@@ -542,7 +542,7 @@ namespace PririTia.belveVia
                 this.Aeqq6y2q.Add(pivotLabel);
             }
 
-            foreach (var columnEntry in this.Aej1w4qq(aeCore.g[3795]))   // (DialogNotAvailableColumnsS) 
+            foreach (var columnEntry in this.MultiValue(aeCore.g[3795]))   // (DialogNotAvailableColumnsS) 
             {
                 var columnLabel = columnEntry;
 
@@ -575,7 +575,7 @@ namespace PririTia.belveVia
             }
 
             // Report Restrictions labels
-            this.AeQ9xv4j = this.Ae6j2v3wq(aeCore.g[734]);   // Report.LabelsRestrictDimensionsNot
+            this.AeQ9xv4j = this.StringValue(aeCore.g[734]);   // Report.LabelsRestrictDimensionsNot
             if (string.IsNullOrEmpty(this.AeQ9xv4j) != true)
             {
                 foreach (var _oStr in Connector.ApiNamesByDeprecatedName.Keys)
@@ -594,7 +594,7 @@ namespace PririTia.belveVia
                 }
             }
 
-            foreach (var restrictEntry in this.Aej1w4qq(aeCore.g[3796]))    // Report.LabelsRestrictColumnsNot
+            foreach (var restrictEntry in this.MultiValue(aeCore.g[3796]))    // Report.LabelsRestrictColumnsNot
             {
                 var restrictLabel = restrictEntry;
 
@@ -618,22 +618,22 @@ namespace PririTia.belveVia
                 this.AeJzXY.Add(restrictLabel);
             }
 
-            // This is assigned unconditionally, so a missing setting gives whatever Ae6j2v3wq
+            // This is assigned unconditionally, so a missing setting gives whatever StringValue
             // returns for it.
-            this.Ae4qbWg = this.Ae6j2v3wq(aeCore.g[3798]);   // Report.CellSubstituteValue
-            if (this.AeJw0q1j(aeCore.g[3799]) == true)   // Report.CellFormulaErrors
+            this.Ae4qbWg = this.StringValue(aeCore.g[3798]);   // Report.CellSubstituteValue
+            if (this.BoolValue(aeCore.g[3799]) == true)   // Report.CellFormulaErrors
             {
                 // Each cell option is set only when its flag is true. A false flag leaves the
                 // existing value untouched.
                 this.Aej7k1xW = aeCore.g[5983];
             }
 
-            if (this.AeJw0q1j(aeCore.g[3800]) == true)   // Report.CellColumnReNameColumns
+            if (this.BoolValue(aeCore.g[3800]) == true)   // Report.CellColumnReNameColumns
             {
                 this.Aejbxv = aeCore.g[962];
             }
 
-            if (this.AeJw0q1j(aeCore.g[3801]) == true)   // Report.CellRowIndendForPivot
+            if (this.BoolValue(aeCore.g[3801]) == true)   // Report.CellRowIndendForPivot
             {
                 this.Ae1qX7x3b = aeCore.g[5984];
             }

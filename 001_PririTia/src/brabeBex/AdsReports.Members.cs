@@ -224,16 +224,6 @@ namespace PririTia.brabeBex
         #endregion
 
         #region Other names of the page's own members
-        private bool Ae3jx8y3v(string name) => HasArgument(name);
-
-        private bool AeJw0q1j(string name) => BoolValue(name);
-
-        private string Ae6j2v3wq(string name) => StringValue(name);
-
-        private List<string> Aej1w4qq(string name) => MultiValue(name);
-
-        private DateTime AeJW4qZ(string name) => DateValue(name);
-
         /// <summary>Restores the page from a saved step's lines.</summary>
         private Task Ae7qWKb(List<string> lines, CancellationTokenSource cts) => StartAsyncTask(lines, cts);
 

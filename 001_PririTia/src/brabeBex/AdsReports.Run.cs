@@ -183,8 +183,8 @@ namespace PririTia.brabeBex
             else
                 StepLines = lstTables;
 
-            Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
-            AccountName = Ae6j2v3wq(raldaDex.g[580]);
+            Aexkq2j = StringValue(raldaDex.g[4870]);
+            AccountName = StringValue(raldaDex.g[580]);
 
             if (!string.IsNullOrEmpty(AccountName))
             {
@@ -196,7 +196,7 @@ namespace PririTia.brabeBex
                     AejGZW = "* Default Account";
                     AccountName = AdsAccounts.Aeqxbq();
                 }
-                else if (AeJw0q1j(raldaDex.g[581]))
+                else if (BoolValue(raldaDex.g[581]))
                 {
                     Aeqxyv = null;
                     Ae7xQYK = AccountName;
@@ -219,18 +219,18 @@ namespace PririTia.brabeBex
                     Ae7xQYK = AccountName;
                 }
             }
-            Ae2x0yBX = Ae6j2v3wq(raldaDex.g[1399]);
-            if (AeJw0q1j(raldaDex.g[1401]))
+            Ae2x0yBX = StringValue(raldaDex.g[1399]);
+            if (BoolValue(raldaDex.g[1401]))
                 AeXJx4k = Ae2x0yBX;
             else
                 Aeqb4z0k = Ae2x0yBX;
 
-            string strSchema = Ae6j2v3wq(raldaDex.g[3547]);
+            string strSchema = StringValue(raldaDex.g[3547]);
             Ae7jyY = strSchema;
             AeGzJ.Clear();
             AeQx3q1y.Clear();
             Ae6yY5y.Clear();
-            foreach (string strItem in Aej1w4qq(raldaDex.g[2567]))
+            foreach (string strItem in MultiValue(raldaDex.g[2567]))
             {
                 string strLabel = strItem;
                 // Items with this prefix go to the second list with the prefix removed; the others
@@ -252,7 +252,7 @@ namespace PririTia.brabeBex
             }
             // Runs after the field lists are filled and before the date settings are read.
             await AevK();
-            string xDateID = Ae6j2v3wq(raldaDex.g[1414]);
+            string xDateID = StringValue(raldaDex.g[1414]);
 
             // A saved date ID selects the named-range mode (0) and is mapped from its stored form
             // to its list form; unmatched IDs are kept unchanged.
@@ -287,16 +287,16 @@ namespace PririTia.brabeBex
                 // set by earlier ones.
                 AeqBYz = 1;
 
-                if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[949])))
+                if (!string.IsNullOrEmpty(StringValue(raldaDex.g[949])))
                 {
-                    DateTime dtValue = AeJW4qZ(raldaDex.g[949]);
+                    DateTime dtValue = DateValue(raldaDex.g[949]);
                     AeW9v1v = true;
                     AeJB6x1x = raldaDex.g[949];
                     AegQK = dtValue;
                 }
-                if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[950])))
+                if (!string.IsNullOrEmpty(StringValue(raldaDex.g[950])))
                 {
-                    string str = Ae6j2v3wq(raldaDex.g[950]);
+                    string str = StringValue(raldaDex.g[950]);
                     AeW9v1v = true;
                     AeJB6x1x = raldaDex.g[950];
 
@@ -308,9 +308,9 @@ namespace PririTia.brabeBex
 
 
                 // The second key is a fallback and is used only when the first one is empty.
-                string xDate = Ae6j2v3wq(raldaDex.g[951]);
+                string xDate = StringValue(raldaDex.g[951]);
                 if (string.IsNullOrEmpty(xDate))
-                    xDate = Ae6j2v3wq(raldaDex.g[952]);
+                    xDate = StringValue(raldaDex.g[952]);
 
                 if (!string.IsNullOrEmpty(xDate))
                 {
@@ -318,34 +318,34 @@ namespace PririTia.brabeBex
                     AeJB6x1x = raldaDex.g[951];
                     Ae2qbz5v = xDate;
                 }
-                if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[789])))
+                if (!string.IsNullOrEmpty(StringValue(raldaDex.g[789])))
                 {
                     AeV5vw = true;
-                    Aey3q0z = Ae6j2v3wq(raldaDex.g[789]);
-                    string strUnit = Ae6j2v3wq(raldaDex.g[961]);
+                    Aey3q0z = StringValue(raldaDex.g[789]);
+                    string strUnit = StringValue(raldaDex.g[961]);
                     if (Ae9g3g8z.Contains(strUnit))
                         Ae8xK4q = strUnit;
                 }
 
-                if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[954])))
+                if (!string.IsNullOrEmpty(StringValue(raldaDex.g[954])))
                 {
                     Ae2qq8qy = true;
                     AeXzGW = raldaDex.g[954];
-                    DateTime dtValue = AeJW4qZ(raldaDex.g[954]);
+                    DateTime dtValue = DateValue(raldaDex.g[954]);
                     AeQqWx = dtValue;
                 }
-                if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[955])))
+                if (!string.IsNullOrEmpty(StringValue(raldaDex.g[955])))
                 {
                     Ae2qq8qy = true;
                     AeXzGW = raldaDex.g[955];
-                    string str = Ae6j2v3wq(raldaDex.g[955]);
+                    string str = StringValue(raldaDex.g[955]);
 
                     if (AeQk7kW.Contains(str))
                         Aev6bg = str;
                 }
-                string xDate2 = Ae6j2v3wq(raldaDex.g[956]);
+                string xDate2 = StringValue(raldaDex.g[956]);
                 if (string.IsNullOrEmpty(xDate2))
-                    xDate2 = Ae6j2v3wq(raldaDex.g[957]);
+                    xDate2 = StringValue(raldaDex.g[957]);
 
                 if (!string.IsNullOrEmpty(xDate2))
                 {
@@ -355,12 +355,12 @@ namespace PririTia.brabeBex
                 }
             }
 
-            foreach (string tableName in Aej1w4qq(raldaDex.g[1411]))
+            foreach (string tableName in MultiValue(raldaDex.g[1411]))
             {
                 AeQ6bXG.Add(tableName);
             }
 
-            AeQ9xv4j = Ae6j2v3wq(raldaDex.g[734]);
+            AeQ9xv4j = StringValue(raldaDex.g[734]);
 
             // Waits for initialization again before the table refresh below.
             if (!raldaDex.Ae8xbQZ)
@@ -371,12 +371,12 @@ namespace PririTia.brabeBex
 
             // Runs before the table IDs are added to their list.
             await AeQVZ8v();
-            foreach (string tableID in Aej1w4qq(raldaDex.g[1412]))
+            foreach (string tableID in MultiValue(raldaDex.g[1412]))
             {
                 AeJzXY.Add(tableID);
             }
 
-            Ae4qbWg = Ae6j2v3wq(raldaDex.g[1413]);
+            Ae4qbWg = StringValue(raldaDex.g[1413]);
 
             StepLines.Clear();
         }

@@ -169,7 +169,7 @@ namespace PririTia.talnoTra
 
         #region the step's argument lines ("set name=value")
 
-        internal bool Ae3jx8y3v(string name)
+        internal bool HasArgument(string name)
         {
             foreach (string line in StepLines)
             {
@@ -180,7 +180,7 @@ namespace PririTia.talnoTra
         }
 
         /// <summary>The first matching line decides: true only when it ends with g[175].</summary>
-        internal bool AeJw0q1j(string name)
+        internal bool BoolValue(string name)
         {
             foreach (string line in StepLines)
             {
@@ -191,7 +191,7 @@ namespace PririTia.talnoTra
         }
 
         /// <summary>Value after the first '=' of the first matching line, or null.</summary>
-        internal string Ae6j2v3wq(string name)
+        internal string StringValue(string name)
         {
             foreach (string line in StepLines)
             {
@@ -202,7 +202,7 @@ namespace PririTia.talnoTra
         }
 
         /// <summary>Values of every matching line, in order.</summary>
-        internal List<string> Aej1w4qq(string name)
+        internal List<string> MultiValue(string name)
         {
             List<string> values = new List<string>();
             foreach (string line in StepLines)
@@ -214,9 +214,9 @@ namespace PririTia.talnoTra
         }
 
         /// <summary>A date value of the step (written yyyy-MM-dd by AeJQ7k3j), or null.</summary>
-        private DateTime? AeJW4qZ(string name)
+        private DateTime? DateValue(string name)
         {
-            string value = Ae6j2v3wq(name);
+            string value = StringValue(name);
             if (!string.IsNullOrEmpty(value) && DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date))
                 return date;
             if (!string.IsNullOrEmpty(value) && DateTime.TryParse(value, out date))

@@ -62,8 +62,8 @@ namespace PririTia.talnoTra
 			{
 				StepLines = parameters;
 			}
-			Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
-			AccountName = Ae6j2v3wq(raldaDex.g[580]); //access token
+			Aexkq2j = StringValue(raldaDex.g[4870]);
+			AccountName = StringValue(raldaDex.g[580]); //access token
 			if (!string.IsNullOrEmpty(AccountName))
 			{
 				// A leading '*' marks the default account. Its token comes from BingAdsOAuth.GetDefaultProfile()
@@ -74,7 +74,7 @@ namespace PririTia.talnoTra
 					AejGZW = "* Default Account";
 					AccountName = BingAdsOAuth.GetDefaultProfile();
 				}
-				else if (AeJw0q1j(raldaDex.g[581]))
+				else if (BoolValue(raldaDex.g[581]))
 				{
 					Aeqxyv = null;
 					Ae7xQYK = AccountName;
@@ -97,8 +97,8 @@ namespace PririTia.talnoTra
 					Ae7xQYK = AccountName;
 				}
 			}
-			Ae2x0yBX = Ae6j2v3wq(raldaDex.g[1399]);//Customer Id
-			if (AeJw0q1j(raldaDex.g[1401]))
+			Ae2x0yBX = StringValue(raldaDex.g[1399]);//Customer Id
+			if (BoolValue(raldaDex.g[1401]))
 			{
 				AeXJx4k = Ae2x0yBX;
 				Ae2x0yBX = await HostWindow.ResolveInput(AeXJx4k, cts);
@@ -117,14 +117,14 @@ namespace PririTia.talnoTra
 			else
 			{
 				await LoadAccountsAsync(cts);//load account list
-				Aexk5xG = Ae6j2v3wq(raldaDex.g[1400]);
+				Aexk5xG = StringValue(raldaDex.g[1400]);
 				Aeqb4z0k = Ae2x0yBX;
 				Ae5q5kQG = Aexk5xG;
 				await LoadCampaignsAsync(cts);
 			}
-			if (Ae3jx8y3v(raldaDex.g[34]))
+			if (HasArgument(raldaDex.g[34]))
 			{
-				List<string> queryLines = Aej1w4qq(raldaDex.g[34]);
+				List<string> queryLines = MultiValue(raldaDex.g[34]);
 				if (queryLines.Count > 0)
 				{
 					foreach (var line in queryLines)
@@ -158,9 +158,9 @@ namespace PririTia.talnoTra
 					AeqYBZ = Ae5k3zW5w;
 				}
 			}
-			Ae5k5g1x = Ae6j2v3wq(raldaDex.g[1405]);
-			AeBbZ = Ae6j2v3wq(raldaDex.g[777]);
-			var columns = Ae6j2v3wq(raldaDex.g[1409]);
+			Ae5k5g1x = StringValue(raldaDex.g[1405]);
+			AeBbZ = StringValue(raldaDex.g[777]);
+			var columns = StringValue(raldaDex.g[1409]);
 			if (!string.IsNullOrEmpty(columns) && Ae9k9kx9w != null)
 			{
 				foreach (var columnName in columns.Split(',', StringSplitOptions.None))
@@ -186,7 +186,7 @@ namespace PririTia.talnoTra
 					}
 				}
 			}
-			var timePeriod = Ae6j2v3wq(raldaDex.g[1414]);
+			var timePeriod = StringValue(raldaDex.g[1414]);
 			if (!string.IsNullOrEmpty(timePeriod))
 			{
 				// A named time period selects mode 0. Otherwise mode 1 restores up to three custom
@@ -221,29 +221,29 @@ namespace PririTia.talnoTra
 			else
 			{
 				TimePeriodMode = 1;
-				if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[949])))
+				if (!string.IsNullOrEmpty(StringValue(raldaDex.g[949])))
 				{
 					AeW9v1v = true;
 					AeJB6x1x = raldaDex.g[949];
-					var firstDate = AeJW4qZ(raldaDex.g[949]);
+					var firstDate = DateValue(raldaDex.g[949]);
 					AegQK = firstDate;
 				}
-				if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[950])))
+				if (!string.IsNullOrEmpty(StringValue(raldaDex.g[950])))
 				{
 					AeW9v1v = true;
 					AeJB6x1x = raldaDex.g[950];
-					var firstPeriod = Ae6j2v3wq(raldaDex.g[950]);
+					var firstPeriod = StringValue(raldaDex.g[950]);
 					if (Ae0q2q0jG.Contains(firstPeriod))
 					{
 						AekQG = firstPeriod;
 					}
 				}
-				var firstLast = Ae6j2v3wq(raldaDex.g[951]);
+				var firstLast = StringValue(raldaDex.g[951]);
 				// The key g[952] is a fallback for g[951]. Either one restores the same field and
 				// sets the same selector, g[951].
 				if (string.IsNullOrEmpty(firstLast))
 				{
-					firstLast = Ae6j2v3wq(raldaDex.g[952]);
+					firstLast = StringValue(raldaDex.g[952]);
 				}
 				if (!string.IsNullOrEmpty(firstLast))
 				{
@@ -251,37 +251,37 @@ namespace PririTia.talnoTra
 					AeJB6x1x = raldaDex.g[951];
 					Ae2qbz5v = firstLast;
 				}
-				if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[789])))
+				if (!string.IsNullOrEmpty(StringValue(raldaDex.g[789])))
 				{
 					AeV5vw = true;
-					Aey3q0z = Ae6j2v3wq(raldaDex.g[789]);
-					var secondPeriod = Ae6j2v3wq(raldaDex.g[961]);
+					Aey3q0z = StringValue(raldaDex.g[789]);
+					var secondPeriod = StringValue(raldaDex.g[961]);
 					if (Ae9g3g8z.Contains(secondPeriod))
 					{
 						Ae8xK4q = secondPeriod;
 					}
 				}
-				if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[954])))
+				if (!string.IsNullOrEmpty(StringValue(raldaDex.g[954])))
 				{
 					Ae2qq8qy = true;
 					AeXzGW = raldaDex.g[954];
-					var thirdDate = AeJW4qZ(raldaDex.g[954]);
+					var thirdDate = DateValue(raldaDex.g[954]);
 					AeQqWx = thirdDate;
 				}
-				if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[955])))
+				if (!string.IsNullOrEmpty(StringValue(raldaDex.g[955])))
 				{
 					Ae2qq8qy = true;
 					AeXzGW = raldaDex.g[955];
-					var thirdPeriod = Ae6j2v3wq(raldaDex.g[955]);
+					var thirdPeriod = StringValue(raldaDex.g[955]);
 					if (AeQk7kW.Contains(thirdPeriod))
 					{
 						Aev6bg = thirdPeriod;
 					}
 				}
-				var thirdLast = Ae6j2v3wq(raldaDex.g[956]);
+				var thirdLast = StringValue(raldaDex.g[956]);
 				if (string.IsNullOrEmpty(thirdLast))
 				{
-					thirdLast = Ae6j2v3wq(raldaDex.g[957]);
+					thirdLast = StringValue(raldaDex.g[957]);
 				}
 				if (!string.IsNullOrEmpty(thirdLast))
 				{
@@ -290,10 +290,10 @@ namespace PririTia.talnoTra
 					Ae0qGW4y = thirdLast;
 				}
 			}
-			if (Ae3jx8y3v(raldaDex.g[1402]))
+			if (HasArgument(raldaDex.g[1402]))
 			{
-				AexyBq = Ae6j2v3wq(raldaDex.g[1402]);
-				if (AeJw0q1j(raldaDex.g[1404]))
+				AexyBq = StringValue(raldaDex.g[1402]);
+				if (BoolValue(raldaDex.g[1404]))
 				{
 					AeX6jzX = AexyBq;
 					AexyBq = await HostWindow.ResolveInput(AeX6jzX, cts);
@@ -311,18 +311,18 @@ namespace PririTia.talnoTra
 				else
 				{
 					await LoadAdGroupsAsync(cts);
-					Ae5k3zW5w = Ae6j2v3wq(raldaDex.g[1403]);
+					Ae5k3zW5w = StringValue(raldaDex.g[1403]);
 					AeqVYw = AexyBq;
 					AeqYBZ = Ae5k3zW5w;
 				}
 			}
 			Aeqw3vY();
-			foreach (var tabLine in Aej1w4qq(raldaDex.g[1411]))
+			foreach (var tabLine in MultiValue(raldaDex.g[1411]))
 			{
 				AeQ6bXG.Add(tabLine.Replace(' '.ToString(), raldaDex.AeKYKV));
 			}
 			await AeQVZ8v();
-			foreach (var entry in Aej1w4qq(raldaDex.g[1412]))
+			foreach (var entry in MultiValue(raldaDex.g[1412]))
 			{
 				AeJzXY.Add(entry);
 			}

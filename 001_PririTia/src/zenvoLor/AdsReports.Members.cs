@@ -273,7 +273,7 @@ namespace PririTia.zenvoLor
         #region the step's argument lines ("set name=value")
 
         /// <summary>The first matching line decides: true only when it ends with g[175].</summary>
-        internal bool AeJw0q1j(string name)
+        internal bool BoolValue(string name)
         {
             foreach (string line in StepLines)
             {
@@ -284,7 +284,7 @@ namespace PririTia.zenvoLor
         }
 
         /// <summary>Value after the first '=' of the first matching line, or null.</summary>
-        internal string Ae6j2v3wq(string name)
+        internal string StringValue(string name)
         {
             foreach (string line in StepLines)
             {
@@ -295,7 +295,7 @@ namespace PririTia.zenvoLor
         }
 
         /// <summary>Values of every matching line, in order.</summary>
-        internal List<string> Aej1w4qq(string name)
+        internal List<string> MultiValue(string name)
         {
             List<string> values = new List<string>();
             foreach (string line in StepLines)
@@ -307,9 +307,9 @@ namespace PririTia.zenvoLor
         }
 
         /// <summary>A date value of the step (written yyyy-MM-dd by BuildArgumentLines), or null.</summary>
-        private DateTime? AeJW4qZ(string name)
+        private DateTime? DateValue(string name)
         {
-            string value = Ae6j2v3wq(name);
+            string value = StringValue(name);
             if (!string.IsNullOrEmpty(value) && DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date))
                 return date;
             if (!string.IsNullOrEmpty(value) && DateTime.TryParse(value, out date))

@@ -31,8 +31,8 @@ public partial class AdsReports : ComponentBase
         if (initialItems == null) StepLines = new List<string>();
         else                      StepLines = initialItems;
         
-        Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
-        AccountName = Ae6j2v3wq(raldaDex.g[580]);
+        Aexkq2j = StringValue(raldaDex.g[4870]);
+        AccountName = StringValue(raldaDex.g[580]);
         
         if (!string.IsNullOrEmpty(AccountName))
         {
@@ -44,7 +44,7 @@ public partial class AdsReports : ComponentBase
                 AejGZW    = "* Default Account";
                 AccountName = aeFacebookAdsLogin.GetTemplateCustomer();
             }
-            else if (AeJw0q1j(raldaDex.g[581]))
+            else if (BoolValue(raldaDex.g[581]))
             {
                 Aeqxyv     = null;
                 Ae7xQYK = AccountName;
@@ -77,10 +77,10 @@ public partial class AdsReports : ComponentBase
         AejkjX  (new List<string>());
         Ae2xZgQ (new List<string>());
         
-        AdAccountId = Ae6j2v3wq(raldaDex.g[3363]);
+        AdAccountId = StringValue(raldaDex.g[3363]);
         // When the flag is set, the stored value is first resolved through ResolveInput. Otherwise it is
         // matched against the suffix of the known entries.
-        if (AeJw0q1j(raldaDex.g[3364]))
+        if (BoolValue(raldaDex.g[3364]))
         {
             AejYJ3z = AdAccountId;
             AdAccountId = await HostWindow.ResolveInput(AdAccountId, cts);
@@ -113,15 +113,15 @@ public partial class AdsReports : ComponentBase
         if (!string.IsNullOrEmpty(AdAccountId))
             await AeV1wGg.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, cts);
 
-        var level = Ae6j2v3wq(raldaDex.g[3365]);
+        var level = StringValue(raldaDex.g[3365]);
         // The saved level maps onto AeQg9gK. Any unrecognised value falls through to g[1805].
         if (level.Equals(raldaDex.g[580])) AeQg9gK = raldaDex.g[5671];
         else if (level.Equals(raldaDex.g[3366])) AeQg9gK   = raldaDex.g[1807];
         else if (level.Equals(raldaDex.g[3386])) AeQg9gK    = raldaDex.g[5672];
         else                                   AeQg9gK      = raldaDex.g[1805];
         
-        var resolveAdId = AeJw0q1j(raldaDex.g[3367]);
-        var adid = Ae6j2v3wq(raldaDex.g[3366]);
+        var resolveAdId = BoolValue(raldaDex.g[3367]);
+        var adid = StringValue(raldaDex.g[3366]);
         // All three resolved ids are reset, so a lookup that finds nothing leaves them null rather
         // than holding results from an earlier load.
         AeKk4xk     = null;
@@ -330,21 +330,21 @@ public partial class AdsReports : ComponentBase
                 }
             }
         }
-        Aew6v3y   = AeJw0q1j(raldaDex.g[3411]);
-        Ae9qjv2g = AeJw0q1j(raldaDex.g[3412]);
-        var timezone = Ae6j2v3wq(raldaDex.g[3413]);
+        Aew6v3y   = BoolValue(raldaDex.g[3411]);
+        Ae9qjv2g = BoolValue(raldaDex.g[3412]);
+        var timezone = StringValue(raldaDex.g[3413]);
         // Empty saved values leave these fields at their current values instead of blanking them.
         if (!string.IsNullOrEmpty(timezone)) AeqJVJ = timezone;
-        var functionName = Ae6j2v3wq(raldaDex.g[3414]);
+        var functionName = StringValue(raldaDex.g[3414]);
         if (!string.IsNullOrEmpty(functionName)) AeqV3yv = functionName;
-        var extraSetting = Ae6j2v3wq(raldaDex.g[3415]);
+        var extraSetting = StringValue(raldaDex.g[3415]);
         if (!string.IsNullOrEmpty(extraSetting)) AeqGV5x     = extraSetting;
         // This runs after the account and campaign values are final, because it receives both.
         await AeV1wGg.getPageData(AccountName, AdAccountId, cts);
 
         // Breakdowns are stored comma-separated. Empty pieces, such as from a trailing comma, are
         // skipped.
-        string[] breakdownNames = Ae6j2v3wq(raldaDex.g[2227]).Split(',');
+        string[] breakdownNames = StringValue(raldaDex.g[2227]).Split(',');
         bool    hasBreakdown = false, warned = false;
         foreach (var breakdownName in breakdownNames)
         {
@@ -401,7 +401,7 @@ public partial class AdsReports : ComponentBase
             }
         }
         
-        var datePreset = Ae6j2v3wq(raldaDex.g[1414]);
+        var datePreset = StringValue(raldaDex.g[1414]);
         if (!string.IsNullOrEmpty(datePreset))
         {
             // Mode 0 means a preset range and mode 1 means explicit start and end settings. The
@@ -424,30 +424,30 @@ public partial class AdsReports : ComponentBase
         else
         {
             AeqBYz = 1;
-            if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[949])))
+            if (!string.IsNullOrEmpty(StringValue(raldaDex.g[949])))
             {
                 // The start fields are applied in order: date, option, offset. Each present one
                 // overwrites AeJB6x1x, so the last present kind decides the start mode.
                 AeW9v1v      = true;
                 AeJB6x1x = raldaDex.g[949];
-                var  startDate = AeJW4qZ(raldaDex.g[949]);
+                var  startDate = DateValue(raldaDex.g[949]);
                 AegQK     = startDate;
             }
 
-            if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[950])))
+            if (!string.IsNullOrEmpty(StringValue(raldaDex.g[950])))
             {
                 AeW9v1v = true;
                 AeJB6x1x       = raldaDex.g[950];
-                var startOption = Ae6j2v3wq(raldaDex.g[950]);
+                var startOption = StringValue(raldaDex.g[950]);
                 // A saved option is accepted only if it is in Ae0q2q0jG. Otherwise AekQG keeps its
                 // value.
                 if (Ae0q2q0jG.Contains(startOption)) AekQG = startOption;
             }
 
-            var startOffset = Ae6j2v3wq(raldaDex.g[951]);
+            var startOffset = StringValue(raldaDex.g[951]);
             // If the primary offset key is empty, g[952] is read as a fallback. The mode is still
             // recorded as g[951].
-            if (string.IsNullOrEmpty(startOffset)) startOffset = Ae6j2v3wq(raldaDex.g[952]);
+            if (string.IsNullOrEmpty(startOffset)) startOffset = StringValue(raldaDex.g[952]);
             if (!string.IsNullOrEmpty(startOffset))
             {
                 AeW9v1v                = true;
@@ -455,35 +455,35 @@ public partial class AdsReports : ComponentBase
                 Ae2qbz5v = startOffset;
             }
 
-            if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[789])))
+            if (!string.IsNullOrEmpty(StringValue(raldaDex.g[789])))
             {
                 AeV5vw = true;
-                Aey3q0z = Ae6j2v3wq(raldaDex.g[789]);
-                var compareOption = Ae6j2v3wq(raldaDex.g[961]);
+                Aey3q0z = StringValue(raldaDex.g[789]);
+                var compareOption = StringValue(raldaDex.g[961]);
                 // The comparison option must be in Ae9g3g8z to be applied.
                 if (Ae9g3g8z.Contains(compareOption)) Ae8xK4q = compareOption;
             }
 
             // End settings follow the same rules as start settings: later kinds win, and the
             // offset falls back from g[956] to g[957].
-            if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[954])))
+            if (!string.IsNullOrEmpty(StringValue(raldaDex.g[954])))
             {
                 Ae2qq8qy = true;
                 AeXzGW = raldaDex.g[954];
-                var  endDate = AeJW4qZ(raldaDex.g[954]);
+                var  endDate = DateValue(raldaDex.g[954]);
                 AeQqWx    = endDate;
             }
 
-            if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[955])))
+            if (!string.IsNullOrEmpty(StringValue(raldaDex.g[955])))
             {
                 Ae2qq8qy = true;
                 AeXzGW = raldaDex.g[955];
-                var endOption = Ae6j2v3wq(raldaDex.g[955]);
+                var endOption = StringValue(raldaDex.g[955]);
                 if (AeQk7kW.Contains(endOption)) Aev6bg = endOption;
             }
 
-            var endOffset = Ae6j2v3wq(raldaDex.g[956]);
-            if (string.IsNullOrEmpty(endOffset)) endOffset = Ae6j2v3wq(raldaDex.g[957]);
+            var endOffset = StringValue(raldaDex.g[956]);
+            if (string.IsNullOrEmpty(endOffset)) endOffset = StringValue(raldaDex.g[957]);
             if (!string.IsNullOrEmpty(endOffset))
             {
                 Ae2qq8qy          = true;
@@ -495,7 +495,7 @@ public partial class AdsReports : ComponentBase
         // This runs after the date fields are set and before the filters are read.
         await Ae1qqwY();
 
-        var filters = Aej1w4qq(raldaDex.g[1411]);
+        var filters = MultiValue(raldaDex.g[1411]);
         foreach (var filter in filters)
         {
             // Filters with the g[3244] prefix are not restored. A message is shown for each one
@@ -510,7 +510,7 @@ public partial class AdsReports : ComponentBase
 
         await AeqxXJ();
 
-        var outputSpec = Ae6j2v3wq(raldaDex.g[1412]);
+        var outputSpec = StringValue(raldaDex.g[1412]);
         if (!string.IsNullOrEmpty(outputSpec))
         {
             // Everything before the last g[180] is kept. For example, "a.b.c" with "." gives
@@ -519,8 +519,8 @@ public partial class AdsReports : ComponentBase
             if (outputSpec.Contains(raldaDex.g[5685]))  Aeg1x2q    = raldaDex.g[4109];
         }
         
-        Ae9x2yq = Aej1w4qq(raldaDex.g[3417]).ToArray();
-        var mode = Ae6j2v3wq(raldaDex.g[5686]);
+        Ae9x2yq = MultiValue(raldaDex.g[3417]).ToArray();
+        var mode = StringValue(raldaDex.g[5686]);
         // Only the two known mode values are applied. Anything else leaves AeQ2b5bx unchanged.
         if (mode == raldaDex.g[5687]) AeQ2b5bx = raldaDex.g[5687];
         else if (mode == raldaDex.g[5688]) AeQ2b5bx = raldaDex.g[5688];
