@@ -16,7 +16,7 @@ namespace PririTia.Function
             // Returns at once while another handler is running, so overlapping clicks cannot
             // rebuild the lists twice. A null argument is ignored.
             if (IsBusy || args == null) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             // This short pause gives the busy state a chance to render before the work starts.
@@ -27,7 +27,7 @@ namespace PririTia.Function
                 // The cast throws if the value is not a bool. The catch below then reports it in
                 // the status text.
                 AeWXK = (bool)args.Value;
-                using (var api = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (var api = new CancelScope(HostWindow.AebQxk))
                 {
                     var newShowData = new List<string>();
                     var currentSelection = Ae2v3yY;
@@ -71,9 +71,9 @@ namespace PririTia.Function
             catch (Exception error)
             {
                 // The error text is written only when a status value is present.
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + error?.Message;
+                    StatusText = "!Exception " + error?.Message;
                 }
             }
             finally
@@ -90,7 +90,7 @@ namespace PririTia.Function
         async Task PivotValueColumn_Selected(Syncfusion.Blazor.DropDowns.SelectEventArgs<string> args) /* Card Selected */
         {
             if (IsBusy || args == null) return;
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
@@ -99,7 +99,7 @@ namespace PririTia.Function
             {
                 Aekbb = args?.ItemData;
 
-                using (var api = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (var api = new CancelScope(HostWindow.AebQxk))
                 {
                     var names = queryTable.ColumnNames;
                     var indexes = queryTable.ColumnTypeCodes;
@@ -120,14 +120,14 @@ namespace PririTia.Function
 
                     await BuildPivotList();
                     await RunStages(api.AebQxk);
-                    var result = await Ae6v8vW0z.OpeningPane.Aeqj1k4q(api.AebQxk);
+                    var result = await HostWindow.OpeningPane.Aeqj1k4q(api.AebQxk);
                 }
             }
             catch (Exception error)
             {
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + error?.Message;
+                    StatusText = "!Exception " + error?.Message;
                 }
             }
             finally
@@ -215,14 +215,14 @@ namespace PririTia.Function
 
                 await Ae8qk6xZ();
                 await RunStages(cts);
-                var result = await Ae6v8vW0z.OpeningPane.Aeqj1k4q(cts);
+                var result = await HostWindow.OpeningPane.Aeqj1k4q(cts);
                 sb = null;
             }
             catch (Exception error)
             {
-                if (Ae1j1bbW != null)
+                if (StatusText != null)
                 {
-                    Ae1j1bbW = "!Exception " + error?.Message;
+                    StatusText = "!Exception " + error?.Message;
                 }
             }
         }

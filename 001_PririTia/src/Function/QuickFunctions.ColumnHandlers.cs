@@ -14,7 +14,7 @@ public partial class QuickFunctions
 		{
 			return;
 		}
-		Ae1j1bbW = description;
+		StatusText = description;
 		IsBusy = true;
 		await InvokeAsync(StateHasChanged);
 		// The short delay lets the busy state render before the work starts.
@@ -24,17 +24,17 @@ public partial class QuickFunctions
 			try
 			{
 				Ae3xQx = args?.ItemData;
-				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(HostWindow.AebQxk);
 				await BuildArrangeList();
 				await RunStages(scope.AebQxk);
-				await Ae6v8vW0z.OpeningPane.Aeqj1k4q(scope.AebQxk);
+				await HostWindow.OpeningPane.Aeqj1k4q(scope.AebQxk);
 			}
 			catch (Exception exception)
 			{
 				// The error is shown only when the status text was not null.
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = $"!Exception {exception?.Message}";
+					StatusText = $"!Exception {exception?.Message}";
 				}
 			}
 		}
@@ -57,7 +57,7 @@ public partial class QuickFunctions
 		{
 			return;
 		}
-		Ae1j1bbW = description;
+		StatusText = description;
 		IsBusy = true;
 		await InvokeAsync(StateHasChanged);
 		await Task.Delay(50);
@@ -67,17 +67,17 @@ public partial class QuickFunctions
 			{
 				AeQv4y = args?.ItemData;
 
-				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(HostWindow.AebQxk);
 
 				await BuildPivotList();
 				await RunStages(scope.AebQxk);
-				await Ae6v8vW0z.OpeningPane.Aeqj1k4q(scope.AebQxk);
+				await HostWindow.OpeningPane.Aeqj1k4q(scope.AebQxk);
 			}
 			catch (Exception exception)
 			{
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = $"!Exception {exception?.Message}";
+					StatusText = $"!Exception {exception?.Message}";
 				}
 			}
 		}
@@ -99,7 +99,7 @@ public partial class QuickFunctions
 		{
 			return;
 		}
-		Ae1j1bbW = description;
+		StatusText = description;
 		IsBusy = true;
 		await InvokeAsync(StateHasChanged);
 		await Task.Delay(50);
@@ -108,14 +108,14 @@ public partial class QuickFunctions
 			try
 			{
 				Ae4xkv7v = (string)args.Value;
-				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(HostWindow.AebQxk);
 				await AeQ6q7zB();
 			}
 			catch (Exception exception)
 			{
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = $"!Exception {exception?.Message}";
+					StatusText = $"!Exception {exception?.Message}";
 				}
 			}
 		}
@@ -137,7 +137,7 @@ public partial class QuickFunctions
 		{
 			return;
 		}
-		Ae1j1bbW = description;
+		StatusText = description;
 		IsBusy = true;
 		await InvokeAsync(StateHasChanged);
 		await Task.Delay(50);
@@ -148,7 +148,7 @@ public partial class QuickFunctions
 				// Switching the label style converts each current selection into the other form,
 				// so the same columns stay selected after the lists are rebuilt.
 				Ae2yq5w = (bool)args.Value;
-				using CancelScope scope = new(Ae6v8vW0z.AebQxk);
+				using CancelScope scope = new(HostWindow.AebQxk);
 
 				List<string> selectedItems = [];
 				List<string> optionsWithNone = [];
@@ -251,9 +251,9 @@ public partial class QuickFunctions
 			}
 			catch (Exception exception)
 			{
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = $"!Exception {exception?.Message}";
+					StatusText = $"!Exception {exception?.Message}";
 				}
 			}
 		}

@@ -22,7 +22,7 @@ public partial class GA4Realtime : ComponentBase
     public async Task OnComboSelected(SelectEventArgs<string> args)
     {
         if (args is null) return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         // The short delay gives the renderer a chance to paint the busy state before the load
@@ -30,26 +30,26 @@ public partial class GA4Realtime : ComponentBase
         await Task.Delay(50);
         try
         {
-            using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+            using var scope = new CancelScope(HostWindow.AebQxk);
             {
                 var itemData = args.ItemData;
-                Ae5k6wX0q = itemData;
+                AccountName = itemData;
                 Aeqxyv = itemData;
                 Ae7xQYK = null;
                 // A leading '*' is dropped from the working value only; Aeqxyv keeps the raw text.
                 // For example "*abc" is stored as "abc".
-                if (Ae5k6wX0q.StartsWith('*'))
+                if (AccountName.StartsWith('*'))
                 {
-                    Ae5k6wX0q = Ae5k6wX0q.Substring(1);
+                    AccountName = AccountName.Substring(1);
                 }
                 await AegQw(scope.AebQxk);
             }
         }
         catch (Exception ex)
         {
-            // The error text is written only when Ae1j1bbW is non-null, so a null there suppresses
+            // The error text is written only when StatusText is non-null, so a null there suppresses
             // the message.
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex.Message;
         }
         finally
         {
@@ -92,7 +92,7 @@ public partial class GA4Realtime : ComponentBase
             var item = AeB8z;
             if (item != null)
             {
-                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var scope = new CancelScope(HostWindow.AebQxk);
                 //add new item 
                 var durdation = await Aejjj();
                 var isExists = false;
@@ -137,7 +137,7 @@ public partial class GA4Realtime : ComponentBase
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex.Message;
         }
         finally
         {
@@ -150,12 +150,12 @@ public partial class GA4Realtime : ComponentBase
     {
         try
         {
-            using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+            using var scope = new CancelScope(HostWindow.AebQxk);
             var value = args;
             AeJK6gZ = value;
             Ae8qZyW = null;
             string result;
-            result = await Ae6v8vW0z.ResolveInput(value, scope.AebQxk);
+            result = await HostWindow.ResolveInput(value, scope.AebQxk);
             Ae5x6qvW = result;
             // A result that contains '.' resets AeQJ8j3x.
             if (!string.IsNullOrEmpty(Ae5x6qvW)
@@ -167,7 +167,7 @@ public partial class GA4Realtime : ComponentBase
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex.Message;
         }
         finally
         {

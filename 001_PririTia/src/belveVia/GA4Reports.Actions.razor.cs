@@ -33,7 +33,7 @@ namespace PririTia.belveVia
 
             // The status text is reset before work starts, so the catch below sees it non-null and
             // can replace it with the exception message.
-            Ae1j1bbW = GA4Reports.description;
+            StatusText = GA4Reports.description;
             IsBusy = true;
             // The busy state is rendered first, and the short delay gives the UI a moment to show
             // it before the awaited work runs.
@@ -53,7 +53,7 @@ namespace PririTia.belveVia
                 {
                     // The scope's AebQxk value is passed to AeJKy8b, AexXw1v and AeQ6k7k4x below.
                     // Disposing the scope ends its use, including on early return or exception.
-                    using (CancelScope scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (CancelScope scope = new CancelScope(HostWindow.AebQxk))
                     {
                         // Strips the AeX2vGG text from the selected key before the dictionary
                         // lookup. A null AekJ1x gives a null viewKey, and the guards below turn
@@ -344,9 +344,9 @@ namespace PririTia.belveVia
                     // Any failure inside the action is shown as "!Exception" plus the message in
                     // the status text, and it is not rethrown. The check is always true here,
                     // because the status was set before the try.
-                    if (Ae1j1bbW != null)
+                    if (StatusText != null)
                     {
-                        Ae1j1bbW = $"!Exception {ex?.Message}";
+                        StatusText = $"!Exception {ex?.Message}";
                     }
                 }
             }

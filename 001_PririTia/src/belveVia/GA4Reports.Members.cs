@@ -83,11 +83,11 @@ namespace PririTia.belveVia
         }
 
         /// <summary>The page's host window and its key (the page address).</summary>
-        private PopupWindow Ae6v8vW0z;
-        private string Ae2bQx9w;
+        private PopupWindow HostWindow;
+        private string PageKey;
 
         /// <summary>The script lines the page writes; the host window hands them to the pane.</summary>
-        private List<string> Aek1kXb = new List<string>();
+        private List<string> StepLines = new List<string>();
 
         /// <summary>
         /// The step's lines the connector's editor entry (Connector.AeQxkV) hands to the page; the
@@ -96,7 +96,7 @@ namespace PririTia.belveVia
         internal static List<string> Ae8kg5g5y;
 
         /// <summary>Status text shown in the header.</summary>
-        private string Ae1j1bbW = description;
+        private string StatusText = description;
 
         /// <summary>Token of the action that runs, so Cancel can stop it.</summary>
         private CancellationTokenSource AekzWv;
@@ -108,12 +108,12 @@ namespace PririTia.belveVia
         private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
 
         /// <summary>Saved accounts.</summary>
-        private ObservableCollection<string> Ae4jG9jB = new ObservableCollection<string>();
+        private ObservableCollection<string> AccountNames = new ObservableCollection<string>();
 
         private string AeQV7vv;
         private string Aexkq2j;
         private string Ae7xQYK;
-        private string Ae5k6wX0q;
+        private string AccountName;
         private int AeqBYz;
         private string Ae6j7k2xb;
 
@@ -214,11 +214,11 @@ namespace PririTia.belveVia
         protected override void OnInitialized()
         {
             // The page address relative to the base URI is the key of the host window.
-            Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-                Aek1kXb = Ae6v8vW0z.Aek1kXb;
+                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                StepLines = HostWindow.StepLines;
             }
             // The saved accounts the view offers and the settings loader matches the step's
             // account against, as the template's first render loads them.
@@ -282,10 +282,10 @@ namespace PririTia.belveVia
         /// </summary>
         private string AeJZvz()
         {
-            Ae4jG9jB.Clear();
+            AccountNames.Clear();
             var accounts = AnalyticsAccounts.AeJKYX();
             foreach (var account in accounts)
-                Ae4jG9jB.Add(account);
+                AccountNames.Add(account);
             if (accounts.Count > 0)
             {
                 if (accounts[0].StartsWith('*'))
@@ -303,9 +303,9 @@ namespace PririTia.belveVia
         {
             if (cts.IsCancellationRequested)
                 return;
-            var err = await Connector.AeV1wGg.Load_Account_Summaries(Ae5k6wX0q, cts);
+            var err = await Connector.AeV1wGg.Load_Account_Summaries(AccountName, cts);
             if (err != null && err.StartsWith('!'))
-                Ae1j1bbW = err;
+                StatusText = err;
             AeQ0q1wW();
         }
 
@@ -347,16 +347,16 @@ namespace PririTia.belveVia
                 {
                     Aeqxyv = null;
                     if (value.StartsWith('*'))
-                        Ae5k6wX0q = AnalyticsAccounts.Aeqxbq();
+                        AccountName = AnalyticsAccounts.Aeqxbq();
                     else
-                        Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
-                    if (!string.IsNullOrEmpty(Ae5k6wX0q))
+                        AccountName = await HostWindow.ResolveInput(value, cts);
+                    if (!string.IsNullOrEmpty(AccountName))
                         await AegQw(cts);
                 }
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null) StatusText = "!Exception " + ex?.Message;
             }
         }
 
@@ -367,7 +367,7 @@ namespace PririTia.belveVia
         /// </summary>
         private async Task CancelAsync(object tag)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             if (tag.Equals(raldaDex.g[4868]))
             {
                 if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
@@ -404,12 +404,12 @@ namespace PririTia.belveVia
             if (cts.IsCancellationRequested)
                 return null;
             string result = null;
-            string previousStatus = Ae1j1bbW;
-            Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-            var response = await Ae6v8vW0z.PickCellAddress(false, cts);
+            string previousStatus = StatusText;
+            StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
+            var response = await HostWindow.PickCellAddress(false, cts);
             if (!string.IsNullOrEmpty(response) && response.Contains('!'))
                 result = response;
-            Ae1j1bbW = previousStatus;
+            StatusText = previousStatus;
             return result;
         }
 
@@ -441,14 +441,14 @@ namespace PririTia.belveVia
                 Add(raldaDex.g[581], raldaDex.g[175]);
                 Add(raldaDex.g[580], Ae7xQYK);
             }
-            else if (!string.IsNullOrEmpty(Ae5k6wX0q))
+            else if (!string.IsNullOrEmpty(AccountName))
             {
                 bool isDefault = (AeQV7vv != null && AeQV7vv.StartsWith('*')) || (Aeqxyv != null && Aeqxyv.StartsWith('*'));
-                Add(raldaDex.g[580], isDefault ? "*" : Ae5k6wX0q);
+                Add(raldaDex.g[580], isDefault ? "*" : AccountName);
             }
             else
             {
-                Ae1j1bbW = raldaDex.g[4855];
+                StatusText = raldaDex.g[4855];
                 return false;
             }
 
@@ -535,7 +535,7 @@ namespace PririTia.belveVia
             if (Ae1qX7x3b == raldaDex.g[5984])
                 Add(raldaDex.g[3801], raldaDex.g[175]);
 
-            Aek1kXb = lines;
+            StepLines = lines;
             return true;
         }
 
@@ -554,7 +554,7 @@ namespace PririTia.belveVia
             compatibilityCheckRunning = true;
             try
             {
-                await AeBG7q(Ae6v8vW0z.AebQxk);
+                await AeBG7q(HostWindow.AebQxk);
             }
             finally
             {
@@ -881,9 +881,9 @@ namespace PririTia.belveVia
         /// True when any non-empty token starts with the prefix Ae6b7xKx, then name, then "=".
         /// Comparing with "=" attached stops a name from matching a longer name that begins with it.
         /// </summary>
-        internal bool Ae3jx8y3v(string name)
+        internal bool HasArgument(string name)
         {
-            foreach (var token in Aek1kXb)
+            foreach (var token in StepLines)
             {
                 if (!string.IsNullOrEmpty(token))
                     if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -896,9 +896,9 @@ namespace PririTia.belveVia
         /// True only when the first matching token ends with g[175]. A later token with the same name
         /// is never looked at, and a missing name reads the same as a false value.
         /// </summary>
-        internal bool AeJw0q1j(string name)    // equals Y/N
+        internal bool BoolValue(string name)    // equals Y/N
         {
-            foreach (var token in Aek1kXb)
+            foreach (var token in StepLines)
             {
                 if (!string.IsNullOrEmpty(token))
                     if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -914,9 +914,9 @@ namespace PririTia.belveVia
         /// Returns the text after the first '=' of the first matching token, so a value may itself
         /// contain '='. Returns an empty string for "name=" and null when no token matches.
         /// </summary>
-        internal string Ae6j2v3wq(string name)    //  equals string value
+        internal string StringValue(string name)    //  equals string value
         {
-            foreach (var token in Aek1kXb)
+            foreach (var token in StepLines)
             {
                 if (!string.IsNullOrEmpty(token))
                     if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -929,10 +929,10 @@ namespace PririTia.belveVia
         /// Collects the text after the first '=' of every matching token, in token order. The list is
         /// empty, never null, when nothing matches, so a repeated name adds one entry per occurrence.
         /// </summary>
-        internal List<string> Aej1w4qq(string name)    //  equals string value
+        internal List<string> MultiValue(string name)    //  equals string value
         {
             List<string> values = new List<string>();
-            foreach (var token in Aek1kXb)
+            foreach (var token in StepLines)
             {
                 if (!string.IsNullOrEmpty(token))
                     if (token.StartsWith(Ae6b7xKx + name + "="))
@@ -946,10 +946,10 @@ namespace PririTia.belveVia
         /// culture so local date settings have no effect. Returns the current time when the name is
         /// absent or the text does not parse.
         /// </summary>
-        internal DateTime AeJW4qZ(string name)
+        internal DateTime DateValue(string name)
         {
             var xr = DateTime.Now;
-            foreach (var token in Aek1kXb)
+            foreach (var token in StepLines)
             {
                 if (!string.IsNullOrEmpty(token))
                     if (token.StartsWith(Ae6b7xKx + name + "="))

@@ -62,11 +62,11 @@ namespace PririTia.brabeBex
 
         #region Host window, status and sign-in
         /// <summary>The page's host window and its key (the page address).</summary>
-        private PopupWindow Ae6v8vW0z;
-        private string Ae2bQx9w;
+        private PopupWindow HostWindow;
+        private string PageKey;
 
         /// <summary>The script lines the page writes and reads its settings from ("set name=value").</summary>
-        private List<string> Aek1kXb
+        private List<string> StepLines
         {
             get { return _QueryFieldsList; }
             set { _QueryFieldsList = value; }
@@ -116,10 +116,10 @@ namespace PririTia.brabeBex
         private string Aexkq2j;
 
         /// <summary>The account the report is read with (its token name, without the default marker).</summary>
-        private string Ae5k6wX0q;
+        private string AccountName;
 
         /// <summary>Saved accounts, and the customers of the chosen account (AdsReports.3's Customers).</summary>
-        private ObservableCollection<string> Ae4jG9jB = new ObservableCollection<string>();
+        private ObservableCollection<string> AccountNames = new ObservableCollection<string>();
         private ObservableCollection<Item> AeJgw2x
         {
             get { return Customers; }
@@ -224,16 +224,6 @@ namespace PririTia.brabeBex
         #endregion
 
         #region Other names of the page's own members
-        private bool Ae3jx8y3v(string name) => HasArgument(name);
-
-        private bool AeJw0q1j(string name) => BoolValue(name);
-
-        private string Ae6j2v3wq(string name) => StringValue(name);
-
-        private List<string> Aej1w4qq(string name) => MultiValue(name);
-
-        private DateTime AeJW4qZ(string name) => DateValue(name);
-
         /// <summary>Restores the page from a saved step's lines.</summary>
         private Task Ae7qWKb(List<string> lines, CancellationTokenSource cts) => StartAsyncTask(lines, cts);
 
@@ -483,13 +473,13 @@ namespace PririTia.brabeBex
         {
             if (result.ContainsKey(raldaDex.g[47]))
                 Ae1j1bbW = result[raldaDex.g[47]];
-            else if (string.IsNullOrEmpty(Ae5k6wX0q))
+            else if (string.IsNullOrEmpty(AccountName))
                 Ae1j1bbW = raldaDex.g[4852];
             else
             {
-                AdsAccounts.AeJKyk(Ae5k6wX0q, result);
+                AdsAccounts.AeJKyk(AccountName, result);
                 AeJZvz();
-                AeQV7vv = Ae5k6wX0q;
+                AeQV7vv = AccountName;
                 Aeqb4z0k = await AeQZj1y(cts);
                 if (Aeqb4z0k == raldaDex.g[47])
                     Ae2x0yBX = null;
@@ -514,17 +504,17 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         // Published so that Cancel Login can stop a sign-in.
                         AekzWv = scope.AebQxk;
                         if (tag == raldaDex.g[5151])
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
-                            Ae5k6wX0q = null;
+                            AccountName = null;
                             Dictionary<string, string> result = await QuerySubmit(null, null, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[580]))
-                                Ae5k6wX0q = result[raldaDex.g[580]];
+                                AccountName = result[raldaDex.g[580]];
                             await OnSignedIn(result, scope.AebQxk);
                         }
                         else if (tag == raldaDex.g[5583])
@@ -535,9 +525,9 @@ namespace PririTia.brabeBex
                                 Ae1j1bbW = raldaDex.g[4855];
                                 return;
                             }
-                            Ae5k6wX0q = AeQV7vv;
-                            string hint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(Ae5k6wX0q.TrimStart('*') + raldaDex.g[22]));
-                            Dictionary<string, string> result = await QuerySubmit(Ae5k6wX0q, hint, scope.AebQxk);
+                            AccountName = AeQV7vv;
+                            string hint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(AccountName.TrimStart('*') + raldaDex.g[22]));
+                            Dictionary<string, string> result = await QuerySubmit(AccountName, hint, scope.AebQxk);
                             await OnSignedIn(result, scope.AebQxk);
                         }
                         else if (tag == raldaDex.g[5584])
@@ -549,8 +539,8 @@ namespace PririTia.brabeBex
                                 return;
                             }
                             AdsAccounts.AeJzwG(AeQV7vv);
-                            Ae5k6wX0q = AeJZvz();
-                            AeQV7vv = Ae5k6wX0q;
+                            AccountName = AeJZvz();
+                            AeQV7vv = AccountName;
                             Aeqb4z0k = await AeQZj1y(scope.AebQxk);
                             if (Aeqb4z0k == raldaDex.g[47])
                                 Ae2x0yBX = null;
@@ -601,7 +591,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         if (tag == raldaDex.g[5047])
                         {
@@ -652,9 +642,9 @@ namespace PririTia.brabeBex
                 }
                 else
                 {
-                    if (Ae6v8vW0z.AebQxk != null && !Ae6v8vW0z.AebQxk.IsCancellationRequested)
-                        Ae6v8vW0z.AebQxk.Cancel();
-                    await Ae6v8vW0z.FinishPage();
+                    if (HostWindow.AebQxk != null && !HostWindow.AebQxk.IsCancellationRequested)
+                        HostWindow.AebQxk.Cancel();
+                    await HostWindow.FinishPage();
                 }
                 return;
             }
@@ -668,7 +658,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         if (tag.Equals("Help"))
                         {
@@ -679,8 +669,8 @@ namespace PririTia.brabeBex
                         {
                             if (await Ael3y(scope.AebQxk))
                             {
-                                Ae6v8vW0z.ResultLines = Aek1kXb;
-                                await Ae6v8vW0z.FinishPage();
+                                HostWindow.ResultLines = StepLines;
+                                await HostWindow.FinishPage();
                             }
                         }
                     }
@@ -707,7 +697,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    using (var scope = new CancelScope(Ae6v8vW0z.AebQxk))
+                    using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         Ae7xQYK = value;
                         await Aejq1jg(value, scope.AebQxk);
@@ -791,8 +781,6 @@ namespace PririTia.brabeBex
             get { return SelectedDateMode; }
             set { SelectedDateMode = value; }
         }
-
-        private ObservableCollection<string> AccountNames => Ae4jG9jB;
 
         private string SelectedAccount => AeQV7vv;
 

@@ -34,7 +34,7 @@ namespace PririTia.quameMex
         /// </summary>
         private async Task OnItemSelected(SelectEventArgs<string> args)
         {
-            this.Ae1j1bbW = description;
+            this.StatusText = description;
             this.Ae8qYxX = args?.ItemData;
             this.IsBusy = true;
             await InvokeAsync(StateHasChanged);
@@ -42,7 +42,7 @@ namespace PririTia.quameMex
             await Task.Delay(50);
             try
             {
-                using (CancelScope access = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
                 }
             }
@@ -50,8 +50,8 @@ namespace PririTia.quameMex
             {
                 // The error text is written only when a status text is already set, so a null
                 // status stays null.
-                if (this.Ae1j1bbW != null)
-                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+                if (this.StatusText != null)
+                    this.StatusText = raldaDex.g[5621] + ex.Message;
             }
             finally
             {
@@ -98,8 +98,8 @@ namespace PririTia.quameMex
             }
             catch (Exception ex)
             {
-                if (this.Ae1j1bbW != null)
-                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+                if (this.StatusText != null)
+                    this.StatusText = raldaDex.g[5621] + ex.Message;
             }
             finally
             {
@@ -116,27 +116,27 @@ namespace PririTia.quameMex
         /// </summary>
         private async Task OnQuerySelected(SelectEventArgs<string> args)
         {
-            this.Ae1j1bbW = description;
+            this.StatusText = description;
             this.IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
             try
             {
                 this.Aeqxyv = args?.ItemData;
-                using (CancelScope access = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
-                    Ae5k6wX0q = this.Aeqxyv;
-                    if (this.Ae5k6wX0q.StartsWith('*'))
+                    AccountName = this.Aeqxyv;
+                    if (this.AccountName.StartsWith('*'))
                     {
-                        this.Ae5k6wX0q = this.Ae5k6wX0q.Substring(1);
+                        this.AccountName = this.AccountName.Substring(1);
                     }
                     this.AeXXk4j();
                 }
             }
             catch (Exception ex)
             {
-                if (this.Ae1j1bbW != null)
-                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+                if (this.StatusText != null)
+                    this.StatusText = raldaDex.g[5621] + ex.Message;
             }
             finally
             {
@@ -157,16 +157,16 @@ namespace PririTia.quameMex
                 // The new token is stored before the lookup, so it is kept even when the lookup
                 // throws.
                 this.AejGZW = value;
-                using (CancelScope access = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
-                    this.Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, access.AebQxk);
+                    this.AccountName = await HostWindow.ResolveInput(value, access.AebQxk);
                     this.AeXXk4j();
                 }
             }
             catch (Exception ex)
             {
-                if (this.Ae1j1bbW != null)
-                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+                if (this.StatusText != null)
+                    this.StatusText = raldaDex.g[5621] + ex.Message;
             }
             finally
             {
@@ -190,7 +190,7 @@ namespace PririTia.quameMex
             await Task.Delay(50);
             try
             {
-                using (CancelScope access = new CancelScope(Ae6v8vW0z.AebQxk))
+                using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
                     this.AeJZvz();
                     this.Ae9k9kx9w = Connector.AeV1wGg.AeX4w7g9g();
@@ -203,13 +203,13 @@ namespace PririTia.quameMex
                     {
                         await this.Ae7qWKb(Connector.Ae3j2qZZ, access.AebQxk);
                     }
-                    else if (this.Ae4jG9jB.Count > 0)
+                    else if (this.AccountNames.Count > 0)
                     {
-                        this.AeQV7vv = this.Ae4jG9jB[0];
-                        this.Ae5k6wX0q = this.AeQV7vv;
-                        if (this.Ae5k6wX0q.StartsWith('*'))
+                        this.AeQV7vv = this.AccountNames[0];
+                        this.AccountName = this.AeQV7vv;
+                        if (this.AccountName.StartsWith('*'))
                         {
-                            this.Ae5k6wX0q = this.Ae5k6wX0q.Substring(1);
+                            this.AccountName = this.AccountName.Substring(1);
                         }
                         this.AeXXk4j();
                     }
@@ -217,8 +217,8 @@ namespace PririTia.quameMex
             }
             catch (Exception ex)
             {
-                if (this.Ae1j1bbW != null)
-                    this.Ae1j1bbW = raldaDex.g[5621] + ex.Message;
+                if (this.StatusText != null)
+                    this.StatusText = raldaDex.g[5621] + ex.Message;
             }
             finally
             {

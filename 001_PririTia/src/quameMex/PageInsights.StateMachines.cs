@@ -19,9 +19,9 @@ namespace PririTia.quameMex
         private bool AeV6jx2z = true;
 
         private static string description = "Get data from Facebook about your Pages";
-        public string Ae1j1bbW { get; set; } = description;
+        public string StatusText { get; set; } = description;
         private int[] AeJ7b2v1z { get; set; } = new int[1];
-        public ObservableCollection<string> Ae4jG9jB { get; set; } = new();
+        public ObservableCollection<string> AccountNames { get; set; } = new();
         public ObservableCollection<string> AeXgY3b { get; set; } = new();
         public ObservableCollection<string> Ae0q2q0jG { get; set; } = new()
         {
@@ -59,7 +59,7 @@ namespace PririTia.quameMex
         private bool Ae2jk6q = true;
         private string AeqWX = raldaDex.g[4861];
         private string Aej8jgJ = raldaDex.g[949];
-        private List<string> Aek1kXb = new List<string>();
+        private List<string> StepLines = new List<string>();
         private List<string> Aej5jG1q = new List<string>();
         /// <summary>
         /// The semaphore starts with a count of 0 and a maximum of 1. A waiter blocks until a
@@ -325,7 +325,7 @@ namespace PririTia.quameMex
                             }
                             // The status text is reset before work starts, so an error message
                             // from an earlier run is cleared.
-                            Npage.Ae1j1bbW = PageInsights.description;
+                            Npage.StatusText = PageInsights.description;
                             Npage.IsBusy = true;
                             awaiter = Npage.InvokeAsync(Npage.StateHasChanged).GetAwaiter();
                             if (!awaiter.IsCompleted)
@@ -401,7 +401,7 @@ namespace PririTia.quameMex
                             // a second one.
                             if (num != 3)
                             {
-                                ppq = new CancelScope(Npage.Ae6v8vW0z.AebQxk);
+                                ppq = new CancelScope(Npage.HostWindow.AebQxk);
                             }
                             try
                             {
@@ -490,9 +490,9 @@ namespace PririTia.quameMex
                         {
                             // The error text replaces the status only while the status is not
                             // null. The failure is not passed on to the caller.
-                            if (Npage.Ae1j1bbW != null)
+                            if (Npage.StatusText != null)
                             {
-                                Npage.Ae1j1bbW = string.Concat(raldaDex.g[5621], ex.Message);
+                                Npage.StatusText = string.Concat(raldaDex.g[5621], ex.Message);
                             }
                         }
                         goto Cleanup;
@@ -584,7 +584,7 @@ namespace PririTia.quameMex
                     switch (num)
                     {
                         default:
-                            NfacebookConnector.Ae1j1bbW = description;
+                            NfacebookConnector.StatusText = description;
                             if (!tag.Equals(raldaDex.g[4868]))
                             {
                                 goto OtherCommand;
@@ -618,7 +618,7 @@ namespace PririTia.quameMex
                             }
 
                             // The status shows the same text that was stored in the map above.
-                            NfacebookConnector.Ae1j1bbW = raldaDex.g[48];
+                            NfacebookConnector.StatusText = raldaDex.g[48];
                             NfacebookConnector.AeJZvz();
                             NfacebookConnector.AeQKqY = false;
                             // This uses the same context switch as elsewhere, so IsBusy is cleared
@@ -663,7 +663,7 @@ namespace PririTia.quameMex
                     {
                         goto SaveCommand;
                     }
-                    ppv = new CancelScope(NfacebookConnector.Ae6v8vW0z.AebQxk);
+                    ppv = new CancelScope(NfacebookConnector.HostWindow.AebQxk);
                 Query:
                     try
                     {
@@ -851,13 +851,13 @@ namespace PririTia.quameMex
                                 // The value is stored on the page before the lookup, so it stays
                                 // set even if the lookup fails.
                                 NfacebookConnector.AexY3yX = value;
-                                pqe = new CancelScope(NfacebookConnector.Ae6v8vW0z.AebQxk);
+                                pqe = new CancelScope(NfacebookConnector.HostWindow.AebQxk);
                             }
                             try
                             {
                                 if (num != 2)
                                 {
-                                    awaiter2 = NfacebookConnector.Ae6v8vW0z.ResolveInput(value, pqe.AebQxk).GetAwaiter();
+                                    awaiter2 = NfacebookConnector.HostWindow.ResolveInput(value, pqe.AebQxk).GetAwaiter();
                                     if (!awaiter2.IsCompleted)
                                     {
                                         num = (ppy = 2);
@@ -891,10 +891,10 @@ namespace PririTia.quameMex
                         }
                         catch (Exception ex)
                         {
-                            if (NfacebookConnector.Ae1j1bbW != null)
+                            if (NfacebookConnector.StatusText != null)
                             {
                                 // Lookup errors are shown as status text and are not rethrown.
-                                NfacebookConnector.Ae1j1bbW = string.Concat(raldaDex.g[5621], ex.Message);
+                                NfacebookConnector.StatusText = string.Concat(raldaDex.g[5621], ex.Message);
                             }
                         }
                     }

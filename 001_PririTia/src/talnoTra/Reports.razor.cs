@@ -38,11 +38,11 @@ namespace PririTia.talnoTra
 
 		protected override void OnInitialized()
 		{
-			Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-			if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+			PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
+			if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
 			{
-				Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
-				Aek1kXb = Ae6v8vW0z.Aek1kXb;
+				HostWindow = raldaDex.Ae8v7jXq[PageKey];
+				StepLines = HostWindow.StepLines;
 			}
 		}
 		/// <summary>
@@ -56,52 +56,52 @@ namespace PririTia.talnoTra
 			if (cts.IsCancellationRequested) { return; }
 			if (parameters == null)
 			{
-				Aek1kXb = new List<string>();
+				StepLines = new List<string>();
 			}
 			else
 			{
-				Aek1kXb = parameters;
+				StepLines = parameters;
 			}
-			Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
-			Ae5k6wX0q = Ae6j2v3wq(raldaDex.g[580]); //access token
-			if (!string.IsNullOrEmpty(Ae5k6wX0q))
+			Aexkq2j = StringValue(raldaDex.g[4870]);
+			AccountName = StringValue(raldaDex.g[580]); //access token
+			if (!string.IsNullOrEmpty(AccountName))
 			{
 				// A leading '*' marks the default account. Its token comes from BingAdsOAuth.GetDefaultProfile()
 				// rather than the connector, and customers are not loaded on this branch.
-				if (Ae5k6wX0q.StartsWith('*'))
+				if (AccountName.StartsWith('*'))
 				{
 					Aeqxyv = null;
 					AejGZW = "* Default Account";
-					Ae5k6wX0q = BingAdsOAuth.GetDefaultProfile();
+					AccountName = BingAdsOAuth.GetDefaultProfile();
 				}
-				else if (AeJw0q1j(raldaDex.g[581]))
+				else if (BoolValue(raldaDex.g[581]))
 				{
 					Aeqxyv = null;
-					Ae7xQYK = Ae5k6wX0q;
-					Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(Ae7xQYK, cts);
+					Ae7xQYK = AccountName;
+					AccountName = await HostWindow.ResolveInput(Ae7xQYK, cts);
 					await LoadCustomersAsync(cts);
 				}
-				else if (Ae4jG9jB.Contains(Ae5k6wX0q))
+				else if (AccountNames.Contains(AccountName))
 				{
-					AeQV7vv = Ae5k6wX0q;
+					AeQV7vv = AccountName;
 					await LoadCustomersAsync(cts);
 				}
-				else if (Ae4jG9jB.Contains("*" + Ae5k6wX0q))
+				else if (AccountNames.Contains("*" + AccountName))
 				{
-					AeQV7vv = "*" + Ae5k6wX0q;
+					AeQV7vv = "*" + AccountName;
 					await LoadCustomersAsync(cts);
 				}
 				else
 				{
 					Aeqxyv = null;
-					Ae7xQYK = Ae5k6wX0q;
+					Ae7xQYK = AccountName;
 				}
 			}
-			Ae2x0yBX = Ae6j2v3wq(raldaDex.g[1399]);//Customer Id
-			if (AeJw0q1j(raldaDex.g[1401]))
+			Ae2x0yBX = StringValue(raldaDex.g[1399]);//Customer Id
+			if (BoolValue(raldaDex.g[1401]))
 			{
 				AeXJx4k = Ae2x0yBX;
-				Ae2x0yBX = await Ae6v8vW0z.ResolveInput(AeXJx4k, cts);
+				Ae2x0yBX = await HostWindow.ResolveInput(AeXJx4k, cts);
 				// The resolved value may be "customer.account". Both parts are restored, and
 				// accounts load between them because LoadAccountsAsync reads only the customer id.
 				// If there is no '.', neither accounts nor campaigns are loaded.
@@ -117,14 +117,14 @@ namespace PririTia.talnoTra
 			else
 			{
 				await LoadAccountsAsync(cts);//load account list
-				Aexk5xG = Ae6j2v3wq(raldaDex.g[1400]);
+				Aexk5xG = StringValue(raldaDex.g[1400]);
 				Aeqb4z0k = Ae2x0yBX;
 				Ae5q5kQG = Aexk5xG;
 				await LoadCampaignsAsync(cts);
 			}
-			if (Ae3jx8y3v(raldaDex.g[34]))
+			if (HasArgument(raldaDex.g[34]))
 			{
-				List<string> queryLines = Aej1w4qq(raldaDex.g[34]);
+				List<string> queryLines = MultiValue(raldaDex.g[34]);
 				if (queryLines.Count > 0)
 				{
 					foreach (var line in queryLines)
@@ -158,9 +158,9 @@ namespace PririTia.talnoTra
 					AeqYBZ = Ae5k3zW5w;
 				}
 			}
-			Ae5k5g1x = Ae6j2v3wq(raldaDex.g[1405]);
-			AeBbZ = Ae6j2v3wq(raldaDex.g[777]);
-			var columns = Ae6j2v3wq(raldaDex.g[1409]);
+			Ae5k5g1x = StringValue(raldaDex.g[1405]);
+			AeBbZ = StringValue(raldaDex.g[777]);
+			var columns = StringValue(raldaDex.g[1409]);
 			if (!string.IsNullOrEmpty(columns) && Ae9k9kx9w != null)
 			{
 				foreach (var columnName in columns.Split(',', StringSplitOptions.None))
@@ -186,7 +186,7 @@ namespace PririTia.talnoTra
 					}
 				}
 			}
-			var timePeriod = Ae6j2v3wq(raldaDex.g[1414]);
+			var timePeriod = StringValue(raldaDex.g[1414]);
 			if (!string.IsNullOrEmpty(timePeriod))
 			{
 				// A named time period selects mode 0. Otherwise mode 1 restores up to three custom
@@ -221,29 +221,29 @@ namespace PririTia.talnoTra
 			else
 			{
 				TimePeriodMode = 1;
-				if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[949])))
+				if (!string.IsNullOrEmpty(StringValue(raldaDex.g[949])))
 				{
 					AeW9v1v = true;
 					AeJB6x1x = raldaDex.g[949];
-					var firstDate = AeJW4qZ(raldaDex.g[949]);
+					var firstDate = DateValue(raldaDex.g[949]);
 					AegQK = firstDate;
 				}
-				if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[950])))
+				if (!string.IsNullOrEmpty(StringValue(raldaDex.g[950])))
 				{
 					AeW9v1v = true;
 					AeJB6x1x = raldaDex.g[950];
-					var firstPeriod = Ae6j2v3wq(raldaDex.g[950]);
+					var firstPeriod = StringValue(raldaDex.g[950]);
 					if (Ae0q2q0jG.Contains(firstPeriod))
 					{
 						AekQG = firstPeriod;
 					}
 				}
-				var firstLast = Ae6j2v3wq(raldaDex.g[951]);
+				var firstLast = StringValue(raldaDex.g[951]);
 				// The key g[952] is a fallback for g[951]. Either one restores the same field and
 				// sets the same selector, g[951].
 				if (string.IsNullOrEmpty(firstLast))
 				{
-					firstLast = Ae6j2v3wq(raldaDex.g[952]);
+					firstLast = StringValue(raldaDex.g[952]);
 				}
 				if (!string.IsNullOrEmpty(firstLast))
 				{
@@ -251,37 +251,37 @@ namespace PririTia.talnoTra
 					AeJB6x1x = raldaDex.g[951];
 					Ae2qbz5v = firstLast;
 				}
-				if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[789])))
+				if (!string.IsNullOrEmpty(StringValue(raldaDex.g[789])))
 				{
 					AeV5vw = true;
-					Aey3q0z = Ae6j2v3wq(raldaDex.g[789]);
-					var secondPeriod = Ae6j2v3wq(raldaDex.g[961]);
+					Aey3q0z = StringValue(raldaDex.g[789]);
+					var secondPeriod = StringValue(raldaDex.g[961]);
 					if (Ae9g3g8z.Contains(secondPeriod))
 					{
 						Ae8xK4q = secondPeriod;
 					}
 				}
-				if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[954])))
+				if (!string.IsNullOrEmpty(StringValue(raldaDex.g[954])))
 				{
 					Ae2qq8qy = true;
 					AeXzGW = raldaDex.g[954];
-					var thirdDate = AeJW4qZ(raldaDex.g[954]);
+					var thirdDate = DateValue(raldaDex.g[954]);
 					AeQqWx = thirdDate;
 				}
-				if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[955])))
+				if (!string.IsNullOrEmpty(StringValue(raldaDex.g[955])))
 				{
 					Ae2qq8qy = true;
 					AeXzGW = raldaDex.g[955];
-					var thirdPeriod = Ae6j2v3wq(raldaDex.g[955]);
+					var thirdPeriod = StringValue(raldaDex.g[955]);
 					if (AeQk7kW.Contains(thirdPeriod))
 					{
 						Aev6bg = thirdPeriod;
 					}
 				}
-				var thirdLast = Ae6j2v3wq(raldaDex.g[956]);
+				var thirdLast = StringValue(raldaDex.g[956]);
 				if (string.IsNullOrEmpty(thirdLast))
 				{
-					thirdLast = Ae6j2v3wq(raldaDex.g[957]);
+					thirdLast = StringValue(raldaDex.g[957]);
 				}
 				if (!string.IsNullOrEmpty(thirdLast))
 				{
@@ -290,13 +290,13 @@ namespace PririTia.talnoTra
 					Ae0qGW4y = thirdLast;
 				}
 			}
-			if (Ae3jx8y3v(raldaDex.g[1402]))
+			if (HasArgument(raldaDex.g[1402]))
 			{
-				AexyBq = Ae6j2v3wq(raldaDex.g[1402]);
-				if (AeJw0q1j(raldaDex.g[1404]))
+				AexyBq = StringValue(raldaDex.g[1402]);
+				if (BoolValue(raldaDex.g[1404]))
 				{
 					AeX6jzX = AexyBq;
-					AexyBq = await Ae6v8vW0z.ResolveInput(AeX6jzX, cts);
+					AexyBq = await HostWindow.ResolveInput(AeX6jzX, cts);
 					// As with customer ids, a resolved "campaign.adgroup" value is split. Ad
 					// groups are loaded with the campaign part before the ad-group part is
 					// assigned.
@@ -311,35 +311,35 @@ namespace PririTia.talnoTra
 				else
 				{
 					await LoadAdGroupsAsync(cts);
-					Ae5k3zW5w = Ae6j2v3wq(raldaDex.g[1403]);
+					Ae5k3zW5w = StringValue(raldaDex.g[1403]);
 					AeqVYw = AexyBq;
 					AeqYBZ = Ae5k3zW5w;
 				}
 			}
 			Aeqw3vY();
-			foreach (var tabLine in Aej1w4qq(raldaDex.g[1411]))
+			foreach (var tabLine in MultiValue(raldaDex.g[1411]))
 			{
 				AeQ6bXG.Add(tabLine.Replace(' '.ToString(), raldaDex.AeKYKV));
 			}
 			await AeQVZ8v();
-			foreach (var entry in Aej1w4qq(raldaDex.g[1412]))
+			foreach (var entry in MultiValue(raldaDex.g[1412]))
 			{
 				AeJzXY.Add(entry);
 			}
 			// The parameter list is emptied once restoring ends, and a null argument becomes a new
 			// empty list. The field is never left null.
-			Aek1kXb.Clear();
+			StepLines.Clear();
 		}
 
 		string LoadTokenTasks()
 		{
-			Ae4jG9jB.Clear();
+			AccountNames.Clear();
 			// Fills the token-task list. Returns the first task with any '*' stripped, or null
 			// when there are no tasks.
 			var tasks = BingAdsOAuth.GetProfileNames();
 			foreach (var task in tasks)
 			{
-				Ae4jG9jB.Add(task);
+				AccountNames.Add(task);
 			}
 			if (tasks.Count > 0)
 			{
@@ -398,14 +398,14 @@ namespace PririTia.talnoTra
 					if (value.StartsWith('*'))
 					{
 						AejGZW = "* Default Account";
-						Ae5k6wX0q = BingAdsOAuth.GetDefaultProfile();
+						AccountName = BingAdsOAuth.GetDefaultProfile();
 					}
 					else
 					{
 						AejGZW = value;
-						Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
+						AccountName = await HostWindow.ResolveInput(value, cts);
 					}
-					if (!string.IsNullOrEmpty(Ae5k6wX0q))
+					if (!string.IsNullOrEmpty(AccountName))
 					{
 						await LoadCustomersAsync(cts);//Load Customers
 					}
@@ -415,9 +415,9 @@ namespace PririTia.talnoTra
 			{
 				// The status is written only when it is already non-null, so an exception is not
 				// reported while the status is null.
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = "!Exception " + ex.Message;
+					StatusText = "!Exception " + ex.Message;
 				}
 			}
 		}
@@ -428,12 +428,12 @@ namespace PririTia.talnoTra
 			// The customer list is cleared even when there is no token, which leaves it empty. An
 			// empty result from the connector sets the status to a message containing the token.
 			AeJgw2x.Clear();
-			if (!string.IsNullOrEmpty(Ae5k6wX0q))
+			if (!string.IsNullOrEmpty(AccountName))
 			{
-				var result = await Connector.Ae6k5zx(Ae5k6wX0q, cts);
+				var result = await Connector.Ae6k5zx(AccountName, cts);
 				if (result.Count == 0)
 				{
-					Ae1j1bbW = raldaDex.g[2087] + raldaDex.AeKYKV + Ae5k6wX0q;
+					StatusText = raldaDex.g[2087] + raldaDex.AeKYKV + AccountName;
 				}
 				else
 				{
@@ -466,7 +466,7 @@ namespace PririTia.talnoTra
 			Aejy5qg.Clear();
 			if (!string.IsNullOrEmpty(Ae2x0yBX))
 			{
-				var result = await Connector.AexXZ(Ae5k6wX0q, Ae2x0yBX, cts);
+				var result = await Connector.AexXZ(AccountName, Ae2x0yBX, cts);
 				foreach (var key in result.Keys)
 				{
 					Aejy5qg.Add(new Item(key, result[key]));
@@ -512,7 +512,7 @@ namespace PririTia.talnoTra
 			try
 			{
 				AejGQJ = value;
-				Aexk5xG = await Ae6v8vW0z.ResolveInput(value, cts);
+				Aexk5xG = await HostWindow.ResolveInput(value, cts);
 				if (!string.IsNullOrEmpty(Aexk5xG))
 				{
 					foreach (var account in Aejy5qg)
@@ -530,9 +530,9 @@ namespace PririTia.talnoTra
 			}
 			catch (Exception ex)
 			{
-				if (Ae1j1bbW != null)
+				if (StatusText != null)
 				{
-					Ae1j1bbW = "!Exception " + ex.Message;
+					StatusText = "!Exception " + ex.Message;
 				}
 			}
 		}
@@ -541,17 +541,17 @@ namespace PririTia.talnoTra
 		{
 			string result = null;
 			if (cts.IsCancellationRequested) { return result; }
-			string previousStatus = Ae1j1bbW;
+			string previousStatus = StatusText;
 			// The status text is swapped while waiting and then restored. AeKkQj compares against
 			// this same literal, so the two strings must stay identical.
-			Ae1j1bbW = "...WAITING FOR MAIN WINDOW ACTION...";
-			string answer = await Ae6v8vW0z.PickCellAddress(false, cts);
+			StatusText = "...WAITING FOR MAIN WINDOW ACTION...";
+			string answer = await HostWindow.PickCellAddress(false, cts);
 			// Only answers containing '!' are returned. Anything else yields null.
 			if (!string.IsNullOrEmpty(answer) && answer.Contains(char.ToString('!')))
 			{
 				result = answer;
 			}
-			Ae1j1bbW = previousStatus;
+			StatusText = previousStatus;
 			return result;
 		}
 
@@ -559,11 +559,11 @@ namespace PririTia.talnoTra
 		{
 			get
 			{
-				if (description == Ae1j1bbW)
+				if (description == StatusText)
 				{
 					return raldaDex.g[4806];
 				}
-				else if (Ae1j1bbW == "...WAITING FOR MAIN WINDOW ACTION...")
+				else if (StatusText == "...WAITING FOR MAIN WINDOW ACTION...")
 				{
 					return raldaDex.g[4807];
 				}
@@ -920,7 +920,7 @@ namespace PririTia.talnoTra
 			// holds just the AeVwG1k entry.
 			if (!string.IsNullOrEmpty(Aexk5xG))
 			{
-				var result = await Connector.Ae2wk(Ae5k6wX0q, Ae2x0yBX, Aexk5xG, cts);
+				var result = await Connector.Ae2wk(AccountName, Ae2x0yBX, Aexk5xG, cts);
 				foreach (var key in result.Keys)
 				{
 					Ae5jgvG.Add(new Item(key, result[key]));
@@ -953,7 +953,7 @@ namespace PririTia.talnoTra
 			Aex3q1yW.Add(new Item(AeVwG1k, AeVwG1k));
 			if (!string.IsNullOrEmpty(AexyBq))
 			{
-				var result = await Connector.AeWx(Ae5k6wX0q, Ae2x0yBX, Aexk5xG, AexyBq, cts);
+				var result = await Connector.AeWx(AccountName, Ae2x0yBX, Aexk5xG, AexyBq, cts);
 				foreach (var key in result.Keys)
 				{
 					Aex3q1yW.Add(new Item(key, result[key]));

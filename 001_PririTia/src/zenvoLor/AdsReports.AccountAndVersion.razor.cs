@@ -23,23 +23,23 @@ public partial class AdsReports : ComponentBase
         try
         {
             Aej6kwQ = value;
-            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
-            AeK5zwY = await Ae6v8vW0z.ResolveInput(value, adsReport.AebQxk);
+            using var adsReport = new CancelScope(HostWindow.AebQxk);
+            AdAccountId = await HostWindow.ResolveInput(value, adsReport.AebQxk);
             // These are cleared before the lookup result is used, so a failed or empty lookup
             // still leaves no stale version or ad tied to the previous account.
             AeKk4xk = null;
             AeVV6y2v = null;
             _ad = null;
             var adNames = new List<string>();
-            if (!string.IsNullOrEmpty(AeK5zwY))
+            if (!string.IsNullOrEmpty(AdAccountId))
             {
-                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, adsReport.AebQxk);
+                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, adsReport.AebQxk);
                 // The load above may not have produced an entry for this id, so check before
                 // indexing; otherwise the ad list stays empty.
-                if (Connector.AeqWgw[Ae5k6wX0q]
-                    .ContainsKey(AeK5zwY))
+                if (Connector.AeqWgw[AccountName]
+                    .ContainsKey(AdAccountId))
                 {
-                    var adAccountData = Connector.AeqWgw[Ae5k6wX0q][AeK5zwY];
+                    var adAccountData = Connector.AeqWgw[AccountName][AdAccountId];
                     foreach (var adsModelView in adAccountData.campaigns)
                     {
                         adNames.Add($"{adsModelView.name}{raldaDex.AeKYKV}{adsModelView.id}");
@@ -62,7 +62,7 @@ public partial class AdsReports : ComponentBase
         {
             // The error text is written only when it is already non-null, so a null message slot
             // suppresses error display.
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex?.Message;
         }
         finally
         {
@@ -81,14 +81,14 @@ public partial class AdsReports : ComponentBase
     {
         // This ignores re-entrant clicks while another operation runs.
         if (IsBusy) return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         await Task.Delay(50);
 
         try
         {
-            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
+            using var adsReport = new CancelScope(HostWindow.AebQxk);
             AekzWv = adsReport.AebQxk;
             if ((string)tag == raldaDex.g[5151])
             {
@@ -102,7 +102,7 @@ public partial class AdsReports : ComponentBase
 
                 if (string.IsNullOrEmpty(AeQV7vv))
                 {
-                    Ae1j1bbW = raldaDex.g[4855];
+                    StatusText = raldaDex.g[4855];
                     // Returning here still runs the finally block, so the busy state and the
                     // report field are reset.
                     return;
@@ -124,7 +124,7 @@ public partial class AdsReports : ComponentBase
 
                 if (string.IsNullOrEmpty(AeQV7vv))
                 {
-                    Ae1j1bbW = raldaDex.g[4855];
+                    StatusText = raldaDex.g[4855];
                     return;
                 }
 
@@ -159,7 +159,7 @@ public partial class AdsReports : ComponentBase
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex?.Message;
         }
         finally
         {
@@ -173,13 +173,13 @@ public partial class AdsReports : ComponentBase
     private async Task AeEwtVersionRefresh(object tag)
     {
         if (IsBusy) return;
-        Ae1j1bbW = description;
+        StatusText = description;
         IsBusy = true;
         await InvokeAsync(StateHasChanged);
         await Task.Delay(50);
         try
         {
-            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
+            using var adsReport = new CancelScope(HostWindow.AebQxk);
             if ((string)tag == raldaDex.g[5047])
             {
                 var vers = await AexXw1v(adsReport.AebQxk);
@@ -197,7 +197,7 @@ public partial class AdsReports : ComponentBase
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex?.Message;
         }
         finally
         {
@@ -219,14 +219,14 @@ public partial class AdsReports : ComponentBase
         try
         {
             AejbW6b = value;
-            using var adsReport = new CancelScope(Ae6v8vW0z.AebQxk);
-            AeKk4xk = await Ae6v8vW0z.ResolveInput(value, adsReport.AebQxk);
+            using var adsReport = new CancelScope(HostWindow.AebQxk);
+            AeKk4xk = await HostWindow.ResolveInput(value, adsReport.AebQxk);
             AeVV6y2v = null;
             _ad = null;
         }
         catch (Exception ex)
         {
-            if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+            if (StatusText != null) StatusText = "!Exception " + ex?.Message;
         }
         finally
         {

@@ -25,19 +25,19 @@ namespace PririTia.zenvoLor
         private NavigationManager nm { get; set; }
 
         /// <summary>Address of this page, the key of its popup window.</summary>
-        private string Ae2bQx9w;
+        private string PageKey;
 
         /// <summary>The popup window hosting this page.</summary>
-        private PopupWindow Ae6v8vW0z;
+        private PopupWindow HostWindow;
 
         /// <summary>The argument lines of the step being edited; rebuilt on OK.</summary>
-        private List<string> Aek1kXb = new List<string>();
+        private List<string> StepLines = new List<string>();
 
         /// <summary>The page's idle description; the status line returns to it after each action.</summary>
         private static readonly string description = string.Empty;
 
         /// <summary>Status line; errors are shown in it only while it holds a text.</summary>
-        private string Ae1j1bbW = description;
+        private string StatusText = description;
 
         /// <summary>The page's help topic, a hidden string whose index is not in the source.</summary>
         private string AeBJxj;
@@ -49,7 +49,7 @@ namespace PririTia.zenvoLor
         private static readonly string AevVYg = string.Empty;
 
         /// <summary>The report type of the saved report the page restores (the g[3958] setting), or null.</summary>
-        private string SelectedReportType => Ae6v8vW0z?.data?[raldaDex.g[3958]];
+        private string SelectedReportType => HostWindow?.data?[raldaDex.g[3958]];
 
         #endregion
 
@@ -95,8 +95,8 @@ namespace PririTia.zenvoLor
         #region selections
 
         /// <summary>Account (token store name), ad account id, campaign id, ad set id and the ad id (_ad).</summary>
-        private string Ae5k6wX0q;
-        private string AeK5zwY;
+        private string AccountName;
+        private string AdAccountId;
         private string AeKk4xk;
         private string AeVV6y2v;
 
@@ -135,7 +135,7 @@ namespace PririTia.zenvoLor
         #region lists
 
         /// <summary>Account names of the token store; ad accounts; campaigns; ad sets; ads.</summary>
-        private List<string> Ae4jG9jB = new List<string>();
+        private List<string> AccountNames = new List<string>();
         private ObservableCollection<string> Ae8jv4zy = new ObservableCollection<string>();
         private ObservableCollection<string> AeJyK0v = new ObservableCollection<string>();
         private ObservableCollection<string> Ae7x6k0yj = new ObservableCollection<string>();
@@ -273,9 +273,9 @@ namespace PririTia.zenvoLor
         #region the step's argument lines ("set name=value")
 
         /// <summary>The first matching line decides: true only when it ends with g[175].</summary>
-        internal bool AeJw0q1j(string name)
+        internal bool BoolValue(string name)
         {
-            foreach (string line in Aek1kXb)
+            foreach (string line in StepLines)
             {
                 if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
                     return line.EndsWith(raldaDex.g[175]);
@@ -284,9 +284,9 @@ namespace PririTia.zenvoLor
         }
 
         /// <summary>Value after the first '=' of the first matching line, or null.</summary>
-        internal string Ae6j2v3wq(string name)
+        internal string StringValue(string name)
         {
-            foreach (string line in Aek1kXb)
+            foreach (string line in StepLines)
             {
                 if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
                     return line.Substring(line.IndexOf(EqualsSign) + 1);
@@ -295,10 +295,10 @@ namespace PririTia.zenvoLor
         }
 
         /// <summary>Values of every matching line, in order.</summary>
-        internal List<string> Aej1w4qq(string name)
+        internal List<string> MultiValue(string name)
         {
             List<string> values = new List<string>();
-            foreach (string line in Aek1kXb)
+            foreach (string line in StepLines)
             {
                 if (!string.IsNullOrEmpty(line) && line.StartsWith(SetPrefix + name + EqualsSign))
                     values.Add(line.Substring(line.IndexOf(EqualsSign) + 1));
@@ -307,9 +307,9 @@ namespace PririTia.zenvoLor
         }
 
         /// <summary>A date value of the step (written yyyy-MM-dd by BuildArgumentLines), or null.</summary>
-        private DateTime? AeJW4qZ(string name)
+        private DateTime? DateValue(string name)
         {
-            string value = Ae6j2v3wq(name);
+            string value = StringValue(name);
             if (!string.IsNullOrEmpty(value) && DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date))
                 return date;
             if (!string.IsNullOrEmpty(value) && DateTime.TryParse(value, out date))
@@ -371,28 +371,28 @@ namespace PririTia.zenvoLor
         /// </summary>
         private async Task OnAccountSelected(SelectEventArgs<string> args)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
             try
             {
                 AeQV7vv = args?.ItemData;
-                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
-                Ae5k6wX0q = AeQV7vv;
-                if (Ae5k6wX0q.StartsWith('*')) Ae5k6wX0q = Ae5k6wX0q.Substring(1);
-                AeK5zwY = null;
+                using var scope = new CancelScope(HostWindow.AebQxk);
+                AccountName = AeQV7vv;
+                if (AccountName.StartsWith('*')) AccountName = AccountName.Substring(1);
+                AdAccountId = null;
                 AeKk4xk = null;
                 AeVV6y2v = null;
                 _ad = null;
-                AeQbv8b(await Connector.AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, scope.AebQxk));
+                AeQbv8b(await Connector.AeV1wGg.GetAdAccountsAsync(AccountName, scope.AebQxk));
                 AeQwvb(new List<string>());
                 AejkjX(new List<string>());
                 Ae2xZgQ(new List<string>());
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null) StatusText = "!Exception " + ex?.Message;
             }
             finally
             {
@@ -410,14 +410,14 @@ namespace PririTia.zenvoLor
         /// </summary>
         private async Task OnAdSetSelected(SelectEventArgs<string> args)
         {
-            Ae1j1bbW = description;
+            StatusText = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50);
             try
             {
                 AeQ4gkQ = args?.ItemData;
-                using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
+                using var scope = new CancelScope(HostWindow.AebQxk);
                 AeVV6y2v = AeQ4gkQ;
                 if (AeVV6y2v != null && AeVV6y2v.Contains(raldaDex.AeKYKV))
                 {
@@ -425,9 +425,9 @@ namespace PririTia.zenvoLor
                 }
                 _ad = null;
                 List<string> ads = new List<string>();
-                if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
+                if (Connector.AeqWgw[AccountName].ContainsKey(AdAccountId))
                 {
-                    foreach (FacebookAd ad in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].ads)
+                    foreach (FacebookAd ad in Connector.AeqWgw[AccountName][AdAccountId].ads)
                     {
                         if (ad.adSetId == AeVV6y2v)
                         {
@@ -440,7 +440,7 @@ namespace PririTia.zenvoLor
             }
             catch (Exception ex)
             {
-                if (Ae1j1bbW != null) Ae1j1bbW = "!Exception " + ex?.Message;
+                if (StatusText != null) StatusText = "!Exception " + ex?.Message;
             }
             finally
             {

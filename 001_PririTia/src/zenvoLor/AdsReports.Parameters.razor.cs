@@ -28,42 +28,42 @@ public partial class AdsReports : ComponentBase
         
         // A null list becomes an empty one here, so the Clear at the end of the method never runs
         // on null.
-        if (initialItems == null) Aek1kXb = new List<string>();
-        else                      Aek1kXb = initialItems;
+        if (initialItems == null) StepLines = new List<string>();
+        else                      StepLines = initialItems;
         
-        Aexkq2j = Ae6j2v3wq(raldaDex.g[4870]);
-        Ae5k6wX0q = Ae6j2v3wq(raldaDex.g[580]);
+        Aexkq2j = StringValue(raldaDex.g[4870]);
+        AccountName = StringValue(raldaDex.g[580]);
         
-        if (!string.IsNullOrEmpty(Ae5k6wX0q))
+        if (!string.IsNullOrEmpty(AccountName))
         {
             // A leading '*' picks the default account: the selection drops, the label reads "*
             // Default Account", and the id is replaced by what aeFacebookAdsLogin.GetTemplateCustomer returns.
-            if (Ae5k6wX0q.StartsWith('*'))
+            if (AccountName.StartsWith('*'))
             {
                 Aeqxyv    = null;
                 AejGZW    = "* Default Account";
-                Ae5k6wX0q = aeFacebookAdsLogin.GetTemplateCustomer();
+                AccountName = aeFacebookAdsLogin.GetTemplateCustomer();
             }
-            else if (AeJw0q1j(raldaDex.g[581]))
+            else if (BoolValue(raldaDex.g[581]))
             {
                 Aeqxyv     = null;
-                Ae7xQYK = Ae5k6wX0q;
-                // The raw saved value is kept in Ae7xQYK before ResolveInput replaces Ae5k6wX0q, so the
+                Ae7xQYK = AccountName;
+                // The raw saved value is kept in Ae7xQYK before ResolveInput replaces AccountName, so the
                 // text as first stored stays available.
-                Ae5k6wX0q  = await Ae6v8vW0z.ResolveInput(Ae5k6wX0q, cts);
+                AccountName  = await HostWindow.ResolveInput(AccountName, cts);
             }
             else
             {
                 // The saved id is tried as stored, then with a '*' prefix. For example, a stored
                 // "123" still matches a list entry "*123".
-                if (Ae4jG9jB.Contains(Ae5k6wX0q))         AeQV7vv = Ae5k6wX0q;
-                else if (Ae4jG9jB.Contains("*" + Ae5k6wX0q)) AeQV7vv = "*" + Ae5k6wX0q;
+                if (AccountNames.Contains(AccountName))         AeQV7vv = AccountName;
+                else if (AccountNames.Contains("*" + AccountName)) AeQV7vv = "*" + AccountName;
                 else
                 {
                     // An account found in neither form clears the selection and keeps only the raw
                     // text.
                     Aeqxyv = null;
-                    Ae7xQYK = Ae5k6wX0q;
+                    Ae7xQYK = AccountName;
                 }
             }
         }
@@ -71,19 +71,19 @@ public partial class AdsReports : ComponentBase
         // The account list is fetched for the resolved id, and the campaign, ad set and ad lists
         // are emptied. Values from an earlier load cannot linger when the saved level stops at
         // campaign.
-        var AdAccounts_List = await AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, cts);
+        var AdAccounts_List = await AeV1wGg.GetAdAccountsAsync(AccountName, cts);
         AeQbv8b (AdAccounts_List);
         AeQwvb  (new List<string>());
         AejkjX  (new List<string>());
         Ae2xZgQ (new List<string>());
         
-        AeK5zwY = Ae6j2v3wq(raldaDex.g[3363]);
+        AdAccountId = StringValue(raldaDex.g[3363]);
         // When the flag is set, the stored value is first resolved through ResolveInput. Otherwise it is
         // matched against the suffix of the known entries.
-        if (AeJw0q1j(raldaDex.g[3364]))
+        if (BoolValue(raldaDex.g[3364]))
         {
-            AejYJ3z = AeK5zwY;
-            AeK5zwY = await Ae6v8vW0z.ResolveInput(AeK5zwY, cts);
+            AejYJ3z = AdAccountId;
+            AdAccountId = await HostWindow.ResolveInput(AdAccountId, cts);
         }
         else
         {
@@ -92,7 +92,7 @@ public partial class AdsReports : ComponentBase
             {
                 // Entries end in the separator followed by the id, so "Name" + AeKYKV + "42"
                 // matches a stored "42". The first match wins.
-                if (item.EndsWith(raldaDex.AeKYKV + AeK5zwY))
+                if (item.EndsWith(raldaDex.AeKYKV + AdAccountId))
                 {
                     hasMatch = true;
                     Ae2qjKJ = item;
@@ -103,25 +103,25 @@ public partial class AdsReports : ComponentBase
             // flagged path.
             if (!hasMatch)
             {
-                AejYJ3z = AeK5zwY;
-                AeK5zwY = await Ae6v8vW0z.ResolveInput(AeK5zwY, cts);
+                AejYJ3z = AdAccountId;
+                AdAccountId = await HostWindow.ResolveInput(AdAccountId, cts);
             }
         }
         
         // Account details are loaded only when a value survived resolution. An empty value skips
         // this call.
-        if (!string.IsNullOrEmpty(AeK5zwY))
-            await AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, cts);
+        if (!string.IsNullOrEmpty(AdAccountId))
+            await AeV1wGg.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, cts);
 
-        var level = Ae6j2v3wq(raldaDex.g[3365]);
+        var level = StringValue(raldaDex.g[3365]);
         // The saved level maps onto AeQg9gK. Any unrecognised value falls through to g[1805].
         if (level.Equals(raldaDex.g[580])) AeQg9gK = raldaDex.g[5671];
         else if (level.Equals(raldaDex.g[3366])) AeQg9gK   = raldaDex.g[1807];
         else if (level.Equals(raldaDex.g[3386])) AeQg9gK    = raldaDex.g[5672];
         else                                   AeQg9gK      = raldaDex.g[1805];
         
-        var resolveAdId = AeJw0q1j(raldaDex.g[3367]);
-        var adid = Ae6j2v3wq(raldaDex.g[3366]);
+        var resolveAdId = BoolValue(raldaDex.g[3367]);
+        var adid = StringValue(raldaDex.g[3366]);
         // All three resolved ids are reset, so a lookup that finds nothing leaves them null rather
         // than holding results from an earlier load.
         AeKk4xk     = null;
@@ -131,16 +131,16 @@ public partial class AdsReports : ComponentBase
         if (resolveAdId)
         {
             AeJg3bQ = adid;
-            AeKk4xk     = await Ae6v8vW0z.ResolveInput(adid, cts);
+            AeKk4xk     = await HostWindow.ResolveInput(adid, cts);
         }
         else
         {
-            // This indexer throws when Ae5k6wX0q is not a key of AeqWgw, so the account must
+            // This indexer throws when AccountName is not a key of AeqWgw, so the account must
             // already be present there.
-            var accountEntities = AeqWgw[Ae5k6wX0q];
-            if (accountEntities.ContainsKey(AeK5zwY))
+            var accountEntities = AeqWgw[AccountName];
+            if (accountEntities.ContainsKey(AdAccountId))
             {
-                var adsEntities = accountEntities[AeK5zwY];
+                var adsEntities = accountEntities[AdAccountId];
                 // At this level the id is searched from most to least specific: ads, then ad sets,
                 // then campaigns. The first hit fills in its parents.
                 if (level == raldaDex.g[3394])
@@ -330,21 +330,21 @@ public partial class AdsReports : ComponentBase
                 }
             }
         }
-        Aew6v3y   = AeJw0q1j(raldaDex.g[3411]);
-        Ae9qjv2g = AeJw0q1j(raldaDex.g[3412]);
-        var timezone = Ae6j2v3wq(raldaDex.g[3413]);
+        Aew6v3y   = BoolValue(raldaDex.g[3411]);
+        Ae9qjv2g = BoolValue(raldaDex.g[3412]);
+        var timezone = StringValue(raldaDex.g[3413]);
         // Empty saved values leave these fields at their current values instead of blanking them.
         if (!string.IsNullOrEmpty(timezone)) AeqJVJ = timezone;
-        var functionName = Ae6j2v3wq(raldaDex.g[3414]);
+        var functionName = StringValue(raldaDex.g[3414]);
         if (!string.IsNullOrEmpty(functionName)) AeqV3yv = functionName;
-        var extraSetting = Ae6j2v3wq(raldaDex.g[3415]);
+        var extraSetting = StringValue(raldaDex.g[3415]);
         if (!string.IsNullOrEmpty(extraSetting)) AeqGV5x     = extraSetting;
         // This runs after the account and campaign values are final, because it receives both.
-        await AeV1wGg.getPageData(Ae5k6wX0q, AeK5zwY, cts);
+        await AeV1wGg.getPageData(AccountName, AdAccountId, cts);
 
         // Breakdowns are stored comma-separated. Empty pieces, such as from a trailing comma, are
         // skipped.
-        string[] breakdownNames = Ae6j2v3wq(raldaDex.g[2227]).Split(',');
+        string[] breakdownNames = StringValue(raldaDex.g[2227]).Split(',');
         bool    hasBreakdown = false, warned = false;
         foreach (var breakdownName in breakdownNames)
         {
@@ -401,7 +401,7 @@ public partial class AdsReports : ComponentBase
             }
         }
         
-        var datePreset = Ae6j2v3wq(raldaDex.g[1414]);
+        var datePreset = StringValue(raldaDex.g[1414]);
         if (!string.IsNullOrEmpty(datePreset))
         {
             // Mode 0 means a preset range and mode 1 means explicit start and end settings. The
@@ -424,30 +424,30 @@ public partial class AdsReports : ComponentBase
         else
         {
             AeqBYz = 1;
-            if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[949])))
+            if (!string.IsNullOrEmpty(StringValue(raldaDex.g[949])))
             {
                 // The start fields are applied in order: date, option, offset. Each present one
                 // overwrites AeJB6x1x, so the last present kind decides the start mode.
                 AeW9v1v      = true;
                 AeJB6x1x = raldaDex.g[949];
-                var  startDate = AeJW4qZ(raldaDex.g[949]);
+                var  startDate = DateValue(raldaDex.g[949]);
                 AegQK     = startDate;
             }
 
-            if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[950])))
+            if (!string.IsNullOrEmpty(StringValue(raldaDex.g[950])))
             {
                 AeW9v1v = true;
                 AeJB6x1x       = raldaDex.g[950];
-                var startOption = Ae6j2v3wq(raldaDex.g[950]);
+                var startOption = StringValue(raldaDex.g[950]);
                 // A saved option is accepted only if it is in Ae0q2q0jG. Otherwise AekQG keeps its
                 // value.
                 if (Ae0q2q0jG.Contains(startOption)) AekQG = startOption;
             }
 
-            var startOffset = Ae6j2v3wq(raldaDex.g[951]);
+            var startOffset = StringValue(raldaDex.g[951]);
             // If the primary offset key is empty, g[952] is read as a fallback. The mode is still
             // recorded as g[951].
-            if (string.IsNullOrEmpty(startOffset)) startOffset = Ae6j2v3wq(raldaDex.g[952]);
+            if (string.IsNullOrEmpty(startOffset)) startOffset = StringValue(raldaDex.g[952]);
             if (!string.IsNullOrEmpty(startOffset))
             {
                 AeW9v1v                = true;
@@ -455,35 +455,35 @@ public partial class AdsReports : ComponentBase
                 Ae2qbz5v = startOffset;
             }
 
-            if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[789])))
+            if (!string.IsNullOrEmpty(StringValue(raldaDex.g[789])))
             {
                 AeV5vw = true;
-                Aey3q0z = Ae6j2v3wq(raldaDex.g[789]);
-                var compareOption = Ae6j2v3wq(raldaDex.g[961]);
+                Aey3q0z = StringValue(raldaDex.g[789]);
+                var compareOption = StringValue(raldaDex.g[961]);
                 // The comparison option must be in Ae9g3g8z to be applied.
                 if (Ae9g3g8z.Contains(compareOption)) Ae8xK4q = compareOption;
             }
 
             // End settings follow the same rules as start settings: later kinds win, and the
             // offset falls back from g[956] to g[957].
-            if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[954])))
+            if (!string.IsNullOrEmpty(StringValue(raldaDex.g[954])))
             {
                 Ae2qq8qy = true;
                 AeXzGW = raldaDex.g[954];
-                var  endDate = AeJW4qZ(raldaDex.g[954]);
+                var  endDate = DateValue(raldaDex.g[954]);
                 AeQqWx    = endDate;
             }
 
-            if (!string.IsNullOrEmpty(Ae6j2v3wq(raldaDex.g[955])))
+            if (!string.IsNullOrEmpty(StringValue(raldaDex.g[955])))
             {
                 Ae2qq8qy = true;
                 AeXzGW = raldaDex.g[955];
-                var endOption = Ae6j2v3wq(raldaDex.g[955]);
+                var endOption = StringValue(raldaDex.g[955]);
                 if (AeQk7kW.Contains(endOption)) Aev6bg = endOption;
             }
 
-            var endOffset = Ae6j2v3wq(raldaDex.g[956]);
-            if (string.IsNullOrEmpty(endOffset)) endOffset = Ae6j2v3wq(raldaDex.g[957]);
+            var endOffset = StringValue(raldaDex.g[956]);
+            if (string.IsNullOrEmpty(endOffset)) endOffset = StringValue(raldaDex.g[957]);
             if (!string.IsNullOrEmpty(endOffset))
             {
                 Ae2qq8qy          = true;
@@ -495,7 +495,7 @@ public partial class AdsReports : ComponentBase
         // This runs after the date fields are set and before the filters are read.
         await Ae1qqwY();
 
-        var filters = Aej1w4qq(raldaDex.g[1411]);
+        var filters = MultiValue(raldaDex.g[1411]);
         foreach (var filter in filters)
         {
             // Filters with the g[3244] prefix are not restored. A message is shown for each one
@@ -510,7 +510,7 @@ public partial class AdsReports : ComponentBase
 
         await AeqxXJ();
 
-        var outputSpec = Ae6j2v3wq(raldaDex.g[1412]);
+        var outputSpec = StringValue(raldaDex.g[1412]);
         if (!string.IsNullOrEmpty(outputSpec))
         {
             // Everything before the last g[180] is kept. For example, "a.b.c" with "." gives
@@ -519,13 +519,13 @@ public partial class AdsReports : ComponentBase
             if (outputSpec.Contains(raldaDex.g[5685]))  Aeg1x2q    = raldaDex.g[4109];
         }
         
-        Ae9x2yq = Aej1w4qq(raldaDex.g[3417]).ToArray();
-        var mode = Ae6j2v3wq(raldaDex.g[5686]);
+        Ae9x2yq = MultiValue(raldaDex.g[3417]).ToArray();
+        var mode = StringValue(raldaDex.g[5686]);
         // Only the two known mode values are applied. Anything else leaves AeQ2b5bx unchanged.
         if (mode == raldaDex.g[5687]) AeQ2b5bx = raldaDex.g[5687];
         else if (mode == raldaDex.g[5688]) AeQ2b5bx = raldaDex.g[5688];
-        // This clears the list passed in as initialItems, because Aek1kXb holds that same
+        // This clears the list passed in as initialItems, because StepLines holds that same
         // instance, so the caller's list is emptied too.
-        Aek1kXb.Clear();
+        StepLines.Clear();
     }
 }
