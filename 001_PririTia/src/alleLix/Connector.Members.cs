@@ -435,13 +435,13 @@ namespace PririTia.alleLix
         /// A parameter of the Ver4 form as text: a string as it is, a list's first item (empty for
         /// an empty list), anything else by ToString; a missing key or null gives the empty string.
         /// </summary>
-        internal static string Ae4xgzk(Dictionary<string, object> parameters, string name)
+        internal static string GetSetting(Dictionary<string, object> parameters, string name)
         {
-            return Ae4xgzk(parameters, name, null);
+            return GetSetting(parameters, name, null);
         }
 
         /// <summary>As above; a date value is written with the given format.</summary>
-        internal static string Ae4xgzk(Dictionary<string, object> parameters, string name, string format)
+        internal static string GetSetting(Dictionary<string, object> parameters, string name, string format)
         {
             if (parameters.ContainsKey(name) && parameters[name] != null)
             {

@@ -253,11 +253,11 @@ namespace PririTia.alleLix
         /// </summary>
         internal static string GetStartDate(Dictionary<string, object> parameters, string dateFormat)
         {
-            var startDate = Ae4xgzk(parameters, aeWebmasterTools.aeConstantStartDateConstant);
-            var startDateRelative = Ae4xgzk(parameters, aeWebmasterTools.aeConstantStartDateRelative);
-            var startDateVariable = Ae4xgzk(parameters, aeWebmasterTools.aeConstantStartDateVariable, dateFormat);
+            var startDate = GetSetting(parameters, aeWebmasterTools.aeConstantStartDateConstant);
+            var startDateRelative = GetSetting(parameters, aeWebmasterTools.aeConstantStartDateRelative);
+            var startDateVariable = GetSetting(parameters, aeWebmasterTools.aeConstantStartDateVariable, dateFormat);
 
-            if (string.IsNullOrEmpty(startDateVariable)) { startDateVariable = Ae4xgzk(parameters, aeWebmasterTools.aeConstantStartDateVariableList, dateFormat); }
+            if (string.IsNullOrEmpty(startDateVariable)) { startDateVariable = GetSetting(parameters, aeWebmasterTools.aeConstantStartDateVariableList, dateFormat); }
 
             return GetStartDate(startDate, startDateRelative, startDateVariable, dateFormat);
         }
@@ -401,10 +401,10 @@ namespace PririTia.alleLix
         /// </summary>
         internal static string GetEndDate(Dictionary<string, object> parameters, string dateFormat)
         {
-            var endDate = Ae4xgzk(parameters, aeWebmasterTools.aeConstantEndDateConstant);
-            var endDateRelative = Ae4xgzk(parameters, aeWebmasterTools.aeConstantEndDateRelative);
-            var endDateVariable = Ae4xgzk(parameters, aeWebmasterTools.aeConstantEndDateVariable, dateFormat);
-            if (string.IsNullOrEmpty(endDateVariable)) { endDateVariable = Ae4xgzk(parameters, aeWebmasterTools.aeConstantEndDateVariableList, dateFormat); }
+            var endDate = GetSetting(parameters, aeWebmasterTools.aeConstantEndDateConstant);
+            var endDateRelative = GetSetting(parameters, aeWebmasterTools.aeConstantEndDateRelative);
+            var endDateVariable = GetSetting(parameters, aeWebmasterTools.aeConstantEndDateVariable, dateFormat);
+            if (string.IsNullOrEmpty(endDateVariable)) { endDateVariable = GetSetting(parameters, aeWebmasterTools.aeConstantEndDateVariableList, dateFormat); }
 
             return GetEndDate(endDate, endDateRelative, endDateVariable, dateFormat);
         }
@@ -543,8 +543,8 @@ namespace PririTia.alleLix
         /// </summary>
         internal static void ApplyPeriod(Dictionary<string, object> parameters, ref string startDate, ref string endDate, string dateFormat)
         {
-            var period = Ae4xgzk(parameters, aeWebmasterTools.aeConstantPeriod);
-            var granularity = Ae4xgzk(parameters, aeWebmasterTools.aeConstantGranularity);
+            var period = GetSetting(parameters, aeWebmasterTools.aeConstantPeriod);
+            var granularity = GetSetting(parameters, aeWebmasterTools.aeConstantGranularity);
 
             ApplyPeriod(period, granularity, ref startDate, ref endDate, dateFormat);
         }

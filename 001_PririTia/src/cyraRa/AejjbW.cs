@@ -296,16 +296,16 @@ namespace PririTia.cyraRa
             // so we have global variable substitutions
             // now do the defaults
 
-            if (connector.Ae5jxW9k(ConstantContactAccounts.AejrWs))
+            if (connector.HasSetting(ConstantContactAccounts.AejrWs))
             {
-                textBox4.Text = connector.Ae4xgzk("i");
+                textBox4.Text = connector.GetSetting("i");
             }
             else
             {
-                comboAccounts.Text = connector.Ae4xgzk("i");
+                comboAccounts.Text = connector.GetSetting("i");
             }
             // try to figure out which contact function it is i.e. tag
-            String functionTag = connector.Ae4xgzk("q");
+            String functionTag = connector.GetSetting("q");
             if (functionTag == Strings.tabPageContactAction)
             {
                 radioButton1.Checked = true;
@@ -313,26 +313,26 @@ namespace PririTia.cyraRa
                 connector.Aevz4kQ("limit", textBox1);
                 // The since options are checked in this order. If several are saved, the last
                 // non-empty one decides which radio button ends up checked.
-                if (!String.IsNullOrEmpty(connector.Ae4xgzk("modified_since")))
+                if (!String.IsNullOrEmpty(connector.GetSetting("modified_since")))
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartDate.Checked = true;
                     connector.AeXz9b1k("modified_since", dateTimePickerStart, Strings.yyyy_MM_dd);
                 }
 
-                if (!String.IsNullOrEmpty(connector.Ae4xgzk("start_of")))
+                if (!String.IsNullOrEmpty(connector.GetSetting("start_of")))
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartAt.Checked = true;
                     connector.AekBKk("start_of", comboBoxStart);
                 }
-                if (!String.IsNullOrEmpty(connector.Ae4xgzk("offset_value")))
+                if (!String.IsNullOrEmpty(connector.GetSetting("offset_value")))
                 {
                     checkBoxStart.Checked = true;
                     radioButtonStartValue.Checked = true;
                     connector.Aevz4kQ("offset_value", textBoxStartValue);
                 }
-                if (!String.IsNullOrEmpty(connector.Ae4xgzk("offset_duration")))
+                if (!String.IsNullOrEmpty(connector.GetSetting("offset_duration")))
                 {
                     checkBoxStart.Checked = true;
                     radioButtonDuration.Checked = true;

@@ -313,7 +313,7 @@ namespace PririTia.cyraRa
             }
 
             // if reportType exists, assign value, else default summary is returned
-            string reportType = connector.Ae4xgzk("reportType");
+            string reportType = connector.GetSetting("reportType");
             // If the stored report type is unknown, the summary selection made in the constructor
             // stays in effect.
             if (reportTypes.ContainsKey(reportType))
@@ -335,13 +335,13 @@ namespace PririTia.cyraRa
             }
 
             // For Account Id, use AccountCombo List, or Type source via account_id
-            if (connector.Ae5jxW9k(raldaDex.g[581]))
+            if (connector.HasSetting(raldaDex.g[581]))
             {
-                textBox5.Text = connector.Ae4xgzk(raldaDex.g[580]);
+                textBox5.Text = connector.GetSetting(raldaDex.g[580]);
             }
             else
             {
-                comboAccounts.Text = connector.Ae4xgzk(raldaDex.g[580]);
+                comboAccounts.Text = connector.GetSetting(raldaDex.g[580]);
             }
 
             // Keep an empty list rather than null so the wizard pages need no null checks

@@ -64,9 +64,9 @@ namespace PririTia.cyraRa
 
         #region settings of the step
 
-        internal string Ae4xgzk(string name) => AeX8y3b7j.GetSetting(name);
+        internal string GetSetting(string name) => AeX8y3b7j.GetSetting(name);
 
-        internal bool Ae5jxW9k(string name) => AeX8y3b7j.HasSetting(name);
+        internal bool HasSetting(string name) => AeX8y3b7j.HasSetting(name);
 
         /// <summary>
         /// Value of a setting; a value that holds a reference ('!') is read from the workbook first.

@@ -31,7 +31,7 @@ namespace PririTia.cyraRa
             connector = ae;
             if (TokenOnly)
             {
-                Stats_Status = connector.Ae4xgzk(raldaDex.g[580]);
+                Stats_Status = connector.GetSetting(raldaDex.g[580]);
                 if (Stats_Status.Contains(raldaDex.g[190]))
                 {
                     Stats_Status = connector.Aeq1bXX(path);

@@ -33,9 +33,9 @@ namespace PririTia.zenvoLor
                 return null;
             }
             string sUID;
-            if (AeQQ3by(raldaDex.g[581]))
+            if (IsSettingTrue(raldaDex.g[581]))
             {
-                sUID = Ae4xgzk(raldaDex.g[580]);
+                sUID = GetSetting(raldaDex.g[580]);
                 if (sUID.Contains(raldaDex.g[190]))
                 {
                     sUID = await AeX8y3b7j.GetReferenceValueAsync(sUID, cts);
@@ -43,7 +43,7 @@ namespace PririTia.zenvoLor
             }
             else
             {
-                sUID = Ae4xgzk(raldaDex.g[580]);
+                sUID = GetSetting(raldaDex.g[580]);
             }
 
             // A blank identifier, or one starting with '*', is replaced with the value from
@@ -61,15 +61,15 @@ namespace PririTia.zenvoLor
                 return raldaDex.AeJWzb(raldaDex.g[3362] + sUID);
             }
 
-            string sObjectIDs = Ae4xgzk(raldaDex.g[3363]);
-            if (AeQQ3by(raldaDex.g[3364]) && sObjectIDs.Contains(raldaDex.g[190]))
+            string sObjectIDs = GetSetting(raldaDex.g[3363]);
+            if (IsSettingTrue(raldaDex.g[3364]) && sObjectIDs.Contains(raldaDex.g[190]))
             {
                 sObjectIDs = await AeX8y3b7j.GetReferenceValueAsync(sObjectIDs, cts);
             }
 
-            string sResponse = Ae4xgzk(raldaDex.g[3365]);
-            string sResponse1 = Ae4xgzk(raldaDex.g[3366]);
-            if (AeQQ3by(raldaDex.g[3367]) && sResponse1.Contains(raldaDex.g[190]))
+            string sResponse = GetSetting(raldaDex.g[3365]);
+            string sResponse1 = GetSetting(raldaDex.g[3366]);
+            if (IsSettingTrue(raldaDex.g[3367]) && sResponse1.Contains(raldaDex.g[190]))
             {
                 sResponse1 = await AeX8y3b7j.GetReferenceValueAsync(sResponse1, cts);
             }
@@ -87,7 +87,7 @@ namespace PririTia.zenvoLor
                 }
             }
 
-            string actionList = Ae4xgzk(raldaDex.g[1411]);
+            string actionList = GetSetting(raldaDex.g[1411]);
             if (actionList.Contains(raldaDex.g[190]))
             {
                 actionList = await AeX8y3b7j.GetReferenceValueAsync(actionList, cts);
@@ -101,8 +101,8 @@ namespace PririTia.zenvoLor
                 actionUsed = true;
             }
 
-            bool isVmApi = AeQQ3by(raldaDex.g[2765]);
-            bool isVarianceUsed = AeQQ3by(raldaDex.g[3368]);
+            bool isVmApi = IsSettingTrue(raldaDex.g[2765]);
+            bool isVarianceUsed = IsSettingTrue(raldaDex.g[3368]);
 
             // Accumulates the pages. While it has no rows (Ae8kk0kq == 0), the first non-empty
             // page replaces it instead of being appended. That way the first page also supplies

@@ -25,8 +25,8 @@ internal partial class Connector
         DateTime startDate = today;
         DateTime endDate = today;
 
-        string apiUrl = Ae4xgzk(raldaDex.g[580]);
-        if (AeQQ3by(raldaDex.g[581]) && apiUrl.Contains(raldaDex.g[190]))
+        string apiUrl = GetSetting(raldaDex.g[580]);
+        if (IsSettingTrue(raldaDex.g[581]) && apiUrl.Contains(raldaDex.g[190]))
         {
             apiUrl = await AeX8y3b7j.GetReferenceValueAsync(apiUrl, cts);
         }
@@ -42,13 +42,13 @@ internal partial class Connector
             return raldaDex.AeJWzb(raldaDex.g[3409] + apiUrl);
         }
 
-        string accessToken = Ae4xgzk(raldaDex.g[3363]);
+        string accessToken = GetSetting(raldaDex.g[3363]);
         if (accessToken != null && accessToken.Contains(raldaDex.g[190]))
         {
             accessToken = await AeX8y3b7j.GetReferenceValueAsync(accessToken, cts);
         }
 
-        string accountId = Ae4xgzk(raldaDex.g[3366]);
+        string accountId = GetSetting(raldaDex.g[3366]);
         if (accountId != null && accountId.Contains(raldaDex.g[190]))
         {
             accountId = await AeX8y3b7j.GetReferenceValueAsync(accountId, cts);
@@ -73,18 +73,18 @@ internal partial class Connector
             accountId = accountId[(accountId.LastIndexOf(raldaDex.g[180]) + 1)..];
         }
 
-        bool splitByAccount = AeQQ3by(raldaDex.g[3411]);
-        bool splitByItem = AeQQ3by(raldaDex.g[3412]);
+        bool splitByAccount = IsSettingTrue(raldaDex.g[3411]);
+        bool splitByItem = IsSettingTrue(raldaDex.g[3412]);
 
-        string levelParameter = Ae4xgzk(raldaDex.g[3365]);
+        string levelParameter = GetSetting(raldaDex.g[3365]);
 
-        string extraOption = Ae4xgzk(raldaDex.g[3413]);
-        string wrappedOption = Ae4xgzk(raldaDex.g[3414]);
-        string windowOption = Ae4xgzk(raldaDex.g[3415]);
-        string windowPreset = Ae4xgzk(raldaDex.g[3416]);
+        string extraOption = GetSetting(raldaDex.g[3413]);
+        string wrappedOption = GetSetting(raldaDex.g[3414]);
+        string windowOption = GetSetting(raldaDex.g[3415]);
+        string windowPreset = GetSetting(raldaDex.g[3416]);
         List<string> groupings = GetParameterList(raldaDex.g[3417]);
 
-        string columnList = Ae4xgzk(raldaDex.g[2227]);
+        string columnList = GetSetting(raldaDex.g[2227]);
         bool needsLookup = false;
         if (columnList.Contains(raldaDex.g[3418]))
         {
@@ -128,16 +128,16 @@ internal partial class Connector
             }
         }
 
-        Ae4xgzk(raldaDex.g[2883]);
-        AeQQ3by(raldaDex.g[2884]);
-        AeQQ3by(raldaDex.g[2885]);
+        GetSetting(raldaDex.g[2883]);
+        IsSettingTrue(raldaDex.g[2884]);
+        IsSettingTrue(raldaDex.g[2885]);
         List<string> filterLines = GetParameterList(raldaDex.g[1411]);
-        string filterText = Ae4xgzk(raldaDex.g[1412]);
-        Ae4xgzk(raldaDex.g[2887]);
-        AeQQ3by(raldaDex.g[2888]);
-        bool comparePrevious = AeQQ3by(raldaDex.g[2889]);
-        bool compareLastYear = AeQQ3by(raldaDex.g[2890]);
-        string datePreset = Ae4xgzk(raldaDex.g[1414]);
+        string filterText = GetSetting(raldaDex.g[1412]);
+        GetSetting(raldaDex.g[2887]);
+        IsSettingTrue(raldaDex.g[2888]);
+        bool comparePrevious = IsSettingTrue(raldaDex.g[2889]);
+        bool compareLastYear = IsSettingTrue(raldaDex.g[2890]);
+        string datePreset = GetSetting(raldaDex.g[1414]);
 
         if (!string.IsNullOrEmpty(datePreset))
         {
@@ -252,7 +252,7 @@ internal partial class Connector
 
             if (comparePrevious)
             {
-                string previousSetting = Ae4xgzk(raldaDex.g[961]);
+                string previousSetting = GetSetting(raldaDex.g[961]);
                 if (!string.IsNullOrEmpty(previousSetting))
                 {
                     string previousStart = raldaDex.g[325];

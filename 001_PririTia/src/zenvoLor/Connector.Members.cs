@@ -16,10 +16,10 @@ namespace PririTia.zenvoLor
         #region the step's settings (Connector.Parameters.cs)
 
         /// <summary>The step setting as text (see GetParameter).</summary>
-        internal string Ae4xgzk(string name) => GetParameter(name);
+        internal string GetSetting(string name) => GetParameter(name);
 
         /// <summary>True when the step setting holds the "true" value (see IsParameterTrue).</summary>
-        internal bool AeQQ3by(string name) => IsParameterTrue(name);
+        internal bool IsSettingTrue(string name) => IsParameterTrue(name);
 
         /// <summary>A campaign filter setting ("operator~value") as the step holds it.</summary>
         private string Get_Campaign_Filter(string name) => GetParameter(name);
@@ -110,8 +110,8 @@ namespace PririTia.zenvoLor
         {
             if (cts.IsCancellationRequested) return false;
 
-            string account = Ae4xgzk(aeCore.g[580]);
-            if (AeQQ3by(aeCore.g[581]) && account.Contains(aeCore.g[190]))
+            string account = GetSetting(aeCore.g[580]);
+            if (IsSettingTrue(aeCore.g[581]) && account.Contains(aeCore.g[190]))
             {
                 account = await AeX8y3b7j.GetReferenceValueAsync(account, cts);
             }
@@ -120,8 +120,8 @@ namespace PririTia.zenvoLor
                 account = aeFacebookAdsLogin.GetTemplateCustomer();
             }
 
-            string adAccount = Ae4xgzk(aeCore.g[3363]);
-            if (AeQQ3by(aeCore.g[3364]) && adAccount.Contains(aeCore.g[190]))
+            string adAccount = GetSetting(aeCore.g[3363]);
+            if (IsSettingTrue(aeCore.g[3364]) && adAccount.Contains(aeCore.g[190]))
             {
                 adAccount = await AeX8y3b7j.GetReferenceValueAsync(adAccount, cts);
             }

@@ -140,7 +140,7 @@ namespace PririTia.zenvoLor
 
             // An empty token, or one starting with '*', is treated as absent and replaced by the
             // value from aeFacebookAdsLogin.
-            string token = Ae4xgzk(aeCore._AccessToken);
+            string token = GetSetting(aeCore._AccessToken);
             if (String.IsNullOrEmpty(token) || token.StartsWith('*'))
                 token = aeFacebookAdsLogin.GetTemplateCustomer();
             aeFacebookAdsLogin.RemoveSpecifiedFromCustomerList(token);
