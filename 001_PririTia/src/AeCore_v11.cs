@@ -627,7 +627,7 @@ namespace PririTia
             return err;
         }
 
-        private static async Task WaitForRateLimit()
+        internal static async Task WaitForRateLimit()
         {
             // one second, in ticks
             long interval = 10000000L;

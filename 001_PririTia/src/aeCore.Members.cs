@@ -718,9 +718,6 @@ namespace PririTia
         internal static Task<Dictionary<string, string>> Ae3wG1y(string spreadsheetId, string accessToken, CancellationTokenSource cts)
             => GetGoogleSheetsInFile(spreadsheetId, accessToken, cts);
 
-        /// <summary>Waits until a second has passed since the last Google request (WaitForRateLimit).</summary>
-        internal static Task Aek2y0qq() => WaitForRateLimit();
-
         #endregion
 
         #region memory

@@ -193,8 +193,8 @@ namespace PririTia
                 jsonRequest.Append("]]}");
 
                 // The token is fetched again before every request, because a long write can
-                // outlast a single token. This runs after a call to Aek2y0qq.
-                await Aek2y0qq();
+                // outlast a single token. This runs after a call to WaitForRateLimit.
+                await WaitForRateLimit();
                 token = await GoogleAccountStore.AeYqk(account, false, cts);
                 if (string.IsNullOrEmpty(token))
                 {
@@ -332,7 +332,7 @@ namespace PririTia
                     }
                     batchRequest.Append("]}");
                     Instance.AeJ3y3jJ("...writing rows: " + (rowPos + rowsinBatch));
-                    await Aek2y0qq();
+                    await WaitForRateLimit();
                     token = await GoogleAccountStore.AeYqk(account, false, cts);
                     if (string.IsNullOrEmpty(token))
                     {
@@ -402,7 +402,7 @@ namespace PririTia
                 {
                     string sheetId = null;
                     Instance.AeJ3y3jJ("...formatting date columns");
-                    await Aek2y0qq();
+                    await WaitForRateLimit();
                     token = await GoogleAccountStore.AeYqk(account, false, cts);
                     if (string.IsNullOrEmpty(token))
                     {
@@ -499,7 +499,7 @@ namespace PririTia
                         batchUpdateRequest.Append("https://sheets.googleapis.com/v4/spreadsheets/").Append(spreadsheetId);
                         batchUpdateRequest.Append(":batchUpdate");
 
-                        await Aek2y0qq();
+                        await WaitForRateLimit();
                         token = await GoogleAccountStore.AeYqk(account, false, cts);
                         if (string.IsNullOrEmpty(token))
                         {

@@ -67,7 +67,7 @@ namespace PririTia.alleLix
                 // An empty value here returns before anything is stored in Aex6ywX.
                 if (String.IsNullOrEmpty(AeJV7z3j)) return;
 
-                await Aek2y0qq();
+                await WaitForRateLimit();
 
                 string response = await Ae8kBjz(
                         Aekw4j5q,

@@ -93,7 +93,7 @@ namespace PririTia.alleLix
             if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
             string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(token)) return raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
-            await Aek2y0qq().ConfigureAwait(false);
+            await WaitForRateLimit().ConfigureAwait(false);
             string response = await raldaDex.Ae8kBjz("GET", url.ToString(), token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
             if (string.IsNullOrEmpty(response)) return raldaDex.AeJz2q8k("!Error " + raldaDex.g[2098]);
@@ -119,7 +119,7 @@ namespace PririTia.alleLix
                 page.Aevvyy = raldaDex.g[48];
                 return page;
             }
-            await Aek2y0qq().ConfigureAwait(false);
+            await WaitForRateLimit().ConfigureAwait(false);
             string response = await raldaDex.Ae8kBjz("POST", url, token, null, "application/json", body, false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested)
             {

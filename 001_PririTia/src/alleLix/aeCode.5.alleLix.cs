@@ -332,7 +332,7 @@ namespace PririTia.alleLix {
                     body.Append(",\"dataState\":\"all\"");
                 body.Append(raldaDex.g[220]);
                 var parser = new JsonTableDecoder();
-                await Aek2y0qq();
+                await WaitForRateLimit();
                 string response = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[4782], cts).ConfigureAwait(false);
                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                     return latestDate;
@@ -472,7 +472,7 @@ namespace PririTia.alleLix {
         /// Pacing gate: each call waits until at least 500000 ticks (50 ms) have passed since the
         /// last recorded call, then records the current time.
         /// </summary>
-        private static async Task Aek2y0qq() {
+        private static async Task WaitForRateLimit() {
             var interval = TimeSpan.FromTicks(500000);
             // The stored value is a UTC tick count, so remaining is in ticks; for example last = T
             // and now = T + 200000 leaves 300000 ticks, or 30 ms, to wait.

@@ -663,7 +663,7 @@ namespace PririTia.belveVia
 			}
 
 			// Awaited after the token check and before the request is sent.
-			await Aek2y0qq();
+			await WaitForRateLimit();
 
 			string tableData = await aeCore.Ae8kBjz("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3952], cts).ConfigureAwait(false);
 			if (cts.IsCancellationRequested)

@@ -121,7 +121,7 @@ namespace PririTia.belveVia
         private static string AeJq4gj(Dictionary<string, int> columns, object[,] table, string key, int row) => GetCellValue(columns, table, key, row);
 
         /// <summary>The Admin service throttle (ThrottleAsync).</summary>
-        private static Task Aek2y0qq() => ThrottleAsync();
+        private static Task WaitForRateLimit() => ThrottleAsync();
 
         /// <summary>Swaps two heap entries, and their original positions with them.</summary>
         private static void Aex7vwy<T>(int i, int j, ref T[] values, ref int[] index)

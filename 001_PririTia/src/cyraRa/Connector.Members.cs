@@ -226,7 +226,7 @@ namespace PririTia.cyraRa
         /// wait the connector also makes after a rate-limit reply), then stamps the time. Only a
         /// running step (AeXk8v8y) is paced.
         /// </summary>
-        private async Task Aek2y0qq()
+        private async Task WaitForRateLimit()
         {
             if (AeXk8v8y)
             {
@@ -239,7 +239,7 @@ namespace PririTia.cyraRa
             AeKZGK = DateTime.Now;
         }
 
-        private Task Ae6kx7kg() => Aek2y0qq();
+        private Task Ae6kx7kg() => WaitForRateLimit();
 
         /// <summary>
         /// Reads a paged list: each page is decoded whole (g[325]) and appended; the next page is
@@ -256,7 +256,7 @@ namespace PririTia.cyraRa
                 {
                     if (cts.IsCancellationRequested)
                         return raldaDex.AeJz2q8k(raldaDex.g[48]);
-                    await Aek2y0qq();
+                    await WaitForRateLimit();
                     string response = await raldaDex.Ae8kBjz("GET", next, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                     if (string.IsNullOrEmpty(response)) { return q; }
                     else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; }

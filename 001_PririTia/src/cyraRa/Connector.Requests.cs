@@ -519,7 +519,7 @@ namespace PririTia.cyraRa
             DataFrame q = new DataFrame();
             try
             {
-                await Aek2y0qq();  //throttling for API limits
+                await WaitForRateLimit();  //throttling for API limits
 
                 string url = AejyjG + "/account";
                 string response = await raldaDex.Ae8kBjz("GET", url, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
@@ -558,7 +558,7 @@ namespace PririTia.cyraRa
             {
                 while (url.Length > 0)
                 {
-                    await Aek2y0qq();  //throttling for API limits
+                    await WaitForRateLimit();  //throttling for API limits
                     string response = await raldaDex.Ae8kBjz("GET", url.ToString(), AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                     // A rate-limit reply waits 275 ms and retries the same url, because url is not
                     // cleared before continue; there is no retry cap.
@@ -602,7 +602,7 @@ namespace PririTia.cyraRa
             {
                 while (url.Length > 0)
                 {
-                    await Aek2y0qq();  //throttling for API limits
+                    await WaitForRateLimit();  //throttling for API limits
                     string response = await raldaDex.Ae8kBjz("GET", url.ToString(), AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                     // Same rate-limit handling as the status report: wait 275 ms and repeat the
                     // unchanged page request.

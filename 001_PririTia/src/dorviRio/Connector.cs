@@ -118,7 +118,7 @@ namespace PririTia.dorviRio
             string pageToken = null;
             do
             {
-                await aeCore.Aek2y0qq();
+                await aeCore.WaitForRateLimit();
                 string address = pageToken == null ? url : url + "&pageToken=" + Uri.EscapeDataString(pageToken);
                 string response = await aeCore.Ae8kBjz("GET", address, token, null, "application/json", null, false, 100, cts);
                 if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return; }
@@ -186,7 +186,7 @@ namespace PririTia.dorviRio
             AeAppendDate(url, "endDate", end);
 
             string token = await BusinessProfileAccounts.AeYqk(account, false, cts);
-            await aeCore.Aek2y0qq();
+            await aeCore.WaitForRateLimit();
             string response = await aeCore.Ae8kBjz("GET", url.ToString().TrimEnd('&', '?'), token, null, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested) { return null; }
             if (string.IsNullOrEmpty(response)) { return aeCore.AeJWzb("!Error " + aeCore.g[2098]); }

@@ -138,8 +138,8 @@ namespace PririTia.quameMex
 
         #region reports
 
-        /// <summary>Waits for the spacing between API calls (aeCore.Aek2y0qq).</summary>
-        private static Task Aek2y0qq() => aeCore.Aek2y0qq();
+        /// <summary>Waits for the spacing between API calls (aeCore.WaitForRateLimit).</summary>
+        private static Task WaitForRateLimit() => aeCore.WaitForRateLimit();
 
         /// <summary>
         /// The metric titles: a metric named MetricName is shown as Title. They are the Facebook

@@ -195,7 +195,7 @@ namespace PririTia.quameMex {
             }
 
             aeTable resultTable = new aeTable();
-            Aek2y0qq();
+            WaitForRateLimit();
             int maxRows = 50000;
 
             NameValueCollection headers = new NameValueCollection();
@@ -243,7 +243,7 @@ namespace PririTia.quameMex {
                 bool reachedStart = false;
                 while (currentQuery.Length > 0) {
 
-                    Aek2y0qq();
+                    WaitForRateLimit();
                     string response = PagesRequests.Send(method, currentQuery, headers, requestBody);
                     Ae8k6gKZ(aeCore.g[2916], queryIndex, requestCount, response, currentQuery.ToString());
                     requestCount += 1;
@@ -347,7 +347,7 @@ namespace PririTia.quameMex {
                             headers = new NameValueCollection();
                             headers.Add(aeCore.g[183], aeCore.g[184] + aeCore.AeX7v1b1b(token));
 
-                            Aek2y0qq();
+                            WaitForRateLimit();
                             string idInsights = PagesRequests.Send(method, sPQ, headers, requestBody);
 
                             Ae8k6gKZ(aeCore.g[2952], qIdx, requestCount, idInsights, sPQ.ToString());

@@ -293,7 +293,7 @@ namespace PririTia.quameMex
                 }
             }
 
-            Aek2y0qq();
+            WaitForRateLimit();
             // --- --- --- --- --- --- --- --- ---
             //
             // Build query
@@ -414,10 +414,10 @@ namespace PririTia.quameMex
 
                     // Iterate through cursor query cycle
                     bool reachedStart = false;
-                    // Aek2y0qq runs before every request, including each further page.
+                    // WaitForRateLimit runs before every request, including each further page.
                     while (cursorQuery.Length > 0)
                     {
-                        Aek2y0qq();
+                        WaitForRateLimit();
                         // --- --- --- --- --- --- --- --- ---
                         // Make the request
                         string response = PagesRequests.Send("GET", cursorQuery, headers, body);

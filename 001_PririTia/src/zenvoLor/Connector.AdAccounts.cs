@@ -52,7 +52,7 @@ namespace PririTia.zenvoLor
                     {
                         // Awaited before each page request, so every page of a multi-page listing
                         // passes through it.
-                        await Aek2y0qq();
+                        await WaitForRateLimit();
                         string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3486], cts).ConfigureAwait(continueOnCapturedContext: false);
                         if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                         {
@@ -181,7 +181,7 @@ namespace PririTia.zenvoLor
                             int page = 0;
                             while (nextUrl.Length > 0)
                             {
-                                await Aek2y0qq();
+                                await WaitForRateLimit();
                                 // The page number is appended to the last argument so each page
                                 // request gets a distinct label.
                                 string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3489] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
@@ -273,7 +273,7 @@ namespace PririTia.zenvoLor
                             int page = 0;
                             while (nextUrl.Length > 0)
                             {
-                                await Aek2y0qq();
+                                await WaitForRateLimit();
                                 string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3492] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
                                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                                 {
@@ -352,7 +352,7 @@ namespace PririTia.zenvoLor
                             int page = 0;
                             while (nextUrl.Length > 0)
                             {
-                                await Aek2y0qq();
+                                await WaitForRateLimit();
                                 string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3494] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
                                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                                 {
@@ -447,7 +447,7 @@ namespace PririTia.zenvoLor
                 int page = 0;
                 while (nextUrl.Length > 0)
                 {
-                    await Aek2y0qq();
+                    await WaitForRateLimit();
                     string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3495] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
                     if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                     {
@@ -536,7 +536,7 @@ namespace PririTia.zenvoLor
                 int page = 0;
                 while (nextUrl.Length > 0)
                 {
-                    await Aek2y0qq();
+                    await WaitForRateLimit();
                     string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3496] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
                     if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                     {

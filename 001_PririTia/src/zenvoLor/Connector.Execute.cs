@@ -136,7 +136,7 @@ namespace PririTia.zenvoLor
                     {
                         DataFrame returnTable = new DataFrame();
 
-                        await Aek2y0qq();
+                        await WaitForRateLimit();
                         var result = raldaDex.Ae8kBjz(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3378] + nCounter, cts).ConfigureAwait(false);
 
@@ -327,7 +327,7 @@ namespace PririTia.zenvoLor
                     {
                         DataFrame returnTable = new DataFrame();
 
-                        await Aek2y0qq();
+                        await WaitForRateLimit();
                         var result = raldaDex.Ae8kBjz(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3385] + nCounter, cts).ConfigureAwait(false);
 
@@ -475,7 +475,7 @@ namespace PririTia.zenvoLor
                     {
                         DataFrame returnTable = new DataFrame();
 
-                        await Aek2y0qq();
+                        await WaitForRateLimit();
                         var result = raldaDex.Ae8kBjz(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3393] + nCounter, cts).ConfigureAwait(false);
 
@@ -618,7 +618,7 @@ namespace PririTia.zenvoLor
                     {
                         DataFrame returnTable = new DataFrame();
 
-                        await Aek2y0qq();
+                        await WaitForRateLimit();
                         var result = raldaDex.Ae8kBjz(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3399] + nCounter, cts).ConfigureAwait(false);
 
@@ -762,7 +762,7 @@ namespace PririTia.zenvoLor
 
                                 int nCounter = 0;
                                 // One request per row with no paging. A table with N rows issues N
-                                // extra calls. Unlike the page loop, no call to Aek2y0qq is made
+                                // extra calls. Unlike the page loop, no call to WaitForRateLimit is made
                                 // between them.
                                 foreach (var c in ColData)
                                 {
@@ -828,7 +828,7 @@ namespace PririTia.zenvoLor
                     {
                         DataFrame returnTable = new DataFrame();
 
-                        await Aek2y0qq();
+                        await WaitForRateLimit();
                         var result = raldaDex.Ae8kBjz(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3407] + nCounter, cts).ConfigureAwait(false);
 

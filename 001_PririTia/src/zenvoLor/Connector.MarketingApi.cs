@@ -731,7 +731,7 @@ internal partial class Connector
             string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
 
             // Without splitting, one request is made for the single resolved account.
-            await Aek2y0qq();
+            await WaitForRateLimit();
 
             combined = await AeX2xyx(token, url, query.ToString(), needsLookup, cts);
         }

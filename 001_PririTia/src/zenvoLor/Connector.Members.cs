@@ -72,7 +72,7 @@ namespace PririTia.zenvoLor
         #region requests (Connector.Execute/.Http/.AdAccounts/.AdData/.Parameters.cs)
 
         /// <summary>Waits for the spacing between API calls (see ThrottleApiCall).</summary>
-        private static Task Aek2y0qq() => ThrottleApiCall();
+        private static Task WaitForRateLimit() => ThrottleApiCall();
 
         /// <summary>Waits for the spacing between API calls before a download.</summary>
         private static Task acquireConnectionSemaphore() => ThrottleApiCall();
