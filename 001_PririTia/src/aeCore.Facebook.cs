@@ -53,9 +53,9 @@ namespace PririTia
         /// The text of the value under the key in a JSON response, or null (the JSON-to-table
         /// decoder's reading, as the Facebook Ads connector's GetJsonValue does it).
         /// </summary>
-        internal static string Ae9kbgz(string key, string json) => zenvoLor.Connector.GetJsonValue(key, json);
+        internal static string ReadJsonValue(string key, string json) => zenvoLor.Connector.GetJsonValue(key, json);
 
-        internal static string AeGetJsonValue(string key, string json) => Ae9kbgz(key, json);
+        internal static string AeGetJsonValue(string key, string json) => ReadJsonValue(key, json);
 
         /// <summary>Decodes %-escapes (and '+' as a space) in a URL taken from a response.</summary>
         internal static string UrlDecode(string text) => WebUtility.UrlDecode(text);

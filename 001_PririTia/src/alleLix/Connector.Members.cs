@@ -319,7 +319,7 @@ namespace PririTia.alleLix
         /// from the start when it is there, else back from the end. Dates must have the format's
         /// length; anything that fails to parse leaves both as they were.
         /// </summary>
-        void Aej2g5xb(ref string startDate, ref string endDate, string format)
+        void FillDateRangeFromPeriod(ref string startDate, ref string endDate, string format)
         {
             try
             {

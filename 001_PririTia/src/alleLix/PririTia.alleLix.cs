@@ -55,9 +55,9 @@ namespace PririTia.alleLix
             {
                 string startText = await Aejxw5z("yyyy-MM-dd", latestDate, cts);
                 string endText = await AejWz5k("yyyy-MM-dd", latestDate, cts);
-                // Aej2g5xb may rewrite both texts in place, so both are parsed only after it has
+                // FillDateRangeFromPeriod may rewrite both texts in place, so both are parsed only after it has
                 // run. Each parse failure returns its own message, naming the text that failed.
-                Aej2g5xb(ref startText, ref endText, "yyyy-MM-dd");
+                FillDateRangeFromPeriod(ref startText, ref endText, "yyyy-MM-dd");
                 bool startParsed = DateTime.TryParseExact(startText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out startDate);
                 bool endParsed = DateTime.TryParseExact(endText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out endDate);
                 if (startParsed == false && endParsed == false) { return raldaDex.AeJWzb(raldaDex.g[4255] + startText + raldaDex.g[287] + endText); }
@@ -110,12 +110,12 @@ namespace PririTia.alleLix
                 else if (string.IsNullOrEmpty(AeX8y3b7j.GetSetting(raldaDex.g[961])) == false)
                 {
                     // The comparison range for a custom date range starts from the g[325] text and
-                    // ends the day before the current start. Aej2g5xb can then adjust both texts
+                    // ends the day before the current start. FillDateRangeFromPeriod can then adjust both texts
                     // before they are parsed.
                     string previousStartText = raldaDex.g[325];
                     workDate = previousStart.AddDays(-1);
                     string previousEndText = workDate.ToString("yyyy-MM-dd");
-                    Aej2g5xb(ref previousStartText, ref previousEndText, "yyyy-MM-dd");
+                    FillDateRangeFromPeriod(ref previousStartText, ref previousEndText, "yyyy-MM-dd");
                     bool startParsed = DateTime.TryParseExact(previousStartText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out previousStart);
                     bool endParsed = DateTime.TryParseExact(previousEndText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out previousEnd);
                     if (startParsed == false || endParsed == false) { return raldaDex.AeJWzb(raldaDex.g[4264] + previousStartText + raldaDex.g[491] + previousEndText); }

@@ -115,7 +115,7 @@ namespace PririTia.belveVia
         internal static bool Ae4jxgj(string expiry) => raldaDex.Ae4jxgj(expiry);
 
         /// <summary>A field of a JSON text (GetJsonValue).</summary>
-        private static string Ae9kbgz(string key, string json) => GetJsonValue(key, json);
+        private static string ReadJsonValue(string key, string json) => GetJsonValue(key, json);
 
         /// <summary>The cell of a decoded table by column name (GetCellValue).</summary>
         private static string AeJq4gj(Dictionary<string, int> columns, object[,] table, string key, int row) => GetCellValue(columns, table, key, row);

@@ -632,8 +632,8 @@ namespace PririTia.belveVia
                         string errorJson = response.Substring(response.IndexOf(' ') + 1);
                         if (errorJson.StartsWith(raldaDex.g[218]))
                         {
-                            string errorCode = Ae9kbgz(raldaDex.g[3046], errorJson);
-                            string errorMessage = Ae9kbgz(raldaDex.g[3047], errorJson);
+                            string errorCode = ReadJsonValue(raldaDex.g[3046], errorJson);
+                            string errorMessage = ReadJsonValue(raldaDex.g[3047], errorJson);
                             if (!String.IsNullOrEmpty(errorMessage))
                             {
                                 response = raldaDex.g[190] + errorCode + raldaDex.g[3979] + errorMessage;

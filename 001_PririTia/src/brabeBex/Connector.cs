@@ -376,9 +376,9 @@ namespace PririTia.brabeBex {
             return raldaDex.AeJWzb($"{raldaDex.g[3567]}{response}");
           }
         }
-        pageToken = raldaDex.Ae9kbgz(raldaDex.g[1264], response);
+        pageToken = raldaDex.ReadJsonValue(raldaDex.g[1264], response);
         // The field mask of the last page read decides the output columns below.
-        fieldMask = raldaDex.Ae9kbgz(raldaDex.g[3568], response);
+        fieldMask = raldaDex.ReadJsonValue(raldaDex.g[3568], response);
 
         object[,] rows = jsonDecoder.JsonDecode(response, raldaDex.g[2361]);
         data = data.AejyxV(rows);

@@ -36,7 +36,7 @@ namespace PririTia.cyraRa
             {
                 if (path.Contains(raldaDex.g[190])) // "function"
                 {
-                    Stats_Status = connector.Aeq1bXX(path);
+                    Stats_Status = connector.ReadCellReference(path);
                 }
             }
             else

@@ -87,7 +87,7 @@ namespace PririTia.cyraRa
         /// first g[190] and reads that cell of the active workbook; text without the separator comes
         /// back as resolved.
         /// </summary>
-        internal string Aeq1bXX(string reference, string format = null)
+        internal string ReadCellReference(string reference, string format = null)
         {
             if (string.IsNullOrEmpty(reference))
                 return string.Empty;
@@ -467,7 +467,7 @@ namespace PririTia.cyraRa
         private string ResolveNamedReference(string reference) => AeJXyY(reference);
 
         /// <summary>A cell reference read as text, a date cell written in the given format.</summary>
-        internal string ResolveCellReference(string cellReference, string format) => Aeq1bXX(cellReference, format);
+        internal string ResolveCellReference(string cellReference, string format) => ReadCellReference(cellReference, format);
 
         #endregion
     }

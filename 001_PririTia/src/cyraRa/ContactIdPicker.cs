@@ -34,7 +34,7 @@ namespace PririTia.cyraRa
                 Stats_Status = connector.GetSetting(raldaDex.g[580]);
                 if (Stats_Status.Contains(raldaDex.g[190]))
                 {
-                    Stats_Status = connector.Aeq1bXX(path);
+                    Stats_Status = connector.ReadCellReference(path);
                 }
                 else
                 {

@@ -520,17 +520,17 @@ namespace PririTia.quameMex
                 IsLoginMode = true; // setting this to true here will cause the dialog to replace the list box area
                 string response = await FacebookAccounts.RequestDeviceCodeAsync(cts);
 
-                string responseUserCode = raldaDex.Ae9kbgz(raldaDex.g[5622], response);
+                string responseUserCode = raldaDex.ReadJsonValue(raldaDex.g[5622], response);
                 UserCode = responseUserCode;
-                code = raldaDex.Ae9kbgz(raldaDex.g[51], response);
-                verificationUrl = raldaDex.Ae9kbgz(raldaDex.g[5623], response);
-                string secondsText = raldaDex.Ae9kbgz(raldaDex.g[63], response);
+                code = raldaDex.ReadJsonValue(raldaDex.g[51], response);
+                verificationUrl = raldaDex.ReadJsonValue(raldaDex.g[5623], response);
+                string secondsText = raldaDex.ReadJsonValue(raldaDex.g[63], response);
                 // TryParse leaves 0 when the field is missing or unreadable, so the countdown then
                 // starts at 0.
                 secondsRemaining = 0;
                 int.TryParse(secondsText, out secondsRemaining);
 
-                int.TryParse(raldaDex.Ae9kbgz(raldaDex.g[5624], response), out pollInterval);
+                int.TryParse(raldaDex.ReadJsonValue(raldaDex.g[5624], response), out pollInterval);
                 // The poll interval has a floor of 5 seconds. A reported 3, or a missing value
                 // parsed as 0, becomes 5.
                 if (pollInterval < 5) pollInterval = 5;
@@ -751,7 +751,7 @@ namespace PririTia.quameMex
                     }
                     else if (error.Contains(raldaDex.g[47]))
                     {
-                        StatusMessage = raldaDex.g[2874] + raldaDex.Ae9kbgz(raldaDex.g[47], error);
+                        StatusMessage = raldaDex.g[2874] + raldaDex.ReadJsonValue(raldaDex.g[47], error);
                     }
                     else
                     {

@@ -129,10 +129,10 @@ namespace PririTia.quameMex
         #region the step's settings (Connector.Settings.cs, Connector.DateRange.cs)
 
         /// <summary>Fills the open end of a date range from the period setting (see FillDateRange).</summary>
-        private void Aej2g5xb(ref string startDate, ref string endDate, string dateFormat) => FillDateRange(ref startDate, ref endDate, dateFormat);
+        private void FillDateRangeFromPeriod(ref string startDate, ref string endDate, string dateFormat) => FillDateRange(ref startDate, ref endDate, dateFormat);
 
         /// <summary>The value of the cell a setting points to, as text (see GetCellReferenceValue).</summary>
-        internal string Aeq1bXX(string reference) => GetCellReferenceValue(reference);
+        internal string ReadCellReference(string reference) => GetCellReferenceValue(reference);
 
         #endregion
 
@@ -146,7 +146,7 @@ namespace PririTia.quameMex
         /// field titles the Facebook Ads connector reads from its settings file (LoadAutoNames);
         /// none when that file is missing.
         /// </summary>
-        internal MetricTitle[] AeX4w7g9g()
+        internal MetricTitle[] GetFieldTitles()
         {
             zenvoLor.AutoName[] titles = new zenvoLor.Connector().LoadAutoNames();
             if (titles == null) return [];

@@ -22,7 +22,7 @@ namespace PririTia.quameMex {
                 keySource = GetSetting(aeCore.g[580]);
 
                 if (keySource.Contains(aeCore.g[190])) {
-                    keySource = Aeq1bXX(keySource);
+                    keySource = ReadCellReference(keySource);
                 }
             } else {
                 keySource = GetSetting(aeCore.g[580]);
@@ -40,7 +40,7 @@ namespace PririTia.quameMex {
             }
             string pageId = GetSetting(aeCore.g[2878]);
             if (HasSetting(aeCore.g[2879]) && pageId.Contains(aeCore.g[190])) {
-                pageId = Aeq1bXX(pageId);
+                pageId = ReadCellReference(pageId);
             }
             if (pageId.Length == 0) {
                 return AeJWzb(aeCore.g[2880]);
@@ -63,7 +63,7 @@ namespace PririTia.quameMex {
             if (string.IsNullOrEmpty(periodUnits)) {
                 string startDat = GetStartDate(aeCore.g[953]);
                 string endDat = GetEndDate(aeCore.g[953]);
-                Aej2g5xb(ref startDat, ref endDat, aeCore.g[953]);
+                FillDateRangeFromPeriod(ref startDat, ref endDat, aeCore.g[953]);
 
                 bool startOk = DateTime.TryParseExact(startDat, aeCore.g[953], CultureInfo.InvariantCulture, DateTimeStyles.None,
                     out startDate);
@@ -123,7 +123,7 @@ namespace PririTia.quameMex {
                     string startDat = aeCore.g[325];
                     DateTime dayBefore = startDate.AddDays(-1);
                     string end = dayBefore.ToString(aeCore.g[953]);
-                    Aej2g5xb(ref startDat, ref end, aeCore.g[953]);
+                    FillDateRangeFromPeriod(ref startDat, ref end, aeCore.g[953]);
                     bool startOk = DateTime.TryParseExact(startDat, aeCore.g[953], CultureInfo.InvariantCulture, DateTimeStyles.None,
                         out startDate);
                     bool endOk = DateTime.TryParseExact(end, aeCore.g[953], CultureInfo.InvariantCulture, DateTimeStyles.None, out endDate);
@@ -228,7 +228,7 @@ namespace PririTia.quameMex {
             List<StringBuilder> queries = new List<StringBuilder>();
             queries.Add(postsQuery);
             string method = "GET";
-            MetricTitle[] metricAliases = AeX4w7g9g();
+            MetricTitle[] metricAliases = GetFieldTitles();
 
 
             QueryStatus status = new QueryStatus();
@@ -507,7 +507,7 @@ namespace PririTia.quameMex {
                     // collected, no abort was asked for, and the response has a next link.
                     currentQuery = new StringBuilder();
                     if (!reachedStart && maxRows > 0 && resultTable.Ae4vQxx() < maxRows && !stopRequested) {
-                        string nextPage = PagesRequests.Ae9kbgz(aeCore.g[2921], response);
+                        string nextPage = PagesRequests.ReadJsonValue(aeCore.g[2921], response);
 
                         if (!string.IsNullOrEmpty(nextPage)) {
                             status.Ae9x1xgq(aeCore.g[2922]);

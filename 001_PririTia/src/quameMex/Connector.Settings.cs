@@ -544,9 +544,9 @@ namespace PririTia.quameMex
                 //Last 30 days
                 if (relativeDate.Contains(raldaDex.g[190]))
                 {
-                    // Only a relative date that contains this marker is rewritten by Aeq1bXX. Any
+                    // Only a relative date that contains this marker is rewritten by ReadCellReference. Any
                     // other value is returned as stored.
-                    return Aeq1bXX(relativeDate, raldaDex.g[953]);
+                    return ReadCellReference(relativeDate, raldaDex.g[953]);
                 }
                 else
                 {
@@ -714,7 +714,7 @@ namespace PririTia.quameMex
                 //Last 30 days
                 if (relativeDate.Contains(raldaDex.g[190]))
                 {
-                    return Aeq1bXX(relativeDate, raldaDex.g[953]);
+                    return ReadCellReference(relativeDate, raldaDex.g[953]);
                 }
                 else
                 {

@@ -70,7 +70,7 @@ namespace PririTia.quameMex
                 accessToken = GetSetting(g[580]);
                 if(accessToken.Contains(g[190]))
                 {
-                    accessToken = Aeq1bXX(accessToken);
+                    accessToken = ReadCellReference(accessToken);
                 }
             }
             else
@@ -94,7 +94,7 @@ namespace PririTia.quameMex
             string adAccountId = GetSetting(g[2878]);
             if(HasSetting(g[2879]) && adAccountId.Contains(g[190]))
             {
-                adAccountId = Aeq1bXX(adAccountId);
+                adAccountId = ReadCellReference(adAccountId);
             }
             // An empty account id is rejected here, before any request is made.
             if (adAccountId.Length == 0)
@@ -130,7 +130,7 @@ namespace PririTia.quameMex
                 // Load start and end date
                 string startText = GetStartDate(g[953]);
                 string endText = GetEndDate(g[953]);
-                Aej2g5xb(ref startText, ref endText, g[953]);
+                FillDateRangeFromPeriod(ref startText, ref endText, g[953]);
 
                 // Both texts must match the format exactly under the invariant culture. Any other
                 // layout is reported back with both texts.
@@ -209,10 +209,10 @@ namespace PririTia.quameMex
                 else if (!string.IsNullOrEmpty(GetSetting(g[961])))
                 {
                     // For an explicit range, the comparison ends the day before the current start.
-                    // Aej2g5xb may still rewrite both texts before they are parsed.
+                    // FillDateRangeFromPeriod may still rewrite both texts before they are parsed.
                     string periodStartText = g[325];
                     string periodEndText = startDate.AddDays(-1).ToString(g[953]);
-                    Aej2g5xb(ref periodStartText, ref periodEndText, g[953]);
+                    FillDateRangeFromPeriod(ref periodStartText, ref periodEndText, g[953]);
 
                     bool startParsed = DateTime.TryParseExact(periodStartText, g[953], CultureInfo.InvariantCulture, DateTimeStyles.None, out startDate);
                     bool endParsed = DateTime.TryParseExact(periodEndText, g[953], CultureInfo.InvariantCulture, DateTimeStyles.None, out endDate);
@@ -504,7 +504,7 @@ namespace PririTia.quameMex
                         if (!reachedStart && rowLimit > 0 && table.Ae4vQxx() < rowLimit)
                         {
                             // Get the response cursor
-                            string nextCursor = PagesRequests.Ae9kbgz(g[2921], response);
+                            string nextCursor = PagesRequests.ReadJsonValue(g[2921], response);
 
                             // Regenerate the query 
                             if (!string.IsNullOrEmpty(nextCursor))

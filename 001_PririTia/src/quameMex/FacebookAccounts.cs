@@ -416,7 +416,7 @@ namespace PririTia.quameMex
             // returned under g[47], prefixed by g[2874].
             if (LResponse.Contains(g[1]))
             {
-                string LAccessToken = raldaDex.Ae9kbgz(g[1], LResponse);
+                string LAccessToken = raldaDex.ReadJsonValue(g[1], LResponse);
                 if (string.IsNullOrEmpty(LAccessToken))
                 {
                     LResult.Add(g[47], g[2864]);
@@ -426,7 +426,7 @@ namespace PririTia.quameMex
                 int LExpiresIn = 0;
                 // An expiry that cannot be parsed is treated as failure, even though LExpiresIn is
                 // not used afterwards.
-                if (!int.TryParse(raldaDex.Ae9kbgz(g[63], LResponse), out LExpiresIn))
+                if (!int.TryParse(raldaDex.ReadJsonValue(g[63], LResponse), out LExpiresIn))
                 {
                     LResult.Add(g[47], g[2865]);
                     return LResult;
@@ -457,7 +457,7 @@ namespace PririTia.quameMex
                     string LTokenResponse = await raldaDex.Ae8kBjz("GET", LTokenUrl.ToString(), null, null, null, null, false, 100, cts);
                     if (LTokenResponse != null && LTokenResponse.Contains(g[1]))
                     {
-                        LAccessToken = raldaDex.Ae9kbgz(g[1], LTokenResponse);
+                        LAccessToken = raldaDex.ReadJsonValue(g[1], LTokenResponse);
                         LResult.Add(g[1], LAccessToken);
                     }
                 }
@@ -477,8 +477,8 @@ namespace PririTia.quameMex
                     // tokens gathered so far are still returned.
                     if (!string.IsNullOrEmpty(result) && !result.StartsWith('!'))
                     {
-                        LUserId = raldaDex.Ae9kbgz(g[1267], result);
-                        string LUserName = raldaDex.Ae9kbgz(g[699], result);
+                        LUserId = raldaDex.ReadJsonValue(g[1267], result);
+                        string LUserName = raldaDex.ReadJsonValue(g[699], result);
                         LResult.Add(g[580], LUserName);
                         await raldaDex.Ae8kBjz("GET", g[2872] + raldaDex.AeXYYQ + g[2873] + LUserId, null, null, null, null, false, 100, cts);
                     }

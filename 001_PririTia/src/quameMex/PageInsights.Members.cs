@@ -183,7 +183,7 @@ namespace PririTia.quameMex
 
         #region metrics
 
-        /// <summary>The metric titles of the connector (Connector.AeX4w7g9g).</summary>
+        /// <summary>The metric titles of the connector (Connector.GetFieldTitles).</summary>
         private MetricTitle[] Ae9k9kx9w = [];
 
         /// <summary>The list box of the chosen metrics, the add-metric picker and its pick, the keys highlighted in the list box (@ref and bindings of the markup).</summary>
@@ -463,12 +463,12 @@ namespace PririTia.quameMex
             {
                 AeQKqY = true;
                 string response = await FacebookAccounts.RequestDeviceCodeAsync(cts);
-                Ae4j3x7qQ = raldaDex.Ae9kbgz(raldaDex.g[5622], response);
-                code = raldaDex.Ae9kbgz(raldaDex.g[51], response);
-                Ae4j8byW = raldaDex.Ae9kbgz(raldaDex.g[5623], response);
+                Ae4j3x7qQ = raldaDex.ReadJsonValue(raldaDex.g[5622], response);
+                code = raldaDex.ReadJsonValue(raldaDex.g[51], response);
+                Ae4j8byW = raldaDex.ReadJsonValue(raldaDex.g[5623], response);
                 Ae7v9x8kk = 0;
-                int.TryParse(raldaDex.Ae9kbgz(raldaDex.g[63], response), out Ae7v9x8kk);
-                int.TryParse(raldaDex.Ae9kbgz(raldaDex.g[5624], response), out AeBXVg);
+                int.TryParse(raldaDex.ReadJsonValue(raldaDex.g[63], response), out Ae7v9x8kk);
+                int.TryParse(raldaDex.ReadJsonValue(raldaDex.g[5624], response), out AeBXVg);
                 if (AeBXVg < 5)
                 {
                     AeBXVg = 5;
@@ -528,7 +528,7 @@ namespace PririTia.quameMex
                     return;
                 }
                 else if (token_error.Contains(raldaDex.g[5641])) { Ae1j1bbW = raldaDex.g[5632]; }
-                else if (token_error.Contains(raldaDex.g[47])) { Ae1j1bbW = "!Error " + raldaDex.Ae9kbgz(raldaDex.g[47], token_error); }
+                else if (token_error.Contains(raldaDex.g[47])) { Ae1j1bbW = "!Error " + raldaDex.ReadJsonValue(raldaDex.g[47], token_error); }
                 else { Ae1j1bbW = "!Error " + token_error; }
 
                 Ae8vW1bJ.Stop();

@@ -15,7 +15,7 @@ namespace PririTia.quameMex
         /// <summary>The text of the value under the key, or null.</summary>
         internal static string ReadValue(string json, string key)
         {
-            return aeCore.Ae9kbgz(key, json);
+            return aeCore.ReadJsonValue(key, json);
         }
     }
 }

@@ -24,9 +24,9 @@ namespace PririTia.quameMex
         }
 
         /// <summary>The text of the value under the key in a response, or null.</summary>
-        internal static string Ae9kbgz(string key, string json)
+        internal static string ReadJsonValue(string key, string json)
         {
-            return aeCore.Ae9kbgz(key, json);
+            return aeCore.ReadJsonValue(key, json);
         }
     }
 }

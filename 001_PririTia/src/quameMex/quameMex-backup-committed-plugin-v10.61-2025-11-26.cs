@@ -11,7 +11,7 @@ namespace PririTia.quameMex {
 		/// Resolves a placeholder first, then treats the result as sheet and address split at the
 		/// first aeCore.g[190]; text without that separator comes back as resolved.
 		/// </summary>
-		internal string Aeq1bXX(string reference, string format) {
+		internal string ReadCellReference(string reference, string format) {
 			if (string.IsNullOrEmpty(reference))
 				return string.Empty;
 			var resolved = AeJXyY(reference) ?? string.Empty;

@@ -594,7 +594,7 @@ namespace PririTia.zenvoLor
                     }
                     else if (_error.Contains(g[47]))
                     {
-                        Ae1j1bbW = "!Error " + Ae9kbgz(g[47], _error);
+                        Ae1j1bbW = "!Error " + ReadJsonValue(g[47], _error);
                     }
                     else
                     {
@@ -684,18 +684,18 @@ namespace PririTia.zenvoLor
                 IsLoggingIn = true;
 
                 string _response = await aeFacebookAdsLogin.AcquireDeviceCodeAsync(cts);
-                string _url = Ae9kbgz(g[5622], _response);
+                string _url = ReadJsonValue(g[5622], _response);
                 UserCode = _url;
-                code = Ae9kbgz(g[51], _response);
-                verificationUrl = Ae9kbgz(g[5623], _response);
+                code = ReadJsonValue(g[51], _response);
+                verificationUrl = ReadJsonValue(g[5623], _response);
 
-                string _expiresIn = Ae9kbgz(g[63], _response);
+                string _expiresIn = ReadJsonValue(g[63], _response);
                 // If the expiry cannot be parsed, expiresIn stays 0 and the countdown shown while
                 // polling goes negative.
                 expiresIn = 0;
                 int.TryParse(_expiresIn, out expiresIn);
 
-                string _pollInterval = Ae9kbgz(g[5624], _response);
+                string _pollInterval = ReadJsonValue(g[5624], _response);
                 // A missing or unparsable interval becomes 0 through TryParse and is then raised
                 // to 5. A reply of "2" also becomes 5, while "10" is kept.
                 int.TryParse(_pollInterval, out pollInterval);

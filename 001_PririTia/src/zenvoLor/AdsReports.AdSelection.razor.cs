@@ -131,7 +131,7 @@ namespace PririTia.zenvoLor
 				AeJZvz();
 				if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
 				{
-					Ae9k9kx9w = Connector.AeV1wGg.AeX4w7g9g();
+					Ae9k9kx9w = Connector.AeV1wGg.GetFieldTitles();
 					if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
 					{
 						Ae1j1bbW = aeCore.g[5668];

@@ -141,7 +141,7 @@ namespace PririTia.zenvoLor
         private ObservableCollection<string> Ae7x6k0yj = new ObservableCollection<string>();
         private ObservableCollection<string> AeKKvg = new ObservableCollection<string>();
 
-        /// <summary>Field titles of the connector (Connector.AeX4w7g9g) and the two pickers built from them.</summary>
+        /// <summary>Field titles of the connector (Connector.GetFieldTitles) and the two pickers built from them.</summary>
         private AutoName[] Ae9k9kx9w;
         private ObservableCollection<PickerItem> AeKGJ = new ObservableCollection<PickerItem>();
         private ObservableCollection<PickerItem> AeYbY = new ObservableCollection<PickerItem>();
@@ -234,12 +234,12 @@ namespace PririTia.zenvoLor
             {
                 AeQKqY = true;
                 string response = await aeFacebookAdsLogin.AcquireDeviceCodeAsync(cts);
-                Ae4j3x7qQ = raldaDex.Ae9kbgz(raldaDex.g[5622], response);
-                code = raldaDex.Ae9kbgz(raldaDex.g[51], response);
-                Ae4j8byW = raldaDex.Ae9kbgz(raldaDex.g[5623], response);
+                Ae4j3x7qQ = raldaDex.ReadJsonValue(raldaDex.g[5622], response);
+                code = raldaDex.ReadJsonValue(raldaDex.g[51], response);
+                Ae4j8byW = raldaDex.ReadJsonValue(raldaDex.g[5623], response);
                 Ae7v9x8kk = 0;
-                int.TryParse(raldaDex.Ae9kbgz(raldaDex.g[63], response), out Ae7v9x8kk);
-                int.TryParse(raldaDex.Ae9kbgz(raldaDex.g[5624], response), out AeBXVg);
+                int.TryParse(raldaDex.ReadJsonValue(raldaDex.g[63], response), out Ae7v9x8kk);
+                int.TryParse(raldaDex.ReadJsonValue(raldaDex.g[5624], response), out AeBXVg);
                 if (AeBXVg < 5)
                 {
                     AeBXVg = 5;

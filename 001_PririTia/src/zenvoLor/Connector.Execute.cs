@@ -775,10 +775,10 @@ namespace PririTia.zenvoLor
 
                                     if (!string.IsNullOrEmpty(jSonData))
                                     {
-                                        // Ae9kbgz pulls the value for the key g[3403] out of the
+                                        // ReadJsonValue pulls the value for the key g[3403] out of the
                                         // raw response text. The value is then prefixed with sVurl
                                         // to form the stored link.
-                                        string t = Ae9kbgz(raldaDex.g[3403], jSonData);
+                                        string t = ReadJsonValue(raldaDex.g[3403], jSonData);
                                         if (!string.IsNullOrEmpty(t))
                                         {
                                             ColDataAll[nCounter] = sVurl + t;

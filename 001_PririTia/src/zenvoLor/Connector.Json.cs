@@ -99,7 +99,7 @@ namespace PririTia.zenvoLor
                 {
                     // Keys in this set are skipped in all three passes, so they never produce
                     // columns.
-                    if (!Instance.Ae8xYbw.Contains(key))
+                    if (!Instance.SkippedFields.Contains(key))
                     {
                         // Scalars and nulls are handled in the first pass, so a row's plain fields
                         // take the lowest column indexes.
@@ -149,7 +149,7 @@ namespace PririTia.zenvoLor
                 // the current row under prefixed names instead of starting new rows.
                 foreach (string key in dict.Keys)
                 {
-                    if (!Instance.Ae8xYbw.Contains(key))
+                    if (!Instance.SkippedFields.Contains(key))
                     {
                         if (dict[key] != null)
                         {
@@ -168,7 +168,7 @@ namespace PririTia.zenvoLor
                 // write out their own rows, which include every column collected so far.
                 foreach (string key in dict.Keys)
                 {
-                    if (!Instance.Ae8xYbw.Contains(key))
+                    if (!Instance.SkippedFields.Contains(key))
                     {
                         if (dict[key] != null)
                         {
@@ -294,7 +294,7 @@ namespace PririTia.zenvoLor
                                                         // is null or empty.
                                                         if (Instance.labelEntries == null || Instance.labelEntries.Length == 0)
                                                         {
-                                                            Instance.labelEntries = Instance.AeX4w7g9g();
+                                                            Instance.labelEntries = Instance.GetFieldTitles();
                                                         }
                                                         foreach (AutoName label in Instance.labelEntries)
                                                         {

@@ -92,7 +92,7 @@ internal partial class Connector
             // The definitions are loaded only once, and only when the column list needs a lookup.
             if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
             {
-                Ae9k9kx9w = AeV1wGg.AeX4w7g9g();
+                Ae9k9kx9w = AeV1wGg.GetFieldTitles();
             }
         }
 
@@ -240,8 +240,8 @@ internal partial class Connector
         {
             string startText = await Aejxw5z(raldaDex.g[953], cts);
             string endText = await AejWz5k(raldaDex.g[953], cts);
-            // Aej2g5xb may adjust both texts before they are parsed with the same format.
-            Aej2g5xb(ref startText, ref endText, raldaDex.g[953]);
+            // FillDateRangeFromPeriod may adjust both texts before they are parsed with the same format.
+            FillDateRangeFromPeriod(ref startText, ref endText, raldaDex.g[953]);
 
             bool startParsed = DateTime.TryParseExact(startText, raldaDex.g[953], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out startDate);
             bool endParsed = DateTime.TryParseExact(endText, raldaDex.g[953], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out endDate);
@@ -257,11 +257,11 @@ internal partial class Connector
                 {
                     string previousStart = raldaDex.g[325];
                     // The day before the chosen start becomes the end of the comparison period.
-                    // Its start text is then resolved by Aej2g5xb before both are parsed back into
+                    // Its start text is then resolved by FillDateRangeFromPeriod before both are parsed back into
                     // startDate and endDate.
                     startDate = startDate.AddDays(-1d);
                     string previousEnd = startDate.ToString(raldaDex.g[953]);
-                    Aej2g5xb(ref previousStart, ref previousEnd, raldaDex.g[953]);
+                    FillDateRangeFromPeriod(ref previousStart, ref previousEnd, raldaDex.g[953]);
                     bool previousStartParsed = DateTime.TryParseExact(previousStart, raldaDex.g[953], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out startDate);
                     bool previousEndParsed = DateTime.TryParseExact(previousEnd, raldaDex.g[953], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out endDate);
                     if (!previousStartParsed || !previousEndParsed)
@@ -506,7 +506,7 @@ internal partial class Connector
 
         query.Append(raldaDex.g[3467]);
 
-        AutoName[] fieldDefinitions = AeX4w7g9g();
+        AutoName[] fieldDefinitions = GetFieldTitles();
 
         DataFrame combined = new DataFrame();
 

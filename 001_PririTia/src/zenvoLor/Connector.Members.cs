@@ -31,17 +31,17 @@ namespace PririTia.zenvoLor
         private Task<string> AejWz5k(string format, CancellationTokenSource cts) => GetEndDate(format, cts);
 
         /// <summary>Fills the open end of a date range from the period setting (see ApplyPeriodLength).</summary>
-        private void Aej2g5xb(ref string startDate, ref string endDate, string format) => ApplyPeriodLength(ref startDate, ref endDate, format);
+        private void FillDateRangeFromPeriod(ref string startDate, ref string endDate, string format) => ApplyPeriodLength(ref startDate, ref endDate, format);
 
         /// <summary>The field titles read from the settings file (see LoadAutoNames).</summary>
-        internal AutoName[] AeX4w7g9g() => LoadAutoNames();
+        internal AutoName[] GetFieldTitles() => LoadAutoNames();
 
         #endregion
 
         #region field lists (Connector.Parameters.cs)
 
         /// <summary>Keys left out when a response row is flattened: none.</summary>
-        internal string[] Ae8xYbw => emptyFields;
+        internal string[] SkippedFields => emptyFields;
 
         /// <summary>Keys whose arrays hold typed actions (type, value, attribution windows).</summary>
         internal string[] AeXk4xw => actionFields;
@@ -78,7 +78,7 @@ namespace PririTia.zenvoLor
         private static Task acquireConnectionSemaphore() => ThrottleApiCall();
 
         /// <summary>The text of a JSON value by its key (see GetJsonValue).</summary>
-        private static string Ae9kbgz(string key, string json) => GetJsonValue(key, json);
+        private static string ReadJsonValue(string key, string json) => GetJsonValue(key, json);
 
         /// <summary>Flattens one decoded response object into table columns (see FlattenJson).</summary>
         private static void Aej3bJW(object o, ref Dictionary<int, object> rowValues,

@@ -38,7 +38,7 @@ namespace PririTia.zenvoLor
                 if (token_error.Contains(aeCore.g[5639])) { Ae7v9x8kk -= AeBXVg; Aej9x4gV = aeCore.g[5628] + Ae7v9x8kk.ToString(); await InvokeAsync(StateHasChanged); AeK6zb9g = false; return; }
                 else if (token_error.Contains(aeCore.g[5640])) { Ae7v9x8kk -= AeBXVg; Aej9x4gV = aeCore.g[5628] + Ae7v9x8kk.ToString(); await InvokeAsync(StateHasChanged); AeK6zb9g = false; return; }
                 else if (token_error.Contains(aeCore.g[5641])) { Ae1j1bbW = aeCore.g[5632]; }
-                else if (token_error.Contains(aeCore.g[47])) { Ae1j1bbW = "!Error " + aeCore.Ae9kbgz(aeCore.g[47], token_error); }
+                else if (token_error.Contains(aeCore.g[47])) { Ae1j1bbW = "!Error " + aeCore.ReadJsonValue(aeCore.g[47], token_error); }
                 else { Ae1j1bbW = "!Error " + token_error; }
 
                 // Any other error is final, so polling stops and the waiter is released.
