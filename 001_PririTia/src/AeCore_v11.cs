@@ -531,7 +531,7 @@ namespace PririTia
 
             // The account text is exchanged for an OAuth token; an empty result means the login
             // failed and is reported with the account name.
-            string GoogleAccountOauth = await GoogleAccountStore.AeYqk(accessToken, false, cts);
+            string GoogleAccountOauth = await GoogleAccountStore.GetTokenAsync(accessToken, false, cts);
 
             if (cts.IsCancellationRequested)
             {

@@ -49,7 +49,7 @@ namespace PririTia
         /// Returns account names sorted, leaving out the side entries whose key ends in a token
         /// suffix. The selected account keeps its leading "*" here.
         /// </summary>
-        internal static List<string> AeJKYX()
+        internal static List<string> GetAccountNames()
         {
             if(storeName == null)
             {
@@ -174,7 +174,7 @@ namespace PririTia
         /// renew it with the stored refresh token. The renewed token and expiry are written back
         /// and persisted. It returns null if cancellation was already requested.
         /// </summary>
-        internal async static Task<string?> AeYqk(string account, bool forceRefresh, CancellationTokenSource cts)
+        internal async static Task<string?> GetTokenAsync(string account, bool forceRefresh, CancellationTokenSource cts)
         {
             if(cts.IsCancellationRequested)
             {
@@ -296,7 +296,7 @@ namespace PririTia
         /// Looks up a raw store entry by plain key, falling back to the "*" form. It returns null
         /// when neither exists.
         /// </summary>
-        internal static string? Ae2qXBJ(string key)
+        internal static string? GetValue(string key)
         {
             if (storeName == null)
             {
@@ -343,7 +343,7 @@ namespace PririTia
         /// each under the account key plus its suffix. It returns the access token, or null if the
         /// response has none.
         /// </summary>
-        internal static string? AeJKyk(string account, Dictionary<string, string> tokenResponse)
+        internal static string? SaveTokens(string account, Dictionary<string, string> tokenResponse)
         {
             if (storeName == null)
             {
@@ -475,7 +475,7 @@ namespace PririTia
         /// Returns the selected account without its marker. If none is selected, the first account
         /// in sorted order is selected and returned. It returns null on an empty store.
         /// </summary>
-        internal static string? Aeqxbq()
+        internal static string? GetDefaultAccount()
         {
             if (storeName == null)
             {
@@ -488,7 +488,7 @@ namespace PririTia
                     return s[1..];
                 }
             }
-            List<string> alo = AeJKYX();
+            List<string> alo = GetAccountNames();
             if (alo.Count > 0)
             {
                 Ae3q5xbv(alo[0]);
@@ -623,7 +623,7 @@ namespace PririTia
                 Initialize();
             }
             System.Text.StringBuilder sb = new System.Text.StringBuilder(Aeq2zJx);
-            sb.Append('?').Append(raldaDex.g[33]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(Ae2qXBJ(account + raldaDex.g[22])), Ae4qQW6z));
+            sb.Append('?').Append(raldaDex.g[33]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(GetValue(account + raldaDex.g[22])), Ae4qQW6z));
             sb.Append(raldaDex.g[41]).Append(raldaDex.UrlEncode(raldaDex.AeXQ7b4z?.Prefixes.FirstOrDefault(), Ae4qQW6z));
             return sb.ToString();
         }

@@ -32,7 +32,7 @@ namespace PririTia
                 return items;
 
             // Get a valid token.
-            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.GetTokenAsync(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return items;  // No access token.
 
@@ -201,7 +201,7 @@ namespace PririTia
                 folderId = raldaDex.g[1264];
 
             // Get a valid token.
-            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.GetTokenAsync(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
             {
                 // On a token failure the single entry is keyed by the folder id and holds a
@@ -271,7 +271,7 @@ namespace PririTia
                 return folders;
 
             // Get a valid token.
-            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.GetTokenAsync(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return folders;  // No access token.
 
@@ -397,7 +397,7 @@ namespace PririTia
             Dictionary<string, string> folders = new Dictionary<string, string>();
 
             // Get a valid token.
-            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.GetTokenAsync(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 
@@ -474,7 +474,7 @@ namespace PririTia
                 parentId = raldaDex.g[1264];  // Root file ID.
 
             // Get a valid token.
-            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.GetTokenAsync(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 
@@ -528,7 +528,7 @@ namespace PririTia
             string? result = null;
 
             // Get a valid token.
-            string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
+            string accessToken = await GoogleAccountStore.GetTokenAsync(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
                 return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
 

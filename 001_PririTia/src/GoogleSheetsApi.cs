@@ -35,7 +35,7 @@ internal static async Task<string> GetSpreadsheetAsync(String tokenId, string id
 
 		// The token is fetched only after the URL is built, and cancellation is checked on both
 		// sides of the fetch. A cancelled run therefore never sends the request.
-		String token = await GoogleAccountStore.AeYqk(tokenId, false, cts).ConfigureAwait(false);
+		String token = await GoogleAccountStore.GetTokenAsync(tokenId, false, cts).ConfigureAwait(false);
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		return raldaDex.g[48];
 
@@ -79,7 +79,7 @@ internal static async Task<string> BatchUpdateAsync(String tokenId, string id, S
 
 		// This uses the same token and cancellation sequence as GetSpreadsheetAsync. The body is
 		// sent exactly as the caller built it.
-		String token = await GoogleAccountStore.AeYqk(tokenId, false, cts).ConfigureAwait(false);
+		String token = await GoogleAccountStore.GetTokenAsync(tokenId, false, cts).ConfigureAwait(false);
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		return raldaDex.g[48];
 
@@ -120,7 +120,7 @@ internal static async Task<string> ClearValuesAsync(String tokenId, string id, s
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		return raldaDex.g[48];
 
-		String token = await GoogleAccountStore.AeYqk(tokenId, false, cts).ConfigureAwait(false);
+		String token = await GoogleAccountStore.GetTokenAsync(tokenId, false, cts).ConfigureAwait(false);
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		return raldaDex.g[48];
 
@@ -170,7 +170,7 @@ internal static async Task<string> UpdateValuesAsync(String tokenId, string id, 
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		return raldaDex.g[48];
 
-		String token = await GoogleAccountStore.AeYqk(tokenId, false, cts).ConfigureAwait(false);
+		String token = await GoogleAccountStore.GetTokenAsync(tokenId, false, cts).ConfigureAwait(false);
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		return raldaDex.g[48];
 

@@ -15,9 +15,9 @@ namespace PririTia
         private static readonly GoogleTokenStore store = new GoogleTokenStore(() => string.Empty, () => string.Empty, () => string.Empty, () => string.Empty);
 
         /// <summary>A stored value (the account's metadata: account name plus a suffix).</summary>
-        internal static string Ae2qXBJ(string key) => store.GetValue(key);
+        internal static string GetValue(string key) => store.GetValue(key);
 
         /// <summary>The account's access token, refreshed when needed.</summary>
-        internal static Task<string> AeYqk(string account, bool forceRefresh, CancellationTokenSource cts) => store.GetAccessTokenAsync(account, forceRefresh, cts);
+        internal static Task<string> GetTokenAsync(string account, bool forceRefresh, CancellationTokenSource cts) => store.GetAccessTokenAsync(account, forceRefresh, cts);
     }
 }

@@ -140,7 +140,7 @@ namespace PririTia
                 if (IsSettingTrue(aeCore.g[869]))
                 {
                     dis = get;
-                    string dnsp = GoogleAccountStore.Ae2qXBJ(get + aeCore.g[22]);
+                    string dnsp = GoogleAccountStore.GetValue(get + aeCore.g[22]);
                     if (!string.IsNullOrEmpty(dnsp))
                         dis = aeCore.AeX7v1b1b(dnsp);
                 }
@@ -180,7 +180,7 @@ namespace PririTia
                     {
                         // Cancellation is tested after the await and before the empty result, so a
                         // cancelled lookup reports g[48] and not a missing account.
-                        string def = await GoogleAccountStore.AeYqk(get, false, cts);
+                        string def = await GoogleAccountStore.GetTokenAsync(get, false, cts);
                         if (cts.IsCancellationRequested)
                             err = aeCore.g[48];
                         else if (string.IsNullOrEmpty(def))
@@ -284,7 +284,7 @@ namespace PririTia
                 if (IsSettingTrue(aeCore.g[869]))
                 {
                     outPath = sendType;
-                    string text = MailAccountStore.Ae2qXBJ(sendType + aeCore.g[22]);
+                    string text = MailAccountStore.GetValue(sendType + aeCore.g[22]);
                     if (!string.IsNullOrEmpty(text))
                         outPath = aeCore.AeX7v1b1b(text);
                 }
@@ -316,7 +316,7 @@ namespace PririTia
                         err = aeCore.g[895];
                     else
                     {
-                        string outPth = await MailAccountStore.AeYqk(sendType, false, cts);
+                        string outPth = await MailAccountStore.GetTokenAsync(sendType, false, cts);
                         if (cts.IsCancellationRequested) err = aeCore.g[48];
                         else if (string.IsNullOrEmpty(outPth))
                             err = aeCore.g[896] + aeCore.AeKYKV + sendType;
@@ -444,7 +444,7 @@ namespace PririTia
                 if (IsSettingTrue(aeCore.g[869]))
                 {
                     dis = get;
-                    string dnsp = GoogleAccountStore.Ae2qXBJ(get + aeCore.g[22]);
+                    string dnsp = GoogleAccountStore.GetValue(get + aeCore.g[22]);
                     if (!string.IsNullOrEmpty(dnsp))
                         dis = aeCore.AeX7v1b1b(dnsp);
                 }
@@ -479,7 +479,7 @@ namespace PririTia
                     {
                         // Cancellation is tested after the await and before the empty result, so a
                         // cancelled lookup reports g[48].
-                        string def = await GoogleAccountStore.AeYqk(get, false, cts);
+                        string def = await GoogleAccountStore.GetTokenAsync(get, false, cts);
                         if (cts.IsCancellationRequested)
                             err = aeCore.g[48];
                         else if (string.IsNullOrEmpty(def))
@@ -580,7 +580,7 @@ namespace PririTia
                 if (IsSettingTrue(aeCore.g[869]))
                 {
                     outPath = sendType;
-                    string text = MailAccountStore.Ae2qXBJ(sendType + aeCore.g[22]);
+                    string text = MailAccountStore.GetValue(sendType + aeCore.g[22]);
                     if (!string.IsNullOrEmpty(text))
                         outPath = aeCore.AeX7v1b1b(text);
                 }
@@ -612,7 +612,7 @@ namespace PririTia
                         err = aeCore.g[895];
                     else
                     {
-                        string outPth = await MailAccountStore.AeYqk(sendType, false, cts);
+                        string outPth = await MailAccountStore.GetTokenAsync(sendType, false, cts);
                         // Cancellation is tested before the empty result, so a cancelled lookup
                         // reports g[48].
                         if (cts.IsCancellationRequested) err = aeCore.g[48];

@@ -36,7 +36,7 @@ namespace PririTia
                     displayName = sharedPath;
                 if (IsSettingTrue(raldaDex.g[869]))
                 {
-                    String info = GoogleAccountStore.Ae2qXBJ(sharedPath + raldaDex.g[22]);
+                    String info = GoogleAccountStore.GetValue(sharedPath + raldaDex.g[22]);
                     if (!String.IsNullOrEmpty(info))
                         displayName = raldaDex.AeX7v1b1b(info);
                 }
@@ -82,7 +82,7 @@ namespace PririTia
 
                 if (String.IsNullOrEmpty(sharedPath)) return raldaDex.g[876];
 
-                String file_content = await GoogleAccountStore.AeYqk(sharedPath, false, cts);
+                String file_content = await GoogleAccountStore.GetTokenAsync(sharedPath, false, cts);
 
                 if (cts.IsCancellationRequested) return raldaDex.g[48];
 
@@ -105,7 +105,7 @@ namespace PririTia
                     displayName = filePath;
                 if (IsSettingTrue(raldaDex.g[869]))
                 {
-                    String info = MailAccountStore.Ae2qXBJ(filePath + raldaDex.g[22]);
+                    String info = MailAccountStore.GetValue(filePath + raldaDex.g[22]);
                     if (!String.IsNullOrEmpty(info))
                         displayName = raldaDex.AeX7v1b1b(info);
                 }
@@ -144,7 +144,7 @@ namespace PririTia
 
                 if (String.IsNullOrEmpty(filePath)) return raldaDex.g[895];
 
-                String file_content = await MailAccountStore.AeYqk(filePath, false, cts);
+                String file_content = await MailAccountStore.GetTokenAsync(filePath, false, cts);
 
                 if (cts.IsCancellationRequested) return raldaDex.g[48];
 

@@ -62,7 +62,7 @@ namespace PririTia
             int headerRow = 1;                      // starting header row
 
             Instance.AeJ3y3jJ("...writing to Google Sheet");
-            string token = await GoogleAccountStore.AeYqk(account, false, cts);
+            string token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
             if (cts.IsCancellationRequested) { return "!Cancelled"; }
             if (string.IsNullOrEmpty(token))
             {
@@ -195,7 +195,7 @@ namespace PririTia
                 // The token is fetched again before every request, because a long write can
                 // outlast a single token. This runs after a call to WaitForRateLimit.
                 await WaitForRateLimit();
-                token = await GoogleAccountStore.AeYqk(account, false, cts);
+                token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                 if (string.IsNullOrEmpty(token))
                 {
                     return "!Sheets.Bad account" + AeKYKV + account;
@@ -333,7 +333,7 @@ namespace PririTia
                     batchRequest.Append("]}");
                     Instance.AeJ3y3jJ("...writing rows: " + (rowPos + rowsinBatch));
                     await WaitForRateLimit();
-                    token = await GoogleAccountStore.AeYqk(account, false, cts);
+                    token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                     if (string.IsNullOrEmpty(token))
                     {
                         return "!Sheets.Bad account" + AeKYKV + account;
@@ -403,7 +403,7 @@ namespace PririTia
                     string sheetId = null;
                     Instance.AeJ3y3jJ("...formatting date columns");
                     await WaitForRateLimit();
-                    token = await GoogleAccountStore.AeYqk(account, false, cts);
+                    token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                     if (string.IsNullOrEmpty(token))
                     {
                         return "!Sheets.Bad account" + AeKYKV + account;
@@ -500,7 +500,7 @@ namespace PririTia
                         batchUpdateRequest.Append(":batchUpdate");
 
                         await WaitForRateLimit();
-                        token = await GoogleAccountStore.AeYqk(account, false, cts);
+                        token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                         if (string.IsNullOrEmpty(token))
                         {
                             return "!Sheets.Bad account" + AeKYKV + account;

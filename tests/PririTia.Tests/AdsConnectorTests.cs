@@ -34,7 +34,7 @@ namespace PririTia.Tests
             aeCore.UserRoot = folder;
             foreach ((int index, string name) in Names) aeCore.g[index] = name;
             typeof(Ads.AdWordsAuth).GetProperty("StoreName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            Ads.AdsAccounts.AeJKyk("amy", new Dictionary<string, string> { { "access_token", "t-amy" } });
+            Ads.AdsAccounts.SaveTokens("amy", new Dictionary<string, string> { { "access_token", "t-amy" } });
             Ads.Connector.CustomersByProfile.Clear();
         }
 

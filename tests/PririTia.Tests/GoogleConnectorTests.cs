@@ -99,18 +99,18 @@ namespace PririTia.Tests
         {
             string folder = WithStore();
 
-            AnalyticsAccounts.AeJKyk("Beta", new Dictionary<string, string> { { "access_token", "token-b" }, { "refresh_token", "refresh-b" } });
-            AnalyticsAccounts.AeJKyk("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
-            Assert.Equal(new[] { "Acme", "Beta" }, AnalyticsAccounts.AeJKYX());
+            AnalyticsAccounts.SaveTokens("Beta", new Dictionary<string, string> { { "access_token", "token-b" }, { "refresh_token", "refresh-b" } });
+            AnalyticsAccounts.SaveTokens("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
+            Assert.Equal(new[] { "Acme", "Beta" }, AnalyticsAccounts.GetAccountNames());
             Assert.True(AnalyticsAccounts.Ae8q6z4b4j("Beta"));
 
             // With none marked, the first account becomes the default; marking another moves the mark.
-            Assert.Equal("Acme", AnalyticsAccounts.Aeqxbq());
+            Assert.Equal("Acme", AnalyticsAccounts.GetDefaultAccount());
             Assert.True(AnalyticsAccounts.Ae3q5xbv("Beta"));
-            Assert.Equal(new[] { "*Beta", "Acme" }, AnalyticsAccounts.AeJKYX().OrderBy(a => a, StringComparer.Ordinal));
+            Assert.Equal(new[] { "*Beta", "Acme" }, AnalyticsAccounts.GetAccountNames().OrderBy(a => a, StringComparer.Ordinal));
             // An unknown name marks nothing and takes the mark away.
             Assert.False(AnalyticsAccounts.Ae3q5xbv("Nobody"));
-            Assert.Equal(new[] { "Acme", "Beta" }, AnalyticsAccounts.AeJKYX());
+            Assert.Equal(new[] { "Acme", "Beta" }, AnalyticsAccounts.GetAccountNames());
 
             // Removing an account removes its own entries (the refresh token) and nothing else.
             Assert.True(AnalyticsAccounts.AeJzwG("Beta"));
@@ -122,7 +122,7 @@ namespace PririTia.Tests
         public async Task Report_step_posts_the_report_request_and_turns_the_reply_into_a_table()
         {
             WithStore();
-            AnalyticsAccounts.AeJKyk("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
+            AnalyticsAccounts.SaveTokens("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
             // The step's settings and its function name.
             (aeCore.g[580], aeCore.g[3783], aeCore.g[2227], aeCore.g[3789], aeCore.g[949], aeCore.g[954]) = ("account", "property", "metrics", "dimensions", "start", "end");
             (aeCore.g[2693], aeCore.g[3922]) = ("default", "report");
@@ -186,7 +186,7 @@ namespace PririTia.Tests
         public async Task Funnel_step_names_its_breakdown_dimension_in_one_object()
         {
             WithStore();
-            AnalyticsAccounts.AeJKyk("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
+            AnalyticsAccounts.SaveTokens("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
             (aeCore.g[580], aeCore.g[3783], aeCore.g[2227], aeCore.g[3789], aeCore.g[949], aeCore.g[954]) = ("account", "property", "metrics", "dimensions", "start", "end");
             (aeCore.g[2693], aeCore.g[3923]) = ("default", "funnel");
             (aeCore.g[182], aeCore.g[59], aeCore.g[208], aeCore.g[1416], aeCore.g[2815], aeCore.g[332]) = ("+", "-", "*", "/", "(", ")");

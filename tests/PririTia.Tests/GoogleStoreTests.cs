@@ -54,7 +54,7 @@ namespace PririTia.Tests
         [Fact]
         public async Task SearchConsole_store_refreshes_an_expired_token_once_and_keeps_the_new_one()
         {
-            SearchConsole.SearchConsoleAccounts.AeJKyk("ann", new Dictionary<string, string>
+            SearchConsole.SearchConsoleAccounts.SaveTokens("ann", new Dictionary<string, string>
             {
                 { "access_token", "old" }, { "expiry", DateTime.Now.AddHours(-1).ToString() }, { "refresh_token", "r-ann" },
             });
@@ -63,40 +63,40 @@ namespace PririTia.Tests
                 ? (HttpStatusCode.BadRequest, "{\"error\":\"invalid_grant\"}")
                 : (HttpStatusCode.OK, "{\"access_token\":\"new\",\"expires_in\":3600}"));
 
-            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.SearchConsoleAccounts.AeYqk("ann", false, new CancellationTokenSource())));
+            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.SearchConsoleAccounts.GetTokenAsync("ann", false, new CancellationTokenSource())));
             (HttpRequestMessage request, string body) = Assert.Single(google.Requests);
             Assert.Equal("https://oauth.test/token", request.RequestUri.ToString());
             Assert.StartsWith("grant_type=refresh_token&refresh_token=r-ann&client_id=", body);
 
             // The new token and its expiry are kept (in the file too): the next call sends nothing.
             Reload();
-            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.SearchConsoleAccounts.AeYqk("*ann", false, new CancellationTokenSource())));
+            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.SearchConsoleAccounts.GetTokenAsync("*ann", false, new CancellationTokenSource())));
             Assert.Single(google.Requests);
 
             // A refused forced refresh gives no token and leaves the kept one.
             refuse = true;
-            Assert.Null(await SearchConsole.SearchConsoleAccounts.AeYqk("ann", true, new CancellationTokenSource()));
-            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.SearchConsoleAccounts.AeYqk("ann", false, new CancellationTokenSource())));
-            Assert.Null(await SearchConsole.SearchConsoleAccounts.AeYqk("nobody", false, new CancellationTokenSource()));
+            Assert.Null(await SearchConsole.SearchConsoleAccounts.GetTokenAsync("ann", true, new CancellationTokenSource()));
+            Assert.Equal("new", aeCore.AeX7v1b1b(await SearchConsole.SearchConsoleAccounts.GetTokenAsync("ann", false, new CancellationTokenSource())));
+            Assert.Null(await SearchConsole.SearchConsoleAccounts.GetTokenAsync("nobody", false, new CancellationTokenSource()));
         }
 
         [Fact]
         public void Ads_store_lists_marks_and_removes_accounts_with_their_entries()
         {
-            Ads.AdsAccounts.AeJKyk("zed", new Dictionary<string, string> { { "access_token", "t-zed" }, { "email", "zed@example.com" } });
-            Ads.AdsAccounts.AeJKyk("*amy", new Dictionary<string, string> { { "access_token", "t-amy" }, { "refresh_token", "r-amy" } });
+            Ads.AdsAccounts.SaveTokens("zed", new Dictionary<string, string> { { "access_token", "t-zed" }, { "email", "zed@example.com" } });
+            Ads.AdsAccounts.SaveTokens("*amy", new Dictionary<string, string> { { "access_token", "t-amy" }, { "refresh_token", "r-amy" } });
 
-            Assert.Equal(new[] { "*amy", "zed" }, Ads.AdsAccounts.AeJKYX());
-            Assert.Equal("amy", Ads.AdsAccounts.Aeqxbq());
+            Assert.Equal(new[] { "*amy", "zed" }, Ads.AdsAccounts.GetAccountNames());
+            Assert.Equal("amy", Ads.AdsAccounts.GetDefaultAccount());
             Assert.Equal("zed@example.com", aeCore.AeX7v1b1b(Ads.AdsConnector.ComputeHash("zed#email")));
 
             Assert.True(Ads.AdsAccounts.Ae3q5xbv("zed"));
             Assert.False(Ads.AdsAccounts.Ae3q5xbv("nobody"));
-            Assert.Equal("amy", Ads.AdsAccounts.Aeqxbq());
+            Assert.Equal("amy", Ads.AdsAccounts.GetDefaultAccount());
             Assert.True(Ads.AdsAccounts.AeJzwG("*amy"));
             Reload();
-            Assert.Equal(new[] { "zed" }, Ads.AdsAccounts.AeJKYX());
-            Assert.Null(Ads.AdsAccounts.Ae2qXBJ("amy#refresh"));
+            Assert.Equal(new[] { "zed" }, Ads.AdsAccounts.GetAccountNames());
+            Assert.Null(Ads.AdsAccounts.GetValue("amy#refresh"));
         }
 
         [Fact]
@@ -105,9 +105,9 @@ namespace PririTia.Tests
             string file = Path.Combine(folder, "searchconsole.txt");
             File.WriteAllLines(file, new[] { "#note=kept", "ann=t1", "", "no separator", "ann=t2", "bob=a=b" });
 
-            Assert.Equal("t1", SearchConsole.SearchConsoleAccounts.Ae2qXBJ("ann"));
-            Assert.Equal("t2", SearchConsole.SearchConsoleAccounts.Ae2qXBJ("ann_"));
-            Assert.Equal("a=b", SearchConsole.SearchConsoleAccounts.Ae2qXBJ("bob"));
+            Assert.Equal("t1", SearchConsole.SearchConsoleAccounts.GetValue("ann"));
+            Assert.Equal("t2", SearchConsole.SearchConsoleAccounts.GetValue("ann_"));
+            Assert.Equal("a=b", SearchConsole.SearchConsoleAccounts.GetValue("bob"));
             string[] lines = File.ReadAllLines(file);
             Assert.Equal(4, lines.Length);
             Assert.Matches("^[0-9a-f-]{36}#note=kept$", lines[0]);

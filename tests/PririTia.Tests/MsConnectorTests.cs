@@ -99,10 +99,10 @@ namespace PririTia.Tests
             Assert.Empty(LinkedIn.OAuthTokenManager.GetUserNames());
 
             Reload(typeof(CC.ConstantContactAccounts), "cacheName");
-            CC.ConstantContactAccounts.AeJKyk("Bob", new Dictionary<string, string> { { "#token", "t-bob" } });
-            Assert.Equal(new[] { "Bob" }, CC.ConstantContactAccounts.AeJKYX());
+            CC.ConstantContactAccounts.SaveTokens("Bob", new Dictionary<string, string> { { "#token", "t-bob" } });
+            Assert.Equal(new[] { "Bob" }, CC.ConstantContactAccounts.GetAccountNames());
             Assert.True(CC.ConstantContactAccounts.AeJzwG("Bob"));
-            Assert.Empty(CC.ConstantContactAccounts.AeJKYX());
+            Assert.Empty(CC.ConstantContactAccounts.GetAccountNames());
         }
 
         [Fact]
@@ -116,11 +116,11 @@ namespace PririTia.Tests
             {
                 using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"#token\":\"t-2\",\"refresh_token\":\"r-2\"}"));
                 Reload(typeof(CC.ConstantContactAccounts), "cacheName");
-                CC.ConstantContactAccounts.AeJKyk("Bob", new Dictionary<string, string> { { "#token", "t-1" }, { "refresh_token", "r-1" } });
+                CC.ConstantContactAccounts.SaveTokens("Bob", new Dictionary<string, string> { { "#token", "t-1" }, { "refresh_token", "r-1" } });
 
-                Assert.Equal("t-2", aeCore.AeX7v1b1b(await CC.ConstantContactAccounts.AeYqk("Bob", true, new CancellationTokenSource())));
+                Assert.Equal("t-2", aeCore.AeX7v1b1b(await CC.ConstantContactAccounts.GetTokenAsync("Bob", true, new CancellationTokenSource())));
                 Assert.Contains("refresh_token=r-1", Assert.Single(service.Requests).Body);
-                Assert.Equal("r-2", aeCore.AeX7v1b1b(CC.ConstantContactAccounts.Ae2qXBJ("Bob#refresh")));
+                Assert.Equal("r-2", aeCore.AeX7v1b1b(CC.ConstantContactAccounts.GetValue("Bob#refresh")));
             }
             finally
             {
@@ -150,7 +150,7 @@ namespace PririTia.Tests
             Assert.Empty(await MsAds.Connector.AexXZ("nobody", "1", new CancellationTokenSource()));
             Assert.Empty(await Bing.Connector.AeV1wGg.Aej4x4wj("nobody", new CancellationTokenSource()));
             Assert.Empty(await MsAds.BingAdsOAuth.CompleteAuthorizationAsync(new Dictionary<string, string>(), cancelled));
-            Assert.Null(await CC.ConstantContactAccounts.AeYqk("Bob", false, cancelled));
+            Assert.Null(await CC.ConstantContactAccounts.GetTokenAsync("Bob", false, cancelled));
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace PririTia.Tests
             aeCore.UserRoot = folder;
             (aeCore.g[1], aeCore.g[20], aeCore.g[21], aeCore.g[22], aeCore.g[87]) = ("#token", "#expires", "#refresh", "#name", "sheets.txt");
             typeof(GoogleAccountStore).GetProperty("storeName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            GoogleAccountStore.AeJKyk("ann", new Dictionary<string, string> { { "#token", "t-ann" } });
+            GoogleAccountStore.SaveTokens("ann", new Dictionary<string, string> { { "#token", "t-ann" } });
         }
 
         public void Dispose()

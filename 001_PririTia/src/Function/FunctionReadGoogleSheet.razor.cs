@@ -803,7 +803,7 @@ namespace PririTia.Function
                                 // The account is saved before the list is reloaded, and the list
                                 // is reloaded before the name is selected. This keeps the new name
                                 // present in the dropdown's data source.
-                                GoogleAccountStore.AeJKyk(refname, res);
+                                GoogleAccountStore.SaveTokens(refname, res);
                                 ReloadAccounts();
                                 GsAccount = refname;
                                 await LoadDriveFiles(refname, token.AebQxk);
@@ -823,7 +823,7 @@ namespace PririTia.Function
                             string refname = GsAccount;
                             // Refresh passes the existing name. RunLogin then keeps that name and
                             // skips the confirmation wait.
-                            string cellref = raldaDex.AeX7v1b1b(GoogleAccountStore.Ae2qXBJ(refname + raldaDex.g[22]));
+                            string cellref = raldaDex.AeX7v1b1b(GoogleAccountStore.GetValue(refname + raldaDex.g[22]));
                             Dictionary<string, string> res = await AddAccount(refname, cellref, token.AebQxk);
                             if (res.ContainsKey(raldaDex.g[47]))
                             {
@@ -835,7 +835,7 @@ namespace PririTia.Function
                             }
                             else
                             {
-                                GoogleAccountStore.AeJKyk(refname, res);
+                                GoogleAccountStore.SaveTokens(refname, res);
                                 ReloadAccounts();
                             }
                         }
@@ -1292,7 +1292,7 @@ namespace PririTia.Function
         private string ReloadAccounts()
         {
             GoogleSheetsAccounts.Clear();
-            List<string> accounts = GoogleAccountStore.AeJKYX();
+            List<string> accounts = GoogleAccountStore.GetAccountNames();
             foreach (string account in accounts)
                 GoogleSheetsAccounts.Add(account);
 
@@ -1433,7 +1433,7 @@ namespace PririTia.Function
                     if (value.StartsWith('*'))
                     {
                         accountValue = "* Default Account";
-                        accountRef = GoogleAccountStore.Aeqxbq();
+                        accountRef = GoogleAccountStore.GetDefaultAccount();
                         gsAccount = accountRef;
                     }
                     else

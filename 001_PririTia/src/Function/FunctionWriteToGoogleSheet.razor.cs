@@ -804,7 +804,7 @@ namespace PririTia.Function
                         {
                             // The saved account list is reloaded after storing, then the new
                             // account is selected and its files are loaded.
-                            GoogleAccountStore.AeJKyk(account, d);
+                            GoogleAccountStore.SaveTokens(account, d);
                             LoadAccounts();
                             Account = account;
                             await LoadDriveFiles(account, linked.AebQxk);
@@ -827,7 +827,7 @@ namespace PririTia.Function
 
                         // The login hint for a refresh is looked up from data stored for this
                         // account, so the browser can preselect it.
-                        string hint = raldaDex.AeX7v1b1b(GoogleAccountStore.Ae2qXBJ(account + raldaDex.g[22]));
+                        string hint = raldaDex.AeX7v1b1b(GoogleAccountStore.GetValue(account + raldaDex.g[22]));
 
                         Dictionary<string, string> d = await LoginAccount(account, hint, linked.AebQxk);
 
@@ -841,7 +841,7 @@ namespace PririTia.Function
                         }
                         else
                         {
-                            GoogleAccountStore.AeJKyk(account, d);
+                            GoogleAccountStore.SaveTokens(account, d);
                             LoadAccounts();
                         }
                     }
@@ -1314,7 +1314,7 @@ namespace PririTia.Function
         private string LoadAccounts()
         {
             Accounts.Clear();
-            List<string> accounts = GoogleAccountStore.AeJKYX();
+            List<string> accounts = GoogleAccountStore.GetAccountNames();
             foreach (string item in accounts)
             {
                 Accounts.Add(item);
@@ -1447,7 +1447,7 @@ namespace PririTia.Function
                         // The backing field is set directly, so the text box is not notified
                         // through PropertyChanged.
                         accountValue = "* Default Account";
-                        accountKey = GoogleAccountStore.Aeqxbq();
+                        accountKey = GoogleAccountStore.GetDefaultAccount();
                         selectedAccount = accountKey;
                     }
                     else

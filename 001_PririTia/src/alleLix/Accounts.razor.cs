@@ -194,7 +194,7 @@ namespace PririTia.alleLix
                                 Status = raldaDex.g[4852];
                             else
                             {
-                                SearchConsoleAccounts.AeJKyk(accountName, result);
+                                SearchConsoleAccounts.SaveTokens(accountName, result);
                                 RefreshAccounts();
                             }
                         }
@@ -209,7 +209,7 @@ namespace PririTia.alleLix
                                 return;
                             }
                             string? accountName = SelectedAccount;
-                            string? loginHint = raldaDex.AeX7v1b1b(SearchConsoleAccounts.Ae2qXBJ(accountName + raldaDex.g[22]));
+                            string? loginHint = raldaDex.AeX7v1b1b(SearchConsoleAccounts.GetValue(accountName + raldaDex.g[22]));
                             Dictionary<string, string> result = await LoginAsync(accountName, loginHint, cts.AebQxk);
                             if (result.ContainsKey(raldaDex.g[47]))
                                 Status = result[raldaDex.g[47]];
@@ -217,7 +217,7 @@ namespace PririTia.alleLix
                                 Status = raldaDex.g[4852];
                             else
                             {
-                                SearchConsoleAccounts.AeJKyk(accountName, result);
+                                SearchConsoleAccounts.SaveTokens(accountName, result);
                                 RefreshAccounts();
                             }
                         }
@@ -298,7 +298,7 @@ namespace PririTia.alleLix
         /// </summary>
         private string? RefreshAccounts() {
             AccountList.Clear();
-            List<string> all = SearchConsoleAccounts.AeJKYX();
+            List<string> all = SearchConsoleAccounts.GetAccountNames();
             foreach (string one in all) {
                 AccountList.Add(one);
             }

@@ -476,11 +476,11 @@ namespace PririTia.alleLix
                 _qsGoogleAnalyticsToken = await AeX8y3b7j.GetReferenceValueAsync(_qsGoogleAnalyticsToken, cts);
             }
             // An empty value or one starting with "*" is replaced by
-            // aeConfigurationWizard.Aeqxbq(). This also covers a null result from GetReferenceValueAsync, which
+            // aeConfigurationWizard.GetDefaultAccount(). This also covers a null result from GetReferenceValueAsync, which
             // is not coalesced on this path.
             if (string.IsNullOrEmpty(_qsGoogleAnalyticsToken) || _qsGoogleAnalyticsToken.StartsWith("*"))
             {
-                _qsGoogleAnalyticsToken = aeConfigurationWizard.Aeqxbq();
+                _qsGoogleAnalyticsToken = aeConfigurationWizard.GetDefaultAccount();
             }
 
             string _qsGoogleAnalyticsAccountName = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsAccountName");
@@ -548,10 +548,10 @@ namespace PririTia.alleLix
                     _qsEvergageToken = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsToken");
                 }
                 // Both the resolved and the unresolved paths fall back to
-                // aeConfigurationWizard.Aeqxbq() when the token is empty or begins with "*".
+                // aeConfigurationWizard.GetDefaultAccount() when the token is empty or begins with "*".
                 if (string.IsNullOrEmpty(_qsEvergageToken) || _qsEvergageToken.StartsWith("*"))
                 {
-                    _qsEvergageToken = aeConfigurationWizard.Aeqxbq();
+                    _qsEvergageToken = aeConfigurationWizard.GetDefaultAccount();
                 }
             }
 
@@ -573,12 +573,12 @@ namespace PririTia.alleLix
             /* User List */
             if (_qsEvergageQueryType == "UserList")
             {
-                List<string> columnNames = aeConfigurationWizard.AeJKYX();
+                List<string> columnNames = aeConfigurationWizard.GetAccountNames();
                 returnObject.addColumn(columnNames, "projectID");
             }
             else if (_qsEvergageQueryType == "AllProjects")
             {
-                List<string> projectIdList = aeConfigurationWizard.AeJKYX();
+                List<string> projectIdList = aeConfigurationWizard.GetAccountNames();
                 foreach (string projectId in projectIdList)
                 {
                     DataFrame responseDataFrame = new DataFrame();

@@ -29,7 +29,7 @@ namespace PririTia.alleLix
                 account = await AeX8y3b7j.GetReferenceValueAsync(account, cts);
             }
             // An empty value, or one starting with '*', falls back to the default from SearchConsoleAccounts.
-            if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = SearchConsoleAccounts.Aeqxbq();
+            if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = SearchConsoleAccounts.GetDefaultAccount();
 
             StringBuilder b = new StringBuilder();
             b.Append(Ae5jqxB).Append(g[4236]);

@@ -56,7 +56,7 @@ namespace PririTia.alleLix
             else if (AeVY0kJ == raldaDex.AeO5q)
             {
                 string account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
-                if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = SearchConsoleAccounts.Aeqxbq(); }
+                if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = SearchConsoleAccounts.GetDefaultAccount(); }
                 result = (await Ae9jVwk(account, AeX8y3b7j.GetSetting(raldaDex.g[2230]), AeX8y3b7j.GetSettingList(raldaDex.g[902]), AeX8y3b7j.GetSetting(raldaDex.g[4233]), cts)).objects();
             }
             else if (AeVY0kJ == raldaDex.AeO6q)
@@ -91,7 +91,7 @@ namespace PririTia.alleLix
         private async Task<DataFrame> AeQ3kYw(string queryType, System.Text.StringBuilder url, string account, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
-            string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
+            string token = await SearchConsoleAccounts.GetTokenAsync(account, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(token)) return raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
             await WaitForRateLimit().ConfigureAwait(false);
             string response = await raldaDex.Ae8kBjz("GET", url.ToString(), token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);

@@ -202,7 +202,7 @@ namespace PririTia.alleLix
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var accounts = SearchConsoleAccounts.AeJKYX();
+            var accounts = SearchConsoleAccounts.GetAccountNames();
             foreach (var account in accounts)
                 Ae4jG9jB.Add(account);
             if (accounts.Count > 0)
@@ -236,7 +236,7 @@ namespace PririTia.alleLix
                 {
                     AeVQJ = null;
                     if (value.StartsWith('*'))
-                        Ae5k6wX0q = SearchConsoleAccounts.Aeqxbq();
+                        Ae5k6wX0q = SearchConsoleAccounts.GetDefaultAccount();
                     else
                         Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))

@@ -97,7 +97,7 @@ namespace PririTia.alleLix
                             Ae1j1bbW = g[4852];  // Folder name not available
                         else
                         {
-                            SearchConsoleAccounts.AeJKyk(Ae5k6wX0q, result);  // Replay saved http
+                            SearchConsoleAccounts.SaveTokens(Ae5k6wX0q, result);  // Replay saved http
 
                             // Append extended info to report
                             AeJZvz();
@@ -117,8 +117,8 @@ namespace PririTia.alleLix
                         {
                             string reportFolder = AeQV7vv;
                             // The report path is built from the folder plus g[22] and passed
-                            // through Ae2qXBJ and AeX7v1b1b before the call that appends to it.
-                            string reportPath = AeX7v1b1b(SearchConsoleAccounts.Ae2qXBJ($"{reportFolder}{g[22]}"));
+                            // through GetValue and AeX7v1b1b before the call that appends to it.
+                            string reportPath = AeX7v1b1b(SearchConsoleAccounts.GetValue($"{reportFolder}{g[22]}"));
                             Dictionary<string, string> result = await Aeqk4q0w(reportFolder, reportPath, cancellationSource.AebQxk);
                             if (result.ContainsKey(g[47]))  // error
                                 Ae1j1bbW = result[g[47]];
@@ -126,7 +126,7 @@ namespace PririTia.alleLix
                                 Ae1j1bbW = g[4852];  // Folder name not available
                             else
                             {
-                                SearchConsoleAccounts.AeJKyk(reportFolder, result);  // Replay saved http
+                                SearchConsoleAccounts.SaveTokens(reportFolder, result);  // Replay saved http
 
                                 // Append extended info to report
                                 AeJZvz();

@@ -15,17 +15,17 @@ namespace PririTia.alleLix
 
         internal static bool Ae4qQW6z { get => UrlEncodeFlag; set => UrlEncodeFlag = value; }
 
-        internal static List<string> AeJKYX() => GetKnownUsers();
+        internal static List<string> GetAccountNames() => GetKnownUsers();
 
-        internal static string Ae2qXBJ(string key) => GetStoredValue(key);
+        internal static string GetValue(string key) => GetStoredValue(key);
 
-        internal static Task<string> AeYqk(string account, bool forceRefresh, CancellationTokenSource cts) => GetAccessToken(account, forceRefresh, cts);
+        internal static Task<string> GetTokenAsync(string account, bool forceRefresh, CancellationTokenSource cts) => GetAccessToken(account, forceRefresh, cts);
 
-        internal static string AeJKyk(string account, Dictionary<string, string> tokens) => UpdateUserTokens(account, tokens);
+        internal static string SaveTokens(string account, Dictionary<string, string> tokens) => UpdateUserTokens(account, tokens);
 
         internal static bool AeJzwG(string account) => RemoveUser(account);
 
-        internal static string Aeqxbq() => GetActiveUser();
+        internal static string GetDefaultAccount() => GetActiveUser();
 
         internal static bool Ae3q5xbv(string account) => SetActiveUser(account);
 

@@ -174,7 +174,7 @@ public partial class SiteAdmin : ComponentBase
             {
                 selectedAccount = null;
                 accountValue = "* Default Account";
-                loginAccount = SearchConsoleAccounts.Aeqxbq();
+                loginAccount = SearchConsoleAccounts.GetDefaultAccount();
             }
             else if (IsParameterTrue(raldaDex.g[581]))
             {
@@ -362,7 +362,7 @@ public partial class SiteAdmin : ComponentBase
                         }
                         else
                         {
-                            SearchConsoleAccounts.AeJKyk(loginAccount, results);
+                            SearchConsoleAccounts.SaveTokens(loginAccount, results);
                             LoadAccounts();
                             SelectedAccount = loginAccount;
                             await LoadSitesAsync(linkedCancellationSource.AebQxk);
@@ -378,7 +378,7 @@ public partial class SiteAdmin : ComponentBase
                             return;
                         }
                         string account = SelectedAccount;
-                        string reference = raldaDex.AeX7v1b1b(SearchConsoleAccounts.Ae2qXBJ(account + raldaDex.g[22]));
+                        string reference = raldaDex.AeX7v1b1b(SearchConsoleAccounts.GetValue(account + raldaDex.g[22]));
                         Dictionary<string, string> results = await LoginAsync(account, reference, linkedCancellationSource.AebQxk);
                         if (results.ContainsKey(raldaDex.g[47]))
                         {
@@ -390,7 +390,7 @@ public partial class SiteAdmin : ComponentBase
                         }
                         else
                         {
-                            SearchConsoleAccounts.AeJKyk(account, results);
+                            SearchConsoleAccounts.SaveTokens(account, results);
                             LoadAccounts();
                             SelectedAccount = account;
                             loginAccount = account.StartsWith('*') ? account.Substring(1) : account;
@@ -470,7 +470,7 @@ public partial class SiteAdmin : ComponentBase
     {
         if (cts.IsCancellationRequested) return;
         if (string.IsNullOrEmpty(loginAccount)) return;
-        raldaDex.AeX7v1b1b(SearchConsoleAccounts.Ae2qXBJ(loginAccount + raldaDex.g[4219]));
+        raldaDex.AeX7v1b1b(SearchConsoleAccounts.GetValue(loginAccount + raldaDex.g[4219]));
         // The list is emptied before the fetch, so it stays empty if the fetch throws.
         SiteList.Clear();
 
@@ -544,7 +544,7 @@ public partial class SiteAdmin : ComponentBase
     private string LoadAccounts()
     {
         AccountList.Clear();
-        List<string> j = SearchConsoleAccounts.AeJKYX();
+        List<string> j = SearchConsoleAccounts.GetAccountNames();
         foreach (string k in j)
         {
             AccountList.Add(k);
@@ -690,7 +690,7 @@ public partial class SiteAdmin : ComponentBase
                 if (value.StartsWith('*'))
                 {
                     accountValue = "* Default Account";
-                    loginAccount = SearchConsoleAccounts.Aeqxbq();
+                    loginAccount = SearchConsoleAccounts.GetDefaultAccount();
                 }
                 else
                 {

@@ -68,7 +68,7 @@ namespace PririTia.alleLix {
                             if (!cts.IsCancellationRequested) {
                                 DataFrame partialResult = new DataFrame();
                                 try {
-                                    string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
+                                    string token = await SearchConsoleAccounts.GetTokenAsync(account, false, cts).ConfigureAwait(false);
                                     if (string.IsNullOrEmpty(token)) {
                                         partialResult = raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
                                     }
@@ -83,7 +83,7 @@ namespace PririTia.alleLix {
                                             // with a fresh token, paced again and tagged with a
                                             // different label plus the slot index.
                                             if (string.IsNullOrEmpty(response) || response.StartsWith(raldaDex.g[4760])) {
-                                                token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
+                                                token = await SearchConsoleAccounts.GetTokenAsync(account, false, cts).ConfigureAwait(false);
                                                 await Aeq0vZG().ConfigureAwait(false);
                                                 response = await raldaDex.Ae8kBjz(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4765] + index.ToString(), cts).ConfigureAwait(false);
                                             }

@@ -335,7 +335,7 @@ namespace PririTia.belveVia {
                         Status = raldaDex.g[4852];
                     }
                     else {
-                        AnalyticsAccounts.AeJKyk(account, result);
+                        AnalyticsAccounts.SaveTokens(account, result);
                         LoadSavedAccounts();
                     }
                     // Cleared so the name is not carried into the catch or finally path.
@@ -350,7 +350,7 @@ namespace PririTia.belveVia {
                         return;
                     }
                     account = SelectedAccount;
-                    var loginHint = raldaDex.AeX7v1b1b(AnalyticsAccounts.Ae2qXBJ(account + raldaDex.g[22]));
+                    var loginHint = raldaDex.AeX7v1b1b(AnalyticsAccounts.GetValue(account + raldaDex.g[22]));
                     var result = await LoginAsync(account, loginHint, source.AebQxk);
                     if (result.ContainsKey(raldaDex.g[47])) {
                         Status = result[raldaDex.g[47]];
@@ -359,7 +359,7 @@ namespace PririTia.belveVia {
                         Status = raldaDex.g[4852];
                     }
                     else {
-                        AnalyticsAccounts.AeJKyk(account, result);
+                        AnalyticsAccounts.SaveTokens(account, result);
                         LoadSavedAccounts();
                     }
                     account = null;
@@ -410,7 +410,7 @@ namespace PririTia.belveVia {
         /// </summary>
         private string LoadSavedAccounts() {
             savedAccounts.Clear();
-            var accountNames = AnalyticsAccounts.AeJKYX();
+            var accountNames = AnalyticsAccounts.GetAccountNames();
             foreach (var accountName in accountNames) {
                 savedAccounts.Add(accountName);
             }

@@ -13,19 +13,19 @@ namespace PririTia.belveVia
     {
         internal static bool Ae4qQW6z { get => UrlEncodeOption; set => UrlEncodeOption = value; }
 
-        internal static List<string> AeJKYX() => GetConnections();
+        internal static List<string> GetAccountNames() => GetConnections();
 
         internal static bool Ae8q6z4b4j(string connectionName) => HasAccessToken(connectionName);
 
-        internal static string Ae2qXBJ(string key) => GetParameter(key);
+        internal static string GetValue(string key) => GetParameter(key);
 
-        internal static Task<string> AeYqk(string connectionName, bool forceRefresh, CancellationTokenSource cts) => GetAccessTokenAsync(connectionName, forceRefresh, cts);
+        internal static Task<string> GetTokenAsync(string connectionName, bool forceRefresh, CancellationTokenSource cts) => GetAccessTokenAsync(connectionName, forceRefresh, cts);
 
-        internal static string AeJKyk(string connectionName, Dictionary<string, string> parameters) => AddConnection(connectionName, parameters);
+        internal static string SaveTokens(string connectionName, Dictionary<string, string> parameters) => AddConnection(connectionName, parameters);
 
         internal static bool AeJzwG(string connectionName) => DeleteConnection(connectionName);
 
-        internal static string Aeqxbq() => GetDefaultConnection();
+        internal static string GetDefaultAccount() => GetDefaultConnection();
 
         internal static bool Ae3q5xbv(string connectionName) => SetDefaultConnection(connectionName);
 

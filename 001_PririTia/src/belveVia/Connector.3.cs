@@ -46,8 +46,8 @@ namespace PririTia.belveVia
          {
             accessToken = AeX8y3b7j.GetSetting(raldaDex.g[580]);
          }
-         // An empty token, or one starting with '*', is replaced by the value from AnalyticsAccounts.Aeqxbq.
-         if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AnalyticsAccounts.Aeqxbq();
+         // An empty token, or one starting with '*', is replaced by the value from AnalyticsAccounts.GetDefaultAccount.
+         if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AnalyticsAccounts.GetDefaultAccount();
          // The token is checked after any formula is evaluated and after the fallback for an empty
          // token or one starting with '*'. The error message includes the rejected token text.
          if (!AnalyticsAccounts.Ae8q6z4b4j(accessToken)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + accessToken);

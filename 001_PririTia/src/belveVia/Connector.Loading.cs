@@ -431,7 +431,7 @@ namespace PririTia.belveVia
 					url = url + aeCore.g[3931] + AeX8y3b7j.Aej2vqX;
 				}
 
-				string token = await AnalyticsAccounts.AeYqk(connectionName, false, cts);
+				string token = await AnalyticsAccounts.GetTokenAsync(connectionName, false, cts);
 				if (string.IsNullOrEmpty(token))
 				{
 					return aeCore.g[3782] + aeCore.AeKYKV + connectionName;
@@ -573,7 +573,7 @@ namespace PririTia.belveVia
 
 				url = url + viewId + aeCore.g[3940] + startDate + aeCore.g[3941] + endDate + aeCore.g[3942];
 
-				string token = await AnalyticsAccounts.AeYqk(connectionName, false, cts);
+				string token = await AnalyticsAccounts.GetTokenAsync(connectionName, false, cts);
 				if (string.IsNullOrEmpty(token))
 				{
 					return aeCore.g[3782] + aeCore.AeKYKV + connectionName;
@@ -656,7 +656,7 @@ namespace PririTia.belveVia
 			AeQX3gG = null;
 
 			string url = Ae0qj8kY + aeCore.g[3938] + propertyId + aeCore.g[3951];
-			string token = await AnalyticsAccounts.AeYqk(connectionName, false, cts);
+			string token = await AnalyticsAccounts.GetTokenAsync(connectionName, false, cts);
 			if (string.IsNullOrEmpty(token))
 			{
 				return aeCore.g[3782] + aeCore.AeKYKV + connectionName;

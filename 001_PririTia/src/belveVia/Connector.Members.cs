@@ -144,7 +144,7 @@ namespace PririTia.belveVia
             string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
             if (string.IsNullOrEmpty(profile) || profile.StartsWith('*'))
             {
-                profile = AnalyticsAccounts.Aeqxbq();
+                profile = AnalyticsAccounts.GetDefaultAccount();
             }
             AnalyticsAccounts.Ae3q5xbv(profile);
             if (!raldaDex.Ae8xbQZ)

@@ -444,7 +444,7 @@ namespace PririTia.belveVia
             {
                 string url = Ae0qj8kY + raldaDex.g[3938] + propertyId + raldaDex.g[4009];
 
-                string accessToken = await AnalyticsAccounts.AeYqk(accountId, false, cts).ConfigureAwait(false);
+                string accessToken = await AnalyticsAccounts.GetTokenAsync(accountId, false, cts).ConfigureAwait(false);
 
 
                 // A missing token returns a readable message naming the account and does not call
@@ -555,7 +555,7 @@ namespace PririTia.belveVia
 
                 // A token is fetched again for each page, so a long paged fetch does not depend on
                 // one token for its whole run.
-                string accessToken = await AnalyticsAccounts.AeYqk(accountId, false, cts).ConfigureAwait(false);
+                string accessToken = await AnalyticsAccounts.GetTokenAsync(accountId, false, cts).ConfigureAwait(false);
 
                 if ((String.IsNullOrEmpty(accessToken)) || (cts.IsCancellationRequested)) { return false; }
 

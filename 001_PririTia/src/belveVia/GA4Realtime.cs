@@ -81,7 +81,7 @@ namespace PririTia.belveVia
                                 }
                                 else
                                 {
-                                    AnalyticsAccounts.AeJKyk(Ae5k6wX0q, settings);
+                                    AnalyticsAccounts.SaveTokens(Ae5k6wX0q, settings);
 
                                     AeJZvz();
 
@@ -107,7 +107,7 @@ namespace PririTia.belveVia
 
                                 // The saved query is looked up again under its last name, and a
                                 // key derived from the name plus a fixed suffix is passed along.
-                                string Ae4vpYHaM = raldaDex.AeX7v1b1b(AnalyticsAccounts.Ae2qXBJ(Ae5k6wX0q + raldaDex.g[22]));
+                                string Ae4vpYHaM = raldaDex.AeX7v1b1b(AnalyticsAccounts.GetValue(Ae5k6wX0q + raldaDex.g[22]));
 
                                 System.Collections.Generic.Dictionary<string, string> settings = await Aeqk4q0w(Ae5k6wX0q, Ae4vpYHaM, tca.AebQxk);
                                 if (settings.ContainsKey(raldaDex.g[47]))
@@ -122,7 +122,7 @@ namespace PririTia.belveVia
                                     }
                                     else
                                     {
-                                        AnalyticsAccounts.AeJKyk(Ae5k6wX0q, settings);
+                                        AnalyticsAccounts.SaveTokens(Ae5k6wX0q, settings);
 
                                         AeJZvz();
 

@@ -57,7 +57,7 @@ namespace PririTia.belveVia
                             }
                             else
                             {
-                                AnalyticsAccounts.AeJKyk(Ae5k6wX0q, x);
+                                AnalyticsAccounts.SaveTokens(Ae5k6wX0q, x);
                                 AeJZvz();
                                 AeQV7vv = Ae5k6wX0q;
                                 await AegQw(ctx.AebQxk);
@@ -80,7 +80,7 @@ namespace PririTia.belveVia
                         Ae5k6wX0q = AeQV7vv;
                         // Ar is derived from the stored value joined with lg[22], and it is passed
                         // together with that value to Aeqk4q0w.
-                        string Ar = raldaDex.AeX7v1b1b(AnalyticsAccounts.Ae2qXBJ(Ae5k6wX0q + raldaDex.g[22]));
+                        string Ar = raldaDex.AeX7v1b1b(AnalyticsAccounts.GetValue(Ae5k6wX0q + raldaDex.g[22]));
                         Dictionary<string, string> x = await Aeqk4q0w(Ae5k6wX0q, Ar, ctx.AebQxk);
                         if (x.ContainsKey(raldaDex.g[47]))
                         {
@@ -94,7 +94,7 @@ namespace PririTia.belveVia
                             }
                             else
                             {
-                                AnalyticsAccounts.AeJKyk(Ae5k6wX0q, x);
+                                AnalyticsAccounts.SaveTokens(Ae5k6wX0q, x);
                                 AeJZvz();
                                 AeQV7vv = Ae5k6wX0q;
                                 await AegQw(ctx.AebQxk);

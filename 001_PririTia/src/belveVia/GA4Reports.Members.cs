@@ -283,7 +283,7 @@ namespace PririTia.belveVia
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var accounts = AnalyticsAccounts.AeJKYX();
+            var accounts = AnalyticsAccounts.GetAccountNames();
             foreach (var account in accounts)
                 Ae4jG9jB.Add(account);
             if (accounts.Count > 0)
@@ -347,7 +347,7 @@ namespace PririTia.belveVia
                 {
                     Aeqxyv = null;
                     if (value.StartsWith('*'))
-                        Ae5k6wX0q = AnalyticsAccounts.Aeqxbq();
+                        Ae5k6wX0q = AnalyticsAccounts.GetDefaultAccount();
                     else
                         Ae5k6wX0q = await Ae6v8vW0z.ResolveInput(value, cts);
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))

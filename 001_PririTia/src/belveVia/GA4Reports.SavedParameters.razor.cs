@@ -43,12 +43,12 @@ namespace PririTia.belveVia
             if (string.IsNullOrEmpty(this.Ae5k6wX0q) != true)
             {
                 // A leading '*' marks the default account. The saved value is replaced by the
-                // result of AnalyticsAccounts.Aeqxbq(), and only the fixed display text is kept.
+                // result of AnalyticsAccounts.GetDefaultAccount(), and only the fixed display text is kept.
                 if (this.Ae5k6wX0q.StartsWith('*') == true)
                 {
                     this.Aeqxyv = null;
                     this.AejGZW = "* Default Account";
-                    this.Ae5k6wX0q = AnalyticsAccounts.Aeqxbq();
+                    this.Ae5k6wX0q = AnalyticsAccounts.GetDefaultAccount();
                     await AegQw(cts);
                 }
                 else if (this.AeJw0q1j(aeCore.g[581]) == true)

@@ -7,7 +7,8 @@ namespace PririTia.brabeBex
     /// <summary>
     /// The Google Ads account store as the connector, its pages and aeCore reach it: the members
     /// of AdWordsAuth under the names of the other account stores (GoogleAccountStore, cyraRa's ConstantContactAccounts),
-    /// each forwarding to AdWordsAuth's own member.
+    /// each forwarding to AdWordsAuth's own member (GetValue, SaveTokens and GetDefaultAccount are
+    /// AdWordsAuth's own, reached through this class as they are).
     /// </summary>
     internal class AdsAccounts : AdWordsAuth
     {
@@ -15,17 +16,11 @@ namespace PririTia.brabeBex
 
         internal static bool Ae4qQW6z { get => UrlEncodeOption; set => UrlEncodeOption = value; }
 
-        internal static List<string> AeJKYX() => GetAccounts();
+        internal static List<string> GetAccountNames() => GetAccounts();
 
-        internal static string Ae2qXBJ(string key) => GetValue(key);
-
-        internal static Task<string> AeYqk(string account, bool forceRefresh, CancellationTokenSource cts) => GetAccessTokenAsync(account, forceRefresh, cts);
-
-        internal static string AeJKyk(string account, Dictionary<string, string> tokens) => SaveTokens(account, tokens);
+        internal static Task<string> GetTokenAsync(string account, bool forceRefresh, CancellationTokenSource cts) => GetAccessTokenAsync(account, forceRefresh, cts);
 
         internal static bool AeJzwG(string account) => RemoveAccount(account);
-
-        internal static string Aeqxbq() => GetDefaultAccount();
 
         internal static bool Ae3q5xbv(string account) => SetDefaultAccount(account);
 

@@ -8,7 +8,7 @@ namespace PririTia.brabeBex
     /// The Google Ads account store under the names the accounts page uses, each forwarding to
     /// AdWordsAuth's own member. ComputeHash is the stored value of a key (the account's login
     /// hint under the account name plus its suffix), as the other accounts pages read it
-    /// (alleLix/Accounts.razor.cs, SearchConsoleAccounts.Ae2qXBJ).
+    /// (alleLix/Accounts.razor.cs, SearchConsoleAccounts.GetValue).
     /// </summary>
     internal class AdsConnector : AdWordsAuth
     {

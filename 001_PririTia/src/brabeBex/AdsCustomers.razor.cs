@@ -301,7 +301,7 @@ namespace PririTia.brabeBex
                 {
                     selectedAccount = null;
                     accountValue = "* Default Account";
-                    accountName = AdsAccounts.Aeqxbq();
+                    accountName = AdsAccounts.GetDefaultAccount();
                 }
                 else if (IsSettingTrue(raldaDex.g[581]))
                 {
@@ -447,7 +447,7 @@ namespace PririTia.brabeBex
                                 Ae1j1bbW = raldaDex.g[4852];
                             else
                             {
-                                AdsAccounts.AeJKyk(accountName, result);
+                                AdsAccounts.SaveTokens(accountName, result);
                                 LoadAccounts();
                                 AeQV7vv = accountName;
                             }
@@ -464,7 +464,7 @@ namespace PririTia.brabeBex
                                 accountName = AeQV7vv;
                             // A sign-in for the selected account. The hint is appended to the
                             // sign-in URL by LoginAsync.
-                            String loginHint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(accountName.TrimStart('*') + raldaDex.g[22]));
+                            String loginHint = raldaDex.AeX7v1b1b(AdsAccounts.GetValue(accountName.TrimStart('*') + raldaDex.g[22]));
                             var result = await LoginAsync(accountName, loginHint, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[47]))
                                 Ae1j1bbW = result[raldaDex.g[47]];
@@ -472,7 +472,7 @@ namespace PririTia.brabeBex
                                 Ae1j1bbW = raldaDex.g[4852];
                             else
                             {
-                                AdsAccounts.AeJKyk(accountName, result);
+                                AdsAccounts.SaveTokens(accountName, result);
                                 LoadAccounts();
                                 AeQV7vv = accountName;
                             }
@@ -545,7 +545,7 @@ namespace PririTia.brabeBex
         private String LoadAccounts()
         {
             Ae4jG9jB.Clear();
-            var accounts = AdsAccounts.AeJKYX();
+            var accounts = AdsAccounts.GetAccountNames();
             foreach (var account in accounts)
                 Ae4jG9jB.Add(account);
             if (accounts.Count > 0)

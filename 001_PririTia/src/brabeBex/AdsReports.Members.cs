@@ -487,7 +487,7 @@ namespace PririTia.brabeBex
                 Ae1j1bbW = raldaDex.g[4852];
             else
             {
-                AdsAccounts.AeJKyk(Ae5k6wX0q, result);
+                AdsAccounts.SaveTokens(Ae5k6wX0q, result);
                 AeJZvz();
                 AeQV7vv = Ae5k6wX0q;
                 Aeqb4z0k = await AeQZj1y(cts);
@@ -536,7 +536,7 @@ namespace PririTia.brabeBex
                                 return;
                             }
                             Ae5k6wX0q = AeQV7vv;
-                            string hint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(Ae5k6wX0q.TrimStart('*') + raldaDex.g[22]));
+                            string hint = raldaDex.AeX7v1b1b(AdsAccounts.GetValue(Ae5k6wX0q.TrimStart('*') + raldaDex.g[22]));
                             Dictionary<string, string> result = await QuerySubmit(Ae5k6wX0q, hint, scope.AebQxk);
                             await OnSignedIn(result, scope.AebQxk);
                         }

@@ -194,7 +194,7 @@ namespace PririTia.brabeBex
                 {
                     Aeqxyv = null;
                     AejGZW = "* Default Account";
-                    Ae5k6wX0q = AdsAccounts.Aeqxbq();
+                    Ae5k6wX0q = AdsAccounts.GetDefaultAccount();
                 }
                 else if (AeJw0q1j(raldaDex.g[581]))
                 {

@@ -90,7 +90,7 @@ namespace PririTia.brabeBex
         private string AeJZvz()
         {
             Ae4jG9jB.Clear();
-            var selection = AdsAccounts.AeJKYX();
+            var selection = AdsAccounts.GetAccountNames();
             foreach (var entry in selection)
             {
                 Ae4jG9jB.Add(entry);
@@ -163,7 +163,7 @@ namespace PririTia.brabeBex
                     if (value.StartsWith('*'))
                     {
                         AejGZW = "* Default Account";
-                        Ae5k6wX0q = AdsAccounts.Aeqxbq();
+                        Ae5k6wX0q = AdsAccounts.GetDefaultAccount();
                     }
                     else
                     {

@@ -145,7 +145,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
-        profile = AdsAccounts.Aeqxbq();
+        profile = AdsAccounts.GetDefaultAccount();
       }
       AdsAccounts.Ae3q5xbv(profile);
       if (!raldaDex.Ae8xbQZ) {
@@ -168,7 +168,7 @@ namespace PririTia.brabeBex {
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
-        profile = AdsAccounts.Aeqxbq();
+        profile = AdsAccounts.GetDefaultAccount();
       }
 
       aeTable table = new aeTable();
@@ -234,7 +234,7 @@ namespace PririTia.brabeBex {
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
-        profile = AdsAccounts.Aeqxbq();
+        profile = AdsAccounts.GetDefaultAccount();
       }
       string customerId = AeX8y3b7j.GetSetting(raldaDex.g[1399]);
       string loginCustomerId = AeX8y3b7j.GetSetting(raldaDex.g[3545]);
@@ -351,7 +351,7 @@ namespace PririTia.brabeBex {
         query.Append(raldaDex.g[3563]).Append(limit);
       }
 
-      string token = await AdsAccounts.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (string.IsNullOrEmpty(token)) {
         return raldaDex.AeJWzb($"{raldaDex.g[3564]}{raldaDex.AeKYKV}{profile}");
       }
@@ -934,7 +934,7 @@ namespace PririTia.brabeBex {
       }
       Dictionary<string, AdsCustomer> customers = new Dictionary<string, AdsCustomer>();
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3627]);
-      string token = await AdsAccounts.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         List<string> resourceNames = new List<string>();
         var headers = new NameValueCollection();
@@ -1084,7 +1084,7 @@ namespace PririTia.brabeBex {
       string result = null;
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3646]);
       try {
-        string token = await AdsAccounts.AeYqk(profile, false, cts);
+        string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
         if (string.IsNullOrEmpty(token)) {
           return $"{raldaDex.g[3564]}{raldaDex.AeKYKV}{profile}";
         }
@@ -1661,7 +1661,7 @@ namespace PririTia.brabeBex {
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3681]);
 
       string query = raldaDex.g[3682] + raldaDex.g[3683] + raldaDex.g[3684];
-      string token = await AdsAccounts.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3685], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1702,7 +1702,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3688]);
       string query = raldaDex.g[3689] + raldaDex.g[3690] + raldaDex.g[3691];
-      string token = await AdsAccounts.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3692], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1742,7 +1742,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3695]);
       string query = raldaDex.g[3696] + raldaDex.g[3697] + raldaDex.g[3698] + raldaDex.g[3699];
-      string token = await AdsAccounts.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3700], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1787,7 +1787,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3704]);
       string query = raldaDex.g[3705] + raldaDex.g[3706] + raldaDex.g[3707];
-      string token = await AdsAccounts.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3708], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1827,7 +1827,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3711]);
       string query = raldaDex.g[3712] + raldaDex.g[3713] + raldaDex.g[3714] + raldaDex.g[3715] + raldaDex.g[3716];
-      string token = await AdsAccounts.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3717], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1875,7 +1875,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3722]);
       string query = raldaDex.g[3723] + raldaDex.g[3724] + raldaDex.g[3725] + raldaDex.g[3726] + raldaDex.g[3727];
-      string token = await AdsAccounts.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3728], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1927,7 +1927,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3733]);
       string query = raldaDex.g[3734] + raldaDex.g[3735] + raldaDex.g[3736] + raldaDex.g[3737];
-      string token = await AdsAccounts.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3738], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1970,7 +1970,7 @@ namespace PririTia.brabeBex {
       if (cts.IsCancellationRequested) { return null; }
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3742]);
       string query = raldaDex.g[3743] + raldaDex.g[3744] + raldaDex.g[3745];
-      string token = await AdsAccounts.AeYqk(profile, false, cts);
+      string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
         string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3746], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {

@@ -434,12 +434,12 @@ namespace PririTia.cyraRa
             List<string> matches = new List<string>();
             if (ApiVersion == raldaDex.g[5563])
             {
-                matches = ConstantContactAccounts.AeJKYX();
+                matches = ConstantContactAccounts.GetAccountNames();
                 foreach (string match in matches) { Accounts.Add(match); }
             }
             else
             {
-                matches = ConstantContactAccounts.AeJKYX();
+                matches = ConstantContactAccounts.GetAccountNames();
                 foreach (string match in matches) { Accounts.Add(match); }
             }
             // Returns the first account without its leading '*', or null when the service lists

@@ -98,7 +98,7 @@ namespace PririTia.cyraRa
             connector = ae;
             InitializeComponent();
             radioButton1.Checked = true;
-            List<String> accounts = ConstantContactAccounts.AeJKYX();
+            List<String> accounts = ConstantContactAccounts.GetAccountNames();
             FillAccounts(accounts);
             if (function != null && function.Count > 0)
             {

@@ -90,7 +90,7 @@ namespace PririTia.cyraRa
             // the summary page.
             radioButton1.Checked = true;
 
-            List<string> accounts = ConstantContactAccounts.AeJKYX();
+            List<string> accounts = ConstantContactAccounts.GetAccountNames();
             FillAccounts(accounts);
 
             if (arguments != null && arguments.Count > 0)

@@ -195,7 +195,7 @@ namespace PririTia.cyraRa
             // An empty account, or one marked with a leading '*', falls back to the default
             // account.
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
-            { account = ConstantContactAccounts.Aeqxbq(); }
+            { account = ConstantContactAccounts.GetDefaultAccount(); }
 
             bool allAccounts = false;
             List<string> accounts = new List<string>();
@@ -203,7 +203,7 @@ namespace PririTia.cyraRa
             // are returned, with any leading '*' removed, and no data is fetched.
             if (account == raldaDex.g[2331])
             {
-                accounts = ConstantContactAccounts.AeJKYX();
+                accounts = ConstantContactAccounts.GetAccountNames();
                 allAccounts = true;
                 if (listOnly)
                 {
@@ -243,7 +243,7 @@ namespace PririTia.cyraRa
                     // before the token lookup and before the name is shown.
                     if (account.StartsWith('*')) { account = account.Substring(1); }
                     DataFrame accountResult = new DataFrame();
-                    string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
+                    string accessToken = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
                     // A missing token gives an error row for that account instead of stopping the
                     // loop. The other accounts are still fetched.
                     if (string.IsNullOrEmpty(accessToken))
@@ -308,9 +308,9 @@ namespace PririTia.cyraRa
                 }
                 else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
 
-                if (account.StartsWith('*')) { account = ConstantContactAccounts.Aeqxbq(); }
+                if (account.StartsWith('*')) { account = ConstantContactAccounts.GetDefaultAccount(); }
 
-                string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
+                string accessToken = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
                 if (string.IsNullOrEmpty(accessToken))
                 { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
 
@@ -607,9 +607,9 @@ namespace PririTia.cyraRa
                 }
                 else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
 
-                if (account.StartsWith('*')) { account = ConstantContactAccounts.Aeqxbq(); }
+                if (account.StartsWith('*')) { account = ConstantContactAccounts.GetDefaultAccount(); }
 
-                string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
+                string accessToken = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
                 if (string.IsNullOrEmpty(accessToken))
                 { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
 

@@ -348,7 +348,7 @@ namespace PririTia.cyraRa
         internal async Task<Dictionary<string, string>> AeQG2ky(string connection, CancellationTokenSource cts)
         {
             Dictionary<string, string> fields = new Dictionary<string, string>();
-            string token = await ConstantContactAccounts.AeYqk(connection, false, cts);
+            string token = await ConstantContactAccounts.GetTokenAsync(connection, false, cts);
             if (string.IsNullOrEmpty(token))
                 return fields;
             DataFrame table = await AeReadPages(token, AejyjG + AeCustomFieldsPath, true, cts);
@@ -380,7 +380,7 @@ namespace PririTia.cyraRa
         {
             string account = await AejwQ1k(raldaDex.g[580], cts);
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
-                account = ConstantContactAccounts.Aeqxbq();
+                account = ConstantContactAccounts.GetDefaultAccount();
             return account;
         }
 
@@ -389,7 +389,7 @@ namespace PririTia.cyraRa
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             return (await AeQ7vB1b(token, cts)).objects();
@@ -400,7 +400,7 @@ namespace PririTia.cyraRa
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             string ids = await AejwQ1k(raldaDex.g[2358], cts);
@@ -412,7 +412,7 @@ namespace PririTia.cyraRa
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             string start = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
@@ -426,7 +426,7 @@ namespace PririTia.cyraRa
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             List<string> ids = AeX8y3b7j.GetSettingList(raldaDex.g[2498]);

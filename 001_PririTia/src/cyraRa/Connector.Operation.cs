@@ -44,12 +44,12 @@ namespace PririTia.cyraRa
 				{
 					connection = AeX8y3b7j.GetSetting(aeCore.g[580]);
 				}
-				// A connection starting with '*' is swapped for the one ConstantContactAccounts.Aeqxbq returns.
+				// A connection starting with '*' is swapped for the one ConstantContactAccounts.GetDefaultAccount returns.
 				if (connection.StartsWith('*'))
 				{
-					connection = ConstantContactAccounts.Aeqxbq();
+					connection = ConstantContactAccounts.GetDefaultAccount();
 				}
-				string accessToken = await ConstantContactAccounts.AeYqk(connection, false, cts);
+				string accessToken = await ConstantContactAccounts.GetTokenAsync(connection, false, cts);
 				// Without a token no request is attempted, and the error names the connection that
 				// failed.
 				if (string.IsNullOrEmpty(accessToken))

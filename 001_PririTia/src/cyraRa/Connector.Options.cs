@@ -57,11 +57,11 @@ namespace PririTia.cyraRa
                 // token lookup.
                 if (connection.StartsWith('*'))
                 {// it's a connection name
-                    connection = ConstantContactAccounts.Aeqxbq();
+                    connection = ConstantContactAccounts.GetDefaultAccount();
                 }
 
                 string token;
-                token = await ConstantContactAccounts.AeYqk(connection, false, cts);
+                token = await ConstantContactAccounts.GetTokenAsync(connection, false, cts);
                 // An empty token ends the call with an error that names the connection.
                 if (string.IsNullOrEmpty(token))
                 {
@@ -120,10 +120,10 @@ namespace PririTia.cyraRa
                 }
                 if (connection.StartsWith('*'))
                 {// it's a connection name
-                    connection = ConstantContactAccounts.Aeqxbq();
+                    connection = ConstantContactAccounts.GetDefaultAccount();
                 }
 
-                string token = await ConstantContactAccounts.AeYqk(connection, false, cts);
+                string token = await ConstantContactAccounts.GetTokenAsync(connection, false, cts);
                 if (string.IsNullOrEmpty(token))
                 {
                     return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + connection);

@@ -27,8 +27,8 @@ namespace PririTia.cyraRa
                         credentialsPath = await AeX8y3b7j.Ae7jb3gq.AewgK(credentialsPath, cts);
                 }
                 else credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
-                if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.Aeqxbq();
-                string credentials = await ConstantContactAccounts.AeYqk(credentialsPath, false, cts);
+                if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.GetDefaultAccount();
+                string credentials = await ConstantContactAccounts.GetTokenAsync(credentialsPath, false, cts);
                 // Without credentials there is nothing to sign requests with, so the call stops
                 // here and returns an error that names the path it tried.
                 if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + credentialsPath);
@@ -281,8 +281,8 @@ namespace PririTia.cyraRa
                         credentialsPath = await AeX8y3b7j.Ae7jb3gq.AewgK(credentialsPath, cts);
                 }
                 else credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
-                if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.Aeqxbq();
-                string credentials = await ConstantContactAccounts.AeYqk(credentialsPath, false, cts);
+                if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.GetDefaultAccount();
+                string credentials = await ConstantContactAccounts.GetTokenAsync(credentialsPath, false, cts);
                 if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + credentialsPath);
 
                 // host-provided access token

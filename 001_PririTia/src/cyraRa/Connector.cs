@@ -26,8 +26,8 @@ namespace PririTia.cyraRa
 				}
 			}
 			else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
-			if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.Aeqxbq();
-			string authToken = await ConstantContactAccounts.AeYqk(apiKey, false, cts);
+			if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.GetDefaultAccount();
+			string authToken = await ConstantContactAccounts.GetTokenAsync(apiKey, false, cts);
 			// Without a token no request is made; the error names the key that failed.
 			if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + apiKey);
 
@@ -254,8 +254,8 @@ namespace PririTia.cyraRa
 					}
 				}
 				else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
-				if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.Aeqxbq();
-				string authToken = await ConstantContactAccounts.AeYqk(apiKey, false, cts);
+				if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.GetDefaultAccount();
+				string authToken = await ConstantContactAccounts.GetTokenAsync(apiKey, false, cts);
 				if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + apiKey);
 
 				// Should we do replacements?

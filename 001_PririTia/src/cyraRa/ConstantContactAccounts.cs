@@ -36,7 +36,7 @@ namespace PririTia.cyraRa {
         }
 
         // Return all identity keys (except token suffix entries)
-        internal static List<string> AeJKYX() {
+        internal static List<string> GetAccountNames() {
             // cacheName is null until the first initialisation, so every entry point runs it
             // lazily before touching the cache.
             if (cacheName == null) {
@@ -128,7 +128,7 @@ namespace PririTia.cyraRa {
         }
 
         // Get specified access token entity value, updating periodically and if specified
-        internal static async Task<string> AeYqk(string identity, bool forceRefresh, CancellationTokenSource cts) {
+        internal static async Task<string> GetTokenAsync(string identity, bool forceRefresh, CancellationTokenSource cts) {
             if (cts.IsCancellationRequested) {
                 return null;
             }
@@ -222,7 +222,7 @@ namespace PririTia.cyraRa {
         }
 
         // Get value of internal string
-        internal static string Ae2qXBJ(string key) {
+        internal static string GetValue(string key) {
             if (cacheName == null) {
                 AeB7jkk();
             }
@@ -253,7 +253,7 @@ namespace PririTia.cyraRa {
 
         // Process authorization code flow results, save tokens and expiration
         // Return active access token (null if not successful)
-        internal static string AeJKyk(string identity, Dictionary<string, string> tokens) {
+        internal static string SaveTokens(string identity, Dictionary<string, string> tokens) {
             if (cacheName == null) {
                 AeB7jkk();
             }
@@ -348,7 +348,7 @@ namespace PririTia.cyraRa {
         }
 
         // Get default client identity (from last authorization)
-        internal static string Aeqxbq() {
+        internal static string GetDefaultAccount() {
             if (cacheName == null) {
                 AeB7jkk();
             }
@@ -361,7 +361,7 @@ namespace PririTia.cyraRa {
             }
             // No marked identity, sort values and return 1st...
             // ...and mark it as default...
-            List<string> identities = AeJKYX();
+            List<string> identities = GetAccountNames();
             if (identities.Count > 0) {
                 Ae3q5xbv(identities[0]);
                 return identities[0];

@@ -206,7 +206,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4852];
           else
           {
-            ConstantContactAccounts.AeJKyk(accountName, result);
+            ConstantContactAccounts.SaveTokens(accountName, result);
             LoadAccounts();
             SelectedAccount = accountName;
           }
@@ -222,7 +222,7 @@ public partial class AccountsV3: ComponentBase
             return;
           }
           string accountName = SelectedAccount;
-          raldaDex.AeX7v1b1b(ConstantContactAccounts.Ae2qXBJ(accountName + raldaDex.g[22]));
+          raldaDex.AeX7v1b1b(ConstantContactAccounts.GetValue(accountName + raldaDex.g[22]));
           var result = await LoginAsync(accountName, session.AebQxk);
           if (result.ContainsKey(raldaDex.g[47]))
             StatusMessage = result[raldaDex.g[47]];
@@ -230,7 +230,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4852];
           else
           {
-            ConstantContactAccounts.AeJKyk(accountName, result);
+            ConstantContactAccounts.SaveTokens(accountName, result);
             LoadAccounts();
           }
         }
@@ -322,7 +322,7 @@ public partial class AccountsV3: ComponentBase
   string LoadAccounts()
   {
     SavedAccounts.Clear();
-    List<string> next = ConstantContactAccounts.AeJKYX();
+    List<string> next = ConstantContactAccounts.GetAccountNames();
 
     foreach (var item in next)
     {

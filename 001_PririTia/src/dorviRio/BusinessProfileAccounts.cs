@@ -34,7 +34,7 @@ namespace PririTia.dorviRio
 
         internal static Task<string> AegWV(Dictionary<string, string> tokens, CancellationTokenSource cts) => store.GetUserEmailAsync(tokens, cts);
 
-        /// <summary>The account's access token, refreshed when needed (as the sibling stores' AeYqk).</summary>
-        internal static Task<string> AeYqk(string account, bool forceRefresh, CancellationTokenSource cts) => store.GetAccessTokenAsync(account, forceRefresh, cts);
+        /// <summary>The account's access token, refreshed when needed (as the sibling stores' GetTokenAsync).</summary>
+        internal static Task<string> GetTokenAsync(string account, bool forceRefresh, CancellationTokenSource cts) => store.GetAccessTokenAsync(account, forceRefresh, cts);
     }
 }

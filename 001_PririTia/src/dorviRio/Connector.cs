@@ -89,7 +89,7 @@ namespace PririTia.dorviRio
         {
             List<string> entries = new List<string>();
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account)) { return entries; }
-            string token = await BusinessProfileAccounts.AeYqk(account, false, cts);
+            string token = await BusinessProfileAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return entries; }
             await AeReadListAsync(AccountsAddress + AccountsPath, token, "accounts", "accountName", entries, cts);
             return entries;
@@ -103,7 +103,7 @@ namespace PririTia.dorviRio
         {
             List<string> entries = new List<string>();
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account) || string.IsNullOrEmpty(businessAccountId)) { return entries; }
-            string token = await BusinessProfileAccounts.AeYqk(account, false, cts);
+            string token = await BusinessProfileAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return entries; }
             await AeReadListAsync(LocationsAddress + LocationsPath + Uri.EscapeDataString(businessAccountId) + LocationsQuery, token, "locations", "title", entries, cts);
             return entries;
@@ -185,7 +185,7 @@ namespace PririTia.dorviRio
             AeAppendDate(url, "startDate", start);
             AeAppendDate(url, "endDate", end);
 
-            string token = await BusinessProfileAccounts.AeYqk(account, false, cts);
+            string token = await BusinessProfileAccounts.GetTokenAsync(account, false, cts);
             await aeCore.WaitForRateLimit();
             string response = await aeCore.Ae8kBjz("GET", url.ToString().TrimEnd('&', '?'), token, null, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested) { return null; }
