@@ -148,7 +148,7 @@ namespace PririTia.Tests
 
             Assert.Empty(await MsAds.Connector.Ae6k5zx(null, new CancellationTokenSource()));
             Assert.Empty(await MsAds.Connector.AexXZ("nobody", "1", new CancellationTokenSource()));
-            Assert.Empty(await Bing.Connector.AeV1wGg.Aej4x4wj("nobody", new CancellationTokenSource()));
+            Assert.Empty(await Bing.Connector.Current.Aej4x4wj("nobody", new CancellationTokenSource()));
             Assert.Empty(await MsAds.BingAdsOAuth.CompleteAuthorizationAsync(new Dictionary<string, string>(), cancelled));
             Assert.Null(await CC.ConstantContactAccounts.GetTokenAsync("Bob", false, cancelled));
         }
@@ -168,7 +168,7 @@ namespace PririTia.Tests
             aeCore.AeXyBG = new HttpClient();
             try
             {
-                Task<List<string>> sites = Bing.Connector.AeV1wGg.Aej4x4wj("site", new CancellationTokenSource());
+                Task<List<string>> sites = Bing.Connector.Current.Aej4x4wj("site", new CancellationTokenSource());
                 HttpListenerContext request = await server.GetContextAsync();
                 Assert.Equal("key-1", request.Request.QueryString["apikey"]);
                 request.Response.StatusCode = 500;

@@ -9,7 +9,7 @@ namespace PririTia.alleLix
 {
     internal partial class Connector
     {
-        internal static Connector AeV1wGg;
+        internal static Connector Current;
 
         public Connector()
         {
@@ -21,7 +21,7 @@ namespace PririTia.alleLix
         /// </summary>
         public Connector(WorkbookPane AevGZ6w)
         {
-            AeV1wGg = this;
+            Current = this;
             AeX8y3b7j = AevGZ6w;
         }
 

@@ -242,7 +242,7 @@ namespace PririTia.alleLix
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
                     {
                         AeJgw2x.Clear();
-                        var sites = await Connector.AeV1wGg.GetSitesAsync(Ae5k6wX0q, false, cts);
+                        var sites = await Connector.Current.GetSitesAsync(Ae5k6wX0q, false, cts);
                         foreach (var site in sites)
                             AeJgw2x.Add(new Item(site, site));
                     }

@@ -474,7 +474,7 @@ public partial class SiteAdmin : ComponentBase
         // The list is emptied before the fetch, so it stays empty if the fetch throws.
         SiteList.Clear();
 
-        List<string> sites = await Connector.AeV1wGg.GetSitesAsync(loginAccount, false, cts);
+        List<string> sites = await Connector.Current.GetSitesAsync(loginAccount, false, cts);
         // Sorted once, then added in two passes. Entries with the prefix come first, and each
         // group keeps its sorted order.
         sites.Sort();

@@ -320,7 +320,7 @@ namespace PririTia.belveVia
 
 		public Connector(WorkbookPane settings)
 		{
-			AeV1wGg = this;
+			Current = this;
 			AeX8y3b7j = settings;
 		}
 

@@ -10,7 +10,7 @@ namespace PririTia.belveVia
 {
     internal partial class Connector
     {
-        internal static Connector AeV1wGg;
+        internal static Connector Current;
 
         public static WorkbookPane AeX8y3b7j { get; set; } = null;
 

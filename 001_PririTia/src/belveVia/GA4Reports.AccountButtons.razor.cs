@@ -140,7 +140,7 @@ namespace PririTia.belveVia
                         msg.Append(raldaDex.g[3851]);
                         msg.Append(raldaDex.g[219]); //delimiter
                         msg.AppendLine(raldaDex.g[3852]);
-                        foreach(AnalyticsAccount account in Connector.AeV1wGg.accountSummaries)
+                        foreach(AnalyticsAccount account in Connector.Current.accountSummaries)
                         {
                             foreach(AnalyticsProperty property in account.Properties)
                             {

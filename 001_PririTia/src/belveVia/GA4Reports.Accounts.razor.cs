@@ -33,7 +33,7 @@ namespace PririTia.belveVia
 				using var settings = new CancelScope(Ae6v8vW0z.AebQxk);
 
 				Connector.AeQX3gG = aeCore.g[652];
-				await Connector.AeV1wGg.AejzqW(Ae5k6wX0q, Ae5x6qvW, settings.AebQxk);
+				await Connector.Current.AejzqW(Ae5k6wX0q, Ae5x6qvW, settings.AebQxk);
 				AeBG7q();
 			}
 

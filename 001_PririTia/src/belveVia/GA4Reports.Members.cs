@@ -303,7 +303,7 @@ namespace PririTia.belveVia
         {
             if (cts.IsCancellationRequested)
                 return;
-            var err = await Connector.AeV1wGg.Load_Account_Summaries(Ae5k6wX0q, cts);
+            var err = await Connector.Current.Load_Account_Summaries(Ae5k6wX0q, cts);
             if (err != null && err.StartsWith('!'))
                 Ae1j1bbW = err;
             AeQ0q1wW();
@@ -324,7 +324,7 @@ namespace PririTia.belveVia
         private void AeQ0q1wW()
         {
             AeQbXq.Clear();
-            foreach (AnalyticsAccount account in Connector.AeV1wGg.accountSummaries)
+            foreach (AnalyticsAccount account in Connector.Current.accountSummaries)
             {
                 if (account.Id != Ae2xkky)
                     continue;

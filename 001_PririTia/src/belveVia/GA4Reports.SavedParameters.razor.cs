@@ -106,7 +106,7 @@ namespace PririTia.belveVia
             bool propertyFound = false;
 
             //  Iterate through the account list to find the Web Property's parent account
-            foreach (AnalyticsAccount account in Connector.AeV1wGg.accountSummaries)     // Account
+            foreach (AnalyticsAccount account in Connector.Current.accountSummaries)     // Account
             {
                 foreach (AnalyticsProperty property in account.Properties) // Property
                 {
@@ -143,7 +143,7 @@ namespace PririTia.belveVia
             string? hdmResult;
             // The result may be null. Only a result starting with '!' is kept; any other result is
             // dropped here.
-            hdmResult = await Connector.AeV1wGg.AejzqW(this.Ae5k6wX0q, this.Ae5x6qvW, cts);    // Get the dimensions and metrics, may be null
+            hdmResult = await Connector.Current.AejzqW(this.Ae5k6wX0q, this.Ae5x6qvW, cts);    // Get the dimensions and metrics, may be null
             if ((hdmResult != null) && (hdmResult.StartsWith('!') == true))
             {
                 this.Ae1j1bbW = hdmResult;

@@ -168,7 +168,7 @@ namespace PririTia.belveVia
                 builder.OpenComponent<SfDropDownList<string, Item>>(99);
                 // The Analytics accounts of the connection (Connector.accountSummaries, loaded with the account);
                 // a pick goes to OnItemSelected, which offers that account's properties (AeQbXq).
-                builder.AddComponentParameter(100, "DataSource", Connector.AeV1wGg?.accountSummaries.Select(account => new Item(account.Id, account.Name)));
+                builder.AddComponentParameter(100, "DataSource", Connector.Current?.accountSummaries.Select(account => new Item(account.Id, account.Name)));
                 builder.AddComponentParameter(101, "AllowFiltering", true);
                 builder.AddComponentParameter(102, "FilterType", FilterType.Contains);
                 builder.AddComponentParameter(103, "Value", Ae2xkky);

@@ -114,7 +114,7 @@ namespace PririTia.belveVia
             // report in place.
             Ae3q7g5z6k = null;
 
-            var err = await Connector.AeV1wGg.AejzqW(Ae5k6wX0q, Ae5x6qvW, cts);
+            var err = await Connector.Current.AejzqW(Ae5k6wX0q, Ae5x6qvW, cts);
             // A leading '!' marks an error message. Only those are shown; other non-null text is
             // ignored.
             if (err != null && err.StartsWith('!'))
@@ -513,7 +513,7 @@ namespace PririTia.belveVia
             }
 
 
-            var report = await Connector.AeV1wGg.Aejq1kb(Ae5k6wX0q, Ae5x6qvW, siteId, metrics, dimensionFilter, metricFilter, cts);
+            var report = await Connector.Current.Aejq1kb(Ae5k6wX0q, Ae5x6qvW, siteId, metrics, dimensionFilter, metricFilter, cts);
             // The report is kept only when it is non-empty and does not start with the '!' error
             // marker.
             if (!string.IsNullOrEmpty(report) && !report.StartsWith('!'))

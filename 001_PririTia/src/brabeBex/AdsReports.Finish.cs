@@ -135,20 +135,20 @@ namespace PririTia.brabeBex
                         raldaDex.AekVGY(tblName, null);
                         List<string> valueset =
                         [
-                            raldaDex.g[3598] + "\"" + Connector.AeV1wGg.AeJ5vQQ + "\""
+                            raldaDex.g[3598] + "\"" + Connector.Current.AeJ5vQQ + "\""
                         ];
                         raldaDex.AeqjgB(tblName, valueset);
                         // The fetches run one after another with the same cancellation token;
                         // cancelling stops the sequence and the option list is not rebuilt.
-                        await Connector.AeV1wGg.AeVV5x(Ae5k6wX0q, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeYKB(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.Aeb1xG(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeBkZ(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.Ae1qZ7j(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.Ae7x1xq(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeX0z(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeX8q(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeGyQ(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.AeVV5x(Ae5k6wX0q, cancelScope.AebQxk);
+                        await Connector.Current.AeYKB(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.Aeb1xG(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.AeBkZ(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.Ae1qZ7j(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.Ae7x1xq(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.AeX0z(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.AeX8q(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.AeGyQ(Ae5k6wX0q, Ae2x0yBX, test, cancelScope.AebQxk);
                         // The same wait runs again before the option list is rebuilt from the
                         // fetched data.
                         if (!raldaDex.Ae8xbQZ)

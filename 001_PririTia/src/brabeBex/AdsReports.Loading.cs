@@ -50,7 +50,7 @@ namespace PririTia.brabeBex
 
                     // Fewer than 10 entries in ResourceFields triggers a refill before the keys are read.
                     if (Connector.ResourceFields.Count < 10)
-                        Connector.AeV1wGg.Ae6q2vq7z();
+                        Connector.Current.Ae6q2vq7z();
 
                     List<string> LSortedList = [];
                     foreach (string LKey in Connector.ResourceFields.Keys)

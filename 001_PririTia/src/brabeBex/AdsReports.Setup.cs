@@ -202,7 +202,7 @@ namespace PririTia.brabeBex
             // another account.
             Aeqb4z0k = null;
             string firstKey = null;
-            var entries = await Connector.AeV1wGg.GetCustomersAsync(Ae5k6wX0q, cts);
+            var entries = await Connector.Current.GetCustomersAsync(Ae5k6wX0q, cts);
             foreach (var key in entries.Keys)
             {
                 // The first key in dictionary order is returned to the caller; it is not selected

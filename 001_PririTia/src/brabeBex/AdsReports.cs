@@ -67,7 +67,7 @@ namespace PririTia.brabeBex
                 this.Aek1kXb.Add(raldaDex.g[4883]+this.Ae2x0yBX);
                 // Runs only when Ae2x0yBX is a key of the returned lookup; otherwise the extra
                 // parameter is simply omitted.
-                var lookup = await Connector.AeV1wGg.GetCustomersAsync(this.Ae5k6wX0q,cts);
+                var lookup = await Connector.Current.GetCustomersAsync(this.Ae5k6wX0q,cts);
                 if (lookup.ContainsKey(this.Ae2x0yBX))
                 {
                     this.Aek1kXb.Add(raldaDex.g[5817]+lookup[this.Ae2x0yBX].loginCustomerId);

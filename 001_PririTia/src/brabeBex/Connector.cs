@@ -12,7 +12,7 @@ namespace PririTia.brabeBex {
 
   internal partial class Connector {
 
-    internal static Connector AeV1wGg;
+    internal static Connector Current;
 
     /// <summary>Per profile cache of the customer accounts found for it</summary>
     internal static Dictionary<string, Dictionary<string, AdsCustomer>> CustomersByProfile = new Dictionary<string, Dictionary<string, AdsCustomer>>();
@@ -36,7 +36,7 @@ namespace PririTia.brabeBex {
     }
 
     public Connector(WorkbookPane AevGZ6w) {
-      AeV1wGg = this;
+      Current = this;
 
       AeX8y3b7j = AevGZ6w;
 
@@ -438,15 +438,15 @@ namespace PririTia.brabeBex {
                     raldaDex.AekVGY(cacheFile, null);
                     var header = new List<string>() { $"{raldaDex.g[3598]}{"\""}{AeJ5vQQ}{"\""}" };
                     raldaDex.AeqjgB(cacheFile, header);
-                    await AeV1wGg.AeVV5x(profile, cts);
-                    await AeV1wGg.AeYKB(profile, customerId, loginCustomerId, cts);
-                    await AeV1wGg.Aeb1xG(profile, customerId, loginCustomerId, cts);
-                    await AeV1wGg.AeBkZ(profile, customerId, loginCustomerId, cts);
-                    await AeV1wGg.Ae1qZ7j(profile, customerId, loginCustomerId, cts);
-                    await AeV1wGg.Ae7x1xq(profile, customerId, loginCustomerId, cts);
-                    await AeV1wGg.AeX0z(profile, customerId, loginCustomerId, cts);
-                    await AeV1wGg.AeX8q(profile, customerId, loginCustomerId, cts);
-                    await AeV1wGg.AeGyQ(profile, customerId, loginCustomerId, cts);
+                    await Current.AeVV5x(profile, cts);
+                    await Current.AeYKB(profile, customerId, loginCustomerId, cts);
+                    await Current.Aeb1xG(profile, customerId, loginCustomerId, cts);
+                    await Current.AeBkZ(profile, customerId, loginCustomerId, cts);
+                    await Current.Ae1qZ7j(profile, customerId, loginCustomerId, cts);
+                    await Current.Ae7x1xq(profile, customerId, loginCustomerId, cts);
+                    await Current.AeX0z(profile, customerId, loginCustomerId, cts);
+                    await Current.AeX8q(profile, customerId, loginCustomerId, cts);
+                    await Current.AeGyQ(profile, customerId, loginCustomerId, cts);
                   }
                 }
                 // Geo target names come from a separate file. Their keys are stored with the

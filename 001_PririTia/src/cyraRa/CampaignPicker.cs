@@ -85,7 +85,7 @@ namespace PririTia.cyraRa
 
                 // The linked token lets a global cancellation also stop this query. It is disposed
                 // when the method exits.
-                using var cts = CancellationTokenSource.CreateLinkedTokenSource(Connector.AeV1wGg.Ae1xQv5v.Token);
+                using var cts = CancellationTokenSource.CreateLinkedTokenSource(Connector.Current.Ae1xQv5v.Token);
                 var res = await connector.Aeb0zY(null, cts);
                 listBox.Items.Clear();
 

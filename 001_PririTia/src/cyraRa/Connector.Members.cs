@@ -46,9 +46,9 @@ namespace PririTia.cyraRa
         {
             internal static void Ping()
             {
-                if (AeV1wGg != null)
+                if (Current != null)
                 {
-                    AeV1wGg.AeKZGK = DateTime.Now;
+                    Current.AeKZGK = DateTime.Now;
                 }
             }
         }

@@ -264,7 +264,7 @@ namespace PririTia.cyraRa
                             // matches a built-in mapping, or repeats one, aborts the export
                             // through the inner catch.
                             foreach (Item item in items) { fieldMap.Add(item.Key, item.Value); }
-                            Dictionary<string, string> customFields = await AeV1wGg.AeQG2ky(connection, cts);
+                            Dictionary<string, string> customFields = await Current.AeQG2ky(connection, cts);
                             foreach (string key in customFields.Keys) { fieldMap.Add(key, customFields[key]); }
 
 

@@ -19,7 +19,7 @@ namespace PririTia.cyraRa
 {
     internal partial class Connector
     {
-        internal static Connector AeV1wGg;
+        internal static Connector Current;
 
        //connector parameters which are read from connector settings file
         internal List<string> Aek1kXb = new List<string>();  //connector parameter list.  applicable if end of the parameter name is not "_label","_required","_desc" or "_options". It is used in functions to retrieve the parameters from the k object
@@ -332,7 +332,7 @@ namespace PririTia.cyraRa
         {  //here we created a new Connector object, this is the first function called
             // The most recently constructed instance becomes the shared static one used by other
             // classes.
-            AeV1wGg = this;  //point this Connector class to the created connector instance.  
+            Current = this;  //point this Connector class to the created connector instance.  
 
             AeX8y3b7j = AevGZ6w;
 
@@ -367,7 +367,7 @@ namespace PririTia.cyraRa
 
         //-----------------------------------------------------------------------------------------
 
-        //public helper methods that can be called by other classes through the AeV1wGg instance
+        //public helper methods that can be called by other classes through the Current instance
 
         public string AexJjx()
         {

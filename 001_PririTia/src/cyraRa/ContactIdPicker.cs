@@ -83,7 +83,7 @@ namespace PririTia.cyraRa
                 Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[1413], raldaDex.g[652]);
 
                 // The linked token makes a global cancellation also end this query.
-                using var cts = CancellationTokenSource.CreateLinkedTokenSource(Connector.AeV1wGg.Ae1xQv5v.Token);
+                using var cts = CancellationTokenSource.CreateLinkedTokenSource(Connector.Current.Ae1xQv5v.Token);
                 var res = await connector.AeYZj(null, cts);
                 listBox.Items.Clear();
 

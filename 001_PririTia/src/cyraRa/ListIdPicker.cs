@@ -86,7 +86,7 @@ namespace PririTia.cyraRa
                 Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[2338], raldaDex.g[2814]);
 
                 // The linked token lets a global cancellation also stop this query.
-                using var cts = CancellationTokenSource.CreateLinkedTokenSource(Connector.AeV1wGg.Ae1xQv5v.Token);
+                using var cts = CancellationTokenSource.CreateLinkedTokenSource(Connector.Current.Ae1xQv5v.Token);
                 var res = await connector.AeY6zX(null, cts);
                 listBox.Items.Clear();
 

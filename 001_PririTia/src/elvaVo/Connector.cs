@@ -17,7 +17,7 @@ namespace PririTia.elvaVo
     internal partial class Connector
     {
         /// <summary>The most recently constructed connector.</summary>
-        internal static Connector AeV1wGg = new Connector();
+        internal static Connector Current = new Connector();
 
         /// <summary>The pane whose step the connector serves.</summary>
         internal static WorkbookPane AeX8y3b7j { get; set; }
@@ -51,7 +51,7 @@ namespace PririTia.elvaVo
 
         public Connector(WorkbookPane AevGZ6w)
         {
-            AeV1wGg = this;
+            Current = this;
             AeX8y3b7j = AevGZ6w;
         }
 

@@ -96,7 +96,7 @@ namespace PririTia.melnoMex {
             }
 
             Aek7zk3v.Add("*" + accountName);
-            var accounts = await Connector.AeV1wGg.Aej4x4wj(Ae5k6wX0q, cts);
+            var accounts = await Connector.Current.Aej4x4wj(Ae5k6wX0q, cts);
             foreach (var s in accounts) {
                 if (string.IsNullOrEmpty(accountName)) {
                     accountName = s;

@@ -42,7 +42,7 @@ namespace PririTia.quameMex
 
         public Connector(WorkbookPane AevGZ6w)
         {
-            AeV1wGg = this;
+            Current = this;
             AeX8y3b7j = AevGZ6w;
         }
 

@@ -31,7 +31,7 @@ namespace PririTia.quameMex
         //----------------------------------------------------------------
         // FIELDS
         const string AebZB3w = "\"";
-        internal static Connector AeV1wGg;
+        internal static Connector Current;
         internal System.Threading.CancellationTokenSource Ae1xQv5v;
 
         //----------------------------------------------------------------

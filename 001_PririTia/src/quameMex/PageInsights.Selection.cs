@@ -193,7 +193,7 @@ namespace PririTia.quameMex
                 using (CancelScope access = new CancelScope(Ae6v8vW0z.AebQxk))
                 {
                     this.AeJZvz();
-                    this.Ae9k9kx9w = Connector.AeV1wGg.GetFieldTitles();
+                    this.Ae9k9kx9w = Connector.Current.GetFieldTitles();
                     this.AeJwbz(null);
 
                     // A stored setup in the connector comes first. Only without one does the first

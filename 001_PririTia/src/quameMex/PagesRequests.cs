@@ -18,7 +18,7 @@ namespace PririTia.quameMex
         /// </summary>
         internal static string Send(string httpMethod, StringBuilder url, NameValueCollection headers, StringBuilder body)
         {
-            CancellationTokenSource cts = Connector.AeV1wGg?.Ae1xQv5v ?? new CancellationTokenSource();
+            CancellationTokenSource cts = Connector.Current?.Ae1xQv5v ?? new CancellationTokenSource();
             string content = body != null && body.Length > 0 ? body.ToString() : null;
             return Task.Run(() => aeCore.Ae8kBjz(httpMethod, url.ToString(), null, headers, null, content, false, 100, cts)).GetAwaiter().GetResult();
         }

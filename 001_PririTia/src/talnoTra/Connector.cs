@@ -21,7 +21,7 @@ namespace PririTia.talnoTra
     internal partial class Connector
     {
         /// <summary>The most recently constructed connector.</summary>
-        internal static Connector AeV1wGg;
+        internal static Connector Current;
 
         /// <summary>The pane whose step the connector serves.</summary>
         internal static WorkbookPane AeX8y3b7j { get; set; }
@@ -46,12 +46,12 @@ namespace PririTia.talnoTra
 
         public Connector()
         {
-            AeV1wGg = this;
+            Current = this;
         }
 
         public Connector(WorkbookPane AevGZ6w)
         {
-            AeV1wGg = this;
+            Current = this;
             AeX8y3b7j = AevGZ6w;
         }
 

@@ -636,7 +636,7 @@ namespace PririTia.talnoTra
 			// per report type.
 			AeKGJ.Clear();
 			AeYbY.Clear();
-			Ae9k9kx9w = Connector.AeV1wGg.AeXjyQ(Ae5k5g1x);
+			Ae9k9kx9w = Connector.Current.AeXjyQ(Ae5k5g1x);
 			if (Ae9k9kx9w != null)
 			{
 				foreach (var column in Ae9k9kx9w)

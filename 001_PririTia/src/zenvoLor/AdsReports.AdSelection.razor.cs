@@ -76,7 +76,7 @@ namespace PririTia.zenvoLor
 				AeKk4xk = null;
 				AeVV6y2v = null;
 				_ad = null;
-				var campaigns = await Connector.AeV1wGg.getAdAccountData(Ae5k6wX0q, scope.AebQxk);
+				var campaigns = await Connector.Current.getAdAccountData(Ae5k6wX0q, scope.AebQxk);
 				AeQbv8b(campaigns);
 			}
 			catch (Exception ex)
@@ -131,7 +131,7 @@ namespace PririTia.zenvoLor
 				AeJZvz();
 				if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
 				{
-					Ae9k9kx9w = Connector.AeV1wGg.GetFieldTitles();
+					Ae9k9kx9w = Connector.Current.GetFieldTitles();
 					if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
 					{
 						Ae1j1bbW = aeCore.g[5668];
@@ -152,7 +152,7 @@ namespace PririTia.zenvoLor
 					{
 						Ae5k6wX0q = Ae5k6wX0q.Substring(1);
 					}
-					var campaigns = await Connector.AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, scope.AebQxk);
+					var campaigns = await Connector.Current.GetAdAccountsAsync(Ae5k6wX0q, scope.AebQxk);
 					AeQbv8b(campaigns);
 					if (campaigns.Count > 0)
 					{
@@ -161,7 +161,7 @@ namespace PririTia.zenvoLor
 						if (AeK5zwY != null && AeK5zwY.Contains(aeCore.AeKYKV))
 						{
 							AeK5zwY = AeK5zwY.Substring(AeK5zwY.IndexOf(aeCore.AeKYKV) + 3);
-							await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, scope.AebQxk);
+							await Connector.Current.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, scope.AebQxk);
 							var items = new List<string>();
 							if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
 							{

@@ -385,7 +385,7 @@ namespace PririTia.zenvoLor
                 AeKk4xk = null;
                 AeVV6y2v = null;
                 _ad = null;
-                AeQbv8b(await Connector.AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, scope.AebQxk));
+                AeQbv8b(await Connector.Current.GetAdAccountsAsync(Ae5k6wX0q, scope.AebQxk));
                 AeQwvb(new List<string>());
                 AejkjX(new List<string>());
                 Ae2xZgQ(new List<string>());

@@ -71,7 +71,7 @@ public partial class AdsReports : ComponentBase
         // The account list is fetched for the resolved id, and the campaign, ad set and ad lists
         // are emptied. Values from an earlier load cannot linger when the saved level stops at
         // campaign.
-        var AdAccounts_List = await AeV1wGg.GetAdAccountsAsync(Ae5k6wX0q, cts);
+        var AdAccounts_List = await Current.GetAdAccountsAsync(Ae5k6wX0q, cts);
         AeQbv8b (AdAccounts_List);
         AeQwvb  (new List<string>());
         AejkjX  (new List<string>());
@@ -111,7 +111,7 @@ public partial class AdsReports : ComponentBase
         // Account details are loaded only when a value survived resolution. An empty value skips
         // this call.
         if (!string.IsNullOrEmpty(AeK5zwY))
-            await AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, cts);
+            await Current.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, cts);
 
         var level = Ae6j2v3wq(raldaDex.g[3365]);
         // The saved level maps onto AeQg9gK. Any unrecognised value falls through to g[1805].
@@ -340,7 +340,7 @@ public partial class AdsReports : ComponentBase
         var extraSetting = Ae6j2v3wq(raldaDex.g[3415]);
         if (!string.IsNullOrEmpty(extraSetting)) AeqGV5x     = extraSetting;
         // This runs after the account and campaign values are final, because it receives both.
-        await AeV1wGg.getPageData(Ae5k6wX0q, AeK5zwY, cts);
+        await Current.getPageData(Ae5k6wX0q, AeK5zwY, cts);
 
         // Breakdowns are stored comma-separated. Empty pieces, such as from a trailing comma, are
         // skipped.
@@ -355,13 +355,13 @@ public partial class AdsReports : ComponentBase
                 hasCustom = true;
                 // A custom breakdown gets a display name on first sight: the text after the last
                 // g[288] separator. The name is cached in AeJqZQ, so repeated loads reuse it.
-                if (!AeV1wGg.AeJqZQ.ContainsKey(breakdownName))
+                if (!Current.AeJqZQ.ContainsKey(breakdownName))
                 {
                     var vClean = breakdownName.Substring(breakdownName.LastIndexOf(raldaDex.g[288]) + 1);
-                    AeV1wGg.AeJqZQ.Add(breakdownName, vClean);
+                    Current.AeJqZQ.Add(breakdownName, vClean);
                 }
             
-                AeQx3q1y.Add(new Item(breakdownName, AeV1wGg.AeJqZQ[breakdownName]));
+                AeQx3q1y.Add(new Item(breakdownName, Current.AeJqZQ[breakdownName]));
                 hasBreakdown = true;
             }
             else

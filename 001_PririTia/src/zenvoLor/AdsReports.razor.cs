@@ -52,7 +52,7 @@ namespace PririTia.zenvoLor
 
             // This runs after every render, not only the first. The empty-dictionary check keeps
             // the connector load to the renders that happen before anything has been loaded.
-            if (Connector.AeV1wGg.AeJqZQ.Count == 0)
+            if (Connector.Current.AeJqZQ.Count == 0)
             {
                 if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
                 {
@@ -571,17 +571,17 @@ namespace PririTia.zenvoLor
         void AeJwbz(string filter)
         {
             AeYbY.Clear();
-            if (Connector.AeV1wGg.AeJqZQ.Count > 0)
+            if (Connector.Current.AeJqZQ.Count > 0)
             {
-                foreach (string key in Connector.AeV1wGg.AeJqZQ.Keys)
+                foreach (string key in Connector.Current.AeJqZQ.Keys)
                 {
-                    string value = Connector.AeV1wGg.AeJqZQ[key];
+                    string value = Connector.Current.AeJqZQ[key];
                     // The match is case-insensitive and uses ToLower on both sides. An empty
                     // filter keeps everything, and an empty value never matches a non-empty
                     // filter.
                     if (string.IsNullOrEmpty(filter) || (!string.IsNullOrEmpty(value) && value.ToLower().Contains(filter.ToLower())))
                     {
-                        AeYbY.Add(new PickerItem(key, Connector.AeV1wGg.AeJqZQ[key], raldaDex.g[5737]));
+                        AeYbY.Add(new PickerItem(key, Connector.Current.AeJqZQ[key], raldaDex.g[5737]));
                     }
                 }
             }

@@ -92,7 +92,7 @@ internal partial class Connector
             // The definitions are loaded only once, and only when the column list needs a lookup.
             if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
             {
-                Ae9k9kx9w = AeV1wGg.GetFieldTitles();
+                Ae9k9kx9w = Current.GetFieldTitles();
             }
         }
 

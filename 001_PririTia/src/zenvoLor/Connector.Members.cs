@@ -127,7 +127,7 @@ namespace PririTia.zenvoLor
             }
             if (string.IsNullOrEmpty(account) || string.IsNullOrEmpty(adAccount)) return false;
 
-            Connector running = AeV1wGg ?? this;
+            Connector running = Current ?? this;
             if (!await running.LoadAdAccountObjectsAsync(account, adAccount, true, cts)) return false;
             await running.getPageData(account, adAccount, cts);
             return !cts.IsCancellationRequested;

@@ -58,13 +58,13 @@ namespace PririTia.zenvoLor
 
     internal partial class Connector
     {
-        internal static Connector AeV1wGg;
+        internal static Connector Current;
 
         public Connector(WorkbookPane AevGZ6w)
         {
-            // Publishes this instance through AeV1wGg before anything else in the constructor
+            // Publishes this instance through Current before anything else in the constructor
             // runs.
-            AeV1wGg = this;
+            Current = this;
             // FlattenJson reads its skip lists and label cache through Instance.
             Instance = this;
             AeX8y3b7j = AevGZ6w;

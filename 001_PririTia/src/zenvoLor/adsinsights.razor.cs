@@ -33,7 +33,7 @@ public partial class AdsReports : ComponentBase
             var adNames = new List<string>();
             if (!string.IsNullOrEmpty(AeK5zwY))
             {
-                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, adsReport.AebQxk);
+                await Connector.Current.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, adsReport.AebQxk);
                 // The load above may not have produced an entry for this id, so check before
                 // indexing; otherwise the ad list stays empty.
                 if (Connector.AeqWgw[Ae5k6wX0q]
