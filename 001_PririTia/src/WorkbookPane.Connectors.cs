@@ -67,7 +67,7 @@ namespace PririTia
                     if (method != null)
                     {
                         dynamic obj = Activator.CreateInstance(method, new object[] { this });
-                        rr = await obj.AeQxkV(methodName, arguments, cts);
+                        rr = await obj.OpenEditor(methodName, arguments, cts);
                         if (rr is List<string> x)
                         {
                             return x;

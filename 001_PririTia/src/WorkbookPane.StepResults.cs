@@ -193,7 +193,7 @@ namespace PririTia
               // If no type matches, CreateInstance throws, and the inner catch turns that into an
               // "!Exception" message.
               dynamic? connectorObj = Activator.CreateInstance(connectorType!, this);
-              object? resJson = await connectorObj!.AeqZ3k5q(json, connectorId, cts);
+              object? resJson = await connectorObj!.RunFunction(json, connectorId, cts);
 
               if (resJson is aeTable resTable)
               {

@@ -111,16 +111,16 @@ namespace PririTia
         internal static string _github => g[2085];
         /// <summary>The connector's video key.</summary>
         internal static string _webcast => g[3621];
-        /// <summary>The query types AeQxkV offers pick lists for.</summary>
+        /// <summary>The query types OpenEditor offers pick lists for.</summary>
         internal static string NA => g[2076];
         internal static string NAI => g[2078];
         internal static string NAN => g[3618];
-        /// <summary>The connector functions AeqZ3k5q runs.</summary>
+        /// <summary>The connector functions RunFunction runs.</summary>
         internal static string AeO3q => g[2693];
         internal static string AeO7q => g[2082];
         internal static string AeO8q => g[3620];
         /// <summary>
-        /// The URL inspection and PageSpeed functions the Search Console connector's AeqZ3k5q runs
+        /// The URL inspection and PageSpeed functions the Search Console connector's RunFunction runs
         /// (alleLix): hidden names no table entry is known for, so empty.
         /// </summary>
         internal static string AeO5q = string.Empty;

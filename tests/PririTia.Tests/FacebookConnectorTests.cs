@@ -107,10 +107,10 @@ namespace PririTia.Tests
             cancelled.Cancel();
             List<string> lines = new List<string> { "a" };
 
-            Assert.Null(await new Pages.Connector().AeqZ3k5q(aeCore.AeO3q, string.Empty, cancelled));
-            Assert.Null(await new Ads.Connector().AeqZ3k5q(aeCore.AeO3q, string.Empty, cancelled));
-            Assert.Same(lines, await new Pages.Connector().AeQxkV(aeCore.NA, lines, cancelled));
-            Assert.Same(lines, await new Ads.Connector().AeQxkV(aeCore.NA, lines, cancelled));
+            Assert.Null(await new Pages.Connector().RunFunction(aeCore.AeO3q, string.Empty, cancelled));
+            Assert.Null(await new Ads.Connector().RunFunction(aeCore.AeO3q, string.Empty, cancelled));
+            Assert.Same(lines, await new Pages.Connector().OpenEditor(aeCore.NA, lines, cancelled));
+            Assert.Same(lines, await new Ads.Connector().OpenEditor(aeCore.NA, lines, cancelled));
         }
 
         [Fact]

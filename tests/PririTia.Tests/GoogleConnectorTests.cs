@@ -153,7 +153,7 @@ namespace PririTia.Tests
             aeCore.AeXyBG = new HttpClient();
             try
             {
-                Task<object> step = new Connector(pane).AeqZ3k5q("report", "aeConnectorbelveVia", new CancellationTokenSource());
+                Task<object> step = new Connector(pane).RunFunction("report", "aeConnectorbelveVia", new CancellationTokenSource());
 
                 HttpListenerContext metadata = await server.GetContextAsync();
                 Assert.Equal("/properties/123/metadata", metadata.Request.Url.AbsolutePath);
@@ -210,7 +210,7 @@ namespace PririTia.Tests
             aeCore.AeXyBG = new HttpClient();
             try
             {
-                Task<object> step = new Connector(pane).AeqZ3k5q("funnel", "aeConnectorbelveVia", new CancellationTokenSource());
+                Task<object> step = new Connector(pane).RunFunction("funnel", "aeConnectorbelveVia", new CancellationTokenSource());
                 await Answer(await server.GetContextAsync(), "{}");
 
                 HttpListenerContext funnel = await server.GetContextAsync();

@@ -32,7 +32,7 @@ namespace PririTia.alleLix
         /// The list step of the engine (WorkbookPane's connector method): the selector and list go to
         /// Af, which opens the picker for the selector.
         /// </summary>
-        public Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             return Af(Ae8kg5g5y, AeVY0kJ, cts);
         }
@@ -44,7 +44,7 @@ namespace PririTia.alleLix
         /// report's name is taken as the sibling connectors' (AeO8q), the other two have their own
         /// (AeO5q, AeO6q). An unknown function or a cancelled token gives null.
         /// </summary>
-        public async Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
+        public async Task<object> RunFunction(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
             AeXk8v8y = true;

@@ -67,10 +67,10 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// The engine's connector step (WorkbookPane.Ae5hzd6s) builds the connector with the pane and
-        /// calls AeqZ3k5q, as for the other connectors; this version's dispatcher is
+        /// calls RunFunction, as for the other connectors; this version's dispatcher is
         /// Get_Specific_Data_From_Family.
         /// </summary>
-        public Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts) => Get_Specific_Data_From_Family(AeVY0kJ, AeV9jgZ, cts);
+        public Task<object> RunFunction(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts) => Get_Specific_Data_From_Family(AeVY0kJ, AeV9jgZ, cts);
 
         /// <summary>
         /// The editor entry of the engine's connector step (WorkbookPane.13 calls it on every connector
@@ -80,7 +80,7 @@ namespace PririTia.belveVia
         /// gives this connector's functions are not in the source (those Get_Specific_Data_From_Family
         /// compares are the run's), so every selector opens the page.
         /// </summary>
-        public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
             if (!raldaDex.Ae8xbQZ)

@@ -90,7 +90,7 @@ namespace PririTia.belveVia
         private List<string> Aek1kXb = new List<string>();
 
         /// <summary>
-        /// The step's lines the connector's editor entry (Connector.AeQxkV) hands to the page; the
+        /// The step's lines the connector's editor entry (Connector.OpenEditor) hands to the page; the
         /// settings loader (GA4Reports.SavedParameters.razor.cs) reads them.
         /// </summary>
         internal static List<string> Ae8kg5g5y;

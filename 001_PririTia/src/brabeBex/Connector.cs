@@ -86,7 +86,7 @@ namespace PririTia.brabeBex {
     /// selector is unknown or already cancelled. It also marks the engine as idle and keeps the
     /// list as the current one.
     /// </summary>
-    public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts) {
+    public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
       if (!raldaDex.Ae8xbQZ) {
         await raldaDex.Ae6k6q7zK;
@@ -108,7 +108,7 @@ namespace PririTia.brabeBex {
     /// Dispatches to the matching data function. It returns null when cancelled or when the
     /// selector is unknown.
     /// </summary>
-    public async Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts) {
+    public async Task<object> RunFunction(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
       EngineRunning = true;
       object result = null;

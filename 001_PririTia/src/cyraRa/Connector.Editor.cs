@@ -9,12 +9,12 @@ namespace PririTia.cyraRa
         #region the engine's editor entry
 
         /// <summary>
-        /// Editor entry of the engine's connector step (WorkbookPane.RunConnectorMethod calls AeQxkV on
+        /// Editor entry of the engine's connector step (WorkbookPane.RunConnectorMethod calls OpenEditor on
         /// every connector): this connector's editor chooser is DoWork, which finds the function
         /// in the step's lines, so the selector is not needed; the lines the chosen page or form
         /// gives back come back.
         /// </summary>
-        public Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts) => DoWork(Ae8kg5g5y, cts);
+        public Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts) => DoWork(Ae8kg5g5y, cts);
 
         #endregion
     }

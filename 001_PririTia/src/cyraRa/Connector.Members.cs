@@ -27,7 +27,7 @@ namespace PririTia.cyraRa
         /// <summary>The argument lines of the function being edited.</summary>
         internal List<string> CurrentFunction { get => Aek1kXb; set => Aek1kXb = value; }
 
-        /// <summary>False while an editor runs, true while a step runs (AeqZ3k5q).</summary>
+        /// <summary>False while an editor runs, true while a step runs (RunFunction).</summary>
         internal bool ActiveModalWindow { get => AeXk8v8y; set => AeXk8v8y = value; }
 
         /// <summary>Prefix of the step's own settings (the "ᴁ" entries of AeJG8xG).</summary>
@@ -373,7 +373,7 @@ namespace PririTia.cyraRa
 
         #endregion
 
-        #region functions the step runs (AeqZ3k5q)
+        #region functions the step runs (RunFunction)
 
         /// <summary>Account the step names (g[580]), a reference read first, '*' the default one.</summary>
         private async Task<string> AeStepAccount(CancellationTokenSource cts)

@@ -391,7 +391,7 @@ namespace PririTia.cyraRa
 
         private bool AeXk8v8y { get; set; }  //parameter for throttling
 
-        public async Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, System.Threading.CancellationTokenSource cts)
+        public async Task<object> RunFunction(string AeVY0kJ, string AeV9jgZ, System.Threading.CancellationTokenSource cts)
         {  //the Aef function name is the first function parameter, the secnd is always a json string with the AEF function arguments (not parameter list)
             // Returns null immediately when cancellation was already requested, before any
             // throttling or API call.

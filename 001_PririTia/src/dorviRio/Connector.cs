@@ -15,7 +15,7 @@ namespace PririTia.dorviRio
     /// The Google Business Profile connector (not in the source) as its report page and the
     /// engine's connector step reach it: the Business Profile accounts of a login account and
     /// their locations (entries "name, separator, id", the page's lists), the editor entry that
-    /// opens the page (AeQxkV) and the run of the lines the page writes (AeqZ3k5q), written from
+    /// opens the page (OpenEditor) and the run of the lines the page writes (RunFunction), written from
     /// the sibling connectors (brabeBex, melnoMex) on the public Business Profile APIs (account
     /// management, business information, performance) with the tokens of the store BusinessProfileAccounts.
     /// </summary>
@@ -59,7 +59,7 @@ namespace PririTia.dorviRio
         /// declares with the step's lines (the names the editor step gives this connector's
         /// functions are not in the source, so every selector opens it); the page's lines come back.
         /// </summary>
-        public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
             return await AeX8y3b7j.Aeq4y6bj(typeof(PerformanceReport).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
@@ -70,7 +70,7 @@ namespace PririTia.dorviRio
         /// function the sibling Google connector runs as its report (aeCore.AeO8q). An unknown
         /// function or a cancelled token gives null.
         /// </summary>
-        public async Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
+        public async Task<object> RunFunction(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
             object result = null;

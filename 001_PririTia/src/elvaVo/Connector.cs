@@ -11,7 +11,7 @@ namespace PririTia.elvaVo
 {
     /// <summary>
     /// The LinkedIn Ads connector as its report page and the engine's connector step reach it: the
-    /// editor entry (AeQxkV), the argument lines handed to the page, the field catalogue (field
+    /// editor entry (OpenEditor), the argument lines handed to the page, the field catalogue (field
     /// name to kind) and the ad account, campaign group, campaign and creative lists of an account.
     /// </summary>
     internal partial class Connector
@@ -60,7 +60,7 @@ namespace PririTia.elvaVo
         /// the report page at the route it declares (the connector has no function names, so every
         /// selector opens it); the page's lines come back.
         /// </summary>
-        public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
             Ae3j2qZZ = Ae8kg5g5y ?? new List<string>();

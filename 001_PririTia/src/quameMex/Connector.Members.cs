@@ -9,7 +9,7 @@ namespace PririTia.quameMex
     /// <summary>
     /// The connector's entry points for the engine and the names under which its pieces call each
     /// other. The engine's connector step (WorkbookPane) creates the connector with the pane and calls
-    /// AeqZ3k5q with the function the step names, as it does for the Facebook Ads connector
+    /// RunFunction with the function the step names, as it does for the Facebook Ads connector
     /// (zenvoLor/Connector.Steps.cs); the settings and date helpers of Connector.Settings/.DateRange.cs are declared
     /// under readable names and reached here under the names the report code uses.
     /// </summary>
@@ -31,7 +31,7 @@ namespace PririTia.quameMex
         internal List<FacebookObjectToken> Aej0bWx = new List<FacebookObjectToken>();
 
         /// <summary>
-        /// The step's lines the editor entry point (AeQxkV) was last given; the Pages report page
+        /// The step's lines the editor entry point (OpenEditor) was last given; the Pages report page
         /// restores its choices from them when it opens (PageInsights.ReloadAsync).
         /// </summary>
         internal static List<string> Ae3j2qZZ { get; set; } = [];
@@ -52,7 +52,7 @@ namespace PririTia.quameMex
         /// Offers the pane's pick lists for the query types it knows; any other type, or a
         /// cancelled token, gives the list back unchanged.
         /// </summary>
-        public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return Ae8kg5g5y;
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;
@@ -78,7 +78,7 @@ namespace PririTia.quameMex
         /// Runs the connector function the step names (the account, the page posts or the
         /// insights) and returns its table; an unknown function or a cancelled token gives null.
         /// </summary>
-        public Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
+        public Task<object> RunFunction(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return Task.FromResult<object>(null);
             Ae1xQv5v = cts;

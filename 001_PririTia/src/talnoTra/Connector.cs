@@ -12,7 +12,7 @@ namespace PririTia.talnoTra
 {
     /// <summary>
     /// The Microsoft Advertising connector as its pages and the engine's connector step reach it:
-    /// the editor entry (AeQxkV), the argument lines handed to the report page, the customer,
+    /// the editor entry (OpenEditor), the argument lines handed to the report page, the customer,
     /// account, campaign and ad-group lists of a signed-in account and the column catalogue of a
     /// report type. Requests go to the API address of the token store (BingAdsOAuth.ApiUrl, a
     /// hidden string) with operation paths and header names that are product strings (empty here)
@@ -60,7 +60,7 @@ namespace PririTia.talnoTra
         /// the report page at the route it declares (the connector has no function names, so every
         /// selector opens it); the page's lines come back (the arguments unchanged when cancelled).
         /// </summary>
-        public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
             Ae3j2qZZ = Ae8kg5g5y ?? new List<string>();

@@ -61,7 +61,7 @@ namespace PririTia.zenvoLor
         /// <summary>The ad accounts of the last account listing (Connector.AdData.cs), by id.</summary>
         internal Dictionary<string, Ad> Ae1jBW3v { get; } = new Dictionary<string, Ad>();
 
-        /// <summary>The token source of the last call through AeQxkV.</summary>
+        /// <summary>The token source of the last call through OpenEditor.</summary>
         internal CancellationTokenSource Ae1xQv5v;
 
         /// <summary>The Graph API root the login requests are built on.</summary>

@@ -152,7 +152,7 @@ namespace PririTia.zenvoLor
             return aeCore.AeJWzb(aeCore._AccessToken + aeCore.AeKYKV + token);
         }
 
-        public async Task<List<string>> AeQxkV(
+        public async Task<List<string>> OpenEditor(
             string AeVY0kJ,
             List<string> Ae8kg5g5y,
             CancellationTokenSource cts
@@ -166,7 +166,7 @@ namespace PririTia.zenvoLor
             // replace any earlier ones.
             Ae1xQv5v = cts;
             Ae3j2qZZ = Ae8kg5g5y;
-            // This is false here and true in AeqZ3k5q, so it records which of the two entry points
+            // This is false here and true in RunFunction, so it records which of the two entry points
             // ran last.
             AeXk8v8y = false;
 
@@ -190,7 +190,7 @@ namespace PririTia.zenvoLor
             return Ae8kg5g5y;
         }
 
-        public async Task<object> AeqZ3k5q(
+        public async Task<object> RunFunction(
             string AeVY0kJ,
             string AeV9jgZ,
             CancellationTokenSource cts
