@@ -407,11 +407,11 @@ namespace PririTia
                     tokenStore.Add(key + raldaDex.g[22], raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[33]]));
                 }
             }            
-            // A "*" account is made the selected one, and Ae3q5xbv persists the store as part of
+            // A "*" account is made the selected one, and SetDefaultAccount persists the store as part of
             // that. Otherwise the store is persisted here.
             if(account.StartsWith('*'))
             {
-                Ae3q5xbv(account);                
+                SetDefaultAccount(account);                
             }
             else
             {
@@ -420,7 +420,7 @@ namespace PririTia
             return accessToken;
         }
         //Remove access token and any stored refresh tokens.
-        internal static bool AeJzwG(string account)
+        internal static bool RemoveAccount(string account)
         {
             if (storeName == null)
             {
@@ -491,7 +491,7 @@ namespace PririTia
             List<string> alo = GetAccountNames();
             if (alo.Count > 0)
             {
-                Ae3q5xbv(alo[0]);
+                SetDefaultAccount(alo[0]);
                 return alo[0];
             }            
             return null;
@@ -501,7 +501,7 @@ namespace PririTia
         /// "*" and every other "*" key loses it. It returns whether the account was found, and
         /// persists the store either way.
         /// </summary>
-        internal static bool Ae3q5xbv(string account)
+        internal static bool SetDefaultAccount(string account)
         {
             if (storeName == null)
             {

@@ -106,14 +106,14 @@ namespace PririTia.Tests
 
             // With none marked, the first account becomes the default; marking another moves the mark.
             Assert.Equal("Acme", AnalyticsAccounts.GetDefaultAccount());
-            Assert.True(AnalyticsAccounts.Ae3q5xbv("Beta"));
+            Assert.True(AnalyticsAccounts.SetDefaultAccount("Beta"));
             Assert.Equal(new[] { "*Beta", "Acme" }, AnalyticsAccounts.GetAccountNames().OrderBy(a => a, StringComparer.Ordinal));
             // An unknown name marks nothing and takes the mark away.
-            Assert.False(AnalyticsAccounts.Ae3q5xbv("Nobody"));
+            Assert.False(AnalyticsAccounts.SetDefaultAccount("Nobody"));
             Assert.Equal(new[] { "Acme", "Beta" }, AnalyticsAccounts.GetAccountNames());
 
             // Removing an account removes its own entries (the refresh token) and nothing else.
-            Assert.True(AnalyticsAccounts.AeJzwG("Beta"));
+            Assert.True(AnalyticsAccounts.RemoveAccount("Beta"));
             Assert.False(AnalyticsAccounts.Ae8q6z4b4j("Beta"));
             string[] lines = File.ReadAllLines(Path.Combine(folder, "ga.txt"));
             Assert.Equal(new[] { "Acme" }, lines.Select(l => l.Substring(0, l.IndexOf('='))));

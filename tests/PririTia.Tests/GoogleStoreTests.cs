@@ -90,10 +90,10 @@ namespace PririTia.Tests
             Assert.Equal("amy", Ads.AdsAccounts.GetDefaultAccount());
             Assert.Equal("zed@example.com", aeCore.AeX7v1b1b(Ads.AdsConnector.ComputeHash("zed#email")));
 
-            Assert.True(Ads.AdsAccounts.Ae3q5xbv("zed"));
-            Assert.False(Ads.AdsAccounts.Ae3q5xbv("nobody"));
+            Assert.True(Ads.AdsAccounts.SetDefaultAccount("zed"));
+            Assert.False(Ads.AdsAccounts.SetDefaultAccount("nobody"));
             Assert.Equal("amy", Ads.AdsAccounts.GetDefaultAccount());
-            Assert.True(Ads.AdsAccounts.AeJzwG("*amy"));
+            Assert.True(Ads.AdsAccounts.RemoveAccount("*amy"));
             Reload();
             Assert.Equal(new[] { "zed" }, Ads.AdsAccounts.GetAccountNames());
             Assert.Null(Ads.AdsAccounts.GetValue("amy#refresh"));

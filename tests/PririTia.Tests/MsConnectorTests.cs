@@ -101,7 +101,7 @@ namespace PririTia.Tests
             Reload(typeof(CC.ConstantContactAccounts), "cacheName");
             CC.ConstantContactAccounts.SaveTokens("Bob", new Dictionary<string, string> { { "#token", "t-bob" } });
             Assert.Equal(new[] { "Bob" }, CC.ConstantContactAccounts.GetAccountNames());
-            Assert.True(CC.ConstantContactAccounts.AeJzwG("Bob"));
+            Assert.True(CC.ConstantContactAccounts.RemoveAccount("Bob"));
             Assert.Empty(CC.ConstantContactAccounts.GetAccountNames());
         }
 

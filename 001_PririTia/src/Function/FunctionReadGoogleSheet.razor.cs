@@ -849,7 +849,7 @@ namespace PririTia.Function
                                 return;
                             }
 
-                            GoogleAccountStore.AeJzwG(GsAccount);
+                            GoogleAccountStore.RemoveAccount(GsAccount);
                             ReloadAccounts();
                             // The selection is cleared because the deleted name is no longer in
                             // the list.
@@ -867,7 +867,7 @@ namespace PririTia.Function
 
                             string refname = GsAccount;
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6783]);
-                            GoogleAccountStore.Ae3q5xbv(refname);
+                            GoogleAccountStore.SetDefaultAccount(refname);
                             ReloadAccounts();
                         }
                         else if (addType.Equals(raldaDex.g[5037]))

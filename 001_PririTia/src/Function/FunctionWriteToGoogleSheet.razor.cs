@@ -855,7 +855,7 @@ namespace PririTia.Function
                             return;
                         }
 
-                        GoogleAccountStore.AeJzwG(Account);
+                        GoogleAccountStore.RemoveAccount(Account);
                         LoadAccounts();
 
                         // The selection is cleared because the deleted account is no longer in the
@@ -874,7 +874,7 @@ namespace PririTia.Function
 
                         string account = Account;
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6783]);
-                        GoogleAccountStore.Ae3q5xbv(account);
+                        GoogleAccountStore.SetDefaultAccount(account);
                         LoadAccounts();
                     }
                     else if (tag.Equals(raldaDex.g[5037]))

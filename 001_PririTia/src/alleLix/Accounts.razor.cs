@@ -229,7 +229,7 @@ namespace PririTia.alleLix
                                 Status = raldaDex.g[4855];
                                 return;
                             }
-                            SearchConsoleAccounts.AeJzwG(SelectedAccount);
+                            SearchConsoleAccounts.RemoveAccount(SelectedAccount);
                             RefreshAccounts();
                             // Clears the selection so the deleted name is not used by the next
                             // action.
@@ -243,7 +243,7 @@ namespace PririTia.alleLix
                                 Status = raldaDex.g[4855];
                                 return;
                             }
-                            SearchConsoleAccounts.Ae3q5xbv(SelectedAccount);
+                            SearchConsoleAccounts.SetDefaultAccount(SelectedAccount);
                             RefreshAccounts();
                         }
                     }

@@ -145,7 +145,7 @@ namespace PririTia.alleLix
                         {
                             // The download is made from the current folder. AeJZvz returns the
                             // folder that becomes the new report folder.
-                            SearchConsoleAccounts.AeJzwG(AeQV7vv);  // aeShared folder
+                            SearchConsoleAccounts.RemoveAccount(AeQV7vv);  // aeShared folder
                             Ae5k6wX0q = AeJZvz();
                             AeQV7vv = Ae5k6wX0q;
                             await Ae4q0vZK(cancellationSource.AebQxk);

@@ -23,11 +23,11 @@ namespace PririTia.alleLix
 
         internal static string SaveTokens(string account, Dictionary<string, string> tokens) => UpdateUserTokens(account, tokens);
 
-        internal static bool AeJzwG(string account) => RemoveUser(account);
+        internal static bool RemoveAccount(string account) => RemoveUser(account);
 
         internal static string GetDefaultAccount() => GetActiveUser();
 
-        internal static bool Ae3q5xbv(string account) => SetActiveUser(account);
+        internal static bool SetDefaultAccount(string account) => SetActiveUser(account);
 
         internal static Dictionary<string, string> AeBw2w() => PrepareAuthorizationRequest();
 

@@ -405,7 +405,7 @@ public partial class SiteAdmin : ComponentBase
                             Message = raldaDex.g[4855];
                             return;
                         }
-                        SearchConsoleAccounts.AeJzwG(SelectedAccount);
+                        SearchConsoleAccounts.RemoveAccount(SelectedAccount);
                         // LoadAccounts returns the first remaining account without its '*', or
                         // null when none remain. LoadSitesAsync skips a null account.
                         loginAccount = LoadAccounts();

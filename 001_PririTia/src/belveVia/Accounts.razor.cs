@@ -371,7 +371,7 @@ namespace PririTia.belveVia {
                         Status = raldaDex.g[4855];
                         return;
                     }
-                    AnalyticsAccounts.AeJzwG(SelectedAccount);
+                    AnalyticsAccounts.RemoveAccount(SelectedAccount);
                     LoadSavedAccounts();
                     SelectedAccount = null;
                 }
@@ -381,7 +381,7 @@ namespace PririTia.belveVia {
                         Status = raldaDex.g[4855];
                         return;
                     }
-                    AnalyticsAccounts.Ae3q5xbv(SelectedAccount);
+                    AnalyticsAccounts.SetDefaultAccount(SelectedAccount);
                     LoadSavedAccounts();
                 }
 

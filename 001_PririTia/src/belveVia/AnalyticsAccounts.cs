@@ -23,11 +23,11 @@ namespace PririTia.belveVia
 
         internal static string SaveTokens(string connectionName, Dictionary<string, string> parameters) => AddConnection(connectionName, parameters);
 
-        internal static bool AeJzwG(string connectionName) => DeleteConnection(connectionName);
+        internal static bool RemoveAccount(string connectionName) => DeleteConnection(connectionName);
 
         internal static string GetDefaultAccount() => GetDefaultConnection();
 
-        internal static bool Ae3q5xbv(string connectionName) => SetDefaultConnection(connectionName);
+        internal static bool SetDefaultAccount(string connectionName) => SetDefaultConnection(connectionName);
 
         internal static Dictionary<string, string> AeBw2w() => GetAuthorizationParameters();
 

@@ -146,7 +146,7 @@ namespace PririTia.belveVia
             {
                 profile = AnalyticsAccounts.GetDefaultAccount();
             }
-            AnalyticsAccounts.Ae3q5xbv(profile);
+            AnalyticsAccounts.SetDefaultAccount(profile);
             if (!raldaDex.Ae8xbQZ)
             {
                 await raldaDex.Ae6k6q7zK;

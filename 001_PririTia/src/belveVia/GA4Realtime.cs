@@ -146,7 +146,7 @@ namespace PririTia.belveVia
                             }
                             else
                             {
-                                AnalyticsAccounts.AeJzwG(AeQV7vv);
+                                AnalyticsAccounts.RemoveAccount(AeQV7vv);
 
                                 // AeJZvz returns the query name it settles on, and that name
                                 // replaces the current one.

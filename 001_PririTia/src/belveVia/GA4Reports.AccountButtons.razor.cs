@@ -110,8 +110,8 @@ namespace PririTia.belveVia
                             Ae1j1bbW = raldaDex.g[4855];
                             return;
                         }
-                        AnalyticsAccounts.AeJzwG(AeQV7vv);
-                        // AeJZvz's return value replaces both Ae5k6wX0q and AeQV7vv after AeJzwG
+                        AnalyticsAccounts.RemoveAccount(AeQV7vv);
+                        // AeJZvz's return value replaces both Ae5k6wX0q and AeQV7vv after RemoveAccount
                         // runs on the old value.
                         Ae5k6wX0q = AeJZvz();
                         AeQV7vv = Ae5k6wX0q;

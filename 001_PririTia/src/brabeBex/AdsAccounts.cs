@@ -7,8 +7,8 @@ namespace PririTia.brabeBex
     /// <summary>
     /// The Google Ads account store as the connector, its pages and aeCore reach it: the members
     /// of AdWordsAuth under the names of the other account stores (GoogleAccountStore, cyraRa's ConstantContactAccounts),
-    /// each forwarding to AdWordsAuth's own member (GetValue, SaveTokens and GetDefaultAccount are
-    /// AdWordsAuth's own, reached through this class as they are).
+    /// each forwarding to AdWordsAuth's own member (GetValue, SaveTokens, RemoveAccount, GetDefaultAccount and
+    /// SetDefaultAccount are AdWordsAuth's own, reached through this class as they are).
     /// </summary>
     internal class AdsAccounts : AdWordsAuth
     {
@@ -19,10 +19,6 @@ namespace PririTia.brabeBex
         internal static List<string> GetAccountNames() => GetAccounts();
 
         internal static Task<string> GetTokenAsync(string account, bool forceRefresh, CancellationTokenSource cts) => GetAccessTokenAsync(account, forceRefresh, cts);
-
-        internal static bool AeJzwG(string account) => RemoveAccount(account);
-
-        internal static bool Ae3q5xbv(string account) => SetDefaultAccount(account);
 
         internal static Dictionary<string, string> AeBw2w() => BuildAuthorizationRequest();
 

@@ -487,7 +487,7 @@ namespace PririTia.brabeBex
                             }
                             // After the selected account is removed, the first remaining account
                             // (without '*') is selected, or null when none remain.
-                            AdsAccounts.AeJzwG(AeQV7vv);
+                            AdsAccounts.RemoveAccount(AeQV7vv);
                             accountName = LoadAccounts();
                             AeQV7vv = accountName;
                         }

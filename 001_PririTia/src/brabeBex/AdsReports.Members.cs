@@ -548,7 +548,7 @@ namespace PririTia.brabeBex
                                 Ae1j1bbW = raldaDex.g[4855];
                                 return;
                             }
-                            AdsAccounts.AeJzwG(AeQV7vv);
+                            AdsAccounts.RemoveAccount(AeQV7vv);
                             Ae5k6wX0q = AeJZvz();
                             AeQV7vv = Ae5k6wX0q;
                             Aeqb4z0k = await AeQZj1y(scope.AebQxk);

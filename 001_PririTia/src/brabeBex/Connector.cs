@@ -147,7 +147,7 @@ namespace PririTia.brabeBex {
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
         profile = AdsAccounts.GetDefaultAccount();
       }
-      AdsAccounts.Ae3q5xbv(profile);
+      AdsAccounts.SetDefaultAccount(profile);
       if (!raldaDex.Ae8xbQZ) {
         await raldaDex.Ae6k6q7zK;
       }

@@ -270,7 +270,7 @@ namespace PririTia.cyraRa {
                     tokenCache["*" + key] = accessToken;
                 } else {
                     // A new identity is added under the name exactly as passed, including a
-                    // leading '*'. Ae3q5xbv below then makes it the only marked entry.
+                    // leading '*'. SetDefaultAccount below then makes it the only marked entry.
                     tokenCache.Add(identity, accessToken);
                 }
             }
@@ -299,7 +299,7 @@ namespace PririTia.cyraRa {
             // branch is not needed on this path.
             if (identity.StartsWith('*')) {
                 // When saving the default identity, mark it as default (unmarks the others)...
-                Ae3q5xbv(identity);
+                SetDefaultAccount(identity);
             } else {
                 raldaDex.AeqqVB(cacheName, tokenCache);
             }
@@ -308,7 +308,7 @@ namespace PririTia.cyraRa {
 
         // Remove identity and its token entries
         // Returns true if the identity existed before removal and false otherwise
-        internal static bool AeJzwG(string identity) {
+        internal static bool RemoveAccount(string identity) {
             if (cacheName == null) {
                 AeB7jkk();
             }
@@ -352,7 +352,7 @@ namespace PririTia.cyraRa {
             if (cacheName == null) {
                 AeB7jkk();
             }
-            // Only the first key enumerated that carries the prefix is used. Ae3q5xbv keeps at
+            // Only the first key enumerated that carries the prefix is used. SetDefaultAccount keeps at
             // most one such key.
             foreach (string key in tokenCache.Keys) {
                 if (key.StartsWith('*')) {
@@ -363,14 +363,14 @@ namespace PririTia.cyraRa {
             // ...and mark it as default...
             List<string> identities = GetAccountNames();
             if (identities.Count > 0) {
-                Ae3q5xbv(identities[0]);
+                SetDefaultAccount(identities[0]);
                 return identities[0];
             }
             return null;
         }
 
         // Mark specific identity as default, rekey all pairs, return true if found
-        internal static bool Ae3q5xbv(string identity) {
+        internal static bool SetDefaultAccount(string identity) {
             if (cacheName == null) {
                 AeB7jkk();
             }

@@ -243,7 +243,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4855];
             return;
           }
-          ConstantContactAccounts.AeJzwG(SelectedAccount);
+          ConstantContactAccounts.RemoveAccount(SelectedAccount);
           LoadAccounts();
           // The removed account no longer exists in the list, so the selection is cleared.
           SelectedAccount = null;
@@ -256,7 +256,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4855];
             return;
           }
-          ConstantContactAccounts.Ae3q5xbv(SelectedAccount);
+          ConstantContactAccounts.SetDefaultAccount(SelectedAccount);
           LoadAccounts();
         }
       }
