@@ -531,7 +531,7 @@ namespace PririTia
 
             // The account text is exchanged for an OAuth token; an empty result means the login
             // failed and is reported with the account name.
-            string GoogleAccountOauth = await GoogleAccountStore.AeYqk(accessToken, false, cts);
+            string GoogleAccountOauth = await GoogleAccountStore.GetTokenAsync(accessToken, false, cts);
 
             if (cts.IsCancellationRequested)
             {
@@ -627,7 +627,7 @@ namespace PririTia
             return err;
         }
 
-        private static async Task WaitForRateLimit()
+        internal static async Task WaitForRateLimit()
         {
             // one second, in ticks
             long interval = 10000000L;

@@ -62,7 +62,7 @@ namespace PririTia
             int headerRow = 1;                      // starting header row
 
             Instance.AeJ3y3jJ("...writing to Google Sheet");
-            string token = await GoogleAccountStore.AeYqk(account, false, cts);
+            string token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
             if (cts.IsCancellationRequested) { return "!Cancelled"; }
             if (string.IsNullOrEmpty(token))
             {
@@ -193,9 +193,9 @@ namespace PririTia
                 jsonRequest.Append("]]}");
 
                 // The token is fetched again before every request, because a long write can
-                // outlast a single token. This runs after a call to Aek2y0qq.
-                await Aek2y0qq();
-                token = await GoogleAccountStore.AeYqk(account, false, cts);
+                // outlast a single token. This runs after a call to WaitForRateLimit.
+                await WaitForRateLimit();
+                token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                 if (string.IsNullOrEmpty(token))
                 {
                     return "!Sheets.Bad account" + AeKYKV + account;
@@ -332,8 +332,8 @@ namespace PririTia
                     }
                     batchRequest.Append("]}");
                     Instance.AeJ3y3jJ("...writing rows: " + (rowPos + rowsinBatch));
-                    await Aek2y0qq();
-                    token = await GoogleAccountStore.AeYqk(account, false, cts);
+                    await WaitForRateLimit();
+                    token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                     if (string.IsNullOrEmpty(token))
                     {
                         return "!Sheets.Bad account" + AeKYKV + account;
@@ -402,8 +402,8 @@ namespace PririTia
                 {
                     string sheetId = null;
                     Instance.AeJ3y3jJ("...formatting date columns");
-                    await Aek2y0qq();
-                    token = await GoogleAccountStore.AeYqk(account, false, cts);
+                    await WaitForRateLimit();
+                    token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                     if (string.IsNullOrEmpty(token))
                     {
                         return "!Sheets.Bad account" + AeKYKV + account;
@@ -499,8 +499,8 @@ namespace PririTia
                         batchUpdateRequest.Append("https://sheets.googleapis.com/v4/spreadsheets/").Append(spreadsheetId);
                         batchUpdateRequest.Append(":batchUpdate");
 
-                        await Aek2y0qq();
-                        token = await GoogleAccountStore.AeYqk(account, false, cts);
+                        await WaitForRateLimit();
+                        token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                         if (string.IsNullOrEmpty(token))
                         {
                             return "!Sheets.Bad account" + AeKYKV + account;

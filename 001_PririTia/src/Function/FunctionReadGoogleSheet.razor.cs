@@ -803,7 +803,7 @@ namespace PririTia.Function
                                 // The account is saved before the list is reloaded, and the list
                                 // is reloaded before the name is selected. This keeps the new name
                                 // present in the dropdown's data source.
-                                GoogleAccountStore.AeJKyk(refname, res);
+                                GoogleAccountStore.SaveTokens(refname, res);
                                 ReloadAccounts();
                                 GsAccount = refname;
                                 await LoadDriveFiles(refname, token.AebQxk);
@@ -823,7 +823,7 @@ namespace PririTia.Function
                             string refname = GsAccount;
                             // Refresh passes the existing name. RunLogin then keeps that name and
                             // skips the confirmation wait.
-                            string cellref = raldaDex.AeX7v1b1b(GoogleAccountStore.Ae2qXBJ(refname + raldaDex.g[22]));
+                            string cellref = raldaDex.AeX7v1b1b(GoogleAccountStore.GetValue(refname + raldaDex.g[22]));
                             Dictionary<string, string> res = await AddAccount(refname, cellref, token.AebQxk);
                             if (res.ContainsKey(raldaDex.g[47]))
                             {
@@ -835,7 +835,7 @@ namespace PririTia.Function
                             }
                             else
                             {
-                                GoogleAccountStore.AeJKyk(refname, res);
+                                GoogleAccountStore.SaveTokens(refname, res);
                                 ReloadAccounts();
                             }
                         }
@@ -849,7 +849,7 @@ namespace PririTia.Function
                                 return;
                             }
 
-                            GoogleAccountStore.AeJzwG(GsAccount);
+                            GoogleAccountStore.RemoveAccount(GsAccount);
                             ReloadAccounts();
                             // The selection is cleared because the deleted name is no longer in
                             // the list.
@@ -867,7 +867,7 @@ namespace PririTia.Function
 
                             string refname = GsAccount;
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6783]);
-                            GoogleAccountStore.Ae3q5xbv(refname);
+                            GoogleAccountStore.SetDefaultAccount(refname);
                             ReloadAccounts();
                         }
                         else if (addType.Equals(raldaDex.g[5037]))
@@ -1292,7 +1292,7 @@ namespace PririTia.Function
         private string ReloadAccounts()
         {
             GoogleSheetsAccounts.Clear();
-            List<string> accounts = GoogleAccountStore.AeJKYX();
+            List<string> accounts = GoogleAccountStore.GetAccountNames();
             foreach (string account in accounts)
                 GoogleSheetsAccounts.Add(account);
 
@@ -1433,7 +1433,7 @@ namespace PririTia.Function
                     if (value.StartsWith('*'))
                     {
                         accountValue = "* Default Account";
-                        accountRef = GoogleAccountStore.Aeqxbq();
+                        accountRef = GoogleAccountStore.GetDefaultAccount();
                         gsAccount = accountRef;
                     }
                     else

@@ -9,7 +9,7 @@ namespace PririTia.alleLix
 {
     internal partial class Connector
     {
-        internal static Connector AeV1wGg;
+        internal static Connector Current;
 
         public Connector()
         {
@@ -21,7 +21,7 @@ namespace PririTia.alleLix
         /// </summary>
         public Connector(WorkbookPane AevGZ6w)
         {
-            AeV1wGg = this;
+            Current = this;
             AeX8y3b7j = AevGZ6w;
         }
 
@@ -32,7 +32,7 @@ namespace PririTia.alleLix
         /// The list step of the engine (WorkbookPane's connector method): the selector and list go to
         /// Af, which opens the picker for the selector.
         /// </summary>
-        public Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             return Af(Ae8kg5g5y, AeVY0kJ, cts);
         }
@@ -44,7 +44,7 @@ namespace PririTia.alleLix
         /// report's name is taken as the sibling connectors' (AeO8q), the other two have their own
         /// (AeO5q, AeO6q). An unknown function or a cancelled token gives null.
         /// </summary>
-        public async Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
+        public async Task<object> RunFunction(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
             AeXk8v8y = true;
@@ -56,7 +56,7 @@ namespace PririTia.alleLix
             else if (AeVY0kJ == raldaDex.AeO5q)
             {
                 string account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
-                if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = SearchConsoleAccounts.Aeqxbq(); }
+                if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = SearchConsoleAccounts.GetDefaultAccount(); }
                 result = (await Ae9jVwk(account, AeX8y3b7j.GetSetting(raldaDex.g[2230]), AeX8y3b7j.GetSettingList(raldaDex.g[902]), AeX8y3b7j.GetSetting(raldaDex.g[4233]), cts)).objects();
             }
             else if (AeVY0kJ == raldaDex.AeO6q)
@@ -91,9 +91,9 @@ namespace PririTia.alleLix
         private async Task<DataFrame> AeQ3kYw(string queryType, System.Text.StringBuilder url, string account, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
-            string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
+            string token = await SearchConsoleAccounts.GetTokenAsync(account, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(token)) return raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
-            await Aek2y0qq().ConfigureAwait(false);
+            await WaitForRateLimit().ConfigureAwait(false);
             string response = await raldaDex.Ae8kBjz("GET", url.ToString(), token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
             if (string.IsNullOrEmpty(response)) return raldaDex.AeJz2q8k("!Error " + raldaDex.g[2098]);
@@ -119,7 +119,7 @@ namespace PririTia.alleLix
                 page.Status = raldaDex.g[48];
                 return page;
             }
-            await Aek2y0qq().ConfigureAwait(false);
+            await WaitForRateLimit().ConfigureAwait(false);
             string response = await raldaDex.Ae8kBjz("POST", url, token, null, "application/json", body, false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested)
             {
@@ -319,7 +319,7 @@ namespace PririTia.alleLix
         /// from the start when it is there, else back from the end. Dates must have the format's
         /// length; anything that fails to parse leaves both as they were.
         /// </summary>
-        void Aej2g5xb(ref string startDate, ref string endDate, string format)
+        void FillDateRangeFromPeriod(ref string startDate, ref string endDate, string format)
         {
             try
             {
@@ -435,13 +435,13 @@ namespace PririTia.alleLix
         /// A parameter of the Ver4 form as text: a string as it is, a list's first item (empty for
         /// an empty list), anything else by ToString; a missing key or null gives the empty string.
         /// </summary>
-        internal static string Ae4xgzk(Dictionary<string, object> parameters, string name)
+        internal static string GetSetting(Dictionary<string, object> parameters, string name)
         {
-            return Ae4xgzk(parameters, name, null);
+            return GetSetting(parameters, name, null);
         }
 
         /// <summary>As above; a date value is written with the given format.</summary>
-        internal static string Ae4xgzk(Dictionary<string, object> parameters, string name, string format)
+        internal static string GetSetting(Dictionary<string, object> parameters, string name, string format)
         {
             if (parameters.ContainsKey(name) && parameters[name] != null)
             {

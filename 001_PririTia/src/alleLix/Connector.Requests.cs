@@ -68,7 +68,7 @@ namespace PririTia.alleLix {
                             if (!cts.IsCancellationRequested) {
                                 DataFrame partialResult = new DataFrame();
                                 try {
-                                    string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
+                                    string token = await SearchConsoleAccounts.GetTokenAsync(account, false, cts).ConfigureAwait(false);
                                     if (string.IsNullOrEmpty(token)) {
                                         partialResult = raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
                                     }
@@ -83,7 +83,7 @@ namespace PririTia.alleLix {
                                             // with a fresh token, paced again and tagged with a
                                             // different label plus the slot index.
                                             if (string.IsNullOrEmpty(response) || response.StartsWith(raldaDex.g[4760])) {
-                                                token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
+                                                token = await SearchConsoleAccounts.GetTokenAsync(account, false, cts).ConfigureAwait(false);
                                                 await Aeq0vZG().ConfigureAwait(false);
                                                 response = await raldaDex.Ae8kBjz(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4765] + index.ToString(), cts).ConfigureAwait(false);
                                             }
@@ -332,7 +332,7 @@ namespace PririTia.alleLix {
                     body.Append(",\"dataState\":\"all\"");
                 body.Append(raldaDex.g[220]);
                 var parser = new JsonTableDecoder();
-                await Aek2y0qq();
+                await WaitForRateLimit();
                 string response = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[4782], cts).ConfigureAwait(false);
                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                     return latestDate;
@@ -472,7 +472,7 @@ namespace PririTia.alleLix {
         /// Pacing gate: each call waits until at least 500000 ticks (50 ms) have passed since the
         /// last recorded call, then records the current time.
         /// </summary>
-        private static async Task Aek2y0qq() {
+        private static async Task WaitForRateLimit() {
             var interval = TimeSpan.FromTicks(500000);
             // The stored value is a UTC tick count, so remaining is in ticks; for example last = T
             // and now = T + 200000 leaves 300000 ticks, or 30 ms, to wait.

@@ -202,7 +202,7 @@ namespace PririTia.alleLix
         private string AeJZvz()
         {
             AccountNames.Clear();
-            var accounts = SearchConsoleAccounts.AeJKYX();
+            var accounts = SearchConsoleAccounts.GetAccountNames();
             foreach (var account in accounts)
                 AccountNames.Add(account);
             if (accounts.Count > 0)
@@ -236,13 +236,13 @@ namespace PririTia.alleLix
                 {
                     AeVQJ = null;
                     if (value.StartsWith('*'))
-                        AccountName = SearchConsoleAccounts.Aeqxbq();
+                        AccountName = SearchConsoleAccounts.GetDefaultAccount();
                     else
                         AccountName = await HostWindow.ResolveInput(value, cts);
                     if (!string.IsNullOrEmpty(AccountName))
                     {
                         AeJgw2x.Clear();
-                        var sites = await Connector.AeV1wGg.GetSitesAsync(AccountName, false, cts);
+                        var sites = await Connector.Current.GetSitesAsync(AccountName, false, cts);
                         foreach (var site in sites)
                             AeJgw2x.Add(new Item(site, site));
                     }

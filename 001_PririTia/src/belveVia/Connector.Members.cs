@@ -10,7 +10,7 @@ namespace PririTia.belveVia
 {
     internal partial class Connector
     {
-        internal static Connector AeV1wGg;
+        internal static Connector Current;
 
         public static WorkbookPane AeX8y3b7j { get; set; } = null;
 
@@ -67,10 +67,10 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// The engine's connector step (WorkbookPane.Ae5hzd6s) builds the connector with the pane and
-        /// calls AeqZ3k5q, as for the other connectors; this version's dispatcher is
+        /// calls RunFunction, as for the other connectors; this version's dispatcher is
         /// Get_Specific_Data_From_Family.
         /// </summary>
-        public Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts) => Get_Specific_Data_From_Family(AeVY0kJ, AeV9jgZ, cts);
+        public Task<object> RunFunction(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts) => Get_Specific_Data_From_Family(AeVY0kJ, AeV9jgZ, cts);
 
         /// <summary>
         /// The editor entry of the engine's connector step (WorkbookPane.13 calls it on every connector
@@ -80,7 +80,7 @@ namespace PririTia.belveVia
         /// gives this connector's functions are not in the source (those Get_Specific_Data_From_Family
         /// compares are the run's), so every selector opens the page.
         /// </summary>
-        public async Task<List<string>> AeQxkV(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
             if (!raldaDex.Ae8xbQZ)
@@ -115,13 +115,13 @@ namespace PririTia.belveVia
         internal static bool Ae4jxgj(string expiry) => raldaDex.Ae4jxgj(expiry);
 
         /// <summary>A field of a JSON text (GetJsonValue).</summary>
-        private static string Ae9kbgz(string key, string json) => GetJsonValue(key, json);
+        private static string ReadJsonValue(string key, string json) => GetJsonValue(key, json);
 
         /// <summary>The cell of a decoded table by column name (GetCellValue).</summary>
         private static string AeJq4gj(Dictionary<string, int> columns, object[,] table, string key, int row) => GetCellValue(columns, table, key, row);
 
         /// <summary>The Admin service throttle (ThrottleAsync).</summary>
-        private static Task Aek2y0qq() => ThrottleAsync();
+        private static Task WaitForRateLimit() => ThrottleAsync();
 
         /// <summary>Swaps two heap entries, and their original positions with them.</summary>
         private static void Aex7vwy<T>(int i, int j, ref T[] values, ref int[] index)
@@ -144,9 +144,9 @@ namespace PririTia.belveVia
             string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
             if (string.IsNullOrEmpty(profile) || profile.StartsWith('*'))
             {
-                profile = AnalyticsAccounts.Aeqxbq();
+                profile = AnalyticsAccounts.GetDefaultAccount();
             }
-            AnalyticsAccounts.Ae3q5xbv(profile);
+            AnalyticsAccounts.SetDefaultAccount(profile);
             if (!raldaDex.Ae8xbQZ)
             {
                 await raldaDex.Ae6k6q7zK;

@@ -444,7 +444,7 @@ namespace PririTia.belveVia
             {
                 string url = Ae0qj8kY + raldaDex.g[3938] + propertyId + raldaDex.g[4009];
 
-                string accessToken = await AnalyticsAccounts.AeYqk(accountId, false, cts).ConfigureAwait(false);
+                string accessToken = await AnalyticsAccounts.GetTokenAsync(accountId, false, cts).ConfigureAwait(false);
 
 
                 // A missing token returns a readable message naming the account and does not call
@@ -555,7 +555,7 @@ namespace PririTia.belveVia
 
                 // A token is fetched again for each page, so a long paged fetch does not depend on
                 // one token for its whole run.
-                string accessToken = await AnalyticsAccounts.AeYqk(accountId, false, cts).ConfigureAwait(false);
+                string accessToken = await AnalyticsAccounts.GetTokenAsync(accountId, false, cts).ConfigureAwait(false);
 
                 if ((String.IsNullOrEmpty(accessToken)) || (cts.IsCancellationRequested)) { return false; }
 
@@ -632,8 +632,8 @@ namespace PririTia.belveVia
                         string errorJson = response.Substring(response.IndexOf(' ') + 1);
                         if (errorJson.StartsWith(raldaDex.g[218]))
                         {
-                            string errorCode = Ae9kbgz(raldaDex.g[3046], errorJson);
-                            string errorMessage = Ae9kbgz(raldaDex.g[3047], errorJson);
+                            string errorCode = ReadJsonValue(raldaDex.g[3046], errorJson);
+                            string errorMessage = ReadJsonValue(raldaDex.g[3047], errorJson);
                             if (!String.IsNullOrEmpty(errorMessage))
                             {
                                 response = raldaDex.g[190] + errorCode + raldaDex.g[3979] + errorMessage;

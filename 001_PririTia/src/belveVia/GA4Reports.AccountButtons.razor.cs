@@ -57,7 +57,7 @@ namespace PririTia.belveVia
                             }
                             else
                             {
-                                AnalyticsAccounts.AeJKyk(AccountName, x);
+                                AnalyticsAccounts.SaveTokens(AccountName, x);
                                 AeJZvz();
                                 AeQV7vv = AccountName;
                                 await AegQw(ctx.AebQxk);
@@ -80,7 +80,7 @@ namespace PririTia.belveVia
                         AccountName = AeQV7vv;
                         // Ar is derived from the stored value joined with lg[22], and it is passed
                         // together with that value to Aeqk4q0w.
-                        string Ar = raldaDex.AeX7v1b1b(AnalyticsAccounts.Ae2qXBJ(AccountName + raldaDex.g[22]));
+                        string Ar = raldaDex.AeX7v1b1b(AnalyticsAccounts.GetValue(AccountName + raldaDex.g[22]));
                         Dictionary<string, string> x = await Aeqk4q0w(AccountName, Ar, ctx.AebQxk);
                         if (x.ContainsKey(raldaDex.g[47]))
                         {
@@ -94,7 +94,7 @@ namespace PririTia.belveVia
                             }
                             else
                             {
-                                AnalyticsAccounts.AeJKyk(AccountName, x);
+                                AnalyticsAccounts.SaveTokens(AccountName, x);
                                 AeJZvz();
                                 AeQV7vv = AccountName;
                                 await AegQw(ctx.AebQxk);
@@ -110,8 +110,8 @@ namespace PririTia.belveVia
                             StatusText = raldaDex.g[4855];
                             return;
                         }
-                        AnalyticsAccounts.AeJzwG(AeQV7vv);
-                        // AeJZvz's return value replaces both AccountName and AeQV7vv after AeJzwG
+                        AnalyticsAccounts.RemoveAccount(AeQV7vv);
+                        // AeJZvz's return value replaces both AccountName and AeQV7vv after RemoveAccount
                         // runs on the old value.
                         AccountName = AeJZvz();
                         AeQV7vv = AccountName;
@@ -140,7 +140,7 @@ namespace PririTia.belveVia
                         msg.Append(raldaDex.g[3851]);
                         msg.Append(raldaDex.g[219]); //delimiter
                         msg.AppendLine(raldaDex.g[3852]);
-                        foreach(AnalyticsAccount account in Connector.AeV1wGg.accountSummaries)
+                        foreach(AnalyticsAccount account in Connector.Current.accountSummaries)
                         {
                             foreach(AnalyticsProperty property in account.Properties)
                             {

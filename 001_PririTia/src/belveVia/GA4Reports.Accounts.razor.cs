@@ -33,7 +33,7 @@ namespace PririTia.belveVia
 				using var settings = new CancelScope(HostWindow.AebQxk);
 
 				Connector.AeQX3gG = aeCore.g[652];
-				await Connector.AeV1wGg.AejzqW(AccountName, Ae5x6qvW, settings.AebQxk);
+				await Connector.Current.AejzqW(AccountName, Ae5x6qvW, settings.AebQxk);
 				AeBG7q();
 			}
 

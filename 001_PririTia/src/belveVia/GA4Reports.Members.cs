@@ -90,7 +90,7 @@ namespace PririTia.belveVia
         private List<string> StepLines = new List<string>();
 
         /// <summary>
-        /// The step's lines the connector's editor entry (Connector.AeQxkV) hands to the page; the
+        /// The step's lines the connector's editor entry (Connector.OpenEditor) hands to the page; the
         /// settings loader (GA4Reports.SavedParameters.razor.cs) reads them.
         /// </summary>
         internal static List<string> Ae8kg5g5y;
@@ -283,7 +283,7 @@ namespace PririTia.belveVia
         private string AeJZvz()
         {
             AccountNames.Clear();
-            var accounts = AnalyticsAccounts.AeJKYX();
+            var accounts = AnalyticsAccounts.GetAccountNames();
             foreach (var account in accounts)
                 AccountNames.Add(account);
             if (accounts.Count > 0)
@@ -303,7 +303,7 @@ namespace PririTia.belveVia
         {
             if (cts.IsCancellationRequested)
                 return;
-            var err = await Connector.AeV1wGg.Load_Account_Summaries(AccountName, cts);
+            var err = await Connector.Current.Load_Account_Summaries(AccountName, cts);
             if (err != null && err.StartsWith('!'))
                 StatusText = err;
             AeQ0q1wW();
@@ -324,7 +324,7 @@ namespace PririTia.belveVia
         private void AeQ0q1wW()
         {
             AeQbXq.Clear();
-            foreach (AnalyticsAccount account in Connector.AeV1wGg.accountSummaries)
+            foreach (AnalyticsAccount account in Connector.Current.accountSummaries)
             {
                 if (account.Id != Ae2xkky)
                     continue;
@@ -347,7 +347,7 @@ namespace PririTia.belveVia
                 {
                     Aeqxyv = null;
                     if (value.StartsWith('*'))
-                        AccountName = AnalyticsAccounts.Aeqxbq();
+                        AccountName = AnalyticsAccounts.GetDefaultAccount();
                     else
                         AccountName = await HostWindow.ResolveInput(value, cts);
                     if (!string.IsNullOrEmpty(AccountName))

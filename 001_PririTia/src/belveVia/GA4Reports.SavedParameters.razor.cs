@@ -43,12 +43,12 @@ namespace PririTia.belveVia
             if (string.IsNullOrEmpty(this.AccountName) != true)
             {
                 // A leading '*' marks the default account. The saved value is replaced by the
-                // result of AnalyticsAccounts.Aeqxbq(), and only the fixed display text is kept.
+                // result of AnalyticsAccounts.GetDefaultAccount(), and only the fixed display text is kept.
                 if (this.AccountName.StartsWith('*') == true)
                 {
                     this.Aeqxyv = null;
                     this.AejGZW = "* Default Account";
-                    this.AccountName = AnalyticsAccounts.Aeqxbq();
+                    this.AccountName = AnalyticsAccounts.GetDefaultAccount();
                     await AegQw(cts);
                 }
                 else if (this.BoolValue(aeCore.g[581]) == true)
@@ -106,7 +106,7 @@ namespace PririTia.belveVia
             bool propertyFound = false;
 
             //  Iterate through the account list to find the Web Property's parent account
-            foreach (AnalyticsAccount account in Connector.AeV1wGg.accountSummaries)     // Account
+            foreach (AnalyticsAccount account in Connector.Current.accountSummaries)     // Account
             {
                 foreach (AnalyticsProperty property in account.Properties) // Property
                 {
@@ -143,7 +143,7 @@ namespace PririTia.belveVia
             string? hdmResult;
             // The result may be null. Only a result starting with '!' is kept; any other result is
             // dropped here.
-            hdmResult = await Connector.AeV1wGg.AejzqW(this.AccountName, this.Ae5x6qvW, cts);    // Get the dimensions and metrics, may be null
+            hdmResult = await Connector.Current.AejzqW(this.AccountName, this.Ae5x6qvW, cts);    // Get the dimensions and metrics, may be null
             if ((hdmResult != null) && (hdmResult.StartsWith('!') == true))
             {
                 this.StatusText = hdmResult;

@@ -301,7 +301,7 @@ namespace PririTia.brabeBex
                 {
                     selectedAccount = null;
                     accountValue = "* Default Account";
-                    accountName = AdsAccounts.Aeqxbq();
+                    accountName = AdsAccounts.GetDefaultAccount();
                 }
                 else if (IsSettingTrue(raldaDex.g[581]))
                 {
@@ -447,7 +447,7 @@ namespace PririTia.brabeBex
                                 StatusText = raldaDex.g[4852];
                             else
                             {
-                                AdsAccounts.AeJKyk(accountName, result);
+                                AdsAccounts.SaveTokens(accountName, result);
                                 LoadAccounts();
                                 AeQV7vv = accountName;
                             }
@@ -464,7 +464,7 @@ namespace PririTia.brabeBex
                                 accountName = AeQV7vv;
                             // A sign-in for the selected account. The hint is appended to the
                             // sign-in URL by LoginAsync.
-                            String loginHint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(accountName.TrimStart('*') + raldaDex.g[22]));
+                            String loginHint = raldaDex.AeX7v1b1b(AdsAccounts.GetValue(accountName.TrimStart('*') + raldaDex.g[22]));
                             var result = await LoginAsync(accountName, loginHint, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[47]))
                                 StatusText = result[raldaDex.g[47]];
@@ -472,7 +472,7 @@ namespace PririTia.brabeBex
                                 StatusText = raldaDex.g[4852];
                             else
                             {
-                                AdsAccounts.AeJKyk(accountName, result);
+                                AdsAccounts.SaveTokens(accountName, result);
                                 LoadAccounts();
                                 AeQV7vv = accountName;
                             }
@@ -487,7 +487,7 @@ namespace PririTia.brabeBex
                             }
                             // After the selected account is removed, the first remaining account
                             // (without '*') is selected, or null when none remain.
-                            AdsAccounts.AeJzwG(AeQV7vv);
+                            AdsAccounts.RemoveAccount(AeQV7vv);
                             accountName = LoadAccounts();
                             AeQV7vv = accountName;
                         }
@@ -545,7 +545,7 @@ namespace PririTia.brabeBex
         private String LoadAccounts()
         {
             AccountNames.Clear();
-            var accounts = AdsAccounts.AeJKYX();
+            var accounts = AdsAccounts.GetAccountNames();
             foreach (var account in accounts)
                 AccountNames.Add(account);
             if (accounts.Count > 0)

@@ -135,20 +135,20 @@ namespace PririTia.brabeBex
                         raldaDex.AekVGY(tblName, null);
                         List<string> valueset =
                         [
-                            raldaDex.g[3598] + "\"" + Connector.AeV1wGg.AeJ5vQQ + "\""
+                            raldaDex.g[3598] + "\"" + Connector.Current.AeJ5vQQ + "\""
                         ];
                         raldaDex.AeqjgB(tblName, valueset);
                         // The fetches run one after another with the same cancellation token;
                         // cancelling stops the sequence and the option list is not rebuilt.
-                        await Connector.AeV1wGg.AeVV5x(AccountName, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeYKB(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.Aeb1xG(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeBkZ(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.Ae1qZ7j(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.Ae7x1xq(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeX0z(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeX8q(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
-                        await Connector.AeV1wGg.AeGyQ(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.AeVV5x(AccountName, cancelScope.AebQxk);
+                        await Connector.Current.AeYKB(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.Aeb1xG(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.AeBkZ(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.Ae1qZ7j(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.Ae7x1xq(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.AeX0z(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.AeX8q(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
+                        await Connector.Current.AeGyQ(AccountName, Ae2x0yBX, test, cancelScope.AebQxk);
                         // The same wait runs again before the option list is rebuilt from the
                         // fetched data.
                         if (!raldaDex.Ae8xbQZ)

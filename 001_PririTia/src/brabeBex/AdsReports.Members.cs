@@ -477,7 +477,7 @@ namespace PririTia.brabeBex
                 Ae1j1bbW = raldaDex.g[4852];
             else
             {
-                AdsAccounts.AeJKyk(AccountName, result);
+                AdsAccounts.SaveTokens(AccountName, result);
                 AeJZvz();
                 AeQV7vv = AccountName;
                 Aeqb4z0k = await AeQZj1y(cts);
@@ -526,7 +526,7 @@ namespace PririTia.brabeBex
                                 return;
                             }
                             AccountName = AeQV7vv;
-                            string hint = raldaDex.AeX7v1b1b(AdsAccounts.Ae2qXBJ(AccountName.TrimStart('*') + raldaDex.g[22]));
+                            string hint = raldaDex.AeX7v1b1b(AdsAccounts.GetValue(AccountName.TrimStart('*') + raldaDex.g[22]));
                             Dictionary<string, string> result = await QuerySubmit(AccountName, hint, scope.AebQxk);
                             await OnSignedIn(result, scope.AebQxk);
                         }
@@ -538,7 +538,7 @@ namespace PririTia.brabeBex
                                 Ae1j1bbW = raldaDex.g[4855];
                                 return;
                             }
-                            AdsAccounts.AeJzwG(AeQV7vv);
+                            AdsAccounts.RemoveAccount(AeQV7vv);
                             AccountName = AeJZvz();
                             AeQV7vv = AccountName;
                             Aeqb4z0k = await AeQZj1y(scope.AebQxk);

@@ -194,7 +194,7 @@ namespace PririTia.brabeBex
                 {
                     Aeqxyv = null;
                     AejGZW = "* Default Account";
-                    AccountName = AdsAccounts.Aeqxbq();
+                    AccountName = AdsAccounts.GetDefaultAccount();
                 }
                 else if (BoolValue(raldaDex.g[581]))
                 {

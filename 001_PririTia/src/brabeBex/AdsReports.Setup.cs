@@ -90,7 +90,7 @@ namespace PririTia.brabeBex
         private string AeJZvz()
         {
             AccountNames.Clear();
-            var selection = AdsAccounts.AeJKYX();
+            var selection = AdsAccounts.GetAccountNames();
             foreach (var entry in selection)
             {
                 AccountNames.Add(entry);
@@ -163,7 +163,7 @@ namespace PririTia.brabeBex
                     if (value.StartsWith('*'))
                     {
                         AejGZW = "* Default Account";
-                        AccountName = AdsAccounts.Aeqxbq();
+                        AccountName = AdsAccounts.GetDefaultAccount();
                     }
                     else
                     {
@@ -202,7 +202,7 @@ namespace PririTia.brabeBex
             // another account.
             Aeqb4z0k = null;
             string firstKey = null;
-            var entries = await Connector.AeV1wGg.GetCustomersAsync(AccountName, cts);
+            var entries = await Connector.Current.GetCustomersAsync(AccountName, cts);
             foreach (var key in entries.Keys)
             {
                 // The first key in dictionary order is returned to the caller; it is not selected

@@ -27,7 +27,7 @@ namespace PririTia.cyraRa
         /// <summary>The argument lines of the function being edited.</summary>
         internal List<string> CurrentFunction { get => Aek1kXb; set => Aek1kXb = value; }
 
-        /// <summary>False while an editor runs, true while a step runs (AeqZ3k5q).</summary>
+        /// <summary>False while an editor runs, true while a step runs (RunFunction).</summary>
         internal bool ActiveModalWindow { get => AeXk8v8y; set => AeXk8v8y = value; }
 
         /// <summary>Prefix of the step's own settings (the "ᴁ" entries of AeJG8xG).</summary>
@@ -46,9 +46,9 @@ namespace PririTia.cyraRa
         {
             internal static void Ping()
             {
-                if (AeV1wGg != null)
+                if (Current != null)
                 {
-                    AeV1wGg.AeKZGK = DateTime.Now;
+                    Current.AeKZGK = DateTime.Now;
                 }
             }
         }
@@ -64,9 +64,9 @@ namespace PririTia.cyraRa
 
         #region settings of the step
 
-        internal string Ae4xgzk(string name) => AeX8y3b7j.GetSetting(name);
+        internal string GetSetting(string name) => AeX8y3b7j.GetSetting(name);
 
-        internal bool Ae5jxW9k(string name) => AeX8y3b7j.HasSetting(name);
+        internal bool HasSetting(string name) => AeX8y3b7j.HasSetting(name);
 
         /// <summary>
         /// Value of a setting; a value that holds a reference ('!') is read from the workbook first.
@@ -87,7 +87,7 @@ namespace PririTia.cyraRa
         /// first g[190] and reads that cell of the active workbook; text without the separator comes
         /// back as resolved.
         /// </summary>
-        internal string Aeq1bXX(string reference, string format = null)
+        internal string ReadCellReference(string reference, string format = null)
         {
             if (string.IsNullOrEmpty(reference))
                 return string.Empty;
@@ -226,7 +226,7 @@ namespace PririTia.cyraRa
         /// wait the connector also makes after a rate-limit reply), then stamps the time. Only a
         /// running step (AeXk8v8y) is paced.
         /// </summary>
-        private async Task Aek2y0qq()
+        private async Task WaitForRateLimit()
         {
             if (AeXk8v8y)
             {
@@ -239,7 +239,7 @@ namespace PririTia.cyraRa
             AeKZGK = DateTime.Now;
         }
 
-        private Task Ae6kx7kg() => Aek2y0qq();
+        private Task Ae6kx7kg() => WaitForRateLimit();
 
         /// <summary>
         /// Reads a paged list: each page is decoded whole (g[325]) and appended; the next page is
@@ -256,7 +256,7 @@ namespace PririTia.cyraRa
                 {
                     if (cts.IsCancellationRequested)
                         return raldaDex.AeJz2q8k(raldaDex.g[48]);
-                    await Aek2y0qq();
+                    await WaitForRateLimit();
                     string response = await raldaDex.Ae8kBjz("GET", next, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                     if (string.IsNullOrEmpty(response)) { return q; }
                     else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; }
@@ -348,7 +348,7 @@ namespace PririTia.cyraRa
         internal async Task<Dictionary<string, string>> AeQG2ky(string connection, CancellationTokenSource cts)
         {
             Dictionary<string, string> fields = new Dictionary<string, string>();
-            string token = await ConstantContactAccounts.AeYqk(connection, false, cts);
+            string token = await ConstantContactAccounts.GetTokenAsync(connection, false, cts);
             if (string.IsNullOrEmpty(token))
                 return fields;
             DataFrame table = await AeReadPages(token, AejyjG + AeCustomFieldsPath, true, cts);
@@ -373,14 +373,14 @@ namespace PririTia.cyraRa
 
         #endregion
 
-        #region functions the step runs (AeqZ3k5q)
+        #region functions the step runs (RunFunction)
 
         /// <summary>Account the step names (g[580]), a reference read first, '*' the default one.</summary>
         private async Task<string> AeStepAccount(CancellationTokenSource cts)
         {
             string account = await AejwQ1k(raldaDex.g[580], cts);
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
-                account = ConstantContactAccounts.Aeqxbq();
+                account = ConstantContactAccounts.GetDefaultAccount();
             return account;
         }
 
@@ -389,7 +389,7 @@ namespace PririTia.cyraRa
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             return (await AeQ7vB1b(token, cts)).objects();
@@ -400,7 +400,7 @@ namespace PririTia.cyraRa
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             string ids = await AejwQ1k(raldaDex.g[2358], cts);
@@ -412,7 +412,7 @@ namespace PririTia.cyraRa
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             string start = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
@@ -426,7 +426,7 @@ namespace PririTia.cyraRa
         {
             if (cts.IsCancellationRequested) return null;
             string account = await AeStepAccount(cts);
-            string token = await ConstantContactAccounts.AeYqk(account, false, cts);
+            string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
             List<string> ids = AeX8y3b7j.GetSettingList(raldaDex.g[2498]);
@@ -467,7 +467,7 @@ namespace PririTia.cyraRa
         private string ResolveNamedReference(string reference) => AeJXyY(reference);
 
         /// <summary>A cell reference read as text, a date cell written in the given format.</summary>
-        internal string ResolveCellReference(string cellReference, string format) => Aeq1bXX(cellReference, format);
+        internal string ResolveCellReference(string cellReference, string format) => ReadCellReference(cellReference, format);
 
         #endregion
     }

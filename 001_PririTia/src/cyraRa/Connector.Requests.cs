@@ -19,7 +19,7 @@ namespace PririTia.cyraRa
 {
     internal partial class Connector
     {
-        internal static Connector AeV1wGg;
+        internal static Connector Current;
 
        //connector parameters which are read from connector settings file
         internal List<string> Aek1kXb = new List<string>();  //connector parameter list.  applicable if end of the parameter name is not "_label","_required","_desc" or "_options". It is used in functions to retrieve the parameters from the k object
@@ -332,7 +332,7 @@ namespace PririTia.cyraRa
         {  //here we created a new Connector object, this is the first function called
             // The most recently constructed instance becomes the shared static one used by other
             // classes.
-            AeV1wGg = this;  //point this Connector class to the created connector instance.  
+            Current = this;  //point this Connector class to the created connector instance.  
 
             AeX8y3b7j = AevGZ6w;
 
@@ -367,7 +367,7 @@ namespace PririTia.cyraRa
 
         //-----------------------------------------------------------------------------------------
 
-        //public helper methods that can be called by other classes through the AeV1wGg instance
+        //public helper methods that can be called by other classes through the Current instance
 
         public string AexJjx()
         {
@@ -391,7 +391,7 @@ namespace PririTia.cyraRa
 
         private bool AeXk8v8y { get; set; }  //parameter for throttling
 
-        public async Task<object> AeqZ3k5q(string AeVY0kJ, string AeV9jgZ, System.Threading.CancellationTokenSource cts)
+        public async Task<object> RunFunction(string AeVY0kJ, string AeV9jgZ, System.Threading.CancellationTokenSource cts)
         {  //the Aef function name is the first function parameter, the secnd is always a json string with the AEF function arguments (not parameter list)
             // Returns null immediately when cancellation was already requested, before any
             // throttling or API call.
@@ -519,7 +519,7 @@ namespace PririTia.cyraRa
             DataFrame q = new DataFrame();
             try
             {
-                await Aek2y0qq();  //throttling for API limits
+                await WaitForRateLimit();  //throttling for API limits
 
                 string url = AejyjG + "/account";
                 string response = await raldaDex.Ae8kBjz("GET", url, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
@@ -558,7 +558,7 @@ namespace PririTia.cyraRa
             {
                 while (url.Length > 0)
                 {
-                    await Aek2y0qq();  //throttling for API limits
+                    await WaitForRateLimit();  //throttling for API limits
                     string response = await raldaDex.Ae8kBjz("GET", url.ToString(), AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                     // A rate-limit reply waits 275 ms and retries the same url, because url is not
                     // cleared before continue; there is no retry cap.
@@ -602,7 +602,7 @@ namespace PririTia.cyraRa
             {
                 while (url.Length > 0)
                 {
-                    await Aek2y0qq();  //throttling for API limits
+                    await WaitForRateLimit();  //throttling for API limits
                     string response = await raldaDex.Ae8kBjz("GET", url.ToString(), AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                     // Same rate-limit handling as the status report: wait 275 ms and repeat the
                     // unchanged page request.

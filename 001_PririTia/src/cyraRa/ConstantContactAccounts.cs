@@ -36,7 +36,7 @@ namespace PririTia.cyraRa {
         }
 
         // Return all identity keys (except token suffix entries)
-        internal static List<string> AeJKYX() {
+        internal static List<string> GetAccountNames() {
             // cacheName is null until the first initialisation, so every entry point runs it
             // lazily before touching the cache.
             if (cacheName == null) {
@@ -128,7 +128,7 @@ namespace PririTia.cyraRa {
         }
 
         // Get specified access token entity value, updating periodically and if specified
-        internal static async Task<string> AeYqk(string identity, bool forceRefresh, CancellationTokenSource cts) {
+        internal static async Task<string> GetTokenAsync(string identity, bool forceRefresh, CancellationTokenSource cts) {
             if (cts.IsCancellationRequested) {
                 return null;
             }
@@ -222,7 +222,7 @@ namespace PririTia.cyraRa {
         }
 
         // Get value of internal string
-        internal static string Ae2qXBJ(string key) {
+        internal static string GetValue(string key) {
             if (cacheName == null) {
                 AeB7jkk();
             }
@@ -253,7 +253,7 @@ namespace PririTia.cyraRa {
 
         // Process authorization code flow results, save tokens and expiration
         // Return active access token (null if not successful)
-        internal static string AeJKyk(string identity, Dictionary<string, string> tokens) {
+        internal static string SaveTokens(string identity, Dictionary<string, string> tokens) {
             if (cacheName == null) {
                 AeB7jkk();
             }
@@ -270,7 +270,7 @@ namespace PririTia.cyraRa {
                     tokenCache["*" + key] = accessToken;
                 } else {
                     // A new identity is added under the name exactly as passed, including a
-                    // leading '*'. Ae3q5xbv below then makes it the only marked entry.
+                    // leading '*'. SetDefaultAccount below then makes it the only marked entry.
                     tokenCache.Add(identity, accessToken);
                 }
             }
@@ -299,7 +299,7 @@ namespace PririTia.cyraRa {
             // branch is not needed on this path.
             if (identity.StartsWith('*')) {
                 // When saving the default identity, mark it as default (unmarks the others)...
-                Ae3q5xbv(identity);
+                SetDefaultAccount(identity);
             } else {
                 raldaDex.AeqqVB(cacheName, tokenCache);
             }
@@ -308,7 +308,7 @@ namespace PririTia.cyraRa {
 
         // Remove identity and its token entries
         // Returns true if the identity existed before removal and false otherwise
-        internal static bool AeJzwG(string identity) {
+        internal static bool RemoveAccount(string identity) {
             if (cacheName == null) {
                 AeB7jkk();
             }
@@ -348,11 +348,11 @@ namespace PririTia.cyraRa {
         }
 
         // Get default client identity (from last authorization)
-        internal static string Aeqxbq() {
+        internal static string GetDefaultAccount() {
             if (cacheName == null) {
                 AeB7jkk();
             }
-            // Only the first key enumerated that carries the prefix is used. Ae3q5xbv keeps at
+            // Only the first key enumerated that carries the prefix is used. SetDefaultAccount keeps at
             // most one such key.
             foreach (string key in tokenCache.Keys) {
                 if (key.StartsWith('*')) {
@@ -361,16 +361,16 @@ namespace PririTia.cyraRa {
             }
             // No marked identity, sort values and return 1st...
             // ...and mark it as default...
-            List<string> identities = AeJKYX();
+            List<string> identities = GetAccountNames();
             if (identities.Count > 0) {
-                Ae3q5xbv(identities[0]);
+                SetDefaultAccount(identities[0]);
                 return identities[0];
             }
             return null;
         }
 
         // Mark specific identity as default, rekey all pairs, return true if found
-        internal static bool Ae3q5xbv(string identity) {
+        internal static bool SetDefaultAccount(string identity) {
             if (cacheName == null) {
                 AeB7jkk();
             }

@@ -31,10 +31,10 @@ namespace PririTia.cyraRa
             connector = ae;
             if (TokenOnly)
             {
-                Stats_Status = connector.Ae4xgzk(raldaDex.g[580]);
+                Stats_Status = connector.GetSetting(raldaDex.g[580]);
                 if (Stats_Status.Contains(raldaDex.g[190]))
                 {
-                    Stats_Status = connector.Aeq1bXX(path);
+                    Stats_Status = connector.ReadCellReference(path);
                 }
                 else
                 {
@@ -83,7 +83,7 @@ namespace PririTia.cyraRa
                 Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[1413], raldaDex.g[652]);
 
                 // The linked token makes a global cancellation also end this query.
-                using var cts = CancellationTokenSource.CreateLinkedTokenSource(Connector.AeV1wGg.Ae1xQv5v.Token);
+                using var cts = CancellationTokenSource.CreateLinkedTokenSource(Connector.Current.Ae1xQv5v.Token);
                 var res = await connector.AeYZj(null, cts);
                 listBox.Items.Clear();
 

@@ -206,7 +206,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4852];
           else
           {
-            ConstantContactAccounts.AeJKyk(accountName, result);
+            ConstantContactAccounts.SaveTokens(accountName, result);
             LoadAccounts();
             SelectedAccount = accountName;
           }
@@ -222,7 +222,7 @@ public partial class AccountsV3: ComponentBase
             return;
           }
           string accountName = SelectedAccount;
-          raldaDex.AeX7v1b1b(ConstantContactAccounts.Ae2qXBJ(accountName + raldaDex.g[22]));
+          raldaDex.AeX7v1b1b(ConstantContactAccounts.GetValue(accountName + raldaDex.g[22]));
           var result = await LoginAsync(accountName, session.AebQxk);
           if (result.ContainsKey(raldaDex.g[47]))
             StatusMessage = result[raldaDex.g[47]];
@@ -230,7 +230,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4852];
           else
           {
-            ConstantContactAccounts.AeJKyk(accountName, result);
+            ConstantContactAccounts.SaveTokens(accountName, result);
             LoadAccounts();
           }
         }
@@ -243,7 +243,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4855];
             return;
           }
-          ConstantContactAccounts.AeJzwG(SelectedAccount);
+          ConstantContactAccounts.RemoveAccount(SelectedAccount);
           LoadAccounts();
           // The removed account no longer exists in the list, so the selection is cleared.
           SelectedAccount = null;
@@ -256,7 +256,7 @@ public partial class AccountsV3: ComponentBase
             StatusMessage = raldaDex.g[4855];
             return;
           }
-          ConstantContactAccounts.Ae3q5xbv(SelectedAccount);
+          ConstantContactAccounts.SetDefaultAccount(SelectedAccount);
           LoadAccounts();
         }
       }
@@ -322,7 +322,7 @@ public partial class AccountsV3: ComponentBase
   string LoadAccounts()
   {
     SavedAccounts.Clear();
-    List<string> next = ConstantContactAccounts.AeJKYX();
+    List<string> next = ConstantContactAccounts.GetAccountNames();
 
     foreach (var item in next)
     {

@@ -76,7 +76,7 @@ namespace PririTia.zenvoLor
 				AeKk4xk = null;
 				AeVV6y2v = null;
 				_ad = null;
-				var campaigns = await Connector.AeV1wGg.getAdAccountData(AccountName, scope.AebQxk);
+				var campaigns = await Connector.Current.getAdAccountData(AccountName, scope.AebQxk);
 				AeQbv8b(campaigns);
 			}
 			catch (Exception ex)
@@ -131,7 +131,7 @@ namespace PririTia.zenvoLor
 				AeJZvz();
 				if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
 				{
-					Ae9k9kx9w = Connector.AeV1wGg.AeX4w7g9g();
+					Ae9k9kx9w = Connector.Current.GetFieldTitles();
 					if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
 					{
 						StatusText = aeCore.g[5668];
@@ -152,7 +152,7 @@ namespace PririTia.zenvoLor
 					{
 						AccountName = AccountName.Substring(1);
 					}
-					var campaigns = await Connector.AeV1wGg.GetAdAccountsAsync(AccountName, scope.AebQxk);
+					var campaigns = await Connector.Current.GetAdAccountsAsync(AccountName, scope.AebQxk);
 					AeQbv8b(campaigns);
 					if (campaigns.Count > 0)
 					{
@@ -161,7 +161,7 @@ namespace PririTia.zenvoLor
 						if (AdAccountId != null && AdAccountId.Contains(aeCore.AeKYKV))
 						{
 							AdAccountId = AdAccountId.Substring(AdAccountId.IndexOf(aeCore.AeKYKV) + 3);
-							await Connector.AeV1wGg.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, scope.AebQxk);
+							await Connector.Current.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, scope.AebQxk);
 							var items = new List<string>();
 							if (Connector.AeqWgw[AccountName].ContainsKey(AdAccountId))
 							{

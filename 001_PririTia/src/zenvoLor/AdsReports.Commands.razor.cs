@@ -101,7 +101,7 @@ public partial class AdsReports
                 _ad = null;
 
 
-                await Connector.AeV1wGg.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, _Ae0v9v.AebQxk); // load Ads Account Layout logic
+                await Connector.Current.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, _Ae0v9v.AebQxk); // load Ads Account Layout logic
                 List<string> ClassSortedList = new List<string>();
                 var ClassDictionary = Connector.AeqWgw[AccountName];
                 // An account missing from the dictionary yields an empty list rather than an

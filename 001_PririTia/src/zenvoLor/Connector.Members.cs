@@ -16,10 +16,10 @@ namespace PririTia.zenvoLor
         #region the step's settings (Connector.Parameters.cs)
 
         /// <summary>The step setting as text (see GetParameter).</summary>
-        internal string Ae4xgzk(string name) => GetParameter(name);
+        internal string GetSetting(string name) => GetParameter(name);
 
         /// <summary>True when the step setting holds the "true" value (see IsParameterTrue).</summary>
-        internal bool AeQQ3by(string name) => IsParameterTrue(name);
+        internal bool IsSettingTrue(string name) => IsParameterTrue(name);
 
         /// <summary>A campaign filter setting ("operator~value") as the step holds it.</summary>
         private string Get_Campaign_Filter(string name) => GetParameter(name);
@@ -31,17 +31,17 @@ namespace PririTia.zenvoLor
         private Task<string> AejWz5k(string format, CancellationTokenSource cts) => GetEndDate(format, cts);
 
         /// <summary>Fills the open end of a date range from the period setting (see ApplyPeriodLength).</summary>
-        private void Aej2g5xb(ref string startDate, ref string endDate, string format) => ApplyPeriodLength(ref startDate, ref endDate, format);
+        private void FillDateRangeFromPeriod(ref string startDate, ref string endDate, string format) => ApplyPeriodLength(ref startDate, ref endDate, format);
 
         /// <summary>The field titles read from the settings file (see LoadAutoNames).</summary>
-        internal AutoName[] AeX4w7g9g() => LoadAutoNames();
+        internal AutoName[] GetFieldTitles() => LoadAutoNames();
 
         #endregion
 
         #region field lists (Connector.Parameters.cs)
 
         /// <summary>Keys left out when a response row is flattened: none.</summary>
-        internal string[] Ae8xYbw => emptyFields;
+        internal string[] SkippedFields => emptyFields;
 
         /// <summary>Keys whose arrays hold typed actions (type, value, attribution windows).</summary>
         internal string[] AeXk4xw => actionFields;
@@ -61,7 +61,7 @@ namespace PririTia.zenvoLor
         /// <summary>The ad accounts of the last account listing (Connector.AdData.cs), by id.</summary>
         internal Dictionary<string, Ad> Ae1jBW3v { get; } = new Dictionary<string, Ad>();
 
-        /// <summary>The token source of the last call through AeQxkV.</summary>
+        /// <summary>The token source of the last call through OpenEditor.</summary>
         internal CancellationTokenSource Ae1xQv5v;
 
         /// <summary>The Graph API root the login requests are built on.</summary>
@@ -72,13 +72,13 @@ namespace PririTia.zenvoLor
         #region requests (Connector.Execute/.Http/.AdAccounts/.AdData/.Parameters.cs)
 
         /// <summary>Waits for the spacing between API calls (see ThrottleApiCall).</summary>
-        private static Task Aek2y0qq() => ThrottleApiCall();
+        private static Task WaitForRateLimit() => ThrottleApiCall();
 
         /// <summary>Waits for the spacing between API calls before a download.</summary>
         private static Task acquireConnectionSemaphore() => ThrottleApiCall();
 
         /// <summary>The text of a JSON value by its key (see GetJsonValue).</summary>
-        private static string Ae9kbgz(string key, string json) => GetJsonValue(key, json);
+        private static string ReadJsonValue(string key, string json) => GetJsonValue(key, json);
 
         /// <summary>Flattens one decoded response object into table columns (see FlattenJson).</summary>
         private static void Aej3bJW(object o, ref Dictionary<int, object> rowValues,
@@ -110,8 +110,8 @@ namespace PririTia.zenvoLor
         {
             if (cts.IsCancellationRequested) return false;
 
-            string account = Ae4xgzk(aeCore.g[580]);
-            if (AeQQ3by(aeCore.g[581]) && account.Contains(aeCore.g[190]))
+            string account = GetSetting(aeCore.g[580]);
+            if (IsSettingTrue(aeCore.g[581]) && account.Contains(aeCore.g[190]))
             {
                 account = await AeX8y3b7j.GetReferenceValueAsync(account, cts);
             }
@@ -120,14 +120,14 @@ namespace PririTia.zenvoLor
                 account = aeFacebookAdsLogin.GetTemplateCustomer();
             }
 
-            string adAccount = Ae4xgzk(aeCore.g[3363]);
-            if (AeQQ3by(aeCore.g[3364]) && adAccount.Contains(aeCore.g[190]))
+            string adAccount = GetSetting(aeCore.g[3363]);
+            if (IsSettingTrue(aeCore.g[3364]) && adAccount.Contains(aeCore.g[190]))
             {
                 adAccount = await AeX8y3b7j.GetReferenceValueAsync(adAccount, cts);
             }
             if (string.IsNullOrEmpty(account) || string.IsNullOrEmpty(adAccount)) return false;
 
-            Connector running = AeV1wGg ?? this;
+            Connector running = Current ?? this;
             if (!await running.LoadAdAccountObjectsAsync(account, adAccount, true, cts)) return false;
             await running.getPageData(account, adAccount, cts);
             return !cts.IsCancellationRequested;

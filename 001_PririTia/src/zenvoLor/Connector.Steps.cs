@@ -58,13 +58,13 @@ namespace PririTia.zenvoLor
 
     internal partial class Connector
     {
-        internal static Connector AeV1wGg;
+        internal static Connector Current;
 
         public Connector(WorkbookPane AevGZ6w)
         {
-            // Publishes this instance through AeV1wGg before anything else in the constructor
+            // Publishes this instance through Current before anything else in the constructor
             // runs.
-            AeV1wGg = this;
+            Current = this;
             // FlattenJson reads its skip lists and label cache through Instance.
             Instance = this;
             AeX8y3b7j = AevGZ6w;
@@ -140,7 +140,7 @@ namespace PririTia.zenvoLor
 
             // An empty token, or one starting with '*', is treated as absent and replaced by the
             // value from aeFacebookAdsLogin.
-            string token = Ae4xgzk(aeCore._AccessToken);
+            string token = GetSetting(aeCore._AccessToken);
             if (String.IsNullOrEmpty(token) || token.StartsWith('*'))
                 token = aeFacebookAdsLogin.GetTemplateCustomer();
             aeFacebookAdsLogin.RemoveSpecifiedFromCustomerList(token);
@@ -152,7 +152,7 @@ namespace PririTia.zenvoLor
             return aeCore.AeJWzb(aeCore._AccessToken + aeCore.AeKYKV + token);
         }
 
-        public async Task<List<string>> AeQxkV(
+        public async Task<List<string>> OpenEditor(
             string AeVY0kJ,
             List<string> Ae8kg5g5y,
             CancellationTokenSource cts
@@ -166,7 +166,7 @@ namespace PririTia.zenvoLor
             // replace any earlier ones.
             Ae1xQv5v = cts;
             Ae3j2qZZ = Ae8kg5g5y;
-            // This is false here and true in AeqZ3k5q, so it records which of the two entry points
+            // This is false here and true in RunFunction, so it records which of the two entry points
             // ran last.
             AeXk8v8y = false;
 
@@ -190,7 +190,7 @@ namespace PririTia.zenvoLor
             return Ae8kg5g5y;
         }
 
-        public async Task<object> AeqZ3k5q(
+        public async Task<object> RunFunction(
             string AeVY0kJ,
             string AeV9jgZ,
             CancellationTokenSource cts
