@@ -100,7 +100,7 @@ namespace PririTia
             catch (System.Exception ex)
             {
                 Ae1qBky(nameof(udfRunMacro), ex);
-                return $"{Ae6kv8wk}{AeKYKV}{ex.Message}";
+                return $"{Ae6kv8wk}{MessageSeparator}{ex.Message}";
             }
             finally
             {
@@ -540,7 +540,7 @@ namespace PririTia
 
             if (string.IsNullOrEmpty(GoogleAccountOauth))
             {
-                return "!Sheets.Bad account" + AeKYKV + accessToken;
+                return "!Sheets.Bad account" + MessageSeparator + accessToken;
             }
 
             string googlesheet = null;

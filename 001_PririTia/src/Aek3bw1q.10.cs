@@ -56,7 +56,7 @@ namespace PririTia
             string sColumnName = "";
             string sFilterType = "";
             bool bExclude = false;
-            string[] parts = sFilter.Split(new string[] { raldaDex.Ae3kVy0b }, StringSplitOptions.None);
+            string[] parts = sFilter.Split(new string[] { raldaDex.MessageSeparator }, StringSplitOptions.None);
             if (parts.Length > 4)
             {
                 bColumnLookup = true;
@@ -104,7 +104,7 @@ namespace PririTia
             }
             if (columnIndex == -1)
             {
-                return raldaDex.g[604] + raldaDex.Ae3kVy0b + sColumnName;
+                return raldaDex.g[604] + raldaDex.MessageSeparator + sColumnName;
             }
 
             // get the underlying list and filter
@@ -478,7 +478,7 @@ namespace PririTia
             }
             catch (System.Exception ex)
             {
-                return "!Exception " + raldaDex.g[896] + raldaDex.Ae3kVy0b + ex?.Message;
+                return "!Exception " + raldaDex.g[896] + raldaDex.MessageSeparator + ex?.Message;
             }
         }
         internal static async Task<string> AeqQ2k(string accessToken, string fromAddress, List<string> recipients, string bcc, string subject, string body, string attachmentPath, bool isHtml, System.Threading.CancellationTokenSource cts)
@@ -596,7 +596,7 @@ namespace PririTia
             }
             catch (System.Exception ex)
             {
-                return "!Exception " + raldaDex.g[902] + raldaDex.Ae3kVy0b + ex?.Message;
+                return "!Exception " + raldaDex.g[902] + raldaDex.MessageSeparator + ex?.Message;
             }
         }
         internal static async Task<string> Ae1byB(string host, string fromAddress, string subject, string body, string htmlFlag, string fromName, List<string> recipients, bool bccSender, string attachmentPath, string allowInvalidCertificateFlag, int port, string authentication, string userName, string password, System.Threading.CancellationTokenSource cts)

@@ -112,9 +112,9 @@ namespace PririTia
                     else if (res is not null) { result = aeCore.g[560]; } // Return general message for unexpected things.
                     else { result = null; }
                 }
-                catch (Exception ex) { result = "!Exception " + aeCore.g[561] + aeCore.Ae3kVy0b + ex?.Message; }
+                catch (Exception ex) { result = "!Exception " + aeCore.g[561] + aeCore.MessageSeparator + ex?.Message; }
             }
-            catch (Exception ex) { result = "!Exception " + aeCore.g[561] + aeCore.Ae3kVy0b + ex?.Message; return result; }
+            catch (Exception ex) { result = "!Exception " + aeCore.g[561] + aeCore.MessageSeparator + ex?.Message; return result; }
             return result;
         }
         public async Task AeFv1x(CancellationTokenSource cts = null)

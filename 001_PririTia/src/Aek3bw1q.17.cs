@@ -90,9 +90,9 @@ namespace PririTia
                 }
                 else
                 {
-                    if (AeJvw8b != null) { AeJvw8b.Ae6vyBJ = $"!Exception {raldaDex.g[102]}{raldaDex.Ae3kVy0b}{ex?.Message}"; }
+                    if (AeJvw8b != null) { AeJvw8b.Ae6vyBJ = $"!Exception {raldaDex.g[102]}{raldaDex.MessageSeparator}{ex?.Message}"; }
                     raldaDex.AeQ8vyG(raldaDex.g[102], ex);
-                    raldaDex.AeV3zk2j.Ae8jBqQ($"!Exception {raldaDex.g[102]}{raldaDex.Ae3kVy0b}{ex?.Message}");
+                    raldaDex.AeV3zk2j.Ae8jBqQ($"!Exception {raldaDex.g[102]}{raldaDex.MessageSeparator}{ex?.Message}");
                 }
             }
             finally

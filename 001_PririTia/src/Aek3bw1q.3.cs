@@ -126,7 +126,7 @@ namespace PririTia {
                     message = await Ae9qQZ9x( result.Ae4jvy4x, false, cts);
                 }
                 catch (Exception ex) {
-                    message = "!Exception " + raldaDex.g[513] + raldaDex.Ae3kVy0b + ex?.Message;
+                    message = "!Exception " + raldaDex.g[513] + raldaDex.MessageSeparator + ex?.Message;
                 }
                 result.Ae6vyBJ = message;
             }

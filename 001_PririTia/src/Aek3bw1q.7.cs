@@ -503,9 +503,9 @@ namespace PririTia
                         }
                         else if (string.IsNullOrEmpty(AeInfoTemplatePath))
                         {
-                            // The error names the missing template, with Ae3kVy0b placed between
+                            // The error names the missing template, with MessageSeparator placed between
                             // the message and the name.
-                            err = aeCore.g[819] + aeCore.Ae3kVy0b + aeInfoEmailStatus;
+                            err = aeCore.g[819] + aeCore.MessageSeparator + aeInfoEmailStatus;
                         }
                         else
                         {
@@ -981,7 +981,7 @@ namespace PririTia
                         }
                         else if (string.IsNullOrEmpty(AeInfoTemplatePath))
                         {
-                            err = aeCore.g[819] + aeCore.Ae3kVy0b + aeInfoEmailStatus;
+                            err = aeCore.g[819] + aeCore.MessageSeparator + aeInfoEmailStatus;
                         }
                         else
                         {
@@ -1087,7 +1087,7 @@ namespace PririTia
                 colIndex = aeCore.AeJgX2v(aeGetInfoCol);
                 if (colIndex == -1 || colIndex >= tableCols)
                 {
-                    return aeCore.g[604] + aeCore.Ae3kVy0b + aeGetInfoCol;
+                    return aeCore.g[604] + aeCore.MessageSeparator + aeGetInfoCol;
                 }
             }
             else
@@ -1107,7 +1107,7 @@ namespace PririTia
                 if (colIndex == -1)
                 {
                     // The error message ends with the column name that was not found.
-                    return aeCore.g[604] + aeCore.Ae3kVy0b + aeGetInfoCol;
+                    return aeCore.g[604] + aeCore.MessageSeparator + aeGetInfoCol;
                 }
             }
 

@@ -45,8 +45,8 @@ namespace PririTia
         /// <summary>Marks where a directive's name, type or value starts (the pane's step splits on a space).</summary>
         private const string OpenMarker = " ";
 
-        /// <summary>Separates a column from its directive (the pane's step reads raldaDex.AeKYKV there).</summary>
-        private static string Delimiter => raldaDex.AeKYKV;
+        /// <summary>Separates a column from its directive (the pane's step reads raldaDex.MessageSeparator there).</summary>
+        private static string Delimiter => raldaDex.MessageSeparator;
 
         #endregion
 

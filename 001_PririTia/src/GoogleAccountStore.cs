@@ -706,7 +706,7 @@ namespace PririTia
             }
             catch (Exception e)
             {
-                result.Add(raldaDex.g[47], "!Exception " + raldaDex.g[98] + raldaDex.AeKYKV + e?.Message);                
+                result.Add(raldaDex.g[47], "!Exception " + raldaDex.g[98] + raldaDex.MessageSeparator + e?.Message);                
                 raldaDex.Ae1qBky(raldaDex.g[54], e);
             }
             // Cancellation overrides any result, including tokens already received.
@@ -970,7 +970,7 @@ namespace PririTia
             }
             catch (Exception e)
             {
-                result.Add(raldaDex.g[47], "!Exception " + raldaDex.g[98] + raldaDex.AeKYKV + e?.Message);
+                result.Add(raldaDex.g[47], "!Exception " + raldaDex.g[98] + raldaDex.MessageSeparator + e?.Message);
                 raldaDex.Ae1qBky(raldaDex.g[54], e);
             }
             return result;

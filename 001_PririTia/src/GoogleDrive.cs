@@ -206,7 +206,7 @@ namespace PririTia
             {
                 // On a token failure the single entry is keyed by the folder id and holds a
                 // message in place of a name. Callers must tell it apart from a real listing.
-                items.Add(folderId, $"{raldaDex.g[1265]}{raldaDex.AeKYKV}{accountAlias}");
+                items.Add(folderId, $"{raldaDex.g[1265]}{raldaDex.MessageSeparator}{accountAlias}");
                 return items;  // No access token.
             }
 
@@ -399,7 +399,7 @@ namespace PririTia
             // Get a valid token.
             string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
-                return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
+                return raldaDex.g[1265] + raldaDex.MessageSeparator + accountAlias;  // No access token.
 
             // Build the query parameter. The parent property is an array of folder IDs, but only one folder ID is required.
             string? body = "{\"name\":\"" + System.Text.Json.JsonEncodedText.Encode(folderName ?? string.Empty).ToString() + "\"";
@@ -476,7 +476,7 @@ namespace PririTia
             // Get a valid token.
             string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
-                return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
+                return raldaDex.g[1265] + raldaDex.MessageSeparator + accountAlias;  // No access token.
 
             // Build the query string.
             StringBuilder query = new StringBuilder();
@@ -530,7 +530,7 @@ namespace PririTia
             // Get a valid token.
             string accessToken = await GoogleAccountStore.AeYqk(accountAlias, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(accessToken))
-                return raldaDex.g[1265] + raldaDex.AeKYKV + accountAlias;  // No access token.
+                return raldaDex.g[1265] + raldaDex.MessageSeparator + accountAlias;  // No access token.
 
             // Build the query parameter. The parent property is an array of folder IDs, but only one folder ID is required.
             string body = "{\"name\":\"" + System.Text.Json.JsonEncodedText.Encode(spreadsheetName ?? string.Empty).ToString() + "\"";

@@ -42,7 +42,7 @@ internal static async Task<string> GetSpreadsheetAsync(String tokenId, string id
 		// A missing token is reported as an error string that names the token id. No exception is
 		// raised.
 		if (String.IsNullOrEmpty(token)) {
-			result = raldaDex.g[1272] + raldaDex.AeKYKV + tokenId;
+			result = raldaDex.g[1272] + raldaDex.MessageSeparator + tokenId;
 			return result;
 		}
 		// A null or empty response is replaced below, so a successful call never returns an empty
@@ -57,7 +57,7 @@ internal static async Task<string> GetSpreadsheetAsync(String tokenId, string id
 	} catch (Exception ex) {
 		// Every failure comes back as a string starting with '!'. Callers test that prefix instead
 		// of catching exceptions.
-		result = "!Exception " + raldaDex.g[1296] + raldaDex.AeKYKV + ex?.Message;
+		result = "!Exception " + raldaDex.g[1296] + raldaDex.MessageSeparator + ex?.Message;
 	}
 	return result;
 }
@@ -84,7 +84,7 @@ internal static async Task<string> BatchUpdateAsync(String tokenId, string id, S
     		return raldaDex.g[48];
 
 		if (String.IsNullOrEmpty(token)) {
-			result = raldaDex.g[1272] + raldaDex.AeKYKV + tokenId;
+			result = raldaDex.g[1272] + raldaDex.MessageSeparator + tokenId;
 			return result;
 		}
 		result = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), true, 100, raldaDex.g[1298], cts).ConfigureAwait(false);
@@ -95,7 +95,7 @@ internal static async Task<string> BatchUpdateAsync(String tokenId, string id, S
 			result = raldaDex.g[1295];
 
 	} catch (Exception ex) {
-		result = "!Exception " + raldaDex.g[1299] + raldaDex.AeKYKV + ex?.Message;
+		result = "!Exception " + raldaDex.g[1299] + raldaDex.MessageSeparator + ex?.Message;
 	}
 	return result;
 }
@@ -125,7 +125,7 @@ internal static async Task<string> ClearValuesAsync(String tokenId, string id, s
     		return raldaDex.g[48];
 
 		if (String.IsNullOrEmpty(token)) {
-			result = raldaDex.g[1272] + raldaDex.AeKYKV + tokenId;
+			result = raldaDex.g[1272] + raldaDex.MessageSeparator + tokenId;
 			return result;
 		}
 		result = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", null, true, 100, raldaDex.g[1302], cts).ConfigureAwait(false);
@@ -136,7 +136,7 @@ internal static async Task<string> ClearValuesAsync(String tokenId, string id, s
 			result = raldaDex.g[1295];
 
 	} catch (Exception ex) {
-		result = "!Exception " + raldaDex.g[1303] + raldaDex.AeKYKV + ex?.Message;
+		result = "!Exception " + raldaDex.g[1303] + raldaDex.MessageSeparator + ex?.Message;
 	}
 	// Cancellation is checked again after the catch, so a cancel that surfaced as an exception
 	// still returns the cancel text.
@@ -175,7 +175,7 @@ internal static async Task<string> UpdateValuesAsync(String tokenId, string id, 
     		return raldaDex.g[48];
 
 		if (String.IsNullOrEmpty(token)) {
-			result = raldaDex.g[1272] + raldaDex.AeKYKV + tokenId;
+			result = raldaDex.g[1272] + raldaDex.MessageSeparator + tokenId;
 			return result;
 		}
 		result = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), true, 100, raldaDex.g[1307], cts).ConfigureAwait(false);
@@ -186,7 +186,7 @@ internal static async Task<string> UpdateValuesAsync(String tokenId, string id, 
 			result = raldaDex.g[1295];
 
 	} catch (Exception ex) {
-		result = "!Exception " + raldaDex.g[1308] + raldaDex.AeKYKV + ex?.Message;
+		result = "!Exception " + raldaDex.g[1308] + raldaDex.MessageSeparator + ex?.Message;
 	}
 	// This is the same final cancel and empty check as ClearValuesAsync, so callers get the cancel
 	// text or a non-empty result.
@@ -242,7 +242,7 @@ internal static async Task<string> AddSheetAsync(String tokenId, string id, stri
 		return "!Error " + result;
 
 	} catch (Exception ex) {
-		result = "!Exception " + raldaDex.g[1311] + raldaDex.AeKYKV + ex?.Message;
+		result = "!Exception " + raldaDex.g[1311] + raldaDex.MessageSeparator + ex?.Message;
 	}
 	return result;
 }
@@ -273,7 +273,7 @@ internal static async Task<string> DeleteColumnAsync(String tokenId, string id, 
 		if(cts.IsCancellationRequested)   // bail out if cancelled
 	    	result = raldaDex.g[48];
 	} catch (Exception ex) {
-		result = "!Exception " + raldaDex.g[1313] + raldaDex.AeKYKV + ex?.Message;
+		result = "!Exception " + raldaDex.g[1313] + raldaDex.MessageSeparator + ex?.Message;
 	}
 	return result;
 }
@@ -296,7 +296,7 @@ internal static async Task<string> DeleteSheetAsync(String tokenId, string id, s
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		result = raldaDex.g[48];
 	} catch (Exception ex) {
-		result = "!Exception " + raldaDex.g[1314] + raldaDex.AeKYKV + ex?.Message;
+		result = "!Exception " + raldaDex.g[1314] + raldaDex.MessageSeparator + ex?.Message;
 	}
 	return result;
 }

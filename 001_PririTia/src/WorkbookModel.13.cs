@@ -196,7 +196,7 @@ namespace PririTia
 										aeCore.Ae1qBky(aeCore.g[1359], ex);
 										// A failure in the merge path becomes a result string
 										// starting with "!Exception" instead of being thrown.
-										message = "!Exception " + aeCore.g[1360] + aeCore.AeKYKV + ex.Message;
+										message = "!Exception " + aeCore.g[1360] + aeCore.MessageSeparator + ex.Message;
 									}
 								}
 								else
@@ -402,7 +402,7 @@ namespace PririTia
 										catch (Exception ex)
 										{
 											aeCore.Ae1qBky(aeCore.g[1361], ex);
-											message = aeCore.g[1362] + aeCore.AeKYKV + ex.Message;
+											message = aeCore.g[1362] + aeCore.MessageSeparator + ex.Message;
 										}
 									}
 								}
@@ -412,7 +412,7 @@ namespace PririTia
 							catch (Exception ex)
 							{
 								aeCore.Ae1qBky(aeCore.g[1363], ex);
-								message = "!Exception " + aeCore.g[1364] + aeCore.AeKYKV + ex.Message;
+								message = "!Exception " + aeCore.g[1364] + aeCore.MessageSeparator + ex.Message;
 							}
 						}
 						finally
@@ -427,7 +427,7 @@ namespace PririTia
 					catch (Exception ex)
 					{
 						aeCore.Ae1qBky(aeCore.g[1365], ex);
-						message = "!Exception " + aeCore.g[1366] + aeCore.AeKYKV + ex.Message;
+						message = "!Exception " + aeCore.g[1366] + aeCore.MessageSeparator + ex.Message;
 					}
 					// The truncation notice is used only when no other message was already
 					// produced.

@@ -433,7 +433,7 @@ namespace PririTia
             }
             catch (Exception ex)
             {
-                return "!Exception " + aeCore.g[1339] + aeCore.AeKYKV + ex.Message;
+                return "!Exception " + aeCore.g[1339] + aeCore.MessageSeparator + ex.Message;
             }
         }
     }

@@ -110,7 +110,7 @@ namespace PririTia
 
                 }
             }
-            catch (Exception e) { text = "!Exception " + aeCore.g[1346] + aeCore.AeKYKV + e?.Message; }
+            catch (Exception e) { text = "!Exception " + aeCore.g[1346] + aeCore.MessageSeparator + e?.Message; }
 
             // Runs on every path after the try, including when an exception text was set.
             await AeJb3vQ(true, cts);
@@ -205,7 +205,7 @@ namespace PririTia
                     if (!ChangedSheetNames.Contains(sheetName)) ChangedSheetNames.Add(sheetName);
                 }
             }
-            catch (Exception e) { text = "!Exception " + aeCore.g[1342] + aeCore.AeKYKV + e?.Message; }
+            catch (Exception e) { text = "!Exception " + aeCore.g[1342] + aeCore.MessageSeparator + e?.Message; }
 
             return text;
         }
@@ -244,7 +244,7 @@ namespace PririTia
 
                 if (!ChangedSheetNames.Contains(sheetName)) ChangedSheetNames.Add(sheetName);
             }
-            catch (Exception e) { text = "!Exception " + aeCore.g[1311] + aeCore.AeKYKV + e?.Message; }
+            catch (Exception e) { text = "!Exception " + aeCore.g[1311] + aeCore.MessageSeparator + e?.Message; }
 
             return text;
         }

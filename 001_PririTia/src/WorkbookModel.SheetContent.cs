@@ -179,7 +179,7 @@ namespace PririTia
             }            
             catch (Exception ex)
             {
-                result = "!Exception " + aeCore.g[1341] + aeCore.AeKYKV + ex?.Message;
+                result = "!Exception " + aeCore.g[1341] + aeCore.MessageSeparator + ex?.Message;
             }
 
             return result;
@@ -223,7 +223,7 @@ namespace PririTia
             }
             catch (Exception ex)
             {
-                result = "!Exception " + aeCore.g[539] + aeCore.AeKYKV + ex?.Message;
+                result = "!Exception " + aeCore.g[539] + aeCore.MessageSeparator + ex?.Message;
             }
             return result;
         }

@@ -303,7 +303,7 @@ internal partial class WorkbookModel
             if (application != null)
                 application.DisplayAlerts = true;
 
-            error = "!Exception " + raldaDex.g[1338] + raldaDex.AeKYKV + ex?.Message;
+            error = "!Exception " + raldaDex.g[1338] + raldaDex.MessageSeparator + ex?.Message;
         }
 
         return error;

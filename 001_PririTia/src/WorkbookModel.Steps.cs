@@ -179,7 +179,7 @@ namespace PririTia
             }
             catch (Exception ex)
             {
-                result = "!Exception " + aeCore.g[1336] + aeCore.AeKYKV + ex?.Message;
+                result = "!Exception " + aeCore.g[1336] + aeCore.MessageSeparator + ex?.Message;
             }
             return result;
         }
@@ -203,7 +203,7 @@ namespace PririTia
             }
             catch (Exception ex)
             {
-                result = "!Exception " + aeCore.g[1339] + aeCore.AeKYKV + ex?.Message;
+                result = "!Exception " + aeCore.g[1339] + aeCore.MessageSeparator + ex?.Message;
             }
             return result;
         }

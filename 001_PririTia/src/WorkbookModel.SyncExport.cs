@@ -328,7 +328,7 @@ namespace PririTia
             {
                 // Only a failure to get the Excel application lands here; errors while deleting
                 // are dropped by the inner catch.
-                strReturn = "!Exception " + aex.g[1340] + aex.AeKYKV + exHide?.Message;
+                strReturn = "!Exception " + aex.g[1340] + aex.MessageSeparator + exHide?.Message;
             }
 
             await ReadSheetListsAsync(cts);
@@ -410,7 +410,7 @@ namespace PririTia
             }
             catch (Exception exPrint)
             {
-                strReturn = "!Exception " + aex.g[1337] + aex.AeKYKV + exPrint?.Message;
+                strReturn = "!Exception " + aex.g[1337] + aex.MessageSeparator + exPrint?.Message;
             }
 
             return strReturn;

@@ -319,7 +319,7 @@ namespace PririTia
                         string outPth = await MailAccountStore.AeYqk(sendType, false, cts);
                         if (cts.IsCancellationRequested) err = aeCore.g[48];
                         else if (string.IsNullOrEmpty(outPth))
-                            err = aeCore.g[896] + aeCore.AeKYKV + sendType;
+                            err = aeCore.g[896] + aeCore.MessageSeparator + sendType;
                         else
                         {
                             string winSend = await AeYZy(outPth, sendType, id9, outPath, sub2, bod2, file, att2, cts);
@@ -617,7 +617,7 @@ namespace PririTia
                         // reports g[48].
                         if (cts.IsCancellationRequested) err = aeCore.g[48];
                         else if (string.IsNullOrEmpty(outPth))
-                            err = aeCore.g[896] + aeCore.AeKYKV + sendType;
+                            err = aeCore.g[896] + aeCore.MessageSeparator + sendType;
                         else
                         {
                             string winSend = await AeYZy(outPth, sendType, id9, outPath, sub2, bod2, file, att2, cts);

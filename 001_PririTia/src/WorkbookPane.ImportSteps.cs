@@ -45,7 +45,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     columns.Add(index);
                     continue;
                 }
-                return raldaDex.g[799] + raldaDex.AeKYKV + column;
+                return raldaDex.g[799] + raldaDex.MessageSeparator + column;
             }
         }
         else
@@ -67,7 +67,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 }
                 if (!found)
                 {
-                    return raldaDex.g[799] + raldaDex.AeKYKV + name;
+                    return raldaDex.g[799] + raldaDex.MessageSeparator + name;
                 }
             }
         }
@@ -726,7 +726,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             catch (Exception ex)
             {
                 raldaDex.Ae1qBky(raldaDex.g[558], ex);
-                err = "!Exception " + raldaDex.g[558] + raldaDex.AeKYKV + ex?.Message;
+                err = "!Exception " + raldaDex.g[558] + raldaDex.MessageSeparator + ex?.Message;
             }
             if (err != null && err.StartsWith(raldaDex.g[107]))
             {
@@ -775,7 +775,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             catch (Exception ex2)
             {
                 raldaDex.Ae1qBky(raldaDex.g[846], ex2);
-                err = "!Exception " + raldaDex.g[846] + raldaDex.AeKYKV + ex2?.Message;
+                err = "!Exception " + raldaDex.g[846] + raldaDex.MessageSeparator + ex2?.Message;
             }
         }
         return err;

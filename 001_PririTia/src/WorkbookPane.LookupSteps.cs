@@ -12,7 +12,7 @@ namespace PririTia
     {
         /// <summary>
         /// Calls AddRuleColumn on the current table. With a frame name in g[740], each listed column is
-        /// first prefixed with that name and AeKYKV.
+        /// first prefixed with that name and MessageSeparator.
         /// </summary>
         private async Task<string> AexV8xX(string p, CancellationTokenSource cts)
         {
@@ -36,7 +36,7 @@ namespace PririTia
                 //adding data frame name to columndatarow
                 List<string> cdrdfn = new List<string>();
                 foreach (string s in columndatarow)
-                    cdrdfn.Add(keepremoveframe + AeKYKV + s);
+                    cdrdfn.Add(keepremoveframe + MessageSeparator + s);
                 aeTable tt = await t.AddRuleColumn(dataframe, rowtype, cdrdfn, cts);
                 // The current table is replaced only on success. Otherwise Aevvyy is returned as
                 // the error and the old table stays.
@@ -99,7 +99,7 @@ namespace PririTia
                     // Positions at or past the column count are rejected, quoting the full entry.
                     if (temp.Contains(char.ToString(' '))) temp = temp.Substring(0, temp.IndexOf(' '));
                     int idx = Aexz2vB(temp);
-                    if (idx >= lc) return g[760] + AeKYKV + txt;
+                    if (idx >= lc) return g[760] + MessageSeparator + txt;
                     koutput.Add(idx);
                 }
             }
@@ -123,7 +123,7 @@ namespace PririTia
                         }
                     }
                     // The error quotes the stripped name, not the full entry.
-                    if (!found) return g[760] + AeKYKV + temp;
+                    if (!found) return g[760] + MessageSeparator + temp;
                 }
             }
 
@@ -704,7 +704,7 @@ namespace PririTia
                         if (col < lc)
                             cols.Add(col);
                         else if(!lastColumn)
-                            return g[794] + AeKYKV + s;
+                            return g[794] + MessageSeparator + s;
                     }
             }
             else
@@ -727,7 +727,7 @@ namespace PririTia
                         if (!found)
                         {
                             if (cols.Count == 0 || !lastColumn)
-                                return g[794] + AeKYKV + s;
+                                return g[794] + MessageSeparator + s;
                         }
                     }
             }

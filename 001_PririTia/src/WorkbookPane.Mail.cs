@@ -93,7 +93,7 @@ namespace PririTia
             }
             catch (Exception ex)
             {
-                return "!Exception " + raldaDex.g[954] + raldaDex.AeKYKV + ex.Message;
+                return "!Exception " + raldaDex.g[954] + raldaDex.MessageSeparator + ex.Message;
             }
         }
 
@@ -138,7 +138,7 @@ namespace PririTia
             }
             catch (Exception ex)
             {
-                return "!Exception " + raldaDex.g[949] + raldaDex.AeKYKV + ex.Message;
+                return "!Exception " + raldaDex.g[949] + raldaDex.MessageSeparator + ex.Message;
             }
         }
 

@@ -584,7 +584,7 @@ namespace PririTia
 
         /// <summary>
         /// Orders the rows of a table by the sort criteria from level on, into result. A criterion
-        /// is "column ♦ type ♦ direction [♦ g[910]]" split by AeKYKV: the column by header name
+        /// is "column ♦ type ♦ direction [♦ g[910]]" split by MessageSeparator: the column by header name
         /// (any case) or, with g[910] or a fifth part, by column letters (a fifth part also
         /// compares text with case); a direction starting with g[907] sorts descending. Rows equal
         /// on one criterion are ordered by the next. An unknown column ends with g[1129] and its
@@ -610,7 +610,7 @@ namespace PririTia
             {
                 return Ae8kx1wW(sortKeys, level + 1, subset ?? Enumerable.Range(0, table.Ae8kk0kq).ToList(), table, ref result);
             }
-            string[] parts = key.Split(new string[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+            string[] parts = key.Split(new string[] { raldaDex.MessageSeparator }, StringSplitOptions.None);
             bool byLetters = parts.Length > 4 || (parts.Length > 3 && parts[3] == raldaDex.g[910]);
             bool caseSensitive = parts.Length > 4;
             string columnName = parts[0];
@@ -635,7 +635,7 @@ namespace PririTia
             }
             if (column < 0 || column >= table.Ae6j8b7wY.Count)
             {
-                return raldaDex.g[1129] + raldaDex.AeKYKV + columnName;
+                return raldaDex.g[1129] + raldaDex.MessageSeparator + columnName;
             }
 
             int columnType = table.Ae0x2jyK(column);

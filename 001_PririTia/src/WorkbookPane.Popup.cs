@@ -106,10 +106,10 @@ public partial class WorkbookPane : System.ComponentModel.INotifyPropertyChanged
             {
                 if (AeJ1bGK != null)
                 {
-                    AeJ1bGK.ResultMessage = "!Exception " + raldaDex.g[106] + raldaDex.AeKYKV + ex.Message;
+                    AeJ1bGK.ResultMessage = "!Exception " + raldaDex.g[106] + raldaDex.MessageSeparator + ex.Message;
                 }
                 raldaDex.Ae1qBky(raldaDex.g[106], ex);
-                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[106] + raldaDex.AeKYKV + ex.Message);
+                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[106] + raldaDex.MessageSeparator + ex.Message);
             }
         }
         finally

@@ -150,7 +150,7 @@ namespace PririTia
 
                 // Empty content counts as a failure, and no message is sent.
                 if (String.IsNullOrEmpty(file_content))
-                    return raldaDex.g[896] + raldaDex.AeKYKV + filePath;
+                    return raldaDex.g[896] + raldaDex.MessageSeparator + filePath;
 
                 String result = await AeYZy(file_content, filePath, recipients, displayName, subject, body, null, isHtml, cts);
                 if (result != null && result.StartsWith("!")) err = result;
@@ -210,7 +210,7 @@ namespace PririTia
                 columnIndex = raldaDex.Aexz2vB(columnName);
                 // The letter must resolve to an existing column. Unknown letters and letters past
                 // the last column both return the error.
-                if (columnIndex == -1 || columnIndex >= columnCount) return raldaDex.g[900] + raldaDex.AeKYKV + columnName;
+                if (columnIndex == -1 || columnIndex >= columnCount) return raldaDex.g[900] + raldaDex.MessageSeparator + columnName;
             }
             else
             {
@@ -228,7 +228,7 @@ namespace PririTia
                     }
                 }
 
-                if (columnIndex == -1) return raldaDex.g[900] + raldaDex.AeKYKV + columnName;
+                if (columnIndex == -1) return raldaDex.g[900] + raldaDex.MessageSeparator + columnName;
             }
 
             List<int> positions = new List<int>();
@@ -331,9 +331,9 @@ namespace PririTia
                             // Appending keeps column order. Inserting at the front reverses it, so
                             // with numeric columns 1 and 4 the criteria order becomes 4, 1.
                             if (appendLast)
-                                criteria.Add(raldaDex.IndexToLetters(col) + raldaDex.AeKYKV + raldaDex.g[909] + raldaDex.AeKYKV + direction + raldaDex.AeKYKV + raldaDex.g[910]);
+                                criteria.Add(raldaDex.IndexToLetters(col) + raldaDex.MessageSeparator + raldaDex.g[909] + raldaDex.MessageSeparator + direction + raldaDex.MessageSeparator + raldaDex.g[910]);
                             else
-                                criteria.Insert(0, raldaDex.IndexToLetters(col) + raldaDex.AeKYKV + raldaDex.g[909] + raldaDex.AeKYKV + direction + raldaDex.AeKYKV + raldaDex.g[910]);
+                                criteria.Insert(0, raldaDex.IndexToLetters(col) + raldaDex.MessageSeparator + raldaDex.g[909] + raldaDex.MessageSeparator + direction + raldaDex.MessageSeparator + raldaDex.g[910]);
                         }
                     }
                 }
@@ -441,7 +441,7 @@ namespace PririTia
                 foreach (String colname in GetSettingList(raldaDex.g[591]))
                 {
                     int n = raldaDex.Aexz2vB(colname);
-                    if (n == -1) return raldaDex.g[900] + raldaDex.AeKYKV + colname;
+                    if (n == -1) return raldaDex.g[900] + raldaDex.MessageSeparator + colname;
                     if (n < columnCount)
                         groupColumns.Add(n);
                 }

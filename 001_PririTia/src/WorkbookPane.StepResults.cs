@@ -251,7 +251,7 @@ namespace PririTia
             }
             catch (Exception ex)
             {
-              retString = "!Exception " + aeCore.g[578] + aeCore.AeKYKV + ex.Message;
+              retString = "!Exception " + aeCore.g[578] + aeCore.MessageSeparator + ex.Message;
             }
           }
         }
@@ -259,7 +259,7 @@ namespace PririTia
         {
           // This covers the parsing and licence steps; connector failures are caught separately
           // above.
-          retString = "!Exception " + aeCore.g[579] + aeCore.AeKYKV + ex.Message;
+          retString = "!Exception " + aeCore.g[579] + aeCore.MessageSeparator + ex.Message;
         }
       }
       return retString;

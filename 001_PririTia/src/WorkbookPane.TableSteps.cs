@@ -124,7 +124,7 @@ namespace PririTia
                                 }
                                 else
                                 {
-                                    return (raldaDex.g[676] + raldaDex.AeKYKV + colName);
+                                    return (raldaDex.g[676] + raldaDex.MessageSeparator + colName);
                                 }
                             }
                         }
@@ -170,7 +170,7 @@ namespace PririTia
                             }
                             else
                             {
-                                return (raldaDex.g[676] + raldaDex.AeKYKV + letter);
+                                return (raldaDex.g[676] + raldaDex.MessageSeparator + letter);
                             }
                         }
                     }
@@ -192,7 +192,7 @@ namespace PririTia
                             }
                             if (!DidFind)
                             {
-                                return (raldaDex.g[676] + raldaDex.AeKYKV + name);
+                                return (raldaDex.g[676] + raldaDex.MessageSeparator + name);
                             }
                         }
                     }
@@ -211,7 +211,7 @@ namespace PririTia
                             }
                             else
                             {
-                                return (raldaDex.g[676] + raldaDex.AeKYKV + letter);
+                                return (raldaDex.g[676] + raldaDex.MessageSeparator + letter);
                             }
                         }
 
@@ -234,7 +234,7 @@ namespace PririTia
                             }
                             if (!DidFind)
                             {
-                                return (raldaDex.g[676] + raldaDex.AeKYKV + name);
+                                return (raldaDex.g[676] + raldaDex.MessageSeparator + name);
                             }
                         }
                     }
@@ -257,7 +257,7 @@ namespace PririTia
                             }
                             else
                             {
-                                return (raldaDex.g[676] + raldaDex.AeKYKV + letter);
+                                return (raldaDex.g[676] + raldaDex.MessageSeparator + letter);
                             }
                         }
                         List<string> endLetters = GetSettingList(raldaDex.g[679]);
@@ -279,7 +279,7 @@ namespace PririTia
                             }
                             else
                             {
-                                return (raldaDex.g[676] + raldaDex.AeKYKV + letter);
+                                return (raldaDex.g[676] + raldaDex.MessageSeparator + letter);
                             }
                         }
                     }
@@ -303,7 +303,7 @@ namespace PririTia
                             }
                             if (!DidFind)
                             {
-                                return (raldaDex.g[676] + raldaDex.AeKYKV + name);
+                                return (raldaDex.g[676] + raldaDex.MessageSeparator + name);
                             }
                         }
 
@@ -335,7 +335,7 @@ namespace PririTia
                                 }
                                 else
                                 {
-                                    return (raldaDex.g[676] + raldaDex.AeKYKV + name);
+                                    return (raldaDex.g[676] + raldaDex.MessageSeparator + name);
                                 }
                             }
                         }
@@ -358,7 +358,7 @@ namespace PririTia
                         }
                         else
                         {
-                            return (raldaDex.g[676] + raldaDex.AeKYKV + startLetter);
+                            return (raldaDex.g[676] + raldaDex.MessageSeparator + startLetter);
                         }
 
                         // selectedCols was empty before this branch, so its last entry is the
@@ -396,7 +396,7 @@ namespace PririTia
                         }
                         if (!Found1)
                         {
-                            return (raldaDex.g[676] + raldaDex.AeKYKV + ColS);
+                            return (raldaDex.g[676] + raldaDex.MessageSeparator + ColS);
                         }
 
                         int Col1Idx = selectedCols[selectedCols.Count - 1];
@@ -426,7 +426,7 @@ namespace PririTia
                             }
                             else
                             {
-                                return (raldaDex.g[676] + raldaDex.AeKYKV + ColE);
+                                return (raldaDex.g[676] + raldaDex.MessageSeparator + ColE);
                             }
                         }
 
@@ -730,8 +730,8 @@ namespace PririTia
                     // followed by a space like the tokens the Substring calls below split on.
                     if(entry.EndsWith(Char.ToString(' ') + "♦")) { entry += " "; }
                 }
-                // Entries without AeKYKV are skipped without an error.
-                if (entry.Contains(raldaDex.AeKYKV))
+                // Entries without MessageSeparator are skipped without an error.
+                if (entry.Contains(raldaDex.MessageSeparator))
                 {
                     int colIndex;
                     if (IsZeroCol)
@@ -742,10 +742,10 @@ namespace PririTia
                     else
                     {
                         colIndex = -1;
-                        // The name is the text between the first space and AeKYKV. It is compared
+                        // The name is the text between the first space and MessageSeparator. It is compared
                         // exactly with AekJvb(i), case included, unlike the ToLower matching in
                         // the other steps.
-                        string colName = entry.Substring(entry.IndexOf(' ') + 1, entry.IndexOf(raldaDex.AeKYKV) - entry.IndexOf(' ') - 1);
+                        string colName = entry.Substring(entry.IndexOf(' ') + 1, entry.IndexOf(raldaDex.MessageSeparator) - entry.IndexOf(' ') - 1);
                         for (int i = 0, cols = table.Ae6j8b7wY.Count; i < cols; i++)
                         {
                             if (table.AekJvb(i) == colName)
@@ -762,10 +762,10 @@ namespace PririTia
                         err = raldaDex.g[720];
                         break;
                     }
-                    // The spec starts three characters past the start of AeKYKV, so the separator
+                    // The spec starts three characters past the start of MessageSeparator, so the separator
                     // is taken to be three characters long. The first space in spec divides the
                     // type token from the format, and the format keeps any further spaces.
-                    string spec = entry.Substring(entry.IndexOf(raldaDex.AeKYKV) + 3);
+                    string spec = entry.Substring(entry.IndexOf(raldaDex.MessageSeparator) + 3);
                     // currentType is read before any conversion and chooses the first step. The
                     // last test in each branch reads the type again, so a column converted by the
                     // first step of a branch is converted again by the second. An original type
@@ -950,7 +950,7 @@ namespace PririTia
                     else
                     {
                         // Letters past the last column fail here with g[728], not g[676].
-                        return (raldaDex.g[728] + raldaDex.AeKYKV + letter);
+                        return (raldaDex.g[728] + raldaDex.MessageSeparator + letter);
                     }
                 }
             }
@@ -971,7 +971,7 @@ namespace PririTia
                     }
                     if(!found)
                     {
-                        return (raldaDex.g[728] + raldaDex.AeKYKV + name);
+                        return (raldaDex.g[728] + raldaDex.MessageSeparator + name);
                     }
                 }
             }

@@ -702,7 +702,7 @@ namespace PririTia
                 }
                 catch (System.Exception ex)
                 {
-                    result = "!Exception " + aeCore.g[526] + aeCore.AeKYKV + ex?.Message;
+                    result = "!Exception " + aeCore.g[526] + aeCore.MessageSeparator + ex?.Message;
                 }
                 table.ResultMessage = result;
             }

@@ -22,8 +22,8 @@ namespace PririTia
         /// <summary>Shows a status message (AeJ3y3jJ).</summary>
         internal void msgBox(string message) => AeJ3y3jJ(message);
 
-        /// <summary>The separator between a display name and its id in the pick lists (AeKYKV).</summary>
-        internal static string freshSortDelimiter => AeKYKV;
+        /// <summary>The separator between a display name and its id in the pick lists (MessageSeparator).</summary>
+        internal static string freshSortDelimiter => MessageSeparator;
 
         /// <summary>The referral app id sent with a login (AeXYYQ).</summary>
         internal static string _aePririTiaRefAppId => AeXYYQ;

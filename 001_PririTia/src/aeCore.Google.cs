@@ -226,9 +226,6 @@ namespace PririTia
         /// <summary>The help address suffix (Aevjqx).</summary>
         internal static string Ae2v7zXQ => Aevjqx;
 
-        /// <summary>The separator before an error's detail (AeKYKV).</summary>
-        internal static string Ae3kVy0b => AeKYKV;
-
         /// <summary>Whether the caller runs on the add-in's main thread, and that thread's context (Ae8xbQZ, Ae6k6q7zK).</summary>
         internal static bool isUiThread => Ae8xbQZ;
         internal static bool Aex1kY9v => Ae8xbQZ;

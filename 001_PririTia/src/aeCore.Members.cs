@@ -256,7 +256,7 @@ namespace PririTia
         /// <summary>Records an event of the add-in, with its values, in the run's messages.</summary>
         internal static void Ae3qwV7k(string eventName, params object[] parameters)
         {
-            string values = parameters == null || parameters.Length == 0 ? string.Empty : AeKYKV + string.Join(", ", parameters);
+            string values = parameters == null || parameters.Length == 0 ? string.Empty : MessageSeparator + string.Join(", ", parameters);
             Instance?.OutputDebugString(eventName + values);
         }
 
@@ -565,7 +565,7 @@ namespace PririTia
         /// <summary>The silent-run argument of PririTia.RunMacro, and the error text's prefix and separator.</summary>
         internal static string AeBx5y8y = string.Empty;
         internal static string Ae6kv8wk = string.Empty;
-        internal static string AeKYKV = string.Empty;
+        internal static string MessageSeparator = string.Empty;
 
         /// <summary>Default date format of a Google Sheet written (WriteGoogleSheet).</summary>
         internal static string Ae3xJgG = string.Empty;

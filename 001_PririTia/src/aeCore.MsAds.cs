@@ -104,8 +104,8 @@ namespace PririTia
 
         #region other names of the add-in's own members
 
-        /// <summary>Separator the messages put before an exception text (AeKYKV).</summary>
-        internal static string Separator => AeKYKV;
+        /// <summary>Separator the messages put before an exception text (MessageSeparator).</summary>
+        internal static string Separator => MessageSeparator;
 
         internal static string DecryptString(string text) => AeX7v1b1b(text);
 

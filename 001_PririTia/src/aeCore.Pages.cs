@@ -54,13 +54,13 @@ namespace PririTia
         internal void ReportInfo(string message) => AeJ3y3jJ(message);
 
         /// <summary>The separator between a message and the exception text, under the pages' names.</summary>
-        internal static string t => AeKYKV;
-        internal static string separator => AeKYKV;
-        internal static string newline => AeKYKV;
-        internal static string newLine => AeKYKV;
-        internal static string NewLine => AeKYKV;
-        internal static string AeNewLine => AeKYKV;
-        internal static string MsgBox => AeKYKV;
+        internal static string t => MessageSeparator;
+        internal static string separator => MessageSeparator;
+        internal static string newline => MessageSeparator;
+        internal static string newLine => MessageSeparator;
+        internal static string NewLine => MessageSeparator;
+        internal static string AeNewLine => MessageSeparator;
+        internal static string MsgBox => MessageSeparator;
 
         /// <summary>The instance's cancellation and status line under the names the formula page gives its session.</summary>
         internal static class AeSession

@@ -63,11 +63,11 @@ namespace PririTia
                             // columns are listed from the last one to the first.
                             if (addAtEnd)
                             {
-                                valueObject.Add(aeCore.IndexToLetters(j) + aeCore.Ae3kVy0b + aeCore.g[829] + aeCore.Ae3kVy0b + col_name + aeCore.Ae3kVy0b + aeCore.g[830]);
+                                valueObject.Add(aeCore.IndexToLetters(j) + aeCore.MessageSeparator + aeCore.g[829] + aeCore.MessageSeparator + col_name + aeCore.MessageSeparator + aeCore.g[830]);
                             }
                             else
                             {
-                                valueObject.Insert(0, aeCore.IndexToLetters(j) + aeCore.Ae3kVy0b + aeCore.g[829] + aeCore.Ae3kVy0b + col_name + aeCore.Ae3kVy0b + aeCore.g[830]);
+                                valueObject.Insert(0, aeCore.IndexToLetters(j) + aeCore.MessageSeparator + aeCore.g[829] + aeCore.MessageSeparator + col_name + aeCore.MessageSeparator + aeCore.g[830]);
                             }
                         }
                     }

@@ -333,7 +333,7 @@ namespace PririTia {
                         goto Done;
                     }
 
-                } catch(TimeoutException) { result.IsSuccessStatusCode = false; result.ExceptionMessage = "Request timeout " + timeoutSeconds.ToString() + " seconds - Check Filter 'Process.ExpireSeconds' or Argument 'timeout_seconds'"; } catch(HttpRequestException httpEx) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + AeKYKV + httpEx.InnerException?.Message; } catch(Exception ex) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + AeKYKV + ex?.Message; }
+                } catch(TimeoutException) { result.IsSuccessStatusCode = false; result.ExceptionMessage = "Request timeout " + timeoutSeconds.ToString() + " seconds - Check Filter 'Process.ExpireSeconds' or Argument 'timeout_seconds'"; } catch(HttpRequestException httpEx) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + MessageSeparator + httpEx.InnerException?.Message; } catch(Exception ex) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + MessageSeparator + ex?.Message; }
 
                 // All paths meet here. Cancellation overrides every result, including a success
                 // that was already read.
@@ -358,7 +358,7 @@ namespace PririTia {
                     // Bodies over 610 characters keep the first and last 300 with a marker
                     // between. For example 1000 characters become 300 + 8 + 300 = 608.
                     if(errorText.Length > 610) { errorText = errorText.Substring(0, 300) + "[ omit ]" + errorText.Substring(errorText.Length - 300,300); }
-                    return ("!Error " + result.StatusCode.ToString() + " " + result.ReasonPhrase + AeKYKV + errorText);
+                    return ("!Error " + result.StatusCode.ToString() + " " + result.ReasonPhrase + MessageSeparator + errorText);
                 } else {
                     return result.ExceptionMessage;
                 }
@@ -486,7 +486,7 @@ namespace PririTia {
                         goto Done;
                     }
 
-                } catch (TimeoutException) { result.IsSuccessStatusCode = false; result.ExceptionMessage = "Request timeout " + timeoutSeconds.ToString() + " seconds - Check Filter 'Process.ExpireSeconds' or Argument 'timeout_seconds'"; } catch (HttpRequestException httpEx) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + AeKYKV + httpEx.InnerException?.Message; } catch(Exception ex) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + AeKYKV + ex?.Message; }
+                } catch (TimeoutException) { result.IsSuccessStatusCode = false; result.ExceptionMessage = "Request timeout " + timeoutSeconds.ToString() + " seconds - Check Filter 'Process.ExpireSeconds' or Argument 'timeout_seconds'"; } catch (HttpRequestException httpEx) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + MessageSeparator + httpEx.InnerException?.Message; } catch(Exception ex) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + MessageSeparator + ex?.Message; }
 
                 Done:
 
@@ -517,7 +517,7 @@ namespace PririTia {
                         errorText = errorText.Replace(new string(' ' , 2), " ");
                     }
                     if(errorText.Length > 610) { errorText = errorText.Substring(0, 300) + "[ omit ]" + errorText.Substring(errorText.Length - 300 , 300); }
-                    return "!Error " + result.StatusCode.ToString() + " " + result.ReasonPhrase + AeKYKV + errorText;
+                    return "!Error " + result.StatusCode.ToString() + " " + result.ReasonPhrase + MessageSeparator + errorText;
                 } else {
                     return result.ExceptionMessage;
                 }
@@ -631,7 +631,7 @@ namespace PririTia {
                     // If not gzip, read as normal
                     result.Content = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
-                } catch(TimeoutException) { result.IsSuccessStatusCode = false; result.ExceptionMessage = "Request timeout " + timeoutSeconds.ToString() + " seconds - Check Filter 'Process.ExpireSeconds' or Argument 'timeout_seconds'"; } catch(HttpRequestException httpEx) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + AeKYKV + httpEx.InnerException?.Message; } catch(Exception ex) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + AeKYKV + ex?.Message; }
+                } catch(TimeoutException) { result.IsSuccessStatusCode = false; result.ExceptionMessage = "Request timeout " + timeoutSeconds.ToString() + " seconds - Check Filter 'Process.ExpireSeconds' or Argument 'timeout_seconds'"; } catch(HttpRequestException httpEx) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + MessageSeparator + httpEx.InnerException?.Message; } catch(Exception ex) { result.IsSuccessStatusCode = false; result.ExceptionMessage = AeV7gb1g + MessageSeparator + ex?.Message; }
 
                 Done:
 

@@ -66,7 +66,7 @@ namespace PririTia
             if (cts.IsCancellationRequested) { return "!Cancelled"; }
             if (string.IsNullOrEmpty(token))
             {
-                return "!Sheets.Bad account" + AeKYKV + account;
+                return "!Sheets.Bad account" + MessageSeparator + account;
             }
 
             string sheetName = null; // sheet number
@@ -198,7 +198,7 @@ namespace PririTia
                 token = await GoogleAccountStore.AeYqk(account, false, cts);
                 if (string.IsNullOrEmpty(token))
                 {
-                    return "!Sheets.Bad account" + AeKYKV + account;
+                    return "!Sheets.Bad account" + MessageSeparator + account;
                 }
 
                 var response = await Ae8kBjz(PUT, jsonRequestUri.ToString(), token, null, AejVQG, jsonRequest.ToString(), true, 100,
@@ -336,7 +336,7 @@ namespace PririTia
                     token = await GoogleAccountStore.AeYqk(account, false, cts);
                     if (string.IsNullOrEmpty(token))
                     {
-                        return "!Sheets.Bad account" + AeKYKV + account;
+                        return "!Sheets.Bad account" + MessageSeparator + account;
                     }
 
                     var response = await Ae8kBjz(Ae1bxQx, batchRequestUri.ToString(), token, null, AejVQG, batchRequest.ToString(), true, 100,
@@ -406,7 +406,7 @@ namespace PririTia
                     token = await GoogleAccountStore.AeYqk(account, false, cts);
                     if (string.IsNullOrEmpty(token))
                     {
-                        return "!Sheets.Bad account" + AeKYKV + account;
+                        return "!Sheets.Bad account" + MessageSeparator + account;
                     }
 
                     
@@ -503,7 +503,7 @@ namespace PririTia
                         token = await GoogleAccountStore.AeYqk(account, false, cts);
                         if (string.IsNullOrEmpty(token))
                         {
-                            return "!Sheets.Bad account" + AeKYKV + account;
+                            return "!Sheets.Bad account" + MessageSeparator + account;
                         }
 
                         var response = await Ae8kBjz(Ae1bxQx, batchUpdateRequest.ToString(), token, null, AejVQG, jsonFormatRequest.ToString(), true, 100,

@@ -61,7 +61,7 @@ namespace PririTia
                     isColumnReference = true;
                 }
                 ////////////// Split the criteria
-                string[] splitParts = criterion.Split(new string[] { aeCore.AeKYKV }, StringSplitOptions.None);
+                string[] splitParts = criterion.Split(new string[] { aeCore.MessageSeparator }, StringSplitOptions.None);
                 // A condition with no separator yields a single part and is ignored entirely: it
                 // joins no group and never affects the result.
                 if (splitParts.GetLength(0) > 1)

@@ -96,7 +96,7 @@ namespace PririTia
                 // parts[0] is the column, parts[1] is the comparison text, and the optional
                 // parts[2] is the value to compare against. A criterion with no separator is
                 // ignored entirely and joins no group.
-                string[] parts = criterion.Split(new string[] { AeKYKV }, StringSplitOptions.None);
+                string[] parts = criterion.Split(new string[] { MessageSeparator }, StringSplitOptions.None);
                 if (parts.GetLength(0) > 1)
                 {
 
@@ -446,7 +446,7 @@ namespace PririTia
                                                     catch (Exception ex)
                                                     {
                                                         string errmsg = g[1130] +
-                                                                        AeKYKV + ex?.Message;
+                                                                        MessageSeparator + ex?.Message;
                                                         return AeJWzb(errmsg);
                                                     }
                                                 }
@@ -464,7 +464,7 @@ namespace PririTia
                                                     catch (Exception ex)
                                                     {
                                                         string errmsg = g[1130] +
-                                                                        AeKYKV + ex?.Message;
+                                                                        MessageSeparator + ex?.Message;
                                                         return AeJWzb(errmsg);
                                                     }
                                                 }
@@ -913,7 +913,7 @@ namespace PririTia
                 }
                 catch (Exception ex)
                 {
-                    return AeJWzb(g[1130] + AeKYKV + ex?.Message);
+                    return AeJWzb(g[1130] + MessageSeparator + ex?.Message);
                 }
             }
 

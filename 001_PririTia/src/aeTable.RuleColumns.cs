@@ -53,7 +53,7 @@ namespace PririTia
               ruleText += " ";
             }
 
-            string[] parts = ruleText.Split(new[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+            string[] parts = ruleText.Split(new[] { raldaDex.MessageSeparator }, StringSplitOptions.None);
             if (parts.Length > 0)
             {
               textOperators[rule] = WorkbookPane.Ae0jZq9y(parts[0]);
@@ -200,7 +200,7 @@ namespace PririTia
               ruleText += " ";
             }
 
-            string[] parts = ruleText.Split(new[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+            string[] parts = ruleText.Split(new[] { raldaDex.MessageSeparator }, StringSplitOptions.None);
             string opText = parts[0];
             numberOperators[rule] = WorkbookPane.Aej2zQ8b(opText);
             // A bound that fails to parse stays null, and the check at 195 then makes that rule
@@ -262,7 +262,7 @@ namespace PririTia
               ruleText += " ";
             }
 
-            string[] parts = ruleText.Split(new[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+            string[] parts = ruleText.Split(new[] { raldaDex.MessageSeparator }, StringSplitOptions.None);
             string opText = parts[0];
             dateOperators[rule] = WorkbookPane.AeJxyx(opText);
             // DateTime.TryParse uses the current culture. The same rule text can therefore give a
@@ -386,7 +386,7 @@ namespace PririTia
 
       for (int rule = 0; rule < Ae3j1v9wy.Count; rule++)
       {
-        string[] parts = Ae3j1v9wy[rule].Split(new[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+        string[] parts = Ae3j1v9wy[rule].Split(new[] { raldaDex.MessageSeparator }, StringSplitOptions.None);
         // Rules without exactly four fields, or naming no existing column, keep kind 0. The row
         // loop never evaluates them.
         if (parts.Length == 4)

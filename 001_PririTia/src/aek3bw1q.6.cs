@@ -63,7 +63,7 @@ namespace PririTia
                     else
                     {
                         // return an error if incorrect.
-                        return raldaDex.g[604] + raldaDex.Ae3kVy0b + item;
+                        return raldaDex.g[604] + raldaDex.MessageSeparator + item;
                     }
                 }
             }
@@ -89,7 +89,7 @@ namespace PririTia
                     if (!found)
                     {
                         // return an error, if no valid column is found.
-                        return raldaDex.g[604] + raldaDex.Ae3kVy0b + item;
+                        return raldaDex.g[604] + raldaDex.MessageSeparator + item;
                     }
                 }
             }
@@ -937,7 +937,7 @@ namespace PririTia
                     raldaDex.AeQ8vyG(raldaDex.g[542], ex);
 
                     // handle the exception.
-                    err = $"!Exception {raldaDex.g[542]}{raldaDex.Ae3kVy0b}{ex?.Message}";
+                    err = $"!Exception {raldaDex.g[542]}{raldaDex.MessageSeparator}{ex?.Message}";
                 }
 
                 if (err != null && err.StartsWith($"{raldaDex.g[103]}"))
@@ -988,7 +988,7 @@ namespace PririTia
                     raldaDex.AeQ8vyG(raldaDex.g[772], ex);
 
                     // handle the exception
-                    err = $"!Exception {raldaDex.g[772]}{raldaDex.Ae3kVy0b}{ex?.Message}";
+                    err = $"!Exception {raldaDex.g[772]}{raldaDex.MessageSeparator}{ex?.Message}";
                 }
             }
 

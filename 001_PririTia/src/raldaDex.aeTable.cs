@@ -1151,7 +1151,7 @@ namespace PririTia
             }
             catch (Exception exception)
             {
-                result = string.Concat("!Exception ", raldaDex.g[538], raldaDex.AeKYKV, exception.Message);
+                result = string.Concat("!Exception ", raldaDex.g[538], raldaDex.MessageSeparator, exception.Message);
                 return result;
             }
             return result;

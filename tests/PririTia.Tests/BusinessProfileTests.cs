@@ -19,7 +19,7 @@ namespace PririTia.Tests
         private static readonly int[] Entries = { 1, 20, 21, 22 };
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
         private readonly string userRoot = aeCore.UserRoot;
-        private readonly string separator = aeCore.AeKYKV;
+        private readonly string separator = aeCore.MessageSeparator;
         private readonly string[] addresses = { Gbp.Connector.AccountsAddress, Gbp.Connector.LocationsAddress };
         private readonly string[] paths = { Gbp.Connector.AccountsPath, Gbp.Connector.LocationsPath, Gbp.Connector.LocationsQuery };
 
@@ -27,7 +27,7 @@ namespace PririTia.Tests
         {
             aeCore.UserRoot = null;
             (aeCore.g[1], aeCore.g[20], aeCore.g[21], aeCore.g[22]) = ("#token", "#expires", "#refresh", "#name");
-            aeCore.AeKYKV = " | ";
+            aeCore.MessageSeparator = " | ";
             (Gbp.Connector.AccountsPath, Gbp.Connector.LocationsPath, Gbp.Connector.LocationsQuery) = ("accounts?size=20", "accounts/", "/locations?size=100");
         }
 
@@ -35,7 +35,7 @@ namespace PririTia.Tests
         {
             aeCore.UserRoot = userRoot;
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
-            aeCore.AeKYKV = separator;
+            aeCore.MessageSeparator = separator;
             (Gbp.Connector.AccountsAddress, Gbp.Connector.LocationsAddress) = (addresses[0], addresses[1]);
             (Gbp.Connector.AccountsPath, Gbp.Connector.LocationsPath, Gbp.Connector.LocationsQuery) = (paths[0], paths[1], paths[2]);
         }

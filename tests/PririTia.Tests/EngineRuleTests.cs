@@ -45,7 +45,7 @@ namespace PririTia.Tests
             771, 772, 776, 783, 784, 467, 792,
         };
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
-        private readonly string separator = aeCore.AeKYKV;
+        private readonly string separator = aeCore.MessageSeparator;
 
         public EngineRuleTests()
         {
@@ -61,13 +61,13 @@ namespace PririTia.Tests
                 "trows", "tkey", "ttarget", "tdated", "tperiod", "tday", "tend",
             };
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = values[i];
-            aeCore.AeKYKV = " =>";
+            aeCore.MessageSeparator = " =>";
         }
 
         public void Dispose()
         {
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = saved[i];
-            aeCore.AeKYKV = separator;
+            aeCore.MessageSeparator = separator;
         }
 
         private static WorkbookModel Model(Workbook workbook)

@@ -261,7 +261,7 @@ public class FunctionAppendToWorksheet : ComponentBase
             }
             else
             {
-                Ae5vj1jK.AeJ3y3jJ("!Exception " + g[ 6304 ] + AeKYKV + e?.Message);
+                Ae5vj1jK.AeJ3y3jJ("!Exception " + g[ 6304 ] + MessageSeparator + e?.Message);
             }
             if (popup != null)
             {

@@ -574,7 +574,7 @@ namespace PririTia.Function
                     }
                     else
                     {
-                        raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[325] + raldaDex.AeKYKV + e?.Message);
+                        raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[325] + raldaDex.MessageSeparator + e?.Message);
                     }
                     await popup!.FinishPage();  // close the window
                 }
@@ -682,10 +682,10 @@ namespace PririTia.Function
                     {
                         if (column == Ae3w1bv[x].Split(' ')[0])
                         {
-                            // Rebuilt in the same letter + AeKYKV + name form that
+                            // Rebuilt in the same letter + MessageSeparator + name form that
                             // RenameSelectedPositionAsync produces and BuildCommandsAsync
                             // recognises as a rename.
-                            Ae3w1bv[x] = column + raldaDex.AeKYKV + newName;
+                            Ae3w1bv[x] = column + raldaDex.MessageSeparator + newName;
                             found = true;
                             break;
                         }
@@ -694,7 +694,7 @@ namespace PririTia.Function
                     {
                         // A renamed letter the table no longer has is kept at the end rather than
                         // dropped.
-                        Ae3w1bv.Add(column + raldaDex.AeKYKV + newName);
+                        Ae3w1bv.Add(column + raldaDex.MessageSeparator + newName);
                     }
                 }
                 else if (line.StartsWith(raldaDex.g[6384], StringComparison.OrdinalIgnoreCase))
@@ -732,7 +732,7 @@ namespace PririTia.Function
                     string name = line.Substring(line.IndexOf(Separator) + 1);
                     bool found = false;
                     // Only names in the current table are added plain. Any other saved name gets
-                    // the AeKYKV prefix, the same form AppendNameAsync gives a new column, and
+                    // the MessageSeparator prefix, the same form AppendNameAsync gives a new column, and
                     // BuildCommandsAsync strips it again on save.
                     foreach (int key in columns.Keys)
                     {
@@ -745,7 +745,7 @@ namespace PririTia.Function
                     }
                     if (!found)
                     {
-                        AeqKkk.Add(raldaDex.AeKYKV + name);
+                        AeqKkk.Add(raldaDex.MessageSeparator + name);
                     }
                 }
                 else if (line.StartsWith(raldaDex.g[6386], StringComparison.OrdinalIgnoreCase))
@@ -980,13 +980,13 @@ namespace PririTia.Function
                 StringBuilder order = new StringBuilder();
                 foreach (string s in positions)
                 {
-                    if (String.IsNullOrEmpty(s) == false && s.Contains(raldaDex.AeKYKV))
+                    if (String.IsNullOrEmpty(s) == false && s.Contains(raldaDex.MessageSeparator))
                     {
                         // A renamed entry is written as its letter, a space, and the text after
-                        // the AeKYKV marker. LoadCommandsAsync splits this form at the first
+                        // the MessageSeparator marker. LoadCommandsAsync splits this form at the first
                         // space. The +3 skips the marker, so this and the Substring(3) in the name
-                        // tab both rely on AeKYKV being three characters long.
-                        string rename = raldaDex.g[6383] + s.Split(' ')[0] + " " + s.Substring(s.IndexOf(raldaDex.AeKYKV) + 3);
+                        // tab both rely on MessageSeparator being three characters long.
+                        string rename = raldaDex.g[6383] + s.Split(' ')[0] + " " + s.Substring(s.IndexOf(raldaDex.MessageSeparator) + 3);
                         lines.Add(rename);
                     }
                     if (order.Length > 0)
@@ -1013,7 +1013,7 @@ namespace PririTia.Function
                 lines.Add(raldaDex.g[6378]);
                 foreach (string s in await GetNameListAsync())
                 {
-                    if (String.IsNullOrEmpty(s) == false && s.StartsWith(raldaDex.AeKYKV) == true)
+                    if (String.IsNullOrEmpty(s) == false && s.StartsWith(raldaDex.MessageSeparator) == true)
                     {
                         // Strips the marker from appended or unknown names so only the bare name
                         // is saved.
@@ -1435,7 +1435,7 @@ namespace PririTia.Function
 
         /// <summary>
         /// Gives every selected entry the same new name, keeping its letter: "B (Qty)" with "Units"
-        /// becomes "B" + AeKYKV + "Units". A blank or whitespace-only name changes nothing, and the
+        /// becomes "B" + MessageSeparator + "Units". A blank or whitespace-only name changes nothing, and the
         /// text box keeps its text.
         /// </summary>
         private async Task RenameSelectedPositionAsync()
@@ -1459,7 +1459,7 @@ namespace PririTia.Function
                 // contents.
                 if (selected.Contains(s))
                 {
-                    string renamed = s.Split(' ')[0] + raldaDex.AeKYKV + newName;
+                    string renamed = s.Split(' ')[0] + raldaDex.MessageSeparator + newName;
                     Ae3w1bv.Add(renamed);
                 }
                 else
@@ -1513,7 +1513,7 @@ namespace PririTia.Function
 
         /// <summary>
         /// Resyncs from the list box so the drag order is kept, then adds the trimmed name at the
-        /// end with the AeKYKV prefix that marks a column the table lacks. Blank input changes
+        /// end with the MessageSeparator prefix that marks a column the table lacks. Blank input changes
         /// nothing.
         /// </summary>
         private async Task AppendNameAsync()
@@ -1529,7 +1529,7 @@ namespace PririTia.Function
                 {
                     AeqKkk.Add(s);
                 }
-                AeqKkk.Add(raldaDex.AeKYKV + newName);
+                AeqKkk.Add(raldaDex.MessageSeparator + newName);
                 AeJbV6g = string.Empty;
             }
         }

@@ -76,7 +76,7 @@ namespace PririTia.Function
                 }
                 else
                 {
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + ex?.Message);
                 }
                 await popup.FinishPage();
             }
@@ -162,7 +162,7 @@ namespace PririTia.Function
                     var entry = m;
                     if (entry is not null)
                     {
-                        var markerIndex = entry.IndexOf(raldaDex.AeKYKV);
+                        var markerIndex = entry.IndexOf(raldaDex.MessageSeparator);
                         // The marker must come after at least one character, since something has
                         // to precede it to identify the column; an entry that starts with the
                         // marker is ignored.
@@ -176,7 +176,7 @@ namespace PririTia.Function
                                 // In name mode, the column name is the text between the first
                                 // space and the marker, so a name containing the marker text would
                                 // be cut short.
-                                var columnName = entry.Substring(entry.IndexOf(' ') + 1, entry.IndexOf(raldaDex.AeKYKV) - entry.IndexOf(' ') - 1);
+                                var columnName = entry.Substring(entry.IndexOf(' ') + 1, entry.IndexOf(raldaDex.MessageSeparator) - entry.IndexOf(' ') - 1);
                                 var found = false;
                                 for (int i = 0; i < columnNames.Count; i++)
                                 {
@@ -637,7 +637,7 @@ namespace PririTia.Function
                             {
                                 // The stored value starts with the marker; RefreshColumnList shows
                                 // it after the label and BuildCommands writes it as it is.
-                                columnTransforms[index] = raldaDex.AeKYKV + sb.ToString();
+                                columnTransforms[index] = raldaDex.MessageSeparator + sb.ToString();
                             }
                         }
                     }
@@ -1261,7 +1261,7 @@ namespace PririTia.Function
                 // of a type means no tabs change either.
                 if (index < columnTransforms.Length)
                 {
-                    if (columnTransforms[index] != null && columnTransforms[index].StartsWith(raldaDex.AeKYKV))
+                    if (columnTransforms[index] != null && columnTransforms[index].StartsWith(raldaDex.MessageSeparator))
                     {
                         // The first three characters are dropped as the marker and separator in
                         // front of the options.

@@ -346,7 +346,7 @@ namespace PririTia.Function
                 if (aeCore.Ae5vj1jK.ScopeSource!=null && aeCore.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[48]);
                 else
-                    aeCore.Ae5vj1jK.AeJ3y3jJ("!Exception " + aeCore.g[6304] + aeCore.AeKYKV + e?.Message);
+                    aeCore.Ae5vj1jK.AeJ3y3jJ("!Exception " + aeCore.g[6304] + aeCore.MessageSeparator + e?.Message);
 
                 if (_popup != null)
                     await _popup.FinishPage();

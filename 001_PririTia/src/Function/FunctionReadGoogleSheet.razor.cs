@@ -134,7 +134,7 @@ namespace PririTia.Function
                 if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + ex?.Message);
 
                 await popup.FinishPage();
             }
@@ -1131,7 +1131,7 @@ namespace PririTia.Function
             catch (Exception ex)
             {
                 retValuesDictionary.Clear();
-                retValuesDictionary.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6788] + raldaDex.AeKYKV + ex?.Message);
+                retValuesDictionary.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6788] + raldaDex.MessageSeparator + ex?.Message);
             }
 
             // An empty result is turned into an error entry. Callers always find either the error

@@ -99,7 +99,7 @@ namespace PririTia.Function
             {
                 if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 
-                else raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e0?.Message);
+                else raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + e0?.Message);
 
                 // On a load failure the popup is closed after the error is reported.
                 await popup.FinishPage();

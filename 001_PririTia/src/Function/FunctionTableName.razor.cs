@@ -73,7 +73,7 @@ namespace PririTia.Function
                 if (Ae5vj1jK.ScopeSource != null && Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     Ae5vj1jK.AeJ3y3jJ(g[48]);
                 else
-                    Ae5vj1jK.AeJ3y3jJ("!Exception " + g[6304] + AeKYKV + e?.Message);
+                    Ae5vj1jK.AeJ3y3jJ("!Exception " + g[6304] + MessageSeparator + e?.Message);
 
                 // Exit
                 await popup.FinishPage();

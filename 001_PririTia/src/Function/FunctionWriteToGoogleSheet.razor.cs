@@ -551,7 +551,7 @@ namespace PririTia.Function
                 }
                 else
                 {
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + ex?.Message);
                 }
                 await popup.FinishPage();
             }
@@ -1146,7 +1146,7 @@ namespace PririTia.Function
             {
                 // Partial results are dropped on failure, so the caller sees only the error entry.
                 Aev6zw.Clear();
-                Aev6zw.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6788] + raldaDex.AeKYKV + ex?.Message);
+                Aev6zw.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6788] + raldaDex.MessageSeparator + ex?.Message);
             }
 
             // An empty result is turned into an entry under the error key, so callers treat it as

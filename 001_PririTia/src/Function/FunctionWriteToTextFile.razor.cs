@@ -233,7 +233,7 @@ namespace PririTia.Function
                 }
                 else
                 {
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e?.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + e?.Message);
                 }
                 await popup.FinishPage();
             }

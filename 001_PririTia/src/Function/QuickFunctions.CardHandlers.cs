@@ -177,8 +177,8 @@ namespace PririTia.Function
                     if (AeG8wy)
                     {
                         sb.Append(Ae2v3yY);
-                        sb.Append(raldaDex.AeKYKV).Append(raldaDex.g[909]);
-                        sb.Append(raldaDex.AeKYKV).Append(fx);
+                        sb.Append(raldaDex.MessageSeparator).Append(raldaDex.g[909]);
+                        sb.Append(raldaDex.MessageSeparator).Append(fx);
                     }
                     else
                     {
@@ -190,10 +190,10 @@ namespace PririTia.Function
                             str1 = str1.Substring(0, str1.IndexOf(raldaDex.g[287]));
                         }
                         sb.Append(str1);
-                        sb.Append(raldaDex.AeKYKV).Append(raldaDex.g[909]);
-                        sb.Append(raldaDex.AeKYKV).Append(fx);
+                        sb.Append(raldaDex.MessageSeparator).Append(raldaDex.g[909]);
+                        sb.Append(raldaDex.MessageSeparator).Append(fx);
                         // Only the condition built in this form gets this extra trailing part.
-                        sb.Append(raldaDex.AeKYKV).Append(raldaDex.g[910]);
+                        sb.Append(raldaDex.MessageSeparator).Append(raldaDex.g[910]);
                     }
 
                     if (raldaDex.Ae8xbQZ == false)

@@ -396,7 +396,7 @@ namespace PririTia.Function
                 return null;
             }
             bool matchWholeName = !selected[0].EndsWith(raldaDex.g[910]);
-            string[] parts = selected[0].Split(new string[] { raldaDex.AeKYKV }, StringSplitOptions.None);
+            string[] parts = selected[0].Split(new string[] { raldaDex.MessageSeparator }, StringSplitOptions.None);
             if (parts.Length > 2)
             {
                 foreach (string name in columns)

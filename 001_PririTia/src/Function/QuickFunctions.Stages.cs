@@ -1009,7 +1009,7 @@ namespace PririTia.Function
 
         /// <summary>
         /// Adds one item built from the column and the from and to values, joined by
-        /// raldaDex.AeKYKV. It then rebuilds the list, reruns the whole pipeline and calls
+        /// raldaDex.MessageSeparator. It then rebuilds the list, reruns the whole pipeline and calls
         /// Aeqj1k4q. A cancelled token stops it before any change.
         /// </summary>
         private async Task Ae2wvq(CancellationTokenSource cts)
@@ -1027,8 +1027,8 @@ namespace PririTia.Function
                     if (AeY5vv)
                     {
                         sb.Append(AekJ1x);
-                        sb.Append(raldaDex.AeKYKV).Append(fromValue);
-                        sb.Append(raldaDex.AeKYKV).Append(toValue);
+                        sb.Append(raldaDex.MessageSeparator).Append(fromValue);
+                        sb.Append(raldaDex.MessageSeparator).Append(toValue);
                     }
                     else
                     {
@@ -1036,10 +1036,10 @@ namespace PririTia.Function
                         if (column != null && column.Contains(raldaDex.g[287]))
                             column = column.Substring(0, column.IndexOf(raldaDex.g[287]));
                         sb.Append(column);
-                        sb.Append(raldaDex.AeKYKV).Append(fromValue);
-                        sb.Append(raldaDex.AeKYKV).Append(toValue);
+                        sb.Append(raldaDex.MessageSeparator).Append(fromValue);
+                        sb.Append(raldaDex.MessageSeparator).Append(toValue);
                         // Letter mode adds a fourth field after the from and to values.
-                        sb.Append(raldaDex.AeKYKV).Append(raldaDex.g[910]);
+                        sb.Append(raldaDex.MessageSeparator).Append(raldaDex.g[910]);
                     }
 
                     // The first item goes in without a prefix. Every later item is prefixed with

@@ -431,7 +431,7 @@ namespace PririTia.alleLix
             catch (Exception ex)
             {
                 loginResult.Clear();
-                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6145] + raldaDex.AeKYKV + ex?.Message);
+                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6145] + raldaDex.MessageSeparator + ex?.Message);
             }
             // Once sign-in has started, an empty result is never returned; the cancel marker is
             // added instead. The early return at the top still returns an empty dictionary.

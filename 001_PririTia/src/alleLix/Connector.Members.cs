@@ -92,7 +92,7 @@ namespace PririTia.alleLix
         {
             if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
             string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
-            if (string.IsNullOrEmpty(token)) return raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
+            if (string.IsNullOrEmpty(token)) return raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.MessageSeparator + account);
             await Aek2y0qq().ConfigureAwait(false);
             string response = await raldaDex.Ae8kBjz("GET", url.ToString(), token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);

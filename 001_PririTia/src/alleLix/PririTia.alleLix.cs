@@ -28,7 +28,7 @@ namespace PririTia.alleLix
             // A blank result, or one starting with '*', falls back to the default account from
             // SearchConsoleAccounts. If no token comes back for the account, the error text includes the account
             // name so the user can tell which sign-in failed.
-            if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = SearchConsoleAccounts.Aeqxbq(); }; if (string.IsNullOrEmpty(account)) { return raldaDex.AeJWzb(raldaDex.g[4251]); } string accessToken = null; accessToken = await SearchConsoleAccounts.AeYqk(account, false, cts); if (string.IsNullOrEmpty(accessToken)) { return raldaDex.AeJWzb(raldaDex.g[4252] + raldaDex.AeKYKV + account); }
+            if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = SearchConsoleAccounts.Aeqxbq(); }; if (string.IsNullOrEmpty(account)) { return raldaDex.AeJWzb(raldaDex.g[4251]); } string accessToken = null; accessToken = await SearchConsoleAccounts.AeYqk(account, false, cts); if (string.IsNullOrEmpty(accessToken)) { return raldaDex.AeJWzb(raldaDex.g[4252] + raldaDex.MessageSeparator + account); }
             // The site URL can also hold the g[190] marker, which is resolved the same way as the
             // account. The URL is escaped later, when the request URL is built.
             string siteUrl = AeX8y3b7j.GetSetting(raldaDex.g[2230]); if (siteUrl.Contains(raldaDex.g[190]) == true) { siteUrl = await AeX8y3b7j.GetReferenceValueAsync(siteUrl, cts); }

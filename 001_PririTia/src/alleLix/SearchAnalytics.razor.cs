@@ -745,7 +745,7 @@ public partial class SearchAnalytics : ComponentBase
             // Clearing first means a partly filled result is replaced by the single exception
             // message.
             Ae3qzG2y.Clear();
-            Ae3qzG2y.Add(g[47], "!Exception " + g[6145] + AeKYKV + ex?.Message);
+            Ae3qzG2y.Add(g[47], "!Exception " + g[6145] + MessageSeparator + ex?.Message);
         }
 
         // A run that added nothing still returns one g[47] entry, so callers never get an empty

@@ -891,7 +891,7 @@ public partial class SiteAdmin : ComponentBase
         catch (Exception e)
         {
             loginResults.Clear();
-            loginResults.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6145] + raldaDex.AeKYKV + e?.Message);
+            loginResults.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6145] + raldaDex.MessageSeparator + e?.Message);
         }
         // Callers always get at least one entry, because an empty result becomes the message
         // entry.

@@ -70,7 +70,7 @@ namespace PririTia.alleLix {
                                 try {
                                     string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
                                     if (string.IsNullOrEmpty(token)) {
-                                        partialResult = raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
+                                        partialResult = raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.MessageSeparator + account);
                                     }
                                     else {
                                         await Aeq0vZG().ConfigureAwait(false);
@@ -172,7 +172,7 @@ namespace PririTia.alleLix {
                 // Any failure in setup or while waiting becomes a single error result, with the
                 // cancellation text taking priority.
                 if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
-                else return raldaDex.AeJz2q8k("!Error " + raldaDex.AeKYKV + ex?.Message);
+                else return raldaDex.AeJz2q8k("!Error " + raldaDex.MessageSeparator + ex?.Message);
             }
             return result;
         }
@@ -301,7 +301,7 @@ namespace PririTia.alleLix {
             }
             catch (Exception ex) {
                 if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
-                else return raldaDex.AeJz2q8k("!Error " + raldaDex.AeKYKV + ex?.Message);
+                else return raldaDex.AeJz2q8k("!Error " + raldaDex.MessageSeparator + ex?.Message);
             }
             return result;
         }

@@ -603,7 +603,7 @@ namespace PririTia.belveVia {
             }
             catch (Exception e) {
                 loginResult.Clear();
-                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5924] + raldaDex.AeKYKV + e?.Message);
+                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5924] + raldaDex.MessageSeparator + e?.Message);
             }
 
             // An empty result with no exception is treated as a cancel, so callers can rely on

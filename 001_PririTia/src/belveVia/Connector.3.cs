@@ -50,7 +50,7 @@ namespace PririTia.belveVia
          if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AnalyticsAccounts.Aeqxbq();
          // The token is checked after any formula is evaluated and after the fallback for an empty
          // token or one starting with '*'. The error message includes the rejected token text.
-         if (!AnalyticsAccounts.Ae8q6z4b4j(accessToken)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + accessToken);
+         if (!AnalyticsAccounts.Ae8q6z4b4j(accessToken)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.MessageSeparator + accessToken);
          #endregion
 
          #region ViewID
@@ -2025,7 +2025,7 @@ namespace PririTia.belveVia
          }
          catch (Exception ex)
          {
-            return raldaDex.AeJWzb(raldaDex.g[3853] + raldaDex.AeKYKV + ex?.Message);
+            return raldaDex.AeJWzb(raldaDex.g[3853] + raldaDex.MessageSeparator + ex?.Message);
          }
 
          #endregion

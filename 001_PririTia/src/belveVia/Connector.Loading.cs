@@ -434,7 +434,7 @@ namespace PririTia.belveVia
 				string token = await AnalyticsAccounts.AeYqk(connectionName, false, cts);
 				if (string.IsNullOrEmpty(token))
 				{
-					return aeCore.g[3782] + aeCore.AeKYKV + connectionName;
+					return aeCore.g[3782] + aeCore.MessageSeparator + connectionName;
 				}
 
 				string error = null;
@@ -548,7 +548,7 @@ namespace PririTia.belveVia
 			}
 			catch
 			{
-				result = aeCore.g[3782] + aeCore.AeKYKV + connectionName;
+				result = aeCore.g[3782] + aeCore.MessageSeparator + connectionName;
 			}
 
 			return result;
@@ -576,7 +576,7 @@ namespace PririTia.belveVia
 				string token = await AnalyticsAccounts.AeYqk(connectionName, false, cts);
 				if (string.IsNullOrEmpty(token))
 				{
-					return aeCore.g[3782] + aeCore.AeKYKV + connectionName;
+					return aeCore.g[3782] + aeCore.MessageSeparator + connectionName;
 				}
 
 				string error = null;
@@ -619,7 +619,7 @@ namespace PririTia.belveVia
 			}
 			catch (Exception ex)
 			{
-				return aeCore.g[3944] + aeCore.AeKYKV + ex.Message;
+				return aeCore.g[3944] + aeCore.MessageSeparator + ex.Message;
 
 			}
 		}
@@ -659,7 +659,7 @@ namespace PririTia.belveVia
 			string token = await AnalyticsAccounts.AeYqk(connectionName, false, cts);
 			if (string.IsNullOrEmpty(token))
 			{
-				return aeCore.g[3782] + aeCore.AeKYKV + connectionName;
+				return aeCore.g[3782] + aeCore.MessageSeparator + connectionName;
 			}
 
 			// Awaited after the token check and before the request is sent.

@@ -151,7 +151,7 @@ namespace PririTia.belveVia
             {
                 await raldaDex.Ae6k6q7zK;
             }
-            return raldaDex.AeJWzb($"{raldaDex.g[3529]}{raldaDex.AeKYKV}{profile}");
+            return raldaDex.AeJWzb($"{raldaDex.g[3529]}{raldaDex.MessageSeparator}{profile}");
         }
     }
 }

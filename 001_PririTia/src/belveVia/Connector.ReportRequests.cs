@@ -449,7 +449,7 @@ namespace PririTia.belveVia
 
                 // A missing token returns a readable message naming the account and does not call
                 // the service.
-                if (String.IsNullOrEmpty(accessToken)) { return raldaDex.g[3782] + raldaDex.AeKYKV + accountId; }
+                if (String.IsNullOrEmpty(accessToken)) { return raldaDex.g[3782] + raldaDex.MessageSeparator + accountId; }
 
                 StringBuilder body = new StringBuilder(raldaDex.g[218]);
 

@@ -60,7 +60,7 @@ namespace PririTia.belveVia
                 account = await AeX8y3b7j.GetReferenceValueAsync(account, cts) ?? String.Empty;
             }
             if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = AnalyticsAccounts.Aeqxbq();
-            if (!AnalyticsAccounts.Ae8q6z4b4j(account)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.AeKYKV + account);
+            if (!AnalyticsAccounts.Ae8q6z4b4j(account)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.MessageSeparator + account);
 
             #endregion
 
@@ -268,7 +268,7 @@ namespace PririTia.belveVia
             }
             catch (Exception ex)
             {
-                return raldaDex.AeJWzb(raldaDex.g[3853] + raldaDex.AeKYKV + ex?.Message);
+                return raldaDex.AeJWzb(raldaDex.g[3853] + raldaDex.MessageSeparator + ex?.Message);
             }
 
             #endregion

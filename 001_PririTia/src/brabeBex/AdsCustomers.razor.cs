@@ -724,7 +724,7 @@ namespace PririTia.brabeBex
             {
                 // An exception replaces any partial result with a single error entry.
                 loginResult.Clear();
-                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5805] + raldaDex.AeKYKV + e?.Message);
+                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5805] + raldaDex.MessageSeparator + e?.Message);
             }
             // An empty result is turned into the same entry used for cancellation, so callers
             // never see an empty dictionary after a login was started.

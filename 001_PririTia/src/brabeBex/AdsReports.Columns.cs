@@ -482,9 +482,9 @@ namespace PririTia.brabeBex
                             {
                                 return;
                             }
-                            // The column entry is the name, then the aeCore.AeKYKV separator, then
+                            // The column entry is the name, then the aeCore.MessageSeparator separator, then
                             // a fixed suffix. The two add branches differ only in that suffix.
-                            string column = NewColumnName + aeCore.AeKYKV + aeCore.g[1463];
+                            string column = NewColumnName + aeCore.MessageSeparator + aeCore.g[1463];
                             await Ae0qyxq.AddItemsAsync(new string[] { column });
                             RefreshColumnDynamicSource(await GetDynamicColumnsAsync());
                         }
@@ -494,7 +494,7 @@ namespace PririTia.brabeBex
                             {
                                 return;
                             }
-                            string column = NewColumnName + aeCore.AeKYKV + aeCore.g[5057];
+                            string column = NewColumnName + aeCore.MessageSeparator + aeCore.g[5057];
                             await Ae0qyxq.AddItemsAsync(new string[] { column });
                             RefreshColumnDynamicSource(await GetDynamicColumnsAsync());
                         }
@@ -597,7 +597,7 @@ namespace PririTia.brabeBex
                 // Clear first, because the request may already have added this key, and
                 // Dictionary.Add throws on a duplicate key.
                 _queryResult.Clear();
-                _queryResult.Add(aeCore.g[47], "!Exception " + aeCore.g[5805] + aeCore.AeKYKV + ex?.Message);
+                _queryResult.Add(aeCore.g[47], "!Exception " + aeCore.g[5805] + aeCore.MessageSeparator + ex?.Message);
             }
 
             // Any run that reaches the request gets at least one entry. An empty result is

@@ -51,7 +51,7 @@ namespace PririTia.brabeBex
                                 // The condition string is the field, a separator, the operator and
                                 // another separator; the value part is appended only for operators
                                 // not excluded just below.
-                                string strSelect = string.Concat(AekJ1x, raldaDex.AeKYKV, AexkV, raldaDex.AeKYKV);
+                                string strSelect = string.Concat(AekJ1x, raldaDex.MessageSeparator, AexkV, raldaDex.MessageSeparator);
 
                                 if (!AexkV.Contains(raldaDex.g[5785]) && !AexkV.Contains(raldaDex.g[5786]))
                                 {

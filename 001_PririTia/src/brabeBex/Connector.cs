@@ -151,7 +151,7 @@ namespace PririTia.brabeBex {
       if (!raldaDex.Ae8xbQZ) {
         await raldaDex.Ae6k6q7zK;
       }
-      return raldaDex.AeJWzb($"{raldaDex.g[3529]}{raldaDex.AeKYKV}{profile}");
+      return raldaDex.AeJWzb($"{raldaDex.g[3529]}{raldaDex.MessageSeparator}{profile}");
     }
 
 
@@ -179,7 +179,7 @@ namespace PririTia.brabeBex {
       Dictionary<string, AdsCustomer> customers = await GetCustomersAsync(profile, cts);
       int count = customers.Count;
       if (count == 0) {
-        return raldaDex.AeJWzb($"{raldaDex.g[3530]}{raldaDex.AeKYKV}{profile}");
+        return raldaDex.AeJWzb($"{raldaDex.g[3530]}{raldaDex.MessageSeparator}{profile}");
       }
 
       var ids = new string[count];
@@ -324,7 +324,7 @@ namespace PririTia.brabeBex {
         } else { separator = true; }
         // The placeholder separator in conditions and sort entries is turned back into a space
         // before the text is sent.
-        query.Append(s.Replace(raldaDex.AeKYKV, char.ToString(' ')));
+        query.Append(s.Replace(raldaDex.MessageSeparator, char.ToString(' ')));
       }
       if (!string.IsNullOrEmpty(dateCondition)) {
         if (conditions.Count > 0) {
@@ -341,7 +341,7 @@ namespace PririTia.brabeBex {
           if (separator) {
             query.Append(raldaDex.g[1331]);
           } else { separator = true; }
-          query.Append(s.Replace(raldaDex.AeKYKV, char.ToString(' ')));
+          query.Append(s.Replace(raldaDex.MessageSeparator, char.ToString(' ')));
         }
       }
 
@@ -353,7 +353,7 @@ namespace PririTia.brabeBex {
 
       string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (string.IsNullOrEmpty(token)) {
-        return raldaDex.AeJWzb($"{raldaDex.g[3564]}{raldaDex.AeKYKV}{profile}");
+        return raldaDex.AeJWzb($"{raldaDex.g[3564]}{raldaDex.MessageSeparator}{profile}");
       }
       aeTable data = new aeTable();
       string pageToken = null;
@@ -1086,7 +1086,7 @@ namespace PririTia.brabeBex {
       try {
         string token = await AdsAccounts.AeYqk(profile, false, cts);
         if (string.IsNullOrEmpty(token)) {
-          return $"{raldaDex.g[3564]}{raldaDex.AeKYKV}{profile}";
+          return $"{raldaDex.g[3564]}{raldaDex.MessageSeparator}{profile}";
         }
         var headers = new NameValueCollection();
         headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
@@ -1104,7 +1104,7 @@ namespace PririTia.brabeBex {
         }
       }
       catch (Exception ex) {
-        result = $"!Error {raldaDex.AeKYKV}{ex?.Message}";
+        result = $"!Error {raldaDex.MessageSeparator}{ex?.Message}";
       }
       return result;
     }

@@ -80,22 +80,22 @@ public partial class AdsReports : ComponentBase {
                     if (reportType == raldaDex.g[2159]) {
                         reportName = raldaDex.g[3366];
                         DataStringArray = new string[] { raldaDex.g[5768], raldaDex.g[5830], raldaDex.g[5831], raldaDex.g[5832], raldaDex.g[5833], raldaDex.g[5834], raldaDex.g[5835], raldaDex.g[5836], raldaDex.g[5837], raldaDex.g[5838], raldaDex.g[5839], raldaDex.g[5840], raldaDex.g[5841], raldaDex.g[5842], };
-                        API2StringArray = new string[] { raldaDex.g[5831] + raldaDex.AeKYKV + raldaDex.g[3000] + raldaDex.AeKYKV + raldaDex.g[5843], };
-                        API3StringArray = new string[] { raldaDex.g[5835] + raldaDex.AeKYKV + raldaDex.g[5057], };
+                        API2StringArray = new string[] { raldaDex.g[5831] + raldaDex.MessageSeparator + raldaDex.g[3000] + raldaDex.MessageSeparator + raldaDex.g[5843], };
+                        API3StringArray = new string[] { raldaDex.g[5835] + raldaDex.MessageSeparator + raldaDex.g[5057], };
                     } else if (reportType == raldaDex.g[5824]) {
                         reportName = raldaDex.g[5844];
                         DataStringArray = new string[] { raldaDex.g[5845], raldaDex.g[5768], raldaDex.g[5846], raldaDex.g[5847], raldaDex.g[5848], raldaDex.g[5834], raldaDex.g[5835], raldaDex.g[5836], raldaDex.g[5837], raldaDex.g[5838], raldaDex.g[5839], raldaDex.g[5840], raldaDex.g[5841] };
-                        API2StringArray = new string[] { raldaDex.g[5846] + raldaDex.AeKYKV + raldaDex.g[3000] + raldaDex.AeKYKV + raldaDex.g[5843] };
-                        API3StringArray = new string[] { raldaDex.g[5835] + raldaDex.AeKYKV + raldaDex.g[5057] };
+                        API2StringArray = new string[] { raldaDex.g[5846] + raldaDex.MessageSeparator + raldaDex.g[3000] + raldaDex.MessageSeparator + raldaDex.g[5843] };
+                        API3StringArray = new string[] { raldaDex.g[5835] + raldaDex.MessageSeparator + raldaDex.g[5057] };
                     } else if (reportType == raldaDex.g[5645]) {
                         reportName = raldaDex.g[5849];
                         DataStringArray = new string[] { raldaDex.g[5850], raldaDex.g[5768], raldaDex.g[5845], raldaDex.g[5851], raldaDex.g[5852], raldaDex.g[5853], raldaDex.g[5834], raldaDex.g[5835], raldaDex.g[5836], raldaDex.g[5837], raldaDex.g[5838], raldaDex.g[5839], raldaDex.g[5840], raldaDex.g[5841] };
-                        API2StringArray = new string[] { raldaDex.g[5851] + raldaDex.AeKYKV + raldaDex.g[3000] + raldaDex.AeKYKV + raldaDex.g[5843] };
-                        API3StringArray = new string[] { raldaDex.g[5835] + raldaDex.AeKYKV + raldaDex.g[5057] };
+                        API2StringArray = new string[] { raldaDex.g[5851] + raldaDex.MessageSeparator + raldaDex.g[3000] + raldaDex.MessageSeparator + raldaDex.g[5843] };
+                        API3StringArray = new string[] { raldaDex.g[5835] + raldaDex.MessageSeparator + raldaDex.g[5057] };
                     } else if (reportType == raldaDex.g[5825]) {
                         reportName = raldaDex.g[5854];
                         DataStringArray = new string[] { raldaDex.g[5855], raldaDex.g[5856], raldaDex.g[5857], raldaDex.g[5858], raldaDex.g[5859], raldaDex.g[5860], raldaDex.g[5834], raldaDex.g[5861], raldaDex.g[5862], raldaDex.g[5838] };
-                        API3StringArray = new string[] { raldaDex.g[5860] + raldaDex.AeKYKV + raldaDex.g[5057] };
+                        API3StringArray = new string[] { raldaDex.g[5860] + raldaDex.MessageSeparator + raldaDex.g[5057] };
                     } else if (reportType == raldaDex.g[5828]) {
                         reportName = raldaDex.g[5849];
                         DataStringArray = new string[] { raldaDex.g[5850], raldaDex.g[5851], raldaDex.g[5863], raldaDex.g[5864], raldaDex.g[5865], raldaDex.g[5866], raldaDex.g[5860], raldaDex.g[5838], raldaDex.g[5834], raldaDex.g[5835] };
@@ -107,21 +107,21 @@ public partial class AdsReports : ComponentBase {
                     } else if (reportType == raldaDex.g[5829]) {
                         reportName = raldaDex.g[5869];
                         DataStringArray = new string[] { raldaDex.g[5870], raldaDex.g[5871], raldaDex.g[5872], raldaDex.g[5873], raldaDex.g[5874], raldaDex.g[5875], raldaDex.g[5876], raldaDex.g[5877], raldaDex.g[5878] };
-                        API2StringArray = new string[] { raldaDex.g[5833] + raldaDex.AeKYKV + raldaDex.g[174] + raldaDex.AeKYKV + raldaDex.g[5879] };
+                        API2StringArray = new string[] { raldaDex.g[5833] + raldaDex.MessageSeparator + raldaDex.g[174] + raldaDex.MessageSeparator + raldaDex.g[5879] };
                     } else if (reportType == raldaDex.g[5826]) {
                         reportName = raldaDex.g[5880];
                         DataStringArray = new string[] { raldaDex.g[5881], raldaDex.g[5768], raldaDex.g[5845], raldaDex.g[5882], raldaDex.g[5883], raldaDex.g[5884], raldaDex.g[5885], raldaDex.g[5834], raldaDex.g[5835], raldaDex.g[5836], raldaDex.g[5837], raldaDex.g[5838], raldaDex.g[5839], raldaDex.g[5840], raldaDex.g[5841] };
                         Array.Resize(ref API2StringArray, API2StringArray.Length + 2);
-                        API2StringArray[API2StringArray.Length - 2] = raldaDex.g[5882] + raldaDex.AeKYKV + raldaDex.g[3000] + raldaDex.AeKYKV + raldaDex.g[5843];
-                        API2StringArray[API2StringArray.Length - 1] = raldaDex.g[5833] + raldaDex.AeKYKV + raldaDex.g[174] + raldaDex.AeKYKV + raldaDex.g[5886];
-                        API3StringArray = new string[] { raldaDex.g[5835] + raldaDex.AeKYKV + raldaDex.g[5057] };
+                        API2StringArray[API2StringArray.Length - 2] = raldaDex.g[5882] + raldaDex.MessageSeparator + raldaDex.g[3000] + raldaDex.MessageSeparator + raldaDex.g[5843];
+                        API2StringArray[API2StringArray.Length - 1] = raldaDex.g[5833] + raldaDex.MessageSeparator + raldaDex.g[174] + raldaDex.MessageSeparator + raldaDex.g[5886];
+                        API3StringArray = new string[] { raldaDex.g[5835] + raldaDex.MessageSeparator + raldaDex.g[5057] };
                     } else if (reportType == raldaDex.g[5827]) {
                         reportName = raldaDex.g[5887];
                         DataStringArray = new string[] { raldaDex.g[5881], raldaDex.g[5768], raldaDex.g[5845], raldaDex.g[5882], raldaDex.g[5833], raldaDex.g[5834], raldaDex.g[5835], raldaDex.g[5836], raldaDex.g[5837], raldaDex.g[5838], raldaDex.g[5839], raldaDex.g[5840], raldaDex.g[5841] };
                         Array.Resize(ref API2StringArray, API2StringArray.Length + 2);
-                        API2StringArray[API2StringArray.Length - 2] = raldaDex.g[5882] + raldaDex.AeKYKV + raldaDex.g[3000] + raldaDex.AeKYKV + raldaDex.g[5843];
-                        API2StringArray[API2StringArray.Length - 1] = raldaDex.g[5833] + raldaDex.AeKYKV + raldaDex.g[1942] + raldaDex.AeKYKV + raldaDex.g[5888];
-                        API3StringArray = new string[] { raldaDex.g[5835] + raldaDex.AeKYKV + raldaDex.g[5057] };
+                        API2StringArray[API2StringArray.Length - 2] = raldaDex.g[5882] + raldaDex.MessageSeparator + raldaDex.g[3000] + raldaDex.MessageSeparator + raldaDex.g[5843];
+                        API2StringArray[API2StringArray.Length - 1] = raldaDex.g[5833] + raldaDex.MessageSeparator + raldaDex.g[1942] + raldaDex.MessageSeparator + raldaDex.g[5888];
+                        API3StringArray = new string[] { raldaDex.g[5835] + raldaDex.MessageSeparator + raldaDex.g[5057] };
                     } else {
                         reportName = raldaDex.g[3366];
                     }

@@ -345,12 +345,12 @@ namespace PririTia.cyraRa
                             wizardArgs = new List<string>();
                             if (!string.IsNullOrEmpty(Notes))
                             {
-                                wizardArgs.Add(raldaDex.g[5561] + raldaDex.AeKYKV + s2 + raldaDex.g[5562] + Notes);
+                                wizardArgs.Add(raldaDex.g[5561] + raldaDex.MessageSeparator + s2 + raldaDex.g[5562] + Notes);
                                 wizardArgs.Add(raldaDex.g[4872] + Notes);
                             }
                             else
                             {
-                                wizardArgs.Add(raldaDex.g[5561] + raldaDex.AeKYKV + s2);
+                                wizardArgs.Add(raldaDex.g[5561] + raldaDex.MessageSeparator + s2);
                             }
 
                             // Only the initial version value emits g[5564]; any other choice emits

@@ -247,7 +247,7 @@ namespace PririTia.cyraRa
                     // A missing token gives an error row for that account instead of stopping the
                     // loop. The other accounts are still fetched.
                     if (string.IsNullOrEmpty(accessToken))
-                    { accountResult = raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
+                    { accountResult = raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
                     else { accountResult = await AeQ7vB1b(accessToken, cts); }
 
                     int rowCount = accountResult.Ae8kk0kq;
@@ -271,7 +271,7 @@ namespace PririTia.cyraRa
                     // The progress message uses a zero-based index, so the last account reports
                     // index Count - 1.
                     if (allAccounts)
-                    { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2256] + index.ToString() + raldaDex.g[2259] + accounts.Count.ToString() + raldaDex.AeKYKV + table.Ae8kk0kq.ToString() + raldaDex.g[2342]); }
+                    { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2256] + index.ToString() + raldaDex.g[2259] + accounts.Count.ToString() + raldaDex.MessageSeparator + table.Ae8kk0kq.ToString() + raldaDex.g[2342]); }
 
                     // Cancellation is checked only after each account finishes, so one account's
                     // fetch always completes first.
@@ -282,7 +282,7 @@ namespace PririTia.cyraRa
             }
             catch (Exception e)
             {
-                return raldaDex.AeJz2q8k(raldaDex.g[2497] + raldaDex.AeKYKV + e?.Message).objects();
+                return raldaDex.AeJz2q8k(raldaDex.g[2497] + raldaDex.MessageSeparator + e?.Message).objects();
             }
 
             int columnIndex = 0;
@@ -312,7 +312,7 @@ namespace PririTia.cyraRa
 
                 string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
                 if (string.IsNullOrEmpty(accessToken))
-                { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
+                { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
 
                 string listSelection = AeX8y3b7j.GetSetting(raldaDex.g[2498]);
                 string listFilter = AeX8y3b7j.GetSetting(raldaDex.g[2499]);
@@ -611,7 +611,7 @@ namespace PririTia.cyraRa
 
                 string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
                 if (string.IsNullOrEmpty(accessToken))
-                { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
+                { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
 
                 bool withDetails = AeX8y3b7j.IsSettingTrue(raldaDex.g[2545]);
                 bool withActivity = AeX8y3b7j.IsSettingTrue(raldaDex.g[2546]);

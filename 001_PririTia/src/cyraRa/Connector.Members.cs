@@ -391,7 +391,7 @@ namespace PririTia.cyraRa
             string account = await AeStepAccount(cts);
             string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
-                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
+                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
             return (await AeQ7vB1b(token, cts)).objects();
         }
 
@@ -402,7 +402,7 @@ namespace PririTia.cyraRa
             string account = await AeStepAccount(cts);
             string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
-                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
+                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
             string ids = await AejwQ1k(raldaDex.g[2358], cts);
             return (await AekK6yJ(token, ids, raldaDex.g[175], true, cts)).objects();
         }
@@ -414,7 +414,7 @@ namespace PririTia.cyraRa
             string account = await AeStepAccount(cts);
             string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
-                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
+                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
             string start = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
             string end = await AeX8y3b7j.Aejwz3v(raldaDex.g[953], cts);
             AeX8y3b7j.AeJg2xY(ref start, ref end, raldaDex.g[953]);
@@ -428,7 +428,7 @@ namespace PririTia.cyraRa
             string account = await AeStepAccount(cts);
             string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
-                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account).objects();
+                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
             List<string> ids = AeX8y3b7j.GetSettingList(raldaDex.g[2498]);
             if (ids.Count == 0)
                 return (await AeReadPages(token, AejyjG + raldaDex.g[2504], false, cts)).objects();

@@ -54,7 +54,7 @@ namespace PririTia.cyraRa
 				// failed.
 				if (string.IsNullOrEmpty(accessToken))
 				{
-					return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + connection);
+					return aeCore.AeJWzb(aeCore.g[2339] + aeCore.MessageSeparator + connection);
 				}
 				List<StringBuilder> requests = new List<StringBuilder>();
 				StringBuilder url = new StringBuilder();
@@ -209,7 +209,7 @@ namespace PririTia.cyraRa
 									{
 										// Remaining time is (maxPolls - poll) * pollDelay / 1000
 										// seconds, so poll 10 shows 850.
-										aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[189] + status + aeCore.AeKYKV + aeCore.g[2458] + (maxPolls - poll) * pollDelay / 1000 + aeCore.g[2459]);
+										aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[189] + status + aeCore.MessageSeparator + aeCore.g[2458] + (maxPolls - poll) * pollDelay / 1000 + aeCore.g[2459]);
 									}
 									if (cts.IsCancellationRequested)
 									{
@@ -293,7 +293,7 @@ namespace PririTia.cyraRa
 					}
 					catch (Exception ex3)
 					{
-						return aeCore.AeJWzb(aeCore.g[2467] + aeCore.AeKYKV + ex3?.Message);
+						return aeCore.AeJWzb(aeCore.g[2467] + aeCore.MessageSeparator + ex3?.Message);
 					}
 					return table.objects();
 				}
@@ -323,7 +323,7 @@ namespace PririTia.cyraRa
 					}
 					catch (Exception ex4)
 					{
-						return aeCore.AeJWzb(aeCore.g[2467] + aeCore.AeKYKV + ex4?.Message);
+						return aeCore.AeJWzb(aeCore.g[2467] + aeCore.MessageSeparator + ex4?.Message);
 					}
 					return table.objects();
 				}
@@ -409,7 +409,7 @@ namespace PririTia.cyraRa
 							}
 							if (requests.Count > 1)
 							{
-								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + index + aeCore.g[2259] + requests.Count + aeCore.AeKYKV + table.Ae8kk0kq + aeCore.g[2342]);
+								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + index + aeCore.g[2259] + requests.Count + aeCore.MessageSeparator + table.Ae8kk0kq + aeCore.g[2342]);
 								if (cts.IsCancellationRequested)
 								{
 									return aeCore.AeJWzb(aeCore.g[48]);
@@ -420,7 +420,7 @@ namespace PririTia.cyraRa
 					}
 					catch (Exception ex2)
 					{
-						return aeCore.AeJWzb(aeCore.g[2467] + aeCore.AeKYKV + ex2?.Message);
+						return aeCore.AeJWzb(aeCore.g[2467] + aeCore.MessageSeparator + ex2?.Message);
 					}
 					// Headers ending in g[2382] are renamed after all requests finish, so the
 					// rename applies to the merged table.

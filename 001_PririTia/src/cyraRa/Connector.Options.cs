@@ -65,7 +65,7 @@ namespace PririTia.cyraRa
                 // An empty token ends the call with an error that names the connection.
                 if (string.IsNullOrEmpty(token))
                 {
-                    return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + connection);
+                    return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.MessageSeparator + connection);
                 }
 
                 // Filter2 drives the start mode and Filter1 the end mode. Both default to the same
@@ -126,7 +126,7 @@ namespace PririTia.cyraRa
                 string token = await ConstantContactAccounts.AeYqk(connection, false, cts);
                 if (string.IsNullOrEmpty(token))
                 {
-                    return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + connection);
+                    return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.MessageSeparator + connection);
                 }
 
                 // build url
@@ -332,7 +332,7 @@ namespace PririTia.cyraRa
                     return raldaDex.AeJWzb(raldaDex.g[2574] + qStatus);
 
                 }
-                catch (Exception ex) { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2586] + ex?.Message); return raldaDex.AeJWzb(raldaDex.g[2587] + raldaDex.AeKYKV + ex?.Message); }
+                catch (Exception ex) { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2586] + ex?.Message); return raldaDex.AeJWzb(raldaDex.g[2587] + raldaDex.MessageSeparator + ex?.Message); }
             }
             catch (Exception ex)
             {

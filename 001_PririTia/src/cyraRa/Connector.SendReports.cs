@@ -31,7 +31,7 @@ namespace PririTia.cyraRa
                 string credentials = await ConstantContactAccounts.AeYqk(credentialsPath, false, cts);
                 // Without credentials there is nothing to sign requests with, so the call stops
                 // here and returns an error that names the path it tried.
-                if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + credentialsPath);
+                if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.MessageSeparator + credentialsPath);
 
                 // host-provided access token
                 string accessToken = AeX8y3b7j.GetSetting(aeCore.g[2416]);
@@ -196,7 +196,7 @@ namespace PririTia.cyraRa
                                         // Continue collecting data
                                         if (json.Contains("\"next_link\""))
                                         {
-                                            aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+                                            aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
                                             if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
                                             // The 11 skipped is the length of "next_link" with its
                                             // quotes; the value follows the colon after that and
@@ -224,7 +224,7 @@ namespace PririTia.cyraRa
                             }
                             if (urls.Count > 1)
                             {
-                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
                                 if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
                             }
 
@@ -232,7 +232,7 @@ namespace PririTia.cyraRa
                     }
                     catch (Exception ex)
                     {
-                        return aeCore.AeJWzb(aeCore.g[2421] + aeCore.AeKYKV + ex?.Message);
+                        return aeCore.AeJWzb(aeCore.g[2421] + aeCore.MessageSeparator + ex?.Message);
                     }
 
                     // Columns whose names end in the given suffix are converted after every page
@@ -283,7 +283,7 @@ namespace PririTia.cyraRa
                 else credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
                 if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.Aeqxbq();
                 string credentials = await ConstantContactAccounts.AeYqk(credentialsPath, false, cts);
-                if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + credentialsPath);
+                if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.MessageSeparator + credentialsPath);
 
                 // host-provided access token
                 string accessToken = AeX8y3b7j.GetSetting(aeCore.g[2406]);
@@ -494,7 +494,7 @@ namespace PririTia.cyraRa
                                         {
                                             if (json.Contains("\"next_link\""))
                                             {
-                                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+                                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
                                                 if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
                                                 int start = json.IndexOf("\"next_link\"") + 11;
                                                 start = json.IndexOf('"', start) + 1;
@@ -519,14 +519,14 @@ namespace PririTia.cyraRa
                             }
                             if (urls.Count > 1)
                             {
-                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+                                aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
                                 if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        return aeCore.AeJWzb(aeCore.g[2434] + aeCore.AeKYKV + ex?.Message);
+                        return aeCore.AeJWzb(aeCore.g[2434] + aeCore.MessageSeparator + ex?.Message);
                     }
                     for (int column = 0; column < table.Ae6j8b7wY.Count; column++)
                     {

@@ -29,7 +29,7 @@ namespace PririTia.cyraRa
 			if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.Aeqxbq();
 			string authToken = await ConstantContactAccounts.AeYqk(apiKey, false, cts);
 			// Without a token no request is made; the error names the key that failed.
-			if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + apiKey);
+			if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.MessageSeparator + apiKey);
 
 			List<StringBuilder> urls = new List<StringBuilder>();
 			StringBuilder url = new StringBuilder();
@@ -172,7 +172,7 @@ namespace PririTia.cyraRa
 								// page may overshoot, and the extra rows are trimmed at the end.
 								if (maxRows == 0 || rowCount < maxRows) {
 									if (jsonret.Contains("\"next_link\"")) {
-										aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+										aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
 										if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
 
 										// find the beginning and end of the next_link...
@@ -193,13 +193,13 @@ namespace PririTia.cyraRa
 							}
 						}
 						if (urls.Count > 1) {
-							aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+							aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
 							if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
 						}
 					}
 				}
 				catch (Exception e) {
-					return aeCore.AeJWzb(aeCore.g[2395] + aeCore.AeKYKV + e?.Message);
+					return aeCore.AeJWzb(aeCore.g[2395] + aeCore.MessageSeparator + e?.Message);
 				}
 
 				// convert string timestamps to numbers
@@ -256,7 +256,7 @@ namespace PririTia.cyraRa
 				else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 				if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.Aeqxbq();
 				string authToken = await ConstantContactAccounts.AeYqk(apiKey, false, cts);
-				if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + apiKey);
+				if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.MessageSeparator + apiKey);
 
 				// Should we do replacements?
 				string replacements = AeX8y3b7j.GetSetting(aeCore.g[2406]);
@@ -379,7 +379,7 @@ namespace PririTia.cyraRa
 									if (maxRows == 0 || rowCount < maxRows) {
 										// Get cursor and make another call for next rows (if the API row limit is reached while downloading)
 										if (jsonret.Contains("\"next_link\"")) {
-											aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+											aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
 											if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
 
 											// find the beginning and end of the next_link (a null value ends paging)...
@@ -403,13 +403,13 @@ namespace PririTia.cyraRa
 							// Progress is reported per URL only when there are several, and
 							// cancellation is checked between them.
 							if (urls.Count > 1) {
-								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
+								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
 								if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
 							}
 						}
 					}
 					catch (Exception e) {
-						return aeCore.AeJWzb(aeCore.g[2414] + aeCore.AeKYKV + e?.Message);
+						return aeCore.AeJWzb(aeCore.g[2414] + aeCore.MessageSeparator + e?.Message);
 					}
 
 					// convert string timestamps to numbers

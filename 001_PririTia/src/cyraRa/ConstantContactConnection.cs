@@ -155,7 +155,7 @@ namespace PririTia.cyraRa
                 if (raldaDex.Ae4jxgj(expiresAt))
                 {
                     token = null;
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2326] + raldaDex.AeKYKV + account);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2326] + raldaDex.MessageSeparator + account);
                 }
             }                                                                             // Expired state, return missing token
             else if (!string.IsNullOrEmpty(refreshToken))
@@ -220,7 +220,7 @@ namespace PririTia.cyraRa
                         // leaves both the memory copy and the file unchanged.
                         raldaDex.AeqqVB(ConnectionFile, Connections);
                     }
-                    else { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2327] + raldaDex.AeKYKV + account); }
+                    else { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2327] + raldaDex.MessageSeparator + account); }
                 }
             }
             return token;

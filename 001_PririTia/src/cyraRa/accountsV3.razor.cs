@@ -497,9 +497,9 @@ public partial class AccountsV3: ComponentBase
             }
             else
             {
-                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5569] + raldaDex.AeKYKV + ex?.Message);
+                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5569] + raldaDex.MessageSeparator + ex?.Message);
                 loginResult.Clear();
-                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5569] + raldaDex.AeKYKV + ex?.Message);
+                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5569] + raldaDex.MessageSeparator + ex?.Message);
             }
 
         }

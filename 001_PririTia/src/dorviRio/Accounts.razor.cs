@@ -393,7 +393,7 @@ namespace PririTia.dorviRio
             catch (Exception ex)
             {
                 AeQz9vQ.Clear();
-                AeQz9vQ.Add(raldaDex.g[46], "!Exception " + raldaDex.g[3932] + raldaDex.Ae3kVy0b + ex?.Message);
+                AeQz9vQ.Add(raldaDex.g[46], "!Exception " + raldaDex.g[3932] + raldaDex.MessageSeparator + ex?.Message);
             }
             // Guarantees the result is never empty. With no entries, callers would find neither a
             // status nor a name.

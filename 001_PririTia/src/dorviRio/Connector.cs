@@ -137,7 +137,7 @@ namespace PririTia.dorviRio
                                 string id = name.ToString();
                                 id = id.Substring(id.LastIndexOf('/') + 1);
                                 string title = item.TryGetProperty(titleName, out JsonElement text) ? text.ToString() : id;
-                                entries.Add(title + aeCore.Ae3kVy0b + id);
+                                entries.Add(title + aeCore.MessageSeparator + id);
                             }
                         }
                         if (root.TryGetProperty("nextPageToken", out JsonElement next) && !string.IsNullOrEmpty(next.ToString()))

@@ -290,8 +290,8 @@ namespace PririTia.dorviRio
                     Ae5xbjw = args?.ItemData;
                     AeQXq6y = Ae5xbjw;
                     // The separator is taken to be three characters long, as AeA0yGn4F1_ takes it.
-                    if (Ae5xbjw != null && Ae5xbjw.Contains(aeCore.Ae3kVy0b))
-                        Ae5xbjw = Ae5xbjw.Substring(Ae5xbjw.IndexOf(aeCore.Ae3kVy0b) + 3);
+                    if (Ae5xbjw != null && Ae5xbjw.Contains(aeCore.MessageSeparator))
+                        Ae5xbjw = Ae5xbjw.Substring(Ae5xbjw.IndexOf(aeCore.MessageSeparator) + 3);
                     List<string> locations = await Connector.Ae4vbg0k.AeqQZg(Aek3b3vG, Ae5xbjw, scope.Ae6vGJ3g);
                     SetLocationOptions(locations);
                 }

@@ -722,7 +722,7 @@ namespace PririTia.dorviRio
                 AeQz9vQ.Clear();
                 // On failure, any partial results are discarded and replaced by a single entry
                 // whose text starts with '!'.
-                AeQz9vQ.Add(aeCore.g[46], "!Exception " + aeCore.g[3932] + aeCore.Ae3kVy0b + e.Message);
+                AeQz9vQ.Add(aeCore.g[46], "!Exception " + aeCore.g[3932] + aeCore.MessageSeparator + e.Message);
             } // end try-catch
 
             if (AeQz9vQ.Count == 0)

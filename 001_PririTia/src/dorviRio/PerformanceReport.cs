@@ -15,7 +15,7 @@ namespace PririTia.dorviRio
     {
         /// <summary>
         /// Handles a selection in the first drop-down: stores the picked text, then keeps only what
-        /// follows the raldaDex.Ae3kVy0b marker. The scope is always disposed, and the busy flag is
+        /// follows the raldaDex.MessageSeparator marker. The scope is always disposed, and the busy flag is
         /// always cleared, even when the work throws.
         /// </summary>
         private async Task AeA0yGn4F1_
@@ -39,12 +39,12 @@ namespace PririTia.dorviRio
 
                     Ae5q6qy6y = Aexb2k9z;
 
-                    if (Aexb2k9z != null && Aexb2k9z.Contains(raldaDex.Ae3kVy0b))
+                    if (Aexb2k9z != null && Aexb2k9z.Contains(raldaDex.MessageSeparator))
                     {
                         // Skips the marker's index plus 3 characters, so the marker is taken to be
                         // three characters long; a different marker length would cut the value in
                         // the wrong place.
-                        Aexb2k9z = Aexb2k9z.Substring(Aexb2k9z.IndexOf(raldaDex.Ae3kVy0b) + 3);
+                        Aexb2k9z = Aexb2k9z.Substring(Aexb2k9z.IndexOf(raldaDex.MessageSeparator) + 3);
                     }
                 }
                 finally

@@ -605,7 +605,7 @@ namespace PririTia.elvaVo
             catch (Exception e)
             {
                 LoginResult.Clear();
-                LoginResult.Add(aeCore.g[47], "!Exception " + aeCore.g[6107] + aeCore.AeKYKV + e?.Message);
+                LoginResult.Add(aeCore.g[47], "!Exception " + aeCore.g[6107] + aeCore.MessageSeparator + e?.Message);
             }
 
             // An empty result with no exception is treated as an outcome carrying the g[48]

@@ -49,7 +49,7 @@ namespace PririTia.quameMex
             }
             FacebookAccounts.SetCurrentAccount(accessToken);
             
-            return AeJWzb(g[2876] + AeKYKV + accessToken);
+            return AeJWzb(g[2876] + MessageSeparator + accessToken);
         }
 
         //----------------------------------------------------------------

@@ -486,8 +486,8 @@ namespace PririTia.quameMex
                     Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
                     return;
                 }
-                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5643] + raldaDex.AeKYKV + ex.Message);
-                Ae3qzG2y[raldaDex.g[47]] = "!Exception " + raldaDex.g[5643] + raldaDex.AeKYKV + ex.Message;
+                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5643] + raldaDex.MessageSeparator + ex.Message);
+                Ae3qzG2y[raldaDex.g[47]] = "!Exception " + raldaDex.g[5643] + raldaDex.MessageSeparator + ex.Message;
             }
         }
 

@@ -751,7 +751,7 @@ namespace PririTia.talnoTra
             {
                 loginResult.Clear();
                 loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[4864]
-                    + raldaDex.AeKYKV
+                    + raldaDex.MessageSeparator
                     + ex?.Message);
             }
             // An empty result is turned into the same entry a cancel writes, so callers never see

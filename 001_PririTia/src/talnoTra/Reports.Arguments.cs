@@ -248,8 +248,8 @@ public partial class Reports
             List<string> paramstrings = await AevWv();
             foreach (string paramstring in paramstrings)
             {
-                // Each occurrence of raldaDex.AeKYKV in a parameter becomes a single space.
-                Aek1kXb.Add(raldaDex.g[4907] + paramstring.Replace(raldaDex.AeKYKV, ' '.ToString()));
+                // Each occurrence of raldaDex.MessageSeparator in a parameter becomes a single space.
+                Aek1kXb.Add(raldaDex.g[4907] + paramstring.Replace(raldaDex.MessageSeparator, ' '.ToString()));
             }
         }
 

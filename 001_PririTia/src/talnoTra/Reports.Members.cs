@@ -420,7 +420,7 @@ namespace PririTia.talnoTra
             catch (Exception ex)
             {
                 Ae3qzG2y.Clear();
-                Ae3qzG2y.Add(raldaDex.g[47], "!Exception " + raldaDex.g[4864] + raldaDex.AeKYKV + ex?.Message);
+                Ae3qzG2y.Add(raldaDex.g[47], "!Exception " + raldaDex.g[4864] + raldaDex.MessageSeparator + ex?.Message);
             }
             if (Ae3qzG2y.Count == 0)
                 Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);

@@ -319,7 +319,7 @@ namespace PririTia.talnoTra
 			Aeqw3vY();
 			foreach (var tabLine in Aej1w4qq(raldaDex.g[1411]))
 			{
-				AeQ6bXG.Add(tabLine.Replace(' '.ToString(), raldaDex.AeKYKV));
+				AeQ6bXG.Add(tabLine.Replace(' '.ToString(), raldaDex.MessageSeparator));
 			}
 			await AeQVZ8v();
 			foreach (var entry in Aej1w4qq(raldaDex.g[1412]))
@@ -433,7 +433,7 @@ namespace PririTia.talnoTra
 				var result = await Connector.Ae6k5zx(Ae5k6wX0q, cts);
 				if (result.Count == 0)
 				{
-					Ae1j1bbW = raldaDex.g[2087] + raldaDex.AeKYKV + Ae5k6wX0q;
+					Ae1j1bbW = raldaDex.g[2087] + raldaDex.MessageSeparator + Ae5k6wX0q;
 				}
 				else
 				{

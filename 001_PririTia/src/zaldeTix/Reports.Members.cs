@@ -536,7 +536,7 @@ namespace PririTia.zaldeTix
                     if (!string.IsNullOrEmpty(Ae9zgQ))
                     {
                         string direction = tag == "Sort_SortRuleAscending" ? Ae4jq0g : AeJ8y1w;
-                        await AeAddRuleAsync(Ae9zgQ + aeCore.AeKYKV + AeWk2j + aeCore.AeKYKV + direction, Ae1zv5y, AeQ4z0x);
+                        await AeAddRuleAsync(Ae9zgQ + aeCore.MessageSeparator + AeWk2j + aeCore.MessageSeparator + direction, Ae1zv5y, AeQ4z0x);
                     }
                     break;
                 case "Sort_SortRuleDelete":
@@ -546,7 +546,7 @@ namespace PririTia.zaldeTix
         });
 
         /// <summary>The filter rule being written: field, criteria and value, with the product's separator.</summary>
-        private string AeFilterRule() => AeQgk1v + aeCore.AeKYKV + Ae0zJb + aeCore.AeKYKV + AeWq4x;
+        private string AeFilterRule() => AeQgk1v + aeCore.MessageSeparator + Ae0zJb + aeCore.MessageSeparator + AeWq4x;
 
         #endregion
 

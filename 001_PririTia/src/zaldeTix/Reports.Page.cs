@@ -777,7 +777,7 @@ public partial class Reports : ComponentBase
         catch(Exception e)
         {
             AeQz9vQ.Clear();
-            AeQz9vQ.Add(aeCore.g[46], "!Exception " + aeCore.g[3932] + aeCore.Ae3kVy0b + e?.Message);
+            AeQz9vQ.Add(aeCore.g[46], "!Exception " + aeCore.g[3932] + aeCore.MessageSeparator + e?.Message);
         }
         // If nothing was filled in, a fixed entry is added so callers can tell "ran, no data" from
         // a cancelled call.

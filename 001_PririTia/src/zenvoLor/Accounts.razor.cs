@@ -723,8 +723,8 @@ namespace PririTia.zenvoLor
                 }
 
 
-                Ae5vj1jK.AeJ3y3jJ("!Exception " + g[5643] + AeKYKV + ex.Message);
-                Ae3qzG2y.Add(g[47], "!Exception " + g[5643] + AeKYKV + ex.Message);
+                Ae5vj1jK.AeJ3y3jJ("!Exception " + g[5643] + MessageSeparator + ex.Message);
+                Ae3qzG2y.Add(g[47], "!Exception " + g[5643] + MessageSeparator + ex.Message);
 
 
 

@@ -34,12 +34,12 @@ namespace PririTia.zenvoLor
 				_ad = AeJj6wJ;
 				if (_ad != null)
 				{
-					if (_ad.Contains(aeCore.AeKYKV))
+					if (_ad.Contains(aeCore.MessageSeparator))
 					{
 						// Skips the separator plus two more characters, so the separator is taken
 						// to be three characters long; items are built as name, separator, id,
 						// leaving just the id.
-						_ad = _ad.Substring(_ad.IndexOf(aeCore.AeKYKV) + 3);
+						_ad = _ad.Substring(_ad.IndexOf(aeCore.MessageSeparator) + 3);
 					}
 				}
 			}
@@ -158,16 +158,16 @@ namespace PririTia.zenvoLor
 					{
 						Ae2qjKJ = Ae8jv4zy[0];
 						AeK5zwY = Ae3qz4bb;
-						if (AeK5zwY != null && AeK5zwY.Contains(aeCore.AeKYKV))
+						if (AeK5zwY != null && AeK5zwY.Contains(aeCore.MessageSeparator))
 						{
-							AeK5zwY = AeK5zwY.Substring(AeK5zwY.IndexOf(aeCore.AeKYKV) + 3);
+							AeK5zwY = AeK5zwY.Substring(AeK5zwY.IndexOf(aeCore.MessageSeparator) + 3);
 							await Connector.AeV1wGg.LoadAdAccountObjectsAsync(Ae5k6wX0q, AeK5zwY, true, scope.AebQxk);
 							var items = new List<string>();
 							if (Connector.AeqWgw[Ae5k6wX0q].ContainsKey(AeK5zwY))
 							{
 								foreach (var entry in Connector.AeqWgw[Ae5k6wX0q][AeK5zwY].campaigns)
 								{
-									items.Add(entry.name + aeCore.AeKYKV + entry.id);
+									items.Add(entry.name + aeCore.MessageSeparator + entry.id);
 								}
 								// Entries are sorted by their display text, which begins with the
 								// name.

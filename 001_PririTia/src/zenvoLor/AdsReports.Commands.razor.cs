@@ -90,9 +90,9 @@ public partial class AdsReports
                 using var _Ae0v9v = new CancelScope(Ae6v8vW0z.AebQxk);
                 // Strips the order prefix: the text after the separator starts 3 characters past
                 // its index, so the separator is assumed to be 3 characters long.
-                if (AeK5zwY != null && AeK5zwY.Contains(raldaDex.AeKYKV)) //remove account order #
+                if (AeK5zwY != null && AeK5zwY.Contains(raldaDex.MessageSeparator)) //remove account order #
                 {
-                    AeK5zwY = AeK5zwY[(AeK5zwY.IndexOf(raldaDex.AeKYKV) + 3)..];
+                    AeK5zwY = AeK5zwY[(AeK5zwY.IndexOf(raldaDex.MessageSeparator) + 3)..];
                 }
                 // Earlier selections are cleared before the load so stale values from the previous
                 // account are not used if it fails.
@@ -111,7 +111,7 @@ public partial class AdsReports
                     foreach (var item in ClassDictionary[AeK5zwY].campaigns)
                     {
                         // Entries are built as name, separator, id so sorting orders them by name.
-                        ClassSortedList.Add(item.name + raldaDex.AeKYKV + item.id);
+                        ClassSortedList.Add(item.name + raldaDex.MessageSeparator + item.id);
                     }
                     ClassSortedList.Sort();
                 }
@@ -177,7 +177,7 @@ public partial class AdsReports
                 {
                     if (AekJ1x != null)
                     {
-                        string filter = AekJ1x + raldaDex.AeKYKV + AexkV + raldaDex.AeKYKV;
+                        string filter = AekJ1x + raldaDex.MessageSeparator + AexkV + raldaDex.MessageSeparator;
                         // The two operators excluded here take no value, so the filter ends right
                         // after the operator's separator.
                         if (!AexkV.Equals(raldaDex.g[5785]) && !AexkV.Equals(raldaDex.g[5786]))

@@ -257,8 +257,8 @@ namespace PririTia.zenvoLor
                     Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
                     return;
                 }
-                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5643] + raldaDex.AeKYKV + ex.Message);
-                Ae3qzG2y[raldaDex.g[47]] = "!Exception " + raldaDex.g[5643] + raldaDex.AeKYKV + ex.Message;
+                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5643] + raldaDex.MessageSeparator + ex.Message);
+                Ae3qzG2y[raldaDex.g[47]] = "!Exception " + raldaDex.g[5643] + raldaDex.MessageSeparator + ex.Message;
             }
         }
 
@@ -419,9 +419,9 @@ namespace PririTia.zenvoLor
                 AeQ4gkQ = args?.ItemData;
                 using var scope = new CancelScope(Ae6v8vW0z.AebQxk);
                 AeVV6y2v = AeQ4gkQ;
-                if (AeVV6y2v != null && AeVV6y2v.Contains(raldaDex.AeKYKV))
+                if (AeVV6y2v != null && AeVV6y2v.Contains(raldaDex.MessageSeparator))
                 {
-                    AeVV6y2v = AeVV6y2v[(AeVV6y2v.IndexOf(raldaDex.AeKYKV) + 3)..];
+                    AeVV6y2v = AeVV6y2v[(AeVV6y2v.IndexOf(raldaDex.MessageSeparator) + 3)..];
                 }
                 _ad = null;
                 List<string> ads = new List<string>();
@@ -431,7 +431,7 @@ namespace PririTia.zenvoLor
                     {
                         if (ad.adSetId == AeVV6y2v)
                         {
-                            ads.Add(ad.name + raldaDex.AeKYKV + ad.id);
+                            ads.Add(ad.name + raldaDex.MessageSeparator + ad.id);
                         }
                     }
                     ads.Sort();
@@ -473,21 +473,21 @@ namespace PririTia.zenvoLor
         /// </summary>
         private static string AeaXQ(string entry)
         {
-            if (string.IsNullOrEmpty(entry) || string.IsNullOrEmpty(raldaDex.AeKYKV) || !entry.Contains(raldaDex.AeKYKV))
+            if (string.IsNullOrEmpty(entry) || string.IsNullOrEmpty(raldaDex.MessageSeparator) || !entry.Contains(raldaDex.MessageSeparator))
             {
                 return entry ?? string.Empty;
             }
-            return entry.Substring(entry.IndexOf(raldaDex.AeKYKV) + raldaDex.AeKYKV.Length);
+            return entry.Substring(entry.IndexOf(raldaDex.MessageSeparator) + raldaDex.MessageSeparator.Length);
         }
 
         /// <summary>The name part of a picked entry ("name, separator, id").</summary>
         private static string AegYjdaV(string entry)
         {
-            if (string.IsNullOrEmpty(entry) || string.IsNullOrEmpty(raldaDex.AeKYKV) || !entry.Contains(raldaDex.AeKYKV))
+            if (string.IsNullOrEmpty(entry) || string.IsNullOrEmpty(raldaDex.MessageSeparator) || !entry.Contains(raldaDex.MessageSeparator))
             {
                 return entry ?? string.Empty;
             }
-            return entry.Substring(0, entry.IndexOf(raldaDex.AeKYKV));
+            return entry.Substring(0, entry.IndexOf(raldaDex.MessageSeparator));
         }
 
         #endregion

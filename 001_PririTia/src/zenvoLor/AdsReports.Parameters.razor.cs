@@ -90,9 +90,9 @@ public partial class AdsReports : ComponentBase
             var hasMatch = false;
             foreach (var item in Ae8jv4zy)
             {
-                // Entries end in the separator followed by the id, so "Name" + AeKYKV + "42"
+                // Entries end in the separator followed by the id, so "Name" + MessageSeparator + "42"
                 // matches a stored "42". The first match wins.
-                if (item.EndsWith(raldaDex.AeKYKV + AeK5zwY))
+                if (item.EndsWith(raldaDex.MessageSeparator + AeK5zwY))
                 {
                     hasMatch = true;
                     Ae2qjKJ = item;
@@ -199,8 +199,8 @@ public partial class AdsReports : ComponentBase
                         {
                             // Labels use the same "name + separator + id" shape that the suffix
                             // match above relies on.
-                            vCampaign.Add(campaign.name + raldaDex.AeKYKV + campaign.id);
-                            if (AeKk4xk == campaign.id) vCampaignCurrent = campaign.name + raldaDex.AeKYKV + campaign.id;
+                            vCampaign.Add(campaign.name + raldaDex.MessageSeparator + campaign.id);
+                            if (AeKk4xk == campaign.id) vCampaignCurrent = campaign.name + raldaDex.MessageSeparator + campaign.id;
                         }
                         // The list is sorted by full label, so entries order by name first.
                         vCampaign.Sort();
@@ -215,8 +215,8 @@ public partial class AdsReports : ComponentBase
                         var vAdSet        = new List<string>();
                         foreach (var adset in adsEntities.adSets)
                         {
-                            vAdSet.Add(adset.name + raldaDex.AeKYKV + adset.id);
-                            if (AeVV6y2v == adset.id) vAdSetCurrent = adset.name + raldaDex.AeKYKV + adset.id;
+                            vAdSet.Add(adset.name + raldaDex.MessageSeparator + adset.id);
+                            if (AeVV6y2v == adset.id) vAdSetCurrent = adset.name + raldaDex.MessageSeparator + adset.id;
                         }
                         vAdSet.Sort();
                         AejkjX(vAdSet);
@@ -233,8 +233,8 @@ public partial class AdsReports : ComponentBase
                         var vAd        = new List<string>();
                         foreach (var ad in adsEntities.ads)
                         {
-                            vAd.Add(ad.name + raldaDex.AeKYKV + ad.id);
-                            if (_ad == ad.id) vAdCurrent = ad.name + raldaDex.AeKYKV + ad.id;
+                            vAd.Add(ad.name + raldaDex.MessageSeparator + ad.id);
+                            if (_ad == ad.id) vAdCurrent = ad.name + raldaDex.MessageSeparator + ad.id;
                         }
                         vAd.Sort();
                         Ae2xZgQ(vAd);
@@ -274,8 +274,8 @@ public partial class AdsReports : ComponentBase
                         List<string> vCampaign  = new List<string>();
                         foreach (var campaign in adsEntities.campaigns)
                         {
-                            vCampaign.Add(campaign.name + raldaDex.AeKYKV + campaign.id);
-                            if (AeKk4xk == campaign.id) vCampaignCurrent = campaign.name + raldaDex.AeKYKV + campaign.id;
+                            vCampaign.Add(campaign.name + raldaDex.MessageSeparator + campaign.id);
+                            if (AeKk4xk == campaign.id) vCampaignCurrent = campaign.name + raldaDex.MessageSeparator + campaign.id;
                         }
 
                         vCampaign.Sort();
@@ -290,8 +290,8 @@ public partial class AdsReports : ComponentBase
                         List<string> vAdSet  = new List<string>();
                         foreach (var adset in adsEntities.adSets)
                         {
-                            vAdSet.Add(adset.name + raldaDex.AeKYKV + adset.id);
-                            if (AeVV6y2v == adset.id) vAdSetCurrent = adset.name + raldaDex.AeKYKV + adset.id;
+                            vAdSet.Add(adset.name + raldaDex.MessageSeparator + adset.id);
+                            if (AeVV6y2v == adset.id) vAdSetCurrent = adset.name + raldaDex.MessageSeparator + adset.id;
                         }
 
                         vAdSet.Sort();
@@ -319,8 +319,8 @@ public partial class AdsReports : ComponentBase
                         List<string> vCampaign  = new List<string>();
                         foreach (var campaign in adsEntities.campaigns)
                         {
-                            vCampaign.Add(campaign.name + raldaDex.AeKYKV + campaign.id);
-                            if (AeKk4xk == campaign.id) vCampaignCurrent = campaign.name + raldaDex.AeKYKV + campaign.id;
+                            vCampaign.Add(campaign.name + raldaDex.MessageSeparator + campaign.id);
+                            if (AeKk4xk == campaign.id) vCampaignCurrent = campaign.name + raldaDex.MessageSeparator + campaign.id;
                         }
 
                         vCampaign.Sort();

@@ -14,11 +14,11 @@ namespace PririTia.zenvoLor
         /// <summary>A saved setting's text (JSON: true, ["a","b"], …) as a T.</summary>
         internal static T AeJqZQ<T>(this string value) => JsonSerializer.Deserialize<T>(value);
 
-        /// <summary>Part index of an entry "key, separator, value" (raldaDex.AeKYKV); empty when the
+        /// <summary>Part index of an entry "key, separator, value" (raldaDex.MessageSeparator); empty when the
         /// entry has no such part.</summary>
         internal static string AeQwbw(this string entry, int index)
         {
-            string[] parts = string.IsNullOrEmpty(raldaDex.AeKYKV) ? new[] { entry } : entry.Split(raldaDex.AeKYKV);
+            string[] parts = string.IsNullOrEmpty(raldaDex.MessageSeparator) ? new[] { entry } : entry.Split(raldaDex.MessageSeparator);
             return index < parts.Length ? parts[index] : string.Empty;
         }
 

@@ -38,7 +38,7 @@ namespace PririTia.zenvoLor
             {
                 foreach (FacebookAdAccount item in AeqWgw[accountKey].Values)
                 {
-                    accountNames.Add(item.name + raldaDex.AeKYKV + item.id);
+                    accountNames.Add(item.name + raldaDex.MessageSeparator + item.id);
                 }
             }
             else
@@ -143,7 +143,7 @@ namespace PririTia.zenvoLor
                 // returned, though not cached.
                 foreach (FacebookAdAccount value in accounts.Values)
                 {
-                    accountNames.Add(value.name + raldaDex.AeKYKV + value.id);
+                    accountNames.Add(value.name + raldaDex.MessageSeparator + value.id);
                 }
             }
             // Names are "name, separator, id", so sorting orders by name first and the id breaks

@@ -391,9 +391,9 @@ internal partial class Connector
             // A filter line is split on the separator if it has one, otherwise on spaces. It needs
             // at least three parts: field, operator, then one or more values that are joined back
             // together.
-            string[] pair = line.Split(raldaDex.AeKYKV);
+            string[] pair = line.Split(raldaDex.MessageSeparator);
 
-            if (!line.Contains(raldaDex.AeKYKV))
+            if (!line.Contains(raldaDex.MessageSeparator))
             {
                 pair = line.Split(' ');
             }

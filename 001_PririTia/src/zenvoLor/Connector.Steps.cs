@@ -148,8 +148,8 @@ namespace PririTia.zenvoLor
             // Waits for aeCore's readiness task before building the request.
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;
 
-            // The request string is the key, then aeCore.AeKYKV, then the token.
-            return aeCore.AeJWzb(aeCore._AccessToken + aeCore.AeKYKV + token);
+            // The request string is the key, then aeCore.MessageSeparator, then the token.
+            return aeCore.AeJWzb(aeCore._AccessToken + aeCore.MessageSeparator + token);
         }
 
         public async Task<List<string>> AeQxkV(

@@ -42,7 +42,7 @@ public partial class AdsReports : ComponentBase
                     var adAccountData = Connector.AeqWgw[Ae5k6wX0q][AeK5zwY];
                     foreach (var adsModelView in adAccountData.campaigns)
                     {
-                        adNames.Add($"{adsModelView.name}{raldaDex.AeKYKV}{adsModelView.id}");
+                        adNames.Add($"{adsModelView.name}{raldaDex.MessageSeparator}{adsModelView.id}");
                     }
 
                     // Each entry is name, separator, id. Sorting therefore orders ads by name, and

@@ -117,7 +117,7 @@ namespace PririTia.zenvoLor
 
                 // Keep only the text after the separator plus three characters, matching how list
                 // entries are built as name + separator + id.
-                AeKk4xk = Ae8qjQ2b; if (AeKk4xk != null && AeKk4xk.Contains(aeCore.AeKYKV)) { AeKk4xk = AeKk4xk[(AeKk4xk.IndexOf(aeCore.AeKYKV) + 3)..]; }
+                AeKk4xk = Ae8qjQ2b; if (AeKk4xk != null && AeKk4xk.Contains(aeCore.MessageSeparator)) { AeKk4xk = AeKk4xk[(AeKk4xk.IndexOf(aeCore.MessageSeparator) + 3)..]; }
 
                 // Clearing the dependent selections keeps them from pointing at items of the
                 // previous choice.
@@ -134,7 +134,7 @@ namespace PririTia.zenvoLor
                         {
                             // Entries are name + separator + id, so sorting orders by name and
                             // duplicate names stay apart through the id.
-                            itemSource.Add(v.name + aeCore.AeKYKV + v.id);
+                            itemSource.Add(v.name + aeCore.MessageSeparator + v.id);
                         }
                     }
                     itemSource.Sort();
