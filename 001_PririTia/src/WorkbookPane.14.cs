@@ -493,7 +493,7 @@ namespace PririTia {
                 } else {
                     // When no table was found, the name still gets a fresh value, so output from
                     // an earlier run does not stay under it.
-                    var empty = raldaDex.AeJWzb(raldaDex.g[635]);
+                    var empty = raldaDex.ErrorTable(raldaDex.g[635]);
                     if (Ae5kkXx.ContainsKey(tableName)) Ae5kkXx[tableName] = empty;
                     else Ae5kkXx.Add(tableName, empty);
                     cache.addColumn(col1.ToArray(), raldaDex.g[632]);

@@ -718,9 +718,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 {
                     err = raldaDex.g[48];
                 }
-                // The current table is replaced with the table AeJWzb returns for err, even when
+                // The current table is replaced with the table ErrorTable returns for err, even when
                 // err is null.
-                aeTable value = raldaDex.AeJWzb(err);
+                aeTable value = raldaDex.ErrorTable(err);
                 Ae5kkXx["ᴁ Current Table"] = value;
             }
             catch (Exception ex)

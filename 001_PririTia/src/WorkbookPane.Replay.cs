@@ -363,7 +363,7 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Runs a workbook macro by name and stores its returned text, parsed by AeJWzb, as the
+        /// Runs a workbook macro by name and stores its returned text, parsed by ErrorTable, as the
         /// current table. Returns null on success, otherwise "!Exception " plus the message.
         /// </summary>
         public async Task<string> Ae1QlumTAsync(string AeX4y8v5k)
@@ -384,7 +384,7 @@ namespace PririTia
                     , Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing
                     , Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing
                     , Type.Missing);
-                aeTable table = AeJWzb(js);
+                aeTable table = ErrorTable(js);
                 Ae5kkXx["ᴁ Current Table"] = table;
 
                 await Task.Delay(45);

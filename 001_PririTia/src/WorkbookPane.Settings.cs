@@ -132,13 +132,13 @@ namespace PririTia {
 			}
 
 			// A JSON path forces JSON decoding whatever the format. A decode with no columns falls
-			// back to aeCore.AeJWzb.
+			// back to aeCore.ErrorTable.
 			if ((format == aeCore.g[939]) || !string.IsNullOrEmpty(jsonPath)) {
 				object[,] values = aeCore.AeVJJv.JsonDecode(response, jsonPath);
 				if ((values != null) && (values.GetLength(1) > 0)) {
 					table.AeqQwB(values, true);
 				} else {
-					table = aeCore.AeJWzb(response);
+					table = aeCore.ErrorTable(response);
 				}
 			} else {
 				if (!string.IsNullOrEmpty(delimiter)) {
@@ -152,7 +152,7 @@ namespace PririTia {
 						}
 					}
 				} else {
-					table = aeCore.AeJWzb(response);
+					table = aeCore.ErrorTable(response);
 				}
 			}
 			Ae5kkXx["ᴁ Current Table"] = table;

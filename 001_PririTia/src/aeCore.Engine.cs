@@ -15,9 +15,6 @@ namespace PririTia
     {
         #region names of aeCore's own members
 
-        /// <summary>Table holding an error or status message (see ErrorTable).</summary>
-        internal static aeTable AeJWzb(string err) => ErrorTable(err);
-
         internal static double? AeKYgJ(object o) => ToDouble(o);
 
         internal static double? AeKYgJ(string s, NumberFormatInfo numberFormat) => ToDouble(s, numberFormat);

@@ -19,7 +19,7 @@ namespace PririTia
         /// reads arrays. Criteria are grouped: every criterion inside a group must hold (AND), and
         /// a row passes if any group holds (OR). A criterion naming an unknown column aborts the
         /// whole call, returning an otherwise empty table whose Aevvyy carries the message. A bad
-        /// regular expression or cancellation returns the result of AeJWzb instead.
+        /// regular expression or cancellation returns the result of ErrorTable instead.
         /// </summary>
         public async Task<aeTable> FilterByCriteria(bool includeMatches, bool excludeBlankRows,
                                                 bool excludeBlankColumns, List<string> criteria,
@@ -447,7 +447,7 @@ namespace PririTia
                                                     {
                                                         string errmsg = g[1130] +
                                                                         MessageSeparator + ex?.Message;
-                                                        return AeJWzb(errmsg);
+                                                        return ErrorTable(errmsg);
                                                     }
                                                 }
                                                 break;
@@ -465,7 +465,7 @@ namespace PririTia
                                                     {
                                                         string errmsg = g[1130] +
                                                                         MessageSeparator + ex?.Message;
-                                                        return AeJWzb(errmsg);
+                                                        return ErrorTable(errmsg);
                                                     }
                                                 }
                                                 break;
@@ -677,7 +677,7 @@ namespace PririTia
                 if (cts.IsCancellationRequested)
                 {
                     await Task.Yield();
-                    return AeJWzb(g[48]);
+                    return ErrorTable(g[48]);
                 }
             }
 
@@ -788,7 +788,7 @@ namespace PririTia
                 }
                 if (cts.IsCancellationRequested)
                 {
-                    return AeJWzb(g[48]);
+                    return ErrorTable(g[48]);
                 }
             }
 
@@ -913,7 +913,7 @@ namespace PririTia
                 }
                 catch (Exception ex)
                 {
-                    return AeJWzb(g[1130] + MessageSeparator + ex?.Message);
+                    return ErrorTable(g[1130] + MessageSeparator + ex?.Message);
                 }
             }
 
@@ -1024,7 +1024,7 @@ namespace PririTia
                 if (cts.IsCancellationRequested)
                 {
                     await Task.Yield();
-                    return AeJWzb(g[48]);
+                    return ErrorTable(g[48]);
                 }
             }
             return this;

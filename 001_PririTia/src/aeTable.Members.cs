@@ -559,7 +559,7 @@ namespace PririTia
             {
                 if (cts.IsCancellationRequested)
                 {
-                    return aeCore.AeJWzb(aeCore.g[48]);
+                    return aeCore.ErrorTable(aeCore.g[48]);
                 }
                 foreach (int column in columns)
                 {

@@ -185,7 +185,7 @@ namespace PririTia
                     }
                     if (cts.IsCancellationRequested)
                     {
-                       return aeCore.AeJWzb(aeCore.g[48]);
+                       return aeCore.ErrorTable(aeCore.g[48]);
                     }
                     if (AeVJ6zk)
                     {
@@ -257,7 +257,7 @@ namespace PririTia
                 double check = aeCore.AejxYk();
                 if (check < 100)
                 {
-                    return aeCore.AeJWzb(aeCore.g[1063] + check.ToString());
+                    return aeCore.ErrorTable(aeCore.g[1063] + check.ToString());
                 }
             }
             // Task.Yield makes the method return to its caller asynchronously before the cancelled
@@ -265,7 +265,7 @@ namespace PririTia
             if (cts.IsCancellationRequested)
             {
                 await Task.Yield();
-                return aeCore.AeJWzb(aeCore.g[48]);
+                return aeCore.ErrorTable(aeCore.g[48]);
             }
             // All new columns share the output type chosen above and start empty. Cells with no
             // matching rows stay null.
@@ -282,7 +282,7 @@ namespace PririTia
                     double check = aeCore.AejxYk();
                     if (check < 100)
                     {
-                        return aeCore.AeJWzb(aeCore.g[1064] + check.ToString());
+                        return aeCore.ErrorTable(aeCore.g[1064] + check.ToString());
                     }
                 }
 
@@ -297,7 +297,7 @@ namespace PririTia
                     double check = aeCore.AejxYk();
                     if (check < 100)
                     {
-                        return aeCore.AeJWzb(aeCore.g[1065] + check.ToString());
+                        return aeCore.ErrorTable(aeCore.g[1065] + check.ToString());
                     }
                 }
             }
@@ -311,7 +311,7 @@ namespace PririTia
                     double check = aeCore.AejxYk();
                     if (check < 100)
                     {
-                        return aeCore.AeJWzb(aeCore.g[1066] + check.ToString());
+                        return aeCore.ErrorTable(aeCore.g[1066] + check.ToString());
                     }
                 }
             }
@@ -353,7 +353,7 @@ namespace PririTia
                         }
                         if (cts.IsCancellationRequested)
                         {
-                           return aeCore.AeJWzb(aeCore.g[48]);
+                           return aeCore.ErrorTable(aeCore.g[48]);
                         }
                     }
                 }
@@ -378,7 +378,7 @@ namespace PririTia
                         }
                         if (cts.IsCancellationRequested)
                         {
-                           return aeCore.AeJWzb(aeCore.g[48]);
+                           return aeCore.ErrorTable(aeCore.g[48]);
                         }
                     }
                 }
@@ -405,7 +405,7 @@ namespace PririTia
                         }
                         if (cts.IsCancellationRequested)
                         {
-                           return aeCore.AeJWzb(aeCore.g[48]);
+                           return aeCore.ErrorTable(aeCore.g[48]);
                         }
                     }
                 }
@@ -432,7 +432,7 @@ namespace PririTia
                         }
                         if (cts.IsCancellationRequested)
                         {
-                           return aeCore.AeJWzb(aeCore.g[48]);
+                           return aeCore.ErrorTable(aeCore.g[48]);
                         }
                     }
                 }
@@ -460,7 +460,7 @@ namespace PririTia
                         aeClone.TextData[keyCol][keyRow] = string.Join(',',joinedList);
                         if (cts.IsCancellationRequested)
                         {
-                           return aeCore.AeJWzb(aeCore.g[48]);
+                           return aeCore.ErrorTable(aeCore.g[48]);
                         }
                     }
                 }
@@ -490,7 +490,7 @@ namespace PririTia
                             }
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -513,7 +513,7 @@ namespace PririTia
                             }
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -538,7 +538,7 @@ namespace PririTia
                             }
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -564,7 +564,7 @@ namespace PririTia
                             }
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -592,7 +592,7 @@ namespace PririTia
                             aeClone.NumberData[keyCol][keyRow] = sumSoFar;
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -621,7 +621,7 @@ namespace PririTia
                             if (count > 0) { aeClone.NumberData[keyCol][keyRow] = sumSoFar / count; }
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -665,7 +665,7 @@ namespace PririTia
                             }
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -704,7 +704,7 @@ namespace PririTia
                             }
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -747,7 +747,7 @@ namespace PririTia
                             }
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -774,7 +774,7 @@ namespace PririTia
                             }
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -798,7 +798,7 @@ namespace PririTia
                             }
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -825,7 +825,7 @@ namespace PririTia
                             aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -850,7 +850,7 @@ namespace PririTia
                             aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -877,7 +877,7 @@ namespace PririTia
                             aeClone.NumberData[keyCol][keyRow] = seenSoFar.Count;
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -903,7 +903,7 @@ namespace PririTia
                             aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -926,7 +926,7 @@ namespace PririTia
                             aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -953,7 +953,7 @@ namespace PririTia
                             aeClone.NumberData[keyCol][keyRow] = seenSoFar.Count;
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -981,7 +981,7 @@ namespace PririTia
                             aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -1006,7 +1006,7 @@ namespace PririTia
                             aeClone.NumberData[keyCol][keyRow] = count;
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -1031,7 +1031,7 @@ namespace PririTia
                             aeClone.NumberData[keyCol][keyRow] = seenSoFar.Count;
                             if (cts.IsCancellationRequested)
                             {
-                               return aeCore.AeJWzb(aeCore.g[48]);
+                               return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
@@ -1060,7 +1060,7 @@ namespace PririTia
                         }
                         if (cts.IsCancellationRequested)
                         {
-                           return aeCore.AeJWzb(aeCore.g[48]);
+                           return aeCore.ErrorTable(aeCore.g[48]);
                         }
                     }
                 }
@@ -1083,7 +1083,7 @@ namespace PririTia
                         }
                         if (cts.IsCancellationRequested)
                         {
-                           return aeCore.AeJWzb(aeCore.g[48]);
+                           return aeCore.ErrorTable(aeCore.g[48]);
                         }
                     }
                 }
@@ -1109,7 +1109,7 @@ namespace PririTia
                         }
                         if (cts.IsCancellationRequested)
                         {
-                           return aeCore.AeJWzb(aeCore.g[48]);
+                           return aeCore.ErrorTable(aeCore.g[48]);
                         }
                     }
                 }
@@ -1133,7 +1133,7 @@ namespace PririTia
                         }
                         if (cts.IsCancellationRequested)
                         {
-                           return aeCore.AeJWzb(aeCore.g[48]);
+                           return aeCore.ErrorTable(aeCore.g[48]);
                         }
                     }
                 }
@@ -1164,7 +1164,7 @@ namespace PririTia
             double check1 = aeCore.AejxYk();
             if (check1 < 100)
             {
-                return aeCore.AeJWzb(aeCore.g[1067] + check1.ToString());
+                return aeCore.ErrorTable(aeCore.g[1067] + check1.ToString());
             }
             return aeClone;
  

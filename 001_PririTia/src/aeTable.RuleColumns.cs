@@ -427,7 +427,7 @@ namespace PririTia
 
       // The target column already exists at this point, so a cancelled run leaves an empty column
       // in the table. Task.Yield makes the method yield before returning on this path.
-      if (cts.IsCancellationRequested) { await Task.Yield(); return raldaDex.AeJWzb(raldaDex.g[48]); }
+      if (cts.IsCancellationRequested) { await Task.Yield(); return raldaDex.ErrorTable(raldaDex.g[48]); }
 
       for (int x = 0; x < Ae8kk0kq; x++)
       {
@@ -581,7 +581,7 @@ namespace PririTia
         if (!string.IsNullOrEmpty(result)) TextData[targetIndex][x] = result;
         // Cancellation is checked once per finished row, so the rows already filled stay written
         // in the target column.
-        if (cts.IsCancellationRequested) { return raldaDex.AeJWzb(raldaDex.g[48]); }
+        if (cts.IsCancellationRequested) { return raldaDex.ErrorTable(raldaDex.g[48]); }
       }
       return this;
     }
@@ -620,7 +620,7 @@ namespace PririTia
       }
 
       // Cancelling here adds no column and removes nothing, so the table keeps its earlier shape.
-      if (cts.IsCancellationRequested) { await Task.Yield(); return raldaDex.AeJWzb(raldaDex.g[48]); }
+      if (cts.IsCancellationRequested) { await Task.Yield(); return raldaDex.ErrorTable(raldaDex.g[48]); }
 
       for (int x = 0; x < Ae8kk0kq; x++)
       {

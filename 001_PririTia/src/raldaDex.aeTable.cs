@@ -92,12 +92,12 @@ namespace PririTia
                     }
                     pieceCounts[row] = (int)rowPieces.Count;
                     pieces.AddRange(rowPieces);
-                    // On cancellation this returns whatever raldaDex.AeJWzb builds from g[48], not
+                    // On cancellation this returns whatever raldaDex.ErrorTable builds from g[48], not
                     // the partly built result.
                     if (cts.IsCancellationRequested)
                     {
                         await Task.Yield();
-                        return raldaDex.AeJWzb(raldaDex.g[48]);
+                        return raldaDex.ErrorTable(raldaDex.g[48]);
                     }
                 }
                 int total = pieces.Count;
@@ -196,7 +196,7 @@ namespace PririTia
                         }
                         if (cts.IsCancellationRequested)
                         {
-                            return raldaDex.AeJWzb(raldaDex.g[48]);
+                            return raldaDex.ErrorTable(raldaDex.g[48]);
                         }
                     }
                 }
@@ -275,7 +275,7 @@ namespace PririTia
                 }
                 if (cts.IsCancellationRequested)
                 {
-                    return raldaDex.AeJWzb(raldaDex.g[48]);
+                    return raldaDex.ErrorTable(raldaDex.g[48]);
                 }
             }
             // The source column is handled by RemoveColumn only after all parts are written, because
@@ -360,7 +360,7 @@ namespace PririTia
                     if (cts.IsCancellationRequested)
                     {
                         await Task.Yield();
-                        return raldaDex.AeJWzb(raldaDex.g[48]);
+                        return raldaDex.ErrorTable(raldaDex.g[48]);
                     }
                 }
                 int total = pieces.Count;
@@ -450,7 +450,7 @@ namespace PririTia
                     }
                     if (cts.IsCancellationRequested)
                     {
-                        return raldaDex.AeJWzb(raldaDex.g[48]);
+                        return raldaDex.ErrorTable(raldaDex.g[48]);
                     }
                 }
                 return result;
@@ -631,7 +631,7 @@ namespace PririTia
                 if (cts.IsCancellationRequested)
                 {
                     await Task.Yield();
-                    return raldaDex.AeJWzb(raldaDex.g[48]);
+                    return raldaDex.ErrorTable(raldaDex.g[48]);
                 }
             }
             if (Ae7x9qZV)
@@ -735,7 +735,7 @@ namespace PririTia
                     if (cts.IsCancellationRequested)
                     {
                         await Task.Yield();
-                        return raldaDex.AeJWzb(raldaDex.g[48]);
+                        return raldaDex.ErrorTable(raldaDex.g[48]);
                     }
                 }
             }

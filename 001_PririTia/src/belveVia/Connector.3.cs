@@ -50,7 +50,7 @@ namespace PririTia.belveVia
          if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AnalyticsAccounts.Aeqxbq();
          // The token is checked after any formula is evaluated and after the fallback for an empty
          // token or one starting with '*'. The error message includes the rejected token text.
-         if (!AnalyticsAccounts.Ae8q6z4b4j(accessToken)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.MessageSeparator + accessToken);
+         if (!AnalyticsAccounts.Ae8q6z4b4j(accessToken)) return raldaDex.ErrorTable(raldaDex.g[3782] + raldaDex.MessageSeparator + accessToken);
          #endregion
 
          #region ViewID
@@ -113,16 +113,16 @@ namespace PririTia.belveVia
          if (viewIds.Count > 1)
          {
             var profileError = await Aeqz9q7z(accessToken, cts);
-            if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
-            if (!String.IsNullOrEmpty(profileError)) return raldaDex.AeJWzb(raldaDex.g[3785] + profileError);
+            if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
+            if (!String.IsNullOrEmpty(profileError)) return raldaDex.ErrorTable(raldaDex.g[3785] + profileError);
          }
          else if (viewIds.Count == 1)
          {
-            if (String.IsNullOrEmpty((viewIds[0] ?? string.Empty).Trim())) return raldaDex.AeJWzb(raldaDex.g[3786]);
+            if (String.IsNullOrEmpty((viewIds[0] ?? string.Empty).Trim())) return raldaDex.ErrorTable(raldaDex.g[3786]);
          }
          else
          {
-            return raldaDex.AeJWzb(raldaDex.g[3787]);
+            return raldaDex.ErrorTable(raldaDex.g[3787]);
          }
 
          string groupPeriod = AeX8y3b7j.GetSetting(raldaDex.g[3788]);
@@ -155,7 +155,7 @@ namespace PririTia.belveVia
 
          List<String> headerAliases = AeX8y3b7j.GetSettingList(raldaDex.g[3790]);
 
-         if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+         if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
 
          #endregion
 
@@ -273,7 +273,7 @@ namespace PririTia.belveVia
 
          #region Task 1: Metadata
 
-         if (metrics.Count() == 0) return raldaDex.AeJWzb(raldaDex.g[3802]);
+         if (metrics.Count() == 0) return raldaDex.ErrorTable(raldaDex.g[3802]);
 
          #endregion
 
@@ -484,7 +484,7 @@ namespace PririTia.belveVia
             }
             catch
             {
-               return raldaDex.AeJWzb(raldaDex.g[3808]);
+               return raldaDex.ErrorTable(raldaDex.g[3808]);
             }
 
             filters = filterBuilder.ToString();
@@ -667,7 +667,7 @@ namespace PririTia.belveVia
             }
             catch
             {
-               return raldaDex.AeJWzb(raldaDex.g[3809]);
+               return raldaDex.ErrorTable(raldaDex.g[3809]);
             }
 
             // If a dimension filter already exists, the metric filter is appended after a
@@ -727,24 +727,24 @@ namespace PririTia.belveVia
             {
                if (String.IsNullOrEmpty(startText) || String.IsNullOrEmpty(endText))
                {
-                  return raldaDex.AeJWzb(raldaDex.g[3810] + startText + raldaDex.g[491] + endText);
+                  return raldaDex.ErrorTable(raldaDex.g[3810] + startText + raldaDex.g[491] + endText);
                }
                else if (startText.Contains(raldaDex.g[190]) || endText.Contains(raldaDex.g[190]))
                {
-                  return raldaDex.AeJWzb(raldaDex.g[3811] + startText + raldaDex.g[491] + endText);
+                  return raldaDex.ErrorTable(raldaDex.g[3811] + startText + raldaDex.g[491] + endText);
                }
                else
                {
-                  return raldaDex.AeJWzb(raldaDex.g[3812] + startText + raldaDex.g[491] + endText);
+                  return raldaDex.ErrorTable(raldaDex.g[3812] + startText + raldaDex.g[491] + endText);
                }
             }
             else if (startParsed == false)
             {
-               return raldaDex.AeJWzb(raldaDex.g[3813] + startText);
+               return raldaDex.ErrorTable(raldaDex.g[3813] + startText);
             }
             else if (endParsed == false)
             {
-               return raldaDex.AeJWzb(raldaDex.g[3814] + endText);
+               return raldaDex.ErrorTable(raldaDex.g[3814] + endText);
             }
 
          }
@@ -870,7 +870,7 @@ namespace PririTia.belveVia
          if (startDate > DateTime.Today)
          {
             // Date period and start Date both are Future. Error.
-            return raldaDex.AeJWzb(raldaDex.g[3825] + startDate.ToString("yyyy-MM-dd") + raldaDex.g[491] + endDate.ToString("yyyy-MM-dd"));
+            return raldaDex.ErrorTable(raldaDex.g[3825] + startDate.ToString("yyyy-MM-dd") + raldaDex.g[491] + endDate.ToString("yyyy-MM-dd"));
 
          }
 
@@ -985,7 +985,7 @@ namespace PririTia.belveVia
 
                if (compareStartParsed == false || compareEndParsed == false)
                {
-                  return raldaDex.AeJWzb(raldaDex.g[3812] + compareStartText + raldaDex.g[491] + compareEndText);
+                  return raldaDex.ErrorTable(raldaDex.g[3812] + compareStartText + raldaDex.g[491] + compareEndText);
                }
             }
             else
@@ -1017,7 +1017,7 @@ namespace PririTia.belveVia
                                 System.Globalization.CultureInfo.InvariantCulture,
                                 System.Globalization.DateTimeStyles.None,
                                 out compareStart))
-                  return raldaDex.AeJWzb(raldaDex.g[3813] + compareStartText);
+                  return raldaDex.ErrorTable(raldaDex.g[3813] + compareStartText);
             }
             else if (!String.IsNullOrEmpty(evaluatedCompareStart))
             {
@@ -1026,7 +1026,7 @@ namespace PririTia.belveVia
                                  System.Globalization.CultureInfo.InvariantCulture,
                                  System.Globalization.DateTimeStyles.None,
                                  out compareStart))
-                  return raldaDex.AeJWzb(raldaDex.g[3813] + evaluatedCompareStart);
+                  return raldaDex.ErrorTable(raldaDex.g[3813] + evaluatedCompareStart);
             }
 
             var compareEndText = AeX8y3b7j.GetSetting(raldaDex.g[3834], "yyyy-MM-dd");
@@ -1038,7 +1038,7 @@ namespace PririTia.belveVia
                                 System.Globalization.CultureInfo.InvariantCulture,
                                 System.Globalization.DateTimeStyles.None,
                                 out compareEnd))
-                  return raldaDex.AeJWzb(raldaDex.g[3814] + compareEndText);
+                  return raldaDex.ErrorTable(raldaDex.g[3814] + compareEndText);
             }
             else if (!String.IsNullOrEmpty(evaluatedCompareEnd))
             {
@@ -1047,7 +1047,7 @@ namespace PririTia.belveVia
                                  System.Globalization.CultureInfo.InvariantCulture,
                                  System.Globalization.DateTimeStyles.None,
                                  out compareEnd))
-                  return raldaDex.AeJWzb(raldaDex.g[3814] + evaluatedCompareEnd);
+                  return raldaDex.ErrorTable(raldaDex.g[3814] + evaluatedCompareEnd);
             }
          }
          else if (shiftToPreviousPeriod)
@@ -1108,7 +1108,7 @@ namespace PririTia.belveVia
 
                if(shiftedStartParsed == false ||shiftedEndParsed == false)
                {
-                  return raldaDex.AeJWzb(raldaDex.g[3836] + shiftedStartText + " " + shiftedEndText); 
+                  return raldaDex.ErrorTable(raldaDex.g[3836] + shiftedStartText + " " + shiftedEndText); 
                }
             }
             else
@@ -1145,7 +1145,7 @@ namespace PririTia.belveVia
             {
                if (String.IsNullOrEmpty(viewId)) continue;
 
-               if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+               if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
 
                // Look up the view name.
                string viewName = raldaDex.g[325];
@@ -1391,7 +1391,7 @@ namespace PririTia.belveVia
                   }
                   if (dateColumn == -1)
                   {
-                     return raldaDex.AeJWzb(raldaDex.g[3846]);
+                     return raldaDex.ErrorTable(raldaDex.g[3846]);
                   }
 
                   var annotationsResult = await AeqKYb(accessToken, viewId, startDate.ToString("yyyy-MM-dd"), endDate.ToString("yyyy-MM-dd"), cts);
@@ -1673,7 +1673,7 @@ namespace PririTia.belveVia
 
                      if (dateColumn == -1)
                      {
-                        return raldaDex.AeJWzb(raldaDex.g[3846]);
+                        return raldaDex.ErrorTable(raldaDex.g[3846]);
                      }
 
                      var annotationsResult = await AeqKYb(accessToken, viewId, compareStart.ToString("yyyy-MM-dd"), compareEnd.ToString("yyyy-MM-dd"), cts);
@@ -1773,7 +1773,7 @@ namespace PririTia.belveVia
 
                #endregion
 
-               if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+               if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
 
 
 
@@ -2025,7 +2025,7 @@ namespace PririTia.belveVia
          }
          catch (Exception ex)
          {
-            return raldaDex.AeJWzb(raldaDex.g[3853] + raldaDex.MessageSeparator + ex?.Message);
+            return raldaDex.ErrorTable(raldaDex.g[3853] + raldaDex.MessageSeparator + ex?.Message);
          }
 
          #endregion

@@ -151,7 +151,7 @@ namespace PririTia.belveVia
             {
                 await raldaDex.Ae6k6q7zK;
             }
-            return raldaDex.AeJWzb($"{raldaDex.g[3529]}{raldaDex.MessageSeparator}{profile}");
+            return raldaDex.ErrorTable($"{raldaDex.g[3529]}{raldaDex.MessageSeparator}{profile}");
         }
     }
 }

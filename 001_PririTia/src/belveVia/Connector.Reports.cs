@@ -60,7 +60,7 @@ namespace PririTia.belveVia
                 account = await AeX8y3b7j.GetReferenceValueAsync(account, cts) ?? String.Empty;
             }
             if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = AnalyticsAccounts.Aeqxbq();
-            if (!AnalyticsAccounts.Ae8q6z4b4j(account)) return raldaDex.AeJWzb(raldaDex.g[3782] + raldaDex.MessageSeparator + account);
+            if (!AnalyticsAccounts.Ae8q6z4b4j(account)) return raldaDex.ErrorTable(raldaDex.g[3782] + raldaDex.MessageSeparator + account);
 
             #endregion
 
@@ -74,8 +74,8 @@ namespace PririTia.belveVia
                 // Properties may be given by formula, by "account.property" or by name; each
                 // becomes the property id found in the account summaries, or stays as written.
                 string summaryError = await Load_Account_Summaries(account, cts);
-                if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
-                if (!String.IsNullOrEmpty(summaryError)) return raldaDex.AeJWzb(raldaDex.g[3785] + summaryError);
+                if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
+                if (!String.IsNullOrEmpty(summaryError)) return raldaDex.ErrorTable(raldaDex.g[3785] + summaryError);
                 summariesLoaded = true;
                 for (int i = 0; i < propertyIds.Count; i++)
                 {
@@ -88,15 +88,15 @@ namespace PririTia.belveVia
                     propertyIds[i] = FindProperty(property)?.Id ?? property;
                 }
             }
-            if (propertyIds.Count == 0) return raldaDex.AeJWzb(raldaDex.g[3787]);
-            if (String.IsNullOrEmpty(propertyIds[0].Trim())) return raldaDex.AeJWzb(raldaDex.g[3786]);
+            if (propertyIds.Count == 0) return raldaDex.ErrorTable(raldaDex.g[3787]);
+            if (String.IsNullOrEmpty(propertyIds[0].Trim())) return raldaDex.ErrorTable(raldaDex.g[3786]);
 
             // Several properties get their id and name columns, so the names are needed.
             if (propertyIds.Count > 1 && !summariesLoaded)
             {
                 string summaryError = await Load_Account_Summaries(account, cts);
-                if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
-                if (!String.IsNullOrEmpty(summaryError)) return raldaDex.AeJWzb(raldaDex.g[3785] + summaryError);
+                if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
+                if (!String.IsNullOrEmpty(summaryError)) return raldaDex.ErrorTable(raldaDex.g[3785] + summaryError);
             }
 
             #endregion
@@ -105,7 +105,7 @@ namespace PririTia.belveVia
 
             List<string> metrics = SplitList(AeX8y3b7j.GetSetting(raldaDex.g[2227]));
             List<string> dimensions = SplitList(AeX8y3b7j.GetSetting(raldaDex.g[3789]));
-            if (metrics.Count == 0) return raldaDex.AeJWzb(raldaDex.g[3802]);
+            if (metrics.Count == 0) return raldaDex.ErrorTable(raldaDex.g[3802]);
 
             // The text filter is evaluated as an expression; filter lists, when given, take its place.
             string filters = AeX8y3b7j.GetSetting(raldaDex.g[734]);
@@ -118,14 +118,14 @@ namespace PririTia.belveVia
             if (dimensionFilters.Count > 0)
             {
                 filters = BuildFilterJson(dimensionFilters, false);
-                if (filters == null) return raldaDex.AeJWzb(raldaDex.g[3808]);
+                if (filters == null) return raldaDex.ErrorTable(raldaDex.g[3808]);
             }
 
             List<string> metricFilters = AeX8y3b7j.GetSettingList(raldaDex.g[3795]);
             if (metricFilters.Count > 0)
             {
                 string metricFilter = BuildFilterJson(metricFilters, true);
-                if (metricFilter == null) return raldaDex.AeJWzb(raldaDex.g[3809]);
+                if (metricFilter == null) return raldaDex.ErrorTable(raldaDex.g[3809]);
                 filters = String.IsNullOrEmpty(filters) ? metricFilter : filters + raldaDex.g[219] + metricFilter;
             }
 
@@ -160,7 +160,7 @@ namespace PririTia.belveVia
                 string startText = await AeX8y3b7j.Ae6j4x3wq("yyyy-MM-dd", cts);
                 string endText = await AeX8y3b7j.Aejwz3v("yyyy-MM-dd", cts);
                 AeX8y3b7j.AeJg2xY(ref startText, ref endText, "yyyy-MM-dd");
-                if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+                if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
 
                 bool startParsed = DateTime.TryParseExact(startText, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out startDate);
                 bool endParsed = DateTime.TryParseExact(endText, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out endDate);
@@ -168,17 +168,17 @@ namespace PririTia.belveVia
                 {
                     if (String.IsNullOrEmpty(startText) || String.IsNullOrEmpty(endText))
                     {
-                        return raldaDex.AeJWzb(raldaDex.g[3810] + startText + raldaDex.g[491] + endText);
+                        return raldaDex.ErrorTable(raldaDex.g[3810] + startText + raldaDex.g[491] + endText);
                     }
-                    return raldaDex.AeJWzb(raldaDex.g[3812] + startText + raldaDex.g[491] + endText);
+                    return raldaDex.ErrorTable(raldaDex.g[3812] + startText + raldaDex.g[491] + endText);
                 }
                 else if (!startParsed)
                 {
-                    return raldaDex.AeJWzb(raldaDex.g[3813] + startText);
+                    return raldaDex.ErrorTable(raldaDex.g[3813] + startText);
                 }
                 else if (!endParsed)
                 {
-                    return raldaDex.AeJWzb(raldaDex.g[3814] + endText);
+                    return raldaDex.ErrorTable(raldaDex.g[3814] + endText);
                 }
             }
 
@@ -193,7 +193,7 @@ namespace PririTia.belveVia
             if (endDate > DateTime.Today) endDate = DateTime.Today;
             if (startDate > DateTime.Today)
             {
-                return raldaDex.AeJWzb(raldaDex.g[3825] + startDate.ToString("yyyy-MM-dd") + raldaDex.g[491] + endDate.ToString("yyyy-MM-dd"));
+                return raldaDex.ErrorTable(raldaDex.g[3825] + startDate.ToString("yyyy-MM-dd") + raldaDex.g[491] + endDate.ToString("yyyy-MM-dd"));
             }
             string dateRange = "\"startDate\":\"" + startDate.ToString("yyyy-MM-dd") + "\",\"endDate\":\"" + endDate.ToString("yyyy-MM-dd") + "\"";
 
@@ -206,12 +206,12 @@ namespace PririTia.belveVia
             {
                 foreach (string propertyId in propertyIds)
                 {
-                    if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+                    if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
 
                     // The catalogue tells dimensions from metrics (sort entries) and names the
                     // deprecated fields.
                     string metadataError = await Load_Metadata(account, propertyId, cts);
-                    if (!String.IsNullOrEmpty(metadataError) && metadataError.StartsWith('!')) return raldaDex.AeJWzb(metadataError);
+                    if (!String.IsNullOrEmpty(metadataError) && metadataError.StartsWith('!')) return raldaDex.ErrorTable(metadataError);
                     foreach (string metric in metrics)
                     {
                         if (ApiNamesByDeprecatedName.ContainsKey(metric)) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3791] + metric);
@@ -239,13 +239,13 @@ namespace PririTia.belveVia
                     // The finished table (or the error page) is left under group index 0.
                     Aex6ywX.Clear();
                     await FetchReportAsync(account, kind.ToString(), propertyId, url, body, 0, convertDurationToDays, datesAsText, null, maxResults, cts);
-                    if (cts.IsCancellationRequested) return raldaDex.AeJWzb(raldaDex.g[48]);
+                    if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
                     if (!Aex6ywX.TryGetValue(0, out DataFrame propertyResult))
                     {
                         // No token, or no reply at all.
-                        return raldaDex.AeJWzb("!Error " + raldaDex.g[2098]);
+                        return raldaDex.ErrorTable("!Error " + raldaDex.g[2098]);
                     }
-                    if (propertyResult.Aevvyy != null && propertyResult.Aevvyy.StartsWith('!')) return raldaDex.AeJWzb(propertyResult.Aevvyy);
+                    if (propertyResult.Aevvyy != null && propertyResult.Aevvyy.StartsWith('!')) return raldaDex.ErrorTable(propertyResult.Aevvyy);
 
                     if (propertyIds.Count > 1)
                     {
@@ -268,7 +268,7 @@ namespace PririTia.belveVia
             }
             catch (Exception ex)
             {
-                return raldaDex.AeJWzb(raldaDex.g[3853] + raldaDex.MessageSeparator + ex?.Message);
+                return raldaDex.ErrorTable(raldaDex.g[3853] + raldaDex.MessageSeparator + ex?.Message);
             }
 
             #endregion

@@ -151,7 +151,7 @@ namespace PririTia.brabeBex {
       if (!raldaDex.Ae8xbQZ) {
         await raldaDex.Ae6k6q7zK;
       }
-      return raldaDex.AeJWzb($"{raldaDex.g[3529]}{raldaDex.MessageSeparator}{profile}");
+      return raldaDex.ErrorTable($"{raldaDex.g[3529]}{raldaDex.MessageSeparator}{profile}");
     }
 
 
@@ -179,7 +179,7 @@ namespace PririTia.brabeBex {
       Dictionary<string, AdsCustomer> customers = await GetCustomersAsync(profile, cts);
       int count = customers.Count;
       if (count == 0) {
-        return raldaDex.AeJWzb($"{raldaDex.g[3530]}{raldaDex.MessageSeparator}{profile}");
+        return raldaDex.ErrorTable($"{raldaDex.g[3530]}{raldaDex.MessageSeparator}{profile}");
       }
 
       var ids = new string[count];
@@ -304,9 +304,9 @@ namespace PririTia.brabeBex {
           // the query with a message.
           if (string.CompareOrdinal(endDate, current) > 0 || string.CompareOrdinal(startDate, endDate) > 0) {
             if (altMessages) {
-              return raldaDex.AeJWzb($"{raldaDex.g[3556]}{startDate}{raldaDex.g[491]}{endDate}");
+              return raldaDex.ErrorTable($"{raldaDex.g[3556]}{startDate}{raldaDex.g[491]}{endDate}");
             } else {
-              return raldaDex.AeJWzb($"{raldaDex.g[3557]}{startDate}{raldaDex.g[491]}{endDate}");
+              return raldaDex.ErrorTable($"{raldaDex.g[3557]}{startDate}{raldaDex.g[491]}{endDate}");
             }
           } else {
             dateCondition = $"{raldaDex.g[3558]}{startDate}{raldaDex.g[3559]}{endDate}{raldaDex.g[168]}";
@@ -353,7 +353,7 @@ namespace PririTia.brabeBex {
 
       string token = await AdsAccounts.AeYqk(profile, false, cts);
       if (string.IsNullOrEmpty(token)) {
-        return raldaDex.AeJWzb($"{raldaDex.g[3564]}{raldaDex.MessageSeparator}{profile}");
+        return raldaDex.ErrorTable($"{raldaDex.g[3564]}{raldaDex.MessageSeparator}{profile}");
       }
       aeTable data = new aeTable();
       string pageToken = null;
@@ -371,9 +371,9 @@ namespace PririTia.brabeBex {
         }
         if (response.StartsWith('!')) {
           if (altMessages) {
-            return raldaDex.AeJWzb($"{raldaDex.g[3566]}{response}");
+            return raldaDex.ErrorTable($"{raldaDex.g[3566]}{response}");
           } else {
-            return raldaDex.AeJWzb($"{raldaDex.g[3567]}{response}");
+            return raldaDex.ErrorTable($"{raldaDex.g[3567]}{response}");
           }
         }
         pageToken = raldaDex.Ae9kbgz(raldaDex.g[1264], response);

@@ -312,7 +312,7 @@ namespace PririTia.cyraRa
 
                 string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
                 if (string.IsNullOrEmpty(accessToken))
-                { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
+                { return raldaDex.ErrorTable(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
 
                 string listSelection = AeX8y3b7j.GetSetting(raldaDex.g[2498]);
                 string listFilter = AeX8y3b7j.GetSetting(raldaDex.g[2499]);
@@ -611,7 +611,7 @@ namespace PririTia.cyraRa
 
                 string accessToken = await ConstantContactAccounts.AeYqk(account, false, cts);
                 if (string.IsNullOrEmpty(accessToken))
-                { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
+                { return raldaDex.ErrorTable(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
 
                 bool withDetails = AeX8y3b7j.IsSettingTrue(raldaDex.g[2545]);
                 bool withActivity = AeX8y3b7j.IsSettingTrue(raldaDex.g[2546]);

@@ -54,7 +54,7 @@ namespace PririTia.cyraRa
 				// failed.
 				if (string.IsNullOrEmpty(accessToken))
 				{
-					return aeCore.AeJWzb(aeCore.g[2339] + aeCore.MessageSeparator + connection);
+					return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + connection);
 				}
 				List<StringBuilder> requests = new List<StringBuilder>();
 				StringBuilder url = new StringBuilder();
@@ -134,7 +134,7 @@ namespace PririTia.cyraRa
 								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2453]);
 								if (cts.IsCancellationRequested)
 								{
-									return aeCore.AeJWzb(aeCore.g[48]);
+									return aeCore.ErrorTable(aeCore.g[48]);
 								}
 								await Ae6kx7kg();
 								string response = await aeCore.Ae8kBjz(method, request.ToString(), accessToken, null, "application/json", body.ToString(), allowErrors: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
@@ -163,7 +163,7 @@ namespace PririTia.cyraRa
 								}
 								if (response.StartsWith('!'))
 								{
-									return aeCore.AeJWzb(aeCore.g[2454] + response);
+									return aeCore.ErrorTable(aeCore.g[2454] + response);
 								}
 								string jobId = aeCore.g[325];
 								// The job id is taken only when the reply begins exactly with
@@ -177,7 +177,7 @@ namespace PririTia.cyraRa
 								}
 								else
 								{
-									return aeCore.AeJWzb(aeCore.g[2455]);
+									return aeCore.ErrorTable(aeCore.g[2455]);
 								}
 								// 180 polls at 5000 ms give a ceiling of about 15 minutes per job.
 								int poll = 0;
@@ -213,7 +213,7 @@ namespace PririTia.cyraRa
 									}
 									if (cts.IsCancellationRequested)
 									{
-										return aeCore.AeJWzb(aeCore.g[48]);
+										return aeCore.ErrorTable(aeCore.g[48]);
 									}
 									await Ae6kx7kg();
 									string text = await aeCore.Ae8kBjz("GET", request.ToString(), accessToken, null, "application/json", null, allowErrors: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
@@ -261,13 +261,13 @@ namespace PririTia.cyraRa
 									{
 										if (text.Contains(aeCore.g[2461]))
 										{
-											return aeCore.AeJWzb(aeCore.g[2462]);
+											return aeCore.ErrorTable(aeCore.g[2462]);
 										}
-										return aeCore.AeJWzb(aeCore.g[2463]);
+										return aeCore.ErrorTable(aeCore.g[2463]);
 									}
 									if (text.StartsWith('!'))
 									{
-										return aeCore.AeJWzb(aeCore.g[2454] + text);
+										return aeCore.ErrorTable(aeCore.g[2454] + text);
 									}
 									poll++;
 								}
@@ -282,7 +282,7 @@ namespace PririTia.cyraRa
 								}
 								else
 								{
-									return aeCore.AeJWzb("!Error Job " + jobId + " did not finish within the polling time.");
+									return aeCore.ErrorTable("!Error Job " + jobId + " did not finish within the polling time.");
 								}
 								// Cleared so the next request's first poll shows the generic
 								// message again.
@@ -293,7 +293,7 @@ namespace PririTia.cyraRa
 					}
 					catch (Exception ex3)
 					{
-						return aeCore.AeJWzb(aeCore.g[2467] + aeCore.MessageSeparator + ex3?.Message);
+						return aeCore.ErrorTable(aeCore.g[2467] + aeCore.MessageSeparator + ex3?.Message);
 					}
 					return table.objects();
 				}
@@ -323,7 +323,7 @@ namespace PririTia.cyraRa
 					}
 					catch (Exception ex4)
 					{
-						return aeCore.AeJWzb(aeCore.g[2467] + aeCore.MessageSeparator + ex4?.Message);
+						return aeCore.ErrorTable(aeCore.g[2467] + aeCore.MessageSeparator + ex4?.Message);
 					}
 					return table.objects();
 				}
@@ -388,7 +388,7 @@ namespace PririTia.cyraRa
 								}
 								if (text.StartsWith('!'))
 								{
-									return aeCore.AeJWzb(aeCore.g[2454] + text);
+									return aeCore.ErrorTable(aeCore.g[2454] + text);
 								}
 								object[,] obj = JsonParser.JsonDecode(text, rootKey, new List<string> { arrayPath });
 								// The first reply creates the table with its headers; later
@@ -412,7 +412,7 @@ namespace PririTia.cyraRa
 								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + index + aeCore.g[2259] + requests.Count + aeCore.MessageSeparator + table.Ae8kk0kq + aeCore.g[2342]);
 								if (cts.IsCancellationRequested)
 								{
-									return aeCore.AeJWzb(aeCore.g[48]);
+									return aeCore.ErrorTable(aeCore.g[48]);
 								}
 							}
 							index++;
@@ -420,7 +420,7 @@ namespace PririTia.cyraRa
 					}
 					catch (Exception ex2)
 					{
-						return aeCore.AeJWzb(aeCore.g[2467] + aeCore.MessageSeparator + ex2?.Message);
+						return aeCore.ErrorTable(aeCore.g[2467] + aeCore.MessageSeparator + ex2?.Message);
 					}
 					// Headers ending in g[2382] are renamed after all requests finish, so the
 					// rename applies to the merged table.

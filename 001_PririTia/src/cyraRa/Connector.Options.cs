@@ -65,7 +65,7 @@ namespace PririTia.cyraRa
                 // An empty token ends the call with an error that names the connection.
                 if (string.IsNullOrEmpty(token))
                 {
-                    return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.MessageSeparator + connection);
+                    return raldaDex.ErrorTable(raldaDex.g[2339] + raldaDex.MessageSeparator + connection);
                 }
 
                 // Filter2 drives the start mode and Filter1 the end mode. Both default to the same
@@ -126,7 +126,7 @@ namespace PririTia.cyraRa
                 string token = await ConstantContactAccounts.AeYqk(connection, false, cts);
                 if (string.IsNullOrEmpty(token))
                 {
-                    return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.MessageSeparator + connection);
+                    return raldaDex.ErrorTable(raldaDex.g[2339] + raldaDex.MessageSeparator + connection);
                 }
 
                 // build url
@@ -226,7 +226,7 @@ namespace PririTia.cyraRa
                         string statusResponse = await raldaDex.Ae8kBjz("GET", statusUrl, token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
                         // A reply starting with '!' is the helper's error convention. The export
                         // stops here and no file is downloaded.
-                        if (statusResponse.StartsWith('!')) { return raldaDex.AeJWzb(raldaDex.g[2574] + statusResponse); }
+                        if (statusResponse.StartsWith('!')) { return raldaDex.ErrorTable(raldaDex.g[2574] + statusResponse); }
                         statusJson = JsonNode.Parse(statusResponse).AsObject();
                         qStatus = (string)statusJson["status"];
                         // The explicit casts throw if "status" or "traits_percentage" is missing
@@ -329,10 +329,10 @@ namespace PririTia.cyraRa
                         return table.objects();
                     }
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2574] + qStatus);
-                    return raldaDex.AeJWzb(raldaDex.g[2574] + qStatus);
+                    return raldaDex.ErrorTable(raldaDex.g[2574] + qStatus);
 
                 }
-                catch (Exception ex) { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2586] + ex?.Message); return raldaDex.AeJWzb(raldaDex.g[2587] + raldaDex.MessageSeparator + ex?.Message); }
+                catch (Exception ex) { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2586] + ex?.Message); return raldaDex.ErrorTable(raldaDex.g[2587] + raldaDex.MessageSeparator + ex?.Message); }
             }
             catch (Exception ex)
             {

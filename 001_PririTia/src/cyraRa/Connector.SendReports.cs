@@ -31,7 +31,7 @@ namespace PririTia.cyraRa
                 string credentials = await ConstantContactAccounts.AeYqk(credentialsPath, false, cts);
                 // Without credentials there is nothing to sign requests with, so the call stops
                 // here and returns an error that names the path it tried.
-                if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.MessageSeparator + credentialsPath);
+                if (string.IsNullOrEmpty(credentials)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + credentialsPath);
 
                 // host-provided access token
                 string accessToken = AeX8y3b7j.GetSetting(aeCore.g[2416]);
@@ -174,7 +174,7 @@ namespace PririTia.cyraRa
                                     // or when more than half of the URLs have failed. With 4 URLs
                                     // the third failure aborts (3 > 2); the first two only skip to
                                     // the next URL.
-                                    if (urls.Count == 1 || failures > 0.5 * urls.Count) return aeCore.AeJWzb(aeCore.g[2420] + json);
+                                    if (urls.Count == 1 || failures > 0.5 * urls.Count) return aeCore.ErrorTable(aeCore.g[2420] + json);
                                     else continue;
                                 }
                                 object[,] rows = JsonParser.JsonDecode(json, selection, new List<string>() { dataKey });
@@ -197,7 +197,7 @@ namespace PririTia.cyraRa
                                         if (json.Contains("\"next_link\""))
                                         {
                                             aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
-                                            if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+                                            if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
                                             // The 11 skipped is the length of "next_link" with its
                                             // quotes; the value follows the colon after that and
                                             // is used only when it is a quoted string, so the link
@@ -225,14 +225,14 @@ namespace PririTia.cyraRa
                             if (urls.Count > 1)
                             {
                                 aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
-                                if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+                                if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
                             }
 
                         }
                     }
                     catch (Exception ex)
                     {
-                        return aeCore.AeJWzb(aeCore.g[2421] + aeCore.MessageSeparator + ex?.Message);
+                        return aeCore.ErrorTable(aeCore.g[2421] + aeCore.MessageSeparator + ex?.Message);
                     }
 
                     // Columns whose names end in the given suffix are converted after every page
@@ -283,7 +283,7 @@ namespace PririTia.cyraRa
                 else credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
                 if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.Aeqxbq();
                 string credentials = await ConstantContactAccounts.AeYqk(credentialsPath, false, cts);
-                if (string.IsNullOrEmpty(credentials)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.MessageSeparator + credentialsPath);
+                if (string.IsNullOrEmpty(credentials)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + credentialsPath);
 
                 // host-provided access token
                 string accessToken = AeX8y3b7j.GetSetting(aeCore.g[2406]);
@@ -495,7 +495,7 @@ namespace PririTia.cyraRa
                                             if (json.Contains("\"next_link\""))
                                             {
                                                 aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
-                                                if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+                                                if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
                                                 int start = json.IndexOf("\"next_link\"") + 11;
                                                 start = json.IndexOf('"', start) + 1;
                                                 int length = json.IndexOf('"', start) - start;
@@ -513,20 +513,20 @@ namespace PririTia.cyraRa
                                     // then dropped and the loop moves on, while any other error
                                     // ends the whole call.
                                     if (!json.Contains(aeCore.g[2392]))
-                                        return aeCore.AeJWzb(aeCore.g[2433] + json);
+                                        return aeCore.ErrorTable(aeCore.g[2433] + json);
                                     else currentUrl = new StringBuilder();
                                 }
                             }
                             if (urls.Count > 1)
                             {
                                 aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + urlIndex.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
-                                if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+                                if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        return aeCore.AeJWzb(aeCore.g[2434] + aeCore.MessageSeparator + ex?.Message);
+                        return aeCore.ErrorTable(aeCore.g[2434] + aeCore.MessageSeparator + ex?.Message);
                     }
                     for (int column = 0; column < table.Ae6j8b7wY.Count; column++)
                     {

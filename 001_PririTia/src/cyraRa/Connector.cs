@@ -29,7 +29,7 @@ namespace PririTia.cyraRa
 			if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.Aeqxbq();
 			string authToken = await ConstantContactAccounts.AeYqk(apiKey, false, cts);
 			// Without a token no request is made; the error names the key that failed.
-			if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.MessageSeparator + apiKey);
+			if (string.IsNullOrEmpty(authToken)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + apiKey);
 
 			List<StringBuilder> urls = new List<StringBuilder>();
 			StringBuilder url = new StringBuilder();
@@ -145,7 +145,7 @@ namespace PririTia.cyraRa
 									continue;
 								}
 								else {
-									return aeCore.AeJWzb(aeCore.g[2394] + jsonret);
+									return aeCore.ErrorTable(aeCore.g[2394] + jsonret);
 								}
 							}
 							object[,] data = JsonParser.JsonDecode(jsonret, dateFormat, new List<string>() { jsonPath });
@@ -173,7 +173,7 @@ namespace PririTia.cyraRa
 								if (maxRows == 0 || rowCount < maxRows) {
 									if (jsonret.Contains("\"next_link\"")) {
 										aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
-										if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+										if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
 
 										// find the beginning and end of the next_link...
 										int start = jsonret.IndexOf("\"next_link\"") + 11; // after the "next_link" key
@@ -194,12 +194,12 @@ namespace PririTia.cyraRa
 						}
 						if (urls.Count > 1) {
 							aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
-							if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+							if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
 						}
 					}
 				}
 				catch (Exception e) {
-					return aeCore.AeJWzb(aeCore.g[2395] + aeCore.MessageSeparator + e?.Message);
+					return aeCore.ErrorTable(aeCore.g[2395] + aeCore.MessageSeparator + e?.Message);
 				}
 
 				// convert string timestamps to numbers
@@ -256,7 +256,7 @@ namespace PririTia.cyraRa
 				else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 				if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.Aeqxbq();
 				string authToken = await ConstantContactAccounts.AeYqk(apiKey, false, cts);
-				if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.MessageSeparator + apiKey);
+				if (string.IsNullOrEmpty(authToken)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + apiKey);
 
 				// Should we do replacements?
 				string replacements = AeX8y3b7j.GetSetting(aeCore.g[2406]);
@@ -362,7 +362,7 @@ namespace PririTia.cyraRa
 								if (jsonret.StartsWith('!')) { // if there is any error, exit
 									// With a single URL an error fails the whole read; with
 									// several it only skips that URL.
-									if (urls.Count == 1) return aeCore.AeJWzb(aeCore.g[2413] + jsonret);
+									if (urls.Count == 1) return aeCore.ErrorTable(aeCore.g[2413] + jsonret);
 									continue;
 								}
 								object[,] data = JsonParser.JsonDecode(jsonret, dateFormat, new List<string>() { jsonPath });
@@ -380,7 +380,7 @@ namespace PririTia.cyraRa
 										// Get cursor and make another call for next rows (if the API row limit is reached while downloading)
 										if (jsonret.Contains("\"next_link\"")) {
 											aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
-											if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+											if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
 
 											// find the beginning and end of the next_link (a null value ends paging)...
 											int start = jsonret.IndexOf("\"next_link\"") + 11; // after the "next_link" key
@@ -404,12 +404,12 @@ namespace PririTia.cyraRa
 							// cancellation is checked between them.
 							if (urls.Count > 1) {
 								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.Ae8kk0kq.ToString() + aeCore.g[2342]);
-								if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+								if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
 							}
 						}
 					}
 					catch (Exception e) {
-						return aeCore.AeJWzb(aeCore.g[2414] + aeCore.MessageSeparator + e?.Message);
+						return aeCore.ErrorTable(aeCore.g[2414] + aeCore.MessageSeparator + e?.Message);
 					}
 
 					// convert string timestamps to numbers

@@ -189,8 +189,8 @@ namespace PririTia.dorviRio
             await aeCore.Aek2y0qq();
             string response = await aeCore.Ae8kBjz("GET", url.ToString().TrimEnd('&', '?'), token, null, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested) { return null; }
-            if (string.IsNullOrEmpty(response)) { return aeCore.AeJWzb("!Error " + aeCore.g[2098]); }
-            if (response.StartsWith('!')) { return aeCore.AeJWzb(response); }
+            if (string.IsNullOrEmpty(response)) { return aeCore.ErrorTable("!Error " + aeCore.g[2098]); }
+            if (response.StartsWith('!')) { return aeCore.ErrorTable(response); }
             return new aeTable().AejyxV(AeReportRows(response, metrics, AeX8y3b7j.HasSetting(aeCore.g[3238])));
         }
 

@@ -58,7 +58,7 @@ namespace PririTia.zenvoLor
             // the identifier that was tried.
             if (!await ValidateAccessTokenAsync(sUID, cts))
             {
-                return raldaDex.AeJWzb(raldaDex.g[3362] + sUID);
+                return raldaDex.ErrorTable(raldaDex.g[3362] + sUID);
             }
 
             string sObjectIDs = Ae4xgzk(raldaDex.g[3363]);
@@ -149,7 +149,7 @@ namespace PririTia.zenvoLor
                         if (s.StartsWith('!'))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(s);
-                            return raldaDex.AeJWzb(raldaDex.g[3379] + s);
+                            return raldaDex.ErrorTable(raldaDex.g[3379] + s);
                         }
 
                         // Converts JSON array into .NET object.
@@ -294,7 +294,7 @@ namespace PririTia.zenvoLor
                 catch (Exception ex)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
-                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                    return raldaDex.ErrorTable(raldaDex.g[3379] + ex.Message);
                 }
             }
             else if (sResponse == raldaDex.g[3366])
@@ -337,7 +337,7 @@ namespace PririTia.zenvoLor
                         if (s.StartsWith('!'))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(s);
-                            return raldaDex.AeJWzb(raldaDex.g[3379] + s);
+                            return raldaDex.ErrorTable(raldaDex.g[3379] + s);
                         }
 
                         // Converts JSON array into .NET object.
@@ -443,7 +443,7 @@ namespace PririTia.zenvoLor
                 catch (Exception ex)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
-                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                    return raldaDex.ErrorTable(raldaDex.g[3379] + ex.Message);
                 }
             }
             else if (sResponse == raldaDex.g[3386])
@@ -485,7 +485,7 @@ namespace PririTia.zenvoLor
                         if (s.StartsWith('!'))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(s);
-                            return raldaDex.AeJWzb(raldaDex.g[3379] + s);
+                            return raldaDex.ErrorTable(raldaDex.g[3379] + s);
                         }
 
                         // Converts JSON array into .NET object.
@@ -628,7 +628,7 @@ namespace PririTia.zenvoLor
                         if (s.StartsWith('!'))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(s);
-                            return raldaDex.AeJWzb(raldaDex.g[3379] + s);
+                            return raldaDex.ErrorTable(raldaDex.g[3379] + s);
                         }
 
                         // Converts JSON array into .NET object.
@@ -734,7 +734,7 @@ namespace PririTia.zenvoLor
                 catch (Exception ex)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
-                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                    return raldaDex.ErrorTable(raldaDex.g[3379] + ex.Message);
                 }
 
                 // Runs after all pages are merged, so it sees the full table. A failure here is
@@ -840,7 +840,7 @@ namespace PririTia.zenvoLor
                         if (s.StartsWith('!'))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(s);
-                            return raldaDex.AeJWzb(raldaDex.g[3379] + s);
+                            return raldaDex.ErrorTable(raldaDex.g[3379] + s);
                         }
 
                         // Converts JSON array into .NET object.
@@ -945,7 +945,7 @@ namespace PririTia.zenvoLor
                 catch (Exception ex)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
-                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                    return raldaDex.ErrorTable(raldaDex.g[3379] + ex.Message);
                 }
             }
 

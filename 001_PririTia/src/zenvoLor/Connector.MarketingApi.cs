@@ -39,7 +39,7 @@ internal partial class Connector
 
         if (!await ValidateAccessTokenAsync(apiUrl, cts))
         {
-            return raldaDex.AeJWzb(raldaDex.g[3409] + apiUrl);
+            return raldaDex.ErrorTable(raldaDex.g[3409] + apiUrl);
         }
 
         string accessToken = Ae4xgzk(raldaDex.g[3363]);
@@ -56,7 +56,7 @@ internal partial class Connector
 
         if (string.IsNullOrEmpty(accountId))
         {
-            return raldaDex.AeJWzb(raldaDex.g[3410]);
+            return raldaDex.ErrorTable(raldaDex.g[3410]);
         }
 
         // Allow a URL to be passed in; keep only the trailing ID
@@ -247,7 +247,7 @@ internal partial class Connector
             bool endParsed = DateTime.TryParseExact(endText, raldaDex.g[953], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out endDate);
             if (!startParsed || !endParsed)
             {
-                return raldaDex.AeJWzb(raldaDex.g[3447] + startText + raldaDex.g[287] + endText);
+                return raldaDex.ErrorTable(raldaDex.g[3447] + startText + raldaDex.g[287] + endText);
             }
 
             if (comparePrevious)
@@ -266,7 +266,7 @@ internal partial class Connector
                     bool previousEndParsed = DateTime.TryParseExact(previousEnd, raldaDex.g[953], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out endDate);
                     if (!previousStartParsed || !previousEndParsed)
                     {
-                        return raldaDex.AeJWzb(raldaDex.g[3447] + previousStart + raldaDex.g[287] + previousEnd);
+                        return raldaDex.ErrorTable(raldaDex.g[3447] + previousStart + raldaDex.g[287] + previousEnd);
                     }
                 }
                 else
@@ -296,7 +296,7 @@ internal partial class Connector
             // rejected here rather than sent.
             if (startDate > endDate)
             {
-                return raldaDex.AeJWzb(raldaDex.g[3448]);
+                return raldaDex.ErrorTable(raldaDex.g[3448]);
             }
         }
 

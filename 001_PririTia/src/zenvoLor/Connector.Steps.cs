@@ -149,7 +149,7 @@ namespace PririTia.zenvoLor
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;
 
             // The request string is the key, then aeCore.MessageSeparator, then the token.
-            return aeCore.AeJWzb(aeCore._AccessToken + aeCore.MessageSeparator + token);
+            return aeCore.ErrorTable(aeCore._AccessToken + aeCore.MessageSeparator + token);
         }
 
         public async Task<List<string>> AeQxkV(
