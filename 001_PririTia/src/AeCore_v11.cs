@@ -467,7 +467,7 @@ namespace PririTia
             urlSB.Append("?fields=sheets(properties(sheetId,title))");
             urlSB.Append("&prettyPrint=false&quotaUser=" + AeXYYQ);
 
-            string s = await Ae8kBjz(GET, urlSB.ToString(), accessToken, null, AejVQG, null, true, 100, "getGoogleSheetsInFile", cts).ConfigureAwait(false);
+            string s = await SendRequestAsync(GET, urlSB.ToString(), accessToken, null, AejVQG, null, true, 100, "getGoogleSheetsInFile", cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(s))
             {
                 // A result starting with '!' is an error text from the request helper, so it
@@ -598,7 +598,7 @@ namespace PririTia
                 urlSB.Append("?majorDimension=ROWS&valueRenderOption=UNFORMATTED_VALUE");
                 urlSB.Append("&prettyPrint=false&quotaUser=" + Licensekey);
 
-                string cloudResult = await Ae8kBjz(GET, urlSB.ToString(), GoogleAccountOauth, null, AejVQG, null, true, 100, "readGoogleSpreadsheet", cts).ConfigureAwait(false);
+                string cloudResult = await SendRequestAsync(GET, urlSB.ToString(), GoogleAccountOauth, null, AejVQG, null, true, 100, "readGoogleSpreadsheet", cts).ConfigureAwait(false);
 
                 if (cts.IsCancellationRequested)
                 {

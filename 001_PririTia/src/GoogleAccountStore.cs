@@ -754,7 +754,7 @@ namespace PririTia
                 string s = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[1]]);
                 try
                 {
-                    string? responseText = await raldaDex.Ae8kBjz("GET", AeJj5qX, s, null, null, null, false, 10, cts).ConfigureAwait(false);
+                    string? responseText = await raldaDex.SendRequestAsync("GET", AeJj5qX, s, null, null, null, false, 10, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested)
                     {
                         if (!string.IsNullOrEmpty(responseText) && !responseText.StartsWith('!'))
@@ -814,7 +814,7 @@ namespace PririTia
                         sb.Append('&');
                     sb.Append(key + "=" + formFields[key]);
                 }
-                string? responseText = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded",
+                string? responseText = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded",
                     sb.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                 {
@@ -871,7 +871,7 @@ namespace PririTia
             }
             try
             {                
-                string? responseText = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string? responseText = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested)
                 {
                     if (!string.IsNullOrEmpty(responseText) && !responseText.StartsWith('!'))
@@ -921,7 +921,7 @@ namespace PririTia
                     sb.Append(raldaDex.g[67]).Append(codeVerifier);
                 }
 
-                string? responseText = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded",
+                string? responseText = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded",
                     sb.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                 {

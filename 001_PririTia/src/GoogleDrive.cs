@@ -46,7 +46,7 @@ namespace PririTia
             // Query Drive.
             while (!string.IsNullOrEmpty(url))
             {
-                string response = await raldaDex.Ae8kBjz("GET", url, accessToken, null,
+                string response = await raldaDex.SendRequestAsync("GET", url, accessToken, null,
                     "application/json", null, true, 100, raldaDex.g[1256], cts).ConfigureAwait(false);
                 // A response starting with '!' is treated as an error throughout this class.
                 // Returning here ends the listing with whatever earlier pages already added, so a
@@ -218,7 +218,7 @@ namespace PririTia
             query.Append(raldaDex.g[1255] + raldaDex.Aek8kK5y);  // Generate an error message on failure.
 
             // Query Drive.
-            string? response = await raldaDex.Ae8kBjz("GET", query.ToString(), accessToken, null,
+            string? response = await raldaDex.SendRequestAsync("GET", query.ToString(), accessToken, null,
                 "application/json", null, true, 100, raldaDex.g[1269], cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(response) && !response.StartsWith('!'))
             {
@@ -284,7 +284,7 @@ namespace PririTia
             query.Append(raldaDex.g[1255] + raldaDex.Aek8kK5y);  // Generate an error message on failure.
 
             // Query Drive.
-            string? response = await raldaDex.Ae8kBjz("GET", query.ToString(), accessToken, null,
+            string? response = await raldaDex.SendRequestAsync("GET", query.ToString(), accessToken, null,
                 "application/json", null, true, 100, raldaDex.g[1273], cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(response) && !response.StartsWith('!'))
             {
@@ -414,7 +414,7 @@ namespace PririTia
             query.Append(raldaDex.g[1277]);    // API query string for creating a file or folder.
 
             // Query Drive.
-            result = await raldaDex.Ae8kBjz("POST", query.ToString(), accessToken, null,
+            result = await raldaDex.SendRequestAsync("POST", query.ToString(), accessToken, null,
                 "application/json", body, true, 100, raldaDex.g[1278], cts).ConfigureAwait(false);
             // A non-empty response that does not start with '!' counts as success.
             if (!string.IsNullOrEmpty(result) && !result.StartsWith('!'))
@@ -493,7 +493,7 @@ namespace PririTia
             parameters.Append(raldaDex.g[219]);
 
             // Query Drive.
-            string? response = await raldaDex.Ae8kBjz("POST", query.ToString(), accessToken, null,
+            string? response = await raldaDex.SendRequestAsync("POST", query.ToString(), accessToken, null,
                 "application/json", parameters.ToString(), true, 100, raldaDex.g[1281], cts).ConfigureAwait(false);
             // An empty response gets a fixed message, a non-error response is returned whole, and
             // an error response becomes null. A null result therefore means Drive reported an
@@ -545,7 +545,7 @@ namespace PririTia
             query.Append(raldaDex.g[1277]); // API query string for creating a file or folder.
 
             // Query Drive.
-            result = await raldaDex.Ae8kBjz("POST", query.ToString(), accessToken, null, "application/json", 
+            result = await raldaDex.SendRequestAsync("POST", query.ToString(), accessToken, null, "application/json", 
                 body, true, 100, raldaDex.g[1283], cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(result) && !result.StartsWith('!'))
             {

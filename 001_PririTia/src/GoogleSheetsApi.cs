@@ -47,7 +47,7 @@ internal static async Task<string> GetSpreadsheetAsync(String tokenId, string id
 		}
 		// A null or empty response is replaced below, so a successful call never returns an empty
 		// string.
-		result = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", null, true, 100, raldaDex.g[1294], cts).ConfigureAwait(false);
+		result = await raldaDex.SendRequestAsync(method, url.ToString(), token, null, "application/json", null, true, 100, raldaDex.g[1294], cts).ConfigureAwait(false);
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		return raldaDex.g[48];
 
@@ -87,7 +87,7 @@ internal static async Task<string> BatchUpdateAsync(String tokenId, string id, S
 			result = raldaDex.g[1272] + raldaDex.MessageSeparator + tokenId;
 			return result;
 		}
-		result = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), true, 100, raldaDex.g[1298], cts).ConfigureAwait(false);
+		result = await raldaDex.SendRequestAsync(method, url.ToString(), token, null, "application/json", body.ToString(), true, 100, raldaDex.g[1298], cts).ConfigureAwait(false);
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		return raldaDex.g[48];
 
@@ -128,7 +128,7 @@ internal static async Task<string> ClearValuesAsync(String tokenId, string id, s
 			result = raldaDex.g[1272] + raldaDex.MessageSeparator + tokenId;
 			return result;
 		}
-		result = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", null, true, 100, raldaDex.g[1302], cts).ConfigureAwait(false);
+		result = await raldaDex.SendRequestAsync(method, url.ToString(), token, null, "application/json", null, true, 100, raldaDex.g[1302], cts).ConfigureAwait(false);
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		return raldaDex.g[48];
 
@@ -178,7 +178,7 @@ internal static async Task<string> UpdateValuesAsync(String tokenId, string id, 
 			result = raldaDex.g[1272] + raldaDex.MessageSeparator + tokenId;
 			return result;
 		}
-		result = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), true, 100, raldaDex.g[1307], cts).ConfigureAwait(false);
+		result = await raldaDex.SendRequestAsync(method, url.ToString(), token, null, "application/json", body.ToString(), true, 100, raldaDex.g[1307], cts).ConfigureAwait(false);
 		if(cts.IsCancellationRequested)   // bail out if cancelled
     		return raldaDex.g[48];
 

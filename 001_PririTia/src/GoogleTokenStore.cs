@@ -342,7 +342,7 @@ namespace PririTia
             body.Append('&').Append(raldaDex.g[30]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientId()), UrlEncodeFlag));
             if (!string.IsNullOrEmpty(clientSecret()))
                 body.Append('&').Append(raldaDex.g[31]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientSecret()), UrlEncodeFlag));
-            string response = await raldaDex.Ae8kBjz("POST", raldaDex.g[26], null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+            string response = await raldaDex.SendRequestAsync("POST", raldaDex.g[26], null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!'))
                 return null;
             Dictionary<string, object> values = raldaDex.AeXwb1k(response);
@@ -378,7 +378,7 @@ namespace PririTia
                 if (!string.IsNullOrEmpty(codeVerifier))
                     body.Append(raldaDex.g[67]).Append(codeVerifier);
 
-                string response = await raldaDex.Ae8kBjz("POST", raldaDex.g[26], null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", raldaDex.g[26], null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                     err = raldaDex.g[48];
                 else if (string.IsNullOrEmpty(response))
@@ -427,7 +427,7 @@ namespace PririTia
             try
             {
                 string authorization = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
-                string json = await raldaDex.Ae8kBjz("GET", raldaDex.g[27], authorization, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string json = await raldaDex.SendRequestAsync("GET", raldaDex.g[27], authorization, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                 {
                     Dictionary<string, object> values = raldaDex.AeXwb1k(json);

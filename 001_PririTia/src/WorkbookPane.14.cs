@@ -191,7 +191,7 @@ namespace PririTia {
                         payload4.Append(raldaDex.g[220]);
                     }
 
-                    var resp4 = await raldaDex.Ae8kBjz("POST", endpoint, api, headers4, "application/json", payload4.ToString(), false, 300, raldaDex.g[595], cts);
+                    var resp4 = await raldaDex.SendRequestAsync("POST", endpoint, api, headers4, "application/json", payload4.ToString(), false, 300, raldaDex.g[595], cts);
                     // A response starting with '!' is an error and is handed back to the caller
                     // unchanged.
                     if (resp4.StartsWith('!')) return resp4;
@@ -252,7 +252,7 @@ namespace PririTia {
                         payload5.Append(raldaDex.g[220]);
                     }
 
-                    var resp5 = await raldaDex.Ae8kBjz("POST", endpoint, null, headers5, "application/json", payload5.ToString(), false, 300, raldaDex.g[606], cts);
+                    var resp5 = await raldaDex.SendRequestAsync("POST", endpoint, null, headers5, "application/json", payload5.ToString(), false, 300, raldaDex.g[606], cts);
                     if (resp5.StartsWith('!')) return resp5;
                     var stream5 = JsonSerializer.Deserialize<Ae2xw1zV.Response>(resp5);
                     foreach (var line in stream5.Content) {
@@ -314,7 +314,7 @@ namespace PririTia {
                         payload6.Append(raldaDex.g[220]);
                     }
 
-                    var resp6 = await raldaDex.Ae8kBjz("POST", endpoint, api, headers6, "application/json", payload6.ToString(), false, 300, raldaDex.g[616], cts);
+                    var resp6 = await raldaDex.SendRequestAsync("POST", endpoint, api, headers6, "application/json", payload6.ToString(), false, 300, raldaDex.g[616], cts);
                     if (resp6.StartsWith('!')) return resp6;
                     var stream6 = JsonSerializer.Deserialize<Ae9xkw9k.Response>(resp6);
                     foreach (var choice in stream6.AeVJ4w7k)
@@ -373,7 +373,7 @@ namespace PririTia {
                         payload7.Append(raldaDex.g[220]);
                     }
 
-                    var resp7 = await raldaDex.Ae8kBjz("POST", endpoint, null, headers7, "application/json", payload7.ToString(), false, 300, raldaDex.g[624], cts);
+                    var resp7 = await raldaDex.SendRequestAsync("POST", endpoint, null, headers7, "application/json", payload7.ToString(), false, 300, raldaDex.g[624], cts);
                     if (resp7.StartsWith('!')) return resp7;
                     var stream7 = JsonSerializer.Deserialize<Aek6wbx.Ae8qjgW>(resp7);
                     // Only the first candidate is read; others are ignored.

@@ -88,7 +88,7 @@ namespace PririTia
                     json.Append(raldaDex.g[220]);
                 }
                 json.Append(raldaDex.g[223]);
-                string response = await raldaDex.Ae8kBjz("POST", raldaDex.g[953], accessToken, null, "application/json", json.ToString(), true, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", raldaDex.g[953], accessToken, null, "application/json", json.ToString(), true, 100, cts).ConfigureAwait(false);
                 return AeMailReply(response, cts);
             }
             catch (Exception ex)
@@ -133,7 +133,7 @@ namespace PririTia
 
                 MimeMessage mime = MimeMessage.CreateFromMailMessage(message);
                 string content = raldaDex.g[946] + mime.ToString();
-                string response = await raldaDex.Ae8kBjz("POST", raldaDex.g[947], accessToken, null, raldaDex.g[948], content, true, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", raldaDex.g[947], accessToken, null, raldaDex.g[948], content, true, 100, cts).ConfigureAwait(false);
                 return AeMailReply(response, cts);
             }
             catch (Exception ex)

@@ -122,7 +122,7 @@ namespace PririTia {
 			aeTable table = new aeTable();
 			// ConfigureAwait(false) lets the rest of this method run on a thread-pool thread, so
 			// nothing after it should touch the UI.
-			string response = await aeCore.Ae8kBjz(method, url, null, headers, contentType, body.ToString(), false, 100, aeCore.g[937], cts).ConfigureAwait(false);
+			string response = await aeCore.SendRequestAsync(method, url, null, headers, contentType, body.ToString(), false, 100, aeCore.g[937], cts).ConfigureAwait(false);
 			if (string.IsNullOrEmpty(response)) {
 				return aeCore.g[938];
 			}

@@ -702,14 +702,6 @@ namespace PririTia
         internal static TimeoutHandler AeJQZ5k;
         internal static System.Net.HttpListener AeXQ7b4z;
 
-        /// <summary>HTTP request returning the body or an error text (SendRequestAsync).</summary>
-        internal static Task<string> Ae8kBjz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, CancellationTokenSource cts)
-            => SendRequestAsync(httpMethod, url, accessToken, headers, contentType, postContent, useGzip, timeoutSeconds, cts);
-
-        /// <summary>HTTP request returning the body or an error text, logged to a debug file (SendRequestAsync).</summary>
-        internal static Task<string> Ae8kBjz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool allowErrors, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)
-            => SendRequestAsync(httpMethod, url, accessToken, headers, contentType, postContent, allowErrors, timeoutSeconds, debugFileName, cts);
-
         /// <summary>HTTP request returning status, body and error (SendRequestResultAsync).</summary>
         internal static Task<RequestResult> AeXv4gz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)
             => SendRequestResultAsync(httpMethod, url, accessToken, headers, contentType, postContent, useGzip, timeoutSeconds, debugFileName, cts);

@@ -109,7 +109,7 @@ namespace PririTia
                 // The whole sheet is cleared before anything is written, so rows from an earlier,
                 // longer write do not survive under the new data. Exceptions here are swallowed,
                 // and the header write still goes ahead.
-                var response = await Ae8kBjz(Ae1bxQx, requestUri.ToString(), token, null, AejVQG, null, true, 100, 
+                var response = await SendRequestAsync(Ae1bxQx, requestUri.ToString(), token, null, AejVQG, null, true, 100, 
                     "writeGoogleSpreadsheet-clear", cts);
                 if (cts.IsCancellationRequested) { return "!Cancelled"; }
 
@@ -201,7 +201,7 @@ namespace PririTia
                     return "!Sheets.Bad account" + MessageSeparator + account;
                 }
 
-                var response = await Ae8kBjz(PUT, jsonRequestUri.ToString(), token, null, AejVQG, jsonRequest.ToString(), true, 100,
+                var response = await SendRequestAsync(PUT, jsonRequestUri.ToString(), token, null, AejVQG, jsonRequest.ToString(), true, 100,
                     "writeGoogleSpreadsheet-header", cts);
                 if (cts.IsCancellationRequested) { return "!Cancelled"; }
 
@@ -339,7 +339,7 @@ namespace PririTia
                         return "!Sheets.Bad account" + MessageSeparator + account;
                     }
 
-                    var response = await Ae8kBjz(Ae1bxQx, batchRequestUri.ToString(), token, null, AejVQG, batchRequest.ToString(), true, 100,
+                    var response = await SendRequestAsync(Ae1bxQx, batchRequestUri.ToString(), token, null, AejVQG, batchRequest.ToString(), true, 100,
                         "writeGoogleSpreadsheet-" + beginIndex, cts);
                     if (cts.IsCancellationRequested) { return "!Cancelled"; }
                     if (!string.IsNullOrEmpty(response) && response.StartsWith('!'))
@@ -506,7 +506,7 @@ namespace PririTia
                             return "!Sheets.Bad account" + MessageSeparator + account;
                         }
 
-                        var response = await Ae8kBjz(Ae1bxQx, batchUpdateRequest.ToString(), token, null, AejVQG, jsonFormatRequest.ToString(), true, 100,
+                        var response = await SendRequestAsync(Ae1bxQx, batchUpdateRequest.ToString(), token, null, AejVQG, jsonFormatRequest.ToString(), true, 100,
                             "writeGoogleSpreadsheet", cts);
                         if (cts.IsCancellationRequested) { return "!Cancelled"; }
                         if (!string.IsNullOrEmpty(response) && response.StartsWith('!'))

@@ -69,7 +69,7 @@ namespace PririTia.alleLix
 
                 await Aek2y0qq();
 
-                string response = await Ae8kBjz(
+                string response = await SendRequestAsync(
                         Aekw4j5q,
                         Aevqz5w.ToString(),
                         AeJV7z3j,

@@ -94,7 +94,7 @@ namespace PririTia.alleLix
             string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(token)) return raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.MessageSeparator + account);
             await Aek2y0qq().ConfigureAwait(false);
-            string response = await raldaDex.Ae8kBjz("GET", url.ToString(), token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
+            string response = await raldaDex.SendRequestAsync("GET", url.ToString(), token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
             if (string.IsNullOrEmpty(response)) return raldaDex.AeJz2q8k("!Error " + raldaDex.g[2098]);
             if (response.StartsWith('!')) return raldaDex.AeJz2q8k(response);
@@ -120,7 +120,7 @@ namespace PririTia.alleLix
                 return page;
             }
             await Aek2y0qq().ConfigureAwait(false);
-            string response = await raldaDex.Ae8kBjz("POST", url, token, null, "application/json", body, false, 100, cts).ConfigureAwait(false);
+            string response = await raldaDex.SendRequestAsync("POST", url, token, null, "application/json", body, false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested)
             {
                 page.Aevvyy = raldaDex.g[48];

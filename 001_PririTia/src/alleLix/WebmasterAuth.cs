@@ -663,12 +663,12 @@ namespace PririTia.alleLix
                 // argument.
                 string tokenInfoUrl = raldaDex.g[57] + accessToken;
                 string authorization = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
-                string json = await raldaDex.Ae8kBjz("GET", tokenInfoUrl, authorization, null, null, null, false, 100, cts);
+                string json = await raldaDex.SendRequestAsync("GET", tokenInfoUrl, authorization, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested)
                 {
                     if (!string.IsNullOrEmpty(json))
                     {
-                        // A response starting with '!' is an error text from Ae8kBjz, not JSON,
+                        // A response starting with '!' is an error text from SendRequestAsync, not JSON,
                         // and is skipped.
                         if (!json.StartsWith('!'))
                         {
@@ -729,7 +729,7 @@ namespace PririTia.alleLix
                 string authorization = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
                 try
                 {
-                    string json = await raldaDex.Ae8kBjz("GET", userInfoEndpoint, authorization, null, null, null, false, 100, cts).ConfigureAwait(false);
+                    string json = await raldaDex.SendRequestAsync("GET", userInfoEndpoint, authorization, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested)
                     {
                         if (!string.IsNullOrEmpty(json))
@@ -779,7 +779,7 @@ namespace PririTia.alleLix
                     body.Append(key + "=" + parameters[key]);
                 }
 
-                string response = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                     return result;
 
@@ -833,7 +833,7 @@ namespace PririTia.alleLix
 
             try
             {
-                string json = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string json = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
 
                 if (!cts.IsCancellationRequested)
                 {
@@ -883,7 +883,7 @@ namespace PririTia.alleLix
                 if (!string.IsNullOrEmpty(codeVerifier))
                     body.Append(raldaDex.g[67]).Append(codeVerifier);
 
-                string response = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                     err = raldaDex.g[48];
                 else if (string.IsNullOrEmpty(response))

@@ -74,7 +74,7 @@ namespace PririTia.alleLix {
                                     }
                                     else {
                                         await Aeq0vZG().ConfigureAwait(false);
-                                        string response = await raldaDex.Ae8kBjz(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4764] + index.ToString(), cts).ConfigureAwait(false);
+                                        string response = await raldaDex.SendRequestAsync(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4764] + index.ToString(), cts).ConfigureAwait(false);
                                         if (cts.IsCancellationRequested) {
                                             partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]);
                                         }
@@ -85,7 +85,7 @@ namespace PririTia.alleLix {
                                             if (string.IsNullOrEmpty(response) || response.StartsWith(raldaDex.g[4760])) {
                                                 token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
                                                 await Aeq0vZG().ConfigureAwait(false);
-                                                response = await raldaDex.Ae8kBjz(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4765] + index.ToString(), cts).ConfigureAwait(false);
+                                                response = await raldaDex.SendRequestAsync(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4765] + index.ToString(), cts).ConfigureAwait(false);
                                             }
                                             // An empty reply after the retry becomes an error
                                             // text, so the next check always sees a reply starting
@@ -228,7 +228,7 @@ namespace PririTia.alleLix {
                                 // This lookup passes no token; the request rests only on the
                                 // endpoint and query built above, which include a value derived
                                 // from SearchConsoleAccounts.AeK3qkZ.
-                                string response = await raldaDex.Ae8kBjz(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4780] + index.ToString(), cts).ConfigureAwait(false);
+                                string response = await raldaDex.SendRequestAsync(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4780] + index.ToString(), cts).ConfigureAwait(false);
                                 if (cts.IsCancellationRequested) {
                                     partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]); }
                                 else {
@@ -236,7 +236,7 @@ namespace PririTia.alleLix {
                                     // pacing when the reply is empty or marked.
                                     if (string.IsNullOrEmpty(response) || response.StartsWith(raldaDex.g[4760])) {
                                         await AeG6jj().ConfigureAwait(false);
-                                        response = await raldaDex.Ae8kBjz(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4781] + index.ToString(), cts).ConfigureAwait(false);
+                                        response = await raldaDex.SendRequestAsync(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4781] + index.ToString(), cts).ConfigureAwait(false);
                                     }
                                     if (string.IsNullOrEmpty(response))
                                         response = "!Error " + raldaDex.g[2098];
@@ -333,7 +333,7 @@ namespace PririTia.alleLix {
                 body.Append(raldaDex.g[220]);
                 var parser = new JsonTableDecoder();
                 await Aek2y0qq();
-                string response = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[4782], cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync(method, url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[4782], cts).ConfigureAwait(false);
                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                     return latestDate;
                 var parsed = Json.JsonDecode(response);

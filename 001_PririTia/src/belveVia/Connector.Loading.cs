@@ -445,7 +445,7 @@ namespace PririTia.belveVia
 
 					// Responses starting with '!' carry an error text and end paging. An empty
 					// response ends paging without an error.
-					string response = await aeCore.Ae8kBjz("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3932], cts).ConfigureAwait(false);
+					string response = await aeCore.SendRequestAsync("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3932], cts).ConfigureAwait(false);
 					if (cts.IsCancellationRequested)
 					{
 						error = aeCore.g[48];
@@ -585,7 +585,7 @@ namespace PririTia.belveVia
 				do
 				{
 
-					string response = await aeCore.Ae8kBjz("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3943], cts).ConfigureAwait(false);
+					string response = await aeCore.SendRequestAsync("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3943], cts).ConfigureAwait(false);
 					if (cts.IsCancellationRequested)
 					{
 						error = aeCore.g[48];
@@ -665,7 +665,7 @@ namespace PririTia.belveVia
 			// Awaited after the token check and before the request is sent.
 			await Aek2y0qq();
 
-			string tableData = await aeCore.Ae8kBjz("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3952], cts).ConfigureAwait(false);
+			string tableData = await aeCore.SendRequestAsync("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3952], cts).ConfigureAwait(false);
 			if (cts.IsCancellationRequested)
 			{
 				return aeCore.g[48];

@@ -498,7 +498,7 @@ namespace PririTia.belveVia
 
                 string requestBody = body.ToString();
                 await ThrottleAsync();
-                string response = await raldaDex.Ae8kBjz(
+                string response = await raldaDex.SendRequestAsync(
                         "POST",
                         url,
                         accessToken,
@@ -560,7 +560,7 @@ namespace PririTia.belveVia
                 if ((String.IsNullOrEmpty(accessToken)) || (cts.IsCancellationRequested)) { return false; }
 
                 await ThrottleAsync();
-                string response = await raldaDex.Ae8kBjz(
+                string response = await raldaDex.SendRequestAsync(
                         "POST",
                         url.ToString(),
                         accessToken,
@@ -585,7 +585,7 @@ namespace PririTia.belveVia
                         // The attempt counter is bumped before each resend so every request in
                         // this group carries a distinct label.
                         nxt++;
-                        response = await raldaDex.Ae8kBjz(
+                        response = await raldaDex.SendRequestAsync(
                             "POST",
                             url.ToString(),
                             accessToken,
@@ -603,7 +603,7 @@ namespace PririTia.belveVia
                         await Task.Delay(1000);
                         await ThrottleAsync();
                         nxt++;
-                        response = await raldaDex.Ae8kBjz(
+                        response = await raldaDex.SendRequestAsync(
                             "POST",
                             url.ToString(),
                             accessToken,

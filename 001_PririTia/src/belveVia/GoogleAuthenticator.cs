@@ -575,7 +575,7 @@ namespace PririTia.belveVia
                 string? token = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
                 // Any failure here is swallowed, leaving tokenInfo empty, which skips the scope
                 // check and returns the tokens.
-                string json = await raldaDex.Ae8kBjz("GET", url, token, null, null, null, false, 100, cts);
+                string json = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                 {
                     var values = raldaDex.AeXwb1k(json);
@@ -637,7 +637,7 @@ namespace PririTia.belveVia
                 string accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
                 try
                 {
-                    string json = await raldaDex.Ae8kBjz("GET", TokenInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                    string json = await raldaDex.SendRequestAsync("GET", TokenInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                     {
                         var values = raldaDex.AeXwb1k(json);
@@ -685,7 +685,7 @@ namespace PririTia.belveVia
                     body.Append(key + "=" + parameters[key]);
                 }
                 string json = null;
-                json = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(),
+                json = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(),
                     false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) { return (result); }
                 if (string.IsNullOrEmpty(json))
@@ -734,7 +734,7 @@ namespace PririTia.belveVia
             Dictionary<string, string> result = new Dictionary<string, string>();
             try
             {
-                string json = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string json = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                 {
                     var values = raldaDex.AeXwb1k(json);
@@ -778,7 +778,7 @@ namespace PririTia.belveVia
                     body.Append(raldaDex.g[67]).Append(codeVerifier);
                 }
                 string json = null;
-                json = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(),
+                json = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(),
                     false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) { err = raldaDex.g[48]; }
                 else if (string.IsNullOrEmpty(json))

@@ -565,7 +565,7 @@ namespace PririTia.brabeBex {
 			try {
 				string text5 = raldaDex.g[57] + text4;
 				string accessToken = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
-				string json = await raldaDex.Ae8kBjz("GET", text5, accessToken, null, null, null, false, 100, cts);
+				string json = await raldaDex.SendRequestAsync("GET", text5, accessToken, null, null, null, false, 100, cts);
 				if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {
 					Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
 					foreach (string current in dictionary.Keys) {
@@ -610,7 +610,7 @@ namespace PririTia.brabeBex {
 				Dictionary<string, string> userInfo = new Dictionary<string, string>();
 				string accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
 				try {
-					string json = await raldaDex.Ae8kBjz("GET", UserInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
+					string json = await raldaDex.SendRequestAsync("GET", UserInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 					if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {
 						Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
 						foreach (string current in dictionary.Keys) {
@@ -645,7 +645,7 @@ namespace PririTia.brabeBex {
 					// already safe for a form body.
 					stringBuilder.Append(current + "=" + fields[current]);
 				}
-				string json = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", stringBuilder.ToString(), false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
+				string json = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", stringBuilder.ToString(), false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 				if (cts.IsCancellationRequested) {
 					return result;
 				}
@@ -683,7 +683,7 @@ namespace PririTia.brabeBex {
 		internal static async Task<Dictionary<string, string>> GetJsonAsync(string url, string accessToken, System.Threading.CancellationTokenSource cts) {
 			Dictionary<string, string> result = new Dictionary<string, string>();
 			try {
-				string json = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
+				string json = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 				if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {
 					Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
 					foreach (string current in dictionary.Keys) {
@@ -716,7 +716,7 @@ namespace PririTia.brabeBex {
 				if (!string.IsNullOrEmpty(codeVerifier)) {
 					stringBuilder.Append(raldaDex.g[67]).Append(codeVerifier);
 				}
-				string json = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", stringBuilder.ToString(), false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
+				string json = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", stringBuilder.ToString(), false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 				if (cts.IsCancellationRequested) {
 					text = raldaDex.g[48];
 				} else {

@@ -18,7 +18,7 @@ namespace PririTia.cyraRa
             List<List<string>> columns = new List<List<string>>();
             if (cts.IsCancellationRequested) { return columns; }
 
-            var response = await raldaDex.Ae8kBjz("GET", url.ToString(), accessToken, null, "text/csv", null, false, 100, raldaDex.g[2494], cts).ConfigureAwait(false);
+            var response = await raldaDex.SendRequestAsync("GET", url.ToString(), accessToken, null, "text/csv", null, false, 100, raldaDex.g[2494], cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(response)) { return columns; }
 
             char quote = '\"';

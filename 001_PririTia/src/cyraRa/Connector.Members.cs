@@ -257,7 +257,7 @@ namespace PririTia.cyraRa
                     if (cts.IsCancellationRequested)
                         return raldaDex.AeJz2q8k(raldaDex.g[48]);
                     await Aek2y0qq();
-                    string response = await raldaDex.Ae8kBjz("GET", next, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
+                    string response = await raldaDex.SendRequestAsync("GET", next, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                     if (string.IsNullOrEmpty(response)) { return q; }
                     else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; }
                     else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k("Error: " + response); }

@@ -137,7 +137,7 @@ namespace PririTia.cyraRa
 									return aeCore.ErrorTable(aeCore.g[48]);
 								}
 								await Ae6kx7kg();
-								string response = await aeCore.Ae8kBjz(method, request.ToString(), accessToken, null, "application/json", body.ToString(), allowErrors: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
+								string response = await aeCore.SendRequestAsync(method, request.ToString(), accessToken, null, "application/json", body.ToString(), useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
 								// Retries once a second only while the reply is an error ('!')
 								// that also contains g[2351]. A null reply, a success, or any
 								// other error ends the loop, so a persistent error of that kind
@@ -148,7 +148,7 @@ namespace PririTia.cyraRa
 									{
 										await Task.Delay(1000);
 										attempt++;
-										response = await aeCore.Ae8kBjz(method, request.ToString(), accessToken, null, "application/json", body.ToString(), allowErrors: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
+										response = await aeCore.SendRequestAsync(method, request.ToString(), accessToken, null, "application/json", body.ToString(), useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
 										if (response == null || !response.StartsWith('!') || !response.Contains(aeCore.g[2351]))
 										{
 											break;
@@ -216,14 +216,14 @@ namespace PririTia.cyraRa
 										return aeCore.ErrorTable(aeCore.g[48]);
 									}
 									await Ae6kx7kg();
-									string text = await aeCore.Ae8kBjz("GET", request.ToString(), accessToken, null, "application/json", null, allowErrors: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
+									string text = await aeCore.SendRequestAsync("GET", request.ToString(), accessToken, null, "application/json", null, useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
 									if (string.IsNullOrEmpty(text) || text.StartsWith('!'))
 									{
 										while (true)
 										{
 											await Task.Delay(1000);
 											attempt++;
-											text = await aeCore.Ae8kBjz("GET", request.ToString(), accessToken, null, "application/json", null, allowErrors: false, 100, aeCore.g[2340] + aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
+											text = await aeCore.SendRequestAsync("GET", request.ToString(), accessToken, null, "application/json", null, useGzip: false, 100, aeCore.g[2340] + aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
 											if (text == null || !text.StartsWith('!') || !text.Contains(aeCore.g[2351]))
 											{
 												break;
@@ -368,14 +368,14 @@ namespace PririTia.cyraRa
 								await Ae6kx7kg();
 								// The request is always sent as GET here, whatever method the
 								// prefix selected.
-								string text = await aeCore.Ae8kBjz("GET", request.ToString(), accessToken, null, "application/json", null, allowErrors: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + nxt, cts).ConfigureAwait(continueOnCapturedContext: false);
+								string text = await aeCore.SendRequestAsync("GET", request.ToString(), accessToken, null, "application/json", null, useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + nxt, cts).ConfigureAwait(continueOnCapturedContext: false);
 								if (string.IsNullOrEmpty(text) || text.StartsWith('!'))
 								{
 									while (true)
 									{
 										await Task.Delay(1000);
 										nxt++;
-										text = await aeCore.Ae8kBjz("GET", request.ToString(), accessToken, null, "application/json", null, allowErrors: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + nxt, cts).ConfigureAwait(continueOnCapturedContext: false);
+										text = await aeCore.SendRequestAsync("GET", request.ToString(), accessToken, null, "application/json", null, useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + nxt, cts).ConfigureAwait(continueOnCapturedContext: false);
 										if (text == null || !text.StartsWith('!') || !text.Contains(aeCore.g[2351]))
 										{
 											break;

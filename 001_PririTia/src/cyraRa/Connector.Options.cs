@@ -196,7 +196,7 @@ namespace PririTia.cyraRa
                     await Ae6kx7kg();
 
 
-                    string response = await raldaDex.Ae8kBjz("POST", url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[2572], cts).ConfigureAwait(false);
+                    string response = await raldaDex.SendRequestAsync("POST", url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[2572], cts).ConfigureAwait(false);
                     if (string.IsNullOrEmpty(response))
                     {
                         // An empty reply is rewritten into the '!' error form so the check on the
@@ -223,7 +223,7 @@ namespace PririTia.cyraRa
                     do
                     {
                         await Task.Delay(milliseconds); if (milliseconds < 15000) { milliseconds += 5000; }
-                        string statusResponse = await raldaDex.Ae8kBjz("GET", statusUrl, token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
+                        string statusResponse = await raldaDex.SendRequestAsync("GET", statusUrl, token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
                         // A reply starting with '!' is the helper's error convention. The export
                         // stops here and no file is downloaded.
                         if (statusResponse.StartsWith('!')) { return raldaDex.ErrorTable(raldaDex.g[2574] + statusResponse); }
@@ -243,7 +243,7 @@ namespace PririTia.cyraRa
                     {
                         string id = (string)statusJson["result"]["file"]["id"];
                         string purl = AeQG1kB + id;
-                        using (Stream stream = raldaDex.AeQ0qV3w(await raldaDex.Ae8kBjz("GET", purl, token, null, "application/json", null, false, 100, "getstream", cts).ConfigureAwait(false)))
+                        using (Stream stream = raldaDex.AeQ0qV3w(await raldaDex.SendRequestAsync("GET", purl, token, null, "application/json", null, false, 100, "getstream", cts).ConfigureAwait(false)))
                         {
                             List<List<string>> outer = new List<List<string>>();
 

@@ -522,7 +522,7 @@ namespace PririTia.cyraRa
                 await Aek2y0qq();  //throttling for API limits
 
                 string url = AejyjG + "/account";
-                string response = await raldaDex.Ae8kBjz("GET", url, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("GET", url, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                 // An empty reply gives an empty table rather than an error; replies starting with
                 // "!" are errors from the request helper.
                 if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k(raldaDex.g[2736] + response); }
@@ -559,7 +559,7 @@ namespace PririTia.cyraRa
                 while (url.Length > 0)
                 {
                     await Aek2y0qq();  //throttling for API limits
-                    string response = await raldaDex.Ae8kBjz("GET", url.ToString(), AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
+                    string response = await raldaDex.SendRequestAsync("GET", url.ToString(), AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                     // A rate-limit reply waits 275 ms and retries the same url, because url is not
                     // cleared before continue; there is no retry cap.
                     if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; } 
@@ -603,7 +603,7 @@ namespace PririTia.cyraRa
                 while (url.Length > 0)
                 {
                     await Aek2y0qq();  //throttling for API limits
-                    string response = await raldaDex.Ae8kBjz("GET", url.ToString(), AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
+                    string response = await raldaDex.SendRequestAsync("GET", url.ToString(), AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                     // Same rate-limit handling as the status report: wait 275 ms and repeat the
                     // unchanged page request.
                     if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; } 

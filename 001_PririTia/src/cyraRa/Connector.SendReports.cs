@@ -142,7 +142,7 @@ namespace PririTia.cyraRa
                             while (currentUrl.Length > 0)
                             {
                                 await Ae6kx7kg(); // ensure a minimum interval without a new request being sent
-                                string json = await aeCore.Ae8kBjz("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100,
+                                string json = await aeCore.SendRequestAsync("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100,
                                   aeCore.g[2340] + endpoint + "-" + urlIndex.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
                                 // An empty reply or one starting with '!' is treated as a failure
                                 // and retried once a second; the retry loop keeps going only while
@@ -158,7 +158,7 @@ namespace PririTia.cyraRa
                                         // every retry and every page gets a distinct label rather
                                         // than reusing the first one.
                                         nxt++;
-                                        json = await aeCore.Ae8kBjz("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100, aeCore.g[2340] + endpoint + "-" + urlIndex.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
+                                        json = await aeCore.SendRequestAsync("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100, aeCore.g[2340] + endpoint + "-" + urlIndex.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
                                     } while (json != null && json.StartsWith('!') && json.Contains(aeCore.g[2351]));
                                 }
                                 // The URL is cleared before the reply is examined, so the while
@@ -466,7 +466,7 @@ namespace PririTia.cyraRa
                             while (currentUrl.Length > 0)
                             {
                                 await Ae6kx7kg(); // ensure a minimum interval without a new request being sent
-                                string json = await aeCore.Ae8kBjz("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100,
+                                string json = await aeCore.SendRequestAsync("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100,
                                   aeCore.g[2340] + endpoint + "-" + urlIndex.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
                                 if (String.IsNullOrEmpty(json) || json.StartsWith('!'))
                                 {
@@ -475,7 +475,7 @@ namespace PririTia.cyraRa
                                     {
                                         await Task.Delay(1000);
                                         nxt++;
-                                        json = await aeCore.Ae8kBjz("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100, aeCore.g[2340] + endpoint + "-" + urlIndex.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
+                                        json = await aeCore.SendRequestAsync("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100, aeCore.g[2340] + endpoint + "-" + urlIndex.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
                                     } while (json != null && json.StartsWith('!') && json.Contains(aeCore.g[2351]));
                                 }
                                 currentUrl = new StringBuilder();

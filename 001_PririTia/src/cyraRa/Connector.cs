@@ -54,13 +54,13 @@ namespace PririTia.cyraRa
 				url2.Append(ConstantContactAccounts.Ae4qwK4g);
 				url2.Append(aeCore.g[2348]);
 				await Ae6kx7kg();
-				string jsonret = await aeCore.Ae8kBjz("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2383], cts).ConfigureAwait(false);
+				string jsonret = await aeCore.SendRequestAsync("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2383], cts).ConfigureAwait(false);
 				// The replacement lookup uses the same retry rule as the data calls, and its
 				// result replaces the stored replacements setting.
 				if (string.IsNullOrEmpty(jsonret) || jsonret.StartsWith('!')) {
 					do {
 						await Task.Delay(1000);
-						jsonret = await aeCore.Ae8kBjz("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2384], cts).ConfigureAwait(false);
+						jsonret = await aeCore.SendRequestAsync("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2384], cts).ConfigureAwait(false);
 					}
 					while (jsonret != null && jsonret.StartsWith('!') && jsonret.Contains(aeCore.g[2351]));
 				}
@@ -121,13 +121,13 @@ namespace PririTia.cyraRa
 						int rowCount = 0;
 						while (sb.Length > 0) {
 							await Ae6kx7kg();
-							string jsonret = await aeCore.Ae8kBjz("GET", sb.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2390], cts).ConfigureAwait(false);
+							string jsonret = await aeCore.SendRequestAsync("GET", sb.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2390], cts).ConfigureAwait(false);
 							// An empty reply or one starting with '!' is treated as a failed call
 							// and is retried before being judged.
 							if (string.IsNullOrEmpty(jsonret) || jsonret.StartsWith('!')) {
 								do {
 									await Task.Delay(1000);
-									jsonret = await aeCore.Ae8kBjz("GET", sb.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2391], cts).ConfigureAwait(false);
+									jsonret = await aeCore.SendRequestAsync("GET", sb.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2391], cts).ConfigureAwait(false);
 								}
 								while (jsonret != null && jsonret.StartsWith('!') && jsonret.Contains(aeCore.g[2351]));
 							}
@@ -345,12 +345,12 @@ namespace PririTia.cyraRa
 								await Ae6kx7kg();
 								// The log tag includes the method, URL index and page number so
 								// each request is told apart.
-								string jsonret = await aeCore.Ae8kBjz("GET", requestUrl.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2340] + method + "-" + i.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
+								string jsonret = await aeCore.SendRequestAsync("GET", requestUrl.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2340] + method + "-" + i.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
 
 								if (string.IsNullOrEmpty(jsonret) || jsonret.StartsWith('!')) {
 									do {
 										await Task.Delay(1000);
-										jsonret = await aeCore.Ae8kBjz("GET", requestUrl.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2340] + method + "-" + i.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
+										jsonret = await aeCore.SendRequestAsync("GET", requestUrl.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2340] + method + "-" + i.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
 									}
 									while (jsonret != null && jsonret.StartsWith('!') && jsonret.Contains(aeCore.g[2351]));
 								}

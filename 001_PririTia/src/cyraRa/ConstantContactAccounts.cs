@@ -553,7 +553,7 @@ namespace PririTia.cyraRa {
                 // uses the decoded value.
                 string url = raldaDex.g[57] + rawToken;
                 string bearer = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
-                string response = await raldaDex.Ae8kBjz("GET", url, bearer, null, null, null, false, 100, cts);
+                string response = await raldaDex.SendRequestAsync("GET", url, bearer, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {
                     Dictionary<string, object> values = raldaDex.AeXwb1k(response);
                     foreach (string name in values.Keys) {
@@ -601,7 +601,7 @@ namespace PririTia.cyraRa {
                 Dictionary<string, string> account = new Dictionary<string, string>();
                 string bearer = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
                 try {
-                    string response = await raldaDex.Ae8kBjz("GET", accountUri, bearer, null, null, null, false, 100, cts).ConfigureAwait(false);
+                    string response = await raldaDex.SendRequestAsync("GET", accountUri, bearer, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {
                         Dictionary<string, object> values = raldaDex.AeXwb1k(response);
                         foreach (string name in values.Keys) {
@@ -643,7 +643,7 @@ namespace PririTia.cyraRa {
                     // caller passes values already URL-encoded.
                     _ = body.Append(name + "=" + parameters[name]);
                 }
-                string response = await raldaDex.Ae8kBjz("POST", endpoint, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", endpoint, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
                     return result;
                 }
@@ -689,7 +689,7 @@ namespace PririTia.cyraRa {
             try {
                 // Failures, '!' responses and cancellation all give an empty dictionary rather
                 // than an exception.
-                string response = await raldaDex.Ae8kBjz("GET", uri, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("GET", uri, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {
                     Dictionary<string, object> values = raldaDex.AeXwb1k(response);
                     foreach (string name in values.Keys) {
@@ -727,7 +727,7 @@ namespace PririTia.cyraRa {
                     // Code verifier from prior authorization request
                     _ = body.Append(raldaDex.g[67]).Append(codeVerifier);
                 }
-                string response = await raldaDex.Ae8kBjz("POST", tokenEndpoint, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", tokenEndpoint, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
                     err = raldaDex.g[48];
                 } else if (string.IsNullOrEmpty(response)) {

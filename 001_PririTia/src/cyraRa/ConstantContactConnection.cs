@@ -581,7 +581,7 @@ namespace PririTia.cyraRa
                 // converted form, and the query string has no base address in front of it.
                 string url = raldaDex.g[57] + token;                                  // "?access_token="
                 string accessToken = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);          // "access_token"
-                string response = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts);
+                string response = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!'))
                 {
                     Dictionary<string, object> json = raldaDex.AeXwb1k(response);
@@ -632,7 +632,7 @@ namespace PririTia.cyraRa
                 string accessToken = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[1]]);            // "access_token"
                 try
                 {
-                    string response = await raldaDex.Ae8kBjz("GET", AccountInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                    string response = await raldaDex.SendRequestAsync("GET", AccountInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!'))
                     {
                         Dictionary<string, object> json = raldaDex.AeXwb1k(response);
@@ -672,7 +672,7 @@ namespace PririTia.cyraRa
                     if (body.Length > 0) { body.Append('&'); }
                     body.Append(key + "=" + parameters[key]);
                 }
-                string s = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string s = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 // When cancelled, an empty result is returned with no error key.
                 if (cts.IsCancellationRequested) { return result; }
 
@@ -729,7 +729,7 @@ namespace PririTia.cyraRa
 
             try
             {
-                string s = await raldaDex.Ae8kBjz("GET", url, token, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string s = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(s) && !s.StartsWith('!'))
                 {
                     Dictionary<string, object> json = raldaDex.AeXwb1k(s);
@@ -765,7 +765,7 @@ namespace PririTia.cyraRa
                 // A verifier is sent only when the request included one, so a flow without PKCE
                 // still works.
                 if (!string.IsNullOrEmpty(codeVerifier)) { body.Append(raldaDex.g[67]).Append(codeVerifier); } // "&code_verifier="
-                string s = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string s = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) { error = raldaDex.g[48]; }                                // "User canceled"
                 else if (string.IsNullOrEmpty(s)) { error = raldaDex.g[68]; }                               // "Token request failed"
                 else if (s.StartsWith('!')) { error = s; }

@@ -120,7 +120,7 @@ namespace PririTia.dorviRio
             {
                 await aeCore.Aek2y0qq();
                 string address = pageToken == null ? url : url + "&pageToken=" + Uri.EscapeDataString(pageToken);
-                string response = await aeCore.Ae8kBjz("GET", address, token, null, "application/json", null, false, 100, cts);
+                string response = await aeCore.SendRequestAsync("GET", address, token, null, "application/json", null, false, 100, cts);
                 if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return; }
                 pageToken = null;
                 try
@@ -187,7 +187,7 @@ namespace PririTia.dorviRio
 
             string token = await BusinessProfileAccounts.AeYqk(account, false, cts);
             await aeCore.Aek2y0qq();
-            string response = await aeCore.Ae8kBjz("GET", url.ToString().TrimEnd('&', '?'), token, null, "application/json", null, false, 100, cts);
+            string response = await aeCore.SendRequestAsync("GET", url.ToString().TrimEnd('&', '?'), token, null, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested) { return null; }
             if (string.IsNullOrEmpty(response)) { return aeCore.ErrorTable("!Error " + aeCore.g[2098]); }
             if (response.StartsWith('!')) { return aeCore.ErrorTable(response); }

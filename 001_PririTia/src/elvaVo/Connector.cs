@@ -116,7 +116,7 @@ namespace PririTia.elvaVo
             string token = await OAuthTokenManager.GetValidAccessTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return result; }
             NameValueCollection headers = new NameValueCollection { { AeProtocolHeader, AeProtocolVersion } };
-            string response = await raldaDex.Ae8kBjz("GET", AeXkw1v + path, token, headers, "application/json", null, false, 100, cts);
+            string response = await raldaDex.SendRequestAsync("GET", AeXkw1v + path, token, headers, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return result; }
             try
             {

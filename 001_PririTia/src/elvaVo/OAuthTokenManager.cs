@@ -749,7 +749,7 @@ namespace PririTia.elvaVo
                 // info empty, and the scope test is skipped.
                 string url = raldaDex.g[57] + accessToken;
                 string token = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
-                string result = await raldaDex.Ae8kBjz("GET", url, token, null, null, null, false, 100, cts);
+                string result = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(result) && !result.StartsWith('!'))
                 {
                     Dictionary<string, object> values = raldaDex.AeXwb1k(result);
@@ -809,7 +809,7 @@ namespace PririTia.elvaVo
                 string token = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
                 try
                 {
-                    string result = await raldaDex.Ae8kBjz("GET", UserInfoUrl, token, null, null, null, false, 100, cts).ConfigureAwait(false);
+                    string result = await raldaDex.SendRequestAsync("GET", UserInfoUrl, token, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(result) && !result.StartsWith('!'))
                     {
                         Dictionary<string, object> values = raldaDex.AeXwb1k(result);
@@ -861,7 +861,7 @@ namespace PririTia.elvaVo
                 }
 
                 // Get.
-                string result = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string result = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
 
                 // Check if the user cancelled.
                 if (cts.IsCancellationRequested) return tokens;
@@ -925,7 +925,7 @@ namespace PririTia.elvaVo
             try
             {
                 // Validate the token.
-                string result = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string result = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
 
                 // Save values.
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(result) && !result.StartsWith('!'))
@@ -980,7 +980,7 @@ namespace PririTia.elvaVo
                     body.Append(raldaDex.g[67]).Append(codeVerifier); }
 
                 // Get.
-                string result = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string result = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
 
                 // Check if the user cancelled.
                 if (cts.IsCancellationRequested) {

@@ -66,7 +66,7 @@ namespace PririTia.melnoMex
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account)) { return sites; }
             string key = await BingAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(key)) { return sites; }
-            string response = await raldaDex.Ae8kBjz("GET", AeXkw1v + AeSitesPath + raldaDex.AeX7v1b1b(key), null, null, "application/json", null, false, 100, cts);
+            string response = await raldaDex.SendRequestAsync("GET", AeXkw1v + AeSitesPath + raldaDex.AeX7v1b1b(key), null, null, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return sites; }
             try
             {

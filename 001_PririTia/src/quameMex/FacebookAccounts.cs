@@ -382,7 +382,7 @@ namespace PririTia.quameMex
             L_Data.Append(g[2862]);
             L_Data.Append(Scopes);
 
-            return (await raldaDex.Ae8kBjz("POST", DeviceLoginUrl, null, LHeaders, "application/x-www-form-urlencoded", L_Data.ToString(), false, 60, cts));
+            return (await raldaDex.SendRequestAsync("POST", DeviceLoginUrl, null, LHeaders, "application/x-www-form-urlencoded", L_Data.ToString(), false, 60, cts));
         }
 
         /// <summary>
@@ -409,7 +409,7 @@ namespace PririTia.quameMex
 
             string LRequestData = BuildStatusRequest(code);
 
-            string LResponse = await raldaDex.Ae8kBjz("POST", DeviceLoginStatusUrl, null, null, "application/x-www-form-urlencoded", LRequestData, false, 100, cts);
+            string LResponse = await raldaDex.SendRequestAsync("POST", DeviceLoginStatusUrl, null, null, "application/x-www-form-urlencoded", LRequestData, false, 100, cts);
 
 
             // A response without g[1] means the login is not complete yet; the raw response is
@@ -433,7 +433,7 @@ namespace PririTia.quameMex
                 }
 
                 LResponse =
-                    await raldaDex.Ae8kBjz("GET", g[2866] + LAccessToken,
+                    await raldaDex.SendRequestAsync("GET", g[2866] + LAccessToken,
                     null, null, "application/x-www-form-urlencoded", LRequestData, false, 100, cts);
 
                 // A match on g[2867] in the check response ends the login with error g[2868].
@@ -454,7 +454,7 @@ namespace PririTia.quameMex
                     LTokenUrl.Append(g[2870]);
                     LTokenUrl.Append(LAccessToken);
 
-                    string LTokenResponse = await raldaDex.Ae8kBjz("GET", LTokenUrl.ToString(), null, null, null, null, false, 100, cts);
+                    string LTokenResponse = await raldaDex.SendRequestAsync("GET", LTokenUrl.ToString(), null, null, null, null, false, 100, cts);
                     if (LTokenResponse != null && LTokenResponse.Contains(g[1]))
                     {
                         LAccessToken = raldaDex.Ae9kbgz(g[1], LTokenResponse);
@@ -471,7 +471,7 @@ namespace PririTia.quameMex
                 try
                 {
                     StringBuilder LProfileUrl = new StringBuilder(Connector.AeXkw1v + g[2871]);
-                    string result = await raldaDex.Ae8kBjz("GET", LProfileUrl.ToString(),
+                    string result = await raldaDex.SendRequestAsync("GET", LProfileUrl.ToString(),
                         raldaDex.Ae4xVB5y(LAccessToken), null, null, null, false, 100, cts);
                     // A reply that starts with '!' is an error marker and gives no profile; the
                     // tokens gathered so far are still returned.
@@ -480,7 +480,7 @@ namespace PririTia.quameMex
                         LUserId = raldaDex.Ae9kbgz(g[1267], result);
                         string LUserName = raldaDex.Ae9kbgz(g[699], result);
                         LResult.Add(g[580], LUserName);
-                        await raldaDex.Ae8kBjz("GET", g[2872] + raldaDex.AeXYYQ + g[2873] + LUserId, null, null, null, null, false, 100, cts);
+                        await raldaDex.SendRequestAsync("GET", g[2872] + raldaDex.AeXYYQ + g[2873] + LUserId, null, null, null, null, false, 100, cts);
                     }
                 }
                 catch

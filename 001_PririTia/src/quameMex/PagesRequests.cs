@@ -12,7 +12,7 @@ namespace PririTia.quameMex
     internal static class PagesRequests
     {
         /// <summary>
-        /// Sends one request through the add-in's request helper (aeCore.Ae8kBjz) and waits for
+        /// Sends one request through the add-in's request helper (aeCore.SendRequestAsync) and waits for
         /// its answer: the response text, or a text starting with '!' when it failed. The token
         /// travels in the headers. The step's token source (Connector.Ae1xQv5v) cancels it.
         /// </summary>
@@ -20,7 +20,7 @@ namespace PririTia.quameMex
         {
             CancellationTokenSource cts = Connector.AeV1wGg?.Ae1xQv5v ?? new CancellationTokenSource();
             string content = body != null && body.Length > 0 ? body.ToString() : null;
-            return Task.Run(() => aeCore.Ae8kBjz(httpMethod, url.ToString(), null, headers, null, content, false, 100, cts)).GetAwaiter().GetResult();
+            return Task.Run(() => aeCore.SendRequestAsync(httpMethod, url.ToString(), null, headers, null, content, false, 100, cts)).GetAwaiter().GetResult();
         }
 
         /// <summary>The text of the value under the key in a response, or null.</summary>

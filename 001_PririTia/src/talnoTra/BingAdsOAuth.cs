@@ -567,7 +567,7 @@ namespace PririTia.talnoTra {
                 Dictionary<string, string> userInfo = new Dictionary<string, string>();
                 string accessToken = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[1]]);
                 try {
-                    string json = await raldaDex.Ae8kBjz("GET", UserInfoUrl, accessToken, null, null, null, false, 10, cts).ConfigureAwait(false);
+                    string json = await raldaDex.SendRequestAsync("GET", UserInfoUrl, accessToken, null, null, null, false, 10, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested) {
                         if (!string.IsNullOrEmpty(json)) {
                             if (!json.StartsWith('!')) {
@@ -620,7 +620,7 @@ namespace PririTia.talnoTra {
                     body.Append(key + "=" + formData[key]);
                 }
 
-                string response = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
                     return result;
                 }
@@ -664,7 +664,7 @@ namespace PririTia.talnoTra {
                 return result;
             }
             try {
-                string response = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested) {
                     if (!String.IsNullOrEmpty(response)) {
                         if (!response.StartsWith('!')) {
@@ -707,7 +707,7 @@ namespace PririTia.talnoTra {
                     body.Append(raldaDex.g[67]).Append(codeVerifier);
                 }
 
-                string response = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
                     err = raldaDex.g[48];
                 }

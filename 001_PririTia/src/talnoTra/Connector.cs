@@ -100,7 +100,7 @@ namespace PririTia.talnoTra
             NameValueCollection headers = new NameValueCollection();
             if (!string.IsNullOrEmpty(customerId)) { headers.Add(AeCustomerHeader, customerId); }
             if (!string.IsNullOrEmpty(accountId)) { headers.Add(AeAccountHeader, accountId); }
-            string response = await raldaDex.Ae8kBjz("POST", BingAdsOAuth.ApiUrl + operation, token, headers, "application/json", body, false, 100, cts);
+            string response = await raldaDex.SendRequestAsync("POST", BingAdsOAuth.ApiUrl + operation, token, headers, "application/json", body, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return result; }
             try
             {

@@ -19,7 +19,7 @@ namespace PririTia.zenvoLor
         {
             string url = AeXkw1v + raldaDex.g[2871];
             string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
-            string response = await raldaDex.Ae8kBjz("GET", url, accessToken, null, "application/json", null, false, 100, raldaDex.g[3483], cts).ConfigureAwait(continueOnCapturedContext: false);
+            string response = await raldaDex.SendRequestAsync("GET", url, accessToken, null, "application/json", null, false, 100, raldaDex.g[3483], cts).ConfigureAwait(continueOnCapturedContext: false);
             // Only a reply starting with '!' that also carries the given marker counts as an
             // invalid token; other '!' replies are treated as valid.
             if (string.IsNullOrEmpty(response) || (response.StartsWith('!') && response.Contains(raldaDex.g[3484])))
@@ -53,7 +53,7 @@ namespace PririTia.zenvoLor
                         // Awaited before each page request, so every page of a multi-page listing
                         // passes through it.
                         await Aek2y0qq();
-                        string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3486], cts).ConfigureAwait(continueOnCapturedContext: false);
+                        string response = await raldaDex.SendRequestAsync("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3486], cts).ConfigureAwait(continueOnCapturedContext: false);
                         if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                         {
                             // An empty reply or one starting with '!' ends loading and returns
@@ -184,7 +184,7 @@ namespace PririTia.zenvoLor
                                 await Aek2y0qq();
                                 // The page number is appended to the last argument so each page
                                 // request gets a distinct label.
-                                string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3489] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
+                                string response = await raldaDex.SendRequestAsync("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3489] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
                                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                                 {
                                     // A failed page returns false at once, skipping the ad set and
@@ -274,7 +274,7 @@ namespace PririTia.zenvoLor
                             while (nextUrl.Length > 0)
                             {
                                 await Aek2y0qq();
-                                string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3492] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
+                                string response = await raldaDex.SendRequestAsync("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3492] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
                                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                                 {
                                     return false;
@@ -353,7 +353,7 @@ namespace PririTia.zenvoLor
                             while (nextUrl.Length > 0)
                             {
                                 await Aek2y0qq();
-                                string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3494] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
+                                string response = await raldaDex.SendRequestAsync("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3494] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
                                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                                 {
                                     return false;
@@ -448,7 +448,7 @@ namespace PririTia.zenvoLor
                 while (nextUrl.Length > 0)
                 {
                     await Aek2y0qq();
-                    string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3495] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
+                    string response = await raldaDex.SendRequestAsync("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3495] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
                     if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                     {
                         // A failed reply returns the partial list instead of signalling failure,
@@ -537,7 +537,7 @@ namespace PririTia.zenvoLor
                 while (nextUrl.Length > 0)
                 {
                     await Aek2y0qq();
-                    string response = await raldaDex.Ae8kBjz("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3496] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
+                    string response = await raldaDex.SendRequestAsync("GET", nextUrl.ToString(), accessToken, null, "application/json", null, false, 100, raldaDex.g[3496] + page, cts).ConfigureAwait(continueOnCapturedContext: false);
                     if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                     {
                         return adSets;

@@ -137,7 +137,7 @@ namespace PririTia.zenvoLor
                         DataFrame returnTable = new DataFrame();
 
                         await Aek2y0qq();
-                        var result = raldaDex.Ae8kBjz(
+                        var result = raldaDex.SendRequestAsync(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3378] + nCounter, cts).ConfigureAwait(false);
 
                         string s = await result;
@@ -328,7 +328,7 @@ namespace PririTia.zenvoLor
                         DataFrame returnTable = new DataFrame();
 
                         await Aek2y0qq();
-                        var result = raldaDex.Ae8kBjz(
+                        var result = raldaDex.SendRequestAsync(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3385] + nCounter, cts).ConfigureAwait(false);
 
                         string s = await result;
@@ -476,7 +476,7 @@ namespace PririTia.zenvoLor
                         DataFrame returnTable = new DataFrame();
 
                         await Aek2y0qq();
-                        var result = raldaDex.Ae8kBjz(
+                        var result = raldaDex.SendRequestAsync(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3393] + nCounter, cts).ConfigureAwait(false);
 
                         string s = await result;
@@ -619,7 +619,7 @@ namespace PririTia.zenvoLor
                         DataFrame returnTable = new DataFrame();
 
                         await Aek2y0qq();
-                        var result = raldaDex.Ae8kBjz(
+                        var result = raldaDex.SendRequestAsync(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3399] + nCounter, cts).ConfigureAwait(false);
 
                         string s = await result;
@@ -768,7 +768,7 @@ namespace PririTia.zenvoLor
                                 {
                                     StringBuilder sbUrl = new StringBuilder(AeXkw1v + c + raldaDex.g[3401]);
 
-                                    var result = raldaDex.Ae8kBjz(
+                                    var result = raldaDex.SendRequestAsync(
                                         "GET", sbUrl.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3402] + nCounter, cts).ConfigureAwait(false);
 
                                     string jSonData = await result;
@@ -829,7 +829,7 @@ namespace PririTia.zenvoLor
                         DataFrame returnTable = new DataFrame();
 
                         await Aek2y0qq();
-                        var result = raldaDex.Ae8kBjz(
+                        var result = raldaDex.SendRequestAsync(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3407] + nCounter, cts).ConfigureAwait(false);
 
                         string s = await result;

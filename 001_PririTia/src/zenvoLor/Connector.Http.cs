@@ -32,7 +32,7 @@ namespace PririTia.zenvoLor
                         break;
                     DataFrame page = new DataFrame();
 
-                    string response = await aeCore.Ae8kBjz("POST", url, auth, null, "application/json", postData, false, 100, aeCore.g[3470] + nxt.ToString(), cts).ConfigureAwait(false);
+                    string response = await aeCore.SendRequestAsync("POST", url, auth, null, "application/json", postData, false, 100, aeCore.g[3470] + nxt.ToString(), cts).ConfigureAwait(false);
                     // An empty response ends paging but keeps the pages already merged. A response
                     // starting with '!' throws the partial data away and returns an error result.
                     if (string.IsNullOrEmpty(response))
@@ -141,7 +141,7 @@ namespace PririTia.zenvoLor
 								postData = aeCore.g[3054] + nextUrl.Substring(nextUrl.IndexOf(aeCore.g[260]) + 1);
 							}
 						// nxt counts the pages followed and is appended to the request label
-						// passed to Ae8kBjz.
+						// passed to SendRequestAsync.
 						nxt++;
 					}
 					// Progress is reported only when another page will actually be requested.
