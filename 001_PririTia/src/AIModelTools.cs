@@ -264,7 +264,7 @@ namespace PririTia  {
             if (parameters.ContainsKey(raldaDex.g[1]))
             {
 
-                value = raldaDex.Ae4xVB5y(parameters[raldaDex.g[1]]);
+                value = raldaDex.EncryptString(parameters[raldaDex.g[1]]);
                 if (ModelList.ContainsKey(name))
                 {
                     ModelList[name] = value;

@@ -261,7 +261,7 @@ namespace PririTia
                     
                     if (response.ContainsKey(raldaDex.g[1]))
                     {
-                        accessToken = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);
+                        accessToken = raldaDex.EncryptString(response[raldaDex.g[1]]);
                         // The renewed token is written only under a key that already exists. If
                         // neither the plain nor the "*" entry exists, the new token is returned
                         // but not stored.
@@ -278,11 +278,11 @@ namespace PririTia
                     {
                         if (tokenStore.ContainsKey(key + raldaDex.g[20]))
                         {
-                            tokenStore[key + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);
+                            tokenStore[key + raldaDex.g[20]] = raldaDex.EncryptString(response[raldaDex.g[32]]);
                         }
                         else
                         {
-                            tokenStore.Add(key + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]]));
+                            tokenStore.Add(key + raldaDex.g[20], raldaDex.EncryptString(response[raldaDex.g[32]]));
                         }
                     }
                     // The store is persisted after every refresh attempt, even one that returned
@@ -357,7 +357,7 @@ namespace PririTia
             string? accessToken = null;
             if (tokenResponse.ContainsKey(raldaDex.g[1]))
             {                
-                accessToken = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[1]]);                
+                accessToken = raldaDex.EncryptString(tokenResponse[raldaDex.g[1]]);                
                 if (tokenStore.ContainsKey(key))
                 {
                     tokenStore[key] = accessToken;
@@ -377,11 +377,11 @@ namespace PririTia
             {
                 if (tokenStore.ContainsKey(key + raldaDex.g[20]))
                 {
-                    tokenStore[key + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[32]]);
+                    tokenStore[key + raldaDex.g[20]] = raldaDex.EncryptString(tokenResponse[raldaDex.g[32]]);
                 }
                 else
                 {
-                    tokenStore.Add(key + raldaDex.g[20], raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[32]]));
+                    tokenStore.Add(key + raldaDex.g[20], raldaDex.EncryptString(tokenResponse[raldaDex.g[32]]));
                 }
             }
             
@@ -389,22 +389,22 @@ namespace PririTia
             {
                 if (tokenStore.ContainsKey(key + raldaDex.g[21]))
                 {
-                    tokenStore[key + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[29]]);
+                    tokenStore[key + raldaDex.g[21]] = raldaDex.EncryptString(tokenResponse[raldaDex.g[29]]);
                 }
                 else
                 {
-                    tokenStore.Add(key + raldaDex.g[21], raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[29]]));
+                    tokenStore.Add(key + raldaDex.g[21], raldaDex.EncryptString(tokenResponse[raldaDex.g[29]]));
                 }
             }
             if (tokenResponse.ContainsKey(raldaDex.g[33]))
             {
                 if (tokenStore.ContainsKey(key + raldaDex.g[22]))
                 {
-                    tokenStore[key + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[33]]);
+                    tokenStore[key + raldaDex.g[22]] = raldaDex.EncryptString(tokenResponse[raldaDex.g[33]]);
                 }
                 else
                 {
-                    tokenStore.Add(key + raldaDex.g[22], raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[33]]));
+                    tokenStore.Add(key + raldaDex.g[22], raldaDex.EncryptString(tokenResponse[raldaDex.g[33]]));
                 }
             }            
             // A "*" account is made the selected one, and Ae3q5xbv persists the store as part of
@@ -751,7 +751,7 @@ namespace PririTia
             if (tokenResponse.ContainsKey(raldaDex.g[1]))
             {
                 Dictionary<string, string> userInfo = new Dictionary<string, string>();
-                string s = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[1]]);
+                string s = raldaDex.EncryptString(tokenResponse[raldaDex.g[1]]);
                 try
                 {
                     string? responseText = await raldaDex.SendRequestAsync("GET", AeJj5qX, s, null, null, null, false, 10, cts).ConfigureAwait(false);

@@ -97,7 +97,7 @@ namespace PririTia
             string accessToken = null;
             if (tokens.ContainsKey(raldaDex.g[1]))
             {
-                accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 if (storedTokens.ContainsKey(account))
                     storedTokens[account] = accessToken;
                 else if (storedTokens.ContainsKey("*" + account))
@@ -120,7 +120,7 @@ namespace PririTia
         {
             if (!tokens.ContainsKey(tokenKey))
                 return;
-            storedTokens[key] = raldaDex.Ae4xVB5y(tokens[tokenKey]);
+            storedTokens[key] = raldaDex.EncryptString(tokens[tokenKey]);
         }
 
         /// <summary>Removes the account (in either form) and its metadata; true when the account was there.</summary>
@@ -348,7 +348,7 @@ namespace PririTia
             Dictionary<string, object> values = raldaDex.AeXwb1k(response);
             if (values.ContainsKey(raldaDex.g[1]) && values[raldaDex.g[1]] != null)
             {
-                accessToken = raldaDex.Ae4xVB5y(values[raldaDex.g[1]].ToString());
+                accessToken = raldaDex.EncryptString(values[raldaDex.g[1]].ToString());
                 storedTokens[storedTokens.ContainsKey("*" + account) ? "*" + account : account] = accessToken;
             }
             if (values.ContainsKey(raldaDex.g[63]) && int.TryParse(values[raldaDex.g[63]]?.ToString(), out int seconds))
@@ -356,7 +356,7 @@ namespace PririTia
                 // Five minutes early, as the sibling stores do.
                 if (seconds > 300)
                     seconds -= 300;
-                storedTokens[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(DateTime.Now.AddSeconds(seconds).ToString(raldaDex.g[64]));
+                storedTokens[account + raldaDex.g[20]] = raldaDex.EncryptString(DateTime.Now.AddSeconds(seconds).ToString(raldaDex.g[64]));
             }
             Save();
             return accessToken;
@@ -426,7 +426,7 @@ namespace PririTia
             Dictionary<string, string> userInfo = new Dictionary<string, string>();
             try
             {
-                string authorization = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                string authorization = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 string json = await raldaDex.SendRequestAsync("GET", raldaDex.g[27], authorization, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                 {

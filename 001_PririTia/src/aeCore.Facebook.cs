@@ -28,7 +28,7 @@ namespace PririTia
         /// <summary>The referral app id sent with a login (AeXYYQ).</summary>
         internal static string _aePririTiaRefAppId => AeXYYQ;
 
-        internal static string AeSimpleEncrypt(string text) => Ae4xVB5y(text);
+        internal static string AeSimpleEncrypt(string text) => EncryptString(text);
 
         internal static string AeSimpleDecrypt(string text) => AeX7v1b1b(text);
 

@@ -641,7 +641,7 @@ namespace PririTia
         /// Protects a value the add-in stores (tokens, options): AES with a key bound to this user on this machine,
         /// as text. AeX7v1b1b reads it back.
         /// </summary>
-        internal static string Ae4xVB5y(string value)
+        internal static string EncryptString(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -656,7 +656,7 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Reads back a value protected by Ae4xVB5y; a value that is not protected (typed into a file by hand) is
+        /// Reads back a value protected by EncryptString; a value that is not protected (typed into a file by hand) is
         /// returned as it is.
         /// </summary>
         internal static string AeX7v1b1b(string value)

@@ -748,9 +748,9 @@ namespace PririTia
             List<string> options = new List<string>();
             foreach (var key in Aek8b1bv.Keys)
             {
-                // Each value goes through Ae4xVB5y before it is written, which mirrors AeX7v1b1b
+                // Each value goes through EncryptString before it is written, which mirrors AeX7v1b1b
                 // being applied to values on load.
-                string value = Ae4xVB5y(Aek8b1bv[key]);
+                string value = EncryptString(Aek8b1bv[key]);
 
                 // One key, g[167], is kept in the cache but never written back to the file.
                 if (key != g[167])

@@ -234,7 +234,7 @@ namespace PririTia.alleLix
                     // null on a failed refresh. The store is still saved below.
                     if (result.ContainsKey(raldaDex.g[1]))
                     {
-                        accessToken = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
+                        accessToken = raldaDex.EncryptString(result[raldaDex.g[1]]);
                         if (storedTokens.ContainsKey(account))
                             storedTokens[account] = accessToken;
                         else if (storedTokens.ContainsKey("*" + account))
@@ -244,9 +244,9 @@ namespace PririTia.alleLix
                     if (result.ContainsKey(raldaDex.g[32]))
                     {
                         if (storedTokens.ContainsKey(account + raldaDex.g[20]))
-                            storedTokens[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(result[raldaDex.g[32]]);
+                            storedTokens[account + raldaDex.g[20]] = raldaDex.EncryptString(result[raldaDex.g[32]]);
                         else
-                            storedTokens.Add(account + raldaDex.g[20], raldaDex.Ae4xVB5y(result[raldaDex.g[32]]));
+                            storedTokens.Add(account + raldaDex.g[20], raldaDex.EncryptString(result[raldaDex.g[32]]));
                     }
 
                     raldaDex.AeqqVB(storageName, storedTokens);
@@ -298,7 +298,7 @@ namespace PririTia.alleLix
             string accessToken = null;
             if (tokens.ContainsKey(raldaDex.g[1]))
             {
-                accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 if (storedTokens.ContainsKey(account))
                     storedTokens[account] = accessToken;
                 else if (storedTokens.ContainsKey("*" + account))
@@ -309,23 +309,23 @@ namespace PririTia.alleLix
             if (tokens.ContainsKey(raldaDex.g[32]))
             {
                 if (storedTokens.ContainsKey(account + raldaDex.g[20]))
-                    storedTokens[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]);
+                    storedTokens[account + raldaDex.g[20]] = raldaDex.EncryptString(tokens[raldaDex.g[32]]);
                 else
-                    storedTokens.Add(account + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
+                    storedTokens.Add(account + raldaDex.g[20], raldaDex.EncryptString(tokens[raldaDex.g[32]]));
             }
             if (tokens.ContainsKey(raldaDex.g[29]))
             {
                 if (storedTokens.ContainsKey(account + raldaDex.g[21]))
-                    storedTokens[account + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
+                    storedTokens[account + raldaDex.g[21]] = raldaDex.EncryptString(tokens[raldaDex.g[29]]);
                 else
-                    storedTokens.Add(account + raldaDex.g[21], raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]));
+                    storedTokens.Add(account + raldaDex.g[21], raldaDex.EncryptString(tokens[raldaDex.g[29]]));
             }
             if (tokens.ContainsKey(raldaDex.g[33]))
             {
                 if (storedTokens.ContainsKey(account + raldaDex.g[22]))
-                    storedTokens[account + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]);
+                    storedTokens[account + raldaDex.g[22]] = raldaDex.EncryptString(tokens[raldaDex.g[33]]);
                 else
-                    storedTokens.Add(account + raldaDex.g[22], raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]));
+                    storedTokens.Add(account + raldaDex.g[22], raldaDex.EncryptString(tokens[raldaDex.g[33]]));
             }
 
             // A starred user is passed to SetActiveUser, which also persists the store. Persisting
@@ -662,7 +662,7 @@ namespace PririTia.alleLix
                 // The access token goes both in the query string and in the authorization
                 // argument.
                 string tokenInfoUrl = raldaDex.g[57] + accessToken;
-                string authorization = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
+                string authorization = raldaDex.EncryptString(result[raldaDex.g[1]]);
                 string json = await raldaDex.SendRequestAsync("GET", tokenInfoUrl, authorization, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested)
                 {
@@ -726,7 +726,7 @@ namespace PririTia.alleLix
             if (tokens.ContainsKey(raldaDex.g[1]))
             {
                 Dictionary<string, string> userInfo = new Dictionary<string, string>();
-                string authorization = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                string authorization = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 try
                 {
                     string json = await raldaDex.SendRequestAsync("GET", userInfoEndpoint, authorization, null, null, null, false, 100, cts).ConfigureAwait(false);

@@ -190,7 +190,7 @@ namespace PririTia.belveVia
                     {
                         if (response.ContainsKey(raldaDex.g[1]))
                         {
-                            accessToken = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);
+                            accessToken = raldaDex.EncryptString(response[raldaDex.g[1]]);
                             // The new token replaces an existing entry only; a connection with no
                             // access-token entry gets none added here.
                             if (Connections.ContainsKey(name)) { Connections[name] = accessToken; }
@@ -202,9 +202,9 @@ namespace PririTia.belveVia
                             {
                                 // The expiry is added if missing, so a connection gains an expiry
                                 // entry after its first refresh.
-                                Connections[name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);
+                                Connections[name + raldaDex.g[20]] = raldaDex.EncryptString(response[raldaDex.g[32]]);
                             }
-                            else { Connections.Add(name + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]])); }
+                            else { Connections.Add(name + raldaDex.g[20], raldaDex.EncryptString(response[raldaDex.g[32]])); }
                         }
                         // Update token file
                         raldaDex.AeqqVB(ConnectionFile, Connections);
@@ -266,7 +266,7 @@ namespace PririTia.belveVia
             // entries present.
             if (parameters.ContainsKey(raldaDex.g[1]))
             {
-                accessToken = raldaDex.Ae4xVB5y(parameters[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(parameters[raldaDex.g[1]]);
                 if (Connections.ContainsKey(name)) { Connections[name] = accessToken; }
                 else if (Connections.ContainsKey("*" + name)) { Connections["*" + name] = accessToken; }
                 else { Connections.Add(connectionName, accessToken); }
@@ -275,25 +275,25 @@ namespace PririTia.belveVia
             {
                 if (Connections.ContainsKey(name + raldaDex.g[20]))
                 {
-                    Connections[name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[32]]);
+                    Connections[name + raldaDex.g[20]] = raldaDex.EncryptString(parameters[raldaDex.g[32]]);
                 }
-                else { Connections.Add(name + raldaDex.g[20], raldaDex.Ae4xVB5y(parameters[raldaDex.g[32]])); }
+                else { Connections.Add(name + raldaDex.g[20], raldaDex.EncryptString(parameters[raldaDex.g[32]])); }
             }
             if (parameters.ContainsKey(raldaDex.g[29]))
             {
                 if (Connections.ContainsKey(name + raldaDex.g[21]))
                 {
-                    Connections[name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[29]]);
+                    Connections[name + raldaDex.g[21]] = raldaDex.EncryptString(parameters[raldaDex.g[29]]);
                 }
-                else { Connections.Add(name + raldaDex.g[21], raldaDex.Ae4xVB5y(parameters[raldaDex.g[29]])); }
+                else { Connections.Add(name + raldaDex.g[21], raldaDex.EncryptString(parameters[raldaDex.g[29]])); }
             }
             if (parameters.ContainsKey(raldaDex.g[33]))
             {
                 if (Connections.ContainsKey(name + raldaDex.g[22]))
                 {
-                    Connections[name + raldaDex.g[22]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[33]]);
+                    Connections[name + raldaDex.g[22]] = raldaDex.EncryptString(parameters[raldaDex.g[33]]);
                 }
-                else { Connections.Add(name + raldaDex.g[22], raldaDex.Ae4xVB5y(parameters[raldaDex.g[33]])); }
+                else { Connections.Add(name + raldaDex.g[22], raldaDex.EncryptString(parameters[raldaDex.g[33]])); }
             }
             // SetDefaultConnection writes the file itself, so each path writes the file exactly
             // once.
@@ -572,7 +572,7 @@ namespace PririTia.belveVia
             try
             {
                 string url = raldaDex.g[57] + accessToken;
-                string? token = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
+                string? token = raldaDex.EncryptString(result[raldaDex.g[1]]);
                 // Any failure here is swallowed, leaving tokenInfo empty, which skips the scope
                 // check and returns the tokens.
                 string json = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts);
@@ -634,7 +634,7 @@ namespace PririTia.belveVia
             {
                 // Get info about the access token
                 Dictionary<string, string> tokenInfo = new Dictionary<string, string>();
-                string accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                string accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 try
                 {
                     string json = await raldaDex.SendRequestAsync("GET", TokenInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);

@@ -222,7 +222,7 @@ namespace PririTia.brabeBex {
 					// unchanged.
 					Dictionary<string, string> tokens = await PostFormAsync(TokenUrl, dictionary, cts).ConfigureAwait(continueOnCapturedContext: false);
 					if (tokens.ContainsKey(raldaDex.g[1])) {
-						accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+						accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
 						// Only an existing account key is updated here. A refresh never creates a
 						// new account entry.
 						if (Tokens.ContainsKey(acc)) {
@@ -235,13 +235,13 @@ namespace PririTia.brabeBex {
 					}
 					if (tokens.ContainsKey(raldaDex.g[32])) {
 						if (Tokens.ContainsKey(acc + raldaDex.g[20])) {
-							Tokens[acc + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]);
+							Tokens[acc + raldaDex.g[20]] = raldaDex.EncryptString(tokens[raldaDex.g[32]]);
 						} else {
-							Tokens.Add(acc + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
+							Tokens.Add(acc + raldaDex.g[20], raldaDex.EncryptString(tokens[raldaDex.g[32]]));
 						}
 					}
 					if (tokens.ContainsKey(raldaDex.g[29])) {
-						Tokens[acc + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
+						Tokens[acc + raldaDex.g[21]] = raldaDex.EncryptString(tokens[raldaDex.g[29]]);
 					}
 					// Persisting after every refresh keeps the new expiry on disk. Skipping it
 					// would force another refresh on the next start.
@@ -296,7 +296,7 @@ namespace PririTia.brabeBex {
 			}
 			string text2 = null;
 			if (tokens.ContainsKey(raldaDex.g[1])) {
-				text2 = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+				text2 = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
 				if (Tokens.ContainsKey(text)) {
 					Tokens[text] = text2;
 				} else {
@@ -311,23 +311,23 @@ namespace PririTia.brabeBex {
 			}
 			if (tokens.ContainsKey(raldaDex.g[32])) {
 				if (Tokens.ContainsKey(text + raldaDex.g[20])) {
-					Tokens[text + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]);
+					Tokens[text + raldaDex.g[20]] = raldaDex.EncryptString(tokens[raldaDex.g[32]]);
 				} else {
-					Tokens.Add(text + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
+					Tokens.Add(text + raldaDex.g[20], raldaDex.EncryptString(tokens[raldaDex.g[32]]));
 				}
 			}
 			if (tokens.ContainsKey(raldaDex.g[29])) {
 				if (Tokens.ContainsKey(text + raldaDex.g[21])) {
-					Tokens[text + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
+					Tokens[text + raldaDex.g[21]] = raldaDex.EncryptString(tokens[raldaDex.g[29]]);
 				} else {
-					Tokens.Add(text + raldaDex.g[21], raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]));
+					Tokens.Add(text + raldaDex.g[21], raldaDex.EncryptString(tokens[raldaDex.g[29]]));
 				}
 			}
 			if (tokens.ContainsKey(raldaDex.g[33])) {
 				if (Tokens.ContainsKey(text + raldaDex.g[22])) {
-					Tokens[text + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]);
+					Tokens[text + raldaDex.g[22]] = raldaDex.EncryptString(tokens[raldaDex.g[33]]);
 				} else {
-					Tokens.Add(text + raldaDex.g[22], raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]));
+					Tokens.Add(text + raldaDex.g[22], raldaDex.EncryptString(tokens[raldaDex.g[33]]));
 				}
 			}
 			// SetDefaultAccount persists the store itself, so only one of the two branches writes.
@@ -564,7 +564,7 @@ namespace PririTia.brabeBex {
 			Dictionary<string, string> tokenInfo = new Dictionary<string, string>();
 			try {
 				string text5 = raldaDex.g[57] + text4;
-				string accessToken = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
+				string accessToken = raldaDex.EncryptString(result[raldaDex.g[1]]);
 				string json = await raldaDex.SendRequestAsync("GET", text5, accessToken, null, null, null, false, 100, cts);
 				if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {
 					Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
@@ -608,7 +608,7 @@ namespace PririTia.brabeBex {
 			string email = null;
 			if (tokens.ContainsKey(raldaDex.g[1])) {
 				Dictionary<string, string> userInfo = new Dictionary<string, string>();
-				string accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+				string accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
 				try {
 					string json = await raldaDex.SendRequestAsync("GET", UserInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 					if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {

@@ -188,7 +188,7 @@ namespace PririTia.cyraRa {
                     }
                     Dictionary<string, string> result = await AeBWg(tokenUri, parameters, cts).ConfigureAwait(false);
                     if (result.ContainsKey(raldaDex.g[1])) {
-                        accessToken = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
+                        accessToken = raldaDex.EncryptString(result[raldaDex.g[1]]);
                         if (tokenCache.ContainsKey(key)) {
                             // Only an identity that already exists is updated, in marked or
                             // unmarked form. A new access token for an unknown key is returned but
@@ -202,16 +202,16 @@ namespace PririTia.cyraRa {
                         if (tokenCache.ContainsKey(key + raldaDex.g[20])) {
                             // The expiry entry always uses the unmarked key plus the suffix,
                             // whichever form the identity key has.
-                            tokenCache[key + raldaDex.g[20]] = raldaDex.Ae4xVB5y(result[raldaDex.g[32]]);
+                            tokenCache[key + raldaDex.g[20]] = raldaDex.EncryptString(result[raldaDex.g[32]]);
                         } else {
-                            tokenCache.Add(key + raldaDex.g[20], raldaDex.Ae4xVB5y(result[raldaDex.g[32]]));
+                            tokenCache.Add(key + raldaDex.g[20], raldaDex.EncryptString(result[raldaDex.g[32]]));
                         }
                     }
                     if (result.ContainsKey(raldaDex.g[29])) {
                         if (tokenCache.ContainsKey(key + raldaDex.g[21])) {
-                            tokenCache[key + raldaDex.g[21]] = raldaDex.Ae4xVB5y(result[raldaDex.g[29]]);
+                            tokenCache[key + raldaDex.g[21]] = raldaDex.EncryptString(result[raldaDex.g[29]]);
                         } else {
-                            tokenCache.Add(key + raldaDex.g[21], raldaDex.Ae4xVB5y(result[raldaDex.g[29]]));
+                            tokenCache.Add(key + raldaDex.g[21], raldaDex.EncryptString(result[raldaDex.g[29]]));
                         }
                     }
                     // The cache is saved even when the refresh failed and nothing changed.
@@ -263,7 +263,7 @@ namespace PririTia.cyraRa {
             }
             string accessToken = null;
             if (tokens.ContainsKey(raldaDex.g[1])) {
-                accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 if (tokenCache.ContainsKey(key)) {
                     tokenCache[key] = accessToken;
                 } else if (tokenCache.ContainsKey("*" + key)) {
@@ -276,23 +276,23 @@ namespace PririTia.cyraRa {
             }
             if (tokens.ContainsKey(raldaDex.g[32])) {
                 if (tokenCache.ContainsKey(key + raldaDex.g[20])) {
-                    tokenCache[key + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]);
+                    tokenCache[key + raldaDex.g[20]] = raldaDex.EncryptString(tokens[raldaDex.g[32]]);
                 } else {
-                    tokenCache.Add(key + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
+                    tokenCache.Add(key + raldaDex.g[20], raldaDex.EncryptString(tokens[raldaDex.g[32]]));
                 }
             }
             if (tokens.ContainsKey(raldaDex.g[29])) {
                 if (tokenCache.ContainsKey(key + raldaDex.g[21])) {
-                    tokenCache[key + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
+                    tokenCache[key + raldaDex.g[21]] = raldaDex.EncryptString(tokens[raldaDex.g[29]]);
                 } else {
-                    tokenCache.Add(key + raldaDex.g[21], raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]));
+                    tokenCache.Add(key + raldaDex.g[21], raldaDex.EncryptString(tokens[raldaDex.g[29]]));
                 }
             }
             if (tokens.ContainsKey(raldaDex.g[33])) {
                 if (tokenCache.ContainsKey(key + raldaDex.g[22])) {
-                    tokenCache[key + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]);
+                    tokenCache[key + raldaDex.g[22]] = raldaDex.EncryptString(tokens[raldaDex.g[33]]);
                 } else {
-                    tokenCache.Add(key + raldaDex.g[22], raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]));
+                    tokenCache.Add(key + raldaDex.g[22], raldaDex.EncryptString(tokens[raldaDex.g[33]]));
                 }
             }
             // Marking the default rekeys and saves the whole cache, so the plain save in the else
@@ -552,7 +552,7 @@ namespace PririTia.cyraRa {
                 // The raw token goes into the query string as received, while the bearer header
                 // uses the decoded value.
                 string url = raldaDex.g[57] + rawToken;
-                string bearer = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
+                string bearer = raldaDex.EncryptString(result[raldaDex.g[1]]);
                 string response = await raldaDex.SendRequestAsync("GET", url, bearer, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {
                     Dictionary<string, object> values = raldaDex.AeXwb1k(response);
@@ -599,7 +599,7 @@ namespace PririTia.cyraRa {
             // If token given, obtain authorized account...
             if (tokens.ContainsKey(raldaDex.g[1])) {
                 Dictionary<string, string> account = new Dictionary<string, string>();
-                string bearer = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                string bearer = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 try {
                     string response = await raldaDex.SendRequestAsync("GET", accountUri, bearer, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {

@@ -183,7 +183,7 @@ namespace PririTia.cyraRa
                     Dictionary<string, string> response = await RequestTokenAsync(TokenUrl, parameters, cts).ConfigureAwait(false);
                     if (response.ContainsKey(raldaDex.g[1]))
                     {
-                        token = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);                   // "access_token"
+                        token = raldaDex.EncryptString(response[raldaDex.g[1]]);                   // "access_token"
                         if (Connections.ContainsKey(account))
                         {
                             Connections[account] = token;
@@ -204,17 +204,17 @@ namespace PririTia.cyraRa
                         {
                             if (Connections.ContainsKey(account + raldaDex.g[20]))
                             {
-                                Connections[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);  // "_STATE"
+                                Connections[account + raldaDex.g[20]] = raldaDex.EncryptString(response[raldaDex.g[32]]);  // "_STATE"
                             }
-                            else { Connections.Add(account + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]])); } // "_STATE"
+                            else { Connections.Add(account + raldaDex.g[20], raldaDex.EncryptString(response[raldaDex.g[32]])); } // "_STATE"
                         }
                         if (response.ContainsKey(raldaDex.g[29]))
                         {
                             if (Connections.ContainsKey(account + raldaDex.g[21]))
                             {
-                                Connections[account + raldaDex.g[21]] = raldaDex.Ae4xVB5y(response[raldaDex.g[29]]); // "_PKCE"
+                                Connections[account + raldaDex.g[21]] = raldaDex.EncryptString(response[raldaDex.g[29]]); // "_PKCE"
                             }
-                            else { Connections.Add(account + raldaDex.g[21], raldaDex.Ae4xVB5y(response[raldaDex.g[29]])); } // "_PKCE"
+                            else { Connections.Add(account + raldaDex.g[21], raldaDex.EncryptString(response[raldaDex.g[29]])); } // "_PKCE"
                         }
                         // The file is written only after a successful refresh. A failed refresh
                         // leaves both the memory copy and the file unchanged.
@@ -274,7 +274,7 @@ namespace PririTia.cyraRa
             string token = null;
             if (tokenData.ContainsKey(raldaDex.g[1]))
             {
-                token = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[1]]);                           // "access_token"
+                token = raldaDex.EncryptString(tokenData[raldaDex.g[1]]);                           // "access_token"
                 if (Connections.ContainsKey(account))
                 {
                     Connections[account] = token;
@@ -295,11 +295,11 @@ namespace PririTia.cyraRa
             {
                 if (Connections.ContainsKey(account + raldaDex.g[20]))
                 {
-                    Connections[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[32]]);    // "_STATE"
+                    Connections[account + raldaDex.g[20]] = raldaDex.EncryptString(tokenData[raldaDex.g[32]]);    // "_STATE"
                 }
                 else
                 {
-                    Connections.Add(account + raldaDex.g[20], raldaDex.Ae4xVB5y(tokenData[raldaDex.g[32]])); // "_STATE"
+                    Connections.Add(account + raldaDex.g[20], raldaDex.EncryptString(tokenData[raldaDex.g[32]])); // "_STATE"
                 }
             }
 
@@ -307,11 +307,11 @@ namespace PririTia.cyraRa
             {
                 if (Connections.ContainsKey(account + raldaDex.g[21]))
                 {
-                    Connections[account + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[29]]);    // "_PKCE"
+                    Connections[account + raldaDex.g[21]] = raldaDex.EncryptString(tokenData[raldaDex.g[29]]);    // "_PKCE"
                 }
                 else
                 {
-                    Connections.Add(account + raldaDex.g[21], raldaDex.Ae4xVB5y(tokenData[raldaDex.g[29]])); // "_PKCE"
+                    Connections.Add(account + raldaDex.g[21], raldaDex.EncryptString(tokenData[raldaDex.g[29]])); // "_PKCE"
                 }
             }
 
@@ -319,11 +319,11 @@ namespace PririTia.cyraRa
             {
                 if (Connections.ContainsKey(account + raldaDex.g[22]))
                 {
-                    Connections[account + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[33]]);    // "_TIMEOUT"
+                    Connections[account + raldaDex.g[22]] = raldaDex.EncryptString(tokenData[raldaDex.g[33]]);    // "_TIMEOUT"
                 }
                 else
                 {
-                    Connections.Add(account + raldaDex.g[22], raldaDex.Ae4xVB5y(tokenData[raldaDex.g[33]])); // "_TIMEOUT"
+                    Connections.Add(account + raldaDex.g[22], raldaDex.EncryptString(tokenData[raldaDex.g[33]])); // "_TIMEOUT"
                 }
             }
 
@@ -580,7 +580,7 @@ namespace PririTia.cyraRa
                 // The token is put into the query string in its raw form as well as sent in
                 // converted form, and the query string has no base address in front of it.
                 string url = raldaDex.g[57] + token;                                  // "?access_token="
-                string accessToken = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);          // "access_token"
+                string accessToken = raldaDex.EncryptString(result[raldaDex.g[1]]);          // "access_token"
                 string response = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!'))
                 {
@@ -629,7 +629,7 @@ namespace PririTia.cyraRa
             {
                 Dictionary<string, string> accountInfo =                                  // Account information
                     new Dictionary<string, string>();
-                string accessToken = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[1]]);            // "access_token"
+                string accessToken = raldaDex.EncryptString(tokenData[raldaDex.g[1]]);            // "access_token"
                 try
                 {
                     string response = await raldaDex.SendRequestAsync("GET", AccountInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);

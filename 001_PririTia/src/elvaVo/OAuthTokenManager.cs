@@ -292,7 +292,7 @@ namespace PririTia.elvaVo
 
                     // Check if the successful.
                     if (response.ContainsKey(raldaDex.g[1])) {
-                        accessToken = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);
+                        accessToken = raldaDex.EncryptString(response[raldaDex.g[1]]);
                         // The new access token is only written over an existing user entry, plain
                         // or starred. A user that has only an expiry or refresh entry gets no
                         // access-token entry, and the new token is still returned to the caller.
@@ -303,13 +303,13 @@ namespace PririTia.elvaVo
                     // are always based on the bare name.
                     if (response.ContainsKey(raldaDex.g[32])) {
                         if (Tokens.ContainsKey(name + raldaDex.g[20]))
-                            Tokens[name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);
-                        else Tokens.Add(name + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]]));
+                            Tokens[name + raldaDex.g[20]] = raldaDex.EncryptString(response[raldaDex.g[32]]);
+                        else Tokens.Add(name + raldaDex.g[20], raldaDex.EncryptString(response[raldaDex.g[32]]));
                     }
                     if (response.ContainsKey(raldaDex.g[29])) {
                         if (Tokens.ContainsKey(name + raldaDex.g[21]))
-                            Tokens[name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(response[raldaDex.g[29]]);
-                        else Tokens.Add(name + raldaDex.g[21], raldaDex.Ae4xVB5y(response[raldaDex.g[29]]));
+                            Tokens[name + raldaDex.g[21]] = raldaDex.EncryptString(response[raldaDex.g[29]]);
+                        else Tokens.Add(name + raldaDex.g[21], raldaDex.EncryptString(response[raldaDex.g[29]]));
                     }
 
                     // Save.
@@ -381,7 +381,7 @@ namespace PririTia.elvaVo
             string accessToken = null;
             if (tokens.ContainsKey(raldaDex.g[1]))
             {
-                accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 // An existing entry keeps its current starred or unstarred form, so saving never
                 // moves the default marker.
                 if (Tokens.ContainsKey(name))
@@ -397,22 +397,22 @@ namespace PririTia.elvaVo
             if (tokens.ContainsKey(raldaDex.g[32]))
             {
                 if (Tokens.ContainsKey(name + raldaDex.g[20]))
-                    Tokens[name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]);
-                else Tokens.Add(name + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
+                    Tokens[name + raldaDex.g[20]] = raldaDex.EncryptString(tokens[raldaDex.g[32]]);
+                else Tokens.Add(name + raldaDex.g[20], raldaDex.EncryptString(tokens[raldaDex.g[32]]));
             }
             if (tokens.ContainsKey(raldaDex.g[29]))
             {
                 if (Tokens.ContainsKey(name + raldaDex.g[21]))
-                    Tokens[name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
-                else Tokens.Add(name + raldaDex.g[21], raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]));
+                    Tokens[name + raldaDex.g[21]] = raldaDex.EncryptString(tokens[raldaDex.g[29]]);
+                else Tokens.Add(name + raldaDex.g[21], raldaDex.EncryptString(tokens[raldaDex.g[29]]));
             }
             // The email returned by GetUserInfoAsync is stored under its own suffix. That suffix
             // is one of the protected keys and is removed with the user.
             if (tokens.ContainsKey(raldaDex.g[33]))
             {
                 if (Tokens.ContainsKey(name + raldaDex.g[22]))
-                    Tokens[name + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]);
-                else Tokens.Add(name + raldaDex.g[22], raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]));
+                    Tokens[name + raldaDex.g[22]] = raldaDex.EncryptString(tokens[raldaDex.g[33]]);
+                else Tokens.Add(name + raldaDex.g[22], raldaDex.EncryptString(tokens[raldaDex.g[33]]));
             }
 
             // Set the default user.
@@ -748,7 +748,7 @@ namespace PririTia.elvaVo
                 // The scope check is best effort. A failed or unreadable reply leaves the token
                 // info empty, and the scope test is skipped.
                 string url = raldaDex.g[57] + accessToken;
-                string token = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                string token = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 string result = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(result) && !result.StartsWith('!'))
                 {
@@ -806,7 +806,7 @@ namespace PririTia.elvaVo
                 Dictionary<string, string> info = new Dictionary<string, string>();
 
                 // Get.
-                string token = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                string token = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 try
                 {
                     string result = await raldaDex.SendRequestAsync("GET", UserInfoUrl, token, null, null, null, false, 100, cts).ConfigureAwait(false);

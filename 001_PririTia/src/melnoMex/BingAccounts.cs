@@ -247,9 +247,9 @@ namespace PririTia.melnoMex
             string token = null;
             if (response.ContainsKey(aeCore.g[1]))
             {
-                // The value stored and returned is what Ae4xVB5y makes of the response entry, not
+                // The value stored and returned is what EncryptString makes of the response entry, not
                 // the raw entry.
-                token = aeCore.Ae4xVB5y(response[aeCore.g[1]]);
+                token = aeCore.EncryptString(response[aeCore.g[1]]);
                 if (accounts.ContainsKey(name))
                 {
                     accounts[name] = token;

@@ -599,7 +599,7 @@ namespace PririTia.quameMex
                 string name = ReferenceName;
                 // This needs loginResult to hold raldaDex.g[1], which only a successful poll
                 // stores. The reference name box is also enabled only at that point.
-                string loginData = raldaDex.Ae4xVB5y(loginResult[raldaDex.g[1]]);
+                string loginData = raldaDex.EncryptString(loginResult[raldaDex.g[1]]);
                 FacebookAccounts.SetValue(name, loginData);
 
                 LoadAccounts();

@@ -190,7 +190,7 @@ namespace PririTia.quameMex {
 
                 string pageToken = PagesJson.ReadValue(tokenResponse, aeCore.g[1]);
                 if (!String.IsNullOrEmpty(pageToken)) {
-                    token = aeCore.Ae4xVB5y(pageToken);
+                    token = aeCore.EncryptString(pageToken);
                 }
             }
 

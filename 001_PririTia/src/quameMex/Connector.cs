@@ -289,7 +289,7 @@ namespace PririTia.quameMex
                 // If the lookup gives no value, the earlier query token is kept.
                 if (!string.IsNullOrEmpty(tokenValue))
                 {
-                    queryToken = Ae4xVB5y(tokenValue);
+                    queryToken = EncryptString(tokenValue);
                 }
             }
 

@@ -193,7 +193,7 @@ namespace PririTia.quameMex
             string LAccessToken = null;
             if (tokens.ContainsKey(g[1]))
             {
-                LAccessToken = raldaDex.Ae4xVB5y(tokens[g[1]]);
+                LAccessToken = raldaDex.EncryptString(tokens[g[1]]);
                 // A new access token is added under accountName as given, so a '*'-prefixed name
                 // also becomes the current marker.
                 if (Accounts.ContainsKey(LUsername))
@@ -208,25 +208,25 @@ namespace PririTia.quameMex
             if (tokens.ContainsKey(g[32]))
             {
                 if (Accounts.ContainsKey(LUsername + g[20]))
-                    Accounts[LUsername + g[20]] = raldaDex.Ae4xVB5y(tokens[g[32]]);
+                    Accounts[LUsername + g[20]] = raldaDex.EncryptString(tokens[g[32]]);
                 else
-                    Accounts.Add(LUsername + g[20], raldaDex.Ae4xVB5y(tokens[g[32]]));
+                    Accounts.Add(LUsername + g[20], raldaDex.EncryptString(tokens[g[32]]));
             }
 
             if (tokens.ContainsKey(g[29]))
             {
                 if (Accounts.ContainsKey(LUsername + g[21]))
-                    Accounts[LUsername + g[21]] = raldaDex.Ae4xVB5y(tokens[g[29]]);
+                    Accounts[LUsername + g[21]] = raldaDex.EncryptString(tokens[g[29]]);
                 else
-                    Accounts.Add(LUsername + g[21], raldaDex.Ae4xVB5y(tokens[g[29]]));
+                    Accounts.Add(LUsername + g[21], raldaDex.EncryptString(tokens[g[29]]));
             }
 
             if (tokens.ContainsKey(g[33]))
             {
                 if (Accounts.ContainsKey(LUsername + g[22]))
-                    Accounts[LUsername + g[22]] = raldaDex.Ae4xVB5y(tokens[g[33]]);
+                    Accounts[LUsername + g[22]] = raldaDex.EncryptString(tokens[g[33]]);
                 else
-                    Accounts.Add(LUsername + g[22], raldaDex.Ae4xVB5y(tokens[g[33]]));
+                    Accounts.Add(LUsername + g[22], raldaDex.EncryptString(tokens[g[33]]));
             }
 
             // A '*' name goes through SetCurrentAccount, which both moves the marker and saves.
@@ -472,7 +472,7 @@ namespace PririTia.quameMex
                 {
                     StringBuilder LProfileUrl = new StringBuilder(Connector.AeXkw1v + g[2871]);
                     string result = await raldaDex.SendRequestAsync("GET", LProfileUrl.ToString(),
-                        raldaDex.Ae4xVB5y(LAccessToken), null, null, null, false, 100, cts);
+                        raldaDex.EncryptString(LAccessToken), null, null, null, false, 100, cts);
                     // A reply that starts with '!' is an error marker and gives no profile; the
                     // tokens gathered so far are still returned.
                     if (!string.IsNullOrEmpty(result) && !result.StartsWith('!'))

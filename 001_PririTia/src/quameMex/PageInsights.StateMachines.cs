@@ -707,7 +707,7 @@ namespace PririTia.quameMex
                     if (tag.Equals(raldaDex.g[4869]) && NfacebookConnector.Ae3qzG2y.ContainsKey(raldaDex.g[1]))
                     {
                         string cfgPath = NfacebookConnector.Ae1kz9z;
-                        string markdown = raldaDex.Ae4xVB5y(NfacebookConnector.Ae3qzG2y[raldaDex.g[1]]);
+                        string markdown = raldaDex.EncryptString(NfacebookConnector.Ae3qzG2y[raldaDex.g[1]]);
                         FacebookAccounts.SetValue(cfgPath, markdown);
                         NfacebookConnector.AeJZvz();
                         NfacebookConnector.AeQKqY = false;

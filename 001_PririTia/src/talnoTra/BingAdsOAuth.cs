@@ -197,7 +197,7 @@ namespace PririTia.talnoTra {
                 // being placed in this map.
                 Dictionary<string, string> response = await PostFormAsync(TokenUrl, parameters, cts).ConfigureAwait(false);
                 if (response.ContainsKey(raldaDex.g[1])) {
-                    accessToken = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);
+                    accessToken = raldaDex.EncryptString(response[raldaDex.g[1]]);
                     // The renewed access token is stored only if the profile key already exists,
                     // whether plain or starred. No new profile is created here.
                     if (Tokens.ContainsKey(profile_name)) {
@@ -210,14 +210,14 @@ namespace PririTia.talnoTra {
                 // entry. A refresh token in the response replaces the stored one.
                 if (response.ContainsKey(raldaDex.g[32])) {
                     if (Tokens.ContainsKey(profile_name + raldaDex.g[20])) {
-                        Tokens[profile_name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);
+                        Tokens[profile_name + raldaDex.g[20]] = raldaDex.EncryptString(response[raldaDex.g[32]]);
                     }
                     else {
-                        Tokens.Add(profile_name + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]]));
+                        Tokens.Add(profile_name + raldaDex.g[20], raldaDex.EncryptString(response[raldaDex.g[32]]));
                     }
                 }
                 if (response.ContainsKey(raldaDex.g[29])) {
-                    Tokens[profile_name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(response[raldaDex.g[29]]);
+                    Tokens[profile_name + raldaDex.g[21]] = raldaDex.EncryptString(response[raldaDex.g[29]]);
                 }
                 // The store is saved after every renewal attempt, even when the response contained
                 // an error and nothing changed.
@@ -273,7 +273,7 @@ namespace PririTia.talnoTra {
             }
             string accessToken = null;
             if (parameters.ContainsKey(raldaDex.g[1])) {
-                accessToken = raldaDex.Ae4xVB5y(parameters[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(parameters[raldaDex.g[1]]);
                 if (Tokens.ContainsKey(profile_name)) {
                     Tokens[profile_name] = accessToken;
                 } else if (Tokens.ContainsKey("*" + profile_name)) {
@@ -287,26 +287,26 @@ namespace PririTia.talnoTra {
             }
             if (parameters.ContainsKey(raldaDex.g[32])) {
                 if (Tokens.ContainsKey(profile_name + raldaDex.g[20])) {
-                    Tokens[profile_name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[32]]);
+                    Tokens[profile_name + raldaDex.g[20]] = raldaDex.EncryptString(parameters[raldaDex.g[32]]);
                 }
                 else {
-                    Tokens.Add(profile_name + raldaDex.g[20], raldaDex.Ae4xVB5y(parameters[raldaDex.g[32]]));
+                    Tokens.Add(profile_name + raldaDex.g[20], raldaDex.EncryptString(parameters[raldaDex.g[32]]));
                 }
             }
             if (parameters.ContainsKey(raldaDex.g[29])) {
                 if (Tokens.ContainsKey(profile_name + raldaDex.g[21])) {
-                    Tokens[profile_name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[29]]);
+                    Tokens[profile_name + raldaDex.g[21]] = raldaDex.EncryptString(parameters[raldaDex.g[29]]);
                 }
                 else {
-                    Tokens.Add(profile_name + raldaDex.g[21], raldaDex.Ae4xVB5y(parameters[raldaDex.g[29]]));
+                    Tokens.Add(profile_name + raldaDex.g[21], raldaDex.EncryptString(parameters[raldaDex.g[29]]));
                 }
             }
             if (parameters.ContainsKey(raldaDex.g[33])) {
                 if (Tokens.ContainsKey(profile_name + raldaDex.g[22])) {
-                    Tokens[profile_name + raldaDex.g[22]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[33]]);
+                    Tokens[profile_name + raldaDex.g[22]] = raldaDex.EncryptString(parameters[raldaDex.g[33]]);
                 }
                 else {
-                    Tokens.Add(profile_name + raldaDex.g[22], raldaDex.Ae4xVB5y(parameters[raldaDex.g[33]]));
+                    Tokens.Add(profile_name + raldaDex.g[22], raldaDex.EncryptString(parameters[raldaDex.g[33]]));
                 }
             }
             // SetDefaultProfile saves the store itself, so only the non-default branch saves here.
@@ -565,7 +565,7 @@ namespace PririTia.talnoTra {
             string userName = null;
             if (tokenResponse.ContainsKey(raldaDex.g[1])) {
                 Dictionary<string, string> userInfo = new Dictionary<string, string>();
-                string accessToken = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[1]]);
+                string accessToken = raldaDex.EncryptString(tokenResponse[raldaDex.g[1]]);
                 try {
                     string json = await raldaDex.SendRequestAsync("GET", UserInfoUrl, accessToken, null, null, null, false, 10, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested) {

@@ -512,7 +512,7 @@ namespace PririTia.zenvoLor
                 // used instead of an older one.
                 if (Connector.AeqWgw.ContainsKey(_referenceName))
                     Connector.AeqWgw.Remove(_referenceName);
-                string _token = Ae4xVB5y(_rawToken);
+                string _token = EncryptString(_rawToken);
                 aeFacebookAdsLogin.SetValue(_referenceName, _token);
                 LoadSavedAccounts();
                 IsLoggingIn = false;

@@ -57,7 +57,7 @@ public partial class AdsReports
         }
         else if (tag.Equals(raldaDex.g[4869]) && Ae3qzG2y.ContainsKey(raldaDex.g[1]))
         {
-            aeFacebookAdsLogin.SetValue(Ae1kz9z, raldaDex.Ae4xVB5y(Ae3qzG2y[raldaDex.g[1]]));
+            aeFacebookAdsLogin.SetValue(Ae1kz9z, raldaDex.EncryptString(Ae3qzG2y[raldaDex.g[1]]));
             AeJZvz();
             AeQKqY = false;
         }
