@@ -42,12 +42,12 @@ namespace PririTia
 
                 // An existing popup for the same url is cancelled, closed and unregistered first,
                 // so the TryAdd below finds the key free.
-                if (raldaDex.AeVz2kg.ContainsKey(url))
+                if (raldaDex.OpenPopups.ContainsKey(url))
                 {
-                    if (!raldaDex.AeVz2kg[url].Ae6vGJ3g.IsCancellationRequested) { raldaDex.AeVz2kg[url].Ae6vGJ3g.Cancel(); }
-                    raldaDex.AeVz2kg[url].Close();
-                    if (raldaDex.AeVz2kg.Count == 1) { raldaDex.AeVz2kg.Clear(); }
-                    else { raldaDex.AeVz2kg.TryRemove(url, out var _); }
+                    if (!raldaDex.OpenPopups[url].Ae6vGJ3g.IsCancellationRequested) { raldaDex.OpenPopups[url].Ae6vGJ3g.Cancel(); }
+                    raldaDex.OpenPopups[url].Close();
+                    if (raldaDex.OpenPopups.Count == 1) { raldaDex.OpenPopups.Clear(); }
+                    else { raldaDex.OpenPopups.TryRemove(url, out var _); }
                 }
 
                 // A null lines argument becomes an empty list, so the popup always gets a list.
@@ -60,7 +60,7 @@ namespace PririTia
                     popup = new PopupWindow(this, url, lines, cts);
                 }
 
-                raldaDex.AeVz2kg.TryAdd(url, popup);
+                raldaDex.OpenPopups.TryAdd(url, popup);
 
                 if (popup != null)
                 {
@@ -100,7 +100,7 @@ namespace PririTia
                 // Whether the popup completed, was cancelled or failed, it is closed and
                 // unregistered, and the status saved on entry is restored.
                 if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
-                if (popup != null && raldaDex.AeVz2kg.TryGetValue(url, out var registered) && ReferenceEquals(registered, popup)) { raldaDex.AeVz2kg.TryRemove(url, out var _); }
+                if (popup != null && raldaDex.OpenPopups.TryGetValue(url, out var registered) && ReferenceEquals(registered, popup)) { raldaDex.OpenPopups.TryRemove(url, out var _); }
                 if (popup != null) { try { popup.Close(); popup = null; } catch { } }
                 Aek5jvj = previousStatus;
             }

@@ -102,7 +102,7 @@ namespace PririTia
                 {
                     while (!token.IsCancellationRequested)
                     {
-                        if(raldaDex.Ae8v7jXq.Count == 0)
+                        if(raldaDex.OpenPopups.Count == 0)
                         {
                             await raldaDex.Ae5vj1jK.AejKQX();
                         }

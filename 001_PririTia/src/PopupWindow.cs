@@ -13,7 +13,7 @@ namespace PririTia
 {
     /// <summary>
     /// The window that hosts one page (a route such as "/function/functiontop") in a BlazorWebView.
-    /// The pane registers it in raldaDex.Ae8v7jXq under the page key, shows it and waits on PageDone.
+    /// The pane registers it in raldaDex.OpenPopups under the page key, shows it and waits on PageDone.
     /// The page finds it under the same key, reads the script lines from Aek1kXb, writes its lines
     /// to ResultLines on OK and closes it with FinishPage. ResultLines stays null when the page is cancelled or
     /// the window is closed, so the pane keeps what it had.

@@ -42,20 +42,20 @@ public partial class WorkbookPane : System.ComponentModel.INotifyPropertyChanged
 
             // The existing popup for this url is cancelled and closed before the new one takes its
             // key.
-            if (raldaDex.Ae8v7jXq.ContainsKey(url))
+            if (raldaDex.OpenPopups.ContainsKey(url))
             {
-                if (!raldaDex.Ae8v7jXq[url].AebQxk.IsCancellationRequested)
+                if (!raldaDex.OpenPopups[url].AebQxk.IsCancellationRequested)
                 {
-                    raldaDex.Ae8v7jXq[url].AebQxk.Cancel();
+                    raldaDex.OpenPopups[url].AebQxk.Cancel();
                 }
-                raldaDex.Ae8v7jXq[url].Close();
-                if (raldaDex.Ae8v7jXq.Count == 1)
+                raldaDex.OpenPopups[url].Close();
+                if (raldaDex.OpenPopups.Count == 1)
                 {
-                    raldaDex.Ae8v7jXq.Clear();
+                    raldaDex.OpenPopups.Clear();
                 }
                 else
                 {
-                    raldaDex.Ae8v7jXq.TryRemove(url, out PopupWindow ignore);
+                    raldaDex.OpenPopups.TryRemove(url, out PopupWindow ignore);
                 }
             }
 
@@ -68,7 +68,7 @@ public partial class WorkbookPane : System.ComponentModel.INotifyPropertyChanged
                 popup = new PopupWindow(this, url, Ae8kg5g5y, cts);
             }
 
-            raldaDex.Ae8v7jXq.TryAdd(url, popup);
+            raldaDex.OpenPopups.TryAdd(url, popup);
             if (popup != null)
             {
                 popup.Show();
@@ -131,9 +131,9 @@ public partial class WorkbookPane : System.ComponentModel.INotifyPropertyChanged
                 catch { }
             }
 
-            if (ownPopup != null && raldaDex.Ae8v7jXq.TryGetValue(url, out PopupWindow registered) && registered == ownPopup)
+            if (ownPopup != null && raldaDex.OpenPopups.TryGetValue(url, out PopupWindow registered) && registered == ownPopup)
             {
-                raldaDex.Ae8v7jXq.TryRemove(url, out PopupWindow ignore);
+                raldaDex.OpenPopups.TryRemove(url, out PopupWindow ignore);
             }
             Ae7k8xgY = previousStatus;
         }

@@ -231,9 +231,6 @@ namespace PririTia
         internal static bool Aex1kY9v => Ae8xbQZ;
         internal static SynchronizationContext AeXgY3q => Ae6k6q7zK;
 
-        /// <summary>The pages hosted by popup windows, by page address (Ae8v7jXq).</summary>
-        internal static System.Collections.Concurrent.ConcurrentDictionary<string, PopupWindow> AeVz2kg => Ae8v7jXq;
-
         /// <summary>The usage log of the account pages: each entry goes to the add-in's log (AeJ3y3jJ).</summary>
         internal static UsageLog usageLog { get; } = new UsageLog();
         internal static UsageLog AeV3zk2j => usageLog;

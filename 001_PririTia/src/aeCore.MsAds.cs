@@ -109,10 +109,10 @@ namespace PririTia
 
         internal static string DecryptString(string text) => AeX7v1b1b(text);
 
-        /// <summary>The page windows open now, by page address (Ae8v7jXq).</summary>
-        internal static System.Collections.Concurrent.ConcurrentDictionary<string, PopupWindow> popups => Ae8v7jXq;
+        /// <summary>The page windows open now, by page address (OpenPopups).</summary>
+        internal static System.Collections.Concurrent.ConcurrentDictionary<string, PopupWindow> popups => OpenPopups;
 
-        internal static System.Collections.Concurrent.ConcurrentDictionary<string, PopupWindow> Wizards => Ae8v7jXq;
+        internal static System.Collections.Concurrent.ConcurrentDictionary<string, PopupWindow> Wizards => OpenPopups;
 
         /// <summary>True on the add-in's main (Excel) context; else the code awaits the context below (more names in aeCore.Pages.cs).</summary>
         internal static bool IsExcelThread => Ae8xbQZ;

@@ -13,21 +13,21 @@ namespace PririTia
     {
         #region popups
 
-        private static ConcurrentDictionary<string, PopupWindow> ae8v7jXq;
+        private static ConcurrentDictionary<string, PopupWindow> openPopups;
 
         /// <summary>
         /// The open PopupWindows by page key (the page's route). The pane adds one before showing
         /// it and removes it when it is closed; the page looks itself up here. Made on first use,
         /// so loading aeCore does not load the window type.
         /// </summary>
-        internal static ConcurrentDictionary<string, PopupWindow> Ae8v7jXq => LazyInitializer.EnsureInitialized(ref ae8v7jXq);
+        internal static ConcurrentDictionary<string, PopupWindow> OpenPopups => LazyInitializer.EnsureInitialized(ref openPopups);
 
-        internal static ConcurrentDictionary<string, PopupWindow> popupWindows => Ae8v7jXq;
-        internal static ConcurrentDictionary<string, PopupWindow> PopupCopies => Ae8v7jXq;
-        internal static ConcurrentDictionary<string, PopupWindow> AePopupWindows => Ae8v7jXq;
-        internal static ConcurrentDictionary<string, PopupWindow> pws => Ae8v7jXq;
-        internal static ConcurrentDictionary<string, PopupWindow> function_ok => Ae8v7jXq;
-        internal static ConcurrentDictionary<string, PopupWindow> Windows => Ae8v7jXq;
+        internal static ConcurrentDictionary<string, PopupWindow> popupWindows => OpenPopups;
+        internal static ConcurrentDictionary<string, PopupWindow> PopupCopies => OpenPopups;
+        internal static ConcurrentDictionary<string, PopupWindow> AePopupWindows => OpenPopups;
+        internal static ConcurrentDictionary<string, PopupWindow> pws => OpenPopups;
+        internal static ConcurrentDictionary<string, PopupWindow> function_ok => OpenPopups;
+        internal static ConcurrentDictionary<string, PopupWindow> Windows => OpenPopups;
 
         #endregion
 

@@ -234,9 +234,9 @@ public class FunctionAppendToWorksheet : ComponentBase
     protected override void OnInitialized()
     {
         pageKey = nm.Uri.Replace(nm.BaseUri, g[ 59 ]);
-        if (Ae8v7jXq.ContainsKey(pageKey))
+        if (OpenPopups.ContainsKey(pageKey))
         {
-            popup = Ae8v7jXq[pageKey];
+            popup = OpenPopups[pageKey];
             //cache the parameters
             parameters = popup.Aek1kXb;
         }

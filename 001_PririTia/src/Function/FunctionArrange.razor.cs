@@ -545,9 +545,9 @@ namespace PririTia.Function
         protected override void OnInitialized()
         {
             pageKey = Navigation.Uri.Replace(Navigation.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 // commands refers to the popup's list. BuildCommandsAsync assigns a new list
                 // instead of editing this one.
                 commands = popup.Aek1kXb;

@@ -115,9 +115,9 @@ namespace PririTia.Function
 
             // With no registered popup, popup stays null and macroLines stays empty, so
             // LoadSettings is skipped; the Cancel and error paths still call into popup.
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 // Shares the popup's existing step lines, so an edited step starts from its
                 // earlier settings; BuildMacroLines later replaces this reference rather than
                 // editing it.

@@ -66,9 +66,9 @@ namespace PririTia.Function
             // The page key is the route relative to the base URI. When it has no popup entry,
             // settings keeps the empty list it was initialised with.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 settings = popup.Aek1kXb;
             }
         }

@@ -47,9 +47,9 @@ namespace PririTia.Function
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
             // Without a registered popup, the popup field stays null and commands stays an empty
             // list; the later steps all dereference the popup.
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 // These are the saved commands from an earlier session; they are replayed once in
                 // Initialize and then discarded.
                 commands = popup.Aek1kXb;

@@ -321,9 +321,9 @@ namespace PririTia.Function
         protected override void OnInitialized()
         {
             _pageKey = nm.Uri.Replace(nm.BaseUri, aeCore.g[59]);
-            if (aeCore.Ae8v7jXq.ContainsKey(_pageKey))
+            if (aeCore.OpenPopups.ContainsKey(_pageKey))
             {
-                _popup = aeCore.Ae8v7jXq[_pageKey];
+                _popup = aeCore.OpenPopups[_pageKey];
                 _commands = _popup.Aek1kXb;
             }
         }

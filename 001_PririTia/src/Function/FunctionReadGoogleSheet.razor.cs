@@ -111,9 +111,9 @@ namespace PririTia.Function
             // saved lines are set only when that entry exists.
             defRefName = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
 
-            if (raldaDex.Ae8v7jXq.ContainsKey(defRefName))
+            if (raldaDex.OpenPopups.ContainsKey(defRefName))
             {
-                popup = raldaDex.Ae8v7jXq[defRefName];
+                popup = raldaDex.OpenPopups[defRefName];
                 existingRefNames = popup.Aek1kXb;
             }
         }

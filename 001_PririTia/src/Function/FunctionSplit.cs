@@ -293,9 +293,9 @@ namespace PririTia.Function
         protected override void OnInitialized()
         {
             id = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(id))
+            if (raldaDex.OpenPopups.ContainsKey(id))
             {
-                popupWindow = raldaDex.Ae8v7jXq[id];
+                popupWindow = raldaDex.OpenPopups[id];
                 arguments = popupWindow.Aek1kXb;
             }
         }

@@ -78,9 +78,9 @@ namespace PririTia.Function
             // The page key is the URI relative to the base, used to find the popup this dialog was
             // opened for.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 tagLines = popup.Aek1kXb;
             }
         }

@@ -46,9 +46,9 @@ namespace PririTia.Function
             pageKey = nm.Uri.Replace(nm.BaseUri, g[59]);
 
             // Show existing/running control if present
-            if (Ae8v7jXq.ContainsKey(pageKey))
+            if (OpenPopups.ContainsKey(pageKey))
             {
-                popup = Ae8v7jXq[pageKey];
+                popup = OpenPopups[pageKey];
                 args = popup.Aek1kXb;
             }
         }

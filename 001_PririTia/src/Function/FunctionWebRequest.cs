@@ -227,9 +227,9 @@ namespace PririTia.Function
             windowKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
             // If the key is not registered, mainWindow stays null and arguments stays empty, so
             // the dialog opens blank.
-            if (raldaDex.Ae8v7jXq.ContainsKey(windowKey))
+            if (raldaDex.OpenPopups.ContainsKey(windowKey))
             {
-                mainWindow = raldaDex.Ae8v7jXq[windowKey];
+                mainWindow = raldaDex.OpenPopups[windowKey];
                 arguments = mainWindow.Aek1kXb;
             }
         }

@@ -76,9 +76,9 @@ namespace PririTia.Function
             // The page key is the URI without the base. It finds the popup registered for this
             // page and the saved settings it carries.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 parameters = popup.Aek1kXb;
             }
         }

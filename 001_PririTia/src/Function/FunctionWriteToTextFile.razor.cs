@@ -201,14 +201,14 @@ namespace PririTia.Function
 
         /// <summary>
         /// The page key is the URI relative to the base. popup and the stored command lines are
-        /// taken only when that key is registered in Ae8v7jXq.
+        /// taken only when that key is registered in OpenPopups.
         /// </summary>
         protected override void OnInitialized()
         {
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 commandLines = popup.Aek1kXb;
             }
         }

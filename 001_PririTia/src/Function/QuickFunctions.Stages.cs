@@ -36,13 +36,13 @@ namespace PririTia.Function
         protected override void OnInitialized()
         {
             // The page key is the current URI with the base URI swapped out. It must match a key
-            // in raldaDex.Ae8v7jXq, or the page keeps its defaults.
+            // in raldaDex.OpenPopups, or the page keeps its defaults.
             Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
             // An unknown key leaves Ae6v8vW0z unset, and the later steps that read it would then
             // fail inside their try blocks.
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            if (raldaDex.OpenPopups.ContainsKey(Ae2bQx9w))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
+                Ae6v8vW0z = raldaDex.OpenPopups[Ae2bQx9w];
                 Aek1kXb = Ae6v8vW0z.Aek1kXb;
             }
         }

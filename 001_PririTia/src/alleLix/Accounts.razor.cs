@@ -82,9 +82,9 @@ namespace PririTia.alleLix
             // popup is set only when an entry exists for this page key; otherwise popupItems stays
             // empty.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 popupItems = popup.Aek1kXb;
             }
         }

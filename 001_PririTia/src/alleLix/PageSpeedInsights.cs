@@ -71,9 +71,9 @@ namespace PririTia.alleLix
             // The page's path relative to the base URI is the key into the open popup contexts. If
             // the key is absent, context stays null.
             contextFilename = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(contextFilename))
+            if (raldaDex.OpenPopups.ContainsKey(contextFilename))
             {
-                context = raldaDex.Ae8v7jXq[contextFilename];
+                context = raldaDex.OpenPopups[contextFilename];
                 DownloadData = context.Aek1kXb;
             }
         }

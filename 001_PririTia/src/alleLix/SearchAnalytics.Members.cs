@@ -168,9 +168,9 @@ namespace PririTia.alleLix
         {
             // The page address relative to the base URI is the key of the host window.
             Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            if (raldaDex.OpenPopups.ContainsKey(Ae2bQx9w))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
+                Ae6v8vW0z = raldaDex.OpenPopups[Ae2bQx9w];
                 Aek1kXb = Ae6v8vW0z.Aek1kXb;
             }
             // The lists the view offers: the saved accounts, and the entries of the filter lists

@@ -82,9 +82,9 @@ public partial class SiteAdmin : ComponentBase
         // The hosting popup is registered under this page-relative key. Later handlers use
         // aeParent without a null check, so it must be found here.
         windowKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-        if (raldaDex.Ae8v7jXq.ContainsKey(windowKey))
+        if (raldaDex.OpenPopups.ContainsKey(windowKey))
         {
-            aeParent = raldaDex.Ae8v7jXq[windowKey];
+            aeParent = raldaDex.OpenPopups[windowKey];
             parameters = aeParent.Aek1kXb;
         }
     }

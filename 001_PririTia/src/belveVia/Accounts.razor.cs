@@ -240,8 +240,8 @@ namespace PririTia.belveVia {
         protected override void OnInitialized() {
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
 
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey)) {
-                popupWindow = raldaDex.Ae8v7jXq[pageKey];
+            if (raldaDex.OpenPopups.ContainsKey(pageKey)) {
+                popupWindow = raldaDex.OpenPopups[pageKey];
                 items = popupWindow.Aek1kXb;
             }
         }

@@ -270,9 +270,9 @@ namespace PririTia.brabeBex
             // The key is the page URI with its base part replaced. popupWindow and its saved
             // commands are picked up only when a window is registered under exactly this key.
             windowKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(windowKey))
+            if (raldaDex.OpenPopups.ContainsKey(windowKey))
             {
-                popupWindow = raldaDex.Ae8v7jXq[windowKey];
+                popupWindow = raldaDex.OpenPopups[windowKey];
                 commands = popupWindow.Aek1kXb;
             }
         }

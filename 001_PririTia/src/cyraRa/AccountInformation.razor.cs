@@ -216,9 +216,9 @@ namespace PririTia.cyraRa
             // The key is the page URI with the base part replaced. When no wizard is registered
             // under it, wiz stays null and wizardArgs stays empty.
             wizardKey = nm!.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(wizardKey))
+            if (raldaDex.OpenPopups.ContainsKey(wizardKey))
             {
-                wiz = raldaDex.Ae8v7jXq[wizardKey];
+                wiz = raldaDex.OpenPopups[wizardKey];
                 wizardArgs = wiz.Aek1kXb;
             }
         }

@@ -16,7 +16,7 @@ public partial class AccountsV3: ComponentBase
 {
   #region "properties"
   [Inject] private NavigationManager nm { get; set; }                 //Dependency Injection is here because we cannot inject via a constructor
-  string pageKey;                          //top-level string identifier for this popup in raldaDex.Ae8v7jXq
+  string pageKey;                          //top-level string identifier for this popup in raldaDex.OpenPopups
   private PopupWindow popupWindow;                        //the PopupWindow that gave rise to this popup
 
   private List<string> popupArguments=new();
@@ -116,9 +116,9 @@ public partial class AccountsV3: ComponentBase
 
     // Without a matching key popupWindow stays null, and later calls such as ButtonClick would
     // dereference it.
-    if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+    if (raldaDex.OpenPopups.ContainsKey(pageKey))
     {
-      popupWindow = raldaDex.Ae8v7jXq[pageKey];
+      popupWindow = raldaDex.OpenPopups[pageKey];
       popupArguments = popupWindow.Aek1kXb;
     }
   }

@@ -110,15 +110,15 @@ namespace PririTia.dorviRio
         }
 
         /// <summary>
-        /// popupWindow and popupValues are set only when raldaDex.AeVz2kg holds this page's path
+        /// popupWindow and popupValues are set only when raldaDex.OpenPopups holds this page's path
         /// relative to the base URI.
         /// </summary>
         protected override void OnInitialized()
         {
             pagePath = Navigation.Uri.Replace(Navigation.BaseUri, raldaDex.g[59]);
-            if (raldaDex.AeVz2kg.ContainsKey(pagePath))
+            if (raldaDex.OpenPopups.ContainsKey(pagePath))
             {
-                popupWindow = raldaDex.AeVz2kg[pagePath];
+                popupWindow = raldaDex.OpenPopups[pagePath];
                 popupValues = popupWindow.AekJw2g;
             }
         }

@@ -27,13 +27,13 @@ namespace PririTia.dorviRio
         protected override void OnInitialized()
         {
             // The panel is keyed by its URI with the base part replaced, so reopening the same
-            // route finds the state stored in aeCore.AeVz2kg.
+            // route finds the state stored in aeCore.OpenPopups.
             AevgX1x = nm.Uri.Replace(nm.BaseUri, aeCore.g[59]);
 
             // If configuration panel is already open for this connector, retrieve it
-            if (aeCore.AeVz2kg.ContainsKey(AevgX1x))
+            if (aeCore.OpenPopups.ContainsKey(AevgX1x))
             {
-                Aev7xg5y = aeCore.AeVz2kg[AevgX1x];
+                Aev7xg5y = aeCore.OpenPopups[AevgX1x];
                 // The reopened panel reuses its stored argument list, which ConfigurePanel then
                 // consumes.
                 AekJw2g = Aev7xg5y.AekJw2g;

@@ -227,9 +227,9 @@ namespace PririTia.elvaVo
         protected override void OnInitialized()
         {
             sXBASEURL = nm.Uri.Replace(nm.BaseUri, aeCore.g[59]);
-            if (aeCore.Ae8v7jXq.ContainsKey(sXBASEURL))
+            if (aeCore.OpenPopups.ContainsKey(sXBASEURL))
             {
-                pw = aeCore.Ae8v7jXq[sXBASEURL];
+                pw = aeCore.OpenPopups[sXBASEURL];
                 popupItems = pw.Aek1kXb;
             }
         }

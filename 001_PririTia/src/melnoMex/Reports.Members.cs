@@ -65,9 +65,9 @@ namespace PririTia.melnoMex
         protected override void OnInitialized()
         {
             Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            if (raldaDex.OpenPopups.ContainsKey(Ae2bQx9w))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
+                Ae6v8vW0z = raldaDex.OpenPopups[Ae2bQx9w];
                 Aek1kXb = Ae6v8vW0z.Aek1kXb;
             }
         }

@@ -263,9 +263,9 @@ namespace PririTia.quameMex
             // are taken only when that key is registered; otherwise they keep their defaults.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
 
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey)) // this section is for Blazor Web implementation of the pages
+            if (raldaDex.OpenPopups.ContainsKey(pageKey)) // this section is for Blazor Web implementation of the pages
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 popupItems = popup.Aek1kXb;
             }
         }

@@ -107,11 +107,11 @@ namespace PririTia.talnoTra
         protected override void OnInitialized()
         {
             // The handlers below dereference popup, so the page expects an entry under pageKey in
-            // raldaDex.Ae8v7jXq.
+            // raldaDex.OpenPopups.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 popupValues = popup.Aek1kXb;
             }
         }

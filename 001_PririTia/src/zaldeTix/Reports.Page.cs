@@ -39,11 +39,11 @@ public partial class Reports : ComponentBase
     protected override void OnInitialized()
     {
         // The lookup key is the page's path relative to the base URI, with the base replaced by a
-        // fixed prefix. Two pages with the same relative path share one entry in aeCore.AeVz2kg.
+        // fixed prefix. Two pages with the same relative path share one entry in aeCore.OpenPopups.
         AevgX1x = nm.Uri.Replace(nm.BaseUri, aeCore.g[59]);
-        if(aeCore.AeVz2kg.ContainsKey(AevgX1x))
+        if(aeCore.OpenPopups.ContainsKey(AevgX1x))
         {
-            Aev7xg5y = aeCore.AeVz2kg[AevgX1x];
+            Aev7xg5y = aeCore.OpenPopups[AevgX1x];
             AekJw2g = Aev7xg5y.AekJw2g;
         }
     }

@@ -301,9 +301,9 @@ namespace PririTia.zenvoLor
             // The page path relative to the base URI is the key used to find the popup window
             // registered for this page. If no window is registered, popupWindow stays null.
             Uri = nm.Uri.Replace(nm.BaseUri, g[59]);
-            if (Ae8v7jXq.ContainsKey(Uri))
+            if (OpenPopups.ContainsKey(Uri))
             {
-                popupWindow = Ae8v7jXq[Uri];
+                popupWindow = OpenPopups[Uri];
                 popupItems = popupWindow.Aek1kXb;
             }
         }

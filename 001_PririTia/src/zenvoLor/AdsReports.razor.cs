@@ -35,9 +35,9 @@ namespace PririTia.zenvoLor
         protected override void OnInitialized()
         {
             Ae2bQx9w = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+            if (raldaDex.OpenPopups.ContainsKey(Ae2bQx9w))
             {
-                Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
+                Ae6v8vW0z = raldaDex.OpenPopups[Ae2bQx9w];
                 Aek1kXb = Ae6v8vW0z.Aek1kXb;
             }
         }
@@ -54,9 +54,9 @@ namespace PririTia.zenvoLor
             // the connector load to the renders that happen before anything has been loaded.
             if (Connector.AeV1wGg.AeJqZQ.Count == 0)
             {
-                if (raldaDex.Ae8v7jXq.ContainsKey(Ae2bQx9w))
+                if (raldaDex.OpenPopups.ContainsKey(Ae2bQx9w))
                 {
-                    Ae6v8vW0z = raldaDex.Ae8v7jXq[Ae2bQx9w];
+                    Ae6v8vW0z = raldaDex.OpenPopups[Ae2bQx9w];
                     var reports = Ae6v8vW0z.data;
                     // A saved report without this key is left as it is, and no connector call is
                     // made for it.
