@@ -33,7 +33,7 @@ public partial class Aek3bw1q : INotifyPropertyChanged
 			return ("!Error " + raldaDex.g[467]);
 		}
 		AeV3zk2j.Ae8jBqQ(raldaDex.g[306] + Aej5z7kB);
-		if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+		if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 		// An index of -1 or one past the last row means the whole worksheet is run, so state is
 		// reset and work starts at row 0.
 		if (Ae3y1zK == -1 || Ae3y1zK >= Ae2jWzz.Count)
@@ -188,7 +188,7 @@ public partial class Aek3bw1q : INotifyPropertyChanged
 						}
 						if (!rv)
 						{
-							if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+							if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 							Ae9kjWb["ᴁ Current Table"] = table.Ae1j5gQj(counter, rowGrouping);
 							Ae3y1zK = 1; // Starting row of query
 							List<List<string>> sh = new List<List<string>>();

@@ -121,7 +121,7 @@ namespace PririTia
         {
             if (cts.IsCancellationRequested) { return; }
             // UI-affecting steps wait first for the core ready task while the ready flag is false.
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             // With no AeGZ value only a message is shown and no calculation pass runs.
             if (string.IsNullOrEmpty(AeGZ)) { _ = Ae7kg0w(aeCore.g[143]); return; }
             Ae5k1jG9v = false;
@@ -130,13 +130,13 @@ namespace PririTia
             // The row list is taken before the await so the pass works on the rows present at
             // start.
             string calcResult = await Ae0q1qj(rowList, cts);
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             if (!string.IsNullOrEmpty(calcResult)) { _ = Ae7kg0w(calcResult); }
             Aej1y = true;
         }
         public async Task<int> AeX0x4x()
         {
-            if (aeCore.Aex1kY9v == false) { await aeCore.AeXgY3q; }
+            if (aeCore.IsOnMainThread == false) { await aeCore.MainThreadContext; }
             var returnVal = Ae7y();
             return returnVal;
         }
@@ -144,12 +144,12 @@ namespace PririTia
         {
             if (cts.IsCancellationRequested) { return; }
             if (string.IsNullOrEmpty(AeGZ) || Ae2jWzz == null || Ae2jWzz.Count == 0) { _ = Ae7kg0w(aeCore.g[140]); return; }
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             Aez();
             Ae5k1jG9v = false;
             // Short pauses give the UI thread time to repaint status between steps.
             await Task.Delay(45);
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
 
             string hexmEdgeResult;
             try
@@ -184,7 +184,7 @@ namespace PririTia
                 // cancelled.
                 _ = await AeqVY(cts);
                 aeCore.Ae3jB8jx();
-                if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+                if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             }
         }
     }

@@ -28,7 +28,7 @@ namespace PririTia
 
             await Ae6q1v6g1b(cts);
 
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             Aeqjb9v(Aej5z7kB);
             Ae3y1zK = -1;
         }
@@ -50,7 +50,7 @@ namespace PririTia
             List<int> AeYM7Y = Ae1q5q();
             List<int> result = await Aeb5y(AeYM7Y, cts);
 
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             Ae3y1zK = -1;
             try
             {
@@ -65,7 +65,7 @@ namespace PririTia
             await Ae6q1v6g1b(cts);
 
 
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
 
             Aez();
         }
@@ -77,7 +77,7 @@ namespace PririTia
             {
                 await Task.Delay(45);
 
-                if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+                if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
 
                 Application AeJyjj = (Application)ExcelDnaUtil.Application;
 
@@ -169,7 +169,7 @@ namespace PririTia
                     }
                 }
 
-                if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+                if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
                 Aeqjb9v(AeBtXA);
             }
             catch
@@ -182,7 +182,7 @@ namespace PririTia
         private async Task<string> Aef5RQEDIT(CancellationTokenSource cts, List<int> AeKGBK)
         {
             if (cts.IsCancellationRequested) return null;
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
 
             // A null return means success; these strings explain why nothing was deleted.
             if (AeKGBK.Count < 1) { return aeCore.g[154]; }
@@ -202,7 +202,7 @@ namespace PririTia
 
             bool AeNW0s = await Aej7vwX.Ae4wYq(cts);
 
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             Aeqjb9v(Aej5z7kB);
 
             return null;

@@ -20,8 +20,8 @@ namespace PririTia {
             if (Ae2jWzz == null || Ae2jWzz.Count == 0 || !AeV3zk2j.AeJgJZ(raldaDex.AeXZ3b8j)) {
                 return null;
             }
-            if (!raldaDex.Aex1kY9v) {
-                await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) {
+                await raldaDex.MainThreadContext;
             }
             try {
                 // A resume position of -1, or Ae5k1jG9v being false, means no earlier run can be
@@ -358,8 +358,8 @@ namespace PririTia {
                     return await Aek9j8z(commandName, commands, cts);
                 }
 
-                if (!raldaDex.Aex1kY9v) {
-                    await raldaDex.AeXgY3q;
+                if (!raldaDex.IsOnMainThread) {
+                    await raldaDex.MainThreadContext;
                 }
                 return await AeXVQ(commandName, commands, cts);
             } catch { }
@@ -375,8 +375,8 @@ namespace PririTia {
             if (cts.IsCancellationRequested) {
                 return null;
             }
-            if (!raldaDex.Aex1kY9v) {
-                await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) {
+                await raldaDex.MainThreadContext;
             }
             List<List<string>>? updatedCommands = new List<List<string>>();
             if (Ae2jWzz.Count > 0) {
@@ -392,12 +392,12 @@ namespace PririTia {
                 }
             }
             // The updated list is written first, and Ae4wYq is called after that. Aeqjb9v then
-            // runs on the same Aej5z7kB once the AeXgY3q wait has completed.
+            // runs on the same Aej5z7kB once the MainThreadContext wait has completed.
             await Aej7vwX.AeQqGB(Aej5z7kB, updatedCommands, cts);
             await Aej7vwX.Ae4wYq(cts);
 
-            if (!raldaDex.Aex1kY9v) {
-                await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) {
+                await raldaDex.MainThreadContext;
             }
             Aeqjb9v(Aej5z7kB);
             return null;

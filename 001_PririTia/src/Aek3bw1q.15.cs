@@ -12,7 +12,7 @@ namespace PririTia
             // An already cancelled source exits silently, with no notice shown.
             if (cts.IsCancellationRequested) return;
 
-            if (!aeCore.Aex1kY9v) await AsyncHelpers.GetAwaiter(aeCore.AeXgY3q);
+            if (!aeCore.IsOnMainThread) await AsyncHelpers.GetAwaiter(aeCore.MainThreadContext);
 
             // A missing prompt returns before the status line is cleared.
             if (string.IsNullOrEmpty(AeGZ))
@@ -29,7 +29,7 @@ namespace PririTia
 
             // Checked again after each await, since execution may resume without this condition
             // holding.
-            if (!aeCore.Aex1kY9v) await AsyncHelpers.GetAwaiter(aeCore.AeXgY3q);
+            if (!aeCore.IsOnMainThread) await AsyncHelpers.GetAwaiter(aeCore.MainThreadContext);
 
             Ae3y1zK = -1;
 
@@ -40,7 +40,7 @@ namespace PririTia
 
             await Ae6q1v6g1b(cts);
 
-            if (!aeCore.Aex1kY9v) await AsyncHelpers.GetAwaiter(aeCore.AeXgY3q);
+            if (!aeCore.IsOnMainThread) await AsyncHelpers.GetAwaiter(aeCore.MainThreadContext);
 
             Aez();
         }

@@ -94,10 +94,10 @@ namespace PririTia
 
                 await Aej7vwX.AeYy1j(selectedName, cts);
 
-                // Waits on AeXgY3q only while Aex1kY9v is not set. The refresh below follows that
+                // Waits on MainThreadContext only while IsOnMainThread is not set. The refresh below follows that
                 // wait.
-                if (!raldaDex.Aex1kY9v)
-                    await raldaDex.AeXgY3q;
+                if (!raldaDex.IsOnMainThread)
+                    await raldaDex.MainThreadContext;
 
                 await Aej7vwX.AejZ7j0k(true, cts);
 
@@ -171,8 +171,8 @@ namespace PririTia
                 raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[296]);
                 await Aej7vwX.AeG0gj(selectedName, AeQ6xk0k, cts);
 
-                if (!raldaDex.Aex1kY9v)
-                    await raldaDex.AeXgY3q;
+                if (!raldaDex.IsOnMainThread)
+                    await raldaDex.MainThreadContext;
 
                 await Aej7vwX.AejZ7j0k(true, cts);
 
@@ -570,8 +570,8 @@ namespace PririTia
 
                         Aek5jvj = null;
 
-                        if (!raldaDex.Aex1kY9v)
-                            await raldaDex.AeXgY3q;
+                        if (!raldaDex.IsOnMainThread)
+                            await raldaDex.MainThreadContext;
 
                         await Aej7vwX.AejZ7j0k(true, cts);
 
@@ -650,10 +650,10 @@ namespace PririTia
             raldaDex.AeQ3ywY(menuItemLower, Ae5jzx3b?.ToArray());
             Ae5jzx3b.Clear();
 
-            // The final wait on AeXgY3q also applies to commands that return early from the
+            // The final wait on MainThreadContext also applies to commands that return early from the
             // branches above only if they reach here; mode switches return before it.
-            if (!raldaDex.Aex1kY9v)
-                await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread)
+                await raldaDex.MainThreadContext;
 
             return result;
         }

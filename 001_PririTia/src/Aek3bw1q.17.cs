@@ -15,7 +15,7 @@ namespace PririTia
         /// Shows the popup window for the given url, sizes it, waits until it completes and returns the result lines.
         async Task<List<string>> Ae4jzVg(string url, double height, System.Collections.Generic.List<string> lines, double width, CancellationTokenSource cts)
         {
-            if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+            if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
 
             PopupWindow popup = null;
             List<string> result = new List<string>();
@@ -76,7 +76,7 @@ namespace PririTia
                     // WaitAsync throws when cts is cancelled, which lands in the catch below and
                     // reports the cancellation text instead of an exception.
                     await popup.Ae2jw1zV.WaitAsync(cts.Token);
-                    if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                    if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                     Ae4j5bZ1k = popup.Ae0jjzG;
                     result = Ae4j5bZ1k;
                 }
@@ -99,7 +99,7 @@ namespace PririTia
             {
                 // Whether the popup completed, was cancelled or failed, it is closed and
                 // unregistered, and the status saved on entry is restored.
-                if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                 if (popup != null && raldaDex.OpenPopups.TryGetValue(url, out var registered) && ReferenceEquals(registered, popup)) { raldaDex.OpenPopups.TryRemove(url, out var _); }
                 if (popup != null) { try { popup.Close(); popup = null; } catch { } }
                 Aek5jvj = previousStatus;
@@ -111,7 +111,7 @@ namespace PririTia
         async Task Ae2ktr4wJ(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return; }
-            if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+            if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
             if (string.IsNullOrEmpty(AeGZ)) { Ae7kg0w(raldaDex.g[143]); return; }
 
             // The flag stays set for the whole run, early returns included, and is only cleared in
@@ -149,7 +149,7 @@ namespace PririTia
                     try
                     {
                         string err = await AeJq9y(index - 1, cts);
-                        if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                        if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                         // A cancellation that returned no error is still treated as an error and
                         // stops the run.
                         if (cts.IsCancellationRequested && string.IsNullOrEmpty(err)) err = raldaDex.g[47];
@@ -163,7 +163,7 @@ namespace PririTia
                 var a = lastLine.Substring(raldaDex.g[147].Length);
 
                 questions = await AeJy5k5z(a, questions, cts);
-                if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
 
                 if (questions == null || questions.Count == 0)
                 {
@@ -191,7 +191,7 @@ namespace PririTia
                 if (changed)
                 {
                     await AeK4q5y(index, questions, cts);
-                    if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                    if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                     Aeqjb9v(Aej5z7kB);
                 }
 
@@ -202,7 +202,7 @@ namespace PririTia
                 try
                 {
                     var result = await AeJq9y(index, cts);
-                    if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                    if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                     // An empty result clears the status line.
                     if (cts.IsCancellationRequested && string.IsNullOrEmpty(result)) { result = raldaDex.g[47]; }
                     if (!string.IsNullOrEmpty(result)) { Ae7kg0w(result); } else { Ae7kg0w(string.Empty); }
@@ -216,7 +216,7 @@ namespace PririTia
             }
             finally
             {
-                if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                 Ae5k1jG9v = false;
             }
         }

@@ -27,8 +27,8 @@ namespace PririTia
             string result = null;
             if (Aej7vwX != null)
             {
-                if (!Aex1kY9v)
-                    await AeXgY3q;
+                if (!IsOnMainThread)
+                    await MainThreadContext;
                 if (useFirst)
                     result = await Aej7vwX.AeKZG(false, cts);
                 else
@@ -50,8 +50,8 @@ namespace PririTia
             // the run threw.
             Ae5k1jG9v = true;
             await Task.Delay(45);
-            if (!Aex1kY9v)
-                await AeXgY3q;
+            if (!IsOnMainThread)
+                await MainThreadContext;
             string message = null;
             object ex = null;
             
@@ -64,8 +64,8 @@ namespace PririTia
                 }
                 Ae7kg0w(AevX7q5g);
 
-                if (!Aex1kY9v)
-                    await AeXgY3q;
+                if (!IsOnMainThread)
+                    await MainThreadContext;
                 int selectedSeriesIndex = Ae7y();
                 if (selectedSeriesIndex == -1)
                     selectedSeriesIndex = Ae3y1zK;
@@ -89,8 +89,8 @@ namespace PririTia
                 else
                     Ae7kg0w(message);
 
-                if (!Aex1kY9v)
-                    await AeXgY3q;
+                if (!IsOnMainThread)
+                    await MainThreadContext;
                 Ae0j();
                 if (!string.IsNullOrEmpty(message))
                     Ae5jzx3b.Add(message);
@@ -106,8 +106,8 @@ namespace PririTia
             }
 
             Ae3jB8jx();
-            if (!Aex1kY9v)
-                await AeXgY3q;
+            if (!IsOnMainThread)
+                await MainThreadContext;
             Aez();
             
             // The exception is rethrown only after cleanup, keeping its original stack trace.
@@ -127,8 +127,8 @@ namespace PririTia
                 await AeQQ5w9g(cts);
             else
             {
-                if (!Aex1kY9v)
-                    await AeXgY3q;
+                if (!IsOnMainThread)
+                    await MainThreadContext;
                 if (Aej7vwX?.AeJ3kzb != null)
                 {
                     await Aej7vwX.AejZ7j0k(true, cts);
@@ -141,8 +141,8 @@ namespace PririTia
         {
             if (cts.IsCancellationRequested)
                 return null;
-            if (!Aex1kY9v)
-                await AeXgY3q;
+            if (!IsOnMainThread)
+                await MainThreadContext;
             Clear();
 
             Aeqjb9v(procedureName);

@@ -190,7 +190,7 @@ namespace PririTia
             if (string.IsNullOrEmpty(AeGZ)) { Ae7kg0w(raldaDex.g[143]); return; }
 
             // Synchronize with Excel's COM thread before starting (prevents race condition)
-            if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+            if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
 
             // These reset before any awaited work, so the state of an earlier run does not carry
             // into this one.
@@ -220,7 +220,7 @@ namespace PririTia
             await Ae6q1v6g1b(cts);
 
             // Synchronize after refresh completes (important: must be on COM thread for final GUI updates)
-            if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+            if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
 
             Aez();
         }
@@ -231,7 +231,7 @@ namespace PririTia
             if (cts.IsCancellationRequested) { return null; }
 
             // Synchronize with Excel's COM thread before starting
-            if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+            if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
 
             // Macros run in the order this list returns them. The loop never checks cancellation,
             // so only an error with continueOnError false stops it early.

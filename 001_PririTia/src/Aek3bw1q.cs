@@ -272,17 +272,17 @@ namespace PririTia
         }
 
         /// <summary>
-        /// When raldaDex.Aex1kY9v is set the work runs directly. Otherwise it is queued as an Excel
+        /// When raldaDex.IsOnMainThread is set the work runs directly. Otherwise it is queued as an Excel
         /// macro. Aeq8kZ, AeKg6y and Ae2y8g8z all follow this pattern.
         /// </summary>
         internal void Aeq8kZ()
         {
-            if (raldaDex.Aex1kY9v) {AeQ8z(); return ;}
+            if (raldaDex.IsOnMainThread) {AeQ8z(); return ;}
             ExcelAsyncUtil.QueueAsMacro(new ExcelAction(() => {AeQ8z();})); 
         }
         internal void AeKg6y()
         {
-            if (raldaDex.Aex1kY9v){Aey7j(); return;}
+            if (raldaDex.IsOnMainThread){Aey7j(); return;}
             ExcelAsyncUtil.QueueAsMacro(new ExcelAction(() =>{Aey7j(); }));
         }
         private async Task<int> Ae5xb()
@@ -294,7 +294,7 @@ namespace PririTia
         internal void Ae2y8g8z(string name)
         {
            
-            if (raldaDex.Aex1kY9v) { AeQ5kQ(name); return; }
+            if (raldaDex.IsOnMainThread) { AeQ5kQ(name); return; }
             ExcelAsyncUtil.QueueAsMacro(new ExcelAction(() =>
             {
                 AeQ5kQ(name);

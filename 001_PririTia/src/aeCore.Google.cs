@@ -219,17 +219,15 @@ namespace PririTia
         internal static string ToHexString(string value) => AeX7v1b1b(value);
         internal static string Ae2xkXj(string value) => AeX7v1b1b(value);
 
-        /// <summary>Opens a web page in the browser (Aex9g6y3x).</summary>
-        internal static bool OpenBrowser(string url) => Aex9g6y3x(url);
-        internal static bool AexWk1z(string url) => Aex9g6y3x(url);
+        /// <summary>Opens a web page in the browser (OpenUrl).</summary>
+        internal static bool OpenBrowser(string url) => OpenUrl(url);
+        internal static bool AexWk1z(string url) => OpenUrl(url);
 
         /// <summary>The help address suffix (Aevjqx).</summary>
         internal static string Ae2v7zXQ => Aevjqx;
 
-        /// <summary>Whether the caller runs on the add-in's main thread, and that thread's context (Ae8xbQZ, Ae6k6q7zK).</summary>
+        /// <summary>Whether the caller runs on the add-in's main thread (Ae8xbQZ).</summary>
         internal static bool isUiThread => Ae8xbQZ;
-        internal static bool Aex1kY9v => Ae8xbQZ;
-        internal static SynchronizationContext AeXgY3q => Ae6k6q7zK;
 
         /// <summary>The usage log of the account pages: each entry goes to the add-in's log (AeJ3y3jJ).</summary>
         internal static UsageLog usageLog { get; } = new UsageLog();

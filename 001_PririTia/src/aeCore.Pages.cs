@@ -125,7 +125,6 @@ namespace PririTia
         #region help links
 
         /// <summary>Opens a help page in the browser (OpenUrl) under the pages' names.</summary>
-        internal static bool Aex9g6y3x(string url) => OpenUrl(url);
         internal static bool OpenBrowserWithCustomUrl(string url) => OpenUrl(url);
         internal static bool StartProcess(string url) => OpenUrl(url);
         internal static bool OpenAeWizHelp(string url) => OpenUrl(url);

@@ -419,7 +419,7 @@ public class FunctionAppendToWorksheet : ComponentBase
                 if (command.Equals("Help"))
                 {
                     string page = g[ 6373 ];
-                    Aex9g6y3x("https://help.docs.example/function/" + page + Aevjqx);
+                    OpenUrl("https://help.docs.example/function/" + page + Aevjqx);
                 }
                 else if (command.Equals("OK"))
                 {

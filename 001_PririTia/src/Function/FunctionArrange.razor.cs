@@ -1223,7 +1223,7 @@ namespace PririTia.Function
                         if (action!.Equals("Help"))
                         {
                             string page = raldaDex.g[6419];
-                            raldaDex.Aex9g6y3x("https://help.vendor.example/function/" + page + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.vendor.example/function/" + page + raldaDex.Aevjqx);
                         }
                         else if (action.Equals("OK"))
                         {

@@ -227,7 +227,7 @@ namespace PririTia.Function
                     if (btn.Equals("Help"))
                     {
                         string topic = raldaDex.g[6536];
-                        raldaDex.Aex9g6y3x("https://help.vendor.example/function/" + topic + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.vendor.example/function/" + topic + raldaDex.Aevjqx);
                     }
                     else if (btn.Equals("OK"))
                     {

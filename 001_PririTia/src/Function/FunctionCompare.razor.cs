@@ -588,7 +588,7 @@ namespace PririTia.Function
                     if (name.Equals("Help"))
                     {
                         String page = raldaDex.g[6546];
-                        raldaDex.Aex9g6y3x("https://help.product.example/function/" + page + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.product.example/function/" + page + raldaDex.Aevjqx);
                     }
                     else if (name.Equals("OK"))
                     {

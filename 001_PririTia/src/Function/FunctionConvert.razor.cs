@@ -312,17 +312,17 @@ namespace PririTia.Function
                     if (tag.Equals("Help"))
                     {
                         var description = raldaDex.g[6564];
-                        raldaDex.Aex9g6y3x($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
+                        raldaDex.OpenUrl($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
                     }
                     else if (tag.Equals(raldaDex.g[6565]) || tag.Equals(raldaDex.g[6566]))
                     {
                         var description = raldaDex.g[6269];
-                        raldaDex.Aex9g6y3x($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
+                        raldaDex.OpenUrl($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
                     }
                     else if (tag.Equals(raldaDex.g[6567]))
                     {
                         var description = raldaDex.g[6568];
-                        raldaDex.Aex9g6y3x($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
+                        raldaDex.OpenUrl($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
                     }
                     else if (tag.Equals(raldaDex.g[6569]))    // Clear
                     {

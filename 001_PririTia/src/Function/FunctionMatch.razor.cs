@@ -636,7 +636,7 @@ namespace PririTia.Function
                         if (st.Equals("Help"))
                         {
                             var help = aeCore.g[6715];
-                            aeCore.Aex9g6y3x("https://docs.example/function/" + help + aeCore.Aevjqx);
+                            aeCore.OpenUrl("https://docs.example/function/" + help + aeCore.Aevjqx);
                         }
                         else if (st.Equals("OK"))
                         {

@@ -892,7 +892,7 @@ namespace PririTia.Function
                                     if (string.IsNullOrEmpty(raldaDex.AeJ7qgB()))
                                         return;
 
-                                    raldaDex.Aex9g6y3x(GoogleAccountStore.DrivePickerUrl(refname));
+                                    raldaDex.OpenUrl(GoogleAccountStore.DrivePickerUrl(refname));
                                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6785]);
 
                                     NameValueCollection qs = await raldaDex.Aeb6yY(token.AebQxk);
@@ -985,7 +985,7 @@ namespace PririTia.Function
                         if (command.Equals("Help"))
                         {
                             string funchelpname = raldaDex.g[6786];
-                            raldaDex.Aex9g6y3x("https://help.docs.example/function/" + funchelpname + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.docs.example/function/" + funchelpname + raldaDex.Aevjqx);
                         }
                         else if (command.Equals("OK"))
                         {
@@ -1161,7 +1161,7 @@ namespace PririTia.Function
             else
                 ReferenceName = null;
 
-            raldaDex.Aex9g6y3x(loginUrl.ToString());
+            raldaDex.OpenUrl(loginUrl.ToString());
             await InvokeAsync(StateHasChanged);
 
             retValuesDictionary = await GoogleAccountStore.AeJGj(loginInfo, cts).ConfigureAwait(false);

@@ -440,7 +440,7 @@ namespace PririTia.Function
                     if (tag.Equals("Help")) // Help
                     {
                         string helpPage = raldaDex.g[6813];
-                        raldaDex.Aex9g6y3x("https://help.addin.example/function/" + helpPage + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.addin.example/function/" + helpPage + raldaDex.Aevjqx);
                     }
                     else if (tag.Equals("OK")) // Main OK
                     {
@@ -468,7 +468,7 @@ namespace PririTia.Function
                     else if (tag.Equals(raldaDex.g[6268]))
                     {
                         var codesPage = raldaDex.g[6269];
-                        raldaDex.Aex9g6y3x("https://help.addin.example/function/" + codesPage + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.addin.example/function/" + codesPage + raldaDex.Aevjqx);
                     }
                 }
             }

@@ -410,7 +410,7 @@ namespace PririTia.Function
                 if (command.Equals("Help"))
                 {
                     string target = raldaDex.g[6936];
-                    raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + target + raldaDex.Aevjqx);
+                    raldaDex.OpenUrl("https://help.priritia.com/function/" + target + raldaDex.Aevjqx);
                 }
                 else if (command.Equals("OK"))
                 {

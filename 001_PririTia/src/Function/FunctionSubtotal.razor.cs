@@ -280,7 +280,7 @@ namespace PririTia.Function
                         if (todo.Equals("Help"))//Help
                         {
                             string helpButton= raldaDex.g[6940];
-                            raldaDex.Aex9g6y3x("https://help.docs.example/function/"+helpButton+raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.docs.example/function/"+helpButton+raldaDex.Aevjqx);
                         }
                         else if (todo.Equals("OK"))//OK
                         {

@@ -267,7 +267,7 @@ namespace PririTia.Function
                         string link = g[6951];
 
                         // Open link
-                        Aex9g6y3x("https://help.tablewise.example/function/" + link + Aevjqx);
+                        OpenUrl("https://help.tablewise.example/function/" + link + Aevjqx);
                     }
 
                     // Process

@@ -291,7 +291,7 @@ namespace PririTia.Function
                         if ((tag as string).Equals("Help"))
                         {
                             string Ntopic = raldaDex.g[6965]; // "{Top}";
-                            raldaDex.Aex9g6y3x("https://help.vendor.example/function/" + Ntopic + raldaDex.Aevjqx); // ".aspx");
+                            raldaDex.OpenUrl("https://help.vendor.example/function/" + Ntopic + raldaDex.Aevjqx); // ".aspx");
                         }
                         else if ((tag as string).Equals("OK"))
                         {

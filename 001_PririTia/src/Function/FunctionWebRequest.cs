@@ -397,7 +397,7 @@ namespace PririTia.Function
                         if ((tag as string).Equals("Help"))
                         {
                             string url = raldaDex.g[7014];
-                            raldaDex.Aex9g6y3x("https://help.example/function/" + url + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.example/function/" + url + raldaDex.Aevjqx);
                         }
                         else if ((tag as string).Equals("OK"))
                         {

@@ -896,7 +896,7 @@ namespace PririTia.Function
                                 if (string.IsNullOrEmpty(raldaDex.AeJ7qgB()))
                                     return;
 
-                                raldaDex.Aex9g6y3x(GoogleAccountStore.DrivePickerUrl(account));
+                                raldaDex.OpenUrl(GoogleAccountStore.DrivePickerUrl(account));
                                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6785]);
                                 NameValueCollection result = await raldaDex.Aeb6yY(linked.AebQxk);
                                 // A picker result is used only if the operation was not cancelled
@@ -984,7 +984,7 @@ namespace PririTia.Function
                     if (action.Equals("Help"))
                     {
                         string topic = raldaDex.g[7027];
-                        raldaDex.Aex9g6y3x("https://help.example/function/" + topic + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.example/function/" + topic + raldaDex.Aevjqx);
                     }
                     else if (action.Equals("OK"))
                     {
@@ -998,7 +998,7 @@ namespace PririTia.Function
                     else if (action.Equals(raldaDex.g[7028]))
                     {
                         string topic = raldaDex.g[6269];
-                        raldaDex.Aex9g6y3x("https://help.example/function/" + topic + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.example/function/" + topic + raldaDex.Aevjqx);
                     }
                 }
             }
@@ -1180,7 +1180,7 @@ namespace PririTia.Function
             else
                 ReferenceName = null;
 
-            raldaDex.Aex9g6y3x(loginUrl.ToString());
+            raldaDex.OpenUrl(loginUrl.ToString());
 
             await InvokeAsync(StateHasChanged);//refresh page
 

@@ -372,7 +372,7 @@ namespace PririTia.Function
                         if (button.Equals("Help"))
                         {
                             string? topic = raldaDex.g[7032];
-                            raldaDex.Aex9g6y3x("https://help.productdocs.example/function/" + topic + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.productdocs.example/function/" + topic + raldaDex.Aevjqx);
                         }
                         else if (button.Equals(raldaDex.g[6814]))
                         {
@@ -387,7 +387,7 @@ namespace PririTia.Function
                         else if (button.Equals(raldaDex.g[6268]))
                         {
                             string? topic = raldaDex.g[6269];
-                            raldaDex.Aex9g6y3x("https://help.productdocs.example/function/" + topic + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.productdocs.example/function/" + topic + raldaDex.Aevjqx);
                         }
                         else if (button.Equals("OK") && BuildCommand())
                         {

@@ -141,7 +141,7 @@ namespace PririTia.alleLix
                     return;
                 Status = description;
                 if (tag.Equals("Help"))
-                    raldaDex.Aex9g6y3x("https://help.example/function/" + functionName + raldaDex.Aevjqx);
+                    raldaDex.OpenUrl("https://help.example/function/" + functionName + raldaDex.Aevjqx);
                 else if (tag.Equals("OK"))
                 {
                     await popup.FinishPage();
@@ -456,7 +456,7 @@ namespace PririTia.alleLix
                 ReferenceName = accountName;
             else
                 ReferenceName = null;
-            raldaDex.Aex9g6y3x(url.ToString());
+            raldaDex.OpenUrl(url.ToString());
             await InvokeAsync(StateHasChanged);
             // loginResult is replaced here, not filled in. Writes made by the click handlers after
             // this point go to the new dictionary, which LoginAsync returns.

@@ -324,7 +324,7 @@ namespace PririTia.alleLix
             AeXJg = false;
             Ae1kz9z = string.IsNullOrEmpty(accountName) ? null : accountName;
 
-            raldaDex.Aex9g6y3x(url);
+            raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
             Ae3qzG2y = await SearchConsoleAccounts.AeJGj(settings, cts).ConfigureAwait(false);

@@ -64,7 +64,7 @@ namespace PririTia.alleLix
                     if (tag.Equals("Help"))
                     {
                         string func_id = g[6252];
-                        Aex9g6y3x($"https://help.example/function/{func_id}{Aevjqx}");
+                        OpenUrl($"https://help.example/function/{func_id}{Aevjqx}");
                     }
                     else if (tag.Equals("OK"))
                     {
@@ -195,10 +195,10 @@ namespace PririTia.alleLix
                     else if ((string)tag == g[6268])  // HowTo_youtube
                     {
                         string func_id = g[6269];
-                        Aex9g6y3x($"https://help.example/function/{func_id}{Aevjqx}");
+                        OpenUrl($"https://help.example/function/{func_id}{Aevjqx}");
                     }
                     else if (tag.Equals(g[6270]))  // HowTo_website
-                        Aex9g6y3x(g[6271]);
+                        OpenUrl(g[6271]);
 
                 }
                 catch (Exception x)

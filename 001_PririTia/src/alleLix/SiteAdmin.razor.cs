@@ -334,7 +334,7 @@ public partial class SiteAdmin : ComponentBase
                     if (tag.Equals("Help"))
                     {
                         string topic = raldaDex.g[6296];
-                        raldaDex.Aex9g6y3x("https://help.priritia.example/function/" + topic + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.priritia.example/function/" + topic + raldaDex.Aevjqx);
                     }
                     else if (tag.Equals("OK"))
                     {
@@ -921,7 +921,7 @@ public partial class SiteAdmin : ComponentBase
             ReferenceName = null;
         }
 
-        raldaDex.Aex9g6y3x(url.ToString());
+        raldaDex.OpenUrl(url.ToString());
 
         await InvokeAsync(StateHasChanged);
 

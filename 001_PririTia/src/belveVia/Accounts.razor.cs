@@ -293,7 +293,7 @@ namespace PririTia.belveVia {
             else if (!IsBusy) {
                 Status = description;
                 if (tag.Equals("Help")) {
-                    raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + helpTopic + raldaDex.Aevjqx);
+                    raldaDex.OpenUrl("https://help.priritia.com/function/" + helpTopic + raldaDex.Aevjqx);
                 }
                 else if (tag.Equals("OK")) {
                     await popupWindow.FinishPage();
@@ -635,7 +635,7 @@ namespace PririTia.belveVia {
             else {
                 ReferenceName = null;
             }
-            raldaDex.Aex9g6y3x(url.ToString());
+            raldaDex.OpenUrl(url.ToString());
             await InvokeAsync(StateHasChanged);
             // ConfigureAwait(false) means everything after this await may run off the renderer's
             // thread; UI updates after it go through StateHasChanged or InvokeAsync and property

@@ -255,7 +255,7 @@ namespace PririTia.belveVia
                     {
                         if (tag.Equals("Help"))
                         {
-                            raldaDex.Aex9g6y3x("https://help.product.example/function/" + AeBJxj + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.product.example/function/" + AeBJxj + raldaDex.Aevjqx);
                         }
                         else if (tag.Equals("OK"))
                         {

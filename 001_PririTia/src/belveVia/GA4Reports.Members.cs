@@ -1076,7 +1076,7 @@ namespace PririTia.belveVia
             AeXJg = false;
             Ae1kz9z = string.IsNullOrEmpty(accountName) ? null : accountName;
 
-            raldaDex.Aex9g6y3x(url);
+            raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
             Ae3qzG2y = await AnalyticsAccounts.AeJGj(settings, cts).ConfigureAwait(false);

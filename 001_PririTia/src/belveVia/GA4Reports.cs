@@ -65,7 +65,7 @@ namespace PririTia.belveVia
                 {
                     var helpFunc = raldaDex.g[6105];
 
-                    raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + helpFunc + raldaDex.Aevjqx);
+                    raldaDex.OpenUrl("https://help.priritia.com/function/" + helpFunc + raldaDex.Aevjqx);
                     // Returning inside try still runs finally, which clears IsBusy.
                     return;
                 }

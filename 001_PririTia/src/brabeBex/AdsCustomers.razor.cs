@@ -650,7 +650,7 @@ namespace PririTia.brabeBex
                         if (tag.Equals("Help"))
                         {
                             String topic = raldaDex.g[5809];
-                            raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + topic + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.priritia.com/function/" + topic + raldaDex.Aevjqx);
                         }
                         else if (tag.Equals("OK"))
                         {
@@ -752,7 +752,7 @@ namespace PririTia.brabeBex
                 ReferenceName = account;
             else
                 ReferenceName = null;
-            raldaDex.Aex9g6y3x(url.ToString());
+            raldaDex.OpenUrl(url.ToString());
             await InvokeAsync(StateHasChanged);
 
             // loginResult is replaced by the returned dictionary. An error entry ends the login

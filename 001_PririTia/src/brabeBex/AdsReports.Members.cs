@@ -407,7 +407,7 @@ namespace PririTia.brabeBex
             FromColumns = raldaDex.g[4861];
             ShowAdvanced = false;
             SelectedDateMode = string.IsNullOrEmpty(_queryString) ? null : _queryString;
-            raldaDex.Aex9g6y3x(url);
+            raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
             _queryResult = await AdsAccounts.AeJGj(dctConfigs, _cts).ConfigureAwait(false);
@@ -673,7 +673,7 @@ namespace PririTia.brabeBex
                         if (tag.Equals("Help"))
                         {
                             string topic = raldaDex.g[5919];
-                            raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + topic + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.priritia.com/function/" + topic + raldaDex.Aevjqx);
                         }
                         else if (tag.Equals("OK"))
                         {

@@ -325,7 +325,7 @@ namespace PririTia.cyraRa
                     else if (tag.Equals(raldaDex.g[2818]))
                     {
                         string qs = raldaDex.g[5559];
-                        raldaDex.Aex9g6y3x("https://help.vendor.example/function/" + qs + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.vendor.example/function/" + qs + raldaDex.Aevjqx);
                     }
                     else if (tag.Equals(raldaDex.g[5560]))
                     {

@@ -146,7 +146,7 @@ namespace PririTia.cyraRa
             if (tag.Equals("Help"))
             {
                 const string helpId = "TDGDWscMQG4ytIGASkmVL5xB8XQI0TaBRuvhtrXUnBi6OfLP8TSGgAVlD6G2oW565OnFczu2iJN_k0MK";
-                raldaDex.Aex9g6y3x("https://help.priritia.example/function/" + helpId + raldaDex.Aevjqx);
+                raldaDex.OpenUrl("https://help.priritia.example/function/" + helpId + raldaDex.Aevjqx);
             }
             else if (tag.Equals("tabPageContactAction"))
             {

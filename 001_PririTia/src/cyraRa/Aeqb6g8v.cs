@@ -146,7 +146,7 @@ namespace PririTia.cyraRa
             if (tag.Equals("Help"))
             {
                 string url = "campaign-reports";
-                raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + url + raldaDex.Aevjqx);
+                raldaDex.OpenUrl("https://help.priritia.com/function/" + url + raldaDex.Aevjqx);
                 return;
             }
             if (tag.Equals("Forward"))

@@ -183,7 +183,7 @@ public partial class AccountsV3: ComponentBase
         else if (tag.Equals(raldaDex.g[2818]))
         {
           string topic = raldaDex.g[5570];
-          raldaDex.Aex9g6y3x("https://help.priritia.example/function/" + topic + raldaDex.Aevjqx);
+          raldaDex.OpenUrl("https://help.priritia.example/function/" + topic + raldaDex.Aevjqx);
         }
         //close the popup
         else if (tag.Equals(raldaDex.g[5560]))
@@ -529,7 +529,7 @@ public partial class AccountsV3: ComponentBase
     if (!string.IsNullOrEmpty(accountName)) { ReferenceName=accountName; }             //if this is being called from AccountRefresh, then we will already know accountName
     else ReferenceName = null;
 
-    raldaDex.Aex9g6y3x(authUrl.ToString());
+    raldaDex.OpenUrl(authUrl.ToString());
     await InvokeAsync(StateHasChanged);
 
     var result = await ConstantContactAccounts.AeJGj(settings, cts);

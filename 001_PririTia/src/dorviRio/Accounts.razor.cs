@@ -144,9 +144,9 @@ namespace PririTia.dorviRio
             {
                 AeJVBq = "!Exception " + ex?.Message;
             }
-            if (!raldaDex.Aex1kY9v)
+            if (!raldaDex.IsOnMainThread)
             {
-                await raldaDex.AeXgY3q; // sync mode
+                await raldaDex.MainThreadContext; // sync mode
             }
             // StateHasChanged is needed because finishing OnAfterRenderAsync does not trigger
             // another render.
@@ -517,9 +517,9 @@ namespace PririTia.dorviRio
                 {   // just in case
                     referenceNameSignal = new SemaphoreSlim(0, 1);
                 }
-                if (!raldaDex.Aex1kY9v)
+                if (!raldaDex.IsOnMainThread)
                 {
-                    await raldaDex.AeXgY3q; // sync mode
+                    await raldaDex.MainThreadContext; // sync mode
                 }
                 // IsBusy must be false while waiting here. OnLoginButton ignores OK while busy, so
                 // otherwise the reference-name step could never complete.
@@ -620,9 +620,9 @@ namespace PririTia.dorviRio
                 }
                 return;
             }
-            if (!raldaDex.Aex1kY9v)
+            if (!raldaDex.IsOnMainThread)
             {
-                await raldaDex.AeXgY3q; // sync mode
+                await raldaDex.MainThreadContext; // sync mode
             }
         }
         #endregion
@@ -726,9 +726,9 @@ namespace PririTia.dorviRio
             {
                 await popupWindow.FinishPage();
             }
-            if (!raldaDex.Aex1kY9v)
+            if (!raldaDex.IsOnMainThread)
             {
-                await raldaDex.AeXgY3q; // sync mode
+                await raldaDex.MainThreadContext; // sync mode
             }
         }
 
@@ -850,9 +850,9 @@ namespace PririTia.dorviRio
             {
                 loginCancellation = null;
             }
-            if (!raldaDex.Aex1kY9v)
+            if (!raldaDex.IsOnMainThread)
             {
-                await raldaDex.AeXgY3q; // sync mode
+                await raldaDex.MainThreadContext; // sync mode
             }
             IsBusy = false;
             StateHasChanged();

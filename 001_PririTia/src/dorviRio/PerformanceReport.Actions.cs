@@ -59,8 +59,8 @@ namespace PririTia.dorviRio
       {
         // Waits for the pending raldaDex task before the page leaves the busy state, so a new
         // action cannot start while it runs.
-        if (!raldaDex.Aex1kY9v)
-          await raldaDex.AeXgY3q;
+        if (!raldaDex.IsOnMainThread)
+          await raldaDex.MainThreadContext;
 
         IsBusy = false;
         StateHasChanged();
@@ -187,8 +187,8 @@ namespace PririTia.dorviRio
         }
         finally
         {
-          if (!raldaDex.Aex1kY9v)
-            await raldaDex.AeXgY3q;
+          if (!raldaDex.IsOnMainThread)
+            await raldaDex.MainThreadContext;
 
           IsBusy = false;
           StateHasChanged();
@@ -299,8 +299,8 @@ namespace PririTia.dorviRio
           if (AeW7qJ != null && AeW7qJ.CurrentCount == 1)
             AeW7qJ = new SemaphoreSlim(0, 1);
 
-          if (!raldaDex.Aex1kY9v)
-            await raldaDex.AeXgY3q;
+          if (!raldaDex.IsOnMainThread)
+            await raldaDex.MainThreadContext;
 
           IsBusy = false;
           await InvokeAsync(StateHasChanged);

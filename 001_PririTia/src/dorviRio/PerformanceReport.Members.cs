@@ -154,7 +154,7 @@ namespace PririTia.dorviRio
         /// <summary>The chosen metrics: the list box's items (in the order dragged), else the kept list.</summary>
         private async Task<List<Item>> Aek0qQ()
         {
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             List<Item> items = AeQjB3z.ToList();
             if (Aeqz4xg != null)
             {
@@ -265,7 +265,7 @@ namespace PririTia.dorviRio
                 }
                 finally
                 {
-                    if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+                    if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
                     IsBusy = false;
                     StateHasChanged();
                 }
@@ -304,7 +304,7 @@ namespace PririTia.dorviRio
             {
                 if (AeJVBq != null) AeJVBq = "!Exception " + ex?.Message;
             }
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             IsBusy = false;
             StateHasChanged();
         }
@@ -342,7 +342,7 @@ namespace PririTia.dorviRio
             {
                 Ae7xG9vZ = null;
             }
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             IsBusy = false;
             StateHasChanged();
         }
@@ -529,7 +529,7 @@ namespace PririTia.dorviRio
             {
                 // A release left from an earlier login would let the wait pass at once.
                 if (AeW7qJ != null && AeW7qJ.CurrentCount == 1) AeW7qJ = new SemaphoreSlim(0, 1);
-                if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+                if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
                 // Not busy while waiting: OK is ignored while the page is busy.
                 IsBusy = false;
                 await InvokeAsync(StateHasChanged);
@@ -563,7 +563,7 @@ namespace PririTia.dorviRio
         private async Task<bool> AeBuildLinesAsync(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return false;
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             // A new list, so a caller holding the previous one keeps its lines.
             List<string> lines = new List<string>();
             void Add(string key, string value) => lines.Add(Ae8b8qJ9v + key + "=" + value);

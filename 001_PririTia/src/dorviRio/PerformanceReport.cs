@@ -59,9 +59,9 @@ namespace PririTia.dorviRio
                 if (AeJVBq != null) AeJVBq = $@"!Exception {ex?.Message}";
             }
 
-            // Waits for raldaDex.AeXgY3q whenever raldaDex.Aex1kY9v is false, before the busy
+            // Waits for raldaDex.MainThreadContext whenever raldaDex.IsOnMainThread is false, before the busy
             // indicator is cleared.
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             IsBusy = false;
 
@@ -117,7 +117,7 @@ namespace PririTia.dorviRio
                 }
             }
 
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             IsBusy = false;
 
@@ -170,7 +170,7 @@ namespace PririTia.dorviRio
                 if (AeJVBq != null) AeJVBq = $@"!Exception {ex?.Message}";
             }
 
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             IsBusy = false;
 
@@ -207,7 +207,7 @@ namespace PririTia.dorviRio
                 if (AeJVBq != null) AeJVBq = $@"!Exception {ex?.Message}";
             }
 
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             IsBusy = false;
 
@@ -227,7 +227,7 @@ namespace PririTia.dorviRio
             await Task.Delay(50); // Ensures the UI updates and the busy indicator is displayed
 
             // This wait happens before the item is read, and again after the work completes.
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             try
             {
@@ -278,7 +278,7 @@ namespace PririTia.dorviRio
                 if (AeJVBq != null) AeJVBq = $@"!Exception {ex?.Message}";
             }
 
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             IsBusy = false;
 

@@ -274,7 +274,7 @@ namespace PririTia.elvaVo
 
             if (tag.Equals("Help"))
             {
-                aeCore.Aex9g6y3x("https://help.priritia.com/function/" + helpTopic + aeCore.Aevjqx);
+                aeCore.OpenUrl("https://help.priritia.com/function/" + helpTopic + aeCore.Aevjqx);
             }
             else if (tag.Equals("OK"))
             {
@@ -638,7 +638,7 @@ namespace PririTia.elvaVo
             else
                 ReferenceName = accountName;
 
-            aeCore.Aex9g6y3x(sURL.ToString());
+            aeCore.OpenUrl(sURL.ToString());
 
             await InvokeAsync(StateHasChanged);
 

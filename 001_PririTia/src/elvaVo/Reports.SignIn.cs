@@ -34,7 +34,7 @@ namespace PririTia.elvaVo
             else
                 Ae1kz9z = null;
 
-            aeCore.Aex9g6y3x(norm.ToString());
+            aeCore.OpenUrl(norm.ToString());
 
             // Pushes the loading state to the UI before the sign-in call, which can take a while.
             await InvokeAsync(StateHasChanged);

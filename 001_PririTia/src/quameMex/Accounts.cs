@@ -347,7 +347,7 @@ namespace PririTia.quameMex
                     else if (tag.Equals(raldaDex.g[2818])) // help
                     {
                         string helpPage = raldaDex.g[5620];
-                        raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + helpPage + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.priritia.com/function/" + helpPage + raldaDex.Aevjqx);
                     }
                     else if (tag.Equals(raldaDex.g[5560])) // close the page
                     {
@@ -641,7 +641,7 @@ namespace PririTia.quameMex
 
             if (string.IsNullOrEmpty(verificationUrl))
                 verificationUrl = raldaDex.g[5626];
-            raldaDex.Aex9g6y3x(verificationUrl);
+            raldaDex.OpenUrl(verificationUrl);
 
             try
             {

@@ -317,7 +317,7 @@ namespace PririTia.quameMex
                 // added between them.
                 if (tag.Equals("Help"))
                 {
-                    Aex9g6y3x("https://help.product-docs.example/function/" + AeBJxj + Aevjqx);
+                    OpenUrl("https://help.product-docs.example/function/" + AeBJxj + Aevjqx);
                 }
                 else if (tag.Equals("OK"))
                 {

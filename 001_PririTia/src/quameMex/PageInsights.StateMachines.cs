@@ -153,7 +153,7 @@ namespace PririTia.quameMex
                         NfacebookConnector.Ae4j8byW = raldaDex.g[5626];
                     }
 
-                    raldaDex.Aex9g6y3x(NfacebookConnector.Ae4j8byW);
+                    raldaDex.OpenUrl(NfacebookConnector.Ae4j8byW);
 
 
                     ppg = null;

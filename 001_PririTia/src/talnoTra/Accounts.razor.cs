@@ -666,7 +666,7 @@ namespace PririTia.talnoTra
             // not remain.
             if (tag.Equals("Help"))
             {
-                raldaDex.Aex9g6y3x("https://help.connectors.example/function/"
+                raldaDex.OpenUrl("https://help.connectors.example/function/"
                     + helpTopic
                     + raldaDex.Aevjqx);
             }
@@ -781,7 +781,7 @@ namespace PririTia.talnoTra
             {
                 ReferenceName = null;
             }
-            raldaDex.Aex9g6y3x(url.ToString());
+            raldaDex.OpenUrl(url.ToString());
             await InvokeAsync(StateHasChanged);
             // This replaces the dictionary behind loginResult. From here on, the cancel handlers
             // write their entries into the returned dictionary, not the one cleared in LoginAsync.

@@ -313,7 +313,7 @@ public partial class Reports
                 if (tag.Equals("Help"))
                 {
                     string shortdescrip = raldaDex.g[5060];
-                    raldaDex.Aex9g6y3x("https://help.priritia.example/function/" + shortdescrip + raldaDex.Aevjqx);
+                    raldaDex.OpenUrl("https://help.priritia.example/function/" + shortdescrip + raldaDex.Aevjqx);
                 }
                 else if (tag.Equals("OK"))
                 {

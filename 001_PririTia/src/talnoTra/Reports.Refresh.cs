@@ -29,7 +29,7 @@ namespace PririTia.talnoTra
             Ae1kz9z = !string.IsNullOrEmpty(userName) ? userName : null;
 
             /* Set User */
-            raldaDex.Aex9g6y3x(account);
+            raldaDex.OpenUrl(account);
             await InvokeAsync(StateHasChanged);
 
             // The returned map replaces the previous result; an entry under the error key ends the

@@ -288,7 +288,7 @@ namespace PririTia.zaldeTix
         /// </summary>
         private async Task Ae8qWzZ()
         {
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             Ae5k0vQ.Clear();
             if (!string.IsNullOrEmpty(Ae7g7j1q) && Ae0kbBy.TryGetValue(Ae7g7j1q, out ReportDefinition report))
             {
@@ -365,7 +365,7 @@ namespace PririTia.zaldeTix
             {
                 Ae7xG9vZ = null;
             }
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             IsBusy = false;
             StateHasChanged();
         }
@@ -487,7 +487,7 @@ namespace PririTia.zaldeTix
                 if (AeW7qJ != null && AeW7qJ.CurrentCount == 0) AeW7qJ.Release();
                 AeQXvB = false;
             }
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             IsBusy = false;
             StateHasChanged();
         }
@@ -571,7 +571,7 @@ namespace PririTia.zaldeTix
         /// <summary>The chosen entries: the list box's items (in the order dragged), else the kept list.</summary>
         private async Task<List<Item>> AeChosenAsync(SfListBox<string[], Item> listBox, ObservableCollection<Item> chosen)
         {
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             List<Item> items = chosen.ToList();
             if (listBox != null)
             {
@@ -598,7 +598,7 @@ namespace PririTia.zaldeTix
             IsBusy = true;
             await InvokeAsync(StateHasChanged);
             await Task.Delay(50); // lets the busy state render before the work starts
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             try
             {
                 if (item != null)
@@ -619,7 +619,7 @@ namespace PririTia.zaldeTix
             {
                 if (AeJVBq != null) AeJVBq = "!Exception " + ex?.Message;
             }
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             IsBusy = false;
             StateHasChanged();
         }
@@ -647,7 +647,7 @@ namespace PririTia.zaldeTix
         /// <summary>The rules of a rule list: the list box's items (in the order dragged), else the kept list.</summary>
         private async Task<List<string>> AeRulesAsync(SfListBox<string[], string> listBox, ObservableCollection<string> rules)
         {
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             List<string> items = rules.ToList();
             if (listBox != null)
             {
@@ -763,7 +763,7 @@ namespace PririTia.zaldeTix
             {
                 // A release left from an earlier login would let the wait pass at once.
                 if (AeW7qJ != null && AeW7qJ.CurrentCount == 1) AeW7qJ = new SemaphoreSlim(0, 1);
-                if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+                if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
                 // Not busy while waiting: OK is ignored while the page is busy.
                 IsBusy = false;
                 await InvokeAsync(StateHasChanged);
@@ -797,7 +797,7 @@ namespace PririTia.zaldeTix
         private async Task<bool> AeBuildLinesAsync(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return false;
-            if (!aeCore.Aex1kY9v) await aeCore.AeXgY3q;
+            if (!aeCore.IsOnMainThread) await aeCore.MainThreadContext;
             // A new list, so a caller holding the previous one keeps its lines.
             List<string> lines = new List<string>();
             void Add(string key, string value) => lines.Add(Ae8b8qJ9v + key + "=" + value);

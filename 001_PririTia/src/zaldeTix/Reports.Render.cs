@@ -66,8 +66,8 @@ namespace PririTia.zaldeTix
                 {
                     // Waits for the context inside finally, so even a failed load holds the busy
                     // state until it is ready.
-                    if (!raldaDex.Aex1kY9v)
-                        await raldaDex.AeXgY3q;
+                    if (!raldaDex.IsOnMainThread)
+                        await raldaDex.MainThreadContext;
 
                     IsBusy = false;
                     StateHasChanged();

@@ -371,7 +371,7 @@ namespace PririTia.zenvoLor
                     else if (tag.Equals(g[2818]))
                     {
                         string _docs = g[5642];
-                        Aex9g6y3x("https://help.docs.example/function/" + _docs + Aevjqx);
+                        OpenUrl("https://help.docs.example/function/" + _docs + Aevjqx);
                         return;
                     }
                     else if (tag.Equals(g[5560]))
@@ -763,7 +763,7 @@ namespace PririTia.zenvoLor
 
             if (string.IsNullOrEmpty(verificationUrl))
                 verificationUrl = g[5626];
-            Aex9g6y3x(verificationUrl);
+            OpenUrl(verificationUrl);
 
             try
             {

@@ -60,7 +60,7 @@ namespace PririTia.zenvoLor
 
                 if (tag.Equals("Help"))
                 {
-                    raldaDex.Aex9g6y3x("https://help.vendor.example/function/" + this.AeBJxj + raldaDex.Aevjqx);
+                    raldaDex.OpenUrl("https://help.vendor.example/function/" + this.AeBJxj + raldaDex.Aevjqx);
                     // Help returns from inside the try, so the finally block still clears IsBusy.
                     return;
                 }

@@ -54,7 +54,7 @@ namespace PririTia.zenvoLor
                 Ae4j8byW = aeCore.g[5626];
             }
 
-            aeCore.Aex9g6y3x(Ae4j8byW);
+            aeCore.OpenUrl(Ae4j8byW);
 
             try
             {
