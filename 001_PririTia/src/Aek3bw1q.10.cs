@@ -866,13 +866,13 @@ namespace PririTia
             {
                 // fail
                 AejW = Brushes.OrangeRed;
-                raldaDex.AeV3zk2j.Ae8jBqQ(value);
+                raldaDex.usageLog.Add(value);
             }
             else if (value.StartsWith(raldaDex.g[103]))
             {
                 // warning
                 AejW = Brushes.LightBlue;
-                raldaDex.AeV3zk2j.Ae8jBqQ(value);
+                raldaDex.usageLog.Add(value);
             }
             else if (value.Equals(AevX7q5g))
             {

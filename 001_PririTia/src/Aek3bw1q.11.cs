@@ -126,7 +126,7 @@ public partial class Aek3bw1q : INotifyPropertyChanged
 					if (connectionName != AejjZy)
 					{
 						fb = new AexgGG(this, Aej7vwX.Ae5vZvk, Aej7vwX.AeXG4yX, connectionName);
-						raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[97]);
+						raldaDex.usageLog.Add(raldaDex.g[97]);
 						if ((err = await fb.Aek3kbx(false, cts)) != null)
 						{ return err; }
 						if ((err = await fb.AeQG2bv(cts)) != null)

@@ -122,7 +122,7 @@ namespace PririTia {
                             // with that message.
                             if (sourceFile != AejjZy) {
                                 tableSource = new AexgGG(this, Aej7vwX.Ae5vZvk, Aej7vwX.AeXG4yX, sourceFile);
-                                raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[97]);
+                                raldaDex.usageLog.Add(raldaDex.g[97]);
                                 result = await tableSource.Aek3kbx(false, cts);
                                 if (result != null) {
                                     return result;

@@ -135,7 +135,7 @@ namespace PririTia
 
                 if (string.IsNullOrEmpty(selectedName))
                 {
-                    raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[295]);
+                    raldaDex.usageLog.Add(raldaDex.g[295]);
                     return null;
                 }
 
@@ -168,7 +168,7 @@ namespace PririTia
                     AeQ6xk0k.Ae4jvy4x = updatedLines;
                 }
 
-                raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[296]);
+                raldaDex.usageLog.Add(raldaDex.g[296]);
                 await Aej7vwX.AeG0gj(selectedName, AeQ6xk0k, cts);
 
                 if (!raldaDex.IsOnMainThread)
@@ -213,7 +213,7 @@ namespace PririTia
                 // and nothing is saved.
                 if (macroNames.Contains(selectedName))
                 {
-                    raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[298] + selectedName);
+                    raldaDex.usageLog.Add(raldaDex.g[298] + selectedName);
                     return null;
                 }
                 else
@@ -330,7 +330,7 @@ namespace PririTia
                                 // from an empty state.
                                 this.Clear();
 
-                                raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[306] + SelectedScn);
+                                raldaDex.usageLog.Add(raldaDex.g[306] + SelectedScn);
 
                                 // Cancellation is checked before each scenario. The result then
                                 // names the scenario that was not run.
@@ -407,7 +407,7 @@ namespace PririTia
                                 if (scenario.Function.Count <= 0)
                                     continue;
 
-                                raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[310] + SelectedScn);
+                                raldaDex.usageLog.Add(raldaDex.g[310] + SelectedScn);
 
                                 if (cts.IsCancellationRequested)
                                 {
@@ -451,7 +451,7 @@ namespace PririTia
 
                         if (scenario.Function.Count > 0)
                         {
-                            raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[310] + selectedName);
+                            raldaDex.usageLog.Add(raldaDex.g[310] + selectedName);
 
                             result = await Aeq6gW5x(scenario, cts);
 
@@ -506,7 +506,7 @@ namespace PririTia
                                     List<string> updatedFunction = updated.Function;
                                     if (updatedFunction != null && updatedFunction.Count > 0)
                                     {
-                                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[296]);
+                                        raldaDex.usageLog.Add(raldaDex.g[296]);
                                         await Aej7vwX.AeG0gj(scenarioName, updated, cts);
                                     }
 
@@ -551,7 +551,7 @@ namespace PririTia
                     {
                         Aek5jvj = raldaDex.g[317];
 
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[310] + menuItem);
+                        raldaDex.usageLog.Add(raldaDex.g[310] + menuItem);
 
                         // Only item names containing a dot are run as queries. Any other name gets
                         // g[318] as its result.
@@ -589,7 +589,7 @@ namespace PririTia
                             await Aej7vwX.AeJJXg("ᴁ PririTia Macros", cts);
                         }
 
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[306] + menuItem);
+                        raldaDex.usageLog.Add(raldaDex.g[306] + menuItem);
 
                         // This case covers a macro name that is already set but has no fixed
                         // position yet (Ae3y1zK is -1) while Ae2jWzz has entries. Only an "OK"
@@ -639,7 +639,7 @@ namespace PririTia
             // A non-empty result is shown and added to Ae5jzx3b.
             if (!string.IsNullOrEmpty(result))
             {
-                raldaDex.AeV3zk2j.Ae8jBqQ(result);
+                raldaDex.usageLog.Add(result);
                 Ae5jzx3b.Add(result);
             }
 

@@ -86,13 +86,13 @@ namespace PririTia
                 if (cts.IsCancellationRequested)
                 {
                     if (AeJvw8b != null) { AeJvw8b.Ae6vyBJ = raldaDex.g[47]; }
-                    raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[47]);
+                    raldaDex.usageLog.Add(raldaDex.g[47]);
                 }
                 else
                 {
                     if (AeJvw8b != null) { AeJvw8b.Ae6vyBJ = $"!Exception {raldaDex.g[102]}{raldaDex.MessageSeparator}{ex?.Message}"; }
                     raldaDex.AeQ8vyG(raldaDex.g[102], ex);
-                    raldaDex.AeV3zk2j.Ae8jBqQ($"!Exception {raldaDex.g[102]}{raldaDex.MessageSeparator}{ex?.Message}");
+                    raldaDex.usageLog.Add($"!Exception {raldaDex.g[102]}{raldaDex.MessageSeparator}{ex?.Message}");
                 }
             }
             finally

@@ -469,7 +469,7 @@ namespace PririTia {
             // On success, logs the current table's row count and column count.
             if (string.IsNullOrEmpty(result)) {
                 aeTable currentTable =Ae9kjWb["ᴁ Current Table"];
-                raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[556] + currentTable.Aekjgx.ToString() + "/" + currentTable.Aej0v9y5g.Count.ToString());
+                raldaDex.usageLog.Add(raldaDex.g[556] + currentTable.Aekjgx.ToString() + "/" + currentTable.Aej0v9y5g.Count.ToString());
             }
 
             return result;

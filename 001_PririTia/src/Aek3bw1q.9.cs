@@ -255,7 +255,7 @@ public partial class Aek3bw1q : INotifyPropertyChanged
         if (string.IsNullOrEmpty(error) || !error.StartsWith('!'))
         {
             // Sheets whose names start with "ᴁ" are written but skip this call.
-            if (!sheetName.StartsWith("ᴁ")) raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[869] + sheetName + "!" + cell);
+            if (!sheetName.StartsWith("ᴁ")) raldaDex.usageLog.Add(raldaDex.g[869] + sheetName + "!" + cell);
         }
         await Aej7vwX.AeQG2bv(cts);
         return error;

@@ -93,10 +93,10 @@ namespace PririTia
             Clear();
             if (!string.IsNullOrEmpty(AeV3zk2j.Ae8jvWy))
             {
-                raldaDex.AeV3zk2j.Ae8jBqQ(AeV3zk2j.Ae8jvWy);
+                raldaDex.usageLog.Add(AeV3zk2j.Ae8jvWy);
                 return (AeV3zk2j.Ae8jvWy);
             }
-            raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[97]);
+            raldaDex.usageLog.Add(raldaDex.g[97]);
             return (await Aej7vwX.Aek3kbx(true, cts));
         }
         /// <summary>
@@ -427,7 +427,7 @@ namespace PririTia
                 // with no steps leaves the sheet unchanged.
                 if ((builtSteps != null) && (builtSteps.Count > 0))
                 {
-                    raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[296]);
+                    raldaDex.usageLog.Add(raldaDex.g[296]);
                     await Aej7vwX.AeG0gj(stepSheet, built, cts);
                 }
             }
@@ -528,7 +528,7 @@ namespace PririTia
                 Ae3v6zBK stored = Aej7vwX.Ae6q4gWk(sheetName);
                 if (stored.Function.Count > 0)
                 {
-                    raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[310] + sheetName);
+                    raldaDex.usageLog.Add(raldaDex.g[310] + sheetName);
                     if (cts.IsCancellationRequested)
                     {
                         err = raldaDex.g[307] + sheetName;
@@ -571,7 +571,7 @@ namespace PririTia
                         {
                             failedItem = raldaDex.g[305] + query;
                             Clear();
-                            raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[306] + query);
+                            raldaDex.usageLog.Add(raldaDex.g[306] + query);
                             if (cts.IsCancellationRequested)
                             {
                                 err = raldaDex.g[307] + query;
@@ -656,7 +656,7 @@ namespace PririTia
                     await Aej7vwX.Ae4wYq(cts);
                     try
                     {
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[346]);
+                        raldaDex.usageLog.Add(raldaDex.g[346]);
                         string text = functionText;
                         {
                             if (parameters != null && parameters.Count > 0)
@@ -680,7 +680,7 @@ namespace PririTia
                             }
 
                             await Aej7vwX.AeQqGB(stepSheet, text, cts);
-                            raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[349]);
+                            raldaDex.usageLog.Add(raldaDex.g[349]);
                             built = await AeQwj(cts);
                             if (!string.IsNullOrEmpty(built.Ae6vyBJ)) { return (new List<string>() { built.Ae6vyBJ }); }
                             if (built.Function != null)

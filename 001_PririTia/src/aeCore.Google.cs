@@ -231,12 +231,10 @@ namespace PririTia
 
         /// <summary>The usage log of the account pages: each entry goes to the add-in's log (AeJ3y3jJ).</summary>
         internal static UsageLog usageLog { get; } = new UsageLog();
-        internal static UsageLog AeV3zk2j => usageLog;
 
         internal sealed class UsageLog
         {
             internal void Add(string entry) => Ae5vj1jK.AeJ3y3jJ(entry);
-            internal void Ae8jBqQ(string entry) => Ae5vj1jK.AeJ3y3jJ(entry);
         }
 
         #endregion

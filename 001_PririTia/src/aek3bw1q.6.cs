@@ -601,7 +601,7 @@ namespace PririTia
             {
                 // to open the other workbook.
                 AexgGG workbook = new AexgGG(this, Aej7vwX.Ae5vZvk, Aej7vwX.AeXG4yX, workbookPath);
-                raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[97]);
+                raldaDex.usageLog.Add(raldaDex.g[97]);
 
                 // to open without error throw.
                 err = await workbook.Aek3kbx(false, cts);
@@ -615,7 +615,7 @@ namespace PririTia
 
                     // to open the other workbook by its full path.
                     workbook = new AexgGG(this, Aej7vwX.Ae5vZvk, Aej7vwX.AeXG4yX, fullPath);
-                    raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[757]);
+                    raldaDex.usageLog.Add(raldaDex.g[757]);
 
                     // to open without error throw.
                     err = await workbook.Aek3kbx(false, cts);

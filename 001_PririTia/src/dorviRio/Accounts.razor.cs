@@ -754,7 +754,7 @@ namespace PririTia.dorviRio
                     loginCancellation = loginScope.Ae6vGJ3g;
                     if (tag.Equals(raldaDex.g[4878]))
                     {
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[4879]);
+                        raldaDex.usageLog.Add(raldaDex.g[4879]);
                         string accountName = null;
                         Dictionary<string, string> result = await LoginAsync(null, null, loginCancellation);
                         if (result.ContainsKey(raldaDex.g[787]))
@@ -780,7 +780,7 @@ namespace PririTia.dorviRio
                     }
                     else if (tag.Equals(raldaDex.g[4881]))
                     {
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[4882]);
+                        raldaDex.usageLog.Add(raldaDex.g[4882]);
                         if (string.IsNullOrEmpty(SelectedAccount))
                         {
                             AeJVBq = raldaDex.g[4883];
@@ -810,7 +810,7 @@ namespace PririTia.dorviRio
                     }
                     else if (tag.Equals(raldaDex.g[4884]))
                     {
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[4885]);
+                        raldaDex.usageLog.Add(raldaDex.g[4885]);
                         if (string.IsNullOrEmpty(SelectedAccount))
                         {
                             AeJVBq = raldaDex.g[4883];
@@ -826,7 +826,7 @@ namespace PririTia.dorviRio
                     }
                     else if (tag.Equals(raldaDex.g[4886]))
                     {
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[4887]);
+                        raldaDex.usageLog.Add(raldaDex.g[4887]);
                         if (string.IsNullOrEmpty(SelectedAccount))
                         {
                             AeJVBq = raldaDex.g[4883];

@@ -95,7 +95,7 @@ namespace PririTia.dorviRio
               //Загрузить данные
               case "AeLgxgEi":
                 {
-                  raldaDex.AeV3zk2j.Ae8jBqQ("coreWebUiCommonLoadFromAppengine");
+                  raldaDex.usageLog.Add("coreWebUiCommonLoadFromAppengine");
 
                   sheetName = null;
 
@@ -123,7 +123,7 @@ namespace PririTia.dorviRio
               //Обновить данные
               case "AeLgf3tRL":
                 {
-                  raldaDex.AeV3zk2j.Ae8jBqQ("coreWebUiCommonLoadFromAppengine");
+                  raldaDex.usageLog.Add("coreWebUiCommonLoadFromAppengine");
 
                   //Если данные не загружены в память, то невозможно обновить данные, выводим сообщение
                   if (string.IsNullOrEmpty(Aeq0k1g3z))
@@ -156,7 +156,7 @@ namespace PririTia.dorviRio
               //Выгружаем данные
               case "AeLgmph":
                 {
-                  raldaDex.AeV3zk2j.Ae8jBqQ("coreWebUiCommonSaveToAppengine");
+                  raldaDex.usageLog.Add("coreWebUiCommonSaveToAppengine");
 
                   //Если данные не загружены в память, то невозможно обновить данные, выводим сообщение
                   if (string.IsNullOrEmpty(Aeq0k1g3z))
