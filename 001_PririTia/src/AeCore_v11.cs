@@ -195,7 +195,7 @@ namespace PririTia
 
                 try
                 {
-                    foreach (string cfg in AeJVbV(AeJY4wg(ConfigFolder, AeXz5vY)))
+                    foreach (string cfg in AeJVbV(CombinePath(ConfigFolder, AeXz5vY)))
                     {
                         if (!string.IsNullOrWhiteSpace(cfg))
                         {

@@ -664,20 +664,20 @@ namespace PririTia
                 var reply = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if(cts.IsCancellationRequested)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], raldaDex.g[48]);
                     return result;
                 }
                 if (reply == null)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
                     return result;
                 }
                 else if (!string.IsNullOrEmpty(reply[raldaDex.g[47]]))
                 {
                     string s = reply[raldaDex.g[50]];
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!" + reply[raldaDex.g[47]] + " " + s);
                     return result;
                 }
@@ -702,7 +702,7 @@ namespace PririTia
                         err = raldaDex.g[48];
                     }
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             }
             catch (Exception e)
             {
@@ -759,7 +759,7 @@ namespace PririTia
                     {
                         if (!string.IsNullOrEmpty(responseText) && !responseText.StartsWith('!'))
                         {
-                            var jsonResult = raldaDex.AeXwb1k(responseText);
+                            var jsonResult = raldaDex.JsonFields(responseText);
                             foreach (string key in jsonResult.Keys)
                             {
                                 if (jsonResult[key] != null)
@@ -830,7 +830,7 @@ namespace PririTia
                 }
                 else
                 {
-                    var jsonResult = raldaDex.AeXwb1k(responseText);
+                    var jsonResult = raldaDex.JsonFields(responseText);
                     foreach (string key in jsonResult.Keys)
                     {
                         if (key == raldaDex.g[63])
@@ -876,7 +876,7 @@ namespace PririTia
                 {
                     if (!string.IsNullOrEmpty(responseText) && !responseText.StartsWith('!'))
                     {
-                        var jsonResult = raldaDex.AeXwb1k(responseText);
+                        var jsonResult = raldaDex.JsonFields(responseText);
                         foreach (string key in jsonResult.Keys)
                         {
                             result.Add(key, jsonResult[key].ToString());
@@ -937,7 +937,7 @@ namespace PririTia
                 }
                 else
                 {
-                    var jsonResult = raldaDex.AeXwb1k(responseText);
+                    var jsonResult = raldaDex.JsonFields(responseText);
                     foreach (string key in jsonResult.Keys)
                     {
                         if (key == raldaDex.g[63])

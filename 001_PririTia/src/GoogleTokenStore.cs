@@ -267,20 +267,20 @@ namespace PririTia
                 NameValueCollection response = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], raldaDex.g[48]);
                     return result;
                 }
                 if (response == null)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
                     return result;
                 }
                 string error = response[raldaDex.g[47]];
                 if (!string.IsNullOrEmpty(error))
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!" + error + " " + response[raldaDex.g[50]]);
                     return result;
                 }
@@ -295,7 +295,7 @@ namespace PririTia
                     if (cts.IsCancellationRequested)
                         err = raldaDex.g[48];
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             }
             catch (Exception ex)
             {
@@ -345,7 +345,7 @@ namespace PririTia
             string response = await raldaDex.SendRequestAsync("POST", raldaDex.g[26], null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!'))
                 return null;
-            Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+            Dictionary<string, object> values = raldaDex.JsonFields(response);
             if (values.ContainsKey(raldaDex.g[1]) && values[raldaDex.g[1]] != null)
             {
                 accessToken = raldaDex.EncryptString(values[raldaDex.g[1]].ToString());
@@ -387,7 +387,7 @@ namespace PririTia
                     err = response;
                 else
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
                     foreach (string key in values.Keys)
                     {
                         if (key == raldaDex.g[63])
@@ -430,7 +430,7 @@ namespace PririTia
                 string json = await raldaDex.SendRequestAsync("GET", raldaDex.g[27], authorization, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(json);
+                    Dictionary<string, object> values = raldaDex.JsonFields(json);
                     foreach (string key in values.Keys)
                         if (values[key] != null)
                             userInfo.Add(key, values[key].ToString());

@@ -107,9 +107,9 @@ namespace PririTia
                 if (aeCore.Ae5k9jqZ)
                 {
                     if (aeCore.Aek9jKg(file))
-                        aeCore.AekVGY(aeCore.AeJY4wg(aeCore.AeJ2j8b9v, aeCore.g[862]), file + Environment.NewLine + err);
+                        aeCore.AekVGY(aeCore.CombinePath(aeCore.AeJ2j8b9v, aeCore.g[862]), file + Environment.NewLine + err);
                     else
-                        aeCore.AekVGY(aeCore.AeJY4wg(aeCore.AeJ2j8b9v, aeCore.g[862]), file + Environment.NewLine + aeCore.g[863] + err);
+                        aeCore.AekVGY(aeCore.CombinePath(aeCore.AeJ2j8b9v, aeCore.g[862]), file + Environment.NewLine + aeCore.g[863] + err);
                 }
                 // Any non-empty export result stops the run before mail is attempted.
                 if (!string.IsNullOrEmpty(err))
@@ -414,9 +414,9 @@ namespace PririTia
                 if (aeCore.Ae5k9jqZ)
                 {
                     if (aeCore.Aek9jKg(file))
-                        aeCore.AekVGY(aeCore.AeJY4wg(aeCore.AeJ2j8b9v, aeCore.g[897]), file + Environment.NewLine + err);
+                        aeCore.AekVGY(aeCore.CombinePath(aeCore.AeJ2j8b9v, aeCore.g[897]), file + Environment.NewLine + err);
                     else
-                        aeCore.AekVGY(aeCore.AeJY4wg(aeCore.AeJ2j8b9v, aeCore.g[897]), file + Environment.NewLine + aeCore.g[863] + err);
+                        aeCore.AekVGY(aeCore.CombinePath(aeCore.AeJ2j8b9v, aeCore.g[897]), file + Environment.NewLine + aeCore.g[863] + err);
                 }
                 // Any non-empty export result stops the run before mail is attempted.
                 if (!string.IsNullOrEmpty(err))

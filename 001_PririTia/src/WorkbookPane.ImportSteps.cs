@@ -471,7 +471,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             if (err != null)
             {
                 string fileName = raldaDex.AeJzZy(workbookPath);
-                string alternatePath = raldaDex.AeJY4wg(Path.GetDirectoryName(AeJjWv), fileName);
+                string alternatePath = raldaDex.CombinePath(Path.GetDirectoryName(AeJjWv), fileName);
                 workbook = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, alternatePath);
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[831]);
                 err = await workbook.AeKBJy(updatePath: false, cts);

@@ -60,7 +60,7 @@ namespace PririTia
         }
 
         /// <summary>The top-level fields of a JSON object (an empty dictionary for anything else).</summary>
-        internal static Dictionary<string, object> AeXwb1k(string json)
+        internal static Dictionary<string, object> JsonFields(string json)
         {
             Dictionary<string, object> values = new Dictionary<string, object>();
             if (Json.JsonDecode(json) is Hashtable table)
@@ -91,7 +91,7 @@ namespace PririTia
         /// </summary>
         internal static string AeJ7qgB()
         {
-            Ae1j2q3gV();
+            StopSignInListener();
             try
             {
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -120,7 +120,7 @@ namespace PririTia
             HttpListener listener = AeXQ7b4z;
             if (listener == null || !listener.IsListening)
                 return null;
-            using (cts.Token.Register(() => Ae1j2q3gV()))
+            using (cts.Token.Register(() => StopSignInListener()))
             {
                 try
                 {
@@ -146,7 +146,7 @@ namespace PririTia
         }
 
         /// <summary>Stops the local sign-in listener.</summary>
-        internal static void Ae1j2q3gV()
+        internal static void StopSignInListener()
         {
             HttpListener listener = AeXQ7b4z;
             AeXQ7b4z = null;
@@ -186,7 +186,7 @@ namespace PririTia
         {
             try
             {
-                File.WriteAllText(AeJY4wg(folder, file), text, Encoding.UTF8);
+                File.WriteAllText(CombinePath(folder, file), text, Encoding.UTF8);
                 return true;
             }
             catch (Exception)
@@ -200,7 +200,7 @@ namespace PririTia
         {
             try
             {
-                return File.ReadAllText(AeJY4wg(folder, file), Encoding.UTF8);
+                return File.ReadAllText(CombinePath(folder, file), Encoding.UTF8);
             }
             catch (Exception)
             {
@@ -211,9 +211,6 @@ namespace PririTia
         #endregion
 
         #region the connectors' pages' names for aeCore members
-
-        /// <summary>An error as a one-cell table (ErrorFrame).</summary>
-        internal static DataFrame AeJz2q8k(string err) => ErrorFrame(err);
 
         /// <summary>Reads back a protected value (AeX7v1b1b).</summary>
         internal static string ToHexString(string value) => AeX7v1b1b(value);

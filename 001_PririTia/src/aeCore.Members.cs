@@ -493,7 +493,7 @@ namespace PririTia
                 return false;
             }
 
-            string path = AeJY4wg(ConfigFolder, AeXz5vY);
+            string path = CombinePath(ConfigFolder, AeXz5vY);
             List<string> lines = Aek9jKg(path) ? AeJVbV(path) : new List<string>();
             int at = lines.FindIndex(line => line.StartsWith(key + "=", StringComparison.Ordinal));
             if (at >= 0)
@@ -593,14 +593,11 @@ namespace PririTia
 
         #region folders and files
 
-        /// <summary>Folder of the user's settings and caches: the user's root (Initialize).</summary>
-        internal static string AeqWGJ => UserRoot;
-
         /// <summary>Folder of the debug files: the user's temp folder when there is one, else the documents folder.</summary>
         internal static string AeJ2j8b9v => UserRootTemp ?? TempRoot;
 
         /// <summary>A file's path in a folder.</summary>
-        internal static string AeJY4wg(string folder, string file) => Path.Combine(folder ?? string.Empty, file ?? string.Empty);
+        internal static string CombinePath(string folder, string file) => Path.Combine(folder ?? string.Empty, file ?? string.Empty);
 
         /// <summary>Whether the file exists.</summary>
         internal static bool Aek9jKg(string path) => File.Exists(path);

@@ -128,11 +128,11 @@ namespace PririTia {
             // true: the file was created successfully
             // false: the file was not created
             internal static bool WriteZipFile(string dirPath, string fileName, string content) {
-                // Only the file name is checked. The zip path comes from AeJY4wg with the
+                // Only the file name is checked. The zip path comes from CombinePath with the
                 // directory and name, and the entry inside is the name plus ".txt", so each zip
                 // holds exactly one entry.
                 if(!string.IsNullOrEmpty(fileName)) {
-                    string filePath = AeJY4wg(dirPath, fileName);
+                    string filePath = CombinePath(dirPath, fileName);
                     try {
                         // FileMode.Create truncates any existing zip, so earlier entries are lost.
                         // Update mode needs a stream that can be read and sought, which this
@@ -159,7 +159,7 @@ namespace PririTia {
             // false: the file was not created
             internal static bool WriteZipLines(string dirPath, string fileName, List<string> lines) {
                 if(!string.IsNullOrEmpty(fileName)) {
-                    string filePath = AeJY4wg(dirPath, fileName);
+                    string filePath = CombinePath(dirPath, fileName);
                     try {
                         using(FileStream zipFS = new FileStream(filePath, FileMode.Create))
                         using(ZipArchive archive = new ZipArchive(zipFS, ZipArchiveMode.Update)) {
@@ -179,13 +179,13 @@ namespace PririTia {
             // Read a key=value settings file
             internal static Dictionary<string, string> ReadSettingsFile(string fileName) {
                 Dictionary<string, string> settings = new Dictionary<string, string>();
-                // With no settings folder set (AeqWGJ empty), an empty dictionary is returned and
+                // With no settings folder set (UserRoot empty), an empty dictionary is returned and
                 // nothing is read or written.
-                if(string.IsNullOrEmpty(AeqWGJ)) {
+                if(string.IsNullOrEmpty(UserRoot)) {
                     return settings;
                 }
                 bool needsRewrite = false;
-                string filePath = AeJY4wg(AeqWGJ, fileName);
+                string filePath = CombinePath(UserRoot, fileName);
                 if(Aek9jKg(filePath)) {
                     List<string> lines = AeJVbV(filePath);
                     foreach(string line in lines) {
@@ -222,7 +222,7 @@ namespace PririTia {
             /// when no settings folder is set or the write fails.
             /// </summary>
             internal static bool WriteSettingsFile(string fileName, Dictionary<string, string> settings) {
-                if(string.IsNullOrEmpty(AeqWGJ)) {
+                if(string.IsNullOrEmpty(UserRoot)) {
                     return false;
                 }
                 List<string> lines = new List<string>();
@@ -231,7 +231,7 @@ namespace PririTia {
                 } 
                 // A value holding a line break is written as is, so reading it back splits it into
                 // two lines and the part without '=' is dropped.
-                return WriteLinesFile(AeJY4wg(AeqWGJ, fileName), lines);
+                return WriteLinesFile(CombinePath(UserRoot, fileName), lines);
             }
             // http request
             internal static async Task<string> SendRequestAsync(string httpMethod, string url, string accessToken, NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, CancellationTokenSource cts) {
@@ -493,7 +493,7 @@ namespace PririTia {
                 if(cts.IsCancellationRequested) {
                     // On cancellation only this marker is appended, and the gathered request lines
                     // are dropped.
-                    AppendTextFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), "Process canceled."); // Save debug message to file
+                    AppendTextFile(CombinePath(AeJ2j8b9v, debugFileName + ".txt"), "Process canceled."); // Save debug message to file
                     return "Process canceled.";
                 }
 
@@ -505,7 +505,7 @@ namespace PririTia {
                     debugLines.Add("CONTENT:" + Environment.NewLine + result.Content);
                     // The response body is logged as is, unmasked and not shortened, and it is
                     // appended so calls build up in one file.
-                    AppendLinesFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), debugLines); // Save debug message to file
+                    AppendLinesFile(CombinePath(AeJ2j8b9v, debugFileName + ".txt"), debugLines); // Save debug message to file
                 }
 
                 if(result.IsSuccessStatusCode) { return result.Content; }
@@ -593,19 +593,19 @@ namespace PririTia {
                                         if(!string.IsNullOrEmpty(cyraRa.ConstantContactAccounts.Ae4qwK4g)) { requestLines[j] = requestLines[j].Replace(cyraRa.ConstantContactAccounts.Ae4qwK4g, "[ omit ]"); }
                                     }
                                 }
-                                WriteTextFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), string.Join(Environment.NewLine, requestLines) + Environment.NewLine);
+                                WriteTextFile(CombinePath(AeJ2j8b9v, debugFileName + ".txt"), string.Join(Environment.NewLine, requestLines) + Environment.NewLine);
                                 if(!string.IsNullOrEmpty(postContent)) {
                                     string debugContent = postContent;
 
                                     if(!string.IsNullOrEmpty(talnoTra.BingAdsOAuth.ClientSecret)) { debugContent = debugContent.Replace(AeX7v1b1b(talnoTra.BingAdsOAuth.ClientSecret), "[ omit ]"); }
                                     if(!string.IsNullOrEmpty(accessToken)) { debugContent = debugContent.Replace(AeX7v1b1b(accessToken), "[ omit ]"); }
 
-                                    AppendTextFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), "CONTENT:" + Environment.NewLine + debugContent + Environment.NewLine);
+                                    AppendTextFile(CombinePath(AeJ2j8b9v, debugFileName + ".txt"), "CONTENT:" + Environment.NewLine + debugContent + Environment.NewLine);
                                 }
                             }
                             // This AppendTextFile call adds its own line break, so a blank line
                             // separates the request from the response.
-                            AppendTextFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), Environment.NewLine);
+                            AppendTextFile(CombinePath(AeJ2j8b9v, debugFileName + ".txt"), Environment.NewLine);
                         } catch { }
                     }
 
@@ -639,10 +639,10 @@ namespace PririTia {
 
                 // Debug
                 if(Ae5k9jqZ && !string.IsNullOrEmpty(debugFileName)) {
-                    AppendTextFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), "STATUSCODE:" + result.StatusCode.ToString() + Environment.NewLine);
-                    AppendTextFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), "REASONPHRASE:" + result.ReasonPhrase + Environment.NewLine);
-                    AppendTextFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), "EXCEPTIONS:" + result.ExceptionMessage + Environment.NewLine);
-                    AppendTextFile(AeJY4wg(AeJ2j8b9v, debugFileName + ".txt"), "CONTENT:" + Environment.NewLine + result.Content);
+                    AppendTextFile(CombinePath(AeJ2j8b9v, debugFileName + ".txt"), "STATUSCODE:" + result.StatusCode.ToString() + Environment.NewLine);
+                    AppendTextFile(CombinePath(AeJ2j8b9v, debugFileName + ".txt"), "REASONPHRASE:" + result.ReasonPhrase + Environment.NewLine);
+                    AppendTextFile(CombinePath(AeJ2j8b9v, debugFileName + ".txt"), "EXCEPTIONS:" + result.ExceptionMessage + Environment.NewLine);
+                    AppendTextFile(CombinePath(AeJ2j8b9v, debugFileName + ".txt"), "CONTENT:" + Environment.NewLine + result.Content);
                 }
 
                 return result;

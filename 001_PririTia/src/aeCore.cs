@@ -663,12 +663,12 @@ namespace PririTia
         /// </summary>
         internal void LoadOptions()
         {
-            if (string.IsNullOrEmpty(AeqWGJ))
+            if (string.IsNullOrEmpty(UserRoot))
             {
                 return;
             }
 
-            var settingsPath = AeJY4wg(AeqWGJ, Aex6gyK);
+            var settingsPath = CombinePath(UserRoot, Aex6gyK);
             // The run cache is emptied before reading, so options removed from the file do not
             // carry over from an earlier load.
             Aek8b1bv.Clear();
@@ -738,12 +738,12 @@ namespace PririTia
         /// </summary>
         internal void SaveOptions()
         {
-            if (string.IsNullOrEmpty(AeqWGJ))
+            if (string.IsNullOrEmpty(UserRoot))
             {
                 return;
             }
 
-            var settingsPath = AeJY4wg(AeqWGJ, Aex6gyK);
+            var settingsPath = CombinePath(UserRoot, Aex6gyK);
 
             List<string> options = new List<string>();
             foreach (var key in Aek8b1bv.Keys)

@@ -219,7 +219,7 @@ namespace PririTia.Tests
             }
             finally
             {
-                aeCore.Ae1j2q3gV();
+                aeCore.StopSignInListener();
             }
             Assert.Null(await aeCore.Aeb6yY(new CancellationTokenSource()));
         }

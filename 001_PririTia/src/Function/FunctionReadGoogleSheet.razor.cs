@@ -887,7 +887,7 @@ namespace PririTia.Function
                             {
                                 try
                                 {
-                                    // An early return here still runs Ae1j2q3gV in the finally
+                                    // An early return here still runs StopSignInListener in the finally
                                     // block below and resets IsBusy in the outer finally block.
                                     if (string.IsNullOrEmpty(raldaDex.AeJ7qgB()))
                                         return;
@@ -913,7 +913,7 @@ namespace PririTia.Function
                             }
                             finally
                             {
-                                raldaDex.Ae1j2q3gV();
+                                raldaDex.StopSignInListener();
                             }
                         }
                     }

@@ -915,7 +915,7 @@ namespace PririTia.Function
                         {
                             // Always runs after the picker attempt, including on early return or
                             // failure.
-                            raldaDex.Ae1j2q3gV();
+                            raldaDex.StopSignInListener();
                         }
                     }
                 }

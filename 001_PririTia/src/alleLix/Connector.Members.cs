@@ -90,14 +90,14 @@ namespace PririTia.alleLix
         /// </summary>
         private async Task<DataFrame> AeQ3kYw(string queryType, System.Text.StringBuilder url, string account, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
+            if (cts.IsCancellationRequested) return raldaDex.ErrorFrame(raldaDex.g[48]);
             string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
-            if (string.IsNullOrEmpty(token)) return raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.MessageSeparator + account);
+            if (string.IsNullOrEmpty(token)) return raldaDex.ErrorFrame(raldaDex.g[4252] + raldaDex.MessageSeparator + account);
             await Aek2y0qq().ConfigureAwait(false);
             string response = await raldaDex.SendRequestAsync("GET", url.ToString(), token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
-            if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
-            if (string.IsNullOrEmpty(response)) return raldaDex.AeJz2q8k("!Error " + raldaDex.g[2098]);
-            if (response.StartsWith('!')) return raldaDex.AeJz2q8k(response);
+            if (cts.IsCancellationRequested) return raldaDex.ErrorFrame(raldaDex.g[48]);
+            if (string.IsNullOrEmpty(response)) return raldaDex.ErrorFrame("!Error " + raldaDex.g[2098]);
+            if (response.StartsWith('!')) return raldaDex.ErrorFrame(response);
             if (Json.JsonDecode(response) is Hashtable)
             {
                 object[,] values = new JsonTableDecoder().JsonDecode(response, queryType, string.Empty);

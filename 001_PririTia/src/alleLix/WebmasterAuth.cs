@@ -568,9 +568,9 @@ namespace PririTia.alleLix
 
                 if (cts.IsCancellationRequested)
                 {
-                    // Ae1j2q3gV is called before every return path that follows awaiting the
+                    // StopSignInListener is called before every return path that follows awaiting the
                     // redirect.
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], raldaDex.g[48]);
 
                     return result;
@@ -578,7 +578,7 @@ namespace PririTia.alleLix
 
                 if (response == null)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
 
                     return result;
@@ -591,7 +591,7 @@ namespace PririTia.alleLix
                 {
                     string description = response[raldaDex.g[50]];
 
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!" + error + " " + description);
 
                     return result;
@@ -620,7 +620,7 @@ namespace PririTia.alleLix
                         err = raldaDex.g[48];
                 }
 
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             }
             catch (Exception ex)
             {
@@ -672,7 +672,7 @@ namespace PririTia.alleLix
                         // and is skipped.
                         if (!json.StartsWith('!'))
                         {
-                            Dictionary<string, object> values = raldaDex.AeXwb1k(json);
+                            Dictionary<string, object> values = raldaDex.JsonFields(json);
                             foreach (string key in values.Keys)
                                 tokenInfo.Add(key, values[key].ToString());
                         }
@@ -736,7 +736,7 @@ namespace PririTia.alleLix
                         {
                             if (!json.StartsWith('!'))
                             {
-                                Dictionary<string, object> values = raldaDex.AeXwb1k(json);
+                                Dictionary<string, object> values = raldaDex.JsonFields(json);
                                 foreach (string key in values.Keys)
                                     if (values[key] != null)
                                         userInfo.Add(key, values[key].ToString());
@@ -795,7 +795,7 @@ namespace PririTia.alleLix
                 }
                 else
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
 
                     foreach (string key in values.Keys)
                     {
@@ -841,7 +841,7 @@ namespace PririTia.alleLix
                     // error from an empty JSON object.
                     if (!string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                     {
-                        Dictionary<string, object> values = raldaDex.AeXwb1k(json);
+                        Dictionary<string, object> values = raldaDex.JsonFields(json);
                         foreach (string key in values.Keys)
                             result.Add(key, values[key].ToString());
                     }
@@ -892,7 +892,7 @@ namespace PririTia.alleLix
                     err = response;
                 else
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
 
                     foreach (string key in values.Keys)
                     {

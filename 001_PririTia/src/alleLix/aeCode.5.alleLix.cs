@@ -70,13 +70,13 @@ namespace PririTia.alleLix {
                                 try {
                                     string token = await SearchConsoleAccounts.AeYqk(account, false, cts).ConfigureAwait(false);
                                     if (string.IsNullOrEmpty(token)) {
-                                        partialResult = raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.MessageSeparator + account);
+                                        partialResult = raldaDex.ErrorFrame(raldaDex.g[4252] + raldaDex.MessageSeparator + account);
                                     }
                                     else {
                                         await Aeq0vZG().ConfigureAwait(false);
                                         string response = await raldaDex.SendRequestAsync(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4764] + index.ToString(), cts).ConfigureAwait(false);
                                         if (cts.IsCancellationRequested) {
-                                            partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]);
+                                            partialResult = raldaDex.ErrorFrame(raldaDex.g[48]);
                                         }
                                         else {
                                             // A null, empty or marked first reply gets one retry
@@ -93,7 +93,7 @@ namespace PririTia.alleLix {
                                             if (string.IsNullOrEmpty(response))
                                                 response = "!Error " + raldaDex.g[2098];
                                             if (response.StartsWith('!'))
-                                                partialResult = raldaDex.AeJz2q8k(response);
+                                                partialResult = raldaDex.ErrorFrame(response);
                                             else {
                                                 var parser = new JsonTableDecoder();
                                                 var parsed = Json.JsonDecode(response);
@@ -112,10 +112,10 @@ namespace PririTia.alleLix {
                                     }
                                 }
                                 catch (OperationCanceledException) {
-                                    partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]);
+                                    partialResult = raldaDex.ErrorFrame(raldaDex.g[48]);
                                 }
                                 catch {
-                                    partialResult = raldaDex.AeJz2q8k("!Error ");
+                                    partialResult = raldaDex.ErrorFrame("!Error ");
                                 }
                                 // One url value per row of the partial result, so an error result
                                 // with a single row still carries its url in the first column.
@@ -171,8 +171,8 @@ namespace PririTia.alleLix {
             catch (Exception ex) {
                 // Any failure in setup or while waiting becomes a single error result, with the
                 // cancellation text taking priority.
-                if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
-                else return raldaDex.AeJz2q8k("!Error " + raldaDex.MessageSeparator + ex?.Message);
+                if (cts.IsCancellationRequested) return raldaDex.ErrorFrame(raldaDex.g[48]);
+                else return raldaDex.ErrorFrame("!Error " + raldaDex.MessageSeparator + ex?.Message);
             }
             return result;
         }
@@ -230,7 +230,7 @@ namespace PririTia.alleLix {
                                 // from SearchConsoleAccounts.AeK3qkZ.
                                 string response = await raldaDex.SendRequestAsync(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4780] + index.ToString(), cts).ConfigureAwait(false);
                                 if (cts.IsCancellationRequested) {
-                                    partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]); }
+                                    partialResult = raldaDex.ErrorFrame(raldaDex.g[48]); }
                                 else {
                                     // Same single retry rule as inspection: one repeat after
                                     // pacing when the reply is empty or marked.
@@ -241,7 +241,7 @@ namespace PririTia.alleLix {
                                     if (string.IsNullOrEmpty(response))
                                         response = "!Error " + raldaDex.g[2098];
                                     if (response.StartsWith('!'))
-                                        partialResult = raldaDex.AeJz2q8k(response);
+                                        partialResult = raldaDex.ErrorFrame(response);
                                     else {
                                         var parser = new JsonTableDecoder();
                                         var parsed = Json.JsonDecode(response);
@@ -258,10 +258,10 @@ namespace PririTia.alleLix {
                                 }
                             }
                             catch (OperationCanceledException) {
-                                partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]);
+                                partialResult = raldaDex.ErrorFrame(raldaDex.g[48]);
                             }
                             catch {
-                                partialResult = raldaDex.AeJz2q8k("!Error ");
+                                partialResult = raldaDex.ErrorFrame("!Error ");
                             }
                             var itemColumn = new List<string>();
                             for (int i = 0; i < partialResult.Ae8kk0kq; i++) {
@@ -300,8 +300,8 @@ namespace PririTia.alleLix {
                 }
             }
             catch (Exception ex) {
-                if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
-                else return raldaDex.AeJz2q8k("!Error " + raldaDex.MessageSeparator + ex?.Message);
+                if (cts.IsCancellationRequested) return raldaDex.ErrorFrame(raldaDex.g[48]);
+                else return raldaDex.ErrorFrame("!Error " + raldaDex.MessageSeparator + ex?.Message);
             }
             return result;
         }

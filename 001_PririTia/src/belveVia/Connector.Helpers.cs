@@ -378,11 +378,11 @@ namespace PririTia.belveVia
 
         internal void LoadOptions()
         {
-            if (string.IsNullOrEmpty(aeCore.AeqWGJ)) return;
+            if (string.IsNullOrEmpty(aeCore.UserRoot)) return;
             // Options already in memory are never reloaded, so this load runs only once per
             // instance.
             if (Ae2xQ1vY.Count > 0) return;
-            string optionsFile = aeCore.AeJY4wg(aeCore.AeqWGJ, AeX7x2jV);
+            string optionsFile = aeCore.CombinePath(aeCore.UserRoot, AeX7x2jV);
             Ae2xQ1vY.Clear();
             try
             {
@@ -427,8 +427,8 @@ namespace PririTia.belveVia
 
         internal void SaveOptions()
         {
-            if (string.IsNullOrEmpty(aeCore.AeqWGJ)) return;
-            string optionsFile = aeCore.AeJY4wg(aeCore.AeqWGJ, AeX7x2jV);
+            if (string.IsNullOrEmpty(aeCore.UserRoot)) return;
+            string optionsFile = aeCore.CombinePath(aeCore.UserRoot, AeX7x2jV);
             List<string> savelns = new List<string>();
             // Every entry is written as one key=value line, which LoadOptions splits at the first
             // '='.

@@ -503,18 +503,18 @@ namespace PririTia.belveVia
             string accessToken;
             try
             {
-                // Each early return in this block calls Ae1j2q3gV before leaving.
+                // Each early return in this block calls StopSignInListener before leaving.
                 NameValueCollection response = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
 
-                if (cts.IsCancellationRequested) { raldaDex.Ae1j2q3gV(); result.Add(raldaDex.g[47], raldaDex.g[48]); return (result); }
+                if (cts.IsCancellationRequested) { raldaDex.StopSignInListener(); result.Add(raldaDex.g[47], raldaDex.g[48]); return (result); }
 
-                if (response == null) { raldaDex.Ae1j2q3gV(); result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]); return (result); }
+                if (response == null) { raldaDex.StopSignInListener(); result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]); return (result); }
                 // Test for error
                 string? error = response[raldaDex.g[47]];
                 if (!string.IsNullOrEmpty(error))
                 {
                     string? errorDescription = response[raldaDex.g[50]];
-                    raldaDex.Ae1j2q3gV(); result.Add(raldaDex.g[47], "!" + error + " " + errorDescription); return (result);
+                    raldaDex.StopSignInListener(); result.Add(raldaDex.g[47], "!" + error + " " + errorDescription); return (result);
                 }
                 string code = response[raldaDex.g[51]];
                 // Google sends back the state which should always match with what
@@ -538,7 +538,7 @@ namespace PririTia.belveVia
                     result = await ExchangeCodeAsync(code, redirectUri, codeVerifier, TokenUrl, clientParameters, UrlEncodeOption, cts).ConfigureAwait(false);
                     if (cts.IsCancellationRequested) { err = raldaDex.g[48]; }
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             }
             catch (Exception ex)
             {
@@ -578,7 +578,7 @@ namespace PririTia.belveVia
                 string json = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                 {
-                    var values = raldaDex.AeXwb1k(json);
+                    var values = raldaDex.JsonFields(json);
                     foreach (string key in values.Keys)
                     { tokenInfo.Add(key, values[key].ToString()); }
                 }
@@ -640,7 +640,7 @@ namespace PririTia.belveVia
                     string json = await raldaDex.SendRequestAsync("GET", TokenInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                     {
-                        var values = raldaDex.AeXwb1k(json);
+                        var values = raldaDex.JsonFields(json);
                         foreach (string key in values.Keys)
                         {
                             // Null values are skipped so ToString cannot throw on them.
@@ -694,7 +694,7 @@ namespace PririTia.belveVia
                 { result.Add(raldaDex.g[47], json); }
                 else
                 {
-                    var values = raldaDex.AeXwb1k(json);
+                    var values = raldaDex.JsonFields(json);
                     foreach (string key in values.Keys)
                     {        // ExpiresIn
                         if (key == raldaDex.g[63])
@@ -737,7 +737,7 @@ namespace PririTia.belveVia
                 string json = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                 {
-                    var values = raldaDex.AeXwb1k(json);
+                    var values = raldaDex.JsonFields(json);
                     foreach (string key in values.Keys)
                         { result.Add(key, values[key].ToString()); }
                 }
@@ -787,7 +787,7 @@ namespace PririTia.belveVia
                 { err = json; }
                 else
                 {
-                    var values = raldaDex.AeXwb1k(json);
+                    var values = raldaDex.JsonFields(json);
                     foreach (string key in values.Keys)
                     {        // ExpiresIn
                         if (key == raldaDex.g[63])

@@ -508,19 +508,19 @@ namespace PririTia.brabeBex {
 			try {
 				var response = await raldaDex.Aeb6yY(cts).ConfigureAwait(continueOnCapturedContext: false);
 				if (cts.IsCancellationRequested) {
-					raldaDex.Ae1j2q3gV();
+					raldaDex.StopSignInListener();
 					result.Add(raldaDex.g[47], raldaDex.g[48]);
 					return result;
 				}
 				if (response == null) {
-					raldaDex.Ae1j2q3gV();
+					raldaDex.StopSignInListener();
 					result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
 					return result;
 				}
 				string text = response[raldaDex.g[47]];
 				if (!string.IsNullOrEmpty(text)) {
 					string text2 = response[raldaDex.g[50]];
-					raldaDex.Ae1j2q3gV();
+					raldaDex.StopSignInListener();
 					result.Add(raldaDex.g[47], "!" + text + " " + text2);
 					return result;
 				}
@@ -538,9 +538,9 @@ namespace PririTia.brabeBex {
 						err = raldaDex.g[48];
 					}
 				}
-				raldaDex.Ae1j2q3gV();
+				raldaDex.StopSignInListener();
 			} catch (Exception ex) {
-				raldaDex.Ae1j2q3gV();
+				raldaDex.StopSignInListener();
 				result.Add(raldaDex.g[47], raldaDex.g[1398] + (ex == null ? null : ex.Message));
 			}
 			// Cancellation overrides any partial result, including tokens already received.
@@ -567,7 +567,7 @@ namespace PririTia.brabeBex {
 				string accessToken = raldaDex.EncryptString(result[raldaDex.g[1]]);
 				string json = await raldaDex.SendRequestAsync("GET", text5, accessToken, null, null, null, false, 100, cts);
 				if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {
-					Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
+					Dictionary<string, object> dictionary = raldaDex.JsonFields(json);
 					foreach (string current in dictionary.Keys) {
 						tokenInfo.Add(current, dictionary[current].ToString());
 					}
@@ -612,7 +612,7 @@ namespace PririTia.brabeBex {
 				try {
 					string json = await raldaDex.SendRequestAsync("GET", UserInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 					if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {
-						Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
+						Dictionary<string, object> dictionary = raldaDex.JsonFields(json);
 						foreach (string current in dictionary.Keys) {
 							if (dictionary[current] != null) {
 								userInfo.Add(current, dictionary[current].ToString());
@@ -655,7 +655,7 @@ namespace PririTia.brabeBex {
 					if (json.StartsWith('!')) {
 						result.Add(raldaDex.g[47], json);
 					} else {
-						Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
+						Dictionary<string, object> dictionary = raldaDex.JsonFields(json);
 						foreach (string current2 in dictionary.Keys) {
 							if (current2 == raldaDex.g[63]) {
 								int num = 0;
@@ -685,7 +685,7 @@ namespace PririTia.brabeBex {
 			try {
 				string json = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 				if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {
-					Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
+					Dictionary<string, object> dictionary = raldaDex.JsonFields(json);
 					foreach (string current in dictionary.Keys) {
 						result.Add(current, dictionary[current].ToString());
 					}
@@ -726,7 +726,7 @@ namespace PririTia.brabeBex {
 						if (json.StartsWith('!')) {
 							text = json;
 						} else {
-							Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
+							Dictionary<string, object> dictionary = raldaDex.JsonFields(json);
 							foreach (string current2 in dictionary.Keys) {
 								if (current2 == raldaDex.g[63]) {
 									int num = 0;

@@ -129,7 +129,7 @@ namespace PririTia.brabeBex
                     // With no account key, only the status text changes and nothing is fetched.
                     if (!string.IsNullOrEmpty(Ae5k6wX0q))
                     {
-                        string tblName = raldaDex.AeJY4wg(raldaDex.AeqWGJ, raldaDex.g[3596]);
+                        string tblName = raldaDex.CombinePath(raldaDex.UserRoot, raldaDex.g[3596]);
                         // The log table is written before the fetches, so the entry exists even if
                         // a fetch later fails or is cancelled.
                         raldaDex.AekVGY(tblName, null);

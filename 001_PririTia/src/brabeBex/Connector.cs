@@ -47,9 +47,9 @@ namespace PririTia.brabeBex {
       string sourceSuffix = raldaDex.g[2073];
       string targetSuffix = raldaDex.g[2074];
       foreach (var dir in folders) {
-        string source = raldaDex.AeJY4wg(raldaDex.AejzBq, dir + sourceSuffix);
+        string source = raldaDex.CombinePath(raldaDex.AejzBq, dir + sourceSuffix);
         if (raldaDex.Aek9jKg(source)) {
-          string target = raldaDex.AeJY4wg(raldaDex.AeqWGJ, dir + targetSuffix);
+          string target = raldaDex.CombinePath(raldaDex.UserRoot, dir + targetSuffix);
           bool upToDate = raldaDex.Aek9jKg(target);
           if (upToDate) {
             DateTime sourceTime = raldaDex.Ae7j9zzb(source);
@@ -411,7 +411,7 @@ namespace PririTia.brabeBex {
               // cache file has since changed.
               if (AeQgQ3y.Count == 0) {
                 string cachedVersion = null;
-                string cacheFile = raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile);
+                string cacheFile = raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile);
                 if (raldaDex.Aek9jKg(cacheFile)) {
                   string[] lines = raldaDex.AeJVbV(cacheFile).ToArray();
                   foreach (string s in lines) {
@@ -451,7 +451,7 @@ namespace PririTia.brabeBex {
                 }
                 // Geo target names come from a separate file. Their keys are stored with the
                 // resource prefix so they match the prefixed cells below.
-                cacheFile = raldaDex.AeJY4wg(raldaDex.AeqWGJ, raldaDex.g[3599]);
+                cacheFile = raldaDex.CombinePath(raldaDex.UserRoot, raldaDex.g[3599]);
                 if (raldaDex.Aek9jKg(cacheFile)) {
                   string[] lines = raldaDex.AeJVbV(cacheFile).ToArray();
                   foreach (string s in lines) {
@@ -1448,7 +1448,7 @@ namespace PririTia.brabeBex {
 
       string json = System.Text.Json.JsonSerializer.Serialize(root);
 
-      raldaDex.Ae2x1vbX(raldaDex.AeqWGJ, resourceCacheFile, json);
+      raldaDex.Ae2x1vbX(raldaDex.UserRoot, resourceCacheFile, json);
     }
 
     /// <summary>
@@ -1457,10 +1457,10 @@ namespace PririTia.brabeBex {
     /// decode failure leaves them empty rather than stale.
     /// </summary>
     internal string Ae6q2vq7z() {
-      if (!raldaDex.Aek9jKg(raldaDex.AeJY4wg(raldaDex.AeqWGJ, resourceCacheFile))) {
+      if (!raldaDex.Aek9jKg(raldaDex.CombinePath(raldaDex.UserRoot, resourceCacheFile))) {
         return raldaDex.g[3678];
       }
-      string json = raldaDex.AeXWw2v(raldaDex.AeqWGJ, resourceCacheFile);
+      string json = raldaDex.AeXWw2v(raldaDex.UserRoot, resourceCacheFile);
       if (string.IsNullOrEmpty(json)) {
         return raldaDex.g[3679];
       }
@@ -1693,7 +1693,7 @@ namespace PririTia.brabeBex {
             }
           }
 
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1733,7 +1733,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1778,7 +1778,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1818,7 +1818,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1866,7 +1866,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1918,7 +1918,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1961,7 +1961,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -2007,7 +2007,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;

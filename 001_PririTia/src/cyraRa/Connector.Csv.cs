@@ -229,7 +229,7 @@ namespace PririTia.cyraRa
             // nothing. It then yields a one-cell error table.
             if (string.IsNullOrEmpty(account))
             {
-                return raldaDex.AeJz2q8k(raldaDex.g[2496]).objects();
+                return raldaDex.ErrorFrame(raldaDex.g[2496]).objects();
             }
 
             DataFrame table = new DataFrame();
@@ -247,7 +247,7 @@ namespace PririTia.cyraRa
                     // A missing token gives an error row for that account instead of stopping the
                     // loop. The other accounts are still fetched.
                     if (string.IsNullOrEmpty(accessToken))
-                    { accountResult = raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
+                    { accountResult = raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
                     else { accountResult = await AeQ7vB1b(accessToken, cts); }
 
                     int rowCount = accountResult.Ae8kk0kq;
@@ -276,13 +276,13 @@ namespace PririTia.cyraRa
                     // Cancellation is checked only after each account finishes, so one account's
                     // fetch always completes first.
                     if (cts.IsCancellationRequested)
-                    { return raldaDex.AeJz2q8k(raldaDex.g[48]).objects(); }
+                    { return raldaDex.ErrorFrame(raldaDex.g[48]).objects(); }
                 }
 
             }
             catch (Exception e)
             {
-                return raldaDex.AeJz2q8k(raldaDex.g[2497] + raldaDex.MessageSeparator + e?.Message).objects();
+                return raldaDex.ErrorFrame(raldaDex.g[2497] + raldaDex.MessageSeparator + e?.Message).objects();
             }
 
             int columnIndex = 0;

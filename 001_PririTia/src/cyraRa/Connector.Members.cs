@@ -255,12 +255,12 @@ namespace PririTia.cyraRa
                 while (!string.IsNullOrEmpty(next))
                 {
                     if (cts.IsCancellationRequested)
-                        return raldaDex.AeJz2q8k(raldaDex.g[48]);
+                        return raldaDex.ErrorFrame(raldaDex.g[48]);
                     await Aek2y0qq();
                     string response = await raldaDex.SendRequestAsync("GET", next, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                     if (string.IsNullOrEmpty(response)) { return q; }
                     else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; }
-                    else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k("Error: " + response); }
+                    else if (response.StartsWith("!")) { return raldaDex.ErrorFrame("Error: " + response); }
 
                     DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[325]), true);
                     if (q.Ae8kk0kq == 0) { q = x; } else { q.Aeqgv7z(x); }
@@ -279,7 +279,7 @@ namespace PririTia.cyraRa
             }
             catch (Exception ex)
             {
-                return raldaDex.AeJz2q8k("Error: " + ex?.Message);
+                return raldaDex.ErrorFrame("Error: " + ex?.Message);
             }
             if (!keepNested)
             {
@@ -391,7 +391,7 @@ namespace PririTia.cyraRa
             string account = await AeStepAccount(cts);
             string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
-                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
+                return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
             return (await AeQ7vB1b(token, cts)).objects();
         }
 
@@ -402,7 +402,7 @@ namespace PririTia.cyraRa
             string account = await AeStepAccount(cts);
             string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
-                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
+                return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
             string ids = await AejwQ1k(raldaDex.g[2358], cts);
             return (await AekK6yJ(token, ids, raldaDex.g[175], true, cts)).objects();
         }
@@ -414,7 +414,7 @@ namespace PririTia.cyraRa
             string account = await AeStepAccount(cts);
             string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
-                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
+                return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
             string start = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
             string end = await AeX8y3b7j.Aejwz3v(raldaDex.g[953], cts);
             AeX8y3b7j.AeJg2xY(ref start, ref end, raldaDex.g[953]);
@@ -428,7 +428,7 @@ namespace PririTia.cyraRa
             string account = await AeStepAccount(cts);
             string token = await ConstantContactAccounts.AeYqk(account, false, cts);
             if (string.IsNullOrEmpty(token))
-                return raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
+                return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
             List<string> ids = AeX8y3b7j.GetSettingList(raldaDex.g[2498]);
             if (ids.Count == 0)
                 return (await AeReadPages(token, AejyjG + raldaDex.g[2504], false, cts)).objects();

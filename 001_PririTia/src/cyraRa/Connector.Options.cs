@@ -203,7 +203,7 @@ namespace PririTia.cyraRa
                         // next line handles both cases the same way.
                         response = "!Error " + raldaDex.g[2573];
                     }
-                    if (response.StartsWith('!')) { return raldaDex.AeJz2q8k(raldaDex.g[2574] + response); }
+                    if (response.StartsWith('!')) { return raldaDex.ErrorFrame(raldaDex.g[2574] + response); }
                     // Throws if the reply is not a JSON object or lacks "export_uuid", and the
                     // inner catch turns that into an error result.
                     string exportId = (string)JsonNode.Parse(response).AsObject()["export_uuid"];

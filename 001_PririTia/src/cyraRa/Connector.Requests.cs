@@ -342,10 +342,10 @@ namespace PririTia.cyraRa
             string fileTimeSuffix = "_file_time";
             // inputNames is empty, so this refresh loop never runs.
             foreach (string s in inputNames) {  // from xls file
-                var sFile = raldaDex.AeJY4wg(raldaDex.AejzBq, s + fileSuffix);
+                var sFile = raldaDex.CombinePath(raldaDex.AejzBq, s + fileSuffix);
                 if (raldaDex.Aek9jKg(sFile))  //nulls and empty string returns false
                 {   //file exists, test if time was set
-                    var sTime = raldaDex.AeJY4wg(raldaDex.AeqWGJ, s + fileTimeSuffix);
+                    var sTime = raldaDex.CombinePath(raldaDex.UserRoot, s + fileTimeSuffix);
                     var v = raldaDex.Aek9jKg(sTime);
                     if (v) {
                         var dFile = raldaDex.Ae7j9zzb(sFile);
@@ -525,14 +525,14 @@ namespace PririTia.cyraRa
                 string response = await raldaDex.SendRequestAsync("GET", url, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                 // An empty reply gives an empty table rather than an error; replies starting with
                 // "!" are errors from the request helper.
-                if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k(raldaDex.g[2736] + response); }
+                if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!")) { return raldaDex.ErrorFrame(raldaDex.g[2736] + response); }
                 
                 object[,] qr = AeVJJv.JsonDecode(response, raldaDex.g[325]);
                 q = new DataFrame(qr, true);
             }
             catch (Exception ex)
             {
-                return raldaDex.AeJz2q8k(raldaDex.g[2737] + ex?.Message);
+                return raldaDex.ErrorFrame(raldaDex.g[2737] + ex?.Message);
             }
             return q;
         }
@@ -563,7 +563,7 @@ namespace PririTia.cyraRa
                     // A rate-limit reply waits 275 ms and retries the same url, because url is not
                     // cleared before continue; there is no retry cap.
                     if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; } 
-                    else if (response.StartsWith("!")) { return raldaDex.AeJz2q8k("Error: " + response); }
+                    else if (response.StartsWith("!")) { return raldaDex.ErrorFrame("Error: " + response); }
 
                     DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[2744]), true);
                     // The first page becomes the accumulator; later pages are appended to it with
@@ -587,7 +587,7 @@ namespace PririTia.cyraRa
             }
             catch (Exception ex)
             {
-                return raldaDex.AeJz2q8k("Error: " + ex?.Message);
+                return raldaDex.ErrorFrame("Error: " + ex?.Message);
             }
             return q;
         }
@@ -607,7 +607,7 @@ namespace PririTia.cyraRa
                     // Same rate-limit handling as the status report: wait 275 ms and repeat the
                     // unchanged page request.
                     if (string.IsNullOrEmpty(response)) { return q; } else if (response.StartsWith("!" + "too many re")) { await Task.Delay(275); continue; } 
-                    else if (response.StartsWith("!"))  { return raldaDex.AeJz2q8k("Error: " + response); }
+                    else if (response.StartsWith("!"))  { return raldaDex.ErrorFrame("Error: " + response); }
 
                     DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[2750]), true);
                     //1. find the column number of "metrics"
@@ -689,7 +689,7 @@ namespace PririTia.cyraRa
             }
             catch (Exception ex)
             {
-                return raldaDex.AeJz2q8k("Error: " + ex?.Message);
+                return raldaDex.ErrorFrame("Error: " + ex?.Message);
             }
             return q;
         }

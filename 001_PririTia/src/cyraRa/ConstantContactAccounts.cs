@@ -489,23 +489,23 @@ namespace PririTia.cyraRa {
             };
             string err = null;
             try {
-                // Waits for the local callback. Every exit path below calls Ae1j2q3gV, except when
+                // Waits for the local callback. Every exit path below calls StopSignInListener, except when
                 // an exception is thrown.
                 NameValueCollection query = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], raldaDex.g[48]);
                     return result;
                 }
                 if (query == null) {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
                     return result;
                 }
                 string error = query[raldaDex.g[47]];
                 if (!string.IsNullOrEmpty(error)) {
                     string description = query[raldaDex.g[50]];
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!" + error + " " + description);
                     return result;
                 }
@@ -523,7 +523,7 @@ namespace PririTia.cyraRa {
                         err = raldaDex.g[48];
                     }
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             } catch (Exception ex) {
                 result.Add(raldaDex.g[47], raldaDex.g[1398] + ex?.Message);
             }
@@ -555,7 +555,7 @@ namespace PririTia.cyraRa {
                 string bearer = raldaDex.EncryptString(result[raldaDex.g[1]]);
                 string response = await raldaDex.SendRequestAsync("GET", url, bearer, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
                     foreach (string name in values.Keys) {
                         introspection.Add(name, values[name].ToString());
                     }
@@ -603,7 +603,7 @@ namespace PririTia.cyraRa {
                 try {
                     string response = await raldaDex.SendRequestAsync("GET", accountUri, bearer, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {
-                        Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                        Dictionary<string, object> values = raldaDex.JsonFields(response);
                         foreach (string name in values.Keys) {
                             account.Add(name, values[name].ToString());
                         }
@@ -655,7 +655,7 @@ namespace PririTia.cyraRa {
                     result.Add(raldaDex.g[47], response);
                     return result;
                 }
-                Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                Dictionary<string, object> values = raldaDex.JsonFields(response);
                 foreach (string name in values.Keys) {
                     if (name == raldaDex.g[63]) {
                         if (int.TryParse(values[name].ToString(), out int seconds)) {
@@ -691,7 +691,7 @@ namespace PririTia.cyraRa {
                 // than an exception.
                 string response = await raldaDex.SendRequestAsync("GET", uri, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
                     foreach (string name in values.Keys) {
                         result.Add(name, values[name].ToString());
                     }
@@ -736,7 +736,7 @@ namespace PririTia.cyraRa {
                     err = response;
                 } else {
                     // Successful reply
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
                     foreach (string name in values.Keys) {
                         if (name == raldaDex.g[63]) {
                             if (int.TryParse(values[name].ToString(), out int seconds)) {

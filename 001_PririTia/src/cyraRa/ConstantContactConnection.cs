@@ -511,13 +511,13 @@ namespace PririTia.cyraRa
                 {
                     // The local web server is closed on every exit from this block. On an
                     // exception it is closed only if the exception came after this point.
-                    raldaDex.Ae1j2q3gV();                                                   // Close web server
+                    raldaDex.StopSignInListener();                                                   // Close web server
                     result.Add(raldaDex.g[47], raldaDex.g[48]);                               // "error", "User canceled"
                     return result;
                 }
                 if (reply == null)
                 {
-                    raldaDex.Ae1j2q3gV();                                                   // Close web server
+                    raldaDex.StopSignInListener();                                                   // Close web server
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);                   // "error", "Redirect failed"
                     return result;
                 }
@@ -525,7 +525,7 @@ namespace PririTia.cyraRa
                 if (!string.IsNullOrEmpty(errorCode))
                 {
                     string errorDescription = reply[raldaDex.g[50]];                        // "error_description"
-                    raldaDex.Ae1j2q3gV();                                                   // Close web server
+                    raldaDex.StopSignInListener();                                                   // Close web server
                     result.Add(raldaDex.g[47], "!" + errorCode + " " + errorDescription);   // "error", "!error description"
                     return result;
                 }
@@ -547,7 +547,7 @@ namespace PririTia.cyraRa
                     if (cts.IsCancellationRequested) { error = raldaDex.g[48]; }            // "User canceled"
                 }
 
-                raldaDex.Ae1j2q3gV();                                                       // Close web server
+                raldaDex.StopSignInListener();                                                       // Close web server
             }
             catch (Exception ex) { result.Add(raldaDex.g[47], raldaDex.g[1398] + ex?.Message); } // "error", "Exception: "
             // Cancellation overrides every earlier result or error. Even a token that was obtained
@@ -584,7 +584,7 @@ namespace PririTia.cyraRa
                 string response = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!'))
                 {
-                    Dictionary<string, object> json = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> json = raldaDex.JsonFields(response);
                     // Failures while fetching the account details are swallowed. If the details
                     // are empty, the scope check below is skipped.
                     foreach (string key in json.Keys) { accountInfo.Add(key, json[key].ToString()); }
@@ -635,7 +635,7 @@ namespace PririTia.cyraRa
                     string response = await raldaDex.SendRequestAsync("GET", AccountInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!'))
                     {
-                        Dictionary<string, object> json = raldaDex.AeXwb1k(response);
+                        Dictionary<string, object> json = raldaDex.JsonFields(response);
                         foreach (string key in json.Keys) { accountInfo.Add(key, json[key].ToString()); }
                     }
                 }
@@ -688,7 +688,7 @@ namespace PririTia.cyraRa
                 }
                 else
                 {
-                    Dictionary<string, object> json = raldaDex.AeXwb1k(s);
+                    Dictionary<string, object> json = raldaDex.JsonFields(s);
                     foreach (string key in json.Keys)
                     {
                         if (key == raldaDex.g[63])                                         // "expires_in"
@@ -732,7 +732,7 @@ namespace PririTia.cyraRa
                 string s = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(s) && !s.StartsWith('!'))
                 {
-                    Dictionary<string, object> json = raldaDex.AeXwb1k(s);
+                    Dictionary<string, object> json = raldaDex.JsonFields(s);
                     foreach (string key in json.Keys) { result.Add(key, json[key].ToString()); }
                 }
             }
@@ -771,7 +771,7 @@ namespace PririTia.cyraRa
                 else if (s.StartsWith('!')) { error = s; }
                 else
                 {
-                    Dictionary<string, object> json = raldaDex.AeXwb1k(s);
+                    Dictionary<string, object> json = raldaDex.JsonFields(s);
                     foreach (string key in json.Keys)
                     {
                         if (key == raldaDex.g[63])                                         // "expires_in"

@@ -664,13 +664,13 @@ namespace PririTia.elvaVo
                 // exchange. It is also shut down when an exception is thrown.
                 NameValueCollection query = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     tokens.Add(raldaDex.g[47], raldaDex.g[48]);
                     return tokens;
                 }
                 if (query == null)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     tokens.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
                     return tokens;
                 }
@@ -678,7 +678,7 @@ namespace PririTia.elvaVo
                 if (!string.IsNullOrEmpty(error))
                 {
                     string description = query[raldaDex.g[50]];
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     tokens.Add(raldaDex.g[47], "!" + error + " " + description);
                     return tokens;
                 }
@@ -704,13 +704,13 @@ namespace PririTia.elvaVo
                     // replaces all results with the cancel message.
                     if (cts.IsCancellationRequested) err = raldaDex.g[48];
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             }
             catch (Exception ex)
             {
                 // Any exception becomes an error entry, so callers only ever test for the error
                 // key.
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
                 tokens.Add(raldaDex.g[47], raldaDex.g[1398] + ex?.Message);
             }
 
@@ -752,7 +752,7 @@ namespace PririTia.elvaVo
                 string result = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(result) && !result.StartsWith('!'))
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(result);
+                    Dictionary<string, object> values = raldaDex.JsonFields(result);
                     foreach (var key in values.Keys) tokenInfo.Add(key, values[key].ToString());
                 }
             }
@@ -812,7 +812,7 @@ namespace PririTia.elvaVo
                     string result = await raldaDex.SendRequestAsync("GET", UserInfoUrl, token, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(result) && !result.StartsWith('!'))
                     {
-                        Dictionary<string, object> values = raldaDex.AeXwb1k(result);
+                        Dictionary<string, object> values = raldaDex.JsonFields(result);
                         foreach (var key in values.Keys)
                             if (values[key] != null)
                                 info.Add(key, values[key].ToString());
@@ -881,7 +881,7 @@ namespace PririTia.elvaVo
                 }
 
                 // Parse returned name/value pairs.
-                Dictionary<string, object> values = raldaDex.AeXwb1k(result);
+                Dictionary<string, object> values = raldaDex.JsonFields(result);
                 foreach (var key in values.Keys)
                 {
                     if (key == raldaDex.g[63])
@@ -930,7 +930,7 @@ namespace PririTia.elvaVo
                 // Save values.
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(result) && !result.StartsWith('!'))
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(result);
+                    Dictionary<string, object> values = raldaDex.JsonFields(result);
                     foreach (var key in values.Keys) tokens.Add(key, values[key].ToString());
                 }
             }
@@ -991,7 +991,7 @@ namespace PririTia.elvaVo
                     err = result;
                 } else {
                     // Parse returned name/value pairs.
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(result);
+                    Dictionary<string, object> values = raldaDex.JsonFields(result);
                     foreach (var key in values.Keys)
                     {
                         if (key == raldaDex.g[63])

@@ -247,7 +247,7 @@ namespace PririTia.elvaVo
                             // already present are kept.
                             if (Connector.Ae9k9kx9w.Count < 10)
                             {
-                                var lists = aeCore.AeYwb(aeCore.AeJY4wg(aeCore.AeqWGJ, aeCore.g[4164]));
+                                var lists = aeCore.AeYwb(aeCore.CombinePath(aeCore.UserRoot, aeCore.g[4164]));
                                 if (lists.Count > 1)
                                 {
                                     var propertyIDs = lists[0];

@@ -161,7 +161,7 @@ namespace PririTia.quameMex
         {
             if (!aeCore.Ae5k9jqZ) return;
             string fileName = name + queryIndex.ToString() + "_" + pageIndex.ToString() + ".txt";
-            aeCore.WriteTextFile(aeCore.AeJY4wg(aeCore.AeJ2j8b9v, fileName), request + Environment.NewLine + response + Environment.NewLine);
+            aeCore.WriteTextFile(aeCore.CombinePath(aeCore.AeJ2j8b9v, fileName), request + Environment.NewLine + response + Environment.NewLine);
         }
 
         /// <summary>Seconds from 1 January 1970 (UTC) to the date, as the API's time range takes them.</summary>

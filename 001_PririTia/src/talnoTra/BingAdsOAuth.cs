@@ -493,19 +493,19 @@ namespace PririTia.talnoTra {
             try {
                 NameValueCollection query = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if(cts.IsCancellationRequested) {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], raldaDex.g[48]);
                     return result;
                 }
                 if (query == null) {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
                     return result;
                 }
                 string code = query[raldaDex.g[47]];
                 if (!String.IsNullOrEmpty(code)) {
                     string description = query[raldaDex.g[50]];
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!" + code + " " + description);
                     return result;
                 }
@@ -525,9 +525,9 @@ namespace PririTia.talnoTra {
                         err = raldaDex.g[48];
                     }
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             } catch (Exception e) {
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
                 result.Add(raldaDex.g[47], raldaDex.g[1398] + e?.Message);
             }
             // Cancellation overrides any result or error gathered so far.
@@ -571,7 +571,7 @@ namespace PririTia.talnoTra {
                     if (!cts.IsCancellationRequested) {
                         if (!string.IsNullOrEmpty(json)) {
                             if (!json.StartsWith('!')) {
-                                Dictionary<string, object> values = raldaDex.AeXwb1k(json);
+                                Dictionary<string, object> values = raldaDex.JsonFields(json);
                                 foreach (string key in values.Keys) {
                                     if (values[key] != null) {
                                         userInfo.Add(key, values[key].ToString());
@@ -631,7 +631,7 @@ namespace PririTia.talnoTra {
                     if (response.StartsWith('!')) {
                         result.Add(raldaDex.g[47], response);
                     } else {
-                        Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                        Dictionary<string, object> values = raldaDex.JsonFields(response);
                         foreach (string key in values.Keys) {
                             if (key == raldaDex.g[63]) {
                                 int seconds = 0;
@@ -668,7 +668,7 @@ namespace PririTia.talnoTra {
                 if (!cts.IsCancellationRequested) {
                     if (!String.IsNullOrEmpty(response)) {
                         if (!response.StartsWith('!')) {
-                            Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                            Dictionary<string, object> values = raldaDex.JsonFields(response);
                             foreach (string key in values.Keys) {
                                 // A null JSON value makes ToString throw here, and the catch then
                                 // returns whatever was collected before it.
@@ -718,7 +718,7 @@ namespace PririTia.talnoTra {
                         if (response.StartsWith('!')) {
                             err = response;
                         } else {
-                            Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                            Dictionary<string, object> values = raldaDex.JsonFields(response);
                             foreach (string key in values.Keys) {
                                 if (key == raldaDex.g[63]) {
                                     int seconds = 0;

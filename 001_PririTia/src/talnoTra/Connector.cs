@@ -134,7 +134,7 @@ namespace PririTia.talnoTra
         internal List<ReportField> AeXjyQ(string reportType)
         {
             if (string.IsNullOrEmpty(reportType)) { return null; }
-            List<List<string>> lists = raldaDex.AeYwb(raldaDex.AeJY4wg(raldaDex.AeqWGJ, reportType));
+            List<List<string>> lists = raldaDex.AeYwb(raldaDex.CombinePath(raldaDex.UserRoot, reportType));
             if (lists.Count < 3) { return null; }
             List<ReportField> columns = new List<ReportField>();
             for (int i = 1; i < lists[0].Count; i++)

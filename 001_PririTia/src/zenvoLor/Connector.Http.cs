@@ -41,7 +41,7 @@ namespace PririTia.zenvoLor
                     {
                         if (response.Contains(aeCore.g[2917]))
                             response = "!Error " + aeCore.g[3471];
-                        return aeCore.AeJz2q8k(aeCore.g[3472] + response);
+                        return aeCore.ErrorFrame(aeCore.g[3472] + response);
                     }
 
                     var decoded = Aeq5bXY.JsonDecode(response);
@@ -151,7 +151,7 @@ namespace PririTia.zenvoLor
 			}
 			catch (Exception ex)
 			{
-				return aeCore.AeJz2q8k(aeCore.g[3473] + ex?.Message);
+				return aeCore.ErrorFrame(aeCore.g[3473] + ex?.Message);
 			}
 			
             return result;

@@ -23,7 +23,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal AutoName[] LoadAutoNames()
         {
-            string path = AeJY4wg(AeqWGJ, g[3504]);
+            string path = CombinePath(UserRoot, g[3504]);
             List<List<string>> rows = new List<List<string>>();
             int columnCount = 0;
 

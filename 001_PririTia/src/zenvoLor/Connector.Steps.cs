@@ -74,10 +74,10 @@ namespace PririTia.zenvoLor
             string configSuffix = aeCore._config;
             foreach (string folder in folders)
             {
-                string sourcePath = aeCore.AeJY4wg(aeCore.AejzBq, folder + dllSuffix);
+                string sourcePath = aeCore.CombinePath(aeCore.AejzBq, folder + dllSuffix);
                 if (aeCore.Aek9jKg(sourcePath))
                 {
-                    string targetPath = aeCore.AeJY4wg(aeCore.AeqWGJ, folder + configSuffix);
+                    string targetPath = aeCore.CombinePath(aeCore.UserRoot, folder + configSuffix);
                     bool upToDate = aeCore.Aek9jKg(targetPath);
                     // The copy is made when the target is missing or older than the source. At
                     // this point the flag only means that the target exists.
