@@ -631,22 +631,22 @@ namespace PririTia
         {
             // one second, in ticks
             long interval = 10000000L;
-            // Ae4jbG3w holds the UTC ticks of the last request; remaining is how long until one
+            // LastGoogleRequestTicks holds the UTC ticks of the last request; remaining is how long until one
             // interval has passed since it. Example: last at T, now T+0.3 s, so remaining is 0.7 s
             // (7,000,000 ticks).
-            long remaining = Interlocked.Read(ref Ae4jbG3w) + interval - DateTime.UtcNow.Ticks;
+            long remaining = Interlocked.Read(ref LastGoogleRequestTicks) + interval - DateTime.UtcNow.Ticks;
             while (remaining > 0L)
             {
                 // Re-reads after each delay because another caller may have moved the timestamp
                 // forward while this one slept.
                 await Task.Delay(new TimeSpan(remaining));
-                remaining = Interlocked.Read(ref Ae4jbG3w) + interval - DateTime.UtcNow.Ticks;
+                remaining = Interlocked.Read(ref LastGoogleRequestTicks) + interval - DateTime.UtcNow.Ticks;
             }
 
             // Stamps the current time so the next caller waits a full interval from here. Read and
             // exchange are separate steps, so two callers that both find remaining <= 0 can both
             // proceed.
-            Interlocked.Exchange(ref Ae4jbG3w, DateTimeOffset.UtcNow.Ticks);
+            Interlocked.Exchange(ref LastGoogleRequestTicks, DateTimeOffset.UtcNow.Ticks);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace PririTia
                     dir = AeJjWv.Substring(0, AeJjWv.LastIndexOf('\\') + 1);
             }
             else if (dir == aeCore.g[851])
-                dir = Ae5vj1jK.Aexgzq(aeCore.g[852]);
+                dir = Ae5vj1jK.ReadOption(aeCore.g[852]);
             // An empty folder setting falls back to Ae8qxy8j.
             if (string.IsNullOrEmpty(dir)) dir = aeCore.Ae8qxy8j;
             if (dir.StartsWith(aeCore.g[853])) return aeCore.g[854] + dir;
@@ -215,20 +215,20 @@ namespace PririTia
                 // With no valid address nothing is sent, and the export result is returned.
                 if (addr.Count > 0)
                 {
-                    string winSend = Ae5vj1jK.Aexgzq(aeCore.g[878]);
-                    string host = Ae5vj1jK.Aexgzq(aeCore.g[879]);
-                    string user = Ae5vj1jK.Aexgzq(aeCore.g[880]);
-                    string pass = Ae5vj1jK.Aexgzq(aeCore.g[881]);
-                    string fNam = Ae5vj1jK.Aexgzq(aeCore.g[882]);
-                    string fEma = Ae5vj1jK.Aexgzq(aeCore.g[883]);
-                    string useTLS = Ae5vj1jK.Aexgzq(aeCore.g[884]);
-                    string ssl = Ae5vj1jK.Aexgzq(aeCore.g[885]);
+                    string winSend = Ae5vj1jK.ReadOption(aeCore.g[878]);
+                    string host = Ae5vj1jK.ReadOption(aeCore.g[879]);
+                    string user = Ae5vj1jK.ReadOption(aeCore.g[880]);
+                    string pass = Ae5vj1jK.ReadOption(aeCore.g[881]);
+                    string fNam = Ae5vj1jK.ReadOption(aeCore.g[882]);
+                    string fEma = Ae5vj1jK.ReadOption(aeCore.g[883]);
+                    string useTLS = Ae5vj1jK.ReadOption(aeCore.g[884]);
+                    string ssl = Ae5vj1jK.ReadOption(aeCore.g[885]);
                     if (attach == "true")
                         ssl = "true";
-                    string startTLS = Ae5vj1jK.Aexgzq(aeCore.g[886]);
-                    string useStartTLS = Ae5vj1jK.Aexgzq(aeCore.g[887]);
-                    string signSSL = Ae5vj1jK.Aexgzq(aeCore.g[888]);
-                    string port = Ae5vj1jK.Aexgzq(aeCore.g[889]);
+                    string startTLS = Ae5vj1jK.ReadOption(aeCore.g[886]);
+                    string useStartTLS = Ae5vj1jK.ReadOption(aeCore.g[887]);
+                    string signSSL = Ae5vj1jK.ReadOption(aeCore.g[888]);
+                    string port = Ae5vj1jK.ReadOption(aeCore.g[889]);
                     if (string.IsNullOrEmpty(startTLS))
                     {
                         if (string.IsNullOrEmpty(port))
@@ -245,8 +245,8 @@ namespace PririTia
                         port = aeCore.g[890];
                     int prt;
                     if (!int.TryParse(port, out prt)) prt = 587;
-                    string user2 = Ae5vj1jK.Aexgzq(aeCore.g[891]);
-                    string pass2 = Ae5vj1jK.Aexgzq(aeCore.g[892]);
+                    string user2 = Ae5vj1jK.ReadOption(aeCore.g[891]);
+                    string pass2 = Ae5vj1jK.ReadOption(aeCore.g[892]);
                     // Mail is sent through Ae0yz8b only when winSend is "true"; otherwise the user
                     // gets g[894] and the run still counts as successful.
                     if (winSend == "true")
@@ -356,7 +356,7 @@ namespace PririTia
                     dir = AeJjWv.Substring(0, AeJjWv.LastIndexOf('\\') + 1);
             }
             else if (dir == aeCore.g[851])
-                dir = Ae5vj1jK.Aexgzq(aeCore.g[852]);
+                dir = Ae5vj1jK.ReadOption(aeCore.g[852]);
             // An empty folder setting falls back to Ae8qxy8j.
             if (string.IsNullOrEmpty(dir)) dir = aeCore.Ae8qxy8j;
             if (dir.StartsWith(aeCore.g[853])) return aeCore.g[854] + dir;
@@ -512,20 +512,20 @@ namespace PririTia
                 string attach = GetSetting(aeCore.g[872]);
                 if (addr.Count > 0)
                 {
-                    string winSend = Ae5vj1jK.Aexgzq(aeCore.g[878]);
-                    string host = Ae5vj1jK.Aexgzq(aeCore.g[879]);
-                    string user = Ae5vj1jK.Aexgzq(aeCore.g[880]);
-                    string pass = Ae5vj1jK.Aexgzq(aeCore.g[881]);
-                    string fNam = Ae5vj1jK.Aexgzq(aeCore.g[882]);
-                    string fEma = Ae5vj1jK.Aexgzq(aeCore.g[883]);
-                    string useTLS = Ae5vj1jK.Aexgzq(aeCore.g[884]);
-                    string ssl = Ae5vj1jK.Aexgzq(aeCore.g[885]);
+                    string winSend = Ae5vj1jK.ReadOption(aeCore.g[878]);
+                    string host = Ae5vj1jK.ReadOption(aeCore.g[879]);
+                    string user = Ae5vj1jK.ReadOption(aeCore.g[880]);
+                    string pass = Ae5vj1jK.ReadOption(aeCore.g[881]);
+                    string fNam = Ae5vj1jK.ReadOption(aeCore.g[882]);
+                    string fEma = Ae5vj1jK.ReadOption(aeCore.g[883]);
+                    string useTLS = Ae5vj1jK.ReadOption(aeCore.g[884]);
+                    string ssl = Ae5vj1jK.ReadOption(aeCore.g[885]);
                     if (attach == "true")
                         ssl = "true";
-                    string startTLS = Ae5vj1jK.Aexgzq(aeCore.g[886]);
-                    string useStartTLS = Ae5vj1jK.Aexgzq(aeCore.g[887]);
-                    string signSSL = Ae5vj1jK.Aexgzq(aeCore.g[888]);
-                    string port = Ae5vj1jK.Aexgzq(aeCore.g[889]);
+                    string startTLS = Ae5vj1jK.ReadOption(aeCore.g[886]);
+                    string useStartTLS = Ae5vj1jK.ReadOption(aeCore.g[887]);
+                    string signSSL = Ae5vj1jK.ReadOption(aeCore.g[888]);
+                    string port = Ae5vj1jK.ReadOption(aeCore.g[889]);
                     if (string.IsNullOrEmpty(startTLS))
                     {
                         if (string.IsNullOrEmpty(port))
@@ -542,8 +542,8 @@ namespace PririTia
                         port = aeCore.g[890];
                     int prt;
                     if (!int.TryParse(port, out prt)) prt = 587;
-                    string user2 = Ae5vj1jK.Aexgzq(aeCore.g[891]);
-                    string pass2 = Ae5vj1jK.Aexgzq(aeCore.g[892]);
+                    string user2 = Ae5vj1jK.ReadOption(aeCore.g[891]);
+                    string pass2 = Ae5vj1jK.ReadOption(aeCore.g[892]);
                     // Mail is sent through Ae0yz8b only when winSend is "true"; otherwise the user
                     // gets g[894].
                     if (winSend == "true")

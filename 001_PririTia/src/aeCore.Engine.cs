@@ -390,8 +390,8 @@ namespace PririTia
         internal static Task<string> Ae4w5g2w(WorkbookPane ae, string account, bool persistent, string reference, bool isBaseUrl, CancellationTokenSource cts)
             => ReadGoogleSpreadsheet(ae, account, persistent, reference, isBaseUrl, cts);
 
-        /// <summary>A setting of the add-in's settings (Aek8b1bv), or null when it is not set.</summary>
-        internal string Aexgzq(string key) => key != null && Aek8b1bv.TryGetValue(key, out string value) ? value : null;
+        /// <summary>A setting of the add-in's settings (OptionValues), or null when it is not set.</summary>
+        internal string ReadOption(string key) => key != null && OptionValues.TryGetValue(key, out string value) ? value : null;
 
         /// <summary>
         /// Stops the running job: cancels the add-in's job source. The running job's scope

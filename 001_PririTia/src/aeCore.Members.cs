@@ -193,7 +193,7 @@ namespace PririTia
         internal string Ae6x7yx;
 
         /// <summary>The options read from the settings file (LoadOptions), by name.</summary>
-        internal Dictionary<string, string> Aek8b1bv = new Dictionary<string, string>();
+        internal Dictionary<string, string> OptionValues = new Dictionary<string, string>();
 
         /// <summary>Folder given by the option Aexk1jG (LoadOptions).</summary>
         internal static string Ae8qxy8j;
@@ -205,7 +205,7 @@ namespace PririTia
         internal bool Aej8kw2w;
 
         /// <summary>Time (UTC ticks) of the last Google request (WaitForRateLimit).</summary>
-        private static long Ae4jbG3w;
+        private static long LastGoogleRequestTicks;
 
         /// <summary>Parts of the last URL the pane opened (the text before and after its first ':').</summary>
         internal static string Ae9jy0zz;

@@ -147,10 +147,10 @@ namespace PririTia
         /// </summary>
         internal static bool AlwaysTrack;
 
-        /// <summary>The add-in's settings as the page layout reads them (Settings.Read(key): Aexgzq).</summary>
+        /// <summary>The add-in's settings as the page layout reads them (Settings.Read(key): ReadOption).</summary>
         internal static class Settings
         {
-            internal static string Read(string key) => Ae5vj1jK?.Aexgzq(key);
+            internal static string Read(string key) => Ae5vj1jK?.ReadOption(key);
         }
 
         /// <summary>What the help links end with, after the page's name (hidden text).</summary>

@@ -671,7 +671,7 @@ namespace PririTia
             var settingsPath = CombinePath(UserRoot, Aex6gyK);
             // The run cache is emptied before reading, so options removed from the file do not
             // carry over from an earlier load.
-            Aek8b1bv.Clear();
+            OptionValues.Clear();
             
 
             try
@@ -696,13 +696,13 @@ namespace PririTia
                             if (!string.IsNullOrEmpty(value))
                             {
                                 // create new option in run cache 
-                                if (Aek8b1bv.ContainsKey(option))
+                                if (OptionValues.ContainsKey(option))
                                 {
-                                    Aek8b1bv[option] = value;
+                                    OptionValues[option] = value;
                                 }
                                 else
                                 {
-                                    Aek8b1bv.Add(option, value);
+                                    OptionValues.Add(option, value);
                                 }
 
                             }
@@ -730,7 +730,7 @@ namespace PririTia
             }
 
             // add a placeholder if config file is empty
-            Aek8b1bv.Add("PLACEHOLDER", "In case file is empty");
+            OptionValues.Add("PLACEHOLDER", "In case file is empty");
         }
 
         /// <summary>
@@ -746,11 +746,11 @@ namespace PririTia
             var settingsPath = CombinePath(UserRoot, Aex6gyK);
 
             List<string> options = new List<string>();
-            foreach (var key in Aek8b1bv.Keys)
+            foreach (var key in OptionValues.Keys)
             {
                 // Each value goes through EncryptString before it is written, which mirrors AeX7v1b1b
                 // being applied to values on load.
-                string value = EncryptString(Aek8b1bv[key]);
+                string value = EncryptString(OptionValues[key]);
 
                 // One key, g[167], is kept in the cache but never written back to the file.
                 if (key != g[167])
@@ -775,9 +775,9 @@ namespace PririTia
             {
                 // The try block means any failure during the lookup returns null, the same as a
                 // missing key.
-                if (Aek8b1bv.ContainsKey(key))
+                if (OptionValues.ContainsKey(key))
                 {
-                    return Aek8b1bv[key];
+                    return OptionValues[key];
                 }
 
             }
@@ -796,13 +796,13 @@ namespace PririTia
         internal void SetOption(string option, string value)
         {
             // remember this option to the run cache
-            if (Aek8b1bv.ContainsKey(option))
+            if (OptionValues.ContainsKey(option))
             {
-                Aek8b1bv[option] = value;
+                OptionValues[option] = value;
             }
             else
             {
-                Aek8b1bv.Add(option, value);
+                OptionValues.Add(option, value);
             }
 
 

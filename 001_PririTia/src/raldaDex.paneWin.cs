@@ -157,11 +157,11 @@ namespace PririTia
                     // With no sheets, Ae0qK5v receives null.
                     Ae0qK5v(null);
                 }
-                if (Ae5vj1jK.Aek8b1bv.ContainsKey(raldaDex.g[102]))
+                if (Ae5vj1jK.OptionValues.ContainsKey(raldaDex.g[102]))
                 {
                     // A stored width under g[102] must convert to an int, or Convert.ToInt32
                     // throws and the catch skips the width. 335 is used when no width is stored.
-                    Ae2q3xy5g.Width = Convert.ToInt32(Ae5vj1jK.Aek8b1bv[raldaDex.g[102]]);
+                    Ae2q3xy5g.Width = Convert.ToInt32(Ae5vj1jK.OptionValues[raldaDex.g[102]]);
                 }
                 else
                 {
