@@ -100,7 +100,7 @@ namespace PririTia
             catch (System.Exception ex)
             {
                 Ae1qBky(nameof(udfRunMacro), ex);
-                return $"{Ae6kv8wk}{AeKYKV}{ex.Message}";
+                return $"{Ae6kv8wk}{MessageSeparator}{ex.Message}";
             }
             finally
             {
@@ -195,7 +195,7 @@ namespace PririTia
 
                 try
                 {
-                    foreach (string cfg in AeJVbV(AeJY4wg(ConfigFolder, AeXz5vY)))
+                    foreach (string cfg in AeJVbV(CombinePath(ConfigFolder, AeXz5vY)))
                     {
                         if (!string.IsNullOrWhiteSpace(cfg))
                         {
@@ -467,7 +467,7 @@ namespace PririTia
             urlSB.Append("?fields=sheets(properties(sheetId,title))");
             urlSB.Append("&prettyPrint=false&quotaUser=" + AeXYYQ);
 
-            string s = await Ae8kBjz(GET, urlSB.ToString(), accessToken, null, AejVQG, null, true, 100, "getGoogleSheetsInFile", cts).ConfigureAwait(false);
+            string s = await SendRequestAsync(GET, urlSB.ToString(), accessToken, null, AejVQG, null, true, 100, "getGoogleSheetsInFile", cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(s))
             {
                 // A result starting with '!' is an error text from the request helper, so it
@@ -540,7 +540,7 @@ namespace PririTia
 
             if (string.IsNullOrEmpty(GoogleAccountOauth))
             {
-                return "!Sheets.Bad account" + AeKYKV + accessToken;
+                return "!Sheets.Bad account" + MessageSeparator + accessToken;
             }
 
             string googlesheet = null;
@@ -598,7 +598,7 @@ namespace PririTia
                 urlSB.Append("?majorDimension=ROWS&valueRenderOption=UNFORMATTED_VALUE");
                 urlSB.Append("&prettyPrint=false&quotaUser=" + Licensekey);
 
-                string cloudResult = await Ae8kBjz(GET, urlSB.ToString(), GoogleAccountOauth, null, AejVQG, null, true, 100, "readGoogleSpreadsheet", cts).ConfigureAwait(false);
+                string cloudResult = await SendRequestAsync(GET, urlSB.ToString(), GoogleAccountOauth, null, AejVQG, null, true, 100, "readGoogleSpreadsheet", cts).ConfigureAwait(false);
 
                 if (cts.IsCancellationRequested)
                 {
@@ -631,22 +631,22 @@ namespace PririTia
         {
             // one second, in ticks
             long interval = 10000000L;
-            // Ae4jbG3w holds the UTC ticks of the last request; remaining is how long until one
+            // LastGoogleRequestTicks holds the UTC ticks of the last request; remaining is how long until one
             // interval has passed since it. Example: last at T, now T+0.3 s, so remaining is 0.7 s
             // (7,000,000 ticks).
-            long remaining = Interlocked.Read(ref Ae4jbG3w) + interval - DateTime.UtcNow.Ticks;
+            long remaining = Interlocked.Read(ref LastGoogleRequestTicks) + interval - DateTime.UtcNow.Ticks;
             while (remaining > 0L)
             {
                 // Re-reads after each delay because another caller may have moved the timestamp
                 // forward while this one slept.
                 await Task.Delay(new TimeSpan(remaining));
-                remaining = Interlocked.Read(ref Ae4jbG3w) + interval - DateTime.UtcNow.Ticks;
+                remaining = Interlocked.Read(ref LastGoogleRequestTicks) + interval - DateTime.UtcNow.Ticks;
             }
 
             // Stamps the current time so the next caller waits a full interval from here. Read and
             // exchange are separate steps, so two callers that both find remaining <= 0 can both
             // proceed.
-            Interlocked.Exchange(ref Ae4jbG3w, DateTimeOffset.UtcNow.Ticks);
+            Interlocked.Exchange(ref LastGoogleRequestTicks, DateTimeOffset.UtcNow.Ticks);
         }
     }
 }

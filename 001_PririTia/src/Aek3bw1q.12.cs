@@ -112,16 +112,16 @@ namespace PririTia
                     else if (res is not null) { result = aeCore.g[560]; } // Return general message for unexpected things.
                     else { result = null; }
                 }
-                catch (Exception ex) { result = "!Exception " + aeCore.g[561] + aeCore.Ae3kVy0b + ex?.Message; }
+                catch (Exception ex) { result = "!Exception " + aeCore.g[561] + aeCore.MessageSeparator + ex?.Message; }
             }
-            catch (Exception ex) { result = "!Exception " + aeCore.g[561] + aeCore.Ae3kVy0b + ex?.Message; return result; }
+            catch (Exception ex) { result = "!Exception " + aeCore.g[561] + aeCore.MessageSeparator + ex?.Message; return result; }
             return result;
         }
         public async Task AeFv1x(CancellationTokenSource cts = null)
         {
             if (cts.IsCancellationRequested) { return; }
             // UI-affecting steps wait first for the core ready task while the ready flag is false.
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             // With no AeGZ value only a message is shown and no calculation pass runs.
             if (string.IsNullOrEmpty(AeGZ)) { _ = Ae7kg0w(aeCore.g[143]); return; }
             Ae5k1jG9v = false;
@@ -130,13 +130,13 @@ namespace PririTia
             // The row list is taken before the await so the pass works on the rows present at
             // start.
             string calcResult = await Ae0q1qj(rowList, cts);
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             if (!string.IsNullOrEmpty(calcResult)) { _ = Ae7kg0w(calcResult); }
             Aej1y = true;
         }
         public async Task<int> AeX0x4x()
         {
-            if (aeCore.Aex1kY9v == false) { await aeCore.AeXgY3q; }
+            if (aeCore.IsOnMainThread == false) { await aeCore.MainThreadContext; }
             var returnVal = Ae7y();
             return returnVal;
         }
@@ -144,12 +144,12 @@ namespace PririTia
         {
             if (cts.IsCancellationRequested) { return; }
             if (string.IsNullOrEmpty(AeGZ) || Ae2jWzz == null || Ae2jWzz.Count == 0) { _ = Ae7kg0w(aeCore.g[140]); return; }
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             Aez();
             Ae5k1jG9v = false;
             // Short pauses give the UI thread time to repaint status between steps.
             await Task.Delay(45);
-            if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+            if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
 
             string hexmEdgeResult;
             try
@@ -184,7 +184,7 @@ namespace PririTia
                 // cancelled.
                 _ = await AeqVY(cts);
                 aeCore.Ae3jB8jx();
-                if (!aeCore.Aex1kY9v) { await aeCore.AeXgY3q; }
+                if (!aeCore.IsOnMainThread) { await aeCore.MainThreadContext; }
             }
         }
     }

@@ -15,7 +15,7 @@ namespace PririTia
         /// Shows the popup window for the given url, sizes it, waits until it completes and returns the result lines.
         async Task<List<string>> Ae4jzVg(string url, double height, System.Collections.Generic.List<string> lines, double width, CancellationTokenSource cts)
         {
-            if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+            if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
 
             PopupWindow popup = null;
             List<string> result = new List<string>();
@@ -42,12 +42,12 @@ namespace PririTia
 
                 // An existing popup for the same url is cancelled, closed and unregistered first,
                 // so the TryAdd below finds the key free.
-                if (raldaDex.AeVz2kg.ContainsKey(url))
+                if (raldaDex.OpenPopups.ContainsKey(url))
                 {
-                    if (!raldaDex.AeVz2kg[url].Ae6vGJ3g.IsCancellationRequested) { raldaDex.AeVz2kg[url].Ae6vGJ3g.Cancel(); }
-                    raldaDex.AeVz2kg[url].Close();
-                    if (raldaDex.AeVz2kg.Count == 1) { raldaDex.AeVz2kg.Clear(); }
-                    else { raldaDex.AeVz2kg.TryRemove(url, out var _); }
+                    if (!raldaDex.OpenPopups[url].Ae6vGJ3g.IsCancellationRequested) { raldaDex.OpenPopups[url].Ae6vGJ3g.Cancel(); }
+                    raldaDex.OpenPopups[url].Close();
+                    if (raldaDex.OpenPopups.Count == 1) { raldaDex.OpenPopups.Clear(); }
+                    else { raldaDex.OpenPopups.TryRemove(url, out var _); }
                 }
 
                 // A null lines argument becomes an empty list, so the popup always gets a list.
@@ -60,7 +60,7 @@ namespace PririTia
                     popup = new PopupWindow(this, url, lines, cts);
                 }
 
-                raldaDex.AeVz2kg.TryAdd(url, popup);
+                raldaDex.OpenPopups.TryAdd(url, popup);
 
                 if (popup != null)
                 {
@@ -76,7 +76,7 @@ namespace PririTia
                     // WaitAsync throws when cts is cancelled, which lands in the catch below and
                     // reports the cancellation text instead of an exception.
                     await popup.Ae2jw1zV.WaitAsync(cts.Token);
-                    if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                    if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                     Ae4j5bZ1k = popup.Ae0jjzG;
                     result = Ae4j5bZ1k;
                 }
@@ -86,21 +86,21 @@ namespace PririTia
                 if (cts.IsCancellationRequested)
                 {
                     if (AeJvw8b != null) { AeJvw8b.Ae6vyBJ = raldaDex.g[47]; }
-                    raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[47]);
+                    raldaDex.usageLog.Add(raldaDex.g[47]);
                 }
                 else
                 {
-                    if (AeJvw8b != null) { AeJvw8b.Ae6vyBJ = $"!Exception {raldaDex.g[102]}{raldaDex.Ae3kVy0b}{ex?.Message}"; }
+                    if (AeJvw8b != null) { AeJvw8b.Ae6vyBJ = $"!Exception {raldaDex.g[102]}{raldaDex.MessageSeparator}{ex?.Message}"; }
                     raldaDex.AeQ8vyG(raldaDex.g[102], ex);
-                    raldaDex.AeV3zk2j.Ae8jBqQ($"!Exception {raldaDex.g[102]}{raldaDex.Ae3kVy0b}{ex?.Message}");
+                    raldaDex.usageLog.Add($"!Exception {raldaDex.g[102]}{raldaDex.MessageSeparator}{ex?.Message}");
                 }
             }
             finally
             {
                 // Whether the popup completed, was cancelled or failed, it is closed and
                 // unregistered, and the status saved on entry is restored.
-                if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
-                if (popup != null && raldaDex.AeVz2kg.TryGetValue(url, out var registered) && ReferenceEquals(registered, popup)) { raldaDex.AeVz2kg.TryRemove(url, out var _); }
+                if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
+                if (popup != null && raldaDex.OpenPopups.TryGetValue(url, out var registered) && ReferenceEquals(registered, popup)) { raldaDex.OpenPopups.TryRemove(url, out var _); }
                 if (popup != null) { try { popup.Close(); popup = null; } catch { } }
                 Aek5jvj = previousStatus;
             }
@@ -111,7 +111,7 @@ namespace PririTia
         async Task Ae2ktr4wJ(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return; }
-            if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+            if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
             if (string.IsNullOrEmpty(AeGZ)) { Ae7kg0w(raldaDex.g[143]); return; }
 
             // The flag stays set for the whole run, early returns included, and is only cleared in
@@ -149,7 +149,7 @@ namespace PririTia
                     try
                     {
                         string err = await AeJq9y(index - 1, cts);
-                        if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                        if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                         // A cancellation that returned no error is still treated as an error and
                         // stops the run.
                         if (cts.IsCancellationRequested && string.IsNullOrEmpty(err)) err = raldaDex.g[47];
@@ -163,7 +163,7 @@ namespace PririTia
                 var a = lastLine.Substring(raldaDex.g[147].Length);
 
                 questions = await AeJy5k5z(a, questions, cts);
-                if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
 
                 if (questions == null || questions.Count == 0)
                 {
@@ -191,7 +191,7 @@ namespace PririTia
                 if (changed)
                 {
                     await AeK4q5y(index, questions, cts);
-                    if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                    if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                     Aeqjb9v(Aej5z7kB);
                 }
 
@@ -202,7 +202,7 @@ namespace PririTia
                 try
                 {
                     var result = await AeJq9y(index, cts);
-                    if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                    if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                     // An empty result clears the status line.
                     if (cts.IsCancellationRequested && string.IsNullOrEmpty(result)) { result = raldaDex.g[47]; }
                     if (!string.IsNullOrEmpty(result)) { Ae7kg0w(result); } else { Ae7kg0w(string.Empty); }
@@ -216,7 +216,7 @@ namespace PririTia
             }
             finally
             {
-                if (!raldaDex.Aex1kY9v) { await raldaDex.AeXgY3q; }
+                if (!raldaDex.IsOnMainThread) { await raldaDex.MainThreadContext; }
                 Ae5k1jG9v = false;
             }
         }

@@ -126,7 +126,7 @@ namespace PririTia {
                     message = await Ae9qQZ9x( result.Ae4jvy4x, false, cts);
                 }
                 catch (Exception ex) {
-                    message = "!Exception " + raldaDex.g[513] + raldaDex.Ae3kVy0b + ex?.Message;
+                    message = "!Exception " + raldaDex.g[513] + raldaDex.MessageSeparator + ex?.Message;
                 }
                 result.Ae6vyBJ = message;
             }
@@ -469,7 +469,7 @@ namespace PririTia {
             // On success, logs the current table's row count and column count.
             if (string.IsNullOrEmpty(result)) {
                 aeTable currentTable =Ae9kjWb["ᴁ Current Table"];
-                raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[556] + currentTable.Aekjgx.ToString() + "/" + currentTable.Aej0v9y5g.Count.ToString());
+                raldaDex.usageLog.Add(raldaDex.g[556] + currentTable.Aekjgx.ToString() + "/" + currentTable.Aej0v9y5g.Count.ToString());
             }
 
             return result;

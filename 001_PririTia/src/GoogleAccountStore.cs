@@ -261,7 +261,7 @@ namespace PririTia
                     
                     if (response.ContainsKey(raldaDex.g[1]))
                     {
-                        accessToken = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);
+                        accessToken = raldaDex.EncryptString(response[raldaDex.g[1]]);
                         // The renewed token is written only under a key that already exists. If
                         // neither the plain nor the "*" entry exists, the new token is returned
                         // but not stored.
@@ -278,11 +278,11 @@ namespace PririTia
                     {
                         if (tokenStore.ContainsKey(key + raldaDex.g[20]))
                         {
-                            tokenStore[key + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);
+                            tokenStore[key + raldaDex.g[20]] = raldaDex.EncryptString(response[raldaDex.g[32]]);
                         }
                         else
                         {
-                            tokenStore.Add(key + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]]));
+                            tokenStore.Add(key + raldaDex.g[20], raldaDex.EncryptString(response[raldaDex.g[32]]));
                         }
                     }
                     // The store is persisted after every refresh attempt, even one that returned
@@ -357,7 +357,7 @@ namespace PririTia
             string? accessToken = null;
             if (tokenResponse.ContainsKey(raldaDex.g[1]))
             {                
-                accessToken = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[1]]);                
+                accessToken = raldaDex.EncryptString(tokenResponse[raldaDex.g[1]]);                
                 if (tokenStore.ContainsKey(key))
                 {
                     tokenStore[key] = accessToken;
@@ -377,11 +377,11 @@ namespace PririTia
             {
                 if (tokenStore.ContainsKey(key + raldaDex.g[20]))
                 {
-                    tokenStore[key + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[32]]);
+                    tokenStore[key + raldaDex.g[20]] = raldaDex.EncryptString(tokenResponse[raldaDex.g[32]]);
                 }
                 else
                 {
-                    tokenStore.Add(key + raldaDex.g[20], raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[32]]));
+                    tokenStore.Add(key + raldaDex.g[20], raldaDex.EncryptString(tokenResponse[raldaDex.g[32]]));
                 }
             }
             
@@ -389,22 +389,22 @@ namespace PririTia
             {
                 if (tokenStore.ContainsKey(key + raldaDex.g[21]))
                 {
-                    tokenStore[key + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[29]]);
+                    tokenStore[key + raldaDex.g[21]] = raldaDex.EncryptString(tokenResponse[raldaDex.g[29]]);
                 }
                 else
                 {
-                    tokenStore.Add(key + raldaDex.g[21], raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[29]]));
+                    tokenStore.Add(key + raldaDex.g[21], raldaDex.EncryptString(tokenResponse[raldaDex.g[29]]));
                 }
             }
             if (tokenResponse.ContainsKey(raldaDex.g[33]))
             {
                 if (tokenStore.ContainsKey(key + raldaDex.g[22]))
                 {
-                    tokenStore[key + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[33]]);
+                    tokenStore[key + raldaDex.g[22]] = raldaDex.EncryptString(tokenResponse[raldaDex.g[33]]);
                 }
                 else
                 {
-                    tokenStore.Add(key + raldaDex.g[22], raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[33]]));
+                    tokenStore.Add(key + raldaDex.g[22], raldaDex.EncryptString(tokenResponse[raldaDex.g[33]]));
                 }
             }            
             // A "*" account is made the selected one, and SetDefaultAccount persists the store as part of
@@ -664,20 +664,20 @@ namespace PririTia
                 var reply = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if(cts.IsCancellationRequested)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], raldaDex.g[48]);
                     return result;
                 }
                 if (reply == null)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
                     return result;
                 }
                 else if (!string.IsNullOrEmpty(reply[raldaDex.g[47]]))
                 {
                     string s = reply[raldaDex.g[50]];
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!" + reply[raldaDex.g[47]] + " " + s);
                     return result;
                 }
@@ -702,11 +702,11 @@ namespace PririTia
                         err = raldaDex.g[48];
                     }
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             }
             catch (Exception e)
             {
-                result.Add(raldaDex.g[47], "!Exception " + raldaDex.g[98] + raldaDex.AeKYKV + e?.Message);                
+                result.Add(raldaDex.g[47], "!Exception " + raldaDex.g[98] + raldaDex.MessageSeparator + e?.Message);                
                 raldaDex.Ae1qBky(raldaDex.g[54], e);
             }
             // Cancellation overrides any result, including tokens already received.
@@ -751,15 +751,15 @@ namespace PririTia
             if (tokenResponse.ContainsKey(raldaDex.g[1]))
             {
                 Dictionary<string, string> userInfo = new Dictionary<string, string>();
-                string s = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[1]]);
+                string s = raldaDex.EncryptString(tokenResponse[raldaDex.g[1]]);
                 try
                 {
-                    string? responseText = await raldaDex.Ae8kBjz("GET", AeJj5qX, s, null, null, null, false, 10, cts).ConfigureAwait(false);
+                    string? responseText = await raldaDex.SendRequestAsync("GET", AeJj5qX, s, null, null, null, false, 10, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested)
                     {
                         if (!string.IsNullOrEmpty(responseText) && !responseText.StartsWith('!'))
                         {
-                            var jsonResult = raldaDex.AeXwb1k(responseText);
+                            var jsonResult = raldaDex.JsonFields(responseText);
                             foreach (string key in jsonResult.Keys)
                             {
                                 if (jsonResult[key] != null)
@@ -814,7 +814,7 @@ namespace PririTia
                         sb.Append('&');
                     sb.Append(key + "=" + formFields[key]);
                 }
-                string? responseText = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded",
+                string? responseText = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded",
                     sb.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                 {
@@ -830,7 +830,7 @@ namespace PririTia
                 }
                 else
                 {
-                    var jsonResult = raldaDex.AeXwb1k(responseText);
+                    var jsonResult = raldaDex.JsonFields(responseText);
                     foreach (string key in jsonResult.Keys)
                     {
                         if (key == raldaDex.g[63])
@@ -871,12 +871,12 @@ namespace PririTia
             }
             try
             {                
-                string? responseText = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string? responseText = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested)
                 {
                     if (!string.IsNullOrEmpty(responseText) && !responseText.StartsWith('!'))
                     {
-                        var jsonResult = raldaDex.AeXwb1k(responseText);
+                        var jsonResult = raldaDex.JsonFields(responseText);
                         foreach (string key in jsonResult.Keys)
                         {
                             result.Add(key, jsonResult[key].ToString());
@@ -921,7 +921,7 @@ namespace PririTia
                     sb.Append(raldaDex.g[67]).Append(codeVerifier);
                 }
 
-                string? responseText = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded",
+                string? responseText = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded",
                     sb.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                 {
@@ -937,7 +937,7 @@ namespace PririTia
                 }
                 else
                 {
-                    var jsonResult = raldaDex.AeXwb1k(responseText);
+                    var jsonResult = raldaDex.JsonFields(responseText);
                     foreach (string key in jsonResult.Keys)
                     {
                         if (key == raldaDex.g[63])
@@ -970,7 +970,7 @@ namespace PririTia
             }
             catch (Exception e)
             {
-                result.Add(raldaDex.g[47], "!Exception " + raldaDex.g[98] + raldaDex.AeKYKV + e?.Message);
+                result.Add(raldaDex.g[47], "!Exception " + raldaDex.g[98] + raldaDex.MessageSeparator + e?.Message);
                 raldaDex.Ae1qBky(raldaDex.g[54], e);
             }
             return result;

@@ -97,7 +97,7 @@ namespace PririTia
             string accessToken = null;
             if (tokens.ContainsKey(raldaDex.g[1]))
             {
-                accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 if (storedTokens.ContainsKey(account))
                     storedTokens[account] = accessToken;
                 else if (storedTokens.ContainsKey("*" + account))
@@ -120,7 +120,7 @@ namespace PririTia
         {
             if (!tokens.ContainsKey(tokenKey))
                 return;
-            storedTokens[key] = raldaDex.Ae4xVB5y(tokens[tokenKey]);
+            storedTokens[key] = raldaDex.EncryptString(tokens[tokenKey]);
         }
 
         /// <summary>Removes the account (in either form) and its metadata; true when the account was there.</summary>
@@ -267,20 +267,20 @@ namespace PririTia
                 NameValueCollection response = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], raldaDex.g[48]);
                     return result;
                 }
                 if (response == null)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
                     return result;
                 }
                 string error = response[raldaDex.g[47]];
                 if (!string.IsNullOrEmpty(error))
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!" + error + " " + response[raldaDex.g[50]]);
                     return result;
                 }
@@ -295,7 +295,7 @@ namespace PririTia
                     if (cts.IsCancellationRequested)
                         err = raldaDex.g[48];
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             }
             catch (Exception ex)
             {
@@ -342,13 +342,13 @@ namespace PririTia
             body.Append('&').Append(raldaDex.g[30]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientId()), UrlEncodeFlag));
             if (!string.IsNullOrEmpty(clientSecret()))
                 body.Append('&').Append(raldaDex.g[31]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientSecret()), UrlEncodeFlag));
-            string response = await raldaDex.Ae8kBjz("POST", raldaDex.g[26], null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+            string response = await raldaDex.SendRequestAsync("POST", raldaDex.g[26], null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!'))
                 return null;
-            Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+            Dictionary<string, object> values = raldaDex.JsonFields(response);
             if (values.ContainsKey(raldaDex.g[1]) && values[raldaDex.g[1]] != null)
             {
-                accessToken = raldaDex.Ae4xVB5y(values[raldaDex.g[1]].ToString());
+                accessToken = raldaDex.EncryptString(values[raldaDex.g[1]].ToString());
                 storedTokens[storedTokens.ContainsKey("*" + account) ? "*" + account : account] = accessToken;
             }
             if (values.ContainsKey(raldaDex.g[63]) && int.TryParse(values[raldaDex.g[63]]?.ToString(), out int seconds))
@@ -356,7 +356,7 @@ namespace PririTia
                 // Five minutes early, as the sibling stores do.
                 if (seconds > 300)
                     seconds -= 300;
-                storedTokens[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(DateTime.Now.AddSeconds(seconds).ToString(raldaDex.g[64]));
+                storedTokens[account + raldaDex.g[20]] = raldaDex.EncryptString(DateTime.Now.AddSeconds(seconds).ToString(raldaDex.g[64]));
             }
             Save();
             return accessToken;
@@ -378,7 +378,7 @@ namespace PririTia
                 if (!string.IsNullOrEmpty(codeVerifier))
                     body.Append(raldaDex.g[67]).Append(codeVerifier);
 
-                string response = await raldaDex.Ae8kBjz("POST", raldaDex.g[26], null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", raldaDex.g[26], null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                     err = raldaDex.g[48];
                 else if (string.IsNullOrEmpty(response))
@@ -387,7 +387,7 @@ namespace PririTia
                     err = response;
                 else
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
                     foreach (string key in values.Keys)
                     {
                         if (key == raldaDex.g[63])
@@ -426,11 +426,11 @@ namespace PririTia
             Dictionary<string, string> userInfo = new Dictionary<string, string>();
             try
             {
-                string authorization = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
-                string json = await raldaDex.Ae8kBjz("GET", raldaDex.g[27], authorization, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string authorization = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
+                string json = await raldaDex.SendRequestAsync("GET", raldaDex.g[27], authorization, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(json);
+                    Dictionary<string, object> values = raldaDex.JsonFields(json);
                     foreach (string key in values.Keys)
                         if (values[key] != null)
                             userInfo.Add(key, values[key].ToString());

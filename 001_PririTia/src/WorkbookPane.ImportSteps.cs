@@ -45,7 +45,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     columns.Add(index);
                     continue;
                 }
-                return raldaDex.g[799] + raldaDex.AeKYKV + column;
+                return raldaDex.g[799] + raldaDex.MessageSeparator + column;
             }
         }
         else
@@ -67,7 +67,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 }
                 if (!found)
                 {
-                    return raldaDex.g[799] + raldaDex.AeKYKV + name;
+                    return raldaDex.g[799] + raldaDex.MessageSeparator + name;
                 }
             }
         }
@@ -471,7 +471,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             if (err != null)
             {
                 string fileName = raldaDex.AeJzZy(workbookPath);
-                string alternatePath = raldaDex.AeJY4wg(Path.GetDirectoryName(AeJjWv), fileName);
+                string alternatePath = raldaDex.CombinePath(Path.GetDirectoryName(AeJjWv), fileName);
                 workbook = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, alternatePath);
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[831]);
                 err = await workbook.AeKBJy(updatePath: false, cts);
@@ -718,15 +718,15 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 {
                     err = raldaDex.g[48];
                 }
-                // The current table is replaced with the table AeJWzb returns for err, even when
+                // The current table is replaced with the table ErrorTable returns for err, even when
                 // err is null.
-                aeTable value = raldaDex.AeJWzb(err);
+                aeTable value = raldaDex.ErrorTable(err);
                 Ae5kkXx["ᴁ Current Table"] = value;
             }
             catch (Exception ex)
             {
                 raldaDex.Ae1qBky(raldaDex.g[558], ex);
-                err = "!Exception " + raldaDex.g[558] + raldaDex.AeKYKV + ex?.Message;
+                err = "!Exception " + raldaDex.g[558] + raldaDex.MessageSeparator + ex?.Message;
             }
             if (err != null && err.StartsWith(raldaDex.g[107]))
             {
@@ -775,7 +775,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             catch (Exception ex2)
             {
                 raldaDex.Ae1qBky(raldaDex.g[846], ex2);
-                err = "!Exception " + raldaDex.g[846] + raldaDex.AeKYKV + ex2?.Message;
+                err = "!Exception " + raldaDex.g[846] + raldaDex.MessageSeparator + ex2?.Message;
             }
         }
         return err;

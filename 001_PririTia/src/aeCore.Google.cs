@@ -60,7 +60,7 @@ namespace PririTia
         }
 
         /// <summary>The top-level fields of a JSON object (an empty dictionary for anything else).</summary>
-        internal static Dictionary<string, object> AeXwb1k(string json)
+        internal static Dictionary<string, object> JsonFields(string json)
         {
             Dictionary<string, object> values = new Dictionary<string, object>();
             if (Json.JsonDecode(json) is Hashtable table)
@@ -91,7 +91,7 @@ namespace PririTia
         /// </summary>
         internal static string AeJ7qgB()
         {
-            Ae1j2q3gV();
+            StopSignInListener();
             try
             {
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -120,7 +120,7 @@ namespace PririTia
             HttpListener listener = AeXQ7b4z;
             if (listener == null || !listener.IsListening)
                 return null;
-            using (cts.Token.Register(() => Ae1j2q3gV()))
+            using (cts.Token.Register(() => StopSignInListener()))
             {
                 try
                 {
@@ -146,7 +146,7 @@ namespace PririTia
         }
 
         /// <summary>Stops the local sign-in listener.</summary>
-        internal static void Ae1j2q3gV()
+        internal static void StopSignInListener()
         {
             HttpListener listener = AeXQ7b4z;
             AeXQ7b4z = null;
@@ -186,7 +186,7 @@ namespace PririTia
         {
             try
             {
-                File.WriteAllText(AeJY4wg(folder, file), text, Encoding.UTF8);
+                File.WriteAllText(CombinePath(folder, file), text, Encoding.UTF8);
                 return true;
             }
             catch (Exception)
@@ -200,7 +200,7 @@ namespace PririTia
         {
             try
             {
-                return File.ReadAllText(AeJY4wg(folder, file), Encoding.UTF8);
+                return File.ReadAllText(CombinePath(folder, file), Encoding.UTF8);
             }
             catch (Exception)
             {
@@ -212,39 +212,26 @@ namespace PririTia
 
         #region the connectors' pages' names for aeCore members
 
-        /// <summary>An error as a one-cell table (ErrorFrame).</summary>
-        internal static DataFrame AeJz2q8k(string err) => ErrorFrame(err);
-
         /// <summary>Reads back a protected value (AeX7v1b1b).</summary>
         internal static string ToHexString(string value) => AeX7v1b1b(value);
         internal static string Ae2xkXj(string value) => AeX7v1b1b(value);
 
-        /// <summary>Opens a web page in the browser (Aex9g6y3x).</summary>
-        internal static bool OpenBrowser(string url) => Aex9g6y3x(url);
-        internal static bool AexWk1z(string url) => Aex9g6y3x(url);
+        /// <summary>Opens a web page in the browser (OpenUrl).</summary>
+        internal static bool OpenBrowser(string url) => OpenUrl(url);
+        internal static bool AexWk1z(string url) => OpenUrl(url);
 
         /// <summary>The help address suffix (Aevjqx).</summary>
         internal static string Ae2v7zXQ => Aevjqx;
 
-        /// <summary>The separator before an error's detail (AeKYKV).</summary>
-        internal static string Ae3kVy0b => AeKYKV;
-
-        /// <summary>Whether the caller runs on the add-in's main thread, and that thread's context (Ae8xbQZ, Ae6k6q7zK).</summary>
+        /// <summary>Whether the caller runs on the add-in's main thread (Ae8xbQZ).</summary>
         internal static bool isUiThread => Ae8xbQZ;
-        internal static bool Aex1kY9v => Ae8xbQZ;
-        internal static SynchronizationContext AeXgY3q => Ae6k6q7zK;
-
-        /// <summary>The pages hosted by popup windows, by page address (Ae8v7jXq).</summary>
-        internal static System.Collections.Concurrent.ConcurrentDictionary<string, PopupWindow> AeVz2kg => Ae8v7jXq;
 
         /// <summary>The usage log of the account pages: each entry goes to the add-in's log (AeJ3y3jJ).</summary>
         internal static UsageLog usageLog { get; } = new UsageLog();
-        internal static UsageLog AeV3zk2j => usageLog;
 
         internal sealed class UsageLog
         {
             internal void Add(string entry) => Ae5vj1jK.AeJ3y3jJ(entry);
-            internal void Ae8jBqQ(string entry) => Ae5vj1jK.AeJ3y3jJ(entry);
         }
 
         #endregion

@@ -193,7 +193,7 @@ namespace PririTia
         internal string Ae6x7yx;
 
         /// <summary>The options read from the settings file (LoadOptions), by name.</summary>
-        internal Dictionary<string, string> Aek8b1bv = new Dictionary<string, string>();
+        internal Dictionary<string, string> OptionValues = new Dictionary<string, string>();
 
         /// <summary>Folder given by the option Aexk1jG (LoadOptions).</summary>
         internal static string Ae8qxy8j;
@@ -205,7 +205,7 @@ namespace PririTia
         internal bool Aej8kw2w;
 
         /// <summary>Time (UTC ticks) of the last Google request (WaitForRateLimit).</summary>
-        private static long Ae4jbG3w;
+        private static long LastGoogleRequestTicks;
 
         /// <summary>Parts of the last URL the pane opened (the text before and after its first ':').</summary>
         internal static string Ae9jy0zz;
@@ -256,7 +256,7 @@ namespace PririTia
         /// <summary>Records an event of the add-in, with its values, in the run's messages.</summary>
         internal static void Ae3qwV7k(string eventName, params object[] parameters)
         {
-            string values = parameters == null || parameters.Length == 0 ? string.Empty : AeKYKV + string.Join(", ", parameters);
+            string values = parameters == null || parameters.Length == 0 ? string.Empty : MessageSeparator + string.Join(", ", parameters);
             Instance?.OutputDebugString(eventName + values);
         }
 
@@ -493,7 +493,7 @@ namespace PririTia
                 return false;
             }
 
-            string path = AeJY4wg(ConfigFolder, AeXz5vY);
+            string path = CombinePath(ConfigFolder, AeXz5vY);
             List<string> lines = Aek9jKg(path) ? AeJVbV(path) : new List<string>();
             int at = lines.FindIndex(line => line.StartsWith(key + "=", StringComparison.Ordinal));
             if (at >= 0)
@@ -565,7 +565,7 @@ namespace PririTia
         /// <summary>The silent-run argument of PririTia.RunMacro, and the error text's prefix and separator.</summary>
         internal static string AeBx5y8y = string.Empty;
         internal static string Ae6kv8wk = string.Empty;
-        internal static string AeKYKV = string.Empty;
+        internal static string MessageSeparator = string.Empty;
 
         /// <summary>Default date format of a Google Sheet written (WriteGoogleSheet).</summary>
         internal static string Ae3xJgG = string.Empty;
@@ -593,14 +593,11 @@ namespace PririTia
 
         #region folders and files
 
-        /// <summary>Folder of the user's settings and caches: the user's root (Initialize).</summary>
-        internal static string AeqWGJ => UserRoot;
-
         /// <summary>Folder of the debug files: the user's temp folder when there is one, else the documents folder.</summary>
         internal static string AeJ2j8b9v => UserRootTemp ?? TempRoot;
 
         /// <summary>A file's path in a folder.</summary>
-        internal static string AeJY4wg(string folder, string file) => Path.Combine(folder ?? string.Empty, file ?? string.Empty);
+        internal static string CombinePath(string folder, string file) => Path.Combine(folder ?? string.Empty, file ?? string.Empty);
 
         /// <summary>Whether the file exists.</summary>
         internal static bool Aek9jKg(string path) => File.Exists(path);
@@ -641,7 +638,7 @@ namespace PririTia
         /// Protects a value the add-in stores (tokens, options): AES with a key bound to this user on this machine,
         /// as text. AeX7v1b1b reads it back.
         /// </summary>
-        internal static string Ae4xVB5y(string value)
+        internal static string EncryptString(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -656,7 +653,7 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Reads back a value protected by Ae4xVB5y; a value that is not protected (typed into a file by hand) is
+        /// Reads back a value protected by EncryptString; a value that is not protected (typed into a file by hand) is
         /// returned as it is.
         /// </summary>
         internal static string AeX7v1b1b(string value)
@@ -701,14 +698,6 @@ namespace PririTia
         internal static HttpClient AeXyBG;
         internal static TimeoutHandler AeJQZ5k;
         internal static System.Net.HttpListener AeXQ7b4z;
-
-        /// <summary>HTTP request returning the body or an error text (SendRequestAsync).</summary>
-        internal static Task<string> Ae8kBjz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, CancellationTokenSource cts)
-            => SendRequestAsync(httpMethod, url, accessToken, headers, contentType, postContent, useGzip, timeoutSeconds, cts);
-
-        /// <summary>HTTP request returning the body or an error text, logged to a debug file (SendRequestAsync).</summary>
-        internal static Task<string> Ae8kBjz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool allowErrors, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)
-            => SendRequestAsync(httpMethod, url, accessToken, headers, contentType, postContent, allowErrors, timeoutSeconds, debugFileName, cts);
 
         /// <summary>HTTP request returning status, body and error (SendRequestResultAsync).</summary>
         internal static Task<RequestResult> AeXv4gz(string httpMethod, string url, string accessToken, System.Collections.Specialized.NameValueCollection headers, string contentType, string postContent, bool useGzip, int timeoutSeconds, string debugFileName, CancellationTokenSource cts)

@@ -13,21 +13,21 @@ namespace PririTia
     {
         #region popups
 
-        private static ConcurrentDictionary<string, PopupWindow> ae8v7jXq;
+        private static ConcurrentDictionary<string, PopupWindow> openPopups;
 
         /// <summary>
         /// The open PopupWindows by page key (the page's route). The pane adds one before showing
         /// it and removes it when it is closed; the page looks itself up here. Made on first use,
         /// so loading aeCore does not load the window type.
         /// </summary>
-        internal static ConcurrentDictionary<string, PopupWindow> Ae8v7jXq => LazyInitializer.EnsureInitialized(ref ae8v7jXq);
+        internal static ConcurrentDictionary<string, PopupWindow> OpenPopups => LazyInitializer.EnsureInitialized(ref openPopups);
 
-        internal static ConcurrentDictionary<string, PopupWindow> popupWindows => Ae8v7jXq;
-        internal static ConcurrentDictionary<string, PopupWindow> PopupCopies => Ae8v7jXq;
-        internal static ConcurrentDictionary<string, PopupWindow> AePopupWindows => Ae8v7jXq;
-        internal static ConcurrentDictionary<string, PopupWindow> pws => Ae8v7jXq;
-        internal static ConcurrentDictionary<string, PopupWindow> function_ok => Ae8v7jXq;
-        internal static ConcurrentDictionary<string, PopupWindow> Windows => Ae8v7jXq;
+        internal static ConcurrentDictionary<string, PopupWindow> popupWindows => OpenPopups;
+        internal static ConcurrentDictionary<string, PopupWindow> PopupCopies => OpenPopups;
+        internal static ConcurrentDictionary<string, PopupWindow> AePopupWindows => OpenPopups;
+        internal static ConcurrentDictionary<string, PopupWindow> pws => OpenPopups;
+        internal static ConcurrentDictionary<string, PopupWindow> function_ok => OpenPopups;
+        internal static ConcurrentDictionary<string, PopupWindow> Windows => OpenPopups;
 
         #endregion
 
@@ -54,13 +54,13 @@ namespace PririTia
         internal void ReportInfo(string message) => AeJ3y3jJ(message);
 
         /// <summary>The separator between a message and the exception text, under the pages' names.</summary>
-        internal static string t => AeKYKV;
-        internal static string separator => AeKYKV;
-        internal static string newline => AeKYKV;
-        internal static string newLine => AeKYKV;
-        internal static string NewLine => AeKYKV;
-        internal static string AeNewLine => AeKYKV;
-        internal static string MsgBox => AeKYKV;
+        internal static string t => MessageSeparator;
+        internal static string separator => MessageSeparator;
+        internal static string newline => MessageSeparator;
+        internal static string newLine => MessageSeparator;
+        internal static string NewLine => MessageSeparator;
+        internal static string AeNewLine => MessageSeparator;
+        internal static string MsgBox => MessageSeparator;
 
         /// <summary>The instance's cancellation and status line under the names the formula page gives its session.</summary>
         internal static class AeSession
@@ -125,7 +125,6 @@ namespace PririTia
         #region help links
 
         /// <summary>Opens a help page in the browser (OpenUrl) under the pages' names.</summary>
-        internal static bool Aex9g6y3x(string url) => OpenUrl(url);
         internal static bool OpenBrowserWithCustomUrl(string url) => OpenUrl(url);
         internal static bool StartProcess(string url) => OpenUrl(url);
         internal static bool OpenAeWizHelp(string url) => OpenUrl(url);
@@ -148,10 +147,10 @@ namespace PririTia
         /// </summary>
         internal static bool AlwaysTrack;
 
-        /// <summary>The add-in's settings as the page layout reads them (Settings.Read(key): Aexgzq).</summary>
+        /// <summary>The add-in's settings as the page layout reads them (Settings.Read(key): ReadOption).</summary>
         internal static class Settings
         {
-            internal static string Read(string key) => Ae5vj1jK?.Aexgzq(key);
+            internal static string Read(string key) => Ae5vj1jK?.ReadOption(key);
         }
 
         /// <summary>What the help links end with, after the page's name (hidden text).</summary>

@@ -66,7 +66,7 @@ namespace PririTia
             if (cts.IsCancellationRequested) { return "!Cancelled"; }
             if (string.IsNullOrEmpty(token))
             {
-                return "!Sheets.Bad account" + AeKYKV + account;
+                return "!Sheets.Bad account" + MessageSeparator + account;
             }
 
             string sheetName = null; // sheet number
@@ -109,7 +109,7 @@ namespace PririTia
                 // The whole sheet is cleared before anything is written, so rows from an earlier,
                 // longer write do not survive under the new data. Exceptions here are swallowed,
                 // and the header write still goes ahead.
-                var response = await Ae8kBjz(Ae1bxQx, requestUri.ToString(), token, null, AejVQG, null, true, 100, 
+                var response = await SendRequestAsync(Ae1bxQx, requestUri.ToString(), token, null, AejVQG, null, true, 100, 
                     "writeGoogleSpreadsheet-clear", cts);
                 if (cts.IsCancellationRequested) { return "!Cancelled"; }
 
@@ -198,10 +198,10 @@ namespace PririTia
                 token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                 if (string.IsNullOrEmpty(token))
                 {
-                    return "!Sheets.Bad account" + AeKYKV + account;
+                    return "!Sheets.Bad account" + MessageSeparator + account;
                 }
 
-                var response = await Ae8kBjz(PUT, jsonRequestUri.ToString(), token, null, AejVQG, jsonRequest.ToString(), true, 100,
+                var response = await SendRequestAsync(PUT, jsonRequestUri.ToString(), token, null, AejVQG, jsonRequest.ToString(), true, 100,
                     "writeGoogleSpreadsheet-header", cts);
                 if (cts.IsCancellationRequested) { return "!Cancelled"; }
 
@@ -336,10 +336,10 @@ namespace PririTia
                     token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                     if (string.IsNullOrEmpty(token))
                     {
-                        return "!Sheets.Bad account" + AeKYKV + account;
+                        return "!Sheets.Bad account" + MessageSeparator + account;
                     }
 
-                    var response = await Ae8kBjz(Ae1bxQx, batchRequestUri.ToString(), token, null, AejVQG, batchRequest.ToString(), true, 100,
+                    var response = await SendRequestAsync(Ae1bxQx, batchRequestUri.ToString(), token, null, AejVQG, batchRequest.ToString(), true, 100,
                         "writeGoogleSpreadsheet-" + beginIndex, cts);
                     if (cts.IsCancellationRequested) { return "!Cancelled"; }
                     if (!string.IsNullOrEmpty(response) && response.StartsWith('!'))
@@ -406,7 +406,7 @@ namespace PririTia
                     token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                     if (string.IsNullOrEmpty(token))
                     {
-                        return "!Sheets.Bad account" + AeKYKV + account;
+                        return "!Sheets.Bad account" + MessageSeparator + account;
                     }
 
                     
@@ -503,10 +503,10 @@ namespace PririTia
                         token = await GoogleAccountStore.GetTokenAsync(account, false, cts);
                         if (string.IsNullOrEmpty(token))
                         {
-                            return "!Sheets.Bad account" + AeKYKV + account;
+                            return "!Sheets.Bad account" + MessageSeparator + account;
                         }
 
-                        var response = await Ae8kBjz(Ae1bxQx, batchUpdateRequest.ToString(), token, null, AejVQG, jsonFormatRequest.ToString(), true, 100,
+                        var response = await SendRequestAsync(Ae1bxQx, batchUpdateRequest.ToString(), token, null, AejVQG, jsonFormatRequest.ToString(), true, 100,
                             "writeGoogleSpreadsheet", cts);
                         if (cts.IsCancellationRequested) { return "!Cancelled"; }
                         if (!string.IsNullOrEmpty(response) && response.StartsWith('!'))
@@ -663,15 +663,15 @@ namespace PririTia
         /// </summary>
         internal void LoadOptions()
         {
-            if (string.IsNullOrEmpty(AeqWGJ))
+            if (string.IsNullOrEmpty(UserRoot))
             {
                 return;
             }
 
-            var settingsPath = AeJY4wg(AeqWGJ, Aex6gyK);
+            var settingsPath = CombinePath(UserRoot, Aex6gyK);
             // The run cache is emptied before reading, so options removed from the file do not
             // carry over from an earlier load.
-            Aek8b1bv.Clear();
+            OptionValues.Clear();
             
 
             try
@@ -696,13 +696,13 @@ namespace PririTia
                             if (!string.IsNullOrEmpty(value))
                             {
                                 // create new option in run cache 
-                                if (Aek8b1bv.ContainsKey(option))
+                                if (OptionValues.ContainsKey(option))
                                 {
-                                    Aek8b1bv[option] = value;
+                                    OptionValues[option] = value;
                                 }
                                 else
                                 {
-                                    Aek8b1bv.Add(option, value);
+                                    OptionValues.Add(option, value);
                                 }
 
                             }
@@ -730,7 +730,7 @@ namespace PririTia
             }
 
             // add a placeholder if config file is empty
-            Aek8b1bv.Add("PLACEHOLDER", "In case file is empty");
+            OptionValues.Add("PLACEHOLDER", "In case file is empty");
         }
 
         /// <summary>
@@ -738,19 +738,19 @@ namespace PririTia
         /// </summary>
         internal void SaveOptions()
         {
-            if (string.IsNullOrEmpty(AeqWGJ))
+            if (string.IsNullOrEmpty(UserRoot))
             {
                 return;
             }
 
-            var settingsPath = AeJY4wg(AeqWGJ, Aex6gyK);
+            var settingsPath = CombinePath(UserRoot, Aex6gyK);
 
             List<string> options = new List<string>();
-            foreach (var key in Aek8b1bv.Keys)
+            foreach (var key in OptionValues.Keys)
             {
-                // Each value goes through Ae4xVB5y before it is written, which mirrors AeX7v1b1b
+                // Each value goes through EncryptString before it is written, which mirrors AeX7v1b1b
                 // being applied to values on load.
-                string value = Ae4xVB5y(Aek8b1bv[key]);
+                string value = EncryptString(OptionValues[key]);
 
                 // One key, g[167], is kept in the cache but never written back to the file.
                 if (key != g[167])
@@ -775,9 +775,9 @@ namespace PririTia
             {
                 // The try block means any failure during the lookup returns null, the same as a
                 // missing key.
-                if (Aek8b1bv.ContainsKey(key))
+                if (OptionValues.ContainsKey(key))
                 {
-                    return Aek8b1bv[key];
+                    return OptionValues[key];
                 }
 
             }
@@ -796,13 +796,13 @@ namespace PririTia
         internal void SetOption(string option, string value)
         {
             // remember this option to the run cache
-            if (Aek8b1bv.ContainsKey(option))
+            if (OptionValues.ContainsKey(option))
             {
-                Aek8b1bv[option] = value;
+                OptionValues[option] = value;
             }
             else
             {
-                Aek8b1bv.Add(option, value);
+                OptionValues.Add(option, value);
             }
 
 

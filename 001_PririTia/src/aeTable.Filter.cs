@@ -19,7 +19,7 @@ namespace PririTia
         /// reads arrays. Criteria are grouped: every criterion inside a group must hold (AND), and
         /// a row passes if any group holds (OR). A criterion naming an unknown column aborts the
         /// whole call, returning an otherwise empty table whose Status carries the message. A bad
-        /// regular expression or cancellation returns the result of AeJWzb instead.
+        /// regular expression or cancellation returns the result of ErrorTable instead.
         /// </summary>
         public async Task<aeTable> FilterByCriteria(bool includeMatches, bool excludeBlankRows,
                                                 bool excludeBlankColumns, List<string> criteria,
@@ -96,7 +96,7 @@ namespace PririTia
                 // parts[0] is the column, parts[1] is the comparison text, and the optional
                 // parts[2] is the value to compare against. A criterion with no separator is
                 // ignored entirely and joins no group.
-                string[] parts = criterion.Split(new string[] { AeKYKV }, StringSplitOptions.None);
+                string[] parts = criterion.Split(new string[] { MessageSeparator }, StringSplitOptions.None);
                 if (parts.GetLength(0) > 1)
                 {
 
@@ -446,8 +446,8 @@ namespace PririTia
                                                     catch (Exception ex)
                                                     {
                                                         string errmsg = g[1130] +
-                                                                        AeKYKV + ex?.Message;
-                                                        return AeJWzb(errmsg);
+                                                                        MessageSeparator + ex?.Message;
+                                                        return ErrorTable(errmsg);
                                                     }
                                                 }
                                                 break;
@@ -464,8 +464,8 @@ namespace PririTia
                                                     catch (Exception ex)
                                                     {
                                                         string errmsg = g[1130] +
-                                                                        AeKYKV + ex?.Message;
-                                                        return AeJWzb(errmsg);
+                                                                        MessageSeparator + ex?.Message;
+                                                        return ErrorTable(errmsg);
                                                     }
                                                 }
                                                 break;
@@ -677,7 +677,7 @@ namespace PririTia
                 if (cts.IsCancellationRequested)
                 {
                     await Task.Yield();
-                    return AeJWzb(g[48]);
+                    return ErrorTable(g[48]);
                 }
             }
 
@@ -788,7 +788,7 @@ namespace PririTia
                 }
                 if (cts.IsCancellationRequested)
                 {
-                    return AeJWzb(g[48]);
+                    return ErrorTable(g[48]);
                 }
             }
 
@@ -913,7 +913,7 @@ namespace PririTia
                 }
                 catch (Exception ex)
                 {
-                    return AeJWzb(g[1130] + AeKYKV + ex?.Message);
+                    return ErrorTable(g[1130] + MessageSeparator + ex?.Message);
                 }
             }
 
@@ -1024,7 +1024,7 @@ namespace PririTia
                 if (cts.IsCancellationRequested)
                 {
                     await Task.Yield();
-                    return AeJWzb(g[48]);
+                    return ErrorTable(g[48]);
                 }
             }
             return this;

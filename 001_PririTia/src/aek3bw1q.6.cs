@@ -63,7 +63,7 @@ namespace PririTia
                     else
                     {
                         // return an error if incorrect.
-                        return raldaDex.g[604] + raldaDex.Ae3kVy0b + item;
+                        return raldaDex.g[604] + raldaDex.MessageSeparator + item;
                     }
                 }
             }
@@ -89,7 +89,7 @@ namespace PririTia
                     if (!found)
                     {
                         // return an error, if no valid column is found.
-                        return raldaDex.g[604] + raldaDex.Ae3kVy0b + item;
+                        return raldaDex.g[604] + raldaDex.MessageSeparator + item;
                     }
                 }
             }
@@ -601,7 +601,7 @@ namespace PririTia
             {
                 // to open the other workbook.
                 AexgGG workbook = new AexgGG(this, Aej7vwX.Ae5vZvk, Aej7vwX.AeXG4yX, workbookPath);
-                raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[97]);
+                raldaDex.usageLog.Add(raldaDex.g[97]);
 
                 // to open without error throw.
                 err = await workbook.Aek3kbx(false, cts);
@@ -615,7 +615,7 @@ namespace PririTia
 
                     // to open the other workbook by its full path.
                     workbook = new AexgGG(this, Aej7vwX.Ae5vZvk, Aej7vwX.AeXG4yX, fullPath);
-                    raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[757]);
+                    raldaDex.usageLog.Add(raldaDex.g[757]);
 
                     // to open without error throw.
                     err = await workbook.Aek3kbx(false, cts);
@@ -937,7 +937,7 @@ namespace PririTia
                     raldaDex.AeQ8vyG(raldaDex.g[542], ex);
 
                     // handle the exception.
-                    err = $"!Exception {raldaDex.g[542]}{raldaDex.Ae3kVy0b}{ex?.Message}";
+                    err = $"!Exception {raldaDex.g[542]}{raldaDex.MessageSeparator}{ex?.Message}";
                 }
 
                 if (err != null && err.StartsWith($"{raldaDex.g[103]}"))
@@ -988,7 +988,7 @@ namespace PririTia
                     raldaDex.AeQ8vyG(raldaDex.g[772], ex);
 
                     // handle the exception
-                    err = $"!Exception {raldaDex.g[772]}{raldaDex.Ae3kVy0b}{ex?.Message}";
+                    err = $"!Exception {raldaDex.g[772]}{raldaDex.MessageSeparator}{ex?.Message}";
                 }
             }
 

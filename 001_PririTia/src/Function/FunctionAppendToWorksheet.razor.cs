@@ -234,9 +234,9 @@ public class FunctionAppendToWorksheet : ComponentBase
     protected override void OnInitialized()
     {
         pageKey = nm.Uri.Replace(nm.BaseUri, g[ 59 ]);
-        if (Ae8v7jXq.ContainsKey(pageKey))
+        if (OpenPopups.ContainsKey(pageKey))
         {
-            popup = Ae8v7jXq[pageKey];
+            popup = OpenPopups[pageKey];
             //cache the parameters
             parameters = popup.StepLines;
         }
@@ -261,7 +261,7 @@ public class FunctionAppendToWorksheet : ComponentBase
             }
             else
             {
-                Ae5vj1jK.AeJ3y3jJ("!Exception " + g[ 6304 ] + AeKYKV + e?.Message);
+                Ae5vj1jK.AeJ3y3jJ("!Exception " + g[ 6304 ] + MessageSeparator + e?.Message);
             }
             if (popup != null)
             {
@@ -419,7 +419,7 @@ public class FunctionAppendToWorksheet : ComponentBase
                 if (command.Equals("Help"))
                 {
                     string page = g[ 6373 ];
-                    Aex9g6y3x("https://help.docs.example/function/" + page + Aevjqx);
+                    OpenUrl("https://help.docs.example/function/" + page + Aevjqx);
                 }
                 else if (command.Equals("OK"))
                 {

@@ -115,9 +115,9 @@ namespace PririTia.Function
 
             // With no registered popup, popup stays null and macroLines stays empty, so
             // LoadSettings is skipped; the Cancel and error paths still call into popup.
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 // Shares the popup's existing step lines, so an edited step starts from its
                 // earlier settings; BuildMacroLines later replaces this reference rather than
                 // editing it.
@@ -145,7 +145,7 @@ namespace PririTia.Function
                 if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e?.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + e?.Message);
                 await popup.FinishPage();
             }
         }
@@ -227,7 +227,7 @@ namespace PririTia.Function
                     if (btn.Equals("Help"))
                     {
                         string topic = raldaDex.g[6536];
-                        raldaDex.Aex9g6y3x("https://help.vendor.example/function/" + topic + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.vendor.example/function/" + topic + raldaDex.Aevjqx);
                     }
                     else if (btn.Equals("OK"))
                     {

@@ -66,9 +66,9 @@ namespace PririTia.Function
             // The page key is the route relative to the base URI. When it has no popup entry,
             // settings keeps the empty list it was initialised with.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 settings = popup.StepLines;
             }
         }
@@ -92,7 +92,7 @@ namespace PririTia.Function
                 if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + e.Message);
 
                 if (popup != null)
                     await popup.FinishPage();
@@ -588,7 +588,7 @@ namespace PririTia.Function
                     if (name.Equals("Help"))
                     {
                         String page = raldaDex.g[6546];
-                        raldaDex.Aex9g6y3x("https://help.product.example/function/" + page + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.product.example/function/" + page + raldaDex.Aevjqx);
                     }
                     else if (name.Equals("OK"))
                     {

@@ -47,9 +47,9 @@ namespace PririTia.Function
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
             // Without a registered popup, the popup field stays null and commands stays an empty
             // list; the later steps all dereference the popup.
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 // These are the saved commands from an earlier session; they are replayed once in
                 // Initialize and then discarded.
                 commands = popup.StepLines;
@@ -76,7 +76,7 @@ namespace PririTia.Function
                 }
                 else
                 {
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + ex?.Message);
                 }
                 await popup.FinishPage();
             }
@@ -162,7 +162,7 @@ namespace PririTia.Function
                     var entry = m;
                     if (entry is not null)
                     {
-                        var markerIndex = entry.IndexOf(raldaDex.AeKYKV);
+                        var markerIndex = entry.IndexOf(raldaDex.MessageSeparator);
                         // The marker must come after at least one character, since something has
                         // to precede it to identify the column; an entry that starts with the
                         // marker is ignored.
@@ -176,7 +176,7 @@ namespace PririTia.Function
                                 // In name mode, the column name is the text between the first
                                 // space and the marker, so a name containing the marker text would
                                 // be cut short.
-                                var columnName = entry.Substring(entry.IndexOf(' ') + 1, entry.IndexOf(raldaDex.AeKYKV) - entry.IndexOf(' ') - 1);
+                                var columnName = entry.Substring(entry.IndexOf(' ') + 1, entry.IndexOf(raldaDex.MessageSeparator) - entry.IndexOf(' ') - 1);
                                 var found = false;
                                 for (int i = 0; i < columnNames.Count; i++)
                                 {
@@ -312,17 +312,17 @@ namespace PririTia.Function
                     if (tag.Equals("Help"))
                     {
                         var description = raldaDex.g[6564];
-                        raldaDex.Aex9g6y3x($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
+                        raldaDex.OpenUrl($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
                     }
                     else if (tag.Equals(raldaDex.g[6565]) || tag.Equals(raldaDex.g[6566]))
                     {
                         var description = raldaDex.g[6269];
-                        raldaDex.Aex9g6y3x($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
+                        raldaDex.OpenUrl($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
                     }
                     else if (tag.Equals(raldaDex.g[6567]))
                     {
                         var description = raldaDex.g[6568];
-                        raldaDex.Aex9g6y3x($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
+                        raldaDex.OpenUrl($"https://help.product.example/function/{description}{raldaDex.Aevjqx}");
                     }
                     else if (tag.Equals(raldaDex.g[6569]))    // Clear
                     {
@@ -637,7 +637,7 @@ namespace PririTia.Function
                             {
                                 // The stored value starts with the marker; RefreshColumnList shows
                                 // it after the label and BuildCommands writes it as it is.
-                                columnTransforms[index] = raldaDex.AeKYKV + sb.ToString();
+                                columnTransforms[index] = raldaDex.MessageSeparator + sb.ToString();
                             }
                         }
                     }
@@ -1261,7 +1261,7 @@ namespace PririTia.Function
                 // of a type means no tabs change either.
                 if (index < columnTransforms.Length)
                 {
-                    if (columnTransforms[index] != null && columnTransforms[index].StartsWith(raldaDex.AeKYKV))
+                    if (columnTransforms[index] != null && columnTransforms[index].StartsWith(raldaDex.MessageSeparator))
                     {
                         // The first three characters are dropped as the marker and separator in
                         // front of the options.

@@ -321,9 +321,9 @@ namespace PririTia.Function
         protected override void OnInitialized()
         {
             _pageKey = nm.Uri.Replace(nm.BaseUri, aeCore.g[59]);
-            if (aeCore.Ae8v7jXq.ContainsKey(_pageKey))
+            if (aeCore.OpenPopups.ContainsKey(_pageKey))
             {
-                _popup = aeCore.Ae8v7jXq[_pageKey];
+                _popup = aeCore.OpenPopups[_pageKey];
                 _commands = _popup.StepLines;
             }
         }
@@ -346,7 +346,7 @@ namespace PririTia.Function
                 if (aeCore.Ae5vj1jK.ScopeSource!=null && aeCore.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[48]);
                 else
-                    aeCore.Ae5vj1jK.AeJ3y3jJ("!Exception " + aeCore.g[6304] + aeCore.AeKYKV + e?.Message);
+                    aeCore.Ae5vj1jK.AeJ3y3jJ("!Exception " + aeCore.g[6304] + aeCore.MessageSeparator + e?.Message);
 
                 if (_popup != null)
                     await _popup.FinishPage();
@@ -636,7 +636,7 @@ namespace PririTia.Function
                         if (st.Equals("Help"))
                         {
                             var help = aeCore.g[6715];
-                            aeCore.Aex9g6y3x("https://docs.example/function/" + help + aeCore.Aevjqx);
+                            aeCore.OpenUrl("https://docs.example/function/" + help + aeCore.Aevjqx);
                         }
                         else if (st.Equals("OK"))
                         {

@@ -111,9 +111,9 @@ namespace PririTia.Function
             // saved lines are set only when that entry exists.
             defRefName = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
 
-            if (raldaDex.Ae8v7jXq.ContainsKey(defRefName))
+            if (raldaDex.OpenPopups.ContainsKey(defRefName))
             {
-                popup = raldaDex.Ae8v7jXq[defRefName];
+                popup = raldaDex.OpenPopups[defRefName];
                 existingRefNames = popup.StepLines;
             }
         }
@@ -134,7 +134,7 @@ namespace PririTia.Function
                 if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + ex?.Message);
 
                 await popup.FinishPage();
             }
@@ -887,12 +887,12 @@ namespace PririTia.Function
                             {
                                 try
                                 {
-                                    // An early return here still runs Ae1j2q3gV in the finally
+                                    // An early return here still runs StopSignInListener in the finally
                                     // block below and resets IsBusy in the outer finally block.
                                     if (string.IsNullOrEmpty(raldaDex.AeJ7qgB()))
                                         return;
 
-                                    raldaDex.Aex9g6y3x(GoogleAccountStore.DrivePickerUrl(refname));
+                                    raldaDex.OpenUrl(GoogleAccountStore.DrivePickerUrl(refname));
                                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6785]);
 
                                     NameValueCollection qs = await raldaDex.Aeb6yY(token.AebQxk);
@@ -913,7 +913,7 @@ namespace PririTia.Function
                             }
                             finally
                             {
-                                raldaDex.Ae1j2q3gV();
+                                raldaDex.StopSignInListener();
                             }
                         }
                     }
@@ -985,7 +985,7 @@ namespace PririTia.Function
                         if (command.Equals("Help"))
                         {
                             string funchelpname = raldaDex.g[6786];
-                            raldaDex.Aex9g6y3x("https://help.docs.example/function/" + funchelpname + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.docs.example/function/" + funchelpname + raldaDex.Aevjqx);
                         }
                         else if (command.Equals("OK"))
                         {
@@ -1131,7 +1131,7 @@ namespace PririTia.Function
             catch (Exception ex)
             {
                 retValuesDictionary.Clear();
-                retValuesDictionary.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6788] + raldaDex.AeKYKV + ex?.Message);
+                retValuesDictionary.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6788] + raldaDex.MessageSeparator + ex?.Message);
             }
 
             // An empty result is turned into an error entry. Callers always find either the error
@@ -1161,7 +1161,7 @@ namespace PririTia.Function
             else
                 ReferenceName = null;
 
-            raldaDex.Aex9g6y3x(loginUrl.ToString());
+            raldaDex.OpenUrl(loginUrl.ToString());
             await InvokeAsync(StateHasChanged);
 
             retValuesDictionary = await GoogleAccountStore.AeJGj(loginInfo, cts).ConfigureAwait(false);

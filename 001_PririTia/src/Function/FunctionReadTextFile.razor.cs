@@ -236,9 +236,9 @@ namespace PririTia.Function
         protected override void OnInitialized()
         {
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 commandLines = popup.StepLines;
             }
 
@@ -266,7 +266,7 @@ namespace PririTia.Function
                     if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                     else
-                        raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
+                        raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + ex?.Message);
                 }
                 await popup.FinishPage();
             }
@@ -440,7 +440,7 @@ namespace PririTia.Function
                     if (tag.Equals("Help")) // Help
                     {
                         string helpPage = raldaDex.g[6813];
-                        raldaDex.Aex9g6y3x("https://help.addin.example/function/" + helpPage + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.addin.example/function/" + helpPage + raldaDex.Aevjqx);
                     }
                     else if (tag.Equals("OK")) // Main OK
                     {
@@ -468,7 +468,7 @@ namespace PririTia.Function
                     else if (tag.Equals(raldaDex.g[6268]))
                     {
                         var codesPage = raldaDex.g[6269];
-                        raldaDex.Aex9g6y3x("https://help.addin.example/function/" + codesPage + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.addin.example/function/" + codesPage + raldaDex.Aevjqx);
                     }
                 }
             }

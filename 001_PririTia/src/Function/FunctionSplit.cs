@@ -293,9 +293,9 @@ namespace PririTia.Function
         protected override void OnInitialized()
         {
             id = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(id))
+            if (raldaDex.OpenPopups.ContainsKey(id))
             {
-                popupWindow = raldaDex.Ae8v7jXq[id];
+                popupWindow = raldaDex.OpenPopups[id];
                 arguments = popupWindow.StepLines;
             }
         }
@@ -324,7 +324,7 @@ namespace PririTia.Function
                 }
                 else
                 {
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + ex.Message);
                 }
                 // Makes the same call as Cancel, so a failed load ends the dialog the same way.
                 await popupWindow.FinishPage();
@@ -410,7 +410,7 @@ namespace PririTia.Function
                 if (command.Equals("Help"))
                 {
                     string target = raldaDex.g[6936];
-                    raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + target + raldaDex.Aevjqx);
+                    raldaDex.OpenUrl("https://help.priritia.com/function/" + target + raldaDex.Aevjqx);
                 }
                 else if (command.Equals("OK"))
                 {

@@ -78,9 +78,9 @@ namespace PririTia.Function
             // The page key is the URI relative to the base, used to find the popup this dialog was
             // opened for.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 tagLines = popup.StepLines;
             }
         }
@@ -99,7 +99,7 @@ namespace PririTia.Function
             {
                 if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested) raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 
-                else raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e0?.Message);
+                else raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + e0?.Message);
 
                 // On a load failure the popup is closed after the error is reported.
                 await popup.FinishPage();
@@ -280,7 +280,7 @@ namespace PririTia.Function
                         if (todo.Equals("Help"))//Help
                         {
                             string helpButton= raldaDex.g[6940];
-                            raldaDex.Aex9g6y3x("https://help.docs.example/function/"+helpButton+raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.docs.example/function/"+helpButton+raldaDex.Aevjqx);
                         }
                         else if (todo.Equals("OK"))//OK
                         {

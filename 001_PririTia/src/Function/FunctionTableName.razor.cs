@@ -46,9 +46,9 @@ namespace PririTia.Function
             pageKey = nm.Uri.Replace(nm.BaseUri, g[59]);
 
             // Show existing/running control if present
-            if (Ae8v7jXq.ContainsKey(pageKey))
+            if (OpenPopups.ContainsKey(pageKey))
             {
-                popup = Ae8v7jXq[pageKey];
+                popup = OpenPopups[pageKey];
                 args = popup.StepLines;
             }
         }
@@ -73,7 +73,7 @@ namespace PririTia.Function
                 if (Ae5vj1jK.ScopeSource != null && Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     Ae5vj1jK.AeJ3y3jJ(g[48]);
                 else
-                    Ae5vj1jK.AeJ3y3jJ("!Exception " + g[6304] + AeKYKV + e?.Message);
+                    Ae5vj1jK.AeJ3y3jJ("!Exception " + g[6304] + MessageSeparator + e?.Message);
 
                 // Exit
                 await popup.FinishPage();
@@ -267,7 +267,7 @@ namespace PririTia.Function
                         string link = g[6951];
 
                         // Open link
-                        Aex9g6y3x("https://help.tablewise.example/function/" + link + Aevjqx);
+                        OpenUrl("https://help.tablewise.example/function/" + link + Aevjqx);
                     }
 
                     // Process

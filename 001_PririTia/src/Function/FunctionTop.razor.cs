@@ -57,9 +57,9 @@ namespace PririTia.Function
         protected override void OnInitialized()
         {
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);// "/");
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 scriptLines = popup.StepLines;
             }
         }
@@ -77,7 +77,7 @@ namespace PririTia.Function
                 if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                 else
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + ex?.Message);
                 await popup.FinishPage();
             }
         }
@@ -291,7 +291,7 @@ namespace PririTia.Function
                         if ((tag as string).Equals("Help"))
                         {
                             string Ntopic = raldaDex.g[6965]; // "{Top}";
-                            raldaDex.Aex9g6y3x("https://help.vendor.example/function/" + Ntopic + raldaDex.Aevjqx); // ".aspx");
+                            raldaDex.OpenUrl("https://help.vendor.example/function/" + Ntopic + raldaDex.Aevjqx); // ".aspx");
                         }
                         else if ((tag as string).Equals("OK"))
                         {

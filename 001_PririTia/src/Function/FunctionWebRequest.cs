@@ -227,9 +227,9 @@ namespace PririTia.Function
             windowKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
             // If the key is not registered, mainWindow stays null and arguments stays empty, so
             // the dialog opens blank.
-            if (raldaDex.Ae8v7jXq.ContainsKey(windowKey))
+            if (raldaDex.OpenPopups.ContainsKey(windowKey))
             {
-                mainWindow = raldaDex.Ae8v7jXq[windowKey];
+                mainWindow = raldaDex.OpenPopups[windowKey];
                 arguments = mainWindow.StepLines;
             }
         }
@@ -254,7 +254,7 @@ namespace PririTia.Function
                     if (raldaDex.Ae5vj1jK.ScopeSource != null && raldaDex.Ae5vj1jK.ScopeSource.IsCancellationRequested)
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
                     else
-                        raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
+                        raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + ex?.Message);
                     await mainWindow.FinishPage();
                 }
             }
@@ -397,7 +397,7 @@ namespace PririTia.Function
                         if ((tag as string).Equals("Help"))
                         {
                             string url = raldaDex.g[7014];
-                            raldaDex.Aex9g6y3x("https://help.example/function/" + url + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.example/function/" + url + raldaDex.Aevjqx);
                         }
                         else if ((tag as string).Equals("OK"))
                         {

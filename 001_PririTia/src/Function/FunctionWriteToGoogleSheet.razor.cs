@@ -76,9 +76,9 @@ namespace PririTia.Function
             // The page key is the URI without the base. It finds the popup registered for this
             // page and the saved settings it carries.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 parameters = popup.StepLines;
             }
         }
@@ -551,7 +551,7 @@ namespace PririTia.Function
                 }
                 else
                 {
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + ex?.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + ex?.Message);
                 }
                 await popup.FinishPage();
             }
@@ -896,7 +896,7 @@ namespace PririTia.Function
                                 if (string.IsNullOrEmpty(raldaDex.AeJ7qgB()))
                                     return;
 
-                                raldaDex.Aex9g6y3x(GoogleAccountStore.DrivePickerUrl(account));
+                                raldaDex.OpenUrl(GoogleAccountStore.DrivePickerUrl(account));
                                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[6785]);
                                 NameValueCollection result = await raldaDex.Aeb6yY(linked.AebQxk);
                                 // A picker result is used only if the operation was not cancelled
@@ -915,7 +915,7 @@ namespace PririTia.Function
                         {
                             // Always runs after the picker attempt, including on early return or
                             // failure.
-                            raldaDex.Ae1j2q3gV();
+                            raldaDex.StopSignInListener();
                         }
                     }
                 }
@@ -984,7 +984,7 @@ namespace PririTia.Function
                     if (action.Equals("Help"))
                     {
                         string topic = raldaDex.g[7027];
-                        raldaDex.Aex9g6y3x("https://help.example/function/" + topic + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.example/function/" + topic + raldaDex.Aevjqx);
                     }
                     else if (action.Equals("OK"))
                     {
@@ -998,7 +998,7 @@ namespace PririTia.Function
                     else if (action.Equals(raldaDex.g[7028]))
                     {
                         string topic = raldaDex.g[6269];
-                        raldaDex.Aex9g6y3x("https://help.example/function/" + topic + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.example/function/" + topic + raldaDex.Aevjqx);
                     }
                 }
             }
@@ -1146,7 +1146,7 @@ namespace PririTia.Function
             {
                 // Partial results are dropped on failure, so the caller sees only the error entry.
                 Aev6zw.Clear();
-                Aev6zw.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6788] + raldaDex.AeKYKV + ex?.Message);
+                Aev6zw.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6788] + raldaDex.MessageSeparator + ex?.Message);
             }
 
             // An empty result is turned into an entry under the error key, so callers treat it as
@@ -1180,7 +1180,7 @@ namespace PririTia.Function
             else
                 ReferenceName = null;
 
-            raldaDex.Aex9g6y3x(loginUrl.ToString());
+            raldaDex.OpenUrl(loginUrl.ToString());
 
             await InvokeAsync(StateHasChanged);//refresh page
 

@@ -201,14 +201,14 @@ namespace PririTia.Function
 
         /// <summary>
         /// The page key is the URI relative to the base. popup and the stored command lines are
-        /// taken only when that key is registered in Ae8v7jXq.
+        /// taken only when that key is registered in OpenPopups.
         /// </summary>
         protected override void OnInitialized()
         {
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 commandLines = popup.StepLines;
             }
         }
@@ -233,7 +233,7 @@ namespace PririTia.Function
                 }
                 else
                 {
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.AeKYKV + e?.Message);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[6304] + raldaDex.MessageSeparator + e?.Message);
                 }
                 await popup.FinishPage();
             }
@@ -372,7 +372,7 @@ namespace PririTia.Function
                         if (button.Equals("Help"))
                         {
                             string? topic = raldaDex.g[7032];
-                            raldaDex.Aex9g6y3x("https://help.productdocs.example/function/" + topic + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.productdocs.example/function/" + topic + raldaDex.Aevjqx);
                         }
                         else if (button.Equals(raldaDex.g[6814]))
                         {
@@ -387,7 +387,7 @@ namespace PririTia.Function
                         else if (button.Equals(raldaDex.g[6268]))
                         {
                             string? topic = raldaDex.g[6269];
-                            raldaDex.Aex9g6y3x("https://help.productdocs.example/function/" + topic + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.productdocs.example/function/" + topic + raldaDex.Aevjqx);
                         }
                         else if (button.Equals("OK") && BuildCommand())
                         {

@@ -82,9 +82,9 @@ namespace PririTia.alleLix
             // popup is set only when an entry exists for this page key; otherwise popupItems stays
             // empty.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 popupItems = popup.StepLines;
             }
         }
@@ -141,7 +141,7 @@ namespace PririTia.alleLix
                     return;
                 Status = description;
                 if (tag.Equals("Help"))
-                    raldaDex.Aex9g6y3x("https://help.example/function/" + functionName + raldaDex.Aevjqx);
+                    raldaDex.OpenUrl("https://help.example/function/" + functionName + raldaDex.Aevjqx);
                 else if (tag.Equals("OK"))
                 {
                     await popup.FinishPage();
@@ -431,7 +431,7 @@ namespace PririTia.alleLix
             catch (Exception ex)
             {
                 loginResult.Clear();
-                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6145] + raldaDex.AeKYKV + ex?.Message);
+                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6145] + raldaDex.MessageSeparator + ex?.Message);
             }
             // Once sign-in has started, an empty result is never returned; the cancel marker is
             // added instead. The early return at the top still returns an empty dictionary.
@@ -456,7 +456,7 @@ namespace PririTia.alleLix
                 ReferenceName = accountName;
             else
                 ReferenceName = null;
-            raldaDex.Aex9g6y3x(url.ToString());
+            raldaDex.OpenUrl(url.ToString());
             await InvokeAsync(StateHasChanged);
             // loginResult is replaced here, not filled in. Writes made by the click handlers after
             // this point go to the new dictionary, which LoginAsync returns.

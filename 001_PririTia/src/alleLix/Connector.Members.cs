@@ -90,14 +90,14 @@ namespace PririTia.alleLix
         /// </summary>
         private async Task<DataFrame> AeQ3kYw(string queryType, System.Text.StringBuilder url, string account, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
+            if (cts.IsCancellationRequested) return raldaDex.ErrorFrame(raldaDex.g[48]);
             string token = await SearchConsoleAccounts.GetTokenAsync(account, false, cts).ConfigureAwait(false);
-            if (string.IsNullOrEmpty(token)) return raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
+            if (string.IsNullOrEmpty(token)) return raldaDex.ErrorFrame(raldaDex.g[4252] + raldaDex.MessageSeparator + account);
             await WaitForRateLimit().ConfigureAwait(false);
-            string response = await raldaDex.Ae8kBjz("GET", url.ToString(), token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
-            if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
-            if (string.IsNullOrEmpty(response)) return raldaDex.AeJz2q8k("!Error " + raldaDex.g[2098]);
-            if (response.StartsWith('!')) return raldaDex.AeJz2q8k(response);
+            string response = await raldaDex.SendRequestAsync("GET", url.ToString(), token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
+            if (cts.IsCancellationRequested) return raldaDex.ErrorFrame(raldaDex.g[48]);
+            if (string.IsNullOrEmpty(response)) return raldaDex.ErrorFrame("!Error " + raldaDex.g[2098]);
+            if (response.StartsWith('!')) return raldaDex.ErrorFrame(response);
             if (Json.JsonDecode(response) is Hashtable)
             {
                 object[,] values = new JsonTableDecoder().JsonDecode(response, queryType, string.Empty);
@@ -120,7 +120,7 @@ namespace PririTia.alleLix
                 return page;
             }
             await WaitForRateLimit().ConfigureAwait(false);
-            string response = await raldaDex.Ae8kBjz("POST", url, token, null, "application/json", body, false, 100, cts).ConfigureAwait(false);
+            string response = await raldaDex.SendRequestAsync("POST", url, token, null, "application/json", body, false, 100, cts).ConfigureAwait(false);
             if (cts.IsCancellationRequested)
             {
                 page.Status = raldaDex.g[48];

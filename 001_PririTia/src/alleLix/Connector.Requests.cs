@@ -70,13 +70,13 @@ namespace PririTia.alleLix {
                                 try {
                                     string token = await SearchConsoleAccounts.GetTokenAsync(account, false, cts).ConfigureAwait(false);
                                     if (string.IsNullOrEmpty(token)) {
-                                        partialResult = raldaDex.AeJz2q8k(raldaDex.g[4252] + raldaDex.AeKYKV + account);
+                                        partialResult = raldaDex.ErrorFrame(raldaDex.g[4252] + raldaDex.MessageSeparator + account);
                                     }
                                     else {
                                         await Aeq0vZG().ConfigureAwait(false);
-                                        string response = await raldaDex.Ae8kBjz(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4764] + index.ToString(), cts).ConfigureAwait(false);
+                                        string response = await raldaDex.SendRequestAsync(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4764] + index.ToString(), cts).ConfigureAwait(false);
                                         if (cts.IsCancellationRequested) {
-                                            partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]);
+                                            partialResult = raldaDex.ErrorFrame(raldaDex.g[48]);
                                         }
                                         else {
                                             // A null, empty or marked first reply gets one retry
@@ -85,7 +85,7 @@ namespace PririTia.alleLix {
                                             if (string.IsNullOrEmpty(response) || response.StartsWith(raldaDex.g[4760])) {
                                                 token = await SearchConsoleAccounts.GetTokenAsync(account, false, cts).ConfigureAwait(false);
                                                 await Aeq0vZG().ConfigureAwait(false);
-                                                response = await raldaDex.Ae8kBjz(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4765] + index.ToString(), cts).ConfigureAwait(false);
+                                                response = await raldaDex.SendRequestAsync(method, endpoint.ToString(), token, null, "application/json", body.ToString(), false, 300, raldaDex.g[4765] + index.ToString(), cts).ConfigureAwait(false);
                                             }
                                             // An empty reply after the retry becomes an error
                                             // text, so the next check always sees a reply starting
@@ -93,7 +93,7 @@ namespace PririTia.alleLix {
                                             if (string.IsNullOrEmpty(response))
                                                 response = "!Error " + raldaDex.g[2098];
                                             if (response.StartsWith('!'))
-                                                partialResult = raldaDex.AeJz2q8k(response);
+                                                partialResult = raldaDex.ErrorFrame(response);
                                             else {
                                                 var parser = new JsonTableDecoder();
                                                 var parsed = Json.JsonDecode(response);
@@ -112,10 +112,10 @@ namespace PririTia.alleLix {
                                     }
                                 }
                                 catch (OperationCanceledException) {
-                                    partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]);
+                                    partialResult = raldaDex.ErrorFrame(raldaDex.g[48]);
                                 }
                                 catch {
-                                    partialResult = raldaDex.AeJz2q8k("!Error ");
+                                    partialResult = raldaDex.ErrorFrame("!Error ");
                                 }
                                 // One url value per row of the partial result, so an error result
                                 // with a single row still carries its url in the first column.
@@ -171,8 +171,8 @@ namespace PririTia.alleLix {
             catch (Exception ex) {
                 // Any failure in setup or while waiting becomes a single error result, with the
                 // cancellation text taking priority.
-                if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
-                else return raldaDex.AeJz2q8k("!Error " + raldaDex.AeKYKV + ex?.Message);
+                if (cts.IsCancellationRequested) return raldaDex.ErrorFrame(raldaDex.g[48]);
+                else return raldaDex.ErrorFrame("!Error " + raldaDex.MessageSeparator + ex?.Message);
             }
             return result;
         }
@@ -228,20 +228,20 @@ namespace PririTia.alleLix {
                                 // This lookup passes no token; the request rests only on the
                                 // endpoint and query built above, which include a value derived
                                 // from SearchConsoleAccounts.AeK3qkZ.
-                                string response = await raldaDex.Ae8kBjz(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4780] + index.ToString(), cts).ConfigureAwait(false);
+                                string response = await raldaDex.SendRequestAsync(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4780] + index.ToString(), cts).ConfigureAwait(false);
                                 if (cts.IsCancellationRequested) {
-                                    partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]); }
+                                    partialResult = raldaDex.ErrorFrame(raldaDex.g[48]); }
                                 else {
                                     // Same single retry rule as inspection: one repeat after
                                     // pacing when the reply is empty or marked.
                                     if (string.IsNullOrEmpty(response) || response.StartsWith(raldaDex.g[4760])) {
                                         await AeG6jj().ConfigureAwait(false);
-                                        response = await raldaDex.Ae8kBjz(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4781] + index.ToString(), cts).ConfigureAwait(false);
+                                        response = await raldaDex.SendRequestAsync(method, endpoint.ToString() + query.ToString(), null, null, "application/json", null, false, 600, raldaDex.g[4781] + index.ToString(), cts).ConfigureAwait(false);
                                     }
                                     if (string.IsNullOrEmpty(response))
                                         response = "!Error " + raldaDex.g[2098];
                                     if (response.StartsWith('!'))
-                                        partialResult = raldaDex.AeJz2q8k(response);
+                                        partialResult = raldaDex.ErrorFrame(response);
                                     else {
                                         var parser = new JsonTableDecoder();
                                         var parsed = Json.JsonDecode(response);
@@ -258,10 +258,10 @@ namespace PririTia.alleLix {
                                 }
                             }
                             catch (OperationCanceledException) {
-                                partialResult = raldaDex.AeJz2q8k(raldaDex.g[48]);
+                                partialResult = raldaDex.ErrorFrame(raldaDex.g[48]);
                             }
                             catch {
-                                partialResult = raldaDex.AeJz2q8k("!Error ");
+                                partialResult = raldaDex.ErrorFrame("!Error ");
                             }
                             var itemColumn = new List<string>();
                             for (int i = 0; i < partialResult.RowCount; i++) {
@@ -300,8 +300,8 @@ namespace PririTia.alleLix {
                 }
             }
             catch (Exception ex) {
-                if (cts.IsCancellationRequested) return raldaDex.AeJz2q8k(raldaDex.g[48]);
-                else return raldaDex.AeJz2q8k("!Error " + raldaDex.AeKYKV + ex?.Message);
+                if (cts.IsCancellationRequested) return raldaDex.ErrorFrame(raldaDex.g[48]);
+                else return raldaDex.ErrorFrame("!Error " + raldaDex.MessageSeparator + ex?.Message);
             }
             return result;
         }
@@ -333,7 +333,7 @@ namespace PririTia.alleLix {
                 body.Append(raldaDex.g[220]);
                 var parser = new JsonTableDecoder();
                 await WaitForRateLimit();
-                string response = await raldaDex.Ae8kBjz(method, url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[4782], cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync(method, url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[4782], cts).ConfigureAwait(false);
                 if (string.IsNullOrEmpty(response) || response.StartsWith('!'))
                     return latestDate;
                 var parsed = Json.JsonDecode(response);

@@ -168,9 +168,9 @@ namespace PririTia.alleLix
         {
             // The page address relative to the base URI is the key of the host window.
             PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
+            if (raldaDex.OpenPopups.ContainsKey(PageKey))
             {
-                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                HostWindow = raldaDex.OpenPopups[PageKey];
                 StepLines = HostWindow.StepLines;
             }
             // The lists the view offers: the saved accounts, and the entries of the filter lists
@@ -324,7 +324,7 @@ namespace PririTia.alleLix
             AeXJg = false;
             Ae1kz9z = string.IsNullOrEmpty(accountName) ? null : accountName;
 
-            raldaDex.Aex9g6y3x(url);
+            raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
             Ae3qzG2y = await SearchConsoleAccounts.AeJGj(settings, cts).ConfigureAwait(false);

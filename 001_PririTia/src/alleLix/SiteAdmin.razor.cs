@@ -82,9 +82,9 @@ public partial class SiteAdmin : ComponentBase
         // The hosting popup is registered under this page-relative key. Later handlers use
         // aeParent without a null check, so it must be found here.
         windowKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-        if (raldaDex.Ae8v7jXq.ContainsKey(windowKey))
+        if (raldaDex.OpenPopups.ContainsKey(windowKey))
         {
-            aeParent = raldaDex.Ae8v7jXq[windowKey];
+            aeParent = raldaDex.OpenPopups[windowKey];
             parameters = aeParent.StepLines;
         }
     }
@@ -334,7 +334,7 @@ public partial class SiteAdmin : ComponentBase
                     if (tag.Equals("Help"))
                     {
                         string topic = raldaDex.g[6296];
-                        raldaDex.Aex9g6y3x("https://help.priritia.example/function/" + topic + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.priritia.example/function/" + topic + raldaDex.Aevjqx);
                     }
                     else if (tag.Equals("OK"))
                     {
@@ -891,7 +891,7 @@ public partial class SiteAdmin : ComponentBase
         catch (Exception e)
         {
             loginResults.Clear();
-            loginResults.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6145] + raldaDex.AeKYKV + e?.Message);
+            loginResults.Add(raldaDex.g[47], "!Exception " + raldaDex.g[6145] + raldaDex.MessageSeparator + e?.Message);
         }
         // Callers always get at least one entry, because an empty result becomes the message
         // entry.
@@ -921,7 +921,7 @@ public partial class SiteAdmin : ComponentBase
             ReferenceName = null;
         }
 
-        raldaDex.Aex9g6y3x(url.ToString());
+        raldaDex.OpenUrl(url.ToString());
 
         await InvokeAsync(StateHasChanged);
 

@@ -234,7 +234,7 @@ namespace PririTia.alleLix
                     // null on a failed refresh. The store is still saved below.
                     if (result.ContainsKey(raldaDex.g[1]))
                     {
-                        accessToken = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
+                        accessToken = raldaDex.EncryptString(result[raldaDex.g[1]]);
                         if (storedTokens.ContainsKey(account))
                             storedTokens[account] = accessToken;
                         else if (storedTokens.ContainsKey("*" + account))
@@ -244,9 +244,9 @@ namespace PririTia.alleLix
                     if (result.ContainsKey(raldaDex.g[32]))
                     {
                         if (storedTokens.ContainsKey(account + raldaDex.g[20]))
-                            storedTokens[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(result[raldaDex.g[32]]);
+                            storedTokens[account + raldaDex.g[20]] = raldaDex.EncryptString(result[raldaDex.g[32]]);
                         else
-                            storedTokens.Add(account + raldaDex.g[20], raldaDex.Ae4xVB5y(result[raldaDex.g[32]]));
+                            storedTokens.Add(account + raldaDex.g[20], raldaDex.EncryptString(result[raldaDex.g[32]]));
                     }
 
                     raldaDex.AeqqVB(storageName, storedTokens);
@@ -298,7 +298,7 @@ namespace PririTia.alleLix
             string accessToken = null;
             if (tokens.ContainsKey(raldaDex.g[1]))
             {
-                accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 if (storedTokens.ContainsKey(account))
                     storedTokens[account] = accessToken;
                 else if (storedTokens.ContainsKey("*" + account))
@@ -309,23 +309,23 @@ namespace PririTia.alleLix
             if (tokens.ContainsKey(raldaDex.g[32]))
             {
                 if (storedTokens.ContainsKey(account + raldaDex.g[20]))
-                    storedTokens[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]);
+                    storedTokens[account + raldaDex.g[20]] = raldaDex.EncryptString(tokens[raldaDex.g[32]]);
                 else
-                    storedTokens.Add(account + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
+                    storedTokens.Add(account + raldaDex.g[20], raldaDex.EncryptString(tokens[raldaDex.g[32]]));
             }
             if (tokens.ContainsKey(raldaDex.g[29]))
             {
                 if (storedTokens.ContainsKey(account + raldaDex.g[21]))
-                    storedTokens[account + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
+                    storedTokens[account + raldaDex.g[21]] = raldaDex.EncryptString(tokens[raldaDex.g[29]]);
                 else
-                    storedTokens.Add(account + raldaDex.g[21], raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]));
+                    storedTokens.Add(account + raldaDex.g[21], raldaDex.EncryptString(tokens[raldaDex.g[29]]));
             }
             if (tokens.ContainsKey(raldaDex.g[33]))
             {
                 if (storedTokens.ContainsKey(account + raldaDex.g[22]))
-                    storedTokens[account + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]);
+                    storedTokens[account + raldaDex.g[22]] = raldaDex.EncryptString(tokens[raldaDex.g[33]]);
                 else
-                    storedTokens.Add(account + raldaDex.g[22], raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]));
+                    storedTokens.Add(account + raldaDex.g[22], raldaDex.EncryptString(tokens[raldaDex.g[33]]));
             }
 
             // A starred user is passed to SetActiveUser, which also persists the store. Persisting
@@ -568,9 +568,9 @@ namespace PririTia.alleLix
 
                 if (cts.IsCancellationRequested)
                 {
-                    // Ae1j2q3gV is called before every return path that follows awaiting the
+                    // StopSignInListener is called before every return path that follows awaiting the
                     // redirect.
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], raldaDex.g[48]);
 
                     return result;
@@ -578,7 +578,7 @@ namespace PririTia.alleLix
 
                 if (response == null)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
 
                     return result;
@@ -591,7 +591,7 @@ namespace PririTia.alleLix
                 {
                     string description = response[raldaDex.g[50]];
 
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!" + error + " " + description);
 
                     return result;
@@ -620,7 +620,7 @@ namespace PririTia.alleLix
                         err = raldaDex.g[48];
                 }
 
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             }
             catch (Exception ex)
             {
@@ -662,17 +662,17 @@ namespace PririTia.alleLix
                 // The access token goes both in the query string and in the authorization
                 // argument.
                 string tokenInfoUrl = raldaDex.g[57] + accessToken;
-                string authorization = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
-                string json = await raldaDex.Ae8kBjz("GET", tokenInfoUrl, authorization, null, null, null, false, 100, cts);
+                string authorization = raldaDex.EncryptString(result[raldaDex.g[1]]);
+                string json = await raldaDex.SendRequestAsync("GET", tokenInfoUrl, authorization, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested)
                 {
                     if (!string.IsNullOrEmpty(json))
                     {
-                        // A response starting with '!' is an error text from Ae8kBjz, not JSON,
+                        // A response starting with '!' is an error text from SendRequestAsync, not JSON,
                         // and is skipped.
                         if (!json.StartsWith('!'))
                         {
-                            Dictionary<string, object> values = raldaDex.AeXwb1k(json);
+                            Dictionary<string, object> values = raldaDex.JsonFields(json);
                             foreach (string key in values.Keys)
                                 tokenInfo.Add(key, values[key].ToString());
                         }
@@ -726,17 +726,17 @@ namespace PririTia.alleLix
             if (tokens.ContainsKey(raldaDex.g[1]))
             {
                 Dictionary<string, string> userInfo = new Dictionary<string, string>();
-                string authorization = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                string authorization = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 try
                 {
-                    string json = await raldaDex.Ae8kBjz("GET", userInfoEndpoint, authorization, null, null, null, false, 100, cts).ConfigureAwait(false);
+                    string json = await raldaDex.SendRequestAsync("GET", userInfoEndpoint, authorization, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested)
                     {
                         if (!string.IsNullOrEmpty(json))
                         {
                             if (!json.StartsWith('!'))
                             {
-                                Dictionary<string, object> values = raldaDex.AeXwb1k(json);
+                                Dictionary<string, object> values = raldaDex.JsonFields(json);
                                 foreach (string key in values.Keys)
                                     if (values[key] != null)
                                         userInfo.Add(key, values[key].ToString());
@@ -779,7 +779,7 @@ namespace PririTia.alleLix
                     body.Append(key + "=" + parameters[key]);
                 }
 
-                string response = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                     return result;
 
@@ -795,7 +795,7 @@ namespace PririTia.alleLix
                 }
                 else
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
 
                     foreach (string key in values.Keys)
                     {
@@ -833,7 +833,7 @@ namespace PririTia.alleLix
 
             try
             {
-                string json = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string json = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
 
                 if (!cts.IsCancellationRequested)
                 {
@@ -841,7 +841,7 @@ namespace PririTia.alleLix
                     // error from an empty JSON object.
                     if (!string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                     {
-                        Dictionary<string, object> values = raldaDex.AeXwb1k(json);
+                        Dictionary<string, object> values = raldaDex.JsonFields(json);
                         foreach (string key in values.Keys)
                             result.Add(key, values[key].ToString());
                     }
@@ -883,7 +883,7 @@ namespace PririTia.alleLix
                 if (!string.IsNullOrEmpty(codeVerifier))
                     body.Append(raldaDex.g[67]).Append(codeVerifier);
 
-                string response = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested)
                     err = raldaDex.g[48];
                 else if (string.IsNullOrEmpty(response))
@@ -892,7 +892,7 @@ namespace PririTia.alleLix
                     err = response;
                 else
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
 
                     foreach (string key in values.Keys)
                     {

@@ -240,8 +240,8 @@ namespace PririTia.belveVia {
         protected override void OnInitialized() {
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
 
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey)) {
-                popupWindow = raldaDex.Ae8v7jXq[pageKey];
+            if (raldaDex.OpenPopups.ContainsKey(pageKey)) {
+                popupWindow = raldaDex.OpenPopups[pageKey];
                 items = popupWindow.StepLines;
             }
         }
@@ -293,7 +293,7 @@ namespace PririTia.belveVia {
             else if (!IsBusy) {
                 Status = description;
                 if (tag.Equals("Help")) {
-                    raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + helpTopic + raldaDex.Aevjqx);
+                    raldaDex.OpenUrl("https://help.priritia.com/function/" + helpTopic + raldaDex.Aevjqx);
                 }
                 else if (tag.Equals("OK")) {
                     await popupWindow.FinishPage();
@@ -603,7 +603,7 @@ namespace PririTia.belveVia {
             }
             catch (Exception e) {
                 loginResult.Clear();
-                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5924] + raldaDex.AeKYKV + e?.Message);
+                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5924] + raldaDex.MessageSeparator + e?.Message);
             }
 
             // An empty result with no exception is treated as a cancel, so callers can rely on
@@ -635,7 +635,7 @@ namespace PririTia.belveVia {
             else {
                 ReferenceName = null;
             }
-            raldaDex.Aex9g6y3x(url.ToString());
+            raldaDex.OpenUrl(url.ToString());
             await InvokeAsync(StateHasChanged);
             // ConfigureAwait(false) means everything after this await may run off the renderer's
             // thread; UI updates after it go through StateHasChanged or InvokeAsync and property

@@ -434,7 +434,7 @@ namespace PririTia.belveVia
 				string token = await AnalyticsAccounts.GetTokenAsync(connectionName, false, cts);
 				if (string.IsNullOrEmpty(token))
 				{
-					return aeCore.g[3782] + aeCore.AeKYKV + connectionName;
+					return aeCore.g[3782] + aeCore.MessageSeparator + connectionName;
 				}
 
 				string error = null;
@@ -445,7 +445,7 @@ namespace PririTia.belveVia
 
 					// Responses starting with '!' carry an error text and end paging. An empty
 					// response ends paging without an error.
-					string response = await aeCore.Ae8kBjz("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3932], cts).ConfigureAwait(false);
+					string response = await aeCore.SendRequestAsync("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3932], cts).ConfigureAwait(false);
 					if (cts.IsCancellationRequested)
 					{
 						error = aeCore.g[48];
@@ -548,7 +548,7 @@ namespace PririTia.belveVia
 			}
 			catch
 			{
-				result = aeCore.g[3782] + aeCore.AeKYKV + connectionName;
+				result = aeCore.g[3782] + aeCore.MessageSeparator + connectionName;
 			}
 
 			return result;
@@ -576,7 +576,7 @@ namespace PririTia.belveVia
 				string token = await AnalyticsAccounts.GetTokenAsync(connectionName, false, cts);
 				if (string.IsNullOrEmpty(token))
 				{
-					return aeCore.g[3782] + aeCore.AeKYKV + connectionName;
+					return aeCore.g[3782] + aeCore.MessageSeparator + connectionName;
 				}
 
 				string error = null;
@@ -585,7 +585,7 @@ namespace PririTia.belveVia
 				do
 				{
 
-					string response = await aeCore.Ae8kBjz("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3943], cts).ConfigureAwait(false);
+					string response = await aeCore.SendRequestAsync("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3943], cts).ConfigureAwait(false);
 					if (cts.IsCancellationRequested)
 					{
 						error = aeCore.g[48];
@@ -619,7 +619,7 @@ namespace PririTia.belveVia
 			}
 			catch (Exception ex)
 			{
-				return aeCore.g[3944] + aeCore.AeKYKV + ex.Message;
+				return aeCore.g[3944] + aeCore.MessageSeparator + ex.Message;
 
 			}
 		}
@@ -659,13 +659,13 @@ namespace PririTia.belveVia
 			string token = await AnalyticsAccounts.GetTokenAsync(connectionName, false, cts);
 			if (string.IsNullOrEmpty(token))
 			{
-				return aeCore.g[3782] + aeCore.AeKYKV + connectionName;
+				return aeCore.g[3782] + aeCore.MessageSeparator + connectionName;
 			}
 
 			// Awaited after the token check and before the request is sent.
 			await WaitForRateLimit();
 
-			string tableData = await aeCore.Ae8kBjz("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3952], cts).ConfigureAwait(false);
+			string tableData = await aeCore.SendRequestAsync("GET", url, token, null, "application/json", null, false, 100, aeCore.g[3952], cts).ConfigureAwait(false);
 			if (cts.IsCancellationRequested)
 			{
 				return aeCore.g[48];

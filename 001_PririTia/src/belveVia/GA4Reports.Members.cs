@@ -215,9 +215,9 @@ namespace PririTia.belveVia
         {
             // The page address relative to the base URI is the key of the host window.
             PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
+            if (raldaDex.OpenPopups.ContainsKey(PageKey))
             {
-                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                HostWindow = raldaDex.OpenPopups[PageKey];
                 StepLines = HostWindow.StepLines;
             }
             // The saved accounts the view offers and the settings loader matches the step's
@@ -863,7 +863,7 @@ namespace PririTia.belveVia
                 // Clearing first means a partly filled result is replaced by the single exception
                 // message.
                 Ae3qzG2y.Clear();
-                Ae3qzG2y.Add(g[47], "!Exception " + g[6145] + AeKYKV + ex?.Message);
+                Ae3qzG2y.Add(g[47], "!Exception " + g[6145] + MessageSeparator + ex?.Message);
             }
 
             // A run that added nothing still returns one g[47] entry, so callers never get an empty
@@ -1076,7 +1076,7 @@ namespace PririTia.belveVia
             AeXJg = false;
             Ae1kz9z = string.IsNullOrEmpty(accountName) ? null : accountName;
 
-            raldaDex.Aex9g6y3x(url);
+            raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
             Ae3qzG2y = await AnalyticsAccounts.AeJGj(settings, cts).ConfigureAwait(false);

@@ -190,7 +190,7 @@ namespace PririTia.belveVia
                     {
                         if (response.ContainsKey(raldaDex.g[1]))
                         {
-                            accessToken = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);
+                            accessToken = raldaDex.EncryptString(response[raldaDex.g[1]]);
                             // The new token replaces an existing entry only; a connection with no
                             // access-token entry gets none added here.
                             if (Connections.ContainsKey(name)) { Connections[name] = accessToken; }
@@ -202,9 +202,9 @@ namespace PririTia.belveVia
                             {
                                 // The expiry is added if missing, so a connection gains an expiry
                                 // entry after its first refresh.
-                                Connections[name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);
+                                Connections[name + raldaDex.g[20]] = raldaDex.EncryptString(response[raldaDex.g[32]]);
                             }
-                            else { Connections.Add(name + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]])); }
+                            else { Connections.Add(name + raldaDex.g[20], raldaDex.EncryptString(response[raldaDex.g[32]])); }
                         }
                         // Update token file
                         raldaDex.AeqqVB(ConnectionFile, Connections);
@@ -266,7 +266,7 @@ namespace PririTia.belveVia
             // entries present.
             if (parameters.ContainsKey(raldaDex.g[1]))
             {
-                accessToken = raldaDex.Ae4xVB5y(parameters[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(parameters[raldaDex.g[1]]);
                 if (Connections.ContainsKey(name)) { Connections[name] = accessToken; }
                 else if (Connections.ContainsKey("*" + name)) { Connections["*" + name] = accessToken; }
                 else { Connections.Add(connectionName, accessToken); }
@@ -275,25 +275,25 @@ namespace PririTia.belveVia
             {
                 if (Connections.ContainsKey(name + raldaDex.g[20]))
                 {
-                    Connections[name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[32]]);
+                    Connections[name + raldaDex.g[20]] = raldaDex.EncryptString(parameters[raldaDex.g[32]]);
                 }
-                else { Connections.Add(name + raldaDex.g[20], raldaDex.Ae4xVB5y(parameters[raldaDex.g[32]])); }
+                else { Connections.Add(name + raldaDex.g[20], raldaDex.EncryptString(parameters[raldaDex.g[32]])); }
             }
             if (parameters.ContainsKey(raldaDex.g[29]))
             {
                 if (Connections.ContainsKey(name + raldaDex.g[21]))
                 {
-                    Connections[name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[29]]);
+                    Connections[name + raldaDex.g[21]] = raldaDex.EncryptString(parameters[raldaDex.g[29]]);
                 }
-                else { Connections.Add(name + raldaDex.g[21], raldaDex.Ae4xVB5y(parameters[raldaDex.g[29]])); }
+                else { Connections.Add(name + raldaDex.g[21], raldaDex.EncryptString(parameters[raldaDex.g[29]])); }
             }
             if (parameters.ContainsKey(raldaDex.g[33]))
             {
                 if (Connections.ContainsKey(name + raldaDex.g[22]))
                 {
-                    Connections[name + raldaDex.g[22]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[33]]);
+                    Connections[name + raldaDex.g[22]] = raldaDex.EncryptString(parameters[raldaDex.g[33]]);
                 }
-                else { Connections.Add(name + raldaDex.g[22], raldaDex.Ae4xVB5y(parameters[raldaDex.g[33]])); }
+                else { Connections.Add(name + raldaDex.g[22], raldaDex.EncryptString(parameters[raldaDex.g[33]])); }
             }
             // SetDefaultConnection writes the file itself, so each path writes the file exactly
             // once.
@@ -503,18 +503,18 @@ namespace PririTia.belveVia
             string accessToken;
             try
             {
-                // Each early return in this block calls Ae1j2q3gV before leaving.
+                // Each early return in this block calls StopSignInListener before leaving.
                 NameValueCollection response = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
 
-                if (cts.IsCancellationRequested) { raldaDex.Ae1j2q3gV(); result.Add(raldaDex.g[47], raldaDex.g[48]); return (result); }
+                if (cts.IsCancellationRequested) { raldaDex.StopSignInListener(); result.Add(raldaDex.g[47], raldaDex.g[48]); return (result); }
 
-                if (response == null) { raldaDex.Ae1j2q3gV(); result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]); return (result); }
+                if (response == null) { raldaDex.StopSignInListener(); result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]); return (result); }
                 // Test for error
                 string? error = response[raldaDex.g[47]];
                 if (!string.IsNullOrEmpty(error))
                 {
                     string? errorDescription = response[raldaDex.g[50]];
-                    raldaDex.Ae1j2q3gV(); result.Add(raldaDex.g[47], "!" + error + " " + errorDescription); return (result);
+                    raldaDex.StopSignInListener(); result.Add(raldaDex.g[47], "!" + error + " " + errorDescription); return (result);
                 }
                 string code = response[raldaDex.g[51]];
                 // Google sends back the state which should always match with what
@@ -538,7 +538,7 @@ namespace PririTia.belveVia
                     result = await ExchangeCodeAsync(code, redirectUri, codeVerifier, TokenUrl, clientParameters, UrlEncodeOption, cts).ConfigureAwait(false);
                     if (cts.IsCancellationRequested) { err = raldaDex.g[48]; }
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             }
             catch (Exception ex)
             {
@@ -572,13 +572,13 @@ namespace PririTia.belveVia
             try
             {
                 string url = raldaDex.g[57] + accessToken;
-                string? token = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
+                string? token = raldaDex.EncryptString(result[raldaDex.g[1]]);
                 // Any failure here is swallowed, leaving tokenInfo empty, which skips the scope
                 // check and returns the tokens.
-                string json = await raldaDex.Ae8kBjz("GET", url, token, null, null, null, false, 100, cts);
+                string json = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                 {
-                    var values = raldaDex.AeXwb1k(json);
+                    var values = raldaDex.JsonFields(json);
                     foreach (string key in values.Keys)
                     { tokenInfo.Add(key, values[key].ToString()); }
                 }
@@ -634,13 +634,13 @@ namespace PririTia.belveVia
             {
                 // Get info about the access token
                 Dictionary<string, string> tokenInfo = new Dictionary<string, string>();
-                string accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                string accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 try
                 {
-                    string json = await raldaDex.Ae8kBjz("GET", TokenInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                    string json = await raldaDex.SendRequestAsync("GET", TokenInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                     {
-                        var values = raldaDex.AeXwb1k(json);
+                        var values = raldaDex.JsonFields(json);
                         foreach (string key in values.Keys)
                         {
                             // Null values are skipped so ToString cannot throw on them.
@@ -685,7 +685,7 @@ namespace PririTia.belveVia
                     body.Append(key + "=" + parameters[key]);
                 }
                 string json = null;
-                json = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(),
+                json = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(),
                     false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) { return (result); }
                 if (string.IsNullOrEmpty(json))
@@ -694,7 +694,7 @@ namespace PririTia.belveVia
                 { result.Add(raldaDex.g[47], json); }
                 else
                 {
-                    var values = raldaDex.AeXwb1k(json);
+                    var values = raldaDex.JsonFields(json);
                     foreach (string key in values.Keys)
                     {        // ExpiresIn
                         if (key == raldaDex.g[63])
@@ -734,10 +734,10 @@ namespace PririTia.belveVia
             Dictionary<string, string> result = new Dictionary<string, string>();
             try
             {
-                string json = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string json = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!'))
                 {
-                    var values = raldaDex.AeXwb1k(json);
+                    var values = raldaDex.JsonFields(json);
                     foreach (string key in values.Keys)
                         { result.Add(key, values[key].ToString()); }
                 }
@@ -778,7 +778,7 @@ namespace PririTia.belveVia
                     body.Append(raldaDex.g[67]).Append(codeVerifier);
                 }
                 string json = null;
-                json = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(),
+                json = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(),
                     false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) { err = raldaDex.g[48]; }
                 else if (string.IsNullOrEmpty(json))
@@ -787,7 +787,7 @@ namespace PririTia.belveVia
                 { err = json; }
                 else
                 {
-                    var values = raldaDex.AeXwb1k(json);
+                    var values = raldaDex.JsonFields(json);
                     foreach (string key in values.Keys)
                     {        // ExpiresIn
                         if (key == raldaDex.g[63])

@@ -222,7 +222,7 @@ namespace PririTia.brabeBex {
 					// unchanged.
 					Dictionary<string, string> tokens = await PostFormAsync(TokenUrl, dictionary, cts).ConfigureAwait(continueOnCapturedContext: false);
 					if (tokens.ContainsKey(raldaDex.g[1])) {
-						accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+						accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
 						// Only an existing account key is updated here. A refresh never creates a
 						// new account entry.
 						if (Tokens.ContainsKey(acc)) {
@@ -235,13 +235,13 @@ namespace PririTia.brabeBex {
 					}
 					if (tokens.ContainsKey(raldaDex.g[32])) {
 						if (Tokens.ContainsKey(acc + raldaDex.g[20])) {
-							Tokens[acc + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]);
+							Tokens[acc + raldaDex.g[20]] = raldaDex.EncryptString(tokens[raldaDex.g[32]]);
 						} else {
-							Tokens.Add(acc + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
+							Tokens.Add(acc + raldaDex.g[20], raldaDex.EncryptString(tokens[raldaDex.g[32]]));
 						}
 					}
 					if (tokens.ContainsKey(raldaDex.g[29])) {
-						Tokens[acc + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
+						Tokens[acc + raldaDex.g[21]] = raldaDex.EncryptString(tokens[raldaDex.g[29]]);
 					}
 					// Persisting after every refresh keeps the new expiry on disk. Skipping it
 					// would force another refresh on the next start.
@@ -296,7 +296,7 @@ namespace PririTia.brabeBex {
 			}
 			string text2 = null;
 			if (tokens.ContainsKey(raldaDex.g[1])) {
-				text2 = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+				text2 = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
 				if (Tokens.ContainsKey(text)) {
 					Tokens[text] = text2;
 				} else {
@@ -311,23 +311,23 @@ namespace PririTia.brabeBex {
 			}
 			if (tokens.ContainsKey(raldaDex.g[32])) {
 				if (Tokens.ContainsKey(text + raldaDex.g[20])) {
-					Tokens[text + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]);
+					Tokens[text + raldaDex.g[20]] = raldaDex.EncryptString(tokens[raldaDex.g[32]]);
 				} else {
-					Tokens.Add(text + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
+					Tokens.Add(text + raldaDex.g[20], raldaDex.EncryptString(tokens[raldaDex.g[32]]));
 				}
 			}
 			if (tokens.ContainsKey(raldaDex.g[29])) {
 				if (Tokens.ContainsKey(text + raldaDex.g[21])) {
-					Tokens[text + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
+					Tokens[text + raldaDex.g[21]] = raldaDex.EncryptString(tokens[raldaDex.g[29]]);
 				} else {
-					Tokens.Add(text + raldaDex.g[21], raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]));
+					Tokens.Add(text + raldaDex.g[21], raldaDex.EncryptString(tokens[raldaDex.g[29]]));
 				}
 			}
 			if (tokens.ContainsKey(raldaDex.g[33])) {
 				if (Tokens.ContainsKey(text + raldaDex.g[22])) {
-					Tokens[text + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]);
+					Tokens[text + raldaDex.g[22]] = raldaDex.EncryptString(tokens[raldaDex.g[33]]);
 				} else {
-					Tokens.Add(text + raldaDex.g[22], raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]));
+					Tokens.Add(text + raldaDex.g[22], raldaDex.EncryptString(tokens[raldaDex.g[33]]));
 				}
 			}
 			// SetDefaultAccount persists the store itself, so only one of the two branches writes.
@@ -508,19 +508,19 @@ namespace PririTia.brabeBex {
 			try {
 				var response = await raldaDex.Aeb6yY(cts).ConfigureAwait(continueOnCapturedContext: false);
 				if (cts.IsCancellationRequested) {
-					raldaDex.Ae1j2q3gV();
+					raldaDex.StopSignInListener();
 					result.Add(raldaDex.g[47], raldaDex.g[48]);
 					return result;
 				}
 				if (response == null) {
-					raldaDex.Ae1j2q3gV();
+					raldaDex.StopSignInListener();
 					result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
 					return result;
 				}
 				string text = response[raldaDex.g[47]];
 				if (!string.IsNullOrEmpty(text)) {
 					string text2 = response[raldaDex.g[50]];
-					raldaDex.Ae1j2q3gV();
+					raldaDex.StopSignInListener();
 					result.Add(raldaDex.g[47], "!" + text + " " + text2);
 					return result;
 				}
@@ -538,9 +538,9 @@ namespace PririTia.brabeBex {
 						err = raldaDex.g[48];
 					}
 				}
-				raldaDex.Ae1j2q3gV();
+				raldaDex.StopSignInListener();
 			} catch (Exception ex) {
-				raldaDex.Ae1j2q3gV();
+				raldaDex.StopSignInListener();
 				result.Add(raldaDex.g[47], raldaDex.g[1398] + (ex == null ? null : ex.Message));
 			}
 			// Cancellation overrides any partial result, including tokens already received.
@@ -564,10 +564,10 @@ namespace PririTia.brabeBex {
 			Dictionary<string, string> tokenInfo = new Dictionary<string, string>();
 			try {
 				string text5 = raldaDex.g[57] + text4;
-				string accessToken = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
-				string json = await raldaDex.Ae8kBjz("GET", text5, accessToken, null, null, null, false, 100, cts);
+				string accessToken = raldaDex.EncryptString(result[raldaDex.g[1]]);
+				string json = await raldaDex.SendRequestAsync("GET", text5, accessToken, null, null, null, false, 100, cts);
 				if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {
-					Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
+					Dictionary<string, object> dictionary = raldaDex.JsonFields(json);
 					foreach (string current in dictionary.Keys) {
 						tokenInfo.Add(current, dictionary[current].ToString());
 					}
@@ -608,11 +608,11 @@ namespace PririTia.brabeBex {
 			string email = null;
 			if (tokens.ContainsKey(raldaDex.g[1])) {
 				Dictionary<string, string> userInfo = new Dictionary<string, string>();
-				string accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+				string accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
 				try {
-					string json = await raldaDex.Ae8kBjz("GET", UserInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
+					string json = await raldaDex.SendRequestAsync("GET", UserInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 					if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {
-						Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
+						Dictionary<string, object> dictionary = raldaDex.JsonFields(json);
 						foreach (string current in dictionary.Keys) {
 							if (dictionary[current] != null) {
 								userInfo.Add(current, dictionary[current].ToString());
@@ -645,7 +645,7 @@ namespace PririTia.brabeBex {
 					// already safe for a form body.
 					stringBuilder.Append(current + "=" + fields[current]);
 				}
-				string json = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", stringBuilder.ToString(), false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
+				string json = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", stringBuilder.ToString(), false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 				if (cts.IsCancellationRequested) {
 					return result;
 				}
@@ -655,7 +655,7 @@ namespace PririTia.brabeBex {
 					if (json.StartsWith('!')) {
 						result.Add(raldaDex.g[47], json);
 					} else {
-						Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
+						Dictionary<string, object> dictionary = raldaDex.JsonFields(json);
 						foreach (string current2 in dictionary.Keys) {
 							if (current2 == raldaDex.g[63]) {
 								int num = 0;
@@ -683,9 +683,9 @@ namespace PririTia.brabeBex {
 		internal static async Task<Dictionary<string, string>> GetJsonAsync(string url, string accessToken, System.Threading.CancellationTokenSource cts) {
 			Dictionary<string, string> result = new Dictionary<string, string>();
 			try {
-				string json = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
+				string json = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 				if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(json) && !json.StartsWith('!')) {
-					Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
+					Dictionary<string, object> dictionary = raldaDex.JsonFields(json);
 					foreach (string current in dictionary.Keys) {
 						result.Add(current, dictionary[current].ToString());
 					}
@@ -716,7 +716,7 @@ namespace PririTia.brabeBex {
 				if (!string.IsNullOrEmpty(codeVerifier)) {
 					stringBuilder.Append(raldaDex.g[67]).Append(codeVerifier);
 				}
-				string json = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", stringBuilder.ToString(), false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
+				string json = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", stringBuilder.ToString(), false, 100, cts).ConfigureAwait(continueOnCapturedContext: false);
 				if (cts.IsCancellationRequested) {
 					text = raldaDex.g[48];
 				} else {
@@ -726,7 +726,7 @@ namespace PririTia.brabeBex {
 						if (json.StartsWith('!')) {
 							text = json;
 						} else {
-							Dictionary<string, object> dictionary = raldaDex.AeXwb1k(json);
+							Dictionary<string, object> dictionary = raldaDex.JsonFields(json);
 							foreach (string current2 in dictionary.Keys) {
 								if (current2 == raldaDex.g[63]) {
 									int num = 0;

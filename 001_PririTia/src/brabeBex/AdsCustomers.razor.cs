@@ -270,9 +270,9 @@ namespace PririTia.brabeBex
             // The key is the page URI with its base part replaced. popupWindow and its saved
             // commands are picked up only when a window is registered under exactly this key.
             windowKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(windowKey))
+            if (raldaDex.OpenPopups.ContainsKey(windowKey))
             {
-                popupWindow = raldaDex.Ae8v7jXq[windowKey];
+                popupWindow = raldaDex.OpenPopups[windowKey];
                 commands = popupWindow.StepLines;
             }
         }
@@ -650,7 +650,7 @@ namespace PririTia.brabeBex
                         if (tag.Equals("Help"))
                         {
                             String topic = raldaDex.g[5809];
-                            raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + topic + raldaDex.Aevjqx);
+                            raldaDex.OpenUrl("https://help.priritia.com/function/" + topic + raldaDex.Aevjqx);
                         }
                         else if (tag.Equals("OK"))
                         {
@@ -724,7 +724,7 @@ namespace PririTia.brabeBex
             {
                 // An exception replaces any partial result with a single error entry.
                 loginResult.Clear();
-                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5805] + raldaDex.AeKYKV + e?.Message);
+                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5805] + raldaDex.MessageSeparator + e?.Message);
             }
             // An empty result is turned into the same entry used for cancellation, so callers
             // never see an empty dictionary after a login was started.
@@ -752,7 +752,7 @@ namespace PririTia.brabeBex
                 ReferenceName = account;
             else
                 ReferenceName = null;
-            raldaDex.Aex9g6y3x(url.ToString());
+            raldaDex.OpenUrl(url.ToString());
             await InvokeAsync(StateHasChanged);
 
             // loginResult is replaced by the returned dictionary. An error entry ends the login

@@ -43,9 +43,9 @@ namespace PririTia.brabeBex
             // The page address relative to the base URI is the key for the stored page state; with
             // no entry, the fields keep their defaults.
             PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
+            if (raldaDex.OpenPopups.ContainsKey(PageKey))
             {
-                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                HostWindow = raldaDex.OpenPopups[PageKey];
                 StepLines = HostWindow.StepLines;
             }
         }

@@ -47,9 +47,9 @@ namespace PririTia.brabeBex {
       string sourceSuffix = raldaDex.g[2073];
       string targetSuffix = raldaDex.g[2074];
       foreach (var dir in folders) {
-        string source = raldaDex.AeJY4wg(raldaDex.AejzBq, dir + sourceSuffix);
+        string source = raldaDex.CombinePath(raldaDex.AejzBq, dir + sourceSuffix);
         if (raldaDex.Aek9jKg(source)) {
-          string target = raldaDex.AeJY4wg(raldaDex.AeqWGJ, dir + targetSuffix);
+          string target = raldaDex.CombinePath(raldaDex.UserRoot, dir + targetSuffix);
           bool upToDate = raldaDex.Aek9jKg(target);
           if (upToDate) {
             DateTime sourceTime = raldaDex.Ae7j9zzb(source);
@@ -151,7 +151,7 @@ namespace PririTia.brabeBex {
       if (!raldaDex.Ae8xbQZ) {
         await raldaDex.Ae6k6q7zK;
       }
-      return raldaDex.AeJWzb($"{raldaDex.g[3529]}{raldaDex.AeKYKV}{profile}");
+      return raldaDex.ErrorTable($"{raldaDex.g[3529]}{raldaDex.MessageSeparator}{profile}");
     }
 
 
@@ -179,7 +179,7 @@ namespace PririTia.brabeBex {
       Dictionary<string, AdsCustomer> customers = await GetCustomersAsync(profile, cts);
       int count = customers.Count;
       if (count == 0) {
-        return raldaDex.AeJWzb($"{raldaDex.g[3530]}{raldaDex.AeKYKV}{profile}");
+        return raldaDex.ErrorTable($"{raldaDex.g[3530]}{raldaDex.MessageSeparator}{profile}");
       }
 
       var ids = new string[count];
@@ -304,9 +304,9 @@ namespace PririTia.brabeBex {
           // the query with a message.
           if (string.CompareOrdinal(endDate, current) > 0 || string.CompareOrdinal(startDate, endDate) > 0) {
             if (altMessages) {
-              return raldaDex.AeJWzb($"{raldaDex.g[3556]}{startDate}{raldaDex.g[491]}{endDate}");
+              return raldaDex.ErrorTable($"{raldaDex.g[3556]}{startDate}{raldaDex.g[491]}{endDate}");
             } else {
-              return raldaDex.AeJWzb($"{raldaDex.g[3557]}{startDate}{raldaDex.g[491]}{endDate}");
+              return raldaDex.ErrorTable($"{raldaDex.g[3557]}{startDate}{raldaDex.g[491]}{endDate}");
             }
           } else {
             dateCondition = $"{raldaDex.g[3558]}{startDate}{raldaDex.g[3559]}{endDate}{raldaDex.g[168]}";
@@ -324,7 +324,7 @@ namespace PririTia.brabeBex {
         } else { separator = true; }
         // The placeholder separator in conditions and sort entries is turned back into a space
         // before the text is sent.
-        query.Append(s.Replace(raldaDex.AeKYKV, char.ToString(' ')));
+        query.Append(s.Replace(raldaDex.MessageSeparator, char.ToString(' ')));
       }
       if (!string.IsNullOrEmpty(dateCondition)) {
         if (conditions.Count > 0) {
@@ -341,7 +341,7 @@ namespace PririTia.brabeBex {
           if (separator) {
             query.Append(raldaDex.g[1331]);
           } else { separator = true; }
-          query.Append(s.Replace(raldaDex.AeKYKV, char.ToString(' ')));
+          query.Append(s.Replace(raldaDex.MessageSeparator, char.ToString(' ')));
         }
       }
 
@@ -353,7 +353,7 @@ namespace PririTia.brabeBex {
 
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (string.IsNullOrEmpty(token)) {
-        return raldaDex.AeJWzb($"{raldaDex.g[3564]}{raldaDex.AeKYKV}{profile}");
+        return raldaDex.ErrorTable($"{raldaDex.g[3564]}{raldaDex.MessageSeparator}{profile}");
       }
       aeTable data = new aeTable();
       string pageToken = null;
@@ -371,9 +371,9 @@ namespace PririTia.brabeBex {
         }
         if (response.StartsWith('!')) {
           if (altMessages) {
-            return raldaDex.AeJWzb($"{raldaDex.g[3566]}{response}");
+            return raldaDex.ErrorTable($"{raldaDex.g[3566]}{response}");
           } else {
-            return raldaDex.AeJWzb($"{raldaDex.g[3567]}{response}");
+            return raldaDex.ErrorTable($"{raldaDex.g[3567]}{response}");
           }
         }
         pageToken = raldaDex.ReadJsonValue(raldaDex.g[1264], response);
@@ -411,7 +411,7 @@ namespace PririTia.brabeBex {
               // cache file has since changed.
               if (AeQgQ3y.Count == 0) {
                 string cachedVersion = null;
-                string cacheFile = raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile);
+                string cacheFile = raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile);
                 if (raldaDex.Aek9jKg(cacheFile)) {
                   string[] lines = raldaDex.AeJVbV(cacheFile).ToArray();
                   foreach (string s in lines) {
@@ -451,7 +451,7 @@ namespace PririTia.brabeBex {
                 }
                 // Geo target names come from a separate file. Their keys are stored with the
                 // resource prefix so they match the prefixed cells below.
-                cacheFile = raldaDex.AeJY4wg(raldaDex.AeqWGJ, raldaDex.g[3599]);
+                cacheFile = raldaDex.CombinePath(raldaDex.UserRoot, raldaDex.g[3599]);
                 if (raldaDex.Aek9jKg(cacheFile)) {
                   string[] lines = raldaDex.AeJVbV(cacheFile).ToArray();
                   foreach (string s in lines) {
@@ -1086,7 +1086,7 @@ namespace PririTia.brabeBex {
       try {
         string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
         if (string.IsNullOrEmpty(token)) {
-          return $"{raldaDex.g[3564]}{raldaDex.AeKYKV}{profile}";
+          return $"{raldaDex.g[3564]}{raldaDex.MessageSeparator}{profile}";
         }
         var headers = new NameValueCollection();
         headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
@@ -1104,7 +1104,7 @@ namespace PririTia.brabeBex {
         }
       }
       catch (Exception ex) {
-        result = $"!Error {raldaDex.AeKYKV}{ex?.Message}";
+        result = $"!Error {raldaDex.MessageSeparator}{ex?.Message}";
       }
       return result;
     }
@@ -1448,7 +1448,7 @@ namespace PririTia.brabeBex {
 
       string json = System.Text.Json.JsonSerializer.Serialize(root);
 
-      raldaDex.Ae2x1vbX(raldaDex.AeqWGJ, resourceCacheFile, json);
+      raldaDex.Ae2x1vbX(raldaDex.UserRoot, resourceCacheFile, json);
     }
 
     /// <summary>
@@ -1457,10 +1457,10 @@ namespace PririTia.brabeBex {
     /// decode failure leaves them empty rather than stale.
     /// </summary>
     internal string Ae6q2vq7z() {
-      if (!raldaDex.Aek9jKg(raldaDex.AeJY4wg(raldaDex.AeqWGJ, resourceCacheFile))) {
+      if (!raldaDex.Aek9jKg(raldaDex.CombinePath(raldaDex.UserRoot, resourceCacheFile))) {
         return raldaDex.g[3678];
       }
-      string json = raldaDex.AeXWw2v(raldaDex.AeqWGJ, resourceCacheFile);
+      string json = raldaDex.AeXWw2v(raldaDex.UserRoot, resourceCacheFile);
       if (string.IsNullOrEmpty(json)) {
         return raldaDex.g[3679];
       }
@@ -1693,7 +1693,7 @@ namespace PririTia.brabeBex {
             }
           }
 
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1733,7 +1733,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1778,7 +1778,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1818,7 +1818,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1866,7 +1866,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1918,7 +1918,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -1961,7 +1961,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;
@@ -2007,7 +2007,7 @@ namespace PririTia.brabeBex {
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
           }
-          raldaDex.AeqjgB(raldaDex.AeJY4wg(raldaDex.AeqWGJ, lookupCacheFile), lines);
+          raldaDex.AeqjgB(raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile), lines);
         }
       }
       return null;

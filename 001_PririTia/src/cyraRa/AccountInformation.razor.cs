@@ -216,9 +216,9 @@ namespace PririTia.cyraRa
             // The key is the page URI with the base part replaced. When no wizard is registered
             // under it, wiz stays null and wizardArgs stays empty.
             wizardKey = nm!.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(wizardKey))
+            if (raldaDex.OpenPopups.ContainsKey(wizardKey))
             {
-                wiz = raldaDex.Ae8v7jXq[wizardKey];
+                wiz = raldaDex.OpenPopups[wizardKey];
                 wizardArgs = wiz.StepLines;
             }
         }
@@ -325,7 +325,7 @@ namespace PririTia.cyraRa
                     else if (tag.Equals(raldaDex.g[2818]))
                     {
                         string qs = raldaDex.g[5559];
-                        raldaDex.Aex9g6y3x("https://help.vendor.example/function/" + qs + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.vendor.example/function/" + qs + raldaDex.Aevjqx);
                     }
                     else if (tag.Equals(raldaDex.g[5560]))
                     {
@@ -345,12 +345,12 @@ namespace PririTia.cyraRa
                             wizardArgs = new List<string>();
                             if (!string.IsNullOrEmpty(Notes))
                             {
-                                wizardArgs.Add(raldaDex.g[5561] + raldaDex.AeKYKV + s2 + raldaDex.g[5562] + Notes);
+                                wizardArgs.Add(raldaDex.g[5561] + raldaDex.MessageSeparator + s2 + raldaDex.g[5562] + Notes);
                                 wizardArgs.Add(raldaDex.g[4872] + Notes);
                             }
                             else
                             {
-                                wizardArgs.Add(raldaDex.g[5561] + raldaDex.AeKYKV + s2);
+                                wizardArgs.Add(raldaDex.g[5561] + raldaDex.MessageSeparator + s2);
                             }
 
                             // Only the initial version value emits g[5564]; any other choice emits

@@ -18,7 +18,7 @@ namespace PririTia.cyraRa
             List<List<string>> columns = new List<List<string>>();
             if (cts.IsCancellationRequested) { return columns; }
 
-            var response = await raldaDex.Ae8kBjz("GET", url.ToString(), accessToken, null, "text/csv", null, false, 100, raldaDex.g[2494], cts).ConfigureAwait(false);
+            var response = await raldaDex.SendRequestAsync("GET", url.ToString(), accessToken, null, "text/csv", null, false, 100, raldaDex.g[2494], cts).ConfigureAwait(false);
             if (string.IsNullOrEmpty(response)) { return columns; }
 
             char quote = '\"';
@@ -229,7 +229,7 @@ namespace PririTia.cyraRa
             // nothing. It then yields a one-cell error table.
             if (string.IsNullOrEmpty(account))
             {
-                return raldaDex.AeJz2q8k(raldaDex.g[2496]).objects();
+                return raldaDex.ErrorFrame(raldaDex.g[2496]).objects();
             }
 
             DataFrame table = new DataFrame();
@@ -247,7 +247,7 @@ namespace PririTia.cyraRa
                     // A missing token gives an error row for that account instead of stopping the
                     // loop. The other accounts are still fetched.
                     if (string.IsNullOrEmpty(accessToken))
-                    { accountResult = raldaDex.AeJz2q8k(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
+                    { accountResult = raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
                     else { accountResult = await AeQ7vB1b(accessToken, cts); }
 
                     int rowCount = accountResult.RowCount;
@@ -271,18 +271,18 @@ namespace PririTia.cyraRa
                     // The progress message uses a zero-based index, so the last account reports
                     // index Count - 1.
                     if (allAccounts)
-                    { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2256] + index.ToString() + raldaDex.g[2259] + accounts.Count.ToString() + raldaDex.AeKYKV + table.RowCount.ToString() + raldaDex.g[2342]); }
+                    { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2256] + index.ToString() + raldaDex.g[2259] + accounts.Count.ToString() + raldaDex.MessageSeparator + table.RowCount.ToString() + raldaDex.g[2342]); }
 
                     // Cancellation is checked only after each account finishes, so one account's
                     // fetch always completes first.
                     if (cts.IsCancellationRequested)
-                    { return raldaDex.AeJz2q8k(raldaDex.g[48]).objects(); }
+                    { return raldaDex.ErrorFrame(raldaDex.g[48]).objects(); }
                 }
 
             }
             catch (Exception e)
             {
-                return raldaDex.AeJz2q8k(raldaDex.g[2497] + raldaDex.AeKYKV + e?.Message).objects();
+                return raldaDex.ErrorFrame(raldaDex.g[2497] + raldaDex.MessageSeparator + e?.Message).objects();
             }
 
             int columnIndex = 0;
@@ -312,7 +312,7 @@ namespace PririTia.cyraRa
 
                 string accessToken = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
                 if (string.IsNullOrEmpty(accessToken))
-                { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
+                { return raldaDex.ErrorTable(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
 
                 string listSelection = AeX8y3b7j.GetSetting(raldaDex.g[2498]);
                 string listFilter = AeX8y3b7j.GetSetting(raldaDex.g[2499]);
@@ -611,7 +611,7 @@ namespace PririTia.cyraRa
 
                 string accessToken = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
                 if (string.IsNullOrEmpty(accessToken))
-                { return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + account); }
+                { return raldaDex.ErrorTable(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
 
                 bool withDetails = AeX8y3b7j.IsSettingTrue(raldaDex.g[2545]);
                 bool withActivity = AeX8y3b7j.IsSettingTrue(raldaDex.g[2546]);

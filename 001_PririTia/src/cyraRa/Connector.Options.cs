@@ -65,7 +65,7 @@ namespace PririTia.cyraRa
                 // An empty token ends the call with an error that names the connection.
                 if (string.IsNullOrEmpty(token))
                 {
-                    return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + connection);
+                    return raldaDex.ErrorTable(raldaDex.g[2339] + raldaDex.MessageSeparator + connection);
                 }
 
                 // Filter2 drives the start mode and Filter1 the end mode. Both default to the same
@@ -126,7 +126,7 @@ namespace PririTia.cyraRa
                 string token = await ConstantContactAccounts.GetTokenAsync(connection, false, cts);
                 if (string.IsNullOrEmpty(token))
                 {
-                    return raldaDex.AeJWzb(raldaDex.g[2339] + raldaDex.AeKYKV + connection);
+                    return raldaDex.ErrorTable(raldaDex.g[2339] + raldaDex.MessageSeparator + connection);
                 }
 
                 // build url
@@ -196,14 +196,14 @@ namespace PririTia.cyraRa
                     await Ae6kx7kg();
 
 
-                    string response = await raldaDex.Ae8kBjz("POST", url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[2572], cts).ConfigureAwait(false);
+                    string response = await raldaDex.SendRequestAsync("POST", url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[2572], cts).ConfigureAwait(false);
                     if (string.IsNullOrEmpty(response))
                     {
                         // An empty reply is rewritten into the '!' error form so the check on the
                         // next line handles both cases the same way.
                         response = "!Error " + raldaDex.g[2573];
                     }
-                    if (response.StartsWith('!')) { return raldaDex.AeJz2q8k(raldaDex.g[2574] + response); }
+                    if (response.StartsWith('!')) { return raldaDex.ErrorFrame(raldaDex.g[2574] + response); }
                     // Throws if the reply is not a JSON object or lacks "export_uuid", and the
                     // inner catch turns that into an error result.
                     string exportId = (string)JsonNode.Parse(response).AsObject()["export_uuid"];
@@ -223,10 +223,10 @@ namespace PririTia.cyraRa
                     do
                     {
                         await Task.Delay(milliseconds); if (milliseconds < 15000) { milliseconds += 5000; }
-                        string statusResponse = await raldaDex.Ae8kBjz("GET", statusUrl, token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
+                        string statusResponse = await raldaDex.SendRequestAsync("GET", statusUrl, token, null, "application/json", null, false, 100, cts).ConfigureAwait(false);
                         // A reply starting with '!' is the helper's error convention. The export
                         // stops here and no file is downloaded.
-                        if (statusResponse.StartsWith('!')) { return raldaDex.AeJWzb(raldaDex.g[2574] + statusResponse); }
+                        if (statusResponse.StartsWith('!')) { return raldaDex.ErrorTable(raldaDex.g[2574] + statusResponse); }
                         statusJson = JsonNode.Parse(statusResponse).AsObject();
                         qStatus = (string)statusJson["status"];
                         // The explicit casts throw if "status" or "traits_percentage" is missing
@@ -243,7 +243,7 @@ namespace PririTia.cyraRa
                     {
                         string id = (string)statusJson["result"]["file"]["id"];
                         string purl = AeQG1kB + id;
-                        using (Stream stream = raldaDex.AeQ0qV3w(await raldaDex.Ae8kBjz("GET", purl, token, null, "application/json", null, false, 100, "getstream", cts).ConfigureAwait(false)))
+                        using (Stream stream = raldaDex.AeQ0qV3w(await raldaDex.SendRequestAsync("GET", purl, token, null, "application/json", null, false, 100, "getstream", cts).ConfigureAwait(false)))
                         {
                             List<List<string>> outer = new List<List<string>>();
 
@@ -329,10 +329,10 @@ namespace PririTia.cyraRa
                         return table.objects();
                     }
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2574] + qStatus);
-                    return raldaDex.AeJWzb(raldaDex.g[2574] + qStatus);
+                    return raldaDex.ErrorTable(raldaDex.g[2574] + qStatus);
 
                 }
-                catch (Exception ex) { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2586] + ex?.Message); return raldaDex.AeJWzb(raldaDex.g[2587] + raldaDex.AeKYKV + ex?.Message); }
+                catch (Exception ex) { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2586] + ex?.Message); return raldaDex.ErrorTable(raldaDex.g[2587] + raldaDex.MessageSeparator + ex?.Message); }
             }
             catch (Exception ex)
             {

@@ -29,7 +29,7 @@ namespace PririTia.cyraRa
 			if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.GetDefaultAccount();
 			string authToken = await ConstantContactAccounts.GetTokenAsync(apiKey, false, cts);
 			// Without a token no request is made; the error names the key that failed.
-			if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + apiKey);
+			if (string.IsNullOrEmpty(authToken)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + apiKey);
 
 			List<StringBuilder> urls = new List<StringBuilder>();
 			StringBuilder url = new StringBuilder();
@@ -54,13 +54,13 @@ namespace PririTia.cyraRa
 				url2.Append(ConstantContactAccounts.Ae4qwK4g);
 				url2.Append(aeCore.g[2348]);
 				await Ae6kx7kg();
-				string jsonret = await aeCore.Ae8kBjz("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2383], cts).ConfigureAwait(false);
+				string jsonret = await aeCore.SendRequestAsync("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2383], cts).ConfigureAwait(false);
 				// The replacement lookup uses the same retry rule as the data calls, and its
 				// result replaces the stored replacements setting.
 				if (string.IsNullOrEmpty(jsonret) || jsonret.StartsWith('!')) {
 					do {
 						await Task.Delay(1000);
-						jsonret = await aeCore.Ae8kBjz("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2384], cts).ConfigureAwait(false);
+						jsonret = await aeCore.SendRequestAsync("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2384], cts).ConfigureAwait(false);
 					}
 					while (jsonret != null && jsonret.StartsWith('!') && jsonret.Contains(aeCore.g[2351]));
 				}
@@ -121,13 +121,13 @@ namespace PririTia.cyraRa
 						int rowCount = 0;
 						while (sb.Length > 0) {
 							await Ae6kx7kg();
-							string jsonret = await aeCore.Ae8kBjz("GET", sb.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2390], cts).ConfigureAwait(false);
+							string jsonret = await aeCore.SendRequestAsync("GET", sb.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2390], cts).ConfigureAwait(false);
 							// An empty reply or one starting with '!' is treated as a failed call
 							// and is retried before being judged.
 							if (string.IsNullOrEmpty(jsonret) || jsonret.StartsWith('!')) {
 								do {
 									await Task.Delay(1000);
-									jsonret = await aeCore.Ae8kBjz("GET", sb.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2391], cts).ConfigureAwait(false);
+									jsonret = await aeCore.SendRequestAsync("GET", sb.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2391], cts).ConfigureAwait(false);
 								}
 								while (jsonret != null && jsonret.StartsWith('!') && jsonret.Contains(aeCore.g[2351]));
 							}
@@ -145,7 +145,7 @@ namespace PririTia.cyraRa
 									continue;
 								}
 								else {
-									return aeCore.AeJWzb(aeCore.g[2394] + jsonret);
+									return aeCore.ErrorTable(aeCore.g[2394] + jsonret);
 								}
 							}
 							object[,] data = JsonParser.JsonDecode(jsonret, dateFormat, new List<string>() { jsonPath });
@@ -172,8 +172,8 @@ namespace PririTia.cyraRa
 								// page may overshoot, and the extra rows are trimmed at the end.
 								if (maxRows == 0 || rowCount < maxRows) {
 									if (jsonret.Contains("\"next_link\"")) {
-										aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
-										if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+										aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.RowCount.ToString() + aeCore.g[2342]);
+										if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
 
 										// find the beginning and end of the next_link...
 										int start = jsonret.IndexOf("\"next_link\"") + 11; // after the "next_link" key
@@ -193,13 +193,13 @@ namespace PririTia.cyraRa
 							}
 						}
 						if (urls.Count > 1) {
-							aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
-							if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+							aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.RowCount.ToString() + aeCore.g[2342]);
+							if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
 						}
 					}
 				}
 				catch (Exception e) {
-					return aeCore.AeJWzb(aeCore.g[2395] + aeCore.AeKYKV + e?.Message);
+					return aeCore.ErrorTable(aeCore.g[2395] + aeCore.MessageSeparator + e?.Message);
 				}
 
 				// convert string timestamps to numbers
@@ -256,7 +256,7 @@ namespace PririTia.cyraRa
 				else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 				if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.GetDefaultAccount();
 				string authToken = await ConstantContactAccounts.GetTokenAsync(apiKey, false, cts);
-				if (string.IsNullOrEmpty(authToken)) return aeCore.AeJWzb(aeCore.g[2339] + aeCore.AeKYKV + apiKey);
+				if (string.IsNullOrEmpty(authToken)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + apiKey);
 
 				// Should we do replacements?
 				string replacements = AeX8y3b7j.GetSetting(aeCore.g[2406]);
@@ -345,12 +345,12 @@ namespace PririTia.cyraRa
 								await Ae6kx7kg();
 								// The log tag includes the method, URL index and page number so
 								// each request is told apart.
-								string jsonret = await aeCore.Ae8kBjz("GET", requestUrl.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2340] + method + "-" + i.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
+								string jsonret = await aeCore.SendRequestAsync("GET", requestUrl.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2340] + method + "-" + i.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
 
 								if (string.IsNullOrEmpty(jsonret) || jsonret.StartsWith('!')) {
 									do {
 										await Task.Delay(1000);
-										jsonret = await aeCore.Ae8kBjz("GET", requestUrl.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2340] + method + "-" + i.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
+										jsonret = await aeCore.SendRequestAsync("GET", requestUrl.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2340] + method + "-" + i.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
 									}
 									while (jsonret != null && jsonret.StartsWith('!') && jsonret.Contains(aeCore.g[2351]));
 								}
@@ -362,7 +362,7 @@ namespace PririTia.cyraRa
 								if (jsonret.StartsWith('!')) { // if there is any error, exit
 									// With a single URL an error fails the whole read; with
 									// several it only skips that URL.
-									if (urls.Count == 1) return aeCore.AeJWzb(aeCore.g[2413] + jsonret);
+									if (urls.Count == 1) return aeCore.ErrorTable(aeCore.g[2413] + jsonret);
 									continue;
 								}
 								object[,] data = JsonParser.JsonDecode(jsonret, dateFormat, new List<string>() { jsonPath });
@@ -379,8 +379,8 @@ namespace PririTia.cyraRa
 									if (maxRows == 0 || rowCount < maxRows) {
 										// Get cursor and make another call for next rows (if the API row limit is reached while downloading)
 										if (jsonret.Contains("\"next_link\"")) {
-											aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
-											if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+											aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.RowCount.ToString() + aeCore.g[2342]);
+											if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
 
 											// find the beginning and end of the next_link (a null value ends paging)...
 											int start = jsonret.IndexOf("\"next_link\"") + 11; // after the "next_link" key
@@ -403,13 +403,13 @@ namespace PririTia.cyraRa
 							// Progress is reported per URL only when there are several, and
 							// cancellation is checked between them.
 							if (urls.Count > 1) {
-								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.AeKYKV + table.RowCount.ToString() + aeCore.g[2342]);
-								if (cts.IsCancellationRequested) return aeCore.AeJWzb(aeCore.g[48]);
+								aeCore.Ae5vj1jK.AeJ3y3jJ(aeCore.g[2256] + i.ToString() + aeCore.g[2259] + urls.Count.ToString() + aeCore.MessageSeparator + table.RowCount.ToString() + aeCore.g[2342]);
+								if (cts.IsCancellationRequested) return aeCore.ErrorTable(aeCore.g[48]);
 							}
 						}
 					}
 					catch (Exception e) {
-						return aeCore.AeJWzb(aeCore.g[2414] + aeCore.AeKYKV + e?.Message);
+						return aeCore.ErrorTable(aeCore.g[2414] + aeCore.MessageSeparator + e?.Message);
 					}
 
 					// convert string timestamps to numbers

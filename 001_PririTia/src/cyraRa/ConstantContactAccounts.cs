@@ -188,7 +188,7 @@ namespace PririTia.cyraRa {
                     }
                     Dictionary<string, string> result = await AeBWg(tokenUri, parameters, cts).ConfigureAwait(false);
                     if (result.ContainsKey(raldaDex.g[1])) {
-                        accessToken = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
+                        accessToken = raldaDex.EncryptString(result[raldaDex.g[1]]);
                         if (tokenCache.ContainsKey(key)) {
                             // Only an identity that already exists is updated, in marked or
                             // unmarked form. A new access token for an unknown key is returned but
@@ -202,16 +202,16 @@ namespace PririTia.cyraRa {
                         if (tokenCache.ContainsKey(key + raldaDex.g[20])) {
                             // The expiry entry always uses the unmarked key plus the suffix,
                             // whichever form the identity key has.
-                            tokenCache[key + raldaDex.g[20]] = raldaDex.Ae4xVB5y(result[raldaDex.g[32]]);
+                            tokenCache[key + raldaDex.g[20]] = raldaDex.EncryptString(result[raldaDex.g[32]]);
                         } else {
-                            tokenCache.Add(key + raldaDex.g[20], raldaDex.Ae4xVB5y(result[raldaDex.g[32]]));
+                            tokenCache.Add(key + raldaDex.g[20], raldaDex.EncryptString(result[raldaDex.g[32]]));
                         }
                     }
                     if (result.ContainsKey(raldaDex.g[29])) {
                         if (tokenCache.ContainsKey(key + raldaDex.g[21])) {
-                            tokenCache[key + raldaDex.g[21]] = raldaDex.Ae4xVB5y(result[raldaDex.g[29]]);
+                            tokenCache[key + raldaDex.g[21]] = raldaDex.EncryptString(result[raldaDex.g[29]]);
                         } else {
-                            tokenCache.Add(key + raldaDex.g[21], raldaDex.Ae4xVB5y(result[raldaDex.g[29]]));
+                            tokenCache.Add(key + raldaDex.g[21], raldaDex.EncryptString(result[raldaDex.g[29]]));
                         }
                     }
                     // The cache is saved even when the refresh failed and nothing changed.
@@ -263,7 +263,7 @@ namespace PririTia.cyraRa {
             }
             string accessToken = null;
             if (tokens.ContainsKey(raldaDex.g[1])) {
-                accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 if (tokenCache.ContainsKey(key)) {
                     tokenCache[key] = accessToken;
                 } else if (tokenCache.ContainsKey("*" + key)) {
@@ -276,23 +276,23 @@ namespace PririTia.cyraRa {
             }
             if (tokens.ContainsKey(raldaDex.g[32])) {
                 if (tokenCache.ContainsKey(key + raldaDex.g[20])) {
-                    tokenCache[key + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]);
+                    tokenCache[key + raldaDex.g[20]] = raldaDex.EncryptString(tokens[raldaDex.g[32]]);
                 } else {
-                    tokenCache.Add(key + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
+                    tokenCache.Add(key + raldaDex.g[20], raldaDex.EncryptString(tokens[raldaDex.g[32]]));
                 }
             }
             if (tokens.ContainsKey(raldaDex.g[29])) {
                 if (tokenCache.ContainsKey(key + raldaDex.g[21])) {
-                    tokenCache[key + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
+                    tokenCache[key + raldaDex.g[21]] = raldaDex.EncryptString(tokens[raldaDex.g[29]]);
                 } else {
-                    tokenCache.Add(key + raldaDex.g[21], raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]));
+                    tokenCache.Add(key + raldaDex.g[21], raldaDex.EncryptString(tokens[raldaDex.g[29]]));
                 }
             }
             if (tokens.ContainsKey(raldaDex.g[33])) {
                 if (tokenCache.ContainsKey(key + raldaDex.g[22])) {
-                    tokenCache[key + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]);
+                    tokenCache[key + raldaDex.g[22]] = raldaDex.EncryptString(tokens[raldaDex.g[33]]);
                 } else {
-                    tokenCache.Add(key + raldaDex.g[22], raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]));
+                    tokenCache.Add(key + raldaDex.g[22], raldaDex.EncryptString(tokens[raldaDex.g[33]]));
                 }
             }
             // Marking the default rekeys and saves the whole cache, so the plain save in the else
@@ -489,23 +489,23 @@ namespace PririTia.cyraRa {
             };
             string err = null;
             try {
-                // Waits for the local callback. Every exit path below calls Ae1j2q3gV, except when
+                // Waits for the local callback. Every exit path below calls StopSignInListener, except when
                 // an exception is thrown.
                 NameValueCollection query = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], raldaDex.g[48]);
                     return result;
                 }
                 if (query == null) {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
                     return result;
                 }
                 string error = query[raldaDex.g[47]];
                 if (!string.IsNullOrEmpty(error)) {
                     string description = query[raldaDex.g[50]];
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!" + error + " " + description);
                     return result;
                 }
@@ -523,7 +523,7 @@ namespace PririTia.cyraRa {
                         err = raldaDex.g[48];
                     }
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             } catch (Exception ex) {
                 result.Add(raldaDex.g[47], raldaDex.g[1398] + ex?.Message);
             }
@@ -552,10 +552,10 @@ namespace PririTia.cyraRa {
                 // The raw token goes into the query string as received, while the bearer header
                 // uses the decoded value.
                 string url = raldaDex.g[57] + rawToken;
-                string bearer = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);
-                string response = await raldaDex.Ae8kBjz("GET", url, bearer, null, null, null, false, 100, cts);
+                string bearer = raldaDex.EncryptString(result[raldaDex.g[1]]);
+                string response = await raldaDex.SendRequestAsync("GET", url, bearer, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
                     foreach (string name in values.Keys) {
                         introspection.Add(name, values[name].ToString());
                     }
@@ -599,11 +599,11 @@ namespace PririTia.cyraRa {
             // If token given, obtain authorized account...
             if (tokens.ContainsKey(raldaDex.g[1])) {
                 Dictionary<string, string> account = new Dictionary<string, string>();
-                string bearer = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                string bearer = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 try {
-                    string response = await raldaDex.Ae8kBjz("GET", accountUri, bearer, null, null, null, false, 100, cts).ConfigureAwait(false);
+                    string response = await raldaDex.SendRequestAsync("GET", accountUri, bearer, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {
-                        Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                        Dictionary<string, object> values = raldaDex.JsonFields(response);
                         foreach (string name in values.Keys) {
                             account.Add(name, values[name].ToString());
                         }
@@ -643,7 +643,7 @@ namespace PririTia.cyraRa {
                     // caller passes values already URL-encoded.
                     _ = body.Append(name + "=" + parameters[name]);
                 }
-                string response = await raldaDex.Ae8kBjz("POST", endpoint, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", endpoint, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
                     return result;
                 }
@@ -655,7 +655,7 @@ namespace PririTia.cyraRa {
                     result.Add(raldaDex.g[47], response);
                     return result;
                 }
-                Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                Dictionary<string, object> values = raldaDex.JsonFields(response);
                 foreach (string name in values.Keys) {
                     if (name == raldaDex.g[63]) {
                         if (int.TryParse(values[name].ToString(), out int seconds)) {
@@ -689,9 +689,9 @@ namespace PririTia.cyraRa {
             try {
                 // Failures, '!' responses and cancellation all give an empty dictionary rather
                 // than an exception.
-                string response = await raldaDex.Ae8kBjz("GET", uri, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("GET", uri, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!')) {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
                     foreach (string name in values.Keys) {
                         result.Add(name, values[name].ToString());
                     }
@@ -727,7 +727,7 @@ namespace PririTia.cyraRa {
                     // Code verifier from prior authorization request
                     _ = body.Append(raldaDex.g[67]).Append(codeVerifier);
                 }
-                string response = await raldaDex.Ae8kBjz("POST", tokenEndpoint, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", tokenEndpoint, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
                     err = raldaDex.g[48];
                 } else if (string.IsNullOrEmpty(response)) {
@@ -736,7 +736,7 @@ namespace PririTia.cyraRa {
                     err = response;
                 } else {
                     // Successful reply
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> values = raldaDex.JsonFields(response);
                     foreach (string name in values.Keys) {
                         if (name == raldaDex.g[63]) {
                             if (int.TryParse(values[name].ToString(), out int seconds)) {

@@ -155,7 +155,7 @@ namespace PririTia.cyraRa
                 if (raldaDex.Ae4jxgj(expiresAt))
                 {
                     token = null;
-                    raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2326] + raldaDex.AeKYKV + account);
+                    raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2326] + raldaDex.MessageSeparator + account);
                 }
             }                                                                             // Expired state, return missing token
             else if (!string.IsNullOrEmpty(refreshToken))
@@ -183,7 +183,7 @@ namespace PririTia.cyraRa
                     Dictionary<string, string> response = await RequestTokenAsync(TokenUrl, parameters, cts).ConfigureAwait(false);
                     if (response.ContainsKey(raldaDex.g[1]))
                     {
-                        token = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);                   // "access_token"
+                        token = raldaDex.EncryptString(response[raldaDex.g[1]]);                   // "access_token"
                         if (Connections.ContainsKey(account))
                         {
                             Connections[account] = token;
@@ -204,23 +204,23 @@ namespace PririTia.cyraRa
                         {
                             if (Connections.ContainsKey(account + raldaDex.g[20]))
                             {
-                                Connections[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);  // "_STATE"
+                                Connections[account + raldaDex.g[20]] = raldaDex.EncryptString(response[raldaDex.g[32]]);  // "_STATE"
                             }
-                            else { Connections.Add(account + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]])); } // "_STATE"
+                            else { Connections.Add(account + raldaDex.g[20], raldaDex.EncryptString(response[raldaDex.g[32]])); } // "_STATE"
                         }
                         if (response.ContainsKey(raldaDex.g[29]))
                         {
                             if (Connections.ContainsKey(account + raldaDex.g[21]))
                             {
-                                Connections[account + raldaDex.g[21]] = raldaDex.Ae4xVB5y(response[raldaDex.g[29]]); // "_PKCE"
+                                Connections[account + raldaDex.g[21]] = raldaDex.EncryptString(response[raldaDex.g[29]]); // "_PKCE"
                             }
-                            else { Connections.Add(account + raldaDex.g[21], raldaDex.Ae4xVB5y(response[raldaDex.g[29]])); } // "_PKCE"
+                            else { Connections.Add(account + raldaDex.g[21], raldaDex.EncryptString(response[raldaDex.g[29]])); } // "_PKCE"
                         }
                         // The file is written only after a successful refresh. A failed refresh
                         // leaves both the memory copy and the file unchanged.
                         raldaDex.AeqqVB(ConnectionFile, Connections);
                     }
-                    else { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2327] + raldaDex.AeKYKV + account); }
+                    else { raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[2327] + raldaDex.MessageSeparator + account); }
                 }
             }
             return token;
@@ -274,7 +274,7 @@ namespace PririTia.cyraRa
             string token = null;
             if (tokenData.ContainsKey(raldaDex.g[1]))
             {
-                token = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[1]]);                           // "access_token"
+                token = raldaDex.EncryptString(tokenData[raldaDex.g[1]]);                           // "access_token"
                 if (Connections.ContainsKey(account))
                 {
                     Connections[account] = token;
@@ -295,11 +295,11 @@ namespace PririTia.cyraRa
             {
                 if (Connections.ContainsKey(account + raldaDex.g[20]))
                 {
-                    Connections[account + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[32]]);    // "_STATE"
+                    Connections[account + raldaDex.g[20]] = raldaDex.EncryptString(tokenData[raldaDex.g[32]]);    // "_STATE"
                 }
                 else
                 {
-                    Connections.Add(account + raldaDex.g[20], raldaDex.Ae4xVB5y(tokenData[raldaDex.g[32]])); // "_STATE"
+                    Connections.Add(account + raldaDex.g[20], raldaDex.EncryptString(tokenData[raldaDex.g[32]])); // "_STATE"
                 }
             }
 
@@ -307,11 +307,11 @@ namespace PririTia.cyraRa
             {
                 if (Connections.ContainsKey(account + raldaDex.g[21]))
                 {
-                    Connections[account + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[29]]);    // "_PKCE"
+                    Connections[account + raldaDex.g[21]] = raldaDex.EncryptString(tokenData[raldaDex.g[29]]);    // "_PKCE"
                 }
                 else
                 {
-                    Connections.Add(account + raldaDex.g[21], raldaDex.Ae4xVB5y(tokenData[raldaDex.g[29]])); // "_PKCE"
+                    Connections.Add(account + raldaDex.g[21], raldaDex.EncryptString(tokenData[raldaDex.g[29]])); // "_PKCE"
                 }
             }
 
@@ -319,11 +319,11 @@ namespace PririTia.cyraRa
             {
                 if (Connections.ContainsKey(account + raldaDex.g[22]))
                 {
-                    Connections[account + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[33]]);    // "_TIMEOUT"
+                    Connections[account + raldaDex.g[22]] = raldaDex.EncryptString(tokenData[raldaDex.g[33]]);    // "_TIMEOUT"
                 }
                 else
                 {
-                    Connections.Add(account + raldaDex.g[22], raldaDex.Ae4xVB5y(tokenData[raldaDex.g[33]])); // "_TIMEOUT"
+                    Connections.Add(account + raldaDex.g[22], raldaDex.EncryptString(tokenData[raldaDex.g[33]])); // "_TIMEOUT"
                 }
             }
 
@@ -511,13 +511,13 @@ namespace PririTia.cyraRa
                 {
                     // The local web server is closed on every exit from this block. On an
                     // exception it is closed only if the exception came after this point.
-                    raldaDex.Ae1j2q3gV();                                                   // Close web server
+                    raldaDex.StopSignInListener();                                                   // Close web server
                     result.Add(raldaDex.g[47], raldaDex.g[48]);                               // "error", "User canceled"
                     return result;
                 }
                 if (reply == null)
                 {
-                    raldaDex.Ae1j2q3gV();                                                   // Close web server
+                    raldaDex.StopSignInListener();                                                   // Close web server
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);                   // "error", "Redirect failed"
                     return result;
                 }
@@ -525,7 +525,7 @@ namespace PririTia.cyraRa
                 if (!string.IsNullOrEmpty(errorCode))
                 {
                     string errorDescription = reply[raldaDex.g[50]];                        // "error_description"
-                    raldaDex.Ae1j2q3gV();                                                   // Close web server
+                    raldaDex.StopSignInListener();                                                   // Close web server
                     result.Add(raldaDex.g[47], "!" + errorCode + " " + errorDescription);   // "error", "!error description"
                     return result;
                 }
@@ -547,7 +547,7 @@ namespace PririTia.cyraRa
                     if (cts.IsCancellationRequested) { error = raldaDex.g[48]; }            // "User canceled"
                 }
 
-                raldaDex.Ae1j2q3gV();                                                       // Close web server
+                raldaDex.StopSignInListener();                                                       // Close web server
             }
             catch (Exception ex) { result.Add(raldaDex.g[47], raldaDex.g[1398] + ex?.Message); } // "error", "Exception: "
             // Cancellation overrides every earlier result or error. Even a token that was obtained
@@ -580,11 +580,11 @@ namespace PririTia.cyraRa
                 // The token is put into the query string in its raw form as well as sent in
                 // converted form, and the query string has no base address in front of it.
                 string url = raldaDex.g[57] + token;                                  // "?access_token="
-                string accessToken = raldaDex.Ae4xVB5y(result[raldaDex.g[1]]);          // "access_token"
-                string response = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts);
+                string accessToken = raldaDex.EncryptString(result[raldaDex.g[1]]);          // "access_token"
+                string response = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!'))
                 {
-                    Dictionary<string, object> json = raldaDex.AeXwb1k(response);
+                    Dictionary<string, object> json = raldaDex.JsonFields(response);
                     // Failures while fetching the account details are swallowed. If the details
                     // are empty, the scope check below is skipped.
                     foreach (string key in json.Keys) { accountInfo.Add(key, json[key].ToString()); }
@@ -629,13 +629,13 @@ namespace PririTia.cyraRa
             {
                 Dictionary<string, string> accountInfo =                                  // Account information
                     new Dictionary<string, string>();
-                string accessToken = raldaDex.Ae4xVB5y(tokenData[raldaDex.g[1]]);            // "access_token"
+                string accessToken = raldaDex.EncryptString(tokenData[raldaDex.g[1]]);            // "access_token"
                 try
                 {
-                    string response = await raldaDex.Ae8kBjz("GET", AccountInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                    string response = await raldaDex.SendRequestAsync("GET", AccountInfoUrl, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(response) && !response.StartsWith('!'))
                     {
-                        Dictionary<string, object> json = raldaDex.AeXwb1k(response);
+                        Dictionary<string, object> json = raldaDex.JsonFields(response);
                         foreach (string key in json.Keys) { accountInfo.Add(key, json[key].ToString()); }
                     }
                 }
@@ -672,7 +672,7 @@ namespace PririTia.cyraRa
                     if (body.Length > 0) { body.Append('&'); }
                     body.Append(key + "=" + parameters[key]);
                 }
-                string s = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string s = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 // When cancelled, an empty result is returned with no error key.
                 if (cts.IsCancellationRequested) { return result; }
 
@@ -688,7 +688,7 @@ namespace PririTia.cyraRa
                 }
                 else
                 {
-                    Dictionary<string, object> json = raldaDex.AeXwb1k(s);
+                    Dictionary<string, object> json = raldaDex.JsonFields(s);
                     foreach (string key in json.Keys)
                     {
                         if (key == raldaDex.g[63])                                         // "expires_in"
@@ -729,10 +729,10 @@ namespace PririTia.cyraRa
 
             try
             {
-                string s = await raldaDex.Ae8kBjz("GET", url, token, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string s = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(s) && !s.StartsWith('!'))
                 {
-                    Dictionary<string, object> json = raldaDex.AeXwb1k(s);
+                    Dictionary<string, object> json = raldaDex.JsonFields(s);
                     foreach (string key in json.Keys) { result.Add(key, json[key].ToString()); }
                 }
             }
@@ -765,13 +765,13 @@ namespace PririTia.cyraRa
                 // A verifier is sent only when the request included one, so a flow without PKCE
                 // still works.
                 if (!string.IsNullOrEmpty(codeVerifier)) { body.Append(raldaDex.g[67]).Append(codeVerifier); } // "&code_verifier="
-                string s = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string s = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) { error = raldaDex.g[48]; }                                // "User canceled"
                 else if (string.IsNullOrEmpty(s)) { error = raldaDex.g[68]; }                               // "Token request failed"
                 else if (s.StartsWith('!')) { error = s; }
                 else
                 {
-                    Dictionary<string, object> json = raldaDex.AeXwb1k(s);
+                    Dictionary<string, object> json = raldaDex.JsonFields(s);
                     foreach (string key in json.Keys)
                     {
                         if (key == raldaDex.g[63])                                         // "expires_in"

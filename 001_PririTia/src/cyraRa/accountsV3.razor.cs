@@ -16,7 +16,7 @@ public partial class AccountsV3: ComponentBase
 {
   #region "properties"
   [Inject] private NavigationManager nm { get; set; }                 //Dependency Injection is here because we cannot inject via a constructor
-  string pageKey;                          //top-level string identifier for this popup in raldaDex.Ae8v7jXq
+  string pageKey;                          //top-level string identifier for this popup in raldaDex.OpenPopups
   private PopupWindow popupWindow;                        //the PopupWindow that gave rise to this popup
 
   private List<string> popupArguments=new();
@@ -116,9 +116,9 @@ public partial class AccountsV3: ComponentBase
 
     // Without a matching key popupWindow stays null, and later calls such as ButtonClick would
     // dereference it.
-    if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+    if (raldaDex.OpenPopups.ContainsKey(pageKey))
     {
-      popupWindow = raldaDex.Ae8v7jXq[pageKey];
+      popupWindow = raldaDex.OpenPopups[pageKey];
       popupArguments = popupWindow.StepLines;
     }
   }
@@ -183,7 +183,7 @@ public partial class AccountsV3: ComponentBase
         else if (tag.Equals(raldaDex.g[2818]))
         {
           string topic = raldaDex.g[5570];
-          raldaDex.Aex9g6y3x("https://help.priritia.example/function/" + topic + raldaDex.Aevjqx);
+          raldaDex.OpenUrl("https://help.priritia.example/function/" + topic + raldaDex.Aevjqx);
         }
         //close the popup
         else if (tag.Equals(raldaDex.g[5560]))
@@ -497,9 +497,9 @@ public partial class AccountsV3: ComponentBase
             }
             else
             {
-                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5569] + raldaDex.AeKYKV + ex?.Message);
+                raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5569] + raldaDex.MessageSeparator + ex?.Message);
                 loginResult.Clear();
-                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5569] + raldaDex.AeKYKV + ex?.Message);
+                loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[5569] + raldaDex.MessageSeparator + ex?.Message);
             }
 
         }
@@ -529,7 +529,7 @@ public partial class AccountsV3: ComponentBase
     if (!string.IsNullOrEmpty(accountName)) { ReferenceName=accountName; }             //if this is being called from AccountRefresh, then we will already know accountName
     else ReferenceName = null;
 
-    raldaDex.Aex9g6y3x(authUrl.ToString());
+    raldaDex.OpenUrl(authUrl.ToString());
     await InvokeAsync(StateHasChanged);
 
     var result = await ConstantContactAccounts.AeJGj(settings, cts);

@@ -110,15 +110,15 @@ namespace PririTia.dorviRio
         }
 
         /// <summary>
-        /// popupWindow and popupValues are set only when raldaDex.AeVz2kg holds this page's path
+        /// popupWindow and popupValues are set only when raldaDex.OpenPopups holds this page's path
         /// relative to the base URI.
         /// </summary>
         protected override void OnInitialized()
         {
             pagePath = Navigation.Uri.Replace(Navigation.BaseUri, raldaDex.g[59]);
-            if (raldaDex.AeVz2kg.ContainsKey(pagePath))
+            if (raldaDex.OpenPopups.ContainsKey(pagePath))
             {
-                popupWindow = raldaDex.AeVz2kg[pagePath];
+                popupWindow = raldaDex.OpenPopups[pagePath];
                 popupValues = popupWindow.AekJw2g;
             }
         }
@@ -144,9 +144,9 @@ namespace PririTia.dorviRio
             {
                 AeJVBq = "!Exception " + ex?.Message;
             }
-            if (!raldaDex.Aex1kY9v)
+            if (!raldaDex.IsOnMainThread)
             {
-                await raldaDex.AeXgY3q; // sync mode
+                await raldaDex.MainThreadContext; // sync mode
             }
             // StateHasChanged is needed because finishing OnAfterRenderAsync does not trigger
             // another render.
@@ -393,7 +393,7 @@ namespace PririTia.dorviRio
             catch (Exception ex)
             {
                 AeQz9vQ.Clear();
-                AeQz9vQ.Add(raldaDex.g[46], "!Exception " + raldaDex.g[3932] + raldaDex.Ae3kVy0b + ex?.Message);
+                AeQz9vQ.Add(raldaDex.g[46], "!Exception " + raldaDex.g[3932] + raldaDex.MessageSeparator + ex?.Message);
             }
             // Guarantees the result is never empty. With no entries, callers would find neither a
             // status nor a name.
@@ -517,9 +517,9 @@ namespace PririTia.dorviRio
                 {   // just in case
                     referenceNameSignal = new SemaphoreSlim(0, 1);
                 }
-                if (!raldaDex.Aex1kY9v)
+                if (!raldaDex.IsOnMainThread)
                 {
-                    await raldaDex.AeXgY3q; // sync mode
+                    await raldaDex.MainThreadContext; // sync mode
                 }
                 // IsBusy must be false while waiting here. OnLoginButton ignores OK while busy, so
                 // otherwise the reference-name step could never complete.
@@ -620,9 +620,9 @@ namespace PririTia.dorviRio
                 }
                 return;
             }
-            if (!raldaDex.Aex1kY9v)
+            if (!raldaDex.IsOnMainThread)
             {
-                await raldaDex.AeXgY3q; // sync mode
+                await raldaDex.MainThreadContext; // sync mode
             }
         }
         #endregion
@@ -726,9 +726,9 @@ namespace PririTia.dorviRio
             {
                 await popupWindow.FinishPage();
             }
-            if (!raldaDex.Aex1kY9v)
+            if (!raldaDex.IsOnMainThread)
             {
-                await raldaDex.AeXgY3q; // sync mode
+                await raldaDex.MainThreadContext; // sync mode
             }
         }
 
@@ -754,7 +754,7 @@ namespace PririTia.dorviRio
                     loginCancellation = loginScope.Ae6vGJ3g;
                     if (tag.Equals(raldaDex.g[4878]))
                     {
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[4879]);
+                        raldaDex.usageLog.Add(raldaDex.g[4879]);
                         string accountName = null;
                         Dictionary<string, string> result = await LoginAsync(null, null, loginCancellation);
                         if (result.ContainsKey(raldaDex.g[787]))
@@ -780,7 +780,7 @@ namespace PririTia.dorviRio
                     }
                     else if (tag.Equals(raldaDex.g[4881]))
                     {
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[4882]);
+                        raldaDex.usageLog.Add(raldaDex.g[4882]);
                         if (string.IsNullOrEmpty(SelectedAccount))
                         {
                             AeJVBq = raldaDex.g[4883];
@@ -810,7 +810,7 @@ namespace PririTia.dorviRio
                     }
                     else if (tag.Equals(raldaDex.g[4884]))
                     {
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[4885]);
+                        raldaDex.usageLog.Add(raldaDex.g[4885]);
                         if (string.IsNullOrEmpty(SelectedAccount))
                         {
                             AeJVBq = raldaDex.g[4883];
@@ -826,7 +826,7 @@ namespace PririTia.dorviRio
                     }
                     else if (tag.Equals(raldaDex.g[4886]))
                     {
-                        raldaDex.AeV3zk2j.Ae8jBqQ(raldaDex.g[4887]);
+                        raldaDex.usageLog.Add(raldaDex.g[4887]);
                         if (string.IsNullOrEmpty(SelectedAccount))
                         {
                             AeJVBq = raldaDex.g[4883];
@@ -850,9 +850,9 @@ namespace PririTia.dorviRio
             {
                 loginCancellation = null;
             }
-            if (!raldaDex.Aex1kY9v)
+            if (!raldaDex.IsOnMainThread)
             {
-                await raldaDex.AeXgY3q; // sync mode
+                await raldaDex.MainThreadContext; // sync mode
             }
             IsBusy = false;
             StateHasChanged();

@@ -120,7 +120,7 @@ namespace PririTia.dorviRio
             {
                 await aeCore.WaitForRateLimit();
                 string address = pageToken == null ? url : url + "&pageToken=" + Uri.EscapeDataString(pageToken);
-                string response = await aeCore.Ae8kBjz("GET", address, token, null, "application/json", null, false, 100, cts);
+                string response = await aeCore.SendRequestAsync("GET", address, token, null, "application/json", null, false, 100, cts);
                 if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return; }
                 pageToken = null;
                 try
@@ -137,7 +137,7 @@ namespace PririTia.dorviRio
                                 string id = name.ToString();
                                 id = id.Substring(id.LastIndexOf('/') + 1);
                                 string title = item.TryGetProperty(titleName, out JsonElement text) ? text.ToString() : id;
-                                entries.Add(title + aeCore.Ae3kVy0b + id);
+                                entries.Add(title + aeCore.MessageSeparator + id);
                             }
                         }
                         if (root.TryGetProperty("nextPageToken", out JsonElement next) && !string.IsNullOrEmpty(next.ToString()))
@@ -187,10 +187,10 @@ namespace PririTia.dorviRio
 
             string token = await BusinessProfileAccounts.GetTokenAsync(account, false, cts);
             await aeCore.WaitForRateLimit();
-            string response = await aeCore.Ae8kBjz("GET", url.ToString().TrimEnd('&', '?'), token, null, "application/json", null, false, 100, cts);
+            string response = await aeCore.SendRequestAsync("GET", url.ToString().TrimEnd('&', '?'), token, null, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested) { return null; }
-            if (string.IsNullOrEmpty(response)) { return aeCore.AeJWzb("!Error " + aeCore.g[2098]); }
-            if (response.StartsWith('!')) { return aeCore.AeJWzb(response); }
+            if (string.IsNullOrEmpty(response)) { return aeCore.ErrorTable("!Error " + aeCore.g[2098]); }
+            if (response.StartsWith('!')) { return aeCore.ErrorTable(response); }
             return new aeTable().AejyxV(AeReportRows(response, metrics, AeX8y3b7j.HasSetting(aeCore.g[3238])));
         }
 

@@ -59,8 +59,8 @@ namespace PririTia.dorviRio
       {
         // Waits for the pending raldaDex task before the page leaves the busy state, so a new
         // action cannot start while it runs.
-        if (!raldaDex.Aex1kY9v)
-          await raldaDex.AeXgY3q;
+        if (!raldaDex.IsOnMainThread)
+          await raldaDex.MainThreadContext;
 
         IsBusy = false;
         StateHasChanged();
@@ -95,7 +95,7 @@ namespace PririTia.dorviRio
               //Загрузить данные
               case "AeLgxgEi":
                 {
-                  raldaDex.AeV3zk2j.Ae8jBqQ("coreWebUiCommonLoadFromAppengine");
+                  raldaDex.usageLog.Add("coreWebUiCommonLoadFromAppengine");
 
                   sheetName = null;
 
@@ -123,7 +123,7 @@ namespace PririTia.dorviRio
               //Обновить данные
               case "AeLgf3tRL":
                 {
-                  raldaDex.AeV3zk2j.Ae8jBqQ("coreWebUiCommonLoadFromAppengine");
+                  raldaDex.usageLog.Add("coreWebUiCommonLoadFromAppengine");
 
                   //Если данные не загружены в память, то невозможно обновить данные, выводим сообщение
                   if (string.IsNullOrEmpty(Aeq0k1g3z))
@@ -156,7 +156,7 @@ namespace PririTia.dorviRio
               //Выгружаем данные
               case "AeLgmph":
                 {
-                  raldaDex.AeV3zk2j.Ae8jBqQ("coreWebUiCommonSaveToAppengine");
+                  raldaDex.usageLog.Add("coreWebUiCommonSaveToAppengine");
 
                   //Если данные не загружены в память, то невозможно обновить данные, выводим сообщение
                   if (string.IsNullOrEmpty(Aeq0k1g3z))
@@ -187,8 +187,8 @@ namespace PririTia.dorviRio
         }
         finally
         {
-          if (!raldaDex.Aex1kY9v)
-            await raldaDex.AeXgY3q;
+          if (!raldaDex.IsOnMainThread)
+            await raldaDex.MainThreadContext;
 
           IsBusy = false;
           StateHasChanged();
@@ -299,8 +299,8 @@ namespace PririTia.dorviRio
           if (AeW7qJ != null && AeW7qJ.CurrentCount == 1)
             AeW7qJ = new SemaphoreSlim(0, 1);
 
-          if (!raldaDex.Aex1kY9v)
-            await raldaDex.AeXgY3q;
+          if (!raldaDex.IsOnMainThread)
+            await raldaDex.MainThreadContext;
 
           IsBusy = false;
           await InvokeAsync(StateHasChanged);

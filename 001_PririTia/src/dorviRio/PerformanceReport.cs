@@ -15,7 +15,7 @@ namespace PririTia.dorviRio
     {
         /// <summary>
         /// Handles a selection in the first drop-down: stores the picked text, then keeps only what
-        /// follows the raldaDex.Ae3kVy0b marker. The scope is always disposed, and the busy flag is
+        /// follows the raldaDex.MessageSeparator marker. The scope is always disposed, and the busy flag is
         /// always cleared, even when the work throws.
         /// </summary>
         private async Task AeA0yGn4F1_
@@ -39,12 +39,12 @@ namespace PririTia.dorviRio
 
                     Ae5q6qy6y = Aexb2k9z;
 
-                    if (Aexb2k9z != null && Aexb2k9z.Contains(raldaDex.Ae3kVy0b))
+                    if (Aexb2k9z != null && Aexb2k9z.Contains(raldaDex.MessageSeparator))
                     {
                         // Skips the marker's index plus 3 characters, so the marker is taken to be
                         // three characters long; a different marker length would cut the value in
                         // the wrong place.
-                        Aexb2k9z = Aexb2k9z.Substring(Aexb2k9z.IndexOf(raldaDex.Ae3kVy0b) + 3);
+                        Aexb2k9z = Aexb2k9z.Substring(Aexb2k9z.IndexOf(raldaDex.MessageSeparator) + 3);
                     }
                 }
                 finally
@@ -59,9 +59,9 @@ namespace PririTia.dorviRio
                 if (AeJVBq != null) AeJVBq = $@"!Exception {ex?.Message}";
             }
 
-            // Waits for raldaDex.AeXgY3q whenever raldaDex.Aex1kY9v is false, before the busy
+            // Waits for raldaDex.MainThreadContext whenever raldaDex.IsOnMainThread is false, before the busy
             // indicator is cleared.
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             IsBusy = false;
 
@@ -117,7 +117,7 @@ namespace PririTia.dorviRio
                 }
             }
 
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             IsBusy = false;
 
@@ -170,7 +170,7 @@ namespace PririTia.dorviRio
                 if (AeJVBq != null) AeJVBq = $@"!Exception {ex?.Message}";
             }
 
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             IsBusy = false;
 
@@ -207,7 +207,7 @@ namespace PririTia.dorviRio
                 if (AeJVBq != null) AeJVBq = $@"!Exception {ex?.Message}";
             }
 
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             IsBusy = false;
 
@@ -227,7 +227,7 @@ namespace PririTia.dorviRio
             await Task.Delay(50); // Ensures the UI updates and the busy indicator is displayed
 
             // This wait happens before the item is read, and again after the work completes.
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             try
             {
@@ -278,7 +278,7 @@ namespace PririTia.dorviRio
                 if (AeJVBq != null) AeJVBq = $@"!Exception {ex?.Message}";
             }
 
-            if (!raldaDex.Aex1kY9v) await raldaDex.AeXgY3q;
+            if (!raldaDex.IsOnMainThread) await raldaDex.MainThreadContext;
 
             IsBusy = false;
 

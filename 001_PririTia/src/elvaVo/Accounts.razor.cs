@@ -227,9 +227,9 @@ namespace PririTia.elvaVo
         protected override void OnInitialized()
         {
             sXBASEURL = nm.Uri.Replace(nm.BaseUri, aeCore.g[59]);
-            if (aeCore.Ae8v7jXq.ContainsKey(sXBASEURL))
+            if (aeCore.OpenPopups.ContainsKey(sXBASEURL))
             {
-                pw = aeCore.Ae8v7jXq[sXBASEURL];
+                pw = aeCore.OpenPopups[sXBASEURL];
                 popupItems = pw.StepLines;
             }
         }
@@ -274,7 +274,7 @@ namespace PririTia.elvaVo
 
             if (tag.Equals("Help"))
             {
-                aeCore.Aex9g6y3x("https://help.priritia.com/function/" + helpTopic + aeCore.Aevjqx);
+                aeCore.OpenUrl("https://help.priritia.com/function/" + helpTopic + aeCore.Aevjqx);
             }
             else if (tag.Equals("OK"))
             {
@@ -605,7 +605,7 @@ namespace PririTia.elvaVo
             catch (Exception e)
             {
                 LoginResult.Clear();
-                LoginResult.Add(aeCore.g[47], "!Exception " + aeCore.g[6107] + aeCore.AeKYKV + e?.Message);
+                LoginResult.Add(aeCore.g[47], "!Exception " + aeCore.g[6107] + aeCore.MessageSeparator + e?.Message);
             }
 
             // An empty result with no exception is treated as an outcome carrying the g[48]
@@ -638,7 +638,7 @@ namespace PririTia.elvaVo
             else
                 ReferenceName = accountName;
 
-            aeCore.Aex9g6y3x(sURL.ToString());
+            aeCore.OpenUrl(sURL.ToString());
 
             await InvokeAsync(StateHasChanged);
 

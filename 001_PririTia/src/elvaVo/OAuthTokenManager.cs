@@ -292,7 +292,7 @@ namespace PririTia.elvaVo
 
                     // Check if the successful.
                     if (response.ContainsKey(raldaDex.g[1])) {
-                        accessToken = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);
+                        accessToken = raldaDex.EncryptString(response[raldaDex.g[1]]);
                         // The new access token is only written over an existing user entry, plain
                         // or starred. A user that has only an expiry or refresh entry gets no
                         // access-token entry, and the new token is still returned to the caller.
@@ -303,13 +303,13 @@ namespace PririTia.elvaVo
                     // are always based on the bare name.
                     if (response.ContainsKey(raldaDex.g[32])) {
                         if (Tokens.ContainsKey(name + raldaDex.g[20]))
-                            Tokens[name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);
-                        else Tokens.Add(name + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]]));
+                            Tokens[name + raldaDex.g[20]] = raldaDex.EncryptString(response[raldaDex.g[32]]);
+                        else Tokens.Add(name + raldaDex.g[20], raldaDex.EncryptString(response[raldaDex.g[32]]));
                     }
                     if (response.ContainsKey(raldaDex.g[29])) {
                         if (Tokens.ContainsKey(name + raldaDex.g[21]))
-                            Tokens[name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(response[raldaDex.g[29]]);
-                        else Tokens.Add(name + raldaDex.g[21], raldaDex.Ae4xVB5y(response[raldaDex.g[29]]));
+                            Tokens[name + raldaDex.g[21]] = raldaDex.EncryptString(response[raldaDex.g[29]]);
+                        else Tokens.Add(name + raldaDex.g[21], raldaDex.EncryptString(response[raldaDex.g[29]]));
                     }
 
                     // Save.
@@ -381,7 +381,7 @@ namespace PririTia.elvaVo
             string accessToken = null;
             if (tokens.ContainsKey(raldaDex.g[1]))
             {
-                accessToken = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 // An existing entry keeps its current starred or unstarred form, so saving never
                 // moves the default marker.
                 if (Tokens.ContainsKey(name))
@@ -397,22 +397,22 @@ namespace PririTia.elvaVo
             if (tokens.ContainsKey(raldaDex.g[32]))
             {
                 if (Tokens.ContainsKey(name + raldaDex.g[20]))
-                    Tokens[name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]);
-                else Tokens.Add(name + raldaDex.g[20], raldaDex.Ae4xVB5y(tokens[raldaDex.g[32]]));
+                    Tokens[name + raldaDex.g[20]] = raldaDex.EncryptString(tokens[raldaDex.g[32]]);
+                else Tokens.Add(name + raldaDex.g[20], raldaDex.EncryptString(tokens[raldaDex.g[32]]));
             }
             if (tokens.ContainsKey(raldaDex.g[29]))
             {
                 if (Tokens.ContainsKey(name + raldaDex.g[21]))
-                    Tokens[name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]);
-                else Tokens.Add(name + raldaDex.g[21], raldaDex.Ae4xVB5y(tokens[raldaDex.g[29]]));
+                    Tokens[name + raldaDex.g[21]] = raldaDex.EncryptString(tokens[raldaDex.g[29]]);
+                else Tokens.Add(name + raldaDex.g[21], raldaDex.EncryptString(tokens[raldaDex.g[29]]));
             }
             // The email returned by GetUserInfoAsync is stored under its own suffix. That suffix
             // is one of the protected keys and is removed with the user.
             if (tokens.ContainsKey(raldaDex.g[33]))
             {
                 if (Tokens.ContainsKey(name + raldaDex.g[22]))
-                    Tokens[name + raldaDex.g[22]] = raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]);
-                else Tokens.Add(name + raldaDex.g[22], raldaDex.Ae4xVB5y(tokens[raldaDex.g[33]]));
+                    Tokens[name + raldaDex.g[22]] = raldaDex.EncryptString(tokens[raldaDex.g[33]]);
+                else Tokens.Add(name + raldaDex.g[22], raldaDex.EncryptString(tokens[raldaDex.g[33]]));
             }
 
             // Set the default user.
@@ -664,13 +664,13 @@ namespace PririTia.elvaVo
                 // exchange. It is also shut down when an exception is thrown.
                 NameValueCollection query = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     tokens.Add(raldaDex.g[47], raldaDex.g[48]);
                     return tokens;
                 }
                 if (query == null)
                 {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     tokens.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
                     return tokens;
                 }
@@ -678,7 +678,7 @@ namespace PririTia.elvaVo
                 if (!string.IsNullOrEmpty(error))
                 {
                     string description = query[raldaDex.g[50]];
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     tokens.Add(raldaDex.g[47], "!" + error + " " + description);
                     return tokens;
                 }
@@ -704,13 +704,13 @@ namespace PririTia.elvaVo
                     // replaces all results with the cancel message.
                     if (cts.IsCancellationRequested) err = raldaDex.g[48];
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             }
             catch (Exception ex)
             {
                 // Any exception becomes an error entry, so callers only ever test for the error
                 // key.
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
                 tokens.Add(raldaDex.g[47], raldaDex.g[1398] + ex?.Message);
             }
 
@@ -748,11 +748,11 @@ namespace PririTia.elvaVo
                 // The scope check is best effort. A failed or unreadable reply leaves the token
                 // info empty, and the scope test is skipped.
                 string url = raldaDex.g[57] + accessToken;
-                string token = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
-                string result = await raldaDex.Ae8kBjz("GET", url, token, null, null, null, false, 100, cts);
+                string token = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
+                string result = await raldaDex.SendRequestAsync("GET", url, token, null, null, null, false, 100, cts);
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(result) && !result.StartsWith('!'))
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(result);
+                    Dictionary<string, object> values = raldaDex.JsonFields(result);
                     foreach (var key in values.Keys) tokenInfo.Add(key, values[key].ToString());
                 }
             }
@@ -806,13 +806,13 @@ namespace PririTia.elvaVo
                 Dictionary<string, string> info = new Dictionary<string, string>();
 
                 // Get.
-                string token = raldaDex.Ae4xVB5y(tokens[raldaDex.g[1]]);
+                string token = raldaDex.EncryptString(tokens[raldaDex.g[1]]);
                 try
                 {
-                    string result = await raldaDex.Ae8kBjz("GET", UserInfoUrl, token, null, null, null, false, 100, cts).ConfigureAwait(false);
+                    string result = await raldaDex.SendRequestAsync("GET", UserInfoUrl, token, null, null, null, false, 100, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(result) && !result.StartsWith('!'))
                     {
-                        Dictionary<string, object> values = raldaDex.AeXwb1k(result);
+                        Dictionary<string, object> values = raldaDex.JsonFields(result);
                         foreach (var key in values.Keys)
                             if (values[key] != null)
                                 info.Add(key, values[key].ToString());
@@ -861,7 +861,7 @@ namespace PririTia.elvaVo
                 }
 
                 // Get.
-                string result = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string result = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
 
                 // Check if the user cancelled.
                 if (cts.IsCancellationRequested) return tokens;
@@ -881,7 +881,7 @@ namespace PririTia.elvaVo
                 }
 
                 // Parse returned name/value pairs.
-                Dictionary<string, object> values = raldaDex.AeXwb1k(result);
+                Dictionary<string, object> values = raldaDex.JsonFields(result);
                 foreach (var key in values.Keys)
                 {
                     if (key == raldaDex.g[63])
@@ -925,12 +925,12 @@ namespace PririTia.elvaVo
             try
             {
                 // Validate the token.
-                string result = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string result = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
 
                 // Save values.
                 if (!cts.IsCancellationRequested && !string.IsNullOrEmpty(result) && !result.StartsWith('!'))
                 {
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(result);
+                    Dictionary<string, object> values = raldaDex.JsonFields(result);
                     foreach (var key in values.Keys) tokens.Add(key, values[key].ToString());
                 }
             }
@@ -980,7 +980,7 @@ namespace PririTia.elvaVo
                     body.Append(raldaDex.g[67]).Append(codeVerifier); }
 
                 // Get.
-                string result = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string result = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
 
                 // Check if the user cancelled.
                 if (cts.IsCancellationRequested) {
@@ -991,7 +991,7 @@ namespace PririTia.elvaVo
                     err = result;
                 } else {
                     // Parse returned name/value pairs.
-                    Dictionary<string, object> values = raldaDex.AeXwb1k(result);
+                    Dictionary<string, object> values = raldaDex.JsonFields(result);
                     foreach (var key in values.Keys)
                     {
                         if (key == raldaDex.g[63])

@@ -34,7 +34,7 @@ namespace PririTia.elvaVo
             else
                 Ae1kz9z = null;
 
-            aeCore.Aex9g6y3x(norm.ToString());
+            aeCore.OpenUrl(norm.ToString());
 
             // Pushes the loading state to the UI before the sign-in call, which can take a while.
             await InvokeAsync(StateHasChanged);
@@ -247,7 +247,7 @@ namespace PririTia.elvaVo
                             // already present are kept.
                             if (Connector.Ae9k9kx9w.Count < 10)
                             {
-                                var lists = aeCore.AeYwb(aeCore.AeJY4wg(aeCore.AeqWGJ, aeCore.g[4164]));
+                                var lists = aeCore.AeYwb(aeCore.CombinePath(aeCore.UserRoot, aeCore.g[4164]));
                                 if (lists.Count > 1)
                                 {
                                     var propertyIDs = lists[0];

@@ -65,9 +65,9 @@ namespace PririTia.melnoMex
         protected override void OnInitialized()
         {
             PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
+            if (raldaDex.OpenPopups.ContainsKey(PageKey))
             {
-                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                HostWindow = raldaDex.OpenPopups[PageKey];
                 StepLines = HostWindow.StepLines;
             }
         }

@@ -263,9 +263,9 @@ namespace PririTia.quameMex
             // are taken only when that key is registered; otherwise they keep their defaults.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
 
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey)) // this section is for Blazor Web implementation of the pages
+            if (raldaDex.OpenPopups.ContainsKey(pageKey)) // this section is for Blazor Web implementation of the pages
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 popupItems = popup.StepLines;
             }
         }
@@ -347,7 +347,7 @@ namespace PririTia.quameMex
                     else if (tag.Equals(raldaDex.g[2818])) // help
                     {
                         string helpPage = raldaDex.g[5620];
-                        raldaDex.Aex9g6y3x("https://help.priritia.com/function/" + helpPage + raldaDex.Aevjqx);
+                        raldaDex.OpenUrl("https://help.priritia.com/function/" + helpPage + raldaDex.Aevjqx);
                     }
                     else if (tag.Equals(raldaDex.g[5560])) // close the page
                     {
@@ -599,7 +599,7 @@ namespace PririTia.quameMex
                 string name = ReferenceName;
                 // This needs loginResult to hold raldaDex.g[1], which only a successful poll
                 // stores. The reference name box is also enabled only at that point.
-                string loginData = raldaDex.Ae4xVB5y(loginResult[raldaDex.g[1]]);
+                string loginData = raldaDex.EncryptString(loginResult[raldaDex.g[1]]);
                 FacebookAccounts.SetValue(name, loginData);
 
                 LoadAccounts();
@@ -641,7 +641,7 @@ namespace PririTia.quameMex
 
             if (string.IsNullOrEmpty(verificationUrl))
                 verificationUrl = raldaDex.g[5626];
-            raldaDex.Aex9g6y3x(verificationUrl);
+            raldaDex.OpenUrl(verificationUrl);
 
             try
             {

@@ -107,11 +107,11 @@ namespace PririTia.talnoTra
         protected override void OnInitialized()
         {
             // The handlers below dereference popup, so the page expects an entry under pageKey in
-            // raldaDex.Ae8v7jXq.
+            // raldaDex.OpenPopups.
             pageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(pageKey))
+            if (raldaDex.OpenPopups.ContainsKey(pageKey))
             {
-                popup = raldaDex.Ae8v7jXq[pageKey];
+                popup = raldaDex.OpenPopups[pageKey];
                 popupValues = popup.StepLines;
             }
         }
@@ -666,7 +666,7 @@ namespace PririTia.talnoTra
             // not remain.
             if (tag.Equals("Help"))
             {
-                raldaDex.Aex9g6y3x("https://help.connectors.example/function/"
+                raldaDex.OpenUrl("https://help.connectors.example/function/"
                     + helpTopic
                     + raldaDex.Aevjqx);
             }
@@ -751,7 +751,7 @@ namespace PririTia.talnoTra
             {
                 loginResult.Clear();
                 loginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[4864]
-                    + raldaDex.AeKYKV
+                    + raldaDex.MessageSeparator
                     + ex?.Message);
             }
             // An empty result is turned into the same entry a cancel writes, so callers never see
@@ -781,7 +781,7 @@ namespace PririTia.talnoTra
             {
                 ReferenceName = null;
             }
-            raldaDex.Aex9g6y3x(url.ToString());
+            raldaDex.OpenUrl(url.ToString());
             await InvokeAsync(StateHasChanged);
             // This replaces the dictionary behind loginResult. From here on, the cancel handlers
             // write their entries into the returned dictionary, not the one cleared in LoginAsync.

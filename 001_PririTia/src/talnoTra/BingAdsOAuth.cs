@@ -197,7 +197,7 @@ namespace PririTia.talnoTra {
                 // being placed in this map.
                 Dictionary<string, string> response = await PostFormAsync(TokenUrl, parameters, cts).ConfigureAwait(false);
                 if (response.ContainsKey(raldaDex.g[1])) {
-                    accessToken = raldaDex.Ae4xVB5y(response[raldaDex.g[1]]);
+                    accessToken = raldaDex.EncryptString(response[raldaDex.g[1]]);
                     // The renewed access token is stored only if the profile key already exists,
                     // whether plain or starred. No new profile is created here.
                     if (Tokens.ContainsKey(profile_name)) {
@@ -210,14 +210,14 @@ namespace PririTia.talnoTra {
                 // entry. A refresh token in the response replaces the stored one.
                 if (response.ContainsKey(raldaDex.g[32])) {
                     if (Tokens.ContainsKey(profile_name + raldaDex.g[20])) {
-                        Tokens[profile_name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(response[raldaDex.g[32]]);
+                        Tokens[profile_name + raldaDex.g[20]] = raldaDex.EncryptString(response[raldaDex.g[32]]);
                     }
                     else {
-                        Tokens.Add(profile_name + raldaDex.g[20], raldaDex.Ae4xVB5y(response[raldaDex.g[32]]));
+                        Tokens.Add(profile_name + raldaDex.g[20], raldaDex.EncryptString(response[raldaDex.g[32]]));
                     }
                 }
                 if (response.ContainsKey(raldaDex.g[29])) {
-                    Tokens[profile_name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(response[raldaDex.g[29]]);
+                    Tokens[profile_name + raldaDex.g[21]] = raldaDex.EncryptString(response[raldaDex.g[29]]);
                 }
                 // The store is saved after every renewal attempt, even when the response contained
                 // an error and nothing changed.
@@ -273,7 +273,7 @@ namespace PririTia.talnoTra {
             }
             string accessToken = null;
             if (parameters.ContainsKey(raldaDex.g[1])) {
-                accessToken = raldaDex.Ae4xVB5y(parameters[raldaDex.g[1]]);
+                accessToken = raldaDex.EncryptString(parameters[raldaDex.g[1]]);
                 if (Tokens.ContainsKey(profile_name)) {
                     Tokens[profile_name] = accessToken;
                 } else if (Tokens.ContainsKey("*" + profile_name)) {
@@ -287,26 +287,26 @@ namespace PririTia.talnoTra {
             }
             if (parameters.ContainsKey(raldaDex.g[32])) {
                 if (Tokens.ContainsKey(profile_name + raldaDex.g[20])) {
-                    Tokens[profile_name + raldaDex.g[20]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[32]]);
+                    Tokens[profile_name + raldaDex.g[20]] = raldaDex.EncryptString(parameters[raldaDex.g[32]]);
                 }
                 else {
-                    Tokens.Add(profile_name + raldaDex.g[20], raldaDex.Ae4xVB5y(parameters[raldaDex.g[32]]));
+                    Tokens.Add(profile_name + raldaDex.g[20], raldaDex.EncryptString(parameters[raldaDex.g[32]]));
                 }
             }
             if (parameters.ContainsKey(raldaDex.g[29])) {
                 if (Tokens.ContainsKey(profile_name + raldaDex.g[21])) {
-                    Tokens[profile_name + raldaDex.g[21]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[29]]);
+                    Tokens[profile_name + raldaDex.g[21]] = raldaDex.EncryptString(parameters[raldaDex.g[29]]);
                 }
                 else {
-                    Tokens.Add(profile_name + raldaDex.g[21], raldaDex.Ae4xVB5y(parameters[raldaDex.g[29]]));
+                    Tokens.Add(profile_name + raldaDex.g[21], raldaDex.EncryptString(parameters[raldaDex.g[29]]));
                 }
             }
             if (parameters.ContainsKey(raldaDex.g[33])) {
                 if (Tokens.ContainsKey(profile_name + raldaDex.g[22])) {
-                    Tokens[profile_name + raldaDex.g[22]] = raldaDex.Ae4xVB5y(parameters[raldaDex.g[33]]);
+                    Tokens[profile_name + raldaDex.g[22]] = raldaDex.EncryptString(parameters[raldaDex.g[33]]);
                 }
                 else {
-                    Tokens.Add(profile_name + raldaDex.g[22], raldaDex.Ae4xVB5y(parameters[raldaDex.g[33]]));
+                    Tokens.Add(profile_name + raldaDex.g[22], raldaDex.EncryptString(parameters[raldaDex.g[33]]));
                 }
             }
             // SetDefaultProfile saves the store itself, so only the non-default branch saves here.
@@ -493,19 +493,19 @@ namespace PririTia.talnoTra {
             try {
                 NameValueCollection query = await raldaDex.Aeb6yY(cts).ConfigureAwait(false);
                 if(cts.IsCancellationRequested) {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], raldaDex.g[48]);
                     return result;
                 }
                 if (query == null) {
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!Error " + raldaDex.g[49]);
                     return result;
                 }
                 string code = query[raldaDex.g[47]];
                 if (!String.IsNullOrEmpty(code)) {
                     string description = query[raldaDex.g[50]];
-                    raldaDex.Ae1j2q3gV();
+                    raldaDex.StopSignInListener();
                     result.Add(raldaDex.g[47], "!" + code + " " + description);
                     return result;
                 }
@@ -525,9 +525,9 @@ namespace PririTia.talnoTra {
                         err = raldaDex.g[48];
                     }
                 }
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
             } catch (Exception e) {
-                raldaDex.Ae1j2q3gV();
+                raldaDex.StopSignInListener();
                 result.Add(raldaDex.g[47], raldaDex.g[1398] + e?.Message);
             }
             // Cancellation overrides any result or error gathered so far.
@@ -565,13 +565,13 @@ namespace PririTia.talnoTra {
             string userName = null;
             if (tokenResponse.ContainsKey(raldaDex.g[1])) {
                 Dictionary<string, string> userInfo = new Dictionary<string, string>();
-                string accessToken = raldaDex.Ae4xVB5y(tokenResponse[raldaDex.g[1]]);
+                string accessToken = raldaDex.EncryptString(tokenResponse[raldaDex.g[1]]);
                 try {
-                    string json = await raldaDex.Ae8kBjz("GET", UserInfoUrl, accessToken, null, null, null, false, 10, cts).ConfigureAwait(false);
+                    string json = await raldaDex.SendRequestAsync("GET", UserInfoUrl, accessToken, null, null, null, false, 10, cts).ConfigureAwait(false);
                     if (!cts.IsCancellationRequested) {
                         if (!string.IsNullOrEmpty(json)) {
                             if (!json.StartsWith('!')) {
-                                Dictionary<string, object> values = raldaDex.AeXwb1k(json);
+                                Dictionary<string, object> values = raldaDex.JsonFields(json);
                                 foreach (string key in values.Keys) {
                                     if (values[key] != null) {
                                         userInfo.Add(key, values[key].ToString());
@@ -620,7 +620,7 @@ namespace PririTia.talnoTra {
                     body.Append(key + "=" + formData[key]);
                 }
 
-                string response = await raldaDex.Ae8kBjz("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", url, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
                     return result;
                 }
@@ -631,7 +631,7 @@ namespace PririTia.talnoTra {
                     if (response.StartsWith('!')) {
                         result.Add(raldaDex.g[47], response);
                     } else {
-                        Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                        Dictionary<string, object> values = raldaDex.JsonFields(response);
                         foreach (string key in values.Keys) {
                             if (key == raldaDex.g[63]) {
                                 int seconds = 0;
@@ -664,11 +664,11 @@ namespace PririTia.talnoTra {
                 return result;
             }
             try {
-                string response = await raldaDex.Ae8kBjz("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("GET", url, accessToken, null, null, null, false, 100, cts).ConfigureAwait(false);
                 if (!cts.IsCancellationRequested) {
                     if (!String.IsNullOrEmpty(response)) {
                         if (!response.StartsWith('!')) {
-                            Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                            Dictionary<string, object> values = raldaDex.JsonFields(response);
                             foreach (string key in values.Keys) {
                                 // A null JSON value makes ToString throw here, and the catch then
                                 // returns whatever was collected before it.
@@ -707,7 +707,7 @@ namespace PririTia.talnoTra {
                     body.Append(raldaDex.g[67]).Append(codeVerifier);
                 }
 
-                string response = await raldaDex.Ae8kBjz("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
+                string response = await raldaDex.SendRequestAsync("POST", tokenUrl, null, null, "application/x-www-form-urlencoded", body.ToString(), false, 100, cts).ConfigureAwait(false);
                 if (cts.IsCancellationRequested) {
                     err = raldaDex.g[48];
                 }
@@ -718,7 +718,7 @@ namespace PririTia.talnoTra {
                         if (response.StartsWith('!')) {
                             err = response;
                         } else {
-                            Dictionary<string, object> values = raldaDex.AeXwb1k(response);
+                            Dictionary<string, object> values = raldaDex.JsonFields(response);
                             foreach (string key in values.Keys) {
                                 if (key == raldaDex.g[63]) {
                                     int seconds = 0;

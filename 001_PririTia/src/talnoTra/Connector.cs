@@ -100,7 +100,7 @@ namespace PririTia.talnoTra
             NameValueCollection headers = new NameValueCollection();
             if (!string.IsNullOrEmpty(customerId)) { headers.Add(AeCustomerHeader, customerId); }
             if (!string.IsNullOrEmpty(accountId)) { headers.Add(AeAccountHeader, accountId); }
-            string response = await raldaDex.Ae8kBjz("POST", BingAdsOAuth.ApiUrl + operation, token, headers, "application/json", body, false, 100, cts);
+            string response = await raldaDex.SendRequestAsync("POST", BingAdsOAuth.ApiUrl + operation, token, headers, "application/json", body, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return result; }
             try
             {
@@ -134,7 +134,7 @@ namespace PririTia.talnoTra
         internal List<ReportField> AeXjyQ(string reportType)
         {
             if (string.IsNullOrEmpty(reportType)) { return null; }
-            List<List<string>> lists = raldaDex.AeYwb(raldaDex.AeJY4wg(raldaDex.AeqWGJ, reportType));
+            List<List<string>> lists = raldaDex.AeYwb(raldaDex.CombinePath(raldaDex.UserRoot, reportType));
             if (lists.Count < 3) { return null; }
             List<ReportField> columns = new List<ReportField>();
             for (int i = 1; i < lists[0].Count; i++)

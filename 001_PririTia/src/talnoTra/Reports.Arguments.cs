@@ -248,8 +248,8 @@ public partial class Reports
             List<string> paramstrings = await AevWv();
             foreach (string paramstring in paramstrings)
             {
-                // Each occurrence of raldaDex.AeKYKV in a parameter becomes a single space.
-                StepLines.Add(raldaDex.g[4907] + paramstring.Replace(raldaDex.AeKYKV, ' '.ToString()));
+                // Each occurrence of raldaDex.MessageSeparator in a parameter becomes a single space.
+                StepLines.Add(raldaDex.g[4907] + paramstring.Replace(raldaDex.MessageSeparator, ' '.ToString()));
             }
         }
 
@@ -313,7 +313,7 @@ public partial class Reports
                 if (tag.Equals("Help"))
                 {
                     string shortdescrip = raldaDex.g[5060];
-                    raldaDex.Aex9g6y3x("https://help.priritia.example/function/" + shortdescrip + raldaDex.Aevjqx);
+                    raldaDex.OpenUrl("https://help.priritia.example/function/" + shortdescrip + raldaDex.Aevjqx);
                 }
                 else if (tag.Equals("OK"))
                 {

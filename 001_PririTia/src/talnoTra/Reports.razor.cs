@@ -39,9 +39,9 @@ namespace PririTia.talnoTra
 		protected override void OnInitialized()
 		{
 			PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-			if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
+			if (raldaDex.OpenPopups.ContainsKey(PageKey))
 			{
-				HostWindow = raldaDex.Ae8v7jXq[PageKey];
+				HostWindow = raldaDex.OpenPopups[PageKey];
 				StepLines = HostWindow.StepLines;
 			}
 		}
@@ -319,7 +319,7 @@ namespace PririTia.talnoTra
 			Aeqw3vY();
 			foreach (var tabLine in MultiValue(raldaDex.g[1411]))
 			{
-				AeQ6bXG.Add(tabLine.Replace(' '.ToString(), raldaDex.AeKYKV));
+				AeQ6bXG.Add(tabLine.Replace(' '.ToString(), raldaDex.MessageSeparator));
 			}
 			await AeQVZ8v();
 			foreach (var entry in MultiValue(raldaDex.g[1412]))
@@ -433,7 +433,7 @@ namespace PririTia.talnoTra
 				var result = await Connector.Ae6k5zx(AccountName, cts);
 				if (result.Count == 0)
 				{
-					StatusText = raldaDex.g[2087] + raldaDex.AeKYKV + AccountName;
+					StatusText = raldaDex.g[2087] + raldaDex.MessageSeparator + AccountName;
 				}
 				else
 				{

@@ -301,9 +301,9 @@ namespace PririTia.zenvoLor
             // The page path relative to the base URI is the key used to find the popup window
             // registered for this page. If no window is registered, popupWindow stays null.
             Uri = nm.Uri.Replace(nm.BaseUri, g[59]);
-            if (Ae8v7jXq.ContainsKey(Uri))
+            if (OpenPopups.ContainsKey(Uri))
             {
-                popupWindow = Ae8v7jXq[Uri];
+                popupWindow = OpenPopups[Uri];
                 popupItems = popupWindow.StepLines;
             }
         }
@@ -371,7 +371,7 @@ namespace PririTia.zenvoLor
                     else if (tag.Equals(g[2818]))
                     {
                         string _docs = g[5642];
-                        Aex9g6y3x("https://help.docs.example/function/" + _docs + Aevjqx);
+                        OpenUrl("https://help.docs.example/function/" + _docs + Aevjqx);
                         return;
                     }
                     else if (tag.Equals(g[5560]))
@@ -512,7 +512,7 @@ namespace PririTia.zenvoLor
                 // used instead of an older one.
                 if (Connector.AeqWgw.ContainsKey(_referenceName))
                     Connector.AeqWgw.Remove(_referenceName);
-                string _token = Ae4xVB5y(_rawToken);
+                string _token = EncryptString(_rawToken);
                 aeFacebookAdsLogin.SetValue(_referenceName, _token);
                 LoadSavedAccounts();
                 IsLoggingIn = false;
@@ -723,8 +723,8 @@ namespace PririTia.zenvoLor
                 }
 
 
-                Ae5vj1jK.AeJ3y3jJ("!Exception " + g[5643] + AeKYKV + ex.Message);
-                Ae3qzG2y.Add(g[47], "!Exception " + g[5643] + AeKYKV + ex.Message);
+                Ae5vj1jK.AeJ3y3jJ("!Exception " + g[5643] + MessageSeparator + ex.Message);
+                Ae3qzG2y.Add(g[47], "!Exception " + g[5643] + MessageSeparator + ex.Message);
 
 
 
@@ -763,7 +763,7 @@ namespace PririTia.zenvoLor
 
             if (string.IsNullOrEmpty(verificationUrl))
                 verificationUrl = g[5626];
-            Aex9g6y3x(verificationUrl);
+            OpenUrl(verificationUrl);
 
             try
             {

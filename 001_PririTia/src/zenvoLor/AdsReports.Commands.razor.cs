@@ -57,7 +57,7 @@ public partial class AdsReports
         }
         else if (tag.Equals(raldaDex.g[4869]) && Ae3qzG2y.ContainsKey(raldaDex.g[1]))
         {
-            aeFacebookAdsLogin.SetValue(Ae1kz9z, raldaDex.Ae4xVB5y(Ae3qzG2y[raldaDex.g[1]]));
+            aeFacebookAdsLogin.SetValue(Ae1kz9z, raldaDex.EncryptString(Ae3qzG2y[raldaDex.g[1]]));
             AeJZvz();
             AeQKqY = false;
         }
@@ -90,9 +90,9 @@ public partial class AdsReports
                 using var _Ae0v9v = new CancelScope(HostWindow.AebQxk);
                 // Strips the order prefix: the text after the separator starts 3 characters past
                 // its index, so the separator is assumed to be 3 characters long.
-                if (AdAccountId != null && AdAccountId.Contains(raldaDex.AeKYKV)) //remove account order #
+                if (AdAccountId != null && AdAccountId.Contains(raldaDex.MessageSeparator)) //remove account order #
                 {
-                    AdAccountId = AdAccountId[(AdAccountId.IndexOf(raldaDex.AeKYKV) + 3)..];
+                    AdAccountId = AdAccountId[(AdAccountId.IndexOf(raldaDex.MessageSeparator) + 3)..];
                 }
                 // Earlier selections are cleared before the load so stale values from the previous
                 // account are not used if it fails.
@@ -111,7 +111,7 @@ public partial class AdsReports
                     foreach (var item in ClassDictionary[AdAccountId].campaigns)
                     {
                         // Entries are built as name, separator, id so sorting orders them by name.
-                        ClassSortedList.Add(item.name + raldaDex.AeKYKV + item.id);
+                        ClassSortedList.Add(item.name + raldaDex.MessageSeparator + item.id);
                     }
                     ClassSortedList.Sort();
                 }
@@ -177,7 +177,7 @@ public partial class AdsReports
                 {
                     if (AekJ1x != null)
                     {
-                        string filter = AekJ1x + raldaDex.AeKYKV + AexkV + raldaDex.AeKYKV;
+                        string filter = AekJ1x + raldaDex.MessageSeparator + AexkV + raldaDex.MessageSeparator;
                         // The two operators excluded here take no value, so the filter ends right
                         // after the operator's separator.
                         if (!AexkV.Equals(raldaDex.g[5785]) && !AexkV.Equals(raldaDex.g[5786]))

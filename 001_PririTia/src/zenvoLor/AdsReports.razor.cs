@@ -35,9 +35,9 @@ namespace PririTia.zenvoLor
         protected override void OnInitialized()
         {
             PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);
-            if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
+            if (raldaDex.OpenPopups.ContainsKey(PageKey))
             {
-                HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                HostWindow = raldaDex.OpenPopups[PageKey];
                 StepLines = HostWindow.StepLines;
             }
         }
@@ -54,9 +54,9 @@ namespace PririTia.zenvoLor
             // the connector load to the renders that happen before anything has been loaded.
             if (Connector.Current.AeJqZQ.Count == 0)
             {
-                if (raldaDex.Ae8v7jXq.ContainsKey(PageKey))
+                if (raldaDex.OpenPopups.ContainsKey(PageKey))
                 {
-                    HostWindow = raldaDex.Ae8v7jXq[PageKey];
+                    HostWindow = raldaDex.OpenPopups[PageKey];
                     var reports = HostWindow.data;
                     // A saved report without this key is left as it is, and no connector call is
                     // made for it.

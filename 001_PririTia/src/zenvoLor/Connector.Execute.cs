@@ -58,7 +58,7 @@ namespace PririTia.zenvoLor
             // the identifier that was tried.
             if (!await ValidateAccessTokenAsync(sUID, cts))
             {
-                return raldaDex.AeJWzb(raldaDex.g[3362] + sUID);
+                return raldaDex.ErrorTable(raldaDex.g[3362] + sUID);
             }
 
             string sObjectIDs = GetSetting(raldaDex.g[3363]);
@@ -137,7 +137,7 @@ namespace PririTia.zenvoLor
                         DataFrame returnTable = new DataFrame();
 
                         await WaitForRateLimit();
-                        var result = raldaDex.Ae8kBjz(
+                        var result = raldaDex.SendRequestAsync(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3378] + nCounter, cts).ConfigureAwait(false);
 
                         string s = await result;
@@ -149,7 +149,7 @@ namespace PririTia.zenvoLor
                         if (s.StartsWith('!'))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(s);
-                            return raldaDex.AeJWzb(raldaDex.g[3379] + s);
+                            return raldaDex.ErrorTable(raldaDex.g[3379] + s);
                         }
 
                         // Converts JSON array into .NET object.
@@ -294,7 +294,7 @@ namespace PririTia.zenvoLor
                 catch (Exception ex)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
-                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                    return raldaDex.ErrorTable(raldaDex.g[3379] + ex.Message);
                 }
             }
             else if (sResponse == raldaDex.g[3366])
@@ -328,7 +328,7 @@ namespace PririTia.zenvoLor
                         DataFrame returnTable = new DataFrame();
 
                         await WaitForRateLimit();
-                        var result = raldaDex.Ae8kBjz(
+                        var result = raldaDex.SendRequestAsync(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3385] + nCounter, cts).ConfigureAwait(false);
 
                         string s = await result;
@@ -337,7 +337,7 @@ namespace PririTia.zenvoLor
                         if (s.StartsWith('!'))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(s);
-                            return raldaDex.AeJWzb(raldaDex.g[3379] + s);
+                            return raldaDex.ErrorTable(raldaDex.g[3379] + s);
                         }
 
                         // Converts JSON array into .NET object.
@@ -443,7 +443,7 @@ namespace PririTia.zenvoLor
                 catch (Exception ex)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
-                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                    return raldaDex.ErrorTable(raldaDex.g[3379] + ex.Message);
                 }
             }
             else if (sResponse == raldaDex.g[3386])
@@ -476,7 +476,7 @@ namespace PririTia.zenvoLor
                         DataFrame returnTable = new DataFrame();
 
                         await WaitForRateLimit();
-                        var result = raldaDex.Ae8kBjz(
+                        var result = raldaDex.SendRequestAsync(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3393] + nCounter, cts).ConfigureAwait(false);
 
                         string s = await result;
@@ -485,7 +485,7 @@ namespace PririTia.zenvoLor
                         if (s.StartsWith('!'))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(s);
-                            return raldaDex.AeJWzb(raldaDex.g[3379] + s);
+                            return raldaDex.ErrorTable(raldaDex.g[3379] + s);
                         }
 
                         // Converts JSON array into .NET object.
@@ -619,7 +619,7 @@ namespace PririTia.zenvoLor
                         DataFrame returnTable = new DataFrame();
 
                         await WaitForRateLimit();
-                        var result = raldaDex.Ae8kBjz(
+                        var result = raldaDex.SendRequestAsync(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3399] + nCounter, cts).ConfigureAwait(false);
 
                         string s = await result;
@@ -628,7 +628,7 @@ namespace PririTia.zenvoLor
                         if (s.StartsWith('!'))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(s);
-                            return raldaDex.AeJWzb(raldaDex.g[3379] + s);
+                            return raldaDex.ErrorTable(raldaDex.g[3379] + s);
                         }
 
                         // Converts JSON array into .NET object.
@@ -734,7 +734,7 @@ namespace PririTia.zenvoLor
                 catch (Exception ex)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
-                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                    return raldaDex.ErrorTable(raldaDex.g[3379] + ex.Message);
                 }
 
                 // Runs after all pages are merged, so it sees the full table. A failure here is
@@ -768,7 +768,7 @@ namespace PririTia.zenvoLor
                                 {
                                     StringBuilder sbUrl = new StringBuilder(AeXkw1v + c + raldaDex.g[3401]);
 
-                                    var result = raldaDex.Ae8kBjz(
+                                    var result = raldaDex.SendRequestAsync(
                                         "GET", sbUrl.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3402] + nCounter, cts).ConfigureAwait(false);
 
                                     string jSonData = await result;
@@ -829,7 +829,7 @@ namespace PririTia.zenvoLor
                         DataFrame returnTable = new DataFrame();
 
                         await WaitForRateLimit();
-                        var result = raldaDex.Ae8kBjz(
+                        var result = raldaDex.SendRequestAsync(
                             "GET", sbURL.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3407] + nCounter, cts).ConfigureAwait(false);
 
                         string s = await result;
@@ -840,7 +840,7 @@ namespace PririTia.zenvoLor
                         if (s.StartsWith('!'))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(s);
-                            return raldaDex.AeJWzb(raldaDex.g[3379] + s);
+                            return raldaDex.ErrorTable(raldaDex.g[3379] + s);
                         }
 
                         // Converts JSON array into .NET object.
@@ -945,7 +945,7 @@ namespace PririTia.zenvoLor
                 catch (Exception ex)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(ex.Message);
-                    return raldaDex.AeJWzb(raldaDex.g[3379] + ex.Message);
+                    return raldaDex.ErrorTable(raldaDex.g[3379] + ex.Message);
                 }
             }
 

@@ -32,7 +32,7 @@ namespace PririTia.zenvoLor
                         break;
                     DataFrame page = new DataFrame();
 
-                    string response = await aeCore.Ae8kBjz("POST", url, auth, null, "application/json", postData, false, 100, aeCore.g[3470] + nxt.ToString(), cts).ConfigureAwait(false);
+                    string response = await aeCore.SendRequestAsync("POST", url, auth, null, "application/json", postData, false, 100, aeCore.g[3470] + nxt.ToString(), cts).ConfigureAwait(false);
                     // An empty response ends paging but keeps the pages already merged. A response
                     // starting with '!' throws the partial data away and returns an error result.
                     if (string.IsNullOrEmpty(response))
@@ -41,7 +41,7 @@ namespace PririTia.zenvoLor
                     {
                         if (response.Contains(aeCore.g[2917]))
                             response = "!Error " + aeCore.g[3471];
-                        return aeCore.AeJz2q8k(aeCore.g[3472] + response);
+                        return aeCore.ErrorFrame(aeCore.g[3472] + response);
                     }
 
                     var decoded = Aeq5bXY.JsonDecode(response);
@@ -141,7 +141,7 @@ namespace PririTia.zenvoLor
 								postData = aeCore.g[3054] + nextUrl.Substring(nextUrl.IndexOf(aeCore.g[260]) + 1);
 							}
 						// nxt counts the pages followed and is appended to the request label
-						// passed to Ae8kBjz.
+						// passed to SendRequestAsync.
 						nxt++;
 					}
 					// Progress is reported only when another page will actually be requested.
@@ -151,7 +151,7 @@ namespace PririTia.zenvoLor
 			}
 			catch (Exception ex)
 			{
-				return aeCore.AeJz2q8k(aeCore.g[3473] + ex?.Message);
+				return aeCore.ErrorFrame(aeCore.g[3473] + ex?.Message);
 			}
 			
             return result;
