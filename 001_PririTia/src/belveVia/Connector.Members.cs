@@ -73,7 +73,7 @@ namespace PririTia.belveVia
         public Task<object> RunFunction(string AeVY0kJ, string AeV9jgZ, CancellationTokenSource cts) => Get_Specific_Data_From_Family(AeVY0kJ, AeV9jgZ, cts);
 
         /// <summary>
-        /// The editor entry of the engine's connector step (WorkbookPane.13 calls it on every connector
+        /// The editor entry of the engine's connector step (WorkbookPane.Connectors calls it on every connector
         /// by its type name): the step's lines go to the report page's settings loader
         /// (GA4Reports.Ae8kg5g5y, read by GA4Reports.SavedParameters.razor.cs) and the report page opens with
         /// them at the route it declares; the page's lines come back. The names the editor step

@@ -72,7 +72,7 @@ namespace PririTia.brabeBex
             set { _QueryFieldsList = value; }
         }
 
-        /// <summary>Status text shown in the header (AdsReports.3 calls it Description).</summary>
+        /// <summary>Status text shown in the header (AdsReports.Columns calls it Description).</summary>
         private string Ae1j1bbW
         {
             get { return Description; }
@@ -82,28 +82,28 @@ namespace PririTia.brabeBex
         /// <summary>Token of the action that runs, so Cancel can stop it.</summary>
         private CancellationTokenSource AekzWv;
 
-        /// <summary>Result of a sign-in (AdsReports.3 fills it as _queryResult): account name, tokens, or an error under g[47].</summary>
+        /// <summary>Result of a sign-in (AdsReports.Columns fills it as _queryResult): account name, tokens, or an error under g[47].</summary>
         private Dictionary<string, string> Ae3qzG2y
         {
             get { return _queryResult; }
             set { _queryResult = value; }
         }
 
-        /// <summary>Gate between sign-in and the reference-name step (AdsReports.3's ready).</summary>
+        /// <summary>Gate between sign-in and the reference-name step (AdsReports.Columns's ready).</summary>
         private SemaphoreSlim Aew2k9v
         {
             get { return ready; }
             set { ready = value; }
         }
 
-        /// <summary>True while a sign-in runs (AdsReports.3's IsProcessing).</summary>
+        /// <summary>True while a sign-in runs (AdsReports.Columns's IsProcessing).</summary>
         public bool AeQKqY
         {
             get { return IsProcessing; }
             set { IsProcessing = value; }
         }
 
-        /// <summary>The reference name of the account being signed in (AdsReports.3's SelectedDateMode).</summary>
+        /// <summary>The reference name of the account being signed in (AdsReports.Columns's SelectedDateMode).</summary>
         private string Ae1kz9z
         {
             get { return SelectedDateMode; }
@@ -118,7 +118,7 @@ namespace PririTia.brabeBex
         /// <summary>The account the report is read with (its token name, without the default marker).</summary>
         private string AccountName;
 
-        /// <summary>Saved accounts, and the customers of the chosen account (AdsReports.3's Customers).</summary>
+        /// <summary>Saved accounts, and the customers of the chosen account (AdsReports.Columns's Customers).</summary>
         private ObservableCollection<string> AccountNames = new ObservableCollection<string>();
         private ObservableCollection<Item> AeJgw2x
         {
@@ -148,7 +148,7 @@ namespace PririTia.brabeBex
         private Item AeB8z;
         private Item AeqjK;
 
-        /// <summary>All chosen fields, dimensions first (the sort column list, AdsReports.3's GalleryDirectionRetrieve).</summary>
+        /// <summary>All chosen fields, dimensions first (the sort column list, AdsReports.Columns's GalleryDirectionRetrieve).</summary>
         private ObservableCollection<Item> Ae6yY5y
         {
             get { return GalleryDirectionRetrieve; }
@@ -160,7 +160,7 @@ namespace PririTia.brabeBex
         private string[] AeVGZ;
         private string AeQ9xv4j;
 
-        /// <summary>Sort rules (AdsReports.3's ColumnDynamicSource) and their list box.</summary>
+        /// <summary>Sort rules (AdsReports.Columns's ColumnDynamicSource) and their list box.</summary>
         private ObservableCollection<string> AeJzXY
         {
             get { return ColumnDynamicSource; }
@@ -168,8 +168,8 @@ namespace PririTia.brabeBex
         private SfListBox<string[], string> Ae0qyxq;
 
         /// <summary>
-        /// The criteria offered for the filter field (AdsReports.3's ReportsWithGeolocationCriterionId)
-        /// and the one chosen (AdsReports.3's Review, which also sets the filter message).
+        /// The criteria offered for the filter field (AdsReports.Columns's ReportsWithGeolocationCriterionId)
+        /// and the one chosen (AdsReports.Columns's Review, which also sets the filter message).
         /// </summary>
         private ObservableCollection<string> Ae2ggv
         {
@@ -189,14 +189,14 @@ namespace PririTia.brabeBex
         private ObservableCollection<string> Ae6qKVZ = new ObservableCollection<string>();
         private string Ae2v4yj;
 
-        /// <summary>Maximum number of rows (g[652] for no limit; AdsReports.3's FinalUrl).</summary>
+        /// <summary>Maximum number of rows (g[652] for no limit; AdsReports.Columns's FinalUrl).</summary>
         private string Ae4qbWg
         {
             get { return FinalUrl; }
             set { FinalUrl = value; }
         }
 
-        /// <summary>The expanded panels of the accordion (AdsReports.3's _section1).</summary>
+        /// <summary>The expanded panels of the accordion (AdsReports.Columns's _section1).</summary>
         private int[] AeJ7b2v1z
         {
             get { return _section1; }
@@ -207,7 +207,7 @@ namespace PririTia.brabeBex
         #region Date option lists
         /// <summary>
         /// The "start of" and "end of" choices and the duration units the saved settings are matched
-        /// against (AdsReports.3's ImportModeAcumatica, SelectableTags and ImportModeDestination).
+        /// against (AdsReports.Columns's ImportModeAcumatica, SelectableTags and ImportModeDestination).
         /// </summary>
         private ObservableCollection<string> Ae0q2q0jG
         {
@@ -382,7 +382,7 @@ namespace PririTia.brabeBex
         }
 
         /// <summary>
-        /// Signs in (twin of AdsCustomers.RunLoginAsync, under AdsReports.3's names): opens the
+        /// Signs in (twin of AdsCustomers.RunLoginAsync, under AdsReports.Columns's names): opens the
         /// browser on the authorization url, waits for the service's answer, then for the
         /// reference name the user confirms. The result goes to _queryResult; g[47] marks a stop.
         /// </summary>
@@ -790,7 +790,7 @@ namespace PririTia.brabeBex
 
         private string CustomerValue => AeXJx4k;
 
-        /// <summary>The preset reports of AdsReports.3's list: the report type each loads, listed under its group.</summary>
+        /// <summary>The preset reports of AdsReports.Columns's list: the report type each loads, listed under its group.</summary>
         private List<PresetReport> PresetReports
         {
             get
