@@ -21,12 +21,12 @@ namespace PririTia.alleLix
     {
         #region Fields behind the page's properties
         private bool Aew6jg;
-        private bool Ae1yQb;
-        private bool AekVy;
-        private bool Ae9g3kJ;
-        private string AeXW2b;
-        private string Aej8jgJ;
-        private DateTime Aey8xK;
+        private bool useStart;
+        private bool useDuration;
+        private bool useEnd;
+        private string presetRange;
+        private string startMode;
+        private DateTime startOnDate;
         private string AeXQK;
         private string AeWxW;
         private string Ae9vKW;

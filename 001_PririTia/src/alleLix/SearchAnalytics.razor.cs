@@ -23,10 +23,10 @@ public partial class SearchAnalytics : ComponentBase
 
     public bool AeW9v1v
     {
-        get { return Ae1yQb; }
+        get { return useStart; }
         set
         {
-            Ae1yQb = value;
+            useStart = value;
             OnPropertyChanged("AeW9v1v");
             // AeW9v1v, AeV5vw and Ae2qq8qy are never all true after one of these setters runs.
             // Turning on AeW9v1v or AeV5vw while the other two are on clears the other of that
@@ -37,10 +37,10 @@ public partial class SearchAnalytics : ComponentBase
 
     public bool AeV5vw
     {
-        get { return AekVy; }
+        get { return useDuration; }
         set
         {
-            AekVy = value;
+            useDuration = value;
             OnPropertyChanged("AeV5vw");
             if (value && AeW9v1v && Ae2qq8qy) AeW9v1v = false;
         }
@@ -48,10 +48,10 @@ public partial class SearchAnalytics : ComponentBase
 
     public bool Ae2qq8qy
     {
-        get { return Ae9g3kJ; }
+        get { return useEnd; }
         set
         {
-            Ae9g3kJ = value;
+            useEnd = value;
             OnPropertyChanged("Ae2qq8qy");
             if (value && AeW9v1v && AeV5vw) AeW9v1v = false;
         }
@@ -59,16 +59,16 @@ public partial class SearchAnalytics : ComponentBase
 
     public string Ae3kGQ
     {
-        get { return AeXW2b; }
-        set { AeXW2b = value; OnPropertyChanged("Ae3kGQ"); }
+        get { return presetRange; }
+        set { presetRange = value; OnPropertyChanged("Ae3kGQ"); }
     }
 
     public string AeJB6x1x
     {
-        get { return Aej8jgJ; }
+        get { return startMode; }
         set
         {
-            Aej8jgJ = value;
+            startMode = value;
             OnPropertyChanged("AeJB6x1x");
             // Each edit to a linked field marks its group only while IsBusy is false, so loading
             // stored settings with IsBusy set does not flip any flags or rewrite related fields.
@@ -78,10 +78,10 @@ public partial class SearchAnalytics : ComponentBase
 
     public DateTime AegQK
     {
-        get { return Aey8xK; }
+        get { return startOnDate; }
         set
         {
-            Aey8xK = value;
+            startOnDate = value;
             OnPropertyChanged("AegQK");
             if (!IsBusy) AeJB6x1x = raldaDex.g[949];
         }

@@ -28,12 +28,12 @@ namespace PririTia.belveVia
         NavigationManager nm { get; set; }
 
         #region Fields behind the page's properties
-        private bool Ae1yQb;
-        private bool AekVy;
-        private bool Ae9g3kJ;
-        private string AeXW2b;
-        private string Aej8jgJ;
-        private DateTime? Aey8xK;
+        private bool useStart;
+        private bool useDuration;
+        private bool useEnd;
+        private string presetRange;
+        private string startMode;
+        private DateTime? startOnDate;
         private string AeXQK;
         private string Ae9vKW;
         private string Ae8jVQ;
@@ -606,10 +606,10 @@ namespace PririTia.belveVia
 
         public bool Ae2qq8qy
         {
-            get { return Ae9g3kJ; }
+            get { return useEnd; }
             set
             {
-                Ae9g3kJ = value;
+                useEnd = value;
                 OnPropertyChanged("Ae2qq8qy");
                 if (value && AeW9v1v && AeV5vw) AeW9v1v = false;
             }
@@ -617,8 +617,8 @@ namespace PririTia.belveVia
 
         public string Ae3kGQ
         {
-            get { return AeXW2b; }
-            set { AeXW2b = value; OnPropertyChanged("Ae3kGQ"); }
+            get { return presetRange; }
+            set { presetRange = value; OnPropertyChanged("Ae3kGQ"); }
         }
 
         public string Ae4qbWg
@@ -654,10 +654,10 @@ namespace PririTia.belveVia
 
         public string AeJB6x1x
         {
-            get { return Aej8jgJ; }
+            get { return startMode; }
             set
             {
-                Aej8jgJ = value;
+                startMode = value;
                 OnPropertyChanged("AeJB6x1x");
                 // Each edit to a linked field marks its group only while IsBusy is false, so loading
                 // stored settings with IsBusy set does not flip any flags or rewrite related fields.
@@ -690,10 +690,10 @@ namespace PririTia.belveVia
 
         public bool AeV5vw
         {
-            get { return AekVy; }
+            get { return useDuration; }
             set
             {
-                AekVy = value;
+                useDuration = value;
                 OnPropertyChanged("AeV5vw");
                 if (value && AeW9v1v && Ae2qq8qy) AeW9v1v = false;
             }
@@ -701,10 +701,10 @@ namespace PririTia.belveVia
 
         public bool AeW9v1v
         {
-            get { return Ae1yQb; }
+            get { return useStart; }
             set
             {
-                Ae1yQb = value;
+                useStart = value;
                 OnPropertyChanged("AeW9v1v");
                 // AeW9v1v, AeV5vw and Ae2qq8qy are never all true after one of these setters runs.
                 // Turning on AeW9v1v or AeV5vw while the other two are on clears the other of that
@@ -739,10 +739,10 @@ namespace PririTia.belveVia
 
         public DateTime? AegQK
         {
-            get { return Aey8xK; }
+            get { return startOnDate; }
             set
             {
-                Aey8xK = value;
+                startOnDate = value;
                 OnPropertyChanged("AegQK");
                 if (!IsBusy) AeJB6x1x = raldaDex.g[949];
             }

@@ -30,12 +30,12 @@ namespace PririTia.brabeBex
         private string AejGQJ;
         private string Ae6qWg;
         private bool AeQGjV;
-        private bool Ae1yQb;
-        private bool AekVy;
-        private bool Ae9g3kJ;
-        private string AeXW2b;
-        private string Aej8jgJ;
-        private DateTime? Aey8xK;
+        private bool useStart;
+        private bool useDuration;
+        private bool useEnd;
+        private string presetRange;
+        private string startMode;
+        private DateTime? startOnDate;
         private string AeXQK;
         private string Aeq4x9gY;
         private string Ae9vKW;

@@ -608,13 +608,13 @@ namespace PririTia.brabeBex
         {
             get
             {
-                return Ae1yQb;
+                return useStart;
             }
             set
             {
-                if (Ae1yQb != value)
+                if (useStart != value)
                 {
-                    Ae1yQb = value;
+                    useStart = value;
                     OnPropertyChanged("AeW9v1v");
                     // This flag and the next two form a group: if all three would be set, turning
                     // one on clears another, so at most two stay on at once.
@@ -627,13 +627,13 @@ namespace PririTia.brabeBex
         {
             get
             {
-                return AekVy;
+                return useDuration;
             }
             set
             {
-                if (AekVy != value)
+                if (useDuration != value)
                 {
-                    AekVy = value;
+                    useDuration = value;
                     OnPropertyChanged("AeV5vw");
                     if ((value == true) && (AeW9v1v && Ae2qq8qy)) AeW9v1v = false;
                 }
@@ -644,13 +644,13 @@ namespace PririTia.brabeBex
         {
             get
             {
-                return Ae9g3kJ;
+                return useEnd;
             }
             set
             {
-                if (Ae9g3kJ != value)
+                if (useEnd != value)
                 {
-                    Ae9g3kJ = value;
+                    useEnd = value;
                     OnPropertyChanged("Ae2qq8qy");
                     // Setting this third flag clears the first, not the second, when the other two
                     // are already on.
@@ -663,13 +663,13 @@ namespace PririTia.brabeBex
         {
             get
             {
-                return AeXW2b;
+                return presetRange;
             }
             set
             {
-                if (AeXW2b != value)
+                if (presetRange != value)
                 {
-                    AeXW2b = value;
+                    presetRange = value;
                     OnPropertyChanged("Ae3kGQ");
                 }
             }
@@ -679,13 +679,13 @@ namespace PririTia.brabeBex
         {
             get
             {
-                return Aej8jgJ;
+                return startMode;
             }
             set
             {
-                if (Aej8jgJ != value)
+                if (startMode != value)
                 {
-                    Aej8jgJ = value;
+                    startMode = value;
                     OnPropertyChanged("AeJB6x1x");
                 }
                 // Any setting of this value turns on the first flag, except while busy, so
@@ -698,13 +698,13 @@ namespace PririTia.brabeBex
         {
             get
             {
-                return Aey8xK;
+                return startOnDate;
             }
             set
             {
-                if (Aey8xK != value)
+                if (startOnDate != value)
                 {
-                    Aey8xK = value;
+                    startOnDate = value;
                     OnPropertyChanged("AegQK");
                     // A new date stores a fixed choice value in the property above, which in turn
                     // sets the flag; the busy check keeps bulk loads from cascading.

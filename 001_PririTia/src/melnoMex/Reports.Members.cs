@@ -80,9 +80,9 @@ namespace PririTia.melnoMex
         private string Ae7xyW2z;
         private string Ae7kKKW;
         private string Aeq4x9gY;
-        private bool Ae1yQb;
-        private bool AekVy;
-        private bool Ae9g3kJ;
+        private bool useStart;
+        private bool useDuration;
+        private bool useEnd;
         private bool Aeqj8q3z;
         private string AeGkz;
         private string AexZK;
@@ -91,11 +91,11 @@ namespace PririTia.melnoMex
         private string AeJ7bG1g;
         private string AeQ8vk0z;
         private string AeQk2zz;
-        private string AeXW2b;
+        private string presetRange;
         private string Ae2k4z4gY;
         private string Ae8k5b5k;
-        private string Aej8jgJ;
-        private DateTime? Aey8xK;
+        private string startMode;
+        private DateTime? startOnDate;
         private string AeXQK;
         private string Ae9vKW;
         private string Ae8jVQ;

@@ -26,9 +26,9 @@ namespace PririTia.melnoMex {
         /// At most two of these three flags stay true. Turning one on while the other two are on
         /// clears one of the others, so the three are never all set together.
         /// </summary>
-        public bool AeW9v1v { get => Ae1yQb; set { if (Ae1yQb != value) { Ae1yQb = value; OnPropertyChanged(nameof(AeW9v1v)); if (value && AeV5vw && Ae2qq8qy) { AeV5vw = false; } } } }
-        public bool AeV5vw { get => AekVy; set { if (AekVy != value) { AekVy = value; OnPropertyChanged(nameof(AeV5vw)); if (value && AeW9v1v && Ae2qq8qy) { AeW9v1v = false; } } } }
-        public bool Ae2qq8qy { get => Ae9g3kJ; set { if (Ae9g3kJ != value) { Ae9g3kJ = value; OnPropertyChanged(nameof(Ae2qq8qy)); if (value && AeW9v1v && AeV5vw) { AeW9v1v = false; } } } }
+        public bool AeW9v1v { get => useStart; set { if (useStart != value) { useStart = value; OnPropertyChanged(nameof(AeW9v1v)); if (value && AeV5vw && Ae2qq8qy) { AeV5vw = false; } } } }
+        public bool AeV5vw { get => useDuration; set { if (useDuration != value) { useDuration = value; OnPropertyChanged(nameof(AeV5vw)); if (value && AeW9v1v && Ae2qq8qy) { AeW9v1v = false; } } } }
+        public bool Ae2qq8qy { get => useEnd; set { if (useEnd != value) { useEnd = value; OnPropertyChanged(nameof(Ae2qq8qy)); if (value && AeW9v1v && AeV5vw) { AeW9v1v = false; } } } }
 
 
         bool AeQKqY { get => Aeqj8q3z; set { if (value != Aeqj8q3z) { Aeqj8q3z = value; OnPropertyChanged(nameof(AeQKqY)); } } }
@@ -124,7 +124,7 @@ namespace PririTia.melnoMex {
 
         public string? Ae3q2b2x8w { get => AeQk2zz; set { if (AeQk2zz != value) { AeQk2zz = value; OnPropertyChanged(nameof(Ae3q2b2x8w)); } } }
 
-        public string? Ae3kGQ { get => AeXW2b; set { if (AeXW2b != value) { AeXW2b = value; OnPropertyChanged(nameof(Ae3kGQ)); } } }
+        public string? Ae3kGQ { get => presetRange; set { if (presetRange != value) { presetRange = value; OnPropertyChanged(nameof(Ae3kGQ)); } } }
 
         public string? Aek0b8w7q { get => Ae2k4z4gY; set { if (Ae2k4z4gY != value) { Ae2k4z4gY = value; OnPropertyChanged(nameof(Aek0b8w7q)); } } }
 
@@ -139,9 +139,9 @@ namespace PririTia.melnoMex {
         /// That is why the date and option setters below route through it instead of setting the
         /// flag directly.
         /// </summary>
-        public string? AeJB6x1x { get => Aej8jgJ; set { if (Aej8jgJ != value) { Aej8jgJ = value; OnPropertyChanged(nameof(AeJB6x1x)); } if (!IsBusy) { AeW9v1v = true; } } }
+        public string? AeJB6x1x { get => startMode; set { if (startMode != value) { startMode = value; OnPropertyChanged(nameof(AeJB6x1x)); } if (!IsBusy) { AeW9v1v = true; } } }
 
-        public DateTime? AegQK { get => Aey8xK; set { if (Aey8xK != value) { Aey8xK = value; OnPropertyChanged(nameof(AegQK)); if (!IsBusy) { AeJB6x1x = raldaDex.g[949]; } } } }
+        public DateTime? AegQK { get => startOnDate; set { if (startOnDate != value) { startOnDate = value; OnPropertyChanged(nameof(AegQK)); if (!IsBusy) { AeJB6x1x = raldaDex.g[949]; } } } }
 
         public string? AekQG { get => AeXQK; set { AeXQK = value; OnPropertyChanged(nameof(AekQG)); if (!IsBusy && !string.IsNullOrEmpty(value)) { AeJB6x1x = raldaDex.g[950]; } } }
 

@@ -221,9 +221,9 @@ namespace PririTia.quameMex
         // start, --end-date, --end-offset, --end-none for the end.
 
         private int AeqBYz { get; set; }
-        private bool Ae1yQb;
-        private bool AekVy;
-        private bool Ae9g3kJ;
+        private bool useStart;
+        private bool useDuration;
+        private bool useEnd;
         private string Aeq4x9gY;
         private string AeqyJy;
 
@@ -238,12 +238,12 @@ namespace PririTia.quameMex
 
         public bool AeW9v1v
         {
-            get => Ae1yQb;
+            get => useStart;
             set
             {
-                if (Ae1yQb != value)
+                if (useStart != value)
                 {
-                    Ae1yQb = value;
+                    useStart = value;
                     OnPropertyChanged("AeW9v1v");
                     // At most two of start, duration and end stay on at once.
                     if ((value == true) && (AeV5vw && Ae2qq8qy)) AeV5vw = false;
@@ -253,12 +253,12 @@ namespace PririTia.quameMex
 
         public bool AeV5vw
         {
-            get => AekVy;
+            get => useDuration;
             set
             {
-                if (AekVy != value)
+                if (useDuration != value)
                 {
-                    AekVy = value;
+                    useDuration = value;
                     OnPropertyChanged("AeV5vw");
                     if ((value == true) && (AeW9v1v && Ae2qq8qy)) AeW9v1v = false;
                 }
@@ -267,12 +267,12 @@ namespace PririTia.quameMex
 
         public bool Ae2qq8qy
         {
-            get => Ae9g3kJ;
+            get => useEnd;
             set
             {
-                if (Ae9g3kJ != value)
+                if (useEnd != value)
                 {
-                    Ae9g3kJ = value;
+                    useEnd = value;
                     OnPropertyChanged("Ae2qq8qy");
                     if ((value == true) && (AeW9v1v && AeV5vw)) AeW9v1v = false;
                 }
@@ -281,12 +281,12 @@ namespace PririTia.quameMex
 
         public string Ae3kGQ
         {
-            get => AeXW2b;
+            get => presetRange;
             set
             {
-                if (AeXW2b != value)
+                if (presetRange != value)
                 {
-                    AeXW2b = value;
+                    presetRange = value;
                     OnPropertyChanged("Ae3kGQ");
                 }
             }
@@ -294,12 +294,12 @@ namespace PririTia.quameMex
 
         public string AeJB6x1x
         {
-            get => Aej8jgJ;
+            get => startMode;
             set
             {
-                if (Aej8jgJ != value)
+                if (startMode != value)
                 {
-                    Aej8jgJ = value;
+                    startMode = value;
                     OnPropertyChanged("AeJB6x1x");
                 }
                 if (!IsBusy) AeW9v1v = true;
@@ -308,12 +308,12 @@ namespace PririTia.quameMex
 
         public DateTime? AegQK
         {
-            get => Aey8xK;
+            get => startOnDate;
             set
             {
-                if (Aey8xK != value)
+                if (startOnDate != value)
                 {
-                    Aey8xK = value;
+                    startOnDate = value;
                     OnPropertyChanged("AegQK");
                     if (!IsBusy) AeJB6x1x = "--date";
                 }

@@ -43,11 +43,11 @@ namespace PririTia.quameMex
         private string Ae8jVQ = raldaDex.g[962];
         private string Ae9vKW = raldaDex.g[4847];
         public ObservableCollection<string> Ae5qJbb { get; set; } = new() { raldaDex.g[3831], raldaDex.g[2892], raldaDex.g[2893], raldaDex.g[2894], raldaDex.g[2895], raldaDex.g[2896] };
-        private string AeXW2b = raldaDex.g[2896];
+        private string presetRange = raldaDex.g[2896];
         /// <summary>
         /// Both dates default to today, so the range starts as a single day.
         /// </summary>
-        private System.Nullable<DateTime> Aey8xK = DateTime.Today;
+        private System.Nullable<DateTime> startOnDate = DateTime.Today;
         private System.Nullable<DateTime> Ae2gvY = DateTime.Today;
         private string Ae5jYZJ = raldaDex.g[955];
         private string AeQ8w2j = raldaDex.g[4860];
@@ -58,7 +58,7 @@ namespace PririTia.quameMex
         private string AeQgWW { get; } = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
         private bool Ae2jk6q = true;
         private string AeqWX = raldaDex.g[4861];
-        private string Aej8jgJ = raldaDex.g[949];
+        private string startMode = raldaDex.g[949];
         private List<string> StepLines = new List<string>();
         private List<string> Aej5jG1q = new List<string>();
         /// <summary>

@@ -48,9 +48,9 @@ namespace PririTia.talnoTra
         #region backing fields of the page's properties
 
         private bool AeV6jx2z;
-        private bool Ae1yQb;
-        private bool AekVy;
-        private bool Ae9g3kJ;
+        private bool useStart;
+        private bool useDuration;
+        private bool useEnd;
         private string Aeqxyv;
         private string AejGZW;
         private string AeQxGb;
@@ -61,9 +61,9 @@ namespace PririTia.talnoTra
         private string AeXWw;
         private string AeY8g;
         private string AeQ1x9wq;
-        private string AeXW2b;
-        private string Aej8jgJ;
-        private DateTime? Aey8xK;
+        private string presetRange;
+        private string startMode;
+        private DateTime? startOnDate;
         private string AeXQK;
         private string Aeq4x9gY;
         private string Ae9vKW;

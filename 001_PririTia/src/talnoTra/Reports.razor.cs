@@ -713,12 +713,12 @@ namespace PririTia.talnoTra
 		/// </summary>
 		public bool AeW9v1v
 		{
-			get => Ae1yQb;
+			get => useStart;
 			set
 			{
-				if (Ae1yQb != value)
+				if (useStart != value)
 				{
-					Ae1yQb = value;
+					useStart = value;
 					OnPropertyChanged("AeW9v1v");
 					if (value == true)
 					{
@@ -733,12 +733,12 @@ namespace PririTia.talnoTra
 
 		public bool AeV5vw
 		{
-			get => AekVy;
+			get => useDuration;
 			set
 			{
-				if (AekVy != value)
+				if (useDuration != value)
 				{
-					AekVy = value;
+					useDuration = value;
 					OnPropertyChanged("AeV5vw");
 					if (value == true)
 					{
@@ -753,12 +753,12 @@ namespace PririTia.talnoTra
 
 		public bool Ae2qq8qy
 		{
-			get => Ae9g3kJ;
+			get => useEnd;
 			set
 			{
-				if (Ae9g3kJ != value)
+				if (useEnd != value)
 				{
-					Ae9g3kJ = value;
+					useEnd = value;
 					OnPropertyChanged("Ae2qq8qy");
 					if (value == true)
 					{
@@ -776,24 +776,24 @@ namespace PririTia.talnoTra
 		/// </summary>
 		public string Ae3kGQ
 		{
-			get => AeXW2b;
+			get => presetRange;
 			set
 			{
-				if (AeXW2b != value)
+				if (presetRange != value)
 				{
-					AeXW2b = value;
+					presetRange = value;
 					OnPropertyChanged("Ae3kGQ");
 				}
 			}
 		}
 		public string AeJB6x1x
 		{
-			get => Aej8jgJ;
+			get => startMode;
 			set
 			{
-				if (Aej8jgJ != value)
+				if (startMode != value)
 				{
-					Aej8jgJ = value;
+					startMode = value;
 					OnPropertyChanged("AeJB6x1x");
 				}
 				// IsBusy guards the auto-enable, so that programmatic restores do not switch
@@ -803,12 +803,12 @@ namespace PririTia.talnoTra
 		}
 		public DateTime? AegQK
 		{
-			get => Aey8xK;
+			get => startOnDate;
 			set
 			{
-				if (Aey8xK != value)
+				if (startOnDate != value)
 				{
-					Aey8xK = value;
+					startOnDate = value;
 					OnPropertyChanged("AegQK");
 					if (!IsBusy) { AeJB6x1x = raldaDex.g[949]; }
 				}

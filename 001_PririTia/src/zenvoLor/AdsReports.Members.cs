@@ -56,9 +56,9 @@ namespace PririTia.zenvoLor
         #region backing fields of the page's properties
 
         private bool AeV6jx2z;
-        private bool Ae1yQb;
-        private bool AekVy;
-        private bool Ae9g3kJ;
+        private bool useStart;
+        private bool useDuration;
+        private bool useEnd;
         private bool AeQGjV;
         private string Aeqxyv;
         private string AejGZW;
@@ -74,9 +74,9 @@ namespace PririTia.zenvoLor
         private string AeQz2bY = AevVYg;
         private string AeQxw6z = AevVYg;
         private string AeQYzx = AevVYg;
-        private string AeXW2b;
-        private string Aej8jgJ;
-        private DateTime? Aey8xK;
+        private string presetRange;
+        private string startMode;
+        private DateTime? startOnDate;
         private string AeXQK;
         private string Aeq4x9gY;
         private string Ae9vKW;

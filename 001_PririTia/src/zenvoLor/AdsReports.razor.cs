@@ -187,7 +187,7 @@ namespace PririTia.zenvoLor
                             }
                             if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5396]]))
                             {
-                                AeXW2b = HostWindow.data[raldaDex.g[5396]];
+                                presetRange = HostWindow.data[raldaDex.g[5396]];
                             }
                             if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5514]]))
                             {
@@ -273,7 +273,7 @@ namespace PririTia.zenvoLor
                             }
                             if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5396]]))
                             {
-                                AeXW2b = HostWindow.data[raldaDex.g[5396]];
+                                presetRange = HostWindow.data[raldaDex.g[5396]];
                             }
                             if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[1951]]))
                             {
@@ -999,12 +999,12 @@ namespace PririTia.zenvoLor
         /// </summary>
         public bool AeW9v1v
         {
-            get => Ae1yQb;
+            get => useStart;
             set
             {
-                if (Ae1yQb != value)
+                if (useStart != value)
                 {
-                    Ae1yQb = value;
+                    useStart = value;
                     OnPropertyChanged();
                     if (value && AeV5vw && Ae2qq8qy)
                     {
@@ -1015,12 +1015,12 @@ namespace PririTia.zenvoLor
         }
         public bool AeV5vw
         {
-            get => AekVy;
+            get => useDuration;
             set
             {
-                if (AekVy != value)
+                if (useDuration != value)
                 {
-                    AekVy = value;
+                    useDuration = value;
                     OnPropertyChanged();
                     if (value && AeW9v1v && Ae2qq8qy)
                     {
@@ -1031,12 +1031,12 @@ namespace PririTia.zenvoLor
         }
         public bool Ae2qq8qy
         {
-            get => Ae9g3kJ;
+            get => useEnd;
             set
             {
-                if (Ae9g3kJ != value)
+                if (useEnd != value)
                 {
-                    Ae9g3kJ = value;
+                    useEnd = value;
                     OnPropertyChanged();
                     // When Ae2qq8qy completes the trio, AeW9v1v is the one switched off, not
                     // AeV5vw.
@@ -1050,12 +1050,12 @@ namespace PririTia.zenvoLor
 
         public string Ae3kGQ
         {
-            get => AeXW2b;
+            get => presetRange;
             set
             {
-                if (AeXW2b != value)
+                if (presetRange != value)
                 {
-                    AeXW2b = value;
+                    presetRange = value;
                     OnPropertyChanged();
                 }
             }
@@ -1063,12 +1063,12 @@ namespace PririTia.zenvoLor
 
         public string AeJB6x1x
         {
-            get => Aej8jgJ;
+            get => startMode;
             set
             {
-                if (Aej8jgJ != value)
+                if (startMode != value)
                 {
-                    Aej8jgJ = value;
+                    startMode = value;
                     OnPropertyChanged();
                 }
                 // This is guarded by IsBusy so that restoring saved values does not switch the
@@ -1082,12 +1082,12 @@ namespace PririTia.zenvoLor
 
         public DateTime? AegQK
         {
-            get => Aey8xK;
+            get => startOnDate;
             set
             {
-                if (Aey8xK != value)
+                if (startOnDate != value)
                 {
-                    Aey8xK = value;
+                    startOnDate = value;
                     OnPropertyChanged();
                     if (!IsBusy)
                     {
