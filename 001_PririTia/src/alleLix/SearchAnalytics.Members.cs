@@ -127,13 +127,13 @@ namespace PririTia.alleLix
         private string StatusText = description;
 
         /// <summary>Token of the action that runs, so Cancel can stop it.</summary>
-        private CancellationTokenSource AekzWv;
+        private CancellationTokenSource ActionCancellation;
 
         /// <summary>Result of a login: account name, tokens, or an error under g[47].</summary>
-        private Dictionary<string, string> Ae3qzG2y = new Dictionary<string, string>();
+        private Dictionary<string, string> LoginResult = new Dictionary<string, string>();
 
         /// <summary>Gate between sign-in and the reference-name step.</summary>
-        private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
+        private SemaphoreSlim ReferenceNameGate = new SemaphoreSlim(0, 1);
 
         /// <summary>Saved accounts, and the site entries loaded for the chosen account.</summary>
         private ObservableCollection<string> AccountNames = new ObservableCollection<string>();
@@ -264,23 +264,23 @@ namespace PririTia.alleLix
             StatusText = description;
             if (tag.Equals(raldaDex.g[4868]))
             {
-                if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
-                    Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                if (LoginResult.ContainsKey(raldaDex.g[47]))
+                    LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                 else
-                    Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
-                if (AekzWv != null && !AekzWv.IsCancellationRequested)
-                    AekzWv.Cancel();
+                    LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
+                if (ActionCancellation != null && !ActionCancellation.IsCancellationRequested)
+                    ActionCancellation.Cancel();
             }
             if (IsBusy)
                 return;
             if (tag.Equals(raldaDex.g[4869]) && !string.IsNullOrEmpty(Ae1kz9z))
             {
-                if (Ae3qzG2y.ContainsKey(raldaDex.g[580]))
-                    Ae3qzG2y[raldaDex.g[580]] = Ae1kz9z;
+                if (LoginResult.ContainsKey(raldaDex.g[580]))
+                    LoginResult[raldaDex.g[580]] = Ae1kz9z;
                 else
-                    Ae3qzG2y.Add(raldaDex.g[580], Ae1kz9z);
-                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0)
-                    Aew2k9v.Release();
+                    LoginResult.Add(raldaDex.g[580], Ae1kz9z);
+                if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 0)
+                    ReferenceNameGate.Release();
                 AeQKqY = false;
             }
             if (!raldaDex.Ae8xbQZ)
@@ -309,7 +309,7 @@ namespace PririTia.alleLix
 
         /// <summary>
         /// Signs in: opens the browser on the authorization url, waits for the service's answer,
-        /// then for the reference name the user confirms. The result goes to Ae3qzG2y; g[47]
+        /// then for the reference name the user confirms. The result goes to LoginResult; g[47]
         /// marks a stop.
         /// </summary>
         private async Task Aeqv4v1x(Dictionary<string, string> settings, string accountName, string accountId, CancellationTokenSource cts)
@@ -327,8 +327,8 @@ namespace PririTia.alleLix
             raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
-            Ae3qzG2y = await SearchConsoleAccounts.AeJGj(settings, cts).ConfigureAwait(false);
-            if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+            LoginResult = await SearchConsoleAccounts.AeJGj(settings, cts).ConfigureAwait(false);
+            if (LoginResult.ContainsKey(raldaDex.g[47]))
                 return;
 
             Ae4wQ = raldaDex.g[4861];
@@ -339,22 +339,22 @@ namespace PririTia.alleLix
 
             if (!string.IsNullOrEmpty(accountName))
             {
-                Ae3qzG2y[raldaDex.g[580]] = accountName;
+                LoginResult[raldaDex.g[580]] = accountName;
                 if (!string.IsNullOrEmpty(accountId))
-                    Ae3qzG2y[raldaDex.g[33]] = accountId;
+                    LoginResult[raldaDex.g[33]] = accountId;
                 return;
             }
             if (!string.IsNullOrEmpty(accountId))
             {
-                Ae3qzG2y[raldaDex.g[33]] = accountId;
+                LoginResult[raldaDex.g[33]] = accountId;
                 Ae1kz9z = accountId;
             }
             else
             {
-                accountId = await SearchConsoleAccounts.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
+                accountId = await SearchConsoleAccounts.AeqZJk(LoginResult, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(accountId))
                 {
-                    Ae3qzG2y[raldaDex.g[33]] = accountId;
+                    LoginResult[raldaDex.g[33]] = accountId;
                     Ae1kz9z = accountId;
                 }
             }
@@ -366,14 +366,14 @@ namespace PririTia.alleLix
                 try
                 {
                     // A leftover release would let the wait pass at once.
-                    if (Aew2k9v != null && Aew2k9v.CurrentCount == 1)
-                        Aew2k9v = new SemaphoreSlim(0, 1);
+                    if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 1)
+                        ReferenceNameGate = new SemaphoreSlim(0, 1);
                     if (!raldaDex.Ae8xbQZ)
                         await raldaDex.Ae6k6q7zK;
                     IsBusy = false;
                     StateHasChanged();
-                    if (Aew2k9v != null)
-                        await Aew2k9v.WaitAsync(cts.Token);
+                    if (ReferenceNameGate != null)
+                        await ReferenceNameGate.WaitAsync(cts.Token);
                 }
                 catch { }
             }
@@ -385,14 +385,14 @@ namespace PririTia.alleLix
 
             if (cts == null || cts.IsCancellationRequested)
             {
-                Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                LoginResult[raldaDex.g[47]] = raldaDex.g[48];
             }
-            else if (!Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+            else if (!LoginResult.ContainsKey(raldaDex.g[47]))
             {
                 accountName = Ae1kz9z?.Trim();
                 if (string.IsNullOrWhiteSpace(accountName))
                     accountName = raldaDex.g[181];
-                Ae3qzG2y[raldaDex.g[580]] = accountName;
+                LoginResult[raldaDex.g[580]] = accountName;
             }
         }
     }

@@ -22,12 +22,12 @@ namespace PririTia.alleLix
                 // signals the run's token instead of closing the screen.
                 if (AeQKqY)
                 {
-                    if(Ae3qzG2y.ContainsKey(g[47]))
-                        Ae3qzG2y[g[47]] = g[48];
+                    if(LoginResult.ContainsKey(g[47]))
+                        LoginResult[g[47]] = g[48];
                     else
-                        Ae3qzG2y.Add(g[47], g[48]);
-                    if (AekzWv is not null && !AekzWv.IsCancellationRequested)
-                        AekzWv.Cancel();
+                        LoginResult.Add(g[47], g[48]);
+                    if (ActionCancellation is not null && !ActionCancellation.IsCancellationRequested)
+                        ActionCancellation.Cancel();
                 }
                 else
                 {
@@ -60,7 +60,7 @@ namespace PririTia.alleLix
                     using CancelScope cancellationSource = new(HostWindow.AebQxk);
                     // Publishes this action's token so that a Cancel press can reach it. It is set
                     // back to null once the action ends, whether it succeeded or threw.
-                    AekzWv = cancellationSource.AebQxk;
+                    ActionCancellation = cancellationSource.AebQxk;
                     if (tag.Equals("Help"))
                     {
                         string func_id = g[6252];
@@ -208,7 +208,7 @@ namespace PririTia.alleLix
                     if (StatusText is not null)
                         StatusText = "!Exception " + x?.Message;
                 }
-                AekzWv = null;
+                ActionCancellation = null;
                 if (!Ae8xbQZ)
                     await Ae6k6q7zK;
                 IsBusy = false;

@@ -704,17 +704,17 @@ public partial class SearchAnalytics : ComponentBase
     }
 
     /// <summary>
-    /// Fills and returns the shared Ae3qzG2y dictionary, so each call wipes the previous result.
+    /// Fills and returns the shared LoginResult dictionary, so each call wipes the previous result.
     /// Every path that sets AeQKqY to true also sets it back to false before returning, including
     /// the exception path.
     /// </summary>
     private async Task<Dictionary<string, string>> Aeqk4q0w(string siteUrl, string pagePath, CancellationTokenSource cts)
     {
-        Ae3qzG2y.Clear();
+        LoginResult.Clear();
         // A missing or already cancelled token source returns the empty dictionary before AeQKqY
         // is touched.
         if (cts == null || cts.IsCancellationRequested)
-            return Ae3qzG2y;
+            return LoginResult;
 
         Dictionary<string, string> query = SearchConsoleAccounts.AeBw2w();
 
@@ -722,9 +722,9 @@ public partial class SearchAnalytics : ComponentBase
         // g[4862] under g[47] and never runs the query.
         if (!query.ContainsKey(g[46]) || !query.ContainsKey(g[39]))
         {
-            Ae3qzG2y.Add(g[47], g[4862]);
+            LoginResult.Add(g[47], g[4862]);
             AeQKqY = false;
-            return Ae3qzG2y;
+            return LoginResult;
         }
 
         // Only one leading '*' is dropped from the site value.
@@ -744,19 +744,19 @@ public partial class SearchAnalytics : ComponentBase
         {
             // Clearing first means a partly filled result is replaced by the single exception
             // message.
-            Ae3qzG2y.Clear();
-            Ae3qzG2y.Add(g[47], "!Exception " + g[6145] + MessageSeparator + ex?.Message);
+            LoginResult.Clear();
+            LoginResult.Add(g[47], "!Exception " + g[6145] + MessageSeparator + ex?.Message);
         }
 
         // A run that added nothing still returns one g[47] entry, so callers never get an empty
         // dictionary from a completed run.
-        if (Ae3qzG2y.Count == 0)
+        if (LoginResult.Count == 0)
         {
-            Ae3qzG2y.Add(g[47], g[48]);
+            LoginResult.Add(g[47], g[48]);
         }
 
         AeQKqY = false;
-        return Ae3qzG2y;
+        return LoginResult;
     }
 
     /// <summary>

@@ -49,10 +49,10 @@ namespace PririTia.belveVia
                 try
                 {
                     // The scope is built from the dialog's shared cancellation source, and its
-                    // source is kept in AekzWv so that Cancel can stop this run alone.
+                    // source is kept in ActionCancellation so that Cancel can stop this run alone.
                     using (CancelScope tca = new CancelScope(HostWindow.AebQxk))
                     {
-                        AekzWv = tca.AebQxk;
+                        ActionCancellation = tca.AebQxk;
 
                         if ((string)tag == raldaDex.g[5151])
                         {
@@ -183,7 +183,7 @@ namespace PririTia.belveVia
             {
                 // The per-run source is cleared before IsBusy is released, so a later Cancel never
                 // reaches a finished run.
-                AekzWv = null;
+                ActionCancellation = null;
 
                 // If raldaDex.Ae8xbQZ is not set, the code waits for raldaDex.Ae6k6q7zK before the
                 // page is unlocked.
@@ -202,23 +202,23 @@ namespace PririTia.belveVia
         {
             if (tag.Equals("Cancel"))
             {
-                // While AeQKqY is set, Cancel writes the status value into Ae3qzG2y, adding the
+                // While AeQKqY is set, Cancel writes the status value into LoginResult, adding the
                 // key if it is missing. It then stops only the current run and leaves the dialog
                 // open.
                 if(AeQKqY)
                 {
-                    if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+                    if (LoginResult.ContainsKey(raldaDex.g[47]))
                     {
-                        Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                        LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                     }
                     else
                     {
-                        Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+                        LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
                     }
 
-                    if (AekzWv != null && !AekzWv.IsCancellationRequested)
+                    if (ActionCancellation != null && !ActionCancellation.IsCancellationRequested)
                     {
-                        AekzWv.Cancel();
+                        ActionCancellation.Cancel();
                     }
 
                     return;

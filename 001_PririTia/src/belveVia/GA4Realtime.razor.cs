@@ -178,22 +178,22 @@ namespace PririTia.belveVia
 
             if (tag.Equals(raldaDex.g[4868]))
             {
-                if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+                if (LoginResult.ContainsKey(raldaDex.g[47]))
                 {
-                    Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                    LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                 }
                 else
                 {
-                    Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+                    LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
                 }
 
-                if (AekzWv != null)
+                if (ActionCancellation != null)
                 {
-                    if (!AekzWv.IsCancellationRequested)
+                    if (!ActionCancellation.IsCancellationRequested)
                     {
                         // Checking the flag first means a token that is already cancelled is not
                         // cancelled again.
-                        AekzWv.Cancel();
+                        ActionCancellation.Cancel();
                     }
                 }
             }
@@ -205,22 +205,22 @@ namespace PririTia.belveVia
 
             if (tag.Equals(raldaDex.g[4869]) && !string.IsNullOrEmpty(Ae1kz9z))
             {
-                if (Ae3qzG2y.ContainsKey(raldaDex.g[580]))
+                if (LoginResult.ContainsKey(raldaDex.g[580]))
                 {
-                    Ae3qzG2y[raldaDex.g[580]] = Ae1kz9z;
+                    LoginResult[raldaDex.g[580]] = Ae1kz9z;
                 }
                 else
                 {
-                    Ae3qzG2y.Add(raldaDex.g[580], Ae1kz9z);
+                    LoginResult.Add(raldaDex.g[580], Ae1kz9z);
                 }
 
-                if (Aew2k9v != null)
+                if (ReferenceNameGate != null)
                 {
                     // Release is called only when the count is zero, so a repeated command never
                     // lets the semaphore count go above one. Only one waiting task is let through.
-                    if (Aew2k9v.CurrentCount == 0)
+                    if (ReferenceNameGate.CurrentCount == 0)
                     {
-                        Aew2k9v.Release();
+                        ReferenceNameGate.Release();
                     }
                 }
 

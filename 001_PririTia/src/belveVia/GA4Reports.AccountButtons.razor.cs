@@ -28,7 +28,7 @@ namespace PririTia.belveVia
             {
                 using (CancelScope ctx = new CancelScope(HostWindow.AebQxk))
                 {
-                    AekzWv = ctx.AebQxk;
+                    ActionCancellation = ctx.AebQxk;
 
                     // Sign-in starts with no current value, so Aeqk4q0w runs with both leading
                     // arguments null.
@@ -64,7 +64,7 @@ namespace PririTia.belveVia
                             }
                         }
                         // Each sign-in branch returns from inside the using block, so ctx is
-                        // disposed and the finally block still clears AekzWv and the busy state.
+                        // disposed and the finally block still clears ActionCancellation and the busy state.
                         return;
                     }
                     else if ((string)tag == raldaDex.g[5583])
@@ -168,7 +168,7 @@ namespace PririTia.belveVia
             }
             finally
             {
-                AekzWv = null;
+                ActionCancellation = null;
                 // When Ae8xbQZ is false, the handler waits on Ae6k6q7zK before clearing the busy
                 // state.
                 if (!raldaDex.Ae8xbQZ)
@@ -183,7 +183,7 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// Handles the second group of buttons, each of which stores the result of AexXw1v in its
-        /// own field. It uses the same busy guard as Ai, but it never sets or clears AekzWv.
+        /// own field. It uses the same busy guard as Ai, but it never sets or clears ActionCancellation.
         /// </summary>
         protected async Task AiiI(object tag)
         {

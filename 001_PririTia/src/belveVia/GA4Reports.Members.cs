@@ -99,13 +99,13 @@ namespace PririTia.belveVia
         private string StatusText = description;
 
         /// <summary>Token of the action that runs, so Cancel can stop it.</summary>
-        private CancellationTokenSource AekzWv;
+        private CancellationTokenSource ActionCancellation;
 
         /// <summary>Result of a login: account name, tokens, or an error under g[47].</summary>
-        private Dictionary<string, string> Ae3qzG2y = new Dictionary<string, string>();
+        private Dictionary<string, string> LoginResult = new Dictionary<string, string>();
 
         /// <summary>Gate between sign-in and the reference-name step.</summary>
-        private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
+        private SemaphoreSlim ReferenceNameGate = new SemaphoreSlim(0, 1);
 
         /// <summary>Saved accounts.</summary>
         private ObservableCollection<string> AccountNames = new ObservableCollection<string>();
@@ -370,23 +370,23 @@ namespace PririTia.belveVia
             StatusText = description;
             if (tag.Equals(raldaDex.g[4868]))
             {
-                if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
-                    Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                if (LoginResult.ContainsKey(raldaDex.g[47]))
+                    LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                 else
-                    Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
-                if (AekzWv != null && !AekzWv.IsCancellationRequested)
-                    AekzWv.Cancel();
+                    LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
+                if (ActionCancellation != null && !ActionCancellation.IsCancellationRequested)
+                    ActionCancellation.Cancel();
             }
             if (IsBusy)
                 return;
             if (tag.Equals(raldaDex.g[4869]) && !string.IsNullOrEmpty(Ae1kz9z))
             {
-                if (Ae3qzG2y.ContainsKey(raldaDex.g[580]))
-                    Ae3qzG2y[raldaDex.g[580]] = Ae1kz9z;
+                if (LoginResult.ContainsKey(raldaDex.g[580]))
+                    LoginResult[raldaDex.g[580]] = Ae1kz9z;
                 else
-                    Ae3qzG2y.Add(raldaDex.g[580], Ae1kz9z);
-                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0)
-                    Aew2k9v.Release();
+                    LoginResult.Add(raldaDex.g[580], Ae1kz9z);
+                if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 0)
+                    ReferenceNameGate.Release();
                 AeQKqY = false;
             }
             if (!raldaDex.Ae8xbQZ)
@@ -822,17 +822,17 @@ namespace PririTia.belveVia
 
 
         /// <summary>
-        /// Fills and returns the shared Ae3qzG2y dictionary, so each call wipes the previous result.
+        /// Fills and returns the shared LoginResult dictionary, so each call wipes the previous result.
         /// Every path that sets AeQKqY to true also sets it back to false before returning, including
         /// the exception path.
         /// </summary>
         private async Task<Dictionary<string, string>> Aeqk4q0w(string siteUrl, string pagePath, CancellationTokenSource cts)
         {
-            Ae3qzG2y.Clear();
+            LoginResult.Clear();
             // A missing or already cancelled token source returns the empty dictionary before AeQKqY
             // is touched.
             if (cts == null || cts.IsCancellationRequested)
-                return Ae3qzG2y;
+                return LoginResult;
 
             Dictionary<string, string> query = AnalyticsAccounts.AeBw2w();
 
@@ -840,9 +840,9 @@ namespace PririTia.belveVia
             // g[4862] under g[47] and never runs the query.
             if (!query.ContainsKey(g[46]) || !query.ContainsKey(g[39]))
             {
-                Ae3qzG2y.Add(g[47], g[4862]);
+                LoginResult.Add(g[47], g[4862]);
                 AeQKqY = false;
-                return Ae3qzG2y;
+                return LoginResult;
             }
 
             // Only one leading '*' is dropped from the site value.
@@ -862,19 +862,19 @@ namespace PririTia.belveVia
             {
                 // Clearing first means a partly filled result is replaced by the single exception
                 // message.
-                Ae3qzG2y.Clear();
-                Ae3qzG2y.Add(g[47], "!Exception " + g[6145] + MessageSeparator + ex?.Message);
+                LoginResult.Clear();
+                LoginResult.Add(g[47], "!Exception " + g[6145] + MessageSeparator + ex?.Message);
             }
 
             // A run that added nothing still returns one g[47] entry, so callers never get an empty
             // dictionary from a completed run.
-            if (Ae3qzG2y.Count == 0)
+            if (LoginResult.Count == 0)
             {
-                Ae3qzG2y.Add(g[47], g[48]);
+                LoginResult.Add(g[47], g[48]);
             }
 
             AeQKqY = false;
-            return Ae3qzG2y;
+            return LoginResult;
         }
 
         /// <summary>
@@ -1061,7 +1061,7 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// Signs in: opens the browser on the authorization url, waits for the service's answer,
-        /// then for the reference name the user confirms. The result goes to Ae3qzG2y; g[47]
+        /// then for the reference name the user confirms. The result goes to LoginResult; g[47]
         /// marks a stop.
         /// </summary>
         private async Task Aeqv4v1x(Dictionary<string, string> settings, string accountName, string accountId, CancellationTokenSource cts)
@@ -1079,8 +1079,8 @@ namespace PririTia.belveVia
             raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
-            Ae3qzG2y = await AnalyticsAccounts.AeJGj(settings, cts).ConfigureAwait(false);
-            if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+            LoginResult = await AnalyticsAccounts.AeJGj(settings, cts).ConfigureAwait(false);
+            if (LoginResult.ContainsKey(raldaDex.g[47]))
                 return;
 
             Ae4wQ = raldaDex.g[4861];
@@ -1091,22 +1091,22 @@ namespace PririTia.belveVia
 
             if (!string.IsNullOrEmpty(accountName))
             {
-                Ae3qzG2y[raldaDex.g[580]] = accountName;
+                LoginResult[raldaDex.g[580]] = accountName;
                 if (!string.IsNullOrEmpty(accountId))
-                    Ae3qzG2y[raldaDex.g[33]] = accountId;
+                    LoginResult[raldaDex.g[33]] = accountId;
                 return;
             }
             if (!string.IsNullOrEmpty(accountId))
             {
-                Ae3qzG2y[raldaDex.g[33]] = accountId;
+                LoginResult[raldaDex.g[33]] = accountId;
                 Ae1kz9z = accountId;
             }
             else
             {
-                accountId = await AnalyticsAccounts.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
+                accountId = await AnalyticsAccounts.AeqZJk(LoginResult, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(accountId))
                 {
-                    Ae3qzG2y[raldaDex.g[33]] = accountId;
+                    LoginResult[raldaDex.g[33]] = accountId;
                     Ae1kz9z = accountId;
                 }
             }
@@ -1118,14 +1118,14 @@ namespace PririTia.belveVia
                 try
                 {
                     // A leftover release would let the wait pass at once.
-                    if (Aew2k9v != null && Aew2k9v.CurrentCount == 1)
-                        Aew2k9v = new SemaphoreSlim(0, 1);
+                    if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 1)
+                        ReferenceNameGate = new SemaphoreSlim(0, 1);
                     if (!raldaDex.Ae8xbQZ)
                         await raldaDex.Ae6k6q7zK;
                     IsBusy = false;
                     StateHasChanged();
-                    if (Aew2k9v != null)
-                        await Aew2k9v.WaitAsync(cts.Token);
+                    if (ReferenceNameGate != null)
+                        await ReferenceNameGate.WaitAsync(cts.Token);
                 }
                 catch { }
             }
@@ -1137,14 +1137,14 @@ namespace PririTia.belveVia
 
             if (cts == null || cts.IsCancellationRequested)
             {
-                Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                LoginResult[raldaDex.g[47]] = raldaDex.g[48];
             }
-            else if (!Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+            else if (!LoginResult.ContainsKey(raldaDex.g[47]))
             {
                 accountName = Ae1kz9z?.Trim();
                 if (string.IsNullOrWhiteSpace(accountName))
                     accountName = raldaDex.g[181];
-                Ae3qzG2y[raldaDex.g[580]] = accountName;
+                LoginResult[raldaDex.g[580]] = accountName;
             }
         }
     }

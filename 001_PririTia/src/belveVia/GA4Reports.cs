@@ -20,18 +20,18 @@ namespace PririTia.belveVia
             if (tag.Equals("Cancel"))
             {
                 // In this mode, cancelling records the value in the map, overwriting any earlier
-                // entry, and signals AekzWv. It does not await anything.
+                // entry, and signals ActionCancellation. It does not await anything.
                 if (AeQKqY)
                 {
-                    if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+                    if (LoginResult.ContainsKey(raldaDex.g[47]))
                     {
-                        Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                        LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                     }
                     else
                     {
-                        Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+                        LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
                     }
-                    if (AekzWv != null && !AekzWv.IsCancellationRequested) AekzWv.Cancel();
+                    if (ActionCancellation != null && !ActionCancellation.IsCancellationRequested) ActionCancellation.Cancel();
                     return;
                 }
                 else

@@ -202,20 +202,20 @@ namespace PririTia.brabeBex
             // and the running action ends on its own.
             if (tag.Equals(raldaDex.g[4868]))
             {
-                if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+                if (LoginResult.ContainsKey(raldaDex.g[47]))
                 {
-                    Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                    LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                 }
                 else
                 {
-                    Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+                    LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
                 }
-                if (AekzWv != null)
+                if (ActionCancellation != null)
                 {
                     // Cancel is requested only once; later clicks leave the token unchanged.
-                    if (!AekzWv.IsCancellationRequested)
+                    if (!ActionCancellation.IsCancellationRequested)
                     {
-                        AekzWv.Cancel();
+                        ActionCancellation.Cancel();
                     }
                 }
             }
@@ -228,21 +228,21 @@ namespace PririTia.brabeBex
             // An empty entered value never releases the waiting action.
             if (tag.Equals(raldaDex.g[4869]) && !string.IsNullOrEmpty(Ae1kz9z))
             {
-                if (Ae3qzG2y.ContainsKey(raldaDex.g[580]))
+                if (LoginResult.ContainsKey(raldaDex.g[580]))
                 {
-                    Ae3qzG2y[raldaDex.g[580]] = Ae1kz9z;
+                    LoginResult[raldaDex.g[580]] = Ae1kz9z;
                 }
                 else
                 {
-                    Ae3qzG2y.Add(raldaDex.g[580], Ae1kz9z);
+                    LoginResult.Add(raldaDex.g[580], Ae1kz9z);
                 }
-                if (Aew2k9v != null)
+                if (ReferenceNameGate != null)
                 {
                     // Release happens only when the count is zero, so repeated clicks never raise
                     // the count above one.
-                    if (Aew2k9v.CurrentCount == 0)
+                    if (ReferenceNameGate.CurrentCount == 0)
                     {
-                        Aew2k9v.Release();
+                        ReferenceNameGate.Release();
                     }
                 }
                 AeQKqY = false;

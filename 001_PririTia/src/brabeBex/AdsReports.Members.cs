@@ -80,17 +80,17 @@ namespace PririTia.brabeBex
         }
 
         /// <summary>Token of the action that runs, so Cancel can stop it.</summary>
-        private CancellationTokenSource AekzWv;
+        private CancellationTokenSource ActionCancellation;
 
         /// <summary>Result of a sign-in (AdsReports.Columns fills it as _queryResult): account name, tokens, or an error under g[47].</summary>
-        private Dictionary<string, string> Ae3qzG2y
+        private Dictionary<string, string> LoginResult
         {
             get { return _queryResult; }
             set { _queryResult = value; }
         }
 
         /// <summary>Gate between sign-in and the reference-name step (AdsReports.Columns's ready).</summary>
-        private SemaphoreSlim Aew2k9v
+        private SemaphoreSlim ReferenceNameGate
         {
             get { return ready; }
             set { ready = value; }
@@ -507,7 +507,7 @@ namespace PririTia.brabeBex
                     using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         // Published so that Cancel Login can stop a sign-in.
-                        AekzWv = scope.AebQxk;
+                        ActionCancellation = scope.AebQxk;
                         if (tag == raldaDex.g[5151])
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
@@ -566,7 +566,7 @@ namespace PririTia.brabeBex
             }
             finally
             {
-                AekzWv = null;
+                ActionCancellation = null;
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;
                 IsBusy = false;
@@ -633,12 +633,12 @@ namespace PririTia.brabeBex
             {
                 if (AeQKqY)
                 {
-                    if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
-                        Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                    if (LoginResult.ContainsKey(raldaDex.g[47]))
+                        LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                     else
-                        Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
-                    if (AekzWv != null && !AekzWv.IsCancellationRequested)
-                        AekzWv.Cancel();
+                        LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
+                    if (ActionCancellation != null && !ActionCancellation.IsCancellationRequested)
+                        ActionCancellation.Cancel();
                 }
                 else
                 {

@@ -98,7 +98,7 @@ namespace PririTia.elvaVo
 
 			using (var session = new CancelScope(HostWindow.AebQxk))
 			{
-				AekzWv = session.AebQxk;
+				ActionCancellation = session.AebQxk;
 				try
 				{
 					try
@@ -180,7 +180,7 @@ namespace PririTia.elvaVo
 			}
 			// Cleared only after the session is disposed. If an exception escapes the finally,
 			// this line is skipped.
-			AekzWv = null;
+			ActionCancellation = null;
 		}
 
 		/// <summary>

@@ -145,9 +145,9 @@ namespace PririTia.elvaVo
         private bool AeXJg;
         private string Ae1kz9z;
         private bool AeQKqY;
-        private Dictionary<string, string> Ae3qzG2y = new Dictionary<string, string>();
-        private CancellationTokenSource AekzWv;
-        private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
+        private Dictionary<string, string> LoginResult = new Dictionary<string, string>();
+        private CancellationTokenSource ActionCancellation;
+        private SemaphoreSlim ReferenceNameGate = new SemaphoreSlim(0, 1);
 
         /// <summary>
         /// Signs an account in (or again, with its stored secret) through the sign-in panel and
@@ -169,7 +169,7 @@ namespace PririTia.elvaVo
             {
                 AeQKqY = false;
             }
-            return Ae3qzG2y;
+            return LoginResult;
         }
 
         #endregion
@@ -403,8 +403,8 @@ namespace PririTia.elvaVo
         private string Description { get => StatusText; set => StatusText = value; }
         private List<string> JsonData { get => StepLines; set => StepLines = value; }
         private bool IsCustomReport => AeQKqY;
-        private Dictionary<string, string> ExportProgress => Ae3qzG2y;
-        private CancellationTokenSource HttpCancelTokenSource => AekzWv;
+        private Dictionary<string, string> ExportProgress => LoginResult;
+        private CancellationTokenSource HttpCancelTokenSource => ActionCancellation;
 
         private string AccountId => Aexkq2j;
         private string CampaignGroupId => Ae7xQYK;

@@ -39,11 +39,11 @@ namespace PririTia.elvaVo
             // Pushes the loading state to the UI before the sign-in call, which can take a while.
             await InvokeAsync(StateHasChanged);
 
-            Ae3qzG2y = await OAuthTokenManager.WaitForAuthorizationAsync(settings, cts).ConfigureAwait(false);
+            LoginResult = await OAuthTokenManager.WaitForAuthorizationAsync(settings, cts).ConfigureAwait(false);
 
             // The sign-in result already carries the stop key, so the dialog state is left as
             // loading and nothing else runs.
-            if (Ae3qzG2y.ContainsKey(aeCore.g[47]))
+            if (LoginResult.ContainsKey(aeCore.g[47]))
                 return;
 
             Ae4wQ = aeCore.g[4861];
@@ -56,17 +56,17 @@ namespace PririTia.elvaVo
             // If AccountName was passed
             if (!string.IsNullOrEmpty(accountName))
             {
-                if (Ae3qzG2y.ContainsKey(aeCore.g[580]))
-                    Ae3qzG2y[aeCore.g[580]] = accountName;
+                if (LoginResult.ContainsKey(aeCore.g[580]))
+                    LoginResult[aeCore.g[580]] = accountName;
                 else
-                    Ae3qzG2y.Add(aeCore.g[580], accountName);
+                    LoginResult.Add(aeCore.g[580], accountName);
 
                 if (!string.IsNullOrEmpty(accountId))
                 {
-                    if (Ae3qzG2y.ContainsKey(aeCore.g[33]))
-                        Ae3qzG2y[aeCore.g[33]] = accountId;
+                    if (LoginResult.ContainsKey(aeCore.g[33]))
+                        LoginResult[aeCore.g[33]] = accountId;
                     else
-                        Ae3qzG2y.Add(aeCore.g[33], accountId);
+                        LoginResult.Add(aeCore.g[33], accountId);
                 }
 
                 return;
@@ -75,10 +75,10 @@ namespace PririTia.elvaVo
             // No AccountName provided: check input or get account from server
             if (!string.IsNullOrEmpty(accountId))
             {
-                if (Ae3qzG2y.ContainsKey(aeCore.g[33]))
-                    Ae3qzG2y[aeCore.g[33]] = accountId;
+                if (LoginResult.ContainsKey(aeCore.g[33]))
+                    LoginResult[aeCore.g[33]] = accountId;
                 else
-                    Ae3qzG2y.Add(aeCore.g[33], accountId);
+                    LoginResult.Add(aeCore.g[33], accountId);
 
                 Ae1kz9z = accountId;
             }
@@ -86,14 +86,14 @@ namespace PririTia.elvaVo
             {
                 // Only when neither name nor id was passed is the account looked up from the
                 // server; an empty reply leaves the display name unset.
-                accountId = await OAuthTokenManager.GetUserInfoAsync(Ae3qzG2y, cts).ConfigureAwait(false);
+                accountId = await OAuthTokenManager.GetUserInfoAsync(LoginResult, cts).ConfigureAwait(false);
 
                 if (!string.IsNullOrEmpty(accountId))
                 {
-                    if (Ae3qzG2y.ContainsKey(aeCore.g[33]))
-                        Ae3qzG2y[aeCore.g[33]] = accountId;
+                    if (LoginResult.ContainsKey(aeCore.g[33]))
+                        LoginResult[aeCore.g[33]] = accountId;
                     else
-                        Ae3qzG2y.Add(aeCore.g[33], accountId);
+                        LoginResult.Add(aeCore.g[33], accountId);
 
                     Ae1kz9z = accountId;
                 }
@@ -111,9 +111,9 @@ namespace PririTia.elvaVo
                 {
                     // A semaphore with a free slot would let WaitAsync return at once, so it is
                     // replaced by one with zero slots to make the wait block until released.
-                    if (Aew2k9v != null && Aew2k9v.CurrentCount == 1)
+                    if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 1)
                     {
-                        Aew2k9v = new SemaphoreSlim(0, 1);
+                        ReferenceNameGate = new SemaphoreSlim(0, 1);
                     }
                     // The UI update waits for the shared readiness task when the ready flag is not
                     // yet set.
@@ -125,8 +125,8 @@ namespace PririTia.elvaVo
                     await InvokeAsync(StateHasChanged);
 
                     // wait for lock
-                    if (Aew2k9v != null)
-                        await Aew2k9v.WaitAsync(cts.Token);
+                    if (ReferenceNameGate != null)
+                        await ReferenceNameGate.WaitAsync(cts.Token);
                 }
                 catch {}
             }
@@ -142,12 +142,12 @@ namespace PririTia.elvaVo
             // cancel from a normal choice.
             if (cts == null || cts.IsCancellationRequested)
             {
-                if (Ae3qzG2y.ContainsKey(aeCore.g[47]))
-                    Ae3qzG2y[aeCore.g[47]] = aeCore.g[48];
+                if (LoginResult.ContainsKey(aeCore.g[47]))
+                    LoginResult[aeCore.g[47]] = aeCore.g[48];
                 else
-                    Ae3qzG2y.Add(aeCore.g[47], aeCore.g[48]);
+                    LoginResult.Add(aeCore.g[47], aeCore.g[48]);
             }
-            else if (!Ae3qzG2y.ContainsKey(aeCore.g[47]))
+            else if (!LoginResult.ContainsKey(aeCore.g[47]))
             {
                 // The chosen name is trimmed; a blank choice falls back to the default text before
                 // it is stored.
@@ -156,10 +156,10 @@ namespace PririTia.elvaVo
                 if (string.IsNullOrWhiteSpace(accountName))
                     accountName = aeCore.g[181];
 
-                if (Ae3qzG2y.ContainsKey(aeCore.g[580]))
-                    Ae3qzG2y[aeCore.g[580]] = accountName;
+                if (LoginResult.ContainsKey(aeCore.g[580]))
+                    LoginResult[aeCore.g[580]] = accountName;
                 else
-                    Ae3qzG2y.Add(aeCore.g[580], accountName);
+                    LoginResult.Add(aeCore.g[580], accountName);
             }
         }
 

@@ -191,9 +191,9 @@ namespace PririTia.quameMex
             {
                 using var tokenScope = new CancelScope(HostWindow.AebQxk);
 
-                // AekzWv holds the token only for the length of this call; it is cleared in
+                // ActionCancellation holds the token only for the length of this call; it is cleared in
                 // finally.
-                AekzWv = tokenScope.AebQxk;
+                ActionCancellation = tokenScope.AebQxk;
 
                 // Load passes a null name, while Save passes the selected name to the same call.
                 if ((string)tag == "Load")
@@ -245,7 +245,7 @@ namespace PririTia.quameMex
             }
             finally
             {
-                AekzWv = null;
+                ActionCancellation = null;
                 if (!Ae8xbQZ) await Ae6k6q7zK;
                 IsBusy = false;
                 StateHasChanged();

@@ -442,7 +442,7 @@ namespace PririTia.quameMex
         private string AeQYVv;
 
         /// <summary>Token source of the running sign-in; the poll's re-entry guard.</summary>
-        private CancellationTokenSource AekzWv;
+        private CancellationTokenSource ActionCancellation;
         private bool AeK6zb9g;
 
         /// <summary>
@@ -452,7 +452,7 @@ namespace PririTia.quameMex
         /// </summary>
         private async Task Aeqk4q0w(string accountName, CancellationTokenSource cts)
         {
-            Ae3qzG2y.Clear();
+            LoginResult.Clear();
             if (cts.IsCancellationRequested)
             {
                 return;
@@ -483,11 +483,11 @@ namespace PririTia.quameMex
                 if (cts.IsCancellationRequested)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
-                    Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                    LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                     return;
                 }
                 raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5643] + raldaDex.MessageSeparator + ex.Message);
-                Ae3qzG2y[raldaDex.g[47]] = "!Exception " + raldaDex.g[5643] + raldaDex.MessageSeparator + ex.Message;
+                LoginResult[raldaDex.g[47]] = "!Exception " + raldaDex.g[5643] + raldaDex.MessageSeparator + ex.Message;
             }
         }
 
@@ -504,21 +504,21 @@ namespace PririTia.quameMex
         /// </summary>
         private async void HandleSuccessfulLogin()
         {
-            if (AekzWv == null || AekzWv.IsCancellationRequested)
+            if (ActionCancellation == null || ActionCancellation.IsCancellationRequested)
             {
                 Ae8vW1bJ.Stop();
-                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+                if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 0) { ReferenceNameGate.Release(); }
                 AeK6zb9g = false;
                 return;
             }
             if (AeK6zb9g) { return; }
             AeK6zb9g = true;
 
-            Ae3qzG2y = await FacebookAccounts.PollDeviceLoginAsync(code, AekzWv);
+            LoginResult = await FacebookAccounts.PollDeviceLoginAsync(code, ActionCancellation);
 
-            if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+            if (LoginResult.ContainsKey(raldaDex.g[47]))
             {
-                string token_error = Ae3qzG2y[raldaDex.g[47]];
+                string token_error = LoginResult[raldaDex.g[47]];
                 if (token_error.Contains(raldaDex.g[5639]) || token_error.Contains(raldaDex.g[5640]))
                 {
                     Ae7v9x8kk -= AeBXVg;
@@ -532,19 +532,19 @@ namespace PririTia.quameMex
                 else { StatusText = "!Error " + token_error; }
 
                 Ae8vW1bJ.Stop();
-                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+                if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 0) { ReferenceNameGate.Release(); }
             }
-            else if (Ae3qzG2y.ContainsKey(raldaDex.g[1]))
+            else if (LoginResult.ContainsKey(raldaDex.g[1]))
             {
                 StatusText = description;
                 Aewj = raldaDex.g[4860];
                 AeXJg = true;
                 // The account signed in again keeps its name; a new one takes the name the answer gives.
                 if (!string.IsNullOrEmpty(AeQYVv)) { Ae1kz9z = AeQYVv; }
-                else if (Ae3qzG2y.ContainsKey(raldaDex.g[580])) { Ae1kz9z = Ae3qzG2y[raldaDex.g[580]]; }
+                else if (LoginResult.ContainsKey(raldaDex.g[580])) { Ae1kz9z = LoginResult[raldaDex.g[580]]; }
 
                 Ae8vW1bJ.Stop();
-                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+                if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 0) { ReferenceNameGate.Release(); }
             }
 
             await InvokeAsync(StateHasChanged);

@@ -14,7 +14,7 @@ namespace PririTia.quameMex
 {
     public partial class PageInsights : ComponentBase
     {
-        internal Dictionary<string, string> Ae3qzG2y = new Dictionary<string, string>();
+        internal Dictionary<string, string> LoginResult = new Dictionary<string, string>();
         private string AeBJxj = raldaDex.g[5633];
         private bool AeV6jx2z = true;
 
@@ -65,7 +65,7 @@ namespace PririTia.quameMex
         /// The semaphore starts with a count of 0 and a maximum of 1. A waiter blocks until a
         /// single Release, and a second Release while full throws.
         /// </summary>
-        private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
+        private SemaphoreSlim ReferenceNameGate = new SemaphoreSlim(0, 1);
 
 
         System.Timers.Timer Ae8vW1bJ = new System.Timers.Timer();
@@ -98,7 +98,7 @@ namespace PririTia.quameMex
                             // The result map is cleared before the cancel check. A request that is
                             // already cancelled therefore returns a new empty map and leaves
                             // nothing stale from an earlier run in the field.
-                            NfacebookConnector.Ae3qzG2y.Clear();
+                            NfacebookConnector.LoginResult.Clear();
                             if (cts.IsCancellationRequested)
                             {
                                 // A new map is returned here, not the field, so the caller gets an
@@ -108,7 +108,7 @@ namespace PririTia.quameMex
                             }
                             // The token is stored on the page so the cancel command can reach it
                             // while this run is waiting.
-                            NfacebookConnector.AekzWv = cts;
+                            NfacebookConnector.ActionCancellation = cts;
                             awaiter = raldaDex.AeQ6k7k4x(NfacebookConnector.Ae4j3x7qQ, cts).GetAwaiter();
                             if (!awaiter.IsCompleted)
                             {
@@ -173,9 +173,9 @@ namespace PririTia.quameMex
                             // A semaphore that still holds a count from an earlier release would
                             // let the wait below finish at once. Replacing it with an empty one
                             // makes each run block again until the cancel command releases it.
-                            if (NfacebookConnector.Aew2k9v != null && NfacebookConnector.Aew2k9v.CurrentCount == 1)
+                            if (NfacebookConnector.ReferenceNameGate != null && NfacebookConnector.ReferenceNameGate.CurrentCount == 1)
                             {
-                                NfacebookConnector.Aew2k9v = new SemaphoreSlim(0, 1);
+                                NfacebookConnector.ReferenceNameGate = new SemaphoreSlim(0, 1);
                             }
 
                             NfacebookConnector.IsBusy = true;
@@ -204,7 +204,7 @@ namespace PririTia.quameMex
                             awaiter2.GetResult();
                         BusyShown:
                             NfacebookConnector.StateHasChanged();
-                            if (NfacebookConnector.Aew2k9v == null)
+                            if (NfacebookConnector.ReferenceNameGate == null)
                             {
                                 goto Released;
                             }
@@ -212,7 +212,7 @@ namespace PririTia.quameMex
                             // token is cancelled. The empty catch swallows the cancellation
                             // exception, so a cancel reaches the idle step below as a normal
                             // finish.
-                            awaiter = NfacebookConnector.Aew2k9v.WaitAsync(cts.Token).GetAwaiter();
+                            awaiter = NfacebookConnector.ReferenceNameGate.WaitAsync(cts.Token).GetAwaiter();
                             if (awaiter.IsCompleted)
                             {
                                 goto ReleaseReady;
@@ -270,9 +270,9 @@ namespace PririTia.quameMex
                     }
 
                     ppg = null;
-                    // The field itself is returned, not a copy, so later changes to Ae3qzG2y show
+                    // The field itself is returned, not a copy, so later changes to LoginResult show
                     // through to the caller.
-                    result = NfacebookConnector.Ae3qzG2y;
+                    result = NfacebookConnector.LoginResult;
                 }
                 catch (Exception exception2)
                 {
@@ -592,29 +592,29 @@ namespace PririTia.quameMex
 
                             // This updates the entry when the key exists and adds it otherwise,
                             // since Add throws on a duplicate key.
-                            if (NfacebookConnector.Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+                            if (NfacebookConnector.LoginResult.ContainsKey(raldaDex.g[47]))
                             {
-                                NfacebookConnector.Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                                NfacebookConnector.LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                             }
                             else
                             {
-                                NfacebookConnector.Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+                                NfacebookConnector.LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
                             }
 
                             // This cancels the token that the request stored at the start of its
                             // run. It is skipped when there is no token or the token is already
                             // cancelled, so a repeated cancel does nothing more.
-                            if (NfacebookConnector.AekzWv != null && !NfacebookConnector.AekzWv.IsCancellationRequested)
+                            if (NfacebookConnector.ActionCancellation != null && !NfacebookConnector.ActionCancellation.IsCancellationRequested)
                             {
-                                NfacebookConnector.AekzWv.Cancel();
+                                NfacebookConnector.ActionCancellation.Cancel();
                             }
 
                             // The semaphore has a maximum count of 1, and Release on a full
                             // semaphore throws. Releasing only at count 0 lets the cancel command
                             // be sent twice without an exception.
-                            if (NfacebookConnector.Aew2k9v != null && NfacebookConnector.Aew2k9v.CurrentCount == 0)
+                            if (NfacebookConnector.ReferenceNameGate != null && NfacebookConnector.ReferenceNameGate.CurrentCount == 0)
                             {
-                                NfacebookConnector.Aew2k9v.Release();
+                                NfacebookConnector.ReferenceNameGate.Release();
                             }
 
                             // The status shows the same text that was stored in the map above.
@@ -704,10 +704,10 @@ namespace PririTia.quameMex
                     goto Refresh;
                 SaveCommand:
                     // Without a token from a successful poll there is nothing to save yet.
-                    if (tag.Equals(raldaDex.g[4869]) && NfacebookConnector.Ae3qzG2y.ContainsKey(raldaDex.g[1]))
+                    if (tag.Equals(raldaDex.g[4869]) && NfacebookConnector.LoginResult.ContainsKey(raldaDex.g[1]))
                     {
                         string cfgPath = NfacebookConnector.Ae1kz9z;
-                        string markdown = raldaDex.EncryptString(NfacebookConnector.Ae3qzG2y[raldaDex.g[1]]);
+                        string markdown = raldaDex.EncryptString(NfacebookConnector.LoginResult[raldaDex.g[1]]);
                         FacebookAccounts.SetValue(cfgPath, markdown);
                         NfacebookConnector.AeJZvz();
                         NfacebookConnector.AeQKqY = false;

@@ -270,19 +270,19 @@ public partial class Reports
         // returns without changing IsBusy; the running call's finally clears it.
         if (tag.Equals("Cancel"))
         {
-            // In this mode cancelling only records the flag in Ae3qzG2y and signals AekzWv.
+            // In this mode cancelling only records the flag in LoginResult and signals ActionCancellation.
             // HostWindow is not touched.
             if (AeQKqY)
             {
-                if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
-                    Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                if (LoginResult.ContainsKey(raldaDex.g[47]))
+                    LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                 else
-                    Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+                    LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
 
-                if (AekzWv != null)
+                if (ActionCancellation != null)
                 {
-                    if (!AekzWv.IsCancellationRequested)
-                        AekzWv.Cancel();
+                    if (!ActionCancellation.IsCancellationRequested)
+                        ActionCancellation.Cancel();
                 }
                 return;
             }

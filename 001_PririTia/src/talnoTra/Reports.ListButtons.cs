@@ -252,17 +252,17 @@ namespace PririTia.talnoTra
             if (tag.Equals(raldaDex.g[4868]))
             {
                 // Close dialog
-                if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+                if (LoginResult.ContainsKey(raldaDex.g[47]))
                 {
-                    Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                    LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                 }
                 else
                 {
-                    Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+                    LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
                 }
                 // Cancel is requested only once; later closes leave an already cancelled token
                 // alone.
-                if(AekzWv!=null && !AekzWv.IsCancellationRequested) AekzWv.Cancel();
+                if(ActionCancellation!=null && !ActionCancellation.IsCancellationRequested) ActionCancellation.Cancel();
 
             }
             else if (!IsBusy)
@@ -272,17 +272,17 @@ namespace PririTia.talnoTra
                 if (tag.Equals(raldaDex.g[4869]) && !string.IsNullOrEmpty(Ae1kz9z))
                 {
                     // Execute dialog
-                    if (Ae3qzG2y.ContainsKey(raldaDex.g[580]))
+                    if (LoginResult.ContainsKey(raldaDex.g[580]))
                     {
-                        Ae3qzG2y[raldaDex.g[580]] = Ae1kz9z;
+                        LoginResult[raldaDex.g[580]] = Ae1kz9z;
                     }
                     else
                     {
-                        Ae3qzG2y.Add(raldaDex.g[580], Ae1kz9z);
+                        LoginResult.Add(raldaDex.g[580], Ae1kz9z);
                     }
                     // Releasing only when the count is zero keeps the semaphore at one at most, so
                     // repeated run commands do not let several waiters through.
-                    if (Aew2k9v!=null && Aew2k9v.CurrentCount == 0) Aew2k9v.Release();
+                    if (ReferenceNameGate!=null && ReferenceNameGate.CurrentCount == 0) ReferenceNameGate.Release();
                 }
                 else
                 {

@@ -160,9 +160,9 @@ namespace PririTia.talnoTra
         private bool AeXJg;
         private string Ae1kz9z;
         private bool AeQKqY;
-        private Dictionary<string, string> Ae3qzG2y = new Dictionary<string, string>();
-        private CancellationTokenSource AekzWv;
-        private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
+        private Dictionary<string, string> LoginResult = new Dictionary<string, string>();
+        private CancellationTokenSource ActionCancellation;
+        private SemaphoreSlim ReferenceNameGate = new SemaphoreSlim(0, 1);
         private int[] AeJ7b2v1z = new int[1];
 
         #endregion
@@ -301,7 +301,7 @@ namespace PririTia.talnoTra
                     using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
                         // Published so that Cancel Login (XwEmptyHandler) can stop a sign-in.
-                        AekzWv = scope.AebQxk;
+                        ActionCancellation = scope.AebQxk;
                         if (tag.Equals(raldaDex.g[4850]))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
@@ -385,7 +385,7 @@ namespace PririTia.talnoTra
             }
             finally
             {
-                AekzWv = null;
+                ActionCancellation = null;
                 if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
                 IsBusy = false;
                 StateHasChanged();
@@ -401,14 +401,14 @@ namespace PririTia.talnoTra
         /// </summary>
         private async Task<Dictionary<string, string>> LoginAsync(string account, string email, CancellationTokenSource cts)
         {
-            Ae3qzG2y.Clear();
+            LoginResult.Clear();
             if (cts == null || cts.IsCancellationRequested)
-                return Ae3qzG2y;
+                return LoginResult;
             Dictionary<string, string> request = BingAdsOAuth.BuildAuthorizationRequest();
             if (!request.ContainsKey(raldaDex.g[46]) || !request.ContainsKey(raldaDex.g[39]))
             {
-                Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[4862]);
-                return Ae3qzG2y;
+                LoginResult.Add(raldaDex.g[47], raldaDex.g[4862]);
+                return LoginResult;
             }
             if (!string.IsNullOrEmpty(email))
                 request[raldaDex.g[46]] = request[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(email, BingAdsOAuth.TraceTraffic);
@@ -419,13 +419,13 @@ namespace PririTia.talnoTra
             }
             catch (Exception ex)
             {
-                Ae3qzG2y.Clear();
-                Ae3qzG2y.Add(raldaDex.g[47], "!Exception " + raldaDex.g[4864] + raldaDex.MessageSeparator + ex?.Message);
+                LoginResult.Clear();
+                LoginResult.Add(raldaDex.g[47], "!Exception " + raldaDex.g[4864] + raldaDex.MessageSeparator + ex?.Message);
             }
-            if (Ae3qzG2y.Count == 0)
-                Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+            if (LoginResult.Count == 0)
+                LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
             AeQKqY = false;
-            return Ae3qzG2y;
+            return LoginResult;
         }
 
         #endregion

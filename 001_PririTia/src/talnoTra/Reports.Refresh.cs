@@ -34,8 +34,8 @@ namespace PririTia.talnoTra
 
             // The returned map replaces the previous result; an entry under the error key ends the
             // flow with the sign-in display still shown.
-            Ae3qzG2y = await BingAdsOAuth.CompleteAuthorizationAsync(settings, cts);
-            if (Ae3qzG2y.ContainsKey(raldaDex.g[47])) return;
+            LoginResult = await BingAdsOAuth.CompleteAuthorizationAsync(settings, cts);
+            if (LoginResult.ContainsKey(raldaDex.g[47])) return;
 
             Ae4wQ = raldaDex.g[4861];
             AeXJw = false;
@@ -47,21 +47,21 @@ namespace PririTia.talnoTra
             // semaphore happens.
             if (!string.IsNullOrEmpty(userName))
             {
-                Ae3qzG2y[raldaDex.g[580]] = userName;
+                LoginResult[raldaDex.g[580]] = userName;
                 if (!string.IsNullOrEmpty(accountName))
                 {
-                    Ae3qzG2y[raldaDex.g[33]] = accountName;
+                    LoginResult[raldaDex.g[33]] = accountName;
                 }
                 return;
             }
 
             // With no account name given, the name is read from a claim in the returned token; a
             // token that fails to parse is ignored and the fallback name is used.
-            if (string.IsNullOrEmpty(accountName) && Ae3qzG2y.ContainsKey(raldaDex.g[4866]))
+            if (string.IsNullOrEmpty(accountName) && LoginResult.ContainsKey(raldaDex.g[4866]))
             {
                 try
                 {
-                    foreach (var claim in new JsonWebTokenHandler().ReadJsonWebToken(Ae3qzG2y[raldaDex.g[4866]]).Claims)
+                    foreach (var claim in new JsonWebTokenHandler().ReadJsonWebToken(LoginResult[raldaDex.g[4866]]).Claims)
                     {
                         if (claim.Type == raldaDex.g[4867])
                         {
@@ -77,7 +77,7 @@ namespace PririTia.talnoTra
 
             if (!string.IsNullOrEmpty(accountName))
             {
-                Ae3qzG2y[raldaDex.g[33]] = accountName;
+                LoginResult[raldaDex.g[33]] = accountName;
                 Ae1kz9z = accountName;
             }
 
@@ -90,9 +90,9 @@ namespace PririTia.talnoTra
             {
                 // A semaphore with a free slot would let the wait below pass at once, so it is
                 // replaced with one holding no slot until the user's choice releases it.
-                if (Aew2k9v != null && Aew2k9v.CurrentCount == 1)
+                if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 1)
                 {
-                    Aew2k9v = new SemaphoreSlim(0, 1);
+                    ReferenceNameGate = new SemaphoreSlim(0, 1);
                 }
                 if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
 
@@ -101,9 +101,9 @@ namespace PririTia.talnoTra
                 IsBusy = false;
                 StateHasChanged();
 
-                if (Aew2k9v != null)
+                if (ReferenceNameGate != null)
                 {
-                    await Aew2k9v.WaitAsync(cts.Token);
+                    await ReferenceNameGate.WaitAsync(cts.Token);
                 }
             }
             catch
@@ -119,9 +119,9 @@ namespace PririTia.talnoTra
             // treat the sign-in as complete.
             if (cts == null || cts.IsCancellationRequested)
             {
-                Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                LoginResult[raldaDex.g[47]] = raldaDex.g[48];
             }
-            else if (!Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+            else if (!LoginResult.ContainsKey(raldaDex.g[47]))
             {
                 // A blank or whitespace-only name falls back to the same default used above.
                 userName = Ae1kz9z?.Trim();
@@ -129,7 +129,7 @@ namespace PririTia.talnoTra
                 {
                     userName = raldaDex.g[181];
                 }
-                Ae3qzG2y[raldaDex.g[580]] = userName;
+                LoginResult[raldaDex.g[580]] = userName;
             }
         }
 

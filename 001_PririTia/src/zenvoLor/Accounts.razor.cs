@@ -95,7 +95,7 @@ namespace PririTia.zenvoLor
         private bool isPolling = false;
 
 
-        internal Dictionary<string, string> Ae3qzG2y = [];
+        internal Dictionary<string, string> LoginResult = [];
 
         #endregion
 
@@ -356,10 +356,10 @@ namespace PririTia.zenvoLor
                         if (IsLoggingIn)
                         {
                             //cancel device code login
-                            if (Ae3qzG2y.ContainsKey(g[47]))
-                                Ae3qzG2y[g[47]] = g[48];
+                            if (LoginResult.ContainsKey(g[47]))
+                                LoginResult[g[47]] = g[48];
                             else
-                                Ae3qzG2y.Add(g[47], g[48]);
+                                LoginResult.Add(g[47], g[48]);
                             if (cts != null && !cts.IsCancellationRequested)
                                 cts.Cancel();
                             IsLoggingIn = false;
@@ -479,10 +479,10 @@ namespace PririTia.zenvoLor
             if (tag.Equals(g[4868]))
             {
                 //cancel device code login
-                if (Ae3qzG2y.ContainsKey(g[47]))
-                    Ae3qzG2y[g[47]] = g[48];
+                if (LoginResult.ContainsKey(g[47]))
+                    LoginResult[g[47]] = g[48];
                 else
-                    Ae3qzG2y.Add(g[47], g[48]);
+                    LoginResult.Add(g[47], g[48]);
                 if (cts != null && !cts.IsCancellationRequested)
                     cts.Cancel();
                 IsLoggingIn = false;
@@ -506,7 +506,7 @@ namespace PririTia.zenvoLor
                 string _referenceName = ReferenceName;
                 // Reads g[1], so it relies on a successful poll. The OK button is reachable before
                 // that, and without a token there is nothing to save yet.
-                if (!Ae3qzG2y.TryGetValue(g[1], out string _rawToken))
+                if (!LoginResult.TryGetValue(g[1], out string _rawToken))
                     return;
                 // Removing the cached entry for this name first means the newly saved token is
                 // used instead of an older one.
@@ -563,11 +563,11 @@ namespace PririTia.zenvoLor
 
                 // The poll result replaces the whole dictionary. The g[47] and g[1] checks below
                 // read this new result, not the state from before the tick.
-                Ae3qzG2y = await aeFacebookAdsLogin.AcquireTokenByDeviceCodeAsync(code, cts);
+                LoginResult = await aeFacebookAdsLogin.AcquireTokenByDeviceCodeAsync(code, cts);
 
-                if (Ae3qzG2y.ContainsKey(g[47]))
+                if (LoginResult.ContainsKey(g[47]))
                 {
-                    string _error = Ae3qzG2y[g[47]];
+                    string _error = LoginResult[g[47]];
                     // These two outcomes keep polling. The timer stays running and only the status
                     // text changes.
                     if (_error.Contains(g[5627]))
@@ -606,7 +606,7 @@ namespace PririTia.zenvoLor
                     if (loginSignal != null && loginSignal.CurrentCount == 0)
                         loginSignal.Release();
                 }
-                else if (Ae3qzG2y.ContainsKey(g[1]))
+                else if (LoginResult.ContainsKey(g[1]))
                 {
                     // A result holding g[1] ends polling successfully. The reference-name step is
                     // enabled, and its default is the account name passed in for a refresh, or
@@ -617,8 +617,8 @@ namespace PririTia.zenvoLor
 
                     if (!string.IsNullOrEmpty(AeQYVv))
                         ReferenceName = AeQYVv;
-                    else if (Ae3qzG2y.ContainsKey(g[580]))
-                        ReferenceName = Ae3qzG2y[g[580]];
+                    else if (LoginResult.ContainsKey(g[580]))
+                        ReferenceName = LoginResult[g[580]];
                     pollTimer.Change(-1, -1);
                     if (loginSignal != null && loginSignal.CurrentCount == 0)
                         loginSignal.Release();
@@ -668,7 +668,7 @@ namespace PririTia.zenvoLor
         {
             // Clearing the shared result first keeps an earlier login's token or error from
             // leaking into this one.
-            Ae3qzG2y.Clear();
+            LoginResult.Clear();
 
             if (cts.IsCancellationRequested)
                 return;
@@ -718,13 +718,13 @@ namespace PririTia.zenvoLor
                 if (cts.IsCancellationRequested)
                 {
                     Ae5vj1jK.AeJ3y3jJ(g[48]);
-                    Ae3qzG2y.Add(g[47], g[48]);
+                    LoginResult.Add(g[47], g[48]);
                     return;
                 }
 
 
                 Ae5vj1jK.AeJ3y3jJ("!Exception " + g[5643] + MessageSeparator + ex.Message);
-                Ae3qzG2y.Add(g[47], "!Exception " + g[5643] + MessageSeparator + ex.Message);
+                LoginResult.Add(g[47], "!Exception " + g[5643] + MessageSeparator + ex.Message);
 
 
 
@@ -743,7 +743,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         private async Task<Dictionary<string, string>> WaitForLoginAsync(string accountName, CancellationTokenSource cts)
         {
-            Ae3qzG2y.Clear();
+            LoginResult.Clear();
 
             if (cts.IsCancellationRequested)
                 return new Dictionary<string, string>();
@@ -802,9 +802,9 @@ namespace PririTia.zenvoLor
 
             // An empty result means no poll produced an answer, so it is reported as the g[48]
             // error rather than as success.
-            if (Ae3qzG2y.Count == 0)
-                Ae3qzG2y.Add(g[47], g[48]);
-            return Ae3qzG2y;
+            if (LoginResult.Count == 0)
+                LoginResult.Add(g[47], g[48]);
+            return LoginResult;
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ public partial class AdsReports : ComponentBase
         try
         {
             using var adsReport = new CancelScope(HostWindow.AebQxk);
-            AekzWv = adsReport.AebQxk;
+            ActionCancellation = adsReport.AebQxk;
             if ((string)tag == raldaDex.g[5151])
             {
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4851]);
@@ -163,7 +163,7 @@ public partial class AdsReports : ComponentBase
         }
         finally
         {
-            AekzWv = null;
+            ActionCancellation = null;
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
             IsBusy = false;
             StateHasChanged();

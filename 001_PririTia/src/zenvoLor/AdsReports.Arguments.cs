@@ -19,16 +19,16 @@ namespace PririTia.zenvoLor
         {
             if (tag.Equals("Cancel"))
             {
-                // While AeQKqY is set, Cancel only records a flag and signals AekzWv, then returns
+                // While AeQKqY is set, Cancel only records a flag and signals ActionCancellation, then returns
                 // without running the rest of the cancel path.
                 if (AeQKqY)
                 {
                     // The flag is written whether or not the key is already present, so a second
                     // Cancel does not throw on a duplicate key.
-                    if (this.Ae3qzG2y.ContainsKey(raldaDex.g[47])) this.Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
-                    else this.Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+                    if (this.LoginResult.ContainsKey(raldaDex.g[47])) this.LoginResult[raldaDex.g[47]] = raldaDex.g[48];
+                    else this.LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
 
-                    if (this.AekzWv != null && !this.AekzWv.IsCancellationRequested) this.AekzWv.Cancel();
+                    if (this.ActionCancellation != null && !this.ActionCancellation.IsCancellationRequested) this.ActionCancellation.Cancel();
                     return;
                 }
                 else

@@ -17,24 +17,24 @@ public partial class AdsReports
         {
             // Setting the entry whether or not the key exists keeps Add from throwing on a
             // duplicate key.
-            if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
+            if (LoginResult.ContainsKey(raldaDex.g[47]))
             {
-                Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                LoginResult[raldaDex.g[47]] = raldaDex.g[48];
             }
             else
             {
-                Ae3qzG2y.Add(raldaDex.g[47], raldaDex.g[48]);
+                LoginResult.Add(raldaDex.g[47], raldaDex.g[48]);
             }
             // Cancel only a live token source that has not already been cancelled.
-            if (AekzWv != null && !AekzWv.IsCancellationRequested)
+            if (ActionCancellation != null && !ActionCancellation.IsCancellationRequested)
             {
-                AekzWv.Cancel();
+                ActionCancellation.Cancel();
             }
             // Release only when the semaphore is held (count zero), so a cancel cannot push the
             // count above its held value and let two imports run at once.
-            if (Aew2k9v != null && Aew2k9v.CurrentCount == 0)
+            if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 0)
             {
-                Aew2k9v.Release();
+                ReferenceNameGate.Release();
             }
             StatusText = raldaDex.g[48];
             AeJZvz();
@@ -55,9 +55,9 @@ public partial class AdsReports
             using var _Ae0v9v = new CancelScope(HostWindow.AebQxk);
             await Ae2qJX9g(AeQV7vv, _Ae0v9v.AebQxk);
         }
-        else if (tag.Equals(raldaDex.g[4869]) && Ae3qzG2y.ContainsKey(raldaDex.g[1]))
+        else if (tag.Equals(raldaDex.g[4869]) && LoginResult.ContainsKey(raldaDex.g[1]))
         {
-            aeFacebookAdsLogin.SetValue(Ae1kz9z, raldaDex.EncryptString(Ae3qzG2y[raldaDex.g[1]]));
+            aeFacebookAdsLogin.SetValue(Ae1kz9z, raldaDex.EncryptString(LoginResult[raldaDex.g[1]]));
             AeJZvz();
             AeQKqY = false;
         }

@@ -13,12 +13,12 @@ namespace PririTia.zenvoLor
         {
             // A missing or cancelled token source ends the attempt: stop the timer and free the
             // waiter so it does not block forever.
-            if (AekzWv == null || AekzWv.IsCancellationRequested)
+            if (ActionCancellation == null || ActionCancellation.IsCancellationRequested)
             {
                 Ae8vW1bJ.Stop();
                 // Release only when the count is 0, so repeated calls never raise the semaphore
                 // above one.
-                if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+                if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 0) { ReferenceNameGate.Release(); }
                 AeK6zb9g = false;
                 return;
             }
@@ -27,11 +27,11 @@ namespace PririTia.zenvoLor
             if (AeK6zb9g) { return; }
             AeK6zb9g = true;
 
-            Ae3qzG2y = await aeFacebookAdsLogin.AcquireTokenByDeviceCodeAsync(this.code, AekzWv);
+            LoginResult = await aeFacebookAdsLogin.AcquireTokenByDeviceCodeAsync(this.code, ActionCancellation);
 
-            if (Ae3qzG2y.ContainsKey(aeCore.g[47]))
+            if (LoginResult.ContainsKey(aeCore.g[47]))
             {
-                string token_error = Ae3qzG2y[aeCore.g[47]];
+                string token_error = LoginResult[aeCore.g[47]];
 
                 // These two errors count down instead of failing: AeBXVg is subtracted and the
                 // remaining value is shown; the timer keeps running, so the next tick retries.
@@ -42,17 +42,17 @@ namespace PririTia.zenvoLor
                 else { StatusText = "!Error " + token_error; }
 
                 // Any other error is final, so polling stops and the waiter is released.
-                Ae8vW1bJ.Stop(); if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+                Ae8vW1bJ.Stop(); if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 0) { ReferenceNameGate.Release(); }
             }
-            else if (Ae3qzG2y.ContainsKey(aeCore.g[1]))
+            else if (LoginResult.ContainsKey(aeCore.g[1]))
             {
                 StatusText = description; Aewj = aeCore.g[4860]; AeXJg = true;
 
                 // An already known value in AeQYVv wins over the one returned with the token.
                 if (!string.IsNullOrEmpty(AeQYVv)) { Ae1kz9z = AeQYVv; }
-                else if (Ae3qzG2y.ContainsKey(aeCore.g[580])) { Ae1kz9z = Ae3qzG2y[aeCore.g[580]]; }
+                else if (LoginResult.ContainsKey(aeCore.g[580])) { Ae1kz9z = LoginResult[aeCore.g[580]]; }
 
-                Ae8vW1bJ.Stop(); if (Aew2k9v != null && Aew2k9v.CurrentCount == 0) { Aew2k9v.Release(); }
+                Ae8vW1bJ.Stop(); if (ReferenceNameGate != null && ReferenceNameGate.CurrentCount == 0) { ReferenceNameGate.Release(); }
             }
 
             await InvokeAsync(StateHasChanged);

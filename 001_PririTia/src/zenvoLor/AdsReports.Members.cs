@@ -199,7 +199,7 @@ namespace PririTia.zenvoLor
         private bool AeXJg;
         private string Ae1kz9z;
         private bool AeQKqY;
-        private Dictionary<string, string> Ae3qzG2y = new Dictionary<string, string>();
+        private Dictionary<string, string> LoginResult = new Dictionary<string, string>();
 
         /// <summary>The verification address, the seconds left, the poll interval (seconds), the
         /// countdown text, the account refreshed (null when adding one); the device code is code
@@ -211,8 +211,8 @@ namespace PririTia.zenvoLor
         private string AeQYVv;
 
         /// <summary>Token source of the running sign-in, its end signal, the poll timer and its re-entry guard.</summary>
-        private CancellationTokenSource AekzWv;
-        private SemaphoreSlim Aew2k9v = new SemaphoreSlim(0, 1);
+        private CancellationTokenSource ActionCancellation;
+        private SemaphoreSlim ReferenceNameGate = new SemaphoreSlim(0, 1);
         private System.Timers.Timer Ae8vW1bJ = new System.Timers.Timer();
         private bool AeK6zb9g;
 
@@ -223,7 +223,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         private async Task Aeqk4q0w(string accountName, CancellationTokenSource cts)
         {
-            Ae3qzG2y.Clear();
+            LoginResult.Clear();
             if (cts.IsCancellationRequested)
             {
                 return;
@@ -254,11 +254,11 @@ namespace PririTia.zenvoLor
                 if (cts.IsCancellationRequested)
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
-                    Ae3qzG2y[raldaDex.g[47]] = raldaDex.g[48];
+                    LoginResult[raldaDex.g[47]] = raldaDex.g[48];
                     return;
                 }
                 raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[5643] + raldaDex.MessageSeparator + ex.Message);
-                Ae3qzG2y[raldaDex.g[47]] = "!Exception " + raldaDex.g[5643] + raldaDex.MessageSeparator + ex.Message;
+                LoginResult[raldaDex.g[47]] = "!Exception " + raldaDex.g[5643] + raldaDex.MessageSeparator + ex.Message;
             }
         }
 

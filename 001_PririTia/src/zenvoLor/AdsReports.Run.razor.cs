@@ -23,7 +23,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         public async Task<Dictionary<string,string>>AeQ6k7k4x(CancellationTokenSource cts)
         {
-            Ae3qzG2y.Clear();
+            LoginResult.Clear();
 
             // An already cancelled source returns a new empty dictionary, leaving the timer
             // unstarted and the busy state unchanged.
@@ -31,7 +31,7 @@ namespace PririTia.zenvoLor
             {
                 return new Dictionary<string, string>();
             }
-            AekzWv = cts;
+            ActionCancellation = cts;
 
             await aeCore.AeQ6k7k4x(Ae4j3x7qQ, cts);
 
@@ -61,11 +61,11 @@ namespace PririTia.zenvoLor
                 // A semaphore that still has its slot free is replaced with one that starts at
                 // zero, so the wait below blocks until something releases it instead of passing
                 // straight through.
-                if (Aew2k9v != null)
+                if (ReferenceNameGate != null)
                 {
-                    if (Aew2k9v.CurrentCount == 1)
+                    if (ReferenceNameGate.CurrentCount == 1)
                     {
-                        Aew2k9v = new SemaphoreSlim(0, 1);
+                        ReferenceNameGate = new SemaphoreSlim(0, 1);
                     }
                 }
 
@@ -80,11 +80,11 @@ namespace PririTia.zenvoLor
                     await aeCore.Ae6k6q7zK;
                 }
 
-                if (Aew2k9v != null)
+                if (ReferenceNameGate != null)
                 {
                     // Cancelling the token throws here; the empty catch turns cancellation and any
                     // other failure into a normal return of whatever results were gathered.
-                    await Aew2k9v.WaitAsync(cts.Token);
+                    await ReferenceNameGate.WaitAsync(cts.Token);
                 }
             }
             catch
@@ -101,7 +101,7 @@ namespace PririTia.zenvoLor
             IsBusy = false;
             StateHasChanged();
 
-            return Ae3qzG2y;
+            return LoginResult;
         }
 
         /// <summary>
