@@ -112,7 +112,7 @@ namespace PririTia.Tests
             Set("IsBusy", false);
             Set("AccountName", "Shop");
             Set("Aevw1g1w", "1234");
-            Set("AeqBYz", 1);
+            Set("TimePeriodMode", 1);
             Set("AegQK", (DateTime?)new DateTime(2026, 1, 5));
             Set("Aev6bg", "month");
 

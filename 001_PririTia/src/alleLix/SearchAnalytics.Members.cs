@@ -151,7 +151,7 @@ namespace PririTia.alleLix
         private string Ae3qK9gZ;
         private bool AeqY7yB;
         private string Ae9j6j1jb;
-        private int AeqBYz;
+        private int TimePeriodMode;
         private string Ae6j7k2xb;
 
         /// <summary>Chosen dimensions and metrics, and their list boxes.</summary>
@@ -175,7 +175,7 @@ namespace PririTia.alleLix
             }
             // The lists the view offers: the saved accounts, and the entries of the filter lists
             // (countries and search appearances), as the template's first render loads them.
-            AeJZvz();
+            LoadAccountNames();
             AeQVzZ();
             AeqX1jG();
         }
@@ -199,7 +199,7 @@ namespace PririTia.alleLix
         /// <summary>
         /// Reloads the saved accounts and returns the first one without its default marker.
         /// </summary>
-        private string AeJZvz()
+        private string LoadAccountNames()
         {
             AccountNames.Clear();
             var accounts = SearchConsoleAccounts.GetAccountNames();
@@ -293,7 +293,7 @@ namespace PririTia.alleLix
         /// Asks the main window for a cell; the waiting text shows meanwhile. Only an answer that
         /// holds a sheet reference ('!') is returned.
         /// </summary>
-        private async Task<string> AexXw1v(CancellationTokenSource cts)
+        private async Task<string> WaitForMainWindowAsync(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
                 return null;

@@ -358,7 +358,7 @@ namespace PririTia.alleLix
             }
             // Zero selects the single-value form; any other value switches to the optional start
             // and end settings, each of which may add nothing if its kind matches no case.
-            if (AeqBYz == 0)
+            if (TimePeriodMode == 0)
             {
                 StepLines.Add(aeCore.g[3094] + Ae3kGQ);
             }

@@ -307,10 +307,10 @@ namespace PririTia.alleLix
                 builder.OpenElement(197, "div");
                 builder.AddAttribute(198, "class", "ae-grid");
                 builder.AddAttribute(199, "style", "grid-template-columns:1fr;");
-                // The preset (AeqBYz 0) or the date range (any other tab).
+                // The preset (TimePeriodMode 0) or the date range (any other tab).
                 builder.OpenComponent<SfTab>(200);
-                builder.AddComponentParameter(201, "SelectedItem", AeqBYz);
-                builder.AddComponentParameter(202, "SelectedItemChanged", EventCallback.Factory.Create<int>(this, value => AeqBYz = value));
+                builder.AddComponentParameter(201, "SelectedItem", TimePeriodMode);
+                builder.AddComponentParameter(202, "SelectedItemChanged", EventCallback.Factory.Create<int>(this, value => TimePeriodMode = value));
                 builder.AddAttribute(203, "ChildContent", (RenderFragment)(tab =>
                 {
                     tab.OpenComponent<TabItems>(204);

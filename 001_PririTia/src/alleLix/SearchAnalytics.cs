@@ -100,7 +100,7 @@ namespace PririTia.alleLix
                             SearchConsoleAccounts.SaveTokens(AccountName, result);  // Replay saved http
 
                             // Append extended info to report
-                            AeJZvz();
+                            LoadAccountNames();
 
                             AeQV7vv = AccountName;
                             await Ae4q0vZK(cancellationSource.AebQxk);
@@ -129,7 +129,7 @@ namespace PririTia.alleLix
                                 SearchConsoleAccounts.SaveTokens(reportFolder, result);  // Replay saved http
 
                                 // Append extended info to report
-                                AeJZvz();
+                                LoadAccountNames();
 
                                 AeQV7vv = reportFolder;
                                 await Ae4q0vZK(cancellationSource.AebQxk);
@@ -143,10 +143,10 @@ namespace PririTia.alleLix
                             StatusText = g[4855];  // Invalid required report folder
                         else
                         {
-                            // The download is made from the current folder. AeJZvz returns the
+                            // The download is made from the current folder. LoadAccountNames returns the
                             // folder that becomes the new report folder.
                             SearchConsoleAccounts.RemoveAccount(AeQV7vv);  // aeShared folder
-                            AccountName = AeJZvz();
+                            AccountName = LoadAccountNames();
                             AeQV7vv = AccountName;
                             await Ae4q0vZK(cancellationSource.AebQxk);
                         }
@@ -155,43 +155,43 @@ namespace PririTia.alleLix
                     {
                         // After the account value is chosen, Aejq1jg receives it, presumably
                         // because fields that depend on the account need updating.
-                        Ae7xQYK = await AexXw1v(cancellationSource.AebQxk);
+                        Ae7xQYK = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                         await Aejq1jg(Ae7xQYK, cancellationSource.AebQxk);
                     }
                     else if ((string)tag == g[6253])  // ValueFor_search_type
-                        Aej4qJW = await AexXw1v(cancellationSource.AebQxk);
+                        Aej4qJW = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6254])  // ValueFor_start_date
-                        AeQzv2q = await AexXw1v(cancellationSource.AebQxk);
+                        AeQzv2q = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6255])  // ValueFor_end_date
-                        AeqX7kG = await AexXw1v(cancellationSource.AebQxk);
+                        AeqX7kG = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6101])  // ValueFor_days_back
-                        AeXy5v = await AexXw1v(cancellationSource.AebQxk);
+                        AeXy5v = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6102])  // ValueFor_include_search_appearances
-                        Ae4vj1b = await AexXw1v(cancellationSource.AebQxk);
+                        Ae4vj1b = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6256])  // ValueFor_dimension_1
-                        AeQ5vJQ = await AexXw1v(cancellationSource.AebQxk);
+                        AeQ5vJQ = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6257])  // ValueFor_dimension_2
-                        AeqB4w4k = await AexXw1v(cancellationSource.AebQxk);
+                        AeqB4w4k = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6258])  // ValueFor_dimension_3
-                        AeqJZV = await AexXw1v(cancellationSource.AebQxk);
+                        AeqJZV = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6259])  // ValueFor_dimension_operator_1
-                        Aeqjzb = await AexXw1v(cancellationSource.AebQxk);
+                        Aeqjzb = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6260])  // ValueFor_dimension_operator_2
-                        AeQb5w7v = await AexXw1v(cancellationSource.AebQxk);
+                        AeQb5w7v = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6261])  // ValueFor_dimension_operator_3
-                        AeWj5x = await AexXw1v(cancellationSource.AebQxk);
+                        AeWj5x = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6262])  // ValueFor_query
-                        Ae4qxvx = await AexXw1v(cancellationSource.AebQxk);
+                        Ae4qxvx = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6263])  // ValueFor_row_source
-                        Ae1qV8j1j = await AexXw1v(cancellationSource.AebQxk);
+                        Ae1qV8j1j = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6264])  // ValueFor_sheet_name
-                        AeQZ3v5x = await AexXw1v(cancellationSource.AebQxk);
+                        AeQZ3v5x = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6265])  // ValueFor_start_row
-                        Ae3qZ2v8k = await AexXw1v(cancellationSource.AebQxk);
+                        Ae3qZ2v8k = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6266])  // ValueFor_top_cell
-                        AeQ6vj6x = await AexXw1v(cancellationSource.AebQxk);
+                        AeQ6vj6x = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6267])  // ValueFor_webproperty
-                        AeyqQ = await AexXw1v(cancellationSource.AebQxk);
+                        AeyqQ = await WaitForMainWindowAsync(cancellationSource.AebQxk);
                     else if ((string)tag == g[6268])  // HowTo_youtube
                     {
                         string func_id = g[6269];

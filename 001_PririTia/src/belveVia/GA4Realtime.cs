@@ -83,7 +83,7 @@ namespace PririTia.belveVia
                                 {
                                     AnalyticsAccounts.SaveTokens(AccountName, settings);
 
-                                    AeJZvz();
+                                    LoadAccountNames();
 
                                     // now we have a valid query. set it.
                                     AeQV7vv = AccountName;
@@ -124,7 +124,7 @@ namespace PririTia.belveVia
                                     {
                                         AnalyticsAccounts.SaveTokens(AccountName, settings);
 
-                                        AeJZvz();
+                                        LoadAccountNames();
 
                                         // now we have a valid query. set it.
                                         AeQV7vv = AccountName;
@@ -148,9 +148,9 @@ namespace PririTia.belveVia
                             {
                                 AnalyticsAccounts.RemoveAccount(AeQV7vv);
 
-                                // AeJZvz returns the query name it settles on, and that name
+                                // LoadAccountNames returns the query name it settles on, and that name
                                 // replaces the current one.
-                                AccountName = AeJZvz();
+                                AccountName = LoadAccountNames();
 
                                 AeQV7vv = AccountName;
 
@@ -161,13 +161,13 @@ namespace PririTia.belveVia
                         {
                             // The last-refresh time is stored before Aejq1jg uses it, so the page
                             // shows the same value that was passed on.
-                            string LAST_REFRESHED = await AexXw1v(tca.AebQxk);
+                            string LAST_REFRESHED = await WaitForMainWindowAsync(tca.AebQxk);
                             Ae7xQYK = LAST_REFRESHED;
                             await Aejq1jg(Ae7xQYK, tca.AebQxk);
                         }
                         else if ((string)tag == raldaDex.g[5939])
                         {
-                            string response = await AexXw1v(tca.AebQxk);
+                            string response = await WaitForMainWindowAsync(tca.AebQxk);
                             AeJwZ0z = response;
                         }
                     }

@@ -58,7 +58,7 @@ namespace PririTia.belveVia
                             else
                             {
                                 AnalyticsAccounts.SaveTokens(AccountName, x);
-                                AeJZvz();
+                                LoadAccountNames();
                                 AeQV7vv = AccountName;
                                 await AegQw(ctx.AebQxk);
                             }
@@ -95,7 +95,7 @@ namespace PririTia.belveVia
                             else
                             {
                                 AnalyticsAccounts.SaveTokens(AccountName, x);
-                                AeJZvz();
+                                LoadAccountNames();
                                 AeQV7vv = AccountName;
                                 await AegQw(ctx.AebQxk);
                             }
@@ -111,21 +111,21 @@ namespace PririTia.belveVia
                             return;
                         }
                         AnalyticsAccounts.RemoveAccount(AeQV7vv);
-                        // AeJZvz's return value replaces both AccountName and AeQV7vv after RemoveAccount
+                        // LoadAccountNames's return value replaces both AccountName and AeQV7vv after RemoveAccount
                         // runs on the old value.
-                        AccountName = AeJZvz();
+                        AccountName = LoadAccountNames();
                         AeQV7vv = AccountName;
                         await AegQw(ctx.AebQxk);
                         return;
                     }
                     else if ((string)tag == raldaDex.g[5037])
                     {
-                        Ae7xQYK = await AexXw1v(ctx.AebQxk);
+                        Ae7xQYK = await WaitForMainWindowAsync(ctx.AebQxk);
                         await Aejq1jg(Ae7xQYK, ctx.AebQxk);
                     }
                     else if ((string)tag == raldaDex.g[5939])
                     {
-                        AeJwZ0z = await AexXw1v(ctx.AebQxk);
+                        AeJwZ0z = await WaitForMainWindowAsync(ctx.AebQxk);
                     }
                     else if ((string)tag == raldaDex.g[6078])
                     {
@@ -182,7 +182,7 @@ namespace PririTia.belveVia
         }
 
         /// <summary>
-        /// Handles the second group of buttons, each of which stores the result of AexXw1v in its
+        /// Handles the second group of buttons, each of which stores the result of WaitForMainWindowAsync in its
         /// own field. It uses the same busy guard as Ai, but it never sets or clears ActionCancellation.
         /// </summary>
         protected async Task AiiI(object tag)
@@ -199,19 +199,19 @@ namespace PririTia.belveVia
                 {
                     if ((string)tag == raldaDex.g[5047])
                     {
-                        Ae2qbz5v = await AexXw1v(ctx.AebQxk);
+                        Ae2qbz5v = await WaitForMainWindowAsync(ctx.AebQxk);
                     }
                     else if ((string)tag == raldaDex.g[5048])
                     {
-                        Ae0qGW4y = await AexXw1v(ctx.AebQxk);
+                        Ae0qGW4y = await WaitForMainWindowAsync(ctx.AebQxk);
                     }
                     else if ((string)tag == raldaDex.g[6101])
                     {
-                        AeXy5v = await AexXw1v(ctx.AebQxk);
+                        AeXy5v = await WaitForMainWindowAsync(ctx.AebQxk);
                     }
                     else if ((string)tag == raldaDex.g[6102])
                     {
-                        Ae4vj1b = await AexXw1v(ctx.AebQxk);
+                        Ae4vj1b = await WaitForMainWindowAsync(ctx.AebQxk);
                     }
                 }
             }

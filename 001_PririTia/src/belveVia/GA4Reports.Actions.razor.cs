@@ -51,7 +51,7 @@ namespace PririTia.belveVia
             {
                 try
                 {
-                    // The scope's AebQxk value is passed to AeJKy8b, AexXw1v and AeQ6k7k4x below.
+                    // The scope's AebQxk value is passed to AeJKy8b, WaitForMainWindowAsync and AeQ6k7k4x below.
                     // Disposing the scope ends its use, including on early return or exception.
                     using (CancelScope scope = new CancelScope(HostWindow.AebQxk))
                     {
@@ -311,7 +311,7 @@ namespace PririTia.belveVia
                             // Loads a saved setting, and its result replaces AeQ9xv4j. This path
                             // does not refresh the lists or call StateHasChanged; only the finally
                             // block re-renders.
-                            AeQ9xv4j = await AexXw1v(scope.AebQxk);
+                            AeQ9xv4j = await WaitForMainWindowAsync(scope.AebQxk);
                         }
                         // ────────────────────────────────────────
                         else if (tag.Equals(aeCore.g[6104]))

@@ -114,7 +114,7 @@ namespace PririTia.belveVia
         private string Aexkq2j;
         private string Ae7xQYK;
         private string AccountName;
-        private int AeqBYz;
+        private int TimePeriodMode;
         private string Ae6j7k2xb;
 
         /// <summary>The account shown in the account box (a name, or the default account's text).</summary>
@@ -222,7 +222,7 @@ namespace PririTia.belveVia
             }
             // The saved accounts the view offers and the settings loader matches the step's
             // account against, as the template's first render loads them.
-            AeJZvz();
+            LoadAccountNames();
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace PririTia.belveVia
         /// <summary>
         /// Reloads the saved accounts and returns the first one without its default marker.
         /// </summary>
-        private string AeJZvz()
+        private string LoadAccountNames()
         {
             AccountNames.Clear();
             var accounts = AnalyticsAccounts.GetAccountNames();
@@ -399,7 +399,7 @@ namespace PririTia.belveVia
         /// Asks the main window for a cell; the waiting text shows meanwhile. Only an answer that
         /// holds a sheet reference ('!') is returned.
         /// </summary>
-        private async Task<string> AexXw1v(CancellationTokenSource cts)
+        private async Task<string> WaitForMainWindowAsync(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
                 return null;
@@ -474,7 +474,7 @@ namespace PririTia.belveVia
             Add(raldaDex.g[2227], string.Join(",", (await AeK5xV()).Select(item => item.Id)));
 
             // The automatic period (custom mode), else the date settings of the range pickers.
-            if (AeqBYz == 0 && !string.IsNullOrEmpty(Ae3kGQ))
+            if (TimePeriodMode == 0 && !string.IsNullOrEmpty(Ae3kGQ))
             {
                 Add(raldaDex.g[1414], Ae3kGQ);
             }

@@ -454,7 +454,7 @@ namespace PririTia.belveVia
 
                 // These values are reset on every open, so settings from an earlier report type
                 // are not carried over; AeJKy8b below may still change them.
-                this.AeqBYz = 1;
+                this.TimePeriodMode = 1;
                 this.AeW9v1v = false;
                 this.AeV5vw = true;
 

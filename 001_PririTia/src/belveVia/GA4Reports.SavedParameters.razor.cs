@@ -335,7 +335,7 @@ namespace PririTia.belveVia
             if (!string.IsNullOrEmpty(zeroDimension))
             {
                 // User selected zero dimension filter value
-                this.AeqBYz = 0;  // Custom value
+                this.TimePeriodMode = 0;  // Custom value
                 foreach (var _z in this.Ae5qJbb)
                 {
                     if ((zeroDimension == _z.ToUpper().Replace(' ', '_')) || (zeroDimension == _z))
@@ -348,7 +348,7 @@ namespace PririTia.belveVia
             else
             {
                 // Default zero dimension filter value
-                this.AeqBYz = 1;  // On - Default Google Analytics behavior
+                this.TimePeriodMode = 1;  // On - Default Google Analytics behavior
 
                 // Date Range
                 if (!string.IsNullOrEmpty(this.StringValue(aeCore.g[949]))) // Report.DateRangeIsEndDate = Use last date in range instead of first date

@@ -352,10 +352,10 @@ namespace PririTia.belveVia
                 builder.OpenElement(227, "div");
                 builder.AddAttribute(228, "class", "ae-grid");
                 builder.AddAttribute(229, "style", "grid-template-columns:1fr;");
-                // The preset (AeqBYz 0) or the date range (any other tab).
+                // The preset (TimePeriodMode 0) or the date range (any other tab).
                 builder.OpenComponent<SfTab>(230);
-                builder.AddComponentParameter(231, "SelectedItem", AeqBYz);
-                builder.AddComponentParameter(232, "SelectedItemChanged", EventCallback.Factory.Create<int>(this, value => AeqBYz = value));
+                builder.AddComponentParameter(231, "SelectedItem", TimePeriodMode);
+                builder.AddComponentParameter(232, "SelectedItemChanged", EventCallback.Factory.Create<int>(this, value => TimePeriodMode = value));
                 builder.AddAttribute(233, "ChildContent", (RenderFragment)(tab =>
                 {
                     tab.OpenComponent<TabItems>(234);

@@ -46,7 +46,7 @@ namespace PririTia.brabeBex
             {
                 try
                 {
-                    AeJZvz();
+                    LoadAccountNames();
 
                     // Fewer than 10 entries in ResourceFields triggers a refill before the keys are read.
                     if (Connector.ResourceFields.Count < 10)
@@ -61,7 +61,7 @@ namespace PririTia.brabeBex
                     foreach (string S in LSortedList)
                         Aewyv.Add(new Item(S, Connector.AeqBYX(S)));
 
-                    AeJZvz();
+                    LoadAccountNames();
 
                     // When Connector.Ae3j2qZZ has entries, they take over and the stored-task
                     // restore below is skipped.

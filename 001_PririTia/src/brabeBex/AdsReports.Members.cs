@@ -478,7 +478,7 @@ namespace PririTia.brabeBex
             else
             {
                 AdsAccounts.SaveTokens(AccountName, result);
-                AeJZvz();
+                LoadAccountNames();
                 AeQV7vv = AccountName;
                 Aeqb4z0k = await AeQZj1y(cts);
                 if (Aeqb4z0k == raldaDex.g[47])
@@ -539,7 +539,7 @@ namespace PririTia.brabeBex
                                 return;
                             }
                             AdsAccounts.RemoveAccount(AeQV7vv);
-                            AccountName = AeJZvz();
+                            AccountName = LoadAccountNames();
                             AeQV7vv = AccountName;
                             Aeqb4z0k = await AeQZj1y(scope.AebQxk);
                             if (Aeqb4z0k == raldaDex.g[47])
@@ -549,12 +549,12 @@ namespace PririTia.brabeBex
                         }
                         else if (tag == raldaDex.g[5037])
                         {
-                            Ae7xQYK = await AexXw1v(scope.AebQxk);
+                            Ae7xQYK = await WaitForMainWindowAsync(scope.AebQxk);
                             await Aejq1jg(Ae7xQYK, scope.AebQxk);
                         }
                         else if (tag == raldaDex.g[5038])
                         {
-                            AeXJx4k = await AexXw1v(scope.AebQxk);
+                            AeXJx4k = await WaitForMainWindowAsync(scope.AebQxk);
                         }
                     }
                 }
@@ -595,13 +595,13 @@ namespace PririTia.brabeBex
                     {
                         if (tag == raldaDex.g[5047])
                         {
-                            Ae2qbz5v = await AexXw1v(scope.AebQxk);
+                            Ae2qbz5v = await WaitForMainWindowAsync(scope.AebQxk);
                             AeJB6x1x = raldaDex.g[951];
                             AeW9v1v = true;
                         }
                         else if (tag == raldaDex.g[5048])
                         {
-                            Ae0qGW4y = await AexXw1v(scope.AebQxk);
+                            Ae0qGW4y = await WaitForMainWindowAsync(scope.AebQxk);
                             AeXzGW = raldaDex.g[956];
                             Ae2qq8qy = true;
                         }
@@ -871,8 +871,8 @@ namespace PririTia.brabeBex
 
         private int SelectedDateTab
         {
-            get { return AeqBYz; }
-            set { AeqBYz = value; }
+            get { return TimePeriodMode; }
+            set { TimePeriodMode = value; }
         }
 
         private ObservableCollection<string> DatePresets => WordExtractionModeList;

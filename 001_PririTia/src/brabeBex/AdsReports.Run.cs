@@ -137,7 +137,7 @@ namespace PririTia.brabeBex
                         }
                         else if ((string)tag == raldaDex.g[5912])
                         {
-                            string strCustomList = await AexXw1v(session.AebQxk);
+                            string strCustomList = await WaitForMainWindowAsync(session.AebQxk);
                             AeQ9xv4j = strCustomList;
                         }
                     }
@@ -258,7 +258,7 @@ namespace PririTia.brabeBex
             // to its list form; unmatched IDs are kept unchanged.
             if (!string.IsNullOrEmpty(xDateID))
             {
-                AeqBYz = 0;
+                TimePeriodMode = 0;
                 if (xDateID == raldaDex.g[3831])
                     xDateID = raldaDex.g[423];
                 else if (xDateID == raldaDex.g[2892])
@@ -285,7 +285,7 @@ namespace PririTia.brabeBex
                 // Without a date ID, custom mode (1) is used and each start or end part is read
                 // only when its setting is present; later present settings overwrite the mode key
                 // set by earlier ones.
-                AeqBYz = 1;
+                TimePeriodMode = 1;
 
                 if (!string.IsNullOrEmpty(StringValue(raldaDex.g[949])))
                 {

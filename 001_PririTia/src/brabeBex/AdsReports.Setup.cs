@@ -87,7 +87,7 @@ namespace PririTia.brabeBex
             }
         }
 
-        private string AeJZvz()
+        private string LoadAccountNames()
         {
             AccountNames.Clear();
             var selection = AdsAccounts.GetAccountNames();
@@ -279,7 +279,7 @@ namespace PririTia.brabeBex
 
         }
 
-        private async Task<string> AexXw1v(CancellationTokenSource cts)
+        private async Task<string> WaitForMainWindowAsync(CancellationTokenSource cts)
         {
             // check cancellation token
             if (cts.IsCancellationRequested)
@@ -602,7 +602,7 @@ namespace PririTia.brabeBex
             }
         }
 
-        private int AeqBYz { get; set; }
+        private int TimePeriodMode { get; set; }
 
         public bool AeW9v1v
         {

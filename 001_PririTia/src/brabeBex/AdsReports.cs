@@ -90,7 +90,7 @@ namespace PririTia.brabeBex
 
             if (this.Aejj6k5w)
             {
-                if (this.AeqBYz == 0)
+                if (this.TimePeriodMode == 0)
                 {
                     string period = this.Ae3kGQ;
                     // Maps the label shown on screen to the value the query expects; an unmatched

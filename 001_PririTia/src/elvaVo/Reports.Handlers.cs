@@ -114,7 +114,7 @@ namespace PririTia.elvaVo
 							else
 							{
 								OAuthTokenManager.SaveUser(AccountName, values);
-								AeJZvz();
+								LoadAccountNames();
 								AeQV7vv = AccountName;
 								await Ae3wZz(session.AebQxk);
 							}
@@ -136,7 +136,7 @@ namespace PririTia.elvaVo
 							else
 							{
 								OAuthTokenManager.SaveUser(AccountName, values);
-								AeJZvz();
+								LoadAccountNames();
 								AeQV7vv = AccountName;
 								await Ae3wZz(session.AebQxk);
 							}
@@ -147,19 +147,19 @@ namespace PririTia.elvaVo
 							if (AeQV7vv == null) { StatusText = raldaDex.g[4855]; return; }
 
 							OAuthTokenManager.DeleteUser(AeQV7vv);
-							AccountName = AeJZvz();
+							AccountName = LoadAccountNames();
 							AeQV7vv = AccountName;
 							await Ae3wZz(session.AebQxk);
 						}
 						else if ((string)tag == raldaDex.g[5037])
 						{
-							var accessCode = await AexXw1v(session.AebQxk);
+							var accessCode = await WaitForMainWindowAsync(session.AebQxk);
 							Ae7xQYK = accessCode;
 							await Aejq1jg(Ae7xQYK, session.AebQxk);
 						}
 						else if ((string)tag == raldaDex.g[6141])
 						{
-							var accessCode = await AexXw1v(session.AebQxk);
+							var accessCode = await WaitForMainWindowAsync(session.AebQxk);
 							AeJg3xj = accessCode;
 						}
 					}
@@ -202,12 +202,12 @@ namespace PririTia.elvaVo
 				{
 					if ((string)tag == raldaDex.g[5047])
 					{
-						var s = await AexXw1v(session.AebQxk);
+						var s = await WaitForMainWindowAsync(session.AebQxk);
 						Ae2qbz5v = s;
 					}
 					else if ((string)tag == raldaDex.g[5048])
 					{
-						var s = await AexXw1v(session.AebQxk);
+						var s = await WaitForMainWindowAsync(session.AebQxk);
 						Ae0qGW4y = s;
 					}
 				}

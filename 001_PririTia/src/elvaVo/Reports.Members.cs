@@ -94,7 +94,7 @@ namespace PririTia.elvaVo
         private string Ae4x1vZ;
 
         /// <summary>Date rules: preset mode (0) or start / duration / end rules.</summary>
-        private int AeqBYz;
+        private int TimePeriodMode;
         private string Ae3kGQ;
         private bool AeW9v1v;
         private string AeJB6x1x;
@@ -177,7 +177,7 @@ namespace PririTia.elvaVo
         #region lists
 
         /// <summary>Reloads the account names of the store; the first one comes back without its '*'.</summary>
-        private string AeJZvz()
+        private string LoadAccountNames()
         {
             AccountNames.Clear();
             List<string> names = OAuthTokenManager.GetUserNames();
@@ -248,7 +248,7 @@ namespace PririTia.elvaVo
         }
 
         /// <summary>Asks the main window for a cell reference; an error text comes back, else null.</summary>
-        private async Task<string> AexXw1v(CancellationTokenSource cts)
+        private async Task<string> WaitForMainWindowAsync(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return null;
             string saved = StatusText;
@@ -415,7 +415,7 @@ namespace PririTia.elvaVo
         private SfListBox<string[], Item> DataSourceBox => Ae0yXq;
         private Task<List<Item>> GetMetricDataSource() => AeK5xV();
 
-        private int DateRangeMode => AeqBYz;
+        private int DateRangeMode => TimePeriodMode;
         private string SelectedDateRange => Ae3kGQ;
         private bool UseStartDate => AeW9v1v;
         private string StartDateType => AeJB6x1x;

@@ -192,7 +192,7 @@ namespace PririTia.elvaVo
                             await AeQZw4q.AddItemsAsync(customList);
                     }
 
-                    AeqBYz = 1;
+                    TimePeriodMode = 1;
                     AeW9v1v = false;
                     AeV5vw = true;
                     Aey3q0z = campSelected;

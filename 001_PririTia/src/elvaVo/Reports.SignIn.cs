@@ -240,7 +240,7 @@ namespace PririTia.elvaVo
                         {
                             // A new one-element array is assigned on every load.
                             AeJ7b2v1z = new int[1];
-                            AeJZvz();
+                            LoadAccountNames();
 
                             // Fewer than 10 known fields is taken as not loaded, and the table is
                             // reparsed. Row 0 of each list is skipped as a header, and keys

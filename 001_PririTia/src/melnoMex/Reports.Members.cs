@@ -120,7 +120,7 @@ namespace PririTia.melnoMex
         private ObservableCollection<Item> aeReportViewTypes = new ObservableCollection<Item>();
 
         /// <summary>Reloads the account names of the store; the first one comes back without its '*'.</summary>
-        private string AeJZvz()
+        private string LoadAccountNames()
         {
             Aek7zk3v.Clear();
             List<string> names = BingAccounts.GetAccountNames();
@@ -199,12 +199,12 @@ namespace PririTia.melnoMex
 
         private List<string> MacroResult => StepLines;
 
-        private Task<string> SelectReferenceAsync(CancellationTokenSource cts) => AexXw1v(cts);
+        private Task<string> SelectReferenceAsync(CancellationTokenSource cts) => WaitForMainWindowAsync(cts);
 
         /// <summary>Loads the account list and picks the default account.</summary>
         private void LoadSettings()
         {
-            string first = AeJZvz();
+            string first = LoadAccountNames();
             if (string.IsNullOrEmpty(AccountName) && first != null)
             {
                 AccountName = BingAccounts.GetDefaultAccount();

@@ -50,7 +50,7 @@ namespace PririTia.melnoMex {
             // close popup
             StatusText = description;  // restore description
             AeQKqY = false;
-            AeJZvz();
+            LoadAccountNames();
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace PririTia.melnoMex {
         /// While the main window handles the request, the description shows a waiting text. It is
         /// restored afterward whether or not an error came back.
         /// </summary>
-        async Task<string?> AexXw1v(CancellationTokenSource cts) {
+        async Task<string?> WaitForMainWindowAsync(CancellationTokenSource cts) {
             // asks the main window to refresh the token if necessary
             // returns error if "!"
 
@@ -190,6 +190,6 @@ namespace PririTia.melnoMex {
             return error;
         }
 
-        int AeqBYz { get; set; }
+        int TimePeriodMode { get; set; }
     }
 }

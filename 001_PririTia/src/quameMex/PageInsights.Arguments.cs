@@ -104,10 +104,10 @@ namespace PririTia.quameMex
             }
             StepLines.Add("--metrics=" + joinString.ToString());
 
-            // cnt counts how many date parts were added; at least two are required. When AeqBYz is
+            // cnt counts how many date parts were added; at least two are required. When TimePeriodMode is
             // 0, the single end offset counts as both.
             int cnt = 0;
-            if (AeqBYz == 0)
+            if (TimePeriodMode == 0)
             {
                 StepLines.Add("--time-end-offset=" + Ae3kGQ);
                 cnt = 2;
@@ -160,7 +160,7 @@ namespace PririTia.quameMex
                     }
                 }
             }
-            // With AeqBYz not 0, this passes only if at least two of the three enabled parts added
+            // With TimePeriodMode not 0, this passes only if at least two of the three enabled parts added
             // something, for example a start date plus an end offset.
             if (cnt < 2)
             {
@@ -223,7 +223,7 @@ namespace PririTia.quameMex
                     else
                     {
                         FacebookAccounts.RemoveAccount(AeQV7vv);
-                        AeJZvz();
+                        LoadAccountNames();
                         // The selection is cleared after deletion so a later Save or Delete needs
                         // a new name.
                         AeQV7vv = null;
@@ -231,11 +231,11 @@ namespace PririTia.quameMex
                 }
                 else if ((string)tag == "Today")
                 {
-                    Ae7xQYK = await AexXw1v(tokenScope.AebQxk);
+                    Ae7xQYK = await WaitForMainWindowAsync(tokenScope.AebQxk);
                 }
                 else if ((string)tag == "Yesterday")
                 {
-                    Ae1kXJJ = await AexXw1v(tokenScope.AebQxk);
+                    Ae1kXJJ = await WaitForMainWindowAsync(tokenScope.AebQxk);
                 }
             }
             catch (Exception ex)
@@ -270,13 +270,13 @@ namespace PririTia.quameMex
 
                 if ((string)tag == "Resolution1")
                 {
-                    Ae2qbz5v = await AexXw1v(tokenScope.AebQxk);
+                    Ae2qbz5v = await WaitForMainWindowAsync(tokenScope.AebQxk);
                     AeJB6x1x = "--none";
                     AeW9v1v = true;
                 }
                 else if ((string)tag == "Resolution3")
                 {
-                    Ae0qGW4y = await AexXw1v(tokenScope.AebQxk);
+                    Ae0qGW4y = await WaitForMainWindowAsync(tokenScope.AebQxk);
                     AeXzGW = "--end-none";
                     Ae2qq8qy = true;
                 }

@@ -57,7 +57,7 @@ namespace PririTia.quameMex
 
         /// <summary>
         /// Style of the status line: one for the page's description, one while the main window is
-        /// asked for a range (AexXw1v), one for any other message.
+        /// asked for a range (WaitForMainWindowAsync), one for any other message.
         /// </summary>
         public string AeKkQj
         {
@@ -126,7 +126,7 @@ namespace PririTia.quameMex
         /// Every account name of the store is copied into AccountNames as it is. A leading '*' is
         /// stripped only from the returned first name. An empty list returns null.
         /// </summary>
-        private string AeJZvz()
+        private string LoadAccountNames()
         {
             AccountNames.Clear();
             var names = FacebookAccounts.GetAccountNames();
@@ -161,7 +161,7 @@ namespace PririTia.quameMex
         /// The status text is swapped for the waiting text while the main window is asked for a
         /// range, then restored. Only an address holding '!' is taken; anything else gives null.
         /// </summary>
-        private async Task<string> AexXw1v(CancellationTokenSource cts)
+        private async Task<string> WaitForMainWindowAsync(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {
@@ -220,7 +220,7 @@ namespace PririTia.quameMex
         // builder (BuildArgumentsAsync) tests for it: --date, --start-offset, --none for the
         // start, --end-date, --end-offset, --end-none for the end.
 
-        private int AeqBYz { get; set; }
+        private int TimePeriodMode { get; set; }
         private bool useStart;
         private bool useDuration;
         private bool useEnd;
@@ -581,7 +581,7 @@ namespace PririTia.quameMex
             bool accountFromCell = lines.Contains("--time-start");
             bool pageFromCell = lines.Contains("--time-end");
             // Without a preset line the range is a custom one.
-            AeqBYz = 1;
+            TimePeriodMode = 1;
             for (int i = 0; i < lines.Count; i++)
             {
                 string line = lines[i];
@@ -645,7 +645,7 @@ namespace PririTia.quameMex
                 }
                 else if (line.StartsWith("--time-end-offset="))
                 {
-                    AeqBYz = 0;
+                    TimePeriodMode = 0;
                     Ae3kGQ = value;
                 }
                 else if (line.StartsWith("--date="))

@@ -192,7 +192,7 @@ namespace PririTia.quameMex
             {
                 using (CancelScope access = new CancelScope(HostWindow.AebQxk))
                 {
-                    this.AeJZvz();
+                    this.LoadAccountNames();
                     this.Ae9k9kx9w = Connector.Current.GetFieldTitles();
                     this.AeJwbz(null);
 

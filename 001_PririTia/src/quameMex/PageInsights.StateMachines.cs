@@ -619,7 +619,7 @@ namespace PririTia.quameMex
 
                             // The status shows the same text that was stored in the map above.
                             NfacebookConnector.StatusText = raldaDex.g[48];
-                            NfacebookConnector.AeJZvz();
+                            NfacebookConnector.LoadAccountNames();
                             NfacebookConnector.AeQKqY = false;
                             // This uses the same context switch as elsewhere, so IsBusy is cleared
                             // and the page refreshed on the stored context.
@@ -709,7 +709,7 @@ namespace PririTia.quameMex
                         string cfgPath = NfacebookConnector.Ae1kz9z;
                         string markdown = raldaDex.EncryptString(NfacebookConnector.LoginResult[raldaDex.g[1]]);
                         FacebookAccounts.SetValue(cfgPath, markdown);
-                        NfacebookConnector.AeJZvz();
+                        NfacebookConnector.LoadAccountNames();
                         NfacebookConnector.AeQKqY = false;
                     }
                 // Every command except cancel and the busy early exit ends with a refresh

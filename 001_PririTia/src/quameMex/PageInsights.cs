@@ -490,10 +490,10 @@ namespace PririTia.quameMex
             if (AeQGjV)
             {
                 builder.OpenComponent<Navigations.SfTab>(247);
-                // AeqBYz is bound both ways, so the active tab (0 for preset, 1 for custom
+                // TimePeriodMode is bound both ways, so the active tab (0 for preset, 1 for custom
                 // range) survives re-renders and can be read when the user confirms.
-                builder.AddComponentParameter(248, "SelectedItem", AeqBYz);
-                builder.AddComponentParameter(249, "SelectedItemChanged", EventCallback.Factory.Create<int>(this, value => AeqBYz = value));
+                builder.AddComponentParameter(248, "SelectedItem", TimePeriodMode);
+                builder.AddComponentParameter(249, "SelectedItemChanged", EventCallback.Factory.Create<int>(this, value => TimePeriodMode = value));
                 builder.AddAttribute(250, "ChildContent", (RenderFragment)(tabs =>
                 {
                     tabs.OpenComponent<Navigations.TabItems>(251);

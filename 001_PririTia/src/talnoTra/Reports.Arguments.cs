@@ -25,9 +25,9 @@ public partial class Reports
                 // A tag that is not a string throws here and is caught below. A string matching
                 // neither key changes neither date.
                 if ((string)tag == raldaDex.g[5047])
-                    Ae2qbz5v = await AexXw1v(cancellation.AebQxk);
+                    Ae2qbz5v = await WaitForMainWindowAsync(cancellation.AebQxk);
                 else if ((string)tag == raldaDex.g[5048])
-                    Ae0qGW4y = await AexXw1v(cancellation.AebQxk);
+                    Ae0qGW4y = await WaitForMainWindowAsync(cancellation.AebQxk);
             }
         }
         catch (Exception ex)
@@ -137,7 +137,7 @@ public partial class Reports
         // check date period parameters
         if (AejYBy)
         {
-            if (AeqBYz == 0)
+            if (TimePeriodMode == 0)
             {
                 // primary date ranges
                 if (Ae3kGQ == raldaDex.g[423])

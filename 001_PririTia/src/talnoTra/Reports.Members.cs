@@ -96,8 +96,6 @@ namespace PririTia.talnoTra
         private bool Ae5q1vB4x = true;
         private bool AeJvBY = true;
         private bool AejYBy = true;
-        /// <summary>0 for a preset time period, else custom ranges.</summary>
-        private int AeqBYz { get => TimePeriodMode; set => TimePeriodMode = value; }
 
         /// <summary>Selected sort field (by label) and its direction for a new header line.</summary>
         private string Ae2v3yY;
@@ -249,10 +247,6 @@ namespace PririTia.talnoTra
 
         private Task Aeq7zQG(List<string> parameters, CancellationTokenSource cts) => LoadSelectionsAsync(parameters, cts);
 
-        private string AeJZvz() => LoadTokenTasks();
-
-        private Task<string> AexXw1v(CancellationTokenSource cts) => WaitForMainWindowAsync(cts);
-
         private Task<List<Item>> AeK5xV() => AeQVZ8v();
 
         private Task<List<string>> AeY8wg() => Ae2yG5atluKD();
@@ -317,7 +311,7 @@ namespace PririTia.talnoTra
                             {
                                 // The new account is stored, picked and its customers listed.
                                 BingAdsOAuth.SaveTokens(account, result);
-                                AeJZvz();
+                                LoadTokenTasks();
                                 AeQV7vv = account;
                                 Ae7xQYK = null;
                                 AccountName = account;
@@ -342,7 +336,7 @@ namespace PririTia.talnoTra
                             else
                             {
                                 BingAdsOAuth.SaveTokens(account, result);
-                                AeJZvz();
+                                LoadTokenTasks();
                                 AccountName = account;
                                 await AeQZj1y(scope.AebQxk);
                             }
@@ -356,7 +350,7 @@ namespace PririTia.talnoTra
                                 return;
                             }
                             BingAdsOAuth.RemoveProfile(AeQV7vv);
-                            AeJZvz();
+                            LoadTokenTasks();
                             // The removed account's customers go with it.
                             AeQV7vv = null;
                             AccountName = null;
@@ -365,16 +359,16 @@ namespace PririTia.talnoTra
                         else if (tag.Equals(raldaDex.g[5037]))
                         {
                             // The account's cell: its value is the account the customers are listed for.
-                            Ae7xQYK = await AexXw1v(scope.AebQxk);
+                            Ae7xQYK = await WaitForMainWindowAsync(scope.AebQxk);
                             await Aejq1jg(Ae7xQYK, scope.AebQxk);
                         }
                         else if (tag.Equals(raldaDex.g[5038]))
                         {
-                            AeXJx4k = await AexXw1v(scope.AebQxk);
+                            AeXJx4k = await WaitForMainWindowAsync(scope.AebQxk);
                         }
                         else if (tag.Equals(raldaDex.g[5039]))
                         {
-                            AeX6jzX = await AexXw1v(scope.AebQxk);
+                            AeX6jzX = await WaitForMainWindowAsync(scope.AebQxk);
                         }
                     }
                 }

@@ -194,7 +194,7 @@ namespace PririTia.talnoTra
                 using (var client = new CancelScope(HostWindow.AebQxk))
                 {
                     AeJ7b2v1z = new int[1];
-                    AeJZvz();
+                    LoadTokenTasks();
 
                     if (Connector.Ae3j2qZZ.Count > 0)
                     {

@@ -136,24 +136,24 @@ public partial class AdsReports : ComponentBase
 
                 aeFacebookAdsLogin
                     .RemoveCustomer(cleanAccount);
-                AeJZvz();
+                LoadAccountNames();
                 // The selection is cleared last, after the cache and the helper state for that
                 // account are discarded.
                 AeQV7vv = null;
             }
             else if ((string)tag == raldaDex.g[5037])
             {
-                var result = await AexXw1v(adsReport.AebQxk);
+                var result = await WaitForMainWindowAsync(adsReport.AebQxk);
                 Ae7xQYK = result;
             }
             else if ((string)tag == raldaDex.g[5662])
             {
-                var result2 = await AexXw1v(adsReport.AebQxk);
+                var result2 = await WaitForMainWindowAsync(adsReport.AebQxk);
                 AejYJ3z = result2;
             }
             else if ((string)tag == raldaDex.g[5663])
             {
-                var result3 = await AexXw1v(adsReport.AebQxk);
+                var result3 = await WaitForMainWindowAsync(adsReport.AebQxk);
                 AeJg3bQ = result3;
             }
         }
@@ -182,14 +182,14 @@ public partial class AdsReports : ComponentBase
             using var adsReport = new CancelScope(HostWindow.AebQxk);
             if ((string)tag == raldaDex.g[5047])
             {
-                var vers = await AexXw1v(adsReport.AebQxk);
+                var vers = await WaitForMainWindowAsync(adsReport.AebQxk);
                 Ae2qbz5v = vers;
                 AeJB6x1x = raldaDex.g[951];
                 AeW9v1v = true;
             }
             else if ((string)tag == raldaDex.g[5048])
             {
-                var technologicalVersion = await AexXw1v(adsReport.AebQxk);
+                var technologicalVersion = await WaitForMainWindowAsync(adsReport.AebQxk);
                 Ae0qGW4y = technologicalVersion;
                 AeXzGW = raldaDex.g[956];
                 Ae2qq8qy = true;

@@ -128,7 +128,7 @@ namespace PririTia.zenvoLor
 			try
 			{
 				using var scope = new CancelScope(HostWindow.AebQxk);
-				AeJZvz();
+				LoadAccountNames();
 				if (Ae9k9kx9w == null || Ae9k9kx9w.Length == 0)
 				{
 					Ae9k9kx9w = Connector.Current.GetFieldTitles();

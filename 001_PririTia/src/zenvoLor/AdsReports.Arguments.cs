@@ -182,7 +182,7 @@ namespace PririTia.zenvoLor
             this.StepLines.Add(raldaDex.g[3091] + break_breakdowns.ToString());
 
             int _params = 0;
-            if (this.AeqBYz == 0)
+            if (this.TimePeriodMode == 0)
             {
                 string _level = this.Ae3kGQ;
 

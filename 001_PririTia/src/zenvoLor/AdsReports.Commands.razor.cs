@@ -37,7 +37,7 @@ public partial class AdsReports
                 ReferenceNameGate.Release();
             }
             StatusText = raldaDex.g[48];
-            AeJZvz();
+            LoadAccountNames();
             // IsBusy is cleared only after the cancellation and release above, so a new command
             // cannot start before the running one is signalled to stop.
             AeQKqY = false;
@@ -58,7 +58,7 @@ public partial class AdsReports
         else if (tag.Equals(raldaDex.g[4869]) && LoginResult.ContainsKey(raldaDex.g[1]))
         {
             aeFacebookAdsLogin.SetValue(Ae1kz9z, raldaDex.EncryptString(LoginResult[raldaDex.g[1]]));
-            AeJZvz();
+            LoadAccountNames();
             AeQKqY = false;
         }
         // InvokeAsync marshals the re-render onto the renderer's context, since this may resume on

@@ -406,7 +406,7 @@ public partial class AdsReports : ComponentBase
         {
             // Mode 0 means a preset range and mode 1 means explicit start and end settings. The
             // two branches are exclusive.
-            AeqBYz = 0;
+            TimePeriodMode = 0;
             // Saved preset names are rewritten to the names the page uses. Values not listed pass
             // through unchanged.
             if (datePreset == raldaDex.g[667]) datePreset     = raldaDex.g[423];
@@ -423,7 +423,7 @@ public partial class AdsReports : ComponentBase
         }
         else
         {
-            AeqBYz = 1;
+            TimePeriodMode = 1;
             if (!string.IsNullOrEmpty(StringValue(raldaDex.g[949])))
             {
                 // The start fields are applied in order: date, option, offset. Each present one

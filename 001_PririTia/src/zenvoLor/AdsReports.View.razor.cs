@@ -428,7 +428,7 @@ namespace PririTia.zenvoLor
         }
 
         /// <summary>
-        /// A preset period (AeqBYz 0) or a start, a duration and an end (AeqBYz 1), as
+        /// A preset period (TimePeriodMode 0) or a start, a duration and an end (TimePeriodMode 1), as
         /// BuildArgumentLines reads them. The start and end kinds are the values it tests
         /// (g[949]-g[951], g[954]-g[956]); the two offset cell references go to AeEwtVersionRefresh
         /// (g[5047], g[5048]).
@@ -438,8 +438,8 @@ namespace PririTia.zenvoLor
             builder.OpenElement(300, "fieldset");
             builder.AddMarkupContent(301, "<legend><b>Dates *</b></legend>");
             builder.OpenComponent<SfTab>(302);
-            builder.AddComponentParameter(303, "SelectedItem", AeqBYz);
-            builder.AddComponentParameter(304, "SelectedItemChanged", EventCallback.Factory.Create<int>(this, value => AeqBYz = value));
+            builder.AddComponentParameter(303, "SelectedItem", TimePeriodMode);
+            builder.AddComponentParameter(304, "SelectedItemChanged", EventCallback.Factory.Create<int>(this, value => TimePeriodMode = value));
             builder.AddAttribute(305, "ChildContent", (RenderFragment)(tab =>
             {
                 tab.OpenComponent<TabItems>(306);

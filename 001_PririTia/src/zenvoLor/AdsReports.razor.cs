@@ -748,7 +748,7 @@ namespace PririTia.zenvoLor
 
         /// <summary>
         /// The returned text depends on the status field. The literal waiting text is the one
-        /// AexXw1v sets while it waits for a pick in the main window.
+        /// WaitForMainWindowAsync sets while it waits for a pick in the main window.
         /// </summary>
         public string AeKkQj
         {
@@ -770,7 +770,7 @@ namespace PririTia.zenvoLor
         /// Every name is copied into AccountNames as it is. A leading '*' is stripped only from the
         /// returned first name. An empty list returns null.
         /// </summary>
-        private string AeJZvz()
+        private string LoadAccountNames()
         {
             AccountNames.Clear();
             var names = aeFacebookAdsLogin.GetInstalledCustomersSubDomains();
@@ -927,7 +927,7 @@ namespace PririTia.zenvoLor
         /// The status text is swapped for the waiting text while the main window is asked for a
         /// range, then restored. The old text is kept in a local first.
         /// </summary>
-        private async Task<string> AexXw1v(CancellationTokenSource cts)
+        private async Task<string> WaitForMainWindowAsync(CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested)
             {
@@ -991,7 +991,7 @@ namespace PririTia.zenvoLor
             }
         }
 
-        private int AeqBYz { get; set; }
+        private int TimePeriodMode { get; set; }
 
         /// <summary>
         /// AeW9v1v, AeV5vw and Ae2qq8qy cannot all end up true through these setters. Turning one
