@@ -190,12 +190,6 @@ namespace PririTia.alleLix
             return chosenMetrics.ToList();
         }
 
-        /// <summary>Builds the script lines; OK closes the page only when they are complete.</summary>
-        private async Task<bool> AeJQ7k3j()
-        {
-            return await BuildScriptLinesAsync();
-        }
-
         /// <summary>
         /// Reloads the saved accounts and returns the first one without its default marker.
         /// </summary>

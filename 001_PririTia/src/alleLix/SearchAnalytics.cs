@@ -68,9 +68,9 @@ namespace PririTia.alleLix
                     }
                     else if (tag.Equals("OK"))
                     {
-                        // Hands control back through FinishPage only when AeJQ7k3j reports success.
+                        // Hands control back through FinishPage only when BuildScriptLinesAsync reports success.
                         // On failure the screen stays open.
-                        if (await AeJQ7k3j())
+                        if (await BuildScriptLinesAsync())
                         {
                             HostWindow.ResultLines = StepLines;
                             await HostWindow.FinishPage();

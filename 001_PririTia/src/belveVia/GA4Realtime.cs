@@ -259,9 +259,9 @@ namespace PririTia.belveVia
                         }
                         else if (tag.Equals("OK"))
                         {
-                            // The dialog closes only when AeJQ7k3j returns true, and ResultLines is set
+                            // The dialog closes only when BuildScriptLinesAsync returns true, and ResultLines is set
                             // before FinishPage runs.
-                            if (await AeJQ7k3j())
+                            if (await BuildScriptLinesAsync())
                             {
                                 HostWindow.ResultLines = StepLines;
                                 await HostWindow.FinishPage();

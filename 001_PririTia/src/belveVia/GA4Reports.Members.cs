@@ -419,7 +419,7 @@ namespace PririTia.belveVia
         /// (GA4Reports.SavedParameters.razor.cs) reads back and the connector's runs read. Without an account
         /// the status names the gap; without a property nothing is written.
         /// </summary>
-        private async Task<bool> AeJQ7k3j()
+        private async Task<bool> BuildScriptLinesAsync()
         {
             if (!raldaDex.Ae8xbQZ)
                 await raldaDex.Ae6k6q7zK;

@@ -19,7 +19,7 @@ namespace PririTia.belveVia
     public partial class GA4Reports : ComponentBase
     {
         /// <summary>
-        /// The page's view: one control for each value and list the script-line builder (AeJQ7k3j)
+        /// The page's view: one control for each value and list the script-line builder (BuildScriptLinesAsync)
         /// and the handlers read, one button for each tag the handlers test (Ai, AiiI,
         /// OnActionAsync, OnListButtonClick; the tags are the page's hidden strings, passed as
         /// they are), the sign-in panel (CancelAsync) while a sign-in runs, and the footer Help /

@@ -72,9 +72,9 @@ namespace PririTia.belveVia
 
                 if (tag.Equals("OK"))
                 {
-                    // FinishPage runs only when AeJQ7k3j reports success, and ResultLines is assigned just
+                    // FinishPage runs only when BuildScriptLinesAsync reports success, and ResultLines is assigned just
                     // before it.
-                    if (await AeJQ7k3j())
+                    if (await BuildScriptLinesAsync())
                     {
                         HostWindow.ResultLines = StepLines;
 

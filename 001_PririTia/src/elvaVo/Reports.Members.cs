@@ -318,7 +318,7 @@ namespace PririTia.elvaVo
         }
 
         /// <summary>
-        /// Restores the page from a saved step's lines (in the form AeJQ7k3j/Validate writes them):
+        /// Restores the page from a saved step's lines (in the form BuildScriptLinesAsync/Validate writes them):
         /// the account, the ad account and the chosen fields.
         /// </summary>
         private async Task Ae7qWKb(List<string> arguments, CancellationTokenSource cts)

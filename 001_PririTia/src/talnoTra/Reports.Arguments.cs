@@ -47,7 +47,7 @@ public partial class Reports
         }
     }
 
-    private async Task<bool> AeJQ7k3j()
+    private async Task<bool> BuildScriptLinesAsync()
     {
         // The list is rebuilt from scratch on every call. On a false return it keeps the lines
         // added so far, and callers must not use it.
@@ -319,7 +319,7 @@ public partial class Reports
                 {
                     // The query lines are handed to HostWindow only when they were built
                     // successfully. Otherwise the message set during the build is shown.
-                    if (await AeJQ7k3j())
+                    if (await BuildScriptLinesAsync())
                     {
                         HostWindow.ResultLines = StepLines;
                         await HostWindow.FinishPage();

@@ -28,7 +28,7 @@ namespace PririTia.talnoTra
         /// <summary>The popup window hosting this page: its cancellation source, argument lines and close.</summary>
         private PopupWindow HostWindow;
 
-        /// <summary>The argument lines of the step being edited; rebuilt by AeJQ7k3j on OK.</summary>
+        /// <summary>The argument lines of the step being edited; rebuilt by BuildScriptLinesAsync on OK.</summary>
         private List<string> StepLines = new List<string>();
 
         /// <summary>The page's idle description; the status line returns to it after each action.</summary>
@@ -140,7 +140,7 @@ namespace PririTia.talnoTra
             internal string Name { get; set; }
         }
 
-        /// <summary>The preset time periods (the primary date ranges of AeJQ7k3j) the three period
+        /// <summary>The preset time periods (the primary date ranges of BuildScriptLinesAsync) the three period
         /// selectors accept when a saved step is restored.</summary>
         private List<string> Ae0q2q0jG => new List<string> { raldaDex.g[423], raldaDex.g[424], raldaDex.g[2211], raldaDex.g[4879], raldaDex.g[4880], raldaDex.g[2217] };
         private List<string> Ae9g3g8z => Ae0q2q0jG;
@@ -211,7 +211,7 @@ namespace PririTia.talnoTra
             return values;
         }
 
-        /// <summary>A date value of the step (written yyyy-MM-dd by AeJQ7k3j), or null.</summary>
+        /// <summary>A date value of the step (written yyyy-MM-dd by BuildScriptLinesAsync), or null.</summary>
         private DateTime? DateValue(string name)
         {
             string value = StringValue(name);
