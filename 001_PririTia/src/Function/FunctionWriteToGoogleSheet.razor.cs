@@ -337,7 +337,7 @@ namespace PririTia.Function
                 content.OpenElement(115, "div");
                 content.AddAttribute(116, "style", "grid-column:2;");
                 content.OpenComponent<Inputs.SfTextBox>(117);
-                content.AddComponentParameter(118, "Value", Ae7xQYK);
+                content.AddComponentParameter(118, "Value", AccountValue);
                 // Typing a value resolves it to an account and loads its files, without using the
                 // dropdown.
                 content.AddComponentParameter(119, "ValueChanged", EventCallback.Factory.Create<string>(this, new Func<string, System.Threading.Tasks.Task>(OnAccountValueChanged)));
@@ -632,7 +632,7 @@ namespace PririTia.Function
                             }
                             else
                             {
-                                Ae7xQYK = account;
+                                AccountValue = account;
                                 account = await popup.OpeningPane.GetReferenceValueAsync(account, cts);
                                 Account = account;
                             }
@@ -712,10 +712,10 @@ namespace PririTia.Function
                     }
 
                     // A typed account value takes precedence over the dropdown selection.
-                    if (string.IsNullOrEmpty(Ae7xQYK))
+                    if (string.IsNullOrEmpty(AccountValue))
                         lines.Add(raldaDex.g[6773] + Account);
                     else
-                        lines.Add(raldaDex.g[6773] + Ae7xQYK);
+                        lines.Add(raldaDex.g[6773] + AccountValue);
                     // File id and sheet are both required. On a missing one, the status line
                     // explains the problem and false is returned, so the dialog stays open.
                     if (string.IsNullOrEmpty(Aeq1xqz))
@@ -879,7 +879,7 @@ namespace PririTia.Function
                     }
                     else if (tag.Equals(raldaDex.g[5037]))
                     {
-                        Ae7xQYK = await SelectCellReference(linked.AebQxk);
+                        AccountValue = await SelectCellReference(linked.AebQxk);
                     }
                     else if (tag.Equals(raldaDex.g[6784]))
                     {
@@ -1394,10 +1394,10 @@ namespace PririTia.Function
             await InvokeAsync(StateHasChanged);
         }
 
-        public string Ae7xQYK
+        public string AccountValue
         {
             get => accountValue;
-            set { if (accountValue != value) { accountValue = value; OnPropertyChanged("Ae7xQYK"); } }
+            set { if (accountValue != value) { accountValue = value; OnPropertyChanged("AccountValue"); } }
         }
 
         /// <summary>

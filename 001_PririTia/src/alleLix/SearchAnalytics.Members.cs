@@ -139,9 +139,9 @@ namespace PririTia.alleLix
         private ObservableCollection<string> AccountNames = new ObservableCollection<string>();
         private ObservableCollection<Item> AeJgw2x = new ObservableCollection<Item>();
 
-        private string AeQV7vv;
-        private string Aexkq2j;
-        private string Ae7xQYK;
+        private string SelectedAccount;
+        private string Notes;
+        private string AccountValue;
         private string AccountName;
         private string Aej4qJW;
         private string AeVQJ;
@@ -213,7 +213,7 @@ namespace PririTia.alleLix
         {
             if (cts.IsCancellationRequested)
                 return;
-            await Aejq1jg(AeQV7vv, cts);
+            await Aejq1jg(SelectedAccount, cts);
         }
 
         /// <summary>

@@ -26,10 +26,10 @@ namespace PririTia.alleLix
             // Reassigned rather than cleared, so a caller still holding the previous list keeps
             // its old contents.
             StepLines = new List<string>();
-            if (!string.IsNullOrEmpty(Aexkq2j))
+            if (!string.IsNullOrEmpty(Notes))
             {
-                StepLines.Add(aeCore.g[6194] + Aexkq2j);
-                StepLines.Add(aeCore.g[4872] + Aexkq2j);
+                StepLines.Add(aeCore.g[6194] + Notes);
+                StepLines.Add(aeCore.g[4872] + Notes);
             }
             else
             {
@@ -38,10 +38,10 @@ namespace PririTia.alleLix
             // A typed value wins over the selected one; the typed form adds an extra marker entry
             // first. With neither present the method stops, setting the message text on the error
             // path only.
-            if (!string.IsNullOrEmpty(Ae7xQYK))
+            if (!string.IsNullOrEmpty(AccountValue))
             {
                 StepLines.Add(aeCore.g[2823]);
-                StepLines.Add(aeCore.g[2824] + Ae7xQYK);
+                StepLines.Add(aeCore.g[2824] + AccountValue);
             }
             else if (!string.IsNullOrEmpty(AccountName))
             {

@@ -108,13 +108,13 @@ namespace PririTia.alleLix
                 builder.OpenElement(56, "div");
                 builder.OpenComponent<SfDropDownList<string, string>>(57);
                 // The saved accounts; a pick loads the account's entries (Aejq1jg) and is the account
-                // the refresh and delete buttons work on (AeQV7vv).
+                // the refresh and delete buttons work on (SelectedAccount).
                 builder.AddComponentParameter(58, "DataSource", AccountNames);
                 builder.AddComponentParameter(59, "AllowFiltering", true);
                 builder.AddComponentParameter(60, "FilterType", FilterType.Contains);
-                builder.AddComponentParameter(61, "Value", AeQV7vv);
-                builder.AddComponentParameter(62, "ValueChanged", EventCallback.Factory.Create<string>(this, value => AeQV7vv = value));
-                builder.AddComponentParameter(63, "ValueExpression", (Expression<Func<string>>)(() => AeQV7vv));
+                builder.AddComponentParameter(61, "Value", SelectedAccount);
+                builder.AddComponentParameter(62, "ValueChanged", EventCallback.Factory.Create<string>(this, value => SelectedAccount = value));
+                builder.AddComponentParameter(63, "ValueExpression", (Expression<Func<string>>)(() => SelectedAccount));
                 builder.AddAttribute(64, "ChildContent", (RenderFragment)(content =>
                 {
                     content.OpenComponent<DropDownListEvents<string, string>>(65);
@@ -140,9 +140,9 @@ namespace PririTia.alleLix
                 builder.AddMarkupContent(78, "<div style=\"align-self:center;\">or value</div>");
                 builder.OpenElement(79, "div");
                 builder.OpenComponent<SfTextBox>(80);
-                builder.AddComponentParameter(81, "Value", Ae7xQYK);
-                builder.AddComponentParameter(82, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Ae7xQYK = value));
-                builder.AddComponentParameter(83, "ValueExpression", (Expression<Func<string>>)(() => Ae7xQYK));
+                builder.AddComponentParameter(81, "Value", AccountValue);
+                builder.AddComponentParameter(82, "ValueChanged", EventCallback.Factory.Create<string>(this, value => AccountValue = value));
+                builder.AddComponentParameter(83, "ValueExpression", (Expression<Func<string>>)(() => AccountValue));
                 builder.CloseComponent();
                 builder.CloseElement();
                 builder.OpenElement(84, "button");
@@ -1201,9 +1201,9 @@ namespace PririTia.alleLix
             builder.OpenElement(861, "div");
             builder.OpenComponent<SfTextBox>(862);
             builder.AddComponentParameter(863, "Placeholder", "notes");
-            builder.AddComponentParameter(864, "Value", Aexkq2j);
-            builder.AddComponentParameter(865, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Aexkq2j = value));
-            builder.AddComponentParameter(866, "ValueExpression", (Expression<Func<string>>)(() => Aexkq2j));
+            builder.AddComponentParameter(864, "Value", Notes);
+            builder.AddComponentParameter(865, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Notes = value));
+            builder.AddComponentParameter(866, "ValueExpression", (Expression<Func<string>>)(() => Notes));
             builder.CloseComponent();
             builder.CloseElement();
             builder.AddMarkupContent(867, "<div>* required</div>");

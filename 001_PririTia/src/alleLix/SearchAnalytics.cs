@@ -102,7 +102,7 @@ namespace PririTia.alleLix
                             // Append extended info to report
                             LoadAccountNames();
 
-                            AeQV7vv = AccountName;
+                            SelectedAccount = AccountName;
                             await Ae4q0vZK(cancellationSource.AebQxk);
                         }
                     }
@@ -111,11 +111,11 @@ namespace PririTia.alleLix
                         Ae5vj1jK.AeJ3y3jJ(g[4854]);  // Append design to report
                         // Extending the report requires an existing report folder. A null folder
                         // only sets the status message and fetches nothing.
-                        if (AeQV7vv is null)  // report_folder
+                        if (SelectedAccount is null)  // report_folder
                             StatusText = g[4855];  // Invalid required report folder
                         else
                         {
-                            string reportFolder = AeQV7vv;
+                            string reportFolder = SelectedAccount;
                             // The report path is built from the folder plus g[22] and passed
                             // through GetValue and AeX7v1b1b before the call that appends to it.
                             string reportPath = AeX7v1b1b(SearchConsoleAccounts.GetValue($"{reportFolder}{g[22]}"));
@@ -131,7 +131,7 @@ namespace PririTia.alleLix
                                 // Append extended info to report
                                 LoadAccountNames();
 
-                                AeQV7vv = reportFolder;
+                                SelectedAccount = reportFolder;
                                 await Ae4q0vZK(cancellationSource.AebQxk);
                             }
                         }
@@ -139,15 +139,15 @@ namespace PririTia.alleLix
                     else if ((string)tag == g[5584])  // tri_DownloadReportXlsm
                     {
                         Ae5vj1jK.AeJ3y3jJ(g[4857]);  // Download report
-                        if (AeQV7vv is null)  // report_folder
+                        if (SelectedAccount is null)  // report_folder
                             StatusText = g[4855];  // Invalid required report folder
                         else
                         {
                             // The download is made from the current folder. LoadAccountNames returns the
                             // folder that becomes the new report folder.
-                            SearchConsoleAccounts.RemoveAccount(AeQV7vv);  // aeShared folder
+                            SearchConsoleAccounts.RemoveAccount(SelectedAccount);  // aeShared folder
                             AccountName = LoadAccountNames();
-                            AeQV7vv = AccountName;
+                            SelectedAccount = AccountName;
                             await Ae4q0vZK(cancellationSource.AebQxk);
                         }
                     }
@@ -155,8 +155,8 @@ namespace PririTia.alleLix
                     {
                         // After the account value is chosen, Aejq1jg receives it, presumably
                         // because fields that depend on the account need updating.
-                        Ae7xQYK = await WaitForMainWindowAsync(cancellationSource.AebQxk);
-                        await Aejq1jg(Ae7xQYK, cancellationSource.AebQxk);
+                        AccountValue = await WaitForMainWindowAsync(cancellationSource.AebQxk);
+                        await Aejq1jg(AccountValue, cancellationSource.AebQxk);
                     }
                     else if ((string)tag == g[6253])  // ValueFor_search_type
                         Aej4qJW = await WaitForMainWindowAsync(cancellationSource.AebQxk);

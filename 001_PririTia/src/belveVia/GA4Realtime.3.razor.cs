@@ -27,22 +27,22 @@ namespace PririTia.belveVia
 
             // A new list each time, so a rejected build never leaves lines from an earlier run.
             StepLines = new List<string>();
-            if (!string.IsNullOrEmpty(Aexkq2j))
+            if (!string.IsNullOrEmpty(Notes))
             {
-                StepLines.Add(raldaDex.g[5927] + Aexkq2j);
-                StepLines.Add(raldaDex.g[4872] + Aexkq2j);
+                StepLines.Add(raldaDex.g[5927] + Notes);
+                StepLines.Add(raldaDex.g[4872] + Notes);
             }
             else
             {
                 StepLines.Add(raldaDex.g[5928]);
             }
 
-            // Ae7xQYK takes precedence over AccountName. With neither set, the query cannot be
+            // AccountValue takes precedence over AccountName. With neither set, the query cannot be
             // built.
-            if (!string.IsNullOrEmpty(Ae7xQYK))
+            if (!string.IsNullOrEmpty(AccountValue))
             {
                 StepLines.Add(raldaDex.g[2823]);
-                StepLines.Add(raldaDex.g[2824] + Ae7xQYK);
+                StepLines.Add(raldaDex.g[2824] + AccountValue);
             }
             else if (!string.IsNullOrEmpty(AccountName))
             {

@@ -35,7 +35,7 @@ public partial class GA4Realtime : ComponentBase
                 var itemData = args.ItemData;
                 AccountName = itemData;
                 Aeqxyv = itemData;
-                Ae7xQYK = null;
+                AccountValue = null;
                 // A leading '*' is dropped from the working value only; Aeqxyv keeps the raw text.
                 // For example "*abc" is stored as "abc".
                 if (AccountName.StartsWith('*'))

@@ -86,7 +86,7 @@ namespace PririTia.belveVia
                                     LoadAccountNames();
 
                                     // now we have a valid query. set it.
-                                    AeQV7vv = AccountName;
+                                    SelectedAccount = AccountName;
 
                                     await AegQw(tca.AebQxk);
                                 }
@@ -96,14 +96,14 @@ namespace PririTia.belveVia
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
 
-                            if(AeQV7vv == null)
+                            if(SelectedAccount == null)
                             {
                                 StatusText = raldaDex.g[4855];
                             }
                             else
                             { 
                                 // query name = last query
-                                AccountName = AeQV7vv;
+                                AccountName = SelectedAccount;
 
                                 // The saved query is looked up again under its last name, and a
                                 // key derived from the name plus a fixed suffix is passed along.
@@ -127,7 +127,7 @@ namespace PririTia.belveVia
                                         LoadAccountNames();
 
                                         // now we have a valid query. set it.
-                                        AeQV7vv = AccountName;
+                                        SelectedAccount = AccountName;
 
                                         await AegQw(tca.AebQxk);
                                     }
@@ -140,19 +140,19 @@ namespace PririTia.belveVia
 
                             // Updating expressions and the next action both need a current query.
                             // Without one, only a status message is set.
-                            if (AeQV7vv == null)
+                            if (SelectedAccount == null)
                             {
                                 StatusText = raldaDex.g[4855];
                             }
                             else
                             {
-                                AnalyticsAccounts.RemoveAccount(AeQV7vv);
+                                AnalyticsAccounts.RemoveAccount(SelectedAccount);
 
                                 // LoadAccountNames returns the query name it settles on, and that name
                                 // replaces the current one.
                                 AccountName = LoadAccountNames();
 
-                                AeQV7vv = AccountName;
+                                SelectedAccount = AccountName;
 
                                 await AegQw(tca.AebQxk);
                             }
@@ -162,8 +162,8 @@ namespace PririTia.belveVia
                             // The last-refresh time is stored before Aejq1jg uses it, so the page
                             // shows the same value that was passed on.
                             string LAST_REFRESHED = await WaitForMainWindowAsync(tca.AebQxk);
-                            Ae7xQYK = LAST_REFRESHED;
-                            await Aejq1jg(Ae7xQYK, tca.AebQxk);
+                            AccountValue = LAST_REFRESHED;
+                            await Aejq1jg(AccountValue, tca.AebQxk);
                         }
                         else if ((string)tag == raldaDex.g[5939])
                         {

@@ -59,7 +59,7 @@ namespace PririTia.belveVia
                             {
                                 AnalyticsAccounts.SaveTokens(AccountName, x);
                                 LoadAccountNames();
-                                AeQV7vv = AccountName;
+                                SelectedAccount = AccountName;
                                 await AegQw(ctx.AebQxk);
                             }
                         }
@@ -70,14 +70,14 @@ namespace PririTia.belveVia
                     else if ((string)tag == raldaDex.g[5583])
                     {
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
-                        // Refresh and revoke both need an earlier sign-in in AeQV7vv. Without it
+                        // Refresh and revoke both need an earlier sign-in in SelectedAccount. Without it
                         // they show the lg[4855] text and call nothing.
-                        if (AeQV7vv == null)
+                        if (SelectedAccount == null)
                         {
                             StatusText = raldaDex.g[4855];
                             return;
                         }
-                        AccountName = AeQV7vv;
+                        AccountName = SelectedAccount;
                         // Ar is derived from the stored value joined with lg[22], and it is passed
                         // together with that value to Aeqk4q0w.
                         string Ar = raldaDex.AeX7v1b1b(AnalyticsAccounts.GetValue(AccountName + raldaDex.g[22]));
@@ -96,7 +96,7 @@ namespace PririTia.belveVia
                             {
                                 AnalyticsAccounts.SaveTokens(AccountName, x);
                                 LoadAccountNames();
-                                AeQV7vv = AccountName;
+                                SelectedAccount = AccountName;
                                 await AegQw(ctx.AebQxk);
                             }
                         }
@@ -105,23 +105,23 @@ namespace PririTia.belveVia
                     else if ((string)tag == raldaDex.g[5584])
                     {
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
-                        if (AeQV7vv == null)
+                        if (SelectedAccount == null)
                         {
                             StatusText = raldaDex.g[4855];
                             return;
                         }
-                        AnalyticsAccounts.RemoveAccount(AeQV7vv);
-                        // LoadAccountNames's return value replaces both AccountName and AeQV7vv after RemoveAccount
+                        AnalyticsAccounts.RemoveAccount(SelectedAccount);
+                        // LoadAccountNames's return value replaces both AccountName and SelectedAccount after RemoveAccount
                         // runs on the old value.
                         AccountName = LoadAccountNames();
-                        AeQV7vv = AccountName;
+                        SelectedAccount = AccountName;
                         await AegQw(ctx.AebQxk);
                         return;
                     }
                     else if ((string)tag == raldaDex.g[5037])
                     {
-                        Ae7xQYK = await WaitForMainWindowAsync(ctx.AebQxk);
-                        await Aejq1jg(Ae7xQYK, ctx.AebQxk);
+                        AccountValue = await WaitForMainWindowAsync(ctx.AebQxk);
+                        await Aejq1jg(AccountValue, ctx.AebQxk);
                     }
                     else if ((string)tag == raldaDex.g[5939])
                     {

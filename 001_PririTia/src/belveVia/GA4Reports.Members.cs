@@ -110,9 +110,9 @@ namespace PririTia.belveVia
         /// <summary>Saved accounts.</summary>
         private ObservableCollection<string> AccountNames = new ObservableCollection<string>();
 
-        private string AeQV7vv;
-        private string Aexkq2j;
-        private string Ae7xQYK;
+        private string SelectedAccount;
+        private string Notes;
+        private string AccountValue;
         private string AccountName;
         private int TimePeriodMode;
         private string Ae6j7k2xb;
@@ -432,18 +432,18 @@ namespace PririTia.belveVia
                     Add(name, value.Replace("» ", string.Empty).Replace(" †", string.Empty));
             }
 
-            if (!string.IsNullOrEmpty(Aexkq2j))
-                Add(raldaDex.g[4870], Aexkq2j);
+            if (!string.IsNullOrEmpty(Notes))
+                Add(raldaDex.g[4870], Notes);
 
             // The account: a typed name (a formula), the default marker, or the chosen account.
-            if (!string.IsNullOrEmpty(Ae7xQYK))
+            if (!string.IsNullOrEmpty(AccountValue))
             {
                 Add(raldaDex.g[581], raldaDex.g[175]);
-                Add(raldaDex.g[580], Ae7xQYK);
+                Add(raldaDex.g[580], AccountValue);
             }
             else if (!string.IsNullOrEmpty(AccountName))
             {
-                bool isDefault = (AeQV7vv != null && AeQV7vv.StartsWith('*')) || (Aeqxyv != null && Aeqxyv.StartsWith('*'));
+                bool isDefault = (SelectedAccount != null && SelectedAccount.StartsWith('*')) || (Aeqxyv != null && Aeqxyv.StartsWith('*'));
                 Add(raldaDex.g[580], isDefault ? "*" : AccountName);
             }
             else

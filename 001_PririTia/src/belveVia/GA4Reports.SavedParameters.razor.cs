@@ -37,7 +37,7 @@ namespace PririTia.belveVia
 
             // Parse the Desktop Connector program variables
 
-            this.Aexkq2j = this.StringValue(aeCore.g[4870]);  // General.Refresh Only + Parameters; Refresh access token only
+            this.Notes = this.StringValue(aeCore.g[4870]);  // General.Refresh Only + Parameters; Refresh access token only
             this.AccountName = this.StringValue(aeCore.g[580]);     // General.Account + Report.Account
 
             if (string.IsNullOrEmpty(this.AccountName) != true)
@@ -55,21 +55,21 @@ namespace PririTia.belveVia
                 {
                     this.AejGZW = this.AccountName;
                     // The saved value is treated here as a name and resolved through ResolveInput.
-                    // AccountName and AeQV7vv both take whatever that call returns.
+                    // AccountName and SelectedAccount both take whatever that call returns.
                     this.AccountName = await this.HostWindow.ResolveInput(this.AejGZW, cts);  // Resolve the Profile ID from it's name
-                    this.AeQV7vv = this.AccountName;
+                    this.SelectedAccount = this.AccountName;
                     await AegQw(cts);     // Update the Account Combo Box if required
                 }
                 else if (this.AccountNames.Contains(this.AccountName) == true)
                 {
-                    this.AeQV7vv = this.AccountName;
+                    this.SelectedAccount = this.AccountName;
                     await AegQw(cts);     // Update the Account Combo Box if required
                 }
                 else if (this.AccountNames.Contains("*" + this.AccountName) == true)
                 {
                     // The plain value is tried before the '*'-prefixed one, so if AccountNames holds
                     // both, the plain entry wins.
-                    this.AeQV7vv = "*" + this.AccountName;
+                    this.SelectedAccount = "*" + this.AccountName;
                     await AegQw(cts);     // Update the Account Combo Box if required
                 }
                 else // Use the value to attempt to play a Account ID on Combo-box entry

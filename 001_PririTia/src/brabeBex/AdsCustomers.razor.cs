@@ -87,9 +87,9 @@ namespace PririTia.brabeBex
                 builder.AddComponentParameter(33, "AllowFiltering", true);
                 builder.AddComponentParameter(34, "FilterType", FilterType.Contains);
                 builder.AddComponentParameter(35, "PopupHeight", "250px");
-                builder.AddComponentParameter(36, "Value", AeQV7vv);
-                builder.AddComponentParameter(37, "ValueChanged", EventCallback.Factory.Create<string>(this, new Action<string>(value => AeQV7vv = value)));
-                builder.AddComponentParameter(38, "ValueExpression", (Expression<Func<string>>)(() => AeQV7vv));
+                builder.AddComponentParameter(36, "Value", SelectedAccount);
+                builder.AddComponentParameter(37, "ValueChanged", EventCallback.Factory.Create<string>(this, new Action<string>(value => SelectedAccount = value)));
+                builder.AddComponentParameter(38, "ValueExpression", (Expression<Func<string>>)(() => SelectedAccount));
                 builder.CloseComponent();
                 builder.CloseElement();
                 builder.AddMarkupContent(39, "\r\n                    ");
@@ -102,7 +102,7 @@ namespace PririTia.brabeBex
                 builder.AddAttribute(54, "style", "grid-row:3; grid-column: 3/span 2;");
                 // AddTextBox uses up to sequence+4, so each call reserves five numbers (55–59
                 // here).
-                AddTextBox(builder, 55, Ae7xQYK, value => Ae7xQYK = value, () => Ae7xQYK);
+                AddTextBox(builder, 55, AccountValue, value => AccountValue = value, () => AccountValue);
                 builder.CloseElement();
                 builder.AddMarkupContent(59, "\r\n                    ");
                 AddAccountButton(builder, 60, "grid-row:3; grid-column:5;", "ae-button-cellreference", "cell reference", "Accounts_CellRef");
@@ -306,21 +306,21 @@ namespace PririTia.brabeBex
                 else if (IsSettingTrue(raldaDex.g[581]))
                 {
                     selectedAccount = null;
-                    Ae7xQYK = accountName;
-                    accountName = await popupWindow.ResolveInput(Ae7xQYK, cts);
+                    AccountValue = accountName;
+                    accountName = await popupWindow.ResolveInput(AccountValue, cts);
                 }
                 else if (AccountNames.Contains(accountName))
                 {
-                    AeQV7vv = accountName;
+                    SelectedAccount = accountName;
                 }
                 else if (AccountNames.Contains("*" + accountName))
                 {
-                    AeQV7vv = "*" + accountName;
+                    SelectedAccount = "*" + accountName;
                 }
                 else
                 {
                     selectedAccount = null;
-                    Ae7xQYK = accountName;
+                    AccountValue = accountName;
                 }
             }
             // commands refers to the list that was passed in, so this also empties the caller's
@@ -348,8 +348,8 @@ namespace PririTia.brabeBex
                         }
                         else if (AccountNames.Count > 0)
                         {
-                            AeQV7vv = AccountNames.First();
-                            accountName = AeQV7vv;
+                            SelectedAccount = AccountNames.First();
+                            accountName = SelectedAccount;
                             if (accountName.StartsWith('*'))
                                 accountName = accountName.Substring(1);
                         }
@@ -389,14 +389,14 @@ namespace PririTia.brabeBex
 
             // The value box wins over the dropdown. When it is used, an extra command precedes the
             // account line.
-            if (!String.IsNullOrEmpty(Ae7xQYK))
+            if (!String.IsNullOrEmpty(AccountValue))
             {
                 commands.Add(raldaDex.g[2823]);
-                commands.Add(raldaDex.g[2824] + Ae7xQYK);
+                commands.Add(raldaDex.g[2824] + AccountValue);
             }
-            else if (!String.IsNullOrEmpty(AeQV7vv))
+            else if (!String.IsNullOrEmpty(SelectedAccount))
             {
-                commands.Add(raldaDex.g[2824] + AeQV7vv);
+                commands.Add(raldaDex.g[2824] + SelectedAccount);
             }
             else
             {
@@ -449,19 +449,19 @@ namespace PririTia.brabeBex
                             {
                                 AdsAccounts.SaveTokens(accountName, result);
                                 LoadAccounts();
-                                AeQV7vv = accountName;
+                                SelectedAccount = accountName;
                             }
                         }
                         else if ((string)tag == raldaDex.g[5583])
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
-                            if (AeQV7vv == null)
+                            if (SelectedAccount == null)
                             {
                                 StatusText = raldaDex.g[4855];
                                 return;
                             }
                             else
-                                accountName = AeQV7vv;
+                                accountName = SelectedAccount;
                             // A sign-in for the selected account. The hint is appended to the
                             // sign-in URL by LoginAsync.
                             String loginHint = raldaDex.AeX7v1b1b(AdsAccounts.GetValue(accountName.TrimStart('*') + raldaDex.g[22]));
@@ -474,28 +474,28 @@ namespace PririTia.brabeBex
                             {
                                 AdsAccounts.SaveTokens(accountName, result);
                                 LoadAccounts();
-                                AeQV7vv = accountName;
+                                SelectedAccount = accountName;
                             }
                         }
                         else if ((string)tag == raldaDex.g[5584])
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
-                            if (AeQV7vv == null)
+                            if (SelectedAccount == null)
                             {
                                 StatusText = raldaDex.g[4855];
                                 return;
                             }
                             // After the selected account is removed, the first remaining account
                             // (without '*') is selected, or null when none remain.
-                            AdsAccounts.RemoveAccount(AeQV7vv);
+                            AdsAccounts.RemoveAccount(SelectedAccount);
                             accountName = LoadAccounts();
-                            AeQV7vv = accountName;
+                            SelectedAccount = accountName;
                         }
                         else if ((string)tag == raldaDex.g[5037])
                         {
                             String cellReference = await GetCellReferenceAsync(scope.AebQxk);
                             // A null result clears the value box.
-                            Ae7xQYK = cellReference;
+                            AccountValue = cellReference;
                         }
                     }
                 }
@@ -560,7 +560,7 @@ namespace PririTia.brabeBex
         private Boolean busy = true;
 
         private String selectedAccount;
-        public String AeQV7vv
+        public String SelectedAccount
         {
             get
             {
@@ -573,13 +573,13 @@ namespace PririTia.brabeBex
                 if (selectedAccount != value)
                 {
                     selectedAccount = value;
-                    OnPropertyChanged("AeQV7vv");
+                    OnPropertyChanged("SelectedAccount");
                 }
             }
         }
 
         private String accountValue;
-        public String Ae7xQYK
+        public String AccountValue
         {
             get
             {
@@ -590,7 +590,7 @@ namespace PririTia.brabeBex
                 if (accountValue != value)
                 {
                     accountValue = value;
-                    OnPropertyChanged("Ae7xQYK");
+                    OnPropertyChanged("AccountValue");
                 }
             }
         }

@@ -87,9 +87,9 @@ namespace PririTia.brabeBex
 
         private async Task InFirm_OpeningCustomer(SelectEventArgs<string> args)
         {
-            // Runs only while Ae7xQYK is empty and an event was given; otherwise nothing changes,
+            // Runs only while AccountValue is empty and an event was given; otherwise nothing changes,
             // not even the busy state.
-            if (!String.IsNullOrEmpty(Ae7xQYK) || args == null) return;
+            if (!String.IsNullOrEmpty(AccountValue) || args == null) return;
 
             Ae1j1bbW = description;
             IsBusy = true;

@@ -73,8 +73,8 @@ namespace PririTia.brabeBex
 
                     if (AccountNames.Count > 0)
                     {
-                        AeQV7vv = AccountNames[0];
-                        AccountName = AeQV7vv;
+                        SelectedAccount = AccountNames[0];
+                        AccountName = SelectedAccount;
                         // A leading '*' marks the current entry and is stripped before the name is
                         // used.
                         if (AccountName.StartsWith('*'))

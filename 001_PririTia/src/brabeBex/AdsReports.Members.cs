@@ -113,7 +113,7 @@ namespace PririTia.brabeBex
 
         #region Accounts and customers
         /// <summary>Notes written as the step's first lines.</summary>
-        private string Aexkq2j;
+        private string Notes;
 
         /// <summary>The account the report is read with (its token name, without the default marker).</summary>
         private string AccountName;
@@ -479,7 +479,7 @@ namespace PririTia.brabeBex
             {
                 AdsAccounts.SaveTokens(AccountName, result);
                 LoadAccountNames();
-                AeQV7vv = AccountName;
+                SelectedAccount = AccountName;
                 Aeqb4z0k = await AeQZj1y(cts);
                 if (Aeqb4z0k == raldaDex.g[47])
                     Ae2x0yBX = null;
@@ -520,12 +520,12 @@ namespace PririTia.brabeBex
                         else if (tag == raldaDex.g[5583])
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
-                            if (AeQV7vv == null)
+                            if (SelectedAccount == null)
                             {
                                 Ae1j1bbW = raldaDex.g[4855];
                                 return;
                             }
-                            AccountName = AeQV7vv;
+                            AccountName = SelectedAccount;
                             string hint = raldaDex.AeX7v1b1b(AdsAccounts.GetValue(AccountName.TrimStart('*') + raldaDex.g[22]));
                             Dictionary<string, string> result = await QuerySubmit(AccountName, hint, scope.AebQxk);
                             await OnSignedIn(result, scope.AebQxk);
@@ -533,14 +533,14 @@ namespace PririTia.brabeBex
                         else if (tag == raldaDex.g[5584])
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
-                            if (AeQV7vv == null)
+                            if (SelectedAccount == null)
                             {
                                 Ae1j1bbW = raldaDex.g[4855];
                                 return;
                             }
-                            AdsAccounts.RemoveAccount(AeQV7vv);
+                            AdsAccounts.RemoveAccount(SelectedAccount);
                             AccountName = LoadAccountNames();
-                            AeQV7vv = AccountName;
+                            SelectedAccount = AccountName;
                             Aeqb4z0k = await AeQZj1y(scope.AebQxk);
                             if (Aeqb4z0k == raldaDex.g[47])
                                 Ae2x0yBX = null;
@@ -549,8 +549,8 @@ namespace PririTia.brabeBex
                         }
                         else if (tag == raldaDex.g[5037])
                         {
-                            Ae7xQYK = await WaitForMainWindowAsync(scope.AebQxk);
-                            await Aejq1jg(Ae7xQYK, scope.AebQxk);
+                            AccountValue = await WaitForMainWindowAsync(scope.AebQxk);
+                            await Aejq1jg(AccountValue, scope.AebQxk);
                         }
                         else if (tag == raldaDex.g[5038])
                         {
@@ -699,7 +699,7 @@ namespace PririTia.brabeBex
                 {
                     using (var scope = new CancelScope(HostWindow.AebQxk))
                     {
-                        Ae7xQYK = value;
+                        AccountValue = value;
                         await Aejq1jg(value, scope.AebQxk);
                     }
                 }
@@ -754,12 +754,6 @@ namespace PririTia.brabeBex
             set { AeJ7b2v1z = value; }
         }
 
-        private string Notes
-        {
-            get { return Aexkq2j; }
-            set { Aexkq2j = value; }
-        }
-
         private bool IsLoggingIn => AeQKqY;
 
         private string BrowserStepColor => UrlBaseFromEntity;
@@ -781,10 +775,6 @@ namespace PririTia.brabeBex
             get { return SelectedDateMode; }
             set { SelectedDateMode = value; }
         }
-
-        private string SelectedAccount => AeQV7vv;
-
-        private string AccountValue => Ae7xQYK;
 
         private string SelectedCustomer => Aeqb4z0k;
 

@@ -183,7 +183,7 @@ namespace PririTia.brabeBex
             else
                 StepLines = lstTables;
 
-            Aexkq2j = StringValue(raldaDex.g[4870]);
+            Notes = StringValue(raldaDex.g[4870]);
             AccountName = StringValue(raldaDex.g[580]);
 
             if (!string.IsNullOrEmpty(AccountName))
@@ -199,24 +199,24 @@ namespace PririTia.brabeBex
                 else if (BoolValue(raldaDex.g[581]))
                 {
                     Aeqxyv = null;
-                    Ae7xQYK = AccountName;
-                    AccountName = await HostWindow.ResolveInput(Ae7xQYK, cts);
+                    AccountValue = AccountName;
+                    AccountName = await HostWindow.ResolveInput(AccountValue, cts);
                     await AeQZj1y(cts);
                 }
                 else if (AccountNames.Contains(AccountName))
                 {
-                    AeQV7vv = AccountName;
+                    SelectedAccount = AccountName;
                     await AeQZj1y(cts);
                 }
                 else if (AccountNames.Contains("*" + AccountName))
                 {
-                    AeQV7vv = "*" + AccountName;
+                    SelectedAccount = "*" + AccountName;
                     await AeQZj1y(cts);
                 }
                 else
                 {
                     Aeqxyv = null;
-                    Ae7xQYK = AccountName;
+                    AccountValue = AccountName;
                 }
             }
             Ae2x0yBX = StringValue(raldaDex.g[1399]);

@@ -109,7 +109,7 @@ namespace PririTia.brabeBex
             return null;
         }
 
-        public string AeQV7vv
+        public string SelectedAccount
         {
             get
             {
@@ -120,12 +120,12 @@ namespace PririTia.brabeBex
                 if (Aeqxyv != value)
                 {
                     Aeqxyv = value;
-                    OnPropertyChanged("AeQV7vv");
+                    OnPropertyChanged("SelectedAccount");
                 }
             }
         }
 
-        public string Ae7xQYK
+        public string AccountValue
         {
             get
             {
@@ -136,7 +136,7 @@ namespace PririTia.brabeBex
                 if (AejGZW != value)
                 {
                     AejGZW = value;
-                    OnPropertyChanged("Ae7xQYK");
+                    OnPropertyChanged("AccountValue");
 
                 }
             }

@@ -9,9 +9,9 @@ using ExcelDna.Integration.CustomUI;
 
 public partial class AdsReports : ComponentBase {
     private async Task AeJqMK(SelectEventArgs<Item> args) {
-        // Runs only when Ae7xQYK is null or empty and an event was supplied; otherwise the pick is
+        // Runs only when AccountValue is null or empty and an event was supplied; otherwise the pick is
         // ignored and the busy state is never set.
-        if (string.IsNullOrEmpty(Ae7xQYK) && args != null) {
+        if (string.IsNullOrEmpty(AccountValue) && args != null) {
             Ae1j1bbW = description;
             IsBusy = true;
             await InvokeAsync(StateHasChanged);

@@ -30,22 +30,22 @@ namespace PririTia.brabeBex
             // A fresh list each call, so parameters from an earlier run never carry over.
             this.StepLines = new List<string>();
 
-            if (!string.IsNullOrEmpty(this.Aexkq2j))
+            if (!string.IsNullOrEmpty(this.Notes))
             {
-                this.StepLines.Add(raldaDex.g[5815]+this.Aexkq2j);
-                this.StepLines.Add(raldaDex.g[4872]+this.Aexkq2j);
+                this.StepLines.Add(raldaDex.g[5815]+this.Notes);
+                this.StepLines.Add(raldaDex.g[4872]+this.Notes);
             }
             else
             {
                 this.StepLines.Add(raldaDex.g[5816]);
             }
 
-            // Ae7xQYK takes precedence over AccountName; when both are empty no query can be built,
+            // AccountValue takes precedence over AccountName; when both are empty no query can be built,
             // so the method stops here.
-            if (!string.IsNullOrEmpty(this.Ae7xQYK))
+            if (!string.IsNullOrEmpty(this.AccountValue))
             {
                 this.StepLines.Add(raldaDex.g[2823]);
-                this.StepLines.Add(raldaDex.g[2824]+this.Ae7xQYK);
+                this.StepLines.Add(raldaDex.g[2824]+this.AccountValue);
             }
             else if (!string.IsNullOrEmpty(this.AccountName))
             {

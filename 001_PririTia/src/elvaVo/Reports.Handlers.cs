@@ -115,7 +115,7 @@ namespace PririTia.elvaVo
 							{
 								OAuthTokenManager.SaveUser(AccountName, values);
 								LoadAccountNames();
-								AeQV7vv = AccountName;
+								SelectedAccount = AccountName;
 								await Ae3wZz(session.AebQxk);
 							}
 						}
@@ -124,9 +124,9 @@ namespace PririTia.elvaVo
 							raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
 							// This return still passes through the finally, so busy is cleared and
 							// the page re-renders.
-							if (AeQV7vv == null) { StatusText = raldaDex.g[4855]; return; }
+							if (SelectedAccount == null) { StatusText = raldaDex.g[4855]; return; }
 
-							AccountName = AeQV7vv;
+							AccountName = SelectedAccount;
 							// The value sent here is derived from the stored key plus a fixed
 							// suffix, then passed through the two helpers before the call.
 							var encryptClientSecret = raldaDex.AeX7v1b1b( OAuthTokenManager.GetValue(AccountName + raldaDex.g[22]) );
@@ -137,25 +137,25 @@ namespace PririTia.elvaVo
 							{
 								OAuthTokenManager.SaveUser(AccountName, values);
 								LoadAccountNames();
-								AeQV7vv = AccountName;
+								SelectedAccount = AccountName;
 								await Ae3wZz(session.AebQxk);
 							}
 						}
 						else if ((string)tag == raldaDex.g[5584])
 						{
 							raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
-							if (AeQV7vv == null) { StatusText = raldaDex.g[4855]; return; }
+							if (SelectedAccount == null) { StatusText = raldaDex.g[4855]; return; }
 
-							OAuthTokenManager.DeleteUser(AeQV7vv);
+							OAuthTokenManager.DeleteUser(SelectedAccount);
 							AccountName = LoadAccountNames();
-							AeQV7vv = AccountName;
+							SelectedAccount = AccountName;
 							await Ae3wZz(session.AebQxk);
 						}
 						else if ((string)tag == raldaDex.g[5037])
 						{
 							var accessCode = await WaitForMainWindowAsync(session.AebQxk);
-							Ae7xQYK = accessCode;
-							await Aejq1jg(Ae7xQYK, session.AebQxk);
+							AccountValue = accessCode;
+							await Aejq1jg(AccountValue, session.AebQxk);
 						}
 						else if ((string)tag == raldaDex.g[6141])
 						{

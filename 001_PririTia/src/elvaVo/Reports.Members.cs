@@ -78,10 +78,10 @@ namespace PririTia.elvaVo
         #region selections
 
         /// <summary>The step's notes (g[4872]), the login account's typed value or cell reference, its key and list entry.</summary>
-        private string Aexkq2j;
-        private string Ae7xQYK;
+        private string Notes;
+        private string AccountValue;
         private string AccountName;
-        private string AeQV7vv;
+        private string SelectedAccount;
         /// <summary>Ad account: the key the filter lists are read for, the resolved and chosen values, its typed value or cell reference (AeJg3xj).</summary>
         private string Ae5q5kQG;
         private string Aexk5xG;
@@ -234,8 +234,8 @@ namespace PririTia.elvaVo
         private async Task Aejq1jg(string value, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(value)) return;
-            AeQV7vv = AccountNames.Contains(value) ? value : null;
-            if (AeQV7vv != null) Ae7xQYK = null;
+            SelectedAccount = AccountNames.Contains(value) ? value : null;
+            if (SelectedAccount != null) AccountValue = null;
             if (value.StartsWith('*'))
             {
                 AccountName = OAuthTokenManager.GetDefaultUser();
@@ -334,7 +334,7 @@ namespace PririTia.elvaVo
                 }
                 else if (line.StartsWith(raldaDex.g[4872]))
                 {
-                    Aexkq2j = line.Substring(raldaDex.g[4872].Length);
+                    Notes = line.Substring(raldaDex.g[4872].Length);
                 }
                 else if (line.StartsWith(raldaDex.g[4884]))
                 {
@@ -406,8 +406,8 @@ namespace PririTia.elvaVo
         private Dictionary<string, string> ExportProgress => LoginResult;
         private CancellationTokenSource HttpCancelTokenSource => ActionCancellation;
 
-        private string AccountId => Aexkq2j;
-        private string CampaignGroupId => Ae7xQYK;
+        private string AccountId => Notes;
+        private string CampaignGroupId => AccountValue;
         private string CampaignGroupIds => AccountName;
         private string CampaignId => AeJg3xj;
         private string CampaignIds => Aeqb4z0k;

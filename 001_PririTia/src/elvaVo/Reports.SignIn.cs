@@ -287,8 +287,8 @@ namespace PririTia.elvaVo
                             }
                             else if (AccountNames.Count > 0)
                             {
-                                AeQV7vv = AccountNames[0];
-                                AccountName = AeQV7vv;
+                                SelectedAccount = AccountNames[0];
+                                AccountName = SelectedAccount;
                                 if (AccountName.StartsWith('*'))
                                     AccountName = AccountName.Substring(1);
 

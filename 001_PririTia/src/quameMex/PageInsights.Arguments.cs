@@ -39,24 +39,24 @@ namespace PririTia.quameMex
             if (!Ae8xbQZ) await Ae6k6q7zK;
             StepLines = new List<string>();
 
-            // An empty Aexkq2j adds the single flag "--question-none" in place of the before/after
+            // An empty Notes adds the single flag "--question-none" in place of the before/after
             // pair.
-            if (!string.IsNullOrEmpty(Aexkq2j))
+            if (!string.IsNullOrEmpty(Notes))
             {
-                StepLines.Add("--before=" + Aexkq2j);
-                StepLines.Add("--after=" + Aexkq2j);
+                StepLines.Add("--before=" + Notes);
+                StepLines.Add("--after=" + Notes);
             }
             else
             {
                 StepLines.Add("--question-none");
             }
 
-            // Ae7xQYK wins over AccountName when both are set. If neither is set, the method stops
+            // AccountValue wins over AccountName when both are set. If neither is set, the method stops
             // here and the end time is never checked.
-            if (!string.IsNullOrEmpty(Ae7xQYK))
+            if (!string.IsNullOrEmpty(AccountValue))
             {
                 StepLines.Add("--time-start");
-                StepLines.Add("--time-start=" + Ae7xQYK);
+                StepLines.Add("--time-start=" + AccountValue);
             }
             else if (!string.IsNullOrEmpty(AccountName))
             {
@@ -204,34 +204,34 @@ namespace PririTia.quameMex
                 else if ((string)tag == "Save")
                 {
                     Ae5vj1jK.AeJ3y3jJ("AeFx1xW5tOnParameterSetFilterSave_Click");
-                    if (string.IsNullOrEmpty(AeQV7vv))
+                    if (string.IsNullOrEmpty(SelectedAccount))
                     {
                         StatusText = "Please select a name to save before continuing";
                     }
                     else
                     {
-                        await Aeqk4q0w(AeQV7vv, tokenScope.AebQxk);
+                        await Aeqk4q0w(SelectedAccount, tokenScope.AebQxk);
                     }
                 }
                 else if ((string)tag == "Delete")
                 {
                     Ae5vj1jK.AeJ3y3jJ("AeFx1xW5tOnParameterSetDelete_Click");
-                    if (string.IsNullOrEmpty(AeQV7vv))
+                    if (string.IsNullOrEmpty(SelectedAccount))
                     {
                         StatusText = "Please select a name to save before continuing";
                     }
                     else
                     {
-                        FacebookAccounts.RemoveAccount(AeQV7vv);
+                        FacebookAccounts.RemoveAccount(SelectedAccount);
                         LoadAccountNames();
                         // The selection is cleared after deletion so a later Save or Delete needs
                         // a new name.
-                        AeQV7vv = null;
+                        SelectedAccount = null;
                     }
                 }
                 else if ((string)tag == "Today")
                 {
-                    Ae7xQYK = await WaitForMainWindowAsync(tokenScope.AebQxk);
+                    AccountValue = await WaitForMainWindowAsync(tokenScope.AebQxk);
                 }
                 else if ((string)tag == "Yesterday")
                 {

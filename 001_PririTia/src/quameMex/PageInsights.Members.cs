@@ -93,13 +93,13 @@ namespace PririTia.quameMex
 
         #region account and page
 
-        /// <summary>The account picked in the list (AeQV7vv), the account the step uses, the text typed for it.</summary>
+        /// <summary>The account picked in the list (SelectedAccount), the account the step uses, the text typed for it.</summary>
         private string Aeqxyv;
         private string AccountName;
         private string AejGZW;
 
         /// <summary>The cell reference the account is read from.</summary>
-        private string Ae7xQYK;
+        private string AccountValue;
 
         /// <summary>The text typed for the page (PageValueChanged), the page id it gives, the cell reference the page is read from.</summary>
         private string AexY3yX;
@@ -107,9 +107,9 @@ namespace PririTia.quameMex
         private string Ae1kXJJ;
 
         /// <summary>Output sheet of the report.</summary>
-        private string Aexkq2j;
+        private string Notes;
 
-        public string AeQV7vv
+        public string SelectedAccount
         {
             get => Aeqxyv;
             set
@@ -587,28 +587,28 @@ namespace PririTia.quameMex
                 string line = lines[i];
                 if (string.IsNullOrEmpty(line) || !line.Contains('='))
                 {
-                    if (line == "--question-none") Aexkq2j = null;
+                    if (line == "--question-none") Notes = null;
                     continue;
                 }
                 string value = line.Substring(line.IndexOf('=') + 1);
                 if (line.StartsWith("--before="))
                 {
-                    Aexkq2j = value;
+                    Notes = value;
                 }
                 else if (line.StartsWith("--time-start="))
                 {
                     if (accountFromCell)
                     {
                         Aeqxyv = null;
-                        Ae7xQYK = value;
+                        AccountValue = value;
                         AccountName = await ReadCell(value);
                     }
                     else
                     {
                         // The account is picked in the list as stored, or as the current ('*') one.
                         AccountName = value;
-                        if (AccountNames.Contains(value)) AeQV7vv = value;
-                        else if (AccountNames.Contains("*" + value)) AeQV7vv = "*" + value;
+                        if (AccountNames.Contains(value)) SelectedAccount = value;
+                        else if (AccountNames.Contains("*" + value)) SelectedAccount = "*" + value;
                         else
                         {
                             Aeqxyv = null;

@@ -205,8 +205,8 @@ namespace PririTia.quameMex
                     }
                     else if (this.AccountNames.Count > 0)
                     {
-                        this.AeQV7vv = this.AccountNames[0];
-                        this.AccountName = this.AeQV7vv;
+                        this.SelectedAccount = this.AccountNames[0];
+                        this.AccountName = this.SelectedAccount;
                         if (this.AccountName.StartsWith('*'))
                         {
                             this.AccountName = this.AccountName.Substring(1);

@@ -671,8 +671,8 @@ namespace PririTia.quameMex
                         {
                             // The property is read once before the call, and the value read there
                             // is discarded.
-                            _ = NfacebookConnector.AeQV7vv;
-                            awaiter3 = NfacebookConnector.Ae2qJX9g(NfacebookConnector.AeQV7vv, ppv.AebQxk).GetAwaiter();
+                            _ = NfacebookConnector.SelectedAccount;
+                            awaiter3 = NfacebookConnector.Ae2qJX9g(NfacebookConnector.SelectedAccount, ppv.AebQxk).GetAwaiter();
                             if (!awaiter3.IsCompleted)
                             {
                                 num = (ppr = 1);

@@ -117,11 +117,11 @@ namespace PririTia.quameMex
             builder.CloseElement();
             builder.OpenComponent<SfTextBox>(458);
             builder.AddComponentParameter(459, "Placeholder", "notes");
-            builder.AddComponentParameter(460, "Value", Aexkq2j);
-            builder.AddComponentParameter(461, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Aexkq2j = value));
+            builder.AddComponentParameter(460, "Value", Notes);
+            builder.AddComponentParameter(461, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Notes = value));
             // ValueExpression gives the Syncfusion input the bound member for validation and field
             // identification, alongside the Value/ValueChanged pair.
-            builder.AddComponentParameter(462, "ValueExpression", (Expression<Func<string>>)(() => Aexkq2j));
+            builder.AddComponentParameter(462, "ValueExpression", (Expression<Func<string>>)(() => Notes));
             builder.CloseComponent();
             builder.AddMarkupContent(464, "<div style>* required</div>");
             // Mirrors the check at the top. Confirming or cancelling the wizard is only offered
@@ -263,9 +263,9 @@ namespace PririTia.quameMex
             builder.AddComponentParameter(100, "AllowFiltering", true);
             builder.AddComponentParameter(101, "FilterType", FilterType.Contains);
             builder.AddComponentParameter(102, "PopupHeight", "250px");
-            builder.AddComponentParameter(103, "Value", AeQV7vv);
-            builder.AddComponentParameter(104, "ValueChanged", EventCallback.Factory.Create<string>(this, value => AeQV7vv = value));
-            builder.AddComponentParameter(105, "ValueExpression", (Expression<Func<string>>)(() => AeQV7vv));
+            builder.AddComponentParameter(103, "Value", SelectedAccount);
+            builder.AddComponentParameter(104, "ValueChanged", EventCallback.Factory.Create<string>(this, value => SelectedAccount = value));
+            builder.AddComponentParameter(105, "ValueExpression", (Expression<Func<string>>)(() => SelectedAccount));
             builder.AddAttribute(106, "ChildContent", (RenderFragment)(events =>
             {
                 events.OpenComponent<DropDownListEvents<string, string>>(107);
@@ -298,7 +298,7 @@ namespace PririTia.quameMex
             builder.OpenElement(123, "div");
             builder.AddAttribute(124, "style", "grid-row:3; grid-column: 3/span 2;");
             builder.OpenComponent<SfTextBox>(125);
-            // AejGZW is separate from AeQV7vv. Typing here does not write into the
+            // AejGZW is separate from SelectedAccount. Typing here does not write into the
             // drop-down's bound value unless the handler does so.
             builder.AddComponentParameter(126, "Value", AejGZW);
             builder.AddComponentParameter(127, "ValueChanged", EventCallback.Factory.Create<string>(this, OnTokenChanged));

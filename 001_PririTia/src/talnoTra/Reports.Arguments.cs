@@ -52,21 +52,21 @@ public partial class Reports
         // The list is rebuilt from scratch on every call. On a false return it keeps the lines
         // added so far, and callers must not use it.
         StepLines = new List<string>();
-        if (!string.IsNullOrEmpty(Aexkq2j))
+        if (!string.IsNullOrEmpty(Notes))
         {
-            StepLines.Add(raldaDex.g[4881] + Aexkq2j);
-            StepLines.Add(raldaDex.g[4872] + Aexkq2j);
+            StepLines.Add(raldaDex.g[4881] + Notes);
+            StepLines.Add(raldaDex.g[4872] + Notes);
         }
         else
         {
             StepLines.Add(raldaDex.g[4882]);
         }
 
-        // Ae7xQYK takes priority over AccountName. With neither set, no query can be built.
-        if (!string.IsNullOrEmpty(Ae7xQYK))
+        // AccountValue takes priority over AccountName. With neither set, no query can be built.
+        if (!string.IsNullOrEmpty(AccountValue))
         {
             StepLines.Add(raldaDex.g[2823]);
-            StepLines.Add(raldaDex.g[2824] + Ae7xQYK);
+            StepLines.Add(raldaDex.g[2824] + AccountValue);
         }
         else if (!string.IsNullOrEmpty(AccountName))
         {

@@ -89,9 +89,9 @@ namespace PririTia.talnoTra
         private string AeqYBZ;
         private string AeQ3vXq;
         private string AejG6zg;
-        /// <summary>Output option line (g[4887]) and the sheet it names (g[4870]).</summary>
+        /// <summary>Output option line (g[4887]), and the step's notes (read as g[4870]).</summary>
         private string AeBbZ;
-        private string Aexkq2j;
+        private string Notes;
         /// <summary>Report option switches set per report type by LoadReportColumns.</summary>
         private bool Ae5q1vB4x = true;
         private bool AeJvBY = true;
@@ -312,8 +312,8 @@ namespace PririTia.talnoTra
                                 // The new account is stored, picked and its customers listed.
                                 BingAdsOAuth.SaveTokens(account, result);
                                 LoadTokenTasks();
-                                AeQV7vv = account;
-                                Ae7xQYK = null;
+                                SelectedAccount = account;
+                                AccountValue = null;
                                 AccountName = account;
                                 accountNew = null;
                                 await AeQZj1y(scope.AebQxk);
@@ -322,13 +322,13 @@ namespace PririTia.talnoTra
                         else if (tag.Equals(raldaDex.g[4853]))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
-                            if (string.IsNullOrEmpty(AeQV7vv))
+                            if (string.IsNullOrEmpty(SelectedAccount))
                             {
                                 StatusText = raldaDex.g[4855];
                                 return;
                             }
                             // A leading '*' marks the default account in the list.
-                            string account = AeQV7vv.StartsWith('*') ? AeQV7vv.Substring(1) : AeQV7vv;
+                            string account = SelectedAccount.StartsWith('*') ? SelectedAccount.Substring(1) : SelectedAccount;
                             string email = raldaDex.AeX7v1b1b(BingAdsOAuth.GetValue(account + raldaDex.g[22]));
                             Dictionary<string, string> result = await LoginAsync(account, email, scope.AebQxk);
                             if (result.ContainsKey(raldaDex.g[47]))
@@ -344,23 +344,23 @@ namespace PririTia.talnoTra
                         else if (tag.Equals(raldaDex.g[4856]))
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
-                            if (string.IsNullOrEmpty(AeQV7vv))
+                            if (string.IsNullOrEmpty(SelectedAccount))
                             {
                                 StatusText = raldaDex.g[4855];
                                 return;
                             }
-                            BingAdsOAuth.RemoveProfile(AeQV7vv);
+                            BingAdsOAuth.RemoveProfile(SelectedAccount);
                             LoadTokenTasks();
                             // The removed account's customers go with it.
-                            AeQV7vv = null;
+                            SelectedAccount = null;
                             AccountName = null;
                             await AeQZj1y(scope.AebQxk);
                         }
                         else if (tag.Equals(raldaDex.g[5037]))
                         {
                             // The account's cell: its value is the account the customers are listed for.
-                            Ae7xQYK = await WaitForMainWindowAsync(scope.AebQxk);
-                            await Aejq1jg(Ae7xQYK, scope.AebQxk);
+                            AccountValue = await WaitForMainWindowAsync(scope.AebQxk);
+                            await Aejq1jg(AccountValue, scope.AebQxk);
                         }
                         else if (tag.Equals(raldaDex.g[5038]))
                         {

@@ -202,8 +202,8 @@ namespace PririTia.talnoTra
                     }
                     else if (AccountNames.Count > 0)
                     {
-                        AeQV7vv = AccountNames[0];
-                        AccountName = AeQV7vv;
+                        SelectedAccount = AccountNames[0];
+                        AccountName = SelectedAccount;
                         // A leading asterisk is stripped from the selected entry before it is
                         // used; the stored selection keeps it.
                         if (AccountName.StartsWith('*'))

@@ -28,8 +28,8 @@ public partial class Reports : ComponentBase
                 var selectedItem = args.ItemData;
                 AccountName = selectedItem;
                 Aeqxyv = selectedItem;
-                // Ae7xQYK is cleared here, and AeEWIb only acts while it is null or empty.
-                Ae7xQYK = null;                
+                // AccountValue is cleared here, and AeEWIb only acts while it is null or empty.
+                AccountValue = null;                
                 // A leading '*' is stripped only from AccountName; Aeqxyv keeps the item exactly as
                 // selected, asterisk included.
                 if (AccountName.StartsWith('*')) AccountName = AccountName.Substring(1);
@@ -145,7 +145,7 @@ public partial class Reports : ComponentBase
 
     async Task AeEWIb(SelectEventArgs<Item> args)
     {
-        if (string.IsNullOrEmpty(Ae7xQYK))
+        if (string.IsNullOrEmpty(AccountValue))
         {
             if (args != null)
             {

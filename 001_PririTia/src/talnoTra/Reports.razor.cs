@@ -62,7 +62,7 @@ namespace PririTia.talnoTra
 			{
 				StepLines = parameters;
 			}
-			Aexkq2j = StringValue(raldaDex.g[4870]);
+			Notes = StringValue(raldaDex.g[4870]);
 			AccountName = StringValue(raldaDex.g[580]); //access token
 			if (!string.IsNullOrEmpty(AccountName))
 			{
@@ -77,24 +77,24 @@ namespace PririTia.talnoTra
 				else if (BoolValue(raldaDex.g[581]))
 				{
 					Aeqxyv = null;
-					Ae7xQYK = AccountName;
-					AccountName = await HostWindow.ResolveInput(Ae7xQYK, cts);
+					AccountValue = AccountName;
+					AccountName = await HostWindow.ResolveInput(AccountValue, cts);
 					await LoadCustomersAsync(cts);
 				}
 				else if (AccountNames.Contains(AccountName))
 				{
-					AeQV7vv = AccountName;
+					SelectedAccount = AccountName;
 					await LoadCustomersAsync(cts);
 				}
 				else if (AccountNames.Contains("*" + AccountName))
 				{
-					AeQV7vv = "*" + AccountName;
+					SelectedAccount = "*" + AccountName;
 					await LoadCustomersAsync(cts);
 				}
 				else
 				{
 					Aeqxyv = null;
-					Ae7xQYK = AccountName;
+					AccountValue = AccountName;
 				}
 			}
 			Ae2x0yBX = StringValue(raldaDex.g[1399]);//Customer Id
@@ -354,7 +354,7 @@ namespace PririTia.talnoTra
 			}
 			return null;
 		}
-		public string AeQV7vv
+		public string SelectedAccount
 		{
 			get => Aeqxyv;
 			set
@@ -362,12 +362,12 @@ namespace PririTia.talnoTra
 				if (Aeqxyv != value)
 				{
 					Aeqxyv = value;
-					OnPropertyChanged("AeQV7vv");
+					OnPropertyChanged("SelectedAccount");
 				}
 			}
 		}
 
-		public string Ae7xQYK
+		public string AccountValue
 		{
 			get => AejGZW;
 			set
@@ -375,7 +375,7 @@ namespace PririTia.talnoTra
 				if (AejGZW != value)
 				{
 					AejGZW = value;
-					OnPropertyChanged("Ae7xQYK");
+					OnPropertyChanged("AccountValue");
 				}
 			}
 		}

@@ -100,7 +100,7 @@ public partial class AdsReports : ComponentBase
             {
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4854]);
 
-                if (string.IsNullOrEmpty(AeQV7vv))
+                if (string.IsNullOrEmpty(SelectedAccount))
                 {
                     StatusText = raldaDex.g[4855];
                     // Returning here still runs the finally block, so the busy state and the
@@ -108,7 +108,7 @@ public partial class AdsReports : ComponentBase
                     return;
                 }
 
-                var sedsAccountId = AeQV7vv;
+                var sedsAccountId = SelectedAccount;
                 // The cached entry is removed first, so the reload fetches fresh data instead of
                 // reusing the cache.
                 if (Connector.AeqWgw.ContainsKey(sedsAccountId))
@@ -122,13 +122,13 @@ public partial class AdsReports : ComponentBase
             {
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4857]);
 
-                if (string.IsNullOrEmpty(AeQV7vv))
+                if (string.IsNullOrEmpty(SelectedAccount))
                 {
                     StatusText = raldaDex.g[4855];
                     return;
                 }
 
-                var cleanAccount = AeQV7vv;
+                var cleanAccount = SelectedAccount;
                 if (Connector.AeqWgw.ContainsKey(cleanAccount))
                 {
                     Connector.AeqWgw.Remove(cleanAccount);
@@ -139,12 +139,12 @@ public partial class AdsReports : ComponentBase
                 LoadAccountNames();
                 // The selection is cleared last, after the cache and the helper state for that
                 // account are discarded.
-                AeQV7vv = null;
+                SelectedAccount = null;
             }
             else if ((string)tag == raldaDex.g[5037])
             {
                 var result = await WaitForMainWindowAsync(adsReport.AebQxk);
-                Ae7xQYK = result;
+                AccountValue = result;
             }
             else if ((string)tag == raldaDex.g[5662])
             {

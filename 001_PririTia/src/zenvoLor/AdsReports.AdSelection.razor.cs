@@ -145,8 +145,8 @@ namespace PririTia.zenvoLor
 				}
 				else if (AccountNames.Count > 0)
 				{
-					AeQV7vv = AccountNames[0];
-					AccountName = AeQV7vv;
+					SelectedAccount = AccountNames[0];
+					AccountName = SelectedAccount;
 					// A leading asterisk is stripped before the value is used as the account key.
 					if (AccountName.StartsWith('*'))
 					{

@@ -102,20 +102,20 @@ namespace PririTia.zenvoLor
 
             // With no account value a placeholder entry is added instead, so the list always
             // starts with an account entry.
-            if (!string.IsNullOrEmpty(this.Aexkq2j))
+            if (!string.IsNullOrEmpty(this.Notes))
             {
-                this.StepLines.Add(raldaDex.g[5689] + this.Aexkq2j);
-                this.StepLines.Add(raldaDex.g[4872] + this.Aexkq2j);
+                this.StepLines.Add(raldaDex.g[5689] + this.Notes);
+                this.StepLines.Add(raldaDex.g[4872] + this.Notes);
 
             }
             else this.StepLines.Add(raldaDex.g[5690]);
 
             // A campaign value takes precedence over AccountName; if neither is set the request is
             // refused before any dates are checked.
-            if (!string.IsNullOrEmpty(this.Ae7xQYK))
+            if (!string.IsNullOrEmpty(this.AccountValue))
             {
                 this.StepLines.Add(raldaDex.g[2823]);
-                this.StepLines.Add(raldaDex.g[2824] + this.Ae7xQYK);
+                this.StepLines.Add(raldaDex.g[2824] + this.AccountValue);
             }
             else if (!string.IsNullOrEmpty(this.AccountName)) this.StepLines.Add(raldaDex.g[2824] + this.AccountName);
             else

@@ -53,7 +53,7 @@ public partial class AdsReports
             // The wrapper is disposed when this branch ends, after the awaited call finishes with
             // its token.
             using var _Ae0v9v = new CancelScope(HostWindow.AebQxk);
-            await Ae2qJX9g(AeQV7vv, _Ae0v9v.AebQxk);
+            await Ae2qJX9g(SelectedAccount, _Ae0v9v.AebQxk);
         }
         else if (tag.Equals(raldaDex.g[4869]) && LoginResult.ContainsKey(raldaDex.g[1]))
         {

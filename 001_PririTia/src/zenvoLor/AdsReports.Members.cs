@@ -101,7 +101,7 @@ namespace PririTia.zenvoLor
         private string AeVV6y2v;
 
         /// <summary>The step's notes (read as g[4870], written as g[4872]).</summary>
-        private string Aexkq2j;
+        private string Notes;
 
         /// <summary>Sort field and its direction; the chosen output mode; extra lines of g[3417].</summary>
         private string AeQvQy = AevVYg;
@@ -377,9 +377,9 @@ namespace PririTia.zenvoLor
             await Task.Delay(50);
             try
             {
-                AeQV7vv = args?.ItemData;
+                SelectedAccount = args?.ItemData;
                 using var scope = new CancelScope(HostWindow.AebQxk);
-                AccountName = AeQV7vv;
+                AccountName = SelectedAccount;
                 if (AccountName.StartsWith('*')) AccountName = AccountName.Substring(1);
                 AdAccountId = null;
                 AeKk4xk = null;

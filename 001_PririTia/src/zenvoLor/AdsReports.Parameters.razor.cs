@@ -31,7 +31,7 @@ public partial class AdsReports : ComponentBase
         if (initialItems == null) StepLines = new List<string>();
         else                      StepLines = initialItems;
         
-        Aexkq2j = StringValue(raldaDex.g[4870]);
+        Notes = StringValue(raldaDex.g[4870]);
         AccountName = StringValue(raldaDex.g[580]);
         
         if (!string.IsNullOrEmpty(AccountName))
@@ -47,8 +47,8 @@ public partial class AdsReports : ComponentBase
             else if (BoolValue(raldaDex.g[581]))
             {
                 Aeqxyv     = null;
-                Ae7xQYK = AccountName;
-                // The raw saved value is kept in Ae7xQYK before ResolveInput replaces AccountName, so the
+                AccountValue = AccountName;
+                // The raw saved value is kept in AccountValue before ResolveInput replaces AccountName, so the
                 // text as first stored stays available.
                 AccountName  = await HostWindow.ResolveInput(AccountName, cts);
             }
@@ -56,14 +56,14 @@ public partial class AdsReports : ComponentBase
             {
                 // The saved id is tried as stored, then with a '*' prefix. For example, a stored
                 // "123" still matches a list entry "*123".
-                if (AccountNames.Contains(AccountName))         AeQV7vv = AccountName;
-                else if (AccountNames.Contains("*" + AccountName)) AeQV7vv = "*" + AccountName;
+                if (AccountNames.Contains(AccountName))         SelectedAccount = AccountName;
+                else if (AccountNames.Contains("*" + AccountName)) SelectedAccount = "*" + AccountName;
                 else
                 {
                     // An account found in neither form clears the selection and keeps only the raw
                     // text.
                     Aeqxyv = null;
-                    Ae7xQYK = AccountName;
+                    AccountValue = AccountName;
                 }
             }
         }

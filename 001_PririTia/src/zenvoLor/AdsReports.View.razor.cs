@@ -68,9 +68,9 @@ namespace PririTia.zenvoLor
             builder.OpenElement(906, "div");
             builder.OpenComponent<SfTextBox>(907);
             builder.AddComponentParameter(908, "Placeholder", "notes");
-            builder.AddComponentParameter(909, "Value", Aexkq2j);
-            builder.AddComponentParameter(910, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Aexkq2j = value));
-            builder.AddComponentParameter(911, "ValueExpression", (Expression<Func<string>>)(() => Aexkq2j));
+            builder.AddComponentParameter(909, "Value", Notes);
+            builder.AddComponentParameter(910, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Notes = value));
+            builder.AddComponentParameter(911, "ValueExpression", (Expression<Func<string>>)(() => Notes));
             builder.CloseComponent();
             builder.CloseElement();
             builder.OpenElement(912, "button");
@@ -159,7 +159,7 @@ namespace PririTia.zenvoLor
             builder.CloseElement();
             builder.OpenComponent<SfDropDownList<string, string>>(68);
             builder.AddComponentParameter(69, "DataSource", AccountNames);
-            builder.AddComponentParameter(70, "Value", AeQV7vv);
+            builder.AddComponentParameter(70, "Value", SelectedAccount);
             builder.AddAttribute(71, "ChildContent", (RenderFragment)(content =>
             {
                 content.OpenComponent<DropDownListEvents<string, string>>(72);
@@ -179,7 +179,7 @@ namespace PririTia.zenvoLor
             builder.CloseElement();
             builder.AddMarkupContent(82, "<div>or value</div>");
             builder.OpenComponent<SfTextBox>(83);
-            builder.AddComponentParameter(84, "Value", Ae7xQYK);
+            builder.AddComponentParameter(84, "Value", AccountValue);
             builder.AddComponentParameter(85, "ValueChanged", EventCallback.Factory.Create<string>(this, Ae7wx3oi));
             builder.CloseComponent();
             builder.OpenElement(86, "button");

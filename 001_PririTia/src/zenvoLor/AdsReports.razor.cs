@@ -220,7 +220,7 @@ namespace PririTia.zenvoLor
                             }
                             if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5428]]))
                             {
-                                Ae7xQYK = HostWindow.data[raldaDex.g[5428]];
+                                AccountValue = HostWindow.data[raldaDex.g[5428]];
                             }
                             if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[4601]]))
                             {
@@ -789,7 +789,7 @@ namespace PririTia.zenvoLor
             return null;
         }
 
-        public string AeQV7vv
+        public string SelectedAccount
         {
             get => Aeqxyv;
             set
@@ -802,7 +802,7 @@ namespace PririTia.zenvoLor
             }
         }
 
-        public string Ae7xQYK
+        public string AccountValue
         {
             get => AejGZW;
             set
