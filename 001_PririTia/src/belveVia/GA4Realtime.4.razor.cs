@@ -89,7 +89,7 @@ public partial class GA4Realtime : ComponentBase
         if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
         try
         {
-            var item = AeB8z;
+            var item = PickedDimension;
             if (item != null)
             {
                 using var scope = new CancelScope(HostWindow.AebQxk);

@@ -28,7 +28,7 @@ namespace PririTia.belveVia
 
 			// The load only runs when the list is empty, so a refresh does not fetch it again once
 			// it is filled.
-			if (AeKGJ.Count == 0)
+			if (OfferedDimensions.Count == 0)
 			{
 				using var settings = new CancelScope(HostWindow.AebQxk);
 
@@ -47,7 +47,7 @@ namespace PririTia.belveVia
 				// We will also update the ComboBox.
 				try
 				{
-					PickerItem selected = AeB8z;
+					PickerItem selected = PickedDimension;
 					if (selected != null)
 					{
 						bool addDefault;

@@ -162,13 +162,13 @@ namespace PririTia.belveVia
         /// <summary>Dimensions and metrics offered, loaded and chosen.</summary>
         private ObservableCollection<PickerItem> AeGzJ = new ObservableCollection<PickerItem>();
         private ObservableCollection<PickerItem> Ae6yY5y = new ObservableCollection<PickerItem>();
-        private ObservableCollection<PickerItem> AeKGJ = new ObservableCollection<PickerItem>();
-        private ObservableCollection<PickerItem> AeYbY = new ObservableCollection<PickerItem>();
+        private ObservableCollection<PickerItem> OfferedDimensions = new ObservableCollection<PickerItem>();
+        private ObservableCollection<PickerItem> OfferedMetrics = new ObservableCollection<PickerItem>();
         private ObservableCollection<PickerItem> AeQx3q1y = new ObservableCollection<PickerItem>();
         private SfListBox<string[], PickerItem> AeQZw4q;
         private SfListBox<string[], PickerItem> Ae0yXq;
         /// <summary>The entry picked in the dimension drop-down, and that drop-down's list box.</summary>
-        private PickerItem AeB8z;
+        private PickerItem PickedDimension;
         private SfDropDownList<string, PickerItem> Ae3x1wy;
 
         /// <summary>Column restrictions, and the dimension and metric filter rules with their list boxes and selections.</summary>

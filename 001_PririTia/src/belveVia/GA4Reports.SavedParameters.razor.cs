@@ -158,7 +158,7 @@ namespace PririTia.belveVia
 
             this.Aej5jG1q = this.MultiValue(aeCore.g[3790]);       // Report.OrderBy
 
-            // These two lists are rebuilt from scratch, but AeKGJ and AeYbY are not cleared. The
+            // These two lists are rebuilt from scratch, but OfferedDimensions and OfferedMetrics are not cleared. The
             // Contains checks below keep earlier selections from being added twice.
             this.AeGzJ.Clear();
             this.Ae6yY5y.Clear();
@@ -225,9 +225,9 @@ namespace PririTia.belveVia
                 {
                     this.AeGzJ.Add(item);           // Dimensions available for selection
                     this.Ae6yY5y.Add(item);            // Loaded dimensions
-                    if (this.AeKGJ.Contains(item) != true)
+                    if (this.OfferedDimensions.Contains(item) != true)
                     {
-                        this.AeKGJ.Add(item);         // Load the initial selection
+                        this.OfferedDimensions.Add(item);         // Load the initial selection
                     }
                 }
 
@@ -311,9 +311,9 @@ namespace PririTia.belveVia
                 {
                     this.AeQx3q1y.Add(item);       // Metrics available for selection
                     this.Ae6yY5y.Add(item);        // Loaded metrics
-                    if (this.AeYbY.Contains(item) != true)
+                    if (this.OfferedMetrics.Contains(item) != true)
                     {
-                        this.AeYbY.Add(item);      // Load the initial selection
+                        this.OfferedMetrics.Add(item);      // Load the initial selection
                     }
 
                 }

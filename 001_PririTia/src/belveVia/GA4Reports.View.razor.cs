@@ -255,8 +255,8 @@ namespace PririTia.belveVia
                 builder.AddMarkupContent(161, "<div style=\"align-self:center;\">Dimension</div>");
                 builder.OpenElement(162, "div");
                 builder.OpenComponent<SfDropDownList<string, PickerItem>>(163);
-                // A dimension picked (AeB8z) is added when the list closes (GA4ReportsRefresh).
-                builder.AddComponentParameter(164, "DataSource", AeKGJ);
+                // A dimension picked (PickedDimension) is added when the list closes (GA4ReportsRefresh).
+                builder.AddComponentParameter(164, "DataSource", OfferedDimensions);
                 builder.AddComponentParameter(165, "Placeholder", "add dimension");
                 builder.AddComponentParameter(166, "AllowFiltering", true);
                 builder.AddComponentParameter(167, "FilterType", FilterType.Contains);
@@ -267,7 +267,7 @@ namespace PririTia.belveVia
                     content.AddComponentParameter(171, "Text", "Name");
                     content.CloseComponent();
                     content.OpenComponent<DropDownListEvents<string, PickerItem>>(172);
-                    content.AddComponentParameter(173, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<PickerItem>>(this, args => AeB8z = args.ItemData));
+                    content.AddComponentParameter(173, "OnValueSelect", EventCallback.Factory.Create<SelectEventArgs<PickerItem>>(this, args => PickedDimension = args.ItemData));
                     content.AddComponentParameter(174, "Closed", EventCallback.Factory.Create<ClosedEventArgs>(this, () => GA4ReportsRefresh()));
                     content.CloseComponent();
                 }));

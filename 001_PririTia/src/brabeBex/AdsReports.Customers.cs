@@ -128,7 +128,7 @@ namespace PririTia.brabeBex
         }
 
         /// <summary>
-        /// Account counterpart of ReloadSelectedItemAsync, working on AeB8z, Ae0yXq, AeGzJ and
+        /// Account counterpart of ReloadSelectedItemAsync, working on PickedDimension, Ae0yXq, AeGzJ and
         /// Ae3x1wy.
         /// </summary>
         private async Task billingAccount_OpeningCustomer()
@@ -140,8 +140,8 @@ namespace PririTia.brabeBex
 
             try
             {
-                if (AeB8z == null) return;
-                var selectedItem = AeB8z;
+                if (PickedDimension == null) return;
+                var selectedItem = PickedDimension;
                 if (selectedItem != null)
                 {
                     List<Item> tabItemsCollection = await GetAccountItemsAsync();

@@ -134,8 +134,8 @@ namespace PririTia.brabeBex
         private ObservableCollection<Item> Aewyv = new ObservableCollection<Item>();
 
         /// <summary>Dimensions and metrics the resource offers, and the filter fields.</summary>
-        private ObservableCollection<Item> AeKGJ = new ObservableCollection<Item>();
-        private ObservableCollection<Item> AeYbY = new ObservableCollection<Item>();
+        private ObservableCollection<Item> OfferedDimensions = new ObservableCollection<Item>();
+        private ObservableCollection<Item> OfferedMetrics = new ObservableCollection<Item>();
         private ObservableCollection<Item> FilterFields = new ObservableCollection<Item>();
 
         /// <summary>Chosen dimensions and metrics, their list boxes, and the drop-downs they are picked in.</summary>
@@ -145,7 +145,7 @@ namespace PririTia.brabeBex
         private SfListBox<string[], Item> AeQZw4q;
         private SfDropDownList<string, Item> Ae3x1wy;
         private SfDropDownList<string, Item> AeB9jK;
-        private Item AeB8z;
+        private Item PickedDimension;
         private Item AeqjK;
 
         /// <summary>All chosen fields, dimensions first (the sort column list, AdsReports.Columns's GalleryDirectionRetrieve).</summary>
@@ -269,15 +269,15 @@ namespace PririTia.brabeBex
         /// offers are listed as Ae0jY2wv goes through them (its segments, its attributes, the
         /// attributes of its related and attribute resources, its metrics), leaving out those the
         /// chosen fields cannot be selected with; the selectable ones are offered as dimensions
-        /// (AeKGJ) and metrics (AeYbY), the filterable ones as filter fields. The filter and sort
+        /// (OfferedDimensions) and metrics (OfferedMetrics), the filterable ones as filter fields. The filter and sort
         /// rules of the previous resource are dropped. The resource takes dates when one of its
         /// segments is of the data type the connector reads as dates (g[3607]).
         /// </summary>
         private async Task AevK()
         {
             if (!raldaDex.Ae8xbQZ) await raldaDex.Ae6k6q7zK;
-            AeKGJ.Clear();
-            AeYbY.Clear();
+            OfferedDimensions.Clear();
+            OfferedMetrics.Clear();
             FilterFields.Clear();
             AeQ6bXG.Clear();
             AeJzXY.Clear();
@@ -316,7 +316,7 @@ namespace PririTia.brabeBex
                 string label = Connector.AeqBYX(key.Replace(raldaDex.g[3605], string.Empty));
                 if (!key.StartsWith(raldaDex.g[3605]))
                     label = raldaDex.g[5893] + label;
-                OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), definition, AeKGJ);
+                OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), definition, OfferedDimensions);
             }
 
             foreach (var key in res.AekQkB)
@@ -329,12 +329,12 @@ namespace PririTia.brabeBex
                     foreach (var childKey in definition.Ae2kwgw)
                     {
                         if (Connector.AeWgb.ContainsKey(childKey))
-                            OfferField(new Item(childKey, FieldLabel(resourceKey, childKey)), Connector.AeWgb[childKey], AeKGJ);
+                            OfferField(new Item(childKey, FieldLabel(resourceKey, childKey)), Connector.AeWgb[childKey], OfferedDimensions);
                     }
                 }
                 else
                 {
-                    OfferField(new Item(key, FieldLabel(resourceKey, key)), definition, AeKGJ);
+                    OfferField(new Item(key, FieldLabel(resourceKey, key)), definition, OfferedDimensions);
                 }
             }
 
@@ -345,7 +345,7 @@ namespace PririTia.brabeBex
                 foreach (var groupKey in Connector.ResourceFields[related].AekQkB)
                 {
                     if (Connector.AeWgb.ContainsKey(groupKey))
-                        OfferField(new Item(groupKey, FieldLabel(resourceKey, groupKey)), Connector.AeWgb[groupKey], AeKGJ);
+                        OfferField(new Item(groupKey, FieldLabel(resourceKey, groupKey)), Connector.AeWgb[groupKey], OfferedDimensions);
                 }
             }
 
@@ -356,7 +356,7 @@ namespace PririTia.brabeBex
                 string label = Connector.AeqBYX(key.Replace(raldaDex.g[3604], string.Empty));
                 if (!key.StartsWith(raldaDex.g[3604]))
                     label = raldaDex.g[5893] + label;
-                OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), Connector.Ae5qXzg[key], AeYbY);
+                OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), Connector.Ae5qXzg[key], OfferedMetrics);
             }
         }
 
@@ -813,9 +813,9 @@ namespace PririTia.brabeBex
             }
         }
 
-        private ObservableCollection<Item> AvailableDimensions => AeKGJ;
+        private ObservableCollection<Item> AvailableDimensions => OfferedDimensions;
 
-        private ObservableCollection<Item> AvailableMetrics => AeYbY;
+        private ObservableCollection<Item> AvailableMetrics => OfferedMetrics;
 
         private ObservableCollection<Item> Dimensions => AeGzJ;
 

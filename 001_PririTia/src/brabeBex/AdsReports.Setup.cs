@@ -561,7 +561,7 @@ namespace PririTia.brabeBex
                 return;
             }
 
-            AeB8z = args.ItemData;
+            PickedDimension = args.ItemData;
         }
 
         public string[] Ae4jJv

@@ -110,7 +110,7 @@ namespace PririTia.elvaVo
         private string Aev6bg;
         private string Ae0qGW4y;
 
-        private Item AeB8z;
+        private Item PickedDimension;
         private int[] AeJ7b2v1z = new int[1];
 
         /// <summary>Account names of the token store, ad accounts, campaign groups, campaigns, creatives.</summary>
@@ -121,8 +121,8 @@ namespace PririTia.elvaVo
         private ObservableCollection<Item> AeJgw2x = new ObservableCollection<Item>();
 
         /// <summary>Available dimension and metric fields, chosen dimensions and metrics.</summary>
-        private ObservableCollection<Item> AeYbY = new ObservableCollection<Item>();
-        private ObservableCollection<Item> AeKGJ = new ObservableCollection<Item>();
+        private ObservableCollection<Item> OfferedMetrics = new ObservableCollection<Item>();
+        private ObservableCollection<Item> OfferedDimensions = new ObservableCollection<Item>();
         private ObservableCollection<Item> AeGzJ = new ObservableCollection<Item>();
         private ObservableCollection<Item> AeQx3q1y = new ObservableCollection<Item>();
 

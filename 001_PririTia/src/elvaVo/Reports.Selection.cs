@@ -26,12 +26,12 @@ namespace PririTia.elvaVo
             {
                 // With nothing picked the method returns here, and the finally block still clears
                 // the busy state.
-                if (AeB8z == null)
+                if (PickedDimension == null)
                 {
                     return;
                 }
-                Item selectedItem = AeB8z;
-                AeB8z = null;
+                Item selectedItem = PickedDimension;
+                PickedDimension = null;
                 if (selectedItem != null)
                 {
                     var selectedList = await Aejjj();

@@ -262,8 +262,8 @@ namespace PririTia.elvaVo
                                 }
                             }
 
-                            AeYbY.Clear();
-                            AeKGJ.Clear();
+                            OfferedMetrics.Clear();
+                            OfferedDimensions.Clear();
 
                             // The lists are filled only when more than 10 fields exist. Fields
                             // whose type equals g[6108] go to the first list and all others to the
@@ -273,9 +273,9 @@ namespace PririTia.elvaVo
                                 foreach (string key in Connector.Ae9k9kx9w.Keys)
                                 {
                                     if (Connector.Ae9k9kx9w[key] == aeCore.g[6108])
-                                        AeYbY.Add(new Item(key, Connector.Ae2qkGg(key)));
+                                        OfferedMetrics.Add(new Item(key, Connector.Ae2qkGg(key)));
                                     else
-                                        AeKGJ.Add(new Item(key, Connector.Ae2qkGg(key)));
+                                        OfferedDimensions.Add(new Item(key, Connector.Ae2qkGg(key)));
                                 }
                             }
 

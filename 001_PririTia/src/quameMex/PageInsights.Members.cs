@@ -193,18 +193,18 @@ namespace PririTia.quameMex
         public string[] Ae8kx4y { get; set; }
 
         /// <summary>
-        /// AeYbY (the metrics offered) is rebuilt from the connector's metric titles; an empty or
+        /// OfferedMetrics (the metrics offered) is rebuilt from the connector's metric titles; an empty or
         /// null filter keeps every metric, else the title must contain it (case-insensitive).
         /// </summary>
         private void AeJwbz(string filter)
         {
-            AeYbY.Clear();
+            OfferedMetrics.Clear();
             foreach (MetricTitle a in Ae9k9kx9w)
             {
                 string title = string.IsNullOrEmpty(a.Title) ? a.MetricName : a.Title;
                 if (string.IsNullOrEmpty(filter) || (title != null && title.ToLower().Contains(filter.ToLower())))
                 {
-                    AeYbY.Add(new Item(a.MetricName, title));
+                    OfferedMetrics.Add(new Item(a.MetricName, title));
                 }
             }
         }
@@ -639,7 +639,7 @@ namespace PririTia.quameMex
                     foreach (string key in value.Split(';'))
                     {
                         if (string.IsNullOrEmpty(key)) continue;
-                        Item offered = AeYbY.FirstOrDefault(x => x.Key == key);
+                        Item offered = OfferedMetrics.FirstOrDefault(x => x.Key == key);
                         AeQx3q1y.Add(new Item(key, offered != null ? offered.Value : key));
                     }
                 }

@@ -32,7 +32,7 @@ namespace PririTia.quameMex
             { raldaDex.g[2502],raldaDex.g[3101], raldaDex.g[2936], raldaDex.g[3102]};
         private string Ae8qYxX = raldaDex.g[2502];
         public ObservableCollection<Item> AeQx3q1y { get; set; } = new();
-        public ObservableCollection<Item> AeYbY { get; set; } = new();
+        public ObservableCollection<Item> OfferedMetrics { get; set; } = new();
         private bool AeQGjV = true;
         public ObservableCollection<string> AeQk7kW { get; set; } = new()
         {

@@ -407,7 +407,7 @@ namespace PririTia.quameMex
             // Metrics are Item objects. The field settings below show Item.Value as text and use
             // Item.Key as the value, so the drop-down's string value is a key.
             builder.OpenComponent<SfDropDownList<string, Item>>(198);
-            builder.AddComponentParameter(199, "DataSource", AeYbY);
+            builder.AddComponentParameter(199, "DataSource", OfferedMetrics);
             builder.AddComponentParameter(200, "AllowFiltering", true);
             builder.AddComponentParameter(201, "PopupHeight", "300px");
             builder.AddComponentParameter(202, "Placeholder", "add metric");

@@ -101,7 +101,7 @@ namespace PririTia.talnoTra
         private string Ae2v3yY;
         private string Ae3k8xZ;
 
-        private Item AeB8z;
+        private Item PickedDimension;
         private Item AeqjK;
         private string[] AeYgj;
 
@@ -115,8 +115,8 @@ namespace PririTia.talnoTra
         /// <summary>Columns of the report type (Connector.AeXjyQ), the available segment and metric
         /// columns, the chosen segments and metrics, the query parameter and header lines.</summary>
         private List<ReportField> Ae9k9kx9w = new List<ReportField>();
-        private ObservableCollection<Item> AeKGJ = new ObservableCollection<Item>();
-        private ObservableCollection<Item> AeYbY = new ObservableCollection<Item>();
+        private ObservableCollection<Item> OfferedDimensions = new ObservableCollection<Item>();
+        private ObservableCollection<Item> OfferedMetrics = new ObservableCollection<Item>();
         private ObservableCollection<Item> AeGzJ = new ObservableCollection<Item>();
         private ObservableCollection<Item> AeQx3q1y = new ObservableCollection<Item>();
         private List<string> AeQ6bXG = new List<string>();

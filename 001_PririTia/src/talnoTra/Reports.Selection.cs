@@ -59,9 +59,9 @@ public partial class Reports : ComponentBase
         if (!raldaDex.Ae8xbQZ) await AsyncHelpers.GetAwaiter(raldaDex.Ae6k6q7zK);
         try
         {
-            // Nothing is done when AeB8z is null, but the busy indicator is still shown and then
+            // Nothing is done when PickedDimension is null, but the busy indicator is still shown and then
             // cleared.
-            var targetItem = AeB8z;
+            var targetItem = PickedDimension;
             if (targetItem != null)
             {
                 var targetReportItem = await AeQVZ8v();

@@ -634,8 +634,8 @@ namespace PririTia.talnoTra
 			// Both column lists are cleared before reloading, so a null column set from the
 			// connector leaves them empty. The three flags are reset to true and then turned off
 			// per report type.
-			AeKGJ.Clear();
-			AeYbY.Clear();
+			OfferedDimensions.Clear();
+			OfferedMetrics.Clear();
 			Ae9k9kx9w = Connector.Current.AeXjyQ(Ae5k5g1x);
 			if (Ae9k9kx9w != null)
 			{
@@ -643,11 +643,11 @@ namespace PririTia.talnoTra
 				{
 					if (column.Type == raldaDex.g[4877])
 					{
-						AeKGJ.Add(new Item(column.name, column.DisplayName));
+						OfferedDimensions.Add(new Item(column.name, column.DisplayName));
 					}
 					else
 					{
-						AeYbY.Add(new Item(column.name, column.DisplayName));
+						OfferedMetrics.Add(new Item(column.name, column.DisplayName));
 					}
 				}
 			}
@@ -692,7 +692,7 @@ namespace PririTia.talnoTra
 		void OnFirstItemSelect(SelectEventArgs<Item> args)
 		{
 			if (args == null) { return; }
-			AeB8z = args.ItemData;
+			PickedDimension = args.ItemData;
 		}
 
 		public string[] Ae4jJv { get; set; }

@@ -117,7 +117,7 @@ namespace PririTia.zenvoLor
         private string[] AeVGZ;
 
         /// <summary>Fields picked in the two field pickers and the add-field picker.</summary>
-        private PickerItem AeB8z;
+        private PickerItem PickedDimension;
         private PickerItem AeqjK;
         private PickerItem AeWe5G;
         private List<PickerItem> AeQGxG2QV = new List<PickerItem>();
@@ -143,8 +143,8 @@ namespace PririTia.zenvoLor
 
         /// <summary>Field titles of the connector (Connector.GetFieldTitles) and the two pickers built from them.</summary>
         private AutoName[] Ae9k9kx9w;
-        private ObservableCollection<PickerItem> AeKGJ = new ObservableCollection<PickerItem>();
-        private ObservableCollection<PickerItem> AeYbY = new ObservableCollection<PickerItem>();
+        private ObservableCollection<PickerItem> OfferedDimensions = new ObservableCollection<PickerItem>();
+        private ObservableCollection<PickerItem> OfferedMetrics = new ObservableCollection<PickerItem>();
 
         /// <summary>Chosen attributes, chosen breakdowns and the filters of the report.</summary>
         private ObservableCollection<Item> AeGzJ = new ObservableCollection<Item>();

@@ -356,7 +356,7 @@ namespace PririTia.zenvoLor
             builder.CloseComponent();
 
             builder.OpenComponent<SfDropDownList<string, PickerItem>>(201);
-            builder.AddComponentParameter(202, "DataSource", AeYbY);
+            builder.AddComponentParameter(202, "DataSource", OfferedMetrics);
             builder.AddComponentParameter(203, "Placeholder", "add field");
             builder.AddComponentParameter(204, "AllowFiltering", true);
             builder.AddComponentParameter(205, "FilterType", FilterType.Contains);

@@ -506,12 +506,12 @@ namespace PririTia.zenvoLor
         /// </summary>
         void Aejj3jq(string filter)
         {
-            AeKGJ.Clear();
+            OfferedDimensions.Clear();
             foreach (var a in Ae9k9kx9w)
             {
                 if (a.Category.StartsWith(raldaDex.g[5674]))
                 {
-                    AeKGJ.Add(new PickerItem(a.ApiName, a.Title, a.Category));
+                    OfferedDimensions.Add(new PickerItem(a.ApiName, a.Title, a.Category));
                 }
             }
         }
@@ -519,7 +519,7 @@ namespace PririTia.zenvoLor
         void AeWV(SelectEventArgs<PickerItem> args)
         {
             if (args == null) return;
-            AeB8z = args.ItemData;
+            PickedDimension = args.ItemData;
         }
 
         /// <summary>
@@ -565,12 +565,12 @@ namespace PririTia.zenvoLor
 
     
         /// <summary>
-        /// AeYbY is rebuilt from the connector dictionary and then from Ae9k9kx9w. Entries whose
+        /// OfferedMetrics is rebuilt from the connector dictionary and then from Ae9k9kx9w. Entries whose
         /// Category starts with g[5675] or g[5674] are skipped.
         /// </summary>
         void AeJwbz(string filter)
         {
-            AeYbY.Clear();
+            OfferedMetrics.Clear();
             if (Connector.Current.AeJqZQ.Count > 0)
             {
                 foreach (string key in Connector.Current.AeJqZQ.Keys)
@@ -581,7 +581,7 @@ namespace PririTia.zenvoLor
                     // filter.
                     if (string.IsNullOrEmpty(filter) || (!string.IsNullOrEmpty(value) && value.ToLower().Contains(filter.ToLower())))
                     {
-                        AeYbY.Add(new PickerItem(key, Connector.Current.AeJqZQ[key], raldaDex.g[5737]));
+                        OfferedMetrics.Add(new PickerItem(key, Connector.Current.AeJqZQ[key], raldaDex.g[5737]));
                     }
                 }
             }
@@ -591,7 +591,7 @@ namespace PririTia.zenvoLor
                 {
                     if (string.IsNullOrEmpty(filter) || a.Title.ToLower().Contains(filter.ToLower()))
                     {
-                        AeYbY.Add(new PickerItem(a.ApiName, a.Title, a.Category));
+                        OfferedMetrics.Add(new PickerItem(a.ApiName, a.Title, a.Category));
                     }
                 }
             }
@@ -610,23 +610,23 @@ namespace PririTia.zenvoLor
         {
             IsBusy = true;
             var list = await AeK5xV();
-            // For AeQjv4 the priority is AeB8z, then AeWe5G, then AeqjK. For AeQ8WKK8W it is
-            // AeWe5G, then AeB8z. With no selection, only the icon colour changes.
+            // For AeQjv4 the priority is PickedDimension, then AeWe5G, then AeqjK. For AeQ8WKK8W it is
+            // AeWe5G, then PickedDimension. With no selection, only the icon colour changes.
             if (list.Count > 0)
             {
                 foreach (var a in list)
                 {
                     if (a.Key == AeQjv4)
                     {
-                        if (AeB8z != null)
+                        if (PickedDimension != null)
                         {
-                            a.ReportRange.Value2 = raldaDex.g[5737] + AeaXQ(AeB8z.Ae72q0xy);
+                            a.ReportRange.Value2 = raldaDex.g[5737] + AeaXQ(PickedDimension.Ae72q0xy);
                             AeEZ1p4 = a.ReportRange.AegJqeaKkVj();
                             AeEZ1p4.IconColor = raldaDex.g[5719];
                             AeEZ1p4.IconSet = null;
                             // Ae72q0xy is cleared once written, so the same value is not written
                             // again on the next close.
-                            AeB8z.Ae72q0xy = null;
+                            PickedDimension.Ae72q0xy = null;
                         }
                         else if (AeWe5G != null)
                         {
@@ -661,13 +661,13 @@ namespace PririTia.zenvoLor
                             AeEZ1p4.IconSet = null;
                             AeWe5G.Ae72q0xy = null;
                         }
-                        else if (AeB8z != null)
+                        else if (PickedDimension != null)
                         {
-                            a.ReportRange.Value2 = raldaDex.g[5737] + AeaXQ(AeB8z.Ae72q0xy);
+                            a.ReportRange.Value2 = raldaDex.g[5737] + AeaXQ(PickedDimension.Ae72q0xy);
                             AeEZ1p4 = a.ReportRange.AegJqeaKkVj();
                             AeEZ1p4.IconColor = raldaDex.g[5719];
                             AeEZ1p4.IconSet = null;
-                            AeB8z.Ae72q0xy = null;
+                            PickedDimension.Ae72q0xy = null;
                         }
                         else
                         {
