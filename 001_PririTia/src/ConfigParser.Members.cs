@@ -11,7 +11,7 @@ namespace PririTia
     /// <summary>
     /// The state and helpers the ConfigParser steps and the WinForms editors use. ConfigParser is
     /// an earlier version of the pane's engine (WorkbookPane): its tables and settings stand where the
-    /// pane's Ae5kkXx and AeJG8xG stand, and each helper does what the twin line of the pane's step
+    /// pane's NamedTables and StepSettings stand, and each helper does what the twin line of the pane's step
     /// does.
     /// </summary>
     internal partial class ConfigParser
@@ -21,10 +21,10 @@ namespace PririTia
         /// <summary>The key of the current table in Entries (the pane's "ᴁ Current Table").</summary>
         internal const string CacheKey = "ᴁ Current Table";
 
-        /// <summary>Named tables; the current one is under CacheKey (the pane's Ae5kkXx).</summary>
+        /// <summary>Named tables; the current one is under CacheKey (the pane's NamedTables).</summary>
         internal Dictionary<string, ColumnParser> Entries = new Dictionary<string, ColumnParser>();
 
-        /// <summary>The settings of the step being run: a string, an int or a list of strings (the pane's AeJG8xG).</summary>
+        /// <summary>The settings of the step being run: a string, an int or a list of strings (the pane's StepSettings).</summary>
         internal Dictionary<string, object> _variables = new Dictionary<string, object>();
 
         /// <summary>

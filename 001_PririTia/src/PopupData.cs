@@ -7,7 +7,7 @@ namespace PririTia
 {
     /// <summary>
     /// The pane's data as a page reads it through its popup (PopupWindow.data): the pane's tables,
-    /// and its settings (the "set name=value" values, AeJG8xG) by name as text, a setting that
+    /// and its settings (the "set name=value" values, StepSettings) by name as text, a setting that
     /// holds several values reading as a JSON array. A name the pane has no setting for reads null.
     /// </summary>
     internal sealed class PopupData : IEnumerable<KeyValuePair<string, string>>
@@ -21,12 +21,12 @@ namespace PririTia
 
         internal Dictionary<string, aeTable> Tables => pane.Tables;
 
-        internal bool ContainsKey(string name) => pane.AeJG8xG.ContainsKey(name);
+        internal bool ContainsKey(string name) => pane.StepSettings.ContainsKey(name);
 
-        internal string this[string name] => pane.AeJG8xG.TryGetValue(name, out object value) ? Text(value) : null;
+        internal string this[string name] => pane.StepSettings.TryGetValue(name, out object value) ? Text(value) : null;
 
         public IEnumerator<KeyValuePair<string, string>> GetEnumerator()
-            => pane.AeJG8xG.Select(e => new KeyValuePair<string, string>(e.Key, Text(e.Value))).GetEnumerator();
+            => pane.StepSettings.Select(e => new KeyValuePair<string, string>(e.Key, Text(e.Value))).GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 

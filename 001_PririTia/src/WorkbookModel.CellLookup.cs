@@ -18,7 +18,7 @@ namespace PririTia
             if (string.IsNullOrEmpty(reference)) return null;
 
             string Ae6k9kpz = null;
-            object Ae6k9krO = raldaDex.Ae3jx9y6w(ownerPane.AeJG8xG, reference);
+            object Ae6k9krO = raldaDex.Ae3jx9y6w(ownerPane.StepSettings, reference);
 
             if (Ae6k9krO is string && Ae6k9krO != null)
             {

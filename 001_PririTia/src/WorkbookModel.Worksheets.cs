@@ -51,7 +51,7 @@ namespace PririTia
 		/// </summary>
 		internal string WriteCurrentTable(Microsoft.Office.Interop.Excel._Worksheet sh)
 		{
-			aeTable table = ownerPane.Ae5kkXx["ᴁ Current Table"];
+			aeTable table = ownerPane.NamedTables["ᴁ Current Table"];
 			if (table != null)
 			{
 				object[,] values = table.Aeqkyy(true, false);

@@ -36,8 +36,8 @@ namespace PririTia {
         /// </summary>
         private async Task<string> Ae1vWtw(System.Threading.CancellationTokenSource cts) {
             // Creates the entry first so the indexer below cannot throw on a first run.
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            var table = Ae5kkXx["ᴁ Current Table"]; var sw = System.Diagnostics.Stopwatch.StartNew(); string? error = null;
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            var table = NamedTables["ᴁ Current Table"]; var sw = System.Diagnostics.Stopwatch.StartNew(); string? error = null;
             string? key = GetSetting(raldaDex.g[580]);
             // The key goes through AevWk only when the flag at g[581] is set; model, system,
             // prompt and body always do.
@@ -149,7 +149,7 @@ namespace PririTia {
             var cache = new aeTable();
             // The current table is replaced before any request. After an early return, or when the
             // key has no service, it is left empty.
-            Ae5kkXx["ᴁ Current Table"] = cache;
+            NamedTables["ᴁ Current Table"] = cache;
 
             var result = new DataFrame();
             var tags = new List<(string, string, string)>();
@@ -483,23 +483,23 @@ namespace PririTia {
                 if (result.ColumnNames.Count > 0) {
                     col1.Add(raldaDex.g[631]); col2.Add(null); col3.Add(tableName);
                     output.LoadFromDataFrame(result);
-                    if (Ae5kkXx.ContainsKey(tableName)) Ae5kkXx[tableName] = output; else Ae5kkXx.Add(tableName, output);
+                    if (NamedTables.ContainsKey(tableName)) NamedTables[tableName] = output; else NamedTables.Add(tableName, output);
                     if (!string.IsNullOrEmpty(tableName)) {
                         cache.addColumn(col1.ToArray(), raldaDex.g[632]);
                         cache.addColumn(col2.ToArray(), raldaDex.g[633]);
                         cache.addColumn(col3.ToArray(), raldaDex.g[634]);
-                        Ae5kkXx["ᴁ Current Table"] = cache;
+                        NamedTables["ᴁ Current Table"] = cache;
                     }
                 } else {
                     // When no table was found, the name still gets a fresh value, so output from
                     // an earlier run does not stay under it.
                     var empty = raldaDex.ErrorTable(raldaDex.g[635]);
-                    if (Ae5kkXx.ContainsKey(tableName)) Ae5kkXx[tableName] = empty;
-                    else Ae5kkXx.Add(tableName, empty);
+                    if (NamedTables.ContainsKey(tableName)) NamedTables[tableName] = empty;
+                    else NamedTables.Add(tableName, empty);
                     cache.addColumn(col1.ToArray(), raldaDex.g[632]);
                     cache.addColumn(col2.ToArray(), raldaDex.g[633]);
                     cache.addColumn(col3.ToArray(), raldaDex.g[634]);
-                    Ae5kkXx["ᴁ Current Table"] = cache;
+                    NamedTables["ᴁ Current Table"] = cache;
                 }
             }
             // error is never assigned, so reaching this line always returns null.

@@ -44,19 +44,19 @@ namespace PririTia
             }
 
             // DESIGN analyse worksheet
-            if (this.AeY5x7v == -1 || this.AeY5x7v >= this.Ae0j8g7qY.Count)
+            if (this.HistoryInsertIndex == -1 || this.HistoryInsertIndex >= this.CommandHistory.Count)
             {
                 // A position of -1 or one past the rows means no run is in progress, so the state
                 // is cleared and analysis restarts from row 0.
-                this.AeY5x7v = 0;
-                this.AeJG8xG.Clear();
+                this.HistoryInsertIndex = 0;
+                this.StepSettings.Clear();
                 this.AejGKK();
             }
 
             // IF it looks like it is going to be a presentation then write now populate and show dialog
-            if (this.AeY5x7v < 1 &&
-                Ae0j8g7qY.Count > 0 &&
-                Ae0j8g7qY[0] is not null && Ae0j8g7qY[0].Count > 0 && Ae0j8g7qY[0][0] is not null && Ae0j8g7qY[0][0].Contains(aeCore.g[352]))
+            if (this.HistoryInsertIndex < 1 &&
+                CommandHistory.Count > 0 &&
+                CommandHistory[0] is not null && CommandHistory[0].Count > 0 && CommandHistory[0][0] is not null && CommandHistory[0][0].Contains(aeCore.g[352]))
             {
 
                 // This stays null unless a step fails, so a clean run of all pages returns null.
@@ -81,7 +81,7 @@ namespace PririTia
                     bool footnote = false;                       // store footnote flag
                     // Options come only from the first row. A later option of the same kind
                     // overwrites an earlier one, and empty cells are skipped.
-                    foreach (string option in Ae0j8g7qY[0])
+                    foreach (string option in CommandHistory[0])
                     {
                         if (string.IsNullOrEmpty(option)) continue;
                         if (option.StartsWith(aeCore.g[479], StringComparison.OrdinalIgnoreCase))
@@ -241,12 +241,12 @@ namespace PririTia
                                 key = "ᴁ" + table.GetColumnLabel(row);
                                 // Removing first means Add never meets an existing key, so a later
                                 // row with the same label replaces the earlier row's values.
-                                if (this.AeJG8xG.ContainsKey(key))
+                                if (this.StepSettings.ContainsKey(key))
                                 {
-                                    this.AeJG8xG.Remove(key);
+                                    this.StepSettings.Remove(key);
                                 }
 
-                                this.AeJG8xG.Add(key, values);
+                                this.StepSettings.Add(key, values);
                             }
 
                             // Redlg not optioned - require no blank lines
@@ -266,20 +266,20 @@ namespace PririTia
                                 await pageAwaiter;
                             }
 
-                            this.Ae5kkXx["ᴁ Current Table"] = table.AexZ1xZ(pageStart, columnsPerPage);
+                            this.NamedTables["ᴁ Current Table"] = table.AexZ1xZ(pageStart, columnsPerPage);
                             // A value of 1 keeps a later call out of this branch, because the
-                            // branch needs AeY5x7v below 1, unless the reset at the top sets it
+                            // branch needs HistoryInsertIndex below 1, unless the reset at the top sets it
                             // back to 0.
-                            this.AeY5x7v = 1;
+                            this.HistoryInsertIndex = 1;
 
                             // FOOTNOTE SECTION
                             List<List<string>> footnoteRows = new List<List<string>>();
-                            for (int i = 1; i < this.Ae0j8g7qY.Count; i++)
+                            for (int i = 1; i < this.CommandHistory.Count; i++)
                             {
                                 // The footnote rows (every row after the option row) are copied
                                 // before any is processed, so the list walked for this page stays
                                 // fixed.
-                                List<string> rowCopy = aeCore.Clone(this.Ae0j8g7qY[i]);
+                                List<string> rowCopy = aeCore.Clone(this.CommandHistory[i]);
                                 footnoteRows.Add(rowCopy);
                             }
                             this.AeG(false);
@@ -358,11 +358,11 @@ namespace PririTia
                 // add may 2023 option to run in Presentation mode
                 // requires W column header to show first sheet, entered as Gen_Pres_Show_First
                 List<List<string>> rows = new List<List<string>>();
-                // The non-presentation path resumes at AeY5x7v and works on copies of the
+                // The non-presentation path resumes at HistoryInsertIndex and works on copies of the
                 // remaining rows.
-                for (int i = this.AeY5x7v; i < this.Ae0j8g7qY.Count; i++)
+                for (int i = this.HistoryInsertIndex; i < this.CommandHistory.Count; i++)
                 {
-                    List<string> rowCopy = aeCore.Clone(this.Ae0j8g7qY[i]);
+                    List<string> rowCopy = aeCore.Clone(this.CommandHistory[i]);
                     rows.Add(rowCopy);
                 }
                 this.AeG(false);

@@ -24,11 +24,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
         { return raldaDex.g[48]; }
         // Creating an empty table when none exists lets every branch read source without a null
         // check.
-        if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
-        { Ae5kkXx.Add("ᴁ Current Table", new aeTable()); }
-        aeTable source = Ae5kkXx["ᴁ Current Table"];
+        if (!NamedTables.ContainsKey("ᴁ Current Table"))
+        { NamedTables.Add("ᴁ Current Table", new aeTable()); }
+        aeTable source = NamedTables["ᴁ Current Table"];
         // Only the first operation key found, in this order, runs in a single call.
-        if (AeJG8xG.ContainsKey(raldaDex.g[641]))
+        if (StepSettings.ContainsKey(raldaDex.g[641]))
         { // copy into new table
             aeTable result = new();
             SortedDictionary<int, string> headers = source.ColumnNames;
@@ -75,9 +75,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     result.AddEmptyColumn(name);
                 }
             }
-            Ae5kkXx["ᴁ Current Table"] = result; // replace the original one with the new table
+            NamedTables["ᴁ Current Table"] = result; // replace the original one with the new table
         }
-        else if (AeJG8xG.ContainsKey(raldaDex.g[646]))
+        else if (StepSettings.ContainsKey(raldaDex.g[646]))
         { // $rowsort
             // This reorders columns. Only the positions of the sort columns are refilled, with
             // those columns in sorted header order, and every other column keeps its place.
@@ -116,7 +116,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 }
             }
             // When none of the three sort kinds is given, the table is left as it is.
-            if (AeJG8xG.ContainsKey(raldaDex.g[647]))
+            if (StepSettings.ContainsKey(raldaDex.g[647]))
             { // text
                 bool descending = IsSettingTrue(raldaDex.g[648]);
                 // Columns with equal headers form one group and keep their sortColumns order.
@@ -192,9 +192,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         { result.AddEmptyColumn(headers[index]); }
                     }
                 }
-                Ae5kkXx["ᴁ Current Table"] = result;
+                NamedTables["ᴁ Current Table"] = result;
             }
-            else if (AeJG8xG.ContainsKey(raldaDex.g[649]))
+            else if (StepSettings.ContainsKey(raldaDex.g[649]))
             { // numeric
                 bool descending = IsSettingTrue(raldaDex.g[648]);
                 Dictionary<double, List<int>> groups = new();
@@ -268,9 +268,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         { result.AddEmptyColumn(headers[index]); }
                     }
                 }
-                Ae5kkXx["ᴁ Current Table"] = result;
+                NamedTables["ᴁ Current Table"] = result;
             }
-            else if (AeJG8xG.ContainsKey(raldaDex.g[650]))
+            else if (StepSettings.ContainsKey(raldaDex.g[650]))
             { // date/time
                 bool descending = IsSettingTrue(raldaDex.g[648]);
                 Dictionary<DateTime, List<int>> groups = new();
@@ -344,10 +344,10 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         { result.AddEmptyColumn(headers[index]); }
                     }
                 }
-                Ae5kkXx["ᴁ Current Table"] = result;
+                NamedTables["ᴁ Current Table"] = result;
             }
         }
-        else if (AeJG8xG.ContainsKey(raldaDex.g[651]))
+        else if (StepSettings.ContainsKey(raldaDex.g[651]))
         { // $distinct
             // Headers are split on '/' into part positions. A part ending in -n whose base already
             // appeared at that position in a column further left counts as record n of that base.
@@ -741,9 +741,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
 
             aeTable cleaned; // final clean
             cleaned = result.AeQ1z0xK(true, false);
-            Ae5kkXx["ᴁ Current Table"] = cleaned;
+            NamedTables["ᴁ Current Table"] = cleaned;
         } // End $distinct
-        else if (AeJG8xG.ContainsKey(raldaDex.g[654]))
+        else if (StepSettings.ContainsKey(raldaDex.g[654]))
         { // remove the listed columns
             // Without apply, the current table is left unchanged.
             if (apply)
@@ -799,10 +799,10 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                 }
                 
-                Ae5kkXx["ᴁ Current Table"] = result;
+                NamedTables["ᴁ Current Table"] = result;
             }
         }
-        else if (AeJG8xG.ContainsKey(raldaDex.g[657]))
+        else if (StepSettings.ContainsKey(raldaDex.g[657]))
         { // $addcolumn
             // Without apply, the current table is left unchanged. When both lists are empty, the
             // current table becomes an empty table.
@@ -1116,14 +1116,14 @@ public partial class WorkbookPane : INotifyPropertyChanged
                         }
                     }
                 }
-                Ae5kkXx["ᴁ Current Table"] = result; // replace the original one with the new table
+                NamedTables["ᴁ Current Table"] = result; // replace the original one with the new table
             }
         }
-        else if (AeJG8xG.ContainsKey(raldaDex.g[644]))
+        else if (StepSettings.ContainsKey(raldaDex.g[644]))
         { // $rename and $pick
             // Renaming acts on source before the pick, so the pick reads the headers as they are
             // after the renames.
-            if (AeJG8xG.ContainsKey(raldaDex.g[670]))
+            if (StepSettings.ContainsKey(raldaDex.g[670]))
             { // rename columns first
                 List<string> renames = GetSettingList(raldaDex.g[670]);
                 foreach (string entry in renames)
@@ -1147,7 +1147,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                 }
             }
-            if (AeJG8xG.ContainsKey(raldaDex.g[645]))
+            if (StepSettings.ContainsKey(raldaDex.g[645]))
             {
                 aeTable picked = new();
                 SortedDictionary<int, string> headers = source.ColumnNames;
@@ -1172,7 +1172,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     }
                 }
                 // replace the original one with the new table
-                Ae5kkXx["ᴁ Current Table"] = picked;
+                NamedTables["ᴁ Current Table"] = picked;
             }
         }
         return null;

@@ -11,14 +11,14 @@ namespace PririTia
         private string Ae7kv2v9w(string p)
         {
             // The table is created empty when missing, so every branch below can read it.
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
-            aeTable dt = Ae5kkXx["ᴁ Current Table"];
+            aeTable dt = NamedTables["ᴁ Current Table"];
             // Only the first matching option in this chain runs.
-            if (AeJG8xG.ContainsKey(aeCore.g[641]))
+            if (StepSettings.ContainsKey(aeCore.g[641]))
             {
                 aeTable dttemp = new aeTable();
                 SortedDictionary<int, string> dtcolnames = dt.ColumnNames;
@@ -68,12 +68,12 @@ namespace PririTia
                     }
                 }
                 // The new table replaces the current one, and columns not named are dropped.
-                Ae5kkXx["ᴁ Current Table"] = dttemp;
+                NamedTables["ᴁ Current Table"] = dttemp;
             }
-            else if (AeJG8xG.ContainsKey(aeCore.g[644]))
+            else if (StepSettings.ContainsKey(aeCore.g[644]))
             {
                 // Without a position list, the table is left unchanged.
-                if (AeJG8xG.ContainsKey(aeCore.g[645]))
+                if (StepSettings.ContainsKey(aeCore.g[645]))
                 {
                     aeTable dttemp = new aeTable();
 
@@ -113,10 +113,10 @@ namespace PririTia
                         }
                     }
 
-                    Ae5kkXx["ᴁ Current Table"] = dttemp;
+                    NamedTables["ᴁ Current Table"] = dttemp;
                 }
             }
-            else if (AeJG8xG.ContainsKey(aeCore.g[646]))
+            else if (StepSettings.ContainsKey(aeCore.g[646]))
             {
 
                 int cols = dt.ColumnNames.Count;
@@ -164,7 +164,7 @@ namespace PririTia
                 }
 
                 #region group by the variable
-                if (AeJG8xG.ContainsKey(aeCore.g[647]))
+                if (StepSettings.ContainsKey(aeCore.g[647]))
                 {
                     bool descend;
                     descend = IsSettingTrue(aeCore.g[648]);
@@ -269,11 +269,11 @@ namespace PririTia
                         }
                     }
                     #endregion
-                    Ae5kkXx["ᴁ Current Table"] = dtreorder;
+                    NamedTables["ᴁ Current Table"] = dtreorder;
                 }
                 #endregion
                 #region convert to number then order
-                else if (AeJG8xG.ContainsKey(aeCore.g[649]))
+                else if (StepSettings.ContainsKey(aeCore.g[649]))
                 {
                     bool descend;
                     descend = IsSettingTrue(aeCore.g[648]);
@@ -378,12 +378,12 @@ namespace PririTia
                         }
                     }
                     #endregion
-                    Ae5kkXx["ᴁ Current Table"] = dtreorder;
+                    NamedTables["ᴁ Current Table"] = dtreorder;
                 }
                 #endregion
 
                 #region convert to date then order
-                else if (AeJG8xG.ContainsKey(aeCore.g[650]))
+                else if (StepSettings.ContainsKey(aeCore.g[650]))
                 {
                     bool descend;
                     descend = IsSettingTrue(aeCore.g[648]);
@@ -483,11 +483,11 @@ namespace PririTia
                         }
                     }
                     #endregion
-                    Ae5kkXx["ᴁ Current Table"] = dtreorder;
+                    NamedTables["ᴁ Current Table"] = dtreorder;
                 }
                 #endregion
             }
-            else if (AeJG8xG.ContainsKey(aeCore.g[651]))
+            else if (StepSettings.ContainsKey(aeCore.g[651]))
             {
                 SortedDictionary<int, string> dtcolnames = dt.ColumnNames;
                 SortedDictionary<int, int> dtcoltypes = dt.ColumnTypeCodes;
@@ -917,7 +917,7 @@ namespace PririTia
                 }
 
                 aeTable dtcompress = dtreorder.AeQ1z0xK(true, false);
-                Ae5kkXx["ᴁ Current Table"] = dtcompress;
+                NamedTables["ᴁ Current Table"] = dtcompress;
             }
             // Always returns null. The result is left in the current-table entry.
             return null;

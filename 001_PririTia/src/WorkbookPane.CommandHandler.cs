@@ -607,14 +607,14 @@ namespace PririTia
 
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(g[317] + AeKq8wg);
 
-                            // Asked only when a recording name is set, AeY5x7v is -1, and
-                            // Ae0j8g7qY has entries. "OK" sets AeY5x7v to the current count. Any
+                            // Asked only when a recording name is set, HistoryInsertIndex is -1, and
+                            // CommandHistory has entries. "OK" sets HistoryInsertIndex to the current count. Any
                             // other answer drops the name so a new one is generated below.
-                            if (!string.IsNullOrEmpty(Aej7q2qK) && AeY5x7v == -1 && Ae0j8g7qY.Count > 0)
+                            if (!string.IsNullOrEmpty(Aej7q2qK) && HistoryInsertIndex == -1 && CommandHistory.Count > 0)
                             {
                                 if (await raldaDex.Ae5vj1jK.AeqwKw(g[331], cts) == "OK")
                                 {
-                                    AeY5x7v = Ae0j8g7qY.Count;
+                                    HistoryInsertIndex = CommandHistory.Count;
                                 }
                                 else
                                     Aej7q2qK = null!;

@@ -249,7 +249,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         // status then reports the current table's size.
         if (string.IsNullOrEmpty(result))
         {
-            aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+            aeTable currentTable = NamedTables["ᴁ Current Table"];
             // The status is the row count, a slash, then the column count: 120 rows in 4 columns
             // give "120/4" after the prefix.
             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[573] + currentTable.RowCount.ToString() + "/" + currentTable.ColumnNames.Count.ToString());
@@ -267,9 +267,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (cts.IsCancellationRequested) return raldaDex.g[48];
 
         // Guarantees an entry for the current table, so the lookup further down finds one.
-        if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+        if (!NamedTables.ContainsKey("ᴁ Current Table"))
         {
-            Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            NamedTables.Add("ᴁ Current Table", new aeTable());
         }
 
         //read the first parameter: the name of the other table
@@ -287,7 +287,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         else if (!string.IsNullOrEmpty(tableName))
         {
-            Ae5kkXx.TryGetValue(tableName, out otherTable);
+            NamedTables.TryGetValue(tableName, out otherTable);
         }
 
         // With neither an expression nor a known table name, otherTable stays null. The null
@@ -299,7 +299,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (otherTable == null) return null;
 
         //access the data table
-        aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+        aeTable currentTable = NamedTables["ᴁ Current Table"];
         aeTable mergedTable = new aeTable();
 
         //gather information about the data
@@ -568,7 +568,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
         }
         //assign the output
-        Ae5kkXx["ᴁ Current Table"] = mergedTable;
+        NamedTables["ᴁ Current Table"] = mergedTable;
         // Null tells the dispatcher the append succeeded, and the dispatcher then reports the new
         // size.
         return null;
@@ -585,11 +585,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
     {
         if (cts.IsCancellationRequested) return raldaDex.g[48];
 
-        if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+        if (!NamedTables.ContainsKey("ᴁ Current Table"))
         {
-            Ae5kkXx.Add("ᴁ Current Table", new aeTable()); //not strictly necessary, but I guess I want to be proper.
+            NamedTables.Add("ᴁ Current Table", new aeTable()); //not strictly necessary, but I guess I want to be proper.
         }
-        aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+        aeTable currentTable = NamedTables["ᴁ Current Table"];
         string tableExpression = GetSetting(raldaDex.g[637]);
         tableExpression = await AevWk(tableExpression, cts);
         // Without a sheet name, nothing is written and this message is returned.

@@ -60,7 +60,7 @@ namespace PririTia
                     // below.
                     if (ie != -1)
                     {
-                        foreach (string s in Ae0j8g7qY[ie])
+                        foreach (string s in CommandHistory[ie])
                             reqMessage.Add(s);
                     }
                 }
@@ -80,13 +80,13 @@ namespace PririTia
                     return;
                 }
 
-                // A selection above AeY5x7v resets it, so the earlier-row check below runs again.
-                if (ie < AeY5x7v)
-                    AeY5x7v = -1;
+                // A selection above HistoryInsertIndex resets it, so the earlier-row check below runs again.
+                if (ie < HistoryInsertIndex)
+                    HistoryInsertIndex = -1;
 
                 // For a row after the first, AeJ1jy is run on the previous row first. A non-empty
                 // result, or a cancellation (shown as entry 48), stops this run.
-                if (ie > 0 && ie > AeY5x7v)
+                if (ie > 0 && ie > HistoryInsertIndex)
                 {
                     ShowStatus(AevvZq);
                     await Task.Delay(45);
@@ -135,7 +135,7 @@ namespace PririTia
                 // row as changed. For example, 3 stored lines against 4 returned lines counts as a
                 // change.
                 bool isChanged = false;
-                List<string> messageRequest = Ae0j8g7qY[ie];
+                List<string> messageRequest = CommandHistory[ie];
                 if (reqMessage.Count == messageRequest.Count)
                 {
                     for (int i = 0; i < messageRequest.Count; i++)
@@ -219,13 +219,13 @@ namespace PririTia
             int lastIndex = -1;
             // With no selection, all rows are copied and the pasted rows go at the end. lastIndex
             // stays -1, so the tail below is not added twice.
-            if (Ae0j8g7qY.Count > 0 && Ae3v4q6kY.Count == 0)
+            if (CommandHistory.Count > 0 && Ae3v4q6kY.Count == 0)
             {
                 rows = new List<List<string>>();
-                for (int i = 0; i < Ae0j8g7qY.Count; i++)
-                    rows.Add(raldaDex.Clone(Ae0j8g7qY[i]));
+                for (int i = 0; i < CommandHistory.Count; i++)
+                    rows.Add(raldaDex.Clone(CommandHistory[i]));
             }
-            else if (Ae0j8g7qY.Count > 0)
+            else if (CommandHistory.Count > 0)
             {
                 lastIndex = Ae3v4q6kY[0];
                 foreach (int index in Ae3v4q6kY)
@@ -235,10 +235,10 @@ namespace PririTia
                 }
                 // The highest index is clamped to the last row. For example, with 5 rows and {1,
                 // 3} selected, the result is rows 0–3, then the pasted rows, then row 4.
-                if (lastIndex >= Ae0j8g7qY.Count)
-                    lastIndex = Ae0j8g7qY.Count - 1;
+                if (lastIndex >= CommandHistory.Count)
+                    lastIndex = CommandHistory.Count - 1;
                 for (int i = 0; i <= lastIndex; i++)
-                    rows.Add(raldaDex.Clone(Ae0j8g7qY[i]));
+                    rows.Add(raldaDex.Clone(CommandHistory[i]));
             }
 
             if (raldaDex.AeqKkQ())
@@ -311,15 +311,15 @@ namespace PririTia
                 text = null;
             }
 
-            if (Ae0j8g7qY.Count > 0 && lastIndex > -1)
+            if (CommandHistory.Count > 0 && lastIndex > -1)
             {
-                for (int i = lastIndex + 1; i < Ae0j8g7qY.Count; i++)
-                    rows.Add(raldaDex.Clone(Ae0j8g7qY[i]));
+                for (int i = lastIndex + 1; i < CommandHistory.Count; i++)
+                    rows.Add(raldaDex.Clone(CommandHistory[i]));
             }
 
             // Rows are saved only when the count grew, so a paste that adds nothing changes
             // nothing.
-            if (rows.Count > Ae0j8g7qY.Count)
+            if (rows.Count > CommandHistory.Count)
             {
                 await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, rows, cts);
                 await Ae7jb3gq.ReloadMacrosAsync(cts);
@@ -348,11 +348,11 @@ namespace PririTia
 
             ShowStatus(string.Empty);
 
-            // The debug session starts only when the dialog answer is "OK". Resetting AeY5x7v
+            // The debug session starts only when the dialog answer is "OK". Resetting HistoryInsertIndex
             // makes the next run check the previous row again.
             if (await Ae5vj1jK.AeqwKw(raldaDex.Ae6vvZj[149], cts) == "OK")
             {
-                AeY5x7v = -1;
+                HistoryInsertIndex = -1;
                 await Ae7jb3gq.AeY6gB(Aej7q2qK, cts);
                 List<string> message = Ae7jb3gq.Aeqqyw();
 

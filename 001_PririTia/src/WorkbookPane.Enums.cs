@@ -185,8 +185,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
 			try
 			{
 				// -1 is the value the finally block resets to, so this toggle runs only when
-				// AeY5x7v has been set since the last reset.
-				if (AeY5x7v > -1)
+				// HistoryInsertIndex has been set since the last reset.
+				if (HistoryInsertIndex > -1)
 				{
 					// Flips ShowStatus between empty and raldaDex.g[48], depending on the current
 					// StatusText.
@@ -212,7 +212,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
 			{
 				// This runs even when the body throws, so the reset and the AeqbbK call are never
 				// skipped.
-				AeY5x7v = -1;
+				HistoryInsertIndex = -1;
 				AekK3kK = false;
 				await AeqbbK(Ae5vj1jK.AekzwG);
 			}

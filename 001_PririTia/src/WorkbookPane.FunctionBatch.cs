@@ -143,11 +143,11 @@ namespace PririTia
                 firstCommands.Add($"set worksheet={worksheet}");
                 firstCommands.Add($"set topleftcell={TopLeft}");
                 firstCommands.Add(raldaDex.g[334]);
-                Ae0j8g7qY.Add(firstCommands);
+                CommandHistory.Add(firstCommands);
                 AekK3kK = true;
 
                 // execute 1st command
-                result = await AeJ1jy(Ae0j8g7qY.Count - 1, cts);
+                result = await AeJ1jy(CommandHistory.Count - 1, cts);
 
                 if (cts.IsCancellationRequested) result = raldaDex.g[48];
 
@@ -175,11 +175,11 @@ namespace PririTia
                             }
                             else
                             {
-                                Ae0j8g7qY.Add(secondCommands);
+                                CommandHistory.Add(secondCommands);
                                 AekK3kK = true;
 
                                 // execute the 2nd code block
-                                result = await AeJ1jy(Ae0j8g7qY.Count - 1, cts);
+                                result = await AeJ1jy(CommandHistory.Count - 1, cts);
 
                                 if (cts.IsCancellationRequested) result = raldaDex.g[48];
                             }
@@ -246,11 +246,11 @@ namespace PririTia
                             thirdCommands.Add($"set topleftcell={TopLeft}");
                             thirdCommands.Add(raldaDex.g[342]);
                             thirdCommands.Add(raldaDex.g[343]);
-                            Ae0j8g7qY.Add(thirdCommands);
+                            CommandHistory.Add(thirdCommands);
                             AekK3kK = true;
 
                             // execute 3rd command
-                            result = await AeJ1jy(Ae0j8g7qY.Count - 1, cts);
+                            result = await AeJ1jy(CommandHistory.Count - 1, cts);
 
                             if (cts.IsCancellationRequested) result = raldaDex.g[48];
                         }
@@ -302,11 +302,11 @@ namespace PririTia
                             thirdCommands.Add($"set topleftcell={raldaDex.g[345]}");
                             thirdCommands.Add(raldaDex.g[343]);
                             RangeToTheRight = newSheetName + raldaDex.g[298];
-                            Ae0j8g7qY.Add(thirdCommands);
+                            CommandHistory.Add(thirdCommands);
                             AekK3kK = true;
 
                             // execute 3rd command
-                            result = await AeJ1jy(Ae0j8g7qY.Count - 1, cts);
+                            result = await AeJ1jy(CommandHistory.Count - 1, cts);
 
                             if (cts.IsCancellationRequested) result = raldaDex.g[48];
 
@@ -326,11 +326,11 @@ namespace PririTia
                                 thirdCommands.Add($"set topleftcell={TopLeft}");
                                 thirdCommands.Add(raldaDex.g[343]);
                                 RangeToTheRight = worksheet + raldaDex.g[190] + TopLeft;
-                                Ae0j8g7qY.Add(thirdCommands);
+                                CommandHistory.Add(thirdCommands);
                                 AekK3kK = true;
 
                                 // execute 3rd command
-                                result = await AeJ1jy(Ae0j8g7qY.Count - 1, cts);
+                                result = await AeJ1jy(CommandHistory.Count - 1, cts);
 
                                 if (cts.IsCancellationRequested) result = raldaDex.g[48];
                             }

@@ -19,11 +19,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
     /// </summary>
     private async Task<string> RankStepAsync(string command, CancellationTokenSource cts)
     {
-        if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+        if (!NamedTables.ContainsKey("ᴁ Current Table"))
         {
-            Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            NamedTables.Add("ᴁ Current Table", new aeTable());
         }
-        aeTable table = Ae5kkXx["ᴁ Current Table"];
+        aeTable table = NamedTables["ᴁ Current Table"];
         if (table.RowCount == 0)
         {
             return null;
@@ -233,17 +233,17 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 break;
             }
         }
-        Ae5kkXx["ᴁ Current Table"] = table;
+        NamedTables["ᴁ Current Table"] = table;
         return error;
     }
 
     private async Task<string> Ae8qKBZ(string command, CancellationTokenSource cts)
     {
-        if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+        if (!NamedTables.ContainsKey("ᴁ Current Table"))
         {
-            Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            NamedTables.Add("ᴁ Current Table", new aeTable());
         }
-        _ = Ae5kkXx["ᴁ Current Table"];
+        _ = NamedTables["ᴁ Current Table"];
         string url = GetSetting(raldaDex.g[807]);
         bool ignoreCache = false;
         string encoding = GetSetting(raldaDex.g[808]);
@@ -273,7 +273,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             table.Ae0qkJ(values, true);
         }
-        Ae5kkXx["ᴁ Current Table"] = table;
+        NamedTables["ᴁ Current Table"] = table;
         return null;
     }
 
@@ -350,11 +350,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (!string.IsNullOrEmpty(delayText) && int.TryParse(delayText, out delay))
         {
             string key = "ᴁ" + raldaDex.g[824];
-            if (AeJG8xG.ContainsKey(key))
+            if (StepSettings.ContainsKey(key))
             {
-                AeJJwW = (DateTime)AeJG8xG[key];
+                AeJJwW = (DateTime)StepSettings[key];
             }
-            // The last request time is kept in AeJG8xG, so spacing holds across calls that share
+            // The last request time is kept in StepSettings, so spacing holds across calls that share
             // it. With a 1000 ms delay and the last request 300 ms ago, the wait is 700 ms. An
             // elapsed time of zero or less, or at least the delay, means no wait.
             double totalMilliseconds = (DateTime.Now - AeJJwW).TotalMilliseconds;
@@ -370,13 +370,13 @@ public partial class WorkbookPane : INotifyPropertyChanged
             // Stamped after the wait and before the import, so spacing is measured between request
             // starts.
             AeJJwW = DateTime.Now;
-            if (AeJG8xG.ContainsKey(key))
+            if (StepSettings.ContainsKey(key))
             {
-                AeJG8xG[key] = AeJJwW;
+                StepSettings[key] = AeJJwW;
             }
             else
             {
-                AeJG8xG.Add(key, AeJJwW);
+                StepSettings.Add(key, AeJJwW);
             }
         }
         #endregion Throttling
@@ -402,7 +402,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             table = new aeTable();
             err = await table.AeqVq4q(path, delimiter, fileOption, firstFlag, secondFlag, thirdFlag, numberedValues, firstSetting, secondSetting, cts);
-            Ae5kkXx["ᴁ Current Table"] = table;
+            NamedTables["ᴁ Current Table"] = table;
         }
         else if (fileKind.Equals(raldaDex.g[585], StringComparison.OrdinalIgnoreCase))
         {
@@ -416,20 +416,20 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else
             {
-                Ae5kkXx["ᴁ Current Table"] = table;
+                NamedTables["ᴁ Current Table"] = table;
             }
         }
         else if (fileKind.Equals(raldaDex.g[825], StringComparison.Ordinal))
         {
             table = new aeTable();
             err = await table.AeQ2wb1q(path, fileOption, cts);
-            Ae5kkXx["ᴁ Current Table"] = table;
+            NamedTables["ᴁ Current Table"] = table;
         }
         else if (fileType.Equals(raldaDex.g[826], StringComparison.Ordinal))
         {
             table = new aeTable();
             err = await table.Aej8j2jw(path, columns, fileOption, firstFlag, secondFlag, thirdFlag, numberedValues, firstSetting, secondSetting, cts);
-            Ae5kkXx["ᴁ Current Table"] = table;
+            NamedTables["ᴁ Current Table"] = table;
         }
         return err;
     }
@@ -459,7 +459,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (string.IsNullOrEmpty(workbookPath) || workbookPath == AeJjWv)
         {
             aeTable loaded = await Ae7jb3gq.AeqXXy(tableName, firstText, secondText, firstFlag, secondFlag, cts);
-            Ae5kkXx["ᴁ Current Table"] = loaded;
+            NamedTables["ᴁ Current Table"] = loaded;
         }
         else
         {
@@ -486,7 +486,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 return err;
             }
             aeTable loadedTable = await workbook.AeqXXy(tableName, firstText, secondText, firstFlag, secondFlag, cts);
-            Ae5kkXx["ᴁ Current Table"] = loadedTable;
+            NamedTables["ᴁ Current Table"] = loadedTable;
             // The workbook is closed only when AeQgx4v is set.
             if (workbook.AeQgx4v)
             {
@@ -497,8 +497,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (!string.IsNullOrEmpty(saveAsName))
         {
             // Removed first so the Add below cannot throw on an existing name.
-            Ae5kkXx.Remove(saveAsName);
-            aeTable current = Ae5kkXx["ᴁ Current Table"];
+            NamedTables.Remove(saveAsName);
+            aeTable current = NamedTables["ᴁ Current Table"];
             aeTable copy = new aeTable();
             int count = current.ColumnNames.Count;
             // Arrays are cloned so later edits to the current table do not change the saved copy.
@@ -525,21 +525,21 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 }
                 copy.AddEmptyColumn(current.GetColumnLabel(i));
             }
-            Ae5kkXx.Add(saveAsName, copy);
+            NamedTables.Add(saveAsName, copy);
         }
         if (storeColumns)
         {
-            aeTable source = Ae5kkXx["ᴁ Current Table"];
+            aeTable source = NamedTables["ᴁ Current Table"];
             int count2 = source.ColumnNames.Count;
             for (int i = 0; i < count2; i++)
             {
-                // Each column goes into AeJG8xG under "ᴁ" plus its header, replacing any earlier
+                // Each column goes into StepSettings under "ᴁ" plus its header, replacing any earlier
                 // entry. When two headers are equal, the later column wins.
                 string[] values = source.ColumnAsText(i);
                 string key = "ᴁ" + source.GetColumnLabel(i);
                 List<string> list = values.ToList();
-                AeJG8xG.Remove(key);
-                AeJG8xG.Add(key, list);
+                StepSettings.Remove(key);
+                StepSettings.Add(key, list);
             }
         }
         return null;
@@ -547,11 +547,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
 
     private async Task<string> AejGGg(string command, CancellationTokenSource cts)
     {
-        if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+        if (!NamedTables.ContainsKey("ᴁ Current Table"))
         {
-            Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            NamedTables.Add("ᴁ Current Table", new aeTable());
         }
-        aeTable table = Ae5kkXx["ᴁ Current Table"];
+        aeTable table = NamedTables["ᴁ Current Table"];
         if (table.RowCount == 0)
         {
             return null;
@@ -640,7 +640,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         // kept.
         if (string.IsNullOrEmpty(result.Status))
         {
-            Ae5kkXx["ᴁ Current Table"] = result;
+            NamedTables["ᴁ Current Table"] = result;
         }
         else
         {
@@ -670,11 +670,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
         // accepts the list. Otherwise it ends quietly with no error.
         if (list.Count > 0)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
                 return null;
             }
-            aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+            aeTable currentTable = NamedTables["ᴁ Current Table"];
             if (currentTable.RowCount == 0)
             {
                 return null;
@@ -721,7 +721,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 // The current table is replaced with the table ErrorTable returns for err, even when
                 // err is null.
                 aeTable value = raldaDex.ErrorTable(err);
-                Ae5kkXx["ᴁ Current Table"] = value;
+                NamedTables["ᴁ Current Table"] = value;
             }
             catch (Exception ex)
             {
@@ -769,7 +769,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                     lines[0] = output;
                 }
                 table.addColumn(lines, raldaDex.g[172]);
-                Ae5kkXx["ᴁ Current Table"] = table;
+                NamedTables["ᴁ Current Table"] = table;
                 await Task.Delay(50);
             }
             catch (Exception ex2)

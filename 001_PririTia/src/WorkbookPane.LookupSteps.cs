@@ -18,8 +18,8 @@ namespace PririTia
         {
             // Creates an empty current table when none exists, so the lookup below cannot fail. A
             // zero RowCount ends the step with null and no change.
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable t = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable t = NamedTables["ᴁ Current Table"];
             if (t.RowCount == 0) return null;
 
             string keepremoveframe = GetSetting(g[740]);
@@ -40,13 +40,13 @@ namespace PririTia
                 aeTable tt = await t.AddRuleColumn(dataframe, rowtype, cdrdfn, cts);
                 // The current table is replaced only on success. Otherwise Status is returned as
                 // the error and the old table stays.
-                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                if (string.IsNullOrEmpty(tt.Status)) NamedTables["ᴁ Current Table"] = tt;
                 else return tt.Status;
             }
             else
             {
                 aeTable tt = await t.AddRuleColumn(dataframe, rowtype, columndatarow, cts);
-                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                if (string.IsNullOrEmpty(tt.Status)) NamedTables["ᴁ Current Table"] = tt;
                 else return tt.Status;
             }
 
@@ -60,8 +60,8 @@ namespace PririTia
         /// </summary>
         private async Task<string> KeepColumnsStepAsync(string p, CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable t = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable t = NamedTables["ᴁ Current Table"];
 
             string err = null;
             int lc = t.ColumnNames.Count;
@@ -128,7 +128,7 @@ namespace PririTia
             }
 
             aeTable tt = await t.ConcatenateColumns(koutput, sep, dnl, caseInsensitive, orderName, cts);
-            if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+            if (string.IsNullOrEmpty(tt.Status)) NamedTables["ᴁ Current Table"] = tt;
             else return tt.Status;
 
             return err;
@@ -141,8 +141,8 @@ namespace PririTia
         /// </summary>
         private async Task<string> LookupStepAsync(string p, CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             string leftFrame = GetSetting(g[636]);
@@ -151,12 +151,12 @@ namespace PririTia
             rightFrame = await AevWk(rightFrame, cts);
             aeTable other = null;
             // A right frame is loaded through Ae7jb3gq; otherwise a named left frame must already
-            // be in Ae5kkXx. With neither, other stays null and g[705] is returned.
+            // be in NamedTables. With neither, other stays null and g[705] is returned.
             if (!string.IsNullOrEmpty(rightFrame))
             {
                 other = await Ae7jb3gq.Ae0q1zxx(rightFrame, cts);
             }
-            else if (!string.IsNullOrEmpty(leftFrame) && !Ae5kkXx.TryGetValue(leftFrame, out other)) return g[704];
+            else if (!string.IsNullOrEmpty(leftFrame) && !NamedTables.TryGetValue(leftFrame, out other)) return g[704];
 
             if(other == null) return g[705];
 
@@ -217,7 +217,7 @@ namespace PririTia
             }
 
             // The same table object is stored back, so whatever LookupColumns did to it stays current.
-            Ae5kkXx["ᴁ Current Table"] = table;
+            NamedTables["ᴁ Current Table"] = table;
             return result;
         }
 
@@ -228,8 +228,8 @@ namespace PririTia
         /// </summary>
         private async Task<string> CompareTablesStepAsync(string p, CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             string leftFrame = GetSetting(g[636]);
@@ -241,7 +241,7 @@ namespace PririTia
             {
                 other = await Ae7jb3gq.Ae0q1zxx(rightFrame, cts);
             }
-            else if (!string.IsNullOrEmpty(leftFrame) && !Ae5kkXx.TryGetValue(leftFrame, out other)) return g[704];
+            else if (!string.IsNullOrEmpty(leftFrame) && !NamedTables.TryGetValue(leftFrame, out other)) return g[704];
             if (other == null) return g[705];
 
             aeTable resultTable = new aeTable(); //result
@@ -258,7 +258,7 @@ namespace PririTia
             string result = await table.FilterByKeyTable(other, resultTable, keys, caseInsensitive, checkValueType, option1, option2, cts);
 
             // resultTable becomes the current table even when result carries error text.
-            Ae5kkXx["ᴁ Current Table"] = resultTable;
+            NamedTables["ᴁ Current Table"] = resultTable;
             return result;
         }
 
@@ -268,8 +268,8 @@ namespace PririTia
         /// </summary>
         private async Task<string> Ae8x9vx2v(string p, bool massive, CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             bool byName = true;
@@ -654,7 +654,7 @@ namespace PririTia
                     aeTable copy = await table.PivotByIndexColumn(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
                         mode, dDT, bDT, option2, option3, cts);
                     if (!string.IsNullOrEmpty(copy.Status)) return copy.Status;
-                    Ae5kkXx["ᴁ Current Table"] = copy;
+                    NamedTables["ᴁ Current Table"] = copy;
                 }
             }
             else //pure replacement
@@ -663,7 +663,7 @@ namespace PririTia
                 aeTable copy = await table.PivotByIndexColumn(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
                     DatePeriod.Aevg1bJ, null, null, option2, option3, cts);
                 if (!string.IsNullOrEmpty(copy.Status)) return copy.Status;
-                Ae5kkXx["ᴁ Current Table"] = copy;
+                NamedTables["ᴁ Current Table"] = copy;
             }
 
             return null;
@@ -677,8 +677,8 @@ namespace PririTia
         /// </summary>
         private async Task<string> CombineColumnsStepAsync(string p, CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             SortedDictionary<int, string> names = table.ColumnNames;
@@ -763,7 +763,7 @@ namespace PririTia
                         return g[797];
 
                 aeTable tt = await table.Ae8qKW2q(cols, first, second, cts);
-                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                if (string.IsNullOrEmpty(tt.Status)) NamedTables["ᴁ Current Table"] = tt;
                 else return tt.Status;
             }
             else

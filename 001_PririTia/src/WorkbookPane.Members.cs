@@ -116,9 +116,9 @@ namespace PririTia
             try
             {
                 AeQZVz.Clear();
-                for (int i = 0; i < Ae0j8g7qY.Count; i++)
+                for (int i = 0; i < CommandHistory.Count; i++)
                 {
-                    string name = Ae0j8g7qY[i].Count > 0 ? Ae0j8g7qY[i][0] ?? string.Empty : string.Empty;
+                    string name = CommandHistory[i].Count > 0 ? CommandHistory[i][0] ?? string.Empty : string.Empty;
                     if (name.StartsWith("FUNCTION ", StringComparison.OrdinalIgnoreCase))
                     {
                         name = name.Substring("FUNCTION ".Length);
@@ -241,7 +241,7 @@ namespace PririTia
         }
 
         /// <summary>
-        /// The first selected step after the run position AeY5x7v, -1 when none (written from the
+        /// The first selected step after the run position HistoryInsertIndex, -1 when none (written from the
         /// twin AeKwJb.Ae2y).
         /// </summary>
         internal int Ae2y()
@@ -249,7 +249,7 @@ namespace PririTia
             int result = -1;
             try
             {
-                for (int i = AeY5x7v + 1; i < AeQZVz.Count; i++)
+                for (int i = HistoryInsertIndex + 1; i < AeQZVz.Count; i++)
                 {
                     if (AeQZVz[i].IsSelected)
                     {
@@ -264,14 +264,14 @@ namespace PririTia
             return result;
         }
 
-        /// <summary>Unselects the steps before the run position AeY5x7v (written from the twin Aek6wZv.Aej).</summary>
+        /// <summary>Unselects the steps before the run position HistoryInsertIndex (written from the twin Aek6wZv.Aej).</summary>
         private void Aej()
         {
             try
             {
                 for (int i = 0; i < AeQZVz.Count; i++)
                 {
-                    if (AeQZVz[i].IsSelected && i < AeY5x7v)
+                    if (AeQZVz[i].IsSelected && i < HistoryInsertIndex)
                     {
                         AeQZVz[i].IsSelected = false;
                     }
@@ -297,15 +297,15 @@ namespace PririTia
                 await raldaDex.Ae6k6q7zK;
             }
             List<List<string>> steps = new List<List<string>>();
-            if (Ae0j8g7qY.Count > 0)
+            if (CommandHistory.Count > 0)
             {
-                if (index >= Ae0j8g7qY.Count)
+                if (index >= CommandHistory.Count)
                 {
-                    index = Ae0j8g7qY.Count - 1;
+                    index = CommandHistory.Count - 1;
                 }
-                for (int i = 0; i < Ae0j8g7qY.Count; i++)
+                for (int i = 0; i < CommandHistory.Count; i++)
                 {
-                    steps.Add(i == index ? lines : raldaDex.Clone(Ae0j8g7qY[i]));
+                    steps.Add(i == index ? lines : raldaDex.Clone(CommandHistory[i]));
                 }
             }
             await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, steps, cts);
@@ -372,7 +372,7 @@ namespace PririTia
         #region running
 
         /// <summary>Runs the loaded macro from its resume point to its last step (AeZzb).</summary>
-        internal Task<string> Aey1gv(CancellationTokenSource cts) => AeZzb(Ae0j8g7qY.Count - 1, cts);
+        internal Task<string> Aey1gv(CancellationTokenSource cts) => AeZzb(CommandHistory.Count - 1, cts);
 
         /// <summary>
         /// A step whose verb is not in the current mode's list: a connector step ("Connector.function",

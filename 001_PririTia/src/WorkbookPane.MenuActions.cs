@@ -23,31 +23,31 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (!Ae8xbQZ) await Ae6k6q7zK;
 
         if (Ae3v4q6kY.Count < 1) return Ae1vo;
-        if (this.Ae0j8g7qY.Count < 2) return Ae1vo;
+        if (this.CommandHistory.Count < 2) return Ae1vo;
 
         bool e = false;
         var pp = new List<string>();
         var qq = new List<List<string>>();
         // Walking from the bottom, pp holds the unselected row displaced below a selected run; it
         // is dropped back in at the first row above that run, or at index 0.
-        for (int i = this.Ae0j8g7qY.Count - 1; i >= 0; i--)
+        for (int i = this.CommandHistory.Count - 1; i >= 0; i--)
         {
             if (pp.Count == 0)
             {
                 if (i == 0)
                 {
-                    qq.Insert(0, Clone(this.Ae0j8g7qY[i]));
+                    qq.Insert(0, Clone(this.CommandHistory[i]));
                 }
                 else if (Ae3v4q6kY.Contains(i - 1) && !Ae3v4q6kY.Contains(i))
                 {
-                    pp = Clone(this.Ae0j8g7qY[i]);
-                    qq.Insert(0, Clone(this.Ae0j8g7qY[i - 1]));
+                    pp = Clone(this.CommandHistory[i]);
+                    qq.Insert(0, Clone(this.CommandHistory[i - 1]));
                     Ae1vo.Add(i);
                     e = true;
                 }
                 else
                 {
-                    qq.Insert(0, Clone(this.Ae0j8g7qY[i]));
+                    qq.Insert(0, Clone(this.CommandHistory[i]));
                 }
             }
             else if (i == 0)
@@ -60,7 +60,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (Ae3v4q6kY.Contains(i - 1))
             {
-                qq.Insert(0, Clone(this.Ae0j8g7qY[i - 1]));
+                qq.Insert(0, Clone(this.CommandHistory[i - 1]));
                 Ae1vo.Add(i);
                 e = true;
             }
@@ -99,32 +99,32 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (!Ae8xbQZ) await Ae6k6q7zK;
 
         if (Ae3v4q6kY.Count < 1) return Ae1vo;
-        if (this.Ae0j8g7qY.Count < 2) return Ae1vo;
+        if (this.CommandHistory.Count < 2) return Ae1vo;
 
         bool e = false;
         var pp = new List<string>();
         var qq = new List<List<string>>();
-        for (int i = 0; i < this.Ae0j8g7qY.Count; i++)
+        for (int i = 0; i < this.CommandHistory.Count; i++)
         {
             if (pp.Count == 0)
             {
-                if (i == this.Ae0j8g7qY.Count - 1)
+                if (i == this.CommandHistory.Count - 1)
                 {
-                    qq.Add(Clone(this.Ae0j8g7qY[i]));
+                    qq.Add(Clone(this.CommandHistory[i]));
                 }
                 else if (Ae3v4q6kY.Contains(i + 1) && !Ae3v4q6kY.Contains(i))
                 {
-                    pp = Clone(this.Ae0j8g7qY[i]);
-                    qq.Add(Clone(this.Ae0j8g7qY[i + 1]));
+                    pp = Clone(this.CommandHistory[i]);
+                    qq.Add(Clone(this.CommandHistory[i + 1]));
                     Ae1vo.Add(i);
                     e = true;
                 }
                 else
                 {
-                    qq.Add(Clone(this.Ae0j8g7qY[i]));
+                    qq.Add(Clone(this.CommandHistory[i]));
                 }
             }
-            else if (i == this.Ae0j8g7qY.Count - 1)
+            else if (i == this.CommandHistory.Count - 1)
             {
                 qq.Add(Clone(pp));
                 pp.Clear();
@@ -132,7 +132,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (Ae3v4q6kY.Contains(i + 1))
             {
-                qq.Add(Clone(this.Ae0j8g7qY[i + 1]));
+                qq.Add(Clone(this.CommandHistory[i + 1]));
                 Ae1vo.Add(i);
                 e = true;
             }
@@ -175,7 +175,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
         AeQ3z();
-        AeY5x7v = -1;
+        HistoryInsertIndex = -1;
     }
 
     private async Task Ae6o(CancellationTokenSource cts)
@@ -203,7 +203,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 ff = Ae7jb3gq.CurrentCellKey;
             }
 
-            AeY5x7v = -1;
+            HistoryInsertIndex = -1;
             // Choosing the current menu copies nothing.
             if (ff != this.Aej7q2qK) //Copy to different menu
             {
@@ -250,7 +250,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         List<int> Ae1vo = await AeB5w(Ae3v4q6kY, cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
-        AeY5x7v = -1;
+        HistoryInsertIndex = -1;
 
         try
         {

@@ -39,7 +39,7 @@ namespace PririTia
                 string Ae6qJB =
                     SelectedName;
 
-                AeJG8xG
+                StepSettings
                     .Clear();
 
                 AejGKK();
@@ -201,7 +201,7 @@ namespace PririTia
                 await raldaDex.Ae6k6q7zK;
 
             // Reset after every run, before the result is shown.
-            AeY5x7v = -1;
+            HistoryInsertIndex = -1;
 
             if (!string.IsNullOrEmpty(Ae7syClu))
                 ShowStatus(Ae7syClu);
@@ -304,10 +304,10 @@ namespace PririTia
 
 		    try
 		    {
-			// A leading '!' on StatusText resets AeY5x7v to -1.
+			// A leading '!' on StatusText resets HistoryInsertIndex to -1.
 			if (!string.IsNullOrEmpty(StatusText) &&
 			    StatusText.StartsWith(char.ToString('!')))
-				AeY5x7v = -1;
+				HistoryInsertIndex = -1;
 
 			ShowStatus(AevvZq);
 
@@ -316,9 +316,9 @@ namespace PririTia
 
 			int Aegs3wE = Ae2y();
 
-			// -1 from Ae2y means use AeY5x7v instead.
+			// -1 from Ae2y means use HistoryInsertIndex instead.
 			if (Aegs3wE == -1)
-				Aegs3wE = AeY5x7v;
+				Aegs3wE = HistoryInsertIndex;
 
 			await Task.Delay(45);
 

@@ -27,7 +27,7 @@ namespace PririTia
     public partial class WorkbookPane : INotifyPropertyChanged
     {
         /// <summary>
-        /// Replays stored steps from the resume index AeY5x7v up to Ae3v4q6kY. Returns null on
+        /// Replays stored steps from the resume index HistoryInsertIndex up to Ae3v4q6kY. Returns null on
         /// success or when there is nothing to run, otherwise a message for the user.
         /// </summary>
         public async Task<string> AeZzb(int Ae3v4q6kY, CancellationTokenSource cts)
@@ -35,7 +35,7 @@ namespace PririTia
             if (cts.IsCancellationRequested)
                 return null;
 
-            if (Ae0j8g7qY == null || Ae0j8g7qY.Count == 0 || !Ae5vj1jK.Ae3xzKq(AexqG4j))
+            if (CommandHistory == null || CommandHistory.Count == 0 || !Ae5vj1jK.Ae3xzKq(AexqG4j))
                 return null;
 
             // Replay waits on raldaDex.Ae6k6q7zK until Ae8xbQZ is set; the other entry points use
@@ -46,41 +46,41 @@ namespace PririTia
             try
             {
                 // A resume index of -1 marks a finished replay, so the next call starts over from
-                // step 0 with AeJG8xG cleared.
-                if (!AekK3kK || AeY5x7v == -1)
+                // step 0 with StepSettings cleared.
+                if (!AekK3kK || HistoryInsertIndex == -1)
                 {
-                    AeY5x7v = 0;
-                    AeJG8xG.Clear();
+                    HistoryInsertIndex = 0;
+                    StepSettings.Clear();
                     AejGKK();
                 }
 
                 // Example with 5 steps and a resume index of 2: a request of 4 runs steps 2 to 4,
                 // a request of 9 falls back to running only step 2, and a request of 1 starts over
                 // and runs steps 0 to 1.
-                int lastIndex = Ae0j8g7qY.Count;
+                int lastIndex = CommandHistory.Count;
                 if (Ae3v4q6kY >= 0 && Ae3v4q6kY < lastIndex)
                     lastIndex = Ae3v4q6kY;
-                if (lastIndex >= Ae0j8g7qY.Count)
-                    lastIndex = AeY5x7v;
-                if (lastIndex < AeY5x7v)
+                if (lastIndex >= CommandHistory.Count)
+                    lastIndex = HistoryInsertIndex;
+                if (lastIndex < HistoryInsertIndex)
                 {
-                    AeY5x7v = 0;
-                    AeJG8xG.Clear();
+                    HistoryInsertIndex = 0;
+                    StepSettings.Clear();
                     AejGKK();
                 }
                 // Reached only when the resume index is at or past the last step; -1 makes the
                 // next call restart from step 0.
-                if (lastIndex > Ae0j8g7qY.Count - 1)
+                if (lastIndex > CommandHistory.Count - 1)
                 {
-                    AeY5x7v = -1;
+                    HistoryInsertIndex = -1;
                     return raldaDex.g[505];
                 }
                 #region load last results
                 string lastCommand = null;
                 // The first step is read as a settings header only when the replay starts at step
                 // 0 and its first line contains g[352]; otherwise every step runs as a command.
-                if (AeY5x7v < 1 && Ae0j8g7qY.Count > 0 && Ae0j8g7qY[0] != null && Ae0j8g7qY[0].Count > 0
-                    && Ae0j8g7qY[0][0] != null && Ae0j8g7qY[0][0].Contains(raldaDex.g[352]))
+                if (HistoryInsertIndex < 1 && CommandHistory.Count > 0 && CommandHistory[0] != null && CommandHistory[0].Count > 0
+                    && CommandHistory[0][0] != null && CommandHistory[0][0].Contains(raldaDex.g[352]))
                 {
                     try
                     {
@@ -95,7 +95,7 @@ namespace PririTia
                         bool recalculateBeforeRefresh = false;
                         bool sourceOption = false;
                         bool recalculateTable = false;
-                        foreach (string line in Ae0j8g7qY[0])
+                        foreach (string line in CommandHistory[0])
                         {
                             if (string.IsNullOrEmpty(line))
                                 continue;
@@ -141,8 +141,8 @@ namespace PririTia
 
                         // Moves past the header so it is not replayed as a command; lastIndex was
                         // fixed earlier, so with lastIndex 0 no command runs at all.
-                        if (AeY5x7v < Ae0j8g7qY.Count)
-                            AeY5x7v++;
+                        if (HistoryInsertIndex < CommandHistory.Count)
+                            HistoryInsertIndex++;
 
                         // Runs before the edit table is read below, using the recalculation and
                         // source flags taken from the header.
@@ -206,21 +206,21 @@ namespace PririTia
                             string key = "ᴁ" + table.GetColumnLabel(column);
                             // Removing first lets a column key left from an earlier run be
                             // replaced instead of making Add throw.
-                            if (AeJG8xG.ContainsKey(key))
-                                AeJG8xG.Remove(key);
-                            AeJG8xG.Add(key, subset);
+                            if (StepSettings.ContainsKey(key))
+                                StepSettings.Remove(key);
+                            StepSettings.Add(key, subset);
                         }
 
                         // The current table is stored before any command runs, cut to the same
                         // first pivotRows rows.
-                        Ae5kkXx["ᴁ Current Table"] = table.AexZ1xZ(rowOffset, pivotRows);
+                        NamedTables["ᴁ Current Table"] = table.AexZ1xZ(rowOffset, pivotRows);
                         {
                             var commands = new List<List<string>>();
                             // Bounds are inclusive: steps from the resume index through lastIndex
                             // run.
-                            for (int i = AeY5x7v; i <= lastIndex; i++)
+                            for (int i = HistoryInsertIndex; i <= lastIndex; i++)
                             {
-                                List<string> command = raldaDex.Clone(Ae0j8g7qY[i]);
+                                List<string> command = raldaDex.Clone(CommandHistory[i]);
                                 commands.Add(command);
                                 // lastCommand ends as the last line of the last non-empty step in
                                 // range; it selects the follow-up after the loop.
@@ -272,13 +272,13 @@ namespace PririTia
                     try
                     {
                         var commands = new List<List<string>>();
-                        for (int i = AeY5x7v; i <= lastIndex; i++)
+                        for (int i = HistoryInsertIndex; i <= lastIndex; i++)
                         {
                             // Null steps and indexes past the end are skipped.
-                            if (i >= Ae0j8g7qY.Count || Ae0j8g7qY[i] == null)
+                            if (i >= CommandHistory.Count || CommandHistory[i] == null)
                                 continue;
 
-                            List<string> command = raldaDex.Clone(Ae0j8g7qY[i]);
+                            List<string> command = raldaDex.Clone(CommandHistory[i]);
                             commands.Add(command);
                             if (command.Count > 0)
                                 lastCommand = command[command.Count - 1];
@@ -327,7 +327,7 @@ namespace PririTia
                     {
                         // Runs only when a current table has been stored, as the header path and
                         // Ae1QlumTAsync do.
-                        if (Ae5kkXx.ContainsKey("ᴁ Current Table"))
+                        if (NamedTables.ContainsKey("ᴁ Current Table"))
                         {
                             await Aeqj1k4q(cts);
                         }
@@ -385,7 +385,7 @@ namespace PririTia
                     , Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing
                     , Type.Missing);
                 aeTable table = ErrorTable(js);
-                Ae5kkXx["ᴁ Current Table"] = table;
+                NamedTables["ᴁ Current Table"] = table;
 
                 await Task.Delay(45);
 
@@ -417,7 +417,7 @@ namespace PririTia
             Ae8qx5jJ(Ae3k3bvV);
             // When loading yields no steps, the returned message is g[475] followed by the given
             // name.
-            if (Ae0j8g7qY.Count == 0)
+            if (CommandHistory.Count == 0)
                 return raldaDex.g[475] + Ae3k3bvV;
 
             string result = await Aey1gv(cts);

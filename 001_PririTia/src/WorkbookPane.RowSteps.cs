@@ -168,9 +168,9 @@ namespace PririTia
         {
             // The current table is created if absent so the lookup below cannot throw. A table
             // with no rows makes the step a no-op.
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
+                NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             String err = null;
@@ -255,7 +255,7 @@ namespace PririTia
 
                 // On error text the old table stays current and the text is returned.
                 if (String.IsNullOrEmpty(result.Status))
-                    Ae5kkXx["ᴁ Current Table"] = result;
+                    NamedTables["ᴁ Current Table"] = result;
                 else
                     return result.Status;
             }
@@ -264,7 +264,7 @@ namespace PririTia
                 aeTable result = await table.Aej7zjZ(columnIndex, dlm, positions, firstOption, secondOption, thirdOption, cts);
 
                 if (String.IsNullOrEmpty(result.Status))
-                    Ae5kkXx["ᴁ Current Table"] = result;
+                    NamedTables["ᴁ Current Table"] = result;
                 else
                     return result.Status;
             }
@@ -273,7 +273,7 @@ namespace PririTia
                 aeTable result = await table.Ae1b3yv(columnIndex, firstOption, cts);
 
                 if (String.IsNullOrEmpty(result.Status))
-                    Ae5kkXx["ᴁ Current Table"] = result;
+                    NamedTables["ᴁ Current Table"] = result;
                 else
                     return result.Status;
             }
@@ -282,7 +282,7 @@ namespace PririTia
                 aeTable result = await table.AeQk2yG(columnIndex, firstOption, cts);
 
                 if (String.IsNullOrEmpty(result.Status))
-                    Ae5kkXx["ᴁ Current Table"] = result;
+                    NamedTables["ᴁ Current Table"] = result;
                 else
                     return result.Status;
             }
@@ -297,9 +297,9 @@ namespace PririTia
         /// </summary>
         private async Task<String> SortStepAsync(string p, Boolean useOptions, System.Threading.CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
+                NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             String mode = GetSetting(raldaDex.g[712]);
@@ -414,7 +414,7 @@ namespace PririTia
                 }
             }
 
-            Ae5kkXx["ᴁ Current Table"] = output;
+            NamedTables["ᴁ Current Table"] = output;
             return null;
         }
 
@@ -424,9 +424,9 @@ namespace PririTia
         /// </summary>
         private async Task<String> AggregateStepAsync(string p, System.Threading.CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
+                NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             SortedDictionary<int, int> columnTypes = table.ColumnTypeCodes;
@@ -588,7 +588,7 @@ namespace PririTia
 
             // The output holds the group columns first, then one aggregated column per value
             // column.
-            Ae5kkXx["ᴁ Current Table"] = output;
+            NamedTables["ᴁ Current Table"] = output;
             return null;
         }
 
@@ -598,8 +598,8 @@ namespace PririTia
         /// </summary>
         private async Task<String> CopyTableStepAsync(string p, System.Threading.CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             String targetName = GetSetting(raldaDex.g[636]);
             String sourceName = GetSetting(raldaDex.g[915]);
             Boolean asLists = IsSettingTrue(raldaDex.g[829]);
@@ -607,19 +607,19 @@ namespace PririTia
             String toName = null;
             // The current table always exists by this point, so a non-empty target name wins over
             // a source name.
-            if (Ae5kkXx != null && Ae5kkXx.ContainsKey("ᴁ Current Table") && !String.IsNullOrEmpty(targetName))
+            if (NamedTables != null && NamedTables.ContainsKey("ᴁ Current Table") && !String.IsNullOrEmpty(targetName))
             {
                 fromName = "ᴁ Current Table";
                 toName = targetName;
             }
-            else if (Ae5kkXx != null && !String.IsNullOrEmpty(sourceName) && Ae5kkXx.ContainsKey(sourceName))
+            else if (NamedTables != null && !String.IsNullOrEmpty(sourceName) && NamedTables.ContainsKey(sourceName))
             {
                 fromName = sourceName;
                 toName = "ᴁ Current Table";
             }
             aeTable current;
             // List mode takes priority over copying and returns without touching any table.
-            if (Ae5kkXx != null & asLists && Ae5kkXx.TryGetValue("ᴁ Current Table", out current))
+            if (NamedTables != null & asLists && NamedTables.TryGetValue("ᴁ Current Table", out current))
             {
                 int count = current.ColumnNames.Count;
                 for (int i = 0; i < count; i++)
@@ -631,8 +631,8 @@ namespace PririTia
                     List<String> values = texts.ToList();
                     // Removing first lets Add put a list in place of an existing one with the same
                     // name.
-                    AeJG8xG.Remove(listName);
-                    AeJG8xG.Add(listName, values);
+                    StepSettings.Remove(listName);
+                    StepSettings.Add(listName, values);
                 }
                 return null;
             }
@@ -640,8 +640,8 @@ namespace PririTia
             {
                 // The target is removed before copying. A cancel during the loop leaves the target
                 // name absent.
-                Ae5kkXx.Remove(toName);
-                aeTable source = Ae5kkXx[fromName];
+                NamedTables.Remove(toName);
+                aeTable source = NamedTables[fromName];
                 aeTable copy = new aeTable();
                 int count = source.ColumnNames.Count;
                 for (int i = 0; i < count; i++)
@@ -670,7 +670,7 @@ namespace PririTia
                         return raldaDex.g[48];
                     }
                 }
-                Ae5kkXx.Add(toName, copy);
+                NamedTables.Add(toName, copy);
 
                 return null;
             }
@@ -683,9 +683,9 @@ namespace PririTia
         /// </summary>
         private async Task<String> KeepRowsStepAsync(string p, Boolean useOptions, System.Threading.CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
+                NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             // Without options the step keeps rows from the top.
@@ -792,7 +792,7 @@ namespace PririTia
                     }
                 }
 
-                Ae5kkXx["ᴁ Current Table"] = output;
+                NamedTables["ᴁ Current Table"] = output;
             }
 
             return null;

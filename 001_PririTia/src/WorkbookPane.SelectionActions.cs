@@ -28,7 +28,7 @@ namespace PririTia
 			ShowStatus(string.Empty);
 			var aeSnapshotIndexList = Ae0qQ();
 			var aeSnapshotIndexListHasPrev = await Ae7k4j(aeSnapshotIndexList, cts);
-			AeY5x7v = -1;
+			HistoryInsertIndex = -1;
 			try
 			{
 				foreach (var index in aeSnapshotIndexListHasPrev)
@@ -102,7 +102,7 @@ namespace PririTia
 			{
 				await raldaDex.Ae6k6q7zK;
 			}
-			AeY5x7v = -1;
+			HistoryInsertIndex = -1;
 			if (!string.IsNullOrEmpty(localMessage))
 			{
 				ShowStatus(localMessage);

@@ -12,10 +12,10 @@ namespace PririTia {
 	public partial class WorkbookPane : INotifyPropertyChanged {
 
 		private async Task<string> AeJVvw(string parameter, CancellationTokenSource cts) {
-			if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) {
-				Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+			if (!NamedTables.ContainsKey("ᴁ Current Table")) {
+				NamedTables.Add("ᴁ Current Table", new aeTable());
 			}
-			aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+			aeTable currentTable = NamedTables["ᴁ Current Table"];
 			// An empty current table is left as it is, with no error.
 			if(currentTable.RowCount == 0) {
 				return null;
@@ -23,17 +23,17 @@ namespace PririTia {
 			aeTable result = await currentTable.AeQX1zy(cts);
 			// On error text the current table is kept and the text returned.
 			if (string.IsNullOrEmpty(result.Status)) {
-				Ae5kkXx["ᴁ Current Table"] = result;
+				NamedTables["ᴁ Current Table"] = result;
 			} else {
 				return result.Status;
 			}
 			return null;
 		}
 		private async Task<string> Ae7xJKX(string parameter, CancellationTokenSource cts) {
-			if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) {
-				Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+			if (!NamedTables.ContainsKey("ᴁ Current Table")) {
+				NamedTables.Add("ᴁ Current Table", new aeTable());
 			}
-			aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+			aeTable currentTable = NamedTables["ᴁ Current Table"];
 			string sourceName = GetSetting(aeCore.g[636]);
 			sourceName = await AevWk(sourceName, cts);
 			string sourceData = GetSetting(aeCore.g[637]);
@@ -46,7 +46,7 @@ namespace PririTia {
 				if (!string.IsNullOrEmpty(sourceName)) {
 					// A named table that isn't registered yields g[704]; with neither name nor
 					// data, g[705].
-					if (!Ae5kkXx.TryGetValue(sourceName, out source)) {
+					if (!NamedTables.TryGetValue(sourceName, out source)) {
 						return aeCore.g[704];
 					}
 				}
@@ -64,7 +64,7 @@ namespace PririTia {
 			bool sixthOption = IsSettingTrue(aeCore.g[707]);
 			string err = await currentTable.UpdateFromTable(source, appended, columns, firstOption, secondOption, ignoreCase, fourthOption, fifthOption, sixthOption, cts);
 			// The current table becomes the appended one even when err is set.
-			Ae5kkXx["ᴁ Current Table"] = appended;
+			NamedTables["ᴁ Current Table"] = appended;
 			return err;
 		}
 		private async Task<string> Ae6j2xvw(string p, CancellationTokenSource cts) {
@@ -155,12 +155,12 @@ namespace PririTia {
 					table = aeCore.ErrorTable(response);
 				}
 			}
-			Ae5kkXx["ᴁ Current Table"] = table;
+			NamedTables["ᴁ Current Table"] = table;
 			return null;
 		}
 		private async Task<string> Ae5q3kBQ(string p, bool allowOptions, CancellationTokenSource cts) {
-			if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) {
-				Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+			if (!NamedTables.ContainsKey("ᴁ Current Table")) {
+				NamedTables.Add("ᴁ Current Table", new aeTable());
 			}
 			string result = null;
 			string folder = GetSetting(aeCore.g[849]);
@@ -195,12 +195,12 @@ namespace PririTia {
 			if (string.IsNullOrEmpty(dateFormat)) {
 				dateFormat = "yyyy-MM-dd";
 			}
-			result = await Ae5kkXx["ᴁ Current Table"].Aeq1wGY(fileName, delimiter, firstOption, secondOption, dateFormat, cts);
+			result = await NamedTables["ᴁ Current Table"].Aeq1wGY(fileName, delimiter, firstOption, secondOption, dateFormat, cts);
 			aeTable resultTable = new aeTable();
 			// The current table is replaced by a one-column table holding the save result, so
 			// later steps see that instead of the saved data.
 			resultTable.addColumn(new string[1] { result }, aeCore.g[940]);
-			Ae5kkXx["ᴁ Current Table"] = resultTable;
+			NamedTables["ᴁ Current Table"] = resultTable;
 			// Only text starting with '!' counts as an error; any other result stays in the table
 			// only.
 			if ((result != null) && !result.StartsWith('!')) {
@@ -210,10 +210,10 @@ namespace PririTia {
 		}
 
 		private async Task<string> Aeqzz2x(string p, CancellationTokenSource cts) {
-			if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) {
-				Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+			if (!NamedTables.ContainsKey("ᴁ Current Table")) {
+				NamedTables.Add("ᴁ Current Table", new aeTable());
 			}
-			aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+			aeTable currentTable = NamedTables["ᴁ Current Table"];
 			string name = GetSetting(aeCore.g[807]);
 			string readFrom = GetSetting(aeCore.g[808]);
 			if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(readFrom)) {
@@ -242,10 +242,10 @@ namespace PririTia {
 			return result;
 		}
 		private async Task<string> WriteSheetStepAsync(bool allowOptions, CancellationTokenSource cts) {
-			if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) {
-				Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+			if (!NamedTables.ContainsKey("ᴁ Current Table")) {
+				NamedTables.Add("ᴁ Current Table", new aeTable());
 			}
-			aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+			aeTable currentTable = NamedTables["ᴁ Current Table"];
 			string targetName = GetSetting(aeCore.g[637]);
 			targetName = await AevWk(targetName, cts);
 			targetName = AeCoerceSpreadsheetName(targetName);
@@ -295,14 +295,14 @@ namespace PririTia {
 		/// is dropped.
 		/// </summary>
 		private void Aeqwb2x() {
-			if (AeJG8xG != null) {
+			if (StepSettings != null) {
 				Dictionary<string, object> kept = new();
-				foreach (string key in AeJG8xG.Keys) {
+				foreach (string key in StepSettings.Keys) {
 					if ((key != null) && key.StartsWith("ᴁ", StringComparison.Ordinal)) {
-						kept.Add(key, AeJG8xG[key]);
+						kept.Add(key, StepSettings[key]);
 					}
 				}
-				AeJG8xG = kept;
+				StepSettings = kept;
 			}
 		}
 		private string AeV1gKG(string assignment) {
@@ -318,28 +318,28 @@ namespace PririTia {
 			}
 			// These names always replace their earlier value instead of collecting a list.
 			if ((name == aeCore.g[736]) || (name == aeCore.g[837]) || (name == aeCore.g[838])) {
-				AeJG8xG.Remove(name); //overwrite an existing setting
-				AeJG8xG.Add(name, value);
+				StepSettings.Remove(name); //overwrite an existing setting
+				StepSettings.Add(name, value);
 				return null;
 			} else if (value.StartsWith(char.ToString('{')) && value.EndsWith(char.ToString('}'))) {
 				bool found = false;
-				foreach (var key in AeJG8xG.Keys) {
+				foreach (var key in StepSettings.Keys) {
 					if (!string.IsNullOrEmpty(key)) {
 						if (key.StartsWith("ᴁ", StringComparison.Ordinal)) {
 							string token = "{" + key.Substring(1) + "}";
 							if (value.Contains(token)) {
 								found = true;
-								object existing = AeJG8xG[key];
+								object existing = StepSettings[key];
 								if (existing.GetType() == typeof(List<string>)) {
-									AeJG8xG.Remove(name); //overwrite an existing setting
+									StepSettings.Remove(name); //overwrite an existing setting
 									// The same list instance is now stored under both names.
-									AeJG8xG.Add(name, existing);
+									StepSettings.Add(name, existing);
 									// Break right after changing the dictionary; going on with the
 									// enumeration of its keys after Add would throw.
 									break;
 								} else if (existing.GetType() == typeof(string)) {
-									AeJG8xG.Remove(name); //overwrite an existing setting
-									AeJG8xG.Add(name, new List<string> { (string)existing });
+									StepSettings.Remove(name); //overwrite an existing setting
+									StepSettings.Add(name, new List<string> { (string)existing });
 									break;
 								}
 							}
@@ -347,22 +347,22 @@ namespace PririTia {
 					}
 				}
 				if (!found) {
-					aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+					aeTable currentTable = NamedTables["ᴁ Current Table"];
 					int columnCount = currentTable.ColumnNames.Count;
 					for (int column = 0; column < columnCount; column++) {
 						string token = "{" + currentTable.GetColumnLabel(column) + "}";
 						if (value.Contains(token)) {
 							found = true;
 							List<string> columnValues = currentTable.ColumnAsText(column).ToList();
-							AeJG8xG.Remove(name); //overwrite an existing setting
-							AeJG8xG.Add(name, columnValues);
+							StepSettings.Remove(name); //overwrite an existing setting
+							StepSettings.Add(name, columnValues);
 							break;
 						}
 					}
 				}
 				if (!found) {
-					AeJG8xG.Remove(name); //overwrite an existing setting
-					AeJG8xG.Add(name, value);
+					StepSettings.Remove(name); //overwrite an existing setting
+					StepSettings.Add(name, value);
 				}
 				return null;
 			}
@@ -371,24 +371,24 @@ namespace PririTia {
 			value = AeqByV(value);
 
 			// A repeated name collects its values into a list
-			if (AeJG8xG.TryGetValue(name, out object current)) {
+			if (StepSettings.TryGetValue(name, out object current)) {
 				// For example, "x=1" then "x=2" gives ["1","2"].
 				if (current.GetType() == typeof(string)) {
 					List<string> values = new List<string>();
 					values.Add((string)current);
 					values.Add(value);
-					AeJG8xG.Remove(name); //overwrite an existing setting
-					AeJG8xG.Add(name, values);
+					StepSettings.Remove(name); //overwrite an existing setting
+					StepSettings.Add(name, values);
 				} else if (current.GetType() == typeof(List<string>)) {
 					// Copy before appending so a list that is also stored under another name (see
 					// the {…} branch) is not changed along with it.
 					List<string> values = new((List<string>)current);
 					values.Add(value);
-					AeJG8xG.Remove(name); //overwrite an existing setting
-					AeJG8xG.Add(name, values);
+					StepSettings.Remove(name); //overwrite an existing setting
+					StepSettings.Add(name, values);
 				}
 			} else { //Create a simple assignment
-				AeJG8xG.Add(name, value);
+				StepSettings.Add(name, value);
 			}
 			return null;
 		}
@@ -406,11 +406,11 @@ namespace PririTia {
 			string mapped = value;
 			if (mapped.Contains('[') && mapped.Contains(']') && (mapped.IndexOf('[') < mapped.IndexOf(']'))) {
 				// Check if there are any existing tokens
-				foreach (string key in AeJG8xG.Keys) {
+				foreach (string key in StepSettings.Keys) {
 					if (key.StartsWith("ᴁ", StringComparison.Ordinal)) {
 						string token = "[" + key.Substring(1) + "]";
 						if (mapped.Contains(token)) {
-							object tokenValue = AeJG8xG[key];
+							object tokenValue = StepSettings[key];
 							if (tokenValue.GetType() == typeof(List<string>)) {
 								// only the first value of a list is used
 								List<string> l = (List<string>)tokenValue;
@@ -447,7 +447,7 @@ namespace PririTia {
 				if (mapped.Contains('[') && mapped.Contains(']') && (mapped.IndexOf('[') < mapped.IndexOf(']'))) {
 					// Headers are tried only while a '[' still comes before a ']', so a token
 					// already filled from a setting is not looked up as a column.
-					aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+					aeTable currentTable = NamedTables["ᴁ Current Table"];
 					int columnCount = currentTable.ColumnNames.Count;
 					for (int column = 0; column < columnCount; column++) {
 						string token = "[" + currentTable.GetColumnLabel(column) + "]";
@@ -502,7 +502,7 @@ namespace PririTia {
 			return coerced.ToString();
 		}
 		internal string GetSetting(string name) {
-			if (AeJG8xG.TryGetValue(name, out object obj)) {
+			if (StepSettings.TryGetValue(name, out object obj)) {
 				if (obj == null) {
 					return string.Empty;
 				}
@@ -523,7 +523,7 @@ namespace PririTia {
 		/// The format applies only to DateTime values; strings come back as stored.
 		/// </summary>
 		internal string GetSetting(string name, string format) {
-			if (AeJG8xG.TryGetValue(name, out object obj)) {
+			if (StepSettings.TryGetValue(name, out object obj)) {
 				if (obj == null) {
 					return string.Empty;
 				}
@@ -545,13 +545,13 @@ namespace PririTia {
 		internal bool IsSettingTrue(string name) {
 			// Only a string equal to g[175], ignoring case, is true; a list or a missing setting
 			// is false.
-			if (AeJG8xG.TryGetValue(name, out object obj) && string.Equals(obj as string, aeCore.g[175], StringComparison.InvariantCultureIgnoreCase)) {
+			if (StepSettings.TryGetValue(name, out object obj) && string.Equals(obj as string, aeCore.g[175], StringComparison.InvariantCultureIgnoreCase)) {
 				return true;
 			}
 			return false;
 		}
 		internal bool HasSetting(string name) {
-			if (AeJG8xG.ContainsKey(name)) {
+			if (StepSettings.ContainsKey(name)) {
 				return true;
 			} else {
 				return false;
@@ -562,7 +562,7 @@ namespace PririTia {
 		/// ["x","12","5"] gives 12.
 		/// </summary>
 		internal int GetSettingInt(string name) {
-			if (AeJG8xG.TryGetValue(name, out object obj)) {
+			if (StepSettings.TryGetValue(name, out object obj)) {
 				if (obj.GetType() == typeof(string)) {
 					if (int.TryParse((string)obj, out int number)) {
 						return number;
@@ -583,7 +583,7 @@ namespace PririTia {
 			return 0;
 		}
 		internal List<int> Ae1j5qgX(string name) {
-			if (AeJG8xG.TryGetValue(name, out object obj)) {
+			if (StepSettings.TryGetValue(name, out object obj)) {
 				if (obj.GetType() == typeof(string)) {
 					List<int> numbers = new();
 					if (int.TryParse((string)obj, out int number)) {
@@ -610,7 +610,7 @@ namespace PririTia {
 			return new List<int>();
 		}
 		internal List<string> GetSettingList(string name) {
-			if (AeJG8xG.TryGetValue(name, out object obj)) {
+			if (StepSettings.TryGetValue(name, out object obj)) {
 				if (obj.GetType() == typeof(string)) {
 					return new List<string> { (string)obj };
 				} else if (obj.GetType() == typeof(List<string>)) {
@@ -622,7 +622,7 @@ namespace PririTia {
 			return new List<string>();
 		}
 		internal string Ae0qw5xK(string name) {  //return the values of 'name' as a comma separated line
-			if (AeJG8xG.TryGetValue(name, out object obj)) {
+			if (StepSettings.TryGetValue(name, out object obj)) {
 				if (obj.GetType() == typeof(string)) {
 					return (string)obj;
 				} else if (obj.GetType() == typeof(List<string>)) {

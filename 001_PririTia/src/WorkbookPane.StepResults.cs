@@ -26,16 +26,16 @@ namespace PririTia
 
       // An empty selection or an empty table returns a message. Success returns null.
       if (Ae3v4q6kY.Count < 1) return aeCore.g[158];
-      if (Ae0j8g7qY.Count < 1) return aeCore.g[160];
+      if (CommandHistory.Count < 1) return aeCore.g[160];
 
       List<List<string>> rows = new List<List<string>>();
       // Rows are emitted in table order, not selection order. Duplicate or out-of-range indices
       // add nothing.
-      for (int i = 0; i < Ae0j8g7qY.Count; i++)
+      for (int i = 0; i < CommandHistory.Count; i++)
       {
         if (Ae3v4q6kY.Contains(i))
         {
-          rows.Add(aeCore.Clone(Ae0j8g7qY[i]));
+          rows.Add(aeCore.Clone(CommandHistory[i]));
         }
       }
 
@@ -197,8 +197,8 @@ namespace PririTia
 
               if (resJson is aeTable resTable)
               {
-                Ae5kkXx["ᴁ Current Table"] = resTable;
-                aeTable table = Ae5kkXx["ᴁ Current Table"];
+                NamedTables["ᴁ Current Table"] = resTable;
+                aeTable table = NamedTables["ᴁ Current Table"];
                 // A one-row, one-column table with header g[575] or g[172] and a single cell
                 // starting with '!' is the connector's error text. The table is still stored as
                 // the current table.
@@ -214,8 +214,8 @@ namespace PririTia
               }
               else if (resJson is object[] objj)
               {
-                Ae5kkXx["ᴁ Current Table"] = new aeTable(objj);
-                aeTable table = Ae5kkXx["ᴁ Current Table"];
+                NamedTables["ᴁ Current Table"] = new aeTable(objj);
+                aeTable table = NamedTables["ᴁ Current Table"];
                 if (table.ColumnNames.Count == 1 && table.GetColumnType(0) == 1 &&
                   (table.GetColumnLabel(0) == aeCore.g[575] || table.GetColumnLabel(0) == aeCore.g[172]))
                 {

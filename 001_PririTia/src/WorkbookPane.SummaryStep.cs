@@ -19,9 +19,9 @@ namespace PririTia
         {
             // Makes sure the key exists, so the lookup below finds either the stored table or this
             // new empty one.
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
             string axis = GetSetting(raldaDex.g[920]);
             // A null position becomes empty so that the StartsWith calls below can run.
@@ -31,7 +31,7 @@ namespace PririTia
             string placement = GetSetting(raldaDex.g[922]);
             string label = GetSetting(raldaDex.g[699]);
             bool keepAll = IsSettingTrue(raldaDex.g[923]);
-            if (Ae5kkXx != null && Ae5kkXx.TryGetValue("ᴁ Current Table", out aeTable table))
+            if (NamedTables != null && NamedTables.TryGetValue("ᴁ Current Table", out aeTable table))
             {
                 int rowCount = table.RowCount;
                 int firstUnknown = -1;
@@ -601,7 +601,7 @@ namespace PririTia
                                 result.AddEmptyColumn(table.GetColumnLabel(i));
                             }
                         }
-                        Ae5kkXx["ᴁ Current Table"] = result;
+                        NamedTables["ᴁ Current Table"] = result;
                     }
                     else
                     {
@@ -680,7 +680,7 @@ namespace PririTia
                                 result.AddEmptyColumn(table.GetColumnLabel(i));
                             }
                         }
-                        Ae5kkXx["ᴁ Current Table"] = result;
+                        NamedTables["ᴁ Current Table"] = result;
                     }
 
                 }
@@ -1115,7 +1115,7 @@ namespace PririTia
                             table.addColumn(summary, label);
                         }
                         // The same table object, now changed, is stored back under the key.
-                        Ae5kkXx["ᴁ Current Table"] = table;
+                        NamedTables["ᴁ Current Table"] = table;
                     }
                     else
                     {
@@ -1179,7 +1179,7 @@ namespace PririTia
                         {
                             result.addColumn(summary, label);
                         }
-                        Ae5kkXx["ᴁ Current Table"] = result;
+                        NamedTables["ᴁ Current Table"] = result;
                     }
                 }
             }

@@ -32,15 +32,15 @@ namespace PririTia
         /// </summary>
         private async Task<string> Aejvvv(string command,CancellationTokenSource cts)
         {
-            // Ae5kkXx keeps the current table under this key. Adding an empty one first lets the
+            // NamedTables keeps the current table under this key. Adding an empty one first lets the
             // indexer below run without KeyNotFoundException, and every step in this file does the
             // same.
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            aeTable table = NamedTables["ᴁ Current Table"];
 
             string operation = GetSetting(raldaDex.g[671]);
 
@@ -579,9 +579,9 @@ namespace PririTia
         private async Task<string> JoinStepAsync(string p, CancellationTokenSource cts)
         {
             //JOIN
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
             string tableName = GetSetting(raldaDex.g[636]);
@@ -591,7 +591,7 @@ namespace PririTia
             aeTable RightTable = null;
 
             // A source reference takes precedence over a table name. A table name is looked up in
-            // Ae5kkXx, and one not found there returns g[704]. With neither, or when Ae0q1zxx
+            // NamedTables, and one not found there returns g[704]. With neither, or when Ae0q1zxx
             // yields null, the step returns g[705]. A tableName of ᴁ Current Table resolves to the
             // current table itself.
             if (!string.IsNullOrEmpty(sourceRef))
@@ -602,7 +602,7 @@ namespace PririTia
             {
                 if (!string.IsNullOrEmpty(tableName))
                 {
-                    if(!Ae5kkXx.TryGetValue(tableName, out RightTable))
+                    if(!NamedTables.TryGetValue(tableName, out RightTable))
                     {
                         return (raldaDex.g[704]);
                     }
@@ -612,7 +612,7 @@ namespace PririTia
 
             if (RightTable == null) { return raldaDex.g[705]; }
 
-            aeTable LeftTable = Ae5kkXx["ᴁ Current Table"];
+            aeTable LeftTable = NamedTables["ᴁ Current Table"];
             aeTable joined = new aeTable();
 
 
@@ -627,7 +627,7 @@ namespace PririTia
             string err = await LeftTable.JoinTable(RightTable, joined, keyColumns, IZL, KW,ignoreCase,matchOption,firstMode,secondMode,thirdMode,cts);
 
             // The current table is replaced with joined whatever err holds.
-            Ae5kkXx["ᴁ Current Table"] = joined;
+            NamedTables["ᴁ Current Table"] = joined;
 
             return err;
         }
@@ -637,9 +637,9 @@ namespace PririTia
         private async Task<string> AppendOrMergeStepAsync(string command, CancellationTokenSource cts)
         {
             //Concatenate
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
             string result = null;
             string tableName = GetSetting(raldaDex.g[636]);
@@ -656,7 +656,7 @@ namespace PririTia
             {
                 if (!string.IsNullOrEmpty(tableName))
                 {
-                    if (!Ae5kkXx.TryGetValue(tableName, out RightTable))
+                    if (!NamedTables.TryGetValue(tableName, out RightTable))
                     {
                         return (raldaDex.g[704]);
                     }
@@ -666,7 +666,7 @@ namespace PririTia
 
             if (RightTable == null) { return raldaDex.g[705]; }
 
-            aeTable current = Ae5kkXx["ᴁ Current Table"];
+            aeTable current = NamedTables["ᴁ Current Table"];
             aeTable combined = new aeTable();
 
 
@@ -690,12 +690,12 @@ namespace PririTia
             if (mode == raldaDex.g[718])
             {
                 result = await current.CombineWithTableColumn(RightTable, keyColumns, ignoreCase, matchOption, setting1, setting2, setting3,setting4, cts);
-                Ae5kkXx["ᴁ Current Table"] = current;
+                NamedTables["ᴁ Current Table"] = current;
             }
             else
             {
                 result = await current.AeqkYk(RightTable, combined, keyColumns,leftLabel,rightLabel, ignoreCase, matchOption, cts);
-                Ae5kkXx["ᴁ Current Table"] = combined;
+                NamedTables["ᴁ Current Table"] = combined;
             }
 
             return result;
@@ -708,12 +708,12 @@ namespace PririTia
         {
 
             //EditColumns
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            aeTable table = NamedTables["ᴁ Current Table"];
 
             if (table.RowCount == 0) { return null; }
 
@@ -906,9 +906,9 @@ namespace PririTia
         private async Task<string> GroupRowsStepAsync(string p, CancellationTokenSource cts)
         {
             //EditValues
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
             bool UUL = IsSettingTrue(raldaDex.g[721]);
@@ -924,7 +924,7 @@ namespace PririTia
             string mode3Text = GetSetting(raldaDex.g[727]);
             WorkbookPane.AggregateFunction mode3 = Ae4j3qWY(mode3Text);
 
-            aeTable current = Ae5kkXx["ᴁ Current Table"];
+            aeTable current = NamedTables["ᴁ Current Table"];
 
             if (current.RowCount == 0)
             {
@@ -1024,7 +1024,7 @@ namespace PririTia
                 result.AddGroupCountColumn(current, groups, Zzschcno, UUL, Zzb);
             }
 
-            Ae5kkXx["ᴁ Current Table"] = result;
+            NamedTables["ᴁ Current Table"] = result;
             return err;
         }
         /// <summary>
@@ -1034,9 +1034,9 @@ namespace PririTia
         private async Task<string> ComputedColumnsStepAsync(string p, bool isExtended,CancellationTokenSource cts)
         {
             //AddColumns
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
             bool positionFlag = GetSetting(raldaDex.g[729]).Equals(raldaDex.g[730], StringComparison.OrdinalIgnoreCase);
@@ -1053,7 +1053,7 @@ namespace PririTia
 
             List<string> columnSpecs = GetSettingList(raldaDex.g[734]);
 
-            aeTable current = Ae5kkXx["ᴁ Current Table"];
+            aeTable current = NamedTables["ᴁ Current Table"];
 
             // With failIfEmpty an empty table is an error; without it the step returns null.
             if(failIfEmpty && current.RowCount == 0)
@@ -1069,7 +1069,7 @@ namespace PririTia
             // is left as it was.
             if (string.IsNullOrEmpty(result.Status))
             {
-                Ae5kkXx["ᴁ Current Table"] = result;
+                NamedTables["ᴁ Current Table"] = result;
             }
             else
             {
@@ -1091,12 +1091,12 @@ namespace PririTia
         /// </summary>
         private async Task<string> FormulaColumnStepAsync(string p,CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
-            aeTable current = Ae5kkXx["ᴁ Current Table"];
+            aeTable current = NamedTables["ᴁ Current Table"];
 
             if (current.RowCount == 0) { return null; }
 
@@ -1282,7 +1282,7 @@ namespace PririTia
                 result.AppendFormulaColumn(formulaCell, columnName);
             }
 
-            Ae5kkXx["ᴁ Current Table"] = result;
+            NamedTables["ᴁ Current Table"] = result;
             return null;
         }
     }

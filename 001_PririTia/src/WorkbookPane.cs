@@ -360,8 +360,8 @@ namespace PririTia
         }
         
         /// <summary>
-        /// Selects the stored table by name. A new name resets AeY5x7v to -1 and takes a fresh
-        /// copy. The same name keeps the held copy and AeY5x7v unless the stored rows differ in
+        /// Selects the stored table by name. A new name resets HistoryInsertIndex to -1 and takes a fresh
+        /// copy. The same name keeps the held copy and HistoryInsertIndex unless the stored rows differ in
         /// count, row length or any element. A missing or unknown name, or an exception, calls
         /// Ae9jzbW.
         /// </summary>
@@ -373,23 +373,23 @@ namespace PririTia
                 {
                     if (Aej7q2qK != tableName)
                     {
-                        AeY5x7v = -1;
+                        HistoryInsertIndex = -1;
                         Aej7q2qK = tableName;
-                        Ae0j8g7qY = aeCore.Clone(Ae7jb3gq.Aej1qQz[tableName]);
+                        CommandHistory = aeCore.Clone(Ae7jb3gq.Aej1qQz[tableName]);
                     }
                     else
                     {
                         bool anyDiff = false;
                         var tempClone = aeCore.Clone(Ae7jb3gq.Aej1qQz[tableName]);
-                        if(tempClone.Count == Ae0j8g7qY.Count)
+                        if(tempClone.Count == CommandHistory.Count)
                         {
-                            for(var i=0; i < Ae0j8g7qY.Count; i++)
+                            for(var i=0; i < CommandHistory.Count; i++)
                             {
-                                if(tempClone[i].Count == Ae0j8g7qY[i].Count)
+                                if(tempClone[i].Count == CommandHistory[i].Count)
                                 {
-                                    for(var j=0; j < Ae0j8g7qY[i].Count; j++)
+                                    for(var j=0; j < CommandHistory[i].Count; j++)
                                     {
-                                        if(tempClone[i][j] != Ae0j8g7qY[i][j])
+                                        if(tempClone[i][j] != CommandHistory[i][j])
                                         {
                                             anyDiff = true;
                                             break;
@@ -414,7 +414,7 @@ namespace PririTia
                         }
                         if(anyDiff)
                         {
-                            Ae0j8g7qY = tempClone;
+                            CommandHistory = tempClone;
                         }
                     }
                 }
@@ -501,7 +501,7 @@ namespace PririTia
             AekK3kK = false;
             try
             {
-                AeJG8xG.Clear();
+                StepSettings.Clear();
                 AejGKK();
                 // AejGKK has already run by this point, so this early return still follows it, as
                 // the other exits do.
@@ -651,7 +651,7 @@ namespace PririTia
             }
             else
             {
-                AeJG8xG.Clear();
+                StepSettings.Clear();
                 AejGKK();
                 Ae7k8xgY = aeCore.g[324];
                 result = await Aeq9qvk(functionLines, false, cts);
@@ -666,7 +666,7 @@ namespace PririTia
             }
             // On an error, or when no run created the current-table entry, the table takes the
             // template's blocks and the error. It does not call AebZX or run the output block.
-            if (!string.IsNullOrEmpty(result) || !Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!string.IsNullOrEmpty(result) || !NamedTables.ContainsKey("ᴁ Current Table"))
             {
                 AejGKK();
                 table.Function = functionLines;
@@ -693,7 +693,7 @@ namespace PririTia
             result = table.ResultMessage;
             // The output block runs only after a clean build and only while the current-table
             // entry exists. Its exception is stored as the result, not thrown.
-            if (string.IsNullOrEmpty(result) && Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (string.IsNullOrEmpty(result) && NamedTables.ContainsKey("ᴁ Current Table"))
             {
                 try
                 {
@@ -795,9 +795,9 @@ namespace PririTia
                 {
                     // The "ᴁ Current Table" entry is created before the first command, so its
                     // presence later tells Ae4b3z9j that a run took place.
-                    if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+                    if (!NamedTables.ContainsKey("ᴁ Current Table"))
                     {
-                        Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                        NamedTables.Add("ᴁ Current Table", new aeTable());
                     }
                     // Each handled line overwrites result; the first exception is kept aside and
                     // restored after the loop if the last outcome is a success. Only an unknown
@@ -875,11 +875,11 @@ namespace PririTia
                         result = commandFailure;
                     }
                     
-                    // AeY5x7v counts only successful runs. It goes back to -1 when Ae8qx5jJ
+                    // HistoryInsertIndex counts only successful runs. It goes back to -1 when Ae8qx5jJ
                     // switches to another table.
                     if (string.IsNullOrEmpty(result))
                     {
-                        AeY5x7v++;
+                        HistoryInsertIndex++;
                     }
                     else
                     {

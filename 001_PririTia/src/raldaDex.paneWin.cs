@@ -45,7 +45,7 @@ namespace PririTia
         public List<string> Ae8q3jx9w = [];
 
         private DateTime AeX0k8gG = DateTime.Now;
-        internal Dictionary<string, aeTable> Ae5kkXx { get; set; } = [];
+        internal Dictionary<string, aeTable> NamedTables { get; set; } = [];
         internal StoredQuery AeQ0k1zK = new();
 
         private RunMode Ae7xy4by = RunMode.Query;
@@ -56,14 +56,14 @@ namespace PririTia
         /// Command history: one list of function strings per command run, in replay order. Ae9jzbW
         /// empties it, and Ae7q8kGy adds to it and persists it through AeQ5jK8g.
         /// </summary>
-        internal List<List<string>> Ae0j8g7qY = [];
+        internal List<List<string>> CommandHistory = [];
         /// <summary>
-        /// Position at which the next function list enters Ae0j8g7qY. A value of -1, or any value
+        /// Position at which the next function list enters CommandHistory. A value of -1, or any value
         /// at or past the end, appends; 0 to Count-1 inserts before that entry. Example: with three
-        /// entries and AeY5x7v = 1, the new list becomes entry 1 and the old entries 1 and 2 move
+        /// entries and HistoryInsertIndex = 1, the new list becomes entry 1 and the old entries 1 and 2 move
         /// to 2 and 3.
         /// </summary>
-        internal int AeY5x7v = -1;
+        internal int HistoryInsertIndex = -1;
 
         /// <summary>
         /// Every entry here also appears in AeqkWb. AeQKgW refuses a command with g[329] only when
@@ -75,11 +75,11 @@ namespace PririTia
         /// <summary>
         /// Commands listed here but not in AeQK7wY are refused by AeQKgW. g[351] is among the
         /// refused ones; Ae7q8kGy handles that same string separately, as the command that resets
-        /// AeY5x7v.
+        /// HistoryInsertIndex.
         /// </summary>
         private List<string> AeqkWb = [raldaDex.g[540], raldaDex.g[541], raldaDex.g[539], raldaDex.g[534], raldaDex.g[542], raldaDex.g[543], raldaDex.g[544], raldaDex.g[545], raldaDex.g[546], raldaDex.g[547], raldaDex.g[535], raldaDex.g[548], raldaDex.g[549], raldaDex.g[550], raldaDex.g[551], raldaDex.g[552], raldaDex.g[533], raldaDex.g[553], raldaDex.g[554], raldaDex.g[555], raldaDex.g[556], raldaDex.g[351], raldaDex.g[557], raldaDex.g[558], raldaDex.g[559], raldaDex.g[560], raldaDex.g[561], raldaDex.g[536], raldaDex.g[562], raldaDex.g[563], raldaDex.g[564], raldaDex.g[537], raldaDex.g[565], raldaDex.g[566], raldaDex.g[567], raldaDex.g[568], raldaDex.g[569], raldaDex.g[570], raldaDex.g[538], raldaDex.g[532]];
 
-        public Dictionary<string, object> AeJG8xG { get; set; } = [];
+        public Dictionary<string, object> StepSettings { get; set; } = [];
 
         private string Ae6x1zYy = raldaDex.g[113];
         private string AevvZq = raldaDex.g[114];
@@ -451,7 +451,7 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Resets the run flag, tables, history and AeJG8xG, in that order. Through Ae9jzbW it may
+        /// Resets the run flag, tables, history and StepSettings, in that order. Through Ae9jzbW it may
         /// start AehrPh in the background.
         /// </summary>
         internal void Clear()
@@ -459,35 +459,35 @@ namespace PririTia
             AekK3kK = false;
             AejGKK();
             Ae9jzbW();
-            AeJG8xG.Clear();
+            StepSettings.Clear();
         }
 
         /// <summary>
-        /// Empties the command history and returns to append mode (AeY5x7v = -1) before refreshing.
+        /// Empties the command history and returns to append mode (HistoryInsertIndex = -1) before refreshing.
         /// </summary>
         private void Ae9jzbW()
         {
             Aej7q2qK = null;
-            Ae0j8g7qY.Clear();
-            AeY5x7v = -1;
+            CommandHistory.Clear();
+            HistoryInsertIndex = -1;
             AewJZ(null);
             AevJK();
         }
 
         /// <summary>
-        /// Afterwards Ae5kkXx holds exactly one entry, an empty aeTable under "ᴁ Current Table".
+        /// Afterwards NamedTables holds exactly one entry, an empty aeTable under "ᴁ Current Table".
         /// Lookups must use that exact key, leading character included.
         /// </summary>
         internal void AejGKK()
         {
-            Ae5kkXx.Clear();
-            Ae5kkXx.Add("ᴁ Current Table", new aeTable()
+            NamedTables.Clear();
+            NamedTables.Add("ᴁ Current Table", new aeTable()
             );
         }
 
         internal void Aejg6zq()
         {
-            AeJG8xG.Clear();
+            StepSettings.Clear();
         }
 
         /// <summary>
@@ -606,17 +606,17 @@ namespace PririTia
                 // g[351] drops any insertion point, so the new functions are appended.
                 if (command == raldaDex.g[351])
                 {
-                    AeY5x7v = -1;
+                    HistoryInsertIndex = -1;
                     await AeK1v();
                 }
 
-                if (AeY5x7v == -1 && Ae0j8g7qY.Count > 0)
+                if (HistoryInsertIndex == -1 && CommandHistory.Count > 0)
                 {
                     int index = await AeX4b();
 
                     if (index == -1)
                     {
-                        index = Ae0j8g7qY.Count - 1;
+                        index = CommandHistory.Count - 1;
                     }
                     error = await AeJ1jy(index, cts);
 
@@ -658,25 +658,25 @@ namespace PririTia
                         // of the history.
                         if (first.StartsWith(raldaDex.g[352]) == true)
                         {
-                            AeY5x7v = 0;
+                            HistoryInsertIndex = 0;
                         }
 
-                        if (AeY5x7v == -1 || AeY5x7v >= Ae0j8g7qY.Count)
+                        if (HistoryInsertIndex == -1 || HistoryInsertIndex >= CommandHistory.Count)
                         {
-                            Ae0j8g7qY.Add(functions);
+                            CommandHistory.Add(functions);
                         }
                         else
                         {
-                            Ae0j8g7qY.Insert(AeY5x7v, functions);
+                            CommandHistory.Insert(HistoryInsertIndex, functions);
                         }
                         // Saved before the replay below, so the history keeps the new entry even
                         // if that replay fails or is cancelled.
-                        await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, Ae0j8g7qY, cts);
+                        await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, CommandHistory, cts);
 
                         await Ae7jb3gq.ReloadMacrosAsync(cts);
                         Ae8qx5jJ(Aej7q2qK);
 
-                        error = await AeJ1jy(AeY5x7v, cts);
+                        error = await AeJ1jy(HistoryInsertIndex, cts);
                         if (cts.IsCancellationRequested)
                         {
                             error = raldaDex.g[48];

@@ -124,7 +124,7 @@ namespace PririTia.Tests
                 using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"id\":\"https://site.test/\"}"));
                 WorkbookPane pane = ScriptTests.BarePane();
                 pane.Ae5vj1jK = (aeCore)host.AddIns.Single();
-                pane.AeJG8xG = new Dictionary<string, object>
+                pane.StepSettings = new Dictionary<string, object>
                 {
                     { "urls", "https://site.test/" }, { "category", "SEO" }, { "locale", "fr" }, { "strategy", "MOBILE" }, { "all", "true" },
                 };
@@ -132,7 +132,7 @@ namespace PririTia.Tests
                 Assert.Null(await pane.Ae5hzd6s("alleLix.pagespeed", new CancellationTokenSource()));
 
                 Assert.Equal("https://pagespeed.test/run?key=&url=https://site.test/&category=SEO&locale=fr&strategy=MOBILE", Assert.Single(service.Requests).Request.RequestUri.OriginalString);
-                aeTable table = pane.Ae5kkXx["ᴁ Current Table"];
+                aeTable table = pane.NamedTables["ᴁ Current Table"];
                 Assert.Equal(new[] { "urls", "id" }, table.ColumnNames.Values);
                 Assert.Equal(new[] { "https://site.test/" }, table.ColumnAsText(0));
             }

@@ -50,7 +50,7 @@ namespace PririTia.Tests
                 typeof(WorkbookPane).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, new List<string> { "twrite" });
             pane.Ae5vj1jK = (aeCore)Host.AddIns.Single();
             pane.Ae7jb3gq = new WorkbookModel(pane, Excel.Workbooks.Add());
-            pane.AeY5x7v = -1;
+            pane.HistoryInsertIndex = -1;
             CancellationTokenSource cts = new CancellationTokenSource();
             Assert.Null(await pane.Ae7jb3gq.AeQ5jK8g("Weekly", new() { new() { "tset tsheet=Out", command } }, cts));
             await pane.Ae7jb3gq.ReloadMacrosAsync(cts);
@@ -77,7 +77,7 @@ namespace PririTia.Tests
             await Edit(pane);
 
             List<string> batch = new() { "FUNCTION tpasted Data", "set worksheet=Data", "set topleftcell=B3", "tset file=", "tget table" };
-            Assert.Equal(batch, pane.Ae0j8g7qY.Single());
+            Assert.Equal(batch, pane.CommandHistory.Single());
             Assert.Equal(batch, pane.Ae7jb3gq.Aej1qQz["Weekly"].Single());
         }
 
@@ -94,7 +94,7 @@ namespace PririTia.Tests
 
             Assert.StartsWith("!Error page: ", pane.StatusText);
             Assert.Contains("System.Windows.Forms", pane.StatusText);
-            Assert.Equal(new[] { "tset tsheet=Out", "tdo twrite" }, pane.Ae0j8g7qY.Single());
+            Assert.Equal(new[] { "tset tsheet=Out", "tdo twrite" }, pane.CommandHistory.Single());
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace PririTia.Tests
                     WorkbookPane pane = await PaneOnStep(command);
                     await Edit(pane);
                     Assert.Equal(message, pane.StatusText);
-                    Assert.Equal(new[] { "tset tsheet=Out", command }, pane.Ae0j8g7qY.Single());
+                    Assert.Equal(new[] { "tset tsheet=Out", command }, pane.CommandHistory.Single());
                 }
             }
             finally

@@ -81,7 +81,7 @@ namespace PririTia.Tests
         {
             WorkbookPane pane = (WorkbookPane)RuntimeHelpers.GetUninitializedObject(typeof(WorkbookPane));
             pane.AejjGV = true;
-            pane.AeJG8xG = new Dictionary<string, object>();
+            pane.StepSettings = new Dictionary<string, object>();
             return pane;
         }
 
@@ -212,7 +212,7 @@ namespace PririTia.Tests
             MethodInfo step = typeof(WorkbookPane).GetMethod("Ae6jV2v1k", BindingFlags.Instance | BindingFlags.NonPublic);
             async Task<string> Run(params (string, object)[] settings)
             {
-                pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
+                pane.StepSettings = settings.ToDictionary(s => s.Item1, s => s.Item2);
                 return await (Task<string>)step.Invoke(pane, new object[] { "tjoin", Cts });
             }
 
@@ -227,12 +227,12 @@ namespace PririTia.Tests
         /// <summary>Runs the step on the given pane, whose other tables stay as they are.</summary>
         private static async Task<aeTable> RunStep(WorkbookPane pane, string name, aeTable table, params (string, object)[] settings)
         {
-            pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
-            pane.Ae5kkXx["ᴁ Current Table"] = table;
+            pane.StepSettings = settings.ToDictionary(s => s.Item1, s => s.Item2);
+            pane.NamedTables["ᴁ Current Table"] = table;
             MethodInfo step = typeof(WorkbookPane).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).Single(m => m.Name == name);
             object[] arguments = step.GetParameters().Length == 3 ? new object[] { "", true, Cts } : new object[] { "", Cts };
             Assert.Null(await (Task<string>)step.Invoke(pane, arguments));
-            return pane.Ae5kkXx["ᴁ Current Table"];
+            return pane.NamedTables["ᴁ Current Table"];
         }
 
         /// <summary>The convert step (ChangeColumnTypesStepAsync) takes a text column through numbers to the rounded number it asks for.</summary>
@@ -283,7 +283,7 @@ namespace PririTia.Tests
         {
             aeTable Regions() => Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 }, { "North", 7.0 } });
             WorkbookPane pane = ScriptTests.BarePane();
-            pane.Ae5kkXx["More"] = Table(new object[,] { { "Region" }, { "West" } });
+            pane.NamedTables["More"] = Table(new object[,] { { "Region" }, { "West" } });
 
             aeTable byRegion = await RunStep("SortStepAsync", Regions(), ("tsort", new List<string> { "Region", "" }));
             aeTable unsorted = await RunStep("SortStepAsync", Regions(), ("tsort", new List<string> { "" }));

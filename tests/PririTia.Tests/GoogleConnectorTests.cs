@@ -138,7 +138,7 @@ namespace PririTia.Tests
 
             // The pane's WPF parts cannot load here; the step needs only its settings.
             WorkbookPane pane = (WorkbookPane)RuntimeHelpers.GetUninitializedObject(typeof(WorkbookPane));
-            pane.AeJG8xG = new Dictionary<string, object>
+            pane.StepSettings = new Dictionary<string, object>
             {
                 { "account", "Acme" }, { "property", "123" }, { "metrics", "sessions" }, { "dimensions", "country" },
                 { "start", "2024-05-01" }, { "end", "2024-05-31" },
@@ -195,7 +195,7 @@ namespace PririTia.Tests
             (aeCore.g[3938], aeCore.g[3964], aeCore.g[3951]) = ("properties/", ":runFunnelReport", "/metadata");
 
             WorkbookPane pane = (WorkbookPane)RuntimeHelpers.GetUninitializedObject(typeof(WorkbookPane));
-            pane.AeJG8xG = new Dictionary<string, object>
+            pane.StepSettings = new Dictionary<string, object>
             {
                 { "account", "Acme" }, { "property", "123" }, { "metrics", "sessions" }, { "dimensions", "country" },
                 { "start", "2024-05-01" }, { "end", "2024-05-31" },

@@ -42,7 +42,7 @@ namespace PririTia.Tests
         {
             aeCore core = (aeCore)Host.AddIns.Single();
             WorkbookPane pane = ScriptTests.BarePane();
-            (pane.Ae5vj1jK, pane.AejjGV, pane.AeY5x7v) = (core, true, -1);
+            (pane.Ae5vj1jK, pane.AejjGV, pane.HistoryInsertIndex) = (core, true, -1);
             pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
             pane.AeJjWv = pane.Ae7jb3gq.SourcePath;
             core.AekK1x8j = pane;

@@ -68,7 +68,7 @@ namespace PririTia.Tests
             pane.Ae5vj1jK = core;
             pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
             pane.AeJjWv = pane.Ae7jb3gq.SourcePath;
-            pane.AeY5x7v = -1;
+            pane.HistoryInsertIndex = -1;
             return pane;
         }
 
@@ -112,7 +112,7 @@ namespace PririTia.Tests
             aeCore core = (aeCore)Host.AddIns.Single();
             WorkbookPane pane = Pane(workbook, core, "twrite");
             core.AekK1x8j = pane;
-            pane.Ae5kkXx["ᴁ Current Table"] = Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 } });
+            pane.NamedTables["ᴁ Current Table"] = Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 } });
 
             Assert.StartsWith("!Licence", await pane.Aeq9qvk(new() { "tset tsheet=Out", "tdo twrite" }, true, new CancellationTokenSource()));
             Assert.NotNull(await core.AeX5xy2j("Weekly", true, false));

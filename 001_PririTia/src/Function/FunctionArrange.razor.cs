@@ -624,7 +624,7 @@ namespace PririTia.Function
         /// </summary>
         private async Task LoadCommandsAsync()
         {
-            var columns = popup!.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+            var columns = popup!.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;
             foreach (string line in commands)
             {
                 if (String.IsNullOrEmpty(line))
@@ -1350,7 +1350,7 @@ namespace PririTia.Function
             // To Insert
             Ae8jB0zj.Clear();
 
-            var columns = popup!.OpeningPane.Ae5kkXx["ᴁ Current Table"]!.ColumnNames;
+            var columns = popup!.OpeningPane.NamedTables["ᴁ Current Table"]!.ColumnNames;
             string lastColumn = "ZZZ (LastColumn)";
             foreach (int i in columns.Keys)
             {

@@ -676,7 +676,7 @@ namespace PririTia.Function
 
             CurrentColumns.Clear();
 
-            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.NamedTables["ᴁ Current Table"];
             SortedDictionary<Int32, String> names = current.ColumnNames;
             SortedDictionary<Int32, Int32> types = current.ColumnTypeCodes;
             foreach (Int32 index in names.Keys)
@@ -703,7 +703,7 @@ namespace PririTia.Function
             NewWorksheets.Clear();
 
             // Every table except the current one can be a comparison source.
-            foreach (String table in popup.OpeningPane.Ae5kkXx.Keys)
+            foreach (String table in popup.OpeningPane.NamedTables.Keys)
             {
                 if (!table.Equals("ᴁ Current Table"))
                 {
@@ -755,14 +755,14 @@ namespace PririTia.Function
             // The list is cleared first, so an unknown table or worksheet leaves no key columns.
             AllKeyColumns.Clear();
 
-            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.NamedTables["ᴁ Current Table"];
             SortedDictionary<Int32, String> currentNames = current.ColumnNames;
             aeTable other = null;
 
             if (isTable)
             {
-                if (popup.OpeningPane.Ae5kkXx.ContainsKey(value))
-                    other = popup.OpeningPane.Ae5kkXx[value];
+                if (popup.OpeningPane.NamedTables.ContainsKey(value))
+                    other = popup.OpeningPane.NamedTables[value];
             }
             else
             {
@@ -801,14 +801,14 @@ namespace PririTia.Function
             OtherColumns.Clear();
             NewKeyColumns.Clear();
 
-            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.NamedTables["ᴁ Current Table"];
             SortedDictionary<Int32, String> currentNames = current.ColumnNames;
             aeTable other = null;
 
             if (isTable)
             {
-                if (popup.OpeningPane.Ae5kkXx.ContainsKey(value))
-                    other = popup.OpeningPane.Ae5kkXx[value];
+                if (popup.OpeningPane.NamedTables.ContainsKey(value))
+                    other = popup.OpeningPane.NamedTables[value];
             }
             else
             {
@@ -863,7 +863,7 @@ namespace PririTia.Function
 
             String column = CurrentColumn;
 
-            aeTable current = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
+            aeTable current = popup.OpeningPane.NamedTables["ᴁ Current Table"];
             SortedDictionary<Int32, String> names = current.ColumnNames;
 
             foreach (Int32 index in names.Keys)

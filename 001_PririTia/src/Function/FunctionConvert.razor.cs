@@ -94,7 +94,7 @@ namespace PririTia.Function
                 {
                     // columnTransforms[i] is the transformation that needs to be applied to column i
                     // If it is null, no transformation is intended
-                    var columnNames = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+                    var columnNames = popup.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;
                     // The array is sized once from the table's column count and never recreated,
                     // so transforms survive a second Initialize; its index is the column index.
                     if (columnTransforms == null) columnTransforms = new string[columnNames.Count];
@@ -136,7 +136,7 @@ namespace PririTia.Function
             // entry is then resolved either by name or by its column letters.
             Ae0y9vx = true;
 
-            var columnNames = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+            var columnNames = popup.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;
 
             foreach (var x in commands)
             {
@@ -257,7 +257,7 @@ namespace PririTia.Function
                 result.Add(raldaDex.g[6377]);
             }
 
-            var columnNames = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+            var columnNames = popup.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;
             // Only columns with a transform produce a line; a null entry means the column is left
             // unchanged.
             for (int i = 0; i < columnTransforms.Length; i++)
@@ -401,7 +401,7 @@ namespace PririTia.Function
         /// </summary>
         private async Task SetOptionsAsync()
         {
-            var table = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
+            var table = popup.OpeningPane.NamedTables["ᴁ Current Table"];
             var columnTypes = table.ColumnTypeCodes;
             var columnNames = table.ColumnNames;
 
@@ -656,7 +656,7 @@ namespace PririTia.Function
             Aeq4k1kV.Clear();
             AeKW9x = null;
 
-            var columnNames = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+            var columnNames = popup.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;
             for (int i = 0; i < columnNames.Count; i++)
             {
                 columnNames.TryGetValue(i, out var columnName);
@@ -1234,7 +1234,7 @@ namespace PririTia.Function
         {
             if (AeKW9x == null) return;
 
-            var table = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"];
+            var table = popup.OpeningPane.NamedTables["ᴁ Current Table"];
             var columnTypes = table.ColumnTypeCodes;
             var columnNames = table.ColumnNames;
 

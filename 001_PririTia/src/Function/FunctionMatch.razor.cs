@@ -370,7 +370,7 @@ namespace PririTia.Function
 
                 TableNames.Clear();
                 WorksheetNames.Clear();
-                foreach (var name in _popup.OpeningPane.Ae5kkXx.Keys)
+                foreach (var name in _popup.OpeningPane.NamedTables.Keys)
                 {
                     // The current table is left out because it is the one being filtered.
                     // LoadCommonColumns reads it separately as the left side.
@@ -742,9 +742,9 @@ namespace PririTia.Function
             aeTable table = null;
             if (fromTable)
             {
-                if (_popup.OpeningPane.Ae5kkXx.ContainsKey(value))
+                if (_popup.OpeningPane.NamedTables.ContainsKey(value))
                 {
-                    table = _popup.OpeningPane.Ae5kkXx[value];
+                    table = _popup.OpeningPane.NamedTables[value];
                 }
             }
             else
@@ -759,7 +759,7 @@ namespace PririTia.Function
             }
             if (table == null) return;
 
-            var LIndexColumnLetters = _popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+            var LIndexColumnLetters = _popup.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;
             var RIndexColumnLetters = table.ColumnNames;
 
             foreach (var item in LIndexColumnLetters.Keys)

@@ -706,7 +706,7 @@ namespace PririTia.Function
         /// </summary>
         private void LoadColumns()
         {
-            aeTable table = popupWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"];
+            aeTable table = popupWindow.OpeningPane.NamedTables["ᴁ Current Table"];
             Columns.Clear();
             SelectedColumn = null;
 

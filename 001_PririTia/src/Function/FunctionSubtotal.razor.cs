@@ -318,7 +318,7 @@ namespace PririTia.Function
         {
             KeyColumns.Clear();
             SelectedKeys = null;
-            SortedDictionary<int, string> indices = popup.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+            SortedDictionary<int, string> indices = popup.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;
             foreach (int i in indices.Keys)
             {
                 indices.TryGetValue(i, out string? name);

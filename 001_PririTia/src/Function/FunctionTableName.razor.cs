@@ -314,10 +314,10 @@ namespace PririTia.Function
             Tables.Clear();
 
             // Only continue if more than 1 table
-            if (popup.OpeningPane.Ae5kkXx.Keys.Count > 1)
+            if (popup.OpeningPane.NamedTables.Keys.Count > 1)
             {
                 // Assign all other tables but Current
-                foreach (string tb2 in popup.OpeningPane.Ae5kkXx.Keys)
+                foreach (string tb2 in popup.OpeningPane.NamedTables.Keys)
                 {
                     // Skip current
                     if (tb2.Equals("ᴁ Current Table"))
@@ -373,7 +373,7 @@ namespace PririTia.Function
             }
 
             // Check for in use
-            if (popup.OpeningPane.Ae5kkXx.ContainsKey(name))
+            if (popup.OpeningPane.NamedTables.ContainsKey(name))
             {
                 // A name already held by an existing table is refused.
                 Status = g[6953];

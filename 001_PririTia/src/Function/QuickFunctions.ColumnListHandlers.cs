@@ -126,7 +126,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
             queryTable = new aeTable();
             // Reads the current table's settings into a fresh object before the fields below are
             // copied from the back end.
-            HostWindow.OpeningPane.AeJw5bJ(HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"], queryTable);
+            HostWindow.OpeningPane.AeJw5bJ(HostWindow.OpeningPane.NamedTables["ᴁ Current Table"], queryTable);
             AebZB9q = HostWindow.OpeningPane.AeJ1bGK.AeB0zbJ;
             AeVJv1x = HostWindow.OpeningPane.AeJ1bGK.AeV3jv9k;
             Ae2v4bw5v = HostWindow.OpeningPane.AeJ1bGK.Filter;

@@ -65,7 +65,7 @@ namespace PririTia.Function
                 // must come first.
                 aeTable at = new aeTable();
                 HostWindow.OpeningPane.AeJw5bJ(queryTable, at);
-                HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"] = at;
+                HostWindow.OpeningPane.NamedTables["ᴁ Current Table"] = at;
 
                 // Stages in order: selections, primary run, column selection, its run, the
                 // consolidation list, its run, then three further stage pairs. Later stages see
@@ -195,7 +195,7 @@ namespace PririTia.Function
             // placeholder, so header i sits at c[i]. Example: with headers {0:"Name", 1:"Age"} in
             // name mode, b = [placeholder, "Name", "Age"] and c = ["Name", "Age"].
             b.Add(NoPivotEntry);
-            SortedDictionary<int, string> headers = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;// Get current table headers.
+            SortedDictionary<int, string> headers = HostWindow.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;// Get current table headers.
             foreach (int a in headers.Keys)
             {
                 headers.TryGetValue(a, out string v);
@@ -392,7 +392,7 @@ namespace PririTia.Function
                 // With no commands, the first column of type 2 becomes the consolidation variable.
                 // If there is none, the first header is used. Every header is selected as a
                 // variable.
-                SortedDictionary<int, int> columnTypes = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
+                SortedDictionary<int, int> columnTypes = HostWindow.OpeningPane.NamedTables["ᴁ Current Table"].ColumnTypeCodes;
 
                 for (int i = 0; i < headers.Count; i++)
                 {
@@ -566,7 +566,7 @@ namespace PririTia.Function
         /// </summary>
         private void FillPivotAggregations(int columnIndex)
         {
-            SortedDictionary<int, int> columnTypes = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
+            SortedDictionary<int, int> columnTypes = HostWindow.OpeningPane.NamedTables["ᴁ Current Table"].ColumnTypeCodes;
             AeY8yX.Clear();
             if (columnTypes.ContainsKey(columnIndex))
             {
@@ -674,7 +674,7 @@ namespace PririTia.Function
         {
             try
             {
-                AeqxwV = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+                AeqxwV = HostWindow.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;
                 Ae7jKZQ.Clear();
                 if (AeVJv1x.Count == 0)
                 {
@@ -899,7 +899,7 @@ namespace PririTia.Function
         {
             try
             {
-                AeQVXx = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+                AeQVXx = HostWindow.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;
                 string previous = AekJ1x;
                 AekJ1x = null;
                 AeQqxJ.Clear();

@@ -22,7 +22,7 @@ namespace PririTia.Function
 
 		private void Ae9yG8g(int columnIndex, string selectedAction)
 		{
-			SortedDictionary<int, int> columnTypes = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnTypeCodes;
+			SortedDictionary<int, int> columnTypes = HostWindow.OpeningPane.NamedTables["ᴁ Current Table"].ColumnTypeCodes;
 			ObservableCollection<string> nodes = [];
 			string selected = null;
 			if (columnTypes.ContainsKey(columnIndex))
@@ -98,7 +98,7 @@ namespace PririTia.Function
 		{
 			try
 			{
-				AeQg8zX = HostWindow.OpeningPane.Ae5kkXx["ᴁ Current Table"].ColumnNames;
+				AeQg8zX = HostWindow.OpeningPane.NamedTables["ᴁ Current Table"].ColumnNames;
 				string previous = Ae2v3yY;
 				Ae2v3yY = null;
 				Aeq6kV5k.Clear();

@@ -693,14 +693,14 @@ namespace PririTia.belveVia
          if (String.IsNullOrEmpty(autoDates))
          {
 
-            var startText = AeX4vwK(AeX8y3b7j.AeJG8xG, "yyyy-MM-dd");
+            var startText = AeX4vwK(AeX8y3b7j.StepSettings, "yyyy-MM-dd");
             if (startText.Contains(raldaDex.g[190]))
             {
                var evaluatedStart = await AeX8y3b7j.GetReferenceValueAsync(startText, "yyyy-MM-dd", cts);
                startText = evaluatedStart;
             }
 
-            string endText = AeKj0vg(AeX8y3b7j.AeJG8xG, "yyyy-MM-dd");
+            string endText = AeKj0vg(AeX8y3b7j.StepSettings, "yyyy-MM-dd");
             if (endText.Contains(raldaDex.g[190]))
             {
                var evaluatedEnd = await AeX8y3b7j.GetReferenceValueAsync(endText, "yyyy-MM-dd", cts);

@@ -173,8 +173,8 @@ namespace PririTia.cyraRa
             string mode = raldaDex.g[325];
             // A stored mode setting overrides the default. The mode values tested next send the
             // whole request to a different handler.
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(raldaDex.g[712])) { mode = (string)AeX8y3b7j.AeJG8xG[raldaDex.g[712]]; }
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(raldaDex.g[712]))
+            if (AeX8y3b7j.StepSettings.ContainsKey(raldaDex.g[712])) { mode = (string)AeX8y3b7j.StepSettings[raldaDex.g[712]]; }
+            if (AeX8y3b7j.StepSettings.ContainsKey(raldaDex.g[712]))
             {
                 if (mode == raldaDex.g[2335] || mode == raldaDex.g[2336])
                 {

@@ -16,7 +16,7 @@ namespace PririTia.cyraRa
     {
         #region shared state
 
-        /// <summary>The pane whose step the connector runs; the settings of the step are its AeJG8xG.</summary>
+        /// <summary>The pane whose step the connector runs; the settings of the step are its StepSettings.</summary>
         internal static WorkbookPane AeX8y3b7j { get; set; } = null;
 
         /// <summary>Token source of the editor call now running (DoWork); the pickers link to it.</summary>
@@ -30,7 +30,7 @@ namespace PririTia.cyraRa
         /// <summary>False while an editor runs, true while a step runs (RunFunction).</summary>
         internal bool ActiveModalWindow { get => AeXk8v8y; set => AeXk8v8y = value; }
 
-        /// <summary>Prefix of the step's own settings (the "ᴁ" entries of AeJG8xG).</summary>
+        /// <summary>Prefix of the step's own settings (the "ᴁ" entries of StepSettings).</summary>
         private const string ae = "ᴁ";
 
         public static string AeQ0v8xv { get; } = "Constant Contact";
@@ -137,11 +137,11 @@ namespace PririTia.cyraRa
         {
             if (p.StartsWith(aeCore.g[170]) && p.EndsWith(aeCore.g[171]))
             {
-                foreach (string key in AeX8y3b7j.AeJG8xG.Keys)
+                foreach (string key in AeX8y3b7j.StepSettings.Keys)
                 {
                     if (key.StartsWith(ae) && p == aeCore.g[170] + key.Substring(1) + aeCore.g[171])
                     {
-                        object o = AeX8y3b7j.AeJG8xG[key];
+                        object o = AeX8y3b7j.StepSettings[key];
                         if (o is List<string> list)
                             return list.Count > 0 ? list[0] : null;
                         return o is string s ? s : o.ToString();
@@ -155,17 +155,17 @@ namespace PririTia.cyraRa
         internal void Aeqwb2x()
         {
             Dictionary<string, object> kept = new Dictionary<string, object>();
-            foreach (string key in AeX8y3b7j.AeJG8xG.Keys)
+            foreach (string key in AeX8y3b7j.StepSettings.Keys)
             {
                 if (key != null && key.StartsWith(ae, StringComparison.Ordinal))
                 {
-                    kept.Add(key, AeX8y3b7j.AeJG8xG[key]);
+                    kept.Add(key, AeX8y3b7j.StepSettings[key]);
                 }
             }
-            AeX8y3b7j.AeJG8xG.Clear();
+            AeX8y3b7j.StepSettings.Clear();
             foreach (string key in kept.Keys)
             {
-                AeX8y3b7j.AeJG8xG.Add(key, kept[key]);
+                AeX8y3b7j.StepSettings.Add(key, kept[key]);
             }
         }
 

@@ -397,7 +397,7 @@ namespace PririTia.cyraRa
         {
             List<string> headers = new List<string>();
             // Throws if the table store has no "ᴁ Current Table" entry.
-            foreach (string header in AeX8y3b7j.Ae5kkXx["ᴁ Current Table"].ColumnNames.Values)
+            foreach (string header in AeX8y3b7j.NamedTables["ᴁ Current Table"].ColumnNames.Values)
             {
                 headers.Add(header);
             }
@@ -407,7 +407,7 @@ namespace PririTia.cyraRa
         internal List<string> AeX7jwZ()
         {
             List<string> names = new List<string>();
-            foreach (string key in AeX8y3b7j.AeJG8xG.Keys)
+            foreach (string key in AeX8y3b7j.StepSettings.Keys)
             {
                 // Entries whose key starts with the ae prefix are listed without their first
                 // character. This assumes the prefix is exactly one character.
@@ -474,9 +474,9 @@ namespace PririTia.cyraRa
 
         private List<string> AeQB7xj(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (AeX8y3b7j.StepSettings.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = AeX8y3b7j.StepSettings[name];
                 // Only an exact string or List<string> is recognised. Any other stored type, like
                 // a missing key, gives an empty list.
                 if (value.GetType() == typeof(string))

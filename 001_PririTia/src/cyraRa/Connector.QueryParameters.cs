@@ -92,14 +92,14 @@ namespace PririTia.cyraRa
         {
             if (p.StartsWith(aeCore.g[170]) && p.EndsWith(aeCore.g[171]))
             {
-                foreach (string key in AeX8y3b7j.AeJG8xG.Keys)
+                foreach (string key in AeX8y3b7j.StepSettings.Keys)
                 {
                     if (key.StartsWith(ae))
                     {
                         string placeholder = aeCore.g[170] + key[1..] + aeCore.g[171];
                         if (p == placeholder)
                         {
-                            object o = AeX8y3b7j.AeJG8xG[key];
+                            object o = AeX8y3b7j.StepSettings[key];
                             if (o.GetType() == typeof(List<string>))
                             {
                                 List<string> values = (List<string>)o;
@@ -131,17 +131,17 @@ namespace PririTia.cyraRa
             {
                 separator = aeCore.g[259]; // &
             }
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key))
+            if (AeX8y3b7j.StepSettings.ContainsKey(key))
             {
-                if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(string)))
+                if (AeX8y3b7j.StepSettings[key].GetType() == (typeof(string)))
                 {
                     q.Append(separator).Append(name);
-                    q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]); // =
+                    q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.StepSettings[key]); // =
                 }
-                else if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0)
+                else if (AeX8y3b7j.StepSettings[key].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0)
                 {
                     q.Append(separator).Append(name);
-                    q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.AeJG8xG[key])[0]); // =
+                    q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.StepSettings[key])[0]); // =
                 }
             }
             return q;
@@ -154,18 +154,18 @@ namespace PririTia.cyraRa
             {
                 separator = aeCore.g[259]; // &
             }
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key))
+            if (AeX8y3b7j.StepSettings.ContainsKey(key))
             {
-                if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(string)))
+                if (AeX8y3b7j.StepSettings[key].GetType() == (typeof(string)))
                 {
                     q.Append(separator).Append(key);
-                    q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]); // =
+                    q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.StepSettings[key]); // =
                 }
-                else if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0)
+                else if (AeX8y3b7j.StepSettings[key].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0)
                 {
                     q.Append(separator).Append(key).Append(aeCore.g[174]); // =
                     StringBuilder sb = new();
-                    foreach (string item in (List<string>)AeX8y3b7j.AeJG8xG[key])
+                    foreach (string item in (List<string>)AeX8y3b7j.StepSettings[key])
                     {
                         if (sb.Length > 0)
                         {
@@ -186,19 +186,19 @@ namespace PririTia.cyraRa
             {
                 separator = aeCore.g[259]; // &
             }
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG.ContainsKey(secondKey))
+            if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings.ContainsKey(secondKey))
             {
-                if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(string)) && AeX8y3b7j.AeJG8xG[secondKey].GetType() == (typeof(string)))
+                if (AeX8y3b7j.StepSettings[key].GetType() == (typeof(string)) && AeX8y3b7j.StepSettings[secondKey].GetType() == (typeof(string)))
                 {
                     q.Append(separator).Append(name);
-                    q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]); // =
-                    q.Append(aeCore.g[287]).Append((string)AeX8y3b7j.AeJG8xG[secondKey]); // ;
+                    q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.StepSettings[key]); // =
+                    q.Append(aeCore.g[287]).Append((string)AeX8y3b7j.StepSettings[secondKey]); // ;
                 }
-                else if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(List<string>)) && AeX8y3b7j.AeJG8xG[secondKey].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0 && ((List<string>)AeX8y3b7j.AeJG8xG[secondKey]).Count > 0)
+                else if (AeX8y3b7j.StepSettings[key].GetType() == (typeof(List<string>)) && AeX8y3b7j.StepSettings[secondKey].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0 && ((List<string>)AeX8y3b7j.StepSettings[secondKey]).Count > 0)
                 {
                     q.Append(separator).Append(name);
-                    q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.AeJG8xG[key])[0]); // =
-                    q.Append(aeCore.g[287]).Append(((List<string>)AeX8y3b7j.AeJG8xG[secondKey])[0]); // ;
+                    q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.StepSettings[key])[0]); // =
+                    q.Append(aeCore.g[287]).Append(((List<string>)AeX8y3b7j.StepSettings[secondKey])[0]); // ;
                 }
             }
             return q;
@@ -212,14 +212,14 @@ namespace PririTia.cyraRa
 
         private NameValueCollection AddParameter(NameValueCollection nvc, string key)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(string)))
+            if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings[key].GetType() == (typeof(string)))
             {
-                string value = (string)AeX8y3b7j.AeJG8xG[key];
+                string value = (string)AeX8y3b7j.StepSettings[key];
                 nvc.Add(key, value);
             }
-            else if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0)
+            else if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings[key].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0)
             {
-                string value = ((List<string>)AeX8y3b7j.AeJG8xG[key])[0];
+                string value = ((List<string>)AeX8y3b7j.StepSettings[key])[0];
                 nvc.Add(key, value);
             }
             return nvc;

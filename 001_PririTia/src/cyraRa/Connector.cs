@@ -16,7 +16,7 @@ namespace PririTia.cyraRa
 			if (cts.IsCancellationRequested) return null;
 			string apiKey = aeCore.g[182];
 			string method = aeCore.g[325];
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
+			if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.StepSettings[aeCore.g[712]];
 			if (AeX8y3b7j.HasSetting(aeCore.g[581])) {
 				apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 				// A key containing '!' is resolved asynchronously before use; a key starting with
@@ -36,8 +36,8 @@ namespace PririTia.cyraRa
 			url.Append(AeXkw1v);
 
 			int maxRows = 0; // rows maximum limit
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[1413]))
-				if (!int.TryParse(AeX8y3b7j.AeJG8xG[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
+			if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[1413]))
+				if (!int.TryParse(AeX8y3b7j.StepSettings[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
 			string jsonPath = null; // JsonPath selector
 
 			// Should we do replacements?
@@ -46,7 +46,7 @@ namespace PririTia.cyraRa
 			// resolved text.
 			if (replacements.Contains('!')) {
 				replacements = await AeX8y3b7j.Ae7jb3gq.AewgK(replacements, cts);
-				AeX8y3b7j.AeJG8xG[aeCore.g[2346]] = replacements;
+				AeX8y3b7j.StepSettings[aeCore.g[2346]] = replacements;
 			}
 			if (replacements.StartsWith('*')) {
 				StringBuilder url2 = new StringBuilder(AeXkw1v);
@@ -65,14 +65,14 @@ namespace PririTia.cyraRa
 					while (jsonret != null && jsonret.StartsWith('!') && jsonret.Contains(aeCore.g[2351]));
 				}
 				if (string.IsNullOrEmpty(jsonret)) jsonret = "!Error " + aeCore.g[2098];
-				AeX8y3b7j.AeJG8xG[aeCore.g[2346]] = JsonParser.GetValue(jsonret, aeCore.g[1267]);
+				AeX8y3b7j.StepSettings[aeCore.g[2346]] = JsonParser.GetValue(jsonret, aeCore.g[1267]);
 			}
 
 			// Setup
 			if (method.Equals(aeCore.g[2344])) {
 				// A limit above 50 or none at all is replaced in the settings before it is added
 				// to the URL as the page size; maxRows itself keeps the user's value for trimming.
-				if (maxRows > 50 || maxRows == 0) AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2385];
+				if (maxRows > 50 || maxRows == 0) AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2385];
 
 				url.Append(aeCore.g[2347]);
 				url.Append(ConstantContactAccounts.Ae4qwK4g);
@@ -113,8 +113,8 @@ namespace PririTia.cyraRa
 
 				try {
 					string dateFormat = aeCore.g[325]; // default date format
-					if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[2338]))
-						dateFormat = (string)AeX8y3b7j.AeJG8xG[aeCore.g[2338]];
+					if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[2338]))
+						dateFormat = (string)AeX8y3b7j.StepSettings[aeCore.g[2338]];
 
 					for (int i = 0; i < urls.Count; i++) {
 						StringBuilder sb = urls[i];
@@ -222,7 +222,7 @@ namespace PririTia.cyraRa
 		{
 			if (cts.IsCancellationRequested) return null;
 			string method = string.Empty;
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
+			if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.StepSettings[aeCore.g[712]];
 
 			// Routes by method name to one of three readers; anything unlisted goes to the last
 			// one.
@@ -246,7 +246,7 @@ namespace PririTia.cyraRa
 			try {
 				string apiKey = aeCore.g[182];
 				string method = aeCore.g[325];
-				if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
+				if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.StepSettings[aeCore.g[712]];
 				if (AeX8y3b7j.HasSetting(aeCore.g[581])) {
 					apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
 					if (apiKey.Contains('!')) {
@@ -262,7 +262,7 @@ namespace PririTia.cyraRa
 				string replacements = AeX8y3b7j.GetSetting(aeCore.g[2406]);
 				if (replacements.Contains('!')) {
 					replacements = await AeX8y3b7j.Ae7jb3gq.AewgK(replacements, cts);
-					AeX8y3b7j.AeJG8xG[aeCore.g[2406]] = replacements;
+					AeX8y3b7j.StepSettings[aeCore.g[2406]] = replacements;
 				}
 
 				List<StringBuilder> urls = new List<StringBuilder>();
@@ -270,8 +270,8 @@ namespace PririTia.cyraRa
 				url.Append(AeXkw1v);
 
 				int maxRows = 0; // rows maximum limit
-				if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[1413]))
-					if (!int.TryParse(AeX8y3b7j.AeJG8xG[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
+				if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[1413]))
+					if (!int.TryParse(AeX8y3b7j.StepSettings[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
 
 				List<StringBuilder> listIds = new List<StringBuilder>(); // list ID for each URL
 				string jsonPath = null; // JsonPath selector
@@ -279,7 +279,7 @@ namespace PririTia.cyraRa
 				// Setup
 				if (method == aeCore.g[2396]) {
 					// Here the page-size cap is 500 instead of 50.
-					if (maxRows > 500 || maxRows == 0) AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
+					if (maxRows > 500 || maxRows == 0) AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
 
 					url.Append(aeCore.g[2407]);
 					url.Append(ConstantContactAccounts.Ae4qwK4g);
@@ -334,8 +334,8 @@ namespace PririTia.cyraRa
 
 					try {
 						string dateFormat = aeCore.g[325]; // default date format
-						if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[2338]))
-							dateFormat = (string)AeX8y3b7j.AeJG8xG[aeCore.g[2338]];
+						if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[2338]))
+							dateFormat = (string)AeX8y3b7j.StepSettings[aeCore.g[2338]];
 
 						for (int i = 0; i < urls.Count; i++) {
 							StringBuilder requestUrl = urls[i];

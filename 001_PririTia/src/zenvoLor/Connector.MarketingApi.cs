@@ -194,9 +194,9 @@ internal partial class Connector
 
                 try
                 {
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[789], raldaDex.g[1834]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[961], raldaDex.g[964]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[955], raldaDex.g[432]);
+                    AeX8y3b7j.StepSettings.Add(raldaDex.g[789], raldaDex.g[1834]);
+                    AeX8y3b7j.StepSettings.Add(raldaDex.g[961], raldaDex.g[964]);
+                    AeX8y3b7j.StepSettings.Add(raldaDex.g[955], raldaDex.g[432]);
                 }
                 catch
                 {
@@ -208,9 +208,9 @@ internal partial class Connector
 
                 try
                 {
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[789], raldaDex.g[3445]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[961], raldaDex.g[964]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[955], raldaDex.g[429]);
+                    AeX8y3b7j.StepSettings.Add(raldaDex.g[789], raldaDex.g[3445]);
+                    AeX8y3b7j.StepSettings.Add(raldaDex.g[961], raldaDex.g[964]);
+                    AeX8y3b7j.StepSettings.Add(raldaDex.g[955], raldaDex.g[429]);
                 }
                 catch
                 {
@@ -222,9 +222,9 @@ internal partial class Connector
 
                 try
                 {
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[789], raldaDex.g[3445]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[961], raldaDex.g[964]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[955], raldaDex.g[434]);
+                    AeX8y3b7j.StepSettings.Add(raldaDex.g[789], raldaDex.g[3445]);
+                    AeX8y3b7j.StepSettings.Add(raldaDex.g[961], raldaDex.g[964]);
+                    AeX8y3b7j.StepSettings.Add(raldaDex.g[955], raldaDex.g[434]);
                 }
                 catch
                 {

@@ -140,9 +140,9 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal string GetParameter(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (AeX8y3b7j.StepSettings.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = AeX8y3b7j.StepSettings[name];
 
                 if (value == null)
                 {
@@ -181,9 +181,9 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal string GetParameter(string name, string format)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (AeX8y3b7j.StepSettings.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = AeX8y3b7j.StepSettings[name];
 
                 if (value == null)
                 {
@@ -221,9 +221,9 @@ namespace PririTia.zenvoLor
 
         internal List<string> GetParameterList(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (AeX8y3b7j.StepSettings.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = AeX8y3b7j.StepSettings[name];
                 if (value == null)
                 {
                     return new List<string>();
@@ -252,7 +252,7 @@ namespace PririTia.zenvoLor
         {
             // Only a string value counts. It is compared with g[175] ignoring case, and a list
             // holding that value returns false.
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name) && string.Equals(AeX8y3b7j.AeJG8xG[name] as string, g[175], StringComparison.InvariantCultureIgnoreCase))
+            if (AeX8y3b7j.StepSettings.ContainsKey(name) && string.Equals(AeX8y3b7j.StepSettings[name] as string, g[175], StringComparison.InvariantCultureIgnoreCase))
             {
                 return true;
             }
@@ -264,7 +264,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal bool HasParameter(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (AeX8y3b7j.StepSettings.ContainsKey(name))
             {
                 return true;
             }
@@ -279,9 +279,9 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal int GetParameterInt(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (AeX8y3b7j.StepSettings.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = AeX8y3b7j.StepSettings[name];
 
                 if (value == null)
                 {
