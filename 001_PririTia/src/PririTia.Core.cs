@@ -156,7 +156,7 @@ namespace PririTia
                                 // CopyQueryAsync depends on this when it matches the "set
                                 // worksheet=" and "set topleftcell=" prefixes.
                                 foreach (KeyValuePair<string, JsonNode> setting in (JsonObject)property.Value) { settings.Add($"{setting.Key}={setting.Value}"); }
-                                query.AeJ3b2wJ = settings;
+                                query.Report = settings;
                             }
                         }
                     }
@@ -261,16 +261,16 @@ namespace PririTia
             // For "Data!b4", sheetName is "Data" and cellAddress is "B4".
             string cellAddress = targetCell.Substring(targetCell.IndexOf(char.ToString('!')) + 1).ToUpper();
 
-            foreach (string setting in source.AeJ3b2wJ)
+            foreach (string setting in source.Report)
             {
                 if (string.IsNullOrEmpty(setting)) { continue; }
 
                 // Only the worksheet and top-left cell settings are rewritten to point at the
                 // target. Every other setting is copied unchanged, and empty entries are dropped.
-                if (setting.StartsWith("set worksheet=")) { copy.AeJ3b2wJ.Add("set worksheet=" + sheetName); continue; }
-                if (setting.StartsWith("set topleftcell=")) { copy.AeJ3b2wJ.Add("set topleftcell=" + cellAddress); continue; }
+                if (setting.StartsWith("set worksheet=")) { copy.Report.Add("set worksheet=" + sheetName); continue; }
+                if (setting.StartsWith("set topleftcell=")) { copy.Report.Add("set topleftcell=" + cellAddress); continue; }
 
-                copy.AeJ3b2wJ.Add(setting);
+                copy.Report.Add(setting);
             }
 
             await SaveQueryAsync(targetCell, copy, cts);

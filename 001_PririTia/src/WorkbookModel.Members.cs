@@ -321,15 +321,15 @@ namespace PririTia
             copy.AeJGzB.AddRange(source.AeJGzB);
             string sheetName = targetCell.Substring(0, targetCell.IndexOf('!'));
             string cellAddress = targetCell.Substring(targetCell.IndexOf('!') + 1).ToUpper();
-            foreach (string setting in source.AeJ3b2wJ)
+            foreach (string setting in source.Report)
             {
                 if (string.IsNullOrEmpty(setting))
                 {
                     continue;
                 }
-                if (setting.StartsWith("set worksheet=")) { copy.AeJ3b2wJ.Add("set worksheet=" + sheetName); continue; }
-                if (setting.StartsWith("set topleftcell=")) { copy.AeJ3b2wJ.Add("set topleftcell=" + cellAddress); continue; }
-                copy.AeJ3b2wJ.Add(setting);
+                if (setting.StartsWith("set worksheet=")) { copy.Report.Add("set worksheet=" + sheetName); continue; }
+                if (setting.StartsWith("set topleftcell=")) { copy.Report.Add("set topleftcell=" + cellAddress); continue; }
+                copy.Report.Add(setting);
             }
             await SaveQueryAsync(targetCell, copy, cts);
         }

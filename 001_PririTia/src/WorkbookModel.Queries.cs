@@ -14,20 +14,20 @@ namespace PririTia
         private Dictionary<int, string> MacroColumns = new Dictionary<int, string>();
         internal List<string> MacroTargets = new List<string>();
         internal Dictionary<string, List<List<string>>> Aej1qQz = new Dictionary<string, List<List<string>>>();
-        internal List<string> AeQ0yXk = new List<string>();
+        internal List<string> QueryCellReferences = new List<string>();
         internal Dictionary<string, StoredQuery> StoredQueries = new Dictionary<string, StoredQuery>();
-        private object AeVK2xQ = Type.Missing;
+        private object missing = Type.Missing;
 
         internal async Task SaveQueryAsync(string targetAddress, StoredQuery query, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return;
 
-            if (Ae9qyxv == null) { Ae9qyxv = new DataFrame(); Ae9qyxv.addColumn(raldaDex.Ae4vQbK, "ᴁParameters"); }
+            if (queriesSheetTable == null) { queriesSheetTable = new DataFrame(); queriesSheetTable.addColumn(raldaDex.Ae4vQbK, "ᴁParameters"); }
 
             string worksheet = string.Empty;
             string topLeftCell = string.Empty;
 
-            foreach (string x in query.AeJ3b2wJ)
+            foreach (string x in query.Report)
                 if (!string.IsNullOrEmpty(x))
                 {
                     if (x.StartsWith("set worksheet="))
@@ -43,7 +43,7 @@ namespace PririTia
 
             // This is the same list object as column 0, not a copy, so names that Ae5qZ6xz appends
             // grow column 0 directly.
-            List<string> parameterNames = Ae9qyxv.AekqZX[0];
+            List<string> parameterNames = queriesSheetTable.AekqZX[0];
             List<string> parameterValues = new List<string>();
             // Values are kept index-aligned with the names. Every slot starts empty so later steps
             // can tell which slots are unfilled.
@@ -89,39 +89,39 @@ namespace PririTia
             Ae5qZ6xz(query.Top, raldaDex.g[1242], ref parameterNames, ref parameterValues);
             Ae5qZ6xz(query.AeJGzB, raldaDex.g[1243], ref parameterNames, ref parameterValues);
 
-            // The prefix is chosen only by the first line of AeJ3b2wJ, so that list must not be
+            // The prefix is chosen only by the first line of Report, so that list must not be
             // empty here.
-            if (query.AeJ3b2wJ[0].Contains(raldaDex.g[539])) Ae5qZ6xz(query.AeJ3b2wJ, raldaDex.g[1247], ref parameterNames, ref parameterValues);
-            else Ae5qZ6xz(query.AeJ3b2wJ, raldaDex.g[1244], ref parameterNames, ref parameterValues);
+            if (query.Report[0].Contains(raldaDex.g[539])) Ae5qZ6xz(query.Report, raldaDex.g[1247], ref parameterNames, ref parameterValues);
+            else Ae5qZ6xz(query.Report, raldaDex.g[1244], ref parameterNames, ref parameterValues);
 
             // Column 0 holds the parameter names, and every other column holds one query's values
             // keyed by its address.
-            if (Ae9qyxv.AekqZX.ContainsKey(0)) Ae9qyxv.SetColumn(0, parameterNames); else Ae9qyxv.addColumn(parameterNames, "ᴁParameters");
+            if (queriesSheetTable.AekqZX.ContainsKey(0)) queriesSheetTable.SetColumn(0, parameterNames); else queriesSheetTable.addColumn(parameterNames, "ᴁParameters");
 
             bool found = false;
             // Column 0 is skipped because it holds names, not a query. The first column whose
             // header matches is overwritten; otherwise a new column is added.
-            for (int column = 1; column < Ae9qyxv.ColumnNames.Count; column++)
-                if (Ae9qyxv.ColumnNames[column] == targetAddress)
+            for (int column = 1; column < queriesSheetTable.ColumnNames.Count; column++)
+                if (queriesSheetTable.ColumnNames[column] == targetAddress)
                 {
-                    Ae9qyxv.SetColumn(column, parameterValues);
+                    queriesSheetTable.SetColumn(column, parameterValues);
                     found = true;
                     break;
                 }
 
-            if (!found) Ae9qyxv.addColumn(parameterValues, targetAddress);
+            if (!found) queriesSheetTable.addColumn(parameterValues, targetAddress);
 
-            Ae9qyxv.PadToLongestColumn();
+            queriesSheetTable.PadToLongestColumn();
 
             List<List<string>> table = new List<List<string>>();
 
             // Each table row is one column: the header comes first, then its values. Row 0 is
             // therefore the name list.
-            for (int column = 0; column < Ae9qyxv.ColumnNames.Count; column++)
+            for (int column = 0; column < queriesSheetTable.ColumnNames.Count; column++)
             {
                 List<string> row = new List<string>();
-                row.Add(Ae9qyxv.ColumnNames[column]);
-                row.AddRange(Ae9qyxv.AekqZX[column]);
+                row.Add(queriesSheetTable.ColumnNames[column]);
+                row.AddRange(queriesSheetTable.AekqZX[column]);
                 table.Add(row);
             }
 
@@ -135,13 +135,13 @@ namespace PririTia
 
             await ReloadQueriesAsync(cts);
 
-            if (Ae9qyxv == null) return null;
+            if (queriesSheetTable == null) return null;
 
             // This stays -1 when no column has this address, and -1 is still passed on to Ae2qQ7y.
             int columnIndex = -1;
 
-            for (int column = 1; column < Ae9qyxv.ColumnNames.Count; column++)
-                if (Ae9qyxv.ColumnNames[column] == targetAddress)
+            for (int column = 1; column < queriesSheetTable.ColumnNames.Count; column++)
+                if (queriesSheetTable.ColumnNames[column] == targetAddress)
                 {
                     columnIndex = column;
                     break;
@@ -159,9 +159,9 @@ namespace PririTia
 
             await ReloadQueriesAsync(cts);
 
-            if (Ae9qyxv == null) return;
+            if (queriesSheetTable == null) return;
 
-            List<string> parameterNames = Ae9qyxv.AekqZX[0];
+            List<string> parameterNames = queriesSheetTable.AekqZX[0];
 
             // Rows are classed by the ending of their name, so only rows named as sheet or cell
             // fields get the partial renames below.
@@ -177,14 +177,14 @@ namespace PririTia
                 }
             }
 
-            int columnCount = Ae9qyxv.ColumnNames.Count;
+            int columnCount = queriesSheetTable.ColumnNames.Count;
             bool changed = false;
 
             for (int column = 1; column < columnCount; column++)
             {
-                string header = Ae9qyxv.ColumnNames[column];
+                string header = queriesSheetTable.ColumnNames[column];
 
-                int rowCount = Ae9qyxv.AekqZX[column].Count;
+                int rowCount = queriesSheetTable.AekqZX[column].Count;
 
                 foreach (string oldAddress in addressChanges.Keys)
                 {
@@ -203,11 +203,11 @@ namespace PririTia
                             if (header == oldAddress)
                             {
                                 header = newAddress;
-                                Ae9qyxv.ColumnNames[column] = newAddress;
+                                queriesSheetTable.ColumnNames[column] = newAddress;
                                 changed = true;
                             }
 
-                            string value = Ae9qyxv.AekqZX[column][row];
+                            string value = queriesSheetTable.AekqZX[column][row];
                             if (value != null)
                             {
                                 // A full address match is checked first, after the characters in
@@ -215,17 +215,17 @@ namespace PririTia
                                 // takes precedence over a sheet-only or cell-only match.
                                 if (value.Replace(raldaDex.g[168], string.Empty).Replace(raldaDex.g[169], string.Empty) == oldAddress)
                                 {
-                                    Ae9qyxv.AekqZX[column][row] = newAddress;
+                                    queriesSheetTable.AekqZX[column][row] = newAddress;
                                     changed = true;
                                 }
                                 else if (sheetRows.Contains(row) && value == oldSheet)
                                 {
-                                    Ae9qyxv.AekqZX[column][row] = newSheet;
+                                    queriesSheetTable.AekqZX[column][row] = newSheet;
                                     changed = true;
                                 }
                                 else if (cellRows.Contains(row) && value == oldCell)
                                 {
-                                    Ae9qyxv.AekqZX[column][row] = newCell;
+                                    queriesSheetTable.AekqZX[column][row] = newCell;
                                     changed = true;
                                 }
                             }
@@ -241,11 +241,11 @@ namespace PririTia
             {
                 List<List<string>> table = new List<List<string>>();
 
-                for (int column = 0; column < Ae9qyxv.ColumnNames.Count; column++)
+                for (int column = 0; column < queriesSheetTable.ColumnNames.Count; column++)
                 {
                     List<string> row = new List<string>();
-                    row.Add(Ae9qyxv.ColumnNames[column]);
-                    row.AddRange(Ae9qyxv.AekqZX[column]);
+                    row.Add(queriesSheetTable.ColumnNames[column]);
+                    row.AddRange(queriesSheetTable.AekqZX[column]);
                     table.Add(row);
                 }
 
@@ -300,7 +300,7 @@ namespace PririTia
             Source = SourceKind.Excel;
             SourceName = null;
             SourcePath = workbook != null ? workbook.FullName : null;
-            AeVj2xV = workbook != null ? workbook.Name : null;
+            WorkbookFileName = workbook != null ? workbook.Name : null;
             ExcelWorkbook = workbook;
         }
 
@@ -326,7 +326,7 @@ namespace PririTia
             Source = sourceType;
             SourceName = sourceName;
             SourcePath = sourcePath;
-            AeVj2xV = null;
+            WorkbookFileName = null;
         }
 
         internal async Task<string> AewgK(string reference, CancellationTokenSource cts)

@@ -55,7 +55,7 @@ internal partial class WorkbookModel
         }
         catch
         {
-            AeVj2xV = "!Error " + raldaDex.g[1352];
+            WorkbookFileName = "!Error " + raldaDex.g[1352];
             error = "!Error " + raldaDex.g[1352];
         }
 

@@ -37,7 +37,7 @@ namespace PririTia
                         if (workbook.FullName.Equals(SourcePath, StringComparison.OrdinalIgnoreCase))
                         {
                             ExcelWorkbook = workbook;
-                            AeVj2xV = ExcelWorkbook.Name;
+                            WorkbookFileName = ExcelWorkbook.Name;
                             break;
                         }
                     }
@@ -46,7 +46,7 @@ namespace PririTia
                     if (ExcelWorkbook == null && File.Exists(SourcePath))
                     {
                         // The same argument is passed for every optional Open parameter.
-                        excelApp.Workbooks.Open(SourcePath, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ, AeVK2xQ);
+                        excelApp.Workbooks.Open(SourcePath, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
                         // Open's return value is not used; the workbook is found again by full
                         // path so the same match rule applies as above.
                         foreach (_Workbook workbook in excelApp.Workbooks)
@@ -54,10 +54,10 @@ namespace PririTia
                             if (workbook.FullName.Equals(SourcePath, StringComparison.OrdinalIgnoreCase))
                             {
                                 ExcelWorkbook = workbook;
-                                AeVj2xV = ExcelWorkbook.Name;
+                                WorkbookFileName = ExcelWorkbook.Name;
                                 // Marks that this code opened the workbook rather than finding it
                                 // already open.
-                                AeQgx4v = true;
+                                OpenedByModel = true;
                                 break;
                             }
                         }
@@ -76,7 +76,7 @@ namespace PririTia
                 Source = SourceKind.None;
                 SourceName = null;
                 SourcePath = null;
-                AeVj2xV = null;
+                WorkbookFileName = null;
             }
             if (string.IsNullOrEmpty(result))
             {

@@ -76,7 +76,7 @@ namespace PririTia
                                                     cmdsV2System.Add(sheetRef);
 
                                                     // trap for user comments to cells without commands
-                                                    if (AeQ0yXk.Contains(sheetRef) || MacroTargets.Contains(sheetRef))
+                                                    if (QueryCellReferences.Contains(sheetRef) || MacroTargets.Contains(sheetRef))
                                                     {
                                                         // taking no chances on V1/V2 mixtures, or
                                                         // reassigned command cells, let's delete any
@@ -112,7 +112,7 @@ namespace PririTia
                     {
                         // look for cells that were supposed to have comments but didn't,
                         // and add any missing ones
-                        foreach (string sheetRef in AeQ0yXk)
+                        foreach (string sheetRef in QueryCellReferences)
                         {
                             if (!cmdsV2System.Contains(sheetRef))
                             {

@@ -16,15 +16,15 @@ namespace PririTia
         internal SourceKind Source { get; set; }
         internal string SourceName { get; set; }
         internal string SourcePath { get; set; }
-        internal string AeVj2xV { get; set; }
+        internal string WorkbookFileName { get; set; }
         internal string AeKkvz { get; set; }
         internal string Ae3x2yWb { get; set; }
-        internal bool AeQgx4v { get; set; }
+        internal bool OpenedByModel { get; set; }
         internal string CurrentCellKey { get; set; }
         internal string Ae2j9qj0v { get; set; }
         internal string AejQ7jB { get; set; }
 
-        private DataFrame Ae9qyxv;
+        private DataFrame queriesSheetTable;
         private WorkbookPane ownerPane;
 
         internal Microsoft.Office.Interop.Excel._Workbook ExcelWorkbook;
@@ -738,31 +738,31 @@ namespace PririTia
         {
             if (cts.IsCancellationRequested) { return; }
             StoredQueries.Clear();
-            AeQ0yXk.Clear();
-            Ae9qyxv = await Ae6qQ5gZ("ᴁ PririTia Queries", cts);
-            if (Ae9qyxv == null) { return; }
+            QueryCellReferences.Clear();
+            queriesSheetTable = await Ae6qQ5gZ("ᴁ PririTia Queries", cts);
+            if (queriesSheetTable == null) { return; }
             // A tab with fewer than 2 columns or fewer than 5 rows, or whose first header is not
-            // "ᴁParameters", is not treated as a query tab, and Ae9qyxv is cleared.
-            if (Ae9qyxv.ColumnNames.Count < 2 || Ae9qyxv.RowCount < 5) { Ae9qyxv = null; return; }
-            if (!Ae9qyxv.AekqZX.ContainsKey(0)) { Ae9qyxv = null; return; }
-            if (Ae9qyxv.ColumnNames[0] != "ᴁParameters") { Ae9qyxv = null; return; } //need to say this is a query worksheet
+            // "ᴁParameters", is not treated as a query tab, and queriesSheetTable is cleared.
+            if (queriesSheetTable.ColumnNames.Count < 2 || queriesSheetTable.RowCount < 5) { queriesSheetTable = null; return; }
+            if (!queriesSheetTable.AekqZX.ContainsKey(0)) { queriesSheetTable = null; return; }
+            if (queriesSheetTable.ColumnNames[0] != "ᴁParameters") { queriesSheetTable = null; return; } //need to say this is a query worksheet
 
             try
             {
-                List<string> parameterNames = Ae9qyxv.AekqZX[0];
+                List<string> parameterNames = queriesSheetTable.AekqZX[0];
 
-                for (int col = 1; col < Ae9qyxv.ColumnNames.Count; col++) //skip old header
+                for (int col = 1; col < queriesSheetTable.ColumnNames.Count; col++) //skip old header
                 {
-                    if (Ae9qyxv.AekqZX.ContainsKey(col) && Ae9qyxv.ColumnNames.ContainsKey(col))
+                    if (queriesSheetTable.AekqZX.ContainsKey(col) && queriesSheetTable.ColumnNames.ContainsKey(col))
                     {
                         StoredQuery query = new StoredQuery();
-                        string header = Ae9qyxv.ColumnNames[col];
+                        string header = queriesSheetTable.ColumnNames[col];
                         // The header is stripped of g[169] both here and in the cached header row,
                         // so later lookups see the stripped name.
                         if (header != null && header.Contains(g[169]))
                         {
                             header = header.Replace(g[169], string.Empty);
-                            Ae9qyxv.ColumnNames[col] = header;
+                            queriesSheetTable.ColumnNames[col] = header;
                         }
                         query.Name = header;
                         string functionLine = "FUNCTION ";
@@ -771,12 +771,12 @@ namespace PririTia
                         string reportRange = null;
                         bool newWorksheet = false;
 
-                        for (int row = 0; row < Ae9qyxv.RowCount; row++)
+                        for (int row = 0; row < queriesSheetTable.RowCount; row++)
                         {
                             // Row i of column 0 names the parameter for row i of every query
                             // column; a null name is read as empty.
                             string parameter = parameterNames[row] ?? string.Empty;
-                            string value = Ae9qyxv.AekqZX[col][row];
+                            string value = queriesSheetTable.AekqZX[col][row];
                             // A leading apostrophe is Excel's text prefix, so it is removed before
                             // the value is used.
                             if (!string.IsNullOrEmpty(value) && value.StartsWith('\''))
@@ -823,7 +823,7 @@ namespace PririTia
                                 }
                                 else if (parameter.StartsWith(g[1244], StringComparison.OrdinalIgnoreCase))
                                 {
-                                    query.AeJ3b2wJ.Add(g[173] + parameter.Substring(g[1244].Length) + "=" + value);
+                                    query.Report.Add(g[173] + parameter.Substring(g[1244].Length) + "=" + value);
                                     // The g[1245] and g[1246] rows also give the report sheet and
                                     // range that can become this query's key.
                                     if (parameter.StartsWith(g[1245]))
@@ -840,7 +840,7 @@ namespace PririTia
                                     // Any g[1247] parameter switches the report block to the
                                     // new-worksheet form, even when other report rows use g[1244].
                                     newWorksheet = true; //create a new worksheet
-                                    query.AeJ3b2wJ.Add(g[173] + parameter.Substring(g[1247].Length) + "=" + value);
+                                    query.Report.Add(g[173] + parameter.Substring(g[1247].Length) + "=" + value);
                                     if (parameter.StartsWith(g[1248]))
                                     {
                                         reportSheet = value.Replace(g[168], string.Empty);
@@ -864,10 +864,10 @@ namespace PririTia
                                     }
 
                                     // Values that look like sheet!cell references are stored in
-                                    // AeQ0yXk without g[168] and g[169].
+                                    // QueryCellReferences without g[168] and g[169].
                                     if (value.Contains("!") && raldaDex.AeXGJz(value.Substring(value.IndexOf("!") + 1).Replace(g[169], string.Empty)))
                                     {
-                                        AeQ0yXk.Add(value.Replace(g[168], string.Empty).Replace(g[169], string.Empty));
+                                        QueryCellReferences.Add(value.Replace(g[168], string.Empty).Replace(g[169], string.Empty));
                                     }
                                 }
                             }
@@ -888,13 +888,13 @@ namespace PririTia
                         if (query.AeJGzB.Count > 0) { query.AeJGzB.Insert(0, "FUNCTION " + g[538]); query.AeJGzB.Add(g[1255]); }
                         if (newWorksheet)
                         {
-                            query.AeJ3b2wJ.Insert(0, "FUNCTION " + g[539]); //new worksheet report
-                            query.AeJ3b2wJ.Add(g[515]);
+                            query.Report.Insert(0, "FUNCTION " + g[539]); //new worksheet report
+                            query.Report.Add(g[515]);
                         }
                         else
                         {
-                            query.AeJ3b2wJ.Insert(0, "FUNCTION " + g[532]); //report
-                            query.AeJ3b2wJ.Add(g[343]);
+                            query.Report.Insert(0, "FUNCTION " + g[532]); //report
+                            query.Report.Add(g[343]);
                         }
 
                         string key = header;
@@ -909,15 +909,15 @@ namespace PririTia
                             query.Name = key;
                             // The cached header is overwritten with the key so the sheet data and
                             // the map use the same name.
-                            Ae9qyxv.ColumnNames[col] = key;
+                            queriesSheetTable.ColumnNames[col] = key;
                         }
                         // Only the first column with a given key is stored in StoredQueries, but every
-                        // key is still added to AeQ0yXk.
+                        // key is still added to QueryCellReferences.
                         if (!StoredQueries.ContainsKey(key))
                         {
                             StoredQueries.Add(key, query);
                         }
-                        AeQ0yXk.Add(key); 
+                        QueryCellReferences.Add(key); 
                     }
                 }
 

@@ -71,7 +71,7 @@ namespace PririTia
                     _ = Ae7jb3gq.CurrentCellKey;                      // force sizes init
                     string worksheetName = null;                 // worksheet name
                     string generateFileName = null;              // presentation filename (generate version)
-                    string finalFileName = this.AeJjWv;          // presentation filename (final version)
+                    string finalFileName = this.WorkbookPath;          // presentation filename (final version)
                     string anchorCell = null;                    // anchor cell on Dat sheet
                     string topLeftCell = null;                   // top left cell on Dat sheet
                     int columnsPerPage = 1;
@@ -140,9 +140,9 @@ namespace PririTia
                     {
                         WorkbookModel presentation = Ae7jb3gq;
                         // A separate presentation object is built only when the options named a
-                        // file other than AeJjWv. Its open and load steps return non-null text on
+                        // file other than WorkbookPath. Its open and load steps return non-null text on
                         // failure, and that text is returned as it is.
-                        if (finalFileName != this.AeJjWv)
+                        if (finalFileName != this.WorkbookPath)
                         {
 
                             presentation = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, finalFileName);
@@ -158,7 +158,7 @@ namespace PririTia
                             }
                         }
 
-                        if (string.IsNullOrEmpty(presentation.AeVj2xV))
+                        if (string.IsNullOrEmpty(presentation.WorkbookFileName))
                         {
                             // This message has no "!Error" prefix, unlike the checks at the top.
                             return $"{aeCore.g[486]}{finalFileName}";
@@ -171,7 +171,7 @@ namespace PririTia
                         }
                         table = loadedTable;
 
-                        if (presentation.AeQgx4v)
+                        if (presentation.OpenedByModel)
                         {
                             await presentation.AeK4qq(cts);
                         }

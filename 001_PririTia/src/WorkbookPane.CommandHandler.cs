@@ -144,7 +144,7 @@ namespace PririTia
                     return null;
                 }
 
-                List<string> commands = AeQ0k1zK.AeJ3b2wJ;
+                List<string> commands = AeQ0k1zK.Report;
                 if (commands.Count > 0)
                 {
                     List<string> updated = [];
@@ -167,7 +167,7 @@ namespace PririTia
 
                     // The rewritten list replaces the old one only when there were commands to
                     // rewrite.
-                    AeQ0k1zK.AeJ3b2wJ = updated;
+                    AeQ0k1zK.Report = updated;
                 }
 
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(g[303]);
@@ -193,7 +193,7 @@ namespace PririTia
                 List<List<string>> sections = [];
 
                 // Only non-null, non-empty sections are kept, in this fixed order: Function,
-                // AeB0zbJ, AeV3jv9k, Filter, Sort, Top, AeJGzB, AeJ3b2wJ. A position in the list
+                // AeB0zbJ, AeV3jv9k, Filter, Sort, Top, AeJGzB, Report. A position in the list
                 // therefore does not identify the section type.
                 if (definition.Function is not null && definition.Function.Count > 0)
                     sections.Add(definition.Function);
@@ -209,8 +209,8 @@ namespace PririTia
                     sections.Add(definition.Top);
                 if (definition.AeJGzB is not null && definition.AeJGzB.Count > 0)
                     sections.Add(definition.AeJGzB);
-                if (definition.AeJ3b2wJ is not null && definition.AeJ3b2wJ.Count > 0)
-                    sections.Add(definition.AeJ3b2wJ);
+                if (definition.Report is not null && definition.Report.Count > 0)
+                    sections.Add(definition.Report);
 
                 // A macro is created only under a name not already in the macro list. An existing
                 // name is reported and left untouched.

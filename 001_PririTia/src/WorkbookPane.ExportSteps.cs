@@ -20,9 +20,9 @@ namespace PririTia
         /// </summary>
         private async Task<string> Ae8qWZ9b(string p, CancellationTokenSource cts)
         {
-            string root = AeJjWv;
+            string root = WorkbookPath;
             if (Ae7jb3gq.Source == WorkbookModel.SourceKind.GoogleSheets)
-                root = Path.Combine(aeCore.Ae8qxy8j, Ae7jb3gq.AeVj2xV + aeCore.g[847]);
+                root = Path.Combine(aeCore.Ae8qxy8j, Ae7jb3gq.WorkbookFileName + aeCore.g[847]);
             // The source name must contain a dot with something after the last one, because the
             // stem and extension below are cut at the last '.'.
             if (string.IsNullOrEmpty(root) || (!root.Contains('.')) || root.EndsWith('.'))
@@ -32,10 +32,10 @@ namespace PririTia
             {
                 // The folder keeps its trailing separator; '/' is checked before '\\', so a path
                 // holding both is cut at the last '/'.
-                if (AeJjWv.Contains('/'))
-                    dir = AeJjWv.Substring(0, AeJjWv.LastIndexOf('/') + 1);
-                else if (AeJjWv.Contains('\\'))
-                    dir = AeJjWv.Substring(0, AeJjWv.LastIndexOf('\\') + 1);
+                if (WorkbookPath.Contains('/'))
+                    dir = WorkbookPath.Substring(0, WorkbookPath.LastIndexOf('/') + 1);
+                else if (WorkbookPath.Contains('\\'))
+                    dir = WorkbookPath.Substring(0, WorkbookPath.LastIndexOf('\\') + 1);
             }
             else if (dir == aeCore.g[851])
                 dir = Ae5vj1jK.ReadOption(aeCore.g[852]);
@@ -340,9 +340,9 @@ namespace PririTia
         /// </summary>
         private async Task<string> AeQBzY(string p, CancellationTokenSource cts)
         {
-            string root = AeJjWv;
+            string root = WorkbookPath;
             if (Ae7jb3gq.Source == WorkbookModel.SourceKind.GoogleSheets)
-                root = Path.Combine(aeCore.Ae8qxy8j, Ae7jb3gq.AeVj2xV + aeCore.g[847]);
+                root = Path.Combine(aeCore.Ae8qxy8j, Ae7jb3gq.WorkbookFileName + aeCore.g[847]);
             // The source name must contain a dot with something after the last one, because the
             // extension below is cut from the last '.'.
             if (string.IsNullOrEmpty(root) || (!root.Contains('.')) || root.EndsWith('.'))
@@ -350,10 +350,10 @@ namespace PririTia
             string dir = GetSetting(aeCore.g[849]);
             if (dir == aeCore.g[850])
             {
-                if (AeJjWv.Contains('/'))
-                    dir = AeJjWv.Substring(0, AeJjWv.LastIndexOf('/') + 1);
-                else if (AeJjWv.Contains('\\'))
-                    dir = AeJjWv.Substring(0, AeJjWv.LastIndexOf('\\') + 1);
+                if (WorkbookPath.Contains('/'))
+                    dir = WorkbookPath.Substring(0, WorkbookPath.LastIndexOf('/') + 1);
+                else if (WorkbookPath.Contains('\\'))
+                    dir = WorkbookPath.Substring(0, WorkbookPath.LastIndexOf('\\') + 1);
             }
             else if (dir == aeCore.g[851])
                 dir = Ae5vj1jK.ReadOption(aeCore.g[852]);

@@ -454,9 +454,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
         bool storeColumns = IsSettingTrue(raldaDex.g[829]);
         string err = null;
         string workbookPath = GetSetting(raldaDex.g[830]);
-        // An empty path, or one equal to AeJjWv, reads the table through Ae7jb3gq without opening
+        // An empty path, or one equal to WorkbookPath, reads the table through Ae7jb3gq without opening
         // another workbook.
-        if (string.IsNullOrEmpty(workbookPath) || workbookPath == AeJjWv)
+        if (string.IsNullOrEmpty(workbookPath) || workbookPath == WorkbookPath)
         {
             aeTable loaded = await Ae7jb3gq.AeqXXy(tableName, firstText, secondText, firstFlag, secondFlag, cts);
             NamedTables["ᴁ Current Table"] = loaded;
@@ -466,12 +466,12 @@ public partial class WorkbookPane : INotifyPropertyChanged
             WorkbookModel workbook = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, workbookPath);
             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[101]);
             err = await workbook.AeKBJy(updatePath: false, cts);
-            // On failure the same file name is retried in the folder of AeJjWv, and only the
+            // On failure the same file name is retried in the folder of WorkbookPath, and only the
             // second error is returned.
             if (err != null)
             {
                 string fileName = raldaDex.AeJzZy(workbookPath);
-                string alternatePath = raldaDex.CombinePath(Path.GetDirectoryName(AeJjWv), fileName);
+                string alternatePath = raldaDex.CombinePath(Path.GetDirectoryName(WorkbookPath), fileName);
                 workbook = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, alternatePath);
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[831]);
                 err = await workbook.AeKBJy(updatePath: false, cts);
@@ -487,8 +487,8 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             aeTable loadedTable = await workbook.AeqXXy(tableName, firstText, secondText, firstFlag, secondFlag, cts);
             NamedTables["ᴁ Current Table"] = loadedTable;
-            // The workbook is closed only when AeQgx4v is set.
-            if (workbook.AeQgx4v)
+            // The workbook is closed only when OpenedByModel is set.
+            if (workbook.OpenedByModel)
             {
                 await workbook.AeK4qq(cts);
                 workbook = null;

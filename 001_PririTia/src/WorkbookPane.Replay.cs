@@ -88,7 +88,7 @@ namespace PririTia
                         _ = Ae7jb3gq.CurrentCellKey;
                         string sheetName = null;
                         string sourceTable = null;
-                        string editTable = AeJjWv;
+                        string editTable = WorkbookPath;
                         string topLeftCell = null;
                         string bottomRightCell = null;
                         int pivotRows = 1;
@@ -159,7 +159,7 @@ namespace PririTia
                             var source = Ae7jb3gq;
                             // A different edit table gets its own WorkbookModel; if either of its two
                             // preparation calls returns text, the replay ends with that text.
-                            if (editTable != AeJjWv)
+                            if (editTable != WorkbookPath)
                             {
                                 source = new WorkbookModel(this, Ae7jb3gq.Source, Ae7jb3gq.SourceName, editTable);
                                 Ae5vj1jK.AeJ3y3jJ(raldaDex.g[101]);
@@ -176,7 +176,7 @@ namespace PririTia
                             table = await source.AeqXXy(sheetName, topLeftCell, bottomRightCell, false, recalculateTable, cts);
                             if (table == null)
                                 return raldaDex.g[487];
-                            if (source.AeQgx4v)
+                            if (source.OpenedByModel)
                             {
                                 await source.AeK4qq(cts);
                                 source = null;

@@ -510,7 +510,7 @@ namespace PririTia
                     return "!Error " + aeCore.g[477];
                 }
                 // Blocks run in this fixed order: Function, AeB0zbJ, AeV3jv9k, Filter, Sort, Top,
-                // AeJGzB, then AeJ3b2wJ. Empty blocks are left out, and the first non-empty result
+                // AeJGzB, then Report. Empty blocks are left out, and the first non-empty result
                 // stops the rest.
                 var toRun = new System.Collections.Generic.List<System.Collections.Generic.List<string>>();
                 if (table.Function.Count > 0)
@@ -518,7 +518,7 @@ namespace PririTia
                     toRun.Add(table.Function);
                 }
                 
-                // When AeV8vY4k equals aeCore.AeVJ9kv, only Function and AeJ3b2wJ run, and the
+                // When AeV8vY4k equals aeCore.AeVJ9kv, only Function and Report run, and the
                 // middle blocks are skipped.
                 if (aeCore.Ae5vj1jK.AeV8vY4k != aeCore.AeVJ9kv)
                 {
@@ -547,9 +547,9 @@ namespace PririTia
                         toRun.Add(table.AeJGzB);
                     }
                 }
-                if (table.AeJ3b2wJ.Count > 0)
+                if (table.Report.Count > 0)
                 {
-                    toRun.Add(table.AeJ3b2wJ);
+                    toRun.Add(table.Report);
                 }
                 
                 foreach (var generateTable in toRun)
@@ -613,9 +613,9 @@ namespace PririTia
                 outputLines.Add(aeCore.g[343]);
                 // The generated output lines go into the caller's template only when it has none,
                 // so an existing output block is kept.
-                if (template.AeJ3b2wJ.Count == 0)
+                if (template.Report.Count == 0)
                 {
-                    template.AeJ3b2wJ = outputLines;
+                    template.Report = outputLines;
                 }
             }
             Ae8j9qQv = table.Name;
@@ -676,7 +676,7 @@ namespace PririTia
                 table.Sort = template.Sort;
                 table.Top = template.Top;
                 table.AeJGzB = template.AeJGzB;
-                table.AeJ3b2wJ = template.AeJ3b2wJ;
+                table.Report = template.Report;
                 table.ResultMessage = result;
                 await AeqbbK(cts);
                 return table;
@@ -698,7 +698,7 @@ namespace PririTia
                 try
                 {
                     Ae7k8xgY = aeCore.g[324];
-                    result = await Aeq9qvk(table.AeJ3b2wJ, false, cts);
+                    result = await Aeq9qvk(table.Report, false, cts);
                 }
                 catch (System.Exception ex)
                 {

@@ -36,9 +36,9 @@ namespace PririTia
                 return;
             }
 
-            // Same AeJjWv means the same workbook context, so nothing is rebuilt and the ribbon is
+            // Same WorkbookPath means the same workbook context, so nothing is rebuilt and the ribbon is
             // not refreshed again.
-            if (AekK1x8j != null && AekK1x8j.AeJjWv == addin.AeJjWv)
+            if (AekK1x8j != null && AekK1x8j.WorkbookPath == addin.WorkbookPath)
                 return;
             // The new context is stored before any await so handlers that run meanwhile see it
             // rather than the previous one.
@@ -100,10 +100,10 @@ namespace PririTia
                                         {
                                             var aeG = AekK1x8j.Ae7jb3gq.Ae4j1zvv(noteCell);
                                             aeG.Name = newCellKey;
-                                            if (aeG.AeJ3b2wJ.Count > 0)
+                                            if (aeG.Report.Count > 0)
                                             {
                                                 var newDependencies = new List<string>();
-                                                foreach (var dep in aeG.AeJ3b2wJ)
+                                                foreach (var dep in aeG.Report)
                                                 {
                                                     // A column-style link is rebuilt from the sheet part
                                                     // of the new key, the text before '!'.
@@ -124,7 +124,7 @@ namespace PririTia
                                                         newDependencies.Add(dep);
                                                     }
                                                 }
-                                                aeG.AeJ3b2wJ = newDependencies;
+                                                aeG.Report = newDependencies;
                                             }
                                             // The save is skipped once the shared token
                                             // Ae5vj1jK.AekzwG is cancelled; the renamed object is

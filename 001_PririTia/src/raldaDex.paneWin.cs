@@ -30,7 +30,7 @@ namespace PririTia
         internal bool AejjGV = true;
         internal raldaDex Ae5vj1jK;
         internal WorkbookModel Ae7jb3gq;
-        internal string AeJjWv;
+        internal string WorkbookPath;
         internal string Aej7q2qK;
         internal string Ae8j9qQv;
         internal bool AekK3kK;
@@ -94,15 +94,15 @@ namespace PririTia
             Ae5vj1jK = ae;
 
             Ae7jb3gq =  new WorkbookModel(this, wb);
-            // AeJjWv takes the value SourcePath has now and does not follow later changes to it.
-            AeJjWv = Ae7jb3gq.SourcePath;
+            // WorkbookPath takes the value SourcePath has now and does not follow later changes to it.
+            WorkbookPath = Ae7jb3gq.SourcePath;
         }
 
         internal WorkbookPane(raldaDex ae, WorkbookModel wb)
         {
             Ae5vj1jK = ae;
             Ae7jb3gq = wb;
-            AeJjWv = Ae7jb3gq.SourcePath;
+            WorkbookPath = Ae7jb3gq.SourcePath;
         }
 
         internal async Task<bool> AeKBJy(CancellationTokenSource cts)

@@ -123,7 +123,7 @@ namespace PririTia.Tests
             WorkbookModel model = new WorkbookModel(Pane(), workbook);
             StoredQuery query = new StoredQuery();
             query.Function.AddRange(new[] { "FUNCTION Sales", "tst rows=10", "tst from=2024", "tdo Nowhere.report" });
-            query.AeJ3b2wJ.AddRange(new[] { "FUNCTION twrite", "set worksheet=Data", "set topleftcell=b2", "tst tsheet=Data" });
+            query.Report.AddRange(new[] { "FUNCTION twrite", "set worksheet=Data", "set topleftcell=b2", "tst tsheet=Data" });
 
             await model.SaveQueryAsync("Data!B2", query, Cts);
 

@@ -44,7 +44,7 @@ namespace PririTia.Tests
             WorkbookPane pane = ScriptTests.BarePane();
             (pane.Ae5vj1jK, pane.AejjGV, pane.HistoryInsertIndex) = (core, true, -1);
             pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
-            pane.AeJjWv = pane.Ae7jb3gq.SourcePath;
+            pane.WorkbookPath = pane.Ae7jb3gq.SourcePath;
             core.AekK1x8j = pane;
             return pane;
         }
@@ -77,7 +77,7 @@ namespace PririTia.Tests
 
             for (int i = 0; i < 100 && !pane.Ae7jb3gq.StoredQueries.ContainsKey("Sheet1!B2"); i++) await Task.Delay(50);
             StoredQuery moved = pane.Ae7jb3gq.Ae4j1zvv("Sheet1!B2");
-            Assert.Equal(new[] { "set worksheet=Sheet1", "set topleftcell=B2" }, moved.AeJ3b2wJ.Where(l => l.StartsWith("set ")));
+            Assert.Equal(new[] { "set worksheet=Sheet1", "set topleftcell=B2" }, moved.Report.Where(l => l.StartsWith("set ")));
             Assert.Contains("set account=42", moved.Function);
             for (int i = 0; i < 100 && sheet.Range["B2"].Comment.Text() != "PririTiaReference=Sheet1!B2"; i++) await Task.Delay(50);
             Assert.Equal("PririTiaReference=Sheet1!B2", sheet.Range["B2"].Comment.Text());

@@ -67,7 +67,7 @@ namespace PririTia.Tests
                 typeof(WorkbookPane).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
             pane.Ae5vj1jK = core;
             pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
-            pane.AeJjWv = pane.Ae7jb3gq.SourcePath;
+            pane.WorkbookPath = pane.Ae7jb3gq.SourcePath;
             pane.HistoryInsertIndex = -1;
             return pane;
         }

@@ -133,7 +133,7 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
             Ae0bX4vV = HostWindow.OpeningPane.AeJ1bGK.Sort;
             top = HostWindow.OpeningPane.AeJ1bGK.Top;
             Ae9jgZ0v = HostWindow.OpeningPane.AeJ1bGK.AeJGzB;
-            AeJ1b8w1q = HostWindow.OpeningPane.AeJ1bGK.AeJ3b2wJ;
+            AeJ1b8w1q = HostWindow.OpeningPane.AeJ1bGK.Report;
             lastError = HostWindow.OpeningPane.AeJ1bGK.ResultMessage;
             await RunStages(HostWindow.AebQxk);
             await HostWindow.OpeningPane.Aeqj1k4q(HostWindow.AebQxk);
