@@ -77,7 +77,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             // These handlers get true as their second argument in either mode. Their results are
             // not replaced after cancellation here.
-            result = await Ae8x9vx2v(command, true, cts);
+            result = await PivotStepAsync(command, true, cts);
         }
         else if (verb.Equals(raldaDex.g[534], StringComparison.OrdinalIgnoreCase))
         {
@@ -97,7 +97,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         else if (verb.Equals(raldaDex.g[538], StringComparison.OrdinalIgnoreCase))
         {
-            result = await Ae5q3kBQ(command, true, cts);
+            result = await WriteTextFileStepAsync(command, true, cts);
         }
         else if (verb.Equals(raldaDex.g[539], StringComparison.OrdinalIgnoreCase))
         {
@@ -148,7 +148,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[549], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AexV8xX(command, cts);
+                result = await RuleColumnStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[550], StringComparison.OrdinalIgnoreCase))
             {
@@ -168,7 +168,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[554], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Ae8qKBZ(command, cts);
+                result = await ReadJsonUrlStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[555], StringComparison.OrdinalIgnoreCase))
             {
@@ -180,7 +180,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[557], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AejGGg(command, cts);
+                result = await FindReplaceStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[558], StringComparison.OrdinalIgnoreCase))
             {
@@ -188,11 +188,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[559], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Ae8qWZ9b(command, cts);
+                result = await ExportPdfStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[560], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AeQBzY(command, cts);
+                result = await SaveCopyStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[561], StringComparison.OrdinalIgnoreCase))
             {

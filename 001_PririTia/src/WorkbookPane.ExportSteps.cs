@@ -18,7 +18,7 @@ namespace PririTia
         /// (or the texts in g) on failure, and the export result (null or empty) when nothing
         /// failed.
         /// </summary>
-        private async Task<string> Ae8qWZ9b(string p, CancellationTokenSource cts)
+        private async Task<string> ExportPdfStepAsync(string p, CancellationTokenSource cts)
         {
             string root = WorkbookPath;
             if (Ae7jb3gq.Source == WorkbookModel.SourceKind.GoogleSheets)
@@ -335,10 +335,10 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Same flow as Ae8qWZ9b, but the file keeps the source extension and is exported through
+        /// Same flow as ExportPdfStepAsync, but the file keeps the source extension and is exported through
         /// AeJ8zB5k without option flags.
         /// </summary>
-        private async Task<string> AeQBzY(string p, CancellationTokenSource cts)
+        private async Task<string> SaveCopyStepAsync(string p, CancellationTokenSource cts)
         {
             string root = WorkbookPath;
             if (Ae7jb3gq.Source == WorkbookModel.SourceKind.GoogleSheets)

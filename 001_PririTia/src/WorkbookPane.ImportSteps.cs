@@ -237,7 +237,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         return error;
     }
 
-    private async Task<string> Ae8qKBZ(string command, CancellationTokenSource cts)
+    private async Task<string> ReadJsonUrlStepAsync(string command, CancellationTokenSource cts)
     {
         if (!NamedTables.ContainsKey("ᴁ Current Table"))
         {
@@ -545,7 +545,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         return null;
     }
 
-    private async Task<string> AejGGg(string command, CancellationTokenSource cts)
+    private async Task<string> FindReplaceStepAsync(string command, CancellationTokenSource cts)
     {
         if (!NamedTables.ContainsKey("ᴁ Current Table"))
         {

@@ -14,7 +14,7 @@ namespace PririTia
         /// Calls AddRuleColumn on the current table. With a frame name in g[740], each listed column is
         /// first prefixed with that name and MessageSeparator.
         /// </summary>
-        private async Task<string> AexV8xX(string p, CancellationTokenSource cts)
+        private async Task<string> RuleColumnStepAsync(string p, CancellationTokenSource cts)
         {
             // Creates an empty current table when none exists, so the lookup below cannot fail. A
             // zero RowCount ends the step with null and no change.
@@ -263,10 +263,10 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Replaces values in the listed columns using keyIndex and targetIndex. On the massive
+        /// Pivots the current table on keyIndex, combining targetIndex by the chosen aggregate. On the massive
         /// dated path it passes a window from dDT to bDT to PivotByIndexColumn.
         /// </summary>
-        private async Task<string> Ae8x9vx2v(string p, bool massive, CancellationTokenSource cts)
+        private async Task<string> PivotStepAsync(string p, bool massive, CancellationTokenSource cts)
         {
             if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
             aeTable table = NamedTables["ᴁ Current Table"];

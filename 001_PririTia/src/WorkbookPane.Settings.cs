@@ -158,7 +158,7 @@ namespace PririTia {
 			NamedTables["ᴁ Current Table"] = table;
 			return null;
 		}
-		private async Task<string> Ae5q3kBQ(string p, bool allowOptions, CancellationTokenSource cts) {
+		private async Task<string> WriteTextFileStepAsync(string p, bool allowOptions, CancellationTokenSource cts) {
 			if (!NamedTables.ContainsKey("ᴁ Current Table")) {
 				NamedTables.Add("ᴁ Current Table", new aeTable());
 			}

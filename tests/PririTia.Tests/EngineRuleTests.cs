@@ -316,13 +316,13 @@ namespace PririTia.Tests
         }
 
         /// <summary>
-        /// The pivot step (Ae8x9vx2v) on its dated path, given an end date but no start, leaves the table unchanged when
+        /// The pivot step (PivotStepAsync) on its dated path, given an end date but no start, leaves the table unchanged when
         /// its key column holds no dates.
         /// </summary>
         [Fact]
         public async Task Dated_pivot_step_leaves_the_table_when_the_key_column_holds_no_dates_and_no_start_is_given()
         {
-            aeTable table = await RunStep("Ae8x9vx2v", Table(new object[,] { { "Region", "Month", "Sales" }, { "North", "May", 10.0 }, { "South", "June", 5.0 } }),
+            aeTable table = await RunStep("PivotStepAsync", Table(new object[,] { { "Region", "Month", "Sales" }, { "North", "May", 10.0 }, { "South", "June", 5.0 } }),
                 ("trows", new List<string> { "A" }), ("tkey", "B"), ("ttarget", "C"), ("tdated", ""), ("tperiod", "tday"), ("tend", "2024-05-31"));
 
             Assert.Equal(new[] { "Region", "Month", "Sales" }, table.ColumnNames.Values);
