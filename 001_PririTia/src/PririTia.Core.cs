@@ -123,8 +123,8 @@ namespace PririTia
                             // Keys are tested in this order and only the first match applies. A
                             // key that matches none of them is ignored.
                             if (aeCore.AeJwkv(property.Key, aeCore.g[212])) { query.Function = aeCore.AeXvv1([property.Value.ToString()]).ToList(); }
-                            else if (aeCore.AeJwkv(property.Key, aeCore.g[176])) { query.AeB0zbJ.Add(aeCore.AeNv7h(property.Value.ToString())); }
-                            else if (aeCore.AeJwkv(property.Key, aeCore.g[162])) { query.AeV3jv9k = aeCore.AeXvv1([property.Value.ToString()]).ToList(); }
+                            else if (aeCore.AeJwkv(property.Key, aeCore.g[176])) { query.Pivot.Add(aeCore.AeNv7h(property.Value.ToString())); }
+                            else if (aeCore.AeJwkv(property.Key, aeCore.g[162])) { query.ColumnOperations = aeCore.AeXvv1([property.Value.ToString()]).ToList(); }
                             else if (aeCore.AeJwkv(property.Key, aeCore.g[215]))
                             {
                                 List<string> sorts = new List<string>();
@@ -147,7 +147,7 @@ namespace PririTia
                             }
                             else if (aeCore.AeJwkv(property.Key, aeCore.g[189]))
                             {
-                                query.AeJGzB = aeCore.AeXvv1([property.Value.ToString()]).ToList();
+                                query.TextFile = aeCore.AeXvv1([property.Value.ToString()]).ToList();
                             }
                             else if (aeCore.AeJwkv(property.Key, aeCore.g[181]))
                             {
@@ -248,12 +248,12 @@ namespace PririTia
             StoredQuery copy = new StoredQuery { Name = targetCell };
 
             copy.Function.AddRange(source.Function);
-            copy.AeB0zbJ.AddRange(source.AeB0zbJ);
-            copy.AeV3jv9k.AddRange(source.AeV3jv9k);
+            copy.Pivot.AddRange(source.Pivot);
+            copy.ColumnOperations.AddRange(source.ColumnOperations);
             copy.Sort.AddRange(source.Sort);
             copy.Filter.AddRange(source.Filter);
             copy.Top.AddRange(source.Top);
-            copy.AeJGzB.AddRange(source.AeJGzB);
+            copy.TextFile.AddRange(source.TextFile);
 
             // targetCell must have the form "Sheet!Cell". Without a '!', IndexOf returns -1 and
             // Substring throws.

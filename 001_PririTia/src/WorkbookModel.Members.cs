@@ -313,12 +313,12 @@ namespace PririTia
             }
             StoredQuery copy = new StoredQuery { Name = targetCell };
             copy.Function.AddRange(source.Function);
-            copy.AeB0zbJ.AddRange(source.AeB0zbJ);
-            copy.AeV3jv9k.AddRange(source.AeV3jv9k);
+            copy.Pivot.AddRange(source.Pivot);
+            copy.ColumnOperations.AddRange(source.ColumnOperations);
             copy.Sort.AddRange(source.Sort);
             copy.Filter.AddRange(source.Filter);
             copy.Top.AddRange(source.Top);
-            copy.AeJGzB.AddRange(source.AeJGzB);
+            copy.TextFile.AddRange(source.TextFile);
             string sheetName = targetCell.Substring(0, targetCell.IndexOf('!'));
             string cellAddress = targetCell.Substring(targetCell.IndexOf('!') + 1).ToUpper();
             foreach (string setting in source.Report)

@@ -82,12 +82,12 @@ namespace PririTia
             // The connector name becomes part of the prefix, so each connector gets its own group
             // of parameter names.
             Ae5qZ6xz(query.Function, "aeConnector" + connectorName + raldaDex.g[180], ref parameterNames, ref parameterValues);
-            Ae5qZ6xz(query.AeB0zbJ, raldaDex.g[1238], ref parameterNames, ref parameterValues);
-            Ae5qZ6xz(query.AeV3jv9k, raldaDex.g[1239], ref parameterNames, ref parameterValues);
+            Ae5qZ6xz(query.Pivot, raldaDex.g[1238], ref parameterNames, ref parameterValues);
+            Ae5qZ6xz(query.ColumnOperations, raldaDex.g[1239], ref parameterNames, ref parameterValues);
             Ae5qZ6xz(query.Filter, raldaDex.g[1240], ref parameterNames, ref parameterValues);
             Ae5qZ6xz(query.Sort, raldaDex.g[1241], ref parameterNames, ref parameterValues);
             Ae5qZ6xz(query.Top, raldaDex.g[1242], ref parameterNames, ref parameterValues);
-            Ae5qZ6xz(query.AeJGzB, raldaDex.g[1243], ref parameterNames, ref parameterValues);
+            Ae5qZ6xz(query.TextFile, raldaDex.g[1243], ref parameterNames, ref parameterValues);
 
             // The prefix is chosen only by the first line of Report, so that list must not be
             // empty here.

@@ -799,11 +799,11 @@ namespace PririTia
                                     // Each group below stores its lines as g[173] + suffix + "=" +
                                     // value, with the suffix being the parameter name minus its
                                     // group prefix.
-                                    query.AeB0zbJ.Add(g[173] + parameter.Substring(g[1238].Length) + "=" + value);
+                                    query.Pivot.Add(g[173] + parameter.Substring(g[1238].Length) + "=" + value);
                                 }
                                 else if (parameter.StartsWith(g[1239], StringComparison.OrdinalIgnoreCase))
                                 {
-                                    query.AeV3jv9k.Add(g[173] + parameter.Substring(g[1239].Length) + "=" + value);
+                                    query.ColumnOperations.Add(g[173] + parameter.Substring(g[1239].Length) + "=" + value);
                                 }
                                 else if (parameter.StartsWith(g[1240], StringComparison.OrdinalIgnoreCase))
                                 {
@@ -819,7 +819,7 @@ namespace PririTia
                                 }
                                 else if (parameter.StartsWith(g[1243], StringComparison.OrdinalIgnoreCase))
                                 {
-                                    query.AeJGzB.Add(g[173] + parameter.Substring(g[1243].Length) + "=" + value);
+                                    query.TextFile.Add(g[173] + parameter.Substring(g[1243].Length) + "=" + value);
                                 }
                                 else if (parameter.StartsWith(g[1244], StringComparison.OrdinalIgnoreCase))
                                 {
@@ -880,12 +880,12 @@ namespace PririTia
                         query.Function.Add(endLine);
                         // Optional groups get FUNCTION and closing lines only when they have
                         // entries; the report block always gets them.
-                        if (query.AeB0zbJ.Count > 0) { query.AeB0zbJ.Insert(0, "FUNCTION " + g[533]); query.AeB0zbJ.Add(g[1250]); } 
-                        if (query.AeV3jv9k.Count > 0) { query.AeV3jv9k.Insert(0, "FUNCTION " + g[534]); query.AeV3jv9k.Add(g[1251]); } 
+                        if (query.Pivot.Count > 0) { query.Pivot.Insert(0, "FUNCTION " + g[533]); query.Pivot.Add(g[1250]); } 
+                        if (query.ColumnOperations.Count > 0) { query.ColumnOperations.Insert(0, "FUNCTION " + g[534]); query.ColumnOperations.Add(g[1251]); } 
                         if (query.Filter.Count > 0) { query.Filter.Insert(0, "FUNCTION " + g[535]); query.Filter.Add(g[1252]); } 
                         if (query.Sort.Count > 0) { query.Sort.Insert(0, "FUNCTION " + g[536]); query.Sort.Add(g[1253]); } 
                         if (query.Top.Count > 0) { query.Top.Insert(0, "FUNCTION " + g[537]); query.Top.Add(g[1254]); } 
-                        if (query.AeJGzB.Count > 0) { query.AeJGzB.Insert(0, "FUNCTION " + g[538]); query.AeJGzB.Add(g[1255]); }
+                        if (query.TextFile.Count > 0) { query.TextFile.Insert(0, "FUNCTION " + g[538]); query.TextFile.Add(g[1255]); }
                         if (newWorksheet)
                         {
                             query.Report.Insert(0, "FUNCTION " + g[539]); //new worksheet report

@@ -193,22 +193,22 @@ namespace PririTia
                 List<List<string>> sections = [];
 
                 // Only non-null, non-empty sections are kept, in this fixed order: Function,
-                // AeB0zbJ, AeV3jv9k, Filter, Sort, Top, AeJGzB, Report. A position in the list
+                // Pivot, ColumnOperations, Filter, Sort, Top, TextFile, Report. A position in the list
                 // therefore does not identify the section type.
                 if (definition.Function is not null && definition.Function.Count > 0)
                     sections.Add(definition.Function);
-                if (definition.AeB0zbJ is not null && definition.AeB0zbJ.Count > 0)
-                    sections.Add(definition.AeB0zbJ);
-                if (definition.AeV3jv9k is not null && definition.AeV3jv9k.Count > 0)
-                    sections.Add(definition.AeV3jv9k);
+                if (definition.Pivot is not null && definition.Pivot.Count > 0)
+                    sections.Add(definition.Pivot);
+                if (definition.ColumnOperations is not null && definition.ColumnOperations.Count > 0)
+                    sections.Add(definition.ColumnOperations);
                 if (definition.Filter is not null && definition.Filter.Count > 0)
                     sections.Add(definition.Filter);
                 if (definition.Sort is not null && definition.Sort.Count > 0)
                     sections.Add(definition.Sort);
                 if (definition.Top is not null && definition.Top.Count > 0)
                     sections.Add(definition.Top);
-                if (definition.AeJGzB is not null && definition.AeJGzB.Count > 0)
-                    sections.Add(definition.AeJGzB);
+                if (definition.TextFile is not null && definition.TextFile.Count > 0)
+                    sections.Add(definition.TextFile);
                 if (definition.Report is not null && definition.Report.Count > 0)
                     sections.Add(definition.Report);
 

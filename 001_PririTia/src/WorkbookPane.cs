@@ -509,8 +509,8 @@ namespace PririTia
                 {
                     return "!Error " + aeCore.g[477];
                 }
-                // Blocks run in this fixed order: Function, AeB0zbJ, AeV3jv9k, Filter, Sort, Top,
-                // AeJGzB, then Report. Empty blocks are left out, and the first non-empty result
+                // Blocks run in this fixed order: Function, Pivot, ColumnOperations, Filter, Sort, Top,
+                // TextFile, then Report. Empty blocks are left out, and the first non-empty result
                 // stops the rest.
                 var toRun = new System.Collections.Generic.List<System.Collections.Generic.List<string>>();
                 if (table.Function.Count > 0)
@@ -522,13 +522,13 @@ namespace PririTia
                 // middle blocks are skipped.
                 if (aeCore.Ae5vj1jK.AeV8vY4k != aeCore.AeVJ9kv)
                 {
-                    if (table.AeB0zbJ.Count > 0)
+                    if (table.Pivot.Count > 0)
                     {
-                        toRun.Add(table.AeB0zbJ);
+                        toRun.Add(table.Pivot);
                     }
-                    if (table.AeV3jv9k.Count > 0)
+                    if (table.ColumnOperations.Count > 0)
                     {
-                        toRun.Add(table.AeV3jv9k);
+                        toRun.Add(table.ColumnOperations);
                     }
                     if (table.Filter.Count > 0)
                     {
@@ -542,9 +542,9 @@ namespace PririTia
                     {
                         toRun.Add(table.Top);
                     }
-                    if (table.AeJGzB.Count > 0)
+                    if (table.TextFile.Count > 0)
                     {
-                        toRun.Add(table.AeJGzB);
+                        toRun.Add(table.TextFile);
                     }
                 }
                 if (table.Report.Count > 0)
@@ -670,12 +670,12 @@ namespace PririTia
             {
                 AejGKK();
                 table.Function = functionLines;
-                table.AeB0zbJ = template.AeB0zbJ;
-                table.AeV3jv9k = template.AeV3jv9k;
+                table.Pivot = template.Pivot;
+                table.ColumnOperations = template.ColumnOperations;
                 table.Filter = template.Filter;
                 table.Sort = template.Sort;
                 table.Top = template.Top;
-                table.AeJGzB = template.AeJGzB;
+                table.TextFile = template.TextFile;
                 table.Report = template.Report;
                 table.ResultMessage = result;
                 await AeqbbK(cts);

@@ -127,12 +127,12 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
             // Reads the current table's settings into a fresh object before the fields below are
             // copied from the back end.
             HostWindow.OpeningPane.AeJw5bJ(HostWindow.OpeningPane.NamedTables["ᴁ Current Table"], queryTable);
-            AebZB9q = HostWindow.OpeningPane.AeJ1bGK.AeB0zbJ;
-            AeVJv1x = HostWindow.OpeningPane.AeJ1bGK.AeV3jv9k;
+            AebZB9q = HostWindow.OpeningPane.AeJ1bGK.Pivot;
+            AeVJv1x = HostWindow.OpeningPane.AeJ1bGK.ColumnOperations;
             Ae2v4bw5v = HostWindow.OpeningPane.AeJ1bGK.Filter;
             Ae0bX4vV = HostWindow.OpeningPane.AeJ1bGK.Sort;
             top = HostWindow.OpeningPane.AeJ1bGK.Top;
-            Ae9jgZ0v = HostWindow.OpeningPane.AeJ1bGK.AeJGzB;
+            Ae9jgZ0v = HostWindow.OpeningPane.AeJ1bGK.TextFile;
             AeJ1b8w1q = HostWindow.OpeningPane.AeJ1bGK.Report;
             lastError = HostWindow.OpeningPane.AeJ1bGK.ResultMessage;
             await RunStages(HostWindow.AebQxk);
