@@ -80,11 +80,11 @@ namespace PririTia
                         // passed on and cleared so the next call starts with an empty list.
                         if (!string.IsNullOrEmpty(task?.Result))
                         {
-                            Ae5vj1jK.AekK1x8j.Ae1jQzx.Add(task.Result);
+                            Ae5vj1jK.AekK1x8j.OutputMessages.Add(task.Result);
                         }
 
-                        Ae3qwV7k("udfrunmacro", Ae5vj1jK?.AekK1x8j?.Ae1jQzx?.ToArray());
-                        Ae5vj1jK.AekK1x8j.Ae1jQzx.Clear();
+                        Ae3qwV7k("udfrunmacro", Ae5vj1jK?.AekK1x8j?.OutputMessages?.ToArray());
+                        Ae5vj1jK.AekK1x8j.OutputMessages.Clear();
                     }
                     catch
                     {

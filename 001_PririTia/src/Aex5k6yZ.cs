@@ -5,7 +5,7 @@ namespace PririTia
     /// <summary>
     /// The task pane control of the main version's pane (WorkbookPane.AeqkY0v creates it and hands it
     /// to CustomTaskPaneFactory, as the other versions do with Aexxxj/AeXXJv). Content is the pane
-    /// it shows; its step list (AeQZVz) is listed in the control, under a toolbar whose buttons
+    /// it shows; its step list (StepItems) is listed in the control, under a toolbar whose buttons
     /// hand their tags to the pane's toolbar dispatcher (AeQ65a).
     /// </summary>
     [ComVisible(true)]
@@ -22,14 +22,14 @@ namespace PririTia
         {
             Content = ae;
             var steps = new System.Windows.Forms.ListBox { Dock = System.Windows.Forms.DockStyle.Fill };
-            foreach (StepListItem step in ae.AeQZVz)
+            foreach (StepListItem step in ae.StepItems)
             {
                 steps.Items.Add(step.Name);
             }
-            ae.AeQZVz.CollectionChanged += (sender, e) =>
+            ae.StepItems.CollectionChanged += (sender, e) =>
             {
                 steps.Items.Clear();
-                foreach (StepListItem step in ae.AeQZVz)
+                foreach (StepListItem step in ae.StepItems)
                 {
                     steps.Items.Add(step.Name);
                 }

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 namespace PririTia
 {
     /// <summary>
-    /// One entry of the pane's step list (WorkbookPane.AeQZVz): the step's name and whether it is
+    /// One entry of the pane's step list (WorkbookPane.StepItems): the step's name and whether it is
     /// selected, raising PropertyChanged so the list shows the change.
     /// </summary>
     public class StepListItem : INotifyPropertyChanged

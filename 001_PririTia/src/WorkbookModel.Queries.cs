@@ -366,7 +366,7 @@ namespace PririTia
                             // same changes.
                             await AeQ7yg(addressChanges, session.AebQxk);
                             await Ae4qy0v(addressChanges, session.AebQxk);
-                            ownerPane.Ae8qx5jJ(ownerPane.Aej7q2qK);
+                            ownerPane.Ae8qx5jJ(ownerPane.CurrentMacroName);
                         }
 
                         // A reload runs last, after every rename and move has been applied.

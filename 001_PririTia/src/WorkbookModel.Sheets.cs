@@ -199,7 +199,7 @@ internal partial class WorkbookModel
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;
 
-                ownerPane.Ae8qx5jJ(ownerPane.Aej7q2qK);
+                ownerPane.Ae8qx5jJ(ownerPane.CurrentMacroName);
             }
 
             if (downstreamLinks.Count + upstreamLinks.Count > 0)

@@ -33,9 +33,9 @@ namespace PririTia
             if (!Ae5vj1jK.Ae3xzKq(aeCore.AexqG4j)) return $"!Error {aeCore.g[477]}";
 
             // ensure table is loaded
-            if (this.Aej7q2qK is null) return $"!Error {aeCore.g[478]}";
+            if (this.CurrentMacroName is null) return $"!Error {aeCore.g[478]}";
 
-            this.Ae5vj1jK.AeJ3y3jJ($"{aeCore.g[317]}{Aej7q2qK}");
+            this.Ae5vj1jK.AeJ3y3jJ($"{aeCore.g[317]}{CurrentMacroName}");
             // The shared task is awaited only when Ae8xbQZ is off and the task has not completed,
             // so a finished task costs no await.
             if (!aeCore.Ae8xbQZ && AsyncHelpers.GetAwaiter(aeCore.Ae6k6q7zK) is var awaiter && !awaiter.IsCompleted)

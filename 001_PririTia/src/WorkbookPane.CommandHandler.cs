@@ -610,17 +610,17 @@ namespace PririTia
                             // Asked only when a recording name is set, HistoryInsertIndex is -1, and
                             // CommandHistory has entries. "OK" sets HistoryInsertIndex to the current count. Any
                             // other answer drops the name so a new one is generated below.
-                            if (!string.IsNullOrEmpty(Aej7q2qK) && HistoryInsertIndex == -1 && CommandHistory.Count > 0)
+                            if (!string.IsNullOrEmpty(CurrentMacroName) && HistoryInsertIndex == -1 && CommandHistory.Count > 0)
                             {
                                 if (await raldaDex.Ae5vj1jK.AeqwKw(g[331], cts) == "OK")
                                 {
                                     HistoryInsertIndex = CommandHistory.Count;
                                 }
                                 else
-                                    Aej7q2qK = null!;
+                                    CurrentMacroName = null!;
                             }
 
-                            if (string.IsNullOrEmpty(Aej7q2qK))
+                            if (string.IsNullOrEmpty(CurrentMacroName))
                             {
                                 AeAEYj.Clear();
                                 await Ae7jb3gq.ReloadMacrosAsync(cts);
@@ -642,7 +642,7 @@ namespace PririTia
                                     newMacroName = newMacroName + g[230] + suffix.ToString() + g[332];
                                 }
 
-                                Aej7q2qK = newMacroName;
+                                CurrentMacroName = newMacroName;
                             }
 
                             result = await Ae7q8kGy(AeKq8wg, cts);
@@ -659,14 +659,14 @@ namespace PririTia
                 if (!string.IsNullOrEmpty(result))
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(result);
-                    Ae1jQzx.Add(result);
+                    OutputMessages.Add(result);
                 }
 
                 // The command is recorded lowercased with its outcomes. The list is then cleared
                 // so the next command starts empty.
-                raldaDex.Ae3qwV7k(AeKq8wg.ToLower(), Ae1jQzx?.ToArray());
+                raldaDex.Ae3qwV7k(AeKq8wg.ToLower(), OutputMessages?.ToArray());
 
-                Ae1jQzx.Clear();
+                OutputMessages.Clear();
 
                 // Only this path waits on Ae6k6q7zK before returning; the early returns above do
                 // not reach here.

@@ -28,7 +28,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     private async Task<string?> DispatchCommandAsync(string command, bool isTableMode, CancellationTokenSource cts)
     {
         // Returns before the command is recorded, so a command cancelled at this point is not
-        // added to Ae1jQzx.
+        // added to OutputMessages.
         if (cts.IsCancellationRequested) return null;
 
         // Always yields for at least 50 ms, so this method never completes synchronously, even
@@ -38,7 +38,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         string? result = null;
         // Every command that gets this far is recorded, including ones that are rejected or
         // short-circuited below.
-        Ae1jQzx.Add(command);
+        OutputMessages.Add(command);
         // The verb is the text before the earliest '.', ',' or space. Each cut only shortens it,
         // so the order of the three cuts does not change the result. For "sort x,y.z" the '.' cut
         // gives "sort x,y", the ',' cut gives "sort x" and the space cut gives "sort". A command

@@ -47,7 +47,7 @@ namespace PririTia
             }
 
             // DebugCommand sets this back to false.
-            AekK3kK = true;
+            Debugging = true;
 
             try
             {
@@ -152,7 +152,7 @@ namespace PririTia
                     await AeKk0q(ie, reqMessage, cts);
                     if (!raldaDex.Ae8xbQZ)
                         await raldaDex.Ae6k6q7zK;
-                    Ae8qx5jJ(Aej7q2qK);
+                    Ae8qx5jJ(CurrentMacroName);
                 }
                 
 
@@ -321,11 +321,11 @@ namespace PririTia
             // nothing.
             if (rows.Count > CommandHistory.Count)
             {
-                await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, rows, cts);
+                await Ae7jb3gq.AeQ5jK8g(CurrentMacroName, rows, cts);
                 await Ae7jb3gq.ReloadMacrosAsync(cts);
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;
-                Ae8qx5jJ(Aej7q2qK);
+                Ae8qx5jJ(CurrentMacroName);
                 return null;
             }
 
@@ -344,7 +344,7 @@ namespace PririTia
                 return;
             }
 
-            AekK3kK = false;
+            Debugging = false;
 
             ShowStatus(string.Empty);
 
@@ -353,7 +353,7 @@ namespace PririTia
             if (await Ae5vj1jK.AeqwKw(raldaDex.Ae6vvZj[149], cts) == "OK")
             {
                 HistoryInsertIndex = -1;
-                await Ae7jb3gq.AeY6gB(Aej7q2qK, cts);
+                await Ae7jb3gq.AeY6gB(CurrentMacroName, cts);
                 List<string> message = Ae7jb3gq.Aeqqyw();
 
                 if (!raldaDex.Ae8xbQZ)

@@ -213,7 +213,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
 				// This runs even when the body throws, so the reset and the AeqbbK call are never
 				// skipped.
 				HistoryInsertIndex = -1;
-				AekK3kK = false;
+				Debugging = false;
 				await AeqbbK(Ae5vj1jK.AekzwG);
 			}
 		}

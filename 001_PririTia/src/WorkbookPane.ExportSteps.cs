@@ -159,9 +159,9 @@ namespace PririTia
                 foreach (string k in aro2)
                     aro3 += k + Environment.NewLine;
                 bool attachFile = IsSettingTrue(aeCore.g[872]);
-                // When AekK3kK is set, the recipients are only listed to the user and nothing is
+                // When Debugging is set, the recipients are only listed to the user and nothing is
                 // sent.
-                if (AekK3kK)
+                if (Debugging)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
                     sb.Append(aeCore.g[873]);
@@ -254,9 +254,9 @@ namespace PririTia
                         // A host is required before any recipient handling.
                         if (string.IsNullOrEmpty(host))
                             return "!Error " + aeCore.g[893];
-                        // In this route AekK3kK returns the recipient list as an error rather than
+                        // In this route Debugging returns the recipient list as an error rather than
                         // showing it.
-                        if (AekK3kK)
+                        if (Debugging)
                         {
                             System.Text.StringBuilder sb = new System.Text.StringBuilder();
                             sb.Append(aeCore.g[873]);
@@ -300,7 +300,7 @@ namespace PririTia
                 foreach (string line1 in lines1)
                     bod2 += line1 + Environment.NewLine;
                 bool att2 = IsSettingTrue(aeCore.g[872]);
-                if (AekK3kK)
+                if (Debugging)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
                     sb.Append(aeCore.g[873]);
@@ -460,8 +460,8 @@ namespace PririTia
                 foreach (string k in aro2)
                     aro3 += k + Environment.NewLine;
                 bool attachFile = IsSettingTrue(aeCore.g[872]);
-                // When AekK3kK is set, the recipients are only listed and nothing is sent.
-                if (AekK3kK)
+                // When Debugging is set, the recipients are only listed and nothing is sent.
+                if (Debugging)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
                     sb.Append(aeCore.g[873]);
@@ -550,9 +550,9 @@ namespace PririTia
                     {
                         if (string.IsNullOrEmpty(host))
                             return "!Error " + aeCore.g[893];
-                        // In this route AekK3kK returns the recipient list as an error rather than
+                        // In this route Debugging returns the recipient list as an error rather than
                         // showing it.
-                        if (AekK3kK)
+                        if (Debugging)
                         {
                             System.Text.StringBuilder sb = new System.Text.StringBuilder();
                             sb.Append(aeCore.g[873]);
@@ -596,7 +596,7 @@ namespace PririTia
                 foreach (string line1 in lines1)
                     bod2 += line1 + Environment.NewLine;
                 bool att2 = IsSettingTrue(aeCore.g[872]);
-                if (AekK3kK)
+                if (Debugging)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
                     sb.Append(aeCore.g[873]);

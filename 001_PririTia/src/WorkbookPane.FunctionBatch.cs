@@ -144,7 +144,7 @@ namespace PririTia
                 firstCommands.Add($"set topleftcell={TopLeft}");
                 firstCommands.Add(raldaDex.g[334]);
                 CommandHistory.Add(firstCommands);
-                AekK3kK = true;
+                Debugging = true;
 
                 // execute 1st command
                 result = await AeJ1jy(CommandHistory.Count - 1, cts);
@@ -176,7 +176,7 @@ namespace PririTia
                             else
                             {
                                 CommandHistory.Add(secondCommands);
-                                AekK3kK = true;
+                                Debugging = true;
 
                                 // execute the 2nd code block
                                 result = await AeJ1jy(CommandHistory.Count - 1, cts);
@@ -247,7 +247,7 @@ namespace PririTia
                             thirdCommands.Add(raldaDex.g[342]);
                             thirdCommands.Add(raldaDex.g[343]);
                             CommandHistory.Add(thirdCommands);
-                            AekK3kK = true;
+                            Debugging = true;
 
                             // execute 3rd command
                             result = await AeJ1jy(CommandHistory.Count - 1, cts);
@@ -303,7 +303,7 @@ namespace PririTia
                             thirdCommands.Add(raldaDex.g[343]);
                             RangeToTheRight = newSheetName + raldaDex.g[298];
                             CommandHistory.Add(thirdCommands);
-                            AekK3kK = true;
+                            Debugging = true;
 
                             // execute 3rd command
                             result = await AeJ1jy(CommandHistory.Count - 1, cts);
@@ -327,7 +327,7 @@ namespace PririTia
                                 thirdCommands.Add(raldaDex.g[343]);
                                 RangeToTheRight = worksheet + raldaDex.g[190] + TopLeft;
                                 CommandHistory.Add(thirdCommands);
-                                AekK3kK = true;
+                                Debugging = true;
 
                                 // execute 3rd command
                                 result = await AeJ1jy(CommandHistory.Count - 1, cts);
@@ -396,22 +396,22 @@ namespace PririTia
                 if (visible)
                 {
                     // The pane is created only the first time it is shown.
-                    if (Ae2q3xy5g == null)
+                    if (TaskPane == null)
                     {
                         AeqkY0v();
                     }
 
                     // Checked again because creating the pane may still leave it null.
-                    if (Ae2q3xy5g != null)
+                    if (TaskPane != null)
                     {
-                        Ae2q3xy5g.Visible = true;
+                        TaskPane.Visible = true;
                         // The flag follows the pane's visibility only when the pane exists.
                         AeJzgg = true;
                     }
                 }
-                else if (Ae2q3xy5g != null)
+                else if (TaskPane != null)
                 {
-                    Ae2q3xy5g.Visible = false;
+                    TaskPane.Visible = false;
                     AeJzgg = false;
                 }
             }
@@ -419,7 +419,7 @@ namespace PririTia
             {
                 // Dropping the reference after a failure means the next show creates the pane
                 // again.
-                Ae2q3xy5g = null;
+                TaskPane = null;
             }
             finally
             {

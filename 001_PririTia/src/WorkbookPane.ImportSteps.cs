@@ -698,11 +698,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 {
                     if (!string.IsNullOrEmpty(err))
                     {
-                        child.Ae1jQzx.Add(err);
+                        child.OutputMessages.Add(err);
                     }
                     string eventName = raldaDex.g[845];
                     WorkbookPane finished = child;
-                    string[] outputMessages = ((finished != null && finished.Ae1jQzx != null) ? finished.Ae1jQzx.ToArray() : null);
+                    string[] outputMessages = ((finished != null && finished.OutputMessages != null) ? finished.OutputMessages.ToArray() : null);
                     object[] parameters = outputMessages;
                     raldaDex.Ae3qwV7k(eventName, parameters);
                 }

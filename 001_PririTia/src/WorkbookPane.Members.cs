@@ -115,7 +115,7 @@ namespace PririTia
         {
             try
             {
-                AeQZVz.Clear();
+                StepItems.Clear();
                 for (int i = 0; i < CommandHistory.Count; i++)
                 {
                     string name = CommandHistory[i].Count > 0 ? CommandHistory[i][0] ?? string.Empty : string.Empty;
@@ -123,7 +123,7 @@ namespace PririTia
                     {
                         name = name.Substring("FUNCTION ".Length);
                     }
-                    AeQZVz.Add(new StepListItem(name, false, null));
+                    StepItems.Add(new StepListItem(name, false, null));
                 }
             }
             catch
@@ -177,7 +177,7 @@ namespace PririTia
         {
             try
             {
-                foreach (StepListItem step in AeQZVz)
+                foreach (StepListItem step in StepItems)
                 {
                     if (step.IsSelected)
                     {
@@ -202,7 +202,7 @@ namespace PririTia
             try
             {
                 bool selected = false;
-                foreach (StepListItem step in AeQZVz)
+                foreach (StepListItem step in StepItems)
                 {
                     selected |= step.IsSelected;
                 }
@@ -216,9 +216,9 @@ namespace PririTia
         /// <summary>Index of the first selected step, -1 when none.</summary>
         internal int Aeb()
         {
-            for (int i = 0; i < AeQZVz.Count; i++)
+            for (int i = 0; i < StepItems.Count; i++)
             {
-                if (AeQZVz[i].IsSelected)
+                if (StepItems[i].IsSelected)
                 {
                     return i;
                 }
@@ -230,9 +230,9 @@ namespace PririTia
         private List<int> Ae0qQ()
         {
             List<int> selected = new List<int>();
-            for (int i = 0; i < AeQZVz.Count; i++)
+            for (int i = 0; i < StepItems.Count; i++)
             {
-                if (AeQZVz[i].IsSelected)
+                if (StepItems[i].IsSelected)
                 {
                     selected.Add(i);
                 }
@@ -249,9 +249,9 @@ namespace PririTia
             int result = -1;
             try
             {
-                for (int i = HistoryInsertIndex + 1; i < AeQZVz.Count; i++)
+                for (int i = HistoryInsertIndex + 1; i < StepItems.Count; i++)
                 {
-                    if (AeQZVz[i].IsSelected)
+                    if (StepItems[i].IsSelected)
                     {
                         result = i;
                         break;
@@ -269,11 +269,11 @@ namespace PririTia
         {
             try
             {
-                for (int i = 0; i < AeQZVz.Count; i++)
+                for (int i = 0; i < StepItems.Count; i++)
                 {
-                    if (AeQZVz[i].IsSelected && i < HistoryInsertIndex)
+                    if (StepItems[i].IsSelected && i < HistoryInsertIndex)
                     {
-                        AeQZVz[i].IsSelected = false;
+                        StepItems[i].IsSelected = false;
                     }
                 }
             }
@@ -308,13 +308,13 @@ namespace PririTia
                     steps.Add(i == index ? lines : raldaDex.Clone(CommandHistory[i]));
                 }
             }
-            await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, steps, cts);
+            await Ae7jb3gq.AeQ5jK8g(CurrentMacroName, steps, cts);
             await Ae7jb3gq.ReloadMacrosAsync(cts);
             if (!raldaDex.Ae8xbQZ)
             {
                 await raldaDex.Ae6k6q7zK;
             }
-            Ae8qx5jJ(Aej7q2qK);
+            Ae8qx5jJ(CurrentMacroName);
             return null;
         }
 

@@ -78,11 +78,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae1vo = new List<int>(Ae3v4q6kY);
             return Ae1vo;
         }
-        var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.Aej7q2qK, qq, cts);
+        var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.CurrentMacroName, qq, cts);
         var qq4v = await Ae7jb3gq.ReloadMacrosAsync(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
-        Ae8qx5jJ(this.Aej7q2qK);
+        Ae8qx5jJ(this.CurrentMacroName);
 
         return Ae1vo;
     }
@@ -148,11 +148,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae1vo = new List<int>(Ae3v4q6kY);
             return Ae1vo;
         }
-        var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.Aej7q2qK, qq, cts);
+        var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.CurrentMacroName, qq, cts);
         var qq4v = await Ae7jb3gq.ReloadMacrosAsync(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
-        Ae8qx5jJ(this.Aej7q2qK);
+        Ae8qx5jJ(this.CurrentMacroName);
 
         return Ae1vo;
     }
@@ -168,9 +168,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         ShowStatus(string.Empty);
 
-        this.AekK3kK = false;
+        this.Debugging = false;
 
-        string SelectedName = await Ae7jb3gq.AeQzjQ(this.Aej7q2qK, cts);
+        string SelectedName = await Ae7jb3gq.AeQzjQ(this.CurrentMacroName, cts);
         var qq4v = await AeqbbK(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
@@ -188,10 +188,10 @@ public partial class WorkbookPane : INotifyPropertyChanged
             return;
         }
 
-        this.AekK3kK = false;
+        this.Debugging = false;
         ShowStatus(string.Empty);
 
-        var w1k8 = new MacroRenameDialog(this.Aej7q2qK);
+        var w1k8 = new MacroRenameDialog(this.CurrentMacroName);
         w1k8.ShowDialog();
         if (w1k8.DialogResult == DialogResult.OK)
         {
@@ -205,7 +205,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
 
             HistoryInsertIndex = -1;
             // Choosing the current menu copies nothing.
-            if (ff != this.Aej7q2qK) //Copy to different menu
+            if (ff != this.CurrentMacroName) //Copy to different menu
             {
                 if (Ae7jb3gq.HasMacroColumn(ff))
                 {
@@ -215,10 +215,10 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 {
                     // The rows are cloned so the target menu does not share row lists with the
                     // source.
-                    var qqA2u = Clone(Ae7jb3gq.Aej1qQz[Aej7q2qK]);
+                    var qqA2u = Clone(Ae7jb3gq.Aej1qQz[CurrentMacroName]);
 
                     var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(ff, qqA2u, cts);
-                    var qq4v = await Ae7jb3gq.AeY6gB(this.Aej7q2qK, cts);
+                    var qq4v = await Ae7jb3gq.AeY6gB(this.CurrentMacroName, cts);
                     var w5R1v = await Ae7jb3gq.ReloadMacrosAsync(cts);
                     var qq4v2 = await Aeqbx(cts);
 
@@ -243,7 +243,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             return;
         }
 
-        this.AekK3kK = false;
+        this.Debugging = false;
         ShowStatus(string.Empty);
 
         List<int> Ae3v4q6kY = Ae0qQ();
@@ -257,9 +257,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
             foreach (int i in Ae1vo)
             {
                 // Returned indices beyond the loaded items are skipped rather than selected.
-                if (i < this.AeQZVz.Count)
+                if (i < this.StepItems.Count)
                 {
-                    this.AeQZVz[i].IsSelected = true;
+                    this.StepItems[i].IsSelected = true;
                 }
             }
         }

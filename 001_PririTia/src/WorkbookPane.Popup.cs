@@ -96,17 +96,17 @@ public partial class WorkbookPane : System.ComponentModel.INotifyPropertyChanged
             // Cancellation is judged by cts, not by the exception type.
             if (cts.IsCancellationRequested)
             {
-                if (AeJ1bGK != null)
+                if (EditedQuery != null)
                 {
-                    AeJ1bGK.ResultMessage = raldaDex.g[48];
+                    EditedQuery.ResultMessage = raldaDex.g[48];
                 }
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[48]);
             }
             else
             {
-                if (AeJ1bGK != null)
+                if (EditedQuery != null)
                 {
-                    AeJ1bGK.ResultMessage = "!Exception " + raldaDex.g[106] + raldaDex.MessageSeparator + ex.Message;
+                    EditedQuery.ResultMessage = "!Exception " + raldaDex.g[106] + raldaDex.MessageSeparator + ex.Message;
                 }
                 raldaDex.Ae1qBky(raldaDex.g[106], ex);
                 raldaDex.Ae5vj1jK.AeJ3y3jJ("!Exception " + raldaDex.g[106] + raldaDex.MessageSeparator + ex.Message);

@@ -30,8 +30,8 @@ namespace PririTia
 
         		ShowStatus(null);
 
-                // Nothing to run when there is no selection or Aej7q2qK is selected.
-                if (SelectedName == null || SelectedName == Aej7q2qK)
+                // Nothing to run when there is no selection or CurrentMacroName is selected.
+                if (SelectedName == null || SelectedName == CurrentMacroName)
                     return;
 
                 // Kept in a local because the value finally passed to Ae8qx5jJ can differ from
@@ -83,7 +83,7 @@ namespace PririTia
                                 Ae4qNK
                                 .ShowDialog();
 
-                                // Any dialog result other than OK selects Aej7q2qK.
+                                // Any dialog result other than OK selects CurrentMacroName.
                                 if (Ae4qNK.DialogResult == DialogResult.OK)
                                 {
                                     AeVqKk8 =
@@ -98,7 +98,7 @@ namespace PririTia
                                                 .CurrentCellKey;
 
                                     // When HasMacroColumn accepts the name, nothing is created and the
-                                    // selection goes to Aej7q2qK.
+                                    // selection goes to CurrentMacroName.
                                     if (Ae7jb3gq.HasMacroColumn(AeVqKk8))
                                     {
                                         Ae5vj1jK
@@ -109,7 +109,7 @@ namespace PririTia
                                                 );
 
                                         Ae6qJB =
-                                            Aej7q2qK;
+                                            CurrentMacroName;
                                     }
 
                                     else
@@ -141,7 +141,7 @@ namespace PririTia
 
                                 else
                                     Ae6qJB =
-                                        Aej7q2qK;
+                                        CurrentMacroName;
 
                                 AeVqKk8 =
                                     null;
@@ -188,7 +188,7 @@ namespace PririTia
 			}
 					
 			// False here and true in AexbN83.
-			AekK3kK = false;
+			Debugging = false;
 			ShowStatus(string.Empty);
 
             List<int>
@@ -295,7 +295,7 @@ namespace PririTia
 			    return;
 		    }
 				
-		    AekK3kK = true;
+		    Debugging = true;
 				
 	        await Task.Delay(45);
 				
@@ -351,7 +351,7 @@ namespace PririTia
 
             Aej();
             if (!string.IsNullOrEmpty(Ae9k8))
-                Ae1jQzx
+                OutputMessages
                     .Add
                         (
                             Ae9k8
@@ -360,11 +360,11 @@ namespace PririTia
             raldaDex.Ae3qwV7k
 				(
 					raldaDex.g[148],
-					Ae1jQzx?.ToArray()
+					OutputMessages?.ToArray()
 				);
 
 			// Cleared after reporting so entries do not carry into the next run.
-			Ae1jQzx
+			OutputMessages
                 .Clear();
 
 			Ae9k8 = null;

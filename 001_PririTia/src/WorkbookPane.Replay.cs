@@ -47,7 +47,7 @@ namespace PririTia
             {
                 // A resume index of -1 marks a finished replay, so the next call starts over from
                 // step 0 with StepSettings cleared.
-                if (!AekK3kK || HistoryInsertIndex == -1)
+                if (!Debugging || HistoryInsertIndex == -1)
                 {
                     HistoryInsertIndex = 0;
                     StepSettings.Clear();

@@ -64,7 +64,7 @@ namespace PririTia
 
                 // In this mode only the recipient list is reported. Nothing is read or sent, and
                 // the step succeeds.
-                if (AekK3kK)
+                if (Debugging)
                 {
                     StringBuilder report = new StringBuilder();
                     report.Append(raldaDex.g[873]);
@@ -128,7 +128,7 @@ namespace PririTia
 
                 Boolean isHtml = IsSettingTrue(raldaDex.g[872]);
 
-                if (AekK3kK)
+                if (Debugging)
                 {
                     StringBuilder report = new StringBuilder();
                     report.Append(raldaDex.g[873]);

@@ -24,7 +24,7 @@ namespace PririTia
 			{
 				await raldaDex.Ae6k6q7zK;
 			}
-			AekK3kK = false;
+			Debugging = false;
 			ShowStatus(string.Empty);
 			var aeSnapshotIndexList = Ae0qQ();
 			var aeSnapshotIndexListHasPrev = await Ae7k4j(aeSnapshotIndexList, cts);
@@ -33,11 +33,11 @@ namespace PririTia
 			{
 				foreach (var index in aeSnapshotIndexListHasPrev)
 				{
-					// Indices at or beyond the current AeQZVz count are skipped, since the list
+					// Indices at or beyond the current StepItems count are skipped, since the list
 					// may now be shorter than when the indices were taken.
-					if (index < AeQZVz.Count)
+					if (index < StepItems.Count)
 					{
-						AeQZVz[index].IsSelected = true;
+						StepItems[index].IsSelected = true;
 					}
 				}
 			}
@@ -64,7 +64,7 @@ namespace PririTia
 				ShowStatus(raldaDex.g[147]);
 				return;
 			}
-			AekK3kK = false;
+			Debugging = false;
 			ShowStatus(string.Empty);
 			var aeSnapshotIndexList = Ae0qQ();
 			var localMessage = await AeqQb(aeSnapshotIndexList, cts);
@@ -94,7 +94,7 @@ namespace PririTia
 				return;
 			}
 
-			AekK3kK = false;
+			Debugging = false;
 			ShowStatus(string.Empty);
 			var aeSnapshotIndexList = Ae0qQ();
 			var localMessage = await Ae5bB(aeSnapshotIndexList, cts);

@@ -371,10 +371,10 @@ namespace PririTia
             {
                 if (!string.IsNullOrEmpty(tableName) && Ae7jb3gq.Aej1qQz.ContainsKey(tableName))
                 {
-                    if (Aej7q2qK != tableName)
+                    if (CurrentMacroName != tableName)
                     {
                         HistoryInsertIndex = -1;
-                        Aej7q2qK = tableName;
+                        CurrentMacroName = tableName;
                         CommandHistory = aeCore.Clone(Ae7jb3gq.Aej1qQz[tableName]);
                     }
                     else
@@ -429,7 +429,7 @@ namespace PririTia
                 Ae9jzbW();
             }
             // These two calls run on every path, including after Ae9jzbW.
-            this.AewJZ(Aej7q2qK);
+            this.AewJZ(CurrentMacroName);
             this.AevJK();
         }
         
@@ -498,7 +498,7 @@ namespace PririTia
                 return null;
             }
             Ae8j9qQv = table.Name;
-            AekK3kK = false;
+            Debugging = false;
             try
             {
                 StepSettings.Clear();
@@ -619,7 +619,7 @@ namespace PririTia
                 }
             }
             Ae8j9qQv = table.Name;
-            AekK3kK = true;
+            Debugging = true;
             await Ae7jb3gq.ReadSheetListsAsync(cts);
             if (cts.IsCancellationRequested)
             {
@@ -710,7 +710,7 @@ namespace PririTia
             return table;
         }
         
-        internal StoredQuery AeJ1bGK { get; set; }
+        internal StoredQuery EditedQuery { get; set; }
         
         internal string AejB1gx { get; set; }
         
@@ -721,10 +721,10 @@ namespace PririTia
                 return template;
             }
             // The template is changed in place: its Name and Function are replaced, and the same
-            // object becomes AeJ1bGK.
-            AeJ1bGK = template;
-            AeJ1bGK.Name = targetName;
-            AeJ1bGK.Function = functionLines;
+            // object becomes EditedQuery.
+            EditedQuery = template;
+            EditedQuery.Name = targetName;
+            EditedQuery.Function = functionLines;
             if (aeCore.Ae5vj1jK.AeV8vY4k != aeCore.AeVJ9kv)
             {
                 
@@ -737,9 +737,9 @@ namespace PririTia
                     return template;
                 }
             }
-            // Returns the property rather than the parameter, so whatever is assigned to AeJ1bGK
+            // Returns the property rather than the parameter, so whatever is assigned to EditedQuery
             // during the awaits above is what the caller receives.
-            return AeJ1bGK;
+            return EditedQuery;
         }
         
         /// <summary>

@@ -28,8 +28,8 @@ namespace PririTia
                     // is already set; the same guard precedes every Excel or ribbon call below.
                     if (!Ae8xbQZ)
                         await Ae6k6q7zK;
-                    if (AekK1x8j.Ae2q3xy5g is not null)
-                        ((ICustomTaskPane)AekK1x8j.Ae2q3xy5g).Visible = false;
+                    if (AekK1x8j.TaskPane is not null)
+                        ((ICustomTaskPane)AekK1x8j.TaskPane).Visible = false;
                 }
                 AekK1x8j = null;
                 await Ae3gJx();

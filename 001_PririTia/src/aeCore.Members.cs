@@ -67,9 +67,9 @@ namespace PririTia
 
             foreach (WorkbookPane pane in WorkbookPanes.Values)
             {
-                if (pane.Ae2q3xy5g != null)
+                if (pane.TaskPane != null)
                 {
-                    pane.Ae2q3xy5g.Visible = false;
+                    pane.TaskPane.Visible = false;
                 }
             }
             WorkbookPanes.Clear();
@@ -135,9 +135,9 @@ namespace PririTia
                 return;
             }
 
-            if (pane.Ae2q3xy5g != null)
+            if (pane.TaskPane != null)
             {
-                pane.Ae2q3xy5g.Visible = false;
+                pane.TaskPane.Visible = false;
             }
 
             if (AekK1x8j == pane)

@@ -23,7 +23,7 @@ namespace PririTia
 {
     public partial class WorkbookPane : INotifyPropertyChanged
     {
-        internal CustomTaskPane Ae2q3xy5g;
+        internal CustomTaskPane TaskPane;
         internal bool AeJzgg;
         private string Aexywq;
 
@@ -31,9 +31,9 @@ namespace PririTia
         internal raldaDex Ae5vj1jK;
         internal WorkbookModel Ae7jb3gq;
         internal string WorkbookPath;
-        internal string Aej7q2qK;
+        internal string CurrentMacroName;
         internal string Ae8j9qQv;
-        internal bool AekK3kK;
+        internal bool Debugging;
         private bool Ae1j9qkw;
         private string Aeb8q;
         private string Ae7j0bk;
@@ -50,7 +50,7 @@ namespace PririTia
 
         private RunMode Ae7xy4by = RunMode.Query;
 
-        internal List<string> Ae1jQzx = [];
+        internal List<string> OutputMessages = [];
 
         /// <summary>
         /// Command history: one list of function strings per command run, in replay order. Ae9jzbW
@@ -85,7 +85,7 @@ namespace PririTia
         private string AevvZq = raldaDex.g[114];
         private System.Collections.ObjectModel.ObservableCollection<string> Ae6q7g4y = [];
         private System.Windows.Media.Brush Ae8bJ = Brushes.WhiteSmoke;
-        public System.Collections.ObjectModel.ObservableCollection<StepListItem> AeQZVz { get; set; } = new System.Collections.ObjectModel.ObservableCollection<StepListItem>();
+        public System.Collections.ObjectModel.ObservableCollection<StepListItem> StepItems { get; set; } = new System.Collections.ObjectModel.ObservableCollection<StepListItem>();
 
         private DateTime AeJJwW = DateTime.Now;
 
@@ -132,20 +132,20 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Creates the task pane once; later calls return at once while Ae2q3xy5g is set. The pane
+        /// Creates the task pane once; later calls return at once while TaskPane is set. The pane
         /// is assigned before the sheet selection and width are set. An exception in those steps
         /// therefore leaves them undone, and a later call does not retry them.
         /// </summary>
         internal void AeqkY0v()
         {
-            if (Ae2q3xy5g != null)
+            if (TaskPane != null)
             {
                 return;
             }
             try
             {
                 Aex5k6yZ paneControl = new(this);
-                Ae2q3xy5g = CustomTaskPaneFactory.CreateCustomTaskPane(paneControl, "PririTia");
+                TaskPane = CustomTaskPaneFactory.CreateCustomTaskPane(paneControl, "PririTia");
                 _ = paneControl.Content;
                 List<string> sheets = Ae7jb3gq.Aeqqyw();
                 if (sheets.Count > 0)
@@ -161,11 +161,11 @@ namespace PririTia
                 {
                     // A stored width under g[102] must convert to an int, or Convert.ToInt32
                     // throws and the catch skips the width. 335 is used when no width is stored.
-                    Ae2q3xy5g.Width = Convert.ToInt32(Ae5vj1jK.OptionValues[raldaDex.g[102]]);
+                    TaskPane.Width = Convert.ToInt32(Ae5vj1jK.OptionValues[raldaDex.g[102]]);
                 }
                 else
                 {
-                    Ae2q3xy5g.Width = 335;
+                    TaskPane.Width = 335;
                 }
 
             }
@@ -456,7 +456,7 @@ namespace PririTia
         /// </summary>
         internal void Clear()
         {
-            AekK3kK = false;
+            Debugging = false;
             AejGKK();
             Ae9jzbW();
             StepSettings.Clear();
@@ -467,7 +467,7 @@ namespace PririTia
         /// </summary>
         private void Ae9jzbW()
         {
-            Aej7q2qK = null;
+            CurrentMacroName = null;
             CommandHistory.Clear();
             HistoryInsertIndex = -1;
             AewJZ(null);
@@ -601,7 +601,7 @@ namespace PririTia
 
             try
             {
-                AekK3kK = true;
+                Debugging = true;
 
                 // g[351] drops any insertion point, so the new functions are appended.
                 if (command == raldaDex.g[351])
@@ -671,10 +671,10 @@ namespace PririTia
                         }
                         // Saved before the replay below, so the history keeps the new entry even
                         // if that replay fails or is cancelled.
-                        await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, CommandHistory, cts);
+                        await Ae7jb3gq.AeQ5jK8g(CurrentMacroName, CommandHistory, cts);
 
                         await Ae7jb3gq.ReloadMacrosAsync(cts);
-                        Ae8qx5jJ(Aej7q2qK);
+                        Ae8qx5jJ(CurrentMacroName);
 
                         error = await AeJ1jy(HistoryInsertIndex, cts);
                         if (cts.IsCancellationRequested)
@@ -711,7 +711,7 @@ namespace PririTia
             bool cleared = false;
             try
             {
-                AekK3kK = false;
+                Debugging = false;
                 Aeb8q = Ae7jb3gq.Aeb7k();
                 Ae7j0bk = Ae7jb3gq.Ae7j0bb();
                 Ae7j0bk = GoRP(Ae7j0bk);

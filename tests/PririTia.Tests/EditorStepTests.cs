@@ -56,7 +56,7 @@ namespace PririTia.Tests
             await pane.Ae7jb3gq.ReloadMacrosAsync(cts);
             pane.Ae8qx5jJ("Weekly");
             pane.Aey7x();
-            pane.AeQZVz[0].IsSelected = true;
+            pane.StepItems[0].IsSelected = true;
             pane.SelectedName = "Weekly";
             return pane;
         }

@@ -122,19 +122,19 @@ public partial class QuickFunctions : Microsoft.AspNetCore.Components.ComponentB
         if (!reload) return;
         IsBusy = true;
         try {
-            outputCell = HostWindow.OpeningPane.AeJ1bGK.Name;
+            outputCell = HostWindow.OpeningPane.EditedQuery.Name;
             queryTable = new aeTable();
             // Reads the current table's settings into a fresh object before the fields below are
             // copied from the back end.
             HostWindow.OpeningPane.AeJw5bJ(HostWindow.OpeningPane.NamedTables["ᴁ Current Table"], queryTable);
-            AebZB9q = HostWindow.OpeningPane.AeJ1bGK.Pivot;
-            AeVJv1x = HostWindow.OpeningPane.AeJ1bGK.ColumnOperations;
-            Ae2v4bw5v = HostWindow.OpeningPane.AeJ1bGK.Filter;
-            Ae0bX4vV = HostWindow.OpeningPane.AeJ1bGK.Sort;
-            top = HostWindow.OpeningPane.AeJ1bGK.Top;
-            Ae9jgZ0v = HostWindow.OpeningPane.AeJ1bGK.TextFile;
-            AeJ1b8w1q = HostWindow.OpeningPane.AeJ1bGK.Report;
-            lastError = HostWindow.OpeningPane.AeJ1bGK.ResultMessage;
+            AebZB9q = HostWindow.OpeningPane.EditedQuery.Pivot;
+            AeVJv1x = HostWindow.OpeningPane.EditedQuery.ColumnOperations;
+            Ae2v4bw5v = HostWindow.OpeningPane.EditedQuery.Filter;
+            Ae0bX4vV = HostWindow.OpeningPane.EditedQuery.Sort;
+            top = HostWindow.OpeningPane.EditedQuery.Top;
+            Ae9jgZ0v = HostWindow.OpeningPane.EditedQuery.TextFile;
+            AeJ1b8w1q = HostWindow.OpeningPane.EditedQuery.Report;
+            lastError = HostWindow.OpeningPane.EditedQuery.ResultMessage;
             await RunStages(HostWindow.AebQxk);
             await HostWindow.OpeningPane.Aeqj1k4q(HostWindow.AebQxk);
             AeXy9jg = true;

@@ -11,7 +11,7 @@ namespace PririTia.Function
 {
     /// <summary>
     /// The Quick Functions page's state and the steps its pieces call that nothing declares. The
-    /// page edits the pane's query definition (AeJ1bGK): LoadQuery takes its lists when the page is
+    /// page edits the pane's query definition (EditedQuery): LoadQuery takes its lists when the page is
     /// first rendered, each stage (pivot, arrange, filter, sort/count, write) is parsed into the
     /// fields below and rebuilt from them, and OK hands the result back. The render tree
     /// (QuickFunctions.RenderTree) binds readable names; they are the same fields under the names the
@@ -251,7 +251,7 @@ namespace PririTia.Function
         {
             if (action == "Cancel")
             {
-                HostWindow.OpeningPane.AeJ1bGK.ResultMessage = raldaDex.g[48];
+                HostWindow.OpeningPane.EditedQuery.ResultMessage = raldaDex.g[48];
                 await HostWindow.FinishPage();
                 return;
             }
@@ -273,7 +273,7 @@ namespace PririTia.Function
                             // text, null on success, and the pane then writes it.
                             await RebuildStageLists();
                             await RunStages(cts);
-                            HostWindow.OpeningPane.AeJ1bGK.ResultMessage = lastError;
+                            HostWindow.OpeningPane.EditedQuery.ResultMessage = lastError;
                             await HostWindow.FinishPage();
                         }
                         break;
