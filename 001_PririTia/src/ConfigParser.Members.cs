@@ -106,15 +106,15 @@ namespace PririTia
             Option1, Option2, Option3, Option4, Option5
         }
 
-        private static ColumnKind ParseMetricKind(string text) => (ColumnKind)WorkbookPane.Ae4j3qWY(text);
+        private static ColumnKind ParseMetricKind(string text) => (ColumnKind)WorkbookPane.ParseAggregateFunction(text);
 
-        private static FilterOperator ParseFilterOperator(string text) => (FilterOperator)WorkbookPane.AeQQBk(text);
+        private static FilterOperator ParseFilterOperator(string text) => (FilterOperator)WorkbookPane.ParseDatePeriod(text);
 
-        private static PeriodType ParseSegmentKind(string text) => (PeriodType)WorkbookPane.Aeq0b5jK(text);
+        private static PeriodType ParseSegmentKind(string text) => (PeriodType)WorkbookPane.ParseEndDateAnchor(text);
 
-        private static DateRangeKind ParseDateRange(string text) => (DateRangeKind)WorkbookPane.Ae4x5jY3g(text);
+        private static DateRangeKind ParseDateRange(string text) => (DateRangeKind)WorkbookPane.ParseDatePeriodUnit(text);
 
-        private static DimensionKind ParseDimensionKind(string text) => WorkbookPane.AexWGw(text);
+        private static DimensionKind ParseDimensionKind(string text) => WorkbookPane.ParseNumberFormatKind(text);
 
         #endregion
 

@@ -200,9 +200,9 @@ namespace PririTia
             bool ignoreCase = IsSettingTrue("ignorecase");
             bool option = IsSettingTrue(g[708]);
             //relation
-            AggregateFunction relation1 = Ae4j3qWY(GetSetting(g[709]));
-            AggregateFunction relation2 = Ae4j3qWY(GetSetting(g[710]));
-            AggregateFunction relation3 = Ae4j3qWY(GetSetting(g[711]));
+            AggregateFunction relation1 = ParseAggregateFunction(GetSetting(g[709]));
+            AggregateFunction relation2 = ParseAggregateFunction(GetSetting(g[710]));
+            AggregateFunction relation3 = ParseAggregateFunction(GetSetting(g[711]));
 
             string result = null;
             int leftType = table.GetColumnType(leftIndex);
@@ -303,7 +303,7 @@ namespace PririTia
 
             string targetColumn = GetSetting(g[776]);
 
-            AggregateFunction relation = Ae4j3qWY(GetSetting(g[777]));
+            AggregateFunction relation = ParseAggregateFunction(GetSetting(g[777]));
 
             string dateFormat = null;
             if (massive) dateFormat = GetSetting(g[778]);
@@ -402,16 +402,16 @@ namespace PririTia
             {
                 if (massive) //MASSIVE
                 {
-                    DatePeriod mode = AeQQBk(GetSetting(g[784]));
+                    DatePeriod mode = ParseDatePeriod(GetSetting(g[784]));
                     IsSettingTrue(g[785]);
                     string startText = GetSetting(g[786]);
                     bool rolling = IsSettingTrue(g[787]);
                     bool wholePeriods = IsSettingTrue(g[788]);
                     int periods = GetSettingInt(g[789]);
-                    DatePeriodUnit periodUnit = Ae4x5jY3g(GetSetting(g[790]));
+                    DatePeriodUnit periodUnit = ParseDatePeriodUnit(GetSetting(g[790]));
                     IsSettingTrue(g[791]);
                     string endText = GetSetting(g[792]);
-                    EndDateAnchor anchor = Aeq0b5jK(GetSetting(g[793]));
+                    EndDateAnchor anchor = ParseEndDateAnchor(GetSetting(g[793]));
 
                     // MaxValue and MinValue mark "no date found". They are only replaced when the
                     // key column's type is 3.

@@ -471,7 +471,7 @@ namespace PririTia
 
             // Get the Aggregation function.
             String summaryName = GetSetting(raldaDex.g[777]);
-            WorkbookPane.AggregateFunction aggregate = Ae4j3qWY(summaryName);
+            WorkbookPane.AggregateFunction aggregate = ParseAggregateFunction(summaryName);
 
             IsSettingTrue(raldaDex.g[911]);
             GetSetting(raldaDex.g[912]);

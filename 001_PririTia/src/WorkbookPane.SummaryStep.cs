@@ -27,7 +27,7 @@ namespace PririTia
             // A null position becomes empty so that the StartsWith calls below can run.
             string position = GetSetting(raldaDex.g[921]) ?? string.Empty;
             int amount = GetSettingInt(raldaDex.g[919]);
-            var function = Ae4j3qWY(GetSetting(raldaDex.g[701]));
+            var function = ParseAggregateFunction(GetSetting(raldaDex.g[701]));
             string placement = GetSetting(raldaDex.g[922]);
             string label = GetSetting(raldaDex.g[699]);
             bool keepAll = IsSettingTrue(raldaDex.g[923]);

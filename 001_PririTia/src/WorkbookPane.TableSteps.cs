@@ -519,7 +519,7 @@ namespace PririTia
 
                 string percentValue = await GetReferenceValueAsync(GetSetting(raldaDex.g[206]), cts);
 
-                WorkbookPane.NumberFormatKind formatOption = AexWGw(GetSetting(raldaDex.g[700]));
+                WorkbookPane.NumberFormatKind formatOption = ParseNumberFormatKind(GetSetting(raldaDex.g[700]));
 
                 err = table.AeqYb8g(selectedCols, columnName, formatOption, percentValue);
 
@@ -534,7 +534,7 @@ namespace PririTia
                     return null;
                 }
 
-                WorkbookPane.NumberFormatKind currencyFormat = AexWGw(GetSetting(raldaDex.g[700]));
+                WorkbookPane.NumberFormatKind currencyFormat = ParseNumberFormatKind(GetSetting(raldaDex.g[700]));
                 string currencySymbol = GetSetting(raldaDex.g[701]);
 
                 err = table.Ae0bk3j(selectedCols, currencyCol, currencyFormat, currencySymbol);
@@ -550,7 +550,7 @@ namespace PririTia
                     return null;
                 }
 
-                WorkbookPane.NumberFormatKind decimalFormat = AexWGw(GetSetting(raldaDex.g[702]));
+                WorkbookPane.NumberFormatKind decimalFormat = ParseNumberFormatKind(GetSetting(raldaDex.g[702]));
 
                 err = table.AeQYYz(selectedCols, decimalCol, decimalFormat);
 
@@ -567,7 +567,7 @@ namespace PririTia
                     return null;
                 }
 
-                WorkbookPane.NumberFormatKind intFormat = AexWGw(GetSetting(raldaDex.g[703]));
+                WorkbookPane.NumberFormatKind intFormat = ParseNumberFormatKind(GetSetting(raldaDex.g[703]));
 
                 err = table.Aeqqzg(selectedCols, intCol, intFormat);
             }
@@ -621,9 +621,9 @@ namespace PririTia
             bool KW = IsSettingTrue(raldaDex.g[707]);
             bool ignoreCase = IsSettingTrue("ignorecase");
             bool matchOption = IsSettingTrue(raldaDex.g[708]);
-            WorkbookPane.AggregateFunction firstMode = Ae4j3qWY(GetSetting(raldaDex.g[709]));
-            WorkbookPane.AggregateFunction secondMode = Ae4j3qWY(GetSetting(raldaDex.g[710]));
-            WorkbookPane.AggregateFunction thirdMode = Ae4j3qWY(GetSetting(raldaDex.g[711]));
+            WorkbookPane.AggregateFunction firstMode = ParseAggregateFunction(GetSetting(raldaDex.g[709]));
+            WorkbookPane.AggregateFunction secondMode = ParseAggregateFunction(GetSetting(raldaDex.g[710]));
+            WorkbookPane.AggregateFunction thirdMode = ParseAggregateFunction(GetSetting(raldaDex.g[711]));
             string err = await LeftTable.JoinTable(RightTable, joined, keyColumns, IZL, KW,ignoreCase,matchOption,firstMode,secondMode,thirdMode,cts);
 
             // The current table is replaced with joined whatever err holds.
@@ -771,7 +771,7 @@ namespace PririTia
                     // first step of a branch is converted again by the second. An original type
                     // that a branch does not list leaves the column as it was.
                     int currentType = table.GetColumnType(colIndex);
-                    WorkbookPane.TargetColumnType newType = Ae3jzQ3j(spec.Substring(0, spec.IndexOf(' ')));
+                    WorkbookPane.TargetColumnType newType = ParseTargetColumnType(spec.Substring(0, spec.IndexOf(' ')));
                     string format = spec.Substring(spec.IndexOf(' ') + 1);
                     // In each branch the format string reaches the table only in the last step.
                     // Earlier steps convert with an empty format.
@@ -918,11 +918,11 @@ namespace PririTia
             bool matchOption = IsSettingTrue(raldaDex.g[708]);
             bool addCount = IsSettingTrue(raldaDex.g[724]);
             string mode1Text = GetSetting(raldaDex.g[725]);
-            WorkbookPane.AggregateFunction mode1 = Ae4j3qWY(mode1Text);
+            WorkbookPane.AggregateFunction mode1 = ParseAggregateFunction(mode1Text);
             string mode2Text = GetSetting(raldaDex.g[726]);
-            WorkbookPane.AggregateFunction mode2 = Ae4j3qWY(mode2Text);
+            WorkbookPane.AggregateFunction mode2 = ParseAggregateFunction(mode2Text);
             string mode3Text = GetSetting(raldaDex.g[727]);
-            WorkbookPane.AggregateFunction mode3 = Ae4j3qWY(mode3Text);
+            WorkbookPane.AggregateFunction mode3 = ParseAggregateFunction(mode3Text);
 
             aeTable current = NamedTables["ᴁ Current Table"];
 

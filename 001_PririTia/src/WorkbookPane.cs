@@ -7,7 +7,7 @@ namespace PririTia
         /// wins, so a shorter prefix listed earlier would capture text meant for a longer one.
         /// Null, empty or unmatched text gives Aevg1bJ.
         /// </summary>
-        public static WorkbookPane.TargetColumnType Ae3jzQ3j(string value)
+        public static WorkbookPane.TargetColumnType ParseTargetColumnType(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -53,10 +53,10 @@ namespace PririTia
         }
         
         /// <summary>
-        /// Same rules as Ae3jzQ3j, for DatePeriodUnit: the first matching prefix wins, and no match gives
+        /// Same rules as ParseTargetColumnType, for DatePeriodUnit: the first matching prefix wins, and no match gives
         /// Aevg1bJ.
         /// </summary>
-        public static WorkbookPane.DatePeriodUnit Ae4x5jY3g(string value)
+        public static WorkbookPane.DatePeriodUnit ParseDatePeriodUnit(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -93,7 +93,7 @@ namespace PririTia
         /// Exact ordinal matches, except for one prefix test. Any later exact entry that begins
         /// with that prefix can never be reached.
         /// </summary>
-        public static WorkbookPane.EndDateAnchor Aeq0b5jK(string value)
+        public static WorkbookPane.EndDateAnchor ParseEndDateAnchor(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -153,7 +153,7 @@ namespace PririTia
         /// <summary>
         /// Same pattern, with aeCore.g[441] as the only prefix test.
         /// </summary>
-        public static WorkbookPane.AggregateFunction Ae4j3qWY(string value)
+        public static WorkbookPane.AggregateFunction ParseAggregateFunction(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -248,9 +248,9 @@ namespace PririTia
 
         /// <summary>
         /// The aeCore.g[444], aeCore.g[445], aeCore.g[446], aeCore.g[452] and aeCore.g[453] entries
-        /// are shared with Ae4j3qWY, so editing those texts changes both mappings.
+        /// are shared with ParseAggregateFunction, so editing those texts changes both mappings.
         /// </summary>
-        public static WorkbookPane.NumberFormatKind AexWGw(string value)
+        public static WorkbookPane.NumberFormatKind ParseNumberFormatKind(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -318,7 +318,7 @@ namespace PririTia
         /// <summary>
         /// Exact, case-sensitive matches only, so trailing spaces or other casing give Aevg1bJ.
         /// </summary>
-        public static WorkbookPane.DatePeriod AeQQBk(string value)
+        public static WorkbookPane.DatePeriod ParseDatePeriod(string value)
         {
             if (string.IsNullOrEmpty(value))
             {

@@ -104,7 +104,7 @@ namespace PririTia
                         {
                             searchText += aeCore.g[1128];
                         }
-                        textMatchTypes[i] = WorkbookPane.Ae0jZq9y(searchText);
+                        textMatchTypes[i] = WorkbookPane.ParseTextMatchType(searchText);
                         // The search value is optional. Without a third part it stays null, and
                         // only the empty/non-empty match types can still match.
                         if (splitParts.GetLength(0) > 2)
@@ -115,7 +115,7 @@ namespace PririTia
                     else if (columnType == 2)
                     {
                         string searchTextNumber = splitParts[1];
-                        numberMatchTypes[i] = WorkbookPane.Aej2zQ8b(searchTextNumber);
+                        numberMatchTypes[i] = WorkbookPane.ParseNumberMatchType(searchTextNumber);
                         double searchNumber;
                         if (splitParts.GetLength(0) > 2)
                         {
@@ -130,7 +130,7 @@ namespace PririTia
                     else if (columnType == 3)
                     {
                         string searchTextDate = splitParts[1];
-                        dateMatchTypes[i] = WorkbookPane.AeJxyx(searchTextDate);
+                        dateMatchTypes[i] = WorkbookPane.ParseDateMatchType(searchTextDate);
                         DateTime searchDate;
                         if (splitParts.GetLength(0) > 2)
                         {

@@ -146,7 +146,7 @@ namespace PririTia
                         {
                             constraintText = constraintText + g[1128];
                         }
-                        textConstraints[i] = WorkbookPane.Ae0jZq9y(constraintText);
+                        textConstraints[i] = WorkbookPane.ParseTextMatchType(constraintText);
 
                         if (parts.GetLength(0) > 2)
                         {
@@ -156,7 +156,7 @@ namespace PririTia
                     else if (columnType == 2)
                     {
                         string evalText = parts[1];
-                        numberConstraints[i] = WorkbookPane.Aej2zQ8b(evalText);
+                        numberConstraints[i] = WorkbookPane.ParseNumberMatchType(evalText);
 
                         double number;
                         // A missing or unparsable number leaves numberValues[i] null, and a null
@@ -170,7 +170,7 @@ namespace PririTia
                     else if (columnType == 3) //type 3
                     {
                         string dateText = parts[1];
-                        dateConstraints[i] = WorkbookPane.AeJxyx(dateText);
+                        dateConstraints[i] = WorkbookPane.ParseDateMatchType(dateText);
 
                         DateTime date;
                         // DateTime.TryParse uses the current culture, so the same criterion text

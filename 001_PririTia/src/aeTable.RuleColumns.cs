@@ -56,7 +56,7 @@ namespace PririTia
             string[] parts = ruleText.Split(new[] { raldaDex.MessageSeparator }, StringSplitOptions.None);
             if (parts.Length > 0)
             {
-              textOperators[rule] = WorkbookPane.Ae0jZq9y(parts[0]);
+              textOperators[rule] = WorkbookPane.ParseTextMatchType(parts[0]);
             }
             if (parts.Length > 1)
             {
@@ -202,7 +202,7 @@ namespace PririTia
 
             string[] parts = ruleText.Split(new[] { raldaDex.MessageSeparator }, StringSplitOptions.None);
             string opText = parts[0];
-            numberOperators[rule] = WorkbookPane.Aej2zQ8b(opText);
+            numberOperators[rule] = WorkbookPane.ParseNumberMatchType(opText);
             // A bound that fails to parse stays null, and the check at 195 then makes that rule
             // never match any row.
             if (parts.Length > 1 && double.TryParse(parts[1], out double parsed))
@@ -264,7 +264,7 @@ namespace PririTia
 
             string[] parts = ruleText.Split(new[] { raldaDex.MessageSeparator }, StringSplitOptions.None);
             string opText = parts[0];
-            dateOperators[rule] = WorkbookPane.AeJxyx(opText);
+            dateOperators[rule] = WorkbookPane.ParseDateMatchType(opText);
             // DateTime.TryParse uses the current culture. The same rule text can therefore give a
             // different bound, or none, on another machine.
             if (parts.Length > 1 && DateTime.TryParse(parts[1], out DateTime parsedDate))
@@ -402,18 +402,18 @@ namespace PririTia
               switch (kind)
               {
                 case 1: // TEXT
-                  textOperators[rule] = WorkbookPane.Ae0jZq9y(parts[1]);
+                  textOperators[rule] = WorkbookPane.ParseTextMatchType(parts[1]);
                   textBounds[rule] = parts[2];
                   results[rule] = parts[3];
                   break;
                 case 2: // NUMBER
-                  numberOperators[rule] = WorkbookPane.Aej2zQ8b(parts[1]);
+                  numberOperators[rule] = WorkbookPane.ParseNumberMatchType(parts[1]);
                   if (double.TryParse(parts[2], out double parsedNumber))
                   { numberBounds[rule] = parsedNumber; }
                   results[rule] = parts[3];
                   break;
                 case 3: // DATE
-                  dateOperators[rule] = WorkbookPane.AeJxyx(parts[1]);
+                  dateOperators[rule] = WorkbookPane.ParseDateMatchType(parts[1]);
                   if (DateTime.TryParse(parts[2], out DateTime parsedDate))
                   { dateBounds[rule] = parsedDate; }
                   results[rule] = parts[3];

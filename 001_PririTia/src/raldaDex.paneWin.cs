@@ -1429,7 +1429,7 @@ namespace PririTia
         /// empty or unknown text gives Aevg1bJ, so a value with a stray leading space falls back to
         /// it. g[370] and g[382] map to same-named members in the two mappers below.
         /// </summary>
-        public static TextMatchType Ae0jZq9y(string value)
+        public static TextMatchType ParseTextMatchType(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -1551,10 +1551,10 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Same rules as Ae0jZq9y, for NumberMatchType: exact ordinal match, with Aevg1bJ for null, empty
+        /// Same rules as ParseTextMatchType, for NumberMatchType: exact ordinal match, with Aevg1bJ for null, empty
         /// or unknown text.
         /// </summary>
-        public static NumberMatchType Aej2zQ8b(string value)
+        public static NumberMatchType ParseNumberMatchType(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -1590,7 +1590,7 @@ namespace PririTia
         /// <summary>
         /// Same rules, for DateMatchType.
         /// </summary>
-        public static DateMatchType AeJxyx(string value)
+        public static DateMatchType ParseDateMatchType(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
