@@ -153,7 +153,7 @@ namespace PririTia
             return null;
         }
 
-        internal async Task AeQ7yg(Dictionary<string, string> addressChanges, CancellationTokenSource cts)
+        internal async Task UpdateQueryAddressesAsync(Dictionary<string, string> addressChanges, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) return;
 
@@ -362,10 +362,10 @@ namespace PririTia
 
                         if (addressChanges.Count > 0)
                         {
-                            // Stored query addresses are rewritten before Ae4qy0v runs with the
+                            // Stored query addresses are rewritten before CopyQueriesToNewRangesAsync runs with the
                             // same changes.
-                            await AeQ7yg(addressChanges, session.AebQxk);
-                            await Ae4qy0v(addressChanges, session.AebQxk);
+                            await UpdateQueryAddressesAsync(addressChanges, session.AebQxk);
+                            await CopyQueriesToNewRangesAsync(addressChanges, session.AebQxk);
                             ownerPane.Ae8qx5jJ(ownerPane.CurrentMacroName);
                         }
 

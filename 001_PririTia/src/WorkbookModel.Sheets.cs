@@ -192,9 +192,9 @@ internal partial class WorkbookModel
 
             if (upstreamLinks.Count > 0)
             {
-                await AeQ7yg(upstreamLinks, cts);
+                await UpdateQueryAddressesAsync(upstreamLinks, cts);
 
-                await Ae4qy0v(upstreamLinks, cts);
+                await CopyQueriesToNewRangesAsync(upstreamLinks, cts);
 
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;

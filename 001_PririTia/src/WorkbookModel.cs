@@ -410,7 +410,7 @@ namespace PririTia
         /// Rewrites each macro whose sheet!cell key appears in rangeMap so it points at the new
         /// location, and saves only the macros that changed.
         /// </summary>
-        internal async Task Ae4qy0v(Dictionary<string, string> rangeMap, CancellationTokenSource cts)  //create copies of every query using new source ranges and worksheets
+        internal async Task CopyQueriesToNewRangesAsync(Dictionary<string, string> rangeMap, CancellationTokenSource cts)  //create copies of every query using new source ranges and worksheets
         {
             if (cts.IsCancellationRequested) { return; }
 

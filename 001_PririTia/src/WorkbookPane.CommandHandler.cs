@@ -544,10 +544,10 @@ namespace PririTia
                     }
                     else
                     {
-                        // In Query mode, a command listed in AeqkWb or AeQK7wY switches the pane
+                        // In Query mode, a command listed in MacroCommands or QueryCommands switches the pane
                         // to Interactive mode first. It is then handled by the Interactive branch
                         // below.
-                        if (Ae0jj1gb == RunMode.Query && (AeqkWb.Contains(AeKq8wg) || AeQK7wY.Contains(AeKq8wg)))
+                        if (Ae0jj1gb == RunMode.Query && (MacroCommands.Contains(AeKq8wg) || QueryCommands.Contains(AeKq8wg)))
                         {
                             Ae0jj1gb = RunMode.Interactive;
                             await Aeb7qQ();

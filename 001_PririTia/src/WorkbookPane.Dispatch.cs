@@ -53,7 +53,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             result = Ae5vj1jK.Ae2jBGV;
         }
-        else if (isTableMode && !AeqkWb.Contains(verb))
+        else if (isTableMode && !MacroCommands.Contains(verb))
         {
             // Verbs not listed in the set for the current mode are handed to AeqzxW. Only listed
             // verbs can reach the specific handlers below, so a new verb needs both an entry in
@@ -63,7 +63,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             // message.
             if (cts.IsCancellationRequested) result = raldaDex.g[48];
         }
-        else if (!isTableMode && !AeQK7wY.Contains(verb))
+        else if (!isTableMode && !QueryCommands.Contains(verb))
         {
             result = await AeqzxW(isTableMode, command, cts);
             if (cts.IsCancellationRequested) result = raldaDex.g[48];

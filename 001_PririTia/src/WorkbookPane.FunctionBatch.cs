@@ -91,7 +91,7 @@ namespace PririTia
                     
                     // Names with a known prefix skip the readiness wait below; their page is
                     // opened by the name (Aeq4y6bj).
-                    if (AeqkWb.Contains(prefix))
+                    if (MacroCommands.Contains(prefix))
                     {
                         return await Aeq4y6bj(functionName, commands, cts);
                     }

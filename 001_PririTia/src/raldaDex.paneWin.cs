@@ -66,18 +66,18 @@ namespace PririTia
         internal int HistoryInsertIndex = -1;
 
         /// <summary>
-        /// Every entry here also appears in AeqkWb. AeQKgW refuses a command with g[329] only when
-        /// it is in AeqkWb and not in this list, so these eight are the members of AeqkWb that are
+        /// Every entry here also appears in MacroCommands. AeQKgW refuses a command with g[329] only when
+        /// it is in MacroCommands and not in this list, so these eight are the members of MacroCommands that are
         /// let through. Both tests are exact, case-sensitive matches on the whole command.
         /// </summary>
-        private List<string> AeQK7wY = [raldaDex.g[534], raldaDex.g[533], raldaDex.g[535], raldaDex.g[536], raldaDex.g[537], raldaDex.g[538], raldaDex.g[532], raldaDex.g[539]];
+        private List<string> QueryCommands = [raldaDex.g[534], raldaDex.g[533], raldaDex.g[535], raldaDex.g[536], raldaDex.g[537], raldaDex.g[538], raldaDex.g[532], raldaDex.g[539]];
 
         /// <summary>
-        /// Commands listed here but not in AeQK7wY are refused by AeQKgW. g[351] is among the
+        /// Commands listed here but not in QueryCommands are refused by AeQKgW. g[351] is among the
         /// refused ones; Ae7q8kGy handles that same string separately, as the command that resets
         /// HistoryInsertIndex.
         /// </summary>
-        private List<string> AeqkWb = [raldaDex.g[540], raldaDex.g[541], raldaDex.g[539], raldaDex.g[534], raldaDex.g[542], raldaDex.g[543], raldaDex.g[544], raldaDex.g[545], raldaDex.g[546], raldaDex.g[547], raldaDex.g[535], raldaDex.g[548], raldaDex.g[549], raldaDex.g[550], raldaDex.g[551], raldaDex.g[552], raldaDex.g[533], raldaDex.g[553], raldaDex.g[554], raldaDex.g[555], raldaDex.g[556], raldaDex.g[351], raldaDex.g[557], raldaDex.g[558], raldaDex.g[559], raldaDex.g[560], raldaDex.g[561], raldaDex.g[536], raldaDex.g[562], raldaDex.g[563], raldaDex.g[564], raldaDex.g[537], raldaDex.g[565], raldaDex.g[566], raldaDex.g[567], raldaDex.g[568], raldaDex.g[569], raldaDex.g[570], raldaDex.g[538], raldaDex.g[532]];
+        private List<string> MacroCommands = [raldaDex.g[540], raldaDex.g[541], raldaDex.g[539], raldaDex.g[534], raldaDex.g[542], raldaDex.g[543], raldaDex.g[544], raldaDex.g[545], raldaDex.g[546], raldaDex.g[547], raldaDex.g[535], raldaDex.g[548], raldaDex.g[549], raldaDex.g[550], raldaDex.g[551], raldaDex.g[552], raldaDex.g[533], raldaDex.g[553], raldaDex.g[554], raldaDex.g[555], raldaDex.g[556], raldaDex.g[351], raldaDex.g[557], raldaDex.g[558], raldaDex.g[559], raldaDex.g[560], raldaDex.g[561], raldaDex.g[536], raldaDex.g[562], raldaDex.g[563], raldaDex.g[564], raldaDex.g[537], raldaDex.g[565], raldaDex.g[566], raldaDex.g[567], raldaDex.g[568], raldaDex.g[569], raldaDex.g[570], raldaDex.g[538], raldaDex.g[532]];
 
         public Dictionary<string, object> StepSettings { get; set; } = [];
 
@@ -506,7 +506,7 @@ namespace PririTia
         /// <summary>
         /// Runs a command against the step stored under commandKey. It returns null on success, on
         /// cancellation and when the user does not confirm; otherwise it returns an error text.
-        /// Commands refused by the AeqkWb/AeQK7wY test return g[329] without touching state.
+        /// Commands refused by the MacroCommands/QueryCommands test return g[329] without touching state.
         /// </summary>
         private async Task<string> AeQKgW(string command, string commandKey, CancellationTokenSource cts)
         {
@@ -515,7 +515,7 @@ namespace PririTia
                 return null;
             }
             string error = null;
-            if (AeqkWb.Contains(command) && !AeQK7wY.Contains(command))
+            if (MacroCommands.Contains(command) && !QueryCommands.Contains(command))
             {
                 error = raldaDex.g[329];
             }

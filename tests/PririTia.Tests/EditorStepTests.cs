@@ -40,13 +40,13 @@ namespace PririTia.Tests
 
         /// <summary>
         /// A pane on a workbook whose macro Weekly has one step ending in the given command line, loaded and selected
-        /// as the toolbar's actions find it; the pane knows the command twrite (AeqkWb).
+        /// as the toolbar's actions find it; the pane knows the command twrite (MacroCommands).
         /// </summary>
         private static async Task<WorkbookPane> PaneOnStep(string command)
         {
             Assert.NotNull(Host);
             WorkbookPane pane = ScriptTests.BarePane();
-            foreach (string list in new[] { "AeqkWb", "AeQK7wY" })
+            foreach (string list in new[] { "MacroCommands", "QueryCommands" })
                 typeof(WorkbookPane).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, new List<string> { "twrite" });
             pane.Ae5vj1jK = (aeCore)Host.AddIns.Single();
             pane.Ae7jb3gq = new WorkbookModel(pane, Excel.Workbooks.Add());

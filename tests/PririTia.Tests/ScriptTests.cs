@@ -63,7 +63,7 @@ namespace PririTia.Tests
         {
             Assert.NotNull(Host);
             WorkbookPane pane = ScriptTests.BarePane();
-            foreach (string list in new[] { "AeqkWb", "AeQK7wY" }) // the macro mode's and the query mode's commands
+            foreach (string list in new[] { "MacroCommands", "QueryCommands" }) // the macro mode's and the query mode's commands
                 typeof(WorkbookPane).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
             pane.Ae5vj1jK = core;
             pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
