@@ -263,7 +263,7 @@ namespace PririTia
                 {
                     if (AeKq8wg == g[306])
                     {
-                        await Aeq4y6bj(g[307], [], 700.0, 800.0, cts);
+                        await OpenPageAsync(g[307], [], 700.0, 800.0, cts);
                     }
                     else if (AeKq8wg == g[312] || AeKq8wg == g[313])
                     {
@@ -317,7 +317,7 @@ namespace PririTia
                             List<string> selected = [];
 
                             if (macros.Count > 0)
-                                selected = await Aeq4y6bj(g[315], macros, 400.0, 600.0, cts);
+                                selected = await OpenPageAsync(g[315], macros, 400.0, 600.0, cts);
 
                             // A single selection starting with '!' is treated as a message to
                             // report, not as a macro name.
@@ -392,7 +392,7 @@ namespace PririTia
                             List<string> selectedQueries = [];
 
                             if (combinedFunctions.Count > 0)
-                                selectedQueries = await Aeq4y6bj(g[315], combinedFunctions, 400.0, 600.0, cts);
+                                selectedQueries = await OpenPageAsync(g[315], combinedFunctions, 400.0, 600.0, cts);
 
                             // As with macros, a single '!' selection is a message, not a query
                             // name.

@@ -90,10 +90,10 @@ namespace PririTia
                     }
                     
                     // Names with a known prefix skip the readiness wait below; their page is
-                    // opened by the name (Aeq4y6bj).
+                    // opened by the name (OpenPageAsync).
                     if (MacroCommands.Contains(prefix))
                     {
-                        return await Aeq4y6bj(functionName, commands, cts);
+                        return await OpenPageAsync(functionName, commands, cts);
                     }
                     // Waits for the shared readiness task before running the batch.
                     if (!raldaDex.Ae8xbQZ)
@@ -207,7 +207,7 @@ namespace PririTia
                     List<string> answers = new List<string>();
                     // Each answer has the form "key=value". The text after the first '=' is the
                     // value.
-                    answers = await Aeq4y6bj(raldaDex.g[336], answers, 800, 380, cts);
+                    answers = await OpenPageAsync(raldaDex.g[336], answers, 800, 380, cts);
                     // A single answer that starts with '!' means the user aborted.
                     if (answers.Count == 1 && answers[0].StartsWith('!'))  // user wishes to abort
                     {

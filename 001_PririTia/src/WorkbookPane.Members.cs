@@ -406,9 +406,9 @@ namespace PririTia
 
         /// <summary>
         /// Opens a page in its own window with the lines given and waits for the lines it writes
-        /// back (AeK3dz); width and height in the window's scale units.
+        /// back (ShowPopupAsync); width and height in the window's scale units.
         /// </summary>
-        public Task<List<string>> Aeq4y6bj(string url, List<string> lines, double width, double height, CancellationTokenSource cts) => AeK3dz(url, width, height, cts, lines);
+        public Task<List<string>> OpenPageAsync(string url, List<string> lines, double width, double height, CancellationTokenSource cts) => ShowPopupAsync(url, width, height, cts, lines);
 
         /// <summary>
         /// The table step of the verb g[540] (WorkbookPane.Dispatch.cs), written from its twin

@@ -12,7 +12,7 @@ public partial class WorkbookPane : System.ComponentModel.INotifyPropertyChanged
     /// Opens a popup for url, replacing any already open for it, and waits until it completes or
     /// cts is cancelled. On cancel or error an empty list is returned.
     /// </summary>
-    public async Task<List<string>> AeK3dz(string url, double Ae8bQj8y, double AeJWbw, CancellationTokenSource cts, List<string> Ae8kg5g5y = null)
+    public async Task<List<string>> ShowPopupAsync(string url, double Ae8bQj8y, double AeJWbw, CancellationTokenSource cts, List<string> Ae8kg5g5y = null)
     {
         if (!raldaDex.Ae8xbQZ)
         {

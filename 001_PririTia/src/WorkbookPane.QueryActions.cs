@@ -222,7 +222,7 @@ namespace PririTia
         >
 
 		    
-            Aeq4y6bj
+            OpenPageAsync
 
             (
                 string AeVw0w3g,
@@ -250,7 +250,7 @@ namespace PririTia
             {
                 // A null AeVw0w3g throws inside this try, so it is reported as an error entry.
                 AeVqJD =
-                    await Aeq4y6bj
+                    await OpenPageAsync
                     (
                         string.Concat(raldaDex.g[357], AeVw0w3g.ToLower()),
                         Ae8kg5g5y,    

@@ -731,7 +731,7 @@ namespace PririTia
                 await Aeqj1k4q(cts);
                 
                 var text = aeCore.g[527];
-                await Aeq4y6bj(text, null, 700, 800, cts);
+                await OpenPageAsync(text, null, 700, 800, cts);
                 if (cts.IsCancellationRequested)
                 {
                     return template;

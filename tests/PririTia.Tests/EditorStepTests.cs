@@ -82,7 +82,7 @@ namespace PririTia.Tests
         }
 
         /// <summary>
-        /// A function step (a name the pane knows) goes to its page by its name (Aeq4y6bj), whose window is a WinForms
+        /// A function step (a name the pane knows) goes to its page by its name (OpenPageAsync), whose window is a WinForms
         /// form: here it cannot be made, the error is shown and the step keeps its lines.
         /// </summary>
         [Fact]

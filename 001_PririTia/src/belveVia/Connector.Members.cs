@@ -88,7 +88,7 @@ namespace PririTia.belveVia
                 await raldaDex.Ae6k6q7zK;
             }
             GA4Reports.Ae8kg5g5y = Ae8kg5g5y;
-            return await AeX8y3b7j.Aeq4y6bj(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
+            return await AeX8y3b7j.OpenPageAsync(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
         }
 
         /// <summary>The dimension and metric catalogue of a property (Load_Metadata).</summary>

@@ -94,11 +94,11 @@ namespace PririTia.brabeBex {
       Ae3j2qZZ = Ae8kg5g5y;
       EngineRunning = false;
       if (AeVY0kJ == raldaDex.g[2076]) {
-        return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[3616], Ae8kg5g5y, 700d, 800d, cts);
+        return await AeX8y3b7j.OpenPageAsync(raldaDex.g[3616], Ae8kg5g5y, 700d, 800d, cts);
       } else if (AeVY0kJ == raldaDex.g[2078]) {
-        return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[3617], Ae8kg5g5y, 700d, 800d, cts);
+        return await AeX8y3b7j.OpenPageAsync(raldaDex.g[3617], Ae8kg5g5y, 700d, 800d, cts);
       } else if (AeVY0kJ == raldaDex.g[3618]) {
-        return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[3619], Ae8kg5g5y, 700d, 800d, cts);
+        return await AeX8y3b7j.OpenPageAsync(raldaDex.g[3619], Ae8kg5g5y, 700d, 800d, cts);
       }
 
       return Ae8kg5g5y;

@@ -57,7 +57,7 @@ namespace PririTia.cyraRa
         internal static class FunctionDialog
         {
             internal static Task<List<string>> ShowAsync(string page, List<string> functionArgs, double width, double height, CancellationTokenSource cts)
-                => AeX8y3b7j.Aeq4y6bj(page, functionArgs, width, height, cts);
+                => AeX8y3b7j.OpenPageAsync(page, functionArgs, width, height, cts);
         }
 
         #endregion

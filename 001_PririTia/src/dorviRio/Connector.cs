@@ -62,7 +62,7 @@ namespace PririTia.dorviRio
         public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
-            return await AeX8y3b7j.Aeq4y6bj(typeof(PerformanceReport).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
+            return await AeX8y3b7j.OpenPageAsync(typeof(PerformanceReport).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
         }
 
         /// <summary>

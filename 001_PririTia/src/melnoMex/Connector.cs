@@ -53,7 +53,7 @@ namespace PririTia.melnoMex
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
             Ae3j2qZZ = Ae8kg5g5y ?? new List<string>();
-            return await AeX8y3b7j.Aeq4y6bj(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, Ae3j2qZZ, 700d, 800d, cts);
+            return await AeX8y3b7j.OpenPageAsync(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, Ae3j2qZZ, 700d, 800d, cts);
         }
 
         /// <summary>

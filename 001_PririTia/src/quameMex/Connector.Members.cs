@@ -61,15 +61,15 @@ namespace PririTia.quameMex
 
             if (AeVY0kJ == aeCore.NA)
             {
-                return await AeX8y3b7j.Aeq4y6bj("Has_a__how_does_it_work?", Ae8kg5g5y, 700, 800, cts);
+                return await AeX8y3b7j.OpenPageAsync("Has_a__how_does_it_work?", Ae8kg5g5y, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAI)
             {
-                return await AeX8y3b7j.Aeq4y6bj("Has_Date_X-axis?", Ae8kg5g5y, 700, 800, cts);
+                return await AeX8y3b7j.OpenPageAsync("Has_Date_X-axis?", Ae8kg5g5y, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAN)
             {
-                return await AeX8y3b7j.Aeq4y6bj("Has_a_measure?", Ae8kg5g5y, 700, 800, cts);
+                return await AeX8y3b7j.OpenPageAsync("Has_a_measure?", Ae8kg5g5y, 700, 800, cts);
             }
             return Ae8kg5g5y;
         }
@@ -108,11 +108,11 @@ namespace PririTia.quameMex
         /// <summary>True while an account lookup runs, false while arguments are edited.</summary>
         private bool isRunningFunction;
 
-        /// <summary>The pane's page popup under the name the editor chooser uses (WorkbookPane.Aeq4y6bj).</summary>
+        /// <summary>The pane's page popup under the name the editor chooser uses (WorkbookPane.OpenPageAsync).</summary>
         internal static class QueryBuilder
         {
             internal static Task<List<string>> ChangeBatchInsightadset(string page, List<string> functionLines, double width, double height, CancellationTokenSource cts)
-                => AeX8y3b7j.Aeq4y6bj(page, functionLines, width, height, cts);
+                => AeX8y3b7j.OpenPageAsync(page, functionLines, width, height, cts);
         }
 
         /// <summary>The account lookups of the other call types: the account the step names (see RunFunctionAccounts).</summary>

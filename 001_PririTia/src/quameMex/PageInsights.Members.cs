@@ -75,7 +75,7 @@ namespace PririTia.quameMex
             }
         }
 
-        /// <summary>The page finds the popup the pane opened for its address (WorkbookPane.AeK3dz).</summary>
+        /// <summary>The page finds the popup the pane opened for its address (WorkbookPane.ShowPopupAsync).</summary>
         protected override void OnInitialized()
         {
             PageKey = nm.Uri.Replace(nm.BaseUri, raldaDex.g[59]);

@@ -173,17 +173,17 @@ namespace PririTia.zenvoLor
             if (AeVY0kJ == aeCore.NA)
             {
                 const string howItWorksPrompt = "Has_a__how_does_it_work?";
-                return await AeX8y3b7j.Aeq4y6bj(howItWorksPrompt, Ae8kg5g5y, 700, 800, cts);
+                return await AeX8y3b7j.OpenPageAsync(howItWorksPrompt, Ae8kg5g5y, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAI)
             {
                 const string dateAxisPrompt = "Has_Date_X-axis?";
-                return await AeX8y3b7j.Aeq4y6bj(dateAxisPrompt, Ae8kg5g5y, 700, 800, cts);
+                return await AeX8y3b7j.OpenPageAsync(dateAxisPrompt, Ae8kg5g5y, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAN)
             {
                 const string measurePrompt = "Has_a_measure?";
-                return await AeX8y3b7j.Aeq4y6bj(measurePrompt, Ae8kg5g5y, 700, 800, cts);
+                return await AeX8y3b7j.OpenPageAsync(measurePrompt, Ae8kg5g5y, 700, 800, cts);
             }
 
             // An unrecognized query type returns the list unchanged.
