@@ -123,8 +123,8 @@ namespace PririTia
                             // Keys are tested in this order and only the first match applies. A
                             // key that matches none of them is ignored.
                             if (aeCore.AeJwkv(property.Key, aeCore.g[212])) { query.Function = aeCore.AeXvv1([property.Value.ToString()]).ToList(); }
-                            else if (aeCore.AeJwkv(property.Key, aeCore.g[176])) { query.AeB0zbJ.Add(aeCore.AeNv7h(property.Value.ToString())); }
-                            else if (aeCore.AeJwkv(property.Key, aeCore.g[162])) { query.AeV3jv9k = aeCore.AeXvv1([property.Value.ToString()]).ToList(); }
+                            else if (aeCore.AeJwkv(property.Key, aeCore.g[176])) { query.Pivot.Add(aeCore.AeNv7h(property.Value.ToString())); }
+                            else if (aeCore.AeJwkv(property.Key, aeCore.g[162])) { query.ColumnOperations = aeCore.AeXvv1([property.Value.ToString()]).ToList(); }
                             else if (aeCore.AeJwkv(property.Key, aeCore.g[215]))
                             {
                                 List<string> sorts = new List<string>();
@@ -147,7 +147,7 @@ namespace PririTia
                             }
                             else if (aeCore.AeJwkv(property.Key, aeCore.g[189]))
                             {
-                                query.AeJGzB = aeCore.AeXvv1([property.Value.ToString()]).ToList();
+                                query.TextFile = aeCore.AeXvv1([property.Value.ToString()]).ToList();
                             }
                             else if (aeCore.AeJwkv(property.Key, aeCore.g[181]))
                             {
@@ -156,7 +156,7 @@ namespace PririTia
                                 // CopyQueryAsync depends on this when it matches the "set
                                 // worksheet=" and "set topleftcell=" prefixes.
                                 foreach (KeyValuePair<string, JsonNode> setting in (JsonObject)property.Value) { settings.Add($"{setting.Key}={setting.Value}"); }
-                                query.AeJ3b2wJ = settings;
+                                query.Report = settings;
                             }
                         }
                     }
@@ -248,12 +248,12 @@ namespace PririTia
             StoredQuery copy = new StoredQuery { Name = targetCell };
 
             copy.Function.AddRange(source.Function);
-            copy.AeB0zbJ.AddRange(source.AeB0zbJ);
-            copy.AeV3jv9k.AddRange(source.AeV3jv9k);
+            copy.Pivot.AddRange(source.Pivot);
+            copy.ColumnOperations.AddRange(source.ColumnOperations);
             copy.Sort.AddRange(source.Sort);
             copy.Filter.AddRange(source.Filter);
             copy.Top.AddRange(source.Top);
-            copy.AeJGzB.AddRange(source.AeJGzB);
+            copy.TextFile.AddRange(source.TextFile);
 
             // targetCell must have the form "Sheet!Cell". Without a '!', IndexOf returns -1 and
             // Substring throws.
@@ -261,16 +261,16 @@ namespace PririTia
             // For "Data!b4", sheetName is "Data" and cellAddress is "B4".
             string cellAddress = targetCell.Substring(targetCell.IndexOf(char.ToString('!')) + 1).ToUpper();
 
-            foreach (string setting in source.AeJ3b2wJ)
+            foreach (string setting in source.Report)
             {
                 if (string.IsNullOrEmpty(setting)) { continue; }
 
                 // Only the worksheet and top-left cell settings are rewritten to point at the
                 // target. Every other setting is copied unchanged, and empty entries are dropped.
-                if (setting.StartsWith("set worksheet=")) { copy.AeJ3b2wJ.Add("set worksheet=" + sheetName); continue; }
-                if (setting.StartsWith("set topleftcell=")) { copy.AeJ3b2wJ.Add("set topleftcell=" + cellAddress); continue; }
+                if (setting.StartsWith("set worksheet=")) { copy.Report.Add("set worksheet=" + sheetName); continue; }
+                if (setting.StartsWith("set topleftcell=")) { copy.Report.Add("set topleftcell=" + cellAddress); continue; }
 
-                copy.AeJ3b2wJ.Add(setting);
+                copy.Report.Add(setting);
             }
 
             await SaveQueryAsync(targetCell, copy, cts);

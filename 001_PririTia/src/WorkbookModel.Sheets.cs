@@ -55,7 +55,7 @@ internal partial class WorkbookModel
         }
         catch
         {
-            AeVj2xV = "!Error " + raldaDex.g[1352];
+            WorkbookFileName = "!Error " + raldaDex.g[1352];
             error = "!Error " + raldaDex.g[1352];
         }
 
@@ -192,14 +192,14 @@ internal partial class WorkbookModel
 
             if (upstreamLinks.Count > 0)
             {
-                await AeQ7yg(upstreamLinks, cts);
+                await UpdateQueryAddressesAsync(upstreamLinks, cts);
 
-                await Ae4qy0v(upstreamLinks, cts);
+                await CopyQueriesToNewRangesAsync(upstreamLinks, cts);
 
                 if (!raldaDex.Ae8xbQZ)
                     await raldaDex.Ae6k6q7zK;
 
-                ownerPane.Ae8qx5jJ(ownerPane.Aej7q2qK);
+                ownerPane.Ae8qx5jJ(ownerPane.CurrentMacroName);
             }
 
             if (downstreamLinks.Count + upstreamLinks.Count > 0)

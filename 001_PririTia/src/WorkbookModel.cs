@@ -16,15 +16,15 @@ namespace PririTia
         internal SourceKind Source { get; set; }
         internal string SourceName { get; set; }
         internal string SourcePath { get; set; }
-        internal string AeVj2xV { get; set; }
+        internal string WorkbookFileName { get; set; }
         internal string AeKkvz { get; set; }
         internal string Ae3x2yWb { get; set; }
-        internal bool AeQgx4v { get; set; }
+        internal bool OpenedByModel { get; set; }
         internal string CurrentCellKey { get; set; }
         internal string Ae2j9qj0v { get; set; }
         internal string AejQ7jB { get; set; }
 
-        private DataFrame Ae9qyxv;
+        private DataFrame queriesSheetTable;
         private WorkbookPane ownerPane;
 
         internal Microsoft.Office.Interop.Excel._Workbook ExcelWorkbook;
@@ -410,7 +410,7 @@ namespace PririTia
         /// Rewrites each macro whose sheet!cell key appears in rangeMap so it points at the new
         /// location, and saves only the macros that changed.
         /// </summary>
-        internal async Task Ae4qy0v(Dictionary<string, string> rangeMap, CancellationTokenSource cts)  //create copies of every query using new source ranges and worksheets
+        internal async Task CopyQueriesToNewRangesAsync(Dictionary<string, string> rangeMap, CancellationTokenSource cts)  //create copies of every query using new source ranges and worksheets
         {
             if (cts.IsCancellationRequested) { return; }
 
@@ -738,31 +738,31 @@ namespace PririTia
         {
             if (cts.IsCancellationRequested) { return; }
             StoredQueries.Clear();
-            AeQ0yXk.Clear();
-            Ae9qyxv = await Ae6qQ5gZ("ᴁ PririTia Queries", cts);
-            if (Ae9qyxv == null) { return; }
+            QueryCellReferences.Clear();
+            queriesSheetTable = await Ae6qQ5gZ("ᴁ PririTia Queries", cts);
+            if (queriesSheetTable == null) { return; }
             // A tab with fewer than 2 columns or fewer than 5 rows, or whose first header is not
-            // "ᴁParameters", is not treated as a query tab, and Ae9qyxv is cleared.
-            if (Ae9qyxv.ColumnNames.Count < 2 || Ae9qyxv.RowCount < 5) { Ae9qyxv = null; return; }
-            if (!Ae9qyxv.AekqZX.ContainsKey(0)) { Ae9qyxv = null; return; }
-            if (Ae9qyxv.ColumnNames[0] != "ᴁParameters") { Ae9qyxv = null; return; } //need to say this is a query worksheet
+            // "ᴁParameters", is not treated as a query tab, and queriesSheetTable is cleared.
+            if (queriesSheetTable.ColumnNames.Count < 2 || queriesSheetTable.RowCount < 5) { queriesSheetTable = null; return; }
+            if (!queriesSheetTable.AekqZX.ContainsKey(0)) { queriesSheetTable = null; return; }
+            if (queriesSheetTable.ColumnNames[0] != "ᴁParameters") { queriesSheetTable = null; return; } //need to say this is a query worksheet
 
             try
             {
-                List<string> parameterNames = Ae9qyxv.AekqZX[0];
+                List<string> parameterNames = queriesSheetTable.AekqZX[0];
 
-                for (int col = 1; col < Ae9qyxv.ColumnNames.Count; col++) //skip old header
+                for (int col = 1; col < queriesSheetTable.ColumnNames.Count; col++) //skip old header
                 {
-                    if (Ae9qyxv.AekqZX.ContainsKey(col) && Ae9qyxv.ColumnNames.ContainsKey(col))
+                    if (queriesSheetTable.AekqZX.ContainsKey(col) && queriesSheetTable.ColumnNames.ContainsKey(col))
                     {
                         StoredQuery query = new StoredQuery();
-                        string header = Ae9qyxv.ColumnNames[col];
+                        string header = queriesSheetTable.ColumnNames[col];
                         // The header is stripped of g[169] both here and in the cached header row,
                         // so later lookups see the stripped name.
                         if (header != null && header.Contains(g[169]))
                         {
                             header = header.Replace(g[169], string.Empty);
-                            Ae9qyxv.ColumnNames[col] = header;
+                            queriesSheetTable.ColumnNames[col] = header;
                         }
                         query.Name = header;
                         string functionLine = "FUNCTION ";
@@ -771,12 +771,12 @@ namespace PririTia
                         string reportRange = null;
                         bool newWorksheet = false;
 
-                        for (int row = 0; row < Ae9qyxv.RowCount; row++)
+                        for (int row = 0; row < queriesSheetTable.RowCount; row++)
                         {
                             // Row i of column 0 names the parameter for row i of every query
                             // column; a null name is read as empty.
                             string parameter = parameterNames[row] ?? string.Empty;
-                            string value = Ae9qyxv.AekqZX[col][row];
+                            string value = queriesSheetTable.AekqZX[col][row];
                             // A leading apostrophe is Excel's text prefix, so it is removed before
                             // the value is used.
                             if (!string.IsNullOrEmpty(value) && value.StartsWith('\''))
@@ -799,11 +799,11 @@ namespace PririTia
                                     // Each group below stores its lines as g[173] + suffix + "=" +
                                     // value, with the suffix being the parameter name minus its
                                     // group prefix.
-                                    query.AeB0zbJ.Add(g[173] + parameter.Substring(g[1238].Length) + "=" + value);
+                                    query.Pivot.Add(g[173] + parameter.Substring(g[1238].Length) + "=" + value);
                                 }
                                 else if (parameter.StartsWith(g[1239], StringComparison.OrdinalIgnoreCase))
                                 {
-                                    query.AeV3jv9k.Add(g[173] + parameter.Substring(g[1239].Length) + "=" + value);
+                                    query.ColumnOperations.Add(g[173] + parameter.Substring(g[1239].Length) + "=" + value);
                                 }
                                 else if (parameter.StartsWith(g[1240], StringComparison.OrdinalIgnoreCase))
                                 {
@@ -819,11 +819,11 @@ namespace PririTia
                                 }
                                 else if (parameter.StartsWith(g[1243], StringComparison.OrdinalIgnoreCase))
                                 {
-                                    query.AeJGzB.Add(g[173] + parameter.Substring(g[1243].Length) + "=" + value);
+                                    query.TextFile.Add(g[173] + parameter.Substring(g[1243].Length) + "=" + value);
                                 }
                                 else if (parameter.StartsWith(g[1244], StringComparison.OrdinalIgnoreCase))
                                 {
-                                    query.AeJ3b2wJ.Add(g[173] + parameter.Substring(g[1244].Length) + "=" + value);
+                                    query.Report.Add(g[173] + parameter.Substring(g[1244].Length) + "=" + value);
                                     // The g[1245] and g[1246] rows also give the report sheet and
                                     // range that can become this query's key.
                                     if (parameter.StartsWith(g[1245]))
@@ -840,7 +840,7 @@ namespace PririTia
                                     // Any g[1247] parameter switches the report block to the
                                     // new-worksheet form, even when other report rows use g[1244].
                                     newWorksheet = true; //create a new worksheet
-                                    query.AeJ3b2wJ.Add(g[173] + parameter.Substring(g[1247].Length) + "=" + value);
+                                    query.Report.Add(g[173] + parameter.Substring(g[1247].Length) + "=" + value);
                                     if (parameter.StartsWith(g[1248]))
                                     {
                                         reportSheet = value.Replace(g[168], string.Empty);
@@ -864,10 +864,10 @@ namespace PririTia
                                     }
 
                                     // Values that look like sheet!cell references are stored in
-                                    // AeQ0yXk without g[168] and g[169].
+                                    // QueryCellReferences without g[168] and g[169].
                                     if (value.Contains("!") && raldaDex.AeXGJz(value.Substring(value.IndexOf("!") + 1).Replace(g[169], string.Empty)))
                                     {
-                                        AeQ0yXk.Add(value.Replace(g[168], string.Empty).Replace(g[169], string.Empty));
+                                        QueryCellReferences.Add(value.Replace(g[168], string.Empty).Replace(g[169], string.Empty));
                                     }
                                 }
                             }
@@ -880,21 +880,21 @@ namespace PririTia
                         query.Function.Add(endLine);
                         // Optional groups get FUNCTION and closing lines only when they have
                         // entries; the report block always gets them.
-                        if (query.AeB0zbJ.Count > 0) { query.AeB0zbJ.Insert(0, "FUNCTION " + g[533]); query.AeB0zbJ.Add(g[1250]); } 
-                        if (query.AeV3jv9k.Count > 0) { query.AeV3jv9k.Insert(0, "FUNCTION " + g[534]); query.AeV3jv9k.Add(g[1251]); } 
+                        if (query.Pivot.Count > 0) { query.Pivot.Insert(0, "FUNCTION " + g[533]); query.Pivot.Add(g[1250]); } 
+                        if (query.ColumnOperations.Count > 0) { query.ColumnOperations.Insert(0, "FUNCTION " + g[534]); query.ColumnOperations.Add(g[1251]); } 
                         if (query.Filter.Count > 0) { query.Filter.Insert(0, "FUNCTION " + g[535]); query.Filter.Add(g[1252]); } 
                         if (query.Sort.Count > 0) { query.Sort.Insert(0, "FUNCTION " + g[536]); query.Sort.Add(g[1253]); } 
                         if (query.Top.Count > 0) { query.Top.Insert(0, "FUNCTION " + g[537]); query.Top.Add(g[1254]); } 
-                        if (query.AeJGzB.Count > 0) { query.AeJGzB.Insert(0, "FUNCTION " + g[538]); query.AeJGzB.Add(g[1255]); }
+                        if (query.TextFile.Count > 0) { query.TextFile.Insert(0, "FUNCTION " + g[538]); query.TextFile.Add(g[1255]); }
                         if (newWorksheet)
                         {
-                            query.AeJ3b2wJ.Insert(0, "FUNCTION " + g[539]); //new worksheet report
-                            query.AeJ3b2wJ.Add(g[515]);
+                            query.Report.Insert(0, "FUNCTION " + g[539]); //new worksheet report
+                            query.Report.Add(g[515]);
                         }
                         else
                         {
-                            query.AeJ3b2wJ.Insert(0, "FUNCTION " + g[532]); //report
-                            query.AeJ3b2wJ.Add(g[343]);
+                            query.Report.Insert(0, "FUNCTION " + g[532]); //report
+                            query.Report.Add(g[343]);
                         }
 
                         string key = header;
@@ -909,15 +909,15 @@ namespace PririTia
                             query.Name = key;
                             // The cached header is overwritten with the key so the sheet data and
                             // the map use the same name.
-                            Ae9qyxv.ColumnNames[col] = key;
+                            queriesSheetTable.ColumnNames[col] = key;
                         }
                         // Only the first column with a given key is stored in StoredQueries, but every
-                        // key is still added to AeQ0yXk.
+                        // key is still added to QueryCellReferences.
                         if (!StoredQueries.ContainsKey(key))
                         {
                             StoredQueries.Add(key, query);
                         }
-                        AeQ0yXk.Add(key); 
+                        QueryCellReferences.Add(key); 
                     }
                 }
 

@@ -144,7 +144,7 @@ namespace PririTia
                     return null;
                 }
 
-                List<string> commands = AeQ0k1zK.AeJ3b2wJ;
+                List<string> commands = AeQ0k1zK.Report;
                 if (commands.Count > 0)
                 {
                     List<string> updated = [];
@@ -167,7 +167,7 @@ namespace PririTia
 
                     // The rewritten list replaces the old one only when there were commands to
                     // rewrite.
-                    AeQ0k1zK.AeJ3b2wJ = updated;
+                    AeQ0k1zK.Report = updated;
                 }
 
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(g[303]);
@@ -193,24 +193,24 @@ namespace PririTia
                 List<List<string>> sections = [];
 
                 // Only non-null, non-empty sections are kept, in this fixed order: Function,
-                // AeB0zbJ, AeV3jv9k, Filter, Sort, Top, AeJGzB, AeJ3b2wJ. A position in the list
+                // Pivot, ColumnOperations, Filter, Sort, Top, TextFile, Report. A position in the list
                 // therefore does not identify the section type.
                 if (definition.Function is not null && definition.Function.Count > 0)
                     sections.Add(definition.Function);
-                if (definition.AeB0zbJ is not null && definition.AeB0zbJ.Count > 0)
-                    sections.Add(definition.AeB0zbJ);
-                if (definition.AeV3jv9k is not null && definition.AeV3jv9k.Count > 0)
-                    sections.Add(definition.AeV3jv9k);
+                if (definition.Pivot is not null && definition.Pivot.Count > 0)
+                    sections.Add(definition.Pivot);
+                if (definition.ColumnOperations is not null && definition.ColumnOperations.Count > 0)
+                    sections.Add(definition.ColumnOperations);
                 if (definition.Filter is not null && definition.Filter.Count > 0)
                     sections.Add(definition.Filter);
                 if (definition.Sort is not null && definition.Sort.Count > 0)
                     sections.Add(definition.Sort);
                 if (definition.Top is not null && definition.Top.Count > 0)
                     sections.Add(definition.Top);
-                if (definition.AeJGzB is not null && definition.AeJGzB.Count > 0)
-                    sections.Add(definition.AeJGzB);
-                if (definition.AeJ3b2wJ is not null && definition.AeJ3b2wJ.Count > 0)
-                    sections.Add(definition.AeJ3b2wJ);
+                if (definition.TextFile is not null && definition.TextFile.Count > 0)
+                    sections.Add(definition.TextFile);
+                if (definition.Report is not null && definition.Report.Count > 0)
+                    sections.Add(definition.Report);
 
                 // A macro is created only under a name not already in the macro list. An existing
                 // name is reported and left untouched.
@@ -263,7 +263,7 @@ namespace PririTia
                 {
                     if (AeKq8wg == g[306])
                     {
-                        await Aeq4y6bj(g[307], [], 700.0, 800.0, cts);
+                        await OpenPageAsync(g[307], [], 700.0, 800.0, cts);
                     }
                     else if (AeKq8wg == g[312] || AeKq8wg == g[313])
                     {
@@ -317,7 +317,7 @@ namespace PririTia
                             List<string> selected = [];
 
                             if (macros.Count > 0)
-                                selected = await Aeq4y6bj(g[315], macros, 400.0, 600.0, cts);
+                                selected = await OpenPageAsync(g[315], macros, 400.0, 600.0, cts);
 
                             // A single selection starting with '!' is treated as a message to
                             // report, not as a macro name.
@@ -392,7 +392,7 @@ namespace PririTia
                             List<string> selectedQueries = [];
 
                             if (combinedFunctions.Count > 0)
-                                selectedQueries = await Aeq4y6bj(g[315], combinedFunctions, 400.0, 600.0, cts);
+                                selectedQueries = await OpenPageAsync(g[315], combinedFunctions, 400.0, 600.0, cts);
 
                             // As with macros, a single '!' selection is a message, not a query
                             // name.
@@ -544,10 +544,10 @@ namespace PririTia
                     }
                     else
                     {
-                        // In Query mode, a command listed in AeqkWb or AeQK7wY switches the pane
+                        // In Query mode, a command listed in MacroCommands or QueryCommands switches the pane
                         // to Interactive mode first. It is then handled by the Interactive branch
                         // below.
-                        if (Ae0jj1gb == RunMode.Query && (AeqkWb.Contains(AeKq8wg) || AeQK7wY.Contains(AeKq8wg)))
+                        if (Ae0jj1gb == RunMode.Query && (MacroCommands.Contains(AeKq8wg) || QueryCommands.Contains(AeKq8wg)))
                         {
                             Ae0jj1gb = RunMode.Interactive;
                             await Aeb7qQ();
@@ -607,20 +607,20 @@ namespace PririTia
 
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(g[317] + AeKq8wg);
 
-                            // Asked only when a recording name is set, AeY5x7v is -1, and
-                            // Ae0j8g7qY has entries. "OK" sets AeY5x7v to the current count. Any
+                            // Asked only when a recording name is set, HistoryInsertIndex is -1, and
+                            // CommandHistory has entries. "OK" sets HistoryInsertIndex to the current count. Any
                             // other answer drops the name so a new one is generated below.
-                            if (!string.IsNullOrEmpty(Aej7q2qK) && AeY5x7v == -1 && Ae0j8g7qY.Count > 0)
+                            if (!string.IsNullOrEmpty(CurrentMacroName) && HistoryInsertIndex == -1 && CommandHistory.Count > 0)
                             {
                                 if (await raldaDex.Ae5vj1jK.AeqwKw(g[331], cts) == "OK")
                                 {
-                                    AeY5x7v = Ae0j8g7qY.Count;
+                                    HistoryInsertIndex = CommandHistory.Count;
                                 }
                                 else
-                                    Aej7q2qK = null!;
+                                    CurrentMacroName = null!;
                             }
 
-                            if (string.IsNullOrEmpty(Aej7q2qK))
+                            if (string.IsNullOrEmpty(CurrentMacroName))
                             {
                                 AeAEYj.Clear();
                                 await Ae7jb3gq.ReloadMacrosAsync(cts);
@@ -642,7 +642,7 @@ namespace PririTia
                                     newMacroName = newMacroName + g[230] + suffix.ToString() + g[332];
                                 }
 
-                                Aej7q2qK = newMacroName;
+                                CurrentMacroName = newMacroName;
                             }
 
                             result = await Ae7q8kGy(AeKq8wg, cts);
@@ -659,14 +659,14 @@ namespace PririTia
                 if (!string.IsNullOrEmpty(result))
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(result);
-                    Ae1jQzx.Add(result);
+                    OutputMessages.Add(result);
                 }
 
                 // The command is recorded lowercased with its outcomes. The list is then cleared
                 // so the next command starts empty.
-                raldaDex.Ae3qwV7k(AeKq8wg.ToLower(), Ae1jQzx?.ToArray());
+                raldaDex.Ae3qwV7k(AeKq8wg.ToLower(), OutputMessages?.ToArray());
 
-                Ae1jQzx.Clear();
+                OutputMessages.Clear();
 
                 // Only this path waits on Ae6k6q7zK before returning; the early returns above do
                 // not reach here.

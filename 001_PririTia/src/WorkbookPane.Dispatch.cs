@@ -28,7 +28,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
     private async Task<string?> DispatchCommandAsync(string command, bool isTableMode, CancellationTokenSource cts)
     {
         // Returns before the command is recorded, so a command cancelled at this point is not
-        // added to Ae1jQzx.
+        // added to OutputMessages.
         if (cts.IsCancellationRequested) return null;
 
         // Always yields for at least 50 ms, so this method never completes synchronously, even
@@ -38,7 +38,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         string? result = null;
         // Every command that gets this far is recorded, including ones that are rejected or
         // short-circuited below.
-        Ae1jQzx.Add(command);
+        OutputMessages.Add(command);
         // The verb is the text before the earliest '.', ',' or space. Each cut only shortens it,
         // so the order of the three cuts does not change the result. For "sort x,y.z" the '.' cut
         // gives "sort x,y", the ',' cut gives "sort x" and the space cut gives "sort". A command
@@ -53,7 +53,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             result = Ae5vj1jK.Ae2jBGV;
         }
-        else if (isTableMode && !AeqkWb.Contains(verb))
+        else if (isTableMode && !MacroCommands.Contains(verb))
         {
             // Verbs not listed in the set for the current mode are handed to AeqzxW. Only listed
             // verbs can reach the specific handlers below, so a new verb needs both an entry in
@@ -63,7 +63,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             // message.
             if (cts.IsCancellationRequested) result = raldaDex.g[48];
         }
-        else if (!isTableMode && !AeQK7wY.Contains(verb))
+        else if (!isTableMode && !QueryCommands.Contains(verb))
         {
             result = await AeqzxW(isTableMode, command, cts);
             if (cts.IsCancellationRequested) result = raldaDex.g[48];
@@ -77,7 +77,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             // These handlers get true as their second argument in either mode. Their results are
             // not replaced after cancellation here.
-            result = await Ae8x9vx2v(command, true, cts);
+            result = await PivotStepAsync(command, true, cts);
         }
         else if (verb.Equals(raldaDex.g[534], StringComparison.OrdinalIgnoreCase))
         {
@@ -97,7 +97,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         else if (verb.Equals(raldaDex.g[538], StringComparison.OrdinalIgnoreCase))
         {
-            result = await Ae5q3kBQ(command, true, cts);
+            result = await WriteTextFileStepAsync(command, true, cts);
         }
         else if (verb.Equals(raldaDex.g[539], StringComparison.OrdinalIgnoreCase))
         {
@@ -148,7 +148,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[549], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AexV8xX(command, cts);
+                result = await RuleColumnStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[550], StringComparison.OrdinalIgnoreCase))
             {
@@ -168,7 +168,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[554], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Ae8qKBZ(command, cts);
+                result = await ReadJsonUrlStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[555], StringComparison.OrdinalIgnoreCase))
             {
@@ -180,7 +180,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[557], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AejGGg(command, cts);
+                result = await FindReplaceStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[558], StringComparison.OrdinalIgnoreCase))
             {
@@ -188,11 +188,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (verb.Equals(raldaDex.g[559], StringComparison.OrdinalIgnoreCase))
             {
-                result = await Ae8qWZ9b(command, cts);
+                result = await ExportPdfStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[560], StringComparison.OrdinalIgnoreCase))
             {
-                result = await AeQBzY(command, cts);
+                result = await SaveCopyStepAsync(command, cts);
             }
             else if (verb.Equals(raldaDex.g[561], StringComparison.OrdinalIgnoreCase))
             {
@@ -249,7 +249,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         // status then reports the current table's size.
         if (string.IsNullOrEmpty(result))
         {
-            aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+            aeTable currentTable = NamedTables["ᴁ Current Table"];
             // The status is the row count, a slash, then the column count: 120 rows in 4 columns
             // give "120/4" after the prefix.
             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[573] + currentTable.RowCount.ToString() + "/" + currentTable.ColumnNames.Count.ToString());
@@ -267,9 +267,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (cts.IsCancellationRequested) return raldaDex.g[48];
 
         // Guarantees an entry for the current table, so the lookup further down finds one.
-        if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+        if (!NamedTables.ContainsKey("ᴁ Current Table"))
         {
-            Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+            NamedTables.Add("ᴁ Current Table", new aeTable());
         }
 
         //read the first parameter: the name of the other table
@@ -287,7 +287,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         else if (!string.IsNullOrEmpty(tableName))
         {
-            Ae5kkXx.TryGetValue(tableName, out otherTable);
+            NamedTables.TryGetValue(tableName, out otherTable);
         }
 
         // With neither an expression nor a known table name, otherTable stays null. The null
@@ -299,7 +299,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (otherTable == null) return null;
 
         //access the data table
-        aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+        aeTable currentTable = NamedTables["ᴁ Current Table"];
         aeTable mergedTable = new aeTable();
 
         //gather information about the data
@@ -568,7 +568,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
         }
         //assign the output
-        Ae5kkXx["ᴁ Current Table"] = mergedTable;
+        NamedTables["ᴁ Current Table"] = mergedTable;
         // Null tells the dispatcher the append succeeded, and the dispatcher then reports the new
         // size.
         return null;
@@ -585,11 +585,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
     {
         if (cts.IsCancellationRequested) return raldaDex.g[48];
 
-        if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+        if (!NamedTables.ContainsKey("ᴁ Current Table"))
         {
-            Ae5kkXx.Add("ᴁ Current Table", new aeTable()); //not strictly necessary, but I guess I want to be proper.
+            NamedTables.Add("ᴁ Current Table", new aeTable()); //not strictly necessary, but I guess I want to be proper.
         }
-        aeTable currentTable = Ae5kkXx["ᴁ Current Table"];
+        aeTable currentTable = NamedTables["ᴁ Current Table"];
         string tableExpression = GetSetting(raldaDex.g[637]);
         tableExpression = await AevWk(tableExpression, cts);
         // Without a sheet name, nothing is written and this message is returned.

@@ -18,11 +18,11 @@ namespace PririTia
         /// (or the texts in g) on failure, and the export result (null or empty) when nothing
         /// failed.
         /// </summary>
-        private async Task<string> Ae8qWZ9b(string p, CancellationTokenSource cts)
+        private async Task<string> ExportPdfStepAsync(string p, CancellationTokenSource cts)
         {
-            string root = AeJjWv;
+            string root = WorkbookPath;
             if (Ae7jb3gq.Source == WorkbookModel.SourceKind.GoogleSheets)
-                root = Path.Combine(aeCore.Ae8qxy8j, Ae7jb3gq.AeVj2xV + aeCore.g[847]);
+                root = Path.Combine(aeCore.Ae8qxy8j, Ae7jb3gq.WorkbookFileName + aeCore.g[847]);
             // The source name must contain a dot with something after the last one, because the
             // stem and extension below are cut at the last '.'.
             if (string.IsNullOrEmpty(root) || (!root.Contains('.')) || root.EndsWith('.'))
@@ -32,10 +32,10 @@ namespace PririTia
             {
                 // The folder keeps its trailing separator; '/' is checked before '\\', so a path
                 // holding both is cut at the last '/'.
-                if (AeJjWv.Contains('/'))
-                    dir = AeJjWv.Substring(0, AeJjWv.LastIndexOf('/') + 1);
-                else if (AeJjWv.Contains('\\'))
-                    dir = AeJjWv.Substring(0, AeJjWv.LastIndexOf('\\') + 1);
+                if (WorkbookPath.Contains('/'))
+                    dir = WorkbookPath.Substring(0, WorkbookPath.LastIndexOf('/') + 1);
+                else if (WorkbookPath.Contains('\\'))
+                    dir = WorkbookPath.Substring(0, WorkbookPath.LastIndexOf('\\') + 1);
             }
             else if (dir == aeCore.g[851])
                 dir = Ae5vj1jK.ReadOption(aeCore.g[852]);
@@ -159,9 +159,9 @@ namespace PririTia
                 foreach (string k in aro2)
                     aro3 += k + Environment.NewLine;
                 bool attachFile = IsSettingTrue(aeCore.g[872]);
-                // When AekK3kK is set, the recipients are only listed to the user and nothing is
+                // When Debugging is set, the recipients are only listed to the user and nothing is
                 // sent.
-                if (AekK3kK)
+                if (Debugging)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
                     sb.Append(aeCore.g[873]);
@@ -254,9 +254,9 @@ namespace PririTia
                         // A host is required before any recipient handling.
                         if (string.IsNullOrEmpty(host))
                             return "!Error " + aeCore.g[893];
-                        // In this route AekK3kK returns the recipient list as an error rather than
+                        // In this route Debugging returns the recipient list as an error rather than
                         // showing it.
-                        if (AekK3kK)
+                        if (Debugging)
                         {
                             System.Text.StringBuilder sb = new System.Text.StringBuilder();
                             sb.Append(aeCore.g[873]);
@@ -300,7 +300,7 @@ namespace PririTia
                 foreach (string line1 in lines1)
                     bod2 += line1 + Environment.NewLine;
                 bool att2 = IsSettingTrue(aeCore.g[872]);
-                if (AekK3kK)
+                if (Debugging)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
                     sb.Append(aeCore.g[873]);
@@ -335,14 +335,14 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Same flow as Ae8qWZ9b, but the file keeps the source extension and is exported through
+        /// Same flow as ExportPdfStepAsync, but the file keeps the source extension and is exported through
         /// AeJ8zB5k without option flags.
         /// </summary>
-        private async Task<string> AeQBzY(string p, CancellationTokenSource cts)
+        private async Task<string> SaveCopyStepAsync(string p, CancellationTokenSource cts)
         {
-            string root = AeJjWv;
+            string root = WorkbookPath;
             if (Ae7jb3gq.Source == WorkbookModel.SourceKind.GoogleSheets)
-                root = Path.Combine(aeCore.Ae8qxy8j, Ae7jb3gq.AeVj2xV + aeCore.g[847]);
+                root = Path.Combine(aeCore.Ae8qxy8j, Ae7jb3gq.WorkbookFileName + aeCore.g[847]);
             // The source name must contain a dot with something after the last one, because the
             // extension below is cut from the last '.'.
             if (string.IsNullOrEmpty(root) || (!root.Contains('.')) || root.EndsWith('.'))
@@ -350,10 +350,10 @@ namespace PririTia
             string dir = GetSetting(aeCore.g[849]);
             if (dir == aeCore.g[850])
             {
-                if (AeJjWv.Contains('/'))
-                    dir = AeJjWv.Substring(0, AeJjWv.LastIndexOf('/') + 1);
-                else if (AeJjWv.Contains('\\'))
-                    dir = AeJjWv.Substring(0, AeJjWv.LastIndexOf('\\') + 1);
+                if (WorkbookPath.Contains('/'))
+                    dir = WorkbookPath.Substring(0, WorkbookPath.LastIndexOf('/') + 1);
+                else if (WorkbookPath.Contains('\\'))
+                    dir = WorkbookPath.Substring(0, WorkbookPath.LastIndexOf('\\') + 1);
             }
             else if (dir == aeCore.g[851])
                 dir = Ae5vj1jK.ReadOption(aeCore.g[852]);
@@ -460,8 +460,8 @@ namespace PririTia
                 foreach (string k in aro2)
                     aro3 += k + Environment.NewLine;
                 bool attachFile = IsSettingTrue(aeCore.g[872]);
-                // When AekK3kK is set, the recipients are only listed and nothing is sent.
-                if (AekK3kK)
+                // When Debugging is set, the recipients are only listed and nothing is sent.
+                if (Debugging)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
                     sb.Append(aeCore.g[873]);
@@ -550,9 +550,9 @@ namespace PririTia
                     {
                         if (string.IsNullOrEmpty(host))
                             return "!Error " + aeCore.g[893];
-                        // In this route AekK3kK returns the recipient list as an error rather than
+                        // In this route Debugging returns the recipient list as an error rather than
                         // showing it.
-                        if (AekK3kK)
+                        if (Debugging)
                         {
                             System.Text.StringBuilder sb = new System.Text.StringBuilder();
                             sb.Append(aeCore.g[873]);
@@ -596,7 +596,7 @@ namespace PririTia
                 foreach (string line1 in lines1)
                     bod2 += line1 + Environment.NewLine;
                 bool att2 = IsSettingTrue(aeCore.g[872]);
-                if (AekK3kK)
+                if (Debugging)
                 {
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
                     sb.Append(aeCore.g[873]);

@@ -90,10 +90,10 @@ namespace PririTia
                     }
                     
                     // Names with a known prefix skip the readiness wait below; their page is
-                    // opened by the name (Aeq4y6bj).
-                    if (AeqkWb.Contains(prefix))
+                    // opened by the name (OpenPageAsync).
+                    if (MacroCommands.Contains(prefix))
                     {
-                        return await Aeq4y6bj(functionName, commands, cts);
+                        return await OpenPageAsync(functionName, commands, cts);
                     }
                     // Waits for the shared readiness task before running the batch.
                     if (!raldaDex.Ae8xbQZ)
@@ -143,11 +143,11 @@ namespace PririTia
                 firstCommands.Add($"set worksheet={worksheet}");
                 firstCommands.Add($"set topleftcell={TopLeft}");
                 firstCommands.Add(raldaDex.g[334]);
-                Ae0j8g7qY.Add(firstCommands);
-                AekK3kK = true;
+                CommandHistory.Add(firstCommands);
+                Debugging = true;
 
                 // execute 1st command
-                result = await AeJ1jy(Ae0j8g7qY.Count - 1, cts);
+                result = await AeJ1jy(CommandHistory.Count - 1, cts);
 
                 if (cts.IsCancellationRequested) result = raldaDex.g[48];
 
@@ -175,11 +175,11 @@ namespace PririTia
                             }
                             else
                             {
-                                Ae0j8g7qY.Add(secondCommands);
-                                AekK3kK = true;
+                                CommandHistory.Add(secondCommands);
+                                Debugging = true;
 
                                 // execute the 2nd code block
-                                result = await AeJ1jy(Ae0j8g7qY.Count - 1, cts);
+                                result = await AeJ1jy(CommandHistory.Count - 1, cts);
 
                                 if (cts.IsCancellationRequested) result = raldaDex.g[48];
                             }
@@ -207,7 +207,7 @@ namespace PririTia
                     List<string> answers = new List<string>();
                     // Each answer has the form "key=value". The text after the first '=' is the
                     // value.
-                    answers = await Aeq4y6bj(raldaDex.g[336], answers, 800, 380, cts);
+                    answers = await OpenPageAsync(raldaDex.g[336], answers, 800, 380, cts);
                     // A single answer that starts with '!' means the user aborted.
                     if (answers.Count == 1 && answers[0].StartsWith('!'))  // user wishes to abort
                     {
@@ -246,11 +246,11 @@ namespace PririTia
                             thirdCommands.Add($"set topleftcell={TopLeft}");
                             thirdCommands.Add(raldaDex.g[342]);
                             thirdCommands.Add(raldaDex.g[343]);
-                            Ae0j8g7qY.Add(thirdCommands);
-                            AekK3kK = true;
+                            CommandHistory.Add(thirdCommands);
+                            Debugging = true;
 
                             // execute 3rd command
-                            result = await AeJ1jy(Ae0j8g7qY.Count - 1, cts);
+                            result = await AeJ1jy(CommandHistory.Count - 1, cts);
 
                             if (cts.IsCancellationRequested) result = raldaDex.g[48];
                         }
@@ -302,11 +302,11 @@ namespace PririTia
                             thirdCommands.Add($"set topleftcell={raldaDex.g[345]}");
                             thirdCommands.Add(raldaDex.g[343]);
                             RangeToTheRight = newSheetName + raldaDex.g[298];
-                            Ae0j8g7qY.Add(thirdCommands);
-                            AekK3kK = true;
+                            CommandHistory.Add(thirdCommands);
+                            Debugging = true;
 
                             // execute 3rd command
-                            result = await AeJ1jy(Ae0j8g7qY.Count - 1, cts);
+                            result = await AeJ1jy(CommandHistory.Count - 1, cts);
 
                             if (cts.IsCancellationRequested) result = raldaDex.g[48];
 
@@ -326,11 +326,11 @@ namespace PririTia
                                 thirdCommands.Add($"set topleftcell={TopLeft}");
                                 thirdCommands.Add(raldaDex.g[343]);
                                 RangeToTheRight = worksheet + raldaDex.g[190] + TopLeft;
-                                Ae0j8g7qY.Add(thirdCommands);
-                                AekK3kK = true;
+                                CommandHistory.Add(thirdCommands);
+                                Debugging = true;
 
                                 // execute 3rd command
-                                result = await AeJ1jy(Ae0j8g7qY.Count - 1, cts);
+                                result = await AeJ1jy(CommandHistory.Count - 1, cts);
 
                                 if (cts.IsCancellationRequested) result = raldaDex.g[48];
                             }
@@ -396,22 +396,22 @@ namespace PririTia
                 if (visible)
                 {
                     // The pane is created only the first time it is shown.
-                    if (Ae2q3xy5g == null)
+                    if (TaskPane == null)
                     {
                         AeqkY0v();
                     }
 
                     // Checked again because creating the pane may still leave it null.
-                    if (Ae2q3xy5g != null)
+                    if (TaskPane != null)
                     {
-                        Ae2q3xy5g.Visible = true;
+                        TaskPane.Visible = true;
                         // The flag follows the pane's visibility only when the pane exists.
                         AeJzgg = true;
                     }
                 }
-                else if (Ae2q3xy5g != null)
+                else if (TaskPane != null)
                 {
-                    Ae2q3xy5g.Visible = false;
+                    TaskPane.Visible = false;
                     AeJzgg = false;
                 }
             }
@@ -419,7 +419,7 @@ namespace PririTia
             {
                 // Dropping the reference after a failure means the next show creates the pane
                 // again.
-                Ae2q3xy5g = null;
+                TaskPane = null;
             }
             finally
             {

@@ -14,12 +14,12 @@ namespace PririTia
         /// Calls AddRuleColumn on the current table. With a frame name in g[740], each listed column is
         /// first prefixed with that name and MessageSeparator.
         /// </summary>
-        private async Task<string> AexV8xX(string p, CancellationTokenSource cts)
+        private async Task<string> RuleColumnStepAsync(string p, CancellationTokenSource cts)
         {
             // Creates an empty current table when none exists, so the lookup below cannot fail. A
             // zero RowCount ends the step with null and no change.
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable t = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable t = NamedTables["ᴁ Current Table"];
             if (t.RowCount == 0) return null;
 
             string keepremoveframe = GetSetting(g[740]);
@@ -40,13 +40,13 @@ namespace PririTia
                 aeTable tt = await t.AddRuleColumn(dataframe, rowtype, cdrdfn, cts);
                 // The current table is replaced only on success. Otherwise Status is returned as
                 // the error and the old table stays.
-                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                if (string.IsNullOrEmpty(tt.Status)) NamedTables["ᴁ Current Table"] = tt;
                 else return tt.Status;
             }
             else
             {
                 aeTable tt = await t.AddRuleColumn(dataframe, rowtype, columndatarow, cts);
-                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                if (string.IsNullOrEmpty(tt.Status)) NamedTables["ᴁ Current Table"] = tt;
                 else return tt.Status;
             }
 
@@ -60,8 +60,8 @@ namespace PririTia
         /// </summary>
         private async Task<string> KeepColumnsStepAsync(string p, CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable t = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable t = NamedTables["ᴁ Current Table"];
 
             string err = null;
             int lc = t.ColumnNames.Count;
@@ -128,7 +128,7 @@ namespace PririTia
             }
 
             aeTable tt = await t.ConcatenateColumns(koutput, sep, dnl, caseInsensitive, orderName, cts);
-            if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+            if (string.IsNullOrEmpty(tt.Status)) NamedTables["ᴁ Current Table"] = tt;
             else return tt.Status;
 
             return err;
@@ -141,8 +141,8 @@ namespace PririTia
         /// </summary>
         private async Task<string> LookupStepAsync(string p, CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             string leftFrame = GetSetting(g[636]);
@@ -151,12 +151,12 @@ namespace PririTia
             rightFrame = await AevWk(rightFrame, cts);
             aeTable other = null;
             // A right frame is loaded through Ae7jb3gq; otherwise a named left frame must already
-            // be in Ae5kkXx. With neither, other stays null and g[705] is returned.
+            // be in NamedTables. With neither, other stays null and g[705] is returned.
             if (!string.IsNullOrEmpty(rightFrame))
             {
                 other = await Ae7jb3gq.Ae0q1zxx(rightFrame, cts);
             }
-            else if (!string.IsNullOrEmpty(leftFrame) && !Ae5kkXx.TryGetValue(leftFrame, out other)) return g[704];
+            else if (!string.IsNullOrEmpty(leftFrame) && !NamedTables.TryGetValue(leftFrame, out other)) return g[704];
 
             if(other == null) return g[705];
 
@@ -200,9 +200,9 @@ namespace PririTia
             bool ignoreCase = IsSettingTrue("ignorecase");
             bool option = IsSettingTrue(g[708]);
             //relation
-            AggregateFunction relation1 = Ae4j3qWY(GetSetting(g[709]));
-            AggregateFunction relation2 = Ae4j3qWY(GetSetting(g[710]));
-            AggregateFunction relation3 = Ae4j3qWY(GetSetting(g[711]));
+            AggregateFunction relation1 = ParseAggregateFunction(GetSetting(g[709]));
+            AggregateFunction relation2 = ParseAggregateFunction(GetSetting(g[710]));
+            AggregateFunction relation3 = ParseAggregateFunction(GetSetting(g[711]));
 
             string result = null;
             int leftType = table.GetColumnType(leftIndex);
@@ -217,7 +217,7 @@ namespace PririTia
             }
 
             // The same table object is stored back, so whatever LookupColumns did to it stays current.
-            Ae5kkXx["ᴁ Current Table"] = table;
+            NamedTables["ᴁ Current Table"] = table;
             return result;
         }
 
@@ -228,8 +228,8 @@ namespace PririTia
         /// </summary>
         private async Task<string> CompareTablesStepAsync(string p, CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             string leftFrame = GetSetting(g[636]);
@@ -241,7 +241,7 @@ namespace PririTia
             {
                 other = await Ae7jb3gq.Ae0q1zxx(rightFrame, cts);
             }
-            else if (!string.IsNullOrEmpty(leftFrame) && !Ae5kkXx.TryGetValue(leftFrame, out other)) return g[704];
+            else if (!string.IsNullOrEmpty(leftFrame) && !NamedTables.TryGetValue(leftFrame, out other)) return g[704];
             if (other == null) return g[705];
 
             aeTable resultTable = new aeTable(); //result
@@ -258,18 +258,18 @@ namespace PririTia
             string result = await table.FilterByKeyTable(other, resultTable, keys, caseInsensitive, checkValueType, option1, option2, cts);
 
             // resultTable becomes the current table even when result carries error text.
-            Ae5kkXx["ᴁ Current Table"] = resultTable;
+            NamedTables["ᴁ Current Table"] = resultTable;
             return result;
         }
 
         /// <summary>
-        /// Replaces values in the listed columns using keyIndex and targetIndex. On the massive
+        /// Pivots the current table on keyIndex, combining targetIndex by the chosen aggregate. On the massive
         /// dated path it passes a window from dDT to bDT to PivotByIndexColumn.
         /// </summary>
-        private async Task<string> Ae8x9vx2v(string p, bool massive, CancellationTokenSource cts)
+        private async Task<string> PivotStepAsync(string p, bool massive, CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             bool byName = true;
@@ -303,7 +303,7 @@ namespace PririTia
 
             string targetColumn = GetSetting(g[776]);
 
-            AggregateFunction relation = Ae4j3qWY(GetSetting(g[777]));
+            AggregateFunction relation = ParseAggregateFunction(GetSetting(g[777]));
 
             string dateFormat = null;
             if (massive) dateFormat = GetSetting(g[778]);
@@ -402,16 +402,16 @@ namespace PririTia
             {
                 if (massive) //MASSIVE
                 {
-                    DatePeriod mode = AeQQBk(GetSetting(g[784]));
+                    DatePeriod mode = ParseDatePeriod(GetSetting(g[784]));
                     IsSettingTrue(g[785]);
                     string startText = GetSetting(g[786]);
                     bool rolling = IsSettingTrue(g[787]);
                     bool wholePeriods = IsSettingTrue(g[788]);
                     int periods = GetSettingInt(g[789]);
-                    DatePeriodUnit periodUnit = Ae4x5jY3g(GetSetting(g[790]));
+                    DatePeriodUnit periodUnit = ParseDatePeriodUnit(GetSetting(g[790]));
                     IsSettingTrue(g[791]);
                     string endText = GetSetting(g[792]);
-                    EndDateAnchor anchor = Aeq0b5jK(GetSetting(g[793]));
+                    EndDateAnchor anchor = ParseEndDateAnchor(GetSetting(g[793]));
 
                     // MaxValue and MinValue mark "no date found". They are only replaced when the
                     // key column's type is 3.
@@ -654,7 +654,7 @@ namespace PririTia
                     aeTable copy = await table.PivotByIndexColumn(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
                         mode, dDT, bDT, option2, option3, cts);
                     if (!string.IsNullOrEmpty(copy.Status)) return copy.Status;
-                    Ae5kkXx["ᴁ Current Table"] = copy;
+                    NamedTables["ᴁ Current Table"] = copy;
                 }
             }
             else //pure replacement
@@ -663,7 +663,7 @@ namespace PririTia
                 aeTable copy = await table.PivotByIndexColumn(columns, ignoreCase, option1, keyIndex, targetIndex, relation, dateFormat,
                     DatePeriod.Aevg1bJ, null, null, option2, option3, cts);
                 if (!string.IsNullOrEmpty(copy.Status)) return copy.Status;
-                Ae5kkXx["ᴁ Current Table"] = copy;
+                NamedTables["ᴁ Current Table"] = copy;
             }
 
             return null;
@@ -677,8 +677,8 @@ namespace PririTia
         /// </summary>
         private async Task<string> CombineColumnsStepAsync(string p, CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table")) Ae5kkXx.Add("ᴁ Current Table", new aeTable());
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            if (!NamedTables.ContainsKey("ᴁ Current Table")) NamedTables.Add("ᴁ Current Table", new aeTable());
+            aeTable table = NamedTables["ᴁ Current Table"];
             if (table.RowCount == 0) return null;
 
             SortedDictionary<int, string> names = table.ColumnNames;
@@ -763,7 +763,7 @@ namespace PririTia
                         return g[797];
 
                 aeTable tt = await table.Ae8qKW2q(cols, first, second, cts);
-                if (string.IsNullOrEmpty(tt.Status)) Ae5kkXx["ᴁ Current Table"] = tt;
+                if (string.IsNullOrEmpty(tt.Status)) NamedTables["ᴁ Current Table"] = tt;
                 else return tt.Status;
             }
             else

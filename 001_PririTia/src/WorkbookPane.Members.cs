@@ -115,15 +115,15 @@ namespace PririTia
         {
             try
             {
-                AeQZVz.Clear();
-                for (int i = 0; i < Ae0j8g7qY.Count; i++)
+                StepItems.Clear();
+                for (int i = 0; i < CommandHistory.Count; i++)
                 {
-                    string name = Ae0j8g7qY[i].Count > 0 ? Ae0j8g7qY[i][0] ?? string.Empty : string.Empty;
+                    string name = CommandHistory[i].Count > 0 ? CommandHistory[i][0] ?? string.Empty : string.Empty;
                     if (name.StartsWith("FUNCTION ", StringComparison.OrdinalIgnoreCase))
                     {
                         name = name.Substring("FUNCTION ".Length);
                     }
-                    AeQZVz.Add(new StepListItem(name, false, null));
+                    StepItems.Add(new StepListItem(name, false, null));
                 }
             }
             catch
@@ -177,7 +177,7 @@ namespace PririTia
         {
             try
             {
-                foreach (StepListItem step in AeQZVz)
+                foreach (StepListItem step in StepItems)
                 {
                     if (step.IsSelected)
                     {
@@ -202,7 +202,7 @@ namespace PririTia
             try
             {
                 bool selected = false;
-                foreach (StepListItem step in AeQZVz)
+                foreach (StepListItem step in StepItems)
                 {
                     selected |= step.IsSelected;
                 }
@@ -216,9 +216,9 @@ namespace PririTia
         /// <summary>Index of the first selected step, -1 when none.</summary>
         internal int Aeb()
         {
-            for (int i = 0; i < AeQZVz.Count; i++)
+            for (int i = 0; i < StepItems.Count; i++)
             {
-                if (AeQZVz[i].IsSelected)
+                if (StepItems[i].IsSelected)
                 {
                     return i;
                 }
@@ -230,9 +230,9 @@ namespace PririTia
         private List<int> Ae0qQ()
         {
             List<int> selected = new List<int>();
-            for (int i = 0; i < AeQZVz.Count; i++)
+            for (int i = 0; i < StepItems.Count; i++)
             {
-                if (AeQZVz[i].IsSelected)
+                if (StepItems[i].IsSelected)
                 {
                     selected.Add(i);
                 }
@@ -241,7 +241,7 @@ namespace PririTia
         }
 
         /// <summary>
-        /// The first selected step after the run position AeY5x7v, -1 when none (written from the
+        /// The first selected step after the run position HistoryInsertIndex, -1 when none (written from the
         /// twin AeKwJb.Ae2y).
         /// </summary>
         internal int Ae2y()
@@ -249,9 +249,9 @@ namespace PririTia
             int result = -1;
             try
             {
-                for (int i = AeY5x7v + 1; i < AeQZVz.Count; i++)
+                for (int i = HistoryInsertIndex + 1; i < StepItems.Count; i++)
                 {
-                    if (AeQZVz[i].IsSelected)
+                    if (StepItems[i].IsSelected)
                     {
                         result = i;
                         break;
@@ -264,16 +264,16 @@ namespace PririTia
             return result;
         }
 
-        /// <summary>Unselects the steps before the run position AeY5x7v (written from the twin Aek6wZv.Aej).</summary>
+        /// <summary>Unselects the steps before the run position HistoryInsertIndex (written from the twin Aek6wZv.Aej).</summary>
         private void Aej()
         {
             try
             {
-                for (int i = 0; i < AeQZVz.Count; i++)
+                for (int i = 0; i < StepItems.Count; i++)
                 {
-                    if (AeQZVz[i].IsSelected && i < AeY5x7v)
+                    if (StepItems[i].IsSelected && i < HistoryInsertIndex)
                     {
-                        AeQZVz[i].IsSelected = false;
+                        StepItems[i].IsSelected = false;
                     }
                 }
             }
@@ -297,24 +297,24 @@ namespace PririTia
                 await raldaDex.Ae6k6q7zK;
             }
             List<List<string>> steps = new List<List<string>>();
-            if (Ae0j8g7qY.Count > 0)
+            if (CommandHistory.Count > 0)
             {
-                if (index >= Ae0j8g7qY.Count)
+                if (index >= CommandHistory.Count)
                 {
-                    index = Ae0j8g7qY.Count - 1;
+                    index = CommandHistory.Count - 1;
                 }
-                for (int i = 0; i < Ae0j8g7qY.Count; i++)
+                for (int i = 0; i < CommandHistory.Count; i++)
                 {
-                    steps.Add(i == index ? lines : raldaDex.Clone(Ae0j8g7qY[i]));
+                    steps.Add(i == index ? lines : raldaDex.Clone(CommandHistory[i]));
                 }
             }
-            await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, steps, cts);
+            await Ae7jb3gq.AeQ5jK8g(CurrentMacroName, steps, cts);
             await Ae7jb3gq.ReloadMacrosAsync(cts);
             if (!raldaDex.Ae8xbQZ)
             {
                 await raldaDex.Ae6k6q7zK;
             }
-            Ae8qx5jJ(Aej7q2qK);
+            Ae8qx5jJ(CurrentMacroName);
             return null;
         }
 
@@ -372,7 +372,7 @@ namespace PririTia
         #region running
 
         /// <summary>Runs the loaded macro from its resume point to its last step (AeZzb).</summary>
-        internal Task<string> Aey1gv(CancellationTokenSource cts) => AeZzb(Ae0j8g7qY.Count - 1, cts);
+        internal Task<string> Aey1gv(CancellationTokenSource cts) => AeZzb(CommandHistory.Count - 1, cts);
 
         /// <summary>
         /// A step whose verb is not in the current mode's list: a connector step ("Connector.function",
@@ -406,9 +406,9 @@ namespace PririTia
 
         /// <summary>
         /// Opens a page in its own window with the lines given and waits for the lines it writes
-        /// back (AeK3dz); width and height in the window's scale units.
+        /// back (ShowPopupAsync); width and height in the window's scale units.
         /// </summary>
-        public Task<List<string>> Aeq4y6bj(string url, List<string> lines, double width, double height, CancellationTokenSource cts) => AeK3dz(url, width, height, cts, lines);
+        public Task<List<string>> OpenPageAsync(string url, List<string> lines, double width, double height, CancellationTokenSource cts) => ShowPopupAsync(url, width, height, cts, lines);
 
         /// <summary>
         /// The table step of the verb g[540] (WorkbookPane.Dispatch.cs), written from its twin

@@ -23,31 +23,31 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (!Ae8xbQZ) await Ae6k6q7zK;
 
         if (Ae3v4q6kY.Count < 1) return Ae1vo;
-        if (this.Ae0j8g7qY.Count < 2) return Ae1vo;
+        if (this.CommandHistory.Count < 2) return Ae1vo;
 
         bool e = false;
         var pp = new List<string>();
         var qq = new List<List<string>>();
         // Walking from the bottom, pp holds the unselected row displaced below a selected run; it
         // is dropped back in at the first row above that run, or at index 0.
-        for (int i = this.Ae0j8g7qY.Count - 1; i >= 0; i--)
+        for (int i = this.CommandHistory.Count - 1; i >= 0; i--)
         {
             if (pp.Count == 0)
             {
                 if (i == 0)
                 {
-                    qq.Insert(0, Clone(this.Ae0j8g7qY[i]));
+                    qq.Insert(0, Clone(this.CommandHistory[i]));
                 }
                 else if (Ae3v4q6kY.Contains(i - 1) && !Ae3v4q6kY.Contains(i))
                 {
-                    pp = Clone(this.Ae0j8g7qY[i]);
-                    qq.Insert(0, Clone(this.Ae0j8g7qY[i - 1]));
+                    pp = Clone(this.CommandHistory[i]);
+                    qq.Insert(0, Clone(this.CommandHistory[i - 1]));
                     Ae1vo.Add(i);
                     e = true;
                 }
                 else
                 {
-                    qq.Insert(0, Clone(this.Ae0j8g7qY[i]));
+                    qq.Insert(0, Clone(this.CommandHistory[i]));
                 }
             }
             else if (i == 0)
@@ -60,7 +60,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (Ae3v4q6kY.Contains(i - 1))
             {
-                qq.Insert(0, Clone(this.Ae0j8g7qY[i - 1]));
+                qq.Insert(0, Clone(this.CommandHistory[i - 1]));
                 Ae1vo.Add(i);
                 e = true;
             }
@@ -78,11 +78,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae1vo = new List<int>(Ae3v4q6kY);
             return Ae1vo;
         }
-        var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.Aej7q2qK, qq, cts);
+        var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.CurrentMacroName, qq, cts);
         var qq4v = await Ae7jb3gq.ReloadMacrosAsync(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
-        Ae8qx5jJ(this.Aej7q2qK);
+        Ae8qx5jJ(this.CurrentMacroName);
 
         return Ae1vo;
     }
@@ -99,32 +99,32 @@ public partial class WorkbookPane : INotifyPropertyChanged
         if (!Ae8xbQZ) await Ae6k6q7zK;
 
         if (Ae3v4q6kY.Count < 1) return Ae1vo;
-        if (this.Ae0j8g7qY.Count < 2) return Ae1vo;
+        if (this.CommandHistory.Count < 2) return Ae1vo;
 
         bool e = false;
         var pp = new List<string>();
         var qq = new List<List<string>>();
-        for (int i = 0; i < this.Ae0j8g7qY.Count; i++)
+        for (int i = 0; i < this.CommandHistory.Count; i++)
         {
             if (pp.Count == 0)
             {
-                if (i == this.Ae0j8g7qY.Count - 1)
+                if (i == this.CommandHistory.Count - 1)
                 {
-                    qq.Add(Clone(this.Ae0j8g7qY[i]));
+                    qq.Add(Clone(this.CommandHistory[i]));
                 }
                 else if (Ae3v4q6kY.Contains(i + 1) && !Ae3v4q6kY.Contains(i))
                 {
-                    pp = Clone(this.Ae0j8g7qY[i]);
-                    qq.Add(Clone(this.Ae0j8g7qY[i + 1]));
+                    pp = Clone(this.CommandHistory[i]);
+                    qq.Add(Clone(this.CommandHistory[i + 1]));
                     Ae1vo.Add(i);
                     e = true;
                 }
                 else
                 {
-                    qq.Add(Clone(this.Ae0j8g7qY[i]));
+                    qq.Add(Clone(this.CommandHistory[i]));
                 }
             }
-            else if (i == this.Ae0j8g7qY.Count - 1)
+            else if (i == this.CommandHistory.Count - 1)
             {
                 qq.Add(Clone(pp));
                 pp.Clear();
@@ -132,7 +132,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
             }
             else if (Ae3v4q6kY.Contains(i + 1))
             {
-                qq.Add(Clone(this.Ae0j8g7qY[i + 1]));
+                qq.Add(Clone(this.CommandHistory[i + 1]));
                 Ae1vo.Add(i);
                 e = true;
             }
@@ -148,11 +148,11 @@ public partial class WorkbookPane : INotifyPropertyChanged
             Ae1vo = new List<int>(Ae3v4q6kY);
             return Ae1vo;
         }
-        var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.Aej7q2qK, qq, cts);
+        var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(this.CurrentMacroName, qq, cts);
         var qq4v = await Ae7jb3gq.ReloadMacrosAsync(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
-        Ae8qx5jJ(this.Aej7q2qK);
+        Ae8qx5jJ(this.CurrentMacroName);
 
         return Ae1vo;
     }
@@ -168,14 +168,14 @@ public partial class WorkbookPane : INotifyPropertyChanged
         }
         ShowStatus(string.Empty);
 
-        this.AekK3kK = false;
+        this.Debugging = false;
 
-        string SelectedName = await Ae7jb3gq.AeQzjQ(this.Aej7q2qK, cts);
+        string SelectedName = await Ae7jb3gq.AeQzjQ(this.CurrentMacroName, cts);
         var qq4v = await AeqbbK(cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
         AeQ3z();
-        AeY5x7v = -1;
+        HistoryInsertIndex = -1;
     }
 
     private async Task Ae6o(CancellationTokenSource cts)
@@ -188,10 +188,10 @@ public partial class WorkbookPane : INotifyPropertyChanged
             return;
         }
 
-        this.AekK3kK = false;
+        this.Debugging = false;
         ShowStatus(string.Empty);
 
-        var w1k8 = new MacroRenameDialog(this.Aej7q2qK);
+        var w1k8 = new MacroRenameDialog(this.CurrentMacroName);
         w1k8.ShowDialog();
         if (w1k8.DialogResult == DialogResult.OK)
         {
@@ -203,9 +203,9 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 ff = Ae7jb3gq.CurrentCellKey;
             }
 
-            AeY5x7v = -1;
+            HistoryInsertIndex = -1;
             // Choosing the current menu copies nothing.
-            if (ff != this.Aej7q2qK) //Copy to different menu
+            if (ff != this.CurrentMacroName) //Copy to different menu
             {
                 if (Ae7jb3gq.HasMacroColumn(ff))
                 {
@@ -215,10 +215,10 @@ public partial class WorkbookPane : INotifyPropertyChanged
                 {
                     // The rows are cloned so the target menu does not share row lists with the
                     // source.
-                    var qqA2u = Clone(Ae7jb3gq.Aej1qQz[Aej7q2qK]);
+                    var qqA2u = Clone(Ae7jb3gq.Aej1qQz[CurrentMacroName]);
 
                     var Ae6vzR = await Ae7jb3gq.AeQ5jK8g(ff, qqA2u, cts);
-                    var qq4v = await Ae7jb3gq.AeY6gB(this.Aej7q2qK, cts);
+                    var qq4v = await Ae7jb3gq.AeY6gB(this.CurrentMacroName, cts);
                     var w5R1v = await Ae7jb3gq.ReloadMacrosAsync(cts);
                     var qq4v2 = await Aeqbx(cts);
 
@@ -243,23 +243,23 @@ public partial class WorkbookPane : INotifyPropertyChanged
             return;
         }
 
-        this.AekK3kK = false;
+        this.Debugging = false;
         ShowStatus(string.Empty);
 
         List<int> Ae3v4q6kY = Ae0qQ();
         List<int> Ae1vo = await AeB5w(Ae3v4q6kY, cts);
 
         if (!Ae8xbQZ) await Ae6k6q7zK;
-        AeY5x7v = -1;
+        HistoryInsertIndex = -1;
 
         try
         {
             foreach (int i in Ae1vo)
             {
                 // Returned indices beyond the loaded items are skipped rather than selected.
-                if (i < this.AeQZVz.Count)
+                if (i < this.StepItems.Count)
                 {
-                    this.AeQZVz[i].IsSelected = true;
+                    this.StepItems[i].IsSelected = true;
                 }
             }
         }

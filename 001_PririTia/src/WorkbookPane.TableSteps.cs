@@ -32,15 +32,15 @@ namespace PririTia
         /// </summary>
         private async Task<string> Aejvvv(string command,CancellationTokenSource cts)
         {
-            // Ae5kkXx keeps the current table under this key. Adding an empty one first lets the
+            // NamedTables keeps the current table under this key. Adding an empty one first lets the
             // indexer below run without KeyNotFoundException, and every step in this file does the
             // same.
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            aeTable table = NamedTables["ᴁ Current Table"];
 
             string operation = GetSetting(raldaDex.g[671]);
 
@@ -519,7 +519,7 @@ namespace PririTia
 
                 string percentValue = await GetReferenceValueAsync(GetSetting(raldaDex.g[206]), cts);
 
-                WorkbookPane.NumberFormatKind formatOption = AexWGw(GetSetting(raldaDex.g[700]));
+                WorkbookPane.NumberFormatKind formatOption = ParseNumberFormatKind(GetSetting(raldaDex.g[700]));
 
                 err = table.AeqYb8g(selectedCols, columnName, formatOption, percentValue);
 
@@ -534,7 +534,7 @@ namespace PririTia
                     return null;
                 }
 
-                WorkbookPane.NumberFormatKind currencyFormat = AexWGw(GetSetting(raldaDex.g[700]));
+                WorkbookPane.NumberFormatKind currencyFormat = ParseNumberFormatKind(GetSetting(raldaDex.g[700]));
                 string currencySymbol = GetSetting(raldaDex.g[701]);
 
                 err = table.Ae0bk3j(selectedCols, currencyCol, currencyFormat, currencySymbol);
@@ -550,7 +550,7 @@ namespace PririTia
                     return null;
                 }
 
-                WorkbookPane.NumberFormatKind decimalFormat = AexWGw(GetSetting(raldaDex.g[702]));
+                WorkbookPane.NumberFormatKind decimalFormat = ParseNumberFormatKind(GetSetting(raldaDex.g[702]));
 
                 err = table.AeQYYz(selectedCols, decimalCol, decimalFormat);
 
@@ -567,7 +567,7 @@ namespace PririTia
                     return null;
                 }
 
-                WorkbookPane.NumberFormatKind intFormat = AexWGw(GetSetting(raldaDex.g[703]));
+                WorkbookPane.NumberFormatKind intFormat = ParseNumberFormatKind(GetSetting(raldaDex.g[703]));
 
                 err = table.Aeqqzg(selectedCols, intCol, intFormat);
             }
@@ -579,9 +579,9 @@ namespace PririTia
         private async Task<string> JoinStepAsync(string p, CancellationTokenSource cts)
         {
             //JOIN
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
             string tableName = GetSetting(raldaDex.g[636]);
@@ -591,7 +591,7 @@ namespace PririTia
             aeTable RightTable = null;
 
             // A source reference takes precedence over a table name. A table name is looked up in
-            // Ae5kkXx, and one not found there returns g[704]. With neither, or when Ae0q1zxx
+            // NamedTables, and one not found there returns g[704]. With neither, or when Ae0q1zxx
             // yields null, the step returns g[705]. A tableName of ᴁ Current Table resolves to the
             // current table itself.
             if (!string.IsNullOrEmpty(sourceRef))
@@ -602,7 +602,7 @@ namespace PririTia
             {
                 if (!string.IsNullOrEmpty(tableName))
                 {
-                    if(!Ae5kkXx.TryGetValue(tableName, out RightTable))
+                    if(!NamedTables.TryGetValue(tableName, out RightTable))
                     {
                         return (raldaDex.g[704]);
                     }
@@ -612,7 +612,7 @@ namespace PririTia
 
             if (RightTable == null) { return raldaDex.g[705]; }
 
-            aeTable LeftTable = Ae5kkXx["ᴁ Current Table"];
+            aeTable LeftTable = NamedTables["ᴁ Current Table"];
             aeTable joined = new aeTable();
 
 
@@ -621,13 +621,13 @@ namespace PririTia
             bool KW = IsSettingTrue(raldaDex.g[707]);
             bool ignoreCase = IsSettingTrue("ignorecase");
             bool matchOption = IsSettingTrue(raldaDex.g[708]);
-            WorkbookPane.AggregateFunction firstMode = Ae4j3qWY(GetSetting(raldaDex.g[709]));
-            WorkbookPane.AggregateFunction secondMode = Ae4j3qWY(GetSetting(raldaDex.g[710]));
-            WorkbookPane.AggregateFunction thirdMode = Ae4j3qWY(GetSetting(raldaDex.g[711]));
+            WorkbookPane.AggregateFunction firstMode = ParseAggregateFunction(GetSetting(raldaDex.g[709]));
+            WorkbookPane.AggregateFunction secondMode = ParseAggregateFunction(GetSetting(raldaDex.g[710]));
+            WorkbookPane.AggregateFunction thirdMode = ParseAggregateFunction(GetSetting(raldaDex.g[711]));
             string err = await LeftTable.JoinTable(RightTable, joined, keyColumns, IZL, KW,ignoreCase,matchOption,firstMode,secondMode,thirdMode,cts);
 
             // The current table is replaced with joined whatever err holds.
-            Ae5kkXx["ᴁ Current Table"] = joined;
+            NamedTables["ᴁ Current Table"] = joined;
 
             return err;
         }
@@ -637,9 +637,9 @@ namespace PririTia
         private async Task<string> AppendOrMergeStepAsync(string command, CancellationTokenSource cts)
         {
             //Concatenate
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
             string result = null;
             string tableName = GetSetting(raldaDex.g[636]);
@@ -656,7 +656,7 @@ namespace PririTia
             {
                 if (!string.IsNullOrEmpty(tableName))
                 {
-                    if (!Ae5kkXx.TryGetValue(tableName, out RightTable))
+                    if (!NamedTables.TryGetValue(tableName, out RightTable))
                     {
                         return (raldaDex.g[704]);
                     }
@@ -666,7 +666,7 @@ namespace PririTia
 
             if (RightTable == null) { return raldaDex.g[705]; }
 
-            aeTable current = Ae5kkXx["ᴁ Current Table"];
+            aeTable current = NamedTables["ᴁ Current Table"];
             aeTable combined = new aeTable();
 
 
@@ -690,12 +690,12 @@ namespace PririTia
             if (mode == raldaDex.g[718])
             {
                 result = await current.CombineWithTableColumn(RightTable, keyColumns, ignoreCase, matchOption, setting1, setting2, setting3,setting4, cts);
-                Ae5kkXx["ᴁ Current Table"] = current;
+                NamedTables["ᴁ Current Table"] = current;
             }
             else
             {
                 result = await current.AeqkYk(RightTable, combined, keyColumns,leftLabel,rightLabel, ignoreCase, matchOption, cts);
-                Ae5kkXx["ᴁ Current Table"] = combined;
+                NamedTables["ᴁ Current Table"] = combined;
             }
 
             return result;
@@ -708,12 +708,12 @@ namespace PririTia
         {
 
             //EditColumns
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
-            aeTable table = Ae5kkXx["ᴁ Current Table"];
+            aeTable table = NamedTables["ᴁ Current Table"];
 
             if (table.RowCount == 0) { return null; }
 
@@ -771,7 +771,7 @@ namespace PririTia
                     // first step of a branch is converted again by the second. An original type
                     // that a branch does not list leaves the column as it was.
                     int currentType = table.GetColumnType(colIndex);
-                    WorkbookPane.TargetColumnType newType = Ae3jzQ3j(spec.Substring(0, spec.IndexOf(' ')));
+                    WorkbookPane.TargetColumnType newType = ParseTargetColumnType(spec.Substring(0, spec.IndexOf(' ')));
                     string format = spec.Substring(spec.IndexOf(' ') + 1);
                     // In each branch the format string reaches the table only in the last step.
                     // Earlier steps convert with an empty format.
@@ -906,9 +906,9 @@ namespace PririTia
         private async Task<string> GroupRowsStepAsync(string p, CancellationTokenSource cts)
         {
             //EditValues
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
             bool UUL = IsSettingTrue(raldaDex.g[721]);
@@ -918,13 +918,13 @@ namespace PririTia
             bool matchOption = IsSettingTrue(raldaDex.g[708]);
             bool addCount = IsSettingTrue(raldaDex.g[724]);
             string mode1Text = GetSetting(raldaDex.g[725]);
-            WorkbookPane.AggregateFunction mode1 = Ae4j3qWY(mode1Text);
+            WorkbookPane.AggregateFunction mode1 = ParseAggregateFunction(mode1Text);
             string mode2Text = GetSetting(raldaDex.g[726]);
-            WorkbookPane.AggregateFunction mode2 = Ae4j3qWY(mode2Text);
+            WorkbookPane.AggregateFunction mode2 = ParseAggregateFunction(mode2Text);
             string mode3Text = GetSetting(raldaDex.g[727]);
-            WorkbookPane.AggregateFunction mode3 = Ae4j3qWY(mode3Text);
+            WorkbookPane.AggregateFunction mode3 = ParseAggregateFunction(mode3Text);
 
-            aeTable current = Ae5kkXx["ᴁ Current Table"];
+            aeTable current = NamedTables["ᴁ Current Table"];
 
             if (current.RowCount == 0)
             {
@@ -1024,7 +1024,7 @@ namespace PririTia
                 result.AddGroupCountColumn(current, groups, Zzschcno, UUL, Zzb);
             }
 
-            Ae5kkXx["ᴁ Current Table"] = result;
+            NamedTables["ᴁ Current Table"] = result;
             return err;
         }
         /// <summary>
@@ -1034,9 +1034,9 @@ namespace PririTia
         private async Task<string> ComputedColumnsStepAsync(string p, bool isExtended,CancellationTokenSource cts)
         {
             //AddColumns
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
             bool positionFlag = GetSetting(raldaDex.g[729]).Equals(raldaDex.g[730], StringComparison.OrdinalIgnoreCase);
@@ -1053,7 +1053,7 @@ namespace PririTia
 
             List<string> columnSpecs = GetSettingList(raldaDex.g[734]);
 
-            aeTable current = Ae5kkXx["ᴁ Current Table"];
+            aeTable current = NamedTables["ᴁ Current Table"];
 
             // With failIfEmpty an empty table is an error; without it the step returns null.
             if(failIfEmpty && current.RowCount == 0)
@@ -1069,7 +1069,7 @@ namespace PririTia
             // is left as it was.
             if (string.IsNullOrEmpty(result.Status))
             {
-                Ae5kkXx["ᴁ Current Table"] = result;
+                NamedTables["ᴁ Current Table"] = result;
             }
             else
             {
@@ -1091,12 +1091,12 @@ namespace PririTia
         /// </summary>
         private async Task<string> FormulaColumnStepAsync(string p,CancellationTokenSource cts)
         {
-            if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!NamedTables.ContainsKey("ᴁ Current Table"))
             {
-                Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                NamedTables.Add("ᴁ Current Table", new aeTable());
             }
 
-            aeTable current = Ae5kkXx["ᴁ Current Table"];
+            aeTable current = NamedTables["ᴁ Current Table"];
 
             if (current.RowCount == 0) { return null; }
 
@@ -1282,7 +1282,7 @@ namespace PririTia
                 result.AppendFormulaColumn(formulaCell, columnName);
             }
 
-            Ae5kkXx["ᴁ Current Table"] = result;
+            NamedTables["ᴁ Current Table"] = result;
             return null;
         }
     }

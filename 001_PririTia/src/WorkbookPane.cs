@@ -7,7 +7,7 @@ namespace PririTia
         /// wins, so a shorter prefix listed earlier would capture text meant for a longer one.
         /// Null, empty or unmatched text gives Aevg1bJ.
         /// </summary>
-        public static WorkbookPane.TargetColumnType Ae3jzQ3j(string value)
+        public static WorkbookPane.TargetColumnType ParseTargetColumnType(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -53,10 +53,10 @@ namespace PririTia
         }
         
         /// <summary>
-        /// Same rules as Ae3jzQ3j, for DatePeriodUnit: the first matching prefix wins, and no match gives
+        /// Same rules as ParseTargetColumnType, for DatePeriodUnit: the first matching prefix wins, and no match gives
         /// Aevg1bJ.
         /// </summary>
-        public static WorkbookPane.DatePeriodUnit Ae4x5jY3g(string value)
+        public static WorkbookPane.DatePeriodUnit ParseDatePeriodUnit(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -93,7 +93,7 @@ namespace PririTia
         /// Exact ordinal matches, except for one prefix test. Any later exact entry that begins
         /// with that prefix can never be reached.
         /// </summary>
-        public static WorkbookPane.EndDateAnchor Aeq0b5jK(string value)
+        public static WorkbookPane.EndDateAnchor ParseEndDateAnchor(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -153,7 +153,7 @@ namespace PririTia
         /// <summary>
         /// Same pattern, with aeCore.g[441] as the only prefix test.
         /// </summary>
-        public static WorkbookPane.AggregateFunction Ae4j3qWY(string value)
+        public static WorkbookPane.AggregateFunction ParseAggregateFunction(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -248,9 +248,9 @@ namespace PririTia
 
         /// <summary>
         /// The aeCore.g[444], aeCore.g[445], aeCore.g[446], aeCore.g[452] and aeCore.g[453] entries
-        /// are shared with Ae4j3qWY, so editing those texts changes both mappings.
+        /// are shared with ParseAggregateFunction, so editing those texts changes both mappings.
         /// </summary>
-        public static WorkbookPane.NumberFormatKind AexWGw(string value)
+        public static WorkbookPane.NumberFormatKind ParseNumberFormatKind(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -318,7 +318,7 @@ namespace PririTia
         /// <summary>
         /// Exact, case-sensitive matches only, so trailing spaces or other casing give Aevg1bJ.
         /// </summary>
-        public static WorkbookPane.DatePeriod AeQQBk(string value)
+        public static WorkbookPane.DatePeriod ParseDatePeriod(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -360,8 +360,8 @@ namespace PririTia
         }
         
         /// <summary>
-        /// Selects the stored table by name. A new name resets AeY5x7v to -1 and takes a fresh
-        /// copy. The same name keeps the held copy and AeY5x7v unless the stored rows differ in
+        /// Selects the stored table by name. A new name resets HistoryInsertIndex to -1 and takes a fresh
+        /// copy. The same name keeps the held copy and HistoryInsertIndex unless the stored rows differ in
         /// count, row length or any element. A missing or unknown name, or an exception, calls
         /// Ae9jzbW.
         /// </summary>
@@ -371,25 +371,25 @@ namespace PririTia
             {
                 if (!string.IsNullOrEmpty(tableName) && Ae7jb3gq.Aej1qQz.ContainsKey(tableName))
                 {
-                    if (Aej7q2qK != tableName)
+                    if (CurrentMacroName != tableName)
                     {
-                        AeY5x7v = -1;
-                        Aej7q2qK = tableName;
-                        Ae0j8g7qY = aeCore.Clone(Ae7jb3gq.Aej1qQz[tableName]);
+                        HistoryInsertIndex = -1;
+                        CurrentMacroName = tableName;
+                        CommandHistory = aeCore.Clone(Ae7jb3gq.Aej1qQz[tableName]);
                     }
                     else
                     {
                         bool anyDiff = false;
                         var tempClone = aeCore.Clone(Ae7jb3gq.Aej1qQz[tableName]);
-                        if(tempClone.Count == Ae0j8g7qY.Count)
+                        if(tempClone.Count == CommandHistory.Count)
                         {
-                            for(var i=0; i < Ae0j8g7qY.Count; i++)
+                            for(var i=0; i < CommandHistory.Count; i++)
                             {
-                                if(tempClone[i].Count == Ae0j8g7qY[i].Count)
+                                if(tempClone[i].Count == CommandHistory[i].Count)
                                 {
-                                    for(var j=0; j < Ae0j8g7qY[i].Count; j++)
+                                    for(var j=0; j < CommandHistory[i].Count; j++)
                                     {
-                                        if(tempClone[i][j] != Ae0j8g7qY[i][j])
+                                        if(tempClone[i][j] != CommandHistory[i][j])
                                         {
                                             anyDiff = true;
                                             break;
@@ -414,7 +414,7 @@ namespace PririTia
                         }
                         if(anyDiff)
                         {
-                            Ae0j8g7qY = tempClone;
+                            CommandHistory = tempClone;
                         }
                     }
                 }
@@ -429,7 +429,7 @@ namespace PririTia
                 Ae9jzbW();
             }
             // These two calls run on every path, including after Ae9jzbW.
-            this.AewJZ(Aej7q2qK);
+            this.AewJZ(CurrentMacroName);
             this.AevJK();
         }
         
@@ -498,10 +498,10 @@ namespace PririTia
                 return null;
             }
             Ae8j9qQv = table.Name;
-            AekK3kK = false;
+            Debugging = false;
             try
             {
-                AeJG8xG.Clear();
+                StepSettings.Clear();
                 AejGKK();
                 // AejGKK has already run by this point, so this early return still follows it, as
                 // the other exits do.
@@ -509,8 +509,8 @@ namespace PririTia
                 {
                     return "!Error " + aeCore.g[477];
                 }
-                // Blocks run in this fixed order: Function, AeB0zbJ, AeV3jv9k, Filter, Sort, Top,
-                // AeJGzB, then AeJ3b2wJ. Empty blocks are left out, and the first non-empty result
+                // Blocks run in this fixed order: Function, Pivot, ColumnOperations, Filter, Sort, Top,
+                // TextFile, then Report. Empty blocks are left out, and the first non-empty result
                 // stops the rest.
                 var toRun = new System.Collections.Generic.List<System.Collections.Generic.List<string>>();
                 if (table.Function.Count > 0)
@@ -518,17 +518,17 @@ namespace PririTia
                     toRun.Add(table.Function);
                 }
                 
-                // When AeV8vY4k equals aeCore.AeVJ9kv, only Function and AeJ3b2wJ run, and the
+                // When AeV8vY4k equals aeCore.AeVJ9kv, only Function and Report run, and the
                 // middle blocks are skipped.
                 if (aeCore.Ae5vj1jK.AeV8vY4k != aeCore.AeVJ9kv)
                 {
-                    if (table.AeB0zbJ.Count > 0)
+                    if (table.Pivot.Count > 0)
                     {
-                        toRun.Add(table.AeB0zbJ);
+                        toRun.Add(table.Pivot);
                     }
-                    if (table.AeV3jv9k.Count > 0)
+                    if (table.ColumnOperations.Count > 0)
                     {
-                        toRun.Add(table.AeV3jv9k);
+                        toRun.Add(table.ColumnOperations);
                     }
                     if (table.Filter.Count > 0)
                     {
@@ -542,14 +542,14 @@ namespace PririTia
                     {
                         toRun.Add(table.Top);
                     }
-                    if (table.AeJGzB.Count > 0)
+                    if (table.TextFile.Count > 0)
                     {
-                        toRun.Add(table.AeJGzB);
+                        toRun.Add(table.TextFile);
                     }
                 }
-                if (table.AeJ3b2wJ.Count > 0)
+                if (table.Report.Count > 0)
                 {
-                    toRun.Add(table.AeJ3b2wJ);
+                    toRun.Add(table.Report);
                 }
                 
                 foreach (var generateTable in toRun)
@@ -613,13 +613,13 @@ namespace PririTia
                 outputLines.Add(aeCore.g[343]);
                 // The generated output lines go into the caller's template only when it has none,
                 // so an existing output block is kept.
-                if (template.AeJ3b2wJ.Count == 0)
+                if (template.Report.Count == 0)
                 {
-                    template.AeJ3b2wJ = outputLines;
+                    template.Report = outputLines;
                 }
             }
             Ae8j9qQv = table.Name;
-            AekK3kK = true;
+            Debugging = true;
             await Ae7jb3gq.ReadSheetListsAsync(cts);
             if (cts.IsCancellationRequested)
             {
@@ -651,7 +651,7 @@ namespace PririTia
             }
             else
             {
-                AeJG8xG.Clear();
+                StepSettings.Clear();
                 AejGKK();
                 Ae7k8xgY = aeCore.g[324];
                 result = await Aeq9qvk(functionLines, false, cts);
@@ -666,17 +666,17 @@ namespace PririTia
             }
             // On an error, or when no run created the current-table entry, the table takes the
             // template's blocks and the error. It does not call AebZX or run the output block.
-            if (!string.IsNullOrEmpty(result) || !Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (!string.IsNullOrEmpty(result) || !NamedTables.ContainsKey("ᴁ Current Table"))
             {
                 AejGKK();
                 table.Function = functionLines;
-                table.AeB0zbJ = template.AeB0zbJ;
-                table.AeV3jv9k = template.AeV3jv9k;
+                table.Pivot = template.Pivot;
+                table.ColumnOperations = template.ColumnOperations;
                 table.Filter = template.Filter;
                 table.Sort = template.Sort;
                 table.Top = template.Top;
-                table.AeJGzB = template.AeJGzB;
-                table.AeJ3b2wJ = template.AeJ3b2wJ;
+                table.TextFile = template.TextFile;
+                table.Report = template.Report;
                 table.ResultMessage = result;
                 await AeqbbK(cts);
                 return table;
@@ -693,12 +693,12 @@ namespace PririTia
             result = table.ResultMessage;
             // The output block runs only after a clean build and only while the current-table
             // entry exists. Its exception is stored as the result, not thrown.
-            if (string.IsNullOrEmpty(result) && Ae5kkXx.ContainsKey("ᴁ Current Table"))
+            if (string.IsNullOrEmpty(result) && NamedTables.ContainsKey("ᴁ Current Table"))
             {
                 try
                 {
                     Ae7k8xgY = aeCore.g[324];
-                    result = await Aeq9qvk(table.AeJ3b2wJ, false, cts);
+                    result = await Aeq9qvk(table.Report, false, cts);
                 }
                 catch (System.Exception ex)
                 {
@@ -710,7 +710,7 @@ namespace PririTia
             return table;
         }
         
-        internal StoredQuery AeJ1bGK { get; set; }
+        internal StoredQuery EditedQuery { get; set; }
         
         internal string AejB1gx { get; set; }
         
@@ -721,25 +721,25 @@ namespace PririTia
                 return template;
             }
             // The template is changed in place: its Name and Function are replaced, and the same
-            // object becomes AeJ1bGK.
-            AeJ1bGK = template;
-            AeJ1bGK.Name = targetName;
-            AeJ1bGK.Function = functionLines;
+            // object becomes EditedQuery.
+            EditedQuery = template;
+            EditedQuery.Name = targetName;
+            EditedQuery.Function = functionLines;
             if (aeCore.Ae5vj1jK.AeV8vY4k != aeCore.AeVJ9kv)
             {
                 
                 await Aeqj1k4q(cts);
                 
                 var text = aeCore.g[527];
-                await Aeq4y6bj(text, null, 700, 800, cts);
+                await OpenPageAsync(text, null, 700, 800, cts);
                 if (cts.IsCancellationRequested)
                 {
                     return template;
                 }
             }
-            // Returns the property rather than the parameter, so whatever is assigned to AeJ1bGK
+            // Returns the property rather than the parameter, so whatever is assigned to EditedQuery
             // during the awaits above is what the caller receives.
-            return AeJ1bGK;
+            return EditedQuery;
         }
         
         /// <summary>
@@ -795,9 +795,9 @@ namespace PririTia
                 {
                     // The "ᴁ Current Table" entry is created before the first command, so its
                     // presence later tells Ae4b3z9j that a run took place.
-                    if (!Ae5kkXx.ContainsKey("ᴁ Current Table"))
+                    if (!NamedTables.ContainsKey("ᴁ Current Table"))
                     {
-                        Ae5kkXx.Add("ᴁ Current Table", new aeTable());
+                        NamedTables.Add("ᴁ Current Table", new aeTable());
                     }
                     // Each handled line overwrites result; the first exception is kept aside and
                     // restored after the loop if the last outcome is a success. Only an unknown
@@ -875,11 +875,11 @@ namespace PririTia
                         result = commandFailure;
                     }
                     
-                    // AeY5x7v counts only successful runs. It goes back to -1 when Ae8qx5jJ
+                    // HistoryInsertIndex counts only successful runs. It goes back to -1 when Ae8qx5jJ
                     // switches to another table.
                     if (string.IsNullOrEmpty(result))
                     {
-                        AeY5x7v++;
+                        HistoryInsertIndex++;
                     }
                     else
                     {

@@ -23,17 +23,17 @@ namespace PririTia
 {
     public partial class WorkbookPane : INotifyPropertyChanged
     {
-        internal CustomTaskPane Ae2q3xy5g;
+        internal CustomTaskPane TaskPane;
         internal bool AeJzgg;
         private string Aexywq;
 
         internal bool AejjGV = true;
         internal raldaDex Ae5vj1jK;
         internal WorkbookModel Ae7jb3gq;
-        internal string AeJjWv;
-        internal string Aej7q2qK;
+        internal string WorkbookPath;
+        internal string CurrentMacroName;
         internal string Ae8j9qQv;
-        internal bool AekK3kK;
+        internal bool Debugging;
         private bool Ae1j9qkw;
         private string Aeb8q;
         private string Ae7j0bk;
@@ -45,47 +45,47 @@ namespace PririTia
         public List<string> Ae8q3jx9w = [];
 
         private DateTime AeX0k8gG = DateTime.Now;
-        internal Dictionary<string, aeTable> Ae5kkXx { get; set; } = [];
+        internal Dictionary<string, aeTable> NamedTables { get; set; } = [];
         internal StoredQuery AeQ0k1zK = new();
 
         private RunMode Ae7xy4by = RunMode.Query;
 
-        internal List<string> Ae1jQzx = [];
+        internal List<string> OutputMessages = [];
 
         /// <summary>
         /// Command history: one list of function strings per command run, in replay order. Ae9jzbW
         /// empties it, and Ae7q8kGy adds to it and persists it through AeQ5jK8g.
         /// </summary>
-        internal List<List<string>> Ae0j8g7qY = [];
+        internal List<List<string>> CommandHistory = [];
         /// <summary>
-        /// Position at which the next function list enters Ae0j8g7qY. A value of -1, or any value
+        /// Position at which the next function list enters CommandHistory. A value of -1, or any value
         /// at or past the end, appends; 0 to Count-1 inserts before that entry. Example: with three
-        /// entries and AeY5x7v = 1, the new list becomes entry 1 and the old entries 1 and 2 move
+        /// entries and HistoryInsertIndex = 1, the new list becomes entry 1 and the old entries 1 and 2 move
         /// to 2 and 3.
         /// </summary>
-        internal int AeY5x7v = -1;
+        internal int HistoryInsertIndex = -1;
 
         /// <summary>
-        /// Every entry here also appears in AeqkWb. AeQKgW refuses a command with g[329] only when
-        /// it is in AeqkWb and not in this list, so these eight are the members of AeqkWb that are
+        /// Every entry here also appears in MacroCommands. AeQKgW refuses a command with g[329] only when
+        /// it is in MacroCommands and not in this list, so these eight are the members of MacroCommands that are
         /// let through. Both tests are exact, case-sensitive matches on the whole command.
         /// </summary>
-        private List<string> AeQK7wY = [raldaDex.g[534], raldaDex.g[533], raldaDex.g[535], raldaDex.g[536], raldaDex.g[537], raldaDex.g[538], raldaDex.g[532], raldaDex.g[539]];
+        private List<string> QueryCommands = [raldaDex.g[534], raldaDex.g[533], raldaDex.g[535], raldaDex.g[536], raldaDex.g[537], raldaDex.g[538], raldaDex.g[532], raldaDex.g[539]];
 
         /// <summary>
-        /// Commands listed here but not in AeQK7wY are refused by AeQKgW. g[351] is among the
+        /// Commands listed here but not in QueryCommands are refused by AeQKgW. g[351] is among the
         /// refused ones; Ae7q8kGy handles that same string separately, as the command that resets
-        /// AeY5x7v.
+        /// HistoryInsertIndex.
         /// </summary>
-        private List<string> AeqkWb = [raldaDex.g[540], raldaDex.g[541], raldaDex.g[539], raldaDex.g[534], raldaDex.g[542], raldaDex.g[543], raldaDex.g[544], raldaDex.g[545], raldaDex.g[546], raldaDex.g[547], raldaDex.g[535], raldaDex.g[548], raldaDex.g[549], raldaDex.g[550], raldaDex.g[551], raldaDex.g[552], raldaDex.g[533], raldaDex.g[553], raldaDex.g[554], raldaDex.g[555], raldaDex.g[556], raldaDex.g[351], raldaDex.g[557], raldaDex.g[558], raldaDex.g[559], raldaDex.g[560], raldaDex.g[561], raldaDex.g[536], raldaDex.g[562], raldaDex.g[563], raldaDex.g[564], raldaDex.g[537], raldaDex.g[565], raldaDex.g[566], raldaDex.g[567], raldaDex.g[568], raldaDex.g[569], raldaDex.g[570], raldaDex.g[538], raldaDex.g[532]];
+        private List<string> MacroCommands = [raldaDex.g[540], raldaDex.g[541], raldaDex.g[539], raldaDex.g[534], raldaDex.g[542], raldaDex.g[543], raldaDex.g[544], raldaDex.g[545], raldaDex.g[546], raldaDex.g[547], raldaDex.g[535], raldaDex.g[548], raldaDex.g[549], raldaDex.g[550], raldaDex.g[551], raldaDex.g[552], raldaDex.g[533], raldaDex.g[553], raldaDex.g[554], raldaDex.g[555], raldaDex.g[556], raldaDex.g[351], raldaDex.g[557], raldaDex.g[558], raldaDex.g[559], raldaDex.g[560], raldaDex.g[561], raldaDex.g[536], raldaDex.g[562], raldaDex.g[563], raldaDex.g[564], raldaDex.g[537], raldaDex.g[565], raldaDex.g[566], raldaDex.g[567], raldaDex.g[568], raldaDex.g[569], raldaDex.g[570], raldaDex.g[538], raldaDex.g[532]];
 
-        public Dictionary<string, object> AeJG8xG { get; set; } = [];
+        public Dictionary<string, object> StepSettings { get; set; } = [];
 
         private string Ae6x1zYy = raldaDex.g[113];
         private string AevvZq = raldaDex.g[114];
         private System.Collections.ObjectModel.ObservableCollection<string> Ae6q7g4y = [];
         private System.Windows.Media.Brush Ae8bJ = Brushes.WhiteSmoke;
-        public System.Collections.ObjectModel.ObservableCollection<StepListItem> AeQZVz { get; set; } = new System.Collections.ObjectModel.ObservableCollection<StepListItem>();
+        public System.Collections.ObjectModel.ObservableCollection<StepListItem> StepItems { get; set; } = new System.Collections.ObjectModel.ObservableCollection<StepListItem>();
 
         private DateTime AeJJwW = DateTime.Now;
 
@@ -94,15 +94,15 @@ namespace PririTia
             Ae5vj1jK = ae;
 
             Ae7jb3gq =  new WorkbookModel(this, wb);
-            // AeJjWv takes the value SourcePath has now and does not follow later changes to it.
-            AeJjWv = Ae7jb3gq.SourcePath;
+            // WorkbookPath takes the value SourcePath has now and does not follow later changes to it.
+            WorkbookPath = Ae7jb3gq.SourcePath;
         }
 
         internal WorkbookPane(raldaDex ae, WorkbookModel wb)
         {
             Ae5vj1jK = ae;
             Ae7jb3gq = wb;
-            AeJjWv = Ae7jb3gq.SourcePath;
+            WorkbookPath = Ae7jb3gq.SourcePath;
         }
 
         internal async Task<bool> AeKBJy(CancellationTokenSource cts)
@@ -132,20 +132,20 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Creates the task pane once; later calls return at once while Ae2q3xy5g is set. The pane
+        /// Creates the task pane once; later calls return at once while TaskPane is set. The pane
         /// is assigned before the sheet selection and width are set. An exception in those steps
         /// therefore leaves them undone, and a later call does not retry them.
         /// </summary>
         internal void AeqkY0v()
         {
-            if (Ae2q3xy5g != null)
+            if (TaskPane != null)
             {
                 return;
             }
             try
             {
                 Aex5k6yZ paneControl = new(this);
-                Ae2q3xy5g = CustomTaskPaneFactory.CreateCustomTaskPane(paneControl, "PririTia");
+                TaskPane = CustomTaskPaneFactory.CreateCustomTaskPane(paneControl, "PririTia");
                 _ = paneControl.Content;
                 List<string> sheets = Ae7jb3gq.Aeqqyw();
                 if (sheets.Count > 0)
@@ -161,11 +161,11 @@ namespace PririTia
                 {
                     // A stored width under g[102] must convert to an int, or Convert.ToInt32
                     // throws and the catch skips the width. 335 is used when no width is stored.
-                    Ae2q3xy5g.Width = Convert.ToInt32(Ae5vj1jK.OptionValues[raldaDex.g[102]]);
+                    TaskPane.Width = Convert.ToInt32(Ae5vj1jK.OptionValues[raldaDex.g[102]]);
                 }
                 else
                 {
-                    Ae2q3xy5g.Width = 335;
+                    TaskPane.Width = 335;
                 }
 
             }
@@ -451,43 +451,43 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Resets the run flag, tables, history and AeJG8xG, in that order. Through Ae9jzbW it may
+        /// Resets the run flag, tables, history and StepSettings, in that order. Through Ae9jzbW it may
         /// start AehrPh in the background.
         /// </summary>
         internal void Clear()
         {
-            AekK3kK = false;
+            Debugging = false;
             AejGKK();
             Ae9jzbW();
-            AeJG8xG.Clear();
+            StepSettings.Clear();
         }
 
         /// <summary>
-        /// Empties the command history and returns to append mode (AeY5x7v = -1) before refreshing.
+        /// Empties the command history and returns to append mode (HistoryInsertIndex = -1) before refreshing.
         /// </summary>
         private void Ae9jzbW()
         {
-            Aej7q2qK = null;
-            Ae0j8g7qY.Clear();
-            AeY5x7v = -1;
+            CurrentMacroName = null;
+            CommandHistory.Clear();
+            HistoryInsertIndex = -1;
             AewJZ(null);
             AevJK();
         }
 
         /// <summary>
-        /// Afterwards Ae5kkXx holds exactly one entry, an empty aeTable under "ᴁ Current Table".
+        /// Afterwards NamedTables holds exactly one entry, an empty aeTable under "ᴁ Current Table".
         /// Lookups must use that exact key, leading character included.
         /// </summary>
         internal void AejGKK()
         {
-            Ae5kkXx.Clear();
-            Ae5kkXx.Add("ᴁ Current Table", new aeTable()
+            NamedTables.Clear();
+            NamedTables.Add("ᴁ Current Table", new aeTable()
             );
         }
 
         internal void Aejg6zq()
         {
-            AeJG8xG.Clear();
+            StepSettings.Clear();
         }
 
         /// <summary>
@@ -506,7 +506,7 @@ namespace PririTia
         /// <summary>
         /// Runs a command against the step stored under commandKey. It returns null on success, on
         /// cancellation and when the user does not confirm; otherwise it returns an error text.
-        /// Commands refused by the AeqkWb/AeQK7wY test return g[329] without touching state.
+        /// Commands refused by the MacroCommands/QueryCommands test return g[329] without touching state.
         /// </summary>
         private async Task<string> AeQKgW(string command, string commandKey, CancellationTokenSource cts)
         {
@@ -515,7 +515,7 @@ namespace PririTia
                 return null;
             }
             string error = null;
-            if (AeqkWb.Contains(command) && !AeQK7wY.Contains(command))
+            if (MacroCommands.Contains(command) && !QueryCommands.Contains(command))
             {
                 error = raldaDex.g[329];
             }
@@ -601,22 +601,22 @@ namespace PririTia
 
             try
             {
-                AekK3kK = true;
+                Debugging = true;
 
                 // g[351] drops any insertion point, so the new functions are appended.
                 if (command == raldaDex.g[351])
                 {
-                    AeY5x7v = -1;
+                    HistoryInsertIndex = -1;
                     await AeK1v();
                 }
 
-                if (AeY5x7v == -1 && Ae0j8g7qY.Count > 0)
+                if (HistoryInsertIndex == -1 && CommandHistory.Count > 0)
                 {
                     int index = await AeX4b();
 
                     if (index == -1)
                     {
-                        index = Ae0j8g7qY.Count - 1;
+                        index = CommandHistory.Count - 1;
                     }
                     error = await AeJ1jy(index, cts);
 
@@ -658,25 +658,25 @@ namespace PririTia
                         // of the history.
                         if (first.StartsWith(raldaDex.g[352]) == true)
                         {
-                            AeY5x7v = 0;
+                            HistoryInsertIndex = 0;
                         }
 
-                        if (AeY5x7v == -1 || AeY5x7v >= Ae0j8g7qY.Count)
+                        if (HistoryInsertIndex == -1 || HistoryInsertIndex >= CommandHistory.Count)
                         {
-                            Ae0j8g7qY.Add(functions);
+                            CommandHistory.Add(functions);
                         }
                         else
                         {
-                            Ae0j8g7qY.Insert(AeY5x7v, functions);
+                            CommandHistory.Insert(HistoryInsertIndex, functions);
                         }
                         // Saved before the replay below, so the history keeps the new entry even
                         // if that replay fails or is cancelled.
-                        await Ae7jb3gq.AeQ5jK8g(Aej7q2qK, Ae0j8g7qY, cts);
+                        await Ae7jb3gq.AeQ5jK8g(CurrentMacroName, CommandHistory, cts);
 
                         await Ae7jb3gq.ReloadMacrosAsync(cts);
-                        Ae8qx5jJ(Aej7q2qK);
+                        Ae8qx5jJ(CurrentMacroName);
 
-                        error = await AeJ1jy(AeY5x7v, cts);
+                        error = await AeJ1jy(HistoryInsertIndex, cts);
                         if (cts.IsCancellationRequested)
                         {
                             error = raldaDex.g[48];
@@ -711,7 +711,7 @@ namespace PririTia
             bool cleared = false;
             try
             {
-                AekK3kK = false;
+                Debugging = false;
                 Aeb8q = Ae7jb3gq.Aeb7k();
                 Ae7j0bk = Ae7jb3gq.Ae7j0bb();
                 Ae7j0bk = GoRP(Ae7j0bk);
@@ -1429,7 +1429,7 @@ namespace PririTia
         /// empty or unknown text gives Aevg1bJ, so a value with a stray leading space falls back to
         /// it. g[370] and g[382] map to same-named members in the two mappers below.
         /// </summary>
-        public static TextMatchType Ae0jZq9y(string value)
+        public static TextMatchType ParseTextMatchType(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -1551,10 +1551,10 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Same rules as Ae0jZq9y, for NumberMatchType: exact ordinal match, with Aevg1bJ for null, empty
+        /// Same rules as ParseTextMatchType, for NumberMatchType: exact ordinal match, with Aevg1bJ for null, empty
         /// or unknown text.
         /// </summary>
-        public static NumberMatchType Aej2zQ8b(string value)
+        public static NumberMatchType ParseNumberMatchType(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -1590,7 +1590,7 @@ namespace PririTia
         /// <summary>
         /// Same rules, for DateMatchType.
         /// </summary>
-        public static DateMatchType AeJxyx(string value)
+        public static DateMatchType ParseDateMatchType(string value)
         {
             if (string.IsNullOrEmpty(value))
             {

@@ -40,23 +40,23 @@ namespace PririTia.Tests
 
         /// <summary>
         /// A pane on a workbook whose macro Weekly has one step ending in the given command line, loaded and selected
-        /// as the toolbar's actions find it; the pane knows the command twrite (AeqkWb).
+        /// as the toolbar's actions find it; the pane knows the command twrite (MacroCommands).
         /// </summary>
         private static async Task<WorkbookPane> PaneOnStep(string command)
         {
             Assert.NotNull(Host);
             WorkbookPane pane = ScriptTests.BarePane();
-            foreach (string list in new[] { "AeqkWb", "AeQK7wY" })
+            foreach (string list in new[] { "MacroCommands", "QueryCommands" })
                 typeof(WorkbookPane).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, new List<string> { "twrite" });
             pane.Ae5vj1jK = (aeCore)Host.AddIns.Single();
             pane.Ae7jb3gq = new WorkbookModel(pane, Excel.Workbooks.Add());
-            pane.AeY5x7v = -1;
+            pane.HistoryInsertIndex = -1;
             CancellationTokenSource cts = new CancellationTokenSource();
             Assert.Null(await pane.Ae7jb3gq.AeQ5jK8g("Weekly", new() { new() { "tset tsheet=Out", command } }, cts));
             await pane.Ae7jb3gq.ReloadMacrosAsync(cts);
             pane.Ae8qx5jJ("Weekly");
             pane.Aey7x();
-            pane.AeQZVz[0].IsSelected = true;
+            pane.StepItems[0].IsSelected = true;
             pane.SelectedName = "Weekly";
             return pane;
         }
@@ -77,12 +77,12 @@ namespace PririTia.Tests
             await Edit(pane);
 
             List<string> batch = new() { "FUNCTION tpasted Data", "set worksheet=Data", "set topleftcell=B3", "tset file=", "tget table" };
-            Assert.Equal(batch, pane.Ae0j8g7qY.Single());
+            Assert.Equal(batch, pane.CommandHistory.Single());
             Assert.Equal(batch, pane.Ae7jb3gq.Aej1qQz["Weekly"].Single());
         }
 
         /// <summary>
-        /// A function step (a name the pane knows) goes to its page by its name (Aeq4y6bj), whose window is a WinForms
+        /// A function step (a name the pane knows) goes to its page by its name (OpenPageAsync), whose window is a WinForms
         /// form: here it cannot be made, the error is shown and the step keeps its lines.
         /// </summary>
         [Fact]
@@ -94,7 +94,7 @@ namespace PririTia.Tests
 
             Assert.StartsWith("!Error page: ", pane.StatusText);
             Assert.Contains("System.Windows.Forms", pane.StatusText);
-            Assert.Equal(new[] { "tset tsheet=Out", "tdo twrite" }, pane.Ae0j8g7qY.Single());
+            Assert.Equal(new[] { "tset tsheet=Out", "tdo twrite" }, pane.CommandHistory.Single());
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace PririTia.Tests
                     WorkbookPane pane = await PaneOnStep(command);
                     await Edit(pane);
                     Assert.Equal(message, pane.StatusText);
-                    Assert.Equal(new[] { "tset tsheet=Out", command }, pane.Ae0j8g7qY.Single());
+                    Assert.Equal(new[] { "tset tsheet=Out", command }, pane.CommandHistory.Single());
                 }
             }
             finally

@@ -81,7 +81,7 @@ namespace PririTia.Tests
         {
             WorkbookPane pane = (WorkbookPane)RuntimeHelpers.GetUninitializedObject(typeof(WorkbookPane));
             pane.AejjGV = true;
-            pane.AeJG8xG = new Dictionary<string, object>();
+            pane.StepSettings = new Dictionary<string, object>();
             return pane;
         }
 
@@ -123,7 +123,7 @@ namespace PririTia.Tests
             WorkbookModel model = new WorkbookModel(Pane(), workbook);
             StoredQuery query = new StoredQuery();
             query.Function.AddRange(new[] { "FUNCTION Sales", "tst rows=10", "tst from=2024", "tdo Nowhere.report" });
-            query.AeJ3b2wJ.AddRange(new[] { "FUNCTION twrite", "set worksheet=Data", "set topleftcell=b2", "tst tsheet=Data" });
+            query.Report.AddRange(new[] { "FUNCTION twrite", "set worksheet=Data", "set topleftcell=b2", "tst tsheet=Data" });
 
             await model.SaveQueryAsync("Data!B2", query, Cts);
 
@@ -212,7 +212,7 @@ namespace PririTia.Tests
             MethodInfo step = typeof(WorkbookPane).GetMethod("Ae6jV2v1k", BindingFlags.Instance | BindingFlags.NonPublic);
             async Task<string> Run(params (string, object)[] settings)
             {
-                pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
+                pane.StepSettings = settings.ToDictionary(s => s.Item1, s => s.Item2);
                 return await (Task<string>)step.Invoke(pane, new object[] { "tjoin", Cts });
             }
 
@@ -227,12 +227,12 @@ namespace PririTia.Tests
         /// <summary>Runs the step on the given pane, whose other tables stay as they are.</summary>
         private static async Task<aeTable> RunStep(WorkbookPane pane, string name, aeTable table, params (string, object)[] settings)
         {
-            pane.AeJG8xG = settings.ToDictionary(s => s.Item1, s => s.Item2);
-            pane.Ae5kkXx["ᴁ Current Table"] = table;
+            pane.StepSettings = settings.ToDictionary(s => s.Item1, s => s.Item2);
+            pane.NamedTables["ᴁ Current Table"] = table;
             MethodInfo step = typeof(WorkbookPane).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).Single(m => m.Name == name);
             object[] arguments = step.GetParameters().Length == 3 ? new object[] { "", true, Cts } : new object[] { "", Cts };
             Assert.Null(await (Task<string>)step.Invoke(pane, arguments));
-            return pane.Ae5kkXx["ᴁ Current Table"];
+            return pane.NamedTables["ᴁ Current Table"];
         }
 
         /// <summary>The convert step (ChangeColumnTypesStepAsync) takes a text column through numbers to the rounded number it asks for.</summary>
@@ -283,7 +283,7 @@ namespace PririTia.Tests
         {
             aeTable Regions() => Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 }, { "South", 5.0 }, { "North", 7.0 } });
             WorkbookPane pane = ScriptTests.BarePane();
-            pane.Ae5kkXx["More"] = Table(new object[,] { { "Region" }, { "West" } });
+            pane.NamedTables["More"] = Table(new object[,] { { "Region" }, { "West" } });
 
             aeTable byRegion = await RunStep("SortStepAsync", Regions(), ("tsort", new List<string> { "Region", "" }));
             aeTable unsorted = await RunStep("SortStepAsync", Regions(), ("tsort", new List<string> { "" }));
@@ -316,13 +316,13 @@ namespace PririTia.Tests
         }
 
         /// <summary>
-        /// The pivot step (Ae8x9vx2v) on its dated path, given an end date but no start, leaves the table unchanged when
+        /// The pivot step (PivotStepAsync) on its dated path, given an end date but no start, leaves the table unchanged when
         /// its key column holds no dates.
         /// </summary>
         [Fact]
         public async Task Dated_pivot_step_leaves_the_table_when_the_key_column_holds_no_dates_and_no_start_is_given()
         {
-            aeTable table = await RunStep("Ae8x9vx2v", Table(new object[,] { { "Region", "Month", "Sales" }, { "North", "May", 10.0 }, { "South", "June", 5.0 } }),
+            aeTable table = await RunStep("PivotStepAsync", Table(new object[,] { { "Region", "Month", "Sales" }, { "North", "May", 10.0 }, { "South", "June", 5.0 } }),
                 ("trows", new List<string> { "A" }), ("tkey", "B"), ("ttarget", "C"), ("tdated", ""), ("tperiod", "tday"), ("tend", "2024-05-31"));
 
             Assert.Equal(new[] { "Region", "Month", "Sales" }, table.ColumnNames.Values);

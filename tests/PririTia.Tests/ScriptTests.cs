@@ -63,12 +63,12 @@ namespace PririTia.Tests
         {
             Assert.NotNull(Host);
             WorkbookPane pane = ScriptTests.BarePane();
-            foreach (string list in new[] { "AeqkWb", "AeQK7wY" }) // the macro mode's and the query mode's commands
+            foreach (string list in new[] { "MacroCommands", "QueryCommands" }) // the macro mode's and the query mode's commands
                 typeof(WorkbookPane).GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pane, commands.ToList());
             pane.Ae5vj1jK = core;
             pane.Ae7jb3gq = new WorkbookModel(pane, workbook);
-            pane.AeJjWv = pane.Ae7jb3gq.SourcePath;
-            pane.AeY5x7v = -1;
+            pane.WorkbookPath = pane.Ae7jb3gq.SourcePath;
+            pane.HistoryInsertIndex = -1;
             return pane;
         }
 
@@ -112,7 +112,7 @@ namespace PririTia.Tests
             aeCore core = (aeCore)Host.AddIns.Single();
             WorkbookPane pane = Pane(workbook, core, "twrite");
             core.AekK1x8j = pane;
-            pane.Ae5kkXx["ᴁ Current Table"] = Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 } });
+            pane.NamedTables["ᴁ Current Table"] = Table(new object[,] { { "Region", "Sales" }, { "North", 10.0 } });
 
             Assert.StartsWith("!Licence", await pane.Aeq9qvk(new() { "tset tsheet=Out", "tdo twrite" }, true, new CancellationTokenSource()));
             Assert.NotNull(await core.AeX5xy2j("Weekly", true, false));
