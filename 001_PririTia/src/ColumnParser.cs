@@ -92,10 +92,10 @@ namespace PririTia
 
         #region steps
 
-        /// <summary>Adds the column of source aggregated over the groups (AeKzQ).</summary>
+        /// <summary>Adds the column of source aggregated over the groups (AddGroupAggregateColumn).</summary>
         internal string AddAggregatedColumn(ColumnParser source, int column, SortedList<int, List<int>> groups, ConfigParser.ColumnKind metric)
         {
-            return Wait(cts => AeKzQ(source, column, groups, (WorkbookPane.AggregateFunction)metric, cts));
+            return Wait(cts => AddGroupAggregateColumn(source, column, groups, (WorkbookPane.AggregateFunction)metric, cts));
         }
 
         /// <summary>Combines the chosen columns into a name and a value column (Ae8qKW2q).</summary>

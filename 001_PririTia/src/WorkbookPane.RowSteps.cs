@@ -579,7 +579,7 @@ namespace PririTia
             valueColumns.Sort();
             foreach (int col in valueColumns)
             {
-                await output.AeKzQ(table, col, groups, aggregate, cts);
+                await output.AddGroupAggregateColumn(table, col, groups, aggregate, cts);
                 if (cts.IsCancellationRequested)
                 {
                     return raldaDex.g[48];

@@ -976,7 +976,7 @@ namespace PririTia
                 }
             }
 
-            // UUL reaches the grouping inverted, but reaches Aejx8qK and AddGroupCountColumn unchanged.
+            // UUL reaches the grouping inverted, but reaches AddGroupRowsColumn and AddGroupCountColumn unchanged.
             bool distinctOnly = !UUL;
             SortedList<int, List<int>> groups = current.GroupRows(selectedCols, ignoreCase, matchOption, distinctOnly);
 
@@ -991,14 +991,14 @@ namespace PririTia
             // err is overwritten per column, so only the last column's result is returned.
             for (int col = 0; col < numCols; col++)
             {
-                // With Zzschcno, the key columns are copied from the groups by AeX3kYq and the
+                // With Zzschcno, the key columns are copied from the groups by AddGroupFirstValueColumn and the
                 // others go through AddGroupReduceColumn with the three modes. Without it, every column goes
-                // through Aejx8qK.
+                // through AddGroupRowsColumn.
                 if (Zzschcno)
                 {
                     if (selectedCols.Contains(col))
                     {
-                        err = result.AeX3kYq(current, col, groups);
+                        err = result.AddGroupFirstValueColumn(current, col, groups);
                     }
                     else
                     {
@@ -1007,7 +1007,7 @@ namespace PririTia
                 }
                 else
                 {
-                    err = result.Aejx8qK(current, col, groups, UUL, Zzb);
+                    err = result.AddGroupRowsColumn(current, col, groups, UUL, Zzb);
                 }
 
                 // Cancelling here returns before the swap below, so the current table stays as it

@@ -149,7 +149,7 @@ namespace PririTia
                     int type = ColumnTypeCodes[column];
                     if (type == 1)
                     {
-                        // Text keys pass through Aejz3jX with the case and space options before
+                        // Text keys pass through NormalizeKeyText with the case and space options before
                         // hashing, so values differing only in those can match; the other table
                         // applies the same options.
                         if (TextData.TryGetValue(column, out var strings))
@@ -162,7 +162,7 @@ namespace PririTia
                                 // other and can match empty keys in the other table.
                                 if (text != null)
                                 {
-                                    rowHashes[row, k] = Aejz3jX(text, ignoreCase, ignoreSpaces).GetHashCode();
+                                    rowHashes[row, k] = NormalizeKeyText(text, ignoreCase, ignoreSpaces).GetHashCode();
                                 }
                             }
                         }
@@ -251,7 +251,7 @@ namespace PririTia
                             string text = strings[row];
                             if (text != null)
                             {
-                                otherRowHashes[row, k] = Aejz3jX(text, ignoreCase, ignoreSpaces).GetHashCode();
+                                otherRowHashes[row, k] = NormalizeKeyText(text, ignoreCase, ignoreSpaces).GetHashCode();
                             }
                         }
                     }

@@ -6,7 +6,7 @@ namespace PririTia;
 
 public partial class aeTable {
 
-    public async Task<string?> AeKzQ(aeTable source, int columnIndex, SortedList<int, List<int>> groups, WorkbookPane.AggregateFunction aggregation, CancellationTokenSource cts) {
+    public async Task<string?> AddGroupAggregateColumn(aeTable source, int columnIndex, SortedList<int, List<int>> groups, WorkbookPane.AggregateFunction aggregation, CancellationTokenSource cts) {
         string error = null;
         int groupCount = groups.Count;
         double?[] results = new double?[groupCount];
@@ -399,7 +399,7 @@ public partial class aeTable {
         }
         else if (source.GetColumnType(columnIndex) == 3) {
             // Date columns here only support counting; earliest, latest, first and last dates go
-            // through AeQjKX because they produce dates, not numbers.
+            // through AddGroupDateColumn because they produce dates, not numbers.
             DateTime?[] dates = source.DateData[columnIndex];
             int index = 0;
             foreach (var group in groups) {
@@ -474,7 +474,7 @@ public partial class aeTable {
     /// <summary>
     /// Aggregations whose result is a date, with one result per group in sorted key order.
     /// </summary>
-    private string? AeQjKX(aeTable source, int columnIndex, SortedList<int, List<int>> groups, WorkbookPane.AggregateFunction aggregation) {
+    private string? AddGroupDateColumn(aeTable source, int columnIndex, SortedList<int, List<int>> groups, WorkbookPane.AggregateFunction aggregation) {
         string error = null;
         int groupCount = groups.Count;
         DateTime?[] dates = source.DateData[columnIndex];
@@ -581,7 +581,7 @@ public partial class aeTable {
     /// Copies each group's first-row value for the column's type. Every group needs at least one
     /// row, or indexing throws.
     /// </summary>
-    public string? AeX3kYq(aeTable source, int columnIndex, SortedList<int, List<int>> groups) {
+    public string? AddGroupFirstValueColumn(aeTable source, int columnIndex, SortedList<int, List<int>> groups) {
         int groupCount = groups.Count;
         int columnType = source.GetColumnType(columnIndex);
         string columnName = source.GetColumnLabel(columnIndex);
@@ -634,7 +634,7 @@ public partial class aeTable {
     /// by the two flags. Row order follows the group order, not the source order. With both flags
     /// false the new column is empty.
     /// </summary>
-    public string? Aejx8qK(aeTable source, int columnIndex, SortedList<int, List<int>> groups, bool keepSingles, bool keepMultiples) {
+    public string? AddGroupRowsColumn(aeTable source, int columnIndex, SortedList<int, List<int>> groups, bool keepSingles, bool keepMultiples) {
         string error = null;
         int columnType = source.GetColumnType(columnIndex);
         string columnName = source.GetColumnLabel(columnIndex);

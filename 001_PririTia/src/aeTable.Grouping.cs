@@ -20,18 +20,18 @@ namespace PririTia
         /// <summary>
         /// Groups the rows of the table by the values in the given columns. Each group is keyed by its
         /// first row and holds all rows with the same values. Text can be compared ignoring case and
-        /// white space. When AexZz8x is set, only groups with more than one row are returned.
+        /// white space. When duplicatesOnly is set, only groups with more than one row are returned.
         /// Returns null if a column is out of range or the table has no rows.
         /// </summary>
-        public SortedList<int, List<int>> GroupRows(List<int> AeKjw1k, bool AekJBG, bool AeXv0g8v, bool AexZz8x)
+        public SortedList<int, List<int>> GroupRows(List<int> columns, bool ignoreCase, bool ignoreSpaces, bool duplicatesOnly)
         {
             // One hash per row and key column. A cell that is null or has no value keeps the
             // default 0. Rows whose hashes match are compared by value before they are grouped.
-            int[,] cellHashes = new int[RowCount, AeKjw1k.Count];
+            int[,] cellHashes = new int[RowCount, columns.Count];
 
-            for (int keyIndex = 0; keyIndex < AeKjw1k.Count; ++keyIndex)
+            for (int keyIndex = 0; keyIndex < columns.Count; ++keyIndex)
             {
-                int column = AeKjw1k[keyIndex];
+                int column = columns[keyIndex];
 
                 // Null is returned as soon as any key column index is past the column count or the
                 // table has no rows, before any grouping is done. A negative index is not caught
@@ -51,7 +51,7 @@ namespace PririTia
 
                             // The text is normalised before hashing, so with both flags set "Ab C"
                             // and "abc" get the same hash and group together.
-                            if (text != null) cellHashes[row, keyIndex] = Aejz3jX(text, AekJBG, AeXv0g8v).GetHashCode();
+                            if (text != null) cellHashes[row, keyIndex] = NormalizeKeyText(text, ignoreCase, ignoreSpaces).GetHashCode();
 
                         }
                     }
@@ -81,7 +81,7 @@ namespace PririTia
             Dictionary<int, List<int>> firstRowByHash = new();
             SortedList<int, List<int>> groups = new SortedList<int, List<int>>();
             SortedList<int, List<int>> duplicateGroups = new SortedList<int, List<int>>();
-            int[] keyColumns = AeKjw1k.ToArray();
+            int[] keyColumns = columns.ToArray();
 
             for (int row = 0; row < cellHashes.GetLength(0); row++) // GetLength(0) is the number of rows, which is RowCount
             {
@@ -96,7 +96,7 @@ namespace PririTia
                 {
                     foreach (int candidate in candidates)
                     {
-                        if (AeJoinKeysEqual(this, keyColumns, row, this, keyColumns, candidate, AekJBG, AeXv0g8v)) { groupRow = candidate; break; }
+                        if (AeJoinKeysEqual(this, keyColumns, row, this, keyColumns, candidate, ignoreCase, ignoreSpaces)) { groupRow = candidate; break; }
                     }
                 }
                 if (groupRow >= 0)
@@ -127,15 +127,15 @@ namespace PririTia
 
             // Both results are sorted by first row, which keeps the groups in the order their
             // first rows appear in the table.
-            if (AexZz8x) return duplicateGroups;
+            if (duplicatesOnly) return duplicateGroups;
             return groups;
         }
 
-        private string Aejz3jX(string s, bool AekJBG, bool AeXv0g8v)
+        private string NormalizeKeyText(string s, bool ignoreCase, bool ignoreSpaces)
         {
-            if (AekJBG)
+            if (ignoreCase)
             {
-                if (AeXv0g8v)
+                if (ignoreSpaces)
                 {
                     // ToLower uses the current culture, so how case is matched depends on the
                     // culture the add-in runs under.
@@ -152,7 +152,7 @@ namespace PririTia
                 }
                 return s.ToLower();
             }
-            if (AeXv0g8v)
+            if (ignoreSpaces)
             {
                 char[] chars = s.ToCharArray();
                 int length = chars.Length;
@@ -167,27 +167,27 @@ namespace PririTia
         }
 
         // get the seriesData (one list per column) into the Event Table...
-        internal void Ae3q9xJW(List<List<string>> AeVG3qb, bool Ae1k4b6qw, string Ae6k9jz4k, Dictionary<int, string> AekqGW, string Aex2w2bQ, string Ae9xk4qB)
+        internal void Ae3q9xJW(List<List<string>> columns, bool hasHeaders, string defaultDateFormat, Dictionary<int, string> formats, string decimalSeparator, string thousandsSeparator)
         {
             // A fresh culture is built from the current name so that changing the separators does
             // not touch the shared current-culture format.
             NumberFormatInfo numberFormat = new CultureInfo(CultureInfo.CurrentCulture.Name).NumberFormat;
-            if (!String.IsNullOrEmpty(Ae9xk4qB)) numberFormat.NumberGroupSeparator = Ae9xk4qB;
-            if (!String.IsNullOrEmpty(Aex2w2bQ)) numberFormat.NumberDecimalSeparator = Aex2w2bQ;
+            if (!String.IsNullOrEmpty(thousandsSeparator)) numberFormat.NumberGroupSeparator = thousandsSeparator;
+            if (!String.IsNullOrEmpty(decimalSeparator)) numberFormat.NumberDecimalSeparator = decimalSeparator;
             Clear();
 
             int columnIndex = 0;     // used to generate default column names, increased only on added columns...
             int firstRow = 0;
             // The row range is taken from the first column, and every column is read up to this
             // row. A column shorter than the first one will throw when it is copied below.
-            int lastRow = AeVG3qb[0].Count - 1;
+            int lastRow = columns[0].Count - 1;
 
-            for (int column = 0; column <= AeVG3qb.Count - 1; column++)
+            for (int column = 0; column <= columns.Count - 1; column++)
             {
                 int columnType = 0; // unknown (no entries) or empty (all blank)
 
-                // preset the field types based on values in the AekqGW...
-                if (AekqGW.TryGetValue(column, out string setting))
+                // preset the field types based on values in the formats...
+                if (formats.TryGetValue(column, out string setting))
                 {
                     if (setting == "Text") columnType = 1;
                     else if (setting == "Number") columnType = 2;
@@ -195,9 +195,9 @@ namespace PririTia
                     else if (setting == "Skip") continue;
                 }
 
-                if (columnType == 0) // no user setting in the AekqGW, sample the values
+                if (columnType == 0) // no user setting in the formats, sample the values
                 {
-                    int sampleStart = firstRow; if (Ae1k4b6qw) sampleStart++;
+                    int sampleStart = firstRow; if (hasHeaders) sampleStart++;
                     int sampleEnd = lastRow;
 
                     // Only the first rows, up to TypeSampleRows, are sampled to choose the type. A later
@@ -205,13 +205,13 @@ namespace PririTia
                     if (sampleEnd > TypeSampleRows) sampleEnd = TypeSampleRows; // sample the first 200 rows...
 
                     // deal with end of data for short columns...
-                    if (sampleEnd > AeVG3qb[column].Count) sampleEnd = AeVG3qb[column].Count - 1; // short columns...
+                    if (sampleEnd > columns[column].Count) sampleEnd = columns[column].Count - 1; // short columns...
 
                     for (int row = sampleStart; row <= sampleEnd; row++)
                     {
                         // ElementAtOrDefault returns null past the end of a short column, and such
                         // rows count as blank.
-                        string s1 = AeVG3qb[column].ElementAtOrDefault(row);
+                        string s1 = columns[column].ElementAtOrDefault(row);
                         int newType = 0; // no value or NA for a given row/cell within the column (record level value). 
 
                         if (!String.IsNullOrEmpty(s1)) // we have a string in this record
@@ -219,7 +219,7 @@ namespace PririTia
                             newType = 1;
                             // Dates are tried before numbers, so a value that parses as both is
                             // counted as a date.
-                            if (aeCore.Aevw9b8k(s1, Ae6k9jz4k) != null) newType = 3;
+                            if (aeCore.Aevw9b8k(s1, defaultDateFormat) != null) newType = 3;
                             else if (aeCore.AeKYgJ(s1, numberFormat) != null)
                                 if (s1.Length == 1 || s1.Substring(0, 1) != "0" || aeCore.AeKYgJ(s1, numberFormat) < 1)
                                     newType = 2;
@@ -252,17 +252,17 @@ namespace PririTia
                     }
                 }
 
-                // The first cell is used as the header only when Ae1k4b6qw is set and the cell is
+                // The first cell is used as the header only when hasHeaders is set and the cell is
                 // not empty. Otherwise the column gets a generated letter name.
-                string columnName = AeVG3qb[column][0];
+                string columnName = columns[column][0];
 
-                if (Ae1k4b6qw && !String.IsNullOrEmpty(columnName))
+                if (hasHeaders && !String.IsNullOrEmpty(columnName))
                     columnName = columnName.Trim();
                 else
                     columnName = g[993] + aeCore.IndexToLetters(columnIndex);
 
                 int dataStart = firstRow; 
-                if (Ae1k4b6qw) dataStart++;
+                if (hasHeaders) dataStart++;
                 // For example, with 11 rows and a header row, dataStart is 1 and rowCount is 10.
                 int rowCount = 1 + lastRow - dataStart;
                 if (columnType == 1)
@@ -270,7 +270,7 @@ namespace PririTia
                     string[] colData = new string[rowCount];
                     for (int row = dataStart; row <= lastRow; row++)
                     {
-                        colData[row - dataStart] = AeVG3qb[column][row];
+                        colData[row - dataStart] = columns[column][row];
                     }
                     addColumn(colData, columnName);
                     columnIndex++;
@@ -280,7 +280,7 @@ namespace PririTia
                     double?[] colData = new double?[rowCount];
                     for (int row = dataStart; row <= lastRow; row++)
                     {
-                        string s1 = AeVG3qb[column][row];
+                        string s1 = columns[column][row];
                         colData[row - dataStart] = aeCore.AeKYgJ(s1, numberFormat);
                     }
                     addColumn(colData, columnName);
@@ -289,17 +289,17 @@ namespace PririTia
                 else if (columnType == 3)
                 {
                     DateTime?[] colData = new DateTime?[rowCount];
-                    string dateFormat = Ae6k9jz4k;
-                    if (AekqGW.TryGetValue(column, out string dateSetting)) if (dateSetting?.StartsWith(g[1012]) == true) dateFormat = dateSetting.Substring(5);
+                    string dateFormat = defaultDateFormat;
+                    if (formats.TryGetValue(column, out string dateSetting)) if (dateSetting?.StartsWith(g[1012]) == true) dateFormat = dateSetting.Substring(5);
                     for (int row = dataStart; row <= lastRow; row++)
                     {
-                        string s1 = AeVG3qb[column][row];
+                        string s1 = columns[column][row];
                         colData[row - dataStart] = aeCore.Aevw9b8k(s1, dateFormat);
                     }
                     addColumn(colData, columnName);
                     columnIndex++;
                 }
-                else if (Ae1k4b6qw && !String.IsNullOrEmpty(columnName))
+                else if (hasHeaders && !String.IsNullOrEmpty(columnName))
                 {
                     AddEmptyColumn(columnName);
                     columnIndex++;
@@ -308,25 +308,25 @@ namespace PririTia
         }
 
         // get the seriesData (one list per row) into the Event Table...
-        private void Ae9jgk(List<List<string>> AeVG3qb, bool Ae1k4b6qw, string Ae6k9jz4k, Dictionary<int, string> AekqGW, string Aex2w2bQ, string Ae9xk4qB)
+        private void Ae9jgk(List<List<string>> rows, bool hasHeaders, string defaultDateFormat, Dictionary<int, string> formats, string decimalSeparator, string thousandsSeparator)
         {
             NumberFormatInfo numberFormat = new CultureInfo(CultureInfo.CurrentCulture.Name).NumberFormat;
-            if (!String.IsNullOrEmpty(Ae9xk4qB)) numberFormat.NumberGroupSeparator = Ae9xk4qB;
-            if (!String.IsNullOrEmpty(Aex2w2bQ)) numberFormat.NumberDecimalSeparator = Aex2w2bQ;
+            if (!String.IsNullOrEmpty(thousandsSeparator)) numberFormat.NumberGroupSeparator = thousandsSeparator;
+            if (!String.IsNullOrEmpty(decimalSeparator)) numberFormat.NumberDecimalSeparator = decimalSeparator;
             Clear();
 
             int columnIndex = 0;     // used to generate default column names...
             int firstRow = 0;
-            int lastRow = AeVG3qb.Count - 1;
+            int lastRow = rows.Count - 1;
 
             // The column count is taken from the first row. A longer row's extra cells are
             // ignored, and a shorter row throws when it is copied.
-            for (int column = 0; column <= AeVG3qb[0].Count - 1; column++)
+            for (int column = 0; column <= rows[0].Count - 1; column++)
             {
                 int columnType = 0; // unknown (no entries) or empty (all blank)
 
-                // preset the field types based on values in the AekqGW...
-                if (AekqGW.TryGetValue(column, out string setting))
+                // preset the field types based on values in the formats...
+                if (formats.TryGetValue(column, out string setting))
                 {
                     if (setting == "Text") columnType = 1;
                     else if (setting == "Number") columnType = 2;
@@ -334,25 +334,25 @@ namespace PririTia
                     else if (setting == "Skip") columnType = -1;
                 }
 
-                if (columnType == 0) // no user setting in the AekqGW, sample the values
+                if (columnType == 0) // no user setting in the formats, sample the values
                 {
-                    int sampleStart = firstRow; if (Ae1k4b6qw) sampleStart++;
+                    int sampleStart = firstRow; if (hasHeaders) sampleStart++;
                     int sampleEnd = lastRow;
 
                     if (sampleEnd > TypeSampleRows) sampleEnd = TypeSampleRows; // sample the first 200 rows...
 
                     // deal with end of data for short columns...
-                    if (sampleEnd > AeVG3qb.Count) sampleEnd = AeVG3qb.Count - 1; // short columns...
+                    if (sampleEnd > rows.Count) sampleEnd = rows.Count - 1; // short columns...
 
                     for (int row = sampleStart; row <= sampleEnd; row++)
                     {
-                        string s1 = AeVG3qb[row].ElementAtOrDefault(column); // easy exit...
+                        string s1 = rows[row].ElementAtOrDefault(column); // easy exit...
                         int newType = 0; // no value or NA 
 
                         if (!String.IsNullOrEmpty(s1))
                         {
                             newType = 1;
-                            if (aeCore.Aevw9b8k(s1, Ae6k9jz4k) != null) newType = 3;
+                            if (aeCore.Aevw9b8k(s1, defaultDateFormat) != null) newType = 3;
                             else if (aeCore.AeKYgJ(s1, numberFormat) != null)
                                 if (s1.Length == 1 || s1.Substring(0, 1) != "0" || aeCore.AeKYgJ(s1, numberFormat) < 1)
                                     newType = 2;
@@ -381,8 +381,8 @@ namespace PririTia
                     }
                 }
 
-                string columnName = AeVG3qb[0][column];
-                if (Ae1k4b6qw && !String.IsNullOrEmpty(columnName))
+                string columnName = rows[0][column];
+                if (hasHeaders && !String.IsNullOrEmpty(columnName))
                     columnName = columnName.Trim();
                 else
                     columnName = g[993] + aeCore.IndexToLetters(columnIndex);
@@ -392,14 +392,14 @@ namespace PririTia
 
                 int dataStart = firstRow;
 
-                if (Ae1k4b6qw) dataStart++;
+                if (hasHeaders) dataStart++;
                 int rowCount = 1 + lastRow - dataStart;
                 if (columnType == 1)
                 {
                     string[] colData = new string[rowCount];
                     for (int row = dataStart; row <= lastRow; row++)
                     {
-                        colData[row - dataStart] = AeVG3qb[row][column];
+                        colData[row - dataStart] = rows[row][column];
                     }
                     addColumn(colData, columnName);
                 }
@@ -408,7 +408,7 @@ namespace PririTia
                     double?[] colData = new double?[rowCount];
                     for (int row = dataStart; row <= lastRow; row++)
                     {
-                        string s1 = AeVG3qb[row][column];
+                        string s1 = rows[row][column];
                         colData[row - dataStart] = aeCore.AeKYgJ(s1, numberFormat);
                     }
 
@@ -418,11 +418,11 @@ namespace PririTia
                 {
                     DateTime?[] colData = new DateTime?[rowCount];
 
-                    string dateFormat = Ae6k9jz4k;
-                    if (AekqGW.TryGetValue(column, out string dateSetting)) if (dateSetting?.StartsWith(g[1012]) == true) dateFormat = dateSetting.Substring(5);
+                    string dateFormat = defaultDateFormat;
+                    if (formats.TryGetValue(column, out string dateSetting)) if (dateSetting?.StartsWith(g[1012]) == true) dateFormat = dateSetting.Substring(5);
                     for (int row = dataStart; row <= lastRow; row++)
                     {
-                        string s1 = AeVG3qb[row][column];
+                        string s1 = rows[row][column];
                         colData[row - dataStart] = aeCore.Aevw9b8k(s1, dateFormat);
                     }
 
@@ -438,20 +438,20 @@ namespace PririTia
         }
 
         /// <summary>
-        /// Adds a numeric column built from the row groups. When AexzKy is set, the column holds the
+        /// Adds a numeric column built from the row groups. When countRows is set, the column holds the
         /// number of rows in each group. Otherwise it holds a 1 for each row of the groups that are kept:
-        /// single-row groups when AeXGJ4v is set and multi-row groups when AexZk5w is set.
+        /// single-row groups when keepSingles is set and multi-row groups when keepMultiples is set.
         /// </summary>
-        public string AddGroupCountColumn(aeTable Aekz4vz, SortedList<int, List<int>> Ae9j5jX2w, bool AexzKy, bool AeXGJ4v, bool AexZk5w)
+        public string AddGroupCountColumn(aeTable source, SortedList<int, List<int>> groups, bool countRows, bool keepSingles, bool keepMultiples)
         {
             string error = null;
 
-            if (AexzKy)
+            if (countRows)
             {
                 // There is one value per group, in the sorted order of the groups' first rows.
-                double?[] colData = new double?[Ae9j5jX2w.Count];
+                double?[] colData = new double?[groups.Count];
                 int i = 0;
-                foreach (KeyValuePair<int, List<int>> group in Ae9j5jX2w)
+                foreach (KeyValuePair<int, List<int>> group in groups)
                 {
                     List<int> rows = group.Value; // row indexes into the original table being considered in this bin
                     double count = 0;
@@ -468,11 +468,11 @@ namespace PririTia
                 // This column has one entry for each row of each kept group, not one per group, so
                 // its length can differ from the group count.
                 List<double?> colData = new List<double?>();
-                foreach (KeyValuePair<int, List<int>> group in Ae9j5jX2w)
+                foreach (KeyValuePair<int, List<int>> group in groups)
                 {
                     List<int> rows = group.Value;
                     bool onlyOne = rows.Count == 1;
-                    if (onlyOne && AeXGJ4v || !onlyOne && AexZk5w)
+                    if (onlyOne && keepSingles || !onlyOne && keepMultiples)
                         foreach (int row in rows)
                         {
                             colData.Add(1);
@@ -485,68 +485,68 @@ namespace PririTia
 
         /// <summary>
         /// Reduces one column of the source aeTable over the row groups and adds the result as a column 
-        /// of this table. The reduce method used depends on the column's type: Aeqzz1b for text, 
-        /// AeB7bG for numbers and AeQ0zz4v for dates. A column of unknown type is added empty under 
+        /// of this table. The reduce method used depends on the column's type: textAggregation for text, 
+        /// numberAggregation for numbers and dateAggregation for dates. A column of unknown type is added empty under 
         /// its name. Returns an error message, or null.
         /// </summary>
-        public async Task<string> AddGroupReduceColumn(aeTable Aekz4vz, int AexY7j1j, SortedList<int, List<int>> Ae9j5jX2w, WorkbookPane.AggregateFunction Aeqzz1b, WorkbookPane.AggregateFunction AeB7bG, WorkbookPane.AggregateFunction AeQ0zz4v, CancellationTokenSource cts)
+        public async Task<string> AddGroupReduceColumn(aeTable source, int columnIndex, SortedList<int, List<int>> groups, WorkbookPane.AggregateFunction textAggregation, WorkbookPane.AggregateFunction numberAggregation, WorkbookPane.AggregateFunction dateAggregation, CancellationTokenSource cts)
         {
             string result = null;
 
-            int columnType = Aekz4vz.GetColumnType(AexY7j1j); // the type of the column. 1 = text, 2 = number, 3 = DateTime
+            int columnType = source.GetColumnType(columnIndex); // the type of the column. 1 = text, 2 = number, 3 = DateTime
 
             if (columnType == 1) // text
             {
                 // These three reductions go through the async shared path. Every other text
                 // reduction is done synchronously below.
-                if (Aeqzz1b == WorkbookPane.AggregateFunction.AevB8b3j || Aeqzz1b == WorkbookPane.AggregateFunction.AexzzY || Aeqzz1b == WorkbookPane.AggregateFunction.AexvkZ)
-                    result = await AeKzQ(Aekz4vz, AexY7j1j, Ae9j5jX2w, Aeqzz1b, cts);
+                if (textAggregation == WorkbookPane.AggregateFunction.AevB8b3j || textAggregation == WorkbookPane.AggregateFunction.AexzzY || textAggregation == WorkbookPane.AggregateFunction.AexvkZ)
+                    result = await AddGroupAggregateColumn(source, columnIndex, groups, textAggregation, cts);
                 else
-                    result = Ae7q2jKK(Aekz4vz, AexY7j1j, Ae9j5jX2w, Aeqzz1b);
+                    result = AddGroupTextColumn(source, columnIndex, groups, textAggregation);
             }
             else if (columnType == 2) // double
             {
                 // All numeric reductions use the async path, whatever the selected method.
-                result = await AeKzQ(Aekz4vz, AexY7j1j, Ae9j5jX2w, AeB7bG, cts);
+                result = await AddGroupAggregateColumn(source, columnIndex, groups, numberAggregation, cts);
             }
             else if (columnType == 3) // DateTime?
             {
-                if (AeQ0zz4v == WorkbookPane.AggregateFunction.AevB8b3j || AeQ0zz4v == WorkbookPane.AggregateFunction.AexzzY || AeQ0zz4v == WorkbookPane.AggregateFunction.AexvkZ)
-                    result = await AeKzQ(Aekz4vz, AexY7j1j, Ae9j5jX2w, AeQ0zz4v, cts);                
+                if (dateAggregation == WorkbookPane.AggregateFunction.AevB8b3j || dateAggregation == WorkbookPane.AggregateFunction.AexzzY || dateAggregation == WorkbookPane.AggregateFunction.AexvkZ)
+                    result = await AddGroupAggregateColumn(source, columnIndex, groups, dateAggregation, cts);                
                 else
-                    result = AeQjKX(Aekz4vz, AexY7j1j, Ae9j5jX2w, AeQ0zz4v);
+                    result = AddGroupDateColumn(source, columnIndex, groups, dateAggregation);
             }
             else
             {
                 // A column of unknown type is added with no data under its source name, which
                 // keeps the columns in this table lined up with the source.
-                string columnName = Aekz4vz.GetColumnLabel(AexY7j1j);
+                string columnName = source.GetColumnLabel(columnIndex);
                 AddEmptyColumn(columnName);
             }
             return result;
         }
 
 
-        private string Ae7q2jKK(aeTable Aekz4vz, int AexY7j1j, SortedList<int, List<int>> Ae9j5jX2w, WorkbookPane.AggregateFunction AexwZJ)
+        private string AddGroupTextColumn(aeTable source, int columnIndex, SortedList<int, List<int>> groups, WorkbookPane.AggregateFunction aggregation)
         {
             // reduce the text column of the source table over each group, 
             // and add the results as a column of this table
 
             string error = null;
 
-            int groupCount = Ae9j5jX2w.Count;
+            int groupCount = groups.Count;
             // This assumes the source column is a text column. A missing key throws
             // KeyNotFoundException.
-            string[] seriesData = Aekz4vz.TextData[AexY7j1j];
+            string[] seriesData = source.TextData[columnIndex];
             string[] colData = new string[groupCount]; // size of array known, use it to set the inital size (performance increase)... 
             int i = 0;
-            foreach (KeyValuePair<int, List<int>> group in Ae9j5jX2w)
+            foreach (KeyValuePair<int, List<int>> group in groups)
             {
                 List<int> rows = group.Value; // indexes into the original table being considered in this bin
 
-                // get the appropriate value from the source table based on AexwZJ
+                // get the appropriate value from the source table based on aggregation
                 string value = null;
-                switch (AexwZJ)
+                switch (aggregation)
                 {
                     case WorkbookPane.AggregateFunction.AeB2jzk:
                         List<string> distinctValues = new List<string>();
@@ -644,7 +644,7 @@ namespace PririTia
                 i++;
             }
 
-            string columnName = Aekz4vz.GetColumnLabel(AexY7j1j);
+            string columnName = source.GetColumnLabel(columnIndex);
             addColumn(colData, columnName);
             return error;
         }

@@ -189,11 +189,11 @@ namespace PririTia
                             for (int i2 = 0; i2 < len; i2++)
                             {
                                 string strr1m1 = cstr1[i2];
-                                // Text keys go through Aejz3jX with matchOption1 and matchOption2
+                                // Text keys go through NormalizeKeyText with matchOption1 and matchOption2
                                 // before hashing, so both sides must use the same options to
                                 // match. The right side below uses them too.
                                 if (strr1m1 != null)
-                                    leftHashes[i2, i1] = Aejz3jX(strr1m1, matchOption1, matchOption2).GetHashCode();
+                                    leftHashes[i2, i1] = NormalizeKeyText(strr1m1, matchOption1, matchOption2).GetHashCode();
                             }
                         }
                         else if (col1Type == 2)
@@ -276,7 +276,7 @@ namespace PririTia
                             {
                                 string strr1m1 = vs1[i2];
                                 if (strr1m1 != null)
-                                    rightHashes[i2, j1] = Aejz3jX(strr1m1, matchOption1, matchOption2).GetHashCode();
+                                    rightHashes[i2, j1] = NormalizeKeyText(strr1m1, matchOption1, matchOption2).GetHashCode();
                             }
                         }
                         else if (cs2Type == 2)
@@ -3557,13 +3557,13 @@ namespace PririTia
             return null;
         }
 
-        // One key cell as compared by the join: text after Aejz3jX, numbers and dates as they are,
+        // One key cell as compared by the join: text after NormalizeKeyText, numbers and dates as they are,
         // null for an empty cell (empty text included) or a key column the table does not have.
         private static object AeJoinKeyValue(aeTable table, int column, int row, bool matchOption1, bool matchOption2)
         {
             if (column < 0) return null;
             int type = table.GetColumnType(column);
-            if (type == 1) { string[] texts = table.GetTextColumn(column); return row < texts.Length && !string.IsNullOrEmpty(texts[row]) ? table.Aejz3jX(texts[row], matchOption1, matchOption2) : null; }
+            if (type == 1) { string[] texts = table.GetTextColumn(column); return row < texts.Length && !string.IsNullOrEmpty(texts[row]) ? table.NormalizeKeyText(texts[row], matchOption1, matchOption2) : null; }
             if (type == 2) { double?[] numbers = table.GetNumberColumn(column); return row < numbers.Length ? numbers[row] : null; }
             if (type == 3) { DateTime?[] dates = table.GetDateColumn(column); return row < dates.Length ? dates[row] : null; }
             return null;

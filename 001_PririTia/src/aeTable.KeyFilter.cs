@@ -143,7 +143,7 @@ namespace PririTia
 							{
 								// A blank or null key cell keeps the hash 0 from the array's
 								// default.
-								rowKeys[row, keyIdx] = Aejz3jX(value, ignoreCase, trimText).GetHashCode();
+								rowKeys[row, keyIdx] = NormalizeKeyText(value, ignoreCase, trimText).GetHashCode();
 							}
 						}
 					}
@@ -244,7 +244,7 @@ namespace PririTia
 							// The same normalisation (ignoreCase, trimText) is used here as for
 							// this table's keys. If the two sides were normalised differently,
 							// equal values would hash apart.
-							refKeys[refRow, keyIdx] = Aejz3jX(refValue, ignoreCase, trimText).GetHashCode();
+							refKeys[refRow, keyIdx] = NormalizeKeyText(refValue, ignoreCase, trimText).GetHashCode();
 						}
 					}
 				}

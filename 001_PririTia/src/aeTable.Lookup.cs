@@ -82,7 +82,7 @@ public partial class aeTable
 				{
 					// Text keys are indexed by the normalized string. Null and empty keys are left
 					// out.
-					var x = Aejz3jX(keys[i], ignoreCase, ignoreSpaces);
+					var x = NormalizeKeyText(keys[i], ignoreCase, ignoreSpaces);
 					List<int> rows;
 					if (textIndex.TryGetValue(x, out rows))
 					{
@@ -853,7 +853,7 @@ public partial class aeTable
 			{
 				// The key must be normalized with the same flags used to build the text index, or
 				// matching keys differ.
-				var x1 = Aejz3jX(key, ignoreCase, ignoreSpaces);
+				var x1 = NormalizeKeyText(key, ignoreCase, ignoreSpaces);
 
 				List<int> lst0;
 				if (textIndex.TryGetValue(x1, out lst0))

@@ -184,7 +184,7 @@ namespace PririTia
                             // Text keys are normalised with keyOptionA and keyOptionB before
                             // hashing, so both tables must use the same options for their keys to
                             // match.
-                            targetKeyHashes[row, keyIndex] = Aejz3jX(values[row], keyOptionA, keyOptionB).GetHashCode();
+                            targetKeyHashes[row, keyIndex] = NormalizeKeyText(values[row], keyOptionA, keyOptionB).GetHashCode();
                         }
                     }
                 }
@@ -289,7 +289,7 @@ namespace PririTia
                             continue;
                         }
 
-                        sourceKeyHashes[row, keyIndex] = Aejz3jX(values[row], keyOptionA, keyOptionB).GetHashCode();
+                        sourceKeyHashes[row, keyIndex] = NormalizeKeyText(values[row], keyOptionA, keyOptionB).GetHashCode();
                     }
                 }
                 else if (columnType == 2)

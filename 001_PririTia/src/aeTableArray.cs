@@ -153,10 +153,10 @@ namespace PririTia
                             {
                                 if (text != null)
                                 {
-                                    // Text keys are normalised by Aejz3jX with the case and space
+                                    // Text keys are normalised by NormalizeKeyText with the case and space
                                     // options before hashing, so both sides must go through the
                                     // same call for matches to line up.
-                                    keyHashes[j, i] = Aejz3jX(text, ignoreCase, ignoreSpaces).GetHashCode();
+                                    keyHashes[j, i] = NormalizeKeyText(text, ignoreCase, ignoreSpaces).GetHashCode();
                                 }
                                 j++;
                             }
@@ -252,7 +252,7 @@ namespace PririTia
                             string text = texts[j];
                             if (text != null)
                             {
-                                sourceKeyHashes[j, i] = Aejz3jX(text, ignoreCase, ignoreSpaces).GetHashCode();
+                                sourceKeyHashes[j, i] = NormalizeKeyText(text, ignoreCase, ignoreSpaces).GetHashCode();
                             }
                         }
                     }

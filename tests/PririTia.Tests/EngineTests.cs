@@ -180,7 +180,7 @@ namespace PririTia.Tests
             SortedList<int, List<int>> groups = sales.GroupRows(new List<int> { 0 }, false, false, false);
             aeTable result = new aeTable();
 
-            Assert.Null(result.AeX3kYq(sales, 0, groups));
+            Assert.Null(result.AddGroupFirstValueColumn(sales, 0, groups));
             Assert.Null(await result.AddGroupReduceColumn(sales, 2, groups, ePriority.Aevg1bJ, ePriority.AebJQv, ePriority.Aevg1bJ, new CancellationTokenSource()));
 
             Assert.Equal(new[] { "North", "South" }, Column(result, "Region"));
