@@ -125,22 +125,6 @@ namespace PririTia
             return Wait(cts => AeqkYk(source, result, keyColumns, timeOperation, arithmeticOperation, ignoreCase, ignoreSpaces, cts));
         }
 
-        internal string _111(List<int> columns, string setExpression, string whereExpression) => AeQ2j8v9k(columns, setExpression, whereExpression);
-
-        internal string _126(List<int> columns, string rawText, string referenceText) => AeQKxk(columns, rawText, referenceText);
-
-        internal string _163(List<int> columns, int count, string rowText, string sequenceText) => AeQ6yy2q(columns, count, rowText, sequenceText);
-
-        internal string _139(List<int> columns, string findText, string replaceText, string optionText) => Ae1q8vy3b(columns, findText, replaceText, optionText);
-
-        internal string _161(List<int> columns, string column, DimensionKind format, string percentValue) => AeqYb8g(columns, column, format, percentValue);
-
-        internal string _49(List<int> columns, string column, DimensionKind format, string currencySymbol) => Ae0bk3j(columns, column, format, currencySymbol);
-
-        internal string _162(List<int> columns, string column, DimensionKind format) => AeQYYz(columns, column, format);
-
-        internal string _91(List<int> columns, string column, DimensionKind format) => Aeqqzg(columns, column, format);
-
         #endregion
 
         /// <summary>

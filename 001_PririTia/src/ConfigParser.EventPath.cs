@@ -401,7 +401,7 @@ namespace PririTia
 
                 string lsFirst = GetVariableAsString(AnalyticsPanel.Messages[113]);
                 string lsSecond = GetVariableAsString(AnalyticsPanel.Messages[114]);
-                output = loParser._111(loIndexes, lsFirst, lsSecond);
+                output = loParser.ApplyRunningValues(loIndexes, lsFirst, lsSecond);
             }
             else if (AreStringsEqual(lsAction, AnalyticsPanel.Messages[115]))
             {
@@ -412,7 +412,7 @@ namespace PririTia
 
                 string lsFirst = GetVariableAsString(AnalyticsPanel.Messages[116]);
                 string lsSecond = GetVariableAsString(AnalyticsPanel.Messages[117]);
-                output = loParser._126(loIndexes, lsFirst, lsSecond);
+                output = loParser.ApplyChangeFromPrevious(loIndexes, lsFirst, lsSecond);
             }
             else if (AreStringsEqual(lsAction, AnalyticsPanel.Messages[118]))
             {
@@ -432,7 +432,7 @@ namespace PririTia
                 {
                     return AnalyticsPanel.Messages[122];
                 }
-                output = loParser._163(loIndexes, liCount, lsFirst, lsSecond);
+                output = loParser.ApplyMovingWindow(loIndexes, liCount, lsFirst, lsSecond);
             }
             else if (AreStringsEqual(lsAction, AnalyticsPanel.Messages[123]))
             {
@@ -444,13 +444,13 @@ namespace PririTia
                 string lsFirst = GetVariableAsString(AnalyticsPanel.Messages[124]);
                 string lsSecond = GetVariableAsString(AnalyticsPanel.Messages[125]);
                 string lsThird = GetVariableAsString(AnalyticsPanel.Messages[126]);
-                output = loParser._139(loIndexes, lsFirst, lsSecond, lsThird);
+                output = loParser.StandardizeColumns(loIndexes, lsFirst, lsSecond, lsThird);
             }
             else if (AreStringsEqual(lsAction, AnalyticsPanel.Messages[98]))
             {
                 string lsColumn = GetVariableAsString(AnalyticsPanel.Messages[127]);
                 DimensionKind loKind = ParseDimensionKind(GetVariableAsString(AnalyticsPanel.Messages[128]));
-                output = loParser._161(loIndexes, lsColumn, loKind, GetVariableAsString(AnalyticsPanel.Messages[129]));
+                output = loParser.AddOperandColumn(loIndexes, lsColumn, loKind, GetVariableAsString(AnalyticsPanel.Messages[129]));
             }
             else if (AreStringsEqual(lsAction, AnalyticsPanel.Messages[99]))
             {
@@ -464,7 +464,7 @@ namespace PririTia
 
                 DimensionKind loKind = ParseDimensionKind(GetVariableAsString(AnalyticsPanel.Messages[128]));
                 string lsExpression = GetVariableAsString(AnalyticsPanel.Messages[130]);
-                output = loParser._49(loIndexes, lsColumn, loKind, lsExpression);
+                output = loParser.AddStatisticColumn(loIndexes, lsColumn, loKind, lsExpression);
             }
             else if (AreStringsEqual(lsAction, AnalyticsPanel.Messages[100]))
             {
@@ -477,7 +477,7 @@ namespace PririTia
                 }
 
                 DimensionKind loKind = ParseDimensionKind(GetVariableAsString(AnalyticsPanel.Messages[131]));
-                output = loParser._162(loIndexes, lsColumn, loKind);
+                output = loParser.AddTwoColumnResult(loIndexes, lsColumn, loKind);
             }
             else if (AreStringsEqual(lsAction, AnalyticsPanel.Messages[101]))
             {
@@ -490,7 +490,7 @@ namespace PririTia
                 }
 
                 DimensionKind loKind = ParseDimensionKind(GetVariableAsString(AnalyticsPanel.Messages[132]));
-                output = loParser._91(loIndexes, lsColumn, loKind);
+                output = loParser.AddRowAggregateColumn(loIndexes, lsColumn, loKind);
             }
 
             return output;

@@ -166,7 +166,7 @@ namespace PririTia
 
         private static void SetCellText(ColumnParser table, int column, string name) => table.ColumnNames[column] = name;
 
-        private static string SetCellFormula(ColumnParser table, int column, string name, string value) => table.Ae0jxxJ(column, name, value);
+        private static string SetCellFormula(ColumnParser table, int column, string name, string value) => table.ApplyConstantOperation(column, name, value);
 
         private static string[] GetRow(ColumnParser table, int column) => table.GetTextColumn(column);
 

@@ -635,7 +635,7 @@ public partial class WorkbookPane : INotifyPropertyChanged
         {
             return null;
         }
-        aeTable result = await table.Aeq5bJj(columns, ignoreCase, substring, respectBlanks, multipleTo, findValue, replaceValue, cts);
+        aeTable result = await table.ReplaceInColumns(columns, ignoreCase, substring, respectBlanks, multipleTo, findValue, replaceValue, cts);
         // A non-empty Status on the result is returned as the error, and the current table is
         // kept.
         if (string.IsNullOrEmpty(result.Status))

@@ -459,7 +459,7 @@ namespace PririTia
                 // err is overwritten on every pass, so only the last column's result is returned.
                 foreach(int colIdx in selectedCols)
                 {
-                    err = table.Ae0jxxJ(colIdx, columnName, newValue);
+                    err = table.ApplyConstantOperation(colIdx, columnName, newValue);
                 }
             }
             else if (operation == raldaDex.g[684])
@@ -468,7 +468,7 @@ namespace PririTia
                 if (table.RowCount == 0) { return null; }
                 string setExpr = GetSetting(raldaDex.g[685]);
                 string whereExpr = GetSetting(raldaDex.g[686]);
-                err = table.AeQ2j8v9k(selectedCols, setExpr, whereExpr);
+                err = table.ApplyRunningValues(selectedCols, setExpr, whereExpr);
 
             }
             else if (operation == raldaDex.g[687])
@@ -477,7 +477,7 @@ namespace PririTia
                 if (table.RowCount == 0) { return null; }
                 string rawText = GetSetting(raldaDex.g[688]);
                 string refText = GetSetting(raldaDex.g[689]);
-                err = table.AeQKxk(selectedCols, rawText, refText);
+                err = table.ApplyChangeFromPrevious(selectedCols, rawText, refText);
             }
             else if (operation == raldaDex.g[690])
             {
@@ -488,7 +488,7 @@ namespace PririTia
                 string seqText = GetSetting(raldaDex.g[693]);
                 int count = 0;
                 // A count that does not parse and a count of zero give the same message. Negative
-                // counts pass on to AeQ6yy2q.
+                // counts pass on to ApplyMovingWindow.
                 if (!int.TryParse(countText, out count))
                 {
                     return raldaDex.g[694];
@@ -499,7 +499,7 @@ namespace PririTia
                 }
                 else
                 {
-                    err = table.AeQ6yy2q(selectedCols, count, rowText, seqText);
+                    err = table.ApplyMovingWindow(selectedCols, count, rowText, seqText);
                 }
             }
             else if (operation == raldaDex.g[695])
@@ -509,7 +509,7 @@ namespace PririTia
                 string findText = GetSetting(raldaDex.g[696]);
                 string replaceText = GetSetting(raldaDex.g[697]);
                 string optionText = GetSetting(raldaDex.g[698]);
-                err = table.Ae1q8vy3b(selectedCols, findText, replaceText, optionText);
+                err = table.StandardizeColumns(selectedCols, findText, replaceText, optionText);
             }
             else if (operation == raldaDex.g[672])
             {
@@ -521,7 +521,7 @@ namespace PririTia
 
                 WorkbookPane.NumberFormatKind formatOption = AexWGw(GetSetting(raldaDex.g[700]));
 
-                err = table.AeqYb8g(selectedCols, columnName, formatOption, percentValue);
+                err = table.AddOperandColumn(selectedCols, columnName, formatOption, percentValue);
 
             }
             else if (operation == raldaDex.g[673])
@@ -537,7 +537,7 @@ namespace PririTia
                 WorkbookPane.NumberFormatKind currencyFormat = AexWGw(GetSetting(raldaDex.g[700]));
                 string currencySymbol = GetSetting(raldaDex.g[701]);
 
-                err = table.Ae0bk3j(selectedCols, currencyCol, currencyFormat, currencySymbol);
+                err = table.AddStatisticColumn(selectedCols, currencyCol, currencyFormat, currencySymbol);
 
             }
             else if (operation == raldaDex.g[674])
@@ -552,7 +552,7 @@ namespace PririTia
 
                 WorkbookPane.NumberFormatKind decimalFormat = AexWGw(GetSetting(raldaDex.g[702]));
 
-                err = table.AeQYYz(selectedCols, decimalCol, decimalFormat);
+                err = table.AddTwoColumnResult(selectedCols, decimalCol, decimalFormat);
 
 
             }
@@ -569,7 +569,7 @@ namespace PririTia
 
                 WorkbookPane.NumberFormatKind intFormat = AexWGw(GetSetting(raldaDex.g[703]));
 
-                err = table.Aeqqzg(selectedCols, intCol, intFormat);
+                err = table.AddRowAggregateColumn(selectedCols, intCol, intFormat);
             }
             return err;
         }

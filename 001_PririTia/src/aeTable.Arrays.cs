@@ -7,7 +7,7 @@ namespace PririTia
     public partial class aeTable
     {
         // Save from the List<object[]> in ReadData.
-        public void AeJXJ(List<object[]> AeVG3qb, bool Ae1k4b6qw) // aeiColumn, aeiHeader
+        public void AeJXJ(List<object[]> values, bool hasHeaders) // aeiColumn, aeiHeader
         {
             // Assume no data older than 10 years and after one year in the future of today. We will set any dates outside that range to double.
             double aeiMinDate, aeiMaxDate;
@@ -29,7 +29,7 @@ namespace PririTia
                 aeiColFirstRow = 0;
 
                 // Data starts one row lower when row 0 is a header.
-                if (Ae1k4b6qw) { aeiColFirstRow++; }    // If there is a header, data starts in second row
+                if (hasHeaders) { aeiColFirstRow++; }    // If there is a header, data starts in second row
             }
             int aeiFirstColumn, aeiLastColumn;          // The min/max index to use on all columns (ranged to largest row)
             {
@@ -37,9 +37,9 @@ namespace PririTia
 
                 // Every row is assumed to be at least as wide as row 0. Wider rows have their
                 // extra cells ignored.
-                aeiLastColumn = AeVG3qb[0].Length - 1;
+                aeiLastColumn = values[0].Length - 1;
             }
-            int aeiColLastRow = AeVG3qb.Count - 1;   // The size of the largest column
+            int aeiColLastRow = values.Count - 1;   // The size of the largest column
             {
                 int aeiTemp = aeiColLastRow;
                 // This trims trailing rows whose cells are all null or empty. The first data row
@@ -49,7 +49,7 @@ namespace PririTia
                     bool aeiHasValue = false;   // Check for at least one cell with a value in a given row
                     for (int aeiCol = aeiFirstColumn; aeiCol <= aeiLastColumn; aeiCol++)
                     {
-                        if (!string.IsNullOrEmpty(AeVG3qb[aeiRow][aeiCol]?.ToString()))
+                        if (!string.IsNullOrEmpty(values[aeiRow][aeiCol]?.ToString()))
                         {
                             aeiHasValue = true; break;
                         }
@@ -68,7 +68,7 @@ namespace PririTia
                 // 2, "x" gives text.
                 for (int aeiRow = aeiScanFirst; aeiRow <= aeiScanLast; aeiRow++)
                 {
-                    object aeiCell = AeVG3qb[aeiRow][aeiCol];
+                    object aeiCell = values[aeiRow][aeiCol];
                     int aeiCellType = 0; // 0=Unknown, 1=String, 2=Double, 3=DateTime
                     if (aeiCell != null && !string.IsNullOrEmpty(aeiCell.ToString()))
                     {
@@ -118,7 +118,7 @@ namespace PririTia
                     string[] aeiStrings = new string[aeiColumnSize];
                     for (int aeiRow = aeiDataStart; aeiRow <= aeiColLastRow; aeiRow++)
                     {
-                        aeiStrings[aeiRow - aeiDataStart] = AeVG3qb[aeiRow][aeiCol]?.ToString();
+                        aeiStrings[aeiRow - aeiDataStart] = values[aeiRow][aeiCol]?.ToString();
                     }
                     TextData.Add(aeiNextColumn, aeiStrings);
 
@@ -129,7 +129,7 @@ namespace PririTia
                     double?[] aeiDoubles = new double?[aeiColumnSize];
                     for (int aeiRow = aeiDataStart; aeiRow <= aeiColLastRow; aeiRow++)
                     {
-                        object aeiCell = AeVG3qb[aeiRow][aeiCol];
+                        object aeiCell = values[aeiRow][aeiCol];
                         aeiDoubles[aeiRow - aeiDataStart] = aeCore.AeKYgJ(aeiCell);
                     }
                     NumberData.Add(aeiNextColumn, aeiDoubles);
@@ -141,7 +141,7 @@ namespace PririTia
                     DateTime?[] aeiDates = new DateTime?[aeiColumnSize];
                     for (int aeiRow = aeiDataStart; aeiRow <= aeiColLastRow; aeiRow++)
                     {
-                        object aeiCell = AeVG3qb[aeiRow][aeiCol];
+                        object aeiCell = values[aeiRow][aeiCol];
                         if (aeiCell != null && !String.IsNullOrEmpty(aeiCell.ToString()))
                         {
                             double aeiOADate;
@@ -158,15 +158,15 @@ namespace PririTia
                     if (aeiDates.Length > RowCount) { RowCount = aeiDates.Length; }
                 }
 
-                object aeiHeaderCell = AeVG3qb[0][aeiCol]; // The header name
+                object aeiHeaderCell = values[0][aeiCol]; // The header name
 
                 // A column of unknown type is still registered when a header cell exists. Such a
                 // column has no array in any store.
-                if (aeiType > 0 || Ae1k4b6qw && aeiHeaderCell != null) // If there's a header, even as yet unknown type, we still have to add it.
+                if (aeiType > 0 || hasHeaders && aeiHeaderCell != null) // If there's a header, even as yet unknown type, we still have to add it.
                 {
                     ColumnTypeCodes.Add(aeiNextColumn, aeiType);
 
-                    if (Ae1k4b6qw)
+                    if (hasHeaders)
                     {
                         if (aeiHeaderCell != null && !string.IsNullOrEmpty(aeiHeaderCell.ToString()))
                         {
@@ -194,7 +194,7 @@ namespace PririTia
         }
 
         // Save from the 2-D array that N2K passes us.
-        public void Ae0qkJ(object[,] AeVG3qb, bool Ae1k4b6qw) // aeiTable, aeiHeader
+        public void Ae0qkJ(object[,] values, bool hasHeaders) // aeiTable, aeiHeader
         {
             // Assume no data older than 10 years and after one year in the future of today. We will set any dates outside that range to double.
             double aeiMinDate, aeiMaxDate;
@@ -208,13 +208,13 @@ namespace PririTia
             int aeiNextColumn = ColumnNames.Count;
             // A range passed in from the spreadsheet can be 1-based, so the real bounds are used
             // rather than 0.
-            int aeiRowFirst = AeVG3qb.GetLowerBound(0);             // First row of any column, possibly a header
-            int aeiRowLast = AeVG3qb.GetUpperBound(0);              // Last row of the range
+            int aeiRowFirst = values.GetLowerBound(0);             // First row of any column, possibly a header
+            int aeiRowLast = values.GetUpperBound(0);              // Last row of the range
             {
-                if (Ae1k4b6qw) { aeiRowFirst++; }    // If there is a header, data starts in second row
+                if (hasHeaders) { aeiRowFirst++; }    // If there is a header, data starts in second row
             }
-            int aeiColFirst = AeVG3qb.GetLowerBound(1);
-            int aeiColLast = AeVG3qb.GetUpperBound(1);
+            int aeiColFirst = values.GetLowerBound(1);
+            int aeiColLast = values.GetUpperBound(1);
             int aeiRowFinal = aeiRowLast;   // The size of the largest column
             {
                 int aeiTemp = aeiRowFinal;
@@ -223,7 +223,7 @@ namespace PririTia
                     bool aeiHasValue = false;   // Check for at least one cell with a value in a given row
                     for (int aeiCol = aeiColFirst; aeiCol <= aeiColLast; aeiCol++)
                     {
-                        if (!string.IsNullOrEmpty(AeVG3qb[aeiRow, aeiCol]?.ToString()))
+                        if (!string.IsNullOrEmpty(values[aeiRow, aeiCol]?.ToString()))
                         {
                             aeiHasValue = true; break;
                         }
@@ -240,7 +240,7 @@ namespace PririTia
                 bool aeiMaybeDate = true;
                 for (int aeiRow = aeiScanFirst; aeiRow <= aeiScanLast; aeiRow++)
                 {
-                    object aeiCell = AeVG3qb[aeiRow, aeiCol];
+                    object aeiCell = values[aeiRow, aeiCol];
                     int aeiCellType = 0; // 0=Unknown, 1=String, 2=Double, 3=DateTime
                     if (!string.IsNullOrEmpty(aeiCell?.ToString()))
                     {
@@ -284,7 +284,7 @@ namespace PririTia
                     string[] aeiStrings = new string[aeiColumnSize];
                     for (int aeiRow = aeiDataStart; aeiRow <= aeiRowFinal; aeiRow++)
                     {
-                        aeiStrings[aeiRow - aeiDataStart] = AeVG3qb[aeiRow, aeiCol]?.ToString();
+                        aeiStrings[aeiRow - aeiDataStart] = values[aeiRow, aeiCol]?.ToString();
                     }
                     TextData.Add(aeiNextColumn, aeiStrings);
 
@@ -295,7 +295,7 @@ namespace PririTia
                     double?[] aeiDoubles = new double?[aeiColumnSize];
                     for (int aeiRow = aeiDataStart; aeiRow <= aeiRowFinal; aeiRow++)
                     {
-                        object aeiCell = AeVG3qb[aeiRow, aeiCol];
+                        object aeiCell = values[aeiRow, aeiCol];
                         aeiDoubles[aeiRow - aeiDataStart] = aeCore.AeKYgJ(aeiCell);
                     }
                     NumberData.Add(aeiNextColumn, aeiDoubles);
@@ -307,7 +307,7 @@ namespace PririTia
                     DateTime?[] aeiDates = new DateTime?[aeiColumnSize];
                     for (int aeiRow = aeiDataStart; aeiRow <= aeiRowFinal; aeiRow++)
                     {
-                        object aeiCell = AeVG3qb[aeiRow, aeiCol];
+                        object aeiCell = values[aeiRow, aeiCol];
                         if (aeiCell != null && !String.IsNullOrEmpty(aeiCell.ToString()))
                         {
                             double aeiOADate;
@@ -323,13 +323,13 @@ namespace PririTia
                 }
 
                 // The header always comes from the array's first row, whatever its lower bound is.
-                object aeiHeaderCell = AeVG3qb[AeVG3qb.GetLowerBound(0), aeiCol]; // The header name
+                object aeiHeaderCell = values[values.GetLowerBound(0), aeiCol]; // The header name
 
                 // Unlike the list version, every column is registered here, including all-empty
                 // ones of type 0 with no array.
                 ColumnTypeCodes.Add(aeiNextColumn, aeiType);
 
-                if (Ae1k4b6qw)
+                if (hasHeaders)
                 {
                     if (aeiHeaderCell != null && !string.IsNullOrEmpty(aeiHeaderCell.ToString()))
                     {
@@ -358,14 +358,14 @@ namespace PririTia
         /// with columns matched by header name. When the array has one row or fewer, the current
         /// table itself is returned instead.
         /// </summary>
-        public aeTable AejyxV(object[,] AeVG3qb) // Add a two-Dimensional Array (from N2K primarily)
+        public aeTable AejyxV(object[,] values) // Add a two-Dimensional Array (from N2K primarily)
         {
             aeTable aeOutTable = new aeTable();
 
-            int aeiInputRowStart = AeVG3qb.GetLowerBound(0);
-            int aeiInputRowEnd = AeVG3qb.GetUpperBound(0);
-            int aeiInputColStart = AeVG3qb.GetLowerBound(1);    // Tables might have an offset from 1 rather than 0
-            int aeiInputColEnd = AeVG3qb.GetUpperBound(1);
+            int aeiInputRowStart = values.GetLowerBound(0);
+            int aeiInputRowEnd = values.GetUpperBound(0);
+            int aeiInputColStart = values.GetLowerBound(1);    // Tables might have an offset from 1 rather than 0
+            int aeiInputColEnd = values.GetUpperBound(1);
 
             // This is the upper bound minus the lower bound, which is the number of rows after the
             // header row. It is 0 for a header-only array.
@@ -420,7 +420,7 @@ namespace PririTia
                 for (int aeiInputCol = aeiInputColStart; aeiInputCol <= aeiInputColEnd; aeiInputCol++)
                 {
                     string aejHeaderName = aeCore.g[325];
-                    object aeiHeaderCell = AeVG3qb[aeiInputRowStart, aeiInputCol];
+                    object aeiHeaderCell = values[aeiInputRowStart, aeiInputCol];
                     if (aeiHeaderCell != null && !string.IsNullOrEmpty(aeiHeaderCell.ToString()))
                     {
                         aejHeaderName = aeiHeaderCell.ToString();
@@ -439,7 +439,7 @@ namespace PririTia
                     if (aeiScanLast > TypeSampleRows) { aeiScanLast = TypeSampleRows; }
                     for (int aeiInputRow = idxData; aeiInputRow <= aeiScanLast; aeiInputRow++)
                     {
-                        object aeiCell = AeVG3qb[aeiInputRow, aeiInputCol];
+                        object aeiCell = values[aeiInputRow, aeiInputCol];
                         int aeiCellType = 0; // 0=Unknown, 1=String, 2=Double, 3=DateTime
                         if (aeiCell != null && !string.IsNullOrEmpty(aeiCell.ToString()))
                         {
@@ -549,7 +549,7 @@ namespace PririTia
                             string[] aejFinal = new string[aeiMaxRowSet];
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
-                                object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
+                                object aeiCell = values[aeiOutputRow, aeiInputCol];
                                 // Incoming rows are written after the existing rows. Example: the
                                 // first data row, at index idxData, lands at index RowCount.
                                 aejFinal[aeiOutputRow - idxData + RowCount] = ToString(aeiCell);
@@ -561,7 +561,7 @@ namespace PririTia
                             double?[] aejFinal = new double?[aeiMaxRowSet];
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
-                                object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
+                                object aeiCell = values[aeiOutputRow, aeiInputCol];
                                 aejFinal[aeiOutputRow - idxData + RowCount] = Ae4jJ7vW(aeiCell);
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
@@ -571,7 +571,7 @@ namespace PririTia
                             DateTime?[] aejFinal = new DateTime?[aeiMaxRowSet];
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
-                                object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
+                                object aeiCell = values[aeiOutputRow, aeiInputCol];
                                 aejFinal[aeiOutputRow - idxData + RowCount] = Aevw9b8k(aeiCell);
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
@@ -586,7 +586,7 @@ namespace PririTia
                             string[] aeiStrings = aeOutTable.TextData[aeiMatch];
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
-                                object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
+                                object aeiCell = values[aeiOutputRow, aeiInputCol];
                                 aeiStrings[aeiOutputRow - idxData + RowCount] = ToString(aeiCell);
                             }
                         }
@@ -595,7 +595,7 @@ namespace PririTia
                             double?[] aeiDoubles = aeOutTable.NumberData[aeiMatch];
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
-                                object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
+                                object aeiCell = values[aeiOutputRow, aeiInputCol];
                                 aeiDoubles[aeiOutputRow - idxData + RowCount] = Ae4jJ7vW(aeiCell);
                             }
                         }
@@ -604,7 +604,7 @@ namespace PririTia
                             DateTime?[] aeiDates = aeOutTable.DateData[aeiMatch];
                             for (int aeiOutputRow = idxData; aeiOutputRow <= aeiInputRowEnd; aeiOutputRow++)
                             {
-                                object aeiCell = AeVG3qb[aeiOutputRow, aeiInputCol];
+                                object aeiCell = values[aeiOutputRow, aeiInputCol];
                                 aeiDates[aeiOutputRow - idxData + RowCount] = Aevw9b8k(aeiCell);
                             }
 
@@ -872,24 +872,24 @@ namespace PririTia
         }
 
         // Read in a CSV-style table, for CSV or some Text Area inputs
-        public void AeQ7kX(List<string> AeVG3qb, List<int> Aejyvb)
+        public void AeQ7kX(List<string> values, List<int> Aejyvb)
         {
             // The table is cleared first, so even the early returns below leave it empty.
             Clear();
 
             // A header line alone, with no data lines, is treated as no table. This check runs
             // before empty lines are removed, so blank lines can still leave just the header.
-            if (AeVG3qb == null || AeVG3qb.Count < 2 || AeVG3qb[0] == null) { return; }
+            if (values == null || values.Count < 2 || values[0] == null) { return; }
 
             // Remove the empty lines:
-            for (int j = AeVG3qb.Count - 1; j >= 0; j--)
+            for (int j = values.Count - 1; j >= 0; j--)
             {
-                if (string.IsNullOrEmpty(AeVG3qb[j])) { AeVG3qb.RemoveAt(j); }
+                if (string.IsNullOrEmpty(values[j])) { values.RemoveAt(j); }
             }
 
             // Getting the headers of the treated table:
             List<string> newHeaders;
-            newHeaders = AeXBbb(AeVG3qb[0]); // Because the first element of the table contains the header of the table, reformatted for each detail
+            newHeaders = AeXBbb(values[0]); // Because the first element of the table contains the header of the table, reformatted for each detail
 
             // Check if there are no headers:
             if (newHeaders.Count < 1)
@@ -904,7 +904,7 @@ namespace PririTia
 
             // The row count is the line count minus the header line, after blank lines have been
             // removed.
-            RowCount = AeVG3qb.Count - 1; //No. of Rows
+            RowCount = values.Count - 1; //No. of Rows
 
             // Replacing strings with the double or datetime that they represent
             string[] doubleHeaders;
@@ -978,7 +978,7 @@ namespace PririTia
 
             for (int i = 0; i < RowCount; i++)
             {
-                List<string> line = AeXBbb(AeVG3qb[i + 1]); // Reformatted details
+                List<string> line = AeXBbb(values[i + 1]); // Reformatted details
 
                 for (int j = 0; j < aeiCol; j++)
                 {
@@ -1038,20 +1038,20 @@ namespace PririTia
         }
 
         // Send a table to the Add-on.
-        public object[,] Aeqkyy(bool Ae1k4b6qw, bool Ae6kzKX)
+        public object[,] Aeqkyy(bool hasHeaders, bool Ae6kzKX)
         {
             // The default start address is used and no extra row list is passed.
-            return Aeqkyy(Ae1k4b6qw, Ae6kzKX, aeCore.g[345], new List<int>());
+            return Aeqkyy(hasHeaders, Ae6kzKX, aeCore.g[345], new List<int>());
         }
 
-        public object[,] Aeqkyy(bool Ae1k4b6qw, bool Ae6kzKX, string AeK2zyK, List<int> Aej7vWG)
+        public object[,] Aeqkyy(bool hasHeaders, bool Ae6kzKX, string AeK2zyK, List<int> Aej7vWG)
         {
             int aeiRows = RowCount;
             int aeiCols = ColumnNames.Count;
             int aejTruncated = 0;
             int aeiRowHeadJump = 0;
 
-            if (Ae1k4b6qw) { aeiRowHeadJump = 1; }
+            if (hasHeaders) { aeiRowHeadJump = 1; }
 
             if (!Ae6kzKX)
             {
@@ -1068,7 +1068,7 @@ namespace PririTia
 
             for (int aeiCol = 0; aeiCol < aeiCols; aeiCol++)
             {
-                if (Ae1k4b6qw)
+                if (hasHeaders)
                 {
                     // The leading apostrophe makes the spreadsheet keep the header as text. A
                     // header that looks like a number or date therefore stays unconverted.
@@ -1216,14 +1216,14 @@ namespace PririTia
             return aeiTable;
         }
 
-        public string[] Aeqb9j6y(int AevG6gx, List<int> AevWv0b)
+        public string[] Aeqb9j6y(int column, List<int> rows)
         {
             // When the column has no text array, one null is returned per requested row in range,
             // so the output length still follows the row filter.
-            if (!TextData.TryGetValue(AevG6gx, out string[] aeiColumn))
+            if (!TextData.TryGetValue(column, out string[] aeiColumn))
             {
                 List<string> aeiEmpty = new List<string>();
-                foreach (int aeiRow in AevWv0b)
+                foreach (int aeiRow in rows)
                 {
                     // Row indexes at or past the row count are skipped, not failed on. Negative
                     // indexes are not checked.
@@ -1236,7 +1236,7 @@ namespace PririTia
             }
 
             List<string> aeiValues = new List<string>();
-            foreach (int aeiRow in AevWv0b)
+            foreach (int aeiRow in rows)
             {
                 if (aeiRow < RowCount)
                 {

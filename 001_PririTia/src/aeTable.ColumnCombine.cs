@@ -13,15 +13,15 @@ namespace PririTia
         /// Returns a message from raldaDex.g when the index list is not usable, otherwise null,
         /// including when an index is out of range and nothing is added.
         /// </summary>
-        public String AeQYYz(List<int> Aev3xY1k, string name, NumberFormatKind Ae8k0bVw)
+        public String AddTwoColumnResult(List<int> columns, string name, NumberFormatKind operation)
         {
             // Anything other than exactly two indices is rejected before any column is read.
-            if (Aev3xY1k == null || Aev3xY1k.Count != 2)
+            if (columns == null || columns.Count != 2)
             {
                 return raldaDex.g[1018];
             }
-            int firstIndex = Aev3xY1k[0];
-            int secondIndex = Aev3xY1k[1];
+            int firstIndex = columns[0];
+            int secondIndex = columns[1];
             // Both indices must be below ColumnNames.Count, but negative indices are not checked
             // here. Branch order matters: date-date is tried first, then date-number, then the
             // numeric case catches every remaining pair.
@@ -31,7 +31,7 @@ namespace PririTia
                 DateTime?[] second = DateData[secondIndex];
                 // For two date columns, only Aek7vYG, Aek2gV4y and Aek1g9vB produce a column; any
                 // other operation falls through and adds nothing.
-                if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
+                if (operation.Equals(NumberFormatKind.Aek7vYG))
                 {
                     double?[] result = new double?[RowCount];
                     for (int i = 0; i < RowCount; i++)
@@ -45,7 +45,7 @@ namespace PririTia
                     }
                     addColumn(result, name);
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek2gV4y))
+                else if (operation.Equals(NumberFormatKind.Aek2gV4y))
                 {
                     DateTime?[] result = new DateTime?[RowCount];
                     for (int i = 0; i < RowCount; i++)
@@ -73,7 +73,7 @@ namespace PririTia
                     }
                     addColumn(result, name);
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek1g9vB))
+                else if (operation.Equals(NumberFormatKind.Aek1g9vB))
                 {
                     DateTime?[] result = new DateTime?[RowCount];
                     for (int i = 0; i < RowCount; i++)
@@ -107,7 +107,7 @@ namespace PririTia
                 DateTime?[] result = new DateTime?[RowCount];
                 // Ae6b8jZX adds days and Aek7vYG subtracts them. Other operations still add the
                 // column, but with every row null.
-                if (Ae8k0bVw.Equals(NumberFormatKind.Ae6b8jZX))
+                if (operation.Equals(NumberFormatKind.Ae6b8jZX))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -128,7 +128,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
+                else if (operation.Equals(NumberFormatKind.Aek7vYG))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -152,7 +152,7 @@ namespace PririTia
                 double?[] first = ColumnAsNumbers(firstIndex);
                 double?[] second = ColumnAsNumbers(secondIndex);
                 double?[] result = new double?[RowCount];
-                if (Ae8k0bVw.Equals(NumberFormatKind.Ae6b8jZX))
+                if (operation.Equals(NumberFormatKind.Ae6b8jZX))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -175,7 +175,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek7vYG))
+                else if (operation.Equals(NumberFormatKind.Aek7vYG))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -194,7 +194,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.Ae9xVV3j))
+                else if (operation.Equals(NumberFormatKind.Ae9xVV3j))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -213,7 +213,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.AeK4vY0j))
+                else if (operation.Equals(NumberFormatKind.AeK4vY0j))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -225,7 +225,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.Ae6vxJv))
+                else if (operation.Equals(NumberFormatKind.Ae6vxJv))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -237,7 +237,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.AeK0jjV))
+                else if (operation.Equals(NumberFormatKind.AeK0jjV))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -249,7 +249,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.Ae9vx1jy))
+                else if (operation.Equals(NumberFormatKind.Ae9vx1jy))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -261,7 +261,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.Ae7k1jj5y))
+                else if (operation.Equals(NumberFormatKind.Ae7k1jj5y))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -273,7 +273,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.AekG9k0g))
+                else if (operation.Equals(NumberFormatKind.AekG9k0g))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -299,7 +299,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek2gV4y))
+                else if (operation.Equals(NumberFormatKind.Aek2gV4y))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -332,7 +332,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (Ae8k0bVw.Equals(NumberFormatKind.Aek1g9vB))
+                else if (operation.Equals(NumberFormatKind.Aek1g9vB))
                 {
                     for (int i = 0; i < RowCount; i++)
                     {
@@ -377,18 +377,18 @@ namespace PririTia
         /// ColumnNames.Count are skipped silently, and a duplicated index is counted twice. Returns a
         /// message only when the list is null or empty.
         /// </summary>
-        public String Aeqqzg(List<int> Aev3xY1k, string name, NumberFormatKind AeKbV4g)
+        public String AddRowAggregateColumn(List<int> columns, string name, NumberFormatKind operation)
         {
-            if (Aev3xY1k == null || Aev3xY1k.Count == 0)
+            if (columns == null || columns.Count == 0)
             {
                 return raldaDex.g[1025];
             }
             double?[] result = new double?[RowCount];
-            if (AeKbV4g.Equals(NumberFormatKind.AebJQv))
+            if (operation.Equals(NumberFormatKind.AebJQv))
             {
                 // For a sum, a row stays null until some column has a value there, so a row with
                 // no values anywhere stays null rather than becoming 0.
-                foreach (int i in Aev3xY1k)
+                foreach (int i in columns)
                 {
                     if (i < ColumnNames.Count)
                     {
@@ -410,12 +410,12 @@ namespace PririTia
                     }
                 }
             }
-            else if (AeKbV4g.Equals(NumberFormatKind.AekG9k0g))
+            else if (operation.Equals(NumberFormatKind.AekG9k0g))
             {
                 // For the average, the divisor per row is the number of non-null cells. Example:
                 // 2, null and 4 give (2+4)/2 = 3, not 6/3.
                 double[] counts = new double[RowCount];
-                foreach (int i in Aev3xY1k)
+                foreach (int i in columns)
                 {
                     if (i < ColumnNames.Count)
                     {
@@ -447,9 +447,9 @@ namespace PririTia
                     }
                 }
             }
-            else if (AeKbV4g.Equals(NumberFormatKind.Aek2gV4y))
+            else if (operation.Equals(NumberFormatKind.Aek2gV4y))
             {
-                foreach (int i in Aev3xY1k)
+                foreach (int i in columns)
                 {
                     if (i < ColumnNames.Count)
                     {
@@ -474,9 +474,9 @@ namespace PririTia
                     }
                 }
             }
-            else if (AeKbV4g.Equals(NumberFormatKind.Aek1g9vB))
+            else if (operation.Equals(NumberFormatKind.Aek1g9vB))
             {
-                foreach (int i in Aev3xY1k)
+                foreach (int i in columns)
                 {
                     if (i < ColumnNames.Count)
                     {
@@ -501,10 +501,10 @@ namespace PririTia
                     }
                 }
             }
-            else if (AeKbV4g.Equals(NumberFormatKind.AevB8b3j))
+            else if (operation.Equals(NumberFormatKind.AevB8b3j))
             {
                 // AevB8b3j counts non-null cells per row. A row with none stays null instead of 0.
-                foreach (int i in Aev3xY1k)
+                foreach (int i in columns)
                 {
                     if (i < ColumnNames.Count)
                     {
@@ -533,11 +533,11 @@ namespace PririTia
 
         /// <summary>
         /// Applies a constant operation to one column in place. The operation is chosen by a
-        /// case-insensitive prefix of Aeb6zJw against entries in raldaDex.g, and the first match
+        /// case-insensitive prefix of operation against entries in raldaDex.g, and the first match
         /// wins, so the order of these tests matters if one prefix starts another. Always returns
         /// null.
         /// </summary>
-        public string Ae0jxxJ(int AevG6gx, string Aeb6zJw, string value)
+        public string ApplyConstantOperation(int column, string operation, string value)
         {
             double amount = 0;
             // Text that does not parse as a number becomes 0. Add and subtract then do nothing,
@@ -546,18 +546,18 @@ namespace PririTia
             {
                 amount = 0;
             }
-            if (AevG6gx < ColumnNames.Count)
+            if (column < ColumnNames.Count)
             {
                 // The type here comes from GetColumnType, while the write-back below reads ColumnTypeCodes
                 // directly.
-                if (GetColumnType(AevG6gx) == 3)
+                if (GetColumnType(column) == 3)
                 {
-                    DateTime?[] dates = DateData[AevG6gx];
-                    if (!string.IsNullOrEmpty(Aeb6zJw))
+                    DateTime?[] dates = DateData[column];
+                    if (!string.IsNullOrEmpty(operation))
                     {
                         // Date columns accept only add days, subtract days, and the two clamp
                         // operations; any other name leaves the dates unchanged.
-                        if (Aeb6zJw.StartsWith(raldaDex.g[1026], StringComparison.OrdinalIgnoreCase))
+                        if (operation.StartsWith(raldaDex.g[1026], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int i = 0; i < RowCount; i++)
                             {
@@ -567,7 +567,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (Aeb6zJw.StartsWith(raldaDex.g[1027], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(raldaDex.g[1027], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int i = 0; i < RowCount; i++)
                             {
@@ -577,7 +577,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (Aeb6zJw.StartsWith(raldaDex.g[1028], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(raldaDex.g[1028], StringComparison.OrdinalIgnoreCase))
                         {
                             // For the date clamps, value is parsed as a date, not a number. If it
                             // does not parse, nothing changes. Missing dates stay null rather than
@@ -599,7 +599,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (Aeb6zJw.StartsWith(raldaDex.g[1029], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(raldaDex.g[1029], StringComparison.OrdinalIgnoreCase))
                         {
                             DateTime limit = DateTime.MinValue;
                             if (DateTime.TryParse(value, out limit))
@@ -618,14 +618,14 @@ namespace PririTia
                         }
                     }
                     // The array is stored back under the same index after editing.
-                    DateData[AevG6gx] = dates;
+                    DateData[column] = dates;
                 }
                 else
                 {
-                    double?[] values = ColumnAsNumbers(AevG6gx);
-                    if (!string.IsNullOrEmpty(Aeb6zJw))
+                    double?[] values = ColumnAsNumbers(column);
+                    if (!string.IsNullOrEmpty(operation))
                     {
-                        if (Aeb6zJw.StartsWith(raldaDex.g[1026], StringComparison.OrdinalIgnoreCase))
+                        if (operation.StartsWith(raldaDex.g[1026], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int i = 0; i < RowCount; i++)
                             {
@@ -635,7 +635,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (Aeb6zJw.StartsWith(raldaDex.g[1027], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(raldaDex.g[1027], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int i = 0; i < RowCount; i++)
                             {
@@ -645,7 +645,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (Aeb6zJw.StartsWith(raldaDex.g[1030], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(raldaDex.g[1030], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int i = 0; i < RowCount; i++)
                             {
@@ -655,7 +655,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (Aeb6zJw.StartsWith(raldaDex.g[1031], StringComparison.OrdinalIgnoreCase) && amount != 0)
+                        else if (operation.StartsWith(raldaDex.g[1031], StringComparison.OrdinalIgnoreCase) && amount != 0)
                         {
                             for (int i = 0; i < RowCount; i++)
                             {
@@ -665,7 +665,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (Aeb6zJw.StartsWith(raldaDex.g[1028], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(raldaDex.g[1028], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int i = 0; i < RowCount; i++)
                             {
@@ -678,7 +678,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (Aeb6zJw.StartsWith(raldaDex.g[1029], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(raldaDex.g[1029], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int i = 0; i < RowCount; i++)
                             {
@@ -688,7 +688,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (Aeb6zJw.StartsWith(raldaDex.g[1032], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(raldaDex.g[1032], StringComparison.OrdinalIgnoreCase))
                         {
                             // Only missing cells are filled with the amount. Existing values,
                             // including zeros, are left as they are.
@@ -700,7 +700,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (Aeb6zJw.StartsWith(raldaDex.g[1033], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(raldaDex.g[1033], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int i = 0; i < RowCount; i++)
                             {
@@ -714,13 +714,13 @@ namespace PririTia
                     // Where the values are written back depends on the column's type code. Code 2
                     // stores the array straight into NumberData; every other code goes through
                     // SetColumn.
-                    if (ColumnTypeCodes[AevG6gx] != 2)
+                    if (ColumnTypeCodes[column] != 2)
                     {
-                        SetColumn(AevG6gx, values);
+                        SetColumn(column, values);
                     }
                     else
                     {
-                        NumberData[AevG6gx] = values;
+                        NumberData[column] = values;
                     }
                 }
             }

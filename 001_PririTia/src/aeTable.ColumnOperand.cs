@@ -10,13 +10,13 @@ public partial class aeTable
 	/// returns an error text for a wrong column list, otherwise null, including when the column
 	/// type is neither numeric nor date and nothing is added.
 	/// </summary>
-	public string AeqYb8g(List<int> Aev3xY1k, string name, WorkbookPane.NumberFormatKind Ae1kbVY, string Ae4v4j1qb)
+	public string AddOperandColumn(List<int> columns, string name, WorkbookPane.NumberFormatKind operation, string operandText)
 	{
 		//  Performs an arithmetic-logical operation on columns/variables
 		//  input argument must be a single numeric or date column
 		double operand = 0;
 		// first, try to convert string type argument to numeric
-		if (!Double.TryParse(Ae4v4j1qb, out operand)) // conversion not successful 
+		if (!Double.TryParse(operandText, out operand)) // conversion not successful 
 		{
 			// An unparsable operand silently becomes 0, so '/' and '|-' then leave every cell
 			// empty and '*' gives all zeros.
@@ -24,43 +24,43 @@ public partial class aeTable
 		}
 		// Exactly one column index is accepted; an empty or multi-column list is rejected before
 		// any work.
-		if (Aev3xY1k == null || Aev3xY1k.Count != 1) return aeCore.g[1018];
-		int column = Aev3xY1k[0];
+		if (columns == null || columns.Count != 1) return aeCore.g[1018];
+		int column = columns[0];
 		// A column index past the end falls through both type branches and the method returns null
 		// without adding a column.
 		if (column < ColumnNames.Count && ColumnTypeCodes[column] == 2) // numeric
 		{
 			double?[] result = new double?[RowCount];
 			double?[] values = ColumnAsNumbers(column);
-			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
+			if (operation == NumberFormatKind.Ae6b8jZX) // '+'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] + operand;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Aek7vYG) // '-'
+			else if (operation == NumberFormatKind.Aek7vYG) // '-'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] - operand;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Ae9xVV3j) // reverse '-'
+			else if (operation == NumberFormatKind.Ae9xVV3j) // reverse '-'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = operand - (double)values[i]; // subtraction is not commutative for doubles
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.AeK4vY0j) // '*'
+			else if (operation == NumberFormatKind.AeK4vY0j) // '*'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] * operand;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Ae6vxJv) // '/'
+			else if (operation == NumberFormatKind.Ae6vxJv) // '/'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
@@ -69,7 +69,7 @@ public partial class aeTable
 					if (values[i].HasValue && operand != 0.0) result[i] = values[i] / operand;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.AeK0jjV) // '\'
+			else if (operation == NumberFormatKind.AeK0jjV) // '\'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
@@ -77,7 +77,7 @@ public partial class aeTable
 					if (values[i].HasValue && values[i] != 0.0) result[i] = operand / (double)values[i];
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Ae9vx1jy) // '|-'
+			else if (operation == NumberFormatKind.Ae9vx1jy) // '|-'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
@@ -86,7 +86,7 @@ public partial class aeTable
 					if (values[i].HasValue && operand != 0.0) result[i] = ((double)values[i] - operand) / operand;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Ae7k1jj5y) // '-|'
+			else if (operation == NumberFormatKind.Ae7k1jj5y) // '-|'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
@@ -96,7 +96,7 @@ public partial class aeTable
 					if (value.HasValue && value != 0.0) result[i] = (operand - (double)value) / value;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.AekG9k0g) // '||'
+			else if (operation == NumberFormatKind.AekG9k0g) // '||'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
@@ -104,7 +104,7 @@ public partial class aeTable
 					if (values[i].HasValue) result[i] = (values[i] + operand) / 2;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Aek2gV4y) // '<'
+			else if (operation == NumberFormatKind.Aek2gV4y) // '<'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
@@ -115,7 +115,7 @@ public partial class aeTable
 					}
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Aek1g9vB) // '>'
+			else if (operation == NumberFormatKind.Aek1g9vB) // '>'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
@@ -126,7 +126,7 @@ public partial class aeTable
 					}
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Aek3v6bJ) // 'ABS'
+			else if (operation == NumberFormatKind.Aek3v6bJ) // 'ABS'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
@@ -138,7 +138,7 @@ public partial class aeTable
 		else if (column < ColumnNames.Count && ColumnTypeCodes[column] == 3) // date
 		{
 			DateTime?[] dates = DateData[column];
-			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
+			if (operation == NumberFormatKind.Ae6b8jZX) // '+'
 			{
 				DateTime?[] shifted = new DateTime?[RowCount];
 				for (int i = 0; i < RowCount; ++i)
@@ -149,7 +149,7 @@ public partial class aeTable
 				}
 				addColumn(shifted, name);
 			}
-			else if (Ae1kbVY == NumberFormatKind.Aek7vYG) // '-'
+			else if (operation == NumberFormatKind.Aek7vYG) // '-'
 			{
 				DateTime?[] shifted = new DateTime?[RowCount];
 				for (int i = 0; i < RowCount; ++i)
@@ -158,13 +158,13 @@ public partial class aeTable
 				}
 				addColumn(shifted, name);
 			}
-			else if (Ae1kbVY == NumberFormatKind.Aek1g9vB) // MAX
+			else if (operation == NumberFormatKind.Aek1g9vB) // MAX
 			{
 				DateTime?[] limited = new DateTime?[RowCount];
 				DateTime limit = DateTime.MinValue;
 				// If parsing fails the out value is DateTime.MinValue, so every date is kept
 				// unchanged.
-				DateTime.TryParse(Ae4v4j1qb, out limit);
+				DateTime.TryParse(operandText, out limit);
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (dates[i].HasValue)
@@ -176,13 +176,13 @@ public partial class aeTable
 				}
 				addColumn(limited, name);
 			}
-			else if (Ae1kbVY == NumberFormatKind.Aek2gV4y) // MIN
+			else if (operation == NumberFormatKind.Aek2gV4y) // MIN
 			{
 				DateTime?[] limited = new DateTime?[RowCount];
 				DateTime limit = DateTime.MaxValue;
 				// An unparsable limit stays at DateTime.MaxValue, which keeps every date
 				// unchanged.
-				if (!DateTime.TryParse(Ae4v4j1qb, out limit)) limit = DateTime.MaxValue;
+				if (!DateTime.TryParse(operandText, out limit)) limit = DateTime.MaxValue;
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (dates[i].HasValue)
@@ -202,24 +202,24 @@ public partial class aeTable
 	/// it using the same operations as the scalar form, except 'ABS'; an unknown statistic name
 	/// leaves the statistic at 0.
 	/// </summary>
-	public string Ae0bk3j(List<int> Aev3xY1k, string name, NumberFormatKind Ae1kbVY, string AexwZJ)
+	public string AddStatisticColumn(List<int> columns, string name, NumberFormatKind operation, string statisticName)
 	{
 		// this function performs a statistic operation on each single column.
-		if (Aev3xY1k == null || Aev3xY1k.Count != 1) return aeCore.g[1018];
-		int column = Aev3xY1k[0];
+		if (columns == null || columns.Count != 1) return aeCore.g[1018];
+		int column = columns[0];
 		if (column < ColumnNames.Count && ColumnTypeCodes[column] == 2) // numeric
 		{
 			double?[] result = new double?[RowCount];
 			double?[] values = ColumnAsNumbers(column);
 			double statistic = 0;
-			if (AexwZJ == aeCore.g[1019]) // "Sum"
+			if (statisticName == aeCore.g[1019]) // "Sum"
 			{
 				for (int i = 0; i < RowCount; i++)
 				{
 					if (values[i].HasValue) statistic += (double)values[i];
 				}
 			}
-			else if (AexwZJ == aeCore.g[1020]) // "Maximum"
+			else if (statisticName == aeCore.g[1020]) // "Maximum"
 			{
 				// With no values the maximum stays double.MinValue and is used as is by the
 				// operations below.
@@ -229,7 +229,7 @@ public partial class aeTable
 					if (values[i].HasValue && statistic < (double)values[i]) statistic = (double)values[i];
 				}
 			}
-			else if (AexwZJ == aeCore.g[1021]) // "Mean"
+			else if (statisticName == aeCore.g[1021]) // "Mean"
 			{
 				double sum = 0, count = 0;
 				for (int i = 0; i < RowCount; i++)
@@ -243,7 +243,7 @@ public partial class aeTable
 				// An all-empty column yields a mean of 0 instead of NaN.
 				if (count > 0) statistic = sum / count;
 			}
-			else if (AexwZJ == aeCore.g[1022]) // "Median"
+			else if (statisticName == aeCore.g[1022]) // "Median"
 			{
 				List<double> l = new List<double>();
 				for (int i = 0; i < RowCount; i++)
@@ -273,7 +273,7 @@ public partial class aeTable
 				}
 				else if (l.Count == 1) statistic = l[0];
 			}
-			else if (AexwZJ == aeCore.g[1023]) // "Minimum"
+			else if (statisticName == aeCore.g[1023]) // "Minimum"
 			{
 				// With no values the minimum stays double.MaxValue; the '<' branch below treats
 				// that as no statistic.
@@ -283,63 +283,63 @@ public partial class aeTable
 					if (values[i].HasValue && statistic > (double)values[i]) statistic = (double)values[i];
 				}
 			}
-			else if (AexwZJ == aeCore.g[1024]) // "Count"
+			else if (statisticName == aeCore.g[1024]) // "Count"
 			{
 				for (int i = 0; i < RowCount; i++)
 				{
 					if (values[i].HasValue) statistic++;
 				}
 			}
-			if (Ae1kbVY == NumberFormatKind.Ae6b8jZX) // '+'
+			if (operation == NumberFormatKind.Ae6b8jZX) // '+'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] + statistic;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Aek7vYG) // '-'
+			else if (operation == NumberFormatKind.Aek7vYG) // '-'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] - statistic;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Ae9xVV3j) // reverse '-'
+			else if (operation == NumberFormatKind.Ae9xVV3j) // reverse '-'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = statistic - (double)values[i]; // subtraction is not commutative for doubles
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.AeK4vY0j) // '*'
+			else if (operation == NumberFormatKind.AeK4vY0j) // '*'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = values[i] * statistic;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Ae6vxJv) // '/'
+			else if (operation == NumberFormatKind.Ae6vxJv) // '/'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue && statistic != 0.0) result[i] = values[i] / statistic;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.AeK0jjV) // '\'
+			else if (operation == NumberFormatKind.AeK0jjV) // '\'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue && values[i] != 0.0) result[i] = statistic / (double)values[i];
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Ae9vx1jy) // '|-'
+			else if (operation == NumberFormatKind.Ae9vx1jy) // '|-'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue && statistic != 0.0) result[i] = ((double)values[i] - statistic) / statistic;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Ae7k1jj5y) // '-|'
+			else if (operation == NumberFormatKind.Ae7k1jj5y) // '-|'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
@@ -347,14 +347,14 @@ public partial class aeTable
 					if (value.HasValue && value != 0.0) result[i] = (statistic - (double)value) / value;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.AekG9k0g) // '||'
+			else if (operation == NumberFormatKind.AekG9k0g) // '||'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{
 					if (values[i].HasValue) result[i] = (values[i] + statistic) / 2;
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Aek2gV4y) // '<'
+			else if (operation == NumberFormatKind.Aek2gV4y) // '<'
 			{
 				// A statistic of double.MaxValue, as left by an empty "Minimum", leaves the whole
 				// result column null.
@@ -370,7 +370,7 @@ public partial class aeTable
 					}
 				}
 			}
-			else if (Ae1kbVY == NumberFormatKind.Aek1g9vB) // '>'
+			else if (operation == NumberFormatKind.Aek1g9vB) // '>'
 			{
 				for (int i = 0; i < RowCount; ++i)
 				{

@@ -13,13 +13,13 @@ namespace PririTia
         /// Truncates each date in a type-3 column to the start of the chosen period and formats it
         /// as text. The result has one entry per row.
         /// </summary>
-        string[] ColumnAsText(int AevG6gx, string Aejx4vz, DatePeriod AeQB2v9k)
+        string[] ColumnAsText(int column, string dateFormat, DatePeriod period)
         {
             var result = new string[RowCount];
 
-            if (ColumnTypeCodes[AevG6gx] == 3)
+            if (ColumnTypeCodes[column] == 3)
             {
-                var dates = DateData[AevG6gx];
+                var dates = DateData[column];
                 for (int i = 0; i < RowCount; i++)
                 {
                     // Null dates stay null in the result. A column whose type code is not 3
@@ -28,20 +28,20 @@ namespace PririTia
                     {
                         DateTime date = dates[i].Value;
 
-                        if (AeQB2v9k == DatePeriod.AeKGV7w)
+                        if (period == DatePeriod.AeKGV7w)
                         {
                             date = new DateTime(date.Year, date.Month, date.Day, date.Hour, date.Minute, 0);
                         }
-                        else if (AeQB2v9k == DatePeriod.Ae0vbbv)
+                        else if (period == DatePeriod.Ae0vbbv)
                         {
                             date = new DateTime(date.Year, date.Month, date.Day, date.Hour, 0, 0);
                         }
-                        else if (AeQB2v9k == DatePeriod.Ae5v0gVv)
+                        else if (period == DatePeriod.Ae5v0gVv)
                         {
                             date = date.Date;
                         }
 
-                        else if (AeQB2v9k == DatePeriod.AeVbyB)
+                        else if (period == DatePeriod.AeVbyB)
                         {
                             // Sunday-based weeks. DayOfWeek is 0 for Sunday, so a Wednesday (3)
                             // steps back 3 days to the previous Sunday, and the time of day is
@@ -53,7 +53,7 @@ namespace PririTia
                             }
                             date = new DateTime(date.Year, date.Month, date.Day).AddDays(-offset);
                         }
-                        else if (AeQB2v9k == DatePeriod.Ae8k9vBB)
+                        else if (period == DatePeriod.Ae8k9vBB)
                         {
                             // Monday-based weeks. A Sunday gives -1, which the next step turns
                             // into 6, so a Sunday belongs to the week that began six days earlier.
@@ -65,11 +65,11 @@ namespace PririTia
                             date = new DateTime(date.Year, date.Month, date.Day).AddDays(-offset);
                         }
 
-                        else if (AeQB2v9k == DatePeriod.Ae6vx4xx)
+                        else if (period == DatePeriod.Ae6vx4xx)
                         {
                             date = new DateTime(date.Year, date.Month, 1);
                         }
-                        else if (AeQB2v9k == DatePeriod.AeKV8yy)
+                        else if (period == DatePeriod.AeKV8yy)
                         {
                             // Snaps to the first day of the quarter. For example, 15 May becomes 1
                             // April and 30 November becomes 1 October.
@@ -90,13 +90,13 @@ namespace PririTia
                                 date = new DateTime(date.Year, 10, 1);
                             }
                         }
-                        else if (AeQB2v9k == DatePeriod.Ae5vBwZ)
+                        else if (period == DatePeriod.Ae5vBwZ)
                         {
                             date = new DateTime(date.Year, 1, 1);
                         }
                         // Any other period value leaves the date as it is and only formats it with
                         // the given format string.
-                        result[i] = date.ToString(Aejx4vz);
+                        result[i] = date.ToString(dateFormat);
                     }
                 }
             }
@@ -104,13 +104,13 @@ namespace PririTia
             return result;
         }
 
-        public int[] Aeq0qBz(int AevG6gx)
+        public int[] Aeq0qBz(int column)
         {
             int[] lengths;
 
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
-                var values = TextData[AevG6gx];
+                var values = TextData[column];
                 var count = values.Length;
                 lengths = new int[count];
 
@@ -137,21 +137,21 @@ namespace PririTia
             return lengths;
         }
 
-        public int[] Aexb2z(int AevG6gx, List<int> AevWv0b)
+        public int[] Aexb2z(int column, List<int> rows)
         {
             int[] lengths;
 
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
-                var values = TextData[AevG6gx];
+                var values = TextData[column];
 
-                lengths = new int[AevWv0b.Count];
+                lengths = new int[rows.Count];
 
-                for (int i = 0; i < AevWv0b.Count; i++)
+                for (int i = 0; i < rows.Count; i++)
                 {
                     // The selected indexes are used directly, with no bounds check, unlike the
                     // numeric and date pickers.
-                    var value = values[AevWv0b[i]];
+                    var value = values[rows[i]];
 
                     if (value != null)
                     {
@@ -171,12 +171,12 @@ namespace PririTia
             return lengths;
         }
 
-        public double?[] AeqQ6b9v(int AevG6gx, List<int> AevWv0b)
+        public double?[] AeqQ6b9v(int columnIndex, List<int> rows)
         {
-            if (NumberData.TryGetValue(AevG6gx, out var column))
+            if (NumberData.TryGetValue(columnIndex, out var column))
             {
                 var selected = new List<double?>();
-                foreach (int i in AevWv0b)
+                foreach (int i in rows)
                 {
                     // Indexes at or beyond the row count are skipped, so the result can be shorter
                     // than the selection.
@@ -195,13 +195,13 @@ namespace PririTia
         /// Converts the selected rows of any column to numbers, using the parse rule that matches
         /// the column's type code.
         /// </summary>
-        public double?[] AeWG8x(int AevG6gx, List<int> AevWv0b)
+        public double?[] AeWG8x(int column, List<int> rows)
         {
             double?[] result;
 
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
-                var texts = Aeqb9j6y(AevG6gx, AevWv0b);
+                var texts = Aeqb9j6y(column, rows);
                 var count = texts.Length;
                 result = new double?[count];
                 for (int i = 0; i < count; i++)
@@ -237,13 +237,13 @@ namespace PririTia
                     }
                 }
             }
-            else if (ColumnTypeCodes[AevG6gx] == 2)
+            else if (ColumnTypeCodes[column] == 2)
             {
-                result = AeqQ6b9v(AevG6gx, AevWv0b);
+                result = AeqQ6b9v(column, rows);
             }
-            else if (ColumnTypeCodes[AevG6gx] == 3)
+            else if (ColumnTypeCodes[column] == 3)
             {
-                var dates = AeQ1b6jb(AevG6gx, AevWv0b);
+                var dates = AeQ1b6jb(column, rows);
                 var count = dates.Length;
                 result = new double?[count];
                 for (int i = 0; i < count; i++)
@@ -318,12 +318,12 @@ namespace PririTia
             return matrix;
         }
 
-        public DateTime?[] AeQ1b6jb(int AevG6gx, List<int> AevWv0b)
+        public DateTime?[] AeQ1b6jb(int columnIndex, List<int> rows)
         {
-            if (DateData.TryGetValue(AevG6gx, out var column))
+            if (DateData.TryGetValue(columnIndex, out var column))
             {
                 var selected = new List<DateTime?>();
-                foreach (int i in AevWv0b)
+                foreach (int i in rows)
                 {
                     // Indexes at or beyond the row count are skipped here too, so the result can
                     // be shorter than the selection.
@@ -338,42 +338,42 @@ namespace PririTia
             return new DateTime?[RowCount];
         }
 
-        public void Aek7x4yW(int AevG6gx, string Ae9v2jYY)
+        public void Aek7x4yW(int column, string name)
         {
-            if (AevG6gx < ColumnNames.Count)
+            if (column < ColumnNames.Count)
             {
                 // A null or empty name is ignored, so the column keeps its current name.
-                if (!string.IsNullOrEmpty(Ae9v2jYY))
+                if (!string.IsNullOrEmpty(name))
                 {
-                    ColumnNames[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[column] = name;
                 }
             }
         }
 
-        public void AeJ8zbz(int AevG6gx)
+        public void AeJ8zbz(int column)
         {
             var columnCount = ColumnNames.Count;
             // Only the last column can be dropped. Any other index leaves the table unchanged.
-            if (AevG6gx == columnCount - 1)
+            if (column == columnCount - 1)
             {
                 // The values are removed from the store that matches the column's type before the
                 // name and type entries go, because the type is still needed to pick that store.
-                var type = ColumnTypeCodes[AevG6gx];
+                var type = ColumnTypeCodes[column];
                 if (type == 1)
                 {
-                    TextData.Remove(AevG6gx);
+                    TextData.Remove(column);
                 }
                 else if (type == 2)
                 {
-                    NumberData.Remove(AevG6gx);
+                    NumberData.Remove(column);
                 }
                 else if (type == 3)
                 {
-                    DateData.Remove(AevG6gx);
+                    DateData.Remove(column);
                 }
 
-                ColumnNames.Remove(AevG6gx);
-                ColumnTypeCodes.Remove(AevG6gx);
+                ColumnNames.Remove(column);
+                ColumnTypeCodes.Remove(column);
             }
         }
         

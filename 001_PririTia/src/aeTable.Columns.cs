@@ -17,15 +17,15 @@ namespace PririTia
         /// that the keys of the header, type and data dictionaries stay contiguous from 0. An
         /// out-of-range index leaves the table unchanged.
         /// </summary>
-        public void RemoveColumn(int AevG6gx)
+        public void RemoveColumn(int columnIndex)
         {
             // The header dictionary holds one entry per column, so its count is the column count.
             int columnCount = ColumnNames.Count;
-            if (AevG6gx >= 0 && AevG6gx < columnCount)
+            if (columnIndex >= 0 && columnIndex < columnCount)
             {
                 for (int column = 0; column < columnCount; column++)
                 {
-                    if (column == AevG6gx)
+                    if (column == columnIndex)
                     {
                         // Type codes are 1 for text, 2 for number, 3 for date and 0 for a column
                         // that holds no data. Only the typed codes have an entry in a data
@@ -47,7 +47,7 @@ namespace PririTia
                             ColumnFormulas.Remove(column);
                         }
                     }
-                    else if (column > AevG6gx)
+                    else if (column > columnIndex)
                     {
                         // Columns to the right move one key down. The key column-1 is always free
                         // here, because it is either the removed column or the column moved on the
@@ -97,50 +97,50 @@ namespace PririTia
         /// is kept even if a new one is given. When the type changes, the old typed array is
         /// dropped and a non-null header replaces the old one.
         /// </summary>
-        public bool ReplaceColumn(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
+        public bool ReplaceColumn(int column, string[] values, string name)
         {
             int columnCount = ColumnNames.Count;
-            if (AevG6gx < 0 || AevG6gx >= columnCount)
+            if (column < 0 || column >= columnCount)
             {
                 return false;
             }
-            if (AeVG3qb.Length != RowCount)
+            if (values.Length != RowCount)
             {
                 return false;
             }
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
-                TextData[AevG6gx] = AeVG3qb;
+                TextData[column] = values;
             }
-            else if (ColumnTypeCodes[AevG6gx] == 2)
+            else if (ColumnTypeCodes[column] == 2)
             {
                 // Add comes before Remove of the other type so that each column key is present in
                 // exactly one typed dictionary after the switch.
-                TextData.Add(AevG6gx, AeVG3qb);
-                NumberData.Remove(AevG6gx);
-                ColumnTypeCodes[AevG6gx] = 1;
-                if (Ae9v2jYY != null)
+                TextData.Add(column, values);
+                NumberData.Remove(column);
+                ColumnTypeCodes[column] = 1;
+                if (name != null)
                 {
-                    ColumnNames[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[column] = name;
                 }
             }
-            else if (ColumnTypeCodes[AevG6gx] == 3)
+            else if (ColumnTypeCodes[column] == 3)
             {
-                TextData.Add(AevG6gx, AeVG3qb);
-                DateData.Remove(AevG6gx);
-                ColumnTypeCodes[AevG6gx] = 1;
-                if (Ae9v2jYY != null)
+                TextData.Add(column, values);
+                DateData.Remove(column);
+                ColumnTypeCodes[column] = 1;
+                if (name != null)
                 {
-                    ColumnNames[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[column] = name;
                 }
             }
             else
             {
-                TextData.Add(AevG6gx, AeVG3qb);
-                ColumnTypeCodes[AevG6gx] = 1;
-                if (Ae9v2jYY != null)
+                TextData.Add(column, values);
+                ColumnTypeCodes[column] = 1;
+                if (name != null)
                 {
-                    ColumnNames[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[column] = name;
                 }
             }
             return true;
@@ -149,48 +149,48 @@ namespace PririTia
         /// Date version of the replacement. It follows the same rules on length, header and type
         /// switching as the text version.
         /// </summary>
-        public bool ReplaceColumn(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
+        public bool ReplaceColumn(int column, DateTime?[] values, string name)
         {
             int columnCount = ColumnNames.Count;
-            if (AevG6gx < 0 || AevG6gx >= columnCount)
+            if (column < 0 || column >= columnCount)
             {
                 return false;
             }
-            if (AeVG3qb.Length != RowCount)
+            if (values.Length != RowCount)
             {
                 return false;
             }
-            if (ColumnTypeCodes[AevG6gx] == 3)
+            if (ColumnTypeCodes[column] == 3)
             {
-                DateData[AevG6gx] = AeVG3qb;
+                DateData[column] = values;
             }
-            else if (ColumnTypeCodes[AevG6gx] == 2)
+            else if (ColumnTypeCodes[column] == 2)
             {
-                DateData.Add(AevG6gx, AeVG3qb);
-                NumberData.Remove(AevG6gx);
-                ColumnTypeCodes[AevG6gx] = 3;
-                if (Ae9v2jYY != null)
+                DateData.Add(column, values);
+                NumberData.Remove(column);
+                ColumnTypeCodes[column] = 3;
+                if (name != null)
                 {
-                    ColumnNames[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[column] = name;
                 }
             }
-            else if (ColumnTypeCodes[AevG6gx] == 1)
+            else if (ColumnTypeCodes[column] == 1)
             {
-                DateData.Add(AevG6gx, AeVG3qb);
-                TextData.Remove(AevG6gx);
-                ColumnTypeCodes[AevG6gx] = 3;
-                if (Ae9v2jYY != null)
+                DateData.Add(column, values);
+                TextData.Remove(column);
+                ColumnTypeCodes[column] = 3;
+                if (name != null)
                 {
-                    ColumnNames[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[column] = name;
                 }
             }
             else
             {
-                DateData.Add(AevG6gx, AeVG3qb);
-                ColumnTypeCodes[AevG6gx] = 3;
-                if (Ae9v2jYY != null)
+                DateData.Add(column, values);
+                ColumnTypeCodes[column] = 3;
+                if (name != null)
                 {
-                    ColumnNames[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[column] = name;
                 }
             }
             return true;
@@ -199,48 +199,48 @@ namespace PririTia
         /// Number version of the replacement. It follows the same rules on length, header and type
         /// switching as the text version.
         /// </summary>
-        public bool ReplaceColumn(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
+        public bool ReplaceColumn(int column, double?[] values, string name)
         {
             int columnCount = ColumnNames.Count;
-            if (AevG6gx < 0 || AevG6gx >= columnCount)
+            if (column < 0 || column >= columnCount)
             {
                 return false;
             }
-            if (AeVG3qb.Length != RowCount)
+            if (values.Length != RowCount)
             {
                 return false;
             }
-            if (ColumnTypeCodes[AevG6gx] == 2)
+            if (ColumnTypeCodes[column] == 2)
             {
-                NumberData[AevG6gx] = AeVG3qb;
+                NumberData[column] = values;
             }
-            else if (ColumnTypeCodes[AevG6gx] == 1)
+            else if (ColumnTypeCodes[column] == 1)
             {
-                NumberData.Add(AevG6gx, AeVG3qb);
-                TextData.Remove(AevG6gx);
-                ColumnTypeCodes[AevG6gx] = 2;
-                if (Ae9v2jYY != null)
+                NumberData.Add(column, values);
+                TextData.Remove(column);
+                ColumnTypeCodes[column] = 2;
+                if (name != null)
                 {
-                    ColumnNames[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[column] = name;
                 }
             }
-            else if (ColumnTypeCodes[AevG6gx] == 3)
+            else if (ColumnTypeCodes[column] == 3)
             {
-                NumberData.Add(AevG6gx, AeVG3qb);
-                DateData.Remove(AevG6gx);
-                ColumnTypeCodes[AevG6gx] = 2;
-                if (Ae9v2jYY != null)
+                NumberData.Add(column, values);
+                DateData.Remove(column);
+                ColumnTypeCodes[column] = 2;
+                if (name != null)
                 {
-                    ColumnNames[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[column] = name;
                 }
             }
             else
             {
-                NumberData.Add(AevG6gx, AeVG3qb);
-                ColumnTypeCodes[AevG6gx] = 2;
-                if (Ae9v2jYY != null)
+                NumberData.Add(column, values);
+                ColumnTypeCodes[column] = 2;
+                if (name != null)
                 {
-                    ColumnNames[AevG6gx] = Ae9v2jYY;
+                    ColumnNames[column] = name;
                 }
             }
             return true;

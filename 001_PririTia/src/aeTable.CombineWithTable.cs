@@ -296,7 +296,7 @@ namespace PririTia
                     {
                         foreach (int row in rows)
                         {
-                            if (!AeJoinKeysEqual(this, keyIndex, row, otherTable, otherKeyIndex, otherRow, ignoreCase, ignoreSpaces)) continue;
+                            if (!JoinKeysEqual(this, keyIndex, row, otherTable, otherKeyIndex, otherRow, ignoreCase, ignoreSpaces)) continue;
                             if (matches.TryGetValue(row, out var matchedRows))
                             {
                                 matchedRows.Add(otherRow);

@@ -892,7 +892,7 @@ namespace PririTia
         }
 
 
-        public async Task<aeTable> Aeq5bJj(List<int> columns, bool ignoreCase,
+        public async Task<aeTable> ReplaceInColumns(List<int> columns, bool ignoreCase,
                                               bool plainText, bool useWildcards, bool useRegex,
                                               string find, string replacement,
                                                System.Threading.CancellationTokenSource cts)

@@ -96,7 +96,7 @@ namespace PririTia
                 {
                     foreach (int candidate in candidates)
                     {
-                        if (AeJoinKeysEqual(this, keyColumns, row, this, keyColumns, candidate, ignoreCase, ignoreSpaces)) { groupRow = candidate; break; }
+                        if (JoinKeysEqual(this, keyColumns, row, this, keyColumns, candidate, ignoreCase, ignoreSpaces)) { groupRow = candidate; break; }
                     }
                 }
                 if (groupRow >= 0)

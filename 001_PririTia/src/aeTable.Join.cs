@@ -19,7 +19,7 @@ namespace PririTia
         /// its columns when that happens.
         /// </summary>
         public async Task<string> JoinTable(aeTable rightTable,
-           aeTable resultTable, List<string> keyColumns, bool addRightOnlyRows, bool addRightOnlyColumns, bool matchOption1, bool matchOption2,
+           aeTable resultTable, List<string> keyColumns, bool addRightOnlyRows, bool addRightOnlyColumns, bool ignoreCase, bool ignoreSpaces,
             ePriority textPriority, ePriority numberPriority, ePriority datePriority,
             CancellationTokenSource cts)
         {
@@ -189,11 +189,11 @@ namespace PririTia
                             for (int i2 = 0; i2 < len; i2++)
                             {
                                 string strr1m1 = cstr1[i2];
-                                // Text keys go through NormalizeKeyText with matchOption1 and matchOption2
+                                // Text keys go through NormalizeKeyText with ignoreCase and ignoreSpaces
                                 // before hashing, so both sides must use the same options to
                                 // match. The right side below uses them too.
                                 if (strr1m1 != null)
-                                    leftHashes[i2, i1] = NormalizeKeyText(strr1m1, matchOption1, matchOption2).GetHashCode();
+                                    leftHashes[i2, i1] = NormalizeKeyText(strr1m1, ignoreCase, ignoreSpaces).GetHashCode();
                             }
                         }
                         else if (col1Type == 2)
@@ -276,7 +276,7 @@ namespace PririTia
                             {
                                 string strr1m1 = vs1[i2];
                                 if (strr1m1 != null)
-                                    rightHashes[i2, j1] = NormalizeKeyText(strr1m1, matchOption1, matchOption2).GetHashCode();
+                                    rightHashes[i2, j1] = NormalizeKeyText(strr1m1, ignoreCase, ignoreSpaces).GetHashCode();
                             }
                         }
                         else if (cs2Type == 2)
@@ -315,7 +315,7 @@ namespace PririTia
                     // own, so a left key that appears twice receives the same right values twice.
                     List<int> k2 = null;
                     if (leftGroups.TryGetValue(strcode, out List<int> hashRows))
-                        k2 = hashRows.FindAll(k3 => AeJoinKeysEqual(this, leftKeyIndex, k3, rightTable, rightKeyIndex, k1, matchOption1, matchOption2));
+                        k2 = hashRows.FindAll(k3 => JoinKeysEqual(this, leftKeyIndex, k3, rightTable, rightKeyIndex, k1, ignoreCase, ignoreSpaces));
                     if (k2 != null && k2.Count > 0) //strhash already exist
                     {
                         foreach (int k3 in k2)
@@ -335,11 +335,11 @@ namespace PririTia
                     }
                     else if (addRightOnlyRows)
                     {
-                        if (rightOnlyGroups.TryGetValue(strcode, out List<int> k4) && k4.Exists(k5 => AeJoinKeysEqual(rightTable, rightKeyIndex, k5, rightTable, rightKeyIndex, k1, matchOption1, matchOption2)))
+                        if (rightOnlyGroups.TryGetValue(strcode, out List<int> k4) && k4.Exists(k5 => JoinKeysEqual(rightTable, rightKeyIndex, k5, rightTable, rightKeyIndex, k1, ignoreCase, ignoreSpaces)))
                         {
                             foreach (int k5 in k4)
                             {
-                                if (!AeJoinKeysEqual(rightTable, rightKeyIndex, k5, rightTable, rightKeyIndex, k1, matchOption1, matchOption2)) continue;
+                                if (!JoinKeysEqual(rightTable, rightKeyIndex, k5, rightTable, rightKeyIndex, k1, ignoreCase, ignoreSpaces)) continue;
                                 if (rightOnlyRows.TryGetValue(k5, out List<int> k6))
                                 {
                                     k6.Add(k1);
@@ -3559,21 +3559,21 @@ namespace PririTia
 
         // One key cell as compared by the join: text after NormalizeKeyText, numbers and dates as they are,
         // null for an empty cell (empty text included) or a key column the table does not have.
-        private static object AeJoinKeyValue(aeTable table, int column, int row, bool matchOption1, bool matchOption2)
+        private static object JoinKeyValue(aeTable table, int column, int row, bool ignoreCase, bool ignoreSpaces)
         {
             if (column < 0) return null;
             int type = table.GetColumnType(column);
-            if (type == 1) { string[] texts = table.GetTextColumn(column); return row < texts.Length && !string.IsNullOrEmpty(texts[row]) ? table.NormalizeKeyText(texts[row], matchOption1, matchOption2) : null; }
+            if (type == 1) { string[] texts = table.GetTextColumn(column); return row < texts.Length && !string.IsNullOrEmpty(texts[row]) ? table.NormalizeKeyText(texts[row], ignoreCase, ignoreSpaces) : null; }
             if (type == 2) { double?[] numbers = table.GetNumberColumn(column); return row < numbers.Length ? numbers[row] : null; }
             if (type == 3) { DateTime?[] dates = table.GetDateColumn(column); return row < dates.Length ? dates[row] : null; }
             return null;
         }
 
-        private static bool AeJoinKeysEqual(aeTable left, int[] leftColumns, int leftRow, aeTable right, int[] rightColumns, int rightRow, bool matchOption1, bool matchOption2)
+        private static bool JoinKeysEqual(aeTable left, int[] leftColumns, int leftRow, aeTable right, int[] rightColumns, int rightRow, bool ignoreCase, bool ignoreSpaces)
         {
             for (int k = 0; k < leftColumns.Length; k++)
             {
-                if (!object.Equals(AeJoinKeyValue(left, leftColumns[k], leftRow, matchOption1, matchOption2), AeJoinKeyValue(right, rightColumns[k], rightRow, matchOption1, matchOption2))) return false;
+                if (!object.Equals(JoinKeyValue(left, leftColumns[k], leftRow, ignoreCase, ignoreSpaces), JoinKeyValue(right, rightColumns[k], rightRow, ignoreCase, ignoreSpaces))) return false;
             }
             return true;
         }

@@ -189,7 +189,7 @@ namespace PririTia
 					// Each row gets one combined hash of its key hashes, taken in keyColumns
 					// order. Two rows match when these hashes and then their key values are equal.
 					rowHash.Add(rowKeys[row, keyIdx]);
-					if (!useRow && AeJoinKeyValue(this, rowKeyColumns[keyIdx], row, ignoreCase, trimText) != null)
+					if (!useRow && JoinKeyValue(this, rowKeyColumns[keyIdx], row, ignoreCase, trimText) != null)
 					{
 						useRow = true;
 					}
@@ -281,7 +281,7 @@ namespace PririTia
 				for (int keyIdx = 0; keyIdx < keyCount; keyIdx++)
 				{
 					refHash.Add(refKeys[refRow, keyIdx]);
-					if (!useRefRow && AeJoinKeyValue(refTable, refKeyColumns[keyIdx], refRow, ignoreCase, trimText) != null)
+					if (!useRefRow && JoinKeyValue(refTable, refKeyColumns[keyIdx], refRow, ignoreCase, trimText) != null)
 					{
 						useRefRow = true;
 					}
@@ -299,7 +299,7 @@ namespace PririTia
 							{
 								return raldaDex.g[48];
 							}
-							if (!AeJoinKeysEqual(this, rowKeyColumns, row, refTable, refKeyColumns, refRow, ignoreCase, trimText)) continue;
+							if (!JoinKeysEqual(this, rowKeyColumns, row, refTable, refKeyColumns, refRow, ignoreCase, trimText)) continue;
 							if (matchesByRow.TryGetValue(row, out System.Collections.Generic.List<int> matches))
 							{
 								matches.Add(refRow);

@@ -9,17 +9,17 @@ namespace PririTia
     {
  
         /// <summary>
-        /// Pivots this table. Rows are grouped by the key columns in AeKjw1k, and the index column
-        /// Ae3xg6wK becomes new columns, filled by combining value column AekZ1wz with the method
-        /// AexwZJ. The result holds the key columns first, then one column per index key. It
+        /// Pivots this table. Rows are grouped by the key columns in keyColumns, and the index column
+        /// indexColumn becomes new columns, filled by combining value column valueColumn with the method
+        /// aggregation. The result holds the key columns first, then one column per index key. It
         /// returns early with a message result when cancelled or when the AejxYk check falls below
         /// 100.
         /// </summary>
-        public async Task<aeTable> PivotByIndexColumn(List<int> AeKjw1k, bool AekJBG, bool Aex7vG1j, int Ae3xg6wK, int AekZ1wz, WorkbookPane.AggregateFunction AexwZJ, string Aejx4vz, DatePeriod AeQB2v9k, DateTime? Ae3kyB8z, DateTime? AeV2xxy, bool Aej6x2bw, bool AeVJ6zk, CancellationTokenSource cts)
+        public async Task<aeTable> PivotByIndexColumn(List<int> keyColumns, bool ignoreCase, bool skipBlankIndexKeys, int indexColumn, int valueColumn, WorkbookPane.AggregateFunction aggregation, string dateFormat, DatePeriod period, DateTime? periodStart, DateTime? periodEnd, bool zeroBlanks, bool checkSizeLimit, CancellationTokenSource cts)
         {
    
             aeTable aeClone = new aeTable();
-            int columnOffset =  AeKjw1k.Count;
+            int columnOffset =  keyColumns.Count;
 
 
             int columnCount = 0;
@@ -34,33 +34,33 @@ namespace PririTia
             // Date periods are used only when a period type and both bounds are given. All periods
             // in the range are then added to indexList up front, in order, so the columns follow
             // period order rather than the order of first appearance.
-            if (AeQB2v9k != default(DatePeriod) && Ae3kyB8z.HasValue  && AeV2xxy.HasValue)
+            if (period != default(DatePeriod) && periodStart.HasValue  && periodEnd.HasValue)
             {
-                List<string> dateKeys = AeqXZK(Aejx4vz, (DatePeriod)AeQB2v9k, Ae3kyB8z.Value, AeV2xxy.Value);
+                List<string> dateKeys = AeqXZK(dateFormat, (DatePeriod)period, periodStart.Value, periodEnd.Value);
                 int index3 = 0;
                foreach (string key in dateKeys)
                 {
                     // Index columns start after the key columns, so the first period goes to
-                    // column AeKjw1k.Count. For example, with two key columns the periods take
+                    // column keyColumns.Count. For example, with two key columns the periods take
                     // columns 2, 3, 4 and so on.
                     indexList.Add(key, columnOffset + index3);
                     index3++;
                 }
-                indexKeys = ColumnAsText(Ae3xg6wK, Aejx4vz, (DatePeriod)AeQB2v9k);
+                indexKeys = ColumnAsText(indexColumn, dateFormat, (DatePeriod)period);
             }
             else
             {
-                indexKeys = ColumnAsText(Ae3xg6wK, Aejx4vz);
+                indexKeys = ColumnAsText(indexColumn, dateFormat);
             }
             
             //keys 
-            var keyType = ColumnTypeCodes[AekZ1wz];
+            var keyType = ColumnTypeCodes[valueColumn];
             // Count, total and distinct always produce numbers, whatever the type of the value
             // column, so the new columns are made numeric for them.
-            if (AexwZJ == AggregateFunction.AevB8b3j || AexwZJ == AggregateFunction.AexzzY || AexwZJ == AggregateFunction.AexvkZ) { keyType = 2; }
+            if (aggregation == AggregateFunction.AevB8b3j || aggregation == AggregateFunction.AexzzY || aggregation == AggregateFunction.AexvkZ) { keyType = 2; }
 
             // Limit on distinct index keys times distinct groups, which is checked only when
-            // AeVJ6zk is set. Text output gets a lower limit of 400,000,000 cells because each
+            // checkSizeLimit is set. Text output gets a lower limit of 400,000,000 cells because each
             // text cell weighs more than a number or a date.
             int tester = 1000000000;
             if (keyType == 1) { tester = 400000000; }
@@ -73,7 +73,7 @@ namespace PririTia
             foreach (KeyValuePair<string, int> entry in indexList) { keyIndex.Add(entry.Value, entry.Key); }
 
             //process each row of the chosen table, determining both the key and index for each row
-            int[] groupKeyColumns = AeKjw1k.ToArray();
+            int[] groupKeyColumns = keyColumns.ToArray();
             for (int index = 0; index < RowCount; index++)
             {
                 // Each row is looked up by a hash built from its key column values, and joins a
@@ -83,11 +83,11 @@ namespace PririTia
                 
                 // Every key column adds exactly one entry, so the position of a null (hashed as 0)
                 // still changes the combined hash.
-                foreach (int c in AeKjw1k)
+                foreach (int c in keyColumns)
                 {
                     if (ColumnTypeCodes[c] == 1)// string
                     {
-                        if (AekJBG)//case insensitive
+                        if (ignoreCase)//case insensitive
                         {
                             // With case-insensitive matching, text is lowercased before hashing,
                             // so "ABC" and "abc" land in the same group.
@@ -116,7 +116,7 @@ namespace PririTia
                 }
                 int actualkey = combinedKey.ToHashCode();
                 // A group with the same hash but other key values moves the row on to the next hash.
-                while (columnsList.TryGetValue(actualkey, out keyRow) && !AeJoinKeysEqual(this, groupKeyColumns, cloneRowList[keyRow], this, groupKeyColumns, index, AekJBG, false)) actualkey++;
+                while (columnsList.TryGetValue(actualkey, out keyRow) && !JoinKeysEqual(this, groupKeyColumns, cloneRowList[keyRow], this, groupKeyColumns, index, ignoreCase, false)) actualkey++;
                 // Group numbers are handed out in order of first appearance, 0, 1, 2 and so on,
                 // and they become the output row indexes.
                 if (!columnsList.TryGetValue(actualkey, out keyRow))
@@ -143,10 +143,10 @@ namespace PririTia
                 // Index keys are trimmed, and lowercased when matching is case-insensitive, so "
                 // Jan" and "jan" share one column. A null key becomes the empty string.
                 string key = (indexKeys[index] ?? string.Empty).Trim();
-                if (AekJBG) { key = key.ToLower(); }
-                // When Aex7vG1j is set, rows with a blank index key are left out of every cell.
+                if (ignoreCase) { key = key.ToLower(); }
+                // When skipBlankIndexKeys is set, rows with a blank index key are left out of every cell.
                 // Their group may already have been created above and then stays with empty cells.
-                if (!Aex7vG1j || !string.IsNullOrEmpty(key))
+                if (!skipBlankIndexKeys || !string.IsNullOrEmpty(key))
                 {
                     if (!indexList.TryGetValue(key, out indexcolumn))
                     {
@@ -187,7 +187,7 @@ namespace PririTia
                     {
                        return aeCore.ErrorTable(aeCore.g[48]);
                     }
-                    if (AeVJ6zk)
+                    if (checkSizeLimit)
                     {
                         // The product is tested after the row has been stored. The row that
                         // crosses the limit is therefore included, but it is not counted in
@@ -218,7 +218,7 @@ namespace PririTia
   
             // The key columns keep their source headers and types. Each output row takes its
             // values from the first source row of its group.
-            foreach (int col in AeKjw1k)
+            foreach (int col in keyColumns)
             {
 
                 if (ColumnTypeCodes[col] == 1)
@@ -330,7 +330,7 @@ namespace PririTia
             {
                 // Text output is filled only by First, Last, Longest, Shortest and Join. Other
                 // methods leave the text cells empty.
-                if (AexwZJ == AggregateFunction.Aex8z5z6w)//First
+                if (aggregation == AggregateFunction.Aex8z5z6w)//First
                 {
 
 
@@ -341,7 +341,7 @@ namespace PririTia
 
                         foreach (var row in keyList[pair])
                         {
-                            string value = TextData[AekZ1wz][row];
+                            string value = TextData[valueColumn][row];
                             // Null and empty strings are skipped, so First is the first non-empty
                             // text in source order.
                             if (!string.IsNullOrEmpty(value))
@@ -357,7 +357,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == AggregateFunction.Aexj8k7y)//Last
+                else if (aggregation == AggregateFunction.Aexj8k7y)//Last
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -366,7 +366,7 @@ namespace PririTia
 
                          foreach (var row in keyList[pair])
                         {
-                            string value = TextData[AekZ1wz][row];
+                            string value = TextData[valueColumn][row];
                             // Each non-empty value overwrites the one before, so the last
                             // non-empty value in source order remains.
                             if (!string.IsNullOrEmpty(value))
@@ -382,7 +382,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == AggregateFunction.AekGv3x)//Longest
+                else if (aggregation == AggregateFunction.AekGv3x)//Longest
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -393,7 +393,7 @@ namespace PririTia
 
                         foreach (var row in rowList)
                         {
-                            string value = TextData[AekZ1wz][row];
+                            string value = TextData[valueColumn][row];
                             // The comparison is strict, so among equal lengths the earliest value
                             // wins. Empty strings never qualify because their length is not above
                             // 0.
@@ -409,7 +409,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == AggregateFunction.Ae9k9vy8w)//Shortest
+                else if (aggregation == AggregateFunction.Ae9k9vy8w)//Shortest
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -420,7 +420,7 @@ namespace PririTia
 
                         foreach (var row in rowList)
                         {
-                            string value = TextData[AekZ1wz][row];
+                            string value = TextData[valueColumn][row];
                             // The comparison is strict, so among equal lengths the earliest value
                             // wins. Empty strings can win here with length 0, but null values are
                             // skipped.
@@ -436,7 +436,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == AggregateFunction.AeB2jzk)//Join
+                else if (aggregation == AggregateFunction.AeB2jzk)//Join
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -447,7 +447,7 @@ namespace PririTia
 
                         foreach (var row in rowList)
                         {
-                            string value = TextData[AekZ1wz][row];
+                            string value = TextData[valueColumn][row];
                             // Non-empty values are joined with commas, without duplicates and in
                             // order of first appearance. The comparison is case-sensitive. For
                             // example, "a", "b", "a" gives "a,b". A cell with no non-empty values
@@ -469,9 +469,9 @@ namespace PririTia
             {
                 // Numeric output from a numeric value column supports every numeric method. Text
                 // and date value columns support only count, total and distinct.
-                if (ColumnTypeCodes[AekZ1wz] == 2)
+                if (ColumnTypeCodes[valueColumn] == 2)
                 {
-                    if (AexwZJ == AggregateFunction.Ae1vb6bK)//First
+                    if (aggregation == AggregateFunction.Ae1vb6bK)//First
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -480,7 +480,7 @@ namespace PririTia
 
                             foreach (var row in keyList[pair])
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue)
                                 {
                                     aeClone.NumberData[keyCol][keyRow] = value;
@@ -494,7 +494,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.Ae4v7gvb)//Last
+                    else if (aggregation == AggregateFunction.Ae4v7gvb)//Last
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -503,7 +503,7 @@ namespace PririTia
 
                             foreach (var row in keyList[pair])
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue)
                                 {
                                     aeClone.NumberData[keyCol][keyRow] = value;
@@ -517,7 +517,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.Aexj6kv)
+                    else if (aggregation == AggregateFunction.Aexj6kv)
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -526,7 +526,7 @@ namespace PririTia
 
                             foreach (var row in keyList[pair])
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 // Like First, but zero counts as missing, so the first non-zero
                                 // value is taken.
                                 if (value.HasValue && value != 0)
@@ -542,7 +542,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AexVkk)
+                    else if (aggregation == AggregateFunction.AexVkk)
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -551,7 +551,7 @@ namespace PririTia
 
                             foreach (var row in keyList[pair])
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 // Like Last, but zeros are skipped, so the last non-zero value
                                 // remains.
                                 if (value.HasValue && value != 0)
@@ -568,7 +568,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AebJQv)//Sum
+                    else if (aggregation == AggregateFunction.AebJQv)//Sum
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -579,7 +579,7 @@ namespace PririTia
 
                             foreach (var row in rowList)
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 // Adding zero would not change the sum, so skipping zeros has no
                                 // effect. A cell whose values are all null gets 0 rather than
                                 // staying null.
@@ -596,7 +596,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AekG9k0g)//Average
+                    else if (aggregation == AggregateFunction.AekG9k0g)//Average
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -607,7 +607,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue)
                                 {
 
@@ -625,7 +625,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AevXXj)//Median
+                    else if (aggregation == AggregateFunction.AevXXj)//Median
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -635,7 +635,7 @@ namespace PririTia
                             List<double> valueList = new List<double>();
                             foreach (var row in rowList)
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue)
                                 {
                                     valueList.Add(value.Value);
@@ -669,7 +669,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AeBJQZ)//Lower Quartile
+                    else if (aggregation == AggregateFunction.AeBJQZ)//Lower Quartile
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -679,7 +679,7 @@ namespace PririTia
                             List<double> valueList = new List<double>();
                             foreach (var row in rowList)
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue)
                                 {
                                     valueList.Add(value.Value);
@@ -708,7 +708,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AeB9j1qQ)//Upper Quartile
+                    else if (aggregation == AggregateFunction.AeB9j1qQ)//Upper Quartile
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -718,7 +718,7 @@ namespace PririTia
                             List<double> valueList = new List<double>();
                             foreach (var row in rowList)
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue)
                                 {
                                     valueList.Add(value.Value);
@@ -751,7 +751,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.Aek2gV4y)//Earliest
+                    else if (aggregation == AggregateFunction.Aek2gV4y)//Earliest
                     {
                         foreach(Tuple<int, int> pair in keyList.Keys)
                         {
@@ -764,7 +764,7 @@ namespace PririTia
                             double earliestSoFar = double.MaxValue;
                             foreach (var row in rowList)
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue && value < earliestSoFar)
                                 {
                                     aeClone.NumberData[keyCol][keyRow] = value;
@@ -778,7 +778,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.Aek1g9vB)//Latest
+                    else if (aggregation == AggregateFunction.Aek1g9vB)//Latest
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -788,7 +788,7 @@ namespace PririTia
                             double latestSoFar = double.MinValue;
                             foreach (var row in rowList)
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue && value > latestSoFar)
                                 {
                                     aeClone.NumberData[keyCol][keyRow] = value;
@@ -802,7 +802,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AevB8b3j)//Count
+                    else if (aggregation == AggregateFunction.AevB8b3j)//Count
                     {
                         // Counts non-null values, not rows. A group whose rows are all null gets
                         // 0.
@@ -814,7 +814,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue)
                                 {
 
@@ -829,7 +829,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AexzzY)//Total
+                    else if (aggregation == AggregateFunction.AexzzY)//Total
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -839,7 +839,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue)
                                 {
 
@@ -854,7 +854,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AexvkZ)//Distinct
+                    else if (aggregation == AggregateFunction.AexvkZ)//Distinct
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -866,7 +866,7 @@ namespace PririTia
                             List<double> seenSoFar= new List<double>();
                             foreach (var row in rowList)
                             {
-                                double? value = NumberData[AekZ1wz][row];
+                                double? value = NumberData[valueColumn][row];
                                 if (value.HasValue && !seenSoFar.Contains(value.Value))
                                 {
 
@@ -882,9 +882,9 @@ namespace PririTia
                         }
                     }
                 }
-                else if (ColumnTypeCodes[AekZ1wz] == 1)
+                else if (ColumnTypeCodes[valueColumn] == 1)
                 {
-                    if (AexwZJ == AggregateFunction.AevB8b3j)//Count
+                    if (aggregation == AggregateFunction.AevB8b3j)//Count
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -894,7 +894,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                if (!string.IsNullOrEmpty(TextData[AekZ1wz][row]))
+                                if (!string.IsNullOrEmpty(TextData[valueColumn][row]))
                                 {
                                     count++;
                                 }
@@ -907,7 +907,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AexzzY)//Total
+                    else if (aggregation == AggregateFunction.AexzzY)//Total
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -917,7 +917,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                if (!string.IsNullOrEmpty(TextData[AekZ1wz][row]))
+                                if (!string.IsNullOrEmpty(TextData[valueColumn][row]))
                                 {
                                     count++;
                                 }
@@ -930,7 +930,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AexvkZ)//Distinct
+                    else if (aggregation == AggregateFunction.AexvkZ)//Distinct
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -942,7 +942,7 @@ namespace PririTia
                             List<string> seenSoFar = new List<string>();
                             foreach (var row in rowList)
                             {
-                                string? value = TextData[AekZ1wz][row];
+                                string? value = TextData[valueColumn][row];
                                 if (!string.IsNullOrEmpty(value) && !seenSoFar.Contains(value))
                                 {
 
@@ -958,9 +958,9 @@ namespace PririTia
                         }
                     }
                 }
-                else if (ColumnTypeCodes[AekZ1wz] == 3)
+                else if (ColumnTypeCodes[valueColumn] == 3)
                 {
-                    if (AexwZJ == AggregateFunction.AevB8b3j)//Count
+                    if (aggregation == AggregateFunction.AevB8b3j)//Count
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -970,7 +970,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                DateTime? value = DateData[AekZ1wz][row];
+                                DateTime? value = DateData[valueColumn][row];
                                 if (value.HasValue)
                                 {
 
@@ -985,7 +985,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AexzzY)//Total
+                    else if (aggregation == AggregateFunction.AexzzY)//Total
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -995,7 +995,7 @@ namespace PririTia
                             double count = 0;
                             foreach (var row in rowList)
                             {
-                                DateTime? value = DateData[AekZ1wz][row];
+                                DateTime? value = DateData[valueColumn][row];
                                 if (value.HasValue)
                                 {
 
@@ -1010,7 +1010,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AexwZJ == AggregateFunction.AexvkZ)//Distinct
+                    else if (aggregation == AggregateFunction.AexvkZ)//Distinct
                     {
                         foreach (Tuple<int, int> pair in keyList.Keys)
                         {
@@ -1020,7 +1020,7 @@ namespace PririTia
                             List<DateTime> seenSoFar = new List<DateTime>();
                             foreach (var row in rowList)
                             {
-                                DateTime? value = DateData[AekZ1wz][row];
+                                DateTime? value = DateData[valueColumn][row];
                                 if (value.HasValue && !seenSoFar.Contains(value.Value))
                                 {
 
@@ -1041,7 +1041,7 @@ namespace PririTia
             {
                 // Date output supports First, Last, Earliest and Latest. Null dates are skipped in
                 // each.
-                if (AexwZJ == AggregateFunction.Aex8z5z6w)//First
+                if (aggregation == AggregateFunction.Aex8z5z6w)//First
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -1050,7 +1050,7 @@ namespace PririTia
 
                         foreach (var row in keyList[pair])
                         {
-                            DateTime? value = DateData[AekZ1wz][row];
+                            DateTime? value = DateData[valueColumn][row];
                             if (value.HasValue)
                             {
                                 aeClone.DateData[keyCol][keyRow] = value;
@@ -1064,7 +1064,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == AggregateFunction.Aexj8k7y)//Last
+                else if (aggregation == AggregateFunction.Aexj8k7y)//Last
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -1073,7 +1073,7 @@ namespace PririTia
 
                         foreach (var row in keyList[pair])
                         {
-                            DateTime? value = DateData[AekZ1wz][row];
+                            DateTime? value = DateData[valueColumn][row];
                             if (value.HasValue)
                             {
                                 aeClone.DateData[keyCol][keyRow] = value;
@@ -1087,7 +1087,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == AggregateFunction.AeK7vBK)//Earliest
+                else if (aggregation == AggregateFunction.AeK7vBK)//Earliest
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -1099,7 +1099,7 @@ namespace PririTia
                         DateTime earliestSoFar = DateTime.MaxValue;
                         foreach (var row in rowList)
                         {
-                            DateTime? value = DateData[AekZ1wz][row];
+                            DateTime? value = DateData[valueColumn][row];
                             if (value.HasValue && value.Value < earliestSoFar)
                             {
                                 aeClone.DateData[keyCol][keyRow] = value;
@@ -1113,7 +1113,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AexwZJ == AggregateFunction.Ae7vXj3g)//Latest
+                else if (aggregation == AggregateFunction.Ae7vXj3g)//Latest
                 {
                     foreach (Tuple<int, int> pair in keyList.Keys)
                     {
@@ -1123,7 +1123,7 @@ namespace PririTia
                         DateTime latestSoFar = DateTime.MinValue;
                         foreach (var row in rowList)
                         {
-                            DateTime? value = DateData[AekZ1wz][row];
+                            DateTime? value = DateData[valueColumn][row];
                             if (value.HasValue && value.Value > latestSoFar)
                             {
                                 aeClone.DateData[keyCol][keyRow] = value;
@@ -1138,9 +1138,9 @@ namespace PririTia
                     }
                 }
             }
-            // When Aej6x2bw is set, empty numeric cells in the pivoted columns become 0. The loop
+            // When zeroBlanks is set, empty numeric cells in the pivoted columns become 0. The loop
             // starts at columnOffset, so numeric key columns keep their nulls.
-            if (Aej6x2bw)
+            if (zeroBlanks)
             {
 
 

@@ -590,20 +590,20 @@ namespace PririTia
     /// Joins the given columns row by row with the separator into a new column, optionally skipping
     /// blank cells. The source columns can be removed afterwards.
     /// </summary>
-    public async Task<aeTable> ConcatenateColumns(List<int> Aev3xY1k, string AeK2vv1z, bool Ae7x9qZV, bool Ae4xj4gq, string name, CancellationTokenSource cts)
+    public async Task<aeTable> ConcatenateColumns(List<int> columns, string separator, bool removeSourceColumns, bool skipBlanks, string name, CancellationTokenSource cts)
     {
       string[] joined = new string[RowCount];
       var builders = new System.Text.StringBuilder[RowCount];
 
-      for (int col = 0; col < Aev3xY1k.Count; col++)
+      for (int col = 0; col < columns.Count; col++)
       {
-        var columnTexts = ColumnAsText(Aev3xY1k[col]);
+        var columnTexts = ColumnAsText(columns[col]);
         for (int x = 0; x < RowCount; x++)
         {
           string value = columnTexts[x];
           // With skipping on, blank cells add neither text nor separator. For "a", "" and "b" with
           // "-", skipping gives "a-b"; without skipping it gives "a--b".
-          if (!Ae4xj4gq || !string.IsNullOrEmpty(value))
+          if (!skipBlanks || !string.IsNullOrEmpty(value))
           {
             // The builder is created on the first included value, so the separator goes only
             // between values and never leads.
@@ -613,7 +613,7 @@ namespace PririTia
             }
             else
             {
-              builders[x].Append(AeK2vv1z).Append(value);
+              builders[x].Append(separator).Append(value);
             }
           }
         }
@@ -635,13 +635,13 @@ namespace PririTia
       // original columns.
       addColumn(joined, name);
 
-      if (Ae7x9qZV)
+      if (removeSourceColumns)
       {
         // Removing the highest index first keeps the lower indexes valid while columns shift left.
         // This sorts and reverses the caller's own list in place.
-        Aev3xY1k.Sort();
-        Aev3xY1k.Reverse();
-        foreach (var columnIndex in Aev3xY1k)
+        columns.Sort();
+        columns.Reverse();
+        foreach (var columnIndex in columns)
         {
           RemoveColumn(columnIndex);
         }

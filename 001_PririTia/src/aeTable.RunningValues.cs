@@ -9,28 +9,28 @@ namespace PririTia
         /// Returns the aeCore.g[1034] text when no rows are given, and null in every other case,
         /// including an empty mode or direction.
         /// </summary>
-        public string AeQ2j8v9k(List<int> Aev3xY1k, string Aexwv9z, string Ae3x3wV4q)
+        public string ApplyRunningValues(List<int> columns, string mode, string direction)
         {
-            if (Aev3xY1k == null || Aev3xY1k.Count == 0)
+            if (columns == null || columns.Count == 0)
             {
                 return aeCore.g[1034];
             }
-            if (string.IsNullOrEmpty(Aexwv9z) || string.IsNullOrEmpty(Ae3x3wV4q))
+            if (string.IsNullOrEmpty(mode) || string.IsNullOrEmpty(direction))
             {
                 return null;
             }
-            if (Ae3x3wV4q.StartsWith(aeCore.g[1035], StringComparison.OrdinalIgnoreCase))
+            if (direction.StartsWith(aeCore.g[1035], StringComparison.OrdinalIgnoreCase))
             {
                 // The sort is done in place, so it reorders the caller's list. It makes "previous
                 // row" mean the row above in index order, not the order in which the rows were
                 // picked.
-                Aev3xY1k.Sort();
+                columns.Sort();
                 // Holds one running figure per column. Each column is carried down through the
                 // selected rows in sorted order, so a row's result depends on every selected row
                 // above it.
                 var totals = new double?[RowCount];
                 var counts = new double[RowCount];
-                foreach (var index in Aev3xY1k)
+                foreach (var index in columns)
                 {
                     // Only rows that are inside ColumnNames and whose ColumnTypeCodes flag is 2 are
                     // processed. Any other index is skipped without an error.
@@ -39,7 +39,7 @@ namespace PririTia
                         continue;
                     }
                     var values = ColumnAsNumbers(index);
-                    if (Aexwv9z.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
+                    if (mode.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
                         for (var i = 0; i < RowCount; i++)
                         {
@@ -52,7 +52,7 @@ namespace PririTia
                             values[i] = total;
                         }
                     }
-                    else if (Aexwv9z.StartsWith(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
                     {
                         // For the running mean, empty cells are left out of both the total and the
                         // count. Values 2, empty, 4 give 2, 2, 3. A column stays null until its
@@ -81,7 +81,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (Aexwv9z.StartsWith(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                     {
                         for (var i = 0; i < RowCount; i++)
                         {
@@ -106,7 +106,7 @@ namespace PririTia
                             values[i] = totals[i];
                         }
                     }
-                    else if (Aexwv9z.StartsWith(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                     {
                         for (var i = 0; i < RowCount; i++)
                         {
@@ -140,9 +140,9 @@ namespace PririTia
                     }
                 }
             }
-            else if (Ae3x3wV4q.StartsWith(aeCore.g[1038], StringComparison.OrdinalIgnoreCase))
+            else if (direction.StartsWith(aeCore.g[1038], StringComparison.OrdinalIgnoreCase))
             {
-                foreach (var index in Aev3xY1k)
+                foreach (var index in columns)
                 {
                     if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                     {
@@ -152,7 +152,7 @@ namespace PririTia
                     // Along a row, each row starts its own running figure from scratch, so results
                     // never leak between rows.
                     var length = values.Length;
-                    if (Aexwv9z.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
+                    if (mode.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
                         var running = 0.0;
                         for (var i = 0; i < length; i++)
@@ -166,7 +166,7 @@ namespace PririTia
                             values[i] = running;
                         }
                     }
-                    else if (Aexwv9z.StartsWith(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
                     {
                         var running = 0.0;
                         var count = 0.0;
@@ -189,7 +189,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (Aexwv9z.StartsWith(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                     {
                         // double.MaxValue marks "nothing seen yet". If no filled cell has been
                         // reached, null is written. A cell that really holds double.MaxValue is
@@ -212,7 +212,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (Aexwv9z.StartsWith(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                     {
                         // double.MinValue marks "nothing seen yet" for the maximum. A cell that
                         // holds exactly double.MinValue therefore reads as empty.
@@ -250,27 +250,27 @@ namespace PririTia
         /// Returns the aeCore.g[1039] text when no rows are given, and null otherwise. Each result
         /// cell is compared only with the cell just before it in the series.
         /// </summary>
-        public string AeQKxk(List<int> Aev3xY1k, string Aek9xVX, string AeKxvk)
+        public string ApplyChangeFromPrevious(List<int> columns, string mode, string direction)
         {
-            if (Aev3xY1k == null || Aev3xY1k.Count == 0)
+            if (columns == null || columns.Count == 0)
             {
                 return aeCore.g[1039];
             }
-            if (string.IsNullOrEmpty(Aek9xVX) || string.IsNullOrEmpty(AeKxvk))
+            if (string.IsNullOrEmpty(mode) || string.IsNullOrEmpty(direction))
             {
                 return null;
             }
-            if (AeKxvk.StartsWith(aeCore.g[1035], StringComparison.OrdinalIgnoreCase))
+            if (direction.StartsWith(aeCore.g[1035], StringComparison.OrdinalIgnoreCase))
             {
-                Aev3xY1k.Sort();
+                columns.Sort();
                 // The outer loop runs over columns and the inner loop over rows. previous is reset
                 // for each column, so the first selected row of every column gets null.
                 for (var col = 0; col < RowCount; col++)
                 {
                     double? previous = null;
-                    if (Aek9xVX.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
+                    if (mode.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                     {
-                        foreach (var index in Aev3xY1k)
+                        foreach (var index in columns)
                         {
                             if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                             {
@@ -293,9 +293,9 @@ namespace PririTia
                             previous = current;
                         }
                     }
-                    else if (Aek9xVX.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
                     {
-                        foreach (var index in Aev3xY1k)
+                        foreach (var index in columns)
                         {
                             if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                             {
@@ -317,9 +317,9 @@ namespace PririTia
                             previous = current;
                         }
                     }
-                    else if (Aek9xVX.StartsWith(aeCore.g[1042], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1042], StringComparison.OrdinalIgnoreCase))
                     {
-                        foreach (var index in Aev3xY1k)
+                        foreach (var index in columns)
                         {
                             if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                             {
@@ -339,9 +339,9 @@ namespace PririTia
                             previous = current;
                         }
                     }
-                    else if (Aek9xVX.StartsWith(aeCore.g[1043], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1043], StringComparison.OrdinalIgnoreCase))
                     {
-                        foreach (var index in Aev3xY1k)
+                        foreach (var index in columns)
                         {
                             if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                             {
@@ -364,16 +364,16 @@ namespace PririTia
                     }
                 }
             }
-            else if (AeKxvk.StartsWith(aeCore.g[1038], StringComparison.OrdinalIgnoreCase))
+            else if (direction.StartsWith(aeCore.g[1038], StringComparison.OrdinalIgnoreCase))
             {
-                foreach (var index in Aev3xY1k)
+                foreach (var index in columns)
                 {
                     if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                     {
                         continue;
                     }
                     var values = ColumnAsNumbers(index);
-                    if (Aek9xVX.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
+                    if (mode.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                     {
                         double? previous = null;
                         for (var i = 0; i < RowCount; i++)
@@ -392,7 +392,7 @@ namespace PririTia
                             previous = current;
                         }
                     }
-                    else if (Aek9xVX.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
                     {
                         double? previous = null;
                         for (var i = 0; i < RowCount; i++)
@@ -409,7 +409,7 @@ namespace PririTia
                             previous = current;
                         }
                     }
-                    else if (Aek9xVX.StartsWith(aeCore.g[1042], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1042], StringComparison.OrdinalIgnoreCase))
                     {
                         double? previous = null;
                         for (var i = 0; i < RowCount; i++)
@@ -426,7 +426,7 @@ namespace PririTia
                             previous = current;
                         }
                     }
-                    else if (Aek9xVX.StartsWith(aeCore.g[1043], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1043], StringComparison.OrdinalIgnoreCase))
                     {
                         double? previous = null;
                         for (var i = 0; i < RowCount; i++)
@@ -452,9 +452,9 @@ namespace PririTia
         /// negative value the window runs from the last row or column backwards, so each result
         /// covers the current cell and the ones after it.
         /// </summary>
-        public string AeQ6yy2q(List<int> Aev3xY1k, int value, string AevQ9j6w, string AeVqJg)
+        public string ApplyMovingWindow(List<int> columns, int value, string mode, string direction)
         {
-            if (Aev3xY1k == null || Aev3xY1k.Count == 0)
+            if (columns == null || columns.Count == 0)
             {
                 return aeCore.g[1039];
             }
@@ -466,26 +466,26 @@ namespace PririTia
             // Math.Abs throws OverflowException for int.MinValue. A span of 0 leaves every window
             // empty, so sums come out as 0 and the other figures as null.
             var span = Math.Abs(value);
-            if (string.IsNullOrEmpty(AevQ9j6w) || string.IsNullOrEmpty(AeVqJg))
+            if (string.IsNullOrEmpty(mode) || string.IsNullOrEmpty(direction))
             {
                 return null;
             }
-            if (AeVqJg.StartsWith(aeCore.g[1035], StringComparison.OrdinalIgnoreCase))
+            if (direction.StartsWith(aeCore.g[1035], StringComparison.OrdinalIgnoreCase))
             {
-                Aev3xY1k.Sort();
+                columns.Sort();
                 var recentRows = new Queue<double?[]>();
-                for (var position = 0; position < Aev3xY1k.Count; position++)
+                for (var position = 0; position < columns.Count; position++)
                 {
                     int index;
                     if (reverse)
                     {
                         // The index-from-end form walks the sorted list from its last entry when
                         // the direction is reversed.
-                        index = Aev3xY1k[^(1 + position)];
+                        index = columns[^(1 + position)];
                     }
                     else
                     {
-                        index = Aev3xY1k[position];
+                        index = columns[position];
                     }
                     if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                     {
@@ -502,7 +502,7 @@ namespace PririTia
                     {
                         recentRows.Dequeue();
                     }
-                    if (AevQ9j6w.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
+                    if (mode.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
                         var sums = new double?[RowCount];
                         for (var i = 0; i < RowCount; i++)
@@ -517,7 +517,7 @@ namespace PririTia
                             values[i] = sums[i];
                         }
                     }
-                    else if (AevQ9j6w.StartsWith(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
                     {
                         var totals = new double?[RowCount];
                         var counts = new double[RowCount];
@@ -543,7 +543,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AevQ9j6w.StartsWith(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                     {
                         var extremes = new double?[RowCount];
                         for (var i = 0; i < RowCount; i++)
@@ -568,7 +568,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AevQ9j6w.StartsWith(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                     {
                         var extremes = new double?[RowCount];
                         for (var i = 0; i < RowCount; i++)
@@ -603,16 +603,16 @@ namespace PririTia
                     }
                 }
             }
-            else if (AeVqJg.StartsWith(aeCore.g[1038], StringComparison.OrdinalIgnoreCase))
+            else if (direction.StartsWith(aeCore.g[1038], StringComparison.OrdinalIgnoreCase))
             {
-                foreach (var index in Aev3xY1k)
+                foreach (var index in columns)
                 {
                     if (index >= ColumnNames.Count || ColumnTypeCodes[index] != 2)
                     {
                         continue;
                     }
                     var values = ColumnAsNumbers(index);
-                    if (AevQ9j6w.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
+                    if (mode.StartsWith(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
                         if (reverse)
                         {
@@ -660,7 +660,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AevQ9j6w.StartsWith(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
                     {
                         if (reverse)
                         {
@@ -727,7 +727,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AevQ9j6w.StartsWith(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                     {
                         if (reverse)
                         {
@@ -790,7 +790,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AevQ9j6w.StartsWith(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
+                    else if (mode.StartsWith(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                     {
                         if (reverse)
                         {

@@ -12,14 +12,14 @@ namespace PririTia
 
         //aeFunctionStart<AeTable1,1>
         //aeTable,aeTB_Standardize
-        public string Ae1q8vy3b(List<int> AeVZz5g, string AekyQy, string AeKYq2w, string AeKYqG)
+        public string StandardizeColumns(List<int> columns, string operation, string direction, string statistic)
         {            
             //<aeFunctionDesc language="en-US">
             //This function does cross-sectional standardization on a subset table.
             //</aeFunctionDesc>
 
             #region errorcheck
-            if (AeVZz5g == null || AeVZz5g.Count == 0)
+            if (columns == null || columns.Count == 0)
             {
                 // An empty or null key list returns the message string at once, and the table is
                 // left as it was.
@@ -28,32 +28,32 @@ namespace PririTia
             #endregion
 
             //collect the valid keys
-            AeVZz5g.Sort();
+            columns.Sort();
             // Keys were sorted just above, so rows are read and written in ascending order.
             List<int> keys = new List<int>();
-            for (int i = 0; i < AeVZz5g.Count; i++)
+            for (int i = 0; i < columns.Count; i++)
             {
-                var key = AeVZz5g[i];
+                var key = columns[i];
                 // Only keys below ColumnNames.Count whose ColumnTypeCodes flag is 2 are kept. Keys that fail
                 // either test are dropped without notice, so keyCount can be zero and every later
                 // loop then does nothing.
                 if (key < ColumnNames.Count && ColumnTypeCodes[key] == 2)
                 {
-                    keys.Add(AeVZz5g[i]);
+                    keys.Add(columns[i]);
                 }
             }
             int keyCount = keys.Count;
             // All three mode strings must be non-empty. If any is null or empty, nothing is
             // changed and the method still returns null, the same as on success.
-            if (!String.IsNullOrEmpty(AekyQy) && !string.IsNullOrEmpty(AeKYq2w) && !string.IsNullOrEmpty(AeKYqG))
+            if (!String.IsNullOrEmpty(operation) && !string.IsNullOrEmpty(direction) && !string.IsNullOrEmpty(statistic))
             {
                 // This branch takes one reference value per column, so aggregates and counts are
                 // indexed by column j over RowCount entries.
-                if (AeKYq2w.Equals(aeCore.g[1044], StringComparison.OrdinalIgnoreCase))
+                if (direction.Equals(aeCore.g[1044], StringComparison.OrdinalIgnoreCase))
                 {
                     var aggregates = new double?[RowCount];
                     var counts = new double[RowCount];
-                    if (AeKYqG.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
+                    if (statistic.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -69,7 +69,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AeKYqG.Equals(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
+                    else if (statistic.Equals(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -102,7 +102,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AeKYqG.Equals(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
+                    else if (statistic.Equals(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -129,7 +129,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AeKYqG.Equals(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
+                    else if (statistic.Equals(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -156,10 +156,10 @@ namespace PririTia
                     }
 
                     // The operation is matched with StartsWith, so any string that begins with the
-                    // expected word selects that operation. If AeKYqG matched none of the four
+                    // expected word selects that operation. If statistic matched none of the four
                     // reference kinds, aggregates stays all null and the operations fall back to
                     // their null-reference results.
-                    if (AekyQy.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
+                    if (operation.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
                     {
                         var stdDevs = new double[RowCount];
                         var stdCounts = new double[RowCount];
@@ -232,7 +232,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AekyQy.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
+                    else if (operation.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -262,7 +262,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AekyQy.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
+                    else if (operation.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -296,7 +296,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AekyQy.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
+                    else if (operation.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -329,7 +329,7 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AeKYq2w.Equals(aeCore.g[740], StringComparison.OrdinalIgnoreCase))
+                else if (direction.Equals(aeCore.g[740], StringComparison.OrdinalIgnoreCase))
                 {
                     for (int i = 0; i < keyCount; i++)
                     {
@@ -339,7 +339,7 @@ namespace PririTia
                         var rowCount = 0d;
                         int row = keys[i];                       
                         var values = ColumnAsNumbers(row);
-                        if (AeKYqG.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
+                        if (statistic.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {
@@ -348,7 +348,7 @@ namespace PririTia
                                 rowAggregate = rowAggregate.GetValueOrDefault() + values[j].GetValueOrDefault();
                             }
                         }
-                        else if (AeKYqG.Equals(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
+                        else if (statistic.Equals(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {
@@ -369,7 +369,7 @@ namespace PririTia
                                 rowAggregate = null;
                             }
                         }
-                        else if (AeKYqG.Equals(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
+                        else if (statistic.Equals(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {
@@ -389,7 +389,7 @@ namespace PririTia
                                 }
                             }
                         }
-                        else if (AeKYqG.Equals(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
+                        else if (statistic.Equals(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {
@@ -410,7 +410,7 @@ namespace PririTia
                             }
                         }
 
-                        if (AekyQy.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
+                        if (operation.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
                         {
                             var rowStdDev = 0d;
                             var stdCount = 0;
@@ -460,7 +460,7 @@ namespace PririTia
                                 NumberData[row] = values;
                             }
                         }
-                        else if (AekyQy.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {
@@ -485,7 +485,7 @@ namespace PririTia
                                 NumberData[row] = values;
                             }
                         }
-                        else if (AekyQy.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {
@@ -512,7 +512,7 @@ namespace PririTia
                                 NumberData[row] = values;
                             }
                         }
-                        else if (AekyQy.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {
@@ -539,11 +539,11 @@ namespace PririTia
                         }
                     }
                 }
-                else if (AeKYq2w.Equals(aeCore.g[636], StringComparison.OrdinalIgnoreCase))
+                else if (direction.Equals(aeCore.g[636], StringComparison.OrdinalIgnoreCase))
                 {
                     double? tableAggregate = null;
                     double tableCount = 0d;
-                    if (AeKYqG.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
+                    if (statistic.Equals(aeCore.g[1036], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -557,7 +557,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AeKYqG.Equals(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
+                    else if (statistic.Equals(aeCore.g[1037], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -583,7 +583,7 @@ namespace PririTia
                             tableAggregate = null;
                         }
                     }
-                    else if (AeKYqG.Equals(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
+                    else if (statistic.Equals(aeCore.g[1029], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -608,7 +608,7 @@ namespace PririTia
                             }
                         }
                     }
-                    else if (AeKYqG.Equals(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
+                    else if (statistic.Equals(aeCore.g[1028], StringComparison.OrdinalIgnoreCase))
                     {
                         for (int i = 0; i < keyCount; i++)
                         {
@@ -637,7 +637,7 @@ namespace PririTia
                     // tableStdDev stays 0 unless the z-score operation is chosen, and it is read
                     // only by that operation.
                     double tableStdDev = 0d;
-                    if (AekyQy.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
+                    if (operation.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
                     {
                         int stdCount = 0;
                         for (int i = 0; i < keyCount; i++)
@@ -672,7 +672,7 @@ namespace PririTia
                     {
                         int row = keys[i];                       
                         var values = ColumnAsNumbers(row);
-                        if (AekyQy.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
+                        if (operation.StartsWith(aeCore.g[1045], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {
@@ -699,7 +699,7 @@ namespace PririTia
                                 NumberData[row] = values;
                             }
                         }
-                        else if (AekyQy.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(aeCore.g[1040], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {
@@ -724,7 +724,7 @@ namespace PririTia
                                 NumberData[row] = values;
                             }
                         }
-                        else if (AekyQy.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(aeCore.g[1041], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {
@@ -752,7 +752,7 @@ namespace PririTia
                                 NumberData[row] = values;
                             }
                         }
-                        else if (AekyQy.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
+                        else if (operation.StartsWith(aeCore.g[1046], StringComparison.OrdinalIgnoreCase))
                         {
                             for (int j = 0; j < RowCount; j++)
                             {

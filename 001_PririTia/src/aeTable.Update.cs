@@ -336,7 +336,7 @@ namespace PririTia
                 // row wins.
                 List<int> targetRows = null;
                 if (targetRowsByHash.TryGetValue(hash, out List<int> hashRows))
-                    targetRows = hashRows.FindAll(targetRow => AeJoinKeysEqual(this, targetKeyColumns, targetRow, source, sourceKeyColumns, sourceRow, keyOptionA, keyOptionB));
+                    targetRows = hashRows.FindAll(targetRow => JoinKeysEqual(this, targetKeyColumns, targetRow, source, sourceKeyColumns, sourceRow, keyOptionA, keyOptionB));
                 if (targetRows != null && targetRows.Count > 0)
                 {
                     foreach (int targetRow in targetRows)
@@ -362,11 +362,11 @@ namespace PririTia
                     // rows 3, 7 and 9 sharing a key give the group {3: [3, 7, 9]}.
                     if (appendUnmatched)
                     {
-                        if (unmatchedRowsByHash.TryGetValue(hash, out List<int> groupStarts) && groupStarts.Exists(groupStart => AeJoinKeysEqual(source, sourceKeyColumns, groupStart, source, sourceKeyColumns, sourceRow, keyOptionA, keyOptionB)))
+                        if (unmatchedRowsByHash.TryGetValue(hash, out List<int> groupStarts) && groupStarts.Exists(groupStart => JoinKeysEqual(source, sourceKeyColumns, groupStart, source, sourceKeyColumns, sourceRow, keyOptionA, keyOptionB)))
                         {
                             foreach (int groupStart in groupStarts)
                             {
-                                if (!AeJoinKeysEqual(source, sourceKeyColumns, groupStart, source, sourceKeyColumns, sourceRow, keyOptionA, keyOptionB)) continue;
+                                if (!JoinKeysEqual(source, sourceKeyColumns, groupStart, source, sourceKeyColumns, sourceRow, keyOptionA, keyOptionB)) continue;
                                 if (unmatchedGroups.TryGetValue(groupStart, out List<int> groupRows))
                                 {
                                     groupRows.Add(sourceRow);

@@ -31,20 +31,20 @@ namespace PririTia
         /// <summary>
         /// The flag decides which loader reads the two-dimensional cell array.
         /// </summary>
-        public aeTable(object[,] AeVG3qb, bool Ae1k4b6qw)
+        public aeTable(object[,] values, bool hasHeaders)
         {
             Clear();
-            AeqQwB(AeVG3qb, Ae1k4b6qw);
+            AeqQwB(values, hasHeaders);
         }
 
-        public aeTable(object[,] AeVG3qb, bool Ae1k4b6qw, bool AekYgV)
+        public aeTable(object[,] values, bool hasHeaders, bool AekYgV)
         {
             Clear();
 
             if (AekYgV)
-                ReadRangeTransposed(AeVG3qb, Ae1k4b6qw);
+                ReadRangeTransposed(values, hasHeaders);
             else
-                AeqQwB(AeVG3qb, Ae1k4b6qw);
+                AeqQwB(values, hasHeaders);
         }
 
         /// <summary>
@@ -388,47 +388,47 @@ namespace PririTia
             return 1;
         }
 
-        public void addColumn(string[] AeVG3qb, string Ae9v2jYY)
+        public void addColumn(string[] values, string name)
         {
             // The new column takes the next position after the current count. This assumes
             // positions run 0..n-1 with no gaps. Add throws if that position is already used.
             int pos = ColumnNames.Count;
 
             ColumnTypeCodes.Add(pos, 1);
-            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
-            TextData.Add(pos, AeVG3qb);
+            ColumnNames.Add(pos, name?.Trim());
+            TextData.Add(pos, values);
 
             // A length that differs from the current row count hands over to PadToLongestColumn. Equal lengths
             // skip it.
-            if (AeVG3qb.Length != RowCount)
+            if (values.Length != RowCount)
             {
                 PadToLongestColumn();
             }
         }
 
-        public void addColumn(double?[] AeVG3qb, string Ae9v2jYY)
+        public void addColumn(double?[] values, string name)
         {
             int pos = ColumnNames.Count;
 
             ColumnTypeCodes.Add(pos, 2);
-            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
-            NumberData.Add(pos, AeVG3qb);
+            ColumnNames.Add(pos, name?.Trim());
+            NumberData.Add(pos, values);
 
-            if (AeVG3qb.Length != RowCount)
+            if (values.Length != RowCount)
             {
                 PadToLongestColumn();
             }
         }
 
-        public void addColumn(DateTime?[] AeVG3qb, string Ae9v2jYY)
+        public void addColumn(DateTime?[] values, string name)
         {
             int pos = ColumnNames.Count;
 
             ColumnTypeCodes.Add(pos, 3);
-            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
-            DateData.Add(pos, AeVG3qb);
+            ColumnNames.Add(pos, name?.Trim());
+            DateData.Add(pos, values);
 
-            if (AeVG3qb.Length != RowCount)
+            if (values.Length != RowCount)
             {
                 PadToLongestColumn();
             }
@@ -449,10 +449,10 @@ namespace PririTia
         /// Type 0 registers a name and a position with no data behind it. Readers return a
         /// null-filled array of the row count for it.
         /// </summary>
-        public void AddEmptyColumn(string Ae9v2jYY)
+        public void AddEmptyColumn(string name)
         {
             int pos = ColumnNames.Count;
-            ColumnNames.Add(pos, Ae9v2jYY?.Trim());
+            ColumnNames.Add(pos, name?.Trim());
             ColumnTypeCodes.Add(pos, 0);
         }
 
@@ -460,74 +460,74 @@ namespace PririTia
         /// The indexer throws KeyNotFoundException when the position was never added. Old storage
         /// is removed only for types 1 to 3 before the column is re-added as text.
         /// </summary>
-        public void SetColumn(int AevG6gx, string[] AeVG3qb)
+        public void SetColumn(int column, string[] values)
         {
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
-                TextData.Remove(AevG6gx);
+                TextData.Remove(column);
             }
             else
-            if (ColumnTypeCodes[AevG6gx] == 2)
+            if (ColumnTypeCodes[column] == 2)
             {
-                NumberData.Remove(AevG6gx);
+                NumberData.Remove(column);
             }
             else
-            if (ColumnTypeCodes[AevG6gx] == 3)
+            if (ColumnTypeCodes[column] == 3)
             {
-                DateData.Remove(AevG6gx);
+                DateData.Remove(column);
             }
 
             // Add would throw if the position were still in the text store, so the removal above
             // must come first.
-            TextData.Add(AevG6gx, AeVG3qb);
-            ColumnTypeCodes[AevG6gx] = 1;
+            TextData.Add(column, values);
+            ColumnTypeCodes[column] = 1;
         }
 
-        public void SetColumn(int AevG6gx, double?[] AeVG3qb)
+        public void SetColumn(int column, double?[] values)
         {
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
-                TextData.Remove(AevG6gx);
+                TextData.Remove(column);
             }
             else
-            if (ColumnTypeCodes[AevG6gx] == 2)
+            if (ColumnTypeCodes[column] == 2)
             {
-                NumberData.Remove(AevG6gx);
+                NumberData.Remove(column);
             }
             else
-            if (ColumnTypeCodes[AevG6gx] == 3)
+            if (ColumnTypeCodes[column] == 3)
             {
-                DateData.Remove(AevG6gx);
+                DateData.Remove(column);
             }
 
-            NumberData.Add(AevG6gx, AeVG3qb);
-            ColumnTypeCodes[AevG6gx] = 2;
+            NumberData.Add(column, values);
+            ColumnTypeCodes[column] = 2;
         }
 
-        public void SetColumn(int AevG6gx, DateTime?[] AeVG3qb)
+        public void SetColumn(int column, DateTime?[] values)
         {
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
-                TextData.Remove(AevG6gx);
+                TextData.Remove(column);
             }
             else
-            if (ColumnTypeCodes[AevG6gx] == 2)
+            if (ColumnTypeCodes[column] == 2)
             {
-                NumberData.Remove(AevG6gx);
+                NumberData.Remove(column);
             }
             else
-            if (ColumnTypeCodes[AevG6gx] == 3)
+            if (ColumnTypeCodes[column] == 3)
             {
-                DateData.Remove(AevG6gx);
+                DateData.Remove(column);
             }
 
-            DateData.Add(AevG6gx, AeVG3qb);
-            ColumnTypeCodes[AevG6gx] = 3;
+            DateData.Add(column, values);
+            ColumnTypeCodes[column] = 3;
         }
 
-        public string GetColumnLabel(int AevG6gx)
+        public string GetColumnLabel(int column)
         {
-            if (ColumnNames.TryGetValue(AevG6gx, out string name))
+            if (ColumnNames.TryGetValue(column, out string name))
             {
                 return name;
             }
@@ -535,9 +535,9 @@ namespace PririTia
             return null;
         }
 
-        public int GetColumnType(int AevG6gx)
+        public int GetColumnType(int column)
         {
-            if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType))
+            if (ColumnTypeCodes.TryGetValue(column, out int columnType))
             {
                 return columnType;
             }
@@ -545,9 +545,9 @@ namespace PririTia
             return 0;
         }
 
-        public string[] GetTextColumn(int AevG6gx)
+        public string[] GetTextColumn(int column)
         {
-            if (TextData.TryGetValue(AevG6gx, out string[] values))
+            if (TextData.TryGetValue(column, out string[] values))
             {
                 return values;
             }
@@ -561,17 +561,17 @@ namespace PririTia
         /// Unknown positions give nulls instead of throwing. Numbers and dates are turned into
         /// strings, while text columns return the stored array itself.
         /// </summary>
-        public string[] ColumnAsText(int AevG6gx)
+        public string[] ColumnAsText(int column)
         {
             string[] result;
-            if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType) == false)
+            if (ColumnTypeCodes.TryGetValue(column, out int columnType) == false)
             {
                 return new string[RowCount];
             }
 
             if (columnType == 1)
             {
-                if (TextData.TryGetValue(AevG6gx, out result))
+                if (TextData.TryGetValue(column, out result))
                 {
                     return result;
                 }
@@ -579,7 +579,7 @@ namespace PririTia
             }
             else if (columnType == 2)
             {
-                double?[] numbers = NumberData[AevG6gx];
+                double?[] numbers = NumberData[column];
                 int count = numbers.Length;
                 result = new string[count];
 
@@ -595,7 +595,7 @@ namespace PririTia
             }
             else if (columnType == 3)
             {
-                DateTime?[] dates = DateData[AevG6gx];
+                DateTime?[] dates = DateData[column];
                 result = new string[dates.Length];
                 for (int z = 0; z < dates.Length; z++)
                 {
@@ -615,17 +615,17 @@ namespace PririTia
             return result;
         }
 
-        public string[] ColumnAsText(int AevG6gx, string Ae6k9jz4k)
+        public string[] ColumnAsText(int column, string Ae6k9jz4k)
         {
             string[] result;
-            if (ColumnTypeCodes.TryGetValue(AevG6gx, out int columnType) == false)
+            if (ColumnTypeCodes.TryGetValue(column, out int columnType) == false)
             {
                 return new string[RowCount];
             }
 
             if (columnType == 1)
             {
-                if (TextData.TryGetValue(AevG6gx, out result))
+                if (TextData.TryGetValue(column, out result))
                 {
                     return result;
                 }
@@ -633,7 +633,7 @@ namespace PririTia
             }
             else if (columnType == 2)
             {
-                double?[] numbers = NumberData[AevG6gx];
+                double?[] numbers = NumberData[column];
                 result = new string[numbers.Length];
 
                 for (int z = 0; z < numbers.Length; z++)
@@ -646,7 +646,7 @@ namespace PririTia
             }
             else if (columnType == 3)
             {
-                DateTime?[] dates = DateData[AevG6gx];
+                DateTime?[] dates = DateData[column];
                 result = new string[dates.Length];
                 for (int z = 0; z < dates.Length; z++)
                 {
@@ -666,9 +666,9 @@ namespace PririTia
             return result;
         }
 
-        public double?[] GetNumberColumn(int AevG6gx)
+        public double?[] GetNumberColumn(int column)
         {
-            if (NumberData.TryGetValue(AevG6gx, out double?[] values))
+            if (NumberData.TryGetValue(column, out double?[] values))
             {
                 return values;
             }
@@ -680,14 +680,14 @@ namespace PririTia
         /// Here the indexer throws for an unknown position, unlike ColumnAsText. Type 2 returns the
         /// stored array itself, so changes to it reach the table.
         /// </summary>
-        public double?[] ColumnAsNumbers(int AevG6gx)
+        public double?[] ColumnAsNumbers(int column)
         {
             double?[] result;
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
                 //try conversions
                 //first, straight double conversion
-                string[] values = TextData[AevG6gx];
+                string[] values = TextData[column];
 
                 int c = values.Length;
                 result = new double?[c];
@@ -730,18 +730,18 @@ namespace PririTia
                     }
                 }
             }
-            else if (ColumnTypeCodes[AevG6gx] == 2)
+            else if (ColumnTypeCodes[column] == 2)
             {
-                if (NumberData.TryGetValue(AevG6gx, out result))
+                if (NumberData.TryGetValue(column, out result))
                 {
                     return result;
                 }
                 return Array.Empty<double?>();
             }
-            else if (ColumnTypeCodes[AevG6gx] == 3)
+            else if (ColumnTypeCodes[column] == 3)
             {
                 //dates to double
-                DateTime?[] dates = DateData[AevG6gx];
+                DateTime?[] dates = DateData[column];
                 int count = dates.Length;
                 result = new double?[count];
 
@@ -769,15 +769,15 @@ namespace PririTia
         /// Same conversion as ColumnAsNumbers, but parses with the invariant culture, so "1,234.5" reads as
         /// 1234.5 on every machine.
         /// </summary>
-        public double?[] Ae0ywW(int AevG6gx)
+        public double?[] Ae0ywW(int column)
         {
             double?[] result;
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
                 //try conversions
                 //first, straight double conversion
 
-                string[] values = TextData[AevG6gx];
+                string[] values = TextData[column];
 
                 int c = values.Length;
                 result = new double?[c];
@@ -817,18 +817,18 @@ namespace PririTia
                     }
                 }
             }
-            else if (ColumnTypeCodes[AevG6gx] == 2)
+            else if (ColumnTypeCodes[column] == 2)
             {
-                if (NumberData.TryGetValue(AevG6gx, out result))
+                if (NumberData.TryGetValue(column, out result))
                 {
                     return result;
                 }
                 return Array.Empty<double?>();
             }
-            else if (ColumnTypeCodes[AevG6gx] == 3)
+            else if (ColumnTypeCodes[column] == 3)
             {
                 //dates to double
-                DateTime?[] dates = DateData[AevG6gx];
+                DateTime?[] dates = DateData[column];
                 int count = dates.Length;
                 result = new double?[count];
 
@@ -854,15 +854,15 @@ namespace PririTia
         /// Returns values in millions. Number and text columns are divided by 1e6, so 2500000 gives
         /// 2.5. Date serials are not scaled.
         /// </summary>
-        public double?[] AeQX8z2q(int AevG6gx)
+        public double?[] AeQX8z2q(int column)
         {
             double?[] result;
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
                 //try conversions
                 //first, straight double conversion
 
-                string[] values = TextData[AevG6gx];
+                string[] values = TextData[column];
 
                 int c = values.Length;
                 result = new double?[c];
@@ -901,11 +901,11 @@ namespace PririTia
                     }
                 }
             }
-            else if (ColumnTypeCodes[AevG6gx] == 2)
+            else if (ColumnTypeCodes[column] == 2)
             {
                 // For type 2 a copy of the stored array is divided and returned. The table's column
                 // itself keeps its original values.
-                if (NumberData.TryGetValue(AevG6gx, out result))
+                if (NumberData.TryGetValue(column, out result))
                 {
                     result = (double?[])result.Clone();
                     int count = result.Length;
@@ -919,10 +919,10 @@ namespace PririTia
                 // empty array in the same case.
                 return new double?[RowCount];
             }
-            else if (ColumnTypeCodes[AevG6gx] == 3)
+            else if (ColumnTypeCodes[column] == 3)
             {
                 //dates to double
-                DateTime?[] dates = DateData[AevG6gx];
+                DateTime?[] dates = DateData[column];
                 int count = dates.Length;
                 result = new double?[count];
 
@@ -944,9 +944,9 @@ namespace PririTia
             return result;
         }
 
-        public DateTime?[] GetDateColumn(int AevG6gx)
+        public DateTime?[] GetDateColumn(int column)
         {
-            if (DateData.TryGetValue(AevG6gx, out DateTime?[] dates))
+            if (DateData.TryGetValue(column, out DateTime?[] dates))
             {
                 return dates;
             }
@@ -958,12 +958,12 @@ namespace PririTia
         /// Converts any column to dates. Text is parsed with the current culture, numbers are read
         /// as spreadsheet serials, and date columns return the stored array.
         /// </summary>
-        public DateTime?[] ColumnAsDates(int AevG6gx)
+        public DateTime?[] ColumnAsDates(int column)
         {
             DateTime?[] result;
-            if (ColumnTypeCodes[AevG6gx] == 1)
+            if (ColumnTypeCodes[column] == 1)
             {
-                string[] values = TextData[AevG6gx];
+                string[] values = TextData[column];
                 int c = values.Length;
                 result = new DateTime?[c];
 
@@ -985,9 +985,9 @@ namespace PririTia
                     }
                 }
             }
-            else if (ColumnTypeCodes[AevG6gx] == 2)
+            else if (ColumnTypeCodes[column] == 2)
             {
-                double?[] numbers = NumberData[AevG6gx];
+                double?[] numbers = NumberData[column];
                 int c = numbers.Length;
                 result = new DateTime?[c];
                 for (int z = 0; z < c; z++)
@@ -1003,9 +1003,9 @@ namespace PririTia
             }
             else
             {
-                if (ColumnTypeCodes[AevG6gx] == 3)
+                if (ColumnTypeCodes[column] == 3)
                 {
-                    if (DateData.TryGetValue(AevG6gx, out result))
+                    if (DateData.TryGetValue(column, out result))
                     {
                         return result;
                     }
@@ -1025,10 +1025,10 @@ namespace PririTia
         /// Inserts a text column at the given position and moves every column at or after it up by
         /// one.
         /// </summary>
-        public void InsertColumn(int AevG6gx, string[] AeVG3qb, string Ae9v2jYY)
+        public void InsertColumn(int column, string[] values, string name)
         {
             //make  way for our new column
-            for (int z = ColumnNames.Count; z > AevG6gx; z--)
+            for (int z = ColumnNames.Count; z > column; z--)
             {
                 if (ColumnTypeCodes[z - 1] == 1)
                 {
@@ -1080,19 +1080,19 @@ namespace PririTia
 
 
             // The row count is not checked or changed here, unlike addColumn.
-            TextData.Add(AevG6gx, AeVG3qb);
+            TextData.Add(column, values);
             // The name is stored as given. It is not trimmed the way addColumn trims it.
-            ColumnNames.Add(AevG6gx, Ae9v2jYY);
-            ColumnTypeCodes.Add(AevG6gx, 1);
+            ColumnNames.Add(column, name);
+            ColumnTypeCodes.Add(column, 1);
         }
 
         /// <summary>
         /// Same shifting as the text overload. Only the store for the new column differs.
         /// </summary>
-        public void InsertColumn(int AevG6gx, double?[] AeVG3qb, string Ae9v2jYY)
+        public void InsertColumn(int column, double?[] values, string name)
         {
             //make  way for our new column
-            for (int z = ColumnNames.Count; z > AevG6gx; z--)
+            for (int z = ColumnNames.Count; z > column; z--)
             {
                 if (ColumnTypeCodes[z - 1] == 1)
                 {
@@ -1142,18 +1142,18 @@ namespace PririTia
                 }
             }
 
-            NumberData.Add(AevG6gx, AeVG3qb);
-            ColumnNames.Add(AevG6gx, Ae9v2jYY);
-            ColumnTypeCodes.Add(AevG6gx, 2);
+            NumberData.Add(column, values);
+            ColumnNames.Add(column, name);
+            ColumnTypeCodes.Add(column, 2);
         }
 
         /// <summary>
         /// Same shifting as the text overload. Only the store for the new column differs.
         /// </summary>
-        public void InsertColumn(int AevG6gx, DateTime?[] AeVG3qb, string Ae9v2jYY)
+        public void InsertColumn(int column, DateTime?[] values, string name)
         {
             //make  way for our new column
-            for (int z = ColumnNames.Count; z > AevG6gx; z--)
+            for (int z = ColumnNames.Count; z > column; z--)
             {
                 if (ColumnTypeCodes[z - 1] == 1)
                 {
@@ -1203,9 +1203,9 @@ namespace PririTia
                 }
             }
 
-            DateData.Add(AevG6gx, AeVG3qb);
-            ColumnNames.Add(AevG6gx, Ae9v2jYY);
-            ColumnTypeCodes.Add(AevG6gx, 3);
+            DateData.Add(column, values);
+            ColumnNames.Add(column, name);
+            ColumnTypeCodes.Add(column, 3);
         }
     }
 }

@@ -296,7 +296,7 @@ namespace PririTia
                     {
                         foreach (int ownRow in ownRows)
                         {
-                            if (!AeJoinKeysEqual(this, keyIndex, ownRow, sourceTable, sourceKeyIndex, i, ignoreCase, ignoreSpaces)) continue;
+                            if (!JoinKeysEqual(this, keyIndex, ownRow, sourceTable, sourceKeyIndex, i, ignoreCase, ignoreSpaces)) continue;
                             List<int> matches;
                             if (matchedRows.TryGetValue(ownRow, out matches))
                             {

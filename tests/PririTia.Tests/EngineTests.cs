@@ -165,8 +165,8 @@ namespace PririTia.Tests
         {
             aeTable sales = Sales();
 
-            aeTable bad = await sales.Aeq5bJj(new List<int> { 0, 1 }, false, false, false, true, "(", "x", new CancellationTokenSource());
-            aeTable replaced = await sales.Aeq5bJj(new List<int> { 1 }, true, false, false, true, "^tea$", "Chai", new CancellationTokenSource());
+            aeTable bad = await sales.ReplaceInColumns(new List<int> { 0, 1 }, false, false, false, true, "(", "x", new CancellationTokenSource());
+            aeTable replaced = await sales.ReplaceInColumns(new List<int> { 1 }, true, false, false, true, "^tea$", "Chai", new CancellationTokenSource());
 
             Assert.False(string.IsNullOrEmpty(bad.Status));
             Assert.Equal(new[] { "North", "South", "North", "North" }, Column(sales, "Region"));
