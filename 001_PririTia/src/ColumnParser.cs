@@ -71,20 +71,20 @@ namespace PririTia
 
         internal string[] _column(int column) => GetTextColumn(column);
 
-        internal string[] _stringView_Column(int column, List<int> rows) => Aeqb9j6y(column, rows);
+        internal string[] _stringView_Column(int column, List<int> rows) => GetTextColumnRows(column, rows);
 
-        internal int[] _int_Column(int column) => Aeq0qBz(column);
+        internal int[] _int_Column(int column) => TextLengths(column);
 
-        internal int[] _intView_Column(int column, List<int> rows) => Aexb2z(column, rows);
+        internal int[] _intView_Column(int column, List<int> rows) => TextLengthsOfRows(column, rows);
 
         internal double?[] _value_Column(int column) => GetNumberColumn(column);
 
-        internal double?[] _vValues_Column(int column, List<int> rows) => AeqQ6b9v(column, rows);
+        internal double?[] _vValues_Column(int column, List<int> rows) => GetNumberColumnRows(column, rows);
 
         /// <summary>Any column's values as numbers (ColumnAsNumbers); dates count as numbers.</summary>
         internal double?[] _double_Column(int column) => ColumnAsNumbers(column);
 
-        internal double?[] _fValues_Column(int column, List<int> rows) => AeWG8x(column, rows);
+        internal double?[] _fValues_Column(int column, List<int> rows) => ColumnRowsAsNumbers(column, rows);
 
         internal void GetDateBounds(int column, out DateTime first, out DateTime last) => Ae5xv9w5z(column, out first, out last);
 

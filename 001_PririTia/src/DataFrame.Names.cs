@@ -53,12 +53,12 @@ namespace PririTia
         internal List<string> ColumnAsText(int indice) => getColumnAsString(indice);
         internal List<string> ColumnAsText(int indice, string dateFormat) => getColumnAsString(indice, dateFormat);
         internal List<string> Ae0qbQK(int indice, string dateFormat) => getColumnAsString(indice, dateFormat);
-        internal string[] Aeqb9j6y(int indice, List<int> rowNumbers) => getColumnsAsStrings(indice, rowNumbers);
+        internal string[] GetTextColumnRows(int indice, List<int> rowNumbers) => getColumnsAsStrings(indice, rowNumbers);
         internal List<double?> GetNumberColumn(int indice) => getColumnAsNumbers(indice);
         internal List<double?> ColumnAsNumbers(int indice) => getColumnAsNumber(indice);
         internal List<double?> Ae0ywW(int indice) => getColumnAsNumbersL(indice);
-        internal double?[] AeqQ6b9v(int indice, List<int> columns) => getNumberColumnRows(indice, columns);
-        internal double?[] AeWG8x(int indice, List<int> columns) => getColumnAsNumbers(indice, columns);
+        internal double?[] GetNumberColumnRows(int indice, List<int> columns) => getNumberColumnRows(indice, columns);
+        internal double?[] ColumnRowsAsNumbers(int indice, List<int> columns) => getColumnAsNumbers(indice, columns);
         internal List<DateTime?> GetDateColumn(int indice) => getDateColumn(indice);
         internal List<DateTime?> ColumnAsDates(int indice) => getColumnAsDates(indice);
         internal List<DateTime?> AeQ1wjJ(int indice, string dateFormat) => getColumnAsDatesParseExact(indice, dateFormat);

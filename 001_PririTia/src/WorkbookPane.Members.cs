@@ -646,18 +646,18 @@ namespace PririTia
             if (columnType == 2 || (columnType == 1 && sortType == raldaDex.g[909]))
             {
                 numbers = columnType == 2
-                    ? (subset == null ? (double?[])table.GetNumberColumn(column).Clone() : table.AeqQ6b9v(column, subset))
-                    : (subset == null ? (double?[])table.ColumnAsNumbers(column).Clone() : table.AeWG8x(column, subset));
+                    ? (subset == null ? (double?[])table.GetNumberColumn(column).Clone() : table.GetNumberColumnRows(column, subset))
+                    : (subset == null ? (double?[])table.ColumnAsNumbers(column).Clone() : table.ColumnRowsAsNumbers(column, subset));
                 order = Aev4z5zB(ref numbers, descending);
             }
             else if (columnType == 3)
             {
-                dates = subset == null ? (DateTime?[])table.GetDateColumn(column).Clone() : table.AeQ1b6jb(column, subset);
+                dates = subset == null ? (DateTime?[])table.GetDateColumn(column).Clone() : table.GetDateColumnRows(column, subset);
                 order = Aev4z5zB(ref dates, descending);
             }
             else
             {
-                texts = subset == null ? (string[])table.ColumnAsText(column).Clone() : table.Aeqb9j6y(column, subset);
+                texts = subset == null ? (string[])table.ColumnAsText(column).Clone() : table.GetTextColumnRows(column, subset);
                 if (!caseSensitive)
                 {
                     for (int i = 0; i < texts.Length; i++)

@@ -1216,7 +1216,7 @@ namespace PririTia
             return aeiTable;
         }
 
-        public string[] Aeqb9j6y(int column, List<int> rows)
+        public string[] GetTextColumnRows(int column, List<int> rows)
         {
             // When the column has no text array, one null is returned per requested row in range,
             // so the output length still follows the row filter.

@@ -104,7 +104,7 @@ namespace PririTia
             return result;
         }
 
-        public int[] Aeq0qBz(int column)
+        public int[] TextLengths(int column)
         {
             int[] lengths;
 
@@ -137,7 +137,7 @@ namespace PririTia
             return lengths;
         }
 
-        public int[] Aexb2z(int column, List<int> rows)
+        public int[] TextLengthsOfRows(int column, List<int> rows)
         {
             int[] lengths;
 
@@ -171,7 +171,7 @@ namespace PririTia
             return lengths;
         }
 
-        public double?[] AeqQ6b9v(int columnIndex, List<int> rows)
+        public double?[] GetNumberColumnRows(int columnIndex, List<int> rows)
         {
             if (NumberData.TryGetValue(columnIndex, out var column))
             {
@@ -195,13 +195,13 @@ namespace PririTia
         /// Converts the selected rows of any column to numbers, using the parse rule that matches
         /// the column's type code.
         /// </summary>
-        public double?[] AeWG8x(int column, List<int> rows)
+        public double?[] ColumnRowsAsNumbers(int column, List<int> rows)
         {
             double?[] result;
 
             if (ColumnTypeCodes[column] == 1)
             {
-                var texts = Aeqb9j6y(column, rows);
+                var texts = GetTextColumnRows(column, rows);
                 var count = texts.Length;
                 result = new double?[count];
                 for (int i = 0; i < count; i++)
@@ -239,11 +239,11 @@ namespace PririTia
             }
             else if (ColumnTypeCodes[column] == 2)
             {
-                result = AeqQ6b9v(column, rows);
+                result = GetNumberColumnRows(column, rows);
             }
             else if (ColumnTypeCodes[column] == 3)
             {
-                var dates = AeQ1b6jb(column, rows);
+                var dates = GetDateColumnRows(column, rows);
                 var count = dates.Length;
                 result = new double?[count];
                 for (int i = 0; i < count; i++)
@@ -318,7 +318,7 @@ namespace PririTia
             return matrix;
         }
 
-        public DateTime?[] AeQ1b6jb(int columnIndex, List<int> rows)
+        public DateTime?[] GetDateColumnRows(int columnIndex, List<int> rows)
         {
             if (DateData.TryGetValue(columnIndex, out var column))
             {

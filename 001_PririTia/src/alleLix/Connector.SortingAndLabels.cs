@@ -92,7 +92,7 @@ namespace PririTia.alleLix
                     {
                         // Only the rows in oldIdx are read, in oldIdx order. Positions in vv
                         // therefore index into oldIdx, not into dt.
-                        vv = dt.Aeqb9j6y(column, oldIdx);
+                        vv = dt.GetTextColumnRows(column, oldIdx);
                         for (int i = 0; i < vv.Count(); i++)
                         {
                             var v = vv[i];
@@ -113,7 +113,7 @@ namespace PririTia.alleLix
                     }
                     else
                     {
-                        vv = dt.Aeqb9j6y(column, oldIdx);
+                        vv = dt.GetTextColumnRows(column, oldIdx);
                     }
                 }
                 // SortIndices gets the array by ref, and its swaps reorder vv as well as the index
@@ -130,7 +130,7 @@ namespace PririTia.alleLix
                 }
                 else
                 {
-                    vs = dt.AeqQ6b9v(column, oldIdx);
+                    vs = dt.GetNumberColumnRows(column, oldIdx);
                 }
                 srt = SortIndices(ref vs, asc);
             }
@@ -145,7 +145,7 @@ namespace PririTia.alleLix
                 }
                 else
                 {
-                    vs = dt.AeWG8x(column, oldIdx);
+                    vs = dt.ColumnRowsAsNumbers(column, oldIdx);
                 }
                 srt = SortIndices(ref vs, asc);
             }
@@ -159,7 +159,7 @@ namespace PririTia.alleLix
                 }
                 else
                 {
-                    vv = dt.Aeqb9j6y(column, oldIdx);
+                    vv = dt.GetTextColumnRows(column, oldIdx);
                 }
                 srt = SortIndices(ref vv, asc);
             }

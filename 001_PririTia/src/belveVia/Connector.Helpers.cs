@@ -207,7 +207,7 @@ namespace PririTia.belveVia
                     }
                     else
                     {
-                        cvs = table.Aeqb9j6y(cindex, rows);
+                        cvs = table.GetTextColumnRows(cindex, rows);
                         for (int i = 0; i < cvs.Count(); i++)
                         {
                             string str = cvs[i];
@@ -216,7 +216,7 @@ namespace PririTia.belveVia
                     }
                 }
                 else if (rows == null) cvs = (string[])table.GetTextColumn(cindex).ToArray().Clone();
-                else cvs = table.Aeqb9j6y(cindex, rows);
+                else cvs = table.GetTextColumnRows(cindex, rows);
 
                 // HeapSort reorders cvs in place alongside order, so cvs[i] is the value at sorted
                 // position i. The tie check below relies on this.
@@ -226,21 +226,21 @@ namespace PririTia.belveVia
             {
                 ctype2 = 2;
                 if (rows == null) cdv = (double?[])table.GetNumberColumn(cindex).ToArray().Clone();
-                else cdv = table.AeqQ6b9v(cindex, rows);
+                else cdv = table.GetNumberColumnRows(cindex, rows);
                 order = HeapSort<double?>(ref cdv, isDesc);
             }
             else if (ctype == 3)
             {
                 ctype2 = 2;
                 if (rows == null) cdv = (double?[])table.ColumnAsNumbers(cindex).ToArray().Clone();
-                else cdv = table.AeWG8x(cindex, rows);
+                else cdv = table.ColumnRowsAsNumbers(cindex, rows);
                 order = HeapSort<double?>(ref cdv, isDesc);
             }
             else
             {
                 ctype2 = 1;
                 if (rows == null) cvs = (string[])table.GetTextColumn(cindex).ToArray().Clone();
-                else cvs = table.Aeqb9j6y(cindex, rows);
+                else cvs = table.GetTextColumnRows(cindex, rows);
                 order = HeapSort<string>(ref cvs, isDesc);
             }
 

@@ -648,7 +648,7 @@ namespace PririTia.brabeBex {
               }
             }
           } else {
-            texts = table.Aeqb9j6y(column, rows);
+            texts = table.GetTextColumnRows(column, rows);
             for (int k = 0; k < texts.Count(); k++) {
               string value = texts[k];
               if (value != null && replacements.ContainsKey(value)) {
@@ -662,7 +662,7 @@ namespace PririTia.brabeBex {
             // the table's own column.
             texts = (string[])table.GetTextColumn(column).Clone();
           } else {
-            texts = table.Aeqb9j6y(column, rows);
+            texts = table.GetTextColumnRows(column, rows);
           }
         }
         order = HeapSortIndexes(ref texts, sortFlag);
@@ -671,7 +671,7 @@ namespace PririTia.brabeBex {
         if (rows == null) {
           numbers = (double?[])table.GetNumberColumn(column).Clone();
         } else {
-          numbers = table.AeqQ6b9v(column, rows);
+          numbers = table.GetNumberColumnRows(column, rows);
         }
         order = HeapSortIndexes(ref numbers, sortFlag);
       } else if (columnType == 3) {
@@ -681,7 +681,7 @@ namespace PririTia.brabeBex {
         if (rows == null) {
           numbers = (double?[])table.ColumnAsNumbers(column).Clone();
         } else {
-          numbers = table.AeWG8x(column, rows);
+          numbers = table.ColumnRowsAsNumbers(column, rows);
         }
         order = HeapSortIndexes(ref numbers, sortFlag);
       } else {
@@ -689,7 +689,7 @@ namespace PririTia.brabeBex {
         if (rows == null) {
           texts = (string[])table.GetTextColumn(column).Clone();
         } else {
-          texts = table.Aeqb9j6y(column, rows);
+          texts = table.GetTextColumnRows(column, rows);
         }
         order = HeapSortIndexes(ref texts, sortFlag);
       }
