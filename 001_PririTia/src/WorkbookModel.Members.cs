@@ -345,7 +345,7 @@ namespace PririTia
         /// the options in the order the write step passes them (WorkbookPane.Settings.cs, through WriteTableByNameAsync):
         /// noHeader leaves the header row out and transpose writes one sheet row per column, the header
         /// first, as the file writer Aeq1wGY and the readers (aeTable.AeqVq4q, the aeTable
-        /// constructor, Aeq5w5jV, ReadRangeTable) take the two. append appends below the used area (to
+        /// constructor, HeadersArray, ReadRangeTable) take the two. append appends below the used area (to
         /// its right when transposed) without the header; wholeSheet, which the write step sets when no
         /// top-left cell is given and the macros rewrite RewriteMacrosAsync always sets, clears the sheet first
         /// (values and formats, as WriteQueriesSheetAsync clears the queries sheet), so nothing of an earlier,
@@ -392,7 +392,7 @@ namespace PririTia
                     }
                 }
                 // Formula columns (kind 10) number their rows from the cell the table starts at.
-                object[,] values = table.Aeqkyy(!noHeader && !append, true, aeCore.Ae6jwK2w(column) + row.ToString(), new List<int>());
+                object[,] values = table.ToSheetArray(!noHeader && !append, true, aeCore.Ae6jwK2w(column) + row.ToString(), new List<int>());
                 if (transpose)
                 {
                     object[,] byColumn = new object[values.GetLength(1), values.GetLength(0)];

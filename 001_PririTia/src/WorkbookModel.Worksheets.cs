@@ -54,7 +54,7 @@ namespace PririTia
 			aeTable table = ownerPane.Ae5kkXx["ᴁ Current Table"];
 			if (table != null)
 			{
-				object[,] values = table.Aeqkyy(true, false);
+				object[,] values = table.ToSheetArray(true, false);
 				int rows = values.GetLength(0);
 				int cols = values.GetLength(1);
 				if (rows > 0 && cols > 0)

@@ -358,7 +358,7 @@ namespace PririTia
         /// with columns matched by header name. When the array has one row or fewer, the current
         /// table itself is returned instead.
         /// </summary>
-        public aeTable AejyxV(object[,] values) // Add a two-Dimensional Array (from N2K primarily)
+        public aeTable AppendArrayRows(object[,] values) // Add a two-Dimensional Array (from N2K primarily)
         {
             aeTable aeOutTable = new aeTable();
 
@@ -620,11 +620,11 @@ namespace PririTia
         /// This merges another table the same way as the array version. An empty input returns the
         /// current table itself, not a copy.
         /// </summary>
-        public aeTable Aejy8x9b(aeTable AeKXQW) // Add a distinct aeTable
+        public aeTable AppendTableRows(aeTable other) // Add a distinct aeTable
         {
             aeTable aeOutTable = new aeTable();
 
-            int aeiInputRowCount = AeKXQW.RowCount;
+            int aeiInputRowCount = other.RowCount;
             if (aeiInputRowCount == 0) { return this; }
             // The merged length is the sum of both tables' row counts.
             int aeiMaxRowSet = RowCount + aeiInputRowCount;
@@ -664,11 +664,11 @@ namespace PririTia
 
             // Add the new data from the distinct table
             {
-                int aeiColumnsToCopyCount = AeKXQW.ColumnNames.Count;
+                int aeiColumnsToCopyCount = other.ColumnNames.Count;
                 for (int aeiInputCol = 0; aeiInputCol < aeiColumnsToCopyCount; aeiInputCol++)
                 {
-                    string aejHeaderName = AeKXQW.ColumnNames[aeiInputCol];
-                    int aeiType = AeKXQW.ColumnTypeCodes[aeiInputCol];
+                    string aejHeaderName = other.ColumnNames[aeiInputCol];
+                    int aeiType = other.ColumnTypeCodes[aeiInputCol];
 
                     // Find existing header
                     int aeiMatch = -1;
@@ -693,8 +693,8 @@ namespace PririTia
                                         // On a type clash, the input table's own column is also
                                         // converted to text in place, so the input table is
                                         // changed.
-                                        string[] aeiInputAsText = AeKXQW.ColumnAsText(aeiInputCol);
-                                        AeKXQW.ReplaceColumn(aeiInputCol, aeiInputAsText, aejHeaderName);
+                                        string[] aeiInputAsText = other.ColumnAsText(aeiInputCol);
+                                        other.ReplaceColumn(aeiInputCol, aeiInputAsText, aejHeaderName);
 
                                         aeiMatch = aeiExisting; break;
                                     }
@@ -732,7 +732,7 @@ namespace PririTia
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
                                 // The input's arrays must hold at least its row count of entries.
-                                aejFinal[aeiRow + RowCount] = AeKXQW.TextData[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + RowCount] = other.TextData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -741,7 +741,7 @@ namespace PririTia
                             double?[] aejFinal = new double?[aeiMaxRowSet];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aejFinal[aeiRow + RowCount] = AeKXQW.NumberData[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + RowCount] = other.NumberData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -750,7 +750,7 @@ namespace PririTia
                             DateTime?[] aejFinal = new DateTime?[aeiMaxRowSet];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aejFinal[aeiRow + RowCount] = AeKXQW.DateData[aeiInputCol][aeiRow];
+                                aejFinal[aeiRow + RowCount] = other.DateData[aeiInputCol][aeiRow];
                             }
                             aeOutTable.addColumn(aejFinal, aejHeaderName);
                         }
@@ -766,7 +766,7 @@ namespace PririTia
                             string[] aeiStrings = aeOutTable.TextData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiStrings[aeiRow + RowCount] = AeKXQW.TextData[aeiInputCol][aeiRow];
+                                aeiStrings[aeiRow + RowCount] = other.TextData[aeiInputCol][aeiRow];
                             }
                         }
                         else if (aeiType == 2)
@@ -774,7 +774,7 @@ namespace PririTia
                             double?[] aeiDoubles = aeOutTable.NumberData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiDoubles[aeiRow + RowCount] = AeKXQW.NumberData[aeiInputCol][aeiRow];
+                                aeiDoubles[aeiRow + RowCount] = other.NumberData[aeiInputCol][aeiRow];
                             }
                         }
                         else if (aeiType == 3)
@@ -782,7 +782,7 @@ namespace PririTia
                             DateTime?[] aeiDates = aeOutTable.DateData[aeiMatch];
                             for (int aeiRow = 0; aeiRow < aeiInputRowCount; aeiRow++)
                             {
-                                aeiDates[aeiRow + RowCount] = AeKXQW.DateData[aeiInputCol][aeiRow];
+                                aeiDates[aeiRow + RowCount] = other.DateData[aeiInputCol][aeiRow];
                             }
 
                         }
@@ -1019,32 +1019,32 @@ namespace PririTia
         }
 
         // The headers as a single column or as a single row
-        public object[,] Aeq5w5jV(bool AekYgV, int AeXW3xk)
+        public object[,] HeadersArray(bool asColumn, int count)
         {
             // A zero count still returns a single empty cell, so the caller always gets a
             // non-empty grid.
-            if (AeXW3xk == 0) { return new object[1, 1]; }
+            if (count == 0) { return new object[1, 1]; }
 
-            if (AekYgV)
+            if (asColumn)
             {
-                object[,] aeiColumnOut = new object[AeXW3xk, 1];
-                for (int aeiRow = 0; aeiRow < AeXW3xk; aeiRow++) { aeiColumnOut[aeiRow, 0] = GetColumnLabel(aeiRow); }
+                object[,] aeiColumnOut = new object[count, 1];
+                for (int aeiRow = 0; aeiRow < count; aeiRow++) { aeiColumnOut[aeiRow, 0] = GetColumnLabel(aeiRow); }
                 return aeiColumnOut;
             }
 
-            object[,] aeiRowOut = new object[1, AeXW3xk];
-            for (int aeiCol = 0; aeiCol < AeXW3xk; aeiCol++) { aeiRowOut[0, aeiCol] = GetColumnLabel(aeiCol); }
+            object[,] aeiRowOut = new object[1, count];
+            for (int aeiCol = 0; aeiCol < count; aeiCol++) { aeiRowOut[0, aeiCol] = GetColumnLabel(aeiCol); }
             return aeiRowOut;
         }
 
         // Send a table to the Add-on.
-        public object[,] Aeqkyy(bool hasHeaders, bool Ae6kzKX)
+        public object[,] ToSheetArray(bool hasHeaders, bool fullOutput)
         {
             // The default start address is used and no extra row list is passed.
-            return Aeqkyy(hasHeaders, Ae6kzKX, aeCore.g[345], new List<int>());
+            return ToSheetArray(hasHeaders, fullOutput, aeCore.g[345], new List<int>());
         }
 
-        public object[,] Aeqkyy(bool hasHeaders, bool Ae6kzKX, string AeK2zyK, List<int> Aej7vWG)
+        public object[,] ToSheetArray(bool hasHeaders, bool fullOutput, string startAddress, List<int> extraRows)
         {
             int aeiRows = RowCount;
             int aeiCols = ColumnNames.Count;
@@ -1053,7 +1053,7 @@ namespace PririTia
 
             if (hasHeaders) { aeiRowHeadJump = 1; }
 
-            if (!Ae6kzKX)
+            if (!fullOutput)
             {
                 // Preview mode always reserves one extra top row, which receives the notice text
                 // in cell [0,0]. Any header row then moves down to row 1.
@@ -1116,9 +1116,9 @@ namespace PririTia
                     string aeiAddressStart_col = string.Empty;
                     string aeiAddressStart_row = string.Empty;
 
-                    if (string.IsNullOrEmpty(AeK2zyK)) { AeK2zyK = aeCore.g[345]; }
+                    if (string.IsNullOrEmpty(startAddress)) { startAddress = aeCore.g[345]; }
 
-                    foreach (char aeiChar in AeK2zyK)
+                    foreach (char aeiChar in startAddress)
                     {
                         // The start address is split into its letter part and digit part. Any
                         // other character, such as a dollar sign, is dropped.
@@ -1208,7 +1208,7 @@ namespace PririTia
                 aeiTable[aeiRows + aeiRowHeadJump + aejTruncated - 1, 0] = aeCore.g[1008];
             }
 
-            if (!Ae6kzKX)
+            if (!fullOutput)
             {
                 aeiTable[0, 0] = aeCore.g[1009];
             }

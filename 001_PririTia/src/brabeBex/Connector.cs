@@ -381,7 +381,7 @@ namespace PririTia.brabeBex {
         fieldMask = raldaDex.ReadJsonValue(raldaDex.g[3568], response);
 
         object[,] rows = jsonDecoder.JsonDecode(response, raldaDex.g[2361]);
-        data = data.AejyxV(rows);
+        data = data.AppendArrayRows(rows);
         if (string.IsNullOrEmpty(pageToken)) {
           break;
         }
@@ -587,7 +587,7 @@ namespace PririTia.brabeBex {
         if (result.RowCount == 0) {
           result = output;
         } else {
-          result = result.Aejy8x9b(output);
+          result = result.AppendTableRows(output);
         }
       }
       // This runs on every path, including when no field mask was returned.

@@ -392,14 +392,14 @@ namespace PririTia.cyraRa
 								}
 								object[,] obj = JsonParser.JsonDecode(text, rootKey, new List<string> { arrayPath });
 								// The first reply creates the table with its headers; later
-								// replies are appended through AejyxV.
+								// replies are appended through AppendArrayRows.
 								if (table.RowCount == 0)
 								{
 									table = new aeTable(obj, true);
 								}
 								else
 								{
-									table = table.AejyxV(obj);
+									table = table.AppendArrayRows(obj);
 								}
 								request = new StringBuilder();
 								if (obj != null && obj.GetLength(0) > 1)

@@ -181,7 +181,7 @@ namespace PririTia.cyraRa
                                 // The first decoded block builds the table with its header row;
                                 // later blocks are appended to it, so header handling depends on
                                 // the table still having zero rows.
-                                if (table.RowCount == 0) table = new aeTable(rows, true); else table = table.AejyxV(rows);
+                                if (table.RowCount == 0) table = new aeTable(rows, true); else table = table.AppendArrayRows(rows);
                                 if (rows != null && rows.GetLength(0) > 1)
                                 {
                                     // One row of each decoded block is the header, so only the
@@ -485,7 +485,7 @@ namespace PririTia.cyraRa
                                 if (json.StartsWith('!') == false)
                                 {
                                     object[,] rows = JsonParser.JsonDecode(json, selection, new List<string>() { dataKey });
-                                    if (table.RowCount == 0) table = new aeTable(rows, true); else table = table.AejyxV(rows);
+                                    if (table.RowCount == 0) table = new aeTable(rows, true); else table = table.AppendArrayRows(rows);
                                     currentUrl = new StringBuilder();
                                     if (rows != null && rows.GetLength(0) > 1)
                                     {

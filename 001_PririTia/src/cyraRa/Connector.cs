@@ -157,7 +157,7 @@ namespace PririTia.cyraRa
 							}
 							else {
 								// Add new rows in aeTable
-								table = table.AejyxV(data);
+								table = table.AppendArrayRows(data);
 							}
 							// Cleared before the paging check so the while loop ends unless a next
 							// link is found below.
@@ -372,7 +372,7 @@ namespace PririTia.cyraRa
 									table = new aeTable(data, true);
 								}
 								else {
-									table = table.AejyxV(data);
+									table = table.AppendArrayRows(data);
 								}
 								if (data != null && data.GetLength(0) > 1) {
 									rowCount += data.GetLength(0) - 1;

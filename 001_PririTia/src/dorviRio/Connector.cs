@@ -191,7 +191,7 @@ namespace PririTia.dorviRio
             if (cts.IsCancellationRequested) { return null; }
             if (string.IsNullOrEmpty(response)) { return aeCore.ErrorTable("!Error " + aeCore.g[2098]); }
             if (response.StartsWith('!')) { return aeCore.ErrorTable(response); }
-            return new aeTable().AejyxV(AeReportRows(response, metrics, AeX8y3b7j.HasSetting(aeCore.g[3238])));
+            return new aeTable().AppendArrayRows(AeReportRows(response, metrics, AeX8y3b7j.HasSetting(aeCore.g[3238])));
         }
 
         /// <summary>A date setting: the date itself, else the value of the cell the custom setting names ("yyyy-MM-dd").</summary>

@@ -498,7 +498,7 @@ namespace PririTia.quameMex {
                         //First page added.
                         resultTable = pageTable;
                     } else {
-                        resultTable = resultTable.Aejy8x9b(pageTable);
+                        resultTable = resultTable.AppendTableRows(pageTable);
                     }
 
 

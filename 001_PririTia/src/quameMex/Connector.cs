@@ -493,7 +493,7 @@ namespace PririTia.quameMex
                             }
                             else
                             {
-                                table = table.Aejy8x9b(page);
+                                table = table.AppendTableRows(page);
                             }
                         }
 
