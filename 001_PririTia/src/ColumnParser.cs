@@ -71,20 +71,20 @@ namespace PririTia
 
         internal string[] _column(int column) => GetTextColumn(column);
 
-        internal string[] _stringView_Column(int column, List<int> rows) => Aeqb9j6y(column, rows);
+        internal string[] _stringView_Column(int column, List<int> rows) => GetTextColumnRows(column, rows);
 
-        internal int[] _int_Column(int column) => Aeq0qBz(column);
+        internal int[] _int_Column(int column) => TextLengths(column);
 
-        internal int[] _intView_Column(int column, List<int> rows) => Aexb2z(column, rows);
+        internal int[] _intView_Column(int column, List<int> rows) => TextLengthsOfRows(column, rows);
 
         internal double?[] _value_Column(int column) => GetNumberColumn(column);
 
-        internal double?[] _vValues_Column(int column, List<int> rows) => AeqQ6b9v(column, rows);
+        internal double?[] _vValues_Column(int column, List<int> rows) => GetNumberColumnRows(column, rows);
 
         /// <summary>Any column's values as numbers (ColumnAsNumbers); dates count as numbers.</summary>
         internal double?[] _double_Column(int column) => ColumnAsNumbers(column);
 
-        internal double?[] _fValues_Column(int column, List<int> rows) => AeWG8x(column, rows);
+        internal double?[] _fValues_Column(int column, List<int> rows) => ColumnRowsAsNumbers(column, rows);
 
         internal void GetDateBounds(int column, out DateTime first, out DateTime last) => Ae5xv9w5z(column, out first, out last);
 
@@ -92,10 +92,10 @@ namespace PririTia
 
         #region steps
 
-        /// <summary>Adds the column of source aggregated over the groups (AeKzQ).</summary>
+        /// <summary>Adds the column of source aggregated over the groups (AddGroupAggregateColumn).</summary>
         internal string AddAggregatedColumn(ColumnParser source, int column, SortedList<int, List<int>> groups, ConfigParser.ColumnKind metric)
         {
-            return Wait(cts => AeKzQ(source, column, groups, (WorkbookPane.AggregateFunction)metric, cts));
+            return Wait(cts => AddGroupAggregateColumn(source, column, groups, (WorkbookPane.AggregateFunction)metric, cts));
         }
 
         /// <summary>Combines the chosen columns into a name and a value column (Ae8qKW2q).</summary>
@@ -124,22 +124,6 @@ namespace PririTia
         {
             return Wait(cts => AeqkYk(source, result, keyColumns, timeOperation, arithmeticOperation, ignoreCase, ignoreSpaces, cts));
         }
-
-        internal string _111(List<int> columns, string setExpression, string whereExpression) => AeQ2j8v9k(columns, setExpression, whereExpression);
-
-        internal string _126(List<int> columns, string rawText, string referenceText) => AeQKxk(columns, rawText, referenceText);
-
-        internal string _163(List<int> columns, int count, string rowText, string sequenceText) => AeQ6yy2q(columns, count, rowText, sequenceText);
-
-        internal string _139(List<int> columns, string findText, string replaceText, string optionText) => Ae1q8vy3b(columns, findText, replaceText, optionText);
-
-        internal string _161(List<int> columns, string column, DimensionKind format, string percentValue) => AeqYb8g(columns, column, format, percentValue);
-
-        internal string _49(List<int> columns, string column, DimensionKind format, string currencySymbol) => Ae0bk3j(columns, column, format, currencySymbol);
-
-        internal string _162(List<int> columns, string column, DimensionKind format) => AeQYYz(columns, column, format);
-
-        internal string _91(List<int> columns, string column, DimensionKind format) => Aeqqzg(columns, column, format);
 
         #endregion
 

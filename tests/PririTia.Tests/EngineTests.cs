@@ -165,8 +165,8 @@ namespace PririTia.Tests
         {
             aeTable sales = Sales();
 
-            aeTable bad = await sales.Aeq5bJj(new List<int> { 0, 1 }, false, false, false, true, "(", "x", new CancellationTokenSource());
-            aeTable replaced = await sales.Aeq5bJj(new List<int> { 1 }, true, false, false, true, "^tea$", "Chai", new CancellationTokenSource());
+            aeTable bad = await sales.ReplaceInColumns(new List<int> { 0, 1 }, false, false, false, true, "(", "x", new CancellationTokenSource());
+            aeTable replaced = await sales.ReplaceInColumns(new List<int> { 1 }, true, false, false, true, "^tea$", "Chai", new CancellationTokenSource());
 
             Assert.False(string.IsNullOrEmpty(bad.Status));
             Assert.Equal(new[] { "North", "South", "North", "North" }, Column(sales, "Region"));
@@ -180,7 +180,7 @@ namespace PririTia.Tests
             SortedList<int, List<int>> groups = sales.GroupRows(new List<int> { 0 }, false, false, false);
             aeTable result = new aeTable();
 
-            Assert.Null(result.AeX3kYq(sales, 0, groups));
+            Assert.Null(result.AddGroupFirstValueColumn(sales, 0, groups));
             Assert.Null(await result.AddGroupReduceColumn(sales, 2, groups, ePriority.Aevg1bJ, ePriority.AebJQv, ePriority.Aevg1bJ, new CancellationTokenSource()));
 
             Assert.Equal(new[] { "North", "South" }, Column(result, "Region"));
