@@ -26,7 +26,7 @@ namespace PririTia
 
         private static bool useState = true;
         private static bool usePkce = true;
-        internal static bool Ae4qQW6z = false;
+        internal static bool UrlEncodeOption = false;
 
         /// <summary>
         /// Loads settings and the persisted store. storeName being non-null is the flag the other
@@ -80,7 +80,7 @@ namespace PririTia
         /// True when a non-empty token is stored for the account under either the plain or the "*"
         /// key. It checks presence only, not expiry.
         /// </summary>
-        internal static bool Ae8q6z4b4j(string account)
+        internal static bool HasToken(string account)
         {
             if(storeName == null)
             {
@@ -250,12 +250,12 @@ namespace PririTia
                 {                    
                     Dictionary<string, string> parameters = new Dictionary<string, string>();
                     parameters.Add(raldaDex.g[28], raldaDex.g[29]);
-                    parameters.Add(raldaDex.g[29], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(refreshToken), Ae4qQW6z));
-                    parameters.Add(raldaDex.g[30], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(AeJZKx), Ae4qQW6z));
-                    parameters.Add(raldaDex.g[34], raldaDex.UrlEncode(AexgYQ, Ae4qQW6z));
+                    parameters.Add(raldaDex.g[29], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(refreshToken), UrlEncodeOption));
+                    parameters.Add(raldaDex.g[30], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(AeJZKx), UrlEncodeOption));
+                    parameters.Add(raldaDex.g[34], raldaDex.UrlEncode(AexgYQ, UrlEncodeOption));
                     if(!string.IsNullOrEmpty(Aeqxj3k))
                     {
-                        parameters.Add(raldaDex.g[31], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(Aeqxj3k), Ae4qQW6z));
+                        parameters.Add(raldaDex.g[31], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(Aeqxj3k), UrlEncodeOption));
                     }
                     Dictionary<string, string> response = await AeBWg(Ae6qKgb, parameters, cts).ConfigureAwait(false);
                     
@@ -560,7 +560,7 @@ namespace PririTia
         /// code verifier and the full authorization URL, with the URL carrying the hash of the
         /// verifier. It returns an empty dictionary if no redirect value can be obtained.
         /// </summary>
-        internal static Dictionary<string, string> AeBw2w()
+        internal static Dictionary<string, string> BuildAuthorizationRequest()
         {
             if (string.IsNullOrEmpty(AeJZKx))
             {
@@ -579,7 +579,7 @@ namespace PririTia
             // Only the hash of the verifier goes in the URL; the verifier itself is kept in the
             // result and sent later in the code exchange.
             string verifierHash = raldaDex.Ae0qq7zv(raldaDex.Aev1w6xx(codeVerifier));
-            // Used as the redirect value both in the URL and later in AeJGj. An empty value ends
+            // Used as the redirect value both in the URL and later in CompleteAuthorizationAsync. An empty value ends
             // sign-in before any URL is built.
             string? code_challenge = raldaDex.AeJ7qgB();                        
             if (string.IsNullOrEmpty(code_challenge))
@@ -590,21 +590,21 @@ namespace PririTia
             result.Add(raldaDex.g[39], code_challenge);
             System.Text.StringBuilder sb = new System.Text.StringBuilder(AeJZkJ);
             sb.Append(raldaDex.g[40]);
-            sb.Append(raldaDex.g[41]).Append(raldaDex.UrlEncode(code_challenge, Ae4qQW6z));
+            sb.Append(raldaDex.g[41]).Append(raldaDex.UrlEncode(code_challenge, UrlEncodeOption));
             
             foreach (string key in parameters.Keys)
             {
                 sb.Append('&').Append(key);
-                sb.Append('=').Append(raldaDex.UrlEncode(parameters[key], Ae4qQW6z));
+                sb.Append('=').Append(raldaDex.UrlEncode(parameters[key], UrlEncodeOption));
             }
             if (useState)
             {
-                sb.Append(raldaDex.g[42]).Append(raldaDex.UrlEncode(state, Ae4qQW6z));
+                sb.Append(raldaDex.g[42]).Append(raldaDex.UrlEncode(state, UrlEncodeOption));
                 result.Add(raldaDex.g[43], state);
             }
             if (usePkce)
             {
-                sb.Append(raldaDex.g[44]).Append(raldaDex.UrlEncode(verifierHash, Ae4qQW6z));
+                sb.Append(raldaDex.g[44]).Append(raldaDex.UrlEncode(verifierHash, UrlEncodeOption));
                 result.Add(raldaDex.g[45], codeVerifier);
             }
             result.Add(raldaDex.g[46], sb.ToString());
@@ -613,7 +613,7 @@ namespace PririTia
         /// <summary>
         /// The address of the online Google Drive file picker for an account (Aeq2zJx), with the
         /// account's hint and the local listener's address (started by AeJ7qgB) as its query, in
-        /// the form AeBw2w gives the sign-in page. The picker sends the chosen file id back to
+        /// the form BuildAuthorizationRequest gives the sign-in page. The picker sends the chosen file id back to
         /// that listener (Aeb6yY).
         /// </summary>
         internal static string DrivePickerUrl(string account)
@@ -623,8 +623,8 @@ namespace PririTia
                 Initialize();
             }
             System.Text.StringBuilder sb = new System.Text.StringBuilder(Aeq2zJx);
-            sb.Append('?').Append(raldaDex.g[33]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(GetValue(account + raldaDex.g[22])), Ae4qQW6z));
-            sb.Append(raldaDex.g[41]).Append(raldaDex.UrlEncode(raldaDex.AeXQ7b4z?.Prefixes.FirstOrDefault(), Ae4qQW6z));
+            sb.Append('?').Append(raldaDex.g[33]).Append('=').Append(raldaDex.UrlEncode(raldaDex.AeX7v1b1b(GetValue(account + raldaDex.g[22])), UrlEncodeOption));
+            sb.Append(raldaDex.g[41]).Append(raldaDex.UrlEncode(raldaDex.AeXQ7b4z?.Prefixes.FirstOrDefault(), UrlEncodeOption));
             return sb.ToString();
         }
         /// <summary>
@@ -632,14 +632,14 @@ namespace PririTia
         /// match, the code is exchanged for tokens. Every failure is reported as an error entry in
         /// the result, not as an exception.
         /// </summary>
-        internal static async Task<Dictionary<string, string>> AeJGj(Dictionary<string, string> authRequest, CancellationTokenSource cts)
+        internal static async Task<Dictionary<string, string>> CompleteAuthorizationAsync(Dictionary<string, string> authRequest, CancellationTokenSource cts)
         {            
             Dictionary<string, string> result = new();
             if (cts.IsCancellationRequested)
             {
                 return result;
             }
-            // authRequest must contain the redirect entry from AeBw2w, or the indexer throws
+            // authRequest must contain the redirect entry from BuildAuthorizationRequest, or the indexer throws
             // before the try block.
             string redirectUri = authRequest[raldaDex.g[39]];
             string? expectedState = null;
@@ -696,7 +696,7 @@ namespace PririTia
                 }
                 else
                 {
-                    result = await Ae7qqWQ(code, redirectUri, codeVerifier, Ae6qKgb, parameters, Ae4qQW6z, cts).ConfigureAwait(false);
+                    result = await Ae7qqWQ(code, redirectUri, codeVerifier, Ae6qKgb, parameters, UrlEncodeOption, cts).ConfigureAwait(false);
                     if (cts.IsCancellationRequested)
                     {
                         err = raldaDex.g[48];
@@ -741,7 +741,7 @@ namespace PririTia
         /// the user id from the first named field, falling back to the second. Errors in the lookup
         /// are swallowed, so the fallback still applies.
         /// </summary>
-        internal static async Task<string?> AeqZJk(Dictionary<string, string> tokenResponse, CancellationTokenSource cts)
+        internal static async Task<string?> GetUserInfoAsync(Dictionary<string, string> tokenResponse, CancellationTokenSource cts)
         {                        
             if(cts.IsCancellationRequested)
             {

@@ -43,7 +43,7 @@ namespace PririTia.Tests
         [Fact]
         public async Task Account_pages_become_name_and_id_entries_and_a_refused_location_list_gives_none()
         {
-            Gbp.BusinessProfileAccounts.Ae8jx5wX("shop", new Dictionary<string, string> { { "#token", "tok-1" } });
+            Gbp.BusinessProfileAccounts.SaveTokens("shop", new Dictionary<string, string> { { "#token", "tok-1" } });
             using HttpListener server = new HttpListener();
             string address = "http://localhost:" + FreePort() + "/";
             server.Prefixes.Add(address);

@@ -102,7 +102,7 @@ namespace PririTia.Tests
             AnalyticsAccounts.SaveTokens("Beta", new Dictionary<string, string> { { "access_token", "token-b" }, { "refresh_token", "refresh-b" } });
             AnalyticsAccounts.SaveTokens("Acme", new Dictionary<string, string> { { "access_token", "token-a" } });
             Assert.Equal(new[] { "Acme", "Beta" }, AnalyticsAccounts.GetAccountNames());
-            Assert.True(AnalyticsAccounts.Ae8q6z4b4j("Beta"));
+            Assert.True(AnalyticsAccounts.HasToken("Beta"));
 
             // With none marked, the first account becomes the default; marking another moves the mark.
             Assert.Equal("Acme", AnalyticsAccounts.GetDefaultAccount());
@@ -114,7 +114,7 @@ namespace PririTia.Tests
 
             // Removing an account removes its own entries (the refresh token) and nothing else.
             Assert.True(AnalyticsAccounts.RemoveAccount("Beta"));
-            Assert.False(AnalyticsAccounts.Ae8q6z4b4j("Beta"));
+            Assert.False(AnalyticsAccounts.HasToken("Beta"));
             string[] lines = File.ReadAllLines(Path.Combine(folder, "ga.txt"));
             Assert.Equal(new[] { "Acme" }, lines.Select(l => l.Substring(0, l.IndexOf('='))));
         }

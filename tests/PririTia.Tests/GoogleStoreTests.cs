@@ -120,14 +120,14 @@ namespace PririTia.Tests
             using FakeWeb google = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"access_token\":\"t-new\",\"expires_in\":3600,\"refresh_token\":\"r-new\"}"));
             using HttpClient browser = new HttpClient();
 
-            Dictionary<string, string> signIn = Ads.AdsAccounts.AeBw2w();
+            Dictionary<string, string> signIn = Ads.AdsAccounts.BuildAuthorizationRequest();
             var url = System.Web.HttpUtility.ParseQueryString(new Uri(signIn["#url"]).Query);
             string verifier = signIn["#verifier"];
             string challenge = Convert.ToBase64String(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.ASCII.GetBytes(verifier)))
                 .Replace('+', '-').Replace('/', '_').TrimEnd('=');
             Assert.Equal((challenge, "S256", signIn["#redirect"]), (url["code_challenge"], url["code_challenge_method"], url["redirect_uri"]));
 
-            Task<Dictionary<string, string>> answer = Ads.AdsAccounts.AeJGj(signIn, new CancellationTokenSource());
+            Task<Dictionary<string, string>> answer = Ads.AdsAccounts.CompleteAuthorizationAsync(signIn, new CancellationTokenSource());
             await browser.GetAsync(signIn["#redirect"] + "?code=c-1&state=" + url["state"]);
             Dictionary<string, string> tokens = await answer;
 
@@ -139,8 +139,8 @@ namespace PririTia.Tests
             Assert.Contains("redirect_uri=" + Uri.EscapeDataString(signIn["#redirect"]), exchange);
 
             // A redirect that does not carry this sign-in's state is not exchanged.
-            signIn = Ads.AdsAccounts.AeBw2w();
-            answer = Ads.AdsAccounts.AeJGj(signIn, new CancellationTokenSource());
+            signIn = Ads.AdsAccounts.BuildAuthorizationRequest();
+            answer = Ads.AdsAccounts.CompleteAuthorizationAsync(signIn, new CancellationTokenSource());
             await browser.GetAsync(signIn["#redirect"] + "?code=c-2&state=other");
             Assert.True((await answer).ContainsKey("error"));
             Assert.DoesNotContain(google.Requests, r => r.Body?.StartsWith("code=c-2") == true);

@@ -1105,7 +1105,7 @@ namespace PririTia.Function
 
             ctsButton = cts;
 
-            Dictionary<string, string> loginInfo = GoogleAccountStore.AeBw2w();
+            Dictionary<string, string> loginInfo = GoogleAccountStore.BuildAuthorizationRequest();
             // Both login entries are required. Without them an error entry is returned and the
             // login panel is never shown.
             if (!loginInfo.ContainsKey(raldaDex.g[46]) || !loginInfo.ContainsKey(raldaDex.g[39]))
@@ -1121,7 +1121,7 @@ namespace PririTia.Function
                 refName = refName.Substring(1);
 
             if (!string.IsNullOrEmpty(cellRef))
-                loginInfo[raldaDex.g[46]] = loginInfo[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(cellRef, GoogleAccountStore.Ae4qQW6z);
+                loginInfo[raldaDex.g[46]] = loginInfo[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(cellRef, GoogleAccountStore.UrlEncodeOption);
 
             try
             {
@@ -1149,7 +1149,7 @@ namespace PririTia.Function
                 return;
 
             // Before the browser opens, the URL box is enabled and the reference name box is
-            // disabled. The login state in the panel flips once AeJGj returns without an error.
+            // disabled. The login state in the panel flips once CompleteAuthorizationAsync returns without an error.
             string loginUrl = loginInfo[raldaDex.g[46]];
             LoginBackground = raldaDex.g[4860];
             LoginUrlEnabled = true;
@@ -1164,8 +1164,8 @@ namespace PririTia.Function
             raldaDex.OpenUrl(loginUrl.ToString());
             await InvokeAsync(StateHasChanged);
 
-            retValuesDictionary = await GoogleAccountStore.AeJGj(loginInfo, cts).ConfigureAwait(false);
-            // Any error entry from AeJGj ends the login here. AddAccount then returns that
+            retValuesDictionary = await GoogleAccountStore.CompleteAuthorizationAsync(loginInfo, cts).ConfigureAwait(false);
+            // Any error entry from CompleteAuthorizationAsync ends the login here. AddAccount then returns that
             // dictionary unchanged.
             if (retValuesDictionary.ContainsKey(raldaDex.g[47]))
                 return;
@@ -1196,9 +1196,9 @@ namespace PririTia.Function
                 return;
             }
 
-            // Without a reference name, the value from AeqZJk is stored under the same key as a
+            // Without a reference name, the value from GetUserInfoAsync is stored under the same key as a
             // given cellRef. It also becomes the proposed reference name shown in the text box.
-            cellRef = await GoogleAccountStore.AeqZJk(retValuesDictionary, cts).ConfigureAwait(false);
+            cellRef = await GoogleAccountStore.GetUserInfoAsync(retValuesDictionary, cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(cellRef))
             {
                 if (retValuesDictionary.ContainsKey(raldaDex.g[33]))

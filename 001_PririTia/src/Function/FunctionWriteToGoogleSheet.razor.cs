@@ -1116,7 +1116,7 @@ namespace PririTia.Function
 
             activeCts = cts;
 
-            Dictionary<string, string> authSettings = GoogleAccountStore.AeBw2w();
+            Dictionary<string, string> authSettings = GoogleAccountStore.BuildAuthorizationRequest();
             // Both auth settings entries must be present. The login URL is read from the first one
             // later, so a missing entry is reported as an error without opening a browser.
             if (!authSettings.ContainsKey(raldaDex.g[46]) || !authSettings.ContainsKey(raldaDex.g[39]))
@@ -1134,7 +1134,7 @@ namespace PririTia.Function
             // The hint is URL-encoded before being appended to the login URL, so characters such
             // as '@' or '&' cannot break the query.
             if (!string.IsNullOrEmpty(loginHint))
-                authSettings[raldaDex.g[46]] = authSettings[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, GoogleAccountStore.Ae4qQW6z);
+                authSettings[raldaDex.g[46]] = authSettings[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, GoogleAccountStore.UrlEncodeOption);
 
             try
             {
@@ -1186,7 +1186,7 @@ namespace PririTia.Function
 
             // This call replaces the dictionary with a new one. LoginAccount returns Aev6zw
             // afterwards, so it returns this new instance, not the one it cleared.
-            Aev6zw = await GoogleAccountStore.AeJGj(authSettings, cts).ConfigureAwait(false);
+            Aev6zw = await GoogleAccountStore.CompleteAuthorizationAsync(authSettings, cts).ConfigureAwait(false);
             // An entry under the error key ends the login here, and the panel keeps showing step
             // 1.
             if (Aev6zw.ContainsKey(raldaDex.g[47]))
@@ -1228,7 +1228,7 @@ namespace PririTia.Function
 
             // Otherwise a hint is fetched from the login result. It is stored and offered as the
             // default reference name.
-            loginHint = await GoogleAccountStore.AeqZJk(Aev6zw, cts).ConfigureAwait(false);
+            loginHint = await GoogleAccountStore.GetUserInfoAsync(Aev6zw, cts).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(loginHint))
             {
                 if (Aev6zw.ContainsKey(raldaDex.g[33]))

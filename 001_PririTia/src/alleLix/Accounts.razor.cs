@@ -407,7 +407,7 @@ namespace PririTia.alleLix
             loginResult.Clear();
             if (cts == null || cts.IsCancellationRequested)
                 return loginResult;
-            Dictionary<string, string> settings = SearchConsoleAccounts.AeBw2w();
+            Dictionary<string, string> settings = SearchConsoleAccounts.BuildAuthorizationRequest();
             // Both settings entries are needed. Without either, the result carries only an error
             // entry and no browser is opened.
             if (!settings.ContainsKey(raldaDex.g[46]) || !settings.ContainsKey(raldaDex.g[39]))
@@ -422,7 +422,7 @@ namespace PririTia.alleLix
             // The encoded login hint is appended to the settings entry that RunLoginAsync shows as
             // LoginUrl and opens in the browser.
             if (!string.IsNullOrEmpty(loginHint))
-                settings[raldaDex.g[46]] = settings[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, SearchConsoleAccounts.Ae4qQW6z);
+                settings[raldaDex.g[46]] = settings[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, SearchConsoleAccounts.UrlEncodeOption);
             try
             {
                 IsLoggingIn = true;
@@ -460,7 +460,7 @@ namespace PririTia.alleLix
             await InvokeAsync(StateHasChanged);
             // loginResult is replaced here, not filled in. Writes made by the click handlers after
             // this point go to the new dictionary, which LoginAsync returns.
-            loginResult = await SearchConsoleAccounts.AeJGj(settings, cts);
+            loginResult = await SearchConsoleAccounts.CompleteAuthorizationAsync(settings, cts);
             if (loginResult.ContainsKey(raldaDex.g[47]))
                 return;
             // Sign-in is done: the two step colours swap, the URL box is locked, and only the
@@ -499,7 +499,7 @@ namespace PririTia.alleLix
             {
                 // With neither a name nor a hint, a hint is looked up from the sign-in result. It
                 // becomes the proposed reference name when non-empty.
-                loginHint = await SearchConsoleAccounts.AeqZJk(loginResult, cts);
+                loginHint = await SearchConsoleAccounts.GetUserInfoAsync(loginResult, cts);
                 if (!string.IsNullOrEmpty(loginHint))
                 {
                     if (loginResult.ContainsKey(raldaDex.g[33]))

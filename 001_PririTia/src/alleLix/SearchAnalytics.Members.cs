@@ -327,7 +327,7 @@ namespace PririTia.alleLix
             raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
-            Ae3qzG2y = await SearchConsoleAccounts.AeJGj(settings, cts).ConfigureAwait(false);
+            Ae3qzG2y = await SearchConsoleAccounts.CompleteAuthorizationAsync(settings, cts).ConfigureAwait(false);
             if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
                 return;
 
@@ -351,7 +351,7 @@ namespace PririTia.alleLix
             }
             else
             {
-                accountId = await SearchConsoleAccounts.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
+                accountId = await SearchConsoleAccounts.GetUserInfoAsync(Ae3qzG2y, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(accountId))
                 {
                     Ae3qzG2y[raldaDex.g[33]] = accountId;

@@ -716,7 +716,7 @@ public partial class SearchAnalytics : ComponentBase
         if (cts == null || cts.IsCancellationRequested)
             return Ae3qzG2y;
 
-        Dictionary<string, string> query = SearchConsoleAccounts.AeBw2w();
+        Dictionary<string, string> query = SearchConsoleAccounts.BuildAuthorizationRequest();
 
         // Both g[46] and g[39] must be present in the query settings. Otherwise the call reports
         // g[4862] under g[47] and never runs the query.
@@ -732,7 +732,7 @@ public partial class SearchAnalytics : ComponentBase
         // The encoded page path is appended to the existing g[46] entry, after the g[4863]
         // separator, rather than replacing it.
         if (!string.IsNullOrEmpty(pagePath))
-            query[g[46]] = query[g[46]] + g[4863] + UrlEncode(pagePath, SearchConsoleAccounts.Ae4qQW6z);
+            query[g[46]] = query[g[46]] + g[4863] + UrlEncode(pagePath, SearchConsoleAccounts.UrlEncodeOption);
 
         try
         {

@@ -13,7 +13,7 @@ namespace PririTia.alleLix
     {
         internal static string AeK3qkZ { get => ApiKey; set => ApiKey = value; }
 
-        internal static bool Ae4qQW6z { get => UrlEncodeFlag; set => UrlEncodeFlag = value; }
+        internal static bool UrlEncodeOption { get => UrlEncodeFlag; set => UrlEncodeFlag = value; }
 
         internal static List<string> GetAccountNames() => GetKnownUsers();
 
@@ -29,10 +29,10 @@ namespace PririTia.alleLix
 
         internal static bool SetDefaultAccount(string account) => SetActiveUser(account);
 
-        internal static Dictionary<string, string> AeBw2w() => PrepareAuthorizationRequest();
+        internal static Dictionary<string, string> BuildAuthorizationRequest() => PrepareAuthorizationRequest();
 
-        internal static Task<Dictionary<string, string>> AeJGj(Dictionary<string, string> request, CancellationTokenSource cts) => ProcessAuthorizationResponse(request, cts);
+        internal static Task<Dictionary<string, string>> CompleteAuthorizationAsync(Dictionary<string, string> request, CancellationTokenSource cts) => ProcessAuthorizationResponse(request, cts);
 
-        internal static Task<string> AeqZJk(Dictionary<string, string> tokens, CancellationTokenSource cts) => GetUserEmail(tokens, cts);
+        internal static Task<string> GetUserInfoAsync(Dictionary<string, string> tokens, CancellationTokenSource cts) => GetUserEmail(tokens, cts);
     }
 }

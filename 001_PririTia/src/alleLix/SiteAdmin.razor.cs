@@ -868,7 +868,7 @@ public partial class SiteAdmin : ComponentBase
 
         if (cts == null || cts.IsCancellationRequested) return loginResults;
 
-        Dictionary<string, string> loginRequest = SearchConsoleAccounts.AeBw2w();
+        Dictionary<string, string> loginRequest = SearchConsoleAccounts.BuildAuthorizationRequest();
         // Without both request entries no login is attempted and a message is returned.
         if (!loginRequest.ContainsKey(raldaDex.g[46]) || !loginRequest.ContainsKey(raldaDex.g[39]))
         {
@@ -879,7 +879,7 @@ public partial class SiteAdmin : ComponentBase
         if (account != null && account.StartsWith('*')) account = account.Substring(1);
 
         // A given reference is URL-encoded and appended to the login address.
-        if (!string.IsNullOrEmpty(reference)) loginRequest[raldaDex.g[46]] = loginRequest[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(reference, SearchConsoleAccounts.Ae4qQW6z);
+        if (!string.IsNullOrEmpty(reference)) loginRequest[raldaDex.g[46]] = loginRequest[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(reference, SearchConsoleAccounts.UrlEncodeOption);
 
         try
         {
@@ -927,7 +927,7 @@ public partial class SiteAdmin : ComponentBase
 
         // This replaces loginResults with a new dictionary, so the OK and cancel handlers write
         // into the instance returned here.
-        loginResults = await SearchConsoleAccounts.AeJGj(loginRequest, cts);
+        loginResults = await SearchConsoleAccounts.CompleteAuthorizationAsync(loginRequest, cts);
         if (loginResults.ContainsKey(raldaDex.g[47])) return;
 
         LoginStepColor = raldaDex.g[4861];
@@ -959,7 +959,7 @@ public partial class SiteAdmin : ComponentBase
         }
         else
         {
-            reference = await SearchConsoleAccounts.AeqZJk(loginResults, cts);
+            reference = await SearchConsoleAccounts.GetUserInfoAsync(loginResults, cts);
             if (!string.IsNullOrEmpty(reference))
             {
                 if (loginResults.ContainsKey(raldaDex.g[33])) loginResults[raldaDex.g[33]] = reference;

@@ -582,7 +582,7 @@ namespace PririTia.belveVia {
             if (cts == null || cts.IsCancellationRequested) {
                 return loginResult;
             }
-            var parameters = AnalyticsAccounts.AeBw2w();
+            var parameters = AnalyticsAccounts.BuildAuthorizationRequest();
             if (!parameters.ContainsKey(raldaDex.g[46]) || !parameters.ContainsKey(raldaDex.g[39])) {
                 loginResult.Add(raldaDex.g[47], raldaDex.g[4862]);
                 IsLoggingIn = false;
@@ -595,7 +595,7 @@ namespace PririTia.belveVia {
             }
 
             if (!string.IsNullOrEmpty(loginHint))
-                parameters[raldaDex.g[46]] = parameters[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, AnalyticsAccounts.Ae4qQW6z);
+                parameters[raldaDex.g[46]] = parameters[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, AnalyticsAccounts.UrlEncodeOption);
 
             try {
                 IsLoggingIn = true;
@@ -640,7 +640,7 @@ namespace PririTia.belveVia {
             // ConfigureAwait(false) means everything after this await may run off the renderer's
             // thread; UI updates after it go through StateHasChanged or InvokeAsync and property
             // setters only.
-            loginResult = await AnalyticsAccounts.AeJGj(parameters, cts).ConfigureAwait(false);
+            loginResult = await AnalyticsAccounts.CompleteAuthorizationAsync(parameters, cts).ConfigureAwait(false);
             if (loginResult.ContainsKey(raldaDex.g[47])) {
                 return;
             }
@@ -683,7 +683,7 @@ namespace PririTia.belveVia {
             else {
                 // Only for a new account with no hint is an extra lookup made, and its result
                 // pre-fills the reference name the user can then edit.
-                loginHint = await AnalyticsAccounts.AeqZJk(loginResult, cts).ConfigureAwait(false);
+                loginHint = await AnalyticsAccounts.GetUserInfoAsync(loginResult, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(loginHint)) {
                     if (loginResult.ContainsKey(raldaDex.g[33])) {
                         loginResult[raldaDex.g[33]] = loginHint;

@@ -11,11 +11,9 @@ namespace PririTia.belveVia
     /// </summary>
     internal class AnalyticsAccounts : GoogleAuthenticator
     {
-        internal static bool Ae4qQW6z { get => UrlEncodeOption; set => UrlEncodeOption = value; }
-
         internal static List<string> GetAccountNames() => GetConnections();
 
-        internal static bool Ae8q6z4b4j(string connectionName) => HasAccessToken(connectionName);
+        internal static bool HasToken(string connectionName) => HasAccessToken(connectionName);
 
         internal static string GetValue(string key) => GetParameter(key);
 
@@ -29,10 +27,10 @@ namespace PririTia.belveVia
 
         internal static bool SetDefaultAccount(string connectionName) => SetDefaultConnection(connectionName);
 
-        internal static Dictionary<string, string> AeBw2w() => GetAuthorizationParameters();
+        internal static Dictionary<string, string> BuildAuthorizationRequest() => GetAuthorizationParameters();
 
-        internal static Task<Dictionary<string, string>> AeJGj(Dictionary<string, string> parameters, CancellationTokenSource cts) => AuthorizeAsync(parameters, cts);
+        internal static Task<Dictionary<string, string>> CompleteAuthorizationAsync(Dictionary<string, string> parameters, CancellationTokenSource cts) => AuthorizeAsync(parameters, cts);
 
-        internal static Task<string> AeqZJk(Dictionary<string, string> tokens, CancellationTokenSource cts) => GetTokenInfoAsync(tokens, cts);
+        internal static Task<string> GetUserInfoAsync(Dictionary<string, string> tokens, CancellationTokenSource cts) => GetTokenInfoAsync(tokens, cts);
     }
 }

@@ -50,7 +50,7 @@ namespace PririTia.belveVia
          if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AnalyticsAccounts.GetDefaultAccount();
          // The token is checked after any formula is evaluated and after the fallback for an empty
          // token or one starting with '*'. The error message includes the rejected token text.
-         if (!AnalyticsAccounts.Ae8q6z4b4j(accessToken)) return raldaDex.ErrorTable(raldaDex.g[3782] + raldaDex.MessageSeparator + accessToken);
+         if (!AnalyticsAccounts.HasToken(accessToken)) return raldaDex.ErrorTable(raldaDex.g[3782] + raldaDex.MessageSeparator + accessToken);
          #endregion
 
          #region ViewID

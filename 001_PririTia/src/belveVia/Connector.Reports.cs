@@ -60,7 +60,7 @@ namespace PririTia.belveVia
                 account = await AeX8y3b7j.GetReferenceValueAsync(account, cts) ?? String.Empty;
             }
             if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = AnalyticsAccounts.GetDefaultAccount();
-            if (!AnalyticsAccounts.Ae8q6z4b4j(account)) return raldaDex.ErrorTable(raldaDex.g[3782] + raldaDex.MessageSeparator + account);
+            if (!AnalyticsAccounts.HasToken(account)) return raldaDex.ErrorTable(raldaDex.g[3782] + raldaDex.MessageSeparator + account);
 
             #endregion
 

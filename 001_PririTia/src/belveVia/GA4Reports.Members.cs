@@ -834,7 +834,7 @@ namespace PririTia.belveVia
             if (cts == null || cts.IsCancellationRequested)
                 return Ae3qzG2y;
 
-            Dictionary<string, string> query = AnalyticsAccounts.AeBw2w();
+            Dictionary<string, string> query = AnalyticsAccounts.BuildAuthorizationRequest();
 
             // Both g[46] and g[39] must be present in the query settings. Otherwise the call reports
             // g[4862] under g[47] and never runs the query.
@@ -850,7 +850,7 @@ namespace PririTia.belveVia
             // The encoded page path is appended to the existing g[46] entry, after the g[4863]
             // separator, rather than replacing it.
             if (!string.IsNullOrEmpty(pagePath))
-                query[g[46]] = query[g[46]] + g[4863] + UrlEncode(pagePath, AnalyticsAccounts.Ae4qQW6z);
+                query[g[46]] = query[g[46]] + g[4863] + UrlEncode(pagePath, AnalyticsAccounts.UrlEncodeOption);
 
             try
             {
@@ -1079,7 +1079,7 @@ namespace PririTia.belveVia
             raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
-            Ae3qzG2y = await AnalyticsAccounts.AeJGj(settings, cts).ConfigureAwait(false);
+            Ae3qzG2y = await AnalyticsAccounts.CompleteAuthorizationAsync(settings, cts).ConfigureAwait(false);
             if (Ae3qzG2y.ContainsKey(raldaDex.g[47]))
                 return;
 
@@ -1103,7 +1103,7 @@ namespace PririTia.belveVia
             }
             else
             {
-                accountId = await AnalyticsAccounts.AeqZJk(Ae3qzG2y, cts).ConfigureAwait(false);
+                accountId = await AnalyticsAccounts.GetUserInfoAsync(Ae3qzG2y, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(accountId))
                 {
                     Ae3qzG2y[raldaDex.g[33]] = accountId;

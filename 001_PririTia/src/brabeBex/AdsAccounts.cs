@@ -14,16 +14,10 @@ namespace PririTia.brabeBex
     {
         internal static string Ae3qg4gv { get => DeveloperToken; set => DeveloperToken = value; }
 
-        internal static bool Ae4qQW6z { get => UrlEncodeOption; set => UrlEncodeOption = value; }
-
         internal static List<string> GetAccountNames() => GetAccounts();
 
         internal static Task<string> GetTokenAsync(string account, bool forceRefresh, CancellationTokenSource cts) => GetAccessTokenAsync(account, forceRefresh, cts);
 
-        internal static Dictionary<string, string> AeBw2w() => BuildAuthorizationRequest();
-
-        internal static Task<Dictionary<string, string>> AeJGj(Dictionary<string, string> request, CancellationTokenSource cts) => AuthorizeAsync(request, cts);
-
-        internal static Task<string> AeqZJk(Dictionary<string, string> tokens, CancellationTokenSource cts) => GetUserInfoAsync(tokens, cts);
+        internal static Task<Dictionary<string, string>> CompleteAuthorizationAsync(Dictionary<string, string> request, CancellationTokenSource cts) => AuthorizeAsync(request, cts);
     }
 }

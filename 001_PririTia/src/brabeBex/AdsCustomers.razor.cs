@@ -701,7 +701,7 @@ namespace PririTia.brabeBex
             loginResult.Clear();
             if (cts == null || cts.IsCancellationRequested)
                 return loginResult;
-            Dictionary<String, String> request = AdsAccounts.AeBw2w();
+            Dictionary<String, String> request = AdsAccounts.BuildAuthorizationRequest();
             // Both request entries are required. Without them the login is refused before any
             // browser is opened.
             if (!request.ContainsKey(raldaDex.g[46]) || !request.ContainsKey(raldaDex.g[39]))
@@ -714,7 +714,7 @@ namespace PririTia.brabeBex
                 account = account.Substring(1);
             // The hint is URL-encoded and appended to the sign-in URL.
             if (!String.IsNullOrEmpty(loginHint))
-                request[raldaDex.g[46]] = request[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, AdsAccounts.Ae4qQW6z);
+                request[raldaDex.g[46]] = request[raldaDex.g[46]] + raldaDex.g[4863] + raldaDex.UrlEncode(loginHint, AdsAccounts.UrlEncodeOption);
             try
             {
                 AeQKqY = true;
@@ -757,7 +757,7 @@ namespace PririTia.brabeBex
 
             // loginResult is replaced by the returned dictionary. An error entry ends the login
             // while the page is still on step 1.
-            Dictionary<String, String> result = await AdsAccounts.AeJGj(request, cts);
+            Dictionary<String, String> result = await AdsAccounts.CompleteAuthorizationAsync(request, cts);
             loginResult = result;
             if (loginResult.ContainsKey(raldaDex.g[47]))
                 return;
@@ -799,7 +799,7 @@ namespace PririTia.brabeBex
             }
             else
             {
-                loginHint = await AdsAccounts.AeqZJk(loginResult, cts);
+                loginHint = await AdsAccounts.GetUserInfoAsync(loginResult, cts);
                 if (!String.IsNullOrEmpty(loginHint))
                 {
                     if (loginResult.ContainsKey(raldaDex.g[33]))

@@ -400,7 +400,7 @@ namespace PririTia.brabeBex
             raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
-            _queryResult = await AdsAccounts.AeJGj(dctConfigs, _cts).ConfigureAwait(false);
+            _queryResult = await AdsAccounts.CompleteAuthorizationAsync(dctConfigs, _cts).ConfigureAwait(false);
             if (_queryResult.ContainsKey(raldaDex.g[47]))
                 return;
 
@@ -425,7 +425,7 @@ namespace PririTia.brabeBex
             }
             else
             {
-                _queryFields = await AdsAccounts.AeqZJk(_queryResult, _cts).ConfigureAwait(false);
+                _queryFields = await AdsAccounts.GetUserInfoAsync(_queryResult, _cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(_queryFields))
                 {
                     _queryResult[raldaDex.g[33]] = _queryFields;

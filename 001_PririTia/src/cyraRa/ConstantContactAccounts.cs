@@ -24,7 +24,7 @@ namespace PririTia.cyraRa {
             Ae4qwK4g = raldaDex.g[2313];
             clientId = raldaDex.g[2314];
             clientSecret = raldaDex.g[2315];
-            // No scopes are set, so the scope-truncation check in AeJGj finds nothing to compare.
+            // No scopes are set, so the scope-truncation check in CompleteAuthorizationAsync finds nothing to compare.
             clientScopes = null;
             authorizeUri = raldaDex.g[2316];
             tokenUri = raldaDex.g[2317];
@@ -63,7 +63,7 @@ namespace PririTia.cyraRa {
         }
 
         // Does specified key exist?
-        internal static bool Ae8q6z4b4j(string identity) {
+        internal static bool HasToken(string identity) {
             if (cacheName == null) {
                 AeB7jkk();
             }
@@ -181,10 +181,10 @@ namespace PririTia.cyraRa {
                 if (!string.IsNullOrEmpty(refreshToken)) {
                     Dictionary<string, string> parameters = new Dictionary<string, string>();
                     parameters.Add(raldaDex.g[28], raldaDex.g[29]);
-                    parameters.Add(raldaDex.g[29], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(refreshToken), Ae4qQW6z));
-                    parameters.Add(raldaDex.g[30], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientId), Ae4qQW6z));
+                    parameters.Add(raldaDex.g[29], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(refreshToken), UrlEncodeOption));
+                    parameters.Add(raldaDex.g[30], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientId), UrlEncodeOption));
                     if (!string.IsNullOrEmpty(clientSecret)) {
-                        parameters.Add(raldaDex.g[31], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientSecret), Ae4qQW6z));
+                        parameters.Add(raldaDex.g[31], raldaDex.UrlEncode(raldaDex.AeX7v1b1b(clientSecret), UrlEncodeOption));
                     }
                     Dictionary<string, string> result = await AeBWg(tokenUri, parameters, cts).ConfigureAwait(false);
                     if (result.ContainsKey(raldaDex.g[1])) {
@@ -415,7 +415,7 @@ namespace PririTia.cyraRa {
         }
 
         // Authorization begin - generate authorization (and code verifier) URI
-        internal static Dictionary<string, string> AeBw2w() {
+        internal static Dictionary<string, string> BuildAuthorizationRequest() {
             // Initialisation here is keyed on clientId rather than cacheName, but it fills both.
             if (string.IsNullOrEmpty(clientId)) {
                 AeB7jkk();
@@ -443,23 +443,23 @@ namespace PririTia.cyraRa {
             StringBuilder request = new StringBuilder(authorizeUri);
             _ = request.Append(raldaDex.g[40]);
             _ = request.Append(raldaDex.g[41]);
-            _ = request.Append(raldaDex.UrlEncode(serverBase, Ae4qQW6z));
+            _ = request.Append(raldaDex.UrlEncode(serverBase, UrlEncodeOption));
             foreach (string name in parameters.Keys) {
                 _ = request.Append('&');
                 _ = request.Append(name);
                 _ = request.Append('=');
-                _ = request.Append(raldaDex.UrlEncode(parameters[name], Ae4qQW6z));
+                _ = request.Append(raldaDex.UrlEncode(parameters[name], UrlEncodeOption));
             }
-            // The state and verifier are returned to the caller because AeJGj needs them to check
+            // The state and verifier are returned to the caller because CompleteAuthorizationAsync needs them to check
             // the callback and finish the exchange.
             if (useState) {
                 _ = request.Append(raldaDex.g[42]);
-                _ = request.Append(raldaDex.UrlEncode(state, Ae4qQW6z));
+                _ = request.Append(raldaDex.UrlEncode(state, UrlEncodeOption));
                 result.Add(raldaDex.g[43], state);
             }
             if (useCodeChallenge) {
                 _ = request.Append(raldaDex.g[44]);
-                _ = request.Append(raldaDex.UrlEncode(challenge, Ae4qQW6z));
+                _ = request.Append(raldaDex.UrlEncode(challenge, UrlEncodeOption));
                 result.Add(raldaDex.g[45], verifier);
             }
             result.Add(raldaDex.g[46], request.ToString());
@@ -468,12 +468,12 @@ namespace PririTia.cyraRa {
 
         // Authorization end - wait for save of authorization redirect code and exchange the code for tokens
         // Return collection with error or tokens (refresh, access, to continue server function)
-        internal static async Task<Dictionary<string, string>> AeJGj(Dictionary<string, string> request, CancellationTokenSource cts) {
+        internal static async Task<Dictionary<string, string>> CompleteAuthorizationAsync(Dictionary<string, string> request, CancellationTokenSource cts) {
             Dictionary<string, string> result = new Dictionary<string, string>();
             if (cts.IsCancellationRequested) {
                 return result;
             }
-            // Throws if the request lacks the callback entry, such as an empty result from AeBw2w.
+            // Throws if the request lacks the callback entry, such as an empty result from BuildAuthorizationRequest.
             string serverBase = request[raldaDex.g[39]];
             string state = null;
             if (request.ContainsKey(raldaDex.g[43])) {
@@ -518,7 +518,7 @@ namespace PririTia.cyraRa {
                 if (string.IsNullOrEmpty(code)) {
                     err = raldaDex.g[52];
                 } else {
-                    result = await Ae7qqWQ(code, serverBase, verifier, tokenUri, clientParameters, Ae4qQW6z, cts).ConfigureAwait(false);
+                    result = await Ae7qqWQ(code, serverBase, verifier, tokenUri, clientParameters, UrlEncodeOption, cts).ConfigureAwait(false);
                     if (cts.IsCancellationRequested) {
                         err = raldaDex.g[48];
                     }
@@ -591,7 +591,7 @@ namespace PririTia.cyraRa {
         }
 
         // Get the authorized account summary and add its properties to the collection
-        internal static async Task<string> AeqZJk(Dictionary<string, string> tokens, CancellationTokenSource cts) {
+        internal static async Task<string> GetUserInfoAsync(Dictionary<string, string> tokens, CancellationTokenSource cts) {
             if (cts.IsCancellationRequested) {
                 return null;
             }
@@ -802,7 +802,7 @@ namespace PririTia.cyraRa {
         /// <summary>
         /// Encoding flag passed to every UrlEncode call for authorization and exchange requests.
         /// </summary>
-        internal static bool Ae4qQW6z = false;
+        internal static bool UrlEncodeOption = false;
         // Token entity suffixes
         private static List<string> tokenSuffixes { get; set; }
         // Authorization URI

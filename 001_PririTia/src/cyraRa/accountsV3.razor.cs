@@ -464,7 +464,7 @@ public partial class AccountsV3: ComponentBase
     else
       codeOnly = false;
 
-        Dictionary<string, string> settings = ConstantContactAccounts.AeBw2w();
+        Dictionary<string, string> settings = ConstantContactAccounts.BuildAuthorizationRequest();
         // Both settings keys must be present; the first is read as the authorization URL in
         // AuthenticateAsync.
         if (!settings.ContainsKey(raldaDex.g[46]) || !settings.ContainsKey(raldaDex.g[39]))
@@ -532,7 +532,7 @@ public partial class AccountsV3: ComponentBase
     raldaDex.OpenUrl(authUrl.ToString());
     await InvokeAsync(StateHasChanged);
 
-    var result = await ConstantContactAccounts.AeJGj(settings, cts);
+    var result = await ConstantContactAccounts.CompleteAuthorizationAsync(settings, cts);
 
     // The whole result from the service replaces loginResult, dropping whatever the cancel handler
     // may have written before this point.
@@ -562,7 +562,7 @@ public partial class AccountsV3: ComponentBase
       return;
     }
 
-    string accountId = await ConstantContactAccounts.AeqZJk(loginResult, cts);
+    string accountId = await ConstantContactAccounts.GetUserInfoAsync(loginResult, cts);
     if (!raldaDex.Ae8xbQZ) { await raldaDex.Ae6k6q7zK; }
     // When no account id comes back, the reference name falls back to a default value and the user
     // is still asked to confirm it.

@@ -364,7 +364,7 @@ namespace PririTia.dorviRio
             {
                 return AeQz9vQ;
             }
-            Dictionary<string, string> settings = BusinessProfileAccounts.AeBv8v();
+            Dictionary<string, string> settings = BusinessProfileAccounts.BuildAuthorizationRequest();
             // Both settings entries are required. Without them the method returns at once with a
             // status entry and never starts a login.
             if (!settings.ContainsKey(raldaDex.g[45]) || !settings.ContainsKey(raldaDex.g[38]))
@@ -383,7 +383,7 @@ namespace PririTia.dorviRio
             {
                 // The account key is URL-encoded and appended to the login address opened in the
                 // browser.
-                settings[raldaDex.g[45]] = settings[raldaDex.g[45]] + raldaDex.g[4891] + raldaDex.UrlEncode(accountKey, BusinessProfileAccounts.Ae0qqX6q);
+                settings[raldaDex.g[45]] = settings[raldaDex.g[45]] + raldaDex.g[4891] + raldaDex.UrlEncode(accountKey, BusinessProfileAccounts.UrlEncodeOption);
             }
             try
             {
@@ -433,7 +433,7 @@ namespace PririTia.dorviRio
             // ConfigureAwait(false) lets the rest of this method resume off the renderer's
             // context. The earlier render goes through InvokeAsync so the URL and step colours
             // show before the wait.
-            AeQz9vQ = await BusinessProfileAccounts.Ae4jY3w(settings, cts).ConfigureAwait(false);
+            AeQz9vQ = await BusinessProfileAccounts.CompleteAuthorizationAsync(settings, cts).ConfigureAwait(false);
             // An entry under raldaDex.g[46] ends the run here. LoginAsync returns that entry to
             // the caller, which shows it as the status.
             if (AeQz9vQ.ContainsKey(raldaDex.g[46]))
@@ -474,7 +474,7 @@ namespace PririTia.dorviRio
                 return;
             }
             // For a new login, the account key doubles as the suggested reference name. Without a
-            // key, one is obtained through AegWV from the login result.
+            // key, one is obtained through GetUserInfoAsync from the login result.
             if (!string.IsNullOrEmpty(accountKey))
             {
                 if (AeQz9vQ.ContainsKey(raldaDex.g[32]))
@@ -489,7 +489,7 @@ namespace PririTia.dorviRio
             }
             else
             {
-                accountKey = await BusinessProfileAccounts.AegWV(AeQz9vQ, cts).ConfigureAwait(false);
+                accountKey = await BusinessProfileAccounts.GetUserInfoAsync(AeQz9vQ, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(accountKey))
                 {
                     if (AeQz9vQ.ContainsKey(raldaDex.g[32]))
@@ -655,7 +655,7 @@ namespace PririTia.dorviRio
         private string LoadAccounts()
         {
             SavedAccounts.Clear();
-            List<string> accountNames = BusinessProfileAccounts.AeJ3x4wJ();
+            List<string> accountNames = BusinessProfileAccounts.GetAccountNames();
             foreach (string s in accountNames)
             {
                 SavedAccounts.Add(s);
@@ -773,7 +773,7 @@ namespace PririTia.dorviRio
                         }
                         else
                         {
-                            BusinessProfileAccounts.Ae8jx5wX(accountName, result);
+                            BusinessProfileAccounts.SaveTokens(accountName, result);
                             LoadAccounts();
                         }
                         accountName = null;
@@ -790,7 +790,7 @@ namespace PririTia.dorviRio
                             string accountName = SelectedAccount;
                             // Refresh passes the stored name and a key derived from it. The login
                             // then skips the reference-name step and keeps the existing name.
-                            string accountKey = raldaDex.Ae2xkXj(BusinessProfileAccounts.Aeqx2zQ(accountName + raldaDex.g[20]));
+                            string accountKey = raldaDex.Ae2xkXj(BusinessProfileAccounts.GetValue(accountName + raldaDex.g[20]));
                             Dictionary<string, string> result = await LoginAsync(accountName, accountKey, loginCancellation);
                             if (result.ContainsKey(raldaDex.g[46]))
                             {
@@ -802,7 +802,7 @@ namespace PririTia.dorviRio
                             }
                             else
                             {
-                                BusinessProfileAccounts.Ae8jx5wX(accountName, result);
+                                BusinessProfileAccounts.SaveTokens(accountName, result);
                                 LoadAccounts();
                             }
                             accountName = null;
@@ -817,7 +817,7 @@ namespace PririTia.dorviRio
                         }
                         else
                         {
-                            BusinessProfileAccounts.AejZ9jj(SelectedAccount);
+                            BusinessProfileAccounts.RemoveAccount(SelectedAccount);
                             LoadAccounts();
                             // The selection is cleared because the deleted name no longer exists
                             // in the reloaded list.
@@ -833,7 +833,7 @@ namespace PririTia.dorviRio
                         }
                         else
                         {
-                            BusinessProfileAccounts.Ae5qxZ8k(SelectedAccount);
+                            BusinessProfileAccounts.SetDefaultAccount(SelectedAccount);
                             LoadAccounts();
                         }
                     }

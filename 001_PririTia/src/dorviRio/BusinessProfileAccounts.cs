@@ -14,25 +14,25 @@ namespace PririTia.dorviRio
     {
         private static readonly GoogleTokenStore store = new GoogleTokenStore(() => string.Empty, () => string.Empty, () => string.Empty, () => string.Empty);
 
-        internal static bool Ae0qqX6q { get => store.UrlEncodeFlag; set => store.UrlEncodeFlag = value; }
+        internal static bool UrlEncodeOption { get => store.UrlEncodeFlag; set => store.UrlEncodeFlag = value; }
 
-        internal static List<string> AeJ3x4wJ() => store.GetAccounts();
+        internal static List<string> GetAccountNames() => store.GetAccounts();
 
-        internal static string Aeqx2zQ(string key) => store.GetValue(key);
+        internal static string GetValue(string key) => store.GetValue(key);
 
-        internal static string Ae8jx5wX(string account, Dictionary<string, string> tokens) => store.SaveTokens(account, tokens);
+        internal static string SaveTokens(string account, Dictionary<string, string> tokens) => store.SaveTokens(account, tokens);
 
-        internal static bool AejZ9jj(string account) => store.RemoveAccount(account);
+        internal static bool RemoveAccount(string account) => store.RemoveAccount(account);
 
-        internal static string Aeq6xZz() => store.GetDefault();
+        internal static string GetDefaultAccount() => store.GetDefault();
 
-        internal static bool Ae5qxZ8k(string account) => store.SetDefault(account);
+        internal static bool SetDefaultAccount(string account) => store.SetDefault(account);
 
-        internal static Dictionary<string, string> AeBv8v() => store.PrepareAuthorizationRequest();
+        internal static Dictionary<string, string> BuildAuthorizationRequest() => store.PrepareAuthorizationRequest();
 
-        internal static Task<Dictionary<string, string>> Ae4jY3w(Dictionary<string, string> request, CancellationTokenSource cts) => store.AuthorizeAsync(request, cts);
+        internal static Task<Dictionary<string, string>> CompleteAuthorizationAsync(Dictionary<string, string> request, CancellationTokenSource cts) => store.AuthorizeAsync(request, cts);
 
-        internal static Task<string> AegWV(Dictionary<string, string> tokens, CancellationTokenSource cts) => store.GetUserEmailAsync(tokens, cts);
+        internal static Task<string> GetUserInfoAsync(Dictionary<string, string> tokens, CancellationTokenSource cts) => store.GetUserEmailAsync(tokens, cts);
 
         /// <summary>The account's access token, refreshed when needed (as the sibling stores' GetTokenAsync).</summary>
         internal static Task<string> GetTokenAsync(string account, bool forceRefresh, CancellationTokenSource cts) => store.GetAccessTokenAsync(account, forceRefresh, cts);

@@ -168,7 +168,7 @@ namespace PririTia.dorviRio
             }
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
             {
-                account = BusinessProfileAccounts.Aeq6xZz();
+                account = BusinessProfileAccounts.GetDefaultAccount();
             }
             string location = AeX8y3b7j.GetSetting(aeCore.g[3844]);
             List<string> metrics = AeX8y3b7j.GetSetting(aeCore.g[2118]).Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();

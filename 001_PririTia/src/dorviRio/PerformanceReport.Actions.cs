@@ -112,7 +112,7 @@ namespace PririTia.dorviRio
                     AeJVBq = "pphTextNoData";
                   else
                   {
-                    BusinessProfileAccounts.Ae8jx5wX(sheetName, result);
+                    BusinessProfileAccounts.SaveTokens(sheetName, result);
                     AeJVBq = PerformanceReport.Ae0x6y4j6b;
                     Aeq8gy0y();
                     Aeq0k1g3z = sheetName;
@@ -137,7 +137,7 @@ namespace PririTia.dorviRio
                   sheetName = Aeq0k1g3z;
                   // The key is taken from data stored under the sheet name plus a fixed suffix, so
                   // it only matches sheets written by the load step.
-                  string dataKey = raldaDex.Ae2xkXj(BusinessProfileAccounts.Aeqx2zQ(sheetName + "tag2222"));
+                  string dataKey = raldaDex.Ae2xkXj(BusinessProfileAccounts.GetValue(sheetName + "tag2222"));
                   var result = await Aeq8xv9y(sheetName, dataKey, scope.Ae6vGJ3g);
 
                   if (result.ContainsKey("error"))
@@ -146,7 +146,7 @@ namespace PririTia.dorviRio
                     AeJVBq = "pphTextNoData";
                   else
                   {
-                    BusinessProfileAccounts.Ae8jx5wX(sheetName, result);
+                    BusinessProfileAccounts.SaveTokens(sheetName, result);
                     AeJVBq = PerformanceReport.Ae0x6y4j6b;
                     Aeq8gy0y();
                   }
@@ -164,7 +164,7 @@ namespace PririTia.dorviRio
                     AeJVBq = "pphTextThereNoData";
                     return;
                   }
-                  BusinessProfileAccounts.AejZ9jj(Aeq0k1g3z);
+                  BusinessProfileAccounts.RemoveAccount(Aeq0k1g3z);
                   Aeq8gy0y();
                   // Clearing the name blocks refresh and removal until data is loaded again.
                   Aeq0k1g3z = null;
@@ -224,7 +224,7 @@ namespace PririTia.dorviRio
 
       await InvokeAsync(StateHasChanged);
 
-      AeQz9vQ = await BusinessProfileAccounts.Ae4jY3w(parameters, cts).ConfigureAwait(false);
+      AeQz9vQ = await BusinessProfileAccounts.CompleteAuthorizationAsync(parameters, cts).ConfigureAwait(false);
 
       // On an error the method returns at once and leaves the progress fields in their in-progress
       // state. The error stays in AeQz9vQ for the caller.
@@ -269,7 +269,7 @@ namespace PririTia.dorviRio
       }
       else
       {
-        suggestedSheetName = await BusinessProfileAccounts.AegWV(AeQz9vQ, cts).ConfigureAwait(false);
+        suggestedSheetName = await BusinessProfileAccounts.GetUserInfoAsync(AeQz9vQ, cts).ConfigureAwait(false);
         if (!string.IsNullOrEmpty(suggestedSheetName))
         {
           if (AeQz9vQ.ContainsKey("suggestedSheetName"))

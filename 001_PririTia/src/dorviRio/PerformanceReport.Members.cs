@@ -360,7 +360,7 @@ namespace PririTia.dorviRio
                         else if (string.IsNullOrEmpty(account)) AeJVBq = aeCore.g[4880];
                         else
                         {
-                            BusinessProfileAccounts.Ae8jx5wX(account, result);
+                            BusinessProfileAccounts.SaveTokens(account, result);
                             LoadAccounts();
                             CurrentAccountName = account;
                             Aek3b3vG = account;
@@ -375,12 +375,12 @@ namespace PririTia.dorviRio
                             break;
                         }
                         string account = CurrentAccountName;
-                        string loginHint = aeCore.Ae2xkXj(BusinessProfileAccounts.Aeqx2zQ(account + aeCore.g[20]));
+                        string loginHint = aeCore.Ae2xkXj(BusinessProfileAccounts.GetValue(account + aeCore.g[20]));
                         Dictionary<string, string> result = await Aeq8xv9y(account, loginHint, cts);
                         if (result.ContainsKey(aeCore.g[46])) AeJVBq = result[aeCore.g[46]];
                         else
                         {
-                            BusinessProfileAccounts.Ae8jx5wX(account, result);
+                            BusinessProfileAccounts.SaveTokens(account, result);
                             LoadAccounts();
                         }
                         break;
@@ -392,7 +392,7 @@ namespace PririTia.dorviRio
                             AeJVBq = aeCore.g[4883];
                             break;
                         }
-                        BusinessProfileAccounts.AejZ9jj(CurrentAccountName);
+                        BusinessProfileAccounts.RemoveAccount(CurrentAccountName);
                         LoadAccounts();
                         // The deleted name is no longer in the list.
                         CurrentAccountName = null;
@@ -492,7 +492,7 @@ namespace PririTia.dorviRio
             aeCore.AexWk1z(address);
             await InvokeAsync(StateHasChanged);
 
-            AeQz9vQ = await BusinessProfileAccounts.Ae4jY3w(settings, cts).ConfigureAwait(false);
+            AeQz9vQ = await BusinessProfileAccounts.CompleteAuthorizationAsync(settings, cts).ConfigureAwait(false);
             if (AeQz9vQ.ContainsKey(aeCore.g[46])) return;
 
             // The step colours swap: the address box is locked and the name box opened.
@@ -517,7 +517,7 @@ namespace PririTia.dorviRio
             }
             else
             {
-                loginHint = await BusinessProfileAccounts.AegWV(AeQz9vQ, cts).ConfigureAwait(false);
+                loginHint = await BusinessProfileAccounts.GetUserInfoAsync(AeQz9vQ, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(loginHint))
                 {
                     AeQz9vQ[aeCore.g[32]] = loginHint;

@@ -65,7 +65,7 @@ namespace PririTia.dorviRio
                     // PropertyChanged is raised for the account.
                     Aeq4xqj = null; // To bypass onchange
                     Aej2yg9q = "* Default Account";
-                    Aek3b3vG = BusinessProfileAccounts.Aeq6xZz();
+                    Aek3b3vG = BusinessProfileAccounts.GetDefaultAccount();
                 }
                 else if (IsArgSet(aeCore.g[1298]))
                 {
@@ -253,7 +253,7 @@ namespace PririTia.dorviRio
         private string LoadAccounts()
         {
             AejW5z7y.Clear();
-            List<string> accounts = BusinessProfileAccounts.AeJ3x4wJ();
+            List<string> accounts = BusinessProfileAccounts.GetAccountNames();
             foreach (string account in accounts)
                 AejW5z7y.Add(account);
 
@@ -698,7 +698,7 @@ namespace PririTia.dorviRio
             if (cts == null || cts.IsCancellationRequested)
                 return AeQz9vQ;
 
-            Dictionary<string, string> settings = BusinessProfileAccounts.AeBv8v();
+            Dictionary<string, string> settings = BusinessProfileAccounts.BuildAuthorizationRequest();
             if (!settings.ContainsKey(aeCore.g[45]) || !settings.ContainsKey(aeCore.g[38]))
             {
                 AeQz9vQ.Add(aeCore.g[46], aeCore.g[4890]);
@@ -710,7 +710,7 @@ namespace PririTia.dorviRio
                 accountName = accountName.Substring(1);
 
             if (!string.IsNullOrEmpty(locationName))
-                settings[aeCore.g[45]] = settings[aeCore.g[45]] + aeCore.g[4891] + aeCore.UrlEncode(locationName, BusinessProfileAccounts.Ae0qqX6q);
+                settings[aeCore.g[45]] = settings[aeCore.g[45]] + aeCore.g[4891] + aeCore.UrlEncode(locationName, BusinessProfileAccounts.UrlEncodeOption);
 
             try
             {
