@@ -5,7 +5,7 @@ namespace PririTia
 {
     /// <summary>
     /// The date settings of a connector step under the names the connectors call them
-    /// (brabeBex, cyraRa: AeX8y3b7j.Aejwz3v, AeX8y3b7j.AeJg2xY), beside Ae6j4x3wq (the start
+    /// (brabeBex, cyraRa: Pane.Aejwz3v, Pane.AeJg2xY), beside Ae6j4x3wq (the start
     /// date): the end date and the date-range adjustment WorkbookPane.DateRange.cs writes under readable names.
     /// </summary>
     public partial class WorkbookPane

@@ -443,22 +443,22 @@ namespace PririTia.alleLix
                 return null;
             }
 
-            List<string> _qsSiteUrl = AeX8y3b7j.GetSettingList("_qsSiteUrl");
+            List<string> _qsSiteUrl = Pane.GetSettingList("_qsSiteUrl");
             // A value containing "!" is handed to GetReferenceValueAsync and replaced by its result, or by the
             // empty string if that result is null. This only happens when the list holds exactly
             // one entry; multi-entry lists pass through unchanged.
             if (_qsSiteUrl.Count == 1 && _qsSiteUrl[0].Contains("!"))
             {
-                _qsSiteUrl[0] = await AeX8y3b7j.GetReferenceValueAsync(_qsSiteUrl[0], cts) ?? string.Empty;
+                _qsSiteUrl[0] = await Pane.GetReferenceValueAsync(_qsSiteUrl[0], cts) ?? string.Empty;
             }
 
-            List<string> _qsTopTrackingSiteUrl = AeX8y3b7j.GetSettingList("_qsTopTrackingSiteUrl");
+            List<string> _qsTopTrackingSiteUrl = Pane.GetSettingList("_qsTopTrackingSiteUrl");
             if (_qsTopTrackingSiteUrl.Count == 1 && _qsTopTrackingSiteUrl[0].Contains("!"))
             {
-                _qsTopTrackingSiteUrl[0] = await AeX8y3b7j.GetReferenceValueAsync(_qsTopTrackingSiteUrl[0], cts) ?? string.Empty;
+                _qsTopTrackingSiteUrl[0] = await Pane.GetReferenceValueAsync(_qsTopTrackingSiteUrl[0], cts) ?? string.Empty;
             }
 
-            string _qsTrackingStateCode = AeX8y3b7j.GetSetting("_qsTrackingStateCode");
+            string _qsTrackingStateCode = Pane.GetSetting("_qsTrackingStateCode");
 
             return (await getQueryData(_qsTopTrackingSiteUrl, _qsSiteUrl, _qsTrackingStateCode, cts)).objects();
         }
@@ -470,10 +470,10 @@ namespace PririTia.alleLix
                 return null;
             }
 
-            string _qsGoogleAnalyticsToken = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsToken");
+            string _qsGoogleAnalyticsToken = Pane.GetSetting("_qsGoogleAnalyticsToken");
             if (_qsGoogleAnalyticsToken.Contains("!"))
             {
-                _qsGoogleAnalyticsToken = await AeX8y3b7j.GetReferenceValueAsync(_qsGoogleAnalyticsToken, cts);
+                _qsGoogleAnalyticsToken = await Pane.GetReferenceValueAsync(_qsGoogleAnalyticsToken, cts);
             }
             // An empty value or one starting with "*" is replaced by
             // aeConfigurationWizard.GetDefaultAccount(). This also covers a null result from GetReferenceValueAsync, which
@@ -483,18 +483,18 @@ namespace PririTia.alleLix
                 _qsGoogleAnalyticsToken = aeConfigurationWizard.GetDefaultAccount();
             }
 
-            string _qsGoogleAnalyticsAccountName = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsAccountName");
+            string _qsGoogleAnalyticsAccountName = Pane.GetSetting("_qsGoogleAnalyticsAccountName");
             if (_qsGoogleAnalyticsAccountName.Contains("!"))
             {
-                _qsGoogleAnalyticsAccountName = await AeX8y3b7j.GetReferenceValueAsync(_qsGoogleAnalyticsAccountName, cts) ?? string.Empty;
+                _qsGoogleAnalyticsAccountName = await Pane.GetReferenceValueAsync(_qsGoogleAnalyticsAccountName, cts) ?? string.Empty;
             }
 
-            string _qsGoogleAnalyticsPropertyName = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsPropertyName");
+            string _qsGoogleAnalyticsPropertyName = Pane.GetSetting("_qsGoogleAnalyticsPropertyName");
 
-            List<string> _qsSiteUrl = AeX8y3b7j.GetSettingList("_qsSiteUrl");
+            List<string> _qsSiteUrl = Pane.GetSettingList("_qsSiteUrl");
             if (_qsSiteUrl.Count == 1 && _qsSiteUrl[0].Contains("!"))
             {
-                _qsSiteUrl[0] = await AeX8y3b7j.GetReferenceValueAsync(_qsSiteUrl[0], cts) ?? string.Empty;
+                _qsSiteUrl[0] = await Pane.GetReferenceValueAsync(_qsSiteUrl[0], cts) ?? string.Empty;
             }
 
             return (await getSiteData(_qsGoogleAnalyticsToken, _qsGoogleAnalyticsAccountName, _qsSiteUrl, _qsGoogleAnalyticsPropertyName, cts)).objects();
@@ -507,17 +507,17 @@ namespace PririTia.alleLix
                 return null;
             }
 
-            List<string> _qsSiteUrl = AeX8y3b7j.GetSettingList("_qsSiteUrl");
+            List<string> _qsSiteUrl = Pane.GetSettingList("_qsSiteUrl");
             if (_qsSiteUrl.Count == 1 && _qsSiteUrl[0].Contains("!"))
             {
-                _qsSiteUrl[0] = await AeX8y3b7j.GetReferenceValueAsync(_qsSiteUrl[0], cts) ?? string.Empty;
+                _qsSiteUrl[0] = await Pane.GetReferenceValueAsync(_qsSiteUrl[0], cts) ?? string.Empty;
             }
 
             bool uniqueOnly;
-            string _qsMitigatingSiteUrl = AeX8y3b7j.GetSetting("_qsMitigatingSiteUrl");
-            string _qsMitigatingDataframefrom = AeX8y3b7j.GetSetting("_qsMitigatingDataframefrom"); ;
-            string _qsMitigatingDataframeto = AeX8y3b7j.GetSetting("_qsMitigatingDataframeto"); ;
-            uniqueOnly = AeX8y3b7j.IsSettingTrue("_qsUniqueOnly");
+            string _qsMitigatingSiteUrl = Pane.GetSetting("_qsMitigatingSiteUrl");
+            string _qsMitigatingDataframefrom = Pane.GetSetting("_qsMitigatingDataframefrom"); ;
+            string _qsMitigatingDataframeto = Pane.GetSetting("_qsMitigatingDataframeto"); ;
+            uniqueOnly = Pane.IsSettingTrue("_qsUniqueOnly");
 
             return (await getHealthData(_qsSiteUrl, _qsMitigatingSiteUrl, _qsMitigatingDataframefrom, _qsMitigatingDataframeto, uniqueOnly, cts)).objects();
         }
@@ -529,23 +529,23 @@ namespace PririTia.alleLix
                 return null;
             }
 
-            string _qsEvergageQueryType = AeX8y3b7j.GetSetting("_qsEvergageQueryType");
+            string _qsEvergageQueryType = Pane.GetSetting("_qsEvergageQueryType");
             string _qsEvergageToken = null;
             // A token is only looked up for the Emails and CTRData query types. UserList and
             // AllProjects leave it null, and AllProjects sets it per project further down.
             if ((_qsEvergageQueryType == "Emails") || (_qsEvergageQueryType == "CTRData"))
             {
-                if (AeX8y3b7j.IsSettingTrue("useStoredCredentials"))
+                if (Pane.IsSettingTrue("useStoredCredentials"))
                 {
-                    _qsEvergageToken = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsToken");
+                    _qsEvergageToken = Pane.GetSetting("_qsGoogleAnalyticsToken");
                     if (_qsEvergageToken.Contains("!"))
                     {
-                        _qsEvergageToken = await AeX8y3b7j.GetReferenceValueAsync(_qsEvergageToken, cts);
+                        _qsEvergageToken = await Pane.GetReferenceValueAsync(_qsEvergageToken, cts);
                     }
                 }
                 else
                 {
-                    _qsEvergageToken = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsToken");
+                    _qsEvergageToken = Pane.GetSetting("_qsGoogleAnalyticsToken");
                 }
                 // Both the resolved and the unresolved paths fall back to
                 // aeConfigurationWizard.GetDefaultAccount() when the token is empty or begins with "*".
@@ -558,14 +558,14 @@ namespace PririTia.alleLix
             string startDate = null;
             if ((_qsEvergageQueryType == "Emails") || (_qsEvergageQueryType == "CTRData"))
             {
-                startDate = AeX8y3b7j.GetSetting("_qsGoogleAnalyticsAccountName");
-                if (AeX8y3b7j.IsSettingTrue("useStoredDates") && startDate.Contains("!"))
+                startDate = Pane.GetSetting("_qsGoogleAnalyticsAccountName");
+                if (Pane.IsSettingTrue("useStoredDates") && startDate.Contains("!"))
                 {
-                    startDate = await AeX8y3b7j.GetReferenceValueAsync(startDate, cts) ?? string.Empty;
+                    startDate = await Pane.GetReferenceValueAsync(startDate, cts) ?? string.Empty;
                 }
                 if (startDate.Contains("!"))
                 {
-                    startDate = await AeX8y3b7j.GetReferenceValueAsync(startDate, cts) ?? string.Empty;
+                    startDate = await Pane.GetReferenceValueAsync(startDate, cts) ?? string.Empty;
                 }
             }
             DataFrame returnObject = new DataFrame();
@@ -596,9 +596,9 @@ namespace PririTia.alleLix
 
                     queryBuilder.Append("?p=" + "PRODUCT_ID");
 
-                    if (!string.IsNullOrEmpty(AeX8y3b7j.authenticationToken))
+                    if (!string.IsNullOrEmpty(Pane.authenticationToken))
                     {
-                        queryBuilder.Append("&t=").Append(System.Uri.EscapeDataString(AeX8y3b7j.authenticationToken));
+                        queryBuilder.Append("&t=").Append(System.Uri.EscapeDataString(Pane.authenticationToken));
                     }
 
                     responseDataFrame = await AeQ3kYw("Emails", queryBuilder, _qsEvergageToken, cts);
@@ -706,9 +706,9 @@ namespace PririTia.alleLix
 
                 queryBuilder.Append("?p=" + "PRODUCT_ID");
 
-                if (!string.IsNullOrEmpty(AeX8y3b7j.authenticationToken))
+                if (!string.IsNullOrEmpty(Pane.authenticationToken))
                 {
-                    queryBuilder.Append("&t=").Append(System.Uri.EscapeDataString(AeX8y3b7j.authenticationToken));
+                    queryBuilder.Append("&t=").Append(System.Uri.EscapeDataString(Pane.authenticationToken));
                 }
 
                 responseDataFrame = await AeQ3kYw("Emails", queryBuilder, _qsEvergageToken, cts);
@@ -802,9 +802,9 @@ namespace PririTia.alleLix
                     .Append("&endDate=")
                     .Append("&p=" + "PRODUCT_ID");
 
-                if (!string.IsNullOrEmpty(AeX8y3b7j.authenticationToken))
+                if (!string.IsNullOrEmpty(Pane.authenticationToken))
                 {
-                    queryBuilder.Append("&t=").Append(System.Uri.EscapeDataString(AeX8y3b7j.authenticationToken));
+                    queryBuilder.Append("&t=").Append(System.Uri.EscapeDataString(Pane.authenticationToken));
                 }
                 returnObject = await AeQ3kYw(_qsEvergageQueryType, queryBuilder, _qsEvergageToken, cts);
             }

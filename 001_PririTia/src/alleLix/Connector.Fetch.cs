@@ -26,7 +26,7 @@ namespace PririTia.alleLix
             // build url
             if (resolveReference && account.Contains(g[190]))
             {
-                account = await AeX8y3b7j.GetReferenceValueAsync(account, cts);
+                account = await Pane.GetReferenceValueAsync(account, cts);
             }
             // An empty value, or one starting with '*', falls back to the default from SearchConsoleAccounts.
             if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = SearchConsoleAccounts.GetDefaultAccount();
@@ -34,8 +34,8 @@ namespace PririTia.alleLix
             StringBuilder b = new StringBuilder();
             b.Append(Ae5jqxB).Append(g[4236]);
             b.Append(g[4240]);
-            if (!String.IsNullOrEmpty(AeX8y3b7j.Aej2vqX)) {
-                b.Append(g[3931]).Append(Uri.EscapeDataString(AeX8y3b7j.Aej2vqX));
+            if (!String.IsNullOrEmpty(Pane.Aej2vqX)) {
+                b.Append(g[3931]).Append(Uri.EscapeDataString(Pane.Aej2vqX));
             }
 
             DataFrame  o = await this.AeQ3kYw(g[4236], b , account, cts);

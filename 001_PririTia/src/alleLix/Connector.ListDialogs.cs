@@ -59,15 +59,15 @@ namespace PririTia.alleLix
 
             // These fields are set before the branch is chosen, so they change even when no dialog
             // is shown.
-            Ae3j2qZZ = list;
+            StepLines = list;
             AeXk8v8y = false;
 
-            if (queryType == raldaDex.g[2076]) return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[4728], list, 700, 800, cts);            
-            else if (queryType == raldaDex.g[4729]) return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[4730], list, 700, 800, cts);
-            else if (queryType == raldaDex.g[4731]) return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[4732], list, 700, 800, cts);
-            else if (queryType == raldaDex.g[4733]) return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[4734], list, 700, 800, cts);
-            else if (queryType == raldaDex.g[4735]) return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[4736], list, 700, 800, cts);
-            else if (queryType == raldaDex.g[4737]) return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[4738], list, 700, 800, cts);
+            if (queryType == raldaDex.g[2076]) return await Pane.Aeq4y6bj(raldaDex.g[4728], list, 700, 800, cts);            
+            else if (queryType == raldaDex.g[4729]) return await Pane.Aeq4y6bj(raldaDex.g[4730], list, 700, 800, cts);
+            else if (queryType == raldaDex.g[4731]) return await Pane.Aeq4y6bj(raldaDex.g[4732], list, 700, 800, cts);
+            else if (queryType == raldaDex.g[4733]) return await Pane.Aeq4y6bj(raldaDex.g[4734], list, 700, 800, cts);
+            else if (queryType == raldaDex.g[4735]) return await Pane.Aeq4y6bj(raldaDex.g[4736], list, 700, 800, cts);
+            else if (queryType == raldaDex.g[4737]) return await Pane.Aeq4y6bj(raldaDex.g[4738], list, 700, 800, cts);
 
             else return list;
         }

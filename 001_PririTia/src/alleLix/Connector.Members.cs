@@ -19,10 +19,10 @@ namespace PririTia.alleLix
         /// The engine's connector step builds the connector with the pane running the step; the
         /// instance and the pane are kept for the pages and the static helpers.
         /// </summary>
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {
             Current = this;
-            AeX8y3b7j = AevGZ6w;
+            Pane = pane;
         }
 
         /// <summary>True while a data request runs, false while a list is picked.</summary>
@@ -55,13 +55,13 @@ namespace PririTia.alleLix
             }
             else if (AeVY0kJ == raldaDex.AeO5q)
             {
-                string account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+                string account = Pane.GetSetting(raldaDex.g[580]);
                 if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = SearchConsoleAccounts.GetDefaultAccount(); }
-                result = (await Ae9jVwk(account, AeX8y3b7j.GetSetting(raldaDex.g[2230]), AeX8y3b7j.GetSettingList(raldaDex.g[902]), AeX8y3b7j.GetSetting(raldaDex.g[4233]), cts)).objects();
+                result = (await Ae9jVwk(account, Pane.GetSetting(raldaDex.g[2230]), Pane.GetSettingList(raldaDex.g[902]), Pane.GetSetting(raldaDex.g[4233]), cts)).objects();
             }
             else if (AeVY0kJ == raldaDex.AeO6q)
             {
-                result = (await AeQwjG(AeX8y3b7j.GetSettingList(raldaDex.g[902]), AeX8y3b7j.GetSetting(raldaDex.g[3505]), AeX8y3b7j.GetSetting(raldaDex.g[4233]), AeX8y3b7j.GetSetting(raldaDex.g[4234]), AeX8y3b7j.IsSettingTrue(raldaDex.g[4235]), cts)).objects();
+                result = (await AeQwjG(Pane.GetSettingList(raldaDex.g[902]), Pane.GetSetting(raldaDex.g[3505]), Pane.GetSetting(raldaDex.g[4233]), Pane.GetSetting(raldaDex.g[4234]), Pane.IsSettingTrue(raldaDex.g[4235]), cts)).objects();
             }
             return result;
         }
@@ -187,12 +187,12 @@ namespace PririTia.alleLix
             {
                 return null;
             }
-            var value = AeX8y3b7j.GetSetting(raldaDex.g[954]);
-            var dateText = AeX8y3b7j.GetSetting(raldaDex.g[955]);
-            var customDateText = AeX8y3b7j.GetSetting(raldaDex.g[956], dateFormat);
+            var value = Pane.GetSetting(raldaDex.g[954]);
+            var dateText = Pane.GetSetting(raldaDex.g[955]);
+            var customDateText = Pane.GetSetting(raldaDex.g[956], dateFormat);
             if (string.IsNullOrEmpty(customDateText))
             {
-                customDateText = AeX8y3b7j.GetSetting(raldaDex.g[957], dateFormat);
+                customDateText = Pane.GetSetting(raldaDex.g[957], dateFormat);
             }
             if (!string.IsNullOrEmpty(value))
             {
@@ -304,7 +304,7 @@ namespace PririTia.alleLix
             {
                 if (customDateText.Contains(raldaDex.g[190]))
                 {
-                    return await AeX8y3b7j.GetReferenceValueAsync(customDateText, "yyyy-MM-dd", cts);
+                    return await Pane.GetReferenceValueAsync(customDateText, "yyyy-MM-dd", cts);
                 }
                 else
                 {
@@ -329,8 +329,8 @@ namespace PririTia.alleLix
                     {
                         if (string.IsNullOrEmpty(endDate) || format.Length == endDate.Length)
                         {
-                            string periodLength = AeX8y3b7j.GetSetting(raldaDex.g[789]);
-                            string periodUnit = AeX8y3b7j.GetSetting(raldaDex.g[961]);
+                            string periodLength = Pane.GetSetting(raldaDex.g[789]);
+                            string periodUnit = Pane.GetSetting(raldaDex.g[961]);
 
                             int length = 0, year = 0, month = 0, day = 0;
                             int yearIndex = format.IndexOf(raldaDex.g[2664]);

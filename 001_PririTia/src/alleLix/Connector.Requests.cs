@@ -546,9 +546,9 @@ namespace PririTia.alleLix {
             new Item(raldaDex.g[4312], raldaDex.g[1795])
         };
 
-        public static WorkbookPane AeX8y3b7j { get; set; } = null;
+        public static WorkbookPane Pane { get; set; } = null;
 
-        internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
+        internal static List<string> StepLines { get; set; } = new List<string>();
 
         public static string AeQ0v8xv { get; } = "Google Search";
 

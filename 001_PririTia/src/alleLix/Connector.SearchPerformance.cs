@@ -21,29 +21,29 @@ namespace PririTia.alleLix
         {
             if (cts.IsCancellationRequested) { return null; }
             // An empty account setting stops here with an error before any network call is made.
-            string account = AeX8y3b7j.GetSetting(raldaDex.g[580]); if (string.IsNullOrEmpty(account)) { return raldaDex.ErrorTable(raldaDex.g[4251]); }
+            string account = Pane.GetSetting(raldaDex.g[580]); if (string.IsNullOrEmpty(account)) { return raldaDex.ErrorTable(raldaDex.g[4251]); }
             // A value holding the g[190] marker is resolved asynchronously before use. This only
             // happens when the g[581] option is on.
-            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[581]) && account.Contains(raldaDex.g[190]) == true) { account = await AeX8y3b7j.GetReferenceValueAsync(account, cts); }
+            if (Pane.IsSettingTrue(raldaDex.g[581]) && account.Contains(raldaDex.g[190]) == true) { account = await Pane.GetReferenceValueAsync(account, cts); }
             // A blank result, or one starting with '*', falls back to the default account from
             // SearchConsoleAccounts. If no token comes back for the account, the error text includes the account
             // name so the user can tell which sign-in failed.
             if (string.IsNullOrEmpty(account) || account.StartsWith('*')) { account = SearchConsoleAccounts.GetDefaultAccount(); }; if (string.IsNullOrEmpty(account)) { return raldaDex.ErrorTable(raldaDex.g[4251]); } string accessToken = null; accessToken = await SearchConsoleAccounts.GetTokenAsync(account, false, cts); if (string.IsNullOrEmpty(accessToken)) { return raldaDex.ErrorTable(raldaDex.g[4252] + raldaDex.MessageSeparator + account); }
             // The site URL can also hold the g[190] marker, which is resolved the same way as the
             // account. The URL is escaped later, when the request URL is built.
-            string siteUrl = AeX8y3b7j.GetSetting(raldaDex.g[2230]); if (siteUrl.Contains(raldaDex.g[190]) == true) { siteUrl = await AeX8y3b7j.GetReferenceValueAsync(siteUrl, cts); }
-            List<string> dimensions = AeX8y3b7j.GetSettingList(raldaDex.g[3789]);
+            string siteUrl = Pane.GetSetting(raldaDex.g[2230]); if (siteUrl.Contains(raldaDex.g[190]) == true) { siteUrl = await Pane.GetReferenceValueAsync(siteUrl, cts); }
+            List<string> dimensions = Pane.GetSettingList(raldaDex.g[3789]);
             string dimensionList = string.Empty;
             // Each dimension is lower-cased and quoted, then joined with the g[219] separator, so
             // the result can go straight inside the "dimensions" JSON array.
             foreach (string dimensionName in dimensions) { if (string.IsNullOrEmpty(dimensionList) == false) { dimensionList = dimensionList + raldaDex.g[219]; }; dimensionList = dimensionList + "\"" + dimensionName.ToLower() + "\""; }
-            List<string> metrics = AeX8y3b7j.GetSettingList(raldaDex.g[2227]);
-            bool freshData = AeX8y3b7j.IsSettingTrue(raldaDex.g[4253]);
-            bool responseOption = AeX8y3b7j.IsSettingTrue(raldaDex.g[4254]);
-            List<string> extraFields = AeX8y3b7j.GetSettingList(raldaDex.g[3796]);
+            List<string> metrics = Pane.GetSettingList(raldaDex.g[2227]);
+            bool freshData = Pane.IsSettingTrue(raldaDex.g[4253]);
+            bool responseOption = Pane.IsSettingTrue(raldaDex.g[4254]);
+            List<string> extraFields = Pane.GetSettingList(raldaDex.g[3796]);
             List<DateTime> startDates = new List<DateTime>();
             List<DateTime> endDates = new List<DateTime>();
-            string datePreset = AeX8y3b7j.GetSetting(raldaDex.g[1414]);
+            string datePreset = Pane.GetSetting(raldaDex.g[1414]);
             // When fresh data is on, today is the newest usable day. Otherwise Aeq2qB2b supplies
             // the latest date with data. Every preset below counts back from this date, not from
             // today.
@@ -77,14 +77,14 @@ namespace PririTia.alleLix
             else if (datePreset == raldaDex.g[2225]) { workDate = latestDate.AddMonths(-16); startDate = workDate.AddDays(1); endDate = latestDate; }
             // Layout starts as g[4259]. The g[4261] option overrides g[4260] because it is checked
             // last, and any compare option below overrides both.
-            string layout = raldaDex.g[4259]; if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4260]) == true) { layout = raldaDex.g[4260]; }; if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4261]) == true) { layout = raldaDex.g[4261]; };
+            string layout = raldaDex.g[4259]; if (Pane.IsSettingTrue(raldaDex.g[4260]) == true) { layout = raldaDex.g[4260]; }; if (Pane.IsSettingTrue(raldaDex.g[4261]) == true) { layout = raldaDex.g[4261]; };
             bool reverseOrder = false; string splitBy = null;
-            bool comparePrevious = AeX8y3b7j.IsSettingTrue(raldaDex.g[3826]);
-            bool compareWeek = AeX8y3b7j.IsSettingTrue(raldaDex.g[4262]);
-            bool compareYear = AeX8y3b7j.IsSettingTrue(raldaDex.g[3827]);
-            bool compareCustom = AeX8y3b7j.IsSettingTrue(raldaDex.g[3828]);
-            bool addChange = AeX8y3b7j.IsSettingTrue(raldaDex.g[3829]);
-            bool addPercent = AeX8y3b7j.IsSettingTrue(raldaDex.g[3830]);
+            bool comparePrevious = Pane.IsSettingTrue(raldaDex.g[3826]);
+            bool compareWeek = Pane.IsSettingTrue(raldaDex.g[4262]);
+            bool compareYear = Pane.IsSettingTrue(raldaDex.g[3827]);
+            bool compareCustom = Pane.IsSettingTrue(raldaDex.g[3828]);
+            bool addChange = Pane.IsSettingTrue(raldaDex.g[3829]);
+            bool addPercent = Pane.IsSettingTrue(raldaDex.g[3830]);
             // In a comparison, the earlier period is always added first and the current period
             // second. Later change columns subtract column 0 from column 1, so this order sets the
             // sign of the change.
@@ -107,7 +107,7 @@ namespace PririTia.alleLix
                     else if (datePreset == raldaDex.g[2225]) { previousStart = previousStart.AddMonths(-16); }
                     startDates.Add(previousStart); endDates.Add(previousEnd);
                 }
-                else if (string.IsNullOrEmpty(AeX8y3b7j.GetSetting(raldaDex.g[961])) == false)
+                else if (string.IsNullOrEmpty(Pane.GetSetting(raldaDex.g[961])) == false)
                 {
                     // The comparison range for a custom date range starts from the g[325] text and
                     // ends the day before the current start. FillDateRangeFromPeriod can then adjust both texts
@@ -126,35 +126,35 @@ namespace PririTia.alleLix
             }
             else if (compareWeek == true) { layout = raldaDex.g[4263]; if (endDate > latestDate) { endDate = latestDate; } DateTime previousStart = startDate; DateTime previousEnd = endDate; previousStart = previousStart.AddDays(-7); previousEnd = previousEnd.AddDays(-7); startDates.Add(previousStart); endDates.Add(previousEnd); startDates.Add(startDate); endDates.Add(endDate); }
             else if (compareYear == true) { layout = raldaDex.g[4263]; if (endDate > latestDate) { endDate = latestDate; } DateTime previousStart = startDate; DateTime previousEnd = endDate; previousStart = previousStart.AddYears(-1); previousEnd = previousEnd.AddYears(-1); startDates.Add(previousStart); endDates.Add(previousEnd); startDates.Add(startDate); endDates.Add(endDate); }
-            else if (compareCustom == true) { layout = raldaDex.g[4263]; if (endDate > latestDate) { endDate = latestDate; } DateTime compareStart = startDate; DateTime compareEnd = endDate; string compareStartText = AeX8y3b7j.GetSetting(raldaDex.g[3832], "yyyy-MM-dd"); string compareStartResolved = await AeX8y3b7j.GetReferenceValueAsync(AeX8y3b7j.GetSetting(raldaDex.g[3833]), "yyyy-MM-dd", cts); if (string.IsNullOrEmpty(compareStartText) == false) { if (!DateTime.TryParseExact(compareStartText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareStart)) { return raldaDex.ErrorTable(raldaDex.g[4256] + compareStartText); } } else if (string.IsNullOrEmpty(compareStartResolved) == false) { if (!DateTime.TryParseExact(compareStartResolved, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareStart)) { return raldaDex.ErrorTable(raldaDex.g[4256] + compareStartResolved); } } string compareEndText = AeX8y3b7j.GetSetting(raldaDex.g[3834], "yyyy-MM-dd"); string compareEndResolved = await AeX8y3b7j.GetReferenceValueAsync(AeX8y3b7j.GetSetting(raldaDex.g[3835]), "yyyy-MM-dd", cts); if (string.IsNullOrEmpty(compareEndText) == false) { if (!DateTime.TryParseExact(compareEndText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareEnd)) { return raldaDex.ErrorTable(raldaDex.g[4257] + compareEndText); } } else if (string.IsNullOrEmpty(compareEndResolved) == false) { if (!DateTime.TryParseExact(compareEndResolved, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareEnd)) { return raldaDex.ErrorTable(raldaDex.g[4257] + compareEndResolved); } } startDates.Add(compareStart); endDates.Add(compareEnd); startDates.Add(startDate); endDates.Add(endDate); }
-            else if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4265]) == true) { splitBy = raldaDex.g[4265]; reverseOrder = AeX8y3b7j.IsSettingTrue(raldaDex.g[4266]); while (endDate.DayOfWeek != DayOfWeek.Saturday) { endDate = endDate.AddDays(-1); } DateTime firstWeek = endDate.AddDays(-6); while (firstWeek.AddDays(-7) >= startDate) { firstWeek = firstWeek.AddDays(-7); } for (DateTime weekStart = firstWeek; weekStart.Date < endDate.Date; weekStart = weekStart.AddDays(7)) { startDates.Add(weekStart); if (weekStart.AddDays(6) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(weekStart.AddDays(6)); } } }
-            else if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4267]) == true) { splitBy = raldaDex.g[4267]; reverseOrder = AeX8y3b7j.IsSettingTrue(raldaDex.g[4266]); while (endDate.DayOfWeek != DayOfWeek.Sunday) { endDate = endDate.AddDays(-1); } DateTime firstWeek = endDate.AddDays(-6); while (firstWeek.AddDays(-7) >= startDate) { firstWeek = firstWeek.AddDays(-7); } for (DateTime weekStart = firstWeek; weekStart.Date < endDate.Date; weekStart = weekStart.AddDays(7)) { startDates.Add(weekStart); if (weekStart.AddDays(6) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(weekStart.AddDays(6)); } } }
-            else if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4268]) == true) { splitBy = raldaDex.g[4268]; reverseOrder = AeX8y3b7j.IsSettingTrue(raldaDex.g[4266]); for (DateTime day = startDate; day.Date <= endDate.Date; day = day.AddDays(1)) { startDates.Add(day); endDates.Add(day); } }
-            else if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4269]) == true) { splitBy = raldaDex.g[4269]; reverseOrder = AeX8y3b7j.IsSettingTrue(raldaDex.g[4266]); DateTime firstBlock = endDate.AddDays(-6); while (firstBlock.AddDays(-7) >= startDate) { firstBlock = firstBlock.AddDays(-7); } for (DateTime blockStart = firstBlock; blockStart.Date < endDate.Date; blockStart = blockStart.AddDays(7)) { startDates.Add(blockStart); if (blockStart.AddDays(6) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(blockStart.AddDays(6)); } } }
-            else if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4270]) == true) { splitBy = raldaDex.g[4270]; reverseOrder = AeX8y3b7j.IsSettingTrue(raldaDex.g[4266]); DateTime firstBlock = endDate.AddDays(-13); while (firstBlock.AddDays(-14) >= startDate) { firstBlock = firstBlock.AddDays(-14); } for (DateTime blockStart = firstBlock; blockStart.Date < endDate.Date; blockStart = blockStart.AddDays(14)) { startDates.Add(blockStart); if (blockStart.AddDays(13) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(blockStart.AddDays(13)); } } }
-            else if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4271]) == true) { splitBy = raldaDex.g[4271]; reverseOrder = AeX8y3b7j.IsSettingTrue(raldaDex.g[4266]); DateTime firstBlock = endDate.AddDays(-27); while (firstBlock.AddDays(-28) >= startDate) { firstBlock = firstBlock.AddDays(-28); } for (DateTime blockStart = firstBlock; blockStart.Date < endDate.Date; blockStart = blockStart.AddDays(28)) { startDates.Add(blockStart); if (blockStart.AddDays(27) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(blockStart.AddDays(27)); } } }
-            else if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4272]) == true) { splitBy = raldaDex.g[4272]; reverseOrder = AeX8y3b7j.IsSettingTrue(raldaDex.g[4266]); DateTime firstMonth = endDate.AddDays(1).AddMonths(-1); while (firstMonth.AddDays(1).AddMonths(-1).AddDays(-1) >= startDate) { firstMonth = firstMonth.AddDays(1).AddMonths(-1).AddDays(-1); } for (DateTime monthStart = firstMonth; monthStart.Date < endDate.Date; monthStart = monthStart.AddMonths(1)) { startDates.Add(monthStart); if (monthStart.AddMonths(1).AddDays(-1) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(monthStart.AddMonths(1).AddDays(-1)); } } }
+            else if (compareCustom == true) { layout = raldaDex.g[4263]; if (endDate > latestDate) { endDate = latestDate; } DateTime compareStart = startDate; DateTime compareEnd = endDate; string compareStartText = Pane.GetSetting(raldaDex.g[3832], "yyyy-MM-dd"); string compareStartResolved = await Pane.GetReferenceValueAsync(Pane.GetSetting(raldaDex.g[3833]), "yyyy-MM-dd", cts); if (string.IsNullOrEmpty(compareStartText) == false) { if (!DateTime.TryParseExact(compareStartText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareStart)) { return raldaDex.ErrorTable(raldaDex.g[4256] + compareStartText); } } else if (string.IsNullOrEmpty(compareStartResolved) == false) { if (!DateTime.TryParseExact(compareStartResolved, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareStart)) { return raldaDex.ErrorTable(raldaDex.g[4256] + compareStartResolved); } } string compareEndText = Pane.GetSetting(raldaDex.g[3834], "yyyy-MM-dd"); string compareEndResolved = await Pane.GetReferenceValueAsync(Pane.GetSetting(raldaDex.g[3835]), "yyyy-MM-dd", cts); if (string.IsNullOrEmpty(compareEndText) == false) { if (!DateTime.TryParseExact(compareEndText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareEnd)) { return raldaDex.ErrorTable(raldaDex.g[4257] + compareEndText); } } else if (string.IsNullOrEmpty(compareEndResolved) == false) { if (!DateTime.TryParseExact(compareEndResolved, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out compareEnd)) { return raldaDex.ErrorTable(raldaDex.g[4257] + compareEndResolved); } } startDates.Add(compareStart); endDates.Add(compareEnd); startDates.Add(startDate); endDates.Add(endDate); }
+            else if (Pane.IsSettingTrue(raldaDex.g[4265]) == true) { splitBy = raldaDex.g[4265]; reverseOrder = Pane.IsSettingTrue(raldaDex.g[4266]); while (endDate.DayOfWeek != DayOfWeek.Saturday) { endDate = endDate.AddDays(-1); } DateTime firstWeek = endDate.AddDays(-6); while (firstWeek.AddDays(-7) >= startDate) { firstWeek = firstWeek.AddDays(-7); } for (DateTime weekStart = firstWeek; weekStart.Date < endDate.Date; weekStart = weekStart.AddDays(7)) { startDates.Add(weekStart); if (weekStart.AddDays(6) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(weekStart.AddDays(6)); } } }
+            else if (Pane.IsSettingTrue(raldaDex.g[4267]) == true) { splitBy = raldaDex.g[4267]; reverseOrder = Pane.IsSettingTrue(raldaDex.g[4266]); while (endDate.DayOfWeek != DayOfWeek.Sunday) { endDate = endDate.AddDays(-1); } DateTime firstWeek = endDate.AddDays(-6); while (firstWeek.AddDays(-7) >= startDate) { firstWeek = firstWeek.AddDays(-7); } for (DateTime weekStart = firstWeek; weekStart.Date < endDate.Date; weekStart = weekStart.AddDays(7)) { startDates.Add(weekStart); if (weekStart.AddDays(6) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(weekStart.AddDays(6)); } } }
+            else if (Pane.IsSettingTrue(raldaDex.g[4268]) == true) { splitBy = raldaDex.g[4268]; reverseOrder = Pane.IsSettingTrue(raldaDex.g[4266]); for (DateTime day = startDate; day.Date <= endDate.Date; day = day.AddDays(1)) { startDates.Add(day); endDates.Add(day); } }
+            else if (Pane.IsSettingTrue(raldaDex.g[4269]) == true) { splitBy = raldaDex.g[4269]; reverseOrder = Pane.IsSettingTrue(raldaDex.g[4266]); DateTime firstBlock = endDate.AddDays(-6); while (firstBlock.AddDays(-7) >= startDate) { firstBlock = firstBlock.AddDays(-7); } for (DateTime blockStart = firstBlock; blockStart.Date < endDate.Date; blockStart = blockStart.AddDays(7)) { startDates.Add(blockStart); if (blockStart.AddDays(6) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(blockStart.AddDays(6)); } } }
+            else if (Pane.IsSettingTrue(raldaDex.g[4270]) == true) { splitBy = raldaDex.g[4270]; reverseOrder = Pane.IsSettingTrue(raldaDex.g[4266]); DateTime firstBlock = endDate.AddDays(-13); while (firstBlock.AddDays(-14) >= startDate) { firstBlock = firstBlock.AddDays(-14); } for (DateTime blockStart = firstBlock; blockStart.Date < endDate.Date; blockStart = blockStart.AddDays(14)) { startDates.Add(blockStart); if (blockStart.AddDays(13) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(blockStart.AddDays(13)); } } }
+            else if (Pane.IsSettingTrue(raldaDex.g[4271]) == true) { splitBy = raldaDex.g[4271]; reverseOrder = Pane.IsSettingTrue(raldaDex.g[4266]); DateTime firstBlock = endDate.AddDays(-27); while (firstBlock.AddDays(-28) >= startDate) { firstBlock = firstBlock.AddDays(-28); } for (DateTime blockStart = firstBlock; blockStart.Date < endDate.Date; blockStart = blockStart.AddDays(28)) { startDates.Add(blockStart); if (blockStart.AddDays(27) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(blockStart.AddDays(27)); } } }
+            else if (Pane.IsSettingTrue(raldaDex.g[4272]) == true) { splitBy = raldaDex.g[4272]; reverseOrder = Pane.IsSettingTrue(raldaDex.g[4266]); DateTime firstMonth = endDate.AddDays(1).AddMonths(-1); while (firstMonth.AddDays(1).AddMonths(-1).AddDays(-1) >= startDate) { firstMonth = firstMonth.AddDays(1).AddMonths(-1).AddDays(-1); } for (DateTime monthStart = firstMonth; monthStart.Date < endDate.Date; monthStart = monthStart.AddMonths(1)) { startDates.Add(monthStart); if (monthStart.AddMonths(1).AddDays(-1) > latestDate) { endDates.Add(latestDate); } else { endDates.Add(monthStart.AddMonths(1).AddDays(-1)); } } }
             else { if (endDate > latestDate) { endDate = latestDate; } startDates.Add(startDate); endDates.Add(endDate); }
             // Both lists are reversed together so each start keeps its matching end.
             if (reverseOrder == true) { startDates.Reverse(); endDates.Reverse(); }
             List<string> searchTypes = new List<string>();
-            string searchTypeSetting = AeX8y3b7j.GetSetting(raldaDex.g[4273]); if (searchTypeSetting.Contains(raldaDex.g[190]) == true) { searchTypeSetting = await AeX8y3b7j.GetReferenceValueAsync(searchTypeSetting, cts); }
+            string searchTypeSetting = Pane.GetSetting(raldaDex.g[4273]); if (searchTypeSetting.Contains(raldaDex.g[190]) == true) { searchTypeSetting = await Pane.GetReferenceValueAsync(searchTypeSetting, cts); }
             // Splitting by search type queries each type separately. Some types are left out when
             // device or query is a dimension.
-            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4274]) == true) { splitBy = raldaDex.g[4274]; if (dimensions.Contains(raldaDex.g[4275]) == false && dimensions.Contains(raldaDex.g[1396]) == false) { searchTypes.Add(raldaDex.g[4276]); }; if (dimensions.Contains(raldaDex.g[1396]) == false) { searchTypes.Add(raldaDex.g[4277]); }; searchTypes.Add(raldaDex.g[4278]); searchTypes.Add(raldaDex.g[4279]); searchTypes.Add(raldaDex.g[4280]); searchTypes.Add(raldaDex.g[4281]); }
+            if (Pane.IsSettingTrue(raldaDex.g[4274]) == true) { splitBy = raldaDex.g[4274]; if (dimensions.Contains(raldaDex.g[4275]) == false && dimensions.Contains(raldaDex.g[1396]) == false) { searchTypes.Add(raldaDex.g[4276]); }; if (dimensions.Contains(raldaDex.g[1396]) == false) { searchTypes.Add(raldaDex.g[4277]); }; searchTypes.Add(raldaDex.g[4278]); searchTypes.Add(raldaDex.g[4279]); searchTypes.Add(raldaDex.g[4280]); searchTypes.Add(raldaDex.g[4281]); }
             else { if (string.IsNullOrEmpty(searchTypeSetting) == false) { if (searchTypeSetting == raldaDex.g[4276] || searchTypeSetting == raldaDex.g[4277] || searchTypeSetting == raldaDex.g[4278] || searchTypeSetting == raldaDex.g[4279] || searchTypeSetting == raldaDex.g[4280] || searchTypeSetting == raldaDex.g[4281]) { searchTypes.Add(searchTypeSetting); } } }; if (searchTypes.Count == 0) { searchTypes.Add(raldaDex.g[4281]); };
-            string extraSearchType = AeX8y3b7j.GetSetting(raldaDex.g[4282]); if (extraSearchType.Contains(raldaDex.g[190]) == true) { extraSearchType = await AeX8y3b7j.GetReferenceValueAsync(extraSearchType, cts); }
+            string extraSearchType = Pane.GetSetting(raldaDex.g[4282]); if (extraSearchType.Contains(raldaDex.g[190]) == true) { extraSearchType = await Pane.GetReferenceValueAsync(extraSearchType, cts); }
             // A valid extra search type is appended. If the list still holds one entry, g[4281] is
             // added, so an extra setting always leads to at least two requests.
             if (string.IsNullOrEmpty(extraSearchType) == false) { if (extraSearchType == raldaDex.g[4276] || extraSearchType == raldaDex.g[4277] || extraSearchType == raldaDex.g[4278] || extraSearchType == raldaDex.g[4279] || extraSearchType == raldaDex.g[4280] || extraSearchType == raldaDex.g[4281]) { searchTypes.Add(extraSearchType); } if (searchTypes.Count == 1) { searchTypes.Add(raldaDex.g[4281]); } };
-            int maxRows = AeX8y3b7j.GetSettingInt(raldaDex.g[924]);
-            bool realDates = AeX8y3b7j.IsSettingTrue(raldaDex.g[4283]);
-            string dateFormat = AeX8y3b7j.GetSetting(raldaDex.g[811]);
-            string hourFormat = AeX8y3b7j.GetSetting(raldaDex.g[4284]);
+            int maxRows = Pane.GetSettingInt(raldaDex.g[924]);
+            bool realDates = Pane.IsSettingTrue(raldaDex.g[4283]);
+            string dateFormat = Pane.GetSetting(raldaDex.g[811]);
+            string hourFormat = Pane.GetSetting(raldaDex.g[4284]);
             // Compare layouts always keep hours as text, because hour columns have to line up
             // across the periods.
-            bool hourAsText = AeX8y3b7j.IsSettingTrue(raldaDex.g[4285]); if (layout == raldaDex.g[4263]) { hourAsText = true; }
-            string periodFormat = AeX8y3b7j.GetSetting(raldaDex.g[4286]); if (layout == raldaDex.g[4263] && string.IsNullOrEmpty(periodFormat) == true) { periodFormat = raldaDex.g[4287]; }
+            bool hourAsText = Pane.IsSettingTrue(raldaDex.g[4285]); if (layout == raldaDex.g[4263]) { hourAsText = true; }
+            string periodFormat = Pane.GetSetting(raldaDex.g[4286]); if (layout == raldaDex.g[4263] && string.IsNullOrEmpty(periodFormat) == true) { periodFormat = raldaDex.g[4287]; }
             // With no date format set and real dates off, a date dimension gets ISO text. With no
             // date dimension, real dates are switched on instead.
             if (string.IsNullOrEmpty(dateFormat) == true && realDates == false)
@@ -171,64 +171,64 @@ namespace PririTia.alleLix
                 dateFormat = "yyyy-MM-dd";
             }
             if (string.IsNullOrEmpty(hourFormat) == true) { hourFormat = "yyyy-MM-dd"; }
-            bool startOnly = AeX8y3b7j.IsSettingTrue(raldaDex.g[4288]);
-            bool inlineLabels = AeX8y3b7j.IsSettingTrue(raldaDex.g[4289]);
-            bool friendlyNames = AeX8y3b7j.IsSettingTrue(raldaDex.g[4290]);
+            bool startOnly = Pane.IsSettingTrue(raldaDex.g[4288]);
+            bool inlineLabels = Pane.IsSettingTrue(raldaDex.g[4289]);
+            bool friendlyNames = Pane.IsSettingTrue(raldaDex.g[4290]);
             List<StringBuilder> filterGroups = new List<StringBuilder>();
             List<string> groupLabels = new List<string>();
-            string firstLabel = AeX8y3b7j.GetSetting(raldaDex.g[4291]);
-            bool filterChange = AeX8y3b7j.IsSettingTrue(raldaDex.g[4292]);
-            bool filterPercent = AeX8y3b7j.IsSettingTrue(raldaDex.g[4293]);
+            string firstLabel = Pane.GetSetting(raldaDex.g[4291]);
+            bool filterChange = Pane.IsSettingTrue(raldaDex.g[4292]);
+            bool filterPercent = Pane.IsSettingTrue(raldaDex.g[4293]);
             List<string> filters = new List<string>();
             // The top-value lookups below use the whole range, not the individual split periods.
             string rangeStart = startDate.ToString("yyyy-MM-dd");
             string rangeEnd = endDate.ToString("yyyy-MM-dd");
             List<string> queryValues = new List<string>();
-            string queryOperator = AeX8y3b7j.GetSetting(raldaDex.g[1396]);
-            string queryExpression = AeX8y3b7j.GetSetting(raldaDex.g[4294]); if (queryExpression.Contains(raldaDex.g[190]) == true) { queryExpression = await AeX8y3b7j.GetReferenceValueAsync(queryExpression, cts); }
+            string queryOperator = Pane.GetSetting(raldaDex.g[1396]);
+            string queryExpression = Pane.GetSetting(raldaDex.g[4294]); if (queryExpression.Contains(raldaDex.g[190]) == true) { queryExpression = await Pane.GetReferenceValueAsync(queryExpression, cts); }
             // Splitting by query replaces the single query filter. Otherwise an operator other
             // than g[4296] plus a non-empty expression adds a filter, and the first filter set
             // also supplies the default label. The expression is inserted into the JSON without
             // escaping.
-            if (AeX8y3b7j.HasSetting(raldaDex.g[4295]) == true) { splitBy = raldaDex.g[4295]; } else if (queryOperator != raldaDex.g[4296] && string.IsNullOrEmpty(queryExpression) == false) { filters.Add("{\"dimension\":\"query\",\"operator\":\"" + queryOperator + "\",\"expression\":\"" + queryExpression + "\"}"); queryValues.Add(queryExpression); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[2947] + queryOperator + " " + queryExpression; } }
+            if (Pane.HasSetting(raldaDex.g[4295]) == true) { splitBy = raldaDex.g[4295]; } else if (queryOperator != raldaDex.g[4296] && string.IsNullOrEmpty(queryExpression) == false) { filters.Add("{\"dimension\":\"query\",\"operator\":\"" + queryOperator + "\",\"expression\":\"" + queryExpression + "\"}"); queryValues.Add(queryExpression); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[2947] + queryOperator + " " + queryExpression; } }
             List<string> pageValues = new List<string>();
-            string pageOperator = AeX8y3b7j.GetSetting(raldaDex.g[2242]);
-            string pageExpression = AeX8y3b7j.GetSetting(raldaDex.g[4297]); if (pageExpression.Contains(raldaDex.g[190]) == true) { pageExpression = await AeX8y3b7j.GetReferenceValueAsync(pageExpression, cts); }
-            if (AeX8y3b7j.HasSetting(raldaDex.g[4298]) == true) { splitBy = raldaDex.g[4298]; } else if (pageOperator != raldaDex.g[4296] && string.IsNullOrEmpty(pageExpression) == false) { filters.Add("{\"dimension\":\"page\",\"operator\":\"" + pageOperator + "\",\"expression\":\"" + pageExpression + "\"}"); pageValues.Add(pageExpression); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4299] + pageOperator + " " + pageExpression; } }
+            string pageOperator = Pane.GetSetting(raldaDex.g[2242]);
+            string pageExpression = Pane.GetSetting(raldaDex.g[4297]); if (pageExpression.Contains(raldaDex.g[190]) == true) { pageExpression = await Pane.GetReferenceValueAsync(pageExpression, cts); }
+            if (Pane.HasSetting(raldaDex.g[4298]) == true) { splitBy = raldaDex.g[4298]; } else if (pageOperator != raldaDex.g[4296] && string.IsNullOrEmpty(pageExpression) == false) { filters.Add("{\"dimension\":\"page\",\"operator\":\"" + pageOperator + "\",\"expression\":\"" + pageExpression + "\"}"); pageValues.Add(pageExpression); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4299] + pageOperator + " " + pageExpression; } }
             List<string> countryValues = new List<string>();
             // The g[4300] and g[4296] settings both mean no country filter.
-            string country = AeX8y3b7j.GetSetting(raldaDex.g[2273]); if (country == raldaDex.g[4300] || country == raldaDex.g[4296]) { country = string.Empty; }
-            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4301]) && country.Contains(raldaDex.g[190]) == true) { country = await AeX8y3b7j.GetReferenceValueAsync(country, cts); }
+            string country = Pane.GetSetting(raldaDex.g[2273]); if (country == raldaDex.g[4300] || country == raldaDex.g[4296]) { country = string.Empty; }
+            if (Pane.IsSettingTrue(raldaDex.g[4301]) && country.Contains(raldaDex.g[190]) == true) { country = await Pane.GetReferenceValueAsync(country, cts); }
             // A country given by name or by code is reduced to its code, compared
             // case-insensitively. A value that matches nothing is passed through unchanged.
             if (string.IsNullOrEmpty(country) == false) { foreach (string countryCode in AeKzG4j.Keys) { if (country.Equals(AeKzG4j[countryCode], StringComparison.OrdinalIgnoreCase) == true || country.Equals(countryCode, StringComparison.OrdinalIgnoreCase) == true) { country = countryCode; break; } } }
-            if (AeX8y3b7j.HasSetting(raldaDex.g[4302]) == true) { splitBy = raldaDex.g[4302]; } else if (string.IsNullOrEmpty(country) == false) { filters.Add("{\"dimension\":\"country\",\"expression\":\"" + country + "\"}"); countryValues.Add(country); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4303] + country; } }
+            if (Pane.HasSetting(raldaDex.g[4302]) == true) { splitBy = raldaDex.g[4302]; } else if (string.IsNullOrEmpty(country) == false) { filters.Add("{\"dimension\":\"country\",\"expression\":\"" + country + "\"}"); countryValues.Add(country); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4303] + country; } }
             List<string> deviceValues = new List<string>();
-            string device = AeX8y3b7j.GetSetting(raldaDex.g[4275]); if (device.Contains(raldaDex.g[190]) == true) { device = await AeX8y3b7j.GetReferenceValueAsync(device, cts); }
-            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4304]) == true) { splitBy = raldaDex.g[4304]; } else if (string.IsNullOrEmpty(device) == false && device != raldaDex.g[4296]) { filters.Add("{\"dimension\":\"device\",\"expression\":\"" + device + "\"}"); deviceValues.Add(device); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4305] + device; } }
+            string device = Pane.GetSetting(raldaDex.g[4275]); if (device.Contains(raldaDex.g[190]) == true) { device = await Pane.GetReferenceValueAsync(device, cts); }
+            if (Pane.IsSettingTrue(raldaDex.g[4304]) == true) { splitBy = raldaDex.g[4304]; } else if (string.IsNullOrEmpty(device) == false && device != raldaDex.g[4296]) { filters.Add("{\"dimension\":\"device\",\"expression\":\"" + device + "\"}"); deviceValues.Add(device); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4305] + device; } }
             List<string> appearanceValues = new List<string>();
-            string appearance = AeX8y3b7j.GetSetting(raldaDex.g[4306]); if (appearance == raldaDex.g[4296]) { appearance = string.Empty; }; if (appearance.Contains(raldaDex.g[190]) == true) { appearance = await AeX8y3b7j.GetReferenceValueAsync(appearance, cts); }
+            string appearance = Pane.GetSetting(raldaDex.g[4306]); if (appearance == raldaDex.g[4296]) { appearance = string.Empty; }; if (appearance.Contains(raldaDex.g[190]) == true) { appearance = await Pane.GetReferenceValueAsync(appearance, cts); }
             // An appearance given by display name or by key is reduced to its key. An empty value
             // matches no entry and stays empty.
             foreach (string appearanceKey in AejQ4q6x.Keys) { if (appearance.Equals(AejQ4q6x[appearanceKey], StringComparison.OrdinalIgnoreCase) == true || appearance.Equals(appearanceKey, StringComparison.OrdinalIgnoreCase) == true) { appearance = appearanceKey; break; } }
-            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4307]) == true) { splitBy = raldaDex.g[4307]; } else if (string.IsNullOrEmpty(appearance) == false) { filters.Add("{\"dimension\":\"searchAppearance\",\"expression\":\"" + appearance + "\"}"); appearanceValues.Add(appearance); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4308] + appearance; } }
+            if (Pane.IsSettingTrue(raldaDex.g[4307]) == true) { splitBy = raldaDex.g[4307]; } else if (string.IsNullOrEmpty(appearance) == false) { filters.Add("{\"dimension\":\"searchAppearance\",\"expression\":\"" + appearance + "\"}"); appearanceValues.Add(appearance); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4308] + appearance; } }
             if (splitBy == raldaDex.g[4295])
             {
                 // Each top query found in the range gets its own filter group. This group joins
                 // the fixed filters, using AND, with an equals filter on that query.
-                int topCount = AeX8y3b7j.GetSettingInt(raldaDex.g[4295]);
+                int topCount = Pane.GetSettingInt(raldaDex.g[4295]);
                 foreach (string value in await Ae5jq6g1q(accessToken, siteUrl, rangeStart, rangeEnd, metrics, false, extraFields, topCount, cts))
                 { StringBuilder group = new StringBuilder(); group.Append(",\"dimensionFilterGroups\":[{\"groupType\":\"and\",\"filters\":["); bool first = true; foreach (string filter in filters) { if (first == true) { first = false; } else { group.Append(raldaDex.g[219]); }; group.Append(filter); } if (filters.Count > 0) { group.Append(raldaDex.g[219]); } group.Append("{\"dimension\":\"query\",\"operator\":\"equals\",\"expression\":\"" + value + "\"}"); group.Append(raldaDex.g[4309]); filterGroups.Add(group); queryValues.Add(value); }
             }
             else if (splitBy == raldaDex.g[4298])
             {
-                int topCount = AeX8y3b7j.GetSettingInt(raldaDex.g[4298]);
+                int topCount = Pane.GetSettingInt(raldaDex.g[4298]);
                 foreach (string value in await Ae1jvwx(accessToken, siteUrl, rangeStart, rangeEnd, metrics, false, extraFields, topCount, cts))
                 { StringBuilder group = new StringBuilder(); group.Append(",\"dimensionFilterGroups\":[{\"groupType\":\"and\",\"filters\":["); bool first = true; foreach (string filter in filters) { if (first == true) { first = false; } else { group.Append(raldaDex.g[219]); }; group.Append(filter); } if (filters.Count > 0) { group.Append(raldaDex.g[219]); } group.Append("{\"dimension\":\"page\",\"operator\":\"equals\",\"expression\":\"" + value + "\"}"); group.Append(raldaDex.g[4309]); filterGroups.Add(group); pageValues.Add(value); }
             }
             else if (splitBy == raldaDex.g[4302])
             {
-                int topCount = AeX8y3b7j.GetSettingInt(raldaDex.g[4302]);
+                int topCount = Pane.GetSettingInt(raldaDex.g[4302]);
                 foreach (string value in await AeQwxJ(accessToken, siteUrl, rangeStart, rangeEnd, metrics, false, extraFields, topCount, cts))
                 { StringBuilder group = new StringBuilder(); group.Append(",\"dimensionFilterGroups\":[{\"groupType\":\"and\",\"filters\":["); bool first = true; foreach (string filter in filters) { if (first == true) { first = false; } else { group.Append(raldaDex.g[219]); }; group.Append(filter); } if (filters.Count > 0) { group.Append(raldaDex.g[219]); } group.Append("{\"dimension\":\"country\",\"operator\":\"equals\",\"expression\":\"" + value + "\"}"); group.Append(raldaDex.g[4309]); filterGroups.Add(group); countryValues.Add(value); }
             }
@@ -252,8 +252,8 @@ namespace PririTia.alleLix
                 // With no split, every filter sits in one AND group shared by all requests.
                 StringBuilder group = new StringBuilder(); group.Append(",\"dimensionFilterGroups\":[{\"groupType\":\"and\",\"filters\":["); bool first = true; foreach (string filter in filters) { if (first == true) { first = false; } else { group.Append(raldaDex.g[219]); }; group.Append(filter); } group.Append(raldaDex.g[4309]); filterGroups.Add(group);
             }
-            bool compareFilters = AeX8y3b7j.IsSettingTrue(raldaDex.g[4313]);
-            string secondLabel = AeX8y3b7j.GetSetting(raldaDex.g[4314]);
+            bool compareFilters = Pane.IsSettingTrue(raldaDex.g[4313]);
+            string secondLabel = Pane.GetSetting(raldaDex.g[4314]);
             if (compareFilters == true)
             {
                 // When filter sets are compared, the first set always takes slot 0, even when it
@@ -262,28 +262,28 @@ namespace PririTia.alleLix
                 if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4315]; }; groupLabels.Add(firstLabel); if (filterGroups.Count == 0) { filterGroups.Add(new StringBuilder()); };
                 layout = raldaDex.g[4263];
                 List<string> secondFilters = new List<string>();
-                string secondQueryOperator = AeX8y3b7j.GetSetting(raldaDex.g[4316]);
-                string secondQuery = AeX8y3b7j.GetSetting(raldaDex.g[4317]);
-                if (secondQuery.Contains(raldaDex.g[190]) == true) { secondQuery = await AeX8y3b7j.GetReferenceValueAsync(secondQuery, cts); }
+                string secondQueryOperator = Pane.GetSetting(raldaDex.g[4316]);
+                string secondQuery = Pane.GetSetting(raldaDex.g[4317]);
+                if (secondQuery.Contains(raldaDex.g[190]) == true) { secondQuery = await Pane.GetReferenceValueAsync(secondQuery, cts); }
                 if (secondQueryOperator != raldaDex.g[4296] && string.IsNullOrEmpty(secondQuery) == false) { secondFilters.Add("{\"dimension\":\"query\",\"operator\":\"" + secondQueryOperator + "\",\"expression\":\"" + secondQuery + "\"}"); if (string.IsNullOrEmpty(secondLabel) == true) { secondLabel = raldaDex.g[2947] + secondQueryOperator + " " + secondQuery; } }
-                string secondPageOperator = AeX8y3b7j.GetSetting(raldaDex.g[4318]);
-                string secondPage = AeX8y3b7j.GetSetting(raldaDex.g[4319]);
-                if (secondPage.Contains(raldaDex.g[190]) == true) { secondPage = await AeX8y3b7j.GetReferenceValueAsync(secondPage, cts); }
+                string secondPageOperator = Pane.GetSetting(raldaDex.g[4318]);
+                string secondPage = Pane.GetSetting(raldaDex.g[4319]);
+                if (secondPage.Contains(raldaDex.g[190]) == true) { secondPage = await Pane.GetReferenceValueAsync(secondPage, cts); }
                 if (secondPageOperator != raldaDex.g[4296] && string.IsNullOrEmpty(secondPage) == false) { secondFilters.Add("{\"dimension\":\"page\",\"operator\":\"" + secondPageOperator + "\",\"expression\":\"" + secondPage + "\"}"); if (string.IsNullOrEmpty(secondLabel) == true) { secondLabel = raldaDex.g[4299] + secondPageOperator + " " + secondPage; } }
-                string secondCountry = AeX8y3b7j.GetSetting(raldaDex.g[4320]);
+                string secondCountry = Pane.GetSetting(raldaDex.g[4320]);
                 if (secondCountry == raldaDex.g[4300] || secondCountry == raldaDex.g[4296]) { secondCountry = string.Empty; }
-                if (AeX8y3b7j.IsSettingTrue(raldaDex.g[4321]) == true && secondCountry.Contains(raldaDex.g[190]) == true) { secondCountry = await AeX8y3b7j.GetReferenceValueAsync(secondCountry, cts); };
+                if (Pane.IsSettingTrue(raldaDex.g[4321]) == true && secondCountry.Contains(raldaDex.g[190]) == true) { secondCountry = await Pane.GetReferenceValueAsync(secondCountry, cts); };
                 if (string.IsNullOrEmpty(secondCountry) == false)
                 {
                     foreach (string countryCode in AeKzG4j.Keys) { if (secondCountry.Equals(AeKzG4j[countryCode], StringComparison.OrdinalIgnoreCase) == true || secondCountry.Equals(countryCode, StringComparison.OrdinalIgnoreCase) == true) { secondCountry = countryCode; break; } }
                     secondFilters.Add("{\"dimension\":\"country\",\"expression\":\"" + secondCountry + "\"}");
                     if (string.IsNullOrEmpty(secondLabel) == true) { secondLabel = raldaDex.g[4303] + secondCountry; }
                 };
-                string secondDevice = AeX8y3b7j.GetSetting(raldaDex.g[4322]);
-                if (secondDevice.Contains(raldaDex.g[190]) == true) { secondDevice = await AeX8y3b7j.GetReferenceValueAsync(secondDevice, cts); }
+                string secondDevice = Pane.GetSetting(raldaDex.g[4322]);
+                if (secondDevice.Contains(raldaDex.g[190]) == true) { secondDevice = await Pane.GetReferenceValueAsync(secondDevice, cts); }
                 if (string.IsNullOrEmpty(secondDevice) == false && secondDevice != raldaDex.g[4296]) { secondFilters.Add("{\"dimension\":\"device\",\"expression\":\"" + secondDevice + "\"}"); if (string.IsNullOrEmpty(secondLabel) == true) { secondLabel = raldaDex.g[4305] + secondDevice; } }
-                string secondAppearance = AeX8y3b7j.GetSetting(raldaDex.g[4323]);
-                if (secondAppearance == raldaDex.g[4296]) { secondAppearance = string.Empty; }; if (secondAppearance.Contains(raldaDex.g[190]) == true) { secondAppearance = await AeX8y3b7j.GetReferenceValueAsync(secondAppearance, cts); }
+                string secondAppearance = Pane.GetSetting(raldaDex.g[4323]);
+                if (secondAppearance == raldaDex.g[4296]) { secondAppearance = string.Empty; }; if (secondAppearance.Contains(raldaDex.g[190]) == true) { secondAppearance = await Pane.GetReferenceValueAsync(secondAppearance, cts); }
                 if (string.IsNullOrEmpty(secondAppearance) == false)
                 {
                     foreach (string appearanceKey in AejQ4q6x.Keys) { if (secondAppearance.Equals(AejQ4q6x[appearanceKey], StringComparison.OrdinalIgnoreCase) == true || secondAppearance.Equals(appearanceKey, StringComparison.OrdinalIgnoreCase) == true) { secondAppearance = appearanceKey; break; } }

@@ -711,14 +711,14 @@ namespace PririTia.alleLix
             {
                 return null;
             }
-            var value = AeX8y3b7j.GetSetting(raldaDex.g[949]);
-            var dateText = AeX8y3b7j.GetSetting(raldaDex.g[950]);
-            var customDateText = AeX8y3b7j.GetSetting(raldaDex.g[951], dateFormat);
+            var value = Pane.GetSetting(raldaDex.g[949]);
+            var dateText = Pane.GetSetting(raldaDex.g[950]);
+            var customDateText = Pane.GetSetting(raldaDex.g[951], dateFormat);
             // The first custom-date lookup is preferred. The second is used only when the first
             // comes back empty.
             if (string.IsNullOrEmpty(customDateText))
             {
-                customDateText = AeX8y3b7j.GetSetting(raldaDex.g[952], dateFormat);
+                customDateText = Pane.GetSetting(raldaDex.g[952], dateFormat);
             }
             if (!string.IsNullOrEmpty(value))
             {
@@ -863,7 +863,7 @@ namespace PririTia.alleLix
                 // uses the yyyy-MM-dd format. Other text is returned as it is.
                 if (customDateText.Contains(raldaDex.g[190]))
                 {
-                    return await AeX8y3b7j.GetReferenceValueAsync(customDateText, "yyyy-MM-dd", cts);
+                    return await Pane.GetReferenceValueAsync(customDateText, "yyyy-MM-dd", cts);
                 }
                 else
                 {

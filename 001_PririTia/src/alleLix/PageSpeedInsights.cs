@@ -88,9 +88,9 @@ namespace PririTia.alleLix
 
                 try
                 {
-                    if (Connector.Ae3j2qZZ.Count > 0)
+                    if (Connector.StepLines.Count > 0)
                     {
-                        await LoadSettingsAsync(Connector.Ae3j2qZZ);
+                        await LoadSettingsAsync(Connector.StepLines);
                     }
                 }
                 finally

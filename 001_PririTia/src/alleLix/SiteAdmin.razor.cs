@@ -104,9 +104,9 @@ public partial class SiteAdmin : ComponentBase
                 LoadAccounts();
                 // Saved parameters take precedence. Otherwise the first saved account is selected
                 // and its sites are loaded.
-                if (Connector.Ae3j2qZZ.Count > 0)
+                if (Connector.StepLines.Count > 0)
                 {
-                    await ApplyParameters(Connector.Ae3j2qZZ, linkedCancellationSource.AebQxk);
+                    await ApplyParameters(Connector.StepLines, linkedCancellationSource.AebQxk);
                 }
                 else if (AccountList.Count > 0)
                 {

@@ -29,22 +29,22 @@ namespace PririTia.belveVia
          #region Authentication (AccessToken)
 
          string accessToken = null;
-         if (AeX8y3b7j.IsSettingTrue(raldaDex.g[581]))
+         if (Pane.IsSettingTrue(raldaDex.g[581]))
          {
 
-            accessToken = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+            accessToken = Pane.GetSetting(raldaDex.g[580]);
             if (!String.IsNullOrEmpty(accessToken))
             {
                if (accessToken.Contains(raldaDex.g[190]))
                {
-                  var evaluatedToken = await AeX8y3b7j.GetReferenceValueAsync(accessToken, cts);
+                  var evaluatedToken = await Pane.GetReferenceValueAsync(accessToken, cts);
                   accessToken = evaluatedToken ?? String.Empty;
                }
             }
          }
          else
          {
-            accessToken = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+            accessToken = Pane.GetSetting(raldaDex.g[580]);
          }
          // An empty token, or one starting with '*', is replaced by the value from AnalyticsAccounts.GetDefaultAccount.
          if (String.IsNullOrEmpty(accessToken) || accessToken.StartsWith('*')) accessToken = AnalyticsAccounts.GetDefaultAccount();
@@ -54,11 +54,11 @@ namespace PririTia.belveVia
          #endregion
 
          #region ViewID
-         List<String> viewIds = AeX8y3b7j.GetSettingList(raldaDex.g[3783]);
+         List<String> viewIds = Pane.GetSettingList(raldaDex.g[3783]);
          if (viewIds.Count > 0)
          {
             // Interpret commands or predefined profiles.
-            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[3784]))
+            if (Pane.IsSettingTrue(raldaDex.g[3784]))
             {
                await Aeqz9q7z(accessToken, cts);
 
@@ -67,7 +67,7 @@ namespace PririTia.belveVia
                {
                   if (firstViewId.Contains(raldaDex.g[190]))
                   {
-                     var evaluatedViewId = await AeX8y3b7j.GetReferenceValueAsync(firstViewId, cts);
+                     var evaluatedViewId = await Pane.GetReferenceValueAsync(firstViewId, cts);
                      firstViewId = evaluatedViewId ?? string.Empty;
                   }
                }
@@ -125,9 +125,9 @@ namespace PririTia.belveVia
             return raldaDex.ErrorTable(raldaDex.g[3787]);
          }
 
-         string groupPeriod = AeX8y3b7j.GetSetting(raldaDex.g[3788]);
+         string groupPeriod = Pane.GetSetting(raldaDex.g[3788]);
 
-         var metricsText = AeX8y3b7j.GetSetting(raldaDex.g[2227]);
+         var metricsText = Pane.GetSetting(raldaDex.g[2227]);
          List<String> metrics = new List<String>();
          if (!String.IsNullOrEmpty(metricsText))
          {
@@ -136,7 +136,7 @@ namespace PririTia.belveVia
 
          #region Group By
 
-         var dimensionsText = AeX8y3b7j.GetSetting(raldaDex.g[3789]);
+         var dimensionsText = Pane.GetSetting(raldaDex.g[3789]);
          List<String> dimensions = new List<String>();
          if (!String.IsNullOrEmpty(dimensionsText))
          {
@@ -153,7 +153,7 @@ namespace PririTia.belveVia
          // above.
          await AejzqW(accessToken, viewIds[0], cts);
 
-         List<String> headerAliases = AeX8y3b7j.GetSettingList(raldaDex.g[3790]);
+         List<String> headerAliases = Pane.GetSettingList(raldaDex.g[3790]);
 
          if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
 
@@ -182,7 +182,7 @@ namespace PririTia.belveVia
 
          #region Dimension filter
 
-         var filters = AeX8y3b7j.GetSetting(raldaDex.g[734]);
+         var filters = Pane.GetSetting(raldaDex.g[734]);
 
          if (!String.IsNullOrEmpty(filters))
          {
@@ -196,7 +196,7 @@ namespace PririTia.belveVia
 
             // A string-form filter is evaluated as an expression. It may be replaced below by the
             // JSON built from the dimension filter list.
-            var evaluatedFilters = await AeX8y3b7j.GetReferenceValueAsync(filters, cts);
+            var evaluatedFilters = await Pane.GetReferenceValueAsync(filters, cts);
             filters = evaluatedFilters;
          }
 
@@ -204,19 +204,19 @@ namespace PririTia.belveVia
 
          #region Dimension filter1
 
-         var dimensionFilters = AeX8y3b7j.GetSettingList(raldaDex.g[3794]);
+         var dimensionFilters = Pane.GetSettingList(raldaDex.g[3794]);
 
          #endregion
 
          #region Dimension filter2
 
-         var metricFilters = AeX8y3b7j.GetSettingList(raldaDex.g[3795]);
+         var metricFilters = Pane.GetSettingList(raldaDex.g[3795]);
 
          #endregion
 
          #region Metric filter
 
-         var metricConditions = AeX8y3b7j.GetSettingList(raldaDex.g[3796]);
+         var metricConditions = Pane.GetSettingList(raldaDex.g[3796]);
          List<string> metricConditionList = new List<string>();
          foreach (string metricCondition in metricConditions)
          {
@@ -234,7 +234,7 @@ namespace PririTia.belveVia
 
          #region Sampling level
 
-         var samplingText = AeX8y3b7j.GetSetting(raldaDex.g[3798]);
+         var samplingText = Pane.GetSetting(raldaDex.g[3798]);
 
          Int32 samplingLevel = 0;
 
@@ -248,27 +248,27 @@ namespace PririTia.belveVia
          #region Options
 
          // Option 1. Include empty rows
-         bool includeEmptyRows = AeX8y3b7j.IsSettingTrue(raldaDex.g[3799]);
+         bool includeEmptyRows = Pane.IsSettingTrue(raldaDex.g[3799]);
 
          // Option 2. Date as YYYY-MM-DD
-         bool isoDates = AeX8y3b7j.IsSettingTrue(raldaDex.g[3800]);
+         bool isoDates = Pane.IsSettingTrue(raldaDex.g[3800]);
 
          // Option 3. Include annotations  
-         bool includeAnnotations = AeX8y3b7j.IsSettingTrue(raldaDex.g[3801]);
+         bool includeAnnotations = Pane.IsSettingTrue(raldaDex.g[3801]);
 
 
          #endregion
 
          #region Automatic dates
 
-         var autoDates = AeX8y3b7j.GetSetting(raldaDex.g[1414]);
+         var autoDates = Pane.GetSetting(raldaDex.g[1414]);
          if (!String.IsNullOrEmpty(autoDates))
          {
             autoDates = autoDates.ToUpper().Replace(' ', '_');
          }
 
-         bool shiftToPreviousPeriod = AeX8y3b7j.IsSettingTrue(raldaDex.g[2889]);
-         bool lastYear = AeX8y3b7j.IsSettingTrue(raldaDex.g[2890]);
+         bool shiftToPreviousPeriod = Pane.IsSettingTrue(raldaDex.g[2889]);
+         bool lastYear = Pane.IsSettingTrue(raldaDex.g[2890]);
          #endregion
 
          #region Task 1: Metadata
@@ -693,22 +693,22 @@ namespace PririTia.belveVia
          if (String.IsNullOrEmpty(autoDates))
          {
 
-            var startText = AeX4vwK(AeX8y3b7j.AeJG8xG, "yyyy-MM-dd");
+            var startText = AeX4vwK(Pane.AeJG8xG, "yyyy-MM-dd");
             if (startText.Contains(raldaDex.g[190]))
             {
-               var evaluatedStart = await AeX8y3b7j.GetReferenceValueAsync(startText, "yyyy-MM-dd", cts);
+               var evaluatedStart = await Pane.GetReferenceValueAsync(startText, "yyyy-MM-dd", cts);
                startText = evaluatedStart;
             }
 
-            string endText = AeKj0vg(AeX8y3b7j.AeJG8xG, "yyyy-MM-dd");
+            string endText = AeKj0vg(Pane.AeJG8xG, "yyyy-MM-dd");
             if (endText.Contains(raldaDex.g[190]))
             {
-               var evaluatedEnd = await AeX8y3b7j.GetReferenceValueAsync(endText, "yyyy-MM-dd", cts);
+               var evaluatedEnd = await Pane.GetReferenceValueAsync(endText, "yyyy-MM-dd", cts);
                endText = evaluatedEnd;
             }
 
-            var startSetting = AeX8y3b7j.GetSetting(raldaDex.g[789]);
-            var endSetting = AeX8y3b7j.GetSetting(raldaDex.g[961]);
+            var startSetting = Pane.GetSetting(raldaDex.g[789]);
+            var endSetting = Pane.GetSetting(raldaDex.g[961]);
             AeJg2xY(ref startText, ref endText, lastYear, startSetting, endSetting);
 
             bool startParsed = DateTime.TryParseExact(startText,
@@ -882,11 +882,11 @@ namespace PririTia.belveVia
 
          DateTime compareStart = startDate;
          DateTime compareEnd = endDate;
-         bool previousPeriod = AeX8y3b7j.HasSetting(raldaDex.g[3826]);
-         bool previousYear = AeX8y3b7j.HasSetting(raldaDex.g[3827]);
-         bool customPeriod = AeX8y3b7j.HasSetting(raldaDex.g[3828]);
-         bool showDifference = AeX8y3b7j.HasSetting(raldaDex.g[3829]);
-         bool showChange = AeX8y3b7j.HasSetting(raldaDex.g[3830]);
+         bool previousPeriod = Pane.HasSetting(raldaDex.g[3826]);
+         bool previousYear = Pane.HasSetting(raldaDex.g[3827]);
+         bool customPeriod = Pane.HasSetting(raldaDex.g[3828]);
+         bool showDifference = Pane.HasSetting(raldaDex.g[3829]);
+         bool showChange = Pane.HasSetting(raldaDex.g[3830]);
 
 
          // Previous period
@@ -960,7 +960,7 @@ namespace PririTia.belveVia
                   compareStart = compareStart.AddMonths(-12);
                }
             }
-            else if (!String.IsNullOrEmpty(AeX8y3b7j.GetSetting(raldaDex.g[961])))
+            else if (!String.IsNullOrEmpty(Pane.GetSetting(raldaDex.g[961])))
             {
                // The new period ends the day before the start of the current period.
                string compareStartText = raldaDex.g[325];
@@ -969,7 +969,7 @@ namespace PririTia.belveVia
                // before both are parsed.
                string compareEndText = compareStart.AddDays(-1).ToString("yyyy-MM-dd");
 
-               AeX8y3b7j.AeJg2xY(ref compareStartText, ref compareEndText, "yyyy-MM-dd");
+               Pane.AeJg2xY(ref compareStartText, ref compareEndText, "yyyy-MM-dd");
 
                bool compareStartParsed = DateTime.TryParseExact(compareStartText,
                      "yyyy-MM-dd",
@@ -1006,9 +1006,9 @@ namespace PririTia.belveVia
          {
             //relative date
             var compareStartText
-               = AeX8y3b7j.GetSetting(raldaDex.g[3832], "yyyy-MM-dd");
+               = Pane.GetSetting(raldaDex.g[3832], "yyyy-MM-dd");
             var evaluatedCompareStart
-               = await AeX8y3b7j.GetReferenceValueAsync(AeX8y3b7j.GetSetting(raldaDex.g[3833]), "yyyy-MM-dd", cts);
+               = await Pane.GetReferenceValueAsync(Pane.GetSetting(raldaDex.g[3833]), "yyyy-MM-dd", cts);
             if (!String.IsNullOrEmpty(compareStartText))
             {
                // If the text does not parse, an error is returned.
@@ -1029,8 +1029,8 @@ namespace PririTia.belveVia
                   return raldaDex.ErrorTable(raldaDex.g[3813] + evaluatedCompareStart);
             }
 
-            var compareEndText = AeX8y3b7j.GetSetting(raldaDex.g[3834], "yyyy-MM-dd");
-            var evaluatedCompareEnd = await AeX8y3b7j.GetReferenceValueAsync(AeX8y3b7j.GetSetting(raldaDex.g[3835]), "yyyy-MM-dd", cts);
+            var compareEndText = Pane.GetSetting(raldaDex.g[3834], "yyyy-MM-dd");
+            var evaluatedCompareEnd = await Pane.GetReferenceValueAsync(Pane.GetSetting(raldaDex.g[3835]), "yyyy-MM-dd", cts);
             if (!String.IsNullOrEmpty(compareEndText))
             {
                if (!DateTime.TryParseExact(compareEndText,
@@ -1086,12 +1086,12 @@ namespace PririTia.belveVia
                   startDate = startDate.AddMonths(-1);
                }
             }
-            else if (!String.IsNullOrEmpty(AeX8y3b7j.GetSetting(raldaDex.g[961])))
+            else if (!String.IsNullOrEmpty(Pane.GetSetting(raldaDex.g[961])))
             {
                string shiftedStartText = raldaDex.g[325];
                string shiftedEndText = startDate.AddDays(-1).ToString("yyyy-MM-dd");
-               var startSetting = AeX8y3b7j.GetSetting(raldaDex.g[789]);
-               var endSetting = AeX8y3b7j.GetSetting(raldaDex.g[961]);
+               var startSetting = Pane.GetSetting(raldaDex.g[789]);
+               var endSetting = Pane.GetSetting(raldaDex.g[961]);
                AeJg2xY(ref shiftedStartText, ref shiftedEndText, lastYear, startSetting, endSetting);
 
                bool shiftedStartParsed = DateTime.TryParseExact(shiftedStartText,

@@ -321,7 +321,7 @@ namespace PririTia.belveVia
 		public Connector(WorkbookPane settings)
 		{
 			Current = this;
-			AeX8y3b7j = settings;
+			Pane = settings;
 		}
 
 		private bool FamilyRequestActive { get; set; }
@@ -426,9 +426,9 @@ namespace PririTia.belveVia
 
 				string url = AeQQ9z1j + aeCore.g[3930];
 
-				if (!string.IsNullOrEmpty(AeX8y3b7j.Aej2vqX))
+				if (!string.IsNullOrEmpty(Pane.Aej2vqX))
 				{
-					url = url + aeCore.g[3931] + AeX8y3b7j.Aej2vqX;
+					url = url + aeCore.g[3931] + Pane.Aej2vqX;
 				}
 
 				string token = await AnalyticsAccounts.GetTokenAsync(connectionName, false, cts);

@@ -12,7 +12,7 @@ namespace PririTia.belveVia
     {
         internal static Connector Current;
 
-        public static WorkbookPane AeX8y3b7j { get; set; } = null;
+        public static WorkbookPane Pane { get; set; } = null;
 
         public static string AeQ0v8xv { get; } = "Google Analytics";
 
@@ -88,7 +88,7 @@ namespace PririTia.belveVia
                 await raldaDex.Ae6k6q7zK;
             }
             GA4Reports.Ae8kg5g5y = Ae8kg5g5y;
-            return await AeX8y3b7j.Aeq4y6bj(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
+            return await Pane.Aeq4y6bj(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
         }
 
         /// <summary>The dimension and metric catalogue of a property (Load_Metadata).</summary>
@@ -141,7 +141,7 @@ namespace PririTia.belveVia
         public async Task<object> AeQ0q5g5k(string connectionName, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
-            string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+            string profile = Pane.GetSetting(raldaDex.g[580]);
             if (string.IsNullOrEmpty(profile) || profile.StartsWith('*'))
             {
                 profile = AnalyticsAccounts.GetDefaultAccount();

@@ -54,10 +54,10 @@ namespace PririTia.belveVia
 
             // The account may be a formula when the step says so; an empty account, or one
             // starting with '*', is the default account.
-            string account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
-            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[581]) && !String.IsNullOrEmpty(account) && account.Contains(raldaDex.g[190]))
+            string account = Pane.GetSetting(raldaDex.g[580]);
+            if (Pane.IsSettingTrue(raldaDex.g[581]) && !String.IsNullOrEmpty(account) && account.Contains(raldaDex.g[190]))
             {
-                account = await AeX8y3b7j.GetReferenceValueAsync(account, cts) ?? String.Empty;
+                account = await Pane.GetReferenceValueAsync(account, cts) ?? String.Empty;
             }
             if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = AnalyticsAccounts.GetDefaultAccount();
             if (!AnalyticsAccounts.HasToken(account)) return raldaDex.ErrorTable(raldaDex.g[3782] + raldaDex.MessageSeparator + account);
@@ -67,9 +67,9 @@ namespace PririTia.belveVia
             #region Properties
 
             // A copy, so resolving names does not change the step's own list.
-            List<string> propertyIds = AeX8y3b7j.GetSettingList(raldaDex.g[3783]).Where(p => !String.IsNullOrEmpty(p)).ToList();
+            List<string> propertyIds = Pane.GetSettingList(raldaDex.g[3783]).Where(p => !String.IsNullOrEmpty(p)).ToList();
             bool summariesLoaded = false;
-            if (AeX8y3b7j.IsSettingTrue(raldaDex.g[3784]) && propertyIds.Count > 0)
+            if (Pane.IsSettingTrue(raldaDex.g[3784]) && propertyIds.Count > 0)
             {
                 // Properties may be given by formula, by "account.property" or by name; each
                 // becomes the property id found in the account summaries, or stays as written.
@@ -82,7 +82,7 @@ namespace PririTia.belveVia
                     string property = propertyIds[i];
                     if (property.Contains(raldaDex.g[190]))
                     {
-                        property = await AeX8y3b7j.GetReferenceValueAsync(property, cts) ?? String.Empty;
+                        property = await Pane.GetReferenceValueAsync(property, cts) ?? String.Empty;
                     }
                     if (property.Contains('.')) property = property.Substring(property.IndexOf('.') + 1);
                     propertyIds[i] = FindProperty(property)?.Id ?? property;
@@ -103,25 +103,25 @@ namespace PririTia.belveVia
 
             #region Fields, filters, sort and options
 
-            List<string> metrics = SplitList(AeX8y3b7j.GetSetting(raldaDex.g[2227]));
-            List<string> dimensions = SplitList(AeX8y3b7j.GetSetting(raldaDex.g[3789]));
+            List<string> metrics = SplitList(Pane.GetSetting(raldaDex.g[2227]));
+            List<string> dimensions = SplitList(Pane.GetSetting(raldaDex.g[3789]));
             if (metrics.Count == 0) return raldaDex.ErrorTable(raldaDex.g[3802]);
 
             // The text filter is evaluated as an expression; filter lists, when given, take its place.
-            string filters = AeX8y3b7j.GetSetting(raldaDex.g[734]);
+            string filters = Pane.GetSetting(raldaDex.g[734]);
             if (!String.IsNullOrEmpty(filters))
             {
-                filters = await AeX8y3b7j.GetReferenceValueAsync(filters, cts);
+                filters = await Pane.GetReferenceValueAsync(filters, cts);
             }
 
-            List<string> dimensionFilters = AeX8y3b7j.GetSettingList(raldaDex.g[3794]);
+            List<string> dimensionFilters = Pane.GetSettingList(raldaDex.g[3794]);
             if (dimensionFilters.Count > 0)
             {
                 filters = BuildFilterJson(dimensionFilters, false);
                 if (filters == null) return raldaDex.ErrorTable(raldaDex.g[3808]);
             }
 
-            List<string> metricFilters = AeX8y3b7j.GetSettingList(raldaDex.g[3795]);
+            List<string> metricFilters = Pane.GetSettingList(raldaDex.g[3795]);
             if (metricFilters.Count > 0)
             {
                 string metricFilter = BuildFilterJson(metricFilters, true);
@@ -129,14 +129,14 @@ namespace PririTia.belveVia
                 filters = String.IsNullOrEmpty(filters) ? metricFilter : filters + raldaDex.g[219] + metricFilter;
             }
 
-            List<string> sortOrders = AeX8y3b7j.GetSettingList(raldaDex.g[3796]).ToList();
+            List<string> sortOrders = Pane.GetSettingList(raldaDex.g[3796]).ToList();
 
             // The row limit: zero (or no number) asks for every row.
-            if (!Int32.TryParse(AeX8y3b7j.GetSetting(raldaDex.g[3798]), out int maxResults)) maxResults = 0;
+            if (!Int32.TryParse(Pane.GetSetting(raldaDex.g[3798]), out int maxResults)) maxResults = 0;
 
             // The two options the other version passes to its pager in these places.
-            bool convertDurationToDays = AeX8y3b7j.IsSettingTrue(raldaDex.g[3800]);
-            bool datesAsText = AeX8y3b7j.IsSettingTrue(raldaDex.g[3799]);
+            bool convertDurationToDays = Pane.IsSettingTrue(raldaDex.g[3800]);
+            bool datesAsText = Pane.IsSettingTrue(raldaDex.g[3799]);
 
             #endregion
 
@@ -144,9 +144,9 @@ namespace PririTia.belveVia
 
             // An automatic period (as the other version names it) takes the place of the step's
             // start and end settings.
-            string autoDates = AeX8y3b7j.GetSetting(raldaDex.g[1414]);
+            string autoDates = Pane.GetSetting(raldaDex.g[1414]);
             if (!String.IsNullOrEmpty(autoDates)) autoDates = autoDates.ToUpper().Replace(' ', '_');
-            bool lastYear = AeX8y3b7j.IsSettingTrue(raldaDex.g[2890]);
+            bool lastYear = Pane.IsSettingTrue(raldaDex.g[2890]);
             DateTime startDate;
             DateTime endDate;
             if (!String.IsNullOrEmpty(autoDates))
@@ -157,9 +157,9 @@ namespace PririTia.belveVia
             {
                 // The step's start and end settings (as the other connectors read them), then the
                 // period length settings for a missing end.
-                string startText = await AeX8y3b7j.Ae6j4x3wq("yyyy-MM-dd", cts);
-                string endText = await AeX8y3b7j.Aejwz3v("yyyy-MM-dd", cts);
-                AeX8y3b7j.AeJg2xY(ref startText, ref endText, "yyyy-MM-dd");
+                string startText = await Pane.Ae6j4x3wq("yyyy-MM-dd", cts);
+                string endText = await Pane.Aejwz3v("yyyy-MM-dd", cts);
+                Pane.AeJg2xY(ref startText, ref endText, "yyyy-MM-dd");
                 if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
 
                 bool startParsed = DateTime.TryParseExact(startText, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out startDate);

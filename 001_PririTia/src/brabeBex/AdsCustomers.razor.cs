@@ -342,9 +342,9 @@ namespace PririTia.brabeBex
                         LoadAccounts();
                         // Saved commands take precedence. Only without them is the first listed
                         // account preselected, with its '*' marker removed for accountName.
-                        if (Connector.Ae3j2qZZ.Count > 0)
+                        if (Connector.StepLines.Count > 0)
                         {
-                            await ApplyCommandsAsync(Connector.Ae3j2qZZ, scope.AebQxk);
+                            await ApplyCommandsAsync(Connector.StepLines, scope.AebQxk);
                         }
                         else if (AccountNames.Count > 0)
                         {

@@ -63,11 +63,11 @@ namespace PririTia.brabeBex
 
                     AeJZvz();
 
-                    // When Connector.Ae3j2qZZ has entries, they take over and the stored-task
+                    // When Connector.StepLines has entries, they take over and the stored-task
                     // restore below is skipped.
-                    if (Connector.Ae3j2qZZ.Count > 0)
+                    if (Connector.StepLines.Count > 0)
                     {
-                        await Ae7qWKb(Connector.Ae3j2qZZ, HostWindow.AebQxk);
+                        await Ae7qWKb(Connector.StepLines, HostWindow.AebQxk);
                         return;
                     }
 

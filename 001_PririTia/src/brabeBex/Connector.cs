@@ -35,10 +35,10 @@ namespace PririTia.brabeBex {
     public Connector() {
     }
 
-    public Connector(WorkbookPane AevGZ6w) {
+    public Connector(WorkbookPane pane) {
       Current = this;
 
-      AeX8y3b7j = AevGZ6w;
+      Pane = pane;
 
       // Copies each template folder into the target location when the target is missing or older
       // than the source, and then stamps the copy with the current time. Missing sources are only
@@ -91,14 +91,14 @@ namespace PririTia.brabeBex {
       if (!raldaDex.Ae8xbQZ) {
         await raldaDex.Ae6k6q7zK;
       }
-      Ae3j2qZZ = Ae8kg5g5y;
+      StepLines = Ae8kg5g5y;
       EngineRunning = false;
       if (AeVY0kJ == raldaDex.g[2076]) {
-        return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[3616], Ae8kg5g5y, 700d, 800d, cts);
+        return await Pane.Aeq4y6bj(raldaDex.g[3616], Ae8kg5g5y, 700d, 800d, cts);
       } else if (AeVY0kJ == raldaDex.g[2078]) {
-        return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[3617], Ae8kg5g5y, 700d, 800d, cts);
+        return await Pane.Aeq4y6bj(raldaDex.g[3617], Ae8kg5g5y, 700d, 800d, cts);
       } else if (AeVY0kJ == raldaDex.g[3618]) {
-        return await AeX8y3b7j.Aeq4y6bj(raldaDex.g[3619], Ae8kg5g5y, 700d, 800d, cts);
+        return await Pane.Aeq4y6bj(raldaDex.g[3619], Ae8kg5g5y, 700d, 800d, cts);
       }
 
       return Ae8kg5g5y;
@@ -143,7 +143,7 @@ namespace PririTia.brabeBex {
     /// </summary>
     public async Task<object> AeQ0q5g5k(string AeV9jgZ, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
-      string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+      string profile = Pane.GetSetting(raldaDex.g[580]);
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
         profile = AdsAccounts.GetDefaultAccount();
       }
@@ -159,12 +159,12 @@ namespace PririTia.brabeBex {
 
     public async Task<object> AeqZk1j(string AeV9jgZ, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
-      string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+      string profile = Pane.GetSetting(raldaDex.g[580]);
 
       // A profile given as a description is first resolved to its key. If it cannot be resolved,
       // it becomes empty, which then selects the default profile.
-      if (AeX8y3b7j.HasSetting(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
-        string resolved = await AeX8y3b7j.GetReferenceValueAsync(profile, cts);
+      if (Pane.HasSetting(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
+        string resolved = await Pane.GetReferenceValueAsync(profile, cts);
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
@@ -226,23 +226,23 @@ namespace PririTia.brabeBex {
     /// </summary>
     public async Task<object> AegjY(string AeV9jgZ, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
-      bool altMessages = AeX8y3b7j.HasSetting(raldaDex.g[3544]);
+      bool altMessages = Pane.HasSetting(raldaDex.g[3544]);
       var result = new aeTable();
-      string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
-      if (AeX8y3b7j.HasSetting(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
-        string resolved = await AeX8y3b7j.GetReferenceValueAsync(profile, cts);
+      string profile = Pane.GetSetting(raldaDex.g[580]);
+      if (Pane.HasSetting(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
+        string resolved = await Pane.GetReferenceValueAsync(profile, cts);
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
         profile = AdsAccounts.GetDefaultAccount();
       }
-      string customerId = AeX8y3b7j.GetSetting(raldaDex.g[1399]);
-      string loginCustomerId = AeX8y3b7j.GetSetting(raldaDex.g[3545]);
+      string customerId = Pane.GetSetting(raldaDex.g[1399]);
+      string loginCustomerId = Pane.GetSetting(raldaDex.g[3545]);
 
       //if a user enters a description, convert it to the actual id
-      if (AeX8y3b7j.HasSetting(raldaDex.g[1401])) {
+      if (Pane.HasSetting(raldaDex.g[1401])) {
         if (customerId.Contains(raldaDex.g[190])) {
-          string resolved = await AeX8y3b7j.GetReferenceValueAsync(customerId, cts);
+          string resolved = await Pane.GetReferenceValueAsync(customerId, cts);
           customerId = resolved ?? string.Empty;
         }
         Dictionary<string, AdsCustomer> customers = await GetCustomersAsync(profile, cts);
@@ -261,7 +261,7 @@ namespace PririTia.brabeBex {
 
       StringBuilder query = new StringBuilder(raldaDex.g[3546]);
 
-      List<string> fields = AeX8y3b7j.GetSettingList(raldaDex.g[2567]);
+      List<string> fields = Pane.GetSettingList(raldaDex.g[2567]);
       bool separator = false;
       foreach (string s1 in fields) {
         if (separator) {
@@ -270,33 +270,33 @@ namespace PririTia.brabeBex {
         query.Append(s1);
       }
 
-      string resource = AeX8y3b7j.GetSetting(raldaDex.g[3547]);
+      string resource = Pane.GetSetting(raldaDex.g[3547]);
       query.Append(raldaDex.g[3548]);
       query.Append(resource);
 
-      List<string> conditions = AeX8y3b7j.GetSettingList(raldaDex.g[1411]);
-      string condition1 = AeX8y3b7j.GetSetting(raldaDex.g[3549]);
+      List<string> conditions = Pane.GetSettingList(raldaDex.g[1411]);
+      string condition1 = Pane.GetSetting(raldaDex.g[3549]);
       // Each optional condition is appended with its own prefix and joins the list entered by the
       // user.
       if (!string.IsNullOrEmpty(condition1)) {
         conditions.Add($"{raldaDex.g[3550]}{condition1}");
       }
-      string condition2 = AeX8y3b7j.GetSetting(raldaDex.g[3551]);
+      string condition2 = Pane.GetSetting(raldaDex.g[3551]);
       if (!string.IsNullOrEmpty(condition2)) {
         conditions.Add($"{raldaDex.g[3552]}{condition2}");
       }
-      string condition3 = AeX8y3b7j.GetSetting(raldaDex.g[3553]);
+      string condition3 = Pane.GetSetting(raldaDex.g[3553]);
       if (!string.IsNullOrEmpty(condition3)) {
         conditions.Add($"{raldaDex.g[3554]}{condition3}");
       }
       // An explicit date condition wins over the start and end dates.
-      string dateCondition = AeX8y3b7j.GetSetting(raldaDex.g[1414]);
+      string dateCondition = Pane.GetSetting(raldaDex.g[1414]);
       if (!string.IsNullOrEmpty(dateCondition)) {
         dateCondition = $"{raldaDex.g[3555]}{dateCondition}";
       } else {
-        string startDate = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
-        string endDate = await AeX8y3b7j.Aejwz3v(raldaDex.g[953], cts);
-        AeX8y3b7j.AeJg2xY(ref startDate, ref endDate, raldaDex.g[953]);
+        string startDate = await Pane.Ae6j4x3wq(raldaDex.g[953], cts);
+        string endDate = await Pane.Aejwz3v(raldaDex.g[953], cts);
+        Pane.AeJg2xY(ref startDate, ref endDate, raldaDex.g[953]);
         if (!string.IsNullOrEmpty(startDate) && !string.IsNullOrEmpty(endDate)) {
           var current = DateTime.Today.ToString(raldaDex.g[953]);
           // The dates are compared as ordinal strings, so this relies on the date format sorting
@@ -333,7 +333,7 @@ namespace PririTia.brabeBex {
         query.Append(dateCondition);
       }
 
-      List<string> orderBy = AeX8y3b7j.GetSettingList(raldaDex.g[1412]);
+      List<string> orderBy = Pane.GetSettingList(raldaDex.g[1412]);
       if (orderBy.Count > 0) {
         query.Append(raldaDex.g[3562]);
         separator = false;
@@ -345,7 +345,7 @@ namespace PririTia.brabeBex {
         }
       }
 
-      string limit = AeX8y3b7j.GetSetting(raldaDex.g[1413]);
+      string limit = Pane.GetSetting(raldaDex.g[1413]);
       // An empty limit, or one equal to the no-limit marker, adds no limit clause.
       if (!string.IsNullOrEmpty(limit) && limit != raldaDex.g[652]) {
         query.Append(raldaDex.g[3563]).Append(limit);
@@ -2014,11 +2014,11 @@ namespace PririTia.brabeBex {
     }
     #endregion Added for relationships
 
-    public static WorkbookPane AeX8y3b7j {
+    public static WorkbookPane Pane {
       get;
       set;
     } = null;
-    internal static List<string> Ae3j2qZZ {
+    internal static List<string> StepLines {
       get;
       set;
     } = new List<string>();

@@ -266,9 +266,9 @@ namespace PririTia.cyraRa
                     // that list. For example, the entries k=a, k=b and k=c end up as
                     // ["a","b","c"]. A new list is stored each time rather than the existing one
                     // being changed.
-                    if (Connector.AeX8y3b7j.AeJG8xG.ContainsKey(key))
+                    if (Connector.Pane.AeJG8xG.ContainsKey(key))
                     {
-                        Object existing = Connector.AeX8y3b7j.AeJG8xG[key];
+                        Object existing = Connector.Pane.AeJG8xG[key];
                         // The exact type is compared, so a value of any other type for an existing
                         // key is left as it is and the new value is dropped.
                         if (existing.GetType() == typeof(String))
@@ -276,20 +276,20 @@ namespace PririTia.cyraRa
                             List<String> values = new List<String>();
                             values.Add((String)existing);
                             values.Add(value);
-                            Connector.AeX8y3b7j.AeJG8xG.Remove(key);
-                            Connector.AeX8y3b7j.AeJG8xG.Add(key, values);
+                            Connector.Pane.AeJG8xG.Remove(key);
+                            Connector.Pane.AeJG8xG.Add(key, values);
                         }
                         else if (existing.GetType() == typeof(List<String>))
                         {
                             List<String> values = new List<String>((List<String>)existing);
                             values.Add(value);
-                            Connector.AeX8y3b7j.AeJG8xG.Remove(key);
-                            Connector.AeX8y3b7j.AeJG8xG.Add(key, values);
+                            Connector.Pane.AeJG8xG.Remove(key);
+                            Connector.Pane.AeJG8xG.Add(key, values);
                         }
                     }
                     else
                     {
-                        Connector.AeX8y3b7j.AeJG8xG.Add(key, value);
+                        Connector.Pane.AeJG8xG.Add(key, value);
                     }
                 }
             }
@@ -404,7 +404,7 @@ namespace PririTia.cyraRa
         internal void AejB4j8b()
         {
             comboBox1.Items.Clear();
-            foreach (String table in Connector.AeX8y3b7j.Ae5kkXx.Keys)
+            foreach (String table in Connector.Pane.Ae5kkXx.Keys)
             {
                 // The current-table key is shown under its own label, and every other table is
                 // shown with the id prefix.
@@ -486,7 +486,7 @@ namespace PririTia.cyraRa
             comboBox4.Items.Clear();
             comboBox6.Items.Clear();
             // only allow active tables, i.e. those that have not already been loaded
-            foreach (String table in Connector.AeX8y3b7j.Ae5kkXx.Keys)
+            foreach (String table in Connector.Pane.Ae5kkXx.Keys)
             {
                 // Tables whose key starts with this character are left out of the source lists.
                 if (!table.StartsWith("ᴁ"))

@@ -283,9 +283,9 @@ namespace PririTia.cyraRa
                     string keyAndValue = o.Substring(raldaDex.g[173].Length);
                     string key = keyAndValue.Substring(0, keyAndValue.IndexOf(raldaDex.g[174]));
                     string value = keyAndValue.Substring(keyAndValue.IndexOf(raldaDex.g[174]) + 1);
-                    if (Connector.AeX8y3b7j.AeJG8xG.ContainsKey(key))
+                    if (Connector.Pane.AeJG8xG.ContainsKey(key))
                     {
-                        Object existing = Connector.AeX8y3b7j.AeJG8xG[key];
+                        Object existing = Connector.Pane.AeJG8xG[key];
                         // A repeated key turns a single string into a list. Further repeats extend
                         // a copy of that list. Example: a key seen three times ends as a list of
                         // three values in arrival order.
@@ -294,20 +294,20 @@ namespace PririTia.cyraRa
                             List<string> values = new List<string>();
                             values.Add((string)existing);
                             values.Add(value);
-                            Connector.AeX8y3b7j.AeJG8xG.Remove(key);
-                            Connector.AeX8y3b7j.AeJG8xG.Add(key, values);
+                            Connector.Pane.AeJG8xG.Remove(key);
+                            Connector.Pane.AeJG8xG.Add(key, values);
                         }
                         else if (existing.GetType() == typeof(List<string>))
                         {
                             List<string> values = new((List<string>)existing);
                             values.Add(value);
-                            Connector.AeX8y3b7j.AeJG8xG.Remove(key);
-                            Connector.AeX8y3b7j.AeJG8xG.Add(key, values);
+                            Connector.Pane.AeJG8xG.Remove(key);
+                            Connector.Pane.AeJG8xG.Add(key, values);
                         }
                     }
                     else
                     {
-                        Connector.AeX8y3b7j.AeJG8xG.Add(key, value);
+                        Connector.Pane.AeJG8xG.Add(key, value);
                     }
                 }
             }

@@ -71,17 +71,17 @@ namespace PririTia.cyraRa
             // The query settings are shared static state. They are copied here so this
             // dialog's temporary settings can be put back after the load.
             Dictionary<string, object> backup = new Dictionary<string, object>(); // backup
-            foreach (string paramName in Connector.AeX8y3b7j.AeJG8xG.Keys)
+            foreach (string paramName in Connector.Pane.AeJG8xG.Keys)
             {
-                backup.Add(paramName, Connector.AeX8y3b7j.AeJG8xG[paramName]);
+                backup.Add(paramName, Connector.Pane.AeJG8xG[paramName]);
             }
             try
             {
-                Connector.AeX8y3b7j.AeJG8xG.Clear();
+                Connector.Pane.AeJG8xG.Clear();
 
-                Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[580], Stats_Status); // Stats_Status
-                Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[712], raldaDex.g[2344]);
-                Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[2338], raldaDex.g[2811]);
+                Connector.Pane.AeJG8xG.Add(raldaDex.g[580], Stats_Status); // Stats_Status
+                Connector.Pane.AeJG8xG.Add(raldaDex.g[712], raldaDex.g[2344]);
+                Connector.Pane.AeJG8xG.Add(raldaDex.g[2338], raldaDex.g[2811]);
 
                 // The linked token lets a global cancellation also stop this query. It is disposed
                 // when the method exits.
@@ -130,10 +130,10 @@ namespace PririTia.cyraRa
             finally
             {
                 // The saved settings are put back whether or not the load completes.
-                Connector.AeX8y3b7j.AeJG8xG.Clear(); // restore
+                Connector.Pane.AeJG8xG.Clear(); // restore
                 foreach (string paramName in backup.Keys)
                 {
-                    Connector.AeX8y3b7j.AeJG8xG.Add(paramName, backup[paramName]);
+                    Connector.Pane.AeJG8xG.Add(paramName, backup[paramName]);
                 }
             }
         }

@@ -173,8 +173,8 @@ namespace PririTia.cyraRa
             string mode = raldaDex.g[325];
             // A stored mode setting overrides the default. The mode values tested next send the
             // whole request to a different handler.
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(raldaDex.g[712])) { mode = (string)AeX8y3b7j.AeJG8xG[raldaDex.g[712]]; }
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(raldaDex.g[712]))
+            if (Pane.AeJG8xG.ContainsKey(raldaDex.g[712])) { mode = (string)Pane.AeJG8xG[raldaDex.g[712]]; }
+            if (Pane.AeJG8xG.ContainsKey(raldaDex.g[712]))
             {
                 if (mode == raldaDex.g[2335] || mode == raldaDex.g[2336])
                 {
@@ -183,15 +183,15 @@ namespace PririTia.cyraRa
             }
 
             string account = raldaDex.g[325];
-            if (AeX8y3b7j.HasSetting(raldaDex.g[581]))
+            if (Pane.HasSetting(raldaDex.g[581]))
             {
-                account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+                account = Pane.GetSetting(raldaDex.g[580]);
                 // An account value containing '!' is a reference that is resolved before use.
-                if (account.Contains('!')) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }
+                if (account.Contains('!')) { account = await Pane.Ae7jb3gq.AewgK(account, cts); }
             }
-            else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
+            else { account = Pane.GetSetting(raldaDex.g[580]); }
 
-            bool listOnly = AeX8y3b7j.IsSettingTrue(raldaDex.g[2495]);
+            bool listOnly = Pane.IsSettingTrue(raldaDex.g[2495]);
             // An empty account, or one marked with a leading '*', falls back to the default
             // account.
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
@@ -301,12 +301,12 @@ namespace PririTia.cyraRa
             try
             {
                 string account;
-                if (AeX8y3b7j.HasSetting(raldaDex.g[581]))
+                if (Pane.HasSetting(raldaDex.g[581]))
                 {
-                    account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
-                    if (account.Contains(raldaDex.g[190])) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }
+                    account = Pane.GetSetting(raldaDex.g[580]);
+                    if (account.Contains(raldaDex.g[190])) { account = await Pane.Ae7jb3gq.AewgK(account, cts); }
                 }
-                else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
+                else { account = Pane.GetSetting(raldaDex.g[580]); }
 
                 if (account.StartsWith('*')) { account = ConstantContactAccounts.GetDefaultAccount(); }
 
@@ -314,11 +314,11 @@ namespace PririTia.cyraRa
                 if (string.IsNullOrEmpty(accessToken))
                 { return raldaDex.ErrorTable(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
 
-                string listSelection = AeX8y3b7j.GetSetting(raldaDex.g[2498]);
-                string listFilter = AeX8y3b7j.GetSetting(raldaDex.g[2499]);
-                bool includeExtra = AeX8y3b7j.IsSettingTrue(raldaDex.g[2500]);
-                bool fullDetail = AeX8y3b7j.IsSettingTrue(raldaDex.g[2501]);
-                string report = AeX8y3b7j.GetSetting(raldaDex.g[1405]);
+                string listSelection = Pane.GetSetting(raldaDex.g[2498]);
+                string listFilter = Pane.GetSetting(raldaDex.g[2499]);
+                bool includeExtra = Pane.IsSettingTrue(raldaDex.g[2500]);
+                bool fullDetail = Pane.IsSettingTrue(raldaDex.g[2501]);
+                string report = Pane.GetSetting(raldaDex.g[1405]);
 
                 Dictionary<string, string> lists = new Dictionary<string, string>();
                 DataFrame listTable = await Aej6qX1w(accessToken, new List<string>() { listSelection }, false, cts);
@@ -600,12 +600,12 @@ namespace PririTia.cyraRa
             try
             {
                 string account;
-                if (AeX8y3b7j.HasSetting(raldaDex.g[581]))
+                if (Pane.HasSetting(raldaDex.g[581]))
                 {
-                    account = AeX8y3b7j.GetSetting(raldaDex.g[580]);
-                    if (account.Contains(raldaDex.g[190])) { account = await AeX8y3b7j.Ae7jb3gq.AewgK(account, cts); }
+                    account = Pane.GetSetting(raldaDex.g[580]);
+                    if (account.Contains(raldaDex.g[190])) { account = await Pane.Ae7jb3gq.AewgK(account, cts); }
                 }
-                else { account = AeX8y3b7j.GetSetting(raldaDex.g[580]); }
+                else { account = Pane.GetSetting(raldaDex.g[580]); }
 
                 if (account.StartsWith('*')) { account = ConstantContactAccounts.GetDefaultAccount(); }
 
@@ -613,13 +613,13 @@ namespace PririTia.cyraRa
                 if (string.IsNullOrEmpty(accessToken))
                 { return raldaDex.ErrorTable(raldaDex.g[2339] + raldaDex.MessageSeparator + account); }
 
-                bool withDetails = AeX8y3b7j.IsSettingTrue(raldaDex.g[2545]);
-                bool withActivity = AeX8y3b7j.IsSettingTrue(raldaDex.g[2546]);
-                bool withListNames = AeX8y3b7j.IsSettingTrue(raldaDex.g[2547]);
+                bool withDetails = Pane.IsSettingTrue(raldaDex.g[2545]);
+                bool withActivity = Pane.IsSettingTrue(raldaDex.g[2546]);
+                bool withListNames = Pane.IsSettingTrue(raldaDex.g[2547]);
 
                 string startText = null;
                 string endText = null;
-                string period = AeX8y3b7j.GetSetting(raldaDex.g[1414]);
+                string period = Pane.GetSetting(raldaDex.g[1414]);
                 // With no period chosen, the defaults run from the start of today to now. Only
                 // startText and endText are sent, though, and each stays null unless a branch
                 // below sets it.
@@ -664,9 +664,9 @@ namespace PririTia.cyraRa
                 {
                     // Without a named period, the start and end values come from a date setting
                     // and are normalised as a pair before parsing.
-                    string startValue = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
-                    string endValue = await AeX8y3b7j.Aejwz3v(raldaDex.g[953], cts);
-                    AeX8y3b7j.AeJg2xY(ref startValue, ref endValue, raldaDex.g[953]);
+                    string startValue = await Pane.Ae6j4x3wq(raldaDex.g[953], cts);
+                    string endValue = await Pane.Aejwz3v(raldaDex.g[953], cts);
+                    Pane.AeJg2xY(ref startValue, ref endValue, raldaDex.g[953]);
                     if (!string.IsNullOrEmpty(startValue))
                     {
                         // DateTime.Parse uses the current culture and throws on unreadable text.

@@ -17,7 +17,7 @@ namespace PririTia.cyraRa
         #region shared state
 
         /// <summary>The pane whose step the connector runs; the settings of the step are its AeJG8xG.</summary>
-        internal static WorkbookPane AeX8y3b7j { get; set; } = null;
+        internal static WorkbookPane Pane { get; set; } = null;
 
         /// <summary>Token source of the editor call now running (DoWork); the pickers link to it.</summary>
         internal CancellationTokenSource Ae1xQv5v { get; set; } = new CancellationTokenSource();
@@ -57,16 +57,16 @@ namespace PririTia.cyraRa
         internal static class FunctionDialog
         {
             internal static Task<List<string>> ShowAsync(string page, List<string> functionArgs, double width, double height, CancellationTokenSource cts)
-                => AeX8y3b7j.Aeq4y6bj(page, functionArgs, width, height, cts);
+                => Pane.Aeq4y6bj(page, functionArgs, width, height, cts);
         }
 
         #endregion
 
         #region settings of the step
 
-        internal string GetSetting(string name) => AeX8y3b7j.GetSetting(name);
+        internal string GetSetting(string name) => Pane.GetSetting(name);
 
-        internal bool HasSetting(string name) => AeX8y3b7j.HasSetting(name);
+        internal bool HasSetting(string name) => Pane.HasSetting(name);
 
         /// <summary>
         /// Value of a setting; a value that holds a reference ('!') is read from the workbook first.
@@ -74,10 +74,10 @@ namespace PririTia.cyraRa
         /// </summary>
         private async Task<string> AejwQ1k(string name, CancellationTokenSource cts)
         {
-            string value = AeX8y3b7j.GetSetting(name);
+            string value = Pane.GetSetting(name);
             if (!string.IsNullOrEmpty(value) && value.Contains('!'))
             {
-                value = await AeX8y3b7j.Ae7jb3gq.AewgK(value, cts);
+                value = await Pane.Ae7jb3gq.AewgK(value, cts);
             }
             return value;
         }
@@ -137,11 +137,11 @@ namespace PririTia.cyraRa
         {
             if (p.StartsWith(aeCore.g[170]) && p.EndsWith(aeCore.g[171]))
             {
-                foreach (string key in AeX8y3b7j.AeJG8xG.Keys)
+                foreach (string key in Pane.AeJG8xG.Keys)
                 {
                     if (key.StartsWith(ae) && p == aeCore.g[170] + key.Substring(1) + aeCore.g[171])
                     {
-                        object o = AeX8y3b7j.AeJG8xG[key];
+                        object o = Pane.AeJG8xG[key];
                         if (o is List<string> list)
                             return list.Count > 0 ? list[0] : null;
                         return o is string s ? s : o.ToString();
@@ -155,17 +155,17 @@ namespace PririTia.cyraRa
         internal void Aeqwb2x()
         {
             Dictionary<string, object> kept = new Dictionary<string, object>();
-            foreach (string key in AeX8y3b7j.AeJG8xG.Keys)
+            foreach (string key in Pane.AeJG8xG.Keys)
             {
                 if (key != null && key.StartsWith(ae, StringComparison.Ordinal))
                 {
-                    kept.Add(key, AeX8y3b7j.AeJG8xG[key]);
+                    kept.Add(key, Pane.AeJG8xG[key]);
                 }
             }
-            AeX8y3b7j.AeJG8xG.Clear();
+            Pane.AeJG8xG.Clear();
             foreach (string key in kept.Keys)
             {
-                AeX8y3b7j.AeJG8xG.Add(key, kept[key]);
+                Pane.AeJG8xG.Add(key, kept[key]);
             }
         }
 
@@ -415,9 +415,9 @@ namespace PririTia.cyraRa
             string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
-            string start = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
-            string end = await AeX8y3b7j.Aejwz3v(raldaDex.g[953], cts);
-            AeX8y3b7j.AeJg2xY(ref start, ref end, raldaDex.g[953]);
+            string start = await Pane.Ae6j4x3wq(raldaDex.g[953], cts);
+            string end = await Pane.Aejwz3v(raldaDex.g[953], cts);
+            Pane.AeJg2xY(ref start, ref end, raldaDex.g[953]);
             return (await AeJXJB(token, start, end, cts)).objects();
         }
 
@@ -429,7 +429,7 @@ namespace PririTia.cyraRa
             string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
-            List<string> ids = AeX8y3b7j.GetSettingList(raldaDex.g[2498]);
+            List<string> ids = Pane.GetSettingList(raldaDex.g[2498]);
             if (ids.Count == 0)
                 return (await AeReadPages(token, AejyjG + raldaDex.g[2504], false, cts)).objects();
             return (await Aej6qX1w(token, ids, true, cts)).objects();
@@ -457,9 +457,9 @@ namespace PririTia.cyraRa
             internal static string AdjustmentPeriod => raldaDex.g[961];
         }
 
-        private string GetParameterValue(string name) => AeX8y3b7j.GetSetting(name);
+        private string GetParameterValue(string name) => Pane.GetSetting(name);
 
-        private string GetParameterValue(string name, string format) => AeX8y3b7j.GetSetting(name, format);
+        private string GetParameterValue(string name, string format) => Pane.GetSetting(name, format);
 
         /// <summary>Format a date read from a cell is written in (g[953]).</summary>
         private string DateReferenceFormat() => raldaDex.g[953];

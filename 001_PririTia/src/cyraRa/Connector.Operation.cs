@@ -26,23 +26,23 @@ namespace PririTia.cyraRa
 				string connection = aeCore.g[182];
 				string operation = aeCore.g[325];
 				// An explicit operation setting overrides the default held in operation.
-				if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712]))
+				if (Pane.AeJG8xG.ContainsKey(aeCore.g[712]))
 				{
-					operation = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
+					operation = (string)Pane.AeJG8xG[aeCore.g[712]];
 				}
-				if (AeX8y3b7j.HasSetting(aeCore.g[581]))
+				if (Pane.HasSetting(aeCore.g[581]))
 				{
-					connection = AeX8y3b7j.GetSetting(aeCore.g[580]);
+					connection = Pane.GetSetting(aeCore.g[580]);
 					// A value containing '!' is resolved through AewgK before use, so a reference
 					// can stand in for a literal connection name.
 					if (connection.Contains('!'))
 					{
-						connection = await AeX8y3b7j.Ae7jb3gq.AewgK(connection, cts);
+						connection = await Pane.Ae7jb3gq.AewgK(connection, cts);
 					}
 				}
 				else
 				{
-					connection = AeX8y3b7j.GetSetting(aeCore.g[580]);
+					connection = Pane.GetSetting(aeCore.g[580]);
 				}
 				// A connection starting with '*' is swapped for the one ConstantContactAccounts.GetDefaultAccount returns.
 				if (connection.StartsWith('*'))
@@ -71,12 +71,12 @@ namespace PririTia.cyraRa
 				}
 				else if (operation == aeCore.g[2438])
 				{
-					string listValue = AeX8y3b7j.GetSetting(aeCore.g[2439]);
+					string listValue = Pane.GetSetting(aeCore.g[2439]);
 					// The resolved value is written back under the same key before the body
 					// builders read that key.
 					if (listValue.Contains('!'))
 					{
-						AeX8y3b7j.AeJG8xG[aeCore.g[2439]] = await AeX8y3b7j.Ae7jb3gq.AewgK(listValue, cts);
+						Pane.AeJG8xG[aeCore.g[2439]] = await Pane.Ae7jb3gq.AewgK(listValue, cts);
 					}
 					url.Append(aeCore.g[2440]).Append(ConstantContactAccounts.Ae4qwK4g);
 					body.Append(aeCore.g[218]);
@@ -96,10 +96,10 @@ namespace PririTia.cyraRa
 				{
 					// Resolved the same way as the list value, before AexYVz appends it to the
 					// URL.
-					string idValue = AeX8y3b7j.GetSetting(aeCore.g[2448]);
+					string idValue = Pane.GetSetting(aeCore.g[2448]);
 					if (idValue.Contains('!'))
 					{
-						AeX8y3b7j.AeJG8xG[aeCore.g[2448]] = await AeX8y3b7j.Ae7jb3gq.AewgK(idValue, cts);
+						Pane.AeJG8xG[aeCore.g[2448]] = await Pane.Ae7jb3gq.AewgK(idValue, cts);
 					}
 					url.Append(aeCore.g[2449]);
 					AexYVz(url, aeCore.g[2448]);
@@ -118,9 +118,9 @@ namespace PririTia.cyraRa
 						// This value is discarded; only rootKey in the generic branch uses the
 						// same setting.
 						_ = aeCore.g[325];
-						if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[2338]))
+						if (Pane.AeJG8xG.ContainsKey(aeCore.g[2338]))
 						{
-							_ = (string)AeX8y3b7j.AeJG8xG[aeCore.g[2338]];
+							_ = (string)Pane.AeJG8xG[aeCore.g[2338]];
 						}
 						int index = 0;
 						while (index < requests.Count)
@@ -304,9 +304,9 @@ namespace PririTia.cyraRa
 					try
 					{
 						_ = aeCore.g[325];
-						if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[2338]))
+						if (Pane.AeJG8xG.ContainsKey(aeCore.g[2338]))
 						{
-							_ = (string)AeX8y3b7j.AeJG8xG[aeCore.g[2338]];
+							_ = (string)Pane.AeJG8xG[aeCore.g[2338]];
 						}
 						int index = 0;
 						while (index < requests.Count)
@@ -351,9 +351,9 @@ namespace PririTia.cyraRa
 					try
 					{
 						string rootKey = aeCore.g[325];
-						if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[2338]))
+						if (Pane.AeJG8xG.ContainsKey(aeCore.g[2338]))
 						{
-							rootKey = (string)AeX8y3b7j.AeJG8xG[aeCore.g[2338]];
+							rootKey = (string)Pane.AeJG8xG[aeCore.g[2338]];
 						}
 						int index = 0;
 						while (index < requests.Count)
@@ -452,11 +452,11 @@ namespace PririTia.cyraRa
 		private List<StringBuilder> AeQqB3j(string tableName, ref List<string> ids)
 		{
 			List<StringBuilder> list = new List<StringBuilder>();
-			if (!AeX8y3b7j.Ae5kkXx.ContainsKey(tableName))
+			if (!Pane.Ae5kkXx.ContainsKey(tableName))
 			{
 				return list;
 			}
-			aeTable table = AeX8y3b7j.Ae5kkXx[tableName];
+			aeTable table = Pane.Ae5kkXx[tableName];
 			Dictionary<string, int> columns = new Dictionary<string, int>();
 			// Dictionary.Add throws on a repeated header name, so column headers must be unique.
 			foreach (int key3 in table.ColumnNames.Keys)

@@ -41,17 +41,17 @@ namespace PririTia.cyraRa
                 string connection;
                 // The check here uses a different option reader than the one GetBlocksAsync uses for the
                 // same "inAPIKey" option. Both branches start from the same proxy URL value.
-                if (AeX8y3b7j.HasSetting("inAPIKey"))
+                if (Pane.HasSetting("inAPIKey"))
                 {
-                    connection = AeX8y3b7j.GetSetting("inProxyURL");
+                    connection = Pane.GetSetting("inProxyURL");
                     if (connection.Contains(raldaDex.g[190]))
                     {// reference token
-                        connection = await AeX8y3b7j.Ae7jb3gq.AewgK(connection, cts);
+                        connection = await Pane.Ae7jb3gq.AewgK(connection, cts);
                     }
                 }
                 else
                 {
-                    connection = AeX8y3b7j.GetSetting("inProxyURL");
+                    connection = Pane.GetSetting("inProxyURL");
                 }
                 // A leading '*' marks a stored connection name. The value is replaced before the
                 // token lookup.
@@ -70,8 +70,8 @@ namespace PririTia.cyraRa
 
                 // Filter2 drives the start mode and Filter1 the end mode. Both default to the same
                 // value when unchecked, and they are passed to AeJY4x0z as end then start.
-                bool start = AeX8y3b7j.IsSettingTrue("inBoolFilter2");
-                bool end = AeX8y3b7j.IsSettingTrue("inBoolFilter1");
+                bool start = Pane.IsSettingTrue("inBoolFilter2");
+                bool end = Pane.IsSettingTrue("inBoolFilter1");
                 string startMode = raldaDex.g[2565];
                 if (start)
                 {
@@ -106,17 +106,17 @@ namespace PririTia.cyraRa
             try {
 
                 string connection;
-                if (AeX8y3b7j.IsSettingTrue("inAPIKey"))
+                if (Pane.IsSettingTrue("inAPIKey"))
                 {
-                    connection = AeX8y3b7j.GetSetting("inProxyURL");
+                    connection = Pane.GetSetting("inProxyURL");
                     if (connection.Contains(raldaDex.g[190]))
                     {// reference token
-                        connection = await AeX8y3b7j.Ae7jb3gq.AewgK(connection, cts);
+                        connection = await Pane.Ae7jb3gq.AewgK(connection, cts);
                     }
                 }
                 else
                 {
-                    connection = AeX8y3b7j.GetSetting("inProxyURL");
+                    connection = Pane.GetSetting("inProxyURL");
                 }
                 if (connection.StartsWith('*'))
                 {// it's a connection name
@@ -130,14 +130,14 @@ namespace PririTia.cyraRa
                 }
 
                 // build url
-                List<string> filterColumns = AeX8y3b7j.GetSettingList("inFilterCols"); // get filter columns if defined
+                List<string> filterColumns = Pane.GetSettingList("inFilterCols"); // get filter columns if defined
                 StringBuilder url = new StringBuilder();
                 url.Append(AejyjG);
                 url.Append(raldaDex.g[2568]);
 
                 StringBuilder body = new StringBuilder();
                 body.Append(raldaDex.g[218]);
-                string status = AeX8y3b7j.GetSetting("inStatus");
+                string status = Pane.GetSetting("inStatus");
                 if (string.IsNullOrEmpty(status)) { status = raldaDex.g[2565]; }
                 // The status and the field, list and segment values are concatenated into the JSON
                 // text without escaping. A value containing a quote or backslash would change the
@@ -171,14 +171,14 @@ namespace PririTia.cyraRa
                     }
                     body.Append("]");
                 }
-                string listFilter = AeX8y3b7j.GetSetting("inListFilter");
+                string listFilter = Pane.GetSetting("inListFilter");
                 if (!string.IsNullOrEmpty(listFilter))
                 {
                     // A single list id is wrapped as a one-element array.
                     body.Append(",\"list_ids\":[\"");
                     body.Append(listFilter + "\"]");
                 }
-                string segmentFilter = AeX8y3b7j.GetSetting("inSegmentFilter");
+                string segmentFilter = Pane.GetSetting("inSegmentFilter");
                 if (!string.IsNullOrEmpty(segmentFilter))
                 {
                     body.Append(",\"segment_id\":\"");
@@ -397,7 +397,7 @@ namespace PririTia.cyraRa
         {
             List<string> headers = new List<string>();
             // Throws if the table store has no "ᴁ Current Table" entry.
-            foreach (string header in AeX8y3b7j.Ae5kkXx["ᴁ Current Table"].ColumnNames.Values)
+            foreach (string header in Pane.Ae5kkXx["ᴁ Current Table"].ColumnNames.Values)
             {
                 headers.Add(header);
             }
@@ -407,7 +407,7 @@ namespace PririTia.cyraRa
         internal List<string> AeX7jwZ()
         {
             List<string> names = new List<string>();
-            foreach (string key in AeX8y3b7j.AeJG8xG.Keys)
+            foreach (string key in Pane.AeJG8xG.Keys)
             {
                 // Entries whose key starts with the ae prefix are listed without their first
                 // character. This assumes the prefix is exactly one character.
@@ -474,9 +474,9 @@ namespace PririTia.cyraRa
 
         private List<string> AeQB7xj(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = Pane.AeJG8xG[name];
                 // Only an exact string or List<string> is recognised. Any other stored type, like
                 // a missing key, gives an empty list.
                 if (value.GetType() == typeof(string))

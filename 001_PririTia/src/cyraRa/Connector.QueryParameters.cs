@@ -92,14 +92,14 @@ namespace PririTia.cyraRa
         {
             if (p.StartsWith(aeCore.g[170]) && p.EndsWith(aeCore.g[171]))
             {
-                foreach (string key in AeX8y3b7j.AeJG8xG.Keys)
+                foreach (string key in Pane.AeJG8xG.Keys)
                 {
                     if (key.StartsWith(ae))
                     {
                         string placeholder = aeCore.g[170] + key[1..] + aeCore.g[171];
                         if (p == placeholder)
                         {
-                            object o = AeX8y3b7j.AeJG8xG[key];
+                            object o = Pane.AeJG8xG[key];
                             if (o.GetType() == typeof(List<string>))
                             {
                                 List<string> values = (List<string>)o;
@@ -131,17 +131,17 @@ namespace PririTia.cyraRa
             {
                 separator = aeCore.g[259]; // &
             }
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key))
+            if (Pane.AeJG8xG.ContainsKey(key))
             {
-                if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(string)))
+                if (Pane.AeJG8xG[key].GetType() == (typeof(string)))
                 {
                     q.Append(separator).Append(name);
-                    q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]); // =
+                    q.Append(aeCore.g[174]).Append((string)Pane.AeJG8xG[key]); // =
                 }
-                else if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0)
+                else if (Pane.AeJG8xG[key].GetType() == (typeof(List<string>)) && ((List<string>)Pane.AeJG8xG[key]).Count > 0)
                 {
                     q.Append(separator).Append(name);
-                    q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.AeJG8xG[key])[0]); // =
+                    q.Append(aeCore.g[174]).Append(((List<string>)Pane.AeJG8xG[key])[0]); // =
                 }
             }
             return q;
@@ -154,18 +154,18 @@ namespace PririTia.cyraRa
             {
                 separator = aeCore.g[259]; // &
             }
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key))
+            if (Pane.AeJG8xG.ContainsKey(key))
             {
-                if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(string)))
+                if (Pane.AeJG8xG[key].GetType() == (typeof(string)))
                 {
                     q.Append(separator).Append(key);
-                    q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]); // =
+                    q.Append(aeCore.g[174]).Append((string)Pane.AeJG8xG[key]); // =
                 }
-                else if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0)
+                else if (Pane.AeJG8xG[key].GetType() == (typeof(List<string>)) && ((List<string>)Pane.AeJG8xG[key]).Count > 0)
                 {
                     q.Append(separator).Append(key).Append(aeCore.g[174]); // =
                     StringBuilder sb = new();
-                    foreach (string item in (List<string>)AeX8y3b7j.AeJG8xG[key])
+                    foreach (string item in (List<string>)Pane.AeJG8xG[key])
                     {
                         if (sb.Length > 0)
                         {
@@ -186,19 +186,19 @@ namespace PririTia.cyraRa
             {
                 separator = aeCore.g[259]; // &
             }
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG.ContainsKey(secondKey))
+            if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG.ContainsKey(secondKey))
             {
-                if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(string)) && AeX8y3b7j.AeJG8xG[secondKey].GetType() == (typeof(string)))
+                if (Pane.AeJG8xG[key].GetType() == (typeof(string)) && Pane.AeJG8xG[secondKey].GetType() == (typeof(string)))
                 {
                     q.Append(separator).Append(name);
-                    q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]); // =
-                    q.Append(aeCore.g[287]).Append((string)AeX8y3b7j.AeJG8xG[secondKey]); // ;
+                    q.Append(aeCore.g[174]).Append((string)Pane.AeJG8xG[key]); // =
+                    q.Append(aeCore.g[287]).Append((string)Pane.AeJG8xG[secondKey]); // ;
                 }
-                else if (AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(List<string>)) && AeX8y3b7j.AeJG8xG[secondKey].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0 && ((List<string>)AeX8y3b7j.AeJG8xG[secondKey]).Count > 0)
+                else if (Pane.AeJG8xG[key].GetType() == (typeof(List<string>)) && Pane.AeJG8xG[secondKey].GetType() == (typeof(List<string>)) && ((List<string>)Pane.AeJG8xG[key]).Count > 0 && ((List<string>)Pane.AeJG8xG[secondKey]).Count > 0)
                 {
                     q.Append(separator).Append(name);
-                    q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.AeJG8xG[key])[0]); // =
-                    q.Append(aeCore.g[287]).Append(((List<string>)AeX8y3b7j.AeJG8xG[secondKey])[0]); // ;
+                    q.Append(aeCore.g[174]).Append(((List<string>)Pane.AeJG8xG[key])[0]); // =
+                    q.Append(aeCore.g[287]).Append(((List<string>)Pane.AeJG8xG[secondKey])[0]); // ;
                 }
             }
             return q;
@@ -212,14 +212,14 @@ namespace PririTia.cyraRa
 
         private NameValueCollection AddParameter(NameValueCollection nvc, string key)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(string)))
+            if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType() == (typeof(string)))
             {
-                string value = (string)AeX8y3b7j.AeJG8xG[key];
+                string value = (string)Pane.AeJG8xG[key];
                 nvc.Add(key, value);
             }
-            else if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == (typeof(List<string>)) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0)
+            else if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType() == (typeof(List<string>)) && ((List<string>)Pane.AeJG8xG[key]).Count > 0)
             {
-                string value = ((List<string>)AeX8y3b7j.AeJG8xG[key])[0];
+                string value = ((List<string>)Pane.AeJG8xG[key])[0];
                 nvc.Add(key, value);
             }
             return nvc;
@@ -228,15 +228,15 @@ namespace PririTia.cyraRa
         private async Task<string> GetStartDate(string dateFormat, CancellationTokenSource cts)
         {
             string result = String.Empty;
-            string startDate = AeX8y3b7j.GetSetting(aeCore.g[949]);
-            string datePeriod = AeX8y3b7j.GetSetting(aeCore.g[950]);
-            string startDateReference = AeX8y3b7j.GetSetting(aeCore.g[951], dateFormat);
+            string startDate = Pane.GetSetting(aeCore.g[949]);
+            string datePeriod = Pane.GetSetting(aeCore.g[950]);
+            string startDateReference = Pane.GetSetting(aeCore.g[951], dateFormat);
             if (String.IsNullOrEmpty(startDateReference))
             {
-                startDateReference = AeX8y3b7j.GetSetting(aeCore.g[952], dateFormat);
+                startDateReference = Pane.GetSetting(aeCore.g[952], dateFormat);
             }
-            string periodCount = AeX8y3b7j.GetSetting(aeCore.g[789]);
-            string periodUnit = AeX8y3b7j.GetSetting(aeCore.g[961]);
+            string periodCount = Pane.GetSetting(aeCore.g[789]);
+            string periodUnit = Pane.GetSetting(aeCore.g[961]);
             if (!String.IsNullOrEmpty(startDate))
             {
                 DateTime parsedDate = DateTime.MinValue;
@@ -251,7 +251,7 @@ namespace PririTia.cyraRa
             {
                 if (startDateReference.Contains(aeCore.g[190]))
                 {
-                    startDateReference = await AeX8y3b7j.GetReferenceValueAsync(startDateReference, aeCore.g[953], cts);
+                    startDateReference = await Pane.GetReferenceValueAsync(startDateReference, aeCore.g[953], cts);
                 }
                 DateTime referenceDate = DateTime.MinValue;
                 if (!DateTime.TryParse(startDateReference, out referenceDate))

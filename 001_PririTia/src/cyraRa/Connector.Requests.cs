@@ -27,15 +27,15 @@ namespace PririTia.cyraRa
 
         private StringBuilder AexYVz(StringBuilder q,string key) 
         {  //appends AEF strings in dictionary, k, in index of key to q, if it exists; only string and List<string> implemented for now.  For formulas column
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key))
+            if (Pane.AeJG8xG.ContainsKey(key))
             {  
-                if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string))
+                if (Pane.AeJG8xG[key].GetType() == typeof(string))
                 {   //k[key] is a string and can be appended to q
-                    q.Append((string)AeX8y3b7j.AeJG8xG[key]);
+                    q.Append((string)Pane.AeJG8xG[key]);
                 }
-                else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0)
+                else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0)
                 {
-                    q.Append(((List<string>)AeX8y3b7j.AeJG8xG[key])[0]);   //use key value of first element only in parameter array
+                    q.Append(((List<string>)Pane.AeJG8xG[key])[0]);   //use key value of first element only in parameter array
                 }
             }
             return q;
@@ -60,17 +60,17 @@ namespace PririTia.cyraRa
                 hExtraParamsVariablesDelimiterString = ",";
             }
 
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key))
+            if (Pane.AeJG8xG.ContainsKey(key))
             {
-                if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string))
+                if (Pane.AeJG8xG[key].GetType() == typeof(string))
                 {   //k[key] is a string and can be appended to q
                     q.Append(hExtraParamsVariablesDelimiterString).Append(key);
-                    q.Append("=").Append((string)AeX8y3b7j.AeJG8xG[key]);
+                    q.Append("=").Append((string)Pane.AeJG8xG[key]);
                 }
-                else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0)
+                else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0)
                 {
                     q.Append(hExtraParamsVariablesDelimiterString).Append(key);
-                    q.Append("=").Append(((List<string>)AeX8y3b7j.AeJG8xG[key])[0]);   //use key value of first element only in parameter array
+                    q.Append("=").Append(((List<string>)Pane.AeJG8xG[key])[0]);   //use key value of first element only in parameter array
                 }
             }
             return q;
@@ -88,16 +88,16 @@ namespace PririTia.cyraRa
         {   //appends AEF strings in dictionary, k, in index of key to each item of q, if it exists; string and List<string> implemented
             // Only this variant checks for a null value; the others would throw on GetType of a
             // null entry.
-            if ((AeX8y3b7j.AeJG8xG.ContainsKey(key)) && (AeX8y3b7j.AeJG8xG[key] != null))
+            if ((Pane.AeJG8xG.ContainsKey(key)) && (Pane.AeJG8xG[key] != null))
             {
-                if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string))
+                if (Pane.AeJG8xG[key].GetType() == typeof(string))
                 {   //k[key] is a string and can be appended to each item of q
-                    for (int i = 0; i < q.Count; i++) { q[i].Append((string)AeX8y3b7j.AeJG8xG[key]); }
+                    for (int i = 0; i < q.Count; i++) { q[i].Append((string)Pane.AeJG8xG[key]); }
                     return q;
                 }
-                else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0)
+                else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0)
                 {
-                    List<string> k = (List<string>)AeX8y3b7j.AeJG8xG[key];
+                    List<string> k = (List<string>)Pane.AeJG8xG[key];
                     if (k.Count == 1)
                     {   //k[key] list has only one item; use it for all items of q
                         for (int i = 0; i < q.Count; i++)
@@ -150,9 +150,9 @@ namespace PririTia.cyraRa
         private List<StringBuilder> AeQ0bG3x(List<StringBuilder> q, string key)
         {
             //---------------------------------NVP FOR EXTRAPARAMS
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key))
+            if (Pane.AeJG8xG.ContainsKey(key))
             {
-                if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string))
+                if (Pane.AeJG8xG[key].GetType() == typeof(string))
                 {   //k[key] is a string and can be appended to q
                     for (int i = 0; i < q.Count; i++)
                     {
@@ -162,13 +162,13 @@ namespace PririTia.cyraRa
                             hExtraParamsVariablesDelimiterString = ",";
                         }
                         q[i].Append(hExtraParamsVariablesDelimiterString).Append(key);
-                        q[i].Append("=").Append((string)AeX8y3b7j.AeJG8xG[key]);
+                        q[i].Append("=").Append((string)Pane.AeJG8xG[key]);
                     }
                     return q;
                 }
-                else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0)
+                else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0)
                 {
-                    List<string> k = (List<string>)AeX8y3b7j.AeJG8xG[key];
+                    List<string> k = (List<string>)Pane.AeJG8xG[key];
                     if (k.Count == 1)
                     {   //k[key] list has only one item; use it for all items of q
                         for (int i = 0; i < q.Count; i++)
@@ -224,9 +224,9 @@ namespace PririTia.cyraRa
         }
         private StringBuilder AexGJ9x(StringBuilder AebJvZ,string key) 
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType()==typeof(string))
+            if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType()==typeof(string))
             {
-                string s = (string)AeX8y3b7j.AeJG8xG[key];  //either true or false
+                string s = (string)Pane.AeJG8xG[key];  //either true or false
                 // Only the exact lowercase text true or false is written, as an unquoted JSON
                 // boolean; any other value omits the key.
                 if ((s == "true") || (s == "false"))
@@ -234,10 +234,10 @@ namespace PririTia.cyraRa
                     if (AebJvZ.Length > 0) { AebJvZ.Append(','); }
                     AebJvZ.Append("\"").Append(key).Append("\"").Append(":").Append(s);
                 }
-            } else if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>))
+            } else if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType() == typeof(List<string>))
             {
                 // The list is read at index 0 without a count check, so an empty list throws.
-                string s = ((List<string>)AeX8y3b7j.AeJG8xG[key])[0];  //either true or false
+                string s = ((List<string>)Pane.AeJG8xG[key])[0];  //either true or false
                 if ((s == "true") || (s == "false"))
                 {
                     if (AebJvZ.Length > 0) { AebJvZ.Append(','); }
@@ -248,16 +248,16 @@ namespace PririTia.cyraRa
         }
         private StringBuilder Ae2kjYg(StringBuilder AebJvZ, string key)
         {   //no array check; use for strings that are not array
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string))
+            if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType() == typeof(string))
             {
                 if (AebJvZ.Length > 0) { AebJvZ.Append(","); }
                 // Values are inserted without JSON escaping, so quotes or backslashes in the value
                 // change the produced JSON.
-                AebJvZ.Append("\"").Append(key).Append("\"").Append(":\"").Append((string)AeX8y3b7j.AeJG8xG[key]).Append("\"");
+                AebJvZ.Append("\"").Append(key).Append("\"").Append(":\"").Append((string)Pane.AeJG8xG[key]).Append("\"");
             }
-            else if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>))
+            else if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType() == typeof(List<string>))
             {
-                string s = ((List<string>)AeX8y3b7j.AeJG8xG[key])[0];  //use first element only
+                string s = ((List<string>)Pane.AeJG8xG[key])[0];  //use first element only
                 if (AebJvZ.Length > 0) { AebJvZ.Append(","); }
                 AebJvZ.Append("\"").Append(key).Append("\"").Append(":\"").Append(s).Append("\"");
             }
@@ -269,9 +269,9 @@ namespace PririTia.cyraRa
         }
         private StringBuilder AejZXz(StringBuilder AebJvZ, string key, string name)
         {   //appends the AEF list of strings to the string of name of key if exists in numbered array
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>))
+            if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType() == typeof(List<string>))
             {
-                List<string> k = (List<string>)AeX8y3b7j.AeJG8xG[key];
+                List<string> k = (List<string>)Pane.AeJG8xG[key];
 
                 StringBuilder items = new StringBuilder();
                 foreach (string s in k)  //create a list for the Json array
@@ -293,14 +293,14 @@ namespace PririTia.cyraRa
                 }
                 AebJvZ.Append("[").Append(items).Append("]");
             }
-            else if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string))
+            else if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType() == typeof(string))
             {   //create a list with one element for the Json array
                 if (AebJvZ.Length > 0) { AebJvZ.Append(","); }
                 if (!string.IsNullOrEmpty(name))
                 {
                     AebJvZ.Append("\"").Append(key).Append("\"").Append(":");
                 }
-                AebJvZ.Append("[\"").Append((string)AeX8y3b7j.AeJG8xG[key]).Append("\"]");
+                AebJvZ.Append("[\"").Append((string)Pane.AeJG8xG[key]).Append("\"]");
             }
             return AebJvZ;
         }
@@ -328,13 +328,13 @@ namespace PririTia.cyraRa
         public Connector()
         {
         }
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {  //here we created a new Connector object, this is the first function called
             // The most recently constructed instance becomes the shared static one used by other
             // classes.
             Current = this;  //point this Connector class to the created connector instance.  
 
-            AeX8y3b7j = AevGZ6w;
+            Pane = pane;
 
             //check for input files
             string[] inputNames = { };

@@ -16,17 +16,17 @@ namespace PririTia.cyraRa
             {
                 string credentialsPath = aeCore.g[182];
                 string endpoint = aeCore.g[325];
-                if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) endpoint = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
+                if (Pane.AeJG8xG.ContainsKey(aeCore.g[712])) endpoint = (string)Pane.AeJG8xG[aeCore.g[712]];
                 // Determine location of the credential file and read it in
-                if (AeX8y3b7j.HasSetting(aeCore.g[581]))
+                if (Pane.HasSetting(aeCore.g[581]))
                 {
-                    credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
+                    credentialsPath = Pane.GetSetting(aeCore.g[580]);
                     // A path containing '!' is resolved as a named location before the file is
                     // read; a path starting with '*' is swapped for a default path.
                     if (credentialsPath.Contains('!')) // assume it has ! for named directory
-                        credentialsPath = await AeX8y3b7j.Ae7jb3gq.AewgK(credentialsPath, cts);
+                        credentialsPath = await Pane.Ae7jb3gq.AewgK(credentialsPath, cts);
                 }
-                else credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
+                else credentialsPath = Pane.GetSetting(aeCore.g[580]);
                 if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.GetDefaultAccount();
                 string credentials = await ConstantContactAccounts.GetTokenAsync(credentialsPath, false, cts);
                 // Without credentials there is nothing to sign requests with, so the call stops
@@ -34,23 +34,23 @@ namespace PririTia.cyraRa
                 if (string.IsNullOrEmpty(credentials)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + credentialsPath);
 
                 // host-provided access token
-                string accessToken = AeX8y3b7j.GetSetting(aeCore.g[2416]);
+                string accessToken = Pane.GetSetting(aeCore.g[2416]);
                 // A token containing '!' is resolved through the named lookup, and the resolved
                 // value is written back into the shared settings so the URL helpers below read the
                 // real token.
                 if (accessToken.Contains('!'))
                 {
-                    accessToken = await AeX8y3b7j.Ae7jb3gq.AewgK(accessToken, cts);
-                    AeX8y3b7j.AeJG8xG[aeCore.g[2416]] = accessToken;
+                    accessToken = await Pane.Ae7jb3gq.AewgK(accessToken, cts);
+                    Pane.AeJG8xG[aeCore.g[2416]] = accessToken;
                 }
 
                 List<StringBuilder> urls = new List<StringBuilder>(); // URL(s)   
                 StringBuilder url = new StringBuilder();
                 url.Append(AeXkw1v); // base URL
                 int limit = 0;
-                if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[1413]))
+                if (Pane.AeJG8xG.ContainsKey(aeCore.g[1413]))
                 {
-                    if (!int.TryParse((AeX8y3b7j.AeJG8xG[aeCore.g[1413]]).ToString(), out limit))
+                    if (!int.TryParse((Pane.AeJG8xG[aeCore.g[1413]]).ToString(), out limit))
                         limit = 0;
                 }
                 // Create the URL
@@ -88,7 +88,7 @@ namespace PririTia.cyraRa
                     // before the query text is built, so the page size sent to the service stays
                     // capped while the local limit variable keeps the value the caller gave.
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2418]);
                     urls.Add(url);
@@ -131,7 +131,7 @@ namespace PririTia.cyraRa
                     try
                     {
                         string selection = aeCore.g[325];
-                        if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[2338])) selection = (string)AeX8y3b7j.AeJG8xG[aeCore.g[2338]];
+                        if (Pane.AeJG8xG.ContainsKey(aeCore.g[2338])) selection = (string)Pane.AeJG8xG[aeCore.g[2338]];
 
                         int failures = 0;
                         for (int urlIndex = 0; urlIndex < urls.Count; urlIndex++)
@@ -272,34 +272,34 @@ namespace PririTia.cyraRa
             {
                 string credentialsPath = aeCore.g[182];
                 string endpoint = aeCore.g[325];
-                if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) endpoint = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
+                if (Pane.AeJG8xG.ContainsKey(aeCore.g[712])) endpoint = (string)Pane.AeJG8xG[aeCore.g[712]];
                 // Determine location of the credential file and read it in
-                if (AeX8y3b7j.HasSetting(aeCore.g[581]))
+                if (Pane.HasSetting(aeCore.g[581]))
                 {
-                    credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
+                    credentialsPath = Pane.GetSetting(aeCore.g[580]);
                     if (credentialsPath.Contains('!')) // assume it has ! for named directory
-                        credentialsPath = await AeX8y3b7j.Ae7jb3gq.AewgK(credentialsPath, cts);
+                        credentialsPath = await Pane.Ae7jb3gq.AewgK(credentialsPath, cts);
                 }
-                else credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
+                else credentialsPath = Pane.GetSetting(aeCore.g[580]);
                 if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.GetDefaultAccount();
                 string credentials = await ConstantContactAccounts.GetTokenAsync(credentialsPath, false, cts);
                 if (string.IsNullOrEmpty(credentials)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + credentialsPath);
 
                 // host-provided access token
-                string accessToken = AeX8y3b7j.GetSetting(aeCore.g[2406]);
+                string accessToken = Pane.GetSetting(aeCore.g[2406]);
                 if (accessToken.Contains('!'))
                 {
-                    accessToken = await AeX8y3b7j.Ae7jb3gq.AewgK(accessToken, cts);
-                    AeX8y3b7j.AeJG8xG[aeCore.g[2406]] = accessToken;
+                    accessToken = await Pane.Ae7jb3gq.AewgK(accessToken, cts);
+                    Pane.AeJG8xG[aeCore.g[2406]] = accessToken;
                 }
 
                 List<StringBuilder> urls = new List<StringBuilder>(); // URL(s)   
                 StringBuilder url = new StringBuilder();
                 url.Append(AeXkw1v); // base URL
                 int limit = 0;
-                if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[1413]))
+                if (Pane.AeJG8xG.ContainsKey(aeCore.g[1413]))
                 {
-                    if (!int.TryParse((AeX8y3b7j.AeJG8xG[aeCore.g[1413]]).ToString(), out limit))
+                    if (!int.TryParse((Pane.AeJG8xG[aeCore.g[1413]]).ToString(), out limit))
                         limit = 0;
                 }
                 // Create the URL
@@ -310,7 +310,7 @@ namespace PririTia.cyraRa
                     // The same cap applies to every paged list below: a limit of 0 or above 500 is
                     // swapped for a fixed page-size value before the query is built.
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
@@ -344,7 +344,7 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2427])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
@@ -361,7 +361,7 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2428])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
@@ -378,7 +378,7 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2429])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
@@ -395,7 +395,7 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2430])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
@@ -412,7 +412,7 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2431])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
@@ -429,7 +429,7 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2432])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
@@ -457,7 +457,7 @@ namespace PririTia.cyraRa
                     try
                     {
                         string selection = aeCore.g[325];
-                        if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[2338])) selection = (string)AeX8y3b7j.AeJG8xG[aeCore.g[2338]];
+                        if (Pane.AeJG8xG.ContainsKey(aeCore.g[2338])) selection = (string)Pane.AeJG8xG[aeCore.g[2338]];
                         for (int urlIndex = 0; urlIndex < urls.Count; urlIndex++)
                         {
                             StringBuilder currentUrl = urls[urlIndex];

@@ -16,16 +16,16 @@ namespace PririTia.cyraRa
 			if (cts.IsCancellationRequested) return null;
 			string apiKey = aeCore.g[182];
 			string method = aeCore.g[325];
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
-			if (AeX8y3b7j.HasSetting(aeCore.g[581])) {
-				apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
+			if (Pane.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)Pane.AeJG8xG[aeCore.g[712]];
+			if (Pane.HasSetting(aeCore.g[581])) {
+				apiKey = Pane.GetSetting(aeCore.g[580]);
 				// A key containing '!' is resolved asynchronously before use; a key starting with
 				// '*' is then swapped for the default one.
 				if (apiKey.Contains('!')) {
-					apiKey = await AeX8y3b7j.Ae7jb3gq.AewgK(apiKey, cts);
+					apiKey = await Pane.Ae7jb3gq.AewgK(apiKey, cts);
 				}
 			}
-			else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
+			else apiKey = Pane.GetSetting(aeCore.g[580]);
 			if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.GetDefaultAccount();
 			string authToken = await ConstantContactAccounts.GetTokenAsync(apiKey, false, cts);
 			// Without a token no request is made; the error names the key that failed.
@@ -36,17 +36,17 @@ namespace PririTia.cyraRa
 			url.Append(AeXkw1v);
 
 			int maxRows = 0; // rows maximum limit
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[1413]))
-				if (!int.TryParse(AeX8y3b7j.AeJG8xG[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
+			if (Pane.AeJG8xG.ContainsKey(aeCore.g[1413]))
+				if (!int.TryParse(Pane.AeJG8xG[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
 			string jsonPath = null; // JsonPath selector
 
 			// Should we do replacements?
-			string replacements = AeX8y3b7j.GetSetting(aeCore.g[2346]);
+			string replacements = Pane.GetSetting(aeCore.g[2346]);
 			// A value containing '!' is resolved first and written back, so later helpers read the
 			// resolved text.
 			if (replacements.Contains('!')) {
-				replacements = await AeX8y3b7j.Ae7jb3gq.AewgK(replacements, cts);
-				AeX8y3b7j.AeJG8xG[aeCore.g[2346]] = replacements;
+				replacements = await Pane.Ae7jb3gq.AewgK(replacements, cts);
+				Pane.AeJG8xG[aeCore.g[2346]] = replacements;
 			}
 			if (replacements.StartsWith('*')) {
 				StringBuilder url2 = new StringBuilder(AeXkw1v);
@@ -65,14 +65,14 @@ namespace PririTia.cyraRa
 					while (jsonret != null && jsonret.StartsWith('!') && jsonret.Contains(aeCore.g[2351]));
 				}
 				if (string.IsNullOrEmpty(jsonret)) jsonret = "!Error " + aeCore.g[2098];
-				AeX8y3b7j.AeJG8xG[aeCore.g[2346]] = JsonParser.GetValue(jsonret, aeCore.g[1267]);
+				Pane.AeJG8xG[aeCore.g[2346]] = JsonParser.GetValue(jsonret, aeCore.g[1267]);
 			}
 
 			// Setup
 			if (method.Equals(aeCore.g[2344])) {
 				// A limit above 50 or none at all is replaced in the settings before it is added
 				// to the URL as the page size; maxRows itself keeps the user's value for trimming.
-				if (maxRows > 50 || maxRows == 0) AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2385];
+				if (maxRows > 50 || maxRows == 0) Pane.AeJG8xG[aeCore.g[1413]] = aeCore.g[2385];
 
 				url.Append(aeCore.g[2347]);
 				url.Append(ConstantContactAccounts.Ae4qwK4g);
@@ -113,8 +113,8 @@ namespace PririTia.cyraRa
 
 				try {
 					string dateFormat = aeCore.g[325]; // default date format
-					if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[2338]))
-						dateFormat = (string)AeX8y3b7j.AeJG8xG[aeCore.g[2338]];
+					if (Pane.AeJG8xG.ContainsKey(aeCore.g[2338]))
+						dateFormat = (string)Pane.AeJG8xG[aeCore.g[2338]];
 
 					for (int i = 0; i < urls.Count; i++) {
 						StringBuilder sb = urls[i];
@@ -222,7 +222,7 @@ namespace PririTia.cyraRa
 		{
 			if (cts.IsCancellationRequested) return null;
 			string method = string.Empty;
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
+			if (Pane.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)Pane.AeJG8xG[aeCore.g[712]];
 
 			// Routes by method name to one of three readers; anything unlisted goes to the last
 			// one.
@@ -246,23 +246,23 @@ namespace PririTia.cyraRa
 			try {
 				string apiKey = aeCore.g[182];
 				string method = aeCore.g[325];
-				if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.AeJG8xG[aeCore.g[712]];
-				if (AeX8y3b7j.HasSetting(aeCore.g[581])) {
-					apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
+				if (Pane.AeJG8xG.ContainsKey(aeCore.g[712])) method = (string)Pane.AeJG8xG[aeCore.g[712]];
+				if (Pane.HasSetting(aeCore.g[581])) {
+					apiKey = Pane.GetSetting(aeCore.g[580]);
 					if (apiKey.Contains('!')) {
-						apiKey = await AeX8y3b7j.Ae7jb3gq.AewgK(apiKey, cts);
+						apiKey = await Pane.Ae7jb3gq.AewgK(apiKey, cts);
 					}
 				}
-				else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
+				else apiKey = Pane.GetSetting(aeCore.g[580]);
 				if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.GetDefaultAccount();
 				string authToken = await ConstantContactAccounts.GetTokenAsync(apiKey, false, cts);
 				if (string.IsNullOrEmpty(authToken)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + apiKey);
 
 				// Should we do replacements?
-				string replacements = AeX8y3b7j.GetSetting(aeCore.g[2406]);
+				string replacements = Pane.GetSetting(aeCore.g[2406]);
 				if (replacements.Contains('!')) {
-					replacements = await AeX8y3b7j.Ae7jb3gq.AewgK(replacements, cts);
-					AeX8y3b7j.AeJG8xG[aeCore.g[2406]] = replacements;
+					replacements = await Pane.Ae7jb3gq.AewgK(replacements, cts);
+					Pane.AeJG8xG[aeCore.g[2406]] = replacements;
 				}
 
 				List<StringBuilder> urls = new List<StringBuilder>();
@@ -270,8 +270,8 @@ namespace PririTia.cyraRa
 				url.Append(AeXkw1v);
 
 				int maxRows = 0; // rows maximum limit
-				if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[1413]))
-					if (!int.TryParse(AeX8y3b7j.AeJG8xG[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
+				if (Pane.AeJG8xG.ContainsKey(aeCore.g[1413]))
+					if (!int.TryParse(Pane.AeJG8xG[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
 
 				List<StringBuilder> listIds = new List<StringBuilder>(); // list ID for each URL
 				string jsonPath = null; // JsonPath selector
@@ -279,7 +279,7 @@ namespace PririTia.cyraRa
 				// Setup
 				if (method == aeCore.g[2396]) {
 					// Here the page-size cap is 500 instead of 50.
-					if (maxRows > 500 || maxRows == 0) AeX8y3b7j.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
+					if (maxRows > 500 || maxRows == 0) Pane.AeJG8xG[aeCore.g[1413]] = aeCore.g[2356];
 
 					url.Append(aeCore.g[2407]);
 					url.Append(ConstantContactAccounts.Ae4qwK4g);
@@ -303,7 +303,7 @@ namespace PririTia.cyraRa
 
 					jsonPath = aeCore.g[325]; // default selection
 
-					string listIdsText = AeX8y3b7j.GetSetting(aeCore.g[2409]);
+					string listIdsText = Pane.GetSetting(aeCore.g[2409]);
 					List<string> listNames = new List<string>();
 					// listNames receives the id column of the named table: the list IDs.
 					listIds = AeQqB3j(listIdsText, ref listNames);
@@ -334,8 +334,8 @@ namespace PririTia.cyraRa
 
 					try {
 						string dateFormat = aeCore.g[325]; // default date format
-						if (AeX8y3b7j.AeJG8xG.ContainsKey(aeCore.g[2338]))
-							dateFormat = (string)AeX8y3b7j.AeJG8xG[aeCore.g[2338]];
+						if (Pane.AeJG8xG.ContainsKey(aeCore.g[2338]))
+							dateFormat = (string)Pane.AeJG8xG[aeCore.g[2338]];
 
 						for (int i = 0; i < urls.Count; i++) {
 							StringBuilder requestUrl = urls[i];

@@ -70,17 +70,17 @@ namespace PririTia.cyraRa
             Dictionary<string, object> backup = new Dictionary<string, object>(); // backup
             try
             {
-                foreach (string paramName in Connector.AeX8y3b7j.AeJG8xG.Keys)
+                foreach (string paramName in Connector.Pane.AeJG8xG.Keys)
                 {
-                    backup.Add(paramName, Connector.AeX8y3b7j.AeJG8xG[paramName]);
+                    backup.Add(paramName, Connector.Pane.AeJG8xG[paramName]);
                 }
-                Connector.AeX8y3b7j.AeJG8xG.Clear();
+                Connector.Pane.AeJG8xG.Clear();
 
-                Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[580], Stats_Status);
-                Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[712], raldaDex.g[2396]);
-                Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[2338], raldaDex.g[2813]);
+                Connector.Pane.AeJG8xG.Add(raldaDex.g[580], Stats_Status);
+                Connector.Pane.AeJG8xG.Add(raldaDex.g[712], raldaDex.g[2396]);
+                Connector.Pane.AeJG8xG.Add(raldaDex.g[2338], raldaDex.g[2813]);
                 // This picker adds a fourth setting that the other two pickers do not use.
-                Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[1413], raldaDex.g[652]);
+                Connector.Pane.AeJG8xG.Add(raldaDex.g[1413], raldaDex.g[652]);
 
                 // The linked token makes a global cancellation also end this query.
                 using var cts = CancellationTokenSource.CreateLinkedTokenSource(Connector.Current.Ae1xQv5v.Token);
@@ -122,10 +122,10 @@ namespace PririTia.cyraRa
             finally
             {
                 // Restores the settings saved above, whether or not an exception occurred.
-                Connector.AeX8y3b7j.AeJG8xG.Clear(); // restore
+                Connector.Pane.AeJG8xG.Clear(); // restore
                 foreach (string paramName in backup.Keys)
                 {
-                    Connector.AeX8y3b7j.AeJG8xG.Add(paramName, backup[paramName]);
+                    Connector.Pane.AeJG8xG.Add(paramName, backup[paramName]);
                 }
             }
         }

@@ -75,15 +75,15 @@ namespace PririTia.cyraRa
             Dictionary<string, object> backup = new Dictionary<string, object>(); // backup
             try
             {
-                foreach (string paramName in Connector.AeX8y3b7j.AeJG8xG.Keys)
+                foreach (string paramName in Connector.Pane.AeJG8xG.Keys)
                 {
-                    backup.Add(paramName, Connector.AeX8y3b7j.AeJG8xG[paramName]);
+                    backup.Add(paramName, Connector.Pane.AeJG8xG[paramName]);
                 }
-                Connector.AeX8y3b7j.AeJG8xG.Clear();
+                Connector.Pane.AeJG8xG.Clear();
 
-                Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[580], Stats_Status); // Stats_Status
-                Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[712], raldaDex.g[2401]);
-                Connector.AeX8y3b7j.AeJG8xG.Add(raldaDex.g[2338], raldaDex.g[2814]);
+                Connector.Pane.AeJG8xG.Add(raldaDex.g[580], Stats_Status); // Stats_Status
+                Connector.Pane.AeJG8xG.Add(raldaDex.g[712], raldaDex.g[2401]);
+                Connector.Pane.AeJG8xG.Add(raldaDex.g[2338], raldaDex.g[2814]);
 
                 // The linked token lets a global cancellation also stop this query.
                 using var cts = CancellationTokenSource.CreateLinkedTokenSource(Connector.Current.Ae1xQv5v.Token);
@@ -124,10 +124,10 @@ namespace PririTia.cyraRa
             finally
             {
                 // Restores the saved settings, whether or not an exception occurred.
-                Connector.AeX8y3b7j.AeJG8xG.Clear(); // restore
+                Connector.Pane.AeJG8xG.Clear(); // restore
                 foreach (string paramName in backup.Keys)
                 {
-                    Connector.AeX8y3b7j.AeJG8xG.Add(paramName, backup[paramName]);
+                    Connector.Pane.AeJG8xG.Add(paramName, backup[paramName]);
                 }
             }
         }

@@ -22,10 +22,10 @@ namespace PririTia.dorviRio
     internal partial class Connector
     {
         /// <summary>The most recently constructed connector.</summary>
-        internal static Connector Ae4vbg0k = new Connector();
+        internal static Connector Current = new Connector();
 
         /// <summary>The pane whose step the connector serves.</summary>
-        internal static WorkbookPane AeX8y3b7j { get; set; }
+        internal static WorkbookPane Pane { get; set; }
 
         /// <summary>
         /// Service addresses of the account management, business information and performance APIs,
@@ -48,10 +48,10 @@ namespace PririTia.dorviRio
         {
         }
 
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {
-            Ae4vbg0k = this;
-            AeX8y3b7j = AevGZ6w;
+            Current = this;
+            Pane = pane;
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace PririTia.dorviRio
         public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
-            return await AeX8y3b7j.Aeq4y6bj(typeof(PerformanceReport).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
+            return await Pane.Aeq4y6bj(typeof(PerformanceReport).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
         }
 
         /// <summary>
@@ -161,17 +161,17 @@ namespace PririTia.dorviRio
         /// </summary>
         private async Task<object> AeRunReportAsync(CancellationTokenSource cts)
         {
-            string account = AeX8y3b7j.GetSetting(aeCore.g[787]);
-            if (AeX8y3b7j.HasSetting(aeCore.g[1298]))
+            string account = Pane.GetSetting(aeCore.g[787]);
+            if (Pane.HasSetting(aeCore.g[1298]))
             {
-                account = await AeX8y3b7j.GetReferenceValueAsync(account, cts) ?? string.Empty;
+                account = await Pane.GetReferenceValueAsync(account, cts) ?? string.Empty;
             }
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
             {
                 account = BusinessProfileAccounts.GetDefaultAccount();
             }
-            string location = AeX8y3b7j.GetSetting(aeCore.g[3844]);
-            List<string> metrics = AeX8y3b7j.GetSetting(aeCore.g[2118]).Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+            string location = Pane.GetSetting(aeCore.g[3844]);
+            List<string> metrics = Pane.GetSetting(aeCore.g[2118]).Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
             string start = await AeDateAsync(aeCore.g[870], aeCore.g[872], cts);
             string end = await AeDateAsync(aeCore.g[875], aeCore.g[877], cts);
             if (cts.IsCancellationRequested) { return null; }
@@ -191,16 +191,16 @@ namespace PririTia.dorviRio
             if (cts.IsCancellationRequested) { return null; }
             if (string.IsNullOrEmpty(response)) { return aeCore.ErrorTable("!Error " + aeCore.g[2098]); }
             if (response.StartsWith('!')) { return aeCore.ErrorTable(response); }
-            return new aeTable().AejyxV(AeReportRows(response, metrics, AeX8y3b7j.HasSetting(aeCore.g[3238])));
+            return new aeTable().AejyxV(AeReportRows(response, metrics, Pane.HasSetting(aeCore.g[3238])));
         }
 
         /// <summary>A date setting: the date itself, else the value of the cell the custom setting names ("yyyy-MM-dd").</summary>
         private async Task<string> AeDateAsync(string dateName, string cellName, CancellationTokenSource cts)
         {
-            string date = AeX8y3b7j.GetSetting(dateName);
-            if (string.IsNullOrEmpty(date) && !string.IsNullOrEmpty(AeX8y3b7j.GetSetting(cellName)))
+            string date = Pane.GetSetting(dateName);
+            if (string.IsNullOrEmpty(date) && !string.IsNullOrEmpty(Pane.GetSetting(cellName)))
             {
-                date = await AeX8y3b7j.GetReferenceValueAsync(AeX8y3b7j.GetSetting(cellName), "yyyy-MM-dd", cts);
+                date = await Pane.GetReferenceValueAsync(Pane.GetSetting(cellName), "yyyy-MM-dd", cts);
             }
             return date;
         }

@@ -20,10 +20,10 @@ namespace PririTia.elvaVo
         internal static Connector Current = new Connector();
 
         /// <summary>The pane whose step the connector serves.</summary>
-        internal static WorkbookPane AeX8y3b7j { get; set; }
+        internal static WorkbookPane Pane { get; set; }
 
         /// <summary>Argument lines of the step being edited, read by the report page when it opens.</summary>
-        internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
+        internal static List<string> StepLines { get; set; } = new List<string>();
 
         /// <summary>Report fields by name with their kind (g[6108] or another), read from the catalogue file.</summary>
         internal static Dictionary<string, string> Ae9k9kx9w { get; set; } = new Dictionary<string, string>();
@@ -49,10 +49,10 @@ namespace PririTia.elvaVo
         {
         }
 
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {
             Current = this;
-            AeX8y3b7j = AevGZ6w;
+            Pane = pane;
         }
 
         /// <summary>
@@ -63,8 +63,8 @@ namespace PririTia.elvaVo
         public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
-            Ae3j2qZZ = Ae8kg5g5y ?? new List<string>();
-            return await AeX8y3b7j.Aeq4y6bj(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, Ae3j2qZZ, 700d, 800d, cts);
+            StepLines = Ae8kg5g5y ?? new List<string>();
+            return await Pane.Aeq4y6bj(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, StepLines, 700d, 800d, cts);
         }
 
         /// <summary>

@@ -281,9 +281,9 @@ namespace PririTia.elvaVo
 
                             // Saved selections take priority. Otherwise the first entry is used,
                             // with a leading '*' removed from its working copy.
-                            if (Connector.Ae3j2qZZ.Count > 0)
+                            if (Connector.StepLines.Count > 0)
                             {
-                                await Ae7qWKb(Connector.Ae3j2qZZ, sso.AebQxk);
+                                await Ae7qWKb(Connector.StepLines, sso.AebQxk);
                             }
                             else if (AccountNames.Count > 0)
                             {

@@ -18,12 +18,12 @@ namespace PririTia.melnoMex
         internal static Connector Current = new Connector();
 
         /// <summary>The pane whose step the connector serves.</summary>
-        internal static WorkbookPane AeX8y3b7j { get; set; }
+        internal static WorkbookPane Pane { get; set; }
 
         /// <summary>Argument lines of the step being edited, read by the report page when it opens.</summary>
-        internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
+        internal static List<string> StepLines { get; set; } = new List<string>();
 
-        internal static List<string> FunctionArguments => Ae3j2qZZ;
+        internal static List<string> FunctionArguments => StepLines;
 
         /// <summary>Service address of the Bing Webmaster API.</summary>
         internal static string AeXkw1v = string.Empty; // the service address is not in the source (hidden): requests fail here
@@ -38,10 +38,10 @@ namespace PririTia.melnoMex
         {
         }
 
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {
             Current = this;
-            AeX8y3b7j = AevGZ6w;
+            Pane = pane;
         }
 
         /// <summary>
@@ -52,8 +52,8 @@ namespace PririTia.melnoMex
         public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
-            Ae3j2qZZ = Ae8kg5g5y ?? new List<string>();
-            return await AeX8y3b7j.Aeq4y6bj(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, Ae3j2qZZ, 700d, 800d, cts);
+            StepLines = Ae8kg5g5y ?? new List<string>();
+            return await Pane.Aeq4y6bj(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, StepLines, 700d, 800d, cts);
         }
 
         /// <summary>

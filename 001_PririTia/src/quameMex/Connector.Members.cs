@@ -16,7 +16,7 @@ namespace PririTia.quameMex
     partial class Connector
     {
         /// <summary>The pane whose step runs the connector; its settings are the step's settings.</summary>
-        public static WorkbookPane AeX8y3b7j { get; set; } = null;
+        public static WorkbookPane Pane { get; set; } = null;
 
         /// <summary>The first character of the names of the step's settings.</summary>
         private const string ae = "ᴁ";
@@ -34,16 +34,16 @@ namespace PririTia.quameMex
         /// The step's lines the editor entry point (OpenEditor) was last given; the Pages report page
         /// restores its choices from them when it opens (PageInsights.ReloadAsync).
         /// </summary>
-        internal static List<string> Ae3j2qZZ { get; set; } = [];
+        internal static List<string> StepLines { get; set; } = [];
 
         public Connector()
         {
         }
 
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {
             Current = this;
-            AeX8y3b7j = AevGZ6w;
+            Pane = pane;
         }
 
         #region the engine's entry points
@@ -57,19 +57,19 @@ namespace PririTia.quameMex
             if (cts.IsCancellationRequested) return Ae8kg5g5y;
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;
             Ae1xQv5v = cts;
-            Ae3j2qZZ = Ae8kg5g5y;
+            StepLines = Ae8kg5g5y;
 
             if (AeVY0kJ == aeCore.NA)
             {
-                return await AeX8y3b7j.Aeq4y6bj("Has_a__how_does_it_work?", Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj("Has_a__how_does_it_work?", Ae8kg5g5y, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAI)
             {
-                return await AeX8y3b7j.Aeq4y6bj("Has_Date_X-axis?", Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj("Has_Date_X-axis?", Ae8kg5g5y, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAN)
             {
-                return await AeX8y3b7j.Aeq4y6bj("Has_a_measure?", Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj("Has_a_measure?", Ae8kg5g5y, 700, 800, cts);
             }
             return Ae8kg5g5y;
         }
@@ -112,7 +112,7 @@ namespace PririTia.quameMex
         internal static class QueryBuilder
         {
             internal static Task<List<string>> ChangeBatchInsightadset(string page, List<string> functionLines, double width, double height, CancellationTokenSource cts)
-                => AeX8y3b7j.Aeq4y6bj(page, functionLines, width, height, cts);
+                => Pane.Aeq4y6bj(page, functionLines, width, height, cts);
         }
 
         /// <summary>The account lookups of the other call types: the account the step names (see RunFunctionAccounts).</summary>

@@ -68,11 +68,11 @@ namespace PririTia.quameMex {
 		/// </summary>
 		internal string AeJXyY(string p) {
 			if (p.StartsWith(aeCore.g[170]) && p.EndsWith(aeCore.g[171]))
-				foreach (string key in AeX8y3b7j.AeJG8xG.Keys)
+				foreach (string key in Pane.AeJG8xG.Keys)
 					if (key.StartsWith(ae)) {
 						string p0 = aeCore.g[170] + key.Substring(1) + aeCore.g[171];
 						if (p == p0) {
-							object o = AeX8y3b7j.AeJG8xG[key];
+							object o = Pane.AeJG8xG[key];
 							// A list setting resolves to its first item, and an empty list
 							// resolves to null rather than to p, so callers must allow a null
 							// result.
@@ -108,11 +108,11 @@ namespace PririTia.quameMex {
 		/// appends nothing.
 		/// </summary>
 		private StringBuilder AexYVz(StringBuilder q, string key) {
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(key)) {
-				if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string)) {
-					q.Append((string)AeX8y3b7j.AeJG8xG[key]);
-				} else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0) {
-					q.Append(((List<string>)AeX8y3b7j.AeJG8xG[key])[0]);
+			if (Pane.AeJG8xG.ContainsKey(key)) {
+				if (Pane.AeJG8xG[key].GetType() == typeof(string)) {
+					q.Append((string)Pane.AeJG8xG[key]);
+				} else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0) {
+					q.Append(((List<string>)Pane.AeJG8xG[key])[0]);
 				}
 			}
 			return q;
@@ -139,13 +139,13 @@ namespace PririTia.quameMex {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(key)) {
-				if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string)) {
+			if (Pane.AeJG8xG.ContainsKey(key)) {
+				if (Pane.AeJG8xG[key].GetType() == typeof(string)) {
 					q.Append(separator).Append(name);
-					q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]);
-				} else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0) {
+					q.Append(aeCore.g[174]).Append((string)Pane.AeJG8xG[key]);
+				} else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0) {
 					q.Append(separator).Append(name);
-					q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.AeJG8xG[key])[0]);
+					q.Append(aeCore.g[174]).Append(((List<string>)Pane.AeJG8xG[key])[0]);
 				}
 			}
 			return q;
@@ -158,13 +158,13 @@ namespace PririTia.quameMex {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(key)) {
-				if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string)) {
+			if (Pane.AeJG8xG.ContainsKey(key)) {
+				if (Pane.AeJG8xG[key].GetType() == typeof(string)) {
 					q.Append(separator).Append(key);
-					q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]);
-				} else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0) {
+					q.Append(aeCore.g[174]).Append((string)Pane.AeJG8xG[key]);
+				} else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0) {
 					q.Append(separator).Append(key);
-					q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.AeJG8xG[key])[0]);
+					q.Append(aeCore.g[174]).Append(((List<string>)Pane.AeJG8xG[key])[0]);
 				}
 			}
 			return q;
@@ -178,14 +178,14 @@ namespace PririTia.quameMex {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(key)) {
-				if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string)) {
+			if (Pane.AeJG8xG.ContainsKey(key)) {
+				if (Pane.AeJG8xG[key].GetType() == typeof(string)) {
 					q.Append(separator).Append(key);
-					q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]);
-				} else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0) {
+					q.Append(aeCore.g[174]).Append((string)Pane.AeJG8xG[key]);
+				} else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0) {
 					q.Append(separator).Append(key).Append(aeCore.g[174]);
 					var joined = new StringBuilder();
-					foreach (var item in (List<string>)AeX8y3b7j.AeJG8xG[key]) {
+					foreach (var item in (List<string>)Pane.AeJG8xG[key]) {
 						if (joined.Length > 0)
 							joined.Append(aeCore.g[219]);
 						joined.Append(item);
@@ -205,16 +205,16 @@ namespace PririTia.quameMex {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG.ContainsKey(secondKey)) {
-				if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string) && AeX8y3b7j.AeJG8xG[secondKey].GetType() == typeof(string)) {
+			if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG.ContainsKey(secondKey)) {
+				if (Pane.AeJG8xG[key].GetType() == typeof(string) && Pane.AeJG8xG[secondKey].GetType() == typeof(string)) {
 					q.Append(separator).Append(name);
-					q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]);
-					q.Append(aeCore.g[287]).Append((string)AeX8y3b7j.AeJG8xG[secondKey]);
-				} else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && AeX8y3b7j.AeJG8xG[secondKey].GetType() == typeof(List<string>)
-					&& ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0 && ((List<string>)AeX8y3b7j.AeJG8xG[secondKey]).Count > 0) {
+					q.Append(aeCore.g[174]).Append((string)Pane.AeJG8xG[key]);
+					q.Append(aeCore.g[287]).Append((string)Pane.AeJG8xG[secondKey]);
+				} else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && Pane.AeJG8xG[secondKey].GetType() == typeof(List<string>)
+					&& ((List<string>)Pane.AeJG8xG[key]).Count > 0 && ((List<string>)Pane.AeJG8xG[secondKey]).Count > 0) {
 					q.Append(separator).Append(name);
-					q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.AeJG8xG[key])[0]);
-					q.Append(aeCore.g[287]).Append(((List<string>)AeX8y3b7j.AeJG8xG[secondKey])[0]);
+					q.Append(aeCore.g[174]).Append(((List<string>)Pane.AeJG8xG[key])[0]);
+					q.Append(aeCore.g[287]).Append(((List<string>)Pane.AeJG8xG[secondKey])[0]);
 				}
 			}
 			return q;
@@ -236,13 +236,13 @@ namespace PririTia.quameMex {
 		/// into one builder per item, e.g. one builder and three items give three.
 		/// </summary>
 		private List<StringBuilder> AeJb7yx(List<StringBuilder> q, string key) {
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(key)) {
-				if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string)) {
+			if (Pane.AeJG8xG.ContainsKey(key)) {
+				if (Pane.AeJG8xG[key].GetType() == typeof(string)) {
 					for (int i = 0; i < q.Count; i++)
-						q[i].Append((string)AeX8y3b7j.AeJG8xG[key]);
+						q[i].Append((string)Pane.AeJG8xG[key]);
 					return q;
-				} else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0) {
-					List<string> values = (List<string>)AeX8y3b7j.AeJG8xG[key];
+				} else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0) {
+					List<string> values = (List<string>)Pane.AeJG8xG[key];
 					if (values.Count == 1) {
 						for (int i = 0; i < q.Count; i++)
 							q[i].Append(values[0]);
@@ -282,18 +282,18 @@ namespace PririTia.quameMex {
 		/// builder.
 		/// </summary>
 		private List<StringBuilder> AeQ0bG3x(List<StringBuilder> q, string key) {
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(key)) {
-				if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string)) {
+			if (Pane.AeJG8xG.ContainsKey(key)) {
+				if (Pane.AeJG8xG[key].GetType() == typeof(string)) {
 					for (int i = 0; i < q.Count; i++) {
 						string separator = aeCore.g[260];
 						if (q[i].ToString().Contains(separator))
 							separator = aeCore.g[259];
 						q[i].Append(separator).Append(key);
-						q[i].Append(aeCore.g[174]).Append((string)AeX8y3b7j.AeJG8xG[key]);
+						q[i].Append(aeCore.g[174]).Append((string)Pane.AeJG8xG[key]);
 					}
 					return q;
-				} else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0) {
-					List<string> values = (List<string>)AeX8y3b7j.AeJG8xG[key];
+				} else if (Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0) {
+					List<string> values = (List<string>)Pane.AeJG8xG[key];
 					if (values.Count == 1) {
 						for (int i = 0; i < q.Count; i++) {
 							string separator = aeCore.g[260];
@@ -338,11 +338,11 @@ namespace PririTia.quameMex {
 		/// Adds only the first list item as a form field; a missing key or empty list adds nothing.
 		/// </summary>
 		private NameValueCollection Ae2k2bYq(NameValueCollection nvc, string key) {
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string)) {
-				string value = (string)AeX8y3b7j.AeJG8xG[key];
+			if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType() == typeof(string)) {
+				string value = (string)Pane.AeJG8xG[key];
 				nvc.Add(key, value);
-			} else if (AeX8y3b7j.AeJG8xG.ContainsKey(key) && AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.AeJG8xG[key]).Count > 0) {
-				string value = ((List<string>)AeX8y3b7j.AeJG8xG[key])[0];
+			} else if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType() == typeof(List<string>) && ((List<string>)Pane.AeJG8xG[key]).Count > 0) {
+				string value = ((List<string>)Pane.AeJG8xG[key])[0];
 				nvc.Add(key, value);
 			}
 			return nvc;
@@ -353,9 +353,9 @@ namespace PririTia.quameMex {
 		/// unquoted; other values are skipped without touching their builders.
 		/// </summary>
 		private List<StringBuilder> AeJWJW(List<StringBuilder> q, string key) {
-			if (AeX8y3b7j.AeJG8xG.ContainsKey(key)) {
-				if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(List<string>)) {
-					List<string> values = (List<string>)AeX8y3b7j.AeJG8xG[key];
+			if (Pane.AeJG8xG.ContainsKey(key)) {
+				if (Pane.AeJG8xG[key].GetType() == typeof(List<string>)) {
+					List<string> values = (List<string>)Pane.AeJG8xG[key];
 					for (int i = 0; i < values.Count; i++) {
 						if (values[i] == aeCore.g[175] || values[i] == aeCore.g[984]) {
 							// The i-th qualifying item goes to builder i, joined by aeCore.g[219];
@@ -369,8 +369,8 @@ namespace PririTia.quameMex {
 								q.Add(new StringBuilder("\"").Append(key).Append("\":").Append(values[i]));
 						}
 					}
-				} else if (AeX8y3b7j.AeJG8xG[key].GetType() == typeof(string)) {
-					string value = (string)AeX8y3b7j.AeJG8xG[key];
+				} else if (Pane.AeJG8xG[key].GetType() == typeof(string)) {
+					string value = (string)Pane.AeJG8xG[key];
 					if (value == aeCore.g[175] || value == aeCore.g[984]) {
 						if (0 < q.Count) {
 							if (q[0].Length > 0)

@@ -60,9 +60,9 @@ namespace PririTia.quameMex
 
         private List<string> GetSettingStrings(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = Pane.AeJG8xG[name];
                 // The setting store holds string or List<string> values. Any other type yields an
                 // empty list here, while GetSettingList wraps its ToString text.
                 if (value.GetType() == typeof(string))
@@ -212,30 +212,30 @@ namespace PririTia.quameMex
 
         internal void KeepPrefixedSettings()
         {
-            if (AeX8y3b7j.AeJG8xG != null)
+            if (Pane.AeJG8xG != null)
             {
                 Dictionary<string, object> filtered = new Dictionary<string, object>();
-                foreach (string name in AeX8y3b7j.AeJG8xG.Keys)
+                foreach (string name in Pane.AeJG8xG.Keys)
                 {
                     // Only names starting with ae survive. StartsWith(string) here is
                     // culture-sensitive.
                     if (name.StartsWith(ae))
                     {
-                        filtered.Add(name, AeX8y3b7j.AeJG8xG[name]);
+                        filtered.Add(name, Pane.AeJG8xG[name]);
                     }
                 }
 
                 // The dictionary is swapped after the loop, because removing keys while
                 // enumerating Keys would throw.
-                AeX8y3b7j.AeJG8xG = filtered;
+                Pane.AeJG8xG = filtered;
             }
         }
 
         internal string GetSetting(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = Pane.AeJG8xG[name];
                 if (value.GetType() == typeof(string))
                 {
                     return (string)value;
@@ -265,9 +265,9 @@ namespace PririTia.quameMex
 
         internal string GetSetting(string name, string dateFormat)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = Pane.AeJG8xG[name];
                 if (value.GetType() == typeof(string))
                 {
                     return (string)value;
@@ -299,9 +299,9 @@ namespace PririTia.quameMex
 
         internal List<string> GetSettingList(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = Pane.AeJG8xG[name];
                 if (value.GetType() == typeof(string))
                 {
                     return new List<string> { (string)value };
@@ -324,7 +324,7 @@ namespace PririTia.quameMex
 
         internal bool HasSetting(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
                 return true;
             }
@@ -334,9 +334,9 @@ namespace PririTia.quameMex
 
         internal int GetSettingInt(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = Pane.AeJG8xG[name];
                 if (value.GetType() == typeof(string))
                 {
                     int number = 0;

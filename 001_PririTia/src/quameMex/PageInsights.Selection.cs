@@ -199,9 +199,9 @@ namespace PririTia.quameMex
                     // A stored setup in the connector comes first. Only without one does the first
                     // query in the list become the current one, with the same '*' stripping as a
                     // manual choice.
-                    if (Connector.Ae3j2qZZ.Count > 0)
+                    if (Connector.StepLines.Count > 0)
                     {
-                        await this.Ae7qWKb(Connector.Ae3j2qZZ, access.AebQxk);
+                        await this.Ae7qWKb(Connector.StepLines, access.AebQxk);
                     }
                     else if (this.AccountNames.Count > 0)
                     {

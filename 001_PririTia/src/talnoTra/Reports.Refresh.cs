@@ -196,9 +196,9 @@ namespace PririTia.talnoTra
                     AeJ7b2v1z = new int[1];
                     AeJZvz();
 
-                    if (Connector.Ae3j2qZZ.Count > 0)
+                    if (Connector.StepLines.Count > 0)
                     {
-                        await Aeq7zQG(Connector.Ae3j2qZZ, client.AebQxk);
+                        await Aeq7zQG(Connector.StepLines, client.AebQxk);
                     }
                     else if (AccountNames.Count > 0)
                     {

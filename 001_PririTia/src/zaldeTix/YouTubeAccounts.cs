@@ -15,7 +15,7 @@ namespace PririTia.zaldeTix
         private static readonly GoogleTokenStore store = new GoogleTokenStore(() => string.Empty, () => string.Empty, () => string.Empty, () => string.Empty);
 
         /// <summary>
-        /// Saved settings lines of the report (as Connector.Ae3j2qZZ elsewhere), which the page takes
+        /// Saved settings lines of the report (as Connector.StepLines elsewhere), which the page takes
         /// on its first render when its window gave none. The YouTube connector that would keep them
         /// is not in the source, so here they stay empty.
         /// </summary>

@@ -139,9 +139,9 @@ namespace PririTia.zenvoLor
 				}
 				Aejj3jq(null);
 				AeJwbz(null);
-				if (Connector.Ae3j2qZZ.Count > 0)
+				if (Connector.StepLines.Count > 0)
 				{
-					await Ae7qWKb(Connector.Ae3j2qZZ, scope.AebQxk);
+					await Ae7qWKb(Connector.StepLines, scope.AebQxk);
 				}
 				else if (AccountNames.Count > 0)
 				{

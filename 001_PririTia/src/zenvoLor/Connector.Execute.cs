@@ -38,7 +38,7 @@ namespace PririTia.zenvoLor
                 sUID = GetSetting(raldaDex.g[580]);
                 if (sUID.Contains(raldaDex.g[190]))
                 {
-                    sUID = await AeX8y3b7j.GetReferenceValueAsync(sUID, cts);
+                    sUID = await Pane.GetReferenceValueAsync(sUID, cts);
                 }
             }
             else
@@ -64,14 +64,14 @@ namespace PririTia.zenvoLor
             string sObjectIDs = GetSetting(raldaDex.g[3363]);
             if (IsSettingTrue(raldaDex.g[3364]) && sObjectIDs.Contains(raldaDex.g[190]))
             {
-                sObjectIDs = await AeX8y3b7j.GetReferenceValueAsync(sObjectIDs, cts);
+                sObjectIDs = await Pane.GetReferenceValueAsync(sObjectIDs, cts);
             }
 
             string sResponse = GetSetting(raldaDex.g[3365]);
             string sResponse1 = GetSetting(raldaDex.g[3366]);
             if (IsSettingTrue(raldaDex.g[3367]) && sResponse1.Contains(raldaDex.g[190]))
             {
-                sResponse1 = await AeX8y3b7j.GetReferenceValueAsync(sResponse1, cts);
+                sResponse1 = await Pane.GetReferenceValueAsync(sResponse1, cts);
             }
             // Both trims below keep only the text after the last separator. The second one is
             // skipped when g[1433] is present, so that form of the value is sent as entered.
@@ -90,7 +90,7 @@ namespace PririTia.zenvoLor
             string actionList = GetSetting(raldaDex.g[1411]);
             if (actionList.Contains(raldaDex.g[190]))
             {
-                actionList = await AeX8y3b7j.GetReferenceValueAsync(actionList, cts);
+                actionList = await Pane.GetReferenceValueAsync(actionList, cts);
             }
 
             bool actionUsed = false;

@@ -28,7 +28,7 @@ internal partial class Connector
         string apiUrl = GetSetting(raldaDex.g[580]);
         if (IsSettingTrue(raldaDex.g[581]) && apiUrl.Contains(raldaDex.g[190]))
         {
-            apiUrl = await AeX8y3b7j.GetReferenceValueAsync(apiUrl, cts);
+            apiUrl = await Pane.GetReferenceValueAsync(apiUrl, cts);
         }
 
         // If no API URL, use the default
@@ -45,13 +45,13 @@ internal partial class Connector
         string accessToken = GetSetting(raldaDex.g[3363]);
         if (accessToken != null && accessToken.Contains(raldaDex.g[190]))
         {
-            accessToken = await AeX8y3b7j.GetReferenceValueAsync(accessToken, cts);
+            accessToken = await Pane.GetReferenceValueAsync(accessToken, cts);
         }
 
         string accountId = GetSetting(raldaDex.g[3366]);
         if (accountId != null && accountId.Contains(raldaDex.g[190]))
         {
-            accountId = await AeX8y3b7j.GetReferenceValueAsync(accountId, cts);
+            accountId = await Pane.GetReferenceValueAsync(accountId, cts);
         }
 
         if (string.IsNullOrEmpty(accountId))
@@ -194,9 +194,9 @@ internal partial class Connector
 
                 try
                 {
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[789], raldaDex.g[1834]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[961], raldaDex.g[964]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[955], raldaDex.g[432]);
+                    Pane.AeJG8xG.Add(raldaDex.g[789], raldaDex.g[1834]);
+                    Pane.AeJG8xG.Add(raldaDex.g[961], raldaDex.g[964]);
+                    Pane.AeJG8xG.Add(raldaDex.g[955], raldaDex.g[432]);
                 }
                 catch
                 {
@@ -208,9 +208,9 @@ internal partial class Connector
 
                 try
                 {
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[789], raldaDex.g[3445]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[961], raldaDex.g[964]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[955], raldaDex.g[429]);
+                    Pane.AeJG8xG.Add(raldaDex.g[789], raldaDex.g[3445]);
+                    Pane.AeJG8xG.Add(raldaDex.g[961], raldaDex.g[964]);
+                    Pane.AeJG8xG.Add(raldaDex.g[955], raldaDex.g[429]);
                 }
                 catch
                 {
@@ -222,9 +222,9 @@ internal partial class Connector
 
                 try
                 {
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[789], raldaDex.g[3445]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[961], raldaDex.g[964]);
-                    AeX8y3b7j.AeJG8xG.Add(raldaDex.g[955], raldaDex.g[434]);
+                    Pane.AeJG8xG.Add(raldaDex.g[789], raldaDex.g[3445]);
+                    Pane.AeJG8xG.Add(raldaDex.g[961], raldaDex.g[964]);
+                    Pane.AeJG8xG.Add(raldaDex.g[955], raldaDex.g[434]);
                 }
                 catch
                 {

@@ -113,7 +113,7 @@ namespace PririTia.zenvoLor
             string account = GetSetting(aeCore.g[580]);
             if (IsSettingTrue(aeCore.g[581]) && account.Contains(aeCore.g[190]))
             {
-                account = await AeX8y3b7j.GetReferenceValueAsync(account, cts);
+                account = await Pane.GetReferenceValueAsync(account, cts);
             }
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
             {
@@ -123,7 +123,7 @@ namespace PririTia.zenvoLor
             string adAccount = GetSetting(aeCore.g[3363]);
             if (IsSettingTrue(aeCore.g[3364]) && adAccount.Contains(aeCore.g[190]))
             {
-                adAccount = await AeX8y3b7j.GetReferenceValueAsync(adAccount, cts);
+                adAccount = await Pane.GetReferenceValueAsync(adAccount, cts);
             }
             if (string.IsNullOrEmpty(account) || string.IsNullOrEmpty(adAccount)) return false;
 

@@ -140,9 +140,9 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal string GetParameter(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = Pane.AeJG8xG[name];
 
                 if (value == null)
                 {
@@ -181,9 +181,9 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal string GetParameter(string name, string format)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = Pane.AeJG8xG[name];
 
                 if (value == null)
                 {
@@ -221,9 +221,9 @@ namespace PririTia.zenvoLor
 
         internal List<string> GetParameterList(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = Pane.AeJG8xG[name];
                 if (value == null)
                 {
                     return new List<string>();
@@ -252,7 +252,7 @@ namespace PririTia.zenvoLor
         {
             // Only a string value counts. It is compared with g[175] ignoring case, and a list
             // holding that value returns false.
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name) && string.Equals(AeX8y3b7j.AeJG8xG[name] as string, g[175], StringComparison.InvariantCultureIgnoreCase))
+            if (Pane.AeJG8xG.ContainsKey(name) && string.Equals(Pane.AeJG8xG[name] as string, g[175], StringComparison.InvariantCultureIgnoreCase))
             {
                 return true;
             }
@@ -264,7 +264,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal bool HasParameter(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
                 return true;
             }
@@ -279,9 +279,9 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal int GetParameterInt(string name)
         {
-            if (AeX8y3b7j.AeJG8xG.ContainsKey(name))
+            if (Pane.AeJG8xG.ContainsKey(name))
             {
-                object value = AeX8y3b7j.AeJG8xG[name];
+                object value = Pane.AeJG8xG[name];
 
                 if (value == null)
                 {
@@ -474,7 +474,7 @@ namespace PririTia.zenvoLor
                 // being returned as-is.
                 if (startDate.Contains(g[190]))
                 {
-                    return await AeX8y3b7j.GetReferenceValueAsync(startDate, g[953], cts);
+                    return await Pane.GetReferenceValueAsync(startDate, g[953], cts);
                 }
                 else
                 {
@@ -633,7 +633,7 @@ namespace PririTia.zenvoLor
             {
                 if (endDate.Contains(g[190]))
                 {
-                    return await AeX8y3b7j.GetReferenceValueAsync(endDate, g[953], cts);
+                    return await Pane.GetReferenceValueAsync(endDate, g[953], cts);
                 }
                 else
                 {

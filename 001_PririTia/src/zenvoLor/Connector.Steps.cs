@@ -60,14 +60,14 @@ namespace PririTia.zenvoLor
     {
         internal static Connector Current;
 
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {
             // Publishes this instance through Current before anything else in the constructor
             // runs.
             Current = this;
             // FlattenJson reads its skip lists and label cache through Instance.
             Instance = this;
-            AeX8y3b7j = AevGZ6w;
+            Pane = pane;
 
             string[] folders = [aeCore.NAMESPACE];
             string dllSuffix = aeCore._dll;
@@ -113,9 +113,9 @@ namespace PririTia.zenvoLor
 
         public static string Aej3gq3q => typeof(Connector).Namespace.Replace(aeCore._AE, string.Empty);
 
-        public static WorkbookPane AeX8y3b7j { get; set; } = null;
+        public static WorkbookPane Pane { get; set; } = null;
 
-        internal static List<string> Ae3j2qZZ { get; set; } = [];
+        internal static List<string> StepLines { get; set; } = [];
 
         public string AexJjx() => Aej3gq3q;
 
@@ -165,7 +165,7 @@ namespace PririTia.zenvoLor
             // These statics are shared by all calls, so the latest call's token source and list
             // replace any earlier ones.
             Ae1xQv5v = cts;
-            Ae3j2qZZ = Ae8kg5g5y;
+            StepLines = Ae8kg5g5y;
             // This is false here and true in RunFunction, so it records which of the two entry points
             // ran last.
             AeXk8v8y = false;
@@ -173,17 +173,17 @@ namespace PririTia.zenvoLor
             if (AeVY0kJ == aeCore.NA)
             {
                 const string howItWorksPrompt = "Has_a__how_does_it_work?";
-                return await AeX8y3b7j.Aeq4y6bj(howItWorksPrompt, Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj(howItWorksPrompt, Ae8kg5g5y, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAI)
             {
                 const string dateAxisPrompt = "Has_Date_X-axis?";
-                return await AeX8y3b7j.Aeq4y6bj(dateAxisPrompt, Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj(dateAxisPrompt, Ae8kg5g5y, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAN)
             {
                 const string measurePrompt = "Has_a_measure?";
-                return await AeX8y3b7j.Aeq4y6bj(measurePrompt, Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj(measurePrompt, Ae8kg5g5y, 700, 800, cts);
             }
 
             // An unrecognized query type returns the list unchanged.
