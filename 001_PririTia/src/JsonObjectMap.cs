@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace PririTia
 {
     /// <summary>
-    /// A decoded JSON object (Aeq5bXY.JsonDecode): its members by name, kept in the order the
+    /// A decoded JSON object (JsonMapDecoder.JsonDecode): its members by name, kept in the order the
     /// response gave them.
     /// </summary>
     public class JsonObjectMap<TKey, TValue> : OrderedDictionary<TKey, TValue>

@@ -139,7 +139,7 @@ namespace PririTia
 
         #region JSON number characters
 
-        // The characters of a JSON number, as the zenvoLor decoder (Aeq5bXY) reads them by these
+        // The characters of a JSON number, as the zenvoLor decoder (JsonMapDecoder) reads them by these
         // names; together they are the set the add-in's JSON-to-table decoder reads
         // ("+-.0123456789eE", JsonTableDecoder.cs).
 

@@ -140,7 +140,7 @@ namespace PririTia.Tests
         [Fact]
         public void Ads_response_rows_flatten_into_text_and_number_columns()
         {
-            object decoded = Ads.Aeq5bXY.JsonDecode("{\"data\":[{\"id\":\"1\",\"name\":\"Spring\",\"spend\":12.5},{\"id\":\"2\",\"name\":\"Fall\",\"spend\":-3e2}],\"paging\":{}}");
+            object decoded = Ads.JsonMapDecoder.JsonDecode("{\"data\":[{\"id\":\"1\",\"name\":\"Spring\",\"spend\":12.5},{\"id\":\"2\",\"name\":\"Fall\",\"spend\":-3e2}],\"paging\":{}}");
             JsonObjectMap<string, object> root = Assert.IsType<JsonObjectMap<string, object>>(decoded);
             Assert.Equal(new[] { "data", "paging" }, root.KeysOrdered());
 

@@ -1123,7 +1123,7 @@ namespace PririTia.brabeBex {
       AeqQb0w.Clear();
 
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3650]);
-      object parsed = zenvoLor.Aeq5bXY.JsonDecode(response);
+      object parsed = zenvoLor.JsonMapDecoder.JsonDecode(response);
       // The type checks guard every cast, because an item of the wrong shape would otherwise throw
       // and abort the whole parse.
       if (parsed.GetType() == typeof(JsonObjectMap<string, object>)) {

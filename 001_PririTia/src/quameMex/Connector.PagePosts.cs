@@ -356,7 +356,7 @@ namespace PririTia.quameMex {
                             // An empty response is still handed to the decoder. Only '!' error
                             // responses are skipped, and a skipped post adds no metric values.
                             if (string.IsNullOrEmpty(idInsights) || !idInsights.StartsWith('!')) {
-                                object decoded = Aeq5bXY.JsonDecode(idInsights);
+                                object decoded = JsonMapDecoder.JsonDecode(idInsights);
 
                                 //Read the returned json and appropriately parse/store the information
                                 if (decoded.GetType() == typeof(JsonObjectMap<string, object>)) {

@@ -61,7 +61,7 @@ namespace PririTia.zenvoLor
                             // in that case.
                             return accountNames;
                         }
-                        object parsed = Aeq5bXY.JsonDecode(response);
+                        object parsed = JsonMapDecoder.JsonDecode(response);
                         if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                         {
                             try
@@ -192,7 +192,7 @@ namespace PririTia.zenvoLor
                                     // later call will not retry that part.
                                     return false;
                                 }
-                                object parsed = Aeq5bXY.JsonDecode(response);
+                                object parsed = JsonMapDecoder.JsonDecode(response);
                                 if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                                 {
                                     try
@@ -279,7 +279,7 @@ namespace PririTia.zenvoLor
                                 {
                                     return false;
                                 }
-                                object parsed = Aeq5bXY.JsonDecode(response);
+                                object parsed = JsonMapDecoder.JsonDecode(response);
                                 if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                                 {
                                     try
@@ -358,7 +358,7 @@ namespace PririTia.zenvoLor
                                 {
                                     return false;
                                 }
-                                object parsed = Aeq5bXY.JsonDecode(response);
+                                object parsed = JsonMapDecoder.JsonDecode(response);
                                 if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                                 {
                                     try
@@ -455,7 +455,7 @@ namespace PririTia.zenvoLor
                         // so callers cannot tell an error from a short result.
                         return campaigns;
                     }
-                    object parsed = Aeq5bXY.JsonDecode(response);
+                    object parsed = JsonMapDecoder.JsonDecode(response);
                     if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                     {
                         try
@@ -542,7 +542,7 @@ namespace PririTia.zenvoLor
                     {
                         return adSets;
                     }
-                    object parsed = Aeq5bXY.JsonDecode(response);
+                    object parsed = JsonMapDecoder.JsonDecode(response);
                     if (parsed.GetType() == typeof(JsonObjectMap<string, object>))
                     {
                         try

@@ -153,7 +153,7 @@ namespace PririTia.zenvoLor
                         }
 
                         // Converts JSON array into .NET object.
-                        object actPortObj = Aeq5bXY.JsonDecode(s);
+                        object actPortObj = JsonMapDecoder.JsonDecode(s);
 
                         // Only a top-level JSON object is read. Any other decoded shape leaves
                         // this page's table empty. Paging still continues because the next link is
@@ -341,7 +341,7 @@ namespace PririTia.zenvoLor
                         }
 
                         // Converts JSON array into .NET object.
-                        object actPortObj = Aeq5bXY.JsonDecode(s);
+                        object actPortObj = JsonMapDecoder.JsonDecode(s);
 
                         if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
@@ -489,7 +489,7 @@ namespace PririTia.zenvoLor
                         }
 
                         // Converts JSON array into .NET object.
-                        object actPortObj = Aeq5bXY.JsonDecode(s);
+                        object actPortObj = JsonMapDecoder.JsonDecode(s);
 
                         if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
@@ -632,7 +632,7 @@ namespace PririTia.zenvoLor
                         }
 
                         // Converts JSON array into .NET object.
-                        object actPortObj = Aeq5bXY.JsonDecode(s);
+                        object actPortObj = JsonMapDecoder.JsonDecode(s);
 
                         if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
@@ -844,7 +844,7 @@ namespace PririTia.zenvoLor
                         }
 
                         // Converts JSON array into .NET object.
-                        object actPortObj = Aeq5bXY.JsonDecode(s);
+                        object actPortObj = JsonMapDecoder.JsonDecode(s);
 
                         if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {

@@ -44,7 +44,7 @@ namespace PririTia.zenvoLor
                         return aeCore.ErrorFrame(aeCore.g[3472] + response);
                     }
 
-                    var decoded = Aeq5bXY.JsonDecode(response);
+                    var decoded = JsonMapDecoder.JsonDecode(response);
                     if (decoded.GetType() == typeof(JsonObjectMap<string, object>))
                     {
                         try

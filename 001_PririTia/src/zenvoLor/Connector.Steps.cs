@@ -217,7 +217,7 @@ namespace PririTia.zenvoLor
     /// Token codes: 0 end or unrecognized, 1 and 2 braces, 3 and 4 brackets, 5 colon, 6 comma, 7
     /// string, 8 number, 9 true, 10 false, 11 null.
     /// </summary>
-    public class Aeq5bXY
+    public class JsonMapDecoder
     {
         public const int AeKk5qX = 0;
         public const int AejBbg = 1;
