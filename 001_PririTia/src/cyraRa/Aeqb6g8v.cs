@@ -214,7 +214,7 @@ namespace PririTia.cyraRa
 
         /// <summary>
         /// Builds the argument list in a fixed order. It starts with "CampaignReports", then the
-        /// account, then "/" plus the report type, then whatever Ae7vW0x2j appends per argument,
+        /// account, then "/" plus the report type, then whatever AddArgument appends per argument,
         /// and ends with "#Defaults".
         /// </summary>
         private void Finish(string tag)
@@ -249,7 +249,7 @@ namespace PririTia.cyraRa
                         string key = argument.AexQ1yJ;
                         object o = argument.AeJg8qB;
                         object control = argument.AeXQYq;
-                        if (!connector.Ae7vW0x2j(key, o, control))
+                        if (!connector.AddArgument(key, o, control))
                         {
                             raldaDex.Ae5vj1jK.Ae6jWK6x("Cannot process the argument for " + key);
                             // Returning here skips setting DialogResult, so the dialog stays open.

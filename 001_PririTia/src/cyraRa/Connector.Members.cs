@@ -173,7 +173,7 @@ namespace PririTia.cyraRa
 
         #region editor controls to argument lines (g[173] name g[174] value)
 
-        internal bool Ae7vW0x2j(string p, TextBox tb)
+        internal bool AddArgument(string p, TextBox tb)
         {
             if (string.IsNullOrEmpty(tb.Text))
                 return false;
@@ -181,7 +181,7 @@ namespace PririTia.cyraRa
             return true;
         }
 
-        internal bool Ae7vW0x2j(string p, ComboBox cb)
+        internal bool AddArgument(string p, ComboBox cb)
         {
             if (string.IsNullOrEmpty(cb.Text))
                 return false;
@@ -190,7 +190,7 @@ namespace PririTia.cyraRa
         }
 
         /// <summary>One line per selected item; false when nothing is selected.</summary>
-        internal bool Ae7vW0x2j(string p, ListBox lb)
+        internal bool AddArgument(string p, ListBox lb)
         {
             if (lb.SelectedItems.Count == 0)
                 return false;
@@ -201,7 +201,7 @@ namespace PririTia.cyraRa
             return true;
         }
 
-        internal void Ae7vW0x2j(string p, RadioButton condition, RadioButton rb)
+        internal void AddArgument(string p, RadioButton condition, RadioButton rb)
         {
             if (condition.Checked)
             {
@@ -209,7 +209,7 @@ namespace PririTia.cyraRa
             }
         }
 
-        internal void Ae7vW0x2j(string p, RadioButton condition, TextBox tb)
+        internal void AddArgument(string p, RadioButton condition, TextBox tb)
         {
             if (condition.Checked)
             {
@@ -238,8 +238,6 @@ namespace PririTia.cyraRa
             }
             AeKZGK = DateTime.Now;
         }
-
-        private Task Ae6kx7kg() => WaitForRateLimit();
 
         /// <summary>
         /// Reads a paged list: each page is decoded whole (g[325]) and appended; the next page is

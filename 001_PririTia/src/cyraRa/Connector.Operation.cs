@@ -136,7 +136,7 @@ namespace PririTia.cyraRa
 								{
 									return aeCore.ErrorTable(aeCore.g[48]);
 								}
-								await Ae6kx7kg();
+								await WaitForRateLimit();
 								string response = await aeCore.SendRequestAsync(method, request.ToString(), accessToken, null, "application/json", body.ToString(), useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
 								// Retries once a second only while the reply is an error ('!')
 								// that also contains g[2351]. A null reply, a success, or any
@@ -215,7 +215,7 @@ namespace PririTia.cyraRa
 									{
 										return aeCore.ErrorTable(aeCore.g[48]);
 									}
-									await Ae6kx7kg();
+									await WaitForRateLimit();
 									string text = await aeCore.SendRequestAsync("GET", request.ToString(), accessToken, null, "application/json", null, useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
 									if (string.IsNullOrEmpty(text) || text.StartsWith('!'))
 									{
@@ -314,7 +314,7 @@ namespace PririTia.cyraRa
 							StringBuilder request = requests[index];
 							if (request.Length > 0)
 							{
-								await Ae6kx7kg();
+								await WaitForRateLimit();
 								List<List<string>> rows = await Ae3j8kv7v(request, accessToken, cts);
 								table.Aegqb(rows, headers: true, aeCore.g[2466], null, aeCore.g[288], aeCore.g[219]);
 							}
@@ -365,7 +365,7 @@ namespace PririTia.cyraRa
 							// request. PagedCount counts data rows, excluding the header row.
 							while (request.Length > 0)
 							{
-								await Ae6kx7kg();
+								await WaitForRateLimit();
 								// The request is always sent as GET here, whatever method the
 								// prefix selected.
 								string text = await aeCore.SendRequestAsync("GET", request.ToString(), accessToken, null, "application/json", null, useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + nxt, cts).ConfigureAwait(continueOnCapturedContext: false);

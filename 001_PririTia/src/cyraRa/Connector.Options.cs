@@ -193,7 +193,7 @@ namespace PririTia.cyraRa
                 try
                 {
 
-                    await Ae6kx7kg();
+                    await WaitForRateLimit();
 
 
                     string response = await raldaDex.SendRequestAsync("POST", url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[2572], cts).ConfigureAwait(false);
@@ -492,7 +492,7 @@ namespace PririTia.cyraRa
             return new List<string>();
         }
 
-        internal bool Ae7vW0x2j(string parameter, object condition, object control)
+        internal bool AddArgument(string parameter, object condition, object control)
         {
             // With no condition the control's value is always collected. The dispatch uses exact
             // types, so subclasses of these controls are not matched.
@@ -500,45 +500,45 @@ namespace PririTia.cyraRa
             {
                 if (control.GetType() == typeof(TextBox))
                 {
-                    return Ae7vW0x2j(parameter, (TextBox)control);
+                    return AddArgument(parameter, (TextBox)control);
                 }
                 if (control.GetType() == typeof(DateTimePicker))
                 {
-                    return Ae7vW0x2j(parameter, (DateTimePicker)control);
+                    return AddArgument(parameter, (DateTimePicker)control);
                 }
                 if (control.GetType() == typeof(ComboBox))
                 {
-                    return Ae7vW0x2j(parameter, (ComboBox)control);
+                    return AddArgument(parameter, (ComboBox)control);
                 }
                 if (control.GetType() == typeof(ListBox))
                 {
-                    return Ae7vW0x2j(parameter, (ListBox)control);
+                    return AddArgument(parameter, (ListBox)control);
                 }
             }
             else if (condition.GetType() == typeof(CheckBox))
             {
                 if (control.GetType() == typeof(TextBox))
                 {
-                    Ae7vW0x2j(parameter, (CheckBox)condition, (TextBox)control);
+                    AddArgument(parameter, (CheckBox)condition, (TextBox)control);
                 }
                 else if (control.GetType() == typeof(DateTimePicker))
                 {
-                    Ae7vW0x2j(parameter, (CheckBox)condition, (DateTimePicker)control);
+                    AddArgument(parameter, (CheckBox)condition, (DateTimePicker)control);
                 }
                 else if (control.GetType() == typeof(ComboBox))
                 {
-                    Ae7vW0x2j(parameter, (CheckBox)condition, (ComboBox)control);
+                    AddArgument(parameter, (CheckBox)condition, (ComboBox)control);
                 }
             }
             else if (condition.GetType() == typeof(RadioButton))
             {
                 if (control.GetType() == typeof(RadioButton))
                 {
-                    Ae7vW0x2j(parameter, (RadioButton)condition, (RadioButton)control);
+                    AddArgument(parameter, (RadioButton)condition, (RadioButton)control);
                 }
                 else if (control.GetType() == typeof(TextBox))
                 {
-                    Ae7vW0x2j(parameter, (RadioButton)condition, (TextBox)control);
+                    AddArgument(parameter, (RadioButton)condition, (TextBox)control);
                 }
             }
             else if (condition.GetType() == typeof(List<object>))
@@ -564,19 +564,19 @@ namespace PririTia.cyraRa
                 {
                     if (control.GetType() == typeof(TextBox))
                     {
-                        return Ae7vW0x2j(parameter, (TextBox)control);
+                        return AddArgument(parameter, (TextBox)control);
                     }
                     if (control.GetType() == typeof(DateTimePicker))
                     {
-                        return Ae7vW0x2j(parameter, (DateTimePicker)control);
+                        return AddArgument(parameter, (DateTimePicker)control);
                     }
                     if (control.GetType() == typeof(ComboBox))
                     {
-                        return Ae7vW0x2j(parameter, (ComboBox)control);
+                        return AddArgument(parameter, (ComboBox)control);
                     }
                     if (control.GetType() == typeof(ListBox))
                     {
-                        return Ae7vW0x2j(parameter, (ListBox)control);
+                        return AddArgument(parameter, (ListBox)control);
                     }
                 }
             }
@@ -585,7 +585,7 @@ namespace PririTia.cyraRa
             return true;
         }
 
-        internal void Ae7vW0x2j(string p, CheckBox cb, ComboBox tb)
+        internal void AddArgument(string p, CheckBox cb, ComboBox tb)
         {
             if (cb.Checked)
             {
@@ -593,7 +593,7 @@ namespace PririTia.cyraRa
             }
         }
 
-        internal void Ae7vW0x2j(string p, CheckBox cb, DateTimePicker tb)
+        internal void AddArgument(string p, CheckBox cb, DateTimePicker tb)
         {
             if (cb.Checked)
             {
@@ -601,7 +601,7 @@ namespace PririTia.cyraRa
             }
         }
 
-        internal void Ae7vW0x2j(string p, CheckBox cb, TextBox tb)
+        internal void AddArgument(string p, CheckBox cb, TextBox tb)
         {
             if (cb.Checked)
             {
@@ -610,7 +610,7 @@ namespace PririTia.cyraRa
             }
         }
 
-        internal void Ae7vW0x2j(string p, CheckBox cb, RadioButton rb1, RadioButton rb2)
+        internal void AddArgument(string p, CheckBox cb, RadioButton rb1, RadioButton rb2)
         {
             if (cb.Checked)
             {
@@ -631,7 +631,7 @@ namespace PririTia.cyraRa
         /// <summary>
         /// This overload always adds the value and always reports success.
         /// </summary>
-        internal bool Ae7vW0x2j(string p, DateTimePicker tb)
+        internal bool AddArgument(string p, DateTimePicker tb)
         {
             Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Value.ToString(raldaDex.g[953]));
             return true;

@@ -141,7 +141,7 @@ namespace PririTia.cyraRa
                             int rowCount = 0;
                             while (currentUrl.Length > 0)
                             {
-                                await Ae6kx7kg(); // ensure a minimum interval without a new request being sent
+                                await WaitForRateLimit(); // ensure a minimum interval without a new request being sent
                                 string json = await aeCore.SendRequestAsync("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100,
                                   aeCore.g[2340] + endpoint + "-" + urlIndex.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
                                 // An empty reply or one starting with '!' is treated as a failure
@@ -465,7 +465,7 @@ namespace PririTia.cyraRa
                             int rowCount = 0;
                             while (currentUrl.Length > 0)
                             {
-                                await Ae6kx7kg(); // ensure a minimum interval without a new request being sent
+                                await WaitForRateLimit(); // ensure a minimum interval without a new request being sent
                                 string json = await aeCore.SendRequestAsync("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100,
                                   aeCore.g[2340] + endpoint + "-" + urlIndex.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
                                 if (String.IsNullOrEmpty(json) || json.StartsWith('!'))

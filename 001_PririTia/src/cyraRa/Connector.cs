@@ -53,7 +53,7 @@ namespace PririTia.cyraRa
 				url2.Append(aeCore.g[2347]);
 				url2.Append(ConstantContactAccounts.Ae4qwK4g);
 				url2.Append(aeCore.g[2348]);
-				await Ae6kx7kg();
+				await WaitForRateLimit();
 				string jsonret = await aeCore.SendRequestAsync("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2383], cts).ConfigureAwait(false);
 				// The replacement lookup uses the same retry rule as the data calls, and its
 				// result replaces the stored replacements setting.
@@ -120,7 +120,7 @@ namespace PririTia.cyraRa
 						StringBuilder sb = urls[i];
 						int rowCount = 0;
 						while (sb.Length > 0) {
-							await Ae6kx7kg();
+							await WaitForRateLimit();
 							string jsonret = await aeCore.SendRequestAsync("GET", sb.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2390], cts).ConfigureAwait(false);
 							// An empty reply or one starting with '!' is treated as a failed call
 							// and is retried before being judged.
@@ -342,7 +342,7 @@ namespace PririTia.cyraRa
 							int nxt = 0;
 							int rowCount = 0;
 							while (requestUrl.Length > 0) {
-								await Ae6kx7kg();
+								await WaitForRateLimit();
 								// The log tag includes the method, URL index and page number so
 								// each request is told apart.
 								string jsonret = await aeCore.SendRequestAsync("GET", requestUrl.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2340] + method + "-" + i.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
