@@ -51,7 +51,7 @@ namespace PririTia.alleLix
 
         /// <summary>
         /// Fetches every page for one request, merges them, reorders and renames columns, adds
-        /// constant columns, then sorts and trims the rows. The finished table is stored in Aex6ywX
+        /// constant columns, then sorts and trims the rows. The finished table is stored in requestStates
         /// under Ae9b1zbV.
         /// </summary>
         private async Task FetchAllPagesAsync(String AeJV7z3j, String Aekw4j5q, StringBuilder Aevqz5w, StringBuilder AebzvV, int Ae9b1zbV, DataFrame AexX6kx, List<string> AekJq0v, List<string> Aevk0jy, bool AejKQb, List<string> AeVWkX, int Ae3vQXB, CancellationTokenSource cts)
@@ -64,7 +64,7 @@ namespace PririTia.alleLix
             while (Aevqz5w.Length > 0)
             {
                 DataFrame page = new DataFrame();
-                // An empty value here returns before anything is stored in Aex6ywX.
+                // An empty value here returns before anything is stored in requestStates.
                 if (String.IsNullOrEmpty(AeJV7z3j)) return;
 
                 await WaitForRateLimit();
@@ -388,7 +388,7 @@ namespace PririTia.alleLix
 
             // The table is stored under Ae9b1zbV instead of being returned. TryAdd keeps the first
             // table if the same key is used twice.
-            Aex6ywX.TryAdd(Ae9b1zbV, result);
+            requestStates.TryAdd(Ae9b1zbV, result);
         }
 
         /// <summary>

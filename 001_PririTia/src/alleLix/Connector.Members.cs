@@ -67,7 +67,7 @@ namespace PririTia.alleLix
         }
 
         /// <summary>Finished request tables by request index.</summary>
-        private ConcurrentDictionary<int, DataFrame> Aex6ywX = new ConcurrentDictionary<int, DataFrame>();
+        private ConcurrentDictionary<int, DataFrame> requestStates = new ConcurrentDictionary<int, DataFrame>();
 
         /// <summary>
         /// Friendly headers by dimension name, and header suffixes with their replacements. Their

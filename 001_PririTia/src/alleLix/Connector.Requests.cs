@@ -37,7 +37,7 @@ namespace PririTia.alleLix {
                 int concurrency = total;
                 if (concurrency > 50) concurrency = 50;
                 var throttle = new SemaphoreSlim(concurrency);
-                Aex6ywX.Clear();
+                requestStates.Clear();
                 var started = 0;
                 foreach (var inspectionUrl in inspectionUrls) {
                     if (!string.IsNullOrEmpty(inspectionUrl)) {
@@ -60,7 +60,7 @@ namespace PririTia.alleLix {
                         // start; started itself keeps changing after the lambda is created.
                         int index = started;
                         // Fire-and-forget worker: the task is never awaited, so completion is seen
-                        // only through the entry it stores in Aex6ywX under its own index.
+                        // only through the entry it stores in requestStates under its own index.
                         Task.Run(async () => {
                             // At most 50 workers pass this point at once; the rest wait here for a
                             // release.
@@ -124,7 +124,7 @@ namespace PririTia.alleLix {
                                     urlColumn.Add(url);
                                 }
                                 partialResult.InsertColumn(0, urlColumn, raldaDex.g[902]);
-                                Aex6ywX.TryAdd(index, partialResult);
+                                requestStates.TryAdd(index, partialResult);
                             }
                             // Release runs on every path, including cancellation, so waiting
                             // workers are never left blocked on the semaphore.
@@ -151,19 +151,19 @@ namespace PririTia.alleLix {
                             // Spins until the worker for this slot has stored its entry; a worker
                             // that finds cancellation already set stores nothing, so the
                             // cancellation check is the only other way out.
-                            if (Aex6ywX.ContainsKey(i) || cts.IsCancellationRequested) break;
+                            if (requestStates.ContainsKey(i) || cts.IsCancellationRequested) break;
                             Aex7j6bg();
                             await Task.Delay(85, cts.Token).ConfigureAwait(false);
                         }
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4326] + (i + 1).ToString() + raldaDex.g[2259] + total.ToString());
-                        if (!cts.IsCancellationRequested && Aex6ywX.ContainsKey(i)) {
+                        if (!cts.IsCancellationRequested && requestStates.ContainsKey(i)) {
                             // Results are appended in start order, not finish order, so output
                             // rows line up with the input list no matter which request returns
                             // first.
-                            result.Aeqgv7z(Aex6ywX[i]);
+                            result.Aeqgv7z(requestStates[i]);
                             // Clearing the slot after merging drops the reference to the partial
                             // result.
-                            Aex6ywX[i] = null;
+                            requestStates[i] = null;
                         }
                     }
                 }
@@ -192,7 +192,7 @@ namespace PririTia.alleLix {
                 // Concurrency is capped at 20 here, compared with 50 for inspection.
                 int concurrency = total > 20 ? 20 : total;
                 var throttle = new SemaphoreSlim(concurrency);
-                Aex6ywX.Clear();
+                requestStates.Clear();
                 var skippedKeys = new List<string>();
                 // When all fields are not wanted, these keys are passed to the decoder as keys to
                 // skip.
@@ -268,7 +268,7 @@ namespace PririTia.alleLix {
                                 itemColumn.Add(item);
                             }
                             partialResult.InsertColumn(0, itemColumn, raldaDex.g[902]);
-                            Aex6ywX.TryAdd(index, partialResult);
+                            requestStates.TryAdd(index, partialResult);
                         }
                         throttle.Release();
                         return;
@@ -287,14 +287,14 @@ namespace PririTia.alleLix {
                 for (int i = 0; i < total; i++) {
                     if (!cts.IsCancellationRequested) {
                         while (true) {
-                            if (Aex6ywX.ContainsKey(i) || cts.IsCancellationRequested) break;
+                            if (requestStates.ContainsKey(i) || cts.IsCancellationRequested) break;
                             Aex7j6bg();
                             await Task.Delay(85, cts.Token).ConfigureAwait(false);
                         }
                         raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4326] + (i + 1).ToString() + raldaDex.g[2259] + total.ToString());
-                        if (!cts.IsCancellationRequested && Aex6ywX.ContainsKey(i)) {
-                            result.Aeqgv7z(Aex6ywX[i]);
-                            Aex6ywX[i] = null;
+                        if (!cts.IsCancellationRequested && requestStates.ContainsKey(i)) {
+                            result.Aeqgv7z(requestStates[i]);
+                            requestStates[i] = null;
                         }
                     }
                 }
@@ -377,14 +377,14 @@ namespace PririTia.alleLix {
             List<string> dimensions = new List<string>();
             dimensions.Add(raldaDex.g[2273]);
             DataFrame target = new DataFrame();
-            Aex6ywX.Clear();
-            // The negative key marks the single combined result in Aex6ywX, kept apart from the
+            requestStates.Clear();
+            // The negative key marks the single combined result in requestStates, kept apart from the
             // zero-based slots used by the concurrent lookups.
             await FetchAllPagesAsync(token, method, url, body, -1, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
             // Anything other than exactly one stored entry, such as a failed or cancelled call,
             // gives an empty list.
-            if (Aex6ywX.Count != 1) { return countries; }
-            else return Aex6ywX[-1].AekqZX[0];
+            if (requestStates.Count != 1) { return countries; }
+            else return requestStates[-1].AekqZX[0];
         }
 
         private async Task<List<string>> Aeq5zq3x(string token, string siteUrl, string startDate, string endDate, List<string> filters, bool freshData, List<string> extraColumns, int rowLimit, CancellationTokenSource cts) {
@@ -408,10 +408,10 @@ namespace PririTia.alleLix {
             List<string> dimensions = new List<string>();
             dimensions.Add(raldaDex.g[4306]);
             DataFrame target = new DataFrame();
-            Aex6ywX.Clear();
+            requestStates.Clear();
             await FetchAllPagesAsync(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
-            if (Aex6ywX.Count != 1) { return values; }
-            else return Aex6ywX[-2].AekqZX[0];
+            if (requestStates.Count != 1) { return values; }
+            else return requestStates[-2].AekqZX[0];
         }
 
         private async Task<List<string>> Ae1jvwx(string token, string siteUrl, string startDate, string endDate, List<string> filters, bool freshData, List<string> extraColumns, int rowLimit, CancellationTokenSource cts) {
@@ -434,12 +434,12 @@ namespace PririTia.alleLix {
             List<string> dimensions = new List<string>();
             dimensions.Add(raldaDex.g[2242]);
             DataFrame target = new DataFrame();
-            Aex6ywX.Clear();
+            requestStates.Clear();
             // Uses key -2, the same as the search appearance list; this is consistent only because
             // the shared dictionary is cleared first and each call reads back its own key.
             await FetchAllPagesAsync(token, method, url, body, -2, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
-            if (Aex6ywX.Count != 1) { return values; }
-            else return Aex6ywX[-2].AekqZX[0];
+            if (requestStates.Count != 1) { return values; }
+            else return requestStates[-2].AekqZX[0];
         }
 
         private async Task<List<string>> Ae5jq6g1q(string token, string siteUrl, string startDate, string endDate, List<string> filters, bool freshData, List<string> extraColumns, int rowLimit, CancellationTokenSource cts) {
@@ -462,10 +462,10 @@ namespace PririTia.alleLix {
             List<string> dimensions = new List<string>();
             dimensions.Add(raldaDex.g[1396]);
             DataFrame target = new DataFrame();
-            Aex6ywX.Clear();
+            requestStates.Clear();
             await FetchAllPagesAsync(token, method, url, body, -3, target, dimensions, filters, freshData, extraColumns, rowLimit, cts).ConfigureAwait(false);
-            if (Aex6ywX.Count != 1) { return values; }
-            else return Aex6ywX[-3].AekqZX[0];
+            if (requestStates.Count != 1) { return values; }
+            else return requestStates[-3].AekqZX[0];
         }
 
         /// <summary>

@@ -322,7 +322,7 @@ namespace PririTia.alleLix
             }
             // At most 16 requests run at once. Results from an earlier call are cleared first, so
             // stale entries cannot satisfy the index checks below.
-            SemaphoreSlim throttle = new SemaphoreSlim(16); Aex6ywX.Clear();
+            SemaphoreSlim throttle = new SemaphoreSlim(16); requestStates.Clear();
             List<string> periodLabels = new List<string>();
             List<string> headers = new List<string>();
             DataFrame result = new DataFrame();
@@ -382,7 +382,7 @@ namespace PririTia.alleLix
                                 if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
                                 // Results are stored by request index, so they merge in request
                                 // order whatever order they finish in.
-                                Aex6ywX.TryAdd(index, part);
+                                requestStates.TryAdd(index, part);
                             }
                             throttle.Release(); return;
                         });
@@ -396,10 +396,10 @@ namespace PririTia.alleLix
                             // Waits for part i, polling every 85 ms and running Aex7j6bg on each
                             // pass. If cancellation comes during the delay, Task.Delay throws, and
                             // the outer catch reports it as an exception.
-                            while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
-                            if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
+                            while (true) { if (requestStates.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
+                            if (cts.IsCancellationRequested == false && requestStates.ContainsKey(i) == true)
                             {
-                                DataFrame partResult = Aex6ywX[i];
+                                DataFrame partResult = requestStates[i];
                                 string message = partResult.Status;
                                 // A non-empty status replaces the overall one unless an earlier
                                 // part already reported something other than "OK".
@@ -453,7 +453,7 @@ namespace PririTia.alleLix
                                 if (layout == raldaDex.g[4259]) { result.Aeqgv7z(partResult); }
                                 else { result.AeXv0q8z(partResult, headers, periodLabels[i]); }
                                 // Clearing the slot releases the part once it has been merged.
-                                Aex6ywX[i] = null;
+                                requestStates[i] = null;
                             }
                         }
                     }
@@ -524,7 +524,7 @@ namespace PririTia.alleLix
                                 catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
                                 if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
-                                Aex6ywX.TryAdd(index, part);
+                                requestStates.TryAdd(index, part);
                             }
                             throttle.Release(); return;
                         });
@@ -535,14 +535,14 @@ namespace PririTia.alleLix
                         if (cts.IsCancellationRequested == false)
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4326] + (i + 1).ToString() + raldaDex.g[2259] + count.ToString());
-                            while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
-                            if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
+                            while (true) { if (requestStates.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
+                            if (cts.IsCancellationRequested == false && requestStates.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Status;
+                                string message = requestStates[i].Status;
                                 if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
-                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
-                                else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
-                                Aex6ywX[i] = null;
+                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(requestStates[i]); }
+                                else { result.AeXv0q8z(requestStates[i], headers, periodLabels[i]); }
+                                requestStates[i] = null;
                             }
                         }
                     }
@@ -590,7 +590,7 @@ namespace PririTia.alleLix
                                 catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
                                 if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
-                                Aex6ywX.TryAdd(index, part);
+                                requestStates.TryAdd(index, part);
                             }
                             throttle.Release(); return;
                         });
@@ -601,14 +601,14 @@ namespace PririTia.alleLix
                         if (cts.IsCancellationRequested == false)
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4326] + (i + 1).ToString() + raldaDex.g[2259] + count.ToString());
-                            while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
-                            if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
+                            while (true) { if (requestStates.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
+                            if (cts.IsCancellationRequested == false && requestStates.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Status;
+                                string message = requestStates[i].Status;
                                 if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
-                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
-                                else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
-                                Aex6ywX[i] = null;
+                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(requestStates[i]); }
+                                else { result.AeXv0q8z(requestStates[i], headers, periodLabels[i]); }
+                                requestStates[i] = null;
                             }
                         }
                     }
@@ -675,7 +675,7 @@ namespace PririTia.alleLix
                                 catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
                                 if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
-                                Aex6ywX.TryAdd(index, part);
+                                requestStates.TryAdd(index, part);
                             }
                             throttle.Release(); return;
                         });
@@ -686,14 +686,14 @@ namespace PririTia.alleLix
                         if (cts.IsCancellationRequested == false)
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4326] + (i + 1).ToString() + raldaDex.g[2259] + count.ToString());
-                            while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
-                            if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
+                            while (true) { if (requestStates.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
+                            if (cts.IsCancellationRequested == false && requestStates.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Status;
+                                string message = requestStates[i].Status;
                                 if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
-                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
-                                else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
-                                Aex6ywX[i] = null;
+                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(requestStates[i]); }
+                                else { result.AeXv0q8z(requestStates[i], headers, periodLabels[i]); }
+                                requestStates[i] = null;
                             }
                         }
                     }
@@ -758,7 +758,7 @@ namespace PririTia.alleLix
                                 catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
                                 if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
-                                Aex6ywX.TryAdd(index, part);
+                                requestStates.TryAdd(index, part);
                             }
                             throttle.Release(); return;
                         });
@@ -769,14 +769,14 @@ namespace PririTia.alleLix
                         if (cts.IsCancellationRequested == false)
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4326] + (i + 1).ToString() + raldaDex.g[2259] + count.ToString());
-                            while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
-                            if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
+                            while (true) { if (requestStates.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
+                            if (cts.IsCancellationRequested == false && requestStates.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Status;
+                                string message = requestStates[i].Status;
                                 if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
-                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
-                                else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
-                                Aex6ywX[i] = null;
+                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(requestStates[i]); }
+                                else { result.AeXv0q8z(requestStates[i], headers, periodLabels[i]); }
+                                requestStates[i] = null;
                             }
                         }
                     }
@@ -838,7 +838,7 @@ namespace PririTia.alleLix
                                 catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
                                 if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
-                                Aex6ywX.TryAdd(index, part);
+                                requestStates.TryAdd(index, part);
                             }
                             throttle.Release(); return;
                         });
@@ -849,14 +849,14 @@ namespace PririTia.alleLix
                         if (cts.IsCancellationRequested == false)
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4326] + (i + 1).ToString() + raldaDex.g[2259] + count.ToString());
-                            while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
-                            if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
+                            while (true) { if (requestStates.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
+                            if (cts.IsCancellationRequested == false && requestStates.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Status;
+                                string message = requestStates[i].Status;
                                 if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
-                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
-                                else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
-                                Aex6ywX[i] = null;
+                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(requestStates[i]); }
+                                else { result.AeXv0q8z(requestStates[i], headers, periodLabels[i]); }
+                                requestStates[i] = null;
                             }
                         }
                     }
@@ -916,7 +916,7 @@ namespace PririTia.alleLix
                                 catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
                                 if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
-                                Aex6ywX.TryAdd(index, part);
+                                requestStates.TryAdd(index, part);
                             }
                             throttle.Release(); return;
                         });
@@ -927,14 +927,14 @@ namespace PririTia.alleLix
                         if (cts.IsCancellationRequested == false)
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4326] + (i + 1).ToString() + raldaDex.g[2259] + count.ToString());
-                            while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
-                            if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
+                            while (true) { if (requestStates.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
+                            if (cts.IsCancellationRequested == false && requestStates.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Status;
+                                string message = requestStates[i].Status;
                                 if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
-                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
-                                else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
-                                Aex6ywX[i] = null;
+                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(requestStates[i]); }
+                                else { result.AeXv0q8z(requestStates[i], headers, periodLabels[i]); }
+                                requestStates[i] = null;
                             }
                         }
                     }
@@ -987,7 +987,7 @@ namespace PririTia.alleLix
                                 catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
                                 if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
-                                Aex6ywX.TryAdd(index, part);
+                                requestStates.TryAdd(index, part);
                             }
                             throttle.Release(); return;
                         });
@@ -998,14 +998,14 @@ namespace PririTia.alleLix
                         if (cts.IsCancellationRequested == false)
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4326] + (i + 1).ToString() + raldaDex.g[2259] + count.ToString());
-                            while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
-                            if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
+                            while (true) { if (requestStates.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
+                            if (cts.IsCancellationRequested == false && requestStates.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Status;
+                                string message = requestStates[i].Status;
                                 if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
-                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
-                                else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
-                                Aex6ywX[i] = null;
+                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(requestStates[i]); }
+                                else { result.AeXv0q8z(requestStates[i], headers, periodLabels[i]); }
+                                requestStates[i] = null;
                             }
                         }
                     }
@@ -1058,7 +1058,7 @@ namespace PririTia.alleLix
                                 catch (OperationCanceledException) { part.Status = raldaDex.g[48]; }
                                 catch { }
                                 if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
-                                Aex6ywX.TryAdd(index, part);
+                                requestStates.TryAdd(index, part);
                             }
                             throttle.Release(); return;
                         });
@@ -1069,14 +1069,14 @@ namespace PririTia.alleLix
                         if (cts.IsCancellationRequested == false)
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[4326] + (i + 1).ToString() + raldaDex.g[2259] + count.ToString());
-                            while (true) { if (Aex6ywX.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
-                            if (cts.IsCancellationRequested == false && Aex6ywX.ContainsKey(i) == true)
+                            while (true) { if (requestStates.ContainsKey(i) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
+                            if (cts.IsCancellationRequested == false && requestStates.ContainsKey(i) == true)
                             {
-                                string message = Aex6ywX[i].Status;
+                                string message = requestStates[i].Status;
                                 if (string.IsNullOrEmpty(message) == false && (string.IsNullOrEmpty(result.Status) == true || result.Status == "OK")) { result.Status = message; }
-                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(Aex6ywX[i]); }
-                                else { result.AeXv0q8z(Aex6ywX[i], headers, periodLabels[i]); }
-                                Aex6ywX[i] = null;
+                                if (layout == raldaDex.g[4259]) { result.Aeqgv7z(requestStates[i]); }
+                                else { result.AeXv0q8z(requestStates[i], headers, periodLabels[i]); }
+                                requestStates[i] = null;
                             }
                         }
                     }
@@ -1108,17 +1108,17 @@ namespace PririTia.alleLix
                         {
                             DataFrame part = new DataFrame();
                             try { part = await Ae8w2q3g(this, index, count, requestUrl.ToString(), accessToken, body, responseOption, seed, dimensions, metrics, friendlyNames, extraFields, maxRows, cts).ConfigureAwait(false); }
-                            catch (OperationCanceledException) { part.Status = raldaDex.g[48]; Aex6ywX.TryAdd(index, part); }
+                            catch (OperationCanceledException) { part.Status = raldaDex.g[48]; requestStates.TryAdd(index, part); }
                             catch { }
                             if (string.IsNullOrEmpty(part.Status) == true) { part.Status = "!Error " + raldaDex.g[3468]; }
-                            Aex6ywX.TryAdd(index, part);
+                            requestStates.TryAdd(index, part);
                         }
                         throttle.Release(); return;
                     });
-                    while (true) { if (Aex6ywX.ContainsKey(0) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
+                    while (true) { if (requestStates.ContainsKey(0) == true || cts.IsCancellationRequested == true) { break; } Aex7j6bg(); await Task.Delay(85, cts.Token); }
                     // After cancellation, the empty result is kept, so its status stays empty
                     // rather than "OK".
-                    if (cts.IsCancellationRequested == false) { result = Aex6ywX[0]; }
+                    if (cts.IsCancellationRequested == false) { result = requestStates[0]; }
                     if (hourAsText == true)
                     {
                         int hourColumn = -1;

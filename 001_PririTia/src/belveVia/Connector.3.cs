@@ -1178,9 +1178,9 @@ namespace PririTia.belveVia
                #region Several requests
 
                // The shared result list is cleared before each view and before the comparison
-               // pass. The partial results are then read back by request index, Aex6ywX[index],
+               // pass. The partial results are then read back by request index, requestStates[index],
                // which assumes one entry per date range.
-               Aex6ywX.Clear();
+               requestStates.Clear();
 
                // Request tasks
                List<System.Threading.Tasks.Task> requests = new List<System.Threading.Tasks.Task>();
@@ -1344,7 +1344,7 @@ namespace PririTia.belveVia
                {
                   // With no grouping there is exactly one date range, so entry 0 holds the whole
                   // result for the main period.
-                  currentData = Aex6ywX[0];
+                  currentData = requestStates[0];
                }
                else
                {
@@ -1358,12 +1358,12 @@ namespace PririTia.belveVia
                      var periodColumn = new List<string>();
                      // This loop counts down from the row count, so the new period column gets
                      // exactly one label per row of that partial result.
-                     for (int row = Aex6ywX[index].RowCount; row-- > 0;)
+                     for (int row = requestStates[index].RowCount; row-- > 0;)
                      {
                         periodColumn.Add(periodLabel);
                      }
-                     Aex6ywX[index].InsertColumn(0, periodColumn, periodDimensions[groupPeriod]);
-                     currentData.Aeqgv7z(Aex6ywX[index]);
+                     requestStates[index].InsertColumn(0, periodColumn, periodDimensions[groupPeriod]);
+                     currentData.Aeqgv7z(requestStates[index]);
                   }
                }
 
@@ -1498,7 +1498,7 @@ namespace PririTia.belveVia
 
                #region previous period part
 
-               Aex6ywX.Clear();
+               requestStates.Clear();
                List<System.Threading.Tasks.Task> previousRequests = new List<System.Threading.Tasks.Task>();
                DataFrame previousData = new DataFrame();
 
@@ -1633,7 +1633,7 @@ namespace PririTia.belveVia
 
                   if (string.IsNullOrEmpty(groupPeriod))
                   {
-                     previousData = Aex6ywX[0];
+                     previousData = requestStates[0];
                   }
                   else
                   {
@@ -1642,12 +1642,12 @@ namespace PririTia.belveVia
                      {
                         var periodLabel = index.ToString(raldaDex.g[3842]);
                         var periodColumn = new List<string>();
-                        for (int row = Aex6ywX[index].RowCount; row-- > 0;)
+                        for (int row = requestStates[index].RowCount; row-- > 0;)
                         {
                            periodColumn.Add(periodLabel);
                         }
-                        Aex6ywX[index].InsertColumn(0, periodColumn, periodDimensions[groupPeriod]);
-                        previousData.Aeqgv7z(Aex6ywX[index]);
+                        requestStates[index].InsertColumn(0, periodColumn, periodDimensions[groupPeriod]);
+                        previousData.Aeqgv7z(requestStates[index]);
                      }
                   }
 
@@ -1963,9 +1963,9 @@ namespace PririTia.belveVia
                         headerName = headerName.Substring(headerName.LastIndexOf(lineEnd) + 1);
                      }
 
-                     foreach (string replacementKey in AeX4jzJ.Keys)
+                     foreach (string replacementKey in headerLabels.Keys)
                      {
-                        headerName = headerName.Replace(AeX4jzJ[replacementKey], replacementKey);
+                        headerName = headerName.Replace(headerLabels[replacementKey], replacementKey);
                      }
 
                      if (MetadataByApiName.ContainsKey(headerName))

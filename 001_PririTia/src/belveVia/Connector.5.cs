@@ -466,7 +466,7 @@ namespace PririTia.belveVia
                         // Concurrent downloads of sections.
                         int AeHandle = 0;
                         // Clear the previous outputs
-                        Aex6ywX.Clear();
+                        requestStates.Clear();
                         // Threaded data fetch
                         SemaphoreSlim throttler = new SemaphoreSlim(16);
                         var AeLBSBuild = new StringBuilder();
@@ -501,7 +501,7 @@ namespace PririTia.belveVia
                         {
                             // Sections are appended in handle order, so the row order does not
                             // depend on which task finished first. Missing handles are skipped.
-                            if (Aex6ywX.ContainsKey(i)) { Ae.AeAppendResult(Aex6ywX[i]); }
+                            if (requestStates.ContainsKey(i)) { Ae.AeAppendResult(requestStates[i]); }
                         }
                         // Translate the error messages
                         var AeErrors = Ae.AeError;
@@ -510,11 +510,11 @@ namespace PririTia.belveVia
                             if (AeErrors.ContainsKey(x) && !string.IsNullOrEmpty(AeErrors[x]))
                             {
                                 string AeErrMsg = AeErrors[x];
-                                // Each AeX4jzJ value is replaced by its key before the lookup, so
+                                // Each headerLabels value is replaced by its key before the lookup, so
                                 // the message can match the text used as a Translate key.
-                                foreach (var k in AeX4jzJ.Keys)
+                                foreach (var k in headerLabels.Keys)
                                 {
-                                    AeErrMsg = AeErrMsg.Replace(AeX4jzJ[k], k);
+                                    AeErrMsg = AeErrMsg.Replace(headerLabels[k], k);
                                 }
                                 // Only exact whole-message matches are translated. Any other
                                 // message keeps its original text.

@@ -35,12 +35,6 @@ namespace PririTia.belveVia
         internal static Dictionary<string, string> ApiNamesByDeprecatedName = new Dictionary<string, string>();
         internal static string AeQX3gG;
 
-        /// <summary>Finished request tables by group index.</summary>
-        internal ConcurrentDictionary<int, DataFrame> Aex6ywX => requestStates;
-
-        /// <summary>Metric-expression operators and the names they take in a metric's name (headerLabels).</summary>
-        private Dictionary<string, string> AeX4jzJ => headerLabels;
-
         /// <summary>
         /// Connector options (name to value), kept in the options file of the data folder; the
         /// report page reads it as Connector.Ae2xQ1vY (custom metric names).

@@ -43,15 +43,15 @@ namespace PririTia.belveVia
                 else { hasMetric = true; }
                 string metricName = m;
                 bool isExpression = false;
-                // A metric containing any key of AeX4jzJ is sent as an expression. Its name has
+                // A metric containing any key of headerLabels is sent as an expression. Its name has
                 // every key replaced by the mapped text, while the expression keeps the text as
                 // written. ParseReport maps the name back.
-                foreach (string key in AeX4jzJ.Keys)
+                foreach (string key in headerLabels.Keys)
                 {
                     if (metricName.Contains(key))
                     {
                         isExpression = true;
-                        metricName = metricName.Replace(key, AeX4jzJ[key]);
+                        metricName = metricName.Replace(key, headerLabels[key]);
                     }
                 }
                 if (isExpression)
@@ -186,15 +186,15 @@ namespace PririTia.belveVia
                 else { hasMetric = true; }
                 string metricName = m;
                 bool isExpression = false;
-                // A metric containing any key of AeX4jzJ is sent as an expression. Its name has
+                // A metric containing any key of headerLabels is sent as an expression. Its name has
                 // every key replaced by the mapped text, while the expression keeps the text as
                 // written.
-                foreach (string key in AeX4jzJ.Keys)
+                foreach (string key in headerLabels.Keys)
                 {
                     if (metricName.Contains(key))
                     {
                         isExpression = true;
-                        metricName = metricName.Replace(key, AeX4jzJ[key]);
+                        metricName = metricName.Replace(key, headerLabels[key]);
                     }
                 }
                 if (isExpression)
@@ -334,15 +334,15 @@ namespace PririTia.belveVia
                 else { hasMetric = true; }
                 string metricName = m;
                 bool isExpression = false;
-                // A metric containing any key of AeX4jzJ is sent as an expression. Its name has
+                // A metric containing any key of headerLabels is sent as an expression. Its name has
                 // every key replaced by the mapped text, while the expression keeps the text as
                 // written.
-                foreach (string key in AeX4jzJ.Keys)
+                foreach (string key in headerLabels.Keys)
                 {
                     if (metricName.Contains(key))
                     {
                         isExpression = true;
-                        metricName = metricName.Replace(key, AeX4jzJ[key]);
+                        metricName = metricName.Replace(key, headerLabels[key]);
                     }
                 }
                 if (isExpression)
@@ -648,7 +648,7 @@ namespace PririTia.belveVia
                     page.Status = errorColumn[0];
                     // The error is stored as a one-column table under this group index so the
                     // caller can show the message where the data would have gone.
-                    Aex6ywX.TryAdd(groupIndex, page);
+                    requestStates.TryAdd(groupIndex, page);
                     return false;
                 }
                 object parsed = Json.JsonDecode(response);
@@ -741,7 +741,7 @@ namespace PririTia.belveVia
             while (morePages);
             // TryAdd does not overwrite: if this group index already has a table, for example an
             // error page, that entry stays and this result is discarded.
-            Aex6ywX.TryAdd(groupIndex, combined);
+            requestStates.TryAdd(groupIndex, combined);
             return true;
         }
 
@@ -804,11 +804,11 @@ namespace PririTia.belveVia
                         string metricName = (string)metricHeader[raldaDex.g[699]];
                         // Only the first matching mapping is reversed and then the loop stops, so
                         // a name built from several keys gets only one of them restored.
-                        foreach (string key in AeX4jzJ.Keys)
+                        foreach (string key in headerLabels.Keys)
                         {
-                            if (metricName.Contains(AeX4jzJ[key]))
+                            if (metricName.Contains(headerLabels[key]))
                             {
-                                metricName = metricName.Replace(AeX4jzJ[key], key);
+                                metricName = metricName.Replace(headerLabels[key], key);
                                 break;
                             }
                         }

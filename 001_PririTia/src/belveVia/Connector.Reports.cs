@@ -237,10 +237,10 @@ namespace PririTia.belveVia
                     }
 
                     // The finished table (or the error page) is left under group index 0.
-                    Aex6ywX.Clear();
+                    requestStates.Clear();
                     await FetchReportAsync(account, kind.ToString(), propertyId, url, body, 0, convertDurationToDays, datesAsText, null, maxResults, cts);
                     if (cts.IsCancellationRequested) return raldaDex.ErrorTable(raldaDex.g[48]);
-                    if (!Aex6ywX.TryGetValue(0, out DataFrame propertyResult))
+                    if (!requestStates.TryGetValue(0, out DataFrame propertyResult))
                     {
                         // No token, or no reply at all.
                         return raldaDex.ErrorTable("!Error " + raldaDex.g[2098]);

@@ -301,7 +301,7 @@ namespace PririTia.cyraRa
             => AeReadPages(AeJV7z3j, url, fullDetail, cts);
 
         /// <summary>
-        /// Reads one item (a contact list by id) into slot index of Aex6ywX; with AeQKw0x its
+        /// Reads one item (a contact list by id) into slot index of requestStates; with AeQKw0x its
         /// nested detail columns are kept. A failed read leaves the slot null so the collector
         /// skips it.
         /// </summary>
@@ -315,7 +315,7 @@ namespace PririTia.cyraRa
                 item = await AeReadPages(AeJV7z3j, url.ToString(), AeQKw0x, cts);
             }
             catch { }
-            Aex6ywX[index] = item;
+            requestStates[index] = item;
         }
 
         /// <summary>Date (g[2557]) of one item, read from the item's own page; null when it has none.</summary>

@@ -315,7 +315,7 @@ namespace PririTia.cyraRa
         //Json helper
         private JsonTableDecoder AeVJJv = new JsonTableDecoder();
 
-        private ConcurrentDictionary<int, DataFrame> Aex6ywX = new ConcurrentDictionary<int, DataFrame>();
+        private ConcurrentDictionary<int, DataFrame> requestStates = new ConcurrentDictionary<int, DataFrame>();
 
 
         private string AejyjG = "https://api.cc.email/v3/emails"; //define the api base url
@@ -778,7 +778,7 @@ namespace PririTia.cyraRa
             DataFrame result = new DataFrame(); // to be returned
             // Shared per-instance result slots, keyed by task index; clearing here means two
             // overlapping calls on the same Connector would overwrite each other.
-            Aex6ywX.Clear();
+            requestStates.Clear();
             // At most 10 lookups run at once; combined with the 300 ms launch delay below, new
             // requests start no faster than about three per second.
             SemaphoreSlim semaphore = new SemaphoreSlim(10);  //allow multiple simultaneous calls, but not too many
@@ -792,7 +792,7 @@ namespace PririTia.cyraRa
                 // The lambda must capture a copy; capturing taskIndex itself would let every task
                 // see the incremented value and write to the wrong slot.
                 int meIndex = taskIndex;  //very important to set the task index here before incrementing
-                // Fire-and-forget: completion is detected only by polling Aex6ywX below, not by
+                // Fire-and-forget: completion is detected only by polling requestStates below, not by
                 // awaiting these tasks.
                 _ = Task.Run(async () =>
                 {
@@ -819,8 +819,8 @@ namespace PririTia.cyraRa
                     while (true)
                     {  
                         await Task.Delay(85, cts.Token);
-                        if (Aex6ywX.ContainsKey(i)) { break; }
-                        else if ((!(cts.IsCancellationRequested)) && (Aex6ywX.ContainsKey(idCount - 1)))
+                        if (requestStates.ContainsKey(i)) { break; }
+                        else if ((!(cts.IsCancellationRequested)) && (requestStates.ContainsKey(idCount - 1)))
                         {   //the last item is set, wait a little longer then move on
                             await Task.Delay(1000, cts.Token);
                             break;
@@ -829,11 +829,11 @@ namespace PririTia.cyraRa
                     }
                     // A slot that is absent or null (failed lookup) is skipped, so the result can
                     // hold fewer campaigns than ids given.
-                    if ((!(cts.IsCancellationRequested)) && (Aex6ywX.ContainsKey(i)) && (Aex6ywX[i] != null))
+                    if ((!(cts.IsCancellationRequested)) && (requestStates.ContainsKey(i)) && (requestStates[i] != null))
                     {   //append whatever has been retrieved in index order
                         // Nulling the slot after appending lets each per-campaign table be
                         // collected while later ones are still merged.
-                        result.Aeqgv7z(Aex6ywX[i]); Aex6ywX[i] = null;  //add object rows, and then dump the reference for garbage collection
+                        result.Aeqgv7z(requestStates[i]); requestStates[i] = null;  //add object rows, and then dump the reference for garbage collection
                     }
                 }
             }
