@@ -25,7 +25,7 @@ namespace PririTia.belveVia
         internal static string Ae0qj8kY = string.Empty;
 
         /// <summary>Rows per page that the request builders cap at (maxResults, the page-size limit).</summary>
-        private int Ae6q9gw1v => maxResults;
+        private int PageSizeLimit => maxResults;
 
         /// <summary>Account summaries by connection name, kept for the session.</summary>
         internal static Dictionary<string, List<AnalyticsAccount>> AccountSummariesByConnection = new Dictionary<string, List<AnalyticsAccount>>();

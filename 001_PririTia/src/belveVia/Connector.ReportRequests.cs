@@ -78,10 +78,10 @@ namespace PririTia.belveVia
             body.Append("\"offset\":\"[OFFSET]\",");
 
             body.Append("\"limit\":\"");
-            // Zero, or anything above the cap Ae6q9gw1v, requests the cap itself. Requested sizes
+            // Zero, or anything above the cap PageSizeLimit, requests the cap itself. Requested sizes
             // never exceed the cap, and the paging loop relies on full pages being cap-sized.
-            if (maxResults == 0 || maxResults > Ae6q9gw1v)
-            { body.Append(Ae6q9gw1v.ToString()); }
+            if (maxResults == 0 || maxResults > PageSizeLimit)
+            { body.Append(PageSizeLimit.ToString()); }
             else { body.Append(maxResults.ToString()); }
             body.Append("\",");
 
@@ -222,10 +222,10 @@ namespace PririTia.belveVia
             body.Append("\"offset\":\"[OFFSET]\",");
 
             body.Append("\"limit\":\"");
-            // Zero, or anything above the cap Ae6q9gw1v, requests the cap itself. Requested sizes
+            // Zero, or anything above the cap PageSizeLimit, requests the cap itself. Requested sizes
             // never exceed the cap, and the paging loop relies on full pages being cap-sized.
-            if (maxResults == 0 || maxResults > Ae6q9gw1v)
-            { body.Append(Ae6q9gw1v.ToString()); }
+            if (maxResults == 0 || maxResults > PageSizeLimit)
+            { body.Append(PageSizeLimit.ToString()); }
             else { body.Append(maxResults.ToString()); }
             body.Append("\",");
 
@@ -361,9 +361,9 @@ namespace PririTia.belveVia
             body.Append(raldaDex.g[622]);
 
             body.Append("\"limit\":\"");
-            // Zero, or anything above the cap Ae6q9gw1v, requests the cap itself.
-            if (maxResults == 0 || maxResults > Ae6q9gw1v)
-            { body.Append(Ae6q9gw1v.ToString()); }
+            // Zero, or anything above the cap PageSizeLimit, requests the cap itself.
+            if (maxResults == 0 || maxResults > PageSizeLimit)
+            { body.Append(PageSizeLimit.ToString()); }
             else { body.Append(maxResults.ToString()); }
             body.Append("\",");
 
@@ -670,9 +670,9 @@ namespace PririTia.belveVia
                         // within 100 rows of the per-request cap. The offset then moves by the
                         // full cap, not by the rows received. For example, with a cap of N and a
                         // page of N rows, the next request starts at N.
-                        if (pageRows > Ae6q9gw1v - 100)
+                        if (pageRows > PageSizeLimit - 100)
                         {
-                            offset += Ae6q9gw1v;
+                            offset += PageSizeLimit;
                             morePages = true;
                             nxt++;
                         }

@@ -354,14 +354,14 @@ public partial class AdsReports : ComponentBase
             {
                 hasCustom = true;
                 // A custom breakdown gets a display name on first sight: the text after the last
-                // g[288] separator. The name is cached in AeJqZQ, so repeated loads reuse it.
-                if (!Current.AeJqZQ.ContainsKey(breakdownName))
+                // g[288] separator. The name is cached in nameMap, so repeated loads reuse it.
+                if (!Current.nameMap.ContainsKey(breakdownName))
                 {
                     var vClean = breakdownName.Substring(breakdownName.LastIndexOf(raldaDex.g[288]) + 1);
-                    Current.AeJqZQ.Add(breakdownName, vClean);
+                    Current.nameMap.Add(breakdownName, vClean);
                 }
             
-                AeQx3q1y.Add(new Item(breakdownName, Current.AeJqZQ[breakdownName]));
+                AeQx3q1y.Add(new Item(breakdownName, Current.nameMap[breakdownName]));
                 hasBreakdown = true;
             }
             else

@@ -12,7 +12,7 @@ namespace PririTia.zenvoLor
     internal static class AdsReportsValues
     {
         /// <summary>A saved setting's text (JSON: true, ["a","b"], …) as a T.</summary>
-        internal static T AeJqZQ<T>(this string value) => JsonSerializer.Deserialize<T>(value);
+        internal static T nameMap<T>(this string value) => JsonSerializer.Deserialize<T>(value);
 
         /// <summary>Part index of an entry "key, separator, value" (raldaDex.MessageSeparator); empty when the
         /// entry has no such part.</summary>
@@ -51,7 +51,7 @@ namespace PririTia.zenvoLor
                         if (ReportRange.Text(cells[row, first]) == name)
                         {
                             string text = ReportRange.Text(cells[row, first + 1]);
-                            return Task.FromResult(string.IsNullOrEmpty(text) ? default : text.AeJqZQ<T>());
+                            return Task.FromResult(string.IsNullOrEmpty(text) ? default : text.nameMap<T>());
                         }
                     }
                 }

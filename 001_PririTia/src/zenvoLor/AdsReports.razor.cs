@@ -52,7 +52,7 @@ namespace PririTia.zenvoLor
 
             // This runs after every render, not only the first. The empty-dictionary check keeps
             // the connector load to the renders that happen before anything has been loaded.
-            if (Connector.Current.AeJqZQ.Count == 0)
+            if (Connector.Current.nameMap.Count == 0)
             {
                 if (raldaDex.OpenPopups.ContainsKey(PageKey))
                 {
@@ -124,23 +124,23 @@ namespace PririTia.zenvoLor
                             {
                                 // The saved value is a serialized string list. AeQbv8b replaces
                                 // the list contents and does not add a leading entry.
-                                var items = HostWindow.data[raldaDex.g[5452]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[5452]].nameMap<List<string>>();
                                 AeQbv8b(items);
                             }
                             if (HostWindow.data.ContainsKey(raldaDex.g[5599]))
                             {
-                                var items = HostWindow.data[raldaDex.g[5599]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[5599]].nameMap<List<string>>();
                                 AeQwvb(items);
                             }
                             if (HostWindow.data.ContainsKey(raldaDex.g[3298]))
                             {
-                                var items = HostWindow.data[raldaDex.g[3298]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[3298]].nameMap<List<string>>();
                                 // AejkjX puts AeVwG1k first, then the saved values.
                                 AejkjX(items);
                             }
                             if (HostWindow.data.ContainsKey(raldaDex.g[3981]))
                             {
-                                var items = HostWindow.data[raldaDex.g[3981]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[3981]].nameMap<List<string>>();
                                 // Ae2xZgQ puts AeVwG1k first, then the saved values.
                                 Ae2xZgQ(items);
                             }
@@ -201,11 +201,11 @@ namespace PririTia.zenvoLor
                             {
                                 // Stored as text and converted to bool here. Empty means the
                                 // current value is kept.
-                                AeHb4W = HostWindow.data[raldaDex.g[1950]].AeJqZQ<bool>();
+                                AeHb4W = HostWindow.data[raldaDex.g[1950]].nameMap<bool>();
                             }
                             if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5416]]))
                             {
-                                Aejj6k5w = HostWindow.data[raldaDex.g[5416]].AeJqZQ<bool>();
+                                Aejj6k5w = HostWindow.data[raldaDex.g[5416]].nameMap<bool>();
                             }
                         }
                         else if (reportType == raldaDex.g[5560])
@@ -232,22 +232,22 @@ namespace PririTia.zenvoLor
                             }
                             if (HostWindow.data.ContainsKey(raldaDex.g[5452]))
                             {
-                                var items = HostWindow.data[raldaDex.g[5452]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[5452]].nameMap<List<string>>();
                                 AeQbv8b(items);
                             }
                             if (HostWindow.data.ContainsKey(raldaDex.g[5599]))
                             {
-                                var items = HostWindow.data[raldaDex.g[5599]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[5599]].nameMap<List<string>>();
                                 AeQwvb(items);
                             }
                             if (HostWindow.data.ContainsKey(raldaDex.g[3298]))
                             {
-                                var items = HostWindow.data[raldaDex.g[3298]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[3298]].nameMap<List<string>>();
                                 AejkjX(items);
                             }
                             if (HostWindow.data.ContainsKey(raldaDex.g[3981]))
                             {
-                                var items = HostWindow.data[raldaDex.g[3981]].AeJqZQ<List<string>>();
+                                var items = HostWindow.data[raldaDex.g[3981]].nameMap<List<string>>();
                                 Ae2xZgQ(items);
                             }
                             if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5470]]))
@@ -281,11 +281,11 @@ namespace PririTia.zenvoLor
                             }
                             if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[1950]]))
                             {
-                                AeHb4W = HostWindow.data[raldaDex.g[1950]].AeJqZQ<bool>();
+                                AeHb4W = HostWindow.data[raldaDex.g[1950]].nameMap<bool>();
                             }
                             if (!string.IsNullOrEmpty(HostWindow.data[raldaDex.g[5416]]))
                             {
-                                Aejj6k5w = HostWindow.data[raldaDex.g[5416]].AeJqZQ<bool>();
+                                Aejj6k5w = HostWindow.data[raldaDex.g[5416]].nameMap<bool>();
                             }
                         }
                     }
@@ -571,17 +571,17 @@ namespace PririTia.zenvoLor
         void AeJwbz(string filter)
         {
             AeYbY.Clear();
-            if (Connector.Current.AeJqZQ.Count > 0)
+            if (Connector.Current.nameMap.Count > 0)
             {
-                foreach (string key in Connector.Current.AeJqZQ.Keys)
+                foreach (string key in Connector.Current.nameMap.Keys)
                 {
-                    string value = Connector.Current.AeJqZQ[key];
+                    string value = Connector.Current.nameMap[key];
                     // The match is case-insensitive and uses ToLower on both sides. An empty
                     // filter keeps everything, and an empty value never matches a non-empty
                     // filter.
                     if (string.IsNullOrEmpty(filter) || (!string.IsNullOrEmpty(value) && value.ToLower().Contains(filter.ToLower())))
                     {
-                        AeYbY.Add(new PickerItem(key, Connector.Current.AeJqZQ[key], raldaDex.g[5737]));
+                        AeYbY.Add(new PickerItem(key, Connector.Current.nameMap[key], raldaDex.g[5737]));
                     }
                 }
             }

@@ -926,7 +926,7 @@ namespace PririTia.zenvoLor
 			//primary data download
 
 
-			AeJqZQ.Clear();
+			nameMap.Clear();
 
 			try
 			{
@@ -996,7 +996,7 @@ namespace PririTia.zenvoLor
 												// Keys carry the "PRID" prefix. A repeated id makes
 												// Add throw; the inner catch swallows it and skips
 												// the rest of that page.
-												AeJqZQ.Add("PRID" + fbid, name);
+												nameMap.Add("PRID" + fbid, name);
 											}
 										}
 									}
@@ -1043,7 +1043,7 @@ namespace PririTia.zenvoLor
                     if (sb.Length > 0)
 					{
 
-						raldaDex.instance.msgBox("Total Records Found: " + AeJqZQ.Count.ToString());
+						raldaDex.instance.msgBox("Total Records Found: " + nameMap.Count.ToString());
 					}
 
 				}

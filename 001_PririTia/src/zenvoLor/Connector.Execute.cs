@@ -958,7 +958,7 @@ namespace PririTia.zenvoLor
                 {
                     if (MonitorMe.ColumnTypeCodes[i] != 3) MonitorMe.SetColumn(i, MonitorMe.ColumnAsDates(i));
                 }
-                else if (!Ae1xQ2b4w.Contains(MonitorMe.ColumnNames[i]))
+                else if (!adFields.Contains(MonitorMe.ColumnNames[i]))
                 {
                     // Is number but not a column that needs to be a string.
                     if (MonitorMe.ColumnTypeCodes[i] != 2) MonitorMe.SetColumn(i, MonitorMe.Ae0ywW(i));

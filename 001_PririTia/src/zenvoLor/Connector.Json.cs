@@ -178,7 +178,7 @@ namespace PririTia.zenvoLor
                                 // Keys in this list are breakdown arrays. Each entry carries a
                                 // type, a value and at most one attribution field, and they are
                                 // spread over rows or columns instead of being recursed into.
-                                if (Instance.AeXk4xw.Contains(key))
+                                if (Instance.actionFields.Contains(key))
                                 {
                                     foreach (object ox in items)
                                     {

@@ -311,14 +311,14 @@ internal partial class Connector
 
             foreach (string col in columnList.Split(','))
             {
-                // Empty entries and columns listed in Aex0yBZ never reach the query.
-                if (!string.IsNullOrEmpty(col) && !Aex0yBZ.Contains(col))
+                // Empty entries and columns listed in breakdownFields never reach the query.
+                if (!string.IsNullOrEmpty(col) && !breakdownFields.Contains(col))
                 {
                     if (col.Contains(raldaDex.g[3450]))
                     {
-                        // Derived-field definitions are fetched only once, while AeJqZQ is still
+                        // Derived-field definitions are fetched only once, while nameMap is still
                         // empty.
-                        if (AeJqZQ.Count == 0)
+                        if (nameMap.Count == 0)
                         {
                             await getPageData(apiUrl, accessToken, cts);
                         }
@@ -745,8 +745,8 @@ internal partial class Connector
 
         for (int i = 0; i < combined.ColumnNames.Count; i++)
         {
-            // Every column not in Ae1xQ2b4w and not of type 2 is rewritten through Ae0ywW.
-            if (!Ae1xQ2b4w.Contains(combined.ColumnNames[i]) &&
+            // Every column not in adFields and not of type 2 is rewritten through Ae0ywW.
+            if (!adFields.Contains(combined.ColumnNames[i]) &&
                 combined.ColumnTypeCodes[i] != 2)
             {
                 combined.SetColumn(i, combined.Ae0ywW(i));
@@ -760,7 +760,7 @@ internal partial class Connector
         // The empty suffix comes first, so a column's plain name is matched before any of its
         // suffixed variants.
         suffixes.Add(string.Empty);
-        foreach (string col in Ae8j0k1w7j)
+        foreach (string col in actionBreakdownFields)
         {
             suffixes.Add(raldaDex.g[59] + col);
         }
@@ -808,7 +808,7 @@ internal partial class Connector
                             }
                         }
                     }
-                    else if (string.IsNullOrEmpty(suffix) && AeXk4xw.Contains(column))
+                    else if (string.IsNullOrEmpty(suffix) && actionFields.Contains(column))
                     {
                         // Add all subordinate columns
                         for (int i = 0; i < names.Count; i++)
@@ -855,12 +855,12 @@ internal partial class Connector
             }
         }
 
-        if (AeJqZQ.Count > 0)
+        if (nameMap.Count > 0)
         {
-            List<string> keysList = AeJqZQ.Keys.ToList();
+            List<string> keysList = nameMap.Keys.ToList();
             for (int i = 0; i < keysList.Count; i++)
             {
-                titles.Add(keysList[i], AeJqZQ[keysList[i]]);
+                titles.Add(keysList[i], nameMap[keysList[i]]);
             }
         }
 

@@ -43,21 +43,6 @@ namespace PririTia.zenvoLor
         /// <summary>Keys left out when a response row is flattened: none.</summary>
         internal string[] SkippedFields => emptyFields;
 
-        /// <summary>Keys whose arrays hold typed actions (type, value, attribution windows).</summary>
-        internal string[] AeXk4xw => actionFields;
-
-        /// <summary>The action breakdowns; a column of an action is named after the action plus one of these.</summary>
-        internal string[] Ae8j0k1w7j => actionBreakdownFields;
-
-        /// <summary>The breakdowns: asked for as breakdowns, never as fields.</summary>
-        internal string[] Aex0yBZ => breakdownFields;
-
-        /// <summary>The fields that stay text in a report table (ids, names, states, times).</summary>
-        internal string[] Ae1xQ2b4w => adFields;
-
-        /// <summary>Titles of the derived fields (custom conversions), by field name.</summary>
-        internal Dictionary<string, string> AeJqZQ => nameMap;
-
         /// <summary>The ad accounts of the last account listing (Connector.AdData.cs), by id.</summary>
         internal Dictionary<string, Ad> Ae1jBW3v { get; } = new Dictionary<string, Ad>();
 
@@ -101,7 +86,7 @@ namespace PririTia.zenvoLor
         /// <summary>
         /// Loads what the report page needs before it restores a saved report: the campaigns, ad
         /// sets and ads of the ad account the step names, and the titles of its derived fields
-        /// (AeJqZQ of the running connector). The account and ad account are read from the step's
+        /// (nameMap of the running connector). The account and ad account are read from the step's
         /// settings as Execute reads them (a cell reference when flagged, the current account for
         /// none or '*'). False when cancelled, when the step names no ad account, or when the load
         /// fails.
