@@ -32,9 +32,9 @@ namespace PririTia.alleLix
         /// The list step of the engine (WorkbookPane's connector method): the selector and list go to
         /// Af, which opens the picker for the selector.
         /// </summary>
-        public Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts)
         {
-            return Af(Ae8kg5g5y, AeVY0kJ, cts);
+            return Af(stepLines, AeVY0kJ, cts);
         }
 
         /// <summary>

@@ -74,15 +74,15 @@ namespace PririTia.belveVia
         /// gives this connector's functions are not in the source (those Get_Specific_Data_From_Family
         /// compares are the run's), so every selector opens the page.
         /// </summary>
-        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
+            if (cts.IsCancellationRequested) { return stepLines; }
             if (!raldaDex.Ae8xbQZ)
             {
                 await raldaDex.Ae6k6q7zK;
             }
-            GA4Reports.Ae8kg5g5y = Ae8kg5g5y;
-            return await Pane.Aeq4y6bj(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
+            GA4Reports.Ae8kg5g5y = stepLines;
+            return await Pane.Aeq4y6bj(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, stepLines ?? new List<string>(), 700d, 800d, cts);
         }
 
         /// <summary>The dimension and metric catalogue of a property (Load_Metadata).</summary>

@@ -86,22 +86,22 @@ namespace PririTia.brabeBex {
     /// selector is unknown or already cancelled. It also marks the engine as idle and keeps the
     /// list as the current one.
     /// </summary>
-    public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts) {
-      if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
+    public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts) {
+      if (cts.IsCancellationRequested) { return stepLines; }
       if (!raldaDex.Ae8xbQZ) {
         await raldaDex.Ae6k6q7zK;
       }
-      StepLines = Ae8kg5g5y;
+      StepLines = stepLines;
       EngineRunning = false;
       if (AeVY0kJ == raldaDex.g[2076]) {
-        return await Pane.Aeq4y6bj(raldaDex.g[3616], Ae8kg5g5y, 700d, 800d, cts);
+        return await Pane.Aeq4y6bj(raldaDex.g[3616], stepLines, 700d, 800d, cts);
       } else if (AeVY0kJ == raldaDex.g[2078]) {
-        return await Pane.Aeq4y6bj(raldaDex.g[3617], Ae8kg5g5y, 700d, 800d, cts);
+        return await Pane.Aeq4y6bj(raldaDex.g[3617], stepLines, 700d, 800d, cts);
       } else if (AeVY0kJ == raldaDex.g[3618]) {
-        return await Pane.Aeq4y6bj(raldaDex.g[3619], Ae8kg5g5y, 700d, 800d, cts);
+        return await Pane.Aeq4y6bj(raldaDex.g[3619], stepLines, 700d, 800d, cts);
       }
 
-      return Ae8kg5g5y;
+      return stepLines;
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ namespace PririTia.cyraRa
         /// in the step's lines, so the selector is not needed; the lines the chosen page or form
         /// gives back come back.
         /// </summary>
-        public Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts) => DoWork(Ae8kg5g5y, cts);
+        public Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts) => DoWork(stepLines, cts);
 
         #endregion
     }

@@ -59,10 +59,10 @@ namespace PririTia.dorviRio
         /// declares with the step's lines (the names the editor step gives this connector's
         /// functions are not in the source, so every selector opens it); the page's lines come back.
         /// </summary>
-        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
-            return await Pane.Aeq4y6bj(typeof(PerformanceReport).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
+            if (cts.IsCancellationRequested) { return stepLines; }
+            return await Pane.Aeq4y6bj(typeof(PerformanceReport).GetCustomAttribute<RouteAttribute>().Template, stepLines ?? new List<string>(), 700d, 800d, cts);
         }
 
         /// <summary>

@@ -60,10 +60,10 @@ namespace PririTia.elvaVo
         /// the report page at the route it declares (the connector has no function names, so every
         /// selector opens it); the page's lines come back.
         /// </summary>
-        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
-            StepLines = Ae8kg5g5y ?? new List<string>();
+            if (cts.IsCancellationRequested) { return stepLines; }
+            StepLines = stepLines ?? new List<string>();
             return await Pane.Aeq4y6bj(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, StepLines, 700d, 800d, cts);
         }
 

@@ -52,26 +52,26 @@ namespace PririTia.quameMex
         /// Offers the pane's pick lists for the query types it knows; any other type, or a
         /// cancelled token, gives the list back unchanged.
         /// </summary>
-        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested) return Ae8kg5g5y;
+            if (cts.IsCancellationRequested) return stepLines;
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;
             Ae1xQv5v = cts;
-            StepLines = Ae8kg5g5y;
+            StepLines = stepLines;
 
             if (AeVY0kJ == aeCore.NA)
             {
-                return await Pane.Aeq4y6bj("Has_a__how_does_it_work?", Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj("Has_a__how_does_it_work?", stepLines, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAI)
             {
-                return await Pane.Aeq4y6bj("Has_Date_X-axis?", Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj("Has_Date_X-axis?", stepLines, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAN)
             {
-                return await Pane.Aeq4y6bj("Has_a_measure?", Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj("Has_a_measure?", stepLines, 700, 800, cts);
             }
-            return Ae8kg5g5y;
+            return stepLines;
         }
 
         /// <summary>

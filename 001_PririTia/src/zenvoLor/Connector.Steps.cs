@@ -154,18 +154,18 @@ namespace PririTia.zenvoLor
 
         public async Task<List<string>> OpenEditor(
             string AeVY0kJ,
-            List<string> Ae8kg5g5y,
+            List<string> stepLines,
             CancellationTokenSource cts
         )
         {
             // On cancellation the incoming list is returned untouched, before any shared state
             // changes.
-            if (cts.IsCancellationRequested) return Ae8kg5g5y;
+            if (cts.IsCancellationRequested) return stepLines;
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;
             // These statics are shared by all calls, so the latest call's token source and list
             // replace any earlier ones.
             Ae1xQv5v = cts;
-            StepLines = Ae8kg5g5y;
+            StepLines = stepLines;
             // This is false here and true in RunFunction, so it records which of the two entry points
             // ran last.
             AeXk8v8y = false;
@@ -173,21 +173,21 @@ namespace PririTia.zenvoLor
             if (AeVY0kJ == aeCore.NA)
             {
                 const string howItWorksPrompt = "Has_a__how_does_it_work?";
-                return await Pane.Aeq4y6bj(howItWorksPrompt, Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj(howItWorksPrompt, stepLines, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAI)
             {
                 const string dateAxisPrompt = "Has_Date_X-axis?";
-                return await Pane.Aeq4y6bj(dateAxisPrompt, Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj(dateAxisPrompt, stepLines, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAN)
             {
                 const string measurePrompt = "Has_a_measure?";
-                return await Pane.Aeq4y6bj(measurePrompt, Ae8kg5g5y, 700, 800, cts);
+                return await Pane.Aeq4y6bj(measurePrompt, stepLines, 700, 800, cts);
             }
 
             // An unrecognized query type returns the list unchanged.
-            return Ae8kg5g5y;
+            return stepLines;
         }
 
         public async Task<object> RunFunction(
