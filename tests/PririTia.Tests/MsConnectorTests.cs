@@ -158,12 +158,12 @@ namespace PririTia.Tests
         {
             Reload(typeof(Bing.BingAccounts), "StoreName");
             Bing.BingAccounts.SaveToken("site", new Dictionary<string, string> { { "#token", "key-1" } });
-            (string service, string path) = (Bing.Connector.AeXkw1v, Bing.Connector.AeSitesPath);
+            (string service, string path) = (Bing.Connector.ApiBaseUrl, Bing.Connector.AeSitesPath);
             using HttpListener server = new HttpListener();
             string address = "http://localhost:" + FreePort() + "/";
             server.Prefixes.Add(address);
             server.Start();
-            (Bing.Connector.AeXkw1v, Bing.Connector.AeSitesPath) = (address, "sites?apikey=");
+            (Bing.Connector.ApiBaseUrl, Bing.Connector.AeSitesPath) = (address, "sites?apikey=");
             // The add-in makes its HTTP client when it starts and disposes it when it closes; these tests do not start it.
             aeCore.AeXyBG = new HttpClient();
             try
@@ -177,7 +177,7 @@ namespace PririTia.Tests
             }
             finally
             {
-                (Bing.Connector.AeXkw1v, Bing.Connector.AeSitesPath) = (service, path);
+                (Bing.Connector.ApiBaseUrl, Bing.Connector.AeSitesPath) = (service, path);
             }
         }
 

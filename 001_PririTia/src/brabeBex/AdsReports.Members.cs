@@ -303,10 +303,10 @@ namespace PririTia.brabeBex
             foreach (var key in res.AeV2qk0b)
             {
                 AdsField definition = null;
-                if (Connector.AeqQb0w.ContainsKey(key))
-                    definition = Connector.AeqQb0w[key];
-                else if (Connector.AeWgb.ContainsKey(key))
-                    definition = Connector.AeWgb[key];
+                if (Connector.SegmentFields.ContainsKey(key))
+                    definition = Connector.SegmentFields[key];
+                else if (Connector.AttributeFields.ContainsKey(key))
+                    definition = Connector.AttributeFields[key];
                 if (definition == null)
                     continue;
                 if (definition.AekVX5b == raldaDex.g[3607])
@@ -321,15 +321,15 @@ namespace PririTia.brabeBex
 
             foreach (var key in res.AekQkB)
             {
-                if (excluded.Contains(key) || !Connector.AeWgb.ContainsKey(key))
+                if (excluded.Contains(key) || !Connector.AttributeFields.ContainsKey(key))
                     continue;
-                var definition = Connector.AeWgb[key];
+                var definition = Connector.AttributeFields[key];
                 if (definition.Ae2kwgw.Count > 0)
                 {
                     foreach (var childKey in definition.Ae2kwgw)
                     {
-                        if (Connector.AeWgb.ContainsKey(childKey))
-                            OfferField(new Item(childKey, FieldLabel(resourceKey, childKey)), Connector.AeWgb[childKey], AeKGJ);
+                        if (Connector.AttributeFields.ContainsKey(childKey))
+                            OfferField(new Item(childKey, FieldLabel(resourceKey, childKey)), Connector.AttributeFields[childKey], AeKGJ);
                     }
                 }
                 else
@@ -344,19 +344,19 @@ namespace PririTia.brabeBex
                     continue;
                 foreach (var groupKey in Connector.ResourceFields[related].AekQkB)
                 {
-                    if (Connector.AeWgb.ContainsKey(groupKey))
-                        OfferField(new Item(groupKey, FieldLabel(resourceKey, groupKey)), Connector.AeWgb[groupKey], AeKGJ);
+                    if (Connector.AttributeFields.ContainsKey(groupKey))
+                        OfferField(new Item(groupKey, FieldLabel(resourceKey, groupKey)), Connector.AttributeFields[groupKey], AeKGJ);
                 }
             }
 
             foreach (var key in res.Aevk0jy)
             {
-                if (excluded.Contains(key) || !Connector.Ae5qXzg.ContainsKey(key))
+                if (excluded.Contains(key) || !Connector.MetricFields.ContainsKey(key))
                     continue;
                 string label = Connector.AeqBYX(key.Replace(raldaDex.g[3604], string.Empty));
                 if (!key.StartsWith(raldaDex.g[3604]))
                     label = raldaDex.g[5893] + label;
-                OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), Connector.Ae5qXzg[key], AeYbY);
+                OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), Connector.MetricFields[key], AeYbY);
             }
         }
 

@@ -379,9 +379,9 @@ namespace PririTia.brabeBex
                 {
                     if (!excluded.Contains(key))
                     {
-                        if (Connector.AeqQb0w.ContainsKey(key))
+                        if (Connector.SegmentFields.ContainsKey(key))
                         {
-                            var definition = Connector.AeqQb0w[key];
+                            var definition = Connector.SegmentFields[key];
                             // The label and entry are built for every key, but only the key is
                             // written, and only when the definition flag is set.
                             string label = Connector.AeqBYX(key.Replace(raldaDex.g[3605], string.Empty));
@@ -395,9 +395,9 @@ namespace PririTia.brabeBex
                                 exportLines.Add(res.name + "\t" + entry.Key);
                             }
                         }
-                        else if (Connector.AeWgb.ContainsKey(key))
+                        else if (Connector.AttributeFields.ContainsKey(key))
                         {
-                            var definition = Connector.AeWgb[key];
+                            var definition = Connector.AttributeFields[key];
                             string label = Connector.AeqBYX(key.Replace(raldaDex.g[3605], string.Empty));
                             if (!key.StartsWith(raldaDex.g[3605]))
                             {
@@ -413,9 +413,9 @@ namespace PririTia.brabeBex
                 }
                 foreach (var key in res.AekQkB)
                 {
-                    if (!excluded.Contains(key) && Connector.AeWgb.ContainsKey(key))
+                    if (!excluded.Contains(key) && Connector.AttributeFields.ContainsKey(key))
                     {
-                        var definition = Connector.AeWgb[key];
+                        var definition = Connector.AttributeFields[key];
                         var shortKey = key;
                         // Keys prefixed with this connector's key are shortened before lookup;
                         // keys without the prefix keep the full key and get the extra label
@@ -440,7 +440,7 @@ namespace PririTia.brabeBex
                                 {
                                     // Indexing the dictionary makes a missing child key throw
                                     // instead of being exported unchecked.
-                                    _ = Connector.AeWgb[childKey];
+                                    _ = Connector.AttributeFields[childKey];
                                     var childLabel = childKey;
                                     if (childKey.StartsWith(connectorKey + raldaDex.g[288]))
                                     {
@@ -470,9 +470,9 @@ namespace PririTia.brabeBex
                     {
                         foreach (var groupKey in Connector.ResourceFields[key].AekQkB)
                         {
-                            if (Connector.AeWgb.ContainsKey(groupKey))
+                            if (Connector.AttributeFields.ContainsKey(groupKey))
                             {
-                                var definition = Connector.AeWgb[groupKey];
+                                var definition = Connector.AttributeFields[groupKey];
                                 var shortKey = groupKey;
                                 if (shortKey.StartsWith(connectorKey + raldaDex.g[288]))
                                 {
@@ -500,9 +500,9 @@ namespace PririTia.brabeBex
                     {
                         foreach (var groupKey in Connector.ResourceFields[key].AekQkB)
                         {
-                            if (Connector.AeWgb.ContainsKey(groupKey))
+                            if (Connector.AttributeFields.ContainsKey(groupKey))
                             {
-                                var definition = Connector.AeWgb[groupKey];
+                                var definition = Connector.AttributeFields[groupKey];
                                 var shortKey = groupKey;
                                 if (shortKey.StartsWith(connectorKey + raldaDex.g[288]))
                                 {
@@ -529,9 +529,9 @@ namespace PririTia.brabeBex
                 // from the others above.
                 foreach (var key in res.Aevk0jy)
                 {
-                    if (!excluded.Contains(key) && Connector.Ae5qXzg.ContainsKey(key))
+                    if (!excluded.Contains(key) && Connector.MetricFields.ContainsKey(key))
                     {
-                        var definition = Connector.Ae5qXzg[key];
+                        var definition = Connector.MetricFields[key];
                         string label = Connector.AeqBYX(key.Replace(raldaDex.g[3604], string.Empty));
                         if (!key.StartsWith(raldaDex.g[3604]))
                         {
@@ -852,9 +852,9 @@ namespace PririTia.brabeBex
                         AdsField report = null;
 
                         // get report definition
-                        if (Connector.Ae5qXzg.ContainsKey(reportKey)) report = Connector.Ae5qXzg[reportKey];
-                        if (Connector.AeqQb0w.ContainsKey(reportKey)) report = Connector.AeqQb0w[reportKey];
-                        if (Connector.AeWgb.ContainsKey(reportKey)) report = Connector.AeWgb[reportKey];
+                        if (Connector.MetricFields.ContainsKey(reportKey)) report = Connector.MetricFields[reportKey];
+                        if (Connector.SegmentFields.ContainsKey(reportKey)) report = Connector.SegmentFields[reportKey];
+                        if (Connector.AttributeFields.ContainsKey(reportKey)) report = Connector.AttributeFields[reportKey];
 
                         // An unknown report key leaves the grouping list empty, because it was
                         // cleared above and no branch refills it.

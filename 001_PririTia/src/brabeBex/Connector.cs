@@ -18,11 +18,11 @@ namespace PririTia.brabeBex {
     internal static Dictionary<string, Dictionary<string, AdsCustomer>> CustomersByProfile = new Dictionary<string, Dictionary<string, AdsCustomer>>();
 
     internal static SortedDictionary<string, AdsField> ResourceFields = new SortedDictionary<string, AdsField>();
-    internal static SortedDictionary<string, AdsField> AeWgb = new SortedDictionary<string, AdsField>();
-    internal static SortedDictionary<string, AdsField> AeqQb0w = new SortedDictionary<string, AdsField>();
-    internal static SortedDictionary<string, AdsField> Ae5qXzg = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> AttributeFields = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> SegmentFields = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> MetricFields = new SortedDictionary<string, AdsField>();
 
-    internal static Dictionary<string, string> AeQgQ3y = new Dictionary<string, string>();
+    internal static Dictionary<string, string> LookupLabels = new Dictionary<string, string>();
 
     private JsonTableDecoder jsonDecoder = new JsonTableDecoder();
 
@@ -409,7 +409,7 @@ namespace PririTia.brabeBex {
             if (isLookup) {
               // The lookup table is loaded once per process. Later queries reuse it even if the
               // cache file has since changed.
-              if (AeQgQ3y.Count == 0) {
+              if (LookupLabels.Count == 0) {
                 string cachedVersion = null;
                 string cacheFile = raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile);
                 if (raldaDex.Aek9jKg(cacheFile)) {
@@ -425,8 +425,8 @@ namespace PririTia.brabeBex {
                       if (lookupKey == raldaDex.g[3597]) {
                         cachedVersion = lookupValue;
                       } else {
-                        if (!AeQgQ3y.ContainsKey(lookupKey)) {
-                          AeQgQ3y.Add(lookupKey, lookupValue.Replace("\"", string.Empty));
+                        if (!LookupLabels.ContainsKey(lookupKey)) {
+                          LookupLabels.Add(lookupKey, lookupValue.Replace("\"", string.Empty));
                         }
                       }
                     }
@@ -460,8 +460,8 @@ namespace PririTia.brabeBex {
                     if (comma > 0) {
                       string lookupKey = s.Substring(0, comma);
                       string lookupValue = s.Substring(comma + 1);
-                      if (!AeQgQ3y.ContainsKey($"{raldaDex.g[3600]}{lookupKey}")) {
-                        AeQgQ3y.Add("geoTargetConstants/" + lookupKey, lookupValue.Replace("\"", string.Empty));
+                      if (!LookupLabels.ContainsKey($"{raldaDex.g[3600]}{lookupKey}")) {
+                        LookupLabels.Add("geoTargetConstants/" + lookupKey, lookupValue.Replace("\"", string.Empty));
                       }
                     }
                   }
@@ -474,15 +474,15 @@ namespace PririTia.brabeBex {
                 // match keep their id.
                 for (int row = 0; row < data.RowCount; row++) {
                   string cell = $"{raldaDex.g[3600]}{data.TextData[key][row]}";
-                  if (cell != null && AeQgQ3y.ContainsKey(cell)) {
-                    data.TextData[key][row] = AeQgQ3y[cell];
+                  if (cell != null && LookupLabels.ContainsKey(cell)) {
+                    data.TextData[key][row] = LookupLabels[cell];
                   }
                 }
               } else {
                 for (int row = 0; row < data.RowCount; row++) {
                   string cell = data.TextData[key][row];
-                  if (cell != null && AeQgQ3y.ContainsKey(cell)) {
-                    data.TextData[key][row] = AeQgQ3y[cell];
+                  if (cell != null && LookupLabels.ContainsKey(cell)) {
+                    data.TextData[key][row] = LookupLabels[cell];
                   }
                 }
               }
@@ -550,12 +550,12 @@ namespace PririTia.brabeBex {
                 }
                 if (kind == 1 && !snakeName.EndsWith(raldaDex.g[1267])) {
                   string dataType = null;
-                  if (Ae5qXzg.ContainsKey(snakeName)) {
-                    dataType = Ae5qXzg[snakeName].AekVX5b;
-                  } else if (AeWgb.ContainsKey(snakeName)) {
-                    dataType = AeWgb[snakeName].AekVX5b;
-                  } else if (AeqQb0w.ContainsKey(snakeName)) {
-                    dataType = AeqQb0w[snakeName].AekVX5b;
+                  if (MetricFields.ContainsKey(snakeName)) {
+                    dataType = MetricFields[snakeName].AekVX5b;
+                  } else if (AttributeFields.ContainsKey(snakeName)) {
+                    dataType = AttributeFields[snakeName].AekVX5b;
+                  } else if (SegmentFields.ContainsKey(snakeName)) {
+                    dataType = SegmentFields[snakeName].AekVX5b;
                   }
                   if (dataType == raldaDex.g[3607]) {
                     kind = 3;
@@ -1116,11 +1116,11 @@ namespace PririTia.brabeBex {
     /// </summary>
     private string ParseFieldMetadata(string response) {
       //clear these because they might not match exactly with the latest version
-      AeWgb.Clear();
+      AttributeFields.Clear();
       // Cleared first so fields from an older metadata response cannot remain beside the new ones.
-      Ae5qXzg.Clear();
+      MetricFields.Clear();
       ResourceFields.Clear();
-      AeqQb0w.Clear();
+      SegmentFields.Clear();
 
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3650]);
       object parsed = zenvoLor.JsonMapDecoder.JsonDecode(response);
@@ -1204,11 +1204,11 @@ namespace PririTia.brabeBex {
                   if (category == raldaDex.g[3661]) {
                     ResourceFields.Add(field.name, field);
                   } else if (category == raldaDex.g[3662]) {
-                    AeWgb.Add(field.name, field);
+                    AttributeFields.Add(field.name, field);
                   } else if (category == raldaDex.g[3663]) {
-                    AeqQb0w.Add(field.name, field);
+                    SegmentFields.Add(field.name, field);
                   } else if (category == raldaDex.g[3664]) {
-                    Ae5qXzg.Add(field.name, field);
+                    MetricFields.Add(field.name, field);
                   }
                 }
               }
@@ -1231,7 +1231,7 @@ namespace PririTia.brabeBex {
       foreach (var key in ResourceFields.Keys) {
         AdsField resource = ResourceFields[key];
         try {
-          foreach (var key2 in AeWgb.Keys) {
+          foreach (var key2 in AttributeFields.Keys) {
             if (key2.StartsWith($"{key}{raldaDex.g[288]}") && !resource.AekQkB.Contains(key2)) {
               resource.AekQkB.Add(key2);
             }
@@ -1269,8 +1269,8 @@ namespace PririTia.brabeBex {
         foreach (var metric in resource.Aevk0jy) {
           List<string> compatible = new List<string>();
           foreach (var segment in resource.AeV2qk0b) {
-            if (AeqQb0w.ContainsKey(segment)) {
-              if (!AeqQb0w[segment].AeJ9w1yJ.Contains(metric) && !compatible.Contains(segment)) {
+            if (SegmentFields.ContainsKey(segment)) {
+              if (!SegmentFields[segment].AeJ9w1yJ.Contains(metric) && !compatible.Contains(segment)) {
                 compatible.Add(segment);
               }
             }
@@ -1290,15 +1290,15 @@ namespace PririTia.brabeBex {
         foreach (var segment in resource.AeV2qk0b) {
           List<string> compatible = new List<string>();
           foreach (var metric in resource.Aevk0jy) {
-            if (Ae5qXzg.ContainsKey(metric)) {
-              if (!Ae5qXzg[metric].AeJ9w1yJ.Contains(segment) && !compatible.Contains(metric)) {
+            if (MetricFields.ContainsKey(metric)) {
+              if (!MetricFields[metric].AeJ9w1yJ.Contains(segment) && !compatible.Contains(metric)) {
                 compatible.Add(metric);
               }
             }
           }
           foreach (var other in resource.AeV2qk0b) {
-            if (AeqQb0w.ContainsKey(other)) {
-              if (!AeqQb0w[other].AeJ9w1yJ.Contains(segment) && other != segment && !compatible.Contains(other)) {
+            if (SegmentFields.ContainsKey(other)) {
+              if (!SegmentFields[other].AeJ9w1yJ.Contains(segment) && other != segment && !compatible.Contains(other)) {
                 compatible.Add(other);
               }
             }
@@ -1323,15 +1323,15 @@ namespace PririTia.brabeBex {
         foreach (var related in resource.AeJ3k6v4x) {
           List<string> compatible = new List<string>();
           foreach (var metric in resource.Aevk0jy) {
-            if (Ae5qXzg.ContainsKey(metric)) {
-              if (!Ae5qXzg[metric].AeJ9w1yJ.Contains(related) && !compatible.Contains(metric)) {
+            if (MetricFields.ContainsKey(metric)) {
+              if (!MetricFields[metric].AeJ9w1yJ.Contains(related) && !compatible.Contains(metric)) {
                 compatible.Add(metric);
               }
             }
           }
           foreach (var segment in resource.AeV2qk0b) {
-            if (AeqQb0w.ContainsKey(segment)) {
-              if (!AeqQb0w[segment].AeJ9w1yJ.Contains(related) && !compatible.Contains(segment)) {
+            if (SegmentFields.ContainsKey(segment)) {
+              if (!SegmentFields[segment].AeJ9w1yJ.Contains(related) && !compatible.Contains(segment)) {
                 compatible.Add(segment);
               }
             }
@@ -1356,15 +1356,15 @@ namespace PririTia.brabeBex {
         foreach (var attribute in resource.AeqGVq) {
           List<string> compatible = new List<string>();
           foreach (var metric in resource.Aevk0jy) {
-            if (Ae5qXzg.ContainsKey(metric)) {
-              if (!Ae5qXzg[metric].AeJ9w1yJ.Contains(attribute) && !compatible.Contains(metric)) {
+            if (MetricFields.ContainsKey(metric)) {
+              if (!MetricFields[metric].AeJ9w1yJ.Contains(attribute) && !compatible.Contains(metric)) {
                 compatible.Add(metric);
               }
             }
           }
           foreach (var segment in resource.AeV2qk0b) {
-            if (AeqQb0w.ContainsKey(segment)) {
-              if (!AeqQb0w[segment].AeJ9w1yJ.Contains(attribute) && !compatible.Contains(segment)) {
+            if (SegmentFields.ContainsKey(segment)) {
+              if (!SegmentFields[segment].AeJ9w1yJ.Contains(attribute) && !compatible.Contains(segment)) {
                 compatible.Add(segment);
               }
             }
@@ -1403,9 +1403,9 @@ namespace PririTia.brabeBex {
     internal void AeqwYq() {
       Dictionary<string, SortedDictionary<string, AdsField>> groups = new Dictionary<string, SortedDictionary<string, AdsField>>();
       groups.Add(raldaDex.g[3670], ResourceFields);
-      groups.Add(raldaDex.g[3671], AeWgb);
-      groups.Add(raldaDex.g[2799], AeqQb0w);
-      groups.Add(raldaDex.g[2227], Ae5qXzg);
+      groups.Add(raldaDex.g[3671], AttributeFields);
+      groups.Add(raldaDex.g[2799], SegmentFields);
+      groups.Add(raldaDex.g[2227], MetricFields);
       Hashtable root = new Hashtable();
       foreach (var key in groups.Keys) {
         SortedDictionary<string, AdsField> group = groups[key];
@@ -1466,10 +1466,10 @@ namespace PririTia.brabeBex {
       }
 
       //clear these because they might not match exactly with the latest version
-      AeWgb.Clear();
-      Ae5qXzg.Clear();
+      AttributeFields.Clear();
+      MetricFields.Clear();
       ResourceFields.Clear();
-      AeqQb0w.Clear();
+      SegmentFields.Clear();
 
       try {
         Hashtable root = (Hashtable)Json.JsonDecode(json);
@@ -1528,11 +1528,11 @@ namespace PririTia.brabeBex {
           if (key == raldaDex.g[3670]) {
             ResourceFields = group;
           } else if (key == raldaDex.g[3671]) {
-            AeWgb = group;
+            AttributeFields = group;
           } else if (key == raldaDex.g[2799]) {
-            AeqQb0w = group;
+            SegmentFields = group;
           } else if (key == raldaDex.g[2227]) {
-            Ae5qXzg = group;
+            MetricFields = group;
           }
         }
       }
@@ -1652,7 +1652,7 @@ namespace PririTia.brabeBex {
     #region Added for relationships
     /// <summary>
     /// Queries one lookup resource and appends id-to-label lines to the lookup cache file while
-    /// filling AeQgQ3y. An id already in memory keeps its first label, but its line is still
+    /// filling LookupLabels. An id already in memory keeps its first label, but its line is still
     /// written. Double quotes in labels become single quotes so the quoted CSV value stays intact.
     /// A failed query returns null and writes nothing.
     /// </summary>
@@ -1686,8 +1686,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = label.Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1727,8 +1727,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = label.Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1772,8 +1772,8 @@ namespace PririTia.brabeBex {
               // The parent is joined in front of the label. A missing parent leaves an empty part
               // before the slash.
               label = (parent + "/" + label).Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1812,8 +1812,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = label.Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1860,8 +1860,8 @@ namespace PririTia.brabeBex {
               // Labels carry the full path, grandparent/parent/label. Missing levels become empty
               // segments.
               label = (grandParent + "/" + parent + "/" + label).Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1912,8 +1912,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = (label + "/" + first + "/" + second).Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1955,8 +1955,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = (parent + "/" + label).Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -2001,8 +2001,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = label.Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }

@@ -58,7 +58,7 @@ namespace PririTia.cyraRa
 				}
 				List<StringBuilder> requests = new List<StringBuilder>();
 				StringBuilder url = new StringBuilder();
-				url.Append(AeXkw1v);
+				url.Append(ApiBaseUrl);
 				StringBuilder body = new StringBuilder();
 				string arrayPath = null;
 				if (operation == aeCore.g[2435])

@@ -307,7 +307,7 @@ namespace PririTia.cyraRa
 
 
 
-        internal string AeXkw1v = "https://www.googleapis.com/storage/v1/b/test-unt-dt-7/o"; //define the api base url
+        internal string ApiBaseUrl = "https://www.googleapis.com/storage/v1/b/test-unt-dt-7/o"; //define the api base url
 
 
         //connector specific variables

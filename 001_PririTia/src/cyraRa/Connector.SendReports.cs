@@ -46,7 +46,7 @@ namespace PririTia.cyraRa
 
                 List<StringBuilder> urls = new List<StringBuilder>(); // URL(s)   
                 StringBuilder url = new StringBuilder();
-                url.Append(AeXkw1v); // base URL
+                url.Append(ApiBaseUrl); // base URL
                 int limit = 0;
                 if (Pane.AeJG8xG.ContainsKey(aeCore.g[1413]))
                 {
@@ -295,7 +295,7 @@ namespace PririTia.cyraRa
 
                 List<StringBuilder> urls = new List<StringBuilder>(); // URL(s)   
                 StringBuilder url = new StringBuilder();
-                url.Append(AeXkw1v); // base URL
+                url.Append(ApiBaseUrl); // base URL
                 int limit = 0;
                 if (Pane.AeJG8xG.ContainsKey(aeCore.g[1413]))
                 {

@@ -33,7 +33,7 @@ namespace PririTia.cyraRa
 
 			List<StringBuilder> urls = new List<StringBuilder>();
 			StringBuilder url = new StringBuilder();
-			url.Append(AeXkw1v);
+			url.Append(ApiBaseUrl);
 
 			int maxRows = 0; // rows maximum limit
 			if (Pane.AeJG8xG.ContainsKey(aeCore.g[1413]))
@@ -49,7 +49,7 @@ namespace PririTia.cyraRa
 				Pane.AeJG8xG[aeCore.g[2346]] = replacements;
 			}
 			if (replacements.StartsWith('*')) {
-				StringBuilder url2 = new StringBuilder(AeXkw1v);
+				StringBuilder url2 = new StringBuilder(ApiBaseUrl);
 				url2.Append(aeCore.g[2347]);
 				url2.Append(ConstantContactAccounts.Ae4qwK4g);
 				url2.Append(aeCore.g[2348]);
@@ -267,7 +267,7 @@ namespace PririTia.cyraRa
 
 				List<StringBuilder> urls = new List<StringBuilder>();
 				StringBuilder url = new StringBuilder();
-				url.Append(AeXkw1v);
+				url.Append(ApiBaseUrl);
 
 				int maxRows = 0; // rows maximum limit
 				if (Pane.AeJG8xG.ContainsKey(aeCore.g[1413]))

@@ -26,15 +26,15 @@ namespace PririTia.elvaVo
         internal static List<string> StepLines { get; set; } = new List<string>();
 
         /// <summary>Report fields by name with their kind (g[6108] or another), read from the catalogue file.</summary>
-        internal static Dictionary<string, string> Ae9k9kx9w { get; set; } = new Dictionary<string, string>();
+        internal static Dictionary<string, string> FieldKinds { get; set; } = new Dictionary<string, string>();
 
         /// <summary>Service address of the LinkedIn Marketing API.</summary>
-        internal static string AeXkw1v = string.Empty; // the service address is not in the source (hidden): requests fail here
+        internal static string ApiBaseUrl = string.Empty; // the service address is not in the source (hidden): requests fail here
 
         /// <summary>
         /// The protocol header every request sends (name and value), the list of ad accounts, the
         /// path before an ad account's id, and the lists of its campaign groups, campaigns and
-        /// creatives after it (operation paths under AeXkw1v). They are product strings that are
+        /// creatives after it (operation paths under ApiBaseUrl). They are product strings that are
         /// not in the source, so the lists reach no service until they are given.
         /// </summary>
         internal static string AeProtocolHeader = string.Empty;
@@ -116,7 +116,7 @@ namespace PririTia.elvaVo
             string token = await OAuthTokenManager.GetValidAccessTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return result; }
             NameValueCollection headers = new NameValueCollection { { AeProtocolHeader, AeProtocolVersion } };
-            string response = await raldaDex.SendRequestAsync("GET", AeXkw1v + path, token, headers, "application/json", null, false, 100, cts);
+            string response = await raldaDex.SendRequestAsync("GET", ApiBaseUrl + path, token, headers, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return result; }
             try
             {

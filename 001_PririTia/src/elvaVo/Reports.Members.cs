@@ -345,7 +345,7 @@ namespace PririTia.elvaVo
                 {
                     string field = line.Substring(raldaDex.g[5611].Length);
                     Item item = new Item(field, Connector.Ae2qkGg(field));
-                    if (Connector.Ae9k9kx9w.TryGetValue(field, out string kind) && kind == raldaDex.g[6108]) AeQx3q1y.Add(item);
+                    if (Connector.FieldKinds.TryGetValue(field, out string kind) && kind == raldaDex.g[6108]) AeQx3q1y.Add(item);
                     else AeGzJ.Add(item);
                 }
             }

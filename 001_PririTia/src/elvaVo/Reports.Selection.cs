@@ -145,7 +145,7 @@ namespace PririTia.elvaVo
                             {
                                 // A name missing from either lookup throws and is skipped by the
                                 // empty catch, so unknown dimensions simply drop out.
-                                if (Connector.Ae9k9kx9w[s] == "custom")
+                                if (Connector.FieldKinds[s] == "custom")
                                 {
                                     customList.Add(new Item(s, Connector.Ae2qkGg(s)));
                                 }

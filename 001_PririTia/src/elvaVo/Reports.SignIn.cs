@@ -245,7 +245,7 @@ namespace PririTia.elvaVo
                             // Fewer than 10 known fields is taken as not loaded, and the table is
                             // reparsed. Row 0 of each list is skipped as a header, and keys
                             // already present are kept.
-                            if (Connector.Ae9k9kx9w.Count < 10)
+                            if (Connector.FieldKinds.Count < 10)
                             {
                                 var lists = aeCore.AeYwb(aeCore.CombinePath(aeCore.UserRoot, aeCore.g[4164]));
                                 if (lists.Count > 1)
@@ -256,8 +256,8 @@ namespace PririTia.elvaVo
                                     for (int i = 1; i < propertyIDs.Count; i++)
                                     {
                                         string prop = propertyIDs[i];
-                                        if (!Connector.Ae9k9kx9w.ContainsKey(prop))
-                                            Connector.Ae9k9kx9w.Add(prop, tokenTypes[i]);
+                                        if (!Connector.FieldKinds.ContainsKey(prop))
+                                            Connector.FieldKinds.Add(prop, tokenTypes[i]);
                                     }
                                 }
                             }
@@ -268,11 +268,11 @@ namespace PririTia.elvaVo
                             // The lists are filled only when more than 10 fields exist. Fields
                             // whose type equals g[6108] go to the first list and all others to the
                             // second.
-                            if (Connector.Ae9k9kx9w.Count > 10)
+                            if (Connector.FieldKinds.Count > 10)
                             {
-                                foreach (string key in Connector.Ae9k9kx9w.Keys)
+                                foreach (string key in Connector.FieldKinds.Keys)
                                 {
-                                    if (Connector.Ae9k9kx9w[key] == aeCore.g[6108])
+                                    if (Connector.FieldKinds[key] == aeCore.g[6108])
                                         AeYbY.Add(new Item(key, Connector.Ae2qkGg(key)));
                                     else
                                         AeKGJ.Add(new Item(key, Connector.Ae2qkGg(key)));

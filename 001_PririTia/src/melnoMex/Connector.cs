@@ -26,10 +26,10 @@ namespace PririTia.melnoMex
         internal static List<string> FunctionArguments => StepLines;
 
         /// <summary>Service address of the Bing Webmaster API.</summary>
-        internal static string AeXkw1v = string.Empty; // the service address is not in the source (hidden): requests fail here
+        internal static string ApiBaseUrl = string.Empty; // the service address is not in the source (hidden): requests fail here
 
         /// <summary>
-        /// The operation path of the site list under AeXkw1v, up to the account key it ends with;
+        /// The operation path of the site list under ApiBaseUrl, up to the account key it ends with;
         /// a product string that is not in the source, so the list reaches no service until it is given.
         /// </summary>
         internal static string AeSitesPath = string.Empty;
@@ -66,7 +66,7 @@ namespace PririTia.melnoMex
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account)) { return sites; }
             string key = await BingAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(key)) { return sites; }
-            string response = await raldaDex.SendRequestAsync("GET", AeXkw1v + AeSitesPath + raldaDex.AeX7v1b1b(key), null, null, "application/json", null, false, 100, cts);
+            string response = await raldaDex.SendRequestAsync("GET", ApiBaseUrl + AeSitesPath + raldaDex.AeX7v1b1b(key), null, null, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return sites; }
             try
             {

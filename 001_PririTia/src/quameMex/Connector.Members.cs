@@ -22,7 +22,7 @@ namespace PririTia.quameMex
         private const string ae = "ᴁ";
 
         /// <summary>The Graph API root the requests are built on (the Facebook Ads connector's).</summary>
-        internal static string AeXkw1v => zenvoLor.Connector.AeXkw1v;
+        internal static string ApiBaseUrl => zenvoLor.Connector.ApiBaseUrl;
 
         /// <summary>
         /// Page tokens already known, by page id; a page found here needs no token lookup. Nothing

@@ -205,7 +205,7 @@ namespace PririTia.quameMex {
 
             StringBuilder requestBody = new StringBuilder();
             StringBuilder postsQuery = new StringBuilder();
-            postsQuery.Append(AeXkw1v);
+            postsQuery.Append(ApiBaseUrl);
             postsQuery.Append(pageId).Append(aeCore.g[2901]);
 
             postsQuery.Append(aeCore.g[2909]);
@@ -325,7 +325,7 @@ namespace PririTia.quameMex {
                             for (int rc = 0; rc < pageTable.RowCount; rc++) {
                                 StringBuilder insightQuery = new StringBuilder();
 
-                                insightQuery.Append(AeXkw1v);
+                                insightQuery.Append(ApiBaseUrl);
                                 insightQuery.Append(pageTable.TextData[i][rc]);
                                 postIds.Add(pageTable.TextData[i][rc]);
                                 insightQuery.Append(aeCore.g[2950]);

@@ -312,7 +312,7 @@ namespace PririTia.quameMex
             if (useBreakdowns)
             {
                 StringBuilder query = new StringBuilder();
-                query.Append(AeXkw1v);
+                query.Append(ApiBaseUrl);
                 query.Append(adAccountId).Append(g[2901]);
                 query.Append(g[2902]);
                 query.Append(g[2903]);
@@ -323,7 +323,7 @@ namespace PririTia.quameMex
                 if (compactFields)
                 {
                     query = new StringBuilder();
-                    query.Append(AeXkw1v);
+                    query.Append(ApiBaseUrl);
                     query.Append(adAccountId).Append(g[2901]);
                     query.Append(g[2902]);
                     query.Append(g[2904]);
@@ -332,14 +332,14 @@ namespace PririTia.quameMex
                 else
                 {
                     query = new StringBuilder();
-                    query.Append(AeXkw1v);
+                    query.Append(ApiBaseUrl);
                     query.Append(adAccountId).Append(g[2901]);
                     query.Append(g[2902]);
                     query.Append(g[2905]);
                     queries.Add(query);
 
                     query = new StringBuilder();
-                    query.Append(AeXkw1v);
+                    query.Append(ApiBaseUrl);
                     query.Append(adAccountId).Append(g[2901]);
                     query.Append(g[2902]);
                     query.Append(g[2906]);
@@ -347,14 +347,14 @@ namespace PririTia.quameMex
                 }
                 
                 query = new StringBuilder();
-                query.Append(AeXkw1v);
+                query.Append(ApiBaseUrl);
                 query.Append(adAccountId).Append(g[2901]);
                 query.Append(g[2902]);
                 query.Append(g[2907]);
                 queries.Add(query);
 
                 query = new StringBuilder();
-                query.Append(AeXkw1v);
+                query.Append(ApiBaseUrl);
                 query.Append(adAccountId).Append(g[2901]);
                 query.Append(g[2902]);
                 query.Append(g[2908]);
@@ -364,7 +364,7 @@ namespace PririTia.quameMex
             {
 
                 StringBuilder query = new StringBuilder();
-                query.Append(AeXkw1v);
+                query.Append(ApiBaseUrl);
                 query.Append(adAccountId).Append(g[2901]);
                 query.Append(g[2909]);
 

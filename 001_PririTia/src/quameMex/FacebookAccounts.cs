@@ -42,8 +42,8 @@ namespace PririTia.quameMex
 
 
         internal static string LicenseKeyName = "FacebookLicenseKey";
-        static string DeviceLoginUrl = Connector.AeXkw1v + "device/login";
-        internal static string DeviceLoginStatusUrl = Connector.AeXkw1v + "device/login_status";
+        static string DeviceLoginUrl = Connector.ApiBaseUrl + "device/login";
+        internal static string DeviceLoginStatusUrl = Connector.ApiBaseUrl + "device/login_status";
         static string LastStatus = string.Empty;
 
         internal static List<string> GetAccountNames()
@@ -470,7 +470,7 @@ namespace PririTia.quameMex
 
                 try
                 {
-                    StringBuilder LProfileUrl = new StringBuilder(Connector.AeXkw1v + g[2871]);
+                    StringBuilder LProfileUrl = new StringBuilder(Connector.ApiBaseUrl + g[2871]);
                     string result = await raldaDex.SendRequestAsync("GET", LProfileUrl.ToString(),
                         raldaDex.EncryptString(LAccessToken), null, null, null, false, 100, cts);
                     // A reply that starts with '!' is an error marker and gives no profile; the

@@ -400,8 +400,8 @@ namespace PririTia.zenvoLor
                         string _accountName = SelectedAccount;
                         // Refresh drops the cached entry for this account before signing in again,
                         // so the later save is not shadowed by an old cached entry.
-                        if (Connector.AeqWgw.ContainsKey(_accountName))
-                            Connector.AeqWgw.Remove(_accountName);
+                        if (Connector.AdAccountsByLogin.ContainsKey(_accountName))
+                            Connector.AdAccountsByLogin.Remove(_accountName);
                         await StartDeviceLoginAsync(_accountName, cts);
 
                         return;
@@ -417,8 +417,8 @@ namespace PririTia.zenvoLor
                             return;
                         }
                         string _accountName = SelectedAccount;
-                        if (Connector.AeqWgw.ContainsKey(_accountName))
-                            Connector.AeqWgw.Remove(_accountName);
+                        if (Connector.AdAccountsByLogin.ContainsKey(_accountName))
+                            Connector.AdAccountsByLogin.Remove(_accountName);
                         // Deleting leaves no selection, because the deleted name is no longer in
                         // the reloaded list.
                         aeFacebookAdsLogin.RemoveCustomer(_accountName);
@@ -510,8 +510,8 @@ namespace PririTia.zenvoLor
                     return;
                 // Removing the cached entry for this name first means the newly saved token is
                 // used instead of an older one.
-                if (Connector.AeqWgw.ContainsKey(_referenceName))
-                    Connector.AeqWgw.Remove(_referenceName);
+                if (Connector.AdAccountsByLogin.ContainsKey(_referenceName))
+                    Connector.AdAccountsByLogin.Remove(_referenceName);
                 string _token = EncryptString(_rawToken);
                 aeFacebookAdsLogin.SetValue(_referenceName, _token);
                 LoadSavedAccounts();

@@ -36,10 +36,10 @@ public partial class AdsReports : ComponentBase
                 await Connector.Current.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, adsReport.AebQxk);
                 // The load above may not have produced an entry for this id, so check before
                 // indexing; otherwise the ad list stays empty.
-                if (Connector.AeqWgw[AccountName]
+                if (Connector.AdAccountsByLogin[AccountName]
                     .ContainsKey(AdAccountId))
                 {
-                    var adAccountData = Connector.AeqWgw[AccountName][AdAccountId];
+                    var adAccountData = Connector.AdAccountsByLogin[AccountName][AdAccountId];
                     foreach (var adsModelView in adAccountData.campaigns)
                     {
                         adNames.Add($"{adsModelView.name}{raldaDex.MessageSeparator}{adsModelView.id}");
@@ -111,9 +111,9 @@ public partial class AdsReports : ComponentBase
                 var sedsAccountId = AeQV7vv;
                 // The cached entry is removed first, so the reload fetches fresh data instead of
                 // reusing the cache.
-                if (Connector.AeqWgw.ContainsKey(sedsAccountId))
+                if (Connector.AdAccountsByLogin.ContainsKey(sedsAccountId))
                 {
-                    Connector.AeqWgw.Remove(sedsAccountId);
+                    Connector.AdAccountsByLogin.Remove(sedsAccountId);
                 }
 
                 await Aeqk4q0w(sedsAccountId, adsReport.AebQxk);
@@ -129,9 +129,9 @@ public partial class AdsReports : ComponentBase
                 }
 
                 var cleanAccount = AeQV7vv;
-                if (Connector.AeqWgw.ContainsKey(cleanAccount))
+                if (Connector.AdAccountsByLogin.ContainsKey(cleanAccount))
                 {
-                    Connector.AeqWgw.Remove(cleanAccount);
+                    Connector.AdAccountsByLogin.Remove(cleanAccount);
                 }
 
                 aeFacebookAdsLogin

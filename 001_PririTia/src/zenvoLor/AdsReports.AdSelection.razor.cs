@@ -163,9 +163,9 @@ namespace PririTia.zenvoLor
 							AdAccountId = AdAccountId.Substring(AdAccountId.IndexOf(aeCore.MessageSeparator) + 3);
 							await Connector.Current.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, scope.AebQxk);
 							var items = new List<string>();
-							if (Connector.AeqWgw[AccountName].ContainsKey(AdAccountId))
+							if (Connector.AdAccountsByLogin[AccountName].ContainsKey(AdAccountId))
 							{
-								foreach (var entry in Connector.AeqWgw[AccountName][AdAccountId].campaigns)
+								foreach (var entry in Connector.AdAccountsByLogin[AccountName][AdAccountId].campaigns)
 								{
 									items.Add(entry.name + aeCore.MessageSeparator + entry.id);
 								}

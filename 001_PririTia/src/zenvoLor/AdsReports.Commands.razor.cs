@@ -103,7 +103,7 @@ public partial class AdsReports
 
                 await Connector.Current.LoadAdAccountObjectsAsync(AccountName, AdAccountId, true, _Ae0v9v.AebQxk); // load Ads Account Layout logic
                 List<string> ClassSortedList = new List<string>();
-                var ClassDictionary = Connector.AeqWgw[AccountName];
+                var ClassDictionary = Connector.AdAccountsByLogin[AccountName];
                 // An account missing from the dictionary yields an empty list rather than an
                 // error.
                 if (ClassDictionary.ContainsKey(AdAccountId))

@@ -126,9 +126,9 @@ namespace PririTia.zenvoLor
 
                 List<string> itemSource = [];
 
-                if (Connector.AeqWgw[AccountName].ContainsKey(AdAccountId))
+                if (Connector.AdAccountsByLogin[AccountName].ContainsKey(AdAccountId))
                 {
-                    foreach (FacebookAdSet v in Connector.AeqWgw[AccountName][AdAccountId].adSets)
+                    foreach (FacebookAdSet v in Connector.AdAccountsByLogin[AccountName][AdAccountId].adSets)
                     {
                         if (v.campaignId == AeKk4xk)
                         {

@@ -425,9 +425,9 @@ namespace PririTia.zenvoLor
                 }
                 _ad = null;
                 List<string> ads = new List<string>();
-                if (Connector.AeqWgw[AccountName].ContainsKey(AdAccountId))
+                if (Connector.AdAccountsByLogin[AccountName].ContainsKey(AdAccountId))
                 {
-                    foreach (FacebookAd ad in Connector.AeqWgw[AccountName][AdAccountId].ads)
+                    foreach (FacebookAd ad in Connector.AdAccountsByLogin[AccountName][AdAccountId].ads)
                     {
                         if (ad.adSetId == AeVV6y2v)
                         {

@@ -135,9 +135,9 @@ public partial class AdsReports : ComponentBase
         }
         else
         {
-            // This indexer throws when AccountName is not a key of AeqWgw, so the account must
+            // This indexer throws when AccountName is not a key of AdAccountsByLogin, so the account must
             // already be present there.
-            var accountEntities = AeqWgw[AccountName];
+            var accountEntities = AdAccountsByLogin[AccountName];
             if (accountEntities.ContainsKey(AdAccountId))
             {
                 var adsEntities = accountEntities[AdAccountId];

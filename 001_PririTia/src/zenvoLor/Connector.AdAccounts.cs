@@ -17,7 +17,7 @@ namespace PririTia.zenvoLor
         /// </summary>
         internal async Task<bool> ValidateAccessTokenAsync(string accountKey, CancellationTokenSource cts)
         {
-            string url = AeXkw1v + raldaDex.g[2871];
+            string url = ApiBaseUrl + raldaDex.g[2871];
             string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
             string response = await raldaDex.SendRequestAsync("GET", url, accessToken, null, "application/json", null, false, 100, raldaDex.g[3483], cts).ConfigureAwait(continueOnCapturedContext: false);
             // Only a reply starting with '!' that also carries the given marker counts as an
@@ -34,9 +34,9 @@ namespace PririTia.zenvoLor
             List<string> accountNames = new List<string>();
             // Cached accounts are returned without contacting the API, so a newly added ad account
             // appears only after the cache for this key is cleared.
-            if (AeqWgw.ContainsKey(accountKey))
+            if (AdAccountsByLogin.ContainsKey(accountKey))
             {
-                foreach (FacebookAdAccount item in AeqWgw[accountKey].Values)
+                foreach (FacebookAdAccount item in AdAccountsByLogin[accountKey].Values)
                 {
                     accountNames.Add(item.name + raldaDex.MessageSeparator + item.id);
                 }
@@ -46,7 +46,7 @@ namespace PririTia.zenvoLor
                 Dictionary<string, FacebookAdAccount> accounts = new Dictionary<string, FacebookAdAccount>();
                 try
                 {
-                    StringBuilder nextUrl = new StringBuilder(AeXkw1v + raldaDex.g[3485]);
+                    StringBuilder nextUrl = new StringBuilder(ApiBaseUrl + raldaDex.g[3485]);
                     string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
                     while (nextUrl.Length > 0)
                     {
@@ -134,7 +134,7 @@ namespace PririTia.zenvoLor
                     }
                     // The account list is cached per key only after every page was read; later
                     // calls for the same key are answered from this cache without a request.
-                    AeqWgw.Add(accountKey, accounts);
+                    AdAccountsByLogin.Add(accountKey, accounts);
                 }
                 catch
                 {
@@ -160,9 +160,9 @@ namespace PririTia.zenvoLor
         {
             // Does nothing and returns true when the key or ad account is not cached yet, so the
             // account list must be loaded first.
-            if (AeqWgw.ContainsKey(accountKey))
+            if (AdAccountsByLogin.ContainsKey(accountKey))
             {
-                Dictionary<string, FacebookAdAccount> accounts = AeqWgw[accountKey];
+                Dictionary<string, FacebookAdAccount> accounts = AdAccountsByLogin[accountKey];
                 if (accounts.ContainsKey(adAccountId))
                 {
                     FacebookAdAccount adAccount = accounts[adAccountId];
@@ -174,7 +174,7 @@ namespace PririTia.zenvoLor
                         try
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3487]);
-                            StringBuilder nextUrl = new StringBuilder(AeXkw1v);
+                            StringBuilder nextUrl = new StringBuilder(ApiBaseUrl);
                             nextUrl.Append(adAccountId);
                             nextUrl.Append(raldaDex.g[3488]);
                             string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
@@ -266,7 +266,7 @@ namespace PririTia.zenvoLor
                         try
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3490]);
-                            StringBuilder nextUrl = new StringBuilder(AeXkw1v);
+                            StringBuilder nextUrl = new StringBuilder(ApiBaseUrl);
                             nextUrl.Append(adAccountId);
                             nextUrl.Append(raldaDex.g[3491]);
                             string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
@@ -345,7 +345,7 @@ namespace PririTia.zenvoLor
                         try
                         {
                             raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3395]);
-                            StringBuilder nextUrl = new StringBuilder(AeXkw1v);
+                            StringBuilder nextUrl = new StringBuilder(ApiBaseUrl);
                             nextUrl.Append(adAccountId);
                             nextUrl.Append(raldaDex.g[3493]);
                             string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
@@ -440,7 +440,7 @@ namespace PririTia.zenvoLor
             try
             {
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3487]);
-                StringBuilder nextUrl = new StringBuilder(AeXkw1v);
+                StringBuilder nextUrl = new StringBuilder(ApiBaseUrl);
                 nextUrl.Append(adAccountId);
                 nextUrl.Append(raldaDex.g[3488]);
                 string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);
@@ -529,7 +529,7 @@ namespace PririTia.zenvoLor
             try
             {
                 raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3490]);
-                StringBuilder nextUrl = new StringBuilder(AeXkw1v);
+                StringBuilder nextUrl = new StringBuilder(ApiBaseUrl);
                 nextUrl.Append(adAccountId);
                 nextUrl.Append(raldaDex.g[3491]);
                 string accessToken = aeFacebookAdsLogin.GetAccessToken(accountKey);

@@ -30,7 +30,7 @@ namespace PririTia.zenvoLor
 			{
 				// The request targets the insights edge of the GameDataProvider object; level=ad
 				// asks for one row per ad.
-				StringBuilder sb = new StringBuilder(Connector.AeXkw1v + GameDataProvider + "/insights");
+				StringBuilder sb = new StringBuilder(Connector.ApiBaseUrl + GameDataProvider + "/insights");
 
 				//finish building the uri
 
@@ -224,7 +224,7 @@ namespace PririTia.zenvoLor
 			try
 			{
 
-                StringBuilder sb = new StringBuilder(Connector.AeXkw1v + "me/adaccounts");
+                StringBuilder sb = new StringBuilder(Connector.ApiBaseUrl + "me/adaccounts");
 
 				string authorization = aeConnectors.getAuthorizationToken(User);
 
@@ -405,7 +405,7 @@ namespace PririTia.zenvoLor
 
 
 
-							sb = new StringBuilder(Connector.AeXkw1v);
+							sb = new StringBuilder(Connector.ApiBaseUrl);
 
 							// For these values the account id is used as the parent. Otherwise the
 							// campaigns request appends the id that follows "on_campaigns_".
@@ -593,7 +593,7 @@ namespace PririTia.zenvoLor
 
 
 
-							sb = new StringBuilder(Connector.AeXkw1v);
+							sb = new StringBuilder(Connector.ApiBaseUrl);
 
 							if (dataRequested == raldaDex.stringTable[2502] || dataRequested == "on_adsets_ad")
 							{
@@ -755,7 +755,7 @@ namespace PririTia.zenvoLor
 
 
 
-							sb = new StringBuilder(Connector.AeXkw1v);
+							sb = new StringBuilder(Connector.ApiBaseUrl);
 
 							if (dataRequested == raldaDex.stringTable[2502] || dataRequested == "on_ads_ad")
 							{
@@ -932,7 +932,7 @@ namespace PririTia.zenvoLor
 			{
 				raldaDex.instance.msgBox("Getting Page list);");
 
-				StringBuilder sb = new StringBuilder(Connector.AeXkw1v);
+				StringBuilder sb = new StringBuilder(Connector.ApiBaseUrl);
 
 				sb.Append(parentID);
 

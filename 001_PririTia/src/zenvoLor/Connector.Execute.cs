@@ -114,7 +114,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3369]);
-                    StringBuilder sbURL = new StringBuilder(AeXkw1v + raldaDex.g[3370]);
+                    StringBuilder sbURL = new StringBuilder(ApiBaseUrl + raldaDex.g[3370]);
                     if (isVarianceUsed)
                     {
                         sbURL.Append(raldaDex.g[3371] + raldaDex.g[3372] + raldaDex.g[3373] + raldaDex.g[3374] + raldaDex.g[3375] + raldaDex.g[3376] + raldaDex.g[3377]);
@@ -305,7 +305,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3381]);
-                    StringBuilder sbURL = new StringBuilder(AeXkw1v + sObjectIDs + raldaDex.g[3382]);
+                    StringBuilder sbURL = new StringBuilder(ApiBaseUrl + sObjectIDs + raldaDex.g[3382]);
                     if (isVarianceUsed)
                     {
                         sbURL.Append(raldaDex.g[3383] + raldaDex.g[3384]);
@@ -453,7 +453,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3387]);
-                    StringBuilder sbURL = new StringBuilder(AeXkw1v + sResponse1 + raldaDex.g[3388]);
+                    StringBuilder sbURL = new StringBuilder(ApiBaseUrl + sResponse1 + raldaDex.g[3388]);
                     if (isVarianceUsed)
                     {
                         sbURL.Append(raldaDex.g[3389] + raldaDex.g[3390] + raldaDex.g[3391]);
@@ -596,7 +596,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3395]);
-                    StringBuilder sbURL = new StringBuilder(AeXkw1v + sResponse1 + raldaDex.g[3396]);
+                    StringBuilder sbURL = new StringBuilder(ApiBaseUrl + sResponse1 + raldaDex.g[3396]);
                     if (isVarianceUsed)
                     {
                         sbURL.Append(raldaDex.g[3397] + raldaDex.g[3398]);
@@ -766,7 +766,7 @@ namespace PririTia.zenvoLor
                                 // between them.
                                 foreach (var c in ColData)
                                 {
-                                    StringBuilder sbUrl = new StringBuilder(AeXkw1v + c + raldaDex.g[3401]);
+                                    StringBuilder sbUrl = new StringBuilder(ApiBaseUrl + c + raldaDex.g[3401]);
 
                                     var result = raldaDex.SendRequestAsync(
                                         "GET", sbUrl.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3402] + nCounter, cts).ConfigureAwait(false);
@@ -806,7 +806,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3404]);
-                    StringBuilder sbURL = new StringBuilder(AeXkw1v + sObjectIDs + raldaDex.g[3405]);
+                    StringBuilder sbURL = new StringBuilder(ApiBaseUrl + sObjectIDs + raldaDex.g[3405]);
                     if (isVarianceUsed)
                     {
                         sbURL.Append(raldaDex.g[3397] + raldaDex.g[3398]);

@@ -559,7 +559,7 @@ internal partial class Connector
                 int slot = index;
                 string itemId = itemIds[index];
 
-                string url = AeXkw1v + itemId + raldaDex.g[2940];
+                string url = ApiBaseUrl + itemId + raldaDex.g[2940];
 
                 string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
                 await Task.Run(async () =>
@@ -662,7 +662,7 @@ internal partial class Connector
                 int slot = index;
                 string currentAccount = accountIds[index];
 
-                string url = AeXkw1v + currentAccount + raldaDex.g[2940];
+                string url = ApiBaseUrl + currentAccount + raldaDex.g[2940];
 
                 string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
                 await Task.Run(async () =>
@@ -726,7 +726,7 @@ internal partial class Connector
         }
         else
         {
-            string url = AeXkw1v + accountId + raldaDex.g[2940];
+            string url = ApiBaseUrl + accountId + raldaDex.g[2940];
 
             string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
 

@@ -50,7 +50,7 @@ namespace PririTia.zenvoLor
         internal CancellationTokenSource Ae1xQv5v;
 
         /// <summary>The Graph API root the login requests are built on.</summary>
-        internal static string aeMe => AeXkw1v;
+        internal static string aeMe => ApiBaseUrl;
 
         #endregion
 

@@ -105,9 +105,9 @@ namespace PririTia.zenvoLor
         /// <summary>
         /// Relative paths are appended directly after the trailing slash.
         /// </summary>
-        internal static string AeXkw1v = "https://graph.facebook.com/v24.0/";
+        internal static string ApiBaseUrl = "https://graph.facebook.com/v24.0/";
 
-        internal static Dictionary<string, Dictionary<string, FacebookAdAccount>> AeqWgw = [];
+        internal static Dictionary<string, Dictionary<string, FacebookAdAccount>> AdAccountsByLogin = [];
 
         private static long Ae4jbG3w = 0;
 
