@@ -64,8 +64,8 @@ namespace PririTia.cyraRa
 				if (operation == aeCore.g[2435])
 				{
 					url.Append(aeCore.g[2436]).Append(ConstantContactAccounts.Ae4qwK4g);
-					Ae5j7kYy(url, aeCore.g[2388]);
-					Ae5j7kYy(url, aeCore.g[2437]);
+					AppendExtraParameter(url, aeCore.g[2388]);
+					AppendExtraParameter(url, aeCore.g[2437]);
 					arrayPath = aeCore.g[325];
 					requests.Add(url);
 				}
@@ -94,7 +94,7 @@ namespace PririTia.cyraRa
 				}
 				else if (operation == aeCore.g[2447])
 				{
-					// Resolved the same way as the list value, before AexYVz appends it to the
+					// Resolved the same way as the list value, before AppendSettingValue appends it to the
 					// URL.
 					string idValue = Pane.GetSetting(aeCore.g[2448]);
 					if (idValue.Contains('!'))
@@ -102,7 +102,7 @@ namespace PririTia.cyraRa
 						Pane.AeJG8xG[aeCore.g[2448]] = await Pane.Ae7jb3gq.AewgK(idValue, cts);
 					}
 					url.Append(aeCore.g[2449]);
-					AexYVz(url, aeCore.g[2448]);
+					AppendSettingValue(url, aeCore.g[2448]);
 					url.Append(aeCore.g[2450]).Append(ConstantContactAccounts.Ae4qwK4g);
 					arrayPath = aeCore.g[325];
 					requests.Add(url);

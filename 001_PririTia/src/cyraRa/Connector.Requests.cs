@@ -25,7 +25,7 @@ namespace PririTia.cyraRa
         internal List<string> Aek1kXb = new List<string>();  //connector parameter list.  applicable if end of the parameter name is not "_label","_required","_desc" or "_options". It is used in functions to retrieve the parameters from the k object
 
 
-        private StringBuilder AexYVz(StringBuilder q,string key) 
+        private StringBuilder AppendSettingValue(StringBuilder q,string key) 
         {  //appends AEF strings in dictionary, k, in index of key to q, if it exists; only string and List<string> implemented for now.  For formulas column
             if (Pane.AeJG8xG.ContainsKey(key))
             {  
@@ -52,7 +52,7 @@ namespace PririTia.cyraRa
             q.Append(hExtraParamsVariablesDelimiterString).Append(p);
             return q;
         }
-        private StringBuilder Ae5j7kYy(StringBuilder q, string key)
+        private StringBuilder AppendExtraParameter(StringBuilder q, string key)
         {   //append name value pair; for extraparameter column
             string hExtraParamsVariablesDelimiterString = "^";
             if (q.ToString().Contains(hExtraParamsVariablesDelimiterString))
@@ -76,7 +76,7 @@ namespace PririTia.cyraRa
             return q;
         }
 
-        private List<StringBuilder> Ae6xkjB(List<StringBuilder> q, string p)
+        private List<StringBuilder> AppendToEach(List<StringBuilder> q, string p)
         {   //appends AEF string p to each item of q
             foreach (StringBuilder x in q)
             {
@@ -84,7 +84,7 @@ namespace PririTia.cyraRa
             }
             return q;
         }
-        private List<StringBuilder> AeJb7yx(List<StringBuilder> q, string key)
+        private List<StringBuilder> AppendSettingValueToEach(List<StringBuilder> q, string key)
         {   //appends AEF strings in dictionary, k, in index of key to each item of q, if it exists; string and List<string> implemented
             // Only this variant checks for a null value; the others would throw on GetType of a
             // null entry.

@@ -64,7 +64,7 @@ namespace PririTia.cyraRa
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         Aexq9k7y(url, aeCore.g[2386] + accountId);
-                    else Ae5j7kYy(url, aeCore.g[2387]);
+                    else AppendExtraParameter(url, aeCore.g[2387]);
                     dataKey = aeCore.g[325];
                     urls.Add(url);
                 }
@@ -75,8 +75,8 @@ namespace PririTia.cyraRa
                 {
                     url.Append(aeCore.g[2418]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2416]);
-                    urls = Ae6xkjB(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2416]);
+                    urls = AppendToEach(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
                     dataKey = aeCore.g[325];
                 }
                 else if (endpoint == aeCore.g[2404])
@@ -92,8 +92,8 @@ namespace PririTia.cyraRa
 
                     url.Append(aeCore.g[2418]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2416]);
-                    urls = Ae6xkjB(urls, aeCore.g[2419] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2416]);
+                    urls = AppendToEach(urls, aeCore.g[2419] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -103,8 +103,8 @@ namespace PririTia.cyraRa
                     // These calls act on the base builder after it has been placed in the list, so
                     // they take effect only if the list helpers above keep that same builder
                     // instead of copying it.
-                    Ae5j7kYy(url, aeCore.g[1413]);
-                    Ae5j7kYy(url, aeCore.g[2387]);
+                    AppendExtraParameter(url, aeCore.g[1413]);
+                    AppendExtraParameter(url, aeCore.g[2387]);
                     dataKey = aeCore.g[2361];
                 }
 
@@ -314,8 +314,8 @@ namespace PririTia.cyraRa
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2423] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2423] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -328,8 +328,8 @@ namespace PririTia.cyraRa
                 {
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2425] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2425] + ConstantContactAccounts.Ae4qwK4g);
                     dataKey = aeCore.g[325];
 
                 }
@@ -337,8 +337,8 @@ namespace PririTia.cyraRa
                 {
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2354] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2354] + ConstantContactAccounts.Ae4qwK4g);
                     dataKey = aeCore.g[325];
                 }
                 else if (endpoint == aeCore.g[2427])
@@ -348,8 +348,8 @@ namespace PririTia.cyraRa
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2357] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2357] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -365,8 +365,8 @@ namespace PririTia.cyraRa
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2363] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2363] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -382,8 +382,8 @@ namespace PririTia.cyraRa
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2365] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2365] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -399,8 +399,8 @@ namespace PririTia.cyraRa
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2367] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2367] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -416,8 +416,8 @@ namespace PririTia.cyraRa
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2369] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2369] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
@@ -433,8 +433,8 @@ namespace PririTia.cyraRa
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2371] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2371] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
                     string accountId = await AejwQ1k(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))

@@ -96,8 +96,8 @@ namespace PririTia.cyraRa
 				urls.Add(url);
 
 				// add replacements: field
-				urls = AeJb7yx(urls, aeCore.g[2346]);
-				urls = Ae6xkjB(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
+				urls = AppendSettingValueToEach(urls, aeCore.g[2346]);
+				urls = AppendToEach(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
 				urls = AeQ0bG3x(urls, aeCore.g[2389]);
 
 				jsonPath = aeCore.g[325];
@@ -285,13 +285,13 @@ namespace PririTia.cyraRa
 					url.Append(ConstantContactAccounts.Ae4qwK4g);
 
 					// add arguments
-					Ae5j7kYy(url, aeCore.g[33]);
-					Ae5j7kYy(url, aeCore.g[1413]);
+					AppendExtraParameter(url, aeCore.g[33]);
+					AppendExtraParameter(url, aeCore.g[1413]);
 					string customField = await AejwQ1k(aeCore.g[2358], cts);
 					if (!string.IsNullOrEmpty(customField))
 						Aexq9k7y(url, aeCore.g[2386] + customField);
-					else Ae5j7kYy(url, aeCore.g[2387]);
-					Ae5j7kYy(url, aeCore.g[2388]);
+					else AppendExtraParameter(url, aeCore.g[2387]);
+					AppendExtraParameter(url, aeCore.g[2388]);
 
 					jsonPath = aeCore.g[2361];
 					urls.Add(url);
@@ -299,7 +299,7 @@ namespace PririTia.cyraRa
 				else if (method == aeCore.g[2397]) {
 					url.Append(aeCore.g[2407]);
 					url.Append(ConstantContactAccounts.Ae4qwK4g);
-					Ae5j7kYy(url, aeCore.g[2408]);
+					AppendExtraParameter(url, aeCore.g[2408]);
 
 					jsonPath = aeCore.g[325]; // default selection
 
@@ -318,8 +318,8 @@ namespace PririTia.cyraRa
 					urls.Add(url);
 
 					// add replacements: field
-					urls = AeJb7yx(urls, aeCore.g[2406]);
-					urls = Ae6xkjB(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
+					urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+					urls = AppendToEach(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
 					jsonPath = aeCore.g[325]; // JsonPath selector
 				}
 

@@ -107,7 +107,7 @@ namespace PririTia.quameMex {
 		/// Appends a stored setting raw, with no name or separator; a missing key or empty list
 		/// appends nothing.
 		/// </summary>
-		private StringBuilder AexYVz(StringBuilder q, string key) {
+		private StringBuilder AppendSettingValue(StringBuilder q, string key) {
 			if (Pane.AeJG8xG.ContainsKey(key)) {
 				if (Pane.AeJG8xG[key].GetType() == typeof(string)) {
 					q.Append((string)Pane.AeJG8xG[key]);
@@ -135,7 +135,7 @@ namespace PririTia.quameMex {
 		/// list; nothing is written, not even the separator, when the key is absent or the list
 		/// empty.
 		/// </summary>
-		private StringBuilder Ae5j7kYy(StringBuilder q, string name, string key) {
+		private StringBuilder AppendQueryParameter(StringBuilder q, string name, string key) {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
@@ -154,7 +154,7 @@ namespace PririTia.quameMex {
 		/// <summary>
 		/// Same as the named overload, but the setting key itself serves as the parameter name.
 		/// </summary>
-		private StringBuilder Ae5j7kYy(StringBuilder q, string key) {
+		private StringBuilder AppendQueryParameter(StringBuilder q, string key) {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
@@ -201,7 +201,7 @@ namespace PririTia.quameMex {
 		/// Writes both settings as one value joined by aeCore.g[287]; they must both exist and
 		/// share a type, else nothing is appended.
 		/// </summary>
-		private StringBuilder Ae5j7kYy(StringBuilder q, string name, string key, string secondKey) {
+		private StringBuilder AppendQueryParameter(StringBuilder q, string name, string key, string secondKey) {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
@@ -220,12 +220,12 @@ namespace PririTia.quameMex {
 			return q;
 		}
 
-		private StringBuilder Aek6w6zx(StringBuilder sb,string p) {
+		private StringBuilder AppendText(StringBuilder sb,string p) {
 			sb.Append(p);
 			return sb;
 		}
 
-		private List<StringBuilder> Ae6xkjB(List<StringBuilder> q, string p) {
+		private List<StringBuilder> AppendToEach(List<StringBuilder> q, string p) {
 			foreach (StringBuilder sb in q)
 				sb.Append(p);
 			return q;
@@ -235,7 +235,7 @@ namespace PririTia.quameMex {
 		/// Appends a setting to one or more builders; a multi-item list fans a single builder out
 		/// into one builder per item, e.g. one builder and three items give three.
 		/// </summary>
-		private List<StringBuilder> AeJb7yx(List<StringBuilder> q, string key) {
+		private List<StringBuilder> AppendSettingValueToEach(List<StringBuilder> q, string key) {
 			if (Pane.AeJG8xG.ContainsKey(key)) {
 				if (Pane.AeJG8xG[key].GetType() == typeof(string)) {
 					for (int i = 0; i < q.Count; i++)
@@ -278,7 +278,7 @@ namespace PririTia.quameMex {
 		}
 
 		/// <summary>
-		/// Like AeJb7yx, but appends key, aeCore.g[174] and value, choosing the separator per
+		/// Like AppendSettingValueToEach, but appends key, aeCore.g[174] and value, choosing the separator per
 		/// builder.
 		/// </summary>
 		private List<StringBuilder> AeQ0bG3x(List<StringBuilder> q, string key) {
@@ -337,7 +337,7 @@ namespace PririTia.quameMex {
 		/// <summary>
 		/// Adds only the first list item as a form field; a missing key or empty list adds nothing.
 		/// </summary>
-		private NameValueCollection Ae2k2bYq(NameValueCollection nvc, string key) {
+		private NameValueCollection AddParameter(NameValueCollection nvc, string key) {
 			if (Pane.AeJG8xG.ContainsKey(key) && Pane.AeJG8xG[key].GetType() == typeof(string)) {
 				string value = (string)Pane.AeJG8xG[key];
 				nvc.Add(key, value);
