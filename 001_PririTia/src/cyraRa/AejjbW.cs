@@ -120,7 +120,7 @@ namespace PririTia.cyraRa
 
         internal List<String> GetFunction()
         {
-            return connector.Aek1kXb;
+            return connector.ArgumentLines;
         }
 
         void tab(TabControl tc, TabPage tp)
@@ -162,7 +162,7 @@ namespace PririTia.cyraRa
         {
             // A new list is built on every call, so an earlier result from this dialog never
             // carries over into the next one.
-            connector.Aek1kXb = new List<String>();
+            connector.ArgumentLines = new List<String>();
             String name = selectedTab;
             if (name.Contains(ConstantContactAccounts.AekGs))
             {
@@ -171,22 +171,22 @@ namespace PririTia.cyraRa
                 // becomes "a" + ".c" = "a.c". A name without the separator is used unchanged.
                 name = name.Substring(0, name.IndexOf(ConstantContactAccounts.AekGs)) + name.Substring(name.LastIndexOf(ConstantContactAccounts.AekGs));
             }
-            connector.Aek1kXb.Add(Strings.AccountsAPI + name);
+            connector.ArgumentLines.Add(Strings.AccountsAPI + name);
             // A range name typed in textBox4 takes priority over the account combo. It adds an
             // extra marker entry before the account value, so the list has a different shape in
             // each case.
             if (!String.IsNullOrEmpty(textBox4.Text))
             {
-                connector.Aek1kXb.Add(ConstantContactAccounts.Ae5q6j8);
-                connector.Aek1kXb.Add(ConstantContactAccounts.AeVv2B + textBox4.Text);
+                connector.ArgumentLines.Add(ConstantContactAccounts.Ae5q6j8);
+                connector.ArgumentLines.Add(ConstantContactAccounts.AeVv2B + textBox4.Text);
             }
             else
             {
-                connector.Aek1kXb.Add(ConstantContactAccounts.AeVv2B + comboAccounts.Text);
+                connector.ArgumentLines.Add(ConstantContactAccounts.AeVv2B + comboAccounts.Text);
             }
             if (radioButton1.Checked)
             {
-                connector.Aek1kXb.Add(Strings.account_id);
+                connector.ArgumentLines.Add(Strings.account_id);
                 connector.Ae2xV6y9w(Strings.q, checkBox4, textBox2);
                 connector.Aev1xB7x("limit", textBox1);
                 if (checkBoxStart.Checked)
@@ -213,18 +213,18 @@ namespace PririTia.cyraRa
             }
             else if (radioButton2.Checked)
             {
-                connector.Aek1kXb.Add(Strings.y);
+                connector.ArgumentLines.Add(Strings.y);
                 connector.AevzZ5q("action_by", comboBox2);
                 connector.AevzZ5q("import_source", comboBox3);
             }
             else if (radioButton3.Checked)
             {
-                connector.Aek1kXb.Add(ConstantContactAccounts.AexG9w);
+                connector.ArgumentLines.Add(ConstantContactAccounts.AexG9w);
                 connector.Aev1xB7x("line_item_id", textBox3);
             }
             else if (radioButton4.Checked)
             {
-                connector.Aek1kXb.Add(ConstantContactAccounts.Aek3s0);
+                connector.ArgumentLines.Add(ConstantContactAccounts.Aek3s0);
                 connector.AevzZ5q("action_by", comboBox5);
                 connector.AevzZ5q("import_source", comboBox4);
             }
@@ -235,7 +235,7 @@ namespace PririTia.cyraRa
                 // DialogResult is set, so the dialog stays open.
                 if (raldaDex.Ae5vj1jK.Ae6jWK6x("Delete row[s]", "Please confirm that you want to delete these contacts.") == "OK")
                 {
-                    connector.Aek1kXb.Add(ConstantContactAccounts.AeMyKM);
+                    connector.ArgumentLines.Add(ConstantContactAccounts.AeMyKM);
                     connector.AevzZ5q("import_source", comboBox6);
                 }
                 else
@@ -244,7 +244,7 @@ namespace PririTia.cyraRa
                 }
             }
             // Every completed function ends with this entry, which comes after all the parameters.
-            connector.Aek1kXb.Add(Strings.empty_string);
+            connector.ArgumentLines.Add(Strings.empty_string);
             // Setting DialogResult closes a modal form, so this must stay the last step.
             DialogResult = DialogResult.OK;
         }

@@ -95,9 +95,9 @@ namespace PririTia.cyraRa
 
             if (arguments != null && arguments.Count > 0)
             {
-                // LoadArguments reads the arguments from connector.Aek1kXb, so they are stored
+                // LoadArguments reads the arguments from connector.ArgumentLines, so they are stored
                 // there before the call.
-                connector.Aek1kXb = arguments;
+                connector.ArgumentLines = arguments;
                 LoadArguments();
             }
         }
@@ -118,7 +118,7 @@ namespace PririTia.cyraRa
         /// </summary>
         internal List<string> GetFunction()
         {
-            return connector.Aek1kXb;
+            return connector.ArgumentLines;
         }
 
         /// <summary>
@@ -220,20 +220,20 @@ namespace PririTia.cyraRa
         private void Finish(string tag)
         {
             // A fresh list is used, so arguments loaded earlier never leak into the new query.
-            connector.Aek1kXb = new();
-            connector.Aek1kXb.Add("CampaignReports");
+            connector.ArgumentLines = new();
+            connector.ArgumentLines.Add("CampaignReports");
 
             if(!string.IsNullOrEmpty(textBox5.Text))
             {
                 // A typed value goes out as the key "account_id" followed by "=value". A combo
                 // choice goes out as "=value" alone. Example: "Sheet1!A1" in textBox5 gives
                 // "account_id", "=Sheet1!A1".
-                connector.Aek1kXb.Add("account_id");
-                connector.Aek1kXb.Add("=" + textBox5.Text);
+                connector.ArgumentLines.Add("account_id");
+                connector.ArgumentLines.Add("=" + textBox5.Text);
             }
             else
             {
-                connector.Aek1kXb.Add("=" + comboAccounts.Text);
+                connector.ArgumentLines.Add("=" + comboAccounts.Text);
             }
 
             foreach (string reportType in reportTypes.Keys)
@@ -243,7 +243,7 @@ namespace PririTia.cyraRa
                 // the search.
                 if (option.AeXKVX.Checked)
                 {
-                    connector.Aek1kXb.Add("/" + reportType);
+                    connector.ArgumentLines.Add("/" + reportType);
                     foreach (Ae8xY6gg argument in option.Aexy5y3k)
                     {
                         string key = argument.AexQ1yJ;
@@ -253,7 +253,7 @@ namespace PririTia.cyraRa
                         {
                             raldaDex.Ae5vj1jK.Ae6jWK6x("Cannot process the argument for " + key);
                             // Returning here skips setting DialogResult, so the dialog stays open.
-                            // The partly built list is left in Aek1kXb.
+                            // The partly built list is left in ArgumentLines.
                             return;
                         }
                     }
@@ -261,7 +261,7 @@ namespace PririTia.cyraRa
                 }
             }
 
-            connector.Aek1kXb.Add("#Defaults");
+            connector.ArgumentLines.Add("#Defaults");
             DialogResult = DialogResult.OK;
         }
 
@@ -273,7 +273,7 @@ namespace PririTia.cyraRa
         {
             connector.Aeqwb2x();
 
-            foreach (string o in connector.Aek1kXb)
+            foreach (string o in connector.ArgumentLines)
             {
                 if (o.StartsWith(raldaDex.g[173]))
                 {
@@ -345,7 +345,7 @@ namespace PririTia.cyraRa
             }
 
             // Keep an empty list rather than null so the wizard pages need no null checks
-            connector.Aek1kXb = new();
+            connector.ArgumentLines = new();
         }
 
 

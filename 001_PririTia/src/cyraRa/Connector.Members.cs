@@ -25,7 +25,7 @@ namespace PririTia.cyraRa
         internal CancellationTokenSource AxisEditorCmdPrompt { get => Ae1xQv5v; set => Ae1xQv5v = value; }
 
         /// <summary>The argument lines of the function being edited.</summary>
-        internal List<string> CurrentFunction { get => Aek1kXb; set => Aek1kXb = value; }
+        internal List<string> CurrentFunction { get => ArgumentLines; set => ArgumentLines = value; }
 
         /// <summary>False while an editor runs, true while a step runs (RunFunction).</summary>
         internal bool ActiveModalWindow { get => AeXk8v8y; set => AeXk8v8y = value; }
@@ -177,7 +177,7 @@ namespace PririTia.cyraRa
         {
             if (string.IsNullOrEmpty(tb.Text))
                 return false;
-            Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
+            ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
             return true;
         }
 
@@ -185,7 +185,7 @@ namespace PririTia.cyraRa
         {
             if (string.IsNullOrEmpty(cb.Text))
                 return false;
-            Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + cb.Text);
+            ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + cb.Text);
             return true;
         }
 
@@ -196,7 +196,7 @@ namespace PririTia.cyraRa
                 return false;
             foreach (object item in lb.SelectedItems)
             {
-                Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + lb.GetItemText(item));
+                ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + lb.GetItemText(item));
             }
             return true;
         }
@@ -205,7 +205,7 @@ namespace PririTia.cyraRa
         {
             if (condition.Checked)
             {
-                Aek1kXb.Add(raldaDex.g[173] + p + (rb.Checked ? raldaDex.g[2662] : raldaDex.g[2663]));
+                ArgumentLines.Add(raldaDex.g[173] + p + (rb.Checked ? raldaDex.g[2662] : raldaDex.g[2663]));
             }
         }
 
@@ -213,7 +213,7 @@ namespace PririTia.cyraRa
         {
             if (condition.Checked)
             {
-                Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
+                ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
             }
         }
 

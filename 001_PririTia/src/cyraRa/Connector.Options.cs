@@ -589,7 +589,7 @@ namespace PririTia.cyraRa
         {
             if (cb.Checked)
             {
-                Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
+                ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
             }
         }
 
@@ -597,7 +597,7 @@ namespace PririTia.cyraRa
         {
             if (cb.Checked)
             {
-                Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Value.ToString(raldaDex.g[953]));
+                ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Value.ToString(raldaDex.g[953]));
             }
         }
 
@@ -606,7 +606,7 @@ namespace PririTia.cyraRa
             if (cb.Checked)
             {
                 string text = tb.Text;
-                Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + text);
+                ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + text);
             }
         }
 
@@ -618,12 +618,12 @@ namespace PririTia.cyraRa
                 // nothing is added.
                 if (rb1.Checked)
                 {
-                    Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[2662]);
+                    ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[2662]);
                     return;
                 }
                 if (rb2.Checked)
                 {
-                    Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[2663]);
+                    ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[2663]);
                 }
             }
         }
@@ -633,7 +633,7 @@ namespace PririTia.cyraRa
         /// </summary>
         internal bool AddArgument(string p, DateTimePicker tb)
         {
-            Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Value.ToString(raldaDex.g[953]));
+            ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Value.ToString(raldaDex.g[953]));
             return true;
         }
     }

@@ -22,7 +22,7 @@ namespace PririTia.cyraRa
         internal static Connector Current;
 
        //connector parameters which are read from connector settings file
-        internal List<string> Aek1kXb = new List<string>();  //connector parameter list.  applicable if end of the parameter name is not "_label","_required","_desc" or "_options". It is used in functions to retrieve the parameters from the k object
+        internal List<string> ArgumentLines = new List<string>();  //connector parameter list.  applicable if end of the parameter name is not "_label","_required","_desc" or "_options". It is used in functions to retrieve the parameters from the k object
 
 
         private StringBuilder AppendSettingValue(StringBuilder q,string key) 
