@@ -64,7 +64,7 @@ namespace PririTia
         /// <summary>
         /// Display name from snake case, for example "ad_group.name" becomes "Ad Group/Name".
         /// </summary>
-        internal static string AeqBYX(string text)
+        internal static string DisplayNameFromSnakeCase(string text)
         {
             if (text == null) { return null; }
             if (text.Length < 2) { return text.ToUpper(); }

@@ -1972,9 +1972,9 @@ namespace PririTia.belveVia
                      {
                         headers[i] = headerPrefix + MetadataByApiName[headerName].UiName;
                      }
-                     else if (Ae2xQ1vY.ContainsValue(headerName))
+                     else if (ConnectorOptions.ContainsValue(headerName))
                      {
-                        headers[i] = headerPrefix + Ae2xQ1vY.FirstOrDefault(x => x.Value == headerName).Key;
+                        headers[i] = headerPrefix + ConnectorOptions.FirstOrDefault(x => x.Value == headerName).Key;
                      }
                      else
                      {

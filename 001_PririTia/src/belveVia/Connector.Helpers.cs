@@ -381,9 +381,9 @@ namespace PririTia.belveVia
             if (string.IsNullOrEmpty(aeCore.UserRoot)) return;
             // Options already in memory are never reloaded, so this load runs only once per
             // instance.
-            if (Ae2xQ1vY.Count > 0) return;
+            if (ConnectorOptions.Count > 0) return;
             string optionsFile = aeCore.CombinePath(aeCore.UserRoot, AeX7x2jV);
-            Ae2xQ1vY.Clear();
+            ConnectorOptions.Clear();
             try
             {
                 if (aeCore.Aek9jKg(optionsFile))
@@ -403,8 +403,8 @@ namespace PririTia.belveVia
                             // earlier one.
                             if (!string.IsNullOrEmpty(optValue))
                             {
-                                if (Ae2xQ1vY.ContainsKey(optName)) Ae2xQ1vY[optName] = optValue;
-                                else Ae2xQ1vY.Add(optName, optValue);
+                                if (ConnectorOptions.ContainsKey(optName)) ConnectorOptions[optName] = optValue;
+                                else ConnectorOptions.Add(optName, optValue);
                             }
                         }
                     }
@@ -413,12 +413,12 @@ namespace PririTia.belveVia
                 {
                     // Defaults are used only when the file does not exist. They are not written to
                     // disk until SaveOptions runs.
-                    Ae2xQ1vY.Add(aeCore.g[3763], aeCore.g[3764]);
-                    Ae2xQ1vY.Add(aeCore.g[3765], aeCore.g[3766]);
-                    Ae2xQ1vY.Add(aeCore.g[3767], aeCore.g[3768]);
-                    Ae2xQ1vY.Add(aeCore.g[3769], aeCore.g[3770]);
-                    Ae2xQ1vY.Add(aeCore.g[3771], aeCore.g[3772]);
-                    Ae2xQ1vY.Add(aeCore.g[3773], aeCore.g[3774]);
+                    ConnectorOptions.Add(aeCore.g[3763], aeCore.g[3764]);
+                    ConnectorOptions.Add(aeCore.g[3765], aeCore.g[3766]);
+                    ConnectorOptions.Add(aeCore.g[3767], aeCore.g[3768]);
+                    ConnectorOptions.Add(aeCore.g[3769], aeCore.g[3770]);
+                    ConnectorOptions.Add(aeCore.g[3771], aeCore.g[3772]);
+                    ConnectorOptions.Add(aeCore.g[3773], aeCore.g[3774]);
                 }
             }
             catch { }
@@ -432,7 +432,7 @@ namespace PririTia.belveVia
             List<string> savelns = new List<string>();
             // Every entry is written as one key=value line, which LoadOptions splits at the first
             // '='.
-            foreach (string key in Ae2xQ1vY.Keys) savelns.Add(key + '=' + Ae2xQ1vY[key]);
+            foreach (string key in ConnectorOptions.Keys) savelns.Add(key + '=' + ConnectorOptions[key]);
             aeCore.Aej4x8by(optionsFile, savelns);
         }
 
@@ -440,7 +440,7 @@ namespace PririTia.belveVia
         {
             try
             {
-                if (Ae2xQ1vY.ContainsKey(key)) return Ae2xQ1vY[key];
+                if (ConnectorOptions.ContainsKey(key)) return ConnectorOptions[key];
             }
             catch { }
             return null;
@@ -448,8 +448,8 @@ namespace PririTia.belveVia
 
         internal void SetOption(string option, string value)
         {
-            if (Ae2xQ1vY.ContainsKey(option)) Ae2xQ1vY[option] = value;
-            else Ae2xQ1vY.Add(option, value);
+            if (ConnectorOptions.ContainsKey(option)) ConnectorOptions[option] = value;
+            else ConnectorOptions.Add(option, value);
         }
 
         private static string GetCellValue(Dictionary<string, int> dic, object[,] xvh, string key, int r)

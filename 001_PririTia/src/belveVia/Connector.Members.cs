@@ -37,9 +37,9 @@ namespace PririTia.belveVia
 
         /// <summary>
         /// Connector options (name to value), kept in the options file of the data folder; the
-        /// report page reads it as Connector.Ae2xQ1vY (custom metric names).
+        /// report page reads it as Connector.ConnectorOptions (custom metric names).
         /// </summary>
-        internal static Dictionary<string, string> Ae2xQ1vY = new Dictionary<string, string>();
+        internal static Dictionary<string, string> ConnectorOptions = new Dictionary<string, string>();
 
         /// <summary>Name of the options file; a product string that is not in the source.</summary>
         private string AeX7x2jV = string.Empty;

@@ -282,11 +282,11 @@ namespace PririTia.belveVia
                             metricItem.Category = _gHDM.Category;
                         }
                     }
-                    else if (Connector.Ae2xQ1vY.ContainsValue(metricName))    // Custom Metrics direct hit
+                    else if (Connector.ConnectorOptions.ContainsValue(metricName))    // Custom Metrics direct hit
                     {
                         // This is a reverse lookup: the first key whose value equals the metric
                         // name becomes its display name.
-                        metricItem.Name = Connector.Ae2xQ1vY.FirstOrDefault(entry => entry.Value == metricName).Key; // stored as "Name", "ga:dimension38"
+                        metricItem.Name = Connector.ConnectorOptions.FirstOrDefault(entry => entry.Value == metricName).Key; // stored as "Name", "ga:dimension38"
                         // Once set, the flag is never reset within this loop, so one custom hit is
                         // enough.
                         customFound = true;    // Yes we found the custom dimension

@@ -166,7 +166,7 @@ namespace PririTia.brabeBex
                         optionsetStr.Sort();
                         foreach (string optionStr in optionsetStr)
                         {
-                            Aewyv.Add(new Item(optionStr, Connector.AeqBYX(optionStr)));
+                            Aewyv.Add(new Item(optionStr, Connector.DisplayNameFromSnakeCase(optionStr)));
                         }
                         Ae7jyY = raldaDex.g[3366];
                         await AevK();

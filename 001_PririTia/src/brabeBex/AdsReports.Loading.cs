@@ -59,7 +59,7 @@ namespace PririTia.brabeBex
                     LSortedList.Sort();
 
                     foreach (string S in LSortedList)
-                        Aewyv.Add(new Item(S, Connector.AeqBYX(S)));
+                        Aewyv.Add(new Item(S, Connector.DisplayNameFromSnakeCase(S)));
 
                     AeJZvz();
 

@@ -313,7 +313,7 @@ namespace PririTia.brabeBex
                     Aejj6k5w = true;
                 if (excluded.Contains(key))
                     continue;
-                string label = Connector.AeqBYX(key.Replace(raldaDex.g[3605], string.Empty));
+                string label = Connector.DisplayNameFromSnakeCase(key.Replace(raldaDex.g[3605], string.Empty));
                 if (!key.StartsWith(raldaDex.g[3605]))
                     label = raldaDex.g[5893] + label;
                 OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), definition, AeKGJ);
@@ -353,7 +353,7 @@ namespace PririTia.brabeBex
             {
                 if (excluded.Contains(key) || !Connector.MetricFields.ContainsKey(key))
                     continue;
-                string label = Connector.AeqBYX(key.Replace(raldaDex.g[3604], string.Empty));
+                string label = Connector.DisplayNameFromSnakeCase(key.Replace(raldaDex.g[3604], string.Empty));
                 if (!key.StartsWith(raldaDex.g[3604]))
                     label = raldaDex.g[5893] + label;
                 OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), Connector.MetricFields[key], AeYbY);
@@ -366,9 +366,9 @@ namespace PririTia.brabeBex
             string prefix = resourceKey + raldaDex.g[288];
             string label;
             if (key.StartsWith(prefix))
-                label = Connector.AeqBYX(key.Substring(prefix.Length));
+                label = Connector.DisplayNameFromSnakeCase(key.Substring(prefix.Length));
             else
-                label = raldaDex.g[5893] + Connector.AeqBYX(key);
+                label = raldaDex.g[5893] + Connector.DisplayNameFromSnakeCase(key);
             return label.Replace(raldaDex.g[3606], string.Empty);
         }
 

@@ -239,7 +239,7 @@ namespace PririTia.brabeBex
                 if (strLabel.StartsWith(raldaDex.g[3604]))
                 {
                     strLabel = strLabel.Substring(raldaDex.g[3604].Length);
-                    AeQx3q1y.Add(new Item(strItem, Connector.AeqBYX(strLabel).Replace(raldaDex.g[3606], string.Empty)));
+                    AeQx3q1y.Add(new Item(strItem, Connector.DisplayNameFromSnakeCase(strLabel).Replace(raldaDex.g[3606], string.Empty)));
                 }
                 else
                 {
@@ -247,7 +247,7 @@ namespace PririTia.brabeBex
                         strLabel = strLabel.Substring((strSchema + raldaDex.g[288]).Length);
                     if (strLabel.StartsWith(raldaDex.g[5810]))
                         strLabel = strLabel.Substring((raldaDex.g[5810]).Length);
-                    AeGzJ.Add(new Item(strItem, Connector.AeqBYX(strLabel).Replace(raldaDex.g[3606], string.Empty)));
+                    AeGzJ.Add(new Item(strItem, Connector.DisplayNameFromSnakeCase(strLabel).Replace(raldaDex.g[3606], string.Empty)));
                 }
             }
             // Runs after the field lists are filled and before the date settings are read.

@@ -384,7 +384,7 @@ namespace PririTia.brabeBex
                             var definition = Connector.SegmentFields[key];
                             // The label and entry are built for every key, but only the key is
                             // written, and only when the definition flag is set.
-                            string label = Connector.AeqBYX(key.Replace(raldaDex.g[3605], string.Empty));
+                            string label = Connector.DisplayNameFromSnakeCase(key.Replace(raldaDex.g[3605], string.Empty));
                             if (!key.StartsWith(raldaDex.g[3605]))
                             {
                                 label = raldaDex.g[5893] + label;
@@ -398,7 +398,7 @@ namespace PririTia.brabeBex
                         else if (Connector.AttributeFields.ContainsKey(key))
                         {
                             var definition = Connector.AttributeFields[key];
-                            string label = Connector.AeqBYX(key.Replace(raldaDex.g[3605], string.Empty));
+                            string label = Connector.DisplayNameFromSnakeCase(key.Replace(raldaDex.g[3605], string.Empty));
                             if (!key.StartsWith(raldaDex.g[3605]))
                             {
                                 label = raldaDex.g[5893] + label;
@@ -424,7 +424,7 @@ namespace PririTia.brabeBex
                         {
                             shortKey = shortKey.Substring((connectorKey + raldaDex.g[288]).Length);
                         }
-                        string label = Connector.AeqBYX(shortKey);
+                        string label = Connector.DisplayNameFromSnakeCase(shortKey);
                         if (!key.StartsWith(connectorKey + raldaDex.g[288]))
                         {
                             label = raldaDex.g[5893] + label;
@@ -444,7 +444,7 @@ namespace PririTia.brabeBex
                                     var childLabel = childKey;
                                     if (childKey.StartsWith(connectorKey + raldaDex.g[288]))
                                     {
-                                        childLabel = Connector.AeqBYX(childKey.Substring((connectorKey + raldaDex.g[288]).Length));
+                                        childLabel = Connector.DisplayNameFromSnakeCase(childKey.Substring((connectorKey + raldaDex.g[288]).Length));
                                     }
                                     else
                                     {
@@ -478,7 +478,7 @@ namespace PririTia.brabeBex
                                 {
                                     shortKey = shortKey.Substring((connectorKey + raldaDex.g[288]).Length);
                                 }
-                                string label = Connector.AeqBYX(shortKey);
+                                string label = Connector.DisplayNameFromSnakeCase(shortKey);
                                 if (!groupKey.StartsWith(connectorKey + raldaDex.g[288]))
                                 {
                                     label = raldaDex.g[5893] + label;
@@ -508,7 +508,7 @@ namespace PririTia.brabeBex
                                 {
                                     shortKey = shortKey.Substring((connectorKey + raldaDex.g[288]).Length);
                                 }
-                                string label = Connector.AeqBYX(shortKey);
+                                string label = Connector.DisplayNameFromSnakeCase(shortKey);
                                 if (!groupKey.StartsWith(connectorKey + raldaDex.g[288]))
                                 {
                                     label = raldaDex.g[5893] + label;
@@ -532,7 +532,7 @@ namespace PririTia.brabeBex
                     if (!excluded.Contains(key) && Connector.MetricFields.ContainsKey(key))
                     {
                         var definition = Connector.MetricFields[key];
-                        string label = Connector.AeqBYX(key.Replace(raldaDex.g[3604], string.Empty));
+                        string label = Connector.DisplayNameFromSnakeCase(key.Replace(raldaDex.g[3604], string.Empty));
                         if (!key.StartsWith(raldaDex.g[3604]))
                         {
                             label = raldaDex.g[5893] + label;

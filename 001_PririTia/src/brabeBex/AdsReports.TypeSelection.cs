@@ -140,7 +140,7 @@ public partial class AdsReports : ComponentBase {
                             // is kept as the key.
                             if (item.StartsWith(raldaDex.g[3604])) {
                                 item = item.Substring(raldaDex.g[3604].Length);
-                                reportDataList2.Add(new Item(item0, Connector.AeqBYX(item).Replace(raldaDex.g[3606], string.Empty)));
+                                reportDataList2.Add(new Item(item0, Connector.DisplayNameFromSnakeCase(item).Replace(raldaDex.g[3606], string.Empty)));
                             } else {
                                 // Otherwise a prefix of the report name plus a separator, or a
                                 // shared prefix, is stripped for display only; the stored key
@@ -150,7 +150,7 @@ public partial class AdsReports : ComponentBase {
                                 } else if (item.StartsWith(raldaDex.g[5810])) {
                                     item = item.Substring(raldaDex.g[5810].Length);
                                 }
-                                reportDataList.Add(new Item(item0, Connector.AeqBYX(item).Replace(raldaDex.g[3606], string.Empty)));
+                                reportDataList.Add(new Item(item0, Connector.DisplayNameFromSnakeCase(item).Replace(raldaDex.g[3606], string.Empty)));
                             }
                         }
 

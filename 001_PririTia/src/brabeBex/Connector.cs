@@ -1145,7 +1145,7 @@ namespace PririTia.brabeBex {
                 }
                 if (item.ContainsKey(raldaDex.g[699])) {
                   field.name = (string)item[raldaDex.g[699]];
-                  field.Ae8x3vxQ = AeqBYX(field.name).Replace(raldaDex.g[3606], string.Empty);
+                  field.Ae8x3vxQ = DisplayNameFromSnakeCase(field.name).Replace(raldaDex.g[3606], string.Empty);
                 }
                 if (item.ContainsKey(raldaDex.g[3652])) {
                   field.AekVX5b = (string)item[raldaDex.g[3652]];
@@ -1619,7 +1619,7 @@ namespace PririTia.brabeBex {
     /// <summary>
     /// Builds a display name from snake case, for example "ad_group.name" becomes "Ad Group/Name".
     /// </summary>
-    internal static string AeqBYX(string text) {
+    internal static string DisplayNameFromSnakeCase(string text) {
       if (text == null) { return null; }
       if (text.Length < 2) { return text.ToUpper(); }
       var result = new StringBuilder();

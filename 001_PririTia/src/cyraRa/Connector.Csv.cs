@@ -289,7 +289,7 @@ namespace PririTia.cyraRa
             // Header names are transformed only after all rows are merged, so merging compares raw
             // header names.
             for (columnIndex = 0; columnIndex < table.ColumnNames.Count; columnIndex++)
-            { table.ColumnNames[columnIndex] = raldaDex.AeqBYX(table.ColumnNames[columnIndex]); }
+            { table.ColumnNames[columnIndex] = raldaDex.DisplayNameFromSnakeCase(table.ColumnNames[columnIndex]); }
             return table.objects();
 
         }
@@ -587,7 +587,7 @@ namespace PririTia.cyraRa
 
             int columnIndex = 0;
             for (columnIndex = 0; columnIndex < table.ColumnNames.Count; columnIndex++)
-            { table.ColumnNames[columnIndex] = raldaDex.AeqBYX(table.ColumnNames[columnIndex]); }
+            { table.ColumnNames[columnIndex] = raldaDex.DisplayNameFromSnakeCase(table.ColumnNames[columnIndex]); }
 
             return table.objects();
         }
@@ -835,7 +835,7 @@ namespace PririTia.cyraRa
 
                 int columnIndex = 0;
                 for (columnIndex = 0; columnIndex < table.ColumnNames.Count; columnIndex++)
-                { table.ColumnNames[columnIndex] = raldaDex.AeqBYX(table.ColumnNames[columnIndex]); }
+                { table.ColumnNames[columnIndex] = raldaDex.DisplayNameFromSnakeCase(table.ColumnNames[columnIndex]); }
                 return table.objects();
             }
             catch (Exception e)

@@ -134,7 +134,7 @@ namespace PririTia.talnoTra
         /// <summary>The report types the page offers (Aeqj2bY), as the code names them.</summary>
         private ObservableCollection<Item> Ae0qzyk = new ObservableCollection<Item>();
         private List<ReportType> Ae8xxb1v => new List<string> { raldaDex.g[1464], raldaDex.g[1510], raldaDex.g[1519], raldaDex.g[4939], raldaDex.g[4946], raldaDex.g[4950] }
-            .Select(id => new ReportType { Id = id, Name = raldaDex.AeqBYX(id) }).ToList();
+            .Select(id => new ReportType { Id = id, Name = raldaDex.DisplayNameFromSnakeCase(id) }).ToList();
 
         private class ReportType
         {
