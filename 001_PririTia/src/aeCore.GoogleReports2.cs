@@ -22,7 +22,7 @@ namespace PririTia
         /// <summary>
         /// Display text of a field key that is not in a page's field list, from camel case: a
         /// capital starts a new word and a dot becomes a slash, for example "estimatedMinutes"
-        /// becomes "Estimated Minutes" (as the Google connectors' Ae2qkGg).
+        /// becomes "Estimated Minutes" (as the Google connectors' DisplayNameFromCamelCase).
         /// </summary>
         internal static string Aeq4kxy(string key)
         {

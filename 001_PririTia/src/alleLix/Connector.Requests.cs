@@ -550,7 +550,7 @@ namespace PririTia.alleLix {
 
         internal static List<string> StepLines { get; set; } = new List<string>();
 
-        public static string AeQ0v8xv { get; } = "Google Search";
+        public static string ServiceName { get; } = "Google Search";
 
         /// <summary>
         /// Base address that the search analytics urls are built on.

@@ -337,7 +337,7 @@ namespace PririTia.belveVia
 
 		public string Connector_Set_Authorization_Tokens()
 		{
-			return AeQ0v8xv;
+			return ServiceName;
 		}
 
 		public NameValueCollection Get_Connection_Names_and_Values()

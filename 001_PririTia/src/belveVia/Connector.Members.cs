@@ -14,7 +14,7 @@ namespace PririTia.belveVia
 
         public static WorkbookPane Pane { get; set; } = null;
 
-        public static string AeQ0v8xv { get; } = "Google Analytics";
+        public static string ServiceName { get; } = "Google Analytics";
 
         /// <summary>
         /// Base addresses of the Admin and Data services. They are product strings that are not

@@ -74,7 +74,7 @@ namespace PririTia.brabeBex {
       return Aej3gq3q;
     }
     public string AeQ4yGk() {
-      return AeQ0v8xv;
+      return ServiceName;
     }
 
     public NameValueCollection AeJqVJ() {
@@ -531,7 +531,7 @@ namespace PririTia.brabeBex {
             string resourceName = Ae7qbYj(resource);
             // The header drops the fixed prefixes and the resource's own name, so a column of the
             // queried resource shows only its field name.
-            string header = Ae2qkGg(col.Replace(raldaDex.g[3604], string.Empty).Replace(resourceName + raldaDex.g[288], string.Empty).Replace(raldaDex.g[3605], string.Empty)).Replace(raldaDex.g[3606], string.Empty);
+            string header = DisplayNameFromCamelCase(col.Replace(raldaDex.g[3604], string.Empty).Replace(resourceName + raldaDex.g[288], string.Empty).Replace(raldaDex.g[3605], string.Empty)).Replace(raldaDex.g[3606], string.Empty);
             bool found = false;
             foreach (int key in data.ColumnNames.Keys) {
               int kind = 1;
@@ -1593,7 +1593,7 @@ namespace PririTia.brabeBex {
     /// Builds a display header from camel case: a capital starts a new word and a dot becomes a
     /// slash. For example "adGroup.name" becomes "Ad Group/Name".
     /// </summary>
-    internal static string Ae2qkGg(string text) {
+    internal static string DisplayNameFromCamelCase(string text) {
       if (text == null) { return null; }
       if (text.Length < 2) { return text.ToUpper(); }
       var result = new StringBuilder();
@@ -2022,7 +2022,7 @@ namespace PririTia.brabeBex {
       get;
       set;
     } = new List<string>();
-    public static string AeQ0v8xv {
+    public static string ServiceName {
       get;
     } = "Google Ads";
   }

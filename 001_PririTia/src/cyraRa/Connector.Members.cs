@@ -33,7 +33,7 @@ namespace PririTia.cyraRa
         /// <summary>Prefix of the step's own settings (the "ᴁ" entries of AeJG8xG).</summary>
         private const string ae = "ᴁ";
 
-        public static string AeQ0v8xv { get; } = "Constant Contact";
+        public static string ServiceName { get; } = "Constant Contact";
 
         /// <summary>
         /// The operation path of the account's custom contact fields (under AejyjG); a product string

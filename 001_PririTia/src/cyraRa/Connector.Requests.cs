@@ -375,7 +375,7 @@ namespace PririTia.cyraRa
         }
         public string AeQ4yGk()
         {
-            return AeQ0v8xv;
+            return ServiceName;
         }
         public NameValueCollection AeJqVJ()
         {

@@ -71,7 +71,7 @@ namespace PririTia.elvaVo
         /// Display header from camel case: a capital starts a new word and a dot becomes a slash,
         /// for example "adGroup.name" becomes "Ad Group/Name".
         /// </summary>
-        internal static string Ae2qkGg(string text)
+        internal static string DisplayNameFromCamelCase(string text)
         {
             if (text == null) { return null; }
             if (text.Length < 2) { return text.ToUpper(); }

@@ -344,7 +344,7 @@ namespace PririTia.elvaVo
                 else if (line.StartsWith(raldaDex.g[5611]))
                 {
                     string field = line.Substring(raldaDex.g[5611].Length);
-                    Item item = new Item(field, Connector.Ae2qkGg(field));
+                    Item item = new Item(field, Connector.DisplayNameFromCamelCase(field));
                     if (Connector.FieldKinds.TryGetValue(field, out string kind) && kind == raldaDex.g[6108]) AeQx3q1y.Add(item);
                     else AeGzJ.Add(item);
                 }

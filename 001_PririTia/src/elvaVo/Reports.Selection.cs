@@ -147,11 +147,11 @@ namespace PririTia.elvaVo
                                 // empty catch, so unknown dimensions simply drop out.
                                 if (Connector.FieldKinds[s] == "custom")
                                 {
-                                    customList.Add(new Item(s, Connector.Ae2qkGg(s)));
+                                    customList.Add(new Item(s, Connector.DisplayNameFromCamelCase(s)));
                                 }
                                 else
                                 {
-                                    productList.Add(new Item(s, Connector.Ae2qkGg(s)));
+                                    productList.Add(new Item(s, Connector.DisplayNameFromCamelCase(s)));
                                 }
                             }
                             catch { }

@@ -273,9 +273,9 @@ namespace PririTia.elvaVo
                                 foreach (string key in Connector.FieldKinds.Keys)
                                 {
                                     if (Connector.FieldKinds[key] == aeCore.g[6108])
-                                        AeYbY.Add(new Item(key, Connector.Ae2qkGg(key)));
+                                        AeYbY.Add(new Item(key, Connector.DisplayNameFromCamelCase(key)));
                                     else
-                                        AeKGJ.Add(new Item(key, Connector.Ae2qkGg(key)));
+                                        AeKGJ.Add(new Item(key, Connector.DisplayNameFromCamelCase(key)));
                                 }
                             }
 

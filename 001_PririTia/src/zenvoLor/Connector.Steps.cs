@@ -119,7 +119,7 @@ namespace PririTia.zenvoLor
 
         public string AexJjx() => Aej3gq3q;
 
-        public string AeQ4yGk() => AeQ0v8xv;
+        public string AeQ4yGk() => ServiceName;
 
         public NameValueCollection AeJqVJ() => Aeq0gzv;
 
@@ -132,7 +132,7 @@ namespace PririTia.zenvoLor
             { aeCore._webcast, $"https://connectors.example/solutions/excel/{aeCore.NAMESPACE}" }
         };
 
-        public static string AeQ0v8xv { get; } = "Facebook Ads";
+        public static string ServiceName { get; } = "Facebook Ads";
 
         private async Task<object> AeV9xzx(CancellationTokenSource cts)
         {
