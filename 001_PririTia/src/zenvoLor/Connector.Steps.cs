@@ -219,89 +219,89 @@ namespace PririTia.zenvoLor
     /// </summary>
     public class JsonMapDecoder
     {
-        public const int AeKk5qX = 0;
-        public const int AejBbg = 1;
-        public const int AejK8yJ = 2;
-        public const int AejJV1y = 3;
-        public const int AeJzw7w = 4;
-        public const int AekZy7q = 5;
-        public const int Ae3kz0yJ = 6;
-        public const int Ae3xY1kx = 7;
-        public const int Ae7xy4kj = 8;
-        public const int Aekkq5v = 9;
-        public const int AeK8zYx = 10;
-        public const int AeKk3qk = 11;
-        private const int Ae0jVJ8j = 2000;
+        public const int TokenNone = 0;
+        public const int TokenObjectStart = 1;
+        public const int TokenObjectEnd = 2;
+        public const int TokenArrayStart = 3;
+        public const int TokenArrayEnd = 4;
+        public const int TokenColon = 5;
+        public const int TokenComma = 6;
+        public const int TokenString = 7;
+        public const int TokenNumber = 8;
+        public const int TokenTrue = 9;
+        public const int TokenFalse = 10;
+        public const int TokenNull = 11;
+        private const int BuilderCapacity = 2000;
 
-        public static object JsonDecode(string AebJvZ)
+        public static object JsonDecode(string json)
         {
             // The success flag is discarded, so a failure cannot be told apart from a JSON null.
             bool success = true;
-            return JsonDecode(AebJvZ, ref success);
+            return JsonDecode(json, ref success);
         }
 
         /// <summary>
         /// Null input gives null with success left true, and empty or whitespace-only input fails.
         /// Only the first value is parsed, and anything after it is not examined.
         /// </summary>
-        public static object JsonDecode(string AebJvZ, ref bool Ae7vVjg)
+        public static object JsonDecode(string json, ref bool success)
         {
-            Ae7vVjg = true;
-            if (AebJvZ != null)
+            success = true;
+            if (json != null)
             {
-                char[] chars = AebJvZ.ToCharArray();
+                char[] chars = json.ToCharArray();
                 int index = 0;
-                return AekX6j5y(chars, ref index, ref Ae7vVjg);
+                return ReadValue(chars, ref index, ref success);
             }
             return null;
         }
 
-        protected static JsonObjectMap<string, object> AeXGWq(char[] AebJvZ, ref int AevG6gx,
-            ref bool Ae7vVjg)
+        protected static JsonObjectMap<string, object> ReadObject(char[] json, ref int index,
+            ref bool success)
         {
             JsonObjectMap<string, object> table = new JsonObjectMap<string, object>();
 
             // Consumes the opening brace that the caller only peeked.
-            AeK6bbg(AebJvZ, ref AevG6gx);
+            ReadToken(json, ref index);
             int token;
             bool done = false;
             while (!done)
             {
                 // The raw codes are 0 for end or unknown, 6 for comma and 2 for closing brace.
                 // Commas are skipped rather than required, so {"a":1 "b":2} is accepted.
-                token = Ae8kbKW(AebJvZ, AevG6gx);
-                if (token == 0)
+                token = PeekToken(json, index);
+                if (token == TokenNone)
                 {
-                    Ae7vVjg = false;
+                    success = false;
                     return null;
                 }
-                if (token == 6)
+                if (token == TokenComma)
                 {
-                    AeK6bbg(AebJvZ, ref AevG6gx);
+                    ReadToken(json, ref index);
                     continue;
                 }
-                if (token == 2)
+                if (token == TokenObjectEnd)
                 {
-                    AeK6bbg(AebJvZ, ref AevG6gx);
+                    ReadToken(json, ref index);
                     return table;
                 }
-                string key = Ae2x0g3w9j(AebJvZ, ref AevG6gx, ref Ae7vVjg);
-                if (Ae7vVjg == false)
+                string key = ReadString(json, ref index, ref success);
+                if (success == false)
                 {
-                    Ae7vVjg = false;
+                    success = false;
                     return null;
                 }
                 // The token after a key must be the colon.
-                token = AeK6bbg(AebJvZ, ref AevG6gx);
-                if (token != AekZy7q)
+                token = ReadToken(json, ref index);
+                if (token != TokenColon)
                 {
-                    Ae7vVjg = false;
+                    success = false;
                     return null;
                 }
-                object value = AekX6j5y(AebJvZ, ref AevG6gx, ref Ae7vVjg);
-                if (Ae7vVjg == false)
+                object value = ReadValue(json, ref index, ref success);
+                if (success == false)
                 {
-                    Ae7vVjg = false;
+                    success = false;
                     return null;
                 }
                 table[key] = value;
@@ -310,35 +310,35 @@ namespace PririTia.zenvoLor
             return table;
         }
 
-        protected static System.Collections.ArrayList Ae8kxjb(char[] AebJvZ, ref int AevG6gx,
-            ref bool Ae7vVjg)
+        protected static System.Collections.ArrayList ReadArray(char[] json, ref int index,
+            ref bool success)
         {
             System.Collections.ArrayList list = new System.Collections.ArrayList();
-            AeK6bbg(AebJvZ, ref AevG6gx);
+            ReadToken(json, ref index);
             bool done = false;
             while (!done)
             {
                 // The codes 0, 6 and 4 mean end or unknown, comma and closing bracket. As with
                 // objects, commas between elements are optional.
-                int token = Ae8kbKW(AebJvZ, AevG6gx);
-                if (token == 0)
+                int token = PeekToken(json, index);
+                if (token == TokenNone)
                 {
-                    Ae7vVjg = false;
+                    success = false;
                     return null;
                 }
-                if (token == 6)
+                if (token == TokenComma)
                 {
-                    AeK6bbg(AebJvZ, ref AevG6gx);
+                    ReadToken(json, ref index);
                     continue;
                 }
-                if (token == 4)
+                if (token == TokenArrayEnd)
                 {
-                    AeK6bbg(AebJvZ, ref AevG6gx);
+                    ReadToken(json, ref index);
                     break;
                 }
                 object value;
-                value = AekX6j5y(AebJvZ, ref AevG6gx, ref Ae7vVjg);
-                if (Ae7vVjg == false) return null;
+                value = ReadValue(json, ref index, ref success);
+                if (success == false) return null;
                 list.Add(value);
             }
             return list;
@@ -349,52 +349,52 @@ namespace PririTia.zenvoLor
         /// opening character, while the three literals are consumed here. A JSON null and a failure
         /// both return null, so callers must read the flag to tell them apart.
         /// </summary>
-        protected static object AekX6j5y(char[] AebJvZ, ref int AevG6gx, ref bool Ae7vVjg)
+        protected static object ReadValue(char[] json, ref int index, ref bool success)
         {
-            switch (Ae8kbKW(AebJvZ, AevG6gx))
+            switch (PeekToken(json, index))
             {
-                case Ae3xY1kx:
-                    return Ae2x0g3w9j(AebJvZ, ref AevG6gx, ref Ae7vVjg);
-                case Ae7xy4kj:
-                    return AexgWZ(AebJvZ, ref AevG6gx, ref Ae7vVjg);
-                case AejBbg:
-                    return AeXGWq(AebJvZ, ref AevG6gx, ref Ae7vVjg);
-                case AejJV1y:
-                    return Ae8kxjb(AebJvZ, ref AevG6gx, ref Ae7vVjg);
-                case Aekkq5v:
-                    AeK6bbg(AebJvZ, ref AevG6gx);
+                case TokenString:
+                    return ReadString(json, ref index, ref success);
+                case TokenNumber:
+                    return ReadNumber(json, ref index, ref success);
+                case TokenObjectStart:
+                    return ReadObject(json, ref index, ref success);
+                case TokenArrayStart:
+                    return ReadArray(json, ref index, ref success);
+                case TokenTrue:
+                    ReadToken(json, ref index);
                     return true;
-                case AeK8zYx:
-                    AeK6bbg(AebJvZ, ref AevG6gx);
+                case TokenFalse:
+                    ReadToken(json, ref index);
                     return false;
-                case AeKk3qk:
-                    AeK6bbg(AebJvZ, ref AevG6gx);
+                case TokenNull:
+                    ReadToken(json, ref index);
                     return null;
-                case AeKk5qX:
+                case TokenNone:
                 default:
                     // End of input or an unrecognized character ends up here.
-                    Ae7vVjg = false;
+                    success = false;
                     break;
             }
             return null;
         }
 
-        protected static string Ae2x0g3w9j(char[] AebJvZ, ref int AevG6gx, ref bool Ae7vVjg)
+        protected static string ReadString(char[] json, ref int index, ref bool success)
         {
-            System.Text.StringBuilder builder = new System.Text.StringBuilder(Ae0jVJ8j);
+            System.Text.StringBuilder builder = new System.Text.StringBuilder(BuilderCapacity);
 
-            Aex3jkK(AebJvZ, ref AevG6gx);
+            SkipWhitespace(json, ref index);
 
             // Takes the next non-space character as the opening quote without checking it.
-            char current = AebJvZ[AevG6gx++];
+            char current = json[index++];
 
             bool closed = false;
             while (!closed)
             {
-                if (AevG6gx == AebJvZ.Length)
+                if (index == json.Length)
                     break;
 
-                current = AebJvZ[AevG6gx++];
+                current = json[index++];
                 if (current == '"')
                 {
                     closed = true;
@@ -403,9 +403,9 @@ namespace PririTia.zenvoLor
 
                 if (current == '\\')
                 {
-                    if (AevG6gx == AebJvZ.Length)
+                    if (index == json.Length)
                         break;
-                    current = AebJvZ[AevG6gx++];
+                    current = json[index++];
                     if (current == '"')
                         builder.Append('"');
                     else if (current == '\\')
@@ -424,24 +424,24 @@ namespace PririTia.zenvoLor
                         builder.Append('\t');
                     else if (current == 'u')
                     {
-                        if (AebJvZ.Length - AevG6gx < 4)
+                        if (json.Length - index < 4)
                             break;
                         uint codePoint;
                         // If the four characters are not valid hex, the whole decode fails. The
                         // assignment also writes the parse result into the success flag.
-                        if ((Ae7vVjg = UInt32.TryParse(new string(AebJvZ, AevG6gx, 4), System.Globalization.NumberStyles.HexNumber,
+                        if ((success = UInt32.TryParse(new string(json, index, 4), System.Globalization.NumberStyles.HexNumber,
                             System.Globalization.CultureInfo.InvariantCulture, out codePoint)) == false)
                             return aeCore._empty;
                         try
                         {
                             string convertedUTF32Char = ((char)codePoint).ToString();
                             builder.Append(convertedUTF32Char);
-                            AevG6gx += 4;
+                            index += 4;
                         }
                         catch
                         {
                             builder.Append((char)codePoint);
-                            AevG6gx += 4;
+                            index += 4;
                         }
                     }
                     // Escaped characters other than the ones listed are dropped without appending
@@ -455,62 +455,62 @@ namespace PririTia.zenvoLor
             // returned.
             if (closed == false)
             {
-                Ae7vVjg = false;
+                success = false;
                 return null;
             }
 
             return builder.ToString();
         }
 
-        protected static double AexgWZ(char[] AebJvZ, ref int AevG6gx, ref bool Ae7vVjg)
+        protected static double ReadNumber(char[] json, ref int index, ref bool success)
         {
-            Aex3jkK(AebJvZ, ref AevG6gx);
+            SkipWhitespace(json, ref index);
 
-            int lastIndex = Ae6q4wj9b(AebJvZ, AevG6gx);
-            // For "12.5," starting at index 0, Ae6q4wj9b returns 3, so length is 4 and the index
+            int lastIndex = FindNumberEnd(json, index);
+            // For "12.5," starting at index 0, FindNumberEnd returns 3, so length is 4 and the index
             // moves to 4, the comma.
-            int length = lastIndex - AevG6gx + 1;
+            int length = lastIndex - index + 1;
 
             double number;
 
             // When the parse fails, the flag is cleared and 0 is returned. The index still moves
             // past the scanned run.
-            Ae7vVjg = Double.TryParse(new string(AebJvZ, AevG6gx, length), System.Globalization.NumberStyles.Any,
+            success = Double.TryParse(new string(json, index, length), System.Globalization.NumberStyles.Any,
                 System.Globalization.CultureInfo.InvariantCulture, out number);
-            AevG6gx = lastIndex + 1;
+            index = lastIndex + 1;
 
             return number;
         }
 
-        protected static int Ae6q4wj9b(char[] AebJvZ, int AevG6gx)
+        protected static int FindNumberEnd(char[] json, int index)
         {
-            int i = AevG6gx;
-            for (; i < AebJvZ.Length; i++)
+            int i = index;
+            for (; i < json.Length; i++)
                 if ((aeCore._000123456789 + aeCore._dash + aeCore._period +
-                    aeCore.AeKokB).IndexOf(AebJvZ[i]) == -1)
+                    aeCore.AeKokB).IndexOf(json[i]) == -1)
                     break;
             // Returns the index of the last character in the accepted set, or one before the start
             // if the first character is outside it.
             return i - 1;
         }
 
-        protected static void Aex3jkK(char[] AebJvZ, ref int AevG6gx)
+        protected static void SkipWhitespace(char[] json, ref int index)
         {
-            while (AevG6gx < AebJvZ.Length)
+            while (index < json.Length)
             {
-                if (" \t\n\r".IndexOf(AebJvZ[AevG6gx]) == -1)
+                if (" \t\n\r".IndexOf(json[index]) == -1)
                     break;
-                AevG6gx++;
+                index++;
             }
         }
 
         /// <summary>
         /// Works on a copy of the index, so the caller's position is left unchanged.
         /// </summary>
-        protected static int Ae8kbKW(char[] AebJvZ, int AevG6gx)
+        protected static int PeekToken(char[] json, int index)
         {
-            int peekIndex = AevG6gx;
-            return AeK6bbg(AebJvZ, ref peekIndex);
+            int peekIndex = index;
+            return ReadToken(json, ref peekIndex);
         }
 
         /// <summary>
@@ -518,29 +518,29 @@ namespace PririTia.zenvoLor
         /// is consumed, so callers peek first and let the string and number readers start from the
         /// unconsumed position.
         /// </summary>
-        protected static int AeK6bbg(char[] AebJvZ, ref int AevG6gx)
+        protected static int ReadToken(char[] json, ref int index)
         {
-            Aex3jkK(AebJvZ, ref AevG6gx);
+            SkipWhitespace(json, ref index);
 
-            if (AevG6gx == AebJvZ.Length)
-                return AeKk5qX;
+            if (index == json.Length)
+                return TokenNone;
 
-            char current = AebJvZ[AevG6gx++];
+            char current = json[index++];
 
             switch (current)
             {
                 case '{':
-                    return AejBbg;
+                    return TokenObjectStart;
                 case '}':
-                    return AejK8yJ;
+                    return TokenObjectEnd;
                 case '[':
-                    return AejJV1y;
+                    return TokenArrayStart;
                 case ']':
-                    return AeJzw7w;
+                    return TokenArrayEnd;
                 case ',':
-                    return Ae3kz0yJ;
+                    return TokenComma;
                 case '"':
-                    return Ae3xY1kx;
+                    return TokenString;
                 // Only '-' or a digit starts a number. A leading '+' or '.' gives code 0.
                 case '-':
                 case '0':
@@ -553,46 +553,46 @@ namespace PririTia.zenvoLor
                 case '7':
                 case '8':
                 case '9':
-                    return Ae7xy4kj;
+                    return TokenNumber;
                 case ':':
-                    return AekZy7q;
+                    return TokenColon;
                 default:
                     // Steps back so the literal checks start at the unrecognized character. If
                     // none of them matches, the index stays there and 0 is returned.
-                    AevG6gx--;
-                    int remaining = AebJvZ.Length - AevG6gx;
+                    index--;
+                    int remaining = json.Length - index;
 
                     // Each check first makes sure enough characters remain, so the lookups stay in
                     // bounds. "false" needs five characters, "true" and "null" need four.
                     if (remaining >= 5)
                     {
-                        if (AebJvZ[AevG6gx] == 'f' && AebJvZ[AevG6gx + 1] == 'a' &&
-                            AebJvZ[AevG6gx + 2] == 'l' && AebJvZ[AevG6gx + 3] == 's' && AebJvZ[AevG6gx + 4] == 'e')
+                        if (json[index] == 'f' && json[index + 1] == 'a' &&
+                            json[index + 2] == 'l' && json[index + 3] == 's' && json[index + 4] == 'e')
                         {
-                            AevG6gx += 5;
-                            return AeK8zYx;
+                            index += 5;
+                            return TokenFalse;
                         }
                     }
 
                     if (remaining >= 4)
                     {
-                        if (AebJvZ[AevG6gx] == 't' && AebJvZ[AevG6gx + 1] == 'r' &&
-                            AebJvZ[AevG6gx + 2] == 'u' && AebJvZ[AevG6gx + 3] == 'e')
+                        if (json[index] == 't' && json[index + 1] == 'r' &&
+                            json[index + 2] == 'u' && json[index + 3] == 'e')
                         {
-                            AevG6gx += 4;
-                            return Aekkq5v;
+                            index += 4;
+                            return TokenTrue;
                         }
 
-                        if (AebJvZ[AevG6gx] == 'n' &&
-                            AebJvZ[AevG6gx + 1] == 'u' && AebJvZ[AevG6gx + 2] == 'l'
-                            && AebJvZ[AevG6gx + 3] == 'l')
+                        if (json[index] == 'n' &&
+                            json[index + 1] == 'u' && json[index + 2] == 'l'
+                            && json[index + 3] == 'l')
                         {
-                            AevG6gx += 4;
-                            return AeKk3qk;
+                            index += 4;
+                            return TokenNull;
                         }
                     }
 
-                    return AeKk5qX;
+                    return TokenNone;
             }
         }
     }
