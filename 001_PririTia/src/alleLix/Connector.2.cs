@@ -592,7 +592,7 @@ namespace PririTia.alleLix
                         _qsEvergageToken = _qsEvergageToken.Substring(1);
                     }
                     StringBuilder queryBuilder = new StringBuilder();
-                    queryBuilder.Append(Ae5jqxB).Append("Emails");
+                    queryBuilder.Append(ApiBaseUrl).Append("Emails");
 
                     queryBuilder.Append("?p=" + "PRODUCT_ID");
 
@@ -702,7 +702,7 @@ namespace PririTia.alleLix
                 DataFrame responseDataFrame = new DataFrame();
 
                 StringBuilder queryBuilder = new StringBuilder();
-                queryBuilder.Append(Ae5jqxB).Append("Emails");
+                queryBuilder.Append(ApiBaseUrl).Append("Emails");
 
                 queryBuilder.Append("?p=" + "PRODUCT_ID");
 
@@ -797,7 +797,7 @@ namespace PririTia.alleLix
             {
                 StringBuilder queryBuilder = new StringBuilder();
 
-                queryBuilder.Append(Ae5jqxB).Append("EmailCTR?startDate=")
+                queryBuilder.Append(ApiBaseUrl).Append("EmailCTR?startDate=")
                     .Append(System.Uri.EscapeDataString(startDate))
                     .Append("&endDate=")
                     .Append("&p=" + "PRODUCT_ID");

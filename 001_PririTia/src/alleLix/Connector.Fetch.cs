@@ -32,7 +32,7 @@ namespace PririTia.alleLix
             if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = SearchConsoleAccounts.GetDefaultAccount();
 
             StringBuilder b = new StringBuilder();
-            b.Append(Ae5jqxB).Append(g[4236]);
+            b.Append(ApiBaseUrl).Append(g[4236]);
             b.Append(g[4240]);
             if (!String.IsNullOrEmpty(Pane.Aej2vqX)) {
                 b.Append(g[3931]).Append(Uri.EscapeDataString(Pane.Aej2vqX));
@@ -140,7 +140,7 @@ namespace PririTia.alleLix
                             for (int r = 0; r < result.RowCount; r++)
                             {
                                 // Values with no entry in the lookup are left as they are.
-                                if (AeKzG4j.ContainsKey(col[r])) col[r] = AeKzG4j[col[r]];
+                                if (CountryNames.ContainsKey(col[r])) col[r] = CountryNames[col[r]];
                             }
                         }
 
@@ -149,7 +149,7 @@ namespace PririTia.alleLix
                             List<string> col = result.AekqZX[i];
                             for (int r = 0; r < result.RowCount; r++)
                             {
-                                if (AejQ4q6x.ContainsKey(col[r])) col[r] = AejQ4q6x[col[r]];
+                                if (SearchAppearanceNames.ContainsKey(col[r])) col[r] = SearchAppearanceNames[col[r]];
                             }
                         }
 
@@ -458,7 +458,7 @@ namespace PririTia.alleLix
                             List<string> col = result.AekqZX[i];
                             for (int r = 0; r < result.RowCount; r++)
                             {
-                                if (AeKzG4j.ContainsKey(col[r])) col[r] = AeKzG4j[col[r]];
+                                if (CountryNames.ContainsKey(col[r])) col[r] = CountryNames[col[r]];
                             }
                         }
 
@@ -467,7 +467,7 @@ namespace PririTia.alleLix
                             List<string> col = result.AekqZX[i];
                             for (int r = 0; r < result.RowCount; r++)
                             {
-                                if (AejQ4q6x.ContainsKey(col[r])) col[r] = AejQ4q6x[col[r]];
+                                if (SearchAppearanceNames.ContainsKey(col[r])) col[r] = SearchAppearanceNames[col[r]];
                             }
                         }
 

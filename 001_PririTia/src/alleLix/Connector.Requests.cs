@@ -316,7 +316,7 @@ namespace PririTia.alleLix {
                 StringBuilder body = new StringBuilder();
                 StringBuilder url = new StringBuilder();
                 string method = "POST";
-                url.Append(Ae5jqxB).Append(raldaDex.g[4244]);
+                url.Append(ApiBaseUrl).Append(raldaDex.g[4244]);
                 url.Append(Uri.EscapeDataString(siteUrl));
                 url.Append(raldaDex.g[4325]);
                 url.Append(raldaDex.g[4240]);
@@ -362,7 +362,7 @@ namespace PririTia.alleLix {
             if (cts.IsCancellationRequested) return countries;
             string method = "POST";
             StringBuilder url = new StringBuilder();
-            url.Append(Ae5jqxB).Append(raldaDex.g[4244]);
+            url.Append(ApiBaseUrl).Append(raldaDex.g[4244]);
             url.Append(Uri.EscapeDataString(siteUrl));
             url.Append(raldaDex.g[4325]);
             url.Append(raldaDex.g[4240]);
@@ -392,7 +392,7 @@ namespace PririTia.alleLix {
             if (cts.IsCancellationRequested) return values;
             string method = "POST";
             StringBuilder url = new StringBuilder();
-            url.Append(Ae5jqxB).Append(raldaDex.g[4244]);
+            url.Append(ApiBaseUrl).Append(raldaDex.g[4244]);
             url.Append(Uri.EscapeDataString(siteUrl));
             url.Append(raldaDex.g[4325]);
             url.Append(raldaDex.g[4240]);
@@ -419,7 +419,7 @@ namespace PririTia.alleLix {
             if (cts.IsCancellationRequested) return values;
             string method = "POST";
             StringBuilder url = new StringBuilder();
-            url.Append(Ae5jqxB).Append(raldaDex.g[4244]);
+            url.Append(ApiBaseUrl).Append(raldaDex.g[4244]);
             url.Append(Uri.EscapeDataString(siteUrl));
             url.Append(raldaDex.g[4325]);
             url.Append(raldaDex.g[4240]);
@@ -447,7 +447,7 @@ namespace PririTia.alleLix {
             if (cts.IsCancellationRequested) return values;
             string method = "POST";
             StringBuilder url = new StringBuilder();
-            url.Append(Ae5jqxB).Append(raldaDex.g[4244]);
+            url.Append(ApiBaseUrl).Append(raldaDex.g[4244]);
             url.Append(Uri.EscapeDataString(siteUrl));
             url.Append(raldaDex.g[4325]);
             url.Append(raldaDex.g[4240]);
@@ -528,8 +528,8 @@ namespace PririTia.alleLix {
         private static long Ae3qGq4w = 0;
         private static long AeXjv = 0;
 
-        public static Dictionary<string, string> AeKzG4j { get; set; } = new Dictionary<string, string>();
-        public static Dictionary<string, string> AejQ4q6x { get; set; } = new Dictionary<string, string>();
+        public static Dictionary<string, string> CountryNames { get; set; } = new Dictionary<string, string>();
+        public static Dictionary<string, string> SearchAppearanceNames { get; set; } = new Dictionary<string, string>();
 
         internal static List<Item> Aek0y4gG { get; set; } = new List<Item> {
             new Item(raldaDex.g[4276], raldaDex.g[4356]),
@@ -555,7 +555,7 @@ namespace PririTia.alleLix {
         /// <summary>
         /// Base address that the search analytics urls are built on.
         /// </summary>
-        internal static string Ae5jqxB = "https://www.googleapis.com/webmasters/v3/";
+        internal static string ApiBaseUrl = "https://www.googleapis.com/webmasters/v3/";
     }
 
 }

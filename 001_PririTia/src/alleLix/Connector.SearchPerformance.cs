@@ -201,7 +201,7 @@ namespace PririTia.alleLix
             if (Pane.IsSettingTrue(raldaDex.g[4301]) && country.Contains(raldaDex.g[190]) == true) { country = await Pane.GetReferenceValueAsync(country, cts); }
             // A country given by name or by code is reduced to its code, compared
             // case-insensitively. A value that matches nothing is passed through unchanged.
-            if (string.IsNullOrEmpty(country) == false) { foreach (string countryCode in AeKzG4j.Keys) { if (country.Equals(AeKzG4j[countryCode], StringComparison.OrdinalIgnoreCase) == true || country.Equals(countryCode, StringComparison.OrdinalIgnoreCase) == true) { country = countryCode; break; } } }
+            if (string.IsNullOrEmpty(country) == false) { foreach (string countryCode in CountryNames.Keys) { if (country.Equals(CountryNames[countryCode], StringComparison.OrdinalIgnoreCase) == true || country.Equals(countryCode, StringComparison.OrdinalIgnoreCase) == true) { country = countryCode; break; } } }
             if (Pane.HasSetting(raldaDex.g[4302]) == true) { splitBy = raldaDex.g[4302]; } else if (string.IsNullOrEmpty(country) == false) { filters.Add("{\"dimension\":\"country\",\"expression\":\"" + country + "\"}"); countryValues.Add(country); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4303] + country; } }
             List<string> deviceValues = new List<string>();
             string device = Pane.GetSetting(raldaDex.g[4275]); if (device.Contains(raldaDex.g[190]) == true) { device = await Pane.GetReferenceValueAsync(device, cts); }
@@ -210,7 +210,7 @@ namespace PririTia.alleLix
             string appearance = Pane.GetSetting(raldaDex.g[4306]); if (appearance == raldaDex.g[4296]) { appearance = string.Empty; }; if (appearance.Contains(raldaDex.g[190]) == true) { appearance = await Pane.GetReferenceValueAsync(appearance, cts); }
             // An appearance given by display name or by key is reduced to its key. An empty value
             // matches no entry and stays empty.
-            foreach (string appearanceKey in AejQ4q6x.Keys) { if (appearance.Equals(AejQ4q6x[appearanceKey], StringComparison.OrdinalIgnoreCase) == true || appearance.Equals(appearanceKey, StringComparison.OrdinalIgnoreCase) == true) { appearance = appearanceKey; break; } }
+            foreach (string appearanceKey in SearchAppearanceNames.Keys) { if (appearance.Equals(SearchAppearanceNames[appearanceKey], StringComparison.OrdinalIgnoreCase) == true || appearance.Equals(appearanceKey, StringComparison.OrdinalIgnoreCase) == true) { appearance = appearanceKey; break; } }
             if (Pane.IsSettingTrue(raldaDex.g[4307]) == true) { splitBy = raldaDex.g[4307]; } else if (string.IsNullOrEmpty(appearance) == false) { filters.Add("{\"dimension\":\"searchAppearance\",\"expression\":\"" + appearance + "\"}"); appearanceValues.Add(appearance); if (string.IsNullOrEmpty(firstLabel) == true) { firstLabel = raldaDex.g[4308] + appearance; } }
             if (splitBy == raldaDex.g[4295])
             {
@@ -275,7 +275,7 @@ namespace PririTia.alleLix
                 if (Pane.IsSettingTrue(raldaDex.g[4321]) == true && secondCountry.Contains(raldaDex.g[190]) == true) { secondCountry = await Pane.GetReferenceValueAsync(secondCountry, cts); };
                 if (string.IsNullOrEmpty(secondCountry) == false)
                 {
-                    foreach (string countryCode in AeKzG4j.Keys) { if (secondCountry.Equals(AeKzG4j[countryCode], StringComparison.OrdinalIgnoreCase) == true || secondCountry.Equals(countryCode, StringComparison.OrdinalIgnoreCase) == true) { secondCountry = countryCode; break; } }
+                    foreach (string countryCode in CountryNames.Keys) { if (secondCountry.Equals(CountryNames[countryCode], StringComparison.OrdinalIgnoreCase) == true || secondCountry.Equals(countryCode, StringComparison.OrdinalIgnoreCase) == true) { secondCountry = countryCode; break; } }
                     secondFilters.Add("{\"dimension\":\"country\",\"expression\":\"" + secondCountry + "\"}");
                     if (string.IsNullOrEmpty(secondLabel) == true) { secondLabel = raldaDex.g[4303] + secondCountry; }
                 };
@@ -286,7 +286,7 @@ namespace PririTia.alleLix
                 if (secondAppearance == raldaDex.g[4296]) { secondAppearance = string.Empty; }; if (secondAppearance.Contains(raldaDex.g[190]) == true) { secondAppearance = await Pane.GetReferenceValueAsync(secondAppearance, cts); }
                 if (string.IsNullOrEmpty(secondAppearance) == false)
                 {
-                    foreach (string appearanceKey in AejQ4q6x.Keys) { if (secondAppearance.Equals(AejQ4q6x[appearanceKey], StringComparison.OrdinalIgnoreCase) == true || secondAppearance.Equals(appearanceKey, StringComparison.OrdinalIgnoreCase) == true) { secondAppearance = appearanceKey; break; } }
+                    foreach (string appearanceKey in SearchAppearanceNames.Keys) { if (secondAppearance.Equals(SearchAppearanceNames[appearanceKey], StringComparison.OrdinalIgnoreCase) == true || secondAppearance.Equals(appearanceKey, StringComparison.OrdinalIgnoreCase) == true) { secondAppearance = appearanceKey; break; } }
                     secondFilters.Add("{\"dimension\":\"searchAppearance\",\"expression\":\"" + secondAppearance + "\"}");
                     if (string.IsNullOrEmpty(secondLabel) == true) { secondLabel = raldaDex.g[4308] + secondAppearance; }
                 };
@@ -328,7 +328,7 @@ namespace PririTia.alleLix
             DataFrame result = new DataFrame();
             StringBuilder url = new StringBuilder();
             // The site URL is escaped with Uri.EscapeDataString because it becomes a path segment.
-            url.Append(Ae5jqxB).Append(raldaDex.g[4244]); url.Append(Uri.EscapeDataString(siteUrl)); url.Append(raldaDex.g[4325]); url.Append(raldaDex.g[4240]);
+            url.Append(ApiBaseUrl).Append(raldaDex.g[4244]); url.Append(Uri.EscapeDataString(siteUrl)); url.Append(raldaDex.g[4325]); url.Append(raldaDex.g[4240]);
             try
             {
                 // Each branch below runs only when its list of labels matches the number of
@@ -806,10 +806,10 @@ namespace PririTia.alleLix
                         string value = appearanceValues[i];
                         // Values are reduced to their key before the lookup, so a display name and
                         // a key give the same label.
-                        foreach (string appearanceKey in AejQ4q6x.Keys) { if (value.Equals(AejQ4q6x[appearanceKey], StringComparison.OrdinalIgnoreCase) == true || value.Equals(appearanceKey, StringComparison.OrdinalIgnoreCase) == true) { value = appearanceKey; break; } }
+                        foreach (string appearanceKey in SearchAppearanceNames.Keys) { if (value.Equals(SearchAppearanceNames[appearanceKey], StringComparison.OrdinalIgnoreCase) == true || value.Equals(appearanceKey, StringComparison.OrdinalIgnoreCase) == true) { value = appearanceKey; break; } }
                         string label = string.Empty;
                         string displayValue = value;
-                        if (friendlyNames == true && AejQ4q6x.ContainsKey(displayValue) == true) { displayValue = AejQ4q6x[displayValue]; }
+                        if (friendlyNames == true && SearchAppearanceNames.ContainsKey(displayValue) == true) { displayValue = SearchAppearanceNames[displayValue]; }
                         if (inlineLabels == true)
                         {
                             label = displayValue + " ";
@@ -884,10 +884,10 @@ namespace PririTia.alleLix
                     for (int i = 0; i < count; i++)
                     {
                         string value = countryValues[i];
-                        foreach (string countryCode in AeKzG4j.Keys) { if (value.Equals(AeKzG4j[countryCode], StringComparison.OrdinalIgnoreCase) == true || value.Equals(countryCode, StringComparison.OrdinalIgnoreCase) == true) { value = countryCode; break; } }
+                        foreach (string countryCode in CountryNames.Keys) { if (value.Equals(CountryNames[countryCode], StringComparison.OrdinalIgnoreCase) == true || value.Equals(countryCode, StringComparison.OrdinalIgnoreCase) == true) { value = countryCode; break; } }
                         string label = string.Empty;
                         string displayValue = value;
-                        if (friendlyNames == true && AeKzG4j.ContainsKey(displayValue) == true) { displayValue = AeKzG4j[displayValue]; }
+                        if (friendlyNames == true && CountryNames.ContainsKey(displayValue) == true) { displayValue = CountryNames[displayValue]; }
                         if (inlineLabels == true)
                         {
                             label = displayValue + " ";

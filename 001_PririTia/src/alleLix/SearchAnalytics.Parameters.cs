@@ -212,7 +212,7 @@ namespace PririTia.alleLix
             {
                 // The selected key is emitted only if it still exists in the shared lookup; a
                 // stale selection adds nothing rather than failing.
-                foreach (string key in Connector.AeKzG4j.Keys)
+                foreach (string key in Connector.CountryNames.Keys)
                 {
                     if (key == Ae6j6y6w)
                     {
@@ -246,7 +246,7 @@ namespace PririTia.alleLix
             }
             else if (Aeq0xX != Aev3zYx)
             {
-                foreach (string key in Connector.AejQ4q6x.Keys)
+                foreach (string key in Connector.SearchAppearanceNames.Keys)
                 {
                     if (key == Aeq0xX)
                     {
@@ -293,7 +293,7 @@ namespace PririTia.alleLix
                 {
                     // The flag is raised inside the match, so a selection no longer present in the
                     // lookup does not count as a comparison.
-                    foreach (string key in Connector.AeKzG4j.Keys)
+                    foreach (string key in Connector.CountryNames.Keys)
                     {
                         if (key == AeJqZ)
                         {
@@ -333,7 +333,7 @@ namespace PririTia.alleLix
                 }
                 else if (AeQZ9w != Aev3zYx)
                 {
-                    foreach (string key in Connector.AejQ4q6x.Keys)
+                    foreach (string key in Connector.SearchAppearanceNames.Keys)
                     {
                         if (key == AeQZ9w)
                         {

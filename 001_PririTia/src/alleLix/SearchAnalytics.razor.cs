@@ -396,7 +396,7 @@ public partial class SearchAnalytics : ComponentBase
 
     /// <summary>
     /// Both lists get the same entries in the same order: Aev3zYx, then AeK1kJb, then one entry per
-    /// AeKzG4j key. AeqX1jG does the same for AeVYQ and Ae1kg9b using AejQ4q6x. Items are rebuilt
+    /// CountryNames key. AeqX1jG does the same for AeVYQ and Ae1kg9b using SearchAppearanceNames. Items are rebuilt
     /// from the current dictionary on every call.
     /// </summary>
     private void AeQVzZ()
@@ -404,16 +404,16 @@ public partial class SearchAnalytics : ComponentBase
         AeWYY.Clear();
         AeWYY.Add(new Item(Aev3zYx, Aev3zYx));
         AeWYY.Add(new Item(AeK1kJb, AeK1kJb));
-        foreach (var key in Connector.AeKzG4j.Keys)
+        foreach (var key in Connector.CountryNames.Keys)
         {
-            AeWYY.Add(new Item(key, Connector.AeKzG4j[key]));
+            AeWYY.Add(new Item(key, Connector.CountryNames[key]));
         }
         AeY4y0z.Clear();
         AeY4y0z.Add(new Item(Aev3zYx, Aev3zYx));
         AeY4y0z.Add(new Item(AeK1kJb, AeK1kJb));
-        foreach (var key in Connector.AeKzG4j.Keys)
+        foreach (var key in Connector.CountryNames.Keys)
         {
-            AeY4y0z.Add(new Item(key, Connector.AeKzG4j[key]));
+            AeY4y0z.Add(new Item(key, Connector.CountryNames[key]));
         }
     }
     private void AeqX1jG()
@@ -421,17 +421,17 @@ public partial class SearchAnalytics : ComponentBase
         AeVYQ.Clear();
         AeVYQ.Add(new Item(Aev3zYx, Aev3zYx));
         AeVYQ.Add(new Item(AeK1kJb, AeK1kJb));
-        foreach (var key in Connector.AejQ4q6x.Keys)
+        foreach (var key in Connector.SearchAppearanceNames.Keys)
         {
-            AeVYQ.Add(new Item(key, Connector.AejQ4q6x[key]));
+            AeVYQ.Add(new Item(key, Connector.SearchAppearanceNames[key]));
         }
 
         Ae1kg9b.Clear();
         Ae1kg9b.Add(new Item(Aev3zYx, Aev3zYx));
         Ae1kg9b.Add(new Item(AeK1kJb, AeK1kJb));
-        foreach (var key in Connector.AejQ4q6x.Keys)
+        foreach (var key in Connector.SearchAppearanceNames.Keys)
         {
-            Ae1kg9b.Add(new Item(key, Connector.AejQ4q6x[key]));
+            Ae1kg9b.Add(new Item(key, Connector.SearchAppearanceNames[key]));
         }
     }
 

@@ -363,7 +363,7 @@ namespace PririTia.brabeBex {
       // Pages are requested until the response carries no next page token. Each page is appended
       // to data. The label carries the page number so each request can be told apart.
       while (true) {
-        response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), pageToken, $"{raldaDex.g[3565]}{page}", cts);
+        response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), pageToken, $"{raldaDex.g[3565]}{page}", cts);
         if (string.IsNullOrEmpty(response)) {
           // An empty response is turned into a marked failure so that it stops the loop like any
           // other error.
@@ -494,7 +494,7 @@ namespace PririTia.brabeBex {
               if (enumValues.Count == 0) {
                 string enumQuery = raldaDex.g[3602];
 
-                string enumResponse = await Ae5q4jkW(token, loginCustomerId, customerId, enumQuery, null, raldaDex.g[3603], cts);
+                string enumResponse = await RunReportQueryAsync(token, loginCustomerId, customerId, enumQuery, null, raldaDex.g[3603], cts);
                 if (!string.IsNullOrEmpty(enumResponse) && !enumResponse.StartsWith('!')) {
                   object[,] enumRows = jsonDecoder.JsonDecode(enumResponse, raldaDex.g[2361]);
                   if (enumRows.GetLength(0) > 1 && enumRows.GetLength(1) == 2) {
@@ -1055,7 +1055,7 @@ namespace PririTia.brabeBex {
     /// The query text is JSON-escaped before being placed in the body. The page token is inserted
     /// as it is. The login header is sent only when loginCustomerId is not empty.
     /// </summary>
-    internal async Task<string> Ae5q4jkW(string token, string loginCustomerId, string customerId, string query, string pageToken, string label, CancellationTokenSource cts) {
+    internal async Task<string> RunReportQueryAsync(string token, string loginCustomerId, string customerId, string query, string pageToken, string label, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
       string json = "{\"query\":\"";
       string escapedQuery = System.Text.Json.JsonEncodedText.Encode(query.ToString()).Value;
@@ -1663,7 +1663,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3682] + raldaDex.g[3683] + raldaDex.g[3684];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3685], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3685], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1704,7 +1704,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3689] + raldaDex.g[3690] + raldaDex.g[3691];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3692], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3692], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1744,7 +1744,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3696] + raldaDex.g[3697] + raldaDex.g[3698] + raldaDex.g[3699];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3700], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3700], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1789,7 +1789,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3705] + raldaDex.g[3706] + raldaDex.g[3707];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3708], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3708], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1829,7 +1829,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3712] + raldaDex.g[3713] + raldaDex.g[3714] + raldaDex.g[3715] + raldaDex.g[3716];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3717], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3717], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1877,7 +1877,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3723] + raldaDex.g[3724] + raldaDex.g[3725] + raldaDex.g[3726] + raldaDex.g[3727];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3728], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3728], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1929,7 +1929,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3734] + raldaDex.g[3735] + raldaDex.g[3736] + raldaDex.g[3737];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3738], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3738], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1972,7 +1972,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3743] + raldaDex.g[3744] + raldaDex.g[3745];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3746], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3746], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }

@@ -368,7 +368,7 @@ namespace PririTia.cyraRa
                     foreach (string key in lists.Keys)
                     {
                         listId = key;
-                        StringBuilder url = new StringBuilder(AejyjG);
+                        StringBuilder url = new StringBuilder(EmailsUrl);
                         url.Append(raldaDex.g[2504]).Append(listId);
                         url.Append(raldaDex.g[2505]);
                         DataFrame reportTable = await AeqGKW(accessToken, url.ToString(), fullDetail, cts);
@@ -405,7 +405,7 @@ namespace PririTia.cyraRa
                     foreach (string key in lists.Keys)
                     {
                         listId = key;
-                        StringBuilder url = new StringBuilder(AejyjG);
+                        StringBuilder url = new StringBuilder(EmailsUrl);
                         url.Append(raldaDex.g[2508]).Append(listId);
                         DataFrame reportTable = await Ae3qGKG(accessToken, url.ToString(), fullDetail, cts);
 
@@ -433,7 +433,7 @@ namespace PririTia.cyraRa
                         // These are the base columns for every report. Each report type below adds
                         // its own extra fields and path suffix.
                         List<string> fields = new List<string>() { raldaDex.g[2469], raldaDex.g[2485], raldaDex.g[2487], raldaDex.g[2513] };
-                        StringBuilder url = new StringBuilder(AejyjG);
+                        StringBuilder url = new StringBuilder(EmailsUrl);
                         url.Append(raldaDex.g[2504]).Append(listId);
                         if (report == raldaDex.g[2514])
                         { url.Append(raldaDex.g[2515]); }

@@ -36,7 +36,7 @@ namespace PririTia.cyraRa
         public static string ServiceName { get; } = "Constant Contact";
 
         /// <summary>
-        /// The operation path of the account's custom contact fields (under AejyjG); a product string
+        /// The operation path of the account's custom contact fields (under EmailsUrl); a product string
         /// that is not in the source, so the list reaches no service until it is given.
         /// </summary>
         internal static string AeCustomFieldsPath = string.Empty;
@@ -270,7 +270,7 @@ namespace PririTia.cyraRa
                         if (r.ValueKind == JsonValueKind.Object && r.TryGetProperty("_links", out JsonElement links) && links.ValueKind == JsonValueKind.Object
                             && links.TryGetProperty("next", out JsonElement link) && link.ValueKind == JsonValueKind.Object && link.TryGetProperty(raldaDex.g[2584], out JsonElement href))
                         {
-                            next = AejyjG + href.ToString();
+                            next = EmailsUrl + href.ToString();
                         }
                     }
                 }
@@ -310,7 +310,7 @@ namespace PririTia.cyraRa
             DataFrame item = null;
             try
             {
-                StringBuilder url = new StringBuilder(AejyjG);
+                StringBuilder url = new StringBuilder(EmailsUrl);
                 url.Append(raldaDex.g[2504]).Append(id);
                 item = await AeReadPages(AeJV7z3j, url.ToString(), AeQKw0x, cts);
             }
@@ -323,7 +323,7 @@ namespace PririTia.cyraRa
         {
             if (string.IsNullOrEmpty(id))
                 return null;
-            DataFrame item = await AeReadPages(AeJV7z3j, AeQG1kB + id, true, cts);
+            DataFrame item = await AeReadPages(AeJV7z3j, SummaryReportsUrl + id, true, cts);
             for (int c = 0; c < item.ColumnNames.Count; c++)
             {
                 if (item.ColumnNames[c] == raldaDex.g[2557] && item.RowCount > 0)
@@ -340,7 +340,7 @@ namespace PririTia.cyraRa
         /// step sets (g[2565] or g[2502]) are not part of the request the code shows.
         /// </summary>
         private Task<DataFrame> AeJY4x0z(string token, string endMode, string startMode, CancellationTokenSource cts)
-            => AeReadPages(token, AeQG1kB, true, cts);
+            => AeReadPages(token, SummaryReportsUrl, true, cts);
 
         /// <summary>Custom contact fields of the account: field name to the header the export uses.</summary>
         internal async Task<Dictionary<string, string>> AeQG2ky(string connection, CancellationTokenSource cts)
@@ -349,7 +349,7 @@ namespace PririTia.cyraRa
             string token = await ConstantContactAccounts.GetTokenAsync(connection, false, cts);
             if (string.IsNullOrEmpty(token))
                 return fields;
-            DataFrame table = await AeReadPages(token, AejyjG + AeCustomFieldsPath, true, cts);
+            DataFrame table = await AeReadPages(token, EmailsUrl + AeCustomFieldsPath, true, cts);
             int nameColumn = -1, labelColumn = -1;
             for (int c = 0; c < table.ColumnNames.Count; c++)
             {
@@ -429,7 +429,7 @@ namespace PririTia.cyraRa
                 return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
             List<string> ids = Pane.GetSettingList(raldaDex.g[2498]);
             if (ids.Count == 0)
-                return (await AeReadPages(token, AejyjG + raldaDex.g[2504], false, cts)).objects();
+                return (await AeReadPages(token, EmailsUrl + raldaDex.g[2504], false, cts)).objects();
             return (await Aej6qX1w(token, ids, true, cts)).objects();
         }
 

@@ -132,7 +132,7 @@ namespace PririTia.cyraRa
                 // build url
                 List<string> filterColumns = Pane.GetSettingList("inFilterCols"); // get filter columns if defined
                 StringBuilder url = new StringBuilder();
-                url.Append(AejyjG);
+                url.Append(EmailsUrl);
                 url.Append(raldaDex.g[2568]);
 
                 StringBuilder body = new StringBuilder();
@@ -208,7 +208,7 @@ namespace PririTia.cyraRa
                     // inner catch turns that into an error result.
                     string exportId = (string)JsonNode.Parse(response).AsObject()["export_uuid"];
                     string qStatus;
-                    string statusUrl = AejyjG + raldaDex.g[2576] + exportId;
+                    string statusUrl = EmailsUrl + raldaDex.g[2576] + exportId;
                     qStatus = raldaDex.g[2577];
 
 
@@ -242,7 +242,7 @@ namespace PririTia.cyraRa
                     if (qStatus == raldaDex.g[2582])
                     {
                         string id = (string)statusJson["result"]["file"]["id"];
-                        string purl = AeQG1kB + id;
+                        string purl = SummaryReportsUrl + id;
                         using (Stream stream = raldaDex.AeQ0qV3w(await raldaDex.SendRequestAsync("GET", purl, token, null, "application/json", null, false, 100, "getstream", cts).ConfigureAwait(false)))
                         {
                             List<List<string>> outer = new List<List<string>>();

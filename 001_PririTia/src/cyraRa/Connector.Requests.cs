@@ -318,8 +318,8 @@ namespace PririTia.cyraRa
         private ConcurrentDictionary<int, DataFrame> requestStates = new ConcurrentDictionary<int, DataFrame>();
 
 
-        private string AejyjG = "https://api.cc.email/v3/emails"; //define the api base url
-        private string AeQG1kB = "https://api.cc.email/v3/emails/summary_reports/";
+        private string EmailsUrl = "https://api.cc.email/v3/emails"; //define the api base url
+        private string SummaryReportsUrl = "https://api.cc.email/v3/emails/summary_reports/";
         private DataFrame AeX3vQ5j = new DataFrame();
 
 
@@ -521,7 +521,7 @@ namespace PririTia.cyraRa
             {
                 await WaitForRateLimit();  //throttling for API limits
 
-                string url = AejyjG + "/account";
+                string url = EmailsUrl + "/account";
                 string response = await raldaDex.SendRequestAsync("GET", url, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                 // An empty reply gives an empty table rather than an error; replies starting with
                 // "!" are errors from the request helper.
@@ -542,7 +542,7 @@ namespace PririTia.cyraRa
         {
             DataFrame q = new DataFrame();
             StringBuilder url = new StringBuilder();
-            url.Append(AejyjG);
+            url.Append(EmailsUrl);
             url.Append("/email/reports/campaigns/status");
             if (!(string.IsNullOrEmpty(Aekq2xj)))
             {
@@ -580,7 +580,7 @@ namespace PririTia.cyraRa
                             {   //there is another page to retrieve
                                 // The next link is appended to the summary_reports base, not the
                                 // url of the first request.
-                                url = new StringBuilder(AeQG1kB + uh.ToString());
+                                url = new StringBuilder(SummaryReportsUrl + uh.ToString());
                             }
                     }
                 }
@@ -596,7 +596,7 @@ namespace PririTia.cyraRa
         {
             DataFrame q = new DataFrame();
             StringBuilder url = new StringBuilder();
-            url.Append(AejyjG);
+            url.Append(EmailsUrl);
             url.Append("/campaigns");
             try
             {
@@ -675,7 +675,7 @@ namespace PririTia.cyraRa
                                     {   //there is another page to retrieve
                                         // Paging here also builds on the summary_reports base
                                         // rather than the campaigns path.
-                                        url = new StringBuilder(AeQG1kB + uh.ToString());
+                                        url = new StringBuilder(SummaryReportsUrl + uh.ToString());
                                 }
                         }
                     }
