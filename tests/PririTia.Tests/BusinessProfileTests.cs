@@ -52,7 +52,7 @@ namespace PririTia.Tests
             // The add-in makes its HTTP client when it starts; these tests do not start it.
             aeCore.AeXyBG ??= new HttpClient();
 
-            Task<List<string>> accounts = Gbp.Connector.Current.AeJkyG("shop", new CancellationTokenSource());
+            Task<List<string>> accounts = Gbp.Connector.Current.GetBusinessAccountsAsync("shop", new CancellationTokenSource());
             HttpListenerContext first = await Next(server);
             Assert.Equal("Bearer tok-1", first.Request.Headers["Authorization"]);
             Reply(first, 200, "{\"accounts\":[{\"name\":\"accounts/111\",\"accountName\":\"Shop One\",\"type\":\"PERSONAL\"}],\"nextPageToken\":\"p2\"}");
@@ -61,7 +61,7 @@ namespace PririTia.Tests
             Reply(second, 200, "{\"accounts\":[{\"name\":\"accounts/222\",\"accountName\":\"Shop Two\"}]}");
             Assert.Equal(new[] { "Shop One | 111", "Shop Two | 222" }, await accounts);
 
-            Task<List<string>> locations = Gbp.Connector.Current.AeqQZg("shop", "111", new CancellationTokenSource());
+            Task<List<string>> locations = Gbp.Connector.Current.GetBusinessLocationsAsync("shop", "111", new CancellationTokenSource());
             HttpListenerContext third = await Next(server);
             Assert.Equal("/accounts/111/locations", third.Request.Url.AbsolutePath);
             Reply(third, 403, "{\"error\":{\"code\":403,\"status\":\"PERMISSION_DENIED\"}}");

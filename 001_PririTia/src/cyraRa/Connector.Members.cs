@@ -72,7 +72,7 @@ namespace PririTia.cyraRa
         /// Value of a setting; a value that holds a reference ('!') is read from the workbook first.
         /// Empty when the setting is missing.
         /// </summary>
-        private async Task<string> AejwQ1k(string name, CancellationTokenSource cts)
+        private async Task<string> GetSettingValueAsync(string name, CancellationTokenSource cts)
         {
             string value = Pane.GetSetting(name);
             if (!string.IsNullOrEmpty(value) && value.Contains('!'))
@@ -376,7 +376,7 @@ namespace PririTia.cyraRa
         /// <summary>Account the step names (g[580]), a reference read first, '*' the default one.</summary>
         private async Task<string> AeStepAccount(CancellationTokenSource cts)
         {
-            string account = await AejwQ1k(raldaDex.g[580], cts);
+            string account = await GetSettingValueAsync(raldaDex.g[580], cts);
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
                 account = ConstantContactAccounts.GetDefaultAccount();
             return account;
@@ -401,7 +401,7 @@ namespace PririTia.cyraRa
             string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
-            string ids = await AejwQ1k(raldaDex.g[2358], cts);
+            string ids = await GetSettingValueAsync(raldaDex.g[2358], cts);
             return (await AekK6yJ(token, ids, raldaDex.g[175], true, cts)).objects();
         }
 

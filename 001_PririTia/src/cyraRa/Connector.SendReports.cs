@@ -61,7 +61,7 @@ namespace PririTia.cyraRa
                 if (endpoint == aeCore.g[2401])
                 {
                     url.Append(aeCore.g[2417]).Append(ConstantContactAccounts.Ae4qwK4g);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         Aexq9k7y(url, aeCore.g[2386] + accountId);
                     else AppendExtraParameter(url, aeCore.g[2387]);
@@ -95,7 +95,7 @@ namespace PririTia.cyraRa
                     urls = AppendSettingValueToEach(urls, aeCore.g[2416]);
                     urls = AppendToEach(urls, aeCore.g[2419] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2386] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2387]);
@@ -317,7 +317,7 @@ namespace PririTia.cyraRa
                     urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
                     urls = AppendToEach(urls, aeCore.g[2423] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -351,7 +351,7 @@ namespace PririTia.cyraRa
                     urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
                     urls = AppendToEach(urls, aeCore.g[2357] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -368,7 +368,7 @@ namespace PririTia.cyraRa
                     urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
                     urls = AppendToEach(urls, aeCore.g[2363] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -385,7 +385,7 @@ namespace PririTia.cyraRa
                     urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
                     urls = AppendToEach(urls, aeCore.g[2365] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -402,7 +402,7 @@ namespace PririTia.cyraRa
                     urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
                     urls = AppendToEach(urls, aeCore.g[2367] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -419,7 +419,7 @@ namespace PririTia.cyraRa
                     urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
                     urls = AppendToEach(urls, aeCore.g[2369] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -436,7 +436,7 @@ namespace PririTia.cyraRa
                     urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
                     urls = AppendToEach(urls, aeCore.g[2371] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);

@@ -83,7 +83,7 @@ namespace PririTia.cyraRa
 				urls = AeQ0bG3x(urls, aeCore.g[1413]);
 
 				// add arguments
-				string include = await AejwQ1k(aeCore.g[2358], cts);
+				string include = await GetSettingValueAsync(aeCore.g[2358], cts);
 				if (!string.IsNullOrEmpty(include))
 					urls = AeJj0bj(urls, aeCore.g[2386] + include);
 				else urls = AeQ0bG3x(urls, aeCore.g[2387]);
@@ -287,7 +287,7 @@ namespace PririTia.cyraRa
 					// add arguments
 					AppendExtraParameter(url, aeCore.g[33]);
 					AppendExtraParameter(url, aeCore.g[1413]);
-					string customField = await AejwQ1k(aeCore.g[2358], cts);
+					string customField = await GetSettingValueAsync(aeCore.g[2358], cts);
 					if (!string.IsNullOrEmpty(customField))
 						Aexq9k7y(url, aeCore.g[2386] + customField);
 					else AppendExtraParameter(url, aeCore.g[2387]);

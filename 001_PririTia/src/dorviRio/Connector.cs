@@ -85,7 +85,7 @@ namespace PririTia.dorviRio
         /// The Business Profile accounts the login account can reach, as "name, separator, id";
         /// no account, no token, a refused request or a cancelled call gives what was read so far.
         /// </summary>
-        internal async Task<List<string>> AeJkyG(string account, CancellationTokenSource cts)
+        internal async Task<List<string>> GetBusinessAccountsAsync(string account, CancellationTokenSource cts)
         {
             List<string> entries = new List<string>();
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account)) { return entries; }
@@ -97,9 +97,9 @@ namespace PririTia.dorviRio
 
         /// <summary>
         /// The locations of a Business Profile account (its id, what follows the separator), as
-        /// "title, separator, id"; as AeJkyG for errors.
+        /// "title, separator, id"; as GetBusinessAccountsAsync for errors.
         /// </summary>
-        internal async Task<List<string>> AeqQZg(string account, string businessAccountId, CancellationTokenSource cts)
+        internal async Task<List<string>> GetBusinessLocationsAsync(string account, string businessAccountId, CancellationTokenSource cts)
         {
             List<string> entries = new List<string>();
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account) || string.IsNullOrEmpty(businessAccountId)) { return entries; }

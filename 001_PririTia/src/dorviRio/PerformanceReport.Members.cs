@@ -254,7 +254,7 @@ namespace PririTia.dorviRio
                             Aek3b3vG = CurrentAccountName;
                             if (Aek3b3vG.StartsWith('*'))
                                 Aek3b3vG = Aek3b3vG.Substring(1);
-                            List<string> names = await Connector.Current.AeJkyG(Aek3b3vG, scope.Ae6vGJ3g);
+                            List<string> names = await Connector.Current.GetBusinessAccountsAsync(Aek3b3vG, scope.Ae6vGJ3g);
                             SetLocations(names);
                         }
                     }
@@ -292,7 +292,7 @@ namespace PririTia.dorviRio
                     // The separator is taken to be three characters long, as AeA0yGn4F1_ takes it.
                     if (Ae5xbjw != null && Ae5xbjw.Contains(aeCore.MessageSeparator))
                         Ae5xbjw = Ae5xbjw.Substring(Ae5xbjw.IndexOf(aeCore.MessageSeparator) + 3);
-                    List<string> locations = await Connector.Current.AeqQZg(Aek3b3vG, Ae5xbjw, scope.Ae6vGJ3g);
+                    List<string> locations = await Connector.Current.GetBusinessLocationsAsync(Aek3b3vG, Ae5xbjw, scope.Ae6vGJ3g);
                     SetLocationOptions(locations);
                 }
                 finally

@@ -87,7 +87,7 @@ namespace PririTia.dorviRio
                     } // end if-else
                 } // end if-else
             } // end if
-            List<string> data = await Connector.Current.AeJkyG(Aek3b3vG, cts);
+            List<string> data = await Connector.Current.GetBusinessAccountsAsync(Aek3b3vG, cts);
             SetLocations(data);
 
             Ae5xbjw = GetArg(aeCore.g[6123]);
@@ -103,7 +103,7 @@ namespace PririTia.dorviRio
             } // end for
 
             // The options are fetched with the saved location value, not with CurrentLocation.
-            List<string> optionData = await Connector.Current.AeqQZg(Aek3b3vG, Ae5xbjw, cts);
+            List<string> optionData = await Connector.Current.GetBusinessLocationsAsync(Aek3b3vG, Ae5xbjw, cts);
             SetLocationOptions(optionData);
 
             Aexb2k9z = GetArg(aeCore.g[3844]);

@@ -156,7 +156,7 @@ namespace PririTia.dorviRio
                         Aek3b3vG = Aek3b3vG.Substring(1);
                     }
 
-                    List<string?> names = await Connector.Current.AeJkyG(Aek3b3vG, scope.Ae6vGJ3g);
+                    List<string?> names = await Connector.Current.GetBusinessAccountsAsync(Aek3b3vG, scope.Ae6vGJ3g);
 
                     Aeq6yWg(names);
                 }
@@ -193,7 +193,7 @@ namespace PririTia.dorviRio
 
                     Aek3b3vG = await Aev7xg5y.ResolveInput(value, scope.Ae6vGJ3g);
 
-                    List<string?> names = await Connector.Current.AeJkyG(Aek3b3vG, scope.Ae6vGJ3g);
+                    List<string?> names = await Connector.Current.GetBusinessAccountsAsync(Aek3b3vG, scope.Ae6vGJ3g);
 
                     Aeq6yWg(names);
                 }
