@@ -61,7 +61,7 @@ namespace PririTia.Tests
                 "/v1/customers/200/googleAds:search" => (HttpStatusCode.OK, Clients(("200", "Sub-agency", true), ("400", "Cafe", false), ("300", "Shop", false))),
                 _ => (HttpStatusCode.NotFound, "{}"),
             });
-            Ads.Connector connector = new Ads.Connector { AeJ5vQQ = "https://ads.test/v1/" };
+            Ads.Connector connector = new Ads.Connector { ApiBaseUrl = "https://ads.test/v1/" };
 
             Dictionary<string, Ads.AdsCustomer> customers = await connector.GetCustomersAsync("amy", new CancellationTokenSource());
 
@@ -82,7 +82,7 @@ namespace PririTia.Tests
         public async Task Account_lookup_without_a_token_or_with_a_refused_listing_gives_no_customers()
         {
             using FakeWeb ads = new FakeWeb((request, body) => (HttpStatusCode.Unauthorized, "{\"error\":{\"message\":\"expired\",\"code\":401}}"));
-            Ads.Connector connector = new Ads.Connector { AeJ5vQQ = "https://ads.test/v1/" };
+            Ads.Connector connector = new Ads.Connector { ApiBaseUrl = "https://ads.test/v1/" };
 
             Assert.Empty(await connector.GetCustomersAsync("nobody", new CancellationTokenSource()));
             Assert.Empty(ads.Requests);

@@ -135,7 +135,7 @@ namespace PririTia.brabeBex
                         raldaDex.AekVGY(tblName, null);
                         List<string> valueset =
                         [
-                            raldaDex.g[3598] + "\"" + Connector.Current.AeJ5vQQ + "\""
+                            raldaDex.g[3598] + "\"" + Connector.Current.ApiBaseUrl + "\""
                         ];
                         raldaDex.AeqjgB(tblName, valueset);
                         // The fetches run one after another with the same cancellation token;

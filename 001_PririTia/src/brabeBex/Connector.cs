@@ -30,7 +30,7 @@ namespace PririTia.brabeBex {
 
     private string resourceCacheFile = raldaDex.g[3623];
     private string lookupCacheFile = raldaDex.g[3596];
-    internal string AeJ5vQQ = raldaDex.g[3624];
+    internal string ApiBaseUrl = raldaDex.g[3624];
 
     public Connector() {
     }
@@ -434,9 +434,9 @@ namespace PririTia.brabeBex {
                   // A cache built for another API base, or one with no version line, is emptied
                   // and rebuilt by the lookup queries. Each query appends to the file after the
                   // header.
-                  if (cachedVersion != AeJ5vQQ) {
+                  if (cachedVersion != ApiBaseUrl) {
                     raldaDex.AekVGY(cacheFile, null);
-                    var header = new List<string>() { $"{raldaDex.g[3598]}{"\""}{AeJ5vQQ}{"\""}" };
+                    var header = new List<string>() { $"{raldaDex.g[3598]}{"\""}{ApiBaseUrl}{"\""}" };
                     raldaDex.AeqjgB(cacheFile, header);
                     await Current.AeVV5x(profile, cts);
                     await Current.AeYKB(profile, customerId, loginCustomerId, cts);
@@ -939,7 +939,7 @@ namespace PririTia.brabeBex {
         List<string> resourceNames = new List<string>();
         var headers = new NameValueCollection();
         headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
-        string url = $"{AeJ5vQQ}{raldaDex.g[3629]}";
+        string url = $"{ApiBaseUrl}{raldaDex.g[3629]}";
         string response = await AeJQg2k("GET", url, token, headers, null, null, false, 100, raldaDex.g[3630], cts).ConfigureAwait(false);
         // A failed listing is returned as a single entry keyed by the error id, with the message
         // as its name. Callers that only count entries still get one row to show.
@@ -1007,7 +1007,7 @@ namespace PririTia.brabeBex {
       var headers = new NameValueCollection();
       headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
       headers.Add(raldaDex.g[3635], loginCustomerId);
-      string url = $"{AeJ5vQQ}{raldaDex.g[3632]}{loginCustomerId}{raldaDex.g[3636]}";
+      string url = $"{ApiBaseUrl}{raldaDex.g[3632]}{loginCustomerId}{raldaDex.g[3636]}";
       string sql = "{\"query\": \"SELECT customer_client.client_customer,customer_client.level,customer_client.manager," + raldaDex.g[3637] + "customer_client.id FROM customer_client\"}";
       string response = await AeJQg2k("POST", url, token, headers, "application/json", sql, false, 100, raldaDex.g[3638], cts).ConfigureAwait(false);
       if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1070,7 +1070,7 @@ namespace PririTia.brabeBex {
       if (!string.IsNullOrEmpty(loginCustomerId)) {
         headers.Add(raldaDex.g[3645], loginCustomerId);
       }
-      string url = $"{AeJ5vQQ}{raldaDex.g[3632]}{customerId}{raldaDex.g[3636]}";
+      string url = $"{ApiBaseUrl}{raldaDex.g[3632]}{customerId}{raldaDex.g[3636]}";
       return await AeJQg2k("POST", url, token, headers, "application/json", json, false, 100, label, cts).ConfigureAwait(false);
     }
 
@@ -1090,7 +1090,7 @@ namespace PririTia.brabeBex {
         }
         var headers = new NameValueCollection();
         headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
-        string url = $"{AeJ5vQQ}{raldaDex.g[3647]}";
+        string url = $"{ApiBaseUrl}{raldaDex.g[3647]}";
         string fieldQuery = raldaDex.g[3648];
         string sql = "{\"query\":\"" + fieldQuery + "\"}";
         string response = await AeJQg2k("POST", url, token, headers, "application/json", sql, false, 100, raldaDex.g[3649], cts).ConfigureAwait(false);

@@ -48,7 +48,7 @@ namespace PririTia.cyraRa
             {
                 if (Current != null)
                 {
-                    Current.AeKZGK = DateTime.Now;
+                    Current.LastRequestTime = DateTime.Now;
                 }
             }
         }
@@ -230,13 +230,13 @@ namespace PririTia.cyraRa
         {
             if (AeXk8v8y)
             {
-                TimeSpan remaining = AeKZGK.AddMilliseconds(275) - DateTime.Now;
+                TimeSpan remaining = LastRequestTime.AddMilliseconds(275) - DateTime.Now;
                 if (remaining > TimeSpan.Zero)
                 {
                     await Task.Delay(remaining);
                 }
             }
-            AeKZGK = DateTime.Now;
+            LastRequestTime = DateTime.Now;
         }
 
         /// <summary>

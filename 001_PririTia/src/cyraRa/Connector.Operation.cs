@@ -189,10 +189,10 @@ namespace PririTia.cyraRa
 									request = new StringBuilder(aeCore.g[2456] + jobId);
 									request.Append(aeCore.g[2375]).Append(ConstantContactAccounts.Ae4qwK4g);
 									// Only the part of the 5 s interval not already spent since
-									// AeKZGK is waited. If 2000 ms have passed, the wait is 3000
+									// LastRequestTime is waited. If 2000 ms have passed, the wait is 3000
 									// ms; if 5000 ms or more have passed, there is no wait.
 									int millisecondsDelay = pollDelay;
-									TimeSpan timeSpan = DateTime.Now - AeKZGK;
+									TimeSpan timeSpan = DateTime.Now - LastRequestTime;
 									int TicksDiff = (int)timeSpan.TotalMilliseconds;
 									if (TicksDiff < millisecondsDelay)
 									{

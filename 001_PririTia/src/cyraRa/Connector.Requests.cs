@@ -311,7 +311,7 @@ namespace PririTia.cyraRa
 
 
         //connector specific variables
-        private DateTime AeKZGK = DateTime.Now;
+        private DateTime LastRequestTime = DateTime.Now;
         //Json helper
         private JsonTableDecoder AeVJJv = new JsonTableDecoder();
 
