@@ -43,7 +43,7 @@ namespace PririTia.Tests
         [Fact]
         public async Task Account_pages_become_name_and_id_entries_and_a_refused_location_list_gives_none()
         {
-            Gbp.BusinessProfileAccounts.Ae8jx5wX("shop", new Dictionary<string, string> { { "#token", "tok-1" } });
+            Gbp.BusinessProfileAccounts.SaveTokens("shop", new Dictionary<string, string> { { "#token", "tok-1" } });
             using HttpListener server = new HttpListener();
             string address = "http://localhost:" + FreePort() + "/";
             server.Prefixes.Add(address);
@@ -52,7 +52,7 @@ namespace PririTia.Tests
             // The add-in makes its HTTP client when it starts; these tests do not start it.
             aeCore.AeXyBG ??= new HttpClient();
 
-            Task<List<string>> accounts = Gbp.Connector.Ae4vbg0k.AeJkyG("shop", new CancellationTokenSource());
+            Task<List<string>> accounts = Gbp.Connector.Current.GetBusinessAccountsAsync("shop", new CancellationTokenSource());
             HttpListenerContext first = await Next(server);
             Assert.Equal("Bearer tok-1", first.Request.Headers["Authorization"]);
             Reply(first, 200, "{\"accounts\":[{\"name\":\"accounts/111\",\"accountName\":\"Shop One\",\"type\":\"PERSONAL\"}],\"nextPageToken\":\"p2\"}");
@@ -61,7 +61,7 @@ namespace PririTia.Tests
             Reply(second, 200, "{\"accounts\":[{\"name\":\"accounts/222\",\"accountName\":\"Shop Two\"}]}");
             Assert.Equal(new[] { "Shop One | 111", "Shop Two | 222" }, await accounts);
 
-            Task<List<string>> locations = Gbp.Connector.Ae4vbg0k.AeqQZg("shop", "111", new CancellationTokenSource());
+            Task<List<string>> locations = Gbp.Connector.Current.GetBusinessLocationsAsync("shop", "111", new CancellationTokenSource());
             HttpListenerContext third = await Next(server);
             Assert.Equal("/accounts/111/locations", third.Request.Url.AbsolutePath);
             Reply(third, 403, "{\"error\":{\"code\":403,\"status\":\"PERMISSION_DENIED\"}}");

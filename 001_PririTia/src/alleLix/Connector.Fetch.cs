@@ -26,16 +26,16 @@ namespace PririTia.alleLix
             // build url
             if (resolveReference && account.Contains(g[190]))
             {
-                account = await AeX8y3b7j.GetReferenceValueAsync(account, cts);
+                account = await Pane.GetReferenceValueAsync(account, cts);
             }
             // An empty value, or one starting with '*', falls back to the default from SearchConsoleAccounts.
             if (String.IsNullOrEmpty(account) || account.StartsWith('*')) account = SearchConsoleAccounts.GetDefaultAccount();
 
             StringBuilder b = new StringBuilder();
-            b.Append(Ae5jqxB).Append(g[4236]);
+            b.Append(ApiBaseUrl).Append(g[4236]);
             b.Append(g[4240]);
-            if (!String.IsNullOrEmpty(AeX8y3b7j.Aej2vqX)) {
-                b.Append(g[3931]).Append(Uri.EscapeDataString(AeX8y3b7j.Aej2vqX));
+            if (!String.IsNullOrEmpty(Pane.Aej2vqX)) {
+                b.Append(g[3931]).Append(Uri.EscapeDataString(Pane.Aej2vqX));
             }
 
             DataFrame  o = await this.AeQ3kYw(g[4236], b , account, cts);
@@ -51,7 +51,7 @@ namespace PririTia.alleLix
 
         /// <summary>
         /// Fetches every page for one request, merges them, reorders and renames columns, adds
-        /// constant columns, then sorts and trims the rows. The finished table is stored in Aex6ywX
+        /// constant columns, then sorts and trims the rows. The finished table is stored in requestStates
         /// under Ae9b1zbV.
         /// </summary>
         private async Task FetchAllPagesAsync(String AeJV7z3j, String Aekw4j5q, StringBuilder Aevqz5w, StringBuilder AebzvV, int Ae9b1zbV, DataFrame AexX6kx, List<string> AekJq0v, List<string> Aevk0jy, bool AejKQb, List<string> AeVWkX, int Ae3vQXB, CancellationTokenSource cts)
@@ -64,7 +64,7 @@ namespace PririTia.alleLix
             while (Aevqz5w.Length > 0)
             {
                 DataFrame page = new DataFrame();
-                // An empty value here returns before anything is stored in Aex6ywX.
+                // An empty value here returns before anything is stored in requestStates.
                 if (String.IsNullOrEmpty(AeJV7z3j)) return;
 
                 await WaitForRateLimit();
@@ -140,7 +140,7 @@ namespace PririTia.alleLix
                             for (int r = 0; r < result.RowCount; r++)
                             {
                                 // Values with no entry in the lookup are left as they are.
-                                if (AeKzG4j.ContainsKey(col[r])) col[r] = AeKzG4j[col[r]];
+                                if (CountryNames.ContainsKey(col[r])) col[r] = CountryNames[col[r]];
                             }
                         }
 
@@ -149,7 +149,7 @@ namespace PririTia.alleLix
                             List<string> col = result.AekqZX[i];
                             for (int r = 0; r < result.RowCount; r++)
                             {
-                                if (AejQ4q6x.ContainsKey(col[r])) col[r] = AejQ4q6x[col[r]];
+                                if (SearchAppearanceNames.ContainsKey(col[r])) col[r] = SearchAppearanceNames[col[r]];
                             }
                         }
 
@@ -388,7 +388,7 @@ namespace PririTia.alleLix
 
             // The table is stored under Ae9b1zbV instead of being returned. TryAdd keeps the first
             // table if the same key is used twice.
-            Aex6ywX.TryAdd(Ae9b1zbV, result);
+            requestStates.TryAdd(Ae9b1zbV, result);
         }
 
         /// <summary>
@@ -458,7 +458,7 @@ namespace PririTia.alleLix
                             List<string> col = result.AekqZX[i];
                             for (int r = 0; r < result.RowCount; r++)
                             {
-                                if (AeKzG4j.ContainsKey(col[r])) col[r] = AeKzG4j[col[r]];
+                                if (CountryNames.ContainsKey(col[r])) col[r] = CountryNames[col[r]];
                             }
                         }
 
@@ -467,7 +467,7 @@ namespace PririTia.alleLix
                             List<string> col = result.AekqZX[i];
                             for (int r = 0; r < result.RowCount; r++)
                             {
-                                if (AejQ4q6x.ContainsKey(col[r])) col[r] = AejQ4q6x[col[r]];
+                                if (SearchAppearanceNames.ContainsKey(col[r])) col[r] = SearchAppearanceNames[col[r]];
                             }
                         }
 

@@ -321,7 +321,7 @@ namespace PririTia.alleLix
             raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
-            LoginResult = await SearchConsoleAccounts.AeJGj(settings, cts).ConfigureAwait(false);
+            LoginResult = await SearchConsoleAccounts.CompleteAuthorizationAsync(settings, cts).ConfigureAwait(false);
             if (LoginResult.ContainsKey(raldaDex.g[47]))
                 return;
 
@@ -345,7 +345,7 @@ namespace PririTia.alleLix
             }
             else
             {
-                accountId = await SearchConsoleAccounts.AeqZJk(LoginResult, cts).ConfigureAwait(false);
+                accountId = await SearchConsoleAccounts.GetUserInfoAsync(LoginResult, cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(accountId))
                 {
                     LoginResult[raldaDex.g[33]] = accountId;

@@ -12,9 +12,9 @@ namespace PririTia.belveVia
     {
         internal static Connector Current;
 
-        public static WorkbookPane AeX8y3b7j { get; set; } = null;
+        public static WorkbookPane Pane { get; set; } = null;
 
-        public static string AeQ0v8xv { get; } = "Google Analytics";
+        public static string ServiceName { get; } = "Google Analytics";
 
         /// <summary>
         /// Base addresses of the Admin and Data services. They are product strings that are not
@@ -25,7 +25,7 @@ namespace PririTia.belveVia
         internal static string Ae0qj8kY = string.Empty;
 
         /// <summary>Rows per page that the request builders cap at (maxResults, the page-size limit).</summary>
-        private int Ae6q9gw1v => maxResults;
+        private int PageSizeLimit => maxResults;
 
         /// <summary>Account summaries by connection name, kept for the session.</summary>
         internal static Dictionary<string, List<AnalyticsAccount>> AccountSummariesByConnection = new Dictionary<string, List<AnalyticsAccount>>();
@@ -35,17 +35,11 @@ namespace PririTia.belveVia
         internal static Dictionary<string, string> ApiNamesByDeprecatedName = new Dictionary<string, string>();
         internal static string AeQX3gG;
 
-        /// <summary>Finished request tables by group index.</summary>
-        internal ConcurrentDictionary<int, DataFrame> Aex6ywX => requestStates;
-
-        /// <summary>Metric-expression operators and the names they take in a metric's name (headerLabels).</summary>
-        private Dictionary<string, string> AeX4jzJ => headerLabels;
-
         /// <summary>
         /// Connector options (name to value), kept in the options file of the data folder; the
-        /// report page reads it as Connector.Ae2xQ1vY (custom metric names).
+        /// report page reads it as Connector.ConnectorOptions (custom metric names).
         /// </summary>
-        internal static Dictionary<string, string> Ae2xQ1vY = new Dictionary<string, string>();
+        internal static Dictionary<string, string> ConnectorOptions = new Dictionary<string, string>();
 
         /// <summary>Name of the options file; a product string that is not in the source.</summary>
         private string AeX7x2jV = string.Empty;
@@ -80,15 +74,15 @@ namespace PririTia.belveVia
         /// gives this connector's functions are not in the source (those Get_Specific_Data_From_Family
         /// compares are the run's), so every selector opens the page.
         /// </summary>
-        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
+            if (cts.IsCancellationRequested) { return stepLines; }
             if (!raldaDex.Ae8xbQZ)
             {
                 await raldaDex.Ae6k6q7zK;
             }
-            GA4Reports.Ae8kg5g5y = Ae8kg5g5y;
-            return await AeX8y3b7j.OpenPageAsync(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, Ae8kg5g5y ?? new List<string>(), 700d, 800d, cts);
+            GA4Reports.Ae8kg5g5y = stepLines;
+            return await Pane.OpenPageAsync(typeof(GA4Reports).GetCustomAttribute<RouteAttribute>().Template, stepLines ?? new List<string>(), 700d, 800d, cts);
         }
 
         /// <summary>The dimension and metric catalogue of a property (Load_Metadata).</summary>
@@ -141,7 +135,7 @@ namespace PririTia.belveVia
         public async Task<object> AeQ0q5g5k(string connectionName, CancellationTokenSource cts)
         {
             if (cts.IsCancellationRequested) { return null; }
-            string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+            string profile = Pane.GetSetting(raldaDex.g[580]);
             if (string.IsNullOrEmpty(profile) || profile.StartsWith('*'))
             {
                 profile = AnalyticsAccounts.GetDefaultAccount();

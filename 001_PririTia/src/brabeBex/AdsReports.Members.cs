@@ -303,17 +303,17 @@ namespace PririTia.brabeBex
             foreach (var key in res.AeV2qk0b)
             {
                 AdsField definition = null;
-                if (Connector.AeqQb0w.ContainsKey(key))
-                    definition = Connector.AeqQb0w[key];
-                else if (Connector.AeWgb.ContainsKey(key))
-                    definition = Connector.AeWgb[key];
+                if (Connector.SegmentFields.ContainsKey(key))
+                    definition = Connector.SegmentFields[key];
+                else if (Connector.AttributeFields.ContainsKey(key))
+                    definition = Connector.AttributeFields[key];
                 if (definition == null)
                     continue;
                 if (definition.AekVX5b == raldaDex.g[3607])
                     Aejj6k5w = true;
                 if (excluded.Contains(key))
                     continue;
-                string label = Connector.AeqBYX(key.Replace(raldaDex.g[3605], string.Empty));
+                string label = Connector.DisplayNameFromSnakeCase(key.Replace(raldaDex.g[3605], string.Empty));
                 if (!key.StartsWith(raldaDex.g[3605]))
                     label = raldaDex.g[5893] + label;
                 OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), definition, OfferedDimensions);
@@ -321,15 +321,15 @@ namespace PririTia.brabeBex
 
             foreach (var key in res.AekQkB)
             {
-                if (excluded.Contains(key) || !Connector.AeWgb.ContainsKey(key))
+                if (excluded.Contains(key) || !Connector.AttributeFields.ContainsKey(key))
                     continue;
-                var definition = Connector.AeWgb[key];
+                var definition = Connector.AttributeFields[key];
                 if (definition.Ae2kwgw.Count > 0)
                 {
                     foreach (var childKey in definition.Ae2kwgw)
                     {
-                        if (Connector.AeWgb.ContainsKey(childKey))
-                            OfferField(new Item(childKey, FieldLabel(resourceKey, childKey)), Connector.AeWgb[childKey], OfferedDimensions);
+                        if (Connector.AttributeFields.ContainsKey(childKey))
+                            OfferField(new Item(childKey, FieldLabel(resourceKey, childKey)), Connector.AttributeFields[childKey], OfferedDimensions);
                     }
                 }
                 else
@@ -344,19 +344,19 @@ namespace PririTia.brabeBex
                     continue;
                 foreach (var groupKey in Connector.ResourceFields[related].AekQkB)
                 {
-                    if (Connector.AeWgb.ContainsKey(groupKey))
-                        OfferField(new Item(groupKey, FieldLabel(resourceKey, groupKey)), Connector.AeWgb[groupKey], OfferedDimensions);
+                    if (Connector.AttributeFields.ContainsKey(groupKey))
+                        OfferField(new Item(groupKey, FieldLabel(resourceKey, groupKey)), Connector.AttributeFields[groupKey], OfferedDimensions);
                 }
             }
 
             foreach (var key in res.Aevk0jy)
             {
-                if (excluded.Contains(key) || !Connector.Ae5qXzg.ContainsKey(key))
+                if (excluded.Contains(key) || !Connector.MetricFields.ContainsKey(key))
                     continue;
-                string label = Connector.AeqBYX(key.Replace(raldaDex.g[3604], string.Empty));
+                string label = Connector.DisplayNameFromSnakeCase(key.Replace(raldaDex.g[3604], string.Empty));
                 if (!key.StartsWith(raldaDex.g[3604]))
                     label = raldaDex.g[5893] + label;
-                OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), Connector.Ae5qXzg[key], OfferedMetrics);
+                OfferField(new Item(key, label.Replace(raldaDex.g[3606], string.Empty)), Connector.MetricFields[key], OfferedMetrics);
             }
         }
 
@@ -366,9 +366,9 @@ namespace PririTia.brabeBex
             string prefix = resourceKey + raldaDex.g[288];
             string label;
             if (key.StartsWith(prefix))
-                label = Connector.AeqBYX(key.Substring(prefix.Length));
+                label = Connector.DisplayNameFromSnakeCase(key.Substring(prefix.Length));
             else
-                label = raldaDex.g[5893] + Connector.AeqBYX(key);
+                label = raldaDex.g[5893] + Connector.DisplayNameFromSnakeCase(key);
             return label.Replace(raldaDex.g[3606], string.Empty);
         }
 
@@ -400,7 +400,7 @@ namespace PririTia.brabeBex
             raldaDex.OpenUrl(url);
             await InvokeAsync(StateHasChanged);
 
-            _queryResult = await AdsAccounts.AeJGj(dctConfigs, _cts).ConfigureAwait(false);
+            _queryResult = await AdsAccounts.CompleteAuthorizationAsync(dctConfigs, _cts).ConfigureAwait(false);
             if (_queryResult.ContainsKey(raldaDex.g[47]))
                 return;
 
@@ -425,7 +425,7 @@ namespace PririTia.brabeBex
             }
             else
             {
-                _queryFields = await AdsAccounts.AeqZJk(_queryResult, _cts).ConfigureAwait(false);
+                _queryFields = await AdsAccounts.GetUserInfoAsync(_queryResult, _cts).ConfigureAwait(false);
                 if (!string.IsNullOrEmpty(_queryFields))
                 {
                     _queryResult[raldaDex.g[33]] = _queryFields;

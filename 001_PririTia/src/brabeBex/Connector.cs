@@ -18,11 +18,11 @@ namespace PririTia.brabeBex {
     internal static Dictionary<string, Dictionary<string, AdsCustomer>> CustomersByProfile = new Dictionary<string, Dictionary<string, AdsCustomer>>();
 
     internal static SortedDictionary<string, AdsField> ResourceFields = new SortedDictionary<string, AdsField>();
-    internal static SortedDictionary<string, AdsField> AeWgb = new SortedDictionary<string, AdsField>();
-    internal static SortedDictionary<string, AdsField> AeqQb0w = new SortedDictionary<string, AdsField>();
-    internal static SortedDictionary<string, AdsField> Ae5qXzg = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> AttributeFields = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> SegmentFields = new SortedDictionary<string, AdsField>();
+    internal static SortedDictionary<string, AdsField> MetricFields = new SortedDictionary<string, AdsField>();
 
-    internal static Dictionary<string, string> AeQgQ3y = new Dictionary<string, string>();
+    internal static Dictionary<string, string> LookupLabels = new Dictionary<string, string>();
 
     private JsonTableDecoder jsonDecoder = new JsonTableDecoder();
 
@@ -30,15 +30,15 @@ namespace PririTia.brabeBex {
 
     private string resourceCacheFile = raldaDex.g[3623];
     private string lookupCacheFile = raldaDex.g[3596];
-    internal string AeJ5vQQ = raldaDex.g[3624];
+    internal string ApiBaseUrl = raldaDex.g[3624];
 
     public Connector() {
     }
 
-    public Connector(WorkbookPane AevGZ6w) {
+    public Connector(WorkbookPane pane) {
       Current = this;
 
-      AeX8y3b7j = AevGZ6w;
+      Pane = pane;
 
       // Copies each template folder into the target location when the target is missing or older
       // than the source, and then stamps the copy with the current time. Missing sources are only
@@ -74,7 +74,7 @@ namespace PririTia.brabeBex {
       return Aej3gq3q;
     }
     public string AeQ4yGk() {
-      return AeQ0v8xv;
+      return ServiceName;
     }
 
     public NameValueCollection AeJqVJ() {
@@ -86,22 +86,22 @@ namespace PririTia.brabeBex {
     /// selector is unknown or already cancelled. It also marks the engine as idle and keeps the
     /// list as the current one.
     /// </summary>
-    public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts) {
-      if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
+    public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts) {
+      if (cts.IsCancellationRequested) { return stepLines; }
       if (!raldaDex.Ae8xbQZ) {
         await raldaDex.Ae6k6q7zK;
       }
-      Ae3j2qZZ = Ae8kg5g5y;
+      StepLines = stepLines;
       EngineRunning = false;
       if (AeVY0kJ == raldaDex.g[2076]) {
-        return await AeX8y3b7j.OpenPageAsync(raldaDex.g[3616], Ae8kg5g5y, 700d, 800d, cts);
+        return await Pane.OpenPageAsync(raldaDex.g[3616], stepLines, 700d, 800d, cts);
       } else if (AeVY0kJ == raldaDex.g[2078]) {
-        return await AeX8y3b7j.OpenPageAsync(raldaDex.g[3617], Ae8kg5g5y, 700d, 800d, cts);
+        return await Pane.OpenPageAsync(raldaDex.g[3617], stepLines, 700d, 800d, cts);
       } else if (AeVY0kJ == raldaDex.g[3618]) {
-        return await AeX8y3b7j.OpenPageAsync(raldaDex.g[3619], Ae8kg5g5y, 700d, 800d, cts);
+        return await Pane.OpenPageAsync(raldaDex.g[3619], stepLines, 700d, 800d, cts);
       }
 
-      return Ae8kg5g5y;
+      return stepLines;
     }
 
     /// <summary>
@@ -143,7 +143,7 @@ namespace PririTia.brabeBex {
     /// </summary>
     public async Task<object> AeQ0q5g5k(string AeV9jgZ, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
-      string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+      string profile = Pane.GetSetting(raldaDex.g[580]);
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
         profile = AdsAccounts.GetDefaultAccount();
       }
@@ -159,12 +159,12 @@ namespace PririTia.brabeBex {
 
     public async Task<object> AeqZk1j(string AeV9jgZ, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
-      string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
+      string profile = Pane.GetSetting(raldaDex.g[580]);
 
       // A profile given as a description is first resolved to its key. If it cannot be resolved,
       // it becomes empty, which then selects the default profile.
-      if (AeX8y3b7j.HasSetting(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
-        string resolved = await AeX8y3b7j.GetReferenceValueAsync(profile, cts);
+      if (Pane.HasSetting(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
+        string resolved = await Pane.GetReferenceValueAsync(profile, cts);
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
@@ -226,23 +226,23 @@ namespace PririTia.brabeBex {
     /// </summary>
     public async Task<object> AegjY(string AeV9jgZ, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
-      bool altMessages = AeX8y3b7j.HasSetting(raldaDex.g[3544]);
+      bool altMessages = Pane.HasSetting(raldaDex.g[3544]);
       var result = new aeTable();
-      string profile = AeX8y3b7j.GetSetting(raldaDex.g[580]);
-      if (AeX8y3b7j.HasSetting(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
-        string resolved = await AeX8y3b7j.GetReferenceValueAsync(profile, cts);
+      string profile = Pane.GetSetting(raldaDex.g[580]);
+      if (Pane.HasSetting(raldaDex.g[581]) && profile.Contains(raldaDex.g[190])) {
+        string resolved = await Pane.GetReferenceValueAsync(profile, cts);
         profile = resolved ?? string.Empty;
       }
       if (string.IsNullOrEmpty(profile) || profile.StartsWith('*')) {
         profile = AdsAccounts.GetDefaultAccount();
       }
-      string customerId = AeX8y3b7j.GetSetting(raldaDex.g[1399]);
-      string loginCustomerId = AeX8y3b7j.GetSetting(raldaDex.g[3545]);
+      string customerId = Pane.GetSetting(raldaDex.g[1399]);
+      string loginCustomerId = Pane.GetSetting(raldaDex.g[3545]);
 
       //if a user enters a description, convert it to the actual id
-      if (AeX8y3b7j.HasSetting(raldaDex.g[1401])) {
+      if (Pane.HasSetting(raldaDex.g[1401])) {
         if (customerId.Contains(raldaDex.g[190])) {
-          string resolved = await AeX8y3b7j.GetReferenceValueAsync(customerId, cts);
+          string resolved = await Pane.GetReferenceValueAsync(customerId, cts);
           customerId = resolved ?? string.Empty;
         }
         Dictionary<string, AdsCustomer> customers = await GetCustomersAsync(profile, cts);
@@ -261,7 +261,7 @@ namespace PririTia.brabeBex {
 
       StringBuilder query = new StringBuilder(raldaDex.g[3546]);
 
-      List<string> fields = AeX8y3b7j.GetSettingList(raldaDex.g[2567]);
+      List<string> fields = Pane.GetSettingList(raldaDex.g[2567]);
       bool separator = false;
       foreach (string s1 in fields) {
         if (separator) {
@@ -270,33 +270,33 @@ namespace PririTia.brabeBex {
         query.Append(s1);
       }
 
-      string resource = AeX8y3b7j.GetSetting(raldaDex.g[3547]);
+      string resource = Pane.GetSetting(raldaDex.g[3547]);
       query.Append(raldaDex.g[3548]);
       query.Append(resource);
 
-      List<string> conditions = AeX8y3b7j.GetSettingList(raldaDex.g[1411]);
-      string condition1 = AeX8y3b7j.GetSetting(raldaDex.g[3549]);
+      List<string> conditions = Pane.GetSettingList(raldaDex.g[1411]);
+      string condition1 = Pane.GetSetting(raldaDex.g[3549]);
       // Each optional condition is appended with its own prefix and joins the list entered by the
       // user.
       if (!string.IsNullOrEmpty(condition1)) {
         conditions.Add($"{raldaDex.g[3550]}{condition1}");
       }
-      string condition2 = AeX8y3b7j.GetSetting(raldaDex.g[3551]);
+      string condition2 = Pane.GetSetting(raldaDex.g[3551]);
       if (!string.IsNullOrEmpty(condition2)) {
         conditions.Add($"{raldaDex.g[3552]}{condition2}");
       }
-      string condition3 = AeX8y3b7j.GetSetting(raldaDex.g[3553]);
+      string condition3 = Pane.GetSetting(raldaDex.g[3553]);
       if (!string.IsNullOrEmpty(condition3)) {
         conditions.Add($"{raldaDex.g[3554]}{condition3}");
       }
       // An explicit date condition wins over the start and end dates.
-      string dateCondition = AeX8y3b7j.GetSetting(raldaDex.g[1414]);
+      string dateCondition = Pane.GetSetting(raldaDex.g[1414]);
       if (!string.IsNullOrEmpty(dateCondition)) {
         dateCondition = $"{raldaDex.g[3555]}{dateCondition}";
       } else {
-        string startDate = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
-        string endDate = await AeX8y3b7j.Aejwz3v(raldaDex.g[953], cts);
-        AeX8y3b7j.AeJg2xY(ref startDate, ref endDate, raldaDex.g[953]);
+        string startDate = await Pane.Ae6j4x3wq(raldaDex.g[953], cts);
+        string endDate = await Pane.Aejwz3v(raldaDex.g[953], cts);
+        Pane.AeJg2xY(ref startDate, ref endDate, raldaDex.g[953]);
         if (!string.IsNullOrEmpty(startDate) && !string.IsNullOrEmpty(endDate)) {
           var current = DateTime.Today.ToString(raldaDex.g[953]);
           // The dates are compared as ordinal strings, so this relies on the date format sorting
@@ -333,7 +333,7 @@ namespace PririTia.brabeBex {
         query.Append(dateCondition);
       }
 
-      List<string> orderBy = AeX8y3b7j.GetSettingList(raldaDex.g[1412]);
+      List<string> orderBy = Pane.GetSettingList(raldaDex.g[1412]);
       if (orderBy.Count > 0) {
         query.Append(raldaDex.g[3562]);
         separator = false;
@@ -345,7 +345,7 @@ namespace PririTia.brabeBex {
         }
       }
 
-      string limit = AeX8y3b7j.GetSetting(raldaDex.g[1413]);
+      string limit = Pane.GetSetting(raldaDex.g[1413]);
       // An empty limit, or one equal to the no-limit marker, adds no limit clause.
       if (!string.IsNullOrEmpty(limit) && limit != raldaDex.g[652]) {
         query.Append(raldaDex.g[3563]).Append(limit);
@@ -363,7 +363,7 @@ namespace PririTia.brabeBex {
       // Pages are requested until the response carries no next page token. Each page is appended
       // to data. The label carries the page number so each request can be told apart.
       while (true) {
-        response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), pageToken, $"{raldaDex.g[3565]}{page}", cts);
+        response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), pageToken, $"{raldaDex.g[3565]}{page}", cts);
         if (string.IsNullOrEmpty(response)) {
           // An empty response is turned into a marked failure so that it stops the loop like any
           // other error.
@@ -409,7 +409,7 @@ namespace PririTia.brabeBex {
             if (isLookup) {
               // The lookup table is loaded once per process. Later queries reuse it even if the
               // cache file has since changed.
-              if (AeQgQ3y.Count == 0) {
+              if (LookupLabels.Count == 0) {
                 string cachedVersion = null;
                 string cacheFile = raldaDex.CombinePath(raldaDex.UserRoot, lookupCacheFile);
                 if (raldaDex.Aek9jKg(cacheFile)) {
@@ -425,8 +425,8 @@ namespace PririTia.brabeBex {
                       if (lookupKey == raldaDex.g[3597]) {
                         cachedVersion = lookupValue;
                       } else {
-                        if (!AeQgQ3y.ContainsKey(lookupKey)) {
-                          AeQgQ3y.Add(lookupKey, lookupValue.Replace("\"", string.Empty));
+                        if (!LookupLabels.ContainsKey(lookupKey)) {
+                          LookupLabels.Add(lookupKey, lookupValue.Replace("\"", string.Empty));
                         }
                       }
                     }
@@ -434,9 +434,9 @@ namespace PririTia.brabeBex {
                   // A cache built for another API base, or one with no version line, is emptied
                   // and rebuilt by the lookup queries. Each query appends to the file after the
                   // header.
-                  if (cachedVersion != AeJ5vQQ) {
+                  if (cachedVersion != ApiBaseUrl) {
                     raldaDex.AekVGY(cacheFile, null);
-                    var header = new List<string>() { $"{raldaDex.g[3598]}{"\""}{AeJ5vQQ}{"\""}" };
+                    var header = new List<string>() { $"{raldaDex.g[3598]}{"\""}{ApiBaseUrl}{"\""}" };
                     raldaDex.AeqjgB(cacheFile, header);
                     await Current.AeVV5x(profile, cts);
                     await Current.AeYKB(profile, customerId, loginCustomerId, cts);
@@ -460,8 +460,8 @@ namespace PririTia.brabeBex {
                     if (comma > 0) {
                       string lookupKey = s.Substring(0, comma);
                       string lookupValue = s.Substring(comma + 1);
-                      if (!AeQgQ3y.ContainsKey($"{raldaDex.g[3600]}{lookupKey}")) {
-                        AeQgQ3y.Add("geoTargetConstants/" + lookupKey, lookupValue.Replace("\"", string.Empty));
+                      if (!LookupLabels.ContainsKey($"{raldaDex.g[3600]}{lookupKey}")) {
+                        LookupLabels.Add("geoTargetConstants/" + lookupKey, lookupValue.Replace("\"", string.Empty));
                       }
                     }
                   }
@@ -474,15 +474,15 @@ namespace PririTia.brabeBex {
                 // match keep their id.
                 for (int row = 0; row < data.RowCount; row++) {
                   string cell = $"{raldaDex.g[3600]}{data.TextData[key][row]}";
-                  if (cell != null && AeQgQ3y.ContainsKey(cell)) {
-                    data.TextData[key][row] = AeQgQ3y[cell];
+                  if (cell != null && LookupLabels.ContainsKey(cell)) {
+                    data.TextData[key][row] = LookupLabels[cell];
                   }
                 }
               } else {
                 for (int row = 0; row < data.RowCount; row++) {
                   string cell = data.TextData[key][row];
-                  if (cell != null && AeQgQ3y.ContainsKey(cell)) {
-                    data.TextData[key][row] = AeQgQ3y[cell];
+                  if (cell != null && LookupLabels.ContainsKey(cell)) {
+                    data.TextData[key][row] = LookupLabels[cell];
                   }
                 }
               }
@@ -494,7 +494,7 @@ namespace PririTia.brabeBex {
               if (enumValues.Count == 0) {
                 string enumQuery = raldaDex.g[3602];
 
-                string enumResponse = await Ae5q4jkW(token, loginCustomerId, customerId, enumQuery, null, raldaDex.g[3603], cts);
+                string enumResponse = await RunReportQueryAsync(token, loginCustomerId, customerId, enumQuery, null, raldaDex.g[3603], cts);
                 if (!string.IsNullOrEmpty(enumResponse) && !enumResponse.StartsWith('!')) {
                   object[,] enumRows = jsonDecoder.JsonDecode(enumResponse, raldaDex.g[2361]);
                   if (enumRows.GetLength(0) > 1 && enumRows.GetLength(1) == 2) {
@@ -531,7 +531,7 @@ namespace PririTia.brabeBex {
             string resourceName = Ae7qbYj(resource);
             // The header drops the fixed prefixes and the resource's own name, so a column of the
             // queried resource shows only its field name.
-            string header = Ae2qkGg(col.Replace(raldaDex.g[3604], string.Empty).Replace(resourceName + raldaDex.g[288], string.Empty).Replace(raldaDex.g[3605], string.Empty)).Replace(raldaDex.g[3606], string.Empty);
+            string header = DisplayNameFromCamelCase(col.Replace(raldaDex.g[3604], string.Empty).Replace(resourceName + raldaDex.g[288], string.Empty).Replace(raldaDex.g[3605], string.Empty)).Replace(raldaDex.g[3606], string.Empty);
             bool found = false;
             foreach (int key in data.ColumnNames.Keys) {
               int kind = 1;
@@ -550,12 +550,12 @@ namespace PririTia.brabeBex {
                 }
                 if (kind == 1 && !snakeName.EndsWith(raldaDex.g[1267])) {
                   string dataType = null;
-                  if (Ae5qXzg.ContainsKey(snakeName)) {
-                    dataType = Ae5qXzg[snakeName].AekVX5b;
-                  } else if (AeWgb.ContainsKey(snakeName)) {
-                    dataType = AeWgb[snakeName].AekVX5b;
-                  } else if (AeqQb0w.ContainsKey(snakeName)) {
-                    dataType = AeqQb0w[snakeName].AekVX5b;
+                  if (MetricFields.ContainsKey(snakeName)) {
+                    dataType = MetricFields[snakeName].AekVX5b;
+                  } else if (AttributeFields.ContainsKey(snakeName)) {
+                    dataType = AttributeFields[snakeName].AekVX5b;
+                  } else if (SegmentFields.ContainsKey(snakeName)) {
+                    dataType = SegmentFields[snakeName].AekVX5b;
                   }
                   if (dataType == raldaDex.g[3607]) {
                     kind = 3;
@@ -939,7 +939,7 @@ namespace PririTia.brabeBex {
         List<string> resourceNames = new List<string>();
         var headers = new NameValueCollection();
         headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
-        string url = $"{AeJ5vQQ}{raldaDex.g[3629]}";
+        string url = $"{ApiBaseUrl}{raldaDex.g[3629]}";
         string response = await AeJQg2k("GET", url, token, headers, null, null, false, 100, raldaDex.g[3630], cts).ConfigureAwait(false);
         // A failed listing is returned as a single entry keyed by the error id, with the message
         // as its name. Callers that only count entries still get one row to show.
@@ -1007,7 +1007,7 @@ namespace PririTia.brabeBex {
       var headers = new NameValueCollection();
       headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
       headers.Add(raldaDex.g[3635], loginCustomerId);
-      string url = $"{AeJ5vQQ}{raldaDex.g[3632]}{loginCustomerId}{raldaDex.g[3636]}";
+      string url = $"{ApiBaseUrl}{raldaDex.g[3632]}{loginCustomerId}{raldaDex.g[3636]}";
       string sql = "{\"query\": \"SELECT customer_client.client_customer,customer_client.level,customer_client.manager," + raldaDex.g[3637] + "customer_client.id FROM customer_client\"}";
       string response = await AeJQg2k("POST", url, token, headers, "application/json", sql, false, 100, raldaDex.g[3638], cts).ConfigureAwait(false);
       if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
@@ -1055,7 +1055,7 @@ namespace PririTia.brabeBex {
     /// The query text is JSON-escaped before being placed in the body. The page token is inserted
     /// as it is. The login header is sent only when loginCustomerId is not empty.
     /// </summary>
-    internal async Task<string> Ae5q4jkW(string token, string loginCustomerId, string customerId, string query, string pageToken, string label, CancellationTokenSource cts) {
+    internal async Task<string> RunReportQueryAsync(string token, string loginCustomerId, string customerId, string query, string pageToken, string label, CancellationTokenSource cts) {
       if (cts.IsCancellationRequested) { return null; }
       string json = "{\"query\":\"";
       string escapedQuery = System.Text.Json.JsonEncodedText.Encode(query.ToString()).Value;
@@ -1070,7 +1070,7 @@ namespace PririTia.brabeBex {
       if (!string.IsNullOrEmpty(loginCustomerId)) {
         headers.Add(raldaDex.g[3645], loginCustomerId);
       }
-      string url = $"{AeJ5vQQ}{raldaDex.g[3632]}{customerId}{raldaDex.g[3636]}";
+      string url = $"{ApiBaseUrl}{raldaDex.g[3632]}{customerId}{raldaDex.g[3636]}";
       return await AeJQg2k("POST", url, token, headers, "application/json", json, false, 100, label, cts).ConfigureAwait(false);
     }
 
@@ -1090,7 +1090,7 @@ namespace PririTia.brabeBex {
         }
         var headers = new NameValueCollection();
         headers.Add(raldaDex.g[3628], raldaDex.AeX7v1b1b(AdsAccounts.Ae3qg4gv));
-        string url = $"{AeJ5vQQ}{raldaDex.g[3647]}";
+        string url = $"{ApiBaseUrl}{raldaDex.g[3647]}";
         string fieldQuery = raldaDex.g[3648];
         string sql = "{\"query\":\"" + fieldQuery + "\"}";
         string response = await AeJQg2k("POST", url, token, headers, "application/json", sql, false, 100, raldaDex.g[3649], cts).ConfigureAwait(false);
@@ -1116,14 +1116,14 @@ namespace PririTia.brabeBex {
     /// </summary>
     private string ParseFieldMetadata(string response) {
       //clear these because they might not match exactly with the latest version
-      AeWgb.Clear();
+      AttributeFields.Clear();
       // Cleared first so fields from an older metadata response cannot remain beside the new ones.
-      Ae5qXzg.Clear();
+      MetricFields.Clear();
       ResourceFields.Clear();
-      AeqQb0w.Clear();
+      SegmentFields.Clear();
 
       raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3650]);
-      object parsed = zenvoLor.Aeq5bXY.JsonDecode(response);
+      object parsed = zenvoLor.JsonMapDecoder.JsonDecode(response);
       // The type checks guard every cast, because an item of the wrong shape would otherwise throw
       // and abort the whole parse.
       if (parsed.GetType() == typeof(JsonObjectMap<string, object>)) {
@@ -1145,7 +1145,7 @@ namespace PririTia.brabeBex {
                 }
                 if (item.ContainsKey(raldaDex.g[699])) {
                   field.name = (string)item[raldaDex.g[699]];
-                  field.Ae8x3vxQ = AeqBYX(field.name).Replace(raldaDex.g[3606], string.Empty);
+                  field.Ae8x3vxQ = DisplayNameFromSnakeCase(field.name).Replace(raldaDex.g[3606], string.Empty);
                 }
                 if (item.ContainsKey(raldaDex.g[3652])) {
                   field.AekVX5b = (string)item[raldaDex.g[3652]];
@@ -1204,11 +1204,11 @@ namespace PririTia.brabeBex {
                   if (category == raldaDex.g[3661]) {
                     ResourceFields.Add(field.name, field);
                   } else if (category == raldaDex.g[3662]) {
-                    AeWgb.Add(field.name, field);
+                    AttributeFields.Add(field.name, field);
                   } else if (category == raldaDex.g[3663]) {
-                    AeqQb0w.Add(field.name, field);
+                    SegmentFields.Add(field.name, field);
                   } else if (category == raldaDex.g[3664]) {
-                    Ae5qXzg.Add(field.name, field);
+                    MetricFields.Add(field.name, field);
                   }
                 }
               }
@@ -1231,7 +1231,7 @@ namespace PririTia.brabeBex {
       foreach (var key in ResourceFields.Keys) {
         AdsField resource = ResourceFields[key];
         try {
-          foreach (var key2 in AeWgb.Keys) {
+          foreach (var key2 in AttributeFields.Keys) {
             if (key2.StartsWith($"{key}{raldaDex.g[288]}") && !resource.AekQkB.Contains(key2)) {
               resource.AekQkB.Add(key2);
             }
@@ -1269,8 +1269,8 @@ namespace PririTia.brabeBex {
         foreach (var metric in resource.Aevk0jy) {
           List<string> compatible = new List<string>();
           foreach (var segment in resource.AeV2qk0b) {
-            if (AeqQb0w.ContainsKey(segment)) {
-              if (!AeqQb0w[segment].AeJ9w1yJ.Contains(metric) && !compatible.Contains(segment)) {
+            if (SegmentFields.ContainsKey(segment)) {
+              if (!SegmentFields[segment].AeJ9w1yJ.Contains(metric) && !compatible.Contains(segment)) {
                 compatible.Add(segment);
               }
             }
@@ -1290,15 +1290,15 @@ namespace PririTia.brabeBex {
         foreach (var segment in resource.AeV2qk0b) {
           List<string> compatible = new List<string>();
           foreach (var metric in resource.Aevk0jy) {
-            if (Ae5qXzg.ContainsKey(metric)) {
-              if (!Ae5qXzg[metric].AeJ9w1yJ.Contains(segment) && !compatible.Contains(metric)) {
+            if (MetricFields.ContainsKey(metric)) {
+              if (!MetricFields[metric].AeJ9w1yJ.Contains(segment) && !compatible.Contains(metric)) {
                 compatible.Add(metric);
               }
             }
           }
           foreach (var other in resource.AeV2qk0b) {
-            if (AeqQb0w.ContainsKey(other)) {
-              if (!AeqQb0w[other].AeJ9w1yJ.Contains(segment) && other != segment && !compatible.Contains(other)) {
+            if (SegmentFields.ContainsKey(other)) {
+              if (!SegmentFields[other].AeJ9w1yJ.Contains(segment) && other != segment && !compatible.Contains(other)) {
                 compatible.Add(other);
               }
             }
@@ -1323,15 +1323,15 @@ namespace PririTia.brabeBex {
         foreach (var related in resource.AeJ3k6v4x) {
           List<string> compatible = new List<string>();
           foreach (var metric in resource.Aevk0jy) {
-            if (Ae5qXzg.ContainsKey(metric)) {
-              if (!Ae5qXzg[metric].AeJ9w1yJ.Contains(related) && !compatible.Contains(metric)) {
+            if (MetricFields.ContainsKey(metric)) {
+              if (!MetricFields[metric].AeJ9w1yJ.Contains(related) && !compatible.Contains(metric)) {
                 compatible.Add(metric);
               }
             }
           }
           foreach (var segment in resource.AeV2qk0b) {
-            if (AeqQb0w.ContainsKey(segment)) {
-              if (!AeqQb0w[segment].AeJ9w1yJ.Contains(related) && !compatible.Contains(segment)) {
+            if (SegmentFields.ContainsKey(segment)) {
+              if (!SegmentFields[segment].AeJ9w1yJ.Contains(related) && !compatible.Contains(segment)) {
                 compatible.Add(segment);
               }
             }
@@ -1356,15 +1356,15 @@ namespace PririTia.brabeBex {
         foreach (var attribute in resource.AeqGVq) {
           List<string> compatible = new List<string>();
           foreach (var metric in resource.Aevk0jy) {
-            if (Ae5qXzg.ContainsKey(metric)) {
-              if (!Ae5qXzg[metric].AeJ9w1yJ.Contains(attribute) && !compatible.Contains(metric)) {
+            if (MetricFields.ContainsKey(metric)) {
+              if (!MetricFields[metric].AeJ9w1yJ.Contains(attribute) && !compatible.Contains(metric)) {
                 compatible.Add(metric);
               }
             }
           }
           foreach (var segment in resource.AeV2qk0b) {
-            if (AeqQb0w.ContainsKey(segment)) {
-              if (!AeqQb0w[segment].AeJ9w1yJ.Contains(attribute) && !compatible.Contains(segment)) {
+            if (SegmentFields.ContainsKey(segment)) {
+              if (!SegmentFields[segment].AeJ9w1yJ.Contains(attribute) && !compatible.Contains(segment)) {
                 compatible.Add(segment);
               }
             }
@@ -1403,9 +1403,9 @@ namespace PririTia.brabeBex {
     internal void AeqwYq() {
       Dictionary<string, SortedDictionary<string, AdsField>> groups = new Dictionary<string, SortedDictionary<string, AdsField>>();
       groups.Add(raldaDex.g[3670], ResourceFields);
-      groups.Add(raldaDex.g[3671], AeWgb);
-      groups.Add(raldaDex.g[2799], AeqQb0w);
-      groups.Add(raldaDex.g[2227], Ae5qXzg);
+      groups.Add(raldaDex.g[3671], AttributeFields);
+      groups.Add(raldaDex.g[2799], SegmentFields);
+      groups.Add(raldaDex.g[2227], MetricFields);
       Hashtable root = new Hashtable();
       foreach (var key in groups.Keys) {
         SortedDictionary<string, AdsField> group = groups[key];
@@ -1466,10 +1466,10 @@ namespace PririTia.brabeBex {
       }
 
       //clear these because they might not match exactly with the latest version
-      AeWgb.Clear();
-      Ae5qXzg.Clear();
+      AttributeFields.Clear();
+      MetricFields.Clear();
       ResourceFields.Clear();
-      AeqQb0w.Clear();
+      SegmentFields.Clear();
 
       try {
         Hashtable root = (Hashtable)Json.JsonDecode(json);
@@ -1528,11 +1528,11 @@ namespace PririTia.brabeBex {
           if (key == raldaDex.g[3670]) {
             ResourceFields = group;
           } else if (key == raldaDex.g[3671]) {
-            AeWgb = group;
+            AttributeFields = group;
           } else if (key == raldaDex.g[2799]) {
-            AeqQb0w = group;
+            SegmentFields = group;
           } else if (key == raldaDex.g[2227]) {
-            Ae5qXzg = group;
+            MetricFields = group;
           }
         }
       }
@@ -1593,7 +1593,7 @@ namespace PririTia.brabeBex {
     /// Builds a display header from camel case: a capital starts a new word and a dot becomes a
     /// slash. For example "adGroup.name" becomes "Ad Group/Name".
     /// </summary>
-    internal static string Ae2qkGg(string text) {
+    internal static string DisplayNameFromCamelCase(string text) {
       if (text == null) { return null; }
       if (text.Length < 2) { return text.ToUpper(); }
       var result = new StringBuilder();
@@ -1619,7 +1619,7 @@ namespace PririTia.brabeBex {
     /// <summary>
     /// Builds a display name from snake case, for example "ad_group.name" becomes "Ad Group/Name".
     /// </summary>
-    internal static string AeqBYX(string text) {
+    internal static string DisplayNameFromSnakeCase(string text) {
       if (text == null) { return null; }
       if (text.Length < 2) { return text.ToUpper(); }
       var result = new StringBuilder();
@@ -1652,7 +1652,7 @@ namespace PririTia.brabeBex {
     #region Added for relationships
     /// <summary>
     /// Queries one lookup resource and appends id-to-label lines to the lookup cache file while
-    /// filling AeQgQ3y. An id already in memory keeps its first label, but its line is still
+    /// filling LookupLabels. An id already in memory keeps its first label, but its line is still
     /// written. Double quotes in labels become single quotes so the quoted CSV value stays intact.
     /// A failed query returns null and writes nothing.
     /// </summary>
@@ -1663,7 +1663,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3682] + raldaDex.g[3683] + raldaDex.g[3684];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3685], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3685], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1686,8 +1686,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = label.Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1704,7 +1704,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3689] + raldaDex.g[3690] + raldaDex.g[3691];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3692], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3692], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1727,8 +1727,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = label.Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1744,7 +1744,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3696] + raldaDex.g[3697] + raldaDex.g[3698] + raldaDex.g[3699];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3700], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3700], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1772,8 +1772,8 @@ namespace PririTia.brabeBex {
               // The parent is joined in front of the label. A missing parent leaves an empty part
               // before the slash.
               label = (parent + "/" + label).Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1789,7 +1789,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3705] + raldaDex.g[3706] + raldaDex.g[3707];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3708], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3708], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1812,8 +1812,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = label.Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1829,7 +1829,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3712] + raldaDex.g[3713] + raldaDex.g[3714] + raldaDex.g[3715] + raldaDex.g[3716];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3717], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3717], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1860,8 +1860,8 @@ namespace PririTia.brabeBex {
               // Labels carry the full path, grandparent/parent/label. Missing levels become empty
               // segments.
               label = (grandParent + "/" + parent + "/" + label).Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1877,7 +1877,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3723] + raldaDex.g[3724] + raldaDex.g[3725] + raldaDex.g[3726] + raldaDex.g[3727];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3728], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3728], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1912,8 +1912,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = (label + "/" + first + "/" + second).Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1929,7 +1929,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3734] + raldaDex.g[3735] + raldaDex.g[3736] + raldaDex.g[3737];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3738], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3738], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -1955,8 +1955,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = (parent + "/" + label).Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -1972,7 +1972,7 @@ namespace PririTia.brabeBex {
       string query = raldaDex.g[3743] + raldaDex.g[3744] + raldaDex.g[3745];
       string token = await AdsAccounts.GetTokenAsync(profile, false, cts);
       if (!string.IsNullOrEmpty(token)) {
-        string response = await Ae5q4jkW(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3746], cts);
+        string response = await RunReportQueryAsync(token, loginCustomerId, customerId, query.ToString(), null, raldaDex.g[3746], cts);
         if (string.IsNullOrEmpty(response) || response.StartsWith('!')) {
           return null;
         }
@@ -2001,8 +2001,8 @@ namespace PririTia.brabeBex {
             }
             if (key != null && label != null) {
               label = label.Replace('"', '\'');
-              if (!AeQgQ3y.ContainsKey(key)) {
-                AeQgQ3y.Add(key, label);
+              if (!LookupLabels.ContainsKey(key)) {
+                LookupLabels.Add(key, label);
               }
               lines.Add($"{key}{",\""}{label}{"\""}");
             }
@@ -2014,15 +2014,15 @@ namespace PririTia.brabeBex {
     }
     #endregion Added for relationships
 
-    public static WorkbookPane AeX8y3b7j {
+    public static WorkbookPane Pane {
       get;
       set;
     } = null;
-    internal static List<string> Ae3j2qZZ {
+    internal static List<string> StepLines {
       get;
       set;
     } = new List<string>();
-    public static string AeQ0v8xv {
+    public static string ServiceName {
       get;
     } = "Google Ads";
   }

@@ -95,9 +95,9 @@ namespace PririTia.cyraRa
 
             if (arguments != null && arguments.Count > 0)
             {
-                // LoadArguments reads the arguments from connector.Aek1kXb, so they are stored
+                // LoadArguments reads the arguments from connector.ArgumentLines, so they are stored
                 // there before the call.
-                connector.Aek1kXb = arguments;
+                connector.ArgumentLines = arguments;
                 LoadArguments();
             }
         }
@@ -118,7 +118,7 @@ namespace PririTia.cyraRa
         /// </summary>
         internal List<string> GetFunction()
         {
-            return connector.Aek1kXb;
+            return connector.ArgumentLines;
         }
 
         /// <summary>
@@ -214,26 +214,26 @@ namespace PririTia.cyraRa
 
         /// <summary>
         /// Builds the argument list in a fixed order. It starts with "CampaignReports", then the
-        /// account, then "/" plus the report type, then whatever Ae7vW0x2j appends per argument,
+        /// account, then "/" plus the report type, then whatever AddArgument appends per argument,
         /// and ends with "#Defaults".
         /// </summary>
         private void Finish(string tag)
         {
             // A fresh list is used, so arguments loaded earlier never leak into the new query.
-            connector.Aek1kXb = new();
-            connector.Aek1kXb.Add("CampaignReports");
+            connector.ArgumentLines = new();
+            connector.ArgumentLines.Add("CampaignReports");
 
             if(!string.IsNullOrEmpty(textBox5.Text))
             {
                 // A typed value goes out as the key "account_id" followed by "=value". A combo
                 // choice goes out as "=value" alone. Example: "Sheet1!A1" in textBox5 gives
                 // "account_id", "=Sheet1!A1".
-                connector.Aek1kXb.Add("account_id");
-                connector.Aek1kXb.Add("=" + textBox5.Text);
+                connector.ArgumentLines.Add("account_id");
+                connector.ArgumentLines.Add("=" + textBox5.Text);
             }
             else
             {
-                connector.Aek1kXb.Add("=" + comboAccounts.Text);
+                connector.ArgumentLines.Add("=" + comboAccounts.Text);
             }
 
             foreach (string reportType in reportTypes.Keys)
@@ -243,17 +243,17 @@ namespace PririTia.cyraRa
                 // the search.
                 if (option.AeXKVX.Checked)
                 {
-                    connector.Aek1kXb.Add("/" + reportType);
+                    connector.ArgumentLines.Add("/" + reportType);
                     foreach (Ae8xY6gg argument in option.Aexy5y3k)
                     {
                         string key = argument.AexQ1yJ;
                         object o = argument.AeJg8qB;
                         object control = argument.AeXQYq;
-                        if (!connector.Ae7vW0x2j(key, o, control))
+                        if (!connector.AddArgument(key, o, control))
                         {
                             raldaDex.Ae5vj1jK.Ae6jWK6x("Cannot process the argument for " + key);
                             // Returning here skips setting DialogResult, so the dialog stays open.
-                            // The partly built list is left in Aek1kXb.
+                            // The partly built list is left in ArgumentLines.
                             return;
                         }
                     }
@@ -261,7 +261,7 @@ namespace PririTia.cyraRa
                 }
             }
 
-            connector.Aek1kXb.Add("#Defaults");
+            connector.ArgumentLines.Add("#Defaults");
             DialogResult = DialogResult.OK;
         }
 
@@ -273,7 +273,7 @@ namespace PririTia.cyraRa
         {
             connector.Aeqwb2x();
 
-            foreach (string o in connector.Aek1kXb)
+            foreach (string o in connector.ArgumentLines)
             {
                 if (o.StartsWith(raldaDex.g[173]))
                 {
@@ -283,9 +283,9 @@ namespace PririTia.cyraRa
                     string keyAndValue = o.Substring(raldaDex.g[173].Length);
                     string key = keyAndValue.Substring(0, keyAndValue.IndexOf(raldaDex.g[174]));
                     string value = keyAndValue.Substring(keyAndValue.IndexOf(raldaDex.g[174]) + 1);
-                    if (Connector.AeX8y3b7j.StepSettings.ContainsKey(key))
+                    if (Connector.Pane.StepSettings.ContainsKey(key))
                     {
-                        Object existing = Connector.AeX8y3b7j.StepSettings[key];
+                        Object existing = Connector.Pane.StepSettings[key];
                         // A repeated key turns a single string into a list. Further repeats extend
                         // a copy of that list. Example: a key seen three times ends as a list of
                         // three values in arrival order.
@@ -294,20 +294,20 @@ namespace PririTia.cyraRa
                             List<string> values = new List<string>();
                             values.Add((string)existing);
                             values.Add(value);
-                            Connector.AeX8y3b7j.StepSettings.Remove(key);
-                            Connector.AeX8y3b7j.StepSettings.Add(key, values);
+                            Connector.Pane.StepSettings.Remove(key);
+                            Connector.Pane.StepSettings.Add(key, values);
                         }
                         else if (existing.GetType() == typeof(List<string>))
                         {
                             List<string> values = new((List<string>)existing);
                             values.Add(value);
-                            Connector.AeX8y3b7j.StepSettings.Remove(key);
-                            Connector.AeX8y3b7j.StepSettings.Add(key, values);
+                            Connector.Pane.StepSettings.Remove(key);
+                            Connector.Pane.StepSettings.Add(key, values);
                         }
                     }
                     else
                     {
-                        Connector.AeX8y3b7j.StepSettings.Add(key, value);
+                        Connector.Pane.StepSettings.Add(key, value);
                     }
                 }
             }
@@ -345,7 +345,7 @@ namespace PririTia.cyraRa
             }
 
             // Keep an empty list rather than null so the wizard pages need no null checks
-            connector.Aek1kXb = new();
+            connector.ArgumentLines = new();
         }
 
 

@@ -17,7 +17,7 @@ namespace PririTia.cyraRa
         #region shared state
 
         /// <summary>The pane whose step the connector runs; the settings of the step are its StepSettings.</summary>
-        internal static WorkbookPane AeX8y3b7j { get; set; } = null;
+        internal static WorkbookPane Pane { get; set; } = null;
 
         /// <summary>Token source of the editor call now running (DoWork); the pickers link to it.</summary>
         internal CancellationTokenSource Ae1xQv5v { get; set; } = new CancellationTokenSource();
@@ -25,7 +25,7 @@ namespace PririTia.cyraRa
         internal CancellationTokenSource AxisEditorCmdPrompt { get => Ae1xQv5v; set => Ae1xQv5v = value; }
 
         /// <summary>The argument lines of the function being edited.</summary>
-        internal List<string> CurrentFunction { get => Aek1kXb; set => Aek1kXb = value; }
+        internal List<string> CurrentFunction { get => ArgumentLines; set => ArgumentLines = value; }
 
         /// <summary>False while an editor runs, true while a step runs (RunFunction).</summary>
         internal bool ActiveModalWindow { get => AeXk8v8y; set => AeXk8v8y = value; }
@@ -33,10 +33,10 @@ namespace PririTia.cyraRa
         /// <summary>Prefix of the step's own settings (the "ᴁ" entries of StepSettings).</summary>
         private const string ae = "ᴁ";
 
-        public static string AeQ0v8xv { get; } = "Constant Contact";
+        public static string ServiceName { get; } = "Constant Contact";
 
         /// <summary>
-        /// The operation path of the account's custom contact fields (under AejyjG); a product string
+        /// The operation path of the account's custom contact fields (under EmailsUrl); a product string
         /// that is not in the source, so the list reaches no service until it is given.
         /// </summary>
         internal static string AeCustomFieldsPath = string.Empty;
@@ -48,7 +48,7 @@ namespace PririTia.cyraRa
             {
                 if (Current != null)
                 {
-                    Current.AeKZGK = DateTime.Now;
+                    Current.LastRequestTime = DateTime.Now;
                 }
             }
         }
@@ -57,27 +57,27 @@ namespace PririTia.cyraRa
         internal static class FunctionDialog
         {
             internal static Task<List<string>> ShowAsync(string page, List<string> functionArgs, double width, double height, CancellationTokenSource cts)
-                => AeX8y3b7j.OpenPageAsync(page, functionArgs, width, height, cts);
+                => Pane.OpenPageAsync(page, functionArgs, width, height, cts);
         }
 
         #endregion
 
         #region settings of the step
 
-        internal string GetSetting(string name) => AeX8y3b7j.GetSetting(name);
+        internal string GetSetting(string name) => Pane.GetSetting(name);
 
-        internal bool HasSetting(string name) => AeX8y3b7j.HasSetting(name);
+        internal bool HasSetting(string name) => Pane.HasSetting(name);
 
         /// <summary>
         /// Value of a setting; a value that holds a reference ('!') is read from the workbook first.
         /// Empty when the setting is missing.
         /// </summary>
-        private async Task<string> AejwQ1k(string name, CancellationTokenSource cts)
+        private async Task<string> GetSettingValueAsync(string name, CancellationTokenSource cts)
         {
-            string value = AeX8y3b7j.GetSetting(name);
+            string value = Pane.GetSetting(name);
             if (!string.IsNullOrEmpty(value) && value.Contains('!'))
             {
-                value = await AeX8y3b7j.Ae7jb3gq.AewgK(value, cts);
+                value = await Pane.Ae7jb3gq.AewgK(value, cts);
             }
             return value;
         }
@@ -137,11 +137,11 @@ namespace PririTia.cyraRa
         {
             if (p.StartsWith(aeCore.g[170]) && p.EndsWith(aeCore.g[171]))
             {
-                foreach (string key in AeX8y3b7j.StepSettings.Keys)
+                foreach (string key in Pane.StepSettings.Keys)
                 {
                     if (key.StartsWith(ae) && p == aeCore.g[170] + key.Substring(1) + aeCore.g[171])
                     {
-                        object o = AeX8y3b7j.StepSettings[key];
+                        object o = Pane.StepSettings[key];
                         if (o is List<string> list)
                             return list.Count > 0 ? list[0] : null;
                         return o is string s ? s : o.ToString();
@@ -155,17 +155,17 @@ namespace PririTia.cyraRa
         internal void Aeqwb2x()
         {
             Dictionary<string, object> kept = new Dictionary<string, object>();
-            foreach (string key in AeX8y3b7j.StepSettings.Keys)
+            foreach (string key in Pane.StepSettings.Keys)
             {
                 if (key != null && key.StartsWith(ae, StringComparison.Ordinal))
                 {
-                    kept.Add(key, AeX8y3b7j.StepSettings[key]);
+                    kept.Add(key, Pane.StepSettings[key]);
                 }
             }
-            AeX8y3b7j.StepSettings.Clear();
+            Pane.StepSettings.Clear();
             foreach (string key in kept.Keys)
             {
-                AeX8y3b7j.StepSettings.Add(key, kept[key]);
+                Pane.StepSettings.Add(key, kept[key]);
             }
         }
 
@@ -173,47 +173,47 @@ namespace PririTia.cyraRa
 
         #region editor controls to argument lines (g[173] name g[174] value)
 
-        internal bool Ae7vW0x2j(string p, TextBox tb)
+        internal bool AddArgument(string p, TextBox tb)
         {
             if (string.IsNullOrEmpty(tb.Text))
                 return false;
-            Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
+            ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
             return true;
         }
 
-        internal bool Ae7vW0x2j(string p, ComboBox cb)
+        internal bool AddArgument(string p, ComboBox cb)
         {
             if (string.IsNullOrEmpty(cb.Text))
                 return false;
-            Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + cb.Text);
+            ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + cb.Text);
             return true;
         }
 
         /// <summary>One line per selected item; false when nothing is selected.</summary>
-        internal bool Ae7vW0x2j(string p, ListBox lb)
+        internal bool AddArgument(string p, ListBox lb)
         {
             if (lb.SelectedItems.Count == 0)
                 return false;
             foreach (object item in lb.SelectedItems)
             {
-                Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + lb.GetItemText(item));
+                ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + lb.GetItemText(item));
             }
             return true;
         }
 
-        internal void Ae7vW0x2j(string p, RadioButton condition, RadioButton rb)
+        internal void AddArgument(string p, RadioButton condition, RadioButton rb)
         {
             if (condition.Checked)
             {
-                Aek1kXb.Add(raldaDex.g[173] + p + (rb.Checked ? raldaDex.g[2662] : raldaDex.g[2663]));
+                ArgumentLines.Add(raldaDex.g[173] + p + (rb.Checked ? raldaDex.g[2662] : raldaDex.g[2663]));
             }
         }
 
-        internal void Ae7vW0x2j(string p, RadioButton condition, TextBox tb)
+        internal void AddArgument(string p, RadioButton condition, TextBox tb)
         {
             if (condition.Checked)
             {
-                Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
+                ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
             }
         }
 
@@ -230,16 +230,14 @@ namespace PririTia.cyraRa
         {
             if (AeXk8v8y)
             {
-                TimeSpan remaining = AeKZGK.AddMilliseconds(275) - DateTime.Now;
+                TimeSpan remaining = LastRequestTime.AddMilliseconds(275) - DateTime.Now;
                 if (remaining > TimeSpan.Zero)
                 {
                     await Task.Delay(remaining);
                 }
             }
-            AeKZGK = DateTime.Now;
+            LastRequestTime = DateTime.Now;
         }
-
-        private Task Ae6kx7kg() => WaitForRateLimit();
 
         /// <summary>
         /// Reads a paged list: each page is decoded whole (g[325]) and appended; the next page is
@@ -272,7 +270,7 @@ namespace PririTia.cyraRa
                         if (r.ValueKind == JsonValueKind.Object && r.TryGetProperty("_links", out JsonElement links) && links.ValueKind == JsonValueKind.Object
                             && links.TryGetProperty("next", out JsonElement link) && link.ValueKind == JsonValueKind.Object && link.TryGetProperty(raldaDex.g[2584], out JsonElement href))
                         {
-                            next = AejyjG + href.ToString();
+                            next = EmailsUrl + href.ToString();
                         }
                     }
                 }
@@ -303,7 +301,7 @@ namespace PririTia.cyraRa
             => AeReadPages(AeJV7z3j, url, fullDetail, cts);
 
         /// <summary>
-        /// Reads one item (a contact list by id) into slot index of Aex6ywX; with AeQKw0x its
+        /// Reads one item (a contact list by id) into slot index of requestStates; with AeQKw0x its
         /// nested detail columns are kept. A failed read leaves the slot null so the collector
         /// skips it.
         /// </summary>
@@ -312,12 +310,12 @@ namespace PririTia.cyraRa
             DataFrame item = null;
             try
             {
-                StringBuilder url = new StringBuilder(AejyjG);
+                StringBuilder url = new StringBuilder(EmailsUrl);
                 url.Append(raldaDex.g[2504]).Append(id);
                 item = await AeReadPages(AeJV7z3j, url.ToString(), AeQKw0x, cts);
             }
             catch { }
-            Aex6ywX[index] = item;
+            requestStates[index] = item;
         }
 
         /// <summary>Date (g[2557]) of one item, read from the item's own page; null when it has none.</summary>
@@ -325,7 +323,7 @@ namespace PririTia.cyraRa
         {
             if (string.IsNullOrEmpty(id))
                 return null;
-            DataFrame item = await AeReadPages(AeJV7z3j, AeQG1kB + id, true, cts);
+            DataFrame item = await AeReadPages(AeJV7z3j, SummaryReportsUrl + id, true, cts);
             for (int c = 0; c < item.ColumnNames.Count; c++)
             {
                 if (item.ColumnNames[c] == raldaDex.g[2557] && item.RowCount > 0)
@@ -342,7 +340,7 @@ namespace PririTia.cyraRa
         /// step sets (g[2565] or g[2502]) are not part of the request the code shows.
         /// </summary>
         private Task<DataFrame> AeJY4x0z(string token, string endMode, string startMode, CancellationTokenSource cts)
-            => AeReadPages(token, AeQG1kB, true, cts);
+            => AeReadPages(token, SummaryReportsUrl, true, cts);
 
         /// <summary>Custom contact fields of the account: field name to the header the export uses.</summary>
         internal async Task<Dictionary<string, string>> AeQG2ky(string connection, CancellationTokenSource cts)
@@ -351,7 +349,7 @@ namespace PririTia.cyraRa
             string token = await ConstantContactAccounts.GetTokenAsync(connection, false, cts);
             if (string.IsNullOrEmpty(token))
                 return fields;
-            DataFrame table = await AeReadPages(token, AejyjG + AeCustomFieldsPath, true, cts);
+            DataFrame table = await AeReadPages(token, EmailsUrl + AeCustomFieldsPath, true, cts);
             int nameColumn = -1, labelColumn = -1;
             for (int c = 0; c < table.ColumnNames.Count; c++)
             {
@@ -378,7 +376,7 @@ namespace PririTia.cyraRa
         /// <summary>Account the step names (g[580]), a reference read first, '*' the default one.</summary>
         private async Task<string> AeStepAccount(CancellationTokenSource cts)
         {
-            string account = await AejwQ1k(raldaDex.g[580], cts);
+            string account = await GetSettingValueAsync(raldaDex.g[580], cts);
             if (string.IsNullOrEmpty(account) || account.StartsWith('*'))
                 account = ConstantContactAccounts.GetDefaultAccount();
             return account;
@@ -403,7 +401,7 @@ namespace PririTia.cyraRa
             string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
-            string ids = await AejwQ1k(raldaDex.g[2358], cts);
+            string ids = await GetSettingValueAsync(raldaDex.g[2358], cts);
             return (await AekK6yJ(token, ids, raldaDex.g[175], true, cts)).objects();
         }
 
@@ -415,9 +413,9 @@ namespace PririTia.cyraRa
             string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
-            string start = await AeX8y3b7j.Ae6j4x3wq(raldaDex.g[953], cts);
-            string end = await AeX8y3b7j.Aejwz3v(raldaDex.g[953], cts);
-            AeX8y3b7j.AeJg2xY(ref start, ref end, raldaDex.g[953]);
+            string start = await Pane.Ae6j4x3wq(raldaDex.g[953], cts);
+            string end = await Pane.Aejwz3v(raldaDex.g[953], cts);
+            Pane.AeJg2xY(ref start, ref end, raldaDex.g[953]);
             return (await AeJXJB(token, start, end, cts)).objects();
         }
 
@@ -429,9 +427,9 @@ namespace PririTia.cyraRa
             string token = await ConstantContactAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token))
                 return raldaDex.ErrorFrame(raldaDex.g[2339] + raldaDex.MessageSeparator + account).objects();
-            List<string> ids = AeX8y3b7j.GetSettingList(raldaDex.g[2498]);
+            List<string> ids = Pane.GetSettingList(raldaDex.g[2498]);
             if (ids.Count == 0)
-                return (await AeReadPages(token, AejyjG + raldaDex.g[2504], false, cts)).objects();
+                return (await AeReadPages(token, EmailsUrl + raldaDex.g[2504], false, cts)).objects();
             return (await Aej6qX1w(token, ids, true, cts)).objects();
         }
 
@@ -457,9 +455,9 @@ namespace PririTia.cyraRa
             internal static string AdjustmentPeriod => raldaDex.g[961];
         }
 
-        private string GetParameterValue(string name) => AeX8y3b7j.GetSetting(name);
+        private string GetParameterValue(string name) => Pane.GetSetting(name);
 
-        private string GetParameterValue(string name, string format) => AeX8y3b7j.GetSetting(name, format);
+        private string GetParameterValue(string name, string format) => Pane.GetSetting(name, format);
 
         /// <summary>Format a date read from a cell is written in (g[953]).</summary>
         private string DateReferenceFormat() => raldaDex.g[953];

@@ -26,23 +26,23 @@ namespace PririTia.cyraRa
 				string connection = aeCore.g[182];
 				string operation = aeCore.g[325];
 				// An explicit operation setting overrides the default held in operation.
-				if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[712]))
+				if (Pane.StepSettings.ContainsKey(aeCore.g[712]))
 				{
-					operation = (string)AeX8y3b7j.StepSettings[aeCore.g[712]];
+					operation = (string)Pane.StepSettings[aeCore.g[712]];
 				}
-				if (AeX8y3b7j.HasSetting(aeCore.g[581]))
+				if (Pane.HasSetting(aeCore.g[581]))
 				{
-					connection = AeX8y3b7j.GetSetting(aeCore.g[580]);
+					connection = Pane.GetSetting(aeCore.g[580]);
 					// A value containing '!' is resolved through AewgK before use, so a reference
 					// can stand in for a literal connection name.
 					if (connection.Contains('!'))
 					{
-						connection = await AeX8y3b7j.Ae7jb3gq.AewgK(connection, cts);
+						connection = await Pane.Ae7jb3gq.AewgK(connection, cts);
 					}
 				}
 				else
 				{
-					connection = AeX8y3b7j.GetSetting(aeCore.g[580]);
+					connection = Pane.GetSetting(aeCore.g[580]);
 				}
 				// A connection starting with '*' is swapped for the one ConstantContactAccounts.GetDefaultAccount returns.
 				if (connection.StartsWith('*'))
@@ -58,25 +58,25 @@ namespace PririTia.cyraRa
 				}
 				List<StringBuilder> requests = new List<StringBuilder>();
 				StringBuilder url = new StringBuilder();
-				url.Append(AeXkw1v);
+				url.Append(ApiBaseUrl);
 				StringBuilder body = new StringBuilder();
 				string arrayPath = null;
 				if (operation == aeCore.g[2435])
 				{
 					url.Append(aeCore.g[2436]).Append(ConstantContactAccounts.Ae4qwK4g);
-					Ae5j7kYy(url, aeCore.g[2388]);
-					Ae5j7kYy(url, aeCore.g[2437]);
+					AppendExtraParameter(url, aeCore.g[2388]);
+					AppendExtraParameter(url, aeCore.g[2437]);
 					arrayPath = aeCore.g[325];
 					requests.Add(url);
 				}
 				else if (operation == aeCore.g[2438])
 				{
-					string listValue = AeX8y3b7j.GetSetting(aeCore.g[2439]);
+					string listValue = Pane.GetSetting(aeCore.g[2439]);
 					// The resolved value is written back under the same key before the body
 					// builders read that key.
 					if (listValue.Contains('!'))
 					{
-						AeX8y3b7j.StepSettings[aeCore.g[2439]] = await AeX8y3b7j.Ae7jb3gq.AewgK(listValue, cts);
+						Pane.StepSettings[aeCore.g[2439]] = await Pane.Ae7jb3gq.AewgK(listValue, cts);
 					}
 					url.Append(aeCore.g[2440]).Append(ConstantContactAccounts.Ae4qwK4g);
 					body.Append(aeCore.g[218]);
@@ -94,15 +94,15 @@ namespace PririTia.cyraRa
 				}
 				else if (operation == aeCore.g[2447])
 				{
-					// Resolved the same way as the list value, before AexYVz appends it to the
+					// Resolved the same way as the list value, before AppendSettingValue appends it to the
 					// URL.
-					string idValue = AeX8y3b7j.GetSetting(aeCore.g[2448]);
+					string idValue = Pane.GetSetting(aeCore.g[2448]);
 					if (idValue.Contains('!'))
 					{
-						AeX8y3b7j.StepSettings[aeCore.g[2448]] = await AeX8y3b7j.Ae7jb3gq.AewgK(idValue, cts);
+						Pane.StepSettings[aeCore.g[2448]] = await Pane.Ae7jb3gq.AewgK(idValue, cts);
 					}
 					url.Append(aeCore.g[2449]);
-					AexYVz(url, aeCore.g[2448]);
+					AppendSettingValue(url, aeCore.g[2448]);
 					url.Append(aeCore.g[2450]).Append(ConstantContactAccounts.Ae4qwK4g);
 					arrayPath = aeCore.g[325];
 					requests.Add(url);
@@ -118,9 +118,9 @@ namespace PririTia.cyraRa
 						// This value is discarded; only rootKey in the generic branch uses the
 						// same setting.
 						_ = aeCore.g[325];
-						if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[2338]))
+						if (Pane.StepSettings.ContainsKey(aeCore.g[2338]))
 						{
-							_ = (string)AeX8y3b7j.StepSettings[aeCore.g[2338]];
+							_ = (string)Pane.StepSettings[aeCore.g[2338]];
 						}
 						int index = 0;
 						while (index < requests.Count)
@@ -136,7 +136,7 @@ namespace PririTia.cyraRa
 								{
 									return aeCore.ErrorTable(aeCore.g[48]);
 								}
-								await Ae6kx7kg();
+								await WaitForRateLimit();
 								string response = await aeCore.SendRequestAsync(method, request.ToString(), accessToken, null, "application/json", body.ToString(), useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
 								// Retries once a second only while the reply is an error ('!')
 								// that also contains g[2351]. A null reply, a success, or any
@@ -189,10 +189,10 @@ namespace PririTia.cyraRa
 									request = new StringBuilder(aeCore.g[2456] + jobId);
 									request.Append(aeCore.g[2375]).Append(ConstantContactAccounts.Ae4qwK4g);
 									// Only the part of the 5 s interval not already spent since
-									// AeKZGK is waited. If 2000 ms have passed, the wait is 3000
+									// LastRequestTime is waited. If 2000 ms have passed, the wait is 3000
 									// ms; if 5000 ms or more have passed, there is no wait.
 									int millisecondsDelay = pollDelay;
-									TimeSpan timeSpan = DateTime.Now - AeKZGK;
+									TimeSpan timeSpan = DateTime.Now - LastRequestTime;
 									int TicksDiff = (int)timeSpan.TotalMilliseconds;
 									if (TicksDiff < millisecondsDelay)
 									{
@@ -215,7 +215,7 @@ namespace PririTia.cyraRa
 									{
 										return aeCore.ErrorTable(aeCore.g[48]);
 									}
-									await Ae6kx7kg();
+									await WaitForRateLimit();
 									string text = await aeCore.SendRequestAsync("GET", request.ToString(), accessToken, null, "application/json", null, useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + attempt, cts).ConfigureAwait(continueOnCapturedContext: false);
 									if (string.IsNullOrEmpty(text) || text.StartsWith('!'))
 									{
@@ -304,9 +304,9 @@ namespace PririTia.cyraRa
 					try
 					{
 						_ = aeCore.g[325];
-						if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[2338]))
+						if (Pane.StepSettings.ContainsKey(aeCore.g[2338]))
 						{
-							_ = (string)AeX8y3b7j.StepSettings[aeCore.g[2338]];
+							_ = (string)Pane.StepSettings[aeCore.g[2338]];
 						}
 						int index = 0;
 						while (index < requests.Count)
@@ -314,7 +314,7 @@ namespace PririTia.cyraRa
 							StringBuilder request = requests[index];
 							if (request.Length > 0)
 							{
-								await Ae6kx7kg();
+								await WaitForRateLimit();
 								List<List<string>> rows = await Ae3j8kv7v(request, accessToken, cts);
 								table.Aegqb(rows, headers: true, aeCore.g[2466], null, aeCore.g[288], aeCore.g[219]);
 							}
@@ -351,9 +351,9 @@ namespace PririTia.cyraRa
 					try
 					{
 						string rootKey = aeCore.g[325];
-						if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[2338]))
+						if (Pane.StepSettings.ContainsKey(aeCore.g[2338]))
 						{
-							rootKey = (string)AeX8y3b7j.StepSettings[aeCore.g[2338]];
+							rootKey = (string)Pane.StepSettings[aeCore.g[2338]];
 						}
 						int index = 0;
 						while (index < requests.Count)
@@ -365,7 +365,7 @@ namespace PririTia.cyraRa
 							// request. PagedCount counts data rows, excluding the header row.
 							while (request.Length > 0)
 							{
-								await Ae6kx7kg();
+								await WaitForRateLimit();
 								// The request is always sent as GET here, whatever method the
 								// prefix selected.
 								string text = await aeCore.SendRequestAsync("GET", request.ToString(), accessToken, null, "application/json", null, useGzip: false, 100, aeCore.g[2340] + operation + "-" + index + "-" + nxt, cts).ConfigureAwait(continueOnCapturedContext: false);
@@ -452,11 +452,11 @@ namespace PririTia.cyraRa
 		private List<StringBuilder> AeQqB3j(string tableName, ref List<string> ids)
 		{
 			List<StringBuilder> list = new List<StringBuilder>();
-			if (!AeX8y3b7j.NamedTables.ContainsKey(tableName))
+			if (!Pane.NamedTables.ContainsKey(tableName))
 			{
 				return list;
 			}
-			aeTable table = AeX8y3b7j.NamedTables[tableName];
+			aeTable table = Pane.NamedTables[tableName];
 			Dictionary<string, int> columns = new Dictionary<string, int>();
 			// Dictionary.Add throws on a repeated header name, so column headers must be unique.
 			foreach (int key3 in table.ColumnNames.Keys)

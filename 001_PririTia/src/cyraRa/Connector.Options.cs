@@ -41,17 +41,17 @@ namespace PririTia.cyraRa
                 string connection;
                 // The check here uses a different option reader than the one GetBlocksAsync uses for the
                 // same "inAPIKey" option. Both branches start from the same proxy URL value.
-                if (AeX8y3b7j.HasSetting("inAPIKey"))
+                if (Pane.HasSetting("inAPIKey"))
                 {
-                    connection = AeX8y3b7j.GetSetting("inProxyURL");
+                    connection = Pane.GetSetting("inProxyURL");
                     if (connection.Contains(raldaDex.g[190]))
                     {// reference token
-                        connection = await AeX8y3b7j.Ae7jb3gq.AewgK(connection, cts);
+                        connection = await Pane.Ae7jb3gq.AewgK(connection, cts);
                     }
                 }
                 else
                 {
-                    connection = AeX8y3b7j.GetSetting("inProxyURL");
+                    connection = Pane.GetSetting("inProxyURL");
                 }
                 // A leading '*' marks a stored connection name. The value is replaced before the
                 // token lookup.
@@ -70,8 +70,8 @@ namespace PririTia.cyraRa
 
                 // Filter2 drives the start mode and Filter1 the end mode. Both default to the same
                 // value when unchecked, and they are passed to AeJY4x0z as end then start.
-                bool start = AeX8y3b7j.IsSettingTrue("inBoolFilter2");
-                bool end = AeX8y3b7j.IsSettingTrue("inBoolFilter1");
+                bool start = Pane.IsSettingTrue("inBoolFilter2");
+                bool end = Pane.IsSettingTrue("inBoolFilter1");
                 string startMode = raldaDex.g[2565];
                 if (start)
                 {
@@ -106,17 +106,17 @@ namespace PririTia.cyraRa
             try {
 
                 string connection;
-                if (AeX8y3b7j.IsSettingTrue("inAPIKey"))
+                if (Pane.IsSettingTrue("inAPIKey"))
                 {
-                    connection = AeX8y3b7j.GetSetting("inProxyURL");
+                    connection = Pane.GetSetting("inProxyURL");
                     if (connection.Contains(raldaDex.g[190]))
                     {// reference token
-                        connection = await AeX8y3b7j.Ae7jb3gq.AewgK(connection, cts);
+                        connection = await Pane.Ae7jb3gq.AewgK(connection, cts);
                     }
                 }
                 else
                 {
-                    connection = AeX8y3b7j.GetSetting("inProxyURL");
+                    connection = Pane.GetSetting("inProxyURL");
                 }
                 if (connection.StartsWith('*'))
                 {// it's a connection name
@@ -130,14 +130,14 @@ namespace PririTia.cyraRa
                 }
 
                 // build url
-                List<string> filterColumns = AeX8y3b7j.GetSettingList("inFilterCols"); // get filter columns if defined
+                List<string> filterColumns = Pane.GetSettingList("inFilterCols"); // get filter columns if defined
                 StringBuilder url = new StringBuilder();
-                url.Append(AejyjG);
+                url.Append(EmailsUrl);
                 url.Append(raldaDex.g[2568]);
 
                 StringBuilder body = new StringBuilder();
                 body.Append(raldaDex.g[218]);
-                string status = AeX8y3b7j.GetSetting("inStatus");
+                string status = Pane.GetSetting("inStatus");
                 if (string.IsNullOrEmpty(status)) { status = raldaDex.g[2565]; }
                 // The status and the field, list and segment values are concatenated into the JSON
                 // text without escaping. A value containing a quote or backslash would change the
@@ -171,14 +171,14 @@ namespace PririTia.cyraRa
                     }
                     body.Append("]");
                 }
-                string listFilter = AeX8y3b7j.GetSetting("inListFilter");
+                string listFilter = Pane.GetSetting("inListFilter");
                 if (!string.IsNullOrEmpty(listFilter))
                 {
                     // A single list id is wrapped as a one-element array.
                     body.Append(",\"list_ids\":[\"");
                     body.Append(listFilter + "\"]");
                 }
-                string segmentFilter = AeX8y3b7j.GetSetting("inSegmentFilter");
+                string segmentFilter = Pane.GetSetting("inSegmentFilter");
                 if (!string.IsNullOrEmpty(segmentFilter))
                 {
                     body.Append(",\"segment_id\":\"");
@@ -193,7 +193,7 @@ namespace PririTia.cyraRa
                 try
                 {
 
-                    await Ae6kx7kg();
+                    await WaitForRateLimit();
 
 
                     string response = await raldaDex.SendRequestAsync("POST", url.ToString(), token, null, "application/json", body.ToString(), false, 100, raldaDex.g[2572], cts).ConfigureAwait(false);
@@ -208,7 +208,7 @@ namespace PririTia.cyraRa
                     // inner catch turns that into an error result.
                     string exportId = (string)JsonNode.Parse(response).AsObject()["export_uuid"];
                     string qStatus;
-                    string statusUrl = AejyjG + raldaDex.g[2576] + exportId;
+                    string statusUrl = EmailsUrl + raldaDex.g[2576] + exportId;
                     qStatus = raldaDex.g[2577];
 
 
@@ -242,7 +242,7 @@ namespace PririTia.cyraRa
                     if (qStatus == raldaDex.g[2582])
                     {
                         string id = (string)statusJson["result"]["file"]["id"];
-                        string purl = AeQG1kB + id;
+                        string purl = SummaryReportsUrl + id;
                         using (Stream stream = raldaDex.AeQ0qV3w(await raldaDex.SendRequestAsync("GET", purl, token, null, "application/json", null, false, 100, "getstream", cts).ConfigureAwait(false)))
                         {
                             List<List<string>> outer = new List<List<string>>();
@@ -397,7 +397,7 @@ namespace PririTia.cyraRa
         {
             List<string> headers = new List<string>();
             // Throws if the table store has no "ᴁ Current Table" entry.
-            foreach (string header in AeX8y3b7j.NamedTables["ᴁ Current Table"].ColumnNames.Values)
+            foreach (string header in Pane.NamedTables["ᴁ Current Table"].ColumnNames.Values)
             {
                 headers.Add(header);
             }
@@ -407,7 +407,7 @@ namespace PririTia.cyraRa
         internal List<string> AeX7jwZ()
         {
             List<string> names = new List<string>();
-            foreach (string key in AeX8y3b7j.StepSettings.Keys)
+            foreach (string key in Pane.StepSettings.Keys)
             {
                 // Entries whose key starts with the ae prefix are listed without their first
                 // character. This assumes the prefix is exactly one character.
@@ -474,9 +474,9 @@ namespace PririTia.cyraRa
 
         private List<string> AeQB7xj(string name)
         {
-            if (AeX8y3b7j.StepSettings.ContainsKey(name))
+            if (Pane.StepSettings.ContainsKey(name))
             {
-                object value = AeX8y3b7j.StepSettings[name];
+                object value = Pane.StepSettings[name];
                 // Only an exact string or List<string> is recognised. Any other stored type, like
                 // a missing key, gives an empty list.
                 if (value.GetType() == typeof(string))
@@ -492,7 +492,7 @@ namespace PririTia.cyraRa
             return new List<string>();
         }
 
-        internal bool Ae7vW0x2j(string parameter, object condition, object control)
+        internal bool AddArgument(string parameter, object condition, object control)
         {
             // With no condition the control's value is always collected. The dispatch uses exact
             // types, so subclasses of these controls are not matched.
@@ -500,45 +500,45 @@ namespace PririTia.cyraRa
             {
                 if (control.GetType() == typeof(TextBox))
                 {
-                    return Ae7vW0x2j(parameter, (TextBox)control);
+                    return AddArgument(parameter, (TextBox)control);
                 }
                 if (control.GetType() == typeof(DateTimePicker))
                 {
-                    return Ae7vW0x2j(parameter, (DateTimePicker)control);
+                    return AddArgument(parameter, (DateTimePicker)control);
                 }
                 if (control.GetType() == typeof(ComboBox))
                 {
-                    return Ae7vW0x2j(parameter, (ComboBox)control);
+                    return AddArgument(parameter, (ComboBox)control);
                 }
                 if (control.GetType() == typeof(ListBox))
                 {
-                    return Ae7vW0x2j(parameter, (ListBox)control);
+                    return AddArgument(parameter, (ListBox)control);
                 }
             }
             else if (condition.GetType() == typeof(CheckBox))
             {
                 if (control.GetType() == typeof(TextBox))
                 {
-                    Ae7vW0x2j(parameter, (CheckBox)condition, (TextBox)control);
+                    AddArgument(parameter, (CheckBox)condition, (TextBox)control);
                 }
                 else if (control.GetType() == typeof(DateTimePicker))
                 {
-                    Ae7vW0x2j(parameter, (CheckBox)condition, (DateTimePicker)control);
+                    AddArgument(parameter, (CheckBox)condition, (DateTimePicker)control);
                 }
                 else if (control.GetType() == typeof(ComboBox))
                 {
-                    Ae7vW0x2j(parameter, (CheckBox)condition, (ComboBox)control);
+                    AddArgument(parameter, (CheckBox)condition, (ComboBox)control);
                 }
             }
             else if (condition.GetType() == typeof(RadioButton))
             {
                 if (control.GetType() == typeof(RadioButton))
                 {
-                    Ae7vW0x2j(parameter, (RadioButton)condition, (RadioButton)control);
+                    AddArgument(parameter, (RadioButton)condition, (RadioButton)control);
                 }
                 else if (control.GetType() == typeof(TextBox))
                 {
-                    Ae7vW0x2j(parameter, (RadioButton)condition, (TextBox)control);
+                    AddArgument(parameter, (RadioButton)condition, (TextBox)control);
                 }
             }
             else if (condition.GetType() == typeof(List<object>))
@@ -564,19 +564,19 @@ namespace PririTia.cyraRa
                 {
                     if (control.GetType() == typeof(TextBox))
                     {
-                        return Ae7vW0x2j(parameter, (TextBox)control);
+                        return AddArgument(parameter, (TextBox)control);
                     }
                     if (control.GetType() == typeof(DateTimePicker))
                     {
-                        return Ae7vW0x2j(parameter, (DateTimePicker)control);
+                        return AddArgument(parameter, (DateTimePicker)control);
                     }
                     if (control.GetType() == typeof(ComboBox))
                     {
-                        return Ae7vW0x2j(parameter, (ComboBox)control);
+                        return AddArgument(parameter, (ComboBox)control);
                     }
                     if (control.GetType() == typeof(ListBox))
                     {
-                        return Ae7vW0x2j(parameter, (ListBox)control);
+                        return AddArgument(parameter, (ListBox)control);
                     }
                 }
             }
@@ -585,32 +585,32 @@ namespace PririTia.cyraRa
             return true;
         }
 
-        internal void Ae7vW0x2j(string p, CheckBox cb, ComboBox tb)
+        internal void AddArgument(string p, CheckBox cb, ComboBox tb)
         {
             if (cb.Checked)
             {
-                Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
+                ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Text);
             }
         }
 
-        internal void Ae7vW0x2j(string p, CheckBox cb, DateTimePicker tb)
+        internal void AddArgument(string p, CheckBox cb, DateTimePicker tb)
         {
             if (cb.Checked)
             {
-                Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Value.ToString(raldaDex.g[953]));
+                ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Value.ToString(raldaDex.g[953]));
             }
         }
 
-        internal void Ae7vW0x2j(string p, CheckBox cb, TextBox tb)
+        internal void AddArgument(string p, CheckBox cb, TextBox tb)
         {
             if (cb.Checked)
             {
                 string text = tb.Text;
-                Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + text);
+                ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + text);
             }
         }
 
-        internal void Ae7vW0x2j(string p, CheckBox cb, RadioButton rb1, RadioButton rb2)
+        internal void AddArgument(string p, CheckBox cb, RadioButton rb1, RadioButton rb2)
         {
             if (cb.Checked)
             {
@@ -618,12 +618,12 @@ namespace PririTia.cyraRa
                 // nothing is added.
                 if (rb1.Checked)
                 {
-                    Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[2662]);
+                    ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[2662]);
                     return;
                 }
                 if (rb2.Checked)
                 {
-                    Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[2663]);
+                    ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[2663]);
                 }
             }
         }
@@ -631,9 +631,9 @@ namespace PririTia.cyraRa
         /// <summary>
         /// This overload always adds the value and always reports success.
         /// </summary>
-        internal bool Ae7vW0x2j(string p, DateTimePicker tb)
+        internal bool AddArgument(string p, DateTimePicker tb)
         {
-            Aek1kXb.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Value.ToString(raldaDex.g[953]));
+            ArgumentLines.Add(raldaDex.g[173] + p + raldaDex.g[174] + tb.Value.ToString(raldaDex.g[953]));
             return true;
         }
     }

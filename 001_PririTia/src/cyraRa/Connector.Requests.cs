@@ -22,20 +22,20 @@ namespace PririTia.cyraRa
         internal static Connector Current;
 
        //connector parameters which are read from connector settings file
-        internal List<string> Aek1kXb = new List<string>();  //connector parameter list.  applicable if end of the parameter name is not "_label","_required","_desc" or "_options". It is used in functions to retrieve the parameters from the k object
+        internal List<string> ArgumentLines = new List<string>();  //connector parameter list.  applicable if end of the parameter name is not "_label","_required","_desc" or "_options". It is used in functions to retrieve the parameters from the k object
 
 
-        private StringBuilder AexYVz(StringBuilder q,string key) 
+        private StringBuilder AppendSettingValue(StringBuilder q,string key) 
         {  //appends AEF strings in dictionary, k, in index of key to q, if it exists; only string and List<string> implemented for now.  For formulas column
-            if (AeX8y3b7j.StepSettings.ContainsKey(key))
+            if (Pane.StepSettings.ContainsKey(key))
             {  
-                if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string))
+                if (Pane.StepSettings[key].GetType() == typeof(string))
                 {   //k[key] is a string and can be appended to q
-                    q.Append((string)AeX8y3b7j.StepSettings[key]);
+                    q.Append((string)Pane.StepSettings[key]);
                 }
-                else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0)
+                else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0)
                 {
-                    q.Append(((List<string>)AeX8y3b7j.StepSettings[key])[0]);   //use key value of first element only in parameter array
+                    q.Append(((List<string>)Pane.StepSettings[key])[0]);   //use key value of first element only in parameter array
                 }
             }
             return q;
@@ -52,7 +52,7 @@ namespace PririTia.cyraRa
             q.Append(hExtraParamsVariablesDelimiterString).Append(p);
             return q;
         }
-        private StringBuilder Ae5j7kYy(StringBuilder q, string key)
+        private StringBuilder AppendExtraParameter(StringBuilder q, string key)
         {   //append name value pair; for extraparameter column
             string hExtraParamsVariablesDelimiterString = "^";
             if (q.ToString().Contains(hExtraParamsVariablesDelimiterString))
@@ -60,23 +60,23 @@ namespace PririTia.cyraRa
                 hExtraParamsVariablesDelimiterString = ",";
             }
 
-            if (AeX8y3b7j.StepSettings.ContainsKey(key))
+            if (Pane.StepSettings.ContainsKey(key))
             {
-                if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string))
+                if (Pane.StepSettings[key].GetType() == typeof(string))
                 {   //k[key] is a string and can be appended to q
                     q.Append(hExtraParamsVariablesDelimiterString).Append(key);
-                    q.Append("=").Append((string)AeX8y3b7j.StepSettings[key]);
+                    q.Append("=").Append((string)Pane.StepSettings[key]);
                 }
-                else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0)
+                else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0)
                 {
                     q.Append(hExtraParamsVariablesDelimiterString).Append(key);
-                    q.Append("=").Append(((List<string>)AeX8y3b7j.StepSettings[key])[0]);   //use key value of first element only in parameter array
+                    q.Append("=").Append(((List<string>)Pane.StepSettings[key])[0]);   //use key value of first element only in parameter array
                 }
             }
             return q;
         }
 
-        private List<StringBuilder> Ae6xkjB(List<StringBuilder> q, string p)
+        private List<StringBuilder> AppendToEach(List<StringBuilder> q, string p)
         {   //appends AEF string p to each item of q
             foreach (StringBuilder x in q)
             {
@@ -84,20 +84,20 @@ namespace PririTia.cyraRa
             }
             return q;
         }
-        private List<StringBuilder> AeJb7yx(List<StringBuilder> q, string key)
+        private List<StringBuilder> AppendSettingValueToEach(List<StringBuilder> q, string key)
         {   //appends AEF strings in dictionary, k, in index of key to each item of q, if it exists; string and List<string> implemented
             // Only this variant checks for a null value; the others would throw on GetType of a
             // null entry.
-            if ((AeX8y3b7j.StepSettings.ContainsKey(key)) && (AeX8y3b7j.StepSettings[key] != null))
+            if ((Pane.StepSettings.ContainsKey(key)) && (Pane.StepSettings[key] != null))
             {
-                if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string))
+                if (Pane.StepSettings[key].GetType() == typeof(string))
                 {   //k[key] is a string and can be appended to each item of q
-                    for (int i = 0; i < q.Count; i++) { q[i].Append((string)AeX8y3b7j.StepSettings[key]); }
+                    for (int i = 0; i < q.Count; i++) { q[i].Append((string)Pane.StepSettings[key]); }
                     return q;
                 }
-                else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0)
+                else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0)
                 {
-                    List<string> k = (List<string>)AeX8y3b7j.StepSettings[key];
+                    List<string> k = (List<string>)Pane.StepSettings[key];
                     if (k.Count == 1)
                     {   //k[key] list has only one item; use it for all items of q
                         for (int i = 0; i < q.Count; i++)
@@ -150,9 +150,9 @@ namespace PririTia.cyraRa
         private List<StringBuilder> AeQ0bG3x(List<StringBuilder> q, string key)
         {
             //---------------------------------NVP FOR EXTRAPARAMS
-            if (AeX8y3b7j.StepSettings.ContainsKey(key))
+            if (Pane.StepSettings.ContainsKey(key))
             {
-                if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string))
+                if (Pane.StepSettings[key].GetType() == typeof(string))
                 {   //k[key] is a string and can be appended to q
                     for (int i = 0; i < q.Count; i++)
                     {
@@ -162,13 +162,13 @@ namespace PririTia.cyraRa
                             hExtraParamsVariablesDelimiterString = ",";
                         }
                         q[i].Append(hExtraParamsVariablesDelimiterString).Append(key);
-                        q[i].Append("=").Append((string)AeX8y3b7j.StepSettings[key]);
+                        q[i].Append("=").Append((string)Pane.StepSettings[key]);
                     }
                     return q;
                 }
-                else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0)
+                else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0)
                 {
-                    List<string> k = (List<string>)AeX8y3b7j.StepSettings[key];
+                    List<string> k = (List<string>)Pane.StepSettings[key];
                     if (k.Count == 1)
                     {   //k[key] list has only one item; use it for all items of q
                         for (int i = 0; i < q.Count; i++)
@@ -224,9 +224,9 @@ namespace PririTia.cyraRa
         }
         private StringBuilder AexGJ9x(StringBuilder AebJvZ,string key) 
         {
-            if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings[key].GetType()==typeof(string))
+            if (Pane.StepSettings.ContainsKey(key) && Pane.StepSettings[key].GetType()==typeof(string))
             {
-                string s = (string)AeX8y3b7j.StepSettings[key];  //either true or false
+                string s = (string)Pane.StepSettings[key];  //either true or false
                 // Only the exact lowercase text true or false is written, as an unquoted JSON
                 // boolean; any other value omits the key.
                 if ((s == "true") || (s == "false"))
@@ -234,10 +234,10 @@ namespace PririTia.cyraRa
                     if (AebJvZ.Length > 0) { AebJvZ.Append(','); }
                     AebJvZ.Append("\"").Append(key).Append("\"").Append(":").Append(s);
                 }
-            } else if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>))
+            } else if (Pane.StepSettings.ContainsKey(key) && Pane.StepSettings[key].GetType() == typeof(List<string>))
             {
                 // The list is read at index 0 without a count check, so an empty list throws.
-                string s = ((List<string>)AeX8y3b7j.StepSettings[key])[0];  //either true or false
+                string s = ((List<string>)Pane.StepSettings[key])[0];  //either true or false
                 if ((s == "true") || (s == "false"))
                 {
                     if (AebJvZ.Length > 0) { AebJvZ.Append(','); }
@@ -248,16 +248,16 @@ namespace PririTia.cyraRa
         }
         private StringBuilder Ae2kjYg(StringBuilder AebJvZ, string key)
         {   //no array check; use for strings that are not array
-            if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings[key].GetType() == typeof(string))
+            if (Pane.StepSettings.ContainsKey(key) && Pane.StepSettings[key].GetType() == typeof(string))
             {
                 if (AebJvZ.Length > 0) { AebJvZ.Append(","); }
                 // Values are inserted without JSON escaping, so quotes or backslashes in the value
                 // change the produced JSON.
-                AebJvZ.Append("\"").Append(key).Append("\"").Append(":\"").Append((string)AeX8y3b7j.StepSettings[key]).Append("\"");
+                AebJvZ.Append("\"").Append(key).Append("\"").Append(":\"").Append((string)Pane.StepSettings[key]).Append("\"");
             }
-            else if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>))
+            else if (Pane.StepSettings.ContainsKey(key) && Pane.StepSettings[key].GetType() == typeof(List<string>))
             {
-                string s = ((List<string>)AeX8y3b7j.StepSettings[key])[0];  //use first element only
+                string s = ((List<string>)Pane.StepSettings[key])[0];  //use first element only
                 if (AebJvZ.Length > 0) { AebJvZ.Append(","); }
                 AebJvZ.Append("\"").Append(key).Append("\"").Append(":\"").Append(s).Append("\"");
             }
@@ -269,9 +269,9 @@ namespace PririTia.cyraRa
         }
         private StringBuilder AejZXz(StringBuilder AebJvZ, string key, string name)
         {   //appends the AEF list of strings to the string of name of key if exists in numbered array
-            if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>))
+            if (Pane.StepSettings.ContainsKey(key) && Pane.StepSettings[key].GetType() == typeof(List<string>))
             {
-                List<string> k = (List<string>)AeX8y3b7j.StepSettings[key];
+                List<string> k = (List<string>)Pane.StepSettings[key];
 
                 StringBuilder items = new StringBuilder();
                 foreach (string s in k)  //create a list for the Json array
@@ -293,33 +293,33 @@ namespace PririTia.cyraRa
                 }
                 AebJvZ.Append("[").Append(items).Append("]");
             }
-            else if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings[key].GetType() == typeof(string))
+            else if (Pane.StepSettings.ContainsKey(key) && Pane.StepSettings[key].GetType() == typeof(string))
             {   //create a list with one element for the Json array
                 if (AebJvZ.Length > 0) { AebJvZ.Append(","); }
                 if (!string.IsNullOrEmpty(name))
                 {
                     AebJvZ.Append("\"").Append(key).Append("\"").Append(":");
                 }
-                AebJvZ.Append("[\"").Append((string)AeX8y3b7j.StepSettings[key]).Append("\"]");
+                AebJvZ.Append("[\"").Append((string)Pane.StepSettings[key]).Append("\"]");
             }
             return AebJvZ;
         }
 
 
 
-        internal string AeXkw1v = "https://www.googleapis.com/storage/v1/b/test-unt-dt-7/o"; //define the api base url
+        internal string ApiBaseUrl = "https://www.googleapis.com/storage/v1/b/test-unt-dt-7/o"; //define the api base url
 
 
         //connector specific variables
-        private DateTime AeKZGK = DateTime.Now;
+        private DateTime LastRequestTime = DateTime.Now;
         //Json helper
         private JsonTableDecoder AeVJJv = new JsonTableDecoder();
 
-        private ConcurrentDictionary<int, DataFrame> Aex6ywX = new ConcurrentDictionary<int, DataFrame>();
+        private ConcurrentDictionary<int, DataFrame> requestStates = new ConcurrentDictionary<int, DataFrame>();
 
 
-        private string AejyjG = "https://api.cc.email/v3/emails"; //define the api base url
-        private string AeQG1kB = "https://api.cc.email/v3/emails/summary_reports/";
+        private string EmailsUrl = "https://api.cc.email/v3/emails"; //define the api base url
+        private string SummaryReportsUrl = "https://api.cc.email/v3/emails/summary_reports/";
         private DataFrame AeX3vQ5j = new DataFrame();
 
 
@@ -328,13 +328,13 @@ namespace PririTia.cyraRa
         public Connector()
         {
         }
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {  //here we created a new Connector object, this is the first function called
             // The most recently constructed instance becomes the shared static one used by other
             // classes.
             Current = this;  //point this Connector class to the created connector instance.  
 
-            AeX8y3b7j = AevGZ6w;
+            Pane = pane;
 
             //check for input files
             string[] inputNames = { };
@@ -375,7 +375,7 @@ namespace PririTia.cyraRa
         }
         public string AeQ4yGk()
         {
-            return AeQ0v8xv;
+            return ServiceName;
         }
         public NameValueCollection AeJqVJ()
         {
@@ -521,7 +521,7 @@ namespace PririTia.cyraRa
             {
                 await WaitForRateLimit();  //throttling for API limits
 
-                string url = AejyjG + "/account";
+                string url = EmailsUrl + "/account";
                 string response = await raldaDex.SendRequestAsync("GET", url, AeJV7z3j, null, "application/json", null, false, 100, "Error: ", cts).ConfigureAwait(false);
                 // An empty reply gives an empty table rather than an error; replies starting with
                 // "!" are errors from the request helper.
@@ -542,7 +542,7 @@ namespace PririTia.cyraRa
         {
             DataFrame q = new DataFrame();
             StringBuilder url = new StringBuilder();
-            url.Append(AejyjG);
+            url.Append(EmailsUrl);
             url.Append("/email/reports/campaigns/status");
             if (!(string.IsNullOrEmpty(Aekq2xj)))
             {
@@ -580,7 +580,7 @@ namespace PririTia.cyraRa
                             {   //there is another page to retrieve
                                 // The next link is appended to the summary_reports base, not the
                                 // url of the first request.
-                                url = new StringBuilder(AeQG1kB + uh.ToString());
+                                url = new StringBuilder(SummaryReportsUrl + uh.ToString());
                             }
                     }
                 }
@@ -596,7 +596,7 @@ namespace PririTia.cyraRa
         {
             DataFrame q = new DataFrame();
             StringBuilder url = new StringBuilder();
-            url.Append(AejyjG);
+            url.Append(EmailsUrl);
             url.Append("/campaigns");
             try
             {
@@ -675,7 +675,7 @@ namespace PririTia.cyraRa
                                     {   //there is another page to retrieve
                                         // Paging here also builds on the summary_reports base
                                         // rather than the campaigns path.
-                                        url = new StringBuilder(AeQG1kB + uh.ToString());
+                                        url = new StringBuilder(SummaryReportsUrl + uh.ToString());
                                 }
                         }
                     }
@@ -778,7 +778,7 @@ namespace PririTia.cyraRa
             DataFrame result = new DataFrame(); // to be returned
             // Shared per-instance result slots, keyed by task index; clearing here means two
             // overlapping calls on the same Connector would overwrite each other.
-            Aex6ywX.Clear();
+            requestStates.Clear();
             // At most 10 lookups run at once; combined with the 300 ms launch delay below, new
             // requests start no faster than about three per second.
             SemaphoreSlim semaphore = new SemaphoreSlim(10);  //allow multiple simultaneous calls, but not too many
@@ -792,7 +792,7 @@ namespace PririTia.cyraRa
                 // The lambda must capture a copy; capturing taskIndex itself would let every task
                 // see the incremented value and write to the wrong slot.
                 int meIndex = taskIndex;  //very important to set the task index here before incrementing
-                // Fire-and-forget: completion is detected only by polling Aex6ywX below, not by
+                // Fire-and-forget: completion is detected only by polling requestStates below, not by
                 // awaiting these tasks.
                 _ = Task.Run(async () =>
                 {
@@ -819,8 +819,8 @@ namespace PririTia.cyraRa
                     while (true)
                     {  
                         await Task.Delay(85, cts.Token);
-                        if (Aex6ywX.ContainsKey(i)) { break; }
-                        else if ((!(cts.IsCancellationRequested)) && (Aex6ywX.ContainsKey(idCount - 1)))
+                        if (requestStates.ContainsKey(i)) { break; }
+                        else if ((!(cts.IsCancellationRequested)) && (requestStates.ContainsKey(idCount - 1)))
                         {   //the last item is set, wait a little longer then move on
                             await Task.Delay(1000, cts.Token);
                             break;
@@ -829,11 +829,11 @@ namespace PririTia.cyraRa
                     }
                     // A slot that is absent or null (failed lookup) is skipped, so the result can
                     // hold fewer campaigns than ids given.
-                    if ((!(cts.IsCancellationRequested)) && (Aex6ywX.ContainsKey(i)) && (Aex6ywX[i] != null))
+                    if ((!(cts.IsCancellationRequested)) && (requestStates.ContainsKey(i)) && (requestStates[i] != null))
                     {   //append whatever has been retrieved in index order
                         // Nulling the slot after appending lets each per-campaign table be
                         // collected while later ones are still merged.
-                        result.Aeqgv7z(Aex6ywX[i]); Aex6ywX[i] = null;  //add object rows, and then dump the reference for garbage collection
+                        result.Aeqgv7z(requestStates[i]); requestStates[i] = null;  //add object rows, and then dump the reference for garbage collection
                     }
                 }
             }

@@ -16,17 +16,17 @@ namespace PririTia.cyraRa
             {
                 string credentialsPath = aeCore.g[182];
                 string endpoint = aeCore.g[325];
-                if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[712])) endpoint = (string)AeX8y3b7j.StepSettings[aeCore.g[712]];
+                if (Pane.StepSettings.ContainsKey(aeCore.g[712])) endpoint = (string)Pane.StepSettings[aeCore.g[712]];
                 // Determine location of the credential file and read it in
-                if (AeX8y3b7j.HasSetting(aeCore.g[581]))
+                if (Pane.HasSetting(aeCore.g[581]))
                 {
-                    credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
+                    credentialsPath = Pane.GetSetting(aeCore.g[580]);
                     // A path containing '!' is resolved as a named location before the file is
                     // read; a path starting with '*' is swapped for a default path.
                     if (credentialsPath.Contains('!')) // assume it has ! for named directory
-                        credentialsPath = await AeX8y3b7j.Ae7jb3gq.AewgK(credentialsPath, cts);
+                        credentialsPath = await Pane.Ae7jb3gq.AewgK(credentialsPath, cts);
                 }
-                else credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
+                else credentialsPath = Pane.GetSetting(aeCore.g[580]);
                 if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.GetDefaultAccount();
                 string credentials = await ConstantContactAccounts.GetTokenAsync(credentialsPath, false, cts);
                 // Without credentials there is nothing to sign requests with, so the call stops
@@ -34,23 +34,23 @@ namespace PririTia.cyraRa
                 if (string.IsNullOrEmpty(credentials)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + credentialsPath);
 
                 // host-provided access token
-                string accessToken = AeX8y3b7j.GetSetting(aeCore.g[2416]);
+                string accessToken = Pane.GetSetting(aeCore.g[2416]);
                 // A token containing '!' is resolved through the named lookup, and the resolved
                 // value is written back into the shared settings so the URL helpers below read the
                 // real token.
                 if (accessToken.Contains('!'))
                 {
-                    accessToken = await AeX8y3b7j.Ae7jb3gq.AewgK(accessToken, cts);
-                    AeX8y3b7j.StepSettings[aeCore.g[2416]] = accessToken;
+                    accessToken = await Pane.Ae7jb3gq.AewgK(accessToken, cts);
+                    Pane.StepSettings[aeCore.g[2416]] = accessToken;
                 }
 
                 List<StringBuilder> urls = new List<StringBuilder>(); // URL(s)   
                 StringBuilder url = new StringBuilder();
-                url.Append(AeXkw1v); // base URL
+                url.Append(ApiBaseUrl); // base URL
                 int limit = 0;
-                if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[1413]))
+                if (Pane.StepSettings.ContainsKey(aeCore.g[1413]))
                 {
-                    if (!int.TryParse((AeX8y3b7j.StepSettings[aeCore.g[1413]]).ToString(), out limit))
+                    if (!int.TryParse((Pane.StepSettings[aeCore.g[1413]]).ToString(), out limit))
                         limit = 0;
                 }
                 // Create the URL
@@ -61,10 +61,10 @@ namespace PririTia.cyraRa
                 if (endpoint == aeCore.g[2401])
                 {
                     url.Append(aeCore.g[2417]).Append(ConstantContactAccounts.Ae4qwK4g);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         Aexq9k7y(url, aeCore.g[2386] + accountId);
-                    else Ae5j7kYy(url, aeCore.g[2387]);
+                    else AppendExtraParameter(url, aeCore.g[2387]);
                     dataKey = aeCore.g[325];
                     urls.Add(url);
                 }
@@ -75,8 +75,8 @@ namespace PririTia.cyraRa
                 {
                     url.Append(aeCore.g[2418]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2416]);
-                    urls = Ae6xkjB(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2416]);
+                    urls = AppendToEach(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
                     dataKey = aeCore.g[325];
                 }
                 else if (endpoint == aeCore.g[2404])
@@ -88,14 +88,14 @@ namespace PririTia.cyraRa
                     // before the query text is built, so the page size sent to the service stays
                     // capped while the local limit variable keeps the value the caller gave.
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2418]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2416]);
-                    urls = Ae6xkjB(urls, aeCore.g[2419] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2416]);
+                    urls = AppendToEach(urls, aeCore.g[2419] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2386] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2387]);
@@ -103,8 +103,8 @@ namespace PririTia.cyraRa
                     // These calls act on the base builder after it has been placed in the list, so
                     // they take effect only if the list helpers above keep that same builder
                     // instead of copying it.
-                    Ae5j7kYy(url, aeCore.g[1413]);
-                    Ae5j7kYy(url, aeCore.g[2387]);
+                    AppendExtraParameter(url, aeCore.g[1413]);
+                    AppendExtraParameter(url, aeCore.g[2387]);
                     dataKey = aeCore.g[2361];
                 }
 
@@ -131,7 +131,7 @@ namespace PririTia.cyraRa
                     try
                     {
                         string selection = aeCore.g[325];
-                        if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[2338])) selection = (string)AeX8y3b7j.StepSettings[aeCore.g[2338]];
+                        if (Pane.StepSettings.ContainsKey(aeCore.g[2338])) selection = (string)Pane.StepSettings[aeCore.g[2338]];
 
                         int failures = 0;
                         for (int urlIndex = 0; urlIndex < urls.Count; urlIndex++)
@@ -141,7 +141,7 @@ namespace PririTia.cyraRa
                             int rowCount = 0;
                             while (currentUrl.Length > 0)
                             {
-                                await Ae6kx7kg(); // ensure a minimum interval without a new request being sent
+                                await WaitForRateLimit(); // ensure a minimum interval without a new request being sent
                                 string json = await aeCore.SendRequestAsync("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100,
                                   aeCore.g[2340] + endpoint + "-" + urlIndex.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
                                 // An empty reply or one starting with '!' is treated as a failure
@@ -272,34 +272,34 @@ namespace PririTia.cyraRa
             {
                 string credentialsPath = aeCore.g[182];
                 string endpoint = aeCore.g[325];
-                if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[712])) endpoint = (string)AeX8y3b7j.StepSettings[aeCore.g[712]];
+                if (Pane.StepSettings.ContainsKey(aeCore.g[712])) endpoint = (string)Pane.StepSettings[aeCore.g[712]];
                 // Determine location of the credential file and read it in
-                if (AeX8y3b7j.HasSetting(aeCore.g[581]))
+                if (Pane.HasSetting(aeCore.g[581]))
                 {
-                    credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
+                    credentialsPath = Pane.GetSetting(aeCore.g[580]);
                     if (credentialsPath.Contains('!')) // assume it has ! for named directory
-                        credentialsPath = await AeX8y3b7j.Ae7jb3gq.AewgK(credentialsPath, cts);
+                        credentialsPath = await Pane.Ae7jb3gq.AewgK(credentialsPath, cts);
                 }
-                else credentialsPath = AeX8y3b7j.GetSetting(aeCore.g[580]);
+                else credentialsPath = Pane.GetSetting(aeCore.g[580]);
                 if (credentialsPath.StartsWith('*')) credentialsPath = ConstantContactAccounts.GetDefaultAccount();
                 string credentials = await ConstantContactAccounts.GetTokenAsync(credentialsPath, false, cts);
                 if (string.IsNullOrEmpty(credentials)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + credentialsPath);
 
                 // host-provided access token
-                string accessToken = AeX8y3b7j.GetSetting(aeCore.g[2406]);
+                string accessToken = Pane.GetSetting(aeCore.g[2406]);
                 if (accessToken.Contains('!'))
                 {
-                    accessToken = await AeX8y3b7j.Ae7jb3gq.AewgK(accessToken, cts);
-                    AeX8y3b7j.StepSettings[aeCore.g[2406]] = accessToken;
+                    accessToken = await Pane.Ae7jb3gq.AewgK(accessToken, cts);
+                    Pane.StepSettings[aeCore.g[2406]] = accessToken;
                 }
 
                 List<StringBuilder> urls = new List<StringBuilder>(); // URL(s)   
                 StringBuilder url = new StringBuilder();
-                url.Append(AeXkw1v); // base URL
+                url.Append(ApiBaseUrl); // base URL
                 int limit = 0;
-                if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[1413]))
+                if (Pane.StepSettings.ContainsKey(aeCore.g[1413]))
                 {
-                    if (!int.TryParse((AeX8y3b7j.StepSettings[aeCore.g[1413]]).ToString(), out limit))
+                    if (!int.TryParse((Pane.StepSettings[aeCore.g[1413]]).ToString(), out limit))
                         limit = 0;
                 }
                 // Create the URL
@@ -310,14 +310,14 @@ namespace PririTia.cyraRa
                     // The same cap applies to every paged list below: a limit of 0 or above 500 is
                     // swapped for a fixed page-size value before the query is built.
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2423] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2423] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -328,8 +328,8 @@ namespace PririTia.cyraRa
                 {
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2425] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2425] + ConstantContactAccounts.Ae4qwK4g);
                     dataKey = aeCore.g[325];
 
                 }
@@ -337,21 +337,21 @@ namespace PririTia.cyraRa
                 {
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2354] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2354] + ConstantContactAccounts.Ae4qwK4g);
                     dataKey = aeCore.g[325];
                 }
                 else if (endpoint == aeCore.g[2427])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2357] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2357] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -361,14 +361,14 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2428])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2363] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2363] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -378,14 +378,14 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2429])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2365] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2365] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -395,14 +395,14 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2430])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2367] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2367] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -412,14 +412,14 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2431])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2369] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2369] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -429,14 +429,14 @@ namespace PririTia.cyraRa
                 else if (endpoint == aeCore.g[2432])
                 {
                     if (limit > 500 || limit == 0)
-                        AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
+                        Pane.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
 
                     url.Append(aeCore.g[2410]);
                     urls.Add(url);
-                    urls = AeJb7yx(urls, aeCore.g[2406]);
-                    urls = Ae6xkjB(urls, aeCore.g[2371] + ConstantContactAccounts.Ae4qwK4g);
+                    urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+                    urls = AppendToEach(urls, aeCore.g[2371] + ConstantContactAccounts.Ae4qwK4g);
                     urls = AeQ0bG3x(urls, aeCore.g[1413]);
-                    string accountId = await AejwQ1k(aeCore.g[2358], cts);
+                    string accountId = await GetSettingValueAsync(aeCore.g[2358], cts);
                     if (!String.IsNullOrEmpty(accountId))
                         urls = AeJj0bj(urls, aeCore.g[2359] + accountId);
                     else urls = AeQ0bG3x(urls, aeCore.g[2360]);
@@ -457,7 +457,7 @@ namespace PririTia.cyraRa
                     try
                     {
                         string selection = aeCore.g[325];
-                        if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[2338])) selection = (string)AeX8y3b7j.StepSettings[aeCore.g[2338]];
+                        if (Pane.StepSettings.ContainsKey(aeCore.g[2338])) selection = (string)Pane.StepSettings[aeCore.g[2338]];
                         for (int urlIndex = 0; urlIndex < urls.Count; urlIndex++)
                         {
                             StringBuilder currentUrl = urls[urlIndex];
@@ -465,7 +465,7 @@ namespace PririTia.cyraRa
                             int rowCount = 0;
                             while (currentUrl.Length > 0)
                             {
-                                await Ae6kx7kg(); // ensure a minimum interval without a new request being sent
+                                await WaitForRateLimit(); // ensure a minimum interval without a new request being sent
                                 string json = await aeCore.SendRequestAsync("GET", currentUrl.ToString(), credentials, null, "application/json", null, false, 100,
                                   aeCore.g[2340] + endpoint + "-" + urlIndex.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);
                                 if (String.IsNullOrEmpty(json) || json.StartsWith('!'))

@@ -16,16 +16,16 @@ namespace PririTia.cyraRa
 			if (cts.IsCancellationRequested) return null;
 			string apiKey = aeCore.g[182];
 			string method = aeCore.g[325];
-			if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.StepSettings[aeCore.g[712]];
-			if (AeX8y3b7j.HasSetting(aeCore.g[581])) {
-				apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
+			if (Pane.StepSettings.ContainsKey(aeCore.g[712])) method = (string)Pane.StepSettings[aeCore.g[712]];
+			if (Pane.HasSetting(aeCore.g[581])) {
+				apiKey = Pane.GetSetting(aeCore.g[580]);
 				// A key containing '!' is resolved asynchronously before use; a key starting with
 				// '*' is then swapped for the default one.
 				if (apiKey.Contains('!')) {
-					apiKey = await AeX8y3b7j.Ae7jb3gq.AewgK(apiKey, cts);
+					apiKey = await Pane.Ae7jb3gq.AewgK(apiKey, cts);
 				}
 			}
-			else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
+			else apiKey = Pane.GetSetting(aeCore.g[580]);
 			if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.GetDefaultAccount();
 			string authToken = await ConstantContactAccounts.GetTokenAsync(apiKey, false, cts);
 			// Without a token no request is made; the error names the key that failed.
@@ -33,27 +33,27 @@ namespace PririTia.cyraRa
 
 			List<StringBuilder> urls = new List<StringBuilder>();
 			StringBuilder url = new StringBuilder();
-			url.Append(AeXkw1v);
+			url.Append(ApiBaseUrl);
 
 			int maxRows = 0; // rows maximum limit
-			if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[1413]))
-				if (!int.TryParse(AeX8y3b7j.StepSettings[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
+			if (Pane.StepSettings.ContainsKey(aeCore.g[1413]))
+				if (!int.TryParse(Pane.StepSettings[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
 			string jsonPath = null; // JsonPath selector
 
 			// Should we do replacements?
-			string replacements = AeX8y3b7j.GetSetting(aeCore.g[2346]);
+			string replacements = Pane.GetSetting(aeCore.g[2346]);
 			// A value containing '!' is resolved first and written back, so later helpers read the
 			// resolved text.
 			if (replacements.Contains('!')) {
-				replacements = await AeX8y3b7j.Ae7jb3gq.AewgK(replacements, cts);
-				AeX8y3b7j.StepSettings[aeCore.g[2346]] = replacements;
+				replacements = await Pane.Ae7jb3gq.AewgK(replacements, cts);
+				Pane.StepSettings[aeCore.g[2346]] = replacements;
 			}
 			if (replacements.StartsWith('*')) {
-				StringBuilder url2 = new StringBuilder(AeXkw1v);
+				StringBuilder url2 = new StringBuilder(ApiBaseUrl);
 				url2.Append(aeCore.g[2347]);
 				url2.Append(ConstantContactAccounts.Ae4qwK4g);
 				url2.Append(aeCore.g[2348]);
-				await Ae6kx7kg();
+				await WaitForRateLimit();
 				string jsonret = await aeCore.SendRequestAsync("GET", url2.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2383], cts).ConfigureAwait(false);
 				// The replacement lookup uses the same retry rule as the data calls, and its
 				// result replaces the stored replacements setting.
@@ -65,14 +65,14 @@ namespace PririTia.cyraRa
 					while (jsonret != null && jsonret.StartsWith('!') && jsonret.Contains(aeCore.g[2351]));
 				}
 				if (string.IsNullOrEmpty(jsonret)) jsonret = "!Error " + aeCore.g[2098];
-				AeX8y3b7j.StepSettings[aeCore.g[2346]] = JsonParser.GetValue(jsonret, aeCore.g[1267]);
+				Pane.StepSettings[aeCore.g[2346]] = JsonParser.GetValue(jsonret, aeCore.g[1267]);
 			}
 
 			// Setup
 			if (method.Equals(aeCore.g[2344])) {
 				// A limit above 50 or none at all is replaced in the settings before it is added
 				// to the URL as the page size; maxRows itself keeps the user's value for trimming.
-				if (maxRows > 50 || maxRows == 0) AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2385];
+				if (maxRows > 50 || maxRows == 0) Pane.StepSettings[aeCore.g[1413]] = aeCore.g[2385];
 
 				url.Append(aeCore.g[2347]);
 				url.Append(ConstantContactAccounts.Ae4qwK4g);
@@ -83,7 +83,7 @@ namespace PririTia.cyraRa
 				urls = AeQ0bG3x(urls, aeCore.g[1413]);
 
 				// add arguments
-				string include = await AejwQ1k(aeCore.g[2358], cts);
+				string include = await GetSettingValueAsync(aeCore.g[2358], cts);
 				if (!string.IsNullOrEmpty(include))
 					urls = AeJj0bj(urls, aeCore.g[2386] + include);
 				else urls = AeQ0bG3x(urls, aeCore.g[2387]);
@@ -96,8 +96,8 @@ namespace PririTia.cyraRa
 				urls.Add(url);
 
 				// add replacements: field
-				urls = AeJb7yx(urls, aeCore.g[2346]);
-				urls = Ae6xkjB(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
+				urls = AppendSettingValueToEach(urls, aeCore.g[2346]);
+				urls = AppendToEach(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
 				urls = AeQ0bG3x(urls, aeCore.g[2389]);
 
 				jsonPath = aeCore.g[325];
@@ -113,14 +113,14 @@ namespace PririTia.cyraRa
 
 				try {
 					string dateFormat = aeCore.g[325]; // default date format
-					if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[2338]))
-						dateFormat = (string)AeX8y3b7j.StepSettings[aeCore.g[2338]];
+					if (Pane.StepSettings.ContainsKey(aeCore.g[2338]))
+						dateFormat = (string)Pane.StepSettings[aeCore.g[2338]];
 
 					for (int i = 0; i < urls.Count; i++) {
 						StringBuilder sb = urls[i];
 						int rowCount = 0;
 						while (sb.Length > 0) {
-							await Ae6kx7kg();
+							await WaitForRateLimit();
 							string jsonret = await aeCore.SendRequestAsync("GET", sb.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2390], cts).ConfigureAwait(false);
 							// An empty reply or one starting with '!' is treated as a failed call
 							// and is retried before being judged.
@@ -222,7 +222,7 @@ namespace PririTia.cyraRa
 		{
 			if (cts.IsCancellationRequested) return null;
 			string method = string.Empty;
-			if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.StepSettings[aeCore.g[712]];
+			if (Pane.StepSettings.ContainsKey(aeCore.g[712])) method = (string)Pane.StepSettings[aeCore.g[712]];
 
 			// Routes by method name to one of three readers; anything unlisted goes to the last
 			// one.
@@ -246,32 +246,32 @@ namespace PririTia.cyraRa
 			try {
 				string apiKey = aeCore.g[182];
 				string method = aeCore.g[325];
-				if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[712])) method = (string)AeX8y3b7j.StepSettings[aeCore.g[712]];
-				if (AeX8y3b7j.HasSetting(aeCore.g[581])) {
-					apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
+				if (Pane.StepSettings.ContainsKey(aeCore.g[712])) method = (string)Pane.StepSettings[aeCore.g[712]];
+				if (Pane.HasSetting(aeCore.g[581])) {
+					apiKey = Pane.GetSetting(aeCore.g[580]);
 					if (apiKey.Contains('!')) {
-						apiKey = await AeX8y3b7j.Ae7jb3gq.AewgK(apiKey, cts);
+						apiKey = await Pane.Ae7jb3gq.AewgK(apiKey, cts);
 					}
 				}
-				else apiKey = AeX8y3b7j.GetSetting(aeCore.g[580]);
+				else apiKey = Pane.GetSetting(aeCore.g[580]);
 				if (apiKey.StartsWith('*')) apiKey = ConstantContactAccounts.GetDefaultAccount();
 				string authToken = await ConstantContactAccounts.GetTokenAsync(apiKey, false, cts);
 				if (string.IsNullOrEmpty(authToken)) return aeCore.ErrorTable(aeCore.g[2339] + aeCore.MessageSeparator + apiKey);
 
 				// Should we do replacements?
-				string replacements = AeX8y3b7j.GetSetting(aeCore.g[2406]);
+				string replacements = Pane.GetSetting(aeCore.g[2406]);
 				if (replacements.Contains('!')) {
-					replacements = await AeX8y3b7j.Ae7jb3gq.AewgK(replacements, cts);
-					AeX8y3b7j.StepSettings[aeCore.g[2406]] = replacements;
+					replacements = await Pane.Ae7jb3gq.AewgK(replacements, cts);
+					Pane.StepSettings[aeCore.g[2406]] = replacements;
 				}
 
 				List<StringBuilder> urls = new List<StringBuilder>();
 				StringBuilder url = new StringBuilder();
-				url.Append(AeXkw1v);
+				url.Append(ApiBaseUrl);
 
 				int maxRows = 0; // rows maximum limit
-				if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[1413]))
-					if (!int.TryParse(AeX8y3b7j.StepSettings[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
+				if (Pane.StepSettings.ContainsKey(aeCore.g[1413]))
+					if (!int.TryParse(Pane.StepSettings[aeCore.g[1413]].ToString(), out maxRows)) maxRows = 0;
 
 				List<StringBuilder> listIds = new List<StringBuilder>(); // list ID for each URL
 				string jsonPath = null; // JsonPath selector
@@ -279,19 +279,19 @@ namespace PririTia.cyraRa
 				// Setup
 				if (method == aeCore.g[2396]) {
 					// Here the page-size cap is 500 instead of 50.
-					if (maxRows > 500 || maxRows == 0) AeX8y3b7j.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
+					if (maxRows > 500 || maxRows == 0) Pane.StepSettings[aeCore.g[1413]] = aeCore.g[2356];
 
 					url.Append(aeCore.g[2407]);
 					url.Append(ConstantContactAccounts.Ae4qwK4g);
 
 					// add arguments
-					Ae5j7kYy(url, aeCore.g[33]);
-					Ae5j7kYy(url, aeCore.g[1413]);
-					string customField = await AejwQ1k(aeCore.g[2358], cts);
+					AppendExtraParameter(url, aeCore.g[33]);
+					AppendExtraParameter(url, aeCore.g[1413]);
+					string customField = await GetSettingValueAsync(aeCore.g[2358], cts);
 					if (!string.IsNullOrEmpty(customField))
 						Aexq9k7y(url, aeCore.g[2386] + customField);
-					else Ae5j7kYy(url, aeCore.g[2387]);
-					Ae5j7kYy(url, aeCore.g[2388]);
+					else AppendExtraParameter(url, aeCore.g[2387]);
+					AppendExtraParameter(url, aeCore.g[2388]);
 
 					jsonPath = aeCore.g[2361];
 					urls.Add(url);
@@ -299,11 +299,11 @@ namespace PririTia.cyraRa
 				else if (method == aeCore.g[2397]) {
 					url.Append(aeCore.g[2407]);
 					url.Append(ConstantContactAccounts.Ae4qwK4g);
-					Ae5j7kYy(url, aeCore.g[2408]);
+					AppendExtraParameter(url, aeCore.g[2408]);
 
 					jsonPath = aeCore.g[325]; // default selection
 
-					string listIdsText = AeX8y3b7j.GetSetting(aeCore.g[2409]);
+					string listIdsText = Pane.GetSetting(aeCore.g[2409]);
 					List<string> listNames = new List<string>();
 					// listNames receives the id column of the named table: the list IDs.
 					listIds = AeQqB3j(listIdsText, ref listNames);
@@ -318,8 +318,8 @@ namespace PririTia.cyraRa
 					urls.Add(url);
 
 					// add replacements: field
-					urls = AeJb7yx(urls, aeCore.g[2406]);
-					urls = Ae6xkjB(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
+					urls = AppendSettingValueToEach(urls, aeCore.g[2406]);
+					urls = AppendToEach(urls, aeCore.g[2375] + ConstantContactAccounts.Ae4qwK4g);
 					jsonPath = aeCore.g[325]; // JsonPath selector
 				}
 
@@ -334,15 +334,15 @@ namespace PririTia.cyraRa
 
 					try {
 						string dateFormat = aeCore.g[325]; // default date format
-						if (AeX8y3b7j.StepSettings.ContainsKey(aeCore.g[2338]))
-							dateFormat = (string)AeX8y3b7j.StepSettings[aeCore.g[2338]];
+						if (Pane.StepSettings.ContainsKey(aeCore.g[2338]))
+							dateFormat = (string)Pane.StepSettings[aeCore.g[2338]];
 
 						for (int i = 0; i < urls.Count; i++) {
 							StringBuilder requestUrl = urls[i];
 							int nxt = 0;
 							int rowCount = 0;
 							while (requestUrl.Length > 0) {
-								await Ae6kx7kg();
+								await WaitForRateLimit();
 								// The log tag includes the method, URL index and page number so
 								// each request is told apart.
 								string jsonret = await aeCore.SendRequestAsync("GET", requestUrl.ToString(), authToken, null, "application/json", null, false, 100, aeCore.g[2340] + method + "-" + i.ToString() + "-" + nxt.ToString(), cts).ConfigureAwait(false);

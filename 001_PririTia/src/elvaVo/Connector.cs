@@ -20,21 +20,21 @@ namespace PririTia.elvaVo
         internal static Connector Current = new Connector();
 
         /// <summary>The pane whose step the connector serves.</summary>
-        internal static WorkbookPane AeX8y3b7j { get; set; }
+        internal static WorkbookPane Pane { get; set; }
 
         /// <summary>Argument lines of the step being edited, read by the report page when it opens.</summary>
-        internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
+        internal static List<string> StepLines { get; set; } = new List<string>();
 
         /// <summary>Report fields by name with their kind (g[6108] or another), read from the catalogue file.</summary>
-        internal static Dictionary<string, string> Ae9k9kx9w { get; set; } = new Dictionary<string, string>();
+        internal static Dictionary<string, string> FieldKinds { get; set; } = new Dictionary<string, string>();
 
         /// <summary>Service address of the LinkedIn Marketing API.</summary>
-        internal static string AeXkw1v = string.Empty; // the service address is not in the source (hidden): requests fail here
+        internal static string ApiBaseUrl = string.Empty; // the service address is not in the source (hidden): requests fail here
 
         /// <summary>
         /// The protocol header every request sends (name and value), the list of ad accounts, the
         /// path before an ad account's id, and the lists of its campaign groups, campaigns and
-        /// creatives after it (operation paths under AeXkw1v). They are product strings that are
+        /// creatives after it (operation paths under ApiBaseUrl). They are product strings that are
         /// not in the source, so the lists reach no service until they are given.
         /// </summary>
         internal static string AeProtocolHeader = string.Empty;
@@ -49,10 +49,10 @@ namespace PririTia.elvaVo
         {
         }
 
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {
             Current = this;
-            AeX8y3b7j = AevGZ6w;
+            Pane = pane;
         }
 
         /// <summary>
@@ -60,18 +60,18 @@ namespace PririTia.elvaVo
         /// the report page at the route it declares (the connector has no function names, so every
         /// selector opens it); the page's lines come back.
         /// </summary>
-        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
-            Ae3j2qZZ = Ae8kg5g5y ?? new List<string>();
-            return await AeX8y3b7j.OpenPageAsync(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, Ae3j2qZZ, 700d, 800d, cts);
+            if (cts.IsCancellationRequested) { return stepLines; }
+            StepLines = stepLines ?? new List<string>();
+            return await Pane.OpenPageAsync(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, StepLines, 700d, 800d, cts);
         }
 
         /// <summary>
         /// Display header from camel case: a capital starts a new word and a dot becomes a slash,
         /// for example "adGroup.name" becomes "Ad Group/Name".
         /// </summary>
-        internal static string Ae2qkGg(string text)
+        internal static string DisplayNameFromCamelCase(string text)
         {
             if (text == null) { return null; }
             if (text.Length < 2) { return text.ToUpper(); }
@@ -116,7 +116,7 @@ namespace PririTia.elvaVo
             string token = await OAuthTokenManager.GetValidAccessTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(token)) { return result; }
             NameValueCollection headers = new NameValueCollection { { AeProtocolHeader, AeProtocolVersion } };
-            string response = await raldaDex.SendRequestAsync("GET", AeXkw1v + path, token, headers, "application/json", null, false, 100, cts);
+            string response = await raldaDex.SendRequestAsync("GET", ApiBaseUrl + path, token, headers, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return result; }
             try
             {

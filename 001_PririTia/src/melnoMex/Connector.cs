@@ -18,18 +18,18 @@ namespace PririTia.melnoMex
         internal static Connector Current = new Connector();
 
         /// <summary>The pane whose step the connector serves.</summary>
-        internal static WorkbookPane AeX8y3b7j { get; set; }
+        internal static WorkbookPane Pane { get; set; }
 
         /// <summary>Argument lines of the step being edited, read by the report page when it opens.</summary>
-        internal static List<string> Ae3j2qZZ { get; set; } = new List<string>();
+        internal static List<string> StepLines { get; set; } = new List<string>();
 
-        internal static List<string> FunctionArguments => Ae3j2qZZ;
+        internal static List<string> FunctionArguments => StepLines;
 
         /// <summary>Service address of the Bing Webmaster API.</summary>
-        internal static string AeXkw1v = string.Empty; // the service address is not in the source (hidden): requests fail here
+        internal static string ApiBaseUrl = string.Empty; // the service address is not in the source (hidden): requests fail here
 
         /// <summary>
-        /// The operation path of the site list under AeXkw1v, up to the account key it ends with;
+        /// The operation path of the site list under ApiBaseUrl, up to the account key it ends with;
         /// a product string that is not in the source, so the list reaches no service until it is given.
         /// </summary>
         internal static string AeSitesPath = string.Empty;
@@ -38,10 +38,10 @@ namespace PririTia.melnoMex
         {
         }
 
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {
             Current = this;
-            AeX8y3b7j = AevGZ6w;
+            Pane = pane;
         }
 
         /// <summary>
@@ -49,11 +49,11 @@ namespace PririTia.melnoMex
         /// the report page at the route it declares (the connector has no function names, so every
         /// selector opens it); the page's lines come back.
         /// </summary>
-        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested) { return Ae8kg5g5y; }
-            Ae3j2qZZ = Ae8kg5g5y ?? new List<string>();
-            return await AeX8y3b7j.OpenPageAsync(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, Ae3j2qZZ, 700d, 800d, cts);
+            if (cts.IsCancellationRequested) { return stepLines; }
+            StepLines = stepLines ?? new List<string>();
+            return await Pane.OpenPageAsync(typeof(Reports).GetCustomAttribute<RouteAttribute>().Template, StepLines, 700d, 800d, cts);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace PririTia.melnoMex
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(account)) { return sites; }
             string key = await BingAccounts.GetTokenAsync(account, false, cts);
             if (string.IsNullOrEmpty(key)) { return sites; }
-            string response = await raldaDex.SendRequestAsync("GET", AeXkw1v + AeSitesPath + raldaDex.AeX7v1b1b(key), null, null, "application/json", null, false, 100, cts);
+            string response = await raldaDex.SendRequestAsync("GET", ApiBaseUrl + AeSitesPath + raldaDex.AeX7v1b1b(key), null, null, "application/json", null, false, 100, cts);
             if (cts.IsCancellationRequested || string.IsNullOrEmpty(response) || response.StartsWith('!')) { return sites; }
             try
             {

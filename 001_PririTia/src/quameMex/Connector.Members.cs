@@ -16,13 +16,13 @@ namespace PririTia.quameMex
     partial class Connector
     {
         /// <summary>The pane whose step runs the connector; its settings are the step's settings.</summary>
-        public static WorkbookPane AeX8y3b7j { get; set; } = null;
+        public static WorkbookPane Pane { get; set; } = null;
 
         /// <summary>The first character of the names of the step's settings.</summary>
         private const string ae = "ᴁ";
 
         /// <summary>The Graph API root the requests are built on (the Facebook Ads connector's).</summary>
-        internal static string AeXkw1v => zenvoLor.Connector.AeXkw1v;
+        internal static string ApiBaseUrl => zenvoLor.Connector.ApiBaseUrl;
 
         /// <summary>
         /// Page tokens already known, by page id; a page found here needs no token lookup. Nothing
@@ -34,16 +34,16 @@ namespace PririTia.quameMex
         /// The step's lines the editor entry point (OpenEditor) was last given; the Pages report page
         /// restores its choices from them when it opens (PageInsights.ReloadAsync).
         /// </summary>
-        internal static List<string> Ae3j2qZZ { get; set; } = [];
+        internal static List<string> StepLines { get; set; } = [];
 
         public Connector()
         {
         }
 
-        public Connector(WorkbookPane AevGZ6w)
+        public Connector(WorkbookPane pane)
         {
             Current = this;
-            AeX8y3b7j = AevGZ6w;
+            Pane = pane;
         }
 
         #region the engine's entry points
@@ -52,26 +52,26 @@ namespace PririTia.quameMex
         /// Offers the pane's pick lists for the query types it knows; any other type, or a
         /// cancelled token, gives the list back unchanged.
         /// </summary>
-        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> Ae8kg5g5y, CancellationTokenSource cts)
+        public async Task<List<string>> OpenEditor(string AeVY0kJ, List<string> stepLines, CancellationTokenSource cts)
         {
-            if (cts.IsCancellationRequested) return Ae8kg5g5y;
+            if (cts.IsCancellationRequested) return stepLines;
             if (!aeCore.Ae8xbQZ) await aeCore.Ae6k6q7zK;
             Ae1xQv5v = cts;
-            Ae3j2qZZ = Ae8kg5g5y;
+            StepLines = stepLines;
 
             if (AeVY0kJ == aeCore.NA)
             {
-                return await AeX8y3b7j.OpenPageAsync("Has_a__how_does_it_work?", Ae8kg5g5y, 700, 800, cts);
+                return await Pane.OpenPageAsync("Has_a__how_does_it_work?", stepLines, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAI)
             {
-                return await AeX8y3b7j.OpenPageAsync("Has_Date_X-axis?", Ae8kg5g5y, 700, 800, cts);
+                return await Pane.OpenPageAsync("Has_Date_X-axis?", stepLines, 700, 800, cts);
             }
             else if (AeVY0kJ == aeCore.NAN)
             {
-                return await AeX8y3b7j.OpenPageAsync("Has_a_measure?", Ae8kg5g5y, 700, 800, cts);
+                return await Pane.OpenPageAsync("Has_a_measure?", stepLines, 700, 800, cts);
             }
-            return Ae8kg5g5y;
+            return stepLines;
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace PririTia.quameMex
         internal static class QueryBuilder
         {
             internal static Task<List<string>> ChangeBatchInsightadset(string page, List<string> functionLines, double width, double height, CancellationTokenSource cts)
-                => AeX8y3b7j.OpenPageAsync(page, functionLines, width, height, cts);
+                => Pane.OpenPageAsync(page, functionLines, width, height, cts);
         }
 
         /// <summary>The account lookups of the other call types: the account the step names (see RunFunctionAccounts).</summary>

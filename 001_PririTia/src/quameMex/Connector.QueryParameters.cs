@@ -68,11 +68,11 @@ namespace PririTia.quameMex {
 		/// </summary>
 		internal string AeJXyY(string p) {
 			if (p.StartsWith(aeCore.g[170]) && p.EndsWith(aeCore.g[171]))
-				foreach (string key in AeX8y3b7j.StepSettings.Keys)
+				foreach (string key in Pane.StepSettings.Keys)
 					if (key.StartsWith(ae)) {
 						string p0 = aeCore.g[170] + key.Substring(1) + aeCore.g[171];
 						if (p == p0) {
-							object o = AeX8y3b7j.StepSettings[key];
+							object o = Pane.StepSettings[key];
 							// A list setting resolves to its first item, and an empty list
 							// resolves to null rather than to p, so callers must allow a null
 							// result.
@@ -107,12 +107,12 @@ namespace PririTia.quameMex {
 		/// Appends a stored setting raw, with no name or separator; a missing key or empty list
 		/// appends nothing.
 		/// </summary>
-		private StringBuilder AexYVz(StringBuilder q, string key) {
-			if (AeX8y3b7j.StepSettings.ContainsKey(key)) {
-				if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string)) {
-					q.Append((string)AeX8y3b7j.StepSettings[key]);
-				} else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0) {
-					q.Append(((List<string>)AeX8y3b7j.StepSettings[key])[0]);
+		private StringBuilder AppendSettingValue(StringBuilder q, string key) {
+			if (Pane.StepSettings.ContainsKey(key)) {
+				if (Pane.StepSettings[key].GetType() == typeof(string)) {
+					q.Append((string)Pane.StepSettings[key]);
+				} else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0) {
+					q.Append(((List<string>)Pane.StepSettings[key])[0]);
 				}
 			}
 			return q;
@@ -135,17 +135,17 @@ namespace PririTia.quameMex {
 		/// list; nothing is written, not even the separator, when the key is absent or the list
 		/// empty.
 		/// </summary>
-		private StringBuilder Ae5j7kYy(StringBuilder q, string name, string key) {
+		private StringBuilder AppendQueryParameter(StringBuilder q, string name, string key) {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
-			if (AeX8y3b7j.StepSettings.ContainsKey(key)) {
-				if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string)) {
+			if (Pane.StepSettings.ContainsKey(key)) {
+				if (Pane.StepSettings[key].GetType() == typeof(string)) {
 					q.Append(separator).Append(name);
-					q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.StepSettings[key]);
-				} else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0) {
+					q.Append(aeCore.g[174]).Append((string)Pane.StepSettings[key]);
+				} else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0) {
 					q.Append(separator).Append(name);
-					q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.StepSettings[key])[0]);
+					q.Append(aeCore.g[174]).Append(((List<string>)Pane.StepSettings[key])[0]);
 				}
 			}
 			return q;
@@ -154,17 +154,17 @@ namespace PririTia.quameMex {
 		/// <summary>
 		/// Same as the named overload, but the setting key itself serves as the parameter name.
 		/// </summary>
-		private StringBuilder Ae5j7kYy(StringBuilder q, string key) {
+		private StringBuilder AppendQueryParameter(StringBuilder q, string key) {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
-			if (AeX8y3b7j.StepSettings.ContainsKey(key)) {
-				if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string)) {
+			if (Pane.StepSettings.ContainsKey(key)) {
+				if (Pane.StepSettings[key].GetType() == typeof(string)) {
 					q.Append(separator).Append(key);
-					q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.StepSettings[key]);
-				} else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0) {
+					q.Append(aeCore.g[174]).Append((string)Pane.StepSettings[key]);
+				} else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0) {
 					q.Append(separator).Append(key);
-					q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.StepSettings[key])[0]);
+					q.Append(aeCore.g[174]).Append(((List<string>)Pane.StepSettings[key])[0]);
 				}
 			}
 			return q;
@@ -178,14 +178,14 @@ namespace PririTia.quameMex {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
-			if (AeX8y3b7j.StepSettings.ContainsKey(key)) {
-				if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string)) {
+			if (Pane.StepSettings.ContainsKey(key)) {
+				if (Pane.StepSettings[key].GetType() == typeof(string)) {
 					q.Append(separator).Append(key);
-					q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.StepSettings[key]);
-				} else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0) {
+					q.Append(aeCore.g[174]).Append((string)Pane.StepSettings[key]);
+				} else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0) {
 					q.Append(separator).Append(key).Append(aeCore.g[174]);
 					var joined = new StringBuilder();
-					foreach (var item in (List<string>)AeX8y3b7j.StepSettings[key]) {
+					foreach (var item in (List<string>)Pane.StepSettings[key]) {
 						if (joined.Length > 0)
 							joined.Append(aeCore.g[219]);
 						joined.Append(item);
@@ -201,31 +201,31 @@ namespace PririTia.quameMex {
 		/// Writes both settings as one value joined by aeCore.g[287]; they must both exist and
 		/// share a type, else nothing is appended.
 		/// </summary>
-		private StringBuilder Ae5j7kYy(StringBuilder q, string name, string key, string secondKey) {
+		private StringBuilder AppendQueryParameter(StringBuilder q, string name, string key, string secondKey) {
 			string separator = aeCore.g[260];
 			if (q.ToString().Contains(separator))
 				separator = aeCore.g[259];
-			if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings.ContainsKey(secondKey)) {
-				if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string) && AeX8y3b7j.StepSettings[secondKey].GetType() == typeof(string)) {
+			if (Pane.StepSettings.ContainsKey(key) && Pane.StepSettings.ContainsKey(secondKey)) {
+				if (Pane.StepSettings[key].GetType() == typeof(string) && Pane.StepSettings[secondKey].GetType() == typeof(string)) {
 					q.Append(separator).Append(name);
-					q.Append(aeCore.g[174]).Append((string)AeX8y3b7j.StepSettings[key]);
-					q.Append(aeCore.g[287]).Append((string)AeX8y3b7j.StepSettings[secondKey]);
-				} else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && AeX8y3b7j.StepSettings[secondKey].GetType() == typeof(List<string>)
-					&& ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0 && ((List<string>)AeX8y3b7j.StepSettings[secondKey]).Count > 0) {
+					q.Append(aeCore.g[174]).Append((string)Pane.StepSettings[key]);
+					q.Append(aeCore.g[287]).Append((string)Pane.StepSettings[secondKey]);
+				} else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && Pane.StepSettings[secondKey].GetType() == typeof(List<string>)
+					&& ((List<string>)Pane.StepSettings[key]).Count > 0 && ((List<string>)Pane.StepSettings[secondKey]).Count > 0) {
 					q.Append(separator).Append(name);
-					q.Append(aeCore.g[174]).Append(((List<string>)AeX8y3b7j.StepSettings[key])[0]);
-					q.Append(aeCore.g[287]).Append(((List<string>)AeX8y3b7j.StepSettings[secondKey])[0]);
+					q.Append(aeCore.g[174]).Append(((List<string>)Pane.StepSettings[key])[0]);
+					q.Append(aeCore.g[287]).Append(((List<string>)Pane.StepSettings[secondKey])[0]);
 				}
 			}
 			return q;
 		}
 
-		private StringBuilder Aek6w6zx(StringBuilder sb,string p) {
+		private StringBuilder AppendText(StringBuilder sb,string p) {
 			sb.Append(p);
 			return sb;
 		}
 
-		private List<StringBuilder> Ae6xkjB(List<StringBuilder> q, string p) {
+		private List<StringBuilder> AppendToEach(List<StringBuilder> q, string p) {
 			foreach (StringBuilder sb in q)
 				sb.Append(p);
 			return q;
@@ -235,14 +235,14 @@ namespace PririTia.quameMex {
 		/// Appends a setting to one or more builders; a multi-item list fans a single builder out
 		/// into one builder per item, e.g. one builder and three items give three.
 		/// </summary>
-		private List<StringBuilder> AeJb7yx(List<StringBuilder> q, string key) {
-			if (AeX8y3b7j.StepSettings.ContainsKey(key)) {
-				if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string)) {
+		private List<StringBuilder> AppendSettingValueToEach(List<StringBuilder> q, string key) {
+			if (Pane.StepSettings.ContainsKey(key)) {
+				if (Pane.StepSettings[key].GetType() == typeof(string)) {
 					for (int i = 0; i < q.Count; i++)
-						q[i].Append((string)AeX8y3b7j.StepSettings[key]);
+						q[i].Append((string)Pane.StepSettings[key]);
 					return q;
-				} else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0) {
-					List<string> values = (List<string>)AeX8y3b7j.StepSettings[key];
+				} else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0) {
+					List<string> values = (List<string>)Pane.StepSettings[key];
 					if (values.Count == 1) {
 						for (int i = 0; i < q.Count; i++)
 							q[i].Append(values[0]);
@@ -278,22 +278,22 @@ namespace PririTia.quameMex {
 		}
 
 		/// <summary>
-		/// Like AeJb7yx, but appends key, aeCore.g[174] and value, choosing the separator per
+		/// Like AppendSettingValueToEach, but appends key, aeCore.g[174] and value, choosing the separator per
 		/// builder.
 		/// </summary>
 		private List<StringBuilder> AeQ0bG3x(List<StringBuilder> q, string key) {
-			if (AeX8y3b7j.StepSettings.ContainsKey(key)) {
-				if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string)) {
+			if (Pane.StepSettings.ContainsKey(key)) {
+				if (Pane.StepSettings[key].GetType() == typeof(string)) {
 					for (int i = 0; i < q.Count; i++) {
 						string separator = aeCore.g[260];
 						if (q[i].ToString().Contains(separator))
 							separator = aeCore.g[259];
 						q[i].Append(separator).Append(key);
-						q[i].Append(aeCore.g[174]).Append((string)AeX8y3b7j.StepSettings[key]);
+						q[i].Append(aeCore.g[174]).Append((string)Pane.StepSettings[key]);
 					}
 					return q;
-				} else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0) {
-					List<string> values = (List<string>)AeX8y3b7j.StepSettings[key];
+				} else if (Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0) {
+					List<string> values = (List<string>)Pane.StepSettings[key];
 					if (values.Count == 1) {
 						for (int i = 0; i < q.Count; i++) {
 							string separator = aeCore.g[260];
@@ -337,12 +337,12 @@ namespace PririTia.quameMex {
 		/// <summary>
 		/// Adds only the first list item as a form field; a missing key or empty list adds nothing.
 		/// </summary>
-		private NameValueCollection Ae2k2bYq(NameValueCollection nvc, string key) {
-			if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings[key].GetType() == typeof(string)) {
-				string value = (string)AeX8y3b7j.StepSettings[key];
+		private NameValueCollection AddParameter(NameValueCollection nvc, string key) {
+			if (Pane.StepSettings.ContainsKey(key) && Pane.StepSettings[key].GetType() == typeof(string)) {
+				string value = (string)Pane.StepSettings[key];
 				nvc.Add(key, value);
-			} else if (AeX8y3b7j.StepSettings.ContainsKey(key) && AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)AeX8y3b7j.StepSettings[key]).Count > 0) {
-				string value = ((List<string>)AeX8y3b7j.StepSettings[key])[0];
+			} else if (Pane.StepSettings.ContainsKey(key) && Pane.StepSettings[key].GetType() == typeof(List<string>) && ((List<string>)Pane.StepSettings[key]).Count > 0) {
+				string value = ((List<string>)Pane.StepSettings[key])[0];
 				nvc.Add(key, value);
 			}
 			return nvc;
@@ -353,9 +353,9 @@ namespace PririTia.quameMex {
 		/// unquoted; other values are skipped without touching their builders.
 		/// </summary>
 		private List<StringBuilder> AeJWJW(List<StringBuilder> q, string key) {
-			if (AeX8y3b7j.StepSettings.ContainsKey(key)) {
-				if (AeX8y3b7j.StepSettings[key].GetType() == typeof(List<string>)) {
-					List<string> values = (List<string>)AeX8y3b7j.StepSettings[key];
+			if (Pane.StepSettings.ContainsKey(key)) {
+				if (Pane.StepSettings[key].GetType() == typeof(List<string>)) {
+					List<string> values = (List<string>)Pane.StepSettings[key];
 					for (int i = 0; i < values.Count; i++) {
 						if (values[i] == aeCore.g[175] || values[i] == aeCore.g[984]) {
 							// The i-th qualifying item goes to builder i, joined by aeCore.g[219];
@@ -369,8 +369,8 @@ namespace PririTia.quameMex {
 								q.Add(new StringBuilder("\"").Append(key).Append("\":").Append(values[i]));
 						}
 					}
-				} else if (AeX8y3b7j.StepSettings[key].GetType() == typeof(string)) {
-					string value = (string)AeX8y3b7j.StepSettings[key];
+				} else if (Pane.StepSettings[key].GetType() == typeof(string)) {
+					string value = (string)Pane.StepSettings[key];
 					if (value == aeCore.g[175] || value == aeCore.g[984]) {
 						if (0 < q.Count) {
 							if (q[0].Length > 0)

@@ -38,7 +38,7 @@ namespace PririTia.zenvoLor
                 sUID = GetSetting(raldaDex.g[580]);
                 if (sUID.Contains(raldaDex.g[190]))
                 {
-                    sUID = await AeX8y3b7j.GetReferenceValueAsync(sUID, cts);
+                    sUID = await Pane.GetReferenceValueAsync(sUID, cts);
                 }
             }
             else
@@ -64,14 +64,14 @@ namespace PririTia.zenvoLor
             string sObjectIDs = GetSetting(raldaDex.g[3363]);
             if (IsSettingTrue(raldaDex.g[3364]) && sObjectIDs.Contains(raldaDex.g[190]))
             {
-                sObjectIDs = await AeX8y3b7j.GetReferenceValueAsync(sObjectIDs, cts);
+                sObjectIDs = await Pane.GetReferenceValueAsync(sObjectIDs, cts);
             }
 
             string sResponse = GetSetting(raldaDex.g[3365]);
             string sResponse1 = GetSetting(raldaDex.g[3366]);
             if (IsSettingTrue(raldaDex.g[3367]) && sResponse1.Contains(raldaDex.g[190]))
             {
-                sResponse1 = await AeX8y3b7j.GetReferenceValueAsync(sResponse1, cts);
+                sResponse1 = await Pane.GetReferenceValueAsync(sResponse1, cts);
             }
             // Both trims below keep only the text after the last separator. The second one is
             // skipped when g[1433] is present, so that form of the value is sent as entered.
@@ -90,7 +90,7 @@ namespace PririTia.zenvoLor
             string actionList = GetSetting(raldaDex.g[1411]);
             if (actionList.Contains(raldaDex.g[190]))
             {
-                actionList = await AeX8y3b7j.GetReferenceValueAsync(actionList, cts);
+                actionList = await Pane.GetReferenceValueAsync(actionList, cts);
             }
 
             bool actionUsed = false;
@@ -114,7 +114,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3369]);
-                    StringBuilder sbURL = new StringBuilder(AeXkw1v + raldaDex.g[3370]);
+                    StringBuilder sbURL = new StringBuilder(ApiBaseUrl + raldaDex.g[3370]);
                     if (isVarianceUsed)
                     {
                         sbURL.Append(raldaDex.g[3371] + raldaDex.g[3372] + raldaDex.g[3373] + raldaDex.g[3374] + raldaDex.g[3375] + raldaDex.g[3376] + raldaDex.g[3377]);
@@ -153,7 +153,7 @@ namespace PririTia.zenvoLor
                         }
 
                         // Converts JSON array into .NET object.
-                        object actPortObj = Aeq5bXY.JsonDecode(s);
+                        object actPortObj = JsonMapDecoder.JsonDecode(s);
 
                         // Only a top-level JSON object is read. Any other decoded shape leaves
                         // this page's table empty. Paging still continues because the next link is
@@ -305,7 +305,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3381]);
-                    StringBuilder sbURL = new StringBuilder(AeXkw1v + sObjectIDs + raldaDex.g[3382]);
+                    StringBuilder sbURL = new StringBuilder(ApiBaseUrl + sObjectIDs + raldaDex.g[3382]);
                     if (isVarianceUsed)
                     {
                         sbURL.Append(raldaDex.g[3383] + raldaDex.g[3384]);
@@ -341,7 +341,7 @@ namespace PririTia.zenvoLor
                         }
 
                         // Converts JSON array into .NET object.
-                        object actPortObj = Aeq5bXY.JsonDecode(s);
+                        object actPortObj = JsonMapDecoder.JsonDecode(s);
 
                         if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
@@ -453,7 +453,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3387]);
-                    StringBuilder sbURL = new StringBuilder(AeXkw1v + sResponse1 + raldaDex.g[3388]);
+                    StringBuilder sbURL = new StringBuilder(ApiBaseUrl + sResponse1 + raldaDex.g[3388]);
                     if (isVarianceUsed)
                     {
                         sbURL.Append(raldaDex.g[3389] + raldaDex.g[3390] + raldaDex.g[3391]);
@@ -489,7 +489,7 @@ namespace PririTia.zenvoLor
                         }
 
                         // Converts JSON array into .NET object.
-                        object actPortObj = Aeq5bXY.JsonDecode(s);
+                        object actPortObj = JsonMapDecoder.JsonDecode(s);
 
                         if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
@@ -596,7 +596,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3395]);
-                    StringBuilder sbURL = new StringBuilder(AeXkw1v + sResponse1 + raldaDex.g[3396]);
+                    StringBuilder sbURL = new StringBuilder(ApiBaseUrl + sResponse1 + raldaDex.g[3396]);
                     if (isVarianceUsed)
                     {
                         sbURL.Append(raldaDex.g[3397] + raldaDex.g[3398]);
@@ -632,7 +632,7 @@ namespace PririTia.zenvoLor
                         }
 
                         // Converts JSON array into .NET object.
-                        object actPortObj = Aeq5bXY.JsonDecode(s);
+                        object actPortObj = JsonMapDecoder.JsonDecode(s);
 
                         if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
@@ -766,7 +766,7 @@ namespace PririTia.zenvoLor
                                 // between them.
                                 foreach (var c in ColData)
                                 {
-                                    StringBuilder sbUrl = new StringBuilder(AeXkw1v + c + raldaDex.g[3401]);
+                                    StringBuilder sbUrl = new StringBuilder(ApiBaseUrl + c + raldaDex.g[3401]);
 
                                     var result = raldaDex.SendRequestAsync(
                                         "GET", sbUrl.ToString(), sToken, null, "application/json", null, false, 100, raldaDex.g[3402] + nCounter, cts).ConfigureAwait(false);
@@ -806,7 +806,7 @@ namespace PririTia.zenvoLor
                 try
                 {
                     raldaDex.Ae5vj1jK.AeJ3y3jJ(raldaDex.g[3404]);
-                    StringBuilder sbURL = new StringBuilder(AeXkw1v + sObjectIDs + raldaDex.g[3405]);
+                    StringBuilder sbURL = new StringBuilder(ApiBaseUrl + sObjectIDs + raldaDex.g[3405]);
                     if (isVarianceUsed)
                     {
                         sbURL.Append(raldaDex.g[3397] + raldaDex.g[3398]);
@@ -844,7 +844,7 @@ namespace PririTia.zenvoLor
                         }
 
                         // Converts JSON array into .NET object.
-                        object actPortObj = Aeq5bXY.JsonDecode(s);
+                        object actPortObj = JsonMapDecoder.JsonDecode(s);
 
                         if (actPortObj.GetType() == typeof(JsonObjectMap<string, object>))
                         {
@@ -958,7 +958,7 @@ namespace PririTia.zenvoLor
                 {
                     if (MonitorMe.ColumnTypeCodes[i] != 3) MonitorMe.SetColumn(i, MonitorMe.ColumnAsDates(i));
                 }
-                else if (!Ae1xQ2b4w.Contains(MonitorMe.ColumnNames[i]))
+                else if (!adFields.Contains(MonitorMe.ColumnNames[i]))
                 {
                     // Is number but not a column that needs to be a string.
                     if (MonitorMe.ColumnTypeCodes[i] != 2) MonitorMe.SetColumn(i, MonitorMe.Ae0ywW(i));

@@ -28,7 +28,7 @@ internal partial class Connector
         string apiUrl = GetSetting(raldaDex.g[580]);
         if (IsSettingTrue(raldaDex.g[581]) && apiUrl.Contains(raldaDex.g[190]))
         {
-            apiUrl = await AeX8y3b7j.GetReferenceValueAsync(apiUrl, cts);
+            apiUrl = await Pane.GetReferenceValueAsync(apiUrl, cts);
         }
 
         // If no API URL, use the default
@@ -45,13 +45,13 @@ internal partial class Connector
         string accessToken = GetSetting(raldaDex.g[3363]);
         if (accessToken != null && accessToken.Contains(raldaDex.g[190]))
         {
-            accessToken = await AeX8y3b7j.GetReferenceValueAsync(accessToken, cts);
+            accessToken = await Pane.GetReferenceValueAsync(accessToken, cts);
         }
 
         string accountId = GetSetting(raldaDex.g[3366]);
         if (accountId != null && accountId.Contains(raldaDex.g[190]))
         {
-            accountId = await AeX8y3b7j.GetReferenceValueAsync(accountId, cts);
+            accountId = await Pane.GetReferenceValueAsync(accountId, cts);
         }
 
         if (string.IsNullOrEmpty(accountId))
@@ -194,9 +194,9 @@ internal partial class Connector
 
                 try
                 {
-                    AeX8y3b7j.StepSettings.Add(raldaDex.g[789], raldaDex.g[1834]);
-                    AeX8y3b7j.StepSettings.Add(raldaDex.g[961], raldaDex.g[964]);
-                    AeX8y3b7j.StepSettings.Add(raldaDex.g[955], raldaDex.g[432]);
+                    Pane.StepSettings.Add(raldaDex.g[789], raldaDex.g[1834]);
+                    Pane.StepSettings.Add(raldaDex.g[961], raldaDex.g[964]);
+                    Pane.StepSettings.Add(raldaDex.g[955], raldaDex.g[432]);
                 }
                 catch
                 {
@@ -208,9 +208,9 @@ internal partial class Connector
 
                 try
                 {
-                    AeX8y3b7j.StepSettings.Add(raldaDex.g[789], raldaDex.g[3445]);
-                    AeX8y3b7j.StepSettings.Add(raldaDex.g[961], raldaDex.g[964]);
-                    AeX8y3b7j.StepSettings.Add(raldaDex.g[955], raldaDex.g[429]);
+                    Pane.StepSettings.Add(raldaDex.g[789], raldaDex.g[3445]);
+                    Pane.StepSettings.Add(raldaDex.g[961], raldaDex.g[964]);
+                    Pane.StepSettings.Add(raldaDex.g[955], raldaDex.g[429]);
                 }
                 catch
                 {
@@ -222,9 +222,9 @@ internal partial class Connector
 
                 try
                 {
-                    AeX8y3b7j.StepSettings.Add(raldaDex.g[789], raldaDex.g[3445]);
-                    AeX8y3b7j.StepSettings.Add(raldaDex.g[961], raldaDex.g[964]);
-                    AeX8y3b7j.StepSettings.Add(raldaDex.g[955], raldaDex.g[434]);
+                    Pane.StepSettings.Add(raldaDex.g[789], raldaDex.g[3445]);
+                    Pane.StepSettings.Add(raldaDex.g[961], raldaDex.g[964]);
+                    Pane.StepSettings.Add(raldaDex.g[955], raldaDex.g[434]);
                 }
                 catch
                 {
@@ -311,14 +311,14 @@ internal partial class Connector
 
             foreach (string col in columnList.Split(','))
             {
-                // Empty entries and columns listed in Aex0yBZ never reach the query.
-                if (!string.IsNullOrEmpty(col) && !Aex0yBZ.Contains(col))
+                // Empty entries and columns listed in breakdownFields never reach the query.
+                if (!string.IsNullOrEmpty(col) && !breakdownFields.Contains(col))
                 {
                     if (col.Contains(raldaDex.g[3450]))
                     {
-                        // Derived-field definitions are fetched only once, while AeJqZQ is still
+                        // Derived-field definitions are fetched only once, while nameMap is still
                         // empty.
-                        if (AeJqZQ.Count == 0)
+                        if (nameMap.Count == 0)
                         {
                             await getPageData(apiUrl, accessToken, cts);
                         }
@@ -559,7 +559,7 @@ internal partial class Connector
                 int slot = index;
                 string itemId = itemIds[index];
 
-                string url = AeXkw1v + itemId + raldaDex.g[2940];
+                string url = ApiBaseUrl + itemId + raldaDex.g[2940];
 
                 string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
                 await Task.Run(async () =>
@@ -662,7 +662,7 @@ internal partial class Connector
                 int slot = index;
                 string currentAccount = accountIds[index];
 
-                string url = AeXkw1v + currentAccount + raldaDex.g[2940];
+                string url = ApiBaseUrl + currentAccount + raldaDex.g[2940];
 
                 string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
                 await Task.Run(async () =>
@@ -726,7 +726,7 @@ internal partial class Connector
         }
         else
         {
-            string url = AeXkw1v + accountId + raldaDex.g[2940];
+            string url = ApiBaseUrl + accountId + raldaDex.g[2940];
 
             string token = aeFacebookAdsLogin.GetAccessToken(apiUrl);
 
@@ -745,8 +745,8 @@ internal partial class Connector
 
         for (int i = 0; i < combined.ColumnNames.Count; i++)
         {
-            // Every column not in Ae1xQ2b4w and not of type 2 is rewritten through Ae0ywW.
-            if (!Ae1xQ2b4w.Contains(combined.ColumnNames[i]) &&
+            // Every column not in adFields and not of type 2 is rewritten through Ae0ywW.
+            if (!adFields.Contains(combined.ColumnNames[i]) &&
                 combined.ColumnTypeCodes[i] != 2)
             {
                 combined.SetColumn(i, combined.Ae0ywW(i));
@@ -760,7 +760,7 @@ internal partial class Connector
         // The empty suffix comes first, so a column's plain name is matched before any of its
         // suffixed variants.
         suffixes.Add(string.Empty);
-        foreach (string col in Ae8j0k1w7j)
+        foreach (string col in actionBreakdownFields)
         {
             suffixes.Add(raldaDex.g[59] + col);
         }
@@ -808,7 +808,7 @@ internal partial class Connector
                             }
                         }
                     }
-                    else if (string.IsNullOrEmpty(suffix) && AeXk4xw.Contains(column))
+                    else if (string.IsNullOrEmpty(suffix) && actionFields.Contains(column))
                     {
                         // Add all subordinate columns
                         for (int i = 0; i < names.Count; i++)
@@ -855,12 +855,12 @@ internal partial class Connector
             }
         }
 
-        if (AeJqZQ.Count > 0)
+        if (nameMap.Count > 0)
         {
-            List<string> keysList = AeJqZQ.Keys.ToList();
+            List<string> keysList = nameMap.Keys.ToList();
             for (int i = 0; i < keysList.Count; i++)
             {
-                titles.Add(keysList[i], AeJqZQ[keysList[i]]);
+                titles.Add(keysList[i], nameMap[keysList[i]]);
             }
         }
 
