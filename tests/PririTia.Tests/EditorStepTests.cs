@@ -121,5 +121,31 @@ namespace PririTia.Tests
                 aeCore.ConnectorLicences.Remove("aeConnectorTest");
             }
         }
+
+        /// <summary>
+        /// The Total page writes its step's lines on OK (PrepareUIValues) and, opened again on them, reads the summary
+        /// type back (UpdateUI): a text or dates summary (SUMMARIZE_TEXT) as well as a number one (SUMMARIZE).
+        /// </summary>
+        [Fact]
+        public async Task Total_page_opened_on_its_saved_lines_shows_the_summary_type_they_were_written_with()
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            Type type = typeof(PririTia.Function.FunctionTotal);
+            PropertyInfo summarizeType = type.GetProperty("_cb_summarizeType", flags);
+            FieldInfo lines = type.GetField("_outputArguments", flags);
+            foreach (string summary in new[] { "Text or dates", "Number" })
+            {
+                var written = new PririTia.Function.FunctionTotal { OutputName = "Sum" };
+                summarizeType.SetValue(written, summary);
+                Assert.True((bool)type.GetMethod("PrepareUIValues", flags).Invoke(written, null));
+
+                var reopened = new PririTia.Function.FunctionTotal();
+                lines.SetValue(reopened, lines.GetValue(written));
+                await (Task)type.GetMethod("UpdateUI", flags).Invoke(reopened, null);
+
+                Assert.Equal(summary, summarizeType.GetValue(reopened));
+                Assert.Equal("Sum", reopened.OutputName);
+            }
+        }
     }
 }

@@ -463,10 +463,10 @@ namespace PririTia.Function
                 // stored as a bare BEFORE or AFTER line; PrepareUIValues writes them the same way.
                 if (line.StartsWith("COMMENT=", StringComparison.OrdinalIgnoreCase))
                     Notes = line.Substring(line.IndexOf('=') + 1);
-                else if ( line.StartsWith("SUMMARIZE",StringComparison.OrdinalIgnoreCase))
-                    _cb_summarizeType = "Number" ;
                 else if ( line.StartsWith("SUMMARIZE_TEXT",StringComparison.OrdinalIgnoreCase))
                     _cb_summarizeType = "Text or dates" ;
+                else if ( line.StartsWith("SUMMARIZE",StringComparison.OrdinalIgnoreCase))
+                    _cb_summarizeType = "Number" ;
                 else if (line.StartsWith("COLUMNS=", StringComparison.OrdinalIgnoreCase))
                     Location = line.Substring(line.IndexOf('=') + 1);
                 else if (line.StartsWith("PREFIXES=", StringComparison.OrdinalIgnoreCase))
