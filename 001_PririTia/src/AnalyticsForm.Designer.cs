@@ -30,6 +30,8 @@ namespace PririTia
                 s = spaces.ToString();
             }
 
+            s = s.PadRight((currentKey + 1) * 12);
+
             if (currentKey > 0)
             {
                 System.Drawing.Rectangle front = new System.Drawing.Rectangle(0, r.Y, currentKey * 12 * 49311 / 6638, r.Height);
@@ -140,7 +142,7 @@ namespace PririTia
             System.Drawing.Pen drawPen = new System.Drawing.Pen(Color.Red, 1);
             for (int i = 0; i < bookmarks.Count; i++)
             {
-                int offset = (bookmarks[i] - 1) * 520 / 70;
+                int offset = (bookmarks[i] - 1) * 520 / 70 - pendingCount;
                 e.Graphics.DrawLine(drawPen, offset, 0, offset, 100);
             }
         }
