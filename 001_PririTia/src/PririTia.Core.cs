@@ -443,7 +443,7 @@ namespace PririTia
             // AeqQp mirrors the display text built above.
             gridObject.AeqQp = gridObject.AeY2ZRacF3;
 
-            Microsoft.Office.Interop.Excel.Range lastCell = AeGk_U(worksheet, startRow + dataStartColumn - 1, startColumn + ((AewLc.AeNme6?.AeB62 ?? 0) * (dataEndRow - endRow)));
+            Microsoft.Office.Interop.Excel.Range lastCell = AeGk_U(worksheet, dataEndRow, startColumn + ((AewLc.AeNme6?.AeB62 ?? 0) * (dataEndRow - endRow)));
             gridObject.AeHMTxH(lastCell);
             gridObject.AeYyeH = lastCell.Text;
 
