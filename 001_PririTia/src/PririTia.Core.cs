@@ -486,7 +486,7 @@ namespace PririTia
 
         internal void GetTableBounds(Microsoft.Office.Interop.Excel._Worksheet ws, string cellAddress, bool hasHeader, bool hasTotals, out int startRow, out int startColumn, out int endRow, out int endColumn)
         {
-            GetRangeBounds(ws, cellAddress, hasHeader, hasTotals, out startRow, out startColumn, out endRow, out endColumn, 16383);
+            GetRangeBounds(ws, cellAddress, hasHeader, hasTotals, out startColumn, out startRow, out endColumn, out endRow, 16383);
         }
 
         #endregion Methods
