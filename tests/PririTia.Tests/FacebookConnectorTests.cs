@@ -164,6 +164,41 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public void Ads_expanded_breakdowns_each_take_their_own_rows_of_the_type_and_value_columns()
+        {
+            // The breakdown keys, an entry's fields and the shared type and value columns are hidden
+            // names: the test gives them names of its own.
+            int[] used = { 59, 206, 3179, 3227, 3332, 3418, 3474, 3475 };
+            string[] kept = used.Select(i => aeCore.g[i]).ToArray();
+            try
+            {
+                (aeCore.g[59], aeCore.g[206], aeCore.g[3179], aeCore.g[3227]) = (".", "value", "actions", "conversions");
+                (aeCore.g[3332], aeCore.g[3418], aeCore.g[3474], aeCore.g[3475]) = ("type", "amount", "action_type", "1d_click");
+                Ads.Connector.Instance = new Ads.Connector();
+                // The field titles (a settings file) give the label of an action type.
+                typeof(Ads.Connector).GetField("labelEntries", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(Ads.Connector.Instance, new[] { new Ads.AutoName { ApiName = aeCore.g[3451] + "like", Title = "Like" } });
+                object row = Ads.JsonMapDecoder.JsonDecode("{\"id\":\"1\",\"actions\":[{\"action_type\":\"like\",\"value\":3,\"1d_click\":\"x\"}],"
+                    + "\"conversions\":[{\"action_type\":\"buy\",\"value\":5,\"1d_click\":\"y\"}]}");
+                object[] args = { row, new Dictionary<int, object>(), new Dictionary<int, string>(), false,
+                    new Dictionary<int, List<string>>(), new Dictionary<int, List<double?>>(), string.Empty, false, true };
+                typeof(Ads.Connector).GetMethod("FlattenJson", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+                var (texts, numbers) = ((Dictionary<int, List<string>>)args[4], (Dictionary<int, List<double?>>)args[5]);
+
+                Assert.Equal(new[] { "id", "actions.1d_click", "type", "amount", "conversions.1d_click" }, ((Dictionary<int, string>)args[2]).Values);
+                Assert.Equal(new[] { "1", "1" }, texts[0]);
+                Assert.Equal(new[] { "x", null }, texts[1]);
+                Assert.Equal(new[] { "Like", "buy" }, texts[2]);
+                Assert.Equal(new double?[] { 3, 5 }, numbers[3]);
+                Assert.Equal(new[] { null, "y" }, texts[4]);
+            }
+            finally
+            {
+                for (int i = 0; i < used.Length; i++) aeCore.g[used[i]] = kept[i];
+            }
+        }
+
+        [Fact]
         public void Ads_action_filter_keeps_matching_rows_and_needs_a_text_column()
         {
             DataFrame table = new DataFrame();

@@ -265,10 +265,13 @@ namespace PririTia.zenvoLor
                                                         }
                                                         else
                                                         {
-                                                            // column doesn't exist
-                                                            List<object> newColumn = new List<object> { attributionValue };
+                                                            // column doesn't exist: it starts below the rows that
+                                                            // earlier breakdowns wrote into the shared type and
+                                                            // value columns, so their values are not overwritten.
+                                                            int rowsWritten = rowValues.Values.OfType<List<object>>().Select(list => list.Count).DefaultIfEmpty().Max();
+                                                            List<object> newColumn = new List<object>(new object[rowsWritten]) { attributionValue };
                                                             rowValues.Add(columnIndex, newColumn);
-                                                            rowIndex = 0;
+                                                            rowIndex = rowsWritten;
                                                         }
                                                         hasRow = true;
                                                     }
