@@ -217,38 +217,52 @@ namespace PririTia
             query.Append(folderId).Append(raldaDex.g[1268]);   // Folder whose items we want.
             query.Append(raldaDex.g[1255] + raldaDex.Aek8kK5y);  // Generate an error message on failure.
 
-            // Query Drive.
-            string? response = await raldaDex.SendRequestAsync("GET", query.ToString(), accessToken, null,
-                "application/json", null, true, 100, raldaDex.g[1269], cts).ConfigureAwait(false);
-            if (!string.IsNullOrEmpty(response) && !response.StartsWith('!'))
+            // Query Drive. Each next request is the original query plus the page token, so every
+            // page asks for the same fields as the first.
+            string? url = query.ToString();
+            while (!string.IsNullOrEmpty(url))
             {
-                // Otherwise, process the result. This is resilient to a change in the order of the data items.
-                object[,] table = raldaDex.AeVJJv.JsonDecode(response, raldaDex.g[1259], raldaDex.g[1270]);
-                // Row 0 of the table holds the property names and the later rows hold one item
-                // each. At least two columns are needed to get both an id and a name.
-                if (table.GetLength(0) > 0 && table.GetLength(1) > 1)
+                string? response = await raldaDex.SendRequestAsync("GET", url, accessToken, null,
+                    "application/json", null, true, 100, raldaDex.g[1269], cts).ConfigureAwait(false);
+                url = null;
+                if (!string.IsNullOrEmpty(response) && !response.StartsWith('!'))
                 {
-                    // If a header is not found, its index stays 0, so that value is read from the
-                    // first column.
-                    int idColumn = 0, nameColumn = 0;
-                    // Look for columns.
-                    for (int column = 0; column < table.GetLength(1); column++)
+                    // Get the page token and see if more data remains.
+                    using (System.Text.Json.JsonDocument document = System.Text.Json.JsonDocument.Parse(response))
                     {
-                        string header = (table[0, column] ?? string.Empty).ToString();
-                        if (header == raldaDex.g[1260])
-                            idColumn = column;
-                        if (header == raldaDex.g[698])
-                            nameColumn = column;
+                        if (document.RootElement.TryGetProperty(raldaDex.g[1257], out var nextPageToken) &&
+                            nextPageToken.ValueKind != System.Text.Json.JsonValueKind.Null)
+                            url = query.ToString() + raldaDex.g[1258] + nextPageToken.GetString();
                     }
 
-                    // Load the file info. The columns do not have to be in a certain order.
-                    for (int row = 1; row < table.GetLength(0); row++)
+                    // Otherwise, process the result. This is resilient to a change in the order of the data items.
+                    object[,] table = raldaDex.AeVJJv.JsonDecode(response, raldaDex.g[1259], raldaDex.g[1270]);
+                    // Row 0 of the table holds the property names and the later rows hold one item
+                    // each. At least two columns are needed to get both an id and a name.
+                    if (table.GetLength(0) > 0 && table.GetLength(1) > 1)
                     {
-                        string id = (table[row, idColumn] ?? string.Empty).ToString();
-                        string name = (table[row, nameColumn] ?? string.Empty).ToString();
-                        // Rows without both an id and a name are left out.
-                        if (!string.IsNullOrEmpty(id) && !string.IsNullOrEmpty(name))
-                            items.Add(id, name);
+                        // If a header is not found, its index stays 0, so that value is read from the
+                        // first column.
+                        int idColumn = 0, nameColumn = 0;
+                        // Look for columns.
+                        for (int column = 0; column < table.GetLength(1); column++)
+                        {
+                            string header = (table[0, column] ?? string.Empty).ToString();
+                            if (header == raldaDex.g[1260])
+                                idColumn = column;
+                            if (header == raldaDex.g[698])
+                                nameColumn = column;
+                        }
+
+                        // Load the file info. The columns do not have to be in a certain order.
+                        for (int row = 1; row < table.GetLength(0); row++)
+                        {
+                            string id = (table[row, idColumn] ?? string.Empty).ToString();
+                            string name = (table[row, nameColumn] ?? string.Empty).ToString();
+                            // Rows without both an id and a name are left out.
+                            if (!string.IsNullOrEmpty(id) && !string.IsNullOrEmpty(name))
+                                items.Add(id, name);
+                        }
                     }
                 }
             }
@@ -283,95 +297,109 @@ namespace PririTia
             query.Append(raldaDex.UrlEncode(raldaDex.g[1272]));   // Request a few fields for each folder.
             query.Append(raldaDex.g[1255] + raldaDex.Aek8kK5y);  // Generate an error message on failure.
 
-            // Query Drive.
-            string? response = await raldaDex.SendRequestAsync("GET", query.ToString(), accessToken, null,
-                "application/json", null, true, 100, raldaDex.g[1273], cts).ConfigureAwait(false);
-            if (!string.IsNullOrEmpty(response) && !response.StartsWith('!'))
+            // Query Drive. Each next request is the original query plus the page token, so every
+            // page asks for the same fields as the first.
+            string? url = query.ToString();
+            while (!string.IsNullOrEmpty(url))
             {
-                // Otherwise, process the result. This is resilient to a change in the order of the data items.
-                object[,] table = raldaDex.AeVJJv.JsonDecode(response, raldaDex.g[1259], raldaDex.g[1274]);
-                if (table.GetLength(0) > 0 && table.GetLength(1) > 1)
+                string? response = await raldaDex.SendRequestAsync("GET", url, accessToken, null,
+                    "application/json", null, true, 100, raldaDex.g[1273], cts).ConfigureAwait(false);
+                url = null;
+                if (!string.IsNullOrEmpty(response) && !response.StartsWith('!'))
                 {
-                    // If a header is not found, its index stays 0, so that value is read from the
-                    // first column.
-                    int idColumn = 0, nameColumn = 0, parentColumn = 0;
-                    // Look for columns.
-                    for (int column = 0; column < table.GetLength(1); column++)
+                    // Get the page token and see if more data remains.
+                    using (System.Text.Json.JsonDocument document = System.Text.Json.JsonDocument.Parse(response))
                     {
-                        string header = (table[0, column] ?? string.Empty).ToString();
-                        if (header == raldaDex.g[1260])
-                            idColumn = column;
-                        if (header == raldaDex.g[698])
-                            nameColumn = column;
-                        if (header == raldaDex.g[1261])
-                            parentColumn = column;
+                        if (document.RootElement.TryGetProperty(raldaDex.g[1257], out var nextPageToken) &&
+                            nextPageToken.ValueKind != System.Text.Json.JsonValueKind.Null)
+                            url = query.ToString() + raldaDex.g[1258] + nextPageToken.GetString();
                     }
 
-                    // Load the file info. The columns do not have to be in a certain order.
-                    for (int row = 1; row < table.GetLength(0); row++)
+                    // Otherwise, process the result. This is resilient to a change in the order of the data items.
+                    object[,] table = raldaDex.AeVJJv.JsonDecode(response, raldaDex.g[1259], raldaDex.g[1274]);
+                    if (table.GetLength(0) > 0 && table.GetLength(1) > 1)
                     {
-                        string id = (table[row, idColumn] ?? string.Empty).ToString();
-                        string name = (table[row, nameColumn] ?? string.Empty).ToString();
-                        // A missing parent becomes an empty string and is then treated as a root
-                        // parent below.
-                        string parent = (table[row, parentColumn] ?? string.Empty).ToString();
-                        if (!string.IsNullOrEmpty(id) && !string.IsNullOrEmpty(name))
+                        // If a header is not found, its index stays 0, so that value is read from the
+                        // first column.
+                        int idColumn = 0, nameColumn = 0, parentColumn = 0;
+                        // Look for columns.
+                        for (int column = 0; column < table.GetLength(1); column++)
                         {
-                            // Add the folder.
-                            DriveItem folder = new DriveItem
+                            string header = (table[0, column] ?? string.Empty).ToString();
+                            if (header == raldaDex.g[1260])
+                                idColumn = column;
+                            if (header == raldaDex.g[698])
+                                nameColumn = column;
+                            if (header == raldaDex.g[1261])
+                                parentColumn = column;
+                        }
+
+                        // Load the file info. The columns do not have to be in a certain order.
+                        for (int row = 1; row < table.GetLength(0); row++)
+                        {
+                            string id = (table[row, idColumn] ?? string.Empty).ToString();
+                            string name = (table[row, nameColumn] ?? string.Empty).ToString();
+                            // A missing parent becomes an empty string and is then treated as a root
+                            // parent below.
+                            string parent = (table[row, parentColumn] ?? string.Empty).ToString();
+                            if (!string.IsNullOrEmpty(id) && !string.IsNullOrEmpty(name))
                             {
-                                Name = name,
-                                MimeType = raldaDex.g[1275],   // Google's folder mime type.
-                                Parent = parent
-                            };
-                            folders.Add(id, folder);
+                                // Add the folder.
+                                DriveItem folder = new DriveItem
+                                {
+                                    Name = name,
+                                    MimeType = raldaDex.g[1275],   // Google's folder mime type.
+                                    Parent = parent
+                                };
+                                folders.Add(id, folder);
+                            }
                         }
                     }
+                }
+            }
 
-                    // Find the root. Assume that the root file has no parent (not visible to our query). Correct
-                    // this if it is.
-                    string? rootName = raldaDex.g[1264];
-                    string? rootId = null;
-                    // The keys are copied first because root entries are added to the dictionary
-                    // inside the next loop. Adding entries while enumerating the dictionary itself
-                    // would throw.
-                    var rootIds = new List<string>();
-                    var keys = new List<string>();
-                    foreach (string key in folders.Keys)
-                        keys.Add(key);
+            // Find the root. Assume that the root file has no parent (not visible to our query). Correct
+            // this if it is.
+            string? rootName = raldaDex.g[1264];
+            string? rootId = null;
+            // The keys are copied first because root entries are added to the dictionary
+            // inside the next loop. Adding entries while enumerating the dictionary itself
+            // would throw.
+            var rootIds = new List<string>();
+            var keys = new List<string>();
+            foreach (string key in folders.Keys)
+                keys.Add(key);
 
-                    foreach (string key in keys)
+            foreach (string key in keys)
+            {
+                DriveItem folder = folders[key];
+                // A folder whose parent is not in the list hangs off a root. Adding that
+                // root entry right away means sibling folders with the same parent find it
+                // and do not count as new roots.
+                if (!folders.TryGetValue(folder.Parent, out _))
+                {
+                    // Only the first missing parent is kept as the real root id. Later
+                    // orphans go under a second root entry built from fixed strings.
+                    if (rootIds.Count > 0)
                     {
-                        DriveItem folder = folders[key];
-                        // A folder whose parent is not in the list hangs off a root. Adding that
-                        // root entry right away means sibling folders with the same parent find it
-                        // and do not count as new roots.
-                        if (!folders.TryGetValue(folder.Parent, out _))
-                        {
-                            // Only the first missing parent is kept as the real root id. Later
-                            // orphans go under a second root entry built from fixed strings.
-                            if (rootIds.Count > 0)
-                            {
-                                rootName = raldaDex.g[1276] + (rootIds.Count + 1).ToString();
-                                rootId = raldaDex.g[651];
-                            }
-                            else
-                            {
-                                rootId = folder.Parent;
-                                rootIds.Add(rootId);
-                            }
-
-                            DriveItem rootFolder = new DriveItem
-                            {
-                                Name = rootName,
-                                MimeType = raldaDex.g[1275],
-                                Parent = rootId
-                            };
-                            // Root entries are added only to the dictionary, not to the copied key
-                            // list, so they are never checked as orphans themselves.
-                            folders.Add(rootId, rootFolder);
-                        }
+                        rootName = raldaDex.g[1276] + (rootIds.Count + 1).ToString();
+                        rootId = raldaDex.g[651];
                     }
+                    else
+                    {
+                        rootId = folder.Parent;
+                        rootIds.Add(rootId);
+                    }
+
+                    DriveItem rootFolder = new DriveItem
+                    {
+                        Name = rootName,
+                        MimeType = raldaDex.g[1275],
+                        Parent = rootId
+                    };
+                    // Root entries are added only to the dictionary, not to the copied key
+                    // list, so they are never checked as orphans themselves.
+                    folders.Add(rootId, rootFolder);
                 }
             }
 

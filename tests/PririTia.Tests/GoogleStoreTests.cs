@@ -115,6 +115,40 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public async Task Drive_folder_listings_read_every_page_of_the_result()
+        {
+            // The Drive store's file, the listing's address and the response's names are hidden: the test gives its own.
+            int[] used = { 87, 698, 1255, 1257, 1258, 1259, 1260, 1261, 1266, 1267, 1268, 1270, 1271, 1272, 1274 };
+            string[] kept = used.Select(i => aeCore.g[i]).ToArray();
+            PropertyInfo store = typeof(GoogleAccountStore).GetProperty("storeName", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                (aeCore.g[87], aeCore.g[1271], aeCore.g[1272], aeCore.g[1255]) = ("google.txt", "https://drive.test/files?q=", "&fields=", "&e=");
+                (aeCore.g[1257], aeCore.g[1258], aeCore.g[1259], aeCore.g[1274]) = ("nextPageToken", "&pageToken=", "files", "id,name,parents");
+                (aeCore.g[1260], aeCore.g[698], aeCore.g[1261]) = ("id", "name", "parents");
+                (aeCore.g[1266], aeCore.g[1267], aeCore.g[1268], aeCore.g[1270]) = ("https://drive.test/files?q=", "'", "'+in+parents", "id,name");
+                store.SetValue(null, null);
+                GoogleAccountStore.SaveTokens("ann", new Dictionary<string, string> { { "access_token", "t-ann" } });
+                using FakeWeb drive = new FakeWeb((request, body) => (HttpStatusCode.OK, request.RequestUri.Query.EndsWith("&pageToken=p2")
+                    ? "{\"files\":[{\"id\":\"b\",\"name\":\"B\",\"parents\":[\"a\"]}]}"
+                    : "{\"nextPageToken\":\"p2\",\"files\":[{\"id\":\"a\",\"name\":\"A\",\"parents\":[\"r\"]}]}"));
+
+                Dictionary<string, DriveItem> folders = await GoogleDrive.ListAllFolders("ann", new CancellationTokenSource());
+                Assert.Equal(2, drive.Requests.Count);
+                Assert.Equal(new[] { "a", "b", "r" }, folders.Keys.OrderBy(k => k));
+                Assert.Equal(("B", "a"), (folders["b"].Name, folders["b"].Parent));
+
+                Assert.Equal(new Dictionary<string, string> { { "a", "A" }, { "b", "B" } }, await GoogleDrive.ListFolderItems("ann", "r", new CancellationTokenSource()));
+                Assert.Equal(4, drive.Requests.Count);
+            }
+            finally
+            {
+                for (int i = 0; i < used.Length; i++) aeCore.g[used[i]] = kept[i];
+                store.SetValue(null, null);
+            }
+        }
+
+        [Fact]
         public async Task Ads_sign_in_sends_the_verifier_of_its_challenge_and_drops_a_redirect_of_another_state()
         {
             using FakeWeb google = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"access_token\":\"t-new\",\"expires_in\":3600,\"refresh_token\":\"r-new\"}"));
