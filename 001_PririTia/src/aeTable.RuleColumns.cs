@@ -109,12 +109,10 @@ namespace PririTia
                 }
                 else if (op == TextMatchType.AejYyG || op == TextMatchType.Ae0q8w3z2w)
                 {
-                  // This break leaves the whole rule loop, not just this rule. When the test
-                  // fails, no later rule is tried for this row, and only the default can still
-                  // apply.
+                  // When the test fails, only this rule is skipped, and the next rule is tried.
                   if (!raldaDex.AeXbQJ(value))
                   {
-                    break;
+                    continue;
                   }
 
                   result = textResults[rule];
@@ -124,7 +122,7 @@ namespace PririTia
                 {
                   if (raldaDex.AeXbQJ(value))
                   {
-                    break;
+                    continue;
                   }
 
                   result = textResults[rule];

@@ -33,7 +33,7 @@ namespace PririTia.Tests
         // mode, numeric mode and criteria settings and its by-number type; the append step's table. The column format
         // step's operation setting and its currency operation; the rank step's column names, scale, one-bucket-per-row
         // scale and descending order. The pivot step's column list, key and target columns, dated-path flag, period
-        // setting and its day period, and end date.
+        // setting and its day period, and end date. The rule column's equality and is-a-number operators.
         private static readonly int[] Entries =
         {
             1257, 1237, 162, 151, 173, 180, 168, 169, 1238, 1239, 1240, 1241, 1242, 1243, 1244, 1247, 539,
@@ -43,6 +43,7 @@ namespace PririTia.Tests
             712, 908, 903, 909, 636,
             671, 673, 590, 800, 802, 801,
             771, 772, 776, 783, 784, 467, 792,
+            370, 375,
         };
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
         private readonly string separator = aeCore.MessageSeparator;
@@ -59,6 +60,7 @@ namespace PririTia.Tests
                 "tmode", "tnummode", "tsort", "tbynumber", "tappend",
                 "toperation", "tcurrency", "tnames", "tscale", "trank", "tdown",
                 "trows", "tkey", "ttarget", "tdated", "tperiod", "tday", "tend",
+                "teq", "tisnum",
             };
             for (int i = 0; i < Entries.Length; i++) aeCore.g[Entries[i]] = values[i];
             aeCore.MessageSeparator = " =>";
@@ -327,6 +329,18 @@ namespace PririTia.Tests
 
             Assert.Equal(new[] { "Region", "Month", "Sales" }, table.ColumnNames.Values);
             Assert.Equal(new double?[] { 10, 5 }, table.ColumnAsNumbers(2));
+        }
+
+        /// <summary>The rule column of a text column (AeJjQk) tries the next rule for a cell that fails an is-a-number rule.</summary>
+        [Fact]
+        public void Rule_column_goes_on_to_the_next_rule_after_a_failed_is_a_number_rule()
+        {
+            aeTable table = new aeTable();
+            table.addColumn(new[] { "Tea", "42", "Cocoa" }, "Product");
+
+            table.AeJjQk("Product", "Kind", "other", new List<string> { "tisnum => =>number", "teq =>tea =>drink" });
+
+            Assert.Equal(new[] { "drink", "number", "other" }, table.ColumnAsText(1));
         }
     }
 }
