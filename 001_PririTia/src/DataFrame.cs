@@ -2539,12 +2539,14 @@ namespace PririTia
                     }
                 }
 
-                var dic1 = new Dictionary<string, int>();
+                // Every row here with the same key values is listed under that key, so a
+                // matching row of the other instance fills each of them.
+                var dic1 = new Dictionary<string, List<int>>();
                 for (var k = 0; k < totalRows; k++)
                 {
-                    // dic1 uses Add, so two rows here with the same key values throw, and so does
-                    // a duplicate among the appended rows.
-                    dic1.Add(rowKey(this, columnsDestinyInt, k), k);
+                    var rowKeyText = rowKey(this, columnsDestinyInt, k);
+                    if (!dic1.TryGetValue(rowKeyText, out var keyRows)) dic1.Add(rowKeyText, keyRows = new List<int>());
+                    keyRows.Add(k);
                 }
 
                 var addedColumns = new Dictionary<string, int>();
@@ -2589,8 +2591,7 @@ namespace PririTia
                     // last one wins.
                     if (dic1.ContainsKey(localKeyOrigin))
                     {
-                        var destinyRow = dic1[localKeyOrigin];
-                        if (destinyRow > -1)
+                        foreach (var destinyRow in dic1[localKeyOrigin])
                         {
                             for (int c = 0, sourceCount = other.columnLabels.Count; c < sourceCount; c++)
                             {
@@ -2716,7 +2717,7 @@ namespace PririTia
                         }
                         // The appended row is registered in dic1, so later rows of the other
                         // instance with the same key update it rather than being appended again.
-                        dic1.Add(localKeyOrigin, totalRows);
+                        dic1.Add(localKeyOrigin, new List<int> { totalRows });
                         totalRows++;
                     }
                 }

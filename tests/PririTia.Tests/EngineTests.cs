@@ -89,6 +89,21 @@ namespace PririTia.Tests
         }
 
         [Fact]
+        public void Merge_on_a_key_fills_every_row_that_carries_it()
+        {
+            var queries = new DataFrame();
+            queries.addColumn(new List<string> { "tea", "tea", "coffee" }, "Query");
+            var clicks = new DataFrame();
+            clicks.addColumn(new List<string> { "tea", "coffee" }, "Query");
+            clicks.addColumn(new List<double?> { 4, 9 }, "Clicks");
+
+            Assert.Null(queries.mergeSmarterMerge(clicks, new List<string> { "Query" }, "May "));
+
+            Assert.Equal(new[] { "Query", "May Clicks" }, queries.columnLabels.Values);
+            Assert.Equal(new double?[] { 4, 4, 9 }, queries.numberColumns[1]);
+        }
+
+        [Fact]
         public async Task Upper_quartile_of_the_matched_values_interpolates_at_three_quarters()
         {
             aeTable prices = Read(new object[,] { { "Product", "Price" }, { "Tea", 1.0 }, { "Tea", 2.0 }, { "Tea", 3.0 } });
