@@ -306,7 +306,7 @@ namespace PririTia
                     {
                         for (int l = 0; l < leng; l++)
                         {
-                            sValues[l] = sValues[l].ToLowerInvariant();
+                            sValues[l] = sValues[l]?.ToLowerInvariant();
                         }
                     }
                     sorted = HeapSortIndices(ref sValues, ascending);
