@@ -383,6 +383,10 @@ namespace PririTia
                     }
                     sorted = HeapSortIndices(ref dValues, ascending);
                 }
+                else
+                {
+                    return AnalyticsPanel.Messages[364];
+                }
             }
             else if (actualType == 2)
             {
