@@ -306,7 +306,7 @@ namespace PririTia
                     {
                         for (int l = 0; l < leng; l++)
                         {
-                            sValues[l] = sValues[l].ToLowerInvariant();
+                            sValues[l] = sValues[l]?.ToLowerInvariant();
                         }
                     }
                     sorted = HeapSortIndices(ref sValues, ascending);
@@ -382,6 +382,10 @@ namespace PririTia
                         dValues = table._fValues_Column(col, data);
                     }
                     sorted = HeapSortIndices(ref dValues, ascending);
+                }
+                else
+                {
+                    return AnalyticsPanel.Messages[364];
                 }
             }
             else if (actualType == 2)
