@@ -41,6 +41,26 @@ namespace PririTia.Tests
             Assert.Equal(1, cut.GetLength(0));
         }
 
+        [Fact]
+        public void Analytics_sort_by_columns_orders_rows_ascending_unless_the_column_is_marked_descending()
+        {
+            DataFrame table = new DataFrame();
+            table.addColumn(new List<double?> { 2, 3, 1, 2 }, "n");
+            table.addColumn(new List<string> { "y", "c", "a", "x" }, "t");
+            List<int> Sort(Dictionary<int, bool> descending)
+            {
+                List<int> result = new List<int>();
+                object[] args = { null, table, result, 0, new List<int> { 0, 1 }, descending };
+                typeof(Connector).GetMethod("SortByColumns", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(RuntimeHelpers.GetUninitializedObject(typeof(Connector)), args);
+                return (List<int>)args[2];
+            }
+
+            // The tie on 2 is broken by the text column, each column in its own direction.
+            Assert.Equal(new[] { 2, 3, 0, 1 }, Sort(new Dictionary<int, bool>()));
+            Assert.Equal(new[] { 1, 0, 3, 2 }, Sort(new Dictionary<int, bool> { { 0, true }, { 1, true } }));
+        }
+
         private static object[] Row(object[,] table, int row)
         {
             object[] cells = new object[table.GetLength(1)];

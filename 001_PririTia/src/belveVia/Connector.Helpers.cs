@@ -316,7 +316,8 @@ namespace PririTia.belveVia
             {
                 // Moves the current root to the end of the unsorted part. Because the heap keeps
                 // the value that Precedes all others at the root, the sorted result runs opposite
-                // to the Precedes order. Ascending input therefore ends up ascending in the array.
+                // to the Precedes order. With descending off the larger value precedes, so the
+                // array ends up ascending.
                 Aex7vwy(0, i, ref values, ref v1);
                 SiftDown(0, i, ref values, ref v1, descending);
             }
@@ -366,12 +367,12 @@ namespace PririTia.belveVia
             int resPlus = Comparer<T>.Default.Compare(first, second);
             if (descending)
             {
-                if (resPlus > 0) return true;
+                if (resPlus < 0) return true;
                 else return false;
             }
             else
             {
-                if (resPlus < 0) return true;
+                if (resPlus > 0) return true;
                 else return false;
             }
         }
