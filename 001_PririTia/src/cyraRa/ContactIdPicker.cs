@@ -118,7 +118,11 @@ namespace PririTia.cyraRa
                 }
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                listBox.Items.Clear();
+                MessageBox.Show(this, ex.Message, Text);
+            }
             finally
             {
                 // Restores the settings saved above, whether or not an exception occurred.
