@@ -61,7 +61,7 @@ namespace PririTia.cyraRa
 
         /// <summary>
         /// This is async void so the constructor can start the load without waiting. Any exception
-        /// ends in the empty catch, so the list can stay on its placeholder text.
+        /// ends in the catch, which clears the list and shows the error.
         /// </summary>
         private async void LoadItems()
         {
@@ -126,7 +126,11 @@ namespace PririTia.cyraRa
                 }
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                listBox.Items.Clear();
+                MessageBox.Show(this, ex.Message, Text);
+            }
             finally
             {
                 // The saved settings are put back whether or not the load completes.

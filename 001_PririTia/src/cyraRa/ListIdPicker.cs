@@ -120,7 +120,11 @@ namespace PririTia.cyraRa
                 }
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                listBox.Items.Clear();
+                MessageBox.Show(this, ex.Message, Text);
+            }
             finally
             {
                 // Restores the saved settings, whether or not an exception occurred.
