@@ -54,7 +54,7 @@ namespace PririTia {
             if (!string.IsNullOrEmpty(srcDName) && !string.IsNullOrEmpty(trgDName)) {
                 // Any table already under the target name is removed first, so the Add below
                 // cannot fail on a duplicate key.
-                AeKXw1b.Remove(trgDName);
+                AeKXw1b.Remove(trgDName, out aeTable replaced);
                 aeTable source = AeKXw1b[srcDName];
                 aeTable copy = new aeTable(this);
                 int columnCount = source.Ae3j9bbx.Count;
@@ -76,7 +76,7 @@ namespace PririTia {
                     else {
                         copy.AeXQK6k(source.Ae7kjqQ(i));
                     }
-                    if (cts.IsCancellationRequested) { await Task.Yield(); return raldaDex.g[48]; }
+                    if (cts.IsCancellationRequested) { if (replaced != null) { AeKXw1b[trgDName] = replaced; } await Task.Yield(); return raldaDex.g[48]; }
                 }
                 AeKXw1b.Add(trgDName, copy);
                 return null;

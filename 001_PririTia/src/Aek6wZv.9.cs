@@ -291,7 +291,7 @@ public partial class Aek6wZv : INotifyPropertyChanged
         if (!string.IsNullOrEmpty(fromName) && !string.IsNullOrEmpty(toName))
         {
             // Clears the destination so the Add below cannot throw on an existing key.
-            Aek3x1gV.Remove(toName);
+            Aek3x1gV.Remove(toName, out aeTable replaced);
             aeTable source = Aek3x1gV[fromName];
             aeTable copy = new aeTable(this);
             for (int count = source.Ae5jBY2g.Count, column = 0; column < count; column++)
@@ -316,6 +316,7 @@ public partial class Aek6wZv : INotifyPropertyChanged
                 else copy.Ae0x5qvx(source.AeKJ2jk(column));
                 if (cts.IsCancellationRequested)
                 {
+                    if (replaced != null) Aek3x1gV[toName] = replaced;
                     await Task.Yield();
                     return aeCore.g[48];
                 }

@@ -638,9 +638,9 @@ namespace PririTia
             }
             else if (!String.IsNullOrEmpty(fromName) && !String.IsNullOrEmpty(toName))
             {
-                // The target is removed before copying. A cancel during the loop leaves the target
-                // name absent.
-                NamedTables.Remove(toName);
+                // The target is removed before copying. A cancel during the loop puts the removed
+                // table back.
+                NamedTables.Remove(toName, out aeTable replaced);
                 aeTable source = NamedTables[fromName];
                 aeTable copy = new aeTable();
                 int count = source.ColumnNames.Count;
@@ -666,6 +666,7 @@ namespace PririTia
                         copy.AddEmptyColumn(source.GetColumnLabel(i));
                     if (cts.IsCancellationRequested)
                     {
+                        if (replaced != null) NamedTables[toName] = replaced;
                         await Task.Yield();
                         return raldaDex.g[48];
                     }

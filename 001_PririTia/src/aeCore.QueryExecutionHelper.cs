@@ -370,7 +370,7 @@ namespace PririTia
                 // The target is removed before the copy so the final Add cannot fail on an
                 // existing key. When the target is the current table, this removal happens before
                 // the source is read.
-                Ae9kjWb.Remove(targetName);
+                Ae9kjWb.Remove(targetName, out aeTable replaced);
                 // 获取要复制的表对象
                 aeTable fromTable = Ae9kjWb[versionTemp];
                 // 创建一个新的临时表对象, 用于存储复制后的数据
@@ -402,6 +402,7 @@ namespace PririTia
                     }
                     if (cts.IsCancellationRequested)
                     {
+                        if (replaced != null) Ae9kjWb[targetName] = replaced;
                         await Task.Yield();
                         return aeCore.g[47];
                     }

@@ -242,6 +242,39 @@ namespace PririTia.Tests
             Assert.Null(Sales().GroupRows(new List<int> { 7 }, false, false, false));
         }
 
+        /// <summary>
+        /// The copy step (CopyTableStepAsync) cancelled mid-copy keeps the table it was to replace: a saved table of the
+        /// target name, or the current table when a saved one is restored. Its setting names are hidden strings.
+        /// </summary>
+        [Fact]
+        public async Task Cancelled_copy_step_keeps_the_table_it_was_to_replace()
+        {
+            (string, string, string) saved = (aeCore.g[636], aeCore.g[915], aeCore.g[48]);
+            (aeCore.g[636], aeCore.g[915], aeCore.g[48]) = ("tcopyto", "tcopyfrom", "!tcancelled");
+            try
+            {
+                var cancelled = new CancellationTokenSource();
+                cancelled.Cancel();
+                WorkbookPane pane = ScriptTests.BarePane();
+                aeTable current = Sales(), old = Prices();
+                pane.NamedTables["ᴁ Current Table"] = current;
+                pane.NamedTables["Old"] = old;
+                System.Reflection.MethodInfo step = typeof(WorkbookPane).GetMethod("CopyTableStepAsync", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+
+                pane.StepSettings = new Dictionary<string, object> { ["tcopyto"] = "Old" };
+                Assert.Equal("!tcancelled", await (Task<string>)step.Invoke(pane, new object[] { "", cancelled }));
+                Assert.Same(old, pane.NamedTables.GetValueOrDefault("Old"));
+
+                pane.StepSettings = new Dictionary<string, object> { ["tcopyfrom"] = "Old" };
+                Assert.Equal("!tcancelled", await (Task<string>)step.Invoke(pane, new object[] { "", cancelled }));
+                Assert.Same(current, pane.NamedTables.GetValueOrDefault("ᴁ Current Table"));
+            }
+            finally
+            {
+                (aeCore.g[636], aeCore.g[915], aeCore.g[48]) = saved;
+            }
+        }
+
         [Fact]
         public async Task Cancelled_jobs_stop_with_the_cancel_message_and_write_no_result()
         {
