@@ -34,7 +34,7 @@ namespace PririTia
             string condition = sortConditions[conditionIndex] == null ? string.Empty : sortConditions[conditionIndex];
             if (string.IsNullOrEmpty(condition))
             {
-                return null;
+                return AekxkJ(sortConditions, conditionIndex + 1, groupRows ?? Enumerable.Range(0, table.AekXg1x).ToList(), table, ref sortedRows);
             }
 
             if (condition.EndsWith(' ' + "♦"))
