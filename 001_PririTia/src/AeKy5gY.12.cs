@@ -22,6 +22,7 @@ namespace PririTia
             {
                 // Last condition in the composite group sort.
                 // Now do the main output sort
+                groupRows ??= Enumerable.Range(0, table.AekXg1x).ToList();
                 if (groupRows != null && groupRows.Count > 0)
                 {
                     groupRows.Sort();

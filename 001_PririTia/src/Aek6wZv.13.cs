@@ -287,6 +287,7 @@ namespace PririTia
         {
             if (level >= sortKeys.Count)
             {
+                subset ??= Enumerable.Range(0, table.AeKk5zj).ToList();
                 if (subset != null)
                 {
                     if (subset.Count > 0)

@@ -594,6 +594,8 @@ namespace PririTia
         {
             if (level >= sortKeys.Count)
             {
+                // Without any criteria the rows keep their order.
+                subset ??= Enumerable.Range(0, table.RowCount).ToList();
                 if (subset != null && subset.Count > 0)
                 {
                     subset.Sort();

@@ -275,6 +275,23 @@ namespace PririTia.Tests
             }
         }
 
+        /// <summary>
+        /// The sort step (SortStepAsync) in its by-number mode on a table without number columns has no criteria and
+        /// keeps the rows as they were. Its setting names and mode word are hidden strings (empty here: the by-number mode).
+        /// </summary>
+        [Fact]
+        public async Task Sort_step_without_criteria_keeps_the_rows()
+        {
+            WorkbookPane pane = ScriptTests.BarePane();
+            pane.NamedTables["ᴁ Current Table"] = Read(new object[,] { { "Region", "Product" }, { "North", "Tea" }, { "South", "Coffee" } });
+            System.Reflection.MethodInfo step = typeof(WorkbookPane).GetMethod("SortStepAsync", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+
+            Assert.Null(await (Task<string>)step.Invoke(pane, new object[] { "", true, new CancellationTokenSource() }));
+
+            Assert.Equal(new[] { "North", "South" }, Column(pane.NamedTables["ᴁ Current Table"], "Region"));
+            Assert.Equal(new[] { "Tea", "Coffee" }, Column(pane.NamedTables["ᴁ Current Table"], "Product"));
+        }
+
         [Fact]
         public async Task Cancelled_jobs_stop_with_the_cancel_message_and_write_no_result()
         {
