@@ -22,6 +22,7 @@ namespace PririTia
             {
                 // Last condition in the composite group sort.
                 // Now do the main output sort
+                groupRows ??= Enumerable.Range(0, table.AekXg1x).ToList();
                 if (groupRows != null && groupRows.Count > 0)
                 {
                     groupRows.Sort();
@@ -34,7 +35,7 @@ namespace PririTia
             string condition = sortConditions[conditionIndex] == null ? string.Empty : sortConditions[conditionIndex];
             if (string.IsNullOrEmpty(condition))
             {
-                return null;
+                return AekxkJ(sortConditions, conditionIndex + 1, groupRows ?? Enumerable.Range(0, table.AekXg1x).ToList(), table, ref sortedRows);
             }
 
             if (condition.EndsWith(' ' + "♦"))
