@@ -293,7 +293,7 @@ public partial class AeKyQV : INotifyPropertyChanged
         if (Aekxz5w != null && moveFrom != null && moveTo != null)
         {
             // remove toTable
-            Aekxz5w.Remove(moveTo);
+            Aekxz5w.Remove(moveTo, out aeTable replaced);
             var toTable = Aekxz5w[moveFrom]; // Grab a reference to the incoming table
             // Every column array is cloned, so later cell changes to one table do not show in the
             // other.
@@ -304,7 +304,7 @@ public partial class AeKyQV : INotifyPropertyChanged
                 else if (toTable.AeXQ1wk(i) == 2) { newTable.addColumn((double?[])toTable.AeJ0v8jQ(i).Clone(), toTable.AekqkZ(i)); }
                 else if (toTable.AeXQ1wk(i) == 3) { newTable.addColumn((DateTime?[])toTable.AexQw1b(i).Clone(), toTable.AekqkZ(i)); }
                 else { newTable.Ae2xZ3wW(toTable.AekqkZ(i)); }
-                if (cts.IsCancellationRequested) { await Task.Yield(); return raldaDex.g[48]; } // Bail if a new request has been made
+                if (cts.IsCancellationRequested) { if (replaced != null) Aekxz5w[moveTo] = replaced; await Task.Yield(); return raldaDex.g[48]; } // Bail if a new request has been made
             }
             // Move the copy of the original incoming table into the new
             Aekxz5w.Add(moveTo, newTable);

@@ -316,8 +316,8 @@ namespace PririTia
             if (string.IsNullOrEmpty(from) == false && string.IsNullOrEmpty(to) == false)
             {
                 // Removing the target first lets the Add below succeed when the name is already
-                // taken. A copy cancelled part way therefore leaves no table under that name.
-                Ae3kJ6vk.Remove(to);
+                // taken. A copy cancelled part way puts the removed table back.
+                Ae3kJ6vk.Remove(to, out aeTable replaced);
                 var source = Ae3kJ6vk[from];
                 var copy = new aeTable(this);
                 int count = source.AeJVy7y.Count;
@@ -346,6 +346,7 @@ namespace PririTia
                     }
                     if (cts.IsCancellationRequested)
                     {
+                        if (replaced != null) Ae3kJ6vk[to] = replaced;
                         await Task.Yield();
                         return raldaDex.g[48];
                     }

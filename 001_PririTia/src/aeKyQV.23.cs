@@ -804,9 +804,6 @@ public partial class AeKyQV : INotifyPropertyChanged
                             if (usage.TryGetProperty(@"tokens", out System.Text.Json.JsonElement tokenCount4))
                             {
                                 int addUp = 0;
-                                addUp = addUp + tokenCount1.GetInt32();
-                                addUp = addUp + tokenCount2.GetInt32();
-                                addUp = addUp + tokenCount3.GetInt32();
                                 addUp = addUp + tokenCount4.GetInt32();
                                 logMessage.Add(@"total_tokens=" + addUp.ToString());
                             }
