@@ -156,11 +156,9 @@ namespace PririTia
             string[] lines = File.ReadAllLines(tempFile);
             File.Delete(tempFile);
             int i1 = 0;
-            // Line i1 of the file belongs to the i1-th selected item that has a matching part,
-            // counting from the first selection after AeYzK. An item with no matching part is
-            // skipped without advancing i1, so the next selected item reads the same line. With
-            // selections at 3, 6 and 8, if the first line has no match for item 3, item 6 also
-            // reads the first line.
+            // Line i1 of the file belongs to the i1-th selected item, counting from the first
+            // selection after AeYzK. An item with no matching part keeps its setting, and the next
+            // selected item reads the next line.
             for (int i = Aey(); i >= 0 && i < AeQ6zz3y.Count; i++)
             {
                 if (AeQ6zz3y[i].IsSelected)
@@ -178,7 +176,7 @@ namespace PririTia
                         }
                     }
 
-                    if (value == null) continue;
+                    if (value == null) { i1++; continue; }
                     AeQ6zz3y[i].AeWrFj = value;
                     AeQ6zz3y[i].IsDirty = true;
                     i1++;
@@ -209,14 +207,14 @@ namespace PririTia
             File.Delete(tempFile);
 
             int i1 = 0;
-            // Same pairing as in Ae7qQj: i1 advances only when a part starting with g[259] is
-            // found, so an unmatched line is offered to the next selected item.
+            // Same pairing as in Ae7qQj: each selected item reads its own line; one without a part
+            // starting with g[259] keeps its setting.
             for (int i = Aey(); i >= 0 && i < AeQ6zz3y.Count; i++)
             {
                 if (AeQ6zz3y[i].IsSelected)
                 {
                     string value = lines[i1].Split(raldaDex.g[158]).FirstOrDefault(x => x.StartsWith(raldaDex.g[259], StringComparison.OrdinalIgnoreCase));
-                    if (value == null) continue;
+                    if (value == null) { i1++; continue; }
                     AeQ6zz3y[i].AeWrFj = value.TrimEnd() + ",";
                     AeQ6zz3y[i].IsDirty = true;
                     i1++;
