@@ -595,6 +595,7 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 			if (chunk > remaining)
 				chunk = remaining;
 			range = sheetName + '!' + raldaDex.Ae6jwK2w(columnOffset+1) + (rowOffset+1);
+			List<int> formulaColumns = new List<int>();
 			StringBuilder body = new StringBuilder();
 			body.Append("{\"majorDimension\":\"ROWS\"");
 			body.Append(",\"values\":[");
@@ -646,6 +647,9 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 						}
 						body.Append(']').Append(',');
 	        		} else if (table.ColumnTypeCodes[column] == 10) {
+						// Formula rows are first written as empty strings. Their formulas are
+						// written in a second, non-raw PUT after the chunk.
+						formulaColumns.Add(column);
 						body.Append('[');
 						for (int row = offset; row < offset + chunk; row++) {
 							if (row > offset)
@@ -665,6 +669,55 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 	    		return raldaDex.g[48];
 			if(chunkResult.StartsWith(char.ToString('!')))
 				return chunkResult;
+			// Each formula column is one sheet row. A reference in brackets names a table column,
+			// which is a sheet row here, so it becomes a marker and that row number; the marker is
+			// replaced per cell by the letters of the table row's sheet column.
+			foreach (int formulaColumn in formulaColumns) {
+				String formula;
+				if (!table.ColumnFormulas.TryGetValue(formulaColumn, out formula))
+					continue;
+				while (formula.Contains(char.ToString('[')) && formula.Contains(char.ToString(']'))) {
+					int open = formula.IndexOf(char.ToString('['));
+					int close = formula.IndexOf(char.ToString(']'));
+					if(close <= open+1)
+						break; // out of range
+					string reference = formula.Substring(open+1, close-open-1);
+					int sheetRow = -1;
+					if(reference.StartsWith(char.ToString('@'))) { // notation '[@<string>]'
+						// Letters after '@' name a column, and positions at or past the formula
+						// column move one row down.
+						int index = raldaDex.Aexz2vB(reference.Substring(1));
+						sheetRow = rowOffset + 1 + index + (index >= formulaColumn ? 1 : 0);
+					} else { // notation '[<string>]', the last matching column wins
+						for (int other = 0; other < columnCount; other++) {
+							if (table.ColumnNames.ContainsKey(other) && table.ColumnNames[other].Equals(reference))
+								sheetRow = rowOffset + 1 + other;
+						}
+					}
+					if(sheetRow < 1)
+						break; // out of range
+					formula = formula.Replace(char.ToString('[') + reference + char.ToString(']'), "ᴁ" + sheetRow.ToString(CultureInfo.InvariantCulture));
+				}
+				// A formula that still has brackets is never sent, so its cells stay empty.
+				if (formula.Contains(char.ToString('[')) && formula.Contains(char.ToString(']')))
+					continue;
+				StringBuilder formulaBody = new StringBuilder();
+				formulaBody.Append("{\"majorDimension\":\"ROWS\"");
+				formulaBody.Append(",\"values\":[[");
+				for (int row = offset; row < offset + chunk; row++) {
+					if (row > offset)
+						formulaBody.Append(',');
+					formulaBody.Append(JsonSerializer.Serialize(formula.Replace("ᴁ", raldaDex.Ae6jwK2w(columnOffset + 1 + row - offset))));
+				}
+				formulaBody.Append(']').Append(',').Append(']').Append('}');
+				String formulaRange = sheetName + '!' + raldaDex.Ae6jwK2w(columnOffset+1) + (rowOffset + 1 + formulaColumn);
+				// Not raw, so the service evaluates the text as formulas.
+				String formulaResult = await UpdateValuesAsync(tokenId, id, formulaRange, formulaBody, false, cts);
+				if(cts.IsCancellationRequested)   // bail out if cancelled
+		    		return raldaDex.g[48];
+				if(formulaResult.StartsWith(char.ToString('!')))
+					return formulaResult;
+			}
 			// Each span records the table rows sent in one chunk. It is used afterwards to lay out
 			// the format ranges per chunk.
 			chunks.Add(new Tuple<int, int>(offset, offset + chunk));

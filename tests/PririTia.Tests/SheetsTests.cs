@@ -16,7 +16,7 @@ namespace PririTia.Tests
     public class SheetsTests : IDisposable
     {
         private static readonly AddInHost Host = AddInHost.Load(Path.Combine(AppContext.BaseDirectory, "PririTia.dll"), new Application());
-        private static readonly int[] Entries = { 1, 20, 21, 22, 87 };
+        private static readonly int[] Entries = { 1, 20, 21, 22, 87, 1304, 1305 };
         private readonly string userRoot = aeCore.UserRoot;
         private readonly string[] saved = Entries.Select(i => aeCore.g[i]).ToArray();
         private readonly string folder = Directory.CreateTempSubdirectory("priritia-sheets").FullName;
@@ -83,6 +83,29 @@ namespace PririTia.Tests
 
             Assert.StartsWith("!Error 403", await aeCore.Ae4v4wy(null, Sales(), "ann", "sheet-1/Sales", null, new CancellationTokenSource()));
             Assert.Single(sheets.Requests);
+        }
+
+        [Fact]
+        public async Task Columnar_upload_sends_a_formula_column_as_formulas_per_row()
+        {
+            // No pane step calls the table upload (GoogleSheetsApi.UploadTableAsync), so it is called directly. The raw and
+            // the as-typed value input options get names of the test's own.
+            (aeCore.g[1304], aeCore.g[1305]) = ("?raw", "?typed");
+            using FakeWeb sheets = new FakeWeb((request, body) => request.Method == HttpMethod.Get
+                ? (HttpStatusCode.OK, "{\"sheets\":[{\"properties\":{\"sheetId\":77,\"title\":\"Sales\"}}]}")
+                : (HttpStatusCode.OK, "{}"));
+            aeTable table = new aeTable(new object[,] { { "Item", "Qty" }, { "Tea", 2.0 }, { "Jam", 3.5 } }, true);
+            table.AppendFormulaColumn("=[Qty]*2", "Double");
+
+            string result = await GoogleSheetsApi.UploadTableAsync("ann", "sheet-1", "Sales", "77", 1, 1, 1, 1, 100, 100,
+                false, false, true, true, table, false, true, null, new CancellationTokenSource());
+
+            Assert.False(result?.StartsWith('!') ?? false, result);
+            // Table columns are sheet rows 1 to 3; table rows are sheet columns B and C, after the header in column A.
+            (HttpRequestMessage request, string body) = sheets.Requests.Last();
+            Assert.EndsWith("Sales!B3", Uri.UnescapeDataString(request.RequestUri.AbsolutePath));
+            Assert.StartsWith("?typed", request.RequestUri.Query);
+            Assert.Equal("{\"majorDimension\":\"ROWS\",\"values\":[[\"=B2*2\",\"=C2*2\"],]}", body);
         }
     }
 }
