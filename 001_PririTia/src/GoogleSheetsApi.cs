@@ -935,7 +935,7 @@ internal static async Task<string> UploadTableAsync(String tokenId, string id, s
 							// more than once, the last matching column wins.
 							for (int other = 0; other < columnCount; other++) {
 								if (table.ColumnNames.ContainsKey(other) && table.ColumnNames[other].Equals(reference)) {
-									letters = raldaDex.IndexToLetters(other + startColumn);
+									letters = raldaDex.IndexToLetters(other + startColumn - 1);
 								}
 							}
 						}

@@ -86,7 +86,7 @@ namespace PririTia.Tests
         }
 
         [Fact]
-        public async Task Columnar_upload_sends_a_formula_column_as_formulas_per_row()
+        public async Task Table_upload_sends_a_formula_column_as_formulas_on_the_cells_it_names()
         {
             // No pane step calls the table upload (GoogleSheetsApi.UploadTableAsync), so it is called directly. The raw and
             // the as-typed value input options get names of the test's own.
@@ -106,6 +106,12 @@ namespace PririTia.Tests
             Assert.EndsWith("Sales!B3", Uri.UnescapeDataString(request.RequestUri.AbsolutePath));
             Assert.StartsWith("?typed", request.RequestUri.Query);
             Assert.Equal("{\"majorDimension\":\"ROWS\",\"values\":[[\"=B2*2\",\"=C2*2\"],]}", body);
+
+            // Row-wise, the same formula names the sheet column that holds Qty (B) on each row below the header.
+            sheets.Requests.Clear();
+            await GoogleSheetsApi.UploadTableAsync("ann", "sheet-1", "Sales", "77", 1, 1, 1, 1, 100, 100,
+                false, false, true, true, table, false, false, null, new CancellationTokenSource());
+            Assert.Contains(sheets.Requests, r => r.Body == "{\"majorDimension\":\"COLUMNS\",\"values\":[[\"=B2*2\",\"=B3*2\"],]}");
         }
     }
 }
