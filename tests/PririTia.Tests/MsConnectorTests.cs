@@ -139,6 +139,81 @@ namespace PririTia.Tests
             Assert.Equal(new List<List<string>> { new() { "name", "Ann", "Bob" }, new() { "note", "one" + Environment.NewLine + "two", "x" } }, await read);
         }
 
+        /// <summary>
+        /// Runs a Constant Contact step function for the account Bob on a pane with the given settings; the names
+        /// of the account setting and of its reference flag are hidden, the test gives them. The connector's pane is put back.
+        /// </summary>
+        private static async Task<object> CcStep(string function, Dictionary<string, object> settings)
+        {
+            (WorkbookPane pane, CC.Connector current) = (CC.Connector.Pane, CC.Connector.Current);
+            (string account, string reference) = (aeCore.g[580], aeCore.g[581]);
+            (aeCore.g[580], aeCore.g[581]) = ("account", "accountRef");
+            try
+            {
+                Reload(typeof(CC.ConstantContactAccounts), "cacheName");
+                CC.ConstantContactAccounts.SaveTokens("Bob", new Dictionary<string, string> { { "#token", "t-bob" } });
+                WorkbookPane step = (WorkbookPane)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(WorkbookPane));
+                step.StepSettings = settings;
+                step.StepSettings["account"] = "Bob";
+                return await new CC.Connector(step).RunFunction(function, null, new CancellationTokenSource());
+            }
+            finally
+            {
+                (CC.Connector.Pane, CC.Connector.Current) = (pane, current);
+                (aeCore.g[580], aeCore.g[581]) = (account, reference);
+            }
+        }
+
+        [Fact]
+        public async Task ConstantContact_status_report_follows_a_next_link_from_the_host_root()
+        {
+            // The first page links the next by a path from the host root; the link's key and the step's
+            // function name are hidden, the test gives them.
+            int[] entries = { 2584, 2695 };
+            string[] held = entries.Select(i => aeCore.g[i]).ToArray();
+            (aeCore.g[2584], aeCore.g[2695]) = ("href", "statusDetails");
+            try
+            {
+                using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK,
+                    request.RequestUri.Query.Contains("cursor") ? "{\"status\":\"Done\"}" : "{\"status\":\"Done\",\"_links\":{\"next\":{\"href\":\"/v3/emails/email/reports/campaigns/status?cursor=abc\"}}}"));
+
+                await CcStep("statusDetails", new Dictionary<string, object>());
+
+                Assert.Equal(2, service.Requests.Count);
+                Assert.Equal("https://api.cc.email/v3/emails/email/reports/campaigns/status?cursor=abc", service.Requests[1].Request.RequestUri.OriginalString);
+            }
+            finally
+            {
+                for (int i = 0; i < entries.Length; i++) aeCore.g[entries[i]] = held[i];
+            }
+        }
+
+        [Fact]
+        public async Task ConstantContact_clicks_with_a_repeated_list_id_give_an_error_table()
+        {
+            // The list lookup logs through the running add-in; the names of the list filter setting and of its
+            // every-list value are hidden, the test gives them.
+            (aeCore instance, string filter, string every) = (aeCore.Instance, aeCore.g[2499], aeCore.g[2502]);
+            aeCore.Instance ??= new aeCore();
+            (aeCore.g[2499], aeCore.g[2502]) = ("listFilter", "all");
+            try
+            {
+                // Each field of the list lookup's answer is a list keyed by its value, so the two give the id L1 twice.
+                using FakeWeb service = new FakeWeb((request, body) => (HttpStatusCode.OK, "{\"first\":\"L1\",\"second\":\"L1\"}"));
+
+                object result = await CcStep("getClicks", new Dictionary<string, object> { { "listFilter", "all" } });
+
+                Assert.Single(service.Requests);
+                string message = Assert.Single(new aeTable(Assert.IsType<object[]>(result)).ColumnAsText(0));
+                Assert.StartsWith("Error: ", message);
+                Assert.Contains("L1", message);
+            }
+            finally
+            {
+                (aeCore.Instance, aeCore.g[2499], aeCore.g[2502]) = (instance, filter, every);
+            }
+        }
+
         [Fact]
         public async Task Lookups_send_nothing_without_an_account_or_once_cancelled()
         {

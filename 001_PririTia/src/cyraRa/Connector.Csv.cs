@@ -350,8 +350,7 @@ namespace PririTia.cyraRa
                                             {
                                                 id = listTable.AekqZX[i][0];
                                                 // Lists are keyed by id. A repeated id throws from
-                                                // Add, and the empty catch below then returns only
-                                                // the rows gathered so far.
+                                                // Add, and the catch below returns an error table.
                                                 lists.Add(id, name);
                                             }
                                         }
@@ -582,8 +581,8 @@ namespace PririTia.cyraRa
                 }
 
             }
-            catch
-            { }
+            catch (Exception e)
+            { return raldaDex.ErrorFrame("Error: " + e?.Message).objects(); }
 
             int columnIndex = 0;
             for (columnIndex = 0; columnIndex < table.ColumnNames.Count; columnIndex++)

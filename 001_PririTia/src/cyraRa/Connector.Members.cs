@@ -263,6 +263,7 @@ namespace PririTia.cyraRa
                     DataFrame x = new DataFrame(AeVJJv.JsonDecode(response, raldaDex.g[325]), true);
                     if (q.RowCount == 0) { q = x; } else { q.Aeqgv7z(x); }
 
+                    string requested = next;
                     next = null;
                     using (JsonDocument d = JsonDocument.Parse(response))
                     {
@@ -270,7 +271,7 @@ namespace PririTia.cyraRa
                         if (r.ValueKind == JsonValueKind.Object && r.TryGetProperty("_links", out JsonElement links) && links.ValueKind == JsonValueKind.Object
                             && links.TryGetProperty("next", out JsonElement link) && link.ValueKind == JsonValueKind.Object && link.TryGetProperty(raldaDex.g[2584], out JsonElement href))
                         {
-                            next = EmailsUrl + href.ToString();
+                            next = new Uri(new Uri(requested), href.ToString()).AbsoluteUri;
                         }
                     }
                 }

@@ -575,12 +575,13 @@ namespace PririTia.cyraRa
                     using (JsonDocument d = JsonDocument.Parse(response))
                     {   //exit loop when "next" url doesn't exist
                         JsonElement r = d.RootElement;
+                        string requested = url.ToString();
                         url.Clear();
                             if ((r.ValueKind != JsonValueKind.Null) && (r.TryGetProperty("_links", out JsonElement ur) && (ur.ValueKind != JsonValueKind.Null) && ur.TryGetProperty("next", out JsonElement un) && (un.ValueKind != JsonValueKind.Null) && un.TryGetProperty(raldaDex.g[2584], out JsonElement uh)))
                             {   //there is another page to retrieve
-                                // The next link is appended to the summary_reports base, not the
-                                // url of the first request.
-                                url = new StringBuilder(SummaryReportsUrl + uh.ToString());
+                                // The next link is resolved against the url just requested, so a
+                                // path from the host root keeps the service's host.
+                                url = new StringBuilder(new Uri(new Uri(requested), uh.ToString()).AbsoluteUri);
                             }
                     }
                 }
@@ -665,6 +666,7 @@ namespace PririTia.cyraRa
 
                     //3. add the rows that passed the date filter
                     if (q.RowCount == 0) { q = x; } else { q.Aeqgv7z(x); } //adds rows
+                    string requested = url.ToString();
                     url.Clear();
                     if (processNextPage)
                     {
@@ -673,9 +675,9 @@ namespace PririTia.cyraRa
                             JsonElement r = d.RootElement;
                             if ((r.ValueKind != JsonValueKind.Null) && (r.TryGetProperty("_links", out JsonElement ur) && (ur.ValueKind != JsonValueKind.Null) && ur.TryGetProperty("next", out JsonElement un) && (un.ValueKind != JsonValueKind.Null) && un.TryGetProperty(raldaDex.g[2584], out JsonElement uh)))
                                     {   //there is another page to retrieve
-                                        // Paging here also builds on the summary_reports base
-                                        // rather than the campaigns path.
-                                        url = new StringBuilder(SummaryReportsUrl + uh.ToString());
+                                        // The next link is resolved against the url just
+                                        // requested, as in the status report.
+                                        url = new StringBuilder(new Uri(new Uri(requested), uh.ToString()).AbsoluteUri);
                                 }
                         }
                     }
